@@ -1,0 +1,10 @@
+namespace Cyravex.Base.Printing
+{
+    public class ProviderConfiguration
+    {
+        /// <summary>
+        /// Defaults to false unless set.
+        /// </summary>
+        public bool IncludeAuthorProperties { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Cyravex.Base.SelectionTool.Services;
+
+/// <summary>
+/// Keys for the placement and action-field properties of an area; Undefined is the last value.
+/// </summary>
+public enum AreaPropertyKeys
+{
+    X,
+    Y,
+    Width,
+    Height,
+    Orientation,
+    SlotOrientation,
+    SlotId,
+    RackMargin,
+    ActionFieldType,
+    ActionFieldHexColor,
+    ActionFieldUsable,
+    ActionFieldProperty,
+    Undefined
+}

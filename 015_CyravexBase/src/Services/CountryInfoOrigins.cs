@@ -1,0 +1,10 @@
+namespace Cyravex.Base.Services;
+
+/// <summary>
+/// Tells where the country information came from.
+/// </summary>
+public enum CountryInfoOrigins
+{
+    Mall,
+    WindowsRegion
+}

@@ -1,0 +1,10 @@
+namespace Cyravex.Base.Services;
+
+/// <summary>
+/// Chooses whether EditOption changes the default value or the user's value.
+/// </summary>
+public enum EditOptionMode
+{
+    DefaultValue,
+    UserValue
+}

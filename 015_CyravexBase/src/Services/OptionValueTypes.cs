@@ -1,0 +1,11 @@
+namespace Cyravex.Base.Services;
+
+/// <summary>
+/// Kinds of option values.
+/// </summary>
+public enum OptionValueTypes
+{
+    OptionList,
+    ArticleOption,
+    GraphicArea
+}

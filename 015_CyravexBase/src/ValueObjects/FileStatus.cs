@@ -1,0 +1,19 @@
+namespace Cyravex.Base.ValueObjects
+{
+    /// <summary>
+    /// Enum, das den Projektdatei-Status enthält.
+    /// </summary>
+    public enum FileStatus
+    {
+        /// <summary>
+        /// Status of a server project file.
+        /// </summary>
+        Standard = 0,
+        Locked = 1,
+        ReadOnly = 2,
+        NotFound = 3,
+        Unauthorized = 4,
+        Gone = 5,
+        InvalidVersion = 6
+    }
+}

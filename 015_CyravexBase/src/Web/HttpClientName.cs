@@ -1,0 +1,10 @@
+namespace Cyravex.Base.Web
+{
+    public enum HttpClientName
+    {
+        /// <summary>
+        /// Members have implicit values from zero, so reordering changes their numbers.
+        /// </summary>
+        TstCloud, SiemensMall, Other, TstUpdateDownload
+    }
+}

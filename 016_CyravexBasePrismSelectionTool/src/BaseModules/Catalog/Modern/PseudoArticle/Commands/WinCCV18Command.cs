@@ -1,0 +1,20 @@
+using Cyravex.Base.Locale;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.SoftwareV18Dialog.Commands;
+using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Windows.Prism.Popup;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.PseudoArticle.Commands;
+
+/// <summary>
+/// Opens the shared pseudo article popup for the "WinCCV18" device id. All behaviour lives in the
+/// base class.
+/// </summary>
+public class WinCCV18Command : BasePseudoArticleCommand
+{
+    private const string DeviceId = "WinCCV18";
+
+    public WinCCV18Command(IPopupService popupService, IProductService productService, ICommercialService commercialService, ILocaleAppComponent localAppComponent)
+        : base(popupService, productService, commercialService, localAppComponent, DeviceId)
+    {
+    }
+}

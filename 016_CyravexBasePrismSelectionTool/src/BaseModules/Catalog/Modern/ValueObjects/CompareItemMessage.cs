@@ -1,0 +1,15 @@
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects
+{
+	using ViewModels.Details;
+
+	internal class CompareItemMessage : CatalogMessage
+	{
+		public CompareItemMessage(object sender, CatalogMetaInfos token, CatalogItemViewModel catalogItem)
+			: base(sender, token)
+		{
+			CatalogItem = catalogItem;
+		}
+
+		public CatalogItemViewModel CatalogItem { get; private set; }
+	}
+}

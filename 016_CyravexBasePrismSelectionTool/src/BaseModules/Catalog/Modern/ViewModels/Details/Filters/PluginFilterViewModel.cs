@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Presenters;
+using Cyravex.Base.Prism.SelectionTool.Plugin;
+using Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;
+using Cyravex.Collections.Generic;
+using Cyravex.Business.SelectionTool.GraphElements;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Data.Object;
+using Cyravex.Plugin;
+using Cyravex.ServiceLocation;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Filters;
+
+internal class PluginFilterViewModel : FilterPresenterViewModel
+{
+    public ObservableCollection<FilterOptionViewModel> FilterOptions { get; } = new();
+
+    private IReadOnlyList<CatalogFilterItem> _allItems;
+    private readonly Dictionary<string, IFilterValue> _optionIdToFilterValue = new Dictionary<string, IFilterValue>();
+    private readonly Dictionary<FilterOptionViewModel, ICatalogFilter> _viewModelToFilter = new Dictionary<FilterOptionViewModel, ICatalogFilter>();
+
+
+    public PluginFilterViewModel(PluginFilterCatalogItem catalogItem, IEnumerable<CatalogFilterItem> allItems) : base(catalogItem)
+    {
+        var cultureProvider = ServiceLocator.Current.GetInstance<ICultureProvider>();
+        // The item list is copied, so later changes to the source do not affect the results until
+        // UpdateInitialFilterItems is called.
+        _allItems = allItems.ToList();
+        foreach (var filter in catalogItem.Filters.OfType<ISingleSelectionFilter>())
+        {
+            AddFilterOptions(filter, cultureProvider);
+        }
+
+        // Results are computed once on construction, so that FilterItems is filled before any
+        // option changes.
+        UpdateItems();
+    }
+
+    public override int ActiveFilterCount => FilterOptions.Count(f => f.Value != null);
+
+    private IEnumerable<CatalogFilterItem> CalculateFilterItems()
+    {
+        List<CatalogFilterItem> list = new List<CatalogFilterItem>();
+        foreach (CatalogFilterItem item in _allItems)
+        {
+            PluginCatalogArticle pluginItem = null;
+            if (item.TargetCatalogItem is PluginCatalogItem targetCatalogItem)
+            {
+                // Only plugin articles and configurator items can be matched. Other targets are
+                // skipped and never appear in the results.
+                pluginItem = targetCatalogItem.PluginItem as PluginCatalogArticle;
+            }
+            else if (item.TargetCatalogItem is PluginCatalogConfiguratorItem configuratorItem)
+            {
+                pluginItem = new PluginCatalogArticleWrapper(configuratorItem.Mlfb);
+            }
+
+            if (pluginItem is null)
+            {
+                continue;
+            }
+
+            bool flag = true;
+            // All active options must match, which ANDs them even inside one filter. An item
+            // passes if either the article overload or the entry overload of IsMatch accepts it.
+            foreach (FilterOptionViewModel filterOptionViewModel in FilterOptions.Where(o => o.Value != null))
+            {
+                ICatalogFilter filter = _viewModelToFilter[filterOptionViewModel];
+                // Option ids are per-filter counters starting at "0". The shared dictionary is
+                // keyed by that id alone, so a later filter overwrites the values of an earlier
+                // one for the same id.
+                IFilterValue filterValue = _optionIdToFilterValue[((BooleanOption)filterOptionViewModel.Option).SelectionTypeId];
+                if (!filter.IsMatch(pluginItem, filterValue) && !filter.IsMatch((PluginCatalogEntry)pluginItem, filterValue))
+                {
+                    flag = false;
+                }
+            }
+
+            if (flag)
+            {
+                list.Add(item);
+            }
+        }
+
+        return list;
+    }
+
+    private void AddFilterOptions(ISingleSelectionFilter single, ICultureProvider cultureProvider)
+    {
+        int num = 0;
+        string text = single.GetText(cultureProvider.GetCurrentCulture());
+        SelectionCategory selectionCategory = new SelectionCategory(((ICatalogFilter)single).Id, "Single", null)
+        {
+            Name = text
+        };
+        foreach (IFilterValue filterValue in single.Values)
+        {
+            string str = num.ToString();
+            ++num;
+            _optionIdToFilterValue[str] = filterValue;
+            // Every plugin value becomes a boolean option in its filter's category, and its text
+            // is read again in the current culture on each access.
+            var viewModel = new PluginFilterOptionViewModel(new BooleanOption(str), selectionCategory, () => filterValue.GetText(cultureProvider.GetCurrentCulture()));
+            viewModel.OptionChanged += OnOptionChanged;
+            FilterOptions.Add(viewModel);
+            _viewModelToFilter.Add(viewModel, single);
+        }
+    }
+
+    private void OnOptionChanged(FilterOptionViewModel filterOptionViewModel)
+    {
+        // The order matters: Changing is raised, then the items are recomputed, then Changed is
+        // raised, and finally the per-option counts are refreshed against the new state.
+        RaiseOptionChanging();
+        UpdateItems();
+        RaiseOptionChanged();
+        RefreshCommands();
+        foreach (var item in FilterOptions)
+        {
+            item.Refresh();
+        }
+    }
+
+    protected override void OnResetCategoryCommandExecute(SelectionCategory category)
+    {
+        if (null == category)
+        {
+            return;
+        }
+
+        IEnumerable<FilterOptionViewModel> view = FilterOptions.Where(option => option.Category == category);
+        ResetFilterOption(view);
+    }
+
+    public override void ResetFilter()
+    {
+        foreach (var optionViewModel in FilterOptions)
+        {
+            optionViewModel.ResetOption();
+        }
+        OnOptionChanged(null);
+    }
+
+    private void ResetFilterOption(IEnumerable<FilterOptionViewModel> options)
+    {
+        foreach (FilterOptionViewModel filterOptionViewModel in options)
+        {
+            filterOptionViewModel.ResetOption();
+        }
+        OnOptionChanged(null);
+    }
+
+    public void UpdateInitialFilterItems(IEnumerable<CatalogFilterItem> newInitialFilterItems)
+    {
+        _allItems = newInitialFilterItems.ToList();
+        OnOptionChanged(null);
+    }
+
+    private void UpdateItems()
+    {
+        FilterItems.Clear();
+        var objToAdd = CalculateFilterItems();
+        FilterItems.AddRange(objToAdd);
+    }
+
+    private sealed class PluginFilterOptionViewModel : FilterOptionViewModel
+    {
+        private readonly Func<string> _text;
+
+        public PluginFilterOptionViewModel(SelectionOption option, SelectionCategory category, Func<string> text) :
+            base(option, category)
+        {
+            _text = text;
+        }
+
+        public string Text => _text();
+    }
+}

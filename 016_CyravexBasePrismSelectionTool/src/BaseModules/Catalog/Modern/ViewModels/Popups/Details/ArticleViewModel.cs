@@ -1,0 +1,20 @@
+using Cyravex.Windows.Prism;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Popups.Details
+{
+    /// <summary>
+    /// Display row for one catalog article; only the price can change after construction.
+    /// </summary>
+    internal class ArticleViewModel : ViewModelBase
+    {
+        public ArticleViewModel(string articleNumber, string text)
+        {
+            ArticleNumber = articleNumber;
+            Text = text;
+        }
+
+        public string ArticleNumber { get; }
+        public string SinglePrice { get; set; }
+        public string Text { get; }
+    }
+}

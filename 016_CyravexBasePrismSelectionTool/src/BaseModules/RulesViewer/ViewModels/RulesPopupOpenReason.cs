@@ -1,0 +1,11 @@
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.ViewModels
+{
+    /// <summary>
+    /// Records whether the popup was opened by the user or because of a rule violation.
+    /// </summary>
+    public enum RulesPopupOpenReason
+    {
+        UserInput,
+        RuleViolation
+    }
+}

@@ -1,0 +1,15 @@
+using Cyravex.Business.SelectionTool;
+using Cyravex.ServiceLocation;
+using Cyravex.Windows.Prism;
+using Cyravex.Base.UiResources.Modern.Images;
+using Cyravex.Properties;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ViewModels
+{
+    /// <summary>
+    /// Common base for the CPU and panel selector view models; it adds nothing to ViewModelBase.
+    /// </summary>
+    public class OptionsSelectorViewModel : ViewModelBase
+    {
+    }
+}

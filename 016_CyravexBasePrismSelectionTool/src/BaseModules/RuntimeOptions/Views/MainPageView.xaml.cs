@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using Cyravex.Base.Windows.Helper;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.Views
+{
+    public partial class MainPageView : UserControl
+    {    
+        public MainPageView()
+        {
+            // Needs x:Class in MainPageView.xaml to name this type, or InitializeComponent isn't
+            // generated.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+using Cyravex.Base.Locale.Extensions;
+
+namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP;
+/// <summary>
+/// One page holding the base-unit choice and its picture.
+/// </summary>
+class PowerModulePageReferer : AccessorySelectionPageReferrer<PowerModuleConfiguration>
+{
+    protected override IEnumerable<AccessorySelectionPage> CreateAccessoryPagesInternal(PowerModuleConfiguration configuration)
+    {
+        yield return Page("AccessorySelection.BaseUnit", "AccessorySelection.BaseUnit.Info", configuration, configuration.ExPowerModuleBaseUnitSelection, configuration.ArticlePresenter);
+    }
+}

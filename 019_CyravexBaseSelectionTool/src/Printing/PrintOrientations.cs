@@ -1,0 +1,11 @@
+namespace Cyravex.Base.SelectionTool.Printing
+{
+  /// <summary>
+  /// Page orientation of printed output.
+  /// </summary>
+  public enum PrintOrientations
+  {
+    Landscape,
+    Portrait
+  }
+}

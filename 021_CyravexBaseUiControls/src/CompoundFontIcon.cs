@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Cyravex.Base.Ui.Controls;
+
+public class CompoundFontIcon : Control
+{
+    // Using a DependencyProperty as the backing store for IconSize.  This enables animation, styling, binding, etc...
+    public static readonly DependencyProperty IconSizeProperty =
+        DependencyProperty.Register(nameof(IconSize), typeof(double), typeof(CompoundFontIcon), new PropertyMetadata(32d));
+
+    /// <summary>
+    /// The default list is one instance shared by every CompoundFontIcon; adding to Icons without
+    /// assigning a new list changes all icons that use the default.
+    /// </summary>
+    public static readonly DependencyProperty IconsProperty =
+        DependencyProperty.Register(nameof(Icons), typeof(List<FontIconResource>), typeof(CompoundFontIcon), new PropertyMetadata(new List<FontIconResource>()));
+
+    static CompoundFontIcon()
+    {
+        DefaultStyleKeyProperty.OverrideMetadata(typeof(CompoundFontIcon), new FrameworkPropertyMetadata(typeof(CompoundFontIcon)));
+    }
+
+    public double IconSize
+    {
+        get => (double)GetValue(IconSizeProperty);
+        set => SetValue(IconSizeProperty, value);
+    }
+
+    public List<FontIconResource> Icons
+    {
+        get => (List<FontIconResource>)GetValue(IconsProperty);
+        set => SetValue(IconsProperty, value);
+    }
+}

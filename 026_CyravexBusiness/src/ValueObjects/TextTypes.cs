@@ -1,0 +1,11 @@
+namespace Cyravex.Business.ValueObjects
+{
+  /// <summary>
+  /// The values are fixed, so stored numbers map back: 0 is ProductText and 1 is ApplicationText.
+  /// </summary>
+  public enum TextTypes
+  {
+    ProductText = 0,
+    ApplicationText = 1,
+  }
+}

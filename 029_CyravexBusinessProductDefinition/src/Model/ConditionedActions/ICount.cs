@@ -1,0 +1,6 @@
+namespace Cyravex.Business.ProductDefinition.Model.ConditionedActions;
+
+public interface ICount
+{
+    int Count { get; }
+}

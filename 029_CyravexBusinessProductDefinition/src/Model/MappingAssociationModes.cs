@@ -1,0 +1,7 @@
+namespace Cyravex.Business.ProductDefinition.Model;
+
+public enum MappingAssociationModes
+{
+    MappingSource,
+    MappingTarget
+}

@@ -1,0 +1,7 @@
+namespace Cyravex.Business.ProductDefinition.Model;
+
+public enum PriceOperation
+{
+    AddPrice,
+    SubtractPrice
+}

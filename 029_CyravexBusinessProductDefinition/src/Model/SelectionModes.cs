@@ -1,0 +1,9 @@
+namespace Cyravex.Business.ProductDefinition.Model;
+
+public enum SelectionModes
+{
+    Single,
+    Multi,
+    SingleCount,
+    MultiCount
+}

@@ -1,0 +1,30 @@
+using Cyravex.Business.SelectionTool.Enums;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Rule;
+using Cyravex.Rule.Fact;
+using Cyravex.SelectionTool.Business.Rules.Base;
+
+namespace Cyravex.SelectionTool.Business.Rules.ET200S.Auto;
+
+/// <summary>
+/// Applies the base catalog setting to ET200_S stations only and records that this rule has passed.
+/// </summary>
+public class SetSimaticSiplusCatalogRule : BaseSetSimaticSiplusCatalogRule
+{
+    public override bool When()
+    {
+        if (!base.When())
+        {
+            return false;
+        }
+        
+        return IterateDevices(d => "ET200_S" == d.DeviceTypeId);
+    }
+
+    public override void Then()
+    {
+        base.Then();
+        // Other rules can use the passed fact to tell that this step has run.
+        FactLocator.Insert(new RulePassedFact<SetSimaticSiplusCatalogRule>(), this);
+    }
+}

@@ -1,0 +1,14 @@
+using Cyravex.SelectionTool.Business.Rules.Base;
+
+namespace Cyravex.SelectionTool.Business.Rules.ET200_SP;
+
+/// <inheritdoc />
+public class ExLoadGroupCurrentExceededRule : BaseExLoadGroupCurrentExceededRule
+{
+    /// <inheritdoc />
+    public override bool When()
+    {
+        // Adds the ET200_SP device-type filter to the base rule.
+        return base.When() && this.IterateDevices(d => d.DeviceTypeId == "ET200_SP");
+    }
+}

@@ -1,0 +1,43 @@
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Rule;
+using System.Linq;
+
+namespace Cyravex.SelectionTool.Business.Rules.Et200Pro;
+
+/// <summary>
+/// Error rule allowing at most five modules of article group FrequencyConverter plugged in racks.
+/// </summary>
+public class MaxModuleFrequencyExceededRule : BaseDeviceRuleEt200Pro
+{
+    public MaxModuleFrequencyExceededRule()
+    {
+        RuleType = RuleType.Error;
+    }
+
+    protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
+    {
+        Device? device = GetDevice(deviceGraph);
+        if (null == device)
+        {
+            return;
+        }
+
+        const int maxModules = 5;
+        int countModules = device.GetArticlesPluggedInRacks<Module>(deviceGraph).Count(m =>
+            ProductService.IsMemberOfArticleGroup(m.Mlfb, "FrequencyConverter"));
+
+        // Five is still allowed; only the sixth triggers the violation.
+        if (countModules > maxModules)
+        {
+            ConstraintViolations.Add(new RuleConstraintViolation(device, this));
+            FactLocator.Retract(device);
+            FactLocator.Retract(deviceGraph);
+        }
+    }
+
+    public override bool When()
+    {
+        return base.When() && IterateDevices(d => "ET200_PRO" == d.DeviceTypeId);
+    }
+}

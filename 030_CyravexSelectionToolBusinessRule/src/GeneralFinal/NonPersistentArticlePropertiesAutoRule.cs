@@ -1,0 +1,92 @@
+using Cyravex.Business.SelectionTool.Services;
+using Cyravex.SelectionTool.Business.Rules.Base;
+using Cyravex.ServiceLocation;
+
+namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;
+
+/// <summary>
+/// Wenn ein Hardware-Artikel eine der Artikel-Eigenschaften "Maker" oder "ArticleText" besitzt und im Produktdaten-Service nicht existiert,
+/// wird die nichtpersistente Artikel-Eigenschaft an den Produktdaten-Service übergeben und von der jeweiligen Instanzt entfernt.
+/// </summary>
+public class NonPersistentArticlePropertiesAutoRule : BaseDeviceAutoRule
+{
+    protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
+    {
+        Device? d = GetDevice(deviceGraph);
+        if (d is null)
+        {
+            return;
+        }
+        
+        var isConfigurableIpcDeviceType = ProductService.IsConfigurableIpcDeviceType(d.DeviceTypeId);
+
+        var articles = deviceGraph.GetChildren<Article>(d, false);
+        INonPersistentProductService nonPersistentProductService = ServiceLocator.Current.GetInstance<INonPersistentProductService>();
+
+        foreach (var article in articles)
+        {
+            // Articles without an Mlfb are skipped, because the product service is keyed by Mlfb.
+            if (string.IsNullOrEmpty(article.Mlfb))
+            {
+                continue;
+            }
+
+            //ArticleText for the non-persistent article will be handled by the productservice.
+            if (article.ContainsKey(PropertyRepository.ARTICLE_TEXT) == true)
+            {
+                    string? articleText = article.GetProperty(PropertyRepository.ARTICLE_TEXT) as string;
+                    // The property is removed before the empty check, so even an empty article
+                    // text is dropped from the instance without being passed on.
+                    article.RemoveProperty(PropertyRepository.ARTICLE_TEXT);
+                    if (string.IsNullOrEmpty(articleText))
+                    {
+                        continue;
+                    }
+
+                    nonPersistentProductService.SetArticleText(article.Mlfb, articleText);
+            }
+
+            //Maker for the non-persistent article will be handled by the productservice.
+            if (article.ContainsKey(PropertyRepository.MAKER) == true)
+            {
+                string? maker = article.GetProperty(PropertyRepository.MAKER) as string;
+                // The maker is removed from the instance in both branches. The reference maker
+                // clears foreign-product membership, and any other value, including null, marks
+                // the article as a foreign product with that maker.
+                article.RemoveProperty(PropertyRepository.MAKER);
+                if (maker == PropertyRepository.Values.MODULE_MAKER_SIEMENS)
+                {
+                    nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.FOREIGN_PRODUCT);
+                }
+                else
+                {
+                    nonPersistentProductService.SetArticleCustomMaker(article.Mlfb, maker);
+                    nonPersistentProductService.SetAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.FOREIGN_PRODUCT);
+                }
+            }
+            
+            // Articles the product service knows by Mlfb are removed from the converter ignore
+            // group. Unknown ones join it only when the device type is not a configurable IPC
+            // type.
+            if (ProductService.IdIsArticle(article.Mlfb)) // 1P mlfb is Customarticle
+            {
+                nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.IGNORED_IN_MLFB_CONVERTER);
+            }
+            else if (isConfigurableIpcDeviceType == false)
+            {
+                nonPersistentProductService.SetAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.IGNORED_IN_MLFB_CONVERTER);
+            }           
+        }
+    }
+
+    public override bool When()
+    {
+        if (!base.When())
+        {
+            return false;
+        }
+
+        // Every device is iterated, so this rule handles all devices in each pass.
+        return IterateDevices(d => true);
+    }
+}

@@ -1,0 +1,20 @@
+using Cyravex.Business.SelectionTool.RulePrototype;
+using Cyravex.Business.SelectionTool.RulePrototype.Results;
+using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+
+namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.General
+{
+    /// <summary>
+    /// Result that names the Profibus interface module involved, tied to the associated object,
+    /// which may differ from the module.
+    /// </summary>
+    internal class ProfibusInterfaceModuleResult : BaseResult
+    {
+        public ProfibusInterfaceModuleResult(IBusinessObject associatedObject, IModule interfaceModule) : base(associatedObject)
+        {
+            InterfaceModule = interfaceModule;
+        }
+
+        public IModule InterfaceModule { get; }
+    }
+}

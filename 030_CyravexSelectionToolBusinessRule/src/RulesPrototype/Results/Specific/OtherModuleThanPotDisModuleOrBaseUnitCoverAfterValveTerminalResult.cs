@@ -1,0 +1,16 @@
+using Cyravex.Business.SelectionTool.RulePrototype;
+using Cyravex.Business.SelectionTool.RulePrototype.Results;
+
+namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific
+{
+    /// <summary>
+    /// Result with no payload; its type alone reports a module other than a PotDis module or base
+    /// unit cover after a valve terminal.
+    /// </summary>
+    internal sealed class OtherModuleThanPotDisModuleOrBaseUnitCoverAfterValveTerminalResult : BaseResult
+    {
+        public OtherModuleThanPotDisModuleOrBaseUnitCoverAfterValveTerminalResult(IBusinessObject associatedObject) :
+            base(associatedObject)
+        { }
+    }
+}

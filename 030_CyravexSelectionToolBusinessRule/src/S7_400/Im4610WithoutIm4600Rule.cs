@@ -1,0 +1,44 @@
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Rule;
+using Cyravex.Rule;
+using Cyravex.Shared.Constants;
+using System.Linq;
+
+namespace Cyravex.SelectionTool.Business.Rules.S7_400
+{
+    /// <summary>
+    /// Warns when an Im4610 module is plugged but no Im4600 partner exists anywhere in the device's
+    /// racks.
+    /// </summary>
+    public class Im4610WithoutIm4600Rule : BaseDeviceRuleS7400
+    {
+        public Im4610WithoutIm4600Rule()
+        {
+            RuleType = "Warning";
+        }
+
+        protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
+        {
+            Device device = GetDevice(deviceGraph);
+
+            // Counts run across all racks of the device, so the partner may sit in any rack.
+            var moduleList = device.GetArticlesPluggedInRacks<Module>(deviceGraph).ToList();
+            
+            int countIm4610 = moduleList.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, "Im4610"));
+            int countIm4600 = moduleList.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, "Im4600"));
+
+            // Only the Im4600 being absent matters; the two counts are not compared with each
+            // other.
+            if (countIm4610 > 0 && countIm4600 == 0)
+            {
+                ConstraintViolations.Add(new RuleConstraintViolation { Object = device, Rule = this });
+            }
+        }
+        
+        public override bool When()
+        {
+            return base.When() && IterateDevices(d => "S7_400" == d.DeviceTypeId);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Rule;
+using Cyravex.Rule;
+using Cyravex.Shared.Constants;
+using System.Linq;
+
+namespace Cyravex.SelectionTool.Business.Rules.S7_400
+{
+    /// <summary>
+    /// Warns when an Im4611 module is plugged but no Im4601 partner exists anywhere in the device's
+    /// racks.
+    /// </summary>
+    public class Im4611WithoutIm4601Rule : BaseDeviceRuleS7400
+    {
+        public Im4611WithoutIm4601Rule()
+        {
+            RuleType = "Warning";
+        }
+
+        protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
+        {
+            Device device = GetDevice(deviceGraph);
+
+            // Counts run across all racks of the device, so the partner may sit in any rack.
+            var moduleList = device.GetArticlesPluggedInRacks<Module>(deviceGraph).ToList();
+            
+            int countIm4611 = moduleList.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, "Im4611"));
+            int countIm4601 = moduleList.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, "Im4601"));
+
+            // Only the Im4601 being absent matters; the two counts are not compared with each
+            // other.
+            if (countIm4611 > 0 && countIm4601 == 0)
+            {
+                ConstraintViolations.Add(new RuleConstraintViolation { Object = device, Rule = this });
+            }
+        }
+        
+        public override bool When()
+        {
+            return base.When() && IterateDevices(d => "S7_400" == d.DeviceTypeId);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Cyravex.Rule;
+using Cyravex.Rule.Fact;
+using Cyravex.SelectionTool.Business.Rules.Base;
+
+namespace Cyravex.SelectionTool.Business.Rules.ScalanceXB100.Auto
+{
+    /// <summary>
+    /// Gate for ScalanceXB100: it fires only after the 24 V interface rule has marked itself done.
+    /// </summary>
+    public class AllAutoRulesCompletedRule : BaseRule
+    {
+        public AllAutoRulesCompletedRule()
+        {
+            RuleType = "Auto";
+        }
+
+        public override void Then()
+        {
+            base.Then();
+
+            MarkAsDone<AllAutoRulesCompletedRule>();
+        }
+
+        public override bool When()
+        {
+            if (!base.When()) return false;
+            if (!IsDone<CreateDc24VoltNetworkInterfaceAutoRule>())
+                return false;
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.SelectionTool.Business.Rules.Base;
+
+namespace Cyravex.SelectionTool.Business.Rules.ScalanceXB200.Auto
+{
+    /// <summary>
+    /// Adds 24 V power interfaces to ScalanceXB200 devices; When is true whenever the base check
+    /// passes.
+    /// </summary>
+    public class CreateDc24VoltNetworkInterfaceAutoRule : BaseSwitchDc24VoltNetworkInterfaceAutoRule
+    {
+        public override void Then()
+        {
+            base.Then();
+
+            MarkAsDone<CreateDc24VoltNetworkInterfaceAutoRule>();
+        }
+
+        public override bool When()
+        {
+            if (!base.When()) return false;
+
+            IterateDevices(device => device.DeviceTypeId == "ScalanceXB200");
+
+            return true;
+        }
+    }
+}

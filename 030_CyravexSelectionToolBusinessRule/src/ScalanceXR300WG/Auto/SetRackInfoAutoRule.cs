@@ -1,0 +1,23 @@
+using Cyravex.Rule.Fact;
+using Cyravex.SelectionTool.Business.Rules.Base;
+
+namespace Cyravex.SelectionTool.Business.Rules.ScalanceXR300WG.Auto
+{
+    /// <summary>
+    /// Fills in rack info for this family; the shared logic lives in the base class.
+    /// </summary>
+    public class SetRackInfoAutoRule : SetRackInfoAutoRuleBase
+    {
+        public SetRackInfoAutoRule()
+        : base("ScalanceXR300WG")
+        {
+        }
+
+        public override void Then()
+        {
+            base.Then();
+            // Other rules wait on this fact before they run.
+            FactLocator.Insert(new RulePassedFact<SetRackInfoAutoRule>(), this);
+        }
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Business.SelectionTool.Services;
+
+namespace Cyravex.Business.SelectionTool.DeviceCreation
+{
+    /// <summary>
+    /// Factory class which is used to simplify the device selection.
+    /// Each device needs a factory which implements this class. The factory should contain the logic to create the different parts of the device structure.<br />
+    /// Example: Create the structure which is defined in the MicroProcessorTypes for the Siemens devices.
+    /// </summary>
+    public abstract class DeviceFactoryBase : IDeviceFactory, IDeviceFactoryModifier
+    {
+        protected DeviceFactoryBase(ISolutionGraph solutionGraph, bool modifyExistingDevice)
+        {
+            SolutionGraph = solutionGraph;
+            ModifyExistingDevice = modifyExistingDevice;
+        }
+
+        /// <summary>
+        /// Device is null until CreateDevice or SetDevice is called. Members that use Device!
+        /// assume that one of them has run first.
+        /// </summary>
+        protected Device? Device { get; set; }
+
+        protected bool ModifyExistingDevice { get; }
+
+        protected ISolutionGraph SolutionGraph { get; }
+
+        protected abstract string DeviceType { get; }
+
+        /// <summary>
+        /// This throws when no device is set. The device's DeviceTypeId is passed on to
+        /// AddAccessory, not the factory's DeviceType.
+        /// </summary>
+        public virtual void AddAccessories(Article article, IEnumerable<string> accessoryMlfbs)
+        {
+            FactoryHasDevice();
+            foreach (var accessoryMlfb in accessoryMlfbs)
+            {
+                AddAccessory(article, accessoryMlfb, Device!.DeviceTypeId);
+            }
+        }
+
+        protected abstract void AddAccessory(Article parent, string mlfb, string deviceType);
+
+        public abstract Article AddArticle(string mlfb);
+
+        public abstract Article AddArticle(Rack rack, string slotName, string mlfb);
+
+        /// <summary>
+        /// The base returns null, so callers must handle null unless a subclass overrides this.
+        /// </summary>
+        public virtual Article AddArticleIntoModule(Article article, string slotName, string mlfb)
+            => null;
+
+        public virtual void AddAuxiliarySwitch(string auxiliarySwitchMlfb, string allowedSlot)
+        {
+        }
+
+        public virtual void AddDefaultAccessories(Article article)
+        {
+        }
+
+        public virtual void AddRackWithSlots()
+        {
+        }
+
+        public abstract bool CanAddArticle(string articleMlfb);
+
+        public virtual Connection CreateConnectionInternal(Device source, Device target, string connectionType)
+        {
+            var connection = SolutionFactory.CreateConnection();
+            connection.ConnectionType = connectionType;
+            ConnectionHelper.Add(SolutionGraph, connection, source, target);
+
+            return connection;
+        }
+
+        public Device CreateDevice(Project project, string name)
+        {
+            // A factory builds at most one device. A second call throws instead of replacing it,
+            // but SetDevice still overwrites Device without any check.
+            if (Device != null)
+                throw new Exception("Factory already has a Device");
+
+            Device = CreateDeviceInternal(project, name);
+            return Device;
+        }
+
+        public virtual Device CreateDeviceInternal(Project project, string name)
+        {
+            var device = SolutionFactory.CreateDevice(name, DeviceType);
+            ProjectHelper.AddDevice(SolutionGraph, project, device);
+            // New devices are always marked as order devices. The order-only article queries in
+            // the network providers depend on this flag.
+            device.IsOrder = true;
+            return device;
+        }
+
+        /// <summary>
+        /// These have no FactoryHasDevice check, so a missing device is passed on as null to
+        /// ConnectionHelper.
+        /// </summary>
+        public Connection CreateIncomingConnection(Device source, string connectionType)
+            => CreateConnectionInternal(source, Device!, connectionType);
+
+        public Connection CreateOutgoingConnection(Device target, string connectionType)
+            => CreateConnectionInternal(Device!, target, connectionType);
+
+        public virtual void CreateUserSelection()
+        {
+        }
+
+        protected abstract Article CreateArticle(string mlfb, string deviceType);
+
+        protected void FactoryHasDevice()
+        {
+            if (Device == null)
+                throw new Exception("Factory has no Device");
+        }
+
+        protected Article? GetCreatedArticle(string mlfb)
+            => SolutionGraph.GetArticles(Device!).FirstOrDefault(art => art.Mlfb == mlfb);
+
+        public virtual void SetDevice(Device device)
+        {
+            Device = device;
+        }
+
+        public void SetDeviceProperty(string propertyKey, string propertyValue)
+        {
+            FactoryHasDevice();
+            // An existing key is removed first, so the property ends up with exactly one value:
+            // the new one.
+            if (Device!.ContainsKey(propertyKey))
+                Device.RemoveProperty(propertyKey);
+            Device!.AddProperty(propertyKey, propertyValue);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using Cyravex.Business.Model;
+
+namespace Cyravex.Business.SelectionTool.Model
+{
+    /// <summary>
+    /// Price of an article, given per PriceQuantity units in the given currency.
+    /// </summary>
+    public class CommercialData
+    {
+        public CommercialData(string mlfb, string currency, string description, double price, int priceQuantity)
+        {
+            Currency = currency;
+            Description = description;
+            Mlfb = mlfb;
+            Price = price;
+            PriceQuantity = priceQuantity;
+        }
+
+        /// <summary>
+        /// Throws NullReferenceException for a null article, because article.Mlfb is read before
+        /// the body runs.
+        /// </summary>
+        public CommercialData(IArticle article, string currency, string description, double price, int priceQuantity)
+            : this(article.Mlfb, currency, description, price, priceQuantity)
+        {
+            Article = article;
+        }
+
+        public IArticle Article { get; private set; }
+        public string Currency { get; private set; }
+        public string Description { get; private set; }
+        public string Mlfb { get; private set; }
+        public double Price { get; set; }
+        public int PriceQuantity { get; private set; }
+
+
+        public CommercialData Clone(IArticle article)
+        {
+            if (article == null)
+            {
+                throw new ArgumentNullException("article");
+            }
+
+            // The clone may only be attached to an article with the same Mlfb.
+            if (Mlfb != article.Mlfb)
+            {
+                throw new Exception("The article can not be used with the mlfb.");
+            }
+
+            return new CommercialData(article, Currency, Description, Price, PriceQuantity);
+        }
+
+        /// <summary>
+        /// Total for exportQuantity units, rounded up to cents unless PriceQuantity is 1. Example:
+        /// price 12.341 per 10 and quantity 3 gives 37.023 / 10 = 3.7023, rounded up to 3.71.
+        /// </summary>
+        public double GetPrice(int exportQuantity)
+        {
+            var usePrice = Price * exportQuantity;
+
+            // With a per-unit price the product is returned unrounded.
+            if (PriceQuantity == 1)
+            {
+                return usePrice;
+            }
+            // Per 100 the product is rounded up before dividing, which amounts to rounding up to
+            // cents. Example: 2.501 × 4 = 10.004, rounded up to 11, gives 0.11.
+            if (PriceQuantity == 100)
+            {
+                return Math.Ceiling(usePrice) / 100;
+            }
+            return RoundUpToTwoDigits(usePrice / PriceQuantity);
+        }
+
+        /// <summary>
+        /// Always rounds toward positive infinity. Example: 1.231 becomes 1.24, and 1.23 stays 1.23
+        /// unless floating error nudges it upward.
+        /// </summary>
+        private static double RoundUpToTwoDigits(double value)
+        {
+            return Math.Ceiling(value * 100) / 100;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Cyravex.Business.SelectionTool.Model;
+
+namespace Cyravex.Business.SelectionTool.Plugin
+{
+    public interface IMotionControlAxisAccessor
+    {
+        /// <summary>
+        /// Returns the number of axes of the given type connected to the device.
+        /// </summary>
+        int GetConnectedAxesCount(Device device, string axisType);
+    }
+}

@@ -1,0 +1,39 @@
+using Cyravex.Business.SelectionTool.Model;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace Cyravex.Business.SelectionTool.Services
+{
+    public interface IDecisionGraphEvaluationService
+    {
+        /// <summary>
+        /// Identifiables left after the graph's filters for the culture.
+        /// </summary>
+        IEnumerable<string> GetFilteredIdentifiables(IDecisionGraph decisionGraph, CultureInfo currentCulture);
+
+        /// <summary>
+        /// Counts how many identifiables match one option.
+        /// </summary>
+        int GetCountOfIdentifiablesForOption(IEnumerable<string> identifiables, SelectionOption selectionOption,
+        IDecisionGraph decisionGraph, CultureInfo currentCulture);
+
+        IEnumerable<string> GetFilterProperties(IDecisionGraph decisionGraph);
+
+        /// <summary>
+        /// Applies the option copies and returns a graph.
+        /// </summary>
+        IDecisionGraph ExecuteSelectionOptionCopies(IDecisionGraph decisionGraph);
+
+        /// <summary>
+        /// Also reports through out whether only one device type is present.
+        /// </summary>
+        IEnumerable<string> GetIdentifiables(IDecisionGraph decisionGraph, DeviceFamily currentDeviceFamily, out bool isSingleDeviceType);
+
+        /// <summary>
+        /// Builds a solution graph from the decision graph; the single-type flag comes from
+        /// GetIdentifiables.
+        /// </summary>
+        ISolutionGraph CreateSubGraph(IDecisionGraph decisionGraph, CultureInfo currentCulture,
+            bool isSingleDeviceType);
+    }
+}

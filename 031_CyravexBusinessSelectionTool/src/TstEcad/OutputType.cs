@@ -1,0 +1,11 @@
+namespace Cyravex.Business.SelectionTool.TstEcad
+{
+    public enum OutputType
+    {
+        /// <summary>
+        /// Default value of the enum, so an unset output type reads as Undefined.
+        /// </summary>
+        Undefined,
+        QuadatoPageMacro
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cyravex.SelectionTool.Program.Solution.RulePrototype;
+
+/// <summary>
+/// Runs one evaluation pass.
+/// </summary>
+internal interface IEngine
+{
+    void Run();
+}

@@ -1,0 +1,30 @@
+using Cyravex.Rule;
+
+// ReSharper disable once CheckNamespace
+
+namespace Cyravex.SelectionTool.Program.Solution.RulePrototype;
+
+/// <summary>
+/// Exposes a prototype message as a rule that can be corrected but not acknowledged.
+/// </summary>
+internal class ViolationsRuleWithCorrectionWrapper : ViolationsRuleWrapper,
+    IRuleConstraintViolationCorrection
+{
+    private readonly Business.SelectionTool.RulePrototype.IRectifier? _rectifier;
+    private readonly Business.SelectionTool.RulePrototype.IMessage _message;
+    private readonly Business.SelectionTool.Model.ISolutionGraph _solutionGraph;
+
+    public ViolationsRuleWithCorrectionWrapper(Business.SelectionTool.RulePrototype.IMessage message, Business.SelectionTool.RulePrototype.IRectifier? rectifier,
+        Business.SelectionTool.Model.ISolutionGraph solutionGraph) : base(message)
+    {
+            _rectifier = rectifier;
+            _solutionGraph = solutionGraph;
+            _message = message;
+        }
+
+    public bool Correct(RuleConstraintViolation violation)
+    {
+            // Returns false when no rectifier was given; the violation argument is not used.
+            return _rectifier?.Correct(_message, _solutionGraph) ?? false;
+        }
+}

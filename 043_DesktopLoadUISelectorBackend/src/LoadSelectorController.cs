@@ -1,0 +1,39 @@
+using System;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+
+namespace Desktop.Load.UI.SelectorBackend;
+
+public class LoadSelectorController : IController
+{
+    private readonly ILoadAdapter _loadAdapter;
+
+    public LoadSelectorController(ILoadAdapter loadAdapter)
+    {
+        _loadAdapter = loadAdapter;
+    }
+
+    public void CreateDevice(Guid deviceTypeId, MechanicalSystemDefinition definition, bool hasTraversingProfile)
+    {
+        // Without a traversing profile the adapter is told to always create a new device; only a
+        // traversing profile switches this to merging with compatible devices.
+        var createDeviceOptions = CreateDeviceOptions.AlwaysCreateDevice;
+        if (hasTraversingProfile)
+        {
+            createDeviceOptions = CreateDeviceOptions.MergeCompatibleDevices;
+        }
+        _loadAdapter.CreateOrDeleteLoadDevice(deviceTypeId, definition, createDeviceOptions);
+    }
+
+    /// <summary>
+    /// Initialize and Deinitialize are intentionally empty lifecycle hooks required by IController.
+    /// </summary>
+    public void Initialize()
+    {
+    }
+
+    public void Deinitialize()
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Cyravex.Design.NetCore.InterpretedBy;
+using Cyravex.Design.NetCore.Terminal;
+
+namespace Cyravex.Graph.GraphPathValues
+{
+    /// <summary>
+    /// Base for interpreter terms. Input records the last context given to Interpret so it can be
+    /// read afterwards.
+    /// </summary>
+    public abstract class TerminalTerm<TIn, TOut> : ITerminalTerm<TIn, TOut>, IInterpreterContext<TIn>
+    {
+        public abstract TOut Interpret(TIn context);
+
+        public TIn Input { get; protected set; }
+    }
+}

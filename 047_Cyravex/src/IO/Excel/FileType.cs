@@ -1,0 +1,12 @@
+namespace Cyravex.IO.Excel
+{
+    public enum FileType
+    {
+        /// <summary>
+        /// Source or target format: CSV, Excel file or Excel stream.
+        /// </summary>
+        Csv,
+        Excel,
+        ExcelStream,
+    }
+}

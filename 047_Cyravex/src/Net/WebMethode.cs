@@ -1,0 +1,11 @@
+namespace Cyravex.Net
+{
+    public enum WebMethode
+    {
+        /// <summary>
+        /// HTTP methods in use: GET and POST.
+        /// </summary>
+        Get,
+        Post,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Cyravex.Rule.Fact
+{
+    using JustinCredible.Rules.Abstractions;
+
+    /// <summary>
+    /// An implementation of a fact interface that asserts when all conditions of 
+    /// a rule are evauluated without interruption.
+    /// </summary>
+    /// <typeparam name="T">A rule type.</typeparam>
+    public interface IRuleConditionCompletedFact<T> : IFact where T : IRule
+    {
+    }
+}

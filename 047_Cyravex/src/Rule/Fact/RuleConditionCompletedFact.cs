@@ -1,0 +1,11 @@
+namespace Cyravex.Rule.Fact
+{
+    using JustinCredible.Rules.Abstractions;
+
+    /// <summary>
+    /// Marker fact with no data; only its type arguments carry meaning.
+    /// </summary>
+    public class RuleConditionCompletedFact<T> : IRuleConditionCompletedFact<T> where T : IRule
+    {
+    }
+}

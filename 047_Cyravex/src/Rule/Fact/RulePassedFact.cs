@@ -1,0 +1,12 @@
+namespace Cyravex.Rule.Fact
+{
+    using JustinCredible.Rules.Abstractions;
+
+    /// <summary>
+    /// An implementation of a fact interface.
+    /// </summary>
+    /// <typeparam name="T">A rule type.</typeparam>
+    public class RulePassedFact<T> : IRulePassedFact<T> where T : IRule
+    {
+    }
+}

@@ -1,0 +1,25 @@
+namespace Cyravex.Aml.Apc.Common;
+
+/// <summary>
+/// IModelInitializer provides API to the project tree from a decoded AutomationML file.
+/// </summary>
+public interface IModelInitializer
+{
+    /// <summary>
+    /// Returns null when no project tree could be built.
+    /// </summary>
+    IAutomationProjectTree? GetAutomationProject();
+}
+
+public enum ApcVersion
+{
+    V100,
+    V110,
+    V120,
+    V130,
+    V140,
+    /// <summary>
+    /// Kept at the largest value so it sorts after every known version.
+    /// </summary>
+    Unknown = int.MaxValue
+}

@@ -1,0 +1,11 @@
+using V100 = Cyravex.Aml.Apc.V100.Interface;
+
+namespace Cyravex.Aml.Apc.V120.Interface;
+
+/// <summary>
+/// The version 1.2 device adds Manufacturer.
+/// </summary>
+public interface IDevice : V100.IDevice
+{
+    string? Manufacturer { get; set; }
+}

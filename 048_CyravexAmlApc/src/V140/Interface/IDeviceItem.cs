@@ -1,0 +1,15 @@
+using System;
+
+namespace Cyravex.Aml.Apc.V140.Interface
+{
+    /// <summary>
+    /// Same members as V130, declared separately so each version keeps its own contract.
+    /// </summary>
+    public interface IDeviceItem : V100.Interface.IDeviceItem
+    {
+        bool? DeviceItemTypeCustomized { get; set; }
+        DateTime? InstallationDate { get; set; }
+        string Manufacturer { get; set; }
+        string ProductDesignationIec { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Cyravex.Shared.Units;
+
+namespace Cyravex.Plugin.DeviceCreation.Dalrilin.Contactor;
+
+/// <summary>
+/// DC-3 current at 24 V with one current path.
+/// </summary>
+public class CurrentIecDc3At24V1CurrentPathPropertyInfo : CurrentPropertyInfo
+{
+    public CurrentIecDc3At24V1CurrentPathPropertyInfo(ValueWithUnit value, IList<ValueWithUnit>? availableValues = null) : base(value, availableValues)
+    {
+    }
+
+    /// <summary>
+    /// The key ends in "_1Bahn", matching "1CurrentPath" in the class name.
+    /// </summary>
+    internal override string Id => "MainArticleSelection.CurrentIEC_DC3_24V_1Bahn";
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Cyravex.Shared.Units;
+
+namespace Cyravex.Plugin.DeviceCreation.Dalrilin.MotorStarterProtector
+{
+	/// <summary>
+	/// IEC AC-3 motor power at 690 V; the unit comes from PowerIecPropertyInfo.
+	/// </summary>
+	public class PowerIecAc3At690VPropertyInfo : PowerIecPropertyInfo
+	{
+		public PowerIecAc3At690VPropertyInfo(ValueWithUnit value, IList<ValueWithUnit> availableValues = null) : base(value, availableValues)
+		{
+		}
+
+		internal override string Id => "MainArticleSelection.PowerIEC_AC3_690V";
+	}
+}

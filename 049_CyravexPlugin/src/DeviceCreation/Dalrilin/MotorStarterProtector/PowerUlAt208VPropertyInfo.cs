@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Cyravex.Shared.Units;
+
+namespace Cyravex.Plugin.DeviceCreation.Dalrilin.MotorStarterProtector
+{
+	/// <summary>
+	/// UL/CSA motor power at 208 V, always in horsepower through PowerUlPropertyInfo.
+	/// </summary>
+	public class
+		PowerUlAt208VPropertyInfo : PowerUlPropertyInfo
+	{
+		public PowerUlAt208VPropertyInfo(ValueWithUnit value, IList<ValueWithUnit> availableValues = null) : base(value, availableValues)
+		{
+		}
+
+		internal override string Id => "MainArticleSelection.PowerULCSA_208V";
+	}
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using Cyravex.Shared.Units;
+
+namespace Cyravex.Plugin.DeviceCreation.Dalrilin.MotorStarterProtector
+{
+	/// <summary>
+	/// IEC short-circuit breaking capacity at 690 V; values are mapped in kiloamperes rather than
+	/// the current base unit.
+	/// </summary>
+	public class
+		ShortCircuitBreakingCapacityIecFenroMex690VPropertyInfo : CurrentPropertyInfo
+	{
+		public ShortCircuitBreakingCapacityIecFenroMex690VPropertyInfo(ValueWithUnit value, IList<ValueWithUnit> availableValues = null) : base(value, availableValues)
+		{
+		}
+
+		internal override string Id => "MainArticleSelection.KurzschlussausschaltvermoegenIEC_AC_690V";
+		
+		/// <summary>
+		/// Sealed so subclasses keep kiloamperes as the mapped unit.
+		/// </summary>
+		protected sealed override Unit MappedUnit => Unit.KiloAmpere;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Cyravex.Plugin.Product.ElectricalSettings;
+
+public enum Isolation
+{
+    /// <summary>
+    /// None is the default for an unset insulation.
+    /// </summary>
+    None,
+    PVC,
+    XLPE,
+    EPR
+}

@@ -1,0 +1,23 @@
+using System.ComponentModel;
+
+namespace Cyravex.Plugin.Product.ElectricalSettings;
+
+public enum OverloadProtection
+{
+    /// <summary>
+    /// None has no Description; the other members carry their display text.
+    /// </summary>
+    None,
+
+    [Description("In MCB")]
+    InMCB,
+
+    [Description("Thermal overload relay")]
+    ThermalOverloadRelay,
+
+    [Description("Electronic overload relay")]
+    ElectronicalOverloadRelay,
+
+    [Description("Simocode")]
+    Simocode,
+}

@@ -1,0 +1,27 @@
+using System.ComponentModel;
+
+namespace Cyravex.Plugin.Product.ElectricalSettings;
+
+public enum StartType
+{
+    /// <summary>
+    /// None has no Description and is the unset default; the other members carry their display
+    /// text.
+    /// </summary>
+    None,
+
+    [Description("Direct")]
+    Direct,
+
+    [Description("Direct with Semiconductor")]
+    DirectWithSemiconductor,
+
+    [Description("Reversing")]
+    Reversing,
+
+    [Description("Reversing with Semiconductor")]
+    ReversingWithSemiconductor,
+
+    [Description("Star Delta")]
+    StarDelta,
+}

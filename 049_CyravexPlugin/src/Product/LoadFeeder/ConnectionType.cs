@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Cyravex.Plugin.Product.LoadFeeder;
+
+public enum ConnectionType
+{
+    /// <summary>
+    /// None has no Description; the other members carry their display text.
+    /// </summary>
+    None,
+
+    [Description("Spring-loaded terminal")]
+    SpringTypeTerminal,
+
+    [Description("Screw-type terminal")]
+    ScrewTerminal,
+}

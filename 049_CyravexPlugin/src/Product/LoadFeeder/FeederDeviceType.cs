@@ -1,0 +1,16 @@
+namespace Cyravex.Plugin.Product.LoadFeeder;
+
+public enum FeederDeviceType
+{
+    /// <summary>
+    /// None is the default for an unset device type.
+    /// </summary>
+    None,
+    Fuse,
+    CircuitBreaker,
+    CircuitBreakerWithOverloadProtection,
+    OverloadRelay,
+    Contactor,
+    SemiconductorContactor,
+    Softstarter
+}

@@ -1,0 +1,17 @@
+namespace Cyravex.Plugin.Product.LoadFeeder;
+
+[PublicAPI]
+public enum FeederRole
+{
+    /// <summary>
+    /// None is the default; the others are the roles passed to GetFeederDevices.
+    /// </summary>
+    None,
+    MainContactor,
+    DeltaContactor,
+    LineContactor,
+    StarContactor,
+    Limiter,
+    MotorstarterProtector,
+    OverloadRelay,
+}

@@ -1,0 +1,12 @@
+namespace Cyravex.Plugin.Product.LoadFeeder;
+
+public enum Isolation
+{
+    /// <summary>
+    /// Same members as the ElectricalSettings Isolation enum.
+    /// </summary>
+    None,
+    PVC,
+    XLPE,
+    EPR
+}

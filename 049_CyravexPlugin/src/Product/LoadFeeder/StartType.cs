@@ -1,0 +1,26 @@
+using System.ComponentModel;
+
+namespace Cyravex.Plugin.Product.LoadFeeder;
+
+public enum StartType
+{
+    /// <summary>
+    /// None has no Description and is the unset default; the other members carry display text.
+    /// </summary>
+    None,
+
+    [Description("Direct")]
+    Direct,
+
+    [Description("Direct with Semiconductor")]
+    DirectWithSemiconductor,
+
+    [Description("Reversing")]
+    Reversing,
+
+    [Description("Reversing with Semiconductor")]
+    ReversingWithSemiconductor,
+
+    [Description("Star Delta")]
+    StarDelta,
+}

@@ -1,0 +1,13 @@
+namespace Cyravex.Plugin.Product.LoadFeeder;
+
+public enum SystemConfiguration
+{
+    /// <summary>
+    /// Same members as IecSystemConfiguration, with None as default.
+    /// </summary>
+    None,
+    TN_S,
+    TN_C,
+    TT,
+    IT,
+}

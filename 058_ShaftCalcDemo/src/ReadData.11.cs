@@ -1,0 +1,14 @@
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+
+using s_al = HydraShaftCalcInterfaces.AlvisDataSpecifications;
+using HydraShaftCalcInterfaces;
+
+namespace ShaftCalcDemo
+{
+    public partial class ReadData
+    {
+
+    }
+}

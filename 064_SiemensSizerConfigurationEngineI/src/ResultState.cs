@@ -1,0 +1,16 @@
+namespace Siemens.Sizer.ConfigurationEngineInterface
+{
+    /// <summary>
+    /// Ordered by severity, from Ok through Warning to Error.
+    /// </summary>
+    public enum ResultState
+    {
+        Ok,
+        /// <summary>
+        /// The order number can still be delivered despite an option restriction; Error means it
+        /// cannot be delivered.
+        /// </summary>
+        Warning,
+        Error,
+    }
+}

@@ -1,0 +1,19 @@
+using System.Text.Json;
+
+using Cyravex.SelectionTool.Platform.FeatureFlags.Expressions;
+
+namespace Cyravex.SelectionTool.Platform.FeatureFlags.Serialization;
+
+public class ListOfFeatureConditionsConverter : SimpleListOfConverter<FeatureConditions>
+{
+    protected override JsonSerializerOptions GetOptions()
+    {
+        return new JsonSerializerOptions
+        {
+            Converters =
+            {
+                new FeatureConditionsConverter()
+            }
+        };
+    }
+}

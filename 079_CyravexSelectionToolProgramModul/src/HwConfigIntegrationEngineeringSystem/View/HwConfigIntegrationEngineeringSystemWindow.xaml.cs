@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Cyravex.SelectionTool.Program.Modules.HwConfigIntegrationEngineeringSystem.View
+{
+    public partial class HwConfigIntegrationEngineeringSystemWindow : Window
+    {
+
+        /// <summary>
+        /// Builds the dialog window from its XAML; its content comes from the view model passed to
+        /// the dialog service.
+        /// </summary>
+        public HwConfigIntegrationEngineeringSystemWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using Cyravex.Portal.ClientServer.Shared.Download;
+using Cyravex.SelectionTool.Business.SelectionTool.Specific;
+using Cyravex.SelectionTool.Business.SelectionTool.Specific.Project;
+using Cyravex.SelectionTool.Program.Navigation.FileDownload.States;
+using Microsoft.Practices.Prism.Regions;
+
+namespace Cyravex.SelectionTool.Program.Navigation.SideBars.Views
+{
+  /// <summary>
+  /// Interaction logic for RightSideBarView.xaml
+  /// </summary>
+  public partial class RightSideBarView : UserControl
+  {
+    public RightSideBarView()
+    {
+      // InitializeComponent builds the elements declared in RightSideBarView.xaml; code that reads
+      // named controls must run after this call.
+      this.InitializeComponent();
+    }
+  }
+}

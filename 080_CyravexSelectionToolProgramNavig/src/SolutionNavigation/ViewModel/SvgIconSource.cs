@@ -1,0 +1,21 @@
+using System.Windows;
+
+namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
+{
+    using Cyravex.SharedModel;
+
+    /// <summary>
+    /// Resolves the resource whenever the icon is read. FindResource throws if the name is not
+    /// found.
+    /// </summary>
+    public class SvgIconSource(string resourceName) : IconSource
+    {
+        public override object Icon
+        {
+            get
+            {
+                return Application.Current.FindResource(resourceName);
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Siemens.Dalrilin.CPD.Common
+{
+    /// <summary>
+    /// Flags are combined. Ok is zero, so only an exact comparison with Ok shows that no failure
+    /// bit is set.
+    /// </summary>
+    [Flags]
+    public enum CalculationStatus
+    {
+        Ok = 0x00,
+        NotSupported = 0x01,
+        MissingCurveData = 0x02,
+        CalculationFailed = 0x04
+    }
+}

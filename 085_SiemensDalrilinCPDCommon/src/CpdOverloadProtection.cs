@@ -1,0 +1,37 @@
+namespace Siemens.Dalrilin.CPD.Common;
+
+using System.ComponentModel;
+
+/// <summary>
+/// With UseDescription the Description string is used for translation instead of the member name.
+/// </summary>
+[TranslatedEnum(UseDescription = true)]
+public enum CpdOverloadProtection
+{
+    [Description("None")]
+    None,
+
+    [Description("InMCB")]
+    InMCB,
+
+    [Description("Cpd_ThermalOverloadRelay")]
+    ThermalOverloadRelay,
+
+    [Description("ElectronicalOverloadRelay")]
+    ElectronicalOverloadRelay,
+
+    /// <summary>
+    /// SimocodePro has no Description and is marked as needing no translation.
+    /// </summary>
+    [NotRequiresTranslation]
+    SimocodePro,
+
+    [Description("Cpd_SimocodeProV")]
+    SimocodeProV,
+
+    [Description("Cpd_SimocodeProS")]
+    SimocodeProS,
+
+    [Description("InMotorStarter")]
+    InMotorStarter,
+}

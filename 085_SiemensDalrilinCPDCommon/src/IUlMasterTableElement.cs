@@ -1,0 +1,24 @@
+using Siemens.Dalrilin.CableDimensioning.Common.Ul;
+
+namespace Siemens.Dalrilin.CPD.Common
+{
+    /// <summary>
+    /// One row of the UL assignment table holding rated currents for each fuse class.
+    /// </summary>
+    public interface IUlMasterTableElement
+    {
+        double FuseJRatedCurrent { get; set; }
+        double FuseCCRatedCurrent { get; set; }
+        double FuseLRatedCurrent { get; set; }
+        double FuseRK1RatedCurrent { get; set; }
+        double FuseRK5RatedCurrent { get; set; }
+        double FuseK5RatedCurrent { get; set; }
+        /// <summary>
+        /// Read-only and placed beside the class ratings, so it reads as a value derived from them.
+        /// </summary>
+        double FuseRatedCurrent { get; }
+        FuseOperatingClass FuseOperatingClass { get; }
+        int ShortCircuitCurrentRating { get; }
+        CpdCoordinationType CoordinationType { get; }
+    }
+}

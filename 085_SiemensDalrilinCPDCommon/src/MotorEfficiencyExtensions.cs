@@ -1,0 +1,19 @@
+using Cyravex.Plugin.Product.ElectricalSettings;
+
+namespace Siemens.Dalrilin.CPD.Common
+{
+    public static class MotorEfficiencyExtensions
+    {
+        public static string GetEfficiencyText(this MotorEfficiencyClass motorEfficiency)
+        {
+            // IE1 and IE2 share one display text; any other class gives an empty string.
+            return motorEfficiency switch
+            {
+                MotorEfficiencyClass.IE1 or MotorEfficiencyClass.IE2 => "IE1/IE2",
+                MotorEfficiencyClass.IE3 => "IE3",
+                MotorEfficiencyClass.IE4 => "IE4",
+                _ => ""
+            };
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Cyravex.Plugin.Product.LoadFeeder;
+
+namespace Siemens.Dalrilin.CPD.DeviceSelection
+{
+    /// <summary>
+    /// Maps a fixed control circuit voltage to an inclusive range; a value not listed leaves Lower
+    /// and Upper at 0 and IsDC false.
+    /// </summary>
+    public class CpdControlCircuitVoltage
+    {
+        public double Lower { get; private set; }
+
+        public double Upper { get; private set; }
+
+        public bool IsDC { get; private set; }
+
+        public CpdControlCircuitVoltage(ControlCircuitVoltage ccVoltage)
+        {
+            switch (ccVoltage)
+            {
+                case ControlCircuitVoltage.ACV110V: Lower = 110; Upper = 110; IsDC = false; break;
+                // 220 V nominal covers 220 to 240 V, and 380 V nominal covers 340 to 420 V.
+                case ControlCircuitVoltage.ACV220V: Lower = 220; Upper = 240; IsDC = false; break;
+                case ControlCircuitVoltage.ACV380V: Lower = 340; Upper = 420; IsDC = false; break;
+                case ControlCircuitVoltage.DCV24V:  Lower = 24;  Upper = 24;  IsDC = true;  break;
+                case ControlCircuitVoltage.DCV48V:  Lower = 48;  Upper = 48;  IsDC = true;  break;
+            }
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.PmdDataLib.Common;
+using Siemens.Dalrilin.PmdDataLib.Query;
+
+namespace Siemens.Dalrilin.CPD.DeviceSelection
+{
+	//
+	// Summary:
+	//     Filter to handle IEC FeederOC device selection (3NA, 3RV1, 3RV2, 5SU)
+	public class IecBase5SUFilter : Base5SUFilter
+	{
+		//----------------------------------------------------------------------------------------------------
+		public override IList<IDeviceFilterResult> SelectDevice(
+		BaseInputArgs inputArgs,
+		IList<string> mlfbSearchSpace,
+		CultureInfo culture,
+		out DeviceFilterLog filterLog,
+		out IList<string> mlfbResults)
+		{
+			if (inputArgs == null || inputArgs.RatedCurrent <= 0.0)
+				throw new ArgumentException("RatedCurrent is missing");
+
+			// configure MLFB search space
+			List<IDeviceFilterResult> results = new List<IDeviceFilterResult>();
+			mlfbResults = new List<string>();
+
+			filterLog = new DeviceFilterLog(PmdProductGroup.ResidualCurrentDevices, culture);
+
+			// Only power socket input args are handled; other types return an empty result.
+			if (inputArgs is PowerSocketFilterInputArgs args)
+			{
+				if (mlfbSearchSpace != null)
+					MlfbHandler.SearchSpace = mlfbSearchSpace;
+				else
+				{
+					// 5SU and 5SV patterns are merged because each Set call replaces SearchSpace.
+					MlfbHandler.Set(Services, "^5SU.........$");
+					List<string> searchSpace = new List<string>(MlfbHandler.SearchSpace);
+
+					MlfbHandler.Set(Services, "^5SV.........$");
+					searchSpace.AddRange(MlfbHandler.SearchSpace);
+					MlfbHandler.SearchSpace = searchSpace;
+				}
+
+				mlfbResults = SelectProtectionDevice(args, culture, out filterLog);
+
+				if (mlfbResults != null)
+				{
+					foreach (var mlfb in mlfbResults)
+					{
+						IDeviceFilterResult result = CreateResult(mlfb, inputArgs);
+						results.Add(result);
+					}
+				}
+			}
+			return results;
+		}
+
+		//----------------------------------------------------------------------------------------------------
+		public override IDeviceFilterResult CreateResult(string mlfb, BaseInputArgs inputArgs)
+		{
+			if (inputArgs is not PowerSocketFilterInputArgs args)
+				throw new ArgumentException($"inputArg has wrong type {inputArgs?.GetType()}");
+
+			return new Base5SUFilterResult(mlfb, args.TemperatureInsidePanel);
+		}
+
+		//----------------------------------------------------------------------------------------------------
+		public override IFilterResult CreateContextResult(BaseInputArgs inputArgs)
+		{
+			return new IecFeederFilterResult(inputArgs);
+		}
+
+		//----------------------------------------------------------------------------------------------------
+		protected virtual IList<string> SelectProtectionDevice(PowerSocketFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
+		{
+			IList<string> mlfbs = new List<string>();
+			filterLog = new DeviceFilterLog(PmdProductGroup.ResidualCurrentDevices, culture);
+
+			// Only IEC inputs with a positive voltage and protection device type value 400 are
+			// filtered; anything else returns an empty list.
+			if (inputArgs != null && inputArgs.Standard == NetStandard.IEC && inputArgs.Voltage > 0 && (int)inputArgs.ProtectionDeviceType == 400)
+			{
+				// Existing filters are kept rather than reset, so criteria already present on the
+				// handler stay in effect.
+				if (FilterHandler.Filters == null)
+				{
+					FilterHandler.Filters = new List<IFilterCriteria>();
+				}
+
+				FilterHandler.AddEnum(PmdName.ResidualCurrentDevice_TypeOfRCD, PmdCompareCondition.Equal, inputArgs.ResidualCurrentTypeRcbo);
+
+				// A tripping class that is not a TrippingCharacteristicClass throws instead of
+				// being logged.
+				if (inputArgs.TrippingClass is TrippingCharacteristicClass curve)
+				{
+					FilterHandler.AddEnum(PmdName.TrippingCharacteristicClass, PmdCompareCondition.Equal, curve);
+				}
+				else
+				{
+					throw new InvalidOperationException("unknown TrippingClass for 5SU:" + inputArgs.TrippingClass);
+				}
+
+
+				FilterHandler.AddEnum(PmdName.SwitchPoles_Poles, PmdCompareCondition.Equal, inputArgs.Poles);
+
+				//ambient temperature
+				PmdName ratedCurrentPmd = m_DeviceData5SU.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
+				if (ratedCurrentPmd == PmdName.NONE)
+				{
+					filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "5SU", inputArgs.TemperatureInsidePanel);
+				}
+				// Added even when the attribute is NONE, but then the logged failure blocks the
+				// search.
+				FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
+
+				if (inputArgs.Poles == Poles.Feeder1_1AC || inputArgs.Poles == Poles.Feeder2AC)
+				{
+					// special case: L - PE measurement in TN-S networks
+					int ratedOperationalVoltage = (int)((int)inputArgs.Voltage / Math.Sqrt(3.0));
+					FilterHandler.AddInt(PmdName.ElectricalData_MaxRatedOperationalVoltageGeneral, PmdCompareCondition.GreaterOrEqual, ratedOperationalVoltage);
+
+					// Single-phase arrangements are checked against the single-pole short-circuit
+					// current instead of the three-pole one.
+					FilterHandler.AddInt(PmdName.BreakingCapacity_ConditionalShortCircuitCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
+				}
+				else
+				{
+					FilterHandler.AddInt(PmdName.ElectricalData_MaxRatedOperationalVoltageGeneral, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+					FilterHandler.AddInt(PmdName.BreakingCapacity_ConditionalShortCircuitCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+				}
+
+				FilterHandler.AddInt(PmdName.SwitchBlock_Application_AmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+
+
+				//filter RcboAccessories (EP: Bauform)
+				FilterHandler.AddEnum(PmdName.Rcbo_ArrangementType, PmdCompareCondition.NotContains, new List<Enum> { ProductVariantRcbo.PluggableWithLoadSide, ProductVariantRcbo.PluggableWithLineSide });
+
+				// search for mlfbs if all filters could be applied successfully (=> no internal errors)
+				if (!filterLog.FailureReasons.HasFailureReason)
+				{
+					mlfbs = SelectMlfbs(ref filterLog, culture);
+				}
+			}
+			return mlfbs;
+		}
+	}
+}

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Globalization;
+using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.PmdDataLib.Common;
+
+namespace Siemens.Dalrilin.CPD.DeviceSelection;
+
+public class PowerSocketFilterInputArgs : FeederDeviceFilterInputArgs
+{
+    public ResidualCurrentTypeRcbo ResidualCurrentTypeRcbo { get; set; }
+}
+
+public class IecPowerSocket5SUFilter : IecBase5SUFilter
+{
+    public const double MaxCurrentPowerSocket5TE = 16.0;
+    /// <summary>
+    /// Power sockets must use devices with a 30 mA residual current rating.
+    /// </summary>
+    public const double FaultCurrentForPowerSockets = 0.03;
+    public const int MinIcnForIcn = 6000;
+
+    protected override IList<string> SelectProtectionDevice(PowerSocketFilterInputArgs inputArgs,
+                                                            CultureInfo culture,
+                                                            out DeviceFilterLog filterLog)
+    {
+        IList<string> availableMlfbs = new List<string>();
+        filterLog = new DeviceFilterLog(PmdProductGroup.PowerSocket, culture);
+
+        if (inputArgs is not null)
+        {
+            // Tripping classes other than B or C, and residual current types other than AC or
+            // universal, return an empty list without a logged reason.
+            if (inputArgs.TrippingClass == TrippingCharacteristicClass.B ||
+                inputArgs.TrippingClass == TrippingCharacteristicClass.C)
+            {
+                if (inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.Ac ||
+                    inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.Universal)
+                {
+                    // Replaces any filters left from an earlier call, so criteria from one
+                    // selection do not carry into the next.
+                    FilterHandler.Filters = new List<IFilterCriteria>();
+
+                    // Only 400 V is supported; other voltages log a reason and return an empty
+                    // list.
+                    if (inputArgs.Voltage != NetVoltage.Volt400)
+                    {
+                        var voltage = inputArgs.Voltage.EffectiveVoltage;
+                        filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup,
+                                                           "Power sockets",
+                                                           voltage,
+                                                           DeviceData5SY.MaximumVoltageMultiPhase);
+                    }
+                    else
+                    {
+                        FilterHandler.AddInt(PmdName.IcnInKa, PmdCompareCondition.GreaterOrEqual, MinIcnForIcn, optional: false);
+                        FilterHandler.AddDouble(PmdName.DeviceConsumptionIn, PmdCompareCondition.Equal, FaultCurrentForPowerSockets, optional: false);
+                        FilterHandler.AddDouble(PmdName.CurrentInA, PmdCompareCondition.SmallerOrEqual, MaxCurrentPowerSocket5TE, optional: false);
+                        FilterHandler.AddInt(PmdName.TemperatureInsidePanel, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, optional: false);
+
+                        // filterLog is replaced by the one from the base filter, so only that log
+                        // is returned.
+                        availableMlfbs = base.SelectProtectionDevice(inputArgs, culture, out filterLog);
+                    }
+                }
+            }
+        }
+
+        return availableMlfbs;
+    }
+}

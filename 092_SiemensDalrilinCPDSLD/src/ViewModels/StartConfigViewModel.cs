@@ -1,0 +1,21 @@
+using Cyravex.Shared.CommonInterfaces;
+using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
+using Siemens.Dalrilin.CPD.SLD.Common;
+using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Common;
+using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Feeder;
+
+namespace Siemens.Dalrilin.CPD.SLD.ViewModels
+{
+    /// <summary>
+    /// Starter Specific view model for SLD generation
+    /// </summary>
+    internal class StartConfigViewModel : SldConfigViewModel
+    {
+        /// <summary>
+        /// It adds nothing beyond the shared component and connection collections.
+        /// </summary>
+        public StartConfigViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Siemens.Dalrilin.CPD.SLD.Views;
+
+[ExcludeFromCodeCoverage]
+public partial class InformationUlView
+{
+    /// <summary>
+    /// InitializeComponent loads the XAML, which also supplies the base class of this partial.
+    /// </summary>
+    public InformationUlView()
+    {
+        InitializeComponent();
+    }
+}

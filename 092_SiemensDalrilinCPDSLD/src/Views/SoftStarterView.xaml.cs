@@ -1,0 +1,16 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Controls;
+
+namespace Siemens.Dalrilin.CPD.SLD.Views;
+
+[ExcludeFromCodeCoverage]
+public partial class SoftStarterView : UserControl
+{
+    /// <summary>
+    /// InitializeComponent builds the XAML content, and the control has no other setup.
+    /// </summary>
+    public SoftStarterView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,63 @@
+using Siemens.Dalrilin.CurveDataLib.JSON;
+using Siemens.Dalrilin.CurveDataLib.Model;
+using System.Text.Json;
+
+namespace Siemens.Dalrilin.CurveDataLib.JSON
+{
+	/// <summary>
+	/// Reports failure through flags instead of throwing.
+	/// </summary>
+	public class DalrilinJsonWriter
+	{
+		public bool WriteOperationWasSuccessfull
+		{
+			get;
+			private set;
+		}
+
+		public string? ExceptionMessage
+		{
+			get;
+			private set;
+		}
+
+		public void WriteFile(CurveFileModel data, string fullpath)
+		{
+			bool writeOperationWasSuccessfull = true;
+			string? jSON = GetJSON(data);
+			// If serialization failed, the write is skipped yet the flag still reports success;
+			// check ExceptionMessage too.
+			if (!string.IsNullOrEmpty(jSON))
+			{
+				try
+				{
+					File.WriteAllText(fullpath, jSON);
+				}
+				catch (Exception ex)
+				{
+					ExceptionMessage = ex.Message;
+					writeOperationWasSuccessfull = false;
+				}
+			}
+
+			WriteOperationWasSuccessfull = writeOperationWasSuccessfull;
+		}
+
+		public string? GetJSON(CurveFileModel data)
+		{
+			string? result = string.Empty;
+			try
+			{
+				result = JsonSerializer.Serialize(data, DalrilinJsonOptions.Options);
+			}
+			catch (Exception ex)
+			{
+				// ExceptionMessage is never cleared, so a message from an earlier call can remain
+				// after a later success.
+				ExceptionMessage = ex.Message;
+			}
+
+			return result;
+		}
+	}
+}

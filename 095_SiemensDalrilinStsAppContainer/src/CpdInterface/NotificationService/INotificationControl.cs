@@ -1,0 +1,12 @@
+using Sts.Engine;
+
+namespace Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService
+{
+    /// <summary>
+    /// Raises a notification from a given value.
+    /// </summary>
+    public interface INotificationControl
+    {
+        public void CreateNotification(NotificationValue value);
+    }
+}

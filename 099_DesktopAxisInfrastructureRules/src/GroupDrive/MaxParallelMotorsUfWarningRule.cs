@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using Desktop.Axis.PlugIn.Types.AxisGroup;
+using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
+using Cyravex.Plugin;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Globalization;
+
+namespace Desktop.Axis.Infrastructure.Rules.GroupDrive
+{
+    /// <summary>
+    /// Class implementation for 'MAX_PARALLEL_MOTORS_UF_WARNING' rule.
+    /// </summary>
+    public class MaxParallelMotorsUfWarningRule : FlagTriggeredRuleWithDescriptionParameterBase
+    {
+        /// <summary>
+        /// Globalization is handed to the base class, which builds the parameterised description.
+        /// </summary>
+        public MaxParallelMotorsUfWarningRule(ISizerGlobalization globalization)
+            : base(globalization) { }
+        
+        public override string Name => "MaxParallelMotorsUfWarningRule";
+
+        public override Guid[] DeviceorGroupTypeGuid => new Guid[] { AxisGroupType.AxisGroupTypeId };
+
+        public override ExtensibleGroupType ExtGroupType => AxisGroupType.GetInstance();
+
+        public override Guid RuleId => Guid.Parse("64708B74-F4E5-4340-A37C-58A5BDAE7B4C");
+
+        /// <summary>
+        /// Triggered by this stored flag, and the string must match the storage property name.
+        /// </summary>
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => new[]
+        {
+            "MaxParallelMotorsUfWarning"
+        };
+
+        protected override CalculationResultType Status => CalculationResultType.WARNING;
+
+        protected override string Title =>
+            "ID_Portfolio_group_drive_validation_against_numberofmotors_title";
+
+        protected override string Description =>
+            "ID_Portfolio_group_drive_validation_numberofmotors_higher_uf";
+
+        /// <summary>
+        /// The value of this property fills the description parameter, so the message shows the U/f
+        /// limit.
+        /// </summary>
+        protected override string DescriptionParameterPropertyName =>
+            "MaxNumberParallelMotorsUf";
+    }
+}

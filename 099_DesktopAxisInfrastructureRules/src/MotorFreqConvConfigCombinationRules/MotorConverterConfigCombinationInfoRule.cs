@@ -1,0 +1,44 @@
+using System;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
+using Desktop.Axis.PlugIn.Types.AxisGroup;
+using Shared.Common.DomainModel.Commons.Enums;
+using Severity = Shared.Common.DomainModel.Commons.Enums.Severity;
+using ValidationState = Shared.Common.Infrastructure.Commons.ValidationState;
+using Shared.Common.Infrastructure.Globalization;
+using Cyravex.Plugin;
+
+namespace Desktop.Axis.Infrastructure.Rules.MotorFreqConvConfigCombinationRules
+{
+    /// <summary>
+    /// Reports only the combination messages whose severity is Info; the result is always of type
+    /// Info, whatever the validation state.
+    /// </summary>
+    public class MotorConverterConfigCombinationInfoRule : MotorConverterConfCombiRuleBase
+    {
+        public override Guid RuleId
+        {
+            get { return Guid.Parse("6c3a96e8-66f1-11e7-9598-0800200c9a66"); }
+        }
+
+        public override string Name
+        {
+            get { return GetType().Name; }
+        }
+
+        public override Severity Severity
+        {
+            get { return Severity.Info; }
+        }
+
+        public MotorConverterConfigCombinationInfoRule(ISizerGlobalization globalization)
+            : base(globalization)
+        {
+        }
+
+        protected override TstCalculationResult GetCustomResult(string message, ValidationState validationState)
+        {            
+                return new TstCalculationResult(Title,message, CalculationResultType.Info);         
+        }
+    }
+}

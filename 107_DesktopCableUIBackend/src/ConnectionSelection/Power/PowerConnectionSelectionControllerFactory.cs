@@ -1,0 +1,69 @@
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
+using Desktop.Cable.UI.Common.ConnectionSelection.Power;
+using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Cable.ApplicationServices.SS_GetPossiblePowerConnectionVariants;
+using Siemens.Sizer.Shared.Cable.Infrastructure.Factories.Interfaces;
+using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using System.Globalization;
+
+namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power;
+
+/// <summary>
+/// Creates the coordinating power connection controller for one axis, handing it the shared
+/// services plus the axis-specific settings provider.
+/// </summary>
+public class PowerConnectionSelectionControllerFactory(
+    ISS_GetPossiblePowerConnectionVariants getPossiblePowerConnectionVariants,
+    ISelectedMotorInfoFactory selectedMotorInfoFactory,
+    ISelectedConverterInfoFactory selectedConverterInfoFactory,
+    ISelectedConverterInfoFactory4DriveSystem selectedConverterInfoFactory4DriveSystem,
+    IPowerConnectionSelectionPreSelectionControllerFactory powerConnectionSelectionPreSelectionControllerFactory,
+    IPowerConnectionSelectionCableControllerFactory powerConnectionSelectionCableControllerFactory,
+    ISizerGlobalization globalization) : IPowerConnectionSelectionControllerFactory
+{
+    /// <summary>
+    /// Each dependency is checked for null when the factory is built, so a missing registration
+    /// fails at construction instead of when a controller is created.
+    /// </summary>
+    private ISS_GetPossiblePowerConnectionVariants GetPossiblePowerConnectionVariants { get; } 
+        = Precondition.IsNotNull(getPossiblePowerConnectionVariants, nameof(getPossiblePowerConnectionVariants));
+
+    private ISelectedMotorInfoFactory SelectedMotorInfoFactory { get; } 
+        = Precondition.IsNotNull(selectedMotorInfoFactory, nameof(selectedMotorInfoFactory));
+
+    private ISelectedConverterInfoFactory SelectedConverterInfoFactory { get; } 
+        = Precondition.IsNotNull(selectedConverterInfoFactory, nameof(selectedConverterInfoFactory));
+    private ISelectedConverterInfoFactory4DriveSystem SelectedConverterInfoFactory4DriveSystem { get; } 
+        = Precondition.IsNotNull(selectedConverterInfoFactory4DriveSystem, nameof(selectedConverterInfoFactory4DriveSystem));
+
+    /// <summary>
+    /// Checked for null but not passed on to the controllers this factory creates.
+    /// </summary>
+    private ISizerGlobalization Globalization { get; } = Precondition.IsNotNull(globalization, nameof(globalization));
+
+    private IPowerConnectionSelectionPreSelectionControllerFactory PowerConnectionSelectionPreSelectionControllerFactory { get; } 
+        = Precondition.IsNotNull(powerConnectionSelectionPreSelectionControllerFactory, nameof(powerConnectionSelectionPreSelectionControllerFactory));
+
+    private IPowerConnectionSelectionCableControllerFactory PowerConnectionSelectionCableControllerFactory { get; } 
+        = Precondition.IsNotNull(powerConnectionSelectionCableControllerFactory, nameof(powerConnectionSelectionCableControllerFactory));
+
+    /// <summary>
+    /// The culture argument is not used; axis and settings provider are passed through unchecked
+    /// and are only null-checked by what uses them later. Each call returns a new controller with
+    /// its own pre-selection and cable controllers.
+    /// </summary>
+    public IPowerConnectionSelectionController<PowerConnectionSelection> Create(IReadOnlyAxis axis, IPowerConnectionSettingsProvider powerConnectionSettingsProvider, CultureInfo cultureInfo)
+    {
+        return new PowerConnectionSelectionController(
+            GetPossiblePowerConnectionVariants,
+            SelectedMotorInfoFactory,
+            SelectedConverterInfoFactory,
+            SelectedConverterInfoFactory4DriveSystem, 
+            PowerConnectionSelectionPreSelectionControllerFactory,
+            PowerConnectionSelectionCableControllerFactory,
+            axis,
+            powerConnectionSettingsProvider);
+    }
+}

@@ -1,0 +1,21 @@
+using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
+using Siemens.Sizer.Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Siemens.Sizer.Shared.Cable.DomainModel;
+using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
+
+namespace Siemens.Sizer.Desktop.Cable.UI.Backend;
+
+public class BrakeCableConnectionPersistedDataProvider : ICableConnectionPersistedDataProvider
+{
+    /// <summary>
+    /// Brake selections are not segmented, so the segmentation type is always the default; length
+    /// and article are read only when a selection is stored, and a null cable counts as nothing
+    /// stored.
+    /// </summary>
+    public PersistedCableSelection GetPersistedCableSelection(bool converterHasCabinetWall, IReadOnlyCable cable)
+    {
+        bool isCableSelectionStored = cable?.IsBrakeConnectionSelectionStored() ?? false;
+
+        return new PersistedCableSelection(converterHasCabinetWall, default(CableSegmentationType), isCableSelectionStored, isCableSelectionStored ? cable.GetBrakeBasicCableMinLength() : null, isCableSelectionStored ? cable.GetBrakeConnectionBasicCableArticle() : null);
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.NumericValue;
+using Siemens.Sizer.Shared.Cable.DomainModel;
+using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+
+namespace Desktop.Cable.UI.Common.ConnectionSelection.Signal
+{
+   /// <summary>
+   /// Signal cables always pass an empty extension-cable text to the base class.
+   /// </summary>
+   public class SignalCable : UiCable
+   {
+      public SignalCable(
+         string orderNumber,
+         string manufacturerName,
+         string description,
+         NumericOutputValue length,
+         string installation,
+         string cores,
+         string connectorMotor,
+         string connectorConverter,
+         bool isTrailable,
+         bool isCableDrum,
+         string relatedConnectionVariantBasicCable,
+         IEnumerable<string> addArticlesPerExtension,
+         string cabinetBushingMountingFlange,
+         PreAssemblingType preAssemblingType,
+         ISizerGlobalization globalization)
+         : base(string.Empty, orderNumber, manufacturerName, description, length, installation, cores, connectorMotor,
+              connectorConverter, isTrailable, isCableDrum, relatedConnectionVariantBasicCable, addArticlesPerExtension,
+              cabinetBushingMountingFlange, preAssemblingType, globalization)
+      {
+      }
+   }
+}

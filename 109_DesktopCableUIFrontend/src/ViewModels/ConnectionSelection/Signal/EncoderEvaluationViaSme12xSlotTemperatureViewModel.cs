@@ -1,0 +1,14 @@
+using System.Runtime.CompilerServices;
+using Siemens.Sizer.Shared.Cable.DomainModel;
+
+namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal;
+
+/// <summary>
+/// Only the type differs from the base SME variant; it marks the temperature slot.
+/// </summary>
+internal class EncoderEvaluationViaSme12xSlotTemperatureViewModel : EncoderEvaluationViaSmeViewModel
+{
+    public EncoderEvaluationViaSme12xSlotTemperatureViewModel(SignalConnectionType signalConnectionType, bool hasEncoderOnMotorSite, string motorDeviceImageId, string smxType, string converterDeviceImageId) : base(signalConnectionType, hasEncoderOnMotorSite, motorDeviceImageId, smxType, converterDeviceImageId)
+    {
+    }
+}

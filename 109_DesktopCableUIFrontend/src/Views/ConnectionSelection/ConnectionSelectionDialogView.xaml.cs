@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Desktop.Cable.UI.Frontend.Views.ConnectionSelection;
+
+/// <summary>
+/// Interaction logic for ConnectionSelectionDialogView.xaml
+/// </summary>
+public partial class ConnectionSelectionDialogView : UserControl
+{
+	/// <summary>
+	/// Holds no code-behind state; content comes from the XAML.
+	/// </summary>
+	public ConnectionSelectionDialogView()
+	{
+		InitializeComponent();
+	}
+
+}

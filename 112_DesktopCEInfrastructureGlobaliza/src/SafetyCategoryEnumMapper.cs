@@ -1,0 +1,22 @@
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using System.Collections.Generic;
+
+namespace Desktop.CE.Infrastructure.Globalization
+{
+    /// <summary>
+    /// Maps each safety category to its localization text key; None maps to an empty key, so it has
+    /// an entry but no text key of its own.
+    /// </summary>
+    public class SafetyCategoryEnumMapper : EnumMapperBase<SafetyCategory>
+    {
+        public SafetyCategoryEnumMapper() : base (new Dictionary<SafetyCategory, string>
+        {
+            { SafetyCategory.STOA, "ID_SafetyCategory_Basic" },
+            { SafetyCategory.STOB, "ID_SafetyCategory_Extended" },
+            { SafetyCategory.STOC, "ID_SafetyCategory_Advanced" },
+            { SafetyCategory.None, string.Empty }
+        })
+        { }
+    }
+}

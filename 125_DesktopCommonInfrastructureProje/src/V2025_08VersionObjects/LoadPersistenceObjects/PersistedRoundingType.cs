@@ -1,0 +1,14 @@
+namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects
+{
+
+    /// <summary>
+    /// To be removed when V 1.1 supported
+    /// </summary>
+    public enum PersistedRoundingType
+    {
+        /// <summary>
+        /// The same values as RoundingType.
+        /// </summary>
+        None, LinearByJerk, LinearByTime
+    }
+}

@@ -1,0 +1,70 @@
+using Siemens.Sizer.Desktop.Common.UI.Backend.DimensionSpecification;
+using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using System;
+
+namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+
+/// <summary>
+///   Factory class, which encapsulates the creation of a
+///   <see cref="SingleSelectWithNewUpdateArticleProvider{T}" /> object.
+/// </summary>
+public class SingleSelectWithNewUpdateArticleProviderFactory
+{
+  #region Properties
+
+  public Controls.SizerPluginPopUpService.ISizerPluginPopUpService PopupService { get; }
+  private ISizerGlobalization                                      Globalization    { get; }
+
+  #endregion
+
+  #region Constructors
+
+  public SingleSelectWithNewUpdateArticleProviderFactory(Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
+                                                        ISizerGlobalization globalization)
+  {
+    PopupService = popupService;
+    Globalization = globalization;
+  }
+
+  #endregion
+
+  #region Public methods
+
+  /// <summary>
+  ///   Create a <see cref="SingleSelectWithNewUpdateArticleProvider{T}" /> provider object or update existing provider.
+  /// </summary>
+  /// <typeparam name="T">A C# enum type.</typeparam>
+  /// <param name="dimSpec">The dimension specification.</param>
+  /// <param name="getTextIdDelegate">A delegate function which converts a C# enum type to a TextId for the UI.</param>
+  /// <param name="provider">The current provider object.</param>
+  /// <returns></returns>
+  public SingleSelectWithNewUpdateArticleProvider<T> CreateOrUpdateSingleSelectDimSpecProvider<T>(
+    SingleSelectWithNewUpdateArticleDimSpec<T> dimSpec, Func<T, string> getTextIdDelegate,
+    SingleSelectWithNewUpdateArticleProvider<T> provider) where T : struct
+  {
+    if (dimSpec is not null)
+    {
+      // The item list is built even when an existing provider is updated, where it goes unused.
+      var itemList = SelectableEnumItemFactory.CreateItemList(dimSpec.ValueList, getTextIdDelegate);
+
+      // Unlike the multi-select factory, an existing provider is never rebuilt, so a changed value
+      // list only refreshes the view model's values, not the provider's ItemList.
+      if (provider is null)
+      {
+        // Provider is initially null -> Create new provider
+        provider = new SingleSelectWithNewUpdateArticleProvider<T>(itemList, dimSpec,
+                                                                  PopupService,
+                                                                  Globalization);
+      }
+      else
+      {
+        // Update provider parameter
+        provider.DimSpecChanged(dimSpec);
+      }
+    }
+
+    return provider;
+  }
+
+  #endregion
+}

@@ -1,0 +1,48 @@
+using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
+using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
+using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Models;
+using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Siemens.Sizer.Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModule;
+using Siemens.Sizer.Shared.Converter.DomainModel.FrequencyConverter;
+
+namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+{
+    public class MotorModuleSumStateController : BaseSumStateController
+    {
+        public MotorModuleSumStateController(IChangeObserver changeObserver, IReadOnlyAxis axis)
+            : base(changeObserver, axis)
+        {
+        }
+
+        public override void Initialize()
+        {
+            var motorModule = Axis.GetMotorModule();
+            if (motorModule != null)
+            {
+                RegisterForDeviceEvents(motorModule);
+            }
+            
+            UpdateCompleteSumStateInformation();
+        }
+
+        /// <summary>
+        /// The state is Ok only when the configuration engine reports Valid. A missing module or
+        /// result, or any other type of result, leaves the state at "no load connection possible".
+        /// </summary>
+        protected override void UpdateCompleteSumStateInformation()
+        {
+            ValidationResult converterState = ValidationResult.RatingNoLoadConnectionPossible;
+            
+            if (Axis?.GetMotorModule()?.GetValidationResult() is ValidateMotorModuleResult validationResult)
+            {
+                converterState = validationResult.ConfigurationEngineResult.State == Siemens.Sizer.ConfigurationEngineInterface.OptionState.Valid ? 
+                    ValidationResult.RatingOk : 
+                    ValidationResult.RatingNoLoadConnectionPossible;
+            }
+
+            var fcDimStatus = new FreqConvDimensioningStatus(); // No specific info needed at the moment.
+            SumStateInformation = new SumStateInformations(converterState, fcDimStatus);
+        }
+    }
+}

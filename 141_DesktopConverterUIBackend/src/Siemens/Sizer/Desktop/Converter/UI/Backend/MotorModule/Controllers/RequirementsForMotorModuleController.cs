@@ -1,0 +1,18 @@
+using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
+using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
+using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
+
+namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+{
+    /// <summary>
+    /// Requirements controller for motor modules; all of its behaviour comes from the base class.
+    /// </summary>
+    public class RequirementsForMotorModuleController : BaseRequirementsController
+    {
+        public RequirementsForMotorModuleController(IChangeObserver changeObserver, IReadOnlyAxis readOnlyAxis, IConverterDataFactory converterDataFactory, IMotorData4ConverterDimensioningFactory motorData4ConverterDimensioningFactory)
+        : base(changeObserver, readOnlyAxis, converterDataFactory, motorData4ConverterDimensioningFactory)
+        {
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Siemens.Sizer.Shared.DCLink.DomainModel;
+using Siemens.Sizer.Shared.DCLink.DomainModel.Arrangement;
+using Siemens.Sizer.Shared.DCLink.DomainModel.Enums;
+
+namespace Desktop.DCLink.Infrastructure.Factories
+{
+	public static class ArrangementItemTypeInfoToIconConverter
+	{
+		/// <summary>
+		/// Maps a type to an icon id. Returns null when no icon matches, and throws for a braking
+		/// module that is neither Booksize nor Chassis.
+		/// </summary>
+		public static string GetImageIdByType(this ArrangementItemTypeInfo typeInfo)
+		{
+			switch (typeInfo.SubType)
+			{
+				case MotorModuleType motorModuleType:
+					switch (motorModuleType)
+					{
+						case MotorModuleType.SMM:
+							return "ID_icon_SMM_white";
+						case MotorModuleType.DMM:
+							return "ID_icon_DMM_white";
+					}
+					// A motor module subtype without its own icon drops through to the main-type
+					// check below.
+					break;
+				case LineModule lineModuleType:
+					switch (lineModuleType)
+					{
+						case LineModule.SLM:
+							return "ID_icon_SLM";
+						case LineModule.ALM:
+							return "ID_icon_ALM";
+						case LineModule.BLM:
+							return "ID_icon_BLM";
+					}
+					break;
+			}
+
+			// Braking modules have no subtype icon, so they are told apart by their construction
+			// type.
+			if (typeInfo.MainType == ArrangementItemType.BrakingModule)
+			{
+				var typeString = typeInfo.TypeOfConstruction switch
+				{
+					TypeOfConstruction.Booksize => "ID_icon_BMB",
+					TypeOfConstruction.Chassis => "ID_icon_BMC",
+					_ => throw new InvalidOperationException($"Missing {nameof(TypeOfConstruction)}."),
+				};
+				return typeString;
+			}
+
+			return null;
+		}
+	}
+}

@@ -1,0 +1,100 @@
+using Shared.Common.DomainModel.Commons.DriveCliq;
+using Shared.Common.DomainModel.Commons.DriveCliq.Dto;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Commons.Extensions;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Desktop.DQ.UI.Backend.CreateMyConfig;
+
+/// <summary>
+/// Works out sensor module numbers. 0 always means that no number applies.
+/// </summary>
+public static class CmcSmHelper
+{
+	/// <summary>
+	/// The motor encoder of a group is number 1. Each measuring system comes after it and after the
+	/// integrated SMC30, if used. Example: motor encoder present, SMC30 used, second DMS at index 1
+	/// gives 2 + 1 + 1 = 4.
+	/// </summary>
+	public static int GetSmNo4Device(DriveCliqEndpoint device, bool isIntegratedSmc30Used, List<DriveCliqEndpoint> endpoints)
+	{
+		if (device == null)
+		{
+			return 0;
+		}
+		if (endpoints == null)
+		{
+			return 0;
+		}
+		if (!device.EndpointDevice.IsSensorModule() && !device.EndpointDevice.IsExternalEncoder())
+		{
+			return 0;
+		}
+		DriveCliqEndpoint driveCliqEndpoint = endpoints.FirstOrDefault((DriveCliqEndpoint ep) => ep.AreInSameGroup(device) && ep.IsMotorEncoder());
+		List<DriveCliqEndpoint> list = endpoints.Where((DriveCliqEndpoint ep) => ep.AreInSameGroup(device) && ep.IsDms()).ToList();
+		if (device == driveCliqEndpoint)
+		{
+			return 1;
+		}
+		int num = list.FindIndex((DriveCliqEndpoint dms) => dms == device);
+		if (num == -1)
+		{
+			return 0;
+		}
+		int num2 = 0;
+		if (driveCliqEndpoint != null)
+		{
+			num2++;
+		}
+		if (isIntegratedSmc30Used)
+		{
+			num2++;
+		}
+		return num2 + num + 1;
+	}
+
+	/// <summary>
+	/// Only block size line modules using the integrated SMC30 get a number. That number is 2 when
+	/// the spindle slot has a motor with a motor encoder, otherwise 1.
+	/// </summary>
+	public static int GetSmNo4CombiDevice(DriveCliqEndpoint device, bool isIntegratedSmc30Used, List<DriveCliqEndpoint> endpoints)
+	{
+		if (device == null)
+		{
+			return 0;
+		}
+		if (endpoints == null)
+		{
+			return 0;
+		}
+		if (!device.EndpointDevice.IsLineModule())
+		{
+			return 0;
+		}
+		if (device.TypeOfConstruction != TypeOfConstruction.BlockSize)
+		{
+			return 0;
+		}
+		if (!isIntegratedSmc30Used)
+		{
+			return 0;
+		}
+		IReadOnlyDictionary<CombiSlotType, AxisForDriveCliq> internalAxes = device.AdditionalProps.GetOrDefault<IReadOnlyDictionary<CombiSlotType, AxisForDriveCliq>>(EndpointProperties.InternalAxes);
+		AxisForDriveCliq spindleAxis = null;
+		internalAxes?.TryGetValue(CombiSlotType.SpindleAxis, out spindleAxis);
+		if (spindleAxis == null)
+		{
+			return 1;
+		}
+		if (!spindleAxis.HasMotor)
+		{
+			return 1;
+		}
+		if (endpoints.FirstOrDefault((DriveCliqEndpoint ep) => ep.GroupingInfo?.GroupType == EndpointGroupType.Axis && ep.GroupingInfo.GroupId == spindleAxis.Id && ep.IsMotorEncoder()) == null)
+		{
+			return 1;
+		}
+		return 2;
+	}
+}

@@ -1,0 +1,6 @@
+namespace Desktop.DQ.UI.Frontend.Themes
+{
+    public partial class Generic
+    {
+    }
+}

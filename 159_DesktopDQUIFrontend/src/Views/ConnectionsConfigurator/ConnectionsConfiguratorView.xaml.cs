@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace Desktop.DQ.UI.Frontend.Views.ConnectionsConfigurator
+{
+    public partial class ConnectionsConfiguratorView : UserControl
+    {
+        /// <summary>
+        /// InitializeComponent loads the XAML markup; keep it first in the constructor.
+        /// </summary>
+        public ConnectionsConfiguratorView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace Desktop.DQ.UI.WiringEditor.Styles.Endpoints;
+
+public partial class HubStyle : ResourceDictionary
+{
+}

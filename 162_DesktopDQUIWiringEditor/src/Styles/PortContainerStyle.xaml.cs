@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace Desktop.DQ.UI.WiringEditor.Styles;
+
+public partial class PortContainerStyle : ResourceDictionary
+{
+}

@@ -1,0 +1,18 @@
+namespace Desktop.DriveOverview.UI.Backend.DeviceModels
+{
+    /// <summary>
+    /// Frequency converter states and MoMo states share this one enum.
+    /// </summary>
+    public enum FreqConvOrMoMoState
+    {
+        NoFreqConv,
+
+        HasFreqConv,
+
+        NoMoMo,
+
+        HasMoMo,
+
+        CombiInternalMoMo
+    }
+}

@@ -1,0 +1,201 @@
+using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
+using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.Mechanics;
+using Cyravex.Plugin;
+using Cyravex.Plugin.Commands;
+using Cyravex.Plugin.Device;
+using Siemens.Sizer.Desktop.Common.UI.Backend;
+using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
+using Siemens.Sizer.Desktop.Common.UI.Frontend;
+using Siemens.Sizer.Desktop.Common.Infrastructure.Profound;
+using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Microsoft.Practices.Prism.Commands;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Markup;
+using System.Windows.Input;
+using Siemens.Sizer.Shared.Common.PlugIn.Persistence;
+using Siemens.Sizer.Shared.Common.DomainModel;
+using Cyravex.Base.Ui.Controls;
+using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Siemens.Sizer.Shared.Common.PlugIn.SizerVersionControl;
+using Siemens.Sizer.Shared.Common.Infrastructure.Settings.UserSettings;
+using Siemens.Sizer.Shared.Common.Infrastructure.Protocol;
+using Siemens.Sizer.Desktop.Load.UI.SelectorFrontend.ViewModels;
+using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
+using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
+using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.SpeedProfile;
+using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.TechnologyCycle;
+using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
+using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters.LoadCycle;
+
+
+namespace Desktop.Load.PlugIn.Types.Commands;
+
+/// <summary>
+/// Project-tree command that opens the mechanical-system selection popup for an axis that has no
+/// load group yet.
+/// </summary>
+public class AddLoadCommand : IProjectTreeCommand
+{
+    public CommandLocations Locations => CommandLocations.All;
+    public string TextId => "ID_Command_AddLoad";
+
+    private readonly ISizerPluginPopUpService _popupService;
+    private readonly IMechanicalSystemsLoader _mechanicalSystemsLoader;
+
+    private readonly ISizerNavigationService _navigationService;
+    private readonly ISizerModuleNameResolver _moduleNameResolver;
+    private readonly IProject _project;
+    private readonly ISizerDesktopGlobalization _sizerGlobalization;
+    private readonly IStatisticService _statisticService;
+
+    public AddLoadCommand(
+        IProject project, ISizerPluginPopUpService popupService,
+        IMechanicalSystemsLoader mechanicalSystemsLoader,
+        ISizerNavigationService navigationService,
+        ISizerModuleNameResolver moduleNameResolver,
+        IStatisticService statisticService,
+        ISizerDesktopGlobalization sizerGlobalization)
+    {
+        // The same CanExecute gate is used for the command state and again inside Action.
+        Command = new DelegateCommand<object>(Action, CanExecute);
+        
+        _popupService = popupService;
+        _mechanicalSystemsLoader = mechanicalSystemsLoader;
+        _navigationService = navigationService;
+        _moduleNameResolver = moduleNameResolver;
+        _project = project;
+        _sizerGlobalization = sizerGlobalization;
+        _statisticService = statisticService;
+
+    }
+
+    public ICommand Command { get; }
+
+    /// <summary>
+    /// If the icon lookup throws a XAML parse error, the command falls back to a presenter with no
+    /// icon instead of failing. LargeIcon differs only in size.
+    /// </summary>
+    public object Icon
+    {
+        get
+        {
+            IconResource icon = null;
+            try
+            {
+                icon = Application.Current.TryFindResource("PlusDarkIcon") as IconResource;
+            }
+            catch (XamlParseException)
+            {
+            }
+
+            return new IconPresenter
+            {
+                Icon = icon,
+                Size = IconSize.Size16x16
+            };
+        }
+    }
+
+    public object LargeIcon
+    {
+        get
+        {
+            IconResource icon = null;
+            try
+            {
+                icon = Application.Current.TryFindResource("PlusDarkIcon") as IconResource;
+            }
+            catch (XamlParseException)
+            {
+            }
+
+            return new IconPresenter
+            {
+                Icon = icon,
+                Size = IconSize.Size32x32
+            };
+        }
+    }
+
+    /// <summary>
+    /// The command is shown only while the axis has no load group. Once any load exists, it is
+    /// hidden.
+    /// </summary>
+    public bool IsVisible(IReadOnlyExtensibleGroup group)
+    {
+        var readOnlyAxis = _project.GetAxis(group.Id);
+        return (readOnlyAxis.GetLoadAdapter().GetLoadGroup()) == null;
+    }
+
+    /// <summary>
+    /// Does nothing unless the parameter is a read-only accessor whose id names an axis.
+    /// </summary>
+    private void Action(object parameter)
+    {
+        if (!(parameter is IReadOnlyAccessor accessor))
+        {
+            return;
+        }
+        var axisId = accessor.Id;
+
+        var axis = _project.GetAxis(axisId);
+
+        // CanExecute is checked again here, so running the command directly cannot open a second
+        // selection on an axis that already has a load.
+        if (!CanExecute(parameter))
+        {
+            return;
+        }
+
+        // The statistic is recorded before the popup is shown, so it counts opened selections
+        // whether the user confirms or cancels.
+        _statisticService.Record(StatisticEventId.CREATED_OBJECT, new Dictionary<string,string>()
+        {
+            { "Object Type", "Load" }
+        });
+
+        // The null last argument means no model type is preset, so any mechanical system may be
+        // chosen. Creating the load is left to the view model's OK command.
+        var mvm = new SelectLoadViewModel(
+            axis.GetLoadAdapter(),
+            _mechanicalSystemsLoader,
+            _navigationService,
+            _moduleNameResolver,
+            _sizerGlobalization,
+            _popupService,
+            true,
+            null);
+
+        var spDef = new SizerPopupDefinition
+        {
+            Content = mvm,
+            TitleTextId = "ID_SelectMechanicalSystem",
+            OkCommand = mvm.OkCommand,
+            CancelCommand = mvm.CancelCommand,
+            Buttons = SizerPopupFooterButtons.OkCancel,
+            HeaderButtons = SizerPopupHeaderButtons.Close,
+            CloseCommand = mvm.CancelCommand
+        }; 
+        // Without a popup service nothing is shown, and the statistic has already been recorded.
+        _popupService?.ShowModal(spDef);
+    }
+
+    /// <summary>
+    /// Returns false for a parameter that is not an accessor. Otherwise returns true only while the
+    /// axis has no load group.
+    /// </summary>
+    private bool CanExecute(object parameter)
+    {
+        if (parameter is not IReadOnlyAccessor accessor)
+        {
+            return false;
+        }
+         var axis = _project.GetAxis(accessor.Id);
+        return axis.GetLoadAdapter().GetLoadGroup() == null;
+    }
+}

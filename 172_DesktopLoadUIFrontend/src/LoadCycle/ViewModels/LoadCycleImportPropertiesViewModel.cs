@@ -1,0 +1,19 @@
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.UI.Frontend;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+
+namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
+{
+    /// <summary>
+    /// Navigation target for the import-properties module; it adds nothing beyond the base.
+    /// </summary>
+    public class LoadCycleImportPropertiesViewModel : NavigatableViewModelBase
+    {
+        public LoadCycleImportPropertiesViewModel(
+            IAxis axis,
+            ISizerNavigator sizerNavigator) : 
+            base(axis, sizerNavigator, SizerModule.LoadCycleImportProperties)
+        {
+        }
+    }
+}

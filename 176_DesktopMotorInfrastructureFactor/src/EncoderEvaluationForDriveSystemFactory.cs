@@ -1,0 +1,17 @@
+using Shared.Cable.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.IMotorDomainServicesImplementation;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Motor.Infrastructure.Interfaces.PreValidation;
+
+namespace Desktop.Motor.Infrastructure.Factories;
+
+/// <summary>
+/// Stateless; each call returns a new evaluation instance.
+/// </summary>
+public class EncoderEvaluationForDriveSystemFactory : IEncoderEvaluationForDriveSystemFactory
+{
+	public IEncoderEvaluation Create()
+	{
+		return new EncoderEvaluationForDriveSystem();
+	}
+}

@@ -1,0 +1,53 @@
+using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
+using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
+using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
+using Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearApplicationRequirements;
+using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Siemens.Sizer.Logging.Interfaces;
+using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
+
+namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
+{
+    /// <summary>
+    /// Builds a fresh requirements strategy and its state machine per axis; the shared services and
+    /// observer are injected once and reused for every axis.
+    /// </summary>
+    public class LinearRequirementsControllerStrategyFactory : ILinearRequirementsControllerStrategyFactory
+    {
+        public LinearRequirementsControllerStrategyFactory(ILoadDataProviderForLinearMotorsFactory loadDataProviderFactory,
+            IServiceBase<GetLinearApplicationRequirementsInput, GetLinearApplicationRequirementsResult> ssGetApplicationRequirements,
+            IChangeObserver changeObserver,
+            ISizerLogging logging)
+        {
+            LoadDataProviderFactory = loadDataProviderFactory;
+            GetApplicationRequirements = ssGetApplicationRequirements;
+            ChangeObserver = changeObserver;
+            // Logger stays null when no logging is supplied, and that null is passed on to every
+            // state machine this factory builds.
+            Logger = logging?.GetLogger("Controller");
+        }
+        
+        /// <summary>
+        /// Returns the strategy and the state machine that drives the requirements service through
+        /// it, as a pair, so the caller keeps both.
+        /// </summary>
+        public (IControllerStrategyResult<GetLinearApplicationRequirementsResult>, IControllerStateMachine) Create(IReadOnlyAxis axis)
+        {
+            var strategy = new LinearRequirementsControllerStrategy(axis,
+                                                                    ChangeObserver,
+                                                                    LoadDataProviderFactory);
+            // The state machine is handed the same strategy instance returned below, so results
+            // arrive on the object the caller holds.
+            var stateMachine = new ControllerStateMachine<IServiceBase<GetLinearApplicationRequirementsInput, GetLinearApplicationRequirementsResult>, GetLinearApplicationRequirementsInput, GetLinearApplicationRequirementsResult>(GetApplicationRequirements, strategy, Logger);
+
+            return (strategy, stateMachine);
+        }
+
+        private ILoadDataProviderForLinearMotorsFactory LoadDataProviderFactory { get; }
+        private IServiceBase<GetLinearApplicationRequirementsInput, GetLinearApplicationRequirementsResult> GetApplicationRequirements { get; }
+        private IChangeObserver ChangeObserver { get; }
+        private ISizerLogger Logger { get; }
+        
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+using Desktop.Common.UI.Frontend;
+
+namespace Desktop.Motor.UI.Frontend.Alien.Views
+{
+    /// <summary>
+    /// Interaction logic for AlienMotorPropertiesView.xaml
+    /// </summary>
+    public partial class AlienMotorPropertiesView : NavigatableView
+    {
+        /// <summary>
+        /// Derives from NavigatableView rather than UserControl, so it takes part in navigation.
+        /// </summary>
+        public AlienMotorPropertiesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

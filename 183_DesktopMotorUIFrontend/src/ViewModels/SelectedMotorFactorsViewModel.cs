@@ -1,0 +1,29 @@
+using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
+using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Desktop.Motor.UI.Backend;
+using Siemens.Sizer.Desktop.Motor.UI.Frontend.Common.ViewModels;
+using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
+using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
+using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+
+namespace Desktop.Motor.UI.Frontend.ViewModels
+{
+    /// <summary>
+    /// Factors view model for simple selection. It passes false to the base and builds its
+    /// controller from the auxiliary factories.
+    /// </summary>
+    public class SelectedMotorFactorsViewModel : AbstractSelectedMotorFactorsViewModel<IServiceBase<GetTorqueFactorForSimpleSelectionInput, GetTorqueFactorForSimpleSelectionResult>>
+    {
+        public SelectedMotorFactorsViewModel(
+            IAxis axis,
+            IChangeObserver changeObserver,
+            IServiceBase<GetTorqueFactorForSimpleSelectionInput, GetTorqueFactorForSimpleSelectionResult> getTorqueFactorService,
+            IAuxiliaryInterfacesFactory auxiliaryInterfacesFactory) : base(false)
+        {
+            // The controller must be set in the constructor, since the base may use
+            // FactorsController as soon as Initialize is called.
+            FactorsController = new SelectedMotorFactorsController(axis, changeObserver, getTorqueFactorService, auxiliaryInterfacesFactory.ConverterDataProviderFactory, auxiliaryInterfacesFactory.AxisDataForMotorFactory);
+        }
+    }
+}

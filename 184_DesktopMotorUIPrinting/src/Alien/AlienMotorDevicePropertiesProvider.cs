@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Cyravex.Plugin;
+using Desktop.Common.UI.Printing.OverrideProviders;
+using Desktop.Common.Infrastructure.PrintingModule;
+using Desktop.Motor.PlugIn.Types.Alien;
+
+namespace Desktop.Motor.UI.Printing.Alien
+{
+    public class AlienMotorDevicePropertiesProvider : DevicePropertiesReportProvider
+    {
+        public override string TemplatePath => BuildTemplatePath("Templates\\MotorOrDriveSystemDeviceProperties.dll");
+        public override string ContentName => "MotorOrDriveSystemDevicePropertiesData";
+        public override Guid TypeId => AlienMotorDeviceType.SizerDeviceTypeId;
+        public IReadOnlyProject Project { get; set; }
+
+        /// <summary>
+        /// Produces one report result per printable source that yields data. Sources whose
+        /// collector returns null are skipped without an entry.
+        /// </summary>
+        public override IEnumerable<IReportResult> CreateResults(IEnumerable<IReadOnlyAccessor> sources, CultureInfo culture)
+        {
+            var result = new List<IReportResult>();
+
+            IEnumerable<IReadOnlyAccessor> sourcesForAlienMotor = GetPrintables(sources);
+            // An InvalidCastException from any source discards the results collected so far and
+            // returns an empty list. The outcome is all sources or none.
+            try
+            {
+                foreach (var source in sourcesForAlienMotor)
+                {
+                    var dataObject = Collector.CollectReportData(source, culture);
+                    if (dataObject != null)
+                        result.Add(new PrintReportResult(dataObject, ContentName, new[] { source }, TemplatePath));
+                }
+            }
+            catch (InvalidCastException)
+            {
+                return new List<IReportResult>();
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// This section is always preselected, whatever the sources are.
+        /// </summary>
+        public override bool IsDefaultSelected(IEnumerable<IReadOnlyAccessor> sources)
+        {
+            return true;
+        }
+
+        public override int Sorting => 142;
+
+        public override string TextId => "ID_PrintDialog_AlienMotor";
+    }
+}

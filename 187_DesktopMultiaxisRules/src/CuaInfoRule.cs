@@ -1,0 +1,70 @@
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
+using Desktop.Multiaxis.Plugin.Types.MultiAxisGroup;
+using Cyravex.Plugin;
+using Cyravex.Plugin.Extensions;
+using Shared.Base.GuidPool;
+using Shared.Common.PlugIn.GraphChangeSetHelper;
+
+namespace Desktop.Multiaxis.Rules;
+
+internal sealed class CuaInfoRule : IGraphTriggeredRule, IStatusRuleBase, IRuleBase
+{
+  public Guid RuleId => Guid.Parse(input: "5F9D189B-BB92-4A75-B54B-6891B8A321BA");
+
+  public string Name => "CuaInfoRule";
+
+  public void Then(
+    IStatusCalculationService statusCalculationService,
+    IReadOnlyGraph graph,
+    GraphChangeSet changeSet)
+  {
+    // Groups that were changed take priority; created groups are only checked when no group
+    // changed, which covers a project that is loading.
+    var array1 = changeSet.GetChangedExtensibleGroups<MultiAxisGroupType>().ToArray();
+    if (!array1.Any<IReadOnlyExtensibleGroup>())
+      array1 = changeSet.GetCreatedExtensibleGroups<MultiAxisGroupType>().ToArray();
+    foreach (var readOnlyExtensibleGroup in array1)
+    {
+      foreach (var readOnlyGroup in readOnlyExtensibleGroup.GetGroups())
+      {
+        // Only containers created in this change set are passed in, yet the device lookup reads
+        // the axis's own containers and never uses this list.
+        var readOnlyDevice = GetReadOnlyDevice(axis: readOnlyGroup, containers: changeSet.CreatedArticleContainers);
+        if (readOnlyDevice != null)
+        {
+          // The title and details are resource keys, not display text.
+          var tstCalculationResult = new TstCalculationResult(title: "Sizer_ID_MultiAxis_CuaInfo_Title", details: "Sizer_ID_MultiAxis_CuaInfo_Message", type: CalculationResultType.Warning);
+          // The result is keyed by this rule's id, so a later update for the same device replaces
+          // this warning.
+          statusCalculationService.UpdateResult(element: (IReadOnlyAccessor) readOnlyDevice, sourceId: this.RuleId, calculationResult: (CalculationResult) tstCalculationResult);
+        }
+      }
+    }
+  }
+
+  public bool When(GraphChangeSet? changeSet)
+  {
+    // A null change set never triggers the rule; otherwise it runs on any multi-axis group change
+    // or while the project is loading.
+    return !(changeSet == null) && (changeSet.IsExtensibleGroupChanged<MultiAxisGroupType>() || changeSet.IsProjectLoading());
+  }
+
+  internal static IReadOnlyDevice? GetReadOnlyDevice(
+    IReadOnlyGroup? axis,
+    IReadOnlyList<IReadOnlyArticleContainer> containers)
+  {
+    if (axis == null)
+      return (IReadOnlyDevice) null;
+    // Only the first frequency converter on the axis is checked; an axis without one yields null.
+    var readOnlyDevice = axis.GetDevices().FirstOrDefault<IReadOnlyDevice>((Func<IReadOnlyDevice, bool>) (d => d.DeviceType.DeviceTypeId == Guids4Plugin.FrequencyConverterDeviceTypeId.ToString()));
+    if (readOnlyDevice != null)
+    {
+      // The property is stored as text, so it is compared with bool.ToString(), which is "True".
+      var flag = readOnlyDevice.GetContainers().Any<IReadOnlyArticleContainer>((Func<IReadOnlyArticleContainer, bool>) (x => ((IReadOnlyPropertyContainer) x).GetProperty("HasConfiguredCuaAdapter") == true.ToString()));
+      if (flag)
+        return readOnlyDevice;
+    }
+    return (IReadOnlyDevice) null;
+  }
+}

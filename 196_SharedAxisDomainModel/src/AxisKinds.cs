@@ -1,0 +1,39 @@
+using Shared.Common.DomainModel.Commons.Enums;
+
+namespace Shared.Axis.DomainModel;
+
+public static class AxisKinds
+{
+    /// <summary>
+    /// Shared static instances that callers compare drive types against.
+    /// </summary>
+    public static readonly AxisKind SingleAxis = new()
+    {
+        DriveType = AxisDriveType.Single
+    };
+
+    public static readonly AxisKind ExtraLowVoltageSingleAxis = new()
+    {
+        DriveType = AxisDriveType.Elvs
+    };
+
+    public static readonly AxisKind CoupledSingleAxis = new()
+    {
+        DriveType = AxisDriveType.CoupledSingle
+    };
+
+    public static readonly AxisKind MultiAxis = new()
+    {
+        DriveType = AxisDriveType.Multi
+    };
+
+    /// <summary>
+    /// Combi reuses the Multi drive type and differs only by its flag, so IsMulti is also true for
+    /// it.
+    /// </summary>
+    public static readonly AxisKind Combi = new()
+    {
+        DriveType = AxisDriveType.Multi,
+        IsCombi = true
+    };
+}

@@ -1,0 +1,10 @@
+using Siemens.Sizer.Shared.Common.DomainModel.Commons.MechanicsInfo;
+
+namespace Shared.Axis.DomainModel.Transformation.Descriptors
+{
+    /// <summary>
+    /// Abstract record, so only derived transform steps exist; it adds nothing to
+    /// TransformDescriptor beyond marking them as portfolio steps.
+    /// </summary>
+    public abstract record PortfolioTransform : TransformDescriptor;
+}

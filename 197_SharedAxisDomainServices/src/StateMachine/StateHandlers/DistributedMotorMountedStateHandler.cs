@@ -1,0 +1,34 @@
+using Shared.Axis.DomainModel.PortfolioStateMachine;
+using Shared.Common.DomainModel.Commons;
+
+namespace Shared.Axis.DomainServices.StateMachine.StateHandlers;
+
+/// <summary>
+/// Switching to motor mounted resets the motor to a converter motor with an integrated clutch
+/// gearbox.
+/// </summary>
+internal class DistributedMotorMountedStateHandler : StateHandlerBase
+{
+    public DistributedMotorMountedStateHandler(IFeatureToggleState featureToggleState)
+        : base(featureToggleState)
+    {
+    }
+
+    public override bool CanHandle(State current, State requested)
+    {
+        // Fires only on an installation change, so motor or gearbox edits while motor mounted pass
+        // through.
+        return InstallationHasBeenChanged(current, requested)
+               && requested.SelectedInstallation == SelectedInstallation.DistributedMotorMounted
+            ;
+    }
+
+    public override ResultState Handle(State requested)
+    {
+        return _resultStateBuilder
+            .CreateNew(requested)
+            .WithMotor(SelectedMotorSolution.ConverterMotor)
+            .WithGearbox(SelectedGearbox.GearBoxWithIntegratedClutch)
+            .Build();
+    }
+}

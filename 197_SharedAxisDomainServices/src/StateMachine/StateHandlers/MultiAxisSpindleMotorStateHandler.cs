@@ -1,0 +1,31 @@
+using Shared.Axis.DomainModel.PortfolioStateMachine;
+using Shared.Common.DomainModel.Commons;
+
+namespace Shared.Axis.DomainServices.StateMachine.StateHandlers;
+
+/// <summary>
+/// Multi-axis keeps both spindle motor types, unlike the central cabinet rule, but never a gearbox.
+/// </summary>
+internal class MultiAxisSpindleMotorStateHandler : StateHandlerBase
+{
+    public MultiAxisSpindleMotorStateHandler(IFeatureToggleState featureToggleState) : base(featureToggleState)
+    {
+    }
+
+    public override bool CanHandle(State current, State requested)
+    {
+        return requested.SelectedInstallation == SelectedInstallation.MultiAxis
+               && (requested.SelectedMotorSolution == SelectedMotorSolution.SynchronousSpindleMotor
+                   || requested.SelectedMotorSolution == SelectedMotorSolution.AsynchronousSpindleMotor)
+            ;
+    }
+
+    public override ResultState Handle(State requested)
+    {
+        return _resultStateBuilder
+            .CreateNew(requested)
+            .WithMotor(requested.SelectedMotorSolution)
+            .WithGearbox(SelectedGearbox.NoGearbox)
+            .Build();
+    }
+}

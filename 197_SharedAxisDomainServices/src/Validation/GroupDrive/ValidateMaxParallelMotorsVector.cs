@@ -1,0 +1,36 @@
+using Shared.Axis.DomainModel.GroupDrive;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Commons.Pipeline;
+
+namespace Shared.Axis.DomainServices.Validation.GroupDrive;
+
+/// <summary>
+/// Represents a validation pipe which verifies, if the number of motors <see cref="GroupDriveLimitsValidationPipeInput.NumberOfMotors"/>
+/// exceeds vector limit stored in <see cref="GroupDriveLimits.MaxParallelMotorsVector"/>.
+/// </summary>
+public class ValidateMaxParallelMotorsVector : PipeBase<GroupDriveLimitsValidationPipeInput, GroupDriveLimitsValidationFlags>
+{
+    /// <inheritdoc />
+    protected override GroupDriveLimitsValidationFlags HandleRequest(GroupDriveLimitsValidationPipeInput input, GroupDriveLimitsValidationFlags prevResult)
+    {
+        // Same skip rules as the other max-parallel-motors pipes: no limits, not a warning, Common
+        // or HighOverload mounting, or another such flag already set.
+        if (input?.Limits == null ||
+            !input.Limits.MaxParallelMotorsIsWarning ||
+            input.PortfolioFcMounting == PortfolioFcMounting.Common ||
+            input.PortfolioFcMounting == PortfolioFcMounting.HighOverload ||
+            GroupDriveValidationHelper.IsAnyMaxParallelMotorsValidationTrue(prevResult))
+        {
+            return prevResult;
+        }
+
+        // A vector limit of zero is not treated as "no limit", so one motor already warns when it
+        // is 0.
+        if (input.NumberOfMotors > input.Limits.MaxParallelMotorsVector)
+        {
+            prevResult.MaxParallelMotorsVectorWarning = true;
+        }
+
+        return prevResult;
+    }
+}

@@ -1,0 +1,11 @@
+namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels;
+
+/// <summary>
+/// Any is value 0 and the default.
+/// </summary>
+public enum PersistedGearboxOutputDirection
+{
+    Any,
+    Axial,
+    Angled
+}

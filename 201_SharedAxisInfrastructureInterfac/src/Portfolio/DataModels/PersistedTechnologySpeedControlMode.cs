@@ -1,0 +1,13 @@
+namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels;
+
+/// <summary>
+/// Any is value 0 and the default.
+/// </summary>
+public enum PersistedTechnologySpeedControlMode {
+    Any,
+    FrequencyControlled,
+    SensorlessSpeedControl,
+    SpeedControlWithEncoder,
+    SpeedControlWithEncoderVector,
+    SpeedControlWithEncoderServo
+}

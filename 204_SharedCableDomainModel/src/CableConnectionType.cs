@@ -1,0 +1,28 @@
+namespace Shared.Cable.DomainModel
+{
+    /// <summary>
+    /// Dont change this orders or names
+    /// </summary>
+    public enum CableConnectionType
+    {
+        /// <summary>
+        /// Undefined is value 0 and the default; per the note above, member order and names must
+        /// not change.
+        /// </summary>
+        Undefined,
+
+        Power,
+
+        Brake,
+
+        Signal,
+
+        Temperature,
+
+        DriveCLiQ,
+
+        DirectMeasurementSystem1,
+
+        DirectMeasurementSystem2
+    }
+}

@@ -1,0 +1,28 @@
+namespace Shared.Cable.DomainModel
+{
+    public enum CableSegmentationType
+    {
+        /// <summary>
+        /// Explicit negative values sit below Basic, which starts at 0 and counts upward.
+        /// </summary>
+        Undefined = -100,
+
+        NoCable = -1,
+        Basic,
+
+        BasicWithOneExtension,
+        BasicWithTwoExtensions,
+        BasicWithThreeExtensions,
+        /// <summary>
+        /// Deprecated members keep their slots so the values after them do not shift.
+        /// </summary>
+        BasicWithFourExtensions_deprecated,
+
+        AdapterWithBasic,
+        AdapterWithBasicOneExtension,
+        AdapterWithBasicTwoExtensions,
+        AdapterWithBasicThreeExtensions_deprecated,
+
+        AdapterOnly
+    }
+}

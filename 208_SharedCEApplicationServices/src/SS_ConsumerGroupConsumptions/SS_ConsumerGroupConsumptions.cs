@@ -1,0 +1,17 @@
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
+using Shared.Common.DomainModel.Commons.ThreadSafeContentaddressableCache;
+using Shared.Common.DomainModel.Commons.TimeoutRequestCache;
+
+namespace Shared.CE.ApplicationServices.SS_ConsumerGroupConsumptions;
+
+/// <summary>
+/// High-priority service wrapper for consumption calculation, with its request cache limited to 10
+/// entries.
+/// </summary>
+public sealed class SS_ConsumerGroupConsumptions(
+    IServiceJobEx<ConsumerGroupConsumptionsInput, ConsumerGroupConsumptionsResult> serviceJob,
+    IServiceInfrastructure serviceInfrastructure)
+    : ServiceBaseEx<ConsumerGroupConsumptionsInput, ConsumerGroupConsumptionsResult>(serviceJob,
+        serviceInfrastructure, priority: TaskPriority.high, maxRequestCacheSize: 10);

@@ -1,0 +1,8 @@
+using Shared.CE.DomainServices.Interfaces;
+
+namespace Shared.CE.Infrastructure.Interfaces;
+
+public interface IConverterForControlUnitFactory
+{
+    IConverterDataForControlUnit? GetConverterDataForControlUnit(string axisId);
+}

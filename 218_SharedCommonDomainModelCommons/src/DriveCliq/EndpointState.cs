@@ -1,0 +1,18 @@
+namespace Shared.Common.DomainModel.Commons.DriveCliq
+{
+    /// <summary>
+    /// States of an endpoint.
+    /// </summary>
+    public enum EndpointState
+    {
+        /// <summary>
+        /// Lazy button not checked
+        /// </summary>
+        Complete = 0,
+
+        /// <summary>
+        /// Lazy button checked
+        /// </summary>
+        Partial = 1
+    }
+}

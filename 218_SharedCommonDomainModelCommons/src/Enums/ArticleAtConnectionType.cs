@@ -1,0 +1,118 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// These are the article container types. They are used inside an enum to filter cable types.
+    /// </summary>
+    public enum ArticleAtConnectionType
+    {
+        /// <summary>
+        /// BasicCable - Article Type
+        /// </summary>
+        BasicCable = 1,
+
+        /// <summary>
+        /// Cable extensions
+        /// </summary>
+        FirstExtensionCable = 2,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        SecondExtensionCable = 3,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        ThirdExtensionCable = 4,
+
+        /// <summary>
+        /// Cable extensions
+        /// </summary>
+        BasicDriveCliQCable = 5,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        FirstExtensionDriveCliQCable = 6,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        SecondExtensionDriveCliQCable = 7,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        ThirdExtensionDriveCliQCable = 8,
+
+        /// <summary>
+        /// Sensor module
+        /// </summary>
+        SensorModule = 9,
+
+        /// <summary>
+        /// Mounting components
+        /// </summary>
+        MountingComponent = 10,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        MountingComponentDriveCLiQ = 11,
+
+        /// <summary>
+        /// Cabinet bushings
+        /// </summary>
+        CabinetBushing = 12,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        CabinetBushingDriveCliQ = 13,
+
+        /// <summary>
+        /// Additional article (VSM10 combi)
+        /// </summary>
+        AdditionalArticle = 14,
+
+        /// <summary>
+        /// Encoders
+        /// </summary>
+        Encoder = 15,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        AdditionalArticleForBasicCable = 16,
+
+        /// <summary>
+        ///  NA, actually AAs by connection type
+        /// </summary>
+        AdditionalArticlePerExtension = 17,  // actually AAs by connection type
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        FourthExtensionCable_deprecated = 18,   // not in use anymore
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        CouplerDriveCliQ = 19,   // not in use anymore
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        AdditionalArticleForConnectionType = 20,
+        /// <summary>
+        /// Adapter cable; 21 directly follows 20, and the values are explicit and stored, so they
+        /// must not change.
+        /// </summary>
+        AdapterCable = 21,
+
+        /// <summary>
+        /// NA
+        /// </summary>
+        PowerConnector = 22,
+    }
+}

@@ -1,0 +1,24 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// Article types.
+    /// </summary>
+    public enum ArticleType
+    {
+        /// <summary>
+        /// Zero, and the default for an unset field. A valid stream has exactly one primary
+        /// product.
+        /// </summary>
+        UNKNOWN = 0,
+
+        /// <summary>
+        /// Primary product article type as in database. Only one primary product is exists in an ArticleStream.
+        /// </summary>
+        PrimaryProduct = 1,
+
+        /// <summary>
+        /// Additional product article type as stored in the database. Multiple additional product can exists in a ArticleStream.
+        /// </summary>
+        AdditionalProduct = 2,
+    }
+}

@@ -1,0 +1,33 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// Axis Drive Type
+    /// </summary>
+    public enum AxisDriveType
+    {
+        /// <summary>
+        /// 0 is the default axis type. The extra low voltage kinds follow on implicitly as 3 and 4.
+        /// </summary>
+        SingleAxis = 0,
+
+        /// <summary>
+        /// Multiple axis.
+        /// </summary>
+        MultiAxis = 1,
+
+        /// <summary>
+        /// Single axis coupled
+        /// </summary>
+        CoupledSingleAxis = 2,
+
+        /// <summary>
+        /// extra low voltage / SimoLink
+        /// </summary>
+        ExtraLowVoltageExternalAxis,
+
+        /// <summary>
+        /// extra low voltage / SimoDrive EBW
+        /// </summary>
+        ExtraLowVoltageIntegratedAxis
+    }
+}

@@ -1,0 +1,21 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// Axis type as defined in ADO-230520
+    /// </summary>
+    public enum AxisType
+    {
+        /// <summary>
+        /// The values are gaps taken from an external definition, so they must stay as they are.
+        /// </summary>
+        PlcS71500SpeedAxis = 0,
+        PlcS71500PositionAxis = 1,
+        PlcS71500SynchronousAxis = 2,
+        NcInterpolationAxis = 13,
+        ExternalPlcAuxiliaryAxis = 14,
+        NcInterpolationSpindle = 15,
+        NcPositionAxis = 17,
+        NcAuxiliarySpindle = 18,
+        DriveControlledAxis = 19,
+    }
+}

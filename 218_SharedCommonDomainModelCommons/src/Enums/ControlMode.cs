@@ -1,0 +1,14 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// Motor control mode. The values are explicit and may be stored, so they must not be
+    /// renumbered.
+    /// </summary>
+    public enum ControlMode
+    {
+        Servo = 0,        // slvc
+        Vector = 1,       // vc
+        V_f = 2,          // vf  
+        Vector_FW64 = 3,  // vc firmware 64
+    }
+}

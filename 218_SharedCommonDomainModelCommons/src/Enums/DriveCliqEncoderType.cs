@@ -1,0 +1,17 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// Encodertype at DriveCliq encoder selection
+    /// </summary>
+    public enum DriveCliqEncoderType
+    {
+        /// <summary>
+        /// The motor encoder plus up to two direct systems, matching the limit of two direct
+        /// encoders per axis.
+        /// </summary>
+        None = 0,
+        MotorEncoder = 1,
+        DirectMeasuringSystem1 = 2,
+        DirectMeasuringSystem2 = 3
+    }
+}

@@ -1,0 +1,15 @@
+namespace Shared.Common.DomainModel.Commons.Enums
+{
+    /// <summary>
+    /// Endpoint group types.
+    /// </summary>
+    public enum EndpointGroupType
+    {
+        /// <summary>
+        /// Grouping used for endpoints.
+        /// </summary>
+        None,
+        LineModule,
+        Axis
+    }
+}

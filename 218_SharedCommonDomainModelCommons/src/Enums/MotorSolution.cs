@@ -1,0 +1,57 @@
+namespace Shared.Common.DomainModel.Commons.Enums;
+
+/// <summary>
+/// Represents the motor motor solution.
+/// </summary>
+public enum MotorSolution
+{
+	/// <summary>
+	/// The motor is connected to the mains and combined with the converter.
+	/// </summary>
+	MainsMotorAtConverter,
+
+	/// <summary>
+	/// The servo motor is the motor svolution.
+	/// </summary>
+	Servo,
+
+	/// <summary>
+	/// The converter duty motor is the motor svolution.
+	/// </summary>
+	ConverterDutyMotor,
+
+	/// <summary>
+	/// The motor is a compact power motor spindle.
+	/// </summary>
+	SpindleCompact,
+
+	/// <summary>
+	/// The motor is a high power motor (duty A) motor spindle.
+	/// </summary>
+	SpindleBuiltIn,
+
+	/// <summary>
+	/// The motor is a build-in torque motor.
+	/// </summary>
+	TorqueComplete,
+
+	/// <summary>
+	/// The motor is a fully assambeled torque motor.
+	/// </summary>
+	TorqueBuiltin,
+
+	/// <summary>
+	/// The motor is a linear motor.
+	/// </summary>
+	Linear,
+
+	/// <summary>
+	/// The motor is an alien motor solution.
+	/// </summary>
+	Alien,
+
+	/// <summary>
+	/// The motor is a extra-low-voltage brushless motor.
+	/// </summary>
+	ExtraLowVoltageBrushless,
+}

@@ -1,0 +1,15 @@
+namespace Shared.Common.DomainModel.Commons.Enums;
+
+/// <summary>
+/// Represents the mounting of a frequency converter in the portfolio.
+/// </summary>
+public enum PortfolioFcMounting
+{
+	/// <summary>
+	/// Irrelevant is value 3, not 0, so a default-initialized field reads as MotorMountedSystem.
+	/// </summary>
+	MotorMountedSystem,
+	WallMountedSystem,
+	WallMounted,
+	Irrelevant,
+}

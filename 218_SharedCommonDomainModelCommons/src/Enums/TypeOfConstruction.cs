@@ -1,0 +1,22 @@
+namespace Shared.Common.DomainModel.Commons.Enums;
+
+/// <summary>
+/// Represents the type of construction.
+/// </summary>
+public enum TypeOfConstruction
+{
+	/// <summary>
+	/// Unknown is value 0, so an unset construction type reads as unknown.
+	/// </summary>
+	Unknown,
+	Booksize,
+	BooksizeCompact,
+	Chassis,
+	Chassis_2,
+	Combi,
+	Masterdrives,
+	Compact,
+	Modular,
+	Blocksize,
+	Cabinet,
+}

@@ -1,0 +1,14 @@
+namespace Shared.Common.DomainModel.Commons
+{
+    /// <summary>
+    /// this is a workaround for getting the right parameter information for LM and CboxM. In FW75 this will be changed
+    /// </summary>
+    public enum MultiAxisGroupKind
+    {
+        //axis is alone - all axis parameters are sent to a LM / CboxM normal behaviorMultiAxis
+        CoupledSingleAxis = 0,
+
+        //axis is in a group all axis parameters are summed up and sent to the LM / CboxM
+        MultiAxis = 1
+    }
+}

@@ -1,0 +1,13 @@
+using System.Text.Json;
+using Cyravex.Plugin;
+using Shared.Common.Infrastructure.Commons.Extensions;
+
+namespace Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+
+/// <summary>
+/// Adds writing of expander open state by key.
+/// </summary>
+public interface IExpanderStateStoreDevice : IExpanderStateStoreReadOnlyDevice
+{
+    void StoreExpanderState(string key, bool state);
+}

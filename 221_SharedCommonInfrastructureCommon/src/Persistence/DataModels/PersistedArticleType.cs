@@ -1,0 +1,19 @@
+namespace Shared.Common.Infrastructure.Commons.Persistence.DataModels;
+
+/// <summary>
+/// Values are persisted; do not renumber existing members.
+/// </summary>
+public enum PersistedArticleType
+{
+    UNKNOWN,
+
+    /// <remarks>
+    /// The int value 1 is to keep backwards compatibility, because the value isPrimaryArticle =true was stored as bool and therefore parsed as 1
+    /// </remarks>
+    PrimaryProduct = 1,
+
+    /// <summary>
+    /// Implicitly 2, following PrimaryProduct = 1.
+    /// </summary>
+    AdditionalProduct
+}

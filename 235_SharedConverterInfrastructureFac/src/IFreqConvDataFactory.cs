@@ -1,0 +1,11 @@
+using Shared.Converter.DomainServices.Interfaces.Internal;
+
+namespace Shared.Converter.Infrastructure.Factories.Interfaces;
+
+public interface IFreqConvDataFactory : IConverterDataFactory
+{
+    /// <summary>
+    /// Extends the general converter data factory; a null order number is again the default.
+    /// </summary>
+    IFreqConvData GetFreqConvData(string axisId, string userSelectedOrderNumber = null);
+}

@@ -1,0 +1,134 @@
+using Microsoft.Data.Sqlite;
+using Siemens.Sizer.Logging.Interfaces;
+
+namespace Shared.Database.Infrastructure.DbContext;
+
+/// <inheritdoc />
+public abstract class SqliteConnectionPoolBase : ISqliteConnectionPool, IDisposable
+{
+    /// <summary>
+    /// Static, so every pool instance in the process shares this one lock.
+    /// </summary>
+    private static readonly object _locker = new();
+
+    /// <summary>
+    /// At most ten connections are kept for reuse. Connections beyond that are closed when
+    /// released.
+    /// </summary>
+    protected const int _poolSize = 10;
+
+    private bool Finalized { get; set; }
+
+    private int CountOfCreatedConnections { get; set; }
+
+    protected int MaxCreatedConnections => _poolSize;
+
+    protected List<SqliteConnection> ConnectionPool { get; set; }
+
+    protected List<SqliteConnection> AdditionalConnections { get; set; }
+
+    protected SqliteConnectionPoolBase()
+    {
+        this.ConnectionPool = new(_poolSize);
+        this.AdditionalConnections = new();
+    }
+
+    /// <inheritdoc />
+    public SqliteConnection GetConnection(string dbPath, bool readOnly, string mainIngredient, ISizerLogger logger)
+    {
+        if (Finalized)
+        {
+            throw new Exception("Connection pool was finalized.");
+        }
+
+        lock (_locker)
+        {
+            // When no idle connection is available, a new one is opened with this caller's path,
+            // mode and ingredient.
+            if (ConnectionPool.Count == 0)
+            {
+                var connection = CreateAndOpenConnection(dbPath, readOnly, mainIngredient);
+
+                // Once ten connections exist, further ones are tracked as additional so that
+                // ReleaseConnection closes them instead of pooling them.
+                if (CountOfCreatedConnections == MaxCreatedConnections)
+                {
+                    AdditionalConnections.Add(connection);
+                    LogAdditionalConnection(logger);
+                    return connection;
+                }
+
+                CountOfCreatedConnections++;
+                return connection;
+            }
+
+            // A reused connection keeps the path, mode and key it was first opened with. The
+            // arguments of this call do not apply to it.
+            var connectionFromPool = ConnectionPool[0];
+
+            ConnectionPool.RemoveAt(0);
+
+            return connectionFromPool;
+        }
+
+    }
+
+    /// <inheritdoc />
+    public void ReleaseConnection(SqliteConnection connection)
+    {
+        if (Finalized)
+        {
+            CloseAndDisposeConnection(connection);
+            return;
+        }
+
+        lock (_locker)
+        {
+            // Only additional connections are closed here. Any other connection, including one
+            // this pool did not create, is added to the idle list.
+            if (AdditionalConnections.Contains(connection))
+            {
+                AdditionalConnections.Remove(connection);
+                CloseAndDisposeConnection(connection);
+                return;
+            }
+
+            ConnectionPool.Add(connection);
+        }
+    }
+
+    /// <inheritdoc />
+    public void Dispose()
+    {
+        // Closes the idle connections and marks the pool finalized. Connections still in use are
+        // closed when they are released later, and new requests throw.
+        lock (_locker)
+        {
+            foreach (var connection in ConnectionPool)
+            {
+                CloseAndDisposeConnection(connection);
+            }
+
+            Finalized = true;
+        }
+    }
+
+    protected abstract SqliteConnection CreateAndOpenConnection(string dbPath, bool readOnly, string mainIngredient);
+
+#pragma warning disable CA1054
+    protected abstract void LogAdditionalConnection(ISizerLogger logger);
+#pragma warning restore CA1054
+
+    /// <summary>
+    /// Closes the connection only if it is still open, then disposes it.
+    /// </summary>
+    private static void CloseAndDisposeConnection(SqliteConnection connection)
+    {
+        if (connection.State != System.Data.ConnectionState.Closed)
+        {
+            connection.Close();
+        }
+
+        connection.Dispose();
+    }
+}

@@ -1,0 +1,517 @@
+using Shared.Cable.DomainModel;
+using Shared.Cable.DomainServices.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Interfaces;
+using Shared.Converter.DomainModel.Common.Enums;
+using Shared.Converter.DomainServices.Interfaces.Common;
+using Shared.Database.Infrastructure.Enums;
+using Shared.Motor.DomainServices.Interfaces;
+using System.Text.RegularExpressions;
+using MotorSolution = Shared.Common.DomainModel.Commons.Enums.MotorSolution;
+
+namespace Shared.Database.Infrastructure.Adapters.Common;
+
+public static partial class ConverterExtensionMethods
+{
+    /// <summary>
+    /// One domain control mode can match several database control methods, so callers receive a
+    /// list. An unknown mode gives an empty list, not null, which means no method matches.
+    /// </summary>
+    public static List<ControlMethodDb> GetMatchingControlMethods(this TechnologySpeedControlMode value) => value switch
+                                                                                                        {
+                                                                                                            TechnologySpeedControlMode.V_F            => [ControlMethodDb.V_F],
+                                                                                                            TechnologySpeedControlMode.SLVC           => [ControlMethodDb.SLVC, ControlMethodDb.SLVC_Advanced],
+                                                                                                            TechnologySpeedControlMode.V_F_textile    => [ControlMethodDb.V_F_Textile],
+                                                                                                            TechnologySpeedControlMode.FOC            => [ControlMethodDb.FOC, ControlMethodDb.FOCPM],
+                                                                                                            TechnologySpeedControlMode.ECO_Mode_Light => [ControlMethodDb.V_F_Textile, ControlMethodDb.FOC, ControlMethodDb.FOCPM],
+                                                                                                            _                                         => []                  };
+
+    /// <summary>
+    /// Converts an <see cref="int"/>  to a <see cref="MainsPhasesDb"/> .
+    /// </summary>
+    /// <param name="value">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value</returns>
+    public static MainsPhasesDb ToMainsPhasesDb(this int value)
+    {
+        // The phase count maps to the supply kind: 1 and 3 are AC phase counts, and 0 stands for a
+        // DC supply. Any other count, including negative ones, gives None rather than an error.
+        return value switch
+        {
+            1 => MainsPhasesDb.Single_Phase,
+            3 => MainsPhasesDb.Three_Phase,
+            0 => MainsPhasesDb.Dc,
+            _ => MainsPhasesDb.None,
+        };
+    }
+
+    /// <summary>
+    /// Converts a <see cref="SafetyFunctions"/>  to a <see cref="SafetyFunctionDb"/> .
+    /// </summary>
+    /// <param name="safety">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value</returns>
+    public static SafetyFunctionDb ToDbEnum(this SafetyFunctions safety)
+    {
+        // The method starts from NoSafetyFunction, so an input with no recognised flag returns
+        // that value.
+        var result = SafetyFunctionDb.NoSafetyFunction;
+
+        // Each domain flag is tested on its own and OR-ed in, so a combined input gives a combined
+        // database value. Adding a domain flag without a matching block here drops it silently.
+        if (safety.HasFlag(SafetyFunctions.STO_EN13849_SIL3_PLe))
+        {
+            result |= SafetyFunctionDb.STO_EN13849_SIL3_PLe;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Static_or_Mobile_EN61800_5_2_SIL3_PLe))
+        {
+            // This domain flag maps to a database flag whose name differs from its own; the
+            // mapping is by this table, not by matching names.
+            result |= SafetyFunctionDb.SS1_Mobile_InByPass_No_Brake;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SLS_EN61800_5_2_SIL3_or_PLe_Monitored))
+        {
+            result |= SafetyFunctionDb.SLS_EN61800_5_2_SIL3_or_PLe_Monitored;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.STO_EN61800_5_2_SIL3))
+        {
+            result |= SafetyFunctionDb.STO_EN61800_5_2_SIL3;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Static_with_Brake_PLe))
+        {
+            result |= SafetyFunctionDb.SS1_Static_with_Brake_PLe;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_No_Brake_PLe))
+        {
+            // Here too the database flag is chosen by this table, not by name similarity, so
+            // renaming either enum does not change the mapping.
+            result |= SafetyFunctionDb.SS1_Static_No_Brake_PLe;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.STO_EN13849_SIL2_PLd))
+        {
+            result |= SafetyFunctionDb.STO_EN13849_SIL2_PLd;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SLS_EN13849_SIL2_PLd_Monitored))
+        {
+            result |= SafetyFunctionDb.SLS_EN13849_SIL2_PLd_Monitored;
+        }
+
+        // HasFlag with a zero-valued flag is true for every input, so if SafetyFunctions.None is
+        // zero, this block runs every time.
+        if (safety.HasFlag(SafetyFunctions.None))
+        {
+            result |= SafetyFunctionDb.None;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Static_without_Brake_SIL2_PLd))
+        {
+            result |= SafetyFunctionDb.SS1_Static_without_Brake_SIL2_PLd;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Static_with_Brake_SIL2_PLd))
+        {
+            result |= SafetyFunctionDb.SS1_Static_with_Brake_SIL2_PLd;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SLS_EN61800_5_2_SIL2_or_PLd_Monitored))
+        {
+            result |= SafetyFunctionDb.SLS_EN61800_5_2_SIL2_or_PLd_Monitored;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_No_Brake_SIL2_PLd))
+        {
+            result |= SafetyFunctionDb.SS1_Mobile_No_Brake_SIL2_PLd;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.STO_EN61800_5_2_SIL2))
+        {
+            result |= SafetyFunctionDb.STO_EN61800_5_2_SIL2;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SLS_EN13849_SIL3_PLe_Monitored))
+        {
+            result |= SafetyFunctionDb.SLS_EN13849_SIL3_PLe_Monitored;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_InBypass_PLe))
+        {
+            result |= SafetyFunctionDb.SS1_Mobile_InBypass_PLe;
+        }
+
+        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_No_Brake_SIL3_PLe))
+        {
+            result |= SafetyFunctionDb.SS1_Mobile_No_Brake_SIL3_PLe;
+        }
+
+        // Bits of the input that have no block above are not carried over.
+        return result;
+    }
+
+    /// <summary>
+    /// Converts a <see cref="ProductCertificates"/>  to a <see cref="ProductCertificateDb"/> .
+    /// </summary>
+    /// <param name="certificates">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value</returns>
+    public static ProductCertificateDb ToDbEnum(this ProductCertificates certificates)
+    {
+        // The method starts from None, so an input without any of the five listed flags returns
+        // ProductCertificateDb.None.
+        var result = ProductCertificateDb.None;
+
+        // The flags are independent, so a motor can carry several certificates at once, for
+        // example CSA together with IE3.
+        if (certificates.HasFlag(ProductCertificates.CSA))
+        {
+            result |= ProductCertificateDb.CSA;
+        }
+
+        if (certificates.HasFlag(ProductCertificates.IE2))
+        {
+            result |= ProductCertificateDb.IE2;
+        }
+
+        if (certificates.HasFlag(ProductCertificates.IE3))
+        {
+            result |= ProductCertificateDb.IE3;
+        }
+
+        if (certificates.HasFlag(ProductCertificates.IE4))
+        {
+            result |= ProductCertificateDb.IE4;
+        }
+
+        if (certificates.HasFlag(ProductCertificates.UL))
+        {
+            result |= ProductCertificateDb.UL;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Converts a <see cref="MotorSolution"/>  to a <see cref="MotorSolutionDb"/> .
+    /// </summary>
+    /// <param name="motorSolution">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value</returns>
+    public static MotorSolutionDb ToDbEnum(this MotorSolution motorSolution) => motorSolution switch
+                                                                        {
+                                                                            MotorSolution.SimoticsGp    => MotorSolutionDb.SimoticsGp,
+                                                                            MotorSolution.SimoticsSd    => MotorSolutionDb.SimoticsSd,
+                                                                            MotorSolution.SimoticsFd    => MotorSolutionDb.SimoticsFd,
+                                                                            MotorSolution.SimoticsDa    => MotorSolutionDb.SimoticsDa,
+                                                                            MotorSolution.Beamotion     => MotorSolutionDb.Beamotion,
+                                                                            MotorSolution.SimoticsMdp   => MotorSolutionDb.SimoticsMdp,
+                                                                            MotorSolution.Efficiency1Le => MotorSolutionDb.Efficiency1Le,
+                                                                            MotorSolution.SimoticsM      => MotorSolutionDb.SimoticsM,
+                                                                            MotorSolution.SimoticsGeared => MotorSolutionDb.SimoticsGeared,
+                                                                            _                           => MotorSolutionDb.None,
+                                                                        };
+
+    /// <summary>
+    /// Converts a <see cref="GearboxCoupling"/>  to a <see cref="GearboxCouplingDb"/> .
+    /// </summary>
+    /// <param name="gearboxCoupling">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value</returns>
+    public static GearboxCouplingDb ToDbEnum(this GearboxCoupling gearboxCoupling) => gearboxCoupling switch
+                                                                                  {
+                                                                                      GearboxCoupling.FixedShaft => GearboxCouplingDb.FixedShaft,
+                                                                                      GearboxCoupling.HollowShaft    => GearboxCouplingDb.HollowShaft,
+                                                                                      _                          => 0,
+                                                                                  };
+
+    /// <summary>
+    /// Converts a <see cref="GearboxCategory"/> db value.
+    /// </summary>
+    /// <param name="gearboxCategory">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static GearboxCategoryDb ToDbEnum(this GearboxCategory gearboxCategory) => gearboxCategory switch
+                                                                                   {
+                                                                                       GearboxCategory.HighPrecision => GearboxCategoryDb.HighPrecision,
+                                                                                       GearboxCategory.HighTorque    => GearboxCategoryDb.HighTorque,
+                                                                                       _                             => 0,
+                                                                                   };
+
+    /// <summary>
+    /// Converts a <see cref="OptimizedFor"/> db value.
+    /// </summary>
+    /// <param name="optimization">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static MotorOptimizationDb ToDbEnum(this OptimizedFor optimization) => optimization switch
+                                                                               {
+                                                                                   OptimizedFor.Dol        => MotorOptimizationDb.Dol,
+                                                                                   OptimizedFor.FrequecyConverter => MotorOptimizationDb.FrequecyConverter,
+                                                                                   _                     => MotorOptimizationDb.None,
+                                                                               };
+
+    /// <summary>
+    /// Converts a <see cref="Motor.DomainModel.Enums.Connection"/> db value.
+    /// </summary>
+    /// <param name="connection">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static ConnectionTypeDb ToDbEnum(this Motor.DomainModel.Enums.Connection connection) => connection switch
+                                                                                                    {
+                                                                                                        Motor.DomainModel.Enums.Connection.Star  => ConnectionTypeDb.Star,
+                                                                                                        Motor.DomainModel.Enums.Connection.Delta => ConnectionTypeDb.Delta,
+                                                                                                        _                => ConnectionTypeDb.None,
+                                                                                                    };
+
+    /// <summary>
+    /// Converts a <see cref="CoolingMethod"/> db value.
+    /// </summary>
+    /// <param name="cooling">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static MotorCoolingMethodDb ToDbEnum(this Motor.DomainModel.Enums.CoolingMethod cooling) => cooling switch
+                                                                                              {
+                                                                                                  Motor.DomainModel.Enums.CoolingMethod.IC411        => MotorCoolingMethodDb.IC411,
+                                                                                                  Motor.DomainModel.Enums.CoolingMethod.IC06         => MotorCoolingMethodDb.IC06,
+                                                                                                  Motor.DomainModel.Enums.CoolingMethod.IC416        => MotorCoolingMethodDb.IC416,
+                                                                                                  Motor.DomainModel.Enums.CoolingMethod.ICW37A81     => MotorCoolingMethodDb.ICW37A81,
+                                                                                                  Motor.DomainModel.Enums.CoolingMethod.ICW37A86     => MotorCoolingMethodDb.ICW37A86,
+                                                                                                            _ => MotorCoolingMethodDb.None,
+                                                                                              };
+
+    /// <summary>
+    /// Converts a <see cref="Converter.DomainModel.Common.Enums.CoolingMethod"/> db value.
+    /// </summary>
+    /// <param name="cooling">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static FreqConvCoolingMethodDb ToDbEnum(this Converter.DomainModel.Common.Enums.CoolingMethod cooling) => cooling switch
+                                                                                              {
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.ACFLANGE     => FreqConvCoolingMethodDb.AC_FLANGE,
+                                                                                                Converter.DomainModel.Common.Enums.CoolingMethod.NCENCLOSED     => FreqConvCoolingMethodDb.NOT_CIRCULAR,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.INTERNALAIR     => FreqConvCoolingMethodDb.INTERNAL_AIR,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.LIQUIDCOOLED    => FreqConvCoolingMethodDb.LIQUID_COOLED,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.PUSHPULL        => FreqConvCoolingMethodDb.PUSH_PULL,
+                                                                                                  _                                                             => FreqConvCoolingMethodDb.None,
+                                                                                              };
+
+    /// <summary>
+    /// Converts a <see cref="Converter.DomainModel.Common.Enums.LoadType"/> db value.
+    /// </summary>
+    /// <param name="loadType">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static LoadTypeDb ToDbEnum(this Converter.DomainModel.Common.Enums.LoadType loadType) => loadType switch
+                                                                                     {
+                                                                                         Converter.DomainModel.Common.Enums.LoadType.S1 => LoadTypeDb.S1,
+                                                                                           Converter.DomainModel.Common.Enums.LoadType.S6 => LoadTypeDb.S6,
+                                                                                           Converter.DomainModel.Common.Enums.LoadType.S3 => LoadTypeDb.S3,
+                                                                                           _                            => LoadTypeDb.S1,
+                                                                                     };
+
+    /// <summary>
+    /// Converts a <see cref="TemperatureClass"/> db value.
+    /// </summary>
+    /// <param name="temperatureClass">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static TemperatureClassDb ToDbEnum(this TemperatureClass temperatureClass) => temperatureClass switch
+                                                                                 {
+                                                                                     TemperatureClass.B => TemperatureClassDb.B,
+                                                                                     TemperatureClass.F => TemperatureClassDb.F,
+                                                                                     _                  => TemperatureClassDb.None,
+                                                                                 };
+
+    /// <summary>
+    /// Converts a <see cref="GearboxType"/> db value.
+    /// </summary>
+    /// <param name="type">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static GearboxTypeDb ToDbEnum(this Motor.DomainModel.Enums.GearboxType type) => type switch
+    {
+        Motor.DomainModel.Enums.GearboxType.IANxx => GearboxTypeDb.IANxx,
+        Motor.DomainModel.Enums.GearboxType.ILNxx => GearboxTypeDb.ILNxx,
+        Motor.DomainModel.Enums.GearboxType.ILSxx => GearboxTypeDb.ILSxx,
+        Motor.DomainModel.Enums.GearboxType.NAVFxx => GearboxTypeDb.NAVFxx,
+        Motor.DomainModel.Enums.GearboxType.RANxx => GearboxTypeDb.RANxx,
+        Motor.DomainModel.Enums.GearboxType.RLNxx => GearboxTypeDb.RLNxx,
+        Motor.DomainModel.Enums.GearboxType.RLSxx => GearboxTypeDb.RLSxx,
+        Motor.DomainModel.Enums.GearboxType.RVFxx_AA=> GearboxTypeDb.RVFxx_AA,
+        Motor.DomainModel.Enums.GearboxType.RVFxx_AC => GearboxTypeDb.RVFxx_AC,
+        Motor.DomainModel.Enums.GearboxType.RVFxx_LA => GearboxTypeDb.RVFxx_LA,
+        Motor.DomainModel.Enums.GearboxType.RVFxx_RA => GearboxTypeDb.RVFxx_RA,
+        _                             => GearboxTypeDb.None,
+    };
+
+    /// <summary>
+    /// Converts a <see cref="GearboxStageType"/> db value.
+    /// </summary>
+    /// <param name="type">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static GearboxStageTypeDb ToDbEnum(this Motor.DomainModel.Enums.GearboxStageType type) => type switch
+                                                                                      {
+                                                                                          Motor.DomainModel.Enums.GearboxStageType.OneStage => GearboxStageTypeDb.OneStage,
+                                                                                          Motor.DomainModel.Enums.GearboxStageType.TwoStage => GearboxStageTypeDb.TwoStage,
+                                                                                          _                             => GearboxStageTypeDb.None,
+                                                                                      };
+
+    /// <summary>
+    /// Converts a <see cref="GearboxBearingType"/> db value.
+    /// </summary>
+    /// <param name="type">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value.</returns>
+    public static GearboxBearingTypeDb ToDbEnum(this Motor.DomainModel.Enums.GearboxBearingType type) => type switch
+                                                                                       {
+                                                                                           Motor.DomainModel.Enums.GearboxBearingType.AA => GearboxBearingTypeDb.AA,
+                                                                                           Motor.DomainModel.Enums.GearboxBearingType.TA => GearboxBearingTypeDb.TA,
+                                                                                           _                             => GearboxBearingTypeDb.None,
+                                                                                       };
+
+    /// <summary>
+    /// Converts a <see cref="InverterMounting"/> db value.
+    /// </summary>
+    /// <param name="inverterMounting">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value.</returns>
+    public static InverterMountingDb ToDbEnum(this Motor.DomainModel.Enums.InverterMounting inverterMounting) => inverterMounting switch
+                                                                                                    {
+    Motor.DomainModel.Enums.InverterMounting.SideBySide => InverterMountingDb.SideBySide,
+    Motor.DomainModel.Enums.InverterMounting.Stacked => InverterMountingDb.Stacked,
+        _                                         => InverterMountingDb.None,
+                                                                                                    };
+
+    /// <summary>
+    /// Converts a <see cref="SpeedRange"/> db value.
+    /// </summary>
+    /// <param name="speedRange">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value.</returns>
+    public static SpeedRangeDb ToDbEnum(this Motor.DomainModel.Enums.SpeedRange speedRange)
+    {
+        // Speed ranges that are not listed below are stored as None rather than rejected.
+        return speedRange switch
+        {
+            Motor.DomainModel.Enums.SpeedRange.Linear_1_16             => SpeedRangeDb.Linear_1_16,
+            Motor.DomainModel.Enums.SpeedRange.Square_1_2            => SpeedRangeDb.Square_1_2,
+            Motor.DomainModel.Enums.SpeedRange.Square_1_5             => SpeedRangeDb.Square_1_5,
+            _                                                         => SpeedRangeDb.None,
+        };
+    }
+
+    /// <summary>
+    /// Converts a <see cref="StandardSupplySystem"/> db value.
+    /// </summary>
+    /// <param name="supplySystem">The value to convert to its equivalent db value</param>
+    /// <returns>The equivalent db value.</returns>
+    public static SupplySystemsDb? ToDbEnum(this StandardSupplySystem supplySystem)
+    {
+        // Extra-low-voltage systems are handled first because their names do not follow the
+        // voltage, phase and frequency pattern parsed below.
+        if (supplySystem.IsExtraLowVoltage())
+        {
+            // Only the two listed extra-low-voltage systems have a database code; any other one
+            // returns null and never reaches the regex path.
+            return supplySystem switch
+                   {
+                       StandardSupplySystem.ELVDC_25V => SupplySystemsDb.Elvdc25V,
+                       StandardSupplySystem.ELVDC_250V_28A => SupplySystemsDb.Elvdc250V_28A,
+                       _ => null,
+                   };
+        }
+
+        // The regex should panick when we cannot interpret the number with 100% certainty.
+        var numbersAsStrings = Regex.Matches(supplySystem.ToString(), @"\d+");
+
+        // Only names with exactly three digit groups are accepted; any other count returns null
+        // instead of guessing. Digits inside a name's other text also count as groups, which can
+        // push a name off three.
+        if (numbersAsStrings.Count != 3)
+        {
+            return null;
+        }
+
+        // The digit groups are reordered: the second becomes the phase count, the first the
+        // voltage and the third the frequency. For example, the groups 400, 3 and 50, in that
+        // order, build "System3Ac400V50Hz".
+        var supplySystemString = $"System{numbersAsStrings[1].Value}Ac{numbersAsStrings[0].Value}V{numbersAsStrings[2].Value}Hz";
+        // Enum.Parse is case-sensitive and throws ArgumentException when no SupplySystemsDb member
+        // has the built name. A well-formed three-number name can therefore still fail here rather
+        // than return null.
+        return (SupplySystemsDb)Enum.Parse(typeof(SupplySystemsDb), supplySystemString);
+    }
+
+    /// <summary>
+    /// Converts a <see cref="PulseFrequency"/> db value.
+    /// </summary>
+    /// <param name="pulseFrequency">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value.</returns>
+    public static double ToDbValue(this PulseFrequency pulseFrequency)
+    {
+        // The result stays at 0 for any PulseFrequency value not listed below, so 0 in the
+        // database means "no frequency" and not a real value.
+        double result = default;
+
+        switch (pulseFrequency)
+        {
+            // The stored value is in hertz, while the enum names are in kilohertz; for example,
+            // _8k is stored as 8000.
+            case PulseFrequency._2k:
+                result = 2000;
+                break;
+
+            case PulseFrequency._4k:
+                result = 4000;
+                break;
+
+            case PulseFrequency._6k:
+                result = 6000;
+                break;
+
+            case PulseFrequency._8k:
+                result = 8000;
+                break;
+
+            case PulseFrequency._10k:
+                result = 10000;
+                break;
+
+            case PulseFrequency._12k:
+                result = 12000;
+                break;
+
+            case PulseFrequency._14k:
+                result = 14000;
+                break;
+
+            case PulseFrequency._16k:
+                result = 16000;
+                break;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Converts a <see cref="TypeOfConstruction"/> db value.
+    /// </summary>
+    /// <param name="typeOfConstruction">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value</returns>
+    public static TypeOfConstructionDb ToDbEnum(this TypeOfConstruction typeOfConstruction) => typeOfConstruction switch
+                                                                                       {
+                                                                                           TypeOfConstruction.B3 => TypeOfConstructionDb.B3,
+                                                                                           TypeOfConstruction.B5 => TypeOfConstructionDb.B5,
+                                                                                           TypeOfConstruction.B35 => TypeOfConstructionDb.B35,
+                                                                                           TypeOfConstruction.B14 => TypeOfConstructionDb.B14,
+                                                                                           TypeOfConstruction.B34 => TypeOfConstructionDb.B34,
+                                                                                           TypeOfConstruction.V1 => TypeOfConstructionDb.V1,
+                                                                                           TypeOfConstruction.B14B34 => TypeOfConstructionDb.B34,
+                                                                                           TypeOfConstruction.V35 => TypeOfConstructionDb.V35,
+                                                                                           TypeOfConstruction.V15 => TypeOfConstructionDb.V15,
+                                                                                           TypeOfConstruction.V36 => TypeOfConstructionDb.V36,
+                                                                                           _ => TypeOfConstructionDb.None,
+                                                                                       };
+
+    /// <summary>
+    /// Converts a <see cref="InertiaClass"/> db value.
+    /// </summary>
+    /// <param name="inertiaClass">The value to convert to its Equivalent db value</param>
+    /// <returns>The Equivalent db value</returns>
+    public static InertiaClassDb ToDbEnum(this InertiaClass inertiaClass) => inertiaClass switch
+                                                                       {
+                                                                           InertiaClass.Medium => InertiaClassDb.MediumInertia,
+                                                                           InertiaClass.Low => InertiaClassDb.LowInertia,
+                                                                           InertiaClass.High => InertiaClassDb.HighInertia,
+                                                                           _ => InertiaClassDb.None,
+                                                                       };
+}

@@ -1,0 +1,13 @@
+namespace Shared.DCLink.DomainModel.Enums
+{
+    /// <summary>
+    /// Only Adapter and Jumper have order numbers in GetMlfb.
+    /// </summary>
+    public enum ClearanceType
+    {
+        Unknown,
+        Adapter,
+        Jumper,
+        Clearance
+    }
+}

@@ -1,0 +1,440 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.ProductFilter;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.GearedMotor;
+using Shared.Motor.DomainModel.GearedMotor.Hydra;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainModel.VoltageData;
+using System.Threading;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Motor.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainServices.GearBoxCalculations;
+using Shared.Axis.DomainModel;
+using Siemens.Sizer.Significance;
+
+namespace Shared.Motor.ApplicationServices.Common
+{
+    /// <summary>
+    /// Helper for querying geared motors and creating geared motor data.</summary>
+    public static class GearedMotorQueryHelper
+    {
+        #region Methods
+
+        /// <summary>
+        /// Get the thermal parameters for each of the given motors
+        /// </summary>
+        public static IReadOnlyList<MotorProductDataWithThermalParameter> GetThermalParameterForMotors(IDBAdapterForMotors dbAdapterForMotor,
+            IReadOnlyList<MotorProductData> motorProductData)
+        {
+            var result = new List<MotorProductDataWithThermalParameter>();
+            // A null adapter or motor list gives an empty result. Otherwise there is one entry per
+            // motor, in input order, and duplicates are queried again.
+            if (dbAdapterForMotor == null || motorProductData == null)
+            {
+                return result;
+            }
+
+            foreach (var motorProd in motorProductData)
+            {
+                // The thermal data is looked up by the product id of the motor base type, so
+                // variants of one base type share the same thermal parameters.
+                var thermalParameterData = dbAdapterForMotor.GetThermalParameter4Motor(motorProd.DataId.MotorBaseTypeId.ProductId);
+                result.Add(new MotorProductDataWithThermalParameter(motorProd, thermalParameterData));
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// This method determines the relevant geared motors for the given article numbers and
+        /// product filter settings.
+        /// </summary>
+        /// <returns>An <see cref="IReadOnlyList{T}"/> of possible motor products.</returns>
+        public static IReadOnlyList<MotorProductData> DeterminePossibleMotorProducts(IDBAdapterForMotors dbAdapterForMotor,
+                                                                                     IMotorOrDriveSystemVoltageInformation motorOrDriveSystemVoltageInformation,
+                                                                                     ProductFilterSettings productFilterSettings,
+                                                                                     GearedDimensioningSpecifications dimensioningSpecifications,
+                                                                                     MotorPortfolioSelectionSettings motorPortfolioSelectionSettings,
+                                                                                     StandardSupplySystem standardSuppySystem,
+                                                                                     Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning.AllLoadsAtStage loadsOnGearboxOutput,
+                                                                                     CancellationToken cancelToken,
+                                                                                     IReadOnlyDictionary<string, List<string>> matchingArticleNumbers)
+        {
+            // A missing adapter or an empty article number map yields an empty list rather than an
+            // exception, so callers can treat "nothing found" the same way.
+            if (dbAdapterForMotor == null)
+            {
+                return new List<MotorProductData>();
+            }
+
+            // check if there are any relevant article numbers
+            if (matchingArticleNumbers == null ||
+                matchingArticleNumbers.Count <= 0)
+            {
+                return new List<MotorProductData>();
+            }
+
+            // the distinct list of series ids are kept in this list, so that the listing can be done
+            // only for these series.
+            var distinctSeriesIds = dbAdapterForMotor.GetDistinctMotorSeriesInformation();
+            // A cancellation check sits between each database call, so a cancelled request stops
+            // before the next costly query.
+            cancelToken.ThrowIfCancellationRequested();
+
+            // generate the motor filter
+            ProductFilterSettings motorFilter = CommonFunctions.DetermineProductFilterSettings(productFilterSettings, distinctSeriesIds);
+
+            // now get all the motors, which are relevant based on the given criteria
+            var motorProductList = dbAdapterForMotor.GetRelevantGearedMotors(motorOrDriveSystemVoltageInformation,
+                                                                             matchingArticleNumbers,
+                                                                             motorFilter,
+                                                                             dimensioningSpecifications?.MotorDimSpecs,
+                                                                             motorPortfolioSelectionSettings,
+                                                                             standardSuppySystem,
+                                                                             cancelToken);
+            cancelToken.ThrowIfCancellationRequested();
+
+            // if there is no motor found, do immediately return.
+            if (motorProductList == null ||
+                motorProductList.Count <= 0)
+            {
+                return new List<MotorProductData>();
+            }
+
+            // The desired speed range is looked up by its criteria id, and the first matching
+            // range filter wins.
+            var motorDesiredSpeed = productFilterSettings?.RangeFilter?.FirstOrDefault(x => x.CriteriaId == "ID_MotorDesiredSpeed");
+            
+            var loadMaxWorkSpeed = loadsOnGearboxOutput?.GetMaxWorkSpeed();
+            
+            //apply the desired motor speed range as rated speed filter if there is no max work speed
+            if(motorDesiredSpeed is not null && loadMaxWorkSpeed is null)
+            {
+                // The comparisons go through the significance helpers rather than plain operators,
+                // so a rated speed that differs from a limit only within significance tolerance
+                // still passes.
+                motorProductList = motorProductList.Where(x => Siemens.Sizer.Significance.Compare.Double.IsGreaterOrEqual(x.OperationalData.RatedSpeed, motorDesiredSpeed.MinValue ?? new SZDouble(0d)) &&
+                        Siemens.Sizer.Significance.Compare.Double.IsLowerOrEqual(x.OperationalData.RatedSpeed, motorDesiredSpeed.MaxValue ?? new SZDouble(double.MaxValue))).ToList();
+            }
+
+            return motorProductList;
+        }
+
+        /// <summary>
+        /// This method determines the system combinations between motor and frequency converter for
+        /// each motor series.
+        /// </summary>
+        /// <param name="freqConverterSeriesId">The frequency converter series id.</param>
+        /// <param name="motorProducts">The motor products.</param>
+        /// <returns>
+        /// Returns the dictionary containing the valid combinations for motor series id and frequency converter
+        /// </returns>
+        public static IReadOnlyDictionary<int, List<MotorFreqConvCombinationData>> GetSystemCombinations4EachMotorSeries(Shared.Common.DomainServices.Interfaces.Database.IDBAdapterForSysConstr dbAdapterForSysConstraints,
+                                                                                                                          int freqConverterSeriesId,
+                                                                                                                          IReadOnlyList<MotorProductDataWithThermalParameter> motorProducts)
+        {
+            // Unlike the other helpers, a missing constraints adapter throws, while a null motor
+            // list just gives an empty dictionary.
+            if (dbAdapterForSysConstraints == null)
+                throw new ArgumentNullException(nameof(dbAdapterForSysConstraints));
+
+            var motorToFreqConverterCombinations = new Dictionary<int, List<MotorFreqConvCombinationData>>();
+
+            // Series ids are made distinct first, so each series is queried once and the Add call
+            // below cannot hit a duplicate key.
+            IEnumerable<int> distinctSeriesIds = motorProducts?.Select(x => x.MotorProductData.BasicData.SeriesId).Distinct();
+            if (distinctSeriesIds != null)
+            {
+                foreach (int seriesId in distinctSeriesIds)
+                {
+                    // Each motor series is paired with the same single converter series. Whatever
+                    // the database returns for a series, including an empty list, is stored as it
+                    // is.
+                    var validCombinations = dbAdapterForSysConstraints.GetSystemConstraintsForRotaryMotorFrequencyConverterCombination(seriesId, freqConverterSeriesId);
+                    motorToFreqConverterCombinations.Add(seriesId, validCombinations);
+                }
+            }
+
+            return motorToFreqConverterCombinations;
+        }
+
+        public static GearedMotorOrDriveSystemData CreateGearedMotorOrDriveSystemDataFromProductData(MotorProductData motorProductData,
+                                                                                                      GearBoxProductData gearboxProductData,
+                                                                                                      GearboxCategory gearboxCategory,
+                                                                                               ConverterSeriesInfo freqConvSeriesInfo,
+                                                                                               ManufacturerInfo manufacturerInfo)
+        {
+            // Without motor product data there is nothing to build, so the caller receives null
+            // instead of an exception.
+            if (motorProductData == null)
+            {
+                return null;
+            }
+            // The order number is rebuilt from the base type order number and its split short
+            // options. Extension texts, when present, are appended after a single space.
+            OrderNumberOperations motorOrderNumberOperations = new Shared.Common.DomainModel.Commons.OrderNumberOperations(motorProductData.DataId.GetBaseTypeOrderNumber(),
+                                                                                                                       Shared.Common.DomainModel.Commons.OrderNumberOperations.SplitShortOptions(motorProductData.DataId.GetBaseTypeShortOptions()));
+            string motororderNmbrWithShortOptionsAndExtensionText = motorOrderNumberOperations.GetOrderNumberWithShortOptionsAsString();
+            if (!string.IsNullOrEmpty(motorProductData.OrderNumberAndShortOptionsMerged.ExtensionTexts))
+            {
+                motororderNmbrWithShortOptionsAndExtensionText += " " + motorProductData.OrderNumberAndShortOptionsMerged.ExtensionTexts;
+            }
+
+            MotorCompleteDimensioningData motorDimensioningData = null;
+            // Every status starts hidden except motor selection, which is valid only when basic
+            // data exists, and counter torque selection, which always starts invalid until
+            // dimensioning sets it.
+            var status = new MotorDimensioningStatus(environment: new MotorOrGearboxDimensioningStatusEnvironment(statusAverageSpeed: ValidationResult.doNotDisplay,
+                                                                                                                 statusAmbientAltitude: ValidationResult.doNotDisplay),
+                                                     statusMains: new MotorDimensioningStatusMains(supplyVoltage: ValidationResult.doNotDisplay,
+                                                                                                   voltageShape: ValidationResult.doNotDisplay,
+                                                                                                   frequency: ValidationResult.doNotDisplay),
+                                                     statusConstraints: new MotorDimensioningStatusConstraints(systemConstraints: ValidationResult.doNotDisplay),
+                                                     statusLoadMotor: new MotorDimensioningStatusLoadMotor(statusLoadAfterMotor: ValidationResult.doNotDisplay),
+                                                     statusPortfolioSettings: new MotorDimensioningStatusPortfolioSettings(statusMotorVariants: ValidationResult.doNotDisplay),
+                                                     statusDimSpecs: new MotorDimensioningStatusDimensioningSpecs(basicSetting: ValidationResult.doNotDisplay),
+                                                     statusMotorSelection: motorProductData.BasicData == null
+                                                                            ? ValidationResult.invalid
+                                                                            : ValidationResult.valid,
+                                                     counterTorqueSelection: ValidationResult.invalid,
+                                                     statusTempOutOfRange: ValidationResult.doNotDisplay);
+
+            // A missing basic data object counts as zero motor inertia and a missing gearbox adds
+            // nothing, so the inertia values are never null.
+            double motorInertia = motorProductData.BasicData?.MotorInertia.Value ?? 0;
+
+            // Accumulated inertia = e.g.motor inertia + gearbox inertia
+            double accumulatedInertia = motorInertia + (gearboxProductData?.MechanicalData?.Inertia.Value ?? 0);
+
+            // Inertia from Sizer perspective for better motor control
+            double inertiaMultipliedByRatioPow2 = accumulatedInertia * SZMath.Pow2(gearboxProductData?.MechanicalData?.Ratio ?? 1);
+            SZDouble accumulatedInertiaFromMotorSide = new SZDouble(inertiaMultipliedByRatioPow2);
+
+            var rotaryMotorProductData = motorProductData;
+            var rotaryMotorDimensioningResults = new RotaryMotorDimensioningResults() { };
+
+
+            var rotaryMotorDimensioningStatus = status;
+            var accummulatedInertiaOfMotorAndGearBox = accumulatedInertiaFromMotorSide;
+            var intertiaOfJustMotor = new SZDouble(motorInertia);
+            var pmTypeMotorStatus = default(SZDouble?);
+            var pmTypeMotorTorqueAndGearStatus = default(SZDouble?);
+            var pmTypeMotorSpeedCheck = default(double?);
+            var pmTypeMotorAvgTorqueCheck = default(double?);
+            var pmTypeMotorRmsTorqueCheck = default(double?);
+            double? motorMaxTorque = null;
+
+            // The curves, operating conditions, brake results and print data stay null here and
+            // are meant to be filled in by the later dimensioning.
+            motorDimensioningData = new MotorCompleteDimensioningData(rotaryMotorProductData: rotaryMotorProductData,
+                                                                      motorOperatingConditionData: null,  // During the motor dimensioning further details about the operating conditions will be determined. This field will be set with this information
+                                                                      rotaryMotorDimensioningResult: rotaryMotorDimensioningResults,
+                                                                      rotaryMotorDimensioningStatus: rotaryMotorDimensioningStatus,
+                                                                      motorCurves: null,
+                                                                      motorLoadCharacteristics: null,
+                                                                      accumulatedInertiaOfMotorAndGearbox: accummulatedInertiaOfMotorAndGearBox,
+                                                                      intertiaOfJustMotor: intertiaOfJustMotor,
+                                                                      pmTypeMotorStatus: pmTypeMotorStatus,
+                                                                      pmTypeMotorTorqueAndGearStatus: pmTypeMotorTorqueAndGearStatus,
+                                                                      pmTypeMotorSpeedCheck: pmTypeMotorSpeedCheck,
+                                                                      pmTypeMotorAvgTorqueCheck: pmTypeMotorAvgTorqueCheck,
+                                                                      pmTypeMotorRmsTorqueCheck: pmTypeMotorRmsTorqueCheck,
+                                                                      motorMaxTorque: motorMaxTorque,
+                                                                      motorCurveAccessor: null,
+                                                                      electricalBrakeDimensioningResult: null,
+                                                                      motorCurrentsForLoads: null,
+                                                                      mechanicalBrakeDimensioningData: null,
+                                                                      timeCurveInfos: null,
+                                                                      motorData4Print: null);
+
+            GearboxDimensioningStatusDimSpecs gearDimensioningStatusDimSpecs = new(ValidationResult.doNotDisplay);
+            GearBoxDimensioningStatusPortfolioSettings gearDimensioningStatusPortfolioSettings = GearBoxDimensioningStatusPortfolioSettings.CreateWith(ValidationResult.doNotDisplay);
+            MotorOrGearboxDimensioningStatusEnvironment gearDimensioningStatusEnvironment = new(statusAverageSpeed: ValidationResult.doNotDisplay);
+            BasicGearBoxLoadCheckStatusAndResult basicGearBoxLoadCheckStatusAndResult = new(statusGearboxNominalCounterTorqueCheck: ValidationResult.doNotDisplay,
+                                                                                           statusGearboxPeakCounterTorqueCheck: ValidationResult.doNotDisplay,
+                                                                                           statusGearboxMaximumSpeedCheck: ValidationResult.doNotDisplay,
+                                                                                           maximumAllowablePeakCounterTorqueInNewtonMeter: null,
+                                                                                           normalCounterTorqueCurvePoint: null);
+
+            // The gearbox product data is dereferenced here without a null check, so a null
+            // gearbox must not reach this point even though the inertia step above tolerates one.
+            var planetaryGearboxCatalogValues = gearboxProductData.PlanetaryCatalogData;
+            PlanetaryGearboxResults planetaryGearBoxResult = null;
+            SimogearGearboxResults simogearGearboxResults = null;
+            // Only the angular gearbox category gets Simogear results. Every other category is
+            // treated as planetary, so exactly one of the two result objects is non-null.
+            if (gearboxCategory == GearboxCategory.AngularGearBox)
+            {
+                GearBoxMechDimensioningStatus gearBoxMechDimensioningStatus = new(statusGearBoxMechType: ValidationResult.doNotDisplay);
+                GearBoxDimensioningResults gearBoxDimensioningResults = new();
+                GearBoxDimensioningDetailResults gearBoxDimensioningDetailResults = new(normalCounterTorqueCurvePoint: null);
+                simogearGearboxResults = new SimogearGearboxResults(gearboxDimensioningStatus: gearDimensioningStatusDimSpecs,
+                                  gearboxStatus: gearDimensioningStatusPortfolioSettings,
+                                  gearboxDimensioningEnvironmentStatus: gearDimensioningStatusEnvironment,
+                                  gearboxMechDimensioningStatus: gearBoxMechDimensioningStatus,
+                                  gearBoxDimensioningResults: gearBoxDimensioningResults,
+                                  motorVentilation: HydraMotorVentilation.BlowerNotRequired,
+                                  gearBoxLoad: basicGearBoxLoadCheckStatusAndResult,
+                                  gearboxDimensioningDetailResults: gearBoxDimensioningDetailResults);
+            }
+            else
+            {
+                var detailedRangeLimitResult1 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult2 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult3 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult4 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult5 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult6 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult7 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult8 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult9 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                // The lifetime check starts as not validated rather than hidden, unlike the range
+                // limits, which all start as do not display.
+                var lifeTimeStatus = ValidationResult.notValidated;
+                var lifeTimeMinimumRating = default(SZDouble?);
+                var lifeTimeL10LifeTime = default(SZDouble?);
+                var lifeTimeRequiredLifeTimeCheck = default(ValidationResult?);
+                var lifeTimeMinimumRatingCheck = default(double?);
+                var lifeTimeL10LifeTimeCheck = new ValidationResult?(ValidationResult.notValidated);
+                var lifeTimeSBminCheck = default(double?);
+                var lifeTimeLh10CheckResult = default(ValidationResult?);
+                var detailedResults = new PlanetaryGearboxDetailsResults(
+                   planetaryRatioRange: detailedRangeLimitResult1,
+                   planetaryAllowedRatioRange: detailedRangeLimitResult2,
+                   maxDynamicTorqueRange: detailedRangeLimitResult3,
+                   maxAverageInputSpeed: detailedRangeLimitResult4,
+                   maxAngularAccelerationRange: detailedRangeLimitResult5,
+                   ratedOutputInputTorque: detailedRangeLimitResult6,
+                   nDesOutputAtoutN: detailedRangeLimitResult7,
+                   maxLoadDurationOutputTorqueAveraged: detailedRangeLimitResult8,
+                   stopTorqueNOT: detailedRangeLimitResult9,
+                   gearboxLifeTimeResults: new GearboxLifetimeResults(statusGearboxLifetimeCheck: lifeTimeStatus,
+                       gearboxMinimumRating: lifeTimeMinimumRating,
+                       gearboxL10LifeTime: lifeTimeL10LifeTime,
+                       requiredLifeTimeCheck: lifeTimeRequiredLifeTimeCheck,
+                       minimumRatingCheck: lifeTimeMinimumRatingCheck,
+                       l10LifeTimeCheck: lifeTimeL10LifeTimeCheck,
+                       sBMinCheck: lifeTimeSBminCheck,
+                       lh10CheckResult: lifeTimeLh10CheckResult));
+
+                planetaryGearBoxResult = new PlanetaryGearboxResults(gearboxDimensioningStatus: gearDimensioningStatusDimSpecs,
+                                  gearboxStatus: gearDimensioningStatusPortfolioSettings,
+                                  gearboxDimensioningEnvironmentStatus: gearDimensioningStatusEnvironment,
+                                  gearboxOperatingConditions: null,
+                                  gearboxCatalogValues: planetaryGearboxCatalogValues,
+                                  gearboxDetailResults: detailedResults,
+                                  load: basicGearBoxLoadCheckStatusAndResult);
+            }
+
+            // When the category is planetary, the Simogear result is null, so the gearbox gets
+            // null status and results and falls back to a blower that is not required.
+            GearBox gearBox = new GearBox(gearboxProductData,
+                                          simogearGearboxResults?.DimensioningStatus,
+                                          simogearGearboxResults?.DimensioningResults,
+                                          simogearGearboxResults?.MotorVentilation ?? HydraMotorVentilation.BlowerNotRequired);
+
+            return GearedMotorDataFactory.BuildGearedMotorData(gearbox: gearBox,
+                                                               motorOrderNumber: motororderNmbrWithShortOptionsAndExtensionText,
+                                                               chainLoadRatio: null,
+                                                               motorDimensioningData: motorDimensioningData,
+                                                               status: ValidationResult.doNotDisplay,
+                                                               chainSystemStatus: ValidationResult.doNotDisplay,
+                                                               gearboxCategory: gearboxCategory,
+                                                               gearBoxDimensioningStatusAndResult: simogearGearboxResults,
+                                                               planetaryGearboxResult: planetaryGearBoxResult,
+                                                               freqConvSeriesInfo: freqConvSeriesInfo,
+                                                               manufacturerInfo: manufacturerInfo);
+        }
+
+        public static GearedMotorCatalogData CreateGearedMotorCatalogDataFromProductAndAdjustedData(MotorProductData motorProductData, MotorDataAdjusted motorDataAdjusted)
+        {
+            SZDouble? peakTorque = null;
+            SZDouble maxSpeed = new SZDouble(double.NaN);
+            SZDouble ratedPower = new SZDouble(double.NaN);
+            SZDouble ratedSpeed = new SZDouble(double.NaN);
+            SZDouble ratedTorque = new SZDouble(double.NaN);
+            SZDouble ratedCurrent = new SZDouble(double.NaN);
+            SZDouble frequency = new SZDouble(double.NaN);
+            Connection connection = Connection.Undefined;
+            // Motor technology and inertia are taken from the basic data even without operational
+            // data, so these two can be set while every other field stays at its default.
+            MotorTechnology motorTechnology = motorProductData?.BasicData?.MotorTechnology ?? default;
+            SZDouble minVoltage = new SZDouble(double.NaN);
+            SZDouble maxVoltage = new SZDouble(double.NaN);
+            SZDouble maxArmatureCurrent = new SZDouble(double.NaN);
+            SZDouble maxDCLinkVoltage = new SZDouble(double.NaN);
+            SZDouble motorInertia = motorProductData?.BasicData?.MotorInertia ?? new SZDouble(double.NaN);
+            SZDouble excitationCurrent = new SZDouble(double.NaN);
+            OptimizedFor? optimizedFor = null;
+            EfficiencyClass? efficiencyClassEu = null;
+            EfficiencyClass? efficiencyClassUs = null;
+            EfficiencyClass? efficiencyClassChina = null;
+            SZDouble maximumAmbientAltitude = new SZDouble(double.NaN);
+            SZDouble maximumAmbientTemperature = new SZDouble(double.NaN);
+            long numPole = 0;
+
+            // Every field keeps its NaN, null, Undefined or zero default unless the operational
+            // data is available and adjusted data is given, so a catalog object is always
+            // returned, even for a null motor.
+            if (motorProductData != null && motorProductData.IsOperationalDataAvailable && motorDataAdjusted != null)
+            {
+                // Peak torque prefers the catalog MaxTorque and only falls back to the maximum Y
+                // value of the adjusted max curve when the catalog value is null, so the adjusted
+                // curves must be present whenever MaxTorque is missing.
+                peakTorque = motorProductData.OperationalData.MaxTorque ?? new SZDouble(motorDataAdjusted.MotorCurvesAdjusted.MaxCurveAccessor.GetMaxY());
+                maxSpeed = motorProductData.OperationalData.MaxSpeed;
+                ratedPower = motorProductData.OperationalData.RatedPower;
+                ratedSpeed = motorProductData.OperationalData.RatedSpeed;
+                ratedTorque = motorProductData.OperationalData.RatedTorque;
+                ratedCurrent = motorProductData.OperationalData.RatedCurrent;
+                frequency = motorProductData.OperationalData.Frequency;
+                connection = motorProductData.OperationalData.Connection;
+                motorTechnology = motorProductData.BasicData.MotorTechnology;
+                minVoltage = motorProductData.OperationalData.MinVoltage;
+                maxVoltage = motorProductData.OperationalData.MaxVoltage;
+                // The max armature current comes from the adjusted data rather than the catalog,
+                // so it reflects the adjusted motor and not the listed value.
+                maxArmatureCurrent = new SZDouble(motorDataAdjusted.MaxCurrentAdjusted);
+                maxDCLinkVoltage = motorProductData.OperationalData.MaxDcLinkVoltage;
+                motorInertia = motorProductData.BasicData.MotorInertia;
+                excitationCurrent = motorProductData.OperationalData.Frequency;
+                optimizedFor = motorProductData.OperationalData.OptimizedFor;
+                maximumAmbientAltitude = motorProductData.BasicData.MaxAltitude;
+                maximumAmbientTemperature = motorProductData.BasicData.MaxAmbientTemperature;
+                efficiencyClassEu = motorProductData.OperationalData.EfficiencyClassEu;
+                efficiencyClassUs = motorProductData.OperationalData.EfficiencyClassUs;
+                efficiencyClassChina = motorProductData.OperationalData.EfficiencyClassChina;
+                numPole = motorProductData.BasicData.NumberOfPoles;
+            }
+
+           return new GearedMotorCatalogData(peakTorque: peakTorque,
+                                              maxSpeed: maxSpeed,
+                                              ratedPower: ratedPower,
+                                              ratedSpeed: ratedSpeed,
+                                              ratedTorque: ratedTorque,
+                                              ratedCurrent: ratedCurrent,
+                                              frequency: frequency,
+                                              connection: connection,
+                                              motorTechnology: motorTechnology,
+                                              minVoltage: minVoltage,
+                                              maxVoltage: maxVoltage,
+                                              maxDCLinkVoltage: maxDCLinkVoltage,
+                                              maxArmatureCurrent: maxArmatureCurrent,
+                                              maximumAmbientAltitude: maximumAmbientAltitude,
+                                              maximumAmbientTemperature: maximumAmbientTemperature,
+                                              efficiencyClassEu: efficiencyClassEu,
+                                              efficiencyClassUs: efficiencyClassUs,
+                                              efficiencyClassChina: efficiencyClassChina,
+                                              excitationCurrent: excitationCurrent,
+                                              inertia: motorInertia,
+                                              numberOfPoles: numPole,
+                                              optimizedFor: optimizedFor);
+        }
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,13 @@
+namespace Shared.Motor.DomainModel.Enums.AlienMotor
+{
+    public enum Technology
+    {
+        /// <summary>
+        /// UNKNOWN is 0, the default for an unset or missing value.
+        /// </summary>
+        UNKNOWN,
+        RotaryAsynchronous,
+        RotarySynchronous,
+        LinearSynchronous
+    }
+}

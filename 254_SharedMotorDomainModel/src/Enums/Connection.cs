@@ -1,0 +1,11 @@
+namespace Shared.Motor.DomainModel.Enums;
+
+public enum Connection
+{
+    /// <summary>
+    /// Values start at 1, so default(Connection) is neither Star nor Delta.
+    /// </summary>
+    Star = 1,
+
+    Delta = 2
+}

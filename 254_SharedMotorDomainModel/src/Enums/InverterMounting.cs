@@ -1,0 +1,12 @@
+namespace Shared.Motor.DomainModel.Enums;
+
+[TsDataDictionaryType(nameof(ITranslationData.Enum.Motor_AdviceZero_InverterMounting_Title))]
+public enum InverterMounting
+{
+    /// <summary>
+    /// Unknown is 0, so it is what an unset mounting reads as.
+    /// </summary>
+    Unknown,
+    MotorMounted,
+    WallMounted
+}

@@ -1,0 +1,11 @@
+namespace Shared.Motor.DomainModel.Enums;
+
+public enum OutputSide
+{
+    /// <summary>
+    /// A is 0, so an unset output side reads as A.
+    /// </summary>
+    A,
+
+    B
+}

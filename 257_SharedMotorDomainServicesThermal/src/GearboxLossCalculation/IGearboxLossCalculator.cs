@@ -1,0 +1,10 @@
+namespace Shared.Motor.DomainServices.ThermalModel.GearboxLossCalculation;
+
+/// <summary>
+/// Speed and torque are given in, and the loss comes back both as power and as torque.
+/// </summary>
+public interface IGearboxLossCalculator
+{
+    (double power, double lossTorque) CalculateGearboxLoss(double speed, double torque);
+    double GearboxRatio { get; }
+}

@@ -1,0 +1,20 @@
+namespace Shared.Motor.Infrastructure.Interfaces.Persistence.DataModels
+{
+    /// <summary>
+    /// UNKNOWN = 0 is the default for unset data. The force criteria 8 and 9 come after the power
+    /// and torque criteria, so new members should be added at the end.
+    /// </summary>
+    public enum PersistedSortingCriteria
+    {
+        UNKNOWN = 0,
+        MotorPower = 1,
+        GearboxSize = 2,
+        RatedTorque = 3,
+        StaticTorque = 4,
+        RatedPower = 5,
+        MotorSize = 6,
+        PowerDensity = 7,
+        RatedForce = 8,
+        StaticForce = 9,
+    }
+}

@@ -1,0 +1,48 @@
+using Cyravex.Shared.Units;
+using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
+using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
+using System;
+
+namespace Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
+
+/// <summary>
+/// Double option with a display format and an optional unit, chosen when the attribute is declared.
+/// </summary>
+public class UserSelectionDoubleOptionAttribute : UserSelectionOptionAttribute
+{
+    private readonly DisplayUnit _displayUnit;
+
+    public UserSelectionDoubleOptionAttribute(string optionName, DoubleOptionDisplayTypes displayType = DoubleOptionDisplayTypes.Short, DisplayUnit displayUnit = DisplayUnit.None)
+        : base(optionName)
+    {
+        _displayUnit = displayUnit;
+        DisplayType = displayType;
+    }
+
+    public DoubleOptionDisplayTypes DisplayType { get; }
+
+    public override CompositionViewModel CreateOption(IUserSelectionConfiguratorCore core, UserSelectionConfiguratorComposition parent)
+    {
+        var currentUnit = GetUnit(_displayUnit);
+        return new DoubleOptionViewModel(core, parent, OptionName, DisplayType, currentUnit);
+    }
+
+    /// <summary>
+    /// Only None and Ampere are supported; None gives a null unit, meaning no unit is shown.
+    /// </summary>
+    private Unit GetUnit(DisplayUnit displayUnit)
+    {
+        switch (displayUnit)
+        {
+            case DisplayUnit.None:
+                return null;
+            case DisplayUnit.Ampere:
+                return Unit.Ampere;
+            default:
+                // Any other DisplayUnit throws when the option is created, not when the attribute
+                // is declared.
+                throw new ArgumentOutOfRangeException(nameof(displayUnit), displayUnit, null);
+        }
+    }
+}

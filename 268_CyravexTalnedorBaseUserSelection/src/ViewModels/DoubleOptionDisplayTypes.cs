@@ -1,0 +1,14 @@
+namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
+
+/// <summary>
+/// Presentation styles for double-valued options.
+/// </summary>
+public enum DoubleOptionDisplayTypes
+{
+    Short,
+    ShortModern,
+    /// <summary>
+    /// The value is displayed but cannot be edited.
+    /// </summary>
+    ReadOnly
+}

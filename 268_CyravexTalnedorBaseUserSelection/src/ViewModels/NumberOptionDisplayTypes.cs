@@ -1,0 +1,16 @@
+namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
+
+/// <summary>
+/// Presentation styles for integer options.
+/// </summary>
+public enum NumberOptionDisplayTypes
+{
+    Short,
+    Long,
+    ReadOnly,
+    /// <summary>
+    /// The input fills the available width.
+    /// </summary>
+    Stretch,
+    ShortModern
+}

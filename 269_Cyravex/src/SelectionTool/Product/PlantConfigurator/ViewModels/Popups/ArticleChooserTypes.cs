@@ -1,0 +1,9 @@
+namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels.Popups
+{
+    public enum ArticleChooserTypes
+    {
+        CentralModules,
+        DecentralModules,
+        DecentralOutsideModules
+    }
+}

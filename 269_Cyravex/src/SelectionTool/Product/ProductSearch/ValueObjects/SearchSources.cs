@@ -1,0 +1,8 @@
+namespace Cyravex.SelectionTool.Product.ProductSearch.ValueObjects
+{
+    public enum SearchSources
+    {
+        TstCloud,
+        Tst
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel
+{
+    public enum MemoryCardSource
+    {
+        Software,
+        Controller
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyravex.SelectionTool.Product.WlanDistanceCalculator.Core
+{
+    public enum SelectionModeArticleType
+    {
+        Device,
+        Antenna
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core
+{
+    public enum SelectionModeArticleType
+    {
+        Device,
+        Antenna
+    }
+}

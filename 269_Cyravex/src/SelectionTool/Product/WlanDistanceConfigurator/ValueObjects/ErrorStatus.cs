@@ -1,0 +1,9 @@
+namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ValueObjects
+{
+    public enum ErrorStatus
+    {
+        Ok,
+        Warning,
+        Error
+    }
+}

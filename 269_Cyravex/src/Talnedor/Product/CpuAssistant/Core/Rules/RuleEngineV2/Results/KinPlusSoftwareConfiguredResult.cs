@@ -1,0 +1,16 @@
+using Cyravex.Business.SelectionTool.RulePrototype;
+
+namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.RuleEngineV2.Results
+{
+    internal class KinPlusSoftwareConfiguredResult : IResult
+    {
+        public KinPlusSoftwareConfiguredResult(IMotionControlDevice device)
+        {
+            AssociatedObject = device;
+            Device = device;
+        }
+
+        public IBusinessObject AssociatedObject { get; }
+        public IMotionControlDevice Device { get; }
+    }
+}

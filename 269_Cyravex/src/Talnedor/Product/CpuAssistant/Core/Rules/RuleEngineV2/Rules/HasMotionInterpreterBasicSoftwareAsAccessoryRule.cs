@@ -1,0 +1,17 @@
+using Cyravex.Business.SelectionTool.RulePrototype;
+using Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.RuleEngineV2.Results;
+using System.Collections.Generic;
+
+namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.RuleEngineV2.Rules;
+
+internal sealed class HasMotionInterpreterBasicSoftwareAsAccessoryRule : IRule<IMotionControlDevice>
+{
+    public IEnumerable<IResult> Execute(IMotionControlDevice device)
+    {
+        // Matches this article number among the CPU's items; absence yields nothing.
+        if (device.Cpu.Contains("6ES7823-0SJ00-1AA0"))
+        {
+            yield return new HasMotionInterpreterBasicSoftwareAsAccessoryResult(device);
+        }
+    }
+}

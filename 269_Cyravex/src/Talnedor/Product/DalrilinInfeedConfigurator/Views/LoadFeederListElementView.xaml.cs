@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.Views;
+
+public partial class LoadFeederListElementView : UserControl
+{
+    /// <summary>
+    /// InitializeComponent loads the XAML; named elements are null until it runs.
+    /// </summary>
+    public LoadFeederListElementView()
+    {
+        InitializeComponent();
+    }
+}

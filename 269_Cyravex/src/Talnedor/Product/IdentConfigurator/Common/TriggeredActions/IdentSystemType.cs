@@ -1,0 +1,38 @@
+namespace Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions
+{
+	/// <summary>
+	/// Ident Systems collection.
+	/// </summary>
+	internal enum IdentSystemType
+	{
+		/// <summary>
+		/// Ident plant configurator
+		/// </summary>
+		IdentPlantConfiguration,
+
+		/// <summary>
+		/// Ident plant communication
+		/// </summary>
+		IdentCommunication,
+
+		/// <summary>
+		/// Ident plant transponder.
+		/// </summary>
+		IdentTransponder,
+
+		/// <summary>
+		/// Rfid systems.
+		/// </summary>
+		RfidSystems,
+
+		/// <summary>
+		/// Code reader systems.
+		/// </summary>
+		CodeReaderSystems,
+
+		/// <summary>
+		/// Hand held readers.
+		/// </summary>
+		HandheldSystems,
+	}
+}

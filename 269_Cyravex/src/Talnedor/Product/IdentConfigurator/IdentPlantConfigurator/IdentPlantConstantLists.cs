@@ -1,0 +1,18 @@
+using Cyravex.Talnedor.Product.IdentConfigurator.Model.IdentPlant;
+
+namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentPlantConfigurator;
+
+internal struct IdentPlantConstantLists
+{
+    #region IdentificationType
+
+    /// <summary>
+    /// Holds enum member names, not localized text, so renaming an IdentificationType member
+    /// changes the stored values.
+    /// </summary>
+    public static readonly string[] IdentificationTypes = {
+        nameof(IdentificationType.Rfid),
+        nameof(IdentificationType.OpticalIdentification)
+    };
+    #endregion
+}

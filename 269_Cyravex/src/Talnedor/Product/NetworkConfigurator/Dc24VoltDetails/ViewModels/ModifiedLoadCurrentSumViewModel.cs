@@ -1,0 +1,41 @@
+using System.Linq;
+using Cyravex.Base.Locale;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Services;
+
+namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.ViewModels
+{
+    /// <summary>
+    /// Sum cell built on the total current consumption; it uses the same property key
+    /// "ModifiedL2Sum" as the 2L cell, so both read and write one stored override.
+    /// </summary>
+    internal class ModifiedLoadCurrentSumViewModel : ModifiedLoadCurrentSumViewModelBase
+    {
+        public ModifiedLoadCurrentSumViewModel(
+            IDc24VoltCalculationService calculationService,
+            ILocaleAppComponent localeAppComponent,
+            ISolutionGraph graph,
+            Module module)
+            : base(localeAppComponent, calculationService, graph, module, "ModifiedL2Sum")
+        {
+        }
+
+        public override double Value
+        {
+            get
+            {
+                // Only the first interface that passes HasDc24VoltType is used; a module without
+                // such an interface reports 0.0, which RoundTo1Digit then shows as 0.
+                var ownNetworkInterface = Module.GetNetworkInterfaces(Graph).FirstOrDefault(HasDc24VoltType);
+                if (null != ownNetworkInterface)
+                {
+                    return CalculationService.GetCurrentConsumption(Graph, ownNetworkInterface);
+                }
+
+                return 0.0;
+            }
+        }
+    }
+}

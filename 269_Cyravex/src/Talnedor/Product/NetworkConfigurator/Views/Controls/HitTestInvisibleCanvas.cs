@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace Cyravex.Talnedor.Product.NetworkConfigurator.Views.Controls
+{
+    /// <summary>
+    /// Returning null from hit testing lets mouse input fall through this canvas to whatever lies
+    /// beneath it.
+    /// </summary>
+    internal class HitTestInvisibleCanvas : Canvas
+    {
+        protected override HitTestResult HitTestCore(PointHitTestParameters hitTestParameters)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+namespace Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.SystemConfigurator.Views
+{
+    public partial class SystemPageView : UserControl
+    {
+        public SystemPageView()
+        {
+            // Loads the paired XAML; named controls exist only after this.
+            InitializeComponent();
+        }
+    }
+}

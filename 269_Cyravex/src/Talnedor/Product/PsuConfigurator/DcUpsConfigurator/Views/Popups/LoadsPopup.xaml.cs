@@ -1,0 +1,15 @@
+using Cyravex.Windows.Prism.Popup.Controls;
+
+namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Popups;
+
+public partial class LoadsPopup : PopupControl
+{
+    /// <summary>
+    /// InitializeComponent builds the XAML content; without it the popup renders empty.
+    /// </summary>
+    public LoadsPopup()
+    {
+        // Needed for designer view don't delete
+        this.InitializeComponent();
+    }
+}

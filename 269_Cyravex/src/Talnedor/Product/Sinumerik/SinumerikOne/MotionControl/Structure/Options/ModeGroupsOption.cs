@@ -1,0 +1,53 @@
+using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Model;
+using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
+using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;
+using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.BasicDevice;
+using Cyravex.Talnedor.Product.Sinumerik.Core.Structure;
+using Cyravex.Talnedor.Product.Sinumerik.Core.Persistence;
+
+namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Structure.Options
+{
+	internal class ModeGroupsOption : IntegerOption
+	{
+		private readonly AxesModelOne _model;
+		private readonly ISinumerikOneDataProvider _dataProvider;
+		private readonly IPersistenceOne _persistence;
+
+
+		protected override object[] HeaderTextArgs { get; }
+
+		public ModeGroupsOption(
+			ILocalizationService localizationService,
+			AxesModelOne model,
+			ISinumerikOneDataProvider dataProvider,
+			IPersistenceOne persistence) : base(localizationService)
+		{
+			_model = model;
+			_dataProvider = dataProvider;
+			_persistence = persistence;
+			// The maximum is read once at construction, like the machining-channel header.
+			HeaderTextArgs = [GetMax()];
+		}
+
+		public override bool Enabled => true;
+		protected override string HeaderId => "Sinumerik.MotionControl.ModeGroups.Header";
+		public override int Max => int.MaxValue;
+		public override int Min => 0;
+		public override int Step => 1;
+
+		public override int Value
+		{
+			get => _model.ModeGroups;
+			set => _model.ModeGroups = value;
+		}
+
+		public override bool ValueProvidedExternally => false;
+		public override bool Visible => true;
+
+		private int GetMax()
+		{
+			var ppuType = _persistence.LoadFilterSoftwareModel().SelectedPpu;
+			return _dataProvider.MaxModeGroups(ppuType);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Cyravex.Product.ApplicationWizard.Modules.Configurator.Logic.Facts;
+
+/// <summary>
+/// Tag selection for a power supply location; keyed by controller id in the base.
+/// </summary>
+internal class SelectedPowerSupplyLocationTagFact : SelectedTagFactBase
+{
+}

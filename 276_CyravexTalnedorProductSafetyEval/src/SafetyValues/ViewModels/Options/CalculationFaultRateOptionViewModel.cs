@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Cyravex.Plugin;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Fields;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Common.ViewModels;
+
+namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewModels.Options;
+
+internal class CalculationFaultRateOptionViewModel : ListOptionViewModel<CalculationFaultrate>
+{
+    private const string OptionId = "SafetyEvaluation.SafetyValues.CalculationFaultRate";
+
+    private readonly ITranslatorFactory _translator;
+
+    /// <summary>
+    /// The list depends on standard and subsystem; call OnNormChanged when either changes, since
+    /// the constructor builds it once.
+    /// </summary>
+    public CalculationFaultRateOptionViewModel(SafetyStandard norm, SubsystemType subsystem, ITranslatorFactory translator)
+        : base("SafetyEvaluation.SafetyValues.CalculationFaultRate",
+            GetValues(norm, subsystem, translator),
+            CalculationField.NotDefined,
+            translator,
+            CalculationFaultrate.NotDefined)
+    {
+        _translator = translator;
+    }
+
+    /// <summary>
+    /// Subsystems A and B get the seven shared entries plus one standard-specific entry, eight in
+    /// all; SubsystemC gets just that one entry.
+    /// </summary>
+    private static ObservableCollection<EnumOptionValueViewModel<CalculationFaultrate>> GetValues(SafetyStandard norm, SubsystemType subsystem, ITranslatorFactory translator)
+    {
+        var defaultOptions = InitialValues(translator);
+
+        var options = new ObservableCollection<EnumOptionValueViewModel<CalculationFaultrate>>();
+
+        // SubsystemC leaves out every shared entry, including NotDefined.
+        if (subsystem != SubsystemType.SubsystemC) // include all options for A and B.
+        {
+            foreach (var option in defaultOptions)
+            {
+                options.Add(option);
+            }
+        }
+
+        // Standards other than Iec and Iso add nothing here.
+        switch (norm)
+        {
+            case SafetyStandard.Iec:
+                options.Add(new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+                    CalculationFaultrate.ValueIsDeterminedFromLocalPropertyOrUserMissTakes, translator));
+                break;
+            case SafetyStandard.Iso:
+                options.Add(new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+                    CalculationFaultrate.ValueIsDeterminedFromProductPropertyDefault, translator));
+                break;
+        }
+
+        // Guarantees a non-empty list: SubsystemC under an unlisted standard falls back to
+        // NotDefined alone.
+        if (options.Count == 0)
+        {
+            options.Add(CreateNoneCalculationFaultrateOption(translator));
+        }
+
+        return options;
+    }
+
+    private static IEnumerable<EnumOptionValueViewModel<CalculationFaultrate>> InitialValues(ITranslatorFactory translator)
+    {
+        yield return CreateNoneCalculationFaultrateOption(translator);
+        yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyB10dIfOneChannel, translator);
+        yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyB10dIfBothChannels, translator);
+        yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyLowDemandRateTmIfOnly1Channel, translator);
+        yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyLowDemandRateTmIf1or2Channels, translator);
+        yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyFailureRateLambdaIfOnly1Channel, translator);
+        yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyFailureRateLambdaIfBothChannels, translator);
+    }
+
+    private static EnumOptionValueViewModel<CalculationFaultrate> CreateNoneCalculationFaultrateOption(ITranslatorFactory translator)
+    {
+        return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
+            CalculationFaultrate.NotDefined, translator);
+    }
+
+    public void OnNormChanged(SafetyStandard norm, SubsystemType subsystem)
+    {
+        // The list is rebuilt with new value objects, so the selection is matched by enum value,
+        // not by reference.
+        AvailableValues = GetValues(norm, subsystem, _translator);
+        // Keeps the previous choice if it still exists, otherwise selects the first entry; that
+        // stays null only if the list is empty.
+        SelectedValue = AvailableValues.FirstOrDefault(v => SelectedValue?.Value == v.Value) ?? AvailableValues.FirstOrDefault();
+    }
+}

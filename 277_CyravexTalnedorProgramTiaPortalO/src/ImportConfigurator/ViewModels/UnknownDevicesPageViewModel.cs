@@ -1,0 +1,59 @@
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
+using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
+using Cyravex.Talnedor.Program.TiaPortalOpenness.Core;
+using System.Collections.ObjectModel;
+
+namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewModels
+{
+    /// <summary>
+    /// Page that lists the devices the import could not recognise.
+    /// </summary>
+    public class UnknownDevicesPageViewModel : PageViewModel
+    {
+        public ObservableCollection<Device> UnknownDevices { get; set; }= new ObservableCollection<Device>();
+        
+        public UnknownDevicesPageViewModel(IUserSelectionConfiguratorCore core,
+                                           UserSelectionConfiguratorComposition compositionModel,
+                                           ServiceWrapper serviceWrapper) : base(core,
+                                                                                 compositionModel,
+                                                                                 "TiaPortal.ImportConfigurator",
+                                                                                 "/Program.TiaPortalOpenness;component/Views/Icons/")
+        {
+            _serviceWrapper = serviceWrapper;
+        }
+
+        private readonly ServiceWrapper _serviceWrapper;
+        
+        public override bool DisableIfInvisible => false;
+
+        /// <summary>
+        /// Appends without clearing, so every Refresh after the first adds the same devices again
+        /// unless Reset ran in between.
+        /// </summary>
+        private void Init()
+        {
+            foreach (var unknownPlc in _serviceWrapper.GetUnknownDevices())
+            {
+                UnknownDevices.Add(unknownPlc);
+            }
+        }
+
+        public override void Refresh()
+        {
+            base.Refresh();
+            Init();
+        }
+
+        public override void Reset()
+        {
+            UnknownDevices.Clear();
+            // After Reset the collection is null, and Refresh fails on it until a new collection
+            // is assigned.
+            UnknownDevices = null;
+
+            base.Reset();
+        }
+    }
+}
