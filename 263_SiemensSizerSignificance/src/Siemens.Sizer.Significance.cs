@@ -16,7 +16,7 @@ namespace Siemens.Sizer.Significance
         /// <summary>Determines the number of significant digits by the given string value.</summary>
         /// <param name="value">The string value to retrieve the significant digits from.</param>
         /// <returns>Amount of significant characters from 1 to <see cref="MAX_SIGNIFICANT_DIGITS"/>.</returns>
-        public static byte GetSigDigits(string value)
+        public static byte GetSigDigits(this string value)
         {
             // Null or empty text counts as one significant digit, the same minimum the method
             // returns when no nonzero digit is found.
@@ -74,12 +74,12 @@ namespace Siemens.Sizer.Significance
         /// <param name="value">The value to round.</param>
         /// <param name="significantDigits">Number of wanted significant digits. sigDigits must be greater or equal to one.</param>
         /// <returns>Rounded value and value for max. exp which is greater or equal to zero.</returns>
-        public static (double rounded, long maxExpGreaterZero) RoundToSigDigits(double value, byte significantDigits)
+        public static (double rounded, long maxExpGreaterZero) RoundToSigDigits(this double value, byte significantDigits)
         {
             return RoundToSigDigitsInternal(value, significantDigits);
         }
 
-        public static (double rounded, long maxExpGreaterZero) RoundToSigDigits(SZDouble value)
+        public static (double rounded, long maxExpGreaterZero) RoundToSigDigits(this SZDouble value)
         {
             return RoundToSigDigits(value.Value, value.SigDigits);
         }
