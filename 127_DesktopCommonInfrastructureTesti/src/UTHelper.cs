@@ -19,7 +19,7 @@ namespace Desktop.Common.Infrastructure.Testing
             var configurationStatus = new Mock<IConfigurationStatus>();
 
             var resultStatus = new Mock<IResultStatus>();
-            resultStatus.Setup(x => x.State).Returns(ResultState.ReadyToValidate);
+            resultStatus.Setup(x => x.State).Returns(ResultState.Ok);
             resultStatus.Setup(x => x.Message).Returns("OK");
             resultStatus.Setup(x => x.Equals(It.IsNotNull<IResultStatus>())).Returns((IResultStatus x) =>
             {

@@ -9,7 +9,7 @@ namespace Shared.Common.UI.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class UITexts {
+    public partial class UITexts {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

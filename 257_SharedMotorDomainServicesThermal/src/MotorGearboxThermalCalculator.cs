@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Shared.Motor.DomainServices.ThermalModel.Common;
 using Shared.Motor.DomainServices.ThermalModel.CurrentOperations;
-using Shared.Motor.DomainServices.ThermalModel.FrictionLossCalculation;
 using Shared.Motor.DomainServices.ThermalModel.GearboxDataStructures;
 using Shared.Motor.DomainServices.ThermalModel.GearboxLossCalculation;
 using Shared.Motor.DomainServices.ThermalModel.MaxCurveCalculation;

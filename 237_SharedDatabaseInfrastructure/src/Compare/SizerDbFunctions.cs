@@ -227,7 +227,7 @@ namespace Shared.Database.Infrastructure.Compare
             return OrderNumberOperations.MatchShortOptionsExtended(client, db, dbExclusions);
         }
 
-        internal static void RegisterSqLiteFunctions(SqliteConnection sqLiteConn)
+        internal static void RegisterSqLiteFunctions(this SqliteConnection sqLiteConn)
         {
             // A null connection is skipped so callers need not check.
             if (sqLiteConn == null)

@@ -26,13 +26,13 @@ public interface ICurrentHandler
 /// </summary>
 public interface ICurrentSplitter
 {
-    (double iq, double id, double tempWinding) SplitCurrents(double totalCurrent, double maxPossibleCurrent,
+    (double iq, double id, double phi) SplitCurrents(double totalCurrent, double maxPossibleCurrent,
         double speed, double inverterVoltage, double tempWinding);
 }
 
 public interface IStallCurrentCalculator
 {
-    (double stallCurrent, Temperatures temps) CalculateStallCurrent(double tempHousing, double tempGearbox, double tempWinding);
+    (double stallCurrent, Temperatures temperatures) CalculateStallCurrent(double tempHousing, double tempGearbox, double tempWinding);
 }
 
 public interface IVoltageCalculator

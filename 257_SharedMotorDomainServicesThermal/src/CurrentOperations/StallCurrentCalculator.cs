@@ -30,7 +30,7 @@ namespace Shared.Motor.DomainServices.ThermalModel.CurrentOperations
             _maxCurrent = maxCurrent;
         }
 
-        public (double, Temperatures) CalculateStallCurrent(double tempHousing, double tempGearbox, double tempWinding)
+        public (double stallCurrent, Temperatures temperatures) CalculateStallCurrent(double tempHousing, double tempGearbox, double tempWinding)
         {
             var stallCurrent = _maxCurrent;
 

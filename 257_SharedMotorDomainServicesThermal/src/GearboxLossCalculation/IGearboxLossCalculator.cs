@@ -5,6 +5,6 @@ namespace Shared.Motor.DomainServices.ThermalModel.GearboxLossCalculation;
 /// </summary>
 public interface IGearboxLossCalculator
 {
-    (double power, double lossTorque) CalculateGearboxLoss(double speed, double torque);
+    (double lossInput, double lossOutput) CalculateGearboxLoss(double speed, double torque);
     double GearboxRatio { get; }
 }

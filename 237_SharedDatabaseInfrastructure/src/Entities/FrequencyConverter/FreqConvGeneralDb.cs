@@ -1,4 +1,3 @@
-using Shared.Database.Infrastructure.Converters.FrequencyConverter;
 using Shared.Database.Infrastructure.Entities;
 using Shared.Database.Infrastructure.Entities.Common;
 using Shared.Database.Infrastructure.Enums;

@@ -1,9 +1,3 @@
-using Shared.Database.Infrastructure.Converters.FrequencyConverter;
-using Shared.Database.Infrastructure.Converters.FrequencyConverter.Portfolio.ControlMethod;
-using Shared.Database.Infrastructure.Converters.FrequencyConverter.Portfolio.Safetyfunction;
-using Shared.Database.Infrastructure.Converters.FrequencyConverter.Portfolio.TechnologyFieldBus;
-using Shared.Database.Infrastructure.Converters.FrequencyConverter.Portfolio.TechnologyInstallation;
-using Shared.Database.Infrastructure.Converters.FrequencyConverter.Portfolio.TechnologyMotorControl;
 using Shared.Database.Infrastructure.Enums;
 
 namespace Shared.Database.Infrastructure.Entities.FrequencyConverter

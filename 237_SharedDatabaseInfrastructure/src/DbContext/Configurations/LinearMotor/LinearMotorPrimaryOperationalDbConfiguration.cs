@@ -111,7 +111,7 @@ namespace Shared.Database.Infrastructure.DbContext.Configurations.LinearMotor
             // The converter stores the three-dimensional curve as text in one column, so the curve
             // cannot be queried by its points in SQL.
             builder.Property(x => x.DeratingCurveForce)
-                .HasConversion<Curve3DConverter>()
+                .HasConversion(new Curve3DConverter())
                 .IsRequired();
 
             // Curve rows use the same three-part foreign key, so a curve belongs to exactly one

@@ -96,11 +96,11 @@ namespace Shared.Database.Infrastructure.DbContext.Configurations.LinearMotor
             // Both air gap derating curves are stored as text through the two-dimensional
             // converter and must not be null.
             builder.Property(x => x.DeratingAirGapAttractionForce)
-                .HasConversion<Curve2DConverter>()
+                .HasConversion(new Curve2DConverter())
                 .IsRequired();
 
             builder.Property(x => x.DeratingAirGapMotorForce)
-                .HasConversion<Curve2DConverter>()
+                .HasConversion(new Curve2DConverter())
                 .IsRequired();
 
             builder.Property(x => x.Version)
