@@ -285,14 +285,14 @@ namespace HydraCalc
                     lock (conn)
                     {
                         SQLiteCommand command = conn.CreateCommand();
-                        // Parameter names are matched case-insensitively, so @Gearboxsize in the
-                        // SQL binds to @GearboxSize. LIMIT 1 makes the result arbitrary if the
+                        // Parameter names must match the SQL in case (System.Data.SQLite binds them
+                        // case-sensitively), hence @Gearboxsize here as in the SQL. LIMIT 1 makes the result arbitrary if the
                         // table holds duplicate rows.
                         command.CommandText = "Select a0,a1,a2,a3,a4,a5 from Hydra where GearboxType=@GearboxType AND @Gearboxsize=Gearboxsize AND GearboxTransmissionRatio=@GearboxTransmissionRatio AND GearboxStage= @GearboxStage AND @Mountingposition=Mountingposition AND @GearboxOil=GearboxOil AND @MotorVentilation=MotorVentilation AND @Regressionsmodell=Regressionsmodell Limit 1";
                         command.Parameters.Add("@GearboxType", DbType.String);
                         command.Parameters.Add("@GearboxStage", DbType.String);
                         command.Parameters.Add("@GearboxTransmissionRatio", DbType.Double);
-                        command.Parameters.Add("@GearboxSize", DbType.Int32);
+                        command.Parameters.Add("@Gearboxsize", DbType.Int32);
                         command.Parameters.Add("@GearboxOil", DbType.String);
                         command.Parameters.Add("@Mountingposition", DbType.Int32);
                         command.Parameters.Add("@MotorVentilation", DbType.Int32);
@@ -323,7 +323,7 @@ namespace HydraCalc
                         command.Parameters.Add("@GearboxStage", DbType.String);
                         command.Parameters.Add("@TransmissionRatio_Numerator", DbType.Int32);
                         command.Parameters.Add("@TransmissionRatio_Denominator", DbType.Int32);
-                        command.Parameters.Add("@GearboxSize", DbType.Int32);
+                        command.Parameters.Add("@Gearboxsize", DbType.Int32);
                         command.Parameters.Add("@GearboxOil", DbType.String);
                         command.Parameters.Add("@Mountingposition", DbType.Int32);
                         command.Parameters.Add("@MotorVentilation", DbType.Int32);
@@ -357,7 +357,7 @@ namespace HydraCalc
                 // Tooth numbers Z1 and Z2 are bound as the ratio's numerator and denominator.
                 cmd.Parameters["@TransmissionRatio_Numerator"].Value = gearboxData.GearboxTeethNoZ1;
                 cmd.Parameters["@TransmissionRatio_Denominator"].Value = gearboxData.GearboxTeethNoZ2;
-                cmd.Parameters["@GearboxSize"].Value = gearboxData.GearboxSize;
+                cmd.Parameters["@Gearboxsize"].Value = gearboxData.GearboxSize;
                 cmd.Parameters["@GearboxOil"].Value = gearboxData.GearboxOilType;
                 cmd.Parameters["@Mountingposition"].Value = gearboxData.MountingPosition;
                 cmd.Parameters["@MotorVentilation"].Value = gearboxData.MotorVentilation;

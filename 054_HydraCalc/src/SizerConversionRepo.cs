@@ -1,3 +1,4 @@
+using static HydraCalc.HydraCalc; // AbstractDBConnection is nested in HydraCalc
 using System;
 using System.Data.SQLite;
 

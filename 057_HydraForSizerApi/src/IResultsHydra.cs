@@ -13,7 +13,9 @@ public interface IResultsHydra
         UNKNOWN,
         OK,
         WARNING,//        kein Fehler, aber Warnung
-        ERROR //        Fehler
+        ERROR, //        Fehler
+        // the names the sizer's result factory (255) reads; ValueAboveEquilibrium: above equilibrium, below the warning threshold
+        ValueBelowEquilibrium = OK, ValueAboveEquilibrium, ValueAboveWarningTreshold = WARNING, ValueAboveErrorTreshold = ERROR
     }
     public Nullable<Double> MechanicalUtilization
     {

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Globalization;
 
 using CommonToolsLib;
-using HydraCalcDataModel;
+using HydraCalc.DataModel;
 
 
 namespace ShaftCalcDemo

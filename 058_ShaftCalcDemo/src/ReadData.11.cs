@@ -2,7 +2,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 
-using s_al = HydraShaftCalcInterfaces.AlvisDataSpecifications;
+using s_al = ShaftCalcDemo;
 using HydraShaftCalcInterfaces;
 
 namespace ShaftCalcDemo

@@ -1,8 +1,8 @@
 using System.Data.SQLite;
-using SQLiteData;
+// using SQLiteData; -- no part declares this namespace and no type from it is used here
 using CommonToolsLib;
 using System.Data;
-using HydraStrength;
+// using HydraStrength; -- no part declares this namespace and no type from it is used here
 
 namespace ShaftCalcDemo;
 

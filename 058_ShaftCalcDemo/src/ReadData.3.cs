@@ -2,7 +2,7 @@ using System;
 using System.Data.SQLite;
 using System.Linq;
 using CommonToolsLib;
-using HydraCalcDataModel;
+using HydraCalc.DataModel;
 
 namespace ShaftCalcDemo
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Data.SQLite;
-using HydraCalcDataModel;
+using HydraCalc.DataModel;
 
 namespace ShaftCalcDemo
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.IO;
 using System.Globalization;
 using System.Dynamic;
-using HydraCalcDataModel;
+using HydraCalc.DataModel;
 
 namespace ShaftCalcDemo
 {

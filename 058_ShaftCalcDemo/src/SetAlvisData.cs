@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using HydraShaftCalcInterfaces;
-using s_al = HydraShaftCalcInterfaces.AlvisDataSpecifications;
+using s_al = ShaftCalcDemo;
 
 namespace ShaftCalcDemo
 {

@@ -6,9 +6,9 @@ using System.Data;
 using System.Data.SQLite;
 
 // alle Strukturen
-using HydraCalcDataModel;
+using HydraCalc.DataModel;
 
-using static CommonToolsLib.strings;
+// using static CommonToolsLib.strings; -- CommonToolsLib (042) has no strings class and nothing here uses one
 
 namespace ShaftCalcDemo
 {

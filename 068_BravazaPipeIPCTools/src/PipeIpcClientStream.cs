@@ -15,12 +15,12 @@ namespace Bravaza.PipeIPCTools
         public void Connect(int timeout)
         {
             pipe.Connect(timeout);
-            pipe.ReadMode = PipeTransmissionMode.Message;
+            pipe.ReadMode = transmissionMode;
         }
         public void Connect()
         {
             pipe.Connect();
-            pipe.ReadMode = PipeTransmissionMode.Message;
+            pipe.ReadMode = transmissionMode;
         }
 
     }

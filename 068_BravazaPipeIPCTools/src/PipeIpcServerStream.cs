@@ -10,7 +10,7 @@ namespace Bravaza.PipeIPCTools
         { }
         protected override (string pipeName, NamedPipeServerStream stream) NewPipeStream(string pipeName)
         {
-            pipe = new NamedPipeServerStream(pipeName, PipeDirection.InOut, 4, PipeTransmissionMode.Message, PipeOptions.WriteThrough, defaultBufferSize, defaultBufferSize);
+            pipe = new NamedPipeServerStream(pipeName, PipeDirection.InOut, 4, transmissionMode, PipeOptions.WriteThrough, defaultBufferSize, defaultBufferSize);
             return (pipeName, pipe);
         }
         public void WaitForConnect(int timeout)

@@ -10,8 +10,12 @@ namespace Bravaza.PipeIPCTools
         public const string IpcPipeNameVariable = "IPC_PIPE_NAME";
 
         protected const int defaultBufferSize = 65536;
+        // Message mode exists on Windows only; elsewhere the pipe (a Unix domain socket) carries a byte stream
+        // and each read takes one MessagePack object from it.
+        protected static readonly PipeTransmissionMode transmissionMode = OperatingSystem.IsWindows() ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte;
 
         protected T pipe;
+        private MessagePackStreamReader reader;
         protected string _pipeName;
         protected abstract (string pipeName, T stream) NewPipeStream(string pipeName);
 
@@ -29,6 +33,13 @@ namespace Bravaza.PipeIPCTools
             U o;
             lock (pipe)
             {
+                if (transmissionMode == PipeTransmissionMode.Byte)
+                {
+                    // one reader per pipe: it may hold bytes of the next object already read from the stream
+                    reader ??= new MessagePackStreamReader(pipe, leaveOpen: true);
+                    var message = reader.ReadAsync(CancellationToken.None).AsTask().GetAwaiter().GetResult() ?? throw new EndOfStreamException("Pipe closed");
+                    return (U)MessagePackSerializer.Typeless.Deserialize(message);
+                }
                 byte[] tmp = new byte[defaultBufferSize];
                 int offset = 0;
                 int needed = tmp.Length - offset;
@@ -77,6 +88,7 @@ namespace Bravaza.PipeIPCTools
         }
         public void Dispose()
         {
+            reader?.Dispose();
             pipe.Dispose();
         }
     }

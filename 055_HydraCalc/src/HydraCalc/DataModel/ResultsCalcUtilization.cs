@@ -14,6 +14,8 @@ namespace HydraCalc.DataModel
     /// </summary>
     public enum GearboxStatus
     {
-        GREEN, YELLOW, RED, UNKNOWN
+        GREEN, YELLOW, RED, UNKNOWN,
+        // the names GearboxStatusAnalysis (054) gives the same four states
+        Acceptable = GREEN, Excessive = YELLOW, Overloaded = RED, Error = UNKNOWN
     }
 }
