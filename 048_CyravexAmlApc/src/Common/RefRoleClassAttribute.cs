@@ -5,7 +5,7 @@ namespace Cyravex.Aml.Apc.Common;
 /// <summary>
 /// Names the role class path that a type corresponds to.
 /// </summary>
-public class RefRoleClassAttribute : Attribute
+public class RefRoleClassAttribute : System.Attribute
 {
     public RefRoleClassAttribute(string refRoleClassPath)
     {

@@ -83,7 +83,7 @@ namespace Cyravex.Shared.Units
          }
 
          // Units differ
-         return new NumberValueWithUnit(AsUnitInternal(NumberUnit.DefaultUnit)._value + otherNumber.AsUnitInternal(NumberUnit.DefaultUnit)._value* factor, NumberUnit.DefaultUnit);
+         return new NumberValueWithUnit(AsUnitInternal(NumberUnit.DefaultUnit)._value + otherNumber.AsUnitInternal(NumberUnit.DefaultUnit)._value* factor, (NumberUnit)NumberUnit.DefaultUnit);
       }
 
       public override bool AsBool()
@@ -500,7 +500,7 @@ namespace Cyravex.Shared.Units
          }
 
          // Units differ
-         return new NumberValueWithUnit(AsUnitInternal(NumberUnit.DefaultUnit)._value % otherNumber.AsUnitInternal(NumberUnit.DefaultUnit)._value, NumberUnit.DefaultUnit);
+         return new NumberValueWithUnit(AsUnitInternal(NumberUnit.DefaultUnit)._value % otherNumber.AsUnitInternal(NumberUnit.DefaultUnit)._value, (NumberUnit)NumberUnit.DefaultUnit);
       }
 
 

@@ -5,7 +5,7 @@ namespace Cyravex.Aml.Apc.V110.Interface;
 /// <summary>
 /// The version 1.1 interface adds a Type and the extended device item members.
 /// </summary>
-public interface ICommunicationInterface : V100.ICommunicationInterface, IDeviceItem
+public interface ICommunicationInterface : V100.Interface.ICommunicationInterface, IDeviceItem
 {
     string? Type { get; set; }
 }

@@ -6,7 +6,7 @@ namespace Cyravex.Aml.Apc.V110.Interface;
 /// <summary>
 /// Version 1.1 adds nullable members; a null value leaves stored data unchanged.
 /// </summary>
-public interface IDeviceItem : V100.IDeviceItem
+public interface IDeviceItem : V100.Interface.IDeviceItem
 {
     bool? DeviceItemTypeCustomized { get; set; }
     DateTime? InstallationDate { get; set; }

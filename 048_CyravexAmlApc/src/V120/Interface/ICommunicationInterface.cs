@@ -5,7 +5,7 @@ namespace Cyravex.Aml.Apc.V120.Interface;
 /// <summary>
 /// The version 1.2 communication interface adds Type.
 /// </summary>
-public interface ICommunicationInterface : V100.ICommunicationInterface, IDeviceItem
+public interface ICommunicationInterface : V100.Interface.ICommunicationInterface, IDeviceItem
 {
     string? Type { get; set; }
 }

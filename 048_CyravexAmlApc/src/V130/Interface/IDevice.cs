@@ -1,4 +1,4 @@
-using Cyravex.Aml.Apc.Common.Schema;
+using Cyravex.Aml.Common.Schema;
 
 namespace Cyravex.Aml.Apc.V130.Interface
 {
