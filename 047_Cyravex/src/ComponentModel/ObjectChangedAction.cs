@@ -12,5 +12,6 @@ namespace Cyravex.ComponentModel
         CollectionChanged,
         ObjectChanged,
         PropertyChanged,
+        CollectionItemChanged,
     }
 }

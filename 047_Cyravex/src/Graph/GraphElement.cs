@@ -404,6 +404,14 @@ namespace Cyravex.Graph
                     }
                     else if (persistent.IsComplexType)
                     {
+                        // Read back from XML, a complex property arrives as the text of its
+                        // TypeProperty (e.g. a node id); it is kept as a free property until the
+                        // reader swaps it for the object.
+                        if (value != null && !propertyInfo.PropertyType.IsInstanceOfType(value))
+                        {
+                            this[propertyName] = value;
+                            return true;
+                        }
                         propertyInfo.SetValue(this, value, null);
                     }
                     else if (value == null && typeof(string) == propertyInfo.PropertyType)

@@ -13,5 +13,9 @@ namespace Cyravex.IO
         /// </summary>
         Local,
         Cloud,
+        None,
+        Unknown,
+        TIAClassic,
+        TIAPlus,
     }
 }

@@ -30,8 +30,8 @@ namespace Cyravex.IO
         /// </summary>
         public static void DecompressAndExtract(SimpleArchive sa, string archiveFile, string destinationPath)
         {
-            var inputFile = new FileInfo(archiveFile);
-            var cFileinfo = new FileInfo(Path.GetTempFileName());
+            var inputFile = new System.IO.FileInfo(archiveFile);
+            var cFileinfo = new System.IO.FileInfo(Path.GetTempFileName());
             using (FileStream cFile = cFileinfo.Create())
             {
                     using (var inFile = inputFile.OpenRead())

@@ -10,7 +10,7 @@ namespace Cyravex.State
     /// Maps trigger property names (keys) to target state keys (values). Mappings may be null here,
     /// and enumerating them would then fail.
     /// </summary>
-    public class KeyValuesTransition<TTrigger, TKey> : Transition<TTrigger>, IKeyValuesTransition<TTrigger, TKey>
+    public class KeyValuesTransition<TTrigger, TKey> : Transition<TTrigger>, IKeyValuesTransition<TKey>
     {
         protected IDictionary<TKey, TKey> _mappings;
 

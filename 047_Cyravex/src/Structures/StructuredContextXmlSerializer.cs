@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Cyravex.Reflection;
-using Cyravex.Serialization;
 using Cyravex.Xml;
 
 

@@ -6,7 +6,7 @@ namespace Cyravex.Transaction
   /// </summary>
   public class Transaction<TContext, TRec>
   {
-    public void Begin(string contextName)
+    public void Begin(string contextName = null)
     {
       if (TransactionState.Started == State)
         throw new TransactionRunningException("a transaction '" + ContextName + "' is running");

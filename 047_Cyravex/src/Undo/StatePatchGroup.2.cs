@@ -1,6 +1,6 @@
 namespace Cyravex.Undo
 {
-  public class StatePatchGroup<TPatchValue, TState>
+  public partial class StatePatchGroup<TPatchValue, TState>
     : PatchGroup<TPatchValue>, IStatePatchGroup<TState>
   {
     /// <summary>

@@ -2,7 +2,7 @@ namespace Cyravex.Undo
 {
   using System.Collections.Generic;
 
-  public class StatePatchGroup<TPatchValue, TState>: PatchGroup<TPatchValue>, IStatePatchGroup<TState>
+  public partial class StatePatchGroup<TPatchValue, TState>: PatchGroup<TPatchValue>, IStatePatchGroup<TState>
   {
     /// <summary>
     /// Maps a state to a position in the patch list.

@@ -50,7 +50,7 @@ namespace Cyravex.XGraph
             // if a setter throws, they stay off.
             graphElement.NotificationEnabled = false;
             // The Type key only picks the factory and is never stored on the element.
-            foreach (var pair in properties.Where(pair => pair.Key != nameof(IVertex.Type)))
+            foreach (var pair in properties.Where(pair => pair.Key != nameof(IGraphElement.Type)))
             {
                 if (_propertysetters.TryGetValue(pair.Key, out var setter))
                 {

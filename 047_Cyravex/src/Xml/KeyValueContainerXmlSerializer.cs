@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
+using CanBeNullAttribute = Cyravex.Annotations.CanBeNullAttribute;
 
 namespace Cyravex.Xml
 {

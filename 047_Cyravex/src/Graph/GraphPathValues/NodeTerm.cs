@@ -1,7 +1,6 @@
 using System;
 using System.Text;
-using Cyravex.Design.NetCore.InterpretedBy;
-using Cyravex.Design.NetCore.Terminal;
+using Cyravex.Graph;
 
 namespace Cyravex.Graph.GraphPathValues
 {

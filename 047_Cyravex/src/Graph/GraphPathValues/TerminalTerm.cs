@@ -1,5 +1,4 @@
-using Cyravex.Design.NetCore.InterpretedBy;
-using Cyravex.Design.NetCore.Terminal;
+using Cyravex.Graph;
 
 namespace Cyravex.Graph.GraphPathValues
 {

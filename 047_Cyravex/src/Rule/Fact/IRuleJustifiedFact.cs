@@ -1,6 +1,6 @@
 namespace Cyravex.Rule.Fact
 {
-    using JustinCredible.Rules.Abstractions;
+    using Cyravex.Rule.Fact;
 
     /// <summary>
     /// An implementation of a fact interface that asserts when a rule action is justified by checking all positive and negative assertions

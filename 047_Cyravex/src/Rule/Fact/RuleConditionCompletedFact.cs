@@ -1,6 +1,6 @@
 namespace Cyravex.Rule.Fact
 {
-    using JustinCredible.Rules.Abstractions;
+    using Cyravex.Rule.Fact;
 
     /// <summary>
     /// Marker fact with no data; only its type arguments carry meaning.

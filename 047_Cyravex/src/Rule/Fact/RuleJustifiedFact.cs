@@ -1,6 +1,6 @@
 namespace Cyravex.Rule.Fact
 {
-    using JustinCredible.Rules.Abstractions;
+    using Cyravex.Rule.Fact;
 
     /// <summary>
     /// Marker fact with no data; the rule type argument identifies which rule it refers to.

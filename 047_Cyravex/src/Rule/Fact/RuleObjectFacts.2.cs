@@ -1,6 +1,6 @@
 namespace Cyravex.Rule.Fact
 {
-    using JustinCredible.Rules.Abstractions;
+    using Cyravex.Rule.Fact;
 
     /// <summary>
     /// An implementation of a fact interface.

@@ -1,7 +1,7 @@
 namespace Cyravex.Rule.Fact
 {
     using System.Collections.Generic;
-    using JustinCredible.Rules.Abstractions;
+    using Cyravex.Rule.Fact;
 
     /// <summary>
     /// An implementation of a fact interface.

@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Cyravex.Runtime.Serialization
 {
-    public class SerializationHelper
+    public static class SerializationHelper
     {
 		/// <summary>
 		///     Performs a deep clone of a given serializable object.
@@ -35,7 +35,7 @@ namespace Cyravex.Runtime.Serialization
         /// </summary>
         /// <param name="obj">The object to serialize. </param>
         /// <returns>A byte array representing the serialized object. </returns>
-        public static byte[] Serialize(object obj)
+        public static byte[] Serialize(this object obj)
         {
             using (var ms = new MemoryStream())
             {
@@ -69,7 +69,7 @@ namespace Cyravex.Runtime.Serialization
         /// </summary>
         /// <param name="bytes">The binary data from where to load and de-serialize the object. </param>
         /// <returns>The de-serialized object. </returns>
-        public static T Deserialize<T>(byte[] bytes)
+        public static T Deserialize<T>(this byte[] bytes)
         {
             return (T) Deserialize(bytes);
         }

@@ -24,7 +24,7 @@ namespace Cyravex.XGraph.Actions
             {
                 return patch.Value;
             }
-            patch.Value.AddNode( edge );
+            patch.Value.AddEdge( edge );
 
             return patch.Value;
         }

@@ -1,0 +1,45 @@
+namespace Cyravex.IO
+{
+    /// <summary>
+    /// Directory helpers used by the archive and path code.
+    /// </summary>
+    public static class DirectoryHelper
+    {
+        /// <summary>
+        /// Creates the directory and its parents; for a file path (<paramref name="isFilePath" />)
+        /// the directory that will hold the file.
+        /// </summary>
+        public static void CreateDirectoryRecursively(string path, bool isFilePath)
+        {
+            var directory = isFilePath ? Path.GetDirectoryName(path) : path;
+            if (!string.IsNullOrEmpty(directory))
+            {
+                Directory.CreateDirectory(directory);
+            }
+        }
+
+        public static IEnumerable<string> GetFilesRecursively(string path, string searchPattern)
+        {
+            return Directory.EnumerateFiles(path, string.IsNullOrEmpty(searchPattern) ? "*" : searchPattern, SearchOption.AllDirectories);
+        }
+
+        public static bool IsDirectory(string path)
+        {
+            return Directory.Exists(path);
+        }
+    }
+
+    /// <summary>
+    /// What the program shows of a project file: name, path, time of last change and platform.
+    /// </summary>
+    public class FileInfo
+    {
+        public DateTime LastWriteTime { get; set; }
+
+        public string Name { get; set; }
+
+        public string Path { get; set; }
+
+        public FilePlatforms Platform { get; set; }
+    }
+}

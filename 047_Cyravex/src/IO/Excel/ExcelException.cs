@@ -1,0 +1,12 @@
+namespace Cyravex.IO.Excel
+{
+    /// <summary>
+    /// An Excel result or operation is not valid.
+    /// </summary>
+    public class ExcelException : Exception
+    {
+        public ExcelException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,35 @@
+namespace Cyravex.ServiceLocation
+{
+    /// <summary>
+    /// Hands out a delegate that creates the current <see cref="IServiceLocator" />.
+    /// </summary>
+    public delegate IServiceLocator ServiceLocatorProvider();
+
+    /// <summary>
+    /// The application's global access to its service locator; the host sets the provider at start.
+    /// </summary>
+    public static class ServiceLocator
+    {
+        private static ServiceLocatorProvider _currentProvider;
+
+        public static IServiceLocator Current
+        {
+            get
+            {
+                if (_currentProvider == null)
+                {
+                    throw new InvalidOperationException("ServiceLocationProvider must be set.");
+                }
+
+                return _currentProvider();
+            }
+        }
+
+        public static bool IsLocationProviderSet => _currentProvider != null;
+
+        public static void SetLocatorProvider(ServiceLocatorProvider newProvider)
+        {
+            _currentProvider = newProvider;
+        }
+    }
+}

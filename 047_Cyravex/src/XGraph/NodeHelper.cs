@@ -1,0 +1,22 @@
+namespace Cyravex.XGraph
+{
+    /// <summary>
+    /// Links edges to the nodes at their ends.
+    /// </summary>
+    public static class NodeHelper
+    {
+        public static void AddEdge(IXEdge edge)
+        {
+            if (edge?.Source == null || edge.Target == null)
+            {
+                throw new XNodeException("invalid edge");
+            }
+
+            edge.Source.AddEdge(edge);
+            if (!ReferenceEquals(edge.Source, edge.Target))
+            {
+                edge.Target.AddEdge(edge);
+            }
+        }
+    }
+}
