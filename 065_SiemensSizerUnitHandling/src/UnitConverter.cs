@@ -147,6 +147,9 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Length_MicroMeter:
 							result = value * 1e09;
 							break;
+						case Ids.UnitId.Length_Inch:
+							result = value / 2.54e-5;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -169,6 +172,9 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Length_MicroMeter:
 							result = value * 1e06;
+							break;
+						case Ids.UnitId.Length_Inch:
+							result = value / 0.0254;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -195,6 +201,9 @@ namespace Siemens.Sizer.UnitHandling
 							// 1 cm is 10000 µm, so 0.5 cm gives 5000 µm.
 							result = value * 10000;
 							break;
+						case Ids.UnitId.Length_Inch:
+							result = value / 2.54;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -217,6 +226,9 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Length_MicroMeter:
 							result = value * 1000;
+							break;
+						case Ids.UnitId.Length_Inch:
+							result = value / 25.4;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -241,6 +253,36 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Length_mm:
 							result = value / 1000;
+							break;
+						case Ids.UnitId.Length_Inch:
+							result = value / 25400;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region Length_Inch unit convertion
+				// An inch is 25.4 mm by definition, so 2 in give 50.8 mm.
+				case Ids.UnitId.Length_Inch:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.Length_Inch:
+							break;
+						case Ids.UnitId.Length_km:
+							result = value * 2.54e-5;
+							break;
+						case Ids.UnitId.Length_m:
+							result = value * 0.0254;
+							break;
+						case Ids.UnitId.Length_cm:
+							result = value * 2.54;
+							break;
+						case Ids.UnitId.Length_mm:
+							result = value * 25.4;
+							break;
+						case Ids.UnitId.Length_MicroMeter:
+							result = value * 25400;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -352,6 +394,9 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Period_MicroSecond:
 							result = value * 8.64e10;
 							break;
+						case Ids.UnitId.Period_kh:
+							result = value * 0.024;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -378,6 +423,9 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Period_MicroSecond:
 							result = value * 3.6e09;
+							break;
+						case Ids.UnitId.Period_kh:
+							result = value / 1000;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -406,6 +454,9 @@ namespace Siemens.Sizer.UnitHandling
 							// 6e07 is 60 × 1e06, so 1 min gives 6e07 µs.
 							result = value * 6e07;
 							break;
+						case Ids.UnitId.Period_kh:
+							result = value / 60000;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -431,6 +482,9 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Period_MicroSecond:
 							result = value * 1e06;
+							break;
+						case Ids.UnitId.Period_kh:
+							result = value / 3600000;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -459,6 +513,9 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Period_MicroSecond:
 							result = value * 1000;
 							break;
+						case Ids.UnitId.Period_kh:
+							result = value / 3600000000;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -485,6 +542,39 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Period_ms:
 							result = value / 1000;
+							break;
+						case Ids.UnitId.Period_kh:
+							result = value / 3600000000000;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region Period_kh unit convertion
+				// A kilohour is 1000 h, as service lives are given.
+				case Ids.UnitId.Period_kh:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.Period_kh:
+							break;
+						case Ids.UnitId.Period_d:
+							result = value / 0.024;
+							break;
+						case Ids.UnitId.Period_h:
+							result = value * 1000;
+							break;
+						case Ids.UnitId.Period_min:
+							result = value * 60000;
+							break;
+						case Ids.UnitId.Period_s:
+							result = value * 3600000;
+							break;
+						case Ids.UnitId.Period_ms:
+							result = value * 3600000000;
+							break;
+						case Ids.UnitId.Period_MicroSecond:
+							result = value * 3600000000000;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -537,6 +627,9 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Power_mW:
 							result = value * 1e09;
 							break;
+						case Ids.UnitId.Power_hp:
+							result = value * 1341.02208959503;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -556,6 +649,9 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Power_mW:
 							result = value * 1e06;
+							break;
+						case Ids.UnitId.Power_hp:
+							result = value * 1.34102208959503;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -577,6 +673,9 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Power_mW:
 							result = value * 1000;
 							break;
+						case Ids.UnitId.Power_hp:
+							result = value / 745.69987158227;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -597,6 +696,33 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Power_W:
 							result = value / 1000;
+							break;
+						case Ids.UnitId.Power_hp:
+							result = value / 745699.87158227;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region Power_hp unit convertion
+				// Mechanical horsepower, 550 ft·lbf/s or about 745.7 W.
+				case Ids.UnitId.Power_hp:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.Power_hp:
+							break;
+						case Ids.UnitId.Power_MW:
+							result = value / 1341.02208959503;
+							break;
+						case Ids.UnitId.Power_kW:
+							result = value * 0.74569987158227;
+							break;
+						case Ids.UnitId.Power_W:
+							result = value * 745.69987158227;
+							break;
+						case Ids.UnitId.Power_mW:
+							result = value * 745699.87158227;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -899,6 +1025,8 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Pressure_Pa:
 							result = value * 100;
 							break;
+						case Ids.UnitId.Pressure_mbar:
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -912,6 +1040,26 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Pressure_hPa:
 							result = value / 100;
+							break;
+						case Ids.UnitId.Pressure_mbar:
+							result = value / 100;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region Pressure_mbar unit convertion
+				// A millibar is 100 Pa, the same as a hectopascal.
+				case Ids.UnitId.Pressure_mbar:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.Pressure_mbar:
+							break;
+						case Ids.UnitId.Pressure_hPa:
+							break;
+						case Ids.UnitId.Pressure_Pa:
+							result = value * 100;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -2053,6 +2201,9 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.Torque_Nm:
 							result = value * 1000;
 							break;
+						case Ids.UnitId.Torque_lbf_ft:
+							result = value * 737.562149277265;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -2066,6 +2217,27 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.Torque_kNm:
 							result = value / 1000;
+							break;
+						case Ids.UnitId.Torque_lbf_ft:
+							result = value / 1.3558179483314;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region Torque_lbf_ft unit convertion
+				// A pound-force foot is about 1.3558 Nm.
+				case Ids.UnitId.Torque_lbf_ft:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.Torque_lbf_ft:
+							break;
+						case Ids.UnitId.Torque_kNm:
+							result = value / 737.562149277265;
+							break;
+						case Ids.UnitId.Torque_Nm:
+							result = value * 1.3558179483314;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -2089,6 +2261,12 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.MomentOfInertia_kgxSqrMiliMeter:
 							result = value * 1e06;
 							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+							result = value * 23.7303604042319;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+							result = value * 3417.1718982094;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -2110,6 +2288,12 @@ namespace Siemens.Sizer.UnitHandling
 							// 100 squared, so 1 kg·dm² gives 10000 kg·mm².
 							result = value * 10000;
 							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+							result = value / 4.21401100938048;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+							result = value * 34.171718982094;
+							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
 					}
@@ -2129,6 +2313,12 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.MomentOfInertia_kgxSqrMiliMeter:
 							result = value * 100;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+							result = value / 421.401100938048;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+							result = value / 2.926396534292;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -2150,6 +2340,66 @@ namespace Siemens.Sizer.UnitHandling
 							break;
 						case Ids.UnitId.MomentOfInertia_kgxSqrCentiMeter:
 							result = value / 100;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+							result = value / 42140.1100938048;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+							result = value / 292.6396534292;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region MomentOfInertia_lb_SqrFoot unit convertion
+				// A pound times a square foot is about 0.04214 kgm².
+				case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrMeter:
+							result = value / 23.7303604042319;
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrDeciMeter:
+							result = value * 4.21401100938048;
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrCentiMeter:
+							result = value * 421.401100938048;
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrMiliMeter:
+							result = value * 42140.1100938048;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+							result = value * 144;
+							break;
+						default:
+							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
+					}
+					break;
+                #endregion
+                #region MomentOfInertia_lb_SqrInch unit convertion
+				// A pound times a square inch is about 2.9264 kgcm².
+				case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+					switch (targetUnit)
+					{
+						case Ids.UnitId.MomentOfInertia_lb_SqrInch:
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrMeter:
+							result = value / 3417.1718982094;
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrDeciMeter:
+							result = value / 34.171718982094;
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrCentiMeter:
+							result = value * 2.926396534292;
+							break;
+						case Ids.UnitId.MomentOfInertia_kgxSqrMiliMeter:
+							result = value * 292.6396534292;
+							break;
+						case Ids.UnitId.MomentOfInertia_lb_SqrFoot:
+							result = value / 144;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");

@@ -69,7 +69,22 @@ namespace Siemens.Sizer.UnitHandling {
       { UnitGroupId.FlowRate, new SUnitGroupInfo(UnitId.FlowRate_Liter_per_min, UnitId.FlowRate_Liter_per_min, Units4FlowRate) },
       { UnitGroupId.ForcePerMass, new SUnitGroupInfo(UnitId.ForcePerMass_N_per_kg, UnitId.ForcePerMass_N_per_kg, Units4ForcePerMass) },
       { UnitGroupId.MemorySize, new SUnitGroupInfo(UnitId.MemorySize_Byte, UnitId.MemorySize_KB, Units4MemorySize) },
-      { UnitGroupId.AngularJerk, new SUnitGroupInfo(UnitId.AngularJerk_rad_per_CubSecond, UnitId.AngularJerk_rad_per_CubSecond, Units4AngularJerk) }
+      { UnitGroupId.AngularJerk, new SUnitGroupInfo(UnitId.AngularJerk_rad_per_CubSecond, UnitId.AngularJerk_rad_per_CubSecond, Units4AngularJerk) },
+      // Display variants (rounding) offer the units of the quantity they round.
+      { UnitGroupId.AccelerationArchimeticRound0, new SUnitGroupInfo(UnitId.AngularAcceleration_rad_per_SqrSecond, UnitId.AngularAcceleration_rad_per_SqrSecond, Units4AngularAcceleration) },
+      { UnitGroupId.AccelerationLinearRound0, new SUnitGroupInfo(UnitId.Acceleration_m_per_SqrSecond, UnitId.Acceleration_m_per_SqrSecond, Units4Acceleration) },
+      { UnitGroupId.CurrentDouble3, new SUnitGroupInfo(UnitId.Current_A, UnitId.Current_A, Units4Current) },
+      { UnitGroupId.DurationSingle0, new SUnitGroupInfo(UnitId.Period_s, UnitId.Period_s, Units4Period) },
+      { UnitGroupId.ForceDouble3, new SUnitGroupInfo(UnitId.Force_N, UnitId.Force_N, Units4Force) },
+      { UnitGroupId.FrequencyDouble3, new SUnitGroupInfo(UnitId.Frequency_Hz, UnitId.Frequency_Hz, Units4Frequency) },
+      { UnitGroupId.FrequencyRound0, new SUnitGroupInfo(UnitId.Frequency_Hz, UnitId.Frequency_Hz, Units4Frequency) },
+      { UnitGroupId.FrequencyRound1, new SUnitGroupInfo(UnitId.Frequency_Hz, UnitId.Frequency_Hz, Units4Frequency) },
+      { UnitGroupId.MomentOfInertiaRound5, new SUnitGroupInfo(UnitId.MomentOfInertia_kgxSqrMeter, UnitId.MomentOfInertia_kgxSqrMeter, Units4MomentOfInertia) },
+      { UnitGroupId.PercentageDouble0100, new SUnitGroupInfo(UnitId.Percentage_Percent, UnitId.Percentage_Percent, Units4Percentage) },
+      { UnitGroupId.PowerRound5, new SUnitGroupInfo(UnitId.Power_kW, UnitId.Power_kW, Units4Power) },
+      { UnitGroupId.TemperatureDifferenceRound0, new SUnitGroupInfo(UnitId.TemperatureThermoDynamic_K, UnitId.TemperatureThermoDynamic_K, Units4TemperatureThermoDynamic) },
+      { UnitGroupId.TimeRound3, new SUnitGroupInfo(UnitId.Period_s, UnitId.Period_s, Units4Period) },
+      { UnitGroupId.TorqueRound0, new SUnitGroupInfo(UnitId.Torque_Nm, UnitId.Torque_Nm, Units4Torque) }
     };
 
     /// <summary>
@@ -91,7 +106,8 @@ namespace Siemens.Sizer.UnitHandling {
       UnitId.Length_m,
       UnitId.Length_cm,
       UnitId.Length_mm,
-      UnitId.Length_MicroMeter
+      UnitId.Length_MicroMeter,
+      UnitId.Length_Inch
     ];
 
     private static readonly UnitId[] Units4ShaftHeight =
@@ -121,7 +137,8 @@ namespace Siemens.Sizer.UnitHandling {
       UnitId.Period_min,
       UnitId.Period_s,
       UnitId.Period_ms,
-      UnitId.Period_MicroSecond
+      UnitId.Period_MicroSecond,
+      UnitId.Period_kh
     ];
 
     private static readonly UnitId[] Units4Power =
@@ -129,7 +146,8 @@ namespace Siemens.Sizer.UnitHandling {
       UnitId.Power_MW,
       UnitId.Power_kW,
       UnitId.Power_W,
-      UnitId.Power_mW
+      UnitId.Power_mW,
+      UnitId.Power_hp
     ];
 
     /// <summary>
@@ -200,7 +218,8 @@ namespace Siemens.Sizer.UnitHandling {
     private static readonly UnitId[] Units4Pressure =
     [
       UnitId.Pressure_hPa,
-      UnitId.Pressure_Pa
+      UnitId.Pressure_Pa,
+      UnitId.Pressure_mbar
     ];
 
     private static readonly UnitId[] Units4Energy =
@@ -311,7 +330,8 @@ namespace Siemens.Sizer.UnitHandling {
     private static readonly UnitId[] Units4Torque =
     [
       UnitId.Torque_kNm,
-      UnitId.Torque_Nm
+      UnitId.Torque_Nm,
+      UnitId.Torque_lbf_ft
     ];
 
     private static readonly UnitId[] Units4MomentOfInertia =
@@ -319,7 +339,9 @@ namespace Siemens.Sizer.UnitHandling {
       UnitId.MomentOfInertia_kgxSqrMeter,
       UnitId.MomentOfInertia_kgxSqrDeciMeter,
       UnitId.MomentOfInertia_kgxSqrCentiMeter,
-      UnitId.MomentOfInertia_kgxSqrMiliMeter
+      UnitId.MomentOfInertia_kgxSqrMiliMeter,
+      UnitId.MomentOfInertia_lb_SqrFoot,
+      UnitId.MomentOfInertia_lb_SqrInch
     ];
 
     private static readonly UnitId[] Units4MomentOfInertia4Motor =

@@ -21,10 +21,10 @@ public class UnitHandlingTests
     {
         var info = UnitGroupInfoFactory.MakeUnitGroupInfo();
 
-        // The position stored for a unit choice resolves to the unit of that group; the symbol is the id's suffix.
+        // The position stored for a unit choice resolves to the unit of that group; callers also name it by its symbol.
         var unit = info.GetUnitIdByIndex(UnitGroupId.Length, 3);
         Assert.Equal(UnitId.Length_mm, unit);
-        Assert.EndsWith("_mm", unit.ToString());
+        Assert.Equal(unit, Enum.Parse<UnitId>("mm"));
         Assert.Equal(UnitId.Length_m, info.GetDefaultUnit4Tech(UnitGroupId.ShaftHeight));
         Assert.Equal(UnitId.Length_mm, info.GetDefaultUnit4Ui(UnitGroupId.ShaftHeight));
         Assert.Equal(UnitId.NotRelevant, info.GetUnitIdByIndex(UnitGroupId.Mass, 4));
@@ -50,6 +50,19 @@ public class UnitHandlingTests
                 }
             }
         }
+    }
+
+    [Fact]
+    public void CallersSpellingsAndAddedUnitsConvertInTheirGroup()
+    {
+        var converter = UnitConverterFactory.MakeUnitConverter();
+        var info = UnitGroupInfoFactory.MakeUnitGroupInfo();
+
+        Assert.Equal(50.8, converter.Convert(2, UnitId.Inch, UnitId.Millimeter), 9);
+        Assert.Equal(1500.0, converter.Convert(1.5, UnitId.kh, UnitId.Hour42), 9);
+        Assert.Equal(745.7, converter.Convert(1, UnitId.Horsepower, UnitId.Watt), 1);
+        Assert.Equal(UnitId.Torque_Nm, info.GetDefaultUnit4Ui(UnitGroupId.UNIT_GROUP_TORQUE));
+        Assert.Contains(UnitId.Torque_lbf_ft, info.GetAllUnits(UnitGroupId.TorqueRound0));
     }
 
     [Fact]
