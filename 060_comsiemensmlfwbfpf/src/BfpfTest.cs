@@ -88,7 +88,8 @@ using System;
 			System.Console.WriteLine("START");
 			long startzeit = DateTimeHelper.CurrentUnixTimeMillis();
 			// The integer argument 2 and the path are passed unchanged to the model factory.
-			Modellfabrik mf = new Modellfabrik(2, "com/siemens/mlfw/siemens/");
+			// A model folder given as argument is read as text files (the resource source reads nothing).
+			Modellfabrik mf = args.Length > 0 ? new Modellfabrik(Modellfabrik.TEXTDATEI, args[0]) : new Modellfabrik(2, "com/siemens/mlfw/siemens/");
 			BfpfTest.writeTestResults("testergebnisse.txt", TEST_ARGS, mf);
 			System.Console.WriteLine("ENDE. Dauer: " + ((DateTimeHelper.CurrentUnixTimeMillis() - startzeit) / 1000D) + " s");
 		}

@@ -14,7 +14,9 @@ namespace Siemens.Sizer.ConfigurationEngineInterface
         EditBox,
         RadioBox,
         ComboBoxWithPicture,
-        NumericUpDown
+        NumericUpDown,
+        None,
+        Choice = Combobox
     }
 
     /// <summary>

@@ -12,5 +12,10 @@ namespace Siemens.Sizer.ConfigurationEngineInterface
         /// </summary>
         Warning,
         Error,
+        Info,
+        Modified,
+        Valid = Ok,
+        Invalid = Error,
+        NOTOK = Error,
     }
 }

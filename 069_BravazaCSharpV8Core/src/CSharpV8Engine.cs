@@ -9,7 +9,7 @@ namespace Bravaza.CSharpV8.Core;
 /// back into are pinned by GCHandles in _callbacks. Promises still waiting for a result are tracked
 /// in _tasks, keyed by native promise id.
 /// </summary>
-public sealed class CSharpV8Engine : IDisposable
+public sealed partial class CSharpV8Engine : IDisposable
 {
     private readonly ConcurrentDictionary<IntPtr, TaskCompletionSource<object?>> _tasks;
     private readonly CSharpV8Runtime _runtime;

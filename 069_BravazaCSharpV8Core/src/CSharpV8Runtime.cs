@@ -251,7 +251,7 @@ public sealed unsafe class CSharpV8Runtime : IDisposable
     /// </summary>
     public string StopProfiling(string name) 
     {
-        var s = Marshal.PtrToStringUTF8((nint)CSharpV8Runtime_StopProfiling(Handle, name));
+        var s = CSharpV8Runtime_StopProfiling(Handle, name);
         GC.KeepAlive(this);
         return s!;
     }

@@ -19,7 +19,7 @@ public static class CSharpScriptBuilder
     /// The returned delegate can be invoked repeatedly; each call runs the same loaded assembly
     /// with the same globals object.
     /// </summary>
-    public static Func<Task<(object Result, object Globals)>> Compile(string sourceText, ScriptOptions options, Type? globalsType = null, object? globals = null, CancellationToken token = default)
+    public static Func<Task<(object Result, object Globals)>> Compile(string sourceText, Microsoft.CodeAnalysis.Scripting.ScriptOptions options, Type? globalsType = null, object? globals = null, CancellationToken token = default)
     {
         var compilation = GetCompilation(sourceText, options, globalsType);
 
@@ -53,7 +53,7 @@ public static class CSharpScriptBuilder
         };
     }
 
-    public static async Task<(object Result, object Globals)> RunAsync(string sourceText, ScriptOptions options, Type? globalsType = null, object? globals = null, CancellationToken token = default)
+    public static async Task<(object Result, object Globals)> RunAsync(string sourceText, Microsoft.CodeAnalysis.Scripting.ScriptOptions options, Type? globalsType = null, object? globals = null, CancellationToken token = default)
     {
         return await Compile(sourceText, options, globalsType, globals, token).Invoke().ConfigureAwait(false);
     }
@@ -83,7 +83,7 @@ public static class CSharpScriptBuilder
         return method.CreateDelegate<Func<object[], Task<object>>>() ?? throw new InvalidOperationException("entry point could be found");
     }
 
-    private static CSharpCompilation GetCompilation(string sourceText, ScriptOptions options, Type? globalsType)
+    private static CSharpCompilation GetCompilation(string sourceText, Microsoft.CodeAnalysis.Scripting.ScriptOptions options, Type? globalsType)
     {
         MetadataReference[] references = GetReferences();
         byte[] buffer = Encoding.UTF8.GetBytes(sourceText);

@@ -5,7 +5,7 @@ namespace Bravaza.CSharpV8.Scripting;
 /// <summary>
 /// binding interface
 /// </summary>
-public interface IScriptApiBinding
+public interface IScriptApiBinding<TApi> where TApi : class
 {
     /// <summary>
     /// Create object template.

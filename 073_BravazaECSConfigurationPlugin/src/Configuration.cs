@@ -22,7 +22,7 @@ namespace Bravaza.ECS.ConfigurationPlugin
             {
                 ResultStatus = new ResultStatus
                 {
-                    State = ResultState.ERROR,
+                    State = ResultState.Error,
                     Message = resultMessage,
                     InternalMessage = internalResultStatus
                 }

@@ -321,8 +321,8 @@ namespace Bravaza.ECS.ConfigurationPlugin
             var (selectedValue, optionValues) = renderType switch
             {
                 RenderTypes.Combobox => FillComoBoxOptionValues(attribute, lang),
-                RenderTypes.CheckBox => FillCheckBoxOptionValues(attribute, lang),
-                RenderTypes.EditField => FillEditFieldOptionValues(attribute),
+                RenderTypes.Checkbox => FillCheckBoxOptionValues(attribute, lang),
+                RenderTypes.EditBox => FillEditFieldOptionValues(attribute),
                 _ => (null, new List<IOptionValue>())
             };
             var name = _configuration.GetTranslationForLanguage(attribute.Id, lang);
@@ -432,7 +432,7 @@ namespace Bravaza.ECS.ConfigurationPlugin
             // single value "T" marks a checkbox, and everything else is a combobox.
             if (attribute.IsEditable)
             {
-                return RenderTypes.EditField;
+                return RenderTypes.EditBox;
             }
 
             if (attribute.Values.Count == 1)
@@ -440,7 +440,7 @@ namespace Bravaza.ECS.ConfigurationPlugin
                 var value = Convert.ToString(attribute.Values[0]?.Value, CultureInfo.InvariantCulture);
                 if (value == "T")
                 {
-                    return RenderTypes.CheckBox;
+                    return RenderTypes.Checkbox;
                 }
             }
 

@@ -146,7 +146,7 @@ public class ConfigurationCache
         return sb.ToString();
     }
 
-    public (Configuration?, CoreConfiguration?, ConfigurationStatus?) GetInstance(IOrderNumbers orderNumbers, IConfigContext context, CultureInfo? cultureInfo, IOption option, IOptionValue optionValue, bool startNewCfg)
+    public (Configuration?, CoreConfiguration?, ConfigurationStatus?) GetInstance(IOrderNumbers orderNumbers, IConfigContext context, CultureInfo? cultureInfo, IOption? option = null, IOptionValue? optionValue = null, bool dispose = false)
     {
         lock (_lock)
         {
@@ -164,7 +164,7 @@ public class ConfigurationCache
         }
     }
 
-    public (Configuration?, CoreConfiguration?, ConfigurationStatus?) TakeInstance(IOrderNumbers orderNumbers, IConfigContext context, CultureInfo? cultureInfo, IOption option, IOptionValue optionValue, bool startNewCfg)
+    public (Configuration?, CoreConfiguration?, ConfigurationStatus?) TakeInstance(IOrderNumbers orderNumbers, IConfigContext context, CultureInfo? cultureInfo, IOption? option = null, IOptionValue? optionValue = null, bool dispose = false)
     {
         lock (_lock)
         {

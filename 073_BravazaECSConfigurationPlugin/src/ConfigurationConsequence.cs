@@ -23,7 +23,7 @@ public class ConfigurationConsequence : IConfigurationConsequence
         ConfigurationConsequence cloned = new()
         {
 
-            PrimaryConsequenceDictionary = [],
+            PrimaryConsequenceDictionary = new Dictionary<string, object?>(),
         };
 
         if (PrimaryConsequenceDictionary != null)

@@ -78,7 +78,7 @@ namespace MitaNia.SizerAdapter.Models
 
                     ConfigConsequence = new ConfigurationConsequence(orderNumbers.PrimaryOrderNumber, staticUtils);
 
-                    ResultStatus = new ResultStatus(ResultState.OK, string.Empty);
+                    ResultStatus = new ResultStatus(ResultState.Ok, string.Empty);
                 }
                 else
                 {

@@ -92,7 +92,7 @@ namespace Bravaza.ECS.ConfigurationPlugin.Helpers
             string baseDirectory = GetBaseDirectory();
             // The file is required, so a missing configurator.json makes Build throw rather than
             // fall back to defaults.
-            IConfigurationRoot configuration = new ConfigurationBuilder()
+            IConfigurationRoot configuration = new Microsoft.Extensions.Configuration.ConfigurationBuilder()
                 .SetBasePath(baseDirectory)
                 .AddJsonFile("configurator.json")
                 .Build();

@@ -1,3 +1,4 @@
+using com.siemens.pridarex.logikleser.util;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -365,7 +366,7 @@ namespace com.siemens.pridarex.logikleser.modell {
                 pfad = splitAttribut[0];
                 attribut = splitAttribut[1];
             }
-            string hierarchieAusWert = Modellfabrik.normalisieren(hierarchie + fussdasNeu);
+            string hierarchieAusWert = Modellfabrik.RemovePointPointMethode(hierarchie + fussdasNeu);
             // A leading "-------->" means there is no source part. The target then receives the
             // caller's code unchanged.
             if (wert.StartsWith("-------->", StringComparison.Ordinal)) {
@@ -388,7 +389,7 @@ namespace com.siemens.pridarex.logikleser.modell {
                     pfadAud = pfadAudSplit[0];
                     attributAud = pfadAudSplit[1];
                 }
-                string hierarchieAusAud = Modellfabrik.normalisieren(hierarchie + fussdasNeuUmgeschrieben);
+                string hierarchieAusAud = Modellfabrik.RemovePointPointMethode(hierarchie + fussdasNeuUmgeschrieben);
                 setzen(muster, mf.@get(hierarchieAusWert + pfad), attribut, mf.@get(hierarchieAusAud + pfadAud), attributAud);
             }
             catch (UnladbarException e) {

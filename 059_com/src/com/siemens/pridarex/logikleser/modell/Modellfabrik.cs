@@ -1,3 +1,4 @@
+using com.siemens.pridarex.logikleser.util;
 using System.Text;
 
 namespace com.siemens.pridarex.logikleser.modell;
@@ -101,7 +102,7 @@ public class Modellfabrik
     {
         // The last path segment is the attribute and everything before it becomes the hierarchy
         // with a trailing slash, e.g. "a/b/attr" gives "a/b/" and "attr".
-        string[] split = global::A.a.A(hierarchieUndAttribut, "/", true);
+        string[] split = Zeichenkette.teilen(hierarchieUndAttribut, "/", true);
         StringBuilder hierarchie = new StringBuilder("");
         for (int i = 0; i < (split.Length - 1); i++)
         {
@@ -223,7 +224,7 @@ public class Modellfabrik
             System.Collections.Generic.Dictionary<string, Schicht> schichtenSammlung = new System.Collections.Generic.Dictionary<string, Schicht>();
             foreach (string logikzeile in rohinfos.logik)
             {
-                string[] split2 = global::A.a.A(logikzeile, "\t", true);
+                string[] split2 = Zeichenkette.teilen(logikzeile, "\t", true);
                 if (split2.Length < 2)
                 {
                     throw new UnladbarException(UnladbarException.LOGIC_LINE_ERROR, logikzeile);
@@ -248,7 +249,7 @@ public class Modellfabrik
                 }
                 else if (z2 == 1)
                 {
-                    string[] subsplit = global::A.a.A(split2[0], "\\|", true);
+                    string[] subsplit = Zeichenkette.teilen(split2[0], "\\|", true);
                     if (subsplit.Length == 0)
                     {
                         kategorieName = "";
@@ -317,7 +318,7 @@ public class Modellfabrik
                     {
                         // For numeric and existence types only the text before the first tab in
                         // the behaviour is kept.
-                        ergebnis = global::A.a.A(ergebnis, "\t", true)[0];
+                        ergebnis = Zeichenkette.teilen(ergebnis, "\t", true)[0];
                     }
                     schicht.zeilen.Add(new LogikzeileEinfach(muster, ergebnis));
                 }
@@ -478,7 +479,7 @@ public class Modellfabrik
         {
             // The first line of each entry holds "Hierarchy:" plus a tab and the hierarchy, which
             // is rewritten in place if it contains "..".
-            string[] schluessel2 = global::A.a.A(eintraege[i], "\n", true);
+            string[] schluessel2 = Zeichenkette.teilen(eintraege[i], "\n", true);
             string hierarchie = schluessel2[0].Replace("Hierarchy:\t", "");
             if (hierarchie.Contains(".."))
             {
@@ -506,7 +507,7 @@ public class Modellfabrik
 
         try
         {
-            string[] sSArray = global::A.a.A(hierarchie, "/", true);
+            string[] sSArray = Zeichenkette.teilen(hierarchie, "/", true);
             for (int i = 0; i < sSArray.Length; i++)
             {
                 if (sSArray[i].Equals(".."))
@@ -610,7 +611,7 @@ public class Modellfabrik
 
         // Only lines after "Logic:" are checked for references; preamble lines are passed over.
         bool istInLogikzeile = false;
-        string[] rohinfos = global::A.a.A(rohinfo, "\n", true);
+        string[] rohinfos = Zeichenkette.teilen(rohinfo, "\n", true);
         foreach (string eintrag in rohinfos)
         {
             if (istInLogikzeile)
@@ -630,11 +631,11 @@ public class Modellfabrik
                         hierarchie.Append("/");
                     }
                     string attribut;
-                    attribut = global::A.a.A(subsplit[subsplit.Length - 1], "\\.", true)[0];
+                    attribut = Zeichenkette.teilen(subsplit[subsplit.Length - 1], "\\.", true)[0];
 
                     // References are resolved relative to the hierarchy of the current attribute,
                     // then ".." segments are folded in.
-                    string[] relativesplit = global::A.a.A(attributOderHierarchie, "/", true);
+                    string[] relativesplit = Zeichenkette.teilen(attributOderHierarchie, "/", true);
                     StringBuilder relativehierarchie = new StringBuilder();
                     for (int j = 0; j < (relativesplit.Length - 1); j++)
                     {
@@ -665,7 +666,7 @@ public class Modellfabrik
                             hierarchie2.Append(subsplit[j]);
                             hierarchie2.Append("/");
                         }
-                        attribut = global::A.a.A(subsplit[subsplit.Length - 1], "\\.", true)[0];
+                        attribut = Zeichenkette.teilen(subsplit[subsplit.Length - 1], "\\.", true)[0];
 
                         GetAttributsnetzPrivate(relativehierarchie.ToString() + hierarchie2.ToString() + attribut, modelleintraege);
                     }
@@ -743,11 +744,11 @@ public class Modellfabrik
         for (int i = list.Count - 1; i > 0; i--)
         {
             // Abarbeitung in umgekehrter Reihenfolge!!
-            string[] splitI2 = global::A.a.A(list[i], "\n", true);
+            string[] splitI2 = Zeichenkette.teilen(list[i], "\n", true);
             //vergleiche j mit i
             for (int j = i - 1; j >= 0; j--)
             {
-                string[] splitJ = global::A.a.A(list[j], "\n", true);
+                string[] splitJ = Zeichenkette.teilen(list[j], "\n", true);
                 if (splitI2[0].Equals(splitJ[0]) && splitI2[1].Equals(splitJ[1]))
                 {
                     remove.Add(i);
@@ -769,7 +770,7 @@ public class Modellfabrik
     {
         System.Console.WriteLine("START\n");
         long time = DateTimeHelper.CurrentUnixTimeMillis();
-        System.Collections.Generic.List<string> attList = new Modellfabrik(Modellfabrik.TEXTDATEI, "D:/MLFW/trunk/siemens/").getAttributsnetz("");
+        System.Collections.Generic.List<string> attList = new Modellfabrik(Modellfabrik.TEXTDATEI, args.Length > 0 ? args[0] : "D:/MLFW/trunk/siemens/").getAttributsnetz("");
 
         Modellfabrik modellfabrik = new Modellfabrik(Modellfabrik.PUFFERSPEICHER);
         modellfabrik.put(attList);

@@ -1,3 +1,4 @@
+using com.siemens.pridarex.logikleser.util;
 namespace com.siemens.pridarex.logikleser.modell;
 
 /// 
@@ -78,7 +79,7 @@ public class Modellrohinfos
     public Modellrohinfos(int datenquellentyp, string mlfwPfad, string hierarchieUndAttribut)
     {
         // Splits "a/b/attr" into hierarchy "a/b/" and attribute "attr", as Modellfabrik.get does.
-        string[] split = global::A.a.A(hierarchieUndAttribut, "/", true);
+        string[] split = Zeichenkette.teilen(hierarchieUndAttribut, "/", true);
         System.Text.StringBuilder hierarchie = new System.Text.StringBuilder("");
         for (int i = 0; i < (split.Length - 1); i++)
         {
@@ -185,7 +186,7 @@ public class Modellrohinfos
     private void Initialize(string rohdaten)
     {
         //Zeilen auslesen
-        string[] datenzeilen = global::A.a.A(rohdaten, "\n", true);
+        string[] datenzeilen = Zeichenkette.teilen(rohdaten, "\n", true);
         int i = 0;
 
         //Preambel auslesen
@@ -202,7 +203,7 @@ public class Modellrohinfos
             }
             else if (zeile.StartsWith("Hierarchy:", System.StringComparison.Ordinal))
             {
-                string[] zerlegt = global::A.a.A(zeile, ":", true);
+                string[] zerlegt = Zeichenkette.teilen(zeile, ":", true);
                 string hierarchiename;
                 if (zerlegt.Length > 1)
                 {
@@ -230,7 +231,7 @@ public class Modellrohinfos
             }
             else if (zeile.StartsWith("Attribute:", System.StringComparison.Ordinal))
             {
-                string[] zerlegt = global::A.a.A(zeile, ":", true);
+                string[] zerlegt = Zeichenkette.teilen(zeile, ":", true);
                 if (zerlegt.Length < 2)
                 {
                     throw new UnladbarException(UnladbarException.PREAMBLE_ERROR, zeile);
@@ -251,7 +252,7 @@ public class Modellrohinfos
             }
             else if (zeile.StartsWith("Type:", System.StringComparison.Ordinal))
             {
-                modelltyp = global::A.a.A(zeile, ":", true)[1].Replace(" ", "").Replace("\t", "");
+                modelltyp = Zeichenkette.teilen(zeile, ":", true)[1].Replace(" ", "").Replace("\t", "");
             }
             else if (zeile.StartsWith("Subattribute:\t\t", System.StringComparison.Ordinal))
             {
@@ -337,7 +338,7 @@ public class Modellrohinfos
             {
                 // Fields are split at '|', while an escaped '\|' stays a literal bar; the second
                 // and fourth fields are the search and replacement text.
-                string[] split2 = global::A.a.A(zeile.Replace("|", "\r").Replace("\\\r", "|"), "\r", true);
+                string[] split2 = Zeichenkette.teilen(zeile.Replace("|", "\r").Replace("\\\r", "|"), "\r", true);
                 string[] ersetzungszeile =
                 {
                     /* "\\t" -->*/
@@ -359,7 +360,7 @@ public class Modellrohinfos
                 }
                 else
                 {
-                    nichtdefiniertwert = global::A.a.A(diZeile, "\r", true)[1];
+                    nichtdefiniertwert = Zeichenkette.teilen(diZeile, "\r", true)[1];
                 }
             }
             else if (zeile.StartsWith("Separator:", System.StringComparison.Ordinal))
@@ -371,7 +372,7 @@ public class Modellrohinfos
                 }
                 else
                 {
-                    zeilentrenner = global::A.a.A(diZeile, "\r", true)[1];
+                    zeilentrenner = Zeichenkette.teilen(diZeile, "\r", true)[1];
                 }
             }
             else
