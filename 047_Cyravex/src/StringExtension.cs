@@ -44,6 +44,38 @@ namespace Cyravex
 
             return count;
         }
+
+        /// <summary>
+        /// The character at <paramref name="index" /> as a string.
+        /// </summary>
+        public static string CharAt(this string value, int index)
+        {
+            return value[index].ToString();
+        }
+
+        /// <summary>
+        /// The text with the characters from <paramref name="index" /> on replaced by <paramref name="replacement" />.
+        /// </summary>
+        public static string Replace(this string value, int index, string replacement)
+        {
+            return value.Substring(0, index) + replacement + value.Substring(Math.Min(value.Length, index + replacement.Length));
+        }
+
+        /// <summary>
+        /// The text without any white-space characters.
+        /// </summary>
+        public static string RemoveWhiteSpace(this string value)
+        {
+            return new string(value.Where(character => !char.IsWhiteSpace(character)).ToArray());
+        }
+
+        /// <summary>
+        /// The text parsed as an integer (invariant culture); throws if it is none.
+        /// </summary>
+        public static int ParseToInt(this string value)
+        {
+            return int.Parse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 
     /// <summary>

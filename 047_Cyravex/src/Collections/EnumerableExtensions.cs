@@ -17,5 +17,16 @@ namespace Cyravex.Collections
         {
             return new Queue<T>(source);
         }
+
+        /// <summary>
+        /// Runs <paramref name="action" /> on each item of the sequence, in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+            {
+                action(item);
+            }
+        }
     }
 }

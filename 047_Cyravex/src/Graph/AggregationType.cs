@@ -9,6 +9,7 @@ namespace Cyravex.Graph
         Composite = 0x00000000,
         Shared = 0x00000001,
         Undetermined = Composite,
+        Composition = Composite,
         All = 0xffffffff,
     }
 }

@@ -17,7 +17,7 @@ namespace Cyravex.Graph
 	[Serializable]
 	[DebuggerDisplay("Type={Type}, Source(Id={Source.Id}, Name={Source.Name}, Type={Source.Type}), Target(Id={Target.Id}, Name={Target.Name}, Type={Target.Type})")]
 	[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "By reason of reuse.")]
-	public abstract class Edge<TNode> : GraphElement, IEdge<TNode>
+	public abstract partial class Edge<TNode> : GraphElement, IEdge<TNode>
 		where TNode : INode
 	{
 		#region Members

@@ -16,7 +16,7 @@ namespace Cyravex.Graph
     /// <summary> base class of graph element like nodes and edges</summary>
     [Serializable]
     [DebuggerDisplay("Type={Type}, Id={Id}, Name={Name}")]
-    public class GraphElement : IdentifiableKeyValueContainer<string, string, object>, IGraphElement, Collections.Specialized.INotificationSwitchable
+    public partial class GraphElement : IdentifiableKeyValueContainer<string, string, object>, IGraphElement, Collections.Specialized.INotificationSwitchable
     {
         private string _id;
         private string _name;

@@ -11,7 +11,7 @@ namespace Cyravex.PropertyGrid
     /// <summary>
     /// describes one item in an dropdown box
     /// </summary>
-    public class PossibleValueItem
+    public class PossibleValueItem : IPossibleValueItem
     {
         #region ctor
 
@@ -135,7 +135,7 @@ namespace Cyravex.PropertyGrid
     /// <summary>
     /// represents an header item in the property grid
     /// </summary>
-    public class PropertyGridHeader : PropertyGridItem
+    public class PropertyGridHeader : PropertyGridItem, IPropertyGridHeader
     {
         #region Constants
 
@@ -231,7 +231,7 @@ namespace Cyravex.PropertyGrid
     /// <summary>
     /// defines functionality for objects, which will be shown in the <see cref="PropertyGrid"/> as properties
     /// </summary>
-    public class PropertyGridItem
+    public class PropertyGridItem : IPropertyGridItem
     {
         #region Constants
 
@@ -680,7 +680,7 @@ namespace Cyravex.PropertyGrid
     /// <summary>
     /// represents an numeric up down item in the property grid
     /// </summary>
-    public class PropertyGridNumericUpDownItem : PropertyGridItem
+    public class PropertyGridNumericUpDownItem : PropertyGridItem, IPropertyGridNumericUpDownItem
     {
         #region Constants
 

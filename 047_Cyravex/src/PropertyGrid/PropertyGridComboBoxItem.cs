@@ -7,7 +7,7 @@ namespace Cyravex.PropertyGrid
     /// <summary>
     /// The factory also creates this type for "ListBox" entries.
     /// </summary>
-    public class PropertyGridComboBoxItem : PropertyGridItem
+    public partial class PropertyGridComboBoxItem : PropertyGridItem
     {
         public const string ValuePossibleValues = "PossibleValues";
 

@@ -19,6 +19,10 @@ namespace Cyravex.XGraph
         {
         }
 
+        public XEdge(Runtime.Serialization.IDeserializationContext context) : base(context)
+        {
+        }
+
         protected XEdge(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }

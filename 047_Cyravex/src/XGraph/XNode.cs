@@ -37,6 +37,8 @@ namespace Cyravex.XGraph
 
         public XNode( bool initializeId ) : base( initializeId ) {}
 
+        public XNode( Runtime.Serialization.IDeserializationContext context ) : base( context ) {}
+
         protected XNode( SerializationInfo info, StreamingContext context ) : base( info, context )
         {
             _edges = ( ObservableCollection<IXEdge> )info.GetValue( PropertyNames.InternalEdges, typeof( ObservableCollection<IXEdge> ) );

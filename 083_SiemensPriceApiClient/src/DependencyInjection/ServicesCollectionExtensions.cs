@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 
 using Siemens.PriceApi.Client.Services;
+using Siemens.UserInfo.Client.DependencyInjection;
 
 namespace Siemens.PriceApi.Client.DependencyInjection;
 

@@ -4,7 +4,6 @@ using Siemens.PriceApi.Client.Models.Mall.Request;
 using Siemens.PriceApi.Client.Models.Mall.Response;
 using Siemens.PriceApi.Client.Models;
 using Cyravex;
-using Cyravex.Services;
 
 
 namespace Siemens.PriceApi.Client.Services;

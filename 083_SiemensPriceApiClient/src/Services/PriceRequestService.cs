@@ -1,6 +1,7 @@
 using System.Net.Http.Json;
 
 using Siemens.PriceApi.Client.DependencyInjection;
+using Siemens.UserInfo.Client.DependencyInjection;
 using Siemens.PriceApi.Client.Models.Mall.Request;
 
 namespace Siemens.PriceApi.Client.Services;

@@ -41,8 +41,8 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
                             factor = m_CorrectionFactorsPvc[i];
                             break;
                         // EprLow and EprHigh share one table.
-                        case IsolationMaterial.EprLow:
-                        case IsolationMaterial.EprHigh:
+                        case IsolationMaterial.XLPE:
+                        case IsolationMaterial.EPR:
                             factor = m_CorrectionFactorsEpr[i];
                             break;
                         default:

@@ -55,7 +55,7 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
 
         private static void ValidateArguments(IECInstallationMethod method, ConductorMaterial conductorMaterial, IsolationMaterial isolationMaterial, ICableDimensioningLogger logger)
         {
-            if (method == IECInstallationMethod.Unknown || conductorMaterial == ConductorMaterial.Unknown || isolationMaterial == IsolationMaterial.Unknown)
+            if (method == IECInstallationMethod.None || conductorMaterial == ConductorMaterial.None || isolationMaterial == IsolationMaterial.None)
             {
                 CableDimHelper.CreateLogEntry(logger, new LogMessageArgs(
                     LogMessageType.Error,
@@ -113,8 +113,8 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
                     result = GetCrossSectionForCopperWithPvc(method, ratedCurrent, logger, ref installationMethodExists);
                     break;
                 // EprLow and EprHigh both use the EPR/XLPE tables.
-                case IsolationMaterial.EprLow:
-                case IsolationMaterial.EprHigh:
+                case IsolationMaterial.XLPE:
+                case IsolationMaterial.EPR:
                     result = GetCrossSectionForCopperWithEprOrXlpe(method, ratedCurrent, logger, ref installationMethodExists);
                     break;
                 default:
@@ -140,8 +140,8 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
                 case IsolationMaterial.PVC:
                     result = GetCrossSectionForAluWithPvc(method, ratedCurrent, logger, ref installationMethodExists);
                     break;
-                case IsolationMaterial.EprLow:
-                case IsolationMaterial.EprHigh:
+                case IsolationMaterial.XLPE:
+                case IsolationMaterial.EPR:
                     result = GetCrossSectionForaluWithEprOrXlpe(method, ratedCurrent, logger, ref installationMethodExists);
                     break;
                 default:

@@ -14,7 +14,17 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
         LetThroughCurrent, 
         ShortCircuitTripCurve_CB, 
         ShortCircuitLetThroughCurve_CB, 
-        ShortCircuitLetThroughCurve_Fuse
+        ShortCircuitLetThroughCurve_Fuse,
+        // Voltage-specific fused tripping and let-through current curves (CPD curve data provider).
+        Tripping_Fused_uT_400V,
+        Tripping_Fused_uT_500V,
+        Tripping_Fused_uT_690V,
+        Tripping_Fused_oT_400V,
+        Tripping_Fused_oT_500V,
+        Tripping_Fused_oT_690V,
+        LetThroughCurrent400V,
+        LetThroughCurrent500V,
+        LetThroughCurrent690V
     };
 
     public class CurveDataArgs

@@ -23,6 +23,7 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
 
         #region interface
 
+        public static UlCrossSection Calculate(NormalOperationArgsUl args) { return Calculate(args, null); }
         public static UlCrossSection Calculate(NormalOperationArgsUl args, ICableDimensioningLogger logger)
         {
             // A null argument is logged before the throw, so the failure appears in the

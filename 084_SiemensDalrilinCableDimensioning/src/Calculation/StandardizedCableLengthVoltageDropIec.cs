@@ -132,7 +132,7 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
 				isolationMat switch
 				{
 					IsolationMaterial.PVC => m_CableLengthsDictionaryPVC[conductorMaterial][cableTypeForVoltageDrop][index],
-					IsolationMaterial.XLPE or IsolationMaterial.NoHalogen => m_CableLengthsDictionaryVPE[conductorMaterial][cableTypeForVoltageDrop][index],
+					IsolationMaterial.XLPE or IsolationMaterial.EPR => m_CableLengthsDictionaryVPE[conductorMaterial][cableTypeForVoltageDrop][index],
 					_ => -1.0,
 				};
 

@@ -11,5 +11,13 @@ public enum Section
 
   Outside,
 
-  Complete
+  Complete,
+
+  // UL sections: inside the cabinet and intermediate; the CPD product names the main circuit
+  // inside the cabinet "ToPower".
+  Inside,
+
+  Intermediate,
+
+  ToPower = Inside
 }

@@ -5,6 +5,10 @@ namespace Siemens.Dalrilin.CurveDataLib.Database
 	/// </summary>
 	public sealed class CurveSqlEntryModel
 	{
+		// Member names of the JSON object that joins a row's header and data (CurveFileModel).
+		public const string JsonHeader = "Header";
+		public const string JsonData = "Data";
+
 		public string? TypeVoltage { get; set; }
 		public string? Protector { get; set; }
 		public string? HeaderJson { get; set; }

@@ -11,7 +11,7 @@ namespace Siemens.Dalrilin.Sts.AppContainer.API
     /// Sends inputs to the engine as "Update.&lt;element id&gt;" commands with string values.
     /// Charts are read back from Elements by id.
     /// </summary>
-    public class AppInterface : IApp
+    public class AppInterface
     {
         private readonly IEngineAdapter engineAdapter;
         public AppInterface(IEngineAdapter adapter)

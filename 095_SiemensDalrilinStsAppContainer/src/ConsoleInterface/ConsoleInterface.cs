@@ -108,6 +108,26 @@ namespace Siemens.Dalrilin.Sts.AppContainer.ConsoleInterface
         }
 
         /// <summary>
+        /// Reads the soft starters the engine lists for the inputs it holds, without sending any
+        /// input; each carries the engine's current real starting time.
+        /// </summary>
+        public IList<SoftStarter> DoMockSimulation()
+        {
+            var allElements = (List<InputElementBase>)engineAdapter.Elements;
+            var starters = (CollectionElement<SoftStarterElement>)allElements.Find(el => el.Id == "SelectionTab.SoftStarters");
+            var realStartingTime = (NumericInputElement)allElements.Find(el => el.Id == "GraphTab.RealStartingTime");
+
+            var result = new List<SoftStarter>();
+            foreach (var starter in starters.Value)
+            {
+                result.Add(new SoftStarter(starter.ArticleNumber.Value, starter.MaxNumStartsPerHour.Value, starter.OverloadClass.Value,
+                                           starter.RatedCurrent.Value, starter.ThermalLoadPercentage.Value, realStartingTime.Value));
+            }
+
+            return result;
+        }
+
+        /// <summary>
         /// Looks up the list item whose Value equals loadType and sends its Key as the load type,
         /// with torque at rated speed fixed at "100".
         /// </summary>

@@ -64,7 +64,7 @@ namespace Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AdditionalFunctionsConf
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        private VirtualUI.TextInputElement openAdditionalFunctionsElement;
+        private TextInputElement openAdditionalFunctionsElement;
         private readonly INotificationService notificationService;
         /// <summary>
         /// The engine adapter may be null. In that case no element is bound and the optional state
@@ -135,7 +135,7 @@ namespace Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AdditionalFunctionsConf
             ExpectedMinimumRelStartingCurrentLimit = new CpdNumericInputElement((NumericInputElement)stsElements.Find(el => el.Id == "SelectionTab.ExpectedMinimumRelStartingCurrentLimit"), notificationService);
             // Kept as the raw engine text element, without a wrapper;
             // OpenAdditionalFunctionsClicked reads and writes through it.
-            openAdditionalFunctionsElement = (VirtualUI.TextInputElement)stsElements.Find(element => element.Id == "SelectionTab.OpenAdditionalFunctions");
+            openAdditionalFunctionsElement = (TextInputElement)stsElements.Find(element => element.Id == "SelectionTab.OpenAdditionalFunctions");
 
             // With no saved state the elements are still bound but keep the engine's current
             // values.

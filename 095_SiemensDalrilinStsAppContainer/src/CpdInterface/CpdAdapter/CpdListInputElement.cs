@@ -1,4 +1,3 @@
-using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AppContainer;
 using Sts.Engine;
 using System;
 using System.Collections.Generic;

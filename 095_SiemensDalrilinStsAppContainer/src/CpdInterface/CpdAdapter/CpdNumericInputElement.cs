@@ -1,4 +1,3 @@
-using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AppContainer;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService;
 using Sts.Engine;
 using System;

@@ -7,7 +7,6 @@ using Siemens.Dalrilin.Sts.AppContainer.API.Model.Interfaces;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdAdapter;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService;
 using Siemens.Dalrilin.Sts.AppContainer.Middleware;
-using Siemens.Dalrilin.Sts.AppContainer.Utility;
 using Sts.Engine;
 
 namespace Siemens.Dalrilin.Sts.AppContainer.CpdInterface.EnvironmentAndSupplyConfiguration

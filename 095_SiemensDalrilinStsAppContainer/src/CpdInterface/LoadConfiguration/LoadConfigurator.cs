@@ -8,7 +8,6 @@ using Siemens.Dalrilin.Sts.AppContainer.API.Model.Interfaces;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdAdapter;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService;
 using Siemens.Dalrilin.Sts.AppContainer.Middleware;
-using Siemens.Dalrilin.Sts.AppContainer.Utility;
 using STS_3RW.Core;
 using STS_3RW.Presenter.Events;
 using Sts.Engine;

@@ -3,7 +3,6 @@ using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService;
 using Siemens.Dalrilin.Sts.AppContainer.Middleware;
 using Sts.Engine;
 using Sts.Engine.VirtualUI;
-using STS_3RW.Common;
 using STS_3RW.Model;
 using STS_3RW.Model.FeederComponents;
 using System;
