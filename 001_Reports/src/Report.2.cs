@@ -1,14 +1,10 @@
 #region StiReport compiler generated code
 namespace Reports {
 	using Stimulsoft.Report;
-	using Stimulsoft.Report.Dashboard;
 	using Stimulsoft.Report.Units;
 	using System.Collections;
 	using System.Windows.Forms;
-	using Stimulsoft.Report.Dialogs;
 	using Stimulsoft.Report.Components;
-	using Stimulsoft.Report.Errors;
-	using Stimulsoft.Report.Components.PivotTable;
 	
 	
 	public partial class Report : Stimulsoft.Report.StiReport {

@@ -3,11 +3,9 @@ namespace Reports
     using System;
     using System.Collections;
     using System.Drawing.Printing;
-    using Stimulsoft.Controls;
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
 
     /// <summary>

@@ -5,7 +5,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 namespace Reports
 {

@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 
 namespace Reports

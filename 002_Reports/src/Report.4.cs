@@ -4,14 +4,10 @@ namespace Reports
     using System.Collections.Generic;
     using System.Drawing.Printing;
     using System.Windows.Forms;
-    using Stimulsoft.Controls;
     using Stimulsoft.Base;
-    using Stimulsoft.Base.Blockly;
-    using Stimulsoft.Base.Json.Linq;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
     using Stimulsoft.Report.Dictionary;
-    using Stimulsoft.Report.Design;
     using Stimulsoft.Report.Engine;
 
     /// <summary>

@@ -3,11 +3,8 @@ namespace Reports
 	using Stimulsoft.Base;
 	using Stimulsoft.Base.Drawing;
 	using Stimulsoft.Report;
-	using Stimulsoft.Report.Chart;
 	using Stimulsoft.Report.Components;
-	using Stimulsoft.Report.Dialogs;
 	using Stimulsoft.Report.Components.TextFormats;
-	using Stimulsoft.Report.Styles;
 	using System;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;

@@ -4,7 +4,6 @@ using System;
 using System.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components.Table;

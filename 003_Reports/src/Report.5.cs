@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 
 namespace Reports

@@ -21,14 +21,14 @@ namespace Reports
         /// <summary>
         /// Summary description for LoadCycleDevicePropertiesDataBusinessObject.
         /// </summary>
-        public class LoadCycleDevicePropertiesDataBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
+        public partial class LoadCycleDevicePropertiesDataBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
         {
             #region TableDataBusinessObject
 
             /// <summary>
             /// Summary description for TableDataBusinessObject.
             /// </summary>
-            public class TableDataBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
+            public partial class TableDataBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
             {
                 public virtual string HeaderText
                 {
@@ -395,8 +395,7 @@ namespace Reports
                 /// These fields are assigned only in the constructor. Replacing them later would
                 /// not replace the instances already added to BusinessObjects.
                 /// </summary>
-                public HeadersBusinessObject Headers;
-                public RowsBusinessObject Rows;
+                // Headers and Rows are declared in Report.5.cs.
             }
             #endregion
 
@@ -405,7 +404,7 @@ namespace Reports
             /// <summary>
             /// Summary description for MechanicsDataBusinessObject.
             /// </summary>
-            public class MechanicsDataBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
+            public partial class MechanicsDataBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
             {
                 public virtual byte[] MechanicsImage
                 {
@@ -911,8 +910,9 @@ namespace Reports
                 /// <summary>
                 /// Summary description for TransmissionBusinessObject.
                 /// </summary>
-                public class TransmissionBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
+                public partial class TransmissionBusinessObject : Stimulsoft.Report.Dictionary.StiBusinessObject
                 {
+#if false // Another version of TransmissionBusinessObject (columns Object/Millisecond/Load1-3, GUIDs no band binds); Report.Designer.cs holds the one that matches the data (Ratio, Inertia, Efficiency, FrictionTorque).
                     public virtual string HeaderText
                     {
                         get
@@ -1064,6 +1064,7 @@ namespace Reports
                         this.BusinessObjects.Add(this.Rows);
                     }
 
+#endif
                     public HeadersBusinessObject Headers;
                     public RowsBusinessObject Rows;
                 }

@@ -8,15 +8,9 @@ using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Check;
-using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.BarCodes;
 #endregion
 
 namespace Reports

@@ -4,8 +4,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 
 namespace Reports
@@ -18,7 +16,7 @@ namespace Reports
         /// rendering starts. While it is null, each GetValue handler throws instead of printing an
         /// empty cell.
         /// </summary>
-        public Report.MotorOrDriveSystemDevicePropertiesDataBusinessObject MotorOrDriveSystemDevicePropertiesData;
+        // MotorOrDriveSystemDevicePropertiesData is declared in Report.cs.
         #region Event Handlers
         public void DetailsAndOptionsGroup_HeaderBand__GetValue(object sender, Stimulsoft.Report.Events.StiValueEventArgs e)
         {

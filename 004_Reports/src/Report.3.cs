@@ -7,7 +7,6 @@ namespace Reports
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
     
     public partial class Report : Stimulsoft.Report.StiReport

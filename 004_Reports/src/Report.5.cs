@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 namespace Reports
 {

@@ -4,11 +4,8 @@ namespace Reports
 	using System;
 	using System.Windows.Forms;
 	using System.ComponentModel;
-	using Stimulsoft.Controls;
 	using Stimulsoft.Base;
-	using Stimulsoft.Base.Localization;
 	using Stimulsoft.Report;
-	using Stimulsoft.Report.Dialogs;
 	using Stimulsoft.Report.Components;
 	
 	public partial class Report : Stimulsoft.Report.StiReport

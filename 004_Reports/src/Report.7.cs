@@ -2,7 +2,6 @@ using System.Collections;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 using StiComponents = Stimulsoft.Report.Components;
 

@@ -3,15 +3,11 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Activation;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Units;
-using Stimulsoft.Report.Maps;
 using System;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;

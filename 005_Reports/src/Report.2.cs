@@ -2,7 +2,6 @@ using System;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 
 namespace Reports

@@ -3,7 +3,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Design;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Stimulsoft.Report.Dictionary;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Print;
 using System.Windows.Forms;
 using Stimulsoft.Report.Components;
 

@@ -3,10 +3,8 @@ namespace Reports
     using System;
     using System.Windows.Forms;
     using System.Drawing.Drawing2D;
-    using Stimulsoft.Controls;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
     
     

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 namespace Reports
 {
     public partial class Report : Stimulsoft.Report.StiReport

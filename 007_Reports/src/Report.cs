@@ -9,9 +9,6 @@ namespace Reports
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
-    using Stimulsoft.System;
-    using Stimulsoft.System.Windows.Forms;
     
 
 

@@ -4,15 +4,10 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Events;
 
 namespace Reports

@@ -7,9 +7,7 @@ namespace Reports
     using System.Drawing.Printing;
     using System.Windows.Forms;
     using Stimulsoft.Base.Drawing;
-    using Stimulsoft.Base.Localization;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
     using Stimulsoft.Report.Components.TextFormats;
 

@@ -1,10 +1,8 @@
 using System;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 namespace Reports

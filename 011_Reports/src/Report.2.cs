@@ -5,7 +5,6 @@ using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base;
-using Stimulsoft.Report.Painters;
 using System.Drawing.Printing;
 using System;
 using Stimulsoft.Report;

@@ -1,11 +1,8 @@
 using System;
 using System.Drawing.Printing;
-using Stimulsoft.Controls;
-using Stimulsoft.Base.Serialization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;

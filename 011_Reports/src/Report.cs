@@ -3,10 +3,7 @@ namespace Reports
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Chart;
     using Stimulsoft.Report.Components;
-    using Stimulsoft.Report.CrossTab;
-    using Stimulsoft.Report.Dashboard;
     using Stimulsoft.Report.Dictionary;
     using Stimulsoft.Report.Engine;
     using System;

@@ -3,23 +3,12 @@ using System.ComponentModel;
 using System.Drawing.Printing;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Stimulsoft.Controls.Win.DotNetMagic.Controls;
-using Stimulsoft.Controls.Win.DotNetMagic.Menus;
-using Stimulsoft.Controls.Win.DotNetMagic.Docking;
-using Stimulsoft.Controls.Win.DotNetMagic.Ribbon;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Design;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Print;
-using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Viewer;
 namespace Reports
 {
     public partial class Report : Stimulsoft.Report.StiReport

@@ -2,13 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report;
 

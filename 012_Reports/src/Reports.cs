@@ -2,18 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Collections;
 using System.Drawing;
-using Stimulsoft.Controls;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Maps;
-using Stimulsoft.Report.Design;
 using System.Drawing.Design;
-using Stimulsoft.Report.CodeDom;
 
 
 namespace Reports

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Drawing;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.System.Windows.Forms;
 
 namespace Reports
 {

@@ -6,10 +6,8 @@ namespace Reports
     using System.Drawing.Printing;
     using System.Windows.Forms;
     using System.ComponentModel;
-    using Stimulsoft.Controls;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
 
     /// <summary>

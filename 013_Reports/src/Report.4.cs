@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using System.Drawing;

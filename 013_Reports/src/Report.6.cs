@@ -2,9 +2,7 @@ namespace Reports
 {
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
-    using Stimulsoft.Base.Json;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Units;
     using System;
     using System.Collections;

@@ -4,8 +4,6 @@ namespace Reports
     using System.Drawing;
     using System.Drawing.Printing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
-    using Stimulsoft.Report.Print;
     
     
     public partial class Report : Stimulsoft.Report.StiReport

@@ -1,15 +1,10 @@
 namespace Reports
 {
     using Stimulsoft.Base.Drawing;
-    using Stimulsoft.Base.Json.Linq;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Chart;
     using Stimulsoft.Report.Components;
-    using Stimulsoft.Report.Dashboard;
     using Stimulsoft.Report.Dictionary;
     using Stimulsoft.Report.Export;
-    using Stimulsoft.Report.Maps;
-    using Stimulsoft.Report.Painters;
     
     
     /// <summary>

@@ -4,15 +4,12 @@ namespace Reports
 	using System.Web;
 	using System.Drawing.Drawing2D;
 	using Stimulsoft.Report;
-	using Stimulsoft.Report.Dialogs;
 	using Stimulsoft.Report.Components;
 	using Stimulsoft.Report.Engine;
 	using System.Drawing.Printing;
-	using Stimulsoft.Report.Chart;
 	using Stimulsoft.Base.Drawing;
 	using Stimulsoft.Report.Components.TextFormats;
 	using Stimulsoft.Report.Dictionary;
-	using Stimulsoft.Report.Styles;
 	using Stimulsoft.Report.Components.Table;
 	using Stimulsoft.Report.Events;
 	

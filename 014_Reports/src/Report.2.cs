@@ -19,7 +19,7 @@ namespace Reports
     {
         #region Designer generated code. Do not modify
         #region Fields
-        public RotaryMotorDevicePropertiesDataBusinessObject RotaryMotorDevicePropertiesData;
+        // RotaryMotorDevicePropertiesData is declared in Report.cs.
         #endregion
         #region Events
         /// <summary>

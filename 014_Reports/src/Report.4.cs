@@ -1,7 +1,5 @@
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 
 namespace Reports

@@ -8,7 +8,6 @@ namespace Reports
     using System.Drawing.Printing;
     using System.Drawing.Design;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
     
     public partial class Report : Stimulsoft.Report.StiReport

@@ -1,15 +1,12 @@
 #region Using directives
 using Stimulsoft.Base;
-using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Helpers;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;

@@ -2,7 +2,6 @@ namespace Reports {
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
     using Stimulsoft.Report.Components;
     using System.Collections.Generic;
     using System.Drawing.Drawing2D;

@@ -6,8 +6,6 @@ namespace Reports {
     using Stimulsoft.Base;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report;
-    using Stimulsoft.Report.Dialogs;
-    using Stimulsoft.Report.Print;
     using Stimulsoft.Report.Dictionary;
     using System.ComponentModel;
     

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 namespace Reports
 {

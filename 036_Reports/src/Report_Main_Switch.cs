@@ -3,11 +3,6 @@ using System.Drawing.Printing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Shapes;
-using Stimulsoft.Report.Chart;
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Export;
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 

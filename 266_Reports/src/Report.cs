@@ -5,7 +5,6 @@ namespace Reports
     using Stimulsoft.Report.Components;
     using Stimulsoft.Report.Dictionary;
     using Stimulsoft.Report.Events;
-    using Stimulsoft.Report.Print;
     using System;
     using System.ComponentModel;
     
