@@ -11,11 +11,11 @@ namespace Cyravex
 
         public static bool GreaterThan<T>(this T left, T right) => Comparer<T>.Default.Compare(left, right) > 0;
 
-        public static bool GreaterThanOrEqual<T>(T left, T right) => Comparer<T>.Default.Compare(left, right) >= 0;
+        public static bool GreaterThanOrEqual<T>(this T left, T right) => Comparer<T>.Default.Compare(left, right) >= 0;
 
         public static bool LessThan<T>(this T left, T right) => Comparer<T>.Default.Compare(left, right) < 0;
 
-        public static bool LessThanOrEqual<T>(T left, T right) => Comparer<T>.Default.Compare(left, right) <= 0;
+        public static bool LessThanOrEqual<T>(this T left, T right) => Comparer<T>.Default.Compare(left, right) <= 0;
 
         public static T Add<T>(this T left, T right) where T : struct => Adder<T>.Add(left, right);
 

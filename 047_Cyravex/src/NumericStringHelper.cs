@@ -212,7 +212,7 @@ namespace Cyravex
         /// <param name="str">The string to convert.</param>
         /// <returns>The target type converted.</returns>
         /// <exception cref="System.FormatException">Thrown if the input string in incorrect format.</exception>
-        public static T ToType<T>(String str)
+        public static T ToType<T>(this String str)
         {
             // This check repeats the one in the overload below; an empty string returns default(T)
             // and never reaches Convert.ChangeType.

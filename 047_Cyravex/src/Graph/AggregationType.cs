@@ -10,6 +10,8 @@ namespace Cyravex.Graph
         Shared = 0x00000001,
         Undetermined = Composite,
         Composition = Composite,
+        Component = Composite,
+        None = Composite,
         All = 0xffffffff,
     }
 }

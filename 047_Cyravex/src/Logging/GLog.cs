@@ -25,6 +25,8 @@ namespace Cyravex.Logging
 
         public static void Info(Exception exception, object sender) => Write("Info", sender, exception, null, null);
 
+        public static void Info(Exception exception) => Write("Info", null, exception, null, null);
+
         public static void Warning(object sender, string message, params object[] args) => Write("Warning", sender, null, message, args);
 
         public static void Warning(string message, object sender) => Write("Warning", sender, null, message, null);
@@ -35,6 +37,8 @@ namespace Cyravex.Logging
 
         public static void Warning(Exception exception, object sender) => Write("Warning", sender, exception, null, null);
 
+        public static void Warning(Exception exception) => Write("Warning", null, exception, null, null);
+
         public static void Error(object sender, string message, params object[] args) => Write("Error", sender, null, message, args);
 
         public static void Error(string message, object sender) => Write("Error", sender, null, message, null);
@@ -44,6 +48,8 @@ namespace Cyravex.Logging
         public static void Error(object sender, Exception exception, string message = null, params object[] args) => Write("Error", sender, exception, message, args);
 
         public static void Error(Exception exception, object sender) => Write("Error", sender, exception, null, null);
+
+        public static void Error(Exception exception) => Write("Error", null, exception, null, null);
 
         private static void Write(string level, object sender, Exception exception, string message, object[] args)
         {

@@ -18,7 +18,7 @@ namespace Cyravex.ServiceLocation
             {
                 if (_currentProvider == null)
                 {
-                    throw new InvalidOperationException("ServiceLocationProvider must be set.");
+                    throw new ServiceLocatorException("ServiceLocationProvider must be set.");
                 }
 
                 return _currentProvider();

@@ -1,3 +1,5 @@
+using Cyravex.Graph;
+
 namespace Cyravex.XGraph
 {
     /// <summary>
@@ -16,6 +18,18 @@ namespace Cyravex.XGraph
             if (!ReferenceEquals(edge.Source, edge.Target))
             {
                 edge.Target.AddEdge(edge);
+            }
+        }
+
+        /// <summary>
+        /// Unlinks the edge from the nodes at its ends, if it is of the given aggregation.
+        /// </summary>
+        public static void RemoveEdge(IXEdge edge, AggregationType aggregation)
+        {
+            edge.Source?.RemoveEdge(aggregation, edge);
+            if (!ReferenceEquals(edge.Source, edge.Target))
+            {
+                edge.Target?.RemoveEdge(aggregation, edge);
             }
         }
     }

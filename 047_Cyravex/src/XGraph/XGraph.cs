@@ -85,6 +85,14 @@ namespace Cyravex.XGraph
             }
         }
 
+        /// <summary>
+        /// Adds a node that no other node composes (e.g. the product definition of a product definition graph).
+        /// </summary>
+        public void AddRootNode(IXNode node)
+        {
+            AddNode(node);
+        }
+
         public void AddEdge(IXEdge edge)
         {
             if (edge?.Source == null || edge.Target == null)

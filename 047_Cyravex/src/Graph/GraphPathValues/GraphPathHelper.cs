@@ -107,7 +107,7 @@ namespace Cyravex.Graph.GraphPathValues
 
                         // Keeps all edges of the matched sources as candidates for a following
                         // edge term.
-                        filteredEdges = new List<TEdge>(newFilteredEdges.SelectMany(e => e.Source.Edges.Select(a => (TEdge)a)).Distinct());
+                        filteredEdges = new List<TEdge>(newFilteredEdges.SelectMany(e => (e.Source as IXNode).Edges.Select(a => (TEdge)a)).Distinct());
 
                         if (result.Any())
                         {   //If there have been any results so far

@@ -35,9 +35,9 @@ public interface IDeserializationContext
 	void ReadProperties(IKeyValueContainer<string, object> container);
 
 	/// <summary>
-	/// Reads the id of a reference written by <see cref="ISerializationContext.WriteReference" /> and keeps it for <see cref="PopReferenceId" />.
+	/// Reads the id of a reference written by <see cref="ISerializationContext.WriteReference" />, keeps it for <see cref="PopReferenceId" /> and returns it.
 	/// </summary>
-	void ReadAndPushReferenceId<T>();
+	int ReadAndPushReferenceId<T>();
 
 	/// <summary>
 	/// Takes the oldest reference id kept by <see cref="ReadAndPushReferenceId{T}" />.
