@@ -12,9 +12,9 @@ namespace Desktop.CE.Infrastructure.Globalization
     {
         public SafetyCategoryEnumMapper() : base (new Dictionary<SafetyCategory, string>
         {
-            { SafetyCategory.STOA, "ID_SafetyCategory_Basic" },
-            { SafetyCategory.STOB, "ID_SafetyCategory_Extended" },
-            { SafetyCategory.STOC, "ID_SafetyCategory_Advanced" },
+            { SafetyCategory.Basic, "ID_SafetyCategory_Basic" },
+            { SafetyCategory.Extended, "ID_SafetyCategory_Extended" },
+            { SafetyCategory.Advanced, "ID_SafetyCategory_Advanced" },
             { SafetyCategory.None, string.Empty }
         })
         { }

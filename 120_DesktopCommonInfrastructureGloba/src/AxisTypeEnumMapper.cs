@@ -17,19 +17,19 @@ namespace Desktop.Common.Infrastructure.Globalization
                 new Dictionary<AxisType, string>
                 {
                     {
-                        AxisType.SpeedAxis,
+                        AxisType.PlcS71500SpeedAxis,
                         "ID_Speed_Axis"
                     },
                     {
-                        AxisType.PositioningAxis,
+                        AxisType.PlcS71500PositionAxis,
                         "ID_Positioning_Axis"
                     },
                     {
-                        AxisType.SynchronousAxis,
+                        AxisType.PlcS71500SynchronousAxis,
                         "ID_Synchronous_Axis"
                     },
                     {
-                        AxisType.NCInterpolationAxis,
+                        AxisType.NcInterpolationAxis,
                         "ID_NC_Interpolation_Axis"
                     },
                     {
@@ -37,15 +37,15 @@ namespace Desktop.Common.Infrastructure.Globalization
                         "ID_ExternalPlcAuxiliary_Axis"
                     },
                     {
-                        AxisType.NCInterpolationSpindleAxis,
+                        AxisType.NcInterpolationSpindle,
                         "ID_NC_Interpolation_Spindle_Axis"
                     },
                     {
-                        AxisType.NCPositionAxis,
+                        AxisType.NcPositionAxis,
                         "ID_NcPosition_Axis"
                     },
                     {
-                        AxisType.NCAuxiliarySpindleAxis,
+                        AxisType.NcAuxiliarySpindle,
                         "ID_NcAuxiliary_Spindle_Axis"
                     },
                     {

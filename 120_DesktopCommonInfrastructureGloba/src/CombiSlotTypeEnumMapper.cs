@@ -14,8 +14,8 @@ namespace Desktop.Common.Infrastructure.Globalization
             : base(
                 new Dictionary<CombiSlotType, string>
                 {
-                    { CombiSlotType.FeederInterface, "Sizer_ID_LineModule_Combi_Expansion1_Label" },
-                    { CombiSlotType.RegenUnitInterface, "Sizer_ID_LineModule_Combi_Expansion2_Label" },
+                    { CombiSlotType.Expansion1, "Sizer_ID_LineModule_Combi_Expansion1_Label" },
+                    { CombiSlotType.Expansion2, "Sizer_ID_LineModule_Combi_Expansion2_Label" },
                 })
         { }
     }

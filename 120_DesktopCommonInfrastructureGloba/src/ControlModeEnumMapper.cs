@@ -14,10 +14,10 @@ namespace Desktop.Common.Infrastructure.Globalization
             : base(
                 new Dictionary<ControlMode, string>
                 {
-                    { ControlMode.ServoControl, "ID_CU_ControlMethod_Servo" },
-                    { ControlMode.VectorControl, "ID_CU_ControlMethod_Vector" },
-                    { ControlMode.VectorControlFW64, "Sizer_ID_CU_ControlMethod_Vector_FW64" },
-                    { ControlMode.V_f_Control, "ID_CU_ControlMethod_U_f" },
+                    { ControlMode.Servo, "ID_CU_ControlMethod_Servo" },
+                    { ControlMode.Vector, "ID_CU_ControlMethod_Vector" },
+                    { ControlMode.Vector_FW64, "Sizer_ID_CU_ControlMethod_Vector_FW64" },
+                    { ControlMode.V_f, "ID_CU_ControlMethod_U_f" },
                 })
         { }
     }

@@ -9,12 +9,12 @@ public static class AxisKindExtensions
     /// </summary>
     public static bool IsCoupledSingle(this AxisKind? kind)
     {
-        return kind?.DriveType == AxisDriveType.CoupledSingle;
+        return kind?.DriveType == AxisDriveType.CoupledSingleAxis;
     }
 
     public static bool IsMulti(this AxisKind? kind)
     {
-        return kind?.DriveType == AxisDriveType.Multi;
+        return kind?.DriveType == AxisDriveType.MultiAxis;
     }
 
     /// <summary>

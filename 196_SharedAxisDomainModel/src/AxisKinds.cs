@@ -9,22 +9,22 @@ public static class AxisKinds
     /// </summary>
     public static readonly AxisKind SingleAxis = new()
     {
-        DriveType = AxisDriveType.Single
+        DriveType = AxisDriveType.SingleAxis
     };
 
     public static readonly AxisKind ExtraLowVoltageSingleAxis = new()
     {
-        DriveType = AxisDriveType.Elvs
+        DriveType = AxisDriveType.ExtraLowVoltageExternalAxis
     };
 
     public static readonly AxisKind CoupledSingleAxis = new()
     {
-        DriveType = AxisDriveType.CoupledSingle
+        DriveType = AxisDriveType.CoupledSingleAxis
     };
 
     public static readonly AxisKind MultiAxis = new()
     {
-        DriveType = AxisDriveType.Multi
+        DriveType = AxisDriveType.MultiAxis
     };
 
     /// <summary>
@@ -33,7 +33,7 @@ public static class AxisKinds
     /// </summary>
     public static readonly AxisKind Combi = new()
     {
-        DriveType = AxisDriveType.Multi,
+        DriveType = AxisDriveType.MultiAxis,
         IsCombi = true
     };
 }

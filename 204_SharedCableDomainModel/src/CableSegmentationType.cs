@@ -8,6 +8,8 @@ namespace Shared.Cable.DomainModel
         Undefined = -100,
 
         NoCable = -1,
+        // No cable yet, but one may be added (see CableSegmentationTypeEnumExtension).
+        NoCableExtendable = -2,
         Basic,
 
         BasicWithOneExtension,

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel;
+using Shared.Common.DomainModel;
 
 namespace Shared.Cable.DomainModel;
 

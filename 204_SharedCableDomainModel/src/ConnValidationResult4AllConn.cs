@@ -90,18 +90,18 @@ public class ConnValidationResult4AllConn : EqualityComparerBase<ConnValidationR
 			case "OkSelectedCabinetOptionSmcCount":
 				// The null fallbacks apply only when a key is present with a null value; a missing
 				// key never reaches them.
-				OkSelectedCabinetOptionSmcCount = (ValidationResult)(info.GetValue("OkSelectedCabinetOptionSmcCount", typeof(ValidationResult)) ?? ((object)ValidationResult.OK));
+				OkSelectedCabinetOptionSmcCount = (ValidationResult)(info.GetValue("OkSelectedCabinetOptionSmcCount", typeof(ValidationResult)) ?? ((object)ValidationResult.Ok));
 				break;
 			case "OkAxisEncoderCount":
-				OkAxisEncoderCount = (ValidationResult)(info.GetValue("OkAxisEncoderCount", typeof(ValidationResult)) ?? ((object)ValidationResult.OK));
+				OkAxisEncoderCount = (ValidationResult)(info.GetValue("OkAxisEncoderCount", typeof(ValidationResult)) ?? ((object)ValidationResult.Ok));
 				break;
 			case "LoadDistributionType":
-				// A null entry falls back to LoadDistributionType.NotDefined.
-				LoadDistributionType = (LoadDistributionType)(info.GetValue("LoadDistributionType", typeof(LoadDistributionType)) ?? ((object)LoadDistributionType.NotDefined));
+				// A null entry falls back to LoadDistributionType.None.
+				LoadDistributionType = (LoadDistributionType)(info.GetValue("LoadDistributionType", typeof(LoadDistributionType)) ?? ((object)LoadDistributionType.None));
 				break;
 			case "DmsSafetyEncoderValidationResults":
 				// A null entry falls back to a fresh all-OK safety encoder result.
-				DmsSafetyEncoderValidationResults = (DmsSafetyEncoderValidationResults)(info.GetValue("DmsSafetyEncoderValidationResults", typeof(DmsSafetyEncoderValidationResults)) ?? ((object)new DmsSafetyEncoderValidationResults(ValidationResult.OK)));
+				DmsSafetyEncoderValidationResults = (DmsSafetyEncoderValidationResults)(info.GetValue("DmsSafetyEncoderValidationResults", typeof(DmsSafetyEncoderValidationResults)) ?? ((object)new DmsSafetyEncoderValidationResults(ValidationResult.Ok)));
 				break;
 			}
 		}

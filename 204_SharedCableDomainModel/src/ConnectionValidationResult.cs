@@ -51,14 +51,14 @@ public class ConnectionValidationResult : EqualityComparerBase<ConnectionValidat
 	{
 		// Every check starts at OK, and the overall signal result is a fresh instance, so a
 		// default result never holds a null sub-object.
-		OkProductInDb = ValidationResult.OK;
-		OkConnectionValidAndSupported = ValidationResult.OK;
-		OkCableSuitableForConnection = ValidationResult.OK;
-		OkLengthCheck = ValidationResult.OK;
-		OkCurrentCheck = ValidationResult.OK;
-		OkSignalInterface = ValidationResult.OK;
-		OkDriveCliqEncoderAllowed = ValidationResult.OK;
-		OverallSignalCheckResult = new OverallSignalConnValidationResult(ValidationResult.OK);
+		OkProductInDb = ValidationResult.Ok;
+		OkConnectionValidAndSupported = ValidationResult.Ok;
+		OkCableSuitableForConnection = ValidationResult.Ok;
+		OkLengthCheck = ValidationResult.Ok;
+		OkCurrentCheck = ValidationResult.Ok;
+		OkSignalInterface = ValidationResult.Ok;
+		OkDriveCliqEncoderAllowed = ValidationResult.Ok;
+		OverallSignalCheckResult = new OverallSignalConnValidationResult(ValidationResult.Ok);
 	}
 
 	/// <inheritdoc />

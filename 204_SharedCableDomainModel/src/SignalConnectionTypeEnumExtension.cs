@@ -27,10 +27,10 @@ public static class SignalConnectionTypeEnumExtension
             SignalConnectionType.SIG_SME20 => EndpointDevice.SME20,
             SignalConnectionType.SIG_SME25 => EndpointDevice.SME25,
             SignalConnectionType.SIG_SME120 => EndpointDevice.SME120,
-            SignalConnectionType.SIG_SME125 => EndpointDevice.SME125_,
+            SignalConnectionType.SIG_SME125 => EndpointDevice.SME125,
             SignalConnectionType.SIG_TEMPERATURE_TM120 => EndpointDevice.TM120,
-            SignalConnectionType.SIG_DQ => EndpointDevice.DRIVE_CLIQ_,          
-            _ => EndpointDevice.UNDEFINED
+            SignalConnectionType.SIG_DQ => EndpointDevice.None,          
+            _ => EndpointDevice.None
         };
     }
 

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -29,7 +30,7 @@ public class LineModulePropertyContainer : PropertyContainer, ICloneable<LineMod
     public virtual bool Equals(LineModulePropertyContainer? other)
         => other is not null
         && base.Equals(other)
-        && Double.IsEqual(SamplingTime, other.SamplingTime)
+        && Compare.Double.IsEqual(SamplingTime, other.SamplingTime)
         && IsFirstLineModuleOnCu == other.IsFirstLineModuleOnCu
         && TypeOfConstruction == other.TypeOfConstruction;
 

@@ -1,6 +1,7 @@
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.CE.DomainModel.Enums;
+using FunctionModule = Shared.CE.DomainModel.Enums.FunctionModule;
 
 namespace Shared.CE.Infrastructure.Globalization;
 
@@ -53,7 +54,7 @@ public class FunctionModulePerformanceEnumMapper : EnumMapperBase<FunctionModule
     {
         // I_Device, or S7_1500_F under SafetyF0, gets the one-millisecond label for High; every
         // other module shows two milliseconds.
-        if (FunctionModule == FunctionModule.I_Device || (FunctionModule == FunctionModule.S7_1500_F && ControlMode == ControlMode.SafetyF0)) return " - " + _globalization.GetTranslatedText("ID_CU_FunctionModule_OneMs", true);
+        if (FunctionModule == FunctionModule.TechnologyController || (FunctionModule == FunctionModule.ExtendedMessages && ControlMode == ControlMode.Servo)) return " - " + _globalization.GetTranslatedText("ID_CU_FunctionModule_OneMs", true);
         return " - " + _globalization.GetTranslatedText("ID_CU_FunctionModule_TwoMs", true);
     }
 
@@ -61,7 +62,7 @@ public class FunctionModulePerformanceEnumMapper : EnumMapperBase<FunctionModule
     {
         // Only I_Device shows four milliseconds for Medium, so for other modules Medium and High
         // can carry the same two-millisecond suffix.
-        if (FunctionModule == FunctionModule.I_Device) return " - " + _globalization.GetTranslatedText("ID_CU_FunctionModule_FourMs", true);
+        if (FunctionModule == FunctionModule.TechnologyController) return " - " + _globalization.GetTranslatedText("ID_CU_FunctionModule_FourMs", true);
         return " - " + _globalization.GetTranslatedText("ID_CU_FunctionModule_TwoMs", true);
     }
 

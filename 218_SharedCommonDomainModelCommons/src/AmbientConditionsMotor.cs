@@ -17,7 +17,7 @@ public class AmbientConditionsMotor : EqualityComparerBase<AmbientConditionsMoto
     {
         // A null CommonConditions is rejected here, so Equals and GetHashCode can rely on it being
         // set.
-        Precondition.IsNotNull(commonConditions);
+        Precondition.IsNotNull(commonConditions, nameof(commonConditions));
         
         CommonConditions = commonConditions;
         CoolantTempSource = coolantTempSource;

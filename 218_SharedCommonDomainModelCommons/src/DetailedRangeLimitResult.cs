@@ -69,11 +69,11 @@ public class DetailedRangeLimitResult : EqualityComparerBase<DetailedRangeLimitR
     public static DetailedRangeLimitResult ValidateAndCreate(SZDouble value, SZDouble minLimit, SZDouble maxLimit)
     {
         ValidationResult maxResult = Compare.Double.IsLowerOrEqual(value, maxLimit)
-                                         ? ValidationResult.Valid
-                                         : ValidationResult.Invalid;
+                                         ? ValidationResult.Ok
+                                         : ValidationResult.Error;
         ValidationResult minResult = Compare.Double.IsGreaterOrEqual(value, minLimit)
-                                         ? ValidationResult.Valid
-                                         : ValidationResult.Invalid;
+                                         ? ValidationResult.Ok
+                                         : ValidationResult.Error;
 
         var rangeMinMaxLimitResult = new DetailedRangeLimitResult(value, minLimit, maxLimit,
             SumStateCalculator.GetSumState(maxResult, minResult));

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using JetBrains.Annotations;
 using Newtonsoft.Json;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -46,8 +47,8 @@ public sealed record Performance : ICloneable<Performance>
 
         return other is not null &&
                this.Level == other.Level &&
-               Double.IsEqual(this.FirstSampling, other.FirstSampling) &&
-               Double.IsEqual(this.SecondSampling, other.SecondSampling);
+               Compare.Double.IsEqual(this.FirstSampling, other.FirstSampling) &&
+               Compare.Double.IsEqual(this.SecondSampling, other.SecondSampling);
     }
 
     public override int GetHashCode()

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Runtime.Serialization;
 using Siemens.Sizer.Significance.Compare;
@@ -160,8 +161,8 @@ namespace Shared.Common.DomainModel.Commons
             // Value is compared at the larger of the two significances, so significances 3 and 5
             // compare at 5. AttainedValue uses the helper's default comparison.
             return this.IsAttainedValueAccepted == pinableDouble.IsAttainedValueAccepted
-                   && Double.IsEqual(this.AttainedValue, pinableDouble.AttainedValue)
-                   && Double.IsEqual(this.Value, pinableDouble.Value, Math.Max(this.Significance, pinableDouble.Significance))
+                   && Compare.Double.IsEqual(this.AttainedValue, pinableDouble.AttainedValue)
+                   && Compare.Double.IsEqual(this.Value, pinableDouble.Value, Math.Max(this.Significance, pinableDouble.Significance))
                    && this.IsEditable.Equals(pinableDouble.IsEditable);
 
         }

@@ -7,7 +7,7 @@ using Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure.Extension;
 using Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure;
 using Shared.Common.Infrastructure.ConfigurationEngine.Implementation;
 using Shared.Common.Infrastructure.ConfigurationEngine.Interface;
-using Shared.Common.Infrastructure.ConfigurationEngine.Model;
+//using Shared.Common.Infrastructure.ConfigurationEngine.Model;
 using Shared.Common.Infrastructure.ConfigurationEngine;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -104,7 +104,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine
             // data errors surface at construction.
             var configEngineDatasSchemePath = Path.Combine(configEngineDataPath, "Xsd", "ConfigEngineData.xsd");
             _dataHandler = new ConfigEngineDataHandler(Logger);
-            _dataHandler.Load(configEngineDataPath, configEngineDatasSchemePath, XmlSchemaOnly: false);
+            _dataHandler.Load(configEngineDataPath, configEngineDatasSchemePath, failOnError: false);
         }
 
         public int CacheLimit { get; set; }
@@ -414,7 +414,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine
         {
             inputConfig.CancellationToken.ThrowIfCancellationRequested();
             var foundDigits = false;
-            if (optionDef.RenderType == RenderType.Radio)
+            if (optionDef.RenderType == RenderType.RadioBox)
             {
                 // Radio options check only their first enabled choice.
                 var choiceDef = GetEnabledChoices(inputConfig, actualConfig, optionDef).FirstOrDefault();
@@ -497,7 +497,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine
                     if (!string.IsNullOrEmpty(filledInMlfb))
                     {
                         var orderNumberPartWithoutDot = orderNumberPart;
-                        if (optionDef.RenderType == RenderType.Radio)
+                        if (optionDef.RenderType == RenderType.RadioBox)
                         {
                             // The merged string has the same length as the slice, so the position
                             // advances equally either way.
@@ -555,7 +555,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine
             IActualConfigData actualConfig)
         {
             inputConfig.CancellationToken.ThrowIfCancellationRequested();
-            if (optionDef.RenderType == RenderType.Radio)
+            if (optionDef.RenderType == RenderType.RadioBox)
             {
                 if (optionDef.Output == OutputType.ShortOption)
                 {
@@ -667,7 +667,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine
                     if (!string.IsNullOrEmpty(filledInMlfb))
                     {
                         var orderNumberPartWithoutDot = orderNumberPart;
-                        if (optionDef.RenderType == RenderType.Radio)
+                        if (optionDef.RenderType == RenderType.RadioBox)
                         {
                             // The position advances by the same amount either way. Radio stores
                             // the merged digits as the part value, while other options keep the
@@ -851,7 +851,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine
                 IsOptionExtensionsEnabled(optionDef, inputConfig, actualConfig) &&
                 IsParentOptionEnabled(optionDef, actualConfig))
             {
-                if (optionDef.RenderType == RenderType.Radio)
+                if (optionDef.RenderType == RenderType.RadioBox)
                 {
                     // A Radio option always takes its first enabled choice, whatever the input
                     // said.

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -19,7 +20,7 @@ public sealed record CableQueryInput : ICloneable<CableQueryInput>
     public CableQueryInput(CableQueryInput other)
     {
         // A null source falls back to In, the same default as a new instance.
-        ArticleType = other?.ArticleType ?? ArticleAtConnectionType.In;
+        ArticleType = other?.ArticleType ?? ArticleAtConnectionType.BasicCable;
         ModuleEndConnectors = other is null ? null : ObjectExtensions.CloneEnumerable(other.ModuleEndConnectors, x => x)?.ToArray();
         MotorEndConnectors = other is null ? null : ObjectExtensions.CloneEnumerable(other.MotorEndConnectors, x => x)?.ToArray();
         Length = other?.Length ?? 0d;
@@ -38,7 +39,7 @@ public sealed record CableQueryInput : ICloneable<CableQueryInput>
     /// Gets a value indicating the Article Selection type to distinguish cables query at user selected component versus
     /// Automatic selected components.
     /// </summary>
-    public ArticleAtConnectionType ArticleType { get; init; } = ArticleAtConnectionType.In;
+    public ArticleAtConnectionType ArticleType { get; init; } = ArticleAtConnectionType.BasicCable;
 
     /// <summary>
     ///  Gets a value indicating the connectors available on the front-end component of the cable.

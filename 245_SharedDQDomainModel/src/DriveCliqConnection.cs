@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -37,9 +38,9 @@ namespace Shared.DQ.DomainModel
             // Endpoints and the connector configuration are cloned, so edits to a copy do not
             // reach the source instance.
             this.ModuleEndDevice = other?.ModuleEndDevice?.CloneSafe();
-            this.ModuleEndPort = other?.ModuleEndPort ?? Port.Unknown;
+            this.ModuleEndPort = other?.ModuleEndPort ?? Port.None;
             this.MotorEndDevice = other?.MotorEndDevice?.CloneSafe();
-            this.MotorEndPort = other?.MotorEndPort ?? Port.Unknown;
+            this.MotorEndPort = other?.MotorEndPort ?? Port.None;
             this.CableConnectorsConfiguration = other?.CableConnectorsConfiguration?.CloneSafe();
             this.Comment = other?.Comment;
             // Each article is cloned into a new array. A null source list becomes empty, which

@@ -80,11 +80,11 @@ namespace Shared.DQ.DomainModel
         /// </summary>
         private static readonly HashSet<EndpointDevice> _doubleWeightedEndpoints =
         [
-            EndpointDevice.S150HighPerformance,
-            EndpointDevice.S210HighPerformance,
-            EndpointDevice.S250HighPerformance,
-            EndpointDevice.TM54FDevice,
-            EndpointDevice.TM15DIDQMode,
+            EndpointDevice.DMM,
+            EndpointDevice.S210,
+            EndpointDevice.DMC20,
+            EndpointDevice.TM54F,
+            EndpointDevice.TM15_DIDO,
         ];
     }
 }

@@ -15,18 +15,16 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
         {
             switch (controlMode)
             {
-                case ControlMode.ServoFC:
+                case ControlMode.Servo:
                     return "ID_CU_ControlMethod_Servo";
-                case ControlMode.VectorControlFC:
+                case ControlMode.Vector:
                     return "ID_CU_ControlMethod_Vector";
                 // FW64 vector control has its own "Sizer_" ID rather than sharing the plain vector
                 // ID.
-                case ControlMode.VectorControlFW64:
+                case ControlMode.Vector_FW64:
                     return "Sizer_ID_CU_ControlMethod_Vector_FW64";
-                case ControlMode.U_F:
+                case ControlMode.V_f:
                     return "ID_CU_ControlMethod_U_f";
-                case ControlMode.Undetermined:
-                    return "ID_Any";
                 default:
                     return "ID_Any";
             }

@@ -13,7 +13,7 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
             var result = "";
             switch (coolantTemperatureSelection)
             {
-                case CoolantTemperatureSelection.NotSelected:
+                case CoolantTemperatureSelection.UNKNOWN:
                     result = "<coolant temperature selection>";
                     break;
                 case CoolantTemperatureSelection.CatalogValue:

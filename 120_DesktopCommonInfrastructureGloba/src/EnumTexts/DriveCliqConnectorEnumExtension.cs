@@ -12,29 +12,29 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
         {
             switch (selection)
             {
-                case DriveCliqConnector.M12_PLUG_IP67:
+                case DriveCliqConnector.M12PlugIP67:
                     return "ID_DriveCliqConnector_M12PlugIP67";
-                case DriveCliqConnector.M12_SOCKET_IP67:
+                case DriveCliqConnector.M12SocketIP67:
                     return "ID_DriveCliqConnector_M12SocketIP67";
-                case DriveCliqConnector.M17_FULL_THREAD_PLUG_IP67:
+                case DriveCliqConnector.M17FullThreadPlugIP67:
                     return "ID_DriveCliqConnector_M17FullThreadPlugIP67";
-                case DriveCliqConnector.M17_FULL_THREAD_SOCKET_IP67:
+                case DriveCliqConnector.M17FullThreadSocketIP67:
                     return "ID_DriveCliqConnector_M17FullThreadSocketIP67";
-                case DriveCliqConnector.M17_SPEEDCONNECT_PLUG_IP67:
+                case DriveCliqConnector.M17SpeedConnectPlugIP67:
                     return "ID_DriveCliqConnector_M17SpeedConnectPlugIP67";
-                case DriveCliqConnector.M17_SPEEDCONNECT_SOCKET_IP67:
+                case DriveCliqConnector.M17SpeedConnectSocketIP67:
                     return "ID_DriveCliqConnector_M17SpeedConnectSocketIP67";
-                case DriveCliqConnector.RJ45_PLUG_IP20:
+                case DriveCliqConnector.RJ45PlugIP20:
                     return "ID_DriveCliqConnector_RJ45PlugIP20";
-                case DriveCliqConnector.RJ45_PLUG_IP67:
+                case DriveCliqConnector.RJ45PlugIP67:
                     return "ID_DriveCliqConnector_RJ45PlugIP67";
-                case DriveCliqConnector.RJ45_SOCKET_IP20:
+                case DriveCliqConnector.RJ45SocketIP20:
                     return "ID_DriveCliqConnector_RJ45SocketIP20";
-                case DriveCliqConnector.RJ45_SOCKET_IP67:
+                case DriveCliqConnector.RJ45SocketIP67:
                     return "ID_DriveCliqConnector_RJ45SocketIP67";
-                case DriveCliqConnector.IX_PLUG_IP20:
+                case DriveCliqConnector.IxPlugIP20:
                     return "ID_DriveCliqConnector_IXPlugIP20";
-                case DriveCliqConnector.IX_SOCKET_IP20:
+                case DriveCliqConnector.IxSocketIP20:
                     return "ID_DriveCliqConnector_IXSocketIP20";
                 // An unlisted value returns a marker string with the enum name appended instead of
                 // a text ID, so it shows up visibly rather than throwing. The marker has no

@@ -12,11 +12,11 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
         {
             switch (value)
             {
-                case ConnectorType.M12_IP67:
+                case ConnectorType.M12Ip67:
                     return "ID_M12_IP67";
-                case ConnectorType.M17_IP67:
+                case ConnectorType.M17Ip67:
                     return "ID_M17_IP67";
-                case ConnectorType.RJ45_IP67:
+                case ConnectorType.Rj45Ip67:
                     return "ID_RJ45_IP67";
                 default:
                     return "<unknown>";

@@ -17,42 +17,42 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
             {
                 // These IDs use mixed-case spellings such as "CanOpen" and "UssModbus" that differ
                 // from the enum names, so they must match the translation keys as written.
-                case TechnologyFieldbus.Undetermined:
+                case TechnologyFieldbus.Any:
                     {
                         result = "ID_Any";
                         break;
                     }
-                case TechnologyFieldbus.ASi:
+                case TechnologyFieldbus.AS_i:
                     {
                         result = "ID_Technology_Fieldbus_ASi";
                         break;
                     }
-                case TechnologyFieldbus.CANOpen:
+                case TechnologyFieldbus.CanOpen:
                     {
                         result = "ID_Technology_Fieldbus_CanOpen";
                         break;
                     }
-                case TechnologyFieldbus.EtherCAT:
+                case TechnologyFieldbus.EtherCat:
                     {
                         result = "ID_Technology_Fieldbus_EtherCat";
                         break;
                     }
-                case TechnologyFieldbus.IOControlled:
+                case TechnologyFieldbus.IoControlled:
                     {
                         result = "ID_Technology_Fieldbus_IoControlled";
                         break;
                     }
-                case TechnologyFieldbus.PROFIBUS:
+                case TechnologyFieldbus.Profibus_dp:
                     {
                         result = "ID_Technology_Fieldbus_Profibus";
                         break;
                     }
-                case TechnologyFieldbus.PROFINET:
+                case TechnologyFieldbus.Profinet:
                     {
                         result = "ID_Technology_Fieldbus_Profinet";
                         break;
                     }
-                case TechnologyFieldbus.USSModbus:
+                case TechnologyFieldbus.USS_Modbus_RTU:
                     {
                         result = "ID_Technology_Fieldbus_UssModbus";
                         break;

@@ -12,23 +12,23 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
             var result = "";
             switch (controlMode)
             {
-                case TechnologySpeedControlMode.FrequenceControl:
+                case TechnologySpeedControlMode.FrequencyControlled:
                     {
                         // "Freqency" is part of the key string and must match the translation
                         // table as spelled.
                         result = "ID_Technology_SpeedControl_FreqencyControl";
                         break;
                     }
-                case TechnologySpeedControlMode.Sensorless:
+                case TechnologySpeedControlMode.SensorlessSpeedControl:
                     {
                         result = "ID_Technology_SpeedControl_Sensorless";
                         break;
                     }
                 // Three encoder-based modes share one ID and display identically, so the UI cannot
                 // tell them apart.
-                case TechnologySpeedControlMode.SpeedEncoder:
-                case TechnologySpeedControlMode.SpeedEncoderConverted:
-                case TechnologySpeedControlMode.SpeedFreqControl:
+                case TechnologySpeedControlMode.SpeedControlWithEncoder:
+                case TechnologySpeedControlMode.SpeedControlWithEncoderVector:
+                case TechnologySpeedControlMode.SpeedControlWithEncoderServo:
                     {
                         result = "ID_Technology_SpeedControl_SpeedEncoder";
                         break;

@@ -13,12 +13,12 @@ namespace Desktop.Common.Infrastructure.Globalization.EnumTexts
             string result = "";
             switch (temperatureClass)
             {
-                case TemperatureClass.B130:
+                case TemperatureClass.B80K:
                     {
                         result = "ID_TemperatureRiseClass_B";
                         break;
                     }
-                case TemperatureClass.F155:
+                case TemperatureClass.F105K:
                     {
                         result = "ID_TemperatureRiseClass_F";
                         break;

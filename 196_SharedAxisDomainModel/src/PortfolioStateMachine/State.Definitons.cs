@@ -13,7 +13,7 @@ public partial record State
         SelectedInstallation = SelectedInstallation.SingleCabinet,
         SelectedGearbox = SelectedGearbox.Without,
         SelectedMotorSolution = SelectedMotorSolution.ThreePhaseMainsMotor,
-        SelectedLineModule = LineModule.None,
+        SelectedLineModule = LineModule.Irrelevant,
         IsInitialState = false
     };
     
@@ -25,7 +25,7 @@ public partial record State
         SelectedInstallation = SelectedInstallation.SingleCabinet,
         SelectedGearbox = SelectedGearbox.Without,
         SelectedMotorSolution = SelectedMotorSolution.ThreePhaseMainsMotor,
-        SelectedLineModule = LineModule.None,
+        SelectedLineModule = LineModule.Irrelevant,
         IsInitialState = true
     };
 }

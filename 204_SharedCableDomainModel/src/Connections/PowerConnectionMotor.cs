@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using Siemens.Sizer.Significance;
@@ -52,7 +53,7 @@ namespace Shared.Cable.DomainModel.Connections
         {
             // The tail length goes through the tolerant double comparison rather than ==, so
             // nearly equal lengths count as the same.
-            if (!CableTailLength.IsEqual(other.CableTailLength)) return false;
+            if (!Compare.Double.IsEqual(CableTailLength, other.CableTailLength)) return false;
             if (!string.Equals(AdapterCable, other.AdapterCable)) return false;
             if (IsExtensionAllowed != other.IsExtensionAllowed) return false;
             if (IsCableTailOnly != other.IsCableTailOnly) return false;

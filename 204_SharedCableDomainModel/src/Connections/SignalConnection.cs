@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using Shared.Common.DomainModel;
@@ -75,11 +76,11 @@ namespace Shared.Cable.DomainModel.Connections
         {
             // Both lengths use the tolerant double comparison instead of ==. Strings, flags and
             // the connection type must match exactly.
-            if (!CableTailLength.IsEqual(other.CableTailLength)) return false;
+            if (!Compare.Double.IsEqual(CableTailLength, other.CableTailLength)) return false;
             if (ConnectionType != other.ConnectionType) return false;
             if (ShowCustomDisclaimer != other.ShowCustomDisclaimer) return false;
             if (HandleAs2Encoders != other.HandleAs2Encoders) return false;
-            if (!SignalMaxLength.IsEqual(other.SignalMaxLength)) return false;
+            if (!Compare.Double.IsEqual(SignalMaxLength, other.SignalMaxLength)) return false;
             if (!string.Equals(BasicCable, other.BasicCable)) return false;
             // The extra article sets go through SequenceEqualSafe rather than reference equality.
             if (!BasicCableAddArticles.SequenceEqualSafe(other.BasicCableAddArticles)) return false;

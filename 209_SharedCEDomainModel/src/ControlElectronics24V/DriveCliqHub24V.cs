@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +42,7 @@ public sealed record DriveCliqHub24V : ICloneable<DriveCliqHub24V>, IConsumer24V
         OrderNumber = other?.OrderNumber ?? string.Empty;
         Name = other?.Name ?? string.Empty;
         OwnConsumption = other?.OwnConsumption ?? 0.0;
-        DriveCliqHubType = other?.DriveCliqHubType ?? DriveCliqHubType.Undefined;
+        DriveCliqHubType = other?.DriveCliqHubType ?? DriveCliqHubType.DMC20;
         Smx24V[] array;
         if (other == null)
         {

@@ -31,9 +31,9 @@ public class FunctionModuleAvailableItems
         return controlMode switch
         {
             ControlMode.Servo => CreateForServo(basicPositioner, positionControl),
-            ControlMode.VTg => CreateForVector(basicPositioner, positionControl),
-            ControlMode.U_f => CreateForUf(),
-            ControlMode.VTgPmSm => CreateForVector(basicPositioner, positionControl),
+            ControlMode.Vector => CreateForVector(basicPositioner, positionControl),
+            ControlMode.V_f => CreateForUf(),
+            ControlMode.Vector_FW64 => CreateForVector(basicPositioner, positionControl),
             _ => throw new InvalidOperationException()
         };
     }

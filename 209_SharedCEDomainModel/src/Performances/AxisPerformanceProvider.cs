@@ -20,45 +20,45 @@ public sealed class AxisPerformanceProvider
 	{
 		_booksizeValues = new()
 		{
-			{ControlMode.Dc, [PerformanceConstants.High_62_5_62_5, PerformanceConstants.Medium_125_125, PerformanceConstants.XLow_250_250]},
-			{ControlMode.Forced, [PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000]},
+			{ControlMode.Servo, [PerformanceConstants.High_62_5_62_5, PerformanceConstants.Medium_125_125, PerformanceConstants.XLow_250_250]},
+			{ControlMode.Vector_FW64, [PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000]},
 			{ControlMode.Vector, [PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000]},
-			{ControlMode.V_U_F, [PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000, PerformanceConstants.XxLow_500_4000]}
+			{ControlMode.V_f, [PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000, PerformanceConstants.XxLow_500_4000]}
 		};
 
 		_blocksizeValues = new()
 		{
-			{ControlMode.Dc, [PerformanceConstants.High_62_5_62_5, PerformanceConstants.Medium_125_125, PerformanceConstants.XLow_250_250]},
-			{ControlMode.Forced, [PerformanceConstants.XLow_500_2000]},
+			{ControlMode.Servo, [PerformanceConstants.High_62_5_62_5, PerformanceConstants.Medium_125_125, PerformanceConstants.XLow_250_250]},
+			{ControlMode.Vector_FW64, [PerformanceConstants.XLow_500_2000]},
 			{ControlMode.Vector, [PerformanceConstants.XLow_500_2000]},
-			{ControlMode.V_U_F, [PerformanceConstants.XLow_500_2000, PerformanceConstants.XxLow_500_4000]}
+			{ControlMode.V_f, [PerformanceConstants.XLow_500_2000, PerformanceConstants.XxLow_500_4000]}
 		};
 
 		_combiValues = new()
 		{
-			{ControlMode.Dc, [PerformanceConstants.Medium_125_125]},
-			{ControlMode.Forced, [PerformanceConstants.Medium_125_125]},
+			{ControlMode.Servo, [PerformanceConstants.Medium_125_125]},
+			{ControlMode.Vector_FW64, [PerformanceConstants.Medium_125_125]},
 			{ControlMode.Vector, [PerformanceConstants.Medium_125_125]},
-			{ControlMode.V_U_F, [PerformanceConstants.Medium_125_125]}
+			{ControlMode.V_f, [PerformanceConstants.Medium_125_125]}
 		};
 
 		_chassisValuesUntil480V = new()
 		{
 			// Performance Level (2) < 480V
 			{
-				new(ControlMode.Dc,
+				new(ControlMode.Servo,
 				new("F", "G", "H", "J")),
 				[PerformanceConstants.Medium_125_125, PerformanceConstants.XLow_250_250]
 			},
 
 			// Performance Level (0) < 480V
 			{
-				new(ControlMode.Forced,
+				new(ControlMode.Vector_FW64,
 				new("F", "G")),
 				[PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000]
 			},
 			{
-				new(ControlMode.Forced,
+				new(ControlMode.Vector_FW64,
 				new("H", "J")),
 				[PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000]
 			},
@@ -77,12 +77,12 @@ public sealed class AxisPerformanceProvider
 
 			// Performance Level (O) < 480V
 			{
-				new(ControlMode.V_U_F,
+				new(ControlMode.V_f,
 				new("F", "G")),
 				[PerformanceConstants.Medium_250_1000, PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000, PerformanceConstants.XxLow_500_4000]
 			},
 			{
-				new(ControlMode.V_U_F,
+				new(ControlMode.V_f,
 				new("H", "J")),
 				[PerformanceConstants.XLow_400_1600, PerformanceConstants.XLow_500_2000, PerformanceConstants.XxLow_500_4000]
 			}
@@ -92,14 +92,14 @@ public sealed class AxisPerformanceProvider
 		{
 			// Performance Level (2) > 480V
 			{
-				new(ControlMode.Dc,
+				new(ControlMode.Servo,
 				new("F", "G", "H", "J")),
 				[PerformanceConstants.XLow_250_250]
 			},
 
 			// Performance Level (0) > 480V
 			{
-				new(ControlMode.Forced,
+				new(ControlMode.Vector_FW64,
 				new("F", "G", "H", "J")),
 				[PerformanceConstants.XLow_400_1600, PerformanceConstants.Expert_500_2000]
 			},
@@ -113,7 +113,7 @@ public sealed class AxisPerformanceProvider
 
 			// Performance Level (O) > 480V
 			{
-				new(ControlMode.V_U_F,
+				new(ControlMode.V_f,
 				new("F", "G", "H", "J")),
 				[PerformanceConstants.XLow_400_1600, PerformanceConstants.XxLow_500_4000, PerformanceConstants.Expert_500_2000]
 			}
@@ -124,7 +124,7 @@ public sealed class AxisPerformanceProvider
 	{
 		// Booksize DC control defaults to medium-medium, not the first table entry (high), so this
 		// check must stay ahead of the table lookup.
-		if (controlMode == ControlMode.Dc && construction.IsBooksize())
+		if (controlMode == ControlMode.Servo && construction.IsBooksize())
 		{
 			return PerformanceConstants.Medium_125_125; // Standard = medium-medium (dc control Booksize)
 		}

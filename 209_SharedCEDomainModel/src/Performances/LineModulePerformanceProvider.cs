@@ -17,7 +17,7 @@ public sealed class LineModulePerformanceProvider
 	{
 		_booksizeValues = new()
 		{
-			{ LineModule.Regen, PerformanceConstants.Low_250},
+			{ LineModule.Active, PerformanceConstants.Low_250},
 			{LineModule.Smart, PerformanceConstants.Low_250},
 		};
 
@@ -25,12 +25,12 @@ public sealed class LineModulePerformanceProvider
 		{
 			// Performance Level (2) LM<480V
 			{
-				new(LineModule.Regen,
+				new(LineModule.Active,
 				new("F", "G")),
 				PerformanceConstants.Low_250
 			},
 			{
-				new(LineModule.Regen,
+				new(LineModule.Active,
 				new("H", "J")),
 				PerformanceConstants.XLow_400
 			},

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
@@ -25,55 +26,55 @@ public sealed class AxisDataProvider : ICloneable<AxisDataProvider>, IEquatable<
         // or removing a row changes which setups get a result.
         _booksizeValues = new Dictionary<Key, OrdinalData>
         {
-            { new Key(ControlMode.V_f, PerformanceLevel.E0), new OrdinalData(24.4, 15.2) },
-            { new Key(ControlMode.V_f, PerformanceLevel.E1V1), new OrdinalData(14.0, 8.6) },
-            { new Key(ControlMode.V_f, PerformanceLevel.E3P1), new OrdinalData(8.7, 5.3) },
-            { new Key(ControlMode.vc, PerformanceLevel.E1V1), new OrdinalData(27.4, 14.9) },
-            { new Key(ControlMode.vc, PerformanceLevel.E3P1), new OrdinalData(14.9, 6.7) },
-            { new Key(ControlMode.hm, PerformanceLevel.E1V1), new OrdinalData(27.4, 14.9) },
-            { new Key(ControlMode.hm, PerformanceLevel.E3P1), new OrdinalData(14.9, 6.7) },
-            { new Key(ControlMode.MLFB, PerformanceLevel.E1V1), new OrdinalData(18.9, 8.4) },
-            { new Key(ControlMode.MLFB, PerformanceLevel.E3P1), new OrdinalData(12.0, 5.0) },
-            { new Key(ControlMode.MLFB, PerformanceLevel.E0P2), new OrdinalData(8.4, 4.0) }
+            { new Key(ControlMode.V_f, PerformanceLevel.High), new OrdinalData(24.4, 15.2) },
+            { new Key(ControlMode.V_f, PerformanceLevel.Medium), new OrdinalData(14.0, 8.6) },
+            { new Key(ControlMode.V_f, PerformanceLevel.Xlow), new OrdinalData(8.7, 5.3) },
+            { new Key(ControlMode.Vector, PerformanceLevel.Medium), new OrdinalData(27.4, 14.9) },
+            { new Key(ControlMode.Vector, PerformanceLevel.Xlow), new OrdinalData(14.9, 6.7) },
+            { new Key(ControlMode.Vector_FW64, PerformanceLevel.Medium), new OrdinalData(27.4, 14.9) },
+            { new Key(ControlMode.Vector_FW64, PerformanceLevel.Xlow), new OrdinalData(14.9, 6.7) },
+            { new Key(ControlMode.Servo, PerformanceLevel.Medium), new OrdinalData(18.9, 8.4) },
+            { new Key(ControlMode.Servo, PerformanceLevel.Xlow), new OrdinalData(12.0, 5.0) },
+            { new Key(ControlMode.Servo, PerformanceLevel.Xxlow), new OrdinalData(8.4, 4.0) }
         };
 
         // Chassis rows list the frame sizes they apply to. For example, vc with E1V1 covers only F
         // and G, so frame H gets no value.
         _chassisValuesUntil480V = new Dictionary<ChassisKey, OrdinalData>
         {
-            { new ChassisKey(ControlMode.V_f, PerformanceLevel.E1V1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.0, 8.6) },
-            { new ChassisKey(ControlMode.V_f, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.7, 5.3) },
-            { new ChassisKey(ControlMode.vc, PerformanceLevel.E1V1, new FrameSizeCollection("F", "G")), new OrdinalData(27.4, 14.9) },
-            { new ChassisKey(ControlMode.vc, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
-            { new ChassisKey(ControlMode.hm, PerformanceLevel.E1V1, new FrameSizeCollection("F", "G")), new OrdinalData(27.4, 14.9) },
-            { new ChassisKey(ControlMode.hm, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
-            { new ChassisKey(ControlMode.MLFB, PerformanceLevel.E1V1, new FrameSizeCollection("F", "G")), new OrdinalData(18.9, 8.4) },
-            { new ChassisKey(ControlMode.MLFB, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(12.0, 5.0) },
-            { new ChassisKey(ControlMode.MLFB, PerformanceLevel.E0P2, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.4, 4.0) }
+            { new ChassisKey(ControlMode.V_f, PerformanceLevel.Medium, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.0, 8.6) },
+            { new ChassisKey(ControlMode.V_f, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.7, 5.3) },
+            { new ChassisKey(ControlMode.Vector, PerformanceLevel.Medium, new FrameSizeCollection("F", "G")), new OrdinalData(27.4, 14.9) },
+            { new ChassisKey(ControlMode.Vector, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
+            { new ChassisKey(ControlMode.Vector_FW64, PerformanceLevel.Medium, new FrameSizeCollection("F", "G")), new OrdinalData(27.4, 14.9) },
+            { new ChassisKey(ControlMode.Vector_FW64, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
+            { new ChassisKey(ControlMode.Servo, PerformanceLevel.Medium, new FrameSizeCollection("F", "G")), new OrdinalData(18.9, 8.4) },
+            { new ChassisKey(ControlMode.Servo, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(12.0, 5.0) },
+            { new ChassisKey(ControlMode.Servo, PerformanceLevel.Xxlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.4, 4.0) }
         };
 
         // This table uses E1P1 where the lower-voltage table uses E1V1, and it has no V_f E1V1
         // row. Those combinations get no value above 480 V.
         _chassisValuesAbove480V = new Dictionary<ChassisKey, OrdinalData>
         {
-            { new ChassisKey(ControlMode.V_f, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.7, 5.3) },
-            { new ChassisKey(ControlMode.vc, PerformanceLevel.E1P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
-            { new ChassisKey(ControlMode.vc, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
-            { new ChassisKey(ControlMode.hm, PerformanceLevel.E1P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
-            { new ChassisKey(ControlMode.hm, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
-            { new ChassisKey(ControlMode.MLFB, PerformanceLevel.E1P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(12.0, 5.0) },
-            { new ChassisKey(ControlMode.MLFB, PerformanceLevel.E3P1, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(12.0, 5.0) },
-            { new ChassisKey(ControlMode.MLFB, PerformanceLevel.E0P2, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.4, 4.0) }
+            { new ChassisKey(ControlMode.V_f, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.7, 5.3) },
+            { new ChassisKey(ControlMode.Vector, PerformanceLevel.Low, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
+            { new ChassisKey(ControlMode.Vector, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
+            { new ChassisKey(ControlMode.Vector_FW64, PerformanceLevel.Low, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
+            { new ChassisKey(ControlMode.Vector_FW64, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(14.9, 6.7) },
+            { new ChassisKey(ControlMode.Servo, PerformanceLevel.Low, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(12.0, 5.0) },
+            { new ChassisKey(ControlMode.Servo, PerformanceLevel.Xlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(12.0, 5.0) },
+            { new ChassisKey(ControlMode.Servo, PerformanceLevel.Xxlow, new FrameSizeCollection("F", "G", "H", "J")), new OrdinalData(8.4, 4.0) }
         };
 
         // Only E1V1 rows exist, so any other performance level on combi or booksize expansion gets
         // no value.
         _combiValues = new Dictionary<Key, OrdinalData>
         {
-            { new Key(ControlMode.V_f, PerformanceLevel.E1V1), new OrdinalData(14.0, 8.6) },
-            { new Key(ControlMode.vc, PerformanceLevel.E1V1), new OrdinalData(27.4, 14.9) },
-            { new Key(ControlMode.hm, PerformanceLevel.E1V1), new OrdinalData(27.4, 14.9) },
-            { new Key(ControlMode.MLFB, PerformanceLevel.E1V1), new OrdinalData(18.9, 8.4) }
+            { new Key(ControlMode.V_f, PerformanceLevel.Medium), new OrdinalData(14.0, 8.6) },
+            { new Key(ControlMode.Vector, PerformanceLevel.Medium), new OrdinalData(27.4, 14.9) },
+            { new Key(ControlMode.Vector_FW64, PerformanceLevel.Medium), new OrdinalData(27.4, 14.9) },
+            { new Key(ControlMode.Servo, PerformanceLevel.Medium), new OrdinalData(18.9, 8.4) }
         };
 
         UtilizationFactor = utilizationFactor;

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,42 +36,42 @@ public sealed class FunctionModuleDataProvider : ICloneable<FunctionModuleDataPr
     // Only SERVO has setpoint channel figures, so other control modes get null.
     this.SetpointChanel = new Dictionary<(ControlMode ControlMode, FunctionModulePerformance Performance), double>()
     {
-        { (ControlMode.SERVO, FunctionModulePerformance.High), 0.6 },
-        { (ControlMode.SERVO, FunctionModulePerformance.Medium), 0.2 },
+        { (ControlMode.Servo, FunctionModulePerformance.High), 0.6 },
+        { (ControlMode.Servo, FunctionModulePerformance.Medium), 0.2 },
     };
 
     // Every entry is 0.0, so these combinations are supported at no extra load. Levels other than
     // High return null from the lookup.
     this.ExtendedBrakeControl = new Dictionary<(ControlMode ControlMode, FunctionModulePerformance Performance), double>()
     {
-         { (ControlMode.SERVO, FunctionModulePerformance.High), 0.0 },
-         { (ControlMode.VECTOR, FunctionModulePerformance.High), 0.0 },
-         { (ControlMode.DYN_SERVO, FunctionModulePerformance.High), 0.0 },
-         { (ControlMode.VF, FunctionModulePerformance.High), 0.0 },
+         { (ControlMode.Servo, FunctionModulePerformance.High), 0.0 },
+         { (ControlMode.Vector, FunctionModulePerformance.High), 0.0 },
+         { (ControlMode.Vector_FW64, FunctionModulePerformance.High), 0.0 },
+         { (ControlMode.V_f, FunctionModulePerformance.High), 0.0 },
     };
 
     this.TechnologyController = new Dictionary<(ControlMode ControlMode, FunctionModulePerformance Performance), double>()
     {
-        { (ControlMode.SERVO, FunctionModulePerformance.High), 1.2 },
-        { (ControlMode.SERVO, FunctionModulePerformance.Medium), 0.5 },
-        { (ControlMode.SERVO, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.Servo, FunctionModulePerformance.High), 1.2 },
+        { (ControlMode.Servo, FunctionModulePerformance.Medium), 0.5 },
+        { (ControlMode.Servo, FunctionModulePerformance.Low), 0.3 },
 
-        { (ControlMode.VECTOR, FunctionModulePerformance.High), 0.5 },
-        { (ControlMode.VECTOR, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.Vector, FunctionModulePerformance.High), 0.5 },
+        { (ControlMode.Vector, FunctionModulePerformance.Low), 0.3 },
 
-        { (ControlMode.DYN_SERVO, FunctionModulePerformance.High), 0.5 },
-        { (ControlMode.DYN_SERVO, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.Vector_FW64, FunctionModulePerformance.High), 0.5 },
+        { (ControlMode.Vector_FW64, FunctionModulePerformance.Low), 0.3 },
 
-        { (ControlMode.VF, FunctionModulePerformance.High), 0.5 },
-        { (ControlMode.VF, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.V_f, FunctionModulePerformance.High), 0.5 },
+        { (ControlMode.V_f, FunctionModulePerformance.Low), 0.3 },
     };
 
     this.ExtendedMessages = new Dictionary<(ControlMode ControlMode, FunctionModulePerformance Performance), double>()
     {
-        { (ControlMode.SERVO, FunctionModulePerformance.Low), 0.3 },
-        { (ControlMode.VECTOR, FunctionModulePerformance.Low), 0.3 },
-        { (ControlMode.DYN_SERVO, FunctionModulePerformance.Low), 0.3 },
-        { (ControlMode.VF, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.Servo, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.Vector, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.Vector_FW64, FunctionModulePerformance.Low), 0.3 },
+        { (ControlMode.V_f, FunctionModulePerformance.Low), 0.3 },
     };
 
     // Keys are (basic positioner sampling, position control sampling), the order

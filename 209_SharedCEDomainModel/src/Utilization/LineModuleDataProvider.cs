@@ -24,34 +24,34 @@ public sealed class LineModuleDataProvider
     {
         _booksizeAndCombiValues = new Dictionary<BooksizeKey, double?>
         {
-            { new BooksizeKey(LineModule.Type1, PerformanceLevel.Level2), 6.5 },
-            { new BooksizeKey(LineModule.Type2, PerformanceLevel.Level2), 6.3 },
+            { new BooksizeKey(LineModule.Active, PerformanceLevel.Medium), 6.5 },
+            { new BooksizeKey(LineModule.Smart, PerformanceLevel.Medium), 6.3 },
         };
         _chassisValuesUntil480V = new Dictionary<ChassisKey, double?>
         {
-            { new ChassisKey(LineModule.Type1, PerformanceLevel.Level2, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.5 },
-            { new ChassisKey(LineModule.Type1, PerformanceLevel.Level1, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
-            { new ChassisKey(LineModule.Type2, PerformanceLevel.Level2, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.3 },
-            { new ChassisKey(LineModule.Type2, PerformanceLevel.Level1, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
+            { new ChassisKey(LineModule.Active, PerformanceLevel.Medium, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.5 },
+            { new ChassisKey(LineModule.Active, PerformanceLevel.Low, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
+            { new ChassisKey(LineModule.Smart, PerformanceLevel.Medium, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.3 },
+            { new ChassisKey(LineModule.Smart, PerformanceLevel.Low, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
         };
         _chassisValuesAbove480V = new Dictionary<ChassisKey, double?>
         {
-            { new ChassisKey(LineModule.Type1, PerformanceLevel.Level2, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.5 },
-            { new ChassisKey(LineModule.Type1, PerformanceLevel.Level1, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
-            { new ChassisKey(LineModule.Type2, PerformanceLevel.Level2, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.9 },
-            { new ChassisKey(LineModule.Type2, PerformanceLevel.Level1, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
+            { new ChassisKey(LineModule.Active, PerformanceLevel.Medium, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.5 },
+            { new ChassisKey(LineModule.Active, PerformanceLevel.Low, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
+            { new ChassisKey(LineModule.Smart, PerformanceLevel.Medium, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), 6.9 },
+            { new ChassisKey(LineModule.Smart, PerformanceLevel.Low, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), 4.6 },
         };
 
         _bookSizeValuesParallelConnected = new Dictionary<BooksizeKey, double?>
         {
-            { new BooksizeKey(LineModule.Type1, PerformanceLevel.Level2), 8.6 },
+            { new BooksizeKey(LineModule.Active, PerformanceLevel.Medium), 8.6 },
         };
         _chassisValuesParallelConnected = new Dictionary<ChassisKey, (double?, double?)>
         {
-            { new ChassisKey(LineModule.Type1, PerformanceLevel.Level2, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), (6.6, 1.3) },
-            { new ChassisKey(LineModule.Type1, PerformanceLevel.Level1, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), (3.7, 0.9) },
-            { new ChassisKey(LineModule.Type2, PerformanceLevel.Level2, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), (6.4, 1.3) },
-            { new ChassisKey(LineModule.Type2, PerformanceLevel.Level1, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), (3.6, 0.8) },
+            { new ChassisKey(LineModule.Active, PerformanceLevel.Medium, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), (6.6, 1.3) },
+            { new ChassisKey(LineModule.Active, PerformanceLevel.Low, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), (3.7, 0.9) },
+            { new ChassisKey(LineModule.Smart, PerformanceLevel.Medium, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "F", "G" })), (6.4, 1.3) },
+            { new ChassisKey(LineModule.Smart, PerformanceLevel.Low, new FrameSizeCollection<CollectionOverlapComparer>(new[] { "H", "J" })), (3.6, 0.8) },
         };
     }
 

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Siemens.Sizer.Significance.Compare;
 
@@ -40,11 +41,11 @@ public sealed class OptionBoardDataProvider : ICloneable<OptionBoardDataProvider
     /// </summary>
     public bool Equals(OptionBoardDataProvider? other) {
         return other != null
-                && CBC10.IsEqual(other.CBC10)
-                && CBE20.IsEqual(other.CBE20)
-                && CBE41.IsEqual(other.CBE41)
-                && EtherCAT.IsEqual(other.EtherCAT)
-                && TB30.IsEqual(other.TB30);
+                && Compare.Double.IsEqual(CBC10, other.CBC10)
+                && Compare.Double.IsEqual(CBE20, other.CBE20)
+                && Compare.Double.IsEqual(CBE41, other.CBE41)
+                && Compare.Double.IsEqual(EtherCAT, other.EtherCAT)
+                && Compare.Double.IsEqual(TB30, other.TB30);
     }
     public override int GetHashCode() {
         return HashCode.Combine(CBC10, CBE20, CBE41, EtherCAT, TB30);

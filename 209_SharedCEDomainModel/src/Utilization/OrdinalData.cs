@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Siemens.Sizer.Significance.Compare;
 
@@ -27,8 +28,8 @@ public sealed class OrdinalData : ICloneable<OrdinalData>, IEquatable<OrdinalDat
     /// </summary>
     public bool Equals(OrdinalData? other) {
         return other != null
-            && First.IsEqual(other.First)
-            && Nth.IsEqual(other.Nth);
+            && Compare.Double.IsEqual(First, other.First)
+            && Compare.Double.IsEqual(Nth, other.Nth);
     }
     public override int GetHashCode() {
         return HashCode.Combine(First, Nth);

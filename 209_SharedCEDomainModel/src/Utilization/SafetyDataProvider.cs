@@ -17,22 +17,22 @@ public sealed class SafetyDataProvider : ICloneable<SafetyDataProvider>, IEquata
         SafetyUtilizations = new Dictionary<(ControlMode, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel, SafetyCategory), OrdinalData>
         {
             // Standard mode
-            [(ControlMode.Standard, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.E, SafetyCategory.Three)] = new(Value: 3.0, Consumption: 1.3),
-            [(ControlMode.Standard, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.E, SafetyCategory.Four)] = new(Value: 3.0, Consumption: 1.3),
-            [(ControlMode.Standard, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.D, SafetyCategory.Three)] = new(Value: 2.5, Consumption: 1.1),
-            [(ControlMode.Standard, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.D, SafetyCategory.Four)] = new(Value: 2.5, Consumption: 1.1),
+            [(ControlMode.Servo, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High, SafetyCategory.Extended)] = new(first: 3.0, nth: 1.3),
+            [(ControlMode.Servo, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High, SafetyCategory.Advanced)] = new(first: 3.0, nth: 1.3),
+            [(ControlMode.Servo, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium, SafetyCategory.Extended)] = new(first: 2.5, nth: 1.1),
+            [(ControlMode.Servo, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium, SafetyCategory.Advanced)] = new(first: 2.5, nth: 1.1),
 
             // Extended mode
-            [(ControlMode.Extended, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.E, SafetyCategory.Three)] = new(Value: 3.0, Consumption: 1.3),
-            [(ControlMode.Extended, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.E, SafetyCategory.Four)] = new(Value: 3.0, Consumption: 1.3),
-            [(ControlMode.Extended, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.D, SafetyCategory.Three)] = new(Value: 2.5, Consumption: 1.1),
-            [(ControlMode.Extended, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.D, SafetyCategory.Four)] = new(Value: 2.5, Consumption: 1.1),
+            [(ControlMode.Vector, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High, SafetyCategory.Extended)] = new(first: 3.0, nth: 1.3),
+            [(ControlMode.Vector, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High, SafetyCategory.Advanced)] = new(first: 3.0, nth: 1.3),
+            [(ControlMode.Vector, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium, SafetyCategory.Extended)] = new(first: 2.5, nth: 1.1),
+            [(ControlMode.Vector, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium, SafetyCategory.Advanced)] = new(first: 2.5, nth: 1.1),
 
             // High-Availability mode
-            [(ControlMode.HighAvailability, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.E, SafetyCategory.Three)] = new(Value: 3.0, Consumption: 1.3),
-            [(ControlMode.HighAvailability, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.E, SafetyCategory.Four)] = new(Value: 3.0, Consumption: 1.3),
-            [(ControlMode.HighAvailability, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.D, SafetyCategory.Three)] = new(Value: 2.5, Consumption: 1.1),
-            [(ControlMode.HighAvailability, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.D, SafetyCategory.Four)] = new(Value: 2.5, Consumption: 1.1)
+            [(ControlMode.V_f, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High, SafetyCategory.Extended)] = new(first: 3.0, nth: 1.3),
+            [(ControlMode.V_f, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High, SafetyCategory.Advanced)] = new(first: 3.0, nth: 1.3),
+            [(ControlMode.V_f, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium, SafetyCategory.Extended)] = new(first: 2.5, nth: 1.1),
+            [(ControlMode.V_f, Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium, SafetyCategory.Advanced)] = new(first: 2.5, nth: 1.1)
         };
 
         UtilizationFactor = utilizationFactor;
@@ -53,7 +53,7 @@ public sealed class SafetyDataProvider : ICloneable<SafetyDataProvider>, IEquata
                                             SafetyCategory safetyCategory) => SafetyUtilizations.TryGetValue(
         (controlMode, performance, safetyCategory), out OrdinalData ordinalData)
         ? ordinalData
-        : new OrdinalData(Value: 0.0, Consumption: 0.0);
+        : new OrdinalData(first: 0.0, nth: 0.0);
 
     /// <summary>
     /// Builds a fresh table from the constructor, so entries added to or changed in this instance's
@@ -76,10 +76,10 @@ public sealed class SafetyDataProvider : ICloneable<SafetyDataProvider>, IEquata
     /// rather than exact double equality.
     /// </summary>
     public Boolean Equals(SafetyDataProvider? other) => other is not null
-                                                     && SafetyUtilizations.SequenceEqualSafe(other: other
+                                                     && SafetyUtilizations.SequenceEqualSafe(second: other
                                                          .SafetyUtilizations) 
-                                                     && Siemens.Sizer.Significance.Compare.Double.IsEqual(v1: UtilizationFactor,
-                                                         v2: other.UtilizationFactor);
+                                                     && Siemens.Sizer.Significance.Compare.Double.IsEqual(first: UtilizationFactor,
+                                                         second: other.UtilizationFactor);
 
     /// <summary>
     /// The factor goes into the hash as its exact double, so two factors the tolerance counts as

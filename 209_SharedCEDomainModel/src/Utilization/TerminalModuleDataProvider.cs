@@ -22,41 +22,41 @@ public sealed class TerminalModuleDataProvider : IEquatable<TerminalModuleDataPr
         // throws KeyNotFoundException; use TryGetValue when the level may be absent.
         TM15 = new Dictionary<PerformanceLevel, OrdinalData>()
         {
-            { PerformanceLevel.Min, new(2.5, 1.6) },
-            { PerformanceLevel.Moderate, new(0.8, 0.7) },
-            { PerformanceLevel.Good, new(0.4, 0.3) },
+            { PerformanceLevel.Low, new(2.5, 1.6) },
+            { PerformanceLevel.Medium, new(0.8, 0.7) },
+            { PerformanceLevel.High, new(0.4, 0.3) },
         };
         TM31 = new Dictionary<PerformanceLevel, OrdinalData>()
         {
-            { PerformanceLevel.Min, new(2.2, 1.3) },
-            { PerformanceLevel.Moderate, new(1.1, 0.6) },
-            { PerformanceLevel.Good, new(0.8, 0.4) },
+            { PerformanceLevel.Low, new(2.2, 1.3) },
+            { PerformanceLevel.Medium, new(1.1, 0.6) },
+            { PerformanceLevel.High, new(0.8, 0.4) },
         };
         TM41 = new Dictionary<PerformanceLevel, OrdinalData>()
         {
-            { PerformanceLevel.Min, new(3.9, 3.5) },
-            { PerformanceLevel.Moderate, new(3.8, 3.4) },
-            { PerformanceLevel.Good, new(2.3, 2.1) },
+            { PerformanceLevel.Low, new(3.9, 3.5) },
+            { PerformanceLevel.Medium, new(3.8, 3.4) },
+            { PerformanceLevel.High, new(2.3, 2.1) },
         };
         // TM54F, TM120 and TM150 have the same figures at every level, so the chosen level does
         // not change their result.
         TM54F = new Dictionary<PerformanceLevel, OrdinalData>()
         {
-            { PerformanceLevel.Min, new(2.0, 0.0) },
-            { PerformanceLevel.Moderate, new(2.0, 0.0) },
-            { PerformanceLevel.Good, new(2.0, 0.0) },
+            { PerformanceLevel.Low, new(2.0, 0.0) },
+            { PerformanceLevel.Medium, new(2.0, 0.0) },
+            { PerformanceLevel.High, new(2.0, 0.0) },
         };
         TM120 = new Dictionary<PerformanceLevel, OrdinalData>()
         {
-            { PerformanceLevel.Min, new(0.5, 0.5) },
-            { PerformanceLevel.Moderate, new(0.5, 0.5) },
-            { PerformanceLevel.Good, new(0.5, 0.5) },
+            { PerformanceLevel.Low, new(0.5, 0.5) },
+            { PerformanceLevel.Medium, new(0.5, 0.5) },
+            { PerformanceLevel.High, new(0.5, 0.5) },
         };
         TM150 = new Dictionary<PerformanceLevel, OrdinalData>()
         {
-            { PerformanceLevel.Min, new(0.1, 0.1) },
-            { PerformanceLevel.Moderate, new(0.1, 0.1) },
-            { PerformanceLevel.Good, new(0.1, 0.1) },
+            { PerformanceLevel.Low, new(0.1, 0.1) },
+            { PerformanceLevel.Medium, new(0.1, 0.1) },
+            { PerformanceLevel.High, new(0.1, 0.1) },
         };
     }
 

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -274,15 +275,15 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // The domain check is done on the three-significant-digit values, so a caller must
             // pass xValue_minSig rounded the same way; an unrounded value can be rejected even
             // though it lies inside the curve.
-            if (_minimumX_minimumSignificance.IsGreater(xValue_minSig)
-                || _maximumX_minimumSignificance.IsLower(xValue_minSig))
+            if (Compare.Double.IsGreater(_minimumX_minimumSignificance, xValue_minSig)
+                || Compare.Double.IsLower(_maximumX_minimumSignificance, xValue_minSig))
             {
                 return false;
             }
 
             // Values just below the first x that round to the same three significant digits as the
             // minimum count as on the curve and take the first point's y, with no extrapolation.
-            if (_minimumX.IsGreater(xValue) && _minimumX_minimumSignificance.IsEqual(xValue_minSig))
+            if (Compare.Double.IsGreater(_minimumX, xValue) && Compare.Double.IsEqual(_minimumX_minimumSignificance, xValue_minSig))
             {
                 yValue = _curvePoints[0].Y;
                 return true;
@@ -290,7 +291,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // Mirror of the lower edge: values just past the last x that round to the rounded
             // maximum take the last point's y.
-            if (_maximumX.IsLower(xValue) && _maximumX_minimumSignificance.IsEqual(xValue_minSig))
+            if (Compare.Double.IsLower(_maximumX, xValue) && Compare.Double.IsEqual(_maximumX_minimumSignificance, xValue_minSig))
             {
                 yValue = _curvePoints[_curvePoints.Count - 1].Y;
                 return true;
@@ -301,7 +302,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // later y values of duplicates are ignored.
             for (var i = 0; i < _curvePoints.Count; i++)
             {
-                if (_curvePoints[i].X.IsEqual(xValue))
+                if (Compare.Double.IsEqual(_curvePoints[i].X, xValue))
                 {
                     yValue = _curvePoints[i].Y;
                     return true;
@@ -314,7 +315,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
                     return false;
                 }
 
-                if (_curvePoints[i + 1].X.IsGreater(xValue))
+                if (Compare.Double.IsGreater(_curvePoints[i + 1].X, xValue))
                 {
                     yValue = SZMath.Interpolate_Linear(_curvePoints[i].X, _curvePoints[i].Y,
                         _curvePoints[i + 1].X, _curvePoints[i + 1].Y, xValue);
@@ -352,21 +353,21 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // startIndex beyond the last point is rejected before any indexing; a negative
             // startIndex skips the loop and reaches the final return with yValue 0.
-            if (_minimumX_minimumSignificance.IsGreater(xValue_minSig)
-                || _maximumX_minimumSignificance.IsLower(xValue_minSig)
+            if (Compare.Double.IsGreater(_minimumX_minimumSignificance, xValue_minSig)
+                || Compare.Double.IsLower(_maximumX_minimumSignificance, xValue_minSig)
                 || startIndex >= _curvePoints.Count
                 )
             {
                 return false;
             }
 
-            if (_minimumX.IsGreater(xValue) && _minimumX_minimumSignificance.IsEqual(xValue_minSig))
+            if (Compare.Double.IsGreater(_minimumX, xValue) && Compare.Double.IsEqual(_minimumX_minimumSignificance, xValue_minSig))
             {
                 yValue = _curvePoints[0].Y;
                 return true;
             }
 
-            if (_maximumX.IsLower(xValue) && _maximumX_minimumSignificance.IsEqual(xValue_minSig))
+            if (Compare.Double.IsLower(_maximumX, xValue) && Compare.Double.IsEqual(_maximumX_minimumSignificance, xValue_minSig))
             {
                 yValue = _curvePoints[_curvePoints.Count - 1].Y;
                 return true;
@@ -376,7 +377,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // returned lastConsideredIndex back in and visit each point only once overall.
             for (var i = startIndex; 0 <= i; i--)
             {
-                if (_curvePoints[i].X.IsEqual(xValue))
+                if (Compare.Double.IsEqual(_curvePoints[i].X, xValue))
                 {
                     yValue = _curvePoints[i].Y;
                     lastConsideredIndex = i;
@@ -392,7 +393,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
                 // Segment found when the left neighbour lies strictly below xValue; with duplicate
                 // x values the highest index matching exactly wins, unlike the forward search.
-                if (_curvePoints[i - 1].X.IsLower(xValue))
+                if (Compare.Double.IsLower(_curvePoints[i - 1].X, xValue))
                 {
                     // check with the next and previous point
                     yValue = SZMath.Interpolate_Linear(_curvePoints[i - 1].X, _curvePoints[i - 1].Y,
@@ -426,7 +427,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // Extends the line through the first two points. Values inside the domain return
             // false, so callers use this only after TryGetYFromX failed.
-            if (_minimumX_minimumSignificance.IsGreater(xValue_minSig))
+            if (Compare.Double.IsGreater(_minimumX_minimumSignificance, xValue_minSig))
             {
                 yValue = SZMath.Extrapolate_Linear_Y(_curvePoints[0].X, _curvePoints[0].Y, _curvePoints[1].X,
                     _curvePoints[1].Y, xValue);
@@ -435,7 +436,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // Extends the line through the last two points. For example, points (1, 10) and (2,
             // 14) give y = 18 at x = 3.
-            if (_maximumX_minimumSignificance.IsLower(xValue_minSig))
+            if (Compare.Double.IsLower(_maximumX_minimumSignificance, xValue_minSig))
             {
                 yValue = SZMath.Extrapolate_Linear_Y(_curvePoints[_curvePoints.Count - 2].X,
                     _curvePoints[_curvePoints.Count - 2].Y,
@@ -455,11 +456,11 @@ namespace Shared.Common.DomainModel.Commons.Curves
         /// <item>Boolean: <c>True</c>:  if at least one corresponding x value exists.
         /// Returns <c>False</c> if y lies outside the codomain of the curve</item>
         /// <item>List of double: All corresponding X-Values. Empty list if none exist.</item></returns>
-        public (bool success, IReadOnlyList<double> xValues) GetXFromY(double yValue)
+        public (bool UniqueResult, IReadOnlyList<double> XValues) GetXFromY(double yValue)
         {
             // The range check uses three significant digits, so a y slightly outside the observed
             // y range is still accepted and then snapped to the nearest extreme point below.
-            if (_minimumY.IsGreater(yValue, significance: 3) || _maximumY.IsLower(yValue, significance: 3))
+            if (Compare.Double.IsGreater(_minimumY, yValue, sigDigits: 3) || Compare.Double.IsLower(_maximumY, yValue, sigDigits: 3))
                 return (false, new List<double>());
 
             var actualOccurences = new List<double>();
@@ -468,7 +469,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // handled separately after the loop.
             for (var i = 0; i < _curvePoints.Count - 1; i++)
             {
-                if (_curvePoints[i].Y.IsEqual(yValue))
+                if (Compare.Double.IsEqual(_curvePoints[i].Y, yValue))
                 {
                     actualOccurences.Add(_curvePoints[i].X);
                     continue;
@@ -476,15 +477,15 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
                 // A y just below the minimum but equal to it at three significant digits maps to
                 // the x of every point that holds the minimum.
-                if (_minimumY.IsEqual(_curvePoints[i].Y) && _minimumY.IsGreater(yValue)
-                    && _minimumY.IsEqual(yValue, significance: 3))
+                if (Compare.Double.IsEqual(_minimumY, _curvePoints[i].Y) && Compare.Double.IsGreater(_minimumY, yValue)
+                    && Compare.Double.IsEqual(_minimumY, yValue, sigDigits: 3))
                 {
                     actualOccurences.Add(_curvePoints[i].X);
                     continue;
                 }
 
-                if (_maximumY.IsEqual(_curvePoints[i].Y) && _maximumY.IsLower(yValue)
-                    && _maximumY.IsEqual(yValue, significance: 3))
+                if (Compare.Double.IsEqual(_maximumY, _curvePoints[i].Y) && Compare.Double.IsLower(_maximumY, yValue)
+                    && Compare.Double.IsEqual(_maximumY, yValue, sigDigits: 3))
                 {
                     actualOccurences.Add(_curvePoints[i].X);
                     continue;
@@ -492,8 +493,8 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
                 // Strict crossings only: a segment whose end touches yValue exactly is covered by
                 // the equality check on that point, which avoids listing the same x twice.
-                if (yValue.IsGreater(_curvePoints[i].Y) && yValue.IsLower(_curvePoints[i + 1].Y)
-                    || yValue.IsLower(_curvePoints[i].Y) && yValue.IsGreater(_curvePoints[i + 1].Y))
+                if (Compare.Double.IsGreater(yValue, _curvePoints[i].Y) && Compare.Double.IsLower(yValue, _curvePoints[i + 1].Y)
+                    || Compare.Double.IsLower(yValue, _curvePoints[i].Y) && Compare.Double.IsGreater(yValue, _curvePoints[i + 1].Y))
                 {
                     actualOccurences.AddRange(SZMath.Interpolate_LinearEx(_curvePoints[i].X, _curvePoints[i].Y,
                         _curvePoints[i + 1].X, _curvePoints[i + 1].Y, yValue));
@@ -502,17 +503,17 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // Same three checks as in the loop for the last point. On an empty curve this indexing
             // throws, unless the range check above already returned.
-            if (_curvePoints[^1].Y.IsEqual(yValue))
+            if (Compare.Double.IsEqual(_curvePoints[^1].Y, yValue))
             {
                 actualOccurences.Add(_curvePoints[^1].X);
             }
-            else if (_minimumY.IsEqual(_curvePoints[^1].Y) && _minimumY.IsGreater(yValue)
-                                                           && _minimumY.IsEqual(yValue, significance: 3))
+            else if (Compare.Double.IsEqual(_minimumY, _curvePoints[^1].Y) && Compare.Double.IsGreater(_minimumY, yValue)
+                                                           && Compare.Double.IsEqual(_minimumY, yValue, sigDigits: 3))
             {
                 actualOccurences.Add(_curvePoints[^1].X);
             }
-            else if (_maximumY.IsEqual(_curvePoints[^1].Y) && _maximumY.IsLower(yValue)
-                                                           && _maximumY.IsEqual(yValue, significance: 3))
+            else if (Compare.Double.IsEqual(_maximumY, _curvePoints[^1].Y) && Compare.Double.IsLower(_maximumY, yValue)
+                                                           && Compare.Double.IsEqual(_maximumY, yValue, sigDigits: 3))
             {
                 actualOccurences.Add(_curvePoints[^1].X);
             }
@@ -527,7 +528,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
         {
             // The curve itself, not a copy, is returned when nothing needs cutting, so changes to
             // the result also affect this curve.
-            if (xMax.IsGreaterOrEqual(GetMaxX()))
+            if (Compare.Double.IsGreaterOrEqual(xMax, GetMaxX()))
                 return this;
 
             var newCurve = new Curve2D();
@@ -614,7 +615,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
         /// <summary>
         /// returns coordinates of the points seperated into x and y values.
         /// </summary>
-        public (double[] x, double[] y) ToArray()
+        public (double[] XValues, double[] YValues) ToArray()
         {
             var p_X = new double[_curvePoints.Count];
             var p_Y = new double[_curvePoints.Count];
@@ -655,7 +656,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
                     double product = pointCurrent.X * pointCurrent.Y;
                     // Ties keep the earlier point because only a strictly greater product replaces
                     // it.
-                    if (product.IsGreater(maxProduct))
+                    if (Compare.Double.IsGreater(product, maxProduct))
                     {
                         maxProduct = product;
                         xValue = pointCurrent.X;
@@ -678,7 +679,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             foreach (var pCurrent in _curvePoints)
             {
-                if (pCurrent.Y.IsLower(pPrevious.Y))
+                if (Compare.Double.IsLower(pCurrent.Y, pPrevious.Y))
                 {
                     pFirst = pCurrent.X;
                     break;
@@ -689,7 +690,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // An x of 0 or below cannot be told apart from "not found", so the method then returns
             // the maximum x.
-            return pFirst.IsGreater(0.0) ? pFirst : GetMaxX();
+            return Compare.Double.IsGreater(pFirst, 0.0) ? pFirst : GetMaxX();
         }
 
         /// <summary>
@@ -751,7 +752,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // Crossing the upper bound adds an interpolated point exactly at the bound between the
             // last stored point and the new one, then locks the curve. For example, last (4, 8),
             // new (6, 12) and bound 5 give (5, 10).
-            if (xUpperBound.IsLower(xCorrected))
+            if (Compare.Double.IsLower(xUpperBound, xCorrected))
             {
                 var yInterpolate = SZMath.Interpolate_Linear(
                     _curvePoints[currentPosition - 1].X,
@@ -759,7 +760,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
                 Add(new CurvePoint2D(xUpperBound, yInterpolate));
                 _isLocked = true;
             }
-            else if (xUpperBound.IsEqual(xCorrected))
+            else if (Compare.Double.IsEqual(xUpperBound, xCorrected))
             {
                 Add(new CurvePoint2D(xUpperBound, yCorrected));
                 _isLocked = true;
@@ -776,23 +777,23 @@ namespace Shared.Common.DomainModel.Commons.Curves
         {
             // The first point overshooting the upper bound interpolates from the previous call's
             // values, which are 0 and 0 if nothing came before.
-            if (xUpperBound.IsLower(xCorrected))
+            if (Compare.Double.IsLower(xUpperBound, xCorrected))
             {
                 var yInterpolate = SZMath.Interpolate_Linear(_previousX, _previousY, xCorrected, yCorrected, xUpperBound);
                 Add(new CurvePoint2D(xUpperBound, yInterpolate));
                 _isLocked = true;
             }
-            else if (xLowerBound.IsEqual(xCorrected))
+            else if (Compare.Double.IsEqual(xLowerBound, xCorrected))
             {
                 Add(new CurvePoint2D(xLowerBound, yCorrected));
             }
-            else if (_previousAdded && _previousX.IsLower(xLowerBound))
+            else if (_previousAdded && Compare.Double.IsLower(_previousX, xLowerBound))
             {
                 var yInterpolate = SZMath.Interpolate_Linear(_previousX, _previousY, xCorrected, yCorrected, xLowerBound);
                 Add(new CurvePoint2D(xLowerBound, yInterpolate));
                 Add(new CurvePoint2D(xCorrected, yCorrected));
             }
-            else if (!xLowerBound.IsGreater(xCorrected))
+            else if (!Compare.Double.IsGreater(xLowerBound, xCorrected))
             {
                 Add(new CurvePoint2D(xCorrected, yCorrected));
             }
@@ -814,7 +815,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // Equal x values are allowed, so vertical steps and duplicates are possible. A lower x
             // throws, which keeps the ascending order that every lookup relies on.
-            if (_curvePoints.Count != 0 && point.X.IsLower(_curvePoints[_curvePoints.Count - 1].X))
+            if (_curvePoints.Count != 0 && Compare.Double.IsLower(point.X, _curvePoints[_curvePoints.Count - 1].X))
                 throw new ArgumentException("X value is lower than last existing point. " +
                                             "CurvePoints must be added in ascending order.");
 
@@ -908,13 +909,13 @@ namespace Shared.Common.DomainModel.Commons.Curves
             var pointsToAdd = new List<CurvePoint2D>();
             // Points below the later of the two start values are skipped, because the other curve
             // has no data there to interpolate from.
-            var minX = thisPoints[0].X.IsLowerOrEqual(otherPoints[0].X) ? otherPoints[0].X : thisPoints[0].X;
+            var minX = Compare.Double.IsLowerOrEqual(thisPoints[0].X, otherPoints[0].X) ? otherPoints[0].X : thisPoints[0].X;
 
             var idxOther = 0;
 
             foreach (var point in thisPoints)
             {
-                if (!point.X.IsLower(minX))
+                if (!Compare.Double.IsLower(point.X, minX))
                 {
                     idxOther = AddPointInOtherCurve(otherPoints, idxOther, point, pointsToAdd);
                 }
@@ -923,7 +924,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
             otherPoints.AddRange(pointsToAdd);
             // The comparer never returns 0, so the order among equal x values is not defined; the
             // sort is only relied on for ascending x.
-            otherPoints.Sort((pFirst, pSecond) => pFirst.X.IsLower(pSecond.X) ? -1 : 1);
+            otherPoints.Sort((pFirst, pSecond) => Compare.Double.IsLower(pFirst.X, pSecond.X) ? -1 : 1);
         }
 
         private static int AddPointInOtherCurve(IReadOnlyList<CurvePoint2D> otherPoints, int idxOther,
@@ -933,12 +934,12 @@ namespace Shared.Common.DomainModel.Commons.Curves
             {
                 // Advances to the first point at or beyond point.X. The last index is never
                 // skipped, so x values beyond the other curve extrapolate from its last segment.
-                if (otherPoints[idxOther].X.IsLower(point.X) && idxOther != otherPoints.Count - 1)
+                if (Compare.Double.IsLower(otherPoints[idxOther].X, point.X) && idxOther != otherPoints.Count - 1)
                     continue;
 
                 // Exact x matches need no new point. Index 0 is skipped, so a point lying before
                 // the other curve's first point is not added.
-                if (!(otherPoints[idxOther].X.IsEqual(point.X)) && idxOther > 0)
+                if (!(Compare.Double.IsEqual(otherPoints[idxOther].X, point.X)) && idxOther > 0)
                 {
                     // The index steps back to the left point of the bracketing segment, and the
                     // next search resumes from there, keeping the whole pass linear.
@@ -964,8 +965,8 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // A non-negative product of the two differences means the curves do not strictly
             // change order within the interval, so there is no crossing; touching at an end counts
             // as no crossing.
-            if (((yLeftPointCurveA - yLeftPointCurveB) * (yRightPointCurveA - yRightPointCurveB))
-                .IsGreaterOrEqual(0.0))
+            if (Compare.Double.IsGreaterOrEqual((yLeftPointCurveA - yLeftPointCurveB) * (yRightPointCurveA - yRightPointCurveB),
+                0.0))
             {
                 return null;
             }
@@ -1011,7 +1012,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
                 // A point is dropped only when its left neighbour and its right neighbour both
                 // share its y, so both ends of every flat run remain.
-                if (!(pCurrent.Y.IsEqual(y) && (pNext.Y.IsEqual(pCurrent.Y))))
+                if (!(Compare.Double.IsEqual(pCurrent.Y, y) && (Compare.Double.IsEqual(pNext.Y, pCurrent.Y))))
                 {
                     pNewPoints.Add(pCurrent);
                 }
@@ -1097,31 +1098,31 @@ namespace Shared.Common.DomainModel.Commons.Curves
             if (!this._curvePoints.SequenceEqualSafe(pOtherCurve2D._curvePoints))
                 return false;
 
-            if (!this._minimumX.IsEqual(pOtherCurve2D._minimumX))
+            if (!Compare.Double.IsEqual(this._minimumX, pOtherCurve2D._minimumX))
                 return false;
 
-            if (!this._maximumX.IsEqual(pOtherCurve2D._maximumX))
+            if (!Compare.Double.IsEqual(this._maximumX, pOtherCurve2D._maximumX))
                 return false;
 
-            if (!this._minimumX_minimumSignificance.IsEqual(pOtherCurve2D._minimumX_minimumSignificance))
+            if (!Compare.Double.IsEqual(this._minimumX_minimumSignificance, pOtherCurve2D._minimumX_minimumSignificance))
                 return false;
 
-            if (!this._maximumX_minimumSignificance.IsEqual(pOtherCurve2D._maximumX_minimumSignificance))
+            if (!Compare.Double.IsEqual(this._maximumX_minimumSignificance, pOtherCurve2D._maximumX_minimumSignificance))
                 return false;
 
-            if (!this._minimumY.IsEqual(pOtherCurve2D._minimumY))
+            if (!Compare.Double.IsEqual(this._minimumY, pOtherCurve2D._minimumY))
                 return false;
 
-            if (!this._maximumY.IsEqual(pOtherCurve2D._maximumY))
+            if (!Compare.Double.IsEqual(this._maximumY, pOtherCurve2D._maximumY))
                 return false;
 
             if (this._isLocked != pOtherCurve2D._isLocked)
                 return false;
 
-            if (!this._previousX.IsEqual(pOtherCurve2D._previousX))
+            if (!Compare.Double.IsEqual(this._previousX, pOtherCurve2D._previousX))
                 return false;
 
-            if (!this._previousY.IsEqual(pOtherCurve2D._previousY))
+            if (!Compare.Double.IsEqual(this._previousY, pOtherCurve2D._previousY))
                 return false;
 
             return true;

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System.Linq;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Siemens.Sizer.Significance.Compare;
@@ -23,7 +24,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
             // Relies on the ascending X-then-Y order: the first point at or above both inputs is
             // the nearest stricter one, e.g. for x=5, y=3 with points (4,9),(6,2),(6,4) it returns
             // (6,4).
-            var point = curveData.CurvePoints.FirstOrDefault(point => point.X.IsGreaterOrEqual(x) && point.Y.IsGreaterOrEqual(y));
+            var point = curveData.CurvePoints.FirstOrDefault(point => Compare.Double.IsGreaterOrEqual(point.X, x) && Compare.Double.IsGreaterOrEqual(point.Y, y));
 
             return point;
         }
@@ -68,7 +69,7 @@ namespace Shared.Common.DomainModel.Commons.Curves
 
             // Tolerant equality lets coordinates from another source match stored points despite
             // rounding differences.
-            var zSearchedPoint = curveData.CurvePoints.FirstOrDefault(point => point.X.IsEqual(x) && point.Y.IsEqual(y));
+            var zSearchedPoint = curveData.CurvePoints.FirstOrDefault(point => Compare.Double.IsEqual(point.X, x) && Compare.Double.IsEqual(point.Y, y));
 
             if (zSearchedPoint == null)
             {

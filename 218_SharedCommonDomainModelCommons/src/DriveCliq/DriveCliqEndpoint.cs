@@ -1,5 +1,5 @@
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Interfaces;
+using Shared.Common.DomainModel;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,7 +19,7 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
         public bool IsCabinetInternal { get; init; }
         public DriveCliqPort[] Ports { get; init; }
         public TypeOfConstruction TypeOfConstruction { get; init; }
-        public DateTime CreationTime { get; init; }
+        public System.DateTime CreationTime { get; init; }
         public EndpointGroupingInfo GroupingInfo { get; init; }
         public IReadOnlyPropertyStorage AdditionalProps { get; init; }
         public EndpointState State { get; init; }
@@ -30,7 +30,7 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
         /// </summary>
         public DriveCliqEndpoint()
         {
-            CreationTime = DateTime.MinValue;
+            CreationTime = System.DateTime.MinValue;
             AdditionalProps = new PropertyStorage();
         }
 
@@ -49,7 +49,7 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
             IsCabinetInternal = false;
             Ports = [];
             TypeOfConstruction = TypeOfConstruction.Unknown;
-            CreationTime = DateTime.MinValue;
+            CreationTime = System.DateTime.MinValue;
             GroupingInfo = null;
             AdditionalProps = new PropertyStorage();
         }
@@ -70,7 +70,7 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
             // Ports are cloned one by one, so the copy never shares port objects with the source.
             Ports = other?.Ports?.CloneEnumerable().ToArray();
             TypeOfConstruction = other?.TypeOfConstruction ?? TypeOfConstruction.Unknown;
-            CreationTime = other?.CreationTime ?? DateTime.MinValue;
+            CreationTime = other?.CreationTime ?? System.DateTime.MinValue;
             GroupingInfo = other?.GroupingInfo.CloneSafe();
             AdditionalProps = other?.AdditionalProps.CloneSafe();
             // Unlike the parameterless constructor, a copy from null gets State Complete rather

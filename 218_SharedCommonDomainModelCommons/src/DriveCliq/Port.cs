@@ -3,15 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace Shared.Common.DomainModel.Commons.DriveCliq;
 
-public enum Port
-{
-    None,
-    X200,
-    X400,
-    X500,
-    X500_1,
-    X500_2
-}
+// The enum Port itself is declared (with its port numbers as values) in Port.2.cs.
 
 public static class PortExtensions
 {

@@ -1,4 +1,4 @@
-using Shared.Common.DomainModel.Commons.Interfaces;
+using Shared.Common.DomainModel;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 

@@ -114,5 +114,10 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// NA
         /// </summary>
         PowerConnector = 22,
+
+        // DriveCliQ cables that are not part of the DriveCliQ topology (see IsDriveCliqCable).
+        DriveCliQ = 23,
+        IntegratedDriveCliQCable = 24,
+        DriveCliQ14Pin12Pin = 25,
     }
 }

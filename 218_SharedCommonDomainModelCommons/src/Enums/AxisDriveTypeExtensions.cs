@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Resources;
-using Shared.Common.DomainModel.Commons.Resources;
 
 namespace Shared.Common.DomainModel.Commons.Enums
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Resources;
-using Shared.Common.DomainModel.Commons.Resources;
 
 namespace Shared.Common.DomainModel.Commons.Enums
 {
@@ -16,7 +15,7 @@ namespace Shared.Common.DomainModel.Commons.Enums
         {
             // Internal means the spindle plus every feed type, so it must accept every value
             // IsFeed accepts.
-            return slotType is CombiSlotType.Spindle or CombiSlotType.Feed_2M or CombiSlotType.Feed_3M or CombiSlotType.Feed_4M;
+            return slotType is CombiSlotType.Spindle or CombiSlotType.Feed1 or CombiSlotType.Feed2 or CombiSlotType.Feed3;
         }
 
         /// <summary>
@@ -25,7 +24,7 @@ namespace Shared.Common.DomainModel.Commons.Enums
         public static bool IsFeed(this CombiSlotType slotType)
         {
             // A new feed type has to be added both here and in IsInternal.
-            return slotType is CombiSlotType.Feed_2M or CombiSlotType.Feed_3M or CombiSlotType.Feed_4M;
+            return slotType is CombiSlotType.Feed1 or CombiSlotType.Feed2 or CombiSlotType.Feed3;
         }
 
         /// <summary>
@@ -34,7 +33,7 @@ namespace Shared.Common.DomainModel.Commons.Enums
         public static bool IsExpansion(this CombiSlotType slotType)
         {
             // Only these two slot types count as expansion slots.
-            return slotType is CombiSlotType.ExpansionX32 or CombiSlotType.ExpansionX42;
+            return slotType is CombiSlotType.Expansion1 or CombiSlotType.Expansion2;
         }
     }
 }

@@ -1,8 +1,8 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Types;
 using Siemens.Sizer.Significance;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;

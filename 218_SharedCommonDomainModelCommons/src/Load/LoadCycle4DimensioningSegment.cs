@@ -1,6 +1,6 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Diagnostics;
-using Shared.Common.DomainModel.Commons.Types;
 using Siemens.Sizer.Significance;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;

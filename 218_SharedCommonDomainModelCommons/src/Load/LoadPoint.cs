@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel.Commons.Enums;
 
@@ -125,15 +126,15 @@ namespace Shared.Common.DomainModel.Commons.Load
             // match exactly. Two points with identical physical values from different movements
             // are therefore not equal.
             return
-                Double.IsEqual(Speed, other.Speed) &&
-                Double.IsEqual(Torque, other.Torque) &&
-                Double.IsEqual(Acceleration, other.Acceleration) &&
-                Double.IsEqual(TorqueGravityRegenerative, other.TorqueGravityRegenerative) &&
-                Double.IsEqual(TorqueFrictionRegenerative, other.TorqueFrictionRegenerative) &&
-                Double.IsEqual(TorqueGravityWithoutEfficiency, other.TorqueGravityWithoutEfficiency) &&
-                Double.IsEqual(TorqueFrictionWithoutEfficiency, other.TorqueFrictionWithoutEfficiency) &&
-                Double.IsEqual(TotalEfficiency, other.TotalEfficiency) &&
-                Double.IsEqual(Inertia, other.Inertia) &&
+                Compare.Double.IsEqual(Speed, other.Speed) &&
+                Compare.Double.IsEqual(Torque, other.Torque) &&
+                Compare.Double.IsEqual(Acceleration, other.Acceleration) &&
+                Compare.Double.IsEqual(TorqueGravityRegenerative, other.TorqueGravityRegenerative) &&
+                Compare.Double.IsEqual(TorqueFrictionRegenerative, other.TorqueFrictionRegenerative) &&
+                Compare.Double.IsEqual(TorqueGravityWithoutEfficiency, other.TorqueGravityWithoutEfficiency) &&
+                Compare.Double.IsEqual(TorqueFrictionWithoutEfficiency, other.TorqueFrictionWithoutEfficiency) &&
+                Compare.Double.IsEqual(TotalEfficiency, other.TotalEfficiency) &&
+                Compare.Double.IsEqual(Inertia, other.Inertia) &&
                 MovementIndex.Equals(other.MovementIndex) &&
                 PauseType == other.PauseType;
 
@@ -148,15 +149,15 @@ namespace Shared.Common.DomainModel.Commons.Load
             // Same field-by-field rule as ValueEquals. Keep both in step when a property is added,
             // or the two checks will disagree.
             return
-                Double.IsEqual(Speed, other.Speed) &&
-                Double.IsEqual(Torque, other.Torque) &&
-                Double.IsEqual(Acceleration, other.Acceleration) &&
-                Double.IsEqual(TorqueGravityRegenerative, other.TorqueGravityRegenerative) &&
-                Double.IsEqual(TorqueFrictionRegenerative, other.TorqueFrictionRegenerative) &&
-                Double.IsEqual(TorqueGravityWithoutEfficiency, other.TorqueGravityWithoutEfficiency) &&
-                Double.IsEqual(TorqueFrictionWithoutEfficiency, other.TorqueFrictionWithoutEfficiency) &&
-                Double.IsEqual(TotalEfficiency, other.TotalEfficiency) &&
-                Double.IsEqual(Inertia, other.Inertia) &&
+                Compare.Double.IsEqual(Speed, other.Speed) &&
+                Compare.Double.IsEqual(Torque, other.Torque) &&
+                Compare.Double.IsEqual(Acceleration, other.Acceleration) &&
+                Compare.Double.IsEqual(TorqueGravityRegenerative, other.TorqueGravityRegenerative) &&
+                Compare.Double.IsEqual(TorqueFrictionRegenerative, other.TorqueFrictionRegenerative) &&
+                Compare.Double.IsEqual(TorqueGravityWithoutEfficiency, other.TorqueGravityWithoutEfficiency) &&
+                Compare.Double.IsEqual(TorqueFrictionWithoutEfficiency, other.TorqueFrictionWithoutEfficiency) &&
+                Compare.Double.IsEqual(TotalEfficiency, other.TotalEfficiency) &&
+                Compare.Double.IsEqual(Inertia, other.Inertia) &&
                 MovementIndex.Equals(other.MovementIndex) &&
                 PauseType == other.PauseType;
         }

@@ -52,7 +52,7 @@ namespace Shared.Common.DomainModel.Commons.UpdateArticle
             {
                 // Works on a cloned list so adding the primary article never touches
                 // NewSecondaryOrderNumber. Throws if NewSecondaryOrderNumber is null.
-                var orderNumberList = NewSecondaryOrderNumber.CloneList().ToList();
+                var orderNumberList = NewSecondaryOrderNumber.CloneEnumerable().ToList();
                 // The primary article goes last and is added even when null.
                 orderNumberList.Add(NewPrimaryOrderNumber);
                 // All articles are filed under the Motor key only; a new dictionary is built on
@@ -70,7 +70,7 @@ namespace Shared.Common.DomainModel.Commons.UpdateArticle
             {
                 // Same order as the new side: cloned secondary articles first, then the old
                 // primary article, even if null.
-                var orderNumberList = OldSecondaryOrderNumber.CloneList().ToList();
+                var orderNumberList = OldSecondaryOrderNumber.CloneEnumerable().ToList();
                 orderNumberList.Add(OldPrimaryOrderNumber);
                 return orderNumberList;
             }

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Threading;
+using Shared.Common.Infrastructure.ConfigurationEngine.Classes;
 using Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure;
 using Shared.Common.Infrastructure.ConfigurationEngine.Interface;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -56,7 +57,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
         /// <param name="affectedOption"><see cref="IOption"/></param>
         /// <param name="changedValue"><see cref="IOptionValue"/></param>
         /// <param name="cancellationToken"><see cref="CancellationToken"/></param>
-        public InputConfigData(ConfigFunction function, IOrderNumbers orderNumbers, IConfigContext configContext, CultureInfo cultureInfo, IOption affectedOption, IOptionValue changedValue, CancellationToken cancellationToken)
+        public InputConfigData(ConfigFunction function, IOrderNumbers orderNumbers, IConfigContext configContext, CultureInfo cultureInfo, IOption affectedOption = null, IOptionValue changedValue = null, CancellationToken cancellationToken = default)
         {
             OrderNumbers = orderNumbers;
             ConfigContext = configContext;

@@ -102,7 +102,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                     optionValues.AddRange(EnabledChoices().Select(choiceDef => new OptionValue(choiceDef.Id, choiceDef.IsChecked.ToString())));
                     // The current value is found by choice id; a selected choice that is not
                     // listed shows no current value.
-                    return new Option(Option.Id, GroupName, translationHelper.GetText(Option.Text), optionValues, optionValues.FirstOrDefault(a => a.Id == (Selected?.Id)), RenderTypes.RadioButton, parentOptionId: null, verticalAlignment: true, readOnly: ReadOnly);
+                    return new Option(Option.Id, GroupName, translationHelper.GetText(Option.Text), optionValues, optionValues.FirstOrDefault(a => a.Id == (Selected?.Id)), RenderTypes.Checkbox, helpPageUri: null, visible: true, readOnly: ReadOnly);
 
                 case RenderType.Combobox:
                     foreach (var choiceDef in EnabledChoices())
@@ -110,7 +110,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                         optionValues.Add(new OptionValue(choiceDef.Id, translationHelper.GetText(choiceDef.Text)));
                     }
 
-                    return new Option(Option.Id, GroupName, translationHelper.GetText(Option.Text), optionValues , optionValues.FirstOrDefault(a => a.Id == (Selected?.Id)), RenderTypes.DropDownList, parentOptionId: null, verticalAlignment: true, readOnly: ReadOnly);
+                    return new Option(Option.Id, GroupName, translationHelper.GetText(Option.Text), optionValues , optionValues.FirstOrDefault(a => a.Id == (Selected?.Id)), RenderTypes.Combobox, helpPageUri: null, visible: true, readOnly: ReadOnly);
 
                 case RenderType.NumericUpDown:
                     // One entry per integer in the range, e.g. NumMinimum 2 and NumMaximum 5 give
@@ -123,7 +123,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
 
                     // Unlike the other kinds, the current value is matched against Input, not
                     // against the selected choice.
-                    return new Option(Option.Id, GroupName, translationHelper.GetText(Option.Text), optionValues, optionValues.FirstOrDefault(a => a.Id == Input), RenderTypes.DropDownList, parentOptionId: null, verticalAlignment: true, readOnly: ReadOnly);
+                    return new Option(Option.Id, GroupName, translationHelper.GetText(Option.Text), optionValues, optionValues.FirstOrDefault(a => a.Id == Input), RenderTypes.Combobox, helpPageUri: null, visible: true, readOnly: ReadOnly);
 
                 default:
                     // Render types without a case here produce no option at all, so callers must

@@ -38,7 +38,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                 {
                     if (_quantity != value)
                     {
-                        throw new Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
+                        throw new Infrastructure.Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
                     }
                 }
 
@@ -194,7 +194,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
         /// </summary>
         /// <param name="def">The option</param>
         /// <param name="value">The value</param>
-        /// <exception cref="Exception.ConfigErrorException">Option for key {definitionId} must not change!</exception>
+        /// <exception cref="Infrastructure.Exception.ConfigErrorException">Option for key {definitionId} must not change!</exception>
         public void AddArticlePart(OptionDef def, IArticlePart value)
         {
             // Resolving first makes a Parent option store its part under the id of the ancestor it
@@ -207,7 +207,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                 // A short option could change, after order number is not editable
                 if (def.Output != OutputType.ShortOption)
                 {
-                    throw new Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
+                    throw new Infrastructure.Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
                 }
             }
 
@@ -229,7 +229,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
         /// Removes the specified value as the part of an article (digit, short option)
         /// </summary>
         /// <param name="def">The option</param>
-        /// <exception cref="Exception.ConfigErrorException">Option for key {definitionId} must not change!</exception>
+        /// <exception cref="Infrastructure.Exception.ConfigErrorException">Option for key {definitionId} must not change!</exception>
         public void RemoveArticlePart(OptionDef def)
         {
             // Unlike Add, this does not resolve Parent outputs, so a Parent option removes
@@ -241,7 +241,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                     // Removing a part that is absent is allowed even when locked.
                     if (!Editable && _digits.ContainsKey(def.Id))
                     {
-                        throw new Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
+                        throw new Infrastructure.Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
                     }
 
                     _digits.Remove(def.Id);
@@ -250,7 +250,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                 case OutputType.ShortOption:
                     if (!Editable && _shortOptions.ContainsKey(def.Id))
                     {
-                        throw new Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
+                        throw new Infrastructure.Exception.ConfigErrorException(string.Format(ConfigEngine.Error_OrderNumberChangeDuringGet, Def.Id));
                     }
 
                     _shortOptions.Remove(def.Id);

@@ -228,7 +228,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure
         private static List<string> GetAllNonRenderedShortOptionChoiceValues(IActualConfigData actualConfig)
         {
             return actualConfig.ConfigDef.PrimaryOrderNumber.Options.Where(option =>
-                (option.RenderType == OptionRenderType.ZOption) &&
+                (option.RenderType == RenderType.None) &&
                 (option.Output == OutputType.ShortOption))
                 .SelectMany(option => option.Choices)
                 .Select(choice => choice.Value)

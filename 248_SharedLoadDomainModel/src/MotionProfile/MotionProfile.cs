@@ -32,7 +32,7 @@ public class MotionProfile : ICloneable<MotionProfile>, ISerializable, IEquatabl
         IsValid = true;
         IsValidated = false;
         IsDecelerationVisible = false;
-        ModelType = ModelType.Configuration;
+        ModelType = ModelType.Undefined;
     }
 
     /// <summary>

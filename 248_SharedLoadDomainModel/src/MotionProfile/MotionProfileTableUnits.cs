@@ -130,7 +130,7 @@ namespace Shared.Load.DomainModel.MotionProfile
         private readonly IUnitGroupInfo _unitGroupInfo = UnitGroupInfoFactory.MakeUnitGroupInfo();
 
         /// <summary> Default Constructor</summary>
-        public MotionProfileTableUnits() : this(ModelType.Linear) {}
+        public MotionProfileTableUnits() : this(ModelType.LinearModel) {}
 
         /// <param name="modelType">Constructor with instance model type.</param>
         public MotionProfileTableUnits(ModelType modelType)
@@ -140,12 +140,12 @@ namespace Shared.Load.DomainModel.MotionProfile
             // Composed gets the linear defaults. Any other enum value throws ArgumentException.
             switch (modelType)
             {
-                case ModelType.Rotary:
+                case ModelType.RotaryModel:
                     FillCommon();
                     FillRotary();
                     break;
-                case ModelType.Composed:
-                case ModelType.Linear:
+                case ModelType.LinearDrivenModel:
+                case ModelType.LinearModel:
                     FillCommon();
                     FillLinear();
                     break;

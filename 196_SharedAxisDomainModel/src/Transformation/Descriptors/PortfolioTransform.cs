@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.MechanicsInfo;
+using Shared.Common.DomainModel.Commons;
 
 namespace Shared.Axis.DomainModel.Transformation.Descriptors
 {

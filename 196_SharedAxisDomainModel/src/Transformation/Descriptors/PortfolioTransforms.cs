@@ -433,13 +433,13 @@ public static class PortfolioTransforms
             // A hand-written copy constructor replaces the one the compiler would generate, so it
             // has to assign every positional member itself. A member added to the parameter list
             // must also be copied here, or a `with` copy would leave it at its default.
-            this.AxisDriveType = other?.AxisDriveType ?? AxisDriveType.Unknown;
+            this.AxisDriveType = other?.AxisDriveType ?? AxisDriveType.SingleAxis;
             // When the source is null, each enum member falls back to its Unknown or Undefined
             // value instead of its default.
-            this.LineModule = other?.LineModule ?? LineModule.Unknown;
-            this.Installation = other?.Installation ?? PortfolioInstallation.Undefined;
-            this.Mounting = other?.Mounting ?? PortfolioFcMounting.Undefined;
-            this.MotorSolution = other?.MotorSolution ?? MotorSolution.Undefined;
+            this.LineModule = other?.LineModule ?? LineModule.Irrelevant;
+            this.Installation = other?.Installation ?? PortfolioInstallation.CentralCabinetMounted;
+            this.Mounting = other?.Mounting ?? PortfolioFcMounting.Irrelevant;
+            this.MotorSolution = other?.MotorSolution ?? MotorSolution.MainsMotorAtConverter;
             // The gearbox is cloned like in ChangeGearboxPortfolio, so copies made through `with`
             // do not share the gearbox object with the source.
             this.Gearbox = other is not null ? other.Gearbox.CloneSafe() : null!;

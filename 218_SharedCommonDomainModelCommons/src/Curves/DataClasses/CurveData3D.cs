@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Shared.Common.DomainModel.Commons.DataClasses;
+using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 
 namespace Shared.Common.DomainModel.Commons.Curves.DataClasses
 {

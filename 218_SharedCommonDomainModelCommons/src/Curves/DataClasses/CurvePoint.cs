@@ -1,4 +1,4 @@
-using Shared.Common.DomainModel.Commons.DataClasses;
+using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 
 namespace Shared.Common.DomainModel.Commons.Curves.DataClasses
 {

@@ -34,12 +34,12 @@ namespace Shared.Common.DomainModel.Commons.Curves.DataClasses
 
             // Tolerant comparisons: X values within tolerance compare as 0, so sorting keeps no
             // order between them.
-            if (Double.IsLower(x.X, y.X))
+            if (Siemens.Sizer.Significance.Compare.Double.IsLower(x.X, y.X))
             {
                 return -1;
             }
 
-            return Double.IsGreater(x.X, y.X) ? 1 : 0;
+            return Siemens.Sizer.Significance.Compare.Double.IsGreater(x.X, y.X) ? 1 : 0;
         }
     }
 }

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Common.DomainModel.Commons.Curves.DataClasses
@@ -31,17 +32,17 @@ namespace Shared.Common.DomainModel.Commons.Curves.DataClasses
                 return false;
             }
 
-            if (!Double.IsEqual(this.X, c.X))
+            if (!Compare.Double.IsEqual(this.X, c.X))
             {
                 return false;
             }
 
-            if (!Double.IsEqual(this.Y, c.Y))
+            if (!Compare.Double.IsEqual(this.Y, c.Y))
             {
                 return false;
             }
 
-            if (!Double.IsEqual(this.Z, c.Z))
+            if (!Compare.Double.IsEqual(this.Z, c.Z))
             {
                 return false;
             }

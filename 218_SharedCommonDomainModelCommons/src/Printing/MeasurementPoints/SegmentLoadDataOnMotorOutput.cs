@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 // ReSharper disable InconsistentNaming
 
 using Shared.Common.DomainModel.Commons.Enums;

@@ -30,7 +30,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Extension.S120
         {
             // Preselection only happens in configuration mode, so parsed or other functions keep
             // their selections.
-            if (inputConfig.Function != ConfigurationFunction.Configuration)
+            if (inputConfig.Function != ConfigFunction.Start)
             {
                 return;
             }

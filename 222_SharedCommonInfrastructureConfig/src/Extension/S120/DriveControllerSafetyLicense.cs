@@ -26,7 +26,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Extension.S120
         public void ParseEvaluateOption(IInputConfigData inputConfig, IActualConfigData actualConfig, IOptionData optionData)
         {
             // Preselection only happens in configuration mode.
-            if (inputConfig.Function != ConfigurationFunction.Configuration)
+            if (inputConfig.Function != ConfigFunction.Start)
             {
                 return;
             }

@@ -86,7 +86,7 @@ namespace Shared.Load.DomainModel.LoadCharacteristic.DomainObjects
         {
             get
             {
-                if (CharacteristicType == CharacteristicType.Advanced)
+                if (CharacteristicType == CharacteristicType.OnlyLoadPoints)
                 {
                     // For an Advanced characteristic only the additional load points matter. The
                     // scalar speed, torque and power fields are ignored, even when they hold
@@ -94,7 +94,7 @@ namespace Shared.Load.DomainModel.LoadCharacteristic.DomainObjects
                     return AdditionalLoadPoints.IsEmpty;
                 }
 
-                if (CharacteristicType is CharacteristicType.Constant or CharacteristicType.LinearlyDependent)
+                if (CharacteristicType is CharacteristicType.ConstantTorque or CharacteristicType.LinearTorque)
                 {
                     // Constant and LinearlyDependent characteristics count as empty when none of
                     // these five values is set. Min speed, corner speed, corner overloads and
@@ -128,8 +128,8 @@ namespace Shared.Load.DomainModel.LoadCharacteristic.DomainObjects
             OverloadPowerAtCornerLoadSpeed = new NullablePinnableDouble(null, true, true, true, false, 3, new CalculationValidationProperty(0.0, 9999.0));
             IsValid = true;
             AdditionalLoadPoints = new AdditionalLoadPointList();
-            LoadCharacteristicInputType = InputType.Simple;
-            CharacteristicType = CharacteristicType.UndefinedCharacteristic;
+            LoadCharacteristicInputType = InputType.Torque;
+            CharacteristicType = CharacteristicType.LinearTorque;
             // This runs after the properties are created and overwrites their MinValue and
             // MaxValue. The limits set here are therefore the ones the properties end up with,
             // whatever was passed to the validation property above.

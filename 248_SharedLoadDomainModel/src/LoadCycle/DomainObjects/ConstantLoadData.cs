@@ -19,7 +19,7 @@ namespace Shared.Load.DomainModel.LoadCycle.DomainObjects
             Power = Double.NaN;
             Torque = Double.NaN;
             Speed = Double.NaN;
-            ConstantLoadInputType = InputType.TorqueAndSpeed;
+            ConstantLoadInputType = InputType.Torque;
         }
 
         /// <summary>

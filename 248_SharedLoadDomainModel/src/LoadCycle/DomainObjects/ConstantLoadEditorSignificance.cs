@@ -1,5 +1,5 @@
 using Shared.Common.DomainModel;
-using Shared.Common.DomainModel.Commons.MathSignificance;
+using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.Significance;
 
 namespace Shared.Load.DomainModel.LoadCycle.DomainObjects

@@ -29,16 +29,16 @@ namespace Shared.Load.DomainModel.MechanicalSystems.ExtendedChecks
         {
             IsAvailable = false;
             PitchDiameter = new NullablePinnableDouble(value: null,
-                                                       isNullable: true,
-                                                       isPinned: false)
+                                                       isEditable: true,
+                                                       isPinVisible: false)
             {
                 MinValue = 10,
                 MaxValue = 9999,
                 Description = nameof(PitchDiameter)
             };
             AdditionalFactor = new NullablePinnableDouble(value: 1,
-                                                          isNullable: true,
-                                                          isPinned: false)
+                                                          isEditable: true,
+                                                          isPinVisible: false)
             {
                 MinValue = 0,
                 MaxValue = 99,
@@ -46,16 +46,16 @@ namespace Shared.Load.DomainModel.MechanicalSystems.ExtendedChecks
             };
             // The default of 270 lies inside the 0 to 360 range set just below.
             TransmissionAngle = new NullablePinnableDouble(value: 270,
-                                                           isNullable: true,
-                                                           isPinned: false)
+                                                           isEditable: true,
+                                                           isPinVisible: false)
             {
                 MinValue = 0,
                 MaxValue = 360,
                 Description = nameof(TransmissionAngle)
             };
             LeverArm = new NullablePinnableDouble(value: null,
-                                                  isNullable: true,
-                                                  isPinned: false)
+                                                  isEditable: true,
+                                                  isPinVisible: false)
             {
                 MinValue = 0.01,
                 MaxValue = 999.99,
