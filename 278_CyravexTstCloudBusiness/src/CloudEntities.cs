@@ -8,9 +8,10 @@ namespace Cyravex.TstCloud.Business
   /// </summary>
   public class Project
   {
-    public int Id { get; set; }
+    /// <summary>Text id, as the project overview items carry it (ProjectOverviewItem.Id).</summary>
+    public string Id { get; set; }
 
-    public string Name { get; set; }
+    public string ProjectName { get; set; }
   }
 
   /// <summary>

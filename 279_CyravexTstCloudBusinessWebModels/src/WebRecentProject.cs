@@ -1,5 +1,4 @@
 using System;
-using TstCloud.Business.MallWcf.Data;
 using System.Runtime.Serialization;
 
 namespace Cyravex.TstCloud.Business.Web.Models

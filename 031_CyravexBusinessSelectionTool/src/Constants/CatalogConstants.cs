@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyravex.Business.SelectionTool.RuleCommands.Helper;
 
 namespace Cyravex.Business.SelectionTool.Constants
 {
@@ -12,10 +11,10 @@ namespace Cyravex.Business.SelectionTool.Constants
         /// Each label equals the simple class name of its command. Renaming a command class
         /// therefore changes the label value.
         /// </summary>
-        public const string GoToDc24VoltLabel = nameof(GoToDc24VoltCommand);
-        public const string GoToSignalConverterLabel = nameof(GoToSignalConverterCommand);
-        public const string OpenSmartFilterLabel = nameof(OpenSmartFilterCommand);
-        public const string NewEngineeringSoftwareLabel = nameof(NewEngineeringSoftwareCommand);
+        public const string GoToDc24VoltLabel = "GoToDc24VoltCommand";
+        public const string GoToSignalConverterLabel = "GoToSignalConverterCommand";
+        public const string OpenSmartFilterLabel = "OpenSmartFilterCommand";
+        public const string NewEngineeringSoftwareLabel = "NewEngineeringSoftwareCommand";
 
         /// <summary>
         /// The sequence is lazy and keeps this fixed order. Any consumer that shows or matches

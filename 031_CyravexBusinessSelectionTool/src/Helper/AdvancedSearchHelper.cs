@@ -8,7 +8,6 @@ namespace Cyravex.Business.SelectionTool.Helper
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Business.SelectionTool.Services;
     using Cyravex.Business.SelectionTool.Services.Editions;
-    using Cyravex.Shared.Configurations;
     using Cyravex.Text;
 
     public static class AdvancedSearchHelper
@@ -62,18 +61,18 @@ namespace Cyravex.Business.SelectionTool.Helper
                     {
                         // Looks across all editions, so an id may pass here even if the current
                         // edition hides it.
-                        return productService.GetAllMlfb(EditionsFilterMode.AllEditions).Contains(id);
+                        return productService.GetAllMlfb(EditionsFilterMode.None).Contains(id);
                     }
                 case "DeviceType":
                     {
-                        return productService.GetAllDeviceTypeIds(EditionsFilterMode.AllEditions).Contains(id);
+                        return productService.GetAllDeviceTypeIds(EditionsFilterMode.None).Contains(id);
                     }
                 case "DeviceFamily":
                     {
                         var deviceFamily = new DeviceFamily(id);
                         // A family counts as creatable when it has at least one device type in any
                         // edition.
-                        return productService.GetDeviceTypeIds(deviceFamily, EditionsFilterMode.AllEditions).Any();
+                        return productService.GetDeviceTypeIds(deviceFamily, EditionsFilterMode.None).Any();
                     }
                 case "CatalogItem":
                     {
@@ -110,7 +109,7 @@ namespace Cyravex.Business.SelectionTool.Helper
         {
             // Device types hidden from product search are dropped before ordering.
             var deviceTypesDic = isArticle
-                ? productService.GetDeviceTypeIdsForArticle(id, EditionsFilterMode.AllEditions)
+                ? productService.GetDeviceTypeIdsForArticle(id, EditionsFilterMode.None)
                     .Where(dt => !productService.GetArticlePropertyValue(dt, "HideInProductSearch").AsBool())
                     .ToDictionary(x => x, y => productService.GetDeviceTypeText(y, currentCultureInfo))
                 : null;

@@ -4,7 +4,7 @@ namespace Cyravex.Business.SelectionTool.Helper
     using System.Linq;
 
     using Cyravex.Business.SelectionTool.Model;
-    using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+    using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
     using Cyravex.Business.SelectionTool.Services;
 
     /// <summary>

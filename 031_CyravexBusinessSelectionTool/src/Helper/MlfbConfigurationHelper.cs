@@ -22,7 +22,7 @@ namespace Cyravex.Business.SelectionTool.Helper
             // Collects the basic article numbers of every industrial PC device type; duplicates
             // across types are dropped.
             var ipcDeviceTypes = DeviceTypes.Ipc.GetAll();
-            var ipcBasicMlfbs = ipcDeviceTypes.SelectMany(ipcDeviceType => productService.GetArticlePropertyValues(ipcDeviceType, ArticleProperties.BasicMlfb));
+            var ipcBasicMlfbs = ipcDeviceTypes.SelectMany(ipcDeviceType => productService.GetArticlePropertyValues(ipcDeviceType, ArticleProperties.Keys.BasicMlfb));
             return ipcBasicMlfbs.Distinct();
         }
 
@@ -36,15 +36,15 @@ namespace Cyravex.Business.SelectionTool.Helper
             var configuredMlfb = basicMlfb;
 
             // Search all selection options with the Value property
-            var selectedOptions = decisionGraph.GetSelectionOptions().Where(selectOpt => selectOpt.ContainsKey(SelectionOptionProperties.Value)).ToList();
+            var selectedOptions = decisionGraph.GetSelectionOptions().Where(selectOpt => selectOpt.ContainsKey(GraphProperties.SelectionOption.Value)).ToList();
             foreach (var selectOpt in selectedOptions)
             {
                 object mlfbPosition = null;
                 object mlfbValue = null;
 
                 // This selection option must have MlfbPosition and MlfbValue.
-                if (selectOpt.TryGetValue(SelectionOptionProperties.MlfbPosition, out mlfbPosition)
-                 && selectOpt.TryGetValue(SelectionOptionProperties.MlfbValue, out mlfbValue)
+                if (selectOpt.TryGetValue(GraphProperties.SelectionOption.MlfbPosition, out mlfbPosition)
+                 && selectOpt.TryGetValue(GraphProperties.SelectionOption.MlfbValue, out mlfbValue)
                  && !ObjectHelper.IsStringAndNullOrEmpty(mlfbPosition)
                  && !ObjectHelper.IsStringAndNullOrEmpty(mlfbValue))
                 {
@@ -76,14 +76,14 @@ namespace Cyravex.Business.SelectionTool.Helper
             {
                 var position = i + 1;
                 var selectionOption = selectOptions?
-                                             .Where(selectOpt => selectOpt[SelectionOptionProperties.MlfbPosition] as string == position.ToString(CultureInfo.InvariantCulture))
-                                             .FirstOrDefault(selectOpt => selectOpt[SelectionOptionProperties.MlfbValue] as string == configuredMlfbArray[i].ToString(CultureInfo.InvariantCulture))
+                                             .Where(selectOpt => selectOpt[GraphProperties.SelectionOption.MlfbPosition] as string == position.ToString(CultureInfo.InvariantCulture))
+                                             .FirstOrDefault(selectOpt => selectOpt[GraphProperties.SelectionOption.MlfbValue] as string == configuredMlfbArray[i].ToString(CultureInfo.InvariantCulture))
                                       ?? null;
                 if (selectionOption != null)
                 {
                     // Mutates the passed graph in place; the same instance is returned rather than
                     // a copy.
-                    selectionOption[SelectionOptionProperties.Value] = bool.TrueString;
+                    selectionOption[GraphProperties.SelectionOption.Value] = bool.TrueString;
                 }
             }
 
@@ -97,9 +97,9 @@ namespace Cyravex.Business.SelectionTool.Helper
                 return;
             }
 
-            foreach (var item in selectionOptions.Where(item => item.ContainsKey(SelectionOptionProperties.Value)))
+            foreach (var item in selectionOptions.Where(item => item.ContainsKey(GraphProperties.SelectionOption.Value)))
             {
-                item.RemoveProperty(SelectionOptionProperties.Value);
+                item.RemoveProperty(GraphProperties.SelectionOption.Value);
             }
         }
 

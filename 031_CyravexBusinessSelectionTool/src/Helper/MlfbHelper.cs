@@ -162,7 +162,7 @@ namespace Cyravex.Business.SelectionTool.Helper
 
         private static bool IsIgnoredInMlfbConverter(IProductService productService, string mlfb)
         {
-            return productService.IsMemberOfArticleGroup(mlfb, ArticleGroups.IgnoredInMlfbConverter);
+            return productService.IsMemberOfArticleGroup(mlfb, ArticleProperties.Values.ArticleGroup.IgnoredInMlfbConverter);
         }
 
         private static bool IsNotInIgnoredDevice(ISolutionGraph graph, Article art)
@@ -173,7 +173,7 @@ namespace Cyravex.Business.SelectionTool.Helper
                 return true;
             }
             // Articles without a parent device are always kept.
-            return !DeviceTypes.DriveTechnology.All.Contains(parent.DeviceTypeId) && parent.DeviceTypeId != DeviceTypes.UnknownDeviceType && parent.DeviceTypeId != DeviceTypes.OtherDevice;
+            return !DeviceTypes.DriveTechnology.All.Contains(parent.DeviceTypeId) && parent.DeviceTypeId != DeviceTypes.UnknownDeviceFamily.UnknownDeviceType && parent.DeviceTypeId != DeviceTypes.OtherDevices.OtherDevice;
         }
 
         private static IEnumerable<string> RemoveIpcMlfbs(IEnumerable<string> mlfbs, IProductService productService)
@@ -248,7 +248,7 @@ namespace Cyravex.Business.SelectionTool.Helper
                             // When the family needs an article to create a device, or is an
                             // industrial PC family, the whole device is removed instead of just
                             // this article.
-                            var hasOnlyOneArticle = productService.GetPropertyValueById(deviceFamily.Name, ArticleProperties.NeedArticleForDeviceCreation, false).AsBool();
+                            var hasOnlyOneArticle = productService.GetPropertyValueById(deviceFamily.Name, ArticleProperties.Keys.NeedArticleForDeviceCreation, false).AsBool();
                             var isIpc = DeviceFamilies.IpcSubDeviceFamilies.GetAll().Contains(deviceFamily.Name);
 
                             // check if the device is a special device

@@ -1,12 +1,8 @@
 using Cyravex.Business.SelectionTool.Helper.NetworkArticlesFactories;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.AdditionalNeighbourRules;
-using Cyravex.Business.SelectionTool.Model.Engineering;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Physical;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.Transport.Global;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -222,7 +218,7 @@ namespace Cyravex.Business.SelectionTool.Helper
             // arguments.
             if (string.IsNullOrEmpty(articleMlfb)) { return null; }
 
-            var deviceTypes = productService.GetDeviceTypeIdsForArticle(articleMlfb, EditionsFilterMode.First).ToList();
+            var deviceTypes = productService.GetDeviceTypeIdsForArticle(articleMlfb, EditionsFilterMode.None).ToList();
 
             //check if this new mlfb can be created with the same createDevice as the mlfb device was created with
             if (deviceTypes.Any(deviceType => deviceType == originalDeviceType))

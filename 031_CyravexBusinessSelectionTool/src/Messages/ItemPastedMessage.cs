@@ -8,7 +8,7 @@ namespace Cyravex.Business.SelectionTool.Messages
     /// </summary>
     public class ItemPastedMessage : IdentifiableMessage
     {
-        public ItemPastedMessage(object sender, IdentifiableKeyValueContainer<string> identifiable) : base(sender,
+        public ItemPastedMessage(object sender, IdentifiableKeyValueContainer<string, string, object> identifiable) : base(sender,
             identifiable)
         {
         }

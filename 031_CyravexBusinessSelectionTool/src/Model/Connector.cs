@@ -19,7 +19,7 @@ namespace Cyravex.Business.SelectionTool.Model
     /// <summary>
     /// Defines a connector of an article/device.
     /// </summary>
-    public interface IConnector : IIdentifiable<string>, IReadOnlyIdentifiable<string>
+    public interface IConnector : IIdentifiable<string>, IReadOnlyIdentifiable<string>, Cyravex.Graph.INode
     {
         /// <summary>
         /// Gets the type of the connector.

@@ -266,6 +266,7 @@ namespace Cyravex.Business.SelectionTool.Model
             public const string SizerDriveSystem = "SizerDriveSystem";
             public const string SizerDriveSystemProject = "SizerDriveSystemProject";
             public const string Sidoor = nameof(Sidoor);
+            public const string DriveTrain = nameof(DriveTrain);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Cyravex.Graph.ExtensionMethods;
 
 namespace Cyravex.Business.SelectionTool.Model
 {

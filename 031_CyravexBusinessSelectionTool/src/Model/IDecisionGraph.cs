@@ -7,7 +7,7 @@ namespace Cyravex.Business.SelectionTool.Model
     /// <summary>
     /// Defines the graph of decisions used to configure devices.
     /// </summary>
-    public interface IDecisionGraph
+    public interface IDecisionGraph : IGraph
     {
         /// <summary>
         /// Gets whether the graph contains filtered items.

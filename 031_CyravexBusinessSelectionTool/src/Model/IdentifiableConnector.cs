@@ -1,7 +1,5 @@
 using System;
 using Cyravex.Graph;
-using Cyravex.Graph.Attributes.Schema;
-using Cyravex.Graph.ExtensionMethods;
 
 namespace Cyravex.Business.SelectionTool.Model
 {

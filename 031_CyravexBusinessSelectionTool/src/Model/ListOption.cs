@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.Attributes.Schema;
-using Cyravex.Graph.ExtensionMethods;
 
 namespace Cyravex.Business.SelectionTool.Model
 {

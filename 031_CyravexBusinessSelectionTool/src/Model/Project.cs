@@ -252,7 +252,7 @@ namespace Cyravex.Business.SelectionTool.Model
             return graph.GetNodesFromOutgoingEdges<Device>(project);
         }
 
-        public static IEnumerable<Device> GetDirectDevices(ISolutionGraph graph, Project project, bool nameSorted = false)
+        public static IEnumerable<Device> GetDirectDevices(this ISolutionGraph graph, Project project, bool nameSorted = false)
         {
             if (graph == null)
             {
@@ -395,7 +395,7 @@ namespace Cyravex.Business.SelectionTool.Model
             
         }
 
-        public static IEnumerable<Project> GetProjects(ISolutionGraph graph, Project project)
+        public static IEnumerable<Project> GetProjects(this ISolutionGraph graph, Project project)
         {
             if (graph == null)
             {

@@ -232,6 +232,10 @@ namespace Cyravex.Business.SelectionTool.Model
         {
             return new Network.Network(networkType);
         }
+        public static NetworkLevel CreateNetworkLevel(string name, int index, int position)
+        {
+            return new NetworkLevel(name, index, position);
+        }
         public static NetworkInterface CreateNetworkInterface(string name, string networkType, int? positionInArticle, bool isVirtual)
         {
             return new NetworkInterface(name, networkType, positionInArticle, isVirtual);

@@ -545,7 +545,7 @@ namespace Cyravex.Business.SelectionTool.Services
             }
 
             singleDeviceType = false;
-            var deviceTypeIds = ProductService.GetDeviceTypeIds(deviceFamily, EditionsFilterMode.EditionsValid).ToList();
+            var deviceTypeIds = ProductService.GetDeviceTypeIds(deviceFamily, EditionsFilterMode.Use).ToList();
             if (!deviceTypeIds.Any<string>() || IsSpecialDeviceFamily(deviceFamily))
             {
                 if ("IndustrialControls" == currentDeviceFamily.Name)
@@ -569,7 +569,7 @@ namespace Cyravex.Business.SelectionTool.Services
                 var hideInAssistent = ProductService.GetArticlePropertyValue(id, "HideInAssistent");
                 // A device type without the hide property is kept.
                 if (null == hideInAssistent || !hideInAssistent.AsBool())
-                    articleIds.Add(ProductService.GetArticlesForDeviceType(id, true, EditionsFilterMode.EditionsValid, true));
+                    articleIds.AddRange(ProductService.GetArticlesForDeviceType(id, true, EditionsFilterMode.Use, true));
             }
 
             return articleIds;

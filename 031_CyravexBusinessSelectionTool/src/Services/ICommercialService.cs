@@ -120,7 +120,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <summary>
         /// Reports progress of commercial work.
         /// </summary>
-        event Action<CommercialChangedEventArgs> ProgessChanged;
+        event Action<CommercialChangedEventArgs> ProgressChanged;
 
         /// <summary>
         /// Returns URL to cart in Mall for given OrderItems, returns empty string if mall is not connected when function is called.

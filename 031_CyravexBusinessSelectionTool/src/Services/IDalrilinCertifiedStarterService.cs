@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections.Generic;
-using Cyravex.Linq.QBuilder;
 using System.Collections.Generic;
 
 namespace Cyravex.Business.SelectionTool.Services

@@ -1,10 +1,8 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
-using Cyravex.Business.SelectionTool.Model.Workflow.Identract;
 using Cyravex.Business.Services;
 using Cyravex.Business.ValueObjects;
-using Cyravex.Graph.Annotations;
 using Cyravex.PropertyGrid;
 using Cyravex.Shared.Units;
 using Cyravex.Xml;
@@ -83,7 +81,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// Gets all mlfbs.
         /// </summary>
         /// <returns>Returns all mlfb</returns>
-        IEnumerable<string> GetAllMlfb(EditionsFilterMode editionsFilterMode);
+        IEnumerable<string> GetAllMlfb(EditionsFilterMode editionsFilterMode = EditionsFilterMode.None);
 
         /// <summary>
         /// Gets all article group members for the given deviceType that belongs to all given by groupNames.
@@ -190,7 +188,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="editionsFilterMode"></param>
         /// <param name="reorderSiplus">if set to <c>true</c> [reorder siplus].</param>
         /// <returns></returns>
-        IEnumerable<string> GetArticlesForDeviceType(string deviceTypeId, bool onlyArticlesForDeviceCreation, EditionsFilterMode editionsFilterMode, bool reorderSiplus = false);
+        IEnumerable<string> GetArticlesForDeviceType(string deviceTypeId, bool onlyArticlesForDeviceCreation = false, EditionsFilterMode editionsFilterMode = EditionsFilterMode.None, bool reorderSiplus = false);
 
         /// <summary>
         /// Gets the article text.
@@ -394,7 +392,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="deviceFamily">The device family.</param>
         /// <param name="editionsFilterMode"></param>
         /// <returns></returns>
-        IEnumerable<string> GetDeviceTypeIds(DeviceFamily deviceFamily, EditionsFilterMode editionsFilterMode);
+        IEnumerable<string> GetDeviceTypeIds(DeviceFamily deviceFamily, EditionsFilterMode editionsFilterMode = EditionsFilterMode.None);
 
         /// <summary>
         /// Gets the device type ids for article.
@@ -402,7 +400,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="mlfb">The MLFB.</param>
         /// <param name="editionsFilterMode">The editions filter mode.</param>
         /// <returns></returns>
-        IEnumerable<string> GetDeviceTypeIdsForArticle(string mlfb, EditionsFilterMode editionsFilterMode);
+        IEnumerable<string> GetDeviceTypeIdsForArticle(string mlfb, EditionsFilterMode editionsFilterMode = EditionsFilterMode.None);
 
         /// <summary>
         /// Gets the type of the device text.
@@ -715,7 +713,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         /// <param name="productGroupId">The product group identifier.</param>
         /// <returns></returns>
-        IEnumerable<TechnicalStructureObject> GetTechnicalStructure(string productGroupId);
+        IEnumerable<ITechnicalStructureObject> GetTechnicalStructure(string productGroupId);
 
         /// <summary>
         /// Gets the technical text.

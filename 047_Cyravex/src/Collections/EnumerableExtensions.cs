@@ -19,6 +19,23 @@ namespace Cyravex.Collections
         }
 
         /// <summary>
+        /// The items and, level by level, their descendants as given by <paramref name="children" /> (breadth first).
+        /// </summary>
+        public static IEnumerable<T> BreadthFlatten<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> children)
+        {
+            var queue = new Queue<T>(source);
+            while (queue.Count > 0)
+            {
+                var item = queue.Dequeue();
+                yield return item;
+                foreach (var child in children(item) ?? Enumerable.Empty<T>())
+                {
+                    queue.Enqueue(child);
+                }
+            }
+        }
+
+        /// <summary>
         /// Runs <paramref name="action" /> on each item of the sequence, in order.
         /// </summary>
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)

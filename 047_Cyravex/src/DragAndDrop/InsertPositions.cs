@@ -10,5 +10,13 @@ namespace Cyravex.DragAndDrop
         Left,
         Bottom,
         Right,
+
+        // positions in a sequence (navigation tree, lists) and the not-yet-known position
+        Before,
+        After,
+        First,
+        Last,
+        None,
+        Undefined,
     }
 }

@@ -21,5 +21,9 @@ namespace Cyravex.Graph
         protected Node(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
+
+        public Node(Runtime.Serialization.IDeserializationContext context) : base(context)
+        {
+        }
     }
 }

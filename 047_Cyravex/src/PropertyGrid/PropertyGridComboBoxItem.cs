@@ -7,7 +7,7 @@ namespace Cyravex.PropertyGrid
     /// <summary>
     /// The factory also creates this type for "ListBox" entries.
     /// </summary>
-    public partial class PropertyGridComboBoxItem : PropertyGridItem
+    public partial class PropertyGridComboBoxItem : PropertyGridItemMultiValue
     {
         public const string ValuePossibleValues = "PossibleValues";
 
@@ -28,10 +28,6 @@ namespace Cyravex.PropertyGrid
             this.PossibleValues = possibleValues.Select(p => new PossibleValueItem(p.Key, p.Value));
         }
 
-        /// <summary>
-        /// Set the Possible Values for ComboBox.
-        /// </summary>
-        public IEnumerable<PossibleValueItem> PossibleValues { get; set; }
-
+        // PossibleValues: see PropertyGridItemMultiValue.
     }
 }

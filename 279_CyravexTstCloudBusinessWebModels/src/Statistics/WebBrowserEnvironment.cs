@@ -1,4 +1,3 @@
-using Cyravex.Business.MallBase;
 using System;
 using System.Diagnostics;
 using System.Runtime.Serialization;

@@ -124,23 +124,8 @@ public static class SolutionGraphExtensions
         }
     }
 
-    public static IEnumerable<T> GetChildren<T>(this ISolutionGraph graph, Identifiable parent, bool excludeOrderOnly = false)
-        where T : Identifiable
-    {
-        ArgumentNullException.ThrowIfNull(parent);
-        // Returns all descendants, not only direct children, in breadth-first order.
-        return Search<IGraph, INode, IEdge>.BreadthFirst.OutgoingNodes(graph, parent)
-                           .OfType<T>()
-                           .Where(node => !IsExcludedByOrderOnly(excludeOrderOnly, node));
-    }
-    
-    public static IEnumerable<T> GetDirectChildren<T>(this ISolutionGraph graph, Identifiable parent, bool excludeOrderOnly = false)
-        where T : Identifiable
-    {
-        ArgumentNullException.ThrowIfNull(parent);
-        return graph.GetNodesFromOutgoingEdges<T>(parent)
-            .Where(node => !IsExcludedByOrderOnly(excludeOrderOnly, node));
-    }
+    // GetChildren<T> and GetDirectChildren<T> stood here as well; the ones in
+    // SolutionGraphExtension (Model namespace) are built, since both are reached together.
 
     private static bool IsExcludedByOrderOnly(bool excludeOrderOnly, IGraphElement identifiable)
     {

@@ -7,7 +7,7 @@ using Cyravex.Graph;
 
 namespace Cyravex.Business.SelectionTool.Model.Helper
 {
-    public class ArticleContainerHelper
+    public static class ArticleContainerHelper
     {
         /// <summary>
         /// Attaches each article to the container with one edge. The container is added to the
@@ -165,7 +165,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
             return slotArticleContainer;
         }
 
-        public static IEnumerable<T> GetArticles<T>(ISolutionGraph graph, ArticleContainer articleContainer,
+        public static IEnumerable<T> GetArticles<T>(this ISolutionGraph graph, ArticleContainer articleContainer,
             bool excludeOrderOnly = false)
             where T : Article
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.DataAccess.QuadaTo;
 
 namespace Cyravex.Business.SelectionTool.Model.Helper
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Text;
-using Cyravex.Utilities;
 
 namespace Cyravex.Business.SelectionTool.Model.Helper
 {
@@ -151,7 +150,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
             return solutionGraph.GetIdentifiables<ConfigurationOptionContainer>().Single();
         }
 
-        public static IEnumerable<ConfigurationOptionContainer> GetConfigurationOptionContainers(ISolutionGraph solutionGraph, Solution solution)
+        public static IEnumerable<ConfigurationOptionContainer> GetConfigurationOptionContainers(this ISolutionGraph solutionGraph, Solution solution)
         {
             return solutionGraph.GetDirectChildren<ConfigurationOptionContainer>(solution);
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
-using Cyravex.Utilities;
 
 namespace Cyravex.Business.SelectionTool.Model.Helper
 {
@@ -39,7 +38,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
             // A null connection reaches graph.Exists without an argument check.
             if (graph.Exists(connection))
             {
-                throw new SolutionGraphException("connection (ID:" + ((Identifiable)connection).Id + ") exists");
+                throw new SolutionGraphException("connection (ID:" + connection.Id + ") exists");
             }
             // Source and target must be set before AddEdge, which needs both ends.
             connection.Source = source;

@@ -9,7 +9,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
         {
           // Reads a product property as a culture-neutral string; when the property is missing the
           // result is null, so both contactor checks below return false.
-          return  productService.GetPropertyValueById(mlfb, "PMD_ABJ175_001_000")?.AsString(cultureInfo: null);
+          return  productService.GetPropertyValueById(mlfb, "PMD_ABJ175_001_000")?.AsString(culture: null);
         }
         public static bool IsCouplingContactor(IProductService productService, string mlfb)
         {

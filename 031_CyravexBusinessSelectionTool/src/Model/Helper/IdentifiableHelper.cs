@@ -37,7 +37,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
     /// Direct children only; with no item given, the solution root is used. Unlike the recursive
     /// variant, this checks graph for null up front.
     /// </summary>
-    public static System.Collections.Generic.IEnumerable<ArticleContainer> GetArticleContainers (ISolutionGraph graph,
+    public static System.Collections.Generic.IEnumerable<ArticleContainer> GetArticleContainers (this ISolutionGraph graph,
       Identifiable identifiable = null)
     {
       if (graph == null)

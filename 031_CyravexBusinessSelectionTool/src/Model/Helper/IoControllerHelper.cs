@@ -128,7 +128,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
         }
 
         public static IEnumerable<Connection> GetConnections(ISolutionGraph graph, Network network) {
-            var iOConnections = ConnectionHelper.GetConnections(graph, DeviceTypes.ConnectionType.IoDevice);
+            var iOConnections = ConnectionHelper.GetConnections(graph, ConnectionTypes.IoDevice);
             var networkInterfaces = NetworkHelper.GetNetworkInterfaces(graph, network);
             var networkInterfacesHashSet = new HashSet<NetworkInterface>(networkInterfaces);
 
@@ -194,7 +194,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                     graph,
                     device,
                     productService,
-                    new List<string> { DeviceTypes.Network.Profinet },
+                    new List<string> { NetworkTypes.Profinet },
                     false)
                 .ToList();
 
@@ -216,7 +216,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                 var nics = tuple.Item1
                     .GetNetworkInterfacesDirect(graph)
                     .ToList();
-                nics = nics.Where(ni => ni.NetworkType == DeviceTypes.Network.Profinet)
+                nics = nics.Where(ni => ni.NetworkType == NetworkTypes.Profinet)
                     .ToList();
 
                 // Interfaces attached directly to the article win over nested ones. Among several,
@@ -232,7 +232,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                 nics = tuple.Item1
                     .GetNetworkInterfaces(graph)
                     .ToList();
-                nics = nics.Where(ni => ni.NetworkType == DeviceTypes.Network.Profinet)
+                nics = nics.Where(ni => ni.NetworkType == NetworkTypes.Profinet)
                     .ToList();
 
                 var networkInterfaceTuples = new List<Tuple<NetworkInterface, Article, int>>();
@@ -281,7 +281,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
             return
                 device.GetNetworkInterfaces(graph)
                     .SelectMany(ni => ConnectionHelper.GetDirectOutgoingConnections(graph, ni, null))
-                    .Where(c => DeviceTypes.ConnectionType.IoDevice == c.ConnectionType)
+                    .Where(c => ConnectionTypes.IoDevice == c.ConnectionType)
                     .Select(c => graph.GetParent<Device>(c.Target))
                     .FirstOrDefault();
         }
@@ -363,8 +363,8 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                 return false;
             }
 
-            var isAlwaysIoDevice = productService.IsMemberOfArticleGroup(article.Mlfb, DeviceTypes.ArticleGroup.Interfacemodule);
-            var isCpu = productService.IsMemberOfArticleGroup(article.Mlfb, DeviceTypes.ArticleGroup.Cpu);
+            var isAlwaysIoDevice = productService.IsMemberOfArticleGroup(article.Mlfb, ArticleProperties.Values.ArticleGroup.Interfacemodule);
+            var isCpu = productService.IsMemberOfArticleGroup(article.Mlfb, ArticleProperties.Values.ArticleGroup.CPU);
 
             return isAlwaysIoDevice && !isCpu;
         }
@@ -386,7 +386,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
 
             // if network is from type Profinet this device is IO-Controller if at least one IO-Device is attached
             var incomingConnections =
-                ConnectionHelper.GetDirectIncomingConnections(graph, firstPnIf, c => DeviceTypes.ConnectionType.IoDevice == c.ConnectionType).ToList();
+                ConnectionHelper.GetDirectIncomingConnections(graph, firstPnIf, c => ConnectionTypes.IoDevice == c.ConnectionType).ToList();
             // The device counts as a controller only with at least one incoming IoDevice
             // connection, and only when every such connection targets this same interface. An
             // empty list yields false.
@@ -414,7 +414,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                 return false;
             }
 
-            var value = firstPnIf.GetKeyValueAsBoolean(PropertyKey.IsIoDevice);
+            var value = firstPnIf.GetKeyValueAsBoolean(GraphProperties.NetworkInterface.IsIoDevice);
             var canBeIoDevice = CanBeIoDevice(graph, productService, device, firstPnIf);
 
             var isAlwaysIoDevice = IsAlwaysIoDevice(graph, productService, device);
@@ -448,7 +448,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                 return true;
             }
             else {
-                return DeviceTypes.IoSystems.SitopPsu8600 == device.DeviceTypeId;
+                return DeviceTypes.PowerSupplies.SitopPsu8600 == device.DeviceTypeId;
             }
         }
 
@@ -458,15 +458,15 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
             // Only a Profinet interface on an Ethernet network that takes part in at least one
             // IoDevice connection, on either end, qualifies. The casts throw if a connection end
             // is not a NetworkInterface.
-            if (logicalConnection.Network.NetworkType != DeviceTypes.Network.Ethernet) {
+            if (logicalConnection.Network.NetworkType != NetworkTypes.Ethernet) {
                 return false;
             }
 
-            if (logicalConnection.NetworkInterface.NetworkType != DeviceTypes.Network.Profinet) {
+            if (logicalConnection.NetworkInterface.NetworkType != NetworkTypes.Profinet) {
                 return false;
             }
 
-            return ConnectionHelper.GetConnections(graph, DeviceTypes.ConnectionType.IoDevice)
+            return ConnectionHelper.GetConnections(graph, ConnectionTypes.IoDevice)
                 .Any(connection => ((NetworkInterface)connection.Source == logicalConnection.NetworkInterface)
                     || ((NetworkInterface)connection.Target == logicalConnection.NetworkInterface));
         }
@@ -500,7 +500,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
 
             // there must be at most one connection
             var outgoingConnections = ConnectionHelper.GetDirectOutgoingConnections(graph, ioDeviceNetInterface, connect => {
-                return DeviceTypes.ConnectionType.IoDevice == connect.ConnectionType;
+                return ConnectionTypes.IoDevice == connect.ConnectionType;
             }).ToList();
 
             // An IO-Device's Profinet interface may carry at most one outgoing IoDevice
@@ -526,7 +526,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
 
                 // create new connection
                 connection = SolutionFactory.CreateConnection();
-                connection.ConnectionType = DeviceTypes.ConnectionType.IoDevice;
+                connection.ConnectionType = ConnectionTypes.IoDevice;
                 ConnectionHelper.Add(graph, connection, ioDeviceNetInterface, newControllerNetInterface);
                 return;
             }
@@ -570,11 +570,11 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
 
             // Writing is skipped when the stored flag already matches. Whether GetKeyValueAsBool
             // treats a missing key as false is decided by that extension.
-            if (firstPnIf.GetKeyValueAsBool(PropertyKey.IsIoDevice) == value) {
+            if (firstPnIf.GetKeyValueAsBool(GraphProperties.NetworkInterface.IsIoDevice) == value) {
                 return;
             }
 
-            firstPnIf[PropertyKey.IsIoDevice] = value;
+            firstPnIf[GraphProperties.NetworkInterface.IsIoDevice] = value;
         }
     }
 }

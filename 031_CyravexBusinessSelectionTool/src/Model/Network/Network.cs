@@ -43,20 +43,20 @@ namespace Cyravex.Business.SelectionTool.Model.Network
 		/// </summary>
 		public double? NetworkingPositionY
 		{
-			get { return GetKeyValueAsDouble("NetworkingPositionY"); }
+			get { return this.GetKeyValueAsDouble("NetworkingPositionY"); }
 			set { this["NetworkingPositionY"] = value; }
 		}
 
 		public int? NetworkingPositionZ
 		{
-			get { return GetKeyValueAsInt("NetworkingPositionZ"); }
+			get { return this.GetKeyValueAsInt("NetworkingPositionZ"); }
 			set { this["NetworkingPositionZ"] = value; }
 		}
 
 		public bool NetworkingVisibility
 		{
 			// A missing key reads as false, though the constructor sets true.
-			get { return GetKeyValueAsBoolean("NetworkingVisibility") ?? false; }
+			get { return this.GetKeyValueAsBoolean("NetworkingVisibility") ?? false; }
 			set { this["NetworkingVisibility"] = value; }
 		}
 

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
-using Cyravex.Business.SelectionTool.Exceptions;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
-using Cyravex.Extensions;
-using Cyravex.Globalization;
+using Cyravex.Annotations;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Net;
@@ -236,7 +234,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             {
                 throw new ArgumentNullException(nameof(target));
             }
-            if (!graph.ExistsIdentifiable(source))
+            if (!graph.ExistsIdentifiable(source as Identifiable))
             {
                 throw new SolutionGraphException("connector does not exist");
             }
@@ -509,7 +507,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                 .Select(nInterface => GetArticleForNetworkInterface(graph, nInterface)).Distinct().ToList();
         }
 
-        public static IEnumerable<Device> GetConnectedDevices(ISolutionGraph graph, Network network)
+        public static IEnumerable<Device> GetConnectedDevices(this ISolutionGraph graph, Network network)
         {
             return Search<IGraph, INode, IEdge>.BreathFirst.IncomingNodes(graph, network).OfType<Device>();
         }
@@ -611,7 +609,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return result;
         }
 
-        public static LogicalConnection GetLogicalConnection(ISolutionGraph solutionGraph,
+        public static LogicalConnection GetLogicalConnection(this ISolutionGraph solutionGraph,
             NetworkInterface networkInterface)
         {
             return solutionGraph.GetOutgoingEdges(networkInterface)
@@ -703,7 +701,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return connectors.Where(tuple => tuple.Item1 != connector).ToList();
         }
 
-        public static Network GetNetwork(ISolutionGraph graph,
+        public static Network GetNetwork(this ISolutionGraph graph,
             [NotNull] NetworkInterface networkInterface)
         {
             if (graph == null)

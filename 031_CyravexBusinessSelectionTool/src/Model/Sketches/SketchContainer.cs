@@ -4,8 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Cyravex.Attributes;
 using Cyravex.Graph;
-using Cyravex.Shared.Visualization.Cameras.Types;
-using Cyravex.Shared.Visualization.Grid;
 
 namespace Cyravex.Business.SelectionTool.Model.Sketches
 {

@@ -157,7 +157,7 @@ namespace Cyravex.Business.SelectionTool.Model.Sketches
                 return true;
             }
 
-            var candidates = ServiceLocator.Current.GetInstance<IProductService>().GetArticleGroupMembers(null, EditionsFilterMode.IsMember, target.RackForm);
+            var candidates = ServiceLocator.Current.GetInstance<IProductService>().GetArticleGroupMembers(null, EditionsFilterMode.None, target.RackForm);
             return candidates.Contains(deviceType);
         }
 

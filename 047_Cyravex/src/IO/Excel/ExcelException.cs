@@ -8,5 +8,9 @@ namespace Cyravex.IO.Excel
         public ExcelException(string message) : base(message)
         {
         }
+
+        public ExcelException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
     }
 }

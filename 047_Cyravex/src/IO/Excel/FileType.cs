@@ -8,5 +8,9 @@ namespace Cyravex.IO.Excel
         Csv,
         Excel,
         ExcelStream,
+
+        // the names the excel file reader and writer use
+        CSV = Csv,
+        Stream = ExcelStream,
     }
 }

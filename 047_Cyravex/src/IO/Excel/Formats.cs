@@ -7,5 +7,8 @@ namespace Cyravex.IO.Excel
         /// </summary>
         DataTable,
         TwoDimensionArray,
+
+        // the name the excel file reader uses
+        TwoDimensionalArray = TwoDimensionArray,
     }
 }

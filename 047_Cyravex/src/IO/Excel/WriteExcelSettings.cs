@@ -6,7 +6,7 @@ using Cyravex.IO.Excel.Styles;
 
 namespace Cyravex.IO.Excel
 {
-    public class WriteExcelSettings
+    public partial class WriteExcelSettings
     {
         public WriteExcelSettings(FileType targetType, DataSet dataToWrite)
         {

@@ -11,5 +11,10 @@ namespace Cyravex.IO.Zip
         AddAndReplace,
         AddAndNoReplace,
         OnlyReplace,
+
+        // the names the zip service uses
+        All = AddAndReplace,
+        Add = AddAndNoReplace,
+        Update = OnlyReplace,
     }
 }

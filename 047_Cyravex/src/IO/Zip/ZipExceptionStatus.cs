@@ -10,5 +10,8 @@ namespace Cyravex.IO.Zip
         /// </summary>
         ExistingFile,
         ExistingFolder,
+
+        // an entry of an update is already in the archive
+        Update,
     }
 }
