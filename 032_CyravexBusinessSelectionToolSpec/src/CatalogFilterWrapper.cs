@@ -32,7 +32,7 @@ namespace Cyravex.Business.SelectionTool.Specific
         {
             // The device itself is the catalog root; its catalog position decides which branch the
             // filtering starts from.
-            var root = new CatalogItem(_device.DeviceTypeId, "")
+            var root = new CatalogItem(_device.DeviceTypeId, "", null, null, null)
             {
                 Source = _device.ProductType,
             };

@@ -160,7 +160,7 @@ namespace Cyravex.Business.ProductDefinition.Debugging
             }
 
             // Any level other than Family is shown as "Type".
-            debugInfo.AddPropertyWithValue("DefinedIn", deliveryElement.DefinedIn == ElementDefinitionLevels.Family ? "Family" : "Type");
+            debugInfo.AddPropertyWithValue("DefinedIn", deliveryElement.DefinedIn == ProductLevels.ProductFamily ? "Family" : "Type");
             debugInfo.AddPropertyWithValue("Delivery", deliveryElement.Delivery.ToString());
 
             if (deliveryElement is Option option)
@@ -180,7 +180,7 @@ namespace Cyravex.Business.ProductDefinition.Debugging
             // Passes null to GetOrderedArticles; the result is copied to a list so it is
             // enumerated only once.
             var orderedArticlesForCountCalculation =
-                productDefinitionGraph.GetOrderedArticles(null).ToList();
+                productDefinitionGraph.GetOrderedArticles().ToList();
 
             foreach (var article in allArticles)
             {
@@ -235,7 +235,7 @@ namespace Cyravex.Business.ProductDefinition.Debugging
             debugInfo.AddPropertyWithValue("Mlfb", article.Mlfb);
             debugInfo.AddPropertyWithValue("ArticleType", article.ArticleType.ToString());
             // Uses the same Family-or-Type rule as AddCommonProperties.
-            debugInfo.AddPropertyWithValue("DefinedIn", article.DefinedIn == ElementDefinitionLevels.Family ? "Family" : "Type");
+            debugInfo.AddPropertyWithValue("DefinedIn", article.DefinedIn == ProductLevels.ProductFamily ? "Family" : "Type");
             debugInfo.AddPropertyWithValue("Delivery", article.Delivery.ToString());
 
             return debugInfo;

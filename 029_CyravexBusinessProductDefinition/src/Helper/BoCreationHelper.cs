@@ -168,7 +168,7 @@ public static class BoCreationHelper
          SetValue(property, rObject, value);
       }
 
-      IReadOnlyDictionary<string, object> propertyDictionary = graphElement.GetPropertyDictionary();
+      IDictionary<string, object> propertyDictionary = graphElement.GetPropertyDictionary();
 
       // If rObject is a container write all properties back
       if (rObject is KeyValueContainer<string, object> container)

@@ -269,7 +269,7 @@ public static class ConditionedActionHelper
         return false;
     }
 
-    public static bool LooksDangerous(ConditionExpression expression, IProductDefinitionGraph graph)
+    public static bool LooksDangerous(this ConditionExpression expression, IProductDefinitionGraph graph)
     {
         List<Operand> operands = graph.GetOperands(expression).ToList();
         Operand? operand1 = operands.FirstOrDefault(op => op.Position == OperandPositions.Left);

@@ -143,7 +143,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
                     var containerPath = TemplateCopyLookup(countAssociation.Source, maps);
                     // Count associations are edges, so the path runs from the container up to the
                     // parent Group, using the Name value or the position when no id is available.
-                    var path = pfactory.CreateEdgePathToParent<Group>(graph.Graph, countAssociation, containerPath, useId: true, usePositionAsAlternative: true, alternativeIdValueKey: Name);
+                    var path = pfactory.CreateEdgePathToParent<Group>(graph.Graph, countAssociation, containerPath, true, true, Name);
 
                     var gpvContent = new ScalarTypeDictionary<string, object>
                     {
@@ -205,11 +205,11 @@ namespace Cyravex.Business.ProductDefinition.Helper
             selectedObjects.AddRange(optionNumbers.Select(option => new KeyValuePair<GraphElement, IEnumerable<GraphElement>>(option, null)));
             // In ActiveSelections mode any stored user value counts; otherwise a non-empty user
             // text counts even when it equals the default.
-            var optionTexts = selectMode == GraphPathValuesSelectMode.ActiveSelections
+            var optionTexts = selectMode == GraphPathValuesSelectMode.UseHasUserValue
                                   ? graph.GetInputElements<OptionText>().Where(o => o.HasUserValue)
                                   : graph.GetInputElements<OptionText>().Where(o => !string.IsNullOrEmpty(o.UserValue));
             selectedObjects.AddRange(optionTexts.Select(option => new KeyValuePair<GraphElement, IEnumerable<GraphElement>>(option, null)));
-            var optionStubGraphics = selectMode == GraphPathValuesSelectMode.ActiveSelections
+            var optionStubGraphics = selectMode == GraphPathValuesSelectMode.UseHasUserValue
                 ? graph.GetInputElements<OptionStubGraphic>().Where(o => o.HasUserValue)
                 : graph.GetInputElements<OptionStubGraphic>().Where(o => !string.IsNullOrEmpty(o.UserValue));
             selectedObjects.AddRange(optionStubGraphics.Select(option => new KeyValuePair<GraphElement, IEnumerable<GraphElement>>(option, null)));
@@ -256,7 +256,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
         /// </returns>
         private static bool HasUserSelection(OptionNumber o, GraphPathValuesSelectMode selectMode)
         {
-            if (selectMode == GraphPathValuesSelectMode.ActiveSelections)
+            if (selectMode == GraphPathValuesSelectMode.UseHasUserValue)
                 return o.HasUserValue;
             // A number equal to its default is not recorded. For example, user value "5" with
             // default 5.0 is skipped, while "5.5" is kept. A text that is not an invariant-culture
@@ -274,7 +274,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
         /// </returns>
         private static bool HasUserSelection(OptionBool o, GraphPathValuesSelectMode selectMode)
         {
-            if (selectMode == GraphPathValuesSelectMode.ActiveSelections)
+            if (selectMode == GraphPathValuesSelectMode.UseHasUserValue)
                 return o.HasUserValue;
             if (string.IsNullOrEmpty(o.UserValue))
                 return false;

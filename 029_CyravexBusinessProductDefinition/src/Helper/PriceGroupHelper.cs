@@ -4,6 +4,7 @@ using System.Linq;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.Prices;
+using Cyravex.Graph;
 using Cyravex.XGraph;
 
 namespace Cyravex.Business.ProductDefinition.Helper
@@ -53,11 +54,11 @@ namespace Cyravex.Business.ProductDefinition.Helper
         {
             // Groups hanging off the product definition are the available ones, not an assignment,
             // so asking for its group would be misleading.
-            if (deliveryElement == graph.GetProductDefinition())
+            if ((object)deliveryElement == graph.GetProductDefinition())
                 throw new ArgumentException("Method not valid for nodes of type ProductDefinitionElement");
             // Only association edges count; if several groups are linked, the first is returned,
             // and null when none is.
-            return graph.GetNodesFromOutgoingEdges<PriceGroup>(deliveryElement, AggregationType.Association).FirstOrDefault();
+            return graph.GetNodesFromOutgoingEdges<PriceGroup>(deliveryElement, AggregationType.Shared).FirstOrDefault();
         }
 
         /// <summary>

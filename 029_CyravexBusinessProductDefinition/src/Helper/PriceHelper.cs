@@ -77,7 +77,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
 				// zero.
 				if (elementprice == null)
 				{ continue; }
-				if (@operator.Operation == PriceOperation.Add)
+				if (@operator.Operation == PriceOperation.AddPrice)
 				{
 					price += elementprice.PriceCents;
 				} 

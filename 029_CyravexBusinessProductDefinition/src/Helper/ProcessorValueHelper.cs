@@ -172,7 +172,7 @@ public static class ProcessorValueHelper
     }
 
     public static void SetBusinessObjectValue(IProductDefinitionGraph graph, IGraphElement businessObject,
-        string propertyName, object newValue, bool changedByUser)
+        string propertyName, object newValue, bool changedByUser = false)
     {
         switch (businessObject)
         {
@@ -359,7 +359,7 @@ public static class ProcessorValueHelper
         foreach (var childGroup in childGroupsOfTypeGroup)
         {
             childGroups.Add(childGroup);
-            childGroups.Add(productDefinitionGraph.GetGroupsRecursive(childGroup));
+            childGroups.AddRange(productDefinitionGraph.GetGroupsRecursive(childGroup));
         }
 
         foreach (var childGroup in childGroups)
@@ -414,7 +414,7 @@ public static class ProcessorValueHelper
 
         foreach (var listOptionValue in OptionValues)
         {
-            if (valueAsString != null)
+            if (valueAsString is not null)
             {
                 if (listOptionValue is OptionListValue)
                 {

@@ -34,7 +34,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
       // Takes the source of the first incoming composition edge; First throws when there is none,
       // so a root element passed here fails instead of returning null.
       return currentElement.Edges.First(ed =>
-          ed.Aggregation == AggregationType.composition &&
+          ed.Aggregation == AggregationType.Composition &&
           ed.Target == currentElement)
         .Source as InputElement;
     }
@@ -153,7 +153,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
           // Clearing the resolver stops the reader from fetching external entities or DTDs named
           // in the file.
           textReader.XmlResolver = null;
-          return XGraphXmlSerializer.Deserialize(textReader, (AbstractGraphFactory) new ProductDefinitionGraphFactory(graphType));
+          return XGraphXmlSerializer.Deserialize(textReader, (Cyravex.XGraph.AbstractGraphFactory) new ProductDefinitionGraphFactory(graphType));
         }
       }
     }
@@ -171,7 +171,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
         levelForPredicate = ProductLevels.ProductType;
       // Nodes and edges defined at a different level than the predicate level are handed to the
       // merge as a separate set from those defined at that level.
-      MergeTool.Merge(productDefinitionGraph, newProductDefinitionGraph, MergeTool.MergeAction.Update, n => n is InputElement && (n as InputElement).DefinedIn != levelForPredicate, e => (e as IdentifiableAssociation).DefinedIn != levelForPredicate);
+      MergeTool.Merge(productDefinitionGraph, newProductDefinitionGraph, MergeTool.MergeAction.ReplaceLeftToRight, n => n is InputElement && (n as InputElement).DefinedIn != levelForPredicate, e => (e as IdentifiableAssociation).DefinedIn != levelForPredicate);
       // The merged content of the new graph replaces the contents of the target graph.
       XGraphHelper.Replace(newProductDefinitionGraph, productDefinitionGraph);
     }    
@@ -348,7 +348,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
       {
         // A product type is kept while an Operand association points at it, or when it is a
         // mapping type.
-        if (!productDefinitionGraph.GetIncomingAssociations<Operand>(productType, AggregationType.association).Any() && !productType.IsMapping)
+        if (!productDefinitionGraph.GetIncomingAssociations<Operand>(productType, AggregationType.Shared).Any() && !productType.IsMapping)
           productDefinitionGraph.RemoveNode(productType);
       }
     }
@@ -365,11 +365,11 @@ namespace Cyravex.Business.ProductDefinition.Helper
       {
         // Lazy query; evaluated only when the composition check fails.
         IEnumerable<IdentifiableAssociation> associations = 
-          inputElement.GetIncomingEdges(AggregationType.association)
+          inputElement.GetIncomingEdges(AggregationType.Shared)
                       .OfType<IdentifiableAssociation>()
                       .Where(edge => edge.DefinedIn == ProductLevels.ProductType || edge.DefinedIn == ProductLevels.ProductFamily);
         bool hasCompositionInProductType =
-          inputElement.GetIncomingEdges(AggregationType.composition)
+          inputElement.GetIncomingEdges(AggregationType.Composition)
                       .OfType<IdentifiableAssociation>()
                       .Any(edge => edge.DefinedIn == ProductLevels.ProductType);
         // An article is kept when a product type composes it or any product type or family

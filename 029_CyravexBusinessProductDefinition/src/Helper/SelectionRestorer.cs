@@ -51,7 +51,7 @@ public class SelectionRestorer
 
     private static IEnumerable<ArticleOptionValue> GetArticleOptionValues(IXNode article)
     {
-        return article.GetIncomingEdges(AggregationType.Or)
+        return article.GetIncomingEdges(AggregationType.Shared)
                       .Select(edge => edge.Source)
                       .OfType<ArticleOptionValue>();
     }
@@ -78,7 +78,7 @@ public class SelectionRestorer
         if (article is null) return 0;
 
         var articleOptionValueCount=
-        article.GetIncomingEdges(AggregationType.Or)
+        article.GetIncomingEdges(AggregationType.Shared)
                .Count(edge =>
                       {
                           return edge.Source is ArticleOptionValue;
@@ -91,13 +91,13 @@ public class SelectionRestorer
 
     private static bool IsReferenced(InputElement inputElement)
     {
-        var operands = inputElement.GetIncomingEdges(AggregationType.Or).OfType<Operand>();
+        var operands = inputElement.GetIncomingEdges(AggregationType.Shared).OfType<Operand>();
         return operands.Any();
     }
 
     private void MakeContainingGroupsVisible(IXNode node)
     {
-        var containingGroups = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(_productDefinitionGraph, node, AggregationType.Xor)
+        var containingGroups = Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(_productDefinitionGraph, node, AggregationType.Composition)
                                      .OfType<Group>();
         foreach (var group in containingGroups)
         {
@@ -179,9 +179,9 @@ public class SelectionRestorer
 
             // Enclosing groups are found by walking Xor incoming edges breadth-first; without this
             // a visible group could sit inside a hidden parent.
-            var containingGroups = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(_productDefinitionGraph,
+            var containingGroups = Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(_productDefinitionGraph,
                                                                     restoreGroup,
-                                                                    AggregationType.Xor)
+                                                                    AggregationType.Composition)
                                         .OfType<Group>();
             foreach (var group in containingGroups)
             {

@@ -54,7 +54,7 @@ public static class SlotTypeHelper
 
 	public static IEnumerable<SlotType> GetSlotTypes(IProductDefinitionGraph graph, Model.Article.Article article)
 	{
-		if (article.ArticleType == ArticleType.Accessory)
+		if (article.ArticleType == ArticleTypes.A)
 		{
 			// Accessories take the slots named by every accessory-matrix mapping whose regex
 			// matches the order number, with duplicates removed.
@@ -108,7 +108,7 @@ public static class SlotTypeHelper
 		var slotId = slot;
 		foreach (var moduleMapping in moduleMappings.ToList())
 		{
-			var attachedAccessoryMappings = graph.GetAttachedAccessoryMappings(moduleMapping);
+			var attachedAccessoryMappings = graph.GetAttachedAccessoryMappings(moduleMapping, null);
 			foreach (var attachedAccessoryMapping in attachedAccessoryMappings)
 			{
 				if (accessoryMappings.Contains(attachedAccessoryMapping))
@@ -129,7 +129,7 @@ public static class SlotTypeHelper
 	{
 		var article = articleOptionValue.Edges.Select(e => e.Target).OfType<Model.Article.Article>().First();
 
-		if (article.ArticleType != ArticleType.Accessory)
+		if (article.ArticleType != ArticleTypes.A)
 		{
 			return false;
 		}

@@ -5,7 +5,6 @@ using Cyravex.Business.ProductDefinition.Model.Article;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.Ipc;
 using Cyravex.Business.ProductDefinition.Model.Structure;
-using Cyravex.Business.ProductDefinition.Model.XClasses;
 using Cyravex.Graph;
 using Cyravex.XGraph;
 
@@ -149,7 +148,7 @@ public static class TranslatableTextHelper
             .FirstOrDefault(translation => translation.LanguageCode == "en");
 
     private static IEnumerable<TranslatedTextElement> GetTranslations(InputElement inputElement, string textProperty) =>
-        inputElement.GetOutgoingEdges(AggregationType.Content).Select(edge => edge.Target)
+        inputElement.GetOutgoingEdges(AggregationType.Composition).Select(edge => edge.Target)
             .OfType<TranslatedTextElement>().Where(tte => tte.TextProperty == textProperty);
 
     /// <summary>
@@ -157,7 +156,7 @@ public static class TranslatableTextHelper
     /// by property.
     /// </summary>
     public static TranslatedTextElement? GetEnglishTranslation(InputElement inputElement) =>
-        inputElement.GetOutgoingEdges(AggregationType.Content).Select(edge => edge.Target)
+        inputElement.GetOutgoingEdges(AggregationType.Composition).Select(edge => edge.Target)
             .OfType<TranslatedTextElement>().FirstOrDefault(translation => translation.LanguageCode == "en");
 
     private static IEnumerable<XElement> TextElementsToXmlElements(IProductDefinitionGraph graph)

@@ -21,7 +21,7 @@ public static class TranslatedTextElementHelper
         ArgumentNullException.ThrowIfNull(businessObject);
 
         // Materialized so callers get a snapshot that is unaffected by later graph changes.
-        return graph.GetNodesFromOutgoingEdges(businessObject, AggregationType.Content).OfType<TranslatedTextElement>()
+        return graph.GetNodesFromOutgoingEdges(businessObject, AggregationType.Composition).OfType<TranslatedTextElement>()
             .ToList();
     }
 

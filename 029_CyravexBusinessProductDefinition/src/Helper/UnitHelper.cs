@@ -1,7 +1,5 @@
 using System.Globalization;
 using Cyravex.Business.Services;
-using Cyravex.Shared.Constants;
-using Cyravex.Shared.Enums.Variables;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Business.ProductDefinition.Helper;

@@ -34,7 +34,7 @@ public static class VariableHelper
         foreach (var propertyInfo in properties)
         {
             // In the product type group region a multi-count option list hides its Count property.
-            if (currentOperandRegion == OperandRegions.ProductTypeGroup && !CanIncludeOption(obj, propertyInfo))
+            if (currentOperandRegion == OperandRegions.ProductType && !CanIncludeOption(obj, propertyInfo))
                 continue;
 
             if (obj is Group @group &&

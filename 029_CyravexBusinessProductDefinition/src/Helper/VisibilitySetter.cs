@@ -75,7 +75,7 @@ internal class VisibilitySetter
     private void MakeContainingGroupsVisible(IXNode node)
     {
         var incomingNodes =
-            Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(_productDefinitionGraph, node);
+            Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(_productDefinitionGraph, node);
         var groups = incomingNodes.OfType<Group>();
 
         foreach (var group in groups)
@@ -195,7 +195,7 @@ internal class VisibilitySetter
     private bool IsLeftOperandVisibility(ActionExpression expression, IXNode node)
     {
         var operand = GetOperand(expression, OperandPositions.Left);
-        return operand.Target == node && operand.Key == nameof(InputElement.Visible);
+        return operand.Target == node && operand.Key == nameof(ProductDefinitionElement.Visible);
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ using System.Reflection;
 
 namespace Cyravex.Business.ProductDefinition.Model
 {
+    using Condition = Cyravex.Business.ProductDefinition.Model.ConditionedActions.Condition;
     /// <summary>
     /// Provides functionalities to create Products-definition (<see cref="IProductDefinitionGraph"/>)-elements 
     /// which can be deserialized from the given senconfig-xml based on the pdt-specification. 
@@ -37,12 +38,12 @@ namespace Cyravex.Business.ProductDefinition.Model
         /// Returns null both when no "Name" attribute was read and when its value is not a string,
         /// so a named element can be built with a null name.
         /// </summary>
-        private static string GetName(IReadOnlyDictionary<string, object> properties)
+        private static string GetName(IDictionary<string, object> properties)
         {
             return properties.TryGetValue("Name", out object name) ? name as string : null;
         }
 
-        private static OperandPositions GetOperandPosition(IReadOnlyDictionary<string, object> properties)
+        private static OperandPositions GetOperandPosition(IDictionary<string, object> properties)
         {
             // The indexer throws KeyNotFoundException when "Position" is absent altogether, so the
             // InvalidXmlException below covers only a key that is present with a null value.
@@ -73,7 +74,7 @@ namespace Cyravex.Business.ProductDefinition.Model
         /// afterwards. Types are compared exactly, so a subclass has no entry of its own and falls
         /// through to the exception; a new model type needs a branch here.
         /// </summary>
-        protected override Func<IReadOnlyDictionary<string, object>, IGraphElement> ResolveConstructorFunc(Type type)
+        protected override Func<IDictionary<string, object>, IGraphElement> ResolveConstructorFunc(Type type)
         {
             if (type == typeof(Operand))
             {
@@ -144,17 +145,17 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             if (type == typeof(IpcProperties))
             {
-                return _ => new IpcProperties();
+                return _ => new IpcProperties(nameof(IpcProperties), true);
             }
 
             if (type == typeof(PreConfiguredIpc))
             {
-                return _ => new PreConfiguredIpc();
+                return _ => new PreConfiguredIpc(nameof(PreConfiguredIpc), true);
             }
 
             if (type == typeof(Price))
             {
-                return _ => new Price();
+                return _ => new Price(nameof(Price), true);
             }
 
             if (type == typeof(PriceGroup))
@@ -280,12 +281,12 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             if (type == typeof(NetworkInterface))
             {
-                return _ => new NetworkInterface();
+                return _ => new NetworkInterface(nameof(NetworkInterface), true);
             }
 
             if (type == typeof(NetworkPort))
             {
-                return _ => new NetworkPort();
+                return _ => new NetworkPort(nameof(NetworkPort), true);
             }
 
             if (type == typeof(CountArticlesOperand))
@@ -300,17 +301,17 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             if (type == typeof(ArticleMapping))
             {
-                return properties => new ArticleMapping(GetName(properties));
+                return properties => new ArticleMapping(GetName(properties), nameof(ArticleMapping), true);
             }
 
             if (type == typeof(ArticleMappingContainer))
             {
-                return properties => new ArticleMappingContainer(GetName(properties));
+                return properties => new ArticleMappingContainer(GetName(properties), nameof(ArticleMappingContainer), true);
             }
 
             if (type == typeof(SlotType))
             {
-                return properties => new SlotType(GetName(properties));
+                return properties => new SlotType(GetName(properties), nameof(SlotType), true);
             }
 
             if (type == typeof(DynamicOptionListAssociation))
@@ -320,7 +321,7 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             if (type == typeof(SlotTypesAssociation))
             {
-                return _ => new SlotTypesAssociation();
+                return _ => new SlotTypesAssociation(nameof(SlotTypesAssociation), true);
             }
 
             if (type == typeof(ArticleMappingConnection))

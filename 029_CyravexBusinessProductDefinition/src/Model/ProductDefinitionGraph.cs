@@ -14,7 +14,6 @@ using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Model.Exceptions;
 using Cyravex.Business.ProductDefinition.Model.Graphics;
-using Cyravex.Business.ProductDefinition.Model.GxlImexport;
 using Cyravex.Business.ProductDefinition.Model.Ipc;
 using Cyravex.Business.ProductDefinition.Model.Prices;
 using Cyravex.Business.ProductDefinition.Model.Dalrilin;
@@ -28,6 +27,7 @@ using Cyravex.XGraph;
 
 namespace Cyravex.Business.ProductDefinition.Model
 {
+    using Condition = Cyravex.Business.ProductDefinition.Model.ConditionedActions.Condition;
     #region ProductDefinitionGraph CTor and Properties
     /// <summary>
     /// 	Represents the graph a <see cref="ProductDefinition"/> is constructed of.
@@ -158,7 +158,7 @@ namespace Cyravex.Business.ProductDefinition.Model
             // Target, so no separate edge registration is done here.
             DefaultAssociation defaultAssociation = new DefaultAssociation { Source = source, Target = target, Aggregation = aggregation, DefinedIn = ProductLevel };
 
-            AddNode(defaultAssociation);
+            AddEdge(defaultAssociation);
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             // Only the edge is added. The target is reached through the edge's Target, as in the
             // other Add overloads.
-            AddNode(newEdge);
+            AddEdge(newEdge);
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             // The target's DefinedIn is stamped after the edge is added, unlike the other
             // overloads, which stamp it first.
-            AddNode(edge);
+            AddEdge(edge);
 
             if (target is InputElement inputElement)
             {
@@ -400,7 +400,7 @@ namespace Cyravex.Business.ProductDefinition.Model
 
             // associatedName may be null. GetAttachedAccessoryMappings treats a connection with an
             // empty name as matching any requested name.
-            AddNode(articleMappingConnection);
+            AddEdge(articleMappingConnection);
         }
 
         [Obsolete("Diese Funktion ist veraltet und wird demnächst durch eine Merge Funktion ersetzt")]
@@ -459,7 +459,7 @@ namespace Cyravex.Business.ProductDefinition.Model
                 throw new NullReferenceException("Conditioned MergeAction required");
             }
             // An action with MappingMode.None is refused at the top level.
-            if (conditionedAction.MappingMode == MappingModes.None)
+            if (conditionedAction.MappingMode == MappingMode.None)
             {
                 throw new ProductDefinitionGraphException("ConditionedAction with MappingMode.None cannot be added to graph");
             }
@@ -1166,7 +1166,7 @@ namespace Cyravex.Business.ProductDefinition.Model
             if (IsArticleMappingConnectedToSlotType(mapping, slotType))
             {
                 // has to remove a edfe without being a part of the specified aggregation.
-                NodeHelper.RemoveEdge(mapping.Edges.Single(e => e.Target.Id == slotType.Id), (AggregationType)unchecked(-1));
+                NodeHelper.RemoveEdge(mapping.Edges.Single(e => e.Target.Id == slotType.Id), AggregationType.All);
             }
         }
 
@@ -1576,7 +1576,7 @@ namespace Cyravex.Business.ProductDefinition.Model
             // children are checked.
             if (graphSearchLevels == GraphSearchLevels.Recursive)
             {
-                collection = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes((IXGraph)this, conditionedActionGroup).OfType<ConditionedActionGroup>();
+                collection = Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes((IXGraph)this, conditionedActionGroup).OfType<ConditionedActionGroup>();
             }
             else
             {
@@ -1594,7 +1594,7 @@ namespace Cyravex.Business.ProductDefinition.Model
             {
                 // With no product definition, the root is null and the result depends on how the
                 // search handles a null start node.
-                collection = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes((IXGraph)this, rootNode).OfType<ConditionedActionGroup>();
+                collection = Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes((IXGraph)this, rootNode).OfType<ConditionedActionGroup>();
             }
             else
             {
@@ -1615,7 +1615,7 @@ namespace Cyravex.Business.ProductDefinition.Model
             IEnumerable<ConditionedAction> collection;
             if (graphSearchLevels == GraphSearchLevels.Recursive)
             {
-                collection = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes((IXGraph)this, conditionedActionGroup).OfType<ConditionedAction>();
+                collection = Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes((IXGraph)this, conditionedActionGroup).OfType<ConditionedAction>();
             }
             else
             {
@@ -1636,7 +1636,7 @@ namespace Cyravex.Business.ProductDefinition.Model
             IEnumerable<ConditionedAction> collection;
             if (graphSearchLevels == GraphSearchLevels.Recursive)
             {
-                collection = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes((IXGraph)this, rootNode).OfType<ConditionedAction>();
+                collection = Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes((IXGraph)this, rootNode).OfType<ConditionedAction>();
             }
             else
             {
@@ -1779,7 +1779,7 @@ namespace Cyravex.Business.ProductDefinition.Model
                 return collectedGroup;
             }
 
-            return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(this, inputElement)
+            return Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(this, inputElement)
                                 .OfType<Group>()
                                 .FirstOrDefault(n => GetTemplateGroup(n) != null);
         }
@@ -2300,7 +2300,7 @@ namespace Cyravex.Business.ProductDefinition.Model
                     {
                         // Values that are outside the scope, or whose parent is not visible,
                         // contribute no copies of the article.
-                        if (!visibilityCondition(Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(this, articleOption, edge => true)) || !ProductDefinitionGraphHelper.IsParentVisible(this, articleOption))
+                        if (!visibilityCondition(Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(this, articleOption, edge => true)) || !ProductDefinitionGraphHelper.IsParentVisible(this, articleOption))
                         {
                             continue;
                         }
@@ -2353,7 +2353,7 @@ namespace Cyravex.Business.ProductDefinition.Model
         {
             // The predicate is cast with as. A predicate that is not an IXEdge predicate arrives
             // as null.
-            return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingEdges(this, inputElement, null, AggregationType.Composition, predicate as System.Func<IXEdge, bool>).OfType<T>();
+            return Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingEdges(this, inputElement, null, AggregationType.Composition, predicate as System.Func<IXEdge, bool>).OfType<T>();
         }
 
         /// <summary>
@@ -2578,7 +2578,7 @@ namespace Cyravex.Business.ProductDefinition.Model
         /// <param name="potentialChild">The group that might be the child of the other group.</param>
         public bool IsParentOfConditionedActionGroup(ConditionedActionGroup group, ConditionedActionGroup potentialChild)
         {
-            return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(this, potentialChild).OfType<ConditionedActionGroup>().ToList().Contains(group);
+            return Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(this, potentialChild).OfType<ConditionedActionGroup>().ToList().Contains(group);
         }
 
         /// <summary>
@@ -2588,7 +2588,7 @@ namespace Cyravex.Business.ProductDefinition.Model
         /// <param name="potentialChild">The operator that might be the child of the other operator.</param>
         public bool IsParentOfLogicalOperator(LogicalOperator logicalOperator, LogicalOperator potentialChild)
         {
-            return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes((IXGraph)this, potentialChild).OfType<LogicalOperator>().ToList().Contains(logicalOperator);
+            return Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes((IXGraph)this, potentialChild).OfType<LogicalOperator>().ToList().Contains(logicalOperator);
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ public class ProductDefinitionGraphFactory : XGraphFactory
     }
 
     /// <inheritdoc />
-    public override IXEdge CreateEdge(IReadOnlyDictionary<string, object> properties)
+    public override IXEdge CreateEdge(IDictionary<string, object> properties)
         => CreateGraphElement(properties) as IXEdge;
 
     /// <inheritdoc />
@@ -90,7 +90,7 @@ public class ProductDefinitionGraphFactory : XGraphFactory
         return new ProductDefinitionGraph(ProductLevel);
     }
 
-    private static IGraphElement CreateGraphElement(IReadOnlyDictionary<string, object> properties)
+    private static IGraphElement CreateGraphElement(IDictionary<string, object> properties)
     {
         ArgumentNullException.ThrowIfNull(properties);
 
@@ -105,7 +105,7 @@ public class ProductDefinitionGraphFactory : XGraphFactory
     }
 
     /// <inheritdoc />
-    public override IXNode CreateNode(IReadOnlyDictionary<string, object> properties)
+    public override IXNode CreateNode(IDictionary<string, object> properties)
       => CreateGraphElement(properties) as IXNode;
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Cyravex.Business.ProductDefinition.Extensions;
-using Cyravex.Business.ProductDefinition.Graphs;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
@@ -11,7 +9,7 @@ using Cyravex.Graph.Algorithms;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.XGraph;
-using Block = Cyravex.Business.ProductDefinition.Model.Structure.Block;
+using Block = Cyravex.Business.ProductDefinition.Model.BaseObjects.DeliveryElement;
 namespace Cyravex.Business.ProductDefinition.Rules
 {
     /// <summary>
@@ -52,8 +50,8 @@ namespace Cyravex.Business.ProductDefinition.Rules
             {
                 return false;
             }
-            var nodestoConditionedActions = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes(graph , df.Object);
-                var nodesFromConditionedActions = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(
+            var nodestoConditionedActions = Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes(graph , df.Object);
+                var nodesFromConditionedActions = Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(
                     graph , df.Object);
 
             // Incoming and outgoing neighbours together cover conditions that read the element and

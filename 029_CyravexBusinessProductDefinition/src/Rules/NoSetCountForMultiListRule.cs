@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Cyravex.Business.ProductDefinition.Extensions;
-using Cyravex.Business.ProductDefinition.Graphs;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Model.Structure;
@@ -9,7 +7,7 @@ using Cyravex.Business.ProductDefinition.Rules.Base;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.XGraph;
-using Block = Cyravex.Business.ProductDefinition.Model.Structure.Block;
+using Block = Cyravex.Business.ProductDefinition.Model.BaseObjects.DeliveryElement;
 
 namespace Cyravex.Business.ProductDefinition.Rules
 {
@@ -42,7 +40,7 @@ namespace Cyravex.Business.ProductDefinition.Rules
                 var filteredExpressions = properties.Where(ae=>ae.Operator == ActionOperators.Assign)
                     .Select(
                     ae=>new {ae,operand= graph.GetOperands(ae)
-                        .FirstOrDefault(op => op.Position == Positions.L && op.Key == "Count" && op.Target is OptionList) })
+                        .FirstOrDefault(op => op.Position == OperandPositions.Left && op.Key == "Count" && op.Target is OptionList) })
                     .Where(aeOp => null != aeOp.operand).ToList();
                 if (filteredExpressions.Any())
                 {

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Common.Extensions;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Business.ProductDefinition.Exceptions;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
-using Cyravex.Business.ProductDefinition.Model.LogicStructure;
 using Cyravex.Business.ProductDefinition.Rules.Base;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
@@ -31,9 +29,9 @@ public class ObjectIsPartOfConditionedActionRule : BaseBusinessRule
         {
             // Incoming nodes are walked by aggregation and outgoing nodes by composition, so both
             // referencing elements and owned parts of the removed object are checked.
-            var incomingNodes = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(productDefinitionGraph,
-                objectRemoveFact.Object, null, AggregationType.Aggregation, null);
-            var outgoingNodes = Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes(productDefinitionGraph,
+            var incomingNodes = Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(productDefinitionGraph,
+                objectRemoveFact.Object, null, AggregationType.Shared, null);
+            var outgoingNodes = Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes(productDefinitionGraph,
                 objectRemoveFact.Object, null, AggregationType.Composition, null);
 
             // Distinct keeps an element reached by both walks from being reported twice for the
@@ -77,10 +75,10 @@ public class ObjectIsPartOfConditionedActionRule : BaseBusinessRule
     private IEnumerable<ConditionedAction> GetConditionedActionsForInputElement(InputElement inputElement,
         IProductDefinitionGraph productDefinitionGraph)
     {
-        var conditionedActions = inputElement.GetIncomingEdges(AggregationType.Aggregation)
+        var conditionedActions = inputElement.GetIncomingEdges(AggregationType.Shared)
             .OfType<Operand>()
             .SelectMany(operand =>
-                Search<IXGraph, IXNode, IXEdge>.BreadthFirst
+                Search<IXGraph, IXNode, IXEdge>.BreathFirst
                     .IncomingNodes(productDefinitionGraph, operand.Source, AggregationType.Composition, null))
             .OfType<ConditionedAction>()
             .Distinct();

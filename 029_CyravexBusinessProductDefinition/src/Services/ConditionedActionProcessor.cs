@@ -6,6 +6,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using Group = Cyravex.Business.ProductDefinition.Model.Structure.Group;
 using Cyravex.Business.ProductDefinition.Debugging;
 using Cyravex.Business.ProductDefinition.Exceptions;
 using Cyravex.Business.ProductDefinition.Helper;
@@ -453,7 +454,7 @@ public class ConditionedActionProcessor
             if (!DoubleValueHelper.IsDouble(value))
             {
                 // Non-numeric operands fail the whole action instead of being skipped.
-                throw new ArithmeticException($"'{value}' is not a number and cannot be used in an {actionExpression?.GetOperator() ?? string.Empty} expression");
+                throw new ArithmeticException($"'{value}' is not a number and cannot be used in an {actionExpression?.GetOperator().ToString() ?? string.Empty} expression");
             }
             var parsedValue = DoubleValueHelper.ParseToDouble(value);
             // The first operand starts the result, so with Substruction and operands 10, 3, 2 the
@@ -612,7 +613,7 @@ public class ConditionedActionProcessor
 
     private int GetSumOfCounts(ArticleOptionValue articleOptionValue)
     {
-        return ProductDefinitionGraph.GetIncomingAssociations<CountAssociation>(articleOptionValue, AggregationType.Target)
+        return ProductDefinitionGraph.GetIncomingAssociations<CountAssociation>(articleOptionValue, AggregationType.Shared)
             .Where(association => association.Target as ArticleOptionValue == articleOptionValue)
             .Sum(operand => operand.Count);
     }
@@ -662,7 +663,7 @@ public class ConditionedActionProcessor
 
     private static bool HaveToClearSubItems(IProductDefinitionGraph productDefinitionGraph)
     {
-        return productDefinitionGraph.ProductLevel == ProductLevels.Article
+        return productDefinitionGraph.ProductLevel == ProductLevels.ProductFamily
                ? productDefinitionGraph.GetProductDefinition().ClearSubItemsOnChange
                : productDefinitionGraph.GetSelectedProductType().ClearSubItemsOnChange;
     }
@@ -700,7 +701,7 @@ public class ConditionedActionProcessor
         return Expression.Constant(value, value.GetType());
     }
 
-    public void Process(InputElement editedElement)
+    public void Process(InputElement editedElement = null)
     {
         Process(editedElement, out _);
     }
@@ -1130,7 +1131,7 @@ public class ConditionedActionProcessor
         }
 
         // Structure Values
-        var operandObject = operand.Target;
+        IGraphElement operandObject = operand.Target;
 
         if (operandObject is InputElement operandInputElement)
         {
@@ -1153,7 +1154,7 @@ public class ConditionedActionProcessor
     
     private IGraphElement GetOperandObjectForInverse(Operand operand, int? templateInstanceIndex)
     {
-        var operandObject = operand.Target;
+        IGraphElement operandObject = operand.Target;
 
         if (operandObject is Article.Article)
         {
@@ -1375,7 +1376,7 @@ public class ConditionedActionProcessor
         var subGraph = factory.CreateGraph();
         // Template associations are excluded from the copied object graph, so the clones do not
         // carry links back to other template instances.
-        subGraph.AddObjectGraph(currentGroup, edge => edge is not TemplateAssociation);
+        subGraph.AddObjectGraph(currentGroup, predicate: edge => edge is not TemplateAssociation);
         var subGraphs = CreateSubGraphsForTemplateGroupInstances(currentGroup, groupCount, copiesCount, factory, subGraph);
         AddGroupSubGraphs(subGraphs, currentGroup, actionExpression);
     }
@@ -1447,7 +1448,7 @@ public class ConditionedActionProcessor
                     _templateGroupsMappingList);
                 // Sub groups are named after the group itself, so they keep their own base name.
                 UpdateTemplateGroupInstanceName(clonedGroup, currentGroup.Name, copiesCount);
-                foreach (var item in Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes(clonedGraph, clonedGroup).Where(n => n is Group subGroup && subGroup != clonedGroup))
+                foreach (var item in Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes(clonedGraph, clonedGroup).Where(n => n is Group subGroup && subGroup != clonedGroup))
                 {
                     if (item is not Group clonedSubGroup) continue;
                     // sub-sub-groups need to be updated *afterwards* in the template group mapping

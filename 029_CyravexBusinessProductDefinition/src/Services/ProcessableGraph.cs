@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Cyravex.Business.ProductDefinition.Extensions;
 using Cyravex.Business.ProductDefinition.Helper;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
@@ -10,9 +9,6 @@ using Cyravex.Business.Services;
 using Cyravex.Collections.Generic;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Graph.GraphPathValues;
-using Cyravex.Graph.IdsTable;
-using Cyravex.Graph.IdsTable.Extensions;
-using Cyravex.Shared.Converters;
 using Cyravex.XGraph;
 
 namespace Cyravex.Business.ProductDefinition.Services

@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.ProductDefinition.Extensions;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Graph.Algorithms;
-using Cyravex.Shared.Converters;
 using Cyravex.XGraph;
-using Block = Cyravex.Business.ProductDefinition.Model.Structure.Block;
+using Block = Cyravex.Business.ProductDefinition.Model.BaseObjects.DeliveryElement;
 
 namespace Cyravex.Business.ProductDefinition.Services
 {

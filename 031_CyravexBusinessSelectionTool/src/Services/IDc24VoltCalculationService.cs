@@ -116,5 +116,11 @@ namespace Cyravex.Business.SelectionTool.Services
         bool SupportsDetailedCalculation(Device device);
 
         bool IsPowerSupplyingInterface(ISolutionGraph solutionGraph, NetworkInterface networkInterface);
+
+        ValueWithUnit GetOutputCurrent(ISolutionGraph graph, Device device);
+
+        int GetPersistentConcurrencyFactor(Device powerSupply);
+
+        ValueWithUnit GetPersistentLoadCurrentReserve(Device powerSupply);
     }
 }

@@ -43,7 +43,7 @@ public static class AsInterfaceHelper
   public static NetworkInterface CreateSlaveNetworkInterface(ISolutionGraph solutionGraph, Module module)
   {
     var slaveAdrInterface = new NetworkInterface("ADDR", "AsInterface", 0, false) { RunningMode = "Slave" };
-    module.Add(slaveAdrInterface, solutionGraph, 0);
+    module.Add(slaveAdrInterface, solutionGraph);
     return slaveAdrInterface;
   }
 
@@ -54,7 +54,7 @@ public static class AsInterfaceHelper
   }
 
   private static bool CreateSlots(ISolutionGraph solutionGraph, Rack rack)
-    => !rack.GetSlots(solutionGraph, false).Any() && solutionGraph.CreateSlots(rack, CreateSlotNames()).Any();
+    => !rack.GetSlots(solutionGraph).Any() && solutionGraph.CreateSlots(rack, CreateSlotNames()).Any();
 
   /// <summary>
   /// Returns the free slave addresses "1A" to "31A", plus "1B" to "31B" when the master supports B

@@ -104,7 +104,7 @@ namespace Cyravex.Business.SelectionTool.Specific.ComboSlotPort
     {
       // Walks back from the network interface to the device, ignoring self-loops. The result is
       // reversed so the outermost slot comes first.
-      var slots = Graph.Algorithms.Search<IGraph, INode, IEdge>.BreadthFirst
+      var slots = Graph.Algorithms.Search<IGraph, INode, IEdge>.BreathFirst
                        .IncomingEdges(solutionGraph,
                                       port.NetworkInterface,
                                       device,
@@ -118,7 +118,7 @@ namespace Cyravex.Business.SelectionTool.Specific.ComboSlotPort
 
     private static IEnumerable<Slot> GetSlots(ISolutionGraph solutionGraph, Device device, Slot slot)
     {
-      var slots = Graph.Algorithms.Search<IGraph, INode, IEdge>.BreadthFirst
+      var slots = Graph.Algorithms.Search<IGraph, INode, IEdge>.BreathFirst
                        .IncomingEdges(solutionGraph,
                                       slot.Source,
                                       device,

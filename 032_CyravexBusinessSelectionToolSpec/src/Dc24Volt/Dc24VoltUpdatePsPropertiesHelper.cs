@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Equipment;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.Extensions;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Business.SelectionTool.Specific.Dc24Volt
@@ -69,7 +67,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Dc24Volt
         /// The generic type and SitopSmart are never offered as concrete power supplies.
         /// </summary>
         private static readonly IEnumerable<string> ConcretePowerSupplyDeviceTypes =
-            DeviceTypes.PowerSupplies.All.Except(new List<string> { "PowerSupply", "SitopSmart" });
+            DeviceTypes.PowerSupplies.GetAll().Except(new List<string> { "PowerSupply", "SitopSmart" });
 
         public static void AddVoltageType(ICollection<string> inputVoltageTypes, List<PowerSupplyData> allConcretePowerSupplyDatas, double requiredLoadCurrent, string voltageType,
             Func<PowerSupplyData, bool> predicate)
@@ -255,7 +253,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Dc24Volt
             if (null == device)
                 return null;
 
-            var powerSupply = device.GetPowerSupplyArticle(solutionGraph);
+            var powerSupply = Model.Helper.Dc24VoltNetworkHelper.GetPowerSupplyArticle(device, solutionGraph);
 
             if (null == powerSupply)
                 return null;
@@ -307,7 +305,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Dc24Volt
 
         private static IEnumerable<PowerSupplyData> GetPowerSupplyDatasForDeviceType(string deviceTypeId, IProductService productService)
         {
-            var mlfbs = productService.GetArticlesForDeviceType(deviceTypeId, false, EditionsFilterMode.Current, true).Where(mlfb => productService.IsMemberOfArticleGroup(mlfb, "PowerSupply"));
+            var mlfbs = productService.GetArticlesForDeviceType(deviceTypeId, false, EditionsFilterMode.Use, true).Where(mlfb => productService.IsMemberOfArticleGroup(mlfb, "PowerSupply"));
             return mlfbs.Select(mlfb => new PowerSupplyData { DeviceType = deviceTypeId, Mlfb = mlfb });
         }
 
@@ -326,7 +324,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Dc24Volt
             if (null == device)
                 return new CurrentConsumptionInfo(0, true, 0, true);
 
-            var connectedNetworks = device.GetNetworkConnectedToDevice(solutionGraph).ToList();
+            var connectedNetworks = Model.Helper.Dc24VoltNetworkHelper.GetNetworkConnectedToDevice(device, solutionGraph).ToList();
 
             if (!connectedNetworks.Any())
                 return new CurrentConsumptionInfo(0, true, 0, true);

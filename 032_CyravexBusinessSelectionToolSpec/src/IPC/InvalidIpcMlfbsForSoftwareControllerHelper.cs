@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
-using Cyravex.Business.SelectionTool.Specific.Extensions;
 
 namespace Cyravex.Business.SelectionTool.Specific.IPC;
 

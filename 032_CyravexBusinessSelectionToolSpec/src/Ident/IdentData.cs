@@ -41,7 +41,7 @@ public class IdentData
     {
         // A minimum of two cells means the row identifier and the key are present, but a row can
         // still have no targets.
-        var rows = GetRows(IdentDataTypes.AccessoryData, RowIdentifiers.ArticleToArticles, 2);
+        var rows = GetRows(IdentDataTypes.MappingForSingleKey, RowIdentifiers.ArticleToArticles, 2);
         foreach (var row in rows)
         {
             // Get all collumns of the current data row
@@ -89,7 +89,7 @@ public class IdentData
     /// </summary>
     private void AddGroupToGroupsMappings(IDictionary<string, ISet<string>> result)
     {
-        var rows = GetRows(IdentDataTypes.AccessoryData, RowIdentifiers.GroupToGroups, 2);
+        var rows = GetRows(IdentDataTypes.MappingForSingleKey, RowIdentifiers.GroupToGroups, 2);
         foreach (var row in rows)
         {
             // Get all collumns of the current data row
@@ -115,7 +115,7 @@ public class IdentData
     private Dictionary<string, ISet<string>> CreateArticleGroups()
     {
         var result = new Dictionary<string, ISet<string>>();
-        var rows = GetRows(IdentDataTypes.GroupData, RowIdentifiers.Group, 2);
+        var rows = GetRows(IdentDataTypes.Groups, RowIdentifiers.Group, 2);
         foreach (var row in rows)
         {
             // Get all collumns of the current data row
@@ -190,7 +190,7 @@ public class IdentData
     {
         // The length check runs before row[0] is read, so short rows are filtered out and never
         // indexed. The identifier must match exactly, with no trimming and case-sensitive.
-        return _productService.GetIdentData(dataType, matchHeaderRow: true).Rows.Cast<DataRow>()
+        return _productService.GetIdentData(dataType).Rows.Cast<DataRow>()
             .Where(row => row.ItemArray.Length >= minLength && row[0].ToString() == rowIdentifier);
     }
 

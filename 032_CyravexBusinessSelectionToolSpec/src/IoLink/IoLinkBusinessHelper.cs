@@ -134,7 +134,7 @@ public static class IoLinkBusinessHelper
     /// <returns>Returns the max count of reader.</returns>
     public static int GetMaxReadersCount(IProductService productService, ISolutionGraph graph, Article communicationModule)
     {
-        var loopIncomingOwned = graph.GetDirectIncomingConnections(communicationModule, (conn) => conn.ConnectionType == "IdentCommunication");
+        var loopIncomingOwned = Model.Helper.ConnectionHelper.GetDirectIncomingConnections(graph, communicationModule, (conn) => conn.ConnectionType == "IdentCommunication");
 
         var maxReader = productService.GetArticlePropertyValue(communicationModule.Mlfb, "MaxReaderCount");
 
@@ -162,7 +162,7 @@ public static class IoLinkBusinessHelper
     {
         // The cast to Device throws if an IdentCommunication connection has a source that is not a
         // Device.
-        return graph.GetDirectIncomingConnections(communicationModule, (conn) => conn.ConnectionType == "IdentCommunication").Where(connection => IsReader(productService, graph, (Device)connection.Source));
+        return Model.Helper.ConnectionHelper.GetDirectIncomingConnections(graph, communicationModule, (conn) => conn.ConnectionType == "IdentCommunication").Where(connection => IsReader(productService, graph, (Device)connection.Source));
     }
 
     /// <summary>
@@ -198,10 +198,10 @@ public static class IoLinkBusinessHelper
     public static ValueWithUnit GetAvailableAddressSpace(IProductService productService, ISolutionGraph graph, Article masterArticle)
     {
         // Find all readers that are connected to the master.
-        var loopIncomingOwned = graph.GetDirectIncomingConnections(masterArticle, (c) => c.ConnectionType == "IdentCommunication");
+        var loopIncomingOwned = Model.Helper.ConnectionHelper.GetDirectIncomingConnections(graph, masterArticle, (c) => c.ConnectionType == "IdentCommunication");
         // Connections are followed in both directions: IdentCommunication from their source side,
         // IoLinkDevice to their target side.
-        var connectedDevices = graph.GetConnections(masterArticle, false, (c) => c.ConnectionType == "IoLinkDevice");
+        var connectedDevices = Model.Helper.ConnectionHelper.GetConnections(graph, masterArticle, false, (c) => c.ConnectionType == "IoLinkDevice");
         // Union removes a device reached through both connection types, so its modules are not
         // counted twice.
         var allDevices = loopIncomingOwned.Select(c => c.Source).Union(connectedDevices.Select(c => c.Target)).OfType<Device>();

@@ -62,7 +62,7 @@ public static class IoLinkCommandAndRuleHelper
     public static string? GetAvailablePortNumber(Module connectionSource, ISolutionGraph solutionGraph)
     {
         // Only outgoing IoLinkDevice connections of this module take up a port.
-        var connections = solutionGraph.GetDirectOutgoingConnections(connectionSource, conn => conn.ConnectionType == "IoLinkDevice");
+        var connections = Model.Helper.ConnectionHelper.GetDirectOutgoingConnections(solutionGraph, connectionSource, conn => conn.ConnectionType == "IoLinkDevice");
 
         var allConnPortNumbers = connections.Select(conn => conn.GetProperty("IoLinkPortNumber")).Where(item => item is not null);
 
@@ -85,7 +85,7 @@ public static class IoLinkCommandAndRuleHelper
     /// <returns>Portnummer, bei Fehlschlag -1.</returns>
     public static int GetIoLinkDevicePortNumber(Device device, ISolutionGraph solutionGraph)
     {
-        var connections = solutionGraph.GetDirectIncomingConnections(device).ToList();
+        var connections = Model.Helper.ConnectionHelper.GetDirectIncomingConnections(solutionGraph, device).ToList();
         if (!connections.Any())
         {
             return -1;
@@ -123,7 +123,7 @@ public static class IoLinkCommandAndRuleHelper
 
         // For each device on an IoLinkDevice connection at most one module is taken, the first one
         // that GetModulesInSlots returns.
-        var result = solutionGraph.GetConnections(ioLinkMaster, false, connection => connection.ConnectionType == "IoLinkDevice")
+        var result = Model.Helper.ConnectionHelper.GetConnections(solutionGraph, ioLinkMaster, false, connection => connection.ConnectionType == "IoLinkDevice")
             .Select(conn => conn.Target)
             .OfType<Device>()
             .SelectMany(d => GetModulesInSlots(d, solutionGraph).Take(1));
@@ -195,6 +195,6 @@ public static class IoLinkCommandAndRuleHelper
         masterSlaveConnection.ConnectionType = "IoLinkDevice";
         masterSlaveConnection.AddProperty("IoLinkPortNumber", ioLinkPort);
 
-        solutionGraph.Add(masterSlaveConnection, ioLinkMasterArticle, ioLinkSlaveDevice);
+        Model.Helper.ConnectionHelper.Add(solutionGraph, masterSlaveConnection, ioLinkMasterArticle, ioLinkSlaveDevice);
     }
 }

@@ -117,10 +117,7 @@ public class IoLinkDeviceCatalogFilter
         if (item.Mlfb is "6ES7141-5BF00-0BL0" or "6ES7141-5AH00-0BL0" or "6ES7142-5AF00-0BL0" or "6ES7143-5BF00-0BL0" or "6ES7143-5AH00-0BL0")
         {
             item.IsEnabled = false;
-            item.IsEnabledTextIds = new[]
-            {
-                "CatalogDisabled.ET_200AL.IoLinkDisabledText"
-            };
+            item.IsEnabledTextId = "CatalogDisabled.ET_200AL.IoLinkDisabledText";
         }
     }
 

@@ -101,7 +101,7 @@ public class MotionControlService : MotionControlDeviceAnalyzer, IMotionControlS
         // ask all of the different axis accessors if they have something like a connection of certain axis types defined and return the sum of these axes.
         int axisCounterFromConnectionModel = _accessorProvider.Providers.Sum(provider => provider.GetConnectedAxesCount(inDevice, ofTechnologyType));
 
-        return configurationInTelejet + axisCounterFromConnectionModel;
+        return configurationInTelejet + axisCounterFromConnectionModel.As(Unit.Number);
     }
 
     public bool HasKinematicsUpTo4D(Device device)

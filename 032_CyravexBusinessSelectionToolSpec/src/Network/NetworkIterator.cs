@@ -60,9 +60,9 @@ namespace Cyravex.Business.SelectionTool.Specific.Network
             // BreadthFlatten expands ports level by level; the walk ends because
             // GetAllPortsOfConnectedArticles returns nothing for ports already recorded in
             // _portsToIgnore.
-            var networkInterfacesWithPorts = PortsGenerator(startPort1).BreadthFlatten(PortsGenerator).Select(port => solutionGraph.GetNetworkInterface(port)).Distinct().Where(NetworkInterfaceFilter).ToList();
+            var networkInterfacesWithPorts = PortsGenerator(startPort1).BreadthFlatten(PortsGenerator).Select(port => Model.Network.NetworkHelper.GetNetworkInterface(solutionGraph, port)).Distinct().Where(NetworkInterfaceFilter).ToList();
             var connectedArticles =
-                networkInterfacesWithPorts.Select(connectedPort => solutionGraph.GetArticleForNetworkInterface(connectedPort)).Where(ArticleFilter).Distinct().ToList();
+                networkInterfacesWithPorts.Select(connectedPort => Model.Network.NetworkHelper.GetArticleForNetworkInterface(solutionGraph, connectedPort)).Where(ArticleFilter).Distinct().ToList();
 
             foreach (var connectedArticle in connectedArticles)
             {
@@ -97,13 +97,13 @@ namespace Cyravex.Business.SelectionTool.Specific.Network
             // Deferred query: it runs when BreadthFlatten enumerates it, after _portsToIgnore has
             // been updated above.
             var allPortsOfConnectedArticles = connectedPorts
-                .Select(connectedPort => solutionGraph.GetNetworkInterface(connectedPort))
+                .Select(connectedPort => Model.Network.NetworkHelper.GetNetworkInterface(solutionGraph, connectedPort))
                 .Where(networkInterfaceFilter).Distinct().ToList()
                 .SelectMany(networkInterface => RelevantArticlesOfNetworkInterface(solutionGraph, networkInterface))
                 .Where(articleFilter).Distinct()
                 .SelectMany(connectedArticle => connectedArticle.GetNetworkInterfaces(solutionGraph).Where(networkInterfaceFilter))
                 .Distinct()
-                .SelectMany(networkInterface => solutionGraph.GetPorts(networkInterface));
+                .SelectMany(networkInterface => Model.Network.NetworkHelper.GetPorts(solutionGraph, networkInterface));
 
             return allPortsOfConnectedArticles;
         }

@@ -97,7 +97,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Network
 
         private bool IsNotFiltered(Port port, ICollection<Port> visitedPorts, ISolutionGraph solutionGraph)
         {
-            var networkInterface = solutionGraph.GetNetworkInterface(port);
+            var networkInterface = Model.Network.NetworkHelper.GetNetworkInterface(solutionGraph, port);
             var matchesNetworkInferfaceFilter = NetworkInterfaceFilter(networkInterface);
             var isNotVisited = !visitedPorts.Contains(port);
 

@@ -30,7 +30,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Network
             }
 
             // Addresses held by interfaces on the network are taken out of the free list below.
-            var usedAddresses = solutionGraph.GetConnectedNetworkInterfaces(network).ToList().Select(port => port.Address).ToList();
+            var usedAddresses = Model.Network.NetworkHelper.GetConnectedNetworkInterfaces(solutionGraph, network).ToList().Select(port => port.Address).ToList();
 
             if (!string.IsNullOrEmpty(currentAddress))
             {
@@ -53,7 +53,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Network
             if (deviceTypeId == "OtherDevice")
                 return OtherDeviceHelper.GetRunningModes(networkInterface);
 
-            var article = solutionGraph.GetArticleForNetworkInterface(networkInterface);
+            var article = Model.Network.NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface);
 
             if (null == article)
             {

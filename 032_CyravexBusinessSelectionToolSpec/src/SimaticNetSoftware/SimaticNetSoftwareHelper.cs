@@ -15,10 +15,10 @@ public static class SimaticNetSoftwareHelper
         // Builds a "Software" node whose parent is a node named after the processor's order
         // number, so the catalog lookup is keyed by that processor.
         var ti = new CatalogItem("Software", string.Empty, null, null,
-            new CatalogItem(cp.Mlfb, string.Empty, null, null, null, true)
+            new CatalogItem(cp.Mlfb, string.Empty, null, null, null)
             {
                 Position = "0"
-            }, true);
+            });
         ti.Position = "0.1";
         return ti;
     }

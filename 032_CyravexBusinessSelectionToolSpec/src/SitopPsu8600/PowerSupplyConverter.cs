@@ -154,7 +154,7 @@ namespace Cyravex.Business.SelectionTool.Specific.SitopPsu8600
             foreach (var networkInterface in source.GetNetworkInterfacesDirect(_solutionGraph))
             {
                 foreach (var edge in _solutionGraph.GetOutgoingAssociations(source)
-                    .Where(edge => edge.Target as Network.NetworkInterface == networkInterface)
+                    .Where(edge => edge.Target as Model.Network.NetworkInterface == networkInterface)
                     .ToList())
 
                 {

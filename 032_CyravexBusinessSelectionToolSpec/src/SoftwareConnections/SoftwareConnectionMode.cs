@@ -1,5 +1,4 @@
 using System;
-using Cyravex.Business.SelectionTool.Model.SoftwareConnections;
 
 namespace Cyravex.Business.SelectionTool.Specific.SoftwareConnections;
 

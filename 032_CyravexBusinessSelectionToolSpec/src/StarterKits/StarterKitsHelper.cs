@@ -51,7 +51,7 @@ namespace Cyravex.Business.SelectionTool.Specific.StarterKits
             var deviceFamily = productService.GetDeviceFamily(deviceType);
             // The device type serves as the catalog root, positioned at its family's catalog
             // position.
-            var rootItem = new CatalogItem(deviceType) { Position = deviceFamily.CatalogPosition };
+            var rootItem = new CatalogItem(deviceType, string.Empty, null, null, null) { Position = deviceFamily.CatalogPosition };
             var childrenOfRoot = productService.GetCatalog(deviceFamily.Name, rootItem).ToList();
 
             var allArticles = new List<CatalogItem>();
@@ -79,7 +79,7 @@ namespace Cyravex.Business.SelectionTool.Specific.StarterKits
         public static IEnumerable<string> GetStarterKitDeviceTypeArticles(IProductService productService, string starterKitDeviceType)
         {
             // Restricted with the E editions mode.
-            return productService.GetArticlesForDeviceType(starterKitDeviceType, editionsMode: EditionsFilterMode.E);
+            return productService.GetArticlesForDeviceType(starterKitDeviceType, editionsFilterMode: EditionsFilterMode.Use);
         }
         
         /// <summary>
@@ -101,7 +101,7 @@ namespace Cyravex.Business.SelectionTool.Specific.StarterKits
         public static string GetStarterKitsArticleDeviceType(IProductService productService, Article article)
         {
             // Returns null when the article has no device type in E editions mode.
-            return productService.GetDeviceTypeIdsForArticle(article.Mlfb, editionsMode: EditionsFilterMode.E).FirstOrDefault();
+            return productService.GetDeviceTypeIdsForArticle(article.Mlfb, EditionsFilterMode.Use).FirstOrDefault();
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Cyravex.Business.SelectionTool.Specific.StarterKits
                 // The first child counts as a device type if its id is a known device type id;
                 // otherwise its article number's first device type is used, which throws if there
                 // is none.
-                if(productService.GetAllDeviceTypeIds(EditionsFilterMode.E).Any(d => d == firstArticleOrDeviceType.Id))
+                if(productService.GetAllDeviceTypeIds(EditionsFilterMode.Use).Any(d => d == firstArticleOrDeviceType.Id))
                     deviceType = firstArticleOrDeviceType.Id;
                 else
                     deviceType = productService.GetDeviceTypeIdsForArticle(firstArticleOrDeviceType.Mlfb).First();

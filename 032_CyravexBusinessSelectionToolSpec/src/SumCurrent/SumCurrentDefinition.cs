@@ -85,7 +85,7 @@ namespace Cyravex.Business.SelectionTool.Specific.SumCurrent
         {
             try
             {
-                return new SumCurrentDefinition(JsonSerializer.Deserialize<Definition[]>(data.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                return new SumCurrentDefinition(JsonSerializer.Deserialize<Definition[]>(data.AsString(System.Globalization.CultureInfo.InvariantCulture)));
             }
             catch
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Business.ProductDefinition.Structure.ConditionedActions;
 using Cyravex.Algorithms.TopologicalSort;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Article;
@@ -11,7 +10,6 @@ using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
-using Cyravex.Shared.Helper;
 using Cyravex.XGraph;
 
 namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelper
@@ -58,13 +56,13 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
     {
       // Inclusive aggregation collects only the action branch below the conditioned action, while
       // GetConditionExpressions uses All to reach the condition expressions as well.
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst
-        .OutgoingNodes(_graph, conditionedAction, AggregationType.Inclusive).OfType<ActionExpression>();
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst
+        .OutgoingNodes(_graph, conditionedAction, AggregationType.Composition).OfType<ActionExpression>();
     }
 
     private IEnumerable<Expression> GetConditionExpressions(ConditionedAction conditionedAction)
     {
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst
         .OutgoingNodes(_graph, conditionedAction, AggregationType.All).OfType<ConditionExpression>();
     }
 
@@ -202,7 +200,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
 
       // Selecting an option value changes the parent list's Value, so only readers of that key are
       // dependent, together with everything below the list.
-      return GetOperandsReadingFrom(parentListOption).Where(operand => operand.Key == nameof(OptionValue.Value))
+      return GetOperandsReadingFrom(parentListOption).Where(operand => operand.Key == nameof(Option.Value))
         .Concat(GetOperandsReadingFromChildren(parentListOption));
     }
 
@@ -263,7 +261,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
 
     private IEnumerable<Operand> GetOperandsReadingFromChildren(InputElement root)
     {
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes(_graph, root, AggregationType.Inclusive)
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes(_graph, root, AggregationType.Composition)
         .OfType<InputElement>().SelectMany(GetOperandsReadingFrom);
     }
 
@@ -277,7 +275,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
 
     private IEnumerable<Operand> GetOperandsWritingToChildren(InputElement root)
     {
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.OutgoingNodes(_graph, root, AggregationType.Inclusive)
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingNodes(_graph, root, AggregationType.Composition)
         .OfType<InputElement>().SelectMany(GetOperandsWritingTo);
     }
 
@@ -290,15 +288,15 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
 
     private IEnumerable<ConditionedAction> GetParentConditionedActions(IEnumerable<Operand> operands)
     {
-      return operands.SelectMany(operand => Search<IXGraph, IXNode, IXEdge>.BreadthFirst
-          .IncomingNodes(_graph, operand.Source, AggregationType.Inclusive).OfType<ConditionedAction>())
+      return operands.SelectMany(operand => Search<IXGraph, IXNode, IXEdge>.BreathFirst
+          .IncomingNodes(_graph, operand.Source, AggregationType.Composition).OfType<ConditionedAction>())
         .Where(IsRelevant).Distinct();
     }
 
     private ListOptionBase GetParentListOption(OptionValue optionValue)
     {
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst
-        .IncomingNodes(_graph, optionValue, AggregationType.Inclusive).OfType<ListOptionBase>().First();
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst
+        .IncomingNodes(_graph, optionValue, AggregationType.Composition).OfType<ListOptionBase>().First();
     }
 
     private static IEnumerable<Operand> GetReadOperands(ActionExpression actionExpression)
@@ -376,7 +374,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
                 (null != differentOnly && sameOperand != differentOnly));
       }
 
-      if (!IsRoundOperator(actionOperator) && actionOperator != ActionOperators.Assignment)
+      if (!IsRoundOperator(actionOperator) && actionOperator != ActionOperators.Assign)
       {
         return false;
       }
@@ -394,7 +392,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
       switch (actionOperator)
       {
         case ActionOperators.Addition:
-        case ActionOperators.Assignment:
+        case ActionOperators.Assign:
         case ActionOperators.Division:
         case ActionOperators.Multiplication:
         case ActionOperators.Substruction:
@@ -500,7 +498,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
         return true;
       }
 
-      if (operand.Key == nameof(InputElement.Active) || operand.Key == nameof(InputElement.ProductTypeInformations))
+      if (operand.Key == nameof(ProductDefinitionElement.Active) || operand.Key == nameof(Group.ProductTypeInformations))
       {
         return true;
       }
@@ -510,7 +508,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
         return true;
       }
 
-      if (operand.Key == nameof(OptionBase<object>.Value)
+      if (operand.Key == nameof(Option.Value)
           && (operand.Target is OptionBool
               || operand.Target is OptionNumber
               || operand.Target is OptionText
@@ -540,7 +538,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
         return true;
       }
 
-      if (operand.Key == nameof(OptionBase<object>.Value) && operand.Target is ListOptionBase)
+      if (operand.Key == nameof(Option.Value) && operand.Target is ListOptionBase)
       {
         return true;
       }
@@ -551,7 +549,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.ConditionedActionSortingHelp
         return true;
       }
 
-      if (operand.Key == nameof(InputElement.ProductTypeInformations))
+      if (operand.Key == nameof(Group.ProductTypeInformations))
       {
         return false;
       }

@@ -61,12 +61,12 @@ public static class IpcArticleHelper
         articleAction.Sorting = 1;
 
         var articleActionRightOperand =
-            ProductDefinitionFactory.CreateOperand(OperandPositions.Right, "1", articleAction);
+            ProductDefinitionFactory.CreateOperand(OperandPositions.Right, "1", articleAction, 0);
         var articleActionLeftOperand =
-            ProductDefinitionFactory.CreateOperand(OperandPositions.Left, article, nameof(Model.Article.Article.Count), articleAction);
+            ProductDefinitionFactory.CreateOperand(OperandPositions.Left, article, nameof(Model.Article.Article.Count), articleAction, 0);
         graph.AddActionExpressions(createdConditionedAction, articleAction);
         // The left operand targets the article's Count property; the right operand is the literal
         // "1".
-        graph.AddOperandsToExpression(articleActionLeftOperand, articleActionRightOperand);
+        graph.AddOperandsToExpression(articleActionLeftOperand, [articleActionRightOperand]);
     }
 }

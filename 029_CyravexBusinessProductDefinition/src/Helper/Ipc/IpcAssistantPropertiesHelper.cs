@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Group = Cyravex.Business.ProductDefinition.Model.Structure.Group;
 
 namespace Cyravex.Business.ProductDefinition.Helper.Ipc;
 

@@ -82,7 +82,7 @@ public static class IpcBatchSearch
     {
         var familyGraph =
             graphs.OfType<IProductDefinitionGraph>()
-                .FirstOrDefault(graph => (graph.ProductLevel == ProductLevels.ProductDefinition) && graph.GetSelectedProductType() == null);
+                .FirstOrDefault(graph => (graph.ProductLevel == ProductLevels.ProductFamily) && graph.GetSelectedProductType() == null);
         if (familyGraph == null)
             return null;
 
@@ -151,7 +151,7 @@ public static class IpcBatchSearch
     {
         // White space is not allowed in the normalized code, so the prefix match and search
         // compare compact codes.
-        var normalizedMlbf = IpcQueries.NormalizeMlfb(searchMlfb, allowWhiteSpaces: false);
+        var normalizedMlbf = IpcQueries.NormalizeMlfb(searchMlfb, false);
         var ipcNames = GetIpcModelsMatchingSearchPrefix(familyGraph, normalizedMlbf).Select(ipc => ipc.Name);
         var result = new IpcSearchResult(new IpcSearchFailure(0, FailureType.IpcDefinitionDoesNotExist));
         IEnumerable<ProductDefinitionGraph> graphsForIpcs = TypeGraphsForIpcs(familyFilePath, ipcNames, ref result, fileAccess);

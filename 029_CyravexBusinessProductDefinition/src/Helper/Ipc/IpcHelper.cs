@@ -231,7 +231,7 @@ public static class IpcHelper
         }
 
         var productTypeGroup = ipcTypeGroup ?? graph.GetSelectedProductType();
-        var preConfiguredIpc = ProductDefinitionFactory.CreatePreConfiguredIpc(nameOfBaseMlfb, baseMlfb);
+        var preConfiguredIpc = ProductDefinitionFactory.CreatePreConfiguredIpc(nameOfBaseMlfb, baseMlfb, false);
         // Both the new pre-configured IPC and its properties are marked for delivery.
         preConfiguredIpc.Delivery = true;
         var ipcProps = ProductDefinitionFactory.CreateIpcProperties(basicEquipment, ePriceFactor);

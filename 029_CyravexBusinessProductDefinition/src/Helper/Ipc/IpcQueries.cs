@@ -136,7 +136,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.Ipc
         private static void ResetZOptionsSelection(IProductDefinitionGraph graph, OptionList optionList)
         {
             ProcessorValueHelper.SetUserValueToDefaultValue(graph, optionList);
-            graph.GetOptionListValuesFromOption(optionList).ForEach(olv => ProcessorValueHelper.SetOptionValue(graph, optionList, false, olv, level: 0, validateRule: true));
+            graph.GetOptionListValuesFromOption(optionList).ForEach(olv => ProcessorValueHelper.SetOptionValue(graph, optionList, false, olv, 0, true));
         }
 
         public static bool SelectListValuesForMlfbConfiguration(IProductDefinitionGraphService graphService, IProductDefinitionGraph graph, Group ipcTypeGroup, string mlfb)
@@ -246,7 +246,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.Ipc
                         var multiOption = MultiOptionToSet(optionValuesToMultiDigits);
                         if (!checkMlfbDoNotSelect)
                         {
-                            ProcessorValueHelper.SetOptionValue(graph, optionList, true, multiOption, level: 0, validateRule: true);
+                            ProcessorValueHelper.SetOptionValue(graph, optionList, true, multiOption, 0, true);
                         }
                     }
 
@@ -270,7 +270,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.Ipc
 
                 if (!checkMlfbDoNotSelect)
                 {
-                    ProcessorValueHelper.SetOptionValue(graph, optionList, true, foundOption, level: 0, validateRule: true);
+                    ProcessorValueHelper.SetOptionValue(graph, optionList, true, foundOption, 0, true);
                 }
             }
 
@@ -280,7 +280,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.Ipc
             if (multiOptionLast != null && !checkMlfbDoNotSelect)
             {
                 //no new change of optionlist triggered setting of multi option --> final multi option needed.
-                ProcessorValueHelper.SetOptionValue(graph, graph.GetOptionList(multiOptionLast), true, multiOptionLast, level: 0, validateRule: true);
+                ProcessorValueHelper.SetOptionValue(graph, graph.GetOptionList(multiOptionLast), true, multiOptionLast, 0, true);
             }
             return null;
         }
@@ -312,7 +312,7 @@ namespace Cyravex.Business.ProductDefinition.Helper.Ipc
                 }
                 if (!checkMlfbDoNotSelect)
                 {
-                    ProcessorValueHelper.SetOptionValue(graph, zOptionList, true, optionListValue, level: 0, validateRule: true);
+                    ProcessorValueHelper.SetOptionValue(graph, zOptionList, true, optionListValue, 0, true);
                 }
             }
         }

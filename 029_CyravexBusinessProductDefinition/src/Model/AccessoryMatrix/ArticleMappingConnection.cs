@@ -11,13 +11,13 @@ public class ArticleMappingConnection : IdentifiableAssociation
 
     public ArticleMappingConnection()
     {
-        Aggregation = Graph.AggregationType.Sourced;
+        Aggregation = Graph.AggregationType.Shared;
     }
 
     public ArticleMappingConnection(string typeName, bool initializeId)
         : base(typeName, initializeId)
     {
-        Aggregation = Graph.AggregationType.Sourced;
+        Aggregation = Graph.AggregationType.Shared;
     }
 
     [PersistentAttribute]

@@ -28,7 +28,7 @@ public class DynamicOptionListAssociation : IdentifiableAssociation
     {
         // Only the parameterless constructor sets this aggregation; the other constructors leave
         // the base default.
-        Aggregation = AggregationType.AssemblyOverArticleIfNotEmpty;
+        Aggregation = AggregationType.Shared;
     }
 
     public DynamicOptionListAssociation(string typeName, bool initializeId)

@@ -2,7 +2,6 @@ using System.Diagnostics;
 
 using Cyravex.Business.ProductDefinition.Model.Associations;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
-using Cyravex.Business.ProductDefinition.Model.Managers;
 using Cyravex.Runtime.Serialization;
 
 namespace Cyravex.Business.ProductDefinition.Model.ConditionedActions

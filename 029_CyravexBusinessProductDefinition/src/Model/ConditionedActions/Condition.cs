@@ -1,7 +1,5 @@
-using Cyravex.Business.ProductDefinition.Debugging.Extensions;
 using Cyravex.Business.ProductDefinition.Model.Associations;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
-using Cyravex.Business.ProductDefinition.Model.Managers;
 using Cyravex.Runtime.Serialization;
 
 namespace Cyravex.Business.ProductDefinition.Model.ConditionedActions

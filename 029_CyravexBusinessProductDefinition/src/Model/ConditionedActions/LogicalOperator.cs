@@ -1,7 +1,6 @@
 using System.Diagnostics;
 
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
-using Cyravex.Business.ProductDefinition.Model.Managers;
 using Cyravex.Runtime.Serialization;
 
 namespace Cyravex.Business.ProductDefinition.Model.ConditionedActions

@@ -33,6 +33,13 @@ public class Operand : CountAssociation, ISorting
         Sorting = context.ReadInt();
     }
 
+    /// <summary>
+    /// A left operand (used where the graph creates the operand edge itself, see ProductDefinitionGraph.AddOption).
+    /// </summary>
+    public Operand() : this(OperandPositions.Left)
+    {
+    }
+
     public Operand(OperandPositions position)
     {
         // Shared setup so each constructor applies the same position and aggregation.
@@ -155,7 +162,7 @@ public class Operand : CountAssociation, ISorting
     {
         Position = position;
         // Every constructed operand is an aggregation association, whichever base constructor ran.
-        Aggregation = AggregationType.Aggregation;
+        Aggregation = AggregationType.Shared;
     }
 
     #endregion Private methods

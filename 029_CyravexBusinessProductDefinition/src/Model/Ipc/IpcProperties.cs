@@ -1,9 +1,7 @@
 using System.Diagnostics;
 
 using Cyravex.Business.ProductDefinition.Debugging.Attributes;
-using Cyravex.Business.ProductDefinition.Debugging.Extensions;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
-using Cyravex.Business.ProductDefinition.Model.Managers;
 using Cyravex.Runtime.Serialization;
 
 namespace Cyravex.Business.ProductDefinition.Model.Ipc

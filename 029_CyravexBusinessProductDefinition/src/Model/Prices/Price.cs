@@ -27,7 +27,7 @@ namespace Cyravex.Business.ProductDefinition.Model.Prices
         /// <summary>
         /// Without a currency the price defaults to "Euro"; base and current cents start equal.
         /// </summary>
-        public Price(long priceCents, Prices.PriceType priceType, bool isCalculated = false, string currency = null) : base(nameof(Price), true)
+        public Price(long priceCents, PriceType priceType, bool isCalculated = false, string currency = null) : base(nameof(Price), true)
         {
             IsCalculated = isCalculated;
             Currency = currency ?? "Euro";

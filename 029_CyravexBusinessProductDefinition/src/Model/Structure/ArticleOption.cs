@@ -58,7 +58,7 @@ public class ArticleOption : ListOptionBase
       // associations set back to 1. Values the user chose keep their counts.
       if (!child.Selected || child.UserSelected) continue;
 
-      foreach (var countAssociation in child.GetOutgoingEdges(AggregationType.Aggregated).OfType<CountAssociation>())
+      foreach (var countAssociation in child.GetOutgoingEdges(AggregationType.Shared).OfType<CountAssociation>())
         countAssociation.Count = 1;
     }
   }

@@ -218,7 +218,7 @@ public abstract class ListOptionBase : Option
 
   private void AddValues(ICollection<OptionValue> list, Value value, bool setByUser)
   {
-    if (null == value) return;
+    if (value is null) return;
 
     // if user is able to select values after he choose EmptyUserSelection
     if (setByUser)

@@ -611,7 +611,7 @@ namespace Cyravex.Business.ProductDefinition.Model.Structure
             get
             {
                 // An empty user value is replaced by "0" and does not count as a user choice.
-                if (base.UserValue == null || base.UserValue == "")
+                if (base.UserValue is null || base.UserValue == "")
                 {
                     base.UserValue = "0";
                     HasUserValue = false;

@@ -50,7 +50,7 @@ namespace Cyravex.Business.ProductDefinition.Rules.Articles
                 {
                     // Only the first edge from an option value with Create aggregation counts;
                     // articles without one are not created by an option list.
-                    IXEdge? edge = article.Edges.FirstOrDefault(e => e.Source is ArticleOptionValue && e.Aggregation == AggregationType.Create);
+                    IXEdge? edge = article.Edges.FirstOrDefault(e => e.Source is ArticleOptionValue && e.Aggregation == AggregationType.Shared);
                     if (edge is not null)
                     {
                         if (edge.Source is ArticleOptionValue aov)

@@ -48,7 +48,7 @@ namespace Cyravex.Business.ProductDefinition.Rules.Articles
                             // The creating option value is found through the first incoming edge
                             // with Create aggregation; articles created any other way may be
                             // removed.
-                            IXEdge? edge = article.Edges.FirstOrDefault(e => e.Source is ArticleOptionValue && e.Aggregation == AggregationType.Create);
+                            IXEdge? edge = article.Edges.FirstOrDefault(e => e.Source is ArticleOptionValue && e.Aggregation == AggregationType.Shared);
                             if (edge is not null)
                             {
                                 if (edge.Source is ArticleOptionValue aov)

@@ -4,7 +4,6 @@ using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.ProductDefinition.Rules.Base;
-using Cyravex.Business.ProductDefinition.Rules.Facts;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.Business.ProductDefinition.Helper;

@@ -1,7 +1,6 @@
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Rules.Base;
-using Cyravex.Business.ProductDefinition.Rules.Facts;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using System.Linq;

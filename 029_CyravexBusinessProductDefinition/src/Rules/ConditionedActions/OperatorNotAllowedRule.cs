@@ -6,7 +6,6 @@ using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.ConditionedActions;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.ProductDefinition.Rules.Base;
-using Cyravex.Business.ProductDefinition.Rules.Facts;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 

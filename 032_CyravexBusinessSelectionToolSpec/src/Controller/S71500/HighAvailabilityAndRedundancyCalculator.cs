@@ -41,7 +41,7 @@ public class HighAvailabilityAndRedundancyCalculator
 
         // The partner is found by following the outgoing RedundancyPartner connection from the
         // original rack, which CreateOrDeleteRedundantRack adds.
-        Connection? redundantRackConnection = solutionGraph.GetConnections(originalRack, false, connection => connection.ConnectionType == "RedundancyPartner").FirstOrDefault();
+        Connection? redundantRackConnection = Model.Helper.ConnectionHelper.GetConnections(solutionGraph, originalRack, false, connection => connection.ConnectionType == "RedundancyPartner").FirstOrDefault();
 
         return redundantRackConnection?.Target as Rack;
     }
@@ -139,7 +139,7 @@ public class HighAvailabilityAndRedundancyCalculator
                 SyncDc24VoltInterfaceType(networkInterface, redundantNetworkInterface);
             }
 
-            IEnumerable<Port> ports = solutionGraph.GetPorts(networkInterface);
+            IEnumerable<Port> ports = Model.Network.NetworkHelper.GetPorts(solutionGraph, networkInterface);
 
             List<Port> newPorts = new List<Port>();
             foreach (Port port in ports)
@@ -150,7 +150,7 @@ public class HighAvailabilityAndRedundancyCalculator
             }
 
             createdModule.Add(redundantNetworkInterface, solutionGraph);
-            solutionGraph.AddPorts(redundantNetworkInterface, newPorts);
+            Model.Network.NetworkHelper.AddPorts(solutionGraph, redundantNetworkInterface, newPorts);
         }
 
         return true;
@@ -183,7 +183,7 @@ public class HighAvailabilityAndRedundancyCalculator
         {
             foreach (NetworkInterface networkInterface in existingNetworkInterfaces)
             {
-                solutionGraph.RemoveNetworkInterface(networkInterface);
+                Model.Network.NetworkHelper.RemoveNetworkInterface(solutionGraph, networkInterface);
             }
         }
         else
@@ -197,8 +197,8 @@ public class HighAvailabilityAndRedundancyCalculator
 
     private bool ArePortsEqual(NetworkInterface interfaceA, NetworkInterface interfaceB, ISolutionGraph solutionGraph)
     {
-        List<Port> portsA    = solutionGraph.GetPorts(interfaceA).ToList();
-        List<Port> portsB    = solutionGraph.GetPorts(interfaceB).ToList();
+        List<Port> portsA    = Model.Network.NetworkHelper.GetPorts(solutionGraph, interfaceA).ToList();
+        List<Port> portsB    = Model.Network.NetworkHelper.GetPorts(solutionGraph, interfaceB).ToList();
 
         if (portsA.Count != portsB.Count)
         {
@@ -256,7 +256,7 @@ public class HighAvailabilityAndRedundancyCalculator
 
             Connection redundantConnection = new Connection { ConnectionType = "RedundancyPartner" };
 
-            solutionGraph.Add(redundantConnection, originalRack, redundantRack);
+            Model.Helper.ConnectionHelper.Add(solutionGraph, redundantConnection, originalRack, redundantRack);
             wasModify = true;
         }
 

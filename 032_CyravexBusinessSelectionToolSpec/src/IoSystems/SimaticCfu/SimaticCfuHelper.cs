@@ -63,7 +63,7 @@ public static class SimaticCfuHelper
     /// </summary>
     private static string? GetRackMlfb(IProductService productService)
     {
-        return productService.GetArticlesForDeviceType("SIMATIC_CFU", false, EditionsFilterMode.Sale)
+        return productService.GetArticlesForDeviceType("SIMATIC_CFU", false, EditionsFilterMode.Use)
                              .Where(a => productService.GetArticleType(a) == "R")
                              .OrderBy(mlfb => GetLength(productService, mlfb))
                              .FirstOrDefault();

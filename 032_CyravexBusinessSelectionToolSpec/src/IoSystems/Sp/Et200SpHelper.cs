@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Et200Sp;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs.Et200Sp;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.SumCurrent;
 using Cyravex.Collections.Generic;
@@ -71,7 +71,7 @@ public static class Et200SpHelper
       // Linear derating above the threshold: the limit loses half its value for every 20 degrees
       // over it. Example, vertical with a 10 A rating at 40 °C: 10 / 2 * (10 / 20) = 2.5 A, so 7.5
       // A remain. At 50 °C the result is exactly half the rating.
-      ValueWithUnit valueWithUnit3 = articlePropertyValue / 2.0 * ( ( valueWithUnit1 - valueWithUnit2 ) / 20.As(Unit.DegreeCentiGrade) );
+      ValueWithUnit valueWithUnit3 = articlePropertyValue / 2.0.As(Unit.Number) * ( ( valueWithUnit1 - valueWithUnit2 ) / 20.As(Unit.DegreeCentiGrade) );
       return articlePropertyValue - valueWithUnit3;
     }
     ValueWithUnit valueWithUnit4 = 40.As(Unit.DegreeCentiGrade);
@@ -79,7 +79,7 @@ public static class Et200SpHelper
       return articlePropertyValue;
     // Same derating with a 40 °C threshold for any position other than vertical. Example: 10 A at
     // 60 °C gives 10 / 2 * (20 / 20) = 5 A removed, so 5 A remain.
-    ValueWithUnit valueWithUnit5 = articlePropertyValue / 2.0 * ( ( valueWithUnit1 - valueWithUnit4 ) / 20.As(Unit.DegreeCentiGrade) );
+    ValueWithUnit valueWithUnit5 = articlePropertyValue / 2.0.As(Unit.Number) * ( ( valueWithUnit1 - valueWithUnit4 ) / 20.As(Unit.DegreeCentiGrade) );
     return articlePropertyValue - valueWithUnit5;
   }
 
@@ -149,7 +149,7 @@ public static class Et200SpHelper
   {
     if ( string.IsNullOrEmpty( mlfb ) )
       throw new ArgumentNullException(nameof (mlfb));
-    return productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.All).Any<string>(( Func<string, bool> ) ( deviceType => deviceType == "ET200_AL" ));
+    return productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.None).Any<string>(( Func<string, bool> ) ( deviceType => deviceType == "ET200_AL" ));
   }
 
   public static bool IsFanAlreadyIncludedForArticle( IProductService productService, string mlfb)
@@ -282,13 +282,13 @@ public static class Et200SpHelper
     ((IDictionary<string, string>) dictionary).SetKeyValue("BuType", isPluggedInExGroup ? "X1" : "B0");
     // Takes the first released master article that is not in the Siplus group, or null if none
     // matches.
-    return productService.GetArticlesByProperties( "ET200_SP", "BaseUnit", EditionsFilterMode.ReleasedOnlyMasterArticles, dictionary )
+    return productService.GetArticlesByProperties( "ET200_SP", "BaseUnit", EditionsFilterMode.Use, dictionary )
       .FirstOrDefault<string>((Func<string, bool>) (mlfb => !productService.IsMemberOfArticleGroup(mlfb, "Siplus")));
   }
 
   public static string GetUniversalPowerCableForReverseStarterIlm( IProductService productService )
   {
     // Returns null when no released power cable is in the universally compatible group.
-    return productService.GetArticlesByProperties("ET200_SP", "PowerCable", EditionsFilterMode.ReleasedOnlyMasterArticles).FirstOrDefault<string>((Func<string, bool>) (mlfb => productService.IsMemberOfArticleGroup(mlfb, "UniversallyCompatibleIlmPowerCable")));
+    return productService.GetArticlesByProperties("ET200_SP", "PowerCable", EditionsFilterMode.Use).FirstOrDefault<string>((Func<string, bool>) (mlfb => productService.IsMemberOfArticleGroup(mlfb, "UniversallyCompatibleIlmPowerCable")));
   }
 }

@@ -83,7 +83,7 @@ public static class Et200SpHaHelper
     /// </summary>
     private static string? GetRackMlfb(IProductService productService)
     {
-        return productService.GetArticlesForDeviceType("ET200_SP_HA", false, EditionsFilterMode.Sale)
+        return productService.GetArticlesForDeviceType("ET200_SP_HA", false, EditionsFilterMode.Use)
                              .Where(a => productService.GetArticleType(a) == "R")
                              .OrderBy(mlfb => GetLength(productService, mlfb))
                              .FirstOrDefault();
@@ -465,7 +465,7 @@ public static class Et200SpHaHelper
     private static IEnumerable<string> GetTerminalBlocksInternal(bool withInfeed, IProductService productService)
     {
         var accessories =
-            productService.GetArticleGroupMembers("ET200_SP_HA", EditionsFilterMode.Sale, "Terminalblock");
+            productService.GetArticleGroupMembers("ET200_SP_HA", EditionsFilterMode.Use, "Terminalblock");
 
         return withInfeed
                    ? accessories.Where(tm => IsWithInfeed(productService, tm))

@@ -43,8 +43,8 @@ namespace Cyravex.Business.SelectionTool.Specific.Network.Ports
         /// </summary>
         protected Device Device(Port port)
         {
-            var networkInterface = _solutionGraph.GetNetworkInterface(port);
-            return _solutionGraph.GetDeviceForNetworkInterface(networkInterface);
+            var networkInterface = Model.Network.NetworkHelper.GetNetworkInterface(_solutionGraph, port);
+            return Model.Network.NetworkHelper.GetDeviceForNetworkInterface(_solutionGraph, networkInterface);
         }
     }
 }

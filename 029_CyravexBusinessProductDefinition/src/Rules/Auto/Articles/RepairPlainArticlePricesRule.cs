@@ -41,7 +41,7 @@ public class RepairPlainArticlePricesRule : BaseBusinessRule
         if (productDefinitionGraph.GetSelectedProductType() == null)
             return false;
         
-        foreach (var article in articlesFact.Objects.Where(a => a.ArticleType == ArticleType.Basic))
+        foreach (var article in articlesFact.Objects.Where(a => a.ArticleType == ArticleTypes.M))
         {
             var allPrices = PriceHelper.GetFixedPricesForElement(productDefinitionGraph, article).ToList();
 

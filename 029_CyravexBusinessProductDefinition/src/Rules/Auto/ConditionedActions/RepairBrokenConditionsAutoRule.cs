@@ -51,7 +51,7 @@ public class RepairBrokenConditionsAutoRule : BaseRule
     {
         GLog.Warning(this, $"Orphan node '{node.Id}' ({node.DefinedIn}) found, {node}");
 
-        foreach (var subtreeNode in Search<IXGraph, IXNode, IXEdge>.BreadthFirst
+        foreach (var subtreeNode in Search<IXGraph, IXNode, IXEdge>.BreathFirst
                                     .OutgoingNodes(productDefinitionGraph, node)
                                     .OfType<InputElement>())
         {

@@ -1,4 +1,3 @@
-using Cyravex.Business.ProductDefinition.Base;
 using Cyravex.Business.ProductDefinition.Helper.Ipc;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Article;
@@ -69,7 +68,7 @@ public class CreateOrderArticleActionAutoRule : BaseRule
         return !productDefinitionGraph.GetInputElements<ConditionedAction>()
             .Where(ca => ca.DefinedIn == ProductLevels.ProductType)
             .Where(ca => productDefinitionGraph.GetActionExpressions(ca)
-                .Any(ae => ae.Operator == ActionOperators.OrderAction &&
+                .Any(ae => ae.Operator == ActionOperators.Assign &&
                            productDefinitionGraph.GetOperands(ae)
                                .Any(op => op.Target is Article)))
             .Any();

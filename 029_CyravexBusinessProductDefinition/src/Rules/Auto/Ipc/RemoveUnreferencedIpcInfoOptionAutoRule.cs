@@ -1,4 +1,3 @@
-using Cyravex.Business.ProductDefinition.Base;
 using Cyravex.Business.ProductDefinition.Rules.Base;
 using Cyravex.Rule.Fact;
 using Cyravex.Business.ProductDefinition.Model;

@@ -1,6 +1,4 @@
 using Cyravex.Collections.Generic;
-using Cyravex.Business.ProductDefinition.Base;
-using Cyravex.Business.ProductDefinition.Extensions;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Article;
 using Cyravex.Business.ProductDefinition.Model.Structure;
@@ -35,7 +33,7 @@ public class SetIsBaseArticleFlagAutoRule : BaseRule
                 continue;
             }
 
-            article.SetProperty("IsBaseArticle", bool.TrueString, showInformationIpc: false);
+            article.SetProperty("IsBaseArticle", bool.TrueString, false);
 
             GLog.Warning(this, $"IsBaseArticle flag added for IPC base article '{article.Name}'");
         }

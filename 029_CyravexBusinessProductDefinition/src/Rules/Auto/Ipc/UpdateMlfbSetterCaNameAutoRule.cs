@@ -1,5 +1,3 @@
-using Cyravex.Business.ProductDefinition.Base;
-using Cyravex.Business.ProductDefinition.Extensions;
 using Cyravex.Business.ProductDefinition.Facts;
 using Cyravex.Business.ProductDefinition.Helper.Ipc;
 using Cyravex.Business.ProductDefinition.Rules.Base;
