@@ -1,4 +1,3 @@
-using Cyravex.Mvvm;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

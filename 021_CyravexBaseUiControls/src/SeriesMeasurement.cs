@@ -1,4 +1,3 @@
-using Cyravex.Mvvm;
 using System.ComponentModel;
 using System.Windows;
 using C1.WPF.C1Chart;

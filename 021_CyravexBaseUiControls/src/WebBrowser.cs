@@ -337,7 +337,7 @@ namespace Cyravex.Base.Ui.Controls
                 {
                     // The configured credentials answer challenges only from that host. Returning
                     // false for any other host lets CEF cancel the authentication request.
-                    callback.Continue(_configuration.BasicAuthDefaultUser, _configuration.BasicAuthDefaultPassword);
+                    callback.Continue(_configuration["BasicAuthDefaultUser"], _configuration["BasicAuthDefaultPassword"]);
                     return true;
                 }
 

@@ -17,7 +17,7 @@ namespace Cyravex.Windows
         ///   Searches the visual tree below the specified parent for the first
         ///   child of the specified type.
         /// </summary>
-        public static T FindChild<T>(DependencyObject parent)
+        public static T FindChild<T>(this DependencyObject parent)
             where T : DependencyObject =>
             FindChild<T>(parent, null);
 

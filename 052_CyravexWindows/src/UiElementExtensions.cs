@@ -228,7 +228,7 @@ namespace Cyravex.Windows
         ///     Automatic unsigning when unloading <see cref="element" />.<br />
         ///     If <code>false</code> there will be no unloading of the <see cref="element" />.
         /// </param>
-        public static void RegistControlEvent(FrameworkElement element, string eventName,
+        public static void RegistControlEvent(this FrameworkElement element, string eventName,
             Action<object, EventArgs> callbackMethod, bool autoUnregist = true)
         {
             ArgumentNullException.ThrowIfNull(element, nameof(element));
@@ -310,7 +310,7 @@ namespace Cyravex.Windows
         ///     Automatic unsigning when unloading <see cref="element" />.<br />
         ///     If <code>false</code> there will be no unloading of the <see cref="element" />.
         /// </param>
-        public static void RegistControlEvent(FrameworkElement element, RoutedEvent routedEvent, Action callbackMethod, bool autoUnregist = true)
+        public static void RegistControlEvent(this FrameworkElement element, RoutedEvent routedEvent, Action callbackMethod, bool autoUnregist = true)
         {
             ArgumentNullException.ThrowIfNull(element, nameof(element));
             ArgumentNullException.ThrowIfNull(routedEvent, nameof(routedEvent));

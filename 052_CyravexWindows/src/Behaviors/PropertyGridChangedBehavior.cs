@@ -42,7 +42,7 @@ namespace Cyravex.Windows.Behaviors
 
         private static void OnChangedCommandPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
         {
-            var propertyGrid = dependencyObject as Controls.PropertyGrid.PropertyGrid;
+            var propertyGrid = dependencyObject as Cyravex.Windows.Controls.PropertyGrid.PropertyGrid;
             if (propertyGrid == null)
                 return;
 
@@ -57,7 +57,7 @@ namespace Cyravex.Windows.Behaviors
 
         private static void OnPreviewChangedCommandPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
         {
-            var propertyGrid = dependencyObject as Controls.PropertyGrid.PropertyGrid;
+            var propertyGrid = dependencyObject as Cyravex.Windows.Controls.PropertyGrid.PropertyGrid;
             if (propertyGrid == null)
                 return;
 
@@ -71,7 +71,7 @@ namespace Cyravex.Windows.Behaviors
 
         private static void RaiseChangePropertiesCommand(object sender, PropertyChangedEventArgs e)
         {
-            var propertyGrid = sender as Controls.PropertyGrid.PropertyGrid;
+            var propertyGrid = sender as Cyravex.Windows.Controls.PropertyGrid.PropertyGrid;
             if (propertyGrid == null)
                 return;
 
@@ -98,7 +98,7 @@ namespace Cyravex.Windows.Behaviors
         /// </summary>
         private static void RaisePreviewChangePropertiesCommand(object sender, PropertyChangedEventArgs e)
         {
-            var propertyGrid = sender as Controls.PropertyGrid.PropertyGrid;
+            var propertyGrid = sender as Cyravex.Windows.Controls.PropertyGrid.PropertyGrid;
             if (propertyGrid == null)
                 return;
 

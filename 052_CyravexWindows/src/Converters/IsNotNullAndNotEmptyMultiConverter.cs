@@ -24,11 +24,11 @@ public class IsNotNullAndNotEmptyMultiConverter : IMultiValueConverter {
 			return !string.IsNullOrEmpty(value.ToString());
 		}
 
-		if (value is double doubleValue && Math.Abs(doubleValue) < double.Epsilon) {
+		if (value is double doubleValue && System.Math.Abs(doubleValue) < double.Epsilon) {
 			return false;
 		}
 
-		if (value is double doubleValue2 && Math.Abs(doubleValue2) < double.Epsilon) {
+		if (value is double doubleValue2 && System.Math.Abs(doubleValue2) < double.Epsilon) {
 			return false;
 		}
 

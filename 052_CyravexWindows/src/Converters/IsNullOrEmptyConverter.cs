@@ -24,11 +24,11 @@ public class IsNullOrEmptyConverter : IValueConverter {
 		}
 
 		// A magnitude below double.Epsilon only matches 0 and -0.
-		if (value is double doubleValue && Math.Abs(doubleValue) < double.Epsilon) {
+		if (value is double doubleValue && System.Math.Abs(doubleValue) < double.Epsilon) {
 			return true;
 		}
 
-		if (value is double doubleValue2 && Math.Abs(doubleValue2) < double.Epsilon) {
+		if (value is double doubleValue2 && System.Math.Abs(doubleValue2) < double.Epsilon) {
 			return true;
 		}
 

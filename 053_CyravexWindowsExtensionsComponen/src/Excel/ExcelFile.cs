@@ -90,7 +90,7 @@ namespace Cyravex.Windows.Extensions.ComponentOne.Excel
                         xlBook.Sheets[0].LoadCsv(fileStream);
                         break;
                     case FileType.Excel:
-                        var fileInfo = new FileInfo(filePath);
+                        var fileInfo = new System.IO.FileInfo(filePath);
                         // Files ending in ".xlsx" are loaded as OpenXml. Every other extension
                         // uses the default format, and the comparison is case-sensitive.
                         xlBook.Load(fileStream,

@@ -1,7 +1,6 @@
 using System.Globalization;
 using C1.WPF.Excel;
 using Cyravex.IO.Excel;
-using Cyravex.IO.Excel.Exceptions;
 
 namespace Cyravex.Windows.Extensions.ComponentOne.Excel;
 

@@ -499,7 +499,7 @@ public partial class PropertyGrid
 
    private void OnTextWithHyperlinkSizeChanged(object sender, SizeChangedEventArgs e)
    {
-      if (!(sender is TextBlock textBlock))
+      if (!(sender is System.Windows.Controls.TextBlock textBlock))
       {
          return;
       }
@@ -547,7 +547,7 @@ public partial class PropertyGrid
    {
       // A null SelectedValue, such as when the selection is cleared, is ignored, so a radio choice
       // can never be set back to nothing.
-      if (sender is not ListBox listBox || _controlsBeingReset.Contains(listBox) || listBox.SelectedValue == null)
+      if (sender is not System.Windows.Controls.ListBox listBox || _controlsBeingReset.Contains(listBox) || listBox.SelectedValue == null)
       {
          return;
       }

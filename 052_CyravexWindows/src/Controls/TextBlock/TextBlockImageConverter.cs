@@ -36,7 +36,7 @@ namespace Cyravex.Windows.Controls.TextBlock
 			// Image; any other value is returned unchanged further down.
 			if(textBlock.Image is ImageSource)
 			{
-				var image = new Image
+				var image = new System.Windows.Controls.Image
 				            {
 					            Stretch = Stretch.Uniform
 				            };
@@ -48,7 +48,7 @@ namespace Cyravex.Windows.Controls.TextBlock
 					                   Path = new PropertyPath("Image"),
 					                   UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
 				                   };
-				BindingOperations.SetBinding(image, Image.SourceProperty, imageBinding);
+				BindingOperations.SetBinding(image, System.Windows.Controls.Image.SourceProperty, imageBinding);
 
 				var heightBinding = new Binding
 				                    {

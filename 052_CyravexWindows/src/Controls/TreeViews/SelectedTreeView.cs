@@ -80,7 +80,7 @@ public class SelectedTreeView : TreeView
     /// <typeparam name="T">MUST be <see cref="TreeViewItem"/> or a TreeView other derived <see cref="ItemsControl"/></typeparam>
     /// <param name="parentItem"><see cref="ItemsControl"/> to enumerate</param>
     /// <returns>Enumerable list of type T</returns>
-    private static IEnumerable<T> GetAllItemsRecursive<T>(ItemsControl parentItem) where T : ItemsControl
+    private static IEnumerable<T> GetAllItemsRecursive<T>(System.Windows.Controls.ItemsControl parentItem) where T : System.Windows.Controls.ItemsControl
     {
         // Only containers that already exist are returned. ContainerFromItem gives null for
         // children that were never expanded or were virtualized away, so those items and their

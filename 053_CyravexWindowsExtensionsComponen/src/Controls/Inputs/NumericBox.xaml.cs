@@ -142,11 +142,11 @@ public partial class NumericBox
         // Copies an error template set through the style onto the control itself, so it is applied
         // by Validation.
         var errorTemplateSetter = newStyle.Setters.Cast<Setter>().ToList()
-            .FirstOrDefault(setter => setter.Property == Validation.ErrorTemplateProperty);
+            .FirstOrDefault(setter => setter.Property == System.Windows.Controls.Validation.ErrorTemplateProperty);
 
         if (errorTemplateSetter != null)
         {
-            Validation.SetErrorTemplate(this, (ControlTemplate)errorTemplateSetter.Value);
+            System.Windows.Controls.Validation.SetErrorTemplate(this, (ControlTemplate)errorTemplateSetter.Value);
         }
     }
 

@@ -217,7 +217,7 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.DesignerControls
             var designIt = element as DesignerItem;
             if (designIt != null)
             {
-                var textBlock = FindVisualDescendantByType<TextBlock>(designIt);
+                var textBlock = FindVisualDescendantByType<System.Windows.Controls.TextBlock>(designIt);
                 // Needs at least one RemoveGroup subscriber and a TextBlock inside the item, or
                 // this line throws. The first TextBlock found supplies the name.
                 RemoveGroup(textBlock.Name);

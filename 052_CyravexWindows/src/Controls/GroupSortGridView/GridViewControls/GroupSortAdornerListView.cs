@@ -715,7 +715,7 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls
       border.BorderBrush = br;
       border.BorderThickness = new Thickness(1);
       // The header text is padded with one space on each side, so "Name" becomes " Name ".
-      var textBlock = new TextBlock {Name = groupName, Text = " " + headerName + " "};
+      var textBlock = new System.Windows.Controls.TextBlock {Name = groupName, Text = " " + headerName + " "};
       var wh = new SolidColorBrush(Colors.Beige);
       textBlock.Background = wh;
       border.Child = textBlock;

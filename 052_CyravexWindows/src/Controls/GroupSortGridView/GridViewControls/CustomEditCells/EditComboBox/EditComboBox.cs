@@ -31,9 +31,9 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls.CustomEdit
         FrameworkElement _comboBox;
         bool _isMouseWithinScope;
 
-        ItemsControl _itemsControl;
+        System.Windows.Controls.ItemsControl _itemsControl;
 
-        TextBlock _textBlock;
+        System.Windows.Controls.TextBlock _textBlock;
 
         #endregion
 
@@ -92,8 +92,8 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls.CustomEdit
             // drag, or gets a mouse wheel event. The wheel handler takes handled events too, so it
             // still runs after a scroll viewer has marked the event handled.
             _itemsControl =
-                GetDependencyObjectFromVisualTree(this, typeof(ItemsControl)) as
-                ItemsControl;
+                GetDependencyObjectFromVisualTree(this, typeof(System.Windows.Controls.ItemsControl)) as
+                System.Windows.Controls.ItemsControl;
             if (_itemsControl != null)
             {
                 _itemsControl.SizeChanged += OnCouldSwitchToNormalMode;
@@ -121,7 +121,7 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls.CustomEdit
         {
             base.OnApplyTemplate();
 
-            _textBlock = GetTemplateChild("PART_TextBlockPart") as TextBlock;
+            _textBlock = GetTemplateChild("PART_TextBlockPart") as System.Windows.Controls.TextBlock;
             _comboBox = new ComboBox();
 
             _adorner = new EditComboBoxAdorner(_textBlock, _comboBox, this);
