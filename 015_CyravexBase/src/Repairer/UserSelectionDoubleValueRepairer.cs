@@ -39,7 +39,7 @@ public abstract class UserSelectionDoubleValueRepairer
             // Devices without a stored UserSelections property are skipped.
             if (distanceCalculator.GetProperty("UserSelections") is null) continue;
 
-            var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(distanceCalculator).ToList();
+            var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(distanceCalculator, null).ToList();
 
             if (!userSelectionsPairs.Any(IsFaultyDoubleOption))
                 continue;

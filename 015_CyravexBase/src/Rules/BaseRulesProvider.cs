@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Rules;
 using Cyravex.Rule;
 using Cyravex.ServiceLocation;
 using Cyravex.SelectionTool.Business.Rules;

@@ -2,7 +2,7 @@ using Cyravex.Rule;
 using Cyravex.Business.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Rules;
+using Cyravex.SelectionTool.Business.Rules;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Services.Editions;
 using Cyravex.Business.SelectionTool.Specific.IndustrialControls;

@@ -121,7 +121,7 @@ public class GraphPatchGroup : PatchGroup<IGraph>
                         parent = CreatePatch(parent, PatchFactoryAction.Remove, changeSet);
                         break;
                     case NotifyCollectionChangedAction.Replace:
-                        parent = CreatePatch(parent, PatchFactoryAction.Set, changeSet);
+                        parent = CreatePatch(parent, PatchFactoryAction.Replace, changeSet);
                         break;
                     // Move and Reset create no new patch, and the current parent is added again.
                     default:
@@ -130,7 +130,7 @@ public class GraphPatchGroup : PatchGroup<IGraph>
             }
             else
             {
-                parent = CreatePatch(parent, PatchFactoryAction.Set, changeSet);
+                parent = CreatePatch(parent, PatchFactoryAction.Replace, changeSet);
             }
 
             _patches.Add(parent);
@@ -237,7 +237,7 @@ public class GraphPatchGroup : PatchGroup<IGraph>
                 }
 
                 return new Patch<IGraph, dynamic, IGraphElement>(parent, parent.Value, keyValuePair.Key, patchValue, new RemoveGraphElementPropertyAction(), new SetGraphElementPropertyAction(keyValuePair.Value));
-            case PatchFactoryAction.Set:
+            case PatchFactoryAction.Replace:
                 if (notifyCollectionChangedEventArgs != null)
                 {
                     if (notifyCollectionChangedEventArgs.NewItems[0] is KeyValuePair<string, object>)

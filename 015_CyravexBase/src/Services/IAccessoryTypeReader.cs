@@ -5,7 +5,6 @@ using Cyravex.Base.Services;
 using System.Collections;
 using Cyravex.Base.Locale;
 using System;
-using Cyravex.Business.Model.Parameters;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
 using Cyravex.Business.ProductDefinition.Services;
 using Cyravex.Business.Services;

@@ -5,17 +5,12 @@ using System.Collections.Generic;
 using Cyravex.Business.Model;
 using Cyravex.Business.ProductDefinition;
 using Cyravex.Base.Locale;
-using Cyravex.Business.Locale.Model;
 using Cyravex.Business.ProductDefinition.Services;
-using Cyravex.Business.SelectionTool.Locale;
-using Cyravex.Business.SelectionTool.Locale.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
-using Cyravex.Businesss.SelectionTool.Specific;
-using Cyravex.Business.SelectionTool.Specific.BusinessObjects.Logic;
-using Cyravex.Business.Utilities;
+using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.XGraph;
 
 namespace Cyravex.Base.Services;

@@ -4,14 +4,8 @@ using Cyravex.Base.ValueObjects;
 using Cyravex.Business.Model;
 using Cyravex.XGraph;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Locale.Model;
-using Cyravex.Business.SelectionTool.Locale;
-using Cyravex.Business.Locale.Model;
-using Cyravex.Business.Loc;
-using Cyravex.Businesss.SelectionTool.Specific;
-using Cyravex.Base.SelectionTool.Services.Simplicity;
+using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.Licensing.Model;
 
 namespace Cyravex.Base.Services;
 

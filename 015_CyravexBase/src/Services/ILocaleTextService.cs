@@ -8,6 +8,6 @@ namespace Cyravex.Base.Services
         /// <summary>
         /// The filter mode defaults to the current edition.
         /// </summary>
-        string GetText(string textId, CultureInfo cultureInfo, EditionsFilterMode editionsFilterMode = EditionsFilterMode.FilterCurrent);
+        string GetText(string textId, CultureInfo cultureInfo, EditionsFilterMode editionsFilterMode = EditionsFilterMode.Use);
     }
 }

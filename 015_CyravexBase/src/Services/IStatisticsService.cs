@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.Base.Services

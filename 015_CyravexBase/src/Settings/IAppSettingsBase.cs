@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Cyravex.IO;
+using FileInfo = Cyravex.IO.FileInfo;
 
 namespace Cyravex.Base.Settings
 {

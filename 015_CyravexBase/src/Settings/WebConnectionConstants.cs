@@ -104,7 +104,7 @@ public static class WebConnectionConstants
         // The live host gets the configured BaseUrl appended as a sub-path.
         if (urlWithHttps.Equals("https://app.selectiontool.example", StringComparison.OrdinalIgnoreCase))
         {
-            return $"{rootUrlString}/{configuration.BaseUrl}";
+            return $"{rootUrlString}/{configuration["BaseUrl"]}";
         }
 
         // Local and intranet hosts are used as the root directly, without a sub-path.

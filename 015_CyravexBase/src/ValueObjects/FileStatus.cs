@@ -14,6 +14,7 @@ namespace Cyravex.Base.ValueObjects
         NotFound = 3,
         Unauthorized = 4,
         Gone = 5,
-        InvalidVersion = 6
+        InvalidVersion = 6,
+        Error = 7
     }
 }

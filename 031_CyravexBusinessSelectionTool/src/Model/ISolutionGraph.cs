@@ -10,6 +10,12 @@ namespace Cyravex.Business.SelectionTool.Model
     public interface ISolutionGraph : IGraph, IGraph<IGraph, INode, IEdge>, Cyravex.ComponentModel.INotifyObjectChanged, Cyravex.ICloneableAndUpdateable, ICloneable, Cyravex.IUpdateable
     {
         /// <summary>
+        /// Raised for every change of the graph before ObjectChanged, for listeners that must see the
+        /// change first (automatic undo).
+        /// </summary>
+        event Cyravex.ComponentModel.ObjectChangedEventHandler PriorityObjectChanged;
+
+        /// <summary>
         /// Adds the solution.
         /// </summary>
         void Add(Solution solution);

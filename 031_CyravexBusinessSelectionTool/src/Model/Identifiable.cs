@@ -23,6 +23,14 @@ namespace Cyravex.Business.SelectionTool.Model
         {
         }
 
+        /// <summary>
+        /// A node standing for an object known only by its id (e.g. a plug-in module).
+        /// </summary>
+        public Identifiable(string id)
+        {
+            Id = id;
+        }
+
         protected Identifiable(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {

@@ -34,6 +34,18 @@ namespace Cyravex.Business.SelectionTool.Model
 		/// </summary>
 		private event System.Action<Node> Plugged;
 
+		[field: NonSerialized]
+		public event Cyravex.ComponentModel.ObjectChangedEventHandler PriorityObjectChanged;
+
+		/// <summary>
+		/// Priority listeners hear of a change before the ObjectChanged listeners.
+		/// </summary>
+		protected override void InvokeObjectChanged(Cyravex.ComponentModel.ObjectChangedEventArgs args)
+		{
+			PriorityObjectChanged?.Invoke(this, args);
+			base.InvokeObjectChanged(args);
+		}
+
 		#endregion
 
 		#region constructors

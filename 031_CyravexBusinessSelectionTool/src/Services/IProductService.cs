@@ -62,7 +62,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         /// <param name="deviceFamilyLayer">The device family layer.</param>
         /// <returns></returns>
-        IDecisionGraph CreateDecisionGraph(CatalogItem deviceFamilyLayer);
+        IDecisionGraph CreateDecisionGraph(ICatalogItem deviceFamilyLayer);
 
         /// <summary>
         /// Gets all device families.
@@ -875,6 +875,11 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="deviceTypeId">The device type identifier.</param>
         /// <returns></returns>
         bool IsMemberOfDeviceType(string mlfb, string deviceTypeId);
+
+        /// <summary>
+        /// False when the id is listed among the ids to ignore, i.e. not to be offered anywhere in the catalog.
+        /// </summary>
+        bool IsIdUsable(string id);
 
         /// <summary>
         /// Tries the find catalog item.

@@ -52,6 +52,32 @@ namespace Cyravex.Rule
 
 		public bool UnHandled { get; set; }
 
+		/// <summary>
+		///     Name of the violated rule; the rule's own name unless set.
+		/// </summary>
+		public string RuleName
+		{
+			get => _ruleName ?? Rule?.Name;
+			set => _ruleName = value;
+		}
+
+		/// <summary>
+		///     Type of the violated rule (Error, Warning, Info, ...); the rule's own type unless set.
+		/// </summary>
+		public string RuleType
+		{
+			get => _ruleType ?? Rule?.RuleType;
+			set => _ruleType = value;
+		}
+
+		/// <summary>
+		///     True when the violation comes from the new rule engine.
+		/// </summary>
+		public bool IsNewEngineViolation { get; set; }
+
+		private string _ruleName;
+		private string _ruleType;
+
         #endregion
     }
 }

@@ -27,8 +27,8 @@ namespace Cyravex.Base.ValueObjects.CatalogInfos
             // Images resolve relative to the entry assembly's folder under
             // data\Graphics\CatalogInfos. A null Image makes Path.Combine throw.
             var uri = new Uri(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly()!.Location) ?? "", ImageBasePath, info.Image));
-            Graphic = new CatalogItemImage(uri.ToString());
-            Thumbnail = new CatalogItemImage(uri.ToString(), ImageTypes.FitIn50);
+            Graphic = new CatalogItemImage(uri.ToString(), ImageTypes.Normal);
+            Thumbnail = new CatalogItemImage(uri.ToString(), ImageTypes.Thumbnail);
             // Text is read here, so _info must already be set.
             Item = new CatalogItem(Id, Text, null, "CatalogInfo", parent);
         }

@@ -236,7 +236,7 @@ public class AccessoryTypeItem : IStateSerializable
         if (JsonSerializer.Deserialize<AccessoryTypeStateData>(serializedData) is { } stateData)
         {
             var graph = XGraphXmlSerializer.Deserialize(XElement.Parse(stateData.CurrentGraph),
-                new Business.ProductDefinition.Model.ProductDefinitionGraphFactory(Business.ProductDefinition.Model.ProductLevels.SELECTION)) as Business.ProductDefinition.Model.IProductDefinitionGraph;
+                new Business.ProductDefinition.Model.ProductDefinitionGraphFactory(Business.ProductDefinition.Model.ProductLevels.ProductType)) as Business.ProductDefinition.Model.IProductDefinitionGraph;
             var processor = ProcessorValueHelper.ProcessConditionedActions(graph, _productService);
             var processableGraph = new Business.ProductDefinition.Services.ProcessableGraph(graph, processor);
             processableGraph.SetGraphPathValues(new GraphPathSerializer().Deserialize(stateData.GraphPathValues));
@@ -254,7 +254,7 @@ public class AccessoryTypeItem : IStateSerializable
     {
         // Only values that differ from defaults are stored, keeping the state small; defaults come
         // back from the graph on restore.
-        var graphPathValues = new GraphPathSerializer().Serialize(AccessoryTypeReader.GetGraphPathValues(Business.Services.GraphPathValuesSelectMode.WithoutDefaults));
+        var graphPathValues = new GraphPathSerializer().Serialize(AccessoryTypeReader.GetGraphPathValues(Business.Services.GraphPathValuesSelectMode.UseHasUserValue));
         var toSerialize = new AccessoryTypeStateData
         {
             Mlfb = Mlfb,

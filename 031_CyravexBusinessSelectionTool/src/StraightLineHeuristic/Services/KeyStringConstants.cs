@@ -1,6 +1,6 @@
-// Property keys, article-group names and limit-table keys under the names that the straight-line
+// Property keys and article-group names under the names that the straight-line
 // calculation helpers use; each one is the catalogue key declared in ArticleProperties, DeviceProperties,
-// ConnectionTypes or the calculation's LimitsConstants.
+// or ConnectionTypes.
 using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.Business.SelectionTool.StraightLineHeuristic.Services;
@@ -62,8 +62,6 @@ public static class ArticleGroupConstants
     public const string Rack = ArticleProperties.Values.ArticleGroup.Rack;
     public const string Reader = ArticleProperties.Values.ArticleGroup.Reader;
     public const string RedundantBundle = ArticleProperties.Values.ArticleGroup.RedundantBundle;
-    public const string SelectivityModule = ArticleProperties.Values.ArticleGroup.SelectivityModule;
-    public const string SelectivityModule48V = ArticleProperties.Values.ArticleGroup.SelectivityModule48V;
     public const string TechnologyModule = ArticleProperties.Values.ArticleGroup.TechnologyModule;
     public const string WithInfeed500V = ArticleProperties.Values.ArticleGroup.WithInfeed500V;
 }
