@@ -21,7 +21,7 @@ internal class DeviceGraphWatcher
 
     private static bool ModifiedStructure(ObjectChangedEventArgs e)
     {
-        if (e.Action == ObjectChangedAction.Add)
+        if (e.Action == ObjectChangedAction.CollectionChanged)
         {
             if (ModifiedList(e.NotifyCollectionChangedEventArgs.NewItems)) return true;
             if (ModifiedList(e.NotifyCollectionChangedEventArgs.OldItems)) return true;

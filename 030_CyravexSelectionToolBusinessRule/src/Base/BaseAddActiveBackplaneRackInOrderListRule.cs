@@ -1,9 +1,9 @@
 namespace Cyravex.SelectionTool.Business.Rules.Base;
 
-using Extensions;
+using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Et200Mp;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs.Et200Mp;
 using Cyravex.Graph;
 using System;
 using System.Collections.Generic;

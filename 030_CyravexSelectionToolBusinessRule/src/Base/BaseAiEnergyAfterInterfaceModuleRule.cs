@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base.Helper;
+using Cyravex.SelectionTool.Business.Calculation;
 
 namespace Cyravex.SelectionTool.Business.Rules.Base;
 

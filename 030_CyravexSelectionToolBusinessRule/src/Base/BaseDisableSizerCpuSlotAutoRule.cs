@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
     {
         protected BaseDisableSizerCpuSlotAutoRule()
         {
-            RuleType = RuleMetaTypes.Auto;
+            RuleType = RuleTypes.Auto;
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
     {
         public BaseEmptyBaseUnitBeforeMotorstarterLoadGroupRule()
         {
-            RuleType = RuleMetaTypes.Warning;
+            RuleType = RuleTypes.Warning;
         }
 
         public bool Correct(RuleConstraintViolation violation)

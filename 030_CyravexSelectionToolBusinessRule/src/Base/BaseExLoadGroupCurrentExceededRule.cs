@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
     {
         protected BaseExLoadGroupCurrentExceededRule()
         {
-            RuleType = RuleMetaTypes.Error;
+            RuleType = RuleTypes.Error;
         }
 
         protected override void OnDeviceSelected(Device device)

@@ -9,7 +9,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
     {
         public BaseExPowerModuleInLoadGroupsRule()
         {
-            RuleType = RuleMetaTypes.Error;
+            RuleType = RuleTypes.Error;
         }
 
         protected override void OnDeviceSelected(Device device)

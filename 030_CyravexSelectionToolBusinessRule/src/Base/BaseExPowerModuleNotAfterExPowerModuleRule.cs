@@ -11,7 +11,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
     {
         public BaseExPowerModuleNotAfterExPowerModuleRule()
         {
-            RuleType = RuleMetaTypes.Error;
+            RuleType = RuleTypes.Error;
         }
 
         protected override void OnDeviceSelected(Device device)

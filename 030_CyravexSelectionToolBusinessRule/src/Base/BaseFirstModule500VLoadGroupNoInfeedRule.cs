@@ -5,14 +5,12 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.KE;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 
 namespace Cyravex.SelectionTool.Business.Rules.Base
 {
 	using Cyravex.Business.SelectionTool.Attributes;
 	using Cyravex.SelectionTool.Business.Calculation;
-	using Cyravex.Business.SelectionTool.Factories;
 	
 	/// <summary>
 	/// When Then PowerSystem with Five00vLoadGroups from different productlines is selected

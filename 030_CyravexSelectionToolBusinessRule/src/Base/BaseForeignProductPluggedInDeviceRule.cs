@@ -2,6 +2,7 @@ using Cyravex.Business.SelectionTool.Attributes;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using System.Linq;
+using Cyravex.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Base
 {

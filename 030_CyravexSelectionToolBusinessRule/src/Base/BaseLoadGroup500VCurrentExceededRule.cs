@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Attributes;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.Business.SelectionTool.KE;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 
 namespace Cyravex.SelectionTool.Business.Rules.Base

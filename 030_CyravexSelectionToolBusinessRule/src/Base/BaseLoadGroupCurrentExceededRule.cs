@@ -1,6 +1,5 @@
 using System.Data;
 using Cyravex.Business.SelectionTool.Attributes;
-using Cyravex.Business.SelectionTool.KE;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;

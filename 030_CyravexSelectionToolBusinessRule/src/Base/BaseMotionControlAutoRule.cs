@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Attributes;
-using Cyravex.Business.SelectionTool.KE;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;

@@ -100,7 +100,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
                     {
                         // Otherwise the article is looked up by the given width among articles
                         // that are not discontinued; with no match the rack keeps its article.
-                        var rackMlfb = ProductService.GetArticlesByProperties(device.DeviceTypeId, "Rack", Cyravex.Business.EditionsFilterMode.ExcludeDiscontinued, new Dictionary<string, ValueWithUnit>
+                        var rackMlfb = ProductService.GetArticlesByProperties(device.DeviceTypeId, "Rack", Cyravex.Business.EditionsFilterMode.Use, new Dictionary<string, ValueWithUnit>
                                                                                                                                                             {
                                                                                                                                                                 { "Width", articlesInRackWidth },
                                                                                                                                                             })

@@ -15,7 +15,7 @@ public class BaseTemperatureModuleNotFittingRule : PureBaseDeviceRule
 {
     public BaseTemperatureModuleNotFittingRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(Device device)

@@ -13,7 +13,7 @@ public class BaseUnpluggedModulesInDeviceRule : BaseDeviceRule
 {
     public BaseUnpluggedModulesInDeviceRule()
     {
-        RuleType = RuleType.Warning;
+        RuleType = RuleTypes.Warning;
     }
 
     protected override void OnDeviceSelected(Device device)

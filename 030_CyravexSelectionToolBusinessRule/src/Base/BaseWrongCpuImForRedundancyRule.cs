@@ -16,7 +16,7 @@ public class BaseWrongCpuImForRedundancyRule : PureBaseDeviceRule
 {
     protected BaseWrongCpuImForRedundancyRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(Device device)

@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
         protected ElectronicModuleWithoutBaseUnitRuleBase(string forDeviceType)
         {
             _forDeviceType = forDeviceType;
-            RuleType = RuleMetaTypes.Warning;
+            RuleType = RuleTypes.Warning;
         }
 
         /// <summary>

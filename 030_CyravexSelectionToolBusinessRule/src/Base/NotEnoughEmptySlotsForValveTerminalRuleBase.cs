@@ -12,7 +12,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
     {
         protected NotEnoughEmptySlotsForValveTerminalRuleBase()
         {
-            RuleType = RuleType.Error;
+            RuleType = Rule.RuleTypes.Error;
         }
 
         protected override void OnDeviceSelected(Device device)

@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
         protected SetRackInfoAutoRuleBase(string deviceTypeId)
         {
             _deviceTypeId = deviceTypeId;
-            RuleType = RuleType.Auto;
+            RuleType = Rule.RuleTypes.Auto;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

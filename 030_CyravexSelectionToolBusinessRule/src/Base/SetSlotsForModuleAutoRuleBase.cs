@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
 
         protected SetSlotsForModuleAutoRuleBase()
         {
-            RuleType = RuleType.Auto;
+            RuleType = Rule.RuleTypes.Auto;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

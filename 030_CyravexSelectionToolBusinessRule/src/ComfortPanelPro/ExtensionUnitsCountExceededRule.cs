@@ -13,7 +13,7 @@ public class ExtensionUnitsCountExceededRule : BaseRackCountExceededRule
     public ExtensionUnitsCountExceededRule()
     {
         // Exceeding the rack limit is reported as an error, not a warning.
-        RuleType = RuleTypes.Error;
+        RuleType = Rule.RuleTypes.Error;
     }
 
     /// <summary>

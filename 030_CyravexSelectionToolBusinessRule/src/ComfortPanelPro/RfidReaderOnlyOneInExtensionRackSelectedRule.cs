@@ -13,7 +13,7 @@ public class RfidReaderOnlyOneInExtensionRackSelectedRule : BaseRfidReaderOnlyOn
     public RfidReaderOnlyOneInExtensionRackSelectedRule()
     {
         // Selecting more than one reader in an extension rack is reported as an error.
-        RuleType = RuleTypes.Error;
+        RuleType = Rule.RuleTypes.Error;
     }
     
     /// <summary>

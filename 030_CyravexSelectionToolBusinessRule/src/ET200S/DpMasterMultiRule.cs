@@ -14,7 +14,7 @@ public class DpMasterMultiRule : BaseDeviceRuleEt200S
     public DpMasterMultiRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

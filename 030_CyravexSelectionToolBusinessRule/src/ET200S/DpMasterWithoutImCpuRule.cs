@@ -16,7 +16,7 @@ public class DpMasterWithoutImCpuRule : BaseDeviceRuleEt200S
     public DpMasterWithoutImCpuRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -15,7 +15,7 @@ public class ElectronicmoduleFdoInSil3LoadGroupRule : BaseDeviceRuleEt200S
     public ElectronicmoduleFdoInSil3LoadGroupRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

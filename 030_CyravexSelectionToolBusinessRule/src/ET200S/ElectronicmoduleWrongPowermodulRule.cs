@@ -16,7 +16,7 @@ public class ElectronicmoduleWrongPowermodulRule : BaseDeviceRuleEt200S
     public ElectronicmoduleWrongPowermodulRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -15,7 +15,7 @@ public class FailsafeElectronicmoduleNoFailsRule : BaseDeviceRuleEt200S
     public FailsafeElectronicmoduleNoFailsRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -16,7 +16,7 @@ public class FailsafeLevelOnlySil2Rule : BaseDeviceRuleEt200S, IAcknowledgeableR
     public FailsafeLevelOnlySil2Rule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Info;
+        RuleType = RuleConstants.RuleTypes.Info;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

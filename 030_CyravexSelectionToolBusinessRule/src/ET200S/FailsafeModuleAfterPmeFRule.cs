@@ -16,7 +16,7 @@ public class FailsafeModuleAfterPmeFRule : BaseDeviceRuleEt200S
     public FailsafeModuleAfterPmeFRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

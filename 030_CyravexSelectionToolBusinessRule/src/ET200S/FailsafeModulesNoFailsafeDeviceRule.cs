@@ -15,7 +15,7 @@ public class FailsafeModulesNoFailsafeDeviceRule : BaseDeviceRuleEt200S
     public FailsafeModulesNoFailsafeDeviceRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Error;
+        RuleType = RuleConstants.RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -13,7 +13,7 @@ public class ForeignProductPluggedInDeviceRule : BaseForeignProductPluggedInDevi
 {
     public ForeignProductPluggedInDeviceRule()
     {
-        RuleType = RuleConstants.RuleType.Info;
+        RuleType = RuleConstants.RuleTypes.Info;
     }
 
     public override bool When()

@@ -15,7 +15,7 @@ public class LoadGroup400VCurrentExceededRule : BaseDeviceRuleEt200S
     public LoadGroup400VCurrentExceededRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleType.Warning;
+        RuleType = RuleConstants.RuleTypes.Warning;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

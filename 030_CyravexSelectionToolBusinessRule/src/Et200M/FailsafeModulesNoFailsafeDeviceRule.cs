@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 	{
 		public FailsafeModulesNoFailsafeDeviceRule()
 		{
-			this.RuleType = RuleType.Error;
+			this.RuleType = RuleTypes.Error;
 		}
 
 		protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 	{
 		public FrontConnectorDifferentTechRule()
 		{
-			this.RuleType = RuleType.Info;
+			this.RuleType = RuleTypes.Info;
 		}
 
 		protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -13,7 +13,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 	{
 		public MaxModulesExceededRule()
 		{
-			this.RuleType = RuleType.Error;
+			this.RuleType = RuleTypes.Error;
 		}
 
 		protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

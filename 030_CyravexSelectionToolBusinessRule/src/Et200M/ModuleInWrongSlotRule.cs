@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 
 		public ModuleInWrongSlotRule()
 		{
-			this.RuleType = RuleType.Error;
+			this.RuleType = RuleTypes.Error;
 		}
 
 		/// <summary>

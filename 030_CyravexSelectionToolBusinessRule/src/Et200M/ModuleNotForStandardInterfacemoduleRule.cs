@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 	{
 		public ModuleNotForStandardInterfacemoduleRule()
 		{
-			this.RuleType = RuleType.Error;
+			this.RuleType = RuleTypes.Error;
 		}
 
 		protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 	{
 		public ModuleNotWithS712001500ControllerCompatibleInfoRule()
 		{
-			this.RuleType = RuleType.Info;
+			this.RuleType = RuleTypes.Info;
 		}
 
 		protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

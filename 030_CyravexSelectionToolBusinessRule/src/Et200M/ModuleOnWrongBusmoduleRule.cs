@@ -18,7 +18,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
 	{
 		public ModuleOnWrongBusmoduleRule()
 		{
-			this.RuleType = RuleType.Error;
+			this.RuleType = RuleTypes.Error;
 		}
 
 		protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -15,7 +15,7 @@ public class Max3AsmAfterFrsmRule : BaseDeviceRuleEt200Pro
 {
     public Max3AsmAfterFrsmRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

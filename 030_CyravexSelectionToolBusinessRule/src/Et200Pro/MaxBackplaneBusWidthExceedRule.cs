@@ -13,7 +13,7 @@ public class MaxBackplaneBusWidthExceedRule : BaseDeviceRuleEt200Pro
 {
     public MaxBackplaneBusWidthExceedRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -16,7 +16,7 @@ public class MaxL1CurrentExceededRule : BaseDeviceRuleEt200Pro
 
     public MaxL1CurrentExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -15,7 +15,7 @@ public class MaxL2CurrentExceededRule : BaseDeviceRuleEt200Pro
 {
     public MaxL2CurrentExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

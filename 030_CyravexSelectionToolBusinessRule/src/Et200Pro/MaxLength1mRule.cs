@@ -15,7 +15,7 @@ public class MaxLength1mRule : BaseDeviceRuleEt200Pro
 {
     public MaxLength1mRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -13,7 +13,7 @@ public class MaxLengthExceededRule : BaseDeviceRuleEt200Pro
 {
     public MaxLengthExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -12,7 +12,7 @@ public class MaxModuleElectronicExceededRule : BaseDeviceRuleEt200Pro
 {
     public MaxModuleElectronicExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

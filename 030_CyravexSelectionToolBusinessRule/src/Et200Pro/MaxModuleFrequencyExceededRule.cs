@@ -12,7 +12,7 @@ public class MaxModuleFrequencyExceededRule : BaseDeviceRuleEt200Pro
 {
     public MaxModuleFrequencyExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

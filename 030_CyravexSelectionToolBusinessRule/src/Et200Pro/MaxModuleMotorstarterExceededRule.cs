@@ -16,7 +16,7 @@ public class MaxModuleMotorstarterExceededRule : BaseDeviceRuleEt200Pro
 {
     public MaxModuleMotorstarterExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -12,7 +12,7 @@ public class MaxOneGapRule : BaseDeviceRuleEt200Pro
 {
     public MaxOneGapRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

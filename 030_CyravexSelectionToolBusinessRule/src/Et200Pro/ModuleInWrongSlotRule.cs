@@ -18,7 +18,7 @@ public class ModuleInWrongSlotRule : BaseDeviceRuleEt200Pro
 
     public ModuleInWrongSlotRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     private bool HasModuleRightSlotPosition(Module? module, out Slot? wrongSlot, ISolutionGraph deviceGraph)

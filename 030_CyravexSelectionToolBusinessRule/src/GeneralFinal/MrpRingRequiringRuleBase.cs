@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.GeneralFinal.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.ServiceLocation;

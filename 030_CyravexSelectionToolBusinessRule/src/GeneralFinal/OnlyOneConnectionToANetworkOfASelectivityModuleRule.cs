@@ -1,3 +1,5 @@
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;

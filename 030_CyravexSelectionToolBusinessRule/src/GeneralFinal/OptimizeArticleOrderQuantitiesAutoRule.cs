@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -34,7 +34,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
                 return;
 
             // ignore accessories part of plugin device, they may come from a sizer rule
-            if (ProductService.IsPluginDevice(device))
+            if (device.IsPluginDevice())
             {
                 return;
             }
@@ -48,7 +48,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 
             // FirstOrDefault stops at the first disallowed article, so one violation is raised per
             // device even when several articles are wrong.
-            var article = DeviceExtensions.GetArticlesAllWithOrderOnly(device, deviceGraph, false)
+            var article = DeviceExtensions.GetArticlesAllWithOrderOnly<Article>(device, deviceGraph, false)
                 .FirstOrDefault(article => !IsModuleAllowedInDevice(article, device));
 
             if (article == null)
@@ -87,9 +87,9 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 
             return isModuleIgnoredByCheck
                 || ProductService.IsMemberOfDeviceType(article.Mlfb, device.DeviceTypeId)
-                || ProductService.IsMemberOfDeviceType(article.Mlfb, Business.SelectionTool.Model.DeviceTypes.NetworkAccessories)
+                || ProductService.IsMemberOfDeviceType(article.Mlfb, Cyravex.Business.SelectionTool.Model.DeviceTypes.Accessories.NetworkAccessories)
                 || GraphPropertiesHelper.GetBooleanProperty(article, DeviceTypePropertyIdentifier.CreatedBySizer)
-                || Business.SelectionTool.Model.DeviceTypes.IdentificationSystems.All.Contains(device.DeviceTypeId);
+                || Cyravex.Business.SelectionTool.Model.DeviceTypes.IdentificationSystems.All.Contains(device.DeviceTypeId);
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -44,7 +44,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 
             var modified = false;
             // ToList snapshots the ports because renaming may change the graph being enumerated.
-            foreach (var port in device.OutgoingEdges(deviceGraph).OfType<Port>().ToList())
+            foreach (var port in Search.BreathFirst.OutgoingEdges(deviceGraph, device).OfType<Port>().ToList())
             {
                 var subModified = CheckPort(deviceGraph, device, port);
                 modified |= subModified;
@@ -73,7 +73,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
                 return false;
             }
 
-            return IterateDevices(d => DeviceTypes.IndustrialCommunication.All.Contains(d.DeviceTypeId));
+            return IterateDevices(d => DeviceTypes.IndustrialCommunication.GetAll().Contains(d.DeviceTypeId));
         }
     }
 }

@@ -2,6 +2,7 @@ using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Graph;
+using Cyravex.Graph.Algorithms;
 using System.Linq;
 using Cyravex.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -93,7 +94,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 
             var modified = false;
             // ToList snapshots the slots since ports are added or removed during the loop.
-            foreach (var slot in device.OutgoingEdges(deviceGraph).OfType<Slot>().ToList())
+            foreach (var slot in Search.BreathFirst.OutgoingEdges(deviceGraph, device).OfType<Slot>().ToList())
             {
                 var subModified = CheckSlot(solutionGraph, deviceGraph, device, slot);
                 modified |= subModified;
@@ -119,7 +120,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
                 return false;
             }
 
-            return IterateDevices(d => DeviceTypes.IndustrialCommunication.All.Contains(d.DeviceTypeId));
+            return IterateDevices(d => DeviceTypes.IndustrialCommunication.GetAll().Contains(d.DeviceTypeId));
         }
     }
 }

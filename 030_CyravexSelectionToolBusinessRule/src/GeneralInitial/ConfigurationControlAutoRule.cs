@@ -53,7 +53,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
     {
       // Skips creation when an auto-created accessory with the same number already exists, so
       // repeated rule runs do not add duplicates.
-      if (module.GetSubArticles(SolutionGraph).Any(accessory => accessory.Mlfb == mlfb && accessory["CreatedByAutoRule"] as string == bool.TrueString))
+      if (module.GetSubArticles<Accessory>(SolutionGraph).Any(accessory => accessory.Mlfb == mlfb && accessory["CreatedByAutoRule"] as string == bool.TrueString))
       {
         return;
       }
@@ -74,7 +74,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
     {
       // Only accessories flagged as created by this rule are removed; matching accessories added
       // some other way are kept.
-      var accessoriesToRemove = module.GetSubArticles(solutionGraph)
+      var accessoriesToRemove = module.GetSubArticles<Accessory>(solutionGraph)
         .Where(accessory => accessory.Mlfb == mlfb && 
                                    IsCreatedByAutoRule(accessory))
         .ToList();
@@ -148,7 +148,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
     /// </summary>
     private void TrySetProposedOrderQuantityWithBaseUnits(Article module)
     {
-      var accessoryToChange = module.GetSubArticles(SolutionGraph)
+      var accessoryToChange = module.GetSubArticles<Accessory>(SolutionGraph)
         .Where(accessory => ProductService.IsMemberOfArticleGroup(accessory.Mlfb, "BaseUnit"))
         .Where(accessory => accessory.ProposedOrderQuantity != 1);
 
@@ -163,7 +163,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
     /// </summary>
     private void TrySetProposedOrderQuantityWithoutBaseUnit(Article module)
     {
-      var accessoryToChange = module.GetSubArticles(SolutionGraph)
+      var accessoryToChange = module.GetSubArticles<Accessory>(SolutionGraph)
         .Where(accessory => ProductService.IsMemberOfArticleGroup(accessory.Mlfb, "BaseUnit"))
         .Where(accessory => accessory.ProposedOrderQuantity != 0);
 

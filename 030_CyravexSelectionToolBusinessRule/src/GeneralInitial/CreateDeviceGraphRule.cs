@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Collections.Concurrent;

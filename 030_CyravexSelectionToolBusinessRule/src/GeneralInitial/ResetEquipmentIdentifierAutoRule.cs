@@ -89,7 +89,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 
     private static void ResetReferenceIdentifier(Article identifiable)
     {
-      identifiable.SetEquipmentIdentifier(EquipmentTypeEnum.SubReference);
+      identifiable.SetEquipmentIdentifier(EquipmentTypeEnum.Label, null);
     }
 
     public override void Then()

@@ -17,7 +17,7 @@ public class NoDmLeftFromFailsafeDmRule : IndustrialControlsBaseDeviceRule
 {
     public NoDmLeftFromFailsafeDmRule(IIndustrialControlAnalyzer deviceAnalyzer) : base(deviceAnalyzer)
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class ProfisafeInfoRule : BaseDeviceRule
 {
     public ProfisafeInfoRule()
     {
-        RuleType = RuleType.Info;
+        RuleType = RuleTypes.Info;
     }
     
     /// <summary>

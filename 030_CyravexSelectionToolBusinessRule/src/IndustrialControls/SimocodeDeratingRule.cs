@@ -21,7 +21,7 @@ public class SimocodeDeratingRule : IndustrialControlsBaseDeviceRule
 
     public SimocodeDeratingRule(ISimocodeDataProvider dataProvider, IIndustrialControlAnalyzer deviceAnalyzer) : base(deviceAnalyzer)
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
         _dataProvider = dataProvider;
     }
 

@@ -17,7 +17,7 @@ public class SimocodeMaxAllowedCableLengthRule : BaseDeviceRule
 
     public SimocodeMaxAllowedCableLengthRule()
     {
-        RuleType = RuleType.Warning;
+        RuleType = RuleTypes.Warning;
     }
     
     protected override void OnDeviceSelected(Device device)

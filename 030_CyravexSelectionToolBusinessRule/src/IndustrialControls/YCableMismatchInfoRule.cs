@@ -16,7 +16,7 @@ public class YCableMismatchInfoRule : IndustrialControlsBaseDeviceRule
 {
     public YCableMismatchInfoRule(IIndustrialControlAnalyzer deviceAnalyzer) : base(deviceAnalyzer)
     {
-        RuleType = RuleType.Info;
+        RuleType = RuleTypes.Info;
     }
     
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -11,7 +11,7 @@ public class ActiveBackplaneOnlyWithHighAvailabilityRule : BaseDeviceRuleS71500
 {
     public ActiveBackplaneOnlyWithHighAvailabilityRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
     protected override void OnDeviceSelected(Device device)
     {

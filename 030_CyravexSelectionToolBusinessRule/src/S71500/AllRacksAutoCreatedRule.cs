@@ -25,7 +25,7 @@ public class AllRacksAutoCreatedRule : BaseDeviceRule
     }
     public AllRacksAutoCreatedRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

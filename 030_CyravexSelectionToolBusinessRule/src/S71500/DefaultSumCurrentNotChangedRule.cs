@@ -16,7 +16,7 @@ public class DefaultSumCurrentNotChangedRule : BaseDeviceRuleS71500, IAcknowledg
 {
     public DefaultSumCurrentNotChangedRule()
     {
-        RuleType = RuleType.Info;
+        RuleType = RuleTypes.Info;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

@@ -14,7 +14,7 @@ public class DeratingAnalogInputChannelRule : BaseDeviceRuleS71500, IAcknowledge
 {
     public DeratingAnalogInputChannelRule()
     {
-        RuleType = RuleType.Info;
+        RuleType = RuleTypes.Info;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

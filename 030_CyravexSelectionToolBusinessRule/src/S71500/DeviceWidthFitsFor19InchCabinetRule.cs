@@ -16,7 +16,7 @@ public class DeviceWidthFitsFor19InchCabinetRule : BaseDeviceRuleS71500
 {
     public DeviceWidthFitsFor19InchCabinetRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

@@ -18,7 +18,7 @@ public class ElectronicModuleNoFrontConnectRule : BaseDeviceRuleS71500
 {
     public ElectronicModuleNoFrontConnectRule()
     {
-        RuleType = RuleType.Warning;
+        RuleType = RuleTypes.Warning;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

@@ -15,7 +15,7 @@ public class FailsafeDeviceNoFailsafeCpuRule : BaseDeviceRuleS71500
 
     public FailsafeDeviceNoFailsafeCpuRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -12,7 +12,7 @@ public class FailsafeModulesNoFailsafeDeviceRule : BaseDeviceRuleS71500
 {
     public FailsafeModulesNoFailsafeDeviceRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -15,7 +15,7 @@ public class HCpusWithCpModulesOnlyAllowedWithBackplaneBusRule : PureBaseDeviceR
 {
     public HCpusWithCpModulesOnlyAllowedWithBackplaneBusRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(Device device)

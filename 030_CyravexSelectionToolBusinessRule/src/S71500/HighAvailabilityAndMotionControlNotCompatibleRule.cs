@@ -13,7 +13,7 @@ public class HighAvailabilityAndMotionControlNotCompatibleRule : BaseDeviceRuleS
 {
     public HighAvailabilityAndMotionControlNotCompatibleRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

@@ -14,7 +14,7 @@ public class HighTemperatureNoDisplayRule : BaseDeviceRuleS71500, IAcknowledgeab
     
     public HighTemperatureNoDisplayRule()
     {
-        RuleType = RuleType.Info;
+        RuleType = RuleTypes.Info;
     }
 
     public override bool When()

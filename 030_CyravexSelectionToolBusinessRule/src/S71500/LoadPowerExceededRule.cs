@@ -9,7 +9,7 @@ public class LoadPowerExceededRule : BaseDeviceRuleS71500
 {
     public LoadPowerExceededRule()
     {
-        RuleType = RuleType.Warning;
+        RuleType = RuleTypes.Warning;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -9,7 +9,7 @@ public class MaxCommunicationProcessorCountRule : BaseDeviceRuleS71500
 {
     public MaxCommunicationProcessorCountRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

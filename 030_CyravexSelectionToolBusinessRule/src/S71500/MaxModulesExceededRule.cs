@@ -8,7 +8,7 @@ public class MaxModulesExceededRule : BaseDeviceRuleS71500
 {
     public MaxModulesExceededRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     public override bool When()

@@ -9,7 +9,7 @@ public class MaxOnePs60W24VHfRule : BaseDeviceRuleS71500
 {
     public MaxOnePs60W24VHfRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(Device device)

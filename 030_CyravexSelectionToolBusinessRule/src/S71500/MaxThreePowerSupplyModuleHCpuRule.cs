@@ -9,7 +9,7 @@ public class MaxThreePowerSupplyModuleHCpuRule : BaseDeviceRuleS71500
 {
     public MaxThreePowerSupplyModuleHCpuRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

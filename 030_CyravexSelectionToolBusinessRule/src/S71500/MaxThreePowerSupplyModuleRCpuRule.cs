@@ -9,7 +9,7 @@ public class MaxThreePowerSupplyModuleRCpuRule : BaseDeviceRuleS71500
 {
     public MaxThreePowerSupplyModuleRCpuRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -9,7 +9,7 @@ public class MaxThreePowerSupplyModuleRule : BaseDeviceRuleS71500
 {
     public MaxThreePowerSupplyModuleRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

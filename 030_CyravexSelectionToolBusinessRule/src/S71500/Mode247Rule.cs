@@ -31,7 +31,7 @@ public class Mode247Rule : BaseDeviceRuleS71500, IAcknowledgeableRule
 
     public Mode247Rule()
     {
-        RuleType = RuleType.Info;
+        RuleType = RuleTypes.Info;
         InitViolationConditions();
     }
 

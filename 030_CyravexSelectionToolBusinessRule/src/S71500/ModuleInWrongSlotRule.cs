@@ -15,7 +15,7 @@ public class ModuleInWrongSlotRule : BaseDeviceRuleS71500
 
     public ModuleInWrongSlotRule()
     {
-        RuleType = RuleType.Error;
+        RuleType = RuleTypes.Error;
     }
 
     private void AddConstraintViolation(ISolutionGraph deviceGraph, Device device, Slot wrongSlot)

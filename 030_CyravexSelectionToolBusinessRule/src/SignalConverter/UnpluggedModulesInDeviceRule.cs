@@ -12,7 +12,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SignalConverter
 
         public UnpluggedModulesInDeviceRule()
         {
-            RuleType = RuleTypes.Warning;
+            RuleType = Rule.RuleTypes.Warning;
         }
 
         #endregion

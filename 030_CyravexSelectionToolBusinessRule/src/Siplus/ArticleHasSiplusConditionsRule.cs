@@ -18,7 +18,7 @@ public class ArticleHasSiplusConditionsRule: BaseDeviceRule
     /// </summary>
     public ArticleHasSiplusConditionsRule()
     {
-        RuleType = RuleTypes.Error;
+        RuleType = Rule.RuleTypes.Error;
     }
 
     /// <summary>

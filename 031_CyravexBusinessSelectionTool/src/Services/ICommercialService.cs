@@ -185,6 +185,11 @@ namespace Cyravex.Business.SelectionTool.Services
         bool IsMember();
 
         /// <summary>
+        /// Returns true while the user is signed in to the Mall.
+        /// </summary>
+        bool IsSignedInToMall();
+
+        /// <summary>
         /// Sends a keep-alive to the shop, with a blocking and an async form.
         /// </summary>
         void KeepAlive();

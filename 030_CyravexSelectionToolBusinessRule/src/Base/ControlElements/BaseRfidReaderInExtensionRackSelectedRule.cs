@@ -30,7 +30,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Base.ControlElements
                 var device = GetDevice(deviceGraph);
                 foreach (var rack in device.GetArticlesUnplugged<Rack>(deviceGraph))
                 {
-                    var slots = rack.GetSlots(deviceGraph);
+                    var slots = rack.GetSlots(deviceGraph, false);
                     // Racks without slots are skipped, so GetRfidReaderSlots never sees an empty
                     // list.
                     if (slots.Any())

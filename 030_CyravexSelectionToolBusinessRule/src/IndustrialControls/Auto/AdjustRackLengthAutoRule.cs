@@ -14,7 +14,7 @@ public class AdjustRackLengthAutoRule : PureBaseDeviceRule
 {
     public AdjustRackLengthAutoRule()
     {
-        RuleType = RuleType.Auto;
+        RuleType = RuleTypes.Auto;
     }
     
     /*******************************************************************************************************************

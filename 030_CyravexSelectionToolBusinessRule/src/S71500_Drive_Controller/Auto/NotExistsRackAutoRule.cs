@@ -22,7 +22,7 @@ public class NotExistsRackAutoRule : BaseDeviceAutoRule
 
     public NotExistsRackAutoRule()
     {
-        RuleType = RuleType.Auto;
+        RuleType = RuleTypes.Auto;
     }
     #endregion
 

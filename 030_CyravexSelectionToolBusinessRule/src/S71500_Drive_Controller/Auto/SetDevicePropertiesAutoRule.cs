@@ -13,7 +13,7 @@ public class SetDevicePropertiesAutoRule : BaseDeviceAutoRule
 {
     public SetDevicePropertiesAutoRule()
     {
-        RuleType = RuleType.Auto;
+        RuleType = Rule.RuleTypes.Auto;
     }
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
     {

@@ -11,7 +11,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_StarterKits.Auto
     {
         public AllAutoRulesCompletedRule()
         {
-            this.RuleType = RuleTypes.Auto;
+            this.RuleType = Rule.RuleTypes.Auto;
         }
 
         public override void Then()

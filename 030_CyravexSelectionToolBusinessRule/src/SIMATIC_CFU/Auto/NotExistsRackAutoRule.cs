@@ -16,7 +16,7 @@ public class NotExistsRackAutoRule : BaseDeviceRuleSimaticCfu
     /// </summary>
     public NotExistsRackAutoRule()
     {
-        RuleType = RuleTypes.Auto;
+        RuleType = Rule.RuleTypes.Auto;
     }
 
     /// <summary>

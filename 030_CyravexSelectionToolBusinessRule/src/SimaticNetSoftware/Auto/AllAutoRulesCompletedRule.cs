@@ -14,7 +14,7 @@ public class AllAutoRulesCompletedRule : BaseRule
     /// </summary>
     public AllAutoRulesCompletedRule()
     {
-        RuleType = RuleTypes.Auto;
+        RuleType = Rule.RuleTypes.Auto;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class SetUserSelectionsAutoRule : BaseSetUserSelectionsRule
     /// </summary>
     public SetUserSelectionsAutoRule()
     {
-        RuleType = RuleTypes.Auto;
+        RuleType = Rule.RuleTypes.Auto;
     }
 
     /// <inheritdoc />

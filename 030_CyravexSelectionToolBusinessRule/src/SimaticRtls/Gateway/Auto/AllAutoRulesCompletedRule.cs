@@ -12,7 +12,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SimaticRtls.Gateway.Auto
         /// </summary>
         public AllAutoRulesCompletedRule()
         {
-            RuleType = RuleTypes.Auto;
+            RuleType = Rule.RuleTypes.Auto;
         }
 
         /// <summary>
