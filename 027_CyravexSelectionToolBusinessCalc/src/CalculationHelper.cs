@@ -12,6 +12,8 @@ using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.StraightLineHeuristic.Services;
 using Cyravex.Collections.Generic;
 using Cyravex.Shared.Units;
+using NetworkType = Cyravex.Business.SelectionTool.Model.Network.NetworkTypes;
+using RackType = Cyravex.Business.SelectionTool.Model.GraphProperties.Rack.RackType;
 
 namespace Cyravex.SelectionTool.Business.Calculation;
 
@@ -50,7 +52,7 @@ public static class CalculationHelper
             var specialModuleWidth = productService.GetArticlePropertyValue(mlfb, "Width");
             if (specialModuleWidth == null)
             {
-                return new CalculationResult(width, CalculationStatus.Warning);
+                return new CalculationResult(width, CalculationStatus.Incomplete);
             }
 
             width += specialModuleWidth;
@@ -239,7 +241,7 @@ public static class CalculationHelper
             }
         }
 
-        return new CalculationResult(result, isValid ? CalculationStatus.Default : CalculationStatus.Warning);
+        return new CalculationResult(result, isValid ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     internal static ValueWithUnit CalculateAddressSpaceIoLinkMaster(Device device, ISolutionGraph solutionGraph, IProductService productService, bool outputSpace = false)
@@ -361,7 +363,7 @@ public static class CalculationHelper
             }
         }
 
-        var calculationStatus = isValid ? CalculationStatus.Default : CalculationStatus.Warning;
+        var calculationStatus = isValid ? CalculationStatus.Complete : CalculationStatus.Incomplete;
         return new CalculationResult(result, calculationStatus);
     }
 
@@ -426,9 +428,9 @@ public static class CalculationHelper
         // One row per rack in rack order, holding the source name, the summed current and the
         // maximum current.
         var table = new DataTable();
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_BackplaneBusCurrentSource, typeof(CalculationResult)));
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_BackplaneBusCurrent_Current, typeof(CalculationResult)));
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_BackplaneBusCurrent_Max, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsBackplaneBusCurrentSource, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsBackplaneBusCurrentCurrent, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsBackplaneBusCurrentMax, typeof(CalculationResult)));
 
         foreach (var rack in racks)
         {
@@ -456,23 +458,23 @@ public static class CalculationHelper
     {
         if (device == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (solutionGraph == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (productService == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         var modules = device.GetArticlesPluggedInRacks<Module>(solutionGraph).ToList();
         if (!modules.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         return CalculateDimensionInDouble(from module in modules
@@ -483,17 +485,17 @@ public static class CalculationHelper
     {
         if (currentDevice == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (solutionGraph == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (productService == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         // Extension racks and pseudo articles are left out. No remaining racks gives 0 m without a
@@ -512,17 +514,17 @@ public static class CalculationHelper
     {
         if (currentDevice == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (solutionGraph == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (productService == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         // Only unplugged racks that are not pseudo articles count. No racks gives 0 m without a
@@ -553,25 +555,25 @@ public static class CalculationHelper
     {
         if (currentDevice == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (solutionGraph == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (productService == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         var table = new DataTable();
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_DeviceDimension_Height, typeof(CalculationResult)));
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_DeviceDimensionModules_Width, typeof(CalculationResult)));
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_DeviceDimension_Depth, typeof(CalculationResult)));
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_DeviceDimensionModules_ActiveBackplaneWidth, typeof(CalculationResult)));
-        table.Columns.Add(new DataColumn(TranslationConstants.Limits_DeviceDimension_Width, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsDeviceDimensionHeight, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsDeviceDimensionModulesWidth, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsDeviceDimensionDepth, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsDeviceDimensionActiveBackplaneWidth, typeof(CalculationResult)));
+        table.Columns.Add(new DataColumn(LimitsConstants.LimitsDeviceDimensionWidth, typeof(CalculationResult)));
 
         //ActiveBackplaneWidth, only need if RackType is ExtensionBackplaneRack Rack type Rack and has Article Group
         List<Accessory> backplaneRack = currentDevice.GetArticlesUnplugged<Accessory>(solutionGraph).Where(rack => productService.IsMemberOfArticleGroup(rack.Mlfb, ArticleGroupConstants.Rack)).ToList();
@@ -585,7 +587,7 @@ public static class CalculationHelper
 
         // Without a backplane extension, the backplane column is dropped so that the row shape
         // matches FillRowsWithDataWidth's four-value branch.
-        table.Columns.Remove(TranslationConstants.Limits_DeviceDimensionModules_ActiveBackplaneWidth);
+        table.Columns.Remove(LimitsConstants.LimitsDeviceDimensionActiveBackplaneWidth);
         return FillRowsWithDataWidth(solutionGraph, productService, table, racks);
     }
 
@@ -593,23 +595,23 @@ public static class CalculationHelper
     {
         if (currentDevice == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (solutionGraph == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         if (productService == null)
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         var modules = currentDevice.GetArticlesPluggedInRacks<Module>(solutionGraph).ToList();
         if (!modules.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         return CalculateDimensionInDouble(from module in modules
@@ -625,7 +627,7 @@ public static class CalculationHelper
         {
             if (item.IsNull)
             {
-                list.Add(new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning));
+                list.Add(new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete));
                 isComplete = false;
             }
             else
@@ -636,12 +638,12 @@ public static class CalculationHelper
 
         if (!list.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         // Dimensions take the maximum, not the sum. A missing value counts as 0 m and makes the
         // result a warning.
-        return new CalculationResult(list.Select(item => item.ValueWithUnit).Max(), isComplete ? CalculationStatus.Default : CalculationStatus.Warning);
+        return new CalculationResult(list.Select(item => item.ValueWithUnit).Max(), isComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     public static CalculationResult CalculateDimensionInInt(IEnumerable<ValueWithUnit> modulesProperties)
@@ -653,7 +655,7 @@ public static class CalculationHelper
         {
             if (item == null)
             {
-                list.Add(new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning));
+                list.Add(new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete));
                 isComplete = false;
             }
             else
@@ -664,13 +666,13 @@ public static class CalculationHelper
 
         if (!list.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         // Compares values as objects and picks the first entry that is the same instance as the
         // maximum.
         var maxProperty = list.Max(item => (object)item.Value);
-        return new CalculationResult(list.First(item => (object)item.Value == maxProperty).ValueWithUnit, isComplete ? CalculationStatus.Default : CalculationStatus.Warning);
+        return new CalculationResult(list.First(item => (object)item.Value == maxProperty).ValueWithUnit, isComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     public static CalculationResult CalculateDimensionModulesWidth(Device currentDevice, ISolutionGraph solutionGraph, IProductService productService)
@@ -678,7 +680,7 @@ public static class CalculationHelper
         var modules = currentDevice.GetArticlesPluggedInRacks<Module>(solutionGraph).ToList();
         if (!modules.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Incomplete);
         }
 
         var dimensionDict = new Dictionary<Rack, CalculationResult>();
@@ -700,7 +702,7 @@ public static class CalculationHelper
             // warning.
             if (moduleWidth == null)
             {
-                dimensionDict.SetKeyValue(rackOfModule, new CalculationResult(width, CalculationStatus.Warning));
+                dimensionDict.SetKeyValue(rackOfModule, new CalculationResult(width, CalculationStatus.Incomplete));
             }
             else
             {
@@ -712,7 +714,7 @@ public static class CalculationHelper
         var isComplete = dimensionDict.Values.All(rack => rack.IsCompleted);
         // The device width is that of its widest rack, rounded to 5 decimals. This strips floating
         // point noise, for example 0.1350000001 becomes 0.135.
-        CalculationResult result = new(dimensionDict.Values.Select(v => v.ValueWithUnit).Max().Round(5, MidpointRounding.AwayFromZero), isComplete ? CalculationStatus.Default : CalculationStatus.Warning);
+        CalculationResult result = new(dimensionDict.Values.Select(v => v.ValueWithUnit).Max().Round(5, MidpointRounding.AwayFromZero), isComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         return AddSpecialModuleWidth(result, currentDevice, productService);
     }
 
@@ -721,7 +723,7 @@ public static class CalculationHelper
         var modules = device.GetArticlesAllPluggedInRacks<Article>(solutionGraph).Select(module => productService.GetArticlePropertyValue(module.Mlfb, KeyStringConstants.Weight)).ToList();
         if (!modules.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Gram), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Gram), CalculationStatus.Incomplete);
         }
 
         // The summed weights keep their own units. The unit argument is only used when the list is
@@ -743,14 +745,14 @@ public static class CalculationHelper
         {
             if (unit != null)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(unit), CalculationStatus.Warning);
+                return new CalculationResult(ValueWithUnit.CreateNull(unit), CalculationStatus.Incomplete);
             }
 
             throw new UnitException("Could not create ValueWithUnit without an Unit");
         }
 
         var result = valueWithUnits.DefaultIfEmpty(ValueWithUnit.CreateNull(unit)).Max();
-        var status = valueWithUnits.Any(x => x.IsNull) ? CalculationStatus.Warning : CalculationStatus.Default;
+        var status = valueWithUnits.Any(x => x.IsNull) ? CalculationStatus.Incomplete : CalculationStatus.Complete;
         return new CalculationResult(result, status);
     }
 
@@ -840,7 +842,7 @@ public static class CalculationHelper
         var modules = device.GetArticlesPluggedInRacks<Module>(solutionGraph).Where(module => !productService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupConstants.PowerSupply)).ToList();
         if (!modules.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Watt), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Watt), CalculationStatus.Incomplete);
         }
 
         return CalculateTotalSumFromPropertiesInDouble(from module in modules
@@ -854,9 +856,9 @@ public static class CalculationHelper
 
         if (powerSegments.Any())
         {
-            table.Columns.Add(new DataColumn(TranslationConstants.Limits_Powersegment, typeof(CalculationResult)));
-            table.Columns.Add(new DataColumn(TranslationConstants.Limits_PowerSegmentsTable_Current, typeof(CalculationResult)));
-            table.Columns.Add(new DataColumn(TranslationConstants.Limits_PowerSegmentsTable_Max, typeof(CalculationResult)));
+            table.Columns.Add(new DataColumn(LimitsConstants.LimitsPowerSegmentTableCount, typeof(CalculationResult)));
+            table.Columns.Add(new DataColumn(LimitsConstants.LimitsPowerSegmentsTableCurrent, typeof(CalculationResult)));
+            table.Columns.Add(new DataColumn(LimitsConstants.LimitsPowerSegmentsTableMax, typeof(CalculationResult)));
 
             foreach (PowerSegment powerSegment in powerSegments)
             {
@@ -875,7 +877,7 @@ public static class CalculationHelper
                                select productService.GetArticlePropertyValue(module.Mlfb, KeyStringConstants.PowerConsumptionBackplaneBus)).ToList();
                 // A segment with no consumers reports a null value with a warning rather than
                 // zero.
-                var powerConsumptionValueWithUnit = powerSum.Any() ? CalculateTotalSumFromPropertiesInDouble(powerSum, Unit.Watt) : new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Warning);
+                var powerConsumptionValueWithUnit = powerSum.Any() ? CalculateTotalSumFromPropertiesInDouble(powerSum, Unit.Watt) : new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Incomplete);
                 table.Rows.Add(new CalculationResult(ValueWithUnit.Create(powerSegment.Index.ToString(), Unit.Number)), powerConsumptionValueWithUnit, maxCurrent);
             }
         }
@@ -883,7 +885,7 @@ public static class CalculationHelper
         {
             // With no power segments, a single advice column with one empty row is returned
             // instead of the segment table.
-            table.Columns.Add(new DataColumn(TranslationConstants.Limits_PowerSegmentTableAdviceNoPowerSegment, typeof(CalculationResult)));
+            table.Columns.Add(new DataColumn(LimitsConstants.LimitsPowerSegmentTableAdviceNoLoadGroup, typeof(CalculationResult)));
             table.Rows.Add(new CalculationResult(ValueWithUnit.CreateNull(Unit.String)));
         }
 
@@ -955,7 +957,7 @@ public static class CalculationHelper
         {
             if (unit != null)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(unit), CalculationStatus.Warning);
+                return new CalculationResult(ValueWithUnit.CreateNull(unit), CalculationStatus.Incomplete);
             }
 
             throw new UnitException("Could not create ValueWithUnit without an Unit");
@@ -978,7 +980,7 @@ public static class CalculationHelper
 
         // Any missing catalogue value turns the total into a warning. The null entries still take
         // part in the sum.
-        var status = valueWithUnits.Any(x => x.IsNull) ? CalculationStatus.Warning : CalculationStatus.Default;
+        var status = valueWithUnits.Any(x => x.IsNull) ? CalculationStatus.Incomplete : CalculationStatus.Complete;
         return new CalculationResult(result, status);
     }
 
@@ -986,7 +988,7 @@ public static class CalculationHelper
     {
         var valueWithUnits = modulesProperties.ToList();
         var result = valueWithUnits.DefaultIfEmpty(ValueWithUnit.CreateNull(unit)).Sum();
-        var status = valueWithUnits.Any(x => x.IsNull) ? CalculationStatus.Warning : CalculationStatus.Default;
+        var status = valueWithUnits.Any(x => x.IsNull) ? CalculationStatus.Incomplete : CalculationStatus.Complete;
         return new CalculationResult(result, status);
     }
 
@@ -1216,9 +1218,9 @@ public static class CalculationHelper
         // can be shown.
         return device.DeviceTypeId switch
         {
-            "S7_1500" => TranslationConstants.Limits_DeviceDimensionModules_Width,
-            "ET200_MP" => TranslationConstants.Limits_DeviceDimensionModules_Width,
-            "ET200_SP" => TranslationConstants.Limits_DeviceDimension_Width,
+            "S7_1500" => LimitsConstants.LimitsDeviceDimensionModulesWidth,
+            "ET200_MP" => LimitsConstants.LimitsDeviceDimensionModulesWidth,
+            "ET200_SP" => LimitsConstants.LimitsDeviceDimensionWidth,
             _ => throw new Exception("Unknown type of device '" + device.DeviceTypeId + "'"),
         };
     }
@@ -1247,7 +1249,7 @@ public static class CalculationHelper
 
     public static IEnumerable<Rack> GetNonExtensionRacks(Device currentDevice, ISolutionGraph solutionGraph)
     {
-        return solutionGraph.GetRacks(currentDevice).Where(ra => ra.Type != RackType.Extension);
+        return solutionGraph.GetRacks(currentDevice).Where(ra => ra.RackType != RackType.Extension);
     }
 
     public static IEnumerable<PowerSegment> GetPowerSegments(Device currentDevice, ISolutionGraph solutionGraph, IProductService productService, bool hasCpu, bool isActiveBackplaneBusEnabled = false)

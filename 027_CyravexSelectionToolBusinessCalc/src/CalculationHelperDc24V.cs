@@ -11,6 +11,7 @@ using System.Globalization;
 using System.Linq;
 
 using Info = Cyravex.Business.SelectionTool.Services.CurrentConsumptionInfo;
+using ProductProperties = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ProductProperties;
 
 namespace Cyravex.SelectionTool.Business.Calculation
 {
@@ -120,7 +121,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
 
             ValueWithUnit lineTitle = ValueWithUnit.Create("Limits.CurrentConsumptionSumColumn", Unit.String);
             DataTable data = DetailedCalculationHelper.GetEmptyDataTableWithColumns(columns.Length, columns);
-            CalculationResult invalidNull = new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Ok);
+            CalculationResult invalidNull = new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Complete);
 
             List<Article> enumerable = articles.ToList();
 
@@ -139,8 +140,8 @@ namespace Cyravex.SelectionTool.Business.Calculation
             // Reports a warning when at least one article had no resolvable nominal current, so
             // the sum may be too low. For example, five articles with four values give Warning.
             CalculationStatus currentConsumptionWarning = enumerable.Count > currentConsumptionWithUnits.Count
-                ? CalculationStatus.Warning
-                : CalculationStatus.Ok;
+                ? CalculationStatus.Incomplete
+                : CalculationStatus.Complete;
 
             // The Any() check means the DefaultIfEmpty fallback is never reached. An empty list
             // goes to the null result with status Ok instead.
@@ -277,7 +278,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         {
             // Materialises the sequence only once, reusing an existing list instead of copying it.
             IList<Article> enumerable = articles as IList<Article> ?? articles.ToList();
-            CalculationResult invalid = new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Ok);
+            CalculationResult invalid = new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Complete);
             List<ValueWithUnit> maxConsumption =
                 GetProductDataValues(productService, enumerable,
                     nameof(ProductProperties.CurrentConsumptionMax)).ToList();
@@ -310,11 +311,11 @@ namespace Cyravex.SelectionTool.Business.Calculation
             var unit = propertyKey == nameof(ProductProperties.EncoderCurrent) ? Unit.MilliAmpere : Unit.Ampere;
             if (!hasProperty)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Ok);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Complete);
             }
 
             return new CalculationResult(productService.GetArticlePropertyValue(article.Mlfb, propertyKey)
-                .AsUnit(unit), CalculationStatus.Ok);
+                .AsUnit(unit), CalculationStatus.Complete);
         }
 
         private static ValueWithUnit OptionalCustomArticleProperty(Article fromArticle, string propertyKey)

@@ -4,12 +4,11 @@ using System.Globalization;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Compare;
 using Cyravex.SelectionTool.Business.Calculation.Failsafe;
 using Cyravex.SelectionTool.Business.Calculation.Failsafe.Features;
 using Cyravex.Shared.FeatureFlag;
@@ -116,9 +115,21 @@ public abstract class CalculationServiceBase : ICalculationService, ICalculation
 
     public abstract CalculationResult CalculateAsResult(string valueName, Device device, ISolutionGraph solutionGraph);
 
-    public abstract CurrentConsumptionInfo CalculateCurrentConsumption(Article article, ISolutionGraph solutionGraph);
+    /// <summary>The input address space of the device's modules (see CalculationHelper).</summary>
+    protected CalculationResult CalculateAddressSpaceInput(Device device, ISolutionGraph solutionGraph)
+        => CalculationHelper.CalculateAddressSpaceInput(device, solutionGraph, ProductService);
 
-    public abstract DataTable CalculateDetails(string valueName, Device device, ISolutionGraph solutionGraph);
+    /// <summary>The output address space of the device's modules (see CalculationHelper).</summary>
+    protected CalculationResult CalculateAddressSpaceOutput(Device device, ISolutionGraph solutionGraph)
+        => CalculationHelper.CalculateAddressSpaceOutput(device, solutionGraph, ProductService);
+
+    /// <summary>A service without its own per-article consumption reports none known (NaN, not given).</summary>
+    public virtual CurrentConsumptionInfo CalculateCurrentConsumption(Article article, ISolutionGraph solutionGraph)
+        => new CurrentConsumptionInfo(double.NaN, false, double.NaN, false);
+
+    /// <summary>A service without detail tables returns an empty one.</summary>
+    public virtual DataTable CalculateDetails(string valueName, Device device, ISolutionGraph solutionGraph)
+        => new DataTable();
 
     protected DataTable CalculateDetailedDigitalAnalogInputOutput(Device device, ISolutionGraph solutionGraph, IProductService productService)
     {
@@ -267,10 +278,10 @@ public abstract class CalculationServiceBase : ICalculationService, ICalculation
                 // Each cell shows the raw article property. Its status is Invalid only when the
                 // counter ended up null, and stays Valid when the module's group did not use that
                 // signal.
-                var digitalInputCell = new CalculationResult(digitalInput, digitalInputCounter.IsNull ? CalculationStatus.Invalid : CalculationStatus.Valid);
-                var digitalOutputCell = new CalculationResult(digitalOutput, digitalOutputCounter.IsNull ? CalculationStatus.Invalid : CalculationStatus.Valid);
-                var analogInputCell = new CalculationResult(analogInput, analogInputCounter.IsNull ? CalculationStatus.Invalid : CalculationStatus.Valid);
-                var analogOutputCell = new CalculationResult(analogOutput, analogOutputCounter.IsNull ? CalculationStatus.Invalid : CalculationStatus.Valid);
+                var digitalInputCell = new CalculationResult(digitalInput, digitalInputCounter.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var digitalOutputCell = new CalculationResult(digitalOutput, digitalOutputCounter.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var analogInputCell = new CalculationResult(analogInput, analogInputCounter.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var analogOutputCell = new CalculationResult(analogOutput, analogOutputCounter.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                 table.Rows.Add(mlfbCell, slotCell, digitalInputCell, digitalOutputCell, analogInputCell, analogOutputCell);
             }

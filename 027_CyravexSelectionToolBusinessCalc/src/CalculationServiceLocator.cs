@@ -9,7 +9,6 @@ using Cyravex.SelectionTool.Business.Calculation.IndustrialControls;
 using Cyravex.SelectionTool.Business.Calculation.Ipc;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
 using Cyravex.SelectionTool.Business.Calculation.MotionControl;
-using Cyravex.SelectionTool.Business.Calculation.Motors;
 using Cyravex.SelectionTool.Business.Calculation.Panel;
 using Cyravex.SelectionTool.Business.Calculation.PowerDistribution;
 using Cyravex.SelectionTool.Business.Calculation.PowerSupplies;
@@ -84,39 +83,39 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 "IWLAN" or "IWLAN_DistanceCalculator" or "AsInterface" or "OpticalLinkModules" =>
                     new CalculationServiceIndustrialCommunication(productService),
                 "NetworkTransitions" => new CalculationServiceNetworkTransitions(productService),
-                nameof(DeviceType.CommunicationProcessorPc)
-                    or nameof(DeviceType.CommunicationProcessorS7)
-                    or nameof(DeviceType.CompactSwitchModule)
-                    or nameof(DeviceType.ScalanceX000)
-                    or nameof(DeviceType.ScalanceX100)
-                    or nameof(DeviceType.ScalanceX200)
-                    or nameof(DeviceType.ScalanceX300)
-                    or nameof(DeviceType.ScalanceX500)
-                    or nameof(DeviceType.ScalanceXB000)
-                    or nameof(DeviceType.ScalanceXB100)
-                    or nameof(DeviceType.ScalanceXB200)
-                    or nameof(DeviceType.ScalanceXC100)
-                    or nameof(DeviceType.ScalanceXC200)
-                    or nameof(DeviceType.ScalanceXC300)
-                    or nameof(DeviceType.ScalanceXF200)
-                    or nameof(DeviceType.ScalanceXM400)
-                    or nameof(DeviceType.ScalanceXP200)
-                    or nameof(DeviceType.ScalanceXR300)
+                "CommunicationProcessorPc"
+                    or "CommunicationProcessorS7"
+                    or "CompactSwitchModule"
+                    or "ScalanceX000"
+                    or "ScalanceX100"
+                    or "ScalanceX200"
+                    or "ScalanceX300"
+                    or "ScalanceX500"
+                    or "ScalanceXB000"
+                    or "ScalanceXB100"
+                    or "ScalanceXB200"
+                    or "ScalanceXC100"
+                    or "ScalanceXC200"
+                    or "ScalanceXC300"
+                    or "ScalanceXF200"
+                    or "ScalanceXM400"
+                    or "ScalanceXP200"
+                    or "ScalanceXR300"
                     or "ScalanceXC-400"
-                    or nameof(DeviceType.ScalanceXRH300)
-                    or nameof(DeviceType.ScalanceXCH300)
-                    or nameof(DeviceType.ScalanceXRM300)
-                    or nameof(DeviceType.ScalanceXCM300)
-                    or nameof(DeviceType.ScalanceXR100WG)
-                    or nameof(DeviceType.ScalanceXR300WG)
-                    or nameof(DeviceType.ScalanceXCM100_XCH100)
-                    or nameof(DeviceType.ScalanceXR300EEC) =>
+                    or "ScalanceXRH300"
+                    or "ScalanceXCH300"
+                    or "ScalanceXRM300"
+                    or "ScalanceXCM300"
+                    or "ScalanceXR100WG"
+                    or "ScalanceXR300WG"
+                    or "ScalanceXCM100_XCH100"
+                    or "ScalanceXR300EEC" =>
                     new CalculationServiceSwitch(productService),
-                nameof(DeviceType.Tim) => new CalculationServiceTim(productService),
-                nameof(DeviceType.NetworkSecurity)
-                    or nameof(DeviceType.RemoteNetworksDevice) =>
+                "Tim" => new CalculationServiceTim(productService),
+                "NetworkSecurity"
+                    or "RemoteNetworksDevice" =>
                     new CalculationRemoteNetworksDevice(productService),
-                nameof(DeviceType.Industrial_IoT_Gateways_Devices) => new CalculationServiceIndustrialGateway(productService),
+                "Industrial_IoT_Gateways_Devices" => new CalculationServiceIndustrialGateway(productService),
                 "PanelIpc277E" => new CalculationServicePanelIpc(productService),
                 "BoxIpc227E" or "BoxIpc427D" or "BoxIpc427E" => new CalculationServiceBoxIpc(productService),
                 "CMS1000" or "CMS2000" or "MS_M200D" => new CalculationServiceIndustrialControls(productService),
@@ -138,9 +137,9 @@ namespace Cyravex.SelectionTool.Business.Calculation
                     "SitopDcConverter" => new CalculationServicePowerSupplies(productService),
                 "SitopPsu8600" => new CalculationServicePsu8600(productService),
                 "Sentron" => new CalculationServiceSentron(productService),
-                nameof(DeviceType.SentronPac) => new CalculationServiceSentronPac(productService),
-                nameof(DeviceType.SimaticRtlsGateway) => new CalculationServiceGateway(productService),
-                nameof(DeviceType.SimaticRtlsTransponder) => new CalculationServiceTransponder(productService),
+                "SentronPac" => new CalculationServiceSentronPac(productService),
+                "SimaticRtlsGateway" => new CalculationServiceGateway(productService),
+                "SimaticRtlsTransponder" => new CalculationServiceTransponder(productService),
                 "SIMATIC_CFU" => new CalculationServiceSimaticCfu(productService),
                 _ => throw new CalculationServiceException("DetailsCalculation for " + deviceType.Name +
                                                            " not possible!")
@@ -167,121 +166,121 @@ namespace Cyravex.SelectionTool.Business.Calculation
         {
             return deviceType switch
             {
-                nameof(DeviceType.ET200_AL) => new CalculationServiceEt200Al(productService),
-                nameof(DeviceType.ET200_ECOPN) => new CalculationServiceEt200EcoPn(productService),
-                nameof(DeviceType.ET200_CLEAN) => new CalculationServiceEt200Clean(productService),
-                nameof(DeviceType.ET200_ISP) => new CalculationServiceEt200Isp(productService),
-                nameof(DeviceType.ET200_MP) => new CalculationServiceEt200Mp(productService),
-                nameof(DeviceType.ET200_M) => new CalculationServiceEt200M(productService),
-                nameof(DeviceType.ET200_PRO) => new CalculationServiceEt200Pro(productService, _cpuLoadCalculatorFactory,
+                "ET200_AL" => new CalculationServiceEt200Al(productService),
+                "ET200_ECOPN" => new CalculationServiceEt200EcoPn(productService),
+                "ET200_CLEAN" => new CalculationServiceEt200Clean(productService),
+                "ET200_ISP" => new CalculationServiceEt200Isp(productService),
+                "ET200_MP" => new CalculationServiceEt200Mp(productService),
+                "ET200_M" => new CalculationServiceEt200M(productService),
+                "ET200_PRO" => new CalculationServiceEt200Pro(productService, _cpuLoadCalculatorFactory,
                     _accessorProvider, _textProvider),
-                nameof(DeviceType.ET200_SP) => new CalculationServiceEt200Sp(productService, _cpuLoadCalculatorFactory,
+                "ET200_SP" => new CalculationServiceEt200Sp(productService, _cpuLoadCalculatorFactory,
                     _accessorProvider),
-                nameof(DeviceType.ET200_BL) => new CalculationServiceEt200Bl(productService),
-                nameof(DeviceType.ET200_SP_HA) => new CalculationServiceEt200SpHa(productService),
-                nameof(DeviceType.ET200_S) => new CalculationServiceEt200S(productService),
-                nameof(DeviceType.S7_1200) => new CalculationServiceS71200(productService, _cpuLoadCalculatorFactory),
-                nameof(DeviceType.S7_1200_G2) => new CalculationServiceS71200G2(productService,
+                "ET200_BL" => new CalculationServiceEt200Bl(productService),
+                "ET200_SP_HA" => new CalculationServiceEt200SpHa(productService),
+                "ET200_S" => new CalculationServiceEt200S(productService),
+                "S7_1200" => new CalculationServiceS71200(productService, _cpuLoadCalculatorFactory),
+                "S7_1200_G2" => new CalculationServiceS71200G2(productService,
                     _cpuLoadCalculatorFactory),
-                nameof(DeviceType.S7_1500) => new CalculationServiceS71500(productService, _cpuLoadCalculatorFactory,
+                "S7_1500" => new CalculationServiceS71500(productService, _cpuLoadCalculatorFactory,
                     _accessorProvider),
-                nameof(DeviceType.S7_1500_Drive_Controller) => new CalculationServiceS71500DriveController(
+                "S7_1500_Drive_Controller" => new CalculationServiceS71500DriveController(
                     productService, _cpuLoadCalculatorFactory, _accessorProvider),
-                nameof(DeviceType.S7_300) => new CalculationServiceS7300(productService),
-                nameof(DeviceType.S7_400) => new CalculationServiceS7400(productService),
-                nameof(DeviceType.LOGO8) => new CalculationDetailsServiceLogo(productService),
-                nameof(DeviceType.KeyPanel)
-                    or nameof(DeviceType.MobilePanel)
-                    or nameof(DeviceType.BasicPanel)
-                    or nameof(DeviceType.BasicPanel2nd)
-                    or nameof(DeviceType.ConnectionBox)
-                    or nameof(DeviceType.ComfortPanel)
-                    or nameof(DeviceType.ComfortPanelPro)
-                    or nameof(DeviceType.MobilePanel2nd)
-                    or nameof(DeviceType.SpecialVariant)
-                    or nameof(DeviceType.IndustrialWebpanel) or nameof(DeviceType.UnifiedBasicPanel) or nameof(DeviceType.UnifiedComfortPanel) => new CalculationServicePanel(productService),
-                nameof(DeviceType.CommunicationProcessorPc)
-                    or nameof(DeviceType.CommunicationProcessorS7)
-                    or nameof(DeviceType.ScalanceXB000)
-                    or nameof(DeviceType.ScalanceXB100)
-                    or nameof(DeviceType.ScalanceXB200)
-                    or nameof(DeviceType.ScalanceXC100)
-                    or nameof(DeviceType.ScalanceXC200)
-                    or nameof(DeviceType.ScalanceXC300)
-                    or nameof(DeviceType.ScalanceXF200)
-                    or nameof(DeviceType.ScalanceXM400)
-                    or nameof(DeviceType.ScalanceXP200)
-                    or nameof(DeviceType.ScalanceXR300)
-                    or nameof(DeviceType.ScalanceX000)
-                    or nameof(DeviceType.ScalanceX100)
-                    or nameof(DeviceType.ScalanceX200)
-                    or nameof(DeviceType.ScalanceX300)
-                    or nameof(DeviceType.ScalanceX500)
-                    or nameof(DeviceType.ScalanceXR100WG)
-                    or nameof(DeviceType.ScalanceXR300WG)
+                "S7_300" => new CalculationServiceS7300(productService),
+                "S7_400" => new CalculationServiceS7400(productService),
+                "LOGO8" => new CalculationDetailsServiceLogo(productService),
+                "KeyPanel"
+                    or "MobilePanel"
+                    or "BasicPanel"
+                    or "BasicPanel2nd"
+                    or "ConnectionBox"
+                    or "ComfortPanel"
+                    or "ComfortPanelPro"
+                    or "MobilePanel2nd"
+                    or "SpecialVariant"
+                    or "IndustrialWebpanel" or "UnifiedBasicPanel" or "UnifiedComfortPanel" => new CalculationServicePanel(productService),
+                "CommunicationProcessorPc"
+                    or "CommunicationProcessorS7"
+                    or "ScalanceXB000"
+                    or "ScalanceXB100"
+                    or "ScalanceXB200"
+                    or "ScalanceXC100"
+                    or "ScalanceXC200"
+                    or "ScalanceXC300"
+                    or "ScalanceXF200"
+                    or "ScalanceXM400"
+                    or "ScalanceXP200"
+                    or "ScalanceXR300"
+                    or "ScalanceX000"
+                    or "ScalanceX100"
+                    or "ScalanceX200"
+                    or "ScalanceX300"
+                    or "ScalanceX500"
+                    or "ScalanceXR100WG"
+                    or "ScalanceXR300WG"
                     or "ScalanceXC-400"
-                    or nameof(DeviceType.ScalanceXRH300)
-                    or nameof(DeviceType.ScalanceXCH300)
-                    or nameof(DeviceType.ScalanceXRM300)
-                    or nameof(DeviceType.ScalanceXCM300)
-                    or nameof(DeviceType.CompactSwitchModule)
-                    or nameof(DeviceType.ScalanceXCM100_XCH100)
-                    or nameof(DeviceType.ScalanceXR300EEC)
-                    or nameof(DeviceType.Industrial_IoT_Gateways_Devices) =>
+                    or "ScalanceXRH300"
+                    or "ScalanceXCH300"
+                    or "ScalanceXRM300"
+                    or "ScalanceXCM300"
+                    or "CompactSwitchModule"
+                    or "ScalanceXCM100_XCH100"
+                    or "ScalanceXR300EEC"
+                    or "Industrial_IoT_Gateways_Devices" =>
                     new CalculationServiceSwitch(productService),
-                nameof(DeviceType.NetworkSecurity)
-                    or nameof(DeviceType.RemoteNetworksDevice) =>
+                "NetworkSecurity"
+                    or "RemoteNetworksDevice" =>
                     new CalculationRemoteNetworksDevice(productService),
-                nameof(DeviceType.AsInterface)
+                "AsInterface"
                     or "IWLAN_DistanceCalculator"
                     or "IWLAN"
-                    or nameof(DeviceType.OpticalLinkModules) =>
+                    or "OpticalLinkModules" =>
                     new CalculationServiceIndustrialCommunication(
                         productService),
-                nameof(DeviceType.NetworkTransitions) => new CalculationServiceNetworkTransitions(productService),
-                nameof(DeviceType.MS_M200D) or nameof(DeviceType.CMS1000) or nameof(DeviceType.CMS2000) =>
+                "NetworkTransitions" => new CalculationServiceNetworkTransitions(productService),
+                "MS_M200D" or "CMS1000" or "CMS2000" =>
                     new CalculationServiceIndustrialControls(productService),
-                nameof(DeviceType.SimocodeProS) or nameof(DeviceType.SimocodeProV) =>
+                "SimocodeProS" or "SimocodeProV" =>
                     new CalculationServiceSimocodePro(productService),
-                nameof(DeviceType.DalrilinRelais) => new CalculationServiceSignalConverter(productService),
-                nameof(DeviceType.UnknownDeviceType) => new CalculationServiceUnknownDeviceType(productService),
-                nameof(DeviceType.SitopSystem)
-                    or nameof(DeviceType.PowerSupply)
-                    or nameof(DeviceType.LogoPower)
-                    or nameof(DeviceType.SitopLite)
-                    or nameof(DeviceType.SitopSmart)
-                    or nameof(DeviceType.SitopPsu4200)
-                    or nameof(DeviceType.SitopPsu6200)
-                    or nameof(DeviceType.SitopCompact)
-                    or nameof(DeviceType.SitopModular)
-                    or nameof(DeviceType.SitopSpecialDesign)
-                    or nameof(DeviceType.SitopDcConverter) =>
+                "DalrilinRelais" => new CalculationServiceSignalConverter(productService),
+                "UnknownDeviceType" => new CalculationServiceUnknownDeviceType(productService),
+                "SitopSystem"
+                    or "PowerSupply"
+                    or "LogoPower"
+                    or "SitopLite"
+                    or "SitopSmart"
+                    or "SitopPsu4200"
+                    or "SitopPsu6200"
+                    or "SitopCompact"
+                    or "SitopModular"
+                    or "SitopSpecialDesign"
+                    or "SitopDcConverter" =>
                     new CalculationServicePowerSupplies(productService),
-                nameof(DeviceType.SitopPsu8600) =>
+                "SitopPsu8600" =>
                     new CalculationServicePsu8600(productService),
-                nameof(DeviceType.Sentron) => new CalculationServiceSentron(productService),
-                nameof(DeviceType.SentronPac) => new CalculationServiceSentronPac(productService),
-                nameof(DeviceType.SentronCircuitBreaker)
-                    or nameof(DeviceType.SwitchDisconnector3LD) =>
+                "Sentron" => new CalculationServiceSentron(productService),
+                "SentronPac" => new CalculationServiceSentronPac(productService),
+                "SentronCircuitBreaker"
+                    or "SwitchDisconnector3LD" =>
                     new CalculationServiceSentronCircuitBreaker(productService),
-                nameof(DeviceType.BoxIpc227E) or nameof(DeviceType.BoxIpc427D) or nameof(DeviceType.BoxIpc427E) =>
+                "BoxIpc227E" or "BoxIpc427D" or "BoxIpc427E" =>
                     new CalculationServiceBoxIpc(productService),
-                nameof(DeviceType.RackIpc3000) => new CalculationServiceRackIpc(productService),
-                nameof(DeviceType.ThinClientPro) => new CalculationServiceIndustrialMonitorThinClients(productService),
-                nameof(DeviceType.PanelIpc277E) => new CalculationServicePanelIpc(productService),
-                nameof(DeviceType.FieldPgM5) => new CalculationServiceFieldPgIpc(productService),
-                nameof(DeviceType.Contactor)
-                    or nameof(DeviceType.LoadFeeder)
-                    or nameof(DeviceType.MotorStarterProtector)
-                    or nameof(DeviceType.ThermalOverloadRelay)
-                    or nameof(DeviceType.ElectronicOverloadRelay)
-                    or nameof(DeviceType.MoldedCaseCircuitBreakers3Va) =>
+                "RackIpc3000" => new CalculationServiceRackIpc(productService),
+                "ThinClientPro" => new CalculationServiceIndustrialMonitorThinClients(productService),
+                "PanelIpc277E" => new CalculationServicePanelIpc(productService),
+                "FieldPgM5" => new CalculationServiceFieldPgIpc(productService),
+                "Contactor"
+                    or "LoadFeeder"
+                    or "MotorStarterProtector"
+                    or "ThermalOverloadRelay"
+                    or "ElectronicOverloadRelay"
+                    or "MoldedCaseCircuitBreakers3Va" =>
                     new CalculationServiceDalrilin(productService),
                 "Y_LINK"
-                    or nameof(DeviceType.Im174)
-                    or nameof(DeviceType.Rs485isCoupler) => new CalculationServiceEtSpecialModules(productService),
-                nameof(DeviceType.SimaticRtlsGateway) => new CalculationServiceGateway(productService),
-                nameof(DeviceType.SimaticRtlsTransponder) => new CalculationServiceTransponder(productService),
+                    or "Im174"
+                    or "Rs485isCoupler" => new CalculationServiceEtSpecialModules(productService),
+                "SimaticRtlsGateway" => new CalculationServiceGateway(productService),
+                "SimaticRtlsTransponder" => new CalculationServiceTransponder(productService),
                 "SIMATIC_CFU" => new CalculationServiceSimaticCfu(productService),
                 _ => null
             };

@@ -10,7 +10,6 @@ using Cyravex.ServiceLocation;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Graph;
-using Cyravex.Helper;
 using Cyravex.Shared.Units;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,7 +48,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
             var ifcName = GetNameForInterface(interfaceType);
             var ifcType = GetNetworkType(interfaceType);
 
-            var networkInterface = SolutionFactory.CreateNetworkInterface(ifcName, ifcType, 0);
+            var networkInterface = SolutionFactory.CreateNetworkInterface(ifcName, ifcType, 0, false);
             // The Dc24VoltInterfaceType property is what the lookups and consumer filters below
             // read. Without it the interface is never found as 1L+ or 2L+.
             networkInterface.SetBooleanProperty("CreatedByAutoRule", true);
@@ -139,7 +138,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
 
         private IDc24VoltSupplyCalculator GetSupplyCalculator(string mlfb)
         {
-            return GetSupplyCalculator([.. _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.AllVersionsIfCurrentFound)]);
+            return GetSupplyCalculator([.. _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.None)]);
         }
 
         private IDc24VoltSupplyCalculator GetSupplyCalculator(IList<string> deviceTypes)

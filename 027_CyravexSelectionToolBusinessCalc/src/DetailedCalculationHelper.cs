@@ -2,19 +2,18 @@ using System.Data;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Utilities;
 using Math = System.Math;
 
 namespace Cyravex.SelectionTool.Business.Calculation
 {
-    public partial class DetailedCalculationHelper
+    public static partial class DetailedCalculationHelper
     {
         /// <summary>
         /// Maximum backplane bus current in ampere for an S7-300 rack with a CPU. It is parsed as a
@@ -326,7 +325,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
             if (!(containsMandatoryData && (containsInputGroup || containsCpuGroup)))
             {
                 return new CalculationResult(addressSpaceValue,
-                    containsInputGroup ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                    containsInputGroup ? CalculationStatus.Incomplete : CalculationStatus.Complete);
             }
 
             return new CalculationResult(addressSpaceValue);
@@ -411,7 +410,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
             if (!(containsMandatoryData && (containsOutputGroup || isCpu)))
             {
                 return new CalculationResult(addressSpaceValue,
-                    containsOutputGroup ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                    containsOutputGroup ? CalculationStatus.Incomplete : CalculationStatus.Complete);
             }
 
             return new CalculationResult(addressSpaceValue); //den Wert in die Liste setzen aber nicht bewerten
@@ -420,7 +419,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// <summary>
         /// Calculates the detailed address space with standard resolution (which is 10 after the IEC Spezification)
         /// </summary>
-        public static DataTable CalculateDetailedAddressSpaceWithStandartResolution(Device device,
+        public static DataTable CalculateDetailedAddressSpaceWithStandartResolution(this Device device,
             ISolutionGraph solutionGraph, IProductService productService)
         {
             var racks = GetOrderedRacks(device, solutionGraph);
@@ -526,8 +525,8 @@ namespace Cyravex.SelectionTool.Business.Calculation
                         productService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumptionBackplaneBus");
                     calculationResultBackplaneBusCurrentCurrent = new CalculationResult(currentConsumptionBackplaneBus,
                         currentConsumptionBackplaneBus.IsNull
-                            ? CalculationStatus.NotCalculable
-                            : CalculationStatus.Ok);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
                 }
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName,
@@ -540,7 +539,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// <summary>
         /// Calculates the detailed backplane bus current for S7-300 and S7-mEC
         /// </summary>
-        public static DataTable CalculateDetailedBackplaneBusCurrentForS7300AndS7mEC(Device device,
+        public static DataTable CalculateDetailedBackplaneBusCurrentForS7300AndS7mEC(this Device device,
             ISolutionGraph solutionGraph, IProductService productService)
         {
             var racks = GetOrderedRacks(device, solutionGraph);
@@ -594,8 +593,8 @@ namespace Cyravex.SelectionTool.Business.Calculation
                         calculationResultBackplaneBusCurrentCurrent = new CalculationResult(
                             currentConsumptionBackplaneBus,
                             currentConsumptionBackplaneBus.IsNull
-                                ? CalculationStatus.NotCalculable
-                                : CalculationStatus.Ok);
+                                ? CalculationStatus.Incomplete
+                                : CalculationStatus.Complete);
                     }
 
                     table.Rows.Add(calculationResultMlfb, calculationResultSlotName,
@@ -645,7 +644,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 var calculationResultSlotName =
                     new CalculationResult(ValueWithUnit.Create(slotName, Unit.String));
                 var calculationResultDimensionWidthCurrent = new CalculationResult(width,
-                    width.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                    width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultDimensionWidthCurrent);
             }
@@ -665,7 +664,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// <summary>
         /// Calculates the number of racks of extension type
         /// </summary>
-        public static DataTable CalculateDetailedExtensionRackCount(Device device, ISolutionGraph solutionGraph,
+        public static DataTable CalculateDetailedExtensionRackCount(this Device device, ISolutionGraph solutionGraph,
             IProductService productService)
         {
             var racks = GetOrderedRacks(device, solutionGraph);
@@ -697,7 +696,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// <summary>
         /// Calculates the detailed module count
         /// </summary>
-        public static DataTable CalculateDetailedModuleCount(Device device, ISolutionGraph solutionGraph,
+        public static DataTable CalculateDetailedModuleCount(this Device device, ISolutionGraph solutionGraph,
             IProductService productService)
         {
             var racks = GetOrderedRacks(device, solutionGraph);
@@ -745,7 +744,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// <summary>
         /// Calculates the detailed module dimensions
         /// </summary>
-        public static DataTable CalculateDetailedModuleDimensions(Device device, ISolutionGraph solutionGraph,
+        public static DataTable CalculateDetailedModuleDimensions(this Device device, ISolutionGraph solutionGraph,
             IProductService productService)
         {
             var racks = GetOrderedRacks(device, solutionGraph);
@@ -816,14 +815,14 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 var calculationResultDimensionHeightCurrent =
                     new CalculationResult(height,
                         height.IsNull
-                            ? CalculationStatus.NotCalculable
-                            : CalculationStatus.Ok);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
                 var calculationResultDimensionWidthCurrent =
                     new CalculationResult(width,
-                        width.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var calculationResultDimensionDepthCurrent =
                     new CalculationResult(depth,
-                        depth.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultDimensionHeightCurrent,
                     calculationResultDimensionWidthCurrent, calculationResultDimensionDepthCurrent);
@@ -858,14 +857,14 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 var calculationResultDimensionHeightCurrent =
                     new CalculationResult(height,
                         height.IsNull
-                            ? CalculationStatus.NotCalculable
-                            : CalculationStatus.Ok);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
                 var calculationResultDimensionWidthCurrent =
                     new CalculationResult(width,
-                        width.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var calculationResultDimensionDepthCurrent =
                     new CalculationResult(depth,
-                        depth.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var calculationResultConfigurationControlsFlag = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultDimensionHeightCurrent,
@@ -914,21 +913,21 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 var calculationResultDimensionHeightCurrent =
                     new CalculationResult(height,
                         height.IsNull
-                            ? CalculationStatus.NotCalculable
-                            : CalculationStatus.Ok);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
                 var calculationResultDimensionWidthCurrent =
                     new CalculationResult(width,
-                        width.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var calculationResultDimensionDepthCurrent =
                     new CalculationResult(depth,
-                        depth.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 // Both extra active-backplane cells are empty but marked Ok, so they never count
                 // as missing data.
                 var calculationResultActiveBackplaneBusWidthCurrent =
                     new CalculationResult(ValueWithUnit.CreateNull(Unit.String),
-                        CalculationStatus.Ok);
+                        CalculationStatus.Complete);
                 var calculationResultDimensionBackplaneWidthCurrent =
-                    new CalculationResult(ValueWithUnit.CreateNull(Unit.String), CalculationStatus.Ok);
+                    new CalculationResult(ValueWithUnit.CreateNull(Unit.String), CalculationStatus.Complete);
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultDimensionHeightCurrent,
                     calculationResultDimensionWidthCurrent, calculationResultDimensionDepthCurrent,
@@ -965,13 +964,13 @@ namespace Cyravex.SelectionTool.Business.Calculation
             var calculationResultSlotName =
                 new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
             var calculationResultDimensionHeightCurrent =
-                new CalculationResult(ValueWithUnit.CreateNull(Unit.Meter), CalculationStatus.Ok);
+                new CalculationResult(ValueWithUnit.CreateNull(Unit.Meter), CalculationStatus.Complete);
             // The terminating module has a fixed width of 19 mm. Its height and depth are empty
             // but Ok, so they do not make the totals incalculable.
             var calculationResultDimensionWidthCurrent =
-                new CalculationResult(ValueWithUnit.Create(19.0, Unit.MilliMeter), CalculationStatus.Ok);
+                new CalculationResult(ValueWithUnit.Create(19.0, Unit.MilliMeter), CalculationStatus.Complete);
             var calculationResultDimensionDepthCurrent =
-                new CalculationResult(ValueWithUnit.CreateNull(Unit.Meter), CalculationStatus.Ok);
+                new CalculationResult(ValueWithUnit.CreateNull(Unit.Meter), CalculationStatus.Complete);
             var calculationResultConfigurationControlsFlag = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
             table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultDimensionHeightCurrent,
@@ -984,7 +983,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// <summary>
         /// Calculates the detailed module power loss
         /// </summary>
-        public static DataTable CalculateDetailedModulePowerLoss(Device device, ISolutionGraph solutionGraph,
+        public static DataTable CalculateDetailedModulePowerLoss(this Device device, ISolutionGraph solutionGraph,
             IProductService productService, bool includePowerSupply = false)
         {
             var racks = GetOrderedRacks(device, solutionGraph);
@@ -1034,7 +1033,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 var calculationResultMlfb = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                 var calculationResultSlotName = new CalculationResult(ValueWithUnit.Create(slotName, Unit.String));
                 var calculationResultPowerLoss =
-                    new CalculationResult(powerLoss, powerLoss.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                    new CalculationResult(powerLoss, powerLoss.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultPowerLoss);
             }
@@ -1085,7 +1084,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
                     // This tests the value object for null, not its IsNull flag as the other
                     // tables do.
                     var calculationResultWeightCurrent =
-                        new CalculationResult(weight, weight == null ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                        new CalculationResult(weight, weight == null ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                     table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultWeightCurrent);
                 }
@@ -1148,8 +1147,8 @@ namespace Cyravex.SelectionTool.Business.Calculation
                     calculationResultPowerSupplyCalculation = new CalculationResult(
                         currentConsumptionInBackplanebus,
                         currentConsumptionInBackplanebus.IsNull
-                            ? CalculationStatus.NotCalculable
-                            : CalculationStatus.Ok);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
                 }
                 else if (notCpu || module["SupplyVoltageConnected"] as string == bool.FalseString)
                 {
@@ -1157,8 +1156,8 @@ namespace Cyravex.SelectionTool.Business.Calculation
                         productService.GetArticlePropertyValue(module.Mlfb, "PowerConsumptionBackplaneBus");
                     calculationResultCurrentConsumtion = new CalculationResult(powerConsumtion,
                         powerConsumtion.IsNull
-                            ? CalculationStatus.NotCalculable
-                            : CalculationStatus.Ok);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
                 }
 
                 table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultPowerSegmentsCount,
@@ -1196,7 +1195,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
                 var powerConsumption =
                     productService.GetArticlePropertyValue(article.Mlfb, "PowerConsumptionBackplaneBus");
                 powerConsumptionColumn = new CalculationResult(powerConsumption,
-                    powerConsumption.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                    powerConsumption.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
             }
 
             return powerConsumptionColumn;
@@ -1222,7 +1221,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
             var powerConsumption =
                 productService.GetArticlePropertyValue(article.Mlfb, "PowerSupplyBackplaneBus");
             powerSupplyBackplaneColumn = new CalculationResult(powerConsumption,
-                powerConsumption.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                powerConsumption.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
             return powerSupplyBackplaneColumn;
         }
@@ -1281,7 +1280,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         public static CalculationResult CreateWithStatus(ValueWithUnit valueWithUnit)
         {
             return new CalculationResult(valueWithUnit,
-                valueWithUnit.IsNull ? CalculationStatus.NotCalculable : CalculationStatus.Ok);
+                valueWithUnit.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
         }
 
 
@@ -1351,7 +1350,7 @@ namespace Cyravex.SelectionTool.Business.Calculation
         /// Racks are ordered by their position in the graph, so rows always follow rack order and
         /// then plugging order within a rack.
         /// </summary>
-        public static System.Collections.Generic.List<Rack> GetOrderedRacks(Device device, ISolutionGraph solutionGraph)
+        public static System.Collections.Generic.List<Rack> GetOrderedRacks(this Device device, ISolutionGraph solutionGraph)
         {
             return device.GetArticlesUnplugged<Rack>(solutionGraph).OrderBy(rack => rack.GetPosition(solutionGraph))
                 .ToList();

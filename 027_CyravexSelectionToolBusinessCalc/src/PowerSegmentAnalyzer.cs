@@ -129,7 +129,7 @@ public class PowerSegmentAnalyzer(ISolutionGraph solutionGraph, IProductService 
     private Module? PreviousArticleOnRack(Article ofModule)
     {
         // Grouping slots are skipped so the real neighbouring module is found.
-        var inPreviousSlot = ofModule.GetSlotIncoming(_solutionGraph).GetPredecessorSlot(_solutionGraph, skipGroupingSlots: true);
+        var inPreviousSlot = ofModule.GetSlotIncoming(_solutionGraph).GetPredecessorSlot(_solutionGraph);
         return inPreviousSlot?.PluggedModule(_solutionGraph);
     }
 

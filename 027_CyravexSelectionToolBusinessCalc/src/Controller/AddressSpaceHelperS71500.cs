@@ -93,7 +93,7 @@ public static class AddressSpaceHelperS71500
         }
 
         // Counting modules reserve twice the catalogue input size, so 12 bytes become 24.
-        var technologyModuleWithCountingModule = productService.GetArticlePropertyValue(article.Mlfb, "AdressSpaceInput") * 2;
+        var technologyModuleWithCountingModule = productService.GetArticlePropertyValue(article.Mlfb, "AdressSpaceInput") * ValueWithUnit.Create(2, Unit.Number);
         return technologyModuleWithCountingModule;
     }
 
@@ -124,7 +124,7 @@ public static class AddressSpaceHelperS71500
 
         // As with inputs, counting modules double the output size: motion control mode gives 4
         // bytes doubled to 8, manual mode gives 12 doubled to 24.
-        var technologyModuleWithCountingModule = operationModeAddressSpaceOutput * 2;
+        var technologyModuleWithCountingModule = operationModeAddressSpaceOutput * ValueWithUnit.Create(2, Unit.Number);
         return technologyModuleWithCountingModule;
     }
 }

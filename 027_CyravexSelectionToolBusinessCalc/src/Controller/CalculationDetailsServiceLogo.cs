@@ -7,7 +7,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
-using Cyravex.SelectionTool.Business.Calculation.Exception;
 using Cyravex.Shared.Units;
 using Entity = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 
@@ -144,8 +143,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     var cellValue3 = new CalculationResult(
                         analogInputSum,
                         analogInputSum.IsNull && ProductService.IsMemberOfArticleGroup(module.Mlfb, "AnalogInput")
-                            ? CalculationStatus.Red
-                            : CalculationStatus.Valid);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
 
                     var cellValue4 = new CalculationResult(ValueWithUnitExtensions.Null(Unit.String));
 
@@ -153,8 +152,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                         analogOutputSum,
                         analogOutputSum.IsNull &&
                         ProductService.IsMemberOfArticleGroup(module.Mlfb, "AnalogOutput")
-                            ? CalculationStatus.Red
-                            : CalculationStatus.Valid);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
 
                     var cellValue6 = new CalculationResult(ValueWithUnitExtensions.Null(Unit.String));
 
@@ -266,8 +265,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                         digitalInputSum.IsNull && ProductService.IsMemberOfArticleGroup(
                             module.Mlfb,
                             "DigitalInput")
-                            ? CalculationStatus.Red
-                            : CalculationStatus.Valid);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
 
                     var cellValue4 = new CalculationResult(ValueWithUnitExtensions.Null(Unit.String));
 
@@ -279,8 +278,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                         digitalOutputSum.IsNull && ProductService.IsMemberOfArticleGroup(
                             module.Mlfb,
                             "DigitalOutput")
-                            ? CalculationStatus.Red
-                            : CalculationStatus.Valid);
+                            ? CalculationStatus.Incomplete
+                            : CalculationStatus.Complete);
 
                     var cellValue6 = new CalculationResult(ValueWithUnitExtensions.Null(Unit.String));
 
@@ -380,7 +379,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 ? CalculationHelper.CalculateTotalSumFromPropertiesInInt(relevantProperties, relevantProperties.First().Unit)
                 : new CalculationResult(
                     ValueWithUnitExtensions.Null(Unit.Number),
-                    CalculationStatus.Red);
+                    CalculationStatus.Incomplete);
         }
 
         /// <summary>
@@ -407,7 +406,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (cpuModule == null)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             var maxAnalogInputs = ProductService.GetArticlePropertyValue(
@@ -416,7 +415,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (maxAnalogInputs.IsNull)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(maxAnalogInputs);
@@ -428,7 +427,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (cpuModule == null)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             var maxAnalogOutputs = ProductService.GetArticlePropertyValue(
@@ -437,7 +436,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (maxAnalogOutputs.IsNull)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(maxAnalogOutputs);
@@ -449,7 +448,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (cpuModule == null)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             var maxDigitalInputs = ProductService.GetArticlePropertyValue(
@@ -458,7 +457,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (maxDigitalInputs.IsNull)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(maxDigitalInputs);
@@ -470,7 +469,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (cpuModule == null)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             var maxDigitalOutputs = ProductService.GetArticlePropertyValue(
@@ -479,7 +478,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (maxDigitalOutputs.IsNull)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(maxDigitalOutputs);
@@ -504,7 +503,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (maxModuleCount.IsNull)
             {
-                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Red);
+                return new CalculationResult(ValueWithUnitExtensions.Null(Unit.Number), CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(maxModuleCount);

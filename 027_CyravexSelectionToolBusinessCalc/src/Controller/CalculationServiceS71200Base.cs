@@ -1,3 +1,4 @@
+using Cyravex.Business;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -8,9 +9,9 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.Services.ValueCalculationStrategies;
-using Cyravex.Shared.Extensions;
 using Cyravex.Shared.Units;
+using ArticlePropertyName = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ProductProperties;
+using ArticleGroup = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ArticleGroups;
 
 
 namespace Cyravex.SelectionTool.Business.Calculation.Controller;
@@ -119,7 +120,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         Rack rack)
     {
         var cpuMlfb = ProductService
-            .GetArticleGroupMembers(DeviceTypeName, EditionsFilterMode.EditionAndUnrated, new[] { ArticleGroup.Cpu })
+            .GetArticleGroupMembers(DeviceTypeName, EditionsFilterMode.Use, new[] { ArticleGroup.Cpu })
             .FirstOrDefault();
         // The CPU position comes from the catalog slot assignment of the first CPU listed for
         // DeviceTypeName, not from the rack being configured. First() throws if that CPU has no
@@ -171,14 +172,14 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         Article cpuModule = GetCpuModule(currentDevice, solutionGraph);
         if (null == cpuModule)
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.NotAvailable);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
         }
 
         // A CPU without a catalog maximum gives NotAvailable rather than a zero limit.
         var valueWithUnit = ProductService.GetArticlePropertyValue(cpuModule.Mlfb, ArticlePropertyName.MaxModuleCount);
         return !valueWithUnit.IsNull
             ? new CalculationResult(valueWithUnit)
-            : new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.NotAvailable);
+            : new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateMaxBackplaneBusWidth(Device currentDevice, ISolutionGraph solutionGraph)
@@ -233,7 +234,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         // of a zero sum.
         if (!signalsAndModules.Any())
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.NotAvailable);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Incomplete);
         }
         return CalculationHelper.CalculateTotalSumFromPropertiesInDouble(
             signalsAndModules
@@ -252,7 +253,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         // The maximum is rounded up to whole bytes, e.g. 12 bits become 1.5 bytes and then 2. A
         // zero maximum is still returned but marked NotAvailable.
         return new CalculationResult(addressSpaceInput.AsUnit(Unit.Byte).Ceiling(),
-            addressSpaceInput != 0.As(Unit.Byte) ? CalculationStatus.AsCalculated : CalculationStatus.NotAvailable);
+            addressSpaceInput != 0.As(Unit.Byte) ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateMaxAddressSpaceOutput(Device currentDevice, ISolutionGraph solutionGraph)
@@ -267,7 +268,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         // Same rule as for input: rounded up to whole bytes, and NotAvailable when the maximum is
         // zero.
         return new CalculationResult(addressSpaceOutput.AsUnit(Unit.Byte).Ceiling(),
-            addressSpaceOutput != 0.As(Unit.Byte) ? CalculationStatus.AsCalculated : CalculationStatus.NotAvailable);
+            addressSpaceOutput != 0.As(Unit.Byte) ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateInputOutputSignals(Device device, ISolutionGraph solutionGraph)
@@ -322,14 +323,14 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         Article cpuModule = GetCpuModule(device, solutionGraph);
         if (null == cpuModule)
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.NotAvailable);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Incomplete);
         }
 
         var valueWithUnit =
             ProductService.GetArticlePropertyValue(cpuModule.Mlfb, ArticlePropertyName.CurrentSupplyBackplaneBus);
         return !valueWithUnit.IsNull
             ? new CalculationResult(valueWithUnit)
-            : new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.NotAvailable);
+            : new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Incomplete);
     }
 
     protected abstract CalculationResult CalculateBackplaneBusCurrentCurrent(Device device, ISolutionGraph solutionGraph);
@@ -528,7 +529,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
                 // null. Handled modules with no value get null with NotAvailable. All others get
                 // the bit sum converted to bytes.
                 var valueInputAnalogDigital = hasBeenCalcuilated ?
-                    new CalculationResult(tempValueForInput.AsUnit(Unit.Byte), hasValueForInput ? CalculationStatus.AsCalculated : CalculationStatus.NotAvailable) : 
+                    new CalculationResult(tempValueForInput.AsUnit(Unit.Byte), hasValueForInput ? CalculationStatus.Complete : CalculationStatus.Incomplete) : 
                     new CalculationResult(ValueWithUnit.CreateNull(tempValueForInput.Unit));
 
                 // The Max columns are left null on each row; the maximum is reported once by the
@@ -536,7 +537,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
                 var valueInputNull = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                 var valueOutputAnalogDigital = hasBeenCalcuilatedOutput ?
-                    new CalculationResult(tempValueForOutput.AsUnit(Unit.Byte), hasValueForOutput ? CalculationStatus.AsCalculated : CalculationStatus.NotAvailable) :
+                    new CalculationResult(tempValueForOutput.AsUnit(Unit.Byte), hasValueForOutput ? CalculationStatus.Complete : CalculationStatus.Incomplete) :
                     new CalculationResult(ValueWithUnit.CreateNull(tempValueForOutput.Unit));
 
                 var valueOutputNull = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
@@ -565,7 +566,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
         // The same catalog-derived CPU position as in GetAllFilteredArticlesInRack is used here.
         // First() throws if the first CPU of the device type has no slot assignment.
         var cpuMlfb = ProductService
-            .GetArticleGroupMembers(DeviceTypeName, EditionsFilterMode.EditionAndUnrated, new[] { ArticleGroup.Cpu })
+            .GetArticleGroupMembers(DeviceTypeName, EditionsFilterMode.Use, new[] { ArticleGroup.Cpu })
             .FirstOrDefault();
         int cpuSlotPosition = ProductService.GetSlotAssignment(cpuMlfb).First().SlotPositionInRack;
 
@@ -586,7 +587,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
 
                 var itemIdentifier = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                 var slotIdentifierResult = new CalculationResult(slotIdentifier);
-                var value = new CalculationResult(moduleValue, moduleValue.IsNull ? CalculationStatus.NotAvailable : CalculationStatus.AsCalculated);
+                var value = new CalculationResult(moduleValue, moduleValue.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 bool isSignalboard = ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroup.Signalboard);
                 // Slots at or left of the CPU position get a null value in the detail table, so
                 // only modules right of the CPU show bus current. Accessories and signal boards
@@ -696,7 +697,7 @@ public abstract partial class CalculationServiceS71200Base : CalculationServiceB
                 // A missing catalog value is shown as null in the article's unit with
                 // NotAvailable, so the row is still listed.
                 var value = new CalculationResult(powerLoss.IsNull ? ValueWithUnit.CreateNull(powerLoss.Unit) : powerLoss,
-                    powerLossValue.IsNull ? CalculationStatus.NotAvailable : CalculationStatus.AsCalculated);
+                    powerLossValue.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                 table.Rows.Add(itemIdentifier, slotIdentifierResult , value);
             }

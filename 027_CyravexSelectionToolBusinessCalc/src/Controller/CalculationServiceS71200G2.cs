@@ -7,7 +7,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Calculation.MotionControl;
 using Cyravex.Shared.Units;
 
-using static Calculation.Controller.CalculationHelper;
+using static Cyravex.SelectionTool.Business.Calculation.CalculationHelper;
 
 public class CalculationServiceS71200G2(IProductService productService, ICpuLoadCalculatorFactory cpuLoadCalculatorFactor)
     : CalculationServiceS71200Base(productService, cpuLoadCalculatorFactor)

@@ -1,8 +1,7 @@
 namespace Cyravex.SelectionTool.Business.Calculation.Controller
 {
     using Cyravex.Business.SelectionTool.Model;
-    using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
-    using Cyravex.Business.SelectionTool.Model.BusinessModelGraph.Constants;
+    using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
     using Cyravex.Business.SelectionTool.Model.Extensions;
     using Cyravex.Business.SelectionTool.Model.Helper;
     using Cyravex.Business.SelectionTool.Model.ValueObjects;
@@ -168,7 +167,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             foreach (Rack rack in racks)
             {
-                List<Module> modulesToCount = rack.GetPluggedModules(solutionGraph);
+                List<Module> modulesToCount = rack.GetPluggedModules(solutionGraph).ToList();
 
                 foreach (Module countModule in modulesToCount)
                 {
@@ -282,9 +281,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     var calculationResultSlot = new CalculationResult(slotModule);
                     // A module with no input area gets an uncoloured null Bit cell rather than a
                     // Negative one.
-                    var calculationResultAdressSpaceInCurrent = hasInput ? new CalculationResult(totalInput, inGreen ? CalculationStatus.Green : CalculationStatus.Negative) : new CalculationResult(ValueWithUnit.CreateNull(totalInput.Unit));
+                    var calculationResultAdressSpaceInCurrent = hasInput ? new CalculationResult(totalInput, inGreen ? CalculationStatus.Complete : CalculationStatus.Incomplete) : new CalculationResult(ValueWithUnit.CreateNull(totalInput.Unit));
                     var calculationResultAdressSpaceInMax = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
-                    var calculationResultAdressSpaceOutCurrent = hasOutput ? new CalculationResult(totalOutput, outGreen ? CalculationStatus.Green : CalculationStatus.Negative) : new CalculationResult(ValueWithUnit.CreateNull(totalInput.Unit));
+                    var calculationResultAdressSpaceOutCurrent = hasOutput ? new CalculationResult(totalOutput, outGreen ? CalculationStatus.Complete : CalculationStatus.Incomplete) : new CalculationResult(ValueWithUnit.CreateNull(totalInput.Unit));
                     var calculationResultAdressSpaceOutMax = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                     // The argument order must match colNames, because Rows.Add fills the columns
                     // by position.
@@ -363,7 +362,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 }
             }
 
-            return new CalculationResult(maxWidth, CalculationStatus.Green);
+            return new CalculationResult(maxWidth, CalculationStatus.Complete);
         }
 
         private CalculationResult CalculateDeviceDimensionWidth(
@@ -431,7 +430,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 return new CalculationResult(limit);
             }
 
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Negative);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Incomplete);
         }
 
         private CalculationResult CalculateMaxAddressSpaceInput(Device currentDevice, ISolutionGraph solutionGraph)
@@ -446,7 +445,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             var result = AddressSpaceHelperS71500.MaxInput(ProductService, article.Mlfb);
             // A maximum equal to zero bytes is marked Negative. Without a CPU, the result is a
             // null Bit value with no status.
-            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.Green : CalculationStatus.Negative);
+            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         private CalculationResult CalculateMaxAddressSpaceOutput(Device currentDevice, ISolutionGraph solutionGraph)
@@ -461,7 +460,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             var result = AddressSpaceHelperS71500.MaxOutput(ProductService, article.Mlfb);
             // The same rule as for inputs applies: zero bytes is Negative, and no CPU gives a null
             // Bit value.
-            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.Green : CalculationStatus.Negative);
+            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         /// <summary>
@@ -474,7 +473,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             if (null == module)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Negative);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
             }
 
             // Redundant is tested before HighlyAvailable, so a CPU in both groups gets the limit
@@ -482,12 +481,12 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             // article.
             if (this.ProductService.IsMemberOfArticleGroup(module.Mlfb, "Redundant"))
             {
-                return new CalculationResult(ValueWithUnit.Create(RCpuMaxModuleCountPerRack, Unit.Number), CalculationStatus.Green);
+                return new CalculationResult(ValueWithUnit.Create(RCpuMaxModuleCountPerRack, Unit.Number), CalculationStatus.Complete);
             }
 
             if (this.ProductService.IsMemberOfArticleGroup(module.Mlfb, "HighlyAvailable"))
             {
-                return new CalculationResult(ValueWithUnit.Create(HCpuMaxModuleCountPerRack, Unit.Number), CalculationStatus.Green);
+                return new CalculationResult(ValueWithUnit.Create(HCpuMaxModuleCountPerRack, Unit.Number), CalculationStatus.Complete);
             }
 
             var maxModuleCount = ProductService.GetArticlePropertyValue(module.Mlfb, "MaxModuleCount");
@@ -496,12 +495,12 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             // MaxModuleCountPerRack 32 gives 31. MaxModuleCount wins whenever it is present.
             if (maxModuleCount.IsNull && !maxModuleCountPerRack.IsNull)
             {
-                return new CalculationResult(maxModuleCountPerRack - 1.0);//Minus the cpu
+                return new CalculationResult(maxModuleCountPerRack - ValueWithUnit.Create(1, Unit.Number));//Minus the cpu
             }
             // If neither property exists, the result is a null number with Negative status.
             if (maxModuleCount.IsNull)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Negative);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
             }
             return new CalculationResult(maxModuleCount);
         }
@@ -513,7 +512,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             // A null rack sequence is reported as Negative instead of counted.
             if (racks is null)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Negative);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
             }
             
             var refCount = (int)racks.FirstOrDefault().GetArticlesPlugged<Module>(solutionGraph).Count(FilterModules);
@@ -526,7 +525,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 return new CalculationResult(ValueWithUnit.Create(refCount, Unit.Number));
             }
 
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Negative);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
         }
 
         /// <summary>
@@ -631,7 +630,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     module => this.ProductService.GetArticlePropertyValue(
                         module.Mlfb,
                         "PowerSupplyBackplaneBus")), Unit.Watt);
-            maxPowerConsumption.Status = CalculationStatus.Green;
+            maxPowerConsumption.Status = CalculationStatus.Complete;
             return maxPowerConsumption;
         }
 
@@ -655,7 +654,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             if (!modulesPowerConsumption.Any())
             {
                 return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt),
-                    CalculationStatus.Negative);
+                    CalculationStatus.Incomplete);
             }
 
             return CalculationHelper.CalculateTotalSumFromPropertiesInDouble(modulesPowerConsumption, Unit.Watt);

@@ -181,11 +181,11 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
                     var currentPartNumberValue = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                     var currentSlotValue = new CalculationResult(slotValue);
-                    var currentAddressSpaceInputValue = new CalculationResult(input, inputComplete ? CalculationStatus.None : CalculationStatus.Incomplete);
+                    var currentAddressSpaceInputValue = new CalculationResult(input, inputComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete);
                     // The maximum is a processor-wide figure shown only in the summary, so each
                     // module row leaves these columns null.
                     var maxAddressSpaceInValue = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
-                    var currentAddressSpaceOutValue = new CalculationResult(output, outputComplete ? CalculationStatus.None : CalculationStatus.Incomplete);
+                    var currentAddressSpaceOutValue = new CalculationResult(output, outputComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete);
                     var maxAddressSpaceOutValue = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                     // Cell order must match the column order declared in the columns array above.
                     dataTable.Rows.Add(currentPartNumberValue, currentSlotValue, currentAddressSpaceInputValue, maxAddressSpaceInValue, currentAddressSpaceOutValue, maxAddressSpaceOutValue);
@@ -273,7 +273,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 }
             }
 
-            return new CalculationResult(largestRackWidth, CalculationStatus.None);
+            return new CalculationResult(largestRackWidth, CalculationStatus.Complete);
         }
 
         private CalculationResult CalculateDeviceDimensionWidth(Device currentDevice, ISolutionGraph solutionGraph)
@@ -292,7 +292,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             var result = AddressSpaceHelperS71500.MaxInput(ProductService, cpuModule.Mlfb);
             // A maximum of zero is treated as absent catalogue data, so it is flagged Incomplete
             // instead of being shown as a real limit.
-            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.None : CalculationStatus.Incomplete);
+            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         private CalculationResult CalculateMaxAddressSpaceOutput(Device currentDevice, ISolutionGraph solutionGraph)
@@ -302,7 +302,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             if (null == cpuModule) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Bit));
 
             var result = AddressSpaceHelperS71500.MaxOutput(ProductService, cpuModule.Mlfb);
-            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.None : CalculationStatus.Incomplete);
+            return new CalculationResult(result, result != 0.As(Unit.Byte) ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         private CalculationResult CalculatePowerLoss(Device currentDevice, ISolutionGraph solutionGraph)

@@ -139,7 +139,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
       // Neither the spacing nor the module heights are considered then.
       if (ObjectHelper.IsStringAndNullOrEmpty(rackDistance))
       {
-        return new CalculationResult(dimensionHeight, CalculationStatus.Warning);
+        return new CalculationResult(dimensionHeight, CalculationStatus.Incomplete);
       }
 
       var isolatedRackDistance = ValueWithUnit.Create(rackDistance as string, Unit.MilliMeter);
@@ -188,7 +188,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
       var extensionRackCountDefine = ProductService.GetArticlePropertyValue(cpu.Mlfb, "MaxRackCount");
       if (null == extensionRackCountDefine)
       {
-        return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Warning);
+        return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
       }
       // A MaxRackCount of 0 yields a null result rather than -1.
       if (extensionRackCountDefine.AsInt() == 0)
@@ -210,7 +210,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
       // A CPU that lacks the property yields its null value with a warning, while a missing CPU
       // yields null without a warning.
       return addressSpaceInputCpu.IsNull 
-        ? new CalculationResult(addressSpaceInputCpu, CalculationStatus.Warning) 
+        ? new CalculationResult(addressSpaceInputCpu, CalculationStatus.Incomplete) 
         : new CalculationResult(addressSpaceInputCpu);
     }
 
@@ -223,7 +223,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
       }
       var addressSpaceOutputCpu = ProductService.GetArticlePropertyValue(cpuModule.Mlfb, "AdressSpaceOutput");
       return addressSpaceOutputCpu.IsNull 
-        ? new CalculationResult(addressSpaceOutputCpu, CalculationStatus.Warning) 
+        ? new CalculationResult(addressSpaceOutputCpu, CalculationStatus.Incomplete) 
         : new CalculationResult(addressSpaceOutputCpu);
     }
 
@@ -242,11 +242,11 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
       // returned, with a warning.
       if (moduleCountPerRack.IsNull)
       {
-        return new CalculationResult(moduleCountPerRack, CalculationStatus.Warning);
+        return new CalculationResult(moduleCountPerRack, CalculationStatus.Incomplete);
       }
       if (maxRackCount.IsNull)
       {
-        return new CalculationResult(maxRackCount, CalculationStatus.Warning);
+        return new CalculationResult(maxRackCount, CalculationStatus.Incomplete);
       }
       // The module limit is modules per rack times rack count. For example, 8 * 4 = 32.
       return new CalculationResult(moduleCountPerRack*maxRackCount);

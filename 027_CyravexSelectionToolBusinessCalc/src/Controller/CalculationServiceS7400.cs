@@ -4,8 +4,6 @@ using System.Data;
 using System.Linq;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.Business.SelectionTool.Intf.Constants;
-using Cyravex.Business.SelectionTool.Intf.Resources;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
@@ -115,10 +113,10 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere)),
                     new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere)));
 
-                return new CalculationResult(centralRackBackplaneBusCurrent, CalculationStatus.Inconsistent);
+                return new CalculationResult(centralRackBackplaneBusCurrent, CalculationStatus.Incomplete);
             }
 
-            return new CalculationResult(centralRackBackplaneBusCurrent, CalculationStatus.Consistent);
+            return new CalculationResult(centralRackBackplaneBusCurrent, CalculationStatus.Complete);
         }
 
         private ValueWithUnit CalculateCentralRackBackplaneBusCurrentModule(Module module)
@@ -211,8 +209,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     var busCurrentCurrent = new CalculationResult(
                         currentBackplaneBusCurrent,
                         isMaximumCurrentSet
-                            ? CalculationStatus.Consistent
-                            : CalculationStatus.Inconsistent);
+                            ? CalculationStatus.Complete
+                            : CalculationStatus.Incomplete);
                     var busCurrentMax = new CalculationResult(
                         backplaneBusCurrent);
 
@@ -294,13 +292,13 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     var moduleHeightCalculationResult = new CalculationResult(
                             moduleHeight,
                             height.IsNull
-                                ? CalculationStatus.Inconsistent
-                                : CalculationStatus.Consistent);
+                                ? CalculationStatus.Incomplete
+                                : CalculationStatus.Complete);
                     var moduleDepthCalculationResult = new CalculationResult(
                             moduleDepth,
                             depth.IsNull
-                                ? CalculationStatus.Inconsistent
-                                : CalculationStatus.Consistent);
+                                ? CalculationStatus.Incomplete
+                                : CalculationStatus.Complete);
                     // The width column stays null for every module in this table.
                     var moduleWidthCalculationResult = new CalculationResult(
                         ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.String));
@@ -346,7 +344,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             // the height of the racks alone is returned as inconsistent.
             if (ObjectHelper.IsStringAndNullOrEmpty(distanceBetweenRacksValue) || racks.Count <= 0)
             {
-                return new CalculationResult(valueWithUnit, CalculationStatus.Inconsistent);
+                return new CalculationResult(valueWithUnit, CalculationStatus.Incomplete);
             }
 
             var distanceBetweenRacksValueWithUnit = ValueWithUnit.Create(distanceBetweenRacksValue as string, Unit.MilliMeter);
@@ -460,7 +458,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
             var maxAddressSpaceOutput = _productService.GetArticlePropertyValue(cpuModule.Mlfb, "AdressSpaceOutput");
             return maxAddressSpaceOutput.IsNull
-                ? new CalculationResult(maxAddressSpaceOutput, CalculationStatus.Inconsistent)
+                ? new CalculationResult(maxAddressSpaceOutput, CalculationStatus.Incomplete)
                 : new CalculationResult(maxAddressSpaceOutput);
         }
 
@@ -517,7 +515,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
             var maxModuleCount = _productService.GetArticlePropertyValue(cpuModule.Mlfb, "MaxModuleCount");
 
             return maxModuleCount.IsNull
-                ? new CalculationResult(maxModuleCount, CalculationStatus.Inconsistent)
+                ? new CalculationResult(maxModuleCount, CalculationStatus.Incomplete)
                 : new CalculationResult(maxModuleCount);
         }
 
@@ -656,8 +654,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                     {
                         dt.Rows.Add(                            
                             new CalculationResult(value),
-                            new  CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Inconsistent),
-                            new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Inconsistent));
+                            new  CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete),
+                            new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete));
                         continue;
                     }
 
@@ -681,8 +679,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                         new CalculationResult(currentCurrentSupply, sumCurrentUsageBackplaneBus.Status),
                         new CalculationResult(maxCurrentSupply,
                             maximalCurrentSupplyBackplaneBus.IsNull
-                                ? CalculationStatus.Inconsistent
-                                : CalculationStatus.Consistent));
+                                ? CalculationStatus.Incomplete
+                                : CalculationStatus.Complete));
                 }
             }
             return dt;

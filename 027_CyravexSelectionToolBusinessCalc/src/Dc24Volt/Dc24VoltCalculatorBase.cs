@@ -144,6 +144,30 @@ internal abstract class Dc24VoltCalculatorBase : IDc24VoltCalculator
         return Convert.ToBoolean(article.GetProperty(propertyKey) ?? bool.FalseString, CultureInfo.InvariantCulture);
     }
 
+    /// <summary>
+    ///     The current consumption for the segment of the given article: by default the article's own 1L consumption.
+    /// </summary>
+    public virtual double GetCurrentConsumption(ISolutionGraph solutionGraph, Article articleInSegment)
+    {
+        return GetCurrentConsumption1L(articleInSegment);
+    }
+
+    /// <summary>
+    ///     The 1L share of the current at the network interface: all of it on a 1L interface, none on another.
+    /// </summary>
+    public virtual double GetCurrentConsumption1L(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
+    {
+        return IsNetworkInterface1L(networkInterface) ? GetCurrentConsumption(solutionGraph, networkInterface) : 0.0;
+    }
+
+    /// <summary>
+    ///     The 2L share of the current at the network interface: all of it on a 2L interface, none on another.
+    /// </summary>
+    public virtual double GetCurrentConsumption2L(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
+    {
+        return IsNetworkInterface2L(networkInterface) ? GetCurrentConsumption(solutionGraph, networkInterface) : 0.0;
+    }
+
     /// <inheritdoc />
     public virtual double GetCurrentConsumption1L(Article article)
     {

@@ -208,7 +208,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
     public override bool IsSuppliedBy1L(SolutionModel solutionGraph, Cyravex.Business.SelectionTool.Model.Article article)
     {
       // Having either key present counts as supplied, even when its value is 0.
-      return article.Properties.ContainsKey(this.PropertyKeySumCurrent1L) || article.Properties.ContainsKey(this.PropertyKeyModified1L);
+      return article.Properties.ContainsKey(PropertyKeySumCurrent1L) || article.Properties.ContainsKey(PropertyKeyModified1L);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
     /// </summary>
     public override bool IsSuppliedBy2L(SolutionModel solutionGraph, Cyravex.Business.SelectionTool.Model.Article article)
     {
-      return article.Properties.ContainsKey(this.PropertyKeySumCurrent2L) || article.Properties.ContainsKey(this.PropertyKeyModified2L);
+      return article.Properties.ContainsKey(PropertyKeySumCurrent2L) || article.Properties.ContainsKey(PropertyKeyModified2L);
     }
 
     /// <summary>

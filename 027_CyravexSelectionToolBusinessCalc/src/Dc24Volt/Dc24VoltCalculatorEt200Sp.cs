@@ -1,9 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.NodePaths;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.Search;
 using Cyravex.Shared.Units;
 using System.Collections.Generic;
 using System.Linq;

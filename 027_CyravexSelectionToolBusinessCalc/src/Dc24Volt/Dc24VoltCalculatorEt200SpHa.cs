@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.SpHa;
-using Cyravex.SelectionTool.Business.Calculation.Data;
 using Cyravex.Shared;
 using Shared_ValueWithUnitExtensions = Cyravex.Shared.Units.ValueWithUnitExtensions; // workaround for VS code
 

@@ -7,6 +7,7 @@ using Cyravex.Business.Model;
 using System;
 using System.Collections.Generic;
 using Cyravex.Shared.Units;
+using Cyravex.SelectionTool.Business.Calculation.Types;
 
 namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
 {

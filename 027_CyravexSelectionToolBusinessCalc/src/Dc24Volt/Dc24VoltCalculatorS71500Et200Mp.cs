@@ -7,7 +7,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Calculation.Dc24Volt.Supply;
 using Cyravex.SelectionTool.Business.Calculation.Types;
 using Cyravex.Shared.Units;
-using static CyravexNames.ProductProperties;
+using static Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ProductProperties;
 
 namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
 {

@@ -118,6 +118,21 @@ namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
             return 0;
         }
 
+        public double GetLoadCurrent2L(ISolutionGraph graph, Article article)
+        {
+            return 0;
+        }
+
+        public double GetCurrentConsumption1L(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
+        {
+            return GetCurrentConsumption(solutionGraph, networkInterface);
+        }
+
+        public double GetCurrentConsumption2L(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
+        {
+            return 0;
+        }
+
         public bool HasOtherSupplyVoltage(Article article)
         {
             return false;

@@ -52,7 +52,7 @@ internal abstract class CalculationServiceIdentificationSystemsBase(IProductServ
     {
         // Only ordered, enabled articles count, so disabled or unordered parts never change the
         // dimensions.
-        return device.GetArticlesAllWithOrderOnly(solutionGraph, includeDisabledArticles: false).Where(IsPrimaryArticle);
+        return device.GetArticlesAllWithOrderOnly<Article>(solutionGraph, withOrderDelta: false).Where(IsPrimaryArticle);
     }
 
     private bool IsPrimaryArticle(Article article)

@@ -57,18 +57,18 @@ namespace Cyravex.SelectionTool.Business.Calculation.IndustrialControls
             // millimetres with status Undefined rather than an exception.
             if (module == null)
             {
-                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Undefined);
+                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
             var heightOfModule = productService.GetArticlePropertyValue(module.Mlfb, "Height");
             if (heightOfModule.IsNull)
             {
-                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Undefined);
+                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
             // The property value is returned as stored, with its own unit. Only the empty results
             // are fixed to millimetres.
-            return new(heightOfModule, CalculationStatus.Calculated);
+            return new(heightOfModule, CalculationStatus.Complete);
         }
 
         /// <summary>
@@ -84,16 +84,16 @@ namespace Cyravex.SelectionTool.Business.Calculation.IndustrialControls
             Module? module = device.GetArticlesAllWithOrderOnly<Module>(solutionGraph, false).FirstOrDefault();
             if (module == null)
             {
-                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Undefined);
+                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
             var widthOfModule = productService.GetArticlePropertyValue(module.Mlfb, "Width");
             if (widthOfModule.IsNull)
             {
-                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Undefined);
+                return new(Cyravex.Shared.Units.ValueWithUnit.CreateNull(Cyravex.Shared.Units.Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
-            return new(widthOfModule, CalculationStatus.Calculated);
+            return new(widthOfModule, CalculationStatus.Complete);
         }
     }
 }

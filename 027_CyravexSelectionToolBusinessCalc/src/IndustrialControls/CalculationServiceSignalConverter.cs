@@ -51,7 +51,7 @@ internal class CalculationServiceSignalConverter : CalculationServiceBase
         var rackHeight = _productService.GetArticlePropertyValue(rack.Mlfb, "Height");
         if (rackHeight.IsNull)
         {
-            status = CalculationStatus.HasData;
+            status = CalculationStatus.Incomplete;
         }
         else
         {
@@ -78,13 +78,13 @@ internal class CalculationServiceSignalConverter : CalculationServiceBase
 
             if (moduleHeight.IsNull)
             {
-                status = CalculationStatus.HasData;
+                status = CalculationStatus.Incomplete;
             }
         }
 
         // Once any missing height has set HasData, here or on an earlier rack, this rack's height
         // is no longer added.
-        if (status == CalculationStatus.Ok)
+        if (status == CalculationStatus.Complete)
         {
             height += highestModuleHeight;
         }
@@ -116,8 +116,8 @@ internal class CalculationServiceSignalConverter : CalculationServiceBase
         var mlfb = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
         var slot = new CalculationResult(color);
         // A missing property still fills the cell but flags it HasData.
-        var heightResult = new CalculationResult(realHeight, height.IsNull ? CalculationStatus.HasData : CalculationStatus.Ok);
-        var depthResult = new CalculationResult(realDepth, depth.IsNull ? CalculationStatus.HasData : CalculationStatus.Ok);
+        var heightResult = new CalculationResult(realHeight, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+        var depthResult = new CalculationResult(realDepth, depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
         // The width column is always left null for each module.
         var width = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
@@ -233,7 +233,7 @@ internal class CalculationServiceSignalConverter : CalculationServiceBase
     {
         // Starts at 0 m with status Ok. Each rack passes the running height and status on to the
         // next.
-        var heightCalculation = new Tuple<ValueWithUnit, CalculationStatus>(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Ok);
+        var heightCalculation = new Tuple<ValueWithUnit, CalculationStatus>(ValueWithUnit.Create("0", Unit.Meter), CalculationStatus.Complete);
         var ordererRacks = currentDevice.GetArticlesUnplugged<Rack>(solutionGraph).ToList();
         foreach (var rack in ordererRacks)
         {

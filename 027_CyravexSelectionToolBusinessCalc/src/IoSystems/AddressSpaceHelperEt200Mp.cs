@@ -79,7 +79,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         {
             if (productService.IsMemberOfArticleGroup(article.Mlfb, "CountModule"))
             {
-                return productService.GetArticlePropertyValue(article.Mlfb, "AdressSpaceInput") * 2;
+                return productService.GetArticlePropertyValue(article.Mlfb, "AdressSpaceInput") * ValueWithUnit.Create(2, Unit.Number);
             }
 
             return productService.GetArticlePropertyValue(article.Mlfb, "AdressSpaceInput");
@@ -107,7 +107,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
                 // All modes are doubled, so motion control gives 8 bytes and manual mode gives 24
                 // bytes.
-                return addressSpace * 2;
+                return addressSpace * ValueWithUnit.Create(2, Unit.Number);
             }
 
             return productService.GetArticlePropertyValue(article.Mlfb, "AdressSpaceOutput");

@@ -134,7 +134,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             switch (GraphPropertiesHelper.GetStringProperty(article, "ChannelConfiguration"))
             {
                 case "Channel1":
-                    return addressSpace / 2;
+                    return addressSpace / ValueWithUnit.Create(2, Unit.Number);
                 case "Channel2":
                     return addressSpace;
                 default:
@@ -202,7 +202,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             switch (GraphPropertiesHelper.GetStringProperty(article, "ChannelConfiguration"))
             {
                 case "Channel1":
-                    return addressSpace / 2;
+                    return addressSpace / ValueWithUnit.Create(2, Unit.Number);
                 case "Channel2":
                     return addressSpace;
                 default:

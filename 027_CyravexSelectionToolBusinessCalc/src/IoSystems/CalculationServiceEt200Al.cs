@@ -89,7 +89,7 @@ internal class CalculationServiceEt200Al : CalculationServiceBase
             case "Limits.PowerLoss":
                 return DetailedCalculationHelper.CalculateDetailedModulePowerLoss(device, solutionGraph, ProductService, false);
             case "Limits.AdressSpace":
-                return CalculateDetailedAddressSpaceWithIoLink(device, solutionGraph);
+                return new CalculationServiceEt200EcoPn(ProductService).CalculateDetails(valueName, device, solutionGraph);
             case "Limits.CurrentConsumption":
                 return CalculationHelperDc24V.CalculateDetailedCurrentConsumptionForArticlesInRack(ProductService, solutionGraph, device, false);
             default:
@@ -169,7 +169,7 @@ internal class CalculationServiceEt200Al : CalculationServiceBase
         if (null == module) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt));
 
         var maxwattage = ProductService.GetArticlePropertyValue(module.Mlfb, "MaxSumCurrent");
-        if (maxwattage.IsNull) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Warning);
+        if (maxwattage.IsNull) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Incomplete);
 
         return new CalculationResult(maxwattage);
     }
@@ -186,7 +186,7 @@ internal class CalculationServiceEt200Al : CalculationServiceBase
         if (null == module) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Bit));
 
         var maxAddressSpace = ProductService.GetArticlePropertyValue(module.Mlfb, "MaxAdressSpace");
-        if (maxAddressSpace.IsNull) return new CalculationResult(maxAddressSpace, CalculationStatus.Warning);
+        if (maxAddressSpace.IsNull) return new CalculationResult(maxAddressSpace, CalculationStatus.Incomplete);
 
         return new CalculationResult(maxAddressSpace);
     }
@@ -197,7 +197,7 @@ internal class CalculationServiceEt200Al : CalculationServiceBase
         if (null == module) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Bit));
 
         var maxAddressSpace = ProductService.GetArticlePropertyValue(module.Mlfb, "MaxAdressSpace");
-        if (maxAddressSpace.IsNull) return new CalculationResult(maxAddressSpace, CalculationStatus.Warning);
+        if (maxAddressSpace.IsNull) return new CalculationResult(maxAddressSpace, CalculationStatus.Incomplete);
 
         return new CalculationResult(maxAddressSpace);
     }
@@ -208,7 +208,7 @@ internal class CalculationServiceEt200Al : CalculationServiceBase
         if (null == module) return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number));
 
         var maxModuleCount = ProductService.GetArticlePropertyValue(module.Mlfb, "MaxModuleCount");
-        if (maxModuleCount.IsNull) return new CalculationResult(maxModuleCount, CalculationStatus.Warning);
+        if (maxModuleCount.IsNull) return new CalculationResult(maxModuleCount, CalculationStatus.Incomplete);
 
         return new CalculationResult(maxModuleCount);
     }

@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Shared.Resources;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Calculation.IoSystems;
@@ -216,7 +215,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
         // No plugged modules gives 0 W with Error status, not a null value.
         if (!modulesList.Any())
         {
-            return new CalculationResult(ValueWithUnit.Create("0", Unit.Watt), CalculationStatus.Error);
+            return new CalculationResult(ValueWithUnit.Create("0", Unit.Watt), CalculationStatus.Incomplete);
         }
 
         // Missing PowerLoss values are left out of the sum but mark the result as Error. Example:
@@ -226,7 +225,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
         var powerLossSum = allPowerLossSum
             .Where(val => !val.IsNull)
             .Aggregate(ValueWithUnit.Create(0, Unit.Watt), (acc, cur) => acc + cur);
-        var calculationStatus = allPowerLossSum.Any(v => v.IsNull) ? CalculationStatus.Error : CalculationStatus.Ok;
+        var calculationStatus = allPowerLossSum.Any(v => v.IsNull) ? CalculationStatus.Incomplete : CalculationStatus.Complete;
 
         return new CalculationResult(powerLossSum, calculationStatus);
     }
@@ -300,7 +299,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
         // sets Error, while the maximum of the known heights is still returned.
         var deviceModules = device.GetArticlesPluggedInRacks<Module>(solutionGraph);
         var result = ValueWithUnit.Create("0", Unit.Meter);
-        var error = CalculationStatus.Ok;
+        var error = CalculationStatus.Complete;
 
         foreach (var module in deviceModules)
         {
@@ -312,7 +311,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
 
             if (moduleHeigth.IsNull)
             {
-                error = CalculationStatus.Error;
+                error = CalculationStatus.Incomplete;
             }
         }
 
@@ -399,7 +398,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
             dataTable.Rows.Add(rowContents.ToArray());
         }
 
-        var calculationStatus = dataComplete ? CalculationStatus.Ok : CalculationStatus.Error;
+        var calculationStatus = dataComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete;
 
         return new CalculationResult(dataTable, calculationStatus);
     }
@@ -452,7 +451,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
     private static ValueWithUnit CalculateSumCurrentDefault(IProductService productService, string mlfb)
     {
         ValueWithUnit sumCurrentDefaultVal = productService.GetArticlePropertyValue(mlfb, "MaxSumCurrent");
-        return !sumCurrentDefaultVal.IsNull ? sumCurrentDefaultVal / 2 : sumCurrentDefaultVal;
+        return !sumCurrentDefaultVal.IsNull ? sumCurrentDefaultVal / ValueWithUnit.Create(2, Unit.Number) : sumCurrentDefaultVal;
     }
 
     /// <summary>
@@ -685,11 +684,11 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
                 return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere));
             }
 
-            return new CalculationResult(moduleCurrent, CalculationStatus.Ok);
+            return new CalculationResult(moduleCurrent, CalculationStatus.Complete);
         }
 
         moduleCurrent = ValueWithUnit.CreateNull(Unit.Ampere);
-        return new(moduleCurrent, CalculationStatus.Ok);
+        return new(moduleCurrent, CalculationStatus.Complete);
     }
 
     private DataTable CalculateDetailedAddressSpace(Device device, ISolutionGraph solutionGraph)
@@ -804,10 +803,10 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
                 var inSlotNameVwU = new CalculationResult(ValueWithUnit.Create(inSlotName, Unit.String));
                 // A direction that no branch touched is shown as an empty string cell rather than
                 // as a zero.
-                CalculationResult addressSpaceInVwU = isShowInputValues ? new CalculationResult(addressSpaceIn, dataIsInCompleteIn ? CalculationStatus.Ok : CalculationStatus.Error)
+                CalculationResult addressSpaceInVwU = isShowInputValues ? new CalculationResult(addressSpaceIn, dataIsInCompleteIn ? CalculationStatus.Complete : CalculationStatus.Incomplete)
                                                                 : new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                 var maxAddressSpaceInVwU = new CalculationResult(maxAddressSpaceIn + maxAddressSpaceExtension);
-                CalculationResult addressSpaceOutVwU = isShowOutputValues ? new CalculationResult(addressSpaceOut, dataIsInCompleteOut ? CalculationStatus.Ok : CalculationStatus.Error)
+                CalculationResult addressSpaceOutVwU = isShowOutputValues ? new CalculationResult(addressSpaceOut, dataIsInCompleteOut ? CalculationStatus.Complete : CalculationStatus.Incomplete)
                                                                 : new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                 var maxAddressSpaceOutVwU = new CalculationResult(maxAddressSpaceOut + maxAddressSpaceExtension);
 
@@ -873,8 +872,8 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
         var row = table.NewRow();
         row[0] = new ExtendedCalculationResult(ValueWithUnit.Create(mlfb, Unit.String), articleForRow);
         row[1] = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
-        row[2] = new CalculationResult(height, height.IsNull ? CalculationStatus.Error : CalculationStatus.Ok);
-        row[3] = new CalculationResult(width, width.IsNull ? CalculationStatus.Error : CalculationStatus.Ok);
+        row[2] = new CalculationResult(height, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+        row[3] = new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
         row[4] = new CalculationResult(depth);
         row[5] = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
         return row;
@@ -905,7 +904,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
 
         row[0] = new CalculationResult(ValueWithUnit.Create(mlfb, Unit.String));
         row[1] = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
-        row[2] = new CalculationResult(width, width.IsNull ? CalculationStatus.Error : CalculationStatus.Ok);
+        row[2] = new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
         return row;
     }

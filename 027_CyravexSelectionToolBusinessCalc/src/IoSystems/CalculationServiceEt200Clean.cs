@@ -1,7 +1,7 @@
 using System.Data;
 using System.Globalization;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
@@ -94,7 +94,7 @@ internal sealed class CalculationServiceEt200Clean(IProductService productServic
                 // in neither group gets null input and output cells.
                 var isModuleInputModule = articleGroups.Intersect(ArticleGroup.SignalInputModules).Any();
                 var isModuleOutputModule = articleGroups.Intersect(ArticleGroup.SignalOutputModules).Any();
-                var status = isCompleteCalculation ? CalculationStatus.Success : CalculationStatus.Failed;
+                var status = isCompleteCalculation ? CalculationStatus.Complete : CalculationStatus.Incomplete;
 
                 var orderNumberAsResult = new CalculationResult(ValueWithUnit.Create(module.Mlfb));
                 var slotAsResult = new CalculationResult(ValueWithUnit.Create(slotName));
@@ -157,9 +157,9 @@ internal sealed class CalculationServiceEt200Clean(IProductService productServic
                 var slotAsResult = new CalculationResult(ValueWithUnit.Create(slotName));
                 // The catalog value is kept even when null, and a missing property only turns the
                 // cell status to Failed.
-                var heightAsResult = new CalculationResult(height, height.IsNull ? CalculationStatus.Failed : CalculationStatus.Success);
-                var widthAsResult = new CalculationResult(width, width.IsNull ? CalculationStatus.Failed : CalculationStatus.Success);
-                var depthAsResult = new CalculationResult(depth, depth.IsNull ? CalculationStatus.Failed : CalculationStatus.Success);
+                var heightAsResult = new CalculationResult(height, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var widthAsResult = new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var depthAsResult = new CalculationResult(depth, depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                 dataTable.Rows.Add(orderNumberAsResult, slotAsResult, heightAsResult, widthAsResult, depthAsResult);
             }

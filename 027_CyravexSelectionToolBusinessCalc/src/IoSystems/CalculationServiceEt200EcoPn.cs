@@ -1,13 +1,9 @@
 using System.Data;
 using System.Globalization;
-using Cyravex.Database.Common.Exceptions;
-using Cyravex.SelectionTool.Business.Calculation.Extensions;
-using Cyravex.SelectionTool.Business.Calculation.Helper;
-using Cyravex.SelectionTool.Business.Calculation.Internal;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Shared.Units;
@@ -169,7 +165,7 @@ internal class CalculationServiceEt200EcoPn : CalculationServiceBase
                 var addrInputApplicable = ArticleGroup.SignalInputModules.Any(group => articleGroups.Contains(group)) || isIoLinkMaster;
                 var addrOutputApplicable = ArticleGroup.SignalOutputModules.Any(group => articleGroups.Contains(group)) || isIoLinkMaster;
 
-                var calculationStatus = completedOrders ? CalculationStatus.Success : CalculationStatus.NoValueAvailable;
+                var calculationStatus = completedOrders ? CalculationStatus.Complete : CalculationStatus.Incomplete;
 
                 // The Max columns are always null here, as they are for the device-level maximum
                 // values.
@@ -226,11 +222,11 @@ internal class CalculationServiceEt200EcoPn : CalculationServiceBase
                         new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String)),
                         new CalculationResult(ValueWithUnit.Create(slotName, Unit.String)),
                         new CalculationResult(height,
-                            height.IsNull ? CalculationStatus.NoValueAvailable : CalculationStatus.Success),
+                            height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete),
                         new CalculationResult(width,
-                            width.IsNull ? CalculationStatus.NoValueAvailable : CalculationStatus.Success),
+                            width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete),
                         new CalculationResult(depth,
-                            depth.IsNull ? CalculationStatus.NoValueAvailable : CalculationStatus.Success)
+                            depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete)
                     );
             }
         }

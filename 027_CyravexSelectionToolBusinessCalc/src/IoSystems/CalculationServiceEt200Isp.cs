@@ -3,11 +3,15 @@ using System.Globalization;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Shared.Units;
+using LimitNames = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.LimitNames;
+using DigitalModuleGroup = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ArticleGroups;
+using ModuleGroup = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ArticleGroups;
+using ArticleProperty = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ProductProperties;
 
 namespace Cyravex.SelectionTool.Business.Calculation.IoSystems;
 
@@ -68,7 +72,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
 
         // Error is set if any digital input usage could not be read as a string, or if the
         // helper's own total was incomplete.
-        var calculationStatus = isCompleted && result.IsCompleted ? CalculationStatus.OK : CalculationStatus.Error;
+        var calculationStatus = isCompleted && result.IsCompleted ? CalculationStatus.Complete : CalculationStatus.Incomplete;
         return new CalculationResult(addressSpaceInput, calculationStatus);
     }
 
@@ -193,7 +197,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
 
                 var isAddressInput = moduleGroups.Intersect(ArticleGroup.SignalInputModules).Any();
                 var isAddressOutput = moduleGroups.Intersect(ArticleGroup.SignalOutputModules).Any();
-                var status = isCompleted ? CalculationStatus.OK : CalculationStatus.Error;
+                var status = isCompleted ? CalculationStatus.Complete : CalculationStatus.Incomplete;
 
                 var slotNameBuf = module.GetSlotIncoming(solutionGraph).Name;
                 // The rack name is appended only when the device has more than one rack. For
@@ -282,9 +286,9 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
                 var orderNoResult = new CalculationResult(ValueWithUnit.Create(module.Mlfb,
                     Unit.String));
                 var rackNoResult = new CalculationResult(ValueWithUnit.Create(rackNumber, Unit.String));
-                var heightResult = new CalculationResult(mlfb, height.IsNull ? CalculationStatus.Error : CalculationStatus.OK);
-                var widthResult = new CalculationResult(width, width.IsNull ? CalculationStatus.Error : CalculationStatus.OK);
-                var depthResult = new CalculationResult(depth, depth.IsNull ? CalculationStatus.Error : CalculationStatus.OK);
+                var heightResult = new CalculationResult(mlfb, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var widthResult = new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var depthResult = new CalculationResult(depth, depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var weightResult = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                 dataTable.Rows.Add(
@@ -378,7 +382,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
                     var orderNoResult = DetailedCalculationHelper.CreateWithStatus(ValueWithUnit.Create(module.Mlfb, Unit.String));
                     var slotNameResult = DetailedCalculationHelper.CreateWithStatus(ValueWithUnit.Create(slotNameBuf, Unit.String));
                     var currentResult = DetailedCalculationHelper.CreateWithStatus(currentConsumption);
-                    var maxCurrentResult = new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliAmpere), CalculationStatus.OK);
+                    var maxCurrentResult = new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliAmpere), CalculationStatus.Complete);
 
                     dataTable.Rows.Add(
                     [
@@ -481,7 +485,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
 
         var valueWithUnit = ProductService.GetArticlePropertyValue(interfaceModule.Mlfb, ArticleProperty.MaxAdressSpaceInput);
         return valueWithUnit.IsNull
-            ? new CalculationResult(valueWithUnit, CalculationStatus.Error)
+            ? new CalculationResult(valueWithUnit, CalculationStatus.Incomplete)
             : new CalculationResult(valueWithUnit);
     }
 
@@ -494,7 +498,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
         }
 
         var valueWithUnit = ProductService.GetArticlePropertyValue(interfaceModule.Mlfb, ArticleProperty.MaxAdressSpaceOutput);
-        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Error) : new CalculationResult(valueWithUnit);
+        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Incomplete) : new CalculationResult(valueWithUnit);
     }
 
     private CalculationResult CalculateMaxBackplaneBusWidth(Device currentDevice, ISolutionGraph solutionGraph)
@@ -507,7 +511,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
 
         var valueWithUnit =
             ProductService.GetArticlePropertyValue(interfaceModule.Mlfb, ArticleProperty.MaxBackplaneBusWidth);
-        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Error) : new CalculationResult(valueWithUnit);
+        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Incomplete) : new CalculationResult(valueWithUnit);
     }
 
     private CalculationResult CalculateMaxModuleCount(Device currentDevice, ISolutionGraph solutionGraph)
@@ -519,7 +523,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
         }
 
         var valueWithUnit = ProductService.GetArticlePropertyValue(interfaceModule.Mlfb, ArticleProperty.MaxModuleCount);
-        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Error) : new CalculationResult(valueWithUnit);
+        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Incomplete) : new CalculationResult(valueWithUnit);
     }
 
     private CalculationResult CalculateMaxReferenceDataAddressSpace(Device currentDevice, ISolutionGraph solutionGraph)
@@ -531,7 +535,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
         }
 
         var valueWithUnit = ProductService.GetArticlePropertyValue(interfaceModule.Mlfb, ArticleProperty.MaxReferenceDataAdressSpace);
-        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Error) : new CalculationResult(valueWithUnit);
+        return valueWithUnit.IsNull ? new CalculationResult(valueWithUnit, CalculationStatus.Incomplete) : new CalculationResult(valueWithUnit);
     }
 
     private CalculationResult CalculateModuleCount(Device currentDevice, ISolutionGraph solutionGraph)
@@ -570,7 +574,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
                     var orderNoResult = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                     var rackNoResult = new CalculationResult(ValueWithUnit.Create(rackNumber, Unit.String));
                     var powerLossResult = new CalculationResult(powerLoss,
-                        powerLoss.IsNull ? CalculationStatus.Error : CalculationStatus.OK);
+                        powerLoss.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                     dataTable.Rows.Add(
                     [
@@ -599,7 +603,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
                     var orderNoResult = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                     var rackNoResult = new CalculationResult(ValueWithUnit.Create(rackNumber, Unit.String));
                     var powerLossResult = new CalculationResult(powerLoss,
-                        powerLoss.IsNull ? CalculationStatus.Error : CalculationStatus.OK);
+                        powerLoss.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                     dataTable.Rows.Add(
                     [
@@ -669,7 +673,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
         var isCompleted = resultPowerSupplyModules.IsCompleted && resultModulesWithoutPowerSupply.IsCompleted;
 
         return new CalculationResult(totalPowerLoss,
-            isCompleted ? CalculationStatus.OK : CalculationStatus.Error);
+            isCompleted ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     /// <summary>
@@ -734,7 +738,7 @@ internal class CalculationServiceEt200Isp : CalculationServiceBase
         // Watchdog current scales with the number of digital output modules in all racks of the
         // device. For example, a 5 mA base with 3 such modules gives 15 mA. With no such modules
         // the product uses a factor of 0.
-        return watchDogBaseConsumption * amountDigitalOutputModulesPluggedInRacks;
+        return watchDogBaseConsumption * ValueWithUnit.Create(amountDigitalOutputModulesPluggedInRacks, Unit.Number);
     }
 
     /// <summary>

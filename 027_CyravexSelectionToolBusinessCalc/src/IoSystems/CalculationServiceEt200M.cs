@@ -5,7 +5,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.IoSystems.Profinet;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
@@ -134,7 +133,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 .Select(rackModule => ProductService.GetArticlePropertyValue(
                     rackModule.Mlfb, "CurrentConsumptionBackplaneBus"));
 
-            var status = CalculationStatus.Ok;
+            var status = CalculationStatus.Complete;
             var current = ValueWithUnit.CreateNull(Unit.Ampere);
 
             foreach (var value in values)
@@ -143,7 +142,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 // the partial total is still reported.
                 if (null == value)
                 {
-                    status = CalculationStatus.Failed;
+                    status = CalculationStatus.Incomplete;
                     continue;
                 }
 
@@ -167,7 +166,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (value.IsNull)
             {
-                return new CalculationResult(value, CalculationStatus.Failed);
+                return new CalculationResult(value, CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(value);
@@ -331,7 +330,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             // only. It defaults to "100", so a missing factor keeps the full sum.
             var concurrencyFactor = module["ConcurrencyFactor"] as string ?? "100";
 
-            var status = CalculationStatus.Ok;
+            var status = CalculationStatus.Complete;
             var sumCurrent = ValueWithUnit.CreateNull(Unit.Ampere);
 
             foreach (var rackModule in pluggedModules)
@@ -340,7 +339,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 // skipped. The remaining modules are still summed.
                 if (!(rackModule["SumCurrent"] is string rackModulesSumCurrent))
                 {
-                    status = CalculationStatus.Failed;
+                    status = CalculationStatus.Incomplete;
                     continue;
                 }
                 sumCurrent += ValueWithUnit.Create(rackModulesSumCurrent, Unit.Ampere);
@@ -368,7 +367,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (addressSpaceInput.IsNull)
             {
-                return new CalculationResult(addressSpaceInput, CalculationStatus.Failed);
+                return new CalculationResult(addressSpaceInput, CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(addressSpaceInput);
@@ -388,7 +387,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (addressSpaceOutput.IsNull)
             {
-                return new CalculationResult(addressSpaceOutput, CalculationStatus.Failed);
+                return new CalculationResult(addressSpaceOutput, CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(addressSpaceOutput);
@@ -407,7 +406,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (moduleCount.IsNull)
             {
-                return new CalculationResult(moduleCount, CalculationStatus.Failed);
+                return new CalculationResult(moduleCount, CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(moduleCount);

@@ -191,7 +191,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
             return new CalculationResult(maxCurrent);
         }
 
-        return new CalculationResult(maxCurrent, CalculationStatus.Failed);
+        return new CalculationResult(maxCurrent, CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateMaxAddressSpaceInput(Device currentDevice, ISolutionGraph solutionGraph)
@@ -208,7 +208,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
             return new CalculationResult(value);
         }
 
-        return new CalculationResult(value, CalculationStatus.Failed);
+        return new CalculationResult(value, CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateMaxAddressSpaceOutput(Device currentDevice, ISolutionGraph solutionGraph)
@@ -225,7 +225,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
             return new CalculationResult(value);
         }
 
-        return new CalculationResult(value, CalculationStatus.Failed);
+        return new CalculationResult(value, CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateMaxModuleCount(Device currentDevice, ISolutionGraph solutionGraph)
@@ -251,7 +251,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
             return new CalculationResult(value);
         }
 
-        return new CalculationResult(value, CalculationStatus.Failed);
+        return new CalculationResult(value, CalculationStatus.Incomplete);
     }
 
     private CalculationResult CalculateMaxBackplaneBusModuleCount(Device currentDevice)
@@ -268,7 +268,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
             return new CalculationResult(value);
         }
 
-        return new CalculationResult(value, CalculationStatus.Failed);
+        return new CalculationResult(value, CalculationStatus.Incomplete);
     }
 
     private static bool IsBackplaneBusEnabled(Device currentDevice)
@@ -288,7 +288,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
     {
         // A missing helper result becomes 0 W marked Failed, so the backplane sum can still run.
         var result = CalculationHelper.CalculatePowerLoss(currentDevice, solutionGraph, ProductService)
-                     ?? new CalculationResult(0.As(Unit.Watt), CalculationStatus.Failed);
+                     ?? new CalculationResult(0.As(Unit.Watt), CalculationStatus.Incomplete);
 
         if (!IsBackplaneBusEnabled(currentDevice))
         {
@@ -298,14 +298,14 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
         var backplaneResult = CalculateBackplanePowerLoss(currentDevice, solutionGraph);
         // The total is Successful only if the module loss, the backplane loss and the summation
         // all succeed.
-        var calcStatus = result.Status == CalculationStatus.Successful && backplaneResult.Status == CalculationStatus.Successful
-            ? CalculationStatus.Successful
-            : CalculationStatus.Failed;
+        var calcStatus = result.Status == CalculationStatus.Complete && backplaneResult.Status == CalculationStatus.Complete
+            ? CalculationStatus.Complete
+            : CalculationStatus.Incomplete;
 
         var totalResult = CalculationHelper.CalculateTotalSumFromPropertiesInDouble([result.ValueWithUnit, backplaneResult.ValueWithUnit], Unit.Watt);
-        totalResult.Status = calcStatus == CalculationStatus.Successful && totalResult.Status == CalculationStatus.Successful
-            ? CalculationStatus.Successful
-            : CalculationStatus.Failed;
+        totalResult.Status = calcStatus == CalculationStatus.Complete && totalResult.Status == CalculationStatus.Complete
+            ? CalculationStatus.Complete
+            : CalculationStatus.Incomplete;
         return totalResult;
     }
 
@@ -315,7 +315,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
         // that the bus is on.
         if (!IsBackplaneBusEnabled(currentDevice))
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Failed);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Incomplete);
         }
 
         return PowerLoss(BackplaneBusModule(currentDevice, solutionGraph));
@@ -327,11 +327,11 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
         // value.
         if (backplaneBusModule is null)
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Failed);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Incomplete);
         }
 
         var powerLossValue = ProductService.GetArticlePropertyValue(backplaneBusModule.Mlfb, "PowerLoss");
-        return new CalculationResult(powerLossValue, powerLossValue.IsNull ? CalculationStatus.Failed : CalculationStatus.Successful);
+        return new CalculationResult(powerLossValue, powerLossValue.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
     }
 
     private Article? BackplaneBusModule(Device currentDevice, ISolutionGraph solutionGraph)
@@ -454,7 +454,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
 
         // The status is set to Successful whatever the sum reports, so the max column is never
         // marked as failed.
-        calcResult.Status = CalculationStatus.Successful;
+        calcResult.Status = CalculationStatus.Complete;
         return calcResult;
     }
 
@@ -473,7 +473,7 @@ internal class CalculationServiceEt200Mp : CalculationServiceBase
 
         if (!modulesPowerConsumption.Any())
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Failed);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Watt), CalculationStatus.Incomplete);
         }
 
         return CalculationHelper.CalculateTotalSumFromPropertiesInDouble(

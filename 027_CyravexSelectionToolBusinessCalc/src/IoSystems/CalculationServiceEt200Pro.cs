@@ -303,7 +303,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     {
                         var current1LValue = CalculateCurrent1LForModule(module, solutionGraph).AsUnit(Unit.MilliAmpere);
 
-                        current1LValueCe = current1LValue.IsNull ? new CalculationResult(current1LValue, CalculationStatus.WarningMultiple) : new CalculationResult(current1LValue);
+                        current1LValueCe = current1LValue.IsNull ? new CalculationResult(current1LValue, CalculationStatus.Incomplete) : new CalculationResult(current1LValue);
                     }
 
                     resultTable1.Rows.Add(mlfbCeValue, slotCeValue, current1LValueCe, maxCurrent1LValueCe);
@@ -378,7 +378,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     else
                     {
                         var current2LValue = CalculateCurrent2LForModule(module).AsUnit(Unit.MilliAmpere);
-                        current2LValueCe = current2LValue.IsNull ? new CalculationResult(current2LValue, CalculationStatus.WarningMultiple)
+                        current2LValueCe = current2LValue.IsNull ? new CalculationResult(current2LValue, CalculationStatus.Incomplete)
                             : new CalculationResult(current2LValue);
                     }
                     resultTable.Rows.Add(mlfbCeValue, slotCeValue, countCeValue, current2LValueCe, maxCurrent2LValueCe);
@@ -463,7 +463,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     var countCeValue = new CalculationResult(ValueWithUnit.Create(loadGroup.Count));
                     // A missing "SumCurrent400V" is flagged with a warning, so the row is not read
                     // as zero.
-                    var sumCurrentGroupValueCe = new CalculationResult(currentConsumption.AsUnit(Unit.Ampere),currentConsumption.IsNull?CalculationStatus.WarningMultiple:CalculationStatus.Unspecified);
+                    var sumCurrentGroupValueCe = new CalculationResult(currentConsumption.AsUnit(Unit.Ampere),currentConsumption.IsNull?CalculationStatus.Incomplete:CalculationStatus.Complete);
                     var maxSumCurrentGroupValueCe = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                     resultTable2.Rows.Add(mlfbCeValue, slotCeValue, countCeValue, sumCurrentGroupValueCe, maxSumCurrentGroupValueCe);
                 }
@@ -543,7 +543,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 case "Limits.PowerLoss":
                     return DetailedCalculationHelper.CalculateDetailedModulePowerLoss(device, solutionGraph, ProductService,false);
                 case "Limits.AdressSpace":
-                    return CalculateDetailedAddressSpaceForEt200(device, solutionGraph, ProductService);
+                    return DetailedCalculationHelper.CalculateDetailedAddressSpaceForEt200(device, solutionGraph, ProductService);
                 case "Limist.PowerSegments":
                     return DetailedCalculationHelper.CalculateDetailedPowerSegments(device, solutionGraph, ProductService);
 
@@ -662,7 +662,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             // as 0 mA. The interface module's consumption is then not shown on its own.
             if (ct == 0.As(Unit.Ampere))
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliAmpere),CalculationStatus.WarningMultiple);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliAmpere),CalculationStatus.Incomplete);
             }
             // The result is rounded up to whole milliamperes. Example: 1234.2 mA becomes 1235 mA.
             return new CalculationResult((ct + interfaceL1CurrentConsumtion).AsUnit(Unit.MilliAmpere).Ceiling());
@@ -693,7 +693,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 }
             }
 
-            return new CalculationResult(sumCurrent2L, isSingle2LCurrentKnown ? CalculationStatus.Unspecified : CalculationStatus.WarningMultiple);
+            return new CalculationResult(sumCurrent2L, isSingle2LCurrentKnown ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
 
@@ -730,7 +730,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     resultTable.Rows.Add(new CalculationResult(ValueWithUnit.Create(loadGroup.Count)),
                                          new CalculationResult(ValueWithUnit.Create(slot.Name)),
                                          currentValueCe,
-                                         new CalculationResult(maxSumCurrentGroup, maxSumCurrentGroupProperty.IsNull ? CalculationStatus.WarningMultiple : CalculationStatus.Unspecified));
+                                         new CalculationResult(maxSumCurrentGroup, maxSumCurrentGroupProperty.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete));
                 }
             }
             else
@@ -859,7 +859,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                                          new CalculationResult(ValueWithUnit.Create(slot.Name)),
                                          new CalculationResult(loadGroupSumCurrent.AsUnit(Unit.Ampere)),
                                          new CalculationResult(maxSumCurrent.AsUnit(Unit.Ampere),
-                                         maxSumCurrentProperty.IsNull ? CalculationStatus.WarningMultiple : CalculationStatus.Unspecified));
+                                         maxSumCurrentProperty.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete));
                 }
             }
             else
@@ -965,7 +965,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (addressSpaceInput.IsNull)
             {
-                return new CalculationResult(addressSpaceInput, CalculationStatus.WarningMultiple);
+                return new CalculationResult(addressSpaceInput, CalculationStatus.Incomplete);
             }
             
             return new CalculationResult(addressSpaceInput);
@@ -984,7 +984,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (addressSpaceOutput.IsNull)
             {
-                return new CalculationResult(addressSpaceOutput, CalculationStatus.WarningMultiple);
+                return new CalculationResult(addressSpaceOutput, CalculationStatus.Incomplete);
             }
             
             return new CalculationResult(addressSpaceOutput);
@@ -1066,7 +1066,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (modules.IsNull)
             {
-                return new CalculationResult(modules, CalculationStatus.WarningMultiple);
+                return new CalculationResult(modules, CalculationStatus.Incomplete);
             }
             
             return new CalculationResult(modules);

@@ -3,7 +3,7 @@ using System.Globalization;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
@@ -227,7 +227,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
         // The total is rounded up only once, after summing, so packed bit values of several
         // modules share bytes.
         ValueWithUnit roundedUpAddressSpace = totalValidInputAddressSpace.Ceiling();
-        var calculationStatus = validInputAddressSpace ? CalculationStatus.Successful : CalculationStatus.Warning;
+        var calculationStatus = validInputAddressSpace ? CalculationStatus.Complete : CalculationStatus.Incomplete;
 
         return new CalculationResult(roundedUpAddressSpace, calculationStatus);
     }
@@ -341,7 +341,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
             }
         }
 
-        var calculationStatus = validInputAddressSpace ? CalculationStatus.Successful : CalculationStatus.Warning;
+        var calculationStatus = validInputAddressSpace ? CalculationStatus.Complete : CalculationStatus.Incomplete;
         // Unpacked sums are not rounded, because each helper already returns whole units.
         return new CalculationResult(totalValidInputAddressSpace, calculationStatus);
     }
@@ -461,7 +461,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
         }
 
         ValueWithUnit roundedUpAddressSpace = totalValidOutputAddressSpace.Ceiling();
-        var calculationStatus = validOutputAddressSpace ? CalculationStatus.Successful : CalculationStatus.Warning;
+        var calculationStatus = validOutputAddressSpace ? CalculationStatus.Complete : CalculationStatus.Incomplete;
         return new CalculationResult(roundedUpAddressSpace, calculationStatus);
     }
 
@@ -560,7 +560,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
             }
         }
 
-        var calculationStatus = validOutputAddressSpace ? CalculationStatus.Successful : CalculationStatus.Warning;
+        var calculationStatus = validOutputAddressSpace ? CalculationStatus.Complete : CalculationStatus.Incomplete;
         return new CalculationResult(totalValidOutputAddressSpace, calculationStatus);
     }
 
@@ -660,7 +660,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
                     rackName += null != rack.Name ? $"({rack.Name})" : string.Empty;
                 }
 
-                var calculationStatus = validAddressSpace ? CalculationStatus.Successful : CalculationStatus.Warning;
+                var calculationStatus = validAddressSpace ? CalculationStatus.Complete : CalculationStatus.Incomplete;
 
                 var resultOrderNumber = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                 var resultRackName = new CalculationResult(ValueWithUnit.Create(rackName, Unit.String));
@@ -860,7 +860,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
                 var resultLoadGroupTableCount = new CalculationResult(ValueWithUnit.Create(loadGroup.Count, Unit.Number));
                 // The row shows the module's own share in amperes; a warning is set only when a
                 // motor starter lacks "CurrentConsumtion".
-                var resultLoadGroupCurrent = new CalculationResult(moduleCurrent.AsUnit(Unit.Ampere), validResult ? CalculationStatus.Successful : CalculationStatus.Warning);
+                var resultLoadGroupCurrent = new CalculationResult(moduleCurrent.AsUnit(Unit.Ampere), validResult ? CalculationStatus.Complete : CalculationStatus.Incomplete);
                 var resultLoadGroupTableMax = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                 dataTable.Rows.Add(resultModulMlfb, resultRackName, resultLoadGroupTableCount, resultLoadGroupCurrent, resultLoadGroupTableMax);
@@ -901,7 +901,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
                 // A missing "SumCurrent400V" marks only this row as a warning; the value stays
                 // null.
                 var resultLoadGroupCurrent =
-                    new CalculationResult(sumCurrent.AsUnit(Unit.Ampere), sumCurrent400V == null ? CalculationStatus.Warning : CalculationStatus.Successful);
+                    new CalculationResult(sumCurrent.AsUnit(Unit.Ampere), sumCurrent400V == null ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var resultLoadGroupTableMax = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                 dataTable.Rows.Add(resultModulMlfb, resultRackName, resultLoadGroupTableCount, resultLoadGroupCurrent, resultLoadGroupTableMax);
@@ -947,9 +947,9 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
 
                 var resultOrderNumber = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                 var resultModuleMlfb = new CalculationResult(ValueWithUnit.Create(rackName, Unit.String));
-                var resultDeviceDimensionHeight = new CalculationResult(height, height.IsNull ? CalculationStatus.Warning : CalculationStatus.Successful);
-                var resultDeviceDimensionWidthSum = new CalculationResult(deviceDimension, width.IsNull ? CalculationStatus.Warning : CalculationStatus.Successful);
-                var resultDeviceDimensionDepth = new CalculationResult(depth, depth.IsNull ? CalculationStatus.Warning : CalculationStatus.Successful);
+                var resultDeviceDimensionHeight = new CalculationResult(height, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var resultDeviceDimensionWidthSum = new CalculationResult(deviceDimension, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                var resultDeviceDimensionDepth = new CalculationResult(depth, depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var resultDeviceDimensionWidth = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                 dataTable.Rows.Add(resultOrderNumber, resultModuleMlfb, resultDeviceDimensionHeight, resultDeviceDimensionWidthSum, resultDeviceDimensionDepth,
@@ -1060,7 +1060,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
         // interface module's own consumption is then not shown either.
         if (usedCurrent == 0.As(Unit.Ampere))
         {
-            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Warning);
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere), CalculationStatus.Incomplete);
         }
 
         // The result is the encoder currents of the counted module types plus the interface
@@ -1086,7 +1086,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
 
                 ValueWithUnit maxSumCurrent400V = ProductService.GetArticlePropertyValue(loadGroup.ModuleWithSupply.Mlfb, "MaxSumCurrent400V");
 
-                var resultLoadGroupMaxSumCurrent = new CalculationResult(maxSumCurrent400V.AsUnit(Unit.Ampere), maxSumCurrent400V.IsNull ? CalculationStatus.Warning : CalculationStatus.Successful);
+                var resultLoadGroupMaxSumCurrent = new CalculationResult(maxSumCurrent400V.AsUnit(Unit.Ampere), maxSumCurrent400V.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
                 var slot = loadGroup.ModuleWithSupply.GetSlotIncoming(solutionGraph);
 
                 IEnumerable<ValueWithUnit> sumCurrents = modules.Select(module => module["SumCurrent400V"] as string)
@@ -1100,7 +1100,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
 
                 dataTable.Rows.Add(new CalculationResult(ValueWithUnit.Create(loadGroup.Count, Unit.Number)),
                     new CalculationResult(ValueWithUnit.Create(slot.Name, Unit.String)),
-                    new CalculationResult(sum, allComplete ? CalculationStatus.Successful : CalculationStatus.Warning), resultLoadGroupMaxSumCurrent);
+                    new CalculationResult(sum, allComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete), resultLoadGroupMaxSumCurrent);
             }
         }
         else
@@ -1229,8 +1229,8 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
                 Slot slot = loadGroup.ModuleWithSupply.GetSlotIncoming(solutionGraph);
                 dataTable.Rows.Add(new CalculationResult(ValueWithUnit.Create(loadGroup.Count, Unit.Number)),
                     new CalculationResult(ValueWithUnit.Create(slot.Name, Unit.String)),
-                    new CalculationResult(moduleCurrent.AsUnit(Unit.Ampere), allComplete ? CalculationStatus.Successful : CalculationStatus.Warning),
-                    new CalculationResult(maxCurrent.AsUnit(Unit.Ampere), maxSumCurrent.IsNull ? CalculationStatus.Warning : CalculationStatus.Successful));
+                    new CalculationResult(moduleCurrent.AsUnit(Unit.Ampere), allComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete),
+                    new CalculationResult(maxCurrent.AsUnit(Unit.Ampere), maxSumCurrent.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete));
             }
         }
         else
@@ -1255,7 +1255,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
 
         if (maxAdressSpaceInput.IsNull)
         {
-            return new CalculationResult(maxAdressSpaceInput, CalculationStatus.Warning);
+            return new CalculationResult(maxAdressSpaceInput, CalculationStatus.Incomplete);
         }
 
         return new CalculationResult(maxAdressSpaceInput);
@@ -1274,7 +1274,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
 
         if (maxAdressSpaceOutput.IsNull)
         {
-            return new CalculationResult(maxAdressSpaceOutput, CalculationStatus.Warning);
+            return new CalculationResult(maxAdressSpaceOutput, CalculationStatus.Incomplete);
         }
 
         return new CalculationResult(maxAdressSpaceOutput);
@@ -1307,7 +1307,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
 
         if (maxModuleCount.IsNull)
         {
-            return new CalculationResult(maxModuleCount, CalculationStatus.Warning);
+            return new CalculationResult(maxModuleCount, CalculationStatus.Incomplete);
         }
 
         return new CalculationResult(maxModuleCount);
@@ -1415,7 +1415,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
         // bytes.
         if (addressSpaceByteString?.StartsWith(AddressSpaceIoLinkMaster) == true)
         {
-            string[] addressSpaceIoLink = addressSpaceByteString.SplitOnSeperator(":");
+            string[] addressSpaceIoLink = addressSpaceByteString.Split(':');
             if (3 != addressSpaceIoLink.Length)
             {
                 return ValueWithUnit.Create(0, Unit.Byte);

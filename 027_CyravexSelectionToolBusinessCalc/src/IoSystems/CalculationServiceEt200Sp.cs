@@ -1,14 +1,13 @@
+using Cyravex.Business;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.Constants;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Shared.FeatureFlag;
-using Cyravex.Shared.Helper;
 using Cyravex.Shared.Units;
 using System;
 using System.Collections.Generic;
@@ -17,6 +16,10 @@ using System.Linq;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Business.Calculation.MotionControl;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems.Features;
+using ExistingKeyNameCommon = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.KeyNameCommon;
+using ProductGroup = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames;
+using GroupNameEt200 = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ArticleGroups;
+using ArticlePropertyKey = Cyravex.SelectionTool.Business.Calculation.Types.CyravexNames.ProductProperties;
 
 namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 {
@@ -453,10 +456,10 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                         // A module without an input calculation shows an empty string cell instead
                         // of 0 bits. A hint marks a value built from incomplete catalogue data.
                         var inputCalculationResult = hasInputCalculation ? new CalculationResult(addressSpaceInput, inputDataComplete ?
-                            CalculationStatus.NoHint : CalculationStatus.Hint) : new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
+                            CalculationStatus.Complete : CalculationStatus.Incomplete) : new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                         var maxAddressInputCalculationResult = new CalculationResult(maxAdressSpace.Item1 + extensionPerRack);
                         var outputCalculationResult = hasOutputCalculation ? new CalculationResult(addressSpaceOutput, outputDataComplete ?
-                            CalculationStatus.NoHint : CalculationStatus.Hint) : new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
+                            CalculationStatus.Complete : CalculationStatus.Incomplete) : new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
                         var maxAddressOutputCalculationResult = new CalculationResult(maxAdressSpace.Item2 + extensionPerRack);
                         table.Rows.Add(mlfbCalculationResult, slotCalculationResult, inputCalculationResult,
                             maxAddressInputCalculationResult, outputCalculationResult, maxAddressOutputCalculationResult);
@@ -587,7 +590,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     var mlfb = new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String));
                     var slot = new CalculationResult(ValueWithUnit.Create(slotName, Unit.String));
                     var count = new CalculationResult(ValueWithUnit.Create((double)loadGroup.Count, Unit.Number));
-                    var current = new CalculationResult(sumCurrent.AsUnit(Unit.Ampere), CalculationStatus.NoHint);
+                    var current = new CalculationResult(sumCurrent.AsUnit(Unit.Ampere), CalculationStatus.Complete);
                     var max = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
                     groupCurrentTable.Rows.Add(mlfb, slot, count, current, max);
@@ -731,7 +734,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             newRow[1] = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
             // A missing width is shown as a hint, so the row is visibly incomplete rather than
             // silently 0.
-            newRow[2] = new CalculationResult(width, width.IsNull ? CalculationStatus.Hint : CalculationStatus.NoHint);
+            newRow[2] = new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
             return newRow;
         }
@@ -794,7 +797,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         {
             var modules = GetPluggedModules(currentDevice, solutionGraph);
             var height = ValueWithUnit.Create("0", Unit.Meter);
-            var calculationStatus = CalculationStatus.NoHint;
+            var calculationStatus = CalculationStatus.Complete;
 
             foreach (var module in modules)
             {
@@ -805,9 +808,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 {
                     height = heightWithCalculationStatus.Item1;
                 }
-                if (heightWithCalculationStatus.Item2 == CalculationStatus.Hint)
+                if (heightWithCalculationStatus.Item2 == CalculationStatus.Incomplete)
                 {
-                    calculationStatus = CalculationStatus.Hint;
+                    calculationStatus = CalculationStatus.Incomplete;
                 }
             }
 
@@ -821,7 +824,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             var refHeight = ProductService.GetArticlePropertyValue(currentArticle.Mlfb, ArticlePropertyKey.HeighWithReferenceLabel);
             if (refHeight.IsNull)
             {
-                return new CalculationResult(refHeight, CalculationStatus.Hint);
+                return new CalculationResult(refHeight, CalculationStatus.Incomplete);
             }
 
             return new CalculationResult(refHeight);
@@ -920,7 +923,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
                     dt.Rows.Add(new CalculationResult(ValueWithUnit.Create((double)loadGroup.Count, Unit.Number)),
                         new CalculationResult(ValueWithUnit.Create(slot.Name, Unit.String)), sumCurrentRes,
-                        new CalculationResult(maxSumCurrentForLoadGroup.AsUnit(Unit.Ampere), CalculationStatus.NoHint));
+                        new CalculationResult(maxSumCurrentForLoadGroup.AsUnit(Unit.Ampere), CalculationStatus.Complete));
                 }
             }
             else
@@ -944,7 +947,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             var lastLoadGroupModuleWithBus = lastLoadGroup.Modules.FirstOrDefault();
             if (null == lastLoadGroupModuleWithBus) return false;
             var moduleInLG = lastLoadGroup.Modules.ToList();
-            var modules = moduleInLG.Concat(nextModule).ToList();
+            var modules = moduleInLG.Append(nextModule).ToList();
             // The limit comes from the first module of the last group. Which property is read
             // depends on whether the device allows the extended 500 V current.
             ValueWithUnit maxSumCurrentWithUnit = CalculateMaxSumCurrent500V(productService, currentDevice, lastLoadGroupModuleWithBus.Mlfb);
@@ -1037,7 +1040,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 groupPowerTable.Rows.Add(groupPowerTableRow.ToArray());
             }
 
-            var calcStatus = dataComplete ? CalculationStatus.NoHint : CalculationStatus.Hint;
+            var calcStatus = dataComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete;
             return new CalculationResult(groupPowerTable, calcStatus);
         }
 
@@ -1087,7 +1090,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             var baseUnitMlfb = lastLoadGroup.BaseUnit.Mlfb;
             // This check adds the candidate to the last load group only, because the new module is
             // assumed to be appended at the end of the station.
-            var modules = modulesList.Concat(nextModule).ToList();
+            var modules = modulesList.Append(nextModule).ToList();
 
             // retrieve max current of load group's bus adapter
             var maxSumCurrent = CalculateMaxSumCurrent(productService, baseUnitMlfb);
@@ -1143,7 +1146,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             // The candidate is added as a new Module built only from its mlfb. Its current
             // therefore comes from catalogue properties, not from any per-instance SumCurrent
             // value.
-            var modules = busUnits.Concat(new Module(nextModuleMlfb)).ToList();
+            var modules = busUnits.Append(new Module(nextModuleMlfb)).ToList();
             // If no infeed was found, maxSumCurrent stays null. The result then depends on how
             // ValueWithUnit compares against null.
             return LoadGroupIsFull(productService, modules, maxSumCurrent);
@@ -1312,7 +1315,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             if (articleGroups.Contains(ProductGroup.KeyNameCommon.SupportsVoltageUpTo230V) && !articleGroups.Contains(ProductGroup.ModulesGroupName.DigitalOutputRelay))
             {
                 moduleCurrent = ValueWithUnit.CreateNull(Unit.Ampere);
-                return new CalculationResult(moduleCurrent, CalculationStatus.NoHint);
+                return new CalculationResult(moduleCurrent, CalculationStatus.Complete);
             }
 
             if (!isDataComplete)
@@ -1320,7 +1323,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere));
             }
 
-            return new CalculationResult(moduleCurrent, CalculationStatus.NoHint);
+            return new CalculationResult(moduleCurrent, CalculationStatus.Complete);
         }
 
         /// <summary>
@@ -1352,7 +1355,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             var isBusAdapter = accessories.Any(accessory => "6ES7193-6LF30-0AW0" == accessory.Mlfb);
 
-            var calculationStatus = CalculationStatus.NoHint;
+            var calculationStatus = CalculationStatus.Complete;
 
             foreach (Accessory accessory in accessories.Where(accessory => ProductService.IsMemberOfArticleGroup(accessory.Mlfb, GroupNameEt200.BaseUnit)))
             {
@@ -1360,9 +1363,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 {
                     var heigthRes = CalculateDeviceDimensionHeightWithReferenceLabel(accessory);
                     height = heigthRes.ValueWithUnit;
-                    if (heigthRes.Status == CalculationStatus.Hint)
+                    if (heigthRes.Status == CalculationStatus.Incomplete)
                     {
-                        calculationStatus = CalculationStatus.Hint;
+                        calculationStatus = CalculationStatus.Incomplete;
                     }
                 }
                 else
@@ -1379,9 +1382,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 {
                     var heigthRes = CalculateDeviceDimensionHeightWithReferenceLabel(module);
                     height = heigthRes.ValueWithUnit;
-                    if (heigthRes.Status == CalculationStatus.Hint)
+                    if (heigthRes.Status == CalculationStatus.Incomplete)
                     {
-                        calculationStatus = CalculationStatus.Hint;
+                        calculationStatus = CalculationStatus.Incomplete;
                     }
                 }
                 else
@@ -1465,7 +1468,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             if (!modulesW_O_PowerSupply.Any())
             {
                 // An empty device reports 0 W with a hint, not null.
-                return new CalculationResult(ValueWithUnit.Create("0", Unit.Watt), CalculationStatus.Hint);
+                return new CalculationResult(ValueWithUnit.Create("0", Unit.Watt), CalculationStatus.Incomplete);
             }
 
             var motorStarters = modulesW_O_PowerSupply.Where(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ProductGroup.ModulesGroupName.MotorStarter)).ToList();
@@ -1563,7 +1566,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         private static CalculationStatus GetCalculationStatus(params IEnumerable<ValueWithUnit>[] values)
         {
             return values.SelectMany(vs => vs).Any(x => x.IsNull) ?
-                CalculationStatus.Hint : CalculationStatus.NoHint;
+                CalculationStatus.Incomplete : CalculationStatus.Complete;
         }
 
         private Article? GetInterfaceModule(Device currentDevice, ISolutionGraph solutionGraph)
@@ -1585,7 +1588,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         {
             // The default value is returned with a hint both when there is no interface module and
             // when the property is missing.
-            var result = new CalculationResult(defaultValue, CalculationStatus.Hint);
+            var result = new CalculationResult(defaultValue, CalculationStatus.Incomplete);
 
             if (null == article)
             {
@@ -1680,8 +1683,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             // FindInsertPositionForIoAdapter relies on it to place the IO adapter row.
             serverModuleRow[0] = new ExtendedCalculationResult(ValueWithUnit.Create(mlfb, Unit.String), articleForRow);
             serverModuleRow[1] = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
-            serverModuleRow[2] = new CalculationResult(height, height.IsNull ? CalculationStatus.Hint : CalculationStatus.NoHint);
-            serverModuleRow[3] = new CalculationResult(width, width.IsNull ? CalculationStatus.Hint : CalculationStatus.NoHint);
+            serverModuleRow[2] = new CalculationResult(height, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+            serverModuleRow[3] = new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
             serverModuleRow[4] = new CalculationResult(depth);
             serverModuleRow[5] = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
 
@@ -1798,7 +1801,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         private string GetIoAdapterMlfb()
         {
             var ioAdapterGroupName = "IoAdapter";
-            var ioAdapter = ProductService.GetArticleGroupMembers("ET200_SP", subFilter: ioAdapterGroupName).FirstOrDefault();
+            var ioAdapter = ProductService.GetArticleGroupMembers("ET200_SP", EditionsFilterMode.None, ioAdapterGroupName).FirstOrDefault();
             return ioAdapter;
         }
 

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
@@ -120,7 +120,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
         public override CurrentConsumptionInfo CalculateCurrentConsumption(Article article, ISolutionGraph solutionGraph)
         {
-            CurrentConsumption maxSumAndCurrentConsumption =
+            CurrentConsumptionInfo maxSumAndCurrentConsumption =
                 CalculationHelperDc24V.CalculateCurrentConsumptionInRack(ProductService, solutionGraph, article);
             return CalculationHelperDc24V.CalculateNormalFromMax(maxSumAndCurrentConsumption);
         }
@@ -227,16 +227,16 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     hasInput
                         ? new CalculationResult(addressSpaceInput,
                             isDataInputComplete
-                                ? CalculationStatus.Undetermined
-                                : CalculationStatus.Insufficient)
+                                ? CalculationStatus.Complete
+                                : CalculationStatus.Incomplete)
                         : new CalculationResult(ValueWithUnit.CreateNull(Unit.String)),
                     new CalculationResult(
                     moduleMaxAddressSpace.Item1),
                     hasOutput
                         ? new CalculationResult(addressSpaceOutput,
                             isDataOutputComplete
-                                ? CalculationStatus.Undetermined
-                                : CalculationStatus.Insufficient)
+                                ? CalculationStatus.Complete
+                                : CalculationStatus.Incomplete)
                         : new CalculationResult(ValueWithUnit.CreateNull(Unit.String)),
                     new CalculationResult(
                     moduleMaxAddressSpace.Item2)
@@ -361,7 +361,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                         new CalculationResult(ValueWithUnit.Create(module.Mlfb, Unit.String)),
                         new CalculationResult(ValueWithUnit.Create(slot, Unit.String)),
                         new CalculationResult(ValueWithUnit.Create(loadGroup500V.Count, Unit.Number)),
-                        new CalculationResult(moduleCurrent.AsUnit(Unit.Ampere), CalculationStatus.Undetermined),
+                        new CalculationResult(moduleCurrent.AsUnit(Unit.Ampere), CalculationStatus.Complete),
                         new CalculationResult(ValueWithUnit.CreateNull(Unit.String))
                     };
                     details.Rows.Add(columns.Cast<object>().ToArray());
@@ -411,11 +411,11 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     new CalculationResult(
                     ValueWithUnit.Create(slot, Unit.String)),
                     new CalculationResult(
-                    moduleHeight, moduleHeight.IsNull ? CalculationStatus.Insufficient : CalculationStatus.Undetermined),
+                    moduleHeight, moduleHeight.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete),
                     new CalculationResult(
-                    moduleWidth, moduleWidth.IsNull ? CalculationStatus.Insufficient : CalculationStatus.Undetermined),
+                    moduleWidth, moduleWidth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete),
                     new CalculationResult(
-                    moduleDepth, moduleDepth.IsNull ? CalculationStatus.Insufficient : CalculationStatus.Undetermined),
+                    moduleDepth, moduleDepth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete),
                     new CalculationResult(ValueWithUnit.CreateNull(Unit.String))
                 };
 
@@ -455,7 +455,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     new CalculationResult(
                     ValueWithUnit.Create(slot, Unit.String)),
                     new CalculationResult(
-                    modulePowerLoss, modulePowerLoss.IsNull ? CalculationStatus.Insufficient : CalculationStatus.Undetermined)
+                    modulePowerLoss, modulePowerLoss.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete)
                 };
                 details.Rows.Add(columns.Cast<object>().ToArray());
             }
@@ -546,7 +546,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         {
             IEnumerable<Module> pluggedModules = GetPluggedModules(currentDevice, solutionGraph);
             ValueWithUnit maxDepth = ValueWithUnit.Create("0", Unit.Meter);
-            CalculationStatus status = CalculationStatus.Undetermined;
+            CalculationStatus status = CalculationStatus.Complete;
             foreach (var module in pluggedModules)
             {
                 CalculationResult depth = CalculateModuleDepth(solutionGraph, module);
@@ -554,9 +554,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 {
                     maxDepth = depth.ValueWithUnit;
                 }
-                if (depth.Status == CalculationStatus.Insufficient)
+                if (depth.Status == CalculationStatus.Incomplete)
                 {
-                    status = CalculationStatus.Insufficient;
+                    status = CalculationStatus.Incomplete;
                 }
             }
             return new CalculationResult(maxDepth, status);
@@ -566,7 +566,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         {
             IEnumerable<Module> pluggedModules = GetPluggedModules(currentDevice, solutionGraph);
             ValueWithUnit maxHeight = ValueWithUnit.Create("0", Unit.Meter);
-            CalculationStatus status = CalculationStatus.Undetermined;
+            CalculationStatus status = CalculationStatus.Complete;
             foreach (var module in pluggedModules)
             {
                 CalculationResult height = CalculateModuleHeight(solutionGraph, module);
@@ -574,9 +574,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 {
                     maxHeight = height.ValueWithUnit;
                 }
-                if (height.Status == CalculationStatus.Insufficient)
+                if (height.Status == CalculationStatus.Incomplete)
                 {
-                    status = CalculationStatus.Insufficient;
+                    status = CalculationStatus.Incomplete;
                 }
             }
             return new CalculationResult(maxHeight, status);
@@ -597,7 +597,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             // in that case.
             if (!pluggedModules.Any())
             {
-                return new CalculationResult(width, CalculationStatus.Insufficient);
+                return new CalculationResult(width, CalculationStatus.Incomplete);
             }
 
             bool carrierModuleAdded = false;
@@ -664,7 +664,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 width += leftCover;
             }
 
-            return new CalculationResult(width, propertiesOk ? CalculationStatus.Undetermined : CalculationStatus.Insufficient);
+            return new CalculationResult(width, propertiesOk ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         private CalculationResult CalculateDeviceDimensionWidth(Device currentDevice, ISolutionGraph solutionGraph)
@@ -749,8 +749,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 resultWithLoadGroupsCurrent.Rows.Add(columns.Cast<object>().ToArray());
             }
             status = isDataComplete
-                ? CalculationStatus.Undetermined
-                : CalculationStatus.Insufficient;
+                ? CalculationStatus.Complete
+                : CalculationStatus.Incomplete;
             return new CalculationResult(resultWithLoadGroupsCurrent, status);
         }
 
@@ -788,7 +788,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                             ValueWithUnit.Create(slotOfModuleWithSupply.Name, Unit.String)),
                         loadGroupSumCurrentCalc,
                         new CalculationResult(
-                            maxSum500V.AsUnit(Unit.Ampere), CalculationStatus.Undetermined)
+                            maxSum500V.AsUnit(Unit.Ampere), CalculationStatus.Complete)
                     };
                     resultWithLoadGroups500V.Rows.Add(columns.Cast<object>().ToArray());
                 }
@@ -877,7 +877,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
              if(articleGroups.Contains("SupportsVoltageUpTo230V") && !articleGroups.Contains("DigitalOutputRelay"))
             {
                 moduleCurrent = ValueWithUnit.CreateNull(Unit.Ampere);
-                return new CalculationResult(moduleCurrent, CalculationStatus.Undetermined);
+                return new CalculationResult(moduleCurrent, CalculationStatus.Complete);
             }
 
             if (!isDataComplete)
@@ -885,7 +885,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere));
             }
 
-            return new CalculationResult(moduleCurrent, CalculationStatus.Undetermined);
+            return new CalculationResult(moduleCurrent, CalculationStatus.Complete);
         }
 
         /// <summary>
@@ -917,7 +917,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (Et200SpHaHelper.IsDummyModule(ProductService, module))
             {
-                return new CalculationResult(depth, CalculationStatus.Undetermined);
+                return new CalculationResult(depth, CalculationStatus.Complete);
             }
 
             var undetermined = true;
@@ -943,7 +943,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 }
             }
 
-            return new CalculationResult(depth, undetermined ? CalculationStatus.Undetermined : CalculationStatus.Insufficient);
+            return new CalculationResult(depth, undetermined ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         /// <summary>
@@ -957,7 +957,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (Et200SpHaHelper.IsDummyModule(ProductService, module))
             {
-                return new CalculationResult(height, CalculationStatus.Undetermined);
+                return new CalculationResult(height, CalculationStatus.Complete);
             }
 
             var undetermined = true;
@@ -1003,7 +1003,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                 }
             }
 
-            return new CalculationResult(height, undetermined ? CalculationStatus.Undetermined : CalculationStatus.Insufficient);
+            return new CalculationResult(height, undetermined ? CalculationStatus.Complete : CalculationStatus.Incomplete);
         }
 
         /// <summary>
@@ -1048,7 +1048,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             if (!modules.Any())
             {
-                return new CalculationResult(0.As(Unit.Watt), CalculationStatus.Insufficient);
+                return new CalculationResult(0.As(Unit.Watt), CalculationStatus.Incomplete);
             }
 
             modules = ReduceToModulesForLimitsCalculation(solutionGraph, modules).ToList();
@@ -1056,8 +1056,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             var powerLosses = modules.Select(module => ProductService.GetArticlePropertyValue(module.Mlfb, "PowerLoss")).ToList();
             var sum = powerLosses.DefaultIfEmpty(0.As(Unit.Watt)).Sum();
             var status = powerLosses.Any(x => x.IsNull)
-                ? CalculationStatus.Insufficient
-                : CalculationStatus.Undetermined;
+                ? CalculationStatus.Incomplete
+                : CalculationStatus.Complete;
 
             return new CalculationResult(sum, status);
         }
@@ -1213,7 +1213,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         /// </summary>
         private static CalculationResult GetIntPropertyValueOrDefault(IProductService productService, Article article, string propertyKey, ValueWithUnit defaultValue)
         {
-            var defaultResult = new CalculationResult(defaultValue, CalculationStatus.Insufficient);
+            var defaultResult = new CalculationResult(defaultValue, CalculationStatus.Incomplete);
             if (null == article)
             {
                 return defaultResult;

@@ -43,14 +43,14 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
     private CalculationResult CalculateDeviceWeight(Device device, ISolutionGraph solutionGraph)
     {
         var sum = ValueWithUnit.Create("0", Unit.KiloGram);
-        var status = CalculationStatus.Ok;
+        var status = CalculationStatus.Complete;
         foreach (var module in GetPluggedModules(device, solutionGraph))
         {
             var result = CalculateModuleWeight(solutionGraph, module);
             sum += result.ValueWithUnit;
-            if (result.Status == CalculationStatus.MissingData)
+            if (result.Status == CalculationStatus.Incomplete)
             {
-                status = CalculationStatus.MissingData;
+                status = CalculationStatus.Incomplete;
             }
         }
 
@@ -117,13 +117,13 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
                 new CalculationResult(ValueWithUnit.Create(slot, Unit.String));
 
             var calcResultHeight =
-                new CalculationResult(height, height.IsNull ? CalculationStatus.MissingData : CalculationStatus.Ok);
+                new CalculationResult(height, height.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
             var calcResultWidth =
-                new CalculationResult(width, width.IsNull ? CalculationStatus.MissingData : CalculationStatus.Ok);
+                new CalculationResult(width, width.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
             var calcResultDepth =
-                new CalculationResult(depth, depth.IsNull ? CalculationStatus.MissingData : CalculationStatus.Ok);
+                new CalculationResult(depth, depth.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
             // The sixth column holds a null String value for every module row.
             var calcResultWeight = new CalculationResult(ValueWithUnit.CreateNull(Unit.String));
@@ -144,7 +144,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
     private DataTable CalculateDetailedCurrentConsumption(Device device, ISolutionGraph solutionGraph)
     {
         var modulesInRacks = device.GetArticlesPluggedInRacks<Module>(solutionGraph);
-        return CalculationHelperDc24V.CalculateDetailedCurrentConsumption(ProductService, modulesInRacks, withPower: true);
+        return CalculationHelperDc24V.CalculateDetailedCurrentConsumption(ProductService, modulesInRacks, withSumCurrent: true);
     }
 
     /// <summary>
@@ -156,7 +156,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
         var plugedModules = GetPluggedModules(currentDevice, solutionGraph);
         var maxDepth = ValueWithUnit.Create("0", Unit.Meter);
 
-        var status = CalculationStatus.Ok;
+        var status = CalculationStatus.Complete;
         foreach (var module in plugedModules)
         {
             var result = CalculateModuleDepth(solutionGraph, module);
@@ -165,9 +165,9 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
                 maxDepth = result.ValueWithUnit;
             }
 
-            if (result.Status == CalculationStatus.MissingData)
+            if (result.Status == CalculationStatus.Incomplete)
             {
-                status = CalculationStatus.MissingData;
+                status = CalculationStatus.Incomplete;
             }
         }
 
@@ -182,7 +182,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
         var plugedModules = GetPluggedModules(currentDevice, solutionGraph);
         var maxHeight = ValueWithUnit.Create("0", Unit.Meter);
 
-        var status = CalculationStatus.Ok;
+        var status = CalculationStatus.Complete;
         foreach (var module in plugedModules)
         {
             var result = CalculateModuleHeight(solutionGraph, module);
@@ -191,9 +191,9 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
                 maxHeight = result.ValueWithUnit;
             }
 
-            if (result.Status == CalculationStatus.MissingData)
+            if (result.Status == CalculationStatus.Incomplete)
             {
-                status = CalculationStatus.MissingData;
+                status = CalculationStatus.Incomplete;
             }
         }
 
@@ -211,7 +211,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
         var modules = GetPluggedModules(device, solutionGraph).ToList();
         if (!modules.Any())
         {
-            return new CalculationResult(width, CalculationStatus.MissingData);
+            return new CalculationResult(width, CalculationStatus.Incomplete);
         }
 
         foreach (var module in modules)
@@ -220,7 +220,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
             width += value;
         }
 
-        return new CalculationResult(width, CalculationStatus.Ok);
+        return new CalculationResult(width, CalculationStatus.Complete);
     }
 
     private CalculationResult CalculateDeviceDimensionWidth(Device currentDevice, ISolutionGraph solutionGraph)
@@ -256,7 +256,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
             width += valueAccessory;
         }
 
-        return new CalculationResult(width, status ? CalculationStatus.Ok : CalculationStatus.MissingData);
+        return new CalculationResult(width, status ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     /// <summary>
@@ -288,7 +288,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
             }
         }
 
-        return new CalculationResult(maxDepth, status ? CalculationStatus.Ok : CalculationStatus.MissingData);
+        return new CalculationResult(maxDepth, status ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     /// <summary>
@@ -322,7 +322,7 @@ public class CalculationServiceSimaticCfu : CalculationServiceBase
             }
         }
 
-        return new CalculationResult(maxHeight, status ? CalculationStatus.Ok : CalculationStatus.MissingData);
+        return new CalculationResult(maxHeight, status ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
     /// <summary>

@@ -53,18 +53,18 @@ namespace Cyravex.SelectionTool.Business.Calculation.Ipc
             {
                 // Missing catalogue data gives a null value in millimetres with DataMissing status
                 // instead of an exception, so callers still receive a unit.
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.DataMissing);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
             var dimensionHeight = productService.GetArticlePropertyValue(basicMlfbValue.AsString(), "Height");
 
             if (dimensionHeight.IsNull)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.DataMissing);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
             // The catalogue value is passed on as read, with no unit conversion here.
-            return new CalculationResult(dimensionHeight, CalculationStatus.Success);
+            return new CalculationResult(dimensionHeight, CalculationStatus.Complete);
         }
 
         protected virtual CalculationResult CalculateIpcDimensionWidth(Device ipc, IProductService productService)
@@ -77,17 +77,17 @@ namespace Cyravex.SelectionTool.Business.Calculation.Ipc
 
             if (basicMlfbValue.IsNull)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.DataMissing);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
             var dimensionWidth = productService.GetArticlePropertyValue(basicMlfbValue.AsString(), "Width");
 
             if (dimensionWidth.IsNull)
             {
-                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.DataMissing);
+                return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
             }
 
-            return new CalculationResult(dimensionWidth, CalculationStatus.Success);
+            return new CalculationResult(dimensionWidth, CalculationStatus.Complete);
         }
 
         #endregion

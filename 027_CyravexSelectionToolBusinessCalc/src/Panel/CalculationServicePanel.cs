@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Shared.Lib.DebuggingDiagnostics;
 using Cyravex.Shared.Units;
 using System.Collections.Generic;
 using System.Data;
@@ -57,7 +56,7 @@ internal class CalculationServicePanel : CalculationServiceBase
 		// The summary counts only unplugged modules. The dimension methods, by contrast, take
 		// every ordered article.
 		IEnumerable<Module> articlesUnpluggedWithOrderOnly = device.GetArticlesUnpluggedWithOrderOnly<Module>(solutionGraph);
-		return CalculationHelperDc24V.CalculateCurrentConsumptionSummary(ProductService, articlesUnpluggedWithOrderOnly, fillWithMaximumCurrent: false);
+		return CalculationHelperDc24V.CalculateCurrentConsumptionSummary(ProductService, articlesUnpluggedWithOrderOnly, withSumCurrent: false);
 	}
 
 	public override DataTable CalculateDetails(string valueName, Device device, ISolutionGraph solutionGraph)

@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Shared.Lib.DebuggingDiagnostics;
 using Cyravex.Shared.Units;
 using System.Data;
 using System.Linq;
@@ -51,14 +50,14 @@ internal class CalculationServiceSentronCircuitBreaker : CalculationServiceBase
 		// NonCalculatable.
 		if (null == module)
 		{
-			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.NonCalculatable);
+			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
 		}
 		ValueWithUnit articlePropertyValue = productService.GetArticlePropertyValue(module.Mlfb, "Height");
 		// A missing catalogue property is also reported as NonCalculatable. A value that is found
 		// is returned with the unit the product service gives it, not converted to millimetres.
 		if (articlePropertyValue.IsNull)
 		{
-			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.NonCalculatable);
+			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
 		}
 		return new CalculationResult(articlePropertyValue);
 	}
@@ -73,14 +72,14 @@ internal class CalculationServiceSentronCircuitBreaker : CalculationServiceBase
 			select article).FirstOrDefault();
 		if (null == module)
 		{
-			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.NonCalculatable);
+			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
 		}
 		ValueWithUnit articlePropertyValue = productService.GetArticlePropertyValue(module.Mlfb, "Width");
 		// As with the height, a missing "Width" property gives NonCalculatable instead of an
 		// exception.
 		if (articlePropertyValue.IsNull)
 		{
-			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.NonCalculatable);
+			return new CalculationResult(ValueWithUnit.CreateNull(Unit.MilliMeter), CalculationStatus.Incomplete);
 		}
 		return new CalculationResult(articlePropertyValue);
 	}

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Shared.Lib.DebuggingDiagnostics;
 using Cyravex.Shared.Units;
 using System.Collections.Generic;
 using System.Data;

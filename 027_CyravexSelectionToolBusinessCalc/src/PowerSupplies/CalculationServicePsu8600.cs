@@ -21,7 +21,7 @@ internal class CalculationServicePsu8600 : CalculationServicePowerSupplies
       return new CalculationResult(ValueWithUnit.Create("0", Unit.Meter));
     // Any module whose Height value equals the null value gives MissingProperty, but the modules'
     // width is still calculated and returned.
-    CalculationStatus status = GetModules(solutionGraph, device).Any(module => ProductService.GetArticlePropertyValue(module.Mlfb, "Height") == ValueWithUnit.CreateNull(Unit.Meter)) ? CalculationStatus.MissingProperty : CalculationStatus.Ok;
+    CalculationStatus status = GetModules(solutionGraph, device).Any(module => ProductService.GetArticlePropertyValue(module.Mlfb, "Height") == ValueWithUnit.CreateNull(Unit.Meter)) ? CalculationStatus.Incomplete : CalculationStatus.Complete;
     return new CalculationResult(CalculateModulesWidth(rack, solutionGraph), status);
   }
 
@@ -29,7 +29,7 @@ internal class CalculationServicePsu8600 : CalculationServicePowerSupplies
   {
     Rack? rack = solutionGraph.GetRacks(device).FirstOrDefault(rack => "Extension" != rack.RackType);
     // Uses the main rail's own Width property, not the width of its modules.
-    return null == rack ? new CalculationResult(ValueWithUnit.Create("0", Unit.Meter)) : CalculationHelper.CalculateDimensionInDouble(ProductService.GetArticlePropertyValue(rack.Mlfb, "Width"));
+    return null == rack ? new CalculationResult(ValueWithUnit.Create("0", Unit.Meter)) : CalculationHelper.CalculateDimensionInDouble(new[] { ProductService.GetArticlePropertyValue(rack.Mlfb, "Width") });
   }
 
   protected override IEnumerable<Article> GetModules(ISolutionGraph solutionGraph, Device device)

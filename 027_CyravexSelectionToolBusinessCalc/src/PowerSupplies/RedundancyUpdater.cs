@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Cyravex.Business.Model.Extensions;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
@@ -11,8 +10,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Calculation.Dc24Volt;
-using Cyravex.SelectionTool.Model;
-using Cyravex.SelectionTool.Model.Extensions;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using ArticleExtensions = Cyravex.Business.SelectionTool.Model.Extensions.ArticleExtensions;
@@ -452,11 +449,7 @@ public class RedundancyUpdater
             return false;
         }
 
-        var redundancyInfo = new Dc24VoltRedundancyInfo
-        {
-            Mlfb = firstRedundancyModule.Mlfb,
-            Count = null != secondRedundancyModule ? 2 : 1
-        };
+        var redundancyInfo = new Dc24VoltRedundancyInfo(firstRedundancyModule.Mlfb, null != secondRedundancyModule ? 2 : 1);
 
         if (null != secondPowerSupply)
         {

@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace Cyravex.Business.SelectionTool.Helper
 {
-    public static class SolutionProductHelper
+    public static partial class SolutionProductHelper
     {
         #region article related handling
 

@@ -25,7 +25,7 @@ namespace Cyravex.ServiceLocation
             }
         }
 
-        public static bool IsLocationProviderSet => _currentProvider != null;
+        public static bool HasCurrent => _currentProvider != null;
 
         public static void SetLocatorProvider(ServiceLocatorProvider newProvider)
         {

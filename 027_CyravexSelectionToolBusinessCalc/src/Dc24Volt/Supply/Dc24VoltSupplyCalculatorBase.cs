@@ -89,7 +89,7 @@ internal abstract class Dc24VoltSupplyCalculatorBase : IDc24VoltSupplyCalculator
         // throwing.
         if (powerSupplyArticle == null) return ValueWithUnit.CreateNull(Unit.Ampere);
 
-        return Dc24VoltNetworkHelper.GetOutputCurrentValue(powerSupplyArticle.Mlfb).AsUnit(Unit.Ampere);
+        return Dc24VoltNetworkHelper.GetOutputCurrentValue(powerSupplyArticle.Mlfb).As(Unit.Ampere);
     }
 
     /// <summary>
