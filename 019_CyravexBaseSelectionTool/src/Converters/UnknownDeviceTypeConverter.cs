@@ -102,7 +102,7 @@ namespace Cyravex.Base.SelectionTool.Converters
     {
       // When device placeholders are used, the types come from the ApeStage edition filter, which
       // decides which devices count as known.
-      var nodeReleaseMode = _editionsService.UseDevicePlaceholders ? EditionsFilterMode.ApeStage : EditionsFilterMode.Default;
+      var nodeReleaseMode = _editionsService.UseDevicePlaceholders ? EditionsFilterMode.Use : EditionsFilterMode.None;
       // The placeholder is excluded so that devices which already carry it are still treated as
       // unknown.
       return _productService.GetAllDeviceTypeIds(nodeReleaseMode).Except(new[] { "UnknownDeviceType" });

@@ -59,7 +59,7 @@ namespace Cyravex.Base.SelectionTool.EventTracking
       var device = SolutionGraph.GetParent<Device>(article);
       // An article without a parent Device is still recorded, with a null DeviceTypeId.
       parameters.Add("DeviceTypeId", device?.DeviceTypeId);
-      statisticsService.RecordAsync(GlobalConstants.StatisticsEventIds.AddArticleEvent, parameters);
+      statisticsService.RecordAsync(Business.GlobalConstants.StatisticsEventIds.AddArticleEvent, parameters);
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ namespace Cyravex.Base.SelectionTool.EventTracking
         {"DeviceTypeId", device.DeviceTypeId },
         { "Source", source }
       };
-      statisticsService.RecordAsync(GlobalConstants.StatisticsEventIds.AddDeviceEvent, parameters);
+      statisticsService.RecordAsync(Business.GlobalConstants.StatisticsEventIds.AddDeviceEvent, parameters);
     }
 
     /// <summary>

@@ -84,7 +84,7 @@ namespace Cyravex.Base.SelectionTool.EventTracking
       parameters.AddRange(activeOptions, true);
 
       // The UI culture's two-letter language is sent together with the event.
-      statisticService.RecordAsync(GlobalConstants.StatisticsEventIds.AddSelectionOptionEvent, parameters, localeLanguage.CurrentCulture.TwoLetterISOLanguageName);
+      statisticService.RecordAsync(Business.GlobalConstants.StatisticsEventIds.AddSelectionOptionEvent, parameters, localeLanguage.CurrentCulture.TwoLetterISOLanguageName);
     }
 
     public static void TrackActiveFiltersOnDeviceCreation(IStatisticsService statisticService, IDecisionGraph decisionGraph, string deviceTypeId, string newDeviceSearchTerm, int catalogItemIndex)

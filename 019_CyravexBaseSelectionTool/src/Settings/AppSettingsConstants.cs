@@ -31,4 +31,9 @@ public readonly struct AppSettingsConstants
     /// </summary>
     public const string DefaultPriceSourceList = "Settings.PriceSource.List";
     public const string DefaultPriceSourceUser = "Settings.PriceSource.User";
+
+    /// <summary>
+    /// Address that tracking events are posted to, in place of the tracking host.
+    /// </summary>
+    public const string TrackingUrl = "TrackingUrl";
 }

@@ -33,7 +33,7 @@ public sealed class TstTrackingService : TrackingService
         var json = JsonSerializer.Serialize(tracking);
 
         using var request = new HttpRequestMessage();
-        request.RequestUri = new Uri("https://tracking.example/ste/apps/tst/tpr.aspx");
+        request.RequestUri = new Uri(_appSettings.Get(AppSettingsConstants.TrackingUrl) ?? "https://tracking.example/ste/apps/tst/tpr.aspx");
         request.Method = HttpMethod.Post;
         request.Content = new StringContent(json, Encoding.UTF8, "application/json");
         // Send failures are swallowed so tracking never breaks the application.

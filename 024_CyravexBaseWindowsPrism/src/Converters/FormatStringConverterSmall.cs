@@ -35,7 +35,7 @@ namespace Cyravex.Base.Windows.Prism.Converters
             var localeTextService = ServiceLocator.Current.GetInstance<ILocaleTextService>();
 
             if (type == "ProgramText")
-                return localeTextService.GetText(id, culture, EditionsFilterMode.Selected);
+                return localeTextService.GetText(id, culture, EditionsFilterMode.Use);
 
             return id;
         }

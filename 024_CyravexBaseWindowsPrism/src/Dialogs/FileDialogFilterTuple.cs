@@ -1,5 +1,3 @@
-using Cyravex.Base.Windows.Prism.Data;
-
 namespace Cyravex.Base.Windows.Prism.Dialogs
 {
     /// <summary>

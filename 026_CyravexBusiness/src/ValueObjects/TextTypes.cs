@@ -7,5 +7,6 @@ namespace Cyravex.Business.ValueObjects
   {
     ProductText = 0,
     ApplicationText = 1,
+    Article, Mlfb, Url, HintText, Message, Feedback, Short, ProductDescription,
   }
 }

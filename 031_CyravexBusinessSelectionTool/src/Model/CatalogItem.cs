@@ -181,6 +181,11 @@ namespace Cyravex.Business.SelectionTool.Model
         public string ColorStatusToolTip { get; set; }
 
         /// <summary>
+        /// Gets or sets the color status text.
+        /// </summary>
+        public string ColorStatusText { get; set; }
+
+        /// <summary>
         /// Gets or sets the description.
         /// </summary>
         public string Description { get; }
@@ -250,9 +255,14 @@ namespace Cyravex.Business.SelectionTool.Model
         public bool IsEnabled { get; set; }
 
         /// <summary>
-        /// Gets or sets the is enabled text id.
+        /// Gets or sets the is enabled text id (the first of <see cref="IsEnabledTextIds"/>).
         /// </summary>
-        public string IsEnabledTextId { get; set; }
+        public string IsEnabledTextId { get => IsEnabledTextIds?.FirstOrDefault(); set => IsEnabledTextIds = value == null ? null : [value]; }
+
+        /// <summary>
+        /// Gets or sets the text ids of the reasons the item is disabled.
+        /// </summary>
+        public IEnumerable<string> IsEnabledTextIds { get; set; }
 
         /// <summary>
         /// Gets or sets a value indicating whether IsFilter.

@@ -179,6 +179,11 @@ namespace Cyravex.Business.SelectionTool.Model {
                 ///     Finds a carrier module with 8 slots.
                 /// </summary>
                 public const string Only8Wide = "CarrierModuleMode.Only8Wide";
+
+                /// <summary>
+                ///     The modes whose carrier modules carry a power bus (all but "CarrierModuleMode.Only8WideNoPowerBus").
+                /// </summary>
+                public static readonly string[] ModesWithPowerbus = { Auto, AutoMinWidth, Only2Wide, Only8Wide };
             }
 
             /// <summary>

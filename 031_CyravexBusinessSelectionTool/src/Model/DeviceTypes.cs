@@ -452,6 +452,9 @@ namespace Cyravex.Business.SelectionTool.Model
                 yield return IndustrialFlatPanelPro;
             }
 
+            /// <summary>GetAll and RackIpc3000, the IPC type not listed in the database.</summary>
+            public static System.Collections.Generic.IEnumerable<string> AllIncludingNonDatabase => System.Linq.Enumerable.Append(GetAll(), RackIpc3000);
+
             public const string BoxIpc227E = nameof(BoxIpc227E);
             public const string BoxIpc427D = nameof(BoxIpc427D);
             public const string BoxIpc627D = nameof(BoxIpc627D);

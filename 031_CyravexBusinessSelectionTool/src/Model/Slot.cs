@@ -13,6 +13,7 @@ namespace Cyravex.Business.SelectionTool.Model
     {
         private int _slotPositionInRack;
         private bool _visible;
+        private bool _isEnabled = true;
 
         public Slot()
         {
@@ -48,6 +49,19 @@ namespace Cyravex.Business.SelectionTool.Model
                 var oldValue = _visible;
                 _visible = value;
                 NotifyPropertyChanged(() => Visible, oldValue);
+            }
+        }
+
+        /// <summary>Whether an article may be plugged into the slot (rules disable e.g. the CPU slot of a fixed CPU).</summary>
+        [Persistent]
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set
+            {
+                var oldValue = _isEnabled;
+                _isEnabled = value;
+                NotifyPropertyChanged(() => IsEnabled, oldValue);
             }
         }
 

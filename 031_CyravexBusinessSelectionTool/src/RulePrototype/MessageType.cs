@@ -7,6 +7,7 @@ namespace Cyravex.Business.SelectionTool.RulePrototype
     {
         Info,
         Warning,
-        Error
+        Error,
+        Hint, Information, SupportInformation, SpecialHint, Failure, Restriction
     }
 }

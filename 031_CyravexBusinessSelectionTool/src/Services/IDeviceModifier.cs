@@ -37,6 +37,20 @@ namespace Cyravex.Business.SelectionTool.Services
         /// Adds default accessories to a given article and all (embedded) modules within this article, too.
         /// </summary>
         /// <param name="article">The target article.</param>
+        Article AddArticle(string mlfb);
+
+        Article AddArticle(string mlfb, Slot slot);
+
+        Article PlugArticle(Article article);
+
+        Article PlugArticle(Article article, Slot slot);
+
+        Article AddArticleWithAccessories(string mlfb, IEnumerable<string> accessoryMlfbs);
+
+        void ClearSlot(Slot slot);
+
+        void Remove(Article article);
+
         void AddDefaultAccessories(Article article);
 
         /// <summary>

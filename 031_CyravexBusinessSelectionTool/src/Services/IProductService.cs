@@ -30,6 +30,9 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <returns></returns>
         bool AllowToSelectSlot(Slot slot, string mlfb, bool currentSelectionStatus, string deviceTypeId, ISolutionGraph graph);
 
+        /// <summary>True if the device type is marked deprecated in the product data.</summary>
+        bool IsDeviceTypeDeprecated(string deviceType);
+
         /// <summary>
         /// Checks if all relations exist for the given mlfb and relatingdeviceProperty.
         /// </summary>

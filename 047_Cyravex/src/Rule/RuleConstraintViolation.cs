@@ -3,7 +3,7 @@ using System.Diagnostics;
 namespace Cyravex.Rule
 {
     [DebuggerDisplay("Rule.Name={Rule.Name}, Type={Type}")]
-    public class RuleConstraintViolation : IWhenResult<object>
+    public class RuleConstraintViolation : IWhenResult, IWhenResult<object>
     {
         public RuleConstraintViolation()
         {

@@ -5,8 +5,6 @@ using System.Reflection;
 using System.Text;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Assignment;
-using Cyravex.Business.SelectionTool.Model.QuadaTo;
 using Cyravex.Reflection;
 using static System.Environment;
 

@@ -58,7 +58,7 @@ public sealed class ArticlesGlobalWarmingPotentialValuesProvider(
         var potentialValue = GetValueById(mlfb, potentialTypeKey);
         if (!potentialValue.IsNull)
         {
-            potentialValue *= orderQuantity;
+            potentialValue *= Cyravex.Shared.Units.ValueWithUnit.Create(orderQuantity, Cyravex.Shared.Units.Unit.Number);
         }
 
         return potentialValue;

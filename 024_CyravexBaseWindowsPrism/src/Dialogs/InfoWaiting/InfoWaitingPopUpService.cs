@@ -122,7 +122,7 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
         cancelCallback?.Invoke();
     }
 
-    private void StartWaitingPopUp( double time, string title, string actionText, Text.ITextProvider<string> textProvider = null, bool withoutGui = false, ProcessInformation processInformation = null)
+    private void StartWaitingPopUp( double time, string title, string actionText, Cyravex.Text.ITextProvider<string> textProvider = null, bool withoutGui = false, ProcessInformation processInformation = null)
     {
         // An empty title is allowed, and the headless start passes one.
         ArgumentNullException.ThrowIfNull( title, nameof( title ) );
@@ -228,7 +228,7 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
         StartWaitingPopUp( _resumeRestTimer, _resumeTitle, _resumeActionText );
     }
 
-    public void SetInfoText( string actionText, Text.ITextProvider<string> textProvider = null )
+    public void SetInfoText( string actionText, Cyravex.Text.ITextProvider<string> textProvider = null )
     {
         if (!IsRunning)
         {
@@ -242,7 +242,7 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
     }
 
     /// <inheritdoc/>
-    public void StartWaitingPopUp( int time, string title, string actionText, Text.ITextProvider<string> textProvider = null,  ProcessInformation processInformation = null)
+    public void StartWaitingPopUp( int time, string title, string actionText, Cyravex.Text.ITextProvider<string> textProvider = null,  ProcessInformation processInformation = null)
     {
         if (IsRunning)
         {
@@ -256,7 +256,7 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
     }
 
     /// <inheritdoc/>
-    public void StartWaitingPopUp( string title, string actionText, Text.ITextProvider<string> textProvider = null, ProcessInformation processInformation = null)
+    public void StartWaitingPopUp( string title, string actionText, Cyravex.Text.ITextProvider<string> textProvider = null, ProcessInformation processInformation = null)
     {
         if (IsRunning)
         {
@@ -269,7 +269,7 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
         StartWaitingPopUp( int.MaxValue, title, actionText, textProvider, processInformation );
     }
 
-    public void StartWaitingPopUp( string title, Text.ITextProvider<string> textProvider = null, ProcessInformation processInformation = null)
+    public void StartWaitingPopUp( string title, Cyravex.Text.ITextProvider<string> textProvider = null, ProcessInformation processInformation = null)
     {
         if (IsRunning)
         {

@@ -5,7 +5,7 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 namespace Cyravex.Business.SelectionTool.Model.Extensions
 {
     /// <summary>
-    /// The connection, order-delta and configuration-option helpers in the extension form in which the rules call them
+    /// The connection, order-delta, project-device and configuration-option helpers in the extension form in which the rules call them
     /// (graph.GetConnections(...), graph.GetDirectOutgoingConnections(...), graph.GetNetworkInterfaces(network), ...); each hands on to the helper that does the work.
     /// </summary>
     public static class SolutionGraphConnectionExtensions
@@ -24,6 +24,9 @@ namespace Cyravex.Business.SelectionTool.Model.Extensions
 
         public static void RemoveOrderDelta(this ISolutionGraph graph, OrderDelta orderDelta)
             => ArticleContainerHelper.RemoveOrderDelta(graph, orderDelta);
+
+        public static IEnumerable<Device> GetDevices(this ISolutionGraph graph, Project project, bool nameSorted = false)
+            => ProjectHelper.GetDevices(graph, project, nameSorted);
 
         public static IEnumerable<Connection> GetConnections(this ISolutionGraph graph, Identifiable identifiable, bool identifiableIsTarget = false, Func<Connection, bool> predicate = null)
             => ConnectionHelper.GetConnections(graph, identifiable, identifiableIsTarget, predicate);

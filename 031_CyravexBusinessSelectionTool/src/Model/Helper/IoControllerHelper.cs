@@ -286,6 +286,19 @@ namespace Cyravex.Business.SelectionTool.Model.Helper {
                     .FirstOrDefault();
         }
 
+        /// <summary>
+        /// The IO-Devices of this IO-Controller: the devices whose IoDevice connections come in on one of its
+        /// network interfaces (the counterpart of GetIoControllerFromConnection). Each device is listed once.
+        /// </summary>
+        public static IEnumerable<Device> GetConnectedIoDevices(ISolutionGraph graph, Device ioController) {
+            return
+                ioController.GetNetworkInterfaces(graph)
+                    .SelectMany(ni => ConnectionHelper.GetDirectIncomingConnections(graph, ni))
+                    .Where(c => ConnectionTypes.IoDevice == c.ConnectionType)
+                    .Select(c => graph.GetParent<Device>(c.Source))
+                    .Distinct();
+        }
+
         public static NetworkInterface GetNetzwerkInterfaceForConnection(ISolutionGraph graph, Connection connection) {
             var nic = connection.Source as NetworkInterface;
             if (null == nic) {

@@ -1,0 +1,41 @@
+using System.Collections.ObjectModel;
+
+namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection
+{
+    /// <summary>
+    /// A list of parts of one kind; the list notifies its changes and disposes its parts with it.
+    /// </summary>
+    public class ListOption<T> : ConfigurationPart, ICollectionOption where T : IConfigurationPart
+    {
+        public ListOption(string textId = "") : base(textId)
+        {
+        }
+
+        public ObservableCollection<T> Values { get; } = new();
+
+        IEnumerable<IConfigurationPart> ICollectionOption.Parts => Values.Cast<IConfigurationPart>();
+
+        public void AddValues(params T[] values)
+        {
+            foreach (var value in values)
+            {
+                Values.Add(value);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                foreach (var value in Values)
+                {
+                    value.Dispose();
+                }
+
+                Values.Clear();
+            }
+
+            base.Dispose(disposing);
+        }
+    }
+}
