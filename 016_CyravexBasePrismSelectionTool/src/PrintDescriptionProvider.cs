@@ -7,9 +7,9 @@ using Cyravex.Plugin;
 class PrintDescriptionProvider : IPrintDescriptionProvider
 {
     private readonly string _textId;
-    private readonly TalnedorPlugin _plugin;
+    private readonly TstPlugin _plugin;
 
-    public PrintDescriptionProvider(string textId, TalnedorPlugin plugin)
+    public PrintDescriptionProvider(string textId, TstPlugin plugin)
     {
         _textId = textId;
         _plugin = plugin;

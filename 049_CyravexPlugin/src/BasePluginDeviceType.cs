@@ -1,5 +1,5 @@
 using System;
-using Business.SelectionTool;
+using Cyravex.Business.SelectionTool;
 
 namespace Cyravex.Plugin
 {

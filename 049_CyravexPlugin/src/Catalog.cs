@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
-using Cyravex.Windows.GUI.IncrementalUpdate;
 
 namespace Cyravex.Plugin
 {

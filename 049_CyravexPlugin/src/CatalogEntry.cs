@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Business.SelectionTool;
+using Cyravex.Business.SelectionTool;
 
 namespace Cyravex.Plugin
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Input;
-using Cyravex.Windows.GUI.IncrementalUpdate;
 
 namespace Cyravex.Plugin
 {

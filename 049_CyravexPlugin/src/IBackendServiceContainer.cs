@@ -1,7 +1,6 @@
 using Cyravex.Graph;
 using Cyravex.Shared.FeatureFlag;
 using JetBrains.Annotations;
-using PrintManager.Shared;
 
 namespace Cyravex.Plugin
 {

@@ -1,3 +1,4 @@
+using System.IO;
 using JetBrains.Annotations;
 
 namespace Cyravex.Plugin;

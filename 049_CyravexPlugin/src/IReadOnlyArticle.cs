@@ -6,7 +6,7 @@ namespace Cyravex.Plugin
     /// Read-only view of an article. IArticle extends it with setters and factory methods.
     /// </summary>
     [PublicAPI]
-    public interface IReadOnlyArticle : IReadOnlyNetworkConnectable, IReadOnlyLogicalConnectable
+    public interface IReadOnlyArticle : IReadOnlyPropertyContainer, IReadOnlyAccessor, IReadOnlyNetworkConnectable, IReadOnlyLogicalConnectable
     {
         /// <summary>
         /// This amount of the article is in the device.

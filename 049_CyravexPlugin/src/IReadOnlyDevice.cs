@@ -8,7 +8,7 @@ namespace Cyravex.Plugin;
 /// Represents the root item of a device. Containers and further articles are nested in an instance of this type.
 /// </summary>
 [PublicAPI]
-public interface IReadOnlyDevice : IReadOnlyLogicalConnectable, IReadOnlyNetworkConnectable
+public interface IReadOnlyDevice : IReadOnlyPropertyContainer, IReadOnlyAccessor, IReadOnlyLogicalConnectable, IReadOnlyNetworkConnectable
 {
     /// <summary>
     /// Gets the time this device was created.

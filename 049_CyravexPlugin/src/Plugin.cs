@@ -7,9 +7,10 @@ namespace Cyravex.Plugin;
 [PublicAPI]
 public enum AcceptanceLifetime {
     EveryTime,
-    Project,
+    Structured,
     Session,
-    Unlimited
+    Always,
+    UntilNextStart = Session
 }
 
 [PublicAPI]

@@ -81,7 +81,7 @@ namespace Cyravex.Plugin
         /// A new context is built on each read, so the title is translated into the culture in
         /// effect at commit time.
         /// </summary>
-        private TransactionContext TransactionsContext => new(_pluginTextProvider.GetText(TransactionTextId, _textProvider.CurrentCulture));
+        private TransactionContext TransactionsContext => new(_pluginTextProvider.GetText(TransactionTextId, _textProvider.CurrentCulture), null, null);
 
         /// <summary>
         /// Raises the <see cref="CanExecuteChanged"/> event.
@@ -154,7 +154,7 @@ namespace Cyravex.Plugin
                 affectedObjects.Add(o);
 
                 foreach (var i in Search<Cyravex.Graph.IGraph, Cyravex.Graph.INode,
-                    Cyravex.Graph.IEdge>.BreadthFirst.IncomingNodes(_solutionGraph, o).OfType<Cyravex.Business.SelectionTool.Model.Identifiable>()) { affectedObjects.Add(i); }
+                    Cyravex.Graph.IEdge>.BreathFirst.IncomingNodes(_solutionGraph, o).OfType<Cyravex.Business.SelectionTool.Model.Identifiable>()) { affectedObjects.Add(i); }
             }
 
             foreach (var i in affectedObjects)

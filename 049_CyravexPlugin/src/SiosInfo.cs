@@ -7,9 +7,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.Plugin;
-using Cyravex.SearchCriteria;
 using Cyravex.ServiceLocation;
-using Cyravex.SupportAccess;
 using JetBrains.Annotations;
 
 namespace Cyravex.Plugin {

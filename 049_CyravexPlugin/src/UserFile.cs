@@ -1,3 +1,4 @@
+using System.IO;
 namespace Cyravex.Plugin;
 
 /// <summary>

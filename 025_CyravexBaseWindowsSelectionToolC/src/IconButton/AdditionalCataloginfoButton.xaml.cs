@@ -45,7 +45,7 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.IconButton
 
         private void OnButtonUnloaded(object sender, RoutedEventArgs e)
         {
-            if (sender is not SiosButton siosButton)
+            if (sender is not AdditionalCatalogInfoButton siosButton)
             {
                 return;
             }

@@ -9,6 +9,6 @@ public abstract class PluginController : ControllerBase {
     /// </summary>
     protected void ExecuteAction(Action<IGraph> action) {
         var command = new PluginDelegateCommand((graph, _) => action(graph));
-        command.Execute();
+        command.Execute(null);
     }
 }

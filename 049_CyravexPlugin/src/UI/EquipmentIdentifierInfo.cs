@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using Cyravex.Base.Text;
-using Cyravex.Base.Workspace;
-using Cyravex.Business.SelectionTool.Dto.ReadOnly;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;

@@ -162,13 +162,13 @@ static class Lookup
     /// </summary>
     public static readonly Dictionary<IconSize, IconSizes> Size = new()
     {
-        {IconSize.Default, IconSizes.Default},
-        {IconSize.Micro, IconSizes.Micro},
-        {IconSize.Mini, IconSizes.Mini},
-        {IconSize.ToolBar, IconSizes.ToolBar},
-        {IconSize.Small, IconSizes.Small},
-        {IconSize.Middle, IconSizes.Middle},
-        {IconSize.Large, IconSizes.Large},
-        {IconSize.ExtraLarge, IconSizes.ExtraLarge}
+        {IconSize.Default, IconSizes.Original},
+        {IconSize.Micro, IconSizes.Micro8},
+        {IconSize.Mini, IconSizes.Mini16},
+        {IconSize.ToolBar, IconSizes.ToolBar24},
+        {IconSize.Small, IconSizes.Small32},
+        {IconSize.Middle, IconSizes.Middle48},
+        {IconSize.Large, IconSizes.Large64},
+        {IconSize.ExtraLarge, IconSizes.ExtraLarge256}
     };
 }

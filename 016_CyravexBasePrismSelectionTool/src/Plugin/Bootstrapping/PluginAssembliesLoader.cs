@@ -56,9 +56,9 @@ public class PluginAssembliesLoader : IPluginAssembliesLoader
 
 	private readonly bool _skipLoading;
 
-	public IEnumerable<TalnedorPlugin> PluginInstances => _pluginInstances;
+	public IEnumerable<TstPlugin> PluginInstances => _pluginInstances;
 
-	public IEnumerable<TalnedorPluginCloud> PluginInstancesCloud => _pluginInstancesCloud;
+	public IEnumerable<TstPluginCloud> PluginInstancesCloud => _pluginInstancesCloud;
 
 	public IReadOnlyCollection<PluginLoadException> Exceptions => _exceptions;
 
@@ -71,9 +71,9 @@ public class PluginAssembliesLoader : IPluginAssembliesLoader
 	{
 	}
 
-	private readonly List<TalnedorPlugin> _pluginInstances = new List<TalnedorPlugin>();
+	private readonly List<TstPlugin> _pluginInstances = new List<TstPlugin>();
 
-	private readonly List<TalnedorPluginCloud> _pluginInstancesCloud = new List<TalnedorPluginCloud>();
+	private readonly List<TstPluginCloud> _pluginInstancesCloud = new List<TstPluginCloud>();
 
 	private readonly List<PluginLoadException> _exceptions = new List<PluginLoadException>();
 
@@ -107,11 +107,11 @@ public class PluginAssembliesLoader : IPluginAssembliesLoader
 					// A type that fails to construct is recorded in Exceptions and skipped, so one
 					// broken plugin does not stop the others.
 					object? obj = Activator.CreateInstance(pluginType);
-					if (obj is TalnedorPlugin item)
+					if (obj is TstPlugin item)
 					{
 						_pluginInstances.Add(item);
 					}
-					else if (obj is TalnedorPluginCloud item2)
+					else if (obj is TstPluginCloud item2)
 					{
 						_pluginInstancesCloud.Add(item2);
 					}
@@ -162,9 +162,9 @@ public class PluginAssembliesLoader : IPluginAssembliesLoader
 		// A web host takes only cloud plugin types, a desktop host only desktop ones.
 		if (_applicationMode.IsAspNetApplication)
 		{
-			return exportedTypes.Where((Type s) => typeof(TalnedorPluginCloud).IsAssignableFrom(s));
+			return exportedTypes.Where((Type s) => typeof(TstPluginCloud).IsAssignableFrom(s));
 		}
-		return exportedTypes.Where((Type s) => typeof(TalnedorPlugin).IsAssignableFrom(s));
+		return exportedTypes.Where((Type s) => typeof(TstPlugin).IsAssignableFrom(s));
 	}
 
 	private static void AddNativeDllDirectory(string directory)

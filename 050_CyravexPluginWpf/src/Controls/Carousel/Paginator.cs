@@ -67,7 +67,7 @@ internal class Paginator<TData>
         }
         catch (Exception e)
         {
-            GLog.Error(e, "Failed to GetCount() from DataProvider " + _provider.GetType().AssemblyQualifiedName);
+            GLog.Error(this, e, "Failed to GetCount() from DataProvider " + _provider.GetType().AssemblyQualifiedName);
         }
 
         return result;

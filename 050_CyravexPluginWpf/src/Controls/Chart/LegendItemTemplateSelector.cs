@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using C1.WPF.C1Chart;
+using Cyravex.Base.Ui.Controls;
 
 namespace Cyravex.Plugin.Wpf.Controls.Chart;
 

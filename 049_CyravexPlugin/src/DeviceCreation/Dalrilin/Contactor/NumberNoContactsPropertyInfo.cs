@@ -1,5 +1,3 @@
-using Cyravex.Plugin.DeviceCreation.Interfaces.Constraints;
-using Cyravex.Plugin.DeviceCreation.SelectionTool;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Plugin.DeviceCreation.Dalrilin.Contactor;

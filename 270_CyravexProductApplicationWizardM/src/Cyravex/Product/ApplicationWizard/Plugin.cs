@@ -86,7 +86,7 @@ internal class ApplicationWizardDeviceType : PluginDeviceType
     private readonly ProgramModule _configurator;
 }
 
-public class Plugin : TalnedorPlugin
+public class Plugin : TstPlugin
 {
     private IServiceContainer? _services;
     private ConfiguratorModule? _configuratorModule;
