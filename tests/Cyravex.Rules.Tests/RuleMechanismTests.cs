@@ -4,13 +4,15 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.GeneralInitial;
 using Xunit;
 
 namespace Cyravex.Rules.Tests;
 
 /// <summary>
 /// The rule mechanism: base rules of 030, bound to a device type as the family rules bind them, run in the
-/// rules engine of 047 with the solution graph and the product service as globals and the device graph as fact.
+/// rules engine of 047 as the program joins them: the solution graph and the product service as globals, the
+/// device as fact, the GeneralInitial group first (CreateDeviceGraphRule turns each device into its device graph).
 /// </summary>
 public class RuleMechanismTests
 {
@@ -43,17 +45,22 @@ public class RuleMechanismTests
         slots.ForEach(slot => rack.Add(slot, slot.SlotPositionInRack, graph));
         slots[2].Add(SolutionFactory.CreateModule("CPU-1"), graph);
 
+        var createDeviceGraph = new CreateDeviceGraphRule();
         var wrongSlot = new CpuInWrongSlotRule();
         var noArticle = new NoArticleRule();
         var engine = new RulesEngine();
         engine.AddGlobal(graph);
         engine.AddGlobal(ProductData.Create(("CPU-1", "Cpu")));
-        engine.AddRule(wrongSlot);
-        engine.AddRule(noArticle);
-        engine.AddGroup(new RulesGroup("Cyravex.SelectionTool.Business.Rules.Test", new NormalizedFunc<Device>(d => true), [wrongSlot, noArticle]));
-        engine.Assert(graph);
+        var initial = Group("Cyravex.SelectionTool.Business.Rules.GeneralInitial", createDeviceGraph);
+        var family = Group("Cyravex.SelectionTool.Business.Rules.Test", wrongSlot, noArticle);
+        foreach (var group in new[] { initial, family })
+        {
+            foreach (var rule in group.Rules) engine.AddRule(rule);
+            engine.AddGroup(group);
+        }
+        engine.Assert(device);
 
-        engine.FireAllRules();
+        engine.FireAllRules([initial], [family], []);
 
         var violation = Assert.Single(engine.ConstraintViolations);
         Assert.Same(wrongSlot, violation.Rule);
@@ -61,6 +68,8 @@ public class RuleMechanismTests
         Assert.Equal("Error", violation.Rule.RuleType);
         Assert.Contains(noArticle, engine.FiredRules);
     }
+
+    private static RulesGroup Group(string name, params IRule[] rules) => new(name, new NormalizedFunc<object>(o => true), rules);
 
     /// <summary>Product data: answers the article-group queries of the rules from what the test gives.</summary>
     public class ProductData : DispatchProxy

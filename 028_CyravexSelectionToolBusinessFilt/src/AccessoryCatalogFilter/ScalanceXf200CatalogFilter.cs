@@ -1,6 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Filters.Helper;
 

@@ -78,7 +78,7 @@ public class ArticlePropertyFilterEt200Pro : ArticlePropertyFilterBase
         }
 
         ((PropertyGridNumericUpDownItem)key).Max =
-            maxSumCurrent.ToString(CultureInfo.InvariantCulture);
+            Convert.ToString(maxSumCurrent, CultureInfo.InvariantCulture);
         // Unlike the other families, the current value is always reset here, not only when empty.
         key.DefaultValue = "0";
         key.CurrentValue = key.DefaultValue;

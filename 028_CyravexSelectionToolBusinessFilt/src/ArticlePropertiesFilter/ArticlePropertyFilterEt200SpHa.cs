@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.SpHa;
@@ -107,7 +108,7 @@ public class ArticlePropertyFilterEt200SpHa : ArticlePropertyFilterBase
     /// Only direct sub-articles are checked, so pseudo terminal blocks nested deeper are not found.
     /// </summary>
     private static bool IsRedundantModule(IProductService productService, ISolutionGraph solutionGraph, Article module) =>
-        module.GetSubArticlesDirect(solutionGraph)
+        module.GetSubArticlesDirect<Article>(solutionGraph)
               .Any(a => IsPseudoTerminalblock(productService, a));
 
     /// <summary>

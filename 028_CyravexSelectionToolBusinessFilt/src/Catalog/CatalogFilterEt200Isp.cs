@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems.Helper;
-using Cyravex.SelectionTool.Business.Filters.Specific.SIPLUS;
 using Cyravex.Shared;
 
 namespace Cyravex.SelectionTool.Business.Filters.Catalog;

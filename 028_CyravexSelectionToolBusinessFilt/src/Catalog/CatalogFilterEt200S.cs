@@ -9,6 +9,7 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.S;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
 using Cyravex.Business.SelectionTool.Specific;
+using S = Cyravex.Business.SelectionTool.Specific.IoSystems.S;
 
 namespace Cyravex.SelectionTool.Business.Filters.Catalog
 {

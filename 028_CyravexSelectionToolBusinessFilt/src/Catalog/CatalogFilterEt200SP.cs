@@ -1,3 +1,4 @@
+using Cyravex.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,16 +9,8 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.Collections;
-using Cyravex.Geb.Client.Application.Model;
-using Cyravex.Geb.Client.Queries;
-using Cyravex.Geb.Domain.Model.ConstantsNS;
-using Cyravex.Geb.Domain.Model.ExtensionsNS;
-using Cyravex.Graph.Extensions;
-using Cyravex.Logging;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
 using Cyravex.SelectionTool.Business.Filters.Helper;
-using Cyravex.Shared.Extensions;
-using Cyravex.Shared.Extensions.Trait;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Filters.Catalog;
@@ -105,7 +98,7 @@ public class CatalogFilterEt200Sp : ICatalogFilter
 
         ArgumentNullException.ThrowIfNull(catalogItem, nameof(catalogItem));
 
-        var failsafeProperty = device.GetProperty(nameof(Device.Failsafe));
+        var failsafeProperty = device.GetProperty("Failsafe");
         var deviceFailsafe   = failsafeProperty?.ToString();
 
         if (string.IsNullOrEmpty(deviceFailsafe))
@@ -222,7 +215,7 @@ public class CatalogFilterEt200Sp : ICatalogFilter
             return true;
         }
 
-        if (!solutionGraph.GetPluggedModules(rack).ToList().Any())
+        if (!rack.GetPluggedModules(solutionGraph).ToList().Any())
         {
             return true;
         }
@@ -414,7 +407,7 @@ public class CatalogFilterEt200Sp : ICatalogFilter
             CatalogFilterHelper.DisableCatalogItem(catalogItem, "CatalogDisabled.ET_200SP.OnlyWithSizerCpu");
         }
 
-        if (device.GetProperty(nameof(Device.MotionEnabled)).IsTruthy())
+        if (device.GetProperty("MotionEnabled").IsTruthy())
         {
             if (!CheckForMotionControl(catalogItem, productService))
             {

@@ -7,6 +7,7 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems.SpHa;
 using Cyravex.SelectionTool.Business.Filters.Catalog.FeatureFilters;
 using Cyravex.SelectionTool.Business.Filters.Helper;
 using Cyravex.Shared.FeatureFlag;
+using Features = Cyravex.SelectionTool.Business.Filters.Catalog.FeatureFilters.Features;
 
 namespace Cyravex.SelectionTool.Business.Filters.Catalog
 {

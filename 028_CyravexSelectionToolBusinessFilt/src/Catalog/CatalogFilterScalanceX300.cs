@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.ProductDataService;
 using Cyravex.SelectionTool.Business.Filters.Helper;
 
 namespace Cyravex.SelectionTool.Business.Filters.Catalog;

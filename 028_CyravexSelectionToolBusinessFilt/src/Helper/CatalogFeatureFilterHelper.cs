@@ -31,8 +31,8 @@ public static class CatalogFeatureFilterHelper
 
         var deviceTypeIds = productService.GetDeviceTypeIdsForArticle(id);
 
-        var catalogItems = deviceTypeIds.Select(dt => new CatalogItem(dt)).ToList();
-        catalogItems.Add(new CatalogItem(id, null, null, "Article"));
+        var catalogItems = deviceTypeIds.Select(dt => new CatalogItem(dt, null, null, null, null)).ToList();
+        catalogItems.Add(new CatalogItem(id, null, null, "Article", null));
 
         // SequenceEqual depends on CatalogItem equality and on order. If any filter drops or
         // reorders an item, the article is rejected.

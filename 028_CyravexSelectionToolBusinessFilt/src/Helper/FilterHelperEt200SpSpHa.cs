@@ -4,7 +4,6 @@ using Cyravex.SelectionTool.Business.Filters.Catalog;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.ExGroup;
 using Cyravex.PropertyGrid;
-using Cyravex.Business.SelectionTool.Model.Utility;
 
 namespace Cyravex.SelectionTool.Business.Filters.Helper;
 

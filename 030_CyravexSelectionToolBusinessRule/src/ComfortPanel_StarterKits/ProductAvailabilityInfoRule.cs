@@ -1,11 +1,9 @@
 using System.Diagnostics;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
-using Cyravex.Rule.RuleInspection;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.ComfortPanel_StarterKits.Auto;
 using Cyravex.SelectionTool.Business.Rules.StarterKits;
-using Cyravex.SelectionTool.Shared;
 
 namespace Cyravex.SelectionTool.Business.Rules.ComfortPanel_StarterKits
 {

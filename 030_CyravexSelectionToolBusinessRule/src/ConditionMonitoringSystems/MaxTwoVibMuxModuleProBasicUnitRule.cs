@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 using Cyravex.Rule;
-using Cyravex.Rule.RuleInspection;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.ConditionMonitoringSystems

@@ -2,7 +2,6 @@ using System.Diagnostics;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
-using Cyravex.Rule.RuleInspection;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.ConditionMonitoringSystems

@@ -1,3 +1,4 @@
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -1,3 +1,4 @@
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Rule;
 using System.Linq;

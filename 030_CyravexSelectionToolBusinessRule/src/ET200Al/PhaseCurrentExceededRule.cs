@@ -1,6 +1,5 @@
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.ET200Al.Auto;
-using Cyravex.SelectionTool.Business.Rules.Info;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 

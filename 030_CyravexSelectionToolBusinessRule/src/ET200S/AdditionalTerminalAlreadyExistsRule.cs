@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 using Cyravex.SelectionTool.Business.Rules.Base;
 

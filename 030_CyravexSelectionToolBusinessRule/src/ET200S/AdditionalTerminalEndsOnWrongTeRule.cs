@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Model.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S;
 

@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -14,7 +15,7 @@ public class DpMasterMultiRule : BaseDeviceRuleEt200S
     public DpMasterMultiRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
@@ -16,7 +17,7 @@ public class DpMasterWithoutImCpuRule : BaseDeviceRuleEt200S
     public DpMasterWithoutImCpuRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -50,7 +51,7 @@ public class DpMasterWithoutImCpuRule : BaseDeviceRuleEt200S
     private bool ImOrCpuWithoutProfibusIsPlugged(Device? device, ISolutionGraph deviceGraph)
     {
         var imCpuModule = device
-            .GetPluggedModulesInRacksByArticleGroups(new List<string>() { "Interfacemodule", ArticleGroups.Cpu },
+            .GetPluggedModulesInRacksByArticleGroups(new List<string>() { "Interfacemodule", ArticleGroups.CPU },
                 deviceGraph, ProductService)
             .FirstOrDefault();
 

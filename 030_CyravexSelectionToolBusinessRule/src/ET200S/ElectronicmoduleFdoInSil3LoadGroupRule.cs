@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
@@ -15,7 +16,7 @@ public class ElectronicmoduleFdoInSil3LoadGroupRule : BaseDeviceRuleEt200S
     public ElectronicmoduleFdoInSil3LoadGroupRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -35,7 +36,7 @@ public class ElectronicmoduleFdoInSil3LoadGroupRule : BaseDeviceRuleEt200S
 
         // Unterschiedliche Failsafesysteme in einer Lastgruppe sind nicht erlaubt. 
         // Wird also die Parametrieroption „Gleiche Failsafebausteine verwenden“ gewählt, setzen sich Lastgruppen mit SIL2 und SIL3 Failsafemodulen nicht zusammen.
-        if (device["FailsafeType"] as string == FailsafeModuleType.SolutionLocal)
+        if (device["FailsafeType"] as string == DeviceProperties.Values.FailsafeType.SolutionLocal)
         {
             return;
         }
@@ -96,7 +97,7 @@ public class ElectronicmoduleFdoInSil3LoadGroupRule : BaseDeviceRuleEt200S
                 // The first SIL2 module found in a SIL3 group reports once and then stops the
                 // scan.
                 if (!ObjectHelper.IsStringAndNullOrEmpty(failsafeType) &&
-                    (failsafeType as string == FailsafeModuleType.Sil3))
+                    (failsafeType as string == ArticleProperties.Values.FailsafeType.Sil3))
                 {
                     ConstraintViolations.Add(new RuleConstraintViolation(device, this));
                     FactLocator.Retract(device);

@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
@@ -15,7 +16,7 @@ public class FailsafeElectronicmoduleNoFailsRule : BaseDeviceRuleEt200S
     public FailsafeElectronicmoduleNoFailsRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -70,7 +71,7 @@ public class FailsafeElectronicmoduleNoFailsRule : BaseDeviceRuleEt200S
             }
 
             // Fehler?
-            if (loadgroupPowermodule["FailsafeType"] as string == FailsafeModuleType.None)
+            if (loadgroupPowermodule["FailsafeType"] as string == ArticleProperties.Values.FailsafeType.None)
             {
                 ConstraintViolations.Add(new RuleConstraintViolation()
                 {

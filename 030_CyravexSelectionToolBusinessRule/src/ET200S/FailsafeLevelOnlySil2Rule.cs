@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Helper;
@@ -16,7 +17,7 @@ public class FailsafeLevelOnlySil2Rule : BaseDeviceRuleEt200S, IAcknowledgeableR
     public FailsafeLevelOnlySil2Rule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Info;
+        RuleType = RuleTypes.Info;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -41,7 +42,7 @@ public class FailsafeLevelOnlySil2Rule : BaseDeviceRuleEt200S, IAcknowledgeableR
             if (loadGroup != null)
             {
                 if (loadGroup.Modules
-                    .Any(mod => (ProductService.IsMemberOfArticleGroup(mod.Mlfb, ArticleGroups.DigitalOutput)
+                    .Any(mod => (ProductService.IsMemberOfArticleGroup(mod.Mlfb, ArticleGroups.DO)
                                 && !ProductService.GetArticlePropertyValue(mod.Mlfb, "IsFailsafe").AsBool())
                                 || ProductService.IsMemberOfArticleGroup(mod.Mlfb, ArticleGroups.Sil2)))
                 {

@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
@@ -16,7 +17,7 @@ public class FailsafeModuleAfterPmeFRule : BaseDeviceRuleEt200S
     public FailsafeModuleAfterPmeFRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -1,3 +1,4 @@
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
@@ -15,7 +16,7 @@ public class FailsafeModulesNoFailsafeDeviceRule : BaseDeviceRuleEt200S
     public FailsafeModulesNoFailsafeDeviceRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Error;
+        RuleType = RuleTypes.Error;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -36,7 +37,7 @@ public class FailsafeModulesNoFailsafeDeviceRule : BaseDeviceRuleEt200S
         // search for failsafe modules
         if (!device
                 .GetPluggedModulesInRacksByArticleProperty("IsFailsafe", deviceGraph, ProductService)
-                .Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Interfacemodule))
+                .Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.IM))
                 .Any())
         {
             return;

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using RuleConstants = Cyravex.Business.SelectionTool.RuleConstants;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S;
 
@@ -13,7 +12,7 @@ public class ForeignProductPluggedInDeviceRule : BaseForeignProductPluggedInDevi
 {
     public ForeignProductPluggedInDeviceRule()
     {
-        RuleType = RuleConstants.RuleTypes.Info;
+        RuleType = RuleTypes.Info;
     }
 
     public override bool When()

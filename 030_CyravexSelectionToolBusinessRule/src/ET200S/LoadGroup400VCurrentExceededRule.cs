@@ -15,7 +15,7 @@ public class LoadGroup400VCurrentExceededRule : BaseDeviceRuleEt200S
     public LoadGroup400VCurrentExceededRule()
     {
         // meta data
-        RuleType = RuleConstants.RuleTypes.Warning;
+        RuleType = RuleTypes.Warning;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

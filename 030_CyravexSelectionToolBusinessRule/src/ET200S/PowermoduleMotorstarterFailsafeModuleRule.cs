@@ -1,7 +1,7 @@
+using ArticleGroupId = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Rule;
-using Cyravex.Business.SelectionTool.Helper.ArticleGroup;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;

@@ -1,14 +1,13 @@
+using ArticleGroupId = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
+using ArticleGroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 using Cyravex.Rule;
-using Cyravex.Business.SelectionTool.Helper.ArticleGroup;
-using Cyravex.Business.SelectionTool.Helper.Property;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
-using Cyravex.Business.SelectionTool.Model.Properties;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Microsoft.Practices.Unity;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S
@@ -33,7 +32,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S
             // A missing or non-string value yields null here and so ends the check like any other
             // non-PROFIsafe type.
             string failsafeType = device["FailsafeType"] as string;
-            if (Ids.FailSafe.ProfiSafe != failsafeType)
+            if (DeviceProperties.Values.FailsafeType.ProfiSafe != failsafeType)
             {
                 return;
             }

@@ -1,7 +1,7 @@
+using ArticleGroupId = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.Business.SelectionTool.Helper.ArticleGroup;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 
@@ -48,7 +48,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S
         private bool ImOrCpuWithoutProfinetIsPlugged(Device device, ISolutionGraph deviceGraph)
         {
             // Only the first interface module found is examined.
-            Module imOrCpu = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroups(device, new List<string>{ArticleGroupId.Interfacemodule}, deviceGraph, ProductService, true).FirstOrDefault();
+            Module imOrCpu = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroups(device, new List<string>{ArticleGroupId.IM}, deviceGraph, ProductService, true).FirstOrDefault();
             if (imOrCpu == null)
             {
                 return false;

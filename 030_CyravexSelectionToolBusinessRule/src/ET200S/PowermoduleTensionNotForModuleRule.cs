@@ -4,7 +4,6 @@ using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Properties;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.S;
 

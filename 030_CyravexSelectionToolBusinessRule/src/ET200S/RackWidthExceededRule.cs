@@ -2,7 +2,6 @@ using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Properties;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S
 {

@@ -4,7 +4,7 @@ using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
 using Cyravex.Business.SelectionTool.Model.Network;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S

@@ -1,8 +1,8 @@
+using ArticleGroupId = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.Business.SelectionTool.Helper.ArticleGroup;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific;
 
@@ -28,7 +28,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S
             // A null or non-string failsafe type counts as not PROFIsafe, so the check still
             // applies.
             string failsafeType = device["FailsafeType"] as string;
-            if (Ids.FailSafe.ProfiSafe == failsafeType)
+            if (DeviceProperties.Values.FailsafeType.ProfiSafe == failsafeType)
             {
                 return;
             }

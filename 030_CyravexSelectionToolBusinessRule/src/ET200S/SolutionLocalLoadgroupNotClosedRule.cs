@@ -1,16 +1,13 @@
+using ArticleGroupId = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Linq;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.Business.SelectionTool.Helper.ArticleGroup;
-using Cyravex.Business.SelectionTool.Helper.Property;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
-using Cyravex.Business.SelectionTool.Model.Properties;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.OtherModules;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S
 {
@@ -38,7 +35,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S
             }
 
             string failsafeType = device["FailsafeType"] as string;
-            if (Ids.FailSafe.ProfiSafe == failsafeType)
+            if (DeviceProperties.Values.FailsafeType.ProfiSafe == failsafeType)
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Exception;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
@@ -9,7 +8,6 @@ using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
-using Cyravex.SelectionTool.Business.Rules.ET200S.Facts.Specific;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Exception;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Domain;
+using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_ISP

@@ -1,6 +1,6 @@
 using System;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Domain;
+using Cyravex.Rule;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Shared.Units;

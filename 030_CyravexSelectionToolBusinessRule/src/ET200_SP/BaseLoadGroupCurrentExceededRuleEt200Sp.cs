@@ -35,7 +35,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 
         protected override DeviceType GetDeviceType()
         {
-            return new DeviceType("ET200_SP", DeviceFamily.SingletonForWhenDeviceFamilyDoesNotMatter);
+            return new DeviceType("ET200_SP", new DeviceFamily("IoSystems"));
         }
 
         protected override bool RuleAppliesToLoadGroup(Device device, ValueWithUnit loadGroupNumber)

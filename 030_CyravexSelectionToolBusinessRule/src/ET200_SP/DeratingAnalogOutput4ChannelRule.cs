@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
     {
         public DeratingAnalogOutput4ChannelRule()
         {
-            this.RuleType = ViolationTypes.Info;
+            this.RuleType = RuleTypes.Info;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -13,7 +13,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
     {
         public DpMasterMultiRule()
         {
-            this.RuleType = ViolationTypes.Error;
+            this.RuleType = RuleTypes.Error;
         }
 
         /// <summary>

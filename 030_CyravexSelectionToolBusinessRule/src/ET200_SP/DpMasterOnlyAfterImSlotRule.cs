@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
     {
         public DpMasterOnlyAfterImSlotRule()
         {
-            this.RuleType = ViolationTypes.Error;
+            this.RuleType = RuleTypes.Error;
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 
         public DpMasterWithoutImCpuRule()
         {
-            this.RuleType = ViolationTypes.Error;
+            this.RuleType = RuleTypes.Error;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
     {
         public EnergyMeterAddressSpaceChangedRule()
         {
-            this.RuleType = ViolationTypes.Info;
+            this.RuleType = RuleTypes.Info;
         }
         /// <summary>
         /// <see cref="IRuleBase.OnDeviceSelected"/>

@@ -18,7 +18,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 
         public Et200SpAddressSpaceRule()
         {
-            this.RuleType = ViolationTypes.Error;
+            this.RuleType = RuleTypes.Error;
         }
 
 

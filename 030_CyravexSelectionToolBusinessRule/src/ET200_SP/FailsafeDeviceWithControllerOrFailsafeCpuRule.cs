@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
     {
         public FailsafeDeviceWithControllerOrFailsafeCpuRule()
         {
-            this.RuleType = ViolationTypes.Error;
+            this.RuleType = RuleTypes.Error;
         }
 
         /// <inheritdoc />

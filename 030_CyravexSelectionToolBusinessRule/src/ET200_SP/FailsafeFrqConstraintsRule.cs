@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
     {
         public FailsafeFrqConstraintsRule()
         {
-            this.RuleType = ViolationTypes.Warning;
+            this.RuleType = RuleTypes.Warning;
         }
 
         /// <inheritdoc />

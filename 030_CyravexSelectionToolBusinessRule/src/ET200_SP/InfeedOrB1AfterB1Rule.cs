@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Graph;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

@@ -1,9 +1,7 @@
+using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

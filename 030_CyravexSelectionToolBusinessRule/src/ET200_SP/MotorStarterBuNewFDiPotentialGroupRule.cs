@@ -1,7 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

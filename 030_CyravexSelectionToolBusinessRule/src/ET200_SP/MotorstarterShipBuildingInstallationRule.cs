@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

@@ -1,9 +1,7 @@
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Calculation;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using DeviceExtensions = Cyravex.Business.SelectionTool.Model.Extensions.DeviceExtensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

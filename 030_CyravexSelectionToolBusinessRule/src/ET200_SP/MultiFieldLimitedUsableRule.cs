@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
 using Cyravex.Shared;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using DeviceExtensions = Cyravex.Business.SelectionTool.Model.Extensions.DeviceExtensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

@@ -4,7 +4,6 @@ using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using DeviceExtensions = Cyravex.Business.SelectionTool.Model.Extensions.DeviceExtensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

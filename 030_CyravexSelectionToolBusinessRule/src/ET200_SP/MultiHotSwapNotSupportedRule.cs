@@ -1,9 +1,9 @@
 using System.Linq;
 using Cyravex.Business.Rules;
+using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

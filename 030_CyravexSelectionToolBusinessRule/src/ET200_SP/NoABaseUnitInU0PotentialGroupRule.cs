@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Attributes;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using Cyravex.Shared.Units;
 using ArticleExtensions = Cyravex.Business.SelectionTool.Model.Extensions.ArticleExtensions;
 

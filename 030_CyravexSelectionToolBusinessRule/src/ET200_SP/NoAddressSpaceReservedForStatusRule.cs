@@ -4,7 +4,6 @@ using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using DeviceExtensions = Cyravex.Business.SelectionTool.Model.Extensions.DeviceExtensions;
 using RackExtensions = Cyravex.Business.SelectionTool.Model.Extensions.RackExtensions;
 using SlotExtensions = Cyravex.Business.SelectionTool.Model.Extensions.SlotExtensions;

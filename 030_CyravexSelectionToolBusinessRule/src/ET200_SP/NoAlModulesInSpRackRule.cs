@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

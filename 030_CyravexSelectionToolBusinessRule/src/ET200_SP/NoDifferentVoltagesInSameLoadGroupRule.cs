@@ -5,7 +5,6 @@ using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
 using Cyravex.Shared.Units;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using ArticleExtensions = Cyravex.Business.SelectionTool.Model.Extensions.ArticleExtensions;
 

@@ -30,7 +30,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
                 {
                     // A module is accepted only when its active editions list it for both ET200_SP
                     // and ET200_AL.
-                    var deviceTypeIds = this.ProductService.GetDeviceTypeIdsForArticle(module.Mlfb, EditionsFilterMode.OnlyActive).ToList();
+                    var deviceTypeIds = this.ProductService.GetDeviceTypeIdsForArticle(module.Mlfb, EditionsFilterMode.Use).ToList();
                     bool isSpModule = deviceTypeIds.Any(dt => dt is "ET200_SP");
                     bool rackSupportsSpModule = deviceTypeIds.Any(dt => dt is "ET200_AL");
                     if (isSpModule && rackSupportsSpModule)

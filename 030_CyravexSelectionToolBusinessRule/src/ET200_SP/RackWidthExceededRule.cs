@@ -1,14 +1,10 @@
-using Business.SelectionTool;
-using Cyravex.SelectionTool.Business.Extensions;
+using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using NetworkInterface = Cyravex.Business.SelectionTool.Model.Network.NetworkInterface;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
 using Cyravex.Business.Rules;
-using Cyravex.SelectionTool.Business.Cache;
-using Cyravex.Business.SelectionTool.Engineering.Networks;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Attributes;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Helper;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Helper.ValueObjects;

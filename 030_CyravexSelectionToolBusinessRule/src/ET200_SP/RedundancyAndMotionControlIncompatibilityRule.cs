@@ -1,8 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.SelectionTool.Business.Cache;
-using Cyravex.SelectionTool.Business.Cache.Attributes;
 using Cyravex.Rule;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

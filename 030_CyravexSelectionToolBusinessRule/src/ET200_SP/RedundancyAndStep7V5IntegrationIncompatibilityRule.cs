@@ -1,11 +1,8 @@
-using Business.SelectionTool;
+using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.SelectionTool.Business.Cache;
-using Cyravex.Business.SelectionTool.Engineering.Networks;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Attributes;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

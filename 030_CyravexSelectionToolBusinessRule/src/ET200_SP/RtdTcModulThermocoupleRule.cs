@@ -1,15 +1,10 @@
-using Cyravex.SelectionTool.Business.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ArticleGroups;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
-using Cyravex.Business.SelectionTool.Model.Network.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.ValueObjects;
-using Cyravex.SelectionTool.Business.Cache;
-using Cyravex.Business.SelectionTool.Engineering.Networks;
-using Business.SelectionTool;
+using Cyravex.Business.SelectionTool;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Attributes;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Helper;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Helper.ValueObjects;

@@ -1,19 +1,12 @@
-using Cyravex.SelectionTool.Business.Extensions;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.ArticleGroups;
-using Cyravex.Business.SelectionTool.Model.Network.Extensions;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Model.Calculation;
 using Cyravex.Business.ValueObjects;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
 using NetworkInterface = Cyravex.Business.SelectionTool.Model.Network.NetworkInterface;
-using Cyravex.SelectionTool.Business.Cache;
-using Cyravex.Business.SelectionTool.Engineering.Networks;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Attributes;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

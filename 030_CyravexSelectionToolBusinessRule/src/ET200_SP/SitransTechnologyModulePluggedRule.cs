@@ -1,10 +1,8 @@
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ArticleGroups;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Cache;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

@@ -1,11 +1,10 @@
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleGroups;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.SelectionTool.Business.Cache;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

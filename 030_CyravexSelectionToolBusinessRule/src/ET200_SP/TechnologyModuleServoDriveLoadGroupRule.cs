@@ -1,14 +1,12 @@
-using Business.SelectionTool;
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
+using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleGroups;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Model.Support;
 using Cyravex.Rule.Fact;
-using Cyravex.SelectionTool.Business.Cache;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Facts;
 

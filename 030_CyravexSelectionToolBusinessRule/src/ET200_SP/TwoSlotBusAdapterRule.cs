@@ -1,12 +1,9 @@
-using Business.SelectionTool;
+using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Network.Extensions;
 using Cyravex.Rule;
 using System.Linq;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
-using Cyravex.SelectionTool.Business.Cache;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {

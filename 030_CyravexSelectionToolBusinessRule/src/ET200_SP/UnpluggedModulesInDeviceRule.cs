@@ -1,7 +1,6 @@
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 {
     using Cyravex.Business.SelectionTool.Model;
-    using Cyravex.SelectionTool.Business.Cache;
     using Cyravex.Rule;
     using Cyravex.SelectionTool.Business.Rules.Base;
 

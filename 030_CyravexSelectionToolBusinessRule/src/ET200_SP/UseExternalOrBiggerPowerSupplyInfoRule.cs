@@ -1,12 +1,7 @@
-using Business.SelectionTool;
-using Cyravex.Business.SelectionTool.Engineering.Power;
+using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ArticleGroups;
 using Cyravex.Rule;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
-using Cyravex.Business.SelectionTool.Model.Support;
-using Cyravex.SelectionTool.Business.Cache;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

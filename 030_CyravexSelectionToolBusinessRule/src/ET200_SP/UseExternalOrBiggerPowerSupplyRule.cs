@@ -1,8 +1,6 @@
-using Business.SelectionTool;
+using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
-using ProductService = Cyravex.Business.SelectionTool.Model.ProductService;
-using Cyravex.SelectionTool.Business.Cache;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP

@@ -40,7 +40,7 @@ public class UseExternalPowerSupplyInfoRule : BaseDeviceRuleEt200Sp, IAcknowledg
         // Highest output current among the latest editions of the power supply group; Max throws
         // if that group is empty.
         var maxPs24Current = ProductService.GetArticleGroupMembers("ET200_SP",
-            Cyravex.Business.EditionsFilterMode.OnlyLatestEditions, "PowerSupply").Select(mlfb => ProductService.GetArticlePropertyValue(mlfb, "OutputCurrent").AsDouble()).Max();
+            Cyravex.Business.EditionsFilterMode.Use, "PowerSupply").Select(mlfb => ProductService.GetArticlePropertyValue(mlfb, "OutputCurrent").AsDouble()).Max();
 
         foreach (var device in SolutionGraph.GetIdentifiables<Device>())
         {

@@ -28,7 +28,7 @@ public class UseExternalPowerSupplyRule : BaseDeviceRuleEt200Sp, IRuleWithNaviga
 
         // Computed once per run; Max throws if no power supply articles are listed.
         var maxPs24Current = ProductService.GetArticleGroupMembers("ET200_SP",
-            Cyravex.Business.EditionsFilterMode.OnlyLatestEditions, "PowerSupply").Select(mlfb => ProductService.GetArticlePropertyValue(mlfb, "OutputCurrent").AsDouble()).Max();
+            Cyravex.Business.EditionsFilterMode.Use, "PowerSupply").Select(mlfb => ProductService.GetArticlePropertyValue(mlfb, "OutputCurrent").AsDouble()).Max();
 
         foreach (var solutionGraph in GetWhenResultObjects<ISolutionGraph>())
         {

@@ -39,7 +39,7 @@ public class CarrierModuleSlotsWithoutCoverRule : BaseDeviceRuleEt200SpHa, IRule
 		}
 
 		string coverModuleCoverMlfb = GetCoverModuleCoverMlfb();
-		string terminalBlockMlfb = Et200SpHaHelper.GetTerminalBlockMlfb(isLeft: false, isLast: false, ProductService);
+		string terminalBlockMlfb = Et200SpHaHelper.GetTerminalBlockMlfb(withInfeed: false, redundant: false, ProductService);
 
 		// If the catalogue lacks either article, nothing is created and the correction reports
 		// failure.

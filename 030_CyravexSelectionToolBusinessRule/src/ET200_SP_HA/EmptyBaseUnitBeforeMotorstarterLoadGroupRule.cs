@@ -63,7 +63,7 @@ public class EmptyBaseUnitBeforeMotorstarterLoadGroupRule : BaseEmptyBaseUnitBef
     {
         // Picks the first non-redundant terminal block without infeed; may be null if the
         // catalogue has none.
-        var terminalBlockMlfbWithoutInfeed = ProductService.GetArticleGroupMembers("ET200_SP_HA", EditionsFilterMode.Included, ["Terminalblock"])
+        var terminalBlockMlfbWithoutInfeed = ProductService.GetArticleGroupMembers("ET200_SP_HA", EditionsFilterMode.Use, ["Terminalblock"])
                                                            .Where(tm => Et200SpHaHelper.IsWithoutInfeed(ProductService, tm))
                                                            .FirstOrDefault(tm => !Et200SpHaHelper.IsRedundant(ProductService, tm));
         return terminalBlockMlfbWithoutInfeed;
@@ -71,7 +71,7 @@ public class EmptyBaseUnitBeforeMotorstarterLoadGroupRule : BaseEmptyBaseUnitBef
 
     private string GetCoverModuleMlfb()
     {
-        return ProductService.GetArticlesForDeviceType("ET200_SP_HA", false, EditionsFilterMode.Included, false)
+        return ProductService.GetArticlesForDeviceType("ET200_SP_HA", false, EditionsFilterMode.Use, false)
                              .FirstOrDefault(a => Et200SpHaHelper.IsTerminalModuleCover(ProductService, a));
     }
 

@@ -59,7 +59,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP_HA
                 // zero, for example 12.5 mm becomes 13 mm.
                 var difference = (devWidth - usableLength)
                     .AsUnit(Unit.MilliMeter)
-                    .Round(decimals: 0, MidpointRounding.AwayFromZero);
+                    .Round(precision: 0, MidpointRounding.AwayFromZero);
                 var usableLengthInMeter =
                     usableLength.AsUnit(Unit.Meter);
                 

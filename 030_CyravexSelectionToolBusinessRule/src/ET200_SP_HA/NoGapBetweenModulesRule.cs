@@ -19,7 +19,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP_HA
 
         private void CheckRack(Device device, Rack rack)
         {
-            var slots = rack.GetSlots(SolutionGraph, all: false);
+            var slots = rack.GetSlots(SolutionGraph, descending: false);
             // Holds the most recent empty slot; trailing empty slots at the end of the rack are
             // never reported.
             Slot gap = null;

@@ -39,7 +39,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP_HA
 
             // Slots from all racks are checked, but with all set to false, as in the other slot
             // checks.
-            foreach (var slot in dev.GetArticlesUnplugged<Rack>(deviceGraph).SelectMany(r => r.GetSlots(deviceGraph, all: false)))
+            foreach (var slot in dev.GetArticlesUnplugged<Rack>(deviceGraph).SelectMany(r => r.GetSlots(deviceGraph, descending: false)))
             {
                 var isPsModuleSlot = Et200SpHaHelper.IsPeripheryModuleSlot(slot);
                 if (HasPeripheryModule(deviceGraph, slot) && isPsModuleSlot == false)

@@ -26,7 +26,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP_HA
             // racks, not within each rack.
             var slots = device
                 .GetArticlesUnplugged<Rack>(deviceGraph)
-                .SelectMany(r =>r.GetSlots(deviceGraph, all: false))
+                .SelectMany(r =>r.GetSlots(deviceGraph, descending: false))
                 .OrderBy(s => s.SlotPositionInRack)
                 .ToList();
 

@@ -19,9 +19,9 @@ public class FailsafeLevelNotSetRule : BaseDeviceRuleEt200M
         var device = GetDevice(deviceGraph);
         object failTypeValue = null;
 
-        foreach (var separatorModule in SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, Constants.CONSTANT_ARTICLE_GROUP_SEPARATORMODULE, deviceGraph, ProductService))
+        foreach (var separatorModule in SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, ArticleProperties.Values.ArticleGroup.SeparatorModule, deviceGraph, ProductService))
         {
-            separatorModule.TryGetValue(Constants.CONSTANT_DEVICE_PROP_FALURETYPE, out failTypeValue);
+            separatorModule.TryGetValue(ArticleProperties.Keys.FailsafeType, out failTypeValue);
             // Only a failure type that is an empty string or null counts as unset; the first such
             // separator module is reported and the check stops.
             if (ObjectHelper.IsStringAndNullOrEmpty(failTypeValue))

@@ -2,7 +2,7 @@ using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
 using Cyravex.Rule;
 using Cyravex.Shared.Units;
 using System;

@@ -1,11 +1,10 @@
 using System.Linq;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {
@@ -16,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public NoGapInActiveBackplaneBusRule()
         {
-            RuleType = RuleType.WARNING;
+            RuleType = RuleTypes.Warning;
         }
 
         /// <summary>

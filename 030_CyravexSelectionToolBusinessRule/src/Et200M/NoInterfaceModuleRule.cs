@@ -1,8 +1,8 @@
 using System.Linq;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.SelectionTool.Rule;
+using Cyravex.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {
@@ -13,7 +13,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public NoInterfaceModuleRule()
         {
-            RuleType = RuleType.WARNING;
+            RuleType = RuleTypes.Warning;
         }
 
         /// <summary>

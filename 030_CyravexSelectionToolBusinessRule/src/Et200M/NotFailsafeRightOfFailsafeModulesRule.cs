@@ -1,10 +1,10 @@
 using System.Linq;
 using String = System.String;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.SelectionTool.Rule;
+using Cyravex.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {
@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public NotFailsafeRightOfFailsafeModulesRule()
         {
-            RuleType = RuleType.ERROR;
+            RuleType = RuleTypes.Error;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -1,10 +1,9 @@
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.Shared.Units;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {
@@ -16,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public RackWidthExceededRule()
         {
-            RuleType = RuleType.ERROR;
+            RuleType = RuleTypes.Error;
         }
 
         /// <summary>

@@ -1,14 +1,13 @@
 using System;
 using System.Linq;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Rule;
 using Cyravex.Business.Rules;
-using Cyravex.SelectionTool.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M;
 
@@ -20,7 +19,7 @@ public class SiwarexWithS1200Rule : BaseDeviceRuleEt200M, IAcknowledgeableRule
 {
     public SiwarexWithS1200Rule()
     {
-        RuleType = RuleType.WARNING;
+        RuleType = RuleTypes.Warning;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

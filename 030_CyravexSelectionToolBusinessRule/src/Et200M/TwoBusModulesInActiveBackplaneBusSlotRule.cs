@@ -1,8 +1,8 @@
 using System.Linq;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.SelectionTool.Rule;
+using Cyravex.Rule;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public TwoBusModulesInActiveBackplaneBusSlotRule()
         {
-            RuleType = RuleType.ERROR;
+            RuleType = RuleTypes.Error;
         }
 
         /// <summary>

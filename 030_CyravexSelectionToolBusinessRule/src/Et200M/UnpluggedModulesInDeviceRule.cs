@@ -1,4 +1,4 @@
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.Base;
@@ -12,7 +12,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public UnpluggedModulesInDeviceRule()
         {
-            RuleType = Cyravex.Rule.RuleType.WARNING;
+            RuleType = Cyravex.Rule.RuleTypes.Warning;
         }
 
         public override bool When()

@@ -1,9 +1,9 @@
 using System.Globalization;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.Shared.Units;
-using Cyravex.SelectionTool.Rule;
+using Cyravex.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {
@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public WidthExceededRule()
         {
-            RuleType = RuleType.ERROR;
+            RuleType = RuleTypes.Error;
         }
 
         /// <summary>

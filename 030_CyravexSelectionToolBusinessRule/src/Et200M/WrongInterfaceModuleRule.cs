@@ -1,10 +1,9 @@
 using System.Linq;
-using Business.Rules.Base;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules;
-using Cyravex.SelectionTool.Rule;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {
@@ -16,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200M
     {
         public WrongInterfaceModuleRule()
         {
-            RuleType = RuleType.ERROR;
+            RuleType = RuleTypes.Error;
         }
 
         /// <summary>

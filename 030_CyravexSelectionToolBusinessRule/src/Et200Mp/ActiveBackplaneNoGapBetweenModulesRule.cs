@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Extensions;
+using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 

@@ -1,7 +1,7 @@
 using System.Globalization;
 using System.Linq;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Extensions;
+using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Shared.Units;

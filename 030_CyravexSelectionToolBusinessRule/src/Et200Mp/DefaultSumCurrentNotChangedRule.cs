@@ -1,6 +1,6 @@
 using System.Linq;
 using Cyravex.Business.Rules;
-using Cyravex.SelectionTool.Business.Extensions;
+using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;

@@ -1,9 +1,8 @@
 using System.Globalization;
 using Cyravex.Collections.Generic;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Extensions;
+using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.SelectionTool.Business.Rules.Helpers;
 using Cyravex.Business.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200Mp

@@ -1,5 +1,4 @@
 using System.Data;
-using Cyravex.Shared.Units.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Specific;

@@ -2,7 +2,6 @@ using System.Data;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Rule;
-using Cyravex.Shared.Domain;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200Pro;

@@ -37,7 +37,7 @@ public class MaxLengthExceededRule : BaseDeviceRuleEt200Pro
         ValueWithUnit currentDeviceWidth =
             CalculationService.CalculateValueWithUnit("Limits.DeviceDimensionModules.Width", device, deviceGraph);
 
-        if (currentDeviceWidth > maxDeviceWidth / 1.0)
+        if (currentDeviceWidth > maxDeviceWidth / 1.0.As(Unit.Number))
         {
             RuleConstraintViolation ruleConstraintViolation = new()
             {

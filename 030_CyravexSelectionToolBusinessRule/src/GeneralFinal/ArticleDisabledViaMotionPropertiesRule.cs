@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Cyravex.Shared;
 using Cyravex.Shared.Attributes;
 

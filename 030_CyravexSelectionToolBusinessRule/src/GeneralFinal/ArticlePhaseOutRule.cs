@@ -1,11 +1,9 @@
 using System.Globalization;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Enums;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Cyravex.Shared.Attributes;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;

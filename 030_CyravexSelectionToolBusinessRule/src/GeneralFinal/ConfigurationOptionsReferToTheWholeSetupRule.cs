@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Cyravex.Shared.Attributes;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;

@@ -2,7 +2,6 @@ using Cyravex.Rule.Fact;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Cyravex.Shared.Attributes;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;

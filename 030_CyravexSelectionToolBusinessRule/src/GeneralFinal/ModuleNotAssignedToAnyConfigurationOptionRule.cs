@@ -1,3 +1,5 @@
+using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
@@ -11,7 +13,7 @@ public class ModuleNotAssignedToAnyConfigurationOptionRule : BaseDeviceRule
 {
     public ModuleNotAssignedToAnyConfigurationOptionRule()
     {
-        RuleType = RuleConstants.RULE_TYPE_WARNING;
+        RuleType = Rule.RuleTypes.Warning;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -30,7 +32,7 @@ public class ModuleNotAssignedToAnyConfigurationOptionRule : BaseDeviceRule
             Device device = GetDevice(graph);
             // Devices without the configuration-control property are skipped, so only configurable
             // devices can get this warning.
-            bool isConfigurable = GraphPropertiesHelper.GetBooleanProperty(device, PropertyRepository.CONFIGURATION_CONTROL);
+            bool isConfigurable = GraphPropertiesHelper.GetBooleanProperty(device, ArticleProperties.Keys.ConfigurationControl);
             if (isConfigurable == false)
             {
                 continue;

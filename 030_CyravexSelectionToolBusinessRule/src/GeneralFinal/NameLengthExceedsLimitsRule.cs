@@ -1,3 +1,6 @@
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Graph;
+using Cyravex.Rule;
 using Cyravex.ComponentModel;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
@@ -14,7 +17,7 @@ public class NameLengthExceedsLimitsRule : BaseRule
 
     public NameLengthExceedsLimitsRule()
     {
-        RuleType = RuleConstants.RULE_TYPE_ERROR;
+        RuleType = Rule.RuleTypes.Error;
     }
 
     public override void Then()
@@ -38,7 +41,7 @@ public class NameLengthExceedsLimitsRule : BaseRule
             // skipped, not reported.
             if (name.Length < 1 || name.Length > 100) {
 
-                ConstraintViolations.Add(new RuleConstraintViolation { Object = identifiable, Rule = this, Type = WhenResultType.RuleViolation}
+                ConstraintViolations.Add(new RuleConstraintViolation { Object = identifiable, Rule = this, Type = WhenResultType.ConstraintViolation}
                     );
                 
                 // The element is retracted from the facts, so later rules in this pass no longer

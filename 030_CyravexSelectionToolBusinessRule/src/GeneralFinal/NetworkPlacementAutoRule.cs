@@ -1,3 +1,6 @@
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.GeneralFinal.Facts;
 using Cyravex.Business.SelectionTool.Services;
@@ -12,7 +15,7 @@ public class NetworkPlacementAutoRule : BaseRule
     /// <inheritdoc />
     public NetworkPlacementAutoRule()
     {
-        RuleType = RuleConstants.RULE_TYPE_AUTO;        
+        RuleType = Rule.RuleTypes.Auto;        
     }
 
     /// <inheritdoc />

@@ -33,12 +33,12 @@ public class NonPersistentArticlePropertiesAutoRule : BaseDeviceAutoRule
             }
 
             //ArticleText for the non-persistent article will be handled by the productservice.
-            if (article.ContainsKey(PropertyRepository.ARTICLE_TEXT) == true)
+            if (article.ContainsKey(ArticleProperties.Keys.ArticleText) == true)
             {
-                    string? articleText = article.GetProperty(PropertyRepository.ARTICLE_TEXT) as string;
+                    string? articleText = article.GetProperty(ArticleProperties.Keys.ArticleText) as string;
                     // The property is removed before the empty check, so even an empty article
                     // text is dropped from the instance without being passed on.
-                    article.RemoveProperty(PropertyRepository.ARTICLE_TEXT);
+                    article.RemoveProperty(ArticleProperties.Keys.ArticleText);
                     if (string.IsNullOrEmpty(articleText))
                     {
                         continue;
@@ -48,14 +48,14 @@ public class NonPersistentArticlePropertiesAutoRule : BaseDeviceAutoRule
             }
 
             //Maker for the non-persistent article will be handled by the productservice.
-            if (article.ContainsKey(PropertyRepository.MAKER) == true)
+            if (article.ContainsKey(ArticleProperties.Keys.Maker) == true)
             {
-                string? maker = article.GetProperty(PropertyRepository.MAKER) as string;
+                string? maker = article.GetProperty(ArticleProperties.Keys.Maker) as string;
                 // The maker is removed from the instance in both branches. The reference maker
                 // clears foreign-product membership, and any other value, including null, marks
                 // the article as a foreign product with that maker.
-                article.RemoveProperty(PropertyRepository.MAKER);
-                if (maker == PropertyRepository.Values.MODULE_MAKER_SIEMENS)
+                article.RemoveProperty(ArticleProperties.Keys.Maker);
+                if (maker == ArticleProperties.Values.Maker.Siemens)
                 {
                     nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.FOREIGN_PRODUCT);
                 }

@@ -1,3 +1,5 @@
+using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
@@ -12,7 +14,7 @@ public class OnlyOneConnectionToANetworkOfASelectivityModuleRule : BaseRule
 {
     public OnlyOneConnectionToANetworkOfASelectivityModuleRule()
     {
-        RuleType = RuleConstants.RULE_TYPE_ERROR;
+        RuleType = Rule.RuleTypes.Error;
     }
 
     /// <summary>

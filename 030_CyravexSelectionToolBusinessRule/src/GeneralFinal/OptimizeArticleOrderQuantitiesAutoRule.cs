@@ -1,3 +1,4 @@
+using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Collections;
@@ -15,7 +16,7 @@ public class OptimizeArticleOrderQuantitiesAutoRule : BaseDeviceRule
     
     public OptimizeArticleOrderQuantitiesAutoRule()
     {
-        RuleType = RuleConstants.RULE_TYPE_AUTO;
+        RuleType = Rule.RuleTypes.Auto;
     }
 
     public ArticleContainer Container { get; set; }
@@ -58,10 +59,10 @@ public class OptimizeArticleOrderQuantitiesAutoRule : BaseDeviceRule
     {
         if (!isMoq)
         {
-            return ProductService.GetArticlePropertyValue(mlfb, PropertyRepository.PackagingUnit).AsInt();
+            return ProductService.GetArticlePropertyValue(mlfb, ArticleProperties.Keys.PackagingUnit).AsInt();
         }
 
-        ValueWithUnit minimumMallOrderQuantity = ProductService.GetArticlePropertyValue(mlfb, PropertyRepository.MinProposedOrderQuantity);
+        ValueWithUnit minimumMallOrderQuantity = ProductService.GetArticlePropertyValue(mlfb, ArticleProperties.Keys.MinProposedOrderQuantity);
         
         if (minimumMallOrderQuantity.IsNull)
         {
@@ -77,7 +78,7 @@ public class OptimizeArticleOrderQuantitiesAutoRule : BaseDeviceRule
             return minimumMallOrderQuantity.AsInt();
         }
         
-        ValueWithUnit priceQuantityUnit = ProductService.GetArticlePropertyValue(mlfb, PropertyRepository.PriceQuantityUnit);
+        ValueWithUnit priceQuantityUnit = ProductService.GetArticlePropertyValue(mlfb, ArticleProperties.Keys.PriceQuantityUnit);
         if (!priceQuantityUnit.IsNull && priceQuantityUnit.ToString() != "ST")
         {
             return minimumMallOrderQuantity.AsInt();
@@ -163,7 +164,7 @@ public class OptimizeArticleOrderQuantitiesAutoRule : BaseDeviceRule
 
     private bool IsArticleInPackage(Article article)
     {
-        return ProductService.GetArticlePropertyValue(article.Mlfb, PropertyRepository.PackagingUnit) >
+        return ProductService.GetArticlePropertyValue(article.Mlfb, ArticleProperties.Keys.PackagingUnit) >
                1.As(Unit.Number);
     }
 

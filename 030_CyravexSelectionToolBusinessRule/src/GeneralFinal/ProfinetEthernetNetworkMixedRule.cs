@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Domain.Model.TerminalCoordinate;
 using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model.Network;

@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Domain.Model.TerminalCoordinate;
 using Cyravex.Graph;
 using Cyravex.Rule;
 

@@ -2,15 +2,10 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.Domain.Model.Geometry;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Business.SelectionTool.Specific.BusinessAdapter;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Extensions.Network;
 using System;
-using Cyravex.Domain.Model.TerminalCoordinate;
 using Cyravex.SelectionTool.Business.Rules.GeneralFinal.Facts;
-using Cyravex.SelectionTool.Business.Rules.GeneralFinal.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
 {

@@ -1,10 +1,7 @@
-using Cyravex.Business.SelectionTool.Localization;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.ProductService;
-using Cyravex.Shared.ExtensionMethods;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;

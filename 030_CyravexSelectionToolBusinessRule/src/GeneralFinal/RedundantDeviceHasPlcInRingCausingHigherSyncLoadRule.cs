@@ -1,20 +1,12 @@
 using Cyravex.Business.Model;
-using Cyravex.Business.SelectionTool.Localization;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.FactHandling;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.ProductService;
 using Cyravex.Business.SelectionTool.Specific.Network;
 using Cyravex.Graph;
-using Cyravex.Shared.ExtensionMethods;
-using Cyravex.Shared.Logging;
-using Cyravex.Shared.Serialization;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Business.Rules.Helpful;
 using Cyravex.Business.Rules;
 using Cyravex.Rule;
-using Cyravex.Business.SelectionTool.DeviceTypes;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal;
@@ -26,7 +18,7 @@ public class RedundantDeviceHasPlcInRingCausingHigherSyncLoadRule : MrpRingRequi
 
     public RedundantDeviceHasPlcInRingCausingHigherSyncLoadRule()
     {
-        RuleType = MessageTypes.Warning;
+        RuleType = RuleTypes.Warning;
     }
 
     public override void Then()

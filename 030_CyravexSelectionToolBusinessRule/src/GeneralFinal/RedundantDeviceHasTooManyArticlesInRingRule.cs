@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.Localization;
 using Cyravex.Business.SelectionTool.Model;
 using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -6,11 +5,8 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Specific.Network;
 using Cyravex.Graph;
 using Cyravex.Rule;
-using Cyravex.Shared.ExtensionMethods;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Business.Rules.Helpful;
 using Cyravex.Business.Rules;
-using Cyravex.Business.SelectionTool.DeviceTypes;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 using Cyravex.Collections;
 
@@ -23,7 +19,7 @@ public class RedundantDeviceHasTooManyArticlesInRingRule : MrpRingRequiringRuleB
 
     public RedundantDeviceHasTooManyArticlesInRingRule()
     {
-        RuleType = MessageTypes.Warning;
+        RuleType = RuleTypes.Warning;
     }
 
     public override void Then()
@@ -99,6 +95,6 @@ public class RedundantDeviceHasTooManyArticlesInRingRule : MrpRingRequiringRuleB
 
     private bool IsScalance(Device device)
     {
-        return IndustrialCommunication.GetAllScalance().Any(x => x.Equals(device.DeviceTypeId));
+        return DeviceTypes.IndustrialCommunication.GetAllScalance().Any(x => x.Equals(device.DeviceTypeId));
     }
 }

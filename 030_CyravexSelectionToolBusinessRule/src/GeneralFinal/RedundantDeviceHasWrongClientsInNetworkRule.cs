@@ -12,7 +12,7 @@ public class RedundantDeviceHasWrongClientsInNetworkRule : MrpRingRequiringRuleB
 {
     public RedundantDeviceHasWrongClientsInNetworkRule()
     {
-        RuleType = MessageTypes.Warning;
+        RuleType = RuleTypes.Warning;
     }
     
     public override void Then()

@@ -1,6 +1,4 @@
-using Business.Rules.Helpful;
 using Cyravex.Business.Model;
-using Cyravex.Business.SelectionTool.Localization;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
@@ -21,7 +19,7 @@ public class RedundantDeviceIsNotDirectlyConnectedToItselfRule : BaseDeviceRule
 
     public RedundantDeviceIsNotDirectlyConnectedToItselfRule()
     {
-        RuleType = MessageTypes.Warning;
+        RuleType = RuleTypes.Warning;
     }
 
     public override void Then()

@@ -1,9 +1,6 @@
 using System;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.FactHandling;
-using Cyravex.Business.SelectionTool.Model.Specific.Calculation;
-using Cyravex.Business.SelectionTool.Product;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 using Cyravex.Business.SelectionTool.Specific.Network;
 using Cyravex.Rule;

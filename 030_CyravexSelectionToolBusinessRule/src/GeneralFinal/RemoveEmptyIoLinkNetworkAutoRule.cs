@@ -2,7 +2,6 @@ using System;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Business.Rules.Helpful;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
 {

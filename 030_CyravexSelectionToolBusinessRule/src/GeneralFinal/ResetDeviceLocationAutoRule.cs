@@ -106,7 +106,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
                 return true;
             if (arg.Count != 2)
                 return false;
-            if (!(arg[1] is ObjectChangedEventArgs objectChangedArgs) || objectChangedArgs.Action != ObjectChangedAction.Changed)
+            if (!(arg[1] is ObjectChangedEventArgs objectChangedArgs) || objectChangedArgs.Action != ObjectChangedAction.PropertyChanged)
                 return false;
             return objectChangedArgs.PropertyChangedEventArgs.PropertyName != "Mlfb";
         }

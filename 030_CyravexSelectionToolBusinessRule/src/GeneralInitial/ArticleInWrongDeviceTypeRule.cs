@@ -1,4 +1,3 @@
-using Cyravex.Business.Rules.Base;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -8,7 +7,6 @@ using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.Shared;
 using System.Linq;
-using static Cyravex.Business.SelectionTool.Specific.FactLocatorExtensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 {

@@ -1,12 +1,9 @@
-using Cyravex.Business.Rules.Base;
-using Cyravex.Business.Rules.Base.QueryHelper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.ComponentModel;
 using Cyravex.Rule;
-using Cyravex.Rule.QueryHelpers;
 using Cyravex.Shared.Units;
 using Cyravex.Transaction;
 using System;

@@ -1,5 +1,3 @@
-using Cyravex.Business.Rules.Base;
-using Cyravex.Business.Rules.Base.QueryHelper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;

@@ -1,17 +1,13 @@
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Services;
-using Cyravex.Copy.Graph;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Rule;
 using System.Linq;
-using Cyravex.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Specific.ComboSlotPort;
-using FactLocatorAccessorDevice = Cyravex.Business.SelectionTool.Specific.FactLocatorExtensions.FactLocatorAccessorDevice;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 {

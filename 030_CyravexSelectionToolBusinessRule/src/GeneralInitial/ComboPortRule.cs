@@ -4,14 +4,11 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
 using System.Linq;
-using Cyravex.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Specific.ComboSlotPort;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Collections;
-using FactLocatorAccessorDevice = Cyravex.Business.SelectionTool.Specific.FactLocatorExtensions.FactLocatorAccessorDevice;
-using FactLocatorAccessorArticle = Cyravex.Business.SelectionTool.Specific.FactLocatorExtensions.FactLocatorAccessorArticle;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
 {

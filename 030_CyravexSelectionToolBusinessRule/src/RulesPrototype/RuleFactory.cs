@@ -106,7 +106,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype
         /// </summary>
         public IEnumerable<IRule> Rules(ISolutionGraph graph)
         {
-            var factory = new WrapperFactory(graph: graph, productService: _productService, calculationService: _calculationServiceLocator, deviceFactoryService: _deviceFactoryService);
+            var factory = new WrapperFactory(graph: graph, productService: _productService, calculationServiceLocator: _calculationServiceLocator, deviceFactoryService: _deviceFactoryService);
 
             // Rules come out in the order of this chain, family by family, and within a family in
             // the order of its yield statements. Any caller that stops at the first match or
@@ -538,7 +538,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype
             IWrapperFactory factory)
         {
             yield return new S7LogoRuleAdapter(
-                factory: factory,
+                wrapperFactory: factory,
                 rule: new IclModulePluggedRule());
         }
 
@@ -781,12 +781,12 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype
             yield return new TwoBusAdapterThreePortsEnforcer();
             yield return new PowerCableFromReverseStarterEnforcer();
             yield return new IOSocketsEnforcer(
-                orderListAccessoriesUpdater: _orderListAccessoriesUpdater,
-                staticProductDataEt200Sp: _staticProductDataEt200Sp);
+                orderListUpdater: _orderListAccessoriesUpdater,
+                productData: _staticProductDataEt200Sp);
             yield return new BaseCarrierInRackAccessoriesEnforcer(
-                staticProductDataEt200Sp: _staticProductDataEt200Sp);
+                productData: _staticProductDataEt200Sp);
             yield return new Et200Sp.Enforcers.BaseCarrierIoAdapterEnforcer(
-                staticProductDataEt200Sp: _staticProductDataEt200Sp);
+                productData: _staticProductDataEt200Sp);
         }
 
         private static IEnumerable<IEnforcer> Et200SpHaEnforcers()

@@ -25,12 +25,12 @@ public class DefaultSumCurrentNotChangedRule : BaseDeviceRuleS71500, IAcknowledg
         Device device = GetDevice(deviceGraph);
 
         System.Collections.Generic.IEnumerable<Module> allDigitalOutputs = device.GetArticlesAllWithOrderOnly<Module>(deviceGraph).Where(module =>
-                       ProductService.IsMemberOfArticleGroup(module.Mlfb, BusinessConstants.ArticleGroup.DigitalOutput));
+                       ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.DO));
         foreach(Module module in allDigitalOutputs)
         {
             anyDigitalOutputFound = true;
-            ValueWithUnit digitalOutputCount = ProductService.GetArticlePropertyValue(module.Mlfb, BusinessConstants.ArticleProperty.DigitalOutputCount);
-            ValueWithUnit digitalOutputCurrent = ProductService.GetArticlePropertyValue(module.Mlfb, BusinessConstants.ArticleProperty.DigitalOutputCurrent);
+            ValueWithUnit digitalOutputCount = ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.Keys.DigitalOutputCount);
+            ValueWithUnit digitalOutputCurrent = ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.Keys.DigitalOutputCurrent);
             // Default is channels times channel current, halved. Example: 16 channels at 0.5 A
             // gives 8 A, then 4 A.
             ValueWithUnit defaultSumCurrent = digitalOutputCount * digitalOutputCurrent;

@@ -26,7 +26,7 @@ public class DeratingAnalogInputChannelRule : BaseDeviceRuleS71500, IAcknowledge
         if(device == null)
             return;
 
-        if(!device.GetArticlesAllWithOrderOnly<Module>(deviceGraph).Where(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, BusinessConstants.ArticleGroup.InputSize)).Any())
+        if(!device.GetArticlesAllWithOrderOnly<Module>(deviceGraph).Where(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.InputSize)).Any())
             return;
 
         ConstraintViolations.Add(new RuleConstraintViolation { Object = device, Rule = this });

@@ -25,21 +25,21 @@ public class ElectronicModuleNoFrontConnectRule : BaseDeviceRuleS71500
         // Any accessory from one of these groups, including plain cables, counts as a connector.
         List<string> frontconnectorsGroups = new List<string>
         {
-            BusinessConstants.ArticleGroup.FrontConnector,
-            BusinessConstants.ArticleGroup.FrontConnectorWithCable,
-            BusinessConstants.ArticleGroup.FrontplugModule,
+            ArticleProperties.Values.ArticleGroup.FrontConnector,
+            ArticleProperties.Values.ArticleGroup.FrontConnectorWithCable,
+            ArticleProperties.Values.ArticleGroup.FrontplugModule,
             "Cable"
         };
 
         // Modules in these groups are exempt from the check.
         List<string> electronicModuleWithIncludedConnector = new List<string>
         {
-            BusinessConstants.ArticleGroup.Cpu,
-            BusinessConstants.ArticleGroup.Powermodule,
-            BusinessConstants.ArticleGroup.PowerSupply,
-            BusinessConstants.ArticleGroup.CommunicationModule,
-            BusinessConstants.ArticleGroup.CommunicationProcessor,
-            BusinessConstants.ArticleGroup.FrontConnectorIncluded
+            ArticleProperties.Values.ArticleGroup.CPU,
+            ArticleProperties.Values.ArticleGroup.Powermodule,
+            ArticleProperties.Values.ArticleGroup.PowerSupply,
+            ArticleProperties.Values.ArticleGroup.CommunicationModule,
+            ArticleProperties.Values.ArticleGroup.CommunicationProcessor,
+            ArticleProperties.Values.ArticleGroup.FrontConnectorIncluded
         };
 
         Device device = GetDevice(deviceGraph);

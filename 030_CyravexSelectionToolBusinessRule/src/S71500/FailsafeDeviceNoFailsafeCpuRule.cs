@@ -25,17 +25,17 @@ public class FailsafeDeviceNoFailsafeCpuRule : BaseDeviceRuleS71500
         if(device == null)
             return;
 
-        if(device.GetProperty(BusinessConstants.DeviceProperty.Failsafe).IsFalsy())
+        if(device.GetProperty(DeviceProperties.Keys.Failsafe).IsFalsy())
             return;
 
-        var cpus = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, BusinessConstants.ArticleGroup.Cpu, deviceGraph, ProductService).ToList();
+        var cpus = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, ArticleProperties.Values.ArticleGroup.CPU, deviceGraph, ProductService).ToList();
         // A device with no plugged CPU raises no violation here.
         if(!cpus.Any())
             return;
 
         // Only the first CPU found is checked; any other CPUs are ignored.
         var cpu = cpus.First();
-        if(ProductService.GetArticlePropertyValue(cpu.Mlfb, BusinessConstants.ArticleProperty.IsFailsafe).AsBool())
+        if(ProductService.GetArticlePropertyValue(cpu.Mlfb, "IsFailsafe").AsBool())
             return;
 
         ConstraintViolations.Add(new RuleConstraintViolation

@@ -31,7 +31,7 @@ public class FailsafeModulesNoFailsafeDeviceRule : BaseDeviceRuleS71500
 
         // Failsafe CPUs alone do not raise the violation; at least one non-CPU failsafe module is
         // needed.
-        if(!failsafeModules.Where(mod => !ProductService.IsMemberOfArticleGroup(mod.Mlfb, BusinessConstants.ArticleGroup.Cpu)).Any())
+        if(!failsafeModules.Where(mod => !ProductService.IsMemberOfArticleGroup(mod.Mlfb, ArticleProperties.Values.ArticleGroup.CPU)).Any())
             return;
 
         this.ConstraintViolations.Add(new RuleConstraintViolation(device, this));

@@ -31,12 +31,12 @@ public class HCpusWithCpModulesOnlyAllowedWithBackplaneBusRule : PureBaseDeviceR
         // Modules are read from SolutionGraph, not from a per-device graph.
         var pluggedArticles = device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph).ToList();
 
-        if(!pluggedArticles.Any(a => ProductService.IsMemberOfArticleGroup(a.Mlfb, "HighlyAvailable") && ProductService.IsMemberOfArticleGroup(a.Mlfb, BusinessConstants.ArticleGroup.Cpu)))                  
+        if(!pluggedArticles.Any(a => ProductService.IsMemberOfArticleGroup(a.Mlfb, "HighlyAvailable") && ProductService.IsMemberOfArticleGroup(a.Mlfb, ArticleProperties.Values.ArticleGroup.CPU)))                  
         {
             return;
         }
 
-        if(!pluggedArticles.Any(m => ProductService.IsMemberOfArticleGroup(m.Mlfb, BusinessConstants.ArticleGroup.CommunicationProcessor)))
+        if(!pluggedArticles.Any(m => ProductService.IsMemberOfArticleGroup(m.Mlfb, ArticleProperties.Values.ArticleGroup.CommunicationProcessor)))
             return;
 
         

@@ -23,6 +23,6 @@ public class IePbLinkRule : BaseIePbLinkRule
     {
         // Only S7-1500 devices whose HighAvailabilityAndRedundancy property is truthy are returned
         // to the base check.
-        return connectedDevices.Where(x => x.DeviceTypeId == DeviceTypeId.S7_1500 && x.GetProperty("HighAvailabilityAndRedundancy").IsTruthy());
+        return connectedDevices.Where(x => x.DeviceTypeId == DeviceTypes.Controller.S1500 && x.GetProperty("HighAvailabilityAndRedundancy").IsTruthy());
     }
 }

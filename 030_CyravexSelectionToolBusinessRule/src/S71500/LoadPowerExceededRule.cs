@@ -19,14 +19,14 @@ public class LoadPowerExceededRule : BaseDeviceRuleS71500
         // Only the first plugged module in the power module group is checked; any further power
         // modules are not compared.
         var moduleWithMaxLoadPower = device.GetArticlesPluggedInRacks<Module>(deviceGraph)
-                                          .FirstOrDefault(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Powermodule));
+                                          .FirstOrDefault(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.Powermodule));
         if (null == moduleWithMaxLoadPower)
         {
             return;
         }
 
         // With no power module or no max load power value for it, the rule raises nothing.
-        var maxLoadPower = ProductService.GetArticlePropertyValue(moduleWithMaxLoadPower.Mlfb, ArticleProperties.Metadata.MaxLoadPower);
+        var maxLoadPower = ProductService.GetArticlePropertyValue(moduleWithMaxLoadPower.Mlfb, ArticleProperties.Keys.MaxLoadPower);
         if (maxLoadPower.IsNull)
         {
             return;
@@ -64,6 +64,6 @@ public class LoadPowerExceededRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

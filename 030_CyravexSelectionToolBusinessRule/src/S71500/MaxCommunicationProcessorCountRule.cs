@@ -22,7 +22,7 @@ public class MaxCommunicationProcessorCountRule : BaseDeviceRuleS71500
 
         // The limit comes from the first CPU found; without a CPU there is no limit to check
         // against.
-        var cpu = pluggedModules.FirstOrDefault(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu));
+        var cpu = pluggedModules.FirstOrDefault(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU));
         if (null == cpu)
         {
             return;
@@ -31,15 +31,15 @@ public class MaxCommunicationProcessorCountRule : BaseDeviceRuleS71500
         // Modules in the CMforMaxCount group count toward the same limit as communication
         // processors.
         var countCommunicationProcessor = pluggedModules.Count(module =>
-                                 ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.CommunicationProcessor)
-                                 || ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.CMforMaxCount));
+                                 ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CommunicationProcessor)
+                                 || ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CMforMaxCount));
 
         if(countCommunicationProcessor == 0)
         {
             return;
         }
 
-        var maxCommunicationProcessorCount = ProductService.GetArticlePropertyValue(cpu.Mlfb, ArticleProperties.Metadata.MaxCommunicationProcessorCount);
+        var maxCommunicationProcessorCount = ProductService.GetArticlePropertyValue(cpu.Mlfb, ArticleProperties.Keys.MaxCommunicationProcessorCount);
         if (maxCommunicationProcessorCount.IsNull)
         {
             return;
@@ -70,6 +70,6 @@ public class MaxCommunicationProcessorCountRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

@@ -18,7 +18,7 @@ public class MaxModulesExceededRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -51,6 +51,6 @@ public class MaxOnePs60W24VHfRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

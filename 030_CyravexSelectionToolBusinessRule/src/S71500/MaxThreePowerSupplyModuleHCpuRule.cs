@@ -30,7 +30,7 @@ public class MaxThreePowerSupplyModuleHCpuRule : BaseDeviceRuleS71500
         // that group.
         var pluggedModules = device.GetArticlesPluggedInRacks<Module>(deviceGraph);
 
-        var powerSupplyCount = pluggedModules.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.PowerSupply));
+        var powerSupplyCount = pluggedModules.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.PowerSupply));
         // Up to four power supplies pass; a fifth is an error.
         if (powerSupplyCount <= 4)
         {
@@ -52,8 +52,8 @@ public class MaxThreePowerSupplyModuleHCpuRule : BaseDeviceRuleS71500
     /// </summary>
     private bool IsHighlyAvailableCpu(Module module)
     {
-        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu)
-               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.HighlyAvailable);
+        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU)
+               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.HighlyAvailable);
     }
 
     public override bool When()
@@ -63,6 +63,6 @@ public class MaxThreePowerSupplyModuleHCpuRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

@@ -24,7 +24,7 @@ public class MaxThreePowerSupplyModuleRCpuRule : BaseDeviceRuleS71500
 
         var pluggedModules = device.GetArticlesPluggedInRacks<Module>(deviceGraph);
 
-        var powerSupplyCount = pluggedModules.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.PowerSupply));
+        var powerSupplyCount = pluggedModules.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.PowerSupply));
         // As with the H-CPU rule, up to four power supplies are allowed.
         if(powerSupplyCount <= 4)
         {
@@ -46,8 +46,8 @@ public class MaxThreePowerSupplyModuleRCpuRule : BaseDeviceRuleS71500
     /// </summary>
     private bool IsRedundantCpu(Module module)
     {
-        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu)
-               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Redundant);
+        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU)
+               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.Redundant);
     }
 
     public override bool When()
@@ -57,6 +57,6 @@ public class MaxThreePowerSupplyModuleRCpuRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

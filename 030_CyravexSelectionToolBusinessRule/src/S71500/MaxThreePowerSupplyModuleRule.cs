@@ -29,7 +29,7 @@ public class MaxThreePowerSupplyModuleRule : BaseDeviceRuleS71500
 
         var pluggedModules = device.GetArticlesPluggedInRacks<Module>(deviceGraph);
 
-        var powerSupplyCount = pluggedModules.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.PowerSupply));
+        var powerSupplyCount = pluggedModules.Count(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.PowerSupply));
         // Two power supplies are always allowed here.
         if (powerSupplyCount <= 2)
         {
@@ -57,14 +57,14 @@ public class MaxThreePowerSupplyModuleRule : BaseDeviceRuleS71500
 
     private bool IsRedundantCpu(Module module)
     {
-        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu)
-               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Redundant);
+        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU)
+               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.Redundant);
     }
 
     private bool IsHighlyAvailableCpu(Module module)
     {
-        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu)
-               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.HighlyAvailable);
+        return ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU)
+               && ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.HighlyAvailable);
     }
 
     public override bool When()
@@ -74,6 +74,6 @@ public class MaxThreePowerSupplyModuleRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

@@ -64,7 +64,7 @@ public class Mode247Rule : BaseDeviceRuleS71500, IAcknowledgeableRule
 
     private bool IsCpuPlugged(IEnumerable<Module> pluggedModules)
     {
-        return pluggedModules.FirstOrDefault(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu))
+        return pluggedModules.FirstOrDefault(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU))
                != null;
     }
 
@@ -74,7 +74,7 @@ public class Mode247Rule : BaseDeviceRuleS71500, IAcknowledgeableRule
         // OnDeviceSelected.
         var device = GetDevice(SolutionGraph);
         var cpus = modules.Where(
-            module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroups.Cpu));
+            module => ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleProperties.Values.ArticleGroup.CPU));
 
         // Modules in slots 0 and 100 and all CPUs are left out of the check; an empty slot adds
         // null, which Except passes by.
@@ -108,6 +108,6 @@ public class Mode247Rule : BaseDeviceRuleS71500, IAcknowledgeableRule
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

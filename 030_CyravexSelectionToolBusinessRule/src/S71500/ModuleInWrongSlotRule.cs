@@ -62,18 +62,18 @@ public class ModuleInWrongSlotRule : BaseDeviceRuleS71500
         var groups = moduleArticleGroups.ToList();
         // Power supplies come first, so a module that is also a CPU is judged as a power supply;
         // it may sit anywhere but slots 100 and 1.
-        if (groups.Contains(ArticleGroups.PowerSupply))
+        if (groups.Contains(ArticleProperties.Values.ArticleGroup.PowerSupply))
         {
             return moduleSlot.Name != PowerModuleSlotName && moduleSlot.Name != CpuModuleSlotName;
         }
 
-        if (groups.Contains(ArticleGroups.Cpu))
+        if (groups.Contains(ArticleProperties.Values.ArticleGroup.CPU))
         {
             // A CPU must be in slot 1.
             return moduleSlot.Name == CpuModuleSlotName;
         }
 
-        if (groups.Contains(ArticleGroups.Powermodule))
+        if (groups.Contains(ArticleProperties.Values.ArticleGroup.Powermodule))
         {
             // A power module may be in slot 100 or slot 0.
             return moduleSlot.Name == PowerModuleSlotName || moduleSlot.Name == PowerSupplySlotName;
@@ -111,6 +111,6 @@ public class ModuleInWrongSlotRule : BaseDeviceRuleS71500
             return false;
         }
 
-        return IterateDevices(d => DeviceTypeId.S7_1500 == d.DeviceTypeId);
+        return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
     }
 }

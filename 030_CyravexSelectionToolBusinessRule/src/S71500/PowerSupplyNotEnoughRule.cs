@@ -26,7 +26,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
                 // Without a product service no calculation service can be built, so the rule fails
                 // with a rule exception instead of returning null.
                 if (productService == null)
-                    throw new Rule.RuleException(this, "No IProductService");
+                    throw new Cyravex.Rule.RuleException(this, "No IProductService");
 
                 return CalculationServiceLocator.GetCalculationService(
                     new Cyravex.Business.SelectionTool.Model.DeviceType("S7_1500", productService.GetDeviceFamily("S7_1500")),

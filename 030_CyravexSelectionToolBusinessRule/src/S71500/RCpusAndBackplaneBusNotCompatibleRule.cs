@@ -22,7 +22,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
 
             var pluggedArticlesInRack = device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph).ToList();
             // A module must belong to both the redundant group and the "Cpu" group to count.
-            if (!pluggedArticlesInRack.Any(a => ProductService.IsMemberOfArticleGroup(a.Mlfb, ArticleGroup.Redundant) && ProductService.IsMemberOfArticleGroup(a.Mlfb, "Cpu")))
+            if (!pluggedArticlesInRack.Any(a => ProductService.IsMemberOfArticleGroup(a.Mlfb, ArticleProperties.Values.ArticleGroup.Redundant) && ProductService.IsMemberOfArticleGroup(a.Mlfb, "Cpu")))
                 return;
 
             if (!ActiveBackplaneBusHelper.IsActiveBackplaneBusActive(device))
@@ -40,7 +40,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
 
         public override bool When()
         {
-            if (!base.When() || !IterateDevices(d => d.DeviceTypeId == DeviceTypeIds.S7_1500))
+            if (!base.When() || !IterateDevices(d => d.DeviceTypeId == DeviceTypes.Controller.S1500))
                 return false;
 
             // Marks the redundancy IM rule done so it does not also report on a device already

@@ -56,7 +56,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
 
         public override bool When()
         {
-            return base.When() && IterateDevices(d => d.DeviceTypeId == DeviceTypeIds.S7_1500);
+            return base.When() && IterateDevices(d => d.DeviceTypeId == DeviceTypes.Controller.S1500);
         }
     }
 }

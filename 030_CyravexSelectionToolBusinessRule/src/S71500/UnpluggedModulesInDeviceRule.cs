@@ -21,7 +21,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
         {
             if (!base.When()) return false;
 
-            return IterateDevices(d => d.DeviceTypeId == DeviceTypeIds.S7_1500);
+            return IterateDevices(d => d.DeviceTypeId == DeviceTypes.Controller.S1500);
         }
     }
 }

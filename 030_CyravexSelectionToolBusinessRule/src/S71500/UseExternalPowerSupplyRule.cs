@@ -2,7 +2,6 @@ using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.S71500.Auto;
-using Cyravex.SelectionTool.Services;
 using Cyravex.Rule;
 using System.Linq;
 
@@ -87,7 +86,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
             if (!IsDone<AllAutoRulesCompletedRule>())
                 return false;
 
-            return IterateDevices(d => d.DeviceTypeId == DeviceTypeIds.S7_1500);
+            return IterateDevices(d => d.DeviceTypeId == DeviceTypes.Controller.S1500);
         }
     }
 }

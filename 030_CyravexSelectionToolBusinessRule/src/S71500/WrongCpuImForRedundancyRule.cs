@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500
     {
         public override bool When()
         {
-            if (!base.When() || !IterateDevices(d => d.DeviceTypeId == DeviceTypeIds.S7_1500))
+            if (!base.When() || !IterateDevices(d => d.DeviceTypeId == DeviceTypes.Controller.S1500))
                 return false;
 
             // Marked done as soon as When succeeds, so it runs once per evaluation.

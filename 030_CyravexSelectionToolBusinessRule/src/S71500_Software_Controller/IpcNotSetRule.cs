@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.Rules;
-using Cyravex.Business.SelectionTool.AutomationObjects;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -10,7 +9,6 @@ using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.GeneralFinal;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Microsoft.Practices.Unity;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller

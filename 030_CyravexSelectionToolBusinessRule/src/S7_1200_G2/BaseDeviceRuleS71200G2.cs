@@ -20,9 +20,9 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
         public bool IsSignalModule(Module module)
         {
             return ProductService.GetArticleGroupNames(module.Mlfb).Intersect(ArticleProperties.Values.ArticleGroup.SignalModules).Any()
-            && !ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "Cpu")
-            && !ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "Communicationboard")
-            && !ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "Signalboard");
+            && !ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "Cpu")
+            && !ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "Communicationboard")
+            && !ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "Signalboard");
         }
 
 

@@ -70,13 +70,13 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
             return (IsSignalModule(article) || IsCommunicationModule(article)) && !IsSignalBoard(article);
         }
 
-        private bool IsSignalBoard(Article article) => ProductService.IsMemberOfArticleGroup(article.Mlfb, articleGroupName: "Signalboard");
+        private bool IsSignalBoard(Article article) => ProductService.IsMemberOfArticleGroup(article.Mlfb, groupName: "Signalboard");
         /// <summary>
         /// This Article overload only checks signal module group membership. It does not apply the
         /// Cpu, board exclusions of the base Module version.
         /// </summary>
         private bool IsSignalModule(Article article) => ArticleProperties.Values.ArticleGroup.SignalModules.Any(signalModuleGroup => ProductService.IsMemberOfArticleGroup(article.Mlfb, signalModuleGroup));
-        private bool IsCommunicationModule(Article article) => ProductService.IsMemberOfArticleGroup(article.Mlfb, articleGroupName: "CommunicationModule");
+        private bool IsCommunicationModule(Article article) => ProductService.IsMemberOfArticleGroup(article.Mlfb, groupName: "CommunicationModule");
         private static bool IsInCmSmRange(Slot s)
         {
             int slotPositionInRack = s.SlotPositionInRack;

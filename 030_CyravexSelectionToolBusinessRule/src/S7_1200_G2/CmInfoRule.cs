@@ -30,7 +30,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
             // Modules in all racks are searched. A device with no racks or no modules also gets
             // the info.
             if(false == device.GetArticlesPluggedInRacks<Module>(deviceGraph)
-                .Any(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "CommunicationModule")))
+                .Any(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "CommunicationModule")))
             {
                 ConstraintViolations.Add(new RuleConstraintViolation(device, this));
             }

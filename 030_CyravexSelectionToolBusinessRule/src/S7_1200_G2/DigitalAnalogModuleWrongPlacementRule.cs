@@ -36,7 +36,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
                 .ToList();
 
             var pluggedCommunicationModuleSlots = modules
-                .Where(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "CommunicationModule"))
+                .Where(module => ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "CommunicationModule"))
                 .Select(s => s.GetSlotIncoming(deviceGraph))
                 .ToList();
 

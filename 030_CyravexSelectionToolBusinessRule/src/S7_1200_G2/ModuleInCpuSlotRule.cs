@@ -38,7 +38,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
                 return;
             }
 
-            if(false == ProductService.IsMemberOfArticleGroup(modulesInCpuSlot.Mlfb, articleGroupName: "Cpu")) 
+            if(false == ProductService.IsMemberOfArticleGroup(modulesInCpuSlot.Mlfb, groupName: "Cpu")) 
             {
                 ConstraintViolations.Add(new RuleConstraintViolation(device, this));
             }

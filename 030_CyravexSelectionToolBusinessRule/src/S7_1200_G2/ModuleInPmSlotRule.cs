@@ -38,7 +38,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
                 return;
             }
 
-            if(false == ProductService.IsMemberOfArticleGroup(modulesInPmSlot.Mlfb, articleGroupName: "Powermodule")) 
+            if(false == ProductService.IsMemberOfArticleGroup(modulesInPmSlot.Mlfb, groupName: "Powermodule")) 
             {
                 ConstraintViolations.Add(new RuleConstraintViolation(device, this));
             }

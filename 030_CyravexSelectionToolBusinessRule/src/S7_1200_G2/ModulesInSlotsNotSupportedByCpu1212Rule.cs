@@ -58,8 +58,8 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200_G2
         private bool HasCpu1212(Module module)
         {
             // A module counts only when it is in both the Cpu group and the Cpu1212C group.
-            return ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "Cpu") &&
-                   ProductService.IsMemberOfArticleGroup(module.Mlfb, articleGroupName: "Cpu1212C");
+            return ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "Cpu") &&
+                   ProductService.IsMemberOfArticleGroup(module.Mlfb, groupName: "Cpu1212C");
         }
 
         public override bool When()

@@ -41,7 +41,7 @@ public class NoSbCbInCpuInfoRule : BaseDeviceRuleS71200G2
     /// </summary>
     private bool HasSbCbModule(Article cpuModule, ISolutionGraph solutionGraph)
     {
-        var firstSubArticles = cpuModule.GetSubArticles<Module>(solutionGraph, includeFirstArticle: false);
+        var firstSubArticles = cpuModule.GetSubArticles<Module>(solutionGraph);
         return Enumerable.Any(firstSubArticles, module => ProductService.IsMemberOfArticleGroup(module.Mlfb, "Signalboard") ||
                                  ProductService.IsMemberOfArticleGroup(module.Mlfb, "Communicationboard"));
     }

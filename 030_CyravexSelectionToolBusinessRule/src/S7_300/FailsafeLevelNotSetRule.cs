@@ -20,7 +20,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_300
             foreach (var module in device.GetPluggedModulesInRacksByArticleGroup("SeparatorModuleRequired", deviceGraph, ProductService))
             {
                 device.TryGetValue("FailsafeType", out object failsafeLevelTypeUser);
-                if (failsafeLevelTypeUser.IsStringAndNullOrEmpty())
+                if (ObjectHelper.IsStringAndNullOrEmpty(failsafeLevelTypeUser))
                 {
                     ConstraintViolations.Add(new Rule.RuleConstraintViolation { Object = device, Rule = this, InvolvedObjects = new object[] { module } });
                     // One warning per device, naming only the first such module.

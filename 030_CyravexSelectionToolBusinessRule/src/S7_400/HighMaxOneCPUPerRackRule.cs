@@ -1,9 +1,7 @@
-using Cyravex.Business.Calculation.HighAvailability;
-using Cyravex.Business.SelectionTool.Exceptions;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using System;

@@ -1,4 +1,3 @@
-using Cyravex.Business.Calculation.HighAvailability;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

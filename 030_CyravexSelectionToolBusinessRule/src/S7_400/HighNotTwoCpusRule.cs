@@ -1,9 +1,7 @@
 using Cyravex.Rule;
-using Cyravex.Shared.Constants;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Rule;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,8 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Rule;
 using Cyravex.Rule;
-using Cyravex.Shared.Constants;
 using System.Linq;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_400

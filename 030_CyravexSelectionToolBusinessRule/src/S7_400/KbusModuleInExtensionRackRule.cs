@@ -1,9 +1,6 @@
 using Cyravex.Rule;
-using Cyravex.Shared.Constants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ProductImport;
-using Cyravex.Business.SelectionTool.Rule;
 using System.Collections.Generic;
 using System.Linq;
 using Module = Cyravex.Business.SelectionTool.Model.Module;

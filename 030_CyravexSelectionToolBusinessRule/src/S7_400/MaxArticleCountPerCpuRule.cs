@@ -1,13 +1,10 @@
 using Cyravex.Rule;
-using Cyravex.Shared.Constants;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Rule;
 using System;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Shared;
-using Cyravex.Shared.Utils;
 using Module = Cyravex.Business.SelectionTool.Model.Module;
 using Rack = Cyravex.Business.SelectionTool.Model.Rack;
 

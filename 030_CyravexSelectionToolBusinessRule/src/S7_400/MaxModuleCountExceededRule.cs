@@ -1,7 +1,6 @@
-using Cyravex.Shared.Constants;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Rule;
+using Cyravex.Rule;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

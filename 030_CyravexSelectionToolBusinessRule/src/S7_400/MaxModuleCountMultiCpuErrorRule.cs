@@ -1,8 +1,6 @@
-using Cyravex.Shared.Constants;
 using Cyravex.SelectionTool.Business.Calculation.Controller;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Rule;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

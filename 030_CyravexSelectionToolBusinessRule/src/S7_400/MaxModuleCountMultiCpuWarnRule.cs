@@ -4,10 +4,7 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
-using Cyravex.Rule.Base;
 using Cyravex.SelectionTool.Business.Calculation.Controller;
-using Cyravex.SelectionTool.Business.Controller.Interface;
-using Cyravex.SelectionTool.Interface;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_400;
 

@@ -5,8 +5,6 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.Rule.Base;
-using Cyravex.SelectionTool.Interface;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_400;
 

@@ -2,8 +2,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.Rule.Base;
-using Cyravex.SelectionTool.Interface;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_400;
 

@@ -1,6 +1,6 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Device;
+using static Cyravex.Business.SelectionTool.Model.Device;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.S7_400.Auto;

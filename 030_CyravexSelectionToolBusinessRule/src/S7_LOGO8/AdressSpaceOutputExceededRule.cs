@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Cyravex.Rule.Fact.KeyValueContainer.Fact;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8;

@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Cyravex.Rule.Fact.KeyValueContainer.Fact;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Shared.Units;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Cyravex.Rule.Fact.KeyValueContainer.Fact;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8;
 

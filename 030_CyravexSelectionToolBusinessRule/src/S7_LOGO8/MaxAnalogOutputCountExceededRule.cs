@@ -29,7 +29,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         public MaxAnalogOutputCountExceededRule()
         {
             // Rated Error, unlike the digital output check which is only a Warning.
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         {
             // Rated Error, so exceeding the inputs blocks the configuration rather than just
             // warning.
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
 

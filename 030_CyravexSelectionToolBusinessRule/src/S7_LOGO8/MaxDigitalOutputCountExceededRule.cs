@@ -27,7 +27,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         public MaxDigitalOutputCountExceededRule()
         {
             // Only a Warning, so unlike the input and analog checks nothing is retracted below.
-            RuleType = RuleSeverity.Warning.ToString();
+            RuleType = RuleTypes.Warning;
         }
         #endregion
 

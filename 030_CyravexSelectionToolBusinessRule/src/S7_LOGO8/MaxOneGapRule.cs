@@ -33,7 +33,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         public MaxOneGapRule()
         {
             // Warning severity; the violation can be auto-corrected through Correct.
-            RuleType = RuleSeverity.Warning.ToString();
+            RuleType = RuleTypes.Warning;
         }
         #endregion
 

@@ -21,7 +21,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         /// </summary>
         public MaxOneLogicModuleRule()
         {
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
 

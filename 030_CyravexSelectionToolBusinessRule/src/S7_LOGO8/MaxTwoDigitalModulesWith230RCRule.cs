@@ -21,7 +21,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         /// </summary>
         public MaxTwoDigitalModulesWith230RCRule()
         {
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         /// </summary>
         public ModuleInWrongSlotRule()
         {
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
         /// <summary>

@@ -23,7 +23,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         public No230VDigitalModulesAfterAnalogModuleRule()
         {
             // Rated Error; both device and graph are retracted when it fires.
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
 

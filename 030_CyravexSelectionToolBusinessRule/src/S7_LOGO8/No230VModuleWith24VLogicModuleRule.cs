@@ -22,7 +22,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         /// </summary>
         public No230VModuleWith24VLogicModuleRule()
         {
-            RuleType = RuleSeverity.Error.ToString();
+            RuleType = RuleTypes.Error;
         }
         #endregion
 

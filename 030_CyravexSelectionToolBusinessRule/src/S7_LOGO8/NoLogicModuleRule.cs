@@ -24,7 +24,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
         {
             // Only a Warning and nothing is retracted, so the limit rules still run; they skip
             // their own checks while no CPU is plugged.
-            RuleType = RuleSeverity.Warning.ToString();
+            RuleType = RuleTypes.Warning;
         }
         #endregion
 

@@ -1,17 +1,14 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.S7_Logo;
-using Cyravex.SelectionTool.Business.Rules.S7_Logo0BA8;
 using Cyravex.SelectionTool.Business.Rules.S7_LOGO8.Auto;
-using Cyravex.SelectionTool.Business.Rules.S7_LOGO8.Facts;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8

@@ -35,7 +35,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
 
             // Only the latest editions are checked, so a Siplus variant that exists only in an
             // older edition does not suppress the message.
-            var availableModules = ProductService.GetArticleGroupMembers("LOGO8", EditionsFilterMode.LatestEditionsOnly, "Cpu", "ExpansionModule");
+            var availableModules = ProductService.GetArticleGroupMembers("LOGO8", EditionsFilterMode.Use, "Cpu", "ExpansionModule");
             var siemensModules = new List<string>();
 
             foreach (var module in availableModules)

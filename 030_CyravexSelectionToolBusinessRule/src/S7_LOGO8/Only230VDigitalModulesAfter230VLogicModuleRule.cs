@@ -1,6 +1,6 @@
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using System.Collections.Generic;
@@ -72,7 +72,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
 
         private bool Has230VLogicModule(ISolutionGraph deviceGraph, Device device)
         {
-            return SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, nameof(ArticleGroup.Cpu), deviceGraph, ProductService).ToList()
+            return SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, ArticleGroup.CPU, deviceGraph, ProductService).ToList()
                                         .Any(mod => ProductService.IsMemberOfArticleGroup(mod.Mlfb, nameof(ArticleGroup.Module230V)));
         }
 

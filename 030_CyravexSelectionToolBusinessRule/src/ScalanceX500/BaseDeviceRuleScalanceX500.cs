@@ -35,7 +35,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceX500
                     throw new RuleException(this, "No IProductService");
 
                 // Builds a calculation service for the ScalanceX500 family on each call.
-                return SelectionTool.Business.Calculation.CalculationServiceLocator.GetCalculationService(
+                return CalculationServiceLocator.GetCalculationService(
                     new DeviceType("ScalanceX500", productService.GetDeviceFamily("ScalanceX500")), productService);
             }
         }

@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Business.Rules.ScalanceX500.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceX500
 {

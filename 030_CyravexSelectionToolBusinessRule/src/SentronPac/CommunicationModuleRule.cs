@@ -1,5 +1,6 @@
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Collections;
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System.Linq;
@@ -56,7 +57,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SentronPac
                 return false;
             }
 
-            return IterateDevices(d => DeviceTypes.SentronPac == d.DeviceTypeId);
+            return IterateDevices(d => DeviceTypes.PowerDistribution.SentronPac == d.DeviceTypeId);
         }
 
         #endregion

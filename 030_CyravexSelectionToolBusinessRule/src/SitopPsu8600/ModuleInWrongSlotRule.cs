@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600
         public ModuleInWrongSlotRule()
         {
             // A wrong slot is reported as an error.
-            RuleType = InformationTypes.Error;
+            RuleType = RuleTypes.Error;
         }
 
         private void CheckModuleSlotPosition(Slot currentSlot, Module module, Device device, ISolutionGraph deviceGraph)

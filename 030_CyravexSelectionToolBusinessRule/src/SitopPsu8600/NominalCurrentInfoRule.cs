@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600
     {
         public NominalCurrentInfoRule()
         {
-            RuleType = InformationTypes.Info;
+            RuleType = RuleTypes.Info;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

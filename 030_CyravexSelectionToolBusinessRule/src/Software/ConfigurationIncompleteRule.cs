@@ -27,7 +27,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Software
 
         public ConfigurationIncompleteRule()
         {
-            RuleType = InformationTypes.Warning;
+            RuleType = RuleTypes.Warning;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
@@ -63,7 +63,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Software
             }
 
             // Only device types listed as software are visited.
-            return IterateDevices(d => (DeviceTypes.Software.All.Contains(d.DeviceTypeId)));
+            return IterateDevices(d => (DeviceTypes.Software.GetAll().Contains(d.DeviceTypeId)));
         }
     }
 }

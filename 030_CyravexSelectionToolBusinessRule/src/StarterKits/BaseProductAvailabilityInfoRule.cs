@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Business.Rules.StarterKits
         public BaseProductAvailabilityInfoRule()
         {
             // Reported as info and can be acknowledged by the user.
-            RuleType = InformationTypes.Info;
+            RuleType = Rule.RuleTypes.Info;
         }
 
         protected bool GetDeviceArticleProductAvailability(Device device)

@@ -13,7 +13,7 @@ namespace Cyravex.SelectionTool.Business.Rules.UnknownDeviceType
         public UnknownDeviceTypeRule()
         {
             // Reported as info, not as an error, because the device is only unrecognised.
-            RuleType = InformationTypes.Info;
+            RuleType = RuleTypes.Info;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

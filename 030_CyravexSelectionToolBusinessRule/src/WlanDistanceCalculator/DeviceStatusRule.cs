@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Business.Rules.WlanDistanceCalculator
         public DeviceStatusRule()
         {
             // Findings from this rule are reported as warnings.
-            RuleType = InformationTypes.Warning;
+            RuleType = RuleTypes.Warning;
         }
 
         /// <summary>

@@ -721,6 +721,9 @@ namespace Cyravex.Business.SelectionTool.Model
         /// All leaves out InfeedSystem3RV29, SolidStateContactor and Dalrilin3Rb2G; the infeed system
         /// has its own AllInfeed sequence.
         /// </summary>
+        /// <summary>Signal converters (3RS70 interface converters), configured on their own device.</summary>
+        public const string DalrilinRelais = nameof(DalrilinRelais);
+
         public struct Dalrilin
         {
             public static System.Collections.Generic.IEnumerable<string> All

@@ -236,7 +236,7 @@ namespace Cyravex.Business.SelectionTool.Model
         {
             return new NetworkLevel(name, index, position);
         }
-        public static NetworkInterface CreateNetworkInterface(string name, string networkType, int? positionInArticle, bool isVirtual)
+        public static NetworkInterface CreateNetworkInterface(string name, string networkType, int? positionInArticle, bool isVirtual = false)
         {
             return new NetworkInterface(name, networkType, positionInArticle, isVirtual);
         }

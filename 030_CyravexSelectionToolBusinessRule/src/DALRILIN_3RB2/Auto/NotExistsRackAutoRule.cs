@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.IndustrialControls;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
+using Cyravex.Rule.Fact;
 
 namespace Cyravex.SelectionTool.Business.Rules.DALRILIN_3RB2.Auto;
 

@@ -1,3 +1,4 @@
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -6,8 +7,6 @@ using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Info;
-using Cyravex.SelectionTool.Helper;
 using System.Linq;
 
 #pragma warning disable CS1591

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
+using static Cyravex.Business.SelectionTool.Model.GraphProperties.Rack;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Al;
 using Cyravex.Rule;

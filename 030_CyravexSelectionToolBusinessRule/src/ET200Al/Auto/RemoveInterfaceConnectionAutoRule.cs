@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
+using static Cyravex.Business.SelectionTool.Model.GraphProperties.Rack;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Rule;

@@ -100,7 +100,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200Al.Auto
             }
 
             // The rack of each connection's target decides which rack the connection numbers.
-            var interfaceConnections = deviceGraph.GetConnections(interfaceModule, asSource: false).ToList();
+            var interfaceConnections = deviceGraph.GetConnections(interfaceModule, identifiableIsTarget: false).ToList();
 
             if (!interfaceConnections.Any())
             {

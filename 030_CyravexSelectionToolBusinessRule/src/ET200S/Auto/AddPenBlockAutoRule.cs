@@ -1,9 +1,8 @@
 using Cyravex;
 using Cyravex.Business.SelectionTool;
-using Cyravex.Business.SelectionTool.Common;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
@@ -21,7 +20,7 @@ public class AddPenBlockAutoRule : BaseDeviceAutoRule
 {
     public AddPenBlockAutoRule()
     {
-        RuleType = AutoRule.RULE_TYPE;
+        RuleType = RuleTypes.Auto;
     }
 
     private void CreateAndAddPenBlocksToModule(Module module, LoadGroupModule loadGroup400V, ISolutionGraph solutionGraph)
@@ -46,7 +45,7 @@ public class AddPenBlockAutoRule : BaseDeviceAutoRule
 
         // A module with no "Width" property counts as 45 mm and gets the shorter block. Only a
         // module wider than that, such as 60 mm, gets the wider one.
-        if (ProductService.GetArticlePropertyValue(module.Mlfb, "Width").DefaultIfNull(45.AsMilliMeter()) > 45.AsMilliMeter())
+        if (ProductService.GetArticlePropertyValue(module.Mlfb, "Width").DefaultIfNull(45.As(Unit.MilliMeter)) > 45.As(Unit.MilliMeter))
             penBlock = GetWiderPenBlock(module, loadGroup400V);
 
         // Marks the accessory as placed by an automatic rule rather than chosen by the user.
@@ -102,11 +101,11 @@ public class AddPenBlockAutoRule : BaseDeviceAutoRule
                 {
                     foreach (var module in loadGroup400V.Modules)
                     {
-                        if (module.GetAccessories(deviceGraph).Any(accessory => Et200S.GetAllPenBlocks.Contains(accessory.Mlfb)))
+                        if (module.GetAccessories(deviceGraph).Any(accessory => Mlfbs.Et200S.GetAllPenBlocks.Contains(accessory.Mlfb)))
                         {
                             // Removes only the first PE block found on the module, so a reverse
                             // starter that carries two keeps one of them.
-                            var penBlock = module.GetAccessories(deviceGraph).First(accessory => Et200S.GetAllPenBlocks.Contains(accessory.Mlfb));
+                            var penBlock = module.GetAccessories(deviceGraph).First(accessory => Mlfbs.Et200S.GetAllPenBlocks.Contains(accessory.Mlfb));
                             solutionGraph.Remove(penBlock);
 
                             module["AddPenBlock"] = bool.FalseString;
@@ -120,7 +119,7 @@ public class AddPenBlockAutoRule : BaseDeviceAutoRule
                     {
                         // A module that already carries any PE block is skipped, so running the
                         // rule again adds no duplicates.
-                        if (module.GetAccessories(deviceGraph).Any(accessory => Et200S.GetAllPenBlocks.Contains(accessory.Mlfb)))
+                        if (module.GetAccessories(deviceGraph).Any(accessory => Mlfbs.Et200S.GetAllPenBlocks.Contains(accessory.Mlfb)))
                             continue;
 
                         CreateAndAddPenBlocksToModule(module, loadGroup400V, solutionGraph);

@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.Common;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule.Fact;
@@ -17,7 +16,7 @@ public class AddPowerBusJumperToSpacerModuleAutoRule : BaseDeviceAutoRule
 {
     public AddPowerBusJumperToSpacerModuleAutoRule()
     {
-        RuleType = AutoRule.RULE_TYPE;
+        RuleType = RuleTypes.Auto;
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -5,7 +5,6 @@ using Cyravex.SelectionTool.Business.Rules.Et200S.Auto;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 using Cyravex.SelectionTool.Business.Rules.GeneralInitial;
-using Cyravex.SelectionTool.Specific;
 using System.Linq;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S.Auto;
@@ -18,7 +17,7 @@ public class AllAutoRulesCompletedRule : BaseRule
 {
     public AllAutoRulesCompletedRule()
     {
-        RuleType = AutoRule.RULE_TYPE;
+        RuleType = RuleTypes.Auto;
     }
 
     public override void Then()

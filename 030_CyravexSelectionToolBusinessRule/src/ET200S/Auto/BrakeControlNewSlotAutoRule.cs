@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.Common;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -18,7 +17,7 @@ public class BrakeControlNewSlotAutoRule : BaseDeviceAutoRule
 {
     public BrakeControlNewSlotAutoRule()
     {
-        RuleType = AutoRule.RULE_TYPE;
+        RuleType = RuleTypes.Auto;
     }
 
     private Slot CreateSlot(Slot psSlot, ISolutionGraph solutionGraph)

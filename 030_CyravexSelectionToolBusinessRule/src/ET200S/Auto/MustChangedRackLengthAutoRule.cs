@@ -1,7 +1,6 @@
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Propertys;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;

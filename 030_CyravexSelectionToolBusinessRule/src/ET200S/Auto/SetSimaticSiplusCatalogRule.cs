@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.Enums;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;

@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Model.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_BL.Auto;
 

@@ -1,9 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Filters;
 using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Model.Extensions;
 using System.Linq;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_BL.Auto;

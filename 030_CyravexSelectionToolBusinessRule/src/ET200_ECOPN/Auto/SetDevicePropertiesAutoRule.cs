@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Model.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_ECOPN.Auto;
 

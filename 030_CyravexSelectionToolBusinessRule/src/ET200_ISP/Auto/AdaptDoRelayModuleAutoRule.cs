@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Domain;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems.Helper;
 using Cyravex.SelectionTool.Business.Rules.Base;

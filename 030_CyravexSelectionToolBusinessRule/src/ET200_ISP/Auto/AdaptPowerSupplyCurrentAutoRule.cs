@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Domain;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Business.Rules.Base;
 

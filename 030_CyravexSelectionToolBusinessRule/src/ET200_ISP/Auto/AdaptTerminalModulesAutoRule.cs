@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems.Helper;
-using Cyravex.SelectionTool.Business.Helper;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System.Linq;
 

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Graph.Services;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.SelectionTool.Business.Rules.Base.Catalog;
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto;
 
 public class AddPlugForDirectConnectionAutoRule : BaseDeviceAutoRule
@@ -48,7 +46,7 @@ public class AddPlugForDirectConnectionAutoRule : BaseDeviceAutoRule
             }
 
             var accessories = SolutionProductHelper.GetAccessoriesInDeviceByArticleGroups(device,
-                new List<string> {"BusAdapter", "direct"}, deviceGraph, ProductService).ToList();
+                new List<string> {"BusAdapter", "direct"}, deviceGraph, ProductService, null).ToList();
             if (accessories.Any())
             {
                 var accessoriesTest = accessories.Where((Accessory tm) => tm.Mlfb == "6ES7193-6AF00-0AA0");

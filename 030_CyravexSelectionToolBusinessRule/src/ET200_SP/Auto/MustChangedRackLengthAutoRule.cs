@@ -105,8 +105,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
                         if (isRedundancy)
                         {
                             var possibleRedundantRacks = RuleHelper
-                                .GetPossibleRacksForDeviceType(ProductService, deviceType, 
-                                    onlyVisibleArticles: false, onlyNotDeprecated: true)
+                                .GetPossibleRacksForDeviceType(ProductService, deviceType)
                                 .Where(r => ProductService.IsMemberOfArticleGroup(r.Key, "Redundant"));
                             RuleHelper.SetToShortestPossibleRack(rack, possibleRedundantRacks,
                                 value.AsUnit(Unit.Meter).AsDouble());
@@ -115,8 +114,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
                         else
                         {
                             var possibleRacks = RuleHelper
-                                .GetPossibleRacksForDeviceType(ProductService, deviceType, 
-                                    onlyVisibleArticles: false, onlyNotDeprecated: true)
+                                .GetPossibleRacksForDeviceType(ProductService, deviceType)
                                 .Where(r => !ProductService.IsMemberOfArticleGroup(r.Key, "Redundant"));
                             RuleHelper.SetToShortestPossibleRack(rack, possibleRacks,
                                 value.AsUnit(Unit.Meter).AsDouble());
@@ -144,7 +142,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
                             var newMlfb = ProductService.GetArticlesByProperties(
                                 deviceType.Name,
                                 "Rack",
-                                EditionsFilterMode.All,
+                                EditionsFilterMode.None,
                                 new Dictionary<string, ValueWithUnit>
                                 {
                                     {"Width", desiredWidth}
@@ -161,7 +159,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
                             var newMlfb = ProductService.GetArticlesByProperties(
                                 deviceType.Name,
                                 "Redundant",
-                                EditionsFilterMode.All,
+                                EditionsFilterMode.None,
                                 new Dictionary<string, ValueWithUnit>
                                 {
                                     {"Width", desiredWidth}

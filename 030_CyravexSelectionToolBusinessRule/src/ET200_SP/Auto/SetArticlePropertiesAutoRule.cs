@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
 {
     /// <summary>

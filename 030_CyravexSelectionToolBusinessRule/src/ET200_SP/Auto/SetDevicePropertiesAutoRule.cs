@@ -5,8 +5,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
-using Cyravex.Services;
 
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto;

@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
 {

@@ -5,7 +5,6 @@ using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
 using Cyravex.Graph;
 using Cyravex.Shared.Units;
 

@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Shared.Units;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Extensions;
 using Cyravex.Graph;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.SelectionTool.Business.Calculation;
-using Cyravex.SelectionTool.Business.Rules.Base.Catalog;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Shared.Formulas;
 using Cyravex.Graph;
-using Cyravex.SelectionTool.Business.Calculation.Helper;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Helper.ValueObjects;
 using Cyravex.Shared.Units;
 

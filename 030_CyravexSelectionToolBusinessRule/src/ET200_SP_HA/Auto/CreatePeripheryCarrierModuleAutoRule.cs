@@ -4,7 +4,6 @@ using Cyravex.Collections;
 using Cyravex.Collections.Generic;
 using Cyravex.Shared.Units;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP_HA.Auto.Helper;
-using Microsoft.Practices.ObjectBuilder2;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200_SP_HA.Auto;
 

@@ -66,7 +66,7 @@ public class MustChangedRackLengthAutoRule : BaseDeviceRuleEt200SpHa
     {
         // Rounding to five decimal places in metres keeps tiny floating-point excess from pushing
         // the width past a rack that fits exactly.
-        var roundedMinWidth = minWidth.AsUnit(Unit.Meter).Round(maxDecimalPlaces: 5);
+        var roundedMinWidth = minWidth.AsUnit(Unit.Meter).Round(precision: 5);
         
         foreach (var rackMlfb in racks.OrderBy(GetLength))
         {

@@ -1,3 +1,8 @@
+using Cyravex.Shared.Units;
+using Cyravex.Rule;
+using Cyravex.Rule.Fact;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.SelectionTool.Business.Rules.Base;
 namespace Cyravex.SelectionTool.Business.Rules.Et200M.Auto;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using Cyravex.Rule;
+using Cyravex.Rule.Fact;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M.Auto;
@@ -37,7 +41,7 @@ public class NotExistsRackAutoRule : BaseDeviceAutoRule
             return false;
         }
 
-        var slots = IoSystems.M.Helper.CreateSlotNames();
+        var slots = Cyravex.Business.SelectionTool.Specific.IoSystems.M.Helper.CreateSlotNames();
         // Returns true only when slots were actually created, which tells the caller whether the
         // device graph changed.
         return solutionGraph.CreateSlots(rack, slots).Any();

@@ -1,3 +1,8 @@
+using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Rule;
+using Cyravex.Rule.Fact;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M.Auto;

@@ -1,6 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs.Et200M;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;

@@ -1,3 +1,4 @@
+using Cyravex.Graph;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.Base;

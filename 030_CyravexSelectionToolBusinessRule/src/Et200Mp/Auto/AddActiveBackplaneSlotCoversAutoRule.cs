@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.Units;
+using Cyravex.Shared.Units;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 

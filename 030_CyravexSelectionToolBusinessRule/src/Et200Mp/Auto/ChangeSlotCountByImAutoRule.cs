@@ -132,7 +132,7 @@ public class ChangeSlotCountByImAutoRule : BaseDeviceAutoRule
             }
             catch (Exception ex)
             {
-                GLog.Error(ex, "currentSlot.Name Could not be Converted To Int32");
+                GLog.Error(this, ex, "currentSlot.Name Could not be Converted To Int32");
             }
             var slot = SolutionFactory.CreateSlot(string.Format("{0:d}", newSlotNumber));
             currentRack.Add(slot, solutionGraph);

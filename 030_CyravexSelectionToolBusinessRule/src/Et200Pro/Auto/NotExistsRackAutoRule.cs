@@ -1,14 +1,9 @@
-using Cyravex.Business.SelectionTool.Graph;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
-using Cyravex.SelectionTool.Business.Rules.IoSystems.Pro.GeneralInitial;
-using Cyravex.SelectionTool.Business.Rules.IoSystems.Pro.Sizer;
-using Cyravex.SelectionTool.Business.Rules.SimaticWinCc.Sizer;
-using Cyravex.SelectionTool.Model;
 using System;
 using System.Linq;
 

@@ -3,8 +3,6 @@ using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Common;
-using Cyravex.SelectionTool.Data.Repository.Context;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200Pro.Auto;
 

@@ -6,25 +6,16 @@ using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Auto;
 using Cyravex.SelectionTool.Business.Rules.IdentificationSystems;
 using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.Auto;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Common;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Business.SelectionTool.Model.Number;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Common;
 using Cyravex.Graph;
-using Cyravex.SelectionTool.Business.Helper;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication;
 using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Auto;
-using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.CalculatedAttributes;
-using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Helper;
 using Cyravex.SelectionTool.Business.Rules.IdentificationSystems;
 using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.Auto;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.CalculatedAttributes;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.PreCheckRules;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.RuleHelpers;
 using Cyravex.Business.SelectionTool.Specific.IndustrialCommunication;
 using Cyravex.Business.SelectionTool.Specific.IoLink;
 using Microsoft.VisualBasic;
@@ -54,7 +45,7 @@ namespace Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Auto
 
             return IterateDevices(d =>
             {
-                return DeviceTypes.IndustrialCommunication.All.Contains(d.DeviceTypeId);
+                return DeviceTypes.IndustrialCommunication.GetAll().Contains(d.DeviceTypeId);
             });
         }
 

@@ -140,7 +140,7 @@ namespace Cyravex.SelectionTool.Business.Rules.NetworkTransitions.Auto
             foreach (var transmissionMedium in null == connector ? Enumerable.Empty<ITransmissionMedium>() : NetworkHelper.GetTransmissionMediums(SolutionGraph, connector))
             {
                 List<Device> devices = default;
-                NetworkHelper.ResetPhysicalNetworkingProperties(SolutionGraph, transmissionMedium, ref devices);
+                NetworkHelper.ResetPhysicalNetworkingProperties(SolutionGraph, transmissionMedium, out devices);
             }
         }
 

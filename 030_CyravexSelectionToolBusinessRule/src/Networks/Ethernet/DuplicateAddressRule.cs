@@ -1,11 +1,9 @@
 using Cyravex.SelectionTool.Business.Rules.Networks.Ethernet;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Persistence;
 using Cyravex.Rule;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Business.SelectionTool.Model.DataTypes;
 using Cyravex.Net;
 
 namespace Cyravex.SelectionTool.Business.Rules.Networks.Ethernet;

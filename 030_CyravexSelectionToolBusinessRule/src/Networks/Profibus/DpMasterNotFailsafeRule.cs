@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Extensions;
 using Cyravex.Rule;
 using System.Linq;
 

@@ -1,15 +1,10 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Pricing;
-using Cyravex.Business.SelectionTool.Model.ProductTypes;
 using Cyravex.Graph;
-using Cyravex.Business.SelectionTool.Model.Basic;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Module.SelectionToolCore;
 using Fact = Cyravex.Rule.Fact;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Shared.Util;
 using Cyravex.SelectionTool.Business.Rules.Networks.Profibus;
 using Microsoft.Practices.Unity;
 

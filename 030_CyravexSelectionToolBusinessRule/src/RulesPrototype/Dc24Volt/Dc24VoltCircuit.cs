@@ -15,7 +15,7 @@ class Dc24VoltCircuit : IDc24VoltCircuit
     /// <summary>
     /// The network's interfaces are split into one provider and the remaining consumers.
     /// </summary>
-    public Dc24VoltCircuit(Network network, RuleEngineServiceWrapper services)
+    public Dc24VoltCircuit(Cyravex.Business.SelectionTool.Model.Network.Network network, RuleEngineServiceWrapper services)
     {
         Identifiable = network;
 

@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.Business.SelectionTool.Specific.IoLink;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200EcoPN
 {

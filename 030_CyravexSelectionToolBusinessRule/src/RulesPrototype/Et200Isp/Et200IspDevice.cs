@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Isp
 {

@@ -5,6 +5,8 @@ using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.RulePrototype;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
+using DeviceProperties = Cyravex.Business.SelectionTool.RulePrototype.DeviceProperties;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Mp
 {

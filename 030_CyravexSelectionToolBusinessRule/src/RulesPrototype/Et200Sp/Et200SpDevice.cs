@@ -8,6 +8,9 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
 using Cyravex.Shared.Units;
+using Accessory = Cyravex.Business.SelectionTool.Model.Accessory;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
+using DeviceProperties = Cyravex.Business.SelectionTool.RulePrototype.DeviceProperties;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp;
 

@@ -16,17 +16,17 @@ internal class StaticProductDataEt200Sp : IStaticProductDataEt200Sp
         // FirstOrDefault yields null when the group has no members, even though the property is
         // declared non-nullable.
         BaseCarrierIoAdapterMlfb = productService
-            .GetArticleGroupMembers("ET200_SP", global::Cyravex.Business.EditionsFilterMode.AllShown, "IoAdapter")
+            .GetArticleGroupMembers("ET200_SP", global::Cyravex.Business.EditionsFilterMode.None, "IoAdapter")
             .FirstOrDefault();
 
         BaseCarrierIoSocketMlfb = productService
-            .GetArticleGroupMembers("ET200_SP", global::Cyravex.Business.EditionsFilterMode.AllShown, "IoSocket")
+            .GetArticleGroupMembers("ET200_SP", global::Cyravex.Business.EditionsFilterMode.None, "IoSocket")
             .FirstOrDefault();
 
         // Kept as the sequence the service returns, with no copy, so it may be evaluated again
         // each time it is enumerated.
         BaseCarrierServerAccessories = productService
-            .GetArticleGroupMembers("ET200_SP", global::Cyravex.Business.EditionsFilterMode.AllShown, "BaseCarrierServerAccessory");
+            .GetArticleGroupMembers("ET200_SP", global::Cyravex.Business.EditionsFilterMode.None, "BaseCarrierServerAccessory");
     }
 
     public string BaseCarrierIoAdapterMlfb { get; }

@@ -10,6 +10,10 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
+using Accessory = Cyravex.Business.SelectionTool.Model.Accessory;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
+using Slot = Cyravex.Business.SelectionTool.Model.Slot;
+using Rack = Cyravex.Business.SelectionTool.Model.Rack;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa
 {
@@ -110,6 +114,9 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa
         }
 
         public string CarrierModuleMode => Et200SpHaHelper.GetCarrierModuleMode(_device);
+
+        public IReadOnlyList<IEt200SpHaLoadGroup> LoadGroups =>
+            ((Cyravex.SelectionTool.Business.Calculation.IoSystems.CalculationServiceEt200SpHa)CalculationService).GetLoadGroups(_device, SolutionGraph).Select(ToLoadGroup).ToList();
 
         private IEt200SpHaLoadGroup ToLoadGroup(LoadGroupAccessory loadGroupAccessory)
         {

@@ -64,7 +64,7 @@ internal class Et200SpHaTerminalBlock : General.Accessory, IEt200SpHaTerminalBlo
 
     private IEnumerable<string> GetAllTerminalBlocks()
     {
-        return _productService.GetArticleGroupMembers("ET200_SP_HA", Cyravex.Business.EditionsFilterMode.Edition,
+        return _productService.GetArticleGroupMembers("ET200_SP_HA", Cyravex.Business.EditionsFilterMode.Use,
             ("Terminalblock"));
     }
 }

@@ -1,5 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
+using Accessory = Cyravex.Business.SelectionTool.Model.Accessory;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa;
 

@@ -1,3 +1,4 @@
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Dc24Volt;
@@ -11,16 +12,16 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 /// </summary>
 public interface ISolutionAdapter
 {
-    IModule CreateModule(Module module);
-    IPluggedModule CreatePluggedModule(Module module);
-    IModule CreateModule(Rack rack);
+    IModule CreateModule(Model.Module module);
+    IPluggedModule CreatePluggedModule(Model.Module module);
+    IModule CreateModule(Model.Rack rack);
     IModule CreateNullModule();
-    Module ResolveModule(IModule module);
-    IRack CreateRack(Rack rack);
+    Model.Module ResolveModule(IModule module);
+    IRack CreateRack(Model.Rack rack);
     IRack CreateNullRack();
-    IAccessory CreateAccessory(Accessory accessory);
+    IAccessory CreateAccessory(Model.Accessory accessory);
     IAccessory CreateNullAccessory();
-    ISlot CreateSlot(Slot slot, IEnumerable<IModule> pluggedModules);
+    ISlot CreateSlot(Model.Slot slot, IEnumerable<IModule> pluggedModules);
     IDc24VoltInterfaceSet CreateDc24VoltInterfaceSet(Article forArticle);
     IDc24VoltInterfaceSet CreateNullDc24VoltInterfaceSet();
     IDc24VoltInterface CreateDc24VoltInterface(NetworkInterface networkInterface);

@@ -1,3 +1,4 @@
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
@@ -7,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Dc24Volt;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.Helper;
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Utils;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 

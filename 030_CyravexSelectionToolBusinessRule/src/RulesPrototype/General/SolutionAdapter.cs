@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Dc24Volt;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
-using Cyravex.SelectionTool.Core;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.General
 {
@@ -106,8 +105,8 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.General
         {
             var dc24VoltType = Dc24VoltType(dc24VoltInterface);
 
-            var interfaceType = dc24VoltType?.ToDc24VoltInterfaceType() ?? Dc24VoltInterfaceType.NULL;
-            if (interfaceType == Dc24VoltInterfaceType.NULL)
+            var interfaceType = dc24VoltType?.ToDc24VoltInterfaceType() ?? Dc24VoltInterfaceType.None;
+            if (interfaceType == Dc24VoltInterfaceType.None)
             {
                 return new NullDc24VoltInterface();
             }

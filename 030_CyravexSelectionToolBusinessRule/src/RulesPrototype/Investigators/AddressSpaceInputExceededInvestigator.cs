@@ -12,7 +12,7 @@ internal class AddressSpaceInputExceededInvestigator : IInvestigator
     public static string Id => $"{Et200Sp.Et200SpBase.DeviceTypeId}.{TextId}";
     private const string TextId = "AddressSpaceInputExceeded";
 
-    public string OldRuleId => Rules.ET200_SP.AddressSpaceInputExceededRule.RuleId;
+    public string OldRuleId => typeof(Rules.ET200_SP.AddressSpaceInputExceededRule).FullName;
 
     public IEnumerable<IMessage> Investigate(IReadOnlyResultList results)
     {

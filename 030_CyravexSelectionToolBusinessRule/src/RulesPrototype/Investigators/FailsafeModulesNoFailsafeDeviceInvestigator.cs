@@ -12,7 +12,7 @@ internal class FailsafeModulesNoFailsafeDeviceInvestigator : IInvestigator
 {
     public static string Id => $"{Et200Sp.Et200SpBase.DeviceTypeId}.{TextId}";
     private const string TextId = "FailsafeModulesNoFailsafeDevice";
-    public string OldRuleId => Rules.ET200_SP.FailsafeModulesNoFailsafeDeviceRule.RuleId;
+    public string OldRuleId => typeof(Rules.ET200_SP.FailsafeModulesNoFailsafeDeviceRule).FullName;
 
     public IEnumerable<IMessage> Investigate(IReadOnlyResultList results)
     {

@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.Rule.Context;
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp;
@@ -24,7 +23,7 @@ internal class GapBetweenModulesInvestigator : IInvestigator
         }
     }
 
-    public string OldRuleId => Rules.ET200_SP.NoGapBetweenModulesRule.RuleId;
+    public string OldRuleId => typeof(Rules.ET200_SP.NoGapBetweenModulesRule).FullName;
 
     private Message CreateMessage(GapBetweenModulesResult gapBetweenModules)
     {

@@ -10,7 +10,7 @@ internal class NoInterfaceModuleInvestigator : IInvestigator
     public static string Id => $"{Et200SpBase.DeviceTypeId}.{TextId}";
     private const string TextId = "NoInterfaceModule";
 
-    public string OldRuleId => Rules.ET200_SP.NoInterfaceModuleRule.RuleId;
+    public string OldRuleId => typeof(Rules.ET200_SP.NoInterfaceModuleRule).FullName;
 
     public IEnumerable<IMessage> Investigate(IReadOnlyResultList results)
     {

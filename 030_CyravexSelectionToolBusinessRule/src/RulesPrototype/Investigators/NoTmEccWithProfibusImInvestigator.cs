@@ -1,12 +1,8 @@
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
-using Cyravex.Business.SelectionTool.RulePrototype.RuleTerms.PropertyFilters;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp;
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Helper;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.SuggestionTool;
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.SuggestedAvailability;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

@@ -18,7 +18,7 @@ internal class IoLinkDevice(Cyravex.Business.SelectionTool.Model.Device device, 
     {
         // Follows the first "IoLinkDevice" connection; a source that is not a module, or no
         // connection, gives null.
-        var previousModule = ConnectionHelper.GetConnections<Cyravex.Business.SelectionTool.Model.Connection>(SolutionGraph, _device, true, connection => connection.ConnectionType == "IoLinkDevice")
+        var previousModule = ConnectionHelper.GetConnections(SolutionGraph, _device, true, connection => connection.ConnectionType == "IoLinkDevice")
             .FirstOrDefault()?.Source;
         if (previousModule is Cyravex.Business.SelectionTool.Model.Module module)
         {

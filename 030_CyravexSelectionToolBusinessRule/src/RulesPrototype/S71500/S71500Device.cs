@@ -1,6 +1,7 @@
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+using DeviceProperties = Cyravex.Business.SelectionTool.RulePrototype.DeviceProperties;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.S71500
 {

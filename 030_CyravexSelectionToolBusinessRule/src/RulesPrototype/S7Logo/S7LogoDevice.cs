@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Dc24Volt;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.S7Logo;
 

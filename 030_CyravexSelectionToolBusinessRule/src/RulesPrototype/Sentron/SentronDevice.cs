@@ -3,6 +3,7 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Sentron;
 

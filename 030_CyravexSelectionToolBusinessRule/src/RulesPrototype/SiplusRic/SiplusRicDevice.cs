@@ -4,6 +4,8 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
+using Accessory = Cyravex.Business.SelectionTool.Model.Accessory;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.SiplusRic
 {

@@ -13,7 +13,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto
         {
             if (!base.When()) return false;
 
-            return IterateDevices(d => d.DeviceTypeId == DeviceTypeIds.S7_1500);
+            return IterateDevices(d => d.DeviceTypeId == DeviceTypes.Controller.S1500);
         }
 
         public override void Then()

@@ -44,7 +44,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto
 
             // Result of device iteration is ignored; When succeeds whenever base does, independent
             // of device type.
-            IterateDevices(d => DeviceTypeIds.S7_1500 == d.DeviceTypeId);
+            IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
 
             return true;
         }

@@ -21,7 +21,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto
         {
             if (!base.When()) return false;
 
-            return IterateDevices(d => DeviceTypeIds.S7_1500 == d.DeviceTypeId);
+            return IterateDevices(d => DeviceTypes.Controller.S1500 == d.DeviceTypeId);
         }
     }
 }

@@ -6,7 +6,6 @@ using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Productivity.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto
 {

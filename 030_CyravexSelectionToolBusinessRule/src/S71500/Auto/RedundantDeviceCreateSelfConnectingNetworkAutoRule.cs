@@ -1,8 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Extensions.DeviceExtensions;
+using static Cyravex.Business.SelectionTool.Model.Extensions.DeviceExtensions;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
-using Productivity.Model;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto

@@ -1,9 +1,9 @@
 using System.Linq;
+using Cyravex.Graph;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Productivity.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto
 {

@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
-using Productivity.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto
 {

@@ -1,9 +1,8 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Extensions.ModuleExtensions;
+using static Cyravex.Business.SelectionTool.Model.Extensions.ModuleExtensions;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
-using Productivity.Model;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto

@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
-using Productivity.Model;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71500;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500.Auto

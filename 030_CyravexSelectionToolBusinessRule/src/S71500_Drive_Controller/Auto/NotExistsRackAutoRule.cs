@@ -4,7 +4,6 @@ using System.Linq;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Repository.SelectionRepository;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
@@ -36,7 +35,7 @@ public class NotExistsRackAutoRule : BaseDeviceAutoRule
 
         // Per-device work happens in OnDeviceSelected, which IterateDevices is expected to call;
         // only devices it records in WhenResults reach Then.
-        return IterateDevices(d => (d.DeviceTypeId == BusinessConstants.DeviceType.S7_1500_Drive_Controller));
+        return IterateDevices(d => (d.DeviceTypeId == DeviceTypes.Controller.S71500DriveController));
     }
 
     public override void Then()
@@ -57,7 +56,7 @@ public class NotExistsRackAutoRule : BaseDeviceAutoRule
 
             // Slots are looked up by the rack's Mlfb and RackType, so RackType must be set before
             // this call.
-            if(CreateSlots(SolutionGraph, BusinessConstants.DeviceType.S7_1500_Drive_Controller, rack))
+            if(CreateSlots(SolutionGraph, DeviceTypes.Controller.S71500DriveController, rack))
             {
                 // The device subgraph is replaced only when at least one slot was added, so an
                 // empty slot type list leaves the graph as it was.
@@ -81,7 +80,7 @@ public class NotExistsRackAutoRule : BaseDeviceAutoRule
         {
             // Racks that already have slots are left alone; only empty racks are filled.
             if(!rack.GetSlots(deviceGraph).Any() &&
-               CreateSlots(SolutionGraph, BusinessConstants.DeviceType.S7_1500_Drive_Controller, rack))
+               CreateSlots(SolutionGraph, DeviceTypes.Controller.S71500DriveController, rack))
             {
                 change = true;
             }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Cyravex.Graph;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
@@ -50,6 +51,6 @@ public class SetDevicePropertiesAutoRule : BaseDeviceAutoRule
         if(!base.When())
             return false;
 
-        return IterateDevices(d => (d.DeviceTypeId == BusinessConstants.DeviceType.S7_1500_Drive_Controller));
+        return IterateDevices(d => (d.DeviceTypeId == DeviceTypes.Controller.S71500DriveController));
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.Business.SelectionTool.AutomationObjects;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -30,7 +29,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
             }
             // A controller that already has an ordered article is left alone, which stops this
             // rule from adding a second module on each pass.
-            if (device.GetArticlesAllWithOrderOnly(deviceGraph).Any())
+            if (device.GetArticlesAllWithOrderOnly<Article>(deviceGraph).Any())
             {
                 return;
             }

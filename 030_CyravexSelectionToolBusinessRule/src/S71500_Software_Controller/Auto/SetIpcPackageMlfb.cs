@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.AutomationObjects;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -9,7 +8,6 @@ using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.GeneralFinal;
-using Cyravex.SelectionTool.Business.Rules.Helper;
 using Microsoft.Practices.Unity;
 
 namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
@@ -39,7 +37,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
             }
             // Needs an existing ordered article to rewrite, which the article-creation rule
             // supplies.
-            if (!device.GetArticlesAllWithOrderOnly(deviceGraph).Any())
+            if (!device.GetArticlesAllWithOrderOnly<Article>(deviceGraph).Any())
             {
                 return;
             }

@@ -104,7 +104,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_1200.Auto
                     var rackWidthValueExpectedByUser = Shared.Units.ValueWithUnit.Create(rack["RackLength"] as string, Shared.Units.Unit.MilliMeter);
                     // The first catalog rack whose width equals the requested length is used; with
                     // no match the part number stays unchanged.
-                    var mlfb = ProductService.GetArticlesByProperties(DeviceType.Name, "Rack", mode: EditionsFilterMode.DevicePossible, new Dictionary<string, Shared.Units.ValueWithUnit>()
+                    var mlfb = ProductService.GetArticlesByProperties(DeviceType.Name, "Rack", editionsFilterMode: EditionsFilterMode.Use, new Dictionary<string, Shared.Units.ValueWithUnit>()
                     {
                         { "Width", rackWidthValueExpectedByUser }
                     }).FirstOrDefault();

@@ -1,5 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule.Fact;

@@ -47,7 +47,7 @@ public class FrontConnectorCountChangeAutoRule : BaseDeviceAutoRule
             while (frontConnectorDifferenceCount > 0)
             {
                 var frontConnector = SolutionFactory.CreateAccessory(frontConnectorMlfb);
-                frontConnector.AddProperty(nameof(CommunicationModule.CreatedByAutoRule), bool.TrueString);
+                frontConnector.AddProperty(nameof(ArticleProperties.Keys.CreatedByAutoRule), bool.TrueString);
                 module.Add(frontConnector, selectionSolutionGraph);
                 frontConnectorDifferenceCount--;
             }

@@ -67,7 +67,7 @@ public class MustChangedRackLengthAutoRule : BaseDeviceAutoRule
                     // its article number stays as it is.
                     var rackLength = ValueWithUnit.Create((rack["RackLength"] as string)!, Unit.MilliMeter);
 
-                    var rackMlfb = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.CurrentEditionOnly, new()
+                    var rackMlfb = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.Use, new Dictionary<string, ValueWithUnit>()
                     {
                         { "Width", rackLength }
                     }).FirstOrDefault();

@@ -4,6 +4,7 @@ using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System;
 using System.Linq;
+using Cyravex.Graph;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_300.Auto
 {

@@ -51,10 +51,10 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_300.Auto
             if (deviceSubGraphNeedsToBeReplaced)
             {
                 RuleHelper.ReplaceDeviceSubGraph(
-                    deviceGraph: deviceGraph,
+                    oldDeviceSubGraph: deviceGraph,
                     device: device,
-                    processingRule: this,
-                    globalGraph: globalGraph,
+                    rule: this,
+                    solutionGraph: globalGraph,
                     factLocator: FactLocator);
             }
         }

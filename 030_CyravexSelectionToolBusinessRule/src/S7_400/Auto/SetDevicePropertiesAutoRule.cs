@@ -1,6 +1,7 @@
  namespace Cyravex.SelectionTool.Business.Rules.S7_400.Auto
 {
     using System.Linq;
+    using Cyravex.Graph;
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Rule;
     using Cyravex.Rule.Fact;

@@ -1,7 +1,7 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
@@ -9,9 +9,6 @@ using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
-using Cyravex.SelectionTool.Business.Rules.S7_Logo;
-using Cyravex.SelectionTool.Business.Rules.S7_Logo0BA8;
-using Cyravex.SelectionTool.Business.Rules.S7_LOGO8.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8.Auto
 {
@@ -61,10 +58,10 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8.Auto
                 }
 
                 var pluggedModules = device.GetArticlesPluggedInRacks<Module>(deviceGraph).ToList();
-                var pluggedInputOutputModules = pluggedModules.Where(mod => ProductService.IsMemberOfArticleGroup(mod.Mlfb, nameof(ArticleGroup.AnalogInputOutput))).ToList();
+                var pluggedInputOutputModules = pluggedModules.Where(mod => ProductService.IsMemberOfArticleGroup(mod.Mlfb, ArticleGroup.AIO)).ToList();
                 // Despite its name, this list holds modules outside the 230V, analog I/O,
                 // communication and CMR groups. Any such module stops the supply from being added.
-                var allPluggedNon24VModules = pluggedModules.Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, nameof(ArticleGroup.Module230V))).Where(mod24V => !ProductService.IsMemberOfArticleGroup(mod24V.Mlfb, nameof(ArticleGroup.AnalogInputOutput))).Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, nameof(ArticleGroup.CommunicationModule))).Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, nameof(ArticleGroup.LogoCmr))).ToList();
+                var allPluggedNon24VModules = pluggedModules.Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, nameof(ArticleGroup.Module230V))).Where(mod24V => !ProductService.IsMemberOfArticleGroup(mod24V.Mlfb, ArticleGroup.AIO)).Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, nameof(ArticleGroup.CommunicationModule))).Where(module => !ProductService.IsMemberOfArticleGroup(module.Mlfb, nameof(ArticleGroup.LogoCmr))).ToList();
 
                 if (pluggedInputOutputModules.Any() && !allPluggedNon24VModules.Any())
                 {

@@ -3,11 +3,11 @@ using System.Linq;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.GraphElements;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
+using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Calculation;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
@@ -82,7 +82,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8.Auto
                     // latest article with that Width. If there is no match, or the article is
                     // already the same, the rack is left as it is.
                     var curretnRackWidth = ValueWithUnit.Create(rack["RackLength"] as string, Unit.MilliMeter);
-                    var newMlfb = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.LatestEditionsOnly, propertyValueQuery: new() { { "Width", curretnRackWidth } }).FirstOrDefault();
+                    var newMlfb = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.Use, properties: new Dictionary<string, ValueWithUnit>() { { "Width", curretnRackWidth } }).FirstOrDefault();
                     if (!string.IsNullOrEmpty(newMlfb) && newMlfb != rack.Mlfb)
                     {
                         rack.Mlfb = newMlfb;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Cyravex.Graph;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Cyravex.Rule.Fact;
-using Cyravex.Rule.Fact.KeyValueContainer.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8_StarterKits.Auto;

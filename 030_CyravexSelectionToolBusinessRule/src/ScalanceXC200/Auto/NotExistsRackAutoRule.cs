@@ -69,7 +69,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceXC200.Auto
                     newRack.IsOrder = device.IsOrder;
                     newRack.Name = rack.Name;
 
-                    device.Add<Rack>(newRack, solutionGraph);
+                    device.Add(newRack, solutionGraph);
                     // Replaces the subgraph of the device so later rules see the added rack.
                     RuleHelper.ReplaceDeviceSubGraph(deviceGraph, device, this, solutionGraph, FactLocator);
                 }

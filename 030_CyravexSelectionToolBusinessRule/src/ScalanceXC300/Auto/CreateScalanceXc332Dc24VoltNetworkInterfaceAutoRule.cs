@@ -1,11 +1,9 @@
-using Cyravex.BAS.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Plugin.Daisychain;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXC300.Auto
 {

@@ -59,7 +59,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceXC300.Auto
                 newRack.IsOrder = device.IsOrder;
                 newRack.Name = rack.Name;
 
-                device.Add<Rack>(newRack, solutionGraph);
+                device.Add(newRack, solutionGraph);
                 // Network interfaces and ports are derived from the article of the new rack.
                 SolutionProductHelper.SetNetworkInterfacesAndPortsToArticle(newRack, SolutionGraph, ProductService);
                 UpdateDeviceGraphForOtherRules(device);

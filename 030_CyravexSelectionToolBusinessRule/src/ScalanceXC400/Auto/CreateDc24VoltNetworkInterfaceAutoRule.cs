@@ -1,9 +1,7 @@
-using Cyravex.BAS.Configuration;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Plugin.Daisychain;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Helper;

@@ -4,9 +4,7 @@ using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.SelectionTool.Business.Plugin.Daisychain;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.BAS.Configuration;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXCM100_XCH100.Auto
 {

@@ -1,5 +1,3 @@
-using Cyravex.BAS.Configuration;
-using Cyravex.Calculation;
 using Cyravex.Rule        ;
 using Cyravex.Rule.Fact;
 

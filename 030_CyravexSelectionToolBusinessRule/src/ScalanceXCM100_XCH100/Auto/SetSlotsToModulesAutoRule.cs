@@ -2,7 +2,6 @@ using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.BAS.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXCM100_XCH100.Auto

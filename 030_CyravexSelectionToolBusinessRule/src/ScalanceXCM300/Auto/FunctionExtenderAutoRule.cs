@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Cyravex.BAS.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;

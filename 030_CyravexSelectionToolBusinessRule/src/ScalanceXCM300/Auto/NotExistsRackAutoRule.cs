@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.BAS.Configuration;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 

@@ -1,4 +1,3 @@
-using Cyravex.BAS.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule        ;
 using Cyravex.Rule.Fact;

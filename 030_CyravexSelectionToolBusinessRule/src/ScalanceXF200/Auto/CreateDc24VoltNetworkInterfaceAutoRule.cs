@@ -2,11 +2,9 @@ using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Plugin.Daisychain;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.BAS.Configuration;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXF200.Auto
 {

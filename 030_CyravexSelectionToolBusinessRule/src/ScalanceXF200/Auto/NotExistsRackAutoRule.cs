@@ -7,7 +7,6 @@ using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.BAS.Configuration;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXF200.Auto
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.BAS.Configuration;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 
@@ -9,7 +8,6 @@ using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Calculation;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXF200.Auto
 {

@@ -44,7 +44,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceXM400.Auto
 
           // Every property except Id is copied, so the new rack keeps its own identity while
           // taking the template's data.
-          foreach (var item in rack.GetPropertyDictionary().Where(n => n.Key != nameof(AbstractIdentifiable.Id)))
+          foreach (var item in rack.GetPropertyDictionary().Where(n => n.Key != nameof(Identifiable.Id)))
           {
             newRack.AddProperty(item.Key, item.Value);
           }

@@ -1,12 +1,8 @@
 using System;
 using System.Linq;
-using Cyravex.BAS.Configuration;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Cyravex.SelectionTool.Business.Plugin.ScalanceXM400.Main.Daisychain;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.ScalanceXM400.Manual;
-using Cyravex.SelectionTool.Business.Rules.ServicesManual.FO;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 

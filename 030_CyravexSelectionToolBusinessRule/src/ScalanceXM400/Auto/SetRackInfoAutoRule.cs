@@ -1,4 +1,3 @@
-using Cyravex.BAS.Configuration;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool;
-using Cyravex.Business.SelectionTool.Chart;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Cyravex.Shared.Extension;
 using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.ScalanceXR300EEC.Auto

@@ -83,7 +83,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SentronPac.Auto
                 return false;
             }
 
-            return IterateDevices(d => DeviceTypes.SentronPac == d.DeviceTypeId);
+            return IterateDevices(d => DeviceTypes.PowerDistribution.SentronPac == d.DeviceTypeId);
         }
 
         #endregion

@@ -9,7 +9,6 @@ using Cyravex.SelectionTool.Business.Rules.Facts;
 using Cyravex.Shared.Units;
 using Cyravex.Business;
 using Cyravex.SelectionTool.Business.Calculation;
-using Cyravex.SelectionTool.Business.Services;
 
 namespace Cyravex.SelectionTool.Business.Rules.SignalConverter.Auto
 {
@@ -65,7 +64,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SignalConverter.Auto
                 // Racks that belong to the ET200_AL device type are left untouched.
                 foreach (var rack in device.GetArticlesUnplugged<Rack>(graph).Where(ra =>
                              ProductService
-                                 .GetDeviceTypeIdsForArticle(ra.Mlfb, EditionsFilterMode.ExcludeInvalidEditions)
+                                 .GetDeviceTypeIdsForArticle(ra.Mlfb, EditionsFilterMode.Use)
                                  .All(dt => dt != "ET200_AL")))
                 {
                     var rackLength = ((object)rack.GetProperty("RackLength"))?.ToString();
@@ -99,7 +98,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SignalConverter.Auto
 
                         // The current article is excluded, so a rack already at that width is kept
                         // as it is.
-                        var foundRackMlfb = ProductService.GetArticlesByProperties(productType, "Rack", EditionsFilterMode.ExcludeInvalidEditions, availableRacks).FirstOrDefault(mlfb => mlfb != rack.Mlfb);
+                        var foundRackMlfb = ProductService.GetArticlesByProperties(productType, "Rack", EditionsFilterMode.Use, availableRacks).FirstOrDefault(mlfb => mlfb != rack.Mlfb);
 
                         if (!string.IsNullOrEmpty(foundRackMlfb))
                         {

@@ -11,7 +11,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Software.Auto
     {
         public AllAutoRulesCompletedRule()
         {
-            RuleType = InformationTypes.Auto;
+            RuleType = RuleTypes.Auto;
         }
 
         public override void Then()

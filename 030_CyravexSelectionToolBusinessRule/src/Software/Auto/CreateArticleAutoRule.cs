@@ -1,6 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Shared.Units;
+using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System.Linq;
 

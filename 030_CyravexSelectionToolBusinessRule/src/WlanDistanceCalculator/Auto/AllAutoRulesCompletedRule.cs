@@ -12,7 +12,7 @@ namespace Cyravex.SelectionTool.Business.Rules.WlanDistanceCalculator.Auto
     {
         public AllAutoRulesCompletedRule()
         {
-            RuleType = InformationTypes.Auto;
+            RuleType = RuleTypes.Auto;
         }
 
         public override void Then()

@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Business.Rules.WlanDistanceCalculator.Auto
     {
         public RemoveOldWlanDistanceCalculationAutoRule()
         {
-            RuleType = InformationTypes.Auto;
+            RuleType = RuleTypes.Auto;
         }
 
         /// <summary>

@@ -431,7 +431,7 @@ internal class TstEcadCompatibleArticlesFeatureCatalogFilter : CatalogFeatureFil
         // id, so an article with several allowed ids is listed once, under whichever id the
         // service returns first.
         var groups = AllowedMlfbs.Except(ForbiddenMlfbs)
-            .GroupBy(mlfb => productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.All).FirstOrDefault(deviceType => AllowedIds.Contains(deviceType)));
+            .GroupBy(mlfb => productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.None).FirstOrDefault(deviceType => AllowedIds.Contains(deviceType)));
 
         StringBuilder csvString = new StringBuilder();
 

@@ -409,7 +409,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto.Helper
         {
             return _productService.GetArticleGroupMembers(
                                                           "ET200_SP",
-                                                          EditionsFilterMode.Default,
+                                                          EditionsFilterMode.None,
                                                           "TwoSlotBaseUnit" );
         }
 

@@ -1,6 +1,6 @@
+using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
 using Cyravex.Graph;
-using Cyravex.Transaction.RecordingStrategies;
 using Cyravex.Business.SelectionTool.Model;
 using System.Collections.Specialized;
 using Cyravex.Business.SelectionTool.Facts;

@@ -1,5 +1,4 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.FamiliyFile;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.PropertyGrid;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -59,17 +59,17 @@ public class SetDeviceEquipmentIdentifierAutoRule : BaseRule
     {
         // Modules are concatenated before racks, and that order sets which default is preferred.
         var articles = device.GetArticlesAll<Module>(solutionGraph)
-            .Concat(device.GetArticlesAll<Rack>(solutionGraph))
+            .Concat<Article>(device.GetArticlesAll<Rack>(solutionGraph))
             .ToList();
-        var unitEquipmentIdentifier = device.GetEquipmentIdentifier(EquipmentTypeEnum.EquipmentUnit);
-        var equipmentIdentifier = device.GetEquipmentIdentifier(EquipmentTypeEnum.EquipmentLocation);
+        var unitEquipmentIdentifier = device.GetEquipmentIdentifier(EquipmentTypeEnum.Unit);
+        var equipmentIdentifier = device.GetEquipmentIdentifier(EquipmentTypeEnum.Location);
 
         // Only an empty or explicit "None" unit is replaced; a unit the user has set is kept.
         if (string.IsNullOrWhiteSpace(unitEquipmentIdentifier)
             || unitEquipmentIdentifier.Equals("EquipmentUnit.None"))
         {
-            device.SetEquipmentIdentifier(EquipmentTypeEnum.EquipmentUnit,
-                GetDefaultDeviceEquipmentIdentifier(articles, EquipmentTypeEnum.EquipmentUnit));
+            device.SetEquipmentIdentifier(EquipmentTypeEnum.Unit,
+                GetDefaultDeviceEquipmentIdentifier(articles, EquipmentTypeEnum.Unit));
         }
 
         // The location is checked separately, so one part can be filled while the other keeps its
@@ -77,8 +77,8 @@ public class SetDeviceEquipmentIdentifierAutoRule : BaseRule
         if (string.IsNullOrWhiteSpace(equipmentIdentifier)
             || equipmentIdentifier.Equals("EquipmentLocation.None"))
         {
-            device.SetEquipmentIdentifier(EquipmentTypeEnum.EquipmentLocation,
-                GetDefaultDeviceEquipmentIdentifier(articles, EquipmentTypeEnum.EquipmentLocation));
+            device.SetEquipmentIdentifier(EquipmentTypeEnum.Location,
+                GetDefaultDeviceEquipmentIdentifier(articles, EquipmentTypeEnum.Location));
         }
     }
 

@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.Temporary;
 using Cyravex.Rule.Fact;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Enums;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Services;
-using Cyravex.SelectionTool.Business.Services.Helper;
 
 namespace Cyravex.SelectionTool.Business.Rules.Networks.AsInterface.Auto
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Model.Enums;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.SelectionTool.Business.Rules.Base;
 

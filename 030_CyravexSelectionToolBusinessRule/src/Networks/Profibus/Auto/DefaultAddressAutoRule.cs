@@ -4,7 +4,6 @@ using Cyravex.Graph;
 using Fact = Cyravex.Rule.Fact;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Shared.Util;
 using Microsoft.Practices.Unity;
 
 namespace Cyravex.SelectionTool.Business.Rules.Networks.Profibus.Auto

@@ -1,11 +1,9 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.ProductTypes;
 using Cyravex.Graph;
 using Fact = Cyravex.Rule.Fact;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Shared.Util;
 using Microsoft.Practices.Unity;
 
 namespace Cyravex.SelectionTool.Business.Rules.Networks.Profibus.Auto

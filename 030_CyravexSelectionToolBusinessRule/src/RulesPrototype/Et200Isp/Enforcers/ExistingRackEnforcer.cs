@@ -1,9 +1,9 @@
-using Cyravex.Business.ParametricSearchEngine.Interfaces;
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Isp;
 using Model = Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Isp.Enforcers;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
-using Cyravex.Business.SelectionTool.RulesPrototype;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Isp;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;

@@ -3,10 +3,10 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
-using Cyravex.Business.SelectionTool.RulesPrototype;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Isp;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;
+using Slot = Cyravex.Business.SelectionTool.Model.Slot;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Isp.Enforcers;
 

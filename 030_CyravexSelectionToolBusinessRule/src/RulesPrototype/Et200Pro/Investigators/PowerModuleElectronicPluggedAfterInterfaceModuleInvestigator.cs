@@ -30,7 +30,7 @@ internal class PowerModuleElectronicPluggedAfterInterfaceModuleInvestigator : II
                 .Where(powerModuleElectronicIsPluggedInRackResult => IsSameDevice(powerModuleElectronicIsPluggedInRackResult, interfaceModuleResult))
                 .Any(pm => IsPmeRightNeighborOf(interfaceModuleResult.InterfaceModule, pm.PowerModuleElectronic)))
             {
-                yield return new Message(Id, TextId, interfaceModuleResult.AssociatedObject);
+                yield return new Message(Id, TextId, interfaceModuleResult.AssociatedObject, MessageType.Error);
             }
         }
     }

@@ -19,7 +19,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp.CatalogFil
         {
             if (results.Of<AddressSpaceInputExceededResult>().Any())
             {
-                yield return new CatalogItemMessage(CatalogItemMode.Disable, TextId);
+                yield return new CatalogItemMessage(CatalogItemMode.Disabled, TextId);
             }
         }
     }

@@ -76,7 +76,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp.Enforcers
             // The container is created when the graph has none, so the first accessory can still
             // be added.
             var articleContainer = GetOrCreateArticleContainer(graph);
-            ArticleContainerHelper.AddArticles(graph, articleContainer, new[] { article }, updateLastUpdateStamp: true);
+            ArticleContainerHelper.AddArticles(graph, articleContainer, new[] { article });
         }
         
         private static void RemoveArticle(string mlfb, ISolutionGraph graph)

@@ -29,7 +29,7 @@ internal sealed class ProfinetOnlyCommunicationModuleInvestigator : IInvestigato
             .Select(res =>
                 new Message(Id, TextId,
                     res.AssociatedObject,
-                    MessageType.Warning, parameters: [res.AssociatedObject.Identifiable.Name, new Cyravex.Business.ValueObjects.TextId(res.ModuleMlfb, TextTypes.Article)]));
+                    MessageType.Warning, involvedObjects: [res.AssociatedObject.Identifiable.Name, new Cyravex.Business.ValueObjects.TextId(res.ModuleMlfb, TextTypes.Article)]));
 
     }
 

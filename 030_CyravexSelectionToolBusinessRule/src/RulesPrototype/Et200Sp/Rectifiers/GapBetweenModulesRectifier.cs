@@ -26,7 +26,7 @@ internal class GapBetweenModulesRectifier : IRectifier
     {
         // First() throws if the message holds no Slot; only the first slot is used when several
         // are involved.
-        var slot = message.InvolvedObjects.OfType<Slot>().First();
+        var slot = message.InvolvedObjects.OfType<ISlot>().First();
         var gapHelper = new NoGapBetweenModulesHelper();
         // The helper's result is passed back unchanged as whether the correction succeeded.
         return gapHelper.CloseGap(slot.SolutionSlot, graph, _productService);

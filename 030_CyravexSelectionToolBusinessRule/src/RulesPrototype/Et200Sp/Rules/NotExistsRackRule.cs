@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.RulePrototype;
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.DtObjectExtension;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp.Rules;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;

@@ -92,7 +92,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa.Enforcer
         {
             // Reordering from this slot onward moves its current modules right, leaving the slot
             // itself empty.
-            device.ReorderSlots(startingAt: inSlot);
+            device.ReorderSlots(startSlot: inSlot);
         }
 
         /// <summary>

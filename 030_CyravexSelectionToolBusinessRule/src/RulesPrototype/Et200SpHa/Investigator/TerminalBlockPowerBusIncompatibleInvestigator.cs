@@ -1,6 +1,6 @@
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa.Investigator;
 
-using Cyravex.Business.SelectionTool.Model.DeviceProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.DeviceProperties.Values;
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Results.Specific;

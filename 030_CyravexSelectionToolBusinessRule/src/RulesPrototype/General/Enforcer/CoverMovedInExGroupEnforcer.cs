@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
-using Cyravex.Business.SelectionTool.RulePrototype.Results.Enforcement;
 using Cyravex.Business.SelectionTool.Model;
 using System.Linq;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;

@@ -41,7 +41,7 @@ internal sealed class GeneralDevice(Device device, IRuleEngineServiceWrapper rul
     /// </summary>
     public IEnumerable<IRack> Racks => SolutionGraph.GetRacks(_device).Select(ToRack).ToList();
 
-    public IEnumerable<IModule> Modules => _device.GetArticlesAll<Module>(SolutionGraph).Select(ToModule);
+    public IEnumerable<IModule> Modules => _device.GetArticlesAll<Cyravex.Business.SelectionTool.Model.Module>(SolutionGraph).Select(ToModule);
 
-    public IEnumerable<IPluggedModule> PluggedModules => _device.GetArticlesPluggedInRacks<Module>(SolutionGraph).Select(ToPluggedModule);
+    public IEnumerable<IPluggedModule> PluggedModules => _device.GetArticlesPluggedInRacks<Cyravex.Business.SelectionTool.Model.Module>(SolutionGraph).Select(ToPluggedModule);
 }

@@ -4,7 +4,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice
 
 public interface ISlot
 {
-    Slot SolutionSlot { get; }
+    Cyravex.Business.SelectionTool.Model.Slot SolutionSlot { get; }
 
     /// <summary>
     ///     The 1-indexed slot position in the corresponding rack.

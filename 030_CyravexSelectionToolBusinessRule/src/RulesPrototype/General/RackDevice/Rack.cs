@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.Helper;
-using Cyravex.SelectionTool.Core;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice
 {

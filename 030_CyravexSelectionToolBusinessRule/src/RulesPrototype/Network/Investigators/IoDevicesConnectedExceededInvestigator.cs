@@ -10,7 +10,7 @@ internal class IoDevicesConnectedExceededInvestigator : IInvestigator
     /// <summary>
     /// Non-null, which the null-forgiving use in ToMessage relies on.
     /// </summary>
-    public string? OldRuleId => Business.Rules.Networks.Ethernet.MaxIoDeviceCountExceededRule.RuleId;
+    public string? OldRuleId => typeof(Business.Rules.Networks.Ethernet.MaxIoDeviceCountExceededRule).FullName;
 
     public IEnumerable<IMessage> Investigate(IReadOnlyResultList results)
     {

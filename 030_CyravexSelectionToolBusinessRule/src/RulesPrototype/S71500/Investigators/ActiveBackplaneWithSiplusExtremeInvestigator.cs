@@ -1,4 +1,5 @@
 using Cyravex.Business.SelectionTool.RulePrototype;
+using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.S71500.Investigators
@@ -23,8 +24,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.S71500.Investigato
             return activeBackplaneBuses
                 .Where(HasSiplusExtreme(siplusExtremeResults))
                 .Where(HasInvalidActiveBackplaneBusSlots())
-                .Select(result => new Message(Id, TextId, result.AssociatedObject, MessageType.SpecialHint, OldRuleId,
-                    isTranslatable: true));
+                .Select(result => new Message(Id, TextId, result.AssociatedObject, MessageType.SpecialHint, OldRuleId));
         }
 
         public string? OldRuleId { get; } = null;

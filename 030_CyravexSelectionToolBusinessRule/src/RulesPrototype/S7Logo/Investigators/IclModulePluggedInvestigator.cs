@@ -1,4 +1,5 @@
 using Cyravex.Business.SelectionTool.RulePrototype;
+using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.S7Logo.Investigators
@@ -18,7 +19,6 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.S7Logo.Investigato
         /// </summary>
         public IEnumerable<IMessage> Investigate(IReadOnlyResultList results) =>
             results.In<IS7LogoDevice>().Of<IclModulePluggedResult>()
-                .Select(result => new Message(Id, Id, result.AssociatedObject, MessageType.Info, null,
-                    isTranslatable: true));
+                .Select(result => new Message(Id, Id, result.AssociatedObject, MessageType.Info, OldRuleId));
     }
 }

@@ -5,6 +5,8 @@ using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results.Specific;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
+using Accessory = Cyravex.Business.SelectionTool.Model.Accessory;
 
 namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.SiplusRic.Enforcers;
 

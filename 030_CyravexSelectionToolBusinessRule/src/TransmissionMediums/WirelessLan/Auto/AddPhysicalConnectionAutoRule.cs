@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Business.Rules.TransmissionMediums.WirelessLan.A
     {
         public AddPhysicalConnectionAutoRule()
         {
-            RuleType = InformationTypes.Auto;
+            RuleType = RuleTypes.Auto;
         }
 
         public override void Then()

@@ -11,7 +11,7 @@ namespace Cyravex.SelectionTool.Business.Rules.TransmissionMediums.WirelessLan.A
     {
         public AllAutoRulesCompletedRule()
         {
-            RuleType = InformationTypes.Auto;
+            RuleType = RuleTypes.Auto;
         }
 
         public override void Then()
