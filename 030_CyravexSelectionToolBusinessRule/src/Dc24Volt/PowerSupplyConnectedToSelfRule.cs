@@ -67,7 +67,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt
                 return false;
             }
 
-            return IterateDevices(d => DeviceTypes.PowerSupplies.All.Contains(d.DeviceTypeId));
+            return IterateDevices(d => DeviceTypes.PowerSupplies.GetAll().Contains(d.DeviceTypeId));
         }
     }
 }

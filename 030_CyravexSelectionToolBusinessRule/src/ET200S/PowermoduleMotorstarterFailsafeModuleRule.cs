@@ -4,6 +4,7 @@ using System.Linq;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific;
+using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.ET200S.Facts;
 
 namespace Cyravex.SelectionTool.Business.Rules.ET200S

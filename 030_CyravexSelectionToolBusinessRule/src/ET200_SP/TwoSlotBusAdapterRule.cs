@@ -38,7 +38,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
                 // The Profinet interface with the highest position in the article is the one
                 // checked.
                 var last =
-                    accessory?.GetNetworkInterfaces(deviceGraph).Where(p => p.NetworkType == ProductNetworkTypes.Profinet)
+                    accessory?.GetNetworkInterfaces(deviceGraph).Where(p => p.NetworkType == NetworkTypes.Profinet)
                         .OrderBy(q => q.PositionInArticle).LastOrDefault();
 
 
@@ -80,7 +80,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
 
         private bool IsRelevant(Module module)
         {
-            return ProductService.GetArticlePropertyValue(module.Mlfb, PropertyNames.TwoSlotBusAdapter).IsTruthy();
+            return ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.Keys.TwoSlotBusAdapter).IsTruthy();
         }
 
         public override bool When()

@@ -1,7 +1,4 @@
 using Cyravex.Rule;
-using Cyravex.Shared.Helpers;
-using Cyravex.SelectionTool.Model.Constants;
-using Cyravex.SelectionTool.Model.Constants.ArticleProperties;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific.IndustrialControls;
 

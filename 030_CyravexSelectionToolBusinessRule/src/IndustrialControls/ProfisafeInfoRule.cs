@@ -3,8 +3,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Model.Constants;
-using Cyravex.SelectionTool.Model.Constants.Articlegroups;
 
 namespace Cyravex.SelectionTool.Business.Rules.IndustrialControls;
 

@@ -1,8 +1,5 @@
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Model.Constants;
-using Cyravex.SelectionTool.Model.Constants.Articlegroups;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Constants;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IndustrialControls;

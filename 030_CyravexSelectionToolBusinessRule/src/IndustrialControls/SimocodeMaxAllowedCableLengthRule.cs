@@ -1,7 +1,5 @@
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Model.Constants;
-using Cyravex.SelectionTool.Model.Constants.Articlegroups;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Shared.Units;

@@ -1,6 +1,4 @@
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Model.Constants;
-using Cyravex.SelectionTool.Model.Constants.Articlegroups;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

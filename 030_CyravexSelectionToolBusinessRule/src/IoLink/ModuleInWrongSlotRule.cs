@@ -1,4 +1,3 @@
-using Cyravex.Business.ArticleAdministration;
 using Cyravex.Business.Model;
 using Cyravex.Shared.Units;
 using Cyravex.Rule;

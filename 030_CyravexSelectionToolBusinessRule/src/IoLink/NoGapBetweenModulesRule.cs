@@ -1,4 +1,3 @@
-using Cyravex.Business.ArticleAdministration;
 using Cyravex.Shared.Units;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;

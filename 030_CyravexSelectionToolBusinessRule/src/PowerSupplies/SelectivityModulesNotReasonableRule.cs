@@ -54,7 +54,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies
             // Marked done before devices are iterated, so the warning pass is recorded even when
             // no device matches.
             MarkAsDone<SelectivityModulesNotReasonableRule>();
-            return IterateDevices(d => DeviceTypes.PowerSupplies.All.Contains(d.DeviceTypeId));
+            return IterateDevices(d => DeviceTypes.PowerSupplies.GetAll().Contains(d.DeviceTypeId));
         }
     }
 }

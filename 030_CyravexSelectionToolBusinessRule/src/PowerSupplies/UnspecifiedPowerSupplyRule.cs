@@ -51,7 +51,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies
         {
             if (base.When())
             {
-                IterateDevices(device => DeviceTypes.PowerSupplies.All.Contains(device.DeviceTypeId));
+                IterateDevices(device => DeviceTypes.PowerSupplies.GetAll().Contains(device.DeviceTypeId));
             }
 
             // Returns true even when the base check fails, unlike rules that return the result of

@@ -6,7 +6,6 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600
     using Cyravex.Business.Rules;
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Business.SelectionTool.Model.Extensions;
-    using Cyravex.Business.SelectionTool.Solver;
     using Cyravex.Rule.Fact;
     using Cyravex.SelectionTool.Business.Rules.Base;
     using Cyravex.SelectionTool.Business.Rules.SitopPsu8600.Auto;

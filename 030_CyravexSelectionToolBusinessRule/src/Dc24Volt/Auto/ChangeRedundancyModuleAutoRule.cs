@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Common.ObjectModel;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation.PowerSupplies;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Business.Rules.Base;
 namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto

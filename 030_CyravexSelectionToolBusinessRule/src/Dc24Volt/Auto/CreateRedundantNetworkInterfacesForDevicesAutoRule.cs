@@ -6,14 +6,9 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Resources;
-using Cyravex.Business.SelectionTool.Properties;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Common.Diagnostic;
-using Cyravex.Common.ObjectModel;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation.Dc24Volt;
-using Cyravex.SelectionTool.Business.Filters.Dc24Volt;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto;
 namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto

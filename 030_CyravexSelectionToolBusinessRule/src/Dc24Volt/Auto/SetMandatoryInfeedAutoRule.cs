@@ -1,11 +1,10 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
-using Cyravex.Common.ObjectModel;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto

@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.ModelService;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.Dc24Volt;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -1,6 +1,7 @@
 using Cyravex;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Shared.Units;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Specific;

@@ -93,7 +93,7 @@ public class MustChangedRackLengthAutoRule : BaseDeviceAutoRule
                         // that width replaces the current one; if none matches, the rack is left
                         // as it is.
                         var valueWithUnit = ValueWithUnit.Create(rackLengthValue, Unit.MilliMeter);
-                        var mlfb = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.SelectedOrDeselectedOnly, new Dictionary<string, ValueWithUnit> { { "Width", valueWithUnit } }).FirstOrDefault();
+                        var mlfb = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.Use, new Dictionary<string, ValueWithUnit> { { "Width", valueWithUnit } }).FirstOrDefault();
                         if (!string.IsNullOrEmpty(mlfb) && mlfb != rack.Mlfb)
                         {
                             rack.Mlfb = mlfb;

@@ -1,10 +1,5 @@
 using Cyravex.Rule;
-using Cyravex.SelectionTool.Model.Constants;
-using Cyravex.Shared.Helpers;
-using Cyravex.SelectionTool.Model.Constants.ArticleProperties;
-using Cyravex.SelectionTool.Model.Constants.Articlegroups;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Constants;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 
 

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule;
 using Cyravex.Rule.Fact;
-using Cyravex.Rule.ValueObject;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Specific;
 

@@ -1,3 +1,4 @@
+using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;

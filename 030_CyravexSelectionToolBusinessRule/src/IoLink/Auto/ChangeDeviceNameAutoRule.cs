@@ -1,5 +1,3 @@
-using Cyravex.Business.ArticleAdministration;
-using Cyravex.Shared.Translation;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -1,4 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System.Linq;

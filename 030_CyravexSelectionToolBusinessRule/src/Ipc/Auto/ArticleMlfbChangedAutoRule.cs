@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using Cyravex.Business.Helpers;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Graph.Base;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 

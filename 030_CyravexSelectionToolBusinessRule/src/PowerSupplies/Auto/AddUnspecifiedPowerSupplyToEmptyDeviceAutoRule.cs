@@ -50,7 +50,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
         {
             if (base.When())
             {
-                IterateDevices(device => DeviceTypes.PowerSupplies.All.Contains(device.DeviceTypeId));
+                IterateDevices(device => DeviceTypes.PowerSupplies.GetAll().Contains(device.DeviceTypeId));
             }
 
             return true;

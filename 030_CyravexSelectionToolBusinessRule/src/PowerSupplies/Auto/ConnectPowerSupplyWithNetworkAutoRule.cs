@@ -56,8 +56,8 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
             // Also covers articles whose specification is missing, through
             // OnlyWhenSpecificationIsMissing.
             return ProductService.GetDeviceTypeIdsForArticle(accessory.Mlfb,
-                    Cyravex.Business.EditionsFilterMode.OnlyWhenSpecificationIsMissing)
-                .Intersect(DeviceTypes.PowerSupplies.All)
+                    Cyravex.Business.EditionsFilterMode.None)
+                .Intersect(DeviceTypes.PowerSupplies.GetAll())
                 .Any();
         }
 
@@ -117,7 +117,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
 
             if (base.When())
             {
-                IterateDevices(d => DeviceTypes.PowerSupplies.All.Contains(d.DeviceTypeId));
+                IterateDevices(d => DeviceTypes.PowerSupplies.GetAll().Contains(d.DeviceTypeId));
             }
 
             return true;

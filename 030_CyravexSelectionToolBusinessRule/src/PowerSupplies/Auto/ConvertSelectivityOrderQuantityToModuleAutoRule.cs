@@ -133,7 +133,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
             // and plain PowerSupply are excluded.
             return IterateDevices(d =>
                 "SitopPsu8600" != d.ProductType && "PowerSupply" != d.ProductType &&
-                DeviceTypes.PowerSupplies.All.Contains(d.ProductType));
+                DeviceTypes.PowerSupplies.GetAll().Contains(d.ProductType));
         }
     }
 }

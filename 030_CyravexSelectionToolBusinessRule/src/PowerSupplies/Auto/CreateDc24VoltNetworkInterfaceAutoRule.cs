@@ -86,7 +86,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
             }
 
             IterateDevices(device =>
-                DeviceTypes.PowerSupplies.All.Except("SitopSystem".Yield()).Contains(device.DeviceTypeId));
+                DeviceTypes.PowerSupplies.GetAll().Except("SitopSystem".Yield()).Contains(device.DeviceTypeId));
             return true;
         }
     }

@@ -15,7 +15,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
         {
             // Matches articles mapped to the PowerSupply device type when their specification is
             // missing.
-            return ProductService.GetDeviceTypeIdsForArticle(accessory.Mlfb, Cyravex.Business.EditionsFilterMode.OnlyWhenSpecificationIsMissing).Contains("PowerSupply");
+            return ProductService.GetDeviceTypeIdsForArticle(accessory.Mlfb, Cyravex.Business.EditionsFilterMode.None).Contains("PowerSupply");
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -1,4 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System.Linq;
@@ -24,7 +25,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
             {
                 // The rule fires only if at least one device belongs to the power supply types.
                 return IterateDevices(
-                    d => DeviceTypes.PowerSupplies.All.Contains(d.DeviceTypeId));
+                    d => DeviceTypes.PowerSupplies.GetAll().Contains(d.DeviceTypeId));
             }
 
             return false;
@@ -43,7 +44,7 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
             {
                 if (whenResult is ISolutionGraph deviceGraph)
                 {
-                    var device = deviceGraph.GetRootNodesOfType<Model.Device>().FirstOrDefault();
+                    var device = deviceGraph.GetRootNodesOfType<Device>().FirstOrDefault();
 
                     // A selected graph without a root Device is an inconsistent model, so the rule
                     // stops with an exception.

@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule.Fact;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
-using Cyravex.SelectionTool.Services;
 using Cyravex.Shared.Units;
 using System;
 using System.Collections.Generic;
@@ -116,7 +115,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600.Auto
                                 // The stored length is read as millimetres, e.g. "482.6" becomes
                                 // 482.6 mm, and matched against rack widths in the catalogue.
                                 var explicitRackSize = ValueWithUnit.Create(actRackLength, Unit.MilliMeter, null);
-                                var explicitRackExists = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.Real, new Dictionary<string, ValueWithUnit>()
+                                var explicitRackExists = ProductService.GetArticlesByProperties(deviceType.Name, "Rack", EditionsFilterMode.Use, new Dictionary<string, ValueWithUnit>()
                                 {
                                     { PropNames.Width, explicitRackSize },
                                 }).FirstOrDefault();

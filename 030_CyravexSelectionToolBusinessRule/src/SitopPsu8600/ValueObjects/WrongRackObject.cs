@@ -1,6 +1,5 @@
 using Cyravex.Annotations;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Solver;
 
 
 namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600.ValueObjects
