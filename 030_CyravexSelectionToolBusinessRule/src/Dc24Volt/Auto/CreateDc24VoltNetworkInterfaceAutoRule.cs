@@ -20,17 +20,17 @@ namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto
         {
             get
             {
-                foreach (var deviceType in OtherDevices.All)
+                foreach (var deviceType in DeviceTypes.OtherDevices.All)
                 {
                     yield return deviceType;
                 }
 
-                foreach (var deviceType in Panel.All)
+                foreach (var deviceType in DeviceTypes.Panel.GetAllPanels())
                 {
                     yield return deviceType;
                 }
 
-                foreach (var deviceType in Ipc.All)
+                foreach (var deviceType in DeviceTypes.Ipc.GetAll())
                 {
                     yield return deviceType;
                 }

@@ -78,7 +78,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto
                 return false;
             }
 
-            var deviceTypes = PowerSupplies.All;
+            var deviceTypes = DeviceTypes.PowerSupplies.GetAll();
 
             if (base.When())
             {

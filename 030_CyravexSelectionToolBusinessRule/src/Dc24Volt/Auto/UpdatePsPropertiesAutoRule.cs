@@ -199,8 +199,8 @@ namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto
         {
             // The current device type is kept only if some candidate with the selected input
             // voltage type can still deliver _requiredLoadCurrent.
-            bool update = AllConcretePowerSupplyDatas
-                .GetSufficientPowerSuppliesWithInputVoltageType(_requiredLoadCurrent, _selectedInputVoltageType)
+            bool update = Dc24VoltUpdatePsPropertiesHelper
+                .GetSufficientPowerSuppliesWithInputVoltageType(AllConcretePowerSupplyDatas, _requiredLoadCurrent, _selectedInputVoltageType)
                 .Select(powerSupplyData => powerSupplyData.DeviceType)
                 .Distinct()
                 .Contains(_selectedDeviceType);
@@ -269,19 +269,19 @@ namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto
                                                             AllConcretePowerSupplyDatas,
                                                             _requiredLoadCurrent,
                                                             "InputTension.OnePhaseAC",
-                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.OnePhase);
+                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.OnePhaseAc);
 
             Dc24VoltUpdatePsPropertiesHelper.AddVoltageType(inputVoltageTypeList,
                                                             AllConcretePowerSupplyDatas,
                                                             _requiredLoadCurrent,
                                                             "InputTension.ThreePhaseAC",
-                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.ThreePhase);
+                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.ThreePhaseAc);
 
             Dc24VoltUpdatePsPropertiesHelper.AddVoltageType(inputVoltageTypeList,
                                                             AllConcretePowerSupplyDatas,
                                                             _requiredLoadCurrent,
                                                             "InputTension.OneAndTwoPhaseAC",
-                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.OneAndTwoPhase);
+                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.OneTwoPhaseAc);
         
             Dc24VoltUpdatePsPropertiesHelper.AddVoltageType(inputVoltageTypeList,
                                                             AllConcretePowerSupplyDatas,
@@ -293,7 +293,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Dc24Volt.Auto
                                                             AllConcretePowerSupplyDatas,
                                                             _requiredLoadCurrent,
                                                             "InputTension.DC",
-                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.ThreePhaseDc);
+                                                            powerSupplyData => powerSupplyData.InputVoltageType == InputVoltageType.Dc);
 
             // A null selection is not in the list, but the next check keeps it from being reported
             // as a change.

@@ -49,7 +49,7 @@ internal class PowerModuleMotorStarterBaseUnitHelper : FailsafeMotorStarterBaseU
     private Slot? GetMotorStarterPredecessorSlotForCorrection(ISolutionGraph deviceGraph,
         LoadGroupAccessory motorStarterLoadGroup)
     {
-        Article? motorStarter = _productService.GetArticlesByArticleGroup(motorStarterLoadGroup.Modules, "MotorStarter")
+        Article? motorStarter = SolutionProductHelper.GetArticlesByArticleGroup(_productService, motorStarterLoadGroup.Modules, "MotorStarter")
             .FirstOrDefault();
         if (null == motorStarter)
         {

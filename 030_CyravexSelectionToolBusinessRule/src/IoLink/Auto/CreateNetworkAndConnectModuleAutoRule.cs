@@ -108,7 +108,7 @@ namespace Cyravex.SelectionTool.Business.Rules.IoLink.Auto
 
         private string CreateIoLinkUniqueName(IEnumerable<string> existingNames)
         {
-            return NameHelper.CreateUniqueName(TextProvider.GetText("IoLink"), UniqueFormat, existingNames);
+            return NameHelper.CreateUniqueName(TextProvider.GetText("IoLink"), UniqueFormat, existingNames, true);
         }
 
         public override void Then()

@@ -678,7 +678,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
         /// <param name="powerSupply">The power supply.</param>
         /// <param name="networks">The networks.</param>
         /// <returns></returns>
-        public static bool? IsPowerSupplySufficient(IDc24VoltCalculationService calculationService, ISolutionGraph solutionGraph, Device powerSupply, params Network.Network[] networks)
+        public static bool IsPowerSupplySufficient(IDc24VoltCalculationService calculationService, ISolutionGraph solutionGraph, Device powerSupply, params Network.Network[] networks)
         {
             // Concurrency and reserve are applied inside GetAdjustedCurrentConsumption, so they
             // must not be applied here again.
