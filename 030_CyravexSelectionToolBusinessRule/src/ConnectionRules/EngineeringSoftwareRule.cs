@@ -42,7 +42,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ConnectionRules
                 // Get articles of the device
                 var articles = SolutionGraph.GetArticles(device);
                 // All EngineeringSofwareArticles
-                var engineeringSoftwareArticleMlfbs = ProductService.GetArticleGroupMembers(string.Empty, Cyravex.Business.EditionsFilterMode.PsrmDisplayed, "EnergySuiteArticles").ToList();
+                var engineeringSoftwareArticleMlfbs = ProductService.GetArticleGroupMembers(string.Empty, Cyravex.Business.EditionsFilterMode.Use, "EnergySuiteArticles").ToList();
                 // All IntersectingArticles
                 var intersection = articles.Where(article => engineeringSoftwareArticleMlfbs.Contains(article.Mlfb));
                 var engineeringSoftwareConnections = ConnectionHelper

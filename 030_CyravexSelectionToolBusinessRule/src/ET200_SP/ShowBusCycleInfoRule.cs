@@ -1,3 +1,4 @@
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -30,7 +31,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
         private bool DeviceContainsPluggedCpuOrOpenController(Device device, ISolutionGraph deviceGraph)
         {
             return device.GetArticlesPluggedInRacks<Module>(deviceGraph).Any(
-                pluggedModule => ProductService.IsMemberOfArticleGroup(pluggedModule.Mlfb, ArticleGroupNames.Cpu) ||
+                pluggedModule => ProductService.IsMemberOfArticleGroup(pluggedModule.Mlfb, ArticleGroupNames.CPU) ||
                                  ProductService.IsMemberOfArticleGroup(pluggedModule.Mlfb, ArticleGroupNames.OpenController));
         }
 

@@ -1,3 +1,5 @@
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
+using PropertyNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Keys;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;

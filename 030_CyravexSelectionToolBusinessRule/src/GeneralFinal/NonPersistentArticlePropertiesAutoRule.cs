@@ -57,12 +57,12 @@ public class NonPersistentArticlePropertiesAutoRule : BaseDeviceAutoRule
                 article.RemoveProperty(ArticleProperties.Keys.Maker);
                 if (maker == ArticleProperties.Values.Maker.Siemens)
                 {
-                    nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.FOREIGN_PRODUCT);
+                    nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleProperties.Values.ArticleGroup.ForeignProduct);
                 }
                 else
                 {
                     nonPersistentProductService.SetArticleCustomMaker(article.Mlfb, maker);
-                    nonPersistentProductService.SetAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.FOREIGN_PRODUCT);
+                    nonPersistentProductService.SetAsMemberOfArticleGroup(article.Mlfb, ArticleProperties.Values.ArticleGroup.ForeignProduct);
                 }
             }
             
@@ -71,11 +71,11 @@ public class NonPersistentArticlePropertiesAutoRule : BaseDeviceAutoRule
             // type.
             if (ProductService.IdIsArticle(article.Mlfb)) // 1P mlfb is Customarticle
             {
-                nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.IGNORED_IN_MLFB_CONVERTER);
+                nonPersistentProductService.RemoveAsMemberOfArticleGroup(article.Mlfb, ArticleProperties.Values.ArticleGroup.IgnoredInMlfbConverter);
             }
             else if (isConfigurableIpcDeviceType == false)
             {
-                nonPersistentProductService.SetAsMemberOfArticleGroup(article.Mlfb, ArticleGroup.IGNORED_IN_MLFB_CONVERTER);
+                nonPersistentProductService.SetAsMemberOfArticleGroup(article.Mlfb, ArticleProperties.Values.ArticleGroup.IgnoredInMlfbConverter);
             }           
         }
     }

@@ -53,12 +53,12 @@ public class SoftwareConnectionsAutoRule : BaseRule
 
         // Each end is repaired by its own mode; AllowAll or having no other connections of the
         // type leaves that end alone.
-        if (softwareConnectionMode != SoftwareConnectionMode.AllowAll && softwareConnections.Any())
+        if (softwareConnectionMode != SoftwareConnectionMode.Multiple && softwareConnections.Any())
         {
             RepairConnections(connection, softwareDevice, softwareConnectionMode, softwareConnections);
         }
 
-        if (otherConnectionMode != SoftwareConnectionMode.AllowAll && otherConnections.Any())
+        if (otherConnectionMode != SoftwareConnectionMode.Multiple && otherConnections.Any())
         {
             RepairConnections(connection, otherDevice, otherConnectionMode, otherConnections);
         }
@@ -105,10 +105,10 @@ public class SoftwareConnectionsAutoRule : BaseRule
 
         switch (connectionMode)
         {
-            case SoftwareConnectionMode.AllowNone:
+            case SoftwareConnectionMode.Single:
                 DeleteOldConnection(allConnections);
                 break;
-            case SoftwareConnectionMode.AllowOneType:
+            case SoftwareConnectionMode.OneForType:
                 {
                     var connectionInfos = allConnections.Select(CreateConnectionInfo);
                     // Under AllowOneType a peer device type may appear only once; e.g. two
@@ -123,7 +123,7 @@ public class SoftwareConnectionsAutoRule : BaseRule
                     }
                     break;
                 }
-            case SoftwareConnectionMode.AllowAll:
+            case SoftwareConnectionMode.Multiple:
                 return;
             default:
                 throw new ArgumentOutOfRangeException(nameof(connectionMode));
@@ -146,7 +146,7 @@ public class SoftwareConnectionsAutoRule : BaseRule
         // removed before deleting.
         ConnectionHelper.Remove(SolutionGraph, _connectionsToRemove.Distinct().ToArray());
 
-        this.MarkAsDone();
+        this.MarkAsDone<SoftwareConnectionsAutoRule>();
     }
 
     public override bool When()

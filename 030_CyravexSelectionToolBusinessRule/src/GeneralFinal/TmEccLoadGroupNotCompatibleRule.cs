@@ -111,7 +111,7 @@ public class TmEccLoadGroupNotCompatibleRule : BaseDeviceRule
     {
         // Only the first sub-article is inspected; without one, the article counts as neither B1
         // nor B0.
-        var baseunit = article?.GetSubArticles(SolutionGraph).FirstOrDefault();
+        var baseunit = article?.GetSubArticles<Article>(SolutionGraph).FirstOrDefault();
         if (null == baseunit)
         {
             return false;
@@ -121,7 +121,7 @@ public class TmEccLoadGroupNotCompatibleRule : BaseDeviceRule
 
     private bool IsBuTypeB0(Article article)
     {
-        var baseunit = article?.GetSubArticles(SolutionGraph).FirstOrDefault();
+        var baseunit = article?.GetSubArticles<Article>(SolutionGraph).FirstOrDefault();
         if (null == baseunit)
         {
             return false;

@@ -1,3 +1,4 @@
+using Products = Cyravex.Business.SelectionTool.Model.DeviceTypes.IndustrialControls;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific.IndustrialControls;
@@ -49,7 +50,7 @@ public class NoDmLeftFromFailsafeDmRule : IndustrialControlsBaseDeviceRule
     
     private bool IsFailsafe(Article article)
     {
-        return ProductService.GetArticlePropertyValue(article.Mlfb, ArticleProperties.IsFailsafe).AsBool();
+        return ProductService.GetArticlePropertyValue(article.Mlfb, ArticleProperties.Keys.IsFailsafe).AsBool();
     }
 
     private static bool AnyLeftOf(int slotPosition, IEnumerable<Article> modules, ISolutionGraph deviceGraph)

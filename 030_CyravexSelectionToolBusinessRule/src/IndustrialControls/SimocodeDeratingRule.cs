@@ -1,3 +1,4 @@
+using Products = Cyravex.Business.SelectionTool.Model.DeviceTypes.IndustrialControls;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -1,3 +1,5 @@
+using Productgroups = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
+using Products = Cyravex.Business.SelectionTool.Model.DeviceTypes.IndustrialControls;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;

@@ -23,7 +23,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Ipc
             var device = GetDevice(deviceGraph);
 
             // Retract and feedback error if other SWC exists.
-            var connSWC = ConnectionHelper.GetConnections(SolutionGraph, device, recursive: true)
+            var connSWC = ConnectionHelper.GetConnections(SolutionGraph, device)
                 .Where(conn => conn.ConnectionType == "SoftwareControllerIpc");
 
             // One connection is the device's own; a second means another controller already

@@ -1,3 +1,4 @@
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Rule.Fact;
@@ -38,7 +39,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600
             }
 
             var device = GetDevice(deviceGraph);
-            if (null == (IdentifiableKeyValueContainer)device)
+            if (null == (Identifiable)device)
             {
                 return;
             }

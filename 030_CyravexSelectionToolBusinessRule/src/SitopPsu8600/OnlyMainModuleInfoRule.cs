@@ -1,3 +1,4 @@
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System;
 using System.Linq;
 
@@ -43,7 +44,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600
             }
 
             var device = GetDevice(deviceGraph);
-            if (null == (IdentifiableKeyValueContainer)device)
+            if (null == (Identifiable)device)
             {
                 return;
             }
@@ -52,7 +53,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600
             // racks are ignored. A device without any rack raises nothing.
             var unpluggedMaster = device.GetArticlesUnplugged<Rack>(deviceGraph)
                 .FirstOrDefault();
-            if (null == (IdentifiableKeyValueContainer)unpluggedMaster)
+            if (null == (Identifiable)unpluggedMaster)
             {
                 return;
             }

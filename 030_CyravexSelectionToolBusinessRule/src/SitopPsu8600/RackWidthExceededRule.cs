@@ -1,3 +1,4 @@
+using PropNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Keys;
 using Cyravex.Rule.Fact;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;

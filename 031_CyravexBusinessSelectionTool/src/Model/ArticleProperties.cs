@@ -643,6 +643,7 @@ namespace Cyravex.Business.SelectionTool.Model
             public const string DefaultSumCurrent = "DefaultSumCurrent";
             public const string MaxDigitalModuleCount = "MaxDigitalModuleCount";
             public const string MaxSimocodeExtensionModuleCount = "MaxSimocodeExtensionModuleCount";
+            public const string IsFailsafe = "IsFailsafe";
             public const string MaxExtensionModulesCount = "MaxExtensionModulesCount";
             public const string MaxCountPerCpu = "MaxCountPerCpu";
             public const string MaxSumCurrentDefinition = "MaxSumCurrentDefinition";
@@ -1663,6 +1664,7 @@ namespace Cyravex.Business.SelectionTool.Model
                 /// Lademodul
                 /// </summary>
                 public const string TechnologyModuleCharging = "TechnologyModuleCharging";
+                public const string TechnologyModuleFlowTransmitter = "TechnologyModuleFlowTransmitter";
 
                 /// <summary>
                 /// Terminal Block

@@ -670,6 +670,8 @@ namespace Cyravex.Business.SelectionTool.Model
 
         public struct PowerSupplies
         {
+            public static System.Collections.Generic.IEnumerable<string> All => GetAll();
+
             public static System.Collections.Generic.IEnumerable<string> GetAll()
             {
                 yield return SitopCompact;

@@ -7,7 +7,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 
 namespace Cyravex.Business.SelectionTool.Model
 {
-	public class IdentifiableAssociationHelper
+	public static class IdentifiableAssociationHelper
 	{
 		public static void ClearModuleExtensionProperties( ISolutionGraph graph, IdentifiableAssociation association )
 		{
@@ -30,7 +30,7 @@ namespace Cyravex.Business.SelectionTool.Model
 		/// Returns only properties whose key starts with "GraphPath{". A value that is not a scalar
 		/// dictionary becomes null. A null association yields an empty list.
 		/// </summary>
-		public static IEnumerable<KeyValuePair<string, Cyravex.Collections.Generic.IScalarTypeDictionary<string, object>>> GetGraphPathProperties( IdentifiableAssociation association )
+		public static IEnumerable<KeyValuePair<string, Cyravex.Collections.Generic.IScalarTypeDictionary<string, object>>> GetGraphPathProperties( this IdentifiableAssociation association )
 		{
 			var returnPaths = new List<KeyValuePair<string, Cyravex.Collections.Generic.IScalarTypeDictionary<string, object>>>();
             if (association == null)
@@ -74,7 +74,7 @@ namespace Cyravex.Business.SelectionTool.Model
             return (object)edge.Source == (object)businessObject && (object)edge.Target == (object)businessObject;
         }
 
-        public static void SetGraphPathProperties( IdentifiableAssociation association, IEnumerable<KeyValuePair<string, Cyravex.Collections.Generic.IScalarTypeDictionary<string, object>>> graphPathValues )
+        public static void SetGraphPathProperties( this IdentifiableAssociation association, IEnumerable<KeyValuePair<string, Cyravex.Collections.Generic.IScalarTypeDictionary<string, object>>> graphPathValues )
 		{
 			foreach (var graphPathValue in graphPathValues)
 			{

@@ -45,6 +45,10 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <returns></returns>
         string GetTagFor(Article article);
 
+        string GetTagForRack(Rack rack);
+
+        string GetSubLabelTagFor(Module module);
+
         /// <summary>
         /// checks the list of tags for conflicts.
         /// </summary>

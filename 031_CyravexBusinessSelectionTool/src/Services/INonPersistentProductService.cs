@@ -18,6 +18,8 @@ namespace Cyravex.Business.SelectionTool.Services
 
         void SetArticleText(string mlfb, string text);
 
+        void SetArticleCustomMaker(string mlfb, string maker);
+
         void SetAsMemberOfArticleGroup(string mlfb, string articleGroup);
 
         void SetProductAvailabilty(string mlfb, bool available);

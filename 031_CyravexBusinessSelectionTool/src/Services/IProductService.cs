@@ -33,6 +33,12 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <summary>True if the device type is marked deprecated in the product data.</summary>
         bool IsDeviceTypeDeprecated(string deviceType);
 
+        /// <summary>True if the device type belongs to the IPC device family.</summary>
+        bool IsIpcDeviceType(string deviceTypeId);
+
+        /// <summary>True if the device type is an IPC that can be configured (every IPC type but the industrial flat panel).</summary>
+        bool IsConfigurableIpcDeviceType(string deviceTypeId);
+
         /// <summary>
         /// Checks if all relations exist for the given mlfb and relatingdeviceProperty.
         /// </summary>

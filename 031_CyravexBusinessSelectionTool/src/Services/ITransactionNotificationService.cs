@@ -25,5 +25,11 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         /// <returns></returns>
         IEnumerable<Action<IList<IEnumerable<object>>>> GetActions();
+
+        /// <summary>Attach a function whose result can roll the transaction back.</summary>
+        void Attach(object target, Func<IList<IEnumerable<object>>, AbstractTransactionNotificationResult> func);
+
+        /// <summary>Returns all functions to be worked off after a completed transaction.</summary>
+        IEnumerable<Func<IList<IEnumerable<object>>, AbstractTransactionNotificationResult>> GetFunctions();
     }
 }

@@ -37,7 +37,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ConnectionRules.SoftwareControlle
             }
 
             // Every conflict state becomes one tip-type text in a single violation for the device.
-            var textIds = new Cyravex.Business.ValueObjects.TextIdCollection(mlfbInfoConflicts.Select(w => new Cyravex.Business.ValueObjects.TextId(w.TextId, Cyravex.Business.ValueObjects.TextTypes.Tip)));
+            var textIds = new Cyravex.Business.ValueObjects.TextIdCollection(mlfbInfoConflicts.Select(w => new Cyravex.Business.ValueObjects.TextId(w.TextId, Cyravex.Business.ValueObjects.TextTypes.HintText)));
             AddViolation(device, device.Name, textIds);
         }
 

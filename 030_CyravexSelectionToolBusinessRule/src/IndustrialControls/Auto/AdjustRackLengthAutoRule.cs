@@ -1,3 +1,4 @@
+using Products = Cyravex.Business.SelectionTool.Model.DeviceTypes.IndustrialControls;
 using Cyravex.Rule;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -37,8 +38,8 @@ public class AdjustRackLengthAutoRule : PureBaseDeviceRule
     {
         // A plugged module whose maximum extension module count is 7 requests the full slot range.
         // A count of 1 requests the reduced range. When both are present, the full range wins.
-        var maxSet = device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph).Any(module => ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.MaxSimocodeExtensionModuleCount).AsInt().Equals(7));
-        var minSet = device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph).Any(module => ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.MaxSimocodeExtensionModuleCount).AsInt().Equals(1)); 
+        var maxSet = device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph).Any(module => ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.Keys.MaxSimocodeExtensionModuleCount).AsInt().Equals(7));
+        var minSet = device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph).Any(module => ProductService.GetArticlePropertyValue(module.Mlfb, ArticleProperties.Keys.MaxSimocodeExtensionModuleCount).AsInt().Equals(1)); 
         
         ToggleSlotVisibility(device, minSet, maxSet);
         UpdateDeviceGraphForOtherRules(device);

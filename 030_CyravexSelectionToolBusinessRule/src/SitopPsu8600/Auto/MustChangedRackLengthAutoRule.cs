@@ -1,3 +1,4 @@
+using PropNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Keys;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -31,7 +32,7 @@ namespace Cyravex.SelectionTool.Business.Rules.SitopPsu8600.Auto
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
         {
             var device = GetDevice(deviceGraph);
-            if (null == (IdentifiableKeyValueContainer)device)
+            if (null == (Identifiable)device)
             {
                 return;
             }

@@ -1,3 +1,5 @@
+using RackTypes = Cyravex.Business.SelectionTool.Model.GraphProperties.Rack.RackType;
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;

@@ -138,6 +138,15 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         }
 
         /// <summary>
+        /// A network of a type that no network interface carries (e.g. the plug-in DriveTrain type): articles join it
+        /// by plain connections instead of network interfaces.
+        /// </summary>
+        public static bool IsVirtualNetwork(string networkType)
+        {
+            return !IsValidNetworkType(networkType);
+        }
+
+        /// <summary>
         /// Colors for these NetworkTypes
         /// </summary>
         public struct Colors

@@ -1,10 +1,8 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.FamiliyFile;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.PropertyGrid;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.SelectionTool.Business.Rules.GeneralFinal.EquipmentIdentifier.GeneratingTag;
 using Cyravex.SelectionTool.Business.Rules.GeneralFinal.EquipmentIdentifier.Extensions;
 
 namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal.EquipmentIdentifier.Auto
