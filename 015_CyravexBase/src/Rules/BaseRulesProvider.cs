@@ -20,7 +20,7 @@ namespace Cyravex.Base.Rules
         /// Builds a group from the given rules; when the new-rules mode is on, rules replaced by an
         /// enforcer's OldRuleId are left out.
         /// </summary>
-        protected RulesGroup CreateRulesGroup<T>(Func<T, bool> idPredicate, IEnumerable<IRule> rules, string groupName = null)
+        protected RulesGroup CreateRulesGroup<T>(Func<T, bool> idPredicate, IEnumerable<Cyravex.Rule.IRule> rules, string groupName = null)
         {
             var rulesManager = ServiceLocator.Current.GetInstance<IRulesManager>();
             // Lazy query, evaluated again for each rule checked in the filter below.

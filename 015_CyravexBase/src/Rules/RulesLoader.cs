@@ -1118,7 +1118,7 @@ namespace Cyravex.Base.Rules
 
             // IWLAN is excluded here because it has its own group, with IwlanRules, further down.
             yield return CreateRulesGroup<Device>(
-                    d => (DeviceTypes.IndustrialCommunication.All.Any(ic => "IWLAN" != ic && ic == d.DeviceTypeId)),
+                    d => (DeviceTypes.IndustrialCommunication.GetAll().Any(ic => "IWLAN" != ic && ic == d.DeviceTypeId)),
                     IndustrialCommunicationRules());
 
             yield return CreateRulesGroup<Device>(
@@ -1263,7 +1263,7 @@ namespace Cyravex.Base.Rules
 
             // Every device type listed as software gets the generic software rules.
             yield return CreateRulesGroup<Device>(
-                d => DeviceTypes.Software.All.Any(sw => sw == d.DeviceTypeId),
+                d => DeviceTypes.Software.GetAll().Any(sw => sw == d.DeviceTypeId),
                 SoftwareRules());
             #endregion
 

@@ -119,6 +119,8 @@ namespace Cyravex.Business.SelectionTool.Services
 
         ValueWithUnit GetOutputCurrent(ISolutionGraph graph, Device device);
 
+        double GetCurrentConsumptionMax2L(ISolutionGraph solutionGraph, Article article);
+
         int GetPersistentConcurrencyFactor(Device powerSupply);
 
         ValueWithUnit GetPersistentLoadCurrentReserve(Device powerSupply);
