@@ -86,6 +86,15 @@ namespace Cyravex.Business.SelectionTool.Model
         /// The parent item in the catalog for recursive traversal
         /// </param>
         public CatalogItem(string catalogId, string text, string articleType, string catalogItemType, ICatalogItem parentCatalogItem)
+            : this(catalogId, text, articleType, catalogItemType, parentCatalogItem, false)
+        {
+        }
+
+        /// <summary>
+        /// A catalog item; with withoutFilters, a synthetic one (a family, a root or a device shown in the catalog) that
+        /// asks the catalog filter repository for no filters.
+        /// </summary>
+        public CatalogItem(string catalogId, string text, string articleType, string catalogItemType, ICatalogItem parentCatalogItem, bool withoutFilters)
         {
             Id = catalogId;
             // Items start enabled and searchable. IsSearchable is get-only, so this is its only
@@ -98,6 +107,12 @@ namespace Cyravex.Business.SelectionTool.Model
             ArticleType = articleType;
             CatalogItemType = catalogItemType;
             ParentCatalogItem = parentCatalogItem;
+
+            if (withoutFilters)
+            {
+                Filters = Enumerable.Empty<ICatalogFilter>();
+                return;
+            }
 
             try
             {
