@@ -63,7 +63,10 @@ public enum CommandLocations {
 [PublicAPI]
 public enum ConnectionType {
     Composite,
-    Shared
+    Shared,
+    // Kinds the plugins pass to LogicalConnectTo (226 LogicalConnectionWrapper, SizerObjectManager).
+    User,
+    SoftConnect
 }
 
 public enum DisclaimerInfoType {

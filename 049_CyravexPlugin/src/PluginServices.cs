@@ -69,6 +69,16 @@ public interface IStatusCalculationService
     CalculationResultType GetStatus(IReadOnlyDevice device);
 
     CalculationResultType GetStatus(IReadOnlyGroup group);
+
+    /// <summary>
+    /// Stores the result a status rule computed for the object; the host shows it as the object's status.
+    /// </summary>
+    void UpdateResult(string objectId, Guid ruleId, CalculationResult result);
+
+    /// <summary>
+    /// Marks the rule's result for the object as pending (still being calculated).
+    /// </summary>
+    void SetPending(string objectId, Guid ruleId);
 }
 
 /// <summary>

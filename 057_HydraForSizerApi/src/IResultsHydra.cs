@@ -15,7 +15,7 @@ public interface IResultsHydra
         WARNING,//        kein Fehler, aber Warnung
         ERROR, //        Fehler
         // the names the sizer's result factory (255) reads; ValueAboveEquilibrium: above equilibrium, below the warning threshold
-        ValueBelowEquilibrium = OK, ValueAboveEquilibrium, ValueAboveWarningTreshold = WARNING, ValueAboveErrorTreshold = ERROR
+        ValueBelowEquilibrium = OK, ValueAboveEquilibrium = ERROR + 1, ValueAboveWarningTreshold = WARNING, ValueAboveErrorTreshold = ERROR
     }
     public Nullable<Double> MechanicalUtilization
     {

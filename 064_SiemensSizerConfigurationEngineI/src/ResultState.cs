@@ -14,6 +14,7 @@ namespace Siemens.Sizer.ConfigurationEngineInterface
         Error,
         Info,
         Modified,
+        Incomplete,
         Valid = Ok,
         Invalid = Error,
         NOTOK = Error,

@@ -44,7 +44,7 @@ public static class PortfolioSelectionConsequences
 
         var axisDriveType = SerializationHelperCommons.RestoreEnum<AxisDriveType>(extensibleGroup, "AxisDriveType");
         // A missing stored value gives null, and null never matches ELV_INTEGRATED.
-        return axisDriveType != null && axisDriveType == AxisDriveType.ELV_INTEGRATED;
+        return axisDriveType != null && axisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis;
     }
 
     public static bool IsAlienMotor(IReadOnlyExtensibleGroup extensibleGroup)
@@ -62,7 +62,7 @@ public static class PortfolioSelectionConsequences
         // A missing motor solution becomes the enum default, which counts as not alien unless that
         // default is AlienMotor.
         var motorSolution = SerializationHelperCommons.RestoreEnum<MotorSolution>(extensibleGroup, "MotorSolution").GetValueOrDefault();
-        return motorSolution == MotorSolution.AlienMotor;
+        return motorSolution == MotorSolution.Alien;
     }
 
     public static bool ArePortfolioData4DriveSystem(AxisDriveType axisDriveType, PortfolioInstallation? installation, PortfolioFcMounting? mounting)

@@ -1,5 +1,7 @@
 using Shared.Axis.DomainModel;
 using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Axis;
+using Shared.Common.DomainModel.Commons.Validation.ControlModeValidation;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Adapter.Interfaces.RampUp;
 using Shared.Common.Infrastructure.Commons;

@@ -2,7 +2,6 @@ using Shared.Axis.DomainServices;
 using Shared.Axis.DomainServices.IAxisDomainServicesImplementation;
 using Shared.Axis.DomainServices.Interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Axis.Infrastructure.Adapter.Interfaces.MultiAxis;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 

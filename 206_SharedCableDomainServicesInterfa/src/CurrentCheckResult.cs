@@ -4,6 +4,7 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Cable.DomainServices.Interfaces;
 

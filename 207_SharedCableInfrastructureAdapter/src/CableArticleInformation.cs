@@ -1,4 +1,5 @@
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -26,7 +27,7 @@ public class CableArticleInformation : EqualityComparerBase<CableArticleInformat
     public string CableConnectorConverterSide { get; }
     public string ArticleText { get; }
 
-    public bool IsAdditionalArticle => this.ArticleAtConnectionType == ArticleAtConnectionType.AdditionalCable;
+    public bool IsAdditionalArticle => this.ArticleAtConnectionType == ArticleAtConnectionType.AdditionalArticle;
 
     public CableArticleInformation(ArticleAtConnectionType articleAtConnectionType, string orderNumber, string manufacturerName,
         bool isTrailable, bool isCableDrum, SZDouble cableLength, string cableDescription, string cableConnectorMotorSide,

@@ -27,9 +27,9 @@ public class FilterApplicator4Find : IFilterApplication
     public bool IsFilterFulfilled_Suitability(ValidationResult result, SuitabilityFilterApplicationMode applicationMode)
     {
         var filterSuitabilityIsChecked =
-            _productFilters.Suitability.Contains(BaseTypeSuitabilityFilters.UserViolationOfScalingLimitsTest);
+            _productFilters.Suitability.Contains(BaseTypeSuitabilityFilters.Suitables);
         var filterUnsuitabilityIsChecked =
-            _productFilters.Suitability.Contains(BaseTypeSuitabilityFilters.ViolateLimitsFixed);
+            _productFilters.Suitability.Contains(BaseTypeSuitabilityFilters.NonSuitables);
 
         //if no filter is set, then no filter can reject this object
         if (_productFilters.Suitability.Count == 0) return true;
@@ -37,7 +37,7 @@ public class FilterApplicator4Find : IFilterApplication
         // Any mode not listed here throws, so a new enum value needs its own case.
         switch (applicationMode)
         {
-            case SuitabilityFilterApplicationMode.FilterHardFiltersForClient:
+            case SuitabilityFilterApplicationMode.Normal:
                 // Both filters checked together means the user wants suitable and unsuitable
                 // results alike, so nothing is rejected.
                 if ((!filterSuitabilityIsChecked || !filterUnsuitabilityIsChecked))
@@ -48,12 +48,12 @@ public class FilterApplicator4Find : IFilterApplication
 
                 break;
 
-            case SuitabilityFilterApplicationMode.FilterExclusivelyForCalculations:
+            case SuitabilityFilterApplicationMode.AlwaysDropNonSuitables:
                 // Calculations ignore the user's selection and always drop unsuitable results.
                 if (!StateTranslator.IsResultStateSuitable(result)) return false;
                 break;
 
-            case SuitabilityFilterApplicationMode.FilterExclusivelyForQ2Calculations:
+            case SuitabilityFilterApplicationMode.OnlyDropNonSuitablesIfNeeded:
                 // Unsuitable results are kept only when the user asked for them explicitly.
                 if (!filterUnsuitabilityIsChecked && !StateTranslator.IsResultStateSuitable(result)) return false;
                 break;

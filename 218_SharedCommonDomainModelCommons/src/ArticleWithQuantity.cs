@@ -32,6 +32,11 @@ namespace Shared.Common.DomainModel.Commons
 
         public string OrderNumberWithSeparators => AddHyphens(OrderNumber);
 
+        /// <summary>
+        /// A Siemens MLFB (not a solution partner's number): only these carry Y options to split off.
+        /// </summary>
+        public bool IsSiemensStyle => OrderNumber != null && !FromSolutionPartner(OrderNumber);
+
         public ArticleWithQuantity Clone() => new ArticleWithQuantity(OrderNumber, Type, Quantity, ManufacturerName);
 
         public override bool Equals(object obj) =>

@@ -20,7 +20,7 @@ public static class DetermineValidationResult
     {
         lock (ThisLock)
         {
-            var validationResult = ValidationResult.Failed;
+            var validationResult = ValidationResult.Error;
 
             // Compared at a significance of 3, so a value marginally above the limit can still
             // count as Ok; a zero warning limit means no warning band.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 namespace Shared.Common.Infrastructure.Commons
 {
+#if GROUPINFO_OWN_GROUPTYPE // GroupType is declared twice in this part; the fuller copy in GroupType.cs is built
     /// <summary>
     /// Group type types sent from Sizer
     /// </summary>
@@ -10,6 +11,7 @@ namespace Shared.Common.Infrastructure.Commons
         Axis,
         Group,
     }
+#endif
 
     /// <summary>
     /// One node of the group tree; Axis nodes are treated as leaves by GroupInfoHelper, and Group

@@ -21,9 +21,9 @@ namespace Shared.DCLink.DomainModel
         /// <summary>
         /// An axis that sets nothing is treated as regenerative and fed by a basic line module.
         /// </summary>
-        public AxisDriveType AxisType { get; set; } = AxisDriveType.Regenerative;
+        public AxisDriveType AxisType { get; set; } = AxisDriveType.MultiAxis;
         
-        public LineModule LineModuleType { get; set; } = LineModule.BasicLineModule;
+        public LineModule LineModuleType { get; set; } = LineModule.Basic;
         
         public bool IsCombi { get; set; } = false;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 
 namespace Shared.DCLink.DomainModel;

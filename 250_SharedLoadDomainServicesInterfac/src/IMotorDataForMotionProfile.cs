@@ -1,7 +1,6 @@
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
-using Shared.Common.DomainModel.Units;
 
 namespace Shared.Load.DomainServices.Interfaces;
 

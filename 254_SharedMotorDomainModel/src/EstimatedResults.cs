@@ -9,7 +9,7 @@ namespace Shared.Motor.DomainModel
     /// </summary>
     public class EstimatedResults
     {
-        public ValidationResult OkThermalUtilization { get; set; } = ValidationResult.Success;
+        public ValidationResult OkThermalUtilization { get; set; } = ValidationResult.Ok;
 
         /// <summary>
         /// Combines the thermal and maximum torque checks; the numeric utilisations are not part of
@@ -26,7 +26,7 @@ namespace Shared.Motor.DomainModel
 
         public double UtilizationOfMaxPossibleTorque { get; set; }
 
-        public ValidationResult OkUtilizationOfMaxPossibleTorque { get; set; } = ValidationResult.Success;
+        public ValidationResult OkUtilizationOfMaxPossibleTorque { get; set; } = ValidationResult.Ok;
 
     }
 }

@@ -7,6 +7,7 @@ using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductData;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainModel;
 

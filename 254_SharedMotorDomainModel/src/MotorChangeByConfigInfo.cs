@@ -1,6 +1,7 @@
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainModel;
 

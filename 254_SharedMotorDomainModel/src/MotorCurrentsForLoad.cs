@@ -57,7 +57,7 @@ namespace Shared.Motor.DomainModel
 
             // Without load currents the merged result is marked successful and carries only the
             // braking current.
-            var okCurrentCalculable = ValidationResult.Success;
+            var okCurrentCalculable = ValidationResult.Ok;
 
             if (motorCurrentsForLoad is not null)
             {

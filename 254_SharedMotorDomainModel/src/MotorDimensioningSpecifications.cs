@@ -6,6 +6,7 @@ using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel
 {
@@ -268,12 +269,12 @@ namespace Shared.Motor.DomainModel
         /// </summary>
         public static bool IsAvailable_PoleSpeedFrequency(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.StandardMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.MainsMotorAtConverter && !isAxis4DriveSystem;
         }
 
         public static bool IsAvailable_Windings(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.StandardMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.MainsMotorAtConverter && !isAxis4DriveSystem;
         }
 
         public static bool IsAvailable_Brake()
@@ -288,7 +289,7 @@ namespace Shared.Motor.DomainModel
         /// </summary>
         public static bool IsEnabled_Brake(MotorSolution motorSolution)
         {
-            if(motorSolution == MotorSolution.ExternalSizerMotor)
+            if(motorSolution == MotorSolution.Alien)
             {
                 return true;
             }
@@ -304,7 +305,7 @@ namespace Shared.Motor.DomainModel
 
         public static bool IsAvailable_EnergyEfficiency(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.StandardMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.MainsMotorAtConverter && !isAxis4DriveSystem;
         }
 
         public static bool IsAvailable_CoolingMethod(bool isAxis4DriveSystem)
@@ -314,7 +315,7 @@ namespace Shared.Motor.DomainModel
 
         public static bool IsAvailable_OptimizedFor(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.LinearMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.Linear && !isAxis4DriveSystem;
         }
 
 
@@ -334,11 +335,11 @@ namespace Shared.Motor.DomainModel
 
             switch (gearboxPortfolio.GearboxCategory)
             {
-                case GearboxCategory.AngularPlanetaryDrive:
-                case GearboxCategory.SpurGearDrive:
+                case GearboxCategory.Planetary:
+                case GearboxCategory.ExtraLowVoltageServo:
                     isAvailable = false;
                     break;
-                case GearboxCategory.RackPinionDrive:
+                case GearboxCategory.Standard:
                     isAvailable = true;
                     break;
                 default:
@@ -365,11 +366,11 @@ namespace Shared.Motor.DomainModel
 
             switch (gearboxCategory)
             {
-                case GearboxCategory.AngularPlanetaryDrive:
-                case GearboxCategory.SpurGearDrive:
+                case GearboxCategory.Planetary:
+                case GearboxCategory.ExtraLowVoltageServo:
                     isAvailable = true;
                     break;
-                case GearboxCategory.RackPinionDrive:
+                case GearboxCategory.Standard:
                     isAvailable = false;
                     break;
                 default:
@@ -391,23 +392,23 @@ namespace Shared.Motor.DomainModel
                 return false;
             }
 
-            return gearboxPortfolio.GearboxCategory == GearboxCategory.AngularPlanetaryDrive ||
-                   gearboxPortfolio.GearboxCategory == GearboxCategory.SpurGearDrive;
+            return gearboxPortfolio.GearboxCategory == GearboxCategory.Planetary ||
+                   gearboxPortfolio.GearboxCategory == GearboxCategory.ExtraLowVoltageServo;
         }
 
         public static bool IsAvailable_RatedSpeed(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.AxialFluxMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.Servo && !isAxis4DriveSystem;
         }
 
         public static bool IsAvailable_InertiaClass(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.AxialFluxMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.Servo && !isAxis4DriveSystem;
         }
 
         public static bool IsAvailable_TemperatureClass(MotorSolution motorSolution, bool isAxis4DriveSystem)
         {
-            return motorSolution == MotorSolution.StandardMotor && !isAxis4DriveSystem;
+            return motorSolution == MotorSolution.MainsMotorAtConverter && !isAxis4DriveSystem;
         }
 
         public static bool IsAvailable_PulseFrequency(bool isAxis4DriveSystem)
@@ -434,7 +435,7 @@ namespace Shared.Motor.DomainModel
         /// </summary>
         public static bool IsAvailable_AssumedOrSelectedMotorCableLength(AxisDriveType axisDriveType)
         {
-            return axisDriveType == AxisDriveType.MultiAxisLineAndDcLinkConnection;
+            return axisDriveType == AxisDriveType.MultiAxis;
         }
 
         /// <summary>

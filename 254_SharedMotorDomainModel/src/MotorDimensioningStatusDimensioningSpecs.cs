@@ -236,10 +236,10 @@ namespace Shared.Motor.DomainModel
             OK_TemperatureClass = okTemperatureClass;
             // These four are the results that CreateForDriveSystem passes through. Here they are
             // marked NotRelevant instead of being guessed.
-            OK_SpeedRange = ValidationResult.NotRelevant;
-            OK_InverterMounting = ValidationResult.NotRelevant;
-            OK_DaisyChainSupply = ValidationResult.NotRelevant;
-            OK_PulseFrequency = ValidationResult.NotRelevant;
+            OK_SpeedRange = ValidationResult.Irrelevant;
+            OK_InverterMounting = ValidationResult.Irrelevant;
+            OK_DaisyChainSupply = ValidationResult.Irrelevant;
+            OK_PulseFrequency = ValidationResult.Irrelevant;
             OK_InertiaClass = okInertiaClass;
             OK_RatedSpeed = okRatedSpeed;
             OK_ControlMode = okControlMode;
@@ -314,20 +314,20 @@ namespace Shared.Motor.DomainModel
             // other ten are NotRelevant, so they are not judged during drive system selection.
             return new MotorDimensioningStatusDimensioningSpecs(
                 okBrakeRequired: okBrakeRequired,
-                okEfficiencyClass: ValidationResult.NotRelevant,
-                okFrequency: ValidationResult.NotRelevant,
-                okNumberOfPoles: ValidationResult.NotRelevant,
-                okOptimizedFor: ValidationResult.NotRelevant,
-                okCoolingMethod: ValidationResult.NotRelevant,
-                okWinding: ValidationResult.NotRelevant,
-                okTemperatureClass: ValidationResult.NotRelevant,
+                okEfficiencyClass: ValidationResult.Irrelevant,
+                okFrequency: ValidationResult.Irrelevant,
+                okNumberOfPoles: ValidationResult.Irrelevant,
+                okOptimizedFor: ValidationResult.Irrelevant,
+                okCoolingMethod: ValidationResult.Irrelevant,
+                okWinding: ValidationResult.Irrelevant,
+                okTemperatureClass: ValidationResult.Irrelevant,
                 okSpeedRange: okSpeedRange,
                 okInverterMounting: okInverterMounting,
                 okDaisyChainSupply: okDaisyChainSupply,
                 okPulseFrequency: okPulseFrequency,
-                okInertiaClass: ValidationResult.NotRelevant,
-                okRatedSpeed: ValidationResult.NotRelevant,
-                okControlMode:ValidationResult.NotRelevant);
+                okInertiaClass: ValidationResult.Irrelevant,
+                okRatedSpeed: ValidationResult.Irrelevant,
+                okControlMode:ValidationResult.Irrelevant);
         }
 
         /// <summary>

@@ -67,14 +67,14 @@ public class MotorDimensioningStatusLoadMotor : EqualityComparerBase<MotorDimens
     /// </summary>
     public MotorDimensioningStatusLoadMotor()
     {
-        Ok_Mot_WorkLoad_Max_Utilization = ValidationResult.ok;
-        Ok_Mot_WorkSpeed_Max = ValidationResult.ok;
-        Ok_Mot_thermal_Utilization = ValidationResult.ok;
-        Ok_Mot_WorkLoad_Max_Mechanic = ValidationResult.ok;
-        Ok_Mot_Mass_Inertia_Ratio = ValidationResult.ok;
-        Ok_Mot_Static_WorkLoad_Thermal = ValidationResult.ok;
-        Ok_Mot_Speed_Utilization = ValidationResult.ok;
-        Ok_Mot_Overload_Utilization = ValidationResult.ok;
+        Ok_Mot_WorkLoad_Max_Utilization = ValidationResult.Ok;
+        Ok_Mot_WorkSpeed_Max = ValidationResult.Ok;
+        Ok_Mot_thermal_Utilization = ValidationResult.Ok;
+        Ok_Mot_WorkLoad_Max_Mechanic = ValidationResult.Ok;
+        Ok_Mot_Mass_Inertia_Ratio = ValidationResult.Ok;
+        Ok_Mot_Static_WorkLoad_Thermal = ValidationResult.Ok;
+        Ok_Mot_Speed_Utilization = ValidationResult.Ok;
+        Ok_Mot_Overload_Utilization = ValidationResult.Ok;
     }
 
     /// <summary>
@@ -137,7 +137,7 @@ public class MotorDimensioningStatusLoadMotor : EqualityComparerBase<MotorDimens
     /// <summary>
     /// Entries are matched by property name, so renaming a property breaks reading of data written
     /// under the old name. An unknown name is skipped. A property with no entry keeps the default
-    /// value of ValidationResult, not ValidationResult.ok, because the parameterless constructor
+    /// value of ValidationResult, not ValidationResult.Ok, because the parameterless constructor
     /// does not run here.
     /// </summary>
     public MotorDimensioningStatusLoadMotor(SerializationInfo info, StreamingContext context)

@@ -4,6 +4,7 @@ using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel
 {

@@ -8,6 +8,7 @@ using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.LoadData;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Cyravex.Plugin;
-using Siemens.Lannoria.ConfigurationEngineInterface;
+using Siemens.Sizer.ConfigurationEngineInterface;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.CE.Infrastructure.Adapter.Interfaces;
 using Shared.Converter.DomainModel.FrequencyConverter;

@@ -66,7 +66,7 @@ public abstract class DmmAssignmentRuleBase<T> : IGraphManipulationRule where T 
 
         foreach (var subGroupInfo in rootGroupInfo.GetGroups())
         {
-            if (Guids4Plugin.AxisGroupTypeId.ToString().Equals(subGroupInfo?.GetProperty(nameof(IGroupDefinition.GroupTypeId))))
+            if (Guids4Plugin.AxisGroupTypeId.ToString().Equals(subGroupInfo?.GetProperty("GroupTypeId" /* IGroupDefinition is declared nowhere */)))
             {
                 axisIds.Add(subGroupInfo?.Id!);
             }

@@ -1,6 +1,5 @@
 using Cyravex.Plugin;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Attributes;
 using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;

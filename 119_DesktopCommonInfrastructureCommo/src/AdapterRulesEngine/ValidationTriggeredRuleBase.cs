@@ -174,7 +174,7 @@ public abstract class ValidationTriggeredRuleBase : IStorageTriggeredRule
                 statusCalculationService.SetPending(currentBusinessObjectId,
                                                     this.RuleId);
             }
-            else if (validationState != ValidationState.Uninitialized)
+            else if (validationState != ValidationState.__Uninitialized__)
             {
                 TstCalculationResult tstCalculationResult =
                     this.CreateTstCalculationResult(storage, currentBusinessObjectId, validationState);
@@ -200,11 +200,10 @@ public abstract class ValidationTriggeredRuleBase : IStorageTriggeredRule
             case ValidationResult.Warning:
                 return CalculationResultType.Warning;
 
-            case ValidationResult.Conflict:
-                return CalculationResultType.Conflict;
+            case ValidationResult.Error:
+                return CalculationResultType.Error;
 
-            case ValidationResult.Info:
-                return CalculationResultType.Info;
+            // ValidationResult has no Info member (and no Conflict: Error stands for it).
 
             default:
                 throw new ArgumentException("Cannot retrieve a TST calculation result from an uninitialized validation result",

@@ -1,12 +1,13 @@
 using Desktop.Common.Infrastructure.Globalization;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using Siemens.Sizer.UnitHandling.Ids;
 using System.Diagnostics.CodeAnalysis;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Common.Infrastructure.Commons.NumericValue
@@ -112,7 +113,7 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
             DecimalPlaces = decimalPlaces;
             UnitGroupId = UnitGroupId.NotDefined;
             _domainValueEx = default(SZDouble?);
-            Separator = Separator.None;
+            Separator = Separator.Empty;
             UnitGroupId = UnitGroupId.NotDefined;
         }
 
@@ -261,7 +262,7 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
             // as the unit.
             _domainValue = default(SZDouble?);
             _domainValueEx = default(SZDouble?);
-            Separator = Separator.None;
+            Separator = Separator.Empty;
             UnitGroupId = UnitGroupId.NotDefined;
         }
 
@@ -487,7 +488,7 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
 
                 // For a Minus range the smaller value comes first. For example, 10 and 5 are shown
                 // as 5 then 10.
-                if (Separator == Separator.Minus)
+                if (Separator == Separator.Hyphen)
                 {
                     if (Double.IsGreater(value1, value2))
                     {

@@ -456,7 +456,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
                 return null;
             }
 
-            return new NumericInputValue(domainValue, (UnitId)unitId, unitGroupId, minVal, maxVal);
+            return new NumericInputValue(domainValue, (UnitId)unitId, unitGroupId, minVal, maxVal, isReadOnly: false);
         }
 
         /// <summary>

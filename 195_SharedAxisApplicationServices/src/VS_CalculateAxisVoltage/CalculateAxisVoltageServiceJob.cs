@@ -9,8 +9,6 @@ using Shared.Axis.DomainServices;
 
 using Shared.Converter.DomainServices.Interfaces;
 
-using Shared.Significance.DomainModel.Commons;
-using Shared.Converter.DomainModel.Enums;
 
 namespace Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage
 {

@@ -7,8 +7,6 @@ using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Converter.DomainServices.Interfaces;
 using Shared.Converter.DomainServices.Interfaces.LineModule;
 
-using Shared.Significance.DomainModel.Commons;
-using Shared.Converter.DomainModel.Enums;
 
 namespace Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage
 {

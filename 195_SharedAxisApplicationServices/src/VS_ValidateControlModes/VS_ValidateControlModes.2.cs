@@ -8,20 +8,10 @@ using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Axis;
-using Shared.Common.DomainModel.Commons.Converter;
-using Shared.Common.DomainModel.Commons.Converter.LineSide;
+using Shared.Common.DomainModel.Commons.Validation.ControlModeValidation;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Mechanical;
-using Shared.Common.DomainModel.Commons.Motor;
-using Shared.Common.ExceptionHandling.Commons;
-using Shared.Controller.DomainModel.Commons;
-using Shared.Converter.DomainModel.Enums;
-using Shared.Converter.DomainModel.Mapper;
 using Shared.Converter.DomainServices.Interfaces;
-using Shared.Converter.DomainServices.Interfaces.BrakingResistor;
-using Shared.Motor.DomainModel.Commons;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Significance.DomainModel.Commons;
 
 namespace Shared.Axis.ApplicationServices.VS_ValidateControlModes
 {
@@ -45,6 +35,41 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateControlModes
         public VS_ValidateControlModes(IServiceInfrastructure serviceInfrastructure)
             : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
+        }
+
+        /// <summary>
+        /// Checks the selected control mode against each component that is present and gives the modes all of them
+        /// support. A missing provider (no motor, converter or control unit yet) raises no error. In an extra-low-voltage
+        /// supply system the drive carries its own control, so no control unit is checked.
+        /// </summary>
+        protected override ValidateControlModesResult JobFunction(ValidateControlModesInput input, CancelableProgress<int>? progress, CancellationToken cancelToken)
+        {
+            IEnumerable<ControlMode> supported = Enum.GetValues<ControlMode>();
+            bool motorError = false, converterError = false, controlUnitError = false;
+
+            if (input.MotorControlModeProvider != null)
+            {
+                var modes = input.MotorControlModeProvider.GetSupportedControlModes().ToArray();
+                motorError = ValidateMotorControlMode(input.SelectedControlMode, modes);
+                supported = supported.Intersect(modes);
+            }
+
+            cancelToken.ThrowIfCancellationRequested();
+            if (input.ConverterControlModeProvider != null)
+            {
+                var modes = input.ConverterControlModeProvider.GetSupportedControlModes().ToArray();
+                converterError = ValidateConverterControlMode(input.SelectedControlMode, modes);
+                supported = supported.Intersect(modes);
+            }
+
+            if (!input.IsExtraLowVoltageSupplySystem && input.ControlUnitControlModeProvider != null)
+            {
+                var modes = input.ControlUnitControlModeProvider.GetSupportedControlModes().ToArray();
+                controlUnitError = ValidateControlUnitControlMode(input.SelectedControlMode, modes);
+                supported = supported.Intersect(modes);
+            }
+
+            return new ValidateControlModesResult(new ControlModeValidationInfo(motorError, converterError, controlUnitError, supported.ToArray()));
         }
 
         /// <summary>

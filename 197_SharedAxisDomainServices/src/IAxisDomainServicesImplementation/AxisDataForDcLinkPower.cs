@@ -7,5 +7,5 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation;
 /// </summary>
 public class AxisDataForDcLinkPower : IAxisDataForDcLinkPower
 {
-    public (string AxisName, string MotorModule) AxisData { get; init; }
+    public (string name, string id) AxisData { get; init; }
 }

@@ -1,4 +1,5 @@
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using System.Threading;
 
 namespace Shared.Common.ApplicationServices.Commons.Progress;

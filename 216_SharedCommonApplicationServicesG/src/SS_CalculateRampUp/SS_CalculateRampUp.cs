@@ -13,7 +13,7 @@ namespace Shared.Common.ApplicationServices.General.SS_CalculateRampUp
         /// <summary>
         /// Constructor
         /// </summary>
-        public SS_CalculateRampUp(IServiceInfrastructure serviceInfrastructure) : base(serviceInfrastructure, TaskPriority.PostUpdate, MaxRequestTableSize)
+        public SS_CalculateRampUp(IServiceInfrastructure serviceInfrastructure) : base(serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         { }
 
         // ++++++++++++++++++++ service method ++++++++++++++++++++

@@ -47,7 +47,7 @@ namespace Shared.Common.ApplicationServices.General.SS_ChangeConfiguration
         private bool CheckInputParameters(ChangeConfigurationInput input)
         {
             // A boolean option may be changed with a null value; every other type needs a value.
-            var validChanges = (input.AffectedOption?.RenderType == RenderTypes.BOOLEAN) ||
+            var validChanges = (input.AffectedOption?.RenderType == RenderTypes.Checkbox) ||
                                input.ChangedValue != null;
 
             return (input.Context != null && input.OrderNumbers != null && input.AffectedOption != null) && validChanges;

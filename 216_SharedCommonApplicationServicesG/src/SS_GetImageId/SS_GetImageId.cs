@@ -55,7 +55,7 @@ namespace Shared.Common.ApplicationServices.General.SS_GetImageId
                 return false;
             }
 
-            if (input.ImageType == DomainModel.Commons.Enums.ImageType.None)
+            if (input.ImageType == DomainModel.Commons.Enums.ImageType.__Unknown__)
             {
                 return false;
             }

@@ -43,7 +43,7 @@ namespace Shared.Common.ApplicationServices.General.SS_StartConfiguration
             IOrderNumbers orderNumbers = configInput.OrderNumbers;
             // For sizing, or when no primary order number exists, the configuration starts from
             // the base type order number alone, used in both the first and last position.
-            if (input.UseCase is ConfigurationUseCase.Sizing
+            if (input.UseCase is ConfigurationUseCase.Reset
                 || string.IsNullOrEmpty(configInput.OrderNumbers.PrimaryOrderNumber))
             {
                 orderNumbers = new OrderNumbers(configInput.OrderNumbers.BaseTypeOrderNumber, null, configInput.OrderNumbers.BaseTypeOrderNumber);

@@ -13,4 +13,6 @@ public enum GearboxCategory
 
 	/// <summary> Extra-low voltage servo-gearboxes "SHB" are only used in extra-low voltage applications. </summary>
 	ExtraLowVoltageServo = 4,
+	/// <summary> Worm, helical-worm, monorail and right-angle planetary gearbox types, kept apart from the standard ones. </summary>
+	Worm = 5,
 }

@@ -54,4 +54,9 @@ public enum MotorSolution
 	/// The motor is a extra-low-voltage brushless motor.
 	/// </summary>
 	ExtraLowVoltageBrushless,
+
+	/// <summary>
+	/// The motor is a reluctance motor.
+	/// </summary>
+	Rm,
 }

@@ -24,4 +24,13 @@ public enum MotorTechnology
 	/// The technology is reluctance.
 	/// </summary>
 	Reluctance,
+
+	// winding connection technologies the curve builders and speed factor provider (255) switch on
+	STARONLY,
+
+	DELTAONLY,
+
+	STARDELTA,
+
+	OnlyDC,
 }

@@ -12,4 +12,7 @@ public enum PortfolioFcMounting
 	WallMountedSystem,
 	WallMounted,
 	Irrelevant,
+	// Read by Desktop.Common.Infrastructure.Commons.PortfolioSelectionConsequences (drive systems).
+	DINrail,
+	Undefined,
 }

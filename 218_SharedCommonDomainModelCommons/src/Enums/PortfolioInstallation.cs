@@ -11,4 +11,6 @@ public enum PortfolioInstallation
 	CentralCabinetMounted,
 	DecentralDistributedSingleAxis,
 	AnyForMigration,
+	// Read by Desktop.Common.Infrastructure.Commons.PortfolioSelectionConsequences (drive systems).
+	IndustrialCabinet,
 }

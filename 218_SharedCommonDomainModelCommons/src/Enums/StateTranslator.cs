@@ -9,7 +9,7 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// Check that the given validation result state is ready to use.
         /// </summary>
         /// <returns>Returns true if the result is valid</returns>
-        public static bool IsResultStateSuitable(ValidationResult validationResult) => validationResult switch
+        public static bool IsResultStateSuitable(this ValidationResult validationResult) => validationResult switch
         {
             ValidationResult.Ok => true,
             ValidationResult.Warning => true,

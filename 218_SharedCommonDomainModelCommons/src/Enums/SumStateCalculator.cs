@@ -11,7 +11,7 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// <summary>
         /// Gets the sum state calculated by the given list of state.
         /// </summary>
-        public static ValidationResult GetSumState(IReadOnlyList<ValidationResult> statelist)
+        public static ValidationResult GetSumState(this IReadOnlyList<ValidationResult> statelist)
         {
             // Checks run in priority order: uninitialized, error, unknown, warning, ok,
             // irrelevant; the first state present wins regardless of how often the others appear.

@@ -30,5 +30,5 @@ public interface IUpdateableArticle : ICloneable<IUpdateableArticle>, IEquatable
 	/// <returns>
 	/// A tuple containing the updated device articles and a list of any warnings that occurred during the update.
 	/// </returns>
-	(UpdatedDeviceArticles UpdatedDeviceArticles, System.Collections.Generic.List<string> Warnings) UpdateArticle(CancellationToken cancellationToken);
+	(UpdatedDeviceArticles UpdatedDeviceArticles, System.Collections.Generic.List<string> ErrorList) UpdateArticle(CancellationToken cancellationToken);
 }

@@ -51,15 +51,14 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
         {
             switch (state)
             {
-                case ResultState.OK:
-                    return ValidationResult.ValidationSuccess;
+                case ResultState.Ok:
+                    return ValidationResult.Ok;
                 case ResultState.Warning:
-                    return ValidationResult.ValidationWarning;
+                    return ValidationResult.Warning;
                 case ResultState.Error:
-                    return ValidationResult.ValidationError;
-                case ResultState.Undefined:
+                    return ValidationResult.Error;
                 default:
-                    return ValidationResult.ValidationUnknown;
+                    return ValidationResult.Unknown;
             }
         }
 
@@ -67,14 +66,13 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
         {
             switch (state)
             {
-                case ResultState.OK: 
-                    return CalculationResultType.OK; 
+                case ResultState.Ok: 
+                    return CalculationResultType.Ok; 
                 case ResultState.Warning: 
                     return CalculationResultType.Warning;
                 case ResultState.Error: 
                     // Engine errors carry no detail here, so they map to the generic error type.
-                    return CalculationResultType.GenericError; 
-                case ResultState.Undefined: 
+                    return CalculationResultType.Error; 
                 default:
                     return CalculationResultType.Unknown;
             }

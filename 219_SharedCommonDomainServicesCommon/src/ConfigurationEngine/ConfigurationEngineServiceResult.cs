@@ -29,7 +29,7 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
         private ConfigurationEngineServiceResult()
         {
             Message = null;
-            State = ResultState.OK;
+            State = ResultState.Ok;
             PrimaryConsequenceDictionary = null;
             Comparer = new PrimaryConsequenceDictionaryComparer();
         }

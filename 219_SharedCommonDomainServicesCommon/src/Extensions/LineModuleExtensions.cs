@@ -13,9 +13,9 @@ namespace Shared.Common.DomainServices.Commons.Extensions
         public static EndpointDevice ToEndpointDevice(this LineModule lineModuleType) =>
             lineModuleType switch
             {
-                LineModule.ActiveLineModule => EndpointDevice.ActiveLineModule,
-                LineModule.FreqenceConverter_SC => EndpointDevice.FreqenceConverter_SC,
-                LineModule.PassiveLineModule => EndpointDevice.PassiveLineModule,
+                LineModule.Active => EndpointDevice.ALM,
+                LineModule.Smart => EndpointDevice.SLM,
+                LineModule.Basic => EndpointDevice.BLM,
                 _ => throw new NotSupportedException($"Line module type: {lineModuleType} is not supported"),
             };
     }

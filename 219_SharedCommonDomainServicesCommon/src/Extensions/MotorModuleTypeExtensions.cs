@@ -13,8 +13,8 @@ namespace Shared.Common.DomainServices.Commons.Extensions
         public static EndpointDevice ToEndpointDevice(this MotorModuleType motorModuleType) =>
             motorModuleType switch
             {
-                MotorModuleType.FreqenceConverter => EndpointDevice.FreqenceConverter,
-                MotorModuleType.MotorModule => EndpointDevice.MotorModule,
+                MotorModuleType.Single => EndpointDevice.SMM,
+                MotorModuleType.Double => EndpointDevice.DMM,
                 _ => throw new NotSupportedException($"Motor module type: {motorModuleType} is not supported"),
             };
     }

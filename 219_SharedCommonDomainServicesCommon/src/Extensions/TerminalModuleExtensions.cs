@@ -12,14 +12,14 @@ namespace Shared.Common.DomainServices.Commons.Extensions
         {
             switch (terminalModuleType)
             {
-                case TerminalModule.Local: return EndpointDevice.Local;
-                case TerminalModule.SafeStatusOutputExtensionModule: return EndpointDevice.SafeStatusOutputExtensionModule_SC;
-                case TerminalModule.SensorModuleAnalog: return EndpointDevice.SensorModuleAnalog;
-                case TerminalModule.SensorModuleCabinet: return EndpointDevice.SensorModuleCabinet;
-                case TerminalModule.SensorModuleCabinetProfisafe: return EndpointDevice.SensorModuleCabinetProfisafe;
-                case TerminalModule.SensorModuleExternal: return EndpointDevice.SensorModuleExternal;
-                case TerminalModule.SensorModuleHousing: return EndpointDevice.SensorModuleHousing;
-                case TerminalModule.SensorModuleHousingProfisafe: return EndpointDevice.SensorModuleHousingProfisafe;
+                case TerminalModule.TM15: return EndpointDevice.TM15;
+                case TerminalModule.TM31: return EndpointDevice.TM31;
+                case TerminalModule.TM41: return EndpointDevice.TM41;
+                case TerminalModule.TM54F: return EndpointDevice.TM54F;
+                case TerminalModule.TM120: return EndpointDevice.TM120;
+                case TerminalModule.TM150: return EndpointDevice.TM150;
+                case TerminalModule.TM15_DIDO: return EndpointDevice.TM15_DIDO;
+                case TerminalModule.TM41_3: return EndpointDevice.TM41_3;
                 default: throw new System.NotSupportedException($"Terminal module type: {terminalModuleType} is not supported");
             }
         }

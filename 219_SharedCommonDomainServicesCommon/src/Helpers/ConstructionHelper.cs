@@ -32,14 +32,14 @@ namespace Shared.Common.DomainServices.Commons.Helpers
             // flat and box pair, even if book modules are mixed in.
             if (hasBook && !hasFlat && !hasBox)
             {
-                supportedTypeOfConstruction.Add(TypeOfConstruction.BookBook);
+                supportedTypeOfConstruction.Add(TypeOfConstruction.Booksize);
                 return supportedTypeOfConstruction;
             }
 
             if (hasFlat || hasBox)
             {
-                supportedTypeOfConstruction.Add(TypeOfConstruction.FlatFlat);
-                supportedTypeOfConstruction.Add(TypeOfConstruction.BoxellnessBox);
+                supportedTypeOfConstruction.Add(TypeOfConstruction.Chassis);
+                supportedTypeOfConstruction.Add(TypeOfConstruction.Chassis_2);
             }
 
             return supportedTypeOfConstruction;
@@ -49,7 +49,7 @@ namespace Shared.Common.DomainServices.Commons.Helpers
         /// Reports which constructions occur; every value other than the three known ones counts as
         /// unsupported. The list must not be null.
         /// </summary>
-        public static (bool hasBook, bool hasFlat, bool hasBox, bool hasUnsupported) GetAvailableTypeOfConstructions(
+        public static (bool Booksize, bool Chassis1, bool Chassis2, bool Other) GetAvailableTypeOfConstructions(
             IReadOnlyList<TypeOfConstruction> motorModuleConstructions)
         {
             var hasFlat = false;
@@ -61,13 +61,13 @@ namespace Shared.Common.DomainServices.Commons.Helpers
             {
                 switch (motorModuleTypeOfConstruction)
                 {
-                    case TypeOfConstruction.BookBook:
+                    case TypeOfConstruction.Booksize:
                         hasBook = true;
                         break;
-                    case TypeOfConstruction.FlatFlat:
+                    case TypeOfConstruction.Chassis:
                         hasFlat = true;
                         break;
-                    case TypeOfConstruction.BoxellnessBox:
+                    case TypeOfConstruction.Chassis_2:
                         hasBox = true;
                         break;
                     default:

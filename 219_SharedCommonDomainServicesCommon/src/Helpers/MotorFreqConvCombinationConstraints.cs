@@ -17,11 +17,11 @@ namespace Shared.Common.DomainServices.Commons.Helpers
         {
             if (configurationCombinationConstraints != null && configurationCombinationConstraints.Any())
             {
-                return configurationCombinationConstraints.Select(x => x.MessageSeverity).GetHighestSeverityAsValidationResult();
+                return SeverityHelpers.GetHighestSeverityAsValidationResult(configurationCombinationConstraints.Select(x => x.MessageSeverity));
             }
             else
             {
-                return ValidationResult.Valid;
+                return ValidationResult.Ok;
             }
         }
         #endregion

@@ -1,7 +1,5 @@
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Extensions;
-using Shared.Common.DomainModel.Interfaces;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Data;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math;
@@ -35,7 +33,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
             var ret = new Dictionary<string, ICollection<CurvePoint2D>>();
 
             // Type IV gets no base or overload curve here, only the extra load points below.
-            if (characteristicData.CharacteristicType != CharacteristicType.CharacteristicTypeIV)
+            if (characteristicData.CharacteristicType != CharacteristicType.OnlyLoadPoints)
             {
                 // Calling .Value on the nullable wrappers is fine here, since the builders take
                 // double? and return null when an input is missing.
@@ -44,7 +42,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
                 // left out of the result.
                 if (baseFunction != null)
                 {
-                    ret.Add(CharacteristicCurve.Base.ToString(), GetRasterizedValues(baseFunction));
+                    ret.Add(CharacteristicCurve.BaseLoadCharacteristic.ToString(), GetRasterizedValues(baseFunction));
                 }
 
                 var overLoadFunction = CreateOverloadCharacteristicFunction(
@@ -58,7 +56,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
 
                 if (overLoadFunction != null)
                 {
-                    ret.Add(CharacteristicCurve.Overload.ToString(), GetRasterizedValues(overLoadFunction));
+                    ret.Add(CharacteristicCurve.OverloadCharacteristic.ToString(), GetRasterizedValues(overLoadFunction));
                 }
             }
 
@@ -87,7 +85,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
                     points.AddRange(GetRasterizedValues(point));
                 }
 
-                ret.Add(CharacteristicCurve.BasePoints.ToString(), points);
+                ret.Add(CharacteristicCurve.BaseLoadPoints.ToString(), points);
             }
 
             return ret;
@@ -186,17 +184,17 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
             // Types not listed here, including Type IV, leave the function null.
             switch (characteristicType)
             {
-                case CharacteristicType.CharacteristicTypeI:
+                case CharacteristicType.LinearTorque:
                     overloadFunction = LinearTorqueCharacteristic(maxLoadSpeed, torqueAtMaxSpeed, baseLoadTorque);
                     break;
-                case CharacteristicType.CharacteristicTypeII:
+                case CharacteristicType.SquareTorque:
                     overloadFunction = SquareTorqueCharacteristic(maxLoadSpeed, torqueAtMaxSpeed, baseLoadTorque);
                     break;
-                case CharacteristicType.CharacteristicTypeIII:
+                case CharacteristicType.ConstantTorque:
                     overloadFunction = ConstantTorqueCharacteristic(torqueAtMaxSpeed, maxLoadSpeed, minLoadSpeed, baseLoadTorque);
                     lowestLoadSpeed = minLoadSpeed.GetValueOrDefault();
                     break;
-                case CharacteristicType.CharacteristicTypeV:
+                case CharacteristicType.ConstantPower:
                     overloadFunction = ConstantPowerFunction(minLoadSpeed, maxLoadSpeed, cornerLoadSpeed, torqueAtCornerSpeed, torqueAtMaxSpeed, baseLoadTorque);
                     lowestLoadSpeed = minLoadSpeed.GetValueOrDefault();
                     break;
@@ -227,17 +225,17 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
             {
                 switch (characteristicType)
                 {
-                    case CharacteristicType.CharacteristicTypeI:
+                    case CharacteristicType.LinearTorque:
                         baseFunction = LinearTorqueCharacteristic(maxLoadSpeed, baseLoadTorque);
                         break;
-                    case CharacteristicType.CharacteristicTypeII:
+                    case CharacteristicType.SquareTorque:
                         baseFunction = SquareTorqueCharacteristic(maxLoadSpeed, baseLoadTorque);
                         break;
-                    case CharacteristicType.CharacteristicTypeIII:
+                    case CharacteristicType.ConstantTorque:
                         baseFunction = ConstantTorqueCharacteristic(baseLoadTorque, maxLoadSpeed, minLoadSpeed);
                         lowestLoadSpeed = minLoadSpeed.GetValueOrDefault();
                         break;
-                    case CharacteristicType.CharacteristicTypeV:
+                    case CharacteristicType.ConstantPower:
                         baseFunction = ConstantPowerFunction(minLoadSpeed, maxLoadSpeed, cornerLoadSpeed, baseLoadTorque);
                         lowestLoadSpeed = minLoadSpeed.GetValueOrDefault();
                         break;

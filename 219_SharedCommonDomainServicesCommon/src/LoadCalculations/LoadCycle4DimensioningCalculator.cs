@@ -34,7 +34,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
                 discretizedLoad.MaxValues.SumOfInertiaLoadSide,
                 discretizedLoad.DistancePerRotation,
                 discretizedLoad.MaxValues.TotalSwitchingOperations,
-                LoadCycle4DimensioningMaxValues.CreateFromCalculatedLoadPoints(loadPoints, mechanicalModelData?.ModelType == ModelType.Toothbelt),
+                LoadCycle4DimensioningMaxValues.CreateFromCalculatedLoadPoints(loadPoints, mechanicalModelData?.ModelType == ModelType.LinearDrivenModel),
                 mechanicalModelData);
         }
 

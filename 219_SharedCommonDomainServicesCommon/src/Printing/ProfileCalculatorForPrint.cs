@@ -7,6 +7,7 @@ using Shared.Common.DomainModel.Commons.Load;
 using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
 using Shared.Load.DomainModel.MotionProfile;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Common.DomainServices.Commons.Printing
 {
@@ -51,8 +52,8 @@ namespace Shared.Common.DomainServices.Commons.Printing
                     // highest absolute speed across the whole movement, not just this motion type.
                     // If no segment had a nonzero speed, that lookup is null and both speeds fall
                     // back to 0.
-                    mergedSegment.StartSpeed = firstSegment.TypeOfMovement != MovementType.ConstantSpeed ? segmentWithMaxSpeed?.StartSpeed ?? 0 : firstSegment.StartSpeed;
-                    mergedSegment.EndSpeed = firstSegment.TypeOfMovement != MovementType.ConstantSpeed ? segmentWithMaxSpeed?.EndSpeed ?? 0 : firstSegment.EndSpeed;
+                    mergedSegment.StartSpeed = firstSegment.TypeOfMovement != MovementType.Constant ? segmentWithMaxSpeed?.StartSpeed ?? 0 : firstSegment.StartSpeed;
+                    mergedSegment.EndSpeed = firstSegment.TypeOfMovement != MovementType.Constant ? segmentWithMaxSpeed?.EndSpeed ?? 0 : firstSegment.EndSpeed;
                     mergedSegment.StartEffect = firstSegment.StartEffect;
                     mergedSegment.EndEffect = firstSegment.EndEffect;
                     mergedSegment.StartEffectStatic = firstSegment.StartEffectStatic;
@@ -266,10 +267,10 @@ namespace Shared.Common.DomainServices.Commons.Printing
         private static MotorOutput GetMotorOutput(SegmentLoadDataOnMotorOutput segment)
         {
             var maxSpeed = GetMaxSpeed(segment);
-            var gravityEffect = segment?.EndTorqueGravity ?? 0;
-            var frictionEffect = segment?.EndTorqueFriction ?? 0;
-            var torque = segment?.EndMechanicalTorque ?? 0;
-            var acceleration = segment?.EndElectricalTorqueWithMotorInertia ?? 0;
+            var gravityEffect = segment?.EndTorqueGravity?.Value ?? 0;
+            var frictionEffect = segment?.EndTorqueFriction?.Value ?? 0;
+            var torque = segment?.EndMechanicalTorque?.Value ?? 0;
+            var acceleration = segment?.EndElectricalTorqueWithMotorInertia?.Value ?? 0;
             var motorOperatingFrequency = segment?.MotorOperatingFrequency ?? 0;
             var externalInertia = segment?.ExternalInertia ?? 0;
             var internalInertia = segment?.InternalInertia ?? 0;
@@ -380,7 +381,7 @@ namespace Shared.Common.DomainServices.Commons.Printing
         public static List<MotionProfileSection> CalcData(List<LoadSegment> loadSegmentsFromMotionProfile, MotionProfile profile)
         {
             var result = new List<MotionProfileSection>();
-            var direction = DirectionType.None;
+            var direction = DirectionType.Forward;
             double overallDuration = 0;
             var sequenceId = 0;
 
@@ -426,7 +427,7 @@ namespace Shared.Common.DomainServices.Commons.Printing
                     }
                     else
                     {
-                        directionType = Compare.Double.IsEqual(diffPosition, 0) ? DirectionType.NoMovement : direction;
+                        directionType = Compare.Double.IsEqual(diffPosition, 0) ? DirectionType.Pause : direction;
                     }
 
                     var currentSubSequence = subSequenceId;
@@ -438,10 +439,10 @@ namespace Shared.Common.DomainServices.Commons.Printing
                         directionType,
                         diffPosition,
                         lastSegmentOfCurrentType.EndLocation,
-                        firstSegmentOfCurrentType.TypeOfMovement != MovementType.ConstantSpeed ? maxSpeedAbs : firstSegmentOfCurrentType.EndSpeed,
+                        firstSegmentOfCurrentType.TypeOfMovement != MovementType.Constant ? maxSpeedAbs : firstSegmentOfCurrentType.EndSpeed,
                         firstSegmentOfCurrentType.EndAcceleration,
                         durationOfMovement,
-                        modelType != null && modelType == ModelType.RotaryPositioning || modelType == ModelType.LinearPositioning
+                        modelType != null && modelType == ModelType.RotaryModel || modelType == ModelType.LinearModel
                             ? groupedSameMovementTypeSegments.Select(s => s.Duration).ToArray()
                             : new[]
                             {
@@ -474,15 +475,15 @@ namespace Shared.Common.DomainServices.Commons.Printing
         /// </summary>
         private static DirectionType GetDirectionType(LoadSegment segment)
         {
-            var direction = DirectionType.None;
+            var direction = DirectionType.Forward;
 
             if (Compare.Double.IsEqual(segment.EndLocation, segment.StartLocation))
             {
-                direction = DirectionType.NoMovement;
+                direction = DirectionType.Pause;
             }
             else if (Compare.Double.IsLower(segment.StartSpeed, 0) || Compare.Double.IsLower(segment.EndSpeed, 0))
             {
-                direction = DirectionType.Negative;
+                direction = DirectionType.Backward;
             }
 
             return direction;

@@ -171,9 +171,9 @@ namespace Shared.Common.DomainServices.Commons.UpdateArticle
         {
             // Configuration and its OrderNumbers must be non-null here. Only the secondary lookup
             // tolerates null.
-            var primaryArticle = new ArticleWithQuantity(Configuration.OrderNumbers.PrimaryOrderNumber, ArticleType.BaseType);
+            var primaryArticle = new ArticleWithQuantity(Configuration.OrderNumbers.PrimaryOrderNumber, ArticleType.PrimaryProduct);
             // Select is deferred, so the lambda runs when the caller enumerates the sequence.
-            IEnumerable<ArticleWithQuantity> secondaryArticles = Configuration?.OrderNumbers?.SecondaryOrderNumbers?.Select(article => new ArticleWithQuantity(article.OrderNumber, ArticleType.OptionOrAccessory, article.Quantity, article.Manufacturer));
+            IEnumerable<ArticleWithQuantity> secondaryArticles = Configuration?.OrderNumbers?.SecondaryOrderNumbers?.Select(article => new ArticleWithQuantity(article.OrderNumber, ArticleType.AdditionalProduct, article.Quantity, article.Manufacturer));
 
             return (primaryArticle, secondaryArticles);
         }
@@ -182,8 +182,8 @@ namespace Shared.Common.DomainServices.Commons.UpdateArticle
         {
             // ConfigInput.OrderNumbers must be non-null here, unlike in the null-tolerant
             // secondary lookup.
-            var primaryArticle = new ArticleWithQuantity(ConfigInput.OrderNumbers.PrimaryOrderNumber, ArticleType.BaseType);
-            IEnumerable<ArticleWithQuantity> secondaryArticles = ConfigInput?.OrderNumbers?.SecondaryOrderNumbers?.Select(article => new ArticleWithQuantity(article.OrderNumber, ArticleType.OptionOrAccessory, article.Quantity, article.Manufacturer));
+            var primaryArticle = new ArticleWithQuantity(ConfigInput.OrderNumbers.PrimaryOrderNumber, ArticleType.PrimaryProduct);
+            IEnumerable<ArticleWithQuantity> secondaryArticles = ConfigInput?.OrderNumbers?.SecondaryOrderNumbers?.Select(article => new ArticleWithQuantity(article.OrderNumber, ArticleType.AdditionalProduct, article.Quantity, article.Manufacturer));
 
             return (primaryArticle, secondaryArticles);
         }

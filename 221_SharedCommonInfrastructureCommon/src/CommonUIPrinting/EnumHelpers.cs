@@ -149,7 +149,7 @@ public static class EnumHelpers
     /// <summary>
     /// The zero member means "not set" and gives null; other values give their number.
     /// </summary>
-    public static int? GetValue<T>(T item) where T : struct, IConvertible
+    public static int? GetValue<T>(this T item) where T : struct, IConvertible
         {
         var list = Enum.GetValues(typeof(T)).Cast<T>().ToArray();
         var emptyItem = list.FirstOrDefault(v => v.Equals(0));

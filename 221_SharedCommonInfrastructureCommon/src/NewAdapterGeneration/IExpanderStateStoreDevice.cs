@@ -1,6 +1,5 @@
 using System.Text.Json;
 using Cyravex.Plugin;
-using Shared.Common.Infrastructure.Commons.Extensions;
 
 namespace Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 

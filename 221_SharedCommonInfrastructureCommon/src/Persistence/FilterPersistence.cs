@@ -240,7 +240,7 @@ namespace Shared.Common.Infrastructure.Commons.Persistence
                 var postFix = $"_{i}";
                 PropertyPersistence.WriteString(sizerDevice, key + "RangeFilterCriteriaId" + postFix,
                     rangeFilter[i].CriteriaId);
-                PropertyPersistence.WriteEnum(sizerDevice,
+                PropertyPersistence.WriteEnum<UnitId>(sizerDevice,
                     key + "RangeFilterMinValueUserUnitId" + postFix,
                     rangeFilter[i].MinValueUserUnitId);
 
@@ -252,7 +252,7 @@ namespace Shared.Common.Infrastructure.Commons.Persistence
                         key + "RangeFilterMinValue" + postFix, rangeFilter[i].MinValue.Value);
                 }
 
-                PropertyPersistence.WriteEnum(sizerDevice,
+                PropertyPersistence.WriteEnum<UnitId>(sizerDevice,
                     key + "RangeFilterMaxValueUserUnitId" + postFix,
                     rangeFilter[i].MaxValueUserUnitId);
 

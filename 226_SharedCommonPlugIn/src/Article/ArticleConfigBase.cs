@@ -208,7 +208,7 @@ namespace Shared.Common.PlugIn.Article
                 return null;
             }
 
-            if (newStore.Articles.Any(x => x.Type == ArticleType.Base))
+            if (newStore.Articles.Any(x => x.Type == ArticleType.PrimaryProduct))
             {
                 // when our primary article is present, we always use it to match
                 // it must always be present, so we don't have to examine alternatives

@@ -506,7 +506,7 @@ public static class GraphChangeSetHelper
                     // IsLeadingAxis change on any other group in the same change set is treated as
                     // that new leading axis and reported with it. Only one such change is picked,
                     // and it is matched by property name only, not by gantry.
-                    GroupChange newLeadingAxis = changes.GroupChanges.FirstOrDefault(x => x.PropertyName == nameof(IAxisGroup.IsLeadingAxis) && x.Group.Id != groupRemoval.Group.Id);
+                    GroupChange newLeadingAxis = changes.GroupChanges.FirstOrDefault(x => x.PropertyName == "IsLeadingAxis" /* graph property names; IAxisGroup, INamed, INavigateable are declared nowhere */ && x.Group.Id != groupRemoval.Group.Id);
                     if (newLeadingAxis != null) { ids.Add(newLeadingAxis.Group.Id); }
                 }
             }
@@ -549,7 +549,7 @@ public static class GraphChangeSetHelper
 
                     // Same rule as for gantry axes: the first IsMainAxis change on a different
                     // group is taken as the new main axis and reported with the removed one.
-                    GroupChange newMainAxis = changes.GroupChanges.FirstOrDefault(x => x.PropertyName == nameof(IAxisGroup.IsMainAxis) && x.Group.Id != groupRemoval.Group.Id);
+                    GroupChange newMainAxis = changes.GroupChanges.FirstOrDefault(x => x.PropertyName == "IsMainAxis" && x.Group.Id != groupRemoval.Group.Id);
                     if (newMainAxis != null) { ids.Add(newMainAxis.Group.Id); }
                 }
             }
@@ -729,7 +729,7 @@ public static class GraphChangeSetHelper
         // A rename or reorder of any group changes the path of everything below it, so each
         // matching group found beneath the changed group is reported, not only the changed group
         // itself.
-        foreach (var groupChange in changeSet.GroupChanges.Where(groupChange => groupChange.PropertyName == nameof(INamed.Name) || groupChange.PropertyName == nameof(INavigateable.NavigationSorting)))
+        foreach (var groupChange in changeSet.GroupChanges.Where(groupChange => groupChange.PropertyName == "Name" || groupChange.PropertyName == "NavigationSorting"))
         {
             GetSubExtensibleGroupIdsRecursive(groupChange.Group, groupTypeId, objectIds);
         }
@@ -758,7 +758,7 @@ public static class GraphChangeSetHelper
     public static HashSet<string> WereDevicePathChanged(GraphChangeSet changeSet, string deviceTypeId)
     {
         ArgumentNullException.ThrowIfNull(changeSet);
-        var properties = new HashSet<string>() { nameof(INamed.Name), nameof(INavigateable.NavigationSorting) };
+        var properties = new HashSet<string>() { "Name", "NavigationSorting" };
 
         HashSet<string> objectIds = changeSet.DeviceChanges.Where(change => change.Device.DeviceType.DeviceTypeId == deviceTypeId && properties.Contains(change.PropertyName))
             .Select(change => change.Device.Id).ToHashSet();

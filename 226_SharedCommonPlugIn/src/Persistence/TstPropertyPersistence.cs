@@ -9,6 +9,7 @@ using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.Infrastructure.Commons.Persistence;
+using ProjectNavigation = Shared.Common.Infrastructure.Commons.ProjectNavigation;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
@@ -139,7 +140,7 @@ namespace Shared.Common.PlugIn.Persistence
             T? value = ReadEnum<T>(source, propertyName) ?? defaultValue;
             if (value != null)
             {
-                WriteEnum(target, propertyName, value.Value);
+                WriteEnum<T>(target, propertyName, value.Value);
             }
         }
 
@@ -278,7 +279,7 @@ namespace Shared.Common.PlugIn.Persistence
             WriteSZDouble(sizerObject, propertyName, value.DomainValue);
             string propValue = propertyName + KeyExtNumericInputValueUserUnitId;
             // The unit is stored as an enum under "X_UUId", so it gets "X_UUId" plus "X_UUId_Str".
-            WriteEnum(sizerObject, propValue, value.UserUnitId);
+            WriteEnum<UnitId>(sizerObject, propValue, value.UserUnitId);
         }
 
         public void CopyNumericInputValue(ProjectNavigation.SizerObject source, ProjectNavigation.SizerObject target,
@@ -309,7 +310,7 @@ namespace Shared.Common.PlugIn.Persistence
             }
 
             string propValue = propertyName + KeyExtNumericInputValueUserUnitId;
-            WriteEnum(sizerObject, propValue, value.UserUnitId);
+            WriteEnum<UnitId>(sizerObject, propValue, value.UserUnitId);
         }
 
         public void DeleteNumericInputValue(ProjectNavigation.SizerObject sizerObject, string propertyName)

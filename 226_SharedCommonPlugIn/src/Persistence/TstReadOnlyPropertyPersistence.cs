@@ -8,6 +8,7 @@ using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.Infrastructure.Commons.Persistence;
+using ProjectNavigation = Shared.Common.Infrastructure.Commons.ProjectNavigation;
 using Siemens.Sizer.Significance;
 
 namespace Shared.Common.PlugIn.Persistence
@@ -186,7 +187,7 @@ namespace Shared.Common.PlugIn.Persistence
                 return null;
             }
 
-            return new NumericInputValue(propValue, userUnitId.Value, unitGroupId, minVal, maxVal, isAlternatingSign: false, numberType: NumberType.Si);
+            return new NumericInputValue(propValue, userUnitId.Value, unitGroupId, minVal, maxVal, isReadOnly: false, numberType: NumberType.Double);
         }
 
         #endregion

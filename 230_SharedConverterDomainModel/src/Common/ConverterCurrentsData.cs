@@ -1,4 +1,5 @@
 using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.Significance.Compare;
 using System;
 using Double = Siemens.Sizer.Significance.Compare.Double;

@@ -1,4 +1,5 @@
 using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
 using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;

@@ -53,7 +53,7 @@ public class BrakingModuleDataBuilder
         _name = string.Empty;
         _seriesId = 0;
         _integratedBrakingResistor = false;
-        _typeOfConstruction = TypeOfConstruction.None;
+        _typeOfConstruction = TypeOfConstruction.Unknown;
         _maxCurrent = null;
         _powerLoss = null;
         _capacitance = null;

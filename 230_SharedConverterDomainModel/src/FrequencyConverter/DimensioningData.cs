@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Runtime.Serialization;
 using Shared.Common.DomainModel;

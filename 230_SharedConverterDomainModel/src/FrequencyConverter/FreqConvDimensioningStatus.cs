@@ -238,9 +238,9 @@ namespace Shared.Converter.DomainModel.FrequencyConverter
         {
             return new List<ValidationResult>
                    {
-                       statusEnvironment?.SumState ?? ValidationResult.State_Unknown,
-                       statusMains?.Ok_Applicability ?? ValidationResult.State_Unknown,
-                       statusConstraints?.Ok_Mode ?? ValidationResult.State_Unknown
+                       statusEnvironment?.SumState ?? ValidationResult.Unknown,
+                       statusMains?.Ok_Applicability ?? ValidationResult.Unknown,
+                       statusConstraints?.Ok_Mode ?? ValidationResult.Unknown
                    }.GetSumState()
                 .IsResultStateSuitable();
         }

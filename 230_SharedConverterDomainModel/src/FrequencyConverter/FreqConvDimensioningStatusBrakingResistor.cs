@@ -23,9 +23,9 @@ namespace Shared.Converter.DomainModel.FrequencyConverter
         public FreqConvDimensioningStatusBrakingResistor()
         {
             // A default instance reports every check as valid and no validation type applied.
-            Ok_MaxBrakingPower = ValidationResult.Valid;
-            Ok_MeanBrakingPower = ValidationResult.Valid;
-            Ok_Utilization = ValidationResult.Valid;
+            Ok_MaxBrakingPower = ValidationResult.Ok;
+            Ok_MeanBrakingPower = ValidationResult.Ok;
+            Ok_Utilization = ValidationResult.Ok;
             BrakingResistorValidationType = BrakingResistorValidationType.None;
         }
 

@@ -19,8 +19,8 @@ public class FreqConvDimensioningStatusConstraints : EqualityComparerBase<FreqCo
 
     public FreqConvDimensioningStatusConstraints()
     {
-        Ok_Mode = ValidationResult.State_OK;
-        Ok_Motor = ValidationResult.State_OK;
+        Ok_Mode = ValidationResult.Ok;
+        Ok_Motor = ValidationResult.Ok;
     }
 
     public FreqConvDimensioningStatusConstraints(

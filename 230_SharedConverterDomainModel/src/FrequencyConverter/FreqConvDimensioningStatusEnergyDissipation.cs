@@ -22,7 +22,7 @@ public class FreqConvDimensioningStatusEnergyDissipation : EqualityComparerBase<
 
     public FreqConvDimensioningStatusEnergyDissipation()
     {
-        Ok_EnergyDissipation = ValidationResult.State_OK;
+        Ok_EnergyDissipation = ValidationResult.Ok;
     }
 
     public FreqConvDimensioningStatusEnergyDissipation(ValidationResult validationResult) =>

@@ -26,10 +26,10 @@ public class FreqConvDimensioningStatusMains : EqualityComparerBase<FreqConvDime
 
     public FreqConvDimensioningStatusMains()
     {
-        Ok_Voltage_Min = ValidationResult.State_OK;
-        Ok_Voltage_Max = ValidationResult.State_OK;
-        Ok_Mains_Phases = ValidationResult.State_OK;
-        Ok_Mains_Frequency = ValidationResult.State_OK;
+        Ok_Voltage_Min = ValidationResult.Ok;
+        Ok_Voltage_Max = ValidationResult.Ok;
+        Ok_Mains_Phases = ValidationResult.Ok;
+        Ok_Mains_Frequency = ValidationResult.Ok;
     }
 
     /// <summary>

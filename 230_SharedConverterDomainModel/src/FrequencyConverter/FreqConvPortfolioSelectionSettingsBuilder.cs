@@ -17,8 +17,8 @@ namespace Shared.Converter.DomainModel.FrequencyConverter
         /// Installation and mounting start with fixed defaults. Every other field stays at its type
         /// default (null or zero) unless it is set before Build.
         /// </summary>
-        private PortfolioInstallation _installation = PortfolioInstallation.HvlFree;
-        private PortfolioFcMounting _mounting = PortfolioFcMounting.Fbv;
+        private PortfolioInstallation _installation = PortfolioInstallation.CentralCabinetMounted;
+        private PortfolioFcMounting _mounting = PortfolioFcMounting.Irrelevant;
         private TechnologyRegenerativeBrake _regenerativeBrake;
         private SafetyFunctions _safety;
         private TechnologyMotionControl _motionControl;

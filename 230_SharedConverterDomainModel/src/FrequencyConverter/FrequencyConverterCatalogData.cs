@@ -2,6 +2,7 @@ using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.Enums;
 using System.Collections.Generic;
 using CoolingMethod = Shared.Converter.DomainModel.Common.Enums.CoolingMethod;

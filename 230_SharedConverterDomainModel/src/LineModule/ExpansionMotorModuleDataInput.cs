@@ -41,8 +41,8 @@ public class ExpansionMotorModuleDataInput(
     /// </summary>
     public string GetMotorModuleOrderNumberFromType(CombiSlotType type) => type switch
     {
-        CombiSlotType.Motor1 => Expansion1MotorModuleOrderNumber,
-        CombiSlotType.Motor2 => Expansion2MotorModuleOrderNumber,
+        CombiSlotType.Expansion1 => Expansion1MotorModuleOrderNumber,
+        CombiSlotType.Expansion2 => Expansion2MotorModuleOrderNumber,
         _ => string.Empty
     };
 

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;

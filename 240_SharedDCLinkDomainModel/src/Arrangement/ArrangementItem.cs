@@ -1,7 +1,6 @@
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.DCLink.DomainModel.ControlCabinetConfig;
 using Shared.DCLink.DomainModel.DcLink24V;
 
 namespace Shared.DCLink.DomainModel.Arrangement;

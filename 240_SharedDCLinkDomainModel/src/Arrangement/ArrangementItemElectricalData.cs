@@ -1,3 +1,4 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Shared.Common.DomainModel;
 using Siemens.Sizer.Significance.Compare;
 

@@ -36,9 +36,9 @@ public sealed class DimensionValidationResult : ICloneable<DimensionValidationRe
     public DimensionValidationResult()
     {
         FinalBoundingBox = new ProductDimensions();
-        WidthValid = ValidationResult.Success;
-        HeightValid = ValidationResult.Success;
-        DepthValid = ValidationResult.Success;
+        WidthValid = ValidationResult.Ok;
+        HeightValid = ValidationResult.Ok;
+        DepthValid = ValidationResult.Ok;
     }
 
     public DimensionValidationResult(ProductDimensions finalBoundingBox,

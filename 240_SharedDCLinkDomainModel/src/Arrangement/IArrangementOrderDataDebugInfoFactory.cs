@@ -1,4 +1,3 @@
-using Shared.DCLink.DomainModel.Arrangement.ArrangementItemModel;
 
 namespace Shared.DCLink.DomainModel.Arrangement
 {

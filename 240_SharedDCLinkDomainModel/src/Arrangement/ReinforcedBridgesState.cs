@@ -23,7 +23,7 @@ public sealed record ReinforcedBridgesState : ICloneable<ReinforcedBridgesState>
 
     public ReinforcedBridgesState()
     {
-        ValidationResult = ValidationResult.Success;
+        ValidationResult = ValidationResult.Ok;
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public sealed record ReinforcedBridgesState : ICloneable<ReinforcedBridgesState>
     {
         ActualPackCount = other?.ActualPackCount ?? 0;
         NeededPackCount = other?.NeededPackCount ?? 0;
-        ValidationResult = other?.ValidationResult ?? ValidationResult.Success;
+        ValidationResult = other?.ValidationResult ?? ValidationResult.Ok;
     }
 
     /// <summary>

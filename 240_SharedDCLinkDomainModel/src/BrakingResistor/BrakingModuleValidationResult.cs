@@ -35,7 +35,7 @@ public sealed class BrakingModuleValidationResult : IEquatable<BrakingModuleVali
     // The parameterless constructor leaves no member null, so Equals and GetHashCode can read
     // every field of a fresh instance.
     ModuleDeviceId = string.Empty;
-    ValidationResult = ValidationResult.Correct;
+    ValidationResult = ValidationResult.Ok;
     ValidationFlags = new BrakingModuleValidationFlags();
   }
 
@@ -58,7 +58,7 @@ public sealed class BrakingModuleValidationResult : IEquatable<BrakingModuleVali
   {
     // A stored null becomes the empty string, the same value the parameterless constructor uses.
     ModuleDeviceId = (string)info.GetValue("ModuleDeviceId", typeof(string)) ?? string.Empty;
-    ValidationResult = (ValidationResult?)info.GetValue("ValidationResult", typeof(ValidationResult)) ?? ValidationResult.Correct;
+    ValidationResult = (ValidationResult?)info.GetValue("ValidationResult", typeof(ValidationResult)) ?? ValidationResult.Ok;
     // A stored null flags object becomes one built with both values false.
     ValidationFlags = (BrakingModuleValidationFlags)info.GetValue("ValidationFlags", typeof(BrakingModuleValidationFlags)) ?? new BrakingModuleValidationFlags(false, false);
   }

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 namespace Shared.DCLink.DomainModel.DcLink24V;
 
 using System;

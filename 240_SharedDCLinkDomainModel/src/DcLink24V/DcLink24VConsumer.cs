@@ -15,7 +15,7 @@ public sealed record DcLink24VConsumer : ICloneable<DcLink24VConsumer>
     public string Id { get; init; } = string.Empty;
     public required string Name { get; init; } = string.Empty;
     public string OrderNumber { get; init; } = string.Empty;
-    public ControlUnitGeneration ControlUnitGeneration { get; init; } = ControlUnitGeneration.Unknown;
+    public ControlUnitGeneration ControlUnitGeneration { get; init; } = ControlUnitGeneration.None;
     public ConnectedAxis ConnectedAxis { get; init; }
     public ArrangementItemTypeInfo TypeInfo { get; init; } = new();
 

@@ -13,7 +13,7 @@ public sealed record DcLinkSuitability : ICloneable<DcLinkSuitability>
 
     public double CurrentConsumption { get; init; }
 
-    public ValidationResult ValidationResult { get; init; } = ValidationResult.NotValidated;
+    public ValidationResult ValidationResult { get; init; } = ValidationResult.Unknown;
 
     public string? CsmDeviceName { get; init; }
 

@@ -32,7 +32,7 @@ public sealed record TerminalAdapterSuitability : ICloneable<TerminalAdapterSuit
                 Current = terminalAdapters,
                 Minimum = groups,
                 Result = terminalAdapters < groups
-                    ? ValidationResult.TooManyConsumerGroups
+                    ? ValidationResult.Error
                     : ValidationResult.Ok
             };
     }

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System.Runtime.Serialization;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel;

@@ -63,13 +63,13 @@ namespace Shared.DCLink.DomainModel.DcLinkCapacitance
             // GetValue throws when the name is missing; the Indeterminate fallback applies only
             // when the stored value is null or not a ValidationResult.
             RequiredCapacitanceResult = info.GetValue(nameof(RequiredCapacitanceResult), typeof(ValidationResult)) as 
-                                        ValidationResult? ?? ValidationResult.Indeterminate;
+                                        ValidationResult? ?? ValidationResult.Unknown;
 
             DcLinkCapacitanceResult = info.GetValue(nameof(DcLinkCapacitanceResult), typeof(ValidationResult)) as
-                                      ValidationResult? ?? ValidationResult.Indeterminate;
+                                      ValidationResult? ?? ValidationResult.Unknown;
 
             SelectedCapacitorModulesResult = info.GetValue(nameof(SelectedCapacitorModulesResult),
-                typeof(ValidationResult)) as ValidationResult? ?? ValidationResult.Indeterminate;
+                typeof(ValidationResult)) as ValidationResult? ?? ValidationResult.Unknown;
         }
 
         /// <summary>

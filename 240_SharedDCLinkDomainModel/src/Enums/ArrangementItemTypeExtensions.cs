@@ -17,7 +17,7 @@ namespace Shared.DCLink.DomainModel.Enums
             switch (type)
             {
                 case ArrangementItemType.Clearance:
-                case ArrangementItemType.Jumper:
+                case ArrangementItemType.Splitter:
                     return false;
 
                 default:
@@ -36,8 +36,8 @@ namespace Shared.DCLink.DomainModel.Enums
             // returns false.
             switch (type)
             {
-                case ArrangementItemType.AimModule:
-                case ArrangementItemType.BlfModule:
+                case ArrangementItemType.ActiveInterfaceModule:
+                case ArrangementItemType.BasicLineFilter:
                     return true;
 
                 default:

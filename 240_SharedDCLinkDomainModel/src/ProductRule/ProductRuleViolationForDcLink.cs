@@ -1,6 +1,5 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.ProductRules;
 
 namespace Shared.DCLink.DomainModel.ProductRule
 {

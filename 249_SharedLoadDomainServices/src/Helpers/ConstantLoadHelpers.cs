@@ -5,7 +5,6 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 
-using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Load.DomainServices.Helpers;
 

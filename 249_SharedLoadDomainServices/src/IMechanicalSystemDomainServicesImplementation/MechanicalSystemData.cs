@@ -80,7 +80,7 @@ public sealed class MechanicalSystemData(IEnumerable<MechanicalSystemInformation
         return Significance.Compare.Double.IsEqual(minCycleTime.Value, maxCycleTime.Value, 3);
     }
 
-    public (IDiscretizedLoad discretizedLoadWithCalculatedLoadPoints, ICalculatedLoadPoints calculatedLoadPoints) ReDiscretizeLoadAndLoadPoints(string axisId, double commonDeltaT, LoadDistribution loadDistribution, (double? jerkFactor, double? speedSteadyTolerance) motorValuesForLoadCalculation)
+    public (IDiscretizedLoad discretizedLoad, ICalculatedLoadPoints calculatedLoadPoints) ReDiscretizeLoadAndLoadPoints(string axisId, double commonDeltaT, LoadDistribution loadDistribution, (double? Acceleration, double? Jerk) motorValuesForLoadCalculation)
     {
         MechanicalSystemInformation? mechanicalSystemInformation = _mechanicalSystemInformations.FirstOrDefault(a => a.AxisId.Equals(axisId));
         if (mechanicalSystemInformation != null)

@@ -150,7 +150,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
         /// A profile qualifies only if it has at least one movement and is both valid and
         /// validated.
         /// </summary>
-        private static bool CheckMotionProfileParameters(MotionProfile motionProfile)
+        private static bool CheckMotionProfileParameters(DomainModel.MotionProfile.MotionProfile motionProfile)
         {
             return motionProfile?.Movements is not null && (motionProfile.Movements.Count > 0) && motionProfile.IsValid && motionProfile.IsValidated;
         }

@@ -93,7 +93,7 @@ public class MechanicalSystemLoadDataProviderForRotaryMotors : EqualityComparerB
     /// </summary>
     public Motor.DomainServices.Interfaces.Loads4MotorDimensioning.AllLoadsAtStage GetSymmetricLoadData() => DivideResults(1d / CountOfMotors);
 
-    public (IDiscretizedLoad DiscretizedLoad, ICalculatedLoadPoints CalculatedLoadPoints) ApplyMotorCountToDcLinkLoad(IDiscretizedLoad discretizedLoad, ICalculatedLoadPoints calculatedLoadPoints)
+    public (IDiscretizedLoad discretizedLoad, ICalculatedLoadPoints calculatedLoadPoints) ApplyMotorCountToDcLinkLoad(IDiscretizedLoad discretizedLoad, ICalculatedLoadPoints calculatedLoadPoints)
     {
         // A single motor, or a count of zero or less, returns the inputs unchanged and uncloned,
         // so the caller receives the same instances.

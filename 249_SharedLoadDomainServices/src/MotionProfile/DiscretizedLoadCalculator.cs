@@ -10,6 +10,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
+using Shared.Load.DomainServices.LoadCycle;
 
 namespace Shared.Load.DomainServices.MotionProfile
 {

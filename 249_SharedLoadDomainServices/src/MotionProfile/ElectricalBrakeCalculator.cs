@@ -11,7 +11,6 @@ using Shared.Common.DomainModel.Commons;
 using System;
 using System.Collections.Generic;
 using Siemens.Sizer.Significance;
-using Shared.Load.DomainServices.MechanicalSystems.Transforms;
 
 namespace Shared.Load.DomainServices.MotionProfile
 {

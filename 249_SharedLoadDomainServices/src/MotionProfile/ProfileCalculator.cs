@@ -16,7 +16,6 @@ using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 using Shared.Load.DomainModel.MotionProfile;
 using Shared.Load.DomainServices.MotionProfile.MotionProfileValidation;
 using Siemens.Sizer.Significance;
-using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Load.DomainServices.MotionProfile
 {

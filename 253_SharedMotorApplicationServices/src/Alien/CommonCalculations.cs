@@ -44,7 +44,7 @@ public static class CommonCalculations
         // This step can only lower the motor-data result. If both checks pass, the earlier value
         // is kept; if either fails, the result becomes ErrorOccurred.
         ValidationResult motorData = areMotorValuesValid && areConnectionValuesValid ? 
-                                         dimStatus2Enrich.Ok_MotorDataComplete : ValidationResult.ErrorOccurred;
+                                         dimStatus2Enrich.Ok_MotorDataComplete : ValidationResult.Error;
 
         // Only the motor-data result changes; the other six results are carried over in
         // constructor order.
@@ -74,7 +74,7 @@ public static class CommonCalculations
         // drive check result.
         if (dimStatus2Enrich == null)
         {
-            return new AlienMotorDimensioningStatus(ValidationResult.NotApplicable);
+            return new AlienMotorDimensioningStatus(ValidationResult.Irrelevant);
         }
 
         // Without a checker, the status is returned unchanged, so Ok_DriveSystem keeps its earlier
@@ -86,7 +86,7 @@ public static class CommonCalculations
 
         // This stays NotPossibleToDecide unless a converter series and a known IsSiemens value are
         // both present.
-        var driveResult = ValidationResult.NotPossibleToDecide;
+        var driveResult = ValidationResult.Unknown;
         var converterSeriesId = converterDataProvider?.GetConverterSeriesIdForCombination();
 
         if (converterSeriesId != null && motorOrderData != null)
@@ -100,7 +100,7 @@ public static class CommonCalculations
                                                                            motorOrderData.IsSiemens == true);
                 driveResult = checkMotorConverterCombination.CheckCombination(motorSeriesId, converterSeriesId.Value)
                                   ? ValidationResult.Ok
-                                  : ValidationResult.ErrorOccurred;
+                                  : ValidationResult.Error;
             }
         }
 

@@ -45,22 +45,22 @@ namespace Shared.Motor.ApplicationServices.Common
 
             // With a built-in control unit, the primary and secondary numbers come from the input.
             // The number from the consequences is used only as the converter number.
-            if (inverterMounting == InverterMounting.BuiltinControlUnit)
+            if (inverterMounting == InverterMounting.MotorMounted)
             {
                 if (inverterOrderNoFromInput == null)
                 {
                     throw new ArgumentNullException(nameof(inverterOrderNoFromInput));
                 }
-                return new OrderNumbers(primary: inverterOrderNoFromInput.PrimaryOrderNumber,
-                                        secondary: inverterOrderNoFromInput.SecondaryOrderNumbers,
-                                        converter: inverterOrderNo);
+                return new OrderNumbers(primaryOrderNumber: inverterOrderNoFromInput.PrimaryOrderNumber,
+                                        secondaryOrderNumbers: inverterOrderNoFromInput.SecondaryOrderNumbers,
+                                        baseTypeOrderNumber: inverterOrderNo);
             }
 
             // In the housed case the primary number comes from the consequences. Secondary numbers
             // from the input are still passed on, and input may be null.
-            return new OrderNumbers(primary: inverterOrderNo,
-                                    secondary: inverterOrderNoFromInput?.SecondaryOrderNumbers,
-                                    converter: inverterOrderNo);
+            return new OrderNumbers(primaryOrderNumber: inverterOrderNo,
+                                    secondaryOrderNumbers: inverterOrderNoFromInput?.SecondaryOrderNumbers,
+                                    baseTypeOrderNumber: inverterOrderNo);
         }
 
 
@@ -86,18 +86,15 @@ namespace Shared.Motor.ApplicationServices.Common
 
             var powerCalculator = new PowerCalculator();
             var powerOnMotor = powerCalculator.CalculatePowerOnMotorWithMotorEfficiency(loadsOnMotor,
-                                                                                        motorEfficiency,
-                                                                                        minMechanicalSpeedSetPoint_n_close_min: null,
-                                                                                        electricalMotorSpeedSetPoint_n_set_max: null,
-                                                                                        electricalMotorSpeedSetPoint_n: null);
+                                                                                        motorEfficiency);
 
             var results = brakingResistorDimensioning.GetDriveSystemBrakingResistorResults(
                 brakingResistorId,
                 frequencyConverterId,
                 data4DeratingFactors,
                 powerOnMotor,
-                generatingPeakPower: loadsOnMotor?.ElectricalBrakingRamp?.PeakPower * motorEfficiency,
-                singleDuration: loadsOnMotor?.LoadCycleAtStage?.DeltaT,
+                electricalBrakePeakPower: loadsOnMotor?.ElectricalBrakingRamp?.PeakPower * motorEfficiency,
+                deltaT: loadsOnMotor?.LoadCycleAtStage?.DeltaT,
                 totalDuration: loadsOnMotor?.LoadCycleAtStage?.LoadSegments?.Count * loadsOnMotor?.LoadCycleAtStage?.DeltaT,
                 isUserDefined);
 

@@ -94,7 +94,7 @@ namespace Shared.Motor.ApplicationServices.Common
             {
                 return false;
             }
-            else if (selectedControlMode != null && selectedControlMode != ControlMode.NotUsed)
+            else if (selectedControlMode != null)
             {
                 return false;
             }

@@ -30,13 +30,12 @@ namespace Shared.Motor.ApplicationServices.Common
             // null.
             switch (portfolioSelectionSettings.GearboxPortfolio.GearboxCategory)
             {
-                case GearboxCategory.InWork:
+                case GearboxCategory.Standard:
                     // Only this check receives the radial force and the Hydra calculator. A null
                     // load provider passes a null force.
                     return new SimogearGearboxChecks(gearedSpecificDimSpecs, portfolioSelectionSettings,
                         loadDataProvider?.GetRadialForce(), _hydraCalculator);
-                case GearboxCategory.Base:
-                case GearboxCategory.Advance:
+                case GearboxCategory.Planetary:
                     return new PlanetaryGearboxChecks(gearedSpecificDimSpecs, portfolioSelectionSettings, loadDataProvider);
             }
 

@@ -188,20 +188,20 @@ namespace Shared.Motor.ApplicationServices.Common
             // Every status starts hidden except motor selection, which is valid only when basic
             // data exists, and counter torque selection, which always starts invalid until
             // dimensioning sets it.
-            var status = new MotorDimensioningStatus(environment: new MotorOrGearboxDimensioningStatusEnvironment(statusAverageSpeed: ValidationResult.doNotDisplay,
-                                                                                                                 statusAmbientAltitude: ValidationResult.doNotDisplay),
-                                                     statusMains: new MotorDimensioningStatusMains(supplyVoltage: ValidationResult.doNotDisplay,
-                                                                                                   voltageShape: ValidationResult.doNotDisplay,
-                                                                                                   frequency: ValidationResult.doNotDisplay),
-                                                     statusConstraints: new MotorDimensioningStatusConstraints(systemConstraints: ValidationResult.doNotDisplay),
-                                                     statusLoadMotor: new MotorDimensioningStatusLoadMotor(statusLoadAfterMotor: ValidationResult.doNotDisplay),
-                                                     statusPortfolioSettings: new MotorDimensioningStatusPortfolioSettings(statusMotorVariants: ValidationResult.doNotDisplay),
-                                                     statusDimSpecs: new MotorDimensioningStatusDimensioningSpecs(basicSetting: ValidationResult.doNotDisplay),
-                                                     statusMotorSelection: motorProductData.BasicData == null
-                                                                            ? ValidationResult.invalid
-                                                                            : ValidationResult.valid,
-                                                     counterTorqueSelection: ValidationResult.invalid,
-                                                     statusTempOutOfRange: ValidationResult.doNotDisplay);
+            var status = new MotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Irrelevant,
+                                                                                                                 ValidationResult.Irrelevant),
+                                                     new MotorDimensioningStatusMains(ValidationResult.Irrelevant,
+                                                                                                   ValidationResult.Irrelevant,
+                                                                                                   ValidationResult.Irrelevant),
+                                                     new MotorDimensioningStatusConstraints(ValidationResult.Irrelevant),
+                                                     new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant),
+                                                     new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant),
+                                                     new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Irrelevant),
+                                                     motorProductData.BasicData == null
+                                                                            ? ValidationResult.Error
+                                                                            : ValidationResult.Ok,
+                                                     ValidationResult.Error,
+                                                     ValidationResult.Irrelevant);
 
             // A missing basic data object counts as zero motor inertia and a missing gearbox adds
             // nothing, so the inertia values are never null.
@@ -251,12 +251,12 @@ namespace Shared.Motor.ApplicationServices.Common
                                                                       timeCurveInfos: null,
                                                                       motorData4Print: null);
 
-            GearboxDimensioningStatusDimSpecs gearDimensioningStatusDimSpecs = new(ValidationResult.doNotDisplay);
-            GearBoxDimensioningStatusPortfolioSettings gearDimensioningStatusPortfolioSettings = GearBoxDimensioningStatusPortfolioSettings.CreateWith(ValidationResult.doNotDisplay);
-            MotorOrGearboxDimensioningStatusEnvironment gearDimensioningStatusEnvironment = new(statusAverageSpeed: ValidationResult.doNotDisplay);
-            BasicGearBoxLoadCheckStatusAndResult basicGearBoxLoadCheckStatusAndResult = new(statusGearboxNominalCounterTorqueCheck: ValidationResult.doNotDisplay,
-                                                                                           statusGearboxPeakCounterTorqueCheck: ValidationResult.doNotDisplay,
-                                                                                           statusGearboxMaximumSpeedCheck: ValidationResult.doNotDisplay,
+            GearboxDimensioningStatusDimSpecs gearDimensioningStatusDimSpecs = new(ValidationResult.Irrelevant);
+            GearBoxDimensioningStatusPortfolioSettings gearDimensioningStatusPortfolioSettings = GearBoxDimensioningStatusPortfolioSettings.CreateWith(ValidationResult.Irrelevant);
+            MotorOrGearboxDimensioningStatusEnvironment gearDimensioningStatusEnvironment = new(statusAverageSpeed: ValidationResult.Irrelevant);
+            BasicGearBoxLoadCheckStatusAndResult basicGearBoxLoadCheckStatusAndResult = new(statusGearboxNominalCounterTorqueCheck: ValidationResult.Irrelevant,
+                                                                                           statusGearboxPeakCounterTorqueCheck: ValidationResult.Irrelevant,
+                                                                                           statusGearboxMaximumSpeedCheck: ValidationResult.Irrelevant,
                                                                                            maximumAllowablePeakCounterTorqueInNewtonMeter: null,
                                                                                            normalCounterTorqueCurvePoint: null);
 
@@ -267,9 +267,9 @@ namespace Shared.Motor.ApplicationServices.Common
             SimogearGearboxResults simogearGearboxResults = null;
             // Only the angular gearbox category gets Simogear results. Every other category is
             // treated as planetary, so exactly one of the two result objects is non-null.
-            if (gearboxCategory == GearboxCategory.AngularGearBox)
+            if (gearboxCategory == GearboxCategory.Worm)
             {
-                GearBoxMechDimensioningStatus gearBoxMechDimensioningStatus = new(statusGearBoxMechType: ValidationResult.doNotDisplay);
+                GearBoxMechDimensioningStatus gearBoxMechDimensioningStatus = new(statusGearBoxMechType: ValidationResult.Irrelevant);
                 GearBoxDimensioningResults gearBoxDimensioningResults = new();
                 GearBoxDimensioningDetailResults gearBoxDimensioningDetailResults = new(normalCounterTorqueCurvePoint: null);
                 simogearGearboxResults = new SimogearGearboxResults(gearboxDimensioningStatus: gearDimensioningStatusDimSpecs,
@@ -277,29 +277,29 @@ namespace Shared.Motor.ApplicationServices.Common
                                   gearboxDimensioningEnvironmentStatus: gearDimensioningStatusEnvironment,
                                   gearboxMechDimensioningStatus: gearBoxMechDimensioningStatus,
                                   gearBoxDimensioningResults: gearBoxDimensioningResults,
-                                  motorVentilation: HydraMotorVentilation.BlowerNotRequired,
+                                  motorVentilation: HydraMotorVentilation.Ventilated,
                                   gearBoxLoad: basicGearBoxLoadCheckStatusAndResult,
                                   gearboxDimensioningDetailResults: gearBoxDimensioningDetailResults);
             }
             else
             {
-                var detailedRangeLimitResult1 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult2 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult3 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult4 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult5 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult6 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult7 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult8 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
-                var detailedRangeLimitResult9 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.doNotDisplay);
+                var detailedRangeLimitResult1 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult2 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult3 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult4 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult5 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult6 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult7 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult8 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
+                var detailedRangeLimitResult9 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
                 // The lifetime check starts as not validated rather than hidden, unlike the range
                 // limits, which all start as do not display.
-                var lifeTimeStatus = ValidationResult.notValidated;
+                var lifeTimeStatus = ValidationResult.Unknown;
                 var lifeTimeMinimumRating = default(SZDouble?);
                 var lifeTimeL10LifeTime = default(SZDouble?);
                 var lifeTimeRequiredLifeTimeCheck = default(ValidationResult?);
                 var lifeTimeMinimumRatingCheck = default(double?);
-                var lifeTimeL10LifeTimeCheck = new ValidationResult?(ValidationResult.notValidated);
+                var lifeTimeL10LifeTimeCheck = new ValidationResult?(ValidationResult.Unknown);
                 var lifeTimeSBminCheck = default(double?);
                 var lifeTimeLh10CheckResult = default(ValidationResult?);
                 var detailedResults = new PlanetaryGearboxDetailsResults(
@@ -335,14 +335,14 @@ namespace Shared.Motor.ApplicationServices.Common
             GearBox gearBox = new GearBox(gearboxProductData,
                                           simogearGearboxResults?.DimensioningStatus,
                                           simogearGearboxResults?.DimensioningResults,
-                                          simogearGearboxResults?.MotorVentilation ?? HydraMotorVentilation.BlowerNotRequired);
+                                          simogearGearboxResults?.MotorVentilation ?? HydraMotorVentilation.Ventilated);
 
             return GearedMotorDataFactory.BuildGearedMotorData(gearbox: gearBox,
                                                                motorOrderNumber: motororderNmbrWithShortOptionsAndExtensionText,
                                                                chainLoadRatio: null,
                                                                motorDimensioningData: motorDimensioningData,
-                                                               status: ValidationResult.doNotDisplay,
-                                                               chainSystemStatus: ValidationResult.doNotDisplay,
+                                                               status: ValidationResult.Irrelevant,
+                                                               chainSystemStatus: ValidationResult.Irrelevant,
                                                                gearboxCategory: gearboxCategory,
                                                                gearBoxDimensioningStatusAndResult: simogearGearboxResults,
                                                                planetaryGearboxResult: planetaryGearBoxResult,
@@ -359,7 +359,7 @@ namespace Shared.Motor.ApplicationServices.Common
             SZDouble ratedTorque = new SZDouble(double.NaN);
             SZDouble ratedCurrent = new SZDouble(double.NaN);
             SZDouble frequency = new SZDouble(double.NaN);
-            Connection connection = Connection.Undefined;
+            Connection connection = default;
             // Motor technology and inertia are taken from the basic data even without operational
             // data, so these two can be set while every other field stays at its default.
             MotorTechnology motorTechnology = motorProductData?.BasicData?.MotorTechnology ?? default;

@@ -1,3 +1,4 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
@@ -43,7 +44,7 @@ public class GearboxAndAdapterInfo : EqualityComparerBase<GearboxAndAdapterInfo>
 		GearboxSeriesDescription = gearboxSeriesDescription;
 
 		GearboxType = string.Empty;
-		GearboxTypeId = Shared.Motor.DomainModel.Enums.GearboxType.Unknown;
+		GearboxTypeId = Shared.Motor.DomainModel.Enums.GearboxType.UNKNOWN;
 		GearboxTypeShort = string.Empty;
 		GearboxRatio = 0.0;
 		AdapterType = string.Empty;

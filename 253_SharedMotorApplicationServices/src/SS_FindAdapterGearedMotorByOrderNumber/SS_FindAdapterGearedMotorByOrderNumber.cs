@@ -18,7 +18,7 @@ public class SS_FindAdapterGearedMotorByOrderNumber : ServiceBaseEx<FindAdapterG
 	public SS_FindAdapterGearedMotorByOrderNumber(
 		IServiceJobEx<FindAdapterGearedMotorByOrderNumberInput, FindAdapterGearedMotorByOrderNumberResult> serviceJob,
 		IServiceInfrastructure serviceInfrastructure)
-		: base(serviceJob, serviceInfrastructure, TaskPriority.Average, MaxRequestTableSize)
+		: base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
 	{
 	}
 }

@@ -176,7 +176,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber
             // In some cases (e.g. ConfigE_1LE0010) the configuration of CombineMaster returns an exception whereas an additional start request returns a valid configuration
             // We do not know all of the cases causing the CME exceptions, therefore a workaround is needed
             // Try to execute a configuration without the flag MotorBrakeRequired when the first one has shown an CombineMaster error
-            if (configuration.ResultStatus.State == ResultState.Incomplete_NotStarted) //CME 500 error
+            if (configuration.ResultStatus.State == ResultState.Incomplete) //CME 500 error
             {
                 // Retry only when the context holds a bool MotorBrakeRequired; the flag is
                 // inverted in a clone, so the caller's context is left unchanged.
@@ -193,7 +193,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber
             
             // Any state other than Incomplete_NotStarted counts as success here, from the first
             // request or the brake retry.
-            if (configuration.ResultStatus.State != ResultState.Incomplete_NotStarted)
+            if (configuration.ResultStatus.State != ResultState.Incomplete)
             {
                 return new FindGearedMotorByOrderNumberResult(
                     CreateGearedMotorOrDriveSystemDataFromProductData(motorProduct2Use, gearBox2Use, input.MotorPortfolioSettings.GearboxPortfolio.GearboxCategory,
@@ -217,7 +217,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber
 
             cancelToken.ThrowIfCancellationRequested();
 
-            if (configurationAlternative.ResultStatus.State != ResultState.Incomplete_NotStarted)
+            if (configurationAlternative.ResultStatus.State != ResultState.Incomplete)
             {
                 return new FindGearedMotorByOrderNumberResult(
                     CreateGearedMotorOrDriveSystemDataFromProductData(motorProduct2Use, gearBox2Use, input.MotorPortfolioSettings.GearboxPortfolio.GearboxCategory,
@@ -265,7 +265,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber
             // Builds a geared motor with both checks marked valid; calculated values stay empty
             // because this path reads only product data.
             return GearedMotorDataFactory.BuildGearedMotorData(new GearBox(gearboxProductData, null, null, 0), mergedShortOptions,
-                null, motorCompleteDimensioningData, ValidationResult.Valid_Consider_In_Search, ValidationResult.Valid_Consider_In_Search,
+                null, motorCompleteDimensioningData, ValidationResult.Ok, ValidationResult.Ok,
                 gearboxCategory, null, null, voltageData?.AssumedOrSelectedFreqConvSeriesInfo, manufacturerInfo);
         }
         #endregion

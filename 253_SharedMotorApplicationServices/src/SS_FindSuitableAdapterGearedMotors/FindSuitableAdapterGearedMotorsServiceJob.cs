@@ -277,7 +277,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
             {
                 // Without a frequency selection, a search is only possible when a motor solution
                 // other than None or Servo is chosen.
-                if (input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.MotorSolution == MotorSolution.None) //no menu number
+                if (!Enum.IsDefined(input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.MotorSolution)) //no menu number
                 {
                     return false;
                 }
@@ -369,7 +369,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
             // This defaults to an empty list so the strategy never receives null. Brakes are only
             // read from the database when the brake setting is anything other than None.
             IReadOnlyList<MechanicalBrakeProductData> mechanicalBrake = new List<MechanicalBrakeProductData>();
-            if (dimSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault(BrakeRequired.None) != BrakeRequired.None)
+            if (dimSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault(BrakeRequired.No) != BrakeRequired.No)
             {
                 mechanicalBrake = DbAdapterForMotor.GetAllMechanicalBrakes();
             }
@@ -425,7 +425,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
 
             // The motor order follows the portfolio settings and the chosen sorting criteria.
             // isAAM is false here, which is the setting this adapter search uses.
-            var sortedMotors = MotorListSortFactory.BuildMotorListSort(portfolioSettings, isAAM: false).Sort(sortingCriteria, motorsWithThermalParams).ToList();
+            var sortedMotors = MotorListSortFactory.BuildMotorListSort(portfolioSettings, isDriveSystem: false).Sort(sortingCriteria, motorsWithThermalParams).ToList();
 
             return (gearBoxes: sortedGearBoxes, motors: sortedMotors);
         }
@@ -479,7 +479,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
             // Only the Required value counts here. Brake data, in contrast, is loaded for any
             // value other than None, so other brake settings get brake products without this flag
             // being set.
-            bool brakeRequired = searchSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.Required;
+            bool brakeRequired = searchSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
             return 
                 dimensioningStrategy.DetermineGearedMotors(input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings,
@@ -519,7 +519,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
         {
             var motors = gearedMotorData.ToList();
             //sort geared motors according selection criteria
-            motors = MotorListSortFactory.BuildMotorListSort(motorPortfolioSettings, isAAM: false).Sort(sortingCriteria, motors).ToList();
+            motors = MotorListSortFactory.BuildMotorListSort(motorPortfolioSettings, isDriveSystem: false).Sort(sortingCriteria, motors).ToList();
             //remove candidates over resultLenth
             motors = motors.GetRange(0, Math.Min(50, motors.Count));
 
@@ -601,7 +601,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
                     var motorDimensioningCheckResult = motor.MotorCompleteDimensioningData.DimensioningStatus;
                     var gearboxDimensioningCheckResult = motor.GearBoxDimensioningStatus;
                     var electricalBrakingApplicability =
-                        motor.MotorCompleteDimensioningData.ElectricalBrakingChecksResult?.Ok_Applicability ?? ValidationResult.NotInvolved;
+                        motor.MotorCompleteDimensioningData.ElectricalBrakingChecksResult?.Ok_Applicability ?? ValidationResult.Irrelevant;
                     var assumedFcSeriesInfo = motor.AssumedFcSeriesInfo;
                     var motorManufacturerNameRes = motor.MotorManufacturerInfo;
                     var gearboxManufacturerNameRes = motor.GearboxManufacturerInfo;

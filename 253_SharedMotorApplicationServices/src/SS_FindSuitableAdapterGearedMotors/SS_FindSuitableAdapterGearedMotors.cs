@@ -18,7 +18,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
 
         public SS_FindSuitableAdapterGearedMotors(IServiceJobEx<FindSuitableAdapterGearedMotorsInput, FindSuitableAdapterGearedMotorsResult> serviceJob,
                                                   IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.Idle, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

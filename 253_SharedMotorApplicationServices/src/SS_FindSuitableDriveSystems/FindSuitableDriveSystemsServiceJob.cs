@@ -267,7 +267,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems
             // The brake list is empty unless a brake is required; a null BrakeRequired is treated
             // as Keine.
             IReadOnlyList<MechanicalBrakeProductData> mechanicalBrakeProductData = new List<MechanicalBrakeProductData>();
-            if ((dimSpecs.MotorDimSpecs.BrakeRequired ?? BrakeRequired.Keine) != BrakeRequired.Keine)
+            if ((dimSpecs.MotorDimSpecs.BrakeRequired ?? BrakeRequired.No) != BrakeRequired.No)
             {
                 mechanicalBrakeProductData = this.DbAdapterForMotor.GetAllMechanicalBrakes();
             }
@@ -340,7 +340,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems
 
             // Only a holding brake (Haltebremse) marks the load as resting on the mechanical
             // system.
-            bool loadOnMechanicalSystem = dimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Haltebremse;
+            bool loadOnMechanicalSystem = dimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Yes;
             return driveSystemStrategy.DetermineDriveSystems(
                 input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings,
                 dimSpecs,

@@ -5,10 +5,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Motor.ApplicationServices.Common;
 using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.GearedMotor.PowerModules;
-using Shared.Motor.DomainModel.GearedMotor.Systems;
-using Shared.Motor.DomainModel.MotorSiemens;
-using Siemens.Sizer.ConfigurationEngineInterface.OptionsAndConditions.FilterEngine;
 using System;
 using System.Collections.Generic;
 

@@ -149,11 +149,11 @@ public class FindSuitableGearedMotorsServiceJob : ServiceJobExBase<FindSuitableG
         // Temperatures are passed as null and operational data is left out. Only the most
         // asymmetric time slot of the load drives the whole search.
         var loads = input.LoadRelatedData.LoadDataProvider.GetMostAsymmetricLoadData(
-            ambientTemperature: null, 
-            deviceTemperature: null, 
             null, 
             null, 
-            includeOperationalData: false);
+            null, 
+            null, 
+            false);
 
         var motorVoltageData4SearchService = MotorVoltageDeterminator.CalculateMotorVoltageData4SearchService(
             input!.PortfolioAndDimSpecSettings!.MotorPortfolioSelectionSettings!.MotorSeries,
@@ -353,7 +353,7 @@ public class FindSuitableGearedMotorsServiceJob : ServiceJobExBase<FindSuitableG
             throw new ArgumentException("Invalid Combination: DimSpecs.MotorDimensioningSpecifications.PoleSpeedFrequency not NULL for servo/spindle motor");
         }
 
-        if (!motorFrequencySelection.HasValue && motorSolution == MotorSolution.Induction)
+        if (!motorFrequencySelection.HasValue && motorSolution == MotorSolution.MainsMotorAtConverter)
         {
             return false;
         }
@@ -452,7 +452,7 @@ public class FindSuitableGearedMotorsServiceJob : ServiceJobExBase<FindSuitableG
 
         // A null BrakeRequired counts as no brake. The brake catalogue is only loaded when some
         // brake is required, otherwise an empty list is passed on.
-        if (portfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault(BrakeRequired.NoBrakeRequired) != BrakeRequired.NoBrakeRequired)
+        if (portfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault(BrakeRequired.No) != BrakeRequired.No)
         {
             brakes = DbAdapterForMotor.GetAllMechanicalBrakes();
         }
@@ -566,7 +566,7 @@ public class FindSuitableGearedMotorsServiceJob : ServiceJobExBase<FindSuitableG
         // Here a null BrakeRequired falls back to the enum default, and only MotorBrakeRequired
         // sets the flag. Other brake kinds can still load the brake list while this flag stays
         // false.
-        var hasMotorBrake = geardDimensioningSpecifications.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.MotorBrakeRequired;
+        var hasMotorBrake = geardDimensioningSpecifications.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
         return gearedMotorDimensionStrategy.DetermineGearedMotors(
             input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings!,

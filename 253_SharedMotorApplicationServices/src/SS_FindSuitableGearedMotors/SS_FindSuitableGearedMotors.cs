@@ -1,12 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
-using Common.Resources;
 using Microsoft.Extensions.Logging;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.ApplicationServices.Commons.EventSourcing;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
-using Shared.Common.DomainModel.Interfaces;
-using Shared.Common.DomainServices.Commons.Hydra.Domains;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.GearBoxCalculations;
 using Shared.Motor.DomainServices.Hydra;
@@ -22,7 +18,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors;
 public class SS_FindSuitableGearedMotors(
 	IServiceJobEx<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult> serviceJob,
 	IServiceInfrastructure serviceInfrastructure) :
-	ServiceBaseEx.ServiceBaseEx<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult>(serviceJob, serviceInfrastructure, TaskPriority.BestEffort, MaxRequestTableSize)
+	ServiceBaseEx.ServiceBaseEx<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult>(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
 {
 	/// <summary>
 	/// Passed to the ServiceBaseEx base constructor along with TaskPriority.BestEffort, so this

@@ -3,11 +3,8 @@ using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Logging;
 using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
-using Shared.Motor.ApplicationServices.Common.MotorPrefilterHandler;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.GearedMotor.PowerModules;
 
 namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 {
@@ -22,7 +19,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
         //###############################################################################
 
         public SS_FindSuitableMotors(IServiceJobEx<FindSuitableMotorsInput, FindSuitableMotorsResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.ConstNormalPriority, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

@@ -17,7 +17,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDataForOrderL
 
         public SS_GetAdapterGearedMotorDataForOrderList(IServiceJobEx<GetAdapterGearedMotorDataForOrderListInput,
             GetAdapterGearedMotorDataForOrderListResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.Idle, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

@@ -42,7 +42,7 @@ using Siemens.Sizer.Significance;
 
 namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
 {
-    public class GetAdapterGearedMotorDetailsServiceJob : ServiceBaseEx.ServiceJobExBase<GetAdapterGearedMotorDetailsInput,
+    public class GetAdapterGearedMotorDetailsServiceJob : Shared.Common.ApplicationServices.Commons.ServiceBaseEx.ServiceJobExBase<GetAdapterGearedMotorDetailsInput,
         GetAdapterGearedMotorDetailsResult>
     {
         private IDBAdapterForMotors DbAdapterForMotor { get; }
@@ -289,7 +289,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
             // null. Callers must cope with null consequences.
             if (configurationResultsProvider != null)
             {
-                (configurationResult4Motor, configurationResult4GearBox) = configurationResultsProvider.GetConfigurationResults(cancelToken);
+                (configurationResult4GearBox, configurationResult4Motor) = configurationResultsProvider.GetConfigurationResults(cancelToken);
                 motorOrderNumber = configurationResultsProvider.MotorPrimaryOrderNumber;
                 // A missing configuration result passes null into the extraction.
                 consequences4Motor = ExtractMotorConfigurationConsequences.ExtractConsequences(configurationResult4Motor?.PrimaryConsequenceDictionary);
@@ -360,7 +360,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
             List<CurrentPointInCurrentMap> motorCurrentMap = null;
             // The current map is only loaded when the motor computes current from a map. Otherwise
             // it stays null for the current calculator.
-            if (CurrentCalculationMethod.Map == motor.BasicData.CurrentCalculationMethod)
+            if (CurrentCalculationMethod.CurrentMap == motor.BasicData.CurrentCalculationMethod)
             {
                 motorCurrentMap = DbAdapterForMotor.GetCurrentMap4Motor(motor.DataId.GetBaseTypeOrderNumber(), motor.DataId.GetBaseTypeShortOptions(),
                     motor.OperationalData.Connection, (int)motor.OperationalData.Frequency.Value, motorVoltageData.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId);
@@ -545,7 +545,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
 
             // This needs to be what the output says
             if (ret.MaxTorqueUtilisation != null && electricalMaxUtilization != null &&
-                Compare.Double.IsGreater(electricalMaxUtilization.Value, ret.MaxTorqueUtilisation.Value))
+                Siemens.Sizer.Significance.Compare.Double.IsGreater(electricalMaxUtilization.Value, ret.MaxTorqueUtilisation.Value))
             {
                 ret.MaxTorqueSpeed = adapterGearedMotorData?.MotorCompleteDimensioningData
                     ?.ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X;
@@ -579,7 +579,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                     OrderNumberOperations.IsMergeable(newMotorProductData.OrderNumberAndShortOptionsMerged.OrderNumber,
                     adapterMatchingData.MatchArtnumMotor)))
             {
-                matchingAdapterMotorValid = ValidationResult.Wrong;
+                matchingAdapterMotorValid = ValidationResult.Error;
             }
 
             var gearboxOrderNoOp = new OrderNumberOperations(gearboxProductData.GeneralData.OrderNumber, 
@@ -593,23 +593,23 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
             if (!OrderNumberOperations.IsMergeable(gearboxProductData.GeneralData.OrderNumber, 
                     gearBoxAdapterProductData.GeneralData.OrderNumber))
             {
-                matchingGearboxAdapterValid = ValidationResult.Wrong;
+                matchingGearboxAdapterValid = ValidationResult.Error;
             }
 
             // Everything is left at DoCheck except the basic and operational data flags, because
             // without operational data no check could be run.
             var motorDimensioningStatus = new MotorDimensioningStatus(
-                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.DoCheck,
-                    ValidationResult.DoCheck),
-                new MotorDimensioningStatusMains(ValidationResult.DoCheck, ValidationResult.DoCheck,
-                    ValidationResult.DoCheck),
-                new MotorDimensioningStatusConstraints(ValidationResult.DoCheck),
-                new MotorDimensioningStatusLoadMotor(ValidationResult.DoCheck),
-                new MotorDimensioningStatusPortfolioSettings(ValidationResult.DoCheck),
-                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.DoCheck),
-                (newMotorProductData.BasicData == null) ? ValidationResult.Wrong : ValidationResult.Ok,
-                newMotorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Wrong,
-                ValidationResult.DoCheck
+                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown,
+                    ValidationResult.Unknown),
+                new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown,
+                    ValidationResult.Unknown),
+                new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
+                new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
+                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
+                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown),
+                (newMotorProductData.BasicData == null) ? ValidationResult.Error : ValidationResult.Ok,
+                newMotorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Error,
+                ValidationResult.Unknown
             );
 
             var motorInertia = newMotorProductData.BasicData?.MotorInertia.Value ?? 0;
@@ -679,17 +679,17 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                 adapterOrderNoOp.GetOrderNumberWithShortOptionsAsString(),
                 matchingAdapterMotorValid,
                 matchingGearboxAdapterValid,
-                ValidationResult.DoCheck,
+                ValidationResult.Unknown,
                 motorCompleteDimensioningData,
                 gearboxGeneralData,
-                new GearBoxDimensioningStatus(ValidationResult.DoCheck),
+                new GearBoxDimensioningStatus(ValidationResult.Unknown),
                 new GearBoxDimensioningResults(),
                 new GearBoxAdapterProductData(gearBoxAdapterProductData.GeneralData, gearBoxAdapterProductData.MechanicalData, gearBoxAdapterProductData.MatchingData),
-                new GearBoxAdapterDimensioningStatus(ValidationResult.DoCheck,
-                    ValidationResult.DoCheck,
-                    ValidationResult.DoCheck,
-                    ValidationResult.DoCheck,
-                    ValidationResult.DoCheck),
+                new GearBoxAdapterDimensioningStatus(ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown),
                 new GearBoxAndAdapterCombinedDetailsResults(
                     new SZDouble(double.NaN),
                     null,
@@ -738,7 +738,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                 requiredProductsTuple.Motor.BasicData.ShaftHeight, new FilterApplicatorEmpty(),
                 portfolioSelectionChecker: new PortfolioSettingsChecks(),
                 gearboxDimSpecChecks: GearboxDimSpecChecks,
-                adapterInfoForGearboxCheck: new AdapterInfoForGearboxCheck(requiredProductsTuple.Adapter.GeneralData.Type, requiredProductsTuple.Adapter.GeneralData.ShortOptions),
+                adapterInfo: new AdapterInfoForGearboxCheck(requiredProductsTuple.Adapter.GeneralData.Type, requiredProductsTuple.Adapter.GeneralData.ShortOptions),
                 useThermalModel: ThermalModelSwitch.UseThermalModel(motorProductDataWithThermal, requiredProductsTuple.GearBox));
 
             // calculate gearboxadapter output
@@ -815,7 +815,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
 
             // Only BrakeIntegrated counts as a mechanical brake for the dimensioning.
             bool isMechanicalBrake = (input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired ==
-                                      BrakeRequired.BrakeIntegrated);
+                                      BrakeRequired.Yes);
 
             var gearedMotorStrategyContext =
                 new GearedMotorDimensioningContext(input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings, input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs,

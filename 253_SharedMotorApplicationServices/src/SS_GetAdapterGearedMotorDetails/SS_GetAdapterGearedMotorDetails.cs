@@ -18,7 +18,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
 
         public SS_GetAdapterGearedMotorDetails(IServiceJobEx<GetAdapterGearedMotorDetailsInput,
             GetAdapterGearedMotorDetailsResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.Idle, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

@@ -1,3 +1,4 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using System.Collections.Generic;
 using System.Threading;
 using Siemens.Sizer.Significance.Compare;

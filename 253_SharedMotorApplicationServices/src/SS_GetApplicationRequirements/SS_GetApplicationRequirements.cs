@@ -15,7 +15,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetApplicationRequirements
         /// </summary>
         private const int MaxRequestTableSize = 5;
         public SS_GetApplicationRequirements(IServiceJobEx<GetApplicationRequirementsInput, GetApplicationRequirementsResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.UserMedium, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

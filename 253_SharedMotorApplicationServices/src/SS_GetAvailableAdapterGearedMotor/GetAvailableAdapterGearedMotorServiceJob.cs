@@ -3,14 +3,12 @@ using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
-using Shared.Common.DomainModel.Commons.ServicesOptions;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.GearedMotor.Adapter;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.VoltageData;
-using Shared.Motor.DomainServices.Database;
 using Shared.Motor.DomainServices.GearBoxCalculations;
 using Shared.Motor.DomainServices.GearedMotorOptimization;
 using Shared.Motor.DomainServices.Interfaces;
@@ -39,7 +37,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableAdapterGearedMotor
             _dbAdapterForMotors = dbAdapterForMotors;
             _motorVoltageDeterminator = motorVoltageDeterminator;
         }
-        public override GetAvailableAdapterGearedMotorResult Execute(GetAvailableAdapterGearedMotorInput input, Common.ApplicationServices.Commons.Progress.CancelableProgress<int> progress, CancellationToken cancelToken)
+        public override GetAvailableAdapterGearedMotorResult Execute(GetAvailableAdapterGearedMotorInput input, Shared.Common.ApplicationServices.Commons.Progress.CancelableProgress<int> progress, CancellationToken cancelToken)
         {
             // Null means the input check returned false or the optimizer returned nothing.
             // All-null means a lookup step found no match.
@@ -106,7 +104,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableAdapterGearedMotor
                 IMotorOptimizer motorOptimizer = GearedMotorOptimizerFactory.GetMotorOptimizer(input.MotorPortfolioSettings.MotorSolution);
                 // The same optimizer call as in the direct job, but it also receives the full
                 // adapter map per gearbox id.
-                AlternativeAdapterGearedMotors alternativeGearedMotors = new AdvancedGearedMotorOptimizing(motorOptimizer, input.AxisDataForMotors).GetAlternativeAdapterGearedMotors(highestEfficiencyMotor, input.DimensioningSpecifications.MotorDimSpecs.EfficiencyClass ?? EfficiencyClass.Undefined, filteredGearedMotors, relevantGearedMotors, selectedGearboxWithReducedData, relevantGearboxes, relevantAdaptersPerGearboxId);
+                AlternativeAdapterGearedMotors alternativeGearedMotors = new AdvancedGearedMotorOptimizing(motorOptimizer, input.AxisDataForMotors).GetAlternativeAdapterGearedMotors(highestEfficiencyMotor, input.DimensioningSpecifications.MotorDimSpecs.EfficiencyClass ?? EfficiencyClass.Any, filteredGearedMotors, relevantGearedMotors, selectedGearboxWithReducedData, relevantGearboxes, relevantAdaptersPerGearboxId);
 
                 if (alternativeGearedMotors != null)
                 {
@@ -154,12 +152,12 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableAdapterGearedMotor
             }
             else
             {
-                if (MotorSolution.Undefined == input.MotorPortfolioSettings.MotorSolution)
+                if (!Enum.IsDefined(input.MotorPortfolioSettings.MotorSolution))
                 {
                     return false;
                 }
 
-                if (MotorSolution.ConstantSpeed == input.MotorPortfolioSettings.MotorSolution)
+                if (MotorSolution.MainsMotorAtConverter == input.MotorPortfolioSettings.MotorSolution)
                 {
                     return false;
                 }

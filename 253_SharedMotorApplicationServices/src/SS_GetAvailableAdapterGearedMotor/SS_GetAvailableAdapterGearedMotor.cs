@@ -15,7 +15,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableAdapterGearedMotor
         /// </summary>
         private const int MaxRequestTableSize = 5;
         public SS_GetAvailableAdapterGearedMotor(IServiceJobEx<GetAvailableAdapterGearedMotorInput, GetAvailableAdapterGearedMotorResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.UserMedium, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

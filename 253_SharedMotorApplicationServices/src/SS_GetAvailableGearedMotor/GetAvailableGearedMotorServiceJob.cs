@@ -4,15 +4,12 @@ using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
-using Shared.Common.DomainModel.Commons.ServicesOptions;
-using Shared.Converter.DomainServices.Interfaces.Models;
 using Shared.Motor.ApplicationServices.SS_GetAvailableGearedMotor;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.VoltageData;
-using Shared.Motor.DomainServices.Database;
 using Shared.Motor.DomainServices.GearBoxCalculations;
 using Shared.Motor.DomainServices.GearedMotorOptimization;
 using Shared.Motor.DomainServices.Interfaces;
@@ -40,7 +37,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableGearedMotor
             _dbAdapterForMotors = dbAdapterForMotors;
             _motorVoltageDeterminator = motorVoltageDeterminator;
         }
-        public override GetAvailableGearedMotorResult Execute(GetAvailableGearedMotorInput input, Common.ApplicationServices.Commons.Progress.CancelableProgress<int> progress, CancellationToken cancelToken)
+        public override GetAvailableGearedMotorResult Execute(GetAvailableGearedMotorInput input, Shared.Common.ApplicationServices.Commons.Progress.CancelableProgress<int> progress, CancellationToken cancelToken)
         {
             // Null means the input check returned false or the optimizer returned nothing. An
             // all-null result means the input was accepted but a lookup step found no match.
@@ -100,7 +97,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableGearedMotor
 
                 IMotorOptimizer motorOptimizer = GearedMotorOptimizerFactory.GetMotorOptimizer(input.MotorPortfolioSettings.MotorSolution);
                 // A missing efficiency class is passed on as Undefined, never as null.
-                AlternativeGearedMotors alternativeGearedMotors = new AdvancedGearedMotorOptimizing(motorOptimizer, input.AxisDataForMotors).GetAlternativeGearedMotors(highestEfficiencyMotor, input.DimensioningSpecifications.MotorDimSpecs.EfficiencyClass ?? EfficiencyClass.Undefined, filteredGearedMotors, relevantGearedMotors, gearBoxProductWithReducedData, relevantGearboxes);
+                AlternativeGearedMotors alternativeGearedMotors = new AdvancedGearedMotorOptimizing(motorOptimizer, input.AxisDataForMotors).GetAlternativeGearedMotors(highestEfficiencyMotor, input.DimensioningSpecifications.MotorDimSpecs.EfficiencyClass ?? EfficiencyClass.Any, filteredGearedMotors, relevantGearedMotors, gearBoxProductWithReducedData, relevantGearboxes);
 
                 if (alternativeGearedMotors != null)
                 {
@@ -149,7 +146,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableGearedMotor
             }
             else
             {
-                if (MotorSolution.Undefined == input.MotorPortfolioSettings.MotorSolution)
+                if (!Enum.IsDefined(input.MotorPortfolioSettings.MotorSolution))
                 {
                     return false;
                 }

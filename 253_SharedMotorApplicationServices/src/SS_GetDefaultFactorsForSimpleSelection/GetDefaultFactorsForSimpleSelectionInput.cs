@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;

@@ -14,7 +14,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectio
         /// </summary>
         private const int MaxRequestTableSize = 5;
 
-        public SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems(IServiceJobEx<GetDefaultFactorsForSimpleSelectionOfDriveSystemsInput, GetDefaultFactorsForSimpleSelectionOfDriveSystemsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.RecalculateFactors, MaxRequestTableSize)
+        public SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems(IServiceJobEx<GetDefaultFactorsForSimpleSelectionOfDriveSystemsInput, GetDefaultFactorsForSimpleSelectionOfDriveSystemsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

@@ -62,7 +62,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDriveSystemDataForOrderList
             MotorRatedPower = null;
             MotorNumberOfPoles = 0;
             MotorCoolingMethod = CoolingMethod.SelfVentilated;
-            InverterMounting = InverterMounting.UserDefined;
+            InverterMounting = InverterMounting.Unknown;
             SpeedRange = SpeedRange.Standard;
             GearboxType = string.Empty;
             GearboxTypeShort = string.Empty;

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
@@ -86,7 +87,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDriveSystemDataForOrderList
                 input?.MotorProductDataId?.MotorBaseTypeId,
                 voltagesForCatalog,
                 input.MotorDimensioningSpecifications.MotorDimSpecs,
-                MotorSolution.GearedMotor,
+                MotorSolution.MainsMotorAtConverter,
                 cancelToken);
 
             // The motor lookup comes first, so a missing motor skips the gearbox query entirely.

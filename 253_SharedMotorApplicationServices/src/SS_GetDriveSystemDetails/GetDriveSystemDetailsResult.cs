@@ -59,7 +59,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails
             // Both availability flags are false and every data member is null.
             // LoadDistributionMotorSidesMatch is true and the type is NotEnabled, so callers that
             // check the match flag never see a mismatch when load distribution is off.
-            return new GetDriveSystemDetailsResult(null, null, null, null, null, false, false, "", null, null, true, LoadDistributionType.NotEnabled);
+            return new GetDriveSystemDetailsResult(null, null, null, null, null, false, false, "", null, null, true, LoadDistributionType.None);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails
             // Keeps the requested ID and the series passed in, which may be empty, but carries no
             // product data. IsProductAvailableInDatabase is false, which sets this case apart from
             // OperationalDataNotAvailableResult.
-            return new GetDriveSystemDetailsResult(motorProductDataId, null, null, null, null, false, false, series, null, null, true, LoadDistributionType.NotEnabled);
+            return new GetDriveSystemDetailsResult(motorProductDataId, null, null, null, null, false, false, series, null, null, true, LoadDistributionType.None);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails
                 gearedMotorCatalogData,
                 driveSystemVoltageInformation,
                 brakingResistorResults,
-                false, true, motorOrDriveSystemData?.MotorCompleteDimensioningData?.ProductData?.BasicData?.SeriesName ?? string.Empty, null, null, true, LoadDistributionType.NotEnabled);
+                false, true, motorOrDriveSystemData?.MotorCompleteDimensioningData?.ProductData?.BasicData?.SeriesName ?? string.Empty, null, null, true, LoadDistributionType.None);
         }
 
         /// <summary>

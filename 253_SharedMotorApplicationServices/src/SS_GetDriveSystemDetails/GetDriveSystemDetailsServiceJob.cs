@@ -139,7 +139,7 @@ public class GetDriveSystemDetailsServiceJob : ServiceJobExBase<GetDriveSystemDe
             changedInput.MotorProductDataId?.MotorBaseTypeId,
             driveSystemVoltage,
             changedInput.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications,
-            MotorSolution.Notwithstanding, cancelToken);
+            MotorSolution.MainsMotorAtConverter, cancelToken);
 
         // Without a motor nothing else can be looked up, so every slot in the tuple is null.
         if (motorProductData == null)
@@ -166,7 +166,7 @@ public class GetDriveSystemDetailsServiceJob : ServiceJobExBase<GetDriveSystemDe
                 changedInput.MotorProductDataId?.MotorBaseTypeId,
                 driveSystemVoltage.VoltageForCurveWithFluctuations.Value, null,
                 changedInput.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications,
-                MotorSolution.Notwithstanding, cancelToken);
+                MotorSolution.MainsMotorAtConverter, cancelToken);
         }
 
         var (resultMotor, resultInverter, motorPrimaryOrderNumber) =
@@ -195,7 +195,7 @@ public class GetDriveSystemDetailsServiceJob : ServiceJobExBase<GetDriveSystemDe
         // A current map is loaded only for motors that use the DummyFromOwnPrimaryPower current
         // calculation method. For all other motors it stays null. The frequency is cast to int, so
         // for example 50.0 becomes 50.
-        if (CurrentCalculationMethod.DummyFromOwnPrimaryPower == motorProductData.BasicData.CurrentCalculationMethod)
+        if (CurrentCalculationMethod.Algorithm == motorProductData.BasicData.CurrentCalculationMethod)
         {
             currentMap = DbAdapterForMotor.GetCurrentMap4Motor(
                 motorProductData.DataId.GetBaseTypeOrderNumber(),
@@ -447,7 +447,7 @@ public class GetDriveSystemDetailsServiceJob : ServiceJobExBase<GetDriveSystemDe
         var brakingResistorOrderNumber = string.Empty;
         // The resistor order number is taken only from an inverter result whose state is OK. In
         // all other cases the empty string is passed on.
-        if (configurationResultInverter is { State: ResultState.OK })
+        if (configurationResultInverter is { State: ResultState.Ok })
         {
             brakingResistorOrderNumber = CommonConfigurationConsequenceFunctions.GetStringLimit(configurationResultInverter.PrimaryConsequenceDictionary, ConfigurationConsequenceList.BrakingResistorID);
         }
@@ -494,7 +494,7 @@ public class GetDriveSystemDetailsServiceJob : ServiceJobExBase<GetDriveSystemDe
                                                                    productsAndConfigTuple.mechanicalBrakeProductData !=
                                                                    null);
 
-        var isBrakeRequired = input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired == BrakeRequired.BrakingMotor;
+        var isBrakeRequired = input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired == BrakeRequired.Yes;
 
         var context = new GearedMotorDimensioningContext(
             input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings,

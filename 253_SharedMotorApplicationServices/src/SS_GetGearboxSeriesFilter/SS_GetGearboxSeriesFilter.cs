@@ -17,7 +17,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearboxSeriesFilter
 
         /// <inheritdoc />
         public SS_GetGearboxSeriesFilter(IServiceJobEx<GetGearboxSeriesFilterInput, GetGearboxSeriesFilterResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.Lowest, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

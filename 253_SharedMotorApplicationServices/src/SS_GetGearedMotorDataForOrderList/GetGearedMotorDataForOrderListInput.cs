@@ -12,7 +12,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDataForOrderList
     /// properties, so two requests with the same product id, specifications, converter data,
     /// planetary flag and solution compare as equal.
     /// </summary>
-    public class GetGearedMotorDataForOrderListInput : EqualityComparerBase<GetGearedMotorDataForOrderListInput>, Common.DomainModel.ICloneable<GetGearedMotorDataForOrderListInput>
+    public class GetGearedMotorDataForOrderListInput : EqualityComparerBase<GetGearedMotorDataForOrderListInput>, Shared.Common.DomainModel.ICloneable<GetGearedMotorDataForOrderListInput>
     {
         public GetGearedMotorDataForOrderListInput(MotorProductDataId motorProductDataId, GearedDimensioningSpecifications motorDimensioningSpecifications, IConverterDataProvider converterDataProvider, bool isPlanetary, MotorSolution motorSolution)
         {

@@ -16,7 +16,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDataForOrderList
 
         /// <inheritdoc />
         public SS_GetGearedMotorDataForOrderList(IServiceJobEx<GetGearedMotorDataForOrderListInput, GetGearedMotorDataForOrderListResult> serviceJob, IServiceInfrastructure serviceInfrastructure) :
-        base(serviceJob, serviceInfrastructure, TaskPriority.Lowest, MaxRequestTableSize)
+        base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

@@ -39,9 +39,7 @@ using System.Linq;
 using System.Threading;
 using Shared.Motor.DomainServices.BrakeCalculations;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.Interfaces.GearedMotorDimensioning.GearboxConverterCheck;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
-using Shared.Motor.DomainServices.Interfaces.Motor.PowerCable;
 using Shared.Motor.DomainServices.MotorCalculations;
 
 namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
@@ -589,7 +587,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
             List<CurrentPointInCurrentMap> currentMapData = null;
             // The current map is loaded only for motors whose current calculation method is the
             // current map. Otherwise it stays null.
-            if (CurrentCalculationMethod.UseCurrentMap == motorProductData.BasicData.CurrentCalculationMethod) {
+            if (CurrentCalculationMethod.CurrentMap == motorProductData.BasicData.CurrentCalculationMethod) {
                 currentMapData = DbAdapterForMotor.GetCurrentMap4Motor(
                     motorProductData.DataId.GetBaseTypeOrderNumber(), 
                     motorProductData.DataId.GetBaseTypeShortOptions(),
@@ -754,7 +752,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
             // braking load point replaces the max-torque columns. Example: a braking utilization
             // of 0.9 against a max-torque utilization of 0.7 prints the braking speed, torque and
             // 0.9. The available max torque stays from dimensioning.
-            if (!Compare.Double.IsGreater(brakeUtilization.Value, maxTorqueUtilization.Value))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsGreater(brakeUtilization.Value, maxTorqueUtilization.Value))
                 return dimensioningData;
 
             dimensioningData.MaxTorqueSpeed =

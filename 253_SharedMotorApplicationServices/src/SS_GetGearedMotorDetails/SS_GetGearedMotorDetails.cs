@@ -16,7 +16,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails
         private const int MaxRequestTableSize = 5;
 
         /// <inheritdoc />
-        public SS_GetGearedMotorDetails(IServiceJobEx<GetGearedMotorDetailsInput, GetGearedMotorDetailsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.Lowest, MaxRequestTableSize)
+        public SS_GetGearedMotorDetails(IServiceJobEx<GetGearedMotorDetailsInput, GetGearedMotorDetailsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         { }
     }
 }

@@ -138,7 +138,7 @@ public class GetMotorDataForOrderListResult : EqualityComparerBase<GetMotorDataF
 
         // The SZDouble values go through Compare.Double.IsEqual rather than ==, so the comparison
         // does not rest on plain operator equality of the doubles.
-        if (!Compare.Double.IsEqual(RatedPower, other.RatedPower))
+        if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(RatedPower, other.RatedPower))
         {
             return false;
         }
@@ -158,17 +158,17 @@ public class GetMotorDataForOrderListResult : EqualityComparerBase<GetMotorDataF
             return false;
         }
 
-        if (!Compare.Double.IsEqual(StallTorque, other.StallTorque))
+        if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(StallTorque, other.StallTorque))
         {
             return false;
         }
 
-        if (!Compare.Double.IsEqual(RatedSpeed, other.RatedSpeed))
+        if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(RatedSpeed, other.RatedSpeed))
         {
             return false;
         }
 
-        if (!Compare.Double.IsEqual(ShaftHeight, other.ShaftHeight))
+        if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(ShaftHeight, other.ShaftHeight))
         {
             return false;
         }

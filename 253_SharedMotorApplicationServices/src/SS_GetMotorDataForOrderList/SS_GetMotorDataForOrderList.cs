@@ -19,6 +19,6 @@ public class SS_GetMotorDataForOrderList : ServiceBaseEx<GetMotorDataForOrderLis
     /// </summary>
     public SS_GetMotorDataForOrderList(IServiceJobEx<GetMotorDataForOrderListInput, GetMotorDataForOrderListResult> serviceJob,
         IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, requestMaxCount: MaxRequestTableSize) { }
+        : base(serviceJob, serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestTableSize) { }
     #endregion
 }

@@ -1,9 +1,11 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.Enums;
+using Type = Shared.Motor.DomainModel.Enums.Type;
 
 namespace Shared.Motor.ApplicationServices.SS_GetMotorDetails
 {

@@ -158,7 +158,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetMotorDetails
             // Defaults to matching sides and NotUsed, so a lookup without load distribution
             // reports no mismatch.
             this.LoadDistributionMotorSidesMatch = true;
-            this.LoadDistributionType = LoadDistributionType.NotUsed;
+            this.LoadDistributionType = LoadDistributionType.None;
             // IntegratedComponentsData is always non-null on this path, while the full constructor
             // stores whatever it is given, including null.
             this.IntegratedComponentsData = new IntegratedComponentsData();

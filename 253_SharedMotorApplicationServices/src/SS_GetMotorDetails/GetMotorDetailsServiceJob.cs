@@ -13,7 +13,6 @@ using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Motor.ApplicationServices.Common.ConfigurationResultsProviders;
-using Shared.Motor.ApplicationServices.Common.PortfolioOrAndDimSpecSettings;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.VoltageData;
@@ -107,7 +106,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             // converter data, so "not suitable" is returned before any catalog access.
             if (motorVoltageInfo == null)
             {
-                return new GetMotorDetailsResult(input.MotorProductDataId, isMotorSuitable: false, hasSuccessorProduct);
+                return new GetMotorDetailsResult(input.MotorProductDataId, productAvailableInDatabase: false, hasSuccessorProduct);
             }
 
             // Step 2: Config consequences extraction
@@ -175,9 +174,9 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
                 detailsTuple.catalogDataForSelection,
                 detailsTuple.completeDimData,
                 detailsTuple.selectedOptionVectorControlled,
-                isMotorSuitable: true,
+                true,
                 hasSuccessorProduct,
-                referenceFrequencyCalculationSuccessful: true,
+                true,
                 detailsTuple.configChanges,
                 isLoadDistributionSuitable,
                 loadDistributionType,
@@ -331,7 +330,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
     {
         if (motorProductData == null)
         {
-            serviceResult = new GetMotorDetailsResult(input.MotorProductDataId, isMotorSuitable: false, hasSuccessorProduct);
+            serviceResult = new GetMotorDetailsResult(input.MotorProductDataId, productAvailableInDatabase: false, hasSuccessorProduct);
             return true;
         }
 
@@ -354,12 +353,12 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
                 motorVoltageData,
                 catalogData,
                 motorCompleteDimensioningData,
-                selectedOptionVectorControlled: false,
-                isMotorSuitable: false,
+                false,
+                false,
                 hasSuccessorProduct,
-                referenceFrequencyCalculationSuccessful: true,
-                motorConfigChanges: null,
-                isLoadDistributionSuitable: true,
+                true,
+                null,
+                true,
                 default(LoadDistributionType),
                 new IntegratedComponentsData(null, null),
                 null);
@@ -384,9 +383,9 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
         var loads = input.LoadRelatedData.LoadDataProvider.GetMostAsymmetricLoadData(
             requiredProductsTuple.motorProductData.OperationalData.RatedTorque.Value,
             requiredProductsTuple.motorProductData.OperationalData.RatedSpeed.Value,
-            gearBoxProductData: null,
-            gearBoxAdapterProductData: null,
-            isGearBoxSelected: false);
+            gearboxData: null,
+            adapterData: null,
+            suppressGearboxThermalLosses: false);
 
         var completeDimData = CalculateMotorData(input, loads, motorVoltageData, requiredProductsTuple, motorConsequences, cancelToken);
         var catalogDataForSelection = GetCatalogData(completeDimData);
@@ -420,7 +419,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             completeDimData.ProductData.OperationalData.MaxTorque ?? new SZDouble(completeDimData.AdjustedData.MotorCurvesAdjusted.MaxCurveAccessor.GetMaxY()),
             completeDimData.ProductData.OperationalData.MaxSpeed,
             completeDimData.ProductData.OperationalData.RatedPower,
-            ratedVoltage: null,
+            null,
             completeDimData.ProductData.OperationalData.RatedSpeed,
             completeDimData.ProductData.OperationalData.RatedTorque,
             new SZDouble(completeDimData.AdjustedData.RatedCurrentAdjusted),
@@ -443,7 +442,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             completeDimData.ProductData.OperationalData.Frequency,
             completeDimData.ProductData.BasicData.MotorInertia,
             completeDimData.ProductData.BasicData.NumberOfPoles,
-            isControllableSynchronousReluctanceMotor: true);
+            true);
     }
 
     /// <summary>
@@ -456,14 +455,14 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             null,
             new SZDouble(double.NaN),
             new SZDouble(double.NaN),
-            ratedVoltage: null,
+            null,
             new SZDouble(double.NaN),
             new SZDouble(double.NaN),
             new SZDouble(double.NaN),
             null,
             new SZDouble(double.NaN),
             null,
-            motorProductData.OperationalData?.Connection ?? Connection.None,
+            motorProductData.OperationalData?.Connection ?? default,
             motorProductData.BasicData.MotorTechnology,
             motorProductData.BasicData.Type,
             new SZDouble(double.NaN),
@@ -479,7 +478,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             new SZDouble(double.NaN),
             motorProductData.BasicData.MotorInertia,
             motorProductData.BasicData.NumberOfPoles,
-            isControllableSynchronousReluctanceMotor: true);
+            true);
     }
 
     private static Shared.Motor.DomainModel.MotorCompleteDimensioningData GetMotorCompleteDimensioningDataFromProductData(MotorProductData motorProductData)
@@ -487,15 +486,15 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
         // Only the basic-data and operational-data slots are evaluated here; every other status
         // stays NotYetTested, because no checks have been run.
         var dimensioningStatus = new MotorDimensioningStatus(
-        new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.NotYetTested, ValidationResult.NotYetTested),
-        new MotorDimensioningStatusMains(ValidationResult.NotYetTested, ValidationResult.NotYetTested, ValidationResult.NotYetTested),
-        new MotorDimensioningStatusConstraints(ValidationResult.NotYetTested),
-        new MotorDimensioningStatusLoadMotor(ValidationResult.NotYetTested),
-        new MotorDimensioningStatusPortfolioSettings(ValidationResult.NotYetTested),
-        new MotorDimensioningStatusDimensioningSpecs(ValidationResult.NotYetTested),
+        new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown),
+        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
+        new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
+        new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
+        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
+        new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown),
         motorProductData.BasicData == null ? ValidationResult.Error : ValidationResult.Ok,
         motorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Error,
-        ValidationResult.NotYetTested);
+        ValidationResult.Unknown);
 
         // A missing BasicData gives an inertia of 0; the same value is used both as the motor
         // inertia and as the sum of internal inertia.
@@ -514,11 +513,11 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             maxTorqueFromOptions: null,
             requiredOutputFrequency: null,
             minimumOutputFrequency: null,
-            minConstantFrequency: null,
+            null,
             fieldWeakeningFactor: null,
-            alternativeMotorMaxCurve: null,
+            null,
             electricalBrakingChecksResult: null,
-            motorCurrentsForLoads: null,
+            null,
             mechanicalBrakeDimensioningData: null,
             timeCurveInfos: null,
             motorData4Print: null);
@@ -546,7 +545,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
         List<Shared.Motor.DomainModel.CurrentMap.CurrentPointInCurrentMap> currentMap = null;
         // The current map is needed only for motors whose currents are calculated by map. The
         // frequency is truncated to an int, as for the alternative motor.
-        if (CurrentCalculationMethod.ByMap == productsTuple.motorProductData.BasicData.CurrentCalculationMethod)
+        if (CurrentCalculationMethod.CurrentMap == productsTuple.motorProductData.BasicData.CurrentCalculationMethod)
         {
             currentMap = _dbAdapterForMotor.GetCurrentMap4Motor(
                 productsTuple.motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber,
@@ -601,7 +600,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.MotorSolution,
             productsTuple.motorProductData.BasicData.MotorTechnology,
             input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.IsConverterIntegrated,
-            voltage: motorVoltageData.MotorTerminalVoltage,
+            terminalVoltage: motorVoltageData.MotorTerminalVoltage,
             maxSpeedFromCatalog: productsTuple.motorProductData.OperationalData.MaxSpeed.Value,
             motorCurveDataProvider2UseForStandardMotor: motorCurveDataProvider,
             powerCableData);
@@ -612,15 +611,15 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             productsTuple.alternativeMotorProductData,
             alternativeMotorCurveDataProvider,
             motorCurvesFromSupplyFluctuation,
-            gearBoxProductData: null,
-            filterApplicator: new FilterApplicatorEmpty(),
-            portfolioSelectionChecker: new PortfolioSettingsChecks(),
+            null,
+            new FilterApplicatorEmpty(),
+            new PortfolioSettingsChecks(),
             input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings,
             MotorDimSpecChecks,
             input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications,
             motorConsequences,
             input.ConfigurationRelatedData.UseConfiguration,
-            loadsAtStage: loads,
+            loads,
             motorVoltageData,
             motorFreqConverterCombinationConstraints,
             motorConverterCombinations,
@@ -667,7 +666,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
         // Both leading electrical-braking checks are NotRelevant for this service; only the
         // braking-ramp results from the calculation are carried over.
         var electricalBrakingChecksResult = new ElectricalBrakingChecksResult(
-            ValidationResult.NotRelevant, ValidationResult.NotRelevant,
+            ValidationResult.Irrelevant, ValidationResult.Irrelevant,
             null,
             null,
             motorResults.BrakingRampCheckResult.OkMotorMaxMechanicalTorqueElectricalBraking,
@@ -684,7 +683,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
         var brakeRequiredBySpecifications = input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
         var mechanicalBrakeDimensioningData = MechanicalBrakeChecks.GetMechanicalBrakeDimensioningData(
-            motorResults.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ?? new MechanicalModelData(ModelType.Linear),
+            motorResults.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ?? new MechanicalModelData(ModelType.LinearModel),
             null,
             productsTuple.motorProductData.OperationalData.RatedTorque,
             productsTuple.motorProductData.OperationalData.StallTorque,

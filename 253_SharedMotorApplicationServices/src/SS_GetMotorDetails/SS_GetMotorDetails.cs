@@ -19,6 +19,6 @@ public class SS_GetMotorDetails : ServiceBaseEx<GetMotorDetailsInput, GetMotorDe
     /// </summary>
     public SS_GetMotorDetails(IServiceJobEx<GetMotorDetailsInput, GetMotorDetailsResult> serviceJob,
         IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, requestMaxCount: MaxRequestTableSize) { }
+        : base(serviceJob, serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestTableSize) { }
     #endregion
 }

@@ -8,7 +8,7 @@ using Shared.Motor.DomainServices.Interfaces.Database;
 
 namespace Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter
 {
-    public class GetProductSeriesFilterServiceJob : ServiceBaseEx.ServiceJobExBase<GetProductSeriesFilterInput, GetProductSeriesFilterResult>
+    public class GetProductSeriesFilterServiceJob : Shared.Common.ApplicationServices.Commons.ServiceBaseEx.ServiceJobExBase<GetProductSeriesFilterInput, GetProductSeriesFilterResult>
     {
         private readonly IDBAdapterForMotors _dbAdapterForMotors;
 
@@ -24,7 +24,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter
             var result = new GetProductSeriesFilterResult(seriesIds4Motor: new List<Tuple<string, bool>>());
 
             var percentCompleted = (double)1;
-            progress?.Report(value: (int)percentCompleted, token: cancelToken);
+            progress?.Report(value: (int)percentCompleted, cancelToken: cancelToken);
 
             // With no allowed IDs the database is never queried and the job jumps straight to the
             // 100 percent report.
@@ -54,7 +54,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter
             }
 
             percentCompleted = 100;
-            progress?.Report(value: (int)percentCompleted, token: cancelToken);
+            progress?.Report(value: (int)percentCompleted, cancelToken: cancelToken);
 
             return result;
         }

@@ -8,9 +8,9 @@ namespace Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter
     /// Runs the filter job at low priority; the database adapter parameter is passed to neither the
     /// base class nor any field.
     /// </summary>
-    public class SS_GetProductSeriesFilter : ServiceBaseEx.ServiceBaseEx<GetProductSeriesFilterInput, GetProductSeriesFilterResult>
+    public class SS_GetProductSeriesFilter : Shared.Common.ApplicationServices.Commons.ServiceBaseEx.ServiceBaseEx<GetProductSeriesFilterInput, GetProductSeriesFilterResult>
     {
-        public SS_GetProductSeriesFilter(ServiceBaseEx.IServiceJobEx<GetProductSeriesFilterInput, GetProductSeriesFilterResult> serviceJob, IServiceInfrastructure serviceInfrastructure, IDBAdapterForMotors dbAdapterForMotors) : base(serviceJob, serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
+        public SS_GetProductSeriesFilter(Shared.Common.ApplicationServices.Commons.ServiceBaseEx.IServiceJobEx<GetProductSeriesFilterInput, GetProductSeriesFilterResult> serviceJob, IServiceInfrastructure serviceInfrastructure, IDBAdapterForMotors dbAdapterForMotors) : base(serviceJob, serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         {
         }
 

@@ -3,7 +3,6 @@ using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.MemberInfo;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.LinearMotor;
@@ -73,7 +72,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType
 
             var motorBaseTypeId = new MotorBaseTypeId(linearMotorProductData.ProductId);
             // Linear motors always get Connection.L and empty gearbox and adapter order strings.
-            var connection = Connection.L;
+            var connection = default(Connection);
             var orderNumber = linearMotorProductData.ProductId.OrderNumber;
             var shortOptions = linearMotorProductData.ProductId.ShortOptions;
             var seriesName = linearMotorProductData.BasicData.SeriesName;

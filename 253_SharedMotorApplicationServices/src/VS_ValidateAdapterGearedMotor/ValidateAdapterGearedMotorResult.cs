@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel;
-using Shared.Common.DomainModel.Axis;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
@@ -175,12 +174,12 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateAdapterGearedMotor {
 			// missing check value counts as NoResult32025 instead of being dropped, so an
 			// unchecked motor, gearbox, adapter or brake still affects the overall verdict.
 			var sumStates = new List<ValidationResult> {
-				motorDimStatus ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NoResult32025,
-				gearboxLoad ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NoResult32025,
-				gearboxSumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NoResult32025,
-				adapterLoad ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NoResult32025,
-				electricsResult ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NoResult32025,
-				mechBrakeResult ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NoResult32025
+				motorDimStatus ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+				gearboxLoad ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+				gearboxSumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+				adapterLoad ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+				electricsResult ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+				mechBrakeResult ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown
 			};
 			// The gearbox-fit and service-factor checks are optional: when they have no value they
 			// are left out of the list entirely rather than entered as NoResult32025.

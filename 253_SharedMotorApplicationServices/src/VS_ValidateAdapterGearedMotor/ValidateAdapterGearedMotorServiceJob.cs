@@ -221,7 +221,7 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
             List<Motor.DomainModel.CurrentMap.CurrentPointInCurrentMap> currentMap = null;
             // A current map is loaded only for motors that use map-based current calculation. In
             // every other case it stays null when it reaches MotorResultsCalculator.
-            if (motorProductData.BasicData.CurrentCalculationMethod == CurrentCalculationMethod.CurrentMaps)
+            if (motorProductData.BasicData.CurrentCalculationMethod == CurrentCalculationMethod.CurrentMap)
             {
                 // The frequency is cast to int, so the lookup key drops the fractional part: 50.7
                 // becomes 50.
@@ -391,23 +391,23 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
                     input.ConfigurationResultsProvider?.MotorPrimaryOrderNumber,
                     input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.SafetySettings.SafetyActualValueSensing,
                     input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.SafetySettings.SafetyIntegrityLevel),
-                loadDataProviderForRotaryMotors: null);
+                loadDataProvider: null);
             // The brake is treated as required only when BrakeRequired is explicitly On. A null
             // value counts as not required.
             bool useBrakeForGearedMotor =
-                input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.On;
+                input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
             cancelToken.ThrowIfCancellationRequested();
 
             var gearedMotorChecks = GearedMotorChecks.CalculateSingleAdapterGearedMotorData(
                 new GearedMotorDimensioningContext(
                     input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings,
-                    additionalPropertiesForGearbox: input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs,
-                    additionalPropertiesForMotor: input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications,
-                    productFilterSettings: null, // no filter settings available at canopen used ValidateAdapterGearedMotor
-                    voltageData4Dimensioning: voltageData2Use,
-                    loadsAtStage: allLoadsAtStage,
-                    motorFreqConvCombinations: motorFreqConvCombinations),
+                    input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs,
+                    input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications,
+                    null, // no filter settings available at canopen used ValidateAdapterGearedMotor
+                    voltageData2Use,
+                    allLoadsAtStage,
+                    motorFreqConvCombinations),
                 new GearedMotorChecks.GearedMotorDataAndCurves(
                     gearboxChecksResult,
                     adapterGearboxCalcResults,
@@ -499,7 +499,7 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
         MotorDimensioningStatusPortfolioSettings statusPortfolio = new MotorDimensioningStatusPortfolioSettings(ValidationResult.Ok);
         MotorDimensioningStatusDimensioningSpecs statusDimSpecs = new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Ok);
         var dimStatus = new MotorDimensioningStatus(statusEnvironment, statusMains, statusConstraints, statusLoadMotor, statusPortfolio, statusDimSpecs,
-            ValidationResult.NotOk, ValidationResult.Ok, ValidationResult.UnknownResult);
+            ValidationResult.Error, ValidationResult.Ok, ValidationResult.Unknown);
 
         //create result
         return ValidateAdapterGearedMotorResult.CreateWithDimStatus(dimStatus);
@@ -513,13 +513,13 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
     {
         //things already known about dimensioning status
         MotorOrGearboxDimensioningStatusEnvironment statusEnvironment = new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Ok, ValidationResult.Ok);
-        MotorDimensioningStatusMains statusMains = new MotorDimensioningStatusMains(ValidationResult.Ok, ValidationResult.Ok, ValidationResult.UnknownResult);
+        MotorDimensioningStatusMains statusMains = new MotorDimensioningStatusMains(ValidationResult.Ok, ValidationResult.Ok, ValidationResult.Unknown);
         MotorDimensioningStatusConstraints statusConstraints = new MotorDimensioningStatusConstraints(ValidationResult.Ok);
         MotorDimensioningStatusLoadMotor statusLoadMotor = new MotorDimensioningStatusLoadMotor(ValidationResult.Ok);
         MotorDimensioningStatusPortfolioSettings statusPortfolio = new MotorDimensioningStatusPortfolioSettings(ValidationResult.Ok);
         MotorDimensioningStatusDimensioningSpecs statusDimSpecs = new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Ok);
         var dimStatus = new MotorDimensioningStatus(statusEnvironment, statusMains, statusConstraints, statusLoadMotor, statusPortfolio, statusDimSpecs,
-            ValidationResult.NotOk, ValidationResult.Ok, ValidationResult.NotOk);
+            ValidationResult.Error, ValidationResult.Ok, ValidationResult.Error);
 
         //create result
         return ValidateAdapterGearedMotorResult.CreateWithDimStatus(dimStatus);
@@ -533,7 +533,7 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
     {
         //things already known about dimensioning status
         var dimStatus = new MotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(), new MotorDimensioningStatusMains(), new MotorDimensioningStatusConstraints(), new MotorDimensioningStatusLoadMotor(), new MotorDimensioningStatusPortfolioSettings(), new MotorDimensioningStatusDimensioningSpecs(),
-            ValidationResult.UnknownResult, ValidationResult.UnknownResult, ValidationResult.Ok);
+            ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Ok);
 
         //create result
         return ValidateAdapterGearedMotorResult.CreateWithDimStatus(dimStatus);
@@ -553,7 +553,7 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
         MotorDimensioningStatusPortfolioSettings statusPortfolio = new MotorDimensioningStatusPortfolioSettings(ValidationResult.Ok);
         MotorDimensioningStatusDimensioningSpecs statusDimSpecs = new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Ok);
         var dimStatus = new MotorDimensioningStatus(statusEnvironment, statusMains, statusConstraints, statusLoadMotor, statusPortfolio, statusDimSpecs,
-            ValidationResult.NotOk, ValidationResult.UnknownResult, ValidationResult.Ok);
+            ValidationResult.Error, ValidationResult.Unknown, ValidationResult.Ok);
 
         //create result
         return ValidateAdapterGearedMotorResult.CreateWithDimStatus(dimStatus);

@@ -8,6 +8,7 @@ using Shared.Common.DomainModel;
 
 using Siemens.Sizer;
 using DomainServices.Interfaces.DomainClasses;
+using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel;
 using MechanicalBrake = Shared.Motor.DomainModel.MechanicalBrake;

@@ -202,7 +202,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateDriveSystem
                 // The current map stays null unless the motor calculates current from a map; the
                 // calculator below receives it either way.
                 List<CurrentPointInCurrentMap> currentMap4CurrentCalculation = null;
-                if (CurrentCalculationMethod.FromCurrentMap == sizerDriveSystemProduct.BasicData.CurrentCalculationMethod)
+                if (CurrentCalculationMethod.CurrentMap == sizerDriveSystemProduct.BasicData.CurrentCalculationMethod)
                 {
                      // The operational frequency is truncated to an int for the lookup, so 50.7
                      // becomes 50.
@@ -268,7 +268,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateDriveSystem
                 // A mechanical brake counts as required only for the OnlyIndirectMS setting; every
                 // other brake setting passes false.
                 var mechanicalBrakeIsRequired =
-                    input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired == BrakeRequired.OnlyIndirectMS;
+                    input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired == BrakeRequired.Yes;
 
                 GearedMotorDimensioningContext sizingContextForGearbox = new GearedMotorDimensioningContext(input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings,
                                                                                                                     input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs,
@@ -361,7 +361,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateDriveSystem
                 return false;
             }
 
-            return configurationStatus4Motor.ResultStatus.State == ResultState.OK;
+            return configurationStatus4Motor.ResultStatus.State == ResultState.Ok;
         }
 
         /// <summary>
@@ -452,9 +452,9 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateDriveSystem
                                                                              new MotorDimensioningStatusLoadMotor(),
                                                                              new MotorDimensioningStatusPortfolioSettings(),
                                                                              new MotorDimensioningStatusDimensioningSpecs(),
-                                                                             ValidationResult.Error_MotorNotInDB,
-                                                                             ValidationResult.Error_MotorNotInDB,
-                                                                             ValidationResult.Error_InputError),
+                                                                             ValidationResult.Error,
+                                                                             ValidationResult.Error,
+                                                                             ValidationResult.Error),
                                                     null,
                                                     null,
                                                     null,
@@ -479,15 +479,15 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateDriveSystem
             // only contain the relevant error code.
 
             return new ValidateDriveSystemResult(new MotorDimensioningStatus(
-                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.OK, ValidationResult.OK),
-                new MotorDimensioningStatusMains(ValidationResult.OK, ValidationResult.OK, ValidationResult.OK),
-                new MotorDimensioningStatusConstraints(ValidationResult.OK),
-                new MotorDimensioningStatusLoadMotor(ValidationResult.OK),
-                new MotorDimensioningStatusPortfolioSettings(ValidationResult.OK),
-                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.OK),
-                ValidationResult.Error_MotorOperationalDataNotInDB,
-                ValidationResult.Error_MotorNotInDB,
-                ValidationResult.Error_InputError),
+                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Ok, ValidationResult.Ok),
+                new MotorDimensioningStatusMains(ValidationResult.Ok, ValidationResult.Ok, ValidationResult.Ok),
+                new MotorDimensioningStatusConstraints(ValidationResult.Ok),
+                new MotorDimensioningStatusLoadMotor(ValidationResult.Ok),
+                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Ok),
+                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Ok),
+                ValidationResult.Error,
+                ValidationResult.Error,
+                ValidationResult.Error),
                 null,
                 null,
                 null,

@@ -39,7 +39,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
         public GearBoxData GearBoxData { get;  }
         #endregion
         #region Constructor
-        public ValidateGearedMotorResult(MotorDimensioningStatus dimensioningStatus, ConfigurationEngineServiceResult configurationEngineResult, GearBoxDimensioningStatus gearBoxDimensioningStatus, MotorCurrentsForLoads currentData, SZDouble? stallCurrent, double? requiredOutputFrequency, double? sumOfMotorInertia, ValidationResult? gearboxFitsMotor, ValidationResult? okServiceFactor, ElectricalBrakingChecksResult electricalBrakingCheckResults, MechanicalBrakeCheckStatus mechanicalBrakeCheckStatus, GearboxCategory gearboxCategory, PlanetaryGearboxResults planetaryGearboxResults, DefaultVPM defaultVpm, GearBoxData gearBoxData)
+        public ValidateGearedMotorResult(MotorDimensioningStatus dimensioningStatus, ConfigurationEngineServiceResult configurationEngineResult = default, GearBoxDimensioningStatus gearBoxDimensioningStatus = default, MotorCurrentsForLoads currentData = default, SZDouble? stallCurrent = default, double? requiredOutputFrequency = default, double? sumOfMotorInertia = default, ValidationResult? gearboxFitsMotor = default, ValidationResult? okServiceFactor = default, ElectricalBrakingChecksResult electricalBrakingCheckResults = default, MechanicalBrakeCheckStatus mechanicalBrakeCheckStatus = default, GearboxCategory gearboxCategory = default, PlanetaryGearboxResults planetaryGearboxResults = default, DefaultVPM defaultVpm = default, GearBoxData gearBoxData = default)
         {
             DimensioningStatus = dimensioningStatus;
             ConfigurationEngineResult = configurationEngineResult;
@@ -79,16 +79,16 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
         /// </summary>
         public ValidationResult GetValidationResult()
         {
-            var dimensioningStatus = DimensioningStatus?.Ok_Applicability ?? ValidationResult.Success;
-            var gearBoxDimensioningStatus = GearBoxDimensioningStatus?.Mechanical?.Ok_LoadGearBox ?? ValidationResult.Success;
+            var dimensioningStatus = DimensioningStatus?.Ok_Applicability ?? ValidationResult.Ok;
+            var gearBoxDimensioningStatus = GearBoxDimensioningStatus?.Mechanical?.Ok_LoadGearBox ?? ValidationResult.Ok;
             // Only GearBoxDimensioningStatus is checked for null here; when it is present,
             // DimSpecsAndPortfolio is read without a check.
-            var gearboxDimSpecsAndPortfolioStatus = GearBoxDimensioningStatus?.DimSpecsAndPortfolio.SumState ?? ValidationResult.Success;
-            var electricalBrakingCheckResult = ElectricalBrakingCheckResults?.Ok_Applicability ?? ValidationResult.Success;
-            var mechanicalBrakeCheckResult = MechanicalBrakeCheckStatus?.Ok_Applicability ?? ValidationResult.Success;
+            var gearboxDimSpecsAndPortfolioStatus = GearBoxDimensioningStatus?.DimSpecsAndPortfolio.SumState ?? ValidationResult.Ok;
+            var electricalBrakingCheckResult = ElectricalBrakingCheckResults?.Ok_Applicability ?? ValidationResult.Ok;
+            var mechanicalBrakeCheckResult = MechanicalBrakeCheckStatus?.Ok_Applicability ?? ValidationResult.Ok;
             // PlanetaryGearboxResults adds its own sum state to the combined result when present,
             // and Success when absent.
-            var gearboxDimSpecsPortfoliAndPlanetsResult = (PlanetaryGearboxResults != null) ? PlanetaryGearboxResults.SumState : ValidationResult.Success;
+            var gearboxDimSpecsPortfoliAndPlanetsResult = (PlanetaryGearboxResults != null) ? PlanetaryGearboxResults.SumState : ValidationResult.Ok;
 
             // These six states are always part of the combined result, with Success filling in for
             // any null source.

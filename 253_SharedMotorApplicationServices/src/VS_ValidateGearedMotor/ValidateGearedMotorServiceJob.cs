@@ -20,15 +20,12 @@ using Shared.Motor.DomainModel.ThermalParameterData;
 using Shared.Motor.DomainModel.VoltageData;
 using Shared.Motor.DomainServices.BrakeCalculations;
 using Shared.Motor.DomainServices.Checks;
-using Shared.Motor.DomainServices.Checks.Factory;
-using Shared.Motor.DomainServices.Checks.NewStructure;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Shared.Motor.DomainServices.CurveBuilding;
 using Shared.Motor.DomainServices.Curves;
 using Shared.Motor.DomainServices.EnvironmentalAdjustments;
 using Shared.Motor.DomainServices.GearBoxCalculations;
 using static Shared.Motor.DomainServices.GearBoxCalculations.GearedMotorChecks;
-using Shared.Motor.DomainServices.GearBoxCalculations.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.LoadCalculations;
@@ -339,7 +336,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                         new FilterApplicatorEmpty(),
                         motorResultsCalculatorWithCurrentMap, input.AuxiliaryInterfaces.ConverterDataProvider,
                         input.AuxiliaryInterfaces.AxisData),
-                    new ConfigurationData(configurationEngineUsed: true, primaryMotorConfigurationConsequences, null, motorPrimaryOrderNumber: motorPrimaryOrderNumber),
+                    new ConfigurationData(useConfiguration: true, primaryMotorConfigurationConsequences, null, completePrimaryOrderNumber: motorPrimaryOrderNumber),
                     brakeCombinationAreEnabled, input.LoadRelatedData.LoadDataProvider.IsMechanicalSystemAvailableForMechanicalBrake, 
                     mechanicalBrakeRequired);
 
@@ -363,11 +360,11 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                     gearedMotorWithLoads.MotorCompleteDimensioningData.SumOfInternalInertia.Value,
                     gearedMotorWithLoads.GearboxFitsMotor,
                     gearedMotorWithLoads.OkServiceFactor,
-                    electricalBrakingChecksResult: gearedMotorWithLoads.MotorCompleteDimensioningData.ElectricalBrakingChecksResult,
+                    electricalBrakingCheckResults: gearedMotorWithLoads.MotorCompleteDimensioningData.ElectricalBrakingChecksResult,
                     mechanicalBrakeCheckStatus: gearedMotorWithLoads.MotorCompleteDimensioningData.MechanicalBrakeDimensioningData.MechanicalBrakeCheckStatus,
                     gearboxCategory: gearedMotorWithLoads.GearboxCategory,
                     planetaryGearboxResults: gearedMotorWithLoads.PlanetaryGearboxResults,
-                    defaultVPM: defaultVPM,
+                    defaultVpm: defaultVPM,
                     gearBoxData: gearedMotorWithLoads.GearBoxData);
             }
 
@@ -541,7 +538,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
              
             currentMap = null;
             // Current map calculation model: Get the current map depending on the article that was already determined to be available.
-            if (CurrentCalculationMethod.CurrentMapModel == motorProductData.BasicData.CurrentCalculationMethod)
+            if (CurrentCalculationMethod.CurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
             {
                 // The motor's rated frequency is truncated to an integer for the lookup; for
                 // example, 50.7 becomes 50. The null-forgiving operator assumes the frequency is
@@ -606,15 +603,15 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
             // and marks statusTwo and the main supply as failed.
             return new ValidateGearedMotorResult(
                             dimensioningStatus: new MotorDimensioningStatus(
-                                environment: new MotorOrGearboxDimensioningStatusEnvironment(dimSpecDepend: ValidationResult.Failure, portfolio: ValidationResult.Failure),
-                                mains: new MotorDimensioningStatusMains(dimSpecDepend: ValidationResult.Failure, portfolio: ValidationResult.Failure, statusTwo: ValidationResult.Failure),
-                                constraints: new MotorDimensioningStatusConstraints(dimSpecDepend: ValidationResult.Failure),
-                                loadMotor: new MotorDimensioningStatusLoadMotor(portfolio: ValidationResult.Failure),
-                                portfolioSettings: new MotorDimensioningStatusPortfolioSettings(dimSpecDepend: ValidationResult.Failure),
-                                dimensioningSpecs: new MotorDimensioningStatusDimensioningSpecs(dimSpecDepend: ValidationResult.Failure),
-                                statusOne: ValidationResult.Indifferent,
-                                mainSupply: ValidationResult.Failure,
-                                application: ValidationResult.NotDefined));
+                                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Error, ValidationResult.Error),
+                                new MotorDimensioningStatusMains(ValidationResult.Error, ValidationResult.Error, ValidationResult.Error),
+                                new MotorDimensioningStatusConstraints(ValidationResult.Error),
+                                new MotorDimensioningStatusLoadMotor(ValidationResult.Error),
+                                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error),
+                                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Error),
+                                ValidationResult.Irrelevant,
+                                ValidationResult.Error,
+                                ValidationResult.Unknown));
         }
 
         /// <summary>
@@ -625,15 +622,15 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
         {
             return new ValidateGearedMotorResult(
                             dimensioningStatus: new MotorDimensioningStatus(
-                                environment: new MotorOrGearboxDimensioningStatusEnvironment(dimSpecDepend: ValidationResult.Failure, portfolio: ValidationResult.Failure),
-                                mains: new MotorDimensioningStatusMains(dimSpecDepend: ValidationResult.Failure, portfolio: ValidationResult.Failure, statusTwo: ValidationResult.NotDefined),
-                                constraints: new MotorDimensioningStatusConstraints(dimSpecDepend: ValidationResult.Failure),
-                                loadMotor: new MotorDimensioningStatusLoadMotor(portfolio: ValidationResult.Failure),
-                                portfolioSettings: new MotorDimensioningStatusPortfolioSettings(dimSpecDepend: ValidationResult.Failure),
-                                dimensioningSpecs: new MotorDimensioningStatusDimensioningSpecs(dimSpecDepend: ValidationResult.Failure),
-                                statusOne: ValidationResult.Indifferent,
-                                mainSupply: ValidationResult.Failure,
-                                application: ValidationResult.Indifferent));
+                                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Error, ValidationResult.Error),
+                                new MotorDimensioningStatusMains(ValidationResult.Error, ValidationResult.Error, ValidationResult.Unknown),
+                                new MotorDimensioningStatusConstraints(ValidationResult.Error),
+                                new MotorDimensioningStatusLoadMotor(ValidationResult.Error),
+                                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error),
+                                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Error),
+                                ValidationResult.Irrelevant,
+                                ValidationResult.Error,
+                                ValidationResult.Irrelevant));
         }
         
         /// <summary>
@@ -647,15 +644,15 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
             // or curves.
             return new ValidateGearedMotorResult(
                             dimensioningStatus: new MotorDimensioningStatus(
-                                environment: new MotorOrGearboxDimensioningStatusEnvironment(),
-                                mains: new MotorDimensioningStatusMains(),
-                                constraints: new MotorDimensioningStatusConstraints(),
-                                loadMotor: new MotorDimensioningStatusLoadMotor(),
-                                portfolioSettings: new MotorDimensioningStatusPortfolioSettings(),
-                                dimensioningSpecs: new MotorDimensioningStatusDimensioningSpecs(),
-                                statusOne: ValidationResult.NotDefined,
-                                mainSupply: ValidationResult.NotDefined,
-                                application: ValidationResult.Failure));
+                                new MotorOrGearboxDimensioningStatusEnvironment(),
+                                new MotorDimensioningStatusMains(),
+                                new MotorDimensioningStatusConstraints(),
+                                new MotorDimensioningStatusLoadMotor(),
+                                new MotorDimensioningStatusPortfolioSettings(),
+                                new MotorDimensioningStatusDimensioningSpecs(),
+                                ValidationResult.Unknown,
+                                ValidationResult.Unknown,
+                                ValidationResult.Error));
         }
 
         /// <summary>
@@ -665,21 +662,21 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
         private static ValidateGearedMotorResult ReturnWithOperationalDataNotAvailable()
         {
             var dimensioningStatus = new MotorDimensioningStatus(
-                environment: new MotorOrGearboxDimensioningStatusEnvironment(dimSpecDepend: ValidationResult.Failure, portfolio: ValidationResult.Failure),
-                mains: new MotorDimensioningStatusMains(dimSpecDepend: ValidationResult.Failure, portfolio: ValidationResult.Failure, statusTwo: ValidationResult.Failure),
-                constraints: new MotorDimensioningStatusConstraints(dimSpecDepend: ValidationResult.Failure),
-                loadMotor: new MotorDimensioningStatusLoadMotor(portfolio: ValidationResult.Failure),
-                portfolioSettings: new MotorDimensioningStatusPortfolioSettings(dimSpecDepend: ValidationResult.Failure),
-                dimensioningSpecs: new MotorDimensioningStatusDimensioningSpecs(dimSpecDepend: ValidationResult.Failure),
-                statusOne: ValidationResult.Indifferent,
-                mainSupply: ValidationResult.NotDefined,
-                application: ValidationResult.Failure);
+                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Error, ValidationResult.Error),
+                new MotorDimensioningStatusMains(ValidationResult.Error, ValidationResult.Error, ValidationResult.Error),
+                new MotorDimensioningStatusConstraints(ValidationResult.Error),
+                new MotorDimensioningStatusLoadMotor(ValidationResult.Error),
+                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error),
+                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Error),
+                ValidationResult.Irrelevant,
+                ValidationResult.Unknown,
+                ValidationResult.Error);
 
             // The default VPM is passed as null explicitly, so this error result carries no
             // default VPM value.
             DefaultVPM _defaultVPM  = null;
             return new ValidateGearedMotorResult(dimensioningStatus,
-                null, null, null, null, null, null, null, null, null, defaultVPM: _defaultVPM);
+                null, null, null, null, null, null, null, null, null, defaultVpm: _defaultVPM);
         }
     }
 }

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Shared.Axis.DomainModel;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.ApplicationServices.Commons.Exceptions;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.DomainModel.Commons;
@@ -10,12 +9,10 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Common.DomainServices.Interfaces.Database;
-using Shared.Common.DomainServices.Interfaces.Database.LogAction;
 using Shared.Motor.ApplicationServices.Common;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.CurrentMap;
-using Shared.Motor.DomainModel.ElectricCharacteristics;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Shared.Motor.DomainModel.ProductData;
@@ -168,8 +165,9 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             var loadData = input.LoadDataProvider.GetMostAsymmetricLoadData(
               motorProductData.OperationalData.RatedTorque.Value,
               motorProductData.OperationalData.RatedSpeed.Value,
-              gearBoxProduct: null,
-              gearBoxAdapterProduct: null);
+              gearboxData: null,
+              adapterData: null,
+              suppressGearboxThermalLosses: false);
 
             cancelToken.ThrowIfCancellationRequested();
 
@@ -203,7 +201,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
 
             // A current map is loaded only for motors with the extrapolated map method. For any
             // other method it stays null and the results calculator gets null.
-            if (CurrentCalculationMethod.Extrapolated_CurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
+            if (CurrentCalculationMethod.CurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
                 currentMap = DbAdapterForMotor.GetCurrentMap4Motor(
                      motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber,
                      motorProductData.OrderNumberAndShortOptionsMerged.ShortOptions,
@@ -254,7 +252,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
                  input.CheckMotorConverterCombination,
                  input.AxisDataForMotors,
                  requiredMechanicalBrakeData,
-                 motorDataAdjusted: null);
+                 adjustedMotorData: null);
 
             // Derating uses the product data with a default thermal parameter, adjusted only for
             // ambient conditions. CheckInputParameters guarantees that AmbientConditions is not
@@ -316,11 +314,11 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
 
             // Only the "mechanical on direct load side for service" option counts as a brake
             // request. A missing value falls back to the enum default.
-            var brakeRequest = input.Specifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Mechanical_on_direct_load_side_for_service;
+            var brakeRequest = input.Specifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
             var brakeCheckResult = MechanicalBrakeChecks.GetMechanicalBrakeDimensioningData(
                 result.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ??
-                new MechanicalModelData(ModelType.None),
+                new MechanicalModelData(ModelType.Undefined),
                 null,
                 motorProductData.OperationalData.RatedTorque,
                 motorProductData.OperationalData.StallTorque,
@@ -329,7 +327,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
                 result.LoadsOnMotor?.LoadCycleAtStage?.LoadCycle4MaxValues?.LoadPoints4MaxValues,
                 result.LoadsOnMotor?.LoadCycleAtStage?.Distance,
                 hasSafeStateRequest,
-                IsMechanicalSystemAvailableForMechanicalBrake: input.LoadDataProvider.IsMechanicalSystemAvailableForMechanicalBrake,
+                isMechanicalSystemAvailable: input.LoadDataProvider.IsMechanicalSystemAvailableForMechanicalBrake,
                 brakeRequest);
 
             // The braking current is merged into the per-load currents and is also kept as a
@@ -377,29 +375,29 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             return new ValidateMotorResult(
             new MotorDimensioningStatus(
                 new MotorOrGearboxDimensioningStatusEnvironment(
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusMains(
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusConstraints(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusLoadMotor(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusPortfolioSettings(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusDimensioningSpecs(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                         ValidationResult.Unknown,
-                        ValidationResult.NotVerified,
-                        ValidationResult.DatabaseMissingOrIncompleteData
+                        ValidationResult.Unknown,
+                        ValidationResult.Error
                     ),
                 default,
                 default,
@@ -420,16 +418,16 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             new MotorDimensioningStatus(
                 new MotorOrGearboxDimensioningStatusEnvironment(),
                 new MotorDimensioningStatusMains(
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified,
-                    ValidationResult.DatabaseMissingOrIncompleteData
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Error
                 ),
                 new MotorDimensioningStatusConstraints(),
                 new MotorDimensioningStatusLoadMotor(),
                 new MotorDimensioningStatusPortfolioSettings(),
                 new MotorDimensioningStatusDimensioningSpecs(),
                         ValidationResult.Unknown,
-                        ValidationResult.NotVerified,
+                        ValidationResult.Unknown,
                         ValidationResult.Unknown
                     ),
                 default,
@@ -455,8 +453,8 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
                 new MotorDimensioningStatusLoadMotor(),
                 new MotorDimensioningStatusPortfolioSettings(),
                 new MotorDimensioningStatusDimensioningSpecs(),
-                        ValidationResult.DatabaseMissingOrIncompleteData,
-                        ValidationResult.DatabaseMissingOrIncompleteData,
+                        ValidationResult.Error,
+                        ValidationResult.Error,
                         ValidationResult.Unknown
                     ),
                 default,
@@ -477,28 +475,28 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             return new ValidateMotorResult(
             new MotorDimensioningStatus(
                 new MotorOrGearboxDimensioningStatusEnvironment(
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusMains(
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified,
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusConstraints(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusLoadMotor(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusPortfolioSettings(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                 new MotorDimensioningStatusDimensioningSpecs(
-                    ValidationResult.NotVerified
+                    ValidationResult.Unknown
                 ),
                         ValidationResult.Unknown,
-                        ValidationResult.DatabaseMissingOrIncompleteData,
+                        ValidationResult.Error,
                         ValidationResult.Unknown
                     ),
                 default,

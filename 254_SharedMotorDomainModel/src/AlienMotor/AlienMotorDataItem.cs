@@ -64,5 +64,50 @@ public enum AlienMotorDataItem
 
     MinPulseFrequency,
 
-    FrequencyAtMaxSpeed
+    FrequencyAtMaxSpeed,
+
+    // data items the alien motor checks of 255 (AlienMotorDataItemDependencies) name
+    ContinuousCurrentRmsFactor,
+
+    SpeedAtMaximumVoltage,
+
+    RotorStatorResistance,
+
+    MagnetizingInductance,
+
+    MaximumTorque,
+
+    MagnetizingCurrent,
+
+    NoLoadSpeed,
+
+    InducedVoltageConstant,
+
+    ElectricalTimeConstant,
+
+    NominalAirGapTorque,
+
+    StatorInductance,
+
+    LeakageCoefficient,
+
+    StallTorque,
+
+    StallCurrentRms,
+
+    MaximumCurrentRms,
+
+    NominalSlipFrequency,
+
+    NominalMechanicalFrequency,
+
+    SpeedLimitMaxInducedVoltage,
+
+    MaximumInducedVoltage,
+
+    OutputPulseFrequency,
+
+    SignalType,
+
+    PowerConnType
 }

@@ -67,7 +67,7 @@ public class MotorCurveDataContent : IMotorCurveDataContent
     /// <summary>
     /// Picks the main and neighbouring curves from the max curves passed to the constructor.
     /// </summary>
-    public (CurveData? mainCurve, CurveData? secondaryCurve) GetMainAndSecondaryMotorCurves(double voltage)
+    public (CurveData? MainCurve, CurveData? SecondaryCurve) GetMainAndSecondaryMotorCurves(double voltage)
     {
         return GetMainAndSecondaryMotorCurves(MaxCurves, voltage);
     }

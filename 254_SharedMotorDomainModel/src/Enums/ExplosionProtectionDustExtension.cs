@@ -14,8 +14,8 @@ public static class ExplosionProtectionDustExtension
         return exProtectionDustPortfolio switch
         {
             ExplosionProtectionDustPortfolio.None => ExplosionProtectionDust.None,
-            ExplosionProtectionDustPortfolio.ExTbZone21 => ExplosionProtectionDust.ExTbZone21,
-            ExplosionProtectionDustPortfolio.ExTcZone22 => ExplosionProtectionDust.ExTcZone22,
+            ExplosionProtectionDustPortfolio.Ex_tb_Zone21 => ExplosionProtectionDust.ExTbZone21,
+            ExplosionProtectionDustPortfolio.Ex_tc_Zone22 => ExplosionProtectionDust.ExTcZone22,
             _ => throw new ArgumentOutOfRangeException(nameof(exProtectionDustPortfolio))
         };
     }

@@ -14,8 +14,8 @@ public static class ExplosionProtectionGasExtension
         return exProtectionGasPortfolio switch
         {
             ExplosionProtectionGasPortfolio.None => ExplosionProtectionGas.None,
-            ExplosionProtectionGasPortfolio.ExDbZone1 => ExplosionProtectionGas.ExDbZone1,
-            ExplosionProtectionGasPortfolio.ExEcZone2 => ExplosionProtectionGas.ExEcZone2,
+            ExplosionProtectionGasPortfolio.Ex_db_Zone1 => ExplosionProtectionGas.ExDbZone1,
+            ExplosionProtectionGasPortfolio.Ex_ec_Zone2 => ExplosionProtectionGas.ExEcZone2,
             _ => throw new ArgumentOutOfRangeException(nameof(exProtectionGasPortfolio))
         };
     }

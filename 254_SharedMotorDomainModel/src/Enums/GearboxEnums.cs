@@ -139,5 +139,15 @@ public enum GearboxType
     
     RightAnglePlanetary = 10,
 
-    PrecisionRightAnglePlanetary = 11
+    PrecisionRightAnglePlanetary = 11,
+
+    // Hydra gearbox type codes (255 GearboxDescriptorFactory) and the VDI gear box (255 DimensioningSpecificationChecks)
+    WAK = 12,
+    SIH = 13,
+    T = 14,
+    WABC = 15,
+    WBAC = 16,
+    WABA = 17,
+    TFLService = 18,
+    VdiBoxQr = 19
 }

@@ -41,4 +41,28 @@ public enum SortingCriteria
     /// Used for sorting in the motors and gearboxes result list.
     /// </summary>
     StaticForce = 9,
+    // criteria the motor/gearbox list sorts of 255 (MotorSorting) switch on
+    Default = 10,
+    Price = 11,
+    Power = 12,
+    FCScore = 13,
+    ByNumberOfGearelements = 14,
+    ByGearSize = 15,
+    RankingList = 16,
+    foldInertia = 17,
+    Ratio = 18,
+    catalog = 19,
+    TorqueDescending = 20,
+    WeightAscending = 21,
+    FrameSize = 22,
+    Weight = 23,
+    Torque = 24,
+    MaxTorque = 25,
+    InertiaClass = 26,
+    SizeIndex = 27,
+    RatedSpeed = 28,
+    PackageCode = 29,
+    ProfileLength = 30,
+    ProfileArea = 31,
+    ThermalDatum = 32,
 }

@@ -34,16 +34,16 @@ public static class TypeExtensions
     {
         // Each solution maps to exactly one Type; any other solution gives Type.None, which
         // IsTreatedAsServo and IdentifyByConnection both report as false.
-        if(motorSolution == MotorSolution.Spindle_Compact)
+        if(motorSolution == MotorSolution.SpindleCompact)
         {
             return Type.SpindleCompact;
         }
-        if (motorSolution == MotorSolution.Spindle_BuiltIn)
+        if (motorSolution == MotorSolution.SpindleBuiltIn)
         {
             return Type.SpindleBuiltIn;
         }
 
-        if (motorSolution == MotorSolution.Main_Motor_with_SIDRIVE_CU_Converter)
+        if (motorSolution == MotorSolution.MainsMotorAtConverter)
         {
             return Type.MainsMotorAtConverter;
         }
@@ -55,22 +55,22 @@ public static class TypeExtensions
 
         // Torque_Complete gives TorqueBuiltIn and Torque_BuiltIn gives TorqueComplete; both are
         // servo-like types, so IsTreatedAsServo returns the same answer either way.
-        if (motorSolution == MotorSolution.Torque_Complete)
+        if (motorSolution == MotorSolution.TorqueComplete)
         {
             return Type.TorqueBuiltIn;
         }
 
-        if (motorSolution == MotorSolution.Torque_BuiltIn)
+        if (motorSolution == MotorSolution.TorqueBuiltin)
         {
             return Type.TorqueComplete;
         }
 
-        if (motorSolution == MotorSolution.Converter_duty_Motor)
+        if (motorSolution == MotorSolution.ConverterDutyMotor)
         {
             return Type.ConverterDutyMotor;
         }
 
-        if (motorSolution == MotorSolution.BrushlessDCMotor)
+        if (motorSolution == MotorSolution.ExtraLowVoltageBrushless)
         {
             return Type.BrushlessDCMotor;
         }

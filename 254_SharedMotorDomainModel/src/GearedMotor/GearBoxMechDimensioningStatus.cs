@@ -64,7 +64,7 @@ namespace Shared.Motor.DomainModel.GearedMotor
 		/// </summary>
 		public GearBoxMechDimensioningStatus()
 		{
-			InitValidationResults(ValidationResult.NotChecked);
+			InitValidationResults(ValidationResult.Unknown);
 		}
 
 		/// <summary>
@@ -118,11 +118,11 @@ namespace Shared.Motor.DomainModel.GearedMotor
 			Ok_Gear_Torque_Max_Emergency_Off = okTorqueMaxEmergencyOff;
 			// This argument fills the planetary check.
 			Ok_Planetary_Specialties = okSlidingBearing;
-			Ok_Gear_BearingLifetime = ValidationResult.NotApplicable;
-			Ok_Gear_BearingLifetimeOutputShaft = ValidationResult.NotApplicable;
-			Ok_Gear_MechanicalUtilization = hydraResult?.Ok_MechanicalUtilization ?? ValidationResult.NotChecked;
-			Ok_Gear_MechanicalUtilizationOutputShaft = hydraResult?.Ok_MechanicalUtilizationOutputShaft ?? ValidationResult.NotChecked;
-			Ok_Gear_ThermalUtilization = hydraResult?.Ok_ThermalUtilization ?? ValidationResult.NotChecked;
+			Ok_Gear_BearingLifetime = ValidationResult.Irrelevant;
+			Ok_Gear_BearingLifetimeOutputShaft = ValidationResult.Irrelevant;
+			Ok_Gear_MechanicalUtilization = hydraResult?.Ok_MechanicalUtilization ?? ValidationResult.Unknown;
+			Ok_Gear_MechanicalUtilizationOutputShaft = hydraResult?.Ok_MechanicalUtilizationOutputShaft ?? ValidationResult.Unknown;
+			Ok_Gear_ThermalUtilization = hydraResult?.Ok_ThermalUtilization ?? ValidationResult.Unknown;
 		}
 
 		/// <summary>
@@ -229,10 +229,10 @@ namespace Shared.Motor.DomainModel.GearedMotor
 		/// </summary>
 		private void InitHydraValidationResults(ValidationResult validationResult)
 		{
-			Ok_Gear_BearingLifetime = ValidationResult.NotApplicable;
-			Ok_Gear_BearingLifetimeOutputShaft = ValidationResult.NotApplicable;
+			Ok_Gear_BearingLifetime = ValidationResult.Irrelevant;
+			Ok_Gear_BearingLifetimeOutputShaft = ValidationResult.Irrelevant;
 			Ok_Gear_MechanicalUtilization = validationResult;
-			Ok_Gear_MechanicalUtilizationOutputShaft = ValidationResult.NotApplicable;
+			Ok_Gear_MechanicalUtilizationOutputShaft = ValidationResult.Irrelevant;
 			Ok_Gear_ThermalUtilization = validationResult;
 		}
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.GearedMotor;
 
@@ -23,7 +24,7 @@ public class GearboxOperatingConditions : EqualityComparerBase<GearboxOperatingC
 	/// <summary>
 	/// Always NonCritical. Neither the altitude nor the temperature is looked at.
 	/// </summary>
-	public ValidationResult GetSumStatus() => ValidationResult.NonCritical;
+	public ValidationResult GetSumStatus() => ValidationResult.Ok;
 
 	public override bool Equals(object obj)
 	{

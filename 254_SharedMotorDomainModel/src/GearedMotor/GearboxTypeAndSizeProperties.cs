@@ -2,6 +2,7 @@ using System;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.GearedMotor
 {

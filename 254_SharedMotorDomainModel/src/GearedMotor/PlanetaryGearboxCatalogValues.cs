@@ -4,6 +4,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.GearedMotor;
 /// <summary>

@@ -133,11 +133,11 @@ namespace Shared.Motor.DomainModel.GearedMotor
 					OutputTorqueEmergencyOff?.Status ?? ValidationResult.Ok,
 					InputSpeed?.Status ?? ValidationResult.Ok,
 					InputSpeedThermal?.Status ?? ValidationResult.Ok,
-					EstimatedOperationTime?.Status ?? ValidationResult.NotRelevant,
-					LeverArm?.Status ?? ValidationResult.NotRelevant,
-					MaxRadialForce?.Status ?? ValidationResult.NotRelevant,
-					MaxTiltingTorque?.Status ?? ValidationResult.NotRelevant,
-					LifetimeResults?.SumState ?? ValidationResult.NotRelevant
+					EstimatedOperationTime?.Status ?? ValidationResult.Irrelevant,
+					LeverArm?.Status ?? ValidationResult.Irrelevant,
+					MaxRadialForce?.Status ?? ValidationResult.Irrelevant,
+					MaxTiltingTorque?.Status ?? ValidationResult.Irrelevant,
+					LifetimeResults?.SumState ?? ValidationResult.Irrelevant
 				};
 				return SumStateCalculator.GetSumState(states);
 			}
@@ -154,10 +154,10 @@ namespace Shared.Motor.DomainModel.GearedMotor
 				var states = new List<ValidationResult>
 				{
 					InputSpeedThermal?.Status ?? ValidationResult.Ok,
-					LeverArm?.Status ?? ValidationResult.NotRelevant,
-					MaxRadialForce?.Status ?? ValidationResult.NotRelevant,
-					MaxTiltingTorque?.Status ?? ValidationResult.NotRelevant,
-					LifetimeResults?.SumState ?? ValidationResult.NotRelevant
+					LeverArm?.Status ?? ValidationResult.Irrelevant,
+					MaxRadialForce?.Status ?? ValidationResult.Irrelevant,
+					MaxTiltingTorque?.Status ?? ValidationResult.Irrelevant,
+					LifetimeResults?.SumState ?? ValidationResult.Irrelevant
 				};
 				return SumStateCalculator.GetSumState(states);
 			}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Properties;
 using Shared.Common.DomainModel.Commons.Enums;
 
 namespace Shared.Motor.DomainModel.GearedMotor

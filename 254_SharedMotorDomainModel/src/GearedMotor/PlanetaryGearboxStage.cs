@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.GearedMotor
 {

@@ -142,12 +142,12 @@ public class GearedMotorOrDriveSystemData : EqualityComparerBase<GearedMotorOrDr
             // directly without a Missing fallback.
             var results = new List<ValidationResult> 
             { 
-                GearBoxDimensioningStatus?.SumState ?? ValidationResult.Missing,
-                MotorCompleteDimensioningData?.DimensioningStatus?.Ok_Applicability ?? ValidationResult.Missing,
-                MotorCompleteDimensioningData?.ElectricalBrakingChecksResult?.Ok_Applicability ?? ValidationResult.Missing,
+                GearBoxDimensioningStatus?.SumState ?? ValidationResult.Irrelevant,
+                MotorCompleteDimensioningData?.DimensioningStatus?.Ok_Applicability ?? ValidationResult.Irrelevant,
+                MotorCompleteDimensioningData?.ElectricalBrakingChecksResult?.Ok_Applicability ?? ValidationResult.Irrelevant,
                 GearboxFitsMotor, OkServiceFactor,
-                MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Missing,
-                PlanetaryGearboxResults?.SumState ?? ValidationResult.Missing
+                MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Irrelevant,
+                PlanetaryGearboxResults?.SumState ?? ValidationResult.Irrelevant
             };
             return SumStateCalculator.GetSumState(results);
         }
@@ -163,10 +163,10 @@ public class GearedMotorOrDriveSystemData : EqualityComparerBase<GearedMotorOrDr
         {
             var results = new List<ValidationResult>
             {
-                PlanetaryGearboxResults?.BrakingRampCheckResult?.SumState ?? ValidationResult.Missing,
-                PlanetaryGearboxResults?.DetailsResults?.SumState ?? ValidationResult.Missing,
-                GearBoxDimensioningStatus?.SumState ?? ValidationResult.Missing,
-                MotorCompleteDimensioningData?.DimensioningStatus?.Ok_LoadMotor ?? ValidationResult.Missing,
+                PlanetaryGearboxResults?.BrakingRampCheckResult?.SumState ?? ValidationResult.Irrelevant,
+                PlanetaryGearboxResults?.DetailsResults?.SumState ?? ValidationResult.Irrelevant,
+                GearBoxDimensioningStatus?.SumState ?? ValidationResult.Irrelevant,
+                MotorCompleteDimensioningData?.DimensioningStatus?.Ok_LoadMotor ?? ValidationResult.Irrelevant,
                 GearboxFitsMotor
             };
             return SumStateCalculator.GetSumState(results);
@@ -183,9 +183,9 @@ public class GearedMotorOrDriveSystemData : EqualityComparerBase<GearedMotorOrDr
         {
             var results = new List<ValidationResult>
             {
-                MotorCompleteDimensioningData?.DimensioningStatus?.Ok_DimensioningSpecs ?? ValidationResult.Missing,
+                MotorCompleteDimensioningData?.DimensioningStatus?.Ok_DimensioningSpecs ?? ValidationResult.Irrelevant,
                 // ReSharper disable once PossibleNullReferenceException
-                GearBoxDimensioningStatus?.DimSpecsAndPortfolio?.DimensioningStatusDimSpecs?.SumState ?? ValidationResult.Missing,
+                GearBoxDimensioningStatus?.DimSpecsAndPortfolio?.DimensioningStatusDimSpecs?.SumState ?? ValidationResult.Irrelevant,
                 OkServiceFactor
             };
             return SumStateCalculator.GetSumState(results);

@@ -7,6 +7,8 @@ using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.ProductDataLinear;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
+using GuardClauses = Shared.Common.DomainModel.Commons.GuardClauses;
 
 namespace Shared.Motor.DomainModel.LinearMotor;
 
@@ -149,7 +151,7 @@ public class LinearMotorBaseTypeData : EqualityComparerBase<LinearMotorBaseTypeD
     /// Only the applicability status feeds the sum state. With no dimensioning status it counts as
     /// NotRelevant instead of failing.
     /// </summary>
-    public ValidationResult Ok_SumStatus => SumStateCalculator.GetSumState(new List<ValidationResult> { DimensioningStatus?.Ok_Applicability ?? ValidationResult.NotRelevant });
+    public ValidationResult Ok_SumStatus => SumStateCalculator.GetSumState(new List<ValidationResult> { DimensioningStatus?.Ok_Applicability ?? ValidationResult.Irrelevant });
     
     public override bool Equals(object? obj)
     {

@@ -7,6 +7,7 @@ using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.DomainModel.ProductDataLinear;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.LinearMotor;
 

@@ -378,8 +378,8 @@ namespace Shared.Motor.DomainModel.LoadData {
             // characteristic type. These branches index into the lists without a null check. Any
             // type not listed here falls through to null.
             switch (CharacteristicType) {
-                case CharacteristicType.Constant:
-                case CharacteristicType.Linear: {
+                case CharacteristicType.ConstantTorque:
+                case CharacteristicType.LinearTorque: {
                     // Constant and linear curves need at least two points. The operating speed is
                     // the X of the last point, so with a single point no speed is returned.
                     if (RelevantBaseloadCurvePoints.Count > 1) {
@@ -387,8 +387,8 @@ namespace Shared.Motor.DomainModel.LoadData {
                     }
                     break;
                 }
-                case CharacteristicType.Fan:
-                case CharacteristicType.SquareIncreasing: {
+                case CharacteristicType.SquareTorque:
+                case CharacteristicType.ConstantPower: {
                     // For fan and square-increasing curves, the first base-load point is the
                     // operating point, so one point is enough.
                     if (RelevantBaseloadCurvePoints.Count > 0) {
@@ -397,7 +397,7 @@ namespace Shared.Motor.DomainModel.LoadData {
 
                 break;
                 }
-                case CharacteristicType.Constrained: {
+                case CharacteristicType.OnlyLoadPoints: {
                     // For a constrained characteristic, the operating speed is the highest speed
                     // among the additional base-load points, whatever their order.
                     return AdditionalBaseloadPoints.Count > 0 ? AdditionalBaseloadPoints.Select(pt => pt.X).Max() : null;

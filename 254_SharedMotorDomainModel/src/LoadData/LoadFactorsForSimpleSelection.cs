@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.LoadData;
 

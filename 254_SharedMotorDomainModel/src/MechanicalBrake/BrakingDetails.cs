@@ -76,7 +76,7 @@ namespace Shared.Motor.DomainModel.MechanicalBrake
             DelayUntilBrakeApplication = new SZDouble(calculationResult?.BrakeDelay ?? 0);
             StoppingDistance = new SZDouble(calculationResult?.EmergencyCheckResults?.StoppingDistanceAtPayload ?? 0);
             ReversalDistance = new SZDouble(calculationResult?.EmergencyCheckResults?.ReversalDistanceAtPayload ?? 0);
-            MechanicalSystemModelType = calculationResult?.ModelType ?? ModelType.Standard;
+            MechanicalSystemModelType = calculationResult?.ModelType ?? ModelType.Undefined;
         }
         
         /// <summary>

@@ -33,7 +33,7 @@ namespace Shared.Motor.DomainModel.MechanicalBrake
         /// Starts with every check SuccessNotRated, the suitability check not performed and the
         /// torque not sinusoidal.
         /// </summary>
-        public MechanicalBrakeCheckStatus() : this(ValidationResult.SuccessNotRated, false, false)
+        public MechanicalBrakeCheckStatus() : this(ValidationResult.Irrelevant, false, false)
         { }
 
         /// <summary>

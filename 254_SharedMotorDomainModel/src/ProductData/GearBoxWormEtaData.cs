@@ -2,6 +2,7 @@ using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainModel.ProductData;
 

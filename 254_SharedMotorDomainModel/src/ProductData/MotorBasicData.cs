@@ -5,6 +5,7 @@ using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Motor.DomainModel.Enums;
+using Type = Shared.Motor.DomainModel.Enums.Type;
 
 namespace Shared.Motor.DomainModel.ProductData
 {

@@ -1,4 +1,4 @@
-using Siemens.Lannoria.Significance;
+using Siemens.Sizer.Significance;
 using System;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
@@ -49,25 +49,25 @@ namespace Shared.Motor.DomainModel.ProductData
             }
 
             //TorquePoint1
-            if (!Siemens.Lannoria.Significance.Compare.Double.IsNullableEqual(TorquePoint1, dataToCompare.TorquePoint1))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsNullableEqual(TorquePoint1, dataToCompare.TorquePoint1))
             {
                 return false;
             }
 
             //CurrentPoint1
-            if (!Siemens.Lannoria.Significance.Compare.Double.IsNullableEqual(CurrentPoint1, dataToCompare.CurrentPoint1))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsNullableEqual(CurrentPoint1, dataToCompare.CurrentPoint1))
             {
                 return false;
             }
 
             //TorquePoint2
-            if (!Siemens.Lannoria.Significance.Compare.Double.IsNullableEqual(TorquePoint2, dataToCompare.TorquePoint2))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsNullableEqual(TorquePoint2, dataToCompare.TorquePoint2))
             {
                 return false;
             }
 
             //CurrentPoint2
-            if (!Siemens.Lannoria.Significance.Compare.Double.IsNullableEqual(CurrentPoint2, dataToCompare.CurrentPoint2))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsNullableEqual(CurrentPoint2, dataToCompare.CurrentPoint2))
             {
                 return false;
             }

@@ -1,6 +1,7 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.MagicFuzzyDimensioningSpecifications;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using System;
 

@@ -1,6 +1,5 @@
 #nullable enable
 using System;
-using Shared.Common.DomainModel.Appl.Products.Motor;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;

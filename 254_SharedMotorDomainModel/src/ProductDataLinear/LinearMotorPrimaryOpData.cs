@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 
 namespace Shared.Motor.DomainModel.ProductDataLinear

@@ -1,5 +1,6 @@
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.ProductDataLinear
 {

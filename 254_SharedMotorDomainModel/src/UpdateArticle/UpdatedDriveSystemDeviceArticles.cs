@@ -47,14 +47,14 @@ namespace Shared.Motor.DomainModel.UpdateArticle
             {
                 // The secondary list is cloned so that adding the primary does not mutate
                 // NewConverterSecondaryOrderNumbers.
-                var mergedNewOrderNumberList = this.NewConverterSecondaryOrderNumbers.CloneList().ToList();
+                var mergedNewOrderNumberList = this.NewConverterSecondaryOrderNumbers.CloneEnumerable().ToList();
                 mergedNewOrderNumberList.Add(this.NewConverterPrimaryOrderNumber);
 
                 var overallArticles = base.MergedNewOrderNumbers;
                 // Dictionary.Add throws if the base result already holds a FrequencyConverter
                 // entry. The base getter must therefore return a fresh dictionary without that key
                 // on every call.
-                overallArticles.Add(ArticleContainerType.FrequencyConverter, mergedNewOrderNumberList.AsReadOnly());
+                overallArticles.Add(ArticleContainerType.Converter, mergedNewOrderNumberList.AsReadOnly());
 
                 return overallArticles;
             }

@@ -80,19 +80,19 @@ public class UpdatedDriveTrainDeviceArticles : UpdatedDeviceArticles
         get
         {
             //both property arrays need to be cloned in order to make sure that no additional items are added to the underlying lists
-            var primaryArticles = MotorSecondaryOrderNumbersNew.CloneList().ToList();
+            var primaryArticles = MotorSecondaryOrderNumbersNew.CloneEnumerable().ToList();
             primaryArticles.Add(MotorPrimaryOrderNumberNew);
 
             // The gearbox side of the dictionary reads the base class's new secondary and primary
             // properties, so the keys map the drive train as motor = Primary and gearbox =
             // Accessory.
-            var secondaryArticles = NewSecondaryOrderNumber.CloneList().ToList();
+            var secondaryArticles = NewSecondaryOrderNumber.CloneEnumerable().ToList();
             secondaryArticles.Add(NewPrimaryOrderNumber);
 
             return new Dictionary<ArticleContainerType, IReadOnlyList<ArticleWithQuantity>>
             {
-                { ArticleContainerType.Primary, primaryArticles.AsReadOnly() },
-                { ArticleContainerType.Accessory, secondaryArticles.AsReadOnly() }
+                { ArticleContainerType.Motor, primaryArticles.AsReadOnly() },
+                { ArticleContainerType.Gearbox, secondaryArticles.AsReadOnly() }
             };
         }
     }

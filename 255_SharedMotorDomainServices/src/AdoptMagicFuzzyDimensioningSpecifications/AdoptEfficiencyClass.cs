@@ -27,7 +27,7 @@ public static class AdoptEfficiencyClass
             return result;
         }
 
-        if (dimSpecEfficiencyClass == EfficiencyClass.NotDefined)
+        if (dimSpecEfficiencyClass == EfficiencyClass.None)
         {
             return completeList;
         }

@@ -35,41 +35,41 @@ namespace Shared.Motor.DomainServices.AlienMotor
             // used for safety.
             if (SafetyActualValueSensing == SafetyActualValueSensing.Internal)
             {
-                return ValidationResult.NotRelevant;
+                return ValidationResult.Irrelevant;
             }
             if (SafetyActualValueSensing == SafetyActualValueSensing.FromDrive)
             {
-                return ValidationResult.NotRelevant;
+                return ValidationResult.Irrelevant;
             }
             // Without an active signal connection there is no encoder data to judge.
             if (!IsSignalConnectionFeatureActive)
             {
-                return ValidationResult.NotRelevant;
+                return ValidationResult.Irrelevant;
             }
             // Signal types that do not map to a real motor encoder are left out before the
             // usability flags are read.
             if (!SignalTypeExtension.ToEncoderType(ConnectionData.SignalType).IsRealMotorEncoder())
             {
-                return ValidationResult.NotRelevant;
+                return ValidationResult.Irrelevant;
             }
             if (SafetyActualValueSensing == SafetyActualValueSensing.OneEncoder)
             {
                 if (!ConnectionData.UsableAsSingleSafetyEncoder)
                 {
-                    return ValidationResult.NOK;
+                    return ValidationResult.Error;
                 }
-                return ValidationResult.OK;
+                return ValidationResult.Ok;
             }
             if (SafetyActualValueSensing == SafetyActualValueSensing.TwoEncoders)
             {
                 if (!ConnectionData.UsableForDualEncoderSafety)
                 {
-                    return ValidationResult.NOK;
+                    return ValidationResult.Error;
                 }
-                return ValidationResult.OK;
+                return ValidationResult.Ok;
             }
             // Any other sensing mode that reaches this point is treated as OK.
-            return ValidationResult.OK;
+            return ValidationResult.Ok;
         }
     }
 }

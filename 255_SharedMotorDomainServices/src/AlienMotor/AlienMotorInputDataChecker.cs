@@ -34,7 +34,7 @@ namespace Shared.Motor.DomainServices.AlienMotor
         {
             // Unknown technology is rejected because AreAllInputValuesValid picks the rotary or
             // linear checks from it, and neither set applies to it.
-            if(motorTechnology == Technology.Unknown)
+            if(motorTechnology == Technology.UNKNOWN)
             {
                 throw new InvalidOperationException();
             }

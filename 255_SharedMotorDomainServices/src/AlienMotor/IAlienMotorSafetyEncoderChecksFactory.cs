@@ -1,9 +1,4 @@
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Converter.Data;
-using Shared.Common.DomainModel.Converter.Data.AdditionalData;
-using Shared.Common.DomainModel.Hydra;
-using Shared.Common.DomainModel.Load.Data.AdditionalData;
-using Shared.Common.DomainServices.User;
 using Shared.Motor.DomainModel.AlienMotor.Data;
 using Shared.Motor.DomainServices.MotorCalculations;
 

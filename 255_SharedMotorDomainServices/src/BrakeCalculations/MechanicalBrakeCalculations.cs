@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Siemens.Sizer.Significance;
-using Shared.Axis.DomainModel.DataClasses.MechanicalModel;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainService.Commons.Logging;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
-using Shared.Converter.DomainModel.DataClasses;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Siemens.Sizer.Significance.Compare;
-using Shared.Common.DomainModel.DataClasses;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.BrakeCalculations
 {
@@ -73,7 +70,7 @@ namespace Shared.Motor.DomainServices.BrakeCalculations
             result.AntiSlipDecelerationLimit = mechanicalModelData?.PayloadAntiSlipAccelerationLimit ?? 0.0;
   
             var criticalResult = CalculateCriticalResult(result, catalogData, loadPoints,
-                mechanicalModelData?.ModelType ?? ModelType.Unknown, gearBoxRatio, totalInertiaAtRotor, totalSystemRatio, result.BrakeDelay);
+                mechanicalModelData?.ModelType ?? ModelType.Undefined, gearBoxRatio, totalInertiaAtRotor, totalSystemRatio, result.BrakeDelay);
 
 
 

@@ -1,29 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.DataClasses;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using System;
-using Shared.Axis.DomainModel.DataClasses.MechanicalModel;
-using Shared.Common.DomainModel.DataClasses.Configuration.Parameters;
-using Shared.Motor.DomainModel.Database.BGStructure;
 using Shared.Motor.DomainModel.Enums;
-using Shared.Motor.DomainModel.DataClasses.Configuration;
-using Shared.Motor.DomainModel.DataClasses.MotorSizing.Consequences;
-using Shared.Motor.DomainServices.States;
 using Shared.Motor.DomainServices.BrakeCalculations;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.ConfigurationEngine;
-using Shared.Motor.DomainModel.MotorSizing;
-using Shared.Motor.DomainModel.Encoder.BGStructure;
-using Shared.Motor.DomainModel.MotorSizing.AllowedSpeed;
-using Shared.Motor.DomainModel.Cooling;
-using Shared.Common.DomainModel.Features;
 using Siemens.Sizer.Significance;
-using Shared.Motor.DomainModel.MotorSizing.Limits.SpecificationData;
-using Shared.Motor.DomainModel.MotorSizing.DataClasses;
-using Shared.Motor.DomainModel.ModelSheet;
-using static Shared.Motor.DomainServices.ConfigurationEngine.AutoConfigHelper;
 
 namespace Shared.Motor.DomainServices.BrakeCalculations
 {

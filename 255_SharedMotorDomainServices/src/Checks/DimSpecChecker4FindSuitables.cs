@@ -40,7 +40,7 @@ namespace Shared.Motor.DomainServices.Checks
             // leaves the efficiency result IsNotRelevant.
             ArgumentNullException.ThrowIfNull(motorDimSpecs, nameof(motorDimSpecs));
 
-            var efficiencyClassResult = ValidationResult.IsNotRelevant;
+            var efficiencyClassResult = ValidationResult.Irrelevant;
             if (motorDimSpecs.EfficiencyClass.HasValue)
             {
                 // A motor without product or operational data is not judged on efficiency; the
@@ -57,13 +57,13 @@ namespace Shared.Motor.DomainServices.Checks
                 }
             }
 
-            var brakeRequiredResult = ValidationResult.IsNotRelevant;
+            var brakeRequiredResult = ValidationResult.Irrelevant;
             // A null brake requirement is treated as NotRelevant. A required brake only fails when
             // no brake product is attached; the product's own Brake values are not consulted, and
             // a passing brake stays IsNotRelevant rather than CorrectlyDimensioned.
-            if (motorDimSpecs.BrakeRequired.GetValueOrDefault(BrakeRequired.NotRelevant) != BrakeRequired.NotRelevant && brakeProductData is null)
+            if (motorDimSpecs.BrakeRequired.GetValueOrDefault(BrakeRequired.No) != BrakeRequired.No && brakeProductData is null)
             {
-                brakeRequiredResult = ValidationResult.IncorrectlyDimensioned;
+                brakeRequiredResult = ValidationResult.Error;
             }
 
             // All criteria other than brake and efficiency are fixed to IsNotRelevant so they
@@ -72,19 +72,19 @@ namespace Shared.Motor.DomainServices.Checks
 
                 brakeRequiredResult,
                 efficiencyClassResult,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant,
-                ValidationResult.IsNotRelevant
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant
             );
         }
 
@@ -95,7 +95,7 @@ namespace Shared.Motor.DomainServices.Checks
         public GearboxDimensioningStatusDimSpecs CheckGearboxAgainstDimSpecs(GearBoxProductData? gearBoxProductData, GearedSpecificDimSpecs gearedSpecificDimSpecs)
         {
             // Gearbox spec criteria are never evaluated here, so no gearbox is excluded by them.
-            return new GearboxDimensioningStatusDimSpecs(ValidationResult.IsNotRelevant);
+            return new GearboxDimensioningStatusDimSpecs(ValidationResult.Irrelevant);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Shared.Motor.DomainServices.Checks
             if (motorProductData is null || motorDimSpecs is null)
             {
                 // -> if there is no motor available -> show DimSpec tab pages without check symbols
-                return new MotorDimensioningStatusDimensioningSpecs(ValidationResult.NotChecked);
+                return new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown);
             }
 
             // check product data against dim specs
@@ -69,36 +69,36 @@ namespace Shared.Motor.DomainServices.Checks
         {
             if (gearBoxProductData is null)
             {
-                return new GearboxDimensioningStatusDimSpecs(ValidationResult.NotChecked, ValidationResult.NotChecked);
+                return new GearboxDimensioningStatusDimSpecs(ValidationResult.Unknown, ValidationResult.Unknown);
             }
 
             if (gearedSpecificDimSpecs is null)
             {
                 // -> if there is no geared specific dimspec available -> show DimSpec tab pages without check symbols
-                return new GearboxDimensioningStatusDimSpecs(ValidationResult.NotChecked, ValidationResult.NotChecked);
+                return new GearboxDimensioningStatusDimSpecs(ValidationResult.Unknown, ValidationResult.Unknown);
             }
 
             // Stays IsNotRelevant when no gearbox type is specified; otherwise the product type id
             // must match the specified type exactly.
-            var result = ValidationResult.IsNotRelevant;
+            var result = ValidationResult.Irrelevant;
 
             if (gearedSpecificDimSpecs.GearBoxType is not null)
             {
                 result = gearBoxProductData.GeneralData.TypeId == gearedSpecificDimSpecs.GearBoxType.Value
-                    ? ValidationResult.CorrectlyDimensioned
-                    : ValidationResult.IncorrectlyDimensioned;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
 
             // The VDI check only applies when the spec asks for a VdiBoxQr gearbox designed
             // according to VDI; any other spec leaves it not relevant.
-            var vdiResult = ValidationResult.IsNotRelevant;
+            var vdiResult = ValidationResult.Irrelevant;
             if (gearedSpecificDimSpecs.GearBoxType == GearboxType.VdiBoxQr && gearedSpecificDimSpecs.DesignAccordingtoVdi)
             {
                 // A null AccordingToVDINorm counts as a mismatch, because only an explicit true
                 // passes.
                 vdiResult = gearBoxProductData.GeneralData.AccordingToVDINorm == true
-                    ? ValidationResult.CorrectlyDimensioned
-                    : ValidationResult.IncorrectlyDimensioned;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
 
             return new GearboxDimensioningStatusDimSpecs(result, vdiResult);
@@ -111,28 +111,28 @@ namespace Shared.Motor.DomainServices.Checks
         {
             // The basic brake wins unless it is None; only then is the operational brake used,
             // e.g. basic None with operational NotAvailable gives NotAvailable.
-            var brakeInProduct = brakeBasic == Brake.None ? brakeOperational : brakeBasic;
+            var brakeInProduct = brakeBasic == Brake.WithoutBrake ? brakeOperational : brakeBasic;
 
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             // When a brake is required in any form, the motor fails if no brake product is
             // attached or the product brake is NotDefined.
-            if (brakeRequired != null && brakeRequired != Shared.Motor.DomainModel.Enums.BrakeRequired.NotRelevant)
+            if (brakeRequired != null && brakeRequired != Shared.Motor.DomainModel.Enums.BrakeRequired.No)
             {
                 validationResult =
                     brakeProductData == null || brakeInProduct == Brake.NotDefined
-                    ? ValidationResult.IncorrectlyDimensioned
-                    : ValidationResult.CorrectlyDimensioned;
+                    ? ValidationResult.Error
+                    : ValidationResult.Ok;
             }
 
             // When the brake is NotRelevant, the motor still fails if its product brake is
             // NotAvailable. A null requirement leaves the result IsNotRelevant.
-            if (brakeRequired != null && brakeRequired == Shared.Motor.DomainModel.Enums.BrakeRequired.NotRelevant)
+            if (brakeRequired != null && brakeRequired == Shared.Motor.DomainModel.Enums.BrakeRequired.No)
             {
                 validationResult =
-                    brakeInProduct == Brake.NotAvailable
-                    ? ValidationResult.IncorrectlyDimensioned
-                    : ValidationResult.CorrectlyDimensioned;
+                    brakeInProduct == Brake.WithoutBrake
+                    ? ValidationResult.Error
+                    : ValidationResult.Ok;
             }
 
             return validationResult;
@@ -143,7 +143,7 @@ namespace Shared.Motor.DomainServices.Checks
         /// </summary>
         private ValidationResult CheckEfficiencyClass(MotorProductData motorProductData, EfficiencyClass? efficiencyClass)
         {
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             if (efficiencyClass is not null)
             {
@@ -164,7 +164,7 @@ namespace Shared.Motor.DomainServices.Checks
 
         private static ValidationResult CheckFrequency(MotorProductData motorProductData, PoleSpeedFrequencySelection? poleSpeedFrequency)
         {
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             // A null selection, or one that yields no frequency, means the frequency is
             // unspecified.
@@ -179,13 +179,13 @@ namespace Shared.Motor.DomainServices.Checks
                 }
 
                 validationResult = motorProductData.OperationalData.Frequency.IsEqual(motorFrequency.Value)
-                    ? ValidationResult.CorrectlyDimensioned
-                    : ValidationResult.IncorrectlyDimensioned;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
             else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
             {
                 // -> product is asynchronous, which has pole speed frequency -> but dim specs is set to irrelevant
-                validationResult = ValidationResult.IncorrectlyDimensioned;
+                validationResult = ValidationResult.Error;
             }
 
             return validationResult;
@@ -193,7 +193,7 @@ namespace Shared.Motor.DomainServices.Checks
 
         private static ValidationResult CheckNumberOfPoles(MotorProductData motorProductData, PoleSpeedFrequencySelection? poleSpeedFrequency)
         {
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             long? numPoles = poleSpeedFrequency?.GetNumberOfPolesFromEnum();
 
@@ -207,13 +207,13 @@ namespace Shared.Motor.DomainServices.Checks
                 // The pole count is cast to double so the tolerant IsEqual comparison can be used
                 // against the long from the enum.
                 validationResult = ((double)motorProductData.BasicData.NumberOfPoles).IsEqual(numPoles.Value)
-                    ? ValidationResult.CorrectlyDimensioned
-                    : ValidationResult.IncorrectlyDimensioned;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
             else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
             {
                 // -> product is asynchronous, which has pole speed frequency -> but dim specs is set to irrelevant
-                validationResult = ValidationResult.IncorrectlyDimensioned;
+                validationResult = ValidationResult.Error;
             }
 
             return validationResult;
@@ -235,15 +235,15 @@ namespace Shared.Motor.DomainServices.Checks
                 throw new ArgumentException("CheckMotorAgainstDimSpecs: Invalid Combination: DimSpecs.MotorDimensioningSpecifications.OptimizedFor can not be NULL for reluctant motors");
             }
 
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             if (optimizedFor is not null)
             {
                 // A motor with no OptimizedFor value of its own is accepted for any specified
                 // optimization.
                 validationResult = motorProductData.OperationalData.OptimizedFor is null || motorProductData.OperationalData.OptimizedFor == optimizedFor.Value
-                     ? ValidationResult.CorrectlyDimensioned
-                     : ValidationResult.IncorrectlyDimensioned;
+                     ? ValidationResult.Ok
+                     : ValidationResult.Error;
             }
 
             return validationResult;
@@ -255,20 +255,20 @@ namespace Shared.Motor.DomainServices.Checks
             {
                 // A null list means cooling is unspecified. An empty list means nothing is
                 // allowed, so every motor fails.
-                return ValidationResult.IsNotRelevant;
+                return ValidationResult.Irrelevant;
             }
             if (!coolingMethods.Any())
             {
-                return ValidationResult.IncorrectlyDimensioned;
+                return ValidationResult.Error;
             }
             return coolingMethods.Contains(motorProductData.BasicData.CoolingMethod)
-                 ? ValidationResult.CorrectlyDimensioned
-                 : ValidationResult.IncorrectlyDimensioned;
+                 ? ValidationResult.Ok
+                 : ValidationResult.Error;
         }
 
         private static ValidationResult CheckWinding(MotorProductData motorProductData, WindingsSelection? windings)
         {
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             if (windings is not null)
             {
@@ -283,21 +283,21 @@ namespace Shared.Motor.DomainServices.Checks
                     if (motorProductData.OperationalData.WindingVoltage.IsEqual(new SZDouble(windingMotorVoltage.Value))
                         && motorProductData.OperationalData.Connection == windingConnection.Value)
                     {
-                        validationResult = ValidationResult.CorrectlyDimensioned;
+                        validationResult = ValidationResult.Ok;
                     }
                     else
                     {
-                        validationResult = ValidationResult.IncorrectlyDimensioned; // -> choosen winding not equals motor winding -> this motor is not applicable to windings
+                        validationResult = ValidationResult.Error; // -> choosen winding not equals motor winding -> this motor is not applicable to windings
                     }
                 }
                 else
                 {
-                    validationResult = ValidationResult.IncorrectlyDimensioned; // -> no converter winding applicable to windings -> motor is not applicable
+                    validationResult = ValidationResult.Error; // -> no converter winding applicable to windings -> motor is not applicable
                 }
             }
             else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
             {
-                validationResult = ValidationResult.IncorrectlyDimensioned; // -> winding is NULL for Asynchronous motor -> not applicable
+                validationResult = ValidationResult.Error; // -> winding is NULL for Asynchronous motor -> not applicable
             }
 
             return validationResult;
@@ -319,20 +319,20 @@ namespace Shared.Motor.DomainServices.Checks
                 throw new ArgumentException("CheckMotorAgainstDimSpecs: Invalid Combination: DimSpecs.SelectedTemperatureClass can not be NULL for StandardAsynchron motors");
             }
 
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             if (selectedTemperatureClass is not null)
             {
                 // A motor without a temperature class cannot satisfy a specified class.
                 if (motorProductData.OperationalData.TemperatureClass is null)
                 {
-                    validationResult = ValidationResult.IncorrectlyDimensioned;
+                    validationResult = ValidationResult.Error;
                 }
                 else
                 {
                     validationResult = motorProductData.OperationalData.TemperatureClass.Value == selectedTemperatureClass.Value
-                 ? ValidationResult.CorrectlyDimensioned
-                 : ValidationResult.IncorrectlyDimensioned;
+                 ? ValidationResult.Ok
+                 : ValidationResult.Error;
                 }
             }
 
@@ -344,7 +344,7 @@ namespace Shared.Motor.DomainServices.Checks
         /// </summary>
         internal static ValidationResult CheckInertiaClass(MotorProductData motorProductData, IReadOnlyList<InertiaClass> inertiaClasses)
         {
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             // Inertia class is only checked for servo motors; for all others it stays
             // IsNotRelevant. The list must not be null.
@@ -352,13 +352,13 @@ namespace Shared.Motor.DomainServices.Checks
             {
                 // Selecting NotRelevant in the list accepts every servo motor, whatever other
                 // classes are selected.
-                if (inertiaClasses.Contains(InertiaClass.NotRelevant) || inertiaClasses.Contains(motorProductData.BasicData.InertiaClass))
+                if (inertiaClasses.Contains(InertiaClass.Any) || inertiaClasses.Contains(motorProductData.BasicData.InertiaClass))
                 {
-                    validationResult = ValidationResult.CorrectlyDimensioned;
+                    validationResult = ValidationResult.Ok;
                 }
                 else
                 {
-                    validationResult = ValidationResult.IncorrectlyDimensioned;
+                    validationResult = ValidationResult.Error;
                 }
             }
 
@@ -370,19 +370,19 @@ namespace Shared.Motor.DomainServices.Checks
         /// </summary>
         internal static ValidationResult CheckRatedSpeed(MotorProductData motorProductData, IReadOnlyList<RatedSpeed> ratedSpeeds)
         {
-            var validationResult = ValidationResult.IsNotRelevant;
+            var validationResult = ValidationResult.Irrelevant;
 
             if (motorProductData.BasicData.Type.HasFlag(Type.Servo))
             {
                 // The rated speed is truncated to long before it is compared with the enum's
                 // numeric value, so a fractional rated speed matches only its integer part.
-                if (ratedSpeeds.Contains(RatedSpeed.NotRelevant) || ratedSpeeds.Any(x => x.GetNumericValueFromEnum() == (long)motorProductData.OperationalData.RatedSpeed))
+                if (ratedSpeeds.Contains(RatedSpeed.Any) || ratedSpeeds.Any(x => x.GetNumericValueFromEnum() == (long)motorProductData.OperationalData.RatedSpeed))
                 {
-                    validationResult = ValidationResult.CorrectlyDimensioned;
+                    validationResult = ValidationResult.Ok;
                 }
                 else
                 {
-                    validationResult = ValidationResult.IncorrectlyDimensioned;
+                    validationResult = ValidationResult.Error;
                 }
             }
             return validationResult;

@@ -7,6 +7,7 @@ using Shared.Motor.DomainServices.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using System;
+using Enums = Shared.Motor.DomainModel.Enums;
 
 namespace Shared.Motor.DomainServices.Checks;
 
@@ -20,7 +21,7 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
     public MotorDimensioningStatusDimensioningSpecs CheckMotorAgainstDimSpecs(MotorProductData? motorProductData, MechanicalBrakeProductData? brakeProductData, MotorDimensioningSpecifications motorDimSpecs, IAxisDataForMotors axisDataForMotors)
     {
         //SpeedRange
-        ValidationResult speedRange = ValidationResult.NotApplicable;
+        ValidationResult speedRange = ValidationResult.Irrelevant;
         if (motorDimSpecs.SpeedRange == null)
         {
             throw new ArgumentException($"{nameof(CheckMotorAgainstDimSpecs)}: SpeedRange must not be null for drive systems");
@@ -32,30 +33,30 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
         }
         else
         {
-            speedRange = motorDimSpecs.SpeedRange == motorProductData.OperationalData.SpeedRange ? ValidationResult.Ok : ValidationResult.NotOk;
+            speedRange = motorDimSpecs.SpeedRange == motorProductData.OperationalData.SpeedRange ? ValidationResult.Ok : ValidationResult.Error;
         }
         //InverterMounting
-        ValidationResult operationMode = ValidationResult.NotApplicable;
+        ValidationResult operationMode = ValidationResult.Irrelevant;
         if (motorDimSpecs.InverterMounting == null)
         {
             throw new ArgumentException($"{nameof(CheckMotorAgainstDimSpecs)}: InverterMounting must not be null for drive systems");
         }
-        operationMode = motorDimSpecs.InverterMounting == motorProductData.OperationalData.InverterMounting ? ValidationResult.Ok : ValidationResult.NotOk;
+        operationMode = motorDimSpecs.InverterMounting == motorProductData.OperationalData.InverterMounting ? ValidationResult.Ok : ValidationResult.Error;
 
         //BrakeDatasheet
-        ValidationResult brakeDatasheet = ValidationResult.NotApplicable;
+        ValidationResult brakeDatasheet = ValidationResult.Irrelevant;
         // A null or BrakeNotAvailable brake requirement leaves the brake check NotApplicable;
         // otherwise a brake datasheet must have been passed in.
         if (motorDimSpecs.BrakeRequired != null)
         {
             if (motorDimSpecs.BrakeRequired != Enums.BrakeRequired.BrakeNotAvailable)
             {
-                brakeDatasheet = brakeProductData is null ? ValidationResult.NotOk : ValidationResult.Ok; //brake required, datasheet given?
+                brakeDatasheet = brakeProductData is null ? ValidationResult.Error : ValidationResult.Ok; //brake required, datasheet given?
             }
         }
 
         //DaisyChain
-        ValidationResult daisyChain = ValidationResult.NotApplicable;
+        ValidationResult daisyChain = ValidationResult.Irrelevant;
         // Daisy chaining is only checked when the motor's inverter is not integrated; the motor's
         // bool flag is mapped onto the spec enum so the two can be compared.
         if (motorProductData.OperationalData.InverterMounting == Enums.InverterMounting.NotIntegrated)
@@ -66,11 +67,11 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
             }
 
             var daisyChainFromMotorProductData = motorProductData.OperationalData.IsDaisyChain ? Enums.DaisyChain.Daisychain : Enums.DaisyChain.NotDaisychain;
-            daisyChain = motorDimSpecs.DaisyChain == daisyChainFromMotorProductData ? ValidationResult.Ok : ValidationResult.NotOk;
+            daisyChain = motorDimSpecs.DaisyChain == daisyChainFromMotorProductData ? ValidationResult.Ok : ValidationResult.Error;
         }
 
         //PulseFrequency
-        ValidationResult pulseFrequency = ValidationResult.NotApplicable;
+        ValidationResult pulseFrequency = ValidationResult.Irrelevant;
         if (motorDimSpecs.PulseFrequency == null)
         {
             throw new ArgumentException($"{nameof(CheckMotorAgainstDimSpecs)}: PulseFrequency must not be null for drive systems");
@@ -90,7 +91,7 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
             double? pulseFrequencyFromMotorProductData = motorProductData?.OperationalData?.PulseFrequency is not null ? motorProductData?.OperationalData?.PulseFrequency.Value.Value : null;
             // The comparison goes through the significance-aware comparer, so values equal to its
             // precision count as a match rather than needing exact double equality.
-            pulseFrequency = new DoubleComparer().Compare(new SZDouble((double)pulseFrequencyReq!), new SZDouble((double)pulseFrequencyFromMotorProductData!)) == 0 ? ValidationResult.Ok : ValidationResult.NotOk;
+            pulseFrequency = new DoubleComparer().Compare(new SZDouble((double)pulseFrequencyReq!), new SZDouble((double)pulseFrequencyFromMotorProductData!)) == 0 ? ValidationResult.Ok : ValidationResult.Error;
         }
 
         return MotorDimensioningStatusDimensioningSpecs.CreateForDriveSystem(brakeDatasheet, speedRange, operationMode, daisyChain, pulseFrequency);

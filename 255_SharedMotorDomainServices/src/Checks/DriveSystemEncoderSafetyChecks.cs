@@ -24,12 +24,12 @@ public class DriveSystemEncoderSafetyChecks : IMotorEncoderSafetyChecks
         if (SafetyActualValueSensing == SafetyActualValueSensing.EncoderTrackBRequiredCommissioningTest ||
             SafetyActualValueSensing == SafetyActualValueSensing.EncoderTrackSignalBRequired)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         if (SafetyIntegrityLevel == SILLevel.SIL3)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
         return ValidationResult.Ok;
     }

@@ -5,6 +5,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Siemens.Sizer.Significance.Compare;
 using System;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.Checks;
 
@@ -21,7 +22,7 @@ public static class ElectricalBrakingChecks
         // either is missing every status is NotApplicable and no values are returned.
         if (brakingRampOnGearboxOutput is null || brakingRampOnGearboxInput is null)
         {
-            return new BasicGearBoxLoadCheckStatusAndResult(ValidationResult.NotApplicable, ValidationResult.NotApplicable, ValidationResult.NotApplicable, null, null);
+            return new BasicGearBoxLoadCheckStatusAndResult(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant, null, null);
         }
 
         ValidationResult speedStatus;
@@ -31,7 +32,7 @@ public static class ElectricalBrakingChecks
         }
         else
         {
-            speedStatus = ValidationResult.NotOk;
+            speedStatus = ValidationResult.Error;
         }
 
         ValidationResult torqueStatus;
@@ -41,13 +42,13 @@ public static class ElectricalBrakingChecks
         }
         else
         {
-            torqueStatus = ValidationResult.NotOk;
+            torqueStatus = ValidationResult.Error;
         }
 
         // Braking load as a percentage of the emergency stop output torque, e.g. 300 against 400
         // gives 75. The first status passed to the result is always NotApplicable here.
         double utilizationBrakingLoad = (brakingRampOnGearboxOutput.BrakingLoad / gearboxProductData.MechanicalData.OutputTorqueEmergencyStop!.Value * 100);
         CurvePoint2D maxBrakingLoad = new CurvePoint2D(brakingRampOnGearboxOutput.LoadSpeed, brakingRampOnGearboxOutput.BrakingLoad);
-        return new BasicGearBoxLoadCheckStatusAndResult(ValidationResult.NotApplicable, torqueStatus, speedStatus, utilizationBrakingLoad, maxBrakingLoad);
+        return new BasicGearBoxLoadCheckStatusAndResult(ValidationResult.Irrelevant, torqueStatus, speedStatus, utilizationBrakingLoad, maxBrakingLoad);
     }
 }

@@ -6,6 +6,7 @@ using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.Checks;
 public static class EstimatedValuesCalculator
@@ -152,11 +153,11 @@ public static class EstimatedValuesCalculator
             result.ThermalUtilizationAdjusted = estimatedValueForThermalUtilizationAdjusted;
 
             // Adjusted thermal utilization passes up to 200 percent, compared with significance 3.
-            result.OkThermalUtilization = Double.IsLowerOrEqual(estimatedValueForThermalUtilizationAdjusted, new SZDouble(200, 3)) ? ValidationResult.Ok : ValidationResult.NotOk;
+            result.OkThermalUtilization = Double.IsLowerOrEqual(estimatedValueForThermalUtilizationAdjusted, new SZDouble(200, 3)) ? ValidationResult.Ok : ValidationResult.Error;
         }
         else
         {
-            result.OkThermalUtilization = ValidationResult.NotOk;
+            result.OkThermalUtilization = ValidationResult.Error;
             return result;
         }
 
@@ -165,11 +166,11 @@ public static class EstimatedValuesCalculator
             result.UtilizationOfMaxPossibleTorque = estimatedValueForUtilizationOfMaxPossibleTorque;
 
             // Torque utilization passes up to 150 percent, compared with significance 3.
-            result.OkUtilizationOfMaxPossibleTorque = Double.IsLowerOrEqual(estimatedValueForUtilizationOfMaxPossibleTorque, new SZDouble(150, 3)) ? ValidationResult.Ok : ValidationResult.NotOk;
+            result.OkUtilizationOfMaxPossibleTorque = Double.IsLowerOrEqual(estimatedValueForUtilizationOfMaxPossibleTorque, new SZDouble(150, 3)) ? ValidationResult.Ok : ValidationResult.Error;
         }
         else
         {
-            result.OkUtilizationOfMaxPossibleTorque = ValidationResult.NotOk;
+            result.OkUtilizationOfMaxPossibleTorque = ValidationResult.Error;
             return result;
         }
         return result;

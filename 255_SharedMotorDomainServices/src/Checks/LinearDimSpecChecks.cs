@@ -7,6 +7,7 @@ using Shared.Motor.DomainServices.MotorCalculationLinear;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using System;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.Checks;
 
@@ -33,7 +34,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
         // to name a secondary section extension; any other configuration passes.
         if (secondaryConfig == null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         if (secondaryConfig.Value == SecondarySectionConfiguration.FitSecondarySegmentWithoutExtension)
@@ -42,7 +43,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
             {
                 return ValidationResult.Ok;
             }
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
         return ValidationResult.Ok;
     }
@@ -51,7 +52,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
     {
         if (coolerNeeded is null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         if (coolerNeeded.Value)
@@ -60,7 +61,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
             // marks one available; missing cooling data counts as not available.
             if (motorWaterCoolingData?.PrecisionCoolerAvailable != true)
             {
-                return ValidationResult.NotOk;
+                return ValidationResult.Error;
             }
             return ValidationResult.Ok;
         }
@@ -72,19 +73,19 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
     {
         if (maxTraversingDistance is null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         // No required distance from the load means there is nothing to compare, so the check is
         // NotApplicable. A missing limit from the specs still fails first.
         if (requiredDistanceByLoad is null)
         {
-            return ValidationResult.NotApplicable;
+            return ValidationResult.Irrelevant;
         }
 
         if (!Double.IsGreaterOrEqual(maxTraversingDistance.Value, requiredDistanceByLoad.Value))
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
         return ValidationResult.Ok;
     }
@@ -93,17 +94,17 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
     {
         if (motorProductData?.OpData is null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         if (coolingMethod is null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         if (motorProductData.OpData.CoolingMethod != coolingMethod)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         return ValidationResult.Ok;
@@ -113,7 +114,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
     {
         if (motorAirGap is null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         // No user air gap accepts the motor. A user gap at least the motor's gap passes; a smaller
@@ -127,6 +128,6 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
         {
             return ValidationResult.Ok;
         }
-        return ValidationResult.Unchecked;
+        return ValidationResult.Unknown;
     }
 }

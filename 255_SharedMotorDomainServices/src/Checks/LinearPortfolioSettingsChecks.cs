@@ -24,21 +24,21 @@ public class LinearPortfolioSettingsChecks : IPortfolioSelectionCheckerLinear
 
         if (motorProductData?.BasicData == null)
         {
-            return new MotorDimensioningStatusPortfolioSettings(ValidationResult.NotOk);
+            return new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error);
         }
 
         var exProtectionAllowed = CheckExProtection(portfolioSelectionSettings);
         var seriesAllowed = CheckSeriesId(motorProductData, portfolioSelectionSettings.MotorSeries);
         var productCertificatesAllowed = CheckProductCertificates(motorProductData.BasicData.ProductCertificates, portfolioSelectionSettings.ProductCertificates);
 
-        return new MotorDimensioningStatusPortfolioSettings(exProtectionAllowed, ValidationResult.NotApplicable, seriesAllowed, productCertificatesAllowed, ValidationResult.NotApplicable, ValidationResult.NotApplicable);
+        return new MotorDimensioningStatusPortfolioSettings(exProtectionAllowed, ValidationResult.Irrelevant, seriesAllowed, productCertificatesAllowed, ValidationResult.Irrelevant, ValidationResult.Irrelevant);
     }
 
     internal static ValidationResult CheckSeriesId(LinearMotorProductData? motorProductData, IReadOnlyList<int>? portfolioSeries)
     {
         if (motorProductData?.BasicData == null)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
 
         return PortfolioSettingsChecks.CheckSeriesId(motorProductData.BasicData.SeriesId, portfolioSeries);
@@ -48,10 +48,10 @@ public class LinearPortfolioSettingsChecks : IPortfolioSelectionCheckerLinear
     {
         // Linear motors pass only when the portfolio asks for neither dust nor gas explosion
         // protection.
-        if (portfolioSelectionSettings.ExplosionProtectionDust != ExplosionProtectionDustPortfolio.NotDust
-            || portfolioSelectionSettings.ExplosionProtectionGas != ExplosionProtectionGasPortfolio.NotGas)
+        if (portfolioSelectionSettings.ExplosionProtectionDust != ExplosionProtectionDustPortfolio.None
+            || portfolioSelectionSettings.ExplosionProtectionGas != ExplosionProtectionGasPortfolio.None)
         {
-            return ValidationResult.NotOk;
+            return ValidationResult.Error;
         }
         return ValidationResult.Ok;
     }

@@ -94,7 +94,7 @@ namespace Shared.Motor.DomainServices.Checks
 			{
 				// A null result yields the short status form with Undefined, distinct from the
 				// NotChecked status used when checks are deliberately skipped.
-				return new MechanicalBrakeCheckStatus(ValidationResult.Undefined, brakeSuitabilityPerformed, isTorqueSinusoidal);
+				return new MechanicalBrakeCheckStatus(ValidationResult.Unknown, brakeSuitabilityPerformed, isTorqueSinusoidal);
 			}
 
 			// Abort checks, if mechanical system is not available yet - TORQUMECHANIKA is needed
@@ -105,32 +105,32 @@ namespace Shared.Motor.DomainServices.Checks
 				// because emergency-stop evaluation is not supported for sinusoidal torque or
 				// without a mechanical system.
 				return new MechanicalBrakeCheckStatus(
-					ValidationResult.NotChecked,
-					ValidationResult.NotChecked,
-					ValidationResult.NotChecked,
-					ValidationResult.NotChecked,
-					ValidationResult.NotChecked,
-					ValidationResult.NotChecked,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
 					brakeSuitabilityPerformed,
 					isTorqueSinusoidal);
 			}
 
 			// Strictly greater is required: a gravitational torque equal to the limit fails.
 			ValidationResult torqueStatusRes = calculationResult.GravitationalTorqueAtRotorLimit > calculationResult.GravitationalTorqueAtRotor
-				? ValidationResult.OK
-				: ValidationResult.Failed;
+				? ValidationResult.Ok
+				: ValidationResult.Error;
 
 			// Without emergency results only the gravitational torque status is known; all
 			// emergency-related sub-statuses stay Undefined.
 			if (calculationResult.EmergencyCheckResults == null)
 			{
 				return new MechanicalBrakeCheckStatus(
-					ValidationResult.Undefined,
-					ValidationResult.Undefined,
-					ValidationResult.Undefined,
-					ValidationResult.Undefined,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
+					ValidationResult.Unknown,
 					torqueStatusRes,
-					ValidationResult.Undefined,
+					ValidationResult.Unknown,
 					brakeSuitabilityPerformed,
 					isTorqueSinusoidal);
 			}
@@ -139,12 +139,12 @@ namespace Shared.Motor.DomainServices.Checks
 			ValidationResult torqueStatusEmergency = calculationResult.BrakingTorqueAtGearboxOutputLimit > 0
 													 && calculationResult.EmergencyCheckResults.BrakingTorqueAtGearboxOutput > calculationResult.BrakingTorqueAtGearboxOutputLimit
 				? ValidationResult.Warning
-				: ValidationResult.OK;
+				: ValidationResult.Ok;
 
 			// Check energy absorption
 			ValidationResult energyStatus = calculationResult.EmergencyCheckResults.BrakingEnergy > calculationResult.BrakingEnergyLimit
-				? ValidationResult.Failed
-				: ValidationResult.OK;
+				? ValidationResult.Error
+				: ValidationResult.Ok;
 
 			// Check if shaft speed limit is violated when brake is absorbing.
 			double absRpmAtBrakeSignal = System.Math.Abs(calculationResult.EmergencyCheckResults.RpmAtBrakeSignal);
@@ -152,19 +152,19 @@ namespace Shared.Motor.DomainServices.Checks
 			// pass in that case.
 			bool considerTorqueLimitCheck = calculationResult.RpmLimit > 0;
 			ValidationResult speedStatus = considerTorqueLimitCheck && absRpmAtBrakeSignal > calculationResult.RpmLimit
-				? ValidationResult.Failed
-				: ValidationResult.OK;
+				? ValidationResult.Error
+				: ValidationResult.Ok;
 
 			// Check if shaft speed limit is violated when brake is activated
 			double absRpmWhenBrakingStarts = System.Math.Abs(calculationResult.EmergencyCheckResults.RpmWhenBrakingStarts);
 			// Both speed statuses share the same limit; one compares speed at the brake signal,
 			// the other when braking actually starts.
 			ValidationResult maxRpmStatus = considerTorqueLimitCheck && absRpmWhenBrakingStarts > calculationResult.RpmLimit
-				? ValidationResult.Failed
-				: ValidationResult.OK;
+				? ValidationResult.Error
+				: ValidationResult.Ok;
 
 			// Check if deceleration of payload when brake is absorbing
-			ValidationResult slippingStatus = ValidationResult.OK;
+			ValidationResult slippingStatus = ValidationResult.Ok;
 
 			// A deceleration limit of zero or less disables only the warning threshold; the
 			// negative-deceleration check below still applies.
@@ -173,7 +173,7 @@ namespace Shared.Motor.DomainServices.Checks
 			// regardless of any configured limit.
 			if (calculationResult.EmergencyCheckResults.DecelerationOfPayload < 0.0)
 			{
-				slippingStatus = ValidationResult.Failed;
+				slippingStatus = ValidationResult.Error;
 			}
 			else if (considerDecelerationLimitCheck)
 			{
@@ -181,7 +181,7 @@ namespace Shared.Motor.DomainServices.Checks
 				// which fails.
 				slippingStatus = calculationResult.EmergencyCheckResults.DecelerationOfPayload > calculationResult.AntiSlipDecelerationLimit
 					? ValidationResult.Warning
-					: ValidationResult.OK;
+					: ValidationResult.Ok;
 			}
 
 			return new MechanicalBrakeCheckStatus(

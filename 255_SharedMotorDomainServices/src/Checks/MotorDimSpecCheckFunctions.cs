@@ -17,17 +17,17 @@ namespace Shared.Motor.DomainServices.Checks
 			// requirement, so any motor passes.
 			if (!dimSpecValue.HasValue)
 			{
-				return ValidationResult.OK;
+				return ValidationResult.Ok;
 			}
 
-			if (dimSpecValue.Value == EfficiencyClass.NoEFClass)
+			if (dimSpecValue.Value == EfficiencyClass.None)
 			{
-				return ValidationResult.OK;
+				return ValidationResult.Ok;
 			}
 
 			if (dimSpecValue.Value == EfficiencyClass.NotPreselectable)
 			{
-				return ValidationResult.OK;
+				return ValidationResult.Ok;
 			}
 
 			// A motor without a known efficiency class falls through to Warning when a concrete
@@ -36,14 +36,14 @@ namespace Shared.Motor.DomainServices.Checks
 			{
 				if (dimSpecValue == motorValue)
 				{
-					return ValidationResult.OK;
+					return ValidationResult.Ok;
 				}
 
 				// A motor exceeding the requested class is accepted, so the requirement acts as a
 				// minimum.
 				if (motorValue.Value.IsHigherEfficiencyClass(dimSpecValue.Value))
 				{
-					return ValidationResult.OK;
+					return ValidationResult.Ok;
 				}
 			}
 
@@ -56,13 +56,13 @@ namespace Shared.Motor.DomainServices.Checks
 		{
 			if (!selectedControlMode.HasValue)
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			// not possible to check, if no axisDataForMotors avail
 			if (axisDataForMotors == null)
 			{
-				return ValidationResult.NotChecked;
+				return ValidationResult.Unknown;
 			}
 
 			// shouldn't happen normally, but anyway... 
@@ -70,17 +70,17 @@ namespace Shared.Motor.DomainServices.Checks
 			{
 				// Undefined is returned when no motor series is limited for vector control, so the
 				// mode check only applies to limited series.
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			// Failed only when the selected mode is absent from the modes supported for this motor
 			// series.
 			if (!(axisDataForMotors.GetSupportedControlModesForMotorSeries(motorSeriesId).ToList().Contains(selectedControlMode.Value)))
 			{
-				return ValidationResult.Failed;
+				return ValidationResult.Error;
 			}
 
-			return ValidationResult.OK;
+			return ValidationResult.Ok;
 		}
 	}
 }

@@ -68,17 +68,17 @@ namespace Shared.Motor.DomainServices.Checks
 			// not requested, so missing data never reports a fault.
 			if (string.IsNullOrEmpty(this.MotorOrderNumber))
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			if (this.SafetyActualValueSensing == SafetyActualValueSensing.Undefined)
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			if (this.SafetyActualValueSensing == SafetyActualValueSensing.No)
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			(string orderNumber, string shortOptions, _) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(this.MotorOrderNumber);
@@ -88,19 +88,19 @@ namespace Shared.Motor.DomainServices.Checks
 
 			if (motorEncoderData == null)
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			// Sensing-type and SIL mismatches fail before the encoder type is looked at, so an
 			// unknown encoder type can only lead to a warning on an otherwise suitable encoder.
 			if (!IsEncoderFitting2SafetySensing(this.SafetyActualValueSensing, motorEncoderData.IsSingleEncoderSystem, motorEncoderData.IsDoubleEncoderSystem))
 			{
-				return ValidationResult.Failed;
+				return ValidationResult.Error;
 			}
 
 			if (!IsEncoderFitting2SilLevel(this.SafetyIntegrityLevel, motorEncoderData.SafetyIntegratedLevel))
 			{
-				return ValidationResult.Failed;
+				return ValidationResult.Error;
 			}
 
 			if (motorEncoderData.EncoderType == EncoderType.Unknown)
@@ -108,7 +108,7 @@ namespace Shared.Motor.DomainServices.Checks
 				return ValidationResult.Warning;
 			}
 
-			return ValidationResult.OK;
+			return ValidationResult.Ok;
 		}
 
 		/// <summary>

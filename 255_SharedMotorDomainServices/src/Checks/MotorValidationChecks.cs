@@ -1,8 +1,8 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 namespace Shared.Motor.DomainServices.Checks
 {
 	using Siemens.Sizer.Significance;
 	using Shared.Axis.DomainModel;
-	using Shared.Axis.DomainServices;
 	using Shared.Common.DomainModel.Commons;
 	using Shared.Common.DomainModel.Commons.Enums;
 	using Shared.Common.DomainServices.Commons.Helpers;
@@ -44,10 +44,10 @@ namespace Shared.Motor.DomainServices.Checks
 			if (ambientConditions is null ||
 				ambientConditions.CommonConditions is null)
 			{
-				return new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Undefined);
+				return new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown);
 			}
 
-			ValidationResult altitudeStatus = ValidationResult.Undefined;
+			ValidationResult altitudeStatus = ValidationResult.Unknown;
 			// A missing catalog limit leaves that entry Undefined; the other limit is still
 			// checked.
 			if (maxAltitude is not null)
@@ -55,13 +55,13 @@ namespace Shared.Motor.DomainServices.Checks
 				// Fails only when the limit is strictly lower than the installation altitude, so
 				// reaching the limit exactly is OK. Comparison goes through Compare.Double rather
 				// than plain operators.
-				altitudeStatus = Compare.Double.IsLower(maxAltitude.Value, ambientConditions.CommonConditions.InstallationAltitude) ? ValidationResult.Failed : ValidationResult.OK;
+				altitudeStatus = Compare.Double.IsLower(maxAltitude.Value, ambientConditions.CommonConditions.InstallationAltitude) ? ValidationResult.Error : ValidationResult.Ok;
 			}
 
-			ValidationResult temperatureStatus = ValidationResult.Undefined;
+			ValidationResult temperatureStatus = ValidationResult.Unknown;
 			if (maxAmbientTemperature is not null)
 			{
-				temperatureStatus = Compare.Double.IsLower(maxAmbientTemperature.Value, ambientConditions.CommonConditions.AmbientTemperature) ? ValidationResult.Failed : ValidationResult.OK;
+				temperatureStatus = Compare.Double.IsLower(maxAmbientTemperature.Value, ambientConditions.CommonConditions.AmbientTemperature) ? ValidationResult.Error : ValidationResult.Ok;
 			}
 
 			return new MotorOrGearboxDimensioningStatusEnvironment(altitudeStatus, temperatureStatus);
@@ -115,7 +115,7 @@ namespace Shared.Motor.DomainServices.Checks
 			// check runs.
 			if (!fcSeriesId.HasValue)
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			bool motorFcSeriesSuitable = checkMotorConverterCombination.CheckCombination(
@@ -129,8 +129,8 @@ namespace Shared.Motor.DomainServices.Checks
 			// are merged into one sum state.
 			ValidationResult checkConfigCombination = MotorFreqConvCombinationConstraints.CheckMotorFreqConvCombinationConstraints(configCombinationConstraints);
 			ValidationResult motorFcSuiteStatus = motorFcSeriesSuitable
-				? ValidationResult.OK
-				: ValidationResult.Failed;
+				? ValidationResult.Ok
+				: ValidationResult.Error;
 
 			return SumStateCalculator.GetSumState(checkConfigCombination, motorFcSuiteStatus);
 		}
@@ -180,7 +180,7 @@ namespace Shared.Motor.DomainServices.Checks
 		{
 			if (!fcSeriesId.HasValue)
 			{
-				return ValidationResult.Undefined;
+				return ValidationResult.Unknown;
 			}
 
 			// Linear motors pass no shaft height, and their rated power is cast to SZDouble for
@@ -196,8 +196,8 @@ namespace Shared.Motor.DomainServices.Checks
 
 			ValidationResult checkConfigCombination = MotorFreqConvCombinationConstraints.CheckMotorFreqConvCombinationConstraints(configCombinationConstraints);
 			ValidationResult motorFcSuiteStatus = motorFcSeriesSuitable
-				? ValidationResult.OK
-				: ValidationResult.Failed;
+				? ValidationResult.Ok
+				: ValidationResult.Error;
 
 			return SumStateCalculator.GetSumState(checkConfigCombination, motorFcSuiteStatus);
 		}
@@ -227,7 +227,7 @@ namespace Shared.Motor.DomainServices.Checks
 
 			// The DC-link status remains Undefined for drive-system voltage data, where only the
 			// mains voltage range is checked.
-			ValidationResult dcLinkVoltageStatus = ValidationResult.Undefined;
+			ValidationResult dcLinkVoltageStatus = ValidationResult.Unknown;
 
 			// See #362351
 			if (!motorOrDriveSystemVoltageData.VoltageDataIsForDriveSystem)
@@ -252,10 +252,10 @@ namespace Shared.Motor.DomainServices.Checks
 			// Equality with the maximum passes; only a DC-link voltage strictly above it fails.
 			if (!Compare.Double.IsLower(maxDcLinkVoltage, dcLinkVoltage))
 			{
-				return ValidationResult.OK;
+				return ValidationResult.Ok;
 			}
 
-			return ValidationResult.Failed;
+			return ValidationResult.Error;
 		}
 
 		/// <summary>
@@ -271,8 +271,8 @@ namespace Shared.Motor.DomainServices.Checks
 			SZDouble maxVoltage)
 		{
 			// Both bounds are inclusive: a voltage equal to the minimum or the maximum is OK.
-			ValidationResult minState = Compare.Double.IsGreater(minVoltage, voltageForOperationalDataAndCurves) ? ValidationResult.Failed : ValidationResult.OK;
-			ValidationResult maxState = Compare.Double.IsLower(maxVoltage, voltageForOperationalDataAndCurves) ? ValidationResult.Failed : ValidationResult.OK;
+			ValidationResult minState = Compare.Double.IsGreater(minVoltage, voltageForOperationalDataAndCurves) ? ValidationResult.Error : ValidationResult.Ok;
+			ValidationResult maxState = Compare.Double.IsLower(maxVoltage, voltageForOperationalDataAndCurves) ? ValidationResult.Error : ValidationResult.Ok;
 
 			return (minState, maxState);
 		}
@@ -293,7 +293,7 @@ namespace Shared.Motor.DomainServices.Checks
 		{
 			// The same Undefined status is returned for missing and NaN inputs, so callers cannot
 			// distinguish the two.
-			var emptyStatus = new MotorDimensioningStatusLoadMotor(ValidationResult.Undefined);
+			var emptyStatus = new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown);
 
 			// only perform check, if mechanical system data are available (only in "After-Check")
 			if (!rawLoadSpeedMax.HasValue || !rawLoadTorqueMax.HasValue)
@@ -311,20 +311,20 @@ namespace Shared.Motor.DomainServices.Checks
 			// Assumption: Speed and Torque are rated to 1000m above sea level
 			double loadTorqueMax = rawLoadTorqueMax.Value * Denominator;
 			// Speed is compared unscaled; only the torque is reduced by the altitude factor.
-			ValidationResult speedStatus = Compare.Double.IsGreater(rawLoadSpeedMax.Value, maxSpeed) ? ValidationResult.Failed : ValidationResult.OK;
+			ValidationResult speedStatus = Compare.Double.IsGreater(rawLoadSpeedMax.Value, maxSpeed) ? ValidationResult.Error : ValidationResult.Ok;
 
-			ValidationResult torqueStatus = ValidationResult.Undefined;
+			ValidationResult torqueStatus = ValidationResult.Unknown;
 			if (maxTorque.HasValue)
 			{
 				// The load torque compared here is already scaled, e.g. a raw 120 Nm becomes 120 ×
 				// 0.8333 = 100 Nm against the limit; without a torque limit the status stays
 				// Undefined.
-				torqueStatus = Compare.Double.IsGreater(loadTorqueMax, maxTorque.Value) ? ValidationResult.Failed : ValidationResult.OK;
+				torqueStatus = Compare.Double.IsGreater(loadTorqueMax, maxTorque.Value) ? ValidationResult.Error : ValidationResult.Ok;
 			}
 
 			// Only the torque and speed positions are filled; all other load sub-statuses are
 			// Undefined.
-			return new MotorDimensioningStatusLoadMotor(ValidationResult.Undefined, torqueStatus, ValidationResult.Undefined, speedStatus, ValidationResult.Undefined, ValidationResult.Undefined, ValidationResult.Undefined, ValidationResult.Undefined);
+			return new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown, torqueStatus, ValidationResult.Unknown, speedStatus, ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
 		}
 	}
 }

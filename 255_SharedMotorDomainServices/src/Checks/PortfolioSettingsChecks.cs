@@ -56,7 +56,7 @@ namespace Shared.Motor.DomainServices.Checks
             ValidationResult motorExProtection = CheckMotorExProtection(
                 motorProductData, portfolioSelectionSettings.ExplosionProtectionGas,
                 portfolioSelectionSettings.ExplosionProtectionDust);
-            ValidationResult gearBoxExProtection = ValidationResult.NotApplicable;
+            ValidationResult gearBoxExProtection = ValidationResult.Irrelevant;
             if (gearBoxProductData != null)
             {
                 // Both the gas and the dust requirement must be offered by the gearbox. One
@@ -69,12 +69,12 @@ namespace Shared.Motor.DomainServices.Checks
             // Series results for motor and gearbox are also merged into a single sum state in the
             // returned status.
             ValidationResult motorSeriesId = CheckSeriesId(motorProductData, portfolioSelectionSettings.MotorSeries);
-            ValidationResult gearboxSeriesId = ValidationResult.NotApplicable;
+            ValidationResult gearboxSeriesId = ValidationResult.Irrelevant;
             if (gearBoxProductData != null)
             {
                 gearboxSeriesId = CheckSeriesId(gearBoxProductData, portfolioSelectionSettings.GearboxSeries);
             }
-            ValidationResult gearboxCategory = ValidationResult.NotApplicable;
+            ValidationResult gearboxCategory = ValidationResult.Irrelevant;
             if (gearBoxProductData != null)
             {
                 // GearboxPortfolio is dereferenced without a null check, so settings with a
@@ -84,7 +84,7 @@ namespace Shared.Motor.DomainServices.Checks
             // Certificates are checked on the motor only. Gearbox certificates take no part in
             // this status.
             ValidationResult productCertificates = CheckProductCertificates(motorProductData.BasicData.ProductCertificates, portfolioSelectionSettings.ProductCertificates);
-            ValidationResult serviceFactor = ValidationResult.NotApplicable;
+            ValidationResult serviceFactor = ValidationResult.Irrelevant;
                 
             if (gearBoxProductData != null)
             {
@@ -104,7 +104,7 @@ namespace Shared.Motor.DomainServices.Checks
 
             // With no safety checker supplied the encoder result is NotApplicable. The nullable
             // cast is needed so that ?? can apply to the enum result.
-            ValidationResult motorEncoder = (ValidationResult?)safetyChecks?.CheckMotorEncoder4Safety() ?? ValidationResult.NotApplicable;
+            ValidationResult motorEncoder = (ValidationResult?)safetyChecks?.CheckMotorEncoder4Safety() ?? ValidationResult.Irrelevant;
 
             return new MotorDimensioningStatusPortfolioSettings(SumStateCalculator.GetSumState(motorExProtection, gearBoxExProtection),
                 gearboxCategory, SumStateCalculator.GetSumState(motorSeriesId, gearboxSeriesId), productCertificates, serviceFactor,
@@ -122,17 +122,17 @@ namespace Shared.Motor.DomainServices.Checks
 
             // A null gearbox yields NotApplicable for all three results rather than Failed. The
             // individual checks would return Failed for the same null.
-            ValidationResult gearboxCategory = ValidationResult.NotApplicable;
+            ValidationResult gearboxCategory = ValidationResult.Irrelevant;
             if (gearBoxProductData != null)
             {
                 gearboxCategory = CheckGearboxCategory(gearBoxProductData, portfolioSelectionSettings.GearboxPortfolio.GearboxCategory);
             }
-            ValidationResult gearboxSeriesId = ValidationResult.NotApplicable;
+            ValidationResult gearboxSeriesId = ValidationResult.Irrelevant;
             if (gearBoxProductData != null)
             {
                 gearboxSeriesId = CheckSeriesId(gearBoxProductData, portfolioSelectionSettings.GearboxSeries);
             }
-            ValidationResult gearBoxExProtection = ValidationResult.NotApplicable;
+            ValidationResult gearBoxExProtection = ValidationResult.Irrelevant;
             if (gearBoxProductData != null)
             {
                 gearBoxExProtection = CheckGearboxExProtection(
@@ -149,17 +149,17 @@ namespace Shared.Motor.DomainServices.Checks
             // Missing general data cannot prove ex-protection, so it counts as a failure.
             if (gearBoxGeneralData == null)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             // required is set, offered flag is set
             if (!((gearBoxGeneralData.ExProtectionGas.HasFlag(exProtectionGas.ToSizerEnum())) &&
                   (gearBoxGeneralData.ExProtectionDust.HasFlag(exProtectionDust.ToSizerEnum()))))
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Passed;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace Shared.Motor.DomainServices.Checks
             // Null product data or null basic data fails the check rather than passing it.
             if (motorProductData?.BasicData == null)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             // Both values are flag sets. HasFlag passes when every bit of the required value is
@@ -184,10 +184,10 @@ namespace Shared.Motor.DomainServices.Checks
             if (!(productExProtectionGas.HasFlag(portfolioExplosionProtectionGas.ToSizerEnum()) &&
                   productExProtectionDust.HasFlag(portfolioExplosionProtectionDust.ToSizerEnum())))
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Passed;
+            return ValidationResult.Ok;
         }
 
 
@@ -202,7 +202,7 @@ namespace Shared.Motor.DomainServices.Checks
             // Without general data the gear type is unknown, so the category cannot match.
             if (gearBoxProductData?.GeneralData == null)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             GearboxType[] matchingGearTypes;
@@ -211,7 +211,6 @@ namespace Shared.Motor.DomainServices.Checks
                 case GearboxCategory.Standard:
                     matchingGearTypes = StandardGearboxTypes;
                     break;
-                case GearboxCategory.LargePlanetary:
                 case GearboxCategory.Planetary:
                     matchingGearTypes = PlanetaryGearboxTypes;
                     break;
@@ -225,10 +224,10 @@ namespace Shared.Motor.DomainServices.Checks
             // list has no effect.
             if (!matchingGearTypes.Any(gt => gt == gearBoxProductData.GeneralData.TypeId))
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Passed;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -236,32 +235,14 @@ namespace Shared.Motor.DomainServices.Checks
         /// category check even if the settings allow it.
         /// </summary>
         private static readonly GearboxType[] StandardGearboxTypes = [
-            GearboxType.C, GearboxType.CA, GearboxType.CG, GearboxType.CGA, GearboxType.CGA_L, 
-            GearboxType.CA_L, GearboxType.F, GearboxType.K, GearboxType.KA, GearboxType.SF,
-            GearboxType.DALRILIN_F_AK, GearboxType.DALRILIN_K_AK, GearboxType.DALRILIN_SF_AK, GearboxType.DALRILIN_F_AL,
-            GearboxType.DALRILIN_K_AL, GearboxType.DALRILIN_SF_AL, GearboxType.DALRILIN_K_BX, GearboxType.DALRILIN_K_BP,
-            GearboxType.DALRILIN_SF_BX, GearboxType.DALRILIN_SF_BP, GearboxType.DALRILIN_F_BX, GearboxType.DALRILIN_F_BP, 
-            GearboxType.CR, GearboxType.CGR, GearboxType.KGR, GearboxType.KH, GearboxType.FGR, GearboxType.SFGR, GearboxType.SFH, GearboxType.CH,
-            GearboxType.RGH, GearboxType.RGF, GearboxType.RGK, GearboxType.RGKR, GearboxType.FH, GearboxType.KR, GearboxType.FR, 
-            GearboxType.SF, GearboxType.SFR, GearboxType.CGD, GearboxType.FD, GearboxType.KD, GearboxType.SFD, GearboxType.CA_AK, 
-            GearboxType.CA_L_LL, GearboxType.CR_AK, GearboxType.CGA_AK, GearboxType.CGA_L_LL, GearboxType.CGR_AK, GearboxType.CH_AK, 
-            GearboxType.CK, GearboxType.CKA, GearboxType.CKA_AK, GearboxType.CKA_L, GearboxType.CKA_L_LL, 
-            GearboxType.CKR, GearboxType.CKR_AK, GearboxType.KFH_40, GearboxType.KFH_41, GearboxType.KFH_43, 
-            GearboxType.KSH_42, GearboxType.KFW_40, GearboxType.KSW, GearboxType.KSW_42, GearboxType.KIA, 
-            GearboxType.KIR, GearboxType.KS, GearboxType.KFR, GearboxType.KFH_41_AX00, GearboxType.KFH_41_AX90, 
-            GearboxType.KSH_42_AX00, GearboxType.KSH_42_AX90, GearboxType.KFW_40_AX00, GearboxType.KFW_40_AX90, 
-            GearboxType.KSW_42_AX00, GearboxType.KSW_42_AX90, GearboxType.KIA_AX00, GearboxType.KIA_AX90, 
-            GearboxType.KIR_AX00, GearboxType.KIR_AX90, GearboxType.KFW_60, GearboxType.KFW_60_AS00, 
-            GearboxType.KFW_60_AS90, GearboxType.KIA_60, GearboxType.KIA_60_AS00, GearboxType.KIA_60_AS90, 
-            GearboxType.KS_60, GearboxType.KS_60_AS00, GearboxType.KS_60_AS90, GearboxType.KIR_60, 
-            GearboxType.KIR_60_AS00, GearboxType.KIR_60_AS90, GearboxType.KIC, GearboxType.KIC_60, GearboxType.KIC_61, 
-            GearboxType.KIC_63, GearboxType.KSC_62, GearboxType.KSC_60_AS00, GearboxType.KSC_60_AS90, 
-            GearboxType.DALRILIN_KF_AX, GearboxType.DALRILIN_KS_AX, GearboxType.DALRILIN_KIA_AX, GearboxType.DALRILIN_KIR_AX,
+            // the gear type codes of the helical (C), parallel shaft (F), bevel helical (K) and helical worm (S)
+            // units, as the gearbox data types them
+            GearboxType.Helical, GearboxType.ParallelShaft, GearboxType.BevelHelical, GearboxType.HelicalWorm,
             ];
         /// <summary>
         /// LargePlanetary and Planetary share this list.
         /// </summary>
-        private static readonly GearboxType[] PlanetaryGearboxTypes = [GearboxType.P, GearboxType.PG];
+        private static readonly GearboxType[] PlanetaryGearboxTypes = [GearboxType.Planetary, GearboxType.RightAnglePlanetary];
 
 
         /// <summary>
@@ -274,7 +255,7 @@ namespace Shared.Motor.DomainServices.Checks
             // The enum series id is cast to int to compare it with the allowed list.
             if (gearBoxProductData?.GeneralData == null)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             return CheckSeriesId((int)gearBoxProductData.GeneralData.SeriesId, possibleSolutions);
@@ -290,7 +271,7 @@ namespace Shared.Motor.DomainServices.Checks
             // Missing basic data fails the check, as does missing series data.
             if (motorProductData?.BasicData == null)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             return CheckSeriesId(motorProductData.BasicData.SeriesId, possibleSolutions);
@@ -307,15 +288,15 @@ namespace Shared.Motor.DomainServices.Checks
             // everything rather than allowing everything.
             if (possibleSolutions == null || !possibleSolutions.Any())
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             if (!possibleSolutions.Contains(seriesId))
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Passed;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -337,11 +318,11 @@ namespace Shared.Motor.DomainServices.Checks
                 if ((productCertificatesInts & motorProductCertificatesInts) != productCertificatesInts)
                 {
                     //missing required certificates
-                    return ValidationResult.Failed;
+                    return ValidationResult.Error;
                 }
             }
 
-            return ValidationResult.Passed;
+            return ValidationResult.Ok;
         }
     }
 }

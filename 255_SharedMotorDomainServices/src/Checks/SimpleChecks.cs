@@ -11,6 +11,7 @@ using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.Checks
 {
@@ -25,9 +26,9 @@ namespace Shared.Motor.DomainServices.Checks
             // Equality passes. The comparison goes through the significance helper, so values
             // within its tolerance count as equal.
             var statusTorqueOfMotor = Double.IsLowerOrEqual(input.MaxTorqueLoadOnMotor, input.MaxTorqueMotor)
-                ? ValidationResult.Passed : ValidationResult.Failed;
+                ? ValidationResult.Ok : ValidationResult.Error;
             var statusSpeedOfMotor = Double.IsLowerOrEqual(input.MaxSpeedLoadOnMotor, input.MaxSpeedMotor)
-                ? ValidationResult.Passed : ValidationResult.Failed;
+                ? ValidationResult.Ok : ValidationResult.Error;
             return new MotorLoadSimpleChecksStatus(statusTorqueOfMotor, statusSpeedOfMotor);
         }
 
@@ -50,13 +51,13 @@ namespace Shared.Motor.DomainServices.Checks
             MotorDataAdjusted adjustedData)
         {
             // Fall back in case of some BIs are missing.
-            if (loads == null) return (ValidationResult.NotApplicable, null);
+            if (loads == null) return (ValidationResult.Irrelevant, null);
 
             // Without operational data there is no thermal standstill speed to select the static
             // load points.
-            if (productData == null || !productData.IsOperationalDataAvailable) return (ValidationResult.NotApplicable, null);
+            if (productData == null || !productData.IsOperationalDataAvailable) return (ValidationResult.Irrelevant, null);
 
-            if (adjustedData == null) return (ValidationResult.NotApplicable, null);
+            if (adjustedData == null) return (ValidationResult.Irrelevant, null);
 
             // Only load points at or below the motor's thermal static speed count as static load
             // here.
@@ -75,13 +76,13 @@ namespace Shared.Motor.DomainServices.Checks
             LinearMotorDataAdjusted adjustedData)
         {
             // Fall back in case of some BIs are missing.
-            if (loads == null) return (ValidationResult.NotApplicable, null);
+            if (loads == null) return (ValidationResult.Irrelevant, null);
 
             // Same rule for linear motors, using the thermal standstill velocity and the derated
             // static force.
-            if (productData == null || !productData.IsOpDataAvailable) return (ValidationResult.NotApplicable, null);
+            if (productData == null || !productData.IsOpDataAvailable) return (ValidationResult.Irrelevant, null);
 
-            if (adjustedData == null) return (ValidationResult.NotApplicable, null);
+            if (adjustedData == null) return (ValidationResult.Irrelevant, null);
 
             return CheckThermalStaticLoad(new InputForThermalStaticTorqueCheck(
                 loads.GetStaticLoadPointsAtLowWorkSpeed(productData.OpData.V_0_Thermal),
@@ -91,17 +92,17 @@ namespace Shared.Motor.DomainServices.Checks
         public static (ValidationResult, double?) CheckThermalStaticLoad(InputForThermalStaticTorqueCheck? input)
         {
             // Any missing input gives NotApplicable with no maximum, never Failed.
-            if (input == null) return (ValidationResult.NotApplicable, null);
+            if (input == null) return (ValidationResult.Irrelevant, null);
 
-            if (!input.MotorStaticWorkLoadThermal.HasValue) return (ValidationResult.NotApplicable, null);
+            if (!input.MotorStaticWorkLoadThermal.HasValue) return (ValidationResult.Irrelevant, null);
 
             // With no static load points there is nothing to compare, so the result is
             // NotApplicable rather than Passed.
-            if (!input.StaticLoadPoints.Any()) return (ValidationResult.NotApplicable, null);
+            if (!input.StaticLoadPoints.Any()) return (ValidationResult.Irrelevant, null);
 
             // The loop does not stop at the first failure, so the full maximum static load is
             // still reported.
-            var staticLoadCheckStatus = ValidationResult.Passed;
+            var staticLoadCheckStatus = ValidationResult.Ok;
             // The maximum starts at zero, so all-negative loads report zero. For example, points
             // with Y values 5, 12 and 8 report 12.
             double maxStaticLoad = 0;
@@ -111,7 +112,7 @@ namespace Shared.Motor.DomainServices.Checks
                 // Equal values pass.
                 if (Double.IsLower(input.MotorStaticWorkLoadThermal.Value, loadPoint.Y))
                 {
-                    staticLoadCheckStatus = ValidationResult.Failed;
+                    staticLoadCheckStatus = ValidationResult.Error;
                 }
 
                 if (Double.IsLower(maxStaticLoad, loadPoint.Y))

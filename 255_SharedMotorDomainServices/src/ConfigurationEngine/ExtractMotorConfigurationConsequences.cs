@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Siemens.Sizer.ConfigurationEngineInterface;
+using Siemens.Sizer.Significance;
 
 namespace Shared.Motor.DomainServices.ConfigurationEngine;
 

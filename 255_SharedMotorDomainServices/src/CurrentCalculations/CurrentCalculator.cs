@@ -86,7 +86,7 @@ public static class CurrentCalculator
         {
             // Returns DataMissing rather than Invalid so callers can tell a disallowed calculation
             // from a failed one.
-            return new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.DataMissing);
+            return new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.Unknown);
         }
 
         //Current at lower Bound
@@ -168,8 +168,8 @@ public static class CurrentCalculator
                 currentAtBaseloadMaxBound,
                 0.0,
                 motorStallCurrent,
-                ValidationResult.Valid)
-            : new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.Invalid);
+                ValidationResult.Ok)
+            : new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.Error);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ public static class CurrentCalculator
         if (!currentCalcAllowed)
         {
             var motorCurrents =
-                new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.DataMissing);
+                new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.Unknown);
             return new MotorCurrentsForLoadWithCourse(motorCurrents, null);
         }
 
@@ -273,11 +273,11 @@ public static class CurrentCalculator
             var effectiveCurrent = GetEffectiveCurrent(currentCourse);
 
             result = new MotorCurrentsForLoad(maxCurrent, effectiveCurrent, maxRegenerativeCurrent, motorStallCurrent,
-                ValidationResult.Valid);
+                ValidationResult.Ok);
         }
         else
         {
-            result = new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.Invalid);
+            result = new MotorCurrentsForLoad(null, null, null, motorStallCurrent, ValidationResult.Error);
         }
 
         return new MotorCurrentsForLoadWithCourse(result, currentCourse);
@@ -396,7 +396,7 @@ public static class CurrentCalculator
 
         switch (productData.BasicData.MotorTechnology)
         {
-            case MotorTechnology.Synchronous:
+            case MotorTechnology.Synchron:
                 // Synchronous motors need the DC-link voltage for the voltage limit; a null value
                 // throws instead of returning null.
                 ArgumentNullException.ThrowIfNull(dcLinkVoltage);

@@ -5,6 +5,7 @@ using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.CurveBuilding
 {

@@ -4,6 +4,7 @@ using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 using System;
 using System.ComponentModel;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.CurveBuilding
 {

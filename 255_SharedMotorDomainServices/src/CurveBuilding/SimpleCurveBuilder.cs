@@ -3,10 +3,10 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.GuardClauses;
-using Shared.Common.DomainModel.Commons.Interpolation;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainServices.EnvironmentalAdjustments;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.CurveBuilding;
 

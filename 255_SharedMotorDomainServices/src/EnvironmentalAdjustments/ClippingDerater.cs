@@ -4,6 +4,7 @@ using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
 {

@@ -32,7 +32,7 @@ public class CoolantTemperatureProvider : ICoolantTemperatureProvider
 
 		// The rated coolant temperature is used only if it is selected and present; otherwise the
 		// user's coolant temperature applies.
-		if (_ambientConditionsMotor.CoolantTempSource == CoolantTemperatureSelection.CoolantTemRated && _coolantTempRated != null)
+		if (_ambientConditionsMotor.CoolantTempSource == CoolantTemperatureSelection.CatalogValue && _coolantTempRated != null)
 		{
 			return _coolantTempRated.Value.Value;
 		}

@@ -14,7 +14,7 @@ public static class DeraterFactory
 	{
 		// Only the 1D clipping type gets clipping; every other derating type, including unknown
 		// values, falls back to scaling.
-		if (DeratingType.ClippingDeratingCurve1D == deratingType)
+		if (DeratingType.Clipping == deratingType)
 		{
 			return new ClippingDerater(deratingCurveHorizontal, deratingCurveVertical, tempProvider, altitude);
 		}

@@ -93,7 +93,7 @@ public static class DeraterFactoryHelper
 		double airGap)
 	{
 		// Only a water jacket counts as water cooling for linear motors.
-		bool isWaterCooling = (motorProductData.OpData.CoolingMethod == CoolingMethodLinearMotor.WaterJacket);
+		bool isWaterCooling = (motorProductData.OpData.CoolingMethod == CoolingMethodLinearMotor.WaterCooling);
 
 		ICoolantTemperatureProvider? coolantProvider = new CoolantTemperatureProvider(
 			isWaterCooling, ambientConditions, (motorProductData.WaterCoolingData == null) ? null : new SZDouble(motorProductData.WaterCoolingData.CoolantTempRated));

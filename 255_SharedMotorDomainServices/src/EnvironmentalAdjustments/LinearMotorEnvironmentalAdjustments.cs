@@ -88,7 +88,7 @@ public class LinearMotorEnvironmentalAdjustments : ILinearMotorEnvironmentalAdju
 	{
 		// The derater passed to Build is applied inside the builder over the velocity range 0 to
 		// MaxVelocity.
-		return CurveBuilderFactory.Create4Max(motorCurveDataContent, MotorTechnology.Linear, productData.HasInterpolationCurve, terminalVoltage).Build(0.0, productData.MaxVelocity.Value, Derater);
+		return CurveBuilderFactory.Create4Max(motorCurveDataContent, MotorTechnology.Synchron, productData.HasInterpolationCurve, terminalVoltage).Build(0.0, productData.MaxVelocity.Value, Derater);
 	}
 
 	/// <summary>

@@ -2,6 +2,7 @@ using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.Enums;
+using Type = Shared.Motor.DomainModel.Enums.Type;
 using Shared.Motor.DomainModel.ProductData;
 using Siemens.Sizer.Significance;
 

@@ -8,6 +8,7 @@ using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Motor.DomainServices.CurveBuilding;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Checks;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 
 namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
@@ -237,7 +238,7 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
             double? currentMagnetisingAdjusted = null;
             double? currentInterpolationPoint1Adjusted = productData.CurrentInterpolationPoint1?.Value;
             double? currentInterpolationPoint2Adjusted = productData.CurrentInterpolationPoint2?.Value;
-            if (MotorTechnology.AsynchronousMotor == productData.MotorTechnology)
+            if (MotorTechnology.Asynchronous == productData.MotorTechnology)
             {
                 var correctionFactorCurrent = 1d;
                 if (productData.ReferenceVoltage4RatedCurrent != null)
@@ -402,7 +403,7 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
         /// </summary>
         public double DetermineMaxSpeedForCurveExtension(MotorDataForEnvironmentalAdjustments productData, double? freqConvMaxDcLinkVoltage)
         {
-            if (productData.MotorTechnology == MotorTechnology.PermanentMagnetMotor)
+            if (productData.MotorTechnology == MotorTechnology.Synchron)
             {
                 if (productData.AllowsVpm == null || productData.AllowsVpm.Value == false)
                 {
@@ -498,7 +499,7 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
         {
             // For asynchronous torque motors the voltage limit is a vertical line at the entry
             // speed, from peak torque down to zero.
-            if (productData.MotorTechnology == MotorTechnology.AsynchronousMotor && 
+            if (productData.MotorTechnology == MotorTechnology.Asynchronous && 
                 (productData.Type == Motor.DomainModel.Enums.Type.ThreeDTM || productData.Type == Motor.DomainModel.Enums.Type.Torque))
             {
                 return new Curve2D().
@@ -517,7 +518,7 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
         private static double ShiftRatedSpeed(MotorDataForEnvironmentalAdjustments productData, double voltageCorrectionFactorKu)
         {
             var ratedSpeedAdjusted = productData.RatedSpeed.Value;
-            if (MotorTechnology.PermanentMagnetMotor != productData.MotorTechnology)
+            if (MotorTechnology.Synchron != productData.MotorTechnology)
             {
                 ratedSpeedAdjusted *= voltageCorrectionFactorKu;
             }

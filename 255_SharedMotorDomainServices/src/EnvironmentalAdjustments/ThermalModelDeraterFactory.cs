@@ -3,7 +3,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.Enums;
-using Shared.Motor.DomainServices.ThermalModel.Output;
 
 namespace Shared.Motor.DomainServices.EnvironmentalAdjustments;
 

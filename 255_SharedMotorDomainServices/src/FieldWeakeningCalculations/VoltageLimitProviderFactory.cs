@@ -22,7 +22,7 @@ public class VoltageLimitProviderFactory
 
 	public IVoltageLimitProvider? CreateVoltageLimitProvider()
 	{
-		if (_productData.BasicData.MotorTechnology == MotorTechnology.SyncMotor)
+		if (_productData.BasicData.MotorTechnology == MotorTechnology.Synchron)
 		{
 			// A measured voltage-limit curve is preferred; the equivalent-circuit formula is used
 			// only as a fallback.

@@ -16,7 +16,7 @@ public static class FrequencyCalculator
         double? reqOutputFrequencyMax = null;
         switch (motorTechnology)
         {
-            case Enums.MotorTechnology.Async:
+            case Enums.MotorTechnology.Asynchronous:
                 if (!motorRatedFrequency.HasValue)
                 {
                     throw new ArgumentNullException($"CalculateRequiredOutputFrequency: {nameof(motorRatedFrequency)} is null for an asynchronous motor! " +
@@ -27,8 +27,7 @@ public static class FrequencyCalculator
                     numberOfPoles, ratedMotorSpeed);
                 break;
 
-            case Enums.MotorTechnology.SynchronExcitedSynchron:
-            case Enums.MotorTechnology.PermanentMagnetSynchron:
+            case Enums.MotorTechnology.Synchron:
                 reqOutputFrequencyMax = CalculateRequiredOutputFrequency4SyncMotor(maxLoadSpeed, numberOfPoles);
                 break;
         }

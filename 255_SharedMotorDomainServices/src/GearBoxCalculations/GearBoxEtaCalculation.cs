@@ -4,6 +4,7 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductData;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations
 {
@@ -78,9 +79,9 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
         {
             // Only worm and helical-worm types use speed-dependent data; every other type returns
             // the nominal Eta unchanged.
-            if (gearboxType == GearboxType.WormHelicalGearbox)
+            if (gearboxType == GearboxType.HelicalWorm)
                 return CalculateEta4HelicalWorm(wormEtaData, totalGearboxRatio, outputSpeed);
-            if (gearboxType == GearboxType.WormGearbox)
+            if (gearboxType == GearboxType.Worm)
                 return CalculateEta4Worm(wormEtaData, totalGearboxRatio, outputSpeed);
 
             return nominalEta.Value;

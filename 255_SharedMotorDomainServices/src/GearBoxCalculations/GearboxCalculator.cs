@@ -4,6 +4,7 @@ using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.ProductData;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations
 {
@@ -55,8 +56,8 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             if (Compare.Double.IsGreater(motorSpeed, 0.0))
             {
                 etaGearbox = gearBoxProductData.MechanicalData.Eta.Value;
-                if (GearboxType.WormGearbox == gearBoxProductData.GeneralData.TypeId
-                    || GearboxType.WormHelicalGearbox == gearBoxProductData.GeneralData.TypeId)
+                if (GearboxType.Worm == gearBoxProductData.GeneralData.TypeId
+                    || GearboxType.HelicalWorm == gearBoxProductData.GeneralData.TypeId)
                 {
                     // Worm efficiency depends on output speed, so the catalogue Eta is replaced by
                     // a speed-dependent value.

@@ -5,7 +5,6 @@ using System.Linq;
 using Shared.Common.DomainModel.Commons.GuardClauses;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
-using Shared.Common.DomainModel.Commons.DimensioningCommons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
 using Shared.Common.DomainServices.Commons;
@@ -18,12 +17,9 @@ using Shared.Motor.DomainModel.GearedMotor.Hydra;
 using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.MechanicalBrake;
-using Shared.Motor.DomainModel.StallTorqueFrequency;
 using Shared.Motor.DomainServices.GearboxAdapterCalculations;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.Interfaces.HydraDataAccessInterfaces;
 using Siemens.Sizer.Significance;
-using Siemens.Sizer.Significance.Extensions;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Shared.Motor.DomainServices.Checks;
 using Shared.Motor.DomainServices.GearedMotorStrategyImplementation;
@@ -31,7 +27,6 @@ using Shared.Motor.DomainServices.Hydra;
 using Shared.Motor.DomainServices.MotorCalculations;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainModel.Enums;
-using Shared.Motor.DomainServices.MotorEDataProvider.TechnicalDataCollectors;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations
 {
@@ -55,7 +50,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
 
             // SimogearGearboxResults is assumed to be present for every Simogear gearbox. A null
             // value here throws.
-            if (relevantGearBox.GearboxCategory == GearboxCategory.Simogear && !hydraCalculator.CoolingMethodFitsMotorVentilation(motorProductData.BasicData.CoolingMethod, relevantGearBox.SimogearGearboxResults!.MotorVentilation))
+            if (relevantGearBox.GearboxCategory == GearboxCategory.Standard && !hydraCalculator.CoolingMethodFitsMotorVentilation(motorProductData.BasicData.CoolingMethod, relevantGearBox.SimogearGearboxResults!.MotorVentilation))
             {
                 return false;
             }
@@ -157,9 +152,9 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
 
             // The matching status is passed through the suitability filter, so a failed match may
             // still be kept, depending on the filter mode.
-            var statusMatchingDataCheck = canMotorAndGearBoxBeCombined ? ValidationResult.ResultOk : ValidationResult.ResultNOk;
+            var statusMatchingDataCheck = canMotorAndGearBoxBeCombined ? ValidationResult.Ok : ValidationResult.Error;
 
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusMatchingDataCheck, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusMatchingDataCheck, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -173,7 +168,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             // passed, because this calculation is the expensive step.
             CalculateMotorOutput motorOutput = CalculateMotorOutput(dimensioningContext, motorDataAndCurves, auxiliaryInterfaces, configurationData);
 
-            if (motorOutput.DropProduct || !auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(motorOutput.SumState, SuitabilityFilterApplicationMode.AllChecksAndLoads))
+            if (motorOutput.DropProduct || !auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(motorOutput.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -192,12 +187,12 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 dimensioningContext.PortfolioSelection.ExplosionProtectionDust, serviceFactor);
             
             
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorCheck, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorCheck, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
 
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorForGearedMotorATEX, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorForGearedMotorATEX, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -328,7 +323,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 statusForMotorOrderNumber = configurationData.CompletePrimaryOrderNumber;
             }
 
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(okMotorAdapterMatching, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(okMotorAdapterMatching, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -337,7 +332,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             OrderNumberOperations orderNumberGearAdapterMerged = new OrderNumberOperations(motorDataAndCurves.GearboxAdapter!.ProductData.GeneralData.OrderNumber, OrderNumberOperations.SplitShortOptions(motorDataAndCurves.GearboxAdapter.ProductData.GeneralData.ShortOptions));
 
             var okGearboxAdapterMatching = StatusCheckGearboxFitsAdapter(motorDataAndCurves.GearBox, motorDataAndCurves.GearboxAdapter);
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(okGearboxAdapterMatching, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(okGearboxAdapterMatching, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -352,7 +347,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
 
             CalculateMotorOutput motorOutput = CalculateMotorOutput(dimensioningContext, motorDataAndCurves, auxiliaryInterfaces, configurationData);
 
-            if (motorOutput.DropProduct || !auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(motorOutput.SumState, SuitabilityFilterApplicationMode.AllChecksAndLoads))
+            if (motorOutput.DropProduct || !auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(motorOutput.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -369,12 +364,12 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 dimensioningContext.PortfolioSelection.ExplosionProtectionDust, serviceFactor);
 
 
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorCheck, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorCheck, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
 
-            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorForGearedMotorATEX, SuitabilityFilterApplicationMode.Load))
+            if (!auxiliaryInterfaces.FilterApplicator.IsFilterFulfilled_Suitability(statusServiceFactorForGearedMotorATEX, SuitabilityFilterApplicationMode.Normal))
             {
                 return null;
             }
@@ -533,63 +528,63 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
         {
             // Any gearbox that is not Simogear is treated as planetary, and its planetary results
             // must then be non-null. The same rule applies to the helpers that follow.
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.DimensioningStatusPortfolioSettings
                 : gearBox.PlanetaryGearboxResults!.DimensioningStatusPortfolioSettings;
         }
 
         private static GearboxDimensioningStatusDimSpecs StatusCheckGearboxDimensioningStatusDimSpecs(GearBoxWithResults gearBox)
         {
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.DimensioningStatusDimSpecs
                 : gearBox.PlanetaryGearboxResults!.DimensioningStatusDimSpecs;
         }
 
         private static MotorOrGearboxDimensioningStatusEnvironment StatusCheckGearboxDimensioningStatusEnvironment(GearBoxWithResults gearBox)
         {
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.DimensioningStatusEnvironment
                 : gearBox.PlanetaryGearboxResults!.DimensioningStatusEnvironment;
         }
 
         private static CurvePoint2D? CalculateGearboxBrakingLoadPoint(GearBoxWithResults gearBox)
         {
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.BrakingRampCheckResults.GearboxBrakingLoadPoint
                 : gearBox.PlanetaryGearboxResults!.BrakingRampCheckResult.GearboxBrakingLoadPoint;
         }
 
         private static double? CalculateUtilizationOfMaxPossibleTorque(GearBoxWithResults gearBox)
         {
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.BrakingRampCheckResults.UtilizationOfMaxPossibleTorque
                 : gearBox.PlanetaryGearboxResults!.BrakingRampCheckResult.UtilizationOfMaxPossibleTorque;
         }
 
         private static ValidationResult StatusCheckGearSpeedMax(GearBoxWithResults gearBox)
         {
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.BrakingRampCheckResults.OkGearSpeedMax
                 : gearBox.PlanetaryGearboxResults!.BrakingRampCheckResult.OkGearSpeedMax;
         }
 
         private static ValidationResult StatusCheckGearTorqueMaxMechanic(GearBoxWithResults gearBox)
         {
-            return gearBox.GearboxCategory == GearboxCategory.Simogear
+            return gearBox.GearboxCategory == GearboxCategory.Standard
                 ? gearBox.SimogearGearboxResults!.BrakingRampCheckResults.OkGearTorqueMaxEmergencyOff
                 : gearBox.PlanetaryGearboxResults!.BrakingRampCheckResult.OkGearTorqueMaxEmergencyOff;
         }
         
         private static ValidationResult StatusCheckServiceFactor(SZDouble? requiredServiceFactor, double? serviceFactor)
         {
-            var checkResult = ValidationResult.ResultToBeCalculated;
+            var checkResult = ValidationResult.Unknown;
             if (requiredServiceFactor != null && serviceFactor != null)
             {
                 // Failure only occurs when the factor falls below the requirement; a factor equal
                 // to it passes.
                 checkResult = Siemens.Sizer.Significance.Compare.Double.IsLower(serviceFactor.Value, requiredServiceFactor.Value)
-                    ? ValidationResult.ResultNOk
-                    : ValidationResult.ResultOk;
+                    ? ValidationResult.Error
+                    : ValidationResult.Ok;
             }
 
             return checkResult;
@@ -603,18 +598,18 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
         public static ValidationResult StatusCheckServiceFactorSimogearAtex1And21(GearboxCategory gearboxCategory, GearboxCoupling gearboxCoupling,
             ExplosionProtectionGasPortfolio explosionProtectionGas, ExplosionProtectionDustPortfolio explosionProtectionDust, double? serviceFactor)
         {
-            var checkResult = ValidationResult.ResultToBeCalculated;
+            var checkResult = ValidationResult.Unknown;
 
             // if simogear geared motor with direct motor installation and atex1 or atex21 then serviceFactor must be greater than 1
-            if (gearboxCategory == GearboxCategory.Simogear && gearboxCoupling == GearboxCoupling.DirectMotorInstallation)
+            if (gearboxCategory == GearboxCategory.Standard && gearboxCoupling == GearboxCoupling.Direct)
             {
-                if (explosionProtectionDust == ExplosionProtectionDustPortfolio.Atex21 || explosionProtectionGas == ExplosionProtectionGasPortfolio.Atex1)
+                if (explosionProtectionDust == ExplosionProtectionDustPortfolio.Ex_tb_Zone21 || explosionProtectionGas == ExplosionProtectionGasPortfolio.Ex_db_Zone1)
                 {
                     if (serviceFactor != null)
                     {
                         checkResult = Siemens.Sizer.Significance.Compare.Double.IsLowerOrEqual(serviceFactor.Value, 1)
-                            ? ValidationResult.ResultNOk
-                            : ValidationResult.ResultOk;
+                            ? ValidationResult.Error
+                            : ValidationResult.Ok;
                     }
                 }
             }
@@ -652,12 +647,12 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
 
         private static ValidationResult StatusCheckAdapterFitsMotor(GearboxAdapterWithResults gearboxAdapter, MotorProductData motorProductData)
         {
-            var resultingStatus = ValidationResult.ResultOk;
+            var resultingStatus = ValidationResult.Ok;
             // The motor fits when its order number is mergeable with the motor article of any
             // adapter matching entry. An empty matching list always fails.
             if (!gearboxAdapter.ProductData.MatchingData.Any(adapterMatchingData => OrderNumberOperations.IsMergeable(motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber, adapterMatchingData.MatchArtnumMotor)))
             {
-                resultingStatus = ValidationResult.ResultNOk;
+                resultingStatus = ValidationResult.Error;
             }
             
             return resultingStatus;
@@ -665,11 +660,11 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
 
         private static ValidationResult StatusCheckGearboxFitsAdapter(GearBoxWithResults gearBox, GearboxAdapterWithResults gearboxAdapter)
         {
-            ValidationResult resultingStatus = ValidationResult.ResultOk;
+            ValidationResult resultingStatus = ValidationResult.Ok;
             // The gearbox and adapter fit only when their order numbers can be merged.
             if (!OrderNumberOperations.IsMergeable(gearBox.ProductData.GeneralData.OrderNumber, gearboxAdapter.ProductData.GeneralData.OrderNumber))
             {
-                resultingStatus = ValidationResult.ResultNOk;
+                resultingStatus = ValidationResult.Error;
             }
 
             return resultingStatus;

@@ -68,7 +68,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             GearboxDimensioningStatusDimSpecs? statusDimSpecs;
             GearBoxDimensioningStatusPortfolioSettings? statusPortfolioSettings;
             MotorOrGearboxDimensioningStatusEnvironment? statusEnvironment;
-            if (gearboxCategory == GearboxCategory.Simogear2Stage)
+            if (gearboxCategory == GearboxCategory.Standard)
             {
                 statusDimSpecs = simogearGearboxResults?.DimensioningStatusDimSpecs;
                 statusPortfolioSettings = simogearGearboxResults?.DimensioningStatusPortfolioSettings;

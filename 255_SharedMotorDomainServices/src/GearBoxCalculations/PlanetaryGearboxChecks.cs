@@ -4,20 +4,16 @@ using System.Linq;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
-using Shared.Common.DomainModel.Container;
 using Shared.Common.DomainServices.Commons;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.Checking.MotorOrGearBox;
 using Shared.Motor.DomainModel.Enums;
-using Shared.Motor.DomainModel.Extensions;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.Checks;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Shared.Motor.DomainServices.GearboxAdapterCalculations;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
-using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.LoadCalculations;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.MotorCalculations;
@@ -97,7 +93,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             // first and short-circuits the later checks.
             portfolioSettingsStatus = portfolioSelectionChecker?.CheckGearboxAgainstAllPortfolioSettings(gearboxProductData, PortfolioSelectionSettings) ??
                                       GearBoxDimensioningStatusPortfolioSettings.CreateWith(ValidationResult.Irrelevant);
-            if (!filterApplicator.IsFilterFulfilled_Suitability(portfolioSettingsStatus.SumState, SuitabilityFilterApplicationMode.Portfolio))
+            if (!filterApplicator.IsFilterFulfilled_Suitability(portfolioSettingsStatus.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 // When the portfolio filter fails, the later statuses stay Irrelevant so all out
                 // values are always assigned.
@@ -109,14 +105,14 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                                                GearboxDimensioningStatusDimSpecs.CreateWithIrrelevant();
             // The dimensioning specs are filtered in Selection mode, while portfolio and ambient
             // conditions use Portfolio mode.
-            if (!filterApplicator.IsFilterFulfilled_Suitability(dimensioningSpecificationsStatus.SumState, SuitabilityFilterApplicationMode.Selection))
+            if (!filterApplicator.IsFilterFulfilled_Suitability(dimensioningSpecificationsStatus.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
 
             dimensioningStatusEnvironment = MotorValidationChecks.CheckAmbientConditions(PortfolioSelectionSettings.AmbientConditions,
                 gearboxProductData.GeneralData.MaxAltitude, gearboxProductData.GeneralData.MaxTemperature);
-            if (!filterApplicator.IsFilterFulfilled_Suitability(dimensioningStatusEnvironment.SumState, SuitabilityFilterApplicationMode.Portfolio))
+            if (!filterApplicator.IsFilterFulfilled_Suitability(dimensioningStatusEnvironment.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -140,7 +136,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             // Electrical braking is only checked when the load checks pass the selection filter.
             // Otherwise the caller keeps the Irrelevant braking result passed in by ref.
             if (!filterApplicator.IsFilterFulfilled_Suitability(
-                    dimensioningProcedureStatusCheckLoad, SuitabilityFilterApplicationMode.Selection))
+                    dimensioningProcedureStatusCheckLoad, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }

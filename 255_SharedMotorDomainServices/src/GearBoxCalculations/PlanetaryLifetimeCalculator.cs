@@ -3,21 +3,17 @@ using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.GuardClauses;
 using Shared.Common.DomainModel.Commons.Load;
-using Shared.Common.DomainServices.Commons.Fitting.Interfaces;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.ConfigurationEngine;
-using Shared.Motor.DomainServices.Interfaces.Load;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
-using Siemens.Sizer.ConfigurationEngineInterface.Wires;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Load;
+using Shared.Common.DomainModel.Commons.Load;
 using Siemens.Sizer.Significance;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.LoadCalculations;
 using Shared.Motor.DomainServices.Transmission;
-using static Shared.Motor.DomainServices.OutputConfigurationValues.OutputConfigurationValuesConstants;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations;
 
@@ -42,7 +38,7 @@ public class PlanetaryLifetimeCalculator
 
         var stage4LifetimeCalculation = HasAnyStageSlidingBearing(gearBoxProductData);
         var hasStage2SecondaryOutputBearing = gearBoxProductData.PlanetaryCatalogData?.SecondOutputBearingType ==
-                                              GearboxBearingType.SlidingBearing;
+                                              GearboxBearingType.Sliding;
         var hasStageCrownWheel = HasAnyStageCrownWheel(gearBoxProductData);
 
         return new GearboxLifetimeResults
@@ -71,16 +67,16 @@ public class PlanetaryLifetimeCalculator
 
     private static bool HasAnyStageSlidingBearing(GearBoxProductData gearBoxProductData)
     {
-        return gearBoxProductData.PlanetaryCatalogData?.Stage1?.StageBearingType == GearboxBearingType.SlidingBearing ||
-               gearBoxProductData.PlanetaryCatalogData?.Stage2?.StageBearingType == GearboxBearingType.SlidingBearing ||
-               gearBoxProductData.PlanetaryCatalogData?.Stage3?.StageBearingType == GearboxBearingType.SlidingBearing;
+        return gearBoxProductData.PlanetaryCatalogData?.Stage1?.StageBearingType == GearboxBearingType.Sliding ||
+               gearBoxProductData.PlanetaryCatalogData?.Stage2?.StageBearingType == GearboxBearingType.Sliding ||
+               gearBoxProductData.PlanetaryCatalogData?.Stage3?.StageBearingType == GearboxBearingType.Sliding;
     }
 
     private static bool HasAnyStageCrownWheel(GearBoxProductData gearBoxProductData)
     {
-        return gearBoxProductData.PlanetaryCatalogData?.Stage1?.StageType == GearboxStageType.CrownWheel ||
-               gearBoxProductData.PlanetaryCatalogData?.Stage2?.StageType == GearboxStageType.CrownWheel ||
-               gearBoxProductData.PlanetaryCatalogData?.Stage3?.StageType == GearboxStageType.CrownWheel;
+        return gearBoxProductData.PlanetaryCatalogData?.Stage1?.StageType == GearboxStageType.Crown ||
+               gearBoxProductData.PlanetaryCatalogData?.Stage2?.StageType == GearboxStageType.Crown ||
+               gearBoxProductData.PlanetaryCatalogData?.Stage3?.StageType == GearboxStageType.Crown;
     }
 
 
@@ -88,8 +84,8 @@ public class PlanetaryLifetimeCalculator
         GearBoxProductData gearBoxProductData)
     {
         // Stage 3
-        var resultCrownWheel = new GearboxResultForStage(ValidationResult.NoData, null, ValidationResult.NoData, 0.0,
-            ValidationResult.NoData, 0.0, loadsAtGearboxOutput);
+        var resultCrownWheel = new GearboxResultForStage(ValidationResult.Unknown, null, ValidationResult.Unknown, 0.0,
+            ValidationResult.Unknown, 0.0, loadsAtGearboxOutput);
         var hasLifetimeForAllStages = true;
         // Stages are walked from the output side inward: stage 3 first, then 2, then 1. Each
         // stage's input loads become the output loads of the next stage toward the motor, so this
@@ -106,12 +102,12 @@ public class PlanetaryLifetimeCalculator
             hasLifetimeForAllStages =
                 hasLifetimeForAllStages && (resultCrownWheel.StageLifetime.HasValue ||
                                             gearBoxProductData.PlanetaryCatalogData!.Stage3.StageType ==
-                                            GearboxStageType.CrownWheel);
+                                            GearboxStageType.Crown);
         }
 
         // Stage 2
-        var resultStage2 = new GearboxResultForStage(ValidationResult.NoData, null, ValidationResult.NoData, 0.0,
-            ValidationResult.NoData, 0.0, resultCrownWheel.LoadsAtStageInput);
+        var resultStage2 = new GearboxResultForStage(ValidationResult.Unknown, null, ValidationResult.Unknown, 0.0,
+            ValidationResult.Unknown, 0.0, resultCrownWheel.LoadsAtStageInput);
         if (gearBoxProductData.PlanetaryCatalogData!.Stages4Check >= 2)
         {
             // This takes the loads at stage 3's input. If stage 3 was skipped, the placeholder
@@ -123,7 +119,7 @@ public class PlanetaryLifetimeCalculator
             hasLifetimeForAllStages =
                 hasLifetimeForAllStages && (resultStage2.StageLifetime.HasValue ||
                                             gearBoxProductData.PlanetaryCatalogData!.Stage2.StageType ==
-                                            GearboxStageType.CrownWheel);
+                                            GearboxStageType.Crown);
         }
 
         // Stage 1
@@ -134,7 +130,7 @@ public class PlanetaryLifetimeCalculator
         hasLifetimeForAllStages =
             hasLifetimeForAllStages && (resultStage1.StageLifetime.HasValue ||
                                         gearBoxProductData.PlanetaryCatalogData!.Stage1.StageType ==
-                                        GearboxStageType.CrownWheel);
+                                        GearboxStageType.Crown);
 
         return CreateResultForStages(resultStage1, resultStage2, resultCrownWheel, hasLifetimeForAllStages);
     }
@@ -231,26 +227,26 @@ public class PlanetaryLifetimeCalculator
         // rating allowed. Every other case reports NoData rather than a failure.
         if (Rating != GearBoxRating.Overload || !isRatingByFatigueAllowed ||
             gearboxStageData.StageType != GearboxStageType.Planetary)
-            return (ValidationResult.NoData, null);
+            return (ValidationResult.Unknown, null);
 
         if (loadCycleAtStageOutput is null)
-            return (ValidationResult.ManualCheckNeeded, null);
+            return (ValidationResult.Warning, null);
 
         // With no catalogue service life there is nothing to cap against, so the stage counts as
         // checked but gets no lifetime value.
         if (gearboxStageData.StageServiceLife is null)
-            return (ValidationResult.Checked, null);
+            return (ValidationResult.Ok, null);
 
         var gearingLifetime = CalculateGearingLifetime(loadCycleAtStageOutput, gearboxStageData);
         var innerBearingLifetime = CalculateInnerBearingLifetime(loadCycleAtStageOutput, gearboxStageData);
         if (gearingLifetime == null || innerBearingLifetime == null)
-            return (ValidationResult.Checked, null);
+            return (ValidationResult.Ok, null);
 
         var stageLifetime = Math.Min((double) gearingLifetime, (double) innerBearingLifetime);
         // The result is the smaller of the gearing and inner bearing lifetimes, capped at the
         // catalogue service life. For example, gearing 30000, bearing 50000 and service life 20000
         // give 20000.
-        return (ValidationResult.Checked, Math.Min(stageLifetime, (double) gearboxStageData.StageServiceLife));
+        return (ValidationResult.Ok, Math.Min(stageLifetime, (double) gearboxStageData.StageServiceLife));
     }
 
     internal double? CalculateGearingLifetime(ILoadCycleAtStage loadCycleAtStageOutput,
@@ -314,7 +310,7 @@ public class PlanetaryLifetimeCalculator
         gearBoxStageData.StageBearingType.IsNotNull(nameof(gearBoxStageData.StageBearingType));
         // Inner bearings that are not rolling bearings are not rated here; they are given the
         // catalogue service life directly.
-        if (gearBoxStageData.StageBearingType != GearboxBearingType.RollingBearing)
+        if (gearBoxStageData.StageBearingType != GearboxBearingType.Rolling)
             return gearBoxStageData.StageServiceLife;
 
         gearBoxStageData.StageServiceLife.IsNotNull(nameof(gearBoxStageData.StageServiceLife));
@@ -364,22 +360,22 @@ public class PlanetaryLifetimeCalculator
     {
         // Only planetary stages whose bearing is a sliding bearing are checked here. Crown-wheel
         // stages are checked separately in CheckCrownWheelStress.
-        if (stageData.StageBearingType != GearboxBearingType.SlidingBearing ||
+        if (stageData.StageBearingType != GearboxBearingType.Sliding ||
             stageData.StageType != GearboxStageType.Planetary)
         {
-            return (ValidationResult.NoData, 0.0);
+            return (ValidationResult.Unknown, 0.0);
         }
 
         if (loadsAtStageOutput is null || !loadsAtStageOutput.HasAtLeastOneLoad())
         {
-            return (ValidationResult.NoData, 0.0);
+            return (ValidationResult.Unknown, 0.0);
         }
 
         stageData.StageK4Factor.IsNotNull(nameof(stageData.StageK4Factor));
 
         var relevantLoadPointsForStageChecks = GetRelevantLoadPointsForStageChecks(loadsAtStageOutput);
 
-        var result = ValidationResult.Checked;
+        var result = ValidationResult.Ok;
         var maxStressPercentage = 0.0;
         foreach (var loadPoint in relevantLoadPointsForStageChecks)
         {
@@ -390,7 +386,7 @@ public class PlanetaryLifetimeCalculator
             // tolerance do not count as errors.
             if (rawStressImpact.IsGreater(1.0d, 3))
             {
-                result = ValidationResult.ErrorFound;
+                result = ValidationResult.Error;
             }
 
             maxStressPercentage = Math.Max(maxStressPercentage, rawStressImpact * 100);
@@ -402,21 +398,21 @@ public class PlanetaryLifetimeCalculator
     internal static (ValidationResult resultStatus, double stressPercentage) CheckCrownWheelStress(
         AllLoadsAtStage? loadsAtStageOutput, PlanetaryGearboxStage stageData)
     {
-        if (stageData.StageType != GearboxStageType.CrownWheel)
+        if (stageData.StageType != GearboxStageType.Crown)
         {
-            return (ValidationResult.NoData, 0.0);
+            return (ValidationResult.Unknown, 0.0);
         }
 
         if (loadsAtStageOutput is null || !loadsAtStageOutput.HasAtLeastOneLoad())
         {
-            return (ValidationResult.NoData, 0.0);
+            return (ValidationResult.Unknown, 0.0);
         }
 
         stageData.StageK4Factor.IsNotNull(nameof(stageData.StageK4Factor));
 
         var relevantLoadPointsForStageChecks = GetRelevantLoadPointsForStageChecks(loadsAtStageOutput);
 
-        var result = ValidationResult.Checked;
+        var result = ValidationResult.Ok;
         var maxStressPercentage = 0.0;
         foreach (var loadPoint in relevantLoadPointsForStageChecks)
         {
@@ -425,7 +421,7 @@ public class PlanetaryLifetimeCalculator
             var rawStressImpact = (Math.Abs(loadPoint.Y) * Math.Abs(loadPoint.X)) / (60.0 / (2.0 * Math.PI)) / stageData.StageK4Factor.Value;
             if (rawStressImpact.IsGreater(1.0d, 3))
             {
-                result = ValidationResult.ErrorFound;
+                result = ValidationResult.Error;
             }
 
             maxStressPercentage = Math.Max(maxStressPercentage, rawStressImpact * 100);
@@ -482,13 +478,13 @@ public class PlanetaryLifetimeCalculator
         // load point exist. Otherwise they report NoData with no lifetime.
         if (!HasRadialForce() || loadsAtGearboxOutput is null || !HasLoadCycles(loadsAtGearboxOutput))
         {
-            return new OutputBearingsResult(null, ValidationResult.NoData, null);
+            return new OutputBearingsResult(null, ValidationResult.Unknown, null);
         }
 
         var leverArm = GetLeverArm(gearBoxProductData, primaryConfigurationConsequences);
         if (leverArm == null)
         {
-            return new OutputBearingsResult(null, ValidationResult.NoData, null);
+            return new OutputBearingsResult(null, ValidationResult.Unknown, null);
         }
 
         var radialForces = PrepareRadialForces(loadsAtGearboxOutput);
@@ -620,14 +616,14 @@ public class PlanetaryLifetimeCalculator
     internal static (ValidationResult resultStatus, double? stressPercentage) CheckSecondOutputBearing(List<CurvePoint2D> radialForces,
         GearBoxProductData gearBoxProductData, double leverArm)
     {
-        if (gearBoxProductData.PlanetaryCatalogData!.SecondOutputBearingType != GearboxBearingType.SlidingBearing)
+        if (gearBoxProductData.PlanetaryCatalogData!.SecondOutputBearingType != GearboxBearingType.Sliding)
         {
-            return (ValidationResult.NoData, null);
+            return (ValidationResult.Unknown, null);
         }
 
         if (radialForces.Count == 0)
         {
-            return (ValidationResult.NoData, null);
+            return (ValidationResult.Unknown, null);
         }
 
         // The bearing distance is a divisor below, so a missing or zero value makes the check
@@ -635,7 +631,7 @@ public class PlanetaryLifetimeCalculator
         if (gearBoxProductData.PlanetaryCatalogData!.OutputBearingsDistance is null ||
             gearBoxProductData.PlanetaryCatalogData!.OutputBearingsDistance.Value.Value.IsEqual(0.0))
         {
-            return (ValidationResult.NotPossible, null);
+            return (ValidationResult.Error, null);
         }
 
         var slidingBearingMaximumForce =
@@ -647,7 +643,7 @@ public class PlanetaryLifetimeCalculator
                                 gearBoxProductData.PlanetaryCatalogData!.OutputBearingsDistance.Value.Value;
         double maxStress = 0.0;
 
-        var result = ValidationResult.Checked;
+        var result = ValidationResult.Ok;
         foreach (var radialForcePoint in radialForces)
         {
             // The reaction force follows the lever rule: the radial force is scaled by the
@@ -661,13 +657,13 @@ public class PlanetaryLifetimeCalculator
             {
                 // One speed outside the max-force curve aborts the whole check with NotPossible,
                 // dropping any results gathered so far.
-                return (ValidationResult.NotPossible, null);
+                return (ValidationResult.Error, null);
             }
 
             var absMaxStress = Math.Abs(forcePerSegment / (double) maxForceAt1DegreeSlope);
             if (absMaxStress.IsGreater(1.0, 3))
             {
-                result = ValidationResult.ErrorFound;
+                result = ValidationResult.Error;
             }
 
             maxStress = Math.Max(maxStress, absMaxStress * 100);
@@ -797,7 +793,7 @@ public class PlanetaryLifetimeCalculator
             speed,
             torque: 0,
             power: 0,
-            operationMode: OperationMode.MaxValueFromCurve);
+            operationMode: OperationMode.Indecisive);
         ValuesToTransmit outputVttOfStage = transmissionChain.CalculateOutput(currentVtt,
             reverseOp: false,
             considerSlowDown: false,
@@ -806,7 +802,7 @@ public class PlanetaryLifetimeCalculator
 
         // Calculate BallSlideTeeth limit
         double? ballSlideTeethLimit = null;
-        if (stageData.StageType == GearboxStageType.CrownWheel)
+        if (stageData.StageType == GearboxStageType.Crown)
         {
             stageData.StageK4Factor.IsNotNull(nameof(stageData.StageInertia));
             // The crown-wheel power limit K4 is converted to torque at the stage output speed,
@@ -815,7 +811,7 @@ public class PlanetaryLifetimeCalculator
         }
 
         // Calculate BallSlideBearing limit
-        if (stageData.StageBearingType == GearboxBearingType.SlidingBearing)
+        if (stageData.StageBearingType == GearboxBearingType.Sliding)
         {
             stageData.StageK4Factor.IsNotNull(nameof(stageData.StageInertia));
             ballSlideTeethLimit = stageData.StageK4Factor.Value / outputVttOfStage.Speed;
@@ -829,7 +825,7 @@ public class PlanetaryLifetimeCalculator
         // The stage-output torque limit is carried back through the chain to link 1, giving the
         // torque allowed at the gearbox input.
         return transmissionChain.CalculateInput(
-                new ValuesToTransmit(outputVttOfStage.Speed, ballSlideTeethLimit.Value, 0, OperationMode.MaxValueFromCurve),
+                new ValuesToTransmit(outputVttOfStage.Speed, ballSlideTeethLimit.Value, 0, OperationMode.Indecisive),
                 reverseOp: false, considerSlowDown: false,
                 startLinkNumber: stageNumber, endLinkNumber: 1)
             .Torque;

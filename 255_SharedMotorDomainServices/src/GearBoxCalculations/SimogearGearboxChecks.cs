@@ -116,7 +116,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 		// Without a filter, the mechanical status never stops the process, so the details and
 		// braking ramp checks always run.
 		if (filterApplicator is not null && !filterApplicator.IsFilterFulfilled_Suitability(dimStatus.SumState,
-			    SuitabilityFilterApplicationMode.ChangeSatisfactionStateAndNotChangeClearing))
+			    SuitabilityFilterApplicationMode.Normal))
 		{
 			return false;
 		}
@@ -167,7 +167,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 		// Filters in this method never change satisfaction state or clearing; a null filter yields
 		// null and lets every step continue.
 		var envFulfilled = filterApplicator?.IsFilterFulfilled_Suitability(statusPortfolioSettings.SumState,
-			SuitabilityFilterApplicationMode.NotChangeSatisfactionStateAndNotChangeClearing);
+			SuitabilityFilterApplicationMode.Normal);
 		if (envFulfilled.HasValue && !envFulfilled.Value)
 		{
 			return false;
@@ -178,7 +178,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 		statusDimSpecs = gearboxDimSpecChecks?.CheckGearboxAgainstDimSpecs(gearboxProductData, GearedSpecificDimSpecs)
 		                               ?? GearboxDimensioningStatusDimSpecs.CreateWithIrrelevant();
 		var isDimSpecSumMatching = filterApplicator?.IsFilterFulfilled_Suitability(statusDimSpecs.SumState,
-			SuitabilityFilterApplicationMode.NotChangeSatisfactionStateAndNotChangeClearing);
+			SuitabilityFilterApplicationMode.Normal);
 		if (isDimSpecSumMatching.HasValue && !isDimSpecSumMatching.Value)
 		{
 			return false;
@@ -189,7 +189,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 		statusEnvironment = MotorValidationChecks.CheckAmbientConditions(PortfolioSelectionSettings.AmbientConditions,
 			gearboxProductData.GeneralData.MaxAltitude, gearboxProductData.GeneralData.MaxTemperature);
 		var envFulfilled2 = filterApplicator?.IsFilterFulfilled_Suitability(statusEnvironment.SumState,
-			SuitabilityFilterApplicationMode.NotChangeSatisfactionStateAndNotChangeClearing);
+			SuitabilityFilterApplicationMode.Normal);
 		if (envFulfilled2.HasValue && !envFulfilled2.Value)
 		{
 			return false;
@@ -218,7 +218,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 
 		// This mode leaves satisfaction state and clearing unchanged; it only tells whether the
 		// basic load checks pass.
-		var suitabilityFilterApplicationMode = SuitabilityFilterApplicationMode.NotChangeSatisfactionStateAndNotChangeClearing;
+		var suitabilityFilterApplicationMode = SuitabilityFilterApplicationMode.Normal;
 		if (filterApplicator != null)
 		{
 			var isFulfilled =
@@ -353,14 +353,14 @@ public class SimogearGearboxChecks : IGearboxChecks
 		                 gearboxProductData.MechanicalData
 			                 .Ratio;
 		var okGearSpeedMax = gearboxProductData.MechanicalData.InputSpeedMax.IsGreaterOrEqual(inputSpeed)
-			? ValidationResult.Satisfied
-			: ValidationResult.Dissatisfied;
+			? ValidationResult.Ok
+			: ValidationResult.Error;
 		var okGearTorqueMaxMechanic = gearboxProductData.MechanicalData.OutputTorqueContinuous.IsGreaterOrEqual(torqueOnGearboxOutput)
-			? ValidationResult.Satisfied
-			: ValidationResult.Dissatisfied;
+			? ValidationResult.Ok
+			: ValidationResult.Error;
 		var okGearTorqueMaxEmergencyOff = gearboxProductData.MechanicalData.OutputTorqueEmergencyStop.IsGreaterOrEqual(emergencyOffTorqueOnGearboxOutput)
-			? ValidationResult.Satisfied
-			: ValidationResult.Dissatisfied;
+			? ValidationResult.Ok
+			: ValidationResult.Error;
 
 		// Utilization is taken against the emergency-stop torque, not the continuous torque, so
 		// 500 at the output against an emergency-stop rating of 2000 gives 25 percent even when

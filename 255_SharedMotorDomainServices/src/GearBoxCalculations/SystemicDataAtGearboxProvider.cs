@@ -1,9 +1,7 @@
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.DataClasses;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Siemens.Sizer.Significance;
-using static Shared.Common.DomainModel.Commons.ThrowHelper;
 using Enums = Shared.Motor.DomainModel.Enums;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations;
@@ -17,7 +15,7 @@ public class SystemicDataAtGearboxProvider : EqualityComparerBase<SystemicDataAt
         DbAdapterMotor = dbAdapterMotor;
     }
 
-    public (SystemicDataAtGearboxInput inputData, SystemicDataAtGearboxOutput outputData) GetSystemicDataAtGearbox(string baseTypeOrderNumber, string baseTypeShortOptions, string gearboxId,
+    public (SystemicDataAtGearboxInput, SystemicDataAtGearboxOutput) GetSystemicDataAtGearbox(string baseTypeOrderNumber, string baseTypeShortOptions, string gearboxId,
         double gearboxRatio, int? freqConvSeriesId, double referenceVoltage, Enums.GearLubricant? gearLubricant)
     {
         var gearboxData = DbAdapterMotor.GetMotorGearBoxCombinationData(

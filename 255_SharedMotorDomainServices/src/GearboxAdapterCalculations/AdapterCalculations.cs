@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
-using Shared.Common.DomainModel.Commons.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.GearedMotor.Adapter;
@@ -147,14 +146,14 @@ public static class GearboxAdapterResultsCalculator
         // NotPossible.
         if (loadsOnAdapterInput == null)
         {
-            return new GearBoxAdapterDimensioningStatus(ValidationResult.NotPossible, ValidationResult.NotPossible,
-                ValidationResult.NotPossible, ValidationResult.NotPossible, ValidationResult.NotPossible);
+            return new GearBoxAdapterDimensioningStatus(ValidationResult.Error, ValidationResult.Error,
+                ValidationResult.Error, ValidationResult.Error, ValidationResult.Error);
         }
 
         if (adapterData == null)
         {
-            return new GearBoxAdapterDimensioningStatus(ValidationResult.NotPossible, ValidationResult.NotPossible,
-                ValidationResult.NotPossible, ValidationResult.NotPossible, ValidationResult.NotPossible);
+            return new GearBoxAdapterDimensioningStatus(ValidationResult.Error, ValidationResult.Error,
+                ValidationResult.Error, ValidationResult.Error, ValidationResult.Error);
         }
         
         double? maxWorkLoad = null;
@@ -174,7 +173,7 @@ public static class GearboxAdapterResultsCalculator
         }
 
         // criterion 1: maximum permissible torque
-        var maxInputTorqueStatus = ValidationResult.NotPossible;
+        var maxInputTorqueStatus = ValidationResult.Error;
         if (maxWorkLoad.HasValue)
         {
             if (adapterData.MechanicalData.MaxEmergencyInputTorque.HasValue)
@@ -183,26 +182,26 @@ public static class GearboxAdapterResultsCalculator
                 // tolerance still passes.
                 maxInputTorqueStatus = MyCompare.Double.IsLowerOrEqual(maxWorkLoad.Value,
                     adapterData.MechanicalData.MaxEmergencyInputTorque.Value)
-                    ? ValidationResult.OK
-                    : ValidationResult.NOK;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
         }
 
         // criterion 2: maximum permissible torque GB dependent
-        var maxInputTorqueStatusGearBoxDependent = ValidationResult.NotPossible;
+        var maxInputTorqueStatusGearBoxDependent = ValidationResult.Error;
         if (maxWorkLoad.HasValue)
         {
             if (adapterData.MechanicalData.TorqueM1GbDependent.HasValue)
             {
                 maxInputTorqueStatusGearBoxDependent = MyCompare.Double.IsLowerOrEqual(maxWorkLoad.Value,
                     adapterData.MechanicalData.TorqueM1GbDependent.Value)
-                    ? ValidationResult.OK
-                    : ValidationResult.NOK;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
         }
 
         // criterion 3: maximum operating speed
-        var maxInputSpeedStatus = ValidationResult.NotPossible;
+        var maxInputSpeedStatus = ValidationResult.Error;
         
         // The adapter speed limit can be tightened, but never raised, by a positive speed limit
         // from the gearbox configuration. For example, adapter 3000 with gearbox limit 2000 gives
@@ -236,14 +235,14 @@ public static class GearboxAdapterResultsCalculator
         if (maxWorkSpeed.HasValue && maxInputSpeed.HasValue)
         {
             maxInputSpeedStatus = MyCompare.Double.IsLowerOrEqual(maxWorkSpeed.Value, maxInputSpeed.Value)
-                ? ValidationResult.OK
-                : ValidationResult.NOK;
+                ? ValidationResult.Ok
+                : ValidationResult.Error;
         }
 
         // criterion 4: generator braking torque
-        var maxBrakingTorqueStatus = ValidationResult.NotPossible;
+        var maxBrakingTorqueStatus = ValidationResult.Error;
         // criterion 5: generator braking speed
-        var maxBrakingSpeedStatus = ValidationResult.NotPossible;
+        var maxBrakingSpeedStatus = ValidationResult.Error;
         // Braking criteria use the untightened adapter limits, unlike criterion 3, and stay
         // NotPossible when there is no electrical braking ramp.
         if (loadsOnAdapterInput.ElectricalBrakingRamp != null)
@@ -252,16 +251,16 @@ public static class GearboxAdapterResultsCalculator
             {
                 maxBrakingTorqueStatus = MyCompare.Double.IsLowerOrEqual(loadsOnAdapterInput.ElectricalBrakingRamp.BrakingLoad,
                     adapterData.MechanicalData.MaxEmergencyInputTorque.Value)
-                    ? ValidationResult.OK
-                    : ValidationResult.NOK;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
 
             if (adapterData.MechanicalData.MaxInputSpeed.HasValue)
             {
                 maxBrakingSpeedStatus = MyCompare.Double.IsLowerOrEqual(loadsOnAdapterInput.ElectricalBrakingRamp.LoadSpeed,
                     adapterData.MechanicalData.MaxInputSpeed.Value)
-                    ? ValidationResult.OK
-                    : ValidationResult.NOK;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
         }
 

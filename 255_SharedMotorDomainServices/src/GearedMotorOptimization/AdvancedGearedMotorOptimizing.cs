@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Siemens.Sizer.Significance;
 using Shared.Motor.DomainModel.GearedMotor.Adapter;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.GearedMotorOptimization
 {

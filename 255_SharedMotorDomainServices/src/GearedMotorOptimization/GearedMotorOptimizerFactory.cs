@@ -16,7 +16,7 @@ namespace Shared.Motor.DomainServices.GearedMotorOptimization
         {
             // Elv is checked first so it gets its own optimizer whatever IsTreatedAsServo would
             // say for it.
-            if (motorSolution == MotorSolution.Elv)
+            if (motorSolution == MotorSolution.ExtraLowVoltageBrushless)
             {
                 return new ElvOptimizer();
             }

@@ -3,6 +3,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Siemens.Sizer.Significance;
 using System.Collections.Generic;
 using System.Linq;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.GearedMotorOptimization
 {

@@ -67,7 +67,7 @@ namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
             var bestValidAdapter = validAdapters.FirstOrDefault();
             if (bestValidAdapter is not null &&
                 filterApplicator.IsFilterFulfilled_Suitability(bestValidAdapter.DimensioningStatus.SumState,
-                    SuitabilityFilterApplicationMode.Full))
+                    SuitabilityFilterApplicationMode.Normal))
             {
                 return bestValidAdapter;
             }
@@ -77,7 +77,7 @@ namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
             var bestNonSuitableAdapter = GetBestNonSuitableAdapter(nonSuitableAdapters);
             return bestNonSuitableAdapter is not null &&
                    filterApplicator.IsFilterFulfilled_Suitability(bestNonSuitableAdapter.DimensioningStatus.SumState,
-                       SuitabilityFilterApplicationMode.Full)
+                       SuitabilityFilterApplicationMode.Normal)
                 ? bestNonSuitableAdapter
                 : null;
         }

@@ -84,7 +84,7 @@ namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
             // A null check result is cached as invalid as well, so it is not retried for this key.
             if (gearBoxWithResults == null || !_filterApplicator.IsFilterFulfilled_Suitability(
                     gearBoxWithResults.CheckState,
-                    SuitabilityFilterApplicationMode.Full))
+                    SuitabilityFilterApplicationMode.Normal))
             {
                 _checkedInvalidGearboxes.Add(item2Save);
                 return false;

@@ -44,7 +44,7 @@ namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
             Voltages = voltages;
             LoadsOnGearboxOutput = loadsOnGearboxOutput;
             Combinations = combinations;
-            StdSupplySystem = StandardSupplySystem.Undefined;
+            StdSupplySystem = StandardSupplySystem.UNKNOWN;
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ using Shared.Motor.DomainServices.SpeedUtilizationCalculations;
 using Shared.Axis.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
 {
@@ -380,7 +381,7 @@ namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
                         break;
                     }
 
-                    if (FilterApplicator.IsFilterFulfilled_Suitability(nextGearedMotor?.GetSumStatus() ?? ValidationResult.Invalid))
+                    if (FilterApplicator.IsFilterFulfilled_Suitability(nextGearedMotor?.GetSumStatus() ?? ValidationResult.Error))
                     {
                         break;
                     }

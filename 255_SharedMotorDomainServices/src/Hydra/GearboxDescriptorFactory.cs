@@ -161,7 +161,7 @@ namespace Shared.Motor.DomainServices.Hydra
             switch (motorSolution)
             {
                 case Shared.Common.DomainModel.Commons.Enums.MotorSolution.MotorSolutionInvalid:
-                case Shared.Common.DomainModel.Commons.Enums.MotorSolution.OwnMotor:
+                case Shared.Common.DomainModel.Commons.Enums.MotorSolution.Alien:
                     return 0;
                 default:
                     if (motorSolution.IsTreatedAsServo())
@@ -215,17 +215,17 @@ namespace Shared.Motor.DomainServices.Hydra
         {
             switch (mountingPosition)
             {
-                case MountingPositions.DownLeft:
+                case MountingPositions.M1:
                     return 1;
-                case MountingPositions.DownRight:
+                case MountingPositions.M2:
                     return 2;
-                case MountingPositions.Left:
+                case MountingPositions.M3:
                     return 3;
-                case MountingPositions.Right:
+                case MountingPositions.M4:
                     return 4;
-                case MountingPositions.UpLeft:
+                case MountingPositions.M5:
                     return 5;
-                case MountingPositions.UpRight:
+                case MountingPositions.M6:
                     return 6;
                 default:
                     throw new ArgumentException("invalid mounting position: " + mountingPosition);
@@ -236,9 +236,9 @@ namespace Shared.Motor.DomainServices.Hydra
         {
             switch (hydraMotorVentilation)
             {
-                case HydraMotorVentilation.FlangedMotor:
+                case HydraMotorVentilation.OtherCooling:
                     return 1;
-                case HydraMotorVentilation.SelfVentilatedMotor:
+                case HydraMotorVentilation.Ventilated:
                     return 0;
                 default:
                     throw new ArgumentException("invalid motor ventilation: " + hydraMotorVentilation);
@@ -267,8 +267,7 @@ namespace Shared.Motor.DomainServices.Hydra
                     return 6;
                 case GearboxType.TFLService:
                     return 7;
-                case GearboxType.None:
-                case GearboxType.UnAvailable:
+                case GearboxType.UNKNOWN:
                 default:
                     throw new ArgumentException("invalid mounting position: " + gearboxType);
             }

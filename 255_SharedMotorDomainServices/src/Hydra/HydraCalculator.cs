@@ -147,11 +147,11 @@ namespace Shared.Motor.DomainServices.Hydra
             {
                 case CoolingMethod.Natural:
                 case CoolingMethod.Forced:
-                    return HydraMotorVentilation.FlangedMotor;
+                    return HydraMotorVentilation.OtherCooling;
                 case CoolingMethod.ForcedTo50Percent:
                 case CoolingMethod.ForcedTo75Percent:
                 case CoolingMethod.ForcedTo95Percent:
-                    return HydraMotorVentilation.SelfVentilatedMotor;
+                    return HydraMotorVentilation.Ventilated;
                 default:
                     throw new ArgumentException("invalid cooling method: " + coolingMethod);
             }

@@ -38,10 +38,10 @@ namespace Shared.Motor.DomainServices.Hydra
             if (!isRadialForceAvailable)
             {
                 mechanicalUtilizationOutputShaft = null;
-                mechanicalUtilizationXFileShaftHydraValidationResult = ValidationResult.NotApplicable;
+                mechanicalUtilizationXFileShaftHydraValidationResult = ValidationResult.Irrelevant;
                 mechanicalUtilization = CalculateUtilizationWhenRadialForceDisabled(calcUtilization);
                 bearingLifetimeOutputShaft = null;
-                bearingLifetimeOutputShaftValidation = ValidationResult.NotApplicable;
+                bearingLifetimeOutputShaftValidation = ValidationResult.Irrelevant;
                 bearingLifetime = CalculateBearingLifetimeWhenRadialForceDisabled(calcUtilization);
             }
 
@@ -107,7 +107,7 @@ namespace Shared.Motor.DomainServices.Hydra
                 case GearboxStatus.ValueAboveWarningTreshold:
                     return ValidationResult.Warning;
                 case GearboxStatus.ValueAboveEquilibrium:
-                    return ValidationResult.Information;
+                    return ValidationResult.Warning;
                 case GearboxStatus.ValueBelowEquilibrium:
                     return ValidationResult.Ok;
                 default:

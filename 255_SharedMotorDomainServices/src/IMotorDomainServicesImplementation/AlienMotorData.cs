@@ -14,9 +14,8 @@ using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using HydraForSizerAPI;
+using HydraForSizerApi;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainModel.AlienMotor.DomainObjects;
 using Shared.Motor.DomainModel.AlienMotor.Data;
 using Shared.Motor.DomainModel.Enums.AlienMotor;
 using Shared.Motor.DomainModel.ProductData;
@@ -237,9 +236,9 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         {
             return FeatureInfo.Technology switch
             {
-                Technology.PermanentMagnetSynchronous => MotorProductData.GeneralData?.StallCurrent,
-                Technology.ExternallyExcitedSynchronous => MotorProductData.GeneralData?.StallCurrent,
-                Technology.Asynchronous => MotorProductData.GeneralData?.RatedCurrent,
+                Technology.RotarySynchronous => MotorProductData.GeneralData?.StallCurrent,
+                Technology.RotarySynchronous => MotorProductData.GeneralData?.StallCurrent,
+                Technology.RotaryAsynchronous => MotorProductData.GeneralData?.RatedCurrent,
                 _ => default
             };
         }
@@ -251,7 +250,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         {
             // Every technology other than asynchronous, including unknown values, is reported as
             // synchronous.
-            return (FeatureInfo.Technology != Technology.Asynchronous) ? MotorTechnology.Synchronous : MotorTechnology.Asynchronous;
+            return (FeatureInfo.Technology != Technology.RotaryAsynchronous) ? MotorTechnology.Synchron : MotorTechnology.Asynchronous;
         }
         public TechnologySpeedControlMode GetSpeedControlMode()
         {
@@ -312,11 +311,11 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         {
             var powers = FeatureInfo.Technology switch
             {
-                Technology.Asynchronous => CalculatePowersAsynchronous(ApplicationRequirements.BaseloadWorkloadFactor,
+                Technology.RotaryAsynchronous => CalculatePowersAsynchronous(ApplicationRequirements.BaseloadWorkloadFactor,
                                                                        ApplicationRequirements.OverloadWorkloadFactor,
                                                                        MotorProductData.GeneralData.RatedPower,
                                                                        MotorProductData.GeneralData.Efficiency),
-                Technology.PermanentMagnetSynchronous => CalculatePowersSynchronous(ApplicationRequirements.BaseloadWorkloadFactor,
+                Technology.RotarySynchronous => CalculatePowersSynchronous(ApplicationRequirements.BaseloadWorkloadFactor,
                                                                       ApplicationRequirements.OverloadWorkloadFactor,
                                                                       MotorProductData.GeneralData.RatedPower,
                                                                       MotorProductData.GeneralData.StrandResistance,
@@ -488,7 +487,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return FeatureInfo.IsOutputPulseFrequencyFeatureActive() ? GetOperatingPoints()?.MaxFrequency : null;
         }
 
-        public (double CurrentPoint, double OutputFrequency) GetFrequencyAtOverloadPoint(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
+        public (double frequency, double power) GetFrequencyAtOverloadPoint(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
         {
             // Returns (0, 0) when the feature is off. The overload point pairs the group maximum
             // current with the single maximum frequency of the operating points.
@@ -499,7 +498,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return (currents?.MaxCurrent ?? 0, currentOperatingPoints?.MaxFrequency ?? 0);
         }
 
-        public IList<(double CurrentPoint, double OutputFrequency)> GetFrequencyAtAdditionalBaseLoadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
+        public IList<(double frequency, double power)> GetFrequencyAtAdditionalBaseLoadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
         {
             // An empty list, not null, when the feature is off.
             if (!FeatureInfo.IsOutputPulseFrequencyFeatureActive()) return new List<(double, double)>();
@@ -514,7 +513,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                         };
         }
 
-        public IList<(double CurrentPoint, double OutputFrequency)> GetFrequencyAtAdditionalOverloadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
+        public IList<(double frequency, double power)> GetFrequencyAtAdditionalOverloadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
         {
             if (!FeatureInfo.IsOutputPulseFrequencyFeatureActive()) return new List<(double, double)>();
 
@@ -566,7 +565,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// Shares the power curve with the converter overload and adds the continuous mechanical
         /// power with an empty ramp-up curve. It returns null for incomplete data in the same way.
         /// </summary>
-        public MotorPowerDataForDcLink GetPowerCurve(double terminalVoltage, int? converterSeriesId, double dcLinkVoltage, (IDiscretizedLoad DiscretizedLoad, ICalculatedLoadPoints CalculatedLoadPoints) loadForDcLink, double? thermalTimeConstant, CancellationToken cancellationToken)
+        public MotorPowerDataForDcLink GetPowerCurve(double terminalVoltage, int? converterSeriesId, double dcLinkVoltage, (IDiscretizedLoad, ICalculatedLoadPoints) loadForDcLink, double? thermalTimeConstant, CancellationToken cancellationToken)
         {
             var powerData = GetPowerCurveInternal();
             if (powerData == null) return null;
@@ -589,7 +588,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return false;
         }
 
-        public (double? efficiency, double? cosPhi) GetMotorValuesForLoadCalculation()
+        public (double? Acceleration, double? Jerk) GetMotorValuesForLoadCalculation()
         {
             return (null, null);
         }

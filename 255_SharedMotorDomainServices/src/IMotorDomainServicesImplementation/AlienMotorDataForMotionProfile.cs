@@ -73,6 +73,6 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// Both tuple members are null, so load calculation gets neither an efficiency nor a rotary
         /// inertia from this motor.
         /// </summary>
-        public (double? MotorEfficiency, double? MotorRotatoryInertia) GetMotorValuesForLoadCalculation() => new();
+        public (double? jMot, double? maxForceOrTorque) GetMotorValuesForLoadCalculation() => new();
     }
 }

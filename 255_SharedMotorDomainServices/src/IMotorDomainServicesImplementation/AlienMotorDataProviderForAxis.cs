@@ -1,5 +1,4 @@
-using HydraForSizerAPIImplementationInterfaces.StateDataAccess;
-using HydraForSizerAPIInterfaces;
+using HydraForSizerApi;
 using Shared.Axis.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
@@ -11,10 +10,10 @@ using Shared.DCLink.DomainServices.Interfaces;
 using Shared.Motor.DomainModel.AlienMotor.Data;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.Interfaces.Database;
-using Shared.Motor.DomainServices.Interfaces.Parameters;
 using Siemens.Sizer.Significance;
 using System;
 using System.Threading;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
 {
@@ -54,7 +53,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// Rated speed is always null here; only the series id and rated power come from the
         /// constructor.
         /// </summary>
-        public (int? SeriesId, SZDouble? RatedMotorPower_kW, SZDouble? RatedMotorSpeed_rpm) GetMotorDataForSeriesCombination
+        public (int? seriesId, SZDouble? ratedPower, SZDouble? shaftHeight) GetMotorDataForSeriesCombination
             (CancellationToken cancelToken) => new(SeriesId, RatedPower, default(SZDouble?));
 
         /// <summary>

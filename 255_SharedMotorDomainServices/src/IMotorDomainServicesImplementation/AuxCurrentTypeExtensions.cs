@@ -16,7 +16,7 @@ public static class AuxCurrentTypeExtensions
     public static string ToDbString(this AuxCurrentType type)
         => type switch
         {
-            AuxCurrentType.Brake => "Brake",
+            AuxCurrentType.Brake24V => "Brake",
             AuxCurrentType.Encoder => "Encoder",
             _ => "",
         };

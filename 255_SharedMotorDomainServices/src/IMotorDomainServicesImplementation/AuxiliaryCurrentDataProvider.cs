@@ -1,4 +1,4 @@
-using HydraForSizerAPIInterfaces;
+using HydraForSizerApi;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.DriveCliq;
@@ -13,7 +13,6 @@ using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.ProductDataLinear;
 using Shared.Motor.DomainServices.Interfaces.Database;
-using Shared.Motor.DomainServices.Interfaces.Parameters;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -142,7 +142,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// <summary>
         /// Passes both powers through unchanged, null included, so no infeed losses are added.
         /// </summary>
-        public (double? requiredInfeedPowerForMotorMode, double? requiredInfeedPowerForRegenerativeMode) GetRequiredInfeedPower(
+        public (double? infeedPowerMotoring, double? infeedPowerGenerating) GetRequiredInfeedPower(
             double? maximumMotorPower,
             double? maximumRegenerativeMotorPower)
         {

@@ -3,6 +3,7 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
+using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainModel.Enums;
@@ -62,13 +63,13 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// <summary>
         /// No converter operating point is computed here, so all three currents are null.
         /// </summary>
-        public (double? rmsCurrentMotorMode, double? rmsCurrentRegenerativeMode, double? peakCurrent) GetCurrents(
+        public (double? motorCurrent, double? maxMotorCurrent, double? maxMotorRegenerativeCurrent) GetCurrents(
             CancellationToken cancelToken)
         {
             return (null, null, null);
         }
 
-        public (double? maximumPeakCurrent, double? maximumRegenerativePeakCurrent) GetMaximumCurrents(CancellationToken cancelToken)
+        public (double? maxMotorCurrent, double? maxMotorRegenerativeCurrent) GetMaximumCurrents(CancellationToken cancelToken)
         {
             // Always asks for ControlCabinet, so only a null or empty order number or a failed
             // lookup leads to (null, null).

@@ -1,5 +1,4 @@
 using Shared.Axis.DomainModel;
-using Shared.Axis.DomainModel.Enums;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
@@ -10,7 +9,6 @@ using Shared.Common.DomainModel.Commons.RampUp;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainModel;
-using Shared.Converter.DomainModel.Enums;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Converter.DomainServices.Interfaces.LineModule.Combi;
 using Shared.DCLink.DomainServices.Interfaces;
@@ -18,7 +16,6 @@ using Shared.DCLink.DomainServices.Interfaces.DomainClasses;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.LinearMotor;
-using Shared.Motor.DomainModel.ProductData2.LinearMotor;
 using Shared.Motor.DomainModel.ProductDataLinear;
 using Shared.Motor.DomainServices.CurrentCalculations;
 using Shared.Motor.DomainServices.CurveBuilding;
@@ -35,7 +32,8 @@ using Shared.Motor.DomainServices.MotorCalculationLinear;
 using Shared.Motor.DomainServices.PowerCalculations;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.Significance;
-using static Shared.Common.DomainServices.OrderNumberHelper;
+using static Shared.Common.DomainServices.Commons.Helpers.OrderNumberHelper;
+using System.Diagnostics.CodeAnalysis;
 
 namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation;
 
@@ -396,7 +394,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
                                                          maxCurrents?.MotorStallCurrent,
                                                          productData.OpData.I_Rated,
                                                          currentCourse,
-                                                         maxCurrents?.Ok_CurrentCalculable != ValidationResult.Valid);
+                                                         maxCurrents?.Ok_CurrentCalculable != ValidationResult.Ok);
     }
 
     /// <summary>
@@ -493,7 +491,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
     }
 
     /// <inheritdoc cref="IMotorData4Converter.GetFrequencyAtOverloadPoint" />
-    public (double Current, double Frequency) GetFrequencyAtOverloadPoint(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
+    public (double frequency, double power) GetFrequencyAtOverloadPoint(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
     {
         var (productData, secondaryProductData, loads) = GetProductDataAndLoads(terminalVoltage);
         if (!AreAllDataAvailable((productData, secondaryProductData, loads)))
@@ -525,7 +523,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
     }
 
     /// <inheritdoc cref="IMotorData4Converter.GetFrequencyAtAdditionalBaseLoadPoints" />
-    public IList<(double Current, double Frequency)> GetFrequencyAtAdditionalBaseLoadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
+    public IList<(double frequency, double power)> GetFrequencyAtAdditionalBaseLoadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
     {
         var (productData, secondaryProductData, loads) = GetProductDataAndLoads(terminalVoltage);
         if (!AreAllDataAvailable((productData, secondaryProductData, loads)))
@@ -549,7 +547,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
     }
 
     /// <inheritdoc cref="IMotorData4Converter.GetFrequencyAtAdditionalOverloadPoints" />
-    public IList<(double Current, double Frequency)> GetFrequencyAtAdditionalOverloadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
+    public IList<(double frequency, double power)> GetFrequencyAtAdditionalOverloadPoints(double terminalVoltage, double dcLinkVoltage, int? converterSeriesId)
     {
         var (productData, secondaryProductData, loads) = GetProductDataAndLoads(terminalVoltage);
         if (!AreAllDataAvailable((productData, secondaryProductData, loads)))
@@ -684,8 +682,9 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
     }
 
     /// <inheritdoc cref="IMotorData4DcLink.GetPowerCurve" />
-    public MotorPowerDataForDcLink? GetPowerCurve(double terminalVoltage, int? converterSeriesId, double dcLinkVoltage, (IDiscretizedLoad? DistributedLoad, ICalculatedLoadPoints? CalculatedLoadPoints) loadForDcLink, double? thermalTimeConstant, CancellationToken cancellationToken)
+    public MotorPowerDataForDcLink? GetPowerCurve(double terminalVoltage, int? converterSeriesId, double dcLinkVoltage, (IDiscretizedLoad, ICalculatedLoadPoints) loadForDcLinkTuple, double? thermalTimeConstant, CancellationToken cancellationToken)
     {
+        (IDiscretizedLoad? DistributedLoad, ICalculatedLoadPoints? CalculatedLoadPoints) loadForDcLink = loadForDcLinkTuple;
         var productData = GetMotorProductDataForTerminalVoltage(terminalVoltage);
         if (productData is null)
         {
@@ -727,7 +726,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
         return new MotorPowerDataForDcLink(powerData.PowerOnMotor, powerData.PowerOnMotorLoadPoints, powerData.ElectricalBrakePeakPower, powerData.ContinuousMechanicalPower, new RampupPowerDataOnMotor());
     }
 
-    public (double? MotorMass, double? AttractionForceDerated) GetMotorValuesForLoadCalculation()
+    public (double? Acceleration, double? Jerk) GetMotorValuesForLoadCalculation()
     {
         // The terminal voltage is taken from the first relevant converter series. If there is
         // none, no mass or force is returned.
@@ -805,10 +804,10 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
 
     public MotorTechnology GetMotorTechnology()
     {
-        return MotorTechnology.LinearInduction;
+        return MotorTechnology.Synchron;
     }
 
-    public (double? MotoringPower, double? GeneratingPower) GetMotoringAndGeneratingPower(double? terminalVoltage, double? dcLinkVoltage, int? converterSeriesId)
+    public (double? motoringPower, double? generatingPower) GetMotoringAndGeneratingPower(double? terminalVoltage, double? dcLinkVoltage, int? converterSeriesId)
     {
         if (!terminalVoltage.HasValue || !dcLinkVoltage.HasValue)
         {

@@ -187,7 +187,7 @@ public class LinearMotorDataForMotionProfile : EqualityComparerBase<LinearMotorD
     }
 
     /// <inheritdoc />
-    public (double? motorMass, double? motorMaxAttractionForce) GetMotorValuesForLoadCalculation()
+    public (double? jMot, double? maxForceOrTorque) GetMotorValuesForLoadCalculation()
     {
         // Any missing input along the chain (dimensions, voltage, product row) yields (null, null)
         // rather than a partial result, so callers must handle both values being absent together.

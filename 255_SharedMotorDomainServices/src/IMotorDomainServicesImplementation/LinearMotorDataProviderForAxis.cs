@@ -6,7 +6,6 @@ using Shared.Axis.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Interfaces;
-using Shared.Motor.DomainModel.Enums.CommonGeneral;
 using Shared.Motor.DomainModel.LinearMotor;
 using Siemens.Sizer.Significance;
 using Shared.Motor.DomainServices.Interfaces;
@@ -79,7 +78,7 @@ public class LinearMotorDataProviderForAxis : EqualityComparerBase<LinearMotorDa
     }
 
     /// <inheritdoc />
-    public (int? SeriesId, SZDouble? RatedPower, SZDouble? RatedTorque) GetMotorDataForSeriesCombination(
+    public (int? seriesId, SZDouble? ratedPower, SZDouble? shaftHeight) GetMotorDataForSeriesCombination(
         CancellationToken cancelToken)
     {
         // A missing voltage record becomes 0.0 and is still passed to the product lookup, unlike

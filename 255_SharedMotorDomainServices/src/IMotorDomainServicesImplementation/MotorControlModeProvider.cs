@@ -107,7 +107,7 @@ public class MotorControlModeProvider : EqualityComparerBase<MotorControlModePro
         {
             ControlMode.Servo,
             ControlMode.Vector,
-            ControlMode.Frequency,
+            ControlMode.V_f,
             ControlMode.Torque
         };
     }

@@ -2,6 +2,7 @@ using System;
 using Shared.Axis.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.Enums.AlienMotor;
 
 namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation;
@@ -56,6 +57,15 @@ public class MotorControlModeProviderAlien : EqualityComparerBase<MotorControlMo
     }
 
     /// <inheritdoc />
+    public IEnumerable<ControlMode> GetSupportedControlModes()
+    {
+        // Asynchronous (induction) motors run in the servo, vector and V/f control modes; synchronous
+        // motors only in their default (servo) control mode. A new list is returned each time.
+        return MotorTechnology == Technology.RotaryAsynchronous
+            ? new List<ControlMode> { ControlMode.Servo, ControlMode.Vector, ControlMode.V_f }
+            : new List<ControlMode> { MotorTechnology.GetDefaultControlMode() };
+    }
+
     public IControlModeProviderForAxis Clone()
     {
         return new MotorControlModeProviderAlien(MotorTechnology);

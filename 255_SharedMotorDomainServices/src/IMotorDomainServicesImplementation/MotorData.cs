@@ -10,8 +10,6 @@ using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Common.DomainModel.Commons.RampUp;
-using Shared.Common.DomainModel.Commons.ThreeStateValue;
-using Shared.Common.DomainServices.ConfigurationEngine.PortfolioChecks;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainModel;
@@ -43,7 +41,6 @@ using Shared.Motor.DomainServices.Interfaces.DomainClasses;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.LoadCalculations;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning;
-using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.Common;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.MotorCalculations;
 using Shared.Motor.DomainServices.IMotorDomainServicesImplementation.ProductRepositories;
@@ -51,6 +48,7 @@ using Shared.Motor.DomainServices.PowerCalculations;
 using Shared.Motor.DomainServices.ThermalModel;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
 {
@@ -284,7 +282,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         {
             MechanicalBrakeProductData brakeProductData = null;
             // A null requirement counts the same as NotRequired.
-            var brakeRequired = brakeRequiredFromDimSpecs.HasValue && brakeRequiredFromDimSpecs != BrakeRequired.NotRequired;
+            var brakeRequired = brakeRequiredFromDimSpecs.HasValue && brakeRequiredFromDimSpecs != BrakeRequired.No;
             if (useConfiguration)
             {
                 if (!string.IsNullOrEmpty(brakeId))
@@ -343,7 +341,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return new MotorCurrentsForConverterDimensioning(mergedCurrents?.EffectiveCurrentForLoad,
                 currentsWithCourse.CurrentsForLoads.AbsoluteMaxCurrent, mergedCurrents?.MaxRegenerativeCurrent,
                 currentsWithCourse.CurrentsForLoads.CurrentForElectricalBraking, mergedCurrents?.MotorStallCurrent,
-                adjustedData.RatedCurrentAdjusted, currentCourse, calculationErrorOccurred: mergedCurrents?.Ok_CurrentCalculable == ValidationResult.NotSet);
+                adjustedData.RatedCurrentAdjusted, currentCourse, calculationErrorOccurred: mergedCurrents?.Ok_CurrentCalculable == ValidationResult.Unknown);
         }
 
         /// <summary>
@@ -795,7 +793,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                 : maxSpeedElecBrakingRamp;
 
             // Only permanent-magnet motors are flagged as producing torque without field.
-            var isTorqueWithoutFieldForMotor = productData.BasicData.MotorTechnology == MotorTechnology.PermanentMagnetMotor;
+            var isTorqueWithoutFieldForMotor = productData.BasicData.MotorTechnology == MotorTechnology.Synchron;
             //Get the converter max speed data
             var motorMaxSpeedData = new MotorMaxSpeedDataForConverterDimensioning(
                 maxRequiredSpeed: maxSpeedConsideringLoadRamps,
@@ -1022,7 +1020,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// <param name="dcLinkVoltage">dclink voltage to use for the output frequency determination</param>
         /// <param name="converterSeriesId">converter series id, which is required to determine the current map</param>
         /// <returns>Maximum output frequency at the given terminal level</returns>
-        public (double current, double frequency) GetFrequencyAtOverloadPoint(double terminalVoltage, double dcLinkVoltage,
+        public (double frequency, double power) GetFrequencyAtOverloadPoint(double terminalVoltage, double dcLinkVoltage,
             int? converterSeriesId)
         {
             var (motorProductData, adjustedMotorData, currentMap, loadsOnMotor) = GetProductDataAndLoads(terminalVoltage, converterSeriesId);
@@ -1059,7 +1057,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// <param name="dcLinkVoltage">dclink voltage to use for the output frequency determination</param>
         /// <param name="converterSeriesId">converter series id, which is required to determine the current map</param>
         /// <returns>Maximum output frequency at the given terminal level</returns>
-        public IList<(double current, double frequency)> GetFrequencyAtAdditionalBaseLoadPoints(double terminalVoltage, 
+        public IList<(double frequency, double power)> GetFrequencyAtAdditionalBaseLoadPoints(double terminalVoltage, 
             double dcLinkVoltage, int? converterSeriesId)
         {
             var (motorProductData, adjustedMotorData, currentMap, loadsOnMotor) = GetProductDataAndLoads(terminalVoltage, converterSeriesId);
@@ -1093,7 +1091,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// <param name="dcLinkVoltage">dclink voltage to use for the output frequency determination</param>
         /// <param name="converterSeriesId">converter series id, which is required to determine the current map</param>
         /// <returns>Maximum output frequency at the given terminal level</returns>
-        public IList<(double current, double frequency)> GetFrequencyAtAdditionalOverloadPoints(double terminalVoltage, 
+        public IList<(double frequency, double power)> GetFrequencyAtAdditionalOverloadPoints(double terminalVoltage, 
             double dcLinkVoltage, int? converterSeriesId)
         {
             var (motorProductData, adjustedMotorData, currentMap, loadsOnMotor) = GetProductDataAndLoads(terminalVoltage, converterSeriesId);
@@ -1204,9 +1202,10 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// <returns>Motor power data required for power limitation through converter</returns>
         /// <seealso cref="MotorPowerDataForDcLink"/>
         public MotorPowerDataForDcLink GetPowerCurve(double terminalVoltage, int? converterSeriesId, double dcLinkVoltage, 
-            (IDiscretizedLoad discretizedLoad, ICalculatedLoadPoints calculatedLoadPoints) loadForDcLink,
+            (IDiscretizedLoad, ICalculatedLoadPoints) loadForDcLinkTuple,
             double? thermalTimeConstant, CancellationToken cancellationToken)
         {
+            (IDiscretizedLoad discretizedLoad, ICalculatedLoadPoints calculatedLoadPoints) loadForDcLink = loadForDcLinkTuple;
             var productData = _motorProductsRepository.GetMotorProduct((terminalVoltage, converterSeriesId), cancellationToken);
 
             var thermalParam = GetMotorThermalParameter(productData?.DataId?.MotorBaseTypeId?.ProductId);
@@ -1379,7 +1378,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                 {
                     return false;
                 }
-                return motorBasicData.MotorTechnology == MotorTechnology.ReluctanceMotorSynchronous;
+                return motorBasicData.MotorTechnology == MotorTechnology.Reluctance;
             }
             return false;
         }
@@ -1457,7 +1456,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         /// Get the motor values of rated torque and rated speed of corresponding operational point.
         /// </summary>
         /// <returns>Returns rated speed and rated torque of the given operational point.</returns>
-        public (double? RatedTorque, double? RatedSpeed) GetMotorValuesForLoadCalculation()
+        public (double? Acceleration, double? Jerk) GetMotorValuesForLoadCalculation()
         {
             return (null, null);
         }
@@ -1500,11 +1499,11 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             // their rated current, and any other technology reports null.
             switch (productData.BasicData.MotorTechnology)
             {
-                case MotorTechnology.PermanentMagnetMotor:
+                case MotorTechnology.Synchron:
                     return productData.OperationalData?.StallCurrent;
-                case MotorTechnology.InductionMotor:
+                case MotorTechnology.Asynchronous:
                     return productData.OperationalData?.RatedCurrent;
-                case MotorTechnology.ReluctanceMotorSynchronous:
+                case MotorTechnology.Reluctance:
                     return productData.OperationalData?.RatedCurrent;
                 default:
                     return null;
@@ -1533,7 +1532,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         {
             
             var motorBasicData = _dbAdapterForMotors.GetMotorBasicData(_motorProductDataId?.MotorBaseTypeId);
-            return motorBasicData?.MotorTechnology ?? MotorTechnology.Undefined;
+            return motorBasicData?.MotorTechnology ?? MotorTechnology.UNKNOWN;
         }
 
         /// <summary>
@@ -1545,7 +1544,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             {
                 if (_motorDimensioningSpecifications.BrakeRequired != null)
                 {
-                    return _motorDimensioningSpecifications.BrakeRequired != BrakeRequired.NotRequired;
+                    return _motorDimensioningSpecifications.BrakeRequired != BrakeRequired.No;
                 }
             }
             return false;

@@ -168,7 +168,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return motorOutputSegments;
         }
 
-        public (double? maximumMotorMeanCurrent, double? maximumMotorCurrent) GetMotorValuesForLoadCalculation()
+        public (double? jMot, double? maxForceOrTorque) GetMotorValuesForLoadCalculation()
         {
             return (null, null);
         }

@@ -4,7 +4,6 @@ using Shared.Cable.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Interfaces;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainModel.AlienMotor.Data;
 using Shared.Motor.DomainModel.Enums;
@@ -129,9 +128,9 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
     if (string.IsNullOrEmpty(SelectedMotorProduct))
       return false;
 
-    if (ConnectionData.SignalType == SignalType.None)
+    if (ConnectionData.SignalType == SignalType.NoEncoder)
     {
-      return GetMotorEncoderTypeFromDB() == EncoderType.SinCos;
+      return GetMotorEncoderTypeFromDB() == EncoderType.SinCos_1Vpp;
     }
     if(ConnectionData.SignalType == SignalType.Digital)
     {
@@ -148,12 +147,12 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
   public EncoderType GetSelectedMotorEncoderType()
   {
     if (!IsMotorAvailable())
-      return EncoderType.NoEncoder;
+      return EncoderType.None;
 
     if (!ActiveFeatureInfo.IsSignalConnFeatureActive())
-      return EncoderType.NoEncoder;
+      return EncoderType.None;
 
-    if (ConnectionData.SignalType == SignalType.None)
+    if (ConnectionData.SignalType == SignalType.NoEncoder)
       return GetMotorEncoderTypeFromDB();
 
     return ConnectionData.SignalType.ToEncoderType();
@@ -166,7 +165,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
   private EncoderType GetMotorEncoderTypeFromDB()
   {
     if (!IsMotorAvailable())
-      return EncoderType.NoEncoder;
+      return EncoderType.None;
 
     var om = new OrderNumberOperations(SelectedMotorProduct);
 
@@ -174,7 +173,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
       om.GetOrderNumber(), om.GetShortOptionsAsString());
 
     if (motorEncoder == null)
-      return EncoderType.NoEncoder;
+      return EncoderType.None;
 
     return motorEncoder.EncoderType;
   }
@@ -244,7 +243,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
 
     // With no signal type the product string without hyphens is the identifier; otherwise the
     // database maps signal type and connector.
-    identifier = ConnectionData?.SignalType == SignalType.None
+    identifier = ConnectionData?.SignalType == SignalType.NoEncoder
       ? SelectedMotorProduct.RemoveHyphens()
       : DbAdapterForOtherMotors.GetMotorIdentifier4SignalConn(ConnectionData?.SignalType,
         ConnectionData?.SignalConnector);

@@ -1,7 +1,6 @@
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.GuardClauses;
-using Shared.Common.DomainModel.Interfaces;
 using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.ProductDataLinear;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Interfaces;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.DomainModel.ProductData;
@@ -114,7 +113,7 @@ public class SelectedLinearMotorInfo : SelectedCommonMotorInfo, ICloneable<ISele
 
   public EncoderType GetSelectedMotorEncoderType()
   {
-    return EncoderType.NoEncoder;
+    return EncoderType.None;
   }
 
   public Connection GetMotorConnection()

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel;
 
 namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
 {

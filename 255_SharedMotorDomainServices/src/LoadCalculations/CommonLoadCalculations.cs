@@ -1,12 +1,12 @@
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Motor.DomainModel.Enums;
-using Shared.Motor.DomainModel.MotorData;
 using Siemens.Sizer.Significance;
 
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations
 {
@@ -156,17 +156,17 @@ namespace Shared.Motor.DomainServices.LoadCalculations
          var operationMode = operationModeInSection;
          if (isPause)
          {
-            operationMode = OperationMode.ContinuousOperation;
+            operationMode = OperationMode.Indecisive;
          }
          else
          {
             if (Compare.Double.IsLower(torque*speed,0.0))
             {
-               operationMode = OperationMode.BrakeOperation;
+               operationMode = OperationMode.Regenerative;
             }
             else if (Compare.Double.IsGreater(torque*speed,0.0))
             {
-               operationMode = OperationMode.ActiveOperation;
+               operationMode = OperationMode.Motoring;
             }
          }
 

@@ -3,6 +3,7 @@ using Shared.Motor.DomainServices.Interfaces.Transmission;
 using Siemens.Sizer.Significance;
 using System;
 using Shared.Common.DomainModel.Commons.Enums;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations
 {
@@ -51,7 +52,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
 
          // Generator mode is passed because during braking power flows back from the load, which
          // sets the direction in which efficiency is applied.
-         var valuesOnGearboxInput = transmissionLink.CalculateInputForBraking(new ValuesToTransmit(electricalBrakingRampOnGearBoxOutput.LoadSpeed, electricalBrakingRampOnGearBoxOutput.BrakingLoad, electricalBrakingRampOnGearBoxOutput.Deceleration, OperationMode.Generator));
+         var valuesOnGearboxInput = transmissionLink.CalculateInputForBraking(new ValuesToTransmit(electricalBrakingRampOnGearBoxOutput.LoadSpeed, electricalBrakingRampOnGearBoxOutput.BrakingLoad, electricalBrakingRampOnGearBoxOutput.Deceleration, OperationMode.Regenerative));
 
          return new ElectricalBrakingRamp(valuesOnGearboxInput.Torque, valuesOnGearboxInput.Speed, valuesOnGearboxInput.Acceleration);
       }
@@ -61,7 +62,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
          ArgumentNullException.ThrowIfNull(electricalBrakingRampOnAdapterOutput, nameof(electricalBrakingRampOnAdapterOutput));
          ArgumentNullException.ThrowIfNull(transmissionLink, nameof(transmissionLink));
 
-         var valuesOnAdapterOutput = transmissionLink.CalculateInputForBraking(new ValuesToTransmit(electricalBrakingRampOnAdapterOutput.LoadSpeed, electricalBrakingRampOnAdapterOutput.BrakingLoad, electricalBrakingRampOnAdapterOutput.Deceleration, OperationMode.Generator));
+         var valuesOnAdapterOutput = transmissionLink.CalculateInputForBraking(new ValuesToTransmit(electricalBrakingRampOnAdapterOutput.LoadSpeed, electricalBrakingRampOnAdapterOutput.BrakingLoad, electricalBrakingRampOnAdapterOutput.Deceleration, OperationMode.Regenerative));
 
          return new ElectricalBrakingRamp(valuesOnAdapterOutput.Torque, valuesOnAdapterOutput.Speed, valuesOnAdapterOutput.Acceleration);
       }

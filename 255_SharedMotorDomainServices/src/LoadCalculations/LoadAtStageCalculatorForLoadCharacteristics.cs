@@ -25,12 +25,12 @@ namespace Shared.Motor.DomainServices.LoadCalculations {
             // Each curve defaults to an empty list when the calculator returns no entry for it, so
             // a missing curve yields empty data rather than an exception.
             List<CurvePoint2D> baseLoadCurve = new List<CurvePoint2D>();
-            if (loadCharacteristicCurves.ContainsKey(CharacteristicCurve.BaseLoad.ToString())) {
-                baseLoadCurve = loadCharacteristicCurves[CharacteristicCurve.BaseLoad.ToString()].ToList();
+            if (loadCharacteristicCurves.ContainsKey(CharacteristicCurve.BaseLoadCharacteristic.ToString())) {
+                baseLoadCurve = loadCharacteristicCurves[CharacteristicCurve.BaseLoadCharacteristic.ToString()].ToList();
             }
             List<CurvePoint2D> peakLoadCurve = new List<CurvePoint2D>();
-            if (loadCharacteristicCurves.ContainsKey(CharacteristicCurve.PeakLoad.ToString())) {
-                peakLoadCurve = loadCharacteristicCurves[CharacteristicCurve.PeakLoad.ToString()].ToList();
+            if (loadCharacteristicCurves.ContainsKey(CharacteristicCurve.OverloadCharacteristic.ToString())) {
+                peakLoadCurve = loadCharacteristicCurves[CharacteristicCurve.OverloadCharacteristic.ToString()].ToList();
             }
             List<CurvePoint2D> controlMarginCurve = new List<CurvePoint2D>();
             if (loadCharacteristicCurves.ContainsKey(CharacteristicCurve.ControlMargin.ToString())) {
@@ -117,7 +117,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations {
                 // The work load is sent through the link as a torque at speed zero with the last
                 // flag false, unlike curve points, so only the resulting torque is kept and the
                 // speed of the result is discarded.
-                ValuesToTransmit inputWorkloadCurvePoint = transmissionLink.CalculateInput(new ValuesToTransmit(0, loadOnGearboxOutput.BaseLoadWorkLoad.Value, 0, OperationMode.SteadyState), false, false);
+                ValuesToTransmit inputWorkloadCurvePoint = transmissionLink.CalculateInput(new ValuesToTransmit(0, loadOnGearboxOutput.BaseLoadWorkLoad.Value, 0, OperationMode.Motoring), false, false);
                 workloadLoadOnGearboxInput = inputWorkloadCurvePoint.Torque;
             }
 
@@ -142,7 +142,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations {
             foreach (CurvePoint2D point in points) {
                 // Acceleration is given as zero because only steady-state load is carried through
                 // the stage.
-                ValuesToTransmit inputCurvePoint = transmissionLink.CalculateInput(new ValuesToTransmit(point.X, point.Y, 0, OperationMode.SteadyState), false, true);
+                ValuesToTransmit inputCurvePoint = transmissionLink.CalculateInput(new ValuesToTransmit(point.X, point.Y, 0, OperationMode.Motoring), false, true);
                 relevantPointsOnTransmissionInput.Add(new CurvePoint2D(inputCurvePoint.Speed, inputCurvePoint.Torque));
             }
 
@@ -173,7 +173,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations {
 
             double? workloadLoadOnAdapterInput = null;
             if (loadOnAdapterOutput.BaseLoadWorkLoad != null) {
-                ValuesToTransmit inputWorkloadCurvePoint = transmissionLink.CalculateInput(new ValuesToTransmit(0, loadOnAdapterOutput.BaseLoadWorkLoad.Value, 0, OperationMode.SteadyState), false, false);
+                ValuesToTransmit inputWorkloadCurvePoint = transmissionLink.CalculateInput(new ValuesToTransmit(0, loadOnAdapterOutput.BaseLoadWorkLoad.Value, 0, OperationMode.Motoring), false, false);
                 workloadLoadOnAdapterInput = inputWorkloadCurvePoint.Torque;
             }
 

@@ -10,6 +10,7 @@ using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.Transmission;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations
 {
@@ -87,7 +88,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
                 loadTorque: segment.EffectiveWorkLoad,
                 isPause: isPause,
                 applyFriction: applyFriction,
-                operationMode: OperationMode.N_M_TOOL,//The OperationMode is not relevant for the pause; here a friction eta is applied.
+                operationMode: OperationMode.Indecisive,//The OperationMode is not relevant for the pause; here a friction eta is applied.
                 tensionTorque: tensionTorque,
                 eta: eta);
 
@@ -113,7 +114,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
                 var eta = transmissionLink.GetEfficiency(point.WorkSpeed);
 
                 //Apply operation mode
-                var previousOperationMode = previousPoint?.OperationMode ?? OperationMode.N_M_TOOL;
+                var previousOperationMode = previousPoint?.OperationMode ?? OperationMode.Indecisive;
                 var tensionTorqueWithEta = ApplyGearboxEtaToTensionTorque(
                     loadSpeed: point.WorkSpeed,
                     loadTorque: point.WorkLoad,
@@ -199,13 +200,13 @@ namespace Shared.Motor.DomainServices.LoadCalculations
 
             // Only points whose mode was left open (N_M_TOOL) are corrected. Points that already
             // have a motor or generator mode keep their value.
-            if (point2Update.OperationMode != OperationMode.N_M_TOOL)
+            if (point2Update.OperationMode != OperationMode.Indecisive)
             {
                 //No need to update other operation modes
                 return;
             }
 
-            if (updatingPoint.OperationMode == OperationMode.N_M_TOOL)
+            if (updatingPoint.OperationMode == OperationMode.Indecisive)
             {
                 // When the updatingPoint in N_M_TOOL, the originalTensionTorque is already applied.
                 return;
@@ -279,12 +280,12 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             }
             else
             {
-                if (operationMode == OperationMode.N_M_M)
+                if (operationMode == OperationMode.Motoring)
                 {
                     tensionTorque *= eta;
                 }
 
-                if (operationMode == OperationMode.N_M_G)
+                if (operationMode == OperationMode.Regenerative)
                 {
                     tensionTorque /= eta;
                 }
@@ -429,13 +430,13 @@ namespace Shared.Motor.DomainServices.LoadCalculations
                 return;
             }
 
-            if (point2Update.OperationMode != OperationMode.N_M_TOOL)
+            if (point2Update.OperationMode != OperationMode.Indecisive)
             {
                 //No need to update other operation modes
                 return;
             }
 
-            if (updatingPoint.OperationMode == OperationMode.N_M_TOOL)
+            if (updatingPoint.OperationMode == OperationMode.Indecisive)
             {
                 return;
             }
@@ -475,28 +476,28 @@ namespace Shared.Motor.DomainServices.LoadCalculations
 
             // Calculate values according to work direction
             var totalPowerValuesToCalculate = new ValuesToTransmit(originalPoint.WorkSpeed, originalPoint.WorkLoad,
-                originalPoint.Acceleration, previousPoint?.OperationMode ?? OperationMode.N_M_TOOL);
+                originalPoint.Acceleration, previousPoint?.OperationMode ?? OperationMode.Indecisive);
             var preCalculatedTotalPower =
                 transmissionLink.CalculateInput(totalPowerValuesToCalculate, isPause, applyFriction);
 
             // Calculate generator regenerative powers
             var regenGravityValuesToCalculate = new ValuesToTransmit(0, originalPoint.WorkLoadDueToGravityRegenerative,
-                0, OperationMode.N_M_G);
+                0, OperationMode.Regenerative);
             var preCalculatedRegenGravity =
                 transmissionLink.CalculateInput(regenGravityValuesToCalculate, isPause, applyFriction);
 
             var regenFrictionValuesToCalculate = new ValuesToTransmit(0,
-                originalPoint.WorkLoadDueToFrictionRegenerative, 0, OperationMode.N_M_G);
+                originalPoint.WorkLoadDueToFrictionRegenerative, 0, OperationMode.Regenerative);
             var preCalculatedRegenFriction =
                 transmissionLink.CalculateInput(regenFrictionValuesToCalculate, isPause, applyFriction);
 
             var regenGravityValuesToCalculate2 = new ValuesToTransmit(0, originalPoint.WorkLoadDueToGravityRegenerative,
-                0, OperationMode.N_M_TOOL);
+                0, OperationMode.Indecisive);
             var preCalculatedRegenGravity2 =
                 transmissionLink.CalculateInput(regenGravityValuesToCalculate2, isPause, applyFriction);
 
             var regenFrictionValuesToCalculate2 = new ValuesToTransmit(0,
-                originalPoint.WorkLoadDueToFrictionRegenerative, 0, OperationMode.N_M_TOOL);
+                originalPoint.WorkLoadDueToFrictionRegenerative, 0, OperationMode.Indecisive);
             var preCalculatedRegenFriction2 =
                 transmissionLink.CalculateInput(regenFrictionValuesToCalculate2, isPause, applyFriction);
 
@@ -532,7 +533,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             var valuesToCalculateForSegment = new ValuesToTransmit(segment.AverageWorkSpeed,
                 segment.EffectiveWorkLoad,
                 segment.AverageAcceleration,
-                OperationMode.N_M_TOOL);
+                OperationMode.Indecisive);
 
             var newTransmissionLink = transmissionLink.CalculateInput(valuesToCalculateForSegment, isPause,
                 frictionInPause);
@@ -605,7 +606,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
 
                 var newInertia = point.Inertia + motorInertia.Value;
                 OperationMode operationMode = CommonLoadCalculations.DetermineOperationMode(point.WorkSpeed, newLoad,
-                    isPause, previousPoint?.OperationMode ?? OperationMode.N_M_TOOL);
+                    isPause, previousPoint?.OperationMode ?? OperationMode.Indecisive);
 
                 var toAdd = new LoadPoint4MaxValues(
                     newLoad,
@@ -644,8 +645,8 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             bool isPreviousPause, OperationMode newOperation)
         {
             if (previousLoadPoint != null && isPreviousPause == false &&
-                previousLoadPoint.OperationMode == OperationMode.N_M_TOOL &&
-                newOperation != OperationMode.N_M_TOOL)
+                previousLoadPoint.OperationMode == OperationMode.Indecisive &&
+                newOperation != OperationMode.Indecisive)
             {
                 var newOperationPreviousPoint =
                     CommonLoadCalculations.DetermineOperationMode(previousLoadPoint.WorkSpeed,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations;
 

@@ -1,6 +1,7 @@
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons.Curves;
 using System;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadFactorCalculations
 {

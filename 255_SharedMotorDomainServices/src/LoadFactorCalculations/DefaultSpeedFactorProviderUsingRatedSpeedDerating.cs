@@ -1,5 +1,6 @@
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadFactorCalculations
 {

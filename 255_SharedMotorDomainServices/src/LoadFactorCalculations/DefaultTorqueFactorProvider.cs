@@ -3,6 +3,7 @@ using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.GearBoxCalculations;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadFactorCalculations
 {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using Shared.Motor.DomainServices;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 
 namespace Shared.Motor.DomainServices.MaxLoadCalculations

@@ -2,7 +2,6 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.DomainModel.LinearMotorCheckResults;
 using Shared.Motor.DomainModel.SortandReduceSegments;
-using Shared.Motor.DomainModel.ThermalUtilization;
 using Shared.Motor.DomainServices.EnvironmentalAdjustments;
 using Shared.Motor.DomainServices.FrequencyCalculations;
 using Shared.Motor.DomainServices.LoadCalculations;
@@ -51,16 +50,16 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         // Defaults are returned when a step never runs: the load status and braking checks are
         // NotValid until the load checks replace them.
         var loadChecksResults = new LinearMotorCheckAgainstLoadsResult
-            (new LinearMotorElectricalBrakingChecksResult(ValidationResult.NotValid), new LinearMotorCheckAgainstLoadCycleResult(null, new MotorDimensioningStatusLoadMotor(ValidationResult.NotValid), null, null));
+            (new LinearMotorElectricalBrakingChecksResult(ValidationResult.Error), new LinearMotorCheckAgainstLoadCycleResult(null, new MotorDimensioningStatusLoadMotor(ValidationResult.Error), null, null));
 
         var requiredFrequencies = new OutputFrequencies();
 
-        var statusPortfolioSettings = new MotorDimensioningStatusPortfolioSettings(ValidationResult.NotValid);
-        var statusSelectedFc = ValidationResult.NotValid;
-        var statusDimSpecs = new LinearMotorStatusDimSpecs(ValidationResult.NotValid);
-        var statusMains = new MotorDimensioningStatusMains(ValidationResult.NotValid);
-        var statusEnv = new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.NotValid);
-        var statusConstraints = new MotorDimensioningStatusConstraints(ValidationResult.NotValid);
+        var statusPortfolioSettings = new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error);
+        var statusSelectedFc = ValidationResult.Error;
+        var statusDimSpecs = new LinearMotorStatusDimSpecs(ValidationResult.Error);
+        var statusMains = new MotorDimensioningStatusMains(ValidationResult.Error);
+        var statusEnv = new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Error);
+        var statusConstraints = new MotorDimensioningStatusConstraints(ValidationResult.Error);
 
         // A null input returns all statuses as NotValid. Op data counts as InformationMissing,
         // because the output builder reads it through null-conditional access.
@@ -124,7 +123,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         var dimStatus = new LinearMotorDimensioningStatus(statusEnvironment, statusMains, statusConstraints,
             loadChecksResults.MotorCheckAgainstLoadCycleResult.MotorDimensioningStatusLoadMotor, statusPortfolioSettings, statusDimSpecs,
             ValidationResult.Ok,
-            input?.MotorPrimaryAndSecondaryData?.Primary?.OpData is not null ? ValidationResult.Ok : ValidationResult.InformationMissing, statusSelectedFc);
+            input?.MotorPrimaryAndSecondaryData?.Primary?.OpData is not null ? ValidationResult.Ok : ValidationResult.Unknown, statusSelectedFc);
 
         return new CalculateLinearMotorOutput(loadChecksResults.MotorCheckAgainstLoadCycleResult.MotorDimensioningResults, dimStatus, loadChecksResults.MotorCheckAgainstElectricalBrakingRampResult,
             motorDataAdjusted, loadsOnMotor, loadChecksResults.MotorCheckAgainstLoadCycleResult.LoadEnvelopeCurve, requiredFrequencies.MaxRequiredFrequency,
@@ -141,7 +140,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         out MotorOrGearboxDimensioningStatusEnvironment statusEnvironment, out MotorDimensioningStatusConstraints statusConstraints)
     {
         statusPortfolioSettings = new MotorDimensioningStatusPortfolioSettings();
-        statusSelectedFc = ValidationResult.NotValid;
+        statusSelectedFc = ValidationResult.Error;
         statusDimSpecs = new LinearMotorStatusDimSpecs();
         statusMains = new MotorDimensioningStatusMains();
         statusEnvironment = new MotorOrGearboxDimensioningStatusEnvironment();
@@ -173,8 +172,8 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         // Without a portfolio checker the status is NotApplicable. Whether that passes is left to
         // the filter.
         statusPortfolioSettings = input.PortfolioSelectionChecker?.CheckMotorAgainstAllPortfolioSettings(input.MotorPrimaryAndSecondaryData.Primary, input.MotorPortfolioSettings) ??
-                                  new MotorDimensioningStatusPortfolioSettings(ValidationResult.NotApplicable);
-        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusPortfolioSettings.SumState, SuitabilityFilterApplicationMode.ProductSuitability))
+                                  new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant);
+        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusPortfolioSettings.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -187,7 +186,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         var selectedFcSeriesId = input.ConverterDataProvider.GetConverterSeriesIdForCombination() ?? -1;
         var portfolio = input.ConverterDataProvider.GetRelevantConverterSeriesInfos();
         statusSelectedFc = MotorResultsCalculator.CheckSelectedFcInPortfolio(selectedFcSeriesId, portfolio);
-        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusSelectedFc, SuitabilityFilterApplicationMode.ProductSuitability))
+        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusSelectedFc, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -198,9 +197,9 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     {
         // Without a dimension spec checker the status is NotApplicable. The load cycle distance is
         // optional and may be null when loads are missing.
-        statusDimSpecs = input.MotorDimSpecChecks?.CheckMotorAgainstDimSpecs(input.MotorPrimaryAndSecondaryData.Primary, input.MotorDimSpecs, loadsAtStage?.LoadCycleAtStage?.Distance) ?? new LinearMotorStatusDimSpecs(ValidationResult.NotApplicable);
+        statusDimSpecs = input.MotorDimSpecChecks?.CheckMotorAgainstDimSpecs(input.MotorPrimaryAndSecondaryData.Primary, input.MotorDimSpecs, loadsAtStage?.LoadCycleAtStage?.Distance) ?? new LinearMotorStatusDimSpecs(ValidationResult.Irrelevant);
 
-        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusDimSpecs.SumState, SuitabilityFilterApplicationMode.ProductSuitability))
+        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusDimSpecs.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -211,7 +210,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         statusMains = MotorValidationChecks.CheckMotorOrDriveSystemVoltageRequirements(input.MotorOrDriveSystemVoltageData,
             input.MotorPrimaryAndSecondaryData.Primary.OpData.VoltageMin, input.MotorPrimaryAndSecondaryData.Primary.OpData.VoltageMax,
             input.MotorPrimaryAndSecondaryData.Primary.OpData.MaxDcLinkVoltage);
-        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusMains.SumState, SuitabilityFilterApplicationMode.ProductSuitability))
+        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusMains.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -221,7 +220,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     {
         statusEnvironment = MotorValidationChecks.CheckAmbientConditions(input.MotorPortfolioSettings.AmbientConditions,
             input.MotorPrimaryAndSecondaryData.Primary.BasicData.AltitudeMax, input.MotorPrimaryAndSecondaryData.Primary.BasicData.TemperatureMax);
-        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusEnvironment.SumState, SuitabilityFilterApplicationMode.ProductSuitability))
+        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusEnvironment.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -234,7 +233,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
 
         statusConstraints = MotorValidationChecks.CheckConstraints(input.MotorPrimaryAndSecondaryData.Primary, seriesId, ratedPower,
             converterFrameSize, input.CombinationsAllowed, input.ConfigCombinationConstraints, input.CheckMotorConverterCombination);
-        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusConstraints.SumState, SuitabilityFilterApplicationMode.ProductSuitability))
+        if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusConstraints.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -243,7 +242,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     internal bool CheckLoadRequirements(CalculateLinearMotorInput input, AllLoadsAtStage loadsOnMotor, AllLoadsAtStage loadsOnLoad,
         LinearMotorDataAdjusted adjustedMotorData, out LinearMotorCheckAgainstLoadsResult loadCheckResults, out bool dropProduct)
     {
-        loadCheckResults = new LinearMotorCheckAgainstLoadsResult(null, new LinearMotorCheckAgainstLoadCycleResult(null, new MotorDimensioningStatusLoadMotor(ValidationResult.NotApplicable), null, null));
+        loadCheckResults = new LinearMotorCheckAgainstLoadsResult(null, new LinearMotorCheckAgainstLoadCycleResult(null, new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant), null, null));
         dropProduct = false;
         // Without any loads on the motor there is nothing to check. The result keeps load status
         // NotApplicable and counts as passed, so the caller still computes frequencies.
@@ -300,7 +299,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
 
         // This simple check uses Parametrization mode, while the systemic checks use
         // ProductSuitability.
-        if (!suitabilityFilter.IsFilterFulfilled_Suitability(dimStatus.SumState, SuitabilityFilterApplicationMode.Parametrization))
+        if (!suitabilityFilter.IsFilterFulfilled_Suitability(dimStatus.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
         return true;
@@ -309,7 +308,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     private bool CalculateMotorResultsForLoads(AllLoadsAtStage loadsOnMotor, AllLoadsAtStage loadsOnMotorOutput, LinearMotorProductData motorProductData, LinearMotorDataAdjusted adjustedData,
         LinearMotorDimSpecs motorDimSpecs, IFilterApplication suitabilityFilter, out LinearMotorCheckAgainstLoadsResult loadChecksResultsAndStatus)
     {
-        var loadResultsAndStatus = new LinearMotorResultsAndStatusLoad(new LinearMotorDimensioningResults(), new MotorDimensioningStatusLoadMotor(ValidationResult.NotApplicable));
+        var loadResultsAndStatus = new LinearMotorResultsAndStatusLoad(new LinearMotorDimensioningResults(), new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant));
        
         List<CurvePoint2D> loadEnvelopeCurve = null;
         MotorTimeCurves motorTimeCurves = null;
@@ -357,7 +356,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
             loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkSpeedPoint.WorkSpeed);
         // For load cycles no static force check is done, so this status stays NotApplicable and
         // the low-speed static force stays null.
-        var thermalStaticForceStatus = ValidationResult.NotApplicable;
+        var thermalStaticForceStatus = ValidationResult.Irrelevant;
         double? maxStaticLoadForceAtLowSpeed = null;
 
 
@@ -367,10 +366,10 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
 
         // Each stage stops at the first failed filter. Stages not reached report NotValid with
         // null values, so a partial result still builds.
-        if (!suitabilityFilter.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.Parametrization))
+        if (!suitabilityFilter.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.Normal))
         {
-            loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, new ThermalCheckResults(null, null, null, ValidationResult.NotValid),
-                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1), null, ValidationResult.NotValid), simpleChecksStatus,
+            loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, new ThermalCheckResults(null, null, null, ValidationResult.Error),
+                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1), null, ValidationResult.Error), simpleChecksStatus,
                 thermalStaticForceStatus, maxStaticLoadForceAtLowSpeed);
             return false;
         }
@@ -384,10 +383,10 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
 
         var thermalCheckResults = GetThermalCheckResults(adjustedData.MotorCurvesAdjusted.ContinuousCurveAccessor, loadPointAndUtilization);
 
-        if (!suitabilityFilter.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization, SuitabilityFilterApplicationMode.Parametrization))
+        if (!suitabilityFilter.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization, SuitabilityFilterApplicationMode.Normal))
         {
             loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, thermalCheckResults,
-                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1),null, ValidationResult.NotValid), simpleChecksStatus,
+                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1),null, ValidationResult.Error), simpleChecksStatus,
                 thermalStaticForceStatus, maxStaticLoadForceAtLowSpeed);
             return false;
         }
@@ -401,7 +400,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         var maxPossibleForceCheckResults = GetMaxPossibleForceCheckResults(loadsOnMotor, adjustedData.MotorCurvesAdjusted.MaxCurveAccessor, forceAndUtilization);
 
         if (!suitabilityFilter.IsFilterFulfilled_Suitability(maxPossibleForceCheckResults.OkTorqueMaxUtilization, 
-                SuitabilityFilterApplicationMode.Parametrization))
+                SuitabilityFilterApplicationMode.Normal))
         {
             loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, thermalCheckResults,
                 maxPossibleForceCheckResults, simpleChecksStatus, thermalStaticForceStatus,
@@ -432,10 +431,10 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
             thermalStaticForceStatus
         });
 
-        if (!suitabilityFilter.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.Parametrization))
+        if (!suitabilityFilter.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.Normal))
         {
-            loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, new ThermalCheckResults(null, null, null, ValidationResult.NotValid),
-                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null,-1), null, ValidationResult.NotValid), simpleChecksStatus,
+            loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, new ThermalCheckResults(null, null, null, ValidationResult.Error),
+                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null,-1), null, ValidationResult.Error), simpleChecksStatus,
                 thermalStaticForceStatus, maxStaticLoadForceAtLowSpeed);
             return false;
         }
@@ -449,10 +448,10 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         var thermalCheckResults = GetThermalCheckResults(adjustedData.MotorCurvesAdjusted.ContinuousCurveAccessor, loadPointAndUtilization);
 
         if (!suitabilityFilter.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization,
-                SuitabilityFilterApplicationMode.Parametrization))
+                SuitabilityFilterApplicationMode.Normal))
         {
             loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, thermalCheckResults, 
-                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null,-1), null, ValidationResult.NotValid), simpleChecksStatus,
+                new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null,-1), null, ValidationResult.Error), simpleChecksStatus,
                 thermalStaticForceStatus, maxStaticLoadForceAtLowSpeed);
             return false;
         }
@@ -468,7 +467,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
             adjustedData.MotorCurvesAdjusted.MaxCurveAccessor, forcesAndUtilizations);
 
         if (!suitabilityFilter.IsFilterFulfilled_Suitability(maxPossibleForceCheckResults.OkTorqueMaxUtilization, 
-                SuitabilityFilterApplicationMode.Parametrization))
+                SuitabilityFilterApplicationMode.Normal))
         {
             loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor, thermalCheckResults,
                 maxPossibleForceCheckResults, simpleChecksStatus, thermalStaticForceStatus,
@@ -502,11 +501,11 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
             // The utilization is compared against a limit of 100, so it is treated as a
             // percentage.
             thermalUtilizationValidationResult = DetermineValidationResult.Determine((double)loadPointAndUtilization.Utilization, 100);
-            if (thermalUtilizationValidationResult is ValidationResult.Ok or ValidationResult.InformationMissing or ValidationResult.Warning)
+            if (thermalUtilizationValidationResult is ValidationResult.Ok or ValidationResult.Unknown or ValidationResult.Warning)
                 thermalUtilization = loadPointAndUtilization.Utilization;
         }
         else
-            thermalUtilizationValidationResult = ValidationResult.InformationMissing;
+            thermalUtilizationValidationResult = ValidationResult.Unknown;
 
         return new ThermalCheckResults(loadPointAtAvWorkSpeed, curvePointCont, thermalUtilization,
             thermalUtilizationValidationResult);
@@ -518,7 +517,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         // The peak point comes from the standard loads, not from the point with the highest
         // utilization, so the two can differ.
         var peakLoadPoint = loadsOnMotor.GetPeakLoadPointFromStandardLoads();
-        var utilizationAtMaxLoadPoint = ValidationResult.NotValid;
+        var utilizationAtMaxLoadPoint = ValidationResult.Error;
         // With no max utilization the status stays NotValid.
         if (utilizationOfMaxPossibleForce.MaxUtilization != null)
             utilizationAtMaxLoadPoint =
@@ -545,9 +544,9 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         LinearMotorProductData motorProductData, LinearMotorDataAdjusted adjustedData, IFilterApplication suitabilityFilter,
         out LinearMotorElectricalBrakingChecksResult electricalBrakingChecksResult)
     {
-        var ok_Mot_Torque_Max_Mechanic_BrakingRamp = ValidationResult.NotApplicable;
-        var ok_Mot_Speed_Max_BrakingRamp = ValidationResult.NotApplicable;
-        var ok_Mot_MaxTorque_BrakingRamp = ValidationResult.NotApplicable;
+        var ok_Mot_Torque_Max_Mechanic_BrakingRamp = ValidationResult.Irrelevant;
+        var ok_Mot_Speed_Max_BrakingRamp = ValidationResult.Irrelevant;
+        var ok_Mot_MaxTorque_BrakingRamp = ValidationResult.Irrelevant;
 
         electricalBrakingChecksResult = new LinearMotorElectricalBrakingChecksResult(ok_Mot_Torque_Max_Mechanic_BrakingRamp, ok_Mot_Speed_Max_BrakingRamp, ok_Mot_MaxTorque_BrakingRamp, null, null);
         // A missing braking ramp counts as passed, with all braking statuses NotApplicable.
@@ -568,17 +567,17 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         ok_Mot_Torque_Max_Mechanic_BrakingRamp = simpleChecksStatusBrakingRamp.Ok_Mot_Torque_Max_Mechanic;
         ok_Mot_Speed_Max_BrakingRamp = simpleChecksStatusBrakingRamp.Ok_Mot_Speed_Max;
       
-        if (!suitabilityFilter.IsFilterFulfilled_Suitability(simpleChecksStatusBrakingRamp.SumState, SuitabilityFilterApplicationMode.Parametrization))
+        if (!suitabilityFilter.IsFilterFulfilled_Suitability(simpleChecksStatusBrakingRamp.SumState, SuitabilityFilterApplicationMode.Normal))
         {
             electricalBrakingChecksResult = new LinearMotorElectricalBrakingChecksResult(
                 ok_Mot_Torque_Max_Mechanic_BrakingRamp,
-                ok_Mot_Speed_Max_BrakingRamp, ValidationResult.NotValid, null, brakingRampLoadPoint);
+                ok_Mot_Speed_Max_BrakingRamp, ValidationResult.Error, null, brakingRampLoadPoint);
             return false;
         }
 
         // This status stays NotValid unless the utilization calculation returns a value and a
         // valid segment index.
-        ok_Mot_MaxTorque_BrakingRamp = ValidationResult.NotValid;
+        ok_Mot_MaxTorque_BrakingRamp = ValidationResult.Error;
         double? maxUtilizationAtBrakeRamp = null;
         // The ramp is modeled as one segment, with its speed and braking load in the rotational
         // speed and torque fields, so the shared utilization calculator can be reused.
@@ -595,7 +594,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
 
         // The utilization value is kept only for Ok or InformationMissing. A Warning keeps its
         // status but drops the number.
-        if (ValidationResult.Ok == ok_Mot_MaxTorque_BrakingRamp || ValidationResult.InformationMissing == ok_Mot_MaxTorque_BrakingRamp)
+        if (ValidationResult.Ok == ok_Mot_MaxTorque_BrakingRamp || ValidationResult.Unknown == ok_Mot_MaxTorque_BrakingRamp)
             maxUtilizationAtBrakeRamp = utilizationOfBrakingSegment.MaxUtilization;
        
         electricalBrakingChecksResult = new LinearMotorElectricalBrakingChecksResult(ok_Mot_Torque_Max_Mechanic_BrakingRamp,
@@ -603,7 +602,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
 
         // The result is stored before returning, so callers get the statuses even when this filter
         // fails.
-        return  suitabilityFilter.IsFilterFulfilled_Suitability(ok_Mot_MaxTorque_BrakingRamp, SuitabilityFilterApplicationMode.Parametrization);
+        return  suitabilityFilter.IsFilterFulfilled_Suitability(ok_Mot_MaxTorque_BrakingRamp, SuitabilityFilterApplicationMode.Normal);
     }
 
     private LinearMotorResultsAndStatusLoad BuildMotorResultsAndStatusLoad(AllLoadsAtStage loadsOnMotor, 
@@ -617,8 +616,8 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         // Statuses the linear motor does not evaluate are fixed to NotApplicable.
         var dimensioningStatus = new MotorDimensioningStatusLoadMotor(thermalCheckResults.OkThermalUtilization,
             simpleChecksStatus.Ok_Mot_Torque_Max_Mechanic, maxPossibleForceCheckResults.OkTorqueMaxUtilization,
-            simpleChecksStatus.Ok_Mot_Speed_Max, ValidationResult.NotApplicable, thermalStaticForceStatus,
-            ValidationResult.NotApplicable, ValidationResult.NotApplicable);
+            simpleChecksStatus.Ok_Mot_Speed_Max, ValidationResult.Irrelevant, thermalStaticForceStatus,
+            ValidationResult.Irrelevant, ValidationResult.Irrelevant);
         
         return new LinearMotorResultsAndStatusLoad(dimensioningResults,
             dimensioningStatus);

@@ -2,6 +2,7 @@ using Siemens.Sizer.Significance;
 using Shared.Motor.DomainServices;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductDataLinear;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.MotorCalculationLinear
 {

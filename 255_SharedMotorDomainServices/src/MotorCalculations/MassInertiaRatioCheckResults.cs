@@ -35,7 +35,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         /// Produces NOT_APPLICABLE with no values, for cases where the ratio check does not apply.
         /// </summary>
         public static MassInertiaRatioCheckResults CreateMassInertiaRatioCheckResults4StatusIrrelevant() =>
-            new MassInertiaRatioCheckResults(ValidationResult.NOT_APPLICABLE);
+            new MassInertiaRatioCheckResults(ValidationResult.Irrelevant);
 
         //  Σ jex in kgm²
         public double? SumOfExternalInertia => sumOfExternalInertia;

@@ -5,6 +5,7 @@ using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.ConfigurationEngine;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.MotorCalculations
 {

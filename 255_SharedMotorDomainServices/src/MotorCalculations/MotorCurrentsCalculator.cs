@@ -72,7 +72,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             // result is marked NotChecked; the braking value and the course are dropped.
             if (!currentCalcAllowed)
             {
-                return new MotorCurrentsForLoadsWithCourse(new MotorCurrentsForLoad(null, null, null, currentsForLoads?.CurrentsForLoad.MotorStallCurrent, ValidationResult.NotChecked), null, null);
+                return new MotorCurrentsForLoadsWithCourse(new MotorCurrentsForLoad(null, null, null, currentsForLoads?.CurrentsForLoad.MotorStallCurrent, ValidationResult.Unknown), null, null);
             }
 
             return new MotorCurrentsForLoadsWithCourse(currentsForLoads?.CurrentsForLoad, braking, currentsForLoads?.CurrentCourse);

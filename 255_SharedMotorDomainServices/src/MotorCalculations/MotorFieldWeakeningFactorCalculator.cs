@@ -21,15 +21,15 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             // Each technology needs different inputs: ASM uses rated speed, RelSyn the voltage
             // limit curve without speed limit, PMSyn the product data and DC link voltage.
-            if (productData.BasicData.MotorTechnology == MotorTechnology.ASM)
+            if (productData.BasicData.MotorTechnology == MotorTechnology.Asynchronous)
             {
                 return new FieldWeakeningFactorCalculator4Async(loadsOnMotor, adjustedData.RatedSpeedAdjusted);
             }
-            else if (productData.BasicData.MotorTechnology == MotorTechnology.RelSyn)
+            else if (productData.BasicData.MotorTechnology == MotorTechnology.Reluctance)
             {
                 return new FieldWeakeningFactorCalculator4Reluctance(loadsOnMotor, adjustedData.MotorCurvesAdjusted.VoltageLimitCurveWithoutSpeedLimitAccessor);
             }
-            else if (productData.BasicData.MotorTechnology == MotorTechnology.PMSyn)
+            else if (productData.BasicData.MotorTechnology == MotorTechnology.Synchron)
             {
                 return FieldWeakeningFactorCalculator4Sync.Create(loadsOnMotor, productData, adjustedData, dcLinkVoltage);
             }

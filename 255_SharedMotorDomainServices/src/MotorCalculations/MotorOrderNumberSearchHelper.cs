@@ -49,11 +49,11 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             {
                 var currentMotor = motorsAfterVoltageCheck[motorProductsSortedByMatchingShortOptions[i]];
                 // A null check result is treated as NotChecked, which accepts the motor.
-                var dimStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(currentMotor, null, motorDimensioningSpecifications, axisDataForMotors) ?? new MotorDimensioningStatusDimensioningSpecs(ValidationResult.NotChecked);
+                var dimStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(currentMotor, null, motorDimensioningSpecifications, axisDataForMotors) ?? new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown);
                 // The first motor in option-match order that passes or is not checked wins;
                 // otherwise the first one with a warning, otherwise the best option match despite
                 // errors.
-                if (dimStatus.SumState == ValidationResult.Ok || (dimStatus.SumState == ValidationResult.NotChecked))
+                if (dimStatus.SumState == ValidationResult.Ok || (dimStatus.SumState == ValidationResult.Unknown))
                 {
                     return currentMotor;
                 }
@@ -97,7 +97,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 var errors = MotorValidationChecks.CheckMotorOrDriveSystemVoltageRequirements(mVD, motor.OperationalData.MinVoltage, motor.OperationalData.MaxVoltage, motor.OperationalData.MaxDcLinkVoltage);
 
                 // Only motors whose voltage check is Ok or NotChecked are kept.
-                if (ValidationResult.Ok == errors.SumState || ValidationResult.NotChecked == errors.SumState)
+                if (ValidationResult.Ok == errors.SumState || ValidationResult.Unknown == errors.SumState)
                 {
                     result.Add(motor);
                 }

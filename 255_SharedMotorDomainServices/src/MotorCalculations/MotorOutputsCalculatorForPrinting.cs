@@ -6,6 +6,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Shared.Motor.DomainServices.FrequencyCalculations;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.MotorCalculations
 {

@@ -6,6 +6,7 @@ using Shared.Common.DomainServices.Commons;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.CurrentMap;
+using MotorCheckResults = Shared.Motor.DomainModel.MotorCheckResults;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.SortandReduceSegments;
@@ -27,6 +28,7 @@ using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.MotorCalculations
 {
@@ -95,9 +97,9 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             {
                 return CreateMotorOutput(input, statusEnvironment, statusMains, statusConstraints,
                     new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                        new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Attention),
+                        new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Warning),
                         new MotorCheckResults.MotorCheckAgainstLoadcycleResult(null,
-                        new MotorDimensioningStatusLoadMotor(ValidationResult.Attention))),
+                        new MotorDimensioningStatusLoadMotor(ValidationResult.Warning))),
                      statusPortfolioSettings, statusDimSpecs, statusSelectedFc,
                      null,
                      null,
@@ -182,7 +184,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 statusPortfolioSettings,
                 statusDimSpecs,
                 ValidationResult.Ok,
-                input.MotorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Notice,
+                input.MotorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Warning,
                 statusAssumedFc);
 
             var motorOutput = new CalculateMotorOutput(loadCheckResults.MotorCheckAgainstLoadcycleResult.RotaryMotorDimensioningResults,
@@ -214,11 +216,11 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             out MotorDimensioningStatusConstraints statusConstraints)
         {
             selectedOrAssumedFcSeriesId = -1;
-            statusSelectedFc = ValidationResult.Attention;
-            statusDimSpecs = new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Attention);
-            statusMains = new MotorDimensioningStatusMains(ValidationResult.Attention);
-            statusEnvironment = new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Attention);
-            statusConstraints = new MotorDimensioningStatusConstraints(ValidationResult.Attention);
+            statusSelectedFc = ValidationResult.Warning;
+            statusDimSpecs = new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Warning);
+            statusMains = new MotorDimensioningStatusMains(ValidationResult.Warning);
+            statusEnvironment = new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Warning);
+            statusConstraints = new MotorDimensioningStatusConstraints(ValidationResult.Warning);
             if (!CheckPortfolio(input, safetyChecks, out statusPortfolioSettings))
             {
                 return false;
@@ -262,7 +264,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                               input.MotorProductData,
                                               input.MotorPortfolioSettings,
                                               safetyChecks) ??
-                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Undefined);
+                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown);
             }
             else
             {
@@ -271,10 +273,10 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                               input.GearboxProductData,
                                               input.MotorPortfolioSettings,
                                               safetyChecks) ??
-                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Undefined);
+                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown);
             }
 
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusPortfolioSettings.SumState, SuitabilityFilterApplicationMode.MainSelection))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusPortfolioSettings.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -288,7 +290,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             var fcSeries = input.ConverterDataProvider.GetRelevantConverterSeriesInfos();
             var fcSeriesId = selectedFcSeriesId ?? -1;
             statusSelectedFc = CheckSelectedFcInPortfolio(fcSeriesId, fcSeries);
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusSelectedFc, SuitabilityFilterApplicationMode.MainSelection))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusSelectedFc, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -298,11 +300,11 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
         public static ValidationResult CheckSelectedFcInPortfolio(int selectedFcSeriesId, IReadOnlyList<ConverterSeriesInfo> portfolioFcSeries)
         {
-            var result = ValidationResult.Undefined;
+            var result = ValidationResult.Unknown;
 
             if (selectedFcSeriesId != -1 && selectedFcSeriesId > 0 && portfolioFcSeries != null)
             {
-                result = portfolioFcSeries.Any(x => x.SeriesId == selectedFcSeriesId) ? ValidationResult.Ok : ValidationResult.Notice;
+                result = portfolioFcSeries.Any(x => x.SeriesId == selectedFcSeriesId) ? ValidationResult.Ok : ValidationResult.Warning;
             }
 
             return result;
@@ -315,9 +317,9 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                     input.BrakeProductData,
                     input.MotorDimSpecs,
                     input.AxisDataForMotors) ??
-                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Undefined);
+                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown);
 
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusDimSpecs.SumState, SuitabilityFilterApplicationMode.MainSelection))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusDimSpecs.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -331,7 +333,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 input.MotorProductData.OperationalData.MinVoltage,
                 input.MotorProductData.OperationalData.MaxVoltage,
                 input.MotorProductData.OperationalData.MaxDcLinkVoltage);
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusMains.SumState, SuitabilityFilterApplicationMode.MainSelection))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusMains.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -344,7 +346,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             statusEnvironment = MotorValidationChecks.CheckAmbientConditions(input.MotorPortfolioSettings.AmbientConditions,
                 input.MotorProductData.BasicData.MaxAltitude,
                 input.MotorProductData.BasicData.MaxAmbientTemperature);
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusEnvironment.SumState, SuitabilityFilterApplicationMode.MainSelection))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusEnvironment.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -363,7 +365,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 input.ConfigCombinationConstraints,
                 input.CheckMotorConverterCombination);
 
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusConstraints.SumState, SuitabilityFilterApplicationMode.MainSelection))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusConstraints.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 return false;
             }
@@ -392,18 +394,18 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             loadsOnMotor = null;
             motorInertia = new SZDouble(0d);
             loadCheckResults = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-              new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Undefined),
+              new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Unknown),
               new MotorCheckResults.MotorCheckAgainstLoadcycleResult(null,
-                     new MotorDimensioningStatusLoadMotor(ValidationResult.Undefined)));
+                     new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown)));
             dropProduct = false;
             currents = null;
             motorData4Print = null;
 
             var simpleChecksStatus = CheckSimpleLoadRequirements(input.LoadsOnMotorOutput, input.MotorProductData);
-            if (!input.FilterApplication.IsFilterFulfilled_Suitability(simpleChecksStatus.SumState, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!input.FilterApplication.IsFilterFulfilled_Suitability(simpleChecksStatus.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 loadCheckResults = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Attention),
+                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Warning),
                     new MotorCheckResults.MotorCheckAgainstLoadcycleResult(null,
                     simpleChecksStatus));
                 return false;
@@ -449,11 +451,11 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                                                         input.MotorProductData,
                                                                                                         adjustedData,
                                                                                                         speedTorqueLoadPoints);
-                if (!input.FilterApplication.IsFilterFulfilled_Suitability(thermalLoadPointAndUtilization.DimensioningStatus, SuitabilityFilterApplicationMode.MainSelectionOption))
+                if (!input.FilterApplication.IsFilterFulfilled_Suitability(thermalLoadPointAndUtilization.DimensioningStatus, SuitabilityFilterApplicationMode.Normal))
                 {
                     var notOkResultAndStatus = new MotorDimensioningStatusLoadMotor(thermalLoadPointAndUtilization.DimensioningStatus);
                     loadCheckResults = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                        new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Attention),
+                        new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Warning),
                         new MotorCheckResults.MotorCheckAgainstLoadcycleResult(null, notOkResultAndStatus));
                     return false;
                 }
@@ -464,10 +466,10 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             motorInertia = GetMotorInertiaWithBrakeAndConfiguration(input.MotorProductData.BasicData.MotorInertia, input.BrakeProductData?.CatalogData?.Inertia, input.MotorConfigConsequences?.AdditionalInertia);
 
             loadCheckResults = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Attention),
+                new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Warning),
                 new MotorCheckResults.MotorCheckAgainstLoadcycleResult(
                     new RotaryMotorDimensioningResults(),
-                    new MotorDimensioningStatusLoadMotor(ValidationResult.Attention)));
+                    new MotorDimensioningStatusLoadMotor(ValidationResult.Warning)));
 
             var successfulLoadCalculation = true;
             if (isCalculatable)
@@ -507,7 +509,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
             var needToRecalculateCurrent = input.MotorProductData.BasicData.CurrentCalculationMethod != CurrentCalculationMethod.MotorBasedOnLoad ||
                                             loadCheckResults.MotorCheckAgainstLoadcycleResult.MotorDimensioningStatusLoadMotor.Ok_Mot_WorkLoad_Max_Utilization
-                                           != ValidationResult.Notice;
+                                           != ValidationResult.Warning;
             ICurrentCalculatorForOneSegment calculator = null;
             if (needToRecalculateCurrent && IsCurrentCalculationAllowed)
             {
@@ -524,24 +526,24 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                                     adjustedData,
                                                                                     CurrentMap);
                 double? utilizationCurrentMax = SpeedUtilizationCalculator.GetSpeedUtilization(calculator, loadsOnMotor);
-                var ok_Mot_I_Max_Dynamic = ValidationResult.Undefined;
+                var ok_Mot_I_Max_Dynamic = ValidationResult.Unknown;
                 if (utilizationCurrentMax.HasValue)
                 {
                     if (Compare.Double.IsGreater(utilizationCurrentMax.Value, 0.0))
                     {
                         ok_Mot_I_Max_Dynamic = Compare.Double.IsGreaterOrEqual(100.0, utilizationCurrentMax.Value, 3)
                                                    ? ValidationResult.Ok
-                                                   : ValidationResult.Notice;
+                                                   : ValidationResult.Warning;
                     }
                 }
                 else
                 {
-                    ok_Mot_I_Max_Dynamic = ValidationResult.Notice;
+                    ok_Mot_I_Max_Dynamic = ValidationResult.Warning;
                 }
 
                 loadCheckResults = MotorCheckResults.MotorCheckAgainstLoadsResult.CreateCopyWithSpeedUtilizationData(loadCheckResults, ok_Mot_I_Max_Dynamic, utilizationCurrentMax);
 
-                if (!input.FilterApplication.IsFilterFulfilled_Suitability(ok_Mot_I_Max_Dynamic, SuitabilityFilterApplicationMode.MainSelectionOption))
+                if (!input.FilterApplication.IsFilterFulfilled_Suitability(ok_Mot_I_Max_Dynamic, SuitabilityFilterApplicationMode.Normal))
                 {
                     dropProduct = true;
                     return false;
@@ -580,7 +582,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 var overloadResult = ret.Item2;
 
                 loadCheckResults = MotorCheckResults.MotorCheckAgainstLoadsResult.CreateCopyWithOverloadUtilizationData(loadCheckResults, ok_Mot_I_rms_Dynamic, overloadResult);
-                if (!input.FilterApplication.IsFilterFulfilled_Suitability(ok_Mot_I_rms_Dynamic, SuitabilityFilterApplicationMode.MainSelectionOption))
+                if (!input.FilterApplication.IsFilterFulfilled_Suitability(ok_Mot_I_rms_Dynamic, SuitabilityFilterApplicationMode.Normal))
                 {
                     dropProduct = true;
                     return false;
@@ -719,7 +721,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             if (rawLoad == null)
             {
-                return new MotorDimensioningStatusLoadMotor(ValidationResult.Undefined);
+                return new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown);
             }
 
             double? maxSpeed = null;
@@ -750,7 +752,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             var loadResultsAndStatus = new MotorResultsAndStatusLoad(
                 new RotaryMotorDimensioningResults(),
-               new MotorDimensioningStatusLoadMotor(ValidationResult.Undefined));
+               new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown));
 
             List<CurvePoint2D> envelopeCurve = null;
             MotorTimeCurves timeCurves = null;
@@ -758,7 +760,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             if (loadsOnMotor == null)
             {
                 loadChecksResultsAndStatus = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Undefined),
+                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Unknown),
                     new MotorCheckResults.MotorCheckAgainstLoadcycleResult(loadResultsAndStatus.DimensioningResults, loadResultsAndStatus.DimensioningStatusLoad));
                 return true;
             }
@@ -785,7 +787,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             if (!loadSuccessfullyCalculated)
             {
                 loadChecksResultsAndStatus = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Undefined),
+                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Unknown),
                     checkResults);
                 return false;
             }
@@ -815,14 +817,14 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             if (loadPointAndUtilization.Utilization != null)
             {
                 okThermalUtilization = DetermineValidationResult.Determine((double)loadPointAndUtilization.Utilization, 100);
-                if (okThermalUtilization == ValidationResult.Ok || okThermalUtilization == ValidationResult.Notice || okThermalUtilization == ValidationResult.Warning)
+                if (okThermalUtilization == ValidationResult.Ok || okThermalUtilization == ValidationResult.Warning || okThermalUtilization == ValidationResult.Warning)
                 {
                     thermalUtilization = loadPointAndUtilization.Utilization;
                 }
             }
             else
             {
-                okThermalUtilization = ValidationResult.Notice;
+                okThermalUtilization = ValidationResult.Warning;
             }
             return new ThermalCheckResults(thermalLoadPoint, contCurvePointAtThermalLoadPoint, thermalUtilization, okThermalUtilization);
         }
@@ -830,7 +832,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         private MaxPossibleWorkLoadCheckResults GetMaxPossibleTorqueCheckResults(AllLoadsAtStage loadsOnMotor, ICurve2DAccessor maxCurveAccessor, Utilization utilizationOfMaxPossibleTorque)
         {
             CurvePoint2D peakLoadPoint = loadsOnMotor.GetPeakLoadPointFromStandardLoads();
-            var okTorqueMaxUtilization = ValidationResult.Attention;
+            var okTorqueMaxUtilization = ValidationResult.Warning;
             if (utilizationOfMaxPossibleTorque.MaxUtilization != null)
             {
                 okTorqueMaxUtilization = DetermineValidationResult.Determine((double)utilizationOfMaxPossibleTorque.MaxUtilization, 100);
@@ -855,7 +857,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             double? sumExternalInertia = null;
             double? inertiaRatio = null;
-            var okMassInertiaRatio = ValidationResult.Undefined;
+            var okMassInertiaRatio = ValidationResult.Unknown;
 
             if (Compare.Double.IsGreater(loadsOnMotor.ExternalInertia, 0.0))
             {
@@ -891,8 +893,8 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                               simpleChecksStatus.Ok_Mot_Speed_Max,
                                                               massInertiaRatioCheckResults.OkMassInertiaRatio,
                                                               statusStaticTorqueThermal,
-                                                              ValidationResult.Undefined,
-                                                              ValidationResult.Undefined);
+                                                              ValidationResult.Unknown,
+                                                              ValidationResult.Unknown);
 
             return new MotorResultsAndStatusLoad(dimensioningResults, testsStatus);
         }
@@ -955,12 +957,12 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 simpleChecksStatus.SumState,
                 thermalStaticTorqueResult,
             });
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
-                                                                      new ThermalCheckResults(null, null, null, ValidationResult.Attention),
-                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Attention),
+                                                                      new ThermalCheckResults(null, null, null, ValidationResult.Warning),
+                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Warning),
                                                                       MassInertiaRatioCheckResults.CreateMassInertiaRatioCheckResults4StatusIrrelevant(),
                                                                       simpleChecksStatus,
                                                                       thermalStaticTorqueResult,
@@ -979,12 +981,12 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
             thermalCheckResults = GetThermalCheckResults(adjustedData.MotorCurvesAdjusted.ContinuousCurveAccessor, thermalLoadPointAndUtilizationForSteadyState);
 
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
                                                                       thermalCheckResults,
-                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Attention),
+                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Warning),
                                                                       MassInertiaRatioCheckResults.CreateMassInertiaRatioCheckResults4StatusIrrelevant(),
                                                                       simpleChecksStatus,
                                                                       thermalStaticTorqueResult,
@@ -1004,7 +1006,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                                  adjustedData.MotorCurvesAdjusted.MaxCurveAccessor,
                                                                                  utilizationOfMaxPossibleLoad);
 
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(maxPossibleTorqueCheckResults.OkTorqueMaxUtilization, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(maxPossibleTorqueCheckResults.OkTorqueMaxUtilization, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
@@ -1043,7 +1045,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkLoadPoint.WorkLoad,
                 loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkSpeedPoint.WorkSpeed);
 
-            var thermalStaticTorqueResult = ValidationResult.Undefined;
+            var thermalStaticTorqueResult = ValidationResult.Unknown;
             double? maxStaticLoadTorqueAtLowSpeed = null;
 
             // Check if some tests can be performed
@@ -1052,12 +1054,12 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 simpleChecksStatus.SumState,
                 thermalStaticTorqueResult,
             });
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(sumState, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
-                                                                      new ThermalCheckResults(null, null, null, ValidationResult.Attention),
-                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Attention),
+                                                                      new ThermalCheckResults(null, null, null, ValidationResult.Warning),
+                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Warning),
                                                                       MassInertiaRatioCheckResults.CreateMassInertiaRatioCheckResults4StatusIrrelevant(),
                                                                       simpleChecksStatus,
                                                                       thermalStaticTorqueResult,
@@ -1076,12 +1078,12 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 motorProductData.OperationalData.StaticSpeedThermal?.Value);
             var thermalCheckResults = GetThermalCheckResults(adjustedData.MotorCurvesAdjusted.ContinuousCurveAccessor, thermalLoadPointAndUtilization);
 
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(thermalCheckResults.OkThermalUtilization, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
                                                                       thermalCheckResults,
-                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Attention),
+                                                                      new MaxPossibleWorkLoadCheckResults(null, null, new Utilization(null, -1, null), null, ValidationResult.Warning),
                                                                       MassInertiaRatioCheckResults.CreateMassInertiaRatioCheckResults4StatusIrrelevant(),
                                                                       simpleChecksStatus,
                                                                       thermalStaticTorqueResult,
@@ -1096,7 +1098,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                                         adjustedData.MotorCurvesAdjusted.MaxCurveAccessor,
                                                                                         loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.LoadPoints4MaxValues));
 
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(maxPossibleTorqueCheckResults.OkTorqueMaxUtilization, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(maxPossibleTorqueCheckResults.OkTorqueMaxUtilization, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
@@ -1111,7 +1113,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
             //mass inertia ratio
             var massInertiaRatioCheckResults = GetMassInertiaRatioCheckResults(loadsOnMotor, motorDimSpecs.InertiaRatioLimit);
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(massInertiaRatioCheckResults.OkMassInertiaRatio, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(massInertiaRatioCheckResults.OkMassInertiaRatio, SuitabilityFilterApplicationMode.Normal))
             {
                 loadResultsAndStatus = BuildMotorResultsAndStatusLoad(loadsOnMotor,
                                                                       motorProductData,
@@ -1141,9 +1143,9 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                         IFilterApplication suitabilityApp,
                                                         out MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult brakingRampCheckStatus)
         {
-            ValidationResult okBrakingRampTorqueMechanic = ValidationResult.Undefined;
-            ValidationResult okBrakingRampSpeedMax = ValidationResult.Undefined;
-            ValidationResult okBrakingRampUtilization = ValidationResult.Undefined;
+            ValidationResult okBrakingRampTorqueMechanic = ValidationResult.Unknown;
+            ValidationResult okBrakingRampSpeedMax = ValidationResult.Unknown;
+            ValidationResult okBrakingRampUtilization = ValidationResult.Unknown;
 
             double? utilizationBrakingRampUtilization = null;
 
@@ -1172,19 +1174,19 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             okBrakingRampSpeedMax = simpleChecksStatus.Ok_Mot_Speed_Max;
 
             // Check if some tests can be performed
-            if (!suitabilityApp.IsFilterFulfilled_Suitability(simpleChecksStatus.SumState, SuitabilityFilterApplicationMode.MainSelectionOption))
+            if (!suitabilityApp.IsFilterFulfilled_Suitability(simpleChecksStatus.SumState, SuitabilityFilterApplicationMode.Normal))
             {
                 brakingRampCheckStatus = new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(
                     peakBrakingLoadPoint,
                     okBrakingRampTorqueMechanic,
                     okBrakingRampSpeedMax,
-                    ValidationResult.Attention,
+                    ValidationResult.Warning,
                     null);
                 return false;
             }
 
             // sufficient maximum torque
-            okBrakingRampUtilization = ValidationResult.Attention;
+            okBrakingRampUtilization = ValidationResult.Warning;
             utilizationBrakingRampUtilization = null;
             var allSegments = new List<ISegment>()
                               {
@@ -1202,7 +1204,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 okBrakingRampUtilization = DetermineValidationResult.Determine((double)maxUtilization, 100);
             }
 
-            if (okBrakingRampUtilization == ValidationResult.Ok || okBrakingRampUtilization == ValidationResult.Notice)
+            if (okBrakingRampUtilization == ValidationResult.Ok || okBrakingRampUtilization == ValidationResult.Warning)
             {
                 utilizationBrakingRampUtilization = utilizationBrakingRampResult.MaxUtilization;
             }
@@ -1213,7 +1215,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                               okBrakingRampSpeedMax,
                               okBrakingRampUtilization,
                               utilizationBrakingRampUtilization);
-            return suitabilityApp.IsFilterFulfilled_Suitability(okBrakingRampUtilization, SuitabilityFilterApplicationMode.MainSelectionOption);
+            return suitabilityApp.IsFilterFulfilled_Suitability(okBrakingRampUtilization, SuitabilityFilterApplicationMode.Normal);
         }
         public static SZDouble GetMotorInertiaWithBrakeAndConfiguration(SZDouble motorInertia,
                                                                         SZDouble? brakeInertia,

@@ -31,10 +31,10 @@ public static class MotorListSortFactory
                 case MotorSolution.MainsMotorAtConverter:
                     return GetMainsMotorAtConverterSorting(settings, isGearedMotor);
                 // Ready-to-use motors
-                case MotorSolution.ConverterDutyMotors:
+                case MotorSolution.ConverterDutyMotor:
                     return GetConverterDutyMotorSorting(settings, isGearedMotor);
                 // Linear motor
-                case MotorSolution.LinearMotor:
+                case MotorSolution.Linear:
                     return GetLinearMotorSorting();
                 default:
                     // Solutions not listed above are accepted only when treated as servo; anything
@@ -57,7 +57,7 @@ public static class MotorListSortFactory
         // categories fall through to no order.
         if (isGearedMotor)
         {
-            if (settings.GearboxPortfolio.GearboxCategory == GearboxCategory.Mechanical)
+            if (settings.GearboxPortfolio.GearboxCategory == GearboxCategory.Standard)
             {
                 return new MainsMotorAtConverterSimogearSort();
             }
@@ -74,7 +74,7 @@ public static class MotorListSortFactory
     {
         if (isGearedMotor)
         {
-            if (settings.GearboxPortfolio.GearboxCategory == GearboxCategory.Mechanical)
+            if (settings.GearboxPortfolio.GearboxCategory == GearboxCategory.Standard)
             {
                 return new ServoSimoGearSort();
             }
@@ -97,7 +97,7 @@ public static class MotorListSortFactory
     {
         if (isGearedMotor)
         {
-            if (settings.GearboxPortfolio.GearboxCategory == GearboxCategory.Mechanical)
+            if (settings.GearboxPortfolio.GearboxCategory == GearboxCategory.Standard)
             {
                 return new ReluctanceSimoGearSort();
             }

@@ -60,7 +60,7 @@ namespace Shared.Motor.DomainServices.MotorSorting
 
                 // Same tie-breakers as the shaft-height order, with stall torque moved to the
                 // front.
-                case SortingCriteria.stallTorque:
+                case SortingCriteria.StaticTorque:
                     return seq.OrderBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.StallTorque, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.BasicData.ShaftHeight, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.RatedPower, _doubleComparer)
@@ -72,7 +72,7 @@ namespace Shared.Motor.DomainServices.MotorSorting
                               .ThenBy(gm => gm.GearBoxData.RatedOutputTorque, _doubleComparer);
 
                 // Leads with rated torque. Stall torque is not a tie-breaker here.
-                case SortingCriteria.ratedtorque:
+                case SortingCriteria.RatedTorque:
                     return seq.OrderBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.RatedTorque, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.BasicData.ShaftHeight, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.RatedPower, _doubleComparer)
@@ -123,7 +123,7 @@ namespace Shared.Motor.DomainServices.MotorSorting
                                .ThenBy(gm => gm.GearBoxData.Ratio, _doubleComparer)
                                .ThenBy(gm => gm.GearBoxData.RatedOutputTorque, _doubleComparer);
 
-                case SortingCriteria.stallTorque:
+                case SortingCriteria.StaticTorque:
                     return seq.OrderBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.StallTorque, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.BasicData.ShaftHeight, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.RatedPower, _doubleComparer)
@@ -134,7 +134,7 @@ namespace Shared.Motor.DomainServices.MotorSorting
                               .ThenBy(gm => gm.GearBoxData.Ratio, _doubleComparer)
                               .ThenBy(gm => gm.GearBoxData.RatedOutputTorque, _doubleComparer);
 
-                case SortingCriteria.ratedtorque:
+                case SortingCriteria.RatedTorque:
                     return seq.OrderBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.RatedTorque, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.BasicData.ShaftHeight, _doubleComparer)
                               .ThenBy(gm => gm.MotorCompleteDimensioningData.ProductData.OperationalData.RatedPower, _doubleComparer)
@@ -189,14 +189,14 @@ namespace Shared.Motor.DomainServices.MotorSorting
 
                 // A motor whose OperationalData is null gets a null leading key. Where it lands
                 // depends on how _doubleComparer orders null.
-                case SortingCriteria.stallTorque:
+                case SortingCriteria.StaticTorque:
                     return seq.OrderBy(gm => gm.MotorProductData.OperationalData?.StallTorque, _doubleComparer)
                                .ThenBy(gm => gm.MotorProductData.BasicData.ShaftHeight, _doubleComparer)
                                .ThenBy(gm => gm.MotorProductData.OperationalData?.RatedPower, _doubleComparer)
                                .ThenBy(gm => gm.MotorProductData.BasicData.InertiaClass)
                                .ThenBy(gm => gm.MotorProductData.OperationalData?.RatedSpeed, _doubleComparer);
 
-                case SortingCriteria.ratedtorque:
+                case SortingCriteria.RatedTorque:
                     return seq.OrderBy(gm => gm.MotorProductData.OperationalData?.RatedTorque, _doubleComparer)
                                .ThenBy(gm => gm.MotorProductData.BasicData.ShaftHeight, _doubleComparer)
                                .ThenBy(gm => gm.MotorProductData.OperationalData?.RatedPower, _doubleComparer)

@@ -9,7 +9,7 @@ namespace Shared.Motor.DomainServices.OverloadCalculations
         {
             // Cancelled with an empty result, so a method lacking its inputs produces no verdict
             // rather than a false Ok.
-            return (ValidationResult.Canceled, new DimensioningResultsOverload());
+            return (ValidationResult.Unknown, new DimensioningResultsOverload());
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Shared.Motor.DomainServices.OverloadCalculations
         /// </summary>
         public IMotorOverloadCalculator CreateOverloadCalculator()
         {
-            if (CheckMethod == OverloadCheckMethod.Sinamics_Model1 && Currents != null && DeltaT != null 
+            if (CheckMethod == OverloadCheckMethod.SinamicsModel1 && Currents != null && DeltaT != null 
                 && MotorI0 != null && SinamicsModel1Data.HasAllValues())
             {
                 // HasAllValues has been checked, so the .Value reads on the method's own data do

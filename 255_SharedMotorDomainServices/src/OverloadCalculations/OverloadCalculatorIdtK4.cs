@@ -4,6 +4,7 @@ using System.Linq;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.OverloadCalculations
 {
@@ -52,7 +53,7 @@ namespace Shared.Motor.DomainServices.OverloadCalculations
         {
             if (_deltaT == null || _currents == null )
             {
-                return (ValidationResult.Canceled, new DimensioningResultsOverload());
+                return (ValidationResult.Unknown, new DimensioningResultsOverload());
             }
 
             // The first cycle starts cold: zero sum, zero peak, no time and no overload yet.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.OverloadCalculations;
 
@@ -66,18 +67,18 @@ public class OverloadCalculatorMiControl : IMotorOverloadCalculator
     /// using the advanced motor overload calculation method defined in MiControl.
     /// </summary>
     /// <returns>Returns the failure reason and a result data if the computation has been successful.</returns>
-    public (ValidationResult failureReason, DimensioningResultsOverload resultData) CalculateOverload()
+    public (ValidationResult, DimensioningResultsOverload) CalculateOverload()
     {
         // deltaT is dereferenced with "!" in the cycle loop, so a missing sample length has to be
         // rejected here first.
         if (_deltaT == null)
         {
-            return (ValidationResult.Err_InvalidInput, new DimensioningResultsOverload());
+            return (ValidationResult.Error, new DimensioningResultsOverload());
         }
 
         if (_currents == null)
         {
-            return (ValidationResult.Err_InvalidInput, new DimensioningResultsOverload());
+            return (ValidationResult.Error, new DimensioningResultsOverload());
         }
 
         (double lastValue, double peakValue, double timeSumForPulse, bool errorLimitCrossed) = Calculate4OneLoadCycle(0.0, 0.0, 0.0, false);
@@ -86,7 +87,7 @@ public class OverloadCalculatorMiControl : IMotorOverloadCalculator
         if (Compare.Double.IsGreater(lastValue, _maxOverload * OverloadMaxLimit, SignificantDigits.PercentageBetween0_100))
         {
             // The utilisation is reported in percent of the budget, e.g. 720 of 600 gives 120.
-            return (ValidationResult.Err_MotorUtilisationTooHigh_MaxOverloadTooHigh, new DimensioningResultsOverload(lastValue / _maxOverload * 100d, 100d, timeSumForPulse));
+            return (ValidationResult.Error, new DimensioningResultsOverload(lastValue / _maxOverload * 100d, 100d, timeSumForPulse));
         }
 
         // Computation of stable overload values after skipped segments.
@@ -95,7 +96,7 @@ public class OverloadCalculatorMiControl : IMotorOverloadCalculator
         // stricter than the 1.2 peak limit of the first check.
         if (Compare.Double.IsGreater(lastValueAfter2, _maxOverload * 1.0, SignificantDigits.PercentageBetween0_100))
         {
-            return (ValidationResult.Err_MotorUtilisationTooHigh_MaxOverloadTooHigh, new DimensioningResultsOverload(lastValueAfter2 / _maxOverload * 100d, 100d, timeSumForPulse));
+            return (ValidationResult.Error, new DimensioningResultsOverload(lastValueAfter2 / _maxOverload * 100d, 100d, timeSumForPulse));
         }
 
         // Energy left over per cycle. Example: 100 after the first cycle and 130 after the second
@@ -154,16 +155,16 @@ public class OverloadCalculatorMiControl : IMotorOverloadCalculator
         // rounding noise count as equal to it.
         if (Compare.Double.IsLowerOrEqual(utilisation, warningLimit, SignificantDigits.PercentageBetween0_100))
         {
-            return ValidationResult.EOptimalSolution;
+            return ValidationResult.Ok;
         }
 
         if (Compare.Double.IsLowerOrEqual(utilisation, errorLimit, SignificantDigits.PercentageBetween0_100))
         {
-            return ValidationResult.EOK;
+            return ValidationResult.Ok;
         }
 
         // Everything above the error limit is rated insufficient.
-        return ValidationResult.EInsufficient;
+        return ValidationResult.Error;
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.OverloadCalculations;
 
@@ -67,16 +68,16 @@ public class OverloadCalculatorSinamicsModel1 : IMotorOverloadCalculator
     /// using the advanced motor overload calculation method defined in SINAMICS by model 1.
     /// </summary>
     /// <returns>Returns the failure reason and a result data if the computation has been successful.</returns>
-    public (ValidationResult failureReason, DimensioningResultsOverload resultData) CalculateOverload()
+    public (ValidationResult, DimensioningResultsOverload) CalculateOverload()
     {
         if (_deltaT == null)
         {
-            return (ValidationResult.Err_InvalidInput, new DimensioningResultsOverload());
+            return (ValidationResult.Error, new DimensioningResultsOverload());
         }
 
         if (_currents == null)
         {
-            return (ValidationResult.Err_InvalidInput, new DimensioningResultsOverload());
+            return (ValidationResult.Error, new DimensioningResultsOverload());
         }
 
         (double lastValue, double peakValue, double timeSum, bool errorLimitReached) = Calculate4OneLoadCycle(0.0, 0.0, 0.0, false);
@@ -85,7 +86,7 @@ public class OverloadCalculatorSinamicsModel1 : IMotorOverloadCalculator
         if (Compare.Double.IsGreater(lastValue, OverloadMaxLimit, SignificantDigits.PercentageBetween0_100))
         {
             // The last argument is the number of cycles after which the limit was exceeded.
-            return (ValidationResult.Err_MotorUtilisationTooHigh_MaxOverloadTooHigh, new DimensioningResultsOverload(lastValue * 100d, 100d, timeSum, 1));
+            return (ValidationResult.Error, new DimensioningResultsOverload(lastValue * 100d, 100d, timeSum, 1));
         }
 
         // Computation of stable overload values after skipped segments.
@@ -94,7 +95,7 @@ public class OverloadCalculatorSinamicsModel1 : IMotorOverloadCalculator
         {
             // Reports one cycle if the limit was already crossed in the first cycle, otherwise
             // two.
-            return (ValidationResult.Err_MotorUtilisationTooHigh_MaxOverloadTooHigh, new DimensioningResultsOverload(lastValueAfter2 * 100d, 100d, timeSum, errorLimitReached ? 1 : 2));
+            return (ValidationResult.Error, new DimensioningResultsOverload(lastValueAfter2 * 100d, 100d, timeSum, errorLimitReached ? 1 : 2));
         }
 
         bool accumulatingDetection = lastValueAfter2 - lastValue > Delta4AccumulationDetection;
@@ -140,15 +141,15 @@ public class OverloadCalculatorSinamicsModel1 : IMotorOverloadCalculator
     {
         if (Compare.Double.IsLowerOrEqual(utilisation, warningLimit, SignificantDigits.PercentageBetween0_100))
         {
-            return ValidationResult.EOptimalSolution;
+            return ValidationResult.Ok;
         }
 
         if (Compare.Double.IsLowerOrEqual(utilisation, errorLimit, SignificantDigits.PercentageBetween0_100))
         {
-            return ValidationResult.EOK;
+            return ValidationResult.Ok;
         }
 
-        return ValidationResult.EInsufficient;
+        return ValidationResult.Error;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 namespace Shared.Motor.DomainServices.PowerCalculations;
 
 using System;

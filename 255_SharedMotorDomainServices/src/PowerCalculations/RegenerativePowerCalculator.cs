@@ -2,6 +2,7 @@ using System.Linq;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.PowerCalculations
 {

@@ -2,6 +2,7 @@ using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Motor.DomainServices.CurrentCalculations;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.RampUp
 {

@@ -2,6 +2,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.RampUp
 {

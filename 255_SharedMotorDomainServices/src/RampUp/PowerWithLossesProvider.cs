@@ -3,6 +3,7 @@ using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Motor.DomainServices.CurrentCalculations;
 using Shared.Motor.DomainServices.PowerCalculations;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Motor.DomainServices.RampUp
 {

@@ -4,9 +4,9 @@ using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.RampUp;
-using Shared.Motor.DomainServices.Common.Curves;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
 using Siemens.Sizer.Significance.Compare;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.RampUp;
 
@@ -249,10 +249,10 @@ internal class RampUpProfileCalculator
 
             gearboxAccelerationCurvePoints =
                 TransmissionChain.CalculateOutput(
-                    new ValuesToTransmit(currentSpeed, torque, gearboxAccelerationPoint, OperationMode.Acceleration));
+                    new ValuesToTransmit(currentSpeed, torque, gearboxAccelerationPoint, OperationMode.Motoring));
             gearboxDecelerationCurvePoints = TransmissionChain.CalculateOutput(
                 new ValuesToTransmit(currentSpeed, decelTorque, gearboxAccelerationPoint,
-                    OperationMode.Acceleration));
+                    OperationMode.Motoring));
         }
 
         curveSet.TimeCurve?.AddPoint(new CurvePoint2D(currentSpeed, rampUpTimeCumulated));
@@ -331,8 +331,8 @@ internal class RampUpProfileCalculator
                 gearboxAccelerationPoint = speedDiff / rampDownTime;
             }
 
-            gearboxAccelerationCurvePoints = TransmissionChain.CalculateOutputForBraking(new ValuesToTransmit(currentSpeed, torque, gearboxAccelerationPoint, OperationMode.Deceleration));
-            gearboxDecelerationCurvePoints = TransmissionChain.CalculateOutputForBraking(new ValuesToTransmit(currentSpeed, decelTorque, gearboxAccelerationPoint, OperationMode.Deceleration));
+            gearboxAccelerationCurvePoints = TransmissionChain.CalculateOutputForBraking(new ValuesToTransmit(currentSpeed, torque, gearboxAccelerationPoint, OperationMode.Regenerative));
+            gearboxDecelerationCurvePoints = TransmissionChain.CalculateOutputForBraking(new ValuesToTransmit(currentSpeed, decelTorque, gearboxAccelerationPoint, OperationMode.Regenerative));
         }
 
         pointsSet.TimePoints?.Add(new CurvePoint2D(currentSpeed, rampDownTimeCumulated));

@@ -1,6 +1,7 @@
 using System;
 using Shared.Common.DomainModel.Commons.Curves;
 using Siemens.Sizer.Significance.Compare;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.RampUp;
 
@@ -36,7 +37,7 @@ internal class RampUpTimeCalculator : IRampUpTimeCalculator
     /// Calculates time needed to ramp up motor to actual speed considering the full speed diff.
     /// </summary>
     /// <param name="maxTorque">Max available torque</param>
-    public (double? RampUpTime, double NetAvailableTorque) CalculateRampUpTime(double previousSpeed,
+    public (double?, double) CalculateRampUpTime(double previousSpeed,
         double actualSpeed, double maxTorque)
     {
         var counterTorque = CounterTorqueProvider.GetCounterTorque(actualSpeed);
@@ -50,7 +51,7 @@ internal class RampUpTimeCalculator : IRampUpTimeCalculator
     /// Calculates time needed to ramp down motor to actual speed.
     /// </summary>
     /// <param name="maxTorque">Max available torque</param>
-    public (double? RampDownTime, double NetAvailableTorque) CalculateRampDownTime(double previousSpeed,
+    public (double?, double) CalculateRampDownTime(double previousSpeed,
         double actualSpeed, double maxTorque)
     {
         var counterTorque = CounterTorqueProvider.GetCounterTorque(actualSpeed);

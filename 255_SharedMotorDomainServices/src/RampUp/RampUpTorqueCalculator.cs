@@ -1,6 +1,5 @@
 using System;
 using Shared.Common.DomainModel.Commons.Curves;
-using Shared.Common.DomainModel.Commons.Units;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 

@@ -17,7 +17,7 @@ public class SpeedUtilizationCalculatorFactory :ISpeedUtilizationCalculatorFacto
         var resistanceDefault = powerCableData.GetCableResistance();
         // A cable calculator is used only for extra-low voltage without an integrated converter,
         // and only when both cable length and resistance are known.
-        if (motorSolution == MotorSolution.ExtraLowVoltage
+        if (motorSolution == MotorSolution.ExtraLowVoltageBrushless
             && lengthInDimSpec.HasValue
             && resistanceDefault.HasValue
             && !isConverterIntegrated)

@@ -6,6 +6,7 @@ using Shared.Motor.DomainServices.GearBoxCalculations;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
 using Shared.Motor.DomainServices.LoadCalculations;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.Transmission
 {
@@ -101,12 +102,12 @@ namespace Shared.Motor.DomainServices.Transmission
             {
                 torque =ApplyTransmissionValues2TorqueReverse(
                     input.Torque, input.Speed, input.Acceleration, eta, 
-                    false, false, OperationMode.Generator)
+                    false, false, OperationMode.Regenerative)
                     .Torque;
             }
            
             // The braking result is always marked Generator, whatever mode the input had.
-            return new ValuesToTransmit(speed, torque, acceleration, OperationMode.Generator);
+            return new ValuesToTransmit(speed, torque, acceleration, OperationMode.Regenerative);
         }
 
         /// <summary>
@@ -126,7 +127,7 @@ namespace Shared.Motor.DomainServices.Transmission
                     GetEfficiency(output.Speed));
             torque *= signTorque;
 
-            return new ValuesToTransmit(speed, torque, acceleration, OperationMode.Generator);
+            return new ValuesToTransmit(speed, torque, acceleration, OperationMode.Regenerative);
         }
 
         public virtual double GetEfficiency(double outputSpeed)
@@ -221,7 +222,7 @@ namespace Shared.Motor.DomainServices.Transmission
             {
                 torqueWithEta = ApplyTransmissionEtaToTorqueAsMotoring(torque, eta);
             }
-            else if (operationModeInSection == OperationMode.Generator)
+            else if (operationModeInSection == OperationMode.Regenerative)
             {
                 torqueWithEta = ApplyTransmissionEtaToTorqueAsRegenerative(torque, eta);
             }
@@ -258,7 +259,7 @@ namespace Shared.Motor.DomainServices.Transmission
             {
                 torqueWithEta = ApplyTransmissionEtaToTorqueAsRegenerative(torque, eta);
             }
-            else if (operationModeInSection == OperationMode.Generator)
+            else if (operationModeInSection == OperationMode.Regenerative)
             {
                 torqueWithEta = ApplyTransmissionEtaToTorqueAsMotoring(torque, eta);
             }

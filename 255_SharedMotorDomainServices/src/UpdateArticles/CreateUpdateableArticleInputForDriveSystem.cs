@@ -40,7 +40,7 @@ public class CreateUpdateableArticleInputForDriveSystem : ICreateUpdateableArtic
     }
 
     public bool IsDriveSystem => true;
-    public bool IsWallMounted => Mounting==InverterMounting.Wall_mounted;
+    public bool IsWallMounted => Mounting==InverterMounting.WallMounted;
 
-    public bool IsMotorMounted => Mounting == InverterMounting.Motor_mounted;
+    public bool IsMotorMounted => Mounting == InverterMounting.MotorMounted;
 }

@@ -4,7 +4,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
-using Shared.Motor.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.UpdateArticle;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -119,7 +118,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         // Converter primary order numbers and consequences are only reported for a wall mounted converter
         if (InverterMounting == InverterMounting.Wall_mounted)
         {
-            var oldConverterPrimaryOrderNumber = new ArticleWithQuantity(ConverterInput.OrderNumbers!.PrimaryOrderNumber, ArticleType.Primary, 1);
+            var oldConverterPrimaryOrderNumber = new ArticleWithQuantity(ConverterInput.OrderNumbers!.PrimaryOrderNumber, ArticleType.PrimaryProduct, 1);
 
             return ((new UpdatedDriveSystemDeviceArticles(DeviceId!, AxisName, InverterMounting, motorArticles!.OldPrimaryOrderNumber,
                     motorArticles.NewPrimaryOrderNumber,
@@ -156,7 +155,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
     private (ArticleWithQuantity? converterPrimaryOrderNumber, IEnumerable<ArticleWithQuantity>? converterSecondaryOrderNumbers)
         NewConverterOrderNumber()
     {
-        var primaryOrderNumberType = ArticleType.Primary;
+        var primaryOrderNumberType = ArticleType.PrimaryProduct;
         var secondaryOrderNumberType = ArticleType.Secondary;
         // Requires ConverterConfiguration to have been started by CallKeepConfiguration.
         var newConverterOrderNumbers = ConverterConfiguration!.OrderNumbers;
@@ -175,7 +174,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
     private (ArticleWithQuantity? converterPrimaryOrderNumber, IEnumerable<ArticleWithQuantity>? converterSecondaryOrderNumbers)
         OldConverterOrderNumber()
     {
-        var primaryOrderNumberType = ArticleType.Primary;
+        var primaryOrderNumberType = ArticleType.PrimaryProduct;
         var secondaryOrderNumberType = ArticleType.Secondary;
         var oldConverterPrimaryOrderNumber =
             new ArticleWithQuantity(ConverterInput!.OrderNumbers!.PrimaryOrderNumber, primaryOrderNumberType, 1);

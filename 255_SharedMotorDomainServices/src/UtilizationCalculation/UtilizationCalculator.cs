@@ -5,6 +5,7 @@ using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.SortandReduceSegments;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.UtilizationCalculation;
 

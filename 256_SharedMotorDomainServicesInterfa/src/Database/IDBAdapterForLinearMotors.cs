@@ -3,7 +3,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.ProductFilter;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.LinearMotor;
-using Shared.Motor.DomainModel.MotorInformation;
 using Shared.Motor.DomainModel.ProductDataLinear;
 using System.Threading;
 

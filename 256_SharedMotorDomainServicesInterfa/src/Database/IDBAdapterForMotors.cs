@@ -7,7 +7,6 @@ using Shared.Motor.DomainModel.CurrentMap;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.MechanicalBrake;
-using Shared.Motor.DomainModel.MotorInformation;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.ThermalParameterData;
 using Shared.Motor.DomainModel.VoltageData;

@@ -1,3 +1,4 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.Significance;
 

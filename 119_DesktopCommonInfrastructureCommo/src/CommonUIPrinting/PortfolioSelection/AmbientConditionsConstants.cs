@@ -29,8 +29,8 @@ public static class AmbientConditionsConstants
     /// </summary>
     public static IReadOnlyDictionary<CoolantTemperatureSelection, string> CoolantTemperatureSelectionList => new Dictionary<CoolantTemperatureSelection, string>()
     {
-        { CoolantTemperatureSelection.FloatingPointNumber, CoolantTemperatureSelection.FloatingPointNumber.GetTextId() },
-        { CoolantTemperatureSelection.WaterCirculationTemperature, CoolantTemperatureSelection.WaterCirculationTemperature.GetTextId() }
+        { CoolantTemperatureSelection.Manually, CoolantTemperatureSelection.Manually.GetTextId() },
+        { CoolantTemperatureSelection.CatalogValue, CoolantTemperatureSelection.CatalogValue.GetTextId() }
     };
 
     /// <summary>

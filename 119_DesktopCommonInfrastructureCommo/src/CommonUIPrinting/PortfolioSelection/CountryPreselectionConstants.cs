@@ -11,7 +11,7 @@ public static class CountryPreselectionConstants
     public static IReadOnlyDictionary<ProductCertificates, string> ProductCertificatesList => new Dictionary<ProductCertificates, string>
     {
         { ProductCertificates.CE, "ID_CertCE" },
-        { ProductCertificates.UL_CSA, "ID_CertULR_CSA" },
+        { ProductCertificates.ULR_CSA, "ID_CertULR_CSA" },
         { ProductCertificates.CCC_CEL, "ID_CertCCC_CEL" },
         { ProductCertificates.EAC, "ID_CertEAC" },
         { ProductCertificates.KC, "ID_CertKC" }
@@ -20,7 +20,7 @@ public static class CountryPreselectionConstants
     public static IReadOnlyDictionary<ProductCertificates, string> ProductCertificatesShortList => new Dictionary<ProductCertificates, string>
     {
         { ProductCertificates.CE, "ID_CertCE_Short"},
-        { ProductCertificates.UL_CSA, "ID_CertULR_CSA_Short"},
+        { ProductCertificates.ULR_CSA, "ID_CertULR_CSA_Short"},
         { ProductCertificates.CCC_CEL, "ID_CertCCC_CEL_Short"},
         { ProductCertificates.EAC, "ID_CertEAC_Short" },
         { ProductCertificates.KC, "ID_CertKC_Short" }

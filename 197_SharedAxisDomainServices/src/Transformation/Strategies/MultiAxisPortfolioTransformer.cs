@@ -1,5 +1,5 @@
 using Shared.Axis.DomainModel.Transformation.Descriptors;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.Axis;

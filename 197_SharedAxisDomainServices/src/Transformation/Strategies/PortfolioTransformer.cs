@@ -1,7 +1,7 @@
 #nullable enable
 using Shared.Axis.DomainModel.Transformation;
 using Shared.Axis.DomainModel.Transformation.Descriptors;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;

@@ -29,6 +29,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math
     /// </summary>
     public static readonly ValueRange NormativeRange = new ValueRange(0, 1);
 
+    public const double Half = 0.5;
+
+    public const double Quarter = 0.25;
+
     #endregion FIELDS AND CONSTANTS
 
   }

@@ -8,6 +8,19 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math
     public static class MathExtensions
     {
         /// <summary>
+        /// Number of decimals kept for time values; finer differences are below the default precision (1e-10).
+        /// </summary>
+        private const int SupportedTimeDecimals = 10;
+
+        /// <summary>
+        /// Rounds a time value to the number of decimals the library supports.
+        /// </summary>
+        public static double ConvertTimeToValueWithSupportedDecimales(this double time)
+        {
+            return System.Math.Round(time, SupportedTimeDecimals, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
         /// Determines if value is suitably close to compared
         /// </summary>
         /// <exception cref="MathException"></exception>

@@ -1,3 +1,4 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;

@@ -35,9 +35,9 @@ public class DimensioningStatusPortfolioSettings : EqualityComparerBase<Dimensio
 
     public DimensioningStatusPortfolioSettings()
     {
-        OkTechnology = ValidationResult.Undefined;
-        OkSelectedSolutions = ValidationResult.Undefined;
-        OkProductCertificates = ValidationResult.Undefined;
+        OkTechnology = ValidationResult.Unknown;
+        OkSelectedSolutions = ValidationResult.Unknown;
+        OkProductCertificates = ValidationResult.Unknown;
     }
 
     public DimensioningStatusPortfolioSettings(ValidationResult okTechnology, ValidationResult okSelectedSolutions, ValidationResult okProductCertificates)

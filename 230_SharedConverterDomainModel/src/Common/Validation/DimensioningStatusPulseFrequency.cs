@@ -33,10 +33,10 @@ public class DimensioningStatusPulseFrequency : EqualityComparerBase<Dimensionin
 
     public DimensioningStatusPulseFrequency()
     {
-        Ok_Converter_PulseFrequencyCatalogData = ValidationResult.Undefined;
-        Ok_Converter_MinPulseFrequency = ValidationResult.Undefined;
-        Ok_Converter_MaxPulseFrequency = ValidationResult.Undefined;
-        Ok_Converter_PulseFrequencyLimitExists = ValidationResult.Undefined;
+        Ok_Converter_PulseFrequencyCatalogData = ValidationResult.Unknown;
+        Ok_Converter_MinPulseFrequency = ValidationResult.Unknown;
+        Ok_Converter_MaxPulseFrequency = ValidationResult.Unknown;
+        Ok_Converter_PulseFrequencyLimitExists = ValidationResult.Unknown;
     }
 
     /// <summary>

@@ -28,8 +28,8 @@ public class DimensioningStatusVpm : EqualityComparerBase<DimensioningStatusVpm>
 
     public DimensioningStatusVpm()
     {
-        Ok_MotorAllowsVpm = ValidationResult.Undefined;
-        Ok_MaxMotorSpeed = ValidationResult.Undefined;
+        Ok_MotorAllowsVpm = ValidationResult.Unknown;
+        Ok_MaxMotorSpeed = ValidationResult.Unknown;
     }
 
     public DimensioningStatusVpm(ValidationResult okMotorAllowsVpm, ValidationResult okMaxMotorSpeed)

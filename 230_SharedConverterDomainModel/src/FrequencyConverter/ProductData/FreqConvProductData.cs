@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Siemens.Sizer.Significance;

@@ -1,4 +1,5 @@
 using System;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;

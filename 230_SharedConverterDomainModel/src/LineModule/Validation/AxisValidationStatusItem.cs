@@ -46,7 +46,7 @@ public class AxisValidationStatusItem : EqualityComparerBase<AxisValidationStatu
 
     /// <summary>
     /// Entries are matched by name, so a missing entry keeps its default and unknown names are
-    /// skipped. A null stored enum falls back to CombiSlotType.None or
+    /// skipped. A null stored enum falls back to CombiSlotType.UNKNOWN or
     /// ValidationResult.NotValidated.
     /// </summary>
     public AxisValidationStatusItem(SerializationInfo info, StreamingContext context)
@@ -58,7 +58,7 @@ public class AxisValidationStatusItem : EqualityComparerBase<AxisValidationStatu
             switch (entry.Name)
             {
                 case nameof(SlotType):
-                    SlotType = (CombiSlotType)(info.GetValue(nameof(SlotType), typeof(CombiSlotType)) ?? CombiSlotType.None);
+                    SlotType = (CombiSlotType)(info.GetValue(nameof(SlotType), typeof(CombiSlotType)) ?? CombiSlotType.UNKNOWN);
                     break;
                 case nameof(AxisId):
                     // AxisId may come back null, matching its nullable property.
@@ -66,15 +66,15 @@ public class AxisValidationStatusItem : EqualityComparerBase<AxisValidationStatu
                     break;
                 case nameof(RatedCurrentLimitValidation):
                     RatedCurrentLimitValidation = (ValidationResult)(info.GetValue(nameof(RatedCurrentLimitValidation), typeof(ValidationResult)) ??
-                        ValidationResult.NotValidated);
+                        ValidationResult.Unknown);
                     break;
                 case nameof(TypeOfConstructionValidation):
                     TypeOfConstructionValidation = (ValidationResult)(info.GetValue(nameof(TypeOfConstructionValidation), typeof(ValidationResult)) ??
-                        ValidationResult.NotValidated);
+                        ValidationResult.Unknown);
                     break;
                 case nameof(MotorConverterCombinationValidation):
                     MotorConverterCombinationValidation = (ValidationResult)(info.GetValue(nameof(MotorConverterCombinationValidation), typeof(ValidationResult)) ??
-                        ValidationResult.NotValidated);
+                        ValidationResult.Unknown);
                     break;
                 case nameof(MotorModuleDimensioningStatus):
                     MotorModuleDimensioningStatus = (DimensioningStatus)info.GetValue(nameof(MotorModuleDimensioningStatus), typeof(DimensioningStatus));

@@ -82,7 +82,7 @@ public class CombiMotorModuleDimensioningStatus(
     /// </summary>
     public ValidationResult SumState => SumStateCalculator.GetSumState(new[]
     {
-        MotorModuleDimensioningStatus?.Ok_Applicability ?? ValidationResult.BlankValid,
+        MotorModuleDimensioningStatus?.Ok_Applicability ?? ValidationResult.Ok,
         MotorConverterCombination,
         RatedCurrent,
         TypeOfConstruction

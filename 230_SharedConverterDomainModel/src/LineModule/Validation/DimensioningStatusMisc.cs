@@ -51,19 +51,19 @@ namespace Shared.Converter.DomainModel.LineModule.Validation
         /// </summary>
         public DimensioningStatusMisc()
         {
-            this.TotalCapacitanceOnDcLink = ValidationResult.NotOkBecauseNotInitialized;
-            this.EffectivePowerCableLength = ValidationResult.NotOkBecauseNotInitialized;
-            this.LineVoltage = ValidationResult.NotOkBecauseNotInitialized;
-            this.VoltageCompatibility = ValidationResult.NotOkBecauseNotInitialized;
-            this.LineModuleType = ValidationResult.NotOkBecauseNotInitialized;
-            this.CoolingMethodStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.LinemoduleConstructionStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.CombiAssignmentStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.CombiDmmStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.ExtensionCableStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.InternalInterfaceControlledMotorBrakesStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.DcLinkCurrentExpansionAxisStatus = ValidationResult.NotOkBecauseNotInitialized;
-            this.LineModuleMaxParallelStatus = ValidationResult.NotOkBecauseNotInitialized;
+            this.TotalCapacitanceOnDcLink = ValidationResult.__Uninitialized__;
+            this.EffectivePowerCableLength = ValidationResult.__Uninitialized__;
+            this.LineVoltage = ValidationResult.__Uninitialized__;
+            this.VoltageCompatibility = ValidationResult.__Uninitialized__;
+            this.LineModuleType = ValidationResult.__Uninitialized__;
+            this.CoolingMethodStatus = ValidationResult.__Uninitialized__;
+            this.LinemoduleConstructionStatus = ValidationResult.__Uninitialized__;
+            this.CombiAssignmentStatus = ValidationResult.__Uninitialized__;
+            this.CombiDmmStatus = ValidationResult.__Uninitialized__;
+            this.ExtensionCableStatus = ValidationResult.__Uninitialized__;
+            this.InternalInterfaceControlledMotorBrakesStatus = ValidationResult.__Uninitialized__;
+            this.DcLinkCurrentExpansionAxisStatus = ValidationResult.__Uninitialized__;
+            this.LineModuleMaxParallelStatus = ValidationResult.__Uninitialized__;
         }
 
         /// <summary>

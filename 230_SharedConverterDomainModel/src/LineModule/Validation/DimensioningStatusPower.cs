@@ -24,7 +24,7 @@ namespace Shared.Converter.DomainModel.LineModule.Validation
         /// Chains to the single-value constructor so every power check starts as
         /// NotOkBecauseNotInitialized.
         /// </summary>
-        public DimensioningStatusPower() : this(ValidationResult.NotOkBecauseNotInitialized) { }
+        public DimensioningStatusPower() : this(ValidationResult.__Uninitialized__) { }
 
         /// <summary>
         /// Sets all seven checks to one value. This is handy for marking the whole block as one

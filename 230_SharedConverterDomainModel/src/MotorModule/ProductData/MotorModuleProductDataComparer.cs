@@ -1,4 +1,6 @@
+using Double = Siemens.Sizer.Significance.Compare.Double;
 using Shared.Converter.DomainModel.Common.Enums;
+using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.Significance.Compare;
 

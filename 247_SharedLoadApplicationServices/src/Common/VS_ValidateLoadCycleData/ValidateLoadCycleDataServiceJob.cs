@@ -2,8 +2,6 @@ using System.Threading;
 using Shared.Load.DomainModel;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 using Shared.Common.DomainModel.Commons.Load;
-using Shared.Common.DomainModel.Commons.MechanicalSystem;
-using Shared.Common.DomainModel.Significance;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.ApplicationServices.Commons.Progress;

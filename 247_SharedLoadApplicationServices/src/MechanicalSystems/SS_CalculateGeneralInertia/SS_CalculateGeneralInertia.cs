@@ -8,7 +8,6 @@ using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.DomainModel;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.GeneralInertiaEditor;
 using Shared.Load.DomainServices.GeneralInertiaEditor;
-using Shared.Load.DomainServices.GeneralInertiaEditor.Strategies;
 
 namespace Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateGeneralInertia
 {

@@ -8,7 +8,6 @@ using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
 using Shared.Load.DomainModel.MotionProfile;
 using Shared.Load.DomainServices.Interfaces;
-using Shared.Load.DomainModel.Commons.Printing;
 using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;

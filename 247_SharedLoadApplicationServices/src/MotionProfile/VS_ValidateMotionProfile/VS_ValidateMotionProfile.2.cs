@@ -1,37 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Shared.Common.ApplicationServices.EventAggregator;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Load.DomainModel;
-using Shared.Load.DomainModel.SystemUnits.DomainObjects;
 using Shared.Load.DomainServices.Interfaces;
 using Siemens.Sizer.Significance;
-using Shared.Load.DomainModel.Events;
 using System.Linq;
-using Shared.Load.DomainModel.DataAcquisition.ReadOnlyObjects;
-using Shared.Load.DomainModel.GlobalData.Enums;
-using Shared.Load.DomainModel.GlobalData.ReadOnlyObjects;
-using Shared.Load.DomainModel.PasswordProtection;
-using Shared.Load.DomainModel.Results;
-using Shared.Load.DomainModel.Results.ReadOnlyObjects;
 using Siemens.Sizer.Significance.Compare;
-using Shared.Load.DomainModel.Identifiers;
-using Shared.Load.DomainModel.DriveCalculationModule;
-using Shared.Load.DomainModel.MechanicalSystems.ReadOnlyObjects;
-using Shared.Load.DomainModel.MechanicalSystems.ReadOnlyObjects.Transmissions;
 
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 
-using ILoadCalculationManager = Shared.Load.DomainServices.Interfaces.ILoadCalculationManager;
 
-using Shared.Load.DomainModel.DriveCalculationModule.DomainObjects;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
-using Shared.Load.DomainModel.LoadCycle.ReadOnlyObjects;
 using Shared.Load.DomainModel.MotionProfile;
-using Shared.Load.DomainModel.MotionProfile.ReadOnlyObjects;
-using Shared.Load.DomainServices.Interfaces.MechanicalSystemCalculators;
 
 
 namespace Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;

@@ -8,7 +8,7 @@ namespace Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile
     /// The validation logic lives in the injected job; this class only fixes the priority and the
     /// request table size.
     /// </summary>
-    public class VS_ValidateMotionProfile : ServiceBaseEx.ServiceBaseEx<
+    public class VS_ValidateMotionProfile : ServiceBaseEx<
         ValidateMotionProfileInput,
         ValidateMotionProfileResult>
     {

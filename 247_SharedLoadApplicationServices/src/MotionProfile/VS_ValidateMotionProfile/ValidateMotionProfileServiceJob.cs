@@ -8,7 +8,7 @@ using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 
 namespace Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile
 {
-    public class ValidateMotionProfileServiceJob : ServiceBaseEx.ServiceJobExBase<
+    public class ValidateMotionProfileServiceJob : ServiceJobExBase<
         ValidateMotionProfileInput,
         ValidateMotionProfileResult>
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces;
+using Shared.Load.DomainServices.Interfaces;
 using Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Load.DomainServices.MechanicalSystems.Validators

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces;
+using Shared.Load.DomainServices.Interfaces;
 
 namespace Shared.Load.DomainServices.MechanicalSystems.Validators
 {

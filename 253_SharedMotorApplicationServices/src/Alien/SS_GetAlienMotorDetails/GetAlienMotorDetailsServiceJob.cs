@@ -63,10 +63,10 @@ public class GetAlienMotorDetailsServiceJob : ServiceJobExBase<AlienMotorDetails
         // a NotApplicable status. It is returned when the input is missing or no calculator exists
         // for the technology.
         GetAlienMotorDetailsResult result = new (
-            new ActiveFeatureInfo(Technology.DCM, false, false, false, false),
+            new ActiveFeatureInfo(Technology.UNKNOWN, false, false, false, false),
             new AlienMotorOperatingPoints(null, null, null, null), 
             new AlienMotorAvailableValues(null, null, null, null), 
-            new(ValidationResult.NotApplicable), 
+            new(ValidationResult.Irrelevant), 
             new AlienMotorCurrents(null, null, null, null));
 
         if (!CheckInputData(input))

@@ -28,7 +28,7 @@ public class SS_GetAlienMotorDetails : ServiceBaseEx<AlienMotorDetailsAndValidat
     /// <param name="serviceInfrastructure">Provides the infrastructure on which the service can rely.</param>
     public SS_GetAlienMotorDetails(IServiceJobEx<AlienMotorDetailsAndValidateInput, GetAlienMotorDetailsResult> serviceJob,
                                    IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.Highest, MaxRequestTableSize)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.VeryHigh, MaxRequestTableSize)
     {
     }
 

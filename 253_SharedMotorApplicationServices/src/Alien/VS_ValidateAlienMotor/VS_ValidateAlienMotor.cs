@@ -26,7 +26,7 @@ public class VS_ValidateAlienMotor : ServiceBaseEx<AlienMotorDetailsAndValidateI
     public VS_ValidateAlienMotor(IServiceJobEx<AlienMotorDetailsAndValidateInput, 
                                                ValidateAlienMotorResult> serviceJob,
                                  IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.BelowNormal, MaxRequestTableSize)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
     {
     }
     #endregion

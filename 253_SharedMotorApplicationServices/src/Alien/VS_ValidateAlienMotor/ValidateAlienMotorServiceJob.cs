@@ -53,7 +53,7 @@ public class ValidateAlienMotorServiceJob : ServiceJobExBase<AlienMotorDetailsAn
         // The default result is a NotApplicable status with an empty DefaultVPM. It is returned on
         // missing input or when no calculator exists.
         ValidateAlienMotorResult result = new(
-            new AlienMotorDimensioningStatus(ValidationResult.NotApplicable), new());
+            new AlienMotorDimensioningStatus(ValidationResult.Irrelevant), new());
 
 
         if (!CheckInputParameters(input))
@@ -119,12 +119,12 @@ public class ValidateAlienMotorServiceJob : ServiceJobExBase<AlienMotorDetailsAn
             // A module is needed only when the required speed is strictly greater than the
             // available speed. For example, 3000 against 2800 gives true, and 2800 against 2800
             // gives false.
-            result.VPM410 = Compare.Double.IsGreater(requiredMaxSpeed.Value, availableMaxSpeed410.Value);
+            result.VPM410 = Siemens.Sizer.Significance.Compare.Double.IsGreater(requiredMaxSpeed.Value, availableMaxSpeed410.Value);
         }
 
         if (requiredMaxSpeed != null && availableMaxSpeed820 != null)
         {
-            result.VPM820 = Compare.Double.IsGreater(requiredMaxSpeed.Value, availableMaxSpeed820.Value);
+            result.VPM820 = Siemens.Sizer.Significance.Compare.Double.IsGreater(requiredMaxSpeed.Value, availableMaxSpeed820.Value);
         }
 
         return result;

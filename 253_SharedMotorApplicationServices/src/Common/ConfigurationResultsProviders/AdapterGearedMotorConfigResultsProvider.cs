@@ -7,7 +7,6 @@ using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Motor.DomainServices.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.ConfigurationEngineInterface.Connectivity;
 using System;
 using System.Collections.Generic;
 using System.Threading;

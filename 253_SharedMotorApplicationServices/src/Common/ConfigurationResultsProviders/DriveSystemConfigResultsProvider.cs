@@ -15,7 +15,7 @@ namespace Shared.Motor.ApplicationServices.Common.ConfigurationResultsProviders;
 /// Queries the configurator for a motor and, once the motor configuration is OK, for its matching
 /// inverter. Equality and hashing use only the two input builders, never the configurator.
 /// </summary>
-public class DriveSystemConfigResultsProvider : EqualityComparerBase<DriveSystemConfigResultsProvider>, IDriveSystemConfigurationResultsProvider
+public class DriveSystemConfigResultsProvider : EqualityComparerBase<DriveSystemConfigResultsProvider>, IDriveSystemConfigurationResultsProvider, IMotorConfigConsequenceProvider
 {
     public DriveSystemConfigResultsProvider(IConfigurator configurator, IConfigInputBuilder configInputBuilderForMotor, IConfigInputBuilder configInputBuilderForConverter)
     {
@@ -122,7 +122,7 @@ public class DriveSystemConfigResultsProvider : EqualityComparerBase<DriveSystem
     private static bool IsConfigurationResultStateOk(IConfigurationStatus? configurationStatus4Motor)
     {
         if (configurationStatus4Motor == null) return false;
-        return configurationStatus4Motor.ResultStatus.State == ResultState.OK;
+        return configurationStatus4Motor.ResultStatus.State == ResultState.Ok;
     }
 
     private static bool IsValueForConverterMountingAvailable(MotorProductData motorProductData)

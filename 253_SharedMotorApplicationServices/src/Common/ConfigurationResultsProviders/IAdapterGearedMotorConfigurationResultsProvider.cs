@@ -11,6 +11,6 @@ public interface IAdapterGearedMotorConfigurationResultsProvider: ICloneable<Ada
 {
     string MotorPrimaryOrderNumber { get; }
     string GearboxPrimaryOrderNumber { get; }
-    (ConfigurationEngineServiceResult motor, ConfigurationEngineServiceResult gearbox) GetConfigurationResults(
+    (ConfigurationEngineServiceResult confResultForGearbox, ConfigurationEngineServiceResult confResultForMotor) GetConfigurationResults(
         CancellationToken cancelToken);
 }

@@ -14,7 +14,7 @@ namespace Shared.Motor.ApplicationServices.Common.ConfigurationResultsProviders;
 /// Queries the configurator for a single motor configuration. Equality and hashing depend only on
 /// the input builder.
 /// </summary>
-public class MotorConfigResultsProvider : EqualityComparerBase<MotorConfigResultsProvider>, IMotorConfigurationResultsProvider
+public class MotorConfigResultsProvider : EqualityComparerBase<MotorConfigResultsProvider>, IMotorConfigurationResultsProvider, IMotorConfigConsequenceProvider
 {
     public MotorConfigResultsProvider(IConfigurator? configurator, IConfigInputBuilder? configInputBuilder)
     {

@@ -201,8 +201,8 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrder
 
                 // Info counts as a pass here, just like Success. Warning and any other state leave
                 // the motor out.
-                if (voltageStatus.SumState == ValidationResult.Info
-                    || voltageStatus.SumState == ValidationResult.Success)
+                if (voltageStatus.SumState == ValidationResult.Warning
+                    || voltageStatus.SumState == ValidationResult.Ok)
                 {
                     motorsAfterCheck.Add(motor);
                 }
@@ -238,10 +238,10 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrder
             {
                 var dimSpecStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(motor, motorDimSpecs);
                 // A null status counts as Success, so the motor is taken at once.
-                dimSpecStatus ??= new LinearMotorStatusDimSpecs(ValidationResult.Success); // example: undefined dimension spec type
+                dimSpecStatus ??= new LinearMotorStatusDimSpecs(ValidationResult.Ok); // example: undefined dimension spec type
 
-                if (dimSpecStatus.SumState == ValidationResult.Info
-                    || dimSpecStatus.SumState == ValidationResult.Success)
+                if (dimSpecStatus.SumState == ValidationResult.Warning
+                    || dimSpecStatus.SumState == ValidationResult.Ok)
                 {
                     // The first motor that passes wins, so the order of the list decides between
                     // several passing motors.
@@ -265,7 +265,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrder
         {
             // The dim spec status is always set to Success here, whatever the dim spec checks
             // returned while the motor was being chosen.
-            var motorStatusDimSpecs = new LinearMotorDimensioningStatus(ValidationResult.Success);
+            var motorStatusDimSpecs = new LinearMotorDimensioningStatus(ValidationResult.Ok);
             var motorBaseTypeData = LinearMotorBaseTypeData.Create(motorProductData, motorStatusDimSpecs, null, null);
 
             var configInput = input.ConfigInputBuilder.CreateConfigInputForProduct(new LinearMotorProductDataId(motorProductData.ProductId.OrderNumber));
@@ -316,7 +316,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrder
         /// <param name="serviceJob">The service job that needs to be executed.</param> 
         /// <param name="serviceInfrastructure">The service infrastructure.</param> 
         public SS_FindLinearMotorByOrderNumber(IServiceJobEx<FindLinearMotorByOrderNumberInput, FindLinearMotorByOrderNumberResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.RequestWithUserAction, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.High, MaxRequestTableSize)
         {
         }
     }

@@ -166,22 +166,22 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSi
                 return false;
             }
 
-            if (!Compare.Double.IsEqual(BaseLoadVelocityFactor, other.BaseLoadVelocityFactor))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(BaseLoadVelocityFactor, other.BaseLoadVelocityFactor))
             {
                 return false;
             }
 
-            if (!Compare.Double.IsEqual(BaseLoadForceFactor, other.BaseLoadForceFactor))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(BaseLoadForceFactor, other.BaseLoadForceFactor))
             {
                 return false;
             }
 
-            if (!Compare.Double.IsEqual(OverloadVelocityFactor, other.OverloadVelocityFactor))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(OverloadVelocityFactor, other.OverloadVelocityFactor))
             {
                 return false;
             }
 
-            if (!Compare.Double.IsEqual(OverloadForceFactor, other.OverloadForceFactor))
+            if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(OverloadForceFactor, other.OverloadForceFactor))
             {
                 return false;
             }
@@ -381,7 +381,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSi
     {
         public SS_GetDefaultFactorsForSimpleSelectionLinear(IServiceJobEx<GetDefaultFactorsForSimpleSelectionLinearInput, GetDefaultFactorsForSimpleSelectionLinearResult> serviceJob,
                                                             IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.High3, MaxRequestTableSize)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.High, MaxRequestTableSize)
         {
         }
 

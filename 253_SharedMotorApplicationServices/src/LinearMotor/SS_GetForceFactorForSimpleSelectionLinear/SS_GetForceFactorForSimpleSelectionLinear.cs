@@ -16,7 +16,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetForceFactorForSimpl
 
         public SS_GetForceFactorForSimpleSelectionLinear(IServiceJobEx<GetForceFactorForSimpleSelectionLinearInput, GetForceFactorForSimpleSelectionLinearResult> serviceJob,
             IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.BelowNormal, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         {
         }
     }

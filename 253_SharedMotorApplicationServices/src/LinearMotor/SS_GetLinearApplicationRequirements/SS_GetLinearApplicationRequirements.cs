@@ -19,7 +19,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearApplicationRe
         public SS_GetLinearApplicationRequirements(
             IServiceJobEx<GetLinearApplicationRequirementsInput, GetLinearApplicationRequirementsResult> serviceJob,
             IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.BelowNormal, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         {
         }
     }

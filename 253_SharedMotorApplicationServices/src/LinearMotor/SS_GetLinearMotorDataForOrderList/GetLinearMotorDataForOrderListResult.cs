@@ -42,7 +42,7 @@ public class GetLinearMotorDataForOrderListResult : EqualityComparerBase<GetLine
     {
         Series = string.Empty;
         Version = string.Empty;
-        CoolingMethodLinear = CoolingMethodLinearMotor.None;
+        CoolingMethodLinear = default(CoolingMethodLinearMotor);
         RatedForce = 0;
         MaxForce = 0;
 

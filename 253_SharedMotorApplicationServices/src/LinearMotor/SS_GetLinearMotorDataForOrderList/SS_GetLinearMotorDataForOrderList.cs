@@ -27,7 +27,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearMotorDataForO
 
         public SS_GetLinearMotorDataForOrderList(IServiceJobEx<GetLinearMotorDataForOrderListInput, GetLinearMotorDataForOrderListResult> serviceJob,
             IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.BelowNormal, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         {
         }
     }

@@ -5,7 +5,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.LinearMotor;
-using Shared.Motor.DomainModel.MLFB;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor;
 
 namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearMotorDetails;

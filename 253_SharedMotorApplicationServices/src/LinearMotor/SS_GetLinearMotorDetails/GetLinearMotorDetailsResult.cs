@@ -54,9 +54,9 @@ public class GetLinearMotorDetailsResult : EqualityComparerBase<GetLinearMotorDe
     /// </summary>
     public ValidationResult Ok_SumStatus => SumStateCalculator.GetSumState(new List<ValidationResult>
         {
-            DimensioningStatus?.Ok_Applicability ?? ValidationResult.OK,
-            CompleteDimensioningData?.ElectricalBrakingChecksResult?.SumState ?? ValidationResult.OK,
-            CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.OK,
+            DimensioningStatus?.Ok_Applicability ?? ValidationResult.Ok,
+            CompleteDimensioningData?.ElectricalBrakingChecksResult?.SumState ?? ValidationResult.Ok,
+            CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Ok,
         }
     );
 

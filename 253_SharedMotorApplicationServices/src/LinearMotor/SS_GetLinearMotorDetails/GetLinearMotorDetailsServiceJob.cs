@@ -6,7 +6,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Motor.ApplicationServices.Common;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.Connection;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.DomainModel.LoadData;
@@ -214,15 +213,15 @@ public class GetLinearMotorDetailsServiceJob : ServiceJobExBase<GetLinearMotorDe
         // derived from the record itself.
         var dimStatus = new LinearMotorDimensioningStatus
         (
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked),
-            motorProductData.BasicData == null ? global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Fail : global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Success,
-            motorProductData.IsOpDataAvailable ? global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Success : global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Fail,
-            global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotChecked
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            motorProductData.BasicData == null ? global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error : global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok,
+            motorProductData.IsOpDataAvailable ? global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok : global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error,
+            global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown
         );
         var result = new LinearMotorCompleteDimensioningData(motorProductData, null, null, dimStatus, null, null, null, null, null, null, null, null, null, null, null);
         return result;

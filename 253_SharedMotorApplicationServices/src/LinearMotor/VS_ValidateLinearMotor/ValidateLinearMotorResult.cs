@@ -70,7 +70,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.VS_ValidateLinearMotor
         {
             // A missing status or a missing braking result counts as Invalid, so an incomplete
             // result never yields a passing sum state.
-            List<ValidationResult> validationResults = new List<ValidationResult> { DimensioningStatus?.Ok_Applicability ?? ValidationResult.Invalid, BrakingCheckResults?.SumState ?? ValidationResult.Invalid };
+            List<ValidationResult> validationResults = new List<ValidationResult> { DimensioningStatus?.Ok_Applicability ?? ValidationResult.Error, BrakingCheckResults?.SumState ?? ValidationResult.Error };
             return Shared.Common.DomainModel.Commons.Enums.SumStateCalculator.GetSumState (validationResults);
         }
 

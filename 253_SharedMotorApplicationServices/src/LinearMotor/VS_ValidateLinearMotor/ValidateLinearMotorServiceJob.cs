@@ -10,20 +10,16 @@ using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.LinearMotor;
-using Shared.Motor.DomainModel.MLFB;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.ProductDataLinear;
 using Shared.Motor.DomainModel.VoltageData;
 using Shared.Motor.DomainServices.Checks;
 using Shared.Motor.DomainServices.ConfigurationEngine;
-using Shared.Motor.DomainServices.Configuration_Consequences;
 using Shared.Motor.DomainServices.CurveBuilding;
 using Shared.Motor.DomainServices.Curves;
-using Shared.Motor.DomainServices.Database;
 using Shared.Motor.DomainServices.EnvironmentalAdjustments;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.LoadCalculations;
-using Shared.Motor.DomainServices.MainsInfeedCalculation.Linear;
 using Shared.Motor.DomainServices.MotorCalculationLinear;
 using Shared.Motor.DomainServices.MotorVoltage;
 
@@ -192,18 +188,18 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
     private static ValidateLinearMotorResult ReturnWithDcLinkVoltageDataNotAvailableValidationError() 
     { 
         return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(),
-                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unspecified, ValidationResult.Unspecified, ValidationResult.NotExisting),
+                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
                                                                                                         new MotorDimensioningStatusConstraints(),
                                                                                                         new MotorDimensioningStatusLoadMotor(),
                                                                                                         new MotorDimensioningStatusPortfolioSettings(),
                                                                                                         new LinearMotorStatusDimSpecs(),
-                                                                                                        portfolioSelectionValidationResult: ValidationResult.Unknown,
-                                                                                                        brakingStatus: ValidationResult.Unspecified,
-                                                                                                        validationStatus: ValidationResult.Unknown),
-                                                                                                        configResult: null,
-                                                                                                        calculatedMotorCurrents: null,
-                                                                                                        requiredOutputFrequency: null,
-                                                                                                        brakingRampChecksResult: null);
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown),
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null);
     }
 
     /// <summary>
@@ -218,13 +214,13 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
                                                                                                         new MotorDimensioningStatusLoadMotor(),
                                                                                                         new MotorDimensioningStatusPortfolioSettings(),
                                                                                                         new LinearMotorStatusDimSpecs(),
-                                                                                                        portfolioSelectionValidationResult: ValidationResult.NotExisting,
-                                                                                                        brakingStatus: ValidationResult.NotExisting,
-                                                                                                        validationStatus:ValidationResult.Unknown),
-                                                                                                        configResult: null,
-                                                                                                        calculatedMotorCurrents: null,
-                                                                                                        requiredOutputFrequency: null,
-                                                                                                        brakingRampChecksResult: null);
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown),
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null);
     }
 
     /// <summary>
@@ -233,19 +229,19 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
     /// </summary>
     private ValidateLinearMotorResult ReturnWithAssumedFreConvSeriousIdNotAvailableValidationError()
     {
-        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unspecified, ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unspecified, ValidationResult.Unspecified, ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unspecified),
-                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Unspecified),
-                                                                                                        portfolioSelectionValidationResult: ValidationResult.Unknown,
-                                                                                                        brakingStatus: ValidationResult.Unspecified,
-                                                                                                        validationStatus: ValidationResult.NotExisting),
-                                                                                                        configResult: null,
-                                                                                                        calculatedMotorCurrents: null,
-                                                                                                        requiredOutputFrequency: null,
-                                                                                                        brakingRampChecksResult: null);
+        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
+                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Unknown),
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown),
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null);
     }
 
     /// <summary>
@@ -253,19 +249,19 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
     /// </summary>
     private static ValidateLinearMotorResult ReturnWithOperationalDataNotAvailable()
     {
-        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unspecified, ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unspecified, ValidationResult.Unspecified, ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Unspecified),
-                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unspecified),
-                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Unspecified),
-                                                                                                        portfolioSelectionValidationResult: ValidationResult.Unknown,
-                                                                                                        brakingStatus: ValidationResult.NotExisting,
-                                                                                                        validationStatus: ValidationResult.Unknown),
-                                                                                                        configResult: null,
-                                                                                                        calculatedMotorCurrents: null,
-                                                                                                        requiredOutputFrequency: null,
-                                                                                                        brakingRampChecksResult: null);
+        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
+                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Unknown),
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Unknown),
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null,
+                                                                                                        null);
     }
 
     /// <summary>

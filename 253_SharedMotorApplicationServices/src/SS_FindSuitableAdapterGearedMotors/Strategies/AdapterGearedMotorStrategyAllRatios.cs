@@ -210,7 +210,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors.St
             List<CurrentPointInCurrentMap>? currentMap = null;
             // A current map is only loaded for motors whose current is calculated by map;
             // otherwise it stays null.
-            if (CurrentCalculationMethod.Map == motorWithThermalParam.MotorProductData.BasicData
+            if (CurrentCalculationMethod.CurrentMap == motorWithThermalParam.MotorProductData.BasicData
                     .CurrentCalculationMethod)
             {
                 currentMap = _speedUtilDependencies?.DbAdapterForMotors.GetCurrentMap4Motor(
@@ -422,7 +422,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors.St
             if (gearedMotorData is {
                     GearedMotorData: { } validAdapterGearedMotorData
                 } && _filterApplicator.IsFilterFulfilled_Suitability(validAdapterGearedMotorData.Ok_SumStatus,
-                    SuitabilityFilterApplicationMode.ExcludeNonSuitableValues))
+                    SuitabilityFilterApplicationMode.AlwaysDropNonSuitables))
             {
                 adapterGearedMotorList.Add(validAdapterGearedMotorData);
             }

@@ -191,7 +191,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors.St
             // A current map is loaded only for motors that use the map calculation method. It is
             // looked up by base-type order number, short options, connection and frequency
             // truncated to an int, for example 50.7 becomes 50. Otherwise it stays null.
-            if( CurrentCalculationMethod.Map == motorWithThermalParam.MotorProductData.BasicData.CurrentCalculationMethod )
+            if( CurrentCalculationMethod.CurrentMap == motorWithThermalParam.MotorProductData.BasicData.CurrentCalculationMethod )
                 currentMap = SpeedUtilDependencies?.DbAdapterForMotors.GetCurrentMap4Motor( motorWithThermalParam.MotorProductData.DataId.GetBaseTypeOrderNumber(),
                                                                       motorWithThermalParam.MotorProductData.DataId.GetBaseTypeShortOptions(), motorWithThermalParam.MotorProductData.OperationalData.Connection,
                                                                       (int) motorWithThermalParam.MotorProductData.OperationalData.Frequency.Value, motorVoltageData.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId );
@@ -367,13 +367,13 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors.St
 
             var motorResultCalculator =
                 new MotorResultsCalculator( motorEnvironmentalAdjustments: new MotorEnvironmentalAdjustments(new CurveBuilderFactory(), derater4Motor, axisDataForMotors ),
-                                            currentCalculationAllowed: currentCalculationAllowed,
+                                            isCurrentCalculationAllowed: currentCalculationAllowed,
                                             new EmptySpeedUtilizationCalculator(), currentMap,
-                                            timeCurveBuilder: new TimeCurveBuilderEmpty(), motorEncoderSafetyChecks: new MotorEncoderSafetyChecks(), loadDataProvider: null );
+                                            systemicStallCurrent: null, timeCurveBuilder: new TimeCurveBuilderEmpty(), motorEncoderSafetyChecks: new MotorEncoderSafetyChecks(), loadDataProvider: null );
 
             return GearedMotorChecks.CalculateSingleAdapterGearedMotorData( dimensioningContext,
                 new GearedMotorChecks.GearedMotorDataAndCurves(gbWithResults, adapterWithResults, motor, motor.OperationalData?.RatedTorque.Value ?? 0,
-                    tcurve4DimCurveLp: null, relevantBrake, motorCurves: (motorCurveDataContent, null, null)),
+                    null, relevantBrake, (motorCurveDataContent, null, null)),
                 new GearedMotorChecks.AuxiliaryInterfaces(new PortfolioSettingsChecks(), motorDimSpecChecks, checkMotorConverterCombination,
                     _filterApplicator, motorResultCalculator, converterDataProvider, axisDataForMotors),
                 new GearedMotorChecks.ConfigurationData(false, null, null, null),

@@ -8,12 +8,9 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
 using Shared.Common.DomainServices.Interfaces;
-using Shared.Motor.ApplicationServices.MotorAdapter;
-using Shared.Motor.ApplicationServices.Resources;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.CurrentMap;
 using Shared.Motor.DomainModel.Curves;
-using Shared.Motor.DomainModel.Dimensioning;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Shared.Motor.DomainModel.ProductData;
@@ -32,7 +29,6 @@ using Shared.Motor.DomainServices.MotorCalculations;
 using Shared.Motor.DomainServices.GearedMotorStrategyImplementation;
 using Shared.Motor.DomainServices.SpeedUtilizationCalculations;
 using Shared.Motor.DomainServices.Curves;
-using Siemens.Sizer.ConfigurationEngineInterface.ProductConfigurationEngine;
 
 namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems.Strategies;
 

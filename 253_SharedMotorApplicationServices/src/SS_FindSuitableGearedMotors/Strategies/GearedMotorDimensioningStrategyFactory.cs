@@ -1,5 +1,4 @@
 using Shared.Common.DomainServices.Interfaces;
-using Shared.Common.DomainServices.Commons.Hydra.Domains;
 using Shared.Motor.DomainServices.GearBoxCalculations;
 using Shared.Motor.DomainServices.Hydra;
 using Shared.Motor.DomainServices.SpeedUtilizationCalculations;

@@ -157,7 +157,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors.Strategie
             // Only YesOnlyFund counts as requiring a brake. Every other BrakeRequired value means
             // no brake is required.
             bool isBrakeRequired = (dimensioningSpecifications.MotorDimSpecs.BrakeRequired ==
-                                    BrakeRequired.YesOnlyFund);
+                                    BrakeRequired.Yes);
             // -1 marks that no converter series was assumed or selected.
             int freqConvSeriesId = assumedVoltagesAndFreqConv.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId ?? -1;
             currentGearboxesList = FindGearboxesForSingleMotorOrDriveSystem(
@@ -249,22 +249,22 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors.Strategie
             // Only the curves after the converter are supplied, and no adapter is used in this
             // strategy. The rated torque falls back to 0 when operational data is missing.
             GearedMotorChecks.GearedMotorDataAndCurves gearedMotorData = new GearedMotorChecks.GearedMotorDataAndCurves(
-                gearboxData: checkedGearbox, motorData: motorProductData, 
-                ratedTorque4MotorToUse: motorProductData.OperationalData?.RatedTorque.Value ?? 0,
-                gearboxAdapter: null, 
-                brakeData: relevantBrake,
-                curveData: (motorCurveDataAfterConverter :curves4MotorGearboxCombination,
+                checkedGearbox, motorProductData, 
+                motorProductData.OperationalData?.RatedTorque.Value ?? 0,
+                null, 
+                relevantBrake,
+                (motorCurveDataAfterConverter :curves4MotorGearboxCombination,
                     motorCurveDataAfterAdapter: null,
                     motorCurveDataAfterBrake: null)
                 );
 
             var auxInterfaces = new GearedMotorChecks.AuxiliaryInterfaces(
-                portfolioChecker: new PortfolioSettingsChecks(), motorDimSpecChecks: motorDimSpecChecks,
+                portfolioSelectionChecker: new PortfolioSettingsChecks(), motorDimSpecChecks: motorDimSpecChecks,
                 checkMotorConverterCombination: checkMotorConverterCombination, filterApplicator: filterApplicator,
-                motorCalculations: motorResultsCalculator, converterDataProvider: converterDataProvider, 
+                motorResultsCalculator: motorResultsCalculator, converterDataProvider: converterDataProvider, 
                 axisDataForMotors: axisDataForMotors);
             // Marks the combination as found by the search rather than configured.
-            var configurationData = new GearedMotorChecks.ConfigurationData(motorGearboxConfigured: false);
+            var configurationData = new GearedMotorChecks.ConfigurationData(useConfiguration: false, null, null, null);
 
             return GearedMotorChecks.CalculateSingleDirectlyGearedMotorData(dimensioningContext, gearedMotorData, auxInterfaces, configurationData,
                 false, isMechanicalSystemAvailable, withEmergencyCheck);

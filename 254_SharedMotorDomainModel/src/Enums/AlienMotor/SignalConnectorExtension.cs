@@ -17,9 +17,9 @@ public static class SignalConnectorExtension
         // connector other than M17 and RJ45.
         return signalConnector switch
         {
-            SignalConnector.M17SC or
-            SignalConnector.M17FT => DriveCliqConnector.TypeM17,
-            SignalConnector.RJ45 => DriveCliqConnector.TypeRJ45,
+            SignalConnector.M17SC => DriveCliqConnector.M17SpeedConnectSocketIP67,
+            SignalConnector.M17FT => DriveCliqConnector.M17FullThreadSocketIP67,
+            SignalConnector.RJ45 => DriveCliqConnector.RJ45SocketIP67,
             _ => DriveCliqConnector.None
         };
     }

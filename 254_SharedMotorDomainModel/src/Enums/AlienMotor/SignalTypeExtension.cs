@@ -13,24 +13,24 @@ public static class SignalTypeExtension
     /// <param name="signalType">The <see cref="SignalType"/> value to convert in <see cref="EncoderType"/>.</param>
     public static EncoderType ToEncoderType(this SignalType? signalType)
     {
-        // Null or any unlisted signal type gives EncoderType.None; Dq gives EncoderType.DEFAULT
+        // Null or any unlisted signal type gives EncoderType.None; Dq gives EncoderType.DriveCLiQ
         // rather than None.
         return signalType switch
         {
-            SignalType.Dq => EncoderType.DEFAULT,
+            SignalType.Dq => EncoderType.DriveCLiQ,
             SignalType.Resolver => EncoderType.Resolver,
-            SignalType.Htl => EncoderType.Incremental_HTL,
-            SignalType.Ttl => EncoderType.Incremental_TTL,
-            SignalType.SinCos => EncoderType.Sin_Cos,
-            SignalType.SinCos_NoCD => EncoderType.Sin_Cos_1Vpp,
-            SignalType.Endat2_1 => EncoderType.EnDat_21,
-            SignalType.Endat2_2_01 => EncoderType.EnDat_22_control_unit_takes_first_signal_stage,
-            SignalType.Endat2_2_02 => EncoderType.EnDat_22_control_unit_takes_second_signal_stage,
-            SignalType.Endat2_2_21 => EncoderType.EnDat_22_control_unit_takes_first_and_second_signal_stage_with_sin_cos_tracks_on_same_channel,
-            SignalType.Endat2_2_22 => EncoderType.EnDat_22_control_unit_takes_first_and_second_signal_stage_with_sin_cos_tracks_on_different_channels,
+            SignalType.Htl => EncoderType.HTL,
+            SignalType.Ttl => EncoderType.TTL,
+            SignalType.SinCos => EncoderType.SinCos_1Vpp,
+            SignalType.SinCos_NoCD => EncoderType.SinCos_1Vpp_Without_CD,
+            SignalType.Endat2_1 => EncoderType.EnDat21,
+            SignalType.Endat2_2_01 => EncoderType.EnDat22_01,
+            SignalType.Endat2_2_02 => EncoderType.EnDat22_02,
+            SignalType.Endat2_2_21 => EncoderType.EnDat22_21,
+            SignalType.Endat2_2_22 => EncoderType.EnDat22_22,
             SignalType.Ssi => EncoderType.SSI,
-            SignalType.Ssi_HtlTtl => EncoderType.SSI_with_incremental_HTL,
-            SignalType.Ssi_SinCos => EncoderType.SSI_with_incremental_SINCOS,
+            SignalType.Ssi_HtlTtl => EncoderType.SSI_with_HTL_TTL,
+            SignalType.Ssi_SinCos => EncoderType.SSI_with_SinCos_1Vpp,
             _ => EncoderType.None
         };
     }

@@ -47,11 +47,11 @@ public static class TechnologyEnumExtension
 
     /// <summary>
     /// Only rotary asynchronous motors get V/f control by default; every other technology gets
-    /// ControlMode.None.
+    /// ControlMode.Servo.
     /// </summary>
     public static ControlMode GetDefaultControlMode(this Technology technology)
     {
-        return technology == Technology.RotaryAsynchronous ? ControlMode.V_F_Ctrl : ControlMode.None;
+        return technology == Technology.RotaryAsynchronous ? ControlMode.V_f : ControlMode.Servo;
     }
 
 }

@@ -37,14 +37,14 @@ namespace Shared.Motor.DomainModel.GearedMotor.Adapter
         /// </summary>
         public ValidationResult Ok_SumStatus => SumStateCalculator.GetSumState(new List<ValidationResult>
         {
-            MotorCompleteDimensioningData?.DimensioningStatus?.Ok_Applicability??ValidationResult.NotNeeded,
-            MotorCompleteDimensioningData?.ElectricalBrakingChecksResult?.Ok_Applicability??ValidationResult.NotNeeded,
-            GearBoxDimensioningStatus?.SumState??ValidationResult.NotNeeded,
-            AdapterDimensioningStatus?.SumState??ValidationResult.NotNeeded,
+            MotorCompleteDimensioningData?.DimensioningStatus?.Ok_Applicability??ValidationResult.Irrelevant,
+            MotorCompleteDimensioningData?.ElectricalBrakingChecksResult?.Ok_Applicability??ValidationResult.Irrelevant,
+            GearBoxDimensioningStatus?.SumState??ValidationResult.Irrelevant,
+            AdapterDimensioningStatus?.SumState??ValidationResult.Irrelevant,
             AdapterFitsMotor,
             GearboxFitsAdapter,
             OkServiceFactor,
-            MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.NotNeeded
+            MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Irrelevant
         });
 
         public ConverterSeriesInfo AssumedFcSeriesInfo { get; }
@@ -64,8 +64,8 @@ namespace Shared.Motor.DomainModel.GearedMotor.Adapter
         /// </summary>
         public ValidationResult Ok_LoadStatus => SumStateCalculator.GetSumState(new List<ValidationResult>
         {
-            GearBoxDimensioningStatus?.Mechanical?.SumState ?? ValidationResult.NotNeeded,
-            MotorCompleteDimensioningData?.DimensioningStatus?.Ok_LoadMotor??ValidationResult.NotNeeded,
+            GearBoxDimensioningStatus?.Mechanical?.SumState ?? ValidationResult.Irrelevant,
+            MotorCompleteDimensioningData?.DimensioningStatus?.Ok_LoadMotor??ValidationResult.Irrelevant,
             AdapterFitsMotor,
             GearboxFitsAdapter
         });
@@ -76,8 +76,8 @@ namespace Shared.Motor.DomainModel.GearedMotor.Adapter
         /// </summary>
         public ValidationResult Ok_DimensioningSpecifications => SumStateCalculator.GetSumState(new List<ValidationResult>
         {
-            MotorCompleteDimensioningData?.DimensioningStatus?.Ok_DimensioningSpecs??ValidationResult.NotNeeded,
-            GearBoxDimensioningStatus?.DimSpecsAndPortfolio?.DimensioningStatusDimSpecs?.SumState??ValidationResult.NotNeeded,
+            MotorCompleteDimensioningData?.DimensioningStatus?.Ok_DimensioningSpecs??ValidationResult.Irrelevant,
+            GearBoxDimensioningStatus?.DimSpecsAndPortfolio?.DimensioningStatusDimSpecs?.SumState??ValidationResult.Irrelevant,
             OkServiceFactor
         });
 

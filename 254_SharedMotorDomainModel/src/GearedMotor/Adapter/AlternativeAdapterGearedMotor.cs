@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductData;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.GearedMotor.Adapter
 {

@@ -4,6 +4,7 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainModel.GearedMotor.Hydra
 {

@@ -162,14 +162,14 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
                 forceCheck,
                 speedCheck,
                 voltageCheck,
-                ValidationResult.NotAvailable,
-                ValidationResult.NotAvailable);
+                ValidationResult.Unknown,
+                ValidationResult.Unknown);
         }
 
         public bool IsMotorDataComplete(ActiveFeatureInfo activeFeatureInfo)
         {
             return CheckMotorDataCompleteness(activeFeatureInfo, ProductData) ==
-                   ValidationResult.DataOk;
+                   ValidationResult.Ok;
         }
 
         private double? CalculateBaseloadForce(AlienMotorApplicationRequirements applicationRequirements)
@@ -260,13 +260,13 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
                 AlienRotaryBaseResultsCalculator.IsConnectionDataComplete(activeFeatureInfo, productData.ConnectionData);
             var isMotorOrderDataComplete = AlienMotorCommonChecks.AreMotorOrderDataComplete(productData.OrderData);
             var motorParameterCompleteness =
-                values.Any(x => !x.HasValue) ? ValidationResult.Nok : ValidationResult.DataOk;
+                values.Any(x => !x.HasValue) ? ValidationResult.Error : ValidationResult.Ok;
 
             // Missing order or connection data overrides the parameter result, so Nok wins over
             // DataOk.
             if (!isMotorOrderDataComplete || !isConnectionDataComplete)
             {
-                return ValidationResult.Nok;
+                return ValidationResult.Error;
             }
 
             return motorParameterCompleteness;

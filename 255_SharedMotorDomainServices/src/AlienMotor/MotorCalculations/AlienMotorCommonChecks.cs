@@ -3,6 +3,7 @@ using Shared.Motor.DomainModel.AlienMotor.Data;
 using System;
 using System.Linq;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
 {
@@ -37,21 +38,21 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
                 appRequirementValues = appRequirementValues.Concat(new[] { appRequirements.MaxRequiredWorkSpeed }).ToArray();
             }
 
-            return appRequirementValues.Any(x => !x.HasValue) ? ValidationResult.Nok : ValidationResult.DataOk;
+            return appRequirementValues.Any(x => !x.HasValue) ? ValidationResult.Error : ValidationResult.Ok;
         }
 
         public static ValidationResult CheckVoltage2kVLimit(ActiveFeatureInfo featureInfo, double? value, double? limit)
         {
             if (!featureInfo.IsSpeedLimitFeatureActive())
             {
-                return ValidationResult.NotAvailable;
+                return ValidationResult.Unknown;
             }
 
             var voltageCheck = ValueCheck(value, limit);
 
             // Exceeding the 2 kV limit is reported as a warning; DataOk and NotEnoughData pass
             // through unchanged.
-            return voltageCheck == ValidationResult.Nok ? ValidationResult.Warning : voltageCheck;
+            return voltageCheck == ValidationResult.Error ? ValidationResult.Warning : voltageCheck;
         }
 
         public static ValidationResult CheckMaxSpeed(ActiveFeatureInfo featureInfo, double? value, double? limit)
@@ -59,7 +60,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
             // Applies when either the speed limit or the output frequency feature is active.
             if (!featureInfo.IsSpeedLimitFeatureActive() && !featureInfo.IsOutputPulseFrequencyFeatureActive())
             {
-                return ValidationResult.NotAvailable;
+                return ValidationResult.Unknown;
             }
 
             var maxSpeedCheck = ValueCheck(value, limit);
@@ -73,10 +74,10 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
             {
                 // Compares to 3 significant digits, so a value that rounds equal to the limit
                 // passes.
-                return Compare.Double.IsLowerOrEqual(value.Value, limit.Value, 3) ? ValidationResult.DataOk : ValidationResult.Nok;
+                return Compare.Double.IsLowerOrEqual(value.Value, limit.Value, 3) ? ValidationResult.Ok : ValidationResult.Error;
             }
 
-            return ValidationResult.NotEnoughData;
+            return ValidationResult.Unknown;
         }
     }
 }

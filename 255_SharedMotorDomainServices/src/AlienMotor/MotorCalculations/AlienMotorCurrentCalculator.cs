@@ -1,6 +1,7 @@
 using Shared.Common.DomainModel.Commons.Curves;
 using System;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
 {

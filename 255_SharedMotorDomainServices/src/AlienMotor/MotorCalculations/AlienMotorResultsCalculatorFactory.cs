@@ -14,9 +14,9 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
         {
             return technology switch
             {
-                Technology.AsynchroMotor => CreateAsync(productData, encoderSafetyChecks),
-                Technology.SynchroMotor => CreateSync(productData, encoderSafetyChecks),
-                Technology.LinearMotor => CreateLinear(productData),
+                Technology.RotaryAsynchronous => CreateAsync(productData, encoderSafetyChecks),
+                Technology.RotarySynchronous => CreateSync(productData, encoderSafetyChecks),
+                Technology.LinearSynchronous => CreateLinear(productData),
                 _ => null
             };
         }

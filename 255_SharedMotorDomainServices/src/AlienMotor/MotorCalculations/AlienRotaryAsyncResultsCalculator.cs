@@ -95,7 +95,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
 
             // The pole count is stored as a double and converted to an integer for the frequency
             // formula.
-            return FrequencyCalculator.CalculateRequiredOutputFrequencyRotary(MotorTechnology.Rotary,
+            return FrequencyCalculator.CalculateRequiredOutputFrequencyRotary(MotorTechnology.Asynchronous,
                 applicationRequirements.MaxRequiredWorkSpeed.Value.Value,
                 frequencyData.RatedFrequency,
                 Convert.ToInt32(frequencyData.PoleCount.Value.Value),
@@ -127,12 +127,12 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
                 IsConnectionDataComplete(activeFeatureInfo, productData.ConnectionData);
             var isMotorOrderDataComplete = AlienMotorCommonChecks.AreMotorOrderDataComplete(productData.OrderData);
             var motorParameterCompleteness =
-                values.Any(x => !x.HasValue) ? ValidationResult.Nok : ValidationResult.DataOk;
+                values.Any(x => !x.HasValue) ? ValidationResult.Error : ValidationResult.Ok;
 
             // Order or connection gaps override the parameter result, as in the linear calculator.
             if (!isMotorOrderDataComplete || !isConnectionDataComplete)
             {
-                return ValidationResult.Nok;
+                return ValidationResult.Error;
             }
 
             return motorParameterCompleteness;

@@ -106,7 +106,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
 
         public bool IsMotorDataComplete(ActiveFeatureInfo activeFeatureInfo)
         {
-            return CheckMotorDataCompleteness(activeFeatureInfo, ProductData) == ValidationResult.Complete;
+            return CheckMotorDataCompleteness(activeFeatureInfo, ProductData) == ValidationResult.Ok;
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
             var voltage2kVCheck = AlienMotorCommonChecks.CheckVoltage2kVLimit(activeFeatureInfo, MaxSpeed?.Value, availableValues.MaxWorkSpeedWith2kV);
             var motorEncoderSafetyCheck = EncoderSafetyChecks.CheckMotorEncoder4Safety();
             // Support matching is always reported as not calculated.
-            const ValidationResult supportMatchingStatus = ValidationResult.MatchingCalculationMissing;
+            const ValidationResult supportMatchingStatus = ValidationResult.Unknown;
             return new AlienMotorDimensioningStatus(
                                                     motorDataCompleteCheck,
                                                     loadDataCompleteCheck,
@@ -165,7 +165,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
             if (activeFeatureInfo.IsSignalConnFeatureActive())
             {
                 signalConnectionCompleted = connectionData.SignalType != null;
-                if (connectionData.SignalType is null or not Shared.Motor.DomainModel.Enums.AlienMotor.SignalType.None)
+                if (connectionData.SignalType is null or not Shared.Motor.DomainModel.Enums.AlienMotor.SignalType.NoEncoder)
                 {
                     signalConnectionCompleted = signalConnectionCompleted && (connectionData.SignalConnector != null);
                 }

@@ -135,7 +135,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
             }
 
             return FrequencyCalculator.CalculateRequiredOutputFrequencyRotary(
-                                                                              MotorTechnology.RotarySync
+                                                                              MotorTechnology.Synchron
                                                                             , applicationRequirements.MaxRequiredWorkSpeed.Value.Value
                                                                             , frequencyData.RatedFrequency
                                                                             , Convert.ToInt32(frequencyData.PoleCount.Value.Value)
@@ -180,12 +180,12 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
 
             var orderDataCompleted = AlienMotorCommonChecks.AreMotorOrderDataComplete(productData.OrderData);
 
-            var motorDataCompleted = motorDataCheckList.Any(x => x == null) ? ValidationResult.UncompletedMotorData : ValidationResult.Complete;
+            var motorDataCompleted = motorDataCheckList.Any(x => x == null) ? ValidationResult.Error : ValidationResult.Ok;
 
             //check the connection data and the order data
             if (!(connectionDataCompleted && orderDataCompleted))
             {
-                return ValidationResult.UncompletedMotorData;
+                return ValidationResult.Error;
             }
             return motorDataCompleted;
         }

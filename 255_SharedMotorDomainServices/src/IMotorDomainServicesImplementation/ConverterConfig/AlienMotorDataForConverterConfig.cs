@@ -25,12 +25,12 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.Convert
         {
             // Any technology other than Synchronous, including unset or unknown values, is treated
             // as induction.
-            if (FeatureInfo.Technology != Technology.Synchronous)
+            if (FeatureInfo.Technology != Technology.RotarySynchronous)
             {
-                return MotorTechnology.Induction;
+                return MotorTechnology.Asynchronous;
             }
 
-            return MotorTechnology.Synchronous;
+            return MotorTechnology.Synchron;
         }
 
         public IMotorDataForConverterConfig Clone()

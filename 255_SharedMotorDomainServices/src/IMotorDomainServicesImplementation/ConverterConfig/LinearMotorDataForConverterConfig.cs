@@ -12,7 +12,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.Convert
     {
         public MotorTechnology GetMotorTechnology()
         {
-            return MotorTechnology.Induction;
+            return MotorTechnology.Asynchronous;
         }
 
         public IMotorDataForConverterConfig Clone()

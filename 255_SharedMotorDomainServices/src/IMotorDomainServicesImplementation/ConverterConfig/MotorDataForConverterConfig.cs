@@ -30,7 +30,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.Convert
             // A null product id, missing basic data or missing technology all result in Undefined.
             // The query cannot be cancelled.
             return _dbAdapterForMotors.GetMotorBasicData(_motorProductDataId?.MotorBaseTypeId, CancellationToken.None)?.MotorTechnology
-                   ?? MotorTechnology.Undefined;
+                   ?? MotorTechnology.UNKNOWN;
         }
 
         public IMotorDataForConverterConfig Clone()

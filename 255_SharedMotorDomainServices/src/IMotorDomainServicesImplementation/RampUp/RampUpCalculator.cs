@@ -32,6 +32,7 @@ using Shared.Motor.DomainModel.VoltageData;
 using Shared.Motor.DomainServices.MotorVoltage;
 using Siemens.Sizer.Significance;
 using Shared.Motor.DomainServices.CurrentCalculations;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
 {
@@ -646,7 +647,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
         if (transmissionChain != null)
         {
           var motorShaft = transmissionChain.CalculateInput(
-            new ValuesToTransmit(point.X, point.Y, 0, OperationMode.OneQuadrant),
+            new ValuesToTransmit(point.X, point.Y, 0, OperationMode.Motoring),
             isFrictionSetToZero: false, isEtaSetTo1: false, 4, 1);
 
           loadCurve.AddPoint(motorShaft.Speed, motorShaft.Torque);
@@ -731,7 +732,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
       {
         // Shaft of the load ==> swap input and output
         var loadShaft =  transmissionChain.CalculateOutput(
-          new ValuesToTransmit(point.X, point.Y, 0, OperationMode.OneQuadrant),
+          new ValuesToTransmit(point.X, point.Y, 0, OperationMode.Motoring),
           isFrictionSetToZero: false, isEtaSetTo1: false, outputLinkID: 4, inputLinkID: 1);
       
         resultCurve.AddPoint(loadShaft.Speed, loadShaft.Torque);

@@ -4,13 +4,13 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Load.DomainModel.LoadCharacteristic.DomainObjects;
-using Shared.Motor.DomainServices.Interfaces.Enums.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Siemens.Sizer.Significance;
 using System;
 using Shared.Motor.DomainServices.Transmission;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning
 {

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -23,10 +23,10 @@ public static class BrakeRequiredEnumExtension
             case BrakeRequired.No:
                 result = "ID_no";
                 break;
-            case BrakeRequired.YesMotorfailure_EmergencyStop:
+            case BrakeRequired.Yes:
                 result = "ID_Brake_yes_Emergency";
                 break;
-            case BrakeRequired.YesMotorfailure_NoEmergencyStop:
+            case BrakeRequired.YesWithoutEmergency:
                 result = "ID_Brake_yes_WO_Emergency";
                 break;
         }

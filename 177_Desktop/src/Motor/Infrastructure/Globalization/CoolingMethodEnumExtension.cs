@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -19,19 +19,19 @@ public static class CoolingMethodEnumExtension
         switch (coolingMethod)
         {
             // None maps to the generic ID_Any key, the same one used for "any" in other enums.
-            case CoolingMethod.None:
+            case CoolingMethod.UNKNOWN:
                 result = "ID_Any";
                 break;
-            case CoolingMethod.ForcedVentilation:
+            case CoolingMethod.ForceVentilated:
                 result = "ID_ForcedVentilation";
                 break;
-            case CoolingMethod.SelfVentilation:
+            case CoolingMethod.SelfVentilated:
                 result = "ID_SelfVentilation";
                 break;
             case CoolingMethod.WaterCooling:
                 result = "ID_WaterCooling";
                 break;
-            case CoolingMethod.SelfCooling:
+            case CoolingMethod.NaturalCooling:
                 result = "ID_SelfCooling";
                 break;
             case CoolingMethod.OpenCircuitVentilation:
@@ -39,16 +39,16 @@ public static class CoolingMethodEnumExtension
                 break;
 
             // not available
-            case CoolingMethod.ForcedVentilationNotAvailable:
+            case CoolingMethod.ForceVentilatedNotAvailable:
                 result = "ID_ForcedVentilation (no product available)";
                 break;
-            case CoolingMethod.SelfVentilationNotAvailable:
+            case CoolingMethod.SelfVentilatedNotAvailable:
                 result = "ID_SelfVentilation (no product available)";
                 break;
             case CoolingMethod.WaterCoolingNotAvailable:
                 result = "ID_WaterCooling (no product available)";
                 break;
-            case CoolingMethod.SelfCoolingNotAvailable:
+            case CoolingMethod.NaturalCoolingNotAvailable:
                 result = "ID_SelfCooling (no product available)";
                 break;
             case CoolingMethod.OpenCircuitVentilationNotAvailable:
@@ -70,18 +70,18 @@ public static class CoolingMethodEnumExtension
         // None is the result for every value without a pairing, including the NotAvailable values
         // themselves and None. Calling the method twice therefore gives None, not the NotAvailable
         // value.
-        var result = CoolingMethod.None;
+        var result = CoolingMethod.UNKNOWN;
         switch (coolingMethod)
         {
             // available
-            case CoolingMethod.ForcedVentilation:
-                return CoolingMethod.ForcedVentilationNotAvailable;
-            case CoolingMethod.SelfVentilation:
-                return CoolingMethod.SelfVentilationNotAvailable;
+            case CoolingMethod.ForceVentilated:
+                return CoolingMethod.ForceVentilatedNotAvailable;
+            case CoolingMethod.SelfVentilated:
+                return CoolingMethod.SelfVentilatedNotAvailable;
             case CoolingMethod.WaterCooling:
                 return CoolingMethod.WaterCoolingNotAvailable;
-            case CoolingMethod.SelfCooling:
-                return CoolingMethod.SelfCoolingNotAvailable;
+            case CoolingMethod.NaturalCooling:
+                return CoolingMethod.NaturalCoolingNotAvailable;
             case CoolingMethod.OpenCircuitVentilation:
                 return CoolingMethod.OpenCircuitVentilationNotAvailable;
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -17,9 +17,9 @@ public static class CoolingMethodLinearMotorEnumExtension
         // Water maps to the same ID_WaterCooling key that CoolingMethod.WaterCooling uses.
         switch (coolingMethodLinearMotor)
         {
-            case CoolingMethodLinearMotor.Water:
+            case CoolingMethodLinearMotor.WaterCooling:
                 return "ID_WaterCooling";
-            case CoolingMethodLinearMotor.Natural:
+            case CoolingMethodLinearMotor.SelfCooling:
                 return "ID_NaturalCooling";
             // "<unknown>" is a literal, not a text id.
             default:

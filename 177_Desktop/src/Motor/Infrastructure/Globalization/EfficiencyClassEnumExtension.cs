@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -26,31 +26,31 @@ public static class EfficiencyClassEnumExtension
             case EfficiencyClass.None:
                 result = string.Empty;
                 break;
-            case EfficiencyClass.Ie1:
+            case EfficiencyClass.IE1:
                 result = "ID_IE1";
                 break;
-            case EfficiencyClass.Ie2:
+            case EfficiencyClass.IE2:
                 result = "ID_IE2";
                 break;
-            case EfficiencyClass.Ie3:
+            case EfficiencyClass.IE3:
                 result = "ID_IE3";
                 break;
-            case EfficiencyClass.Ie4:
+            case EfficiencyClass.IE4:
                 result = "ID_IE4";
                 break;
-            case EfficiencyClass.Ie5:
+            case EfficiencyClass.IE5:
                 result = "ID_IE5";
                 break;
-            case EfficiencyClass.NemaStandardEfficiency:
+            case EfficiencyClass.NemaStd:
                 result = "ID_NemaStandardEfficiency";
                 break;
-            case EfficiencyClass.NemaHighEfficiency:
+            case EfficiencyClass.NemaHigh:
                 result = "ID_NemaHighEfficiency";
                 break;
-            case EfficiencyClass.NemaPremiumEfficiency:
+            case EfficiencyClass.NemaPrem:
                 result = "ID_NemaPremiumEfficiency";
                 break;
-            case EfficiencyClass.NemaSuperPremiumEfficiency:
+            case EfficiencyClass.NemaSuperPrem:
                 result = "ID_NemaSuperPremiumEfficiency";
                 break;
             case EfficiencyClass.ChinaGrade1:
@@ -87,31 +87,31 @@ public static class EfficiencyClassEnumExtension
             case EfficiencyClass.None:
                 result = string.Empty;
                 break;
-            case EfficiencyClass.Ie1:
+            case EfficiencyClass.IE1:
                 result = "ID_IE1_short";
                 break;
-            case EfficiencyClass.Ie2:
+            case EfficiencyClass.IE2:
                 result = "ID_IE2_short";
                 break;
-            case EfficiencyClass.Ie3:
+            case EfficiencyClass.IE3:
                 result = "ID_IE3_short";
                 break;
-            case EfficiencyClass.Ie4:
+            case EfficiencyClass.IE4:
                 result = "ID_IE4_short";
                 break;
-            case EfficiencyClass.Ie5:
+            case EfficiencyClass.IE5:
                 result = "ID_IE5_short";
                 break;
-            case EfficiencyClass.NemaStandardEfficiency:
+            case EfficiencyClass.NemaStd:
                 result = "ID_NemaStandardEfficiency_short";
                 break;
-            case EfficiencyClass.NemaHighEfficiency:
+            case EfficiencyClass.NemaHigh:
                 result = "ID_NemaHighEfficiency_short";
                 break;
-            case EfficiencyClass.NemaPremiumEfficiency:
+            case EfficiencyClass.NemaPrem:
                 result = "ID_NemaPremiumEfficiency_short";
                 break;
-            case EfficiencyClass.NemaSuperPremiumEfficiency:
+            case EfficiencyClass.NemaSuperPrem:
                 result = "ID_NemaSuperPremiumEfficiency_short";
                 break;
             case EfficiencyClass.ChinaGrade1:

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -21,7 +21,7 @@ public static class GearLubricantEnumExtension
             case GearLubricant.Standard:
                 result = "ID_GearLubricant_Standard";
                 break;
-            case GearLubricant.Foodquality:
+            case GearLubricant.FoodQuality:
                 result = "ID_GearLubricant_FoodQuality";
                 break;
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -18,25 +18,25 @@ public static class GearboxTypeEnumExtension
         var result = "";
         switch (gearboxType)
         {
-            case GearboxType.HelicalGearbox:
+            case GearboxType.Helical:
                 result = "ID_HelicalGearbox";
                 break;
-            case GearboxType.ParallelShaftGearbox:
+            case GearboxType.ParallelShaft:
                 result = "ID_ParallelShaftGearbox";
                 break;
-            case GearboxType.BevelGearbox:
+            case GearboxType.BevelHelical:
                 result = "ID_BevelGearbox";
                 break;
-            case GearboxType.HelicalWormGearbox:
+            case GearboxType.HelicalWorm:
                 result = "ID_HelicalWormGearbox";
                 break;
-            case GearboxType.WormGearbox:
+            case GearboxType.Worm:
                 result = "ID_WormGearbox";
                 break;
-            case GearboxType.CoolingTowerDrives:
+            case GearboxType.CoolingTower:
                 result = "ID_CoolingTowerDrives";
                 break;
-            case GearboxType.ElectrifiedMonorailSystem:
+            case GearboxType.ElectrifiedMonorail:
                 result = "ID_ElectrifiedMonorailSystem";
                 break;
         }
@@ -56,25 +56,25 @@ public static class GearboxTypeEnumExtension
         var result = "";
         switch (gearboxType)
         {
-            case GearboxType.HelicalGearbox:
+            case GearboxType.Helical:
                 result = "ID_HelicalGearbox_shortcut";
                 break;
-            case GearboxType.ParallelShaftGearbox:
+            case GearboxType.ParallelShaft:
                 result = "ID_ParallelShaftGearbox_shortcut";
                 break;
-            case GearboxType.BevelGearbox:
+            case GearboxType.BevelHelical:
                 result = "ID_BevelGearbox_shortcut";
                 break;
-            case GearboxType.HelicalWormGearbox:
+            case GearboxType.HelicalWorm:
                 result = "ID_HelicalWormGearbox_shortcut";
                 break;
-            case GearboxType.WormGearbox:
+            case GearboxType.Worm:
                 result = "ID_WormGearbox_shortcut";
                 break;
-            case GearboxType.CoolingTowerDrives:
+            case GearboxType.CoolingTower:
                 result = "ID_CoolingTowerDrives_shortcut";
                 break;
-            case GearboxType.ElectrifiedMonorailSystem:
+            case GearboxType.ElectrifiedMonorail:
                 result = "ID_ElectrifiedMonorailSystem_shortcut";
                 break;
         }

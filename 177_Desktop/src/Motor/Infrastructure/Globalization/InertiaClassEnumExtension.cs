@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -22,13 +22,13 @@ public static class InertiaClassEnumExtension
             case InertiaClass.Any:
                 result = "ID_Any";
                 break;
-            case InertiaClass.HDSmallInertia:
+            case InertiaClass.HighDynamicLowInertia:
                 result = "ID_InertiaClass_HighDynamicLowInertia";
                 break;
-            case InertiaClass.LDHighInertiaLosForcedCooled:
+            case InertiaClass.Compact:
                 result = "ID_InertiaClass_Compact";
                 break;
-            case InertiaClass.LDHighInertia:
+            case InertiaClass.HighInertia:
                 result = "ID_InertiaClass_HighInertia";
                 break;
         }

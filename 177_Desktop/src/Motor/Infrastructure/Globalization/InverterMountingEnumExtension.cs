@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -18,10 +18,10 @@ public static class InverterMountingEnumExtension
         var result = "";
         switch (mounting)
         {
-            case InverterMounting.Motor:
+            case InverterMounting.MotorMounted:
                 result = "ID_InverterMounting_Motor";
                 break;
-            case InverterMounting.Wall:
+            case InverterMounting.WallMounted:
                 result = "ID_InverterMounting_Wall";
                 break;
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -18,10 +18,10 @@ public static class OutputSideEnumExtension
         var result = "";
         switch (outputSide)
         {
-            case OutputSide.OutputSideA:
+            case OutputSide.A:
                 result = "Sizer_ID_OutputSideA";
                 break;
-            case OutputSide.OutputSideB:
+            case OutputSide.B:
                 result = "Sizer_ID_OutputSideB";
                 break;
         }

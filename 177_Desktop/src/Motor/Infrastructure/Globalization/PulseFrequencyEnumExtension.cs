@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -19,28 +19,28 @@ public static class PulseFrequencyEnumExtension
         var result = "";
         switch (pulseFrequency)
         {
-            case PulseFrequency._2:
+            case PulseFrequency.Pulse_2kHz:
                 result = "ID_2_kHz";
                 break;
-            case PulseFrequency._4:
+            case PulseFrequency.Pulse_4kHz:
                 result = "ID_4_kHz";
                 break;
-            case PulseFrequency._6:
+            case PulseFrequency.Pulse_6kHz:
                 result = "ID_6_kHz";
                 break;
-            case PulseFrequency._8:
+            case PulseFrequency.Pulse_8kHz:
                 result = "ID_8_kHz";
                 break;
-            case PulseFrequency._10:
+            case PulseFrequency.Pulse_10kHz:
                 result = "ID_10_kHz";
                 break;
-            case PulseFrequency._12:
+            case PulseFrequency.Pulse_12kHz:
                 result = "ID_12_kHz";
                 break;
-            case PulseFrequency._14:
+            case PulseFrequency.Pulse_14kHz:
                 result = "ID_14_kHz";
                 break;
-            case PulseFrequency._16:
+            case PulseFrequency.Pulse_16kHz:
                 result = "ID_16_kHz";
                 break;
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -24,25 +24,25 @@ public static class RatedSpeedEnumExtension
             case RatedSpeed.Any:
                 result = "ID_Any";
                 break;
-            case RatedSpeed._750:
+            case RatedSpeed.Rpm750:
                 result = "ID_RatedSpeed_750rpm";
                 break;
-            case RatedSpeed._1000:
+            case RatedSpeed.Rpm1000:
                 result = "ID_RatedSpeed_1000rpm";
                 break;
-            case RatedSpeed._1500:
+            case RatedSpeed.Rpm1500:
                 result = "ID_RatedSpeed_1500rpm";
                 break;
-            case RatedSpeed._2000:
+            case RatedSpeed.Rpm2000:
                 result = "ID_RatedSpeed_2000rpm";
                 break;
-            case RatedSpeed._3000:
+            case RatedSpeed.Rpm3000:
                 result = "ID_RatedSpeed_3000rpm";
                 break;
-            case RatedSpeed._4500:
+            case RatedSpeed.Rpm4500:
                 result = "ID_RatedSpeed_4500rpm";
                 break;
-            case RatedSpeed._6000:
+            case RatedSpeed.Rpm6000:
                 result = "ID_RatedSpeed_6000rpm";
                 break;
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -15,8 +15,8 @@ public static class SortingCriteriaEnumExtension
             SortingCriteria.RatedTorque => "ID_SortingCriteria_Rated_Torque",
             SortingCriteria.StaticTorque => "ID_SortingCriteria_Static_Torque",
             SortingCriteria.RatedPower => "ID_SortingCriteria_Rated_Power",
-            SortingCriteria.Size1 => "ID_SortingCriteria_MotorSize",
-            SortingCriteria.GearSize => "ID_SortingCriteria_GearSize",
+            SortingCriteria.MotorSize => "ID_SortingCriteria_MotorSize",
+            SortingCriteria.GearboxSize => "ID_SortingCriteria_GearSize",
             SortingCriteria.PowerDensity => "ID_SortingCriteria_PowerDensity",
             SortingCriteria.RatedForce => "ID_SortingCriteria_Rated_Force",
             SortingCriteria.StaticForce => "ID_SortingCriteria_Static_Force",

@@ -1,6 +1,6 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Type = Siemens.Sizer.Shared.Motor.DomainModel.Enums.Type;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Motor.DomainModel.Enums;
+using Type = Shared.Motor.DomainModel.Enums.Type;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -25,7 +25,7 @@ public static class SpecialUiTexts
     {
         // Only GearedMotor uses the frame size key; every other type, including future members,
         // gets the shaft height key.
-        if (type == Type.GearedMotor)
+        if (type == Type.BrushlessDCMotor)
         {
             return "ID_MotorFrameSize";
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -17,13 +17,13 @@ public static class SpeedRangeEnumExtension
             case SpeedRange.Any:
                 id = "ID_Any";
                 break;
-            case SpeedRange.SpeedRange_1_5:
+            case SpeedRange.OneToFive:
                 id = "ID_SpeedRange_1_5";
                 break;
-            case SpeedRange.SpeedRange_1_10:
+            case SpeedRange.OneToTen:
                 id = "ID_SpeedRange_1_10";
                 break;
-            case SpeedRange.SpeedRange_1_87:
+            case SpeedRange.OneToEightPointSeven:
                 id = "ID_SpeedRange_1_87";
                 break;
         }
@@ -43,13 +43,13 @@ public static class SpeedRangeEnumExtension
             case SpeedRange.Any:
                 id = "ID_Any";
                 break;
-            case SpeedRange.SpeedRange_1_5:
+            case SpeedRange.OneToFive:
                 id = "ID_SpeedRange_1_5_Short";
                 break;
-            case SpeedRange.SpeedRange_1_10:
+            case SpeedRange.OneToTen:
                 id = "ID_SpeedRange_1_10_Short";
                 break;
-            case SpeedRange.SpeedRange_1_87:
+            case SpeedRange.OneToEightPointSeven:
                 id = "ID_SpeedRange_1_87_Short";
                 break;
         }

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.Enums;
 
 namespace Desktop.Motor.Infrastructure.Globalization;
 
@@ -17,7 +17,7 @@ public static class TechnologyEnumExtension
         return coolingMethod switch
                {
                    MotorTechnology.Asynchronous => "ID_MotorTechnologyAsynchronous",
-                   MotorTechnology.Synchronous => "ID_MotorTechnologySynchronous",
+                   MotorTechnology.Synchron => "ID_MotorTechnologySynchronous",
                    MotorTechnology.Reluctance => "ID_MotorTechnologyReluctance",
                    _ => string.Empty,
                };
@@ -32,7 +32,7 @@ public static class TechnologyEnumExtension
         return coolingMethod switch
                {
                    MotorTechnology.Asynchronous => "ID_GearedMotorTechnologyAsynchronous",
-                   MotorTechnology.Synchronous => "ID_GearedMotorTechnologySynchronous",
+                   MotorTechnology.Synchron => "ID_GearedMotorTechnologySynchronous",
                    MotorTechnology.Reluctance => "ID_GearedMotorTechnologyReluctance",
                    _ => string.Empty,
                };

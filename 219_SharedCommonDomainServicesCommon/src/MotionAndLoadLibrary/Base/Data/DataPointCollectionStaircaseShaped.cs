@@ -81,7 +81,7 @@ public class DataPointCollectionStaircaseShaped
                 {
                     // intersection for X-values lower than the X-value of the current point. 
                     // If the proper mode is used, the special case intersection gets active.
-                    if (selectionMode == SelectionMode.ExactMatchOrLower)
+                    if (selectionMode == SelectionMode.StaircaseLower)
                     {
                         // Both bounds are inclusive, so an atX exactly on an inner point's X is
                         // matched by the earlier pair and gets the left step's Y. In the example
@@ -102,7 +102,7 @@ public class DataPointCollectionStaircaseShaped
                 else // previousDataPoint.X == currentDataPoint.X
                 {
                     // special case intersection gets active. Jump to the next higher value
-                    if (selectionMode == SelectionMode.ExactMatchOrLower)
+                    if (selectionMode == SelectionMode.StaircaseLower)
                         // Use the y-value of the previous point
                         return previousDataPoint.Y;
                     // Equal X values form a vertical edge, and in upper mode the later point's Y

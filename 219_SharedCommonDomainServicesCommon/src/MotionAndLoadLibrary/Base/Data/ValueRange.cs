@@ -216,14 +216,14 @@ public struct ValueRange
         // Example: [0, 10] with [5, 20] gives [5, 10].
         if (Contains(other.Minimum))
         {
-            return new ValueRange(other.Minimum, Math.Min(Maximum, other.Maximum));
+            return new ValueRange(other.Minimum, System.Math.Min(Maximum, other.Maximum));
         }
 
         // The other range ends inside this one but starts before it. Example: [0, 10] with [-5, 3]
         // gives [0, 3].
         if (Contains(other.Maximum))
         {
-            return new ValueRange(Math.Max(Minimum, other.Minimum), other.Maximum);
+            return new ValueRange(System.Math.Max(Minimum, other.Minimum), other.Maximum);
         }
 
         // This range lies wholly within the other one, so it is the intersection itself.
@@ -245,8 +245,8 @@ public struct ValueRange
     {
         // The result also spans any gap between the two ranges. Example: [0, 1] merged with [5, 6]
         // gives [0, 6]. Merging with Empty leaves this range unchanged.
-        Minimum = Math.Min(Minimum, other.Minimum);
-        Maximum = Math.Max(Maximum, other.Maximum);
+        Minimum = System.Math.Min(Minimum, other.Minimum);
+        Maximum = System.Math.Max(Maximum, other.Maximum);
     }
 
     /// <summary>

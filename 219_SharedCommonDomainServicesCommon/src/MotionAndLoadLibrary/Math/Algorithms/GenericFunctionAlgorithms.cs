@@ -5,7 +5,6 @@ using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Contracts;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Data;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Base;
-using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Linear;
 
 namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Algorithms
 {

@@ -37,7 +37,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
 
             // The generator must be normalized over the normative range; all later scaling assumes
             // it starts there with Time = 1.
-            if (generatingFunction.DefinedRangeX != Constants.NormativeRange)
+            if (generatingFunction.DefinedRangeX != Math.Constants.NormativeRange)
             {
                 throw new ArgumentOutOfRangeException(nameof(generatingFunction));
             }

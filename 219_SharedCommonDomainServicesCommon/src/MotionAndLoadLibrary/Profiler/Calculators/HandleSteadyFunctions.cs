@@ -7,10 +7,10 @@ using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Base;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Polynomials;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Motion;
-using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Exceptions;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 using Shared.Load.DomainModel.MotionProfile;
 using Siemens.Sizer.Significance.Compare;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Calculators;
 
@@ -64,7 +64,7 @@ public class HandleSteadyFunctions
             // A lone zero-speed segment right after a moving segment is folded into that movement,
             // taking its index and direction, and the previous segment stops being the last one.
             // Explicit pause-only entries are never folded.
-            if (lastElement != null && newList.Count == 1 && !(bool)additionalValues["IsPauseOnly"] && Compare.Double.IsEqual(newList[0].StartSpeed, 0, 7) && Compare.Double.IsEqual(newList[0].EndSpeed, 0, 7) && lastElement.TypeOfMovement != MovementType.Standstill)
+            if (lastElement != null && newList.Count == 1 && !(bool)additionalValues["IsPauseOnly"] && Compare.Double.IsEqual(newList[0].StartSpeed, 0, 7) && Compare.Double.IsEqual(newList[0].EndSpeed, 0, 7) && lastElement.TypeOfMovement != MovementType.PauseTime)
             {
                 lastElement.IsLast = false;
                 newList.First().MovementIndex = lastElement.MovementIndex;
@@ -104,7 +104,7 @@ public class HandleSteadyFunctions
             // Only a single-range function with zero speed at both ends counts as a standstill; a
             // multi-range motion that stops is still classified per phase.
             var isPauseTime = numberOfParts == 1 && Compare.Double.IsEqual(speed.GetValue(time0), 0) && Compare.Double.IsEqual(speed.GetValue(time1), 0);
-            var typeOfMovement = isPauseTime ? MovementType.Standstill : GetMovementPhase(distance, speed, valueRange);
+            var typeOfMovement = isPauseTime ? MovementType.PauseTime : GetMovementPhase(distance, speed, valueRange);
 
             List<double> deltas;
             if (isTorqueSinusoidal && !isPauseTime)
@@ -176,7 +176,7 @@ public class HandleSteadyFunctions
         // Equal start and end speed is taken as steady, even if speed changes within the range.
         if (Compare.Double.IsEqual(speed.GetValue(valueRange.Maximum), speed.GetValue(valueRange.Minimum)))
         {
-            return MovementType.Steady;
+            return MovementType.Constant;
         }
 
         var isForwardMovement = Compare.Double.IsGreater(distance.GetValue(valueRange.Maximum), distance.GetValue(valueRange.Minimum));
@@ -188,18 +188,18 @@ public class HandleSteadyFunctions
             // motion the comparison is mirrored.
             if (Compare.Double.IsGreater(maxOnRange.X, minOnRange.X))
             {
-                return MovementType.Accelerating;
+                return MovementType.RampUp;
             }
 
-            return MovementType.Deceleration;
+            return MovementType.RampDown;
         }
 
         if (Compare.Double.IsLower(maxOnRange.X, minOnRange.X))
         {
-            return MovementType.Accelerating;
+            return MovementType.RampUp;
         }
 
-        return MovementType.Deceleration;
+        return MovementType.RampDown;
     }
 
     private static List<double> GetSegmentInfoWithSinusoidalTorque(RangedFunction distance, double startTime, double endTime, double totalOffsetFromAngleZero)

@@ -9,6 +9,7 @@ using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Calcula
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Contracts;
 using Shared.Load.DomainModel.MotionProfile;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -18,7 +18,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
                                   IEnumerable<PhysicalParameter> calculatorPosition)
         {
             // Rejects a null movement before any field is touched.
-            Extensions.CheckForNullValue(movement, "movement");
+            movement.CheckForNullValue("movement");
             MovementData = new ParameterBag();
             phasesData = new List<ParameterBag>();
             // Must be filled before the CopyDictionary calls, since they read it to filter

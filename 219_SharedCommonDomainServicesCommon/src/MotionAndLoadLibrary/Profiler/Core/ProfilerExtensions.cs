@@ -10,14 +10,14 @@ public static class ProfilerExtensions
     {
         // This range test relies on the enum order, so every value declared between
         // LinearMovement1DynamicLoad and LinearMovement3DynamicLoad also counts as linear.
-        return applicationType == ApplicationType.Linear || ApplicationType.LinearMovement1DynamicLoad <= applicationType && applicationType <= ApplicationType.LinearMovement3DynamicLoad;
+        return applicationType == ApplicationType.Linear || ApplicationType.FeedRoll <= applicationType && applicationType <= ApplicationType.CenterDrivenWinder;
     }
 
     public static bool IsRotative(this ApplicationType applicationType)
     {
         // IsLinear and IsRotative don't cover every value; a type matching neither is treated as
         // rotary by ToPhysical, because that method only checks IsLinear.
-        return applicationType == ApplicationType.Rotatory || applicationType == ApplicationType.RotaryIndexTable || applicationType == ApplicationType.ShiftedCrank;
+        return applicationType == ApplicationType.Rotative || applicationType == ApplicationType.Turntable || applicationType == ApplicationType.ShiftedCrank;
     }
 
     public static MotionAndLoadLibrary.Base.Physical ToPhysical(this PhysicalParameter parameter, ApplicationType applicationType)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
@@ -109,10 +110,10 @@ namespace Shared.Converter.DomainModel.LineModule.ProductData.Combi
         {
             return slotType switch
             {
-                CombiSlotType.Slot1 => CombiMotorModule1,
-                CombiSlotType.Slot2 => CombiMotorModule2,
-                CombiSlotType.Slot3 => CombiMotorModule3,
-                CombiSlotType.Slot4 => CombiMotorModule4,
+                CombiSlotType.Spindle => CombiMotorModule1,
+                CombiSlotType.Feed1 => CombiMotorModule2,
+                CombiSlotType.Feed2 => CombiMotorModule3,
+                CombiSlotType.Feed3 => CombiMotorModule4,
                 _ => null
             };
         }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
-using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.MechanicalSystemData;
-using Shared.Load.DomainModel.JerkAndStopping.DomainObjects;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 
 namespace Shared.Load.DomainServices.MechanicalSystems.Calculators.LinearOutput;

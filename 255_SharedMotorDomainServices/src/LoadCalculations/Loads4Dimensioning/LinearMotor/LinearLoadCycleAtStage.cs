@@ -4,6 +4,7 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Load;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor
 {

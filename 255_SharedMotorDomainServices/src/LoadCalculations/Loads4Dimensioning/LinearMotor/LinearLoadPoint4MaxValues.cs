@@ -5,6 +5,7 @@ using Shared.Common.DomainModel.Commons.Load;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor
 {

@@ -193,7 +193,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.Rotary
         }
 
         /// <inheritdoc/>
-        public (IDiscretizedLoad DiscretizedLoad, ICalculatedLoadPoints CalculatedLoadPoints) ApplyMotorCountToDcLinkLoad(IDiscretizedLoad discretizedLoad, 
+        public (IDiscretizedLoad, ICalculatedLoadPoints) ApplyMotorCountToDcLinkLoad(IDiscretizedLoad discretizedLoad, 
                                                                                                                         ICalculatedLoadPoints calculatedLoadPoints)
         {
             // Without a mechanical provider, both parts of the result are null. The load given in

@@ -4,7 +4,6 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.DomainModel.ProductData;
-using Shared.Motor.DomainModel.ProductData.Searching;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 
 namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor

@@ -9,7 +9,6 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
-using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.ProductData;

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums.AlienMotor;
+using Shared.Motor.DomainModel.Enums.AlienMotor;
 
 namespace Desktop.Common.Infrastructure.Globalization.EnumTexts;
 
@@ -20,15 +20,15 @@ public static class PowerCableConnectorEnumExtension
         // translation lookup on it finds no entry.
         return connector switch
         {
-            PowerCableConnector.M12Socket => "ID_M12SC",  //Power: M12SC
-            PowerCableConnector.M17Socket => "ID_M17SC",  //Power: M17SC
-            PowerCableConnector.M23Socket => "ID_M23SC",  //Power: M23SC
-            PowerCableConnector.M40Socket => "ID_M40SC",  //Power: M40SC
-            PowerCableConnector.M17ConnectorFlangeMounted => "ID_M17FT",  //Power: M17FT
-            PowerCableConnector.M23ConnectorFlangeMounted => "ID_M23FT",  //Power: M23FT
-            PowerCableConnector.M40ConnectorFlangeMounted => "ID_M40FT",  //Power: M40FT
-            PowerCableConnector.M58ConnectorFlangeMounted => "ID_M58FT",  //Power: M58FT
-            PowerCableConnector.TerminalBox => "ID_TerminalBox",  //Power: TerminalBox
+            PowerCableConnector.M12SC => "ID_M12SC",  //Power: M12SC
+            PowerCableConnector.M17SC => "ID_M17SC",  //Power: M17SC
+            PowerCableConnector.M23SC => "ID_M23SC",  //Power: M23SC
+            PowerCableConnector.M40SC => "ID_M40SC",  //Power: M40SC
+            PowerCableConnector.M17FT => "ID_M17FT",  //Power: M17FT
+            PowerCableConnector.M23FT => "ID_M23FT",  //Power: M23FT
+            PowerCableConnector.M40FT => "ID_M40FT",  //Power: M40FT
+            PowerCableConnector.M58FT => "ID_M58FT",  //Power: M58FT
+            PowerCableConnector.TBox => "ID_TerminalBox",  //Power: TerminalBox
             PowerCableConnector.Exposed => "ID_Exposed",  //Power: Exposed
             _ => "<unknown connector: " + connector  // should never occur
         };

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums.AlienMotor;
+using Shared.Motor.DomainModel.Enums.AlienMotor;
 
 namespace Desktop.Common.Infrastructure.Globalization.EnumTexts;
 
@@ -18,10 +18,10 @@ public static class PowerCableVariantEnumExtension
         // to the literal fallback, which carries the enum name and is not a text id.
         return variant switch
         {
-            PowerCableVariant.DeriveFromArticleOrderNumber => "ID_DeriveFromArticleOrderNumber",  // = doesn't matter
+            PowerCableVariant.UseOrderNumber => "ID_DeriveFromArticleOrderNumber",  // = doesn't matter
             PowerCableVariant.OCC => "ID_OCC",
-            PowerCableVariant.WithBrakeCores => "ID_WithBrakeCores",
-            PowerCableVariant.WithoutBrakeCores => "ID_WithoutBrakeCores",
+            PowerCableVariant.WithBrake => "ID_WithBrakeCores",
+            PowerCableVariant.WithoutBrake => "ID_WithoutBrakeCores",
             PowerCableVariant.LinearSeparate => "ID_LinearSeparate",
             PowerCableVariant.LinearCombi => "ID_LinearCombi",
             _ => "<unknown variant: " + variant  // should never occur

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums.AlienMotor;
+using Shared.Motor.DomainModel.Enums.AlienMotor;
 
 namespace Desktop.Common.Infrastructure.Globalization.EnumTexts;
 
@@ -19,11 +19,11 @@ public static class SignalConnectorEnumExtension
         // literal, not a text id.
         return connector switch
         {
-            SignalConnector.M17Socket => "ID_M17SC",  //Signal: M17SC
-            SignalConnector.M23Socket => "ID_M23SC",  //Signal: M23SC
-            SignalConnector.M17ConnectorFlangeMounted => "ID_M17FT",  //Signal: M17FT
-            SignalConnector.M23ConnectorFlangeMounted => "ID_M23FT",  //Signal: M23FT
-            SignalConnector.AlienSignalConnectorRJ45 => "ID_AlienSignalConnectorRJ45",  // Signal: RJ45
+            SignalConnector.M17SC => "ID_M17SC",  //Signal: M17SC
+            SignalConnector.M23SC => "ID_M23SC",  //Signal: M23SC
+            SignalConnector.M17FT => "ID_M17FT",  //Signal: M17FT
+            SignalConnector.M23FT => "ID_M23FT",  //Signal: M23FT
+            SignalConnector.RJ45 => "ID_AlienSignalConnectorRJ45",  // Signal: RJ45
             SignalConnector.Exposed => "ID_Exposed",  //Signal: Exposed
             _ => "<unknown connector: " + connector  // should never occur
         };

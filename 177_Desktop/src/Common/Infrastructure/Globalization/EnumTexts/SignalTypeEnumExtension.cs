@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums.AlienMotor;
+using Shared.Motor.DomainModel.Enums.AlienMotor;
 
 namespace Desktop.Common.Infrastructure.Globalization.EnumTexts;
 
@@ -20,22 +20,22 @@ public static class SignalTypeEnumExtension
         // with PowerCableVariant. An unlisted value yields a literal with the enum name.
         return signalType switch
         {
-            SignalType.DeriveFromArticleOrderNumber => "ID_DeriveFromArticleOrderNumber",  // = doesn't matter
-            SignalType.Temp => "ID_AlienSignalTypeTemp",  //Signal: [<TEMP / (HIPERFACE® DSL)> / DQ]
-            SignalType.DQ => "ID_AlienSignalTypeDq",  //Signal: [TEMP / <DQ>]
+            SignalType.UseOrderNumber => "ID_DeriveFromArticleOrderNumber",  // = doesn't matter
+            SignalType.Temperature => "ID_AlienSignalTypeTemp",  //Signal: [<TEMP / (HIPERFACE® DSL)> / DQ]
+            SignalType.Dq => "ID_AlienSignalTypeDq",  //Signal: [TEMP / <DQ>]
             SignalType.Resolver => "ID_AlienSignalTypeResolver",  //Signal: <Resolver>
             SignalType.Htl => "ID_AlienSignalTypeHtl",  //Signal: [HIPERFACE® / HTL / TTL] <(24 V)>
             SignalType.Ttl => "ID_AlienSignalTypeTtl",  //Signal: [HIPERFACE® / HTL / TTL] <(5 V)>
             SignalType.SinCos => "ID_AlienSignalTypeSinCos",  //Signal: <(HIPERFACE® DSL) / HIPERFACE®>
-            SignalType.SinCosNoCD => "ID_AlienSignalTypeSinCosNoCD",  //Signal: <(HIPERFACE® DSL) / HIPERFACE®>
-            SignalType.Endat21 => "ID_AlienSignalTypeEndat21",  //Signal: <EnDat - 2.1>
-            SignalType.Endat2201 => "ID_AlienSignalTypeEndat2201",  //Signal: <EnDat - 2.2>
-            SignalType.Endat2202 => "ID_AlienSignalTypeEndat2202",  //Signal: <EnDat - 2.2>
-            SignalType.Endat2221 => "ID_AlienSignalTypeEndat2221",  //Signal: <EnDat - 2.2>
-            SignalType.Endat2222 => "ID_AlienSignalTypeEndat2222",  //Signal: <EnDat - 2.2>
+            SignalType.SinCos_NoCD => "ID_AlienSignalTypeSinCosNoCD",  //Signal: <(HIPERFACE® DSL) / HIPERFACE®>
+            SignalType.Endat2_1 => "ID_AlienSignalTypeEndat21",  //Signal: <EnDat - 2.1>
+            SignalType.Endat2_2_01 => "ID_AlienSignalTypeEndat2201",  //Signal: <EnDat - 2.2>
+            SignalType.Endat2_2_02 => "ID_AlienSignalTypeEndat2202",  //Signal: <EnDat - 2.2>
+            SignalType.Endat2_2_21 => "ID_AlienSignalTypeEndat2221",  //Signal: <EnDat - 2.2>
+            SignalType.Endat2_2_22 => "ID_AlienSignalTypeEndat2222",  //Signal: <EnDat - 2.2>
             SignalType.Ssi => "ID_AlienSignalTypeSsi",  //Signal: ---
-            SignalType.HtlTtl => "ID_AlienSignalTypeHtlTtl",  //Signal: [HIPERFACE® / HTL / TTL] <(HTL / TTL)>
-            SignalType.SsiSinCos => "ID_AlienSignalTypeSsiSinCos",  //Signal: <SSI/SinCos>
+            SignalType.Ssi_HtlTtl => "ID_AlienSignalTypeHtlTtl",  //Signal: [HIPERFACE® / HTL / TTL] <(HTL / TTL)>
+            SignalType.Ssi_SinCos => "ID_AlienSignalTypeSsiSinCos",  //Signal: <SSI/SinCos>
             _ => "<unknown signalType: " + signalType  // should never occur
         };
     }

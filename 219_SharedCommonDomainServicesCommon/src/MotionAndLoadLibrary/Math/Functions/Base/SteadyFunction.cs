@@ -234,7 +234,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
 		/// </summary>
 		/// <param name="dx">translation in horizontal direction </param>
 		/// <param name="dy">translation in vertical direction </param>
-		public SteadyFunction Translate(double dx, double dy)
+		public SteadyFunction Translate(double dx, double dy = 0)
 		{
 			if (dx.IsUndefined()) throw new ArgumentException("dx is undefined", "dx");
 			if (dy.IsUndefined()) throw new ArgumentException("dy is undefined", "dy");

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Contracts;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Data;
-using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Extensions;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Polynomials;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Base;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Contracts;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Data;
-using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Extensions;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Algorithms;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Base;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Polynomials;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Contracts;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Data;
-using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Extensions;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Algorithms;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functions.Base;
 

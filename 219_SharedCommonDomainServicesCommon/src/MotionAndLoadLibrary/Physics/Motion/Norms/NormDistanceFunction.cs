@@ -28,7 +28,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
         {
             // A half-period cosine squeezed onto x in 0 to 1, lifted and halved so that it rises
             // from 0 to 1.
-            get { return new CoSinusFunction(false, true).Scale(1.0 / PI, 1).Translate(0, 1).Scale(1, Constants.Half).DefineRangeX(Constants.NormativeRange); }
+            get { return new CoSinusFunction(false, true).Scale(1.0 / PI, 1).Translate(0, 1).Scale(1, Math.Constants.Half).DefineRangeX(Math.Constants.NormativeRange); }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
         {
             // Cycloidal law: the linear term gives the net rise and the scaled sine term cancels
             // at x = 0 and x = 1.
-            get { return new CoSinusFunction(true, true).Scale(1.0 / (2.0 * PI), 1.0 / (2.0 * PI)).Add(new LinearFunction(1)).DefineRangeX(Constants.NormativeRange); }
+            get { return new CoSinusFunction(true, true).Scale(1.0 / (2.0 * PI), 1.0 / (2.0 * PI)).Add(new LinearFunction(1)).DefineRangeX(Math.Constants.NormativeRange); }
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
         {
             // The coefficients 10, -15 and 6 give f(0) = 0 and f(1) = 1, with zero speed and
             // acceleration at both ends.
-            get { return PolynomialFunction.Create(0, 0, 0, 10, -15, 6).DefineRangeX(Constants.NormativeRange); }
+            get { return PolynomialFunction.Create(0, 0, 0, 10, -15, 6).DefineRangeX(Math.Constants.NormativeRange); }
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
                 // Two quartic halves; both give 0.5 at x = 0.5, so the curve is continuous there.
                 return new RangedFunction()
                             .Define(0, PolynomialFunction.Create(0, 0, 0, 8, -8))
-                            .Define(Constants.Half, PolynomialFunction.Create(1, -8, 24, -24, 8))
+                            .Define(Math.Constants.Half, PolynomialFunction.Create(1, -8, 24, -24, 8))
                             .Close(1);
             }
         }
@@ -149,7 +149,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
             {
                 SteadyFunction s1 = new CoSinusFunction(true, true).Scale(1.0 / (4.0 * PI), 1.0 / (4.0 * PI)).Add(new LinearFunction(1)).Scale(1, 0.38898452964834274); // first and last parts
                 SteadyFunction s2 = PolynomialFunction.Create(0.03719459775746673, 2 - PI, 4 * PI).Scale(1, 0.5 * 0.38898452964834274); // 2nd and 7th parts
-                SteadyFunction s3 = new CoSinusFunction(true, true).Scale(1.0 / (4.0 * PI), 1.0 / (4.0 * PI)).Translate(Constants.Quarter, 0).Add(new LinearFunction(PI + 1)).Translate(0, -PI / 4.0).Scale(1, 0.38898452964834274); // 3rd and 6th parts
+                SteadyFunction s3 = new CoSinusFunction(true, true).Scale(1.0 / (4.0 * PI), 1.0 / (4.0 * PI)).Translate(Math.Constants.Quarter, 0).Add(new LinearFunction(PI + 1)).Translate(0, -PI / 4.0).Scale(1, 0.38898452964834274); // 3rd and 6th parts
                 // Point reflection about (0.5, 0.5) gives the second half, so the law is symmetric
                 // about mid-stroke.
                 SteadyFunction s4 = s3.Translate(-1, -1).Scale(-1, -1); // 4th part
@@ -162,7 +162,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
                             .Define(0, s1)
                             .Define((double)1 / 8, s2)
                             .Define((double)3 / 8, s3)
-                            .Define(Constants.Half, s4)
+                            .Define(Math.Constants.Half, s4)
                             .Define((double)5 / 8, s5)
                             .Define((double)7 / 8, s6)
                             .Close(1);

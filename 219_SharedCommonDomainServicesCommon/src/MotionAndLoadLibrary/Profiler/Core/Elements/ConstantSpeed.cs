@@ -24,21 +24,21 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 
 		public override void ResetToDefault()
 		{
-			InitializeParameter(key: PhysicalParameter.Time, value: 1);
+			InitializeParameter(PhysicalParameter.Time, 1);
 		}
 
 		internal override void RebuildDynamics(double time, IDictionary<Physical, double> previousValues)
 		{
 			// The speed carried over from the preceding segment is held constant for the whole
 			// duration.
-			var defaultFunction = (SteadyFunction)new ConstantFunction(y: previousValues[key: this.Profile.TypeOfSpeed])
-							   .DefineRangeX(range: new ValueRange(0, MotionTransferData.Time));
+			var defaultFunction = (SteadyFunction)new ConstantFunction(previousValues[this.Profile.TypeOfSpeed])
+							   .DefineRangeX(new ValueRange(0, MotionTransferData.Time));
 
-			this.motionDynamics = new MotionDynamics(useDirectionDependentResolving: this.Profile.TypeOfApplication.IsLinear(), function: defaultFunction,
-												motionRoot: MotionParameter.Speed);
+			this.motionDynamics = new MotionDynamics(this.Profile.TypeOfApplication.IsLinear(), defaultFunction,
+												MotionParameter.Speed);
 
 			// A single phase spans the full duration.
-			this.AdjustPhaseTimingEqually(duration: MotionTransferData.Time);
+			this.AdjustPhaseTimingEqually(MotionTransferData.Time);
 
 			base.RebuildDynamics(time: time, previousValues: previousValues);
 		}
@@ -47,10 +47,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 		{
 			// Only Time is required; the value is read through TryGetValue once its presence is
 			// confirmed.
-			if (!parameters.ContainsKey(key: PhysicalParameter.Time))
+			if (!parameters.ContainsKey(PhysicalParameter.Time))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameter must contain a time value");
 
-			_ = parameters.TryGetValue(key: PhysicalParameter.Time, value: out ParameterBag.ParameterItem timeItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Time, out ParameterBag.ParameterItem timeItem);
 
 			MotionTransferData.Time = timeItem;
 		}
@@ -66,31 +66,31 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 
 		public override void ResetToDefault()
 		{
-			InitializeParameter(key: PhysicalParameter.Time, value: 1);
+			InitializeParameter(PhysicalParameter.Time, 1);
 		}
 
 		internal override void RebuildDynamics(double time, IDictionary<Physical, double> previousValues)
 		{
 			// The pause is placed in absolute time, starting where the previous segment ended.
-			var dwellTimeRange = new ValueRange(minimum: time, maximum: time + MotionTransferData.Time);
+			var dwellTimeRange = new ValueRange(time, time + MotionTransferData.Time);
 
 			// Position stays at its previous value while speed, acceleration and jerk are zero.
-			this.Dynamics.Bind(binding: this.Profile.TypeOfDistance,
-							   function: TimedElement.CreateConstantFunction(range: dwellTimeRange, value: previousValues[key: this.Profile.TypeOfDistance]));
-			this.Dynamics.Bind(binding: this.Profile.TypeOfSpeed, function: TimedElement.CreateConstantFunction(range: dwellTimeRange, value: 0));
-			this.Dynamics.Bind(binding: this.Profile.TypeOfAcceleration, function: TimedElement.CreateConstantFunction(range: dwellTimeRange, value: 0));
-			this.Dynamics.Bind(binding: this.Profile.TypeOfJerk, function: TimedElement.CreateConstantFunction(range: dwellTimeRange, value: 0));
+			this.Dynamics.Bind(this.Profile.TypeOfDistance,
+							   TimedElement.CreateConstantFunction(dwellTimeRange, previousValues[this.Profile.TypeOfDistance]));
+			this.Dynamics.Bind(this.Profile.TypeOfSpeed, TimedElement.CreateConstantFunction(dwellTimeRange, 0));
+			this.Dynamics.Bind(this.Profile.TypeOfAcceleration, TimedElement.CreateConstantFunction(dwellTimeRange, 0));
+			this.Dynamics.Bind(this.Profile.TypeOfJerk, TimedElement.CreateConstantFunction(dwellTimeRange, 0));
 
 			this.Dynamics.TimeRange = dwellTimeRange;
 
-			this.AdjustPhaseTimingEqually(duration: MotionTransferData.Time);
+			this.AdjustPhaseTimingEqually(MotionTransferData.Time);
 
 			this.FinalizeDynamics(time: time, previousValues: previousValues);
 		}
 
 		protected override void IngestParameters(ParameterBag parameters)
 		{
-			MotionTransferData.Time = parameters[key: PhysicalParameter.Time];
+			MotionTransferData.Time = parameters[PhysicalParameter.Time];
 		}
 	}
 
@@ -100,7 +100,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			: base(MovementGroup.Move, movementType: MovementType.Undefined, profile)
 		{
 			// It has no phases, so it adds no timed steps.
-			this.AdjustPhaseCount(phaseCount: 0);
+			this.AdjustPhaseCount(0);
 		}
 
 		public override void ResetToDefault() { }
@@ -114,7 +114,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			this.Dynamics.TimeRange = new ValueRange(time, time + 1);
 
 			foreach (var entry in previousValues)
-				this.Dynamics.Bind(binding: entry.Key, function: (SteadyFunction)new ConstantFunction(y: entry.Value));
+				this.Dynamics.Bind(entry.Key, (SteadyFunction)new ConstantFunction(entry.Value));
 
 			this.FinalizeDynamics(time: time, previousValues: previousValues);
 		}
@@ -127,9 +127,9 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 
 		public override void ResetToDefault()
 		{
-			InitializeParameter(key: PhysicalParameter.Distance, value: 2);
-			InitializeParameter(key: PhysicalParameter.Speed, value: 1);
-			InitializeParameter(key: PhysicalParameter.Acceleration, value: 1);
+			InitializeParameter(PhysicalParameter.Distance, 2);
+			InitializeParameter(PhysicalParameter.Speed, 1);
+			InitializeParameter(PhysicalParameter.Acceleration, 1);
 		}
 
 		protected override void Calculate()
@@ -138,9 +138,9 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			var speed = MotionTransferData.Speed;
 			var constantAcceleration = MotionTransferData.Acceleration;
 
-			this.SetDefinitionParameter(key: PhysicalParameter.Distance, value: distance);
-			this.SetDefinitionParameter(key: PhysicalParameter.Speed, value: speed);
-			this.SetDefinitionParameter(key: PhysicalParameter.Acceleration, value: constantAcceleration);
+			this.SetDefinitionParameter(PhysicalParameter.Distance, distance);
+			this.SetDefinitionParameter(PhysicalParameter.Speed, speed);
+			this.SetDefinitionParameter(PhysicalParameter.Acceleration, constantAcceleration);
 
 			// Searches for roots cover the whole non-negative time axis, because the ramp end is
 			// not known yet.
@@ -150,16 +150,16 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			var resultRampFunction = new RangedFunction();
 
 			var calculatedDynamics = new MotionDynamics(
-															useDirectionDependentResolving: useDirectionDependentResolving,
-															function: new ConstantFunction(y: constantAcceleration),
-															motionRoot: MotionParameter.Acceleration);
+															useDirectionDependentResolving,
+															new ConstantFunction(constantAcceleration),
+															MotionParameter.Acceleration);
 
 			// First time at which the speed reaches the target under constant acceleration from
 			// rest; the search only looks at non-negative times.
-			var timeForMaximumSpeed = calculatedDynamics.Speed.Function.Resolve(y: speed, range: dynamicsTimeRange).First().X;
+			var timeForMaximumSpeed = calculatedDynamics.Speed.Function.Resolve(speed, dynamicsTimeRange).First().X;
 			// Distance covered while reaching full speed; it decides below between a ramp with or
 			// without a constant-speed stretch.
-			var distanceForMaximumSpeed = calculatedDynamics.Distance.GetY(x: timeForMaximumSpeed);
+			var distanceForMaximumSpeed = calculatedDynamics.Distance.GetY(timeForMaximumSpeed);
 
 			// Triangle case: reaching the target speed would take at least half the distance, so
 			// the ramp peaks below that speed and turns at the half-distance point.
@@ -167,27 +167,27 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			{
 				// Solving distance = d/2 under constant acceleration from rest gives the turn
 				// time; with distance 2 and acceleration 1 that is t = 1, reached at speed 1.
-				var timeForHalfRampFunction = calculatedDynamics.Distance.Function.Resolve(y: distance / 2, range: dynamicsTimeRange).First().X;
+				var timeForHalfRampFunction = calculatedDynamics.Distance.Function.Resolve(distance / 2, dynamicsTimeRange).First().X;
 
-				_ = resultRampFunction.Define(x: 0, function: new ConstantFunction(y: constantAcceleration));
-				_ = resultRampFunction.Define(x: timeForHalfRampFunction, function: new ConstantFunction(y: -constantAcceleration));
+				_ = resultRampFunction.Define(0, new ConstantFunction(constantAcceleration));
+				_ = resultRampFunction.Define(timeForHalfRampFunction, new ConstantFunction(-constantAcceleration));
 				// Six half-ramp times is a provisional end, long enough that the speed reaches
 				// zero inside it; the search below finds the real zero and the segment is closed
 				// again there.
-				_ = resultRampFunction.Close(x: timeForHalfRampFunction * 6);
+				_ = resultRampFunction.Close(timeForHalfRampFunction * 6);
 
 				var dynamicsOnFullRamp = new MotionDynamics(
-															useDirectionDependentResolving: useDirectionDependentResolving,
-															function: resultRampFunction,
-															motionRoot: MotionParameter.Acceleration);
+															useDirectionDependentResolving,
+															resultRampFunction,
+															MotionParameter.Acceleration);
 				// Speed falls back to zero near twice the half-ramp time; the search window from
 				// one to three half-ramp times keeps the start point at t = 0 out of the results.
-				var crossingOfSpeedZeroLine = dynamicsOnFullRamp.Speed.Function.Resolve(y: 0,
-										range: new ValueRange(minimum: timeForHalfRampFunction, maximum: 3 * timeForHalfRampFunction));
+				var crossingOfSpeedZeroLine = dynamicsOnFullRamp.Speed.Function.Resolve(0,
+										new ValueRange(timeForHalfRampFunction, 3 * timeForHalfRampFunction));
 
 				// Last() takes the latest zero crossing in the window as the end of the
 				// deceleration.
-				_ = resultRampFunction.Close(x: crossingOfSpeedZeroLine.Last().X);
+				_ = resultRampFunction.Close(crossingOfSpeedZeroLine.Last().X);
 			}
 			else
 			{
@@ -196,52 +196,52 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 				// covers 0.5, so (4 - 1) / 1 = 3.
 				var distanceLeftAfterRampsWithMaximumSpeed = (distance - (2 * distanceForMaximumSpeed)) / speed;
 
-				_ = resultRampFunction.Define(x: 0, function: new ConstantFunction(y: constantAcceleration));
-				_ = resultRampFunction.Define(x: timeForMaximumSpeed, function: new ConstantFunction(y: 0));
-				_ = resultRampFunction.Define(x: timeForMaximumSpeed + distanceLeftAfterRampsWithMaximumSpeed,
-											  function: new ConstantFunction(y: -constantAcceleration));
+				_ = resultRampFunction.Define(0, new ConstantFunction(constantAcceleration));
+				_ = resultRampFunction.Define(timeForMaximumSpeed, new ConstantFunction(0));
+				_ = resultRampFunction.Define(timeForMaximumSpeed + distanceLeftAfterRampsWithMaximumSpeed,
+											  new ConstantFunction(-constantAcceleration));
 				// Provisional end one extra ramp time past the expected stop; the zero-speed
 				// search below sets the exact end.
-				_ = resultRampFunction.Close(x: (3 * timeForMaximumSpeed) + distanceLeftAfterRampsWithMaximumSpeed);
+				_ = resultRampFunction.Close((3 * timeForMaximumSpeed) + distanceLeftAfterRampsWithMaximumSpeed);
 
 				var dynamicsOnFullRamp = new MotionDynamics(
-															useDirectionDependentResolving: useDirectionDependentResolving,
-															function: resultRampFunction,
-															motionRoot: MotionParameter.Acceleration);
-				var crossingOfSpeedZeroLine = dynamicsOnFullRamp.Speed.Function.Resolve(y: 0,
-										range: new ValueRange(minimum: timeForMaximumSpeed + distanceLeftAfterRampsWithMaximumSpeed,
-															  maximum: 3 * timeForMaximumSpeed + distanceLeftAfterRampsWithMaximumSpeed));
+															useDirectionDependentResolving,
+															resultRampFunction,
+															MotionParameter.Acceleration);
+				var crossingOfSpeedZeroLine = dynamicsOnFullRamp.Speed.Function.Resolve(0,
+										new ValueRange(timeForMaximumSpeed + distanceLeftAfterRampsWithMaximumSpeed,
+															  3 * timeForMaximumSpeed + distanceLeftAfterRampsWithMaximumSpeed));
 
-				_ = resultRampFunction.Close(x: crossingOfSpeedZeroLine.Last().X);
+				_ = resultRampFunction.Close(crossingOfSpeedZeroLine.Last().X);
 			}
 
-			this.motionDynamics = new MotionDynamics(useDirectionDependentResolving: useDirectionDependentResolving,
-												function: resultRampFunction, motionRoot: MotionParameter.Acceleration);
+			this.motionDynamics = new MotionDynamics(useDirectionDependentResolving,
+												resultRampFunction, MotionParameter.Acceleration);
 
 
 
 			// One phase per range of the acceleration function: two for the triangle case, three
 			// when a constant-speed stretch exists.
 			var phases = resultRampFunction.RangeCount;
-			this.AdjustPhaseCount(phaseCount: phases);
+			this.AdjustPhaseCount(phases);
 
-			this.AdjustPhaseTiming(function: resultRampFunction);
+			this.AdjustPhaseTiming(resultRampFunction);
 		}
 
 		protected override void IngestParameters(ParameterBag parameters)
 		{
-			if (!parameters.ContainsKey(key: PhysicalParameter.Distance))
+			if (!parameters.ContainsKey(PhysicalParameter.Distance))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a distance time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.Speed))
+			if (!parameters.ContainsKey(PhysicalParameter.Speed))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a speed time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.Acceleration))
+			if (!parameters.ContainsKey(PhysicalParameter.Acceleration))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a acceleration value");
 
-			_ = parameters.TryGetValue(key: PhysicalParameter.Distance, value: out ParameterBag.ParameterItem distanceItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.Speed, value: out ParameterBag.ParameterItem speedItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.Acceleration, value: out ParameterBag.ParameterItem accelerationItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Distance, out ParameterBag.ParameterItem distanceItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Speed, out ParameterBag.ParameterItem speedItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Acceleration, out ParameterBag.ParameterItem accelerationItem);
 
 			MotionTransferData.Distance = distanceItem;
 			MotionTransferData.Speed = speedItem;
@@ -260,10 +260,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 
 		public override void ResetToDefault()
 		{
-			InitializeParameter(key: PhysicalParameter.AccelerationTime, value: 1);
-			InitializeParameter(key: PhysicalParameter.DecelerationTime, value: 1);
-			InitializeParameter(key: PhysicalParameter.Distance, value: 2);
-			InitializeParameter(key: PhysicalParameter.Speed, value: 1);
+			InitializeParameter(PhysicalParameter.AccelerationTime, 1);
+			InitializeParameter(PhysicalParameter.DecelerationTime, 1);
+			InitializeParameter(PhysicalParameter.Distance, 2);
+			InitializeParameter(PhysicalParameter.Speed, 1);
 		}
 
 		protected override void Calculate()
@@ -289,32 +289,32 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			var constantAcceleration = speed / accelerationTime;
 			var constantDeceleration = -speed / decelerationTime;
 
-			var resultRampFunction = new RangedFunction().Define(x: 0, function: new ConstantFunction(y: constantAcceleration))
-														 .Define(x: accelerationTime, function: new ConstantFunction(y: constantDeceleration))
-														 .Close(x: accelerationTime + decelerationTime);
+			var resultRampFunction = new RangedFunction().Define(0, new ConstantFunction(constantAcceleration))
+														 .Define(accelerationTime, new ConstantFunction(constantDeceleration))
+														 .Close(accelerationTime + decelerationTime);
 
 			var calculatedDynamics = new MotionDynamics(
-														useDirectionDependentResolving: useDirectionDependentResolving,
-														function: resultRampFunction,
-														motionRoot: MotionParameter.Acceleration);
+														useDirectionDependentResolving,
+														resultRampFunction,
+														MotionParameter.Acceleration);
 
-			var distanceWithoutConstantSpeedPhase = calculatedDynamics.Distance.GetY(x: accelerationTime + decelerationTime);
+			var distanceWithoutConstantSpeedPhase = calculatedDynamics.Distance.GetY(accelerationTime + decelerationTime);
 
 			var relativeDifferenceOfDistances = distanceWithoutConstantSpeedPhase / distance;
 
 			// Ramps alone fall short of the distance, so a constant-speed stretch fills the gap.
 			// Values very close to 1 count as an exact fit and keep the two-phase ramp.
-			if ((relativeDifferenceOfDistances < 1) && !relativeDifferenceOfDistances.IsVeryCloseTo(value: 1))
+			if ((relativeDifferenceOfDistances < 1) && !relativeDifferenceOfDistances.IsVeryCloseTo(1))
 			{
 				// With speed 1, ramp times 1 and 1, and distance 3, the ramps cover 1, which
 				// leaves a stretch of 2.
 				var timeForConstantSpeedPhase = (distance - distanceWithoutConstantSpeedPhase) / speed;
 
-				resultRampFunction = new RangedFunction().Define(x: 0, function: new ConstantFunction(y: constantAcceleration))
-														 .Define(x: accelerationTime, function: new ConstantFunction(y: 0))
-														 .Define(x: accelerationTime + timeForConstantSpeedPhase,
-																 function: new ConstantFunction(y: constantDeceleration))
-														 .Close(x: accelerationTime + timeForConstantSpeedPhase + decelerationTime);
+				resultRampFunction = new RangedFunction().Define(0, new ConstantFunction(constantAcceleration))
+														 .Define(accelerationTime, new ConstantFunction(0))
+														 .Define(accelerationTime + timeForConstantSpeedPhase,
+																 new ConstantFunction(constantDeceleration))
+														 .Close(accelerationTime + timeForConstantSpeedPhase + decelerationTime);
 			}
 
 			else if (relativeDifferenceOfDistances > 1)
@@ -322,10 +322,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 				// Scaling the time axis by distance / rampDistance keeps the accelerate/decelerate
 				// shape and covers exactly the requested distance. Ramps that cover 4 for a
 				// request of 2 are stretched by 0.5 along time.
-				var scaledDistanceFunction = calculatedDynamics.Distance.Function.Scale(yScale: 1, distance / distanceWithoutConstantSpeedPhase);
+				var scaledDistanceFunction = calculatedDynamics.Distance.Function.Scale(1, distance / distanceWithoutConstantSpeedPhase);
 
-				calculatedDynamics = new MotionDynamics(useDirectionDependentResolving: useDirectionDependentResolving,
-													function: scaledDistanceFunction, motionRoot: MotionParameter.Distance);
+				calculatedDynamics = new MotionDynamics(useDirectionDependentResolving,
+													scaledDistanceFunction, MotionParameter.Distance);
 
 				// The acceleration is derived back from the scaled distance curve so that phase
 				// timing uses the rescaled ramp times.
@@ -339,38 +339,38 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			}
 
 			this.motionDynamics = new MotionDynamics(
-														useDirectionDependentResolving: useDirectionDependentResolving,
-														function: resultRampFunction, motionRoot: MotionParameter.Acceleration);
+														useDirectionDependentResolving,
+														resultRampFunction, MotionParameter.Acceleration);
 
 			var phases = resultRampFunction.RangeCount;
-			this.AdjustPhaseCount(phaseCount: phases);
+			this.AdjustPhaseCount(phases);
 
-			this.AdjustPhaseTiming(function: resultRampFunction);
+			this.AdjustPhaseTiming(resultRampFunction);
 
-			this.SetDefinitionParameter(key: PhysicalParameter.AccelerationTime, value: accelerationTime);
-			this.SetDefinitionParameter(key: PhysicalParameter.DecelerationTime, value: decelerationTime);
-			this.SetDefinitionParameter(key: PhysicalParameter.Distance, value: distance);
-			this.SetDefinitionParameter(key: PhysicalParameter.Speed, value: speed);
+			this.SetDefinitionParameter(PhysicalParameter.AccelerationTime, accelerationTime);
+			this.SetDefinitionParameter(PhysicalParameter.DecelerationTime, decelerationTime);
+			this.SetDefinitionParameter(PhysicalParameter.Distance, distance);
+			this.SetDefinitionParameter(PhysicalParameter.Speed, speed);
 		}
 
 		protected override void IngestParameters(ParameterBag parameters)
 		{
-			if (!parameters.ContainsKey(key: PhysicalParameter.AccelerationTime))
+			if (!parameters.ContainsKey(PhysicalParameter.AccelerationTime))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a acceleration time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.DecelerationTime))
+			if (!parameters.ContainsKey(PhysicalParameter.DecelerationTime))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a deceleration time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.Distance))
+			if (!parameters.ContainsKey(PhysicalParameter.Distance))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a distance value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.Speed))
+			if (!parameters.ContainsKey(PhysicalParameter.Speed))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a speed value");
 
-			_ = parameters.TryGetValue(key: PhysicalParameter.AccelerationTime, value: out ParameterBag.ParameterItem accelerationTimeItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.DecelerationTime, value: out ParameterBag.ParameterItem decelerationTimeItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.Distance, value: out ParameterBag.ParameterItem distanceItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.Speed, value: out ParameterBag.ParameterItem speedItem);
+			_ = parameters.TryGetValue(PhysicalParameter.AccelerationTime, out ParameterBag.ParameterItem accelerationTimeItem);
+			_ = parameters.TryGetValue(PhysicalParameter.DecelerationTime, out ParameterBag.ParameterItem decelerationTimeItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Distance, out ParameterBag.ParameterItem distanceItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Speed, out ParameterBag.ParameterItem speedItem);
 
 			MotionTransferData.AccelerationTime = accelerationTimeItem;
 			MotionTransferData.DecelerationTime = decelerationTimeItem;
@@ -386,10 +386,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 
 		public override void ResetToDefault()
 		{
-			InitializeParameter(key: PhysicalParameter.AccelerationTime, value: 1);
-			InitializeParameter(key: PhysicalParameter.DecelerationTime, value: 1);
-			InitializeParameter(key: PhysicalParameter.Time, value: 3);
-			InitializeParameter(key: PhysicalParameter.Speed, value: 1);
+			InitializeParameter(PhysicalParameter.AccelerationTime, 1);
+			InitializeParameter(PhysicalParameter.DecelerationTime, 1);
+			InitializeParameter(PhysicalParameter.Time, 3);
+			InitializeParameter(PhysicalParameter.Speed, 1);
 		}
 
 		protected override void Calculate()
@@ -405,10 +405,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 
 			// Definition parameters are stored before validation, so they hold the input even when
 			// the throw below follows.
-			this.SetDefinitionParameter(key: PhysicalParameter.AccelerationTime, value: MotionTransferData.AccelerationTime);
-			this.SetDefinitionParameter(key: PhysicalParameter.DecelerationTime, value: MotionTransferData.DecelerationTime);
-			this.SetDefinitionParameter(key: PhysicalParameter.Time, value: MotionTransferData.Time);
-			this.SetDefinitionParameter(key: PhysicalParameter.Speed, value: MotionTransferData.Speed);
+			this.SetDefinitionParameter(PhysicalParameter.AccelerationTime, MotionTransferData.AccelerationTime);
+			this.SetDefinitionParameter(PhysicalParameter.DecelerationTime, MotionTransferData.DecelerationTime);
+			this.SetDefinitionParameter(PhysicalParameter.Time, MotionTransferData.Time);
+			this.SetDefinitionParameter(PhysicalParameter.Speed, MotionTransferData.Speed);
 
 			if (rampConstantTime < 0)
 				throw new InvalidProfileDataException(message: "Invalid time data") { InvalidMovement = this };
@@ -419,45 +419,45 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cor
 			var resultRampFunction = new RangedFunction();
 
 			var constantAcceleration = speed / accelerationTime;
-			_ = resultRampFunction.Define(x: 0, function: new ConstantFunction(y: constantAcceleration));
+			_ = resultRampFunction.Define(0, new ConstantFunction(constantAcceleration));
 			// With no time left for constant speed, that range is left out and the ramp has two
 			// phases instead of three.
 			if (rampConstantTime > 0)
 			{
-				_ = resultRampFunction.Define(x: accelerationTime, function: new ConstantFunction(y: 0));
+				_ = resultRampFunction.Define(accelerationTime, new ConstantFunction(0));
 			}
 			var constantDeceleration = -speed / decelerationTime;
-			_ = resultRampFunction.Define(x: accelerationTime + rampConstantTime, function: new ConstantFunction(y: constantDeceleration));
-			_ = resultRampFunction.Close(x: totalTime);
+			_ = resultRampFunction.Define(accelerationTime + rampConstantTime, new ConstantFunction(constantDeceleration));
+			_ = resultRampFunction.Close(totalTime);
 
 			this.motionDynamics = new MotionDynamics(
-														useDirectionDependentResolving: useDirectionDependentResolving,
-														function: resultRampFunction, motionRoot: MotionParameter.Acceleration);
+														useDirectionDependentResolving,
+														resultRampFunction, MotionParameter.Acceleration);
 
 			var phases = resultRampFunction.RangeCount;
-			this.AdjustPhaseCount(phaseCount: phases);
+			this.AdjustPhaseCount(phases);
 
-			this.AdjustPhaseTiming(function: resultRampFunction);
+			this.AdjustPhaseTiming(resultRampFunction);
 		}
 
 		protected override void IngestParameters(ParameterBag parameters)
 		{
-			if (!parameters.ContainsKey(key: PhysicalParameter.AccelerationTime))
+			if (!parameters.ContainsKey(PhysicalParameter.AccelerationTime))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a acceleration time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.DecelerationTime))
+			if (!parameters.ContainsKey(PhysicalParameter.DecelerationTime))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a deceleration time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.Time))
+			if (!parameters.ContainsKey(PhysicalParameter.Time))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a time value");
 
-			if (!parameters.ContainsKey(key: PhysicalParameter.Speed))
+			if (!parameters.ContainsKey(PhysicalParameter.Speed))
 				throw new ArgumentOutOfRangeException(paramName: nameof(parameters), message: "parameters must contain a speed value");
 
-			_ = parameters.TryGetValue(key: PhysicalParameter.AccelerationTime, value: out ParameterBag.ParameterItem accelerationTimeItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.DecelerationTime, value: out ParameterBag.ParameterItem decelerationTimeItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.Time, value: out ParameterBag.ParameterItem timeItem);
-			_ = parameters.TryGetValue(key: PhysicalParameter.Speed, value: out ParameterBag.ParameterItem speedItem);
+			_ = parameters.TryGetValue(PhysicalParameter.AccelerationTime, out ParameterBag.ParameterItem accelerationTimeItem);
+			_ = parameters.TryGetValue(PhysicalParameter.DecelerationTime, out ParameterBag.ParameterItem decelerationTimeItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Time, out ParameterBag.ParameterItem timeItem);
+			_ = parameters.TryGetValue(PhysicalParameter.Speed, out ParameterBag.ParameterItem speedItem);
 
 			MotionTransferData.AccelerationTime = accelerationTimeItem;
 			MotionTransferData.DecelerationTime = decelerationTimeItem;

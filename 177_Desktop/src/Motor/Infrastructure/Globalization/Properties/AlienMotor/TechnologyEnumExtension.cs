@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums.AlienMotor;
+using Shared.Motor.DomainModel.Enums.AlienMotor;
 
 namespace Desktop.Motor.Infrastructure.Globalization.Properties.AlienMotor;
 
@@ -13,9 +13,9 @@ public static class TechnologyEnumExtension
         // Unlisted values return "<unknown>".
         return value switch
                {
-                   Technology.RotaryAsynchronousMotor => "ID_RotaryAsynchronousMotor",
-                   Technology.RotarySynchronousMotor => "ID_RotarySynchronousMotor",
-                   Technology.LiniearSynchronousMotor => "ID_LiniearSynchronousMotor",
+                   Technology.RotaryAsynchronous => "ID_RotaryAsynchronousMotor",
+                   Technology.RotarySynchronous => "ID_RotarySynchronousMotor",
+                   Technology.LinearSynchronous => "ID_LiniearSynchronousMotor",
                    _ => "<unknown>"
                };
     }

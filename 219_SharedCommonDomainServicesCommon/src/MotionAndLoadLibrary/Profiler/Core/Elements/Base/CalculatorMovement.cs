@@ -48,7 +48,7 @@ public abstract class CalculatorMovement : Movement
         var profile = this.Profile;
         // Any direction other than Up mirrors the curves; for example, a solved distance curve
         // rising to 0.5 falls to -0.5 when moving down.
-        var mutliplicator = this.Direction == MovementDirection.Up ? 1 : -1;
+        var mutliplicator = this.Direction == DirectionType.Forward ? 1 : -1;
 
         // The time range is set before binding so that FinalizeDynamics sees the shifted range.
         Dynamics.TimeRange = calculator.TimeRange.Translate(time);
@@ -146,7 +146,7 @@ public abstract class CalculatorMovement : Movement
     /// </summary>
     protected override void Calculate()
     {
-        var muliplicator = this.Direction == MovementDirection.Up ? 1 : -1;
+        var muliplicator = this.Direction == DirectionType.Forward ? 1 : -1;
 
         switch (this.MotionTransferData.CombinationType)
         {

@@ -3,48 +3,48 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
-using Siemens.Sizer.Shared.Axis.DomainModel;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons.Progress;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Curves.DataClasses;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.ProductFilter;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Converter.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.Common;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.Curves;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.MechanicalBrake;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainModel.VoltageData;
-using Siemens.Sizer.Shared.Motor.DomainServices.BrakeCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.Checks;
-using Siemens.Sizer.Shared.Motor.DomainServices.CurveBuilding;
-using Siemens.Sizer.Shared.Motor.DomainServices.Curves;
-using Siemens.Sizer.Shared.Motor.DomainServices.EnvironmentalAdjustments;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
-using Siemens.Sizer.Shared.Motor.DomainServices.LoadCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorSorting;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorVoltage;
-using Siemens.Sizer.Shared.Motor.DomainServices.SpeedUtilizationCalculations;
+using Shared.Axis.DomainModel;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.Progress;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Curves.DataClasses;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons.ProductFilter;
+using Shared.Common.DomainServices.Commons;
+using Shared.Common.DomainServices.Interfaces;
+using Shared.Common.DomainServices.Interfaces.Database;
+using Shared.Converter.DomainServices.Interfaces;
+using Shared.Motor.ApplicationServices.Common;
+using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.Curves;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.MechanicalBrake;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainModel.VoltageData;
+using Shared.Motor.DomainServices.BrakeCalculations;
+using Shared.Motor.DomainServices.Checks;
+using Shared.Motor.DomainServices.CurveBuilding;
+using Shared.Motor.DomainServices.Curves;
+using Shared.Motor.DomainServices.EnvironmentalAdjustments;
+using Shared.Motor.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
+using Shared.Motor.DomainServices.LoadCalculations;
+using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
+using Shared.Motor.DomainServices.MotorCalculations;
+using Shared.Motor.DomainServices.MotorSorting;
+using Shared.Motor.DomainServices.MotorVoltage;
+using Shared.Motor.DomainServices.SpeedUtilizationCalculations;
 using Siemens.Sizer.Significance;
 
-namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
+namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 {
   /// <summary>
   /// Service job implementation for 'FindSuitableMotorsService' service. It is used by the service layer.
   /// </summary>
   public class FindSuitableMotorsServiceJob
-    : ServiceBaseEx.ServiceJobExBase<FindSuitableMotorsInput, FindSuitableMotorsResult>
+    : Shared.Common.ApplicationServices.Commons.ServiceBaseEx.ServiceJobExBase<FindSuitableMotorsInput, FindSuitableMotorsResult>
   {
     #region Construction and Destruction
     /// <summary>
@@ -145,7 +145,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
       progressReporter.StepForwardBy(1); //> Step 1 finished: Input parameter checked
 
       MotorVoltageData4SearchServices? voltageDataHelper = this.MotorVoltageDeterminator.CalculateMotorVoltageData4SearchService(
-        series: input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings?.MotorSeries,
+        motorSeries: input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings?.MotorSeries,
         convData: input.AuxiliaryInterfaces?.ConverterDataProvider);
       // Both early exits return a result that carries the context flags but holds no solutions.
       if (!voltageDataHelper.HasAnyVoltageData)
@@ -215,7 +215,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 
       // Brake data is loaded only when a brake requirement is specified; otherwise an empty list
       // is passed on and no brake is matched.
-      if ((input.PortfolioAndDimSpecSettings?.MotorDimensioningSpecifications?.BrakeRequired ?? BrakeRequired.Undefined) != BrakeRequired.Undefined)
+      if ((input.PortfolioAndDimSpecSettings?.MotorDimensioningSpecifications?.BrakeRequired ?? BrakeRequired.No) != BrakeRequired.No)
       {
         brakeProductDataSets = DbAdapterForMotors.GetAllMechanicalBrakes();
       }
@@ -247,12 +247,12 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
       {
         // Retrieve already integrated servo motors (integrated motor-inverter units)
         List<MotorProductData> integrateServoMotorProductDataSets = DbAdapterForMotors.GetRelevantMotors(
-          motorVoltageInfo, Connection.Integrated, productFilterSettings,
+          motorVoltageInfo, Connection.Star, productFilterSettings,
           input.PortfolioAndDimSpecSettings?.MotorDimensioningSpecifications, input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, cancelToken).ToList();
 
         // Retrieve stand-alone servo motors (to be combined with frequency converters)
         IReadOnlyList<MotorProductData> standalonServoMotorProductDataSets = DbAdapterForMotors.GetRelevantMotors(
-          motorVoltageInfo, Connection.StandAlone, productFilterSettings,
+          motorVoltageInfo, Connection.Delta, productFilterSettings,
           input.PortfolioAndDimSpecSettings?.MotorDimensioningSpecifications, input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, cancelToken);
 
         // Merge the two result sets.
@@ -267,12 +267,12 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
           productFilterSettings,
           input.PortfolioAndDimSpecSettings?.MotorDimensioningSpecifications,
           input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings,
-          input.PortfolioAndDimSpecSettings?.DataToDetermineMotorVoltages.StandardSupplySystem ?? StandardSupplySystem.Undefined,
+          input.PortfolioAndDimSpecSettings?.DataToDetermineMotorVoltages.StandardSupplySystem ?? StandardSupplySystem.UNKNOWN,
           cancelToken);
       }
 
       // Force sorted data, because we need final sorting after the calculation and using SortedSet would reduce readability.
-      return MotorListSortFactory.BuildMotorListSort(input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, forceForTestApps: false)
+      return MotorListSortFactory.BuildMotorListSort(input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, isDriveSystem: false)
         .Sort(input.FilterAndSortingSettings?.SortingCriteria ?? default, motorProductDataSets).ToList();
     }
 
@@ -407,7 +407,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
       List<DomainModel.CurrentMap.CurrentPointInCurrentMap>? currentPointsInCurrentMap = null;
       // A current map is loaded only for motors that use the TSD current calculation method; for
       // all other motors it stays null.
-      if (CurrentCalculationMethod.TSD == motorProductData.BasicData.CurrentCalculationMethod)
+      if (CurrentCalculationMethod.Algorithm == motorProductData.BasicData.CurrentCalculationMethod)
       {
         currentPointsInCurrentMap = DbAdapterForMotors.GetCurrentMap4Motor(
           motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber, motorProductData.OrderNumberAndShortOptionsMerged.ShortOptions,
@@ -431,7 +431,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 
       IMotorResultsCalculator motorResultsCalculator = new MotorResultsCalculator(
         environmentalAdjustments, isCurrentCalculationAllowed, calculator, currentPointsInCurrentMap,
-        maxElBrakingTorque_SlowestStoppingProcess: null, new TimeCurveBuilderEmpty(), new MotorEncoderSafetyChecks());
+        null, new TimeCurveBuilderEmpty(), new MotorEncoderSafetyChecks());
 
       return (freqConvCombination, voltageData, brakeProductData, motorCurveDataProvider2Use, motorResultsCalculator);
     }
@@ -471,23 +471,23 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
       var inputOfCalculateMotor = new CalculateMotorInput(
         motorProductData,
         motorCurveDataProvider2Use,
-        motorProductDataForSuperimposing: default,
-        motorCurveDataProviderForSuperimposing: default,
-        motorCurveDataProviderForGearBoxLimitsOnly: default,
-        gearBoxProductData: default,
+        default,
+        default,
+        default,
+        default,
         filterApplicator,
         new PortfolioSettingsChecks(),
         input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings,
         this.MotorDimSpecChecks4FindSuitable,
         input.PortfolioAndDimSpecSettings?.MotorDimensioningSpecifications,
-        forConfigurationEngine_UseForceBypass: default,
-        forConfigurationEngine_AdditionalChecksForConfiguredModeOnly: false,
+        default,
+        false,
         loadsOnStage,
         voltageData,
         freqConvCombination,
-        ConverterConfCombination: null,
+        null,
         input.AuxiliaryInterfaces?.ConverterDataProvider,
-        checkMotorConverterCombination: input.AuxiliaryInterfaces?.CheckMotorConverterCombination,
+        input.AuxiliaryInterfaces?.CheckMotorConverterCombination,
         input.AuxiliaryInterfaces!.AxisData,
         brakeProductData);
 
@@ -537,8 +537,8 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
           results.DimensioningStatus,
           results.DimensioningResults!,
           electricalBrakingChecksResult: new ElectricalBrakingChecksResult(
-            ValidationResult.InvalidForRequestedConditions,
-            ValidationResult.InvalidForRequestedConditions,
+            ValidationResult.Error,
+            ValidationResult.Error,
             default,
             null,
             results.BrakingRampCheckResult.OkMotorMaxMechanicalTorqueElectricalBraking,
@@ -565,7 +565,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
     private IOrderedEnumerable<MotorBaseTypeData> FinalizeResultList(FindSuitableMotorsInput input, IEnumerable<MotorBaseTypeData> calculatedResultingSolutions)
     {
       //> We re-sort the retrieved data as the processing can influence the order and the resulting list must be sorted in order to fulfill our requirements:
-      return MotorListSortFactory.BuildMotorListSort(input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, forceForTestApps: false)
+      return MotorListSortFactory.BuildMotorListSort(input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, isDriveSystem: false)
         .Sort(input.FilterAndSortingSettings.SortingCriteria, calculatedResultingSolutions);
     }
 
@@ -590,7 +590,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors
     /// <param name="motorDimSpecs">The current motor dimensioning specifications.</param>
     /// <returns>True if any required spec is missing/invalid, false otherwise.</returns>
     private static bool AreAnyDimSpecsMissing(
-        Siemens.Sizer.Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs.AuxiliaryInterfaces interfaces,
+        Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs.AuxiliaryInterfaces interfaces,
         MotorDimensioningSpecifications? motorDimSpecs)
     {
       // Use the static helper, passing necessary data from the parameters

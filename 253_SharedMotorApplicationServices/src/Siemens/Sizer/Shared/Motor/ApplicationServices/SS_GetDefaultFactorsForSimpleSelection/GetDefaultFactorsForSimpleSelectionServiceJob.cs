@@ -3,37 +3,36 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Sizer.Significance;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.Common;
-using Siemens.Sizer.Shared.Motor.DomainModel;
+using Shared.Motor.ApplicationServices.Common;
+using Shared.Motor.DomainModel;
 using System.Threading;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons.Progress;
-using Siemens.Sizer.Shared.Common.ObjectTreeQueryBase;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Motor.DomainModel.CurrentMap;
-using Siemens.Sizer.Shared.Motor.DomainModel.Curves;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.GearedMotor;
-using Siemens.Sizer.Shared.Motor.DomainModel.LoadData;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainModel.VoltageData;
-using Siemens.Sizer.Shared.Motor.DomainServices.CurrentCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.Curves;
-using Siemens.Sizer.Shared.Motor.DomainServices.CurveBuilding;
-using Siemens.Sizer.Shared.Motor.DomainServices.EnvironmentalAdjustments;
-using Siemens.Sizer.Shared.Motor.DomainServices.GearBoxCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
-using Siemens.Sizer.Shared.Motor.DomainServices.LoadCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.LoadFactorCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorVoltage;
-using Siemens.Sizer.Shared.Motor.DomainServices.SpeedUtilizationCalculations;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.Progress;
+using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainModel.CurrentMap;
+using Shared.Motor.DomainModel.Curves;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.GearedMotor;
+using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainModel.VoltageData;
+using Shared.Motor.DomainServices.CurrentCalculations;
+using Shared.Motor.DomainServices.Curves;
+using Shared.Motor.DomainServices.CurveBuilding;
+using Shared.Motor.DomainServices.EnvironmentalAdjustments;
+using Shared.Motor.DomainServices.GearBoxCalculations;
+using Shared.Motor.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
+using Shared.Motor.DomainServices.LoadCalculations;
+using Shared.Motor.DomainServices.LoadFactorCalculations;
+using Shared.Motor.DomainServices.MotorVoltage;
+using Shared.Motor.DomainServices.SpeedUtilizationCalculations;
 
 #endregion
 
-namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection
+namespace Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection
 {
     /// <summary>
     /// Works out default speed and torque factors for a quick selection of one motor, with optional
@@ -140,7 +139,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsFor
                 // times the ratio, for example 150 rpm × ratio 20 = 3000 rpm. Otherwise the
                 // catalogue input maximum is used. The value is null when there is no gearbox.
                 var maxGearboxInputSpeed =
-                    input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs?.GearBoxRating == GearBoxRating.WithHighRolling
+                    input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs?.GearBoxRating == GearBoxRating.FatigueStrength
                         ? gearBoxProductData?.MechanicalData?.ReferenceOutputSpeed?.Value *
                           gearBoxProductData?.MechanicalData?.Ratio
                         : gearBoxProductData?.MechanicalData?.InputSpeedMax?.Value;
@@ -159,7 +158,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsFor
                     motorProductDataWithThermalParameter.MotorProductData.BasicData.MotorTechnology,
                     motorProductDataWithThermalParameter.MotorProductData.OperationalData.MaxSpeed.Value,
                     input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs?.GearBoxRating ==
-                    GearBoxRating.WithHighRolling
+                    GearBoxRating.FatigueStrength
                         ? gearBoxProductData?.MechanicalData?.ReferenceOutputSpeed?.Value *
                           gearBoxProductData?.MechanicalData?.Ratio
                         : gearBoxProductData?.MechanicalData?.InputSpeedMax?.Value);
@@ -176,8 +175,8 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsFor
 
             // Rounding down to 3 significant digits keeps results from going above the computed
             // limit, for example 0.98765 becomes 0.987.
-            var speedFactor4Result = Significance.Significance.RoundToSigDigitsFloor(defaultSpeedFactor, 3).Item1;
-            var torqueFactor4Result = Significance.Significance.RoundToSigDigitsFloor(defaultTorqueFactor, 3).Item1;
+            var speedFactor4Result = Siemens.Sizer.Significance.Significance.RoundToSigDigitsFloor(defaultSpeedFactor, 3).Item1;
+            var torqueFactor4Result = Siemens.Sizer.Significance.Significance.RoundToSigDigitsFloor(defaultTorqueFactor, 3).Item1;
 
             result = new GetDefaultFactorsForSimpleSelectionResult(speedFactor4Result, torqueFactor4Result, speedFactor4Result, torqueFactor4Result);
             return result;
@@ -306,7 +305,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsFor
             MotorRatedPoint motorRatedPoint,
             IDefaultTorqueFactorProvider torqueFactorProvider)
         {
-            if (input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.MotorSolution != MotorSolution.ElvLvMotorFc)
+            if (input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.MotorSolution != MotorSolution.ExtraLowVoltageBrushless)
             {
                 return (speedFactor, torqueFactor);
             }
@@ -318,7 +317,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsFor
 
             List<CurrentPointInCurrentMap> motorCurrentMap = null;
 
-            if (CurrentCalculationMethod.WithCurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
+            if (CurrentCalculationMethod.CurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
             {
                 motorCurrentMap = _dbAdapterForMotor.GetCurrentMap4Motor(motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber, motorProductData.OrderNumberAndShortOptionsMerged.ShortOptions, motorProductData.OperationalData.Connection, (int)motorProductData.OperationalData.Frequency.Value, motorVoltageData.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId);
                 // A current-map motor without a map cannot be checked, so the factors are kept as
@@ -352,7 +351,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsFor
                 // speed and torque factors.
                 AllLoadsAtStage loads4SpeedUtilization = new AllLoadsAtStage(LoadCreatorForSimpleSelection.CreateSimpleSelectionLoadWithFactors(motorRatedPoint.RatedTorque, motorRatedPoint.RatedSpeed, null, null, new LoadFactorsForSimpleSelection(new SZDouble(speedFactor), new SZDouble(torqueFactor), new SZDouble(speedFactor), new SZDouble(torqueFactor)), false));
                 var speedUtilization = speedUtilizationCalculator.GetSpeedUtilization(currentCalculator, loads4SpeedUtilization);
-                if (!speedUtilization.HasValue || Significance.Compare.Double.IsLowerOrEqual((double)speedUtilization, 100.0))
+                if (!speedUtilization.HasValue || Siemens.Sizer.Significance.Compare.Double.IsLowerOrEqual((double)speedUtilization, 100.0))
                 {
                     break;
                 }

@@ -1,8 +1,8 @@
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons.TaskScheduling;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 
-namespace Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection
+namespace Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection
 {
     /// <summary>
     /// Service entry for the default-factor job. It runs at very high task priority.

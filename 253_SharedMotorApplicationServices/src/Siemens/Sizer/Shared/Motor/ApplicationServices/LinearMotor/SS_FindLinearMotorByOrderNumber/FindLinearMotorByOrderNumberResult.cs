@@ -1,4 +1,4 @@
-namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrderNumber
+namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrderNumber
 {
     #region using
 

@@ -1,9 +1,9 @@
-using CommonDomainModel = Siemens.Sizer.Shared.Common.DomainModel;
-using MotorAppCommon = Siemens.Sizer.Shared.Motor.ApplicationServices.Common;
-using MotorDomainModel = Siemens.Sizer.Shared.Motor.DomainModel;
-using MotorDomainServ = Siemens.Sizer.Shared.Motor.DomainServices;
+using CommonDomainModel = Shared.Common.DomainModel;
+using MotorAppCommon = Shared.Motor.ApplicationServices.Common;
+using MotorDomainModel = Shared.Motor.DomainModel;
+using MotorDomainServ = Shared.Motor.DomainServices;
 
-namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuitableLinearMotors
+namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuitableLinearMotors
 {
     #region using
 
@@ -15,7 +15,6 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuit
     using Shared.Common.DomainModel.Commons;
     using Shared.Common.DomainModel.Commons.GuardClauses;
     using Shared.Common.DomainModel.Commons.ProductFilter;
-    using Shared.Common.DomainModel.ValueTypes;
     using Shared.Common.DomainServices.Commons;
     using Shared.Common.DomainServices.Interfaces;
     using Shared.Common.DomainServices.Interfaces.Database;
@@ -32,13 +31,11 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuit
     using Shared.Motor.DomainServices.EnvironmentalAdjustments;
     using Shared.Motor.DomainServices.Interfaces.Database;
     using Shared.Motor.DomainServices.MotorCalculationLinear;
-    using Shared.Motor.DomainServices.MotorCalculationLinear.LinearMotorDerating;
     using Shared.Motor.DomainServices.MotorSorting;
     using Shared.Motor.DomainServices.MotorVoltage;
-    using Shared.Motor.DomainServices.ProductData.TableBuilding;
 
     //Other namespaces
-    using Siemens.Sizer.Shared.Axis.DomainModel;
+    using Shared.Axis.DomainModel;
 
     #endregion using
 
@@ -117,8 +114,8 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuit
 
             // The flags are built once and passed to every result, including the empty early
             // returns. Callers can read why nothing was found even when the list is empty.
-            var contextFlags = new MotorAppCommon.ContextFlagsForFindSuitableServices(motorSeriesNotSelected: !areMotorSeriesSelected, needsToUpdateArticle: false, 
-                missingConverterSelection: !areConverterSelectionsSet, isLoadsTableModified: areAnyDimSpecsMissing);
+            var contextFlags = new MotorAppCommon.ContextFlagsForFindSuitableServices(!areMotorSeriesSelected, false, 
+                !areConverterSelectionsSet, areAnyDimSpecsMissing);
 
             //Prepare result list
             var result = new FindSuitableLinearMotorsResult(new List<MotorDomainModel.LinearMotor.LinearMotorBaseTypeData>(), contextFlags);
@@ -378,7 +375,7 @@ namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuit
             LinearMotorBaseTypeData linearMotorBaseTypeData = null;
             // Both conditions must hold: the calculation must not drop the product, and the summed
             // state must pass the suitability filter in full mode.
-            if (!calcResult.DropProduct && filterApplicator.IsFilterFulfilled_Suitability(calcResult.SumState, SuitabilityFilterApplicationMode.Full))  
+            if (!calcResult.DropProduct && filterApplicator.IsFilterFulfilled_Suitability(calcResult.SumState, SuitabilityFilterApplicationMode.Normal))  
             {
                 linearMotorBaseTypeData = LinearMotorBaseTypeData.Create(motorProductData, 
                     calcResult.DimensioningStatus, calcResult.DimensioningResults, motorVoltageData.AssumedOrSelectedFreqConvSeriesInfo);

@@ -1,4 +1,4 @@
-namespace Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuitableLinearMotors
+namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuitableLinearMotors
 {
     #region using
 

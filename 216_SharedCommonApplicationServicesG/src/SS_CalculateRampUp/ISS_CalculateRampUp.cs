@@ -1,0 +1,10 @@
+using Shared.Common.ApplicationServices.Commons;
+
+namespace Shared.Common.ApplicationServices.General.SS_CalculateRampUp;
+
+/// <summary>
+/// Binds the service to its input and result types.
+/// </summary>
+public interface ISS_CalculateRampUp : IServiceBase<CalculateRampUpInput, CalculateRampUpResult>
+{
+}

@@ -1,0 +1,13 @@
+namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
+
+/// <summary>
+/// Read access to a DC link (the group of line, motor, braking and control supply modules sharing one DC bus).
+/// Holds the members its callers so far use; the callers of the DC link plug-in add theirs as they are built.
+/// </summary>
+public interface IReadOnlyDCLink
+{
+    string Id { get; }
+    string ParentId { get; }
+    string Name { get; }
+    IReadOnlyControlSupplyModuleGroup? GetControlSupplyModuleGroup();
+}

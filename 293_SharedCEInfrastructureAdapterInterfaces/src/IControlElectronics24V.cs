@@ -1,0 +1,10 @@
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+
+namespace Shared.CE.Infrastructure.Adapter.Interfaces;
+
+/// <summary>
+/// The 24 V supply part of a control electronics group.
+/// </summary>
+public interface IControlElectronics24V : IReadOnlyIdentifiable
+{
+}

@@ -1,0 +1,27 @@
+using Shared.CE.DomainModel.Validation;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.DQ.Infrastructure.Adapter.Interfaces;
+
+namespace Shared.CE.Infrastructure.Adapter.Interfaces;
+
+/// <summary>
+/// Read access to a control unit: its name, its DRIVE-CLiQ data and the stored cross control unit check.
+/// </summary>
+public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
+{
+    string Name { get; }
+
+    IReadOnlyDriveCliqAdapter DriveCliq { get; }
+
+    IReadOnlyBrokerStateManager<CrossControlUnitValidationData> CrossControlUnitValidator { get; }
+}
+
+/// <summary>
+/// Read and write access to a control unit.
+/// </summary>
+public interface IControlUnitAdapter : IReadonlyControlUnitAdapter
+{
+    new IDriveCliqAdapter DriveCliq { get; }
+
+    new IBrokerStateManager<CrossControlUnitValidationData> CrossControlUnitValidator { get; }
+}

@@ -1,0 +1,20 @@
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+
+namespace Shared.Multiaxis.Adapter.Interfaces;
+
+/// <summary>
+/// Read access to a multi-axis group: its name and the axes it holds.
+/// </summary>
+public interface IReadOnlyMultiAxis : IReadOnlyIdentifiable
+{
+    string Name { get; }
+
+    IReadOnlyList<string> GetAxisIds();
+}
+
+/// <summary>
+/// Read and write access to a multi-axis group.
+/// </summary>
+public interface IMultiAxis : IReadOnlyMultiAxis
+{
+}
