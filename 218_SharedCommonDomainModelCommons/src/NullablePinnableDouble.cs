@@ -53,6 +53,13 @@ public class NullablePinnableDouble : ICloneable<NullablePinnableDouble>, IEquat
     }
 
     /// <summary>
+    /// A value with its editable flag only; the pin is not shown.
+    /// </summary>
+    public NullablePinnableDouble(double? value, bool isEditable = false) : this(value, isEditable, false)
+    {
+    }
+
+    /// <summary>
     /// Defaults to valid and not edited, with significance 3 and
     /// CalculationValidationProperty.Empty.
     /// </summary>

@@ -19,7 +19,7 @@ public static class SZMath
 {
     //---------------------------------------------------------------------------------------------
 
-    public static double Pow2(double value)
+    public static double Pow2(this double value)
     {
         return value * value;
     }

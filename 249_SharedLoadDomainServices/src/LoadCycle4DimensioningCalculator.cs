@@ -30,7 +30,7 @@ public sealed class LoadCycle4DimensioningCalculator : EqualityComparerBase<Load
         // A missing dependency gives an Invalid result with no cycle instead of throwing.
         if (_loadDiscretizer == null || _mechanicalSystemDataProvider == null)
         {
-            return new LoadCycle4DimensioningValidationResult(null, ValidationResult.Invalid);
+            return new LoadCycle4DimensioningValidationResult(null, ValidationResult.Error);
         }
 
         var discretizationResult = _loadDiscretizer.Calculate();
@@ -49,7 +49,7 @@ public sealed class LoadCycle4DimensioningCalculator : EqualityComparerBase<Load
         // is null, the result is Invalid with a null cycle.
         if (discretizedLoadValidationResult?.DiscretizedLoad == null || discretizedLoadValidationResult.CalculatedLoadPoints == null || mechanicalModelData == null)
         {
-            return new LoadCycle4DimensioningValidationResult(null, ValidationResult.Invalid);
+            return new LoadCycle4DimensioningValidationResult(null, ValidationResult.Error);
         }
 
         var loadCycle4Dimensioning = Shared.Common.DomainServices.Commons.LoadCalculations.LoadCycle4DimensioningCalculator.CreateFromDiscretizedLoad(
@@ -58,7 +58,7 @@ public sealed class LoadCycle4DimensioningCalculator : EqualityComparerBase<Load
             mechanicalModelData);
 
         // Marked Valid once the inputs are present. The created cycle itself is not checked here.
-        return new LoadCycle4DimensioningValidationResult(loadCycle4Dimensioning, ValidationResult.Valid);
+        return new LoadCycle4DimensioningValidationResult(loadCycle4Dimensioning, ValidationResult.Ok);
     }
 
     public ILoadCycle4DimensioningCalculator Clone()

@@ -162,12 +162,12 @@ public sealed class LoadValidator : ILoadValidator, ICloneable<ILoadValidator>, 
     /// </summary>
     private static bool AreMotionProfileAndMechanicsSpecified(MechanicalSystemValidationResult mechanicalSystemValidationResult, MotionProfileValidationResult motionProfileValidationResult)
     {
-        if (mechanicalSystemValidationResult?.ParameterConsistencyResult != Shared.Common.DomainModel.Commons.Enums.ValidationResult.Valid)
+        if (mechanicalSystemValidationResult?.ParameterConsistencyResult != Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok)
         {
             return false;
         }
 
-        if (mechanicalSystemValidationResult.TransmissionConsistencyResult != Shared.Common.DomainModel.Commons.Enums.ValidationResult.Valid)
+        if (mechanicalSystemValidationResult.TransmissionConsistencyResult != Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok)
         {
             return false;
         }

@@ -11,7 +11,7 @@ namespace Shared.Common.DomainModel.Commons.GuardClauses
     /// </summary>
     public static class Precondition
     {
-        public static void IsNotNull([NotNull] object item, string itemName)
+        public static void IsNotNull([NotNull] object item, [System.Runtime.CompilerServices.CallerArgumentExpression(nameof(item))] string itemName = null)
         {
             if (item == null)
             {
@@ -23,7 +23,7 @@ namespace Shared.Common.DomainModel.Commons.GuardClauses
         /// Overload for nullable value types, so a struct argument is not boxed just to be tested
         /// for null.
         /// </summary>
-        public static void IsNotNull<T>([NotNull] T? item, string itemName) where T : struct
+        public static void IsNotNull<T>([NotNull] this T? item, string itemName) where T : struct
         {
             if (item == null)
             {

@@ -37,7 +37,7 @@ public static class GeneralInertiaCalculator
             InertiaObjectType.SolidCylinder => CalculateInertiaOfSolidCylinder(obj.Mass, obj.OuterRadius),
             InertiaObjectType.TransversalSolidCylinder => CalculateInertiaOfTransversalSolidCylinder(obj.Mass, obj.OuterRadius, obj.Length),
             InertiaObjectType.Cuboid => CalculateInertiaOfCuboid(obj.Mass, obj.Width, obj.Length),
-            InertiaObjectType.CuboidWithMissingCylinder => CalculateInertiaOfCuboid(obj.Mass, obj.Width, obj.Length) -
+            InertiaObjectType.HollowCuboid => CalculateInertiaOfCuboid(obj.Mass, obj.Width, obj.Length) -
                                                            CalculateInertiaOfSolidCylinder(obj.MassOfMissing, obj.OuterRadius),
             InertiaObjectType.HollowCylinder => CalculateInertiaOfHollowCylinder(obj.Mass, obj.OuterRadius, obj.InnerRadius),
             InertiaObjectType.ThinBar => CalculateInertiaOfThinBar(obj.Mass, obj.Length),

@@ -39,7 +39,7 @@ public static class GeneralInertiaValidator
                 ValidateRange(obj.Width);
                 ValidateRange(obj.Length);
                 break;
-            case InertiaObjectType.CuboidWithMissingCylinder:
+            case InertiaObjectType.HollowCuboid:
                 // MassOfMissing's range depends on Mass, so Mass must be set first. Without Mass,
                 // MassOfMissing is marked invalid whatever it holds.
                 if (HasValueValidation(obj.Mass))
@@ -198,7 +198,7 @@ public static class GeneralInertiaValidator
                 obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                 obj.MassOfMissing = RewriteNullablePinnableDouble(obj.MassOfMissing);
                 break;
-            case InertiaObjectType.CuboidWithMissingCylinder:
+            case InertiaObjectType.HollowCuboid:
                 obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                 break;
             case InertiaObjectType.HollowCylinder:

@@ -27,7 +27,7 @@ public static class ConstantLoadHelpers
         var loadSegment = new LoadSegment
         {
             Duration = 100, StartSpeed = speedInHz, EndSpeed = speedInHz, StartEffect = torqueInNm, EndEffect = torqueInNm, StartEffectStatic = torqueInNm,
-            EndEffectStatic = torqueInNm, StartAcceleration = 0, EndAcceleration = 0, PauseType = PauseType.Move, MaxInertia = 0, AccelRun = 0
+            EndEffectStatic = torqueInNm, StartAcceleration = 0, EndAcceleration = 0, PauseType = PauseType.Motoring, MaxInertia = 0, AccelRun = 0
         };
         loadSegments.Add(loadSegment);
         result.Load.LoadSegments = loadSegments;

@@ -46,7 +46,7 @@ namespace Shared.Load.DomainServices.Helpers
 			// only for ActualMotorMovement. A null new selection never counts here.
 			bool driveCapabilityChanged = newData.SelectedMovement is not null &&
 										  (!oldData.SelectedMovement.Type.Equals(newData.SelectedMovement.Type) ||
-										   newData.SelectedMovement.Type.Equals(BrakeMovementType.ActualMotorMovement) &&
+										   newData.SelectedMovement.Type.Equals(BrakeMovementType.Movement) &&
 										   !newData.SelectedMovement.MovementKey.Equals(oldData.SelectedMovement.MovementKey));
 
 			return maxVelocityLimitationCaseChanged ||

@@ -152,7 +152,7 @@ public sealed class MechanicalSystemData(IEnumerable<MechanicalSystemInformation
         }
         if (mechanicalSystemInformation.MechanicalSystemDefinition == null)
         {
-            return new MechanicalModelData(ModelType.Invalid);
+            return new MechanicalModelData(ModelType.Undefined);
         }
         IMechanicalCalculator mechanicalCalculator = MechanicalCalculatorFactory.CreateMechanicalCalculator(mechanicalSystemInformation.ParameterValues, mechanicalSystemInformation.MechanicalSystemDefinition);
         return new MechanicalModelData(mechanicalSystemInformation.MechanicalSystemDefinition.ModelType, mechanicalCalculator.GetAntiSlipAccelerationLimit(), mechanicalCalculator.IsTorqueSinusoidal());

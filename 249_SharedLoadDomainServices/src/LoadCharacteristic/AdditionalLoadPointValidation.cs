@@ -71,13 +71,13 @@ internal static class AdditionalLoadPointValidation
         NullablePinnableDouble power = toValidate.BaseLoadPower;
         /////////////
 
-        if (_inputType == InputType.TorqueSpeed)
+        if (_inputType == InputType.Torque)
         {
             // Base load follows the input type: the value that was entered stays, and the other
             // one is recomputed from speed.
             power.Value = LoadCharacteristicDataValidation.ConvertTorqueToPower(torque.Value, speed.Value);
         }
-        else if (_inputType == InputType.PowerSpeed)
+        else if (_inputType == InputType.Power)
         {
             torque.Value = LoadCharacteristicDataValidation.ConvertPowerToTorque(power.Value, speed.Value);
         }
@@ -114,7 +114,7 @@ internal static class AdditionalLoadPointValidation
 
     private static void Validate(AdditionalLoadPoint loadPoint, bool isOverLoadPower)
     {
-        if (_inputType == InputType.PowerSpeed)
+        if (_inputType == InputType.Power)
         {
             // Only the entered quantity is range-checked, and the derived one is marked valid so
             // it raises no separate message.

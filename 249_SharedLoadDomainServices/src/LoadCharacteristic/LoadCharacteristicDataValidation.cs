@@ -25,7 +25,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
 
             // Points characteristics skip every field check. The flags reset above leave them all
             // valid, and only the additional points are checked.
-            if (toValidate.CharacteristicType == CharacteristicType.Points)
+            if (toValidate.CharacteristicType == CharacteristicType.OnlyLoadPoints)
             {
                 //Skip validation
             }
@@ -65,11 +65,11 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
                 {
                     // Only OverloadExtension has a corner speed to bound the minimum speed.
                     toValidate.MinLoadSpeed.IsValid = MinLoadSpeedIsValid(toValidate.MinLoadSpeed, toValidate.CornerLoadSpeed,
-                    toValidate.MaxLoadSpeed, toValidate.CharacteristicType == CharacteristicType.OverloadExtension);
+                    toValidate.MaxLoadSpeed, toValidate.CharacteristicType == CharacteristicType.ConstantTorque);
                 }
 
                 //CornerLoadSpeed validation
-                if (toValidate.CharacteristicType != CharacteristicType.OverloadExtension)
+                if (toValidate.CharacteristicType != CharacteristicType.ConstantTorque)
                 {
                     toValidate.CornerLoadSpeed.IsValid = true; //set corner speed to valid since there is no corner speed
                     toValidate.OverloadTorqueAtCornerLoadSpeed.IsValid = true; //set overload torque corner speed to valid since there is no corner speed
@@ -82,14 +82,14 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
 
                 //MaxLoadSpeed validation
                 toValidate.MaxLoadSpeed.IsValid = MaxLoadSpeedIsValid(toValidate.MinLoadSpeed, toValidate.CornerLoadSpeed, toValidate.MaxLoadSpeed,
-                        toValidate.CharacteristicType == CharacteristicType.LinearCharacteristic,
-                        toValidate.CharacteristicType == CharacteristicType.OverloadExtension);
+                        toValidate.CharacteristicType == CharacteristicType.LinearTorque,
+                        toValidate.CharacteristicType == CharacteristicType.ConstantTorque);
             }
 
             // This runs for every characteristic type, including Points, so the additional points
             // are always checked.
             AdditionalLoadPointValidation.Validate(toValidate.AdditionalLoadPoints, toValidate.LoadCharacteristicInputType,
-                toValidate.OverloadPowerAtMaxLoadSpeed.IsEditable, toValidate.CharacteristicType == CharacteristicType.Points);
+                toValidate.OverloadPowerAtMaxLoadSpeed.IsEditable, toValidate.CharacteristicType == CharacteristicType.OnlyLoadPoints);
 
             // Overall validity requires every field flag and every additional load point to be
             // valid. An empty point list passes.
@@ -230,7 +230,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
             // The corner-speed overload only takes part for OverloadExtension. For other types, or
             // when it is empty, the max-speed overload sets the cap.
             if (toValidate.OverloadPowerAtCornerLoadSpeed.Value != null &&
-                toValidate.CharacteristicType == CharacteristicType.OverloadExtension)
+                toValidate.CharacteristicType == CharacteristicType.ConstantTorque)
             {
                 // Base power must stay at least one delta below the overload it feeds. For
                 // example, an overload of 50 with a delta of d caps base power at
@@ -249,7 +249,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
             // Torque follows the same rule as power. The power and torque caps are set
             // independently of each other.
             if (toValidate.OverloadTorqueAtCornerLoadSpeed.Value != null &&
-                toValidate.CharacteristicType == CharacteristicType.OverloadExtension)
+                toValidate.CharacteristicType == CharacteristicType.ConstantTorque)
             {
                 var cornerLoadSpeedOverloadTorqueDelta = MotionProfileValidation.FreeValidations.GetDelta(toValidate.OverloadTorqueAtCornerLoadSpeed.Value.Value);
                 toValidate.BaseLoadTorque.ValidationProperty.MaxValue = Math.Min(toValidate.BaseLoadTorque.MaxValue.Value,
@@ -307,7 +307,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
 
             // In OverloadExtension the corner and max overloads come as a pair: filling only one
             // marks the empty partner invalid.
-            if (toValidate.CharacteristicType == CharacteristicType.OverloadExtension)
+            if (toValidate.CharacteristicType == CharacteristicType.ConstantTorque)
             {
                 if (toValidate.OverloadTorqueAtCornerLoadSpeed.Value == null && toValidate.OverloadTorqueAtCornerLoadSpeed.IsEditable)
                 {
@@ -393,7 +393,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
 
         private static double? GetBaseTorqueAtMaxLoadSpeed(LoadCharacteristicData toValidate)
         {
-            if (toValidate.CharacteristicType == CharacteristicType.OverloadExtension)
+            if (toValidate.CharacteristicType == CharacteristicType.ConstantTorque)
             {
                 // Base torque is scaled by corner/max speed. For example, base 100 with corner
                 // 1000 and max 2000 gives 50. The result is null if any of the three values is

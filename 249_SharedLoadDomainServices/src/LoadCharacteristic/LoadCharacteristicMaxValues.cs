@@ -37,13 +37,13 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
 
             // A parabola contributes no corner or max-speed points of its own; only its additional
             // points are used.
-            if (loadCharacteristicData.CharacteristicType != Common.DomainModel.Commons.Enums.CharacteristicType.Parabola)
+            if (loadCharacteristicData.CharacteristicType != Common.DomainModel.Commons.Enums.CharacteristicType.OnlyLoadPoints)
             {
                 // The base point is placed at the max load speed, and any missing value counts as
                 // 0.
                 loadPoints.Add(new LoadCharacteristicDataPoint(loadCharacteristicData.BaseLoadTorque.Value ?? 0, loadCharacteristicData.MaxLoadSpeed.Value ?? 0, loadCharacteristicData.BaseLoadPower.Value ?? 0));
 
-                if (loadCharacteristicData.CharacteristicType == Common.DomainModel.Commons.Enums.CharacteristicType.CharacteristicParabolaLine)
+                if (loadCharacteristicData.CharacteristicType == Common.DomainModel.Commons.Enums.CharacteristicType.ConstantPower)
                 {
                     // Only the parabola-line type has a corner point, so it sits between the base
                     // and max-speed points.

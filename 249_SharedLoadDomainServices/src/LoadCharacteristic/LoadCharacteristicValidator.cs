@@ -31,7 +31,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
         {
             SZDouble szDouble = default(SZDouble);
 
-            if (toValidate.CharacteristicType != CharacteristicType.Parabola)
+            if (toValidate.CharacteristicType != CharacteristicType.OnlyLoadPoints)
             {
                 if (toValidate.BaseLoadTorque.Value is { } value)
                 {
@@ -121,7 +121,7 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
         private static void CalculateMissingTorqueOrPowerValues(LoadCharacteristicData toValidate)
         {
             // A parabola has no base or overload torque and power pairs to complete.
-            if (toValidate.CharacteristicType == CharacteristicType.Parabola)
+            if (toValidate.CharacteristicType == CharacteristicType.OnlyLoadPoints)
             {
                 return;
             }
@@ -129,17 +129,17 @@ namespace Shared.Load.DomainServices.LoadCharacteristic
             // The base pair is converted at the corner speed for the parabola-line type and at the
             // max load speed otherwise, even though the max-values point lists the base pair at
             // the max speed.
-            var speed = toValidate.CharacteristicType == CharacteristicType.CharacteristicParabolaLine ? toValidate.CornerLoadSpeed.Value : toValidate.MaxLoadSpeed.Value;
+            var speed = toValidate.CharacteristicType == CharacteristicType.ConstantPower ? toValidate.CornerLoadSpeed.Value : toValidate.MaxLoadSpeed.Value;
             var torque = toValidate.BaseLoadTorque;
             var power = toValidate.BaseLoadPower;
 
             // The input type decides which side of the base pair is derived from the other; any
             // other input type leaves both values as they are.
-            if (toValidate.LoadCharacteristicInputType == InputType.PowerOverSpeed)
+            if (toValidate.LoadCharacteristicInputType == InputType.Power)
             {
                 torque.Value = LoadCharacteristicDataValidation.ConvertPowerToTorque(power.Value, speed);
             }
-            else if (toValidate.LoadCharacteristicInputType == InputType.TorqueOverSpeed)
+            else if (toValidate.LoadCharacteristicInputType == InputType.Torque)
             {
                 power.Value = LoadCharacteristicDataValidation.ConvertTorqueToPower(torque.Value, speed);
             }

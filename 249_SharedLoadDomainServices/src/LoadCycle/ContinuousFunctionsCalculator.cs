@@ -45,7 +45,7 @@ namespace Shared.Load.DomainServices.LoadCycle
 
 
             // Note: All functions at motor shaft depends on all variables in LoadSegment object that represents this
-            if (modelType == ModelType.LinearAxis)
+            if (modelType == ModelType.LinearModel)
                 functions.ForceFunctionOnMotorShaft.Define(timeRange.Minimum, torqueFunction); // In case of linear, unit of LoadSegment torque is a force.
             else
             {
@@ -197,7 +197,7 @@ namespace Shared.Load.DomainServices.LoadCycle
         {
             // A NoStop segment with zero effect at both ends gets a flat zero function, so the
             // slope is never computed in that case.
-            if (pauseType == PauseType.NoStop && startEffect == 0 && endEffect == 0)
+            if (pauseType == PauseType.None && startEffect == 0 && endEffect == 0)
             {
                 return new ConstantFunction(0).DefineRangeX(timeRange);
             }
@@ -224,9 +224,9 @@ namespace Shared.Load.DomainServices.LoadCycle
             // end. Any other type returns null, so callers using the result would fail.
             switch (accelerationType)
             {
-                case AccelerateProgressType.Uniforme:
-                case AccelerateProgressType.BelowLogarithm:
-                case AccelerateProgressType.Sinusoidal:
+                case AccelerateProgressType.constant:
+                case AccelerateProgressType.linear:
+                case AccelerateProgressType.square:
                     return LinearFunction(timeRange, factor, startValue);
                 default:
                     return default;

@@ -314,7 +314,7 @@ namespace Shared.Load.DomainServices.LoadCycle
         {
             discretizedLoad.LoadName = loadCycle.Load.LoadName;
             discretizedLoad.FrictionAtStandStill = loadCycle.Load.FrictionInBreak;
-            discretizedLoad.TraversingKind = TraversingType.CalculatedTraversing; // there is no ChosenTraversing in discretization
+            discretizedLoad.TraversingKind = TraversingType.Rotary; // there is no ChosenTraversing in discretization
 
             double totalLoadDuration = 0.0;
             foreach (LoadSegment segment in loadCycle.Load.LoadSegments)
@@ -563,7 +563,7 @@ namespace Shared.Load.DomainServices.LoadCycle
             {
                 // Torque-off is set only for an actual brake or a full-brake pause. A pause at
                 // zero speed without a brake keeps zero torque but is not off.
-                torqueOff = actualSegment.Brake || (actualSegment.PauseType == PauseType.Pause && actualSegment.TypeOfMovement == MovementType.FullBrake);
+                torqueOff = actualSegment.Brake || (actualSegment.PauseType == PauseType.TorqueOff && actualSegment.TypeOfMovement == MovementType.PauseTime);
             }
 
             // step 2
@@ -631,7 +631,7 @@ namespace Shared.Load.DomainServices.LoadCycle
         internal static bool IsBrakedInPause(LoadSegment segment)
         {
             return segment.Brake
-                || (segment.PauseType == PauseType.Pause
+                || (segment.PauseType == PauseType.TorqueOff
                     && Compare.Double.IsEqual(segment.StartSpeed, 0.0)
                     && Compare.Double.IsEqual(segment.EndSpeed, 0.0));
         }

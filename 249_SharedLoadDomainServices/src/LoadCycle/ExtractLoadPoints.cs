@@ -69,7 +69,7 @@ internal static class ExtractLoadPoints
                 GetLoadPointsForSegment(startTime, segment, loadpoints);
             }
 
-            if (segment.TypeOfMovement == MovementType.Linear)
+            if (segment.TypeOfMovement == MovementType.Constant)
             {
                 startMovementTime += double.Abs(segment.EndLocation) - double.Abs(segment.StartLocation);
             }
@@ -89,9 +89,9 @@ internal static class ExtractLoadPoints
 
         // This condition parses as (Constant1 with equal torques) or Constant2, so a Constant2
         // segment always gets only its start and end points, whatever its torques.
-        if (segment.AccelRun == (long)AccelerateProgressType.Constant1 &&
+        if (segment.AccelRun == (long)AccelerateProgressType.constant &&
             Compare.Double.IsEqual(startTorque, endTorque) ||
-            segment.AccelRun == (long)AccelerateProgressType.Constant2)
+            segment.AccelRun == (long)AccelerateProgressType.linear)
         {
             AddLoadPointsWithConstantTorque(segment, startTorque, endTorque, loadPoints);
         }
@@ -144,7 +144,7 @@ internal static class ExtractLoadPoints
 
             // For InConstant segments, when the next step would overshoot, the exact end time is
             // sampled and the loop variable is moved to endTime, so the loop ends after this pass.
-            if (segment.AccelRun == (long)AccelerateProgressType.InConstant &&
+            if (segment.AccelRun == (long)AccelerateProgressType.square &&
                 Compare.Double.IsGreater(time + segment.Duration / Samples, endTime))
             {
                 time = endTime;

@@ -45,16 +45,16 @@ public static class LoadCycleCalculator
 
         switch (accelRun)
         {
-            case AccelerateProgressType.Constant1:
+            case AccelerateProgressType.constant:
                 startAccel = (endSpeed - startSpeed) / transTime / duration;
                 endAccel = startAccel;
                 break;
-            case AccelerateProgressType.InConstant:
+            case AccelerateProgressType.square:
                 // Linear ramp: the mean of the start and end accelerations equals the speed change
                 // over the duration, so endAccel = 2·Δv/(transTime·duration) − startAccel.
                 endAccel = ((endSpeed - startSpeed) * 2.0 / transTime / duration) - startAccel;
                 break;
-            case AccelerateProgressType.Constant2:
+            case AccelerateProgressType.linear:
                 // Accelerations are set by the user. Therefore no calculation is needed as this is a free input
                 break;
         }

@@ -65,7 +65,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
         /// </summary>
         public static bool IsTorqueSinusoidal(ModelType modelType, IList<ParameterValue> mechanicalParameters)
         {
-            if (modelType == ModelType.Dynamic && mechanicalParameters != null)
+            if (modelType == ModelType.RotaryModel && mechanicalParameters != null)
             {
                 if (mechanicalParameters.Any(x => x.Name == "TiltingAngle" && x.Value.HasValue && !Compare.Double.IsEqual(x.Value.Value, 0.0)))
                 {

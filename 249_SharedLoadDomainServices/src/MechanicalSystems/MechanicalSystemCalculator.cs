@@ -39,7 +39,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
             // InvalidNoCalculation, and the lists are empty rather than null.
             if (_mechanicalSystemDefinition == null || _parameterValues == null)
             {
-                return new MechanicalSystemValidationResult(new List<ParameterValue>(), new List<ParameterDefinition>(), ValidationResult.InvalidNoCalculation, ValidationResult.InvalidNoCalculation);
+                return new MechanicalSystemValidationResult(new List<ParameterValue>(), new List<ParameterDefinition>(), ValidationResult.Error, ValidationResult.Error);
             }
 
             var calculatedParameters = MechanicalPageCalculatorFactory.GetCalculator(_mechanicalSystemDefinition, _parameterValues, _selectorValues).CalculateParameters().ToList();
@@ -51,7 +51,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
             var updatedMinMaxLimits = MinMaxDependencyCalculatorFactory.GetCalculator(_mechanicalSystemDefinition).Calculate(calculatedParameters);
             var parameterConsistencyResult = MechanicalSystemValidatorFactory.GetValidator(_mechanicalSystemDefinition, calculatedParameters, _selectorValues).TryValidate(updatedMinMaxLimits, out var updatedParameters);
             // Transmission consistency is always reported as Valid by this calculator.
-            var transmissionConsistencyResult = ValidationResult.Valid;
+            var transmissionConsistencyResult = ValidationResult.Ok;
             // The validator's output is reordered to follow the definition's parameter order.
             updatedParameters = MechanicalSystemCalculationHelper.SortParametersByDefinition(updatedParameters, _mechanicalSystemDefinition);
 

@@ -68,7 +68,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
             // profile that fails the check below. Callers therefore get an empty-load result
             // instead of null.
             if (!_isInputValid || _mechanicalSystemDefinition is null
-                || mechanicalSystemValidationResult.ParameterConsistencyResult != ValidationResult.Valid || !CheckMotionProfileParameters(motionProfileValidationResult.Profile)
+                || mechanicalSystemValidationResult.ParameterConsistencyResult != ValidationResult.Ok || !CheckMotionProfileParameters(motionProfileValidationResult.Profile)
                 || _transmission is null)
             {
                 calculateDiscretizeLoadResult = DiscretizedLoadCalculator.CalculateDiscretizedLoad(

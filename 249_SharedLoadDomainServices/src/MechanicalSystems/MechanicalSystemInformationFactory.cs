@@ -85,7 +85,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
                    {
                        validationResults.MechanicalSystemValidationResult.ParameterConsistencyResult,
                        validationResults.MechanicalSystemValidationResult.TransmissionConsistencyResult
-                   }.GetSumState() == ValidationResult.Valid
+                   }.GetSumState() == ValidationResult.Ok
                    && validationResults.MotionProfileValidationResult.ProfileIsValid
                    && validationResults.MotionProfileValidationResult.LoadCycle.Load.IsValid;
         }

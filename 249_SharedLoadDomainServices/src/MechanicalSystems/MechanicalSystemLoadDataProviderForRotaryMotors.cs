@@ -125,7 +125,7 @@ public class MechanicalSystemLoadDataProviderForRotaryMotors : EqualityComparerB
         // PitchDiameter and AdditionalFactor are dereferenced without a null check, so this relies
         // on the validator rejecting data where either is missing.
         return RadialForceValidator.ValidateRadialForce(RadialForceData)
-                   ? RadialForceCalculator.CalculateRadialFrorce(RadialForceData.PitchDiameter.Value!.Value, torque, RadialForceData.AdditionalFactor.Value!.Value)
+                   ? ExtendedChecks.RadialForceCalculator.CalculateRadialFrorce(RadialForceData.PitchDiameter.Value!.Value, torque, RadialForceData.AdditionalFactor.Value!.Value)
                    : null;
     }
 

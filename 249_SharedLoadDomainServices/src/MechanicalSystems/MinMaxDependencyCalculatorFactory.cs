@@ -1,3 +1,4 @@
+using Shared.Load.DomainModel.MechanicalSystems.Constants;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 using Shared.Load.DomainServices.MechanicalSystems.MinMaxDependencyCalculators;
 
@@ -16,7 +17,7 @@ public class MinMaxDependencyCalculatorFactory
             return null;
         }
 
-        if (definition.Name == nameof(MechanicalSystemActualData.RotaryTable))
+        if (definition.Name == CommonMechanicalSystemConstants.MechanicsTypeRotaryTable)
         {
             return new RotaryTableDependencyCalculator(definition);
         }

@@ -42,8 +42,8 @@ namespace Shared.Load.DomainServices.MechanicalSystems
 
 			// The full namespace is needed because inside this class the short name refers to this
 			// class itself.
-			return ExtendedChecks.RadialForceCalculator.CalculateRadialFrorce(_radialForceData.PitchDiameter.Value, 
-				loadCalculation?.DiscretizedLoad?.MaxValues?.MaximumWorkLoad, _radialForceData.AdditionalFactor.Value);
+			return ExtendedChecks.RadialForceCalculator.CalculateRadialFrorce(_radialForceData.PitchDiameter.Value.Value, 
+				loadCalculation?.DiscretizedLoad?.MaxValues?.MaximumWorkLoad, _radialForceData.AdditionalFactor.Value.Value);
 		}
 
 

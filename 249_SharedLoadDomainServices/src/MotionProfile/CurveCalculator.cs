@@ -38,7 +38,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                 // For every model except Sizer4Linear the scaled speed function is replaced by an
                 // empty one on each segment, so GetCurve returns no points for it and
                 // FillNecessaryCurves leaves out "LinearFeederSpeedCurve".
-                if (modelType != ModelType.Sizer4Linear)
+                if (modelType != ModelType.LinearModel)
                     curveFunctions.SpeedFunctionAtMotionProfileScaled = new RangedFunction();
 
                 time += loadSegment.Duration;
@@ -179,26 +179,26 @@ namespace Shared.Load.DomainServices.MotionProfile
             ContinuousFunctions curveFunctions, double time)
         {
             curveDataCollections.SpeedDataAtMotionProfile = GetCurve(curveFunctions.SpeedFunctionAtMotionProfile,
-                Physical.RotarySpeed, time);
+                Physical.SpeedRotative, time);
             curveDataCollections.AccelerationDataAtMotionProfile = GetCurve(
                 curveFunctions.AccelerationFunctionAtMotionProfile,
-                Physical.RotaryAcceleration, time);
+                Physical.AccelerationRotative, time);
             curveDataCollections.LocationDataAtMotionProfile = GetCurve(curveFunctions.LocationFunctionAtMotionProfile,
-                Physical.RotaryDistance, time);
+                Physical.DistanceRotative, time);
             curveDataCollections.RotarySpeedDataOnMotorShaft =
-                GetCurve(curveFunctions.RotarySpeedFunctionOnMotorShaft, Physical.MotorShaftSpeed, time);
+                GetCurve(curveFunctions.RotarySpeedFunctionOnMotorShaft, Physical.SpeedRotative, time);
             curveDataCollections.TorqueDataOnMotorShaft =
-                GetCurve(curveFunctions.TorqueFunctionOnMotorShaft, Physical.MotorShaftTorque, time);
+                GetCurve(curveFunctions.TorqueFunctionOnMotorShaft, Physical.Torque, time);
             curveDataCollections.SpeedAtGear1Output =
-                GetCurve(curveFunctions.SpeedFunctionAtGear1, Physical.Gear1OutputSpeed, time);
+                GetCurve(curveFunctions.SpeedFunctionAtGear1, Physical.SpeedAtGear1Output, time);
             curveDataCollections.TorqueAtGear1Output =
-                GetCurve(curveFunctions.TorqueFunctionAtGear1, Physical.Gear1OutputTorque, time);
+                GetCurve(curveFunctions.TorqueFunctionAtGear1, Physical.TorqueAtGear1Output, time);
             curveDataCollections.ElectricalTorqueDataOnMotorShaft =
-                GetCurve(curveFunctions.ElectricalTorqueFunctionOnMotorShaft, Physical.MotorShaftElectricalTorqueForCurvePrint, time);
+                GetCurve(curveFunctions.ElectricalTorqueFunctionOnMotorShaft, Physical.ElectricalTorque, time);
             curveDataCollections.SpeedAtGear2Output =
-                GetCurve(curveFunctions.SpeedFunctionAtGear2, Physical.Gear2OutputSpeed, time);
+                GetCurve(curveFunctions.SpeedFunctionAtGear2, Physical.SpeedAtGear2Output, time);
             curveDataCollections.TorqueAtGear2Output =
-                GetCurve(curveFunctions.TorqueFunctionAtGear2, Physical.Gear2OutputTorque, time);
+                GetCurve(curveFunctions.TorqueFunctionAtGear2, Physical.TorqueAtGear2Output, time);
 
             // A jerk curve is produced only when at least one range holds a nonzero constant jerk;
             // otherwise JerkDataAtMotionProfile is left as it was and FillNecessaryCurves adds it
@@ -207,11 +207,11 @@ namespace Shared.Load.DomainServices.MotionProfile
                     r.Function is ConstantFunction function && !function.ConstantValue.Equals(0D)))
             {
                 curveDataCollections.JerkDataAtMotionProfile =
-                    GetCurve(curveFunctions.JerkFunctionAtMotionProfile, Physical.RotaryJerk, time);
+                    GetCurve(curveFunctions.JerkFunctionAtMotionProfile, Physical.JerkRotative, time);
             }
             
-            curveDataCollections.LinearFeederForceCurveAtMotionProfile = GetCurve(curveFunctions.ForceFunctionOnMotorShaft, Physical.Force, time);
-            curveDataCollections.LinearFeederSpeedCurveAtMotionProfile = GetCurve(curveFunctions.SpeedFunctionAtMotionProfileScaled, Physical.RotarySpeed, time);
+            curveDataCollections.LinearFeederForceCurveAtMotionProfile = GetCurve(curveFunctions.ForceFunctionOnMotorShaft, Physical.FeedForce, time);
+            curveDataCollections.LinearFeederSpeedCurveAtMotionProfile = GetCurve(curveFunctions.SpeedFunctionAtMotionProfileScaled, Physical.SpeedRotative, time);
         }
 
         /// <summary>

@@ -118,7 +118,7 @@ namespace Shared.Load.DomainServices.MotionProfile
 
                 // For a linear axis the speeds and accelerations are scaled by 60 before the load
                 // points are extracted.
-                if (mechSysDefinition.ModelType.Equals(ModelType.LinearAxis))
+                if (mechSysDefinition.ModelType.Equals(ModelType.LinearModel))
                     lCycle = ConvertUnitsForLinearMechanics(lCycle);
 
                 var isSinusoidal = MechanicalSystemCalculationHelper.IsTorqueSinusoidal(mechSysDefinition.ModelType, parameterValues);
@@ -192,7 +192,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             bool frictionInBreak)
         {
             //Note: From parent-child relations of LoadSegment, It will be used only parent LoadSegment objects, which represents movementSegments
-            var isLinear = segment.TypeOfMovement == MovementType.LinearMovement;
+            var isLinear = segment.TypeOfMovement == MovementType.Constant;
             // The transmission chain works in rpm, so speed and acceleration are multiplied by 60
             // here and divided by 60 on the way back. Example: 25 rev/s becomes 1500 rpm.
             var startingValues = new ValuesToTransmit(
@@ -202,7 +202,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                                 // in rpm, therefore has to be scaled types of functions.
                 segment.StartEffect,
                 segment.StartAcceleration * 60,
-                segment.IsStartRegenerative ? OperationMode.Regenerative : OperationMode.MotorFourQuadrant);
+                segment.IsStartRegenerative ? OperationMode.Regenerative : OperationMode.Motoring);
 
             // int.MaxValue and 0 are passed the same way for start and end, so both ends go
             // through the same chain.
@@ -214,7 +214,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                 segment.EndSpeed * 60, // Convert revolutions/s to rpm
                 segment.EndEffect,
                 segment.EndAcceleration * 60,
-                segment.IsEndRegenerative ? OperationMode.Regenerative : OperationMode.MotorFourQuadrant);
+                segment.IsEndRegenerative ? OperationMode.Regenerative : OperationMode.Motoring);
 
             var endValuesOnMotor = motorTransmission.CalculateInput(endingValues,
                 isLinear, frictionInBreak, int.MaxValue, 0);

@@ -84,12 +84,12 @@ namespace Shared.Load.DomainServices.MotionProfile
             result.IsBackward = input.BrakingRampData.IsBackward.Value;
             double maxVelocity = input.BrakingRampData.MaxVelocity.Value;
 
-            if (input.BrakingRampData.SelectedMovement.Type != BrakeMovementType.Individual && input.MotionProfile != null)
+            if (input.BrakingRampData.SelectedMovement.Type != BrakeMovementType.SpecificValue && input.MotionProfile != null)
             {
                 var movements = input.MotionProfile.Movements;
 
                 MotionProfileMovement movementToCheck;
-                if(input.BrakingRampData.SelectedMovement.Type == BrakeMovementType.Specific)
+                if(input.BrakingRampData.SelectedMovement.Type == BrakeMovementType.Movement)
                 {
                     movementToCheck = movements.FirstOrDefault(x => x.Key.Equals(input.BrakingRampData.SelectedMovement.MovementKey));
                 }
@@ -170,14 +170,14 @@ namespace Shared.Load.DomainServices.MotionProfile
 
             bool isAnyMovementProvided;
 
-            if (input.BrakingRampData.SelectedMovement.Type == BrakeMovementType.Individual)
+            if (input.BrakingRampData.SelectedMovement.Type == BrakeMovementType.SpecificValue)
             {
                 isAnyMovementProvided = maxVelocity.Value > 0;
             }
             else if(input.MotionProfile != null && input.MotionProfile.Movements != null &&
                 input.MotionProfile.IsValid && input.MotionProfile.Movements.Count > 0)
             {
-                if (input.BrakingRampData.SelectedMovement.Type == BrakeMovementType.Passive)
+                if (input.BrakingRampData.SelectedMovement.Type == BrakeMovementType.CriticalMovement)
                 {
                     isAnyMovementProvided = input.MotionProfile.Movements.Any(x => x.MaxVelocity.Value > 0);
                 }
@@ -236,19 +236,19 @@ namespace Shared.Load.DomainServices.MotionProfile
 
             switch (inputRampData.SelectedMovement.Type)
             {
-                case BrakeMovementType.Specific:
+                case BrakeMovementType.Movement:
                     var targetMovement = inputMotionProfile.Movements.FirstOrDefault(x =>
                         x.Key == inputRampData.SelectedMovement.MovementKey);
 
                     movementToCheck.Add(targetMovement);
                     break;
-                        case BrakeMovementType.Passive:
+                        case BrakeMovementType.CriticalMovement:
                     movementToCheck.AddRange(inputMotionProfile.Movements.Where(x => 
                                                 x.IsValid
                                                 && !x.MaxVelocity.Value.Equals(0)
                                                 && !x.MaxVelocity.Value.Equals(double.NaN)));
                     break;
-                case BrakeMovementType.Individual:
+                case BrakeMovementType.SpecificValue:
                     var specificMovement = CreateSpecificMovement(inputRampData);
                     movementToCheck.Add(specificMovement);
                     break;
@@ -284,10 +284,10 @@ namespace Shared.Load.DomainServices.MotionProfile
             {
                 var loadSegment = new Common.DomainModel.Commons.Load.LoadSegment();
                 loadSegment.IsBackWard = movement.IsBackWard.Value;
-                loadSegment.PauseType = Common.DomainModel.Commons.Enums.PauseType.Regular;
+                loadSegment.PauseType = Common.DomainModel.Commons.Enums.PauseType.None;
                 loadSegment.AccelRun = 2; //Acceleration or Deceleration run
                 loadSegment.MovementIndex = movement.Index;
-                loadSegment.TypeOfMovement = Common.DomainModel.Commons.Enums.MovementType.Inter_Linear;
+                loadSegment.TypeOfMovement = Common.DomainModel.Commons.Enums.MovementType.RampDown;
                 loadSegment.AddAngle = double.IsNaN(movement.AdditionalAngle.Value) ? 0 : movement.AdditionalAngle.Value;
                 loadSegment.AddMass = double.IsNaN(movement.AdditionalMass.Value) ? 0 : movement.AdditionalMass.Value;
 
@@ -373,7 +373,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             {
                 if (result.DistanceOfDeceleration.IsValid)
                 {
-                    result.DistanceOfDeceleration.Value = (modelType == ModelType.ThreeDModel) ? result.DistanceOfDeceleration.Value.AngleToRadian() : result.DistanceOfDeceleration.Value; 
+                    result.DistanceOfDeceleration.Value = (modelType == ModelType.RotaryModel) ? result.DistanceOfDeceleration.Value.AngleToRadian() : result.DistanceOfDeceleration.Value; 
                     result.DurationOfDeceleration.Value = 2 * result.DistanceOfDeceleration.Value / maxVelocity;
                     result.MaximumDeceleration.Value = maxVelocity / result.DurationOfDeceleration.Value;
                 }
@@ -428,7 +428,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             result.DurationOfDeceleration = Math.Abs(loadAtPayloadSegment.Duration);
             result.DistanceOfDeceleration = Math.Abs(loadAtPayloadSegment.EndLocation);
 
-            if (input.MechanicalSystemDefinition.ModelType == ModelType.ThreeDModel)
+            if (input.MechanicalSystemDefinition.ModelType == ModelType.RotaryModel)
             {
                 result.MaximumDeceleration = result.MaximumDeceleration.RotationToRadian();
                 result.DistanceOfDeceleration = result.DistanceOfDeceleration.RadianToAngle();
@@ -447,7 +447,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                 input.MechanicalParameters,
                 input.LoadDistribution);
 
-            if (input.MechanicalSystemDefinition.ModelType == ModelType.TwoDModel)
+            if (input.MechanicalSystemDefinition.ModelType == ModelType.LinearDrivenModel)
             {
                 result.IsAntiSlipAccelerationLimitExceeded = AntiSlipValidations.IsTheLimitExceededByBrakingRamp(result?.MaximumDeceleration ?? 0,mechanicalCalculator?.GetAntiSlipAccelerationLimit());
             }
@@ -455,7 +455,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             double angularVelocity = Math.Max(Math.Abs(segment.StartSpeed), Math.Abs(segment.EndSpeed));
             result.MaximumSpeed = angularVelocity * 60; //convert to rpm
 
-            if (input.MechanicalSystemDefinition.ModelType != ModelType.OneDModel)
+            if (input.MechanicalSystemDefinition.ModelType != ModelType.LinearModel)
             {
                 angularVelocity = angularVelocity.Rps2Angular();
             }
@@ -463,7 +463,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             result.MaximumDecelerationSpeed = result.MaximumSpeed / result.DurationOfDeceleration;
             result.MaxVelocity = Math.Abs(loadCycleData.LoadAtPayload.LoadSegments[index].StartSpeed);
 
-            if (input.MechanicalSystemDefinition.ModelType == ModelType.ThreeDModel)
+            if (input.MechanicalSystemDefinition.ModelType == ModelType.RotaryModel)
             {
                 result.MaxVelocity = result.MaxVelocity.Rps2Angular();
             }
@@ -493,7 +493,7 @@ namespace Shared.Load.DomainServices.MotionProfile
         private static double CalculateResultingAngle(ElectricalBrakeCalculationInput input, int movementIndex)
         {
             double result = 0;
-            if (input.BrakingRampData.SelectedMovement.Type != BrakeMovementType.Individual && input.MotionProfile != null)
+            if (input.BrakingRampData.SelectedMovement.Type != BrakeMovementType.SpecificValue && input.MotionProfile != null)
             {
                 result = input.MotionProfile.Movements.FirstOrDefault(x => x.Index.Equals(movementIndex)).ResultingAngle;
             }

@@ -58,8 +58,8 @@ namespace Shared.Load.DomainServices.MotionProfile
         {
             // The property pattern also matches a null result, so missing mechanics count as not
             // specified. Both parameter and transmission consistency must be Valid.
-            if (mechanicalSystemValidationResult is not { ParameterConsistencyResult: ValidationResult.Valid }
-                || mechanicalSystemValidationResult.TransmissionConsistencyResult != ValidationResult.Valid)
+            if (mechanicalSystemValidationResult is not { ParameterConsistencyResult: ValidationResult.Ok }
+                || mechanicalSystemValidationResult.TransmissionConsistencyResult != ValidationResult.Ok)
             {
                 return false;
             }

@@ -221,7 +221,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                     if (!double.IsNaN(previousMaxVelocity))
                     {
                         motionDynamics = MotionCalculatorFunctions.FlyingChangeOver(
-                            PhysicalParameter.Duration,
+                            PhysicalParameter.Time,
                             duration,
                             PhysicalParameter.Distance,
                             movement.Distance.Value,
@@ -231,7 +231,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                 else
                 {
                     motionDynamics = MotionCalculatorFunctions.AsymmetricTrapezoid(
-                        PhysicalParameter.Duration,
+                        PhysicalParameter.Time,
                         duration,
                         PhysicalParameter.Distance,
                         movement.Distance.Value,
@@ -328,7 +328,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                         if (movement.RecalculationNeedsInCaseOfJerk)
                         {
                             motionDynamics = MotionCalculatorFunctions.AsymmetricTrapezoid(
-                                PhysicalParameter.MaximumVelocity,
+                                PhysicalParameter.Speed,
                                 movement.MaxVelocity.Value,
                                 PhysicalParameter.Distance,
                                 movement.Distance.Value,
@@ -351,11 +351,11 @@ namespace Shared.Load.DomainServices.MotionProfile
                         if (movement.RecalculationNeedsInCaseOfJerk)
                         {
                             motionDynamics = MotionCalculatorFunctions.AsymmetricTrapezoid(
-                                PhysicalParameter.Duration,
+                                PhysicalParameter.Time,
                                 movement.Duration.Value,
                                 PhysicalParameter.Distance,
                                 movement.Distance.Value,
-                                PhysicalParameter.AccelerationMagnitude,
+                                PhysicalParameter.Acceleration,
                                 movement.Acceleration.Value,
                                 movement.Deceleration.Value);
                         }
@@ -371,11 +371,11 @@ namespace Shared.Load.DomainServices.MotionProfile
                         if (movement.RecalculationNeedsInCaseOfJerk)
                         {
                             motionDynamics = MotionCalculatorFunctions.AsymmetricTrapezoid(
-                                PhysicalParameter.Duration,
+                                PhysicalParameter.Time,
                                 movement.Duration.Value,
-                                PhysicalParameter.MaximumVelocity,
+                                PhysicalParameter.Speed,
                                 movement.MaxVelocity.Value,
-                                PhysicalParameter.AccelerationMagnitude,
+                                PhysicalParameter.Acceleration,
                                 movement.Acceleration.Value,
                                 movement.Deceleration.Value);
                         }
@@ -391,11 +391,11 @@ namespace Shared.Load.DomainServices.MotionProfile
                         if (movement.RecalculationNeedsInCaseOfJerk)
                         {
                             motionDynamics = MotionCalculatorFunctions.AsymmetricTrapezoid(
-                                PhysicalParameter.MaximumVelocity,
+                                PhysicalParameter.Speed,
                                 movement.MaxVelocity.Value,
                                 PhysicalParameter.Distance,
                                 movement.Distance.Value,
-                                PhysicalParameter.AccelerationMagnitude,
+                                PhysicalParameter.Acceleration,
                                 movement.Acceleration.Value,
                                 movement.Deceleration.Value);
                         }
@@ -587,7 +587,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                         if (movement.RecalculationNeedsInCaseOfJerk)
                         {
                             motionDynamics = MotionCalculatorFunctions.AsymmetricHalfRule(
-                                PhysicalParameter.Duration,
+                                PhysicalParameter.Time,
                                 movement.Duration.Value,
                                 movement.Acceleration.Value,
                                 movement.Deceleration.Value);
@@ -625,7 +625,7 @@ namespace Shared.Load.DomainServices.MotionProfile
                         if (movement.RecalculationNeedsInCaseOfJerk)
                         {
                             motionDynamics = MotionCalculatorFunctions.AsymmetricHalfRule(
-                                PhysicalParameter.MaximumVelocity,
+                                PhysicalParameter.Speed,
                                 movement.MaxVelocity.Value,
                                 movement.Acceleration.Value,
                                 movement.Deceleration.Value);
@@ -669,9 +669,9 @@ namespace Shared.Load.DomainServices.MotionProfile
                 if (movement.RecalculationNeedsInCaseOfJerk)
                 {
                     motionDynamics = MotionCalculatorFunctions.FlyingChangeOver(
-                        PhysicalParameter.Duration,
+                        PhysicalParameter.Time,
                         movement.Duration.Value,
-                        PhysicalParameter.MaximumVelocity,
+                        PhysicalParameter.Speed,
                         movement.MaxVelocity.Value,
                         previousMaxVelocity);
                 }
@@ -1037,8 +1037,8 @@ namespace Shared.Load.DomainServices.MotionProfile
 
         private static void PreValidateLinearRounding(MotionProfileMovement movement)
         {
-            movement.Jerk.IsEditable = movement.RoundingType == RoundingType.Jerk;
-            movement.RoundingTime.IsEditable = movement.RoundingType == RoundingType.RoundingTime;
+            movement.Jerk.IsEditable = movement.RoundingType == RoundingType.LinearByJerk;
+            movement.RoundingTime.IsEditable = movement.RoundingType == RoundingType.LinearByTime;
 
             ClearNonEditableValueAndAttainedValue(movement.Jerk);
             ClearNonEditableValueAndAttainedValue(movement.RoundingTime);

@@ -35,7 +35,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor
                 // Density is scaled up by 1000 only for the mass formula and restored straight
                 // after, so the stored density keeps its own unit. An exception inside
                 // CalculateMass would leave it scaled.
-                if (obj.CalculationMethod == InertiaCalculationMethod.Density)
+                if (obj.CalculationMethod == InertiaCalculationMethod.ByDensity)
                 {
                     // to kg/m3
                     obj.Density.Value = obj.Density.Value * 1000;
@@ -80,7 +80,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor
                 // For an editable point, the user-entered sum inertia drives the value: own = sum
                 // - parallel, e.g. sum 5, m 2, r 1 gives own 3. The sum is valid only when it is
                 // at least the parallel term m*r^2.
-                if (objData.Geometry == ObjectType.Point && objData.SumInertia.IsEditable)
+                if (objData.Geometry == ObjectType.SpecificMomentOfInertia && objData.SumInertia.IsEditable)
                 {
                     double ownInertiaUpdated = objData.SumInertia.Value.GetValueOrDefault() - paralell.GetValueOrDefault();
                     objData.OwnInertia = new NullablePinnableDouble(ownInertiaUpdated, false)
@@ -213,7 +213,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor
                     mass = CalculateMassOfSolidCylinder(obj.Density, obj.OuterRadius, obj.Height);
                     break;
                 }
-                case ObjectType.TransversalCylinder:
+                case ObjectType.TransversalSolidCylinder:
                 {
                     mass = CalculateMassOfTransversalCylinder(obj.Density, obj.OuterRadius, obj.Length);
                     break;
@@ -304,12 +304,12 @@ namespace Shared.Load.DomainServices.ObjectsEditor
 
             switch (obj.Geometry)
             {
-                case ObjectType.Point:
+                case ObjectType.SpecificMomentOfInertia:
                 {
                     ownInertia = obj.OwnInertia.Value;
                     break;
                 }
-                case ObjectType.Sphere:
+                case ObjectType.MassPoint:
                 {
                     // A sphere is treated as a point mass, so only its parallel term counts.
                     ownInertia = 0.0;
@@ -320,7 +320,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor
                     ownInertia = CalculateInertiaOfSolidCylinder(obj.Mass, obj.OuterRadius);
                     break;
                 }
-                case ObjectType.TransversalCylinder:
+                case ObjectType.TransversalSolidCylinder:
                 {
                     ownInertia = CalculateInertiaOfTransversalSolidCylinder(obj.Mass, obj.OuterRadius, obj.Length);
                     break;

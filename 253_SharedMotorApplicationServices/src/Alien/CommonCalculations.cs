@@ -95,7 +95,7 @@ public static class CommonCalculations
             {
                 // The motor series id depends only on whether the motor is flagged as Siemens; the
                 // order number plays no part here.
-                var motorSeriesId = IMotorDomainServicesImplementation.AlienMotorData
+                var motorSeriesId = Shared.Motor.DomainServices.IMotorDomainServicesImplementation.AlienMotorData
                                                                       .GetAlienMotorSeriesId(
                                                                            motorOrderData.IsSiemens == true);
                 driveResult = checkMotorConverterCombination.CheckCombination(motorSeriesId, converterSeriesId.Value)

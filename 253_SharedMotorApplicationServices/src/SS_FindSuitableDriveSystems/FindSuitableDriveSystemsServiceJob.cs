@@ -170,7 +170,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems
         /// </summary>
         private IMotorOrDriveSystemVoltageInformation CalculateMotorVoltageData(FindSuitableDriveSystemsInput? input)
         {
-            CalculatedVoltages voltage = input.AuxiliaryInterfaces.ConverterDataProvider.GetVoltagesForConverterSeriesId();
+            CalculatedVoltages voltage = input.AuxiliaryInterfaces.ConverterDataProvider.GetVoltagesForConverterSeriesId(null);
 
             return new DriveSystemVoltageInformation(voltage.TerminalVoltage, voltage.TerminalVoltageWithStf);
         }
@@ -347,7 +347,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems
                 input.FilterAndSortingSettings.ProductFilterSettings!,
                 loadsOnGearboxOutput,
                 productsTuple.MotorProductDataWithThermalParameters,
-                new DriveSystemVoltageData(voltageInformation.DriveSystemVoltage),
+                new DriveSystemVoltageData(voltageInformation.DriveSystemVoltage, null),
                 productsTuple.GearBoxProductData,
                 productsTuple.MechanicalBrakeProductData,
                 this.HydraCalculator,

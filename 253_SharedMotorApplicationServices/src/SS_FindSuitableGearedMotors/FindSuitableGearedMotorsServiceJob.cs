@@ -121,7 +121,7 @@ public class FindSuitableGearedMotorsServiceJob : ServiceJobExBase<FindSuitableG
     {
         // The guard fails on null input, so the null-conditional accesses below only shield the
         // nested members, which CheckInputParameter validates further down.
-        GuardClauses.Precondition.IsNotNull(input, nameof(input));
+        Shared.Common.DomainModel.Commons.GuardClauses.Precondition.IsNotNull(input, nameof(input));
 
         (var motorSeriesMissing, var gearboxSeriesMissing, var eltSeriesMissing) = SelectedSeriesChecker.WereSeriesSelectedInPortfolio(
            input?.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings?.MotorSeries,

@@ -101,7 +101,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableAdapterGearedMotor
                 // adapters.
                 List<MotorProductData> filteredGearedMotors = relevantGearedMotors.FindAll(x => matchingArtnumSelectedGearbox.Keys.Any(y => OrderNumberOperations.IsMergeable(y, x.OrderNumberAndShortOptionsMerged.OrderNumber)));
 
-                IMotorOptimizer motorOptimizer = GearedMotorOptimizerFactory.GetMotorOptimizer(input.MotorPortfolioSettings.MotorSolution);
+                IGearedMotorOptimizer motorOptimizer = GearedMotorOptimizerFactory.GetMotorOptimizer(input.MotorPortfolioSettings.MotorSolution);
                 // The same optimizer call as in the direct job, but it also receives the full
                 // adapter map per gearbox id.
                 AlternativeAdapterGearedMotors alternativeGearedMotors = new AdvancedGearedMotorOptimizing(motorOptimizer, input.AxisDataForMotors).GetAlternativeAdapterGearedMotors(highestEfficiencyMotor, input.DimensioningSpecifications.MotorDimSpecs.EfficiencyClass ?? EfficiencyClass.Any, filteredGearedMotors, relevantGearedMotors, selectedGearboxWithReducedData, relevantGearboxes, relevantAdaptersPerGearboxId);

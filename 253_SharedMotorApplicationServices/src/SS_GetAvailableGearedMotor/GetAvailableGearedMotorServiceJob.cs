@@ -95,7 +95,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAvailableGearedMotor
                 // current gearbox.
                 List<MotorProductData> filteredGearedMotors = relevantGearedMotors.FindAll(x => matchingArtnumSelectedGearbox.Keys.Any(y => OrderNumberOperations.IsMergeable(y, x.OrderNumberAndShortOptionsMerged.OrderNumber)));
 
-                IMotorOptimizer motorOptimizer = GearedMotorOptimizerFactory.GetMotorOptimizer(input.MotorPortfolioSettings.MotorSolution);
+                IGearedMotorOptimizer motorOptimizer = GearedMotorOptimizerFactory.GetMotorOptimizer(input.MotorPortfolioSettings.MotorSolution);
                 // A missing efficiency class is passed on as Undefined, never as null.
                 AlternativeGearedMotors alternativeGearedMotors = new AdvancedGearedMotorOptimizing(motorOptimizer, input.AxisDataForMotors).GetAlternativeGearedMotors(highestEfficiencyMotor, input.DimensioningSpecifications.MotorDimSpecs.EfficiencyClass ?? EfficiencyClass.Any, filteredGearedMotors, relevantGearedMotors, gearBoxProductWithReducedData, relevantGearboxes);
 

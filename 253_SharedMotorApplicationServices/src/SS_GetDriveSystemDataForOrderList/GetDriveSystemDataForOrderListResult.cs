@@ -57,13 +57,13 @@ namespace Shared.Motor.ApplicationServices.SS_GetDriveSystemDataForOrderList
         {
             // These defaults are placeholders and not data from the database. For example, a
             // GearboxRatio of 0 means no ratio was found.
-            MotorTechnology = MotorTechnology.ThreePhaseAc;
+            MotorTechnology = MotorTechnology.UNKNOWN;
             MotorSeries = string.Empty;
             MotorRatedPower = null;
             MotorNumberOfPoles = 0;
             MotorCoolingMethod = CoolingMethod.SelfVentilated;
             InverterMounting = InverterMounting.Unknown;
-            SpeedRange = SpeedRange.Standard;
+            SpeedRange = SpeedRange.Any;
             GearboxType = string.Empty;
             GearboxTypeShort = string.Empty;
             GearboxRatio = 0;

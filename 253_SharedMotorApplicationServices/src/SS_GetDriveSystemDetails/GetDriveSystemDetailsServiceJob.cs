@@ -195,13 +195,14 @@ public class GetDriveSystemDetailsServiceJob : ServiceJobExBase<GetDriveSystemDe
         // A current map is loaded only for motors that use the DummyFromOwnPrimaryPower current
         // calculation method. For all other motors it stays null. The frequency is cast to int, so
         // for example 50.0 becomes 50.
-        if (CurrentCalculationMethod.Algorithm == motorProductData.BasicData.CurrentCalculationMethod)
+        if (CurrentCalculationMethod.CurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
         {
             currentMap = DbAdapterForMotor.GetCurrentMap4Motor(
                 motorProductData.DataId.GetBaseTypeOrderNumber(),
                 motorProductData.DataId.GetBaseTypeShortOptions(),
                 motorProductData.OperationalData.Connection,
-                (int)motorProductData.OperationalData.Frequency!.Value);
+                (int)motorProductData.OperationalData.Frequency!.Value,
+                null);
         }
 
         return (motorProductData, gearBoxProductData, motorProductDataWithStf, mechanicalBrakeProductData,

@@ -601,8 +601,8 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             productsTuple.motorProductData.BasicData.MotorTechnology,
             input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.IsConverterIntegrated,
             terminalVoltage: motorVoltageData.MotorTerminalVoltage,
-            maxSpeedFromCatalog: productsTuple.motorProductData.OperationalData.MaxSpeed.Value,
-            motorCurveDataProvider2UseForStandardMotor: motorCurveDataProvider,
+            maxSpeed: productsTuple.motorProductData.OperationalData.MaxSpeed.Value,
+            motorCurveData: motorCurveDataProvider,
             powerCableData);
 
         CalculateMotorInput calculationInput = new(
@@ -627,7 +627,7 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
             input.AuxiliaryInterfaces.CheckMotorConverterCombination,
             input.AuxiliaryInterfaces.AxisData,
             productsTuple.mechanicalBrake,
-            motorDataAdjusted: null);
+            adjustedMotorData: null);
 
         var derater = DeraterFactoryHelper.GetDerater2Use(
             DeraterFactoryProvider,

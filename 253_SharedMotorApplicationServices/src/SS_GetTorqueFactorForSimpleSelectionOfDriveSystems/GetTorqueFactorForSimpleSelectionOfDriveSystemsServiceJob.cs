@@ -46,7 +46,7 @@ public class GetTorqueFactorForSimpleSelectionOfDriveSystemsServiceJob : Service
         {
             // Builds the drive system voltage from the permanently divergent supply voltage,
             // passing false as the second argument.
-            var driveSystemVoltageData = new DriveSystemVoltageData(input.PermanentlyDivergentSupplyVoltage, false);
+            var driveSystemVoltageData = new DriveSystemVoltageData(input.PermanentlyDivergentSupplyVoltage, false, 0);
             IMotorOrDriveSystemVoltageInformation driveSystemVoltageInfo = new DriveSystemVoltageInformation(driveSystemVoltageData.DriveSystemVoltage, driveSystemVoltageData.DriveSystemVoltageWithStf);
 
             var motorProductData = _dbAdapterForMotor.GetDriveSystemMotorByConditions(

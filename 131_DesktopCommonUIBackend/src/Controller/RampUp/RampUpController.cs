@@ -1,10 +1,10 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.RampUp;
-using Siemens.Sizer.Shared.Common.Infrastructure.Adapter.Interfaces.RampUp;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Commons;
+using Shared.Common.DomainModel.Commons.RampUp;
+using Shared.Common.Infrastructure.Adapter.Interfaces.RampUp;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Common.UI.Backend.Controller.RampUp;
 

@@ -1,7 +1,7 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Common.UI.Backend.Controller.RampUp;
 

@@ -18,7 +18,7 @@ public class CommonComplexChecks
     /// <summary>
     /// Shorthand so derived checks can refer to this validation result without naming the enum.
     /// </summary>
-    protected const ValidationResult ProductAvailableInDatabase = ValidationResult.ProductAvailableInDatabase;
+    protected const ValidationResult ProductAvailableInDatabase = ValidationResult.Ok;
 
     protected MotorCurrentsForConverterDimensioning MotorCurrents { get; }
 

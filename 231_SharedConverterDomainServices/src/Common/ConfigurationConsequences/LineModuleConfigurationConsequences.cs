@@ -1,5 +1,7 @@
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Converter.DomainModel.Common;
+using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using System.Runtime.Serialization;
 

@@ -12,7 +12,7 @@ using Shared.Converter.DomainServices.Interfaces;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Converter.DomainServices.Interfaces.FrequencyConverter;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.MotorProvider;
+using IMotorDomainServicesImplementation = Shared.Motor.DomainServices.IMotorDomainServicesImplementation;
 using Siemens.Sizer.Significance;
 
 /// <summary>

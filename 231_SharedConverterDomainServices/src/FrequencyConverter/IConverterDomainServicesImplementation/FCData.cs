@@ -27,7 +27,6 @@ using Shared.DCLink.DomainServices.Interfaces;
 using Shared.DCLink.DomainServices.Interfaces.Database;
 using Shared.DCLink.DomainServices.Interfaces.DomainClasses;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.Interfaces.ComponentTypes;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling;

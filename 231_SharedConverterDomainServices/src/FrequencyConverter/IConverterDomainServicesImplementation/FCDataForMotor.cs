@@ -5,7 +5,7 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
-using Shared.Common.DomainServices.Commons.ConfigurationEngine.Functions;
+using Siemens.Sizer.Significance;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainModel.Common;

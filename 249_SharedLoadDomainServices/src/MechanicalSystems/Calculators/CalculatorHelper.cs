@@ -118,7 +118,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Calculators
         /// </summary>
         public static LoadSegment CalculateStaticEffects(LoadSegment loadSegment)
         {
-            if (loadSegment.TypeOfMovement == MovementType.PauseTime && loadSegment.PauseType == PauseType.Unbreakable)
+            if (loadSegment.TypeOfMovement == MovementType.PauseTime && loadSegment.PauseType == PauseType.Holding)
             {
                 loadSegment.StartEffectStatic = 0;
                 loadSegment.EndEffectStatic = 0;
@@ -142,7 +142,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Calculators
                                                   Math.Abs(loadSegment.EndEffectFrictionWithoutEfficiency);
                 }
             }
-            else if (loadSegment.TypeOfMovement == MovementType.PauseTime && loadSegment.PauseType == PauseType.Idle)
+            else if (loadSegment.TypeOfMovement == MovementType.PauseTime && loadSegment.PauseType == PauseType.TorqueOff)
             {
                 loadSegment.StartEffectStatic = 0;
                 loadSegment.EndEffectStatic = 0;
@@ -164,12 +164,12 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Calculators
         {
             if (loadSegment.TypeOfMovement == MovementType.PauseTime)
             {
-                if (loadSegment.PauseType == PauseType.Unbreakable)
+                if (loadSegment.PauseType == PauseType.Holding)
                 {
                     loadSegment.StartEffect = loadSegment.StartEffectStatic;
                     loadSegment.EndEffect = loadSegment.EndEffectStatic;
                 }
-                else if (loadSegment.PauseType == PauseType.Idle)
+                else if (loadSegment.PauseType == PauseType.TorqueOff)
                 {
                     loadSegment.StartEffect = 0;
                     loadSegment.EndEffect = 0;

@@ -62,7 +62,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Calculators {
             output = ConvertUnitsIfNeccessary(output);
             output.Load.AdditionalInertiaMotorSide = AdditionalInertiaMotorSide;
             output.Load.HasBrakeOn = output.Load.LoadSegments.Any(segment =>
-                segment.TypeOfMovement == MovementType.Hold && segment.PauseType == PauseType.Brake);
+                segment.TypeOfMovement == MovementType.PauseTime && segment.PauseType == PauseType.TorqueOff);
             output.Load.TraversingDistance = GetTraversingDistance(output.Load.LoadSegments);
             output.Load.DistancePerRotation = GetDistancePerRotation();
             output.Load.AntiSlipAccelerationLimit = GetAntiSlipAccelerationLimit();
@@ -181,8 +181,8 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Calculators {
                 double frictionalForce = CalculateFrictionForceByMasses(loadSegment, angle, motorWeight, attractionForce);
                 loadSegment.MaxInertia = GetInertiaOfMechanicsAtInput(loadSegment, motorWeight);
                 // A braked hold is skipped, so it keeps whatever effects it already had.
-                if (loadSegment.PauseType != PauseType.Brake ||
-                    loadSegment.TypeOfMovement != MovementType.Hold) {
+                if (loadSegment.PauseType != PauseType.TorqueOff ||
+                    loadSegment.TypeOfMovement != MovementType.PauseTime) {
                     CalculateKineticsAtMechanicInput(gravitationalForce, frictionalForce, loadSegment);
                 }
             }

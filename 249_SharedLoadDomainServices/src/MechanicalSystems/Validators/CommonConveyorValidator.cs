@@ -24,7 +24,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
             // it as converged.
             if (_mechanicalSystemParameters.Count == 0 || parameters.Any(x => !x.IsValid))
             {
-                return ValidationResult.NotConverged;
+                return ValidationResult.Error;
             }
 
             var defaultValidator = new DefaultValidator(_mechanicalSystemParameters);

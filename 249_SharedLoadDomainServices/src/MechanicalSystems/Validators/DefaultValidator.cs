@@ -26,14 +26,14 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
 
             if (parameters.Any(x => !x.IsValid))
             {
-                return ValidationResult.NotConverged;
+                return ValidationResult.Error;
             }
 
             // A null definition list skips the required check and converges.
             var requiredDefinitions = parameterDefinitions?.Where(x => !x.IsOptional);
             if (requiredDefinitions == null)
             {
-                return ValidationResult.Converged;
+                return ValidationResult.Ok;
             }
 
             foreach (var parameterDefinition in requiredDefinitions)
@@ -47,10 +47,10 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
                     continue;
 
                 if (parameterValue.Value == null)
-                    return ValidationResult.MissingValue;
+                    return ValidationResult.Unknown;
             }
 
-            return ValidationResult.Converged;
+            return ValidationResult.Ok;
         }
 
         /// <summary>

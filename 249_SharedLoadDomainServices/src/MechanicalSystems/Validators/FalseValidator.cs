@@ -16,7 +16,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
         {
             parameters = null;
 
-            return ValidationResult.MissingValue;
+            return ValidationResult.Unknown;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
             // An empty parameter list cannot converge.
             if (_mechanicalSystemParameters.Count == 0 || parameters.Any(x => !x.IsValid))
             {
-                return ValidationResult.NotConverged;
+                return ValidationResult.Error;
             }
 
             // The required check runs only when a DiameterDrive parameter is present; without it
@@ -36,7 +36,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
                 return result;
             }
 
-            return ValidationResult.Converged;
+            return ValidationResult.Ok;
         }
     }
 }

@@ -400,7 +400,7 @@ internal static class BaseValidations
         {
             if ((movement.Trapezoid?.Value ?? false) && movement.SumOfPins == 3)
             {
-                return ProfileType.Trapezoid;
+                return ProfileType.SymmetricTrapeze;
             }
         }
 
@@ -412,7 +412,7 @@ internal static class BaseValidations
             }
         }
 
-        return ProfileType.Free;
+        return ProfileType.AsymmetricTrapeze;
     }
 
     internal static bool IsTrapezoidMovement(MotionProfileMovement movement)

@@ -50,7 +50,7 @@ internal static class CombinationValidators
 
         // The flying check needs the third value, so with two props, or without both flying
         // delegates, this falls back to the triangle or trapeze checks.
-        if (profileType.Equals(ProfileType.Flying) && flyIngValidationProp0 != null && flyIngValidationProp1 != null && props.Count() > 2)
+        if (profileType.Equals(ProfileType.Stepwise) && flyIngValidationProp0 != null && flyIngValidationProp1 != null && props.Count() > 2)
         {
             // The && binds tighter than ||, so this reads (partner valid && cross-check) || no
             // range was produced, all ANDed with this value's own check. When the partner is

@@ -21,7 +21,7 @@ internal static class FlyingChangeOverValidation
         if (Compare.Double.IsGreater(previousSpeed, 0))
         {
             return ValidatorHelpers.TryFlyingChangeOverValidator(
-                PhysicalParameter.Velocity, vMax,
+                PhysicalParameter.Speed, vMax,
                 PhysicalParameter.Time, tTot,
                 PhysicalParameter.Deceleration, (tTot > 0) ? previousSpeed / tTot : 0.0001,
                 PhysicalParameter.Acceleration, 999999.9,
@@ -31,7 +31,7 @@ internal static class FlyingChangeOverValidation
         // Without a previous speed only acceleration applies, so the same value is given with a
         // fixed lower bound of 0.0001 instead of a derived deceleration.
         return ValidatorHelpers.TryFlyingChangeOverValidator(
-            PhysicalParameter.Velocity, vMax,
+            PhysicalParameter.Speed, vMax,
             PhysicalParameter.Time, tTot,
             PhysicalParameter.Acceleration, 0.0001,
             PhysicalParameter.Acceleration, 999999.9,
@@ -47,7 +47,7 @@ internal static class FlyingChangeOverValidation
         {
             return ValidatorHelpers.TryFlyingChangeOverValidator(
                 PhysicalParameter.Time, tTot,
-                PhysicalParameter.Velocity, vMax,
+                PhysicalParameter.Speed, vMax,
                 PhysicalParameter.Deceleration, 999999.9,
                 PhysicalParameter.Deceleration, 0.0001,
                 previousSpeed, out dynamicValidationRange);
@@ -57,7 +57,7 @@ internal static class FlyingChangeOverValidation
         {
             return ValidatorHelpers.TryFlyingChangeOverValidator(
                 PhysicalParameter.Time, tTot,
-                PhysicalParameter.Velocity, vMax,
+                PhysicalParameter.Speed, vMax,
                 PhysicalParameter.Acceleration, 999999.9,
                 PhysicalParameter.Acceleration, 0.0001,
                 previousSpeed, out dynamicValidationRange);

@@ -76,7 +76,7 @@ internal static class FreeValidations
         var motionCalculator = MotionCalculator.FromDistance(NormDistanceFunction.HalfRuleLinear);
         motionCalculator.Calculate(
             MotionParameter.Time, tTot,
-            MotionParameter.Velocity, vMax
+            MotionParameter.Speed, vMax
         );
         var lowerDistanceLimit = motionCalculator.Distance.Value;
         // The distance must lie in [d, 2d), where d comes from the calculator for tTot and vMax.
@@ -104,7 +104,7 @@ internal static class FreeValidations
         var motionCalculator = MotionCalculator.FromDistance(NormDistanceFunction.HalfRuleLinear);
         motionCalculator.Calculate(
             MotionParameter.Distance, s,
-            MotionParameter.Velocity, vMax
+            MotionParameter.Speed, vMax
         );
         // The duration must lie in (t/2, t], where t comes from the calculator for s and vMax. The
         // open lower bound is moved up by one step, as for speed.
@@ -155,7 +155,7 @@ internal static class FreeValidations
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Time, tTot, PhysicalParameter.Distance, s,
             PhysicalParameter.Acceleration, aMax, dMax,
-            PhysicalParameter.Velocity,
+            PhysicalParameter.Speed,
             0.000001,
             out dynamicValidationRange);
     }
@@ -166,7 +166,7 @@ internal static class FreeValidations
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Distance, s, PhysicalParameter.Time, tTot,
             PhysicalParameter.Acceleration, aMax, dMax,
-            PhysicalParameter.Velocity,
+            PhysicalParameter.Speed,
             0.000001,
             out dynamicValidationRange);
     }
@@ -191,7 +191,7 @@ internal static class FreeValidations
     {
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Acceleration, aMaxDMax,
-            PhysicalParameter.Velocity, vMax,
+            PhysicalParameter.Speed, vMax,
             PhysicalParameter.Jerk, 0.00001, 0.00001,
             PhysicalParameter.Distance, s,
             out dynamicValidationRange);
@@ -201,7 +201,7 @@ internal static class FreeValidations
         double dMax, out CalculationValidationProperty? dynamicValidationRange)
     {
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
-            PhysicalParameter.Velocity, vMax, PhysicalParameter.Distance, s,
+            PhysicalParameter.Speed, vMax, PhysicalParameter.Distance, s,
             PhysicalParameter.Acceleration, aMax, dMax,
             PhysicalParameter.Time,
             99999.99,
@@ -212,7 +212,7 @@ internal static class FreeValidations
         double dMax, out CalculationValidationProperty? dynamicValidationRange)
     {
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
-            PhysicalParameter.Distance, s, PhysicalParameter.Velocity, vMax,
+            PhysicalParameter.Distance, s, PhysicalParameter.Speed, vMax,
             PhysicalParameter.Acceleration, aMax, dMax,
             PhysicalParameter.Time,
             99999.99,
@@ -223,7 +223,7 @@ internal static class FreeValidations
         double dMax, out CalculationValidationProperty? dynamicValidationRange)
     {
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
-            PhysicalParameter.Time, tTot, PhysicalParameter.Velocity, vMax,
+            PhysicalParameter.Time, tTot, PhysicalParameter.Speed, vMax,
             PhysicalParameter.Acceleration, aMax, dMax,
             PhysicalParameter.Distance,
             9999.999,
@@ -234,7 +234,7 @@ internal static class FreeValidations
         double aMax, double dMax, out CalculationValidationProperty? dynamicValidationRange)
     {
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
-            PhysicalParameter.Velocity, vMax, PhysicalParameter.Time, tTot,
+            PhysicalParameter.Speed, vMax, PhysicalParameter.Time, tTot,
             PhysicalParameter.Acceleration, aMax, dMax,
             PhysicalParameter.Distance,
             0.0001,
@@ -263,7 +263,7 @@ internal static class FreeValidations
     {
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Acceleration, aMaxDMax,
-            PhysicalParameter.Velocity, vMax,
+            PhysicalParameter.Speed, vMax,
             PhysicalParameter.Jerk, 0.00001, 0.00001,
             PhysicalParameter.Time, tTot,
             out dynamicValidationRange);

@@ -100,7 +100,7 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
 		/// </summary>
 		public bool IsTriangleMovement(MotionProfileMovement movement)
 		{
-			return BaseValidations.GetProfileType(movement) == ProfileType.TRIANGLE;
+			return BaseValidations.GetProfileType(movement) == ProfileType.Triangle;
 		}
 
 		public bool IsValidPauseTimeCombination(MotionProfileMovement movement, MotionProfileMovement previousMovement)

@@ -184,7 +184,7 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
         {
             // Acceleration and deceleration may differ here, so the asymmetric helper is used and
             // the distance limits give the duration range.
-            return ValidatorHelpers.AsymmetricTriangleValidator(PhysicalParameter.Duration, tTot, aMax, dMax,
+            return ValidatorHelpers.AsymmetricTriangleValidator(PhysicalParameter.Time, tTot, aMax, dMax,
                 PhysicalParameter.Distance, 1e-08, 9999.999,
                 out dynamicValidationRange);
         }
@@ -254,7 +254,7 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
             // The duration limits give the distance range for the given pair of acceleration and
             // deceleration values.
             return ValidatorHelpers.AsymmetricTriangleValidator(PhysicalParameter.Distance, s, aMax, dMax,
-                PhysicalParameter.Duration, 0.0001, 99999.99,
+                PhysicalParameter.Time, 0.0001, 99999.99,
                 out dynamicValidationRange);
         }
 

@@ -66,7 +66,7 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
             {
                 // Time is read as a plain double, while the other quantities are read through
                 // their Value.
-                case PhysicalParameter.Duration: return validatorFunction.Time;
+                case PhysicalParameter.Time: return validatorFunction.Time;
                 case PhysicalParameter.Distance: return validatorFunction.Distance.Value;
                 case PhysicalParameter.Speed: return validatorFunction.Speed.Value;
                 case PhysicalParameter.Acceleration: return validatorFunction.Acceleration.Value;
@@ -105,7 +105,7 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
             {
                 // For duration this returns the same Time as the other lookup, not a separate
                 // minimum.
-                case PhysicalParameter.Duration: return validatorFunction.Time;
+                case PhysicalParameter.Time: return validatorFunction.Time;
                 case PhysicalParameter.Distance: return validatorFunction.Distance.MinValue;
                 case PhysicalParameter.Speed: return validatorFunction.Speed.MinValue;
                 case PhysicalParameter.Acceleration: return validatorFunction.Acceleration.MinValue;
@@ -196,13 +196,13 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
             // Duration, and distance whenever the first fixed parameter is not duration, take
             // their minimum from the half-rule calculator and their maximum from the trapezoid
             // calculator; all other parameters use the reverse.
-            var specialSituation = editedParameter == PhysicalParameter.Duration || 
-                                   (editedParameter == PhysicalParameter.Distance && fixParameter1 != PhysicalParameter.Duration);
+            var specialSituation = editedParameter == PhysicalParameter.Time || 
+                                   (editedParameter == PhysicalParameter.Distance && fixParameter1 != PhysicalParameter.Time);
 
 
             // Acceleration takes its minimum from a symmetric half-rule solve of the reference
             // value, not from the asymmetric calculator.
-            if (editedParameter == PhysicalParameter.Duration || specialSituation)
+            if (editedParameter == PhysicalParameter.Time || specialSituation)
                 minValue = MinMax(editedParameter, calculator);
             else if (editedParameter == PhysicalParameter.Acceleration)
             {
@@ -221,7 +221,7 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
                 fixParameter23, fixParameter2Value, fixParameter3Value);
             //In the speed and duration cases we inverted the lower and upper calculated values, because in those cases
             //the highest acceleration creates the lowest duration and speed.
-            if (editedParameter == PhysicalParameter.Duration || specialSituation || editedParameter == PhysicalParameter.Acceleration)
+            if (editedParameter == PhysicalParameter.Time || specialSituation || editedParameter == PhysicalParameter.Acceleration)
                 maxValue = MinMax(editedParameter, calculator);
             else
                 minValue = MinMax(editedParameter, calculator);

@@ -11,8 +11,8 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
         /// </summary>
         public IObjectsEditorValidationStrategy GetStrategy(ObjectData objectData) => objectData?.CalculationMethod switch
         {
-            InertiaCalculationMethod.Mass => new ObjectsValidatorMass(),
-            InertiaCalculationMethod.Density => new ObjectsValidatorDensity(),
+            InertiaCalculationMethod.ByMass => new ObjectsValidatorMass(),
+            InertiaCalculationMethod.ByDensity => new ObjectsValidatorDensity(),
             _ => null,
         };
 

@@ -22,7 +22,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
         {
             switch (obj.Geometry)
             {
-                case ObjectType.HalfBall:
+                case ObjectType.SolidCylinder:
                     // Each check overwrites IsValid. The range check runs second, so an
                     // out-of-range value ends invalid even though it is present.
                     HasValueValidation(obj.OuterRadius);
@@ -30,13 +30,13 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                     ValidateRange(obj.OuterRadius);
                     ValidateRange(obj.Height);
                     break;
-                case ObjectType.HalfBallFlange:
+                case ObjectType.TransversalSolidCylinder:
                     HasValueValidation(obj.OuterRadius);
                     ValidateRange(obj.OuterRadius);
                     // Length is only checked for presence here; no range check is applied to it.
                     HasValueValidation(obj.Length);
                     break;
-                case ObjectType.RectangularBlock:
+                case ObjectType.Cuboid:
                     HasValueValidation(obj.Width);
                     HasValueValidation(obj.Length);
                     HasValueValidation(obj.Height);
@@ -44,7 +44,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                     ValidateRange(obj.Length);
                     ValidateRange(obj.Height);
                     break;
-                case ObjectType.Cylinder:
+                case ObjectType.HollowCuboid:
                     // Mass is the upper bound for MassOfMissing. If mass is missing, the missing
                     // part cannot be judged and is marked invalid.
                     if (HasValueValidation(obj.Mass))
@@ -187,23 +187,23 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
             SetMassValidation(obj);
             switch (obj.Geometry)
             {
-                case ObjectType.HalfBall:
+                case ObjectType.SolidCylinder:
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Length = RewriteNullablePinnableDouble(obj.Length);
                     obj.Width = RewriteNullablePinnableDouble(obj.Width);
                     obj.MassOfMissing = RewriteNullablePinnableDouble(obj.MassOfMissing);
                     break;
-                case ObjectType.HalfBallFlange:
+                case ObjectType.TransversalSolidCylinder:
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Width = RewriteNullablePinnableDouble(obj.Width);
                     obj.MassOfMissing = RewriteNullablePinnableDouble(obj.MassOfMissing);
                     break;
-                case ObjectType.RectangularBlock:
+                case ObjectType.Cuboid:
                     obj.OuterRadius = RewriteNullablePinnableDouble(obj.OuterRadius);
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.MassOfMissing = RewriteNullablePinnableDouble(obj.MassOfMissing);
                     break;
-                case ObjectType.Cylinder:
+                case ObjectType.HollowCuboid:
                     // A solid cylinder keeps MassOfMissing, which the Cylinder branch validates.
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     break;

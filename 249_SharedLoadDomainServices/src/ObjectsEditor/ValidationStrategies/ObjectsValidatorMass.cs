@@ -22,29 +22,29 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
         {
             switch (obj.Geometry)
             {
-                case ObjectType.PointObject:
+                case ObjectType.SpecificMomentOfInertia:
                     // A point object has no dimensions, so its own inertia is a required direct
                     // input.
                     HasValueValidation(obj.OwnInertia);
                     ValidateRange(obj.OwnInertia);
                     break;
-                case ObjectType.HalfBall:
+                case ObjectType.SolidCylinder:
                     HasValueValidation(obj.OuterRadius);
                     ValidateRange(obj.OuterRadius);
                     break;
-                case ObjectType.HalfBallFlange:
+                case ObjectType.TransversalSolidCylinder:
                     HasValueValidation(obj.OuterRadius);
                     ValidateRange(obj.OuterRadius);
                     // Length is checked for presence only, without a range check.
                     HasValueValidation(obj.Length);
                     break;
-                case ObjectType.RectangularBlock:
+                case ObjectType.Cuboid:
                     HasValueValidation(obj.Width);
                     HasValueValidation(obj.Length);
                     ValidateRange(obj.Width);
                     ValidateRange(obj.Length);
                     break;
-                case ObjectType.Cylinder:
+                case ObjectType.HollowCuboid:
                     // Mass must be present to bound MassOfMissing. Without it, the missing part is
                     // marked invalid.
                     if (HasValueValidation(obj.Mass))
@@ -107,7 +107,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                     // bound for the inner radius.
                     ValidateRange(obj.OuterRadius);
                     break;
-                case ObjectType.ShaftMotorSideDriverSide:
+                case ObjectType.ThinBar:
                     HasValueValidation(obj.Length);
                     ValidateRange(obj.Length);
                     break;
@@ -180,8 +180,8 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
             {
                 // Cone has no geometry checks in this strategy; it only has all dimensional inputs
                 // cleared, like a point object.
-                case ObjectType.Cone:
-                case ObjectType.PointObject:
+                case ObjectType.MassPoint:
+                case ObjectType.SpecificMomentOfInertia:
                     obj.OuterRadius = RewriteNullablePinnableDouble(obj.OuterRadius);
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Length = RewriteNullablePinnableDouble(obj.Length);
@@ -192,7 +192,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                     obj.Density = RewriteNullablePinnableDouble(obj.Density);
                     obj.Height = RewriteNullablePinnableDouble(obj.Height);
                     break;
-                case ObjectType.HalfBall:
+                case ObjectType.SolidCylinder:
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Length = RewriteNullablePinnableDouble(obj.Length);
                     obj.Width = RewriteNullablePinnableDouble(obj.Width);
@@ -200,21 +200,21 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                     obj.Density = RewriteNullablePinnableDouble(obj.Density);
                     obj.Height = RewriteNullablePinnableDouble(obj.Height);
                     break;
-                case ObjectType.HalfBallFlange:
+                case ObjectType.TransversalSolidCylinder:
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Width = RewriteNullablePinnableDouble(obj.Width);
                     obj.MassOfMissing = RewriteNullablePinnableDouble(obj.MassOfMissing);
                     obj.Density = RewriteNullablePinnableDouble(obj.Density);
                     obj.Height = RewriteNullablePinnableDouble(obj.Height);
                     break;
-                case ObjectType.RectangularBlock:
+                case ObjectType.Cuboid:
                     obj.OuterRadius = RewriteNullablePinnableDouble(obj.OuterRadius);
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.MassOfMissing = RewriteNullablePinnableDouble(obj.MassOfMissing);
                     obj.Density = RewriteNullablePinnableDouble(obj.Density);
                     obj.Height = RewriteNullablePinnableDouble(obj.Height);
                     break;
-                case ObjectType.Cylinder:
+                case ObjectType.HollowCuboid:
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Density = RewriteNullablePinnableDouble(obj.Density);
                     obj.Height = RewriteNullablePinnableDouble(obj.Height);
@@ -227,7 +227,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                     obj.Height = RewriteNullablePinnableDouble(obj.Height);
                     break;
                 // A shaft keeps only Length among the dimensional inputs.
-                case ObjectType.ShaftMotorSideDriverSide:
+                case ObjectType.ThinBar:
                     obj.OuterRadius = RewriteNullablePinnableDouble(obj.OuterRadius);
                     obj.InnerRadius = RewriteNullablePinnableDouble(obj.InnerRadius);
                     obj.Width = RewriteNullablePinnableDouble(obj.Width);

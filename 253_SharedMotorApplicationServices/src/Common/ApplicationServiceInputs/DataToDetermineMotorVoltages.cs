@@ -2,6 +2,7 @@ using System;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;

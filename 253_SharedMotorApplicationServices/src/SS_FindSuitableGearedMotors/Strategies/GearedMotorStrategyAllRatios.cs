@@ -199,7 +199,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors.Strategie
             List<CurrentPointInCurrentMap> currentMap = null;
             // The current map is only loaded for polynomial-based current calculation. Otherwise,
             // or without speed-utilization dependencies, it stays null.
-            if (CurrentCalculationMethod.Algorithm == motorProductDataWithThermalParam.MotorProductData.BasicData.CurrentCalculationMethod)
+            if (CurrentCalculationMethod.CurrentMap == motorProductDataWithThermalParam.MotorProductData.BasicData.CurrentCalculationMethod)
             {
                 currentMap = SpeedUtilDependencies?.DbAdapterForMotors.GetCurrentMap4Motor(
                     motorProductDataWithThermalParam.MotorProductData.DataId.GetBaseTypeOrderNumber(),

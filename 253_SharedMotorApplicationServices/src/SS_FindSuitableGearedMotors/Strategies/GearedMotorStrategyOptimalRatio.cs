@@ -234,8 +234,8 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors.Strategie
 
             if (SpeedUtilDependencies?.SpeedUtilizationFactory is not null && dimensioningContext?.PortfolioSelection is not null)
             {
-                double? powerCableAssumedLength = dimensioningContext.MotorDimensioningSpecifications?.AssumedOrSelectedMotorCableLength;
-                double? powerCableResistance = motorWithThermalParam.MotorProductData.OperationalData.DefaultResistancePerMeter;
+                double? powerCableAssumedLength = dimensioningContext.MotorDimensioningSpecifications?.AssumedOrSelectedMotorCableLength?.Value;
+                double? powerCableResistance = motorWithThermalParam.MotorProductData.OperationalData.DefaultResistancePerMeter?.Value;
                 var powerCableData = new PowerCableData4SpeedUtilization(powerCableAssumedLength, powerCableResistance, SpeedUtilDependencies.PowerCableInfoProvider);
                 speedUtilizationCalculator =  SpeedUtilDependencies.SpeedUtilizationFactory.CreateCalculator(dimensioningContext.PortfolioSelection.MotorSolution,
                     motorWithThermalParam.MotorProductData.BasicData.MotorTechnology,

@@ -106,7 +106,7 @@ public static class TransmissionCalculator
     /// </summary>
     public static Gear CreateGear(GearDefinition gearDefinition, ITransmissionElement transmissionElement, int index)
     {
-        return gearDefinition is { Type: TransmissionTypes.Gear }
+        return gearDefinition is { Type: TransmissionTypes.SimpleGear }
             ? new Gear(transmissionElement, index) : null;
     }
 

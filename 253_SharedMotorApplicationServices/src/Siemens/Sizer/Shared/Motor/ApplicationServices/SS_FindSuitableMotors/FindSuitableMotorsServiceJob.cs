@@ -146,7 +146,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 
       MotorVoltageData4SearchServices? voltageDataHelper = this.MotorVoltageDeterminator.CalculateMotorVoltageData4SearchService(
         motorSeries: input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings?.MotorSeries,
-        convData: input.AuxiliaryInterfaces?.ConverterDataProvider);
+        converterDataProvider: input.AuxiliaryInterfaces?.ConverterDataProvider);
       // Both early exits return a result that carries the context flags but holds no solutions.
       if (!voltageDataHelper.HasAnyVoltageData)
       {
@@ -400,14 +400,14 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
       IMotorCurveDataContent motorCurveDataProvider2Use = MotorCurveDataHelper.GetMotorCurveDataProvider2UseForStandardMotor(MotorCurveDataProvider, motorProductData);
 
       IDerater? motorDerater2Use = DeraterFactoryHelper.GetDerater2Use(
-        DeraterFactoryProvider, new MotorProductDataWithThermalParameter(motorProductData), null,
+        DeraterFactoryProvider, new MotorProductDataWithThermalParameter(motorProductData, null), null,
         input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.AmbientConditions);
 
       // Get current map
       List<DomainModel.CurrentMap.CurrentPointInCurrentMap>? currentPointsInCurrentMap = null;
       // A current map is loaded only for motors that use the TSD current calculation method; for
       // all other motors it stays null.
-      if (CurrentCalculationMethod.Algorithm == motorProductData.BasicData.CurrentCalculationMethod)
+      if (CurrentCalculationMethod.CurrentMap == motorProductData.BasicData.CurrentCalculationMethod)
       {
         currentPointsInCurrentMap = DbAdapterForMotors.GetCurrentMap4Motor(
           motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber, motorProductData.OrderNumberAndShortOptionsMerged.ShortOptions,
@@ -498,14 +498,14 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
       MotorBaseTypeData? resultingMotorSolution;
 
       // Instead of throwing some Exception for temporary algorithm dead ends, we use the DropProduct result handling as seen in other motor results.
-      if (!results.DropProduct && filterApplicator.IsFilterFulfilled_Suitability(results.SumState))
+      if (!results.DropProduct && filterApplicator.IsFilterFulfilled_Suitability(results.SumState, SuitabilityFilterApplicationMode.Normal))
       {
         resultingMotorSolution = new MotorBaseTypeData(
           motorProductData.DataId,
           motorProductData.BasicData.SeriesName,
           motorProductData.BasicData.InternalMotorType,
           motorProductData.BasicData.DeviceVersion,
-          motorProductData.OrderNumberAndShortOptionsMerged.GetCompleteOrderNumberWithExtensionTexts(),
+          OrderNumberOperations.GetCompleteOrderNumberWithExtensionTexts(motorProductData.OrderNumberAndShortOptionsMerged),
           motorProductData.OrderNumberAndShortOptionsMerged.OrderNumber,
           motorProductData.OperationalData.Ident,
           motorProductData.BasicData.CoolingMethod,
@@ -536,7 +536,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
           motorProductData.OperationalData.EfficiencyClassChina,
           results.DimensioningStatus,
           results.DimensioningResults!,
-          electricalBrakingChecksResult: new ElectricalBrakingChecksResult(
+          new ElectricalBrakingChecksResult(
             ValidationResult.Error,
             ValidationResult.Error,
             default,
@@ -546,9 +546,9 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
             results.BrakingRampCheckResult.OkMotorMaxElectricalTorqueAtSpeed,
             results.BrakingRampCheckResult.MotorMaxElectricalTorqueUtilization,
             results.BrakingRampCheckResult.MotorBrakingLoadPoint),
-          assumedOrSelectedFreqConvSeriesInfo: voltageData.AssumedOrSelectedFreqConvSeriesInfo,
-          manufacturersInfoOfMotorSeries: manufacturerInfo,
-          keepInSimpleSelectionResults: true);
+          voltageData.AssumedOrSelectedFreqConvSeriesInfo,
+          manufacturerInfo,
+          true);
       }
       else
       {

@@ -178,7 +178,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuitableLinearMoto
             var motorSorting = MotorListSortFactory.BuildMotorListSort(input?.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, false); 
 
             //Use sort criteria from filter settings
-            var sortCrit = input?.FilterAndSortingSettings?.SortingCriteria ?? Enums.SortingCriteria.None;
+            var sortCrit = input?.FilterAndSortingSettings?.SortingCriteria ?? MotorDomainModel.Enums.SortingCriteria.UNKNOWN;
             // The result is rebuilt with the sorted copy. The context flags are kept unchanged
             // from the start of Execute.
             result = new FindSuitableLinearMotorsResult(motorSorting.Sort<MotorDomainModel.LinearMotor.LinearMotorBaseTypeData>(sortCrit, orderedMotorBaseTypedList).ToList(), contextFlags);
