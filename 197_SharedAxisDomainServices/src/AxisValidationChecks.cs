@@ -36,7 +36,7 @@ public class AxisValidationChecks(IDBAdapterForSysConstr? dBAdapterForSysConstr 
         // A missing converter order list is reported as a database error result rather than
         // thrown.
         if (converterOrderNumbers == null)
-            return ValidationResult.DatabaseExceptionError;
+            return ValidationResult.Error;
         // Splits the motor order number into the base number and its short options; only the first
         // two parts are passed to the query.
         var (orderNumber, str, str2) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(motorOrderNumber);

@@ -32,9 +32,9 @@ public class DcLinkVoltageCalculator : IDcLinkVoltageCalculator
         // callers treat as "no value".
         return Compare.Double.IsLower(this.VoltageForCalculation, 380.0) || Compare.Double.IsGreater(this.VoltageForCalculation, 690.0) ? double.NaN : lineModule switch
         {
-            LineModule.ALM => this.CalculateActiveVoltage(almRegulationMode),
-            LineModule.SLM => this.CalculateSmartVoltage(),
-            LineModule.BLM => double.NaN,
+            LineModule.Active => this.CalculateActiveVoltage(almRegulationMode),
+            LineModule.Smart => this.CalculateSmartVoltage(),
+            LineModule.Basic => double.NaN,
             _ => double.NaN
         };
     }
@@ -46,9 +46,9 @@ public class DcLinkVoltageCalculator : IDcLinkVoltageCalculator
 
     private double CalculateActiveVoltage(AlmRegulationMode almRegulationMode) => almRegulationMode switch
     {
-        AlmRegulationMode.Regulated => this.CalculateActiveRegulated(),
-        AlmRegulationMode.UnRegulated => this.CalculateSmartVoltage(),
-        AlmRegulationMode.MaximumSupplyVoltage => this.CalculateActiveMaxVoltage(),
+        AlmRegulationMode.Active => this.CalculateActiveRegulated(),
+        AlmRegulationMode.Smart => this.CalculateSmartVoltage(),
+        AlmRegulationMode.Maximum => this.CalculateActiveMaxVoltage(),
         _ => throw new ArgumentException($"unknown value for {"almRegulationMode"}: {almRegulationMode}")
     };
 

@@ -28,7 +28,7 @@ public static class QueryHelper
             Mounting = portfolioSelectionData.Mounting,
             SupplySystem = systemEnumFromValues,
             CalculatedDcLinkVoltage = GetDcLinkVoltage(portfolioSelectionData),
-            IsPartOfIntegrated = portfolioSelectionData.AxisDriveType == AxisDriveType.Integrated,
+            IsPartOfIntegrated = portfolioSelectionData.AxisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis,
             SafetyActualValueSensing = portfolioSelectionData.SelectedSafetyActualValueSensing,
             SafetyIntegrityLevel = portfolioSelectionData.SelectedSafetyIntegrityLevel
         };
@@ -50,16 +50,16 @@ public static class QueryHelper
         string lineModule;
         switch (portfolioSelectionData.LineModule)
         {
-            case LineModule.ALM:
+            case LineModule.Active:
                 lineModule = "ALM";
                 break;
-            case LineModule.SLM:
+            case LineModule.Smart:
                 lineModule = "SLM";
                 break;
-            case LineModule.BLM:
+            case LineModule.Basic:
                 lineModule = "BLM";
                 break;
-            case LineModule.NotRelevant:
+            case LineModule.Irrelevant:
                 lineModule = "Irrelevant";
                 break;
             default:
@@ -96,17 +96,17 @@ public static class QueryHelper
     {
         MotorSolution motorSolution = data.MotorSolution;
         TechnologySpeedControlMode speedControlMode = data.SpeedControlMode;
-        if (speedControlMode == TechnologySpeedControlMode.Servo)
+        if (speedControlMode == TechnologySpeedControlMode.SpeedControlWithEncoderServo)
         {
             switch (motorSolution)
             {
-                case MotorSolution.SiemensSimotics_FD:
-                case MotorSolution.SiemensSimotics_ND:
-                case MotorSolution.SiemensSimotics_T:
-                    speedControlMode = TechnologySpeedControlMode.Vector;
+                case MotorSolution.MainsMotorAtConverter:
+                case MotorSolution.ConverterDutyMotor:
+                case MotorSolution.SpindleCompact:
+                    speedControlMode = TechnologySpeedControlMode.SpeedControlWithEncoderVector;
                     break;
                 default:
-                    speedControlMode = TechnologySpeedControlMode.Vector2EncoderModule;
+                    speedControlMode = TechnologySpeedControlMode.SpeedControlWithEncoder;
                     break;
             }
         }

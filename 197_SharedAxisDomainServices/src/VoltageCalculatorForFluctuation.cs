@@ -27,6 +27,6 @@ public static class VoltageCalculatorForFluctuation
             return new double?();
         // Only SLM or unregulated operation gives a value, e.g. 360 × 1.3 = 468. Otherwise the
         // result is null.
-        return lineModule == LineModule.SLM || regulationMode == AlmRegulationMode.UnRegulated ? new double?(1.3 * fluctuationVoltage) : new double?();
+        return lineModule == LineModule.Smart || regulationMode == AlmRegulationMode.Smart ? new double?(1.3 * fluctuationVoltage) : new double?();
     }
 }

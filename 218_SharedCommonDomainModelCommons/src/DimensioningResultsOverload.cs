@@ -66,10 +66,10 @@ public class DimensioningResultsOverload : EqualityComparerBase<DimensioningResu
     /// <param name="accumulationPerCycle"></param>
     public DimensioningResultsOverload(double overloadUtilization,
                                        double overloadUtilizationErrorLimit,
-                                       double? timeUntilOverload,
-                                       int? cyclesUntilOverload,
-                                       bool showCyclesAndTimeWithGreaterThen,
-                                       double? accumulationPerCycle)
+                                       double? timeUntilOverload = null,
+                                       int? cyclesUntilOverload = null,
+                                       bool showCyclesAndTimeWithGreaterThen = false,
+                                       double? accumulationPerCycle = null)
     {
         OverloadUtilization = overloadUtilization;
         OverloadUtilizationErrorLimit = overloadUtilizationErrorLimit;

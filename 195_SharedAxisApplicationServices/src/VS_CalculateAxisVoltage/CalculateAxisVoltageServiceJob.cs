@@ -34,7 +34,7 @@ namespace Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage
             var voltageCalculator = new DcLinkVoltageCalculator(input.SuplyVoltage, input.UnderVoltage);
             // The nominal value is always computed for the line drive type, whatever axis this
             // input describes.
-            var nominalVoltage    = voltageCalculator.CalculateDcLinkVoltage(AxisDriveType.Line, input.LineModuleType, input.RegulationMode);
+            var nominalVoltage    = voltageCalculator.CalculateDcLinkVoltage(AxisDriveType.MultiAxis, input.LineModuleType, input.RegulationMode);
             // The fluctuation voltage comes from the undervoltage, not the supply voltage, scaled
             // by the given percentage.
             var fluctuationVoltage = VoltageCalculatorForFluctuation.CalculateFluctuationVoltage(input.UnderVoltage, input.FluctuationPercent);

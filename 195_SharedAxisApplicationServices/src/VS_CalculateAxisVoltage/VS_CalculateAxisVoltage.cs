@@ -1,6 +1,7 @@
 using System;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.Enums;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage

@@ -27,7 +27,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateGroupDrive
         public VS_ValidateGroupDrive(
             IServiceInfrastructure serviceInfrastructure,
             IDBAdapterForPortfolioSelection dbAdapterForPortfolio)
-            : base(serviceInfrastructure, TaskPriority.Lowest, CacheSize)
+            : base(serviceInfrastructure, TaskPriority.VeryLow, CacheSize)
         {
             this._dbAdapterForPortfolio = dbAdapterForPortfolio;
         }

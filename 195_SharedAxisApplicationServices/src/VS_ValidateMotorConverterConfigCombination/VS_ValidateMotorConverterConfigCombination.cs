@@ -33,7 +33,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateMotorConverterConfigCombina
         /// <param name="dbAdapterForSys">The dbAdapterForSys<see cref="IDBAdapterForSysConstr"/>.</param>
         public VS_ValidateMotorConverterConfigCombination(IServiceInfrastructure serviceInfrastructure,
                                                           IDBAdapterForSysConstr dbAdapterForSys)
-            : base(serviceInfrastructure, TaskPriority.Lowest, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
             _dbAdapterForSys = dbAdapterForSys;
         }

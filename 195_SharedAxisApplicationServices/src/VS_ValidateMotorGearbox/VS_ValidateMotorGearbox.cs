@@ -21,7 +21,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateMotorGearbox
         /// <param name="serviceInfrastructure">The serviceInfrastructure<see cref="IServiceInfrastructure"/>.</param>
         public VS_ValidateMotorGearbox(IServiceJobEx<ValidateMotorGearboxInput, ValidateMotorGearboxResult> serviceJob,
                                        IServiceInfrastructure serviceInfrastructure)
-             : base(serviceJob, serviceInfrastructure, TaskPriority.Lowest, MaxRequestTableSize)
+             : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

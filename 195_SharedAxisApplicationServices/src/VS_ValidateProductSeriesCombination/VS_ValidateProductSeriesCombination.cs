@@ -29,7 +29,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateProductSeriesCombination
         /// <param name="serviceInfrastructure">The serviceInfrastructure<see cref="IServiceInfrastructure"/>.</param>
         /// <param name="dbAdapterForSysConstr">The dbAdapterForSysConstr<see cref="IDBAdapterForSysConstr"/>.</param>
         public VS_ValidateProductSeriesCombination(IServiceInfrastructure? serviceInfrastructure, IDBAdapterForSysConstr? dbAdapterForSysConstr)
-         : base(serviceInfrastructure, TaskPriority.Lowest, MaxRequestTableSize)
+         : base(serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
             _dbAdapterForSysConstr = dbAdapterForSysConstr;
         }
@@ -45,7 +45,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateProductSeriesCombination
         {
             // Undefined is returned when either provider is missing, so callers can tell "not
             // checked" from InValid.
-            var result = new ValidateProductSeriesCombinationResult(ValidationResult.Undefined);
+            var result = new ValidateProductSeriesCombinationResult(ValidationResult.Unknown);
             var progressValue = 1.0;
             progress?.Report((int)progressValue, cancelToken);
 
@@ -57,7 +57,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateProductSeriesCombination
                 // guard must stay ahead of IsCombinationValid.
                 if (seriesMotorId == null)
                 {
-                    result = new ValidateProductSeriesCombinationResult(ValidationResult.Undefined);
+                    result = new ValidateProductSeriesCombinationResult(ValidationResult.Unknown);
                     return result;
                 }
 
@@ -67,7 +67,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateProductSeriesCombination
                 // Undefined rather than a guess.
                 if (converterData == null || !converterData.SeriesId.HasValue || !converterData.RatedPower.HasValue || string.IsNullOrEmpty(converterData.FrameSize))
                 {
-                    result = new ValidateProductSeriesCombinationResult(ValidationResult.Undefined);
+                    result = new ValidateProductSeriesCombinationResult(ValidationResult.Unknown);
                     return result;
                 }
 
@@ -75,7 +75,7 @@ namespace Shared.Axis.ApplicationServices.VS_ValidateProductSeriesCombination
                 cancelToken.ThrowIfCancellationRequested();
 
                 bool valid = IsCombinationValid(seriesMotorId, powerMotor, heightMotor, converterData, input.LineModuleSeriesId, cancelToken);
-                result = new ValidateProductSeriesCombinationResult(valid ? ValidationResult.Valid : ValidationResult.InValid);
+                result = new ValidateProductSeriesCombinationResult(valid ? ValidationResult.Ok : ValidationResult.Error);
             }
             return result;
         }

@@ -84,7 +84,7 @@ public sealed class AxisDataForDcLinkDimSpec : IAxisDataForDcLinkDimSpec, IClone
 
 	public double CalculateDcLinkVoltage()
 	{
-		if (DriveType == AxisDriveType.Passive)
+		if (DriveType == AxisDriveType.SingleAxis)
 		{
 			// => dc-link voltage = DC-supply voltage (The converter is not considered in the calculation of the fluctuation voltage!)
 			if (ConverterDataForAxis == null)
@@ -100,7 +100,7 @@ public sealed class AxisDataForDcLinkDimSpec : IAxisDataForDcLinkDimSpec, IClone
 		var calculator = new DcLinkVoltageCalculator(SupplySystemVoltage, PermanentlyDivergentSupplyVoltage);
 		// This path is reached for every drive type other than Passive, yet always calculates as
 		// Active, from both supply voltages and the line-module settings.
-		return calculator.CalculateDcLinkVoltage(AxisDriveType.Active, LineModuleType, AlmRegulationMode);
+		return calculator.CalculateDcLinkVoltage(AxisDriveType.MultiAxis, LineModuleType, AlmRegulationMode);
 	}
 
 	public double? CalculateMinUnderVoltage()

@@ -27,7 +27,7 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
             DcLinkVoltageCalculator dcLinkVoltageCalculator = new(SupplyVoltage, UnderVoltage);
             // The drive type is always Servo here. Only the line module and the regulation mode
             // vary.
-            double calculatedDcLinkVoltage = dcLinkVoltageCalculator.CalculateDcLinkVoltage(AxisDriveType.Servo, LineModuleType, RegulationMode);
+            double calculatedDcLinkVoltage = dcLinkVoltageCalculator.CalculateDcLinkVoltage(AxisDriveType.MultiAxis, LineModuleType, RegulationMode);
             // The fluctuation voltage is based on UnderVoltage, not SupplyVoltage.
             double calculatedFluctVoltage = VoltageCalculatorForFluctuation.CalculateFluctuationVoltage(UnderVoltage, FluctuationPercent);
             // This step uses the fluctuation voltage from the step above. Its result is nullable

@@ -153,10 +153,10 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
                 if (motor != null && freqConv != null)
                 {
                     combinations.Add(new MotorFreqConvSeriesCombination(
-                       duplicatedMotorSeriesDescription: motor.SeriesDescription,
-                       duplicatedMotorSeriesId: motor.SeriesID,
-                       duplicatedFreqConvSeriesDescription: freqConv.SeriesDescription,
-                       duplicatedFreqConvSeriesId: freqConv.SeriesID
+                       motorSeriesName: motor.SeriesDescription,
+                       motorSeriesId: motor.SeriesID,
+                       freqConvSeriesName: freqConv.SeriesDescription,
+                       freqConvSeriesId: freqConv.SeriesID
                   ));
                 }
             }
@@ -176,10 +176,10 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
                 if (motor != null && gearbox != null)
                 {
                     combinations.Add(new MotorGearboxSeriesCombination(
-                        duplicatedMotorSeriesDescription: motor.SeriesDescription,
-                        duplicatedMotorSeriesId: motor.SeriesID,
-                        duplicatedGearboxSeriesDescription: gearbox.SeriesDescription,
-                        duplicatedGearboxSeriesId: gearbox.SeriesId
+                        motorSeriesName: motor.SeriesDescription,
+                        motorSeriesId: motor.SeriesID,
+                        gbSeriesName: gearbox.SeriesDescription,
+                        gbSeriesId: gearbox.SeriesId
                     ));
                 }
             }
@@ -202,8 +202,8 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
                 if (motor != null && freqConv != null)
                 {
                     validCombinations.Add(new MotorFreqConvSeriesIdCombination(
-                        duplicatedMotorSeriesId: motor.SeriesID,
-                        duplicatedFreqConvSeriesId: freqConv.SeriesID
+                        motorSeriesId: motor.SeriesID,
+                        freqConvSeriesId: freqConv.SeriesID
                    ));
                 }
             }
@@ -223,8 +223,8 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
                 if (motor != null && gearbox != null)
                 {
                     validCombinations.Add(new MotorGearboxSeriesIdCombination(
-                        duplicatedMotorSeriesId: motor.SeriesID,
-                        duplicatedGearboxSeriesId: gearbox.SeriesId
+                        motorSeriesId: motor.SeriesID,
+                        gearboxSeriesId: gearbox.SeriesId
                     ));
                 }
             }
@@ -243,13 +243,13 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
             var seriesIds = group.Select(psms => psms.SeriesID).ToArray();
             var maxRatedPower = group.Max(ms => ms.RatedPowerMax);
             return new PossibleOption(
-                  seriesDesc: seriesDescription,
-                  seriesId: seriesIds,
-                  minPower: group.Min(ms => ms.RatedPowerMin),
-                  maxPower: maxRatedPower,
+                  name: seriesDescription,
+                  seriesIds: seriesIds,
+                  minRange: group.Min(ms => ms.RatedPowerMin),
+                  maxRange: maxRatedPower,
                   certificates: group.First().Certificates,
                   standardSupplySystem: group.First().StandardSupplySystem,
-                  isLegacy: false,
+                  isChecked: false,
                   productOrder: group.Min(x => x.ProductOrder),
                   isSiemens: group.First().IsSiemens,
                   manufacturerName: group.First().ManufacturerName
@@ -262,13 +262,13 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
             var seriesIds = group.Select(gb => gb.SeriesId).ToArray();
             var maxOutputTorque = group.Max(ms => ms.OutputTorqueMax);
             return new PossibleOption(
-                  seriesDesc: seriesDescription,
-                  seriesId: seriesIds,
-                  minPower: group.Min(ms => ms.OutputTorqueMin),
-                  maxPower: maxOutputTorque,
+                  name: seriesDescription,
+                  seriesIds: seriesIds,
+                  minRange: group.Min(ms => ms.OutputTorqueMin),
+                  maxRange: maxOutputTorque,
                   certificates: string.Empty,
                   standardSupplySystem: string.Empty,
-                  isLegacy: false,
+                  isChecked: false,
                   productOrder: group.First().PlanetaryProductOrder ?? 0,
                   isSiemens: group.First().IsSiemens,
                   manufacturerName: group.First().ManufacturerName
@@ -285,13 +285,13 @@ namespace Shared.Axis.DomainServices.IAxisDomainServicesImplementation
             var seriesIds = group.Select(gb => gb.SeriesId).ToArray();
             var maxRatedPower = group.Max(ms => ms.RatedPowerMax);
             return new PossibleOption(
-                  seriesDesc: seriesDescription,
-                  seriesId: seriesIds,
-                  minPower: group.Min(ms => ms.RatedPowerMin),
-                  maxPower: maxRatedPower,
+                  name: seriesDescription,
+                  seriesIds: seriesIds,
+                  minRange: group.Min(ms => ms.RatedPowerMin),
+                  maxRange: maxRatedPower,
                   certificates: group.First().Certificates,
                   string.Empty,
-                  isLegacy: false,
+                  isChecked: false,
                   productOrder: group.Min(ms => ms.ProductOrder),
                   isSiemens: true,
                   manufacturerName: string.Empty

@@ -48,18 +48,18 @@ namespace Shared.Axis.DomainServices.StateMachine
                         .WithEnabledSetTo(x => x.MotorSpindleBuiltin = false);
                     break;
                     
-                case SelectedInstallation.AlienCabinet:
+                case SelectedInstallation.CoupledSingleAxis:
                     _enabledTilesBuilder
                         .WithAllMotorsEnabledSetTo(true);
                     break;
                     
-                case SelectedInstallation.SingleMotorMounted:
-                case SelectedInstallation.SingleWallMountedSystem:
+                case SelectedInstallation.SingleDistributedMotorMounted:
+                case SelectedInstallation.SingleDistributedWallMountedSystem:
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x => x.MotorConverterDuty = true);
                     break;
                     
-                case SelectedInstallation.SingleWallMountedDistributed:
+                case SelectedInstallation.SingleDistributedWallMountedModular:
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x =>
                         {
@@ -70,7 +70,7 @@ namespace Shared.Axis.DomainServices.StateMachine
                         });
                     break;
                     
-                case SelectedInstallation.MultiAxis:
+                case SelectedInstallation.Multi:
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x =>
                         {
@@ -90,7 +90,7 @@ namespace Shared.Axis.DomainServices.StateMachine
             // from the reset.
             switch (requested.SelectedMotorSolution)
             {
-                case SelectedMotorSolution.ServoSynchron:
+                case SelectedMotorSolution.Servo:
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x =>
                         {
@@ -100,7 +100,7 @@ namespace Shared.Axis.DomainServices.StateMachine
                         });
                     break;
                     
-                case SelectedMotorSolution.MainsAtConverterSynchron:
+                case SelectedMotorSolution.ThreePhaseMainsMotor:
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x =>
                         {
@@ -111,25 +111,25 @@ namespace Shared.Axis.DomainServices.StateMachine
                         });
                     break;
                     
-                case SelectedMotorSolution.ConverterDutyAsynchron:
+                case SelectedMotorSolution.ThreePhaseConverterDuty:
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x =>
                         {
                             x.GearboxNo = true;
                             // Multi-axis installations disable the standard direct gearbox for
                             // asynchronous converter-duty motors.
-                            x.GearboxStandardDirect = requested.SelectedInstallation != SelectedInstallation.MultiAxis;
+                            x.GearboxStandardDirect = requested.SelectedInstallation != SelectedInstallation.Multi;
                             x.GearboxStandardAdapter = true;
                             x.GearboxPlanetary = true;
                         });
                     break;
                     
-                case SelectedMotorSolution.ServoSpindle:
-                case SelectedMotorSolution.TorqueDirectDrive:
-                case SelectedMotorSolution.ConverterDutyReducedMaterialCost:
-                case SelectedMotorSolution.ConverterDutySparse:
-                case SelectedMotorSolution.ConverterKSynchrone:
-                case SelectedMotorSolution.ConverterLowHarmonic:
+                case SelectedMotorSolution.SpindleBuiltin:
+                case SelectedMotorSolution.TorqueBuiltin:
+                case SelectedMotorSolution.SpindleComplete:
+                case SelectedMotorSolution.TorqueComplete:
+                case SelectedMotorSolution.Linear:
+                case SelectedMotorSolution.Alien:
                     // These motors only allow running without a gearbox.
                     _enabledTilesBuilder
                         .WithEnabledSetTo(x => x.GearboxNo = true);
@@ -144,8 +144,8 @@ namespace Shared.Axis.DomainServices.StateMachine
         {
             return requested.SelectedInstallation switch
             {
-                SelectedInstallation.SingleWallMountedSystem => false,
-                SelectedInstallation.SingleMotorMounted => false,
+                SelectedInstallation.SingleDistributedWallMountedSystem => false,
+                SelectedInstallation.SingleDistributedMotorMounted => false,
                 _ => true
             };
         }

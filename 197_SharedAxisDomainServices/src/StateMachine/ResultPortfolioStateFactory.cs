@@ -33,18 +33,18 @@ namespace Shared.Axis.DomainServices.StateMachine
         }
 
         /// <summary>
-        /// Four single installations share AxisDriveType.Basic, so GetInstallation and GetMounting
+        /// Four single installations share AxisDriveType.SingleAxis, so GetInstallation and GetMounting
         /// are what keep them distinct on the way back.
         /// </summary>
         private static AxisDriveType GetDriveType(SelectedInstallation selectedInstallation) =>
             selectedInstallation switch
             {
-                SelectedInstallation.SingleCabinet => AxisDriveType.Basic,
-                SelectedInstallation.SingleMotorMounted => AxisDriveType.Basic,
-                SelectedInstallation.SingleWallMountedSystem => AxisDriveType.Basic,
-                SelectedInstallation.SingleWallMountedDistributed => AxisDriveType.Basic,
-                SelectedInstallation.AlienCabinet => AxisDriveType.Standard,
-                SelectedInstallation.MultiAxis => AxisDriveType.ExternalDCBus,
+                SelectedInstallation.SingleCabinet => AxisDriveType.SingleAxis,
+                SelectedInstallation.SingleDistributedMotorMounted => AxisDriveType.SingleAxis,
+                SelectedInstallation.SingleDistributedWallMountedSystem => AxisDriveType.SingleAxis,
+                SelectedInstallation.SingleDistributedWallMountedModular => AxisDriveType.SingleAxis,
+                SelectedInstallation.CoupledSingleAxis => AxisDriveType.CoupledSingleAxis,
+                SelectedInstallation.Multi => AxisDriveType.MultiAxis,
                 _ => throw new System.InvalidOperationException("Can't map state to SelectedInstallation")
             };
 
@@ -55,12 +55,12 @@ namespace Shared.Axis.DomainServices.StateMachine
         private static PortfolioInstallation GetInstallation(SelectedInstallation selectedInstallation) =>
             selectedInstallation switch
             {
-                SelectedInstallation.SingleCabinet => PortfolioInstallation.Integrated,
-                SelectedInstallation.SingleMotorMounted => PortfolioInstallation.FrequencyConvert,
-                SelectedInstallation.SingleWallMountedDistributed => PortfolioInstallation.FrequencyConvert,
-                SelectedInstallation.SingleWallMountedSystem => PortfolioInstallation.FrequencyConvert,
-                SelectedInstallation.AlienCabinet => PortfolioInstallation.Integrated,
-                SelectedInstallation.MultiAxis => PortfolioInstallation.Integrated,
+                SelectedInstallation.SingleCabinet => PortfolioInstallation.CentralCabinetMounted,
+                SelectedInstallation.SingleDistributedMotorMounted => PortfolioInstallation.DecentralDistributedSingleAxis,
+                SelectedInstallation.SingleDistributedWallMountedModular => PortfolioInstallation.DecentralDistributedSingleAxis,
+                SelectedInstallation.SingleDistributedWallMountedSystem => PortfolioInstallation.DecentralDistributedSingleAxis,
+                SelectedInstallation.CoupledSingleAxis => PortfolioInstallation.CentralCabinetMounted,
+                SelectedInstallation.Multi => PortfolioInstallation.CentralCabinetMounted,
                 _ => throw new System.InvalidOperationException("Can't map state to PortfolioInstallation")
             };
 
@@ -70,27 +70,27 @@ namespace Shared.Axis.DomainServices.StateMachine
         private static PortfolioFcMounting GetMounting(SelectedInstallation selectedInstallation) =>
             selectedInstallation switch
             {
-                SelectedInstallation.SingleMotorMounted => PortfolioFcMounting.MotorMounted,
-                SelectedInstallation.SingleWallMountedSystem => PortfolioFcMounting.SystemWallMounted,
-                SelectedInstallation.SingleWallMountedDistributed => PortfolioFcMounting.DistributedWallMounted,
-                SelectedInstallation.SingleCabinet => PortfolioFcMounting.Neither,
-                SelectedInstallation.MultiAxis => PortfolioFcMounting.Neither,
-                SelectedInstallation.AlienCabinet => PortfolioFcMounting.Neither,
+                SelectedInstallation.SingleDistributedMotorMounted => PortfolioFcMounting.MotorMountedSystem,
+                SelectedInstallation.SingleDistributedWallMountedSystem => PortfolioFcMounting.WallMountedSystem,
+                SelectedInstallation.SingleDistributedWallMountedModular => PortfolioFcMounting.WallMounted,
+                SelectedInstallation.SingleCabinet => PortfolioFcMounting.Irrelevant,
+                SelectedInstallation.Multi => PortfolioFcMounting.Irrelevant,
+                SelectedInstallation.CoupledSingleAxis => PortfolioFcMounting.Irrelevant,
                 _ => throw new System.InvalidOperationException("Can't map state to PortfolioFcMounting")
             };
 
         private static MotorSolution GetMotorSolution(SelectedMotorSolution selectedMotorSolution) =>
             selectedMotorSolution switch
             {
-                SelectedMotorSolution.ServoSynchron => MotorSolution.ServoSynchron,
-                SelectedMotorSolution.MainsAtConverterSynchron => MotorSolution.MainsAtConvertSynchron,
-                SelectedMotorSolution.ConverterDutyAsynchron => MotorSolution.ConverterDutyAsynchron,
-                SelectedMotorSolution.ServoSpindle => MotorSolution.BuiltinSpindle,
-                SelectedMotorSolution.TorqueDirectDrive => MotorSolution.BuiltinTorque,
-                SelectedMotorSolution.ConverterDutyReducedMaterialCost => MotorSolution.ExtraLowVoltage_ReducedMaterialCost,
-                SelectedMotorSolution.ConverterDutySparse => MotorSolution.ExtraLowVoltage_Sparse,
-                SelectedMotorSolution.ConverterKSynchrone => MotorSolution.ExtraLowVoltage_Synchrone,
-                SelectedMotorSolution.ConverterLowHarmonic => MotorSolution.ExtraLowVoltage_LowHarmonic,
+                SelectedMotorSolution.Servo => MotorSolution.Servo,
+                SelectedMotorSolution.ThreePhaseMainsMotor => MotorSolution.MainsMotorAtConverter,
+                SelectedMotorSolution.ThreePhaseConverterDuty => MotorSolution.ConverterDutyMotor,
+                SelectedMotorSolution.SpindleBuiltin => MotorSolution.SpindleBuiltIn,
+                SelectedMotorSolution.TorqueBuiltin => MotorSolution.TorqueBuiltin,
+                SelectedMotorSolution.SpindleComplete => MotorSolution.SpindleCompact,
+                SelectedMotorSolution.TorqueComplete => MotorSolution.TorqueComplete,
+                SelectedMotorSolution.Linear => MotorSolution.Linear,
+                SelectedMotorSolution.Alien => MotorSolution.Alien,
                 _ => throw new System.InvalidOperationException("Can't state to MotorSolution")
             };
 
@@ -101,32 +101,32 @@ namespace Shared.Axis.DomainServices.StateMachine
         private static GearboxPortfolio GetGearbox(SelectedGearbox selectedGearbox) =>
             selectedGearbox switch
             {
-                SelectedGearbox.WithoutGearbox => new GearboxPortfolio
+                SelectedGearbox.Without => new GearboxPortfolio
                 {
                     IsEnabled = false,
-                    Coupling = GearboxCoupling.None,
-                    GearboxCategory = GearboxCategory.Servogetriebe,
+                    Coupling = GearboxCoupling.Direct,
+                    GearboxCategory = GearboxCategory.Standard,
                     IsPlanetaryEnabled = false,
                 },
                 SelectedGearbox.StandardDirect => new GearboxPortfolio
                 {
                     IsEnabled = true,
-                    Coupling = GearboxCoupling.None,
-                    GearboxCategory = GearboxCategory.Servogetriebe,
+                    Coupling = GearboxCoupling.Direct,
+                    GearboxCategory = GearboxCategory.Standard,
                     IsPlanetaryEnabled = false,
                 },
                 SelectedGearbox.StandardAdapter => new GearboxPortfolio
                 {
                     IsEnabled = true,
-                    Coupling = GearboxCoupling.Normal,
-                    GearboxCategory = GearboxCategory.Servogetriebe,
+                    Coupling = GearboxCoupling.Flange,
+                    GearboxCategory = GearboxCategory.Standard,
                     IsPlanetaryEnabled = false,
                 },
                 SelectedGearbox.Planetary => new GearboxPortfolio
                 {
                     IsEnabled = true,
-                    Coupling = GearboxCoupling.None,
-                    GearboxCategory = GearboxCategory.Industriegetriebe,
+                    Coupling = GearboxCoupling.Direct,
+                    GearboxCategory = GearboxCategory.Planetary,
                     IsPlanetaryEnabled = true,
                 },
                 _ => throw new System.InvalidOperationException("Can't state to GearboxPortfolio")

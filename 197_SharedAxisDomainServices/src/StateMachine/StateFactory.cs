@@ -46,35 +46,35 @@ namespace Shared.Axis.DomainServices.StateMachine
         {
             if (gearbox.GearboxCategory == GearboxCategory.Komplett)
             {
-                return SelectedGearbox.WithoutGearbox;
+                return SelectedGearbox.Without;
             }
 
             if (gearbox.IsEnabled)
             {
-                if (gearbox.GearboxCategory == GearboxCategory.Servogetriebe && gearbox.Coupling == GearboxCoupling.None)
+                if (gearbox.GearboxCategory == GearboxCategory.Standard && gearbox.Coupling == GearboxCoupling.Direct)
                 {
                     return SelectedGearbox.StandardDirect;
                 }
 
-                if (gearbox.GearboxCategory == GearboxCategory.Servogetriebe && gearbox.Coupling == GearboxCoupling.Normal)
+                if (gearbox.GearboxCategory == GearboxCategory.Standard && gearbox.Coupling == GearboxCoupling.Flange)
                 {
                     return SelectedGearbox.StandardAdapter;
                 }
 
-                if (gearbox.GearboxCategory == GearboxCategory.Industriegetriebe)
+                if (gearbox.GearboxCategory == GearboxCategory.Planetary)
                 {
                     return SelectedGearbox.Planetary;
                 }
 
                 // An enabled Servogetriebe with any coupling other than None or Normal skips this
                 // throw and falls through to WithoutGearbox.
-                if (gearbox.GearboxCategory != GearboxCategory.Servogetriebe)
+                if (gearbox.GearboxCategory != GearboxCategory.Standard)
                 {
                     throw new System.InvalidOperationException("Can't map GearboxCategory to State");
                 }
             }
 
-            return SelectedGearbox.WithoutGearbox;
+            return SelectedGearbox.Without;
         }
 
         private static SelectedMotorSolution GetMotorSolution(MotorSolution motorSolution)
@@ -84,20 +84,20 @@ namespace Shared.Axis.DomainServices.StateMachine
             // ServoSynchron.
             if (motorSolution.IsExtraLowVoltage())
             {
-                return SelectedMotorSolution.ServoSynchron;
+                return SelectedMotorSolution.Servo;
             }
 
             return motorSolution switch
             {
-                MotorSolution.BuiltinSpindle => SelectedMotorSolution.ServoSpindle,
-                MotorSolution.MainsAtConvertSynchron => SelectedMotorSolution.MainsAtConverterSynchron,
-                MotorSolution.ConverterDutyAsynchron => SelectedMotorSolution.ConverterDutyAsynchron,
-                MotorSolution.ServoSynchron => SelectedMotorSolution.ServoSynchron,
-                MotorSolution.BuiltinTorque => SelectedMotorSolution.TorqueDirectDrive,
-                MotorSolution.ExtraLowVoltage_ReducedMaterialCost => SelectedMotorSolution.ConverterDutyReducedMaterialCost,
-                MotorSolution.ExtraLowVoltage_Sparse => SelectedMotorSolution.ConverterDutySparse,
-                MotorSolution.ExtraLowVoltage_Synchrone => SelectedMotorSolution.ConverterKSynchrone,
-                MotorSolution.ExtraLowVoltage_LowHarmonic => SelectedMotorSolution.ConverterLowHarmonic,
+                MotorSolution.SpindleBuiltIn => SelectedMotorSolution.SpindleBuiltin,
+                MotorSolution.MainsMotorAtConverter => SelectedMotorSolution.ThreePhaseMainsMotor,
+                MotorSolution.ConverterDutyMotor => SelectedMotorSolution.ThreePhaseConverterDuty,
+                MotorSolution.Servo => SelectedMotorSolution.Servo,
+                MotorSolution.TorqueBuiltin => SelectedMotorSolution.TorqueBuiltin,
+                MotorSolution.SpindleCompact => SelectedMotorSolution.SpindleComplete,
+                MotorSolution.TorqueComplete => SelectedMotorSolution.TorqueComplete,
+                MotorSolution.Linear => SelectedMotorSolution.Linear,
+                MotorSolution.Alien => SelectedMotorSolution.Alien,
                 _ => throw new System.InvalidOperationException("Can't map MotorSolution to State")
             };
         }
@@ -114,28 +114,28 @@ namespace Shared.Axis.DomainServices.StateMachine
                 
             // Only Basic needs installation and mounting to pick among the four single-axis
             // choices; the other drive types map directly.
-            if (axisDriveType == AxisDriveType.Basic)
+            if (axisDriveType == AxisDriveType.SingleAxis)
             {
-                if (installation == PortfolioInstallation.Integrated)
+                if (installation == PortfolioInstallation.CentralCabinetMounted)
                 {
                     return SelectedInstallation.SingleCabinet;
                 }
 
-                if (installation == PortfolioInstallation.FrequencyConvert)
+                if (installation == PortfolioInstallation.DecentralDistributedSingleAxis)
                 {
-                    if (mounting == PortfolioFcMounting.MotorMounted)
+                    if (mounting == PortfolioFcMounting.MotorMountedSystem)
                     {
-                        return SelectedInstallation.SingleMotorMounted;
+                        return SelectedInstallation.SingleDistributedMotorMounted;
                     }
                     
-                    if (mounting == PortfolioFcMounting.SystemWallMounted)
+                    if (mounting == PortfolioFcMounting.WallMountedSystem)
                     {
-                        return SelectedInstallation.SingleWallMountedSystem;
+                        return SelectedInstallation.SingleDistributedWallMountedSystem;
                     }
 
-                    if (mounting == PortfolioFcMounting.DistributedWallMounted)
+                    if (mounting == PortfolioFcMounting.WallMounted)
                     {
-                        return SelectedInstallation.SingleWallMountedDistributed;
+                        return SelectedInstallation.SingleDistributedWallMountedModular;
                     }
                     
                     throw new System.InvalidOperationException("Can't map PortfolioFcMounting to State");
@@ -144,14 +144,14 @@ namespace Shared.Axis.DomainServices.StateMachine
                 throw new System.InvalidOperationException("Can't map PortfolioInstallation to State");
             }
 
-            if (axisDriveType == AxisDriveType.ExternalDCBus)
+            if (axisDriveType == AxisDriveType.MultiAxis)
             {
-                return SelectedInstallation.MultiAxis;
+                return SelectedInstallation.Multi;
             }
                 
-            if (axisDriveType == AxisDriveType.Standard)
+            if (axisDriveType == AxisDriveType.CoupledSingleAxis)
             {
-                return SelectedInstallation.AlienCabinet;
+                return SelectedInstallation.CoupledSingleAxis;
             }
                 
             throw new System.InvalidOperationException("Can't map AxisDriveType to State");

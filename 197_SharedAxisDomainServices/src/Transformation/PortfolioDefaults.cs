@@ -23,7 +23,7 @@ namespace Shared.Axis.DomainServices.Transformation
                 return;
             }
 
-            data.SupplySystemVoltageLevel = SupplySystemVoltageLevel.Standard;
+            data.SupplySystemVoltageLevel = SupplySystemVoltageLevel.LowVoltage;
             data.CountryId = "Europe";
             // 400 V three-phase at 50 Hz; the second SZDouble argument is passed as given.
             data.StandardVoltageOfSupplySystem = new SZDouble(400, 3);
@@ -31,14 +31,14 @@ namespace Shared.Axis.DomainServices.Transformation
             data.PermanentlyDivergentSupplyVoltage = new SZDouble(400, 3);
             data.Phases = 3;
             data.Frequency = 50;
-            data.AxisDriveType = AxisDriveType.SinglePortfolio;
-            data.Installation = PortfolioInstallation.SingleUnitIndependent;
-            data.MotorSolution = MotorSolution.SynR4QBase;
+            data.AxisDriveType = AxisDriveType.SingleAxis;
+            data.Installation = PortfolioInstallation.CentralCabinetMounted;
+            data.MotorSolution = MotorSolution.Servo;
             // The control mode is derived from the motor solution, so it must be set after
             // MotorSolution.
             data.ControlMode = MotorSolutionExtensions.GetDefaultControlMode(data.MotorSolution);
             data.Gearbox = new GearboxPortfolio();
-            data.FieldBus = TechnologyFieldbus.None;
+            data.FieldBus = TechnologyFieldbus.Any;
             data.IsAmbientTemperatureCombined = true;
             data.Temperature4Motor = 40;
             data.Temperature4FrequencyConverter = 40;
@@ -55,7 +55,7 @@ namespace Shared.Axis.DomainServices.Transformation
                 return;
             }
 
-            data.SupplySystemVoltageLevel = SupplySystemVoltageLevel.Other;
+            data.SupplySystemVoltageLevel = SupplySystemVoltageLevel.ExtraLowVoltage;
             data.CountryId = "Europe";
             data.StandardVoltageOfSupplySystem = new SZDouble(24, 3);
             data.ShortTermFluctoationEnabled = false;
@@ -63,19 +63,19 @@ namespace Shared.Axis.DomainServices.Transformation
             // Zero phases and zero frequency go with the 24 V supply set below.
             data.Phases = 0;
             data.Frequency = 0;
-            data.AxisDriveType = AxisDriveType.XAIMixPortfolio;
-            data.Installation = PortfolioInstallation.SingleUnitIndependent;
-            data.MotorSolution = MotorSolution.ServoSDD;
+            data.AxisDriveType = AxisDriveType.ExtraLowVoltageExternalAxis;
+            data.Installation = PortfolioInstallation.CentralCabinetMounted;
+            data.MotorSolution = MotorSolution.ExtraLowVoltageBrushless;
             // The control mode is derived from the motor solution, so it must be set after
             // MotorSolution.
             data.ControlMode = MotorSolutionExtensions.GetDefaultControlMode(data.MotorSolution);
             data.Gearbox = new GearboxPortfolio();
-            data.LineModule = LineModule.NoLineModule;
-            data.FieldBus = TechnologyFieldbus.None;
-            data.RegenerativeBrake = TechnologyRegenerativeBrake.None;
+            data.LineModule = LineModule.Irrelevant;
+            data.FieldBus = TechnologyFieldbus.Any;
+            data.RegenerativeBrake = TechnologyRegenerativeBrake.Any;
             data.SafetyFunctions = SafetyFunctions.None;
-            data.MotionControl = TechnologyMotionControl.None;
-            data.SpeedControlMode = TechnologySpeedControlMode.None;
+            data.MotionControl = TechnologyMotionControl.Any;
+            data.SpeedControlMode = TechnologySpeedControlMode.Any;
             data.Altitude4Motor = 1000;
             data.Altitude4FrequencyConverter = 1000;
             data.Temperature4Motor = 25;

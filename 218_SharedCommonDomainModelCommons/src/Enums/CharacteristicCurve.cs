@@ -16,6 +16,10 @@ namespace Shared.Common.DomainModel.Commons.Enums
         BaseLoadCharacteristic,
         OverloadCharacteristic,
         BaseLoadPoints,
-        OverloadPoints
+        OverloadPoints,
+
+        // curves the load characteristic calculation of 255 also reads when present
+        ControlMargin,
+        Utilization
     }
 }

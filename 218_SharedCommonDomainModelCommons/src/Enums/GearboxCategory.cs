@@ -15,4 +15,6 @@ public enum GearboxCategory
 	ExtraLowVoltageServo = 4,
 	/// <summary> Worm, helical-worm, monorail and right-angle planetary gearbox types, kept apart from the standard ones. </summary>
 	Worm = 5,
+	/// <summary> Complete geared motor: the gearbox comes with the motor, so no gearbox is selected separately. </summary>
+	Komplett = 6,
 }

@@ -15,4 +15,7 @@ public enum PortfolioFcMounting
 	// Read by Desktop.Common.Infrastructure.Commons.PortfolioSelectionConsequences (drive systems).
 	DINrail,
 	Undefined,
+	// Overload-class mountings the group drive limits are not checked for (197 ValidateMaxParallelMotors*).
+	Common,
+	HighOverload,
 }

@@ -13,7 +13,7 @@ namespace Shared.Common.DomainServices.Commons.Helpers
         /// Returns the highest severity among the combination entries, or Valid when there are
         /// none.
         /// </summary>
-        public static ValidationResult CheckMotorFreqConvCombinationConstraints(IReadOnlyList<MotorConverterConfCombination> configurationCombinationConstraints)
+        public static ValidationResult CheckMotorFreqConvCombinationConstraints(this IReadOnlyList<MotorConverterConfCombination> configurationCombinationConstraints)
         {
             if (configurationCombinationConstraints != null && configurationCombinationConstraints.Any())
             {

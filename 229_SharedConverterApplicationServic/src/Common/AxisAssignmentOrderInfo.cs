@@ -77,7 +77,7 @@ public sealed class AxisAssignmentOrderInfo : EqualityComparerBase<AxisAssignmen
     {
         // Each member goes through CloneSafe so that null members stay null in the copy. The slot
         // type is an enum and is copied by value.
-        return new AxisAssignmentOrderInfo(MotorData.CloneSafe(),
+        return new AxisAssignmentOrderInfo(MotorData.CloneSafe<IMotorDataForLineModuleCombi>(),
                                            MotorModuleData.CloneSafe(),
                                            ConverterDimensioningCalculator.CloneSafe(),
                                            CombiSlotType);

@@ -46,7 +46,7 @@ public class CombiMotorModuleDetailsInput : ConverterInputBase<CombiMotorModuleD
     /// Each reference member is cloned through CloneSafe, while the flag is copied by value.
     /// </summary>
     public override CombiMotorModuleDetailsInput Clone() => new(
-        this.MotorData4ConverterDimensioning.CloneSafe(),
+        this.MotorData4ConverterDimensioning.CloneSafe<IMotorData4ConverterDimensioning>(),
         this.ConfigInputBuilder.CloneSafe(),
         this.DimensioningSpecifications.CloneSafe(),
         this.ConverterSettings.CloneSafe(),

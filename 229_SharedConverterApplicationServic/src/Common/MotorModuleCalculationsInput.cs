@@ -142,7 +142,7 @@ public class MotorModuleCalculationsInput : EqualityComparerBase<MotorModuleCalc
         // Each order-number tuple is rebuilt element by element, and a null element stays null.
         return new MotorModuleCalculationsInput(OrderNumber,
             MotorModuleData.CloneSafe(),
-            MotorData4ConverterDimensioning.CloneSafe(),
+            MotorData4ConverterDimensioning.CloneSafe<IMotorData4ConverterDimensioning>(),
             ConfigInputBuilder.CloneSafe(),
             DimensioningSpecifications.CloneSafe(),
             ConverterSettings.CloneSafe(),

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -351,9 +352,9 @@ namespace Shared.Converter.DomainServices.Common
             {
                 brakingChopperDataInCatalog = new BrakingChopperData
                 {
-                    BrakingChopperCycleTime = (double)freqConvProductData.ElectricalData.BrakingChopperCycleTime,
-                    BrakingPowerMax = (double)freqConvProductData.ElectricalData.BrakingPowerMax,
-                    BrakingPowerRated = (double)freqConvProductData.ElectricalData.BrakingPowerRated
+                    BrakingChopperCycleTime = (SZDouble)freqConvProductData.ElectricalData.BrakingChopperCycleTime,
+                    BrakingPowerMax = (SZDouble)freqConvProductData.ElectricalData.BrakingPowerMax,
+                    BrakingPowerRated = (SZDouble)freqConvProductData.ElectricalData.BrakingPowerRated
                 };
             }
 
@@ -391,7 +392,7 @@ namespace Shared.Converter.DomainServices.Common
 
             var freqConvEfficiencyValue = freqConvProductData.ElectricalData.Efficiency;
             // A missing efficiency counts as 100 %, which leaves every power value unchanged.
-            var actualFreqConvEfficiency = freqConvEfficiencyValue ?? 100;
+            var actualFreqConvEfficiency = freqConvEfficiencyValue?.Value ?? 100;
 
             // Calculates the power drawn by motor as per  freqConvEfficiency
             var calcPowerOnMotor =

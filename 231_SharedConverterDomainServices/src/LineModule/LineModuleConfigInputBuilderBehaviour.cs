@@ -12,7 +12,6 @@ using static Siemens.Sizer.ConfigurationEngineInterface.ConfigContextList;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.LineModule;
 using Shared.Converter.DomainModel.LineModule.ProductData;
-using Shared.Common.DomainServices.Commons.UpdateArticle.PrimaryParameters;
 using System;
 using Shared.Common.DomainModel.Commons.Enums;
 

@@ -5,6 +5,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Load.DomainModel.LoadCharacteristic.DomainObjects;
 using Shared.Load.DomainServices.MotionProfile;
+using MotionProfileValidation = Shared.Load.DomainServices.MotionProfile.MotionProfileValidation;
 
 namespace Shared.Load.DomainServices.LoadCharacteristic;
 

@@ -6,6 +6,7 @@ using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
 using Shared.Load.DomainServices.Interfaces;
+using Shared.Load.DomainServices.MotionProfile;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
 

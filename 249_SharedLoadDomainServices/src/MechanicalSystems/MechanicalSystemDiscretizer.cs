@@ -7,6 +7,7 @@ using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
 using Shared.Load.DomainModel.MotionProfile;
 using Shared.Load.DomainServices.Interfaces;
+using Shared.Load.DomainServices.MotionProfile;
 using Shared.Load.DomainServices.LoadCycle;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
 using System;

@@ -11,6 +11,7 @@ using Shared.Common.DomainModel.Commons;
 using System;
 using System.Collections.Generic;
 using Siemens.Sizer.Significance;
+using static Shared.Load.DomainModel.MechanicalSystems.Constants.CommonParameterConstants;
 
 namespace Shared.Load.DomainServices.MotionProfile
 {

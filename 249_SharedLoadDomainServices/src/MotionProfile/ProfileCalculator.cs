@@ -688,7 +688,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             {
                 // Symmetric results are wrapped as having jerk, using the speed function as the
                 // source of the derived quantities.
-                motion = new MotionDynamics(hasJerk: true, symmetricMotion.Speed.Function, MotionParameter.Speed);
+                motion = new MotionDynamics(isLinear: true, symmetricMotion.Speed.Function, MotionParameter.Speed);
             }
 
             return motion;

@@ -164,7 +164,7 @@ namespace Shared.Motor.ApplicationServices.Common
             // Only integrated drives in an integrated-converter portfolio get a value. A null
             // portfolio gives null. Efficiency is assumed to be set for these motors, since the
             // null-forgiving access would throw if it were missing.
-            if (motorProductData.BasicData.Type == DomainModel.MotorType.IntegratedDrive &&
+            if (motorProductData.BasicData.Type == DomainModel.Enums.Type.IntegratedDrive &&
                 portfolio?.IsConverterIntegrated == true)
             {
                 return RegenerativePowerCalculator.Calculate(loadsOnMotor, motorProductData.OperationalData.Efficiency!.Value);

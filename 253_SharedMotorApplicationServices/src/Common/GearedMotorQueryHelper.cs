@@ -230,35 +230,35 @@ namespace Shared.Motor.ApplicationServices.Common
 
             // The curves, operating conditions, brake results and print data stay null here and
             // are meant to be filled in by the later dimensioning.
-            motorDimensioningData = new MotorCompleteDimensioningData(rotaryMotorProductData: rotaryMotorProductData,
-                                                                      motorOperatingConditionData: null,  // During the motor dimensioning further details about the operating conditions will be determined. This field will be set with this information
-                                                                      rotaryMotorDimensioningResult: rotaryMotorDimensioningResults,
-                                                                      rotaryMotorDimensioningStatus: rotaryMotorDimensioningStatus,
-                                                                      motorCurves: null,
-                                                                      motorLoadCharacteristics: null,
-                                                                      accumulatedInertiaOfMotorAndGearbox: accummulatedInertiaOfMotorAndGearBox,
-                                                                      intertiaOfJustMotor: intertiaOfJustMotor,
-                                                                      pmTypeMotorStatus: pmTypeMotorStatus,
-                                                                      pmTypeMotorTorqueAndGearStatus: pmTypeMotorTorqueAndGearStatus,
-                                                                      pmTypeMotorSpeedCheck: pmTypeMotorSpeedCheck,
-                                                                      pmTypeMotorAvgTorqueCheck: pmTypeMotorAvgTorqueCheck,
-                                                                      pmTypeMotorRmsTorqueCheck: pmTypeMotorRmsTorqueCheck,
-                                                                      motorMaxTorque: motorMaxTorque,
-                                                                      motorCurveAccessor: null,
-                                                                      electricalBrakeDimensioningResult: null,
-                                                                      motorCurrentsForLoads: null,
-                                                                      mechanicalBrakeDimensioningData: null,
-                                                                      timeCurveInfos: null,
-                                                                      motorData4Print: null);
+            motorDimensioningData = new MotorCompleteDimensioningData(rotaryMotorProductData,
+                                                                      null,  // During the motor dimensioning further details about the operating conditions will be determined. This field will be set with this information
+                                                                      rotaryMotorDimensioningResults,
+                                                                      rotaryMotorDimensioningStatus,
+                                                                      null,
+                                                                      null,
+                                                                      accummulatedInertiaOfMotorAndGearBox,
+                                                                      intertiaOfJustMotor,
+                                                                      pmTypeMotorStatus,
+                                                                      pmTypeMotorTorqueAndGearStatus,
+                                                                      pmTypeMotorSpeedCheck,
+                                                                      pmTypeMotorAvgTorqueCheck,
+                                                                      pmTypeMotorRmsTorqueCheck,
+                                                                      motorMaxTorque,
+                                                                      null,
+                                                                      null,
+                                                                      null,
+                                                                      null,
+                                                                      null,
+                                                                      null);
 
             GearboxDimensioningStatusDimSpecs gearDimensioningStatusDimSpecs = new(ValidationResult.Irrelevant);
             GearBoxDimensioningStatusPortfolioSettings gearDimensioningStatusPortfolioSettings = GearBoxDimensioningStatusPortfolioSettings.CreateWith(ValidationResult.Irrelevant);
-            MotorOrGearboxDimensioningStatusEnvironment gearDimensioningStatusEnvironment = new(statusAverageSpeed: ValidationResult.Irrelevant);
-            BasicGearBoxLoadCheckStatusAndResult basicGearBoxLoadCheckStatusAndResult = new(statusGearboxNominalCounterTorqueCheck: ValidationResult.Irrelevant,
-                                                                                           statusGearboxPeakCounterTorqueCheck: ValidationResult.Irrelevant,
-                                                                                           statusGearboxMaximumSpeedCheck: ValidationResult.Irrelevant,
-                                                                                           maximumAllowablePeakCounterTorqueInNewtonMeter: null,
-                                                                                           normalCounterTorqueCurvePoint: null);
+            MotorOrGearboxDimensioningStatusEnvironment gearDimensioningStatusEnvironment = new(ValidationResult.Irrelevant);
+            BasicGearBoxLoadCheckStatusAndResult basicGearBoxLoadCheckStatusAndResult = new(ValidationResult.Irrelevant,
+                                                                                           ValidationResult.Irrelevant,
+                                                                                           ValidationResult.Irrelevant,
+                                                                                           null,
+                                                                                           null);
 
             // The gearbox product data is dereferenced here without a null check, so a null
             // gearbox must not reach this point even though the inertia step above tolerates one.
@@ -269,17 +269,17 @@ namespace Shared.Motor.ApplicationServices.Common
             // treated as planetary, so exactly one of the two result objects is non-null.
             if (gearboxCategory == GearboxCategory.Worm)
             {
-                GearBoxMechDimensioningStatus gearBoxMechDimensioningStatus = new(statusGearBoxMechType: ValidationResult.Irrelevant);
+                GearBoxMechDimensioningStatus gearBoxMechDimensioningStatus = new(ValidationResult.Irrelevant);
                 GearBoxDimensioningResults gearBoxDimensioningResults = new();
-                GearBoxDimensioningDetailResults gearBoxDimensioningDetailResults = new(normalCounterTorqueCurvePoint: null);
-                simogearGearboxResults = new SimogearGearboxResults(gearboxDimensioningStatus: gearDimensioningStatusDimSpecs,
-                                  gearboxStatus: gearDimensioningStatusPortfolioSettings,
-                                  gearboxDimensioningEnvironmentStatus: gearDimensioningStatusEnvironment,
-                                  gearboxMechDimensioningStatus: gearBoxMechDimensioningStatus,
-                                  gearBoxDimensioningResults: gearBoxDimensioningResults,
-                                  motorVentilation: HydraMotorVentilation.Ventilated,
-                                  gearBoxLoad: basicGearBoxLoadCheckStatusAndResult,
-                                  gearboxDimensioningDetailResults: gearBoxDimensioningDetailResults);
+                GearBoxDimensioningDetailResults gearBoxDimensioningDetailResults = new(null);
+                simogearGearboxResults = new SimogearGearboxResults(gearDimensioningStatusDimSpecs,
+                                  gearDimensioningStatusPortfolioSettings,
+                                  gearDimensioningStatusEnvironment,
+                                  gearBoxMechDimensioningStatus,
+                                  gearBoxDimensioningResults,
+                                  HydraMotorVentilation.Ventilated,
+                                  basicGearBoxLoadCheckStatusAndResult,
+                                  gearBoxDimensioningDetailResults);
             }
             else
             {
@@ -303,31 +303,32 @@ namespace Shared.Motor.ApplicationServices.Common
                 var lifeTimeSBminCheck = default(double?);
                 var lifeTimeLh10CheckResult = default(ValidationResult?);
                 var detailedResults = new PlanetaryGearboxDetailsResults(
-                   planetaryRatioRange: detailedRangeLimitResult1,
-                   planetaryAllowedRatioRange: detailedRangeLimitResult2,
-                   maxDynamicTorqueRange: detailedRangeLimitResult3,
-                   maxAverageInputSpeed: detailedRangeLimitResult4,
-                   maxAngularAccelerationRange: detailedRangeLimitResult5,
-                   ratedOutputInputTorque: detailedRangeLimitResult6,
-                   nDesOutputAtoutN: detailedRangeLimitResult7,
-                   maxLoadDurationOutputTorqueAveraged: detailedRangeLimitResult8,
-                   stopTorqueNOT: detailedRangeLimitResult9,
-                   gearboxLifeTimeResults: new GearboxLifetimeResults(statusGearboxLifetimeCheck: lifeTimeStatus,
-                       gearboxMinimumRating: lifeTimeMinimumRating,
-                       gearboxL10LifeTime: lifeTimeL10LifeTime,
-                       requiredLifeTimeCheck: lifeTimeRequiredLifeTimeCheck,
-                       minimumRatingCheck: lifeTimeMinimumRatingCheck,
-                       l10LifeTimeCheck: lifeTimeL10LifeTimeCheck,
-                       sBMinCheck: lifeTimeSBminCheck,
-                       lh10CheckResult: lifeTimeLh10CheckResult));
+                   detailedRangeLimitResult1,
+                   detailedRangeLimitResult2,
+                   detailedRangeLimitResult3,
+                   detailedRangeLimitResult4,
+                   detailedRangeLimitResult5,
+                   detailedRangeLimitResult6,
+                   detailedRangeLimitResult7,
+                   detailedRangeLimitResult8,
+                   detailedRangeLimitResult9,
+                   new GearboxLifetimeResults(lifeTimeStatus,
+                       lifeTimeMinimumRating,
+                       lifeTimeL10LifeTime,
+                       lifeTimeRequiredLifeTimeCheck,
+                       lifeTimeMinimumRatingCheck,
+                       lifeTimeL10LifeTimeCheck,
+                       lifeTimeSBminCheck,
+                       lifeTimeLh10CheckResult,
+                       null));
 
-                planetaryGearBoxResult = new PlanetaryGearboxResults(gearboxDimensioningStatus: gearDimensioningStatusDimSpecs,
-                                  gearboxStatus: gearDimensioningStatusPortfolioSettings,
-                                  gearboxDimensioningEnvironmentStatus: gearDimensioningStatusEnvironment,
-                                  gearboxOperatingConditions: null,
-                                  gearboxCatalogValues: planetaryGearboxCatalogValues,
-                                  gearboxDetailResults: detailedResults,
-                                  load: basicGearBoxLoadCheckStatusAndResult);
+                planetaryGearBoxResult = new PlanetaryGearboxResults(gearDimensioningStatusDimSpecs,
+                                  gearDimensioningStatusPortfolioSettings,
+                                  gearDimensioningStatusEnvironment,
+                                  null,
+                                  planetaryGearboxCatalogValues,
+                                  detailedResults,
+                                  basicGearBoxLoadCheckStatusAndResult);
             }
 
             // When the category is planetary, the Simogear result is null, so the gearbox gets
@@ -337,17 +338,17 @@ namespace Shared.Motor.ApplicationServices.Common
                                           simogearGearboxResults?.DimensioningResults,
                                           simogearGearboxResults?.MotorVentilation ?? HydraMotorVentilation.Ventilated);
 
-            return GearedMotorDataFactory.BuildGearedMotorData(gearbox: gearBox,
-                                                               motorOrderNumber: motororderNmbrWithShortOptionsAndExtensionText,
-                                                               chainLoadRatio: null,
-                                                               motorDimensioningData: motorDimensioningData,
-                                                               status: ValidationResult.Irrelevant,
-                                                               chainSystemStatus: ValidationResult.Irrelevant,
-                                                               gearboxCategory: gearboxCategory,
-                                                               gearBoxDimensioningStatusAndResult: simogearGearboxResults,
-                                                               planetaryGearboxResult: planetaryGearBoxResult,
-                                                               freqConvSeriesInfo: freqConvSeriesInfo,
-                                                               manufacturerInfo: manufacturerInfo);
+            return GearedMotorDataFactory.BuildGearedMotorData(gearBox,
+                                                               motororderNmbrWithShortOptionsAndExtensionText,
+                                                               null,
+                                                               motorDimensioningData,
+                                                               ValidationResult.Irrelevant,
+                                                               ValidationResult.Irrelevant,
+                                                               gearboxCategory,
+                                                               simogearGearboxResults,
+                                                               planetaryGearBoxResult,
+                                                               freqConvSeriesInfo,
+                                                               manufacturerInfo);
         }
 
         public static GearedMotorCatalogData CreateGearedMotorCatalogDataFromProductAndAdjustedData(MotorProductData motorProductData, MotorDataAdjusted motorDataAdjusted)
@@ -411,28 +412,28 @@ namespace Shared.Motor.ApplicationServices.Common
                 numPole = motorProductData.BasicData.NumberOfPoles;
             }
 
-           return new GearedMotorCatalogData(peakTorque: peakTorque,
-                                              maxSpeed: maxSpeed,
-                                              ratedPower: ratedPower,
-                                              ratedSpeed: ratedSpeed,
-                                              ratedTorque: ratedTorque,
-                                              ratedCurrent: ratedCurrent,
-                                              frequency: frequency,
-                                              connection: connection,
-                                              motorTechnology: motorTechnology,
-                                              minVoltage: minVoltage,
-                                              maxVoltage: maxVoltage,
-                                              maxDCLinkVoltage: maxDCLinkVoltage,
-                                              maxArmatureCurrent: maxArmatureCurrent,
-                                              maximumAmbientAltitude: maximumAmbientAltitude,
-                                              maximumAmbientTemperature: maximumAmbientTemperature,
-                                              efficiencyClassEu: efficiencyClassEu,
-                                              efficiencyClassUs: efficiencyClassUs,
-                                              efficiencyClassChina: efficiencyClassChina,
-                                              excitationCurrent: excitationCurrent,
-                                              inertia: motorInertia,
-                                              numberOfPoles: numPole,
-                                              optimizedFor: optimizedFor);
+           return new GearedMotorCatalogData(peakTorque,
+                                              maxSpeed,
+                                              ratedPower,
+                                              ratedSpeed,
+                                              ratedTorque,
+                                              ratedCurrent,
+                                              frequency,
+                                              connection,
+                                              motorTechnology,
+                                              minVoltage,
+                                              maxVoltage,
+                                              maxDCLinkVoltage,
+                                              maxArmatureCurrent,
+                                              maximumAmbientAltitude,
+                                              maximumAmbientTemperature,
+                                              efficiencyClassEu,
+                                              efficiencyClassUs,
+                                              efficiencyClassChina,
+                                              excitationCurrent,
+                                              motorInertia,
+                                              numPole,
+                                              optimizedFor);
         }
 
         #endregion Methods

@@ -260,7 +260,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber
             }
 
             var motorCompleteDimensioningData = new MotorCompleteDimensioningData(motorProductData, null, null, null, null, null,
-                    new SZDouble(), new SZDouble());
+                    new SZDouble(), new SZDouble(), null, null, null, null, null, null, null, null, null, null, null, null);
 
             // Builds a geared motor with both checks marked valid; calculated values stay empty
             // because this path reads only product data.

@@ -105,7 +105,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
                 // This may be null when there is no load provider. Later steps handle that: the
                 // strategy factory receives false for "has at least one load".
                 AllLoadsAtStage loadDataAtFirstLevel = 
-                    input?.LoadRelatedData?.LoadDataProvider?.GetMostAsymmetricLoadData();
+                    input?.LoadRelatedData?.LoadDataProvider?.GetMostAsymmetricLoadData(null, null, null, null, false);
 
 
                 MotorVoltageData4SearchServices motorVoltageDataCandidate = CalculateMotorVoltageData(input);
@@ -486,10 +486,10 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
                                searchSpecs,
                                input.FilterAndSortingSettings.ProductFilterSettings,
                                loadsOnGearboxOutput,
-                               productsTuple.gearBoxes,
-                               motorVoltageHelper,
-                               productsTuple.gearBoxAdapters,
                                productsTuple.motors,
+                               motorVoltageHelper,
+                               productsTuple.gearBoxes,
+                               productsTuple.gearBoxAdapters,
                                productsTuple.mechanicalBrakes,
                                productsTuple.converterInfos,
                                HydraCalculator,
@@ -556,7 +556,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
                     // The rated frequency and the adjusted currents are wrapped in SZDouble to
                     // match the summary's constructor. All other values are passed through as they
                     // are.
-                    var ratedFrequency = new SZDouble(motor.MotorCompleteDimensioningData.ProductData.OperationalData.Frequency);
+                    var ratedFrequency = motor.MotorCompleteDimensioningData.ProductData.OperationalData.Frequency;
                     var motorRatedPowerCatalog = motor.MotorCompleteDimensioningData.ProductData.OperationalData.RatedPowerCatalog;
                     var motorRatedPowerAtOperatingpoint = motor.MotorCompleteDimensioningData.ProductData.OperationalData.RatedPower;
                     var shaftheight = motor.MotorCompleteDimensioningData.ProductData.BasicData.ShaftHeight;

@@ -102,7 +102,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems
                 ProgressReporter progressReporter = new(progress, cancelToken);
 
                 //calculate
-                AllLoadsAtStage? loads = input?.LoadRelatedData?.LoadDataProvider.GetMostAsymmetricLoadData();
+                AllLoadsAtStage? loads = input?.LoadRelatedData?.LoadDataProvider.GetMostAsymmetricLoadData(null, null, null, null, false);
                 // The voltages come from the converter data provider and are used both to pick
                 // motors and to dimension the drive systems, so they are computed once here.
                 var voltageinformation = CalculateMotorVoltageData(input);
@@ -362,7 +362,8 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems
                 GearboxDimSpecChecks4FindSuitable,
                 input.AuxiliaryInterfaces!.ConverterDataProvider,
                 input.AuxiliaryInterfaces!.CheckMotorConverterCombination,
-                input.AuxiliaryInterfaces!.AxisData
+                input.AuxiliaryInterfaces!.AxisData,
+                FindSuitableDriveSystemsResult.ConstResultListSize
                 );
         }
 

@@ -86,7 +86,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
             progress?.Report(progressValue, cancelToken);
 
             // check input parameters
-            GetAdapterGearedMotorDetailsResult serviceResult = new GetAdapterGearedMotorDetailsResult(null);
+            GetAdapterGearedMotorDetailsResult serviceResult = new GetAdapterGearedMotorDetailsResult(null, null, false);
             if (!CheckInputParameters(input))
                 return serviceResult;
 
@@ -273,7 +273,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                 "", motorProductData.BasicData.SeriesName, motorVoltageData, gearedMotorCatalogData, adapterGearedMotorData,
                 input.DataId, consequencesTuple.ConfigurationResult4GearBox, consequencesTuple.Consequences4Motor,
                 false, false, true, hasSuccessorProduct, null, useThermalModel,
-                null);
+                null, true, default(LoadDistributionType));
             return result;
         }
 
@@ -437,7 +437,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
 
             var adjusted = adapterGearedMotorData.MotorCompleteDimensioningData.AdjustedData;
 
-            var simogearData = new SimoGearDataCalculatorForPrinting(x => currentCalculator.GetCurrentForSegment(adjusted.RatedSpeedAdjusted, x),
+            var simogearData = new SimoGearDataCalculatorForPrinting(x => currentCalculator.GetCurrentForSegment(adjusted.RatedSpeedAdjusted, x, false),
                 adjusted.MotorCurvesAdjusted.ContinuousCurveAccessor);
 
             var gearboxCatalogData = new GearboxCatalogData
@@ -637,7 +637,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                 null,
                 null,
                 null,
-                null);
+                null, null, null, null, null, null, null);
 
             // Values that need operational data or load checks are NaN or null, so consumers can
             // tell "not computed" from zero.

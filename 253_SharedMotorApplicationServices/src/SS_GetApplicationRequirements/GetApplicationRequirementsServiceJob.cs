@@ -43,7 +43,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetApplicationRequirements
 
             // Loads are taken from the most asymmetric load data, so the requirements cover the
             // worst case of the motors.
-            var allLoads = input.LoadDataProvider.GetMostAsymmetricLoadData();
+            var allLoads = input.LoadDataProvider.GetMostAsymmetricLoadData(null, null, null, null, false);
 
             if (allLoads == null)
             {

@@ -1,3 +1,4 @@
+using Type = Shared.Motor.DomainModel.Enums.Type;
 using Shared.Axis.DomainModel;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.Progress;
@@ -109,7 +110,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
 
             // This empty result is returned only when CheckInputParameters rejects the input;
             // every later exit builds its own result.
-            var serviceResult = new GetGearedMotorDetailsResult(null);
+            var serviceResult = new GetGearedMotorDetailsResult(null, null, false);
 
             //Check, if all mandatory fields are filled
             if (!CheckInputParameters(input)) {

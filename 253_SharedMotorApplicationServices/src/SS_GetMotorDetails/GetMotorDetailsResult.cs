@@ -161,7 +161,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetMotorDetails
             this.LoadDistributionType = LoadDistributionType.None;
             // IntegratedComponentsData is always non-null on this path, while the full constructor
             // stores whatever it is given, including null.
-            this.IntegratedComponentsData = new IntegratedComponentsData();
+            this.IntegratedComponentsData = new IntegratedComponentsData(null, null);
             this.MotorRegenerativePowers = null;
         }
 

@@ -431,8 +431,8 @@ public class ValidateAdapterGearedMotorServiceJob : ServiceJobExBase<ValidateAda
                     motorPrimaryOrderNumber
                  ),
                  isBrakeAvailable,
-                 bIsMechanicalSystemAvailableForMechanicalBrake: input.LoadRelatedData.LoadDataProvider.IsMechanicalSystemAvailableForMechanicalBrake,
-                 brakeRequired: useBrakeForGearedMotor);
+                 isMechanicalSystemAvailable: input.LoadRelatedData.LoadDataProvider.IsMechanicalSystemAvailableForMechanicalBrake,
+                 withEmergencyCheck: useBrakeForGearedMotor);
 
             //Determine status
             cancelToken.ThrowIfCancellationRequested();

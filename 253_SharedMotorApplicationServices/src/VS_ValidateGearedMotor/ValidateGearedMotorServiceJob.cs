@@ -233,7 +233,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                 //All Loads at Motor
                 var allLoadsAtMotor = input.LoadRelatedData.LoadDataProvider.GetMostAsymmetricLoadData(
                     motorRatedPoint.RatedTorque, motorRatedPoint.RatedSpeed, gearBoxProductData,
-                    null, motorProductDataWithThermalParamsProvider.UseThermalModel(gearBoxProductData));
+                    null, ThermalModelSwitch.UseThermalModel(motorProductDataWithThermalParamsProvider, gearBoxProductData));
 
                 //cancel
                 cancelToken.ThrowIfCancellationRequested();
@@ -253,7 +253,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                         motorProductDataWithThermalParamsProvider.MotorProductData.OperationalData.RatedPower :
                         new SZDouble(0), motorProductDataWithThermalParamsProvider.MotorProductData.BasicData.ShaftHeight,
                         new FilterApplicatorEmpty(), new PortfolioSettingsChecks(), GearboxDimSpecChecks, null,
-                        motorProductDataWithThermalParamsProvider.UseThermalModel(gearBoxProductData));
+                        ThermalModelSwitch.UseThermalModel(motorProductDataWithThermalParamsProvider, gearBoxProductData));
 
                 // Brake combinations are enabled when the configuration gives an empty brake id.
                 // They are also enabled when it gives a non-empty id and a brake was resolved for
@@ -310,7 +310,8 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                     new MotorEncoderSafetyChecks(DbAdapterForMotor,
                         input.ConfigurationResultsProvider?.MotorPrimaryOrderNumber,
                         input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.SafetySettings.SafetyActualValueSensing,
-                        input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.SafetySettings.SafetyIntegrityLevel));
+                        input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings.SafetySettings.SafetyIntegrityLevel),
+                        null);
                 
                 // Information whether at least one brake was selected by the user
                 var mechanicalBrakeRequired = input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;

@@ -28,5 +28,10 @@ public enum Type
 
     TorqueBuiltIn = 64,
 
-    BrushlessDCMotor = 128
+    BrushlessDCMotor = 128,
+    IntegratedDrive = 256,
+    Alternative = 512,
+    MPowerline = 1024,
+    PerformanceSuperconductingMotor = 2048,
+    AdditiveManufacturingSize = 4096
 }

@@ -33,11 +33,11 @@ namespace Shared.Motor.DomainServices.AlienMotor
         {
             // With internal sensing, or sensing taken from the drive, the motor encoder is not
             // used for safety.
-            if (SafetyActualValueSensing == SafetyActualValueSensing.Internal)
+            if (SafetyActualValueSensing == SafetyActualValueSensing.WithoutEncoder)
             {
                 return ValidationResult.Irrelevant;
             }
-            if (SafetyActualValueSensing == SafetyActualValueSensing.FromDrive)
+            if (SafetyActualValueSensing == SafetyActualValueSensing.None)
             {
                 return ValidationResult.Irrelevant;
             }
@@ -52,7 +52,7 @@ namespace Shared.Motor.DomainServices.AlienMotor
             {
                 return ValidationResult.Irrelevant;
             }
-            if (SafetyActualValueSensing == SafetyActualValueSensing.OneEncoder)
+            if (SafetyActualValueSensing == SafetyActualValueSensing.SingleEncoderSystem)
             {
                 if (!ConnectionData.UsableAsSingleSafetyEncoder)
                 {
@@ -60,7 +60,7 @@ namespace Shared.Motor.DomainServices.AlienMotor
                 }
                 return ValidationResult.Ok;
             }
-            if (SafetyActualValueSensing == SafetyActualValueSensing.TwoEncoders)
+            if (SafetyActualValueSensing == SafetyActualValueSensing.DoubleEncoderSystem)
             {
                 if (!ConnectionData.UsableForDualEncoderSafety)
                 {

@@ -60,7 +60,7 @@ namespace Shared.Motor.DomainServices.AlienMotor
                 {
                     // Hyphens are stripped from the article number before it is handed to the
                     // database-backed checks.
-                    articleNumberForFeatureCheck = ArticleWithQuantity.RemoveHyphens(motorData.OrderData.OrderNumber, true);
+                    articleNumberForFeatureCheck = ArticleWithQuantity.RemoveHyphens(motorData.OrderData.OrderNumber);
                 }
             }
 

@@ -241,7 +241,7 @@ namespace Shared.Motor.DomainServices.BrakeCalculations
         private static double CalculateValueAtPayload(ModelType modelType, double valueAtMotor, double distanceAtPayloadPerRotorRotationRatio, bool convertToAngle = true)
         {
             var valueAtPayload = valueAtMotor;
-            if (modelType == ModelType.LinearSystem && !double.IsNaN(distanceAtPayloadPerRotorRotationRatio))
+            if (modelType == ModelType.LinearModel && !double.IsNaN(distanceAtPayloadPerRotorRotationRatio))
             {
                 valueAtPayload = valueAtMotor.RadianToRotation();
                 valueAtPayload *= distanceAtPayloadPerRotorRotationRatio;

@@ -27,8 +27,8 @@ namespace Shared.Motor.DomainServices.BrakeCalculations
         public static MechanicalBrakeProductData GetRelevantBrake(string motorOrderNumber, string motorShortOptions, IReadOnlyList<MechanicalBrakeProductData> allBrakeProducts)
         {
             // select brake matching the pre-requisites (both order-number and short options are matching)
-            var accessories = allBrakeProducts.Where(br => br.MatchingData.Find(matchingData => motorOrderNumber.IsMergeable(matchingData.MatchMotorOrderNumber) &&
-            motorShortOptions.MatchShortOptionsExtended(matchingData.MatchMotorShortOptions, string.Empty)) != null).ToList();
+            var accessories = allBrakeProducts.Where(br => br.MatchingData.Find(matchingData => OrderNumberOperations.IsMergeable(motorOrderNumber, matchingData.MatchMotorOrderNumber) &&
+            OrderNumberOperations.MatchShortOptionsExtended(motorShortOptions, matchingData.MatchMotorShortOptions, string.Empty)) != null).ToList();
 
 
             // select brake matching defaultBrake
@@ -95,7 +95,7 @@ namespace Shared.Motor.DomainServices.BrakeCalculations
 
             // A brake is looked up only when the specs say one is possible; a missing value counts
             // as not possible.
-            if ((brakeRequiredFromDimSpecs.HasValue && brakeRequiredFromDimSpecs.Value != BrakeRequired.NotPossible))
+            if ((brakeRequiredFromDimSpecs.HasValue && brakeRequiredFromDimSpecs.Value != BrakeRequired.No))
             {
                 List<MechanicalBrakeProductData> accessories = dbAdapterForMotor.GetMatchingBrakesForMotor(motorOrderNumber, motorShortOptions);
                 mechanicalBrake = GetRelevantBrake(motorOrderNumber, motorShortOptions, accessories);

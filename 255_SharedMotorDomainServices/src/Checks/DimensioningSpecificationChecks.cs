@@ -120,7 +120,7 @@ namespace Shared.Motor.DomainServices.Checks
             if (brakeRequired != null && brakeRequired != Shared.Motor.DomainModel.Enums.BrakeRequired.No)
             {
                 validationResult =
-                    brakeProductData == null || brakeInProduct == Brake.NotDefined
+                    brakeProductData == null || brakeInProduct == Brake.Optional
                     ? ValidationResult.Error
                     : ValidationResult.Ok;
             }
@@ -182,7 +182,7 @@ namespace Shared.Motor.DomainServices.Checks
                     ? ValidationResult.Ok
                     : ValidationResult.Error;
             }
-            else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
+            else if (motorProductData.BasicData.Type.HasFlag(Type.MainsMotorAtConverter))
             {
                 // -> product is asynchronous, which has pole speed frequency -> but dim specs is set to irrelevant
                 validationResult = ValidationResult.Error;
@@ -210,7 +210,7 @@ namespace Shared.Motor.DomainServices.Checks
                     ? ValidationResult.Ok
                     : ValidationResult.Error;
             }
-            else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
+            else if (motorProductData.BasicData.Type.HasFlag(Type.MainsMotorAtConverter))
             {
                 // -> product is asynchronous, which has pole speed frequency -> but dim specs is set to irrelevant
                 validationResult = ValidationResult.Error;
@@ -295,7 +295,7 @@ namespace Shared.Motor.DomainServices.Checks
                     validationResult = ValidationResult.Error; // -> no converter winding applicable to windings -> motor is not applicable
                 }
             }
-            else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
+            else if (motorProductData.BasicData.Type.HasFlag(Type.MainsMotorAtConverter))
             {
                 validationResult = ValidationResult.Error; // -> winding is NULL for Asynchronous motor -> not applicable
             }
@@ -309,12 +309,12 @@ namespace Shared.Motor.DomainServices.Checks
             // any other combination throws.
             if (selectedTemperatureClass is not null)
             {
-                if (!motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
+                if (!motorProductData.BasicData.Type.HasFlag(Type.MainsMotorAtConverter))
                 {
                     throw new ArgumentException("CheckMotorAgainstDimSpecs: Invalid Combination: DimSpecs.SelectedTemperatureClass not NULL for non StandardAsynchron motors");
                 }
             }
-            else if (motorProductData.BasicData.Type.HasFlag(Type.StandardAsynchron))
+            else if (motorProductData.BasicData.Type.HasFlag(Type.MainsMotorAtConverter))
             {
                 throw new ArgumentException("CheckMotorAgainstDimSpecs: Invalid Combination: DimSpecs.SelectedTemperatureClass can not be NULL for StandardAsynchron motors");
             }

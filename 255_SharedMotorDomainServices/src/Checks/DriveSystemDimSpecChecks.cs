@@ -27,7 +27,7 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
             throw new ArgumentException($"{nameof(CheckMotorAgainstDimSpecs)}: SpeedRange must not be null for drive systems");
         }
         // An undefined speed range in the specs accepts any motor.
-        if (motorDimSpecs.SpeedRange == Enums.SpeedRange.Undefined)
+        if (motorDimSpecs.SpeedRange == Enums.SpeedRange.Any)
         {
             speedRange = ValidationResult.Ok;
         }
@@ -49,7 +49,7 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
         // otherwise a brake datasheet must have been passed in.
         if (motorDimSpecs.BrakeRequired != null)
         {
-            if (motorDimSpecs.BrakeRequired != Enums.BrakeRequired.BrakeNotAvailable)
+            if (motorDimSpecs.BrakeRequired != Enums.BrakeRequired.No)
             {
                 brakeDatasheet = brakeProductData is null ? ValidationResult.Error : ValidationResult.Ok; //brake required, datasheet given?
             }
@@ -66,7 +66,7 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
                 throw new ArgumentException($"{nameof(CheckMotorAgainstDimSpecs)}: DaisyChain must not be null for drive systems");
             }
 
-            var daisyChainFromMotorProductData = motorProductData.OperationalData.IsDaisyChain ? Enums.DaisyChain.Daisychain : Enums.DaisyChain.NotDaisychain;
+            var daisyChainFromMotorProductData = motorProductData.OperationalData.IsDaisyChain ? Enums.DaisyChain.Yes : Enums.DaisyChain.No;
             daisyChain = motorDimSpecs.DaisyChain == daisyChainFromMotorProductData ? ValidationResult.Ok : ValidationResult.Error;
         }
 

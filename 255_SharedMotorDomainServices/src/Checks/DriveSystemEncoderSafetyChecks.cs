@@ -21,8 +21,8 @@ public class DriveSystemEncoderSafetyChecks : IMotorEncoderSafetyChecks
     {
         // Both sensing modes that require encoder track B fail, and SIL3 fails as well; every
         // other combination passes.
-        if (SafetyActualValueSensing == SafetyActualValueSensing.EncoderTrackBRequiredCommissioningTest ||
-            SafetyActualValueSensing == SafetyActualValueSensing.EncoderTrackSignalBRequired)
+        if (SafetyActualValueSensing == SafetyActualValueSensing.SingleEncoderSystem ||
+            SafetyActualValueSensing == SafetyActualValueSensing.DoubleEncoderSystem)
         {
             return ValidationResult.Error;
         }

@@ -37,7 +37,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
             return ValidationResult.Error;
         }
 
-        if (secondaryConfig.Value == SecondarySectionConfiguration.FitSecondarySegmentWithoutExtension)
+        if (secondaryConfig.Value == SecondarySectionConfiguration.Standard)
         {
             if (!String.IsNullOrEmpty(motorBasicData?.SecondarySectionExt))
             {

@@ -25,7 +25,7 @@ namespace Shared.Motor.DomainServices.Checks
 				return ValidationResult.Ok;
 			}
 
-			if (dimSpecValue.Value == EfficiencyClass.NotPreselectable)
+			if (dimSpecValue.Value == EfficiencyClass.Any)
 			{
 				return ValidationResult.Ok;
 			}

@@ -41,7 +41,7 @@ namespace Shared.Motor.DomainServices.Checks
 			// Undefined for instances built this way.
 			this.DbAdapterForMotor = null;
 			this.MotorOrderNumber = null;
-			this.SafetyActualValueSensing = SafetyActualValueSensing.Undefined;
+			this.SafetyActualValueSensing = SafetyActualValueSensing.None;
 			// SIL2 is the default integrity level, which accepts SIL2 and SIL3 encoders.
 			this.SafetyIntegrityLevel = SILLevel.SIL2;
 		}
@@ -71,12 +71,12 @@ namespace Shared.Motor.DomainServices.Checks
 				return ValidationResult.Unknown;
 			}
 
-			if (this.SafetyActualValueSensing == SafetyActualValueSensing.Undefined)
+			if (this.SafetyActualValueSensing == SafetyActualValueSensing.None)
 			{
 				return ValidationResult.Unknown;
 			}
 
-			if (this.SafetyActualValueSensing == SafetyActualValueSensing.No)
+			if (this.SafetyActualValueSensing == SafetyActualValueSensing.WithoutEncoder)
 			{
 				return ValidationResult.Unknown;
 			}
@@ -116,12 +116,12 @@ namespace Shared.Motor.DomainServices.Checks
 		/// </summary>
 		internal static bool IsEncoderFitting2SafetySensing(SafetyActualValueSensing safetyValueSensing, bool encoderIsSingleEncoderSystem, bool encoderIsDoubleEncoderSystem)
 		{
-			if (safetyValueSensing == SafetyActualValueSensing.Onebase)
+			if (safetyValueSensing == SafetyActualValueSensing.SingleEncoderSystem)
 			{
 				return encoderIsSingleEncoderSystem;
 			}
 
-			if (safetyValueSensing == SafetyActualValueSensing.Twobase)
+			if (safetyValueSensing == SafetyActualValueSensing.DoubleEncoderSystem)
 			{
 				return encoderIsDoubleEncoderSystem;
 			}

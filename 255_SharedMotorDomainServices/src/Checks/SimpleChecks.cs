@@ -136,7 +136,7 @@ namespace Shared.Motor.DomainServices.Checks
             {
                 return false;
             }
-            return selectedControlMode is ControlMode.Vector or ControlMode.VectorInputList;
+            return selectedControlMode is ControlMode.Vector or ControlMode.Vector_FW64;
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ public static class ExtractMotorConfigurationConsequences
     /// </summary>
     /// <param name="consequences">The configuration consequences dictionary.</param>
     public static MotorConfigurationConsequences ExtractConsequences(
-        IDictionary<string, object>? consequences)
+        this IDictionary<string, object>? consequences)
     {
         #region From Shared.Motor.DomainServices.Consequences
         // Every value below is looked up separately by its key in the list, so a missing entry

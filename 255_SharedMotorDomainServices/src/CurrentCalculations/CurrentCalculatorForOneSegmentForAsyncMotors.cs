@@ -97,9 +97,9 @@ namespace Shared.Motor.DomainServices.CurrentCalculations
             
             // Extrapolation is tried only after the curve lookup fails; null results only if both
             // attempts fail.
-            if (!_curveTorqueBuildingCurrent.TryGetYFromX(torque, roundedTorqueLoad.Significand, out double motorCurrentFromTorque))
+            if (!_curveTorqueBuildingCurrent.TryGetYFromX(torque, roundedTorqueLoad.rounded, out double motorCurrentFromTorque))
             {
-                interpolationOk = _curveTorqueBuildingCurrent.TryGetYFromXExtrapolated(torque, roundedTorqueLoad.Significand, out motorCurrentFromTorque);
+                interpolationOk = _curveTorqueBuildingCurrent.TryGetYFromXExtrapolated(torque, roundedTorqueLoad.rounded, out motorCurrentFromTorque);
             }
 
             if (interpolationOk)

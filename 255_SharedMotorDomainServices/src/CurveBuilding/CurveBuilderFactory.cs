@@ -217,13 +217,13 @@ namespace Shared.Motor.DomainServices.CurveBuilding
             switch (motorTechnology)
             {
                 case MotorTechnology.STARONLY:
-                    return InterpolationDirection.Stator;
+                    return InterpolationDirection.Y;
                 case MotorTechnology.DELTAONLY:
-                    return InterpolationDirection.Rotor;
+                    return InterpolationDirection.X;
                 case MotorTechnology.STARDELTA:
                     // STARDELTA follows DELTAONLY (Rotor) in a drive system and STARONLY (Stator)
                     // otherwise.
-                    return isDriveSystem ? InterpolationDirection.Rotor : InterpolationDirection.Stator;
+                    return isDriveSystem ? InterpolationDirection.X : InterpolationDirection.Y;
             }
             // Any MotorTechnology value not handled in the switch ends here with an exception.
             throw new InvalidEnumArgumentException("Invalid value of MotorTechnology");

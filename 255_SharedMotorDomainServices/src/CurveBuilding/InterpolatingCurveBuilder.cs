@@ -234,10 +234,10 @@ namespace Shared.Motor.DomainServices.CurveBuilding
 
             switch (this.Input.InterpolationDirection.Value)
             {
-                case InterpolationDirection.XCoordOfCurveIandKRelativeToY:
+                case InterpolationDirection.X:
                     curve = InterpolateCurveY(curveValues_i, curveValues_k, lowerBoundX, upperBoundX, refValX, refValY, fU, refX);
                     break;
-                case InterpolationDirection.YCoordOfCurveIandKRelativeToX:
+                case InterpolationDirection.Y:
                     curve = InterpolateCurveX(curveValues_i, curveValues_k, lowerBoundX, upperBoundX, refValX, refValY, fU, refY);
                     break;
                 default:

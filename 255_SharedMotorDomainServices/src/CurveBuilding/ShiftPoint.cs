@@ -14,4 +14,9 @@ public enum ShiftPoint
     /// Shift at the edge of a curve (e.g. Phi1)
     /// </summary>
     EdgePoint,
+
+    /// <summary>
+    /// Shift at the reference point of the curve (relative X 1, the point of the maximum Y value)
+    /// </summary>
+    MAX_YValue,
 }

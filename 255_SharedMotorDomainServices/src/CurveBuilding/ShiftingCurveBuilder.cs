@@ -235,12 +235,12 @@ namespace Shared.Motor.DomainServices.CurveBuilding
             // --------------------
 
             var YEdgeXValues = CurveGetYFromX(curveValues, edgeXRel);
-            var YEdgeXRel = YEdgeXValues.Y;
+            var YEdgeXRel = YEdgeXValues.yValue;
 
             var YEdgeX = refValY * YEdgeXRel;
 
             var YEdgeXCorrValues = CurveGetYFromX(curveValues, edgeXCorrRel);
-            var YEdgeXCorrRel = YEdgeXCorrValues.Y;
+            var YEdgeXCorrRel = YEdgeXCorrValues.yValue;
 
             var YEdgeXCorr = refValY * YEdgeXCorrRel;
 
@@ -295,7 +295,7 @@ namespace Shared.Motor.DomainServices.CurveBuilding
                     curveValues.CurvePoints[curveValues.CurvePoints.Count - 1].X);
 
                 var stalledValue = value.success;
-                var refValY = value.Y;
+                var refValY = value.yValue;
 
                 // If no Y can be read at the last X, no extra point is added.
                 if (stalledValue)
@@ -344,7 +344,7 @@ namespace Shared.Motor.DomainServices.CurveBuilding
             var values = CurveGetYFromX(curveValues, newRelX);
 
             var stalledValue = values.success;
-            var refValY = values.Y;
+            var refValY = values.yValue;
 
             // No Y at newRelX means the relative curve has run out, so the shift stops here.
             if (!stalledValue)
@@ -445,7 +445,7 @@ namespace Shared.Motor.DomainServices.CurveBuilding
                 var values = CurveGetYFromX(curveValues, newRelX);
 
                 var stalledValue = values.success;
-                refValY = values.Y;
+                refValY = values.yValue;
 
                 if (!stalledValue)
                 {

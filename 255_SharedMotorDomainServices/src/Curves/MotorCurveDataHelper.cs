@@ -90,8 +90,8 @@ public static class MotorCurveDataHelper
             mainCurve: mainCurve,
             secondaryCurve: secondaryCurve,
             interpolationContinuousAllowed: true,
-            interpolationDirectionContinuous: InterpolationDirection.XFromY,
-            interpolationDirectionMax: InterpolationDirection.XFromY,
+            interpolationDirectionContinuous: InterpolationDirection.X,
+            interpolationDirectionMax: InterpolationDirection.X,
             maxCurves: maxCurves);
     }
 

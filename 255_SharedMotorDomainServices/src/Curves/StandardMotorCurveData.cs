@@ -109,9 +109,9 @@ public class StandardMotorCurveData : IStandardMotorCurveData
         motorProductData!.Curves.MaxMotorCurves.ForEach(maxCurve =>
         {
             resultList.Add(new CurveData(null,
-                                         maxCurve.MaxMotorCurveSegmented,
+                                         maxCurve.MaxMotorCurves,
                                          null,
-                                         maxCurve.MaxCurveShiftFactor,
+                                         maxCurve.ReferenceTorque,
                                          maxCurve.ReferenceVoltage,
                                          null,
                                          motorProductData.OperationalData.MaxCurveFactorY));

@@ -51,7 +51,7 @@ public static class DeraterFactoryHelper
 	{
 		// Only water cooling uses the coolant temperature; other methods use the ambient
 		// temperature.
-		ICoolantTemperatureProvider? coolantProvider = new CoolantTemperatureProvider(motorProductData.BasicData.CoolingMethod == CoolingMethod.Water, ambientConditions, motorProductData.BasicData.CoolantTempRated);
+		ICoolantTemperatureProvider? coolantProvider = new CoolantTemperatureProvider(motorProductData.BasicData.CoolingMethod == CoolingMethod.WaterCooling, ambientConditions, motorProductData.BasicData.CoolantTempRated);
 
 		ThermalModelDeraterFactoryInput? factoryInput = new ThermalModelDeraterFactoryInput(
 			motorProductData.BasicData.DeratingType,
@@ -70,7 +70,7 @@ public static class DeraterFactoryHelper
 		AmbientConditionsMotor ambientConditions)
 	{
 		ICoolantTemperatureProvider? coolantProvider = new CoolantTemperatureProvider(
-			motorProductData.BasicData.CoolingMethod == CoolingMethod.Water,
+			motorProductData.BasicData.CoolingMethod == CoolingMethod.WaterCooling,
 			ambientConditions,
 			motorProductData.BasicData.CoolantTempRated);
 

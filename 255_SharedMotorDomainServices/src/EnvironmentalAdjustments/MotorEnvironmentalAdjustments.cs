@@ -500,7 +500,7 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
             // For asynchronous torque motors the voltage limit is a vertical line at the entry
             // speed, from peak torque down to zero.
             if (productData.MotorTechnology == MotorTechnology.Asynchronous && 
-                (productData.Type == Motor.DomainModel.Enums.Type.ThreeDTM || productData.Type == Motor.DomainModel.Enums.Type.Torque))
+                (productData.Type == Motor.DomainModel.Enums.Type.TorqueBuiltIn || productData.Type == Motor.DomainModel.Enums.Type.TorqueComplete))
             {
                 return new Curve2D().
                 AddPoint(ratedSpeedAdjusted, maxTorque).

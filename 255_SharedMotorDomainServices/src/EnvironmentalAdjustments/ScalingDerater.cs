@@ -21,7 +21,7 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
         /// </summary>
         public double GetHorizontalDeratingFactor()
         {
-            if (MotorTechnology.PermanentMagnetMotor == MotorTechnology)
+            if (MotorTechnology.Synchron == MotorTechnology)
                 return GetDeratingFactorHorizontal();
 
             return 1;

@@ -42,7 +42,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                         // Keeps only gearboxes with at least one matching entry mergeable with the
                         // motor order number; this can leave the list empty.
                         matchingGearboxes = gearboxProducts.Where(gb => gb.MatchingData
-                            .Find(m => motorOrderNumber2Use.IsMergeable(m.MatchArtnum)) != null).ToList();
+                            .Find(m => OrderNumberOperations.IsMergeable(motorOrderNumber2Use, m.MatchArtnum)) != null).ToList();
                     }
 
                     // Indexes refer to the filtered list, so they must be resolved against
@@ -135,7 +135,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 // Only adapter matching entries marked as default are considered; the first
                 // adapter in list order wins.
                 relevantAdapter = possibleAdapters.FirstOrDefault(ad =>
-                    ad.MatchingData.Find(matchingData => matchingData.IsDefault && motorOrderNumber.IsMergeable(matchingData.MatchArtnumMotor)) != null);
+                    ad.MatchingData.Find(matchingData => matchingData.IsDefault && OrderNumberOperations.IsMergeable(motorOrderNumber, matchingData.MatchArtnumMotor)) != null);
             }
             return relevantAdapter;
         }

@@ -272,7 +272,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             GearBox? gearBox = new GearBox(motorDataAndCurves.GearBox.ProductData,
                 motorDataAndCurves.GearBox.SimogearGearboxResults?.DimensioningStatus,
                 motorDataAndCurves.GearBox.SimogearGearboxResults?.DimensioningResults, 
-                motorDataAndCurves.GearBox.SimogearGearboxResults?.MotorVentilation ?? HydraMotorVentilation.FC);
+                motorDataAndCurves.GearBox.SimogearGearboxResults?.MotorVentilation ?? HydraMotorVentilation.OtherCooling);
             
             var gearedMotorData = GearedMotorDataFactory.BuildGearedMotorData(gearBox, statusForGearboxOrderNumber, serviceFactor, dimensioningResults, statusMatchingDataCheck, statusServiceFactorCheck,
                 motorDataAndCurves.GearBox.GearboxCategory, motorDataAndCurves.GearBox.SimogearGearboxResults,

@@ -173,7 +173,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             // With an overload-permissible rating, and only if the catalog allows rating by
             // fatigue strength, the maximum output torque replaces the continuous torque as the
             // limit. This limit also drives the utilization below.
-            if (GearedSpecificDimSpecs.GearBoxRating == GearBoxRating.OverloadPermissible && gearboxProductData.PlanetaryCatalogData.AllowRatingByFatigueStrength)
+            if (GearedSpecificDimSpecs.GearBoxRating == GearBoxRating.FatigueStrength && gearboxProductData.PlanetaryCatalogData.AllowRatingByFatigueStrength)
             {
                 outputTorqueCheck = gearboxProductData.MechanicalData.OutputTorqueMax;
             }
@@ -263,7 +263,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             // input.
             double maxSpeedOnMotorAxis = maxSpeedOnGearboxOutputFromLoad * ratio;
             double maxAllowedInputSpeed = inputSpeedMax.Value;
-            if (referenceOutputSpeed != null && gbRating == GearBoxRating.NotSpecified)
+            if (referenceOutputSpeed != null && gbRating == GearBoxRating.EnduranceStrength)
             {
                 // A reference output speed caps the input speed only when the rating is
                 // NotSpecified. It is scaled by the ratio, and the lower of the two limits wins.

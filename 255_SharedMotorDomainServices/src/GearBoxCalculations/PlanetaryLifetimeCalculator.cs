@@ -225,7 +225,7 @@ public class PlanetaryLifetimeCalculator
     {
         // A lifetime is only computed for planetary stages, with overload rating and fatigue
         // rating allowed. Every other case reports NoData rather than a failure.
-        if (Rating != GearBoxRating.Overload || !isRatingByFatigueAllowed ||
+        if (Rating != GearBoxRating.FatigueStrength || !isRatingByFatigueAllowed ||
             gearboxStageData.StageType != GearboxStageType.Planetary)
             return (ValidationResult.Unknown, null);
 

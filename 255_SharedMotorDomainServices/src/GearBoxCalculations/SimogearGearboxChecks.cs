@@ -60,7 +60,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 			// On a systemic failure no loads are calculated, so the input loads are null and
 			// ventilation falls back to IP55.
 			return CreateGearBoxWithResults(gearboxProductData, statusDimSpecs, statusPortfolioSettings, statusEnvironment, 
-				new GearBoxMechDimensioningStatus(), new GearBoxDimensioningResults(), HydraMotorVentilation.IP55,
+				new GearBoxMechDimensioningStatus(), new GearBoxDimensioningResults(), HydraMotorVentilation.Ventilated,
 				new BasicGearBoxLoadCheckStatusAndResult(ValidationResult.Irrelevant, ValidationResult.Irrelevant,
 					ValidationResult.Irrelevant), new GearBoxDimensioningDetailResults(), null);
 		}

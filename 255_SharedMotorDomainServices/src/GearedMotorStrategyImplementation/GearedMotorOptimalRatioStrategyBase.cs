@@ -232,7 +232,7 @@ namespace Shared.Motor.DomainServices.GearedMotorStrategyImplementation
 
             // A current map is loaded only for motors using Method1 and stays null otherwise.
             List<CurrentPointInCurrentMap>? currentMap = null;
-            if (CurrentCalculationMethod.Method1 == motorProductDataWithThermalParam.MotorProductData.BasicData.CurrentCalculationMethod)
+            if (CurrentCalculationMethod.Algorithm == motorProductDataWithThermalParam.MotorProductData.BasicData.CurrentCalculationMethod)
             {
                 currentMap = SpeedUtilDependencies?.DbAdapterForMotors.GetCurrentMap4Motor(
                     motorProductDataWithThermalParam.MotorProductData.DataId.GetBaseTypeOrderNumber(),

@@ -105,9 +105,9 @@ namespace Shared.Motor.DomainServices.Hydra
         {
             switch (value)
             {
-                case OutputSide.AD:
+                case OutputSide.A:
                     return 1;
-                case OutputSide.BE:
+                case OutputSide.B:
                     return 2;
                 default:
                     return 1;

@@ -145,8 +145,8 @@ namespace Shared.Motor.DomainServices.Hydra
         {
             switch (coolingMethod)
             {
-                case CoolingMethod.Natural:
-                case CoolingMethod.Forced:
+                case CoolingMethod.NaturalCooling:
+                case CoolingMethod.ForceVentilated:
                     return HydraMotorVentilation.OtherCooling;
                 case CoolingMethod.ForcedTo50Percent:
                 case CoolingMethod.ForcedTo75Percent:

@@ -282,7 +282,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                 // Siemens order numbers carry short options, which are split off and have their
                 // hyphens removed. Other order numbers are passed through as entered.
                 var (orderNoWithOutHyphen, shortOptions, _) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(MotorProductData.OrderData.OrderNumber);
-                return new OrderNumberWithShortOptions(ArticleWithQuantity.RemoveHyphens(orderNoWithOutHyphen, true), shortOptions);
+                return new OrderNumberWithShortOptions(ArticleWithQuantity.RemoveHyphens(orderNoWithOutHyphen), shortOptions);
             }
 
             return new OrderNumberWithShortOptions(MotorProductData.OrderData.OrderNumber, string.Empty);

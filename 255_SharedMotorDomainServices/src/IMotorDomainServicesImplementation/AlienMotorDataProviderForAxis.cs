@@ -73,7 +73,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             if (MotorProductData!.OrderData.IsSiemens == true)
             {
                 var (orderNumber, shortOptions, _) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(MotorProductData.OrderData.OrderNumber);
-                return new OrderNumberWithShortOptions(ArticleWithQuantity.RemoveHyphens(orderNumber, true), shortOptions);
+                return new OrderNumberWithShortOptions(ArticleWithQuantity.RemoveHyphens(orderNumber), shortOptions);
             }
             else
             {

@@ -263,7 +263,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
 
     public TechnologySpeedControlMode GetSpeedControlMode()
     {
-        return TechnologySpeedControlMode.Vector_PMSM_Lin;
+        return TechnologySpeedControlMode.SpeedControlWithEncoderServo;
     }
 
     public double? GetMaximumRequiredOutputFrequency(double terminalVoltage, int? converterSeriesId)
@@ -702,14 +702,14 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
             var loadCycle4MaxValues = AllLoadsAtStageFactory.CreateLinearLoadCycle4MaxValues(loadForDcLink.CalculatedLoadPoints);
             loads = new AllLoadsAtStage(new LinearLoadCycleAtStage(createdSegments.LinearLoadCycleSegments,
                                                                             loadCycle4MaxValues,
-                                                                            createdSegments.SumOfEndSpeed,
-                                                                            createdSegments.SumOfStandStillTime,
+                                                                            createdSegments.SumOfSquares,
+                                                                            createdSegments.AverageSpeed,
                                                                             loadForDcLink.DistributedLoad.MaxValues.MinimumConstantWorkSpeed,
                                                                             loadForDcLink.DistributedLoad.MaxValues.MaximumStaticWorkLoad,
                                                                             loadForDcLink.DistributedLoad.DeltaT,
                                                                             loadForDcLink.DistributedLoad.DistancePerRotation,
                                                                             loadForDcLink.DistributedLoad.FrictionAtStandStill == 1,
-                                                                            new MechanicalModelData(ModelType.Vector)),
+                                                                            new MechanicalModelData(ModelType.LinearModel)),
                                              _loads.ElectricalBrakingRamp,
                                              loadForDcLink.DistributedLoad.MaxValues.SumOfInertiaLoadSide,
                                              loadForDcLink.DistributedLoad.MaxValues.SumOfInertiaLoadSide,

@@ -108,7 +108,7 @@ public class MotorControlModeProvider : EqualityComparerBase<MotorControlModePro
             ControlMode.Servo,
             ControlMode.Vector,
             ControlMode.V_f,
-            ControlMode.Torque
+            ControlMode.Vector_FW64
         };
     }
 

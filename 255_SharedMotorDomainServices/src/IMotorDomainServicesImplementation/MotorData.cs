@@ -1583,8 +1583,8 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             var powerCalc = new PowerCalculator();
             var powers = powerCalc.GetMotoringAndGeneratingPowers(loadsOnMotor);
 
-            double? motoringPower = powers.motoringPower;
-            double? generatingPower = powers.generatingPower;
+            double? motoringPower = powers.Motoring;
+            double? generatingPower = powers.Generating;
 
             // Unlike the currents and powers elsewhere, this product is also taken for a count of
             // 0 or 1. A count of 0 gives 0 for both powers, and a null power stays null.

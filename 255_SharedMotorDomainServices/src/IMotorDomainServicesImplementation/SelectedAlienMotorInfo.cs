@@ -227,7 +227,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
     // With the motor variant the product string itself, without hyphens, identifies the power
     // cable; otherwise the database maps the variant, connector and cross-section.
     identifier = ConnectionData?.PowerCableVariant == PowerCableVariant.Motor
-      ? SelectedMotorProduct.RemoveHyphens()
+      ? ArticleWithQuantity.RemoveHyphens(SelectedMotorProduct)
       : DbAdapterForOtherMotors.GetMotorIdentifier4PowerConn(ConnectionData?.PowerCableVariant,
         ConnectionData?.PowerCableConnector, ConnectionData?.PowerCableCrossSection);
 
@@ -244,7 +244,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
     // With no signal type the product string without hyphens is the identifier; otherwise the
     // database maps signal type and connector.
     identifier = ConnectionData?.SignalType == SignalType.NoEncoder
-      ? SelectedMotorProduct.RemoveHyphens()
+      ? ArticleWithQuantity.RemoveHyphens(SelectedMotorProduct)
       : DbAdapterForOtherMotors.GetMotorIdentifier4SignalConn(ConnectionData?.SignalType,
         ConnectionData?.SignalConnector);
 

@@ -222,7 +222,7 @@ public class SelectedRotaryMotorInfo : SelectedCommonMotorInfo, ISelectedMotorIn
 
     private CoolingMethod GetCoolingMethodFromBaseType()
     {
-        var coolingMethod = CoolingMethod.NotCooled;
+        var coolingMethod = CoolingMethod.UNKNOWN;
 
         // Any lookup failure falls back to NotCooled, which the caller reads as not force
         // ventilated.

@@ -64,7 +64,7 @@ namespace Shared.Motor.DomainServices.MotorCalculationLinear
          int numberOfNeededSections4StandardSections = CalculateNumberOfNeededSections4Length(neededLength4StandardSections, _secondarySectionLength);
          // Parallel configuration adds a fixed 1.5 sections on top of the rounded count, so the
          // result is no longer a whole number.
-         if (SecondarySectionConfiguration.Parallel == _secondarySectionConfiguration) // additional Ext-Track
+         if (SecondarySectionConfiguration.StandardWithExtension == _secondarySectionConfiguration) // additional Ext-Track
          {
             return numberOfNeededSections4StandardSections + 1.5;
          }
@@ -76,7 +76,7 @@ namespace Shared.Motor.DomainServices.MotorCalculationLinear
       private double CalculateNeededLength4StandardSections(double activeLengthPrimarySection)
       {
          var needed = _maxTraversingDistance + activeLengthPrimarySection;
-         if (SecondarySectionConfiguration.Parallel == _secondarySectionConfiguration)
+         if (SecondarySectionConfiguration.StandardWithExtension == _secondarySectionConfiguration)
          {
             // In parallel configuration the ext length is subtracted first and clamped at 0, so a
             // long ext section can never make the needed length negative.

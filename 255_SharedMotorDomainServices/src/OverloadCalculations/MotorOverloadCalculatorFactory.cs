@@ -45,14 +45,14 @@ namespace Shared.Motor.DomainServices.OverloadCalculations
                     SinamicsModel1Data.MotorMaxT.Value, SinamicsModel1Data.EnvironmentOrCoolantTemp);
             }
 
-            if (CheckMethod == OverloadCheckMethod.Minimal_Smart && Currents != null && DeltaT != null 
+            if (CheckMethod == OverloadCheckMethod.MiControl && Currents != null && DeltaT != null 
                 && MotorI0 != null && MiControlData.HasAllValues())
             {
                 return new OverloadCalculatorMiControl(Currents, DeltaT, MotorI0.Value,
                     MiControlData.IMaxMotor.Value, MiControlData.MaxCurrentTimeConstant.Value);
             }
 
-            if (CheckMethod == OverloadCheckMethod.Scalar_motor_I2t && Currents != null && DeltaT != null
+            if (CheckMethod == OverloadCheckMethod.IDT_K4 && Currents != null && DeltaT != null
                 && MotorI0 != null && K4Data.HasAllValues())
             {
                 return new OverloadCalculatorIdtK4(Currents, DeltaT,

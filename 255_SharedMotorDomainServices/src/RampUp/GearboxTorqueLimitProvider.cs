@@ -45,7 +45,7 @@ namespace Shared.Motor.DomainServices.RampUp
             // Rating L2 uses the max output torque, other ratings the continuous one; dividing by
             // ratio and efficiency moves it to the input shaft, so 100 at ratio 10 and eta 0.9
             // gives about 11.1.
-            var torqueLimit = (Rating == GearBoxRating.L2 ? MaxOutputTorque : ContinuousOutputTorque) / (Ratio * eta);
+            var torqueLimit = (Rating == GearBoxRating.FatigueStrength ? MaxOutputTorque : ContinuousOutputTorque) / (Ratio * eta);
             if (AdapterEta.HasValue)
             {
                 // The adapter efficiency raises the limit further before the adapter torque cap is

@@ -37,7 +37,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         {
             var orderNumber = "";
 
-            if (Configuration.ResultStatus.State != ResultState.CompletedInconsistent)
+            if (Configuration.ResultStatus.State != ResultState.Invalid)
             {
                 orderNumber = ExtractOrderNumberFromMotorConsequences();
             }
@@ -52,7 +52,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         {
             // A motor-mounted converter takes its order number from the motor consequences instead
             // of the converter input.
-            return InverterMounting == InverterMounting.Motor_mounted
+            return InverterMounting == InverterMounting.MotorMounted
                 ? ConverterBaseTypeOrderNumber
                 : ConverterInput?.OrderNumbers?.PrimaryOrderNumber;
         }
@@ -88,7 +88,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         var motorState = base.CallGetStatusAndGetResultState();
 
         // An inconsistent motor short-circuits the converter status query.
-        if (motorState == ResultState.CompletedInconsistent)
+        if (motorState == ResultState.Invalid)
         {
             return motorState;
         }
@@ -100,7 +100,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
     protected override (UpdatedDeviceArticles?, List<string>) CollectArticleViaKeepConfig()
     {
         // Inconsistent motor configuration yields only the error list and no articles.
-        if (Configuration.ResultStatus.State ==  ResultState.CompletedInconsistent)
+        if (Configuration.ResultStatus.State ==  ResultState.Invalid)
         {
             return (null, GetErrorList(Configuration));
         }
@@ -112,11 +112,11 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         // Old secondary numbers are always reported with quantity 1, whatever the input quantity.
         ConverterInput!.OrderNumbers?.SecondaryOrderNumbers.ForEach(x =>
         {
-            oldConverterSecondaryOrderNumbers.Add(new ArticleWithQuantity(x.OrderNumber, ArticleType.Secondary, 1));
+            oldConverterSecondaryOrderNumbers.Add(new ArticleWithQuantity(x.OrderNumber, ArticleType.AdditionalProduct, 1));
         });
 
         // Converter primary order numbers and consequences are only reported for a wall mounted converter
-        if (InverterMounting == InverterMounting.Wall_mounted)
+        if (InverterMounting == InverterMounting.WallMounted)
         {
             var oldConverterPrimaryOrderNumber = new ArticleWithQuantity(ConverterInput.OrderNumbers!.PrimaryOrderNumber, ArticleType.PrimaryProduct, 1);
 
@@ -156,7 +156,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         NewConverterOrderNumber()
     {
         var primaryOrderNumberType = ArticleType.PrimaryProduct;
-        var secondaryOrderNumberType = ArticleType.Secondary;
+        var secondaryOrderNumberType = ArticleType.AdditionalProduct;
         // Requires ConverterConfiguration to have been started by CallKeepConfiguration.
         var newConverterOrderNumbers = ConverterConfiguration!.OrderNumbers;
         var newConverterPrimaryOrderNumbers =
@@ -175,7 +175,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
         OldConverterOrderNumber()
     {
         var primaryOrderNumberType = ArticleType.PrimaryProduct;
-        var secondaryOrderNumberType = ArticleType.Secondary;
+        var secondaryOrderNumberType = ArticleType.AdditionalProduct;
         var oldConverterPrimaryOrderNumber =
             new ArticleWithQuantity(ConverterInput!.OrderNumbers!.PrimaryOrderNumber, primaryOrderNumberType, 1);
 

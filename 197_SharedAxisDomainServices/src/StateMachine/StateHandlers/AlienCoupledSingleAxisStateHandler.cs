@@ -27,7 +27,7 @@ internal class AlienCoupledSingleAxisStateHandler : StateHandlerBase
         return _resultStateBuilder
             .CreateNew(requested)
             .WithMotor(SelectedMotorSolution.Alien)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

@@ -17,10 +17,10 @@ internal class AlienMotorFromDistributedWallMountedModularToMultiOrCabinetAxisSt
     public override bool CanHandle(State current, State requested)
     {
         // Applies only when the move starts from wall mounted modular.
-        if (current.SelectedInstallation == SelectedInstallation.WallMountedModular)
+        if (current.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedModular)
         {
-            if (requested.SelectedInstallation == SelectedInstallation.MultiAxis ||
-                requested.SelectedInstallation == SelectedInstallation.CentralCabinet)
+            if (requested.SelectedInstallation == SelectedInstallation.Multi ||
+                requested.SelectedInstallation == SelectedInstallation.SingleCabinet)
             {
                 return MotorStatesMatch(current);
             }
@@ -35,8 +35,8 @@ internal class AlienMotorFromDistributedWallMountedModularToMultiOrCabinetAxisSt
     /// </summary>
     private static bool MotorStatesMatch(State current)
     {
-        return current.SelectedMotorSolution == SelectedMotorSolution.ConverterMotor ||
-               current.SelectedMotorSolution == SelectedMotorSolution.LineMotor ||
+        return current.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseConverterDuty ||
+               current.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseMainsMotor ||
                current.SelectedMotorSolution == SelectedMotorSolution.Alien;
     }
 
@@ -44,7 +44,7 @@ internal class AlienMotorFromDistributedWallMountedModularToMultiOrCabinetAxisSt
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

@@ -18,15 +18,15 @@ internal class AlienMotorFromDistributedWallMountedModularToSingleAxisStateHandl
     {
         // Requires a real motor change; changing only the installation or gearbox does not match.
         return MotorSolutionHasBeenChanged(current, requested) &&
-               current.SelectedInstallation == SelectedInstallation.WallMountedModular &&
-               requested.SelectedInstallation != SelectedInstallation.MultiAxis;
+               current.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedModular &&
+               requested.SelectedInstallation != SelectedInstallation.Multi;
     }
 
     public override ResultState Handle(State requested)
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

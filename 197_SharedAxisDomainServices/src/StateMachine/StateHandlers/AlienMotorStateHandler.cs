@@ -25,7 +25,7 @@ internal sealed class AlienMotorStateHandler : StateHandlerBase
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

@@ -15,9 +15,9 @@ internal class CentralCabinetMultiConverterMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return (requested.SelectedInstallation == SelectedInstallation.CentralCabinet ||
-               requested.SelectedInstallation == SelectedInstallation.MultiAxis) &&
-               requested.SelectedMotorSolution == SelectedMotorSolution.ConverterMotor
+        return (requested.SelectedInstallation == SelectedInstallation.SingleCabinet ||
+               requested.SelectedInstallation == SelectedInstallation.Multi) &&
+               requested.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseConverterDuty
             ;
     }
 
@@ -27,11 +27,11 @@ internal class CentralCabinetMultiConverterMotorStateHandler : StateHandlerBase
         // used. For example, a request with GearBoxWithIntegratedClutch ends with NoGearbox.
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ConverterMotor)
+            .WithMotor(SelectedMotorSolution.ThreePhaseConverterDuty)
             .WithGearbox(
-                   x => x != SelectedGearbox.NoGearbox && x != SelectedGearbox.GearBoxWithIntegratedClutch,
+                   x => x != SelectedGearbox.Without && x != SelectedGearbox.StandardDirect,
                    requested.SelectedGearbox,
-                    SelectedGearbox.NoGearbox
+                    SelectedGearbox.Without
                 )
             .Build();
     }

@@ -15,9 +15,9 @@ internal class CentralCabinetMultiLineMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return (requested.SelectedInstallation == SelectedInstallation.CentralCabinet
-               || requested.SelectedInstallation == SelectedInstallation.MultiAxis)
-               && requested.SelectedMotorSolution == SelectedMotorSolution.LineMotor;
+        return (requested.SelectedInstallation == SelectedInstallation.SingleCabinet
+               || requested.SelectedInstallation == SelectedInstallation.Multi)
+               && requested.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseMainsMotor;
     }
 
     public override ResultState Handle(State requested)
@@ -25,11 +25,11 @@ internal class CentralCabinetMultiLineMotorStateHandler : StateHandlerBase
         // A gearbox outside the allowed set falls back to NoGearbox.
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.LineMotor)
+            .WithMotor(SelectedMotorSolution.ThreePhaseMainsMotor)
             .WithGearbox(
-                x => x != SelectedGearbox.NoGearbox && x != SelectedGearbox.GearBoxWithIntegratedClutch && x != SelectedGearbox.SimpleLeftAngleGearbox,
+                x => x != SelectedGearbox.Without && x != SelectedGearbox.StandardDirect && x != SelectedGearbox.StandardAdapter,
                 requested.SelectedGearbox,
-                SelectedGearbox.NoGearbox
+                SelectedGearbox.Without
             )
             .Build();
     }

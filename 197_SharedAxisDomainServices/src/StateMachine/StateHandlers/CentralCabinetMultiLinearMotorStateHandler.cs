@@ -14,9 +14,9 @@ internal class CentralCabinetMultiLinearMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return (requested.SelectedInstallation == SelectedInstallation.CentralCabinet 
-                || requested.SelectedInstallation == SelectedInstallation.MultiAxis) 
-               && requested.SelectedMotorSolution == SelectedMotorSolution.LinearMotor;
+        return (requested.SelectedInstallation == SelectedInstallation.SingleCabinet 
+                || requested.SelectedInstallation == SelectedInstallation.Multi) 
+               && requested.SelectedMotorSolution == SelectedMotorSolution.Linear;
     }
 
     /// <summary>
@@ -26,8 +26,8 @@ internal class CentralCabinetMultiLinearMotorStateHandler : StateHandlerBase
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.LinearMotor)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithMotor(SelectedMotorSolution.Linear)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

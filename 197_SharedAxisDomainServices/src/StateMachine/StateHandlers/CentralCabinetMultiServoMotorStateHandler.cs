@@ -16,9 +16,9 @@ internal class CentralCabinetMultiServoMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return (requested.SelectedInstallation == SelectedInstallation.CentralCabinet
-               || requested.SelectedInstallation == SelectedInstallation.MultiAxis)
-               && requested.SelectedMotorSolution == SelectedMotorSolution.ServoMotor;
+        return (requested.SelectedInstallation == SelectedInstallation.SingleCabinet
+               || requested.SelectedInstallation == SelectedInstallation.Multi)
+               && requested.SelectedMotorSolution == SelectedMotorSolution.Servo;
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ internal class CentralCabinetMultiServoMotorStateHandler : StateHandlerBase
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ServoMotor)
+            .WithMotor(SelectedMotorSolution.Servo)
             .WithGearbox(requested.SelectedGearbox)
             .Build();
     }

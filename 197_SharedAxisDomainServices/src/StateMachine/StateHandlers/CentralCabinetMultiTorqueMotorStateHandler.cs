@@ -15,10 +15,10 @@ internal class CentralCabinetMultiTorqueMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return (requested.SelectedInstallation == SelectedInstallation.CentralCabinet
-               || requested.SelectedInstallation == SelectedInstallation.MultiAxis)
-               && (requested.SelectedMotorSolution == SelectedMotorSolution.TorqueMotor 
-                   || requested.SelectedMotorSolution == SelectedMotorSolution.AsynchronousTorqueMotor);
+        return (requested.SelectedInstallation == SelectedInstallation.SingleCabinet
+               || requested.SelectedInstallation == SelectedInstallation.Multi)
+               && (requested.SelectedMotorSolution == SelectedMotorSolution.TorqueComplete 
+                   || requested.SelectedMotorSolution == SelectedMotorSolution.TorqueBuiltin);
     }
 
     public override ResultState Handle(State requested)
@@ -27,7 +27,7 @@ internal class CentralCabinetMultiTorqueMotorStateHandler : StateHandlerBase
         return _resultStateBuilder
             .CreateNew(requested)
             .WithMotor(requested.SelectedMotorSolution)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

@@ -14,9 +14,9 @@ internal class CentralCabinetSpindleMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return requested.SelectedInstallation == SelectedInstallation.CentralCabinet
-               && (requested.SelectedMotorSolution == SelectedMotorSolution.SynchronousSpindleMotor
-                   || requested.SelectedMotorSolution == SelectedMotorSolution.AsynchronousSpindleMotor)
+        return requested.SelectedInstallation == SelectedInstallation.SingleCabinet
+               && (requested.SelectedMotorSolution == SelectedMotorSolution.SpindleComplete
+                   || requested.SelectedMotorSolution == SelectedMotorSolution.SpindleBuiltin)
             ;
     }
 
@@ -26,8 +26,8 @@ internal class CentralCabinetSpindleMotorStateHandler : StateHandlerBase
         // spindle requests are left to MultiAxisSpindleMotorStateHandler.
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.SynchronousSpindleMotor)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithMotor(SelectedMotorSolution.SpindleComplete)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

@@ -19,7 +19,7 @@ internal class DistributedMotorMountedStateHandler : StateHandlerBase
         // Fires only on an installation change, so motor or gearbox edits while motor mounted pass
         // through.
         return InstallationHasBeenChanged(current, requested)
-               && requested.SelectedInstallation == SelectedInstallation.DistributedMotorMounted
+               && requested.SelectedInstallation == SelectedInstallation.SingleDistributedMotorMounted
             ;
     }
 
@@ -27,8 +27,8 @@ internal class DistributedMotorMountedStateHandler : StateHandlerBase
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ConverterMotor)
-            .WithGearbox(SelectedGearbox.GearBoxWithIntegratedClutch)
+            .WithMotor(SelectedMotorSolution.ThreePhaseConverterDuty)
+            .WithGearbox(SelectedGearbox.StandardDirect)
             .Build();
     }
 }

@@ -17,7 +17,7 @@ internal class DistributedWallMountedModularStateHandler : StateHandlerBase
     {
         // Later in the list than the Alien wall mounted modular rules, so those take precedence.
         return InstallationHasBeenChanged(current, requested)
-               && requested.SelectedInstallation == SelectedInstallation.WallMountedModular
+               && requested.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedModular
             ;
     }
 
@@ -25,8 +25,8 @@ internal class DistributedWallMountedModularStateHandler : StateHandlerBase
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ConverterMotor)
-            .WithGearbox(SelectedGearbox.GearBoxWithIntegratedClutch)
+            .WithMotor(SelectedMotorSolution.ThreePhaseConverterDuty)
+            .WithGearbox(SelectedGearbox.StandardDirect)
             .Build();
     }
 }

@@ -19,8 +19,8 @@ internal sealed class DistributedWallMountedSystemAlienFromCentralCabinetStateHa
         // Must come before the other central cabinet rules, which match the same move without the
         // motor check.
         return InstallationHasBeenChanged(current, requested) &&
-               current.SelectedInstallation == SelectedInstallation.CentralCabinet &&
-               requested.SelectedInstallation == SelectedInstallation.DistributedWallMountedSystem &&
+               current.SelectedInstallation == SelectedInstallation.SingleCabinet &&
+               requested.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedSystem &&
                requested.SelectedMotorSolution == SelectedMotorSolution.Alien
             ;
     }
@@ -32,9 +32,9 @@ internal sealed class DistributedWallMountedSystemAlienFromCentralCabinetStateHa
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithInstallation(SelectedInstallation.WallMountedModular)
+            .WithInstallation(SelectedInstallation.SingleDistributedWallMountedModular)
             .WithMotor(SelectedMotorSolution.Alien)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

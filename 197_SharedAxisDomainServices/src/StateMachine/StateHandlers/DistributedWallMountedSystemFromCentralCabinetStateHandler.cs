@@ -19,8 +19,8 @@ internal sealed class DistributedWallMountedSystemFromCentralCabinetStateHandler
         // This also matches converter and Alien motors, so it must stay after their two specific
         // handlers.
         return InstallationHasBeenChanged(current, requested) &&
-               current.SelectedInstallation == SelectedInstallation.CentralCabinet &&
-               requested.SelectedInstallation == SelectedInstallation.DistributedWallMountedSystem
+               current.SelectedInstallation == SelectedInstallation.SingleCabinet &&
+               requested.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedSystem
             ;
     }
 
@@ -30,12 +30,12 @@ internal sealed class DistributedWallMountedSystemFromCentralCabinetStateHandler
         // motor keeps a valid gearbox or falls back to NoGearbox.
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithInstallation(SelectedInstallation.WallMountedModular)
-            .WithMotor(SelectedMotorSolution.LineMotor)
+            .WithInstallation(SelectedInstallation.SingleDistributedWallMountedModular)
+            .WithMotor(SelectedMotorSolution.ThreePhaseMainsMotor)
             .WithGearbox(
-                x => x != SelectedGearbox.NoGearbox && x != SelectedGearbox.GearBoxWithIntegratedClutch && x != SelectedGearbox.SimpleLeftAngleGearbox,
+                x => x != SelectedGearbox.Without && x != SelectedGearbox.StandardDirect && x != SelectedGearbox.StandardAdapter,
                 requested.SelectedGearbox,
-                SelectedGearbox.NoGearbox
+                SelectedGearbox.Without
             )
             .Build();
     }

@@ -18,7 +18,7 @@ internal class DistributedWallMountedSystemStateHandler : StateHandlerBase
         // Placed after the central cabinet rules, so it catches only moves from other
         // installations.
         return InstallationHasBeenChanged(current, requested)
-               && requested.SelectedInstallation == SelectedInstallation.DistributedWallMountedSystem
+               && requested.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedSystem
             ;
     }
 
@@ -26,8 +26,8 @@ internal class DistributedWallMountedSystemStateHandler : StateHandlerBase
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ConverterMotor)
-            .WithGearbox(SelectedGearbox.GearBoxWithIntegratedClutch)
+            .WithMotor(SelectedMotorSolution.ThreePhaseConverterDuty)
+            .WithGearbox(SelectedGearbox.StandardDirect)
             .Build();
     }
 }

@@ -17,9 +17,9 @@ internal sealed class DistributedWallMountedSystemThreePhaseConverterFromCentral
     public override bool CanHandle(State current, State requested)
     {
         return InstallationHasBeenChanged(current, requested) &&
-               current.SelectedInstallation == SelectedInstallation.CentralCabinet &&
-               requested.SelectedInstallation == SelectedInstallation.DistributedWallMountedSystem &&
-               requested.SelectedMotorSolution == SelectedMotorSolution.ConverterMotor
+               current.SelectedInstallation == SelectedInstallation.SingleCabinet &&
+               requested.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedSystem &&
+               requested.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseConverterDuty
             ;
     }
 
@@ -29,12 +29,12 @@ internal sealed class DistributedWallMountedSystemThreePhaseConverterFromCentral
         // choice becomes NoGearbox.
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithInstallation(SelectedInstallation.WallMountedModular)
-            .WithMotor(SelectedMotorSolution.ConverterMotor)
+            .WithInstallation(SelectedInstallation.SingleDistributedWallMountedModular)
+            .WithMotor(SelectedMotorSolution.ThreePhaseConverterDuty)
             .WithGearbox(
-                x => x != SelectedGearbox.NoGearbox && x != SelectedGearbox.GearBoxWithIntegratedClutch,
+                x => x != SelectedGearbox.Without && x != SelectedGearbox.StandardDirect,
                 requested.SelectedGearbox,
-                SelectedGearbox.NoGearbox
+                SelectedGearbox.Without
             )
             .Build();
     }

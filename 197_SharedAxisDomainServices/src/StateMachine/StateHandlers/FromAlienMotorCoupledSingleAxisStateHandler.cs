@@ -26,7 +26,7 @@ internal class FromAlienMotorCoupledSingleAxisStateHandler : StateHandlerBase
         return _resultStateBuilder
             .CreateNew(requested)
             .WithMotor(SelectedMotorSolution.Alien)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

@@ -14,9 +14,9 @@ internal class MultiAxisSpindleMotorStateHandler : StateHandlerBase
 
     public override bool CanHandle(State current, State requested)
     {
-        return requested.SelectedInstallation == SelectedInstallation.MultiAxis
-               && (requested.SelectedMotorSolution == SelectedMotorSolution.SynchronousSpindleMotor
-                   || requested.SelectedMotorSolution == SelectedMotorSolution.AsynchronousSpindleMotor)
+        return requested.SelectedInstallation == SelectedInstallation.Multi
+               && (requested.SelectedMotorSolution == SelectedMotorSolution.SpindleComplete
+                   || requested.SelectedMotorSolution == SelectedMotorSolution.SpindleBuiltin)
             ;
     }
 
@@ -25,7 +25,7 @@ internal class MultiAxisSpindleMotorStateHandler : StateHandlerBase
         return _resultStateBuilder
             .CreateNew(requested)
             .WithMotor(requested.SelectedMotorSolution)
-            .WithGearbox(SelectedGearbox.NoGearbox)
+            .WithGearbox(SelectedGearbox.Without)
             .Build();
     }
 }

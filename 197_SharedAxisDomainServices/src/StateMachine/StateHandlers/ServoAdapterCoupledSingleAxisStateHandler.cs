@@ -18,15 +18,15 @@ internal class ServoAdapterCoupledSingleAxisStateHandler : StateHandlerBase
         // The Alien motor is excluded so that AlienCoupledSingleAxisStateHandler owns that case.
         return requested.SelectedInstallation == SelectedInstallation.CoupledSingleAxis &&
                requested.SelectedMotorSolution != SelectedMotorSolution.Alien &&
-               requested.SelectedGearbox == SelectedGearbox.SimpleLeftAngleGearbox;
+               requested.SelectedGearbox == SelectedGearbox.StandardAdapter;
     }
 
     public override ResultState Handle(State requested)
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ServoMotor)
-            .WithGearbox(SelectedGearbox.SimpleLeftAngleGearbox)
+            .WithMotor(SelectedMotorSolution.Servo)
+            .WithGearbox(SelectedGearbox.StandardAdapter)
             .Build();
     }
 }

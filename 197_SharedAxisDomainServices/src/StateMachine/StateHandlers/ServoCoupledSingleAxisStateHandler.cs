@@ -19,14 +19,14 @@ internal class ServoCoupledSingleAxisStateHandler : StateHandlerBase
         // it is decided further down the list or passed through unchanged.
         return requested.SelectedInstallation == SelectedInstallation.CoupledSingleAxis &&
                requested.SelectedMotorSolution != SelectedMotorSolution.Alien && 
-               requested.SelectedGearbox != SelectedGearbox.GearBoxWithIntegratedClutch;
+               requested.SelectedGearbox != SelectedGearbox.StandardDirect;
     }
 
     public override ResultState Handle(State requested)
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.ServoMotor)
+            .WithMotor(SelectedMotorSolution.Servo)
             .WithGearbox(requested.SelectedGearbox)
             .Build();
     }

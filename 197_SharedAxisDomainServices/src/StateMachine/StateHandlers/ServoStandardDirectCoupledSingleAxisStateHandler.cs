@@ -20,9 +20,9 @@ internal class ServoStandardDirectCoupledSingleAxisStateHandler : StateHandlerBa
     /// </summary>
     public override bool CanHandle(State current, State requested)
     {
-        return requested.SelectedInstallation == SelectedInstallation.ServoStandardDirectCoupledSingleAxis
-        && requested.SelectedMotorSolution != SelectedMotorSolution.DirectGearDesignMotorSolution
-            && requested.SelectedGearbox == SelectedGearbox.DirectGearDesignGearbox;
+        return requested.SelectedInstallation == SelectedInstallation.CoupledSingleAxis
+        && requested.SelectedMotorSolution != SelectedMotorSolution.Servo
+            && requested.SelectedGearbox == SelectedGearbox.StandardDirect;
     }
     
     /// <summary>
@@ -33,8 +33,8 @@ internal class ServoStandardDirectCoupledSingleAxisStateHandler : StateHandlerBa
     {
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.GearDesignMotorSolution)
-            .WithGearbox(SelectedGearbox.GearDesignGearbox)
+            .WithMotor(SelectedMotorSolution.Servo)
+            .WithGearbox(SelectedGearbox.StandardDirect)
             .Build();
     }
 }

@@ -20,8 +20,8 @@ internal class WallMountedModularConverterMotorStateHandler : StateHandlerBase
         // request that changes installation and motor together is left to other handlers.
         return InstallationHasBeenChanged(current, requested) == false
             && MotorSolutionHasBeenChanged(current, requested)
-            && requested.SelectedMotorSolution == SelectedMotorSolution.FrameSize
-            && current.SelectedInstallation == SelectedInstallation.WallMountedDrive;
+            && requested.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseConverterDuty
+            && current.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedModular;
     }
 
     public override ResultState Handle(State requested)
@@ -30,9 +30,9 @@ internal class WallMountedModularConverterMotorStateHandler : StateHandlerBase
         // default selection; in either case the result falls back to DefaultSelectionForGearbox.
         return _resultStateBuilder
             .CreateNew(requested)
-            .WithMotor(SelectedMotorSolution.FrameSize)
-            .WithGearbox(x => x != SelectedGearbox.DirectGearDesignGearbox && x != SelectedGearbox.DefaultSelectionForGearbox, requested.SelectedGearbox,
-                SelectedGearbox.DefaultSelectionForGearbox)
+            .WithMotor(SelectedMotorSolution.ThreePhaseConverterDuty)
+            .WithGearbox(x => x != SelectedGearbox.StandardDirect && x != SelectedGearbox.Without, requested.SelectedGearbox,
+                SelectedGearbox.Without)
             .Build();
     }
 }

@@ -20,8 +20,8 @@ internal class WallMountedModularLineMotorStateHandler : StateHandlerBase
         // match the same request, since they require different requested motor solutions.
         return InstallationHasBeenChanged(current, requested) == false
             && MotorSolutionHasBeenChanged(current, requested)
-            && requested.SelectedMotorSolution == SelectedMotorSolution.DirectMotorSolution
-            && current.SelectedInstallation == SelectedInstallation.WallMountedDrive;
+            && requested.SelectedMotorSolution == SelectedMotorSolution.ThreePhaseMainsMotor
+            && current.SelectedInstallation == SelectedInstallation.SingleDistributedWallMountedModular;
     }
 
     public override ResultState Handle(State requested)
@@ -31,8 +31,8 @@ internal class WallMountedModularLineMotorStateHandler : StateHandlerBase
         return _resultStateBuilder
             .CreateNew(requested)
             .WithMotor(requested.SelectedMotorSolution)
-            .WithGearbox(x => x != SelectedGearbox.GearDesignGearbox && x != SelectedGearbox.DirectGearDesignGearbox && x != SelectedGearbox.DefaultSelectionForGearbox, requested.SelectedGearbox,
-                SelectedGearbox.DefaultSelectionForGearbox)
+            .WithGearbox(x => x != SelectedGearbox.StandardDirect && x != SelectedGearbox.StandardDirect && x != SelectedGearbox.Without, requested.SelectedGearbox,
+                SelectedGearbox.Without)
             .Build();
     }
 }

@@ -58,25 +58,25 @@ public sealed class AxisKindTransformer : AxisTransformerStrategyBase
             case not null when !_descriptor.TargetKind.IsCombi:
                 switch (_descriptor.TargetKind.DriveType)
                 {
-                    case AxisDriveType.Single:
+                    case AxisDriveType.SingleAxis:
                         result = ToSingle(axis, ct);
                         break;
 
-                    case AxisDriveType.DriveCoupling:
+                    case AxisDriveType.CoupledSingleAxis:
                         result = ToCoupledSingle(axis, ct);
                         break;
 
-                    case AxisDriveType.MultiDrive:
+                    case AxisDriveType.MultiAxis:
                         result = ToMulti(axis, ct);
                         break;
 
                     // Low-voltage and extra-low-voltage targets are both handled by the same
                     // extra-low-voltage conversion.
-                    case AxisDriveType.LowVoltSingle:
+                    case AxisDriveType.ExtraLowVoltageIntegratedAxis:
                         result = ToExtraLowVoltageSingle(axis, ct);
                         break;
 
-                    case AxisDriveType.ExtraLowVoltSingle:
+                    case AxisDriveType.ExtraLowVoltageExternalAxis:
                         result = ToExtraLowVoltageSingle(axis, ct);
                         break;
 
@@ -111,13 +111,13 @@ public sealed class AxisKindTransformer : AxisTransformerStrategyBase
             }
             else
             {
-                data.Installation = PortfolioInstallation.Control;
-                data.Mounting = PortfolioFcMounting.IntoCabinet;
-                data.AxisDriveType = AxisDriveType.Single;
-                data.LineModule = LineModule.None;
+                data.Installation = PortfolioInstallation.CentralCabinetMounted;
+                data.Mounting = PortfolioFcMounting.Irrelevant;
+                data.AxisDriveType = AxisDriveType.SingleAxis;
+                data.LineModule = LineModule.Irrelevant;
                 // A DC-link servo solution is turned into plain servo here, because a single axis
                 // has no line module.
-                if (data.MotorSolution is MotorSolution.ServoWithDcLink)
+                if (data.MotorSolution is MotorSolution.Servo)
                 {
                     data.MotorSolution = MotorSolution.Servo;
                 }
@@ -156,30 +156,30 @@ public sealed class AxisKindTransformer : AxisTransformerStrategyBase
         else
         {
             portfolioData = axis.Portfolio.Clone();
-            portfolioData.Installation = PortfolioInstallation.Control;
-            portfolioData.Mounting = PortfolioFcMounting.IntoCabinet;
-            portfolioData.AxisDriveType = AxisDriveType.DriveCoupling;
-            portfolioData.LineModule = LineModule.None;
+            portfolioData.Installation = PortfolioInstallation.CentralCabinetMounted;
+            portfolioData.Mounting = PortfolioFcMounting.Irrelevant;
+            portfolioData.AxisDriveType = AxisDriveType.CoupledSingleAxis;
+            portfolioData.LineModule = LineModule.Irrelevant;
             portfolioData.IsAmbientTemperatureCombined = false;
             portfolioData.IsInstallationAltitudeCombined = false;
-            portfolioData.RegenerativeBrake = TechnologyRegenerativeBrake.NotPossible;
+            portfolioData.RegenerativeBrake = TechnologyRegenerativeBrake.DissipateBrakeResistor;
         }
 
         // A coupled axis keeps only vector-controlled or energy-efficient motors; any other motor
         // solution becomes vector-controlled.
-        if (portfolioData.MotorSolution != MotorSolution.VectorControlled &&
-            portfolioData.MotorSolution != MotorSolution.EnergyEfficientMotor)
+        if (portfolioData.MotorSolution != MotorSolution.ConverterDutyMotor &&
+            portfolioData.MotorSolution != MotorSolution.MainsMotorAtConverter)
         {
-            portfolioData.MotorSolution = MotorSolution.VectorControlled;
+            portfolioData.MotorSolution = MotorSolution.ConverterDutyMotor;
         }
 
         // A speed gearbox with single coupling becomes double. Gearboxes that are disabled or of
         // another category keep their coupling.
         if (portfolioData.Gearbox.IsEnabled
-            && portfolioData.Gearbox.GearboxCategory is GearboxCategory.Speed
-            && portfolioData.Gearbox.Coupling is GearboxCoupling.Single)
+            && portfolioData.Gearbox.GearboxCategory is GearboxCategory.Standard
+            && portfolioData.Gearbox.Coupling is GearboxCoupling.Direct)
         {
-            portfolioData.Gearbox.Coupling = GearboxCoupling.Double;
+            portfolioData.Gearbox.Coupling = GearboxCoupling.Flange;
         }
 
         // Called after all settings are changed so the product query uses the final values.
@@ -206,13 +206,13 @@ public sealed class AxisKindTransformer : AxisTransformerStrategyBase
         {
             portfolioData = CreatePortfolio(axis, ct, data =>
             {
-                data.Installation = PortfolioInstallation.Control;
-                data.Mounting = PortfolioFcMounting.IntoCabinet;
-                data.AxisDriveType = AxisDriveType.MultiDrive;
-                data.LineModule = LineModule.FrontEndRegenerative;
+                data.Installation = PortfolioInstallation.CentralCabinetMounted;
+                data.Mounting = PortfolioFcMounting.Irrelevant;
+                data.AxisDriveType = AxisDriveType.MultiAxis;
+                data.LineModule = LineModule.Active;
                 data.IsAmbientTemperatureCombined = false;
                 data.IsInstallationAltitudeCombined = false;
-                data.RegenerativeBrake = TechnologyRegenerativeBrake.NotPossible;
+                data.RegenerativeBrake = TechnologyRegenerativeBrake.DissipateBrakeResistor;
             });
         }
 
@@ -227,10 +227,10 @@ public sealed class AxisKindTransformer : AxisTransformerStrategyBase
     {
         var portfolioData = CreatePortfolio(axis, ct, data =>
         {
-            data.LineModule = LineModule.SelfSufficient;
+            data.LineModule = LineModule.Smart;
             // The combined kind uses sensorless field-oriented control together with a
             // self-sufficient line module.
-            data.ControlMode = ControlMode.SensorlessFoc; //Open Vector
+            data.ControlMode = ControlMode.Vector; //Open Vector
         });
 
         return new AxisTransformResult()

@@ -235,14 +235,14 @@ public class PortfolioTransformer: AxisTransformerStrategyBase
         // drive type, so the three values always stay consistent with each other.
         var installation = change.DriveType switch
         {
-            AxisDriveType.ExtraLowVoltage_Fc => PortfolioInstallation.ExtraLowVoltage_Fc,
-            AxisDriveType.ExtraLowVoltage_Motor => PortfolioInstallation.ExtraLowVoltage_Motor,
+            AxisDriveType.ExtraLowVoltageExternalAxis => PortfolioInstallation.CentralCabinetMounted,
+            AxisDriveType.ExtraLowVoltageIntegratedAxis => PortfolioInstallation.DecentralDistributedSingleAxis,
             _ => throw new InvalidOperationException("AxisDriveType must be ExtraLowVoltage")
         };
         var fcMounting = change.DriveType switch
         {
-            AxisDriveType.ExtraLowVoltage_Fc => PortfolioFcMounting.ExtraLowVoltage_Fc,
-            AxisDriveType.ExtraLowVoltage_Motor => PortfolioFcMounting.ExtraLowVoltage_Motor,
+            AxisDriveType.ExtraLowVoltageExternalAxis => PortfolioFcMounting.DINrail,
+            AxisDriveType.ExtraLowVoltageIntegratedAxis => PortfolioFcMounting.MotorMountedSystem,
             _ => throw new InvalidOperationException("AxisDriveType must be ExtraLowVoltage")
         };
 
@@ -336,11 +336,11 @@ public class PortfolioTransformer: AxisTransformerStrategyBase
             // control type is forced to Demanded. This stops an open-loop-only value from
             // lingering and being recovered to Simple by the speed control mode. Under open-loop
             // control the existing value is kept.
-            if (data.MotionControl != TechnologyMotionControl.IndependentOpenLoopControl)
+            if (data.MotionControl != TechnologyMotionControl.DriveControllerEpos)
             {
                 // Just to prevent that we set invalid Open Loop NCT type and then speed control mode recovers it to NumericalControlType.Simple.
                 // When speed control mode is changed, it will adjust the NCT type to the valid values anyway.
-                data.NumericalControlType = TechnologyNumericalControlType.Demanded;
+                data.NumericalControlType = TechnologyNumericalControlType.CNCSolution;
             }
         });
         return new AxisTransformResult

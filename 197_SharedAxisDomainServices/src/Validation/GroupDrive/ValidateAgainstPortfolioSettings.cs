@@ -16,7 +16,7 @@ public class ValidateAgainstPortfolioSettings :
             return prevResult;
         // Group-drive limits need a concrete mounting, so Unknown or Any is flagged as an error.
         // The flags object is changed in place.
-        if (input.PortfolioFcMounting == PortfolioFcMounting.Unknown || input.PortfolioFcMounting == PortfolioFcMounting.Any)
+        if (input.PortfolioFcMounting == PortfolioFcMounting.Undefined || input.PortfolioFcMounting == PortfolioFcMounting.Irrelevant)
             prevResult.GroupDriveValidationAgainstPortfolioSettingsError = true;
         return prevResult;
     }

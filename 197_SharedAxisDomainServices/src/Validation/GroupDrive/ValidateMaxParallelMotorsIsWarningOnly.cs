@@ -11,7 +11,7 @@ public class ValidateMaxParallelMotorsIsWarningOnly :
     {
         // Without limits or a concrete mounting, nothing is checked. The portfolio-settings step
         // reports the mounting problem.
-        if (input == null || input.Limits == null || (input.PortfolioFcMounting == PortfolioFcMounting.Any || input.PortfolioFcMounting == PortfolioFcMounting.Unknown))
+        if (input == null || input.Limits == null || (input.PortfolioFcMounting == PortfolioFcMounting.Irrelevant || input.PortfolioFcMounting == PortfolioFcMounting.Undefined))
             return prevResult;
         // Flags an error when the limit is a hard limit rather than a warning-only limit.
         if (!input.Limits.MaxParallelMotorsIsWarning)

@@ -13,7 +13,7 @@ public class ValidateMaxParallelMotorsServoEquals :
     {
         // Runs only for warning-type limits with a concrete mounting, and only when no earlier
         // max-parallel flag is set.
-        if (input == null || input.Limits == null || (!input.Limits.MaxParallelMotorsIsWarning || input.PortfolioFcMounting == PortfolioFcMounting.Any || (input.PortfolioFcMounting == PortfolioFcMounting.Unknown || GroupDriveValidationHelper.IsAnyMaxParallelMotorsValidationTrue(prevResult))))
+        if (input == null || input.Limits == null || (!input.Limits.MaxParallelMotorsIsWarning || input.PortfolioFcMounting == PortfolioFcMounting.Irrelevant || (input.PortfolioFcMounting == PortfolioFcMounting.Undefined || GroupDriveValidationHelper.IsAnyMaxParallelMotorsValidationTrue(prevResult))))
             return prevResult;
         // Warns only when the servo limit is zero, so any number of motors above zero exceeds it.
         if (input.NumberOfMotors > input.Limits.MaxParallelMotorsServo && input.Limits.MaxParallelMotorsServo == 0)

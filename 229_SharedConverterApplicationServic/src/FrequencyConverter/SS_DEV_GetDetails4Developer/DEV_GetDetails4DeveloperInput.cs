@@ -1,6 +1,6 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
-using System;
+using Shared.Common.DomainModel;
 
 namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_DEV_GetDetails4Developer
 {

@@ -1,6 +1,5 @@
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Argument;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons;
 using Shared.Common.DomainServices.Commons.Helpers;

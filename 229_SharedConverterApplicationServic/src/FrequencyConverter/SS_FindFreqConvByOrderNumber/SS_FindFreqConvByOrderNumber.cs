@@ -18,7 +18,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqCon
         public SS_FindFreqConvByOrderNumber(
             IServiceJobEx<FindFreqConvByOrderNumberInput, FindFreqConvByOrderNumberResult> serviceJob,
             IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.BackgroundVeryLow, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

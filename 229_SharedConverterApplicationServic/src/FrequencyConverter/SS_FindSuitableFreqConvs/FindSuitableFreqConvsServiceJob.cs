@@ -18,7 +18,6 @@ using Shared.Converter.DomainServices.FrequencyConverter.Filtering;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainServices.Interfaces.FrequencyConverter;
-using Shared.Motor.DomainServices;
 using Siemens.Sizer.Significance;
 
 namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitableFreqConvs
@@ -34,7 +33,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
     /// <param name="dbAdapterForSysConstr">The DBAdapterForSysConstr service.</param>
     /// <param name="validationChecks">The FreqConvValidationChecks service.</param>
     public class FindSuitableFreqConvsServiceJob(IServiceInfrastructure serviceInfrastructure, IDBAdapterForFreqConv dbAdapterForFreqConv,
-                IDBAdapterForSysConstr dbAdapterForSysConstr, IFreqConvValidationChecks validationChecks) : ServiceBaseEx.ServiceJobExBase<FindSuitableFreqConvsInput, FindSuitableFreqConvsResult>(serviceInfrastructure)
+                IDBAdapterForSysConstr dbAdapterForSysConstr, IFreqConvValidationChecks validationChecks) : Shared.Common.ApplicationServices.Commons.ServiceBaseEx.ServiceJobExBase<FindSuitableFreqConvsInput, FindSuitableFreqConvsResult>(serviceInfrastructure)
     {
         private readonly IDBAdapterForFreqConv _dbAdapterForFreqConv = dbAdapterForFreqConv;
         private readonly IDBAdapterForSysConstr _dbAdapterForSysConstr = dbAdapterForSysConstr;

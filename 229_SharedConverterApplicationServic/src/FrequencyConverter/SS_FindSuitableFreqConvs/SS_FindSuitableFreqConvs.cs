@@ -4,7 +4,6 @@ using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.DomainModel.Commons;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
-using Shared.Converter.DomainModel.FrequencyConverter.Validation;
 using Shared.Converter.DomainServices.FrequencyConverter.FreqConvCalculations;
 using System;
 
@@ -27,7 +26,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
         public SS_FindSuitableFreqConvs(
             IServiceJobEx<FindSuitableFreqConvsInput, FindSuitableFreqConvsResult> serviceJob,
             IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.BackgroundVeryLow, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, MaxRequestTableSize)
         {
         }
     }

@@ -16,7 +16,7 @@ public class SS_GetAuxiliaryCurrentConsumption : ServiceBaseEx<GetAuxiliaryCurre
 	/// The limit of 50 passed to the base matches MaxRequestTableSize; change both together.
 	/// </summary>
 	public SS_GetAuxiliaryCurrentConsumption(IServiceJobEx<GetAuxiliaryCurrentConsumptionInput, GetAuxiliaryCurrentConsumptionResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-		: base(serviceJob, serviceInfrastructure, TaskPriority.Idle, 50u)
+		: base(serviceJob, serviceInfrastructure, TaskPriority.VeryLow, 50u)
 	{
 	}
 }

@@ -19,7 +19,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
         private readonly IDBAdapterForFreqConv _dbAdapterForFreqConv;
 
         public SS_GetFreqConvData4OrderList(IServiceInfrastructure serviceInfrastructure, IDBAdapterForFreqConv dbAdapterForFreqConv)
-            : base(serviceInfrastructure, TaskPriority.Highest, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.VeryHigh, MaxRequestTableSize)
         {
             _dbAdapterForFreqConv = dbAdapterForFreqConv;
         }

@@ -87,7 +87,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
                                                     DimensioningSpecifications.CloneSafe(),
                                                     ConverterSettings.CloneSafe(),
                                                     FreqConvPortfolioSelectionSettings.CloneSafe(),
-                                                    MotorData4ConverterDimensioning.CloneSafe(),
+                                                    MotorData4ConverterDimensioning.CloneSafe<IMotorData4ConverterDimensioning>(),
                                                     SimpleLoadCurrents.CloneSafe(),
                                                     (GantryConverterOrderNumbers.gantryOldState?.Clone(), GantryConverterOrderNumbers.gantryNewState?.Clone()),
                                                     (MainSubConverterOrderNumbers.mainNewState?.Clone(), MainSubConverterOrderNumbers.subNewState?.Clone()));

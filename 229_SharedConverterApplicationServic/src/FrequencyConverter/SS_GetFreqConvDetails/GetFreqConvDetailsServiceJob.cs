@@ -4,15 +4,12 @@ using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
 using Shared.Converter.DomainServices.Common;
 using Shared.Converter.DomainServices.Common.Checks;
-using Shared.Converter.DomainServices.Common.Checks.Results;
 using Shared.Converter.DomainServices.Common.ConfigurationConsequences;
-using Shared.Converter.DomainServices.Common.PulseFrequencies;
 using Shared.Converter.DomainServices.FrequencyConverter.Checks;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainServices.Interfaces.FrequencyConverter;
 using Shared.Axis.DomainModel;
-using Shared.Axis.DomainModel.ConfigOrders;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
@@ -22,18 +19,13 @@ using Shared.Common.DomainModel.Commons.Help;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Common.DomainServices.Interfaces.Database;
-using Shared.Common.DomainServices.Interfaces.Help;
-using Shared.Common.Utilities.Extensions;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.Helpers;
+using Shared.Common.DomainServices.Commons.Helpers;
 using Siemens.Sizer.Significance;
 using System.Collections.Generic;
 using System.Linq;
 using Shared.Converter.DomainServices.Interfaces.Internal;
-using static Shared.Axis.DomainModel.ConfigOrders.OrderCodeConfigurationHelper;
-using static Siemens.Sizer.Shared.Common.DomainServices.Commons.Constants.SharedMotorConstructionTypes;
 using Shared.Motor.ApplicationServices.Common;
-using Shared.Motor.DomainServices;
 
 namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConvDetails
 {

@@ -13,7 +13,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
         private const uint MaxRequestTableSize = 50;
 
         public SS_GetFreqConvDetails(IServiceJobEx<GetFreqConvDetailsInput, GetFreqConvDetailsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) :
-            base(serviceJob, serviceInfrastructure, TaskPriority.Highest, MaxRequestTableSize)
+            base(serviceJob, serviceInfrastructure, TaskPriority.VeryHigh, MaxRequestTableSize)
         {
         }
     }

@@ -19,7 +19,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetProductS
         private const int MaxRequestTableSize = 5;
 
         public SS_GetProductSeriesFilter(IServiceJobEx<GetProductSeriesFilterInput, GetProductSeriesFilterResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.Immediate, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.VeryHigh, MaxRequestTableSize)
         {
         }
     }

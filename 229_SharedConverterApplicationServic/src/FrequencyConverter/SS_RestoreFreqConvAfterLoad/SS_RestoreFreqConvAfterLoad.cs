@@ -25,7 +25,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_RestoreFreq
 
         public SS_RestoreFreqConvAfterLoad(IServiceInfrastructure serviceInfrastructure,
                                            IDBAdapterForFreqConv dbAdapterForFreqConv)
-            : base(serviceInfrastructure, TaskPriority.Immediate, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.VeryHigh, MaxRequestTableSize)
         {
             _dbAdapterForFreqConv = dbAdapterForFreqConv;
         }

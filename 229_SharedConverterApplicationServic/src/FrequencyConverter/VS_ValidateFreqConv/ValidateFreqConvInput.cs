@@ -113,7 +113,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.VS_ValidateFre
                 this.DimensioningSpecifications.CloneSafe(),
                 this.ConverterSettings.CloneSafe(),
                 this.FreqConvPortfolioSelectionSettings.CloneSafe(),
-                this.MotorData4ConverterDimensioning.CloneSafe(),
+                this.MotorData4ConverterDimensioning.CloneSafe<IMotorData4ConverterDimensioning>(),
                 this.SimpleLoadCurrents.CloneSafe(),
                 this.IsGroupDrive,
                 (this.GantryConverterOrderNumbers.GantryConverter?.Clone(), this.GantryConverterOrderNumbers.FreqConv?.Clone()),

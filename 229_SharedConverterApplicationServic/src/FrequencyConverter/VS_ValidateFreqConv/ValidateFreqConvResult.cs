@@ -4,14 +4,13 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
-using Shared.Common.DomainServices.Commons.OrderNumber;
 using Shared.Converter.ApplicationServices.Common;
-using Shared.Converter.ApplicationServices.LineModule.Combi.Common;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Converter.ApplicationServices.FrequencyConverter.VS_ValidateFreqConv
 {

@@ -14,7 +14,6 @@ using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
 using Shared.Converter.DomainServices.Common;
 using Shared.Converter.DomainServices.Common.ConfigurationConsequences;
-using Shared.Converter.DomainServices.Common.VoltageSwitchSetting;
 using Shared.Converter.DomainServices.FrequencyConverter.Checks;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Converter.DomainServices.Interfaces.Database;

@@ -20,6 +20,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Shared.Common.DomainServices.Interfaces.Database;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Converter.ApplicationServices.LineModule.CommonCalculations;
 

@@ -73,7 +73,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetDimensioningSpec
     {
         private const int MaxRequestTableSize = 10;
 
-        public SS_GetDimensioningSpecifications(IServiceJobEx<GetDimensioningSpecificationsInput, GetDimensioningSpecificationsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.Highest, MaxRequestTableSize)
+        public SS_GetDimensioningSpecifications(IServiceJobEx<GetDimensioningSpecificationsInput, GetDimensioningSpecificationsResult> serviceJob, IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.VeryHigh, MaxRequestTableSize)
         {
         }
     }

@@ -13,7 +13,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleAndAIM
         private readonly IDBAdapterForLineModules _lineModuleDb;
 
         public SS_GetLineModuleAndAimConsumption(IServiceInfrastructure serviceInfrastructure, IDBAdapterForLineModules lineModuleDb)
-            : base(serviceInfrastructure, TaskPriority.Medium, CacheSize)
+            : base(serviceInfrastructure, TaskPriority.Normal, CacheSize)
         {
             this._lineModuleDb = lineModuleDb;
         }

@@ -19,7 +19,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleConsum
         private readonly IDBAdapterForLineModules _dbForLm;
 
         public SS_GetLineModuleConsumers(IServiceInfrastructure serviceInfrastructure, IDBAdapterForLineModules dbForLm)
-            : base(serviceInfrastructure, TaskPriority.Medium, CacheSize)
+            : base(serviceInfrastructure, TaskPriority.Normal, CacheSize)
         {
             _dbForLm = dbForLm;
         }

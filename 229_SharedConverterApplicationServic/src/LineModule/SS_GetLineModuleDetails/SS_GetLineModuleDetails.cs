@@ -6,8 +6,8 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
-    using ConfigurationEngineInterface;
-    using Common.DomainModel.Commons.Enums;
+    using Siemens.Sizer.ConfigurationEngineInterface;
+    using Shared.Common.DomainModel.Commons.Enums;
     using DCLink.DomainModel;
     using DCLink.DomainServices.Interfaces.Database;
     using DomainModel.Common.ProductData;
@@ -21,7 +21,8 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
     using LineModule.Combi.Common;
     using CommonCalculations;
     using Common;
-    using Significance;
+    using Siemens.Sizer.Significance;
+    using Shared.Common.ApplicationServices.Commons;
 
     /// <summary>
     /// Builds the line module details: base data, dimensioning, configuration consequences,
@@ -37,7 +38,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
         private readonly IConfigurator _configurator;
         private readonly ILineModuleCalculationHelper _calculationHelper;
         private readonly IDBAdapterForMotorModules _dbAdapterForMotorModules;
-        private readonly Common.DomainServices.Interfaces.Database.IDBAdapterForSysConstr _dbAdapterForSysConstr;
+        private readonly Shared.Common.DomainServices.Interfaces.Database.IDBAdapterForSysConstr _dbAdapterForSysConstr;
         private readonly IDBAdapterForDcLink _dbAdapterForDcLink;
         private readonly IAxisValidator _axisValidator;
 
@@ -45,10 +46,10 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
             IConfigurator configurator,
             ILineModuleCalculationHelper calculationHelper,
             IDBAdapterForMotorModules dbAdapterForMotorModules,
-            Common.DomainServices.Interfaces.Database.IDBAdapterForSysConstr dbAdapterForSysConstr,
+            Shared.Common.DomainServices.Interfaces.Database.IDBAdapterForSysConstr dbAdapterForSysConstr,
             IDBAdapterForDcLink dbAdapterForDcLink,
             IAxisValidator axisValidator)
-            : base(serviceInfrastructure, Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal,
+            : base(serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal,
                   MaxRequestTableSize)
         {
             _configurator = configurator;
@@ -60,7 +61,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
         }
 
         protected override GetLineModuleDetailsResult JobFunction(GetLineModuleDetailsInput input,
-            Common.ApplicationServices.Commons.Progress.CancelableProgress<int> progress,
+            Shared.Common.ApplicationServices.Commons.Progress.CancelableProgress<int> progress,
             CancellationToken cancelToken)
         {
             if (!CheckInputParameters(input))

@@ -30,6 +30,6 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
         /// Decides whether to warn that a motor reactor is needed; a null reactor or filter type is
         /// allowed.
         /// </summary>
-        bool CheckMotorReactorNecessityWarning(MotorReactorOrFilterType? outputReactorOrFilterType, bool isGroupDrive);
+        bool CheckMotorReactorNecessityWarning(int? outputReactorOrFilterType, bool isGroupDrive);
     }
 }

@@ -54,7 +54,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorM
                 MotorModuleData.CloneSafe(),
                 PossibleDMMs.CloneEnumerable(),
                 PortfolioSelectionSettings.CloneSafe(),
-                MotorData4ConverterDimensioning.CloneSafe(),
+                MotorData4ConverterDimensioning.CloneSafe<IMotorData4ConverterDimensioning>(),
                 FilterSettings.CloneSafe(),
                 DimensioningSpecifications.CloneSafe(),
                 ControlMode,

@@ -14,7 +14,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorM
         /// </summary>
         private const int MaxRequestTableSize = 5;
         public SS_FindSuitableMotorModules(IServiceJobEx<FindSuitableMotorModulesInput, FindSuitableMotorModulesResult> serviceJob,
-            IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.BusinessLogic, MaxRequestTableSize)
+            IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

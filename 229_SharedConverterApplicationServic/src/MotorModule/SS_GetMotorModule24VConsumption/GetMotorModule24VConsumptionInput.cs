@@ -2,7 +2,7 @@ using Siemens.Sizer.ConfigurationEngineInterface;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Converter.DomainModel.Commons.Enums;
+using Shared.Converter.DomainModel.Common.Enums;
 
 namespace Shared.Converter.ApplicationServices.MotorModule.SS_GetMotorModule24VConsumption
 {

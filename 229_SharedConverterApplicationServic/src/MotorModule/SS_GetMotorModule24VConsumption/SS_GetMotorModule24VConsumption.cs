@@ -20,7 +20,7 @@ public sealed class SS_GetMotorModule24VConsumption : ServiceBaseEx<GetMotorModu
                                            IServiceInfrastructure serviceInfrastructure) :
         base(serviceJob,
              serviceInfrastructure,
-             TaskPriority.AboveNormal,
+             TaskPriority.High,
              CacheSize)
     {
     }

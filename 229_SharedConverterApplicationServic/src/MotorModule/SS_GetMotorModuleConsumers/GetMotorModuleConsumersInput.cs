@@ -5,7 +5,7 @@ using Shared.Converter.DomainServices.Interfaces.MotorModule;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Converter.DomainModel.Commons.Enums;
+using Shared.Converter.DomainModel.Common.Enums;
 
 
 namespace Shared.Converter.ApplicationServices.MotorModule.SS_GetMotorModuleConsumers

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Shared.Converter.DomainModel.Common;
-using Shared.Converter.DomainModel.Commons.Enums;
+using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Converter.DomainServices.Interfaces.MotorModule;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;

@@ -17,7 +17,7 @@ public sealed class SS_GetMotorModuleConsumers : ServiceBaseEx<GetMotorModuleCon
     public SS_GetMotorModuleConsumers(IServiceJobEx<GetMotorModuleConsumersInput, GetMotorModuleConsumersResult> serviceJob,
                                       IServiceInfrastructure serviceInfrastructure) : base(serviceJob,
                                                                                            serviceInfrastructure,
-                                                                                           TaskPriority.AboveNormal,
+                                                                                           TaskPriority.High,
                                                                                            CacheSize)
     {
     }

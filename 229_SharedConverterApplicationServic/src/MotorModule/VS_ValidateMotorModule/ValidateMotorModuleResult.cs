@@ -2,13 +2,13 @@ using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Converter.ApplicationServices.Common;
-using Shared.Converter.ApplicationServices.DCLink;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.Common.Validation;
 using Siemens.Sizer.Significance;
 using System;
 using System.Collections.Generic;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModule
 {

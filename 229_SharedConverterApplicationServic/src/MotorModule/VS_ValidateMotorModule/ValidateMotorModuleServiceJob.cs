@@ -5,15 +5,12 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Converter.ApplicationServices.Common;
-using Shared.Converter.ApplicationServices.Common.HelperMethods;
 using Shared.Converter.ApplicationServices.MotorModule.CommonCalculations;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainModel.MotorModule;
-using Shared.Converter.DomainModel.MotorModule.ApplicationLogic;
 using Shared.Converter.DomainModel.MotorModule.ProductData;
-using Shared.Converter.DomainModel.MotorModule.StatusFlags;
 using Shared.Converter.DomainServices.Common;
 using Shared.Converter.DomainServices.Common.ConfigurationConsequences;
 using Shared.Converter.DomainServices.Interfaces.Common;
@@ -137,7 +134,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModul
         /// The parameter only sets the product-in-database status; all other statuses are default,
         /// and currents, power and frequencies are null.
         /// </summary>
-        private ValidateMotorModuleResult CreateResult(ValidationResult okProductAvailableInDatabase = ValidationResult.OK)
+        private ValidateMotorModuleResult CreateResult(ValidationResult okProductAvailableInDatabase = ValidationResult.Ok)
         {
             var dimensioningStatus = new DimensioningStatus(
               new DimensioningStatusLoad(),

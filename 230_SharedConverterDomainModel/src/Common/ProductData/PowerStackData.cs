@@ -97,6 +97,11 @@ public class PowerStackData : EqualityComparerBase<PowerStackData>, ICloneable<P
     public double? PowerAvg { get; }
 
     /// <summary>
+    /// The Pt overload calculation needs the power time constant and the average power.
+    /// </summary>
+    public bool HasValidData4PtCalculation() => TimeConstantPower.HasValue && PowerAvg.HasValue;
+
+    /// <summary>
     /// Factor 1 from zero up to the underated maximum, then falling linearly to the derating
     /// factor, e.g. 720 and 820 with 0.8 give 0.9 at 770.
     /// </summary>

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainServices.Interfaces.Common;

@@ -12,6 +12,7 @@ using Shared.Converter.DomainServices.Interfaces.Common;
 
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Converter.DomainServices.Common.CurrentCalculation
 {
@@ -116,7 +117,7 @@ namespace Shared.Converter.DomainServices.Common.CurrentCalculation
                         // When low frequency derating is on, the window runs over the derated load
                         // values instead of the raw course. Both lists must share the course's
                         // DeltaT.
-                        requiredRMSCurrent = UtilizationCalculation.SlidingWindow.CalculateMaximumSlidingWindowRMS(thermalTimeConstant, motorCurrents.CurrentCourse.DeltaT,
+                        requiredRMSCurrent = SlidingWindow.CalculateMaximumSlidingWindowRMS(thermalTimeConstant, motorCurrents.CurrentCourse.DeltaT,
                             considerLowOutputFrequency ? loadValueWithLowOutputFrequencyDeratingList : motorCurrents.CurrentCourse.CurrentValues);
 
                         // The derated peak replaces the motor peak only when some derated value is
@@ -230,7 +231,7 @@ namespace Shared.Converter.DomainServices.Common.CurrentCalculation
             {
                 if (motorCurrents.CurrentCourse?.CurrentValues != null)
                 {
-                    return UtilizationCalculation.SlidingWindow.CalculateMaximumSlidingWindowRMS(_thermalConstant, motorCurrents.CurrentCourse.DeltaT, motorCurrents.CurrentCourse.CurrentValues);
+                    return SlidingWindow.CalculateMaximumSlidingWindowRMS(_thermalConstant, motorCurrents.CurrentCourse.DeltaT, motorCurrents.CurrentCourse.CurrentValues);
                 }
             }
             // Without a current course, the effective motor current is used as the continuous

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;

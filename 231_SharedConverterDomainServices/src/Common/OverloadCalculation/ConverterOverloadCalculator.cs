@@ -38,19 +38,19 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
             // so a missing one must end the calculation here.
             if (_powerStackData == null || _currentCourse?.DeltaT == null)
             {
-                return (ValidationResult.InternalCalculatorError, new DimensioningResultsOverload());
+                return (ValidationResult.Error, new DimensioningResultsOverload());
             }
 
             if (_currentCourse.CurrentValues == null || _currentCourse.OutputFrequency == null)
             {
-                return (ValidationResult.InternalCalculatorError, new DimensioningResultsOverload());
+                return (ValidationResult.Error, new DimensioningResultsOverload());
             }
 
             // Both lists are read with the same index, so a length mismatch would read past the
             // shorter one.
             if (_currentCourse.CurrentValues.Count != _currentCourse.OutputFrequency.Count)
             {
-                return (ValidationResult.InternalCalculatorError, new DimensioningResultsOverload());
+                return (ValidationResult.Error, new DimensioningResultsOverload());
             }
 
             // The limits are stored as percentages and the utilisation is a ratio, so 80 becomes
@@ -67,7 +67,7 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
             // initialer lauf führt zu überlast => abbruch
             if (startVal >= OverloadMaxLimit)
             {
-                return (ValidationResult.Failed, new DimensioningResultsOverload(startVal*100, _powerStackData.ErrorLimit.Value, timeSum, 1, false));
+                return (ValidationResult.Error, new DimensioningResultsOverload(startVal*100, _powerStackData.ErrorLimit.Value, timeSum, 1, false));
             }
 
             #endregion
@@ -81,7 +81,7 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
             // 2. lauf !! führt zu überlast => abbruch
             if (finalVal >= OverloadMaxLimit)
             {
-                return (ValidationResult.Failed, new DimensioningResultsOverload(finalVal*100, _powerStackData.ErrorLimit.Value, timeSum, 2, false));
+                return (ValidationResult.Error, new DimensioningResultsOverload(finalVal*100, _powerStackData.ErrorLimit.Value, timeSum, 2, false));
             }
 
             var diff = finalVal - startVal;
@@ -133,14 +133,14 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
         {
             if (isAccumulating)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             return utilisation <= warningLimit
-                ? ValidationResult.Success
+                ? ValidationResult.Ok
                 : utilisation <= errorLimit
                     ? ValidationResult.Warning
-                    : ValidationResult.Failed;
+                    : ValidationResult.Error;
         }
 
 

@@ -32,18 +32,18 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
         {
             if (_powerStackData == null)
             {
-                return (ValidationResult.InternalCalculatorError, new DimensioningResultsOverload());
+                return (ValidationResult.Error, new DimensioningResultsOverload());
             }
 
             // PowerCourse is not null-checked here and IsValid is called on it directly.
             if (!_powerStackData.HasValidData4PtCalculation())
             {
-                return (ValidationResult.InternalCalculatorError, new DimensioningResultsOverload());
+                return (ValidationResult.Error, new DimensioningResultsOverload());
             }
 
             if (!_powerCourse.IsValid())
             {
-                return (ValidationResult.InternalCalculatorError, new DimensioningResultsOverload());
+                return (ValidationResult.Error, new DimensioningResultsOverload());
             }
 
             double errorLimit = _powerStackData.ErrorLimit.Value / 100;
@@ -56,9 +56,9 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
             // initialer lauf führt zu überlast => abbruch
             if (startVal >= OverloadMaxLimit)
             {
-                return (ValidationResult.Failed,
-                    new DimensioningResultsOverload(startVal * 100, _powerStackData.ErrorLimit.Value, timeSum, 1, false,
-                        missingInputForLTrecurrentOverload: true));
+                return (ValidationResult.Error,
+                    new DimensioningResultsOverload(startVal * 100, _powerStackData.ErrorLimit.Value, timeSum, 1, false, null,
+                        includesPtOverloadResult: true));
             }
 
             #endregion
@@ -70,9 +70,9 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
             // 2. lauf !! führt zu überlast => abbruch
             if (finalVal >= OverloadMaxLimit)
             {
-                return (ValidationResult.Failed,
-                    new DimensioningResultsOverload(finalVal * 100, _powerStackData.ErrorLimit.Value, timeSum, 2, false,
-                        missingInputForLTrecurrentOverload: true));
+                return (ValidationResult.Error,
+                    new DimensioningResultsOverload(finalVal * 100, _powerStackData.ErrorLimit.Value, timeSum, 2, false, null,
+                        includesPtOverloadResult: true));
             }
 
             var diff = finalVal - startVal;
@@ -116,14 +116,14 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
         {
             if (isAccumulating)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
             return utilisation <= warningLimit
-                ? ValidationResult.Success
+                ? ValidationResult.Ok
                 : utilisation <= errorLimit
                     ? ValidationResult.Warning
-                    : ValidationResult.Failed;
+                    : ValidationResult.Error;
         }
 
 

@@ -1,5 +1,6 @@
 namespace Shared.Converter.DomainServices.Common.PowerCalculation;
 
+using Compare = Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.Significance;
 
 internal static class PowerCurveCalculations

@@ -1,5 +1,6 @@
 namespace Shared.Converter.DomainServices.Common.UtilizationCalculation;
 
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainServices.Interfaces.LineModule;

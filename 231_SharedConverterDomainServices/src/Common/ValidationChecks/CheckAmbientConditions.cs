@@ -16,7 +16,7 @@ public class CheckAmbientConditions
         // failing.
         if (ambientConditions == null || productEnvironmentalConstraints == null)
         {
-            return new DimensioningStatusEnvironment(ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED);
+            return new DimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
         }
         ValidationResult altitudeCheck = CheckAltitude(productEnvironmentalConstraints.MaxAltitude, ambientConditions.InstallationAltitude);
         ValidationResult temperatureCheck = CheckTemperature(productEnvironmentalConstraints.MaxAmbientTemperature, ambientConditions.AmbientTemperature);
@@ -35,9 +35,9 @@ public class CheckAmbientConditions
         // above the limit is NOT_OK.
         if (Siemens.Sizer.Significance.Compare.Double.IsLower(maxAltitude, installationAltitude))
         {
-            return ValidationResult.NOT_OK;
+            return ValidationResult.Error;
         }
-        return ValidationResult.OK;
+        return ValidationResult.Ok;
     }
 
     private static ValidationResult CheckTemperature(SZDouble maxAmbientTemperature, int ambientTemperature)
@@ -46,9 +46,9 @@ public class CheckAmbientConditions
         // above the limit is NOT_OK.
         if (Siemens.Sizer.Significance.Compare.Double.IsLower(maxAmbientTemperature, ambientTemperature))
         {
-            return ValidationResult.NOT_OK;
+            return ValidationResult.Error;
         }
-        return ValidationResult.OK;
+        return ValidationResult.Ok;
     }
 
     private static ValidationResult CheckCoolingMethod(CoolingMethod productCoolingMethod, SZDouble? minCoolantTemperature, SZDouble? maxCoolantTemperature, double coolantTemperature)
@@ -62,11 +62,11 @@ public class CheckAmbientConditions
             if (minCoolantTemperature == null || Siemens.Sizer.Significance.Compare.Double.IsGreater(minCoolantTemperature.Value, coolantTemperature)
             || maxCoolantTemperature == null || Siemens.Sizer.Significance.Compare.Double.IsLower(maxCoolantTemperature.Value, coolantTemperature))
             {
-                return ValidationResult.NOT_OK;
+                return ValidationResult.Error;
             }
-            return ValidationResult.OK;
+            return ValidationResult.Ok;
         }
         // Other cooling methods are not checked, so the result is NOT_DEFINED.
-        return ValidationResult.NOT_DEFINED;
+        return ValidationResult.Unknown;
     }
 }

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons;
 using System;
@@ -48,12 +49,12 @@ public static class CommonValidationChecks
     {
         // Current statuses default to OK and regenerative and overload default to INFO. Each
         // branch below overrides them.
-        ValidationResult continuousCurrentStatus = ValidationResult.OK;
-        ValidationResult maxCurrentStatus = ValidationResult.OK;
-        ValidationResult continuousCurrentUtilizationStatus = ValidationResult.OK;
-        ValidationResult maxCurrentUtilizationStatus = ValidationResult.OK;
-        ValidationResult maxRegenerativeStatus = ValidationResult.INFO;
-        ValidationResult overloadStatus = ValidationResult.INFO;
+        ValidationResult continuousCurrentStatus = ValidationResult.Ok;
+        ValidationResult maxCurrentStatus = ValidationResult.Ok;
+        ValidationResult continuousCurrentUtilizationStatus = ValidationResult.Ok;
+        ValidationResult maxCurrentUtilizationStatus = ValidationResult.Ok;
+        ValidationResult maxRegenerativeStatus = ValidationResult.Warning;
+        ValidationResult overloadStatus = ValidationResult.Warning;
         // This keeps its default of true unless the full calculation branch runs.
         bool isAlwaysCurrentTypeMax = true;
         bool isMissingAnyCurrentDimensioningRequirement = true;
@@ -67,23 +68,23 @@ public static class CommonValidationChecks
         // regenerative status.
         if (!CurrentsAvailable(motorCurrents, simpleLoadCurrents))
         {
-            continuousCurrentStatus = ValidationResult.NOT_DEFINED;
-            maxCurrentStatus = ValidationResult.NOT_DEFINED;
-            continuousCurrentUtilizationStatus = ValidationResult.NOT_DEFINED;
-            maxCurrentUtilizationStatus = ValidationResult.NOT_DEFINED;
-            maxRegenerativeStatus = ValidationResult.NOT_DEFINED;
-            overloadStatus = ValidationResult.NOT_DEFINED;
+            continuousCurrentStatus = ValidationResult.Unknown;
+            maxCurrentStatus = ValidationResult.Unknown;
+            continuousCurrentUtilizationStatus = ValidationResult.Unknown;
+            maxCurrentUtilizationStatus = ValidationResult.Unknown;
+            maxRegenerativeStatus = ValidationResult.Unknown;
+            overloadStatus = ValidationResult.Unknown;
         }
         else if (motorCurrents?.CurrentCalculationErrorOccurred == true)
         {
             // Currents were invalidated due to calculation error from motor module
-            continuousCurrentStatus = ValidationResult.INFO;
+            continuousCurrentStatus = ValidationResult.Warning;
             // On a motor current calculation error, maxRegenerativeStatus keeps its default of
             // INFO.
-            maxCurrentStatus = ValidationResult.INFO;
-            continuousCurrentUtilizationStatus = ValidationResult.INFO;
-            maxCurrentUtilizationStatus = ValidationResult.INFO;
-            overloadStatus = ValidationResult.INFO;
+            maxCurrentStatus = ValidationResult.Warning;
+            continuousCurrentUtilizationStatus = ValidationResult.Warning;
+            maxCurrentUtilizationStatus = ValidationResult.Warning;
+            overloadStatus = ValidationResult.Warning;
         }
         else
         {
@@ -92,11 +93,11 @@ public static class CommonValidationChecks
             {
                 // Without adjusted data or when not calculable, the statuses are INFO because no
                 // converter ratings are available to compare against.
-                continuousCurrentStatus = ValidationResult.INFO;
-                maxCurrentStatus = ValidationResult.INFO;
-                continuousCurrentUtilizationStatus = ValidationResult.INFO;
-                maxCurrentUtilizationStatus = ValidationResult.INFO;
-                overloadStatus = ValidationResult.INFO;
+                continuousCurrentStatus = ValidationResult.Warning;
+                maxCurrentStatus = ValidationResult.Warning;
+                continuousCurrentUtilizationStatus = ValidationResult.Warning;
+                maxCurrentUtilizationStatus = ValidationResult.Warning;
+                overloadStatus = ValidationResult.Warning;
             }
             else
             {
@@ -109,13 +110,13 @@ public static class CommonValidationChecks
                 // % and 120 % of thermal utilization, and a missing utilization is treated as 0.
                 continuousCurrentStatus = converterCurrents?.ContinuousCurrentCalculable ?? true
                     ? DetermineValidationResult.Determine(utilization.ThermalUtilization ?? 0, 100, 120)
-                    : ValidationResult.NOT_OK;
+                    : ValidationResult.Error;
 
                 // Max utilization is checked against 100 % only, and a missing value is treated as
                 // 0.
                 maxCurrentStatus = converterCurrents?.MaxCurrentCalculable ?? true
                     ? DetermineValidationResult.Determine(utilization.MaxUtilization ?? 0, 100)
-                    : ValidationResult.NOT_OK;
+                    : ValidationResult.Error;
 
                 currentDimensioningResults = new DimensioningResults(
                     utilization.ThermalUtilization,
@@ -191,15 +192,15 @@ public static class CommonValidationChecks
     {
         if (!converterValue.HasValue || !adjustedValue.HasValue)
         {
-            return ValidationResult.NOT_DEFINED;
+            return ValidationResult.Unknown;
         }
         // A converter regenerative current of zero is always OK, whatever the adjusted limit is.
         if (Compare.Double.IsEqual(converterValue, 0))
         {
-            return ValidationResult.OK;
+            return ValidationResult.Ok;
         }
 
-        return Compare.Double.IsLowerOrEqual(converterValue.Value, adjustedValue.Value) ? ValidationResult.OK : ValidationResult.NOT_OK;
+        return Compare.Double.IsLowerOrEqual(converterValue.Value, adjustedValue.Value) ? ValidationResult.Ok : ValidationResult.Error;
     }
 
     internal static (ValidationResult statusMaxOutputFrequency, ValidationResult statusContinusOutputFrequency) CalculateStatus4OutputFrequencies(bool isExtraLowVoltageSupplySystem
@@ -208,16 +209,16 @@ public static class CommonValidationChecks
         // Output frequencies are not rated for extra-low-voltage supply systems.
         if (isExtraLowVoltageSupplySystem)
         {
-            return (ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED);
+            return (ValidationResult.Unknown, ValidationResult.Unknown);
         }
 
         // Missing requirement gives NOT_DEFINED. Missing product maximum gives INFO. Otherwise the
         // requirement must not exceed the adjusted maximum.
-        ValidationResult statusMaxOutputFrequency = !reqMax.HasValue ? ValidationResult.NOT_DEFINED : !adjustedMax.HasValue ? ValidationResult.INFO : Compare.Double.IsLowerOrEqual(reqMax.Value, adjustedMax.Value) ? ValidationResult.OK : ValidationResult.NOT_OK;
+        ValidationResult statusMaxOutputFrequency = !reqMax.HasValue ? ValidationResult.Unknown : !adjustedMax.HasValue ? ValidationResult.Warning : Compare.Double.IsLowerOrEqual(reqMax.Value, adjustedMax.Value) ? ValidationResult.Ok : ValidationResult.Error;
 
         // The continuous requirement is also checked against the adjusted maximum output
         // frequency, because no separate continuous limit exists.
-        ValidationResult statusContinusOutputFrequency = !reqContinuous.HasValue ? ValidationResult.NOT_DEFINED : !adjustedMax.HasValue ? ValidationResult.INFO : Compare.Double.IsLowerOrEqual(reqContinuous.Value, adjustedMax.Value) ? ValidationResult.OK : ValidationResult.NOT_OK;
+        ValidationResult statusContinusOutputFrequency = !reqContinuous.HasValue ? ValidationResult.Unknown : !adjustedMax.HasValue ? ValidationResult.Warning : Compare.Double.IsLowerOrEqual(reqContinuous.Value, adjustedMax.Value) ? ValidationResult.Ok : ValidationResult.Error;
 
 
         return (statusMaxOutputFrequency, statusContinusOutputFrequency);
@@ -239,13 +240,13 @@ public static class CommonValidationChecks
         // all statuses NOT_DEFINED.
         if (!isLowVoltageSupplySystem)
         {
-            return new DimensioningStatusPulseFrequency(ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED);
+            return new DimensioningStatusPulseFrequency(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
         }
 
         if (pulseFreqCatalogData == null)
         {
             // Missing catalog data makes the third status NOT_OK and the other three INFO.
-            return new DimensioningStatusPulseFrequency(ValidationResult.INFO, ValidationResult.INFO, ValidationResult.NOT_OK, ValidationResult.INFO);
+            return new DimensioningStatusPulseFrequency(ValidationResult.Warning, ValidationResult.Warning, ValidationResult.Error, ValidationResult.Warning);
         }
 
         if (pulseFrequencyRequirements == null || (!pulseFrequencyRequirements.MinPulseFrequency.HasValue && !pulseFrequencyRequirements.MaxPulseFrequency.HasValue))
@@ -255,31 +256,31 @@ public static class CommonValidationChecks
             if ((pulseFrequencyRequirements != null && pulseFrequencyRequirements.MinPulseFrequencyWithoutConfig.HasValue) ||
                 (pulseFrequencyRequirements != null && pulseFrequencyRequirements.MaxPulseFrequencyWithoutConfig.HasValue))
             {
-                return new DimensioningStatusPulseFrequency(ValidationResult.NOT_DEFINED, ValidationResult.NOT_DEFINED, ValidationResult.OK, ValidationResult.NOT_OK);
+                return new DimensioningStatusPulseFrequency(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Ok, ValidationResult.Error);
             }
             return new DimensioningStatusPulseFrequency();
         }
 
-        ValidationResult statusMinPulseFrequency = ValidationResult.NOT_DEFINED;
-        ValidationResult statusMaxPulseFrequency = ValidationResult.NOT_DEFINED;
+        ValidationResult statusMinPulseFrequency = ValidationResult.Unknown;
+        ValidationResult statusMaxPulseFrequency = ValidationResult.Unknown;
 
         // Note: minimum pulse frequency can be defined via the main parameters and/or via the requirements
         if (pulseFrequencyRequirements.MinPulseFrequency.HasValue)
         {
-            statusMinPulseFrequency = ValidationResult.OK;
+            statusMinPulseFrequency = ValidationResult.Ok;
             if (Compare.Double.IsLower(pulseFreqCatalogData.PulseFrequency, pulseFrequencyRequirements.MinPulseFrequency.Value))
             {
-                statusMinPulseFrequency = ValidationResult.NOT_OK;
+                statusMinPulseFrequency = ValidationResult.Error;
             }
         }
 
         // Note: maximum pulse frequency can be defined via the main parameters and/or via the requirements and/or via the maximum cpu pulse frequency
         if (pulseFrequencyRequirements.MaxPulseFrequency.HasValue)
         {
-            statusMaxPulseFrequency = ValidationResult.OK;
+            statusMaxPulseFrequency = ValidationResult.Ok;
             if (Compare.Double.IsGreater(pulseFreqCatalogData.PulseFrequency, pulseFrequencyRequirements.MaxPulseFrequency.Value))
             {
-                statusMaxPulseFrequency = ValidationResult.NOT_OK;
+                statusMaxPulseFrequency = ValidationResult.Error;
             }
         }
         // The CPU limit can only worsen the max status. If no max requirement is set, the status
@@ -288,11 +289,11 @@ public static class CommonValidationChecks
         {
             if (Compare.Double.IsGreater(pulseFreqCatalogData.PulseFrequency, pulseFrequencyRequirements.MaxPulseFrequencyByCpu.Value))
             {
-                statusMaxPulseFrequency = ValidationResult.NOT_OK;
+                statusMaxPulseFrequency = ValidationResult.Error;
             }
         }
 
-        return new DimensioningStatusPulseFrequency(statusMinPulseFrequency, statusMaxPulseFrequency, ValidationResult.OK, ValidationResult.OK);
+        return new DimensioningStatusPulseFrequency(statusMinPulseFrequency, statusMaxPulseFrequency, ValidationResult.Ok, ValidationResult.Ok);
     }
 
     private static bool CurrentsAvailable(MotorCurrentsForConverterDimensioning? motorCurrents, SimpleLoadCurrents? simpleLoadCurrents)
@@ -329,15 +330,15 @@ public static class CommonValidationChecks
     /// Checks the used installation of the converter compared to the selection settings
     /// </summary>
     /// <param name="portfolioSelectionSettings">defines what installation was selected</param>
-    /// <returns><see cref="ValidationResult.NOT_OK"/> if installation check was not ok <br/>
-    /// <see cref="ValidationResult.NOT_DEFINED"/> otherwise
+    /// <returns><see cref="ValidationResult.Error"/> if installation check was not ok <br/>
+    /// <see cref="ValidationResult.Unknown"/> otherwise
     /// </returns>
     public static ValidationResult CheckInstallation(FreqConvProductData freqConvProductData, FreqConvPortfolioSelectionSettings portfolioSelectionSettings)
     {
         // Product data without general data always fails the installation check.
         if (freqConvProductData?.GeneralData == null)
         {
-            return ValidationResult.NOT_OK;
+            return ValidationResult.Error;
         }
         // Modules and components are only allowed with no portfolio installation selected.
         if (freqConvProductData.GeneralData.Configuration == Configuration.MODULE
@@ -345,7 +346,7 @@ public static class CommonValidationChecks
         {
             if (portfolioSelectionSettings.Installation != PortfolioInstallation.None)
             {
-                return ValidationResult.NOT_OK;
+                return ValidationResult.Error;
             }
         }
 
@@ -356,12 +357,12 @@ public static class CommonValidationChecks
             if (portfolioSelectionSettings.Installation != PortfolioInstallation.Enclosed
                 && portfolioSelectionSettings.Mounting != PortfolioFcMounting.Unenclosed)
             {
-                return ValidationResult.NOT_OK;
+                return ValidationResult.Error;
             }
         }
 
         // This check never returns OK. A passing case is reported as NOT_DEFINED.
-        return ValidationResult.NOT_DEFINED;
+        return ValidationResult.Unknown;
     }
 
     private static ValidationResult GetContinuousCurrentUtilization(ConverterCurrentsData? converterCurrents, double adjustedRatedCurrent)
@@ -369,12 +370,12 @@ public static class CommonValidationChecks
         // A current explicitly marked not calculable fails here before the null check.
         if (converterCurrents?.ContinuousCurrentCalculable == false)
         {
-            return ValidationResult.NOT_OK;
+            return ValidationResult.Error;
         }
 
         if (converterCurrents == null || !converterCurrents.ContinuousCurrent.HasValue)
         {
-            return ValidationResult.NOT_DEFINED;
+            return ValidationResult.Unknown;
         }
         // The thresholds are the adjusted rated current and 120 % of it, e.g. with 10 A rated the
         // limits are 10 A and 12 A.
@@ -385,11 +386,11 @@ public static class CommonValidationChecks
     {
         if (converterCurrents?.MaxCurrentCalculable == false)
         {
-            return ValidationResult.NOT_OK;
+            return ValidationResult.Error;
         }
         if (converterCurrents == null || !converterCurrents.MaxCurrent.HasValue)
         {
-            return ValidationResult.NOT_DEFINED;
+            return ValidationResult.Unknown;
         }
         // The max current is checked against the adjusted max current only, with no upper
         // tolerance band.

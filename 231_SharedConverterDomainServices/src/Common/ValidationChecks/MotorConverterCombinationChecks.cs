@@ -50,7 +50,7 @@ public class MotorConverterCombinationChecks : IMotorConverterCombinationChecks
             frameSizeValidation = this.CheckRotaryMotorFrequencyConverterCombination(seriesId, ratedPower, frameSize, motorData, combinations);
         }
 
-        var configurationValidation = ValidationResult.NotApplicable;
+        var configurationValidation = ValidationResult.Irrelevant;
         // Configuration constraints count only when a motor is connected, otherwise that half
         // stays NotApplicable and leaves the sum to the frame-size check.
         if (motorData != null && motorData.MotorConnected)
@@ -91,27 +91,27 @@ public class MotorConverterCombinationChecks : IMotorConverterCombinationChecks
     {
         if (motorData == null)
         {
-            return ValidationResult.NotApplicable;
+            return ValidationResult.Irrelevant;
         }
 
         if (!motorData.OperationalDataAvailable)
         {
-            return ValidationResult.Invalid;
+            return ValidationResult.Error;
         }
 
         if (!motorData.SeriesId.HasValue)
         {
-            return ValidationResult.Invalid;
+            return ValidationResult.Error;
         }
 
-        var result = ValidationResult.NotApplicable;
+        var result = ValidationResult.Irrelevant;
         // With IsSiemens unknown the series check is skipped and the result stays NotApplicable.
         if (motorData.IsSiemens.HasValue)
         {
             var alienSeriesId = IMotorDomainServicesImplementation.AlienMotorData.GetAlienMotorSeriesId(motorData.IsSiemens.Value);
             result = this._checkMotorConverterCombination.CheckCombination(alienSeriesId, seriesId)
-                          ? ValidationResult.Valid
-                          : ValidationResult.Invalid;
+                          ? ValidationResult.Ok
+                          : ValidationResult.Error;
         }
 
         // The order-number constraint check only runs for motors flagged as Siemens with an order
@@ -121,9 +121,9 @@ public class MotorConverterCombinationChecks : IMotorConverterCombinationChecks
         {
             // Hyphens are stripped so the motor order number matches the form the constraint check
             // expects.
-            var motorOrderNumberTrimmed = ArticleWithQuantity.RemoveHyphens(motorData.OrderNumber, true);
+            var motorOrderNumberTrimmed = ArticleWithQuantity.RemoveHyphens(motorData.OrderNumber);
 
-            var data = new OrderNumbersForOptionCombinationValidation(orderNumber);
+            var data = new OrderNumbersForOptionCombinationValidation(orderNumber, null, null, null);
             var motorFCConstraintsCheckResult = this._checkMotorConverterCombination.CheckMotorFcConstraints(motorOrderNumberTrimmed, data);
 
             result = new[] { motorFCConstraintsCheckResult, result }.GetSumState();
@@ -136,19 +136,19 @@ public class MotorConverterCombinationChecks : IMotorConverterCombinationChecks
     {
         if (motorData == null || !motorData.MotorConnected)
         {
-            return ValidationResult.NotApplicable;
+            return ValidationResult.Irrelevant;
         }
 
         if (!motorData.OperationalDataAvailable)
         {
-            return ValidationResult.Invalid;
+            return ValidationResult.Error;
         }
 
         if (motorData.MotorConnected)
         {
             if (!motorData.SeriesId.HasValue)
             {
-                return ValidationResult.Invalid;
+                return ValidationResult.Error;
             }
         }
 
@@ -156,7 +156,7 @@ public class MotorConverterCombinationChecks : IMotorConverterCombinationChecks
         // rather than failing.
         if (combinations == null)
         {
-            return ValidationResult.NotApplicable;
+            return ValidationResult.Irrelevant;
         }
 
         if (!this._axisValidationChecks.CheckRotaryMotorFrequencyConverterCombination(
@@ -169,9 +169,9 @@ public class MotorConverterCombinationChecks : IMotorConverterCombinationChecks
                 combinations))
         {
             // Motor is incompatible with converter
-            return ValidationResult.Invalid;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 }

@@ -20,7 +20,7 @@ public class VoltageDataProviderSimple : IVoltageDataProvider
     public double GetDcLinkVoltage()
     {
         // An extra-low-voltage supply passes through unchanged, with no rectifier factor applied.
-        if (_permanentDivergentSupplyVoltage.IsExtraLowVoltage())
+        if (StandardSupplySystemExtensions.IsExtraLowVoltage(_permanentDivergentSupplyVoltage))
         {
             return _permanentDivergentSupplyVoltage;
         }
@@ -31,7 +31,7 @@ public class VoltageDataProviderSimple : IVoltageDataProvider
     // MDD-6C257 (Req. 1.3)
     public double GetTerminalVoltage()  
     {
-        if (_permanentDivergentSupplyVoltage.IsExtraLowVoltage())
+        if (StandardSupplySystemExtensions.IsExtraLowVoltage(_permanentDivergentSupplyVoltage))
         {
             return _permanentDivergentSupplyVoltage;
         }

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.Significance;
 
 namespace Shared.Converter.DomainServices.Common.VoltageCalculation;

@@ -60,9 +60,9 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.BrakingResistorCalc
 			loadRegenerativeDutyCycle *= 100.0;
 
 			var maxBrakingPower = SlidingWindow.CalculateMaximumSlidingWindow(
-				cycleTime: isCustomBrakingResistorSelected ? brakingChopperData?.BrakingChopperCycleTime.Value : brakingResistorData?.CycleTime.Value,
+				windowWidthInSeconds: isCustomBrakingResistorSelected ? brakingChopperData?.BrakingChopperCycleTime.Value : brakingResistorData?.CycleTime.Value,
 				deltaT,
-				powerList: regenerativePowerList);
+				inputValues: regenerativePowerList);
 
 			var freqConvBrakingResistorDimensioningResults = new FreqConvBrakingResistorDimensioningResults
 			{

@@ -141,7 +141,7 @@ public class FrequencyConverterComplexChecks : CommonComplexChecks
         // High Load Check
         if (deratingOptions.IsFactorRestricted)
         {
-            conditionalLoadRequirements = ValidationResult.WarningHighLoadNotAvailable;
+            conditionalLoadRequirements = ValidationResult.Warning;
         }
 
         // Defaults to zero, so a reluctance system whose product has no dedicated rated current is

@@ -27,13 +27,13 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 			// notChecked rather than a failure.
 			if (portfolioSelectionSettings == null)
 			{
-				return new DimensioningStatusPortfolioSettings(ValidationResult.notChecked, ValidationResult.notChecked, ValidationResult.notChecked);
+				return new DimensioningStatusPortfolioSettings(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
 			}
 
 			// Missing product data is passed on as null and becomes notOK inside CheckTechnology.
 			var okTechnology = CheckTechnology(freqConvProductData?.PortfolioData, portfolioSelectionSettings);
 
-			var okSeries = ValidationResult.ok;
+			var okSeries = ValidationResult.Ok;
 			// When the series check is skipped, the series result stays ok so it cannot fail the
 			// overall status.
 			if (!ignoreCheckSeries)
@@ -56,7 +56,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 			// when nothing was chosen.
 			if (freqConvPortfolioData == null)
 			{
-				return ValidationResult.notOK;
+				return ValidationResult.Error;
 			}
 
 			// Each option counts as satisfied when the selection is No; only a real selection has
@@ -128,10 +128,10 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 
 			if (!(okFieldbus && okRegenerativeBrake && okSafety && okMotionControl && okControlModeBySpeed))
 			{
-				return ValidationResult.notOK; // selected portfolio technology is not possible
+				return ValidationResult.Error; // selected portfolio technology is not possible
 			}
 
-			return ValidationResult.ok;
+			return ValidationResult.Ok;
 		}
 
 		private static ValidationResult CheckSeries(FreqConvProductData freqConvProductData, IReadOnlyList<int> freqConvSeries)
@@ -142,12 +142,12 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 				freqConvSeries == null ||
 				freqConvSeries.Count == 0)
 			{
-				return ValidationResult.notOK;
+				return ValidationResult.Error;
 			}
 
 			return !freqConvSeries.Contains(freqConvProductData.GeneralData.SeriesId) 
-				? ValidationResult.notOK 
-				: ValidationResult.ok;
+				? ValidationResult.Error 
+				: ValidationResult.Ok;
 		}
 
 		public static ValidationResult CheckProductCertificates(ProductCertificates? freqConvProductCertificates, ProductCertificates portfolioProductCertificates)
@@ -165,11 +165,11 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 					var result = (portfolioSelectionCertificate & freqConvCertificate);
 					if (result != portfolioSelectionCertificate)
 					{
-						return ValidationResult.notOK;
+						return ValidationResult.Error;
 					}
 				}
 			}
-			return ValidationResult.ok;
+			return ValidationResult.Ok;
 		}
 
 		#endregion

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Siemens.Sizer.Significance;
@@ -18,8 +19,8 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 	        MotorMaxSpeedDataForConverterDimensioning motorMaxSpeedData,
 	        bool considerOptions)
         {
-	        var okVpm = ValidationResult.ok;
-	        var maxSpeedError = ValidationResult.methodNotExecuted;
+	        var okVpm = ValidationResult.Ok;
+	        var maxSpeedError = ValidationResult.Unknown;
 	        // Without motor data, or for a motor that is not synchronous, neither check applies.
 	        // VPM stays ok and the speed result is methodNotExecuted.
 	        if (motorMaxSpeedData == null)
@@ -33,7 +34,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 
 	        if (IsVpmSelectedButNotAllowed(isVpmSelected, motorMaxSpeedData.MotorAllowsVpm))
 	        {
-		        okVpm = ValidationResult.notOK;
+		        okVpm = ValidationResult.Error;
 	        }
 
 	        var maxSpeedLimit = GetMaxSpeedLimit(maxDCLinkVoltage, isVpmSelected, motorMaxSpeedData, considerOptions).maxSpeed;
@@ -43,18 +44,18 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 	        // rather than failed.
 	        if (!calculatedMotorSpeed.HasValue || !maxSpeedLimit.HasValue)
 	        {
-		        maxSpeedError = ValidationResult.methodNotExecuted;
+		        maxSpeedError = ValidationResult.Unknown;
 		        return new DimensioningStatusVpm(okVpm, maxSpeedError);
 	        }
 
 	        // A motor speed equal to the limit within the comparison tolerance of 3 still passes.
 	        if (!Compare.Double.IsGreater(calculatedMotorSpeed.Value, maxSpeedLimit.Value, 3))
 	        {
-		        maxSpeedError = ValidationResult.ok;
+		        maxSpeedError = ValidationResult.Ok;
 	        }
 	        else
 	        {
-		        maxSpeedError = ValidationResult.notOK;
+		        maxSpeedError = ValidationResult.Error;
 	        }
 
 	        return new DimensioningStatusVpm(okVpm, maxSpeedError);

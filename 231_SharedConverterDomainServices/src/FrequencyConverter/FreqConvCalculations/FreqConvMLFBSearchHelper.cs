@@ -31,8 +31,8 @@ public class FreqConvMLFBSearchHelper
 
             // ExactMatch or Oversized only: skip if no match
             if (voltageCheck.Ok_Applicability
-                is ValidationResult.ExactMatch
-                or ValidationResult.ExactMatch_ButPowerReduced)
+                is ValidationResult.Ok
+                or ValidationResult.Warning)
             {
                 freqConvInRange.Add(freqConv);
             }

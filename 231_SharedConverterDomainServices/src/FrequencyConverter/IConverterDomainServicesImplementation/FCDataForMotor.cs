@@ -76,7 +76,7 @@ public class FCDataForMotor : BaseConverterData, IConverterDataProvider, IClonea
     /// No infeed conversion applies for a frequency converter, so the motor powers pass straight
     /// through as the required infeed powers.
     /// </summary>
-    public (double? motorRatedPower, double? motorMaximumMotoringPower) GetRequiredInfeedPower(double? maximumMotorPower, double? maximumRegenerativeMotorPower) => (maximumMotorPower, maximumRegenerativeMotorPower);
+    public (double? infeedPowerMotoring, double? infeedPowerGenerating) GetRequiredInfeedPower(double? maximumMotorPower, double? maximumRegenerativeMotorPower) => (maximumMotorPower, maximumRegenerativeMotorPower);
 
     public double GetMaxDCLinkVoltage(int? converterSeriesId)
     {
@@ -188,7 +188,7 @@ public class FCDataForMotor : BaseConverterData, IConverterDataProvider, IClonea
     {
         // Default voltages derived from the divergent supply voltage, with 0 when no settings
         // exist; returned unchanged for a null or negative series id or an unknown series.
-        CalculatedVoltages voltageCalculator = MotorVoltageCalculator.GetDefaultMotorVoltagesFromPermanentlyDivergentSupplyVoltage(PortfolioSelectionSettings?.ConverterVoltageData?.PermanentlyDivergentSupplyVoltage ?? 0);
+        CalculatedVoltages voltageCalculator = MotorVoltageCalculator.GetDefaultMotorVoltagesFromPermanentlyDivergentSupplyVoltage(PortfolioSelectionSettings?.ConverterVoltageData?.PermanentlyDivergentSupplyVoltage ?? (SZDouble)0);
 
         // Negative ids, such as -1, are treated like no series selected.
         if (converterSeriesId is not null and > -1)
@@ -202,7 +202,7 @@ public class FCDataForMotor : BaseConverterData, IConverterDataProvider, IClonea
             // NaN, not null, signals that no STF line voltage applies; a null setting also falls
             // back to NaN below.
             double? lineVoltageWithSTF = IsLineVoltageWithSTFEnabledAndDCLinkControllerHasValue(product) ? PortfolioSelectionSettings?.ConverterVoltageData?.LineVoltageWithSTF : double.NaN;
-            voltageCalculator = MotorVoltageCalculator.GetCalculatedMotorVoltages(PortfolioSelectionSettings?.ConverterVoltageData?.PermanentlyDivergentSupplyVoltage ?? 0, product.ElectricalData.ReferenceVoltage,
+            voltageCalculator = MotorVoltageCalculator.GetCalculatedMotorVoltages(PortfolioSelectionSettings?.ConverterVoltageData?.PermanentlyDivergentSupplyVoltage ?? (SZDouble)0, product.ElectricalData.ReferenceVoltage,
                 product.ElectricalData.OutputVoltageWithoutPulseEdgeModulation, product.ElectricalData.DCLinkVoltage, lineVoltageWithSTF ?? double.NaN, new ConverterSeriesInfo(product.GeneralData.SeriesId, product.GeneralData.Series));
         }
 

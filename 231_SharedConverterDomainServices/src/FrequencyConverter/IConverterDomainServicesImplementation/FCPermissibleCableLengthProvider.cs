@@ -8,6 +8,7 @@ using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Converter.DomainServices.Common.PermissibleLengthProvider;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Siemens.Sizer.ConfigurationEngineInterface;
+using Siemens.Sizer.Significance;
 
 namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainServicesImplementation;
 

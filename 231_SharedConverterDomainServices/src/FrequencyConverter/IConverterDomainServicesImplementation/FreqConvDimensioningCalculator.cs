@@ -66,7 +66,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 		///		Second item: input rated current
 		///		Third item: input maximum current
 		/// </returns>
-		public (double? ContinuousCurrent, double? InputRatedCurrent, double? InputMaximumCurrent) GetCurrents(CancellationToken cancelToken)
+		public (double? motorCurrent, double? maxMotorCurrent, double? maxMotorRegenerativeCurrent) GetCurrents(CancellationToken cancelToken)
 		{
 			(var adjustedData, var currentData) = Calculate(cancelToken);
 			// The continuous current comes from the current calculation. The rated and maximum
@@ -84,7 +84,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 		///		First item: Adjusted maximum current
 		///		Second item: Maximum regenerative current
 		/// </returns>
-		public (double? InputMaximumCurrent, double? InputRecurrentCurrent) GetMaximumCurrents(CancellationToken cancelToken)
+		public (double? maxMotorCurrent, double? maxMotorRegenerativeCurrent) GetMaximumCurrents(CancellationToken cancelToken)
 		{
 			var adjustedData = Calculate(cancelToken).AdjustedData;
 			return (adjustedData?.AdjustedMaxCurrent, adjustedData?.MaxRegenerativeCurrent);

@@ -18,8 +18,8 @@ public class CheckVoltageRequirements
     {
         if (voltageData == null || productEnvironmentalConstraints == null)
         {
-            return new FreqConvDimensioningStatusMains(ValidationResult.Unavailable, ValidationResult.Unavailable,
-                ValidationResult.Unavailable, ValidationResult.Unavailable);
+            return new FreqConvDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown,
+                ValidationResult.Unknown, ValidationResult.Unknown);
         }
 
         // Fails when the permanently divergent supply voltage falls below the product's minimum
@@ -27,7 +27,7 @@ public class CheckVoltageRequirements
         var instDivergentLineVsCheckResult =
             Significance.Compare.Double.IsGreater(productEnvironmentalConstraints.MinLineVoltage,
                 voltageData.PermanentlyDivergentSupplyVoltage)
-                ? ValidationResult.NotOk
+                ? ValidationResult.Error
                 : ValidationResult.Ok;
 
         // Fails when the nominal voltage of the standard supply system exceeds the product's
@@ -35,21 +35,21 @@ public class CheckVoltageRequirements
         var maxInstLineVsCheckResult =
             Significance.Compare.Double.IsLower(productEnvironmentalConstraints.MaxLineVoltage,
                 voltageData.StandardSupplySystem.GetVoltageFromStandardSupplySystemEnum())
-                ? ValidationResult.NotOk
+                ? ValidationResult.Error
                 : ValidationResult.Ok;
 
         // Phases, and below frequency, are checked only for low-voltage supply systems; otherwise
         // they stay Unavailable.
-        ValidationResult mainPhasesCheckResult = ValidationResult.Unavailable;
+        ValidationResult mainPhasesCheckResult = ValidationResult.Unknown;
         if (isLowVoltageSupplySystem)
         {
             mainPhasesCheckResult = Significance.Compare.Long.IsEqual((long) productEnvironmentalConstraints.MainsPhases,
                 voltageData.StandardSupplySystem.GetPhasesFromStandardSupplySystemEnum())
                 ? ValidationResult.Ok
-                : ValidationResult.NotOk;
+                : ValidationResult.Error;
         }
 
-        ValidationResult mainFrequencyCheckResult = ValidationResult.Unavailable;
+        ValidationResult mainFrequencyCheckResult = ValidationResult.Unknown;
         // Without a mains frequency, the frequency result stays Unavailable while the other three
         // checks are still reported.
         if (!mainsFrequency.HasValue)
@@ -58,13 +58,13 @@ public class CheckVoltageRequirements
                 maxInstLineVsCheckResult, mainFrequencyCheckResult);
         }
 
-        mainFrequencyCheckResult = ValidationResult.Unavailable;
+        mainFrequencyCheckResult = ValidationResult.Unknown;
         if (isLowVoltageSupplySystem)
         {
             mainFrequencyCheckResult = Significance.Compare.Long.IsEqual((long) mainsFrequency,
                 voltageData.StandardSupplySystem.GetFrequencyFromStandardSupplySystemEnum())
                 ? ValidationResult.Ok
-                : ValidationResult.NotOk;
+                : ValidationResult.Error;
         }
 
         return new FreqConvDimensioningStatusMains(mainPhasesCheckResult, instDivergentLineVsCheckResult,

@@ -31,7 +31,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
             // With no converter selected, both parts of the status stay Empty so nothing is
             // flagged as OK or NotPossible.
             if (frequencyConverter == null)
-                return new FreqConvDimensioningStatusConstraints(ValidationResult.Empty, ValidationResult.Empty);
+                return new FreqConvDimensioningStatusConstraints(ValidationResult.Irrelevant, ValidationResult.Irrelevant);
             
             var motorConverterComboValidation = _motorConverterCombinationChecks
                 .CheckMotorConverterCombination(
@@ -64,10 +64,10 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
             if (is4ReluctanceSystem && frequencyConverter is not null)
             {
                 if (!frequencyConverter.PortfolioData.IsReluctanceSystem)
-                    return ValidationResult.NotPossible;
+                    return ValidationResult.Error;
                 return ValidationResult.Ok;
             }
-            return ValidationResult.Empty; 
+            return ValidationResult.Irrelevant; 
         }
          public FreqConvDimensioningStatusBrakingResistor CheckBrakingResistorRequirements(
             FreqConvBrakingResistorDimensioningResults results, 
@@ -85,7 +85,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
                 regenerativeResults == null ||
                 !regenerativeResults.IsEnergyDissipation
                 )
-                return new FreqConvDimensioningStatusBrakingResistor(ValidationResult.Empty, brakingResistorValidationType);
+                return new FreqConvDimensioningStatusBrakingResistor(ValidationResult.Irrelevant, brakingResistorValidationType);
             
             // A missing peak from load or from the electrical brake counts as 0, so the larger of
             // the two is used. Dividing by 1000 puts it in the same unit as the ratings, for
@@ -93,9 +93,9 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
             var maxBrakingPowerMax = Math.Max(results.MaximumBrakingPowerFromLoad ?? 0.0, results.MaximumBrakingPowerFromElectricalBrake ?? 0.0);
             maxBrakingPowerMax = maxBrakingPowerMax / 1000;
 
-            ValidationResult meanBrakingPower = ValidationResult.Empty;
-            ValidationResult peakBrakingPower = ValidationResult.Empty;
-            ValidationResult utilization = ValidationResult.Empty;
+            ValidationResult meanBrakingPower = ValidationResult.Irrelevant;
+            ValidationResult peakBrakingPower = ValidationResult.Irrelevant;
+            ValidationResult utilization = ValidationResult.Irrelevant;
 
             // Chopper validation needs the chopper data; otherwise it falls back to the resistor
             // data. If neither is present, all three results stay Empty.
@@ -104,25 +104,25 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
                  // A missing mean power passes as Ok; only a known mean above the rating is
                  // NotPossible.
                  meanBrakingPower = results.MeanBrakingPower.HasValue && results.MeanBrakingPower.Value / 1000 > brakingChopperData.BrakingPowerRated.Value
-                    ? ValidationResult.NotPossible
+                    ? ValidationResult.Error
                     : ValidationResult.Ok;
                 peakBrakingPower = maxBrakingPowerMax > brakingChopperData.BrakingPowerMax.Value
-                    ? ValidationResult.NotPossible
+                    ? ValidationResult.Error
                     : ValidationResult.Ok;
-                utilization = ValidationResult.Empty;
+                utilization = ValidationResult.Irrelevant;
             }
             else if (brakingResistorData is not null)
             {
                 meanBrakingPower = results.MeanBrakingPower.HasValue && results.MeanBrakingPower.Value / 1000 > brakingResistorData.ContinuousPower.Value
-                    ? ValidationResult.NotPossible
+                    ? ValidationResult.Error
                     : ValidationResult.Ok;
                 peakBrakingPower = maxBrakingPowerMax > brakingResistorData.PeakPower.Value
-                    ? ValidationResult.NotPossible
+                    ? ValidationResult.Error
                     : ValidationResult.Ok;
                 // Utilization is a percentage, so 100.0 is the limit: 100.0 passes and 100.1 is
                 // NotPossible.
                 utilization = results.Utilization.HasValue && results.Utilization.Value > 100.0
-                    ? ValidationResult.NotPossible
+                    ? ValidationResult.Error
                     : ValidationResult.Ok;
             }
 
@@ -132,11 +132,11 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
          public FreqConvDimensioningStatusEnergyDissipation CheckEnergyDissipationRequirements(RegenerativeEnergyData results, bool isFeedBackMainSupply, bool isBrakeResistorConfigured)
          {
             if (results == null)
-                return new FreqConvDimensioningStatusEnergyDissipation(ValidationResult.NotChecked);
+                return new FreqConvDimensioningStatusEnergyDissipation(ValidationResult.Unknown);
 
             // Regenerated energy must go somewhere: it is NotPossible only when there is neither a
             // mains feedback nor a braking resistor.
-            return new FreqConvDimensioningStatusEnergyDissipation(results.IsEnergyDissipation && !isFeedBackMainSupply && !isBrakeResistorConfigured ? ValidationResult.NotPossible : ValidationResult.Ok);
+            return new FreqConvDimensioningStatusEnergyDissipation(results.IsEnergyDissipation && !isFeedBackMainSupply && !isBrakeResistorConfigured ? ValidationResult.Error : ValidationResult.Ok);
          }
         
         /// <summary>

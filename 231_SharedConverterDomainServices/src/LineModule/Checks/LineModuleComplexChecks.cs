@@ -1,14 +1,13 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Converter.DomainModel;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.Common.Validation;
-using Shared.Converter.DomainModel.CommonAxis;
 using Shared.Converter.DomainModel.LineModule;
 using Shared.Converter.DomainModel.LineModule.ProductData;
 using Shared.Converter.DomainModel.LineModule.ProductData.Combi;
 using Shared.Converter.DomainModel.LineModule.Validation;
-using Shared.Converter.DomainModel.LineModule.Validation.CompatibilityChecks;
 using Shared.Converter.DomainModel.MotorModule.ProductData;
 using Shared.Converter.DomainServices.Common.ConfigurationConsequences;
 using Shared.Converter.DomainServices.Common.CurrentCalculation;
@@ -27,7 +26,6 @@ using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
 using Shared.Common.DomainModel;
-using Shared.Converter.DomainModel.LineModule.Validation.AuxiliaryVoltageChecks;
 
 namespace Shared.Converter.DomainServices.LineModule.Checks;
 
@@ -36,7 +34,7 @@ public class LineModuleComplexChecks
     /// <summary>
     /// Every product handled here is reported as available in the database.
     /// </summary>
-    private const ValidationResult ProductAvailableInDataBase = ValidationResult.Available;
+    private const ValidationResult ProductAvailableInDataBase = ValidationResult.Ok;
 
     private readonly IUnitConverter _unitConverter = UnitConverterFactory.MakeUnitConverter();
     private readonly BaseLineModuleProductData _lineModuleProductData;
@@ -76,7 +74,7 @@ public class LineModuleComplexChecks
         var lineModuleAdjustedData = this.GetLineModuleAdjustedData(deratingFactors, numberOfParallelConnections, maxParallelStatus);
         var dcLinkTotalCapacitanceStatus = this.CheckTotalCapacitanceOnDcLink(lineModuleAdjustedData, totalCapacitanceOnDcLink);
         //for checks, the number of parallel connections is important; for power calculation, the number of parallel connections must always be considered
-        var powerRequirements = this.CheckPowerRequirement(lineModuleAdjustedData, maxParallelStatus == ValidationResult.Available ? dcLinkDataInput.PowerRequirements : null);
+        var powerRequirements = this.CheckPowerRequirement(lineModuleAdjustedData, maxParallelStatus == ValidationResult.Ok ? dcLinkDataInput.PowerRequirements : null);
         var effectivePowerCableLengthStatus = this.CheckEffectivePowerCableLength(effectivePowerCableLength);
 
         LineModulePowerData dimResultsLineModuleSum = null;
@@ -152,10 +150,10 @@ public class LineModuleComplexChecks
         // Equal to the maximum is allowed; only a count above it fails.
         if (this._lineModuleProductData.GeneralData.MaxParallel < numberOfParallelConnections)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     private PowerRequirements CheckPowerRequirement(LineModuleAdjustedData lineModuleAdjustedData, PowerRequirementsOnDcLink powerRequirementsOnDcLink)
@@ -182,7 +180,7 @@ public class LineModuleComplexChecks
         // check cannot be made.
         if (!this._considerOptions || Siemens.Sizer.Significance.Compare.Double.IsEqual(effectivePowerCableLength, 0))
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
         // The shielded limit is required; the Cat2 and Cat3 limits are read only after this guard.
         if (this._configConsequencies?.ShieldedCableLimit == null)
@@ -210,10 +208,10 @@ public class LineModuleComplexChecks
         if (Siemens.Sizer.Significance.Compare.Double.IsGreater(effectivePowerCableLength, 0) &&
             Siemens.Sizer.Significance.Compare.Double.IsLowerOrEqual(effectivePowerCableLength, emshielded))
         {
-            return ValidationResult.Available;
+            return ValidationResult.Ok;
         }
 
-        return ValidationResult.NotAvailable;
+        return ValidationResult.Error;
     }
 
     internal ValidationResult CheckVoltageCompatibility(double? dcLinkSupplyVoltage, double minSupplyVoltage)
@@ -221,16 +219,16 @@ public class LineModuleComplexChecks
         // Without a supply voltage on the DC link nothing can be compared.
         if (!dcLinkSupplyVoltage.HasValue)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // Equal voltages are accepted.
         if (Compare.Double.IsGreaterOrEqual(dcLinkSupplyVoltage.Value, minSupplyVoltage) == false)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckLineVoltage(LineModuleVoltageData voltages)
@@ -261,20 +259,20 @@ public class LineModuleComplexChecks
             if (Compare.Double.IsGreaterOrEqual(voltageMin, voltages.MinLimit.Value) == false ||
                 Compare.Double.IsLowerOrEqual(voltageMax, voltages.MaxLimit.Value) == false)
             {
-                return ValidationResult.NotAvailable;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Available;
+            return ValidationResult.Ok;
         }
 
-        return ValidationResult.CheckNotPossible;
+        return ValidationResult.Unknown;
     }
 
     internal ValidationResult CheckLineModuleType(Shared.Common.DomainModel.Commons.Enums.LineModule dcLinkLineModuleType, bool ignoreCheck)
     {
         if (ignoreCheck)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // None is not a valid DC-link type here and throws, unless ignoreCheck returned earlier.
@@ -290,38 +288,38 @@ public class LineModuleComplexChecks
             case Shared.Common.DomainModel.Commons.Enums.LineModule.LR when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.LR:
             case Shared.Common.DomainModel.Commons.Enums.LineModule.SLM when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.SLM:
             case Shared.Common.DomainModel.Commons.Enums.LineModule.ALM when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.ALM:
-                return ValidationResult.NotAvailable;
+                return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckCoolingMethod(Converter.DomainModel.Common.Enums.CoolingMethod dcLinkCoolingMethod, bool isCombiProduct)
     {
         if (isCombiProduct)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // A DC link without a cooling method never matches a product.
         if (dcLinkCoolingMethod == Converter.DomainModel.Common.Enums.CoolingMethod.None)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
         if (this._lineModuleProductData?.GeneralData?.CoolingMethod != dcLinkCoolingMethod)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckConstructions(TypeOfConstruction[] dcLinkTypeOfConstructions, bool isCombiProduct)
     {
         if (isCombiProduct)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // A product without construction data is checked as None.
@@ -329,17 +327,17 @@ public class LineModuleComplexChecks
 
         if (ConstructionSuitabilityCheck.IsCompatibleWithMotorModules(dcLinkTypeOfConstructions, typeOfConstruction) == false)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckAssignment(IEnumerable<string> dcLinkAssignedAxisIds, Dictionary<string, CombiSlotType> combiAssignedAxisIds)
     {
         if (this._lineModuleProductData is not CombiProductData combiProductData)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // FirstOrDefault on a dictionary returns a default pair with a null key when no Axis4 slot
@@ -358,17 +356,17 @@ public class LineModuleComplexChecks
         // Order is ignored; both sides must hold the same axis ids.
         if (dcLinkAssignedAxisIds.SequenceEqualsSafeOrderNoMatters(localCopy.Select(x => x.Key)) == false)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckDmmStatus(Dictionary<string, CombiSlotType> combiAssignedAxisIds, ExpansionMotorModuleDataInput motorModuleDataInput)
     {
         if (this._lineModuleProductData is not CombiProductData)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // A monitoring module in either expansion slot triggers the checks below.
@@ -378,12 +376,12 @@ public class LineModuleComplexChecks
         // A monitoring module together with an empty expansion slot is rejected.
         if (oneDmmConnected && twoNonDmmConnected)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
         if (oneDmmConnected == false)
         {
-            return ValidationResult.Available;
+            return ValidationResult.Ok;
         }
 
         if (string.IsNullOrWhiteSpace(motorModuleDataInput.Expansion1DmmConnectedAxisId) == false &&
@@ -397,10 +395,10 @@ public class LineModuleComplexChecks
             if (combiAssignedAxisIds.FirstOrDefault(x => x.Value == CombiSlotType.Expansion1).Key != motorModuleDataInput.Expansion2DmmConnectedAxisId ||
                 combiAssignedAxisIds.FirstOrDefault(x => x.Value == CombiSlotType.Expansion2).Key != motorModuleDataInput.Expansion1DmmConnectedAxisId)
             {
-                return ValidationResult.NotAvailable;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Available;
+            return ValidationResult.Ok;
         }
 
         // Two monitoring modules with no connected axis ids are rejected; a single id given falls
@@ -410,17 +408,17 @@ public class LineModuleComplexChecks
             motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.DriveModuleMonitoring &&
             motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.DriveModuleMonitoring)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckExtansionAxesCable(ExpansionMotorModuleDataInput expansionMotorModuleDataInput, bool ignoreChecks, bool isCombiProduct)
     {
         if (ignoreChecks || !isCombiProduct)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // Frame sizes starting with "A" need no expansion-axes cable; others with expansion
@@ -430,17 +428,17 @@ public class LineModuleComplexChecks
             this._configConsequencies?.IsExtensionAxesCableSelected != true)
 
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckInternalInterfaceControlledMotorBrakesStatus(IReadOnlyList<ICombiSlotData> motorDatasForLineModuleCombi, bool isCombiProduct)
     {
         if (!isCombiProduct)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // There is only one module that has the brake chopper integrated in the common DC-Link.
@@ -449,24 +447,24 @@ public class LineModuleComplexChecks
             return ValidationResult.Warning;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     internal ValidationResult CheckDcLinkCurrentExpansionAxis(double? sumOfMoMoCurrents, bool isCombiProduct)
     {
         if (!isCombiProduct)
         {
-            return ValidationResult.CheckNotPossible;
+            return ValidationResult.Unknown;
         }
 
         // A null sum compares false and passes. The product's DC-link current must have a value
         // here.
         if (sumOfMoMoCurrents > this._lineModuleProductData.ElectricalData.DcLinkCurrent!.Value)
         {
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Available;
+        return ValidationResult.Ok;
     }
 
     private (SZDouble? MotoModuleDcLinkCurrent, double? CurrentUtilization) GetCheckdcLinkCurrentExpansionAxisInput(IMotorModuleData motorModuleData, ICombiSlotData combiSlotDataCombiSlotModuleOrdernumberForLineModuleCombi, DeratingFactors deratingFactors, ExpansionMotorModuleDataInput motorModuleDataInput, CancellationToken cancelToken)
@@ -519,7 +517,7 @@ public class LineModuleComplexChecks
         // An invalid parallel count falls back to one module, so derating stays defined even when
         // the parallel check fails. For example, with MaxParallel 2 and 3 requested, derating is
         // calculated for 1.
-        var deratingFactors = ConverterDerating.GetLineModuleDeratingFactors(this._lineModuleProductData.DeratingCurveData, ambientConditions, lowestSupplyVoltage, maxParallelStatus == ValidationResult.Available ? numberOfParallelConnections : 1);
+        var deratingFactors = ConverterDerating.GetLineModuleDeratingFactors(this._lineModuleProductData.DeratingCurveData, ambientConditions, lowestSupplyVoltage, maxParallelStatus == ValidationResult.Ok ? numberOfParallelConnections : 1);
         return deratingFactors;
     }
 
@@ -527,7 +525,7 @@ public class LineModuleComplexChecks
     {
         // Uses the same fallback to one module as the derating factors, so adjusted data and
         // derating always agree on the module count.
-        var adjustedData = ConverterDerating.CalculateLineModuleAdjustedData(this._lineModuleProductData.ElectricalData, deratingFactors, maxParallelStatus == ValidationResult.Available ? numberOfParallelConnections : 1);
+        var adjustedData = ConverterDerating.CalculateLineModuleAdjustedData(this._lineModuleProductData.ElectricalData, deratingFactors, maxParallelStatus == ValidationResult.Ok ? numberOfParallelConnections : 1);
         return adjustedData;
     }
 

@@ -12,7 +12,7 @@ public static class CheckTotalDcLinkCapacitance
         var maxDriveList = lineModuleProductData?.MaxDriveLineUp ?? double.NaN;
         if(double.IsNaN(maxDriveList))
         {
-            return ValidationResult.Undefined;
+            return ValidationResult.Unknown;
         }
 
         // Capacitance exactly at the limit still passes.

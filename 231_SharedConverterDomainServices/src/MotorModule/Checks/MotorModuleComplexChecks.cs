@@ -1,10 +1,8 @@
 using System;
-using Shared.Common.DomainServices.Interfaces.Derating;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainServices.Commons.ValidationChecks;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainModel.MotorModule;
@@ -157,16 +155,16 @@ public class MotorModuleComplexChecks : CommonComplexChecks
 
         // Without motor currents only a simple load type is present, so that check is marked as
         // checked; with motor currents it stays unchecked.
-        var loadForSimpleLoadTypes = MotorCurrents == null ? ValidationResult.Unchecked : ValidationResult.Checked;
+        var loadForSimpleLoadTypes = MotorCurrents == null ? ValidationResult.Unknown : ValidationResult.Ok;
         var dimensioningStatus = new DimensioningStatus(
             loadRequirements.DimensioningStatusLoad,
-            ValidationResult.Checked,
+            ValidationResult.Ok,
             dimensioningStatusPulseFrequency,
             dimensioningStatusPortfolioSettings,
             dimensioningStatusEnvironment,
             dimensioningStatusMaxMotorSpeed,
             loadForSimpleLoadTypes,
-            ValidationResult.Unchecked);
+            ValidationResult.Unknown);
 
         var pulseFrequencyForResult = new PulseFrequencyData(PulseFrequencyData?.PulseFrequencyCatalogData?.PulseFrequency.Value,
             PulseFrequencyData?.AvailablePulseFrequencies);

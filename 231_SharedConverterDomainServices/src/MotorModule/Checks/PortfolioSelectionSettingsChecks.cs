@@ -24,9 +24,9 @@ public static class PortfolioSelectionSettingsChecks
         // Only the series is checked here; cabinet and cooling method are always reported as
         // unchecked.
         return new DimensioningStatusPortfolioSettings(
-            cabinetValidationResult: ValidationResult.Unchecked,
+            cabinetValidationResult: ValidationResult.Unknown,
             seriesValidationResult: seriesValidationResult,
-            coolingMethodValidationResult: ValidationResult.Unchecked
+            coolingMethodValidationResult: ValidationResult.Unknown
         );
     }
 
@@ -36,9 +36,9 @@ public static class PortfolioSelectionSettingsChecks
         // series mismatch.
         if (productData?.GeneralData == null || series == null || series.Count == 0)
         {
-            return ValidationResult.Unavailable;
+            return ValidationResult.Error;
         }
 
-        return !series.Contains(productData.GeneralData.SeriesId) ? ValidationResult.Unavailable : ValidationResult.Checked;
+        return !series.Contains(productData.GeneralData.SeriesId) ? ValidationResult.Error : ValidationResult.Ok;
     }
 }

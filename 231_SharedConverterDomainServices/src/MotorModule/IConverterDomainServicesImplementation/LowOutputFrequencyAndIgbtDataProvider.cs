@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.Interfaces.MotorSystemsAndData;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Common.DomainModel;

@@ -238,7 +238,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
         /// The first item is null when no converter is selected. The list holds one entry per
         /// relevant series, in the order the adapter returned them.
         /// </summary>
-        public (CalculatedVoltages? relevantCalculatedVoltage, List<CalculatedVoltages> allSupportedCalculatedVoltages) GetAllCalculatedVoltages()
+        public (CalculatedVoltages ActiveVoltages, List<CalculatedVoltages> AllVoltages) GetAllCalculatedVoltages()
         {
             CalculatedVoltages? relevantCalculatedVoltage = null;
             if (SelectedConverterId != null)

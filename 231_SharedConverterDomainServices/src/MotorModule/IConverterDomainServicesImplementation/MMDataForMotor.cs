@@ -6,7 +6,6 @@ using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainModel;
 using Shared.Converter.DomainModel.Common.ProductData;
-using Shared.Converter.DomainModel.Common.Technology;
 using Shared.Converter.DomainModel.MotorModule;
 using Shared.Converter.DomainModel.MotorModule.ProductData;
 using Shared.Converter.DomainServices.Common;
@@ -68,7 +67,7 @@ public sealed class MMDataForMotor : BaseConverterData, IConverterDataProvider
         return GetCalculatedVoltages(converterSeriesId, _controlUnitGeneration);
     }
 
-    public (double? InfeedPower, double? RegenerativePower) GetRequiredInfeedPower(double? maximumMotorPower, double? maximumRegenerativeMotorPower)
+    public (double? infeedPowerMotoring, double? infeedPowerGenerating) GetRequiredInfeedPower(double? maximumMotorPower, double? maximumRegenerativeMotorPower)
     {
         var product = GetMotorModuleProductData();
 

@@ -77,7 +77,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
         /// The names in the returned tuple differ from the values they carry. MaxCurrent is the
         /// adjusted rated current, and MaxPeakCurrent is the adjusted maximum current.
         /// </summary>
-        public (double? ContinouusCurrent, double? MaxCurrent, double? MaxPeakCurrent) GetCurrents(CancellationToken cancelToken)
+        public (double? motorCurrent, double? maxMotorCurrent, double? maxMotorRegenerativeCurrent) GetCurrents(CancellationToken cancelToken)
         {
             var result = Calculate(cancelToken);
 
@@ -89,7 +89,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
         /// <summary>
         /// Both values are null when the order number has no catalog data.
         /// </summary>
-        public (double? AdjustedMaxCurrent, double? MaxRegenerativeCurrent) GetMaximumCurrents(CancellationToken cancelToken)
+        public (double? maxMotorCurrent, double? maxMotorRegenerativeCurrent) GetMaximumCurrents(CancellationToken cancelToken)
         {
             var convAdjustedData = Calculate(cancelToken).Data;
 

@@ -17,7 +17,7 @@ namespace Shared.Load.ApplicationServices.LoadCharacteristic.VS_ValidateLoadChar
 
         /// <inheritdoc />
         public VS_ValidateLoadCharacteristic(IServiceInfrastructure serviceInfrastructure)
-            : base(serviceInfrastructure, Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Low, MaxRequestTableSize)
+            : base(serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Low, MaxRequestTableSize)
         {
         }
 

@@ -29,7 +29,7 @@ namespace Shared.Load.ApplicationServices.LoadCycle.SS_CalculateLoadCycle
             // TechnoProblemInInput is the starting value, and both branches below overwrite it.
             var result = new CalculateLoadCycleServiceResult
             {
-                ValidationResult = ValidationResult.TechnoProblemInInput,
+                ValidationResult = ValidationResult.Unknown,
             };
 
             // Cancellation is checked once, after the 0% report and before the calculation.
@@ -40,12 +40,12 @@ namespace Shared.Load.ApplicationServices.LoadCycle.SS_CalculateLoadCycle
                 result.LoadCycle = LoadCycleCalculator.LoadCalc(input.LoadCycle);
                 // Valid is set whenever LoadCalc returns, without inspecting the load cycle it
                 // produced.
-                result.ValidationResult = ValidationResult.Valid;
+                result.ValidationResult = ValidationResult.Ok;
             }
             else
             {
                 // A null input or null load cycle reports Failure and leaves LoadCycle null.
-                result.ValidationResult = ValidationResult.Failure;
+                result.ValidationResult = ValidationResult.Error;
             }
 
             progress?.Report(100, cancelToken);
@@ -62,7 +62,7 @@ namespace Shared.Load.ApplicationServices.LoadCycle.SS_CalculateLoadCycle
         {
             // A freshly constructed result reports TechnoProblemInInput until a job sets another
             // value.
-            ValidationResult = ValidationResult.TechnoProblemInInput;
+            ValidationResult = ValidationResult.Unknown;
         }
 
         /// <inheritdoc />
@@ -95,7 +95,7 @@ namespace Shared.Load.ApplicationServices.LoadCycle.SS_CalculateLoadCycle
 
         /// <inheritdoc />
         public SS_CalculateLoadCycle(IServiceJobEx<CalculateLoadCycleServiceInput, CalculateLoadCycleServiceResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

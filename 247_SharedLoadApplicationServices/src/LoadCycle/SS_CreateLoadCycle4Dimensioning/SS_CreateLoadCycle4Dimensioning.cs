@@ -112,7 +112,7 @@ public sealed class SS_CreateLoadCycle4Dimensioning : ServiceBaseEx<CreateLoadCy
 
     /// <inheritdoc />
     public SS_CreateLoadCycle4Dimensioning(IServiceJobEx<CreateLoadCycle4DimensioningInput, CreateLoadCycle4DimensioningResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestCacheSize)
+        : base(serviceJob, serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestCacheSize)
     {
     }
 }

@@ -55,7 +55,7 @@ namespace Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateGeneralI
         /// </summary>
         /// <param name="serviceInfrastructure">The service infrastructure.</param>
         public SS_CalculateGeneralInertia(IServiceInfrastructure serviceInfrastructure)
-            : base(serviceInfrastructure: serviceInfrastructure, priority: TaskPriority.Normal, maxRequestTableSize: 5)
+            : base(serviceInfrastructure: serviceInfrastructure, taskPriority: TaskPriority.Normal, maxRequestCacheSize: 5)
         {
         }
 

@@ -24,7 +24,7 @@ public class CalculateMechanicalSystemServiceJob : ServiceJobExBase<CalculateMec
         // results Invalid rather than throwing, so callers always get a result object.
         if (input?.MechanicalSystemCalculator == null)
         {
-            return new CalculateMechanicalSystemResult([], [], ValidationResult.Invalid, ValidationResult.Invalid);
+            return new CalculateMechanicalSystemResult([], [], ValidationResult.Error, ValidationResult.Error);
         }
         // Cancellation is checked only once, before the calculation; a running Calculate call is
         // not interrupted by this method.
@@ -35,7 +35,7 @@ public class CalculateMechanicalSystemServiceJob : ServiceJobExBase<CalculateMec
         {
             // A null result from the calculator is treated the same as missing input: empty
             // parameter lists and both consistency results Invalid.
-            return new CalculateMechanicalSystemResult([], [], ValidationResult.Invalid, ValidationResult.Invalid);
+            return new CalculateMechanicalSystemResult([], [], ValidationResult.Error, ValidationResult.Error);
         }
         return new CalculateMechanicalSystemResult(result.Parameters, result.ParametersWithDependencies, result.ParameterConsistencyResult, result.TransmissionConsistencyResult);
     }
@@ -53,7 +53,7 @@ public class SS_CalculateMechanicalSystem : ServiceBaseEx<CalculateMechanicalSys
 
     /// <inheritdoc />
     public SS_CalculateMechanicalSystem(IServiceJobEx<CalculateMechanicalSystemInput, CalculateMechanicalSystemResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestTableSize)
+        : base(serviceJob, serviceInfrastructure, Shared.Common.ApplicationServices.Commons.TaskScheduling.TaskPriority.Normal, MaxRequestTableSize)
     {
     }
 }

@@ -15,7 +15,7 @@ namespace Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateObjectDa
         private readonly ObjectsEditorValidationStrategyFactory _strategyFactory;
 
         public SS_CalculateObjectData(IServiceInfrastructure serviceInfrastructure)
-            : base(serviceInfrastructure, TaskPriority.Normal, maxRequestTableSizeIfEmpty: 5)
+            : base(serviceInfrastructure, TaskPriority.Normal, maxRequestCacheSize: 5)
         {
             _strategyFactory = new ObjectsEditorValidationStrategyFactory();
         }

@@ -9,7 +9,7 @@ namespace Shared.Load.ApplicationServices.MechanicalSystems.SS_ValidateRadialFor
     public class SS_ValidateRadialForce : ServiceBase<ValidateRadialForceInput, ValidateRadialForceResult>, ISS_ValidateRadialForce
     {
         public SS_ValidateRadialForce(IServiceInfrastructure serviceInfrastructure)
-        : base(serviceInfrastructure, TaskPriority.Normal, maxRequestTableSizeIfEmpty: 5)
+        : base(serviceInfrastructure, TaskPriority.Normal, maxRequestCacheSize: 5)
         {
         }
 

@@ -11,7 +11,7 @@ namespace Shared.Load.ApplicationServices.MechanicalSystems.VS_CalculateRadialFo
     public class VS_CalculateRadialForce : ServiceBase<CalculateRadialForceInput, CalculateRadialForceResult>, IVS_CalculateRadialForce
     {
         public VS_CalculateRadialForce(IServiceInfrastructure serviceInfrastructure)
-        : base(serviceInfrastructure, TaskPriority.BelowNormal, maxRequestTableSizeIfEmpty: 5)
+        : base(serviceInfrastructure, TaskPriority.Low, maxRequestCacheSize: 5)
         {
         }
 

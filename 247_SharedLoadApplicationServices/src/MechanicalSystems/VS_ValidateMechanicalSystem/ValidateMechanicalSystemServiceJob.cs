@@ -24,7 +24,7 @@ namespace Shared.Load.ApplicationServices.MechanicalSystems.VS_ValidateMechanica
             // reported as having sufficient data, so callers see no error.
             if (input?.MechanicalSystemCalculator is null)
             {
-                return new ValidateMechanicalSystemResult(ValidationResult.SufficientData, ValidationResult.SufficientData);
+                return new ValidateMechanicalSystemResult(ValidationResult.Ok, ValidationResult.Ok);
             }
 
             // Cancellation is only checked after the null guard, so a request without a calculator
@@ -36,7 +36,7 @@ namespace Shared.Load.ApplicationServices.MechanicalSystems.VS_ValidateMechanica
             // A null validation result is mapped to the same default as a missing calculator.
             if (mechanicalSystemValidationResult is null)
             {
-                return new ValidateMechanicalSystemResult(ValidationResult.SufficientData, ValidationResult.SufficientData);
+                return new ValidateMechanicalSystemResult(ValidationResult.Ok, ValidationResult.Ok);
             }
 
             return new ValidateMechanicalSystemResult(mechanicalSystemValidationResult.ParameterConsistencyResult, mechanicalSystemValidationResult.TransmissionConsistencyResult);

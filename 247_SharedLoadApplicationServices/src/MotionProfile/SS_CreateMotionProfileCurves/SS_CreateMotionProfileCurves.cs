@@ -13,7 +13,7 @@ namespace Shared.Load.ApplicationServices.MotionProfile.SS_CreateMotionProfileCu
         private const int _maxRequestTableSize = 5;
 
         public SS_CreateMotionProfileCurves(IServiceJobEx<CreateMotionProfileCurvesInput, CreateMotionProfileCurvesResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-          : base(serviceJob, serviceInfrastructure, TaskPriority.Prio3b, _maxRequestTableSize)
+          : base(serviceJob, serviceInfrastructure, TaskPriority.Low, _maxRequestTableSize)
         {
         }
     }

@@ -27,7 +27,7 @@ namespace Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataMeasuremen
         /// </summary>
         /// <param name="serviceInfrastructure">Reference to service infrastructure.</param>
         public SS_GetLoadDataMeasurementPoints(IServiceInfrastructure serviceInfrastructure)
-            : base(serviceInfrastructure, TaskPriority.Prio3b, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         {
         }
 

@@ -26,7 +26,7 @@ namespace Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataOnMotorOut
         /// </summary>
         /// <param name="serviceInfrastructure">Reference to service infrastructure.</param>
         public SS_GetLoadDataOnMotorOutputDetails(IServiceInfrastructure serviceInfrastructure)
-            : base(serviceInfrastructure, TaskPriority.Prio3b, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
         {
         }
 

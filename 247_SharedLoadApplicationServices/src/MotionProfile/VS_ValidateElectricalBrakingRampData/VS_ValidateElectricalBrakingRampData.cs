@@ -13,7 +13,7 @@ public class VS_ValidateElectricalBrakingRampData
     , IVS_ValidateElectricalBrakingRampData
 {
     public VS_ValidateElectricalBrakingRampData(IServiceInfrastructure serviceInfrastructure) :
-        base(serviceInfrastructure, TaskPriority.LessThanNormal, MaxRequestTableSize) { }
+        base(serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize) { }
 
     protected override ValidateElectricalBrakingRampDataResult JobFunction(
         ValidateElectricalBrakingRampDataInput input,

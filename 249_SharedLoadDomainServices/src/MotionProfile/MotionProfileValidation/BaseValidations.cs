@@ -16,11 +16,11 @@ internal static class BaseValidations
     {
         // The input pins are the values the user fixed; the output pins are those derived from
         // them, passed so the combination validator can handle them.
-        return CombinationValidators.ValidateDoubleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateDoubleCombinations(props: new[] {
                 movement.Distance,
                 movement.Duration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Acceleration,
                 movement.MaxVelocity,
@@ -49,12 +49,12 @@ internal static class BaseValidations
             minMaxValidation = MinMaxConstraintValidators.ValidateVelocityStepwise;
         }
 
-        return CombinationValidators.ValidateDoubleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateDoubleCombinations(props: new[] {
                 movement.Duration,
                 movement.MaxVelocity,
                 new PinableDouble(previousSpeed ?? 0, false, false)
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Acceleration,
                 movement.Distance,
@@ -78,11 +78,11 @@ internal static class BaseValidations
     /// </summary>
     internal static bool IsDurationAccelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateDoubleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateDoubleCombinations(props: new[] {
                 movement.Duration,
                 movement.Acceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Distance,
                 movement.MaxVelocity,
@@ -98,11 +98,11 @@ internal static class BaseValidations
 
     internal static bool IsDistanceVelocityCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateDoubleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateDoubleCombinations(props: new[] {
                 movement.Distance,
                 movement.MaxVelocity
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Duration,
                 movement.Acceleration,
@@ -124,11 +124,11 @@ internal static class BaseValidations
     /// </summary>
     internal static bool IsDistanceAccelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateDoubleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateDoubleCombinations(props: new[] {
                 movement.Distance,
                 movement.Acceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Duration,
                 movement.MaxVelocity,
@@ -144,11 +144,11 @@ internal static class BaseValidations
 
     internal static bool IsVelocityAccelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateDoubleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateDoubleCombinations(props: new[] {
                 movement.MaxVelocity,
                 movement.Acceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Duration,
                 movement.Distance,
@@ -168,12 +168,12 @@ internal static class BaseValidations
     /// </summary>
     internal static bool IsDurationDistanceVelocityCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateTripleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateTripleCombinations(props: new[] {
                 movement.Distance,
                 movement.Duration,
                 movement.MaxVelocity
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Acceleration,
                 movement.Deceleration
@@ -191,12 +191,12 @@ internal static class BaseValidations
     /// </summary>
     internal static bool IsDurationAccelerationDecelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateTripleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateTripleCombinations(props: new[] {
                 movement.Duration,
                 movement.Acceleration,
                 movement.Deceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Distance,
                 movement.MaxVelocity
@@ -211,12 +211,12 @@ internal static class BaseValidations
 
     internal static bool IsDistanceAccelerationDecelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateTripleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateTripleCombinations(props: new[] {
                 movement.Distance,
                 movement.Acceleration,
                 movement.Deceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Duration,
                 movement.MaxVelocity
@@ -231,12 +231,12 @@ internal static class BaseValidations
 
     internal static bool IsVelocityAccelerationDecelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateTripleCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateTripleCombinations(props: new[] {
                 movement.MaxVelocity,
                 movement.Acceleration,
                 movement.Deceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Duration,
                 movement.Distance
@@ -251,13 +251,13 @@ internal static class BaseValidations
 
     internal static bool IsDurationDistanceAccelerationDecelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateQuadCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateQuadCombinations(props: new[] {
                 movement.Distance,
                 movement.Duration,
                 movement.Acceleration,
                 movement.Deceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.MaxVelocity
             },
@@ -273,13 +273,13 @@ internal static class BaseValidations
 
     internal static bool IsDurationVelocityAccelerationDecelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateQuadCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateQuadCombinations(props: new[] {
                 movement.Duration,
                 movement.MaxVelocity,
                 movement.Acceleration,
                 movement.Deceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Distance
             },
@@ -295,13 +295,13 @@ internal static class BaseValidations
 
     internal static bool IsDistanceVelocityAccelerationDecelerationCombinationValid(MotionProfileMovement movement)
     {
-        return CombinationValidators.ValidateQuadCombinations(inputPins: new[] {
+        return CombinationValidators.ValidateQuadCombinations(props: new[] {
                 movement.Distance,
                 movement.MaxVelocity,
                 movement.Acceleration,
                 movement.Deceleration
             },
-            outputPins: new[] {
+            ignoredProps: new[] {
                 movement.PauseTime,
                 movement.Duration
             },

@@ -207,8 +207,8 @@ namespace Shared.Load.DomainServices.MotionProfile.MotionProfileValidation
             else if (editedParameter == PhysicalParameter.Acceleration)
             {
                 var tempCalculator = MotionCalculator.FromDistance(NormDistanceFunction.HalfRuleLinear);
-                tempCalculator.Calculate(fixParameter1, fixParameter1Value, referenceParameter, referenceParameterValue);
-                minValue = MinMax(editedParameter, tempCalculator);
+                tempCalculator.Calculate((MotionParameter)fixParameter1, fixParameter1Value, (MotionParameter)referenceParameter, referenceParameterValue);
+                minValue = MinMax((MotionParameter)editedParameter, tempCalculator);
             }
             else
                 maxValue = MinMax(editedParameter, calculator);

@@ -195,9 +195,9 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrder
 
                 var voltageStatus = MotorValidationChecks.CheckMotorOrDriveSystemVoltageRequirements(
                     calculatedMotorVoltageData,
-                    motor.OpData.VoltageMin,
-                    motor.OpData.VoltageMax,
-                    motor.OpData.MaxDcLinkVoltage);
+                    new Siemens.Sizer.Significance.SZDouble(motor.OpData.VoltageMin),
+                    new Siemens.Sizer.Significance.SZDouble(motor.OpData.VoltageMax),
+                    new Siemens.Sizer.Significance.SZDouble(motor.OpData.MaxDcLinkVoltage));
 
                 // Info counts as a pass here, just like Success. Warning and any other state leave
                 // the motor out.
@@ -236,7 +236,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrder
 
             foreach (var motor in motors)
             {
-                var dimSpecStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(motor, motorDimSpecs);
+                var dimSpecStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(motor, motorDimSpecs, null);
                 // A null status counts as Success, so the motor is taken at once.
                 dimSpecStatus ??= new LinearMotorStatusDimSpecs(ValidationResult.Ok); // example: undefined dimension spec type
 

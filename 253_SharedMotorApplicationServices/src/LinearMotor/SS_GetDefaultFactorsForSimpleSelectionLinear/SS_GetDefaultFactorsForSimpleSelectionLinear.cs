@@ -64,7 +64,7 @@ namespace Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSi
         {
             // ConverterDataProvider is passed on by reference, while the other members are cloned,
             // so a clone shares the same converter provider as the original.
-            return new GetDefaultFactorsForSimpleSelectionLinearInput(DataId?.Clone(),
+            return new GetDefaultFactorsForSimpleSelectionLinearInput((LinearMotorProductDataId)DataId?.Clone(),
                                                                       MotorPortfolioSettings?.Clone(),
                                                                       LinearMotorDimSpecs?.Clone(),
                                                                       ConverterDataProvider,

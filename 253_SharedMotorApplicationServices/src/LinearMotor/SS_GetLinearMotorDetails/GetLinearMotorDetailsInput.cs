@@ -40,7 +40,7 @@ public class GetLinearMotorDetailsInput : EqualityComparerBase<GetLinearMotorDet
     {
         // The load provider is shared, not cloned, so a clone compares equal only while both refer
         // to the same provider, or to equal ones under its own equality.
-        return new GetLinearMotorDetailsInput(MotorDataId?.Clone(),LoadProvider, PortfolioAndDimSpecSettings?.Clone(), AuxiliaryInterfaces?.Clone(), ConfigurationRelatedData?.Clone(),
+        return new GetLinearMotorDetailsInput((LinearMotorProductDataId)MotorDataId?.Clone(),LoadProvider, PortfolioAndDimSpecSettings?.Clone(), AuxiliaryInterfaces?.Clone(), ConfigurationRelatedData?.Clone(),
             (GantryMotorOrderNumbers.Item1?.Clone(),GantryMotorOrderNumbers.Item2?.Clone()));
     }
 

@@ -77,7 +77,7 @@ public class GetLinearMotorDetailsServiceJob : ServiceJobExBase<GetLinearMotorDe
         // provider while configuration is in use throw instead.
         if (CheckInputParameters(input) == false)
         {
-            return new GetLinearMotorDetailsResult(input?.MotorDataId?.OrderNumber, false);
+            return new GetLinearMotorDetailsResult(input?.MotorDataId?.OrderNumber, false, false);
         }
 
         // Computed before the voltage step so that every later failure result can still report

@@ -377,7 +377,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors.St
                 new GearedMotorChecks.AuxiliaryInterfaces(new PortfolioSettingsChecks(), motorDimSpecChecks, checkMotorConverterCombination,
                     _filterApplicator, motorResultCalculator, converterDataProvider, axisDataForMotors),
                 new GearedMotorChecks.ConfigurationData(false, null, null, null),
-                    isMotorMode: false,
+                    brakeSuitabilityPerformed: false,
                     isMechanicalSystemAvailable: isMechanicalSystemAvailable,
                     withEmergencyCheck: withEmergencyCheck);
         }

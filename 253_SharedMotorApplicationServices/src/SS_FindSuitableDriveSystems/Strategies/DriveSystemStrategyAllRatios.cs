@@ -84,7 +84,7 @@ internal class DriveSystemStrategyAllRatios
         {
             // A gearbox is relevant only if at least one of its matching entries has a MatchArtnum
             // that can be merged with this motor's order number.
-            var relevantGearBoxes = gearBoxes.Where(gb => gb.MatchingData.Find(m => motorWithThermalParams.MotorProductData.OrderNumberAndShortOptionsMerged.OrderNumber.IsMergeable(m.MatchArtnum)) != null).ToList();
+            var relevantGearBoxes = gearBoxes.Where(gb => gb.MatchingData.Find(m => OrderNumberOperations.IsMergeable(motorWithThermalParams.MotorProductData.OrderNumberAndShortOptionsMerged.OrderNumber, m.MatchArtnum)) != null).ToList();
             var gearboxesAdjusted = CalculateSuitableDriveSystemsForMotor(dimensioningSpecifications,
                 loadsOnGearboxOutput,
                 motorPortfolioSettings, motorProductFilters,

@@ -244,7 +244,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors.Strategie
             }
             
             IMotorResultsCalculator motorResultsCalculator = new MotorResultsCalculator(motorAdjusted, currentCalculationAllowed, speedUtilizationCalculator, 
-                currentMap, null, new TimeCurveBuilderEmpty(), new MotorEncoderSafetyChecks());
+                currentMap, null, new TimeCurveBuilderEmpty(), new MotorEncoderSafetyChecks(), null);
 
             // Only the curves after the converter are supplied, and no adapter is used in this
             // strategy. The rated torque falls back to 0 when operational data is missing.

@@ -143,16 +143,16 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
         motorConfigConsequences, maxCurveSpeed, RampUpUserInputSettings.MaxRampUpSpeed);
       var rampUpRampDownCurves = rampUpProfileCalculator.CalculateRampUpProfile(maxRampUpSpeed);
 
-      var rampUpCurves = rampUpRampDownCurves.rampUp;
-      var rampDownCurves = rampUpRampDownCurves.rampDown;
+      var rampUpCurves = rampUpRampDownCurves.RampUpProfileCurves;
+      var rampDownCurves = rampUpRampDownCurves.RampDownProfileCurves;
 
       // values
       var rampUpTime = rampUpCurves.RampUpTimeOverSpeed?.GetMaxY();
       var rampDownTime = rampUpCurves.RampDownTimeOverSpeed?.GetMaxY();
 
       // Both Torque2Current strategies are reported as using the stall current.
-      bool stallCurrentUsed = currentCalculationStrategy == CurrentCalculationStrategy.Torque2Current1
-        || currentCalculationStrategy == CurrentCalculationStrategy.Torque2Current2;
+      bool stallCurrentUsed = currentCalculationStrategy == CurrentCalculationStrategy.CalculateButRestrictedUse
+        || currentCalculationStrategy == CurrentCalculationStrategy.NoCalculation;
 
       // Ramps longer than RampUpDownTimeLimit, in the same time unit as the ramp curves, are
       // flagged; a missing time counts as 0 and is never flagged.
@@ -396,8 +396,8 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
         return (null, null);
 
       var maxCurrentsFromConverter = DataProviders.ConverterConverterDimensioningCalculator.GetMaximumCurrents(CancellationToken.None);
-      var maxCurrentFromConverterCalculation = maxCurrentsFromConverter.maxCurrent;
-      var maxCurrentFromConverter = maxCurrentsFromConverter.maxCurrentRegenerative;
+      var maxCurrentFromConverterCalculation = maxCurrentsFromConverter.maxMotorCurrent;
+      var maxCurrentFromConverter = maxCurrentsFromConverter.maxMotorRegenerativeCurrent;
 
       // Without a converter max current there is no current-based torque limit at all; a missing
       // regenerative maximum falls back to the motoring maximum.
@@ -419,7 +419,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
     {
       // Strategy Torque2Current2 builds no current calculator, which in turn disables the
       // current-based torque limits and the infeed power results.
-      if (currentCalculationStrategy == CurrentCalculationStrategy.Torque2Current2)
+      if (currentCalculationStrategy == CurrentCalculationStrategy.NoCalculation)
         return null;
 
       List<CurrentPointInCurrentMap> currentMap = null;
@@ -540,7 +540,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
     {
       // Torque2Current2 and the absence of both user power limits both mean no infeed power torque
       // limit; one of the two powers alone is enough to create the provider.
-      if (strategy == CurrentCalculationStrategy.Torque2Current2)
+      if (strategy == CurrentCalculationStrategy.NoCalculation)
         return null;
       if (RampUpUserInputSettings.UsedMaximumInfeedPower == null && RampUpUserInputSettings.UsedMaximumRegenerativeOrBrakingPower == null)
         return null;
@@ -747,7 +747,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
     {
       // Infeed powers need a current calculator, so for Torque2Current2 or a missing calculator
       // both values stay null.
-      if (strategy == CurrentCalculationStrategy.Torque2Current2)
+      if (strategy == CurrentCalculationStrategy.NoCalculation)
         return (null, null);
       if (currentCalculator == null)
         return (null, null);

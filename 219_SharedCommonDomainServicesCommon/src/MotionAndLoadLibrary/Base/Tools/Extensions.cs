@@ -8,6 +8,15 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 public static class Extensions
 {
     /// <summary>
+    /// Runs <paramref name="action"/> on every item of <paramref name="items"/>.
+    /// </summary>
+    public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+    {
+        foreach (var item in items)
+            action(item);
+    }
+
+    /// <summary>
     /// Throws an <see cref="ArgumentNullException"/> naming <paramref name="name"/> when <paramref name="value"/> is null.
     /// </summary>
     public static void CheckForNullValue(this object value, string name)

@@ -1,8 +1,6 @@
 using System.Threading;
 using Siemens.Sizer.Significance;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.ApplicationServices.Commons.CrossCalculation;
-using Shared.Common.ApplicationServices.Commons.ExceptionHandling;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Converter.ApplicationServices.Common;

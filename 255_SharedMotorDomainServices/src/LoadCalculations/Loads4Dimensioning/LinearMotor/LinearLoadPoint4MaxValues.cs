@@ -65,15 +65,15 @@ namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.Linear
             {
                 if (Compare.Double.IsGreater(WorkLoad * WorkSpeed, 0))
                 {
-                    return OperationMode.Motor;
+                    return OperationMode.Motoring;
                 }
 
                 if (Compare.Double.IsLower(WorkLoad * WorkSpeed, 0))
                 {
-                    return OperationMode.Generator;
+                    return OperationMode.Regenerative;
                 }
 
-                return OperationMode.None;
+                return OperationMode.Indecisive;
             }
         }
 

@@ -16,6 +16,7 @@ using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
+using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 
 namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.DriveSystem;
 

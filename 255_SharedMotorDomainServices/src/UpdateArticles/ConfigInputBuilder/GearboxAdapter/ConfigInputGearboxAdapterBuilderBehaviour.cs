@@ -17,6 +17,7 @@ using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.MotorVoltage;
 using static Siemens.Sizer.ConfigurationEngineInterface.ConfigContextList;
+using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 
 namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxAdapter
 {

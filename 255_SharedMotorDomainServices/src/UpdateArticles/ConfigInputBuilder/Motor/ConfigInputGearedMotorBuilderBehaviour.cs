@@ -15,6 +15,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.MotorVoltage;
+using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 
 namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
 {

@@ -1,3 +1,4 @@
+using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor;
 
 using System;

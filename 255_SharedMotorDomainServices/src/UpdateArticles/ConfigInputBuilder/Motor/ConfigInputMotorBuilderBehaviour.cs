@@ -18,6 +18,7 @@ using Shared.Motor.DomainServices.MotorVoltage;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
 using Siemens.Sizer.Significance;
+using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 
 namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
 {

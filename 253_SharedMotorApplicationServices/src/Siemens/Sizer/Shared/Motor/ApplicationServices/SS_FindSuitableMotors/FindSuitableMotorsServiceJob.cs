@@ -158,7 +158,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 
       // The most asymmetric load case is used for dimensioning, so a motor is checked against the
       // worst-case load.
-      AllLoadsAtStage? loadsOnStage = input.LoadRelatedData?.LoadDataProvider?.GetMostAsymmetricLoadData();
+      AllLoadsAtStage? loadsOnStage = input.LoadRelatedData?.LoadDataProvider?.GetMostAsymmetricLoadData(null, null, null, null, false);
 
       (IReadOnlyList<MotorProductData> motorProductDataSets, IReadOnlyList<MechanicalBrakeProductData> brakeProductDataSets) = GatherRequiredProducts(
         input, cancelToken, voltageDataHelper!, progressReporter);
@@ -431,7 +431,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
 
       IMotorResultsCalculator motorResultsCalculator = new MotorResultsCalculator(
         environmentalAdjustments, isCurrentCalculationAllowed, calculator, currentPointsInCurrentMap,
-        null, new TimeCurveBuilderEmpty(), new MotorEncoderSafetyChecks());
+        null, new TimeCurveBuilderEmpty(), new MotorEncoderSafetyChecks(), null);
 
       return (freqConvCombination, voltageData, brakeProductData, motorCurveDataProvider2Use, motorResultsCalculator);
     }

@@ -142,7 +142,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectio
                     input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs?.GearBoxRating == GearBoxRating.FatigueStrength
                         ? gearBoxProductData?.MechanicalData?.ReferenceOutputSpeed?.Value *
                           gearBoxProductData?.MechanicalData?.Ratio
-                        : gearBoxProductData?.MechanicalData?.InputSpeedMax?.Value;
+                        : gearBoxProductData?.MechanicalData?.InputSpeedMax.Value;
                 speedFactorProvider = new DefaultSpeedFactorProviderUsingPointWithMaxPower(
                     continuousCurveAccessor,
                     motorRatedPoint.RatedSpeed,
@@ -161,7 +161,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectio
                     GearBoxRating.FatigueStrength
                         ? gearBoxProductData?.MechanicalData?.ReferenceOutputSpeed?.Value *
                           gearBoxProductData?.MechanicalData?.Ratio
-                        : gearBoxProductData?.MechanicalData?.InputSpeedMax?.Value);
+                        : gearBoxProductData?.MechanicalData?.InputSpeedMax.Value);
             }
 
             cancelToken.ThrowIfCancellationRequested();

@@ -1,0 +1,11 @@
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Converter.ApplicationServices.Common;
+
+namespace Shared.Converter.ApplicationServices.LineModule.Combi.SS_GetAxisAssignmentOrder;
+
+/// <summary>
+/// Binds the service to its input and result types.
+/// </summary>
+public interface ISS_GetAxisAssignmentOrder : IServiceBase<AxisAssignmentOrderInput, AxisAssignmentOrderResult>
+{
+}

@@ -1,0 +1,10 @@
+using Shared.Common.ApplicationServices.Commons;
+
+namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleAndAIMConsumption;
+
+/// <summary>
+/// Binds the service to its input and result types.
+/// </summary>
+public interface ISS_GetLineModuleAndAimConsumption : IServiceBase<GetLineModuleAndAimConsumptionInput, GetLineModuleAndAimConsumptionResult>
+{
+}
