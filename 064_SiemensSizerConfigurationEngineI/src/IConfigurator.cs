@@ -66,6 +66,6 @@ namespace Siemens.Sizer.ConfigurationEngineInterface
         /// e.g. assembly options of the configuration.
         /// </summary>
         IConfigurationStatus GetStatus(IOrderNumbers orderNumbers, IConfigContext configContext, CultureInfo cultureInfo,
-            CancellationToken cancellationToken);
+            CancellationToken cancellationToken = default);
     }
 }

@@ -9,6 +9,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainModel.FrequencyConverter;
+using Shared.Converter.DomainModel.MotorModule;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.Database;
@@ -98,7 +99,7 @@ namespace Shared.Axis.Infrastructure.Factories
         private AxisDataForCU Create(IReadOnlyAxis axis)
         {
             // Any drive type other than Single is built as a multi-axis record.
-            if (axis.GetPortfolioSettings().GetAxisDriveType() == AxisDriveType.Single)
+            if (axis.GetPortfolioSettings().GetAxisDriveType() == AxisDriveType.SingleAxis)
             {
                 return CreateSingleAxis(axis);
             }
@@ -121,7 +122,7 @@ namespace Shared.Axis.Infrastructure.Factories
             {
                 Id = axis.Id,
                 Name = axis.Name,
-                DriveType = AxisDriveType.Single,
+                DriveType = AxisDriveType.SingleAxis,
                 MotorSolution = axis.GetPortfolioSettings().GetMotorSolution(),
                 SafetyFunctions = axis.GetPortfolioSettings().GetSafetyFunctions(),
                 HasMotor = hasMotor,
@@ -162,7 +163,7 @@ namespace Shared.Axis.Infrastructure.Factories
             // module is selected. Otherwise they keep false and an empty string.
             if (hasMotorModule)
             {
-                isDoubleMm = axis.GetMotorModule()?.MotorModuleType == MotorModuleType.DoubleInverter;
+                isDoubleMm = axis.GetMotorModule()?.MotorModuleType == MotorModuleType.Double;
                 connectedAxisId = _readOnlyProject.GetConnectedAxisId(axis);
             }
 
@@ -173,7 +174,7 @@ namespace Shared.Axis.Infrastructure.Factories
             {
                 Id = axis.Id,
                 Name = axis.Name,
-                DriveType = AxisDriveType.Multi,
+                DriveType = AxisDriveType.MultiAxis,
                 MotorSolution = axis.GetPortfolioSettings().GetMotorSolution(),
                 SafetyFunctions = axis.GetPortfolioSettings().GetSafetyFunctions(),
                 HasMotor = hasMotor,

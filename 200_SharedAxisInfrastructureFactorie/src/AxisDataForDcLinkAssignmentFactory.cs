@@ -54,7 +54,7 @@ public sealed class AxisDataForDcLinkAssignmentFactory(
 
         // For multi-axis drives, a DC link voltage computed by the converter data replaces the
         // service value. The undervoltage value still comes from the service.
-        if (portfolio.AxisDriveType == AxisDriveType.Multi)
+        if (portfolio.AxisDriveType == AxisDriveType.MultiAxis)
         {
             if (_converterDataFactory.GetConverterDataForAxis(axisId) is IConverterData converterData)
             {

@@ -37,14 +37,14 @@ public sealed class AxisDataForEndpointFactory(
         // below then apply.
         CuAxisConnectionProperties properties = _cuDataForAxisFactory.GetPropertiesFromAxisConnection(controlUnitId, axisId);
 
-        // The fallbacks are ControlMode.NotDefined, performance level -1 cast to the enum, and a
+        // The fallbacks are ControlMode.None, performance level -1 cast to the enum, and a
         // sampling time of NaN. Consumers must treat these as meaning no data.
         var result = new AxisForDriveCliq
         {
             Id = axis.Id,
             Name = axis.Name,
             ConnectedAxisId = connectedAxisId,
-            ControlMode = properties?.ControlMode ?? ControlMode.NotDefined,
+            ControlMode = properties?.ControlMode ?? ControlMode.None,
             PerformanceLevel = (PerformanceLevel)((int?)properties?.Performance.Level ?? -1),
             SamplingTime = properties?.SamplingTime ?? double.NaN,
             SafetyCategory = safetyFunctions.GetHighestSafetyCategory(),

@@ -62,16 +62,18 @@ public sealed class AxisEndpointFactory
         items.AddRange(_motorModuleEndpointFactory.Create(axis.GetMotorModule()?.Id));
         items.AddRange(_freqConvEndpointFactory.Create(axis.GetFrequencyConverter()?.Id));
         items.AddRange(_motorEndpointFactory.Create(axis.GetMotorDeviceId()));
-        items.AddRange(_cableEndpointFactory.Create(axis.Id));
+        // Cable endpoints (encoder modules on the signal cables) are remembered to give them both axes' data.
+        DriveCliqEndpoint[] cableEndpoints = _cableEndpointFactory.Create(axis.Id).ToArray();
+        items.AddRange(cableEndpoints);
 
         // Endpoints are records copied with `with`, so the original endpoints are left unchanged.
         return
             items
-                .Select(e => e with { AdditionalProps = GetAdditionalProps(e, axis, axisData) })
+                .Select(e => e with { AdditionalProps = GetAdditionalProps(e, axis, axisData, cableEndpoints.Contains(e)) })
                 .ToArray();
     }
 
-    private PropertyStorage GetAdditionalProps(DriveCliqEndpoint endpoint, IReadOnlyAxis axis, AxisForDriveCliq axisData)
+    private PropertyStorage GetAdditionalProps(DriveCliqEndpoint endpoint, IReadOnlyAxis axis, AxisForDriveCliq axisData, bool isCableEndpoint)
     {
         // Starts from the endpoint's existing properties, so properties the sub-factories set are
         // kept.
@@ -79,7 +81,7 @@ public sealed class AxisEndpointFactory
 
         // Cables can link two axes, so they receive both axes' data. Every other endpoint receives
         // only this axis.
-        if (endpoint.EndpointDevice == EndpointDevice.Cable)
+        if (isCableEndpoint)
         {
             result.Add(EndpointProperties.Axes, CreateAxesData(axis, axisData));
         }

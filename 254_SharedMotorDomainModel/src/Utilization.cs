@@ -9,7 +9,7 @@ namespace Shared.Motor.DomainModel
     /// </summary>
     public struct Utilization
     {
-        public Utilization(double? maxUtilization, int indexOfSegmentWithMaxUtilization, ISegment segmentOfMaxUtilization)
+        public Utilization(double? maxUtilization, int indexOfSegmentWithMaxUtilization, ISegment segmentOfMaxUtilization = null)
         {
             MaxUtilization = maxUtilization;
             IndexOfSegmentWithMaxUtilization = indexOfSegmentWithMaxUtilization;

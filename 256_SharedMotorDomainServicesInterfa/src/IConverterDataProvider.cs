@@ -22,7 +22,7 @@ namespace Shared.Motor.DomainServices.Interfaces
         /// <summary>
         /// Returns the CalculatedVoltages for the specified converterSeriesId
         /// </summary>
-        CalculatedVoltages GetVoltagesForConverterSeriesId(int? converterSeriesId);
+        CalculatedVoltages GetVoltagesForConverterSeriesId(int? converterSeriesId = null);
 
         /// <summary>
         ///  Gets the required infeed power, returns null when no converter is selected, or the power is zero or negative

@@ -18,6 +18,8 @@ public static class CompareExtensions
 
     public static bool IsGreater(this double first, double second) => Compare.Double.IsGreater(first, second);
 
+    public static bool IsGreater(this double first, double second, byte sigDigits) => Compare.Double.IsGreater(first, second, sigDigits);
+
     public static bool IsLower(this double first, double second) => Compare.Double.IsLower(first, second);
 
     public static bool IsLowerOrEqual(this double first, double second) => Compare.Double.IsLowerOrEqual(first, second);

@@ -9,7 +9,7 @@ namespace Shared.Common.DomainServices.Interfaces;
 /// </summary>
 public interface IFilterApplication
 {
-    bool IsFilterFulfilled_Suitability(ValidationResult result, SuitabilityFilterApplicationMode applicationMode);
+    bool IsFilterFulfilled_Suitability(ValidationResult result, SuitabilityFilterApplicationMode applicationMode = SuitabilityFilterApplicationMode.Normal);
 
     bool IsFilterFulfilled_ThermalUtilization(double thermalUtilization);
 

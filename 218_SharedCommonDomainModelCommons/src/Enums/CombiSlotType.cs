@@ -32,6 +32,8 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// <summary>
         /// Second expansion slot
         /// </summary>
-        Expansion2 = 6
+        Expansion2 = 6,
+        CombiPowerSupply = 7,
+        SequenceControl = 8
     }
 }

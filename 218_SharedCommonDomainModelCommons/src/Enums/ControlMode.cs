@@ -10,5 +10,9 @@ namespace Shared.Common.DomainModel.Commons.Enums
         Vector = 1,       // vc
         V_f = 2,          // vf  
         Vector_FW64 = 3,  // vc firmware 64
+        None = 4,
+        V_f_linear_Advanced = 5,
+        V_f_parabolic = 6,
+        V_f_programmable = 7,
     }
 }

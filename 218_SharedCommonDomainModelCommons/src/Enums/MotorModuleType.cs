@@ -14,4 +14,5 @@ public enum MotorModuleType
 	/// Represents a double motor module.
 	/// </summary>
 	Double,
+	DriveModuleMonitoring,
 }

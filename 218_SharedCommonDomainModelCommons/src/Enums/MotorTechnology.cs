@@ -33,4 +33,8 @@ public enum MotorTechnology
 	STARDELTA,
 
 	OnlyDC,
+
+	RepairLoop,
+
+	HighPoleNumber,
 }

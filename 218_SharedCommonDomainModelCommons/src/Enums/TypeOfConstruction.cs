@@ -19,4 +19,7 @@ public enum TypeOfConstruction
 	Modular,
 	Blocksize,
 	Cabinet,
+	MultiMotor,
+	MultiAxis,
+	VariablePole,
 }

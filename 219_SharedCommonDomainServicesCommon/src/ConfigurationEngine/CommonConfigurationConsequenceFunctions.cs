@@ -86,7 +86,7 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
             }
         }
 
-        public static string GetStringLimit(IConfigurationConsequence configurationConsequence, string limitKey)
+        public static string GetStringLimit(this IConfigurationConsequence configurationConsequence, string limitKey)
         {
             if (configurationConsequence?.PrimaryConsequenceDictionary.ContainsKey(limitKey) == true)
             {

@@ -9,6 +9,9 @@ namespace Shared.Common.Infrastructure.Commons.ChangeListener;
 /// </summary>
 public class OccurredNotifications
 {
+    /// <summary>Raised on the axis id when the ramp-up user input container of the axis changed (RampUpChangeSetObserver).</summary>
+    public const int UserInputRampUpChanged = 20020;
+
     public string ObjectId { get; }
 
     [DebuggerBrowsable(DebuggerBrowsableState.RootHidden)]

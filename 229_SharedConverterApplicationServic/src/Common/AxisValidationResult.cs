@@ -48,9 +48,9 @@ public sealed class AxisValidationResult(
         // NoIssue, while missing base type data passes null for the status and derating factors.
         return this.Axes.Values.Select(x => new CombiMotorModuleDimensioningStatus(
             x.BaseTypeData?.DimensioningStatus,
-            x.DimensioningStatusMotorConverterCombination?.ValidationResult ?? ValidationResult.NoIssue,
-            x.DimensioningStatusRatedCurrentForCombi?.ValidationResult ?? ValidationResult.NoIssue,
-            x.DimensioningStatusTypeOfConstruction?.ValidationResult ?? ValidationResult.NoIssue,
+            x.DimensioningStatusMotorConverterCombination?.ValidationResult ?? ValidationResult.Ok,
+            x.DimensioningStatusRatedCurrentForCombi?.ValidationResult ?? ValidationResult.Ok,
+            x.DimensioningStatusTypeOfConstruction?.ValidationResult ?? ValidationResult.Ok,
             x.BaseTypeData?.DeratingFactors
         ));
     }

@@ -31,8 +31,8 @@ public static class LineModuleDataExtensions
             dcLinkData.GetPowerRequirementsOnDcLink(),
             dcLinkData.GetDimSpecProvider(),
             dcLinkData.GetDeviceCapacitancesOnDcLink()?.GetTotalCapacitanceOnDcLinkWithoutLineModule() ?? 0,
-            totalCapacitance: totalCapacitance,
-            globalCapacitancesByAxis: dcLinkData.GetCapacitancesByAxis(),
+            totalDeviceCapacitances: totalCapacitance,
+            capacitancesByAxis: dcLinkData.GetCapacitancesByAxis(),
             motorModuleConstructions: dcLinkData.GetMotorModuleConstructions(),
             capacitorModules: dcLinkData.GetCapacitorModules());
     }

@@ -8,7 +8,7 @@ namespace Shared.Converter.DomainModel.Common;
 /// Immutable pair of control mode and pulse frequency; equality is exact, since the pulse frequency
 /// is an integer and needs no tolerance.
 /// </summary>
-public class ConverterSettings(ControlMode selectedControlMode, int? selectedPulseFrequency)
+public class ConverterSettings(ControlMode selectedControlMode, int? selectedPulseFrequency = null)
     : EqualityComparerBase<ConverterSettings>, ICloneable<ConverterSettings>
 {
     public ControlMode SelectedControlMode { get; } = selectedControlMode;

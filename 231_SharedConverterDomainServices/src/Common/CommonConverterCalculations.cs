@@ -379,11 +379,11 @@ namespace Shared.Converter.DomainServices.Common
 
             if (isBrakingResistorValid)
             {
-                brakingResistorValidationType = BrakingResistorValidationType.Valid;
+                brakingResistorValidationType = BrakingResistorValidationType.BrakingResistor;
             }
             else if (isBrakingResistorCustomValue && brakingChopperDataInCatalog != null)
             {
-                brakingResistorValidationType = BrakingResistorValidationType.CustomValueNotValid;
+                brakingResistorValidationType = BrakingResistorValidationType.BrakingChopper;
             }
 
             var freqConvMotorDataOnMains = motorData4ConverterDimensioning.GetPowerCurve(motorTerminalVoltage,
@@ -709,14 +709,14 @@ namespace Shared.Converter.DomainServices.Common
         /// </summary>
         /// <param name="motorTechnology"></param>
         /// <returns></returns>
-        public static int? ConvertMotorTechnologyToInt(MotorTechnology motorTechnology)
+        public static int? ConvertMotorTechnologyToInt(this MotorTechnology motorTechnology)
         {
             // Technologies not listed here map to null.
             switch (motorTechnology)
             {
                 case MotorTechnology.RepairLoop:
                     return 0;
-                case MotorTechnology.Standard:
+                case MotorTechnology.Asynchronous:
                     return 1;
                 case MotorTechnology.HighPoleNumber:
                     return 2;
@@ -763,7 +763,7 @@ namespace Shared.Converter.DomainServices.Common
 
             switch (selectedControlMode.Value)
             {
-                case ControlMode.V_f_linear:
+                case ControlMode.V_f:
                     {
                         // Plain linear V/f needs 5 times the output frequency when a Siemens motor
                         // with an encoder is used, otherwise 6 times. For 50 Hz this gives 250 Hz
@@ -857,7 +857,7 @@ namespace Shared.Converter.DomainServices.Common
 
             // The factory setting depends on whether plain linear V/f is selected; without
             // settings that counts as not selected.
-            var isVdcSupported = converterSettings != null ? converterSettings.SelectedControlMode == ControlMode.V_f_linear : false;
+            var isVdcSupported = converterSettings != null ? converterSettings.SelectedControlMode == ControlMode.V_f : false;
             var pulseFrequencyFactorySetting = converterData.GetPulseFrequencyFactorySetting(isVdcSupported);
 
             var frequencies = GetFrequencies(

@@ -146,7 +146,7 @@ public class FreqConvConfigInputBuilderBehaviour : EqualityComparerBase<FreqConv
         ContextDictionary[ConfigContextList.MotorTechnology] = motorTechnology.ConvertMotorTechnologyToInt();
         // Stored as a separate boolean so that configuration rules can check reluctance support
         // without decoding the integer technology value.
-        ContextDictionary[ConfigContextList.ReluctanceMotorSupport] = motorTechnology == MotorTechnology.ReluctanceMotor;
+        ContextDictionary[ConfigContextList.ReluctanceMotorSupport] = motorTechnology == MotorTechnology.Reluctance;
     }
 
     public ConfigInput BuildConfigInput()

@@ -33,7 +33,7 @@ namespace Shared.Converter.DomainServices.IConverterDomainServicesImplementation
         public MotorCurrentsForConverterDimensioning GetMotorCurrents(int seriesId)
         {
             CalculatedVoltages motorVoltages = ConverterData.GetVoltagesForConverterSeriesId(seriesId);
-            return MotorData.GetMotorCurrentsForTerminalVoltage(motorVoltages.TerminalVoltage, seriesId, motorVoltages.DcLinkVoltage);
+            return MotorData.GetMotorCurrentsForTerminalVoltage(motorVoltages.TerminalVoltage, seriesId, motorVoltages.DcLinkVoltage, CancellationToken.None);
         }
 
         public LowOutputFrequencyAndIgbtData

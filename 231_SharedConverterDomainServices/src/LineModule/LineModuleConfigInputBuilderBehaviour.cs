@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;

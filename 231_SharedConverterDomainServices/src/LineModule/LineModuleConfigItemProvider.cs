@@ -78,8 +78,8 @@ public sealed class LineModuleConfigItemProvider : ILineModuleConfigItemProvider
                 // name and type, and the candidate stays unchanged.
                 yield return candidate with
                 {
-                    Name = ConfigItemType.BasicLineFilter.ToString(),
-                    ConfigItemType = ConfigItemType.BasicLineFilter
+                    Name = ConfigItemType.BLF.ToString(),
+                    ConfigItemType = ConfigItemType.BLF
                 };
             }
         }

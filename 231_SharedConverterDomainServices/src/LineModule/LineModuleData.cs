@@ -106,7 +106,7 @@ namespace Shared.Converter.DomainServices.LineModule
         /// default.
         /// </summary>
         public ConnectableSide ConnectableSides =>
-            GetLineModuleProductData()?.GeneralData.ConnectableSides ?? ConnectableSide.OnlyRightSide;
+            GetLineModuleProductData()?.GeneralData.ConnectableSides ?? ConnectableSide.Right;
 
         public string FrameSize => GetLineModuleProductData()?.GeneralData.FrameSize ?? default;
 

@@ -39,7 +39,7 @@ public class CombiSlotData : EqualityComparerBase<CombiSlotData>, ICombiSlotData
     {
         // The nested motor data is cloned while the order number string and enum slot type are
         // shared, since both are immutable.
-        return new CombiSlotData(MotorDataForLineModuleCombi.CloneSafe(),
+        return new CombiSlotData(MotorDataForLineModuleCombi.CloneSafe<IMotorDataForLineModuleCombi>(),
                                       MotoModuleOrderNumber,
                                       CombiSlotType);
     }

@@ -125,7 +125,7 @@ public class MotorModuleConfigInputBuilderBehaviour : EqualityComparerBase<Motor
     public void ReadFromDatabase()
     {
         // The lookup is always made for control unit generation G130, whatever the order number.
-        ProductData = DbAdapterForMotorModules.GetConverter(OrderNumber, ControlUnitGeneration.G130);
+        ProductData = DbAdapterForMotorModules.GetConverter(OrderNumber, ControlUnitGeneration.None);
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public class MotorModuleConfigInputBuilderBehaviour : EqualityComparerBase<Motor
         ContextDictionary[ConfigContextList.MotorTechnology] = CommonConverterCalculations.ConvertMotorTechnologyToInt(motorTechnology);
         // Stored both as the integer technology code and as a separate reluctance flag for the
         // configurator.
-        ContextDictionary[ConfigContextList.ReluctanceMotorSupport] = motorTechnology == MotorTechnology.RELUCTANCE_MOTOR;
+        ContextDictionary[ConfigContextList.ReluctanceMotorSupport] = motorTechnology == MotorTechnology.Reluctance;
     }
 
     /// <summary>

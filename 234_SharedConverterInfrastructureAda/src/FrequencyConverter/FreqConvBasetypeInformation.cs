@@ -4,6 +4,7 @@ using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 

@@ -1,7 +1,6 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.DQ.DomainModel.DataExchange;
 using Shared.DQ.DomainServices.Interfaces;
 using Shared.DQ.DomainServices.Providers;
 using System;

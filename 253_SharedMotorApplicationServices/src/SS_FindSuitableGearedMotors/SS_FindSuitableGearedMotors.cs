@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Extensions.Logging;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;

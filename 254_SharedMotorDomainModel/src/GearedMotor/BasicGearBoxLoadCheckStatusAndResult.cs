@@ -14,8 +14,8 @@ namespace Shared.Motor.DomainModel.GearedMotor
             ValidationResult okTorqueMax,
             ValidationResult okTorqueMaxEmergencyOff,
             ValidationResult okSpeedMax,
-            double? utilizationOfMaxPossibleTorque,
-            CurvePoint2D gearboxBrakingLoadPoint)
+            double? utilizationOfMaxPossibleTorque = null,
+            CurvePoint2D gearboxBrakingLoadPoint = null)
         {
             OkGearTorqueMaxMechanic = okTorqueMax;
             OkGearTorqueMaxEmergencyOff = okTorqueMaxEmergencyOff;

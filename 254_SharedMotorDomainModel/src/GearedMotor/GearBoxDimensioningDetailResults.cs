@@ -10,7 +10,7 @@ using Common.DomainModel.Commons.Curves.DataClasses;
 /// </summary>
 public class GearBoxDimensioningDetailResults : EqualityComparerBase<GearBoxDimensioningDetailResults>
 {
-    public GearBoxDimensioningDetailResults(CurvePoint2D peakLoadPoint)
+    public GearBoxDimensioningDetailResults(CurvePoint2D peakLoadPoint = null)
     {
         PeakLoadPoint = peakLoadPoint;
     }

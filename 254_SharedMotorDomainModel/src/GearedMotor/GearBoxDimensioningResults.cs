@@ -48,7 +48,7 @@ namespace Shared.Motor.DomainModel.GearedMotor
         /// <param name="utilizationOfMaxPossibleTorque"></param>
         /// <param name="leverArm"></param>
         /// <param name="hydraResult"></param>
-        public GearBoxDimensioningResults(double? utilizationOfMaxPossibleTorque, double? leverArm, HydraResult hydraResult)
+        public GearBoxDimensioningResults(double? utilizationOfMaxPossibleTorque, double? leverArm, HydraResult hydraResult = null)
         {
             // A null hydraResult leaves the seven Hydra-derived fields null, while the two drive
             // values below are still taken from the arguments.

@@ -11,7 +11,7 @@ namespace Shared.Motor.DomainModel.MotorCheckResults;
 /// </summary>
 public sealed class MotorCheckAgainstLoadcycleResult
 {
-    public MotorCheckAgainstLoadcycleResult(RotaryMotorDimensioningResults rotaryMotorDimensioningResults, MotorDimensioningStatusLoadMotor motorDimensioningStatusLoadMotor, List<CurvePoint2D> loadEnvelopeCurve, MotorTimeCurves motorTimeCurves)
+    public MotorCheckAgainstLoadcycleResult(RotaryMotorDimensioningResults rotaryMotorDimensioningResults, MotorDimensioningStatusLoadMotor motorDimensioningStatusLoadMotor, List<CurvePoint2D> loadEnvelopeCurve = null, MotorTimeCurves motorTimeCurves = null)
     {
         RotaryMotorDimensioningResults = rotaryMotorDimensioningResults;
         MotorDimensioningStatusLoadMotor = motorDimensioningStatusLoadMotor;

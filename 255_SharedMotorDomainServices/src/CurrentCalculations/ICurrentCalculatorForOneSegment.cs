@@ -12,5 +12,5 @@ public interface ICurrentCalculatorForOneSegment
     /// <param name="loadTorqueSigned">signed torque</param>
     /// <param name="isTorqueOff">Is feed off torque for this segment</param>
     /// <returns>current</returns>
-    double? GetCurrentForSegment(double loadSpeedSigned, double loadTorqueSigned, bool isTorqueOff);
+    double? GetCurrentForSegment(double loadSpeedSigned, double loadTorqueSigned, bool isTorqueOff = false);
 }

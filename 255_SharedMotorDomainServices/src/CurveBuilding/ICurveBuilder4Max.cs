@@ -23,5 +23,5 @@ public interface ICurveBuilder4Max : ICurveBuilder
     ICurve2DAccessor Build(
         double lowerBoundX,
         double upperBoundX,
-        IDerater derater);
+        IDerater derater = null);
 }

@@ -89,7 +89,7 @@ public class SimpleCurveBuilder : CurveBuilderBase, ICurveBuilder4Continuous, IC
     (
         double lowerBoundX,
         double upperBoundX,
-        IDerater derater
+        IDerater derater = null
     )
     {
         if (MainCurve?.RelativeCurve == null)

@@ -87,12 +87,12 @@ public static class MotorCurveDataHelper
         var maxCurves = curveData.GetAllMaxCurvesData(curveDataInput);
 
         return new MotorCurveDataContent(
-            mainCurve: mainCurve,
-            secondaryCurve: secondaryCurve,
-            interpolationContinuousAllowed: true,
-            interpolationDirectionContinuous: InterpolationDirection.X,
-            interpolationDirectionMax: InterpolationDirection.X,
-            maxCurves: maxCurves);
+            mainCurve,
+            secondaryCurve,
+            true,
+            InterpolationDirection.X,
+            InterpolationDirection.X,
+            maxCurves);
     }
 
     /// <summary>

@@ -502,9 +502,10 @@ namespace Shared.Motor.DomainServices.EnvironmentalAdjustments
             if (productData.MotorTechnology == MotorTechnology.Asynchronous && 
                 (productData.Type == Motor.DomainModel.Enums.Type.TorqueBuiltIn || productData.Type == Motor.DomainModel.Enums.Type.TorqueComplete))
             {
-                return new Curve2D().
-                AddPoint(ratedSpeedAdjusted, maxTorque).
-                AddPoint(ratedSpeedAdjusted, 0);
+                var verticalLine = new Curve2D();
+                verticalLine.AddPoint(ratedSpeedAdjusted, maxTorque);
+                verticalLine.AddPoint(ratedSpeedAdjusted, 0);
+                return verticalLine;
             }
 
             var curveBuilder = CurveBuilderFactory.Create4VoltageLimit(motorCurveDataContent,

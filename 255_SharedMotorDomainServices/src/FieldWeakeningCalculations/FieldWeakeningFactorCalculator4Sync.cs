@@ -54,13 +54,13 @@ public class FieldWeakeningFactorCalculator4Sync : IFieldWeakeningFactorCalculat
 		// The null checks above make these .Value reads valid. MaxCurrent and RatedSpeed are not
 		// checked and are assumed present.
 		CurrentCurveProviderForSyncMotorsInput input = new(
-			torquePoint1: currentInterpolationData.TorquePoint1.Value.Value,
-			currentPoint1: currentInterpolationData.CurrentPoint1.Value.Value,
-			torquePoint2: currentInterpolationData.TorquePoint2.Value.Value,
-			currentPoint2: currentInterpolationData.CurrentPoint2.Value.Value,
-			torqueMax: productData.OperationalData.MaxTorque.Value.Value,
-			currentMax: productData.OperationalData.MaxCurrent.Value,
-			interpolationMode: currentInterpolationData.InterpolationType.GetValueOrDefault());
+			currentInterpolationData.TorquePoint1.Value.Value,
+			currentInterpolationData.CurrentPoint1.Value.Value,
+			currentInterpolationData.TorquePoint2.Value.Value,
+			currentInterpolationData.CurrentPoint2.Value.Value,
+			productData.OperationalData.MaxTorque.Value.Value,
+			productData.OperationalData.MaxCurrent.Value,
+			currentInterpolationData.InterpolationType.GetValueOrDefault());
 
 		var ratedSpeed = productData.OperationalData.RatedSpeed.Value;
 		var ironPowerLoss = productData.BasicData.IronPowerLoss?.Value;

@@ -12,7 +12,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
     public class GearBoxWithResults
     {
         public GearBoxWithResults(GearBoxProductData productData, GearboxCategory gearboxCategory, AllLoadsAtStage loadsOnGearboxInput, 
-            SimogearGearboxResults simogearGearboxResults, PlanetaryGearboxResults planetaryGearboxResults)
+            SimogearGearboxResults simogearGearboxResults, PlanetaryGearboxResults planetaryGearboxResults = null)
         {
             ProductData = productData;
             GearboxCategory = gearboxCategory;

@@ -641,7 +641,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 auxiliaryInterfaces.PortfolioSelectionChecker, dimensioningContext.PortfolioSelection, auxiliaryInterfaces.MotorDimSpecChecks,
                 dimensioningContext.MotorDimensioningSpecifications, configurationData.MotorConfigurationConsequences, configurationData.UseConfiguration, loadsOnMotor, dimensioningContext.Voltages,
                 dimensioningContext.Combinations, configurationData.ConfigCombinationConstraints, auxiliaryInterfaces.ConverterDataProvider,
-                auxiliaryInterfaces.CheckMotorConverterCombination, auxiliaryInterfaces.AxisDataForMotors, motorDataAndCurves.MechanicalBrakeProductData, productSearchData:null);
+                auxiliaryInterfaces.CheckMotorConverterCombination, auxiliaryInterfaces.AxisDataForMotors, motorDataAndCurves.MechanicalBrakeProductData, null);
             return auxiliaryInterfaces.MotorResultsCalculator.CalculateMotorResults(motorInput);
         }
 

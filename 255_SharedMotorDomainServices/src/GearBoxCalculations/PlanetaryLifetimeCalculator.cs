@@ -203,7 +203,7 @@ public class PlanetaryLifetimeCalculator
         var (resultCrownWheelStatus, crownWheelStressPercentage) =
             CheckCrownWheelStress(loadsAtStageOutput, gearboxStageData);
 
-        ITransmissionLink transmissionLink = new TransmissionLink(linkNumber: 1,
+        ITransmissionLink transmissionLink = new TransmissionLink(1,
             gearboxStageData.StageRatio.Value,
             gearboxStageData.StageInertia.Value,
             gearboxStageData.StageEfficiency.Value);
@@ -587,7 +587,7 @@ public class PlanetaryLifetimeCalculator
     internal static double? CalculateEquivalentRadialForce(List<CurvePoint2D> radialForces,
         GearBoxProductData gearBoxProductData)
     {
-        gearBoxProductData.PlanetaryCatalogData!.BearingCoefficientP.IsNotNull(nameof(gearBoxProductData.PlanetaryCatalogData!.BearingCoefficientP));
+        gearBoxProductData.PlanetaryCatalogData!.BearingCoefficientP.IsNotNull(nameof(gearBoxProductData.PlanetaryCatalogData.BearingCoefficientP));
 
         double bearingCoefficientP = gearBoxProductData.PlanetaryCatalogData!.BearingCoefficientP.Value!.Value;
 
@@ -791,14 +791,14 @@ public class PlanetaryLifetimeCalculator
         transmissionChain.AddLink(new TransmissionLink(stageNumber, stageData.StageRatio!.Value, stageData.StageInertia!.Value, stageData.StageEfficiency!.Value));
         ValuesToTransmit currentVtt = new ValuesToTransmit(
             speed,
-            torque: 0,
-            power: 0,
-            operationMode: OperationMode.Indecisive);
+            0,
+            0,
+            OperationMode.Indecisive);
         ValuesToTransmit outputVttOfStage = transmissionChain.CalculateOutput(currentVtt,
-            reverseOp: false,
-            considerSlowDown: false,
-            startLinkNumber: 1,
-            endLinkNumber: stageNumber);
+            false,
+            false,
+            1,
+            stageNumber);
 
         // Calculate BallSlideTeeth limit
         double? ballSlideTeethLimit = null;
@@ -826,8 +826,8 @@ public class PlanetaryLifetimeCalculator
         // torque allowed at the gearbox input.
         return transmissionChain.CalculateInput(
                 new ValuesToTransmit(outputVttOfStage.Speed, ballSlideTeethLimit.Value, 0, OperationMode.Indecisive),
-                reverseOp: false, considerSlowDown: false,
-                startLinkNumber: stageNumber, endLinkNumber: 1)
+                false, false,
+                stageNumber, 1)
             .Torque;
     }
 

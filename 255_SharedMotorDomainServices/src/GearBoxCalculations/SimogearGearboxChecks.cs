@@ -268,7 +268,7 @@ public class SimogearGearboxChecks : IGearboxChecks
 				basicLoadCheckStatusAndResult.OkGearTorqueMaxMechanic,
 				basicLoadCheckStatusAndResult.OkGearTorqueMaxEmergencyOff,
 				basicLoadCheckStatusAndResult.OkGearSpeedMax,
-				ValidationResult.Irrelevant, checkStatus: ValidationResult.Error);
+				ValidationResult.Irrelevant, ValidationResult.Error);
 			dimResults = new GearBoxDimensioningResults(basicLoadCheckStatusAndResult.UtilizationOfMaxPossibleTorque, leverArm);
 		}
 

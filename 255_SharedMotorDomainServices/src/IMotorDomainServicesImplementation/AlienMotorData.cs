@@ -237,7 +237,6 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return FeatureInfo.Technology switch
             {
                 Technology.RotarySynchronous => MotorProductData.GeneralData?.StallCurrent,
-                Technology.RotarySynchronous => MotorProductData.GeneralData?.StallCurrent,
                 Technology.RotaryAsynchronous => MotorProductData.GeneralData?.RatedCurrent,
                 _ => default
             };
@@ -429,16 +428,16 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
         {
             var seriesId = GetAlienMotorSeriesId(MotorProductData.OrderData.IsSiemens.GetValueOrDefault());
 
-            return new MotorDataForFreqConvDimensioning(orderNumber: MotorProductData.OrderData.OrderNumber,
-                                                        isSiemensMotor: MotorProductData.OrderData.IsSiemens,
-                                                        isValidMotor: true,
-                                                        isMotorCatalogMotor: true,
-                                                        isAdvancedMotor: MotorSelected && IsMotorDataComplete(),
-                                                        motorCatalogId: seriesId,
-                                                        g1RatedPower: MotorProductData.GeneralData.RatedPower,
-                                                        alpha: null,
-                                                        beta: null,
-                                                        minFreqPulse: MotorProductData.OutputPulseFrequencyData.MinimumPulseFrequency);
+            return new MotorDataForFreqConvDimensioning(MotorProductData.OrderData.OrderNumber,
+                                                        MotorProductData.OrderData.IsSiemens,
+                                                        true,
+                                                        true,
+                                                        MotorSelected && IsMotorDataComplete(),
+                                                        seriesId,
+                                                        MotorProductData.GeneralData.RatedPower,
+                                                        null,
+                                                        null,
+                                                        MotorProductData.OutputPulseFrequencyData.MinimumPulseFrequency);
         }
 
         public static int GetAlienMotorSeriesId(bool isSiemens)

@@ -341,7 +341,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             return new MotorCurrentsForConverterDimensioning(mergedCurrents?.EffectiveCurrentForLoad,
                 currentsWithCourse.CurrentsForLoads.AbsoluteMaxCurrent, mergedCurrents?.MaxRegenerativeCurrent,
                 currentsWithCourse.CurrentsForLoads.CurrentForElectricalBraking, mergedCurrents?.MotorStallCurrent,
-                adjustedData.RatedCurrentAdjusted, currentCourse, calculationErrorOccurred: mergedCurrents?.Ok_CurrentCalculable == ValidationResult.Unknown);
+                adjustedData.RatedCurrentAdjusted, currentCourse, mergedCurrents?.Ok_CurrentCalculable == ValidationResult.Unknown);
         }
 
         /// <summary>
@@ -544,16 +544,16 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             {
                 // A missing product is reported through the availability flag rather than null, so
                 // callers can still tell whether a selection exists.
-                return new MotorDataForFreqConvDimensioning(null, null, isMotorDataAvailable: false, 
-                    isMotorSelectionSet: isMotorSelectionSet);
+                return new MotorDataForFreqConvDimensioning(null, null, false, 
+                    isMotorSelectionSet);
             }
 
             // Here only the product fields are filled; the other data members are passed as null.
             return new MotorDataForFreqConvDimensioning(null!, null,
-                isMotorDataAvailable: true, operationalDataAvailable: productData.IsOperationalDataAvailable,
-                isMotorSelectionSet: isMotorSelectionSet, motorSeriesId: productData.BasicData.SeriesId,
-                ratedPower: productData.OperationalData?.RatedPower, shaftHeight: productData.BasicData.ShaftHeight,
-                inertia: productData.BasicData.MotorInertia, motorPulseFrequency: productData.OperationalData?.PulseFrequency);
+                true, productData.IsOperationalDataAvailable,
+                isMotorSelectionSet, productData.BasicData.SeriesId,
+                productData.OperationalData?.RatedPower, productData.BasicData.ShaftHeight,
+                productData.BasicData.MotorInertia, productData.OperationalData?.PulseFrequency);
         }
 
         /// <summary>
@@ -796,12 +796,12 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             var isTorqueWithoutFieldForMotor = productData.BasicData.MotorTechnology == MotorTechnology.Synchron;
             //Get the converter max speed data
             var motorMaxSpeedData = new MotorMaxSpeedDataForConverterDimensioning(
-                maxRequiredSpeed: maxSpeedConsideringLoadRamps,
-                maxSpeedWithVpm: adjustedData.MaxSpeedWithVpm.Value,
-                maxSpeedInv410: productData.OperationalData.MaxSpeedInv_410?.Value,
-                maxSpeedInv820: productData.OperationalData.MaxSpeedInv_820?.Value,
-                allow_vpm: productData.OperationalData.Allow_vpm.GetValueOrDefault(),
-                isTorqueWithoutFieldForMotor: isTorqueWithoutFieldForMotor);
+                maxSpeedConsideringLoadRamps,
+                adjustedData.MaxSpeedWithVpm.Value,
+                productData.OperationalData.MaxSpeedInv_410?.Value,
+                productData.OperationalData.MaxSpeedInv_820?.Value,
+                productData.OperationalData.Allow_vpm.GetValueOrDefault(),
+                isTorqueWithoutFieldForMotor);
 
             // Only complete results reach the cache; Add would throw if the key were already
             // present, which the ContainsKey check above prevents.
@@ -832,7 +832,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             var motorDataForEnvironmentAdjustments = MotorDataForEnvironmentalAdjustments.InitMotorDataForEnvironmentalAdjustments(
                 motorProductDataWithThermalParams.MotorProductData, motorCurveDataContent);
             var adjustedData = motorEnvironmentalAdjustments.DetermineAdjustedMotorData(motorDataForEnvironmentAdjustments,
-                motorCurveDataContent, voltageData, controlMode, isPreselection:false);
+                motorCurveDataContent, voltageData, controlMode, false);
             return adjustedData;
         }
 

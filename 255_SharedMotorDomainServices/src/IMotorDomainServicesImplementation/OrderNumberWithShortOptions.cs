@@ -16,7 +16,7 @@ public class OrderNumberWithShortOptions : EqualityComparerBase<OrderNumberWithS
 
   public string ShortOptions { get; }
 
-  public OrderNumberWithShortOptions(string ordernumber, string shortOptions)
+  public OrderNumberWithShortOptions(string ordernumber, string shortOptions = null)
   {
     Ordernumber = ordernumber;
     ShortOptions = shortOptions;

@@ -109,7 +109,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             for (var i = 0; i < loadMaxValuesOnGearboxOutput.LoadPoints4MaxValues.Count; i++)
             {
                 var point = loadMaxValuesOnGearboxOutput.LoadPoints4MaxValues[i];
-                var isPause = loadMaxValuesOnGearboxOutput.IsPointInPause(pointIndex: i);
+                var isPause = loadMaxValuesOnGearboxOutput.IsPointInPause(i);
 
                 var eta = transmissionLink.GetEfficiency(point.WorkSpeed);
 
@@ -139,10 +139,10 @@ namespace Shared.Motor.DomainServices.LoadCalculations
                     point.IsWorkLoadOff,
                     point.IndexOfMovement,
                     CommonLoadCalculations.DetermineOperationMode(
-                        workSpeed: point.WorkSpeed,
-                        workLoad: newWorkLoad,
-                        isInPause: isPause,
-                        previousOperation: previousOperationMode));
+                        point.WorkSpeed,
+                        newWorkLoad,
+                        isPause,
+                        previousOperationMode));
 
                 loadPointsWithTorqueOnGearboxOutput.Add(toAdd);
 
@@ -227,10 +227,10 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             var newWorkLoad = point2Update.WorkLoad - originalTensionTorque + tensionTorqueGearboxInput;
 
             var newOperationMode = CommonLoadCalculations.DetermineOperationMode(
-                workSpeed: point2Update.WorkSpeed,
-                workLoad: newWorkLoad,
-                isInPause: isUpdatePause,
-                previousOperation: updatingPoint.OperationMode);
+                point2Update.WorkSpeed,
+                newWorkLoad,
+                isUpdatePause,
+                updatingPoint.OperationMode);
 
             point2Update.UpdateWorkloadAndOperationMode(newWorkLoad, newOperationMode);
         }
@@ -384,7 +384,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             for (var i = 0; i < loadPointsOnGearboxOutput.LoadPoints4MaxValues.Count; i++)
             {
                 var point = loadPointsOnGearboxOutput.LoadPoints4MaxValues[i];
-                var isPause = loadPointsOnGearboxOutput.IsPointInPause(pointIndex: i);
+                var isPause = loadPointsOnGearboxOutput.IsPointInPause(i);
 
                 LoadPoint4MaxValues toAdd = ApplyGearBox2OnePoint(point, isPause, loadPointsOnGearboxOutput.IsFrictionAtStandStill, previousPoint, transmissionLink);
 

@@ -66,7 +66,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             SZDouble? systemicStallCurrent,
             ITimeCurveBuilder timeCurveBuilder,
             IMotorEncoderSafetyChecks motorEncoderSafetyChecks,
-            ILoadDataProviderForRotaryMotors loadDataProvider)
+            ILoadDataProviderForRotaryMotors loadDataProvider = null)
         {
             MotorEnvironmentalAdjustments = motorEnvironmentalAdjustments;
             IsCurrentCalculationAllowed = isCurrentCalculationAllowed;
@@ -558,7 +558,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                   CurrentMap,
                                                                   SystemicStallCurrent);
 
-                var ambientTemperature = input.MotorPortfolioSettings.AmbientConditions.CommonConditions.AmbientTemperature;
+                double ambientTemperature = input.MotorPortfolioSettings.AmbientConditions.CommonConditions.AmbientTemperature;
                 if (input.MotorProductData.BasicData.CoolingMethod == CoolingMethod.Liquid) // Heatsink/FfC
                 {
                     ambientTemperature = input.MotorPortfolioSettings.AmbientConditions.CommonConditions.CoolantTemperature;
@@ -1219,7 +1219,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         }
         public static SZDouble GetMotorInertiaWithBrakeAndConfiguration(SZDouble motorInertia,
                                                                         SZDouble? brakeInertia,
-                                                                        SZDouble? additionalInertia)
+                                                                        SZDouble? additionalInertia = null)
         {
             var inertia = brakeInertia != null
                                 ? new SZDouble(motorInertia.Value + brakeInertia.Value.Value, Math.Min(motorInertia.SigDigits, brakeInertia.Value.SigDigits))

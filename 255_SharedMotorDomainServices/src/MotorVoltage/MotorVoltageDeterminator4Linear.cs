@@ -107,7 +107,7 @@ namespace Shared.Motor.DomainServices.MotorVoltage
 			// motor series, or the supply-voltage entry when none fits.
 			var motorVoltageData = CalculateMotorVoltageDataForMotorSeriesId(motorSeriesId.Value, -1, converterDataProvider);
 
-			return new MotorVoltageInformation(terminalVoltage: null, converterSeriesId: null, motorVoltageData: motorVoltageData);
+			return new MotorVoltageInformation(null, null, motorVoltageData);
 		}
 
 		/// <inheritdoc />
@@ -130,7 +130,7 @@ namespace Shared.Motor.DomainServices.MotorVoltage
 			return new MotorVoltageInformation(converterDataProvider.GetVoltagesForConverterSeriesId(converterSeriesId2Use)
 					.TerminalVoltage,
 				converterSeriesId2Use,
-				motorVoltageData: new List<MotorVoltageData>());
+				new List<MotorVoltageData>());
 		}
 
 		#region Overrides of EqualityComparerBase<MotorVoltageDeterminator>

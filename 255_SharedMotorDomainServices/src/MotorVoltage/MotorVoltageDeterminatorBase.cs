@@ -102,9 +102,9 @@ public abstract class MotorVoltageDeterminatorBase : EqualityComparerBase<MotorV
 			relMotorVoltageData = CalculateAllRelevantMotorVoltageDataSets(motorSeries, converterDataProvider) as List<MotorVoltageData>;
 		}
 
-		return new MotorVoltageData4SearchServices(isConvSeriesSelected: isConvSeriesSelected,
-			fixMotVoltData4UsedFc: fixVoltageData4Fc,
-			voltages4AssisedOrSelectedFc: relMotorVoltageData);
+		return new MotorVoltageData4SearchServices(isConvSeriesSelected,
+			fixVoltageData4Fc,
+			relMotorVoltageData);
 	}
 
 	/// <summary>
@@ -130,9 +130,9 @@ public abstract class MotorVoltageDeterminatorBase : EqualityComparerBase<MotorV
 		mostValueableCombination.Add(motVoltData);
 
 		// -1 marks that no converter series applies to this information.
-		return new MotorVoltageInformation(terminalVoltage: motVoltage?.TerminalVoltage ?? 0.0,
-			converterSeriesId: -1,
-			motorVoltageData: mostValueableCombination);
+		return new MotorVoltageInformation(motVoltage?.TerminalVoltage ?? 0.0,
+			-1,
+			mostValueableCombination);
 	}
 
 	/// <summary>

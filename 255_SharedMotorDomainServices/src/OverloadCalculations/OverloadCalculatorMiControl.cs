@@ -130,12 +130,12 @@ public class OverloadCalculatorMiControl : IMotorOverloadCalculator
         // Percent of the budget. Example: peak 570 of 600 gives 95.
         double utilisation = peakValue / _maxOverload * 100d;
         DimensioningResultsOverload resultOverload = new DimensioningResultsOverload(
-            utilisation: utilisation,
-            maximumUtilisation: 100d,
-            accumulationTimeInSec: timeInSecUntilOverload,
-            accumulationRepetitions :cycleCountUntilOverload,
-            accumulatorConsumptionIsActive: false,
-            absoluteUtilisationAmount: absoluteValue / _maxOverload * 100);
+            utilisation,
+            100d,
+            timeInSecUntilOverload,
+            cycleCountUntilOverload,
+            false,
+            absoluteValue / _maxOverload * 100);
 
         // The ratio passed here is 1.0 at 100 %, which matches ErrorLimit = 1 and WarningLimit =
         // 0.95.

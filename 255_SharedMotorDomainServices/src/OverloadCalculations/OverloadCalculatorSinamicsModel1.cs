@@ -121,11 +121,11 @@ public class OverloadCalculatorSinamicsModel1 : IMotorOverloadCalculator
         }
 
         DimensioningResultsOverload resultOverload = new DimensioningResultsOverload(
-            utilisation: peakValue * 100d,
-            maximumUtilisation: 100,
-            accumulationTimeInSec: timeInSecUntilOverload,
-            accumulationRepetitions: cycleCountUntilOverload,
-            accumulatorConsumptionIsActive: accumulatorConsumptionIsActive);
+            peakValue * 100d,
+            100,
+            timeInSecUntilOverload,
+            cycleCountUntilOverload,
+            accumulatorConsumptionIsActive);
 
         return (GetValidationResult(peakValue, ErrorLimit, WarningLimit), resultOverload);
     }

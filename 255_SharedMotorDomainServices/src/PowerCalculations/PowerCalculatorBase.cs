@@ -42,15 +42,15 @@ public abstract class PowerCalculatorBase
     public PowerDataOnMotor? CalculatePowerOnMotorWithMotorEfficiency(
         AllLoadsAtStage? loadsOnMotor,
         double motorEta,
-        double? stallTorque,
-        double? stallCurrent,
-        double? strandResistance,
-        IReadOnlyList<double> currentCourse,
-        double maxCurrent,
-        double maxRegenerativeCurrent,
-        double maxRegenerativeCurrentFromBrake,
-        double effectiveCurrent,
-        double? thermalTimeConstant)
+        double? stallTorque = null,
+        double? stallCurrent = null,
+        double? strandResistance = null,
+        IReadOnlyList<double> currentCourse = null,
+        double maxCurrent = 0,
+        double maxRegenerativeCurrent = 0,
+        double maxRegenerativeCurrentFromBrake = 0,
+        double effectiveCurrent = 0,
+        double? thermalTimeConstant = null)
     {
         return this.CalculatePowerOnMotor(
             loadsOnMotor,

@@ -23,7 +23,7 @@ namespace Shared.Motor.DomainServices.PowerCalculations
             {
                 // A cycle without segments yields an all-zero result rather than null, so callers
                 // can tell "no loads" (null) from "no cycle".
-                return new MotorRegenerativePowers(loadCycleLength: 0, contributionTimeInPercent: 0, averagePower: 0, peakPower: 0, peakRampPower: null);
+                return new MotorRegenerativePowers(0, 0, 0, 0, null);
             }
 
             var allMotorPowers = new PowerCalculator().CalculatePowerOnMotorWithMotorEfficiency(loadsOnMotor, motorEfficiency);

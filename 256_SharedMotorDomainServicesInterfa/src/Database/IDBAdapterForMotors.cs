@@ -110,7 +110,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
             MotorBaseTypeId motorBaseTypeId,
             IMotorOrDriveSystemVoltageInformation motorVoltageInfo,
             MotorDimensioningSpecifications motorDimensioningSpecifications,
-            MotorSolution motorSolution, CancellationToken cancelToken);
+            MotorSolution motorSolution, CancellationToken cancelToken = default);
 
         /// <summary>
         /// Returns the driveSystemMotor for given conditions (order by Pole speed frequencies etc.)
@@ -149,7 +149,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
         /// </summary>
         /// <param name="motorBaseTypeId">Motor Basetype identifier</param>
         /// <param name="cancelToken">cancellation token for DB access</param>
-        MotorBasicData GetMotorBasicData(MotorBaseTypeId motorBaseTypeId, CancellationToken cancelToken);
+        MotorBasicData GetMotorBasicData(MotorBaseTypeId motorBaseTypeId, CancellationToken cancelToken = default);
 
         /// <summary>
         /// Specifies whether a motor is servo series.

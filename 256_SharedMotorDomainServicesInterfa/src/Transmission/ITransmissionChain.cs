@@ -34,8 +34,8 @@ namespace Shared.Motor.DomainServices.Interfaces.Transmission
         /// <param name="fromStage">"from" stage</param>
         /// <param name="toStage">"to" stage</param>
         /// <returns></returns>
-        ValuesToTransmit CalculateOutput(ValuesToTransmit input, bool isPause, bool applyFriction, int fromStage,
-            int toStage);
+        ValuesToTransmit CalculateOutput(ValuesToTransmit input, bool isPause = false, bool applyFriction = true, int fromStage = int.MinValue,
+            int toStage = int.MaxValue);
 
         /// <summary>
         /// calculates transmission chain - value at chain input[output] corresponding to a braking process
@@ -45,6 +45,6 @@ namespace Shared.Motor.DomainServices.Interfaces.Transmission
         /// <summary>
         /// calculates transmission chain - value at chain output[input] corresponding to a braking process
         /// </summary>
-        ValuesToTransmit CalculateOutputForBraking(ValuesToTransmit input, int fromStage, int toStage);
+        ValuesToTransmit CalculateOutputForBraking(ValuesToTransmit input, int fromStage = int.MinValue, int toStage = int.MaxValue);
     }
 }

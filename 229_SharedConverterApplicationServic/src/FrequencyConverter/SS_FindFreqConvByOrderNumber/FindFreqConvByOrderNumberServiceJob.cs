@@ -74,7 +74,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqCon
                 input.FreqConvOrderNumber,
                 input.ShortOptions,
                 freqConvProductData.GeneralData.OrderNumber,
-                freqConvProductData.GeneralData.ShortOptions?.Split(' '));
+                freqConvProductData.GeneralData.ShortOptions?.Split(' '), string.Empty);
             // Both configuration attempts reuse this config context.
             var configInput = input.ConfigInputBuilder.CreateConfigInputForProduct(freqConvProductData.DataId);
             var configuration = _configurator.GetConfiguration(orderNumbers, configInput.ConfigContext, System.Globalization.CultureInfo.CurrentCulture, cancelToken);
@@ -175,7 +175,8 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqCon
                     _dbAdapterForFreqConv,
                     freqConvData,
                     requiredPulseFrequency,
-                    relevantPulseFrequencyLimits);
+                    relevantPulseFrequencyLimits,
+                    null);
 
                 //Check for PulseFrequencyCatalogData status
                 DimensioningStatusPulseFrequency dimensioningStatusPulseFrequency = CommonValidationChecks.CheckPulseFrequency(
@@ -184,14 +185,14 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqCon
                     relevantPulseFrequencyData?.PulseFrequencyLimits);
 
                 //Return if Pulse Freq is Within Limits or Not in list
-                if (dimensioningStatusPulseFrequency.Ok_Converter_PulseFrequencyCatalogData == ValidationResult.OK ||
-                    dimensioningStatusPulseFrequency.Ok_Converter_PulseFrequencyCatalogData == ValidationResult.NOT_IN_CATALOG)
+                if (dimensioningStatusPulseFrequency.Ok_Converter_PulseFrequencyCatalogData == ValidationResult.Ok ||
+                    dimensioningStatusPulseFrequency.Ok_Converter_PulseFrequencyCatalogData == ValidationResult.Error)
                 {
                     return freqConvData;
                 }
 
                 //If Exceeds PulseFreq stop search and take the first with matching orders and max value of pulse freq
-                if ((null == freqConvFallback) && (dimensioningStatusPulseFrequency.Ok_Converter_PulseFrequencyCatalogData == ValidationResult.EXCEEDS_PULSE_FREQUENCY))
+                if ((null == freqConvFallback) && (dimensioningStatusPulseFrequency.Ok_Converter_PulseFrequencyCatalogData == ValidationResult.Warning))
                 {
                     freqConvFallback = freqConvData;
                 }

@@ -84,7 +84,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
             currentsAreSet = input.MotorData4ConverterDimensioning.IsOverloadCurrentNeeded();
 
             // Only alien motors get the generator overload check in the complex checks below.
-            bool isAlienMotor = input.MotorData4ConverterDimensioning is IMotorDomainServicesImplementation.AlienMotorData;
+            bool isAlienMotor = input.MotorData4ConverterDimensioning is Shared.Motor.DomainServices.IMotorDomainServicesImplementation.AlienMotorData;
             MotorTechnology motorTechnology = input.MotorData4ConverterDimensioning.GetMotorTechnology();
             foreach (var productData in foundConvs)
             {
@@ -114,11 +114,10 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
                 Frequencies freqs = CommonConverterCalculations.GetFrequencies(productData.GeneralData.OrderNumber, productData.GeneralData.ShortOptions, productData.GeneralData.SeriesId,
                                                                                  input.MotorData4ConverterDimensioning, input.ConverterData, converterSettings, productData.GeneralData.PulseFrequencyFactorySetting, motorVoltages, cancelToken);
 
-                RelevantPulseFrequencyLimits pulseFreqRelevantLimits = new()
-                {
-                    MinRequiredPulseFrequency = freqs.MinimumRequiredPulseFrequency,
-                    MinPermissiblePulseFrequency = motorDataForDim?.MotorDataForFreqConvDimensioning?.MinimumPermissiblePulseFrequency
-                };
+                RelevantPulseFrequencyLimits pulseFreqRelevantLimits = new(
+                    freqs.MinimumRequiredPulseFrequency,
+                    motorDataForDim?.MotorDataForFreqConvDimensioning?.MinimumPermissiblePulseFrequency,
+                    null, null, null);
 
                 ConverterPulseFrequencyData convPulseFreqRelevantData = CommonConverterCalculations.GetRelevantPulseFrequencyData(_dbAdapterForFreqConv, productData, 0, pulseFreqRelevantLimits, controlMode);
                 MotorMaxSpeedDataForConverterDimensioning motorMaxSpeedDataForConverterDimensioning = input.MotorData4ConverterDimensioning.GetMotorMaxSpeedData(motorVoltages?.TerminalVoltage ?? 0, productData.GeneralData.SeriesId, cancelToken);
@@ -147,8 +146,8 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
                                                         null, portfolioSettings, motorCurrentsForConverterDimensioning, input.SimpleLoadCurrents,
                                                         powerCourse, null, motorAllowsVpm, motorMaxSpeedDataForConverterDimensioning,
                                                         null, input.DimensioningSpecifications,
-                                                        lowOutputFrequencyAndIgbtData, false, generatorOverloadCheckNeedsToBeDone: isAlienMotor,
-                                                        isAppliedDirectly: motorTechnology == MotorTechnology.AC_Synchronous_reluctance);
+                                                        lowOutputFrequencyAndIgbtData, false, isAlienMotor: isAlienMotor,
+                                                        isSynchronousMotor: motorTechnology == MotorTechnology.Reluctance);
                 // Progress is advanced before the dimensioning call, so the reported value runs
                 // slightly ahead of the work actually finished.
                 progressValue += progressValueForEachIteration;

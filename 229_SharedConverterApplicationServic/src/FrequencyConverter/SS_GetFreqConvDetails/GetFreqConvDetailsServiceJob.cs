@@ -108,7 +108,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
             }
 
             var isMotorTypeReluctanceMotor = input.MotorData4ConverterDimensioning.IsReluctanceMotor();
-            var isAlienMotor = input.MotorData4ConverterDimensioning is IMotorDomainServicesImplementation.AlienMotorData;
+            var isAlienMotor = input.MotorData4ConverterDimensioning is Shared.Motor.DomainServices.IMotorDomainServicesImplementation.AlienMotorData;
             // A motor that needs no overload current counts as pure user dimensioning. The motor
             // current check then lets user-defined values differ from the simple calculation.
             var isPureUserDimensioning = !input.MotorData4ConverterDimensioning.IsOverloadCurrentNeeded();
@@ -193,7 +193,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
 
 
             //dimensioning data
-            var freqConvComplexChecks = new FrequencyConverterComplexChecks(_validationChecks, productData, powerStack, isReluctanceMotor: isMotorTypeReluctanceMotor, configConsequence?.MaxOutputFrequencyLimit, pulseFrequencyData, frequencies, motorDataForDim.MotorDataForFreqConvDimensioning, motorFreqConvCombinations, configCombinationConstraints, input.FreqConvPortfolioSelectionSettings, motorCurrentsForFreqConvDimensioning, input.SimpleLoadCurrents, powerCourse, brakingResistorDimensioningData, vpmRequired, motorMaxSpeedDataForConverter, input.ConverterSettings?.SelectedPulseFrequency, input.DimensioningSpecifications, lowOutputFrequencyAndIgbtData, configDataIsNotNull, isAlienMotor, isSynchronousReluctanceMotor: motorTechnology == MotorTechnology.SynchronousReluctanceMotor);
+            var freqConvComplexChecks = new FrequencyConverterComplexChecks(_validationChecks, productData, powerStack, is4ReluctanceSystem: isMotorTypeReluctanceMotor, configConsequence?.MaxOutputFrequencyLimit, pulseFrequencyData, frequencies, motorDataForDim.MotorDataForFreqConvDimensioning, motorFreqConvCombinations, configCombinationConstraints, input.FreqConvPortfolioSelectionSettings, motorCurrentsForFreqConvDimensioning, input.SimpleLoadCurrents, powerCourse, brakingResistorDimensioningData, vpmRequired, motorMaxSpeedDataForConverter, input.ConverterSettings?.SelectedPulseFrequency, input.DimensioningSpecifications, lowOutputFrequencyAndIgbtData, configDataIsNotNull, isAlienMotor, isSynchronousMotor: motorTechnology == MotorTechnology.Reluctance);
             // Cancellation is checked again right before the complex checks run, since they do the
             // main dimensioning work.
             cancelToken.ThrowIfCancellationRequested();
@@ -246,7 +246,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
             var dimDataAdjusted = GetAdjustedDimensioningData(freqConvDimData, productData);
 
             //Check against motor current
-            var currentCheckForMotor = CurrentChecks.CheckAgainstMotorCurrent(allowUserdefinedToDifferFromSimpleCalc: isPureUserDimensioning, motorCurrents: motorCurrentsForFreqConvDimensioning, expectedConverterCurrents: freqConvDimData?.AdjustedData, catalogConverterCurrents: productData.ElectricalData, thermalUtilization: freqConvDimData?.DimensioningResults?.ThermalUtilization);
+            var currentCheckForMotor = CurrentChecks.CheckAgainstMotorCurrent(isServoMotor: isPureUserDimensioning, motorCurrents: motorCurrentsForFreqConvDimensioning, adjustedData: freqConvDimData?.AdjustedData, electricalData: productData.ElectricalData, thermalUtilization: freqConvDimData?.DimensioningResults?.ThermalUtilization);
 
             var productId = new FreqConvProductId(frqConv, productData.GeneralData.SeriesId, productData.GeneralData.Series, productData.GeneralData.ShortOptions, productData.GeneralData.CoolingMethod, productData.GeneralData.IpProtection, productData.EnvironmentalConstraints.MainsPhases, productData.ElectricalData.MainsFrequency, productData.ElectricalData.ReferenceVoltage);
 
@@ -254,8 +254,8 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
             var portfolioData = _dbAdapterForConfigurableLink.GetConfigurableLinkData(productData.GeneralData.SeriesId, null);
             // These flags come from comparing the order numbers in each input list, ignoring their
             // order.
-            var suppGantryConverter = input.GantryConverterOrderNumbers.CompareOrderNumbersIgnoreOrder();
-            var suppMainSubConverter = input.MainSubConverterOrderNumbers.CompareOrderNumbersIgnoreOrder();
+            var suppGantryConverter = OrderNumberHelper.CompareOrderNumbersIgnoreOrder(input.GantryConverterOrderNumbers);
+            var suppMainSubConverter = OrderNumberHelper.CompareOrderNumbersIgnoreOrder(input.MainSubConverterOrderNumbers);
 
             return new GetFreqConvDetailsResult(productData.DataId, productData.GeneralData.Series, productId, freqConvDimData, dimDataAdjusted, freqConvCatalogData, true,
                                                 currentCheckForMotor, freqConvDimData.Frequencies, portfolioData, hasSuccessorProduct, suppGantryConverter, suppMainSubConverter);
@@ -336,9 +336,9 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
                                                             productData.EnvironmentalConstraints.MaxAltitude,
                                                             productData.EnvironmentalConstraints.MaxAmbientTemperature,
                                                             completeDimData.MaxMotorSpeedData,
-                                                            isMaxCurrentAdjusted: completeDimData?.AdjustedData?.IsMaxCurrentAdjusted,
-                                                            isMaxRegenerativeCurrentAdjusted: completeDimData?.AdjustedData?.IsMaxRegenerativeCurrentAdjusted,
-                                                            isOutputFrequencyAdjusted: completeDimData?.AdjustedData?.IsOutputFrequencyAdjusted);
+                                                            isMaxCurrentAdjusted: completeDimData.AdjustedData.IsMaxCurrentAdjusted,
+                                                            isMaxRegenerativeCurrentAdjusted: completeDimData.AdjustedData.IsMaxRegenerativeCurrentAdjusted,
+                                                            isOutputFrequencyAdjusted: completeDimData.AdjustedData.IsOutputFrequencyAdjusted);
             }
             return dimDataAdjusted;
         }

@@ -242,6 +242,6 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.VS_ValidateFre
         }
 
         /// <inheritdoc/>
-        public override ValidationResult OverallValidationResult => this.DimensioningState?.Ok_Applicability ?? ValidationResult.NotValidated;
+        public override ValidationResult OverallValidationResult => this.DimensioningState?.Ok_Applicability ?? ValidationResult.Unknown;
     }
 }

@@ -78,12 +78,12 @@ public class ValidateFreqConvServiceJob : ServiceJobExBase<ValidateFreqConvInput
                 new DimensioningStatusPulseFrequency(),
                 new DimensioningStatusPortfolioSettings(),
                 new FreqConvDimensioningStatusBrakingResistor(),
-                ValidationResult.NotNecessary,
+                ValidationResult.Irrelevant,
                 new FreqConvDimensioningStatusEnergyDissipation(),
-                ValidationResult.OK,
+                ValidationResult.Ok,
                 new DimensioningStatusVpm(),
-                ValidationResult.Invalid,
-                ValidationResult.Invalid);
+                ValidationResult.Error,
+                ValidationResult.Error);
             double? selectedPulseFrequency = 0;
             double? maxOutputFrequency = null;
             List<TechnologySpeedControlMode> notSupportedControlModes = new();
@@ -147,7 +147,7 @@ public class ValidateFreqConvServiceJob : ServiceJobExBase<ValidateFreqConvInput
         var pulseFrequencyLimits = new RelevantPulseFrequencyLimits(minimumPulseFrequency,
                                                                     reqFrequenciesJobResult.MinimumPermissiblePulseFrequency,
                                                                     consequences?.MaxPulseFrequency,
-                                                                    consequences?.MinPulseFrequency);
+                                                                    consequences?.MinPulseFrequency, null);
 
         var relevantPulseFrequencyData = CommonConverterCalculations.GetRelevantPulseFrequencyData(_dbAdapterForFreqConv,
                                                                                                    productData,
@@ -239,7 +239,7 @@ public class ValidateFreqConvServiceJob : ServiceJobExBase<ValidateFreqConvInput
             lowOutputFrequencyAndIgbtData,
             true,
             false,
-            motorTechnology == MotorTechnology.SynchronousReluctanceMotor).CalculateConverterData();
+            motorTechnology == MotorTechnology.Reluctance).CalculateConverterData();
 
         var checkMotorReactorNecessityWarning = _validationChecks.CheckMotorReactorNecessityWarning(productData.GeneralData.TypeOfConstruction,
                                                                                                     consequences?.OutputReactorOrFilterType,

@@ -164,7 +164,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
         // With no such slot, FirstOrDefault yields a default pair with a null key, and the
         // whitespace check below then skips the removal.
         var gctSlotData = combiAssignedAxisIds.FirstOrDefault(x =>
-            x.Value.Equals(CombiSlotType.GeneralControlModule));
+            x.Value.Equals(CombiSlotType.Feed3));
             
         // The removal works on a copy, so the caller's dictionary is left unchanged.
         var combiAssignedAxisIdsWithoutGct = new Dictionary<string, CombiSlotType>(combiAssignedAxisIds);
@@ -237,7 +237,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
         var validationResult = ValidationResult.Error;
         if (Compare.Double.IsLowerOrEqual(actual, limit, 3))
         {
-            validationResult = ValidationResult.Success;
+            validationResult = ValidationResult.Ok;
         }
 
         var dimensioningStatusRatedCurrentForCombi = new DimensioningStatusRatedCurrentForCombi
@@ -260,7 +260,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
 
         if (limit.Contains(actual))
         {
-            validationResult = ValidationResult.Success;
+            validationResult = ValidationResult.Ok;
         }
 
         var dimensioningStatusTypeOfConstruction = new DimensioningStatusTypeOfConstruction()
@@ -287,7 +287,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
         
         if (!productDataDefined || converterProductData == null)
         {
-            return new DimensioningStatusMotorConverterCombination() { ValidationResult = ValidationResult.Undefined };
+            return new DimensioningStatusMotorConverterCombination() { ValidationResult = ValidationResult.Unknown };
         }
 
         CalculatedVoltages calculatedVoltages = input.MotorModuleData.GetCalculatedVoltages();

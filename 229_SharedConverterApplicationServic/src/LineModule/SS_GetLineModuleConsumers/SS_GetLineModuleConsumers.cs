@@ -53,7 +53,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleConsum
             }
 
             // Falls back to NotSet when the line module is not in the database.
-            result.LineModuleType = lmProducDataFromDB?.GeneralData.LineModuleType ?? Shared.Common.DomainModel.Commons.Enums.LineModule.NotSet;
+            result.LineModuleType = lmProducDataFromDB?.GeneralData.LineModuleType ?? Shared.Common.DomainModel.Commons.Enums.LineModule.Irrelevant;
             return result;
         }
     }

@@ -300,13 +300,13 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
                     // A slot missing from InternalAxes yields a null value here, and that null is
                     // passed on to UpdateSelectedPulseFrequency.
                     var motorModule1PulseFrequencyData = input.AxisValidationInput.InternalAxes
-                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.FirstMotorModule).Value;
+                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.Spindle).Value;
                     var motorModule2PulseFrequencyData = input.AxisValidationInput.InternalAxes
-                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.SecondMotorModule).Value;
+                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.Feed1).Value;
                     var motorModule3PulseFrequencyData = input.AxisValidationInput.InternalAxes
-                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.ThirdMotorModule).Value;
+                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.Feed2).Value;
                     var motorModule4PulseFrequencyData = input.AxisValidationInput.InternalAxes
-                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.FourthMotorModule).Value;
+                        .FirstOrDefault(x => x.Key.Type == CombiSlotType.Feed3).Value;
 
                     pulseFrequencyDataResult = new GetPulseFrequencyDataResult(
                         pulseFrequencyDataResult.MotorModule1PulseFrequencyData.UpdateSelectedPulseFrequency(motorModule1PulseFrequencyData),
@@ -358,10 +358,10 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
         private PulseFrequencyData GetPulseFrequencyData(GetPulseFrequencyDataResult pulseFrequencyDataResult, CombiSlotType slotType) =>
             slotType switch
             {
-                CombiSlotType.FirstMotorModule => pulseFrequencyDataResult.MotorModule1PulseFrequencyData,
-                CombiSlotType.SecondMotorModule => pulseFrequencyDataResult.MotorModule2PulseFrequencyData,
-                CombiSlotType.ThirdMotorModule => pulseFrequencyDataResult.MotorModule3PulseFrequencyData,
-                CombiSlotType.FourthMotorModule => pulseFrequencyDataResult.MotorModule4PulseFrequencyData,
+                CombiSlotType.Spindle => pulseFrequencyDataResult.MotorModule1PulseFrequencyData,
+                CombiSlotType.Feed1 => pulseFrequencyDataResult.MotorModule2PulseFrequencyData,
+                CombiSlotType.Feed2 => pulseFrequencyDataResult.MotorModule3PulseFrequencyData,
+                CombiSlotType.Feed3 => pulseFrequencyDataResult.MotorModule4PulseFrequencyData,
                 _ => null
             };
 
@@ -405,7 +405,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
         private PulseFrequencyData GetPulseFrequencyData(string orderNumber, int seriesId)
         {
             var pulseFrequencies = _dbAdapterForMotorModules
-                .GetPossiblePulseFrequenciesByControlMode(orderNumber, string.Empty, seriesId, ControlMode.Undefined)
+                .GetPossiblePulseFrequenciesByControlMode(orderNumber, string.Empty, seriesId, null, null)
                 .Cast<int?>()
                 .ToList();
             // More than one possible frequency adds two leading entries, 0 then null, ahead of the

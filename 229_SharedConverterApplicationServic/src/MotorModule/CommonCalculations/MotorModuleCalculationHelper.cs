@@ -243,7 +243,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
             IEnumerable<int> availablePulseFrequenciesGreaterThanMinimumPermissiblePulseFrequency =
                 availablePulseFrequencies.Where(x => x >= minLimit);
 
-            bool isServo = input is { ConverterSettings.SelectedControlMode: ControlMode.ServoControlMode };
+            bool isServo = input is { ConverterSettings.SelectedControlMode: ControlMode.Servo };
             MotorTechnology? motorTechnology = input?.MotorData4ConverterDimensioning.GetMotorTechnology();
 
             // Servo control uses the servo maximum as the factory setting. When the product value
@@ -318,7 +318,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
                 input?.ConverterSettings?.SelectedPulseFrequency,
                 input?.DimensioningSpecifications,
                 lowOutputFrequencyAndIgbtData,
-                motorTechnology == MotorTechnology.Induction);
+                motorTechnology == MotorTechnology.Asynchronous);
 
             CompleteDimensioningData result = complexChecksCalculator.CalculateConverterData();
 

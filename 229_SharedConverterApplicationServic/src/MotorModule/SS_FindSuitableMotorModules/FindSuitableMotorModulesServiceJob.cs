@@ -149,7 +149,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorM
 
             // If the module supports no modes, controlMode is still null here and reading Value
             // throws InvalidOperationException.
-            var converterSettings = new ConverterSettings(controlMode.Value, defaultInverterSettingsTab: 0);
+            var converterSettings = new ConverterSettings(controlMode.Value, selectedPulseFrequency: 0);
 
             (CalculatedMotorData motorDataConverter, Frequencies frequencies) = 
                 CommonConverterCalculations.GetCalculatedInputData(productData, input.PortfolioSelectionSettings, converterSettings, input.MotorData4ConverterDimensioning,

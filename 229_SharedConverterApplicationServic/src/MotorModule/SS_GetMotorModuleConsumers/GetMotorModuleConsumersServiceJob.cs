@@ -53,7 +53,7 @@ public class GetMotorModuleConsumersServiceJob : ServiceJobExBase<GetMotorModule
         // Dashes are stripped for the database lookup only; the entry added below keeps the
         // caller's original order number.
         var data = _dbForMomo.GetConverter(input.MotorModule.OrderNumber.Replace("-", ""),
-                                           ControlUnitGeneration.Previous);
+                                           ControlUnitGeneration.Gen2);
         result.MotorModuleConsumers.Add(input.MotorModule with
                                         {
                                             OwnConsumption = data?.ElectricalData.ElectronicsCurrentConsumption24V.Value ??
@@ -79,7 +79,7 @@ public class GetMotorModuleConsumersServiceJob : ServiceJobExBase<GetMotorModule
                                             GetMotorModuleConsumersResult result,
                                             CancellationToken cancelToken)
     {
-        var motorDataForMomo = input.MotorData.GetCurrentDataFromMotorsForMomo24v(AuxCurrentType.Brake);
+        var motorDataForMomo = input.MotorData.GetCurrentDataFromMotorsForMomo24v(AuxCurrentType.Brake24V);
         // No brake data for the motor means no brake entry at all.
         if (motorDataForMomo.Count == 0)
         {
@@ -107,7 +107,7 @@ public class GetMotorModuleConsumersServiceJob : ServiceJobExBase<GetMotorModule
                                           CancellationToken cancelToken)
     {
         // Same pattern as the brake, but for the AuxCurrentType.Sbp current, listed as "SMI".
-        var motorDataForMomo = input.MotorData.GetCurrentDataFromMotorsForMomo24v(AuxCurrentType.Sbp);
+        var motorDataForMomo = input.MotorData.GetCurrentDataFromMotorsForMomo24v(AuxCurrentType.Encoder);
         if (motorDataForMomo.Count == 0)
         {
             return;

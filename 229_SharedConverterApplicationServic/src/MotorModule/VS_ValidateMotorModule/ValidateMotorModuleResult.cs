@@ -193,7 +193,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModul
         /// <summary>
         /// see <see cref="IValidationResult.OverallValidationResult"/>
         /// </summary>
-        public override ValidationResult OverallValidationResult => DimensioningStatus?.Ok_Applicability ?? ValidationResult.OK;
+        public override ValidationResult OverallValidationResult => DimensioningStatus?.Ok_Applicability ?? ValidationResult.Ok;
 
         #endregion Overridden properties
     }

@@ -117,7 +117,7 @@ namespace Shared.Converter.DomainServices.Common.CurrentCalculation
                         // When low frequency derating is on, the window runs over the derated load
                         // values instead of the raw course. Both lists must share the course's
                         // DeltaT.
-                        requiredRMSCurrent = SlidingWindow.CalculateMaximumSlidingWindowRMS(thermalTimeConstant, motorCurrents.CurrentCourse.DeltaT,
+                        requiredRMSCurrent = SlidingWindow.CalculateMaximumSlidingWindowRMS(thermalTimeConstant.Value, motorCurrents.CurrentCourse.DeltaT,
                             considerLowOutputFrequency ? loadValueWithLowOutputFrequencyDeratingList : motorCurrents.CurrentCourse.CurrentValues);
 
                         // The derated peak replaces the motor peak only when some derated value is

@@ -148,12 +148,12 @@ namespace Shared.Converter.DomainServices.Common.Derating
             DeratingReason deratingReason = 0;
             if (dimensioningSpecifications.ConsiderLowOutputFrequency)
             {
-                deratingReason |= DeratingReason.CurrentReductionDueToLowOutputFrequency;
+                deratingReason |= DeratingReason.OutputFrequency;
             }
 
             if (dimensioningSpecifications.ConsiderIgbtDerating)
             {
-                deratingReason |= DeratingReason.CurrentReductionDueToIgbtDerating;
+                deratingReason |= DeratingReason.Igbt;
             }
 
             return deratingReason;
@@ -246,7 +246,7 @@ namespace Shared.Converter.DomainServices.Common.Derating
                     elev = limitCurveResult.isExtrapolatedLowValue;
                     if (!Compare.Double.IsEqual(factor4AmbientFactor, 1))
                     {
-                        deratingReason |= DeratingReason.AmbientConditions;
+                        deratingReason |= DeratingReason.AmbientCondition;
                     }
                 }
 
@@ -255,7 +255,7 @@ namespace Shared.Converter.DomainServices.Common.Derating
                     factor4LineVoltage = GetFactorFrom2DCurve(curveData.RatedPowerFactorVoltage, lowestSupplyVoltage);
                     if (!Compare.Double.IsEqual(factor4LineVoltage, 1))
                     {
-                        deratingReason |= DeratingReason.LineVoltageTooLow;
+                        deratingReason |= DeratingReason.LineVoltage;
                     }
                 }
 
@@ -266,7 +266,7 @@ namespace Shared.Converter.DomainServices.Common.Derating
                     factor4MaxPowerLineVoltage = GetFactorFrom2DCurve(curveData.MaxPowerFactorVoltage, lowestSupplyVoltage);
                     if (!Compare.Double.IsEqual(factor4MaxPowerLineVoltage, 1))
                     {
-                        deratingReason |= DeratingReason.LineVoltageTooLow;
+                        deratingReason |= DeratingReason.LineVoltage;
                     }
                 }
 
@@ -327,7 +327,7 @@ namespace Shared.Converter.DomainServices.Common.Derating
                     elev = limitCurveResult.isExtrapolatedLowValue;
                     if (!Compare.Double.IsEqual(factor4AmbientFactor, 1))
                     {
-                        deratingReason |= DeratingReason.AmbientConditions;
+                        deratingReason |= DeratingReason.AmbientCondition;
                     }
                 }
 
@@ -336,7 +336,7 @@ namespace Shared.Converter.DomainServices.Common.Derating
                     factor4LineVoltage = GetFactorFrom2DCurve(curveData.LineVoltageFactorCurrent, permanentlyDivergentSupplyVoltage);
                     if (!Compare.Double.IsEqual(factor4LineVoltage, 1))
                     {
-                        deratingReason |= DeratingReason.LineVoltageTooLow;
+                        deratingReason |= DeratingReason.LineVoltage;
                     }
                 }
 
@@ -391,7 +391,7 @@ namespace Shared.Converter.DomainServices.Common.Derating
             // continuous factor.
             if (!Compare.Double.IsEqual(igbtFactor, 0) && !Compare.Double.IsEqual(igbtFactor, 1))
             {
-                deratingReason |= DeratingReason.IGBTLoadCycleDuration;
+                deratingReason |= DeratingReason.Igbt;
             }
 
             // common part includes (if not 1): ambient conditions, line voltage, water cooling factor

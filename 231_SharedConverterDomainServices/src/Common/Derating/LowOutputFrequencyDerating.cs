@@ -80,7 +80,7 @@ public static class LowOutputFrequencyDerating
                 // points.
                 if (Compare.Double.IsLower(derateFactorCurrentValue, 1))
                 {
-                    deratingReason = DeratingReason.LowOutputFrequency;
+                    deratingReason = DeratingReason.OutputFrequency;
                 }
 
                 // A factor of exactly 0 is replaced by 1 so the division below cannot produce

@@ -25,12 +25,12 @@ namespace Shared.Converter.DomainServices.Common.Filtering
             bool ok = StateTranslator.IsResultStateSuitable(okApplicability);
             // A product can match both branches only if both filters are selected; suitable
             // products need SuitableProduct, unsuitable ones need NeedRevision.
-            if (ok && suitabilityFilters.Contains(BaseTypeSuitabilityFilters.SuitableProduct))
+            if (ok && suitabilityFilters.Contains(BaseTypeSuitabilityFilters.Suitables))
             {
                 return true;
             }
 
-            if (!ok && suitabilityFilters.Contains(BaseTypeSuitabilityFilters.NeedRevision))
+            if (!ok && suitabilityFilters.Contains(BaseTypeSuitabilityFilters.NonSuitables))
             {
                 return true;
             }

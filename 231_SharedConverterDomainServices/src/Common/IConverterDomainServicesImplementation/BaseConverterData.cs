@@ -31,6 +31,19 @@ namespace Shared.Converter.DomainServices.Common.IConverterDomainServicesImpleme
         protected string PrimaryOrderNumber { get; }
         protected int? SelectedConverterId { get; }
 
+        protected BaseConverterData(IDBAdapterForDcLink dbAdapterForDcLink, IDBAdapterForPortfolioSelection portfolioSelectionQueries,
+            IConfigurator configurator, IConfigInputBuilder configInputBuilder, string primaryOrderNumber,
+            int? selectedConverterId, ControlMode selectedControlMode)
+        {
+            DbAdapterForDcLink = dbAdapterForDcLink;
+            PortfolioSelectionQueries = portfolioSelectionQueries;
+            Configurator = configurator;
+            ConfigInputBuilder = configInputBuilder;
+            PrimaryOrderNumber = primaryOrderNumber;
+            SelectedConverterId = selectedConverterId;
+            SelectedControlMode = selectedControlMode;
+        }
+
         #region Equals And Hash
         
         /// <summary>

@@ -61,7 +61,7 @@ public abstract class PermissibleCableLengthProvider : EqualityComparerBase<Perm
 
         if (converterConfigurationConsequences?.SelectedVpm == true)
         {
-            outputOptions.Add(OutputOptions.HMI);
+            outputOptions.Add(OutputOptions.VPM);
         }
 
         int? output = this.GetPermissibleCableLength(orderNumberOperations, this.LineVoltage, internalFilter, externalFilter, outputOptions, isShielded);

@@ -18,7 +18,7 @@ public class CreateUpdateableArticleInputForConverter : ICreateUpdateableArticle
     /// </summary>
     public ConfigInput GetConfigInput(ConfigType type)
     {
-        if (type == ConfigType.AxisModuleConfig)
+        if (type == ConfigType.Converter)
         {
             return Builder.CreateConfigInput();
         }

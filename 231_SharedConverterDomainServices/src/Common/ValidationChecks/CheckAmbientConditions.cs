@@ -54,7 +54,7 @@ public class CheckAmbientConditions
     private static ValidationResult CheckCoolingMethod(CoolingMethod productCoolingMethod, SZDouble? minCoolantTemperature, SZDouble? maxCoolantTemperature, double coolantTemperature)
     {
         // Specific checks only for liquid FC
-        if (CoolingMethod.LIQUID == productCoolingMethod)
+        if (CoolingMethod.Liquid == productCoolingMethod)
         {
             // For liquid cooling, a missing minimum or maximum coolant temperature counts as
             // NOT_OK. The coolant temperature must lie inside the limits, with both limits

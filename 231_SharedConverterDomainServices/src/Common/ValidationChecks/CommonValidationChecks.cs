@@ -341,21 +341,21 @@ public static class CommonValidationChecks
             return ValidationResult.Error;
         }
         // Modules and components are only allowed with no portfolio installation selected.
-        if (freqConvProductData.GeneralData.Configuration == Configuration.MODULE
-            || freqConvProductData.GeneralData.Configuration == Configuration.COMPONENT)
+        if (freqConvProductData.GeneralData.Configuration == Configuration.InstallationDevice
+            || freqConvProductData.GeneralData.Configuration == Configuration.DistributedNotMotorIntegrated)
         {
-            if (portfolioSelectionSettings.Installation != PortfolioInstallation.None)
+            if (portfolioSelectionSettings.Installation != PortfolioInstallation.AnyForMigration)
             {
                 return ValidationResult.Error;
             }
         }
 
-        if (freqConvProductData.GeneralData.Configuration == Configuration.CHASSIS)
+        if (freqConvProductData.GeneralData.Configuration == Configuration.CabinetUnit)
         {
             // Chassis units are rejected only when the installation is not enclosed and the
             // mounting is not unenclosed.
-            if (portfolioSelectionSettings.Installation != PortfolioInstallation.Enclosed
-                && portfolioSelectionSettings.Mounting != PortfolioFcMounting.Unenclosed)
+            if (portfolioSelectionSettings.Installation != PortfolioInstallation.CentralCabinetMounted
+                && portfolioSelectionSettings.Mounting != PortfolioFcMounting.Irrelevant)
             {
                 return ValidationResult.Error;
             }

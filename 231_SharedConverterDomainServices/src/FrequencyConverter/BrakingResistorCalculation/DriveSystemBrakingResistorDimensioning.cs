@@ -83,12 +83,12 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.BrakingResistorCalc
 
             #region derating
             var freqConvDeratingFactors = ConverterDerating.GetDeratingFactors(
-                deratingData: freqConvProductData?.DeratingCurveData,
-                ambientCondition: data4FreqConvDeratingFactors.AmbientConditions,
-                voltage: data4FreqConvDeratingFactors.Voltage,
-                motorDeratingFactors: null,
-                currentIgbtDeratingCurves: freqConvIgbtDeratingCurves,
-                supportIgbtDeratingCurves: null,
+                curveData: freqConvProductData?.DeratingCurveData,
+                ambientConditions: data4FreqConvDeratingFactors.AmbientConditions,
+                permanentlyDivergentSupplyVoltage: data4FreqConvDeratingFactors.Voltage,
+                dimensioningSpecifications: null,
+                igbtDeratingCurves: freqConvIgbtDeratingCurves,
+                motorCurrents: null,
                 pulseFrequency: data4FreqConvDeratingFactors.PulseFrequency,
                 ratedCurrent: freqConvProductData?.ElectricalData.RatedCurrent.Value,
                 powerDeratingFactor: freqConvProductData?.GeneralData?.PowerDeratingFactor?.Value
@@ -126,8 +126,8 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.BrakingResistorCalc
             #region evaluate results
             var validationType =
                 existsBrakingResistorId
-                    ? BrakingResistorValidationType.isolated
-                    : BrakingResistorValidationType.without;
+                    ? BrakingResistorValidationType.BrakingResistor
+                    : BrakingResistorValidationType.None;
 
             var okWithDetails = _freqConvValidationChecks.CheckBrakingResistorRequirements(
                 brakingResistorDimensioningResults,
@@ -147,7 +147,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.BrakingResistorCalc
                     okWithDetails.Ok_MaxBrakingPower,
                     okWithDetails.Ok_Utilization,
                     energyDissipationOkWithDetails.Ok_EnergyDissipation,
-                    okWithDetails.BrakingResistorValidationType == BrakingResistorValidationType.isolated,
+                    okWithDetails.BrakingResistorValidationType == BrakingResistorValidationType.BrakingResistor,
                     adjustedBrakingResistorData != null
                 );
 

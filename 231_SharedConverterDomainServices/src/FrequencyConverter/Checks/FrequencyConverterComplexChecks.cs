@@ -109,7 +109,7 @@ public class FrequencyConverterComplexChecks : CommonComplexChecks
     public FreqConvCompleteDimensioningData CalculateConverterData()
     {
         var ambientConditionLimits = ConverterDerating.GetAmbientConditionLimits(_freqConvProductData.DeratingCurveData?.AmbientConditionFactorCurrent, PortfolioSelectionSettings.AmbientConditions);
-        var ambientConditionRating = ValidationChecks.CheckAmbientConditions.Check(PortfolioSelectionSettings.AmbientConditions, new EnvironmentalConstraints(new SZDouble(ambientConditionLimits.InstallationAltitudeLimit), new SZDouble(ambientConditionLimits.AmbientTemperatureLimit)), _freqConvProductData.GeneralData.CoolingMethod);
+        var ambientConditionRating = Common.ValidationChecks.CheckAmbientConditions.Check(PortfolioSelectionSettings.AmbientConditions, new EnvironmentalConstraints(new SZDouble(ambientConditionLimits.InstallationAltitudeLimit), new SZDouble(ambientConditionLimits.AmbientTemperatureLimit)), _freqConvProductData.GeneralData.CoolingMethod);
 
         // Add mains conformity validation
         var powerRating = CheckVoltageRequirements.Check(_isLowVoltageSupplySystem, PortfolioSelectionSettings.ConverterVoltageData, _freqConvProductData.EnvironmentalConstraints, _freqConvProductData.ElectricalData.MainsFrequency);
@@ -123,11 +123,11 @@ public class FrequencyConverterComplexChecks : CommonComplexChecks
         // Do common pf checks
         var pulseFrequencyRating = CommonValidationChecks.CheckPulseFrequency(_isLowVoltageSupplySystem, PulseFrequencyData?.PulseFrequencyCatalogData, PulseFrequencyData?.PulseFrequencyLimits);
 
-        var installationRating = CommonValidationChecks.CheckInstallation(_freqConvProductData, PortfolioSelectionSettings);
+        var installationRating = CommonValidationChecks.CheckInstallation(_freqConvProductData, (FreqConvPortfolioSelectionSettings)PortfolioSelectionSettings);
 
         // A failed installation check is passed on so the portfolio settings check can take it
         // into account; the installation check must therefore run first.
-        var portfolioSettingsCheck = PortfolioSelectionSettingsChecks.CheckAgainstAllPortfolioSettings(_freqConvProductData, PortfolioSelectionSettings, installationRating == ValidationResult.Error);
+        var portfolioSettingsCheck = PortfolioSelectionSettingsChecks.CheckAgainstAllPortfolioSettings(_freqConvProductData, (FreqConvPortfolioSelectionSettings)PortfolioSelectionSettings, installationRating == ValidationResult.Error);
 
         // Calculate possible derating factors
         var conditionalLoadRequirements = ValidationResult.Ok;
@@ -190,12 +190,12 @@ public class FrequencyConverterComplexChecks : CommonComplexChecks
         brakingResistorDimensioningResults.MaximumBrakingPowerFromElectricalBrake = _brakingResistorDimensioningData?.ElectricalBrakePeakPower;
 
         var brakingResistorValidationResult = _validationChecks.CheckBrakingResistorRequirements(brakingResistorDimensioningResults, brakingResistorAdjustedData, brakingChopperAdjustedData, regenerativeEnergyData,
-                                                                                                 _brakingResistorDimensioningData?.BrakingResistorValidationType ?? BrakingResistorValidationType.CatalogBrakingResistor,
+                                                                                                 _brakingResistorDimensioningData?.BrakingResistorValidationType ?? BrakingResistorValidationType.BrakingResistor,
                                                                                                  _brakingResistorDimensioningData?.IsCustomBrakingResistorSelected ?? false);
 
         // Only the BRAKING_ACTIVE portfolio value counts as a regenerative brake; every other
         // value means the energy must be dissipated by other means.
-        var isRegenerativeBrakeAvailable = _freqConvProductData.PortfolioData.RegenerativeBrake is TechnologyRegenerativeBrake.BRAKING_ACTIVE;
+        var isRegenerativeBrakeAvailable = _freqConvProductData.PortfolioData.RegenerativeBrake is TechnologyRegenerativeBrake.FeedbackMainSupply;
         var energyDissipationRequirements = _validationChecks.CheckEnergyDissipationRequirements(regenerativeEnergyData, isRegenerativeBrakeAvailable, _brakingResistorDimensioningData?.IsBrakeResistorConfigured ?? false);
 
         var caseVpmSetting = VpmChecks.CheckMotorVpmAndMaxMotorSpeed(_freqConvProductData.ElectricalData?.MaxDCLinkVoltage, IsVpmSelected, MotorMaxSpeedData, ConsiderOptions);

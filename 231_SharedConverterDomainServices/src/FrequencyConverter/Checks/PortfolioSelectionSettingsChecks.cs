@@ -62,20 +62,20 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 			// Each option counts as satisfied when the selection is No; only a real selection has
 			// to be supported by the converter.
 			var okFieldbus = true;
-			if (portfolioSelectionSettings.Fieldbus != TechnologyFieldbus.No)
+			if (portfolioSelectionSettings.Fieldbus != TechnologyFieldbus.Any)
 			{
 				okFieldbus = freqConvPortfolioData.Fieldbus.Contains(portfolioSelectionSettings.Fieldbus);
 			}
 
 			var okRegenerativeBrake = true;
-			if (portfolioSelectionSettings.RegenerativeBrake != TechnologyRegenerativeBrake.No)
+			if (portfolioSelectionSettings.RegenerativeBrake != TechnologyRegenerativeBrake.Any)
 			{
 				okRegenerativeBrake = (freqConvPortfolioData.RegenerativeBrake ==
 									   portfolioSelectionSettings.RegenerativeBrake);
 			}
 
 			var okSafety = true;
-			if (portfolioSelectionSettings.Safety != SafetyFunctions.No)
+			if (portfolioSelectionSettings.Safety != SafetyFunctions.None)
 			{
 				// Safety functions are compared as flag names: the enum text such as "A, B" is
 				// stripped of spaces and split on commas. All chosen names must be among the
@@ -89,7 +89,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 			}
 
 			var okMotionControl = true;
-			if (portfolioSelectionSettings.MotionControl != TechnologyMotionControl.No)
+			if (portfolioSelectionSettings.MotionControl != TechnologyMotionControl.Any)
 			{
 				okMotionControl = freqConvPortfolioData.MotionControl.Contains(portfolioSelectionSettings.MotionControl);
 			}
@@ -102,22 +102,22 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 					okControlModeBySpeed = true;
 					break;
 				// speed control as only V/f.
-				case TechnologySpeedControlMode.U_f:
-					okControlModeBySpeed = freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.U_f);
+				case TechnologySpeedControlMode.FrequencyControlled:
+					okControlModeBySpeed = freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.V_f);
 					break;
-				case TechnologySpeedControlMode.VectorSpeedClosedLoop:
-				case TechnologySpeedControlMode.VectorSpeedOpenLoop:
+				case TechnologySpeedControlMode.SpeedControlWithEncoder:
+				case TechnologySpeedControlMode.SpeedControlWithEncoderVector:
+				case TechnologySpeedControlMode.SpeedControlWithEncoderServo:
 					// Both open and closed loop vector speed control accept a converter offering
 					// either Speed or V_f.
-					okControlModeBySpeed = freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.Speed)||
+					okControlModeBySpeed = freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.Vector)||
 										   freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.V_f);
 					break;
-				case TechnologySpeedControlMode.VectorSpeedNoEncoder:
-				case TechnologySpeedControlMode.VectorWithTorqueNoEncoder:
+				case TechnologySpeedControlMode.SensorlessSpeedControl:
 					// The modes without an encoder also accept ControlMode.None, besides Speed and
 					// V_f.
 					okControlModeBySpeed = freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.None)||
-										   freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.Speed) ||
+										   freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.Vector) ||
 										   freqConvPortfolioData.SpeedControlMode.Contains(ControlMode.V_f);
 					break;
 				default:
@@ -155,7 +155,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 			// A null certificate set or a converter certified as No passes any selection.
 			if (freqConvProductCertificates.HasValue)
 			{
-				if ((ProductCertificates.No != freqConvProductCertificates.Value))
+				if ((ProductCertificates.None != freqConvProductCertificates.Value))
 				{
 					var freqConvCertificate = (uint)freqConvProductCertificates.Value;
 					var portfolioSelectionCertificate = (uint)portfolioProductCertificates;

@@ -16,7 +16,7 @@ public static class ControlUnitDataExtensions
     private static string GetPrefix(this ControlUnitData cuData)
     {
         // CU_I is checked first, so it gets "CUI" even if it also counts as an NX module.
-        if (cuData.ControlUnitType == ControlUnitType.CU_I)
+        if (cuData.ControlUnitType == ControlUnitType.Integrated)
         {
             return "CUI";
         }

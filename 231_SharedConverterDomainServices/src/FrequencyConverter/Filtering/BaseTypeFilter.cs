@@ -24,7 +24,7 @@ public class BasetypeFilter
         // or unsuitability overall while motor and mains together stay suitable with
         // MachineAndMainsOnly chosen.
         bool allSuitable = okApplicability.IsResultStateSuitable();
-        bool filterMatches = suitabilityFilters.Contains(BaseTypeSuitabilityFilters.All);
+        bool filterMatches = suitabilityFilters.Contains(BaseTypeSuitabilityFilters.Suitables);
         if (allSuitable && filterMatches)
         {
             return true;
@@ -35,7 +35,7 @@ public class BasetypeFilter
         // through All.
         if (!allSuitable &&
             machineAndMainsSuitable &&
-            suitabilityFilters.Contains(BaseTypeSuitabilityFilters.MachineAndMainsOnly))
+            suitabilityFilters.Contains(BaseTypeSuitabilityFilters.NonSuitables))
         {
             return true;
         }

@@ -79,9 +79,9 @@ public class FCData : BaseConverterData, IFreqConvData, IConverterDataForDclink,
             freqConvProductData?.GeneralData.FrameSize, dcLinkData.NumberOfAssignedFCs,
             dcLinkData.LowVoltageFrameSizeRestriction,
             PortfolioSelectionQueries.GetConverterPMLineVoltageLimits(
-                freqConvProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.IEC), PortfolioSelectionQueries
+                freqConvProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz), PortfolioSelectionQueries
                 .GetConverterPMLineVoltageLimits(freqConvProductData?.GeneralData.SeriesId ?? 0,
-                    StandardSupplySystem.NEMA),
+                    StandardSupplySystem.StdSupplySystem__480V_3AC_60Hz),
             dcLinkData.DcLinkLogicalGroup);
     }
 
@@ -124,16 +124,16 @@ public class FCData : BaseConverterData, IFreqConvData, IConverterDataForDclink,
     {
         // Without a primary order number the cooling method is always Undefined, even if a product
         // id would resolve.
-        if (PrimaryOrderNumber == null) return CoolingMethod.Undefined;
+        if (PrimaryOrderNumber == null) return CoolingMethod.UNKNOWN;
 
-        return GetFreqConvProductData()?.GeneralData.CoolingMethod ?? CoolingMethod.Undefined;
+        return GetFreqConvProductData()?.GeneralData.CoolingMethod ?? CoolingMethod.UNKNOWN;
     }
 
     public Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction GetTypeOfConstruction()
     {
-        if (PrimaryOrderNumber == null) return Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Undefined;
+        if (PrimaryOrderNumber == null) return Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Unknown;
 
-        return GetFreqConvProductData()?.GeneralData.TypeOfConstruction ?? Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Undefined;
+        return GetFreqConvProductData()?.GeneralData.TypeOfConstruction ?? Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Unknown;
     }
 
     public ConverterDataForArrangement? GetConverterDataForArrangement()

@@ -24,13 +24,13 @@ public class FCPermissibleCableLengthProvider4DriveSystem(IDBAdapterForFreqConv 
 
         // A missing status or missing consequences defaults every filter to Nothing rather than
         // failing.
-        InternalFilterTypes internalFilter = (InternalFilterTypes?)converterConfigurationConsequences?.InternalFilterType ?? InternalFilterTypes.Nothing;
-        ExternalFilterTypes externalFilter = (ExternalFilterTypes?)converterConfigurationConsequences?.ExternalFilterType ?? ExternalFilterTypes.Nothing;
+        InternalFilterTypes internalFilter = (InternalFilterTypes?)converterConfigurationConsequences?.InternalFilterType ?? InternalFilterTypes.NoInternalFilter;
+        ExternalFilterTypes externalFilter = (ExternalFilterTypes?)converterConfigurationConsequences?.ExternalFilterType ?? ExternalFilterTypes.NoExternalFilter;
         // The list always holds one reactor or filter entry, Nothing when unknown; VPM is appended
         // as a second entry when selected.
         IList<OutputOptions>? outputOptions = new List<OutputOptions>()
         {
-            (OutputOptions?)converterConfigurationConsequences?.OutputReactorOrFilterType ?? OutputOptions.Nothing,
+            (OutputOptions?)converterConfigurationConsequences?.OutputReactorOrFilterType ?? OutputOptions.NotRelevant,
         };
 
         if (converterConfigurationConsequences?.SelectedVpm == true)

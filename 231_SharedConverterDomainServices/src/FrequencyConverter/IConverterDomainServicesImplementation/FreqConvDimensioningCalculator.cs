@@ -153,7 +153,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 				_dbAdapterForFreqConv, 
 				_configurator, 
 				_configInputBuilder.CloneSafe(), 
-				_motorData.CloneSafe(), 
+				_motorData.CloneSafe<IMotorData4ConverterDimensioning>(), 
 				_lowOutputFrequencyAndIgbtDataProvider.CloneSafe(), 
 				_productId?.Clone(), 
 				(_portfolioSelectionSettings as FreqConvPortfolioSelectionSettings).CloneSafe(),
@@ -252,13 +252,13 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 			var converterSettings = new ConverterSettings(selectedControlMode.Value, configInput == null ? 0 : _converterSettings?.SelectedPulseFrequency);
 
 			var motorDataForConverterDimensioning = _motorData.GetMotorDataForConverterDimensioning(externalVoltages.TerminalVoltage, productData.GeneralData.SeriesId, cancelToken);
-			var possiblePulseFrequencies = GetPossiblePulseFrequenciesByControlMode(productData, motorDataForConverterDimensioning?.MinimumPermissiblePulseFrequency, converterSettings.SelectedControlMode);
+			var possiblePulseFrequencies = GetPossiblePulseFrequenciesByControlMode(productData, (double?)motorDataForConverterDimensioning?.MinimumPermissiblePulseFrequency, converterSettings.SelectedControlMode);
 			var frequencies = Common.CommonConverterCalculations.GetFrequencies(
 				possiblePulseFrequencies,
 				converterSettings,
 				productData.GeneralData.PulseFrequencyFactorySetting,
 				_motorData.GetMaximumRequiredOutputFrequency(externalVoltages.TerminalVoltage, productData.GeneralData.SeriesId),
-				motorDataForConverterDimensioning?.MinimumPermissiblePulseFrequency,
+				(double?)motorDataForConverterDimensioning?.MinimumPermissiblePulseFrequency,
 				_motorData.GetFrequencyAtOperationPoint(externalVoltages.TerminalVoltage, productData.GeneralData.SeriesId),
 				_motorData.IsSiemensMotor(),
 				_motorData.HasMotorEncoder());
@@ -277,7 +277,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 				maxOutputFrequreq = configConsequence?.MaxOutputFrequencyLimit;
 			}
 
-			var frequencyLimits = new RelevantPulseFrequencyLimits(frequencies.MinimumRequiredPulseFrequency, frequencies.MinimumPermissiblePulseFrequency, configConsequence?.MaxPulseFrequency, configConsequence?.MinPulseFrequency, null);
+			var frequencyLimits = new RelevantPulseFrequencyLimits((SZDouble?)frequencies.MinimumRequiredPulseFrequency, frequencies.MinimumPermissiblePulseFrequency, configConsequence?.MaxPulseFrequency, configConsequence?.MinPulseFrequency, null);
 			var selectedPulseFrequencyData = Common.CommonConverterCalculations.GetRelevantPulseFrequencyData(_dbAdapterForFreqConv, productData, converterSettings.SelectedPulseFrequency, frequencyLimits, converterSettings.SelectedControlMode);
 
 			LowOutputFrequencyAndIgbtData? lowOutputFrequencyAndIgbtData = null;
@@ -328,7 +328,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 				selectedPulseFrequencyData?.PulseFrequencyCatalogData?.MaxOutputFrequency,
 				maxOutputFrequreq,
 				productData.GeneralData.TypeOfConstruction,
-				_dimensioningSpecifications).ConvertedResult;
+				_dimensioningSpecifications).AdjustedData;
 
 			// The catalogue pulse frequency found for the limits takes precedence. The caller's
 			// setting is only used when no catalogue entry matched. The catalogue value is rounded
@@ -348,9 +348,9 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainSer
 				adjustedData.AdjustedMaxCurrent,
 				productData.EnvironmentalConstraints!.ThermalTimeConstant,
 				selectedPulseFrequency,
-				_motorData.GetMotorTechnology() == MotorTechnology.SynchronousLinearMotor);
+				_motorData.GetMotorTechnology() == MotorTechnology.Synchron);
 
-			return (adjustedData, currentsData.ConvertedResult);
+			return (adjustedData, currentsData.converterCurrentsData);
 		}
 
 		/// <summary>

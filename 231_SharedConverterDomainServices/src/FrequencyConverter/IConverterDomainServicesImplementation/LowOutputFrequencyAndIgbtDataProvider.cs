@@ -39,7 +39,7 @@ public sealed class LowOutputFrequencyAndIgbtDataProvider(
         // converter and motor data.
         return new LowOutputFrequencyAndIgbtDataProvider(_dbAdapterForFreqConv,
                                                          ConverterData.CloneSafe(),
-                                                         MotorData.CloneSafe());
+                                                         MotorData.CloneSafe<IMotorData4ConverterDimensioning>());
     }
 
     #region Equatable

@@ -39,7 +39,7 @@ public sealed class ConstructionSuitabilityCheck
         bool hasBooksize,
         bool hasOther)
     {
-        if(lineModuleConstruction == TypeOfConstruction.Undefined)
+        if(lineModuleConstruction == TypeOfConstruction.Unknown)
         {
             // Undefined is rejected by an exception instead of a false result, so callers must
             // catch it.
@@ -62,7 +62,7 @@ public sealed class ConstructionSuitabilityCheck
         // Any chassis presence, even mixed with Booksize, requires a chassis line module of either
         // combined type. With no motor construction flags set, the result is false.
         return (hasChassis1 || hasChassis2)
-               && (lineModuleConstruction == TypeOfConstruction.Chassis1OrChassis2
-                   || lineModuleConstruction == TypeOfConstruction.Chassis1AndChassis2);
+               && (lineModuleConstruction == TypeOfConstruction.Chassis
+                   || lineModuleConstruction == TypeOfConstruction.Chassis_2);
     }
 }

@@ -166,7 +166,7 @@ public class LineModuleComplexChecks
         // Missing limits become 0 for both altitude and temperature.
         var environmentalConstraints = new EnvironmentalConstraints(new SZDouble(ambientConditionLimits?.InstallationAltitudeLimit ?? 0), new SZDouble(ambientConditionLimits?.AmbientTemperatureLimit ?? 0));
         // Cooling method None is passed, so the ambient check does not depend on cooling.
-        return CheckAmbientConditions.Check(ambientConditions, environmentalConstraints, Converter.DomainModel.Common.Enums.CoolingMethod.None);
+        return CheckAmbientConditions.Check(ambientConditions, environmentalConstraints, Converter.DomainModel.Common.Enums.CoolingMethod.UNKNOWN);
     }
 
     private ValidationResult CheckTotalCapacitanceOnDcLink(LineModuleAdjustedData lineModuleAdjustedData, double totalCapacitanceOnDcLink)
@@ -276,7 +276,7 @@ public class LineModuleComplexChecks
         }
 
         // None is not a valid DC-link type here and throws, unless ignoreCheck returned earlier.
-        if (dcLinkLineModuleType == Shared.Common.DomainModel.Commons.Enums.LineModule.None)
+        if (dcLinkLineModuleType == Shared.Common.DomainModel.Commons.Enums.LineModule.Irrelevant)
         {
             throw new ArgumentException($"Wrong parameter: {nameof(dcLinkLineModuleType)}");
         }
@@ -285,9 +285,9 @@ public class LineModuleComplexChecks
         // type is accepted.
         switch (this._lineModuleProductData?.GeneralData?.LineModuleType)
         {
-            case Shared.Common.DomainModel.Commons.Enums.LineModule.LR when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.LR:
-            case Shared.Common.DomainModel.Commons.Enums.LineModule.SLM when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.SLM:
-            case Shared.Common.DomainModel.Commons.Enums.LineModule.ALM when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.ALM:
+            case Shared.Common.DomainModel.Commons.Enums.LineModule.Basic when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.Basic:
+            case Shared.Common.DomainModel.Commons.Enums.LineModule.Smart when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.Smart:
+            case Shared.Common.DomainModel.Commons.Enums.LineModule.Active when dcLinkLineModuleType != Shared.Common.DomainModel.Commons.Enums.LineModule.Active:
                 return ValidationResult.Error;
         }
 
@@ -302,7 +302,7 @@ public class LineModuleComplexChecks
         }
 
         // A DC link without a cooling method never matches a product.
-        if (dcLinkCoolingMethod == Converter.DomainModel.Common.Enums.CoolingMethod.None)
+        if (dcLinkCoolingMethod == Converter.DomainModel.Common.Enums.CoolingMethod.UNKNOWN)
         {
             return ValidationResult.Error;
         }
@@ -323,7 +323,7 @@ public class LineModuleComplexChecks
         }
 
         // A product without construction data is checked as None.
-        var typeOfConstruction = this._lineModuleProductData?.GeneralData?.TypeOfConstruction ?? TypeOfConstruction.None;
+        var typeOfConstruction = this._lineModuleProductData?.GeneralData?.TypeOfConstruction ?? TypeOfConstruction.Unknown;
 
         if (ConstructionSuitabilityCheck.IsCompatibleWithMotorModules(dcLinkTypeOfConstructions, typeOfConstruction) == false)
         {
@@ -343,7 +343,7 @@ public class LineModuleComplexChecks
         // FirstOrDefault on a dictionary returns a default pair with a null key when no Axis4 slot
         // exists; the IsNullOrWhiteSpace test below is what keeps that null key from reaching
         // Remove.
-        var xCombiSlotType = combiAssignedAxisIds.FirstOrDefault(x => x.Value == CombiSlotType.Axis4);
+        var xCombiSlotType = combiAssignedAxisIds.FirstOrDefault(x => x.Value == CombiSlotType.Feed3);
         // The removal works on a copy so that the caller's assignment dictionary stays unchanged.
         var localCopy = new Dictionary<string, CombiSlotType>(combiAssignedAxisIds);
         // When the combi product has no fourth motor module, an axis assigned to the Axis4 slot is
@@ -371,7 +371,7 @@ public class LineModuleComplexChecks
 
         // A monitoring module in either expansion slot triggers the checks below.
         var oneDmmConnected = motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.DriveModuleMonitoring || motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.DriveModuleMonitoring;
-        var twoNonDmmConnected = motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.None || motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.None;
+        var twoNonDmmConnected = motorModuleDataInput.Expansion1MotorModuleType == null || motorModuleDataInput.Expansion2MotorModuleType == null;
 
         // A monitoring module together with an empty expansion slot is rejected.
         if (oneDmmConnected && twoNonDmmConnected)

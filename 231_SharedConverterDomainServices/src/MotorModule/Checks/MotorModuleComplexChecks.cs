@@ -69,14 +69,14 @@ public class MotorModuleComplexChecks : CommonComplexChecks
 
         var dimensioningStatusEnvironment = CheckAmbientConditions.Check(
             PortfolioSelectionSettings.AmbientConditions, new EnvironmentalConstraints(
-                installationAltitudeLimit: ambientConditionLimits.InstallationAltitudeLimit,
-                ambientTemperatureLimit: ambientConditionLimits.AmbientTemperatureLimit
+                maxAltitude: new SZDouble(ambientConditionLimits.InstallationAltitudeLimit),
+                maxAmbientTemperature: new SZDouble(ambientConditionLimits.AmbientTemperatureLimit)
             ),
-            CoolingMethod.Undefined
+            CoolingMethod.UNKNOWN
         );
 
         var dimensioningStatusPulseFrequency =
-            CommonValidationChecks.CheckPulseFrequency(isVectorControl: true, PulseFrequencyData?.PulseFrequencyCatalogData,
+            CommonValidationChecks.CheckPulseFrequency(isLowVoltageSupplySystem: true, PulseFrequencyData?.PulseFrequencyCatalogData,
                 PulseFrequencyData?.PulseFrequencyLimits);
 
         var dimensioningStatusPortfolioSettings = PortfolioSelectionSettingsChecks.CheckAgainstAllPortfolioSettings(_motorModuleProductData,
@@ -92,7 +92,7 @@ public class MotorModuleComplexChecks : CommonComplexChecks
             LowOutputFrequencyAndIgbtData?.IgbtDeratingCurves,
             MotorCurrents,
             PulseFrequencyData?.PulseFrequencyCatalogData?.PulseFrequency.Value,
-            _motorModuleProductData.ElectricalData.RatedCurrentWoOverload ?? _motorModuleProductData.ElectricalData.RatedCurrent
+            (double?)(_motorModuleProductData.ElectricalData.RatedCurrentWoOverload ?? _motorModuleProductData.ElectricalData.RatedCurrent)
         );
 
         // Takes the derating factors from the step above, so this must run after them; the null

@@ -94,8 +94,8 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
                 return new ConverterDataForProductRuleValidation(motorModuleProductData != null);
             }
             return new ConverterDataForProductRuleValidation(motorModuleProductData != null, dcLinkDataForConverter.DcLinkSupport, motorModuleProductData?.GeneralData.FrameSize, dcLinkDataForConverter.NumberOfAssignedFCs, dcLinkDataForConverter.LowVoltageFrameSizeRestriction,
-                                                             PortfolioSelectionQueries.GetConverterPMLineVoltageLimits(motorModuleProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.Standard3AC400),
-                                                             PortfolioSelectionQueries.GetConverterPMLineVoltageLimits(motorModuleProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.StandardWithWCOrEDX),
+                                                             PortfolioSelectionQueries.GetConverterPMLineVoltageLimits(motorModuleProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz),
+                                                             PortfolioSelectionQueries.GetConverterPMLineVoltageLimits(motorModuleProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.StdSupplySystem__480V_3AC_60Hz),
                                                              dcLinkDataForConverter.DcLinkLogicalGroup);
         }
 
@@ -134,7 +134,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
 
         public CoolingMethod GetCoolingMethod()
         {
-            return GetMotorModuleProductData()?.GeneralData.CoolingMethod ?? CoolingMethod.Ventilation;
+            return GetMotorModuleProductData()?.GeneralData.CoolingMethod ?? CoolingMethod.AirCooled;
         }
 
         public TypeOfConstruction GetTypeOfConstruction()
@@ -214,7 +214,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
         public IEnumerable<int> GetPossiblePulseFrequenciesByControlMode(string orderNumber, int seriesId, double? minimumPermissiblePulseFrequency,
                                                                          ControlMode? controlMode)
         {
-            return GetPossiblePulseFrequenciesByControlMode(orderNumber, seriesId, minimumPermissiblePulseFrequency, controlMode, ControlUnitGeneration.Standard);
+            return GetPossiblePulseFrequenciesByControlMode(orderNumber, seriesId, minimumPermissiblePulseFrequency, controlMode, ControlUnitGeneration.None);
         }
 
         public CalculatedVoltages GetCalculatedVoltages()

@@ -50,9 +50,9 @@ public class MMPermissibleCableLengthProvider(IDBAdapterForMotorModules dbAdapte
         var val = DbAdapterForMotorModules.GetCableLengthMax(InternalMomoOrderNumber, 
             string.Empty, 
             LineVoltage, 
-            InternalFilterTypes.None, 
-            ExternalFilterTypes.None, 
-            [OutputOptions.None],
+            InternalFilterTypes.NoInternalFilter, 
+            ExternalFilterTypes.NoExternalFilter, 
+            [OutputOptions.NotRelevant],
             isShielded);
 
         // A missing database value stays null rather than becoming a zero length.

@@ -128,7 +128,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
         /// are cloned so that a clone can be changed independently.
         /// </summary>
         private MotorModuleDimensioningCalculator CloneInternal()
-        => new(_dBAdapterForMotorModules, _configurator, _configInputBuilder.CloneSafe(), _motorData.CloneSafe(), _lowOutputFrequencyAndIgbtDataProvider.CloneSafe(),
+        => new(_dBAdapterForMotorModules, _configurator, _configInputBuilder.CloneSafe(), _motorData.CloneSafe<IMotorData4ConverterDimensioning>(), _lowOutputFrequencyAndIgbtDataProvider.CloneSafe(),
             _orderNumber, _controlUnitGeneration, (_portfolioSelectionSettings as MotorModulePortfolioSelectionSettings).CloneSafe(), _dimensioningSpecifications?.CloneSafe(), _converterSettings?.CloneSafe(),
             _simpleLoadCurrents.CloneSafe(), _simplePowerSelection.CloneSafe(), _cpuPulseFrequencyLimitForConverter.CloneSafe());
 
@@ -274,12 +274,12 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
 
             MotorDataForFreqConvDimensioning? motdat = _motorData.GetMotorDataForConverterDimensioning(voltageSelection.TerminalVoltage, productData.GeneralData!.SeriesId, cancelToken);
 
-            var availablePulseFrequencies = GetPossiblePulseFrequenciesByControlMode(productData, motdat?.MinimumPermissiblePulseFrequency, settings.SelectedControlMode);
+            var availablePulseFrequencies = GetPossiblePulseFrequenciesByControlMode(productData, (double?)motdat?.MinimumPermissiblePulseFrequency, settings.SelectedControlMode);
 
             // Servo mode again selects the servo maximum pulse frequency. The motor values are
             // evaluated at the default terminal voltage derived from the permanently divergent
             // supply voltage.
-            var frequencies = CommonConverterCalculations.GetFrequencies(availablePulseFrequencies, settings, isServo ? productData.GeneralData.MaxPulseFrequencyServo : productData.GeneralData.MaxPulseFrequency, _motorData.GetMaximumRequiredOutputFrequency(voltageSelection.TerminalVoltage, productData.GeneralData!.SeriesId), motdat?.MinimumPermissiblePulseFrequency, _motorData.GetFrequencyAtOperationPoint(voltageSelection.TerminalVoltage, productData.GeneralData!.SeriesId),
+            var frequencies = CommonConverterCalculations.GetFrequencies(availablePulseFrequencies, settings, isServo ? productData.GeneralData.MaxPulseFrequencyServo : productData.GeneralData.MaxPulseFrequency, _motorData.GetMaximumRequiredOutputFrequency(voltageSelection.TerminalVoltage, productData.GeneralData!.SeriesId), (double?)motdat?.MinimumPermissiblePulseFrequency, _motorData.GetFrequencyAtOperationPoint(voltageSelection.TerminalVoltage, productData.GeneralData!.SeriesId),
                 _motorData.IsSiemensMotor(), _motorData.HasMotorEncoder());
 
             // Configurator consequences exist only with a configuration input. Without them, no
@@ -333,12 +333,12 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
             SZDouble? lowOverloadCurrent = productData.ElectricalData!.LowOverloadCurrent;
             SZDouble? highOverloadCurrent = productData.ElectricalData!.HighOverloadCurrent;
             SZDouble? maxOutputFrequencySetInControlUnit = pulseFrequencyData?.PulseFrequencyCatalogData?.MaxOutputFrequency;
-            (ConverterAdjustedData converterAdjustedData, _, _, _, _) = ConverterDerating.CalculateAdjustedData(ratedCurrentWoO, ratedPower, maxCurrent, minCurrent, lowOverloadCurrent, highOverloadCurrent, deratingFactors, maxOutputFrequencySetInControlUnit, maxOutputFrequencyLimit, productData.GeneralData.TypeOfConstruction, _dimensioningSpecifications);
+            (ConverterAdjustedData converterAdjustedData, _) = ConverterDerating.CalculateAdjustedData(ratedCurrentWoO, ratedPower, maxCurrent, minCurrent, lowOverloadCurrent, highOverloadCurrent, deratingFactors, maxOutputFrequencySetInControlUnit, maxOutputFrequencyLimit, productData.GeneralData.TypeOfConstruction, _dimensioningSpecifications);
             // Currents use the catalog pulse frequency, truncated to an int, when one was found.
             // Otherwise they use the requested setting, which is 0 when there is no configuration
             // input.
             int? pulseFrequencyForCurrents = ((pulseFrequencyData?.PulseFrequencyCatalogData?.PulseFrequency != null) ? new int?(Convert.ToInt32(pulseFrequencyData!.PulseFrequencyCatalogData!.PulseFrequency!.Value)) : settings?.SelectedPulseFrequency);
-            (ConverterCurrentsData converterCurrentsData, _) = ConverterCurrentCalculator.CalculateCurrents(motorCurrents, _dimensioningSpecifications, lowOutFrequAIgbt, _simpleLoadCurrents, frequencies!.OutputFrequencyContinuous, converterAdjustedData!.AdjustedRatedCurrent, converterAdjustedData!.AdjustedMaxCurrent, new SZDouble(300), pulseFrequencyForCurrents, _motorData.GetMotorTechnology() == MotorTechnology.PMSM);
+            (ConverterCurrentsData converterCurrentsData, _, _) = ConverterCurrentCalculator.CalculateCurrents(motorCurrents, _dimensioningSpecifications, lowOutFrequAIgbt, _simpleLoadCurrents, frequencies!.OutputFrequencyContinuous, converterAdjustedData!.AdjustedRatedCurrent, converterAdjustedData!.AdjustedMaxCurrent, new SZDouble(300), pulseFrequencyForCurrents, _motorData.GetMotorTechnology() == MotorTechnology.Synchron);
             return (converterAdjustedData, converterCurrentsData);
         }
 
@@ -379,7 +379,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
             // chosen, and that frequency is the key for the catalog lookup of the maximum output
             // frequency.
             PulseFrequencyRequirements minMaxLimit = CommonConverterCalculations.GetMinMaxLimitForPulseFrequency(availablePulseFrequencies, _cpuPulseFrequencyLimitForConverter?.GetPulseFrequencyLimit(), maxPulseFrequencyFromOptions, minPulseFrequencyFromOptions, minSupportedPulseFrequencyByControlMode);
-            SZDouble frequency = CommonConverterCalculations.GetRatedPulseFrequency(converterSettings.SelectedPulseFrequency, frequencies.MinimumRequiredPulseFrequency, frequencies.MinimumPermissiblePulseFrequency, pulseFrequencyFactorySetting, minMaxLimit);
+            SZDouble frequency = CommonConverterCalculations.GetRatedPulseFrequency(converterSettings.SelectedPulseFrequency, (SZDouble?)frequencies.MinimumRequiredPulseFrequency, frequencies.MinimumPermissiblePulseFrequency, pulseFrequencyFactorySetting, minMaxLimit);
             var pulseFrequencyCatalogData = _dBAdapterForMotorModules.GetPulseFrequencyDataWithMaximumPossibleOutputFrequency(productData.GeneralData!.OrderNumber, productData.GeneralData!.ShortOptions, frequency, productData.GeneralData!.SeriesId, converterSettings?.SelectedControlMode);
             // The list always starts with 0. A null entry follows only when the factory setting is
             // one of the available frequencies, and then come all available values. Example:

@@ -149,10 +149,10 @@ public class SS_GetAxisAssignmentOrder : ServiceBase<AxisAssignmentOrderInput, A
         // missing fourth module, and other slot types give no rated current.
         return type switch
         {
-            CombiSlotType.FEED1 => selectedCombi?.CombiCombinationsData.CombiMotorModule1.RatedCurrent.Value,
-            CombiSlotType.FEED2 => selectedCombi?.CombiCombinationsData.CombiMotorModule2.RatedCurrent.Value,
-            CombiSlotType.CU => selectedCombi?.CombiCombinationsData.CombiMotorModule3.RatedCurrent.Value,
-            CombiSlotType.Internal => selectedCombi?.CombiCombinationsData.CombiMotorModule4?.RatedCurrent.Value,
+            CombiSlotType.Spindle => selectedCombi?.CombiCombinationsData.CombiMotorModule1.RatedCurrent.Value,
+            CombiSlotType.Feed1 => selectedCombi?.CombiCombinationsData.CombiMotorModule2.RatedCurrent.Value,
+            CombiSlotType.Feed2 => selectedCombi?.CombiCombinationsData.CombiMotorModule3.RatedCurrent.Value,
+            CombiSlotType.Feed3 => selectedCombi?.CombiCombinationsData.CombiMotorModule4?.RatedCurrent.Value,
             _ => null,
         };
     }

@@ -55,11 +55,11 @@ public interface ILoadDataProviderForRotaryMotors : ICloneable<ILoadDataProvider
     /// <param name="suppressGearboxThermalLosses">If true: gearbox thermal losses are suppressed</param>
     /// <returns>all symmetric loads</returns>
     AllLoadsAtStage GetSymmetricLoadData(
-        double? ratedTorque,
-        double? ratedSpeed,
-        GearBoxProductData? gearboxData,
-        GearBoxAdapterProductData? adapterData,
-        bool suppressGearboxThermalLosses);
+        double? ratedTorque = null,
+        double? ratedSpeed = null,
+        GearBoxProductData? gearboxData = null,
+        GearBoxAdapterProductData? adapterData = null,
+        bool suppressGearboxThermalLosses = false);
 
     /// <summary>
     /// Gets the count of motors.

@@ -3,7 +3,6 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.Extensions;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.DQ.DomainModel;
-using Shared.DQ.DomainServices.Commons;
 using Shared.DQ.DomainServices.Extensions;
 using Shared.DQ.DomainServices.Interfaces;
 

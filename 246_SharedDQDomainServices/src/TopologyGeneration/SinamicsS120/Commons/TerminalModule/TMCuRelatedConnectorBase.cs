@@ -2,7 +2,6 @@ using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.DQ.DomainModel;
-using Shared.DQ.DomainServices.Commons;
 using Shared.DQ.DomainServices.Extensions;
 using Shared.DQ.DomainServices.Interfaces;
 
