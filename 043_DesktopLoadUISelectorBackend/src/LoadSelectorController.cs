@@ -16,12 +16,12 @@ public class LoadSelectorController : IController
 
     public void CreateDevice(Guid deviceTypeId, MechanicalSystemDefinition definition, bool hasTraversingProfile)
     {
-        // Without a traversing profile the adapter is told to always create a new device; only a
-        // traversing profile switches this to merging with compatible devices.
-        var createDeviceOptions = CreateDeviceOptions.AlwaysCreateDevice;
+        // Without a traversing profile the adapter is told to create the mechanics only; a
+        // traversing profile makes it create the mechanics together with the motion profile.
+        var createDeviceOptions = CreateDeviceOptions.MechanicsOnly;
         if (hasTraversingProfile)
         {
-            createDeviceOptions = CreateDeviceOptions.MergeCompatibleDevices;
+            createDeviceOptions = CreateDeviceOptions.MechanicsAndTraversing;
         }
         _loadAdapter.CreateOrDeleteLoadDevice(deviceTypeId, definition, createDeviceOptions);
     }

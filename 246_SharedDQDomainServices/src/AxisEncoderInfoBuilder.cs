@@ -42,7 +42,7 @@ namespace Shared.DQ.DomainServices
                 return this;
             }
 
-            if (encoderType == DriveCliqEncoderType.Dms1)
+            if (encoderType == DriveCliqEncoderType.DirectMeasuringSystem1)
             {
                 _dms1 = encoder;
             }

@@ -85,17 +85,17 @@ public static class DriveCliqCableHelper
 
             switch (driveCliqConnectionArticle.Type)
             {
-                case ArticleAtConnectionType.StraightCableSection:
+                case ArticleAtConnectionType.BasicCable:
                     straightSectionTrailable = cableData.IsTrailable;
                     // Throws when neither a fixed length nor a length parsed from the order number
                     // is available.
                     straightSectionLength = GetLengthFromCableData(driveCliqConnectionArticle.OrderNumber, cableData)!.Value.Value;
                     break;
-                case ArticleAtConnectionType.FlexCableSection:
+                case ArticleAtConnectionType.FirstExtensionCable:
                     flexSectionTrailable = cableData.IsTrailable;
                     flexSectionLength = GetLengthFromCableData(driveCliqConnectionArticle.OrderNumber, cableData)!.Value.Value;
                     break;
-                case ArticleAtConnectionType.RetractCableSection:
+                case ArticleAtConnectionType.SecondExtensionCable:
                     retractSectionTrailable = cableData.IsTrailable;
                     retractSectionLength = GetLengthFromCableData(driveCliqConnectionArticle.OrderNumber, cableData)!.Value.Value;
                     break;
@@ -114,7 +114,7 @@ public static class DriveCliqCableHelper
     public static SZDouble? GetLengthFromCableData(string orderNumber, DriveCliqCable? cableData)
     {
         // A fixed-length cable without a stored length falls back to parsing the order number.
-        if (cableData?.LengthStep == DriveCliqLengthStep.FixedLength)
+        if (cableData?.LengthStep == DriveCliqLengthStep.Fixed)
         {
             var fixedLength = cableData.FixedLength;
             if (fixedLength.HasValue)

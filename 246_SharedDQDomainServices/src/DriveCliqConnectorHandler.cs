@@ -16,18 +16,18 @@ namespace Shared.DQ.DomainServices
         private static readonly IDictionary<DriveCliqConnector, DriveCliqConnector> _connectorPairLookupTable
             = new Dictionary<DriveCliqConnector, DriveCliqConnector>
             {
-                { DriveCliqConnector.normal, DriveCliqConnector.motor },
-                { DriveCliqConnector.motor, DriveCliqConnector.normal },
-                { DriveCliqConnector.normalEX, DriveCliqConnector.motorEX },
-                { DriveCliqConnector.motorEX, DriveCliqConnector.normalEX },
-                { DriveCliqConnector.normalPC, DriveCliqConnector.motorPC },
-                { DriveCliqConnector.motorPC, DriveCliqConnector.normalPC },
-                { DriveCliqConnector.normalDE, DriveCliqConnector.motorDE },
-                { DriveCliqConnector.motorDE, DriveCliqConnector.normalDE },
-                { DriveCliqConnector.normalDC, DriveCliqConnector.motorDC },
-                { DriveCliqConnector.motorDC, DriveCliqConnector.normalDC },
-                { DriveCliqConnector.normalDD, DriveCliqConnector.motorDD },
-                { DriveCliqConnector.motorDD, DriveCliqConnector.normalDD }
+                { DriveCliqConnector.RJ45PlugIP20, DriveCliqConnector.RJ45SocketIP20 },
+                { DriveCliqConnector.RJ45SocketIP20, DriveCliqConnector.RJ45PlugIP20 },
+                { DriveCliqConnector.RJ45PlugIP67, DriveCliqConnector.RJ45SocketIP67 },
+                { DriveCliqConnector.RJ45SocketIP67, DriveCliqConnector.RJ45PlugIP67 },
+                { DriveCliqConnector.M12PlugIP67, DriveCliqConnector.M12SocketIP67 },
+                { DriveCliqConnector.M12SocketIP67, DriveCliqConnector.M12PlugIP67 },
+                { DriveCliqConnector.M17FullThreadPlugIP67, DriveCliqConnector.M17FullThreadSocketIP67 },
+                { DriveCliqConnector.M17FullThreadSocketIP67, DriveCliqConnector.M17FullThreadPlugIP67 },
+                { DriveCliqConnector.M17SpeedConnectPlugIP67, DriveCliqConnector.M17SpeedConnectSocketIP67 },
+                { DriveCliqConnector.M17SpeedConnectSocketIP67, DriveCliqConnector.M17SpeedConnectPlugIP67 },
+                { DriveCliqConnector.IxPlugIP20, DriveCliqConnector.IxSocketIP20 },
+                { DriveCliqConnector.IxSocketIP20, DriveCliqConnector.IxPlugIP20 }
             };
 
         private readonly IEnumerable<DriveCliqEndpoint> _endpoints;
@@ -44,7 +44,7 @@ namespace Shared.DQ.DomainServices
             // Returns the port's own connector without pairing, unlike
             // GetDriveCliqConnectorByPort. An unknown device or port yields none rather than
             // throwing.
-            return _endpoints.FirstOrDefault(x => x.Id == deviceId)?.Ports.FirstOrDefault(x => x.Port == port)?.Connector ?? DriveCliqConnector.none;
+            return _endpoints.FirstOrDefault(x => x.Id == deviceId)?.Ports.FirstOrDefault(x => x.Port == port)?.Connector ?? DriveCliqConnector.None;
         }
 
         public (List<DriveCliqConnector>, List<DriveCliqConnector>) GetDriveCliqConnectorsForBasicCable(
@@ -53,8 +53,8 @@ namespace Shared.DQ.DomainServices
             string motorEndDeviceId,
             Port motorEndPort,
             CableConfigurationOptions selectedConfigurationOption,
-            DriveCliqAccessoryType? selectedBushingCableConnectorType,
-            DriveCliqExtensionConnectorType? selected1StConnectorType)
+            DriveCliqAccessoryType? selectedBushingCableConnectorType = null,
+            DriveCliqExtensionConnectorType? selected1StConnectorType = null)
         {
             var moduleEndConnector = GetDriveCliqConnectorByPort(moduleEndDeviceId, moduleEndPort);
             var motorEndConnectors = GetBasicCableMotorEndConnectors(
@@ -74,7 +74,7 @@ namespace Shared.DQ.DomainServices
             DriveCliqAccessoryType? selectedBushingCableConnectorType,
             DriveCliqExtensionConnectorType? selected1StConnectorType,
             DriveCliqExtensionConnectorType? selected2NdConnectorType,
-            DriveCliqConnector? basicCableMotorEndConnector)
+            DriveCliqConnector? basicCableMotorEndConnector = null)
         {
             var moduleEndConnectors = Get1StExtensionModuleEndConnectors(
                 selectedConfigurationOption, 
@@ -96,7 +96,7 @@ namespace Shared.DQ.DomainServices
             Port motorEndPort,
             CableConfigurationOptions selectedConfigurationOption,
             DriveCliqExtensionConnectorType? selected2NdConnectorType,
-            DriveCliqConnector? firstExtensionCableMotorEndConnector)
+            DriveCliqConnector? firstExtensionCableMotorEndConnector = null)
         {
             var moduleEndConnectors = Get2NdExtensionModuleEndConnectors(
                 selectedConfigurationOption,
@@ -114,10 +114,10 @@ namespace Shared.DQ.DomainServices
             // unselected device never matches an endpoint.
             if (deviceId == "NotSelectedId")
             {
-                return DriveCliqConnector.none;
+                return DriveCliqConnector.None;
             }
 
-            var driveCliqConnector = _endpoints.FirstOrDefault(x => x.Id == deviceId)?.Ports.FirstOrDefault(x => x.Port == port)?.Connector ?? DriveCliqConnector.none;
+            var driveCliqConnector = _endpoints.FirstOrDefault(x => x.Id == deviceId)?.Ports.FirstOrDefault(x => x.Port == port)?.Connector ?? DriveCliqConnector.None;
 
             // The port's own connector is mapped to its counterpart, so the result is the
             // connector the cable end must carry to plug into that port, for example a port with
@@ -136,7 +136,7 @@ namespace Shared.DQ.DomainServices
                 return _connectorPairLookupTable[driveCliqConnector];
             }
 
-            return DriveCliqConnector.none;
+            return DriveCliqConnector.None;
         }
 
         /// <summary>
@@ -146,22 +146,22 @@ namespace Shared.DQ.DomainServices
         /// </summary>
         private IEnumerable<DriveCliqConnector> GetConnectorTypesForMountingFlange(DriveCliqConnector? connectorType)
         {
-            if (connectorType == DriveCliqConnector.motorPC)
+            if (connectorType == DriveCliqConnector.M12SocketIP67)
             {
-                yield return DriveCliqConnector.normalPC;
+                yield return DriveCliqConnector.M12PlugIP67;
                 // Stops here so motorPC yields only normalPC and does not fall through to the
                 // two-option branch.
                 yield break;
             }
 
-            if (connectorType == DriveCliqConnector.normalPC)
+            if (connectorType == DriveCliqConnector.M12PlugIP67)
             {
-                yield return DriveCliqConnector.motorPC;
+                yield return DriveCliqConnector.M12SocketIP67;
             }
             else
             {
-                yield return DriveCliqConnector.motorPC;
-                yield return DriveCliqConnector.normalPC;
+                yield return DriveCliqConnector.M12SocketIP67;
+                yield return DriveCliqConnector.M12PlugIP67;
             }
         }
 
@@ -175,18 +175,18 @@ namespace Shared.DQ.DomainServices
                 switch (connectorType)
                 {
                     case DriveCliqExtensionConnectorType.DE:
-                        yield return DriveCliqConnector.motorDE;
-                        yield return DriveCliqConnector.normalDE;
+                        yield return DriveCliqConnector.M17FullThreadSocketIP67;
+                        yield return DriveCliqConnector.M17FullThreadPlugIP67;
                         break;
                     case DriveCliqExtensionConnectorType.DC:
                         // DC selects the PC connector pair, not the DC pair; the DC entries in the
                         // pair table are not reached from this branch.
-                        yield return DriveCliqConnector.motorPC;
-                        yield return DriveCliqConnector.normalPC;
+                        yield return DriveCliqConnector.M12SocketIP67;
+                        yield return DriveCliqConnector.M12PlugIP67;
                         break;
                     case DriveCliqExtensionConnectorType.DD:
-                        yield return DriveCliqConnector.normalDD;
-                        yield return DriveCliqConnector.motorDD;
+                        yield return DriveCliqConnector.IxPlugIP20;
+                        yield return DriveCliqConnector.IxSocketIP20;
                         break;
                 }
             }
@@ -209,9 +209,9 @@ namespace Shared.DQ.DomainServices
                     var connector = GetDriveCliqConnectorByPort(motorEndDeviceId, motorEndPort);
                     var connectors = new List<DriveCliqConnector>() { connector };
                     // A motorPC cable end is also offered motorDD as an alternative.
-                    if (connector == DriveCliqConnector.motorPC)
+                    if (connector == DriveCliqConnector.M12SocketIP67)
                     {
-                        connectors.Add(DriveCliqConnector.motorDD);
+                        connectors.Add(DriveCliqConnector.IxSocketIP20);
                     }
                     return connectors;
                 case CableConfigurationOptions.UTurn_Basic:
@@ -219,9 +219,9 @@ namespace Shared.DQ.DomainServices
                     // The cable end mates with the accessory's module end, so that connector is
                     // paired. A missing accessory, or a null selected type that matches none,
                     // falls back to both mounting flange options.
-                    var connectorFromDriveCliqAccessory = _driveCliqAccessories.FirstOrDefault(x => x.Type == selectedBushingCableConnectorType)?.ModuleEndConnector ?? DriveCliqConnector.none;
+                    var connectorFromDriveCliqAccessory = _driveCliqAccessories.FirstOrDefault(x => x.Type == selectedBushingCableConnectorType)?.ModuleEndConnector ?? DriveCliqConnector.None;
                     connectorFromDriveCliqAccessory = GetCompatibleConnectorPair(connectorFromDriveCliqAccessory);
-                    if (connectorFromDriveCliqAccessory == DriveCliqConnector.none)
+                    if (connectorFromDriveCliqAccessory == DriveCliqConnector.None)
                     {
                         // Null means the other end is not yet known, so both PC types are offered.
                         return GetConnectorTypesForMountingFlange(null).ToList();
@@ -242,7 +242,7 @@ namespace Shared.DQ.DomainServices
                             // For a bushing the selected accessory type is ignored; the first
                             // Bushing accessory is used. If none exists the list holds a single
                             // none rather than being empty.
-                            var connectorFromBushing = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.Bushing)?.ModuleEndConnector ?? DriveCliqConnector.none;
+                            var connectorFromBushing = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.CabinetBushing)?.ModuleEndConnector ?? DriveCliqConnector.None;
                             connectorFromBushing = GetCompatibleConnectorPair(connectorFromBushing);
                             return new List<DriveCliqConnector> { connectorFromBushing };
                         }
@@ -266,9 +266,9 @@ namespace Shared.DQ.DomainServices
                 case CableConfigurationOptions.Direct_Basic:
                     // This side of the extension cable meets the accessory's motor end, whereas
                     // the basic cable meets its module end.
-                    var connectorFromDriveCliqAccessory = _driveCliqAccessories.FirstOrDefault(x => x.Type == selectedBushingCableConnectorType)?.MotorEndConnector ?? DriveCliqConnector.none;
+                    var connectorFromDriveCliqAccessory = _driveCliqAccessories.FirstOrDefault(x => x.Type == selectedBushingCableConnectorType)?.MotorEndConnector ?? DriveCliqConnector.None;
                     connectorFromDriveCliqAccessory = GetCompatibleConnectorPair(connectorFromDriveCliqAccessory);
-                    if (connectorFromDriveCliqAccessory == DriveCliqConnector.none)
+                    if (connectorFromDriveCliqAccessory == DriveCliqConnector.None)
                     {
                         // Passing the basic cable's motor end connector narrows the flange options
                         // to the counterpart of what was already chosen there.
@@ -287,7 +287,7 @@ namespace Shared.DQ.DomainServices
                         }
                         else
                         {
-                            var connectorFromBushing = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.Bushing)?.MotorEndConnector ?? DriveCliqConnector.none;
+                            var connectorFromBushing = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.CabinetBushing)?.MotorEndConnector ?? DriveCliqConnector.None;
                             connectorFromBushing = GetCompatibleConnectorPair(connectorFromBushing);
                             return new List<DriveCliqConnector> { connectorFromBushing };
                         }
@@ -323,7 +323,7 @@ namespace Shared.DQ.DomainServices
                         }
                         else
                         {
-                            var connectorFromBushing = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.Bushing)?.ModuleEndConnector ?? DriveCliqConnector.none;
+                            var connectorFromBushing = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.CabinetBushing)?.ModuleEndConnector ?? DriveCliqConnector.None;
                             connectorFromBushing = GetCompatibleConnectorPair(connectorFromBushing);
                             return new List<DriveCliqConnector> { connectorFromBushing };
                         }
@@ -347,7 +347,7 @@ namespace Shared.DQ.DomainServices
                 // other non-null type goes through the extension connector options.
                 if (selected2NdConnectorType == DriveCliqExtensionConnectorType.Bushing)
                 {
-                    var driveCliqConnector = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.Bushing)?.MotorEndConnector ?? DriveCliqConnector.none;
+                    var driveCliqConnector = _driveCliqAccessories.FirstOrDefault(x => x.Type == DriveCliqAccessoryType.CabinetBushing)?.MotorEndConnector ?? DriveCliqConnector.None;
                     driveCliqConnector = GetCompatibleConnectorPair(driveCliqConnector);
                     return new List<DriveCliqConnector> { driveCliqConnector };
                 }

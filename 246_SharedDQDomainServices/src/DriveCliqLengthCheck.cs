@@ -66,7 +66,7 @@ namespace Shared.DQ.DomainServices
                           + (_isSecondExtensionTrailable ? TrailableCableLengthFactor * _secondExtensionLength : _secondExtensionLength);
             entireLength = _basicCableLength + _firstExtensionLength + _secondExtensionLength;
             // The limit is inclusive, so exactly 100 m is still valid.
-            var isValidLength = totalLength <= 100 ? ValidationResult.Correct : ValidationResult.Invalid;
+            var isValidLength = totalLength <= 100 ? ValidationResult.Ok : ValidationResult.Error;
             return new DriveCliqLengthCheckResult(
                 new SZDouble(totalLength), (SZDouble?)connectorLength1, (SZDouble?)connectorLength2, (SZDouble?)connectorLength3, new SZDouble(entireLength), isValidLength);
         }
@@ -77,7 +77,7 @@ namespace Shared.DQ.DomainServices
         /// </summary>
         private double? GetConnectorLengthAccessory(Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType? accessory)
         {
-            if (accessory == DriveCliqAccessoryType.DQSZs || accessory == DriveCliqAccessoryType.DQCw)
+            if (accessory == DriveCliqAccessoryType.CabinetBushing || accessory == DriveCliqAccessoryType.Coupler)
             {
                 return 5;
             }
@@ -89,7 +89,7 @@ namespace Shared.DQ.DomainServices
         /// </summary>
         private double? GetConnectorLengthExtension(Shared.DQ.DomainModel.Enums.DriveCliqExtensionConnectorType? accessory)
         {
-            if (accessory is DriveCliqExtensionConnectorType.CrossSection_1p5_16_Mm2)
+            if (accessory is DriveCliqExtensionConnectorType.DC)
             {
                 return 5;
             }

@@ -52,7 +52,7 @@ namespace Shared.DQ.DomainServices
             }
 
             // Only a control unit of the SuplUnit device type sets the NX module flag.
-            flags.HasNxModule |= endpoint.EndpointDevice == EndpointDevice.SuplUnit;
+            flags.HasNxModule |= endpoint.EndpointDevice == EndpointDevice.NX;
         }
 
         private static void SetLineModuleFlags(DriveCliqEndpoint endpoint, DriveCliqLineFlags flags)
@@ -80,13 +80,13 @@ namespace Shared.DQ.DomainServices
             // pl4 servo axes count as high performance; every other servo level counts as not
             // high.
             flags.HasServoHighAxis |= axesForEndpoint.Any(a => a.ControlMode == ControlMode.Servo &&
-                                                               a.PerformanceLevel == PerformanceLevel.pl4);
+                                                               a.PerformanceLevel == PerformanceLevel.High);
             flags.HasServoNotHighAxis |= axesForEndpoint.Any(a => a.ControlMode == ControlMode.Servo &&
-                                                                  a.PerformanceLevel != PerformanceLevel.pl4);
+                                                                  a.PerformanceLevel != PerformanceLevel.High);
             // Both VC and Induction control modes count as vector axes.
-            flags.HasVectorAxis |= axesForEndpoint.Any(a => a.ControlMode == ControlMode.VC ||
-                                                            a.ControlMode == ControlMode.Induction);
-            flags.HasUfAxis |= axesForEndpoint.Any(a => a.ControlMode == ControlMode.UF);
+            flags.HasVectorAxis |= axesForEndpoint.Any(a => a.ControlMode == ControlMode.Vector ||
+                                                            a.ControlMode == ControlMode.Vector_FW64);
+            flags.HasUfAxis |= axesForEndpoint.Any(a => a.ControlMode == ControlMode.V_f);
         }
 
         private static void SetTerminalModuleFlags(DriveCliqEndpoint endpoint, DriveCliqLineFlags flags)

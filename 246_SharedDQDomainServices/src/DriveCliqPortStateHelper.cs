@@ -44,7 +44,7 @@ namespace Shared.DQ.DomainServices
             }
 
             // Only SuplUnit devices have reserved ports; every other device type returns false.
-            if (endpoint.EndpointDevice == EndpointDevice.SuplUnit)
+            if (endpoint.EndpointDevice == EndpointDevice.NX)
             {
                 if (endpoint.Id == _mainControlUnitId)
                 {

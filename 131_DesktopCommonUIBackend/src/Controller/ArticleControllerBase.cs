@@ -49,7 +49,7 @@ namespace Desktop.Common.UI.Backend.Controller
                 // The manufacturer is taken from the first primary device and is null when there
                 // is none.
                 var productArticlesInformation = new ProductArticlesInformation(
-                    articles?.FirstOrDefault(p => p.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryDevice)?.ManufacturerName,
+                    articles?.FirstOrDefault(p => p.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct)?.ManufacturerName,
                     string.Empty,
                     new[] { new ArticleInformation(string.Empty, builder.ToString().Trim('\n')) }
                 );

@@ -21,12 +21,12 @@ namespace Desktop.Common.UI.Backend.Controller
             {
                 // The sequence is enumerated twice, once per type, so a lazy source is evaluated
                 // twice.
-                foreach (var article in articles.Where(article => ArticleType.PrimaryDevice == article.Type))
+                foreach (var article in articles.Where(article => ArticleType.PrimaryProduct == article.Type))
                 {
                     builder.Append($"\n#P#{article}");
                 }
 
-                foreach (var article in articles.Where(article => ArticleType.Component == article.Type))
+                foreach (var article in articles.Where(article => ArticleType.AdditionalProduct == article.Type))
                 {
                     builder.Append($"\n#S#{article}");
                 }
@@ -44,12 +44,12 @@ namespace Desktop.Common.UI.Backend.Controller
             var list = new List<ArticleInformation>();
             if (articles != null)
             {
-                foreach (var article in articles.Where(article => ArticleType.PrimaryDevice == article.Type))
+                foreach (var article in articles.Where(article => ArticleType.PrimaryProduct == article.Type))
                 {
                     list.Add(new ArticleInformation(article.ManufacturerName, $"\n#P#{article}"));
                 }
 
-                foreach (var article in articles.Where(article => ArticleType.Component == article.Type))
+                foreach (var article in articles.Where(article => ArticleType.AdditionalProduct == article.Type))
                 {
                     list.Add(new ArticleInformation(article.ManufacturerName, $"\n#S#{article}"));
                 }

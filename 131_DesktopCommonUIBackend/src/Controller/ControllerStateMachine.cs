@@ -166,7 +166,7 @@ public class ControllerStateMachine<TSearchService, TServiceInputData, TServiceO
     {
         // Both Valid and any other non-Invalid state start a calculation; only Invalid leads to
         // Pending.
-        if (_controllerStrategy.GetStateOfInputs() != ValidationState.Invalid)
+        if (_controllerStrategy.GetStateOfInputs() != ValidationState.Failed)
         {
             try
             {

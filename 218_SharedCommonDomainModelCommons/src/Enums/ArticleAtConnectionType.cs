@@ -119,5 +119,7 @@ namespace Shared.Common.DomainModel.Commons.Enums
         DriveCliQ = 23,
         IntegratedDriveCliQCable = 24,
         DriveCliQ14Pin12Pin = 25,
+        // No article type: a DRIVE-CLiQ cable query without input (SS_GetDriveCliqCableByConfig).
+        NotPresent = 26,
     }
 }

@@ -59,4 +59,9 @@ public enum MotorSolution
 	/// The motor is a reluctance motor.
 	/// </summary>
 	Rm,
+
+	// drive system (motor with integrated converter) and the invalid marker, as 255 MotorData / GearboxDescriptorFactory use them
+	DriveSystem,
+
+	MotorSolutionInvalid,
 }

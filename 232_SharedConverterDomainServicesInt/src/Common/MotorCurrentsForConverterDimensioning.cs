@@ -45,11 +45,11 @@ namespace Shared.Converter.DomainServices.Interfaces.Common
         /// <summary>
         /// Leaves every current null and keeps only the error flag.
         /// </summary>
-        public MotorCurrentsForConverterDimensioning(bool currentCalculationErrorOccured)
+        public MotorCurrentsForConverterDimensioning(bool currentCalculationErrorOccurred)
             : base(null, null, null, null, null)
         {
             CurrentCourse = null;
-            CurrentCalculationErrorOccurred = currentCalculationErrorOccured;
+            CurrentCalculationErrorOccurred = currentCalculationErrorOccurred;
             MaxRegenerativeCurrentFromBrake = null;
         }
 

@@ -40,8 +40,8 @@ namespace Shared.Converter.DomainServices.Interfaces.Common
         /// shaft height and inertia, still compiles but stores the values in the wrong properties.
         /// </summary>
         public MotorDataForFreqConvDimensioning(string orderNumber, bool? isSiemens, bool motorAvailableInDatabase,
-            bool operationalDataAvailable, bool motorConnected, int? seriesId, SZDouble? ratedPower, SZDouble? shaftHeight, SZDouble? motorInertia,
-            SZDouble? minimumPermissiblePulseFrequency)
+            bool operationalDataAvailable = false, bool motorConnected = false, int? seriesId = null, SZDouble? ratedPower = null, SZDouble? shaftHeight = null, SZDouble? motorInertia = null,
+            SZDouble? minimumPermissiblePulseFrequency = null)
         {
             OrderNumber = orderNumber;
             MotorAvailableInDatabase = motorAvailableInDatabase;

@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Shared.Cable.DomainModel;
 using Shared.Cable.DomainModel.Connections;
-using Shared.Cable.DomainModel.Infrastructure;
 using Shared.Cable.DomainServices.Interfaces.Database;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;

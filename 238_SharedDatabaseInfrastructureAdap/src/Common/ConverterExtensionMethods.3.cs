@@ -8,6 +8,8 @@ using EfficiencyClass = Shared.Motor.DomainModel.Enums.EfficiencyClass;
 
 namespace Shared.Database.Infrastructure.Adapters.Common;
 
+using LineModule = Shared.Common.DomainModel.Commons.Enums.LineModule;
+
 /// <summary>
 /// This classes contains the extension methodes for converting the enums
 /// going from the database to the shared kernel enums.
@@ -44,10 +46,10 @@ public static partial class ConverterExtensionMethods
     {
         return lineModuleType switch
         {
-            LineModuleTypeDb.SIEA => LineModule.LineFed,
-            LineModuleTypeDb.SRF => LineModule.RegenerativeFeedback,
-            LineModuleTypeDb.SBC => LineModule.BrakingControl,
-            _ => LineModule.LineFed
+            LineModuleTypeDb.Active => LineModule.Active,
+            LineModuleTypeDb.Smart => LineModule.Smart,
+            LineModuleTypeDb.Basic => LineModule.Basic,
+            _ => LineModule.Active
         };
     }
 
@@ -60,10 +62,10 @@ public static partial class ConverterExtensionMethods
     {
         return lineModuleType switch
         {
-            LineModule.LineFed => LineModuleTypeDb.SIEA,
-            LineModule.BrakingControl => LineModuleTypeDb.SBC,
-            LineModule.RegenerativeFeedback => LineModuleTypeDb.SRF,
-            _ => LineModuleTypeDb.SIEA
+            LineModule.Active => LineModuleTypeDb.Active,
+            LineModule.Basic => LineModuleTypeDb.Basic,
+            LineModule.Smart => LineModuleTypeDb.Smart,
+            _ => LineModuleTypeDb.Active
         };
     }
     

@@ -6,6 +6,7 @@ using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Database.Infrastructure.Enums;
 using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.DomainModel.Enums;
 using System.Text.RegularExpressions;
 using MotorSolution = Shared.Common.DomainModel.Commons.Enums.MotorSolution;
 
@@ -243,20 +244,20 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static MotorOptimizationDb ToDbEnum(this OptimizedFor optimization) => optimization switch
                                                                                {
-                                                                                   OptimizedFor.Dol        => MotorOptimizationDb.Dol,
-                                                                                   OptimizedFor.FrequecyConverter => MotorOptimizationDb.FrequecyConverter,
-                                                                                   _                     => MotorOptimizationDb.None,
+                                                                                   OptimizedFor.Performance        => MotorOptimizationDb.Performance,
+                                                                                   OptimizedFor.EnergyEfficiency => MotorOptimizationDb.EnergyEfficiency,
+                                                                                   _                     => MotorOptimizationDb.Performance,
                                                                                };
 
     /// <summary>
-    /// Converts a <see cref="Motor.DomainModel.Enums.Connection"/> db value.
+    /// Converts a <see cref="Shared.Motor.DomainModel.Enums.Connection"/> db value.
     /// </summary>
     /// <param name="connection">The value to convert to its equivalent db value</param>
     /// <returns>The equivalent db value.</returns>
-    public static ConnectionTypeDb ToDbEnum(this Motor.DomainModel.Enums.Connection connection) => connection switch
+    public static ConnectionTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.Connection connection) => connection switch
                                                                                                     {
-                                                                                                        Motor.DomainModel.Enums.Connection.Star  => ConnectionTypeDb.Star,
-                                                                                                        Motor.DomainModel.Enums.Connection.Delta => ConnectionTypeDb.Delta,
+                                                                                                        Shared.Motor.DomainModel.Enums.Connection.Star  => ConnectionTypeDb.Star,
+                                                                                                        Shared.Motor.DomainModel.Enums.Connection.Delta => ConnectionTypeDb.Delta,
                                                                                                         _                => ConnectionTypeDb.None,
                                                                                                     };
 
@@ -265,13 +266,13 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     /// <param name="cooling">The value to convert to its equivalent db value</param>
     /// <returns>The equivalent db value.</returns>
-    public static MotorCoolingMethodDb ToDbEnum(this Motor.DomainModel.Enums.CoolingMethod cooling) => cooling switch
+    public static MotorCoolingMethodDb ToDbEnum(this Shared.Motor.DomainModel.Enums.CoolingMethod cooling) => cooling switch
                                                                                               {
-                                                                                                  Motor.DomainModel.Enums.CoolingMethod.IC411        => MotorCoolingMethodDb.IC411,
-                                                                                                  Motor.DomainModel.Enums.CoolingMethod.IC06         => MotorCoolingMethodDb.IC06,
-                                                                                                  Motor.DomainModel.Enums.CoolingMethod.IC416        => MotorCoolingMethodDb.IC416,
-                                                                                                  Motor.DomainModel.Enums.CoolingMethod.ICW37A81     => MotorCoolingMethodDb.ICW37A81,
-                                                                                                  Motor.DomainModel.Enums.CoolingMethod.ICW37A86     => MotorCoolingMethodDb.ICW37A86,
+                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.IC411        => MotorCoolingMethodDb.IC411,
+                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.IC06         => MotorCoolingMethodDb.IC06,
+                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.IC416        => MotorCoolingMethodDb.IC416,
+                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.ICW37A81     => MotorCoolingMethodDb.ICW37A81,
+                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.ICW37A86     => MotorCoolingMethodDb.ICW37A86,
                                                                                                             _ => MotorCoolingMethodDb.None,
                                                                                               };
 
@@ -320,19 +321,19 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     /// <param name="type">The value to convert to its equivalent db value</param>
     /// <returns>The equivalent db value.</returns>
-    public static GearboxTypeDb ToDbEnum(this Motor.DomainModel.Enums.GearboxType type) => type switch
+    public static GearboxTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.GearboxType type) => type switch
     {
-        Motor.DomainModel.Enums.GearboxType.IANxx => GearboxTypeDb.IANxx,
-        Motor.DomainModel.Enums.GearboxType.ILNxx => GearboxTypeDb.ILNxx,
-        Motor.DomainModel.Enums.GearboxType.ILSxx => GearboxTypeDb.ILSxx,
-        Motor.DomainModel.Enums.GearboxType.NAVFxx => GearboxTypeDb.NAVFxx,
-        Motor.DomainModel.Enums.GearboxType.RANxx => GearboxTypeDb.RANxx,
-        Motor.DomainModel.Enums.GearboxType.RLNxx => GearboxTypeDb.RLNxx,
-        Motor.DomainModel.Enums.GearboxType.RLSxx => GearboxTypeDb.RLSxx,
-        Motor.DomainModel.Enums.GearboxType.RVFxx_AA=> GearboxTypeDb.RVFxx_AA,
-        Motor.DomainModel.Enums.GearboxType.RVFxx_AC => GearboxTypeDb.RVFxx_AC,
-        Motor.DomainModel.Enums.GearboxType.RVFxx_LA => GearboxTypeDb.RVFxx_LA,
-        Motor.DomainModel.Enums.GearboxType.RVFxx_RA => GearboxTypeDb.RVFxx_RA,
+        Shared.Motor.DomainModel.Enums.GearboxType.IANxx => GearboxTypeDb.IANxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.ILNxx => GearboxTypeDb.ILNxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.ILSxx => GearboxTypeDb.ILSxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.NAVFxx => GearboxTypeDb.NAVFxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.RANxx => GearboxTypeDb.RANxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.RLNxx => GearboxTypeDb.RLNxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.RLSxx => GearboxTypeDb.RLSxx,
+        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_AA=> GearboxTypeDb.RVFxx_AA,
+        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_AC => GearboxTypeDb.RVFxx_AC,
+        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_LA => GearboxTypeDb.RVFxx_LA,
+        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_RA => GearboxTypeDb.RVFxx_RA,
         _                             => GearboxTypeDb.None,
     };
 
@@ -341,10 +342,10 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     /// <param name="type">The value to convert to its equivalent db value</param>
     /// <returns>The equivalent db value.</returns>
-    public static GearboxStageTypeDb ToDbEnum(this Motor.DomainModel.Enums.GearboxStageType type) => type switch
+    public static GearboxStageTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.GearboxStageType type) => type switch
                                                                                       {
-                                                                                          Motor.DomainModel.Enums.GearboxStageType.OneStage => GearboxStageTypeDb.OneStage,
-                                                                                          Motor.DomainModel.Enums.GearboxStageType.TwoStage => GearboxStageTypeDb.TwoStage,
+                                                                                          Shared.Motor.DomainModel.Enums.GearboxStageType.OneStage => GearboxStageTypeDb.OneStage,
+                                                                                          Shared.Motor.DomainModel.Enums.GearboxStageType.TwoStage => GearboxStageTypeDb.TwoStage,
                                                                                           _                             => GearboxStageTypeDb.None,
                                                                                       };
 
@@ -353,10 +354,10 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     /// <param name="type">The value to convert to its Equivalent db value</param>
     /// <returns>The Equivalent db value.</returns>
-    public static GearboxBearingTypeDb ToDbEnum(this Motor.DomainModel.Enums.GearboxBearingType type) => type switch
+    public static GearboxBearingTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.GearboxBearingType type) => type switch
                                                                                        {
-                                                                                           Motor.DomainModel.Enums.GearboxBearingType.AA => GearboxBearingTypeDb.AA,
-                                                                                           Motor.DomainModel.Enums.GearboxBearingType.TA => GearboxBearingTypeDb.TA,
+                                                                                           Shared.Motor.DomainModel.Enums.GearboxBearingType.AA => GearboxBearingTypeDb.AA,
+                                                                                           Shared.Motor.DomainModel.Enums.GearboxBearingType.TA => GearboxBearingTypeDb.TA,
                                                                                            _                             => GearboxBearingTypeDb.None,
                                                                                        };
 
@@ -365,10 +366,10 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     /// <param name="inverterMounting">The value to convert to its Equivalent db value</param>
     /// <returns>The Equivalent db value.</returns>
-    public static InverterMountingDb ToDbEnum(this Motor.DomainModel.Enums.InverterMounting inverterMounting) => inverterMounting switch
+    public static InverterMountingDb ToDbEnum(this Shared.Motor.DomainModel.Enums.InverterMounting inverterMounting) => inverterMounting switch
                                                                                                     {
-    Motor.DomainModel.Enums.InverterMounting.SideBySide => InverterMountingDb.SideBySide,
-    Motor.DomainModel.Enums.InverterMounting.Stacked => InverterMountingDb.Stacked,
+    Shared.Motor.DomainModel.Enums.InverterMounting.SideBySide => InverterMountingDb.SideBySide,
+    Shared.Motor.DomainModel.Enums.InverterMounting.Stacked => InverterMountingDb.Stacked,
         _                                         => InverterMountingDb.None,
                                                                                                     };
 
@@ -377,14 +378,14 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     /// <param name="speedRange">The value to convert to its Equivalent db value</param>
     /// <returns>The Equivalent db value.</returns>
-    public static SpeedRangeDb ToDbEnum(this Motor.DomainModel.Enums.SpeedRange speedRange)
+    public static SpeedRangeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.SpeedRange speedRange)
     {
         // Speed ranges that are not listed below are stored as None rather than rejected.
         return speedRange switch
         {
-            Motor.DomainModel.Enums.SpeedRange.Linear_1_16             => SpeedRangeDb.Linear_1_16,
-            Motor.DomainModel.Enums.SpeedRange.Square_1_2            => SpeedRangeDb.Square_1_2,
-            Motor.DomainModel.Enums.SpeedRange.Square_1_5             => SpeedRangeDb.Square_1_5,
+            Shared.Motor.DomainModel.Enums.SpeedRange.Linear_1_16             => SpeedRangeDb.Linear_1_16,
+            Shared.Motor.DomainModel.Enums.SpeedRange.Square_1_2            => SpeedRangeDb.Square_1_2,
+            Shared.Motor.DomainModel.Enums.SpeedRange.Square_1_5             => SpeedRangeDb.Square_1_5,
             _                                                         => SpeedRangeDb.None,
         };
     }

@@ -1,9 +1,7 @@
 using System;
-using Shared.Database.Infrastructure.Entities.Axis;
 using Shared.Database.Infrastructure.Entities.Motor;
 using Shared.Database.Infrastructure.Enums;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Interfaces;
 using Shared.Motor.DomainModel.ProductData;
 using Siemens.Sizer.Significance;
 

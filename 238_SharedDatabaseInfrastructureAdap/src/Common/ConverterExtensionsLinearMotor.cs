@@ -3,7 +3,6 @@ using Shared.Database.Infrastructure.Entities.LinearMotor;
 using Shared.Database.Infrastructure.Enums;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductDataLinear;
-using SizerPowerComponents.Enums;
 using System;
 
 namespace Shared.Database.Infrastructure.Adapters.Common

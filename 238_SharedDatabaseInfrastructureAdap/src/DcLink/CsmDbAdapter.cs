@@ -1,6 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Curve;
+using Shared.Common.DomainModel.Commons.Curves;
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;

@@ -11,7 +11,6 @@ using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
-using Shared.Converter.DomainModel.JBox;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
@@ -403,7 +402,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
     /// Maps each order number and short options pair to true when one of its auxiliary current
     /// consumptions has the type "24V". A pair with no consumption data maps to false.
     /// </summary>
-    public IDictionary<(string OrderNumber, string ShortOptions), bool> GetIntrinsicCurrentConsumptionInfo4FcProducts(HashSet<(string OrderNumber, string ShortOptions)>? products)
+    public IDictionary<(string orderNumber, string shortOptions), bool> GetIntrinsicCurrentConsumptionInfo4FcProducts(HashSet<(string orderNumber, string shortOptions)>? products)
     {
         if (products is null)
         {
@@ -425,7 +424,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
         // key is unique and Add cannot throw on a duplicate.
         foreach (var product in products)
         {
-            var auxCurrentConsumptions = CommonQueries.GetAuxCurrentConsumptions(baseQuery, product.OrderNumber, product.ShortOptions);
+            var auxCurrentConsumptions = CommonQueries.GetAuxCurrentConsumptions(baseQuery, product.orderNumber, product.shortOptions);
             result.Add(product, auxCurrentConsumptions.Any(x => x.Type == "24V"));
         }
 
@@ -871,14 +870,14 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
     /// <summary>
     /// This function requires a sorted collection.
     /// </summary>
-    private PulseFrequencyDb? GetPulseFrequencyDbWithBestOutputFrequency(IList<PulseFrequencyDb> inputs, ControlMethodDb controlMode = ControlMethodDb.None)
+    private PulseFrequencyDb? GetPulseFrequencyDbWithBestOutputFrequency(IList<PulseFrequencyDb> inputs, ControlMethodDb controlMode = default)
     {
         if (inputs == null || inputs.Count == 0)
         {
             return null;
         }
 
-        if (controlMode == ControlMethodDb.None)
+        if (controlMode == default(ControlMethodDb))
         {
             return inputs.FirstOrDefault();
         }
@@ -901,14 +900,14 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
     /// Returns 0 for no input. When a mode is given but no row is compatible, it falls back to the
     /// maximum over all rows instead of 0.
     /// </summary>
-    private double GetMaxOutputFrequency(IList<PulseFrequencyDb> inputs, ControlMethodDb controlMode = ControlMethodDb.None)
+    private double GetMaxOutputFrequency(IList<PulseFrequencyDb> inputs, ControlMethodDb controlMode = default)
     {
         if (inputs == null || inputs.Count == 0)
         {
             return 0;
         }
 
-        if (controlMode != ControlMethodDb.None)
+        if (controlMode != default(ControlMethodDb))
         {
             var filteredOutputs = inputs.Where(x => x.ControlMethod.HasFlag(controlMode) ||
                                                     controlMode.HasFlag(x.ControlMethod));
@@ -1039,6 +1038,21 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
         var dbObject = dbContext.FreqConvBrakingResistors.AsNoTracking()
                                 .FirstOrDefault(x => x.OrderNumber.Equals(orderNumber));
         return BuildBrakingResistorData(dbObject);
+    }
+
+    /// <summary>
+    /// One entry per converter series name, holding the distinct series ids stored under it
+    /// (as GetDistinctMotorModuleSeriesInformation does for motor modules).
+    /// </summary>
+    public List<SeriesInformation> GetDistinctFreqConvSeriesInformation()
+    {
+        using var dbContext = _dbContextProvider.GetDbContext();
+        return dbContext.FreqConvProducts.AsNoTracking()
+                        .Select(x => new { x.General.Series, x.General.SeriesId })
+                        .Distinct()
+                        .AsEnumerable()
+                        .GroupBy(x => x.Series, x => x.SeriesId, (series, ids) => new SeriesInformation(series, ids.ToList()))
+                        .ToList();
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace Shared.Database.Infrastructure.Adapters.Help
   using Shared.Common.DomainServices.Interfaces.Database;
   using Shared.Database.Infrastructure.DbContext;
   using Shared.Database.Infrastructure.Entities.Help;
-  using System.Linq;
+  using global::System.Linq;
 
   public class ConfigurableLinkDbAdapter : IDBAdapterForConfigurableLink
   {

@@ -6,9 +6,9 @@ namespace Shared.Database.Infrastructure.Adapters.Help
   using Shared.Common.DomainServices.Interfaces.Database;
   using Shared.Database.Infrastructure.DbContext;
   using Shared.Database.Infrastructure.Entities.Help;
-  using System.Collections.Generic;
+  using global::System.Collections.Generic;
   using System;
-  using System.Linq;
+  using global::System.Linq;
 
   public class ConfigurationEngineHelpDbAdapter : IDBAdapterForConfigurationEngineHelp
   {

@@ -6,7 +6,7 @@ namespace Shared.Database.Infrastructure.Adapters.Image
   using Shared.Database.Infrastructure.Compare;
   using Shared.Database.Infrastructure.DbContext;
   using Shared.Database.Infrastructure.Entities.Images;
-  using System.Linq;
+  using global::System.Linq;
 
   public class ImageDbAdapter : IDBAdapterForImages
   {

@@ -561,7 +561,7 @@ namespace Shared.Database.Infrastructure.Adapters.LineModule
         /// independently. The highest rated power and the highest max power may come from different
         /// modules.
         /// </summary>
-        public (SZDouble RatedPower, SZDouble MaxPower) GetMaximumRatedPowerAndMaxPowerFromCombis()
+        public (SZDouble MaximumRatedPower, SZDouble MaximumPower) GetMaximumRatedPowerAndMaxPowerFromCombis()
         {
             using SizerContext context = _dbContextProvider.GetDbContext();
             var query = context.LineModuleProducts.AsNoTracking().Where(x => x.TypeOfConstruction == TypeOfConstructionDb.Combi);

@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
-using Shared.Common.DomainModel.Commons.ProductFilter.FilterChainAttrbutes; // Notwendig für den Compiler
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;

@@ -88,7 +88,7 @@ public interface IMotorQueries
         MotorPortfolioSelectionSettings portfolioSettings,
         CancellationToken cancelToken);
 
-    (ProductId motorBaseTypeProdId, int motorFrequency) FindMotorBaseTypeMatchingOrderNumberAndShortOptions(
+    (ProductId productId, int seriesId) FindMotorBaseTypeMatchingOrderNumberAndShortOptions(
         SizerContext context,
         string matchOrderNumber,
         string matchShortOptions,

@@ -6,7 +6,6 @@ using Microsoft.EntityFrameworkCore;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
-using Shared.Converter.DomainServices.Interfaces.Database.Motor;
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;

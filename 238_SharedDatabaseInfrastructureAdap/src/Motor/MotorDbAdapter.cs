@@ -697,7 +697,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             }
         }
 
-        public (GearBoxGeneralData generalData, GearBoxMechanicalData mechanicalData)
+        public (GearBoxGeneralData GearBoxGeneralData, GearBoxMechanicalData GearBoxMechanicalData)
             GetGearBoxGeneralAndMechanicalData(string fullOrderNo, GearLubricant? gearLubricant)
         {
             if (string.IsNullOrEmpty(fullOrderNo))

@@ -201,12 +201,12 @@ internal static class MotorQueries
                        .Where(GetSupplySystemPredicate<MotorPolesSpeedsDb>(supplySystem));
     }
 
-    public static System.Linq.Expressions.Expression<Func<T, bool>> GetSupplySystemPredicate<T>(StandardSupplySystem supplySystem)
+    public static global::System.Linq.Expressions.Expression<Func<T, bool>> GetSupplySystemPredicate<T>(StandardSupplySystem supplySystem)
         where T : SupplySystemFlagsDb
     {
         // Starting from true lets each case append its condition with And, without a separate
         // first-condition case.
-        System.Linq.Expressions.Expression<Func<T, bool>> predicate = ZsPredicateBuilder.True<T>();
+        global::System.Linq.Expressions.Expression<Func<T, bool>> predicate = ZsPredicateBuilder.True<T>();
 
         // Each supported supply system adds exactly one flag condition to the always-true start.
         switch (supplySystem)

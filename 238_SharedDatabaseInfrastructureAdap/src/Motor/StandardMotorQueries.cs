@@ -6,23 +6,18 @@ using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore;
 
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.Infrastructure.Commons.Exceptions;
-using Shared.Converter.DomainModel.Converters;
-using Shared.Common.DomainModel.Commons.Interfaces;
 using Shared.Common.DomainModel.Commons.ProductFilter;
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;
 using Shared.Database.Infrastructure.Entities.Motor;
 using Shared.Database.Infrastructure.Enums;
-using Shared.DCLink.DomainModel.Entities;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.VoltageData;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
-using Shared.Motor.DomainModel.MotorData;
 
 
 namespace Shared.Database.Infrastructure.Adapters.Motor

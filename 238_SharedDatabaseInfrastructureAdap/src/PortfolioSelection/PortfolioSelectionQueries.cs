@@ -1,7 +1,6 @@
 using Shared.Axis.DomainModel.PortfolioSelection;
 using Shared.Axis.DomainModel.PortfolioSelection.QueryObjects;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Interfaces;
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Entities;
 using Shared.Database.Infrastructure.Entities.PortfolioSelection;

@@ -2,13 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Converter.Electronics;
-using Shared.Common.DomainModel.Commons.Converter.MS.PowerModule.Sieb;
-using Shared.Common.DomainModel.Commons.Converter.MS.RectifierUnit.Sieb;
-using Shared.Common.DomainModel.Commons.Converter.MS.VoltageSource.Sieb;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Motor.Sieb;
-using Shared.Common.DomainServices.Interfaces.Commons;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
@@ -16,6 +10,8 @@ using Shared.Database.Infrastructure.DbContext;
 using Shared.Database.Infrastructure.Entities;
 using Shared.Database.Infrastructure.Entities.System;
 using Microsoft.EntityFrameworkCore;
+using Shared.Axis.DomainModel;
+using Siemens.Sizer.Significance;
 
 namespace Shared.Database.Infrastructure.Adapters.System
 {
@@ -79,6 +75,30 @@ namespace Shared.Database.Infrastructure.Adapters.System
                     .Select(x => new MotorGearboxSeriesIdCombination(x.MotorSeriesId, x.GearboxSeriesId))
                     .Distinct()
                     .ToList();
+            }
+        }
+
+        /// <summary>
+        /// The restriction rows stored for the pair of a rotary motor series and a converter series;
+        /// a null power, shaft height or frame size in a row means it applies to all.
+        /// </summary>
+        public List<MotorFreqConvCombinationData> GetSystemConstraintsForRotaryMotorFrequencyConverterCombination(int motorSeriesId, int freqConvSeriesId)
+        {
+            using (SizerContext context = _dbContextProvider.GetDbContext())
+            {
+                return context.MotorFreqConvCombinations
+                              .AsNoTracking()
+                              .Where(x => x.MotorSeriesId == motorSeriesId && x.FreqConvSeriesId == freqConvSeriesId)
+                              .AsEnumerable()
+                              .Select(x => new MotorFreqConvCombinationData(
+                                  x.MotorSeriesId,
+                                  x.MotorRatedPower.HasValue ? (SZDouble?)x.MotorRatedPower.Value : null,
+                                  x.MotorShaftHeight.HasValue ? (SZDouble?)x.MotorShaftHeight.Value : null,
+                                  x.FreqConvSeriesId,
+                                  x.FreqConvRatedPower.HasValue ? (SZDouble?)x.FreqConvRatedPower.Value : null,
+                                  x.FreqConvFrameSize))
+                              .Distinct()
+                              .ToList();
             }
         }
 

@@ -23,7 +23,7 @@ public sealed class SS_GenerateDriveCliqTopology :
         ITopologyGeneratorFactory topologyGeneratorFactory)
         : base(
             serviceInfrastructure,
-            TaskPriority.Normal5,
+            TaskPriority.Normal,
             MaxRequestTableSize)
     {
         _topologyGeneratorFactory = topologyGeneratorFactory;

@@ -22,7 +22,7 @@ public class SS_GetDriveCliqAccessoryOptions :
         IDBAdapterForDriveCliq dbAdapterForDriveCliq)
         : base(
             serviceInfrastructure,
-            TaskPriority.Normal5,
+            TaskPriority.Normal,
             MaxRequestTableSize)
     {
         _dbAdapterForDriveCliq = dbAdapterForDriveCliq;

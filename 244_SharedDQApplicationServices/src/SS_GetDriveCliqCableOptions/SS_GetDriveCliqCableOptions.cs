@@ -44,15 +44,15 @@ public class SS_GetDriveCliqCableOptions :
 
         // Cables with no length step carry their length in the database record; a missing fixed
         // length is reported as 0.
-        if (driveCliqCable.LengthStep == DriveCliqLengthStep.NotAvailable)
+        if (driveCliqCable.LengthStep == DriveCliqLengthStep.Fixed)
         {
             return new GetDriveCliqCableOptionsResult(
-                        ArticleType: DriveCliqArticleType.Cable,
-                        MotorEndConnector: driveCliqCable.MotorEndConnector,
-                        ModuleEndConnector: driveCliqCable.ModuleEndConnector,
-                        Has24VCore: driveCliqCable.Has24VCore,
-                        IsTrailable: driveCliqCable.IsTrailable,
-                        FixedLength: driveCliqCable.FixedLength?.Value ?? 0);
+                        articleType: DriveCliqArticleType.Cable,
+                        motorEnd: driveCliqCable.MotorEndConnector,
+                        moduleEnd: driveCliqCable.ModuleEndConnector,
+                        has24VCores: driveCliqCable.Has24VCore,
+                        isTrailable: driveCliqCable.IsTrailable,
+                        length: driveCliqCable.FixedLength?.Value ?? 0);
         }
 
         // Try to Parse the length from OrderNumber 
@@ -61,12 +61,12 @@ public class SS_GetDriveCliqCableOptions :
             // Cables with a length step encode the length in the order number itself, so the
             // parsed value replaces the stored one.
             return new GetDriveCliqCableOptionsResult(
-                        ArticleType: DriveCliqArticleType.Cable,
-                        MotorEndConnector: driveCliqCable.MotorEndConnector,
-                        ModuleEndConnector: driveCliqCable.ModuleEndConnector,
-                        Has24VCore: driveCliqCable.Has24VCore,
-                        IsTrailable: driveCliqCable.IsTrailable,
-                        FixedLength: parsedLength);
+                        articleType: DriveCliqArticleType.Cable,
+                        motorEnd: driveCliqCable.MotorEndConnector,
+                        moduleEnd: driveCliqCable.ModuleEndConnector,
+                        has24VCores: driveCliqCable.Has24VCore,
+                        isTrailable: driveCliqCable.IsTrailable,
+                        length: parsedLength);
         }
 
         // A cable that has length steps but whose order number does not parse gives an empty

@@ -17,7 +17,7 @@ public sealed class SS_GetDriveCliqProviders(
     IConfigurator? configurator,
     IDBAdapterForPortfolioSelection dbAdapterForPortfolioSelection,
     IFeatureToggleState featureToggleState)
-    : ServiceBase<GetDriveCliqProvidersInput, GetDriveCliqProvidersResult>(serviceInfrastructure, priority: TaskPriority.AboveNormal, maxRequestTableSize: MaxRequestTableSize),
+    : ServiceBase<GetDriveCliqProvidersInput, GetDriveCliqProvidersResult>(serviceInfrastructure, taskPriority: TaskPriority.High, maxRequestCacheSize: MaxRequestTableSize),
         ISS_GetDriveCliqProviders
 {
     private const int MaxRequestTableSize = 15;

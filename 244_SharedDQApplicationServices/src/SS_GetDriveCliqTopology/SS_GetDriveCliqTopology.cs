@@ -8,7 +8,7 @@ using Shared.DQ.DomainServices.Interfaces;
 namespace Shared.DQ.ApplicationServices.SS_GetDriveCliqTopology;
 
 public sealed class SS_GetDriveCliqTopology(IServiceInfrastructure serviceInfrastructure)
-    : ServiceBase<GetDriveCliqTopologyInput, GetDriveCliqTopologyResult>(serviceInfrastructure, priority: TaskPriority.AboveNormal, maxRequestTableSize: MaxRequestTableSize),
+    : ServiceBase<GetDriveCliqTopologyInput, GetDriveCliqTopologyResult>(serviceInfrastructure, taskPriority: TaskPriority.High, maxRequestCacheSize: MaxRequestTableSize),
       ISS_GetDriveCliqTopology
 {
     private const int MaxRequestTableSize = 15;

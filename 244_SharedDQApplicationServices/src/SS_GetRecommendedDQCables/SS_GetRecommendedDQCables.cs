@@ -7,7 +7,7 @@ using Shared.DQ.DomainServices.Interfaces;
 namespace Shared.DQ.ApplicationServices.SS_GetRecommendedDQCables;
 
 public sealed class SS_GetRecommendedDQCables(IServiceInfrastructure serviceInfrastructure)
-    : ServiceBase<GetRecommendedDQCablesInput, GetRecommendedDQCablesResult>(serviceInfrastructure, priority: TaskPriority.AboveNormal, maxRequestTableSize: MaxRequestTableSize),
+    : ServiceBase<GetRecommendedDQCablesInput, GetRecommendedDQCablesResult>(serviceInfrastructure, taskPriority: TaskPriority.High, maxRequestCacheSize: MaxRequestTableSize),
         ISS_GetRecommendedDQCables
 {
     private const int MaxRequestTableSize = 15;

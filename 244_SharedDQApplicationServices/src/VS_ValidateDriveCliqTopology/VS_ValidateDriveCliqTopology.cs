@@ -13,7 +13,7 @@ namespace Shared.DQ.ApplicationServices.VS_ValidateDriveCliqTopology;
 /// for its validation.
 /// </summary>
 public sealed class VS_ValidateDriveCliqTopology(IServiceInfrastructure serviceInfrastructure)
-    : ServiceBase<ValidateDriveCliqTopologyInput, ValidateDriveCliqTopologyResult>(serviceInfrastructure, priority: TaskPriority.AboveNormal, maxRequestTableSize: MaxRequestTableSize),
+    : ServiceBase<ValidateDriveCliqTopologyInput, ValidateDriveCliqTopologyResult>(serviceInfrastructure, taskPriority: TaskPriority.High, maxRequestCacheSize: MaxRequestTableSize),
         IVS_ValidateDriveCliqTopology
 {
     private const int MaxRequestTableSize = 10;

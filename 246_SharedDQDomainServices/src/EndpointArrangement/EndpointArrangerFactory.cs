@@ -45,18 +45,18 @@ public sealed class EndpointArrangerFactory : IEndpointArrangerFactory {
         // Only consulted when IsSingleAxisControlUnit is true. A device that passes that check but
         // has no entry here yields null without falling through to the multi-axis table.
         _singleAxisMapping = new Dictionary<EndpointDevice, SingleAxisCreators> {
-            { SinamicsG120PM240P, singleAxisCreators },
-            { Sloop_Firmware, singleAxisCreators },
-            { HdEndLessControlUnit, singleAxisCreators },
-            { SinamicsS120BooksizeControlUnit, singleAxisCreators },
-            { SinamicsS120ChassisControlUnit, singleAxisCreators },
-            { Sinamics_Firmware, singleAxisCreators }
+            { G220, singleAxisCreators },
+            { S210, singleAxisCreators },
+            { CU305, singleAxisCreators },
+            { S120_CU310_2, singleAxisCreators },
+            { CU250S_2, singleAxisCreators },
+            { S120_CU320_2_CM, singleAxisCreators }
         };
 
         _multiAxisMapping = new Dictionary<EndpointDevice, MultiAxisCreators> {
-            { SinamicsS120ComputationUnitPlus, multiAxisCreators },
-            { S120_CU310_2_PN, multiAxisCreators },
-            { S120_CU320_2_EP_100, multiAxisCreators }
+            { S120_CU320_2, multiAxisCreators },
+            { Integrated, multiAxisCreators },
+            { NX, multiAxisCreators }
         };
     }
 

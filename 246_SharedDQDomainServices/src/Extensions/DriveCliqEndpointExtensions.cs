@@ -28,7 +28,7 @@ public static class DriveCliqEndpointExtensions
 
         // Return the one that is not single and not dummy.
         return controlUnits.FirstOrDefault(x =>
-            x.EndpointDevice is not EndpointDevice.DummyControlUnit &&
+            x.EndpointDevice is not EndpointDevice.None &&
             !x.EndpointDevice.IsSingleAxisControlUnit());
     }
 
@@ -81,7 +81,7 @@ public static class DriveCliqEndpointExtensions
         ArgumentNullException.ThrowIfNull(endpoint);
         var axis = endpoint.GetAxes()?.Master;
         return axis is not null
-            && axis.ControlMode == ControlMode.ServoControl
+            && axis.ControlMode == ControlMode.Servo
             && axis.PerformanceLevel == PerformanceLevel.High;
     }
 
@@ -91,7 +91,7 @@ public static class DriveCliqEndpointExtensions
         // Hubs, control units and active-power terminal modules count as compatible even though
         // they carry no servo axis.
         return endpoint.IsServoHigh()
-            || endpoint.EndpointDevice.GetTerminalModuleCategory() == TerminalModuleCategory.ActivePower
+            || endpoint.EndpointDevice.GetTerminalModuleCategory() == TerminalModuleCategory.HighPerformance
             || endpoint.EndpointDevice.IsHub()
             || endpoint.EndpointDevice.IsControlUnit();
     }

@@ -17,8 +17,8 @@ public static class DriveCliqHubTypeExtensions
         // default device.
         return hubType switch
         {
-            DriveCliqHubType.CslHubCs => EndpointDevice.CslHubCsModule,
-            DriveCliqHubType.CslHubSlim12 => EndpointDevice.CslHubSlim12Module,
+            DriveCliqHubType.DMC20 => EndpointDevice.DMC20,
+            DriveCliqHubType.DME20 => EndpointDevice.DME20,
             _ => throw new NotSupportedException($"Hub type: {hubType} is not supported")
         };
     }

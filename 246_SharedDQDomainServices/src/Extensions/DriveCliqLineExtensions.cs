@@ -4,6 +4,7 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.Extensions;
 using Shared.DQ.DomainModel;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 namespace Shared.DQ.DomainServices.Extensions
 {
@@ -51,7 +52,7 @@ namespace Shared.DQ.DomainServices.Extensions
             }
             // Mobile endpoints count as one axis each, in addition to one per motor module or
             // frequency converter, whatever their actual axis count.
-            return line.Endpoints.Count(x => x.EndpointDevice.IsMotorModuleOrFrequencyConverter()) + line.Endpoints.Count(x => x.EndpointDevice == EndpointDevice.Mobile);
+            return line.Endpoints.Count(x => x.EndpointDevice.IsMotorModuleOrFrequencyConverter()) + line.Endpoints.Count(x => x.EndpointDevice == EndpointDevice.UnspecifiedSingleAxisParticipant);
         }
 
         public static IList<Port> GetFreePorts(this DriveCliqLine line, DriveCliqEndpoint endpoint)
@@ -76,7 +77,7 @@ namespace Shared.DQ.DomainServices.Extensions
         public static bool IsFreePort(this DriveCliqLine line, DriveCliqEndpoint endpoint, Port port)
         {
             // An undefined port is never reported as free.
-            if (line is null || endpoint == null || port == Port.Undefined)
+            if (line is null || endpoint == null || port == Port.None)
             {
                 return false;
             }

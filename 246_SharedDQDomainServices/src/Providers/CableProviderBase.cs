@@ -94,7 +94,7 @@ public abstract class CableProviderBase : ICableProvider, ICloneable<ICableProvi
       var provideOption = connection.CableConnectorsConfiguration?.CableConfigurationOption;
 
       //** Reset Valid Cables of Connection to prevent invalid cables from being stored in file
-      if (provideOption == CableConfigurationOptions.ValidCable)
+      if (provideOption == CableConfigurationOptions.Basic)
       {
          // Only connections set to valid cable are reset; bundled articles are dropped and the
          // recommended length is recomputed.
@@ -115,7 +115,7 @@ public abstract class CableProviderBase : ICableProvider, ICloneable<ICableProvi
       var provideOption = connection.CableConnectorsConfiguration?.CableConfigurationOption;
       // No recommendation without a recommended length or outside the valid-cable option; SetCable
       // then leaves the connection unchanged.
-      if (connection.RecommendedCableLength is null || provideOption != CableConfigurationOptions.ValidCable)
+      if (connection.RecommendedCableLength is null || provideOption != CableConfigurationOptions.Basic)
       {
          return null;
       }
@@ -141,8 +141,8 @@ public abstract class CableProviderBase : ICableProvider, ICloneable<ICableProvi
          return connection;
       }
 
-      var article = new DriveCliqConnectionArticle(string.Empty, cableResult.Cable.OrderNumber, ArticleAtConnectionType.Cable, cableResult.Cable.IsBundled,
-         cableResult.Cable.ProviderEndpointId, new SZDouble(cableResult.Length), Speed.SpeedFixedStandard);
+      var article = new DriveCliqConnectionArticle(string.Empty, cableResult.Cable.OrderNumber, ArticleAtConnectionType.BasicCable, cableResult.Cable.IsBundled,
+         cableResult.Cable.ProviderEndpointId, new SZDouble(cableResult.Length), Speed.Megabit);
 
       // The recommended cable replaces every article on the connection.
       return connection with { Articles = new[] { article } };
@@ -180,7 +180,7 @@ public abstract class CableProviderBase : ICableProvider, ICloneable<ICableProvi
 
       return new CableQueryInput
       {
-         ArticleType = ArticleAtConnectionType.Cable,
+         ArticleType = ArticleAtConnectionType.BasicCable,
          ModuleEndConnectors = moduleEndConnectors,
          MotorEndConnectors = motorEndConnectors,
          Length = recommendedLengthMeters,
@@ -201,7 +201,7 @@ public abstract class CableProviderBase : ICableProvider, ICloneable<ICableProvi
       (moduleEndConnectors, motorEndConnectors) = handler.GetDriveCliqConnectorsForBasicCable(
          connection.ModuleEndDevice.Id, connection.ModuleEndPort,
          connection.MotorEndDevice.Id, connection.MotorEndPort,
-         CableConfigurationOptions.ValidCable);
+         CableConfigurationOptions.Basic);
    }
 
    /// <summary>

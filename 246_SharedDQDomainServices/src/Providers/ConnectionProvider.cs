@@ -68,10 +68,10 @@ public sealed class ConnectionProvider : IConnectionProvider, ICloneable<IConnec
             cancelToken.ThrowIfCancellationRequested();
             DriveCliqEndpoint? moduleEnd = endpoints.FirstOrDefault(x => x.Id == persisted.ModuleEndDevice?.Id);
             // A persisted port is kept only when HasPort confirms it on the current endpoint;
-            // otherwise the port is reset to Port.Unused.
-            Port moduleEndPort = moduleEnd.HasPort(persisted.ModuleEndPort) ? persisted.ModuleEndPort : Port.Unused;
+            // otherwise the port is reset to Port.None.
+            Port moduleEndPort = moduleEnd.HasPort(persisted.ModuleEndPort) ? persisted.ModuleEndPort : Port.None;
             DriveCliqEndpoint? motorEnd = endpoints.FirstOrDefault(x => x.Id == persisted.MotorEndDevice?.Id);
-            Port motorEndPort = motorEnd.HasPort(persisted.MotorEndPort) ? persisted.MotorEndPort : Port.Unused;
+            Port motorEndPort = motorEnd.HasPort(persisted.MotorEndPort) ? persisted.MotorEndPort : Port.None;
             // The recommended length is recomputed from the current endpoints and replaces the
             // persisted value.
             double? recommendedCableLength = _cableProvider.GetRecommendedCableLength(moduleEnd, motorEnd);

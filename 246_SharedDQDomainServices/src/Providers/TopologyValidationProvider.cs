@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.DQ.DomainModel;
 using Shared.DQ.DomainServices.Extensions;

@@ -1,4 +1,5 @@
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.DQ.DomainModel;
@@ -64,7 +65,7 @@ public sealed class QueryDQCablesByConfig : IQueryDQCablesByConfig
 
       // Bundled cables are only offered when a cable is requested, and they come before orderable
       // ones so they win ties in later ordering.
-      if (input.ArticleType == ArticleAtConnectionType.Cable)
+      if (input.ArticleType == ArticleAtConnectionType.BasicCable)
       {
          var bundledCables = QueryBundledCables(input);
          driveCliqCables.AddRange(bundledCables);
@@ -95,7 +96,7 @@ public sealed class QueryDQCablesByConfig : IQueryDQCablesByConfig
    private IEnumerable<DriveCliqCable> QueryOrderableCables(CableQueryInput input)
    {
       return _dbAdapter.GetRelevantDriveCliqCables(input.ModuleEndConnectors, input.MotorEndConnectors, input.Length, input.Has24VCore, input.IsTrailable)
-         .OrderByDescending(x => x.LengthStep == DriveCliqLengthStep.None )
+         .OrderByDescending(x => x.LengthStep == DriveCliqLengthStep.Fixed )
          .ThenBy(x => x.FixedLength);
    }
 
@@ -113,7 +114,7 @@ public sealed class QueryDQCablesByConfig : IQueryDQCablesByConfig
          double resultingLengthInMeter;
 
          //** Conditionally configured cable
-         if (driveCliqCable.LengthStep != DriveCliqLengthStep.None)
+         if (driveCliqCable.LengthStep != DriveCliqLengthStep.Fixed)
          {
             // The order number encodes the requested length rounded to the cable's length step, so
             // the real length is read back from it rather than taken from the input.

@@ -40,7 +40,7 @@ public abstract class HubCreatorBase : IHubCreator
             yield break;
         }
 
-        var orderNumber = _ceDbAdapter.GetDriveCliqHubData(DriveCliqHubType.XHeatsink.ToString())?.OrderNumber;
+        var orderNumber = _ceDbAdapter.GetDriveCliqHubData(DriveCliqHubType.DMC20.ToString())?.OrderNumber;
 
         if (string.IsNullOrEmpty(orderNumber))
         {
@@ -49,7 +49,7 @@ public abstract class HubCreatorBase : IHubCreator
 
         // The name continues the sequence of hubs already among the endpoints; the temporary id
         // lets the hub be matched before it has a real id.
-        yield return new DriveCliqHub(string.Empty, CreateName(state.Endpoints), orderNumber, DriveCliqHubType.XHeatsink,
+        yield return new DriveCliqHub(string.Empty, CreateName(state.Endpoints), orderNumber, DriveCliqHubType.DMC20,
             string.Empty)
         {
             CreationTime = _dateTimeProvider.UtcNow,
@@ -75,7 +75,7 @@ public abstract class HubCreatorBase : IHubCreator
                 EndpointDevice = hub.Type.ToEndpointDevice(),
                 OrderNumber = hub.OrderNumber,
                 CreationTime = hub.CreationTime,
-                State = EndpointState.Passive
+                State = EndpointState.Complete
             };
 
             // Hubs that no completer can fill are dropped, so the output may be shorter than the

@@ -31,11 +31,11 @@ public sealed class TopologyGeneratorFactory : ITopologyGeneratorFactory
     public ITopologyGenerator Create(DriveCliqEndpoint controlUnit)
     {
         // ReSharper disable once SwitchExpressionHandlesSomeKnownEnumValuesWithExceptionInDefault
-        return (controlUnit?.EndpointDevice ?? EndpointDevice.Unknown) switch
+        return (controlUnit?.EndpointDevice ?? EndpointDevice.None) switch
         {
-            EndpointDevice.CU320_1
-                or EndpointDevice.CU320_2
-                or EndpointDevice.CU330_2DPIE
+            EndpointDevice.S120_CU320_2
+                or EndpointDevice.Integrated
+                or EndpointDevice.NX
                 => new SinamicsS120Generator(_dateTimeProvider, _arrangerFactory, _hubCreatorFactory),
             EndpointDevice.SMC30
                 or EndpointDevice.SMC20

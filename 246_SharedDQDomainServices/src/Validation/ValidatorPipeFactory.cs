@@ -39,16 +39,16 @@ public sealed class ValidatorPipeFactory
         // new key here.
         _mapping = new()
         {
-            { EndpointDevice.Sinamics_S120_Cu, sinamicsS120 },
-            { EndpointDevice.Sinamics_S120_Cu_S120_PTC, sinamicsS120 },
-            { EndpointDevice.Sinamics_S120_Cu_S120_TR, sinamicsS120 },
+            { EndpointDevice.S120_CU320_2, sinamicsS120 },
+            { EndpointDevice.Integrated, sinamicsS120 },
+            { EndpointDevice.NX, sinamicsS120 },
 
-            { EndpointDevice.Sinumerik_ONE_NCU, singleAxis },
-            { EndpointDevice.Sinumerik_ONE_NCU_COOLING, singleAxis },
-            { EndpointDevice.Sinumerik_ONE_NCU_COOLING_PTC, singleAxis },
-            { EndpointDevice.Sinumerik_ONE_NCU_COOLING_TR, singleAxis },
-            { EndpointDevice.Sinumerik_ONE_NCU_PTC, singleAxis },
-            { EndpointDevice.Sinumerik_ONE_NCU_TR, singleAxis }
+            { EndpointDevice.S120_CU310_2, singleAxis },
+            { EndpointDevice.S210, singleAxis },
+            { EndpointDevice.CU305, singleAxis },
+            { EndpointDevice.G220, singleAxis },
+            { EndpointDevice.CU250S_2, singleAxis },
+            { EndpointDevice.S120_CU320_2_CM, singleAxis }
         };
     }
 

@@ -7,5 +7,8 @@ public enum Connection
     /// </summary>
     Star = 1,
 
-    Delta = 2
+    Delta = 2,
+
+    // connection of the linear motors (255 ConfigInputLinearMotorBuilderBehaviour)
+    DflyPow = 3
 }

@@ -8,5 +8,8 @@ public enum InverterMounting
     /// </summary>
     Unknown,
     MotorMounted,
-    WallMounted
+    WallMounted,
+
+    // inverter mounted in the control cabinet (not integrated), as 255 reads it
+    ControlCabinet
 }

@@ -7,5 +7,8 @@ public enum OutputSide
     /// </summary>
     A,
 
-    B
+    B,
+
+    // no output side (the gearbox has none to choose), as 255 SimogearGearboxChecks sets it
+    NoOutputSide
 }

@@ -33,5 +33,10 @@ public enum Type
     Alternative = 512,
     MPowerline = 1024,
     PerformanceSuperconductingMotor = 2048,
-    AdditiveManufacturingSize = 4096
+    AdditiveManufacturingSize = 4096,
+
+    // motor types the dimensioning specification checks of 255 test
+    FormWound = 8192,
+    SynchronFormWound = 16384,
+    SynchronReluctance = 32768
 }

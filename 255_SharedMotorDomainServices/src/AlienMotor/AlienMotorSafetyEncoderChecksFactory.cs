@@ -24,7 +24,7 @@ namespace Shared.Motor.DomainServices.AlienMotor
             // Only a Siemens motor with no signal type set goes through the database-backed
             // checks. A null IsSiemens counts as false, and any configured signal type uses the
             // third-party checks.
-            if (motorData.OrderData.IsSiemens.GetValueOrDefault() && motorData.ConnectionData.SignalType == SignalType.NoEncoder)
+            if (motorData.OrderData.IsSiemens.GetValueOrDefault() && motorData.ConnectionData.SignalType == SignalType.Temperature)
             {
                 return CreateForSiemensMotor(portfolioSafetySettings, activeFeatureInfo, motorData);
             }
@@ -56,7 +56,7 @@ namespace Shared.Motor.DomainServices.AlienMotor
             {
                 // Create only calls this method when the signal type is None, so this inner test
                 // always holds on that path.
-                if (motorData.ConnectionData.SignalType == SignalType.NoEncoder)
+                if (motorData.ConnectionData.SignalType == SignalType.Temperature)
                 {
                     // Hyphens are stripped from the article number before it is handed to the
                     // database-backed checks.

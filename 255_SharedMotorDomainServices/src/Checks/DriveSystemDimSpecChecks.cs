@@ -59,7 +59,7 @@ public class DriveSystemDimSpecChecks : MotorCalculations.IMotorDimSpecChecks
         ValidationResult daisyChain = ValidationResult.Irrelevant;
         // Daisy chaining is only checked when the motor's inverter is not integrated; the motor's
         // bool flag is mapped onto the spec enum so the two can be compared.
-        if (motorProductData.OperationalData.InverterMounting == Enums.InverterMounting.NotIntegrated)
+        if (motorProductData.OperationalData.InverterMounting == Enums.InverterMounting.ControlCabinet)
         {
             if (motorDimSpecs.DaisyChain == null)
             {

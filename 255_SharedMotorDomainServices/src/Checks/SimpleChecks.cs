@@ -85,7 +85,7 @@ namespace Shared.Motor.DomainServices.Checks
             if (adjustedData == null) return (ValidationResult.Irrelevant, null);
 
             return CheckThermalStaticLoad(new InputForThermalStaticTorqueCheck(
-                loads.GetStaticLoadPointsAtLowWorkSpeed(productData.OpData.V_0_Thermal),
+                loads.GetStaticLoadPointsAtLowWorkSpeed((SZDouble?)(productData.OpData.V_0_Thermal)),
                 adjustedData.ThermalStaticForceDerated));
         }
 

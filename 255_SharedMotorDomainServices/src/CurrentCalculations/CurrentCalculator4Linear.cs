@@ -29,7 +29,7 @@ public static class CurrentCalculator4Linear
             // The stall current is passed as nullable, so missing operating data yields a null
             // stall current rather than an exception at this point.
             motorCurrentsForLoadWithCourse = CalculateCurrentsWithCourse(currentCalcAllowed,
-                                                                         loadCycle4Dimensioning, currentCalculatorForOneSegment, productData?.OpData?.I_0);
+                                                                         loadCycle4Dimensioning, currentCalculatorForOneSegment, (SZDouble?)(productData?.OpData?.I_0));
         }
 
         return motorCurrentsForLoadWithCourse;
@@ -46,7 +46,7 @@ public static class CurrentCalculator4Linear
         {
             motorCurrentsForLoadWithCourse = CalculateCurrents(currentCalcAllowed,
                                                                loadCharacteristic, currentCalculatorForOneSegment,
-                                                               productData?.OpData?.I_0);
+                                                               (SZDouble?)(productData?.OpData?.I_0));
         }
 
         return motorCurrentsForLoadWithCourse;

@@ -94,7 +94,7 @@ namespace Shared.Motor.DomainServices.Curves
                 cp.Add(new CurvePoint2D(0, 0));
             }
             // Scale factors of 1 keep the calculated speed and torque values unchanged.
-            MotorRelativeCharacteristicCurve s128Curve = new MotorRelativeCharacteristicCurve(1, 1, cp);
+            MotorRelativeCharacteristicCurve s128Curve = new MotorRelativeCharacteristicCurve((SZDouble)(1), (SZDouble)(1), cp);
 
             (List<double> maxSpeedList, List<double> maxTorqueList) = calc.CalculateMaxCurve();
             if (maxSpeedList.Count != maxTorqueList.Count)
@@ -111,7 +111,7 @@ namespace Shared.Motor.DomainServices.Curves
             {
                 maxCp.Add(new CurvePoint2D(0, 0));
             }
-            MotorRelativeCharacteristicCurve maxCurve = new MotorRelativeCharacteristicCurve(1, 1, maxCp);
+            MotorRelativeCharacteristicCurve maxCurve = new MotorRelativeCharacteristicCurve((SZDouble)(1), (SZDouble)(1), maxCp);
 
 
 
@@ -121,10 +121,10 @@ namespace Shared.Motor.DomainServices.Curves
                 s128Curve,
                 maxCurve,
                 input.MotorProductDataWithThermalParameter.MotorProductData.Curves.VoltageLimitCurveMain,
-                1,
-                input.TerminalVoltage,
-                input.TerminalVoltage,
-                1);
+                (SZDouble)(1),
+                (SZDouble)(input.TerminalVoltage),
+                (SZDouble?)(input.TerminalVoltage),
+                (SZDouble)(1));
         }
 
         private static double CalculateVoltageForThermalModel(double terminalVoltage, StandardSupplySystem stdSupplySystem)

@@ -203,7 +203,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             double inputSpeed = Math.Max(outputSpeed * totalGearboxRatio, 250.0);
             // Arithmetic on the nullable coefficients stays nullable; the guard above makes the
             // result non-null.
-            var eta = wormEtaData.FactorA1 * inputSpeed / (wormEtaData.FactorB1 + wormEtaData.FactorC1 * Math.Pow(inputSpeed, wormEtaData.FactorD.Value.Value));
+            var eta = wormEtaData.FactorA1 * (SZDouble)inputSpeed / (wormEtaData.FactorB1 + wormEtaData.FactorC1 * (SZDouble)Math.Pow(inputSpeed, wormEtaData.FactorD.Value.Value));
             return eta.Value.Value;
         }
 

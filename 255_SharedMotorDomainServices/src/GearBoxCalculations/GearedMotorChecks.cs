@@ -27,6 +27,7 @@ using Shared.Motor.DomainServices.Hydra;
 using Shared.Motor.DomainServices.MotorCalculations;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons.Curves;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations
 {
@@ -210,8 +211,8 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
 
             // When no load cycle is present, an intermittent mechanical model is assumed, so brake
             // dimensioning can still run.
-            var mechanicalBrakeDimensioningData = MechanicalBrakeChecks.GetMechanicalBrakeDimensioningData(motorOutput.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ?? new MechanicalModelData(ModelType.Intermittent), motorDataAndCurves.GearBox.ProductData.MechanicalData,
-                motorDataAndCurves.MotorRatedTorque, motorDataAndCurves.MotorProductData.OperationalData.StallTorque, motorOutput.MotorInertia, 
+            var mechanicalBrakeDimensioningData = MechanicalBrakeChecks.GetMechanicalBrakeDimensioningData(motorOutput.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ?? new MechanicalModelData(ModelType.Undefined), motorDataAndCurves.GearBox.ProductData.MechanicalData,
+                (SZDouble)motorDataAndCurves.MotorRatedTorque, motorDataAndCurves.MotorProductData.OperationalData.StallTorque, motorOutput.MotorInertia, 
                 motorDataAndCurves.MechanicalBrakeProductData?.CatalogData, motorOutput.LoadsOnMotor?.LoadCycleAtStage?.LoadCycle4MaxValues?.LoadPoints4MaxValues, motorOutput.LoadsOnMotor?.LoadCycleAtStage?.Distance, 
                 brakeSuitabilityPerformed, isMechanicalSystemAvailable, withEmergencyCheck);
 
@@ -384,8 +385,8 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 motorOutput.BrakingRampCheckResult.OkMotorMaxElectricalTorqueAtSpeed, motorOutput.BrakingRampCheckResult.MotorMaxElectricalTorqueUtilization,
                 motorOutput.BrakingRampCheckResult.MotorBrakingLoadPoint);
 
-            var mechanicalBrakeDimensioningData = MechanicalBrakeChecks.GetMechanicalBrakeDimensioningData(motorOutput.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ?? new MechanicalModelData(ModelType.Intermittent),
-                motorDataAndCurves.GearBox.ProductData.MechanicalData, motorDataAndCurves.MotorRatedTorque, motorDataAndCurves.MotorProductData.OperationalData.StallTorque, 
+            var mechanicalBrakeDimensioningData = MechanicalBrakeChecks.GetMechanicalBrakeDimensioningData(motorOutput.LoadsOnMotor?.LoadCycleAtStage?.MechanicalModelData ?? new MechanicalModelData(ModelType.Undefined),
+                motorDataAndCurves.GearBox.ProductData.MechanicalData, (SZDouble)motorDataAndCurves.MotorRatedTorque, motorDataAndCurves.MotorProductData.OperationalData.StallTorque, 
                 motorOutput.MotorInertia, motorDataAndCurves.MechanicalBrakeProductData?.CatalogData, motorOutput.LoadsOnMotor?.LoadCycleAtStage?.LoadCycle4MaxValues?.LoadPoints4MaxValues, 
                 motorOutput.LoadsOnMotor?.LoadCycleAtStage?.Distance, brakeSuitabilityPerformed, isMechanicalSystemAvailable, withEmergencyCheck);
 
@@ -411,7 +412,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
             double? minimumOutputFrequency = motorOutput.MinimumOutputFrequency;
             double? fspMin = motorOutput.MinConstantFrequency;
             double? alternativeCurveFromOptions = null;
-            CurvePoint2D? alternativeContinuousCurveFromOptions = motorOutput.AlternativeContinuousCurve;
+            ICurve2DAccessor? alternativeContinuousCurveFromOptions = motorOutput.AlternativeContinuousCurve;
             MotorCurrentsForLoads? currents = motorOutput.Currents?.CurrentsForLoads;
             var motorCompleteDimensioningData = new MotorCompleteDimensioningData(motorProductData, adjustedData, dimensioningResults, dimensioningStatus, loadEnvelopeCurve,
                 loadCharacteristics, sumOfInternalInertia, motorInertia, maxSpeedFromOption, maxTorqueFromOption, requiredOutputFrequency, minimumOutputFrequency, fspMin,

@@ -3,6 +3,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using System;
 using System.Linq;
+using Siemens.Sizer.Significance;
 
 namespace Shared.Motor.DomainServices.GearBoxCalculations;
 
@@ -28,17 +29,17 @@ public static class ShaftAndLeverArm
 
         // Catalogue values are in metres, so a 0.025 m diameter becomes 25 mm; a null stays null
         // through the multiplication.
-        double? shaftDiameter_FromProductData_InMillimeters = gearBoxProductData.GeneralData.ShaftDiameter * 1000;
-        double? shaftLength_FromProductData_InMillimeters = gearBoxProductData.GeneralData.ShaftLength * 1000;
+        double? shaftDiameter_FromProductData_InMillimeters = gearBoxProductData.GeneralData.ShaftDiameter?.Value * 1000;
+        double? shaftLength_FromProductData_InMillimeters = gearBoxProductData.GeneralData.ShaftLength?.Value * 1000;
 
         // Each dimension falls back on its own, so diameter and length can come from different
         // sources.
         return new()
         {
             Diameter = motorConfigurationConsequences?.ShaftDiameter
-                ?? shaftDiameter_FromProductData_InMillimeters,
+                ?? (SZDouble?)shaftDiameter_FromProductData_InMillimeters,
             Length = motorConfigurationConsequences?.ShaftLength
-                ?? shaftLength_FromProductData_InMillimeters,
+                ?? (SZDouble?)shaftLength_FromProductData_InMillimeters,
         };
     }
 
@@ -57,6 +58,6 @@ public static class ShaftAndLeverArm
         // the shaft length, and a null length gives a null lever arm. Example: a 60 mm shaft gives
         // 30 mm.
         return radialForce?.LeverArm ??
-            GetShaftDimensions(motorConfigurationConsequences, gearBoxProductData).Length / 2;
+            GetShaftDimensions(motorConfigurationConsequences, gearBoxProductData).Length?.Value / 2;
     }
 }

@@ -148,9 +148,7 @@ namespace Shared.Motor.DomainServices.Hydra
                 case CoolingMethod.NaturalCooling:
                 case CoolingMethod.ForceVentilated:
                     return HydraMotorVentilation.OtherCooling;
-                case CoolingMethod.ForcedTo50Percent:
-                case CoolingMethod.ForcedTo75Percent:
-                case CoolingMethod.ForcedTo95Percent:
+                case CoolingMethod.SelfVentilated:
                     return HydraMotorVentilation.Ventilated;
                 default:
                     throw new ArgumentException("invalid cooling method: " + coolingMethod);

@@ -543,7 +543,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
 
             // A missing signal type defaults to the enum's default value. TTL signalling is
             // counted as having no encoder.
-            return MotorProductData.ConnectionData.SignalType.GetValueOrDefault() != SignalType.Signal_TTL;
+            return MotorProductData.ConnectionData.SignalType.GetValueOrDefault() != SignalType.Ttl;
         }
 
         public GearboxDataForFreqConvDimensioning GetGearboxDataForFreqConvDimensioning()

@@ -210,7 +210,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                         // The lookup goes through the rotary adapter even for linear or
                         // third-party axes.
                         MotorEncoderData? data = DbAdapterForMotors.GetMotorEncoderData(orderNumber, orderNumberOperations.GetShortOptionsAsString());
-                        isSMI = data?.EncoderType == EncoderType.SMI;
+                        isSMI = data?.EncoderType == EncoderType.DriveCLiQ;
                     }
                 }
 

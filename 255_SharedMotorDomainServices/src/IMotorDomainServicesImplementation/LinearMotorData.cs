@@ -256,7 +256,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
         return new ConverterApplicationRequirements(maxCurrents.EffectiveCurrentForLoad,
                                                     motorCurrent.CurrentsForLoads.AbsoluteMaxCurrent,
                                                     maxCurrents.MaxRegenerativeCurrent,
-                                                    productData.OpData.I_0,
+                                                    (SZDouble?)(productData.OpData.I_0),
                                                     productData.OpData.I_Rated,
                                                     true);
     }
@@ -347,7 +347,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
                                                     productData.IsOpDataAvailable,
                                                     isSizerMotor,
                                                     productData.BasicData.SeriesId,
-                                                    productData.OpData?.P_Rated,
+                                                    (SZDouble?)(productData.OpData?.P_Rated),
                                                     null,
                                                     null,
                                                     null);

@@ -544,8 +544,8 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             {
                 // A missing product is reported through the availability flag rather than null, so
                 // callers can still tell whether a selection exists.
-                return new MotorDataForFreqConvDimensioning(null, null, false, 
-                    isMotorSelectionSet);
+                return new MotorDataForFreqConvDimensioning(null, null, motorAvailableInDatabase: false, 
+                    motorConnected: isMotorSelectionSet);
             }
 
             // Here only the product fields are filled; the other data members are passed as null.
@@ -1303,7 +1303,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
             var powerCalc = new PowerCalculator();
 
             var motorPowers = powerCalc.CalculatePowerOnMotorWithMotorEfficiency(loadsOnMotor,
-                productData.OperationalData?.Efficiency?.Value ?? 1,
+                productData.OperationalData?.Efficiency.Value ?? 1,
                 productData.OperationalData?.StallTorque?.Value,
                 productData.OperationalData?.StallCurrent?.Value,
                 productData.BasicData.StrandResistanceCold?.Value,
@@ -1311,7 +1311,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                 motorCurrents.MaxCurrent.GetValueOrDefault(0),
                 motorCurrents.MaxRegenerativeCurrent.GetValueOrDefault(0),
                 motorCurrents.MaxRegenerativeCurrentFromBrake.GetValueOrDefault(0),
-                motorCurrents.EffectiveCurrent.GetValueOrDefault(0), thermalTimeConStant:thermalTimeConstant);
+                motorCurrents.EffectiveCurrent.GetValueOrDefault(0), thermalTimeConstant:thermalTimeConstant);
 
             return ApplyMotorCountToPowers(motorPowers);
         }

@@ -128,11 +128,11 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
     if (string.IsNullOrEmpty(SelectedMotorProduct))
       return false;
 
-    if (ConnectionData.SignalType == SignalType.NoEncoder)
+    if (ConnectionData.SignalType == SignalType.Temperature)
     {
       return GetMotorEncoderTypeFromDB() == EncoderType.SinCos_1Vpp;
     }
-    if(ConnectionData.SignalType == SignalType.Digital)
+    if(ConnectionData.SignalType == SignalType.Dq)
     {
       return true;
     }
@@ -152,7 +152,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
     if (!ActiveFeatureInfo.IsSignalConnFeatureActive())
       return EncoderType.None;
 
-    if (ConnectionData.SignalType == SignalType.NoEncoder)
+    if (ConnectionData.SignalType == SignalType.Temperature)
       return GetMotorEncoderTypeFromDB();
 
     return ConnectionData.SignalType.ToEncoderType();
@@ -226,7 +226,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
 
     // With the motor variant the product string itself, without hyphens, identifies the power
     // cable; otherwise the database maps the variant, connector and cross-section.
-    identifier = ConnectionData?.PowerCableVariant == PowerCableVariant.Motor
+    identifier = ConnectionData?.PowerCableVariant == PowerCableVariant.UseOrderNumber
       ? ArticleWithQuantity.RemoveHyphens(SelectedMotorProduct)
       : DbAdapterForOtherMotors.GetMotorIdentifier4PowerConn(ConnectionData?.PowerCableVariant,
         ConnectionData?.PowerCableConnector, ConnectionData?.PowerCableCrossSection);
@@ -243,7 +243,7 @@ public class SelectedAlienMotorInfo : ICloneable<ISelectedMotorInfo>, ISelectedM
 
     // With no signal type the product string without hyphens is the identifier; otherwise the
     // database maps signal type and connector.
-    identifier = ConnectionData?.SignalType == SignalType.NoEncoder
+    identifier = ConnectionData?.SignalType == SignalType.Temperature
       ? ArticleWithQuantity.RemoveHyphens(SelectedMotorProduct)
       : DbAdapterForOtherMotors.GetMotorIdentifier4SignalConn(ConnectionData?.SignalType,
         ConnectionData?.SignalConnector);

@@ -157,7 +157,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations
          // at ratio 2 gives 8 / 2² = 2, so external inertia 5 leaves 3 as remaining external
          // inertia.
          var remainingExternalInertia = loadOnMotorOutput.ExternalInertia - loadOnMotorOutput.LoadInertia / Math.Pow(loadOnMotorOutput.GearboxRatio, 2);
-         var motorInertiaForStages = CommonLoadCalculations.CalculateMotorInertiaForLoadStages(loadOnMotorOutput.InternalInertia + motorInertia.Value, remainingExternalInertia);
+         var motorInertiaForStages = CommonLoadCalculations.CalculateMotorInertiaForLoadStages((SZDouble)(loadOnMotorOutput.InternalInertia + motorInertia.Value), (SZDouble?)(remainingExternalInertia));
 
          if (loadOnMotorOutput.HasLoadCycleWithSegments())
          {

@@ -45,7 +45,7 @@ public static class LoadCreatorForSimpleSelection
             new List<CurvePoint2D>(),
             null,
             true,
-            CharacteristicType.SimpleSelection);
+            CharacteristicType.OnlyLoadPoints);
 
     }
 

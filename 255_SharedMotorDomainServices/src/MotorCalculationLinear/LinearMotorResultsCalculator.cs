@@ -208,8 +208,8 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     internal static bool CheckVoltageRequirements(CalculateLinearMotorInput input, out MotorDimensioningStatusMains statusMains)
     {
         statusMains = MotorValidationChecks.CheckMotorOrDriveSystemVoltageRequirements(input.MotorOrDriveSystemVoltageData,
-            input.MotorPrimaryAndSecondaryData.Primary.OpData.VoltageMin, input.MotorPrimaryAndSecondaryData.Primary.OpData.VoltageMax,
-            input.MotorPrimaryAndSecondaryData.Primary.OpData.MaxDcLinkVoltage);
+            (SZDouble)(input.MotorPrimaryAndSecondaryData.Primary.OpData.VoltageMin), (SZDouble)(input.MotorPrimaryAndSecondaryData.Primary.OpData.VoltageMax),
+            (SZDouble)(input.MotorPrimaryAndSecondaryData.Primary.OpData.MaxDcLinkVoltage));
         if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusMains.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
@@ -219,7 +219,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     internal static bool CheckEnvironment(CalculateLinearMotorInput input, out MotorOrGearboxDimensioningStatusEnvironment statusEnvironment)
     {
         statusEnvironment = MotorValidationChecks.CheckAmbientConditions(input.MotorPortfolioSettings.AmbientConditions,
-            input.MotorPrimaryAndSecondaryData.Primary.BasicData.AltitudeMax, input.MotorPrimaryAndSecondaryData.Primary.BasicData.TemperatureMax);
+            (SZDouble?)(input.MotorPrimaryAndSecondaryData.Primary.BasicData.AltitudeMax), (SZDouble?)(input.MotorPrimaryAndSecondaryData.Primary.BasicData.TemperatureMax));
         if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusEnvironment.SumState, SuitabilityFilterApplicationMode.Normal))
             return false;
 
@@ -295,7 +295,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
         }
 
         dimStatus = MotorValidationChecks.CheckSimpleLoadRequirements(speedOfLoad, torqueOfLoad,
-            motorProductData.OpData.V_Max, motorProductData.OpData.F_Max);
+            (SZDouble)(motorProductData.OpData.V_Max), (SZDouble?)(motorProductData.OpData.F_Max));
 
         // This simple check uses Parametrization mode, while the systemic checks use
         // ProductSuitability.
@@ -351,7 +351,7 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     private bool CalculateMotorResultsForLoadCycle(AllLoadsAtStage loadsOnMotor, LinearMotorProductData motorProductData, LinearMotorDataAdjusted adjustedData,
         LinearMotorDimSpecs motorDimSpecs, IFilterApplication suitabilityFilter, out LinearMotorResultsAndStatusLoad loadResultsAndStatus)
     {
-        var simpleChecksStatus = SimpleChecks.PerformSimpleLoadChecks(adjustedData.MaxForceAdjusted.Value, adjustedData.MaxVelocityAdjusted,
+        var simpleChecksStatus = SimpleChecks.PerformSimpleLoadChecks((SZDouble?)(adjustedData.MaxForceAdjusted.Value), (SZDouble)(adjustedData.MaxVelocityAdjusted),
             loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkLoadPoint.WorkLoad,
             loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkSpeedPoint.WorkSpeed);
         // For load cycles no static force check is done, so this status stays NotApplicable and
@@ -419,8 +419,8 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
     {
         loadResultsAndStatus = new LinearMotorResultsAndStatusLoad(null, null);
 
-        var simpleChecksStatus = SimpleChecks.PerformSimpleLoadChecks(adjustedData.MaxForceAdjusted.Value,
-            adjustedData.MaxVelocityAdjusted, loadsOnMotor.LoadCharacteristics.AbsMaxWorkLoadPoint.Y,
+        var simpleChecksStatus = SimpleChecks.PerformSimpleLoadChecks((SZDouble?)(adjustedData.MaxForceAdjusted.Value),
+            (SZDouble)(adjustedData.MaxVelocityAdjusted), loadsOnMotor.LoadCharacteristics.AbsMaxWorkLoadPoint.Y,
             loadsOnMotor.LoadCharacteristics.AbsMaxWorkSpeedPoint.X);
 
         // Only load characteristics get the thermal static force check. Its status joins the sum
@@ -560,8 +560,8 @@ public class LinearMotorResultsCalculator : ILinearMotorResultsCalculator
             brakingRampLoadPoint = new CurvePoint2D(loadsOnMotor.ElectricalBrakingRamp.LoadSpeed,
                 loadsOnMotor.ElectricalBrakingRamp.BrakingLoad);
 
-        var simpleChecksStatusBrakingRamp = SimpleChecks.PerformSimpleLoadChecks(adjustedData.MaxForceAdjusted.Value,
-            adjustedData.MaxVelocityAdjusted, loadsOnMotor.ElectricalBrakingRamp.BrakingLoad,
+        var simpleChecksStatusBrakingRamp = SimpleChecks.PerformSimpleLoadChecks((SZDouble?)(adjustedData.MaxForceAdjusted.Value),
+            (SZDouble)(adjustedData.MaxVelocityAdjusted), loadsOnMotor.ElectricalBrakingRamp.BrakingLoad,
             loadsOnMotor.ElectricalBrakingRamp.LoadSpeed);
 
         ok_Mot_Torque_Max_Mechanic_BrakingRamp = simpleChecksStatusBrakingRamp.Ok_Mot_Torque_Max_Mechanic;

@@ -507,7 +507,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 return false;
             }
 
-            var needToRecalculateCurrent = input.MotorProductData.BasicData.CurrentCalculationMethod != CurrentCalculationMethod.MotorBasedOnLoad ||
+            var needToRecalculateCurrent = input.MotorProductData.BasicData.CurrentCalculationMethod != CurrentCalculationMethod.CurrentMap ||
                                             loadCheckResults.MotorCheckAgainstLoadcycleResult.MotorDimensioningStatusLoadMotor.Ok_Mot_WorkLoad_Max_Utilization
                                            != ValidationResult.Warning;
             ICurrentCalculatorForOneSegment calculator = null;
@@ -559,7 +559,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                   SystemicStallCurrent);
 
                 double ambientTemperature = input.MotorPortfolioSettings.AmbientConditions.CommonConditions.AmbientTemperature;
-                if (input.MotorProductData.BasicData.CoolingMethod == CoolingMethod.Liquid) // Heatsink/FfC
+                if (input.MotorProductData.BasicData.CoolingMethod == CoolingMethod.WaterCooling) // Heatsink/FfC
                 {
                     ambientTemperature = input.MotorPortfolioSettings.AmbientConditions.CommonConditions.CoolantTemperature;
                 }

@@ -46,7 +46,7 @@ public interface IMotorVoltageDeterminator
     MotorVoltageData? GetRelevantMotorVoltageData(
         MotorBaseTypeId motorBaseTypeId,
         IConverterDataProvider converterDataProvider,
-        CancellationToken cancelToken);
+        CancellationToken cancelToken = default);
 
     /// <summary>
     /// Gets the relevant motor voltage information.
@@ -58,7 +58,7 @@ public interface IMotorVoltageDeterminator
     IMotorOrDriveSystemVoltageInformation? GetRelevantMotorVoltageInformation(
         MotorBaseTypeId motorBaseTypeId,
         IConverterDataProvider converterDataProvider,
-        CancellationToken cancelToken);
+        CancellationToken cancelToken = default);
 
     /// <summary>
     /// Gets the relevant motor voltage information.

@@ -36,7 +36,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
             MotorDimensioningSpecifications dimSpecs,
             MotorPortfolioSelectionSettings portfolioSettings,
             StandardSupplySystem standardSupplySystem,
-            CancellationToken cancelToken);
+            CancellationToken cancelToken = default);
 
         /// <summary>
         /// Retrieves a list of motors matching the specified actualConnection state (bool false=star, true=delta)
@@ -66,7 +66,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
             MotorDimensioningSpecifications dimSpecs,
             MotorPortfolioSelectionSettings portfolioSettings,
             StandardSupplySystem standardSupplySystem,
-            CancellationToken cancelToken);
+            CancellationToken cancelToken = default);
 
         /// <summary>
         /// Returns the motor with the specified conditions
@@ -100,7 +100,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
             MotorDimensioningSpecifications motorDimensioningSpecifications,
             MotorSolution motorSolution,
             StandardSupplySystem standardSupplySystem,
-            CancellationToken cancelToken);
+            CancellationToken cancelToken = default);
 
         /// <summary>
         /// Returns the driveSystemMotor for given conditions (order by Pole speed frequencies etc.)
@@ -122,7 +122,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
             MotorDimensioningSpecifications motorDimensioningSpecifications,
             MotorSolution motorSolution,
             StandardSupplySystem standardSupplySystem,
-            CancellationToken cancelToken);
+            CancellationToken cancelToken = default);
 
         /// <summary>
         /// Get the motor from database with given driveSystemMotor baseTypeId
@@ -131,7 +131,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Database
             IMotorOrDriveSystemVoltageInformation motorOrDriveSystemVoltage,
             MotorDimensioningSpecifications motorDimensioningSpecifications,
             MotorSolution motorSolution,
-            CancellationToken cancelToken
+            CancellationToken cancelToken = default
             );
 
         /// <summary>

@@ -1,6 +1,6 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Common.Commons;
+using Desktop.Common.UI.Backend.ViewDataProvider.RampUp;
 using Shared.Common.DomainModel.Commons.RampUp;
 using Shared.Common.Infrastructure.Adapter.Interfaces.RampUp;
 using Shared.Common.Infrastructure.Globalization;

@@ -198,7 +198,7 @@ namespace Desktop.Common.UI.Backend.Controller.RampUp
         /// Inputs are always reported as complete, so the calculation is never held back by
         /// validation here.
         /// </summary>
-        public ValidationState GetStateOfInputs() => ValidationState.Completed;
+        public ValidationState GetStateOfInputs() => ValidationState.Done;
         /// <summary>
         /// Only a state change raises ResultChanged; listeners read ServiceResult at that point, so
         /// the result has to be stored before the state is set.

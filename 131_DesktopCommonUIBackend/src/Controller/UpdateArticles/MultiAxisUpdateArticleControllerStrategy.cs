@@ -119,8 +119,8 @@ namespace Desktop.Common.UI.Backend.Controller.UpdateArticles
         public ValidationState GetStateOfInputs()
         {
             if (MotorArticleInput is null && GearboxArticleInput is null && ConverterArticleInput is null)
-                return ValidationState.Invalid;
-            return ValidationState.Valid;
+                return ValidationState.Failed;
+            return ValidationState.Done;
         }
 
         public void InvalidateArticleInput()

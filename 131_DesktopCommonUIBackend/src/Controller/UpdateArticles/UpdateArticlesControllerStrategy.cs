@@ -142,10 +142,10 @@ public class UpdateArticlesControllerStrategy : IUpdateArticleControllerStrategy
     {
         if (MotorArticleInput == null && GearboxArticleInput == null && ConverterArticleInput == null)
         {
-            return ValidationState.Error;
+            return ValidationState.Failed;
         }
 
-        return ValidationState.Success;
+        return ValidationState.Done;
     }
 
     public void SetSearchServiceState(SearchServiceState state)
@@ -253,8 +253,8 @@ public class UpdateArticlesControllerStrategy : IUpdateArticleControllerStrategy
         {
             return motorMounting switch
             {
-                InverterMounting.Fsize => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, deviceId, InverterMounting.Fsize),
-                InverterMounting.Rsize => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, deviceId, InverterMounting.Rsize),
+                InverterMounting.MotorMounted => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, deviceId, InverterMounting.MotorMounted),
+                InverterMounting.WallMounted => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, deviceId, InverterMounting.WallMounted),
                 _ => Array.Empty<IUpdateableArticle>(),
             };
         }

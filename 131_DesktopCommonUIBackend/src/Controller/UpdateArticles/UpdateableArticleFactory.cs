@@ -62,8 +62,8 @@ namespace Desktop.Common.UI.Backend.Controller.UpdateArticles
             if (inverterMounting is not null)
                 driveSystem = inverterMounting switch
                     {
-                        InverterMounting.Full => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, motor.Id, InverterMounting.Full),
-                        InverterMounting.Partial => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, motor.Id, InverterMounting.Partial),
+                        InverterMounting.MotorMounted => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, motor.Id, InverterMounting.MotorMounted),
+                        InverterMounting.WallMounted => BuildDriveSystemArticle(createUpdateableArticleInputForDriveSystem, motor.Id, InverterMounting.WallMounted),
                         _ => driveSystem
                     };
             return driveSystem;

@@ -1,3 +1,4 @@
+using Desktop.Common.UI.Backend.Controller.RampUp;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.DomainModel.Commons.RampUp;
 using Shared.Common.Infrastructure.Globalization;

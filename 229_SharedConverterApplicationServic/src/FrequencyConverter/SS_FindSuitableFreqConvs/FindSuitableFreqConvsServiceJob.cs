@@ -69,7 +69,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
             List<FreqConvProductData> searchAreaConvData = foundConvs;
             var motorDataForConvIdDict = CommonConverterCalculations.DetermineRequiredMotorDataForAllFreqConvs(
                                                                     searchAreaConvData,
-                                                                    portfolioSettings?.ConverterVoltageData.PermanentlyDivergentSupplyVoltage,
+                                                                    portfolioSettings?.ConverterVoltageData.PermanentlyDivergentSupplyVoltage ?? (SZDouble)double.NaN,
                                                                     input.MotorData4ConverterDimensioning,
                                                                     portfolioSettings?.ConverterVoltageData.LineVoltageWithSTF ?? double.NaN,
                                                                     cancelToken);
@@ -115,8 +115,8 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
                                                                                  input.MotorData4ConverterDimensioning, input.ConverterData, converterSettings, productData.GeneralData.PulseFrequencyFactorySetting, motorVoltages, cancelToken);
 
                 RelevantPulseFrequencyLimits pulseFreqRelevantLimits = new(
-                    freqs.MinimumRequiredPulseFrequency,
-                    motorDataForDim?.MotorDataForFreqConvDimensioning?.MinimumPermissiblePulseFrequency,
+                    (SZDouble?)freqs.MinimumRequiredPulseFrequency,
+                    (double?)motorDataForDim?.MotorDataForFreqConvDimensioning?.MinimumPermissiblePulseFrequency,
                     null, null, null);
 
                 ConverterPulseFrequencyData convPulseFreqRelevantData = CommonConverterCalculations.GetRelevantPulseFrequencyData(_dbAdapterForFreqConv, productData, 0, pulseFreqRelevantLimits, controlMode);
@@ -135,7 +135,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
                 if (input?.MotorData4ConverterDimensioning is not null && motorVoltages is not null)
                 {
                     double? loadCycleDeltaT = input.MotorData4ConverterDimensioning.GetLoadCycleDeltaT();
-                    MotorPowerDataForConverter? powerCurve = input.MotorData4ConverterDimensioning.GetPowerCurve(motorVoltages.TerminalVoltage, productData.GeneralData.SeriesId, productData.ElectricalData.DCLinkVoltage, cancelToken);
+                    MotorPowerDataForConverter? powerCurve = input.MotorData4ConverterDimensioning.GetPowerCurve(motorVoltages.TerminalVoltage, productData.GeneralData.SeriesId, productData.ElectricalData.DCLinkVoltage.Value, cancelToken);
 
                     powerCourse = new PowerCourse(powerCurve?.PowerOnMotor?.ToList().AsReadOnly(), loadCycleDeltaT);
                 }

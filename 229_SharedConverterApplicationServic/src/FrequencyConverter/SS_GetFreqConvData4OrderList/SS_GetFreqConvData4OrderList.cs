@@ -62,7 +62,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
 
             // A missing mains frequency is passed as its default value to the extra-low-voltage
             // check.
-            bool isExtraLowVoltage = productData.EnvironmentalConstraints.MainsPhases.IsExtraLowVoltage(productData.ElectricalData.MainsFrequency.GetValueOrDefault());
+            bool isExtraLowVoltage = StandardSupplySystemExtensions.IsExtraLowVoltage(productData.EnvironmentalConstraints.MainsPhases, productData.ElectricalData.MainsFrequency.GetValueOrDefault());
 
             return new GetFreqConvData4OrderListResult(
                     productData.GeneralData.Series,

@@ -86,7 +86,7 @@ public class ValidateFreqConvServiceJob : ServiceJobExBase<ValidateFreqConvInput
                 ValidationResult.Error);
             double? selectedPulseFrequency = 0;
             double? maxOutputFrequency = null;
-            List<TechnologySpeedControlMode> notSupportedControlModes = new();
+            List<TechnologySpeedControlMode> emptyNotSupportedControlModes = new();
             bool reactorNecessityWarning = false;
             DeratingFactors dfs = new();
             PulseFrequencyData pfds = new();
@@ -98,7 +98,7 @@ public class ValidateFreqConvServiceJob : ServiceJobExBase<ValidateFreqConvInput
                                               selectedPulseFrequency,
                                               maxOutputFrequency,
                                               null,
-                                              notSupportedControlModes,
+                                              emptyNotSupportedControlModes,
                                               reactorNecessityWarning,
                                               dfs,
                                               pfds,

@@ -59,7 +59,9 @@ public class AxisValidator : IAxisValidator
                         string.Empty,
                         null,
                         internalData.ApplyExtendedChecks,
-                        null);
+                        null,
+                        default,
+                        default);
 
                 var moMoCalculation = _moMoCalculationHelper.GetMotorModuleDetails(input2, cancelToken);
                 var combiResult = _calculationHelper.ChecksForCombi(combiSlotId.Type, input2, moMoCalculation, combiProductData, cancelToken);

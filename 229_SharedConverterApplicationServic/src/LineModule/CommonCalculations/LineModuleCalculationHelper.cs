@@ -75,7 +75,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
         var lineModuleCapacity = CapacitanceCalculator.CalculateCapacitance(
             dcLinkDataInput,
             combiAssignedAxisIds,
-            productData.ElectricalData.DcLinkCapacity,
+            productData.ElectricalData.DcLinkCapacity.Value,
             userSelection,
             shouldRemoveInternalCapacities,
             numberOfParallelConnections > productData.GeneralData.MaxParallel ? 1 : numberOfParallelConnections);
@@ -85,8 +85,8 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
         // 1200 gives 5200.
         if (isCombi && selectedLineModuleDcLinkCapacity != null)
         {
-            lineModuleCapacity -= selectedLineModuleDcLinkCapacity.Value;
-            lineModuleCapacity += productData.ElectricalData.DcLinkCapacity;
+            lineModuleCapacity -= selectedLineModuleDcLinkCapacity.Value.Value;
+            lineModuleCapacity += productData.ElectricalData.DcLinkCapacity.Value;
         }
 
         // Each capacitor module on the DC link adds the same capacitance. With none present, the
@@ -94,7 +94,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
         if (capacitorModuleCapacitance != null)
         {
             var amountCM = dcLinkDataInput.CapacitorModules.Count();
-            lineModuleCapacity += amountCM * capacitorModuleCapacitance.Value;
+            lineModuleCapacity += amountCM * capacitorModuleCapacitance.Value.Value;
         }
 
         // Without cable data, a cable length of 0 is passed to the checks.
@@ -363,7 +363,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
     /// </summary>
     public ExpansionCombiMotorModuleData GetExpansionCombiMotorModuleData(string orderNumber)
     {
-        var productData = _dbAdapterForMotorModules.GetConverter(orderNumber);
+        var productData = _dbAdapterForMotorModules.GetConverter(orderNumber, ControlUnitGeneration.None);
         var ratedCurrent = productData?.ElectricalData?.RatedCurrent;
         var maxCurrent = productData?.ElectricalData?.MaxCurrent;
         if (!ratedCurrent.HasValue

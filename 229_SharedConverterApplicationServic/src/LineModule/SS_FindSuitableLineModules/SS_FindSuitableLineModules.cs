@@ -248,14 +248,14 @@ public class SS_FindSuitableLineModules : ServiceBase<FindSuitableLineModulesInp
             LineModuleDimensioningData dimensioningData = _calculationHelper.GetLineModuleDimensioningData(lmProductData,
                                                                                                      input.DcLinkDataInput,
                                                                                                      input.CombiAssignedAxisIds,
-                                                                                                     chosenLm: null,
-                                                                                                     newBaseTypeOrderNumber: null,
+                                                                                                     cableData: null,
+                                                                                                     configurationConsequences: null,
                                                                                                      input.MotorModuleDataForLineModuleCombi,
-                                                                                                     onlyNecessaryOutputData: false,
+                                                                                                     userSelection: false,
                                                                                                      input.IsForCombi,
                                                                                                      input.IsForCombi,
                                                                                                      input.NumberOfParallelConnections,
-                                                                                                     currentDcLinkCapacityOfSelectedBaseTypeOrderNumber: isSelectedProductDataFound && selectedProduct is not CombiProductData ? selectedProduct.ElectricalData.DcLinkCapacity : null,
+                                                                                                     selectedLineModuleDcLinkCapacity: isSelectedProductDataFound && selectedProduct is not CombiProductData ? selectedProduct.ElectricalData.DcLinkCapacity : null,
                                                                                                      fcuCapacitorData?.Capacitance,
                                                                                                      cancelToken);
             LineModuleBaseTypeData baseTypeData = _calculationHelper.GetLineModuleBaseTypeData(lmProductData, dimensioningData, true);

@@ -124,8 +124,8 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
                 input.ShouldRemoveInternalCapacities,
                 input.IgnoreCheck,
                 input.NumberOfParallelConnections,
-                dcLinkPowerConsumption: null,
-                externalPowerCapacitorModuleCapacitance: capacitorModuleData?.Capacitance,
+                selectedLineModuleDcLinkCapacity: null,
+                capacitorModuleCapacitance: capacitorModuleData?.Capacitance,
                 cancelToken);
 
             var baseTypeData = _calculationHelper.GetLineModuleBaseTypeData(productData, dimensioningData, true);
@@ -196,8 +196,8 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
                 input.ShouldRemoveInternalCapacities,
                 input.IgnoreCheck,
                 input.NumberOfParallelConnections,
-                dcLinkPowerConsumption: null,
-                externalPowerCapacitorModuleCapacitance: capacitorModuleData?.Capacitance,
+                selectedLineModuleDcLinkCapacity: null,
+                capacitorModuleCapacitance: capacitorModuleData?.Capacitance,
                 cancellationToken);
 
             var successorBaseTypeData = _calculationHelper
@@ -276,7 +276,7 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
                         // Slot types other than the four motor-module slots give no pulse data, so
                         // their frequency becomes null.
                         var pulseFrequency = GetPulseFrequencyData(pulseFrequencyDataResult, slotId.Type);
-                        var converterSettings = new ConverterSettings(
+                        var converterSettings = new Shared.Converter.DomainModel.Common.ConverterSettings(
                             internalAxisInput.ConverterSettings?.SelectedControlMode ?? default,
                             pulseFrequency?.AvailablePulseFrequencies.FirstOrDefault());
 
@@ -286,7 +286,8 @@ namespace Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetail
                             internalAxisInput.DimensioningSpecifications,
                             converterSettings,
                             internalAxisInput.PortfolioSelectionSettings,
-                            internalAxisInput.ApplyExtendedChecks);
+                            internalAxisInput.ApplyExtendedChecks,
+                            internalAxisInput.CpuPulseFrequencyLimitForConverter);
 
                         newMotorIntenalAxes.Add(slotId, newInternalAxisInput);
                     }

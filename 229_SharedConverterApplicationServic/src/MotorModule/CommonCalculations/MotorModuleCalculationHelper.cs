@@ -137,7 +137,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
                 dimensioningData.MaxMotorSpeedData,
                 dimensioningData.DimensioningResultsOverload,
                 hasSuccessorProduct,
-                isCalculationSuccessful: true,
+                productAvailableInDatabase: true,
                 isPreferredGantryOrderNumber,
                 isPreferredMainSubOrderNumber);
         }
@@ -188,7 +188,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
             SZDouble maxCurrent = productData.ElectricalData.MaxCurrent;
             SZDouble maxPulseFrequency = configuratorVectorControlled;
             // A missing DC-link capacity is reported as 0.
-            SZDouble dcLinkCapacity = productData.ElectricalData.DcLinkCapacity ?? 0;
+            SZDouble dcLinkCapacity = productData.ElectricalData.DcLinkCapacity ?? new SZDouble(0);
 
             return new MotorModuleBaseTypeData(series,
                 seriesId,
@@ -204,7 +204,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
                 maxPulseFrequency,
                 dcLinkCapacity,
                 motorCurrentCheckResult,
-                productPresent: true,
+                productAvailableInDatabase: true,
                 dimensioningData.DimensioningStatus,
                 dimensioningData.DimensioningResults,
                 dimensioningData.DeratingFactors,
@@ -212,7 +212,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
                 productData.GeneralData.IsDoubleMotorModule,
                 isAssignedDMM,
                 assignedDeviceId,
-                technoKortName: productData.GeneralData.SeriesNameShort);
+                seriesNameShort: productData.GeneralData.SeriesNameShort);
         }
 
         /// <inheritdoc />
@@ -361,7 +361,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.CommonCalculations
 
             SZDouble pulseFrequency = CommonConverterCalculations.GetRatedPulseFrequency(
                 input.ConverterSettings == null ? 0 : input.ConverterSettings.SelectedPulseFrequency,
-                frequencies.MinimumRequiredPulseFrequency,
+                (SZDouble?)frequencies.MinimumRequiredPulseFrequency,
                 frequencies.MinimumPermissiblePulseFrequency,
                 pulseFrequencyFactorySetting,
                 pulseFrequencyLimits);

@@ -177,7 +177,7 @@ namespace Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorM
                 default,
                 default);
 
-            var completeDimensioningData = _calculationHelper.GetMotorModuleDimensioningData(calcInput, productData, motorDataConverter: null, isServoGroupConfigurationPossible: false,
+            var completeDimensioningData = _calculationHelper.GetMotorModuleDimensioningData(calcInput, productData, configConsequence: null, considerOptions: false,
                 motorDataConverter, frequencies);
 
             baseTypeData = _calculationHelper.GetBaseTypeData(motorDataConverter.MotorCurrents, isServo, 

@@ -142,7 +142,9 @@ namespace Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModul
               new DimensioningStatusPulseFrequency(),
               new DimensioningStatusPortfolioSettings(),
               new DimensioningStatusEnvironment(),
-              new DimensioningStatusVpm()
+              new DimensioningStatusVpm(),
+              default,
+              default
           );
 
             return new ValidateMotorModuleResult(dimensioningStatus, ConfigurationEngineServiceResult.Empty,

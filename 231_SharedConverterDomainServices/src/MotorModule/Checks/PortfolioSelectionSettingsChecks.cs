@@ -24,9 +24,9 @@ public static class PortfolioSelectionSettingsChecks
         // Only the series is checked here; cabinet and cooling method are always reported as
         // unchecked.
         return new DimensioningStatusPortfolioSettings(
-            cabinetValidationResult: ValidationResult.Unknown,
-            seriesValidationResult: seriesValidationResult,
-            coolingMethodValidationResult: ValidationResult.Unknown
+            okTechnology: ValidationResult.Unknown,
+            okSelectedSolutions: seriesValidationResult,
+            okProductCertificates: ValidationResult.Unknown
         );
     }
 

@@ -91,7 +91,7 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
             var dcLinkDataForConverter = GetDcLinkDataForConverter(motorModuleProductData?.GeneralData);
             if (dcLinkDataForConverter == null)
             {
-                return new ConverterDataForProductRuleValidation(motorModuleProductData != null);
+                return new ConverterDataForProductRuleValidation(motorModuleProductData != null, false, null, null, false, null, null, 0);
             }
             return new ConverterDataForProductRuleValidation(motorModuleProductData != null, dcLinkDataForConverter.DcLinkSupport, motorModuleProductData?.GeneralData.FrameSize, dcLinkDataForConverter.NumberOfAssignedFCs, dcLinkDataForConverter.LowVoltageFrameSizeRestriction,
                                                              PortfolioSelectionQueries.GetConverterPMLineVoltageLimits(motorModuleProductData?.GeneralData.SeriesId ?? 0, StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz),
@@ -287,9 +287,9 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
             var brakeRelaysOrderNumber = (status?.ConfigurationConsequence).GetStringLimit(ConfigurationConsequenceList.BrakeRelays);
             var vpmOrderNumber = (status?.ConfigurationConsequence).GetStringLimit(ConfigurationConsequenceList.VPM);
 
-            return new OrderNumbersForOptionCombinationValidation(primaryOrderNumber: PrimaryOrderNumber,
-                                                                  controlUnitOrderNumber: controlUnitOrderNumber,
-                                                                  brakeRelaysOrderNumber: brakeRelaysOrderNumber,
+            return new OrderNumbersForOptionCombinationValidation(converterOrPmOrderNumber: PrimaryOrderNumber,
+                                                                  cuOrderNumber: controlUnitOrderNumber,
+                                                                  brakeRelayOrderNumber: brakeRelaysOrderNumber,
                                                                   vpmOrderNumber: vpmOrderNumber);
         }
 

@@ -26,11 +26,11 @@ public sealed class MotorModulePortfolioSelectionSettingsProvider : BasePortfoli
         return new MotorModulePortfolioSelectionSettings(
             motorSolution: MotorSolution,
             supplyVoltage: SupplyVoltage,
-            ambiendConditions: AmbientConditions,
+            ambientConditions: AmbientConditions,
             converterVoltageData: GetConverterVoltageData(),
             series: Series,
-            requestedSpeedControlMode: SpeedControlMode,
-            calculatedDcLinkVoltage: AxisVoltages.CalculatedDcLinkVoltage);
+            speedControlMode: SpeedControlMode,
+            dcLinkVoltage: AxisVoltages.CalculatedDcLinkVoltage);
     }
 
     public IMotorModulePortfolioSelectionSettingsProvider Clone()

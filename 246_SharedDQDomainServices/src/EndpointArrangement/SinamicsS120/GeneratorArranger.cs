@@ -20,7 +20,7 @@ namespace Shared.DQ.DomainServices.EndpointArrangement.SinamicsS120
         {
             // Replaces the DC-link arranger built by the base constructor, so the base instance is
             // discarded.
-            _dcLinkArranger = new DcLinkArranger(arrangementInfoProvider?.DcLinkInfos ?? Array.Empty<DcLinkForDQ>(), onlyDcPowerTerminalModules: true);
+            _dcLinkArranger = new DcLinkArranger(arrangementInfoProvider?.DcLinkInfos ?? Array.Empty<DcLinkForDQ>(), hasLineModulePriority: true);
         }
 
         public override IReadOnlyList<DriveCliqEndpoint> Arrange(IEnumerable<DriveCliqEndpoint> endpoints)

@@ -63,7 +63,7 @@ namespace Shared.DQ.DomainServices.EndpointArrangement.SinamicsS120
         {
             // False orders before true, so vector control units follow all other control units;
             // ties are broken by creation time.
-            return endpoints.Where(x => x.EndpointDevice.IsControlUnit()).OrderBy(x => x.EndpointDevice == EndpointDevice.SINAMICSS120CUVector).ThenBy(x => x.CreationTime);
+            return endpoints.Where(x => x.EndpointDevice.IsControlUnit()).OrderBy(x => x.EndpointDevice == EndpointDevice.NX).ThenBy(x => x.CreationTime);
         }
 
         protected IEnumerable<DriveCliqEndpoint> ArrangeCURelatedTerminalModules(IEnumerable<DriveCliqEndpoint> endpoints)

@@ -42,7 +42,7 @@ public class SingleAxisVisualizatorArranger : IEndpointArranger {
         // Each group re-enumerates endpoints, so the sequence must be repeatable. A one-shot
         // enumerable would come up empty for every group after the first.
         var controlUnits = endpoints.Where(x => x.EndpointDevice.IsControlUnit());
-        var encoderInterface = endpoints.Where(x => x.EndpointDevice == EndpointDevice.ENCODER_INTERFACE);
+        var encoderInterface = endpoints.Where(x => x.EndpointDevice == EndpointDevice.CIM);
         var motorEncoders = endpoints.Where(x => x.IsMotorEncoder());
 
         // Direct measuring systems
@@ -58,7 +58,7 @@ public class SingleAxisVisualizatorArranger : IEndpointArranger {
         var motorModules = ArrangeMotorModules(endpoints);
 
         // Booksizes
-        var booksizeMotorModules = endpoints.Where(x => x.EndpointDevice == EndpointDevice.MotorModuleBooksize);
+        var booksizeMotorModules = endpoints.Where(x => x.EndpointDevice == EndpointDevice.CUA31);
 
         // Hubs
         var hubs = ArrangeHubs(endpoints);

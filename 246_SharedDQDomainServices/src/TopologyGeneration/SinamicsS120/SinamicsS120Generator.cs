@@ -36,9 +36,9 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120
 			bool hasClm = endpoints.Any((DriveCliqEndpoint x) => x.IsCombiLineModule());
 			switch (cpuType)
 			{
-			case CpuType.NxSinumerikONE:
+			case CpuType.SinumerikOne:
 				return new SinumerikOneConnectorFactory(hasClm);
-			case CpuType.NxSinumerik828d:
+			case CpuType.Sinumerik828D:
 				return new Sinumerik828DConnectorFactory(hasClm);
 			// Every other CPU type gets the common rules, which take no combined-line-module flag.
 			default:

@@ -33,14 +33,14 @@ public class SingleAxisConnectorFactory : IConnectorFactory
             // ReSharper disable once SwitchExpressionHandlesSomeKnownEnumValuesWithExceptionInDefault
             return deviceType switch
             {
-                EndpointDeviceType.CIM => new SingleAxisCabinetModuleCimConnector(),
-                EndpointDeviceType.Encoder => new SingleAxisCabinetModuleEncoderConnector(),
-                EndpointDeviceType.InductionModule when endpoint.IsMotorEncoder() =>
+                EndpointDeviceType.FrequencyConverterWithCim => new SingleAxisCabinetModuleCimConnector(),
+                EndpointDeviceType.Motor => new SingleAxisCabinetModuleEncoderConnector(),
+                EndpointDeviceType.SensorModule when endpoint.IsMotorEncoder() =>
                     new SingleAxisCabinetModuleEncoderConnector(),
-                EndpointDeviceType.InductionModule when endpoint.IsDms() => new SingleAxisCabinetModuleEncoderConnector(),
+                EndpointDeviceType.SensorModule when endpoint.IsDms() => new SingleAxisCabinetModuleEncoderConnector(),
                 EndpointDeviceType.SensorModule when endpoint.IsDms() => new SingleAxisCabinetModuleEncoderConnector(),
                 EndpointDeviceType.TerminalModule => new SingleAxisCabinetModuleTmConnector(),
-                EndpointDeviceType.VectorControlModule => new SingleAxisCabinetModuleVsm10Connector(),
+                EndpointDeviceType.Vsm => new SingleAxisCabinetModuleVsm10Connector(),
                 _ => null
             };    
         }
@@ -49,9 +49,9 @@ public class SingleAxisConnectorFactory : IConnectorFactory
         // CIM and VSM10 get none.
         return deviceType switch
         {
-            EndpointDeviceType.Encoder => new SingleAxisMotorEncoderConnector(),
-            EndpointDeviceType.InductionModule when endpoint.IsMotorEncoder() => new SingleAxisMotorEncoderConnector(),
-            EndpointDeviceType.InductionModule when endpoint.IsDms() => new SingleAxisDmsConnector(),
+            EndpointDeviceType.Motor => new SingleAxisMotorEncoderConnector(),
+            EndpointDeviceType.SensorModule when endpoint.IsMotorEncoder() => new SingleAxisMotorEncoderConnector(),
+            EndpointDeviceType.SensorModule when endpoint.IsDms() => new SingleAxisDmsConnector(),
             EndpointDeviceType.SensorModule when endpoint.IsDms() => new SingleAxisDmsConnector(),
             EndpointDeviceType.TerminalModule => new SingleAxisTerminalModuleConnector(),
             _ => null

@@ -239,8 +239,8 @@ public static class SingleAxisConnectorHelper
         // The first Idu or Iut device on that line is the target; without one nothing is
         // connected.
         var idu = lineWithCuPort.Connections.FirstOrDefault(x
-            => (x.MotorEndDevice.EndpointDevice == EndpointDevice.Idu) ||
-               (x.MotorEndDevice.EndpointDevice == EndpointDevice.Iut));
+            => (x.MotorEndDevice.EndpointDevice == EndpointDevice.SMM) ||
+               (x.MotorEndDevice.EndpointDevice == EndpointDevice.DMM));
         if (idu == null)
         {
             return false;
@@ -294,8 +294,8 @@ public static class SingleAxisConnectorHelper
             return false;
         }
 
-        var idled = lineWithCuPort.Connections.FirstOrDefault(x => (x.MotorEndDevice.EndpointDevice == EndpointDevice.A_G130I) ||
-                                                                   (x.MotorEndDevice.EndpointDevice == EndpointDevice.A_G130IS));
+        var idled = lineWithCuPort.Connections.FirstOrDefault(x => (x.MotorEndDevice.EndpointDevice == EndpointDevice.ALM) ||
+                                                                   (x.MotorEndDevice.EndpointDevice == EndpointDevice.SLM));
         if (idled == null)
         {
             return false;

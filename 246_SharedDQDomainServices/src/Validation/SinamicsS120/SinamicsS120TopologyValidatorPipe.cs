@@ -47,7 +47,7 @@ public sealed class SinamicsS120TopologyValidatorPipe : TopologyValidatorPipeBas
 
         // A PN/DP CPU with a combi line module gets the manual rerouting rule in place of the
         // TM54F combination rule; every other case gets the TM54F rule.
-        if (cpu == CpuType.SinamicsS120PNDP && combiLineModulePresent)
+        if (cpu == CpuType.S7_1500 && combiLineModulePresent)
         {
             yield return new CheckManualRerouting();
         }

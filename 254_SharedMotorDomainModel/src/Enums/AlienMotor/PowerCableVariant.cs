@@ -11,6 +11,9 @@ namespace Shared.Motor.DomainModel.Enums.AlienMotor
         WithBrake,
         WithoutBrake,
         LinearSeparate,
-        LinearCombi
+        LinearCombi,
+
+        // no variant selected (255 ConnectionHelper / AlienRotaryBaseResultsCalculator)
+        NONE
     }
 }

@@ -297,7 +297,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.ConnectionHelper
             {
                 // OWN is added before the database values, so with isSiemens it is always first
                 // and becomes the default pick of GetPersistedOrFirstSignalType.
-                signalTypes.Add(SignalType.OWN);
+                signalTypes.Add(SignalType.UseOrderNumber);
             }
 
             //2. Check if there are valid DBDatasets
@@ -509,7 +509,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.ConnectionHelper
         private static IEnumerable<OrderNumbers4SignalConn> ApplyConditionSignalType(IEnumerable<OrderNumbers4SignalConn> inputDataset, SignalType? selectedSignalType)
         {
             // Both null and OWN disable the encoder filter.
-            if (selectedSignalType.HasValue && selectedSignalType != SignalType.OWN)
+            if (selectedSignalType.HasValue && selectedSignalType != SignalType.UseOrderNumber)
             {
                 // as no valid variant is OWN
                 return inputDataset.Where(ds => ds.EncoderType == selectedSignalType);
@@ -580,7 +580,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.ConnectionHelper
                 }
 
                 // e) Check SignalConnector
-                if (connectionData?.SignalType != SignalType.OWN)
+                if (connectionData?.SignalType != SignalType.UseOrderNumber)
                 {
                     // With OWN, the persisted signal connector is not checked.
                     if (!this.IsValueValid4SignalConnector(

@@ -156,7 +156,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
 
                 // The null case also enters here, but the completeness flag is already false, so
                 // the result stays false.
-                if (connectionData.PowerCableVariant is null or not Shared.Motor.DomainModel.Enums.AlienMotor.PowerCableVariant.NotSelected)
+                if (connectionData.PowerCableVariant is null or not Shared.Motor.DomainModel.Enums.AlienMotor.PowerCableVariant.NONE)
                 {
                     powerConnectionCompleted = powerConnectionCompleted && (connectionData.PowerCableConnector != null);
                     powerConnectionCompleted = powerConnectionCompleted && (!string.IsNullOrEmpty(connectionData.PowerCableCrossSection));
@@ -165,7 +165,7 @@ namespace Shared.Motor.DomainServices.AlienMotor.MotorCalculations
             if (activeFeatureInfo.IsSignalConnFeatureActive())
             {
                 signalConnectionCompleted = connectionData.SignalType != null;
-                if (connectionData.SignalType is null or not Shared.Motor.DomainModel.Enums.AlienMotor.SignalType.NoEncoder)
+                if (connectionData.SignalType is null or not Shared.Motor.DomainModel.Enums.AlienMotor.SignalType.Temperature)
                 {
                     signalConnectionCompleted = signalConnectionCompleted && (connectionData.SignalConnector != null);
                 }

@@ -42,7 +42,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.Product
         /// The access key is a double paired with an optional int and is passed to the catalogue
         /// query unchanged. Exact double equality decides whether it hits the cache.
         /// </summary>
-        public MotorProductData? GetMotorProduct((double, int?) accessKey, CancellationToken cancellationToken)
+        public MotorProductData? GetMotorProduct((double, int?) accessKey, CancellationToken cancellationToken = default)
         {
             // Without a product id or a database adapter there is nothing to query, so the result
             // is null and nothing is cached.

@@ -140,7 +140,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning
                 var newLoadPoint = new LinearLoadPoint4MaxValues(loadPoint.Torque, loadPoint.Speed, loadPoint.Acceleration,
                                                         loadPoint.TorqueGravityRegenerative, loadPoint.TorqueFrictionRegenerative,
                                                         loadPoint.TorqueGravityWithoutEfficiency, loadPoint.TorqueFrictionWithoutEfficiency,
-                                                        loadPoint.Inertia, loadPoint.PauseType == PauseType.PauseDuringSection, loadPoint.MovementIndex);
+                                                        loadPoint.Inertia, loadPoint.PauseType == PauseType.Holding, loadPoint.MovementIndex);
                 newLoadPoints.Add(newLoadPoint);
                 (absoluteMaxWorkLoadPoint, idx4AbsoluteMaxWorkLoadPoint) = GetNewCurrentAbsoluteMaxForcePoint(newLoadPoint, idx,
                                                                                                 absoluteMaxWorkLoadPoint, idx4AbsoluteMaxWorkLoadPoint);

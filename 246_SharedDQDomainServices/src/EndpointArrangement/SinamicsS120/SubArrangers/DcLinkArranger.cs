@@ -105,7 +105,7 @@ namespace Shared.DQ.DomainServices.EndpointArrangement.SinamicsS120.SubArrangers
 
                     // The comparer decides which endpoint becomes the main endpoint, because the
                     // first one after sorting is taken.
-                    var endpointsForGroup = group.OrderBy(x => x, _lineModuleGroupItemComparer);
+                    IEnumerable<DriveCliqEndpoint> endpointsForGroup = group.OrderBy(x => x, _lineModuleGroupItemComparer);
                     var mainEndpoint = endpointsForGroup.First();
 
                     if (mainEndpoint.IsCombiLineModule())
@@ -171,10 +171,10 @@ namespace Shared.DQ.DomainServices.EndpointArrangement.SinamicsS120.SubArrangers
             // Slots missing from the internal axes yield nothing, so a combi module without that
             // property adds no endpoints.
             return
-                GetCombiInternalAxisEndpoints(CombiSlotType.Slot1, combiEndpoint, endpoints)
-                .Concat(GetCombiInternalAxisEndpoints(CombiSlotType.Slot2, combiEndpoint, endpoints))
-                .Concat(GetCombiInternalAxisEndpoints(CombiSlotType.Slot3, combiEndpoint, endpoints))
-                .Concat(GetCombiInternalAxisEndpoints(CombiSlotType.Slot4, combiEndpoint, endpoints));
+                GetCombiInternalAxisEndpoints(CombiSlotType.Spindle, combiEndpoint, endpoints)
+                .Concat(GetCombiInternalAxisEndpoints(CombiSlotType.Feed1, combiEndpoint, endpoints))
+                .Concat(GetCombiInternalAxisEndpoints(CombiSlotType.Feed2, combiEndpoint, endpoints))
+                .Concat(GetCombiInternalAxisEndpoints(CombiSlotType.Feed3, combiEndpoint, endpoints));
         }
 
         private IEnumerable<DriveCliqEndpoint> GetCombiInternalAxisEndpoints(CombiSlotType combiSlotType, DriveCliqEndpoint combiEndpoint, IEnumerable<DriveCliqEndpoint> endpoints)

@@ -23,12 +23,12 @@ public abstract class CombiDmsConnectorBase : DmsConnector
 
         return combiSlotType switch
         {
-            CombiSlotType.A => [converterPorts[0], converterPorts[^1]],
-            CombiSlotType.B => [converterPorts[1]],
-            CombiSlotType.C => [converterPorts[2]],
-            CombiSlotType.D => [converterPorts[3]],
-            CombiSlotType.Feed => base.GetPossibleTargetPortsOfRelatedConverter(converter, dms),
-            CombiSlotType.Expansion => base.GetPossibleTargetPortsOfRelatedConverter(converter, dms),
+            CombiSlotType.Spindle => [converterPorts[0], converterPorts[^1]],
+            CombiSlotType.Feed1 => [converterPorts[1]],
+            CombiSlotType.Feed2 => [converterPorts[2]],
+            CombiSlotType.Feed3 => [converterPorts[3]],
+            CombiSlotType.Expansion1 => base.GetPossibleTargetPortsOfRelatedConverter(converter, dms),
+            CombiSlotType.Expansion2 => base.GetPossibleTargetPortsOfRelatedConverter(converter, dms),
             _ => [],
         };
     }

@@ -24,12 +24,12 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120.Commons
 
             return combiSlotType switch
             {
-                CombiSlotType.A => converterPorts[0],
-                CombiSlotType.B => converterPorts[1],
-                CombiSlotType.C => converterPorts[2],
-                CombiSlotType.D => converterPorts[3],
-                CombiSlotType.Feed => base.GetTargetPort(converter,encoder),
-                CombiSlotType.Expansion => base.GetTargetPort(converter,encoder),
+                CombiSlotType.Spindle => converterPorts[0],
+                CombiSlotType.Feed1 => converterPorts[1],
+                CombiSlotType.Feed2 => converterPorts[2],
+                CombiSlotType.Feed3 => converterPorts[3],
+                CombiSlotType.Expansion1 => base.GetTargetPort(converter,encoder),
+                CombiSlotType.Expansion2 => base.GetTargetPort(converter,encoder),
                 _ => Port.None,
             };
         }

@@ -23,19 +23,19 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120.Commons
             var result = endpoint.EndpointDevice.GetDeviceType() switch
             {
                 EndpointDeviceType.ControlUnit => CreateForControlUnit(endpoint),
-                EndpointDeviceType.VirtualSafeDien => CreateForControlUnit(endpoint),
+                EndpointDeviceType.FrequencyConverterWithCu => CreateForControlUnit(endpoint),
                 EndpointDeviceType.LineModule => CreateForLineModule(endpoint),
-                EndpointDeviceType.ActiveLineModule => CreateByAxisProperties(endpoint),
-                EndpointDeviceType.DrivingCombinadedLineModule => CreateByAxisProperties(endpoint),
-                EndpointDeviceType.ControlModuleSplitter => CreateByAxisProperties(endpoint),
-                EndpointDeviceType.MotorEncoder => CreateForMotorEncoder(endpoint),
-                EndpointDeviceType.EncoderSplitter => endpoint.IsMotorEncoder()
+                EndpointDeviceType.MotorModule => CreateByAxisProperties(endpoint),
+                EndpointDeviceType.FrequencyConverterWithCua => CreateByAxisProperties(endpoint),
+                EndpointDeviceType.FrequencyConverterWithCim => CreateByAxisProperties(endpoint),
+                EndpointDeviceType.Motor => CreateForMotorEncoder(endpoint),
+                EndpointDeviceType.SensorModule => endpoint.IsMotorEncoder()
                     ? CreateForMotorEncoder(endpoint)
                     : endpoint.IsDms()
                         ? CreateForDms(endpoint)
                         : null,
-                EndpointDeviceType.NumericSensorSplitter => endpoint.IsDms() ? CreateForDms(endpoint) : null,
-                EndpointDeviceType.VoltageSensor => CreateForVsm(endpoint),
+                EndpointDeviceType.ExternalEncoder => endpoint.IsDms() ? CreateForDms(endpoint) : null,
+                EndpointDeviceType.Vsm => CreateForVsm(endpoint),
                 EndpointDeviceType.TerminalModule => CreateForTerminalModule(endpoint),
                 EndpointDeviceType.Hub => CreateForHub(endpoint),
                 _ => null,
@@ -53,7 +53,7 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120.Commons
         {
             // Only a CU_NX control unit is connected by its own strategy. Other control units get
             // null.
-            return endpoint?.EndpointDevice == EndpointDevice.CU_NX ? new NxConnector() : null;
+            return endpoint?.EndpointDevice == EndpointDevice.NX ? new NxConnector() : null;
         }
 
         protected virtual IConnectorStrategy? CreateForLineModule(DriveCliqEndpoint endpoint)
@@ -74,8 +74,8 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120.Commons
             {
                 ControlMode.Servo => axis.PerformanceLevel == PerformanceLevel.High ? new ServoHighConnector() : new ServoDefaultConnector(),
                 ControlMode.Vector => new VectorConnector(),
-                ControlMode.VectorWithEncoder => new VectorConnector(),
-                ControlMode.Uf => new UfConnector(),
+                ControlMode.Vector_FW64 => new VectorConnector(),
+                ControlMode.V_f => new UfConnector(),
                 _ => throw new NotSupportedException($"Control mode {axis.ControlMode} is not supported"),
             };
         }
@@ -89,7 +89,7 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120.Commons
 
             // Tm81-grouped modules are connected per axis, whatever their terminal module
             // category.
-            if (endpoint.GroupingInfo?.GroupType == EndpointGroupType.Tm81)
+            if (endpoint.GroupingInfo?.GroupType == EndpointGroupType.Axis)
             {
                 return new TMAxisRelatedConnector();
             }
@@ -100,7 +100,7 @@ namespace Shared.DQ.DomainServices.TopologyGeneration.SinamicsS120.Commons
             {
                 TerminalModuleCategory.HighPerformance => new TMHighPerformanceConnector(),
                 TerminalModuleCategory.Standard => new TMStandardConnector(),
-                TerminalModuleCategory.SafetyIntegrated => new TMSafetyConnector(),
+                TerminalModuleCategory.Safety => new TMSafetyConnector(),
                 _ => throw new NotSupportedException($"Terminal module category {category} is not supported"),
             };
         }

@@ -44,7 +44,7 @@ public sealed class CombiDmsConnector : SinamicsS120.Commons.CombiDmsConnectorBa
         }
 
         var port = GetTargetPortOfHub(endpoint, target);
-        // An occupied slot port, or Port.Unknown for an unmapped slot, leaves the endpoint
+        // An occupied slot port, or Port.None for an unmapped slot, leaves the endpoint
         // unconnected.
         if (driveCliqLine.IsFreePort(target, port))
         {
@@ -62,12 +62,12 @@ public sealed class CombiDmsConnector : SinamicsS120.Commons.CombiDmsConnectorBa
         var slotType = dms.GetCombiSlotType();
         return slotType switch
         {
-            CombiSlotType.Idu1Slot => ports[0],
-            CombiSlotType.Idu2Slot => ports[1],
-            CombiSlotType.Idu3Slot => ports[2],
-            CombiSlotType.Idu4Slot => ports[3],
-            CombiSlotType.Idu5Slot => ports[4],
-            _ => Port.Unknown
+            CombiSlotType.Spindle => ports[0],
+            CombiSlotType.Feed1 => ports[1],
+            CombiSlotType.Feed2 => ports[2],
+            CombiSlotType.Feed3 => ports[3],
+            CombiSlotType.Expansion1 => ports[4],
+            _ => Port.None
         };
     }
 }

@@ -95,7 +95,7 @@ public sealed class CombiHubConnector : IConnectorStrategy
     {
         // When the main control unit is a CU_NX, the last line with capacity is excluded from the
         // search. For example, three candidate lines leave two to choose from.
-        var plus = state.MainControlUnit.EndpointDevice == EndpointDevice.CU_NX ? 1 : 0;
+        var plus = state.MainControlUnit.EndpointDevice == EndpointDevice.NX ? 1 : 0;
         // Lines are scanned from the end, so the last qualifying line wins. A line qualifies if it
         // has a safety terminal module, a non-high-performance servo axis, or nothing on it yet.
         return state.GetLinesWithSufficientCapacity(hub).SkipLast(plus).LastOrDefault(line => line

@@ -60,7 +60,7 @@ public sealed class CombiTMSafetyConnector : IConnectorStrategy
     {
         // With a CU_NX main control unit, the last line with enough capacity is skipped. Otherwise
         // every line with capacity is a candidate.
-        var plus = state.MainControlUnit.EndpointDevice == EndpointDevice.CU_NX ? 1 : 0;
+        var plus = state.MainControlUnit.EndpointDevice == EndpointDevice.NX ? 1 : 0;
         // Unlike the hub connector, an existing safety terminal module does not make a line
         // eligible. Only non-high-performance servo axes or empty lines qualify.
         return state.GetLinesWithSufficientCapacity(tm54f).SkipLast(plus).LastOrDefault(line => line

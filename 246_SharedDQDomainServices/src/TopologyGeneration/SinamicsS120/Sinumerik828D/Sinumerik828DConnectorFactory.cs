@@ -33,7 +33,7 @@ public sealed class Sinumerik828DConnectorFactory(bool isCombiSystem)
 
         // In a combi system this check runs before the base's Tm81 grouping check, so a
         // safety-integrated module always gets the combi connector.
-        if (_isCombiSystem && category == TerminalModuleCategory.SafetyIntegrated)
+        if (_isCombiSystem && category == TerminalModuleCategory.Safety)
         {
             return new CombiTMSafetyConnector();
         }

@@ -18,7 +18,7 @@ public sealed class CheckCableLength : PipeBase<ConnectionValidationPipeInput, C
         // Only checked when no extension configuration is chosen; connections without a
         // recommended length are left unflagged.
         if (input?.Connection?.RecommendedCableLength is null ||
-            input.Connection.CableConnectorsConfiguration.CableConfigurationOption != DomainModel.Enums.CableConfigurationOptions.Unknown)
+            input.Connection.CableConnectorsConfiguration.CableConfigurationOption != DomainModel.Enums.CableConfigurationOptions.Basic)
         {
             return prevResult;
         }

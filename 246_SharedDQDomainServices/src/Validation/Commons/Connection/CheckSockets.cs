@@ -45,16 +45,16 @@ public sealed class CheckSockets : PipeBase<ConnectionValidationPipeInput, Conne
         var (cable, ext) = ValidateBasicPart(connection, connectorHandler);
         switch (connection.CableConnectorsConfiguration.CableConfigurationOption)
         {
-            case CableConfigurationOptions.Unknown:
+            case CableConfigurationOptions.Basic:
                 break;
-            case CableConfigurationOptions.FirstCableExtensionInCabinet:
-            case CableConfigurationOptions.FirstCableExtensionBelowCabinetWall:
+            case CableConfigurationOptions.Extension_1Cable:
+            case CableConfigurationOptions.UTurn_Basic:
                 // For extension configurations the second value comes from the extension cable's
                 // motor-end check, replacing the basic cable's motor-end result.
                 ext = ValidateFirstExtPart(connection, connectorHandler).Item2;
                 break;
-            case CableConfigurationOptions.SecondCableExtensionInCabinet:
-            case CableConfigurationOptions.SecondCableExtensionBelowCabinetWall:
+            case CableConfigurationOptions.Extension_2Cables:
+            case CableConfigurationOptions.Direct_Basic:
                 ext = ValidateSecondExtPart(connection, connectorHandler).Item2;
                 break;
             default:
@@ -115,8 +115,8 @@ public sealed class CheckSockets : PipeBase<ConnectionValidationPipeInput, Conne
             ? _driveCliqDbAdapter.GetDriveCliqCableByOrderNumber(orderNumber)
             : null;
 
-        DriveCliqConnector moduleEndConnector = cable?.ModuleEndConnector ?? DriveCliqConnector.Unknown;
-        DriveCliqConnector motorEndConnector = cable?.MotorEndConnector ?? DriveCliqConnector.Unknown;
+        DriveCliqConnector moduleEndConnector = cable?.ModuleEndConnector ?? DriveCliqConnector.None;
+        DriveCliqConnector motorEndConnector = cable?.MotorEndConnector ?? DriveCliqConnector.None;
 
         return (moduleEndConnector, motorEndConnector);
     }
@@ -153,7 +153,7 @@ public sealed class CheckSockets : PipeBase<ConnectionValidationPipeInput, Conne
     {
         // An Unknown actual connector always passes, so a missing or unresolved cable never counts
         // as a socket mismatch.
-        if (actualConnector != DriveCliqConnector.Unknown && !possibleConnectors.Contains(actualConnector))
+        if (actualConnector != DriveCliqConnector.None && !possibleConnectors.Contains(actualConnector))
         {
             return false;
         }

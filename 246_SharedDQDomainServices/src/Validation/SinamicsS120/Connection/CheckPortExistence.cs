@@ -11,7 +11,7 @@ public sealed class CheckPortExistence : PipeBase<ConnectionValidationPipeInput,
 		}
 
 		// Both ports must be defined. One undefined end is enough to set the flag.
-		prevResult.Flags.MissingPort = input.Connection.ModuleEndPort == Port.Undefined || input.Connection.MotorEndPort == Port.Undefined;
+		prevResult.Flags.MissingPort = input.Connection.ModuleEndPort == Port.None || input.Connection.MotorEndPort == Port.None;
 
 		return prevResult;
 	}

@@ -36,7 +36,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.Linear
                 [], 
                 null,
                 true,
-                Shared.Common.DomainModel.Commons.Enums.CharacteristicType.relative);
+                Shared.Common.DomainModel.Commons.Enums.CharacteristicType.OnlyLoadPoints);
         }
     }
 }

@@ -95,13 +95,13 @@ public abstract class ConnectorBase : IConnectorStrategy
 
         // Advanced and extended hardware axes already on the line are counted with this endpoint's
         // safety axes; more than 4 in total is rejected.
-        var safetyAxisCount = line.GetAxisCount(SafetyCategory.AdvancedHardware, SafetyCategory.ExtendedHardware) + endpointSafetyAxes;
+        var safetyAxisCount = line.GetAxisCount(SafetyCategory.Advanced, SafetyCategory.Extended) + endpointSafetyAxes;
 
         // If the safety capacity is fully consumed by advanced or extended axes, additional module compatibility rules apply.
         if (safetyAxisCount == 4)
         {
             // 1. If remaining safety capacity equals both line-module safety axes and endpoint safety axes, the endpoint must be a line module.
-            if (endpointSafetyAxes == 0 && endpoint.EndpointDevice == EndpointDevice.ControlUnitBOP)
+            if (endpointSafetyAxes == 0 && endpoint.EndpointDevice == EndpointDevice.NX)
             {
                 // With exactly 4, an endpoint without safety axes is refused if it is a
                 // ControlUnitBOP.
@@ -110,7 +110,7 @@ public abstract class ConnectorBase : IConnectorStrategy
 
             // 2. All other motor-module safety axes must already have been consumed before adding the endpoint.
             var lineModuleCount = line.Endpoints.Count(x => x.EndpointDevice.IsLineModule());
-            var nonSafetyAxes = line.GetAxisCount(SafetyCategory.No, SafetyCategory.Basic);
+            var nonSafetyAxes = line.GetAxisCount(SafetyCategory.None, SafetyCategory.Basic);
             var noneAndBasicAxes = endpoint.GetAxes().Count(axis => axis.SafetyCategory.IsNoneOrBasic());
             // With exactly 4, line modules plus non-safety axes, counting this endpoint's none or
             // basic axes, may number at most 1; for example, one line module and zero other axes

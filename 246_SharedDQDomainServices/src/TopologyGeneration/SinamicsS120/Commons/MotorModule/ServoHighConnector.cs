@@ -47,6 +47,6 @@ public sealed class ServoHighConnector : ConnectorBase
                 {
                     var master = momo.GetAxes().Master;
                     // Modules without a master axis are not counted.
-                    return master is not null && master.ControlMode == ControlMode.VectorControl && master.PerformanceLevel == PerformanceLevel.HighDynamic;
+                    return master is not null && master.ControlMode == ControlMode.Servo && master.PerformanceLevel == PerformanceLevel.High;
                 });
 }

@@ -72,7 +72,7 @@ public abstract class TMCuRelatedConnectorBase : IConnectorStrategy
         if (cuRelatedTerminalModule is not null)
         {
             //Just to be sure that CU related endpoints do not have aux devices
-            line.AddConnection(cuRelatedTerminalModule, cuRelatedTerminalModule.GetDownlinkPorts()[0], terminalModule, terminalModule.GetUplinkPort(), isConnectedToAuxdevice: false);
+            line.AddConnection(cuRelatedTerminalModule, cuRelatedTerminalModule.GetDownlinkPorts()[0], terminalModule, terminalModule.GetUplinkPort(), isPredefined: false);
             return true; //Connected to CU
         }
         return false; // No connection were made. Need to Connect to CU
@@ -91,7 +91,7 @@ public abstract class TMCuRelatedConnectorBase : IConnectorStrategy
             {
                 // Only the first target with a free downlink port is used, and on that target the
                 // last free port is taken.
-                line.AddConnection(target, port, terminalModule, terminalModule.GetUplinkPort(), isConnectedToAuxdevice: false);
+                line.AddConnection(target, port, terminalModule, terminalModule.GetUplinkPort(), isPredefined: false);
                 return true; //Connected to Converter/LineModule
             }
 
@@ -108,7 +108,7 @@ public abstract class TMCuRelatedConnectorBase : IConnectorStrategy
         // terminal module stays unwired.
         if (line.IsFreePort(line.MainControlUnit, line.MainPort.Port))
         {
-            line.AddConnection(line.MainControlUnit, line.MainPort.Port, terminalModule, terminalModule.GetUplinkPort(), isConnectedToAuxdevice: false);
+            line.AddConnection(line.MainControlUnit, line.MainPort.Port, terminalModule, terminalModule.GetUplinkPort(), isPredefined: false);
         }
     }
 }

@@ -1,0 +1,6 @@
+namespace Desktop.Common.UI.Backend.Controller;
+
+public interface IControllerUpdateContextHandlerFactory
+{
+    IControllerUpdateContextHandler Create();
+}
