@@ -41,7 +41,7 @@ namespace Shared.Cable.DomainServices
         /// SMC20 not available = Analog signal interface mandatory.
         /// </summary>
         /// <returns>:(result, usedConnections).</returns>
-        (ValidationResult Result, IEnumerable<CableConnectionType> UsedConnections) ValidateAnalogSignalInterfaceUsage();
+        (ValidationResult OkValidation, IEnumerable<CableConnectionType> UsedConnections) ValidateAnalogSignalInterfaceUsage();
 
         /// <summary>
         /// Checks if a mCAN axis has more than 2 encoders connected to it.
@@ -59,7 +59,7 @@ namespace Shared.Cable.DomainServices
         /// Validates the usage of SMC40S slot2 for sincos encoders.
         /// </summary>
         /// <returns>If validation fails. Returns the cable connection types which make the validation fail.</returns>
-        (ValidationResult Result, IEnumerable<CableConnectionType> cableConnectionTypes) ValidateSmc40Slot2Usages();
+        (ValidationResult validationResult, IEnumerable<CableConnectionType> connectionTypesWithSmc40UsedInSlot2) ValidateSmc40Slot2Usages();
 
         /// <summary>
         /// Validates if the selected cabinet options are enough for cable connections using
@@ -80,6 +80,6 @@ namespace Shared.Cable.DomainServices
         /// Gets a value indicating whether too many SMC40 are used.
         /// </summary>
         /// <returns>True if too many SMC40 are used.</returns>
-        (bool Result, IEnumerable<CableConnectionType> UsedConnection) AreTooManySmc40Available();
+        (bool OkValidation, IEnumerable<CableConnectionType> UsedConnection) AreTooManySmc40Available();
     }
 }

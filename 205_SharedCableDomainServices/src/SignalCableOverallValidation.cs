@@ -49,7 +49,9 @@ namespace Shared.Cable.DomainServices
         /// Validates the max number of encoders available on drive object regarding their inclusion in any of the Sizer connections.
         /// </summary>
         /// <returns>Validation result for both max total and max per axis number of encoders on the drive object.</returns>
-        public (ValidationResult MaxCountValidationResult, ValidationResult MaxCountPerAxisValidationResult, IEnumerable<CableConnectionType> ConnectionsUsingEncoders) ValidateMaxEncoderCount()
+        public (result, resultIgnoreMc, invalidCableConnectionTypes).
+        /// </returns>
+        (ValidationResult Result, ValidationResult ResultIgnoreMc, IEnumerable<CableConnectionType> invalidCableConnectionTypes) ValidateMaxEncoderCount()
         {
             int totalMaxEncoderCount = EncoderEvaluation.MaxCount();
             int totalMaxEncoderCountPerAxis = EncoderEvaluation.MaxCountPerAxis();
@@ -72,7 +74,8 @@ namespace Shared.Cable.DomainServices
         /// Validates the max number of encoders available on drive object dq-port regarding their inclusion in any of the Sizer connections.
         /// </summary>
         /// <returns>Validation result for dq port number of encoders on the drive object.</returns>
-        public (ValidationResult MaxCountPerAxisValidationResult1, ValidationResult IsDQCableAvailableResult, int totalMaxEncoderCountPerAxis, IEnumerable<CableConnectionType> connectionsUsingDq) ValidateMaxEncoderCountOnDqPort()
+        public (result, resultIgnoreMc, availableSlots, invalidConnectionTypes).</returns>
+        (ValidationResult Result, ValidationResult ResultTakeToActualSetting, int AvailableSlots, IEnumerable<CableConnectionType> InvalidConnectionTypes) ValidateMaxEncoderCountOnDqPort()
         {
             int totalMaxEncoderCountPerAxis = EncoderEvaluation.MaxCountForDQ();
             var countUsageDq = CountUsageDq(SignalConnTypeProperties);
@@ -97,7 +100,8 @@ namespace Shared.Cable.DomainServices
         /// <summary>
         /// Validates that none of the M12 HTL, M12 SSI, terminal and SubD interfaces is used by more than one connection.
         /// </summary>
-        public (ValidationResult ValidationResult, IEnumerable<CableConnectionType> ConnectionTypes) ValidateAnalogSignalInterfaceUsage()
+        public (result, usedConnections).</returns>
+        (ValidationResult OkValidation, IEnumerable<CableConnectionType> UsedConnections) ValidateAnalogSignalInterfaceUsage()
         {
             ValidationResult result = ValidationResult.OK;
             (int m12HtlValue, IEnumerable<CableConnectionType> m12HtlConnectionTypes) = CountUsageM12Htl(SignalConnTypeProperties);
@@ -163,7 +167,7 @@ namespace Shared.Cable.DomainServices
         /// <summary>
         /// Checks if there are any free slot 2 spot that are being used when smc40 used in sizer is physically installed into a motor "slot 2" (opposed to slot1).
         /// </summary>
-        public (ValidationResult ValidationResult, IEnumerable<CableConnectionType> ConnectionTypes) ValidateSmc40Slot2Usages()
+        public (ValidationResult validationResult, IEnumerable<CableConnectionType> connectionTypesWithSmc40UsedInSlot2) ValidateSmc40Slot2Usages()
         {
             // Without SMC40 information there is nothing to check, so the result is Undetermined
             // with no connections listed.
@@ -181,7 +185,7 @@ namespace Shared.Cable.DomainServices
         /// Checks if there are more accumulated free encoder spaces (on all non-smc40 axes) than the number of defined SMC40s. This can't be validated for each axis seperatelly,
         /// because Sizer doesn't specify explicitly to which axis any of Smc40s are connection.
         /// </summary>
-        public (bool IsValid, IEnumerable<CableConnectionType> ConnectionTypes) AreTooManySmc40Available()
+        public (bool OkValidation, IEnumerable<CableConnectionType> UsedConnection) AreTooManySmc40Available()
         {
             if (Smc40Info == null)
             {

@@ -5,7 +5,6 @@ using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainServices.Commons.UtilizationCalculation;
 using Shared.DCLink.DomainModel;
 using Shared.DCLink.DomainModel.Enums;
-using Shared.DCLink.DomainModel.Power;
 using Shared.DCLink.DomainServices.Helpers;
 using Shared.DCLink.DomainServices.Interfaces;
 using CompareDouble = Siemens.Sizer.Significance.Compare.Double;

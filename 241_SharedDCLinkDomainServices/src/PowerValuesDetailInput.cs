@@ -1,5 +1,4 @@
 using Shared.Common.DomainModel;
-using Shared.Converter.DomainModel.Selection;
 using Shared.DCLink.DomainModel;
 using Shared.DCLink.DomainServices.Interfaces;
 using System;

@@ -121,33 +121,33 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return connectionDb switch
             {
-                SignalConnectionTypeDbEnumeration.Single_2k => SignalConnectionTypeEnumeration.Single_2k,
-                SignalConnectionTypeDbEnumeration.Single_3k => SignalConnectionTypeEnumeration.Single_3k,
-                SignalConnectionTypeDbEnumeration.Single_4k => SignalConnectionTypeEnumeration.Single_4k,
-                SignalConnectionTypeDbEnumeration.Single_5k => SignalConnectionTypeEnumeration.Single_5k,
-                SignalConnectionTypeDbEnumeration.Single_6k => SignalConnectionTypeEnumeration.Single_6k,
-                SignalConnectionTypeDbEnumeration.Single_7k => SignalConnectionTypeEnumeration.Single_7k,
-                SignalConnectionTypeDbEnumeration.Single_8k => SignalConnectionTypeEnumeration.Single_8k,
-                SignalConnectionTypeDbEnumeration.Single_9k => SignalConnectionTypeEnumeration.Single_9k,
-                SignalConnectionTypeDbEnumeration.Single_10k => SignalConnectionTypeEnumeration.Single_10k,
-                SignalConnectionTypeDbEnumeration.Single_11k => SignalConnectionTypeEnumeration.Single_11k,
-                SignalConnectionTypeDbEnumeration.Single_12k => SignalConnectionTypeEnumeration.Single_12k,
-                SignalConnectionTypeDbEnumeration.Dual_2k => SignalConnectionTypeEnumeration.Dual_2k,
-                SignalConnectionTypeDbEnumeration.Dual_3k => SignalConnectionTypeEnumeration.Dual_3k,
-                SignalConnectionTypeDbEnumeration.Dual_4k => SignalConnectionTypeEnumeration.Dual_4k,
-                SignalConnectionTypeDbEnumeration.Dual_5k => SignalConnectionTypeEnumeration.Dual_5k,
-                SignalConnectionTypeDbEnumeration.Dual_6k => SignalConnectionTypeEnumeration.Dual_6k,
-                SignalConnectionTypeDbEnumeration.Floating_Dual_2k => SignalConnectionTypeEnumeration.Floating_Dual_2k,
-                SignalConnectionTypeDbEnumeration.Floating_Dual_3k => SignalConnectionTypeEnumeration.Floating_Dual_3k,
-                SignalConnectionTypeDbEnumeration.Floating_Dual_4k => SignalConnectionTypeEnumeration.Floating_Dual_4k,
-                SignalConnectionTypeDbEnumeration.Floating_Dual_5k => SignalConnectionTypeEnumeration.Floating_Dual_5k,
-                SignalConnectionTypeDbEnumeration.Floating_Dual_6k => SignalConnectionTypeEnumeration.Floating_Dual_6k,
-                SignalConnectionTypeDbEnumeration.Quad_2k => SignalConnectionTypeEnumeration.Quad_2k,
-                SignalConnectionTypeDbEnumeration.Unknown => SignalConnectionTypeEnumeration.Unknown,
-                SignalConnectionTypeDbEnumeration.Quad_3k => SignalConnectionTypeEnumeration.Quad_3k,
-                SignalConnectionTypeDbEnumeration.Floating_Quad_2k => SignalConnectionTypeEnumeration.Floating_Quad_2k,
-                SignalConnectionTypeDbEnumeration.OCT_ASIC_FloatQuad => SignalConnectionTypeEnumeration.OCT_ASIC_FloatQuad,
-                _ => SignalConnectionTypeEnumeration.None
+                SignalConnectionTypeDbEnumeration.SIG_INT_M12HTL => SignalConnectionTypeEnumeration.SIG_INT_M12HTL,
+                SignalConnectionTypeDbEnumeration.SIG_INT_M12SSI => SignalConnectionTypeEnumeration.SIG_INT_M12SSI,
+                SignalConnectionTypeDbEnumeration.SIG_INT_M12HTL_M12SSI => SignalConnectionTypeEnumeration.SIG_INT_M12HTL_M12SSI,
+                SignalConnectionTypeDbEnumeration.SIG_INT_TERMINALS => SignalConnectionTypeEnumeration.SIG_INT_TERMINALS,
+                SignalConnectionTypeDbEnumeration.SIG_INT_SUBD => SignalConnectionTypeEnumeration.SIG_INT_SUBD,
+                SignalConnectionTypeDbEnumeration.SIG_INT_TERMINALS_SUBD => SignalConnectionTypeEnumeration.SIG_INT_TERMINALS_SUBD,
+                SignalConnectionTypeDbEnumeration.SIG_SMC10 => SignalConnectionTypeEnumeration.SIG_SMC10,
+                SignalConnectionTypeDbEnumeration.SIG_SMC20 => SignalConnectionTypeEnumeration.SIG_SMC20,
+                SignalConnectionTypeDbEnumeration.SIG_SMC30_TERMINALS => SignalConnectionTypeEnumeration.SIG_SMC30_TERMINALS,
+                SignalConnectionTypeDbEnumeration.SIG_SMC30_SUBD => SignalConnectionTypeEnumeration.SIG_SMC30_SUBD,
+                SignalConnectionTypeDbEnumeration.SIG_SMC30_TERMINALS_SUBD => SignalConnectionTypeEnumeration.SIG_SMC30_TERMINALS_SUBD,
+                SignalConnectionTypeDbEnumeration.SIG_SMC40 => SignalConnectionTypeEnumeration.SIG_SMC40,
+                SignalConnectionTypeDbEnumeration.SIG_SME20 => SignalConnectionTypeEnumeration.SIG_SME20,
+                SignalConnectionTypeDbEnumeration.SIG_SME25 => SignalConnectionTypeEnumeration.SIG_SME25,
+                SignalConnectionTypeDbEnumeration.SIG_SME120 => SignalConnectionTypeEnumeration.SIG_SME120,
+                SignalConnectionTypeDbEnumeration.SIG_SME125 => SignalConnectionTypeEnumeration.SIG_SME125,
+                SignalConnectionTypeDbEnumeration.BRAKE => SignalConnectionTypeEnumeration.SIG_BRAKE,
+                SignalConnectionTypeDbEnumeration.TEMPERATURE => SignalConnectionTypeEnumeration.SIG_TEMPERATURE,
+                SignalConnectionTypeDbEnumeration.TEMPERATURE_TM120 => SignalConnectionTypeEnumeration.SIG_TEMPERATURE_TM120,
+                SignalConnectionTypeDbEnumeration.TEMPERATURE_SME120 => SignalConnectionTypeEnumeration.SIG_TEMPERATURE_SME120,
+                SignalConnectionTypeDbEnumeration.TEMPERATURE_SME125 => SignalConnectionTypeEnumeration.SIG_TEMPERATURE_SME125,
+                SignalConnectionTypeDbEnumeration.SIG_INT_SMC10 => SignalConnectionTypeEnumeration.SIG_INT_SMC10,
+                SignalConnectionTypeDbEnumeration.SIG_INT_SMC20 => SignalConnectionTypeEnumeration.SIG_INT_SMC20,
+                SignalConnectionTypeDbEnumeration.SIG_INT_SMC30_TERMINALS => SignalConnectionTypeEnumeration.SIG_INT_SMC30_TERMINALS,
+                SignalConnectionTypeDbEnumeration.SIG_INT_SMC30_SUBD => SignalConnectionTypeEnumeration.SIG_INT_SMC30_SUBD,
+                SignalConnectionTypeDbEnumeration.SIG_INT_SMC30_TERMINALS_SUBD => SignalConnectionTypeEnumeration.SIG_INT_SMC30_TERMINALS_SUBD,
+                _ => SignalConnectionTypeEnumeration.UNKNOWN
             };
         }
 
@@ -159,33 +159,33 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return connectionDb switch
             {
-                SignalConnectionTypeEnumeration.Single_2k => SignalConnectionTypeDbEnumeration.Single_2k,
-                SignalConnectionTypeEnumeration.Single_3k => SignalConnectionTypeDbEnumeration.Single_3k,
-                SignalConnectionTypeEnumeration.Single_4k => SignalConnectionTypeDbEnumeration.Single_4k,
-                SignalConnectionTypeEnumeration.Single_5k => SignalConnectionTypeDbEnumeration.Single_5k,
-                SignalConnectionTypeEnumeration.Single_6k => SignalConnectionTypeDbEnumeration.Single_6k,
-                SignalConnectionTypeEnumeration.Single_7k => SignalConnectionTypeDbEnumeration.Single_7k,
-                SignalConnectionTypeEnumeration.Single_8k => SignalConnectionTypeDbEnumeration.Single_8k,
-                SignalConnectionTypeEnumeration.Single_9k => SignalConnectionTypeDbEnumeration.Single_9k,
-                SignalConnectionTypeEnumeration.Single_10k => SignalConnectionTypeDbEnumeration.Single_10k,
-                SignalConnectionTypeEnumeration.Single_11k => SignalConnectionTypeDbEnumeration.Single_11k,
-                SignalConnectionTypeEnumeration.Single_12k => SignalConnectionTypeDbEnumeration.Single_12k,
-                SignalConnectionTypeEnumeration.Dual_2k => SignalConnectionTypeDbEnumeration.Dual_2k,
-                SignalConnectionTypeEnumeration.Dual_3k => SignalConnectionTypeDbEnumeration.Dual_3k,
-                SignalConnectionTypeEnumeration.Dual_4k => SignalConnectionTypeDbEnumeration.Dual_4k,
-                SignalConnectionTypeEnumeration.Dual_5k => SignalConnectionTypeDbEnumeration.Dual_5k,
-                SignalConnectionTypeEnumeration.Dual_6k => SignalConnectionTypeDbEnumeration.Dual_6k,
-                SignalConnectionTypeEnumeration.Floating_Dual_2k => SignalConnectionTypeDbEnumeration.Floating_Dual_2k,
-                SignalConnectionTypeEnumeration.Floating_Dual_3k => SignalConnectionTypeDbEnumeration.Floating_Dual_3k,
-                SignalConnectionTypeEnumeration.Floating_Dual_4k => SignalConnectionTypeDbEnumeration.Floating_Dual_4k,
-                SignalConnectionTypeEnumeration.Floating_Dual_5k => SignalConnectionTypeDbEnumeration.Floating_Dual_5k,
-                SignalConnectionTypeEnumeration.Floating_Dual_6k => SignalConnectionTypeDbEnumeration.Floating_Dual_6k,
-                SignalConnectionTypeEnumeration.Quad_2k => SignalConnectionTypeDbEnumeration.Quad_2k,
-                SignalConnectionTypeEnumeration.Unknown => SignalConnectionTypeDbEnumeration.Unknown,
-                SignalConnectionTypeEnumeration.Quad_3k => SignalConnectionTypeDbEnumeration.Quad_3k,
-                SignalConnectionTypeEnumeration.Floating_Quad_2k => SignalConnectionTypeDbEnumeration.Floating_Quad_2k,
-                SignalConnectionTypeEnumeration.OCT_ASIC_FloatQuad => SignalConnectionTypeDbEnumeration.OCT_ASIC_FloatQuad,
-                _ => SignalConnectionTypeDbEnumeration.Unknown
+                SignalConnectionTypeEnumeration.SIG_INT_M12HTL => SignalConnectionTypeDbEnumeration.SIG_INT_M12HTL,
+                SignalConnectionTypeEnumeration.SIG_INT_M12SSI => SignalConnectionTypeDbEnumeration.SIG_INT_M12SSI,
+                SignalConnectionTypeEnumeration.SIG_INT_M12HTL_M12SSI => SignalConnectionTypeDbEnumeration.SIG_INT_M12HTL_M12SSI,
+                SignalConnectionTypeEnumeration.SIG_INT_TERMINALS => SignalConnectionTypeDbEnumeration.SIG_INT_TERMINALS,
+                SignalConnectionTypeEnumeration.SIG_INT_SUBD => SignalConnectionTypeDbEnumeration.SIG_INT_SUBD,
+                SignalConnectionTypeEnumeration.SIG_INT_TERMINALS_SUBD => SignalConnectionTypeDbEnumeration.SIG_INT_TERMINALS_SUBD,
+                SignalConnectionTypeEnumeration.SIG_SMC10 => SignalConnectionTypeDbEnumeration.SIG_SMC10,
+                SignalConnectionTypeEnumeration.SIG_SMC20 => SignalConnectionTypeDbEnumeration.SIG_SMC20,
+                SignalConnectionTypeEnumeration.SIG_SMC30_TERMINALS => SignalConnectionTypeDbEnumeration.SIG_SMC30_TERMINALS,
+                SignalConnectionTypeEnumeration.SIG_SMC30_SUBD => SignalConnectionTypeDbEnumeration.SIG_SMC30_SUBD,
+                SignalConnectionTypeEnumeration.SIG_SMC30_TERMINALS_SUBD => SignalConnectionTypeDbEnumeration.SIG_SMC30_TERMINALS_SUBD,
+                SignalConnectionTypeEnumeration.SIG_SMC40 => SignalConnectionTypeDbEnumeration.SIG_SMC40,
+                SignalConnectionTypeEnumeration.SIG_SME20 => SignalConnectionTypeDbEnumeration.SIG_SME20,
+                SignalConnectionTypeEnumeration.SIG_SME25 => SignalConnectionTypeDbEnumeration.SIG_SME25,
+                SignalConnectionTypeEnumeration.SIG_SME120 => SignalConnectionTypeDbEnumeration.SIG_SME120,
+                SignalConnectionTypeEnumeration.SIG_SME125 => SignalConnectionTypeDbEnumeration.SIG_SME125,
+                SignalConnectionTypeEnumeration.SIG_BRAKE => SignalConnectionTypeDbEnumeration.BRAKE,
+                SignalConnectionTypeEnumeration.SIG_TEMPERATURE => SignalConnectionTypeDbEnumeration.TEMPERATURE,
+                SignalConnectionTypeEnumeration.SIG_TEMPERATURE_TM120 => SignalConnectionTypeDbEnumeration.TEMPERATURE_TM120,
+                SignalConnectionTypeEnumeration.SIG_TEMPERATURE_SME120 => SignalConnectionTypeDbEnumeration.TEMPERATURE_SME120,
+                SignalConnectionTypeEnumeration.SIG_TEMPERATURE_SME125 => SignalConnectionTypeDbEnumeration.TEMPERATURE_SME125,
+                SignalConnectionTypeEnumeration.SIG_INT_SMC10 => SignalConnectionTypeDbEnumeration.SIG_INT_SMC10,
+                SignalConnectionTypeEnumeration.SIG_INT_SMC20 => SignalConnectionTypeDbEnumeration.SIG_INT_SMC20,
+                SignalConnectionTypeEnumeration.SIG_INT_SMC30_TERMINALS => SignalConnectionTypeDbEnumeration.SIG_INT_SMC30_TERMINALS,
+                SignalConnectionTypeEnumeration.SIG_INT_SMC30_SUBD => SignalConnectionTypeDbEnumeration.SIG_INT_SMC30_SUBD,
+                SignalConnectionTypeEnumeration.SIG_INT_SMC30_TERMINALS_SUBD => SignalConnectionTypeDbEnumeration.SIG_INT_SMC30_TERMINALS_SUBD,
+                _ => SignalConnectionTypeDbEnumeration.SIG_INT_M12HTL
             };
         }
 
@@ -249,8 +249,8 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
             
             return connectorDb switch
             {
-                CableConnectorMotorDb.None => CableConnectorMotor.None,
-                CableConnectorMotorDb.STAR => CableConnectorMotor.Star,
+                CableConnectorMotorDb.Star => CableConnectorMotor.Star,
+                CableConnectorMotorDb.Delta => CableConnectorMotor.Delta,
                 _ => CableConnectorMotor.Unknown
             };
         }
@@ -296,19 +296,19 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
             // Unknown branch and writes CableProtection instead.
             return typeDb switch
             {
-                AddArticleTypeDb.DripLoop => JBusCableAddArticleType.DripLoop,
-                AddArticleTypeDb.Shield => JBusCableAddArticleType.Shield,
-                AddArticleTypeDb.StrainRelief => JBusCableAddArticleType.StrainRelief,
-                AddArticleTypeDb.Pigtail => JBusCableAddArticleType.Pigtail,
-                AddArticleTypeDb.Sleeves => JBusCableAddArticleType.Sleeves,
-                AddArticleTypeDb.Ferrrule => JBusCableAddArticleType.Ferrrule,
-                AddArticleTypeDb.FlangeCoupling => JBusCableAddArticleType.FlangeCoupling,
-                AddArticleTypeDb.AmplifierBox => JBusCableAddArticleType.AmplifierBox,
-                AddArticleTypeDb.ShieldingEarthing => JBusCableAddArticleType.ShieldingEarthing,
-                AddArticleTypeDb.PatchCable => JBusCableAddArticleType.PatchCable,
-                AddArticleTypeDb.CableProtection => JBusCableAddArticleType.CableProtection,
-                AddArticleTypeDb.Mounting2Encoders => JBusCableAddArticleType.Mounting2Encoders,
-                _ => JBusCableAddArticleType.Unknown
+                AddArticleTypeDb.Smc10 => JBusCableAddArticleType.Smc10,
+                AddArticleTypeDb.Smc20 => JBusCableAddArticleType.Smc20,
+                AddArticleTypeDb.Smc30 => JBusCableAddArticleType.Smc30,
+                AddArticleTypeDb.Smc40 => JBusCableAddArticleType.Smc40,
+                AddArticleTypeDb.Sme20 => JBusCableAddArticleType.Sme20,
+                AddArticleTypeDb.Sme25 => JBusCableAddArticleType.Sme25,
+                AddArticleTypeDb.Sme120 => JBusCableAddArticleType.Sme120,
+                AddArticleTypeDb.Sme125 => JBusCableAddArticleType.Sme125,
+                AddArticleTypeDb.Connector => JBusCableAddArticleType.Connector,
+                AddArticleTypeDb.ConnectorPinsSocket => JBusCableAddArticleType.ConnectorPinsSocket,
+                AddArticleTypeDb.Other => JBusCableAddArticleType.Other,
+                AddArticleTypeDb.TM120 => JBusCableAddArticleType.Tm120,
+                _ => JBusCableAddArticleType.Unknwon
             };
         }
 
@@ -317,10 +317,10 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
             // Any stored type other than R, MR or MM gives Unknown.
             return typeDb switch
             {
-                SignalCableTypeDbEnumeration.R => SignalCableTypeEnumeration.R,
-                SignalCableTypeDbEnumeration.MR => SignalCableTypeEnumeration.MR,
-                SignalCableTypeDbEnumeration.MM => SignalCableTypeEnumeration.MM,
-                _ => SignalCableTypeEnumeration.Unknown
+                SignalCableTypeDbEnumeration.Brake => SignalCableTypeEnumeration.SCT_BRAKE,
+                SignalCableTypeDbEnumeration.Encoder => SignalCableTypeEnumeration.SCT_ENCODER,
+                SignalCableTypeDbEnumeration.Temperature => SignalCableTypeEnumeration.SCT_TEMPERATURE,
+                _ => SignalCableTypeEnumeration.SCT_UNKNOWN
             };
         }
 
@@ -329,9 +329,9 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
             // Only None and ConnectorsBothSides are known. Every other stored value gives Unknown.
             return typeDb switch
             {
-                PreAssemblingTypeDb.None => PreAssemblingTypeEnumeration.None,
-                PreAssemblingTypeDb.ConnectorsBothSides => PreAssemblingTypeEnumeration.ConnectorsBothSides,
-                _ => PreAssemblingTypeEnumeration.Unknown
+                PreAssemblingTypeDb.Preassembled => PreAssemblingTypeEnumeration.PAT_PREASSEMBLED,
+                PreAssemblingTypeDb.PreassembledSeparateConnectors => PreAssemblingTypeEnumeration.PAT_PREASSEMBLED_SEPARATE_CONNECTORS,
+                _ => PreAssemblingTypeEnumeration.PAT_PREASSEMBLED
             };
         }
         
@@ -349,18 +349,19 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return articleType switch
             {
-                CableAddArticleType.DripLoop => AddArticleTypeDb.DripLoop,
-                CableAddArticleType.Shield => AddArticleTypeDb.Shield,
-                CableAddArticleType.StrainRelief => AddArticleTypeDb.StrainRelief,
-                CableAddArticleType.Pigtail => AddArticleTypeDb.Pigtail,
-                CableAddArticleType.Sleeves => AddArticleTypeDb.Sleeves,
-                CableAddArticleType.Ferrrule => AddArticleTypeDb.Ferrrule,
-                CableAddArticleType.FlangeCoupling => AddArticleTypeDb.FlangeCoupling,
-                CableAddArticleType.AmplifierBox => AddArticleTypeDb.AmplifierBox,
-                CableAddArticleType.ShieldingEarthing => AddArticleTypeDb.ShieldingEarthing,
-                CableAddArticleType.PatchCable => AddArticleTypeDb.PatchCable,
-                CableAddArticleType.Mounting2Encoders => AddArticleTypeDb.Mounting2Encoders,
-                _ => AddArticleTypeDb.CableProtection
+                CableAddArticleType.Smc10 => AddArticleTypeDb.Smc10,
+                CableAddArticleType.Smc20 => AddArticleTypeDb.Smc20,
+                CableAddArticleType.Smc30 => AddArticleTypeDb.Smc30,
+                CableAddArticleType.Smc40 => AddArticleTypeDb.Smc40,
+                CableAddArticleType.Sme20 => AddArticleTypeDb.Sme20,
+                CableAddArticleType.Sme25 => AddArticleTypeDb.Sme25,
+                CableAddArticleType.Sme120 => AddArticleTypeDb.Sme120,
+                CableAddArticleType.Sme125 => AddArticleTypeDb.Sme125,
+                CableAddArticleType.Connector => AddArticleTypeDb.Connector,
+                CableAddArticleType.ConnectorPinsSocket => AddArticleTypeDb.ConnectorPinsSocket,
+                CableAddArticleType.Other => AddArticleTypeDb.Other,
+                CableAddArticleType.Tm120 => AddArticleTypeDb.TM120,
+                _ => AddArticleTypeDb.Other
             };
         }
 
@@ -374,21 +375,22 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return encoderType switch
             {
-                EncoderTypeEnumeration.NoEncoder => null,
-                EncoderTypeEnumeration.sinCos_Absolute => EncoderTypeDbEnumeration.SinCos,
-                EncoderTypeEnumeration.absolut_with_singleturn => EncoderTypeDbEnumeration.Absolute_with_singleturn,
-                EncoderTypeEnumeration.multiturn => EncoderTypeDbEnumeration.Multiturn,
-                EncoderTypeEnumeration.Resolver => EncoderTypeDbEnumeration.Resolver,
-                EncoderTypeEnumeration.absolut_without_singleturn => EncoderTypeDbEnumeration.Absolute_without_singleturn,
-                EncoderTypeEnumeration.incremental => EncoderTypeDbEnumeration.Incremental,
-                EncoderTypeEnumeration.sinCos_Incremental => EncoderTypeDbEnumeration.SinCos_Incremental,
-                EncoderTypeEnumeration.TTL_Incremental => EncoderTypeDbEnumeration.TTL_Incremental,
-                EncoderTypeEnumeration.Asic_With_3k => EncoderTypeDbEnumeration.Asic_with_3k,
-                EncoderTypeEnumeration.Asic_With_4k => EncoderTypeDbEnumeration.Asic_with_4k,
-                EncoderTypeEnumeration.Asic_Without_Measuring => EncoderTypeDbEnumeration.Asic_without_Measuring,
-                EncoderTypeEnumeration.Asic => EncoderTypeDbEnumeration.Asic,
-                EncoderTypeEnumeration.Oct_Asic => EncoderTypeDbEnumeration.OCT_ASIC,
-                _ => EncoderTypeDbEnumeration.None
+                EncoderTypeEnumeration.None => null,
+                EncoderTypeEnumeration.Resolver => EncoderTypeDbEnumeration.RESOLVER,
+                EncoderTypeEnumeration.HTL => EncoderTypeDbEnumeration.HTL,
+                EncoderTypeEnumeration.TTL => EncoderTypeDbEnumeration.TTL,
+                EncoderTypeEnumeration.SinCos_1Vpp => EncoderTypeDbEnumeration.SINCOS,
+                EncoderTypeEnumeration.SSI => EncoderTypeDbEnumeration.SSI,
+                EncoderTypeEnumeration.SSI_with_HTL_TTL => EncoderTypeDbEnumeration.SSI_HTLTTL,
+                EncoderTypeEnumeration.EnDat21 => EncoderTypeDbEnumeration.ENDAT21,
+                EncoderTypeEnumeration.EnDat22_01 => EncoderTypeDbEnumeration.ENDAT22_01,
+                EncoderTypeEnumeration.EnDat22_02 => EncoderTypeDbEnumeration.ENDAT22_02,
+                EncoderTypeEnumeration.EnDat22_21 => EncoderTypeDbEnumeration.ENDAT22_21,
+                EncoderTypeEnumeration.EnDat22_22 => EncoderTypeDbEnumeration.ENDAT22_22,
+                EncoderTypeEnumeration.Hallsensor => EncoderTypeDbEnumeration.Hallsensor,
+                EncoderTypeEnumeration.BISS => EncoderTypeDbEnumeration.BISS,
+                EncoderTypeEnumeration.IQ => EncoderTypeDbEnumeration.IQ,
+                _ => EncoderTypeDbEnumeration.RESOLVER
             };
         }
 
@@ -402,26 +404,21 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return encoderType switch
             {
-                EncoderTypeDbEnumeration.SinCos => EncoderTypeEnumeration.sinCos_Absolute,
-                EncoderTypeDbEnumeration.Absolute_with_singleturn => EncoderTypeEnumeration.absolut_with_singleturn,
-                EncoderTypeDbEnumeration.Multiturn => EncoderTypeEnumeration.multiturn,
-                EncoderTypeDbEnumeration.Resolver => EncoderTypeEnumeration.Resolver,
-                EncoderTypeDbEnumeration.Absolute_without_singleturn => EncoderTypeEnumeration.absolut_without_singleturn,
-                EncoderTypeDbEnumeration.Incremental => EncoderTypeEnumeration.incremental,
-                EncoderTypeDbEnumeration.SinCos_Incremental => EncoderTypeEnumeration.sinCos_Incremental,
-                EncoderTypeDbEnumeration.TTL_Incremental => EncoderTypeEnumeration.TTL_Incremental,
-                EncoderTypeDbEnumeration.Asic_with_3k => EncoderTypeEnumeration.Asic_With_3k,
-                EncoderTypeDbEnumeration.Asic_with_4k => EncoderTypeEnumeration.Asic_With_4k,
-                EncoderTypeDbEnumeration.Asic_without_Measuring => EncoderTypeEnumeration.Asic_Without_Measuring,
-                EncoderTypeDbEnumeration.Asic => EncoderTypeEnumeration.Asic,
-                EncoderTypeDbEnumeration.OCT_ASIC => EncoderTypeEnumeration.Oct_Asic,
-                EncoderTypeDbEnumeration.OCT_Mixed => EncoderTypeEnumeration.Oct_Mixed,
-                EncoderTypeDbEnumeration.OCT_ASIC_FloatQuad => EncoderTypeEnumeration.Oct_Asic_FloatQuad,
-                EncoderTypeDbEnumeration.OCT_ASIC_Single => EncoderTypeEnumeration.Oct_Asic_Single,
-                EncoderTypeDbEnumeration.OCT_ASIC_Dual => EncoderTypeEnumeration.Oct_Asic_Dual,
-                EncoderTypeDbEnumeration.Dat_LiveServer => EncoderTypeEnumeration.Dat_LiveServing,
-                EncoderTypeDbEnumeration.Unknown => EncoderTypeEnumeration.Unknown,
-                _ => EncoderTypeEnumeration.NoEncoder
+                EncoderTypeDbEnumeration.RESOLVER => EncoderTypeEnumeration.Resolver,
+                EncoderTypeDbEnumeration.HTL => EncoderTypeEnumeration.HTL,
+                EncoderTypeDbEnumeration.TTL => EncoderTypeEnumeration.TTL,
+                EncoderTypeDbEnumeration.SINCOS => EncoderTypeEnumeration.SinCos_1Vpp,
+                EncoderTypeDbEnumeration.ENDAT21 => EncoderTypeEnumeration.EnDat21,
+                EncoderTypeDbEnumeration.ENDAT22_01 => EncoderTypeEnumeration.EnDat22_01,
+                EncoderTypeDbEnumeration.ENDAT22_02 => EncoderTypeEnumeration.EnDat22_02,
+                EncoderTypeDbEnumeration.ENDAT22_21 => EncoderTypeEnumeration.EnDat22_21,
+                EncoderTypeDbEnumeration.ENDAT22_22 => EncoderTypeEnumeration.EnDat22_22,
+                EncoderTypeDbEnumeration.SSI => EncoderTypeEnumeration.SSI,
+                EncoderTypeDbEnumeration.SSI_HTLTTL => EncoderTypeEnumeration.SSI_with_HTL_TTL,
+                EncoderTypeDbEnumeration.Hallsensor => EncoderTypeEnumeration.Hallsensor,
+                EncoderTypeDbEnumeration.BISS => EncoderTypeEnumeration.BISS,
+                EncoderTypeDbEnumeration.IQ => EncoderTypeEnumeration.IQ,
+                _ => EncoderTypeEnumeration.None
             };
         }
 
@@ -432,8 +429,9 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return silLevelDb switch
             {
-                SafetyIntegratedLevelDbEnumeration.SIL_2 => SafetyIntegratedLevel.SIL_2,
-                SafetyIntegratedLevelDbEnumeration.SIL_3 => SafetyIntegratedLevel.SIL_3,
+                SafetyIntegratedLevelDbEnumeration.None => SafetyIntegratedLevel.None,
+                SafetyIntegratedLevelDbEnumeration.SIL2 => SafetyIntegratedLevel.SIL2,
+                SafetyIntegratedLevelDbEnumeration.SIL3 => SafetyIntegratedLevel.SIL3,
                 _ => SafetyIntegratedLevel.None
             };
         }
@@ -445,12 +443,12 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return powerCableVariantDb switch
             {
-                OtherMotorCableVariantDb.Power => OtherMotorCableVariant.Power,
-                OtherMotorCableVariantDb.Brake => OtherMotorCableVariant.Brake,
-                OtherMotorCableVariantDb.Interlock => OtherMotorCableVariant.Interlock,
-                OtherMotorCableVariantDb.Heating => OtherMotorCableVariant.Heating,
-                OtherMotorCableVariantDb.Separate_Blower => OtherMotorCableVariant.Separate_Blower,
-                _ => OtherMotorCableVariant.Power
+                OtherMotorCableVariantDb.Occ => OtherMotorCableVariant.OCC,
+                OtherMotorCableVariantDb.WithBrake => OtherMotorCableVariant.WithBrake,
+                OtherMotorCableVariantDb.WithoutBrake => OtherMotorCableVariant.WithoutBrake,
+                OtherMotorCableVariantDb.LinearSeparate => OtherMotorCableVariant.LinearSeparate,
+                OtherMotorCableVariantDb.LinearCombi => OtherMotorCableVariant.LinearCombi,
+                _ => OtherMotorCableVariant.UseOrderNumber
             };
         }
 
@@ -461,12 +459,12 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return powerCableVariant switch
             {
-                OtherMotorCableVariant.Power => OtherMotorCableVariantDb.Power,
-                OtherMotorCableVariant.Brake => OtherMotorCableVariantDb.Brake,
-                OtherMotorCableVariant.Interlock => OtherMotorCableVariantDb.Interlock,
-                OtherMotorCableVariant.Heating => OtherMotorCableVariantDb.Heating,
-                OtherMotorCableVariant.Separate_Blower => OtherMotorCableVariantDb.Separate_Blower,
-                _ => OtherMotorCableVariantDb.Power
+                OtherMotorCableVariant.OCC => OtherMotorCableVariantDb.Occ,
+                OtherMotorCableVariant.WithBrake => OtherMotorCableVariantDb.WithBrake,
+                OtherMotorCableVariant.WithoutBrake => OtherMotorCableVariantDb.WithoutBrake,
+                OtherMotorCableVariant.LinearSeparate => OtherMotorCableVariantDb.LinearSeparate,
+                OtherMotorCableVariant.LinearCombi => OtherMotorCableVariantDb.LinearCombi,
+                _ => OtherMotorCableVariantDb.Occ
             };
         }
 
@@ -477,17 +475,17 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return powerConnectorDb switch
             {
-                OtherMotorConnectorPowerDbEnumeration.No_Connector => OtherMotorConnectorPowerEnumeration.No_Connector,
-                OtherMotorConnectorPowerDbEnumeration.L_1P7 => OtherMotorConnectorPowerEnumeration.L_1P7,
-                OtherMotorConnectorPowerDbEnumeration.M_25S => OtherMotorConnectorPowerEnumeration.M_25S,
-                OtherMotorConnectorPowerDbEnumeration.M_L_25S => OtherMotorConnectorPowerEnumeration.M_L_25S,
-                OtherMotorConnectorPowerDbEnumeration.M_23S => OtherMotorConnectorPowerEnumeration.M_23S,
-                OtherMotorConnectorPowerDbEnumeration.M_L_23S => OtherMotorConnectorPowerEnumeration.M_L_23S,
-                OtherMotorConnectorPowerDbEnumeration.M_40S => OtherMotorConnectorPowerEnumeration.M_40S,
-                OtherMotorConnectorPowerDbEnumeration.M_L_40S => OtherMotorConnectorPowerEnumeration.M_L_40S,
-                OtherMotorConnectorPowerDbEnumeration.M_23S_Via_Terminal_Box => OtherMotorConnectorPowerEnumeration.M_23S_Via_Terminal_Box,
-                OtherMotorConnectorPowerDbEnumeration.M_40S_Via_Terminal_Box => OtherMotorConnectorPowerEnumeration.M_40S_Via_Terminal_Box,
-                _ => OtherMotorConnectorPowerEnumeration.M_40S_Via_Terminal_Box
+                OtherMotorConnectorPowerDbEnumeration.M12SC => OtherMotorConnectorPowerEnumeration.M12SC,
+                OtherMotorConnectorPowerDbEnumeration.M17SC => OtherMotorConnectorPowerEnumeration.M17SC,
+                OtherMotorConnectorPowerDbEnumeration.M23SC => OtherMotorConnectorPowerEnumeration.M23SC,
+                OtherMotorConnectorPowerDbEnumeration.M40SC => OtherMotorConnectorPowerEnumeration.M40SC,
+                OtherMotorConnectorPowerDbEnumeration.M17FT => OtherMotorConnectorPowerEnumeration.M17FT,
+                OtherMotorConnectorPowerDbEnumeration.M23FT => OtherMotorConnectorPowerEnumeration.M23FT,
+                OtherMotorConnectorPowerDbEnumeration.M40FT => OtherMotorConnectorPowerEnumeration.M40FT,
+                OtherMotorConnectorPowerDbEnumeration.M58FT => OtherMotorConnectorPowerEnumeration.M58FT,
+                OtherMotorConnectorPowerDbEnumeration.TBox => OtherMotorConnectorPowerEnumeration.TBox,
+                OtherMotorConnectorPowerDbEnumeration.Exposed => OtherMotorConnectorPowerEnumeration.Exposed,
+                _ => OtherMotorConnectorPowerEnumeration.M12SC
             };
         }
 
@@ -499,17 +497,17 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return powerConnector switch
             {
-                OtherMotorConnectorPowerEnumeration.No_Connector => OtherMotorConnectorPowerDbEnumeration.No_Connector,
-                OtherMotorConnectorPowerEnumeration.L_1P7 => OtherMotorConnectorPowerDbEnumeration.L_1P7,
-                OtherMotorConnectorPowerEnumeration.M_25S => OtherMotorConnectorPowerDbEnumeration.M_25S,
-                OtherMotorConnectorPowerEnumeration.M_L_25S => OtherMotorConnectorPowerDbEnumeration.M_L_25S,
-                OtherMotorConnectorPowerEnumeration.M_23S => OtherMotorConnectorPowerDbEnumeration.M_23S,
-                OtherMotorConnectorPowerEnumeration.M_L_23S => OtherMotorConnectorPowerDbEnumeration.M_L_23S,
-                OtherMotorConnectorPowerEnumeration.M_40S => OtherMotorConnectorPowerDbEnumeration.M_40S,
-                OtherMotorConnectorPowerEnumeration.M_L_40S => OtherMotorConnectorPowerDbEnumeration.M_L_40S,
-                OtherMotorConnectorPowerEnumeration.M_23S_Via_Terminal_Box => OtherMotorConnectorPowerDbEnumeration.M_23S_Via_Terminal_Box,
-                OtherMotorConnectorPowerEnumeration.M_40S_Via_Terminal_Box => OtherMotorConnectorPowerDbEnumeration.M_40S_Via_Terminal_Box,
-                _ => OtherMotorConnectorPowerDbEnumeration.M_40S_Via_Terminal_Box
+                OtherMotorConnectorPowerEnumeration.M12SC => OtherMotorConnectorPowerDbEnumeration.M12SC,
+                OtherMotorConnectorPowerEnumeration.M17SC => OtherMotorConnectorPowerDbEnumeration.M17SC,
+                OtherMotorConnectorPowerEnumeration.M23SC => OtherMotorConnectorPowerDbEnumeration.M23SC,
+                OtherMotorConnectorPowerEnumeration.M40SC => OtherMotorConnectorPowerDbEnumeration.M40SC,
+                OtherMotorConnectorPowerEnumeration.M17FT => OtherMotorConnectorPowerDbEnumeration.M17FT,
+                OtherMotorConnectorPowerEnumeration.M23FT => OtherMotorConnectorPowerDbEnumeration.M23FT,
+                OtherMotorConnectorPowerEnumeration.M40FT => OtherMotorConnectorPowerDbEnumeration.M40FT,
+                OtherMotorConnectorPowerEnumeration.M58FT => OtherMotorConnectorPowerDbEnumeration.M58FT,
+                OtherMotorConnectorPowerEnumeration.TBox => OtherMotorConnectorPowerDbEnumeration.TBox,
+                OtherMotorConnectorPowerEnumeration.Exposed => OtherMotorConnectorPowerDbEnumeration.Exposed,
+                _ => OtherMotorConnectorPowerDbEnumeration.M12SC
             };
         }
 
@@ -521,10 +519,7 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return motorTypeDb switch
             {
-                OtherMotorTechnologyDbEnumeration.Asynchronous => OtherMotorTechnologyEnumeration.Asynchronous,
-                OtherMotorTechnologyDbEnumeration.PMSM => OtherMotorTechnologyEnumeration.PMSM,
-                OtherMotorTechnologyDbEnumeration.LM => OtherMotorTechnologyEnumeration.LM,
-                _ => OtherMotorTechnologyEnumeration.Asynchronous
+                _ => OtherMotorTechnologyEnumeration.UNKNOWN
             };
         }
 
@@ -535,22 +530,22 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return encoderTypesDb switch
             {
-                OtherMotorTypeDbEnumeration.ABS_single => OtherMotorTypeEnumeration.ABS_single,
-                OtherMotorTypeDbEnumeration.ABS_single_Enhanced => OtherMotorTypeEnumeration.ABS_single_Enhanced,
-                OtherMotorTypeDbEnumeration.ABS_multi => OtherMotorTypeEnumeration.ABS_multi,
-                OtherMotorTypeDbEnumeration.ABS_multi_Enhanced => OtherMotorTypeEnumeration.ABS_multi_Enhanced,
-                OtherMotorTypeDbEnumeration.sin_cos_ABS => OtherMotorTypeEnumeration.sin_cos_ABS,
-                OtherMotorTypeDbEnumeration.sin_cos_ABS_Enhanced => OtherMotorTypeEnumeration.sin_cos_ABS_Enhanced,
-                OtherMotorTypeDbEnumeration.sin_cos => OtherMotorTypeEnumeration.sin_cos,
-                OtherMotorTypeDbEnumeration.incremental_signal => OtherMotorTypeEnumeration.incremental_signal,
-                OtherMotorTypeDbEnumeration.ASIC => OtherMotorTypeEnumeration.ASIC,
+                OtherMotorTypeDbEnumeration.Dq => OtherMotorTypeEnumeration.Dq,
+                OtherMotorTypeDbEnumeration.Htl => OtherMotorTypeEnumeration.Htl,
+                OtherMotorTypeDbEnumeration.Ttl => OtherMotorTypeEnumeration.Ttl,
+                OtherMotorTypeDbEnumeration.SinCos => OtherMotorTypeEnumeration.SinCos,
+                OtherMotorTypeDbEnumeration.SinCosNoCD => OtherMotorTypeEnumeration.SinCos_NoCD,
+                OtherMotorTypeDbEnumeration.Endat21 => OtherMotorTypeEnumeration.Endat2_1,
+                OtherMotorTypeDbEnumeration.Endat2201 => OtherMotorTypeEnumeration.Endat2_2_01,
+                OtherMotorTypeDbEnumeration.Endat2202 => OtherMotorTypeEnumeration.Endat2_2_02,
+                OtherMotorTypeDbEnumeration.Endat2221 => OtherMotorTypeEnumeration.Endat2_2_21,
+                OtherMotorTypeDbEnumeration.Endat2222 => OtherMotorTypeEnumeration.Endat2_2_22,
+                OtherMotorTypeDbEnumeration.Ssi => OtherMotorTypeEnumeration.Ssi,
+                OtherMotorTypeDbEnumeration.SsiHtlTtl => OtherMotorTypeEnumeration.Ssi_HtlTtl,
+                OtherMotorTypeDbEnumeration.SsiSinCos => OtherMotorTypeEnumeration.Ssi_SinCos,
                 OtherMotorTypeDbEnumeration.Resolver => OtherMotorTypeEnumeration.Resolver,
-                OtherMotorTypeDbEnumeration.PG => OtherMotorTypeEnumeration.PG,
-                OtherMotorTypeDbEnumeration.TD => OtherMotorTypeEnumeration.TD,
                 OtherMotorTypeDbEnumeration.Temperature => OtherMotorTypeEnumeration.Temperature,
-                OtherMotorTypeDbEnumeration.BMT => OtherMotorTypeEnumeration.BMT,
-                OtherMotorTypeDbEnumeration.Other => OtherMotorTypeEnumeration.Other,
-                _ => OtherMotorTypeEnumeration.sin_cos_ABS_Enhanced
+                _ => OtherMotorTypeEnumeration.UseOrderNumber
             };
         }
 
@@ -562,22 +557,22 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return signalType switch
             {
-                OtherMotorTypeEnumeration.ABS_single => OtherMotorTypeDbEnumeration.ABS_single,
-                OtherMotorTypeEnumeration.ABS_single_Enhanced => OtherMotorTypeDbEnumeration.ABS_single_Enhanced,
-                OtherMotorTypeEnumeration.ABS_multi => OtherMotorTypeDbEnumeration.ABS_multi,
-                OtherMotorTypeEnumeration.ABS_multi_Enhanced => OtherMotorTypeDbEnumeration.ABS_multi_Enhanced,
-                OtherMotorTypeEnumeration.sin_cos_ABS => OtherMotorTypeDbEnumeration.sin_cos_ABS,
-                OtherMotorTypeEnumeration.sin_cos_ABS_Enhanced => OtherMotorTypeDbEnumeration.sin_cos_ABS_Enhanced,
-                OtherMotorTypeEnumeration.sin_cos => OtherMotorTypeDbEnumeration.sin_cos,
-                OtherMotorTypeEnumeration.incremental_signal => OtherMotorTypeDbEnumeration.incremental_signal,
-                OtherMotorTypeEnumeration.ASIC => OtherMotorTypeDbEnumeration.ASIC,
+                OtherMotorTypeEnumeration.Dq => OtherMotorTypeDbEnumeration.Dq,
+                OtherMotorTypeEnumeration.Htl => OtherMotorTypeDbEnumeration.Htl,
+                OtherMotorTypeEnumeration.Ttl => OtherMotorTypeDbEnumeration.Ttl,
+                OtherMotorTypeEnumeration.SinCos => OtherMotorTypeDbEnumeration.SinCos,
+                OtherMotorTypeEnumeration.SinCos_NoCD => OtherMotorTypeDbEnumeration.SinCosNoCD,
+                OtherMotorTypeEnumeration.Endat2_1 => OtherMotorTypeDbEnumeration.Endat21,
+                OtherMotorTypeEnumeration.Endat2_2_01 => OtherMotorTypeDbEnumeration.Endat2201,
+                OtherMotorTypeEnumeration.Endat2_2_02 => OtherMotorTypeDbEnumeration.Endat2202,
+                OtherMotorTypeEnumeration.Endat2_2_21 => OtherMotorTypeDbEnumeration.Endat2221,
+                OtherMotorTypeEnumeration.Endat2_2_22 => OtherMotorTypeDbEnumeration.Endat2222,
+                OtherMotorTypeEnumeration.Ssi => OtherMotorTypeDbEnumeration.Ssi,
+                OtherMotorTypeEnumeration.Ssi_HtlTtl => OtherMotorTypeDbEnumeration.SsiHtlTtl,
+                OtherMotorTypeEnumeration.Ssi_SinCos => OtherMotorTypeDbEnumeration.SsiSinCos,
                 OtherMotorTypeEnumeration.Resolver => OtherMotorTypeDbEnumeration.Resolver,
-                OtherMotorTypeEnumeration.PG => OtherMotorTypeDbEnumeration.PG,
-                OtherMotorTypeEnumeration.TD => OtherMotorTypeDbEnumeration.TD,
                 OtherMotorTypeEnumeration.Temperature => OtherMotorTypeDbEnumeration.Temperature,
-                OtherMotorTypeEnumeration.BMT => OtherMotorTypeDbEnumeration.BMT,
-                OtherMotorTypeEnumeration.Other => OtherMotorTypeDbEnumeration.Other,
-                _ => OtherMotorTypeDbEnumeration.sin_cos_ABS_Enhanced
+                _ => OtherMotorTypeDbEnumeration.Temperature
             };
         }
 
@@ -588,13 +583,13 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return signalConnectorDb switch
             {
-                OtherMotorConnectorSignalDbEnumeration.No_Connector => OtherMotorConnectorSignalEnumeration.No_Connector,
-                OtherMotorConnectorSignalDbEnumeration._17 => OtherMotorConnectorSignalEnumeration._17,
-                OtherMotorConnectorSignalDbEnumeration.A_16 => OtherMotorConnectorSignalEnumeration.A_16,
-                OtherMotorConnectorSignalDbEnumeration.M_12_via_HAN_crown => OtherMotorConnectorSignalEnumeration.M_12_via_HAN_crown,
-                OtherMotorConnectorSignalDbEnumeration.M_12_via_MR_connections => OtherMotorConnectorSignalEnumeration.M_12_via_MR_connections,
-                OtherMotorConnectorSignalDbEnumeration.SpeedTec_as_pigtail => OtherMotorConnectorSignalEnumeration.SpeedTec_as_pigtail,
-                _ => OtherMotorConnectorSignalEnumeration.SpeedTec_as_pigtail
+                OtherMotorConnectorSignalDbEnumeration.M17SC => OtherMotorConnectorSignalEnumeration.M17SC,
+                OtherMotorConnectorSignalDbEnumeration.M23SC => OtherMotorConnectorSignalEnumeration.M23SC,
+                OtherMotorConnectorSignalDbEnumeration.M17FT => OtherMotorConnectorSignalEnumeration.M17FT,
+                OtherMotorConnectorSignalDbEnumeration.M23FT => OtherMotorConnectorSignalEnumeration.M23FT,
+                OtherMotorConnectorSignalDbEnumeration.RJ45 => OtherMotorConnectorSignalEnumeration.RJ45,
+                OtherMotorConnectorSignalDbEnumeration.Exposed => OtherMotorConnectorSignalEnumeration.Exposed,
+                _ => OtherMotorConnectorSignalEnumeration.M17SC
             };
         }
 
@@ -606,13 +601,13 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return signalConnector switch
             {
-                OtherMotorConnectorSignalEnumeration.No_Connector => OtherMotorConnectorSignalDbEnumeration.No_Connector,
-                OtherMotorConnectorSignalEnumeration._17 => OtherMotorConnectorSignalDbEnumeration._17,
-                OtherMotorConnectorSignalEnumeration.A_16 => OtherMotorConnectorSignalDbEnumeration.A_16,
-                OtherMotorConnectorSignalEnumeration.M_12_via_HAN_crown => OtherMotorConnectorSignalDbEnumeration.M_12_via_HAN_crown,
-                OtherMotorConnectorSignalEnumeration.M_12_via_MR_connections => OtherMotorConnectorSignalDbEnumeration.M_12_via_MR_connections,
-                OtherMotorConnectorSignalEnumeration.SpeedTec_as_pigtail => OtherMotorConnectorSignalDbEnumeration.SpeedTec_as_pigtail,
-                _ => OtherMotorConnectorSignalDbEnumeration.SpeedTec_as_pigtail
+                OtherMotorConnectorSignalEnumeration.M17SC => OtherMotorConnectorSignalDbEnumeration.M17SC,
+                OtherMotorConnectorSignalEnumeration.M23SC => OtherMotorConnectorSignalDbEnumeration.M23SC,
+                OtherMotorConnectorSignalEnumeration.M17FT => OtherMotorConnectorSignalDbEnumeration.M17FT,
+                OtherMotorConnectorSignalEnumeration.M23FT => OtherMotorConnectorSignalDbEnumeration.M23FT,
+                OtherMotorConnectorSignalEnumeration.RJ45 => OtherMotorConnectorSignalDbEnumeration.RJ45,
+                OtherMotorConnectorSignalEnumeration.Exposed => OtherMotorConnectorSignalDbEnumeration.Exposed,
+                _ => OtherMotorConnectorSignalDbEnumeration.M17SC
             };
         }
     }

@@ -17,11 +17,10 @@ public static partial class ConverterExtensionMethods
     {
         return inertiaClass switch
         {
-            Enums.InertiaClassDb.NoInertiaClass => Sizer.Motor.DomainModel.Enums.InertiaClass.NoInertiaClass,
-            Enums.InertiaClassDb.Normal => Sizer.Motor.DomainModel.Enums.InertiaClass.Normal,
-            Enums.InertiaClassDb.High => Sizer.Motor.DomainModel.Enums.InertiaClass.High,
-            Enums.InertiaClassDb.VeryHigh => Sizer.Motor.DomainModel.Enums.InertiaClass.VeryHigh,
-            _ => Sizer.Motor.DomainModel.Enums.InertiaClass.NoInertiaClass
+            Enums.InertiaClassDb.HighDynamicLowInertia => Sizer.Motor.DomainModel.Enums.InertiaClass.HighDynamicLowInertia,
+            Enums.InertiaClassDb.Compact => Sizer.Motor.DomainModel.Enums.InertiaClass.Compact,
+            Enums.InertiaClassDb.HighInertia => Sizer.Motor.DomainModel.Enums.InertiaClass.HighInertia,
+            _ => Sizer.Motor.DomainModel.Enums.InertiaClass.Unknown
         };
     }
 
@@ -33,10 +32,10 @@ public static partial class ConverterExtensionMethods
     {
         return brake switch
         {
-            null => Sizer.Motor.DomainModel.Enums.Brake.NoBrake,
-            Enums.BrakeDb.NoBrake => Sizer.Motor.DomainModel.Enums.Brake.NoBrake,
-            Enums.BrakeDb.Standard => Sizer.Motor.DomainModel.Enums.Brake.Standard,
-            Enums.BrakeDb.HighPerformance => Sizer.Motor.DomainModel.Enums.Brake.HighPerformance,
+            null => Sizer.Motor.DomainModel.Enums.Brake.Optional,
+            Enums.BrakeDb.Optional => Sizer.Motor.DomainModel.Enums.Brake.Optional,
+            Enums.BrakeDb.WithBrake => Sizer.Motor.DomainModel.Enums.Brake.WithBrake,
+            Enums.BrakeDb.WithoutBrake => Sizer.Motor.DomainModel.Enums.Brake.WithoutBrake,
             _ => throw new ArgumentOutOfRangeException(nameof(brake), brake, null)
         };
     }
@@ -88,8 +87,8 @@ public static partial class ConverterExtensionMethods
     public static Sizer.Motor.DomainModel.Enums.Connection
         ToSizerEnum(this Enums.ConnectionTypeDb connectionDb) => connectionDb switch
         {
-            Enums.ConnectionTypeDb.STAR => Sizer.Motor.DomainModel.Enums.Connection.Star,
-            Enums.ConnectionTypeDb.DELTA => Sizer.Motor.DomainModel.Enums.Connection.Delta,
+            Enums.ConnectionTypeDb.Star => Sizer.Motor.DomainModel.Enums.Connection.Star,
+            Enums.ConnectionTypeDb.Delta => Sizer.Motor.DomainModel.Enums.Connection.Delta,
             _ => throw new InvalidEnumArgumentException($"connectionDb: invalid value:{connectionDb}")
         };
 
@@ -99,12 +98,12 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.OverloadCheckMethod ToSizerEnum(this Enums.OverloadCheckMethodDb? overloadCheckDb) => overloadCheckDb switch
     {
-        null => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.UseMotorValues,
-        Enums.OverloadCheckMethodDb.Motor => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.UseMotorValues,
-        Enums.OverloadCheckMethodDb.Converter => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.UseConverterValues,
-        Enums.OverloadCheckMethodDb.Never => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.Never,
-        Enums.OverloadCheckMethodDb.Always => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.Always,
-        _ => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.UseMotorValues,
+        null => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.NoCheck,
+        Enums.OverloadCheckMethodDb.NoCheck => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.NoCheck,
+        Enums.OverloadCheckMethodDb.SinamicsModel1 => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.SinamicsModel1,
+        Enums.OverloadCheckMethodDb.MiControl => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.MiControl,
+        Enums.OverloadCheckMethodDb.IDT_K4 => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.IDT_K4,
+        _ => Sizer.Motor.DomainModel.Enums.OverloadCheckMethod.NoCheck,
     };
 
     /// <summary>
@@ -112,9 +111,9 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.OptimizedFor ToSizerEnum(this Enums.MotorOptimizationDb motorOptimization) => motorOptimization switch
     {
-        Enums.MotorOptimizationDb.Volume => Sizer.Motor.DomainModel.Enums.OptimizedFor.Volume,
-        Enums.MotorOptimizationDb.Efficiency => Sizer.Motor.DomainModel.Enums.OptimizedFor.Efficency,
-        _ => Sizer.Motor.DomainModel.Enums.OptimizedFor.Volume
+        Enums.MotorOptimizationDb.Performance => Sizer.Motor.DomainModel.Enums.OptimizedFor.Performance,
+        Enums.MotorOptimizationDb.EnergyEfficiency => Sizer.Motor.DomainModel.Enums.OptimizedFor.EnergyEfficiency,
+        _ => Sizer.Motor.DomainModel.Enums.OptimizedFor.Performance
     };
 
     /// <summary>
@@ -125,9 +124,6 @@ public static partial class ConverterExtensionMethods
     {
         return temperatureClass switch
         {
-            Enums.TemperatureClassDb.TC130 => Sizer.Common.DomainModel.Commons.Enums.TemperatureClass.TC130,
-            Enums.TemperatureClassDb.TC155 => Sizer.Common.DomainModel.Commons.Enums.TemperatureClass.TC155,
-            Enums.TemperatureClassDb.TC180 => Sizer.Common.DomainModel.Commons.Enums.TemperatureClass.TC180,
             _ => default,
         };
     }
@@ -137,8 +133,8 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.InverterMounting ToSizerEnum(this Enums.InverterMountingDb value) => value switch
         {
-            Enums.InverterMountingDb.DouKe => Sizer.Motor.DomainModel.Enums.InverterMounting.DouKe,
-            Enums.InverterMountingDb.SxKa => Sizer.Motor.DomainModel.Enums.InverterMounting.SxKa,
+            Enums.InverterMountingDb.WallMounted => Sizer.Motor.DomainModel.Enums.InverterMounting.WallMounted,
+            Enums.InverterMountingDb.MotorMounted => Sizer.Motor.DomainModel.Enums.InverterMounting.MotorMounted,
             _ => default
         };
 
@@ -148,9 +144,9 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.DeratingType ToSizerEnum(this Enums.DeratingTypeDb value) => value switch
     {
-        Enums.DeratingTypeDb.Socanosin => Sizer.Motor.DomainModel.Enums.DeratingType.Socanosin,
-        Enums.DeratingTypeDb.Sonosin => Sizer.Motor.DomainModel.Enums.DeratingType.Sonosin,
-        _ => Sizer.Motor.DomainModel.Enums.DeratingType.NoDerating
+        Enums.DeratingTypeDb.Shrinking => Sizer.Motor.DomainModel.Enums.DeratingType.Shrinking,
+        Enums.DeratingTypeDb.Clipping => Sizer.Motor.DomainModel.Enums.DeratingType.Clipping,
+        _ => Sizer.Motor.DomainModel.Enums.DeratingType.UNKNOWN
     };
 
     /// <summary>
@@ -159,9 +155,6 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.SpeedRange ToSizerEnum(this Enums.SpeedRangeDb value) => value switch
     {
-        Enums.SpeedRangeDb.Abs600 => Sizer.Motor.DomainModel.Enums.SpeedRange.Abs600,
-        Enums.SpeedRangeDb.Abs200 => Sizer.Motor.DomainModel.Enums.SpeedRange.Abs200,
-        Enums.SpeedRangeDb.Abs100 => Sizer.Motor.DomainModel.Enums.SpeedRange.Abs100,
         _ => default
     };
 
@@ -171,8 +164,8 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.InterpolationDirection ToSizerEnum(this Enums.InterpolationTypeDb value) => value switch
     {
-        Enums.InterpolationTypeDb.Torque => Sizer.Motor.DomainModel.Enums.InterpolationDirection.Torque2Power,
-        Enums.InterpolationTypeDb.Power => Sizer.Motor.DomainModel.Enums.InterpolationDirection.Power2Torque,
+        Enums.InterpolationTypeDb.X => Sizer.Motor.DomainModel.Enums.InterpolationDirection.X,
+        Enums.InterpolationTypeDb.Y => Sizer.Motor.DomainModel.Enums.InterpolationDirection.Y,
         _ => throw new InvalidEnumArgumentException("Unknown value of InterpolationTypeDb")
     };
 
@@ -182,8 +175,8 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.GearboxOutputType ToSizerEnum(this Enums.GearboxOutputTypeDb value) => value switch
     {
-        Enums.GearboxOutputTypeDb.Key => Sizer.Motor.DomainModel.Enums.GearboxOutputType.Key,
-        Enums.GearboxOutputTypeDb.Shrink => Sizer.Motor.DomainModel.Enums.GearboxOutputType.Shrink,
+        Enums.GearboxOutputTypeDb.Shaft => Sizer.Motor.DomainModel.Enums.GearboxOutputType.Shaft,
+        Enums.GearboxOutputTypeDb.Flange => Sizer.Motor.DomainModel.Enums.GearboxOutputType.Flange,
         _ => throw new InvalidEnumArgumentException("Unknown value of GearboxOutputTypeDb")
     };
 
@@ -193,17 +186,18 @@ public static partial class ConverterExtensionMethods
     public static Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction ToSizerEnum(this Enums.TypeOfConstructionDb typeOfConstructionDb)
         => typeOfConstructionDb switch
         {
-            Enums.TypeOfConstructionDb.Type_I => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_I,
-            Enums.TypeOfConstructionDb.Type_II => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_II,
-            Enums.TypeOfConstructionDb.Type_III => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_III,
-            Enums.TypeOfConstructionDb.Type_IV => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_IV,
-            Enums.TypeOfConstructionDb.Type_V => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_V,
-            Enums.TypeOfConstructionDb.Type_VI => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_VI,
-            Enums.TypeOfConstructionDb.Type_VII => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_VII,
-            Enums.TypeOfConstructionDb.Type_VIII => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_VIII,
-            Enums.TypeOfConstructionDb.Type_IX => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_IX,
-            Enums.TypeOfConstructionDb.Type_X => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Type_X,
-            _ => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.NoType
+            Enums.TypeOfConstructionDb.Booksize => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Booksize,
+            Enums.TypeOfConstructionDb.BooksizeCompact => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.BooksizeCompact,
+            Enums.TypeOfConstructionDb.Chassis => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Chassis,
+            Enums.TypeOfConstructionDb.Chassis_2 => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Chassis_2,
+            Enums.TypeOfConstructionDb.Combi => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Combi,
+            Enums.TypeOfConstructionDb.Masterdrives => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Masterdrives,
+            Enums.TypeOfConstructionDb.Compact => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Compact,
+            Enums.TypeOfConstructionDb.Modular => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Modular,
+            Enums.TypeOfConstructionDb.Blocksize => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Blocksize,
+            Enums.TypeOfConstructionDb.Cabinet => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Cabinet,
+            Enums.TypeOfConstructionDb.Unknown => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Unknown,
+            _ => Sizer.Common.DomainModel.Commons.Enums.TypeOfConstruction.Unknown
         };
 
     /// <summary>
@@ -212,8 +206,8 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Common.DomainModel.Commons.Enums.SeriesType ToSizerEnum(this Enums.SeriesTypeDb type) => type switch
     {
-        Enums.SeriesTypeDb.Siemens => Sizer.Common.DomainModel.Commons.Enums.SeriesType.Siemens,
-        Enums.SeriesTypeDb.Competition => Sizer.Common.DomainModel.Commons.Enums.SeriesType.Competition,
+        Enums.SeriesTypeDb.S120 => Sizer.Common.DomainModel.Commons.Enums.SeriesType.S120,
+        Enums.SeriesTypeDb.S220 => Sizer.Common.DomainModel.Commons.Enums.SeriesType.S220,
         _ => throw new InvalidEnumArgumentException("Unknown value of SeriesType")
     };
 
@@ -225,7 +219,7 @@ public static partial class ConverterExtensionMethods
     {
         return coldWarmDb switch
         {
-            Enums.MotorTemperatureColdWarmDb.Cold => Sizer.Motor.DomainModel.Enums.MotorTemperatureColdWarm.NormalCold,
+            Enums.MotorTemperatureColdWarmDb.Cold => Sizer.Motor.DomainModel.Enums.MotorTemperatureColdWarm.Cold,
             Enums.MotorTemperatureColdWarmDb.Warm => Sizer.Motor.DomainModel.Enums.MotorTemperatureColdWarm.Warm,
             _ => default,
         };
@@ -240,19 +234,19 @@ public static partial class ConverterExtensionMethods
     {
         return driveCliqConnectorDb switch
         {
-            Enums.DriveCliqConnectorDb.X100 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X100,
-            Enums.DriveCliqConnectorDb.X101 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X101,
-            Enums.DriveCliqConnectorDb.X200 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X200,
-            Enums.DriveCliqConnectorDb.X201 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X201,
-            Enums.DriveCliqConnectorDb.X202 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X202,
-            Enums.DriveCliqConnectorDb.X203 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X203,
-            Enums.DriveCliqConnectorDb.X204 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X204,
-            Enums.DriveCliqConnectorDb.X205 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X205,
-            Enums.DriveCliqConnectorDb.X400 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X400,
-            Enums.DriveCliqConnectorDb.X401 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X401,
-            Enums.DriveCliqConnectorDb.X402 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X402,
-            Enums.DriveCliqConnectorDb.X500 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.X500,
-            _ => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.NoConnector
+            Enums.DriveCliqConnectorDb.RJ45PlugIP20 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45PlugIP20,
+            Enums.DriveCliqConnectorDb.RJ45SocketIP20 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45SocketIP20,
+            Enums.DriveCliqConnectorDb.RJ45PlugIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45PlugIP67,
+            Enums.DriveCliqConnectorDb.RJ45SocketIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45SocketIP67,
+            Enums.DriveCliqConnectorDb.M12PlugIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M12PlugIP67,
+            Enums.DriveCliqConnectorDb.M12SocketIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M12SocketIP67,
+            Enums.DriveCliqConnectorDb.M17FullThreadPlugIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17FullThreadPlugIP67,
+            Enums.DriveCliqConnectorDb.M17FullThreadSocketIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17FullThreadSocketIP67,
+            Enums.DriveCliqConnectorDb.M17SpeedConnectPlugIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17SpeedConnectPlugIP67,
+            Enums.DriveCliqConnectorDb.M17SpeedConnectSocketIP67 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17SpeedConnectSocketIP67,
+            Enums.DriveCliqConnectorDb.IXPlugIP20 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IxPlugIP20,
+            Enums.DriveCliqConnectorDb.IXSocketIP20 => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IxSocketIP20,
+            _ => Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None
         };
     }
 
@@ -322,6 +316,8 @@ public static partial class ConverterExtensionMethods
     {
         return portDb switch
         {
+            Enums.PortDb.X506 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X505,
+            Enums.PortDb.X507 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X505,
             Enums.PortDb.X100 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X100,
             Enums.PortDb.X101 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X101,
             Enums.PortDb.X102 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X102,
@@ -343,7 +339,7 @@ public static partial class ConverterExtensionMethods
             Enums.PortDb.X503 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X503,
             Enums.PortDb.X504 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X504,
             Enums.PortDb.X505 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X505,
-            _ => Sizer.Common.DomainModel.Commons.DriveCliq.Port.NoPort
+            _ => Sizer.Common.DomainModel.Commons.DriveCliq.Port.None
         };
     }
 
@@ -369,9 +365,9 @@ public static partial class ConverterExtensionMethods
     {
         return driveCliqSpeedDb switch
         {
-            Enums.DriveCliqSpeedDb.Slow => Sizer.Common.DomainModel.Commons.Enums.Speed.Slow,
-            Enums.DriveCliqSpeedDb.High => Sizer.Common.DomainModel.Commons.Enums.Speed.High,
-            _ => Sizer.Common.DomainModel.Commons.Enums.Speed.NoSpeed
+            Enums.DriveCliqSpeedDb.Megabit => Sizer.Common.DomainModel.Commons.Enums.Speed.Megabit,
+            Enums.DriveCliqSpeedDb.Gigabit => Sizer.Common.DomainModel.Commons.Enums.Speed.Gigabit,
+            _ => Sizer.Common.DomainModel.Commons.Enums.Speed.None
         };
     }
     /// <summary>
@@ -380,10 +376,10 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep ToSizerEnum(this Enums.DriveCliqLengthStepDb driveCliqLengthStepDb) => driveCliqLengthStepDb switch
     {
-        Enums.DriveCliqLengthStepDb.NoDriveCliqCable => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.NoDriveCliqCable,
-        Enums.DriveCliqLengthStepDb.Cable0_5m => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.Cable0_5m,
-        Enums.DriveCliqLengthStepDb.Cable20m => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.Cable20m,
-        _ => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.NoDriveCliqCable,
+        Enums.DriveCliqLengthStepDb.Fixed => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.Fixed,
+        Enums.DriveCliqLengthStepDb.OneDecimeter => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.OneDecimeter,
+        Enums.DriveCliqLengthStepDb.OneMeterThen5Meters => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.OneMeterThen5Meters,
+        _ => Sizer.DQ.DomainModel.Enums.DriveCliqLengthStep.Fixed,
     };
 
     #endregion

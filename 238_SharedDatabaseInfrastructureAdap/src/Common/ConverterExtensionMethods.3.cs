@@ -25,14 +25,14 @@ public static partial class ConverterExtensionMethods
     {
         return options switch
         {
-            OutputOptionsDb.Dln => OutputOptions.DlnP2P,
-            OutputOptionsDb.DriveCliq => OutputOptions.DriveCliq,
-            OutputOptionsDb.SinCos => OutputOptions.SinCos,
-            OutputOptionsDb.Other => OutputOptions.Other,
-            OutputOptionsDb.CombicontSingleCable => OutputOptions.CombicontSingleCable,
-            OutputOptionsDb.FiberOpticCable => OutputOptions.FiberOpticCable,
-            OutputOptionsDb.CombicontDoubleCable => OutputOptions.CombicontDoubleCable,
-            OutputOptionsDb.None => throw new ArgumentOutOfRangeException(nameof(options), options, null),
+            OutputOptionsDb.MotorReactor => OutputOptions.MotorReactor,
+            OutputOptionsDb.TwoMotorReactors => OutputOptions.TwoMotorReactors,
+            OutputOptionsDb.SinusFilter => OutputOptions.SinusFilter,
+            OutputOptionsDb.DuDtFilter => OutputOptions.DuDtFilter,
+            OutputOptionsDb.DuDtFilterCompact => OutputOptions.DuDtFilterCompact,
+            OutputOptionsDb.ThreeMotorReactors => OutputOptions.ThreeMotorReactors,
+            OutputOptionsDb.VPM => OutputOptions.VPM,
+            OutputOptionsDb.MotorReactor => throw new ArgumentOutOfRangeException(nameof(options), options, null),
             _ => throw new ArgumentOutOfRangeException(nameof(options), options, null)
         };
     }
@@ -92,37 +92,7 @@ public static partial class ConverterExtensionMethods
     /// <returns>the mapped output.</returns>
     public static PoleSpeedFrequencySelection ToSizerEnum(this MotorPolesSpeedDb x) => x switch
     {
-        MotorPolesSpeedDb.HZ25_2 => PoleSpeedFrequencySelection.HZ25_2,
-        MotorPolesSpeedDb.HZ25_4 => PoleSpeedFrequencySelection.HZ25_4,
-        MotorPolesSpeedDb.HZ25_6 => PoleSpeedFrequencySelection.HZ25_6,
-        MotorPolesSpeedDb.HZ25_8 => PoleSpeedFrequencySelection.HZ25_8,
-        MotorPolesSpeedDb.HZ25_10 => PoleSpeedFrequencySelection.HZ25_10,
-        MotorPolesSpeedDb.HZ60_2 => PoleSpeedFrequencySelection.HZ60_2,
-        MotorPolesSpeedDb.HZ60_4 => PoleSpeedFrequencySelection.HZ60_4,
-        MotorPolesSpeedDb.HZ60_6 => PoleSpeedFrequencySelection.HZ60_6,
-        MotorPolesSpeedDb.HZ60_8 => PoleSpeedFrequencySelection.HZ60_8,
-        MotorPolesSpeedDb.HZ90_2 => PoleSpeedFrequencySelection.HZ90_2,
-        MotorPolesSpeedDb.HZ90_4 => PoleSpeedFrequencySelection.HZ90_4,
-        MotorPolesSpeedDb.HZ90_6 => PoleSpeedFrequencySelection.HZ90_6,
-        MotorPolesSpeedDb.HZ90_8 => PoleSpeedFrequencySelection.HZ90_8,
-        MotorPolesSpeedDb.HZ160_2 => PoleSpeedFrequencySelection.HZ160_2,
-        MotorPolesSpeedDb.HZ160_4 => PoleSpeedFrequencySelection.HZ160_4,
-        MotorPolesSpeedDb.HZ160_6 => PoleSpeedFrequencySelection.HZ160_6,
-        MotorPolesSpeedDb.HZ160_8 => PoleSpeedFrequencySelection.HZ160_8,
-        MotorPolesSpeedDb.HZ200_2 => PoleSpeedFrequencySelection.HZ200_2,
-        MotorPolesSpeedDb.HZ200_4 => PoleSpeedFrequencySelection.HZ200_4,
-        MotorPolesSpeedDb.HZ200_6 => PoleSpeedFrequencySelection.HZ200_6,
-        MotorPolesSpeedDb.HZ200_8 => PoleSpeedFrequencySelection.HZ200_8,
-        MotorPolesSpeedDb.HZ300_2 => PoleSpeedFrequencySelection.HZ300_2,
-        MotorPolesSpeedDb.HZ300_4 => PoleSpeedFrequencySelection.HZ300_4,
-        MotorPolesSpeedDb.HZ300_6 => PoleSpeedFrequencySelection.HZ300_6,
-        MotorPolesSpeedDb.HZ300_8 => PoleSpeedFrequencySelection.HZ300_8,
-        MotorPolesSpeedDb.HZ350_2 => PoleSpeedFrequencySelection.HZ350_2,
-        MotorPolesSpeedDb.HZ350_4 => PoleSpeedFrequencySelection.HZ350_4,
-        MotorPolesSpeedDb.HZ350_6 => PoleSpeedFrequencySelection.HZ350_6,
-        MotorPolesSpeedDb.HZ350_8 => PoleSpeedFrequencySelection.HZ350_8,
-        MotorPolesSpeedDb.HZ400_2 => PoleSpeedFrequencySelection.HZ400_2,
-        _ => PoleSpeedFrequencySelection.None
+        _ => PoleSpeedFrequencySelection.UNKNOWN
     };
 
     /// <summary>
@@ -132,36 +102,7 @@ public static partial class ConverterExtensionMethods
     /// <returns>The corresponding WindingsSelection enum in the Siemens Sizer.</returns>
     public static WindingsSelection ToSizerEnum(this MotorVoltageConnectionDb x) => x switch
     {
-        MotorVoltageConnectionDb.VW => WindingsSelection.VW,
-        MotorVoltageConnectionDb.DD => WindingsSelection.DD,
-        MotorVoltageConnectionDb.YY => WindingsSelection.YY,
-        MotorVoltageConnectionDb.DY => WindingsSelection.DY,
-        MotorVoltageConnectionDb.YD => WindingsSelection.YD,
-        MotorVoltageConnectionDb.D => WindingsSelection.D,
-        MotorVoltageConnectionDb.YYY => WindingsSelection.YYY,
-        MotorVoltageConnectionDb.YYD => WindingsSelection.YYD,
-        MotorVoltageConnectionDb.YDY => WindingsSelection.YDY,
-        MotorVoltageConnectionDb.YDD => WindingsSelection.YDD,
-        MotorVoltageConnectionDb.DYY => WindingsSelection.DYY,
-        MotorVoltageConnectionDb.DYD => WindingsSelection.DYD,
-        MotorVoltageConnectionDb.DDY => WindingsSelection.DDY,
-        MotorVoltageConnectionDb.DDD => WindingsSelection.DDD,
-        MotorVoltageConnectionDb.Y => WindingsSelection.Y,
-        MotorVoltageConnectionDb.U => WindingsSelection.U,
-        MotorVoltageConnectionDb.YY_Y_YY => WindingsSelection.YY_Y_YY,
-        MotorVoltageConnectionDb.U1_Y_U1Y => WindingsSelection.U1_Y_U1Y,
-        MotorVoltageConnectionDb.D1_Y_D1Y => WindingsSelection.D1_Y_D1Y,
-        MotorVoltageConnectionDb.NN_D_NND => WindingsSelection.NN_D_NND,
-        MotorVoltageConnectionDb.YN_D_YND => WindingsSelection.YN_D_YND,
-        MotorVoltageConnectionDb.U1N_D_U1ND => WindingsSelection.U1N_D_U1ND,
-        MotorVoltageConnectionDb.D1N_D_D1ND => WindingsSelection.D1N_D_D1ND,
-        MotorVoltageConnectionDb.Multivoltage => WindingsSelection.Multivoltage,
-        MotorVoltageConnectionDb.NN_each_Single_coil => WindingsSelection.NN_each_Single_coil,
-        MotorVoltageConnectionDb.B => WindingsSelection.B,
-        MotorVoltageConnectionDb.H => WindingsSelection.H,
-        MotorVoltageConnectionDb.MultivoltageE1 => WindingsSelection.MultivoltageE1,
-        MotorVoltageConnectionDb.MultivoltageE2 => WindingsSelection.MultivoltageE2,
-        _ => WindingsSelection.None
+        _ => WindingsSelection.UNKNOWN
     };
 
     /// <summary>
@@ -193,9 +134,9 @@ public static partial class ConverterExtensionMethods
     {
         return interpolationTypeDb switch
         {
-            CurrentInterpolationTypeDb.Linear => CurrentInterpolationType.LINEAR,
-            CurrentInterpolationTypeDb.LogLog => CurrentInterpolationType.LOGLOG,
-            _ => CurrentInterpolationType.LINEAR
+            CurrentInterpolationTypeDb.Linear => CurrentInterpolationType.Linear,
+            CurrentInterpolationTypeDb.Quadratic => CurrentInterpolationType.Quadratic,
+            _ => CurrentInterpolationType.Linear
         };
     }
 
@@ -208,10 +149,10 @@ public static partial class ConverterExtensionMethods
     {
         return currentCalcHandling switch
         {
-            CurrentCalculationHandlingDb.Max => CurrentCalculationStrategy.Max,
-            CurrentCalculationHandlingDb.Peak => CurrentCalculationStrategy.Peak,
-            CurrentCalculationHandlingDb.Default => CurrentCalculationStrategy.Default,
-            _ => CurrentCalculationStrategy.Default
+            CurrentCalculationHandlingDb.NoLimitation => CurrentCalculationStrategy.NoLimitation,
+            CurrentCalculationHandlingDb.CalculateButRestrictedUse => CurrentCalculationStrategy.CalculateButRestrictedUse,
+            CurrentCalculationHandlingDb.NoCalculation => CurrentCalculationStrategy.NoCalculation,
+            _ => CurrentCalculationStrategy.NoLimitation
         };
     }
 
@@ -224,17 +165,17 @@ public static partial class ConverterExtensionMethods
     {
         return cpuTypeDb switch
         {
-            CpuTypeDb.CPU1505S => CpuType.CPU1505S,
-            CpuTypeDb.CPU1505SP => CpuType.CPU1505SP_1PN,
-            CpuTypeDb.CPU1505SPTM => CpuType.CPU1505SP_1PN_TM,
-            CpuTypeDb.CPU1507S => CpuType.CPU1507S,
-            CpuTypeDb.CPU1507SP => CpuType.CPU1507SP_8PN,
-            CpuTypeDb.CPU1507SPTM => CpuType.CPU1507SP_8PN_TM,
-            CpuTypeDb.CPU1510SP => CpuType.CPU1510SP_1PN,
-            CpuTypeDb.CPU1510SPTM => CpuType.CPU1510SP_1PN_TM,
-            CpuTypeDb.CPU1515SP => CpuType.CPU1515SP_2PN,
-            CpuTypeDb.CPU1515SPTM => CpuType.CPU1515SP_2PN_TM,
-            _ => CpuType.Undefined
+            CpuTypeDb.S7_1500 => CpuType.S7_1500,
+            CpuTypeDb.Et200Pro => CpuType.Et200Pro,
+            CpuTypeDb.Et200Sp => CpuType.Et200Sp,
+            CpuTypeDb.Simatic1508 => CpuType.Simatic1508,
+            CpuTypeDb.S7_1500DriveController => CpuType.S7_1500DriveController,
+            CpuTypeDb.SinumerikMc => CpuType.SinumerikMc,
+            CpuTypeDb.Sinumerik808D => CpuType.Sinumerik808D,
+            CpuTypeDb.SinumerikOne => CpuType.SinumerikOne,
+            CpuTypeDb.Sinumerik828D => CpuType.Sinumerik828D,
+            CpuTypeDb.Sinumerik840D => CpuType.Sinumerik840D,
+            _ => CpuType.None
         };
     }
 
@@ -247,9 +188,9 @@ public static partial class ConverterExtensionMethods
     {
         return cuGenerationDb switch
         {
-            CuGenerationDb.CU_T => ControlUnitGeneration.CU_T,
-            CuGenerationDb.CU_S => ControlUnitGeneration.CU_S,
-            _ => ControlUnitGeneration.Undefined
+            CuGenerationDb.Gen2 => ControlUnitGeneration.Gen2,
+            CuGenerationDb.Gen3 => ControlUnitGeneration.Gen3,
+            _ => ControlUnitGeneration.None
         };
     }
 
@@ -260,19 +201,14 @@ public static partial class ConverterExtensionMethods
     /// <returns>the sizer enum of the efficiency class.</returns>
     public static EfficiencyClass ToSizerEnum(this EfficiencyClassExtDb dbValue) => dbValue switch
     {
-        EfficiencyClassExtDb._MC_IE1 => EfficiencyClass.MC_IE1,   
-        EfficiencyClassExtDb._MC_IE2 => EfficiencyClass.MC_IE2,   
-        EfficiencyClassExtDb._MC_IE3 => EfficiencyClass.MC_IE3,   
-        EfficiencyClassExtDb._MC_IE4 => EfficiencyClass.MC_IE4,   
-        EfficiencyClassExtDb._MC_IE5 => EfficiencyClass.MC_IE5,   
-        EfficiencyClassExtDb._EFF3 => EfficiencyClass.EFF3,       
-        EfficiencyClassExtDb._EFF2 => EfficiencyClass.EFF2,       
-        EfficiencyClassExtDb._EFF1 => EfficiencyClass.EFF1,       
-        EfficiencyClassExtDb._EFF0 => EfficiencyClass.EFF0,       
-        EfficiencyClassExtDb._MP_IE1 => EfficiencyClass.MP_IE1,   
-        EfficiencyClassExtDb._MP_IE2 => EfficiencyClass.MP_IE2,   
-        EfficiencyClassExtDb._MP_IE3 => EfficiencyClass.MP_IE3,   
-        EfficiencyClassExtDb._MP_IE4 => EfficiencyClass.MP_IE4,   
+        EfficiencyClassExtDb.Ie1 => EfficiencyClass.IE1,
+        EfficiencyClassExtDb.Ie2 => EfficiencyClass.IE2,
+        EfficiencyClassExtDb.Ie3 => EfficiencyClass.IE3,
+        EfficiencyClassExtDb.Ie4 => EfficiencyClass.IE4,
+        EfficiencyClassExtDb.Ie5 => EfficiencyClass.IE5,
+        EfficiencyClassExtDb.NemaHigh => EfficiencyClass.NemaHigh,
+        EfficiencyClassExtDb.NemaPrem => EfficiencyClass.NemaPrem,
+        EfficiencyClassExtDb.NemaSuperPrem => EfficiencyClass.NemaSuperPrem,
        _ => EfficiencyClass.None
     };
 
@@ -283,9 +219,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>the Sizer enum value.</returns>
     public static GearLubricant ToSizerEnum(this LubricantTypeDb dbValue) => dbValue switch
     {
-        LubricantTypeDb.Grease => GearLubricant.GREASE,
-        LubricantTypeDb.OilBath => GearLubricant.OIL_BATH,
-        _ => GearLubricant.GREASE
+        LubricantTypeDb.Standard => GearLubricant.Standard,
+        LubricantTypeDb.FoodQuality => GearLubricant.FoodQuality,
+        _ => GearLubricant.Standard
     };
 
     /// <summary>
@@ -295,14 +231,14 @@ public static partial class ConverterExtensionMethods
     /// <returns>the Db enum that is mapped with the sizer enum.</returns>
     public static MotorTypeDb ToMotorTypeDb(this Shared.Common.DomainModel.Commons.Enums.MotorSolution value) => value switch
     {
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.PMSM => MotorTypeDb.Torquemotors,
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.IM => MotorTypeDb.Induction_Motor,
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.SynRM => MotorTypeDb.Synchronous_Reluctance_Motor,
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.Linear => MotorTypeDb.Linear_Motor,
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.Asynchronous => MotorTypeDb.Asynchronous_Servomotors,
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.SecondaryVoltage => MotorTypeDb.Wound_rotor_Motor_with_secondary_Voltage_Regulator,
-        Shared.Common.DomainModel.Commons.Enums.MotorSolution.LDNZ => MotorTypeDb.Ldnz,
-        _ => MotorTypeDb.Other_Motors
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.MainsMotorAtConverter => MotorTypeDb.MainsMotorAtConverter,
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.Servo => MotorTypeDb.Servo,
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.ConverterDutyMotor => MotorTypeDb.ConverterDutyMotor,
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.SpindleCompact => MotorTypeDb.SpindleCompact,
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.SpindleBuiltIn => MotorTypeDb.SpindleBuiltIn,
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.TorqueComplete => MotorTypeDb.TorqueComplete,
+        Shared.Common.DomainModel.Commons.Enums.MotorSolution.TorqueBuiltin => MotorTypeDb.TorqueBuiltIn,
+        _ => MotorTypeDb.Servo
     };
 
     /// <summary>
@@ -312,14 +248,14 @@ public static partial class ConverterExtensionMethods
     /// <returns>the db value.</returns>
     public static TechnologyFieldbusDb ToDbEnum(this Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus value) => value switch
     {
-        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.Profibus => TechnologyFieldbusDb.Profibus,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.Profibus_dp => TechnologyFieldbusDb.ProfibusDP,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.AS_i => TechnologyFieldbusDb.ASi,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.USS_Modbus_RTU => TechnologyFieldbusDb.USS_ModbusRTU,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.IoControlled => TechnologyFieldbusDb.IoControlled,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.CanOpen => TechnologyFieldbusDb.CanOpen,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.EtherCat => TechnologyFieldbusDb.EtherCat,
         Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.Profinet => TechnologyFieldbusDb.Profinet,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.EtherCat => TechnologyFieldbusDb.EtherCAT,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.SercosIV => TechnologyFieldbusDb.SercosIV,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.EtherNetIp => TechnologyFieldbusDb.EtherNetIp23,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.Powerlink => TechnologyFieldbusDb.Powerlink,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyFieldbus.Modbus => TechnologyFieldbusDb.Modbus,
-        _ => TechnologyFieldbusDb.Other
+        _ => TechnologyFieldbusDb.Profinet
     };
 
     /// <summary>
@@ -329,10 +265,7 @@ public static partial class ConverterExtensionMethods
     /// <returns>the database enum.</returns>
     public static TechnologyMotionControlDb ToDbEnum(this Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl value) => value switch
     {
-        Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl.Point2Point => TechnologyMotionControlDb.Point2Point,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl.Speed => TechnologyMotionControlDb.Speed,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl.Torque => TechnologyMotionControlDb.Torque,
-        _ => TechnologyMotionControlDb.NoTechnology
+        _ => TechnologyMotionControlDb.SpeedControlled
     };
 
     /// <summary>
@@ -342,9 +275,6 @@ public static partial class ConverterExtensionMethods
     /// <returns>the db enum.</returns>
     public static TechnologyNumericalControlTypeDb ToDbEnum(this Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType value) => value switch
     {
-        Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType.V_Control_ => TechnologyNumericalControlTypeDb.V_Control,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType.VF_Control_ => TechnologyNumericalControlTypeDb.VF_Control,
-        Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType.SeamlessRegulation_ => TechnologyNumericalControlTypeDb.SeamlessRegulation,
-        _ => TechnologyNumericalControlTypeDb.NoTechnology
+        _ => TechnologyNumericalControlTypeDb.Sinumerik808DAdvanced
     };
 }

@@ -40,7 +40,7 @@ public static partial class ConverterExtensionMethods
         {
             1 => MainsPhasesDb.Single_Phase,
             3 => MainsPhasesDb.Three_Phase,
-            0 => MainsPhasesDb.Dc,
+            0 => MainsPhasesDb._DC,
             _ => MainsPhasesDb.None,
         };
     }
@@ -201,16 +201,16 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value</returns>
     public static MotorSolutionDb ToDbEnum(this MotorSolution motorSolution) => motorSolution switch
                                                                         {
-                                                                            MotorSolution.SimoticsGp    => MotorSolutionDb.SimoticsGp,
-                                                                            MotorSolution.SimoticsSd    => MotorSolutionDb.SimoticsSd,
-                                                                            MotorSolution.SimoticsFd    => MotorSolutionDb.SimoticsFd,
-                                                                            MotorSolution.SimoticsDa    => MotorSolutionDb.SimoticsDa,
-                                                                            MotorSolution.Beamotion     => MotorSolutionDb.Beamotion,
-                                                                            MotorSolution.SimoticsMdp   => MotorSolutionDb.SimoticsMdp,
-                                                                            MotorSolution.Efficiency1Le => MotorSolutionDb.Efficiency1Le,
-                                                                            MotorSolution.SimoticsM      => MotorSolutionDb.SimoticsM,
-                                                                            MotorSolution.SimoticsGeared => MotorSolutionDb.SimoticsGeared,
-                                                                            _                           => MotorSolutionDb.None,
+                                                                            MotorSolution.MainsMotorAtConverter    => MotorSolutionDb.MainsMotorAtConverter,
+                                                                            MotorSolution.Servo    => MotorSolutionDb.Servo,
+                                                                            MotorSolution.ConverterDutyMotor    => MotorSolutionDb.ConverterDutyMotor,
+                                                                            MotorSolution.SpindleCompact    => MotorSolutionDb.SpindleCompact,
+                                                                            MotorSolution.SpindleBuiltIn    => MotorSolutionDb.SpindleBuiltIn,
+                                                                            MotorSolution.TorqueComplete    => MotorSolutionDb.TorqueComplete,
+                                                                            MotorSolution.TorqueBuiltin    => MotorSolutionDb.TorqueBuiltIn,
+                                                                            MotorSolution.Linear    => MotorSolutionDb.Linear,
+                                                                            MotorSolution.Alien    => MotorSolutionDb.Alien,
+                                                                            _                           => MotorSolutionDb.Servo,
                                                                         };
 
     /// <summary>
@@ -220,8 +220,8 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value</returns>
     public static GearboxCouplingDb ToDbEnum(this GearboxCoupling gearboxCoupling) => gearboxCoupling switch
                                                                                   {
-                                                                                      GearboxCoupling.FixedShaft => GearboxCouplingDb.FixedShaft,
-                                                                                      GearboxCoupling.HollowShaft    => GearboxCouplingDb.HollowShaft,
+                                                                                      GearboxCoupling.Direct => GearboxCouplingDb.Direct,
+                                                                                      GearboxCoupling.Flange => GearboxCouplingDb.Flange,
                                                                                       _                          => 0,
                                                                                   };
 
@@ -232,8 +232,8 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static GearboxCategoryDb ToDbEnum(this GearboxCategory gearboxCategory) => gearboxCategory switch
                                                                                    {
-                                                                                       GearboxCategory.HighPrecision => GearboxCategoryDb.HighPrecision,
-                                                                                       GearboxCategory.HighTorque    => GearboxCategoryDb.HighTorque,
+                                                                                       GearboxCategory.Planetary => GearboxCategoryDb.Planetary,
+                                                                                       GearboxCategory.Standard => GearboxCategoryDb.Standard,
                                                                                        _                             => 0,
                                                                                    };
 
@@ -258,7 +258,7 @@ public static partial class ConverterExtensionMethods
                                                                                                     {
                                                                                                         Shared.Motor.DomainModel.Enums.Connection.Star  => ConnectionTypeDb.Star,
                                                                                                         Shared.Motor.DomainModel.Enums.Connection.Delta => ConnectionTypeDb.Delta,
-                                                                                                        _                => ConnectionTypeDb.None,
+                                                                                                        _                => ConnectionTypeDb.Star,
                                                                                                     };
 
     /// <summary>
@@ -268,12 +268,8 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static MotorCoolingMethodDb ToDbEnum(this Shared.Motor.DomainModel.Enums.CoolingMethod cooling) => cooling switch
                                                                                               {
-                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.IC411        => MotorCoolingMethodDb.IC411,
-                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.IC06         => MotorCoolingMethodDb.IC06,
-                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.IC416        => MotorCoolingMethodDb.IC416,
-                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.ICW37A81     => MotorCoolingMethodDb.ICW37A81,
-                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.ICW37A86     => MotorCoolingMethodDb.ICW37A86,
-                                                                                                            _ => MotorCoolingMethodDb.None,
+                                                                                                  Shared.Motor.DomainModel.Enums.CoolingMethod.WaterCooling        => MotorCoolingMethodDb.WaterCooling,
+                                                                                                            _ => MotorCoolingMethodDb.SelfCooling,
                                                                                               };
 
     /// <summary>
@@ -283,12 +279,13 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static FreqConvCoolingMethodDb ToDbEnum(this Converter.DomainModel.Common.Enums.CoolingMethod cooling) => cooling switch
                                                                                               {
-                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.ACFLANGE     => FreqConvCoolingMethodDb.AC_FLANGE,
-                                                                                                Converter.DomainModel.Common.Enums.CoolingMethod.NCENCLOSED     => FreqConvCoolingMethodDb.NOT_CIRCULAR,
-                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.INTERNALAIR     => FreqConvCoolingMethodDb.INTERNAL_AIR,
-                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.LIQUIDCOOLED    => FreqConvCoolingMethodDb.LIQUID_COOLED,
-                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.PUSHPULL        => FreqConvCoolingMethodDb.PUSH_PULL,
-                                                                                                  _                                                             => FreqConvCoolingMethodDb.None,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.WaterCooling     => FreqConvCoolingMethodDb.WaterCooling,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.WaterCooledColdPlate     => FreqConvCoolingMethodDb.WaterCooledColdPlate,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.AirCooled     => FreqConvCoolingMethodDb.AirCooled,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.AirCooledPushThrough     => FreqConvCoolingMethodDb.AirCooledPushThrough,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.SelfVentilated     => FreqConvCoolingMethodDb.SelfVentilated,
+                                                                                                  Converter.DomainModel.Common.Enums.CoolingMethod.Liquid     => FreqConvCoolingMethodDb.Liquid,
+                                                                                                  _                                                             => FreqConvCoolingMethodDb.WaterCooling,
                                                                                               };
 
     /// <summary>
@@ -298,10 +295,10 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static LoadTypeDb ToDbEnum(this Converter.DomainModel.Common.Enums.LoadType loadType) => loadType switch
                                                                                      {
-                                                                                         Converter.DomainModel.Common.Enums.LoadType.S1 => LoadTypeDb.S1,
-                                                                                           Converter.DomainModel.Common.Enums.LoadType.S6 => LoadTypeDb.S6,
-                                                                                           Converter.DomainModel.Common.Enums.LoadType.S3 => LoadTypeDb.S3,
-                                                                                           _                            => LoadTypeDb.S1,
+                                                                                         Converter.DomainModel.Common.Enums.LoadType.Normal => LoadTypeDb.Normal,
+                                                                                         Converter.DomainModel.Common.Enums.LoadType.C_Type => LoadTypeDb.C_Type,
+                                                                                         Converter.DomainModel.Common.Enums.LoadType.D_Type => LoadTypeDb.D_Type,
+                                                                                           _                            => LoadTypeDb.Normal,
                                                                                      };
 
     /// <summary>
@@ -311,9 +308,7 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static TemperatureClassDb ToDbEnum(this TemperatureClass temperatureClass) => temperatureClass switch
                                                                                  {
-                                                                                     TemperatureClass.B => TemperatureClassDb.B,
-                                                                                     TemperatureClass.F => TemperatureClassDb.F,
-                                                                                     _                  => TemperatureClassDb.None,
+                                                                                     _                  => TemperatureClassDb.Class130,
                                                                                  };
 
     /// <summary>
@@ -323,18 +318,18 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static GearboxTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.GearboxType type) => type switch
     {
-        Shared.Motor.DomainModel.Enums.GearboxType.IANxx => GearboxTypeDb.IANxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.ILNxx => GearboxTypeDb.ILNxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.ILSxx => GearboxTypeDb.ILSxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.NAVFxx => GearboxTypeDb.NAVFxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.RANxx => GearboxTypeDb.RANxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.RLNxx => GearboxTypeDb.RLNxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.RLSxx => GearboxTypeDb.RLSxx,
-        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_AA=> GearboxTypeDb.RVFxx_AA,
-        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_AC => GearboxTypeDb.RVFxx_AC,
-        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_LA => GearboxTypeDb.RVFxx_LA,
-        Shared.Motor.DomainModel.Enums.GearboxType.RVFxx_RA => GearboxTypeDb.RVFxx_RA,
-        _                             => GearboxTypeDb.None,
+        Shared.Motor.DomainModel.Enums.GearboxType.Helical => GearboxTypeDb.Helical,
+        Shared.Motor.DomainModel.Enums.GearboxType.ParallelShaft => GearboxTypeDb.ParallelShaft,
+        Shared.Motor.DomainModel.Enums.GearboxType.BevelHelical => GearboxTypeDb.BevelHelical,
+        Shared.Motor.DomainModel.Enums.GearboxType.HelicalWorm => GearboxTypeDb.HelicalWorm,
+        Shared.Motor.DomainModel.Enums.GearboxType.CoolingTower => GearboxTypeDb.CoolingTower,
+        Shared.Motor.DomainModel.Enums.GearboxType.ElectrifiedMonorail => GearboxTypeDb.ElectrifiedMonorail,
+        Shared.Motor.DomainModel.Enums.GearboxType.Worm => GearboxTypeDb.Worm,
+        Shared.Motor.DomainModel.Enums.GearboxType.Planetary => GearboxTypeDb.Planetary,
+        Shared.Motor.DomainModel.Enums.GearboxType.PrecisionPlanetary => GearboxTypeDb.PrecisionPlanetary,
+        Shared.Motor.DomainModel.Enums.GearboxType.RightAnglePlanetary => GearboxTypeDb.RightAnglePlanetary,
+        Shared.Motor.DomainModel.Enums.GearboxType.PrecisionRightAnglePlanetary => GearboxTypeDb.PrecisionRightAnglePlanetary,
+        _                             => GearboxTypeDb.Helical,
     };
 
     /// <summary>
@@ -344,9 +339,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static GearboxStageTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.GearboxStageType type) => type switch
                                                                                       {
-                                                                                          Shared.Motor.DomainModel.Enums.GearboxStageType.OneStage => GearboxStageTypeDb.OneStage,
-                                                                                          Shared.Motor.DomainModel.Enums.GearboxStageType.TwoStage => GearboxStageTypeDb.TwoStage,
-                                                                                          _                             => GearboxStageTypeDb.None,
+                                                                                          Shared.Motor.DomainModel.Enums.GearboxStageType.Planetary => GearboxStageTypeDb.Planetary,
+                                                                                          Shared.Motor.DomainModel.Enums.GearboxStageType.Crown => GearboxStageTypeDb.Crown,
+                                                                                          _                             => GearboxStageTypeDb.Planetary,
                                                                                       };
 
     /// <summary>
@@ -356,9 +351,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>The Equivalent db value.</returns>
     public static GearboxBearingTypeDb ToDbEnum(this Shared.Motor.DomainModel.Enums.GearboxBearingType type) => type switch
                                                                                        {
-                                                                                           Shared.Motor.DomainModel.Enums.GearboxBearingType.AA => GearboxBearingTypeDb.AA,
-                                                                                           Shared.Motor.DomainModel.Enums.GearboxBearingType.TA => GearboxBearingTypeDb.TA,
-                                                                                           _                             => GearboxBearingTypeDb.None,
+                                                                                           Shared.Motor.DomainModel.Enums.GearboxBearingType.Sliding => GearboxBearingTypeDb.Sliding,
+                                                                                           Shared.Motor.DomainModel.Enums.GearboxBearingType.Rolling => GearboxBearingTypeDb.Rolling,
+                                                                                           _                             => GearboxBearingTypeDb.Sliding,
                                                                                        };
 
     /// <summary>
@@ -368,9 +363,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>The Equivalent db value.</returns>
     public static InverterMountingDb ToDbEnum(this Shared.Motor.DomainModel.Enums.InverterMounting inverterMounting) => inverterMounting switch
                                                                                                     {
-    Shared.Motor.DomainModel.Enums.InverterMounting.SideBySide => InverterMountingDb.SideBySide,
-    Shared.Motor.DomainModel.Enums.InverterMounting.Stacked => InverterMountingDb.Stacked,
-        _                                         => InverterMountingDb.None,
+    Shared.Motor.DomainModel.Enums.InverterMounting.MotorMounted => InverterMountingDb.MotorMounted,
+    Shared.Motor.DomainModel.Enums.InverterMounting.WallMounted => InverterMountingDb.WallMounted,
+        _                                         => InverterMountingDb.WallMounted,
                                                                                                     };
 
     /// <summary>
@@ -383,10 +378,7 @@ public static partial class ConverterExtensionMethods
         // Speed ranges that are not listed below are stored as None rather than rejected.
         return speedRange switch
         {
-            Shared.Motor.DomainModel.Enums.SpeedRange.Linear_1_16             => SpeedRangeDb.Linear_1_16,
-            Shared.Motor.DomainModel.Enums.SpeedRange.Square_1_2            => SpeedRangeDb.Square_1_2,
-            Shared.Motor.DomainModel.Enums.SpeedRange.Square_1_5             => SpeedRangeDb.Square_1_5,
-            _                                                         => SpeedRangeDb.None,
+            _                                                         => SpeedRangeDb._1_5,
         };
     }
 
@@ -405,8 +397,6 @@ public static partial class ConverterExtensionMethods
             // returns null and never reaches the regex path.
             return supplySystem switch
                    {
-                       StandardSupplySystem.ELVDC_25V => SupplySystemsDb.Elvdc25V,
-                       StandardSupplySystem.ELVDC_250V_28A => SupplySystemsDb.Elvdc250V_28A,
                        _ => null,
                    };
         }
@@ -490,17 +480,18 @@ public static partial class ConverterExtensionMethods
     /// <returns>The Equivalent db value</returns>
     public static TypeOfConstructionDb ToDbEnum(this TypeOfConstruction typeOfConstruction) => typeOfConstruction switch
                                                                                        {
-                                                                                           TypeOfConstruction.B3 => TypeOfConstructionDb.B3,
-                                                                                           TypeOfConstruction.B5 => TypeOfConstructionDb.B5,
-                                                                                           TypeOfConstruction.B35 => TypeOfConstructionDb.B35,
-                                                                                           TypeOfConstruction.B14 => TypeOfConstructionDb.B14,
-                                                                                           TypeOfConstruction.B34 => TypeOfConstructionDb.B34,
-                                                                                           TypeOfConstruction.V1 => TypeOfConstructionDb.V1,
-                                                                                           TypeOfConstruction.B14B34 => TypeOfConstructionDb.B34,
-                                                                                           TypeOfConstruction.V35 => TypeOfConstructionDb.V35,
-                                                                                           TypeOfConstruction.V15 => TypeOfConstructionDb.V15,
-                                                                                           TypeOfConstruction.V36 => TypeOfConstructionDb.V36,
-                                                                                           _ => TypeOfConstructionDb.None,
+                                                                                           TypeOfConstruction.Unknown => TypeOfConstructionDb.Unknown,
+                                                                                           TypeOfConstruction.Booksize => TypeOfConstructionDb.Booksize,
+                                                                                           TypeOfConstruction.BooksizeCompact => TypeOfConstructionDb.BooksizeCompact,
+                                                                                           TypeOfConstruction.Chassis => TypeOfConstructionDb.Chassis,
+                                                                                           TypeOfConstruction.Chassis_2 => TypeOfConstructionDb.Chassis_2,
+                                                                                           TypeOfConstruction.Combi => TypeOfConstructionDb.Combi,
+                                                                                           TypeOfConstruction.Masterdrives => TypeOfConstructionDb.Masterdrives,
+                                                                                           TypeOfConstruction.Compact => TypeOfConstructionDb.Compact,
+                                                                                           TypeOfConstruction.Modular => TypeOfConstructionDb.Modular,
+                                                                                           TypeOfConstruction.Blocksize => TypeOfConstructionDb.Blocksize,
+                                                                                           TypeOfConstruction.Cabinet => TypeOfConstructionDb.Cabinet,
+                                                                                           _ => TypeOfConstructionDb.Unknown,
                                                                                        };
 
     /// <summary>
@@ -510,9 +501,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>The Equivalent db value</returns>
     public static InertiaClassDb ToDbEnum(this InertiaClass inertiaClass) => inertiaClass switch
                                                                        {
-                                                                           InertiaClass.Medium => InertiaClassDb.MediumInertia,
-                                                                           InertiaClass.Low => InertiaClassDb.LowInertia,
-                                                                           InertiaClass.High => InertiaClassDb.HighInertia,
+                                                                           InertiaClass.HighDynamicLowInertia => InertiaClassDb.HighDynamicLowInertia,
+                                                                           InertiaClass.Compact => InertiaClassDb.Compact,
+                                                                           InertiaClass.HighInertia => InertiaClassDb.HighInertia,
                                                                            _ => InertiaClassDb.None,
                                                                        };
 }

@@ -18,26 +18,33 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return driveCliqConnector switch
             {
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IN => DriveCliqConnectorDb.IN,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.OUT => DriveCliqConnectorDb.OUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.INOUT => DriveCliqConnectorDb.INOUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.OUT_IN_Converter =>
-                    DriveCliqConnectorDb.OUT_IN_Converter,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.SUB_IN => DriveCliqConnectorDb.SUB_IN,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.SUB_OUT => DriveCliqConnectorDb.SUB_OUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.SUB_INOUT =>
-                    DriveCliqConnectorDb.SUB_INOUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IN_SUB_OUT =>
-                    DriveCliqConnectorDb.IN_SUB_OUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IN_SUB_pole_OUT =>
-                    DriveCliqConnectorDb.IN_SUB_pole_OUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IN_SUB_pole2_OUT =>
-                    DriveCliqConnectorDb.IN_SUB_pole2_OUT,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.OUT_IN_SUB =>
-                    DriveCliqConnectorDb.OUT_IN_SUB,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.pole_OUT_IN_SUB =>
-                    DriveCliqConnectorDb.pole_OUT_IN_SUB,
-                _ => DriveCliqConnectorDb.IN
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45PlugIP20 => DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45SocketIP20 => DriveCliqConnectorDb.RJ45SocketIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45PlugIP67 => DriveCliqConnectorDb.RJ45PlugIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.RJ45SocketIP67 => DriveCliqConnectorDb.RJ45SocketIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M12PlugIP67 => DriveCliqConnectorDb.M12PlugIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M12SocketIP67 => DriveCliqConnectorDb.M12SocketIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17FullThreadPlugIP67 => DriveCliqConnectorDb.M17FullThreadPlugIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17FullThreadSocketIP67 => DriveCliqConnectorDb.M17FullThreadSocketIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17SpeedConnectPlugIP67 => DriveCliqConnectorDb.M17SpeedConnectPlugIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.M17SpeedConnectSocketIP67 => DriveCliqConnectorDb.M17SpeedConnectSocketIP67,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IxPlugIP20 => DriveCliqConnectorDb.IXPlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IxSocketIP20 => DriveCliqConnectorDb.IXSocketIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
+                    DriveCliqConnectorDb.RJ45PlugIP20,
+                _ => DriveCliqConnectorDb.RJ45PlugIP20
             };
         }
 
@@ -48,10 +55,10 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return driveCliqLengthStep switch
             {
-                Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.Radius => DriveCliqLengthStepDb.Radius,
-                Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.FourFifthsRadius => DriveCliqLengthStepDb.FourFifthsRadius,
-                Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.HalfRadius => DriveCliqLengthStepDb.HalfRadius,
-                _ => DriveCliqLengthStepDb.Radius
+                Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.Fixed => DriveCliqLengthStepDb.Fixed,
+                Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.OneDecimeter => DriveCliqLengthStepDb.OneDecimeter,
+                Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.OneMeterThen5Meters => DriveCliqLengthStepDb.OneMeterThen5Meters,
+                _ => DriveCliqLengthStepDb.Fixed
             };
         }
 
@@ -63,10 +70,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return brake switch
             {
-                Shared.Motor.DomainModel.Enums.BrakeRequired.NO => BrakeDb.NO,
-                Shared.Motor.DomainModel.Enums.BrakeRequired.Yes_electrically_releasable => BrakeDb.YES,
-                Shared.Motor.DomainModel.Enums.BrakeRequired.Yes_hand_released => BrakeDb.YES,
-                _ => BrakeDb.NoValue
+                _ => BrakeDb.Optional
             };
         }
 
@@ -79,11 +83,12 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return accessory switch
             {
-                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.motorFan or Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.motorBrake => DriveCliqAccessoryTypeDb.MotorAccessory,
-                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.encoder => DriveCliqAccessoryTypeDb.Encoder,
-                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.Lwl_in => DriveCliqAccessoryTypeDb.Lwlin,
-                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.Do_not_use => DriveCliqAccessoryTypeDb.NoValue,
-                _ => DriveCliqAccessoryTypeDb.MotorAccessory
+                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.CabinetBushing or Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.CabinetBushing => DriveCliqAccessoryTypeDb.CabinetBushing,
+                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.CabinetBushing => DriveCliqAccessoryTypeDb.CabinetBushing,
+                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.Coupler => DriveCliqAccessoryTypeDb.Coupler,
+                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.MountingFlange => DriveCliqAccessoryTypeDb.MountingFlange,
+                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.HighFrequencyClamp => DriveCliqAccessoryTypeDb.HighFrequencyClamp,
+                _ => DriveCliqAccessoryTypeDb.CabinetBushing
             };
         }
 
@@ -95,14 +100,13 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return options switch
             {
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B01 => OutputOptionsDb.B01,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B02 => OutputOptionsDb.B02,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B03 => OutputOptionsDb.B03,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B04 => OutputOptionsDb.B04,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B05 => OutputOptionsDb.B05,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B06 => OutputOptionsDb.B06,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B07 => OutputOptionsDb.B07,
-                Shared.Converter.DomainModel.Common.Enums.OutputOptions.B08 => OutputOptionsDb.B08,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.MotorReactor => OutputOptionsDb.MotorReactor,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.TwoMotorReactors => OutputOptionsDb.TwoMotorReactors,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.SinusFilter => OutputOptionsDb.SinusFilter,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.DuDtFilter => OutputOptionsDb.DuDtFilter,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.DuDtFilterCompact => OutputOptionsDb.DuDtFilterCompact,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.ThreeMotorReactors => OutputOptionsDb.ThreeMotorReactors,
+                Shared.Converter.DomainModel.Common.Enums.OutputOptions.VPM => OutputOptionsDb.VPM,
                 _ => throw new ArgumentOutOfRangeException(nameof(options), options, null)
             };
         }
@@ -116,9 +120,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return exProtectionGasPortfolio switch
             {
-                ExplosionProtectionGasPortfolio.standard => ExplosionProtectionGasDb.Standard,
-                ExplosionProtectionGasPortfolio.nonStandard => ExplosionProtectionGasDb.NonStandard,
-                ExplosionProtectionGasPortfolio.notAvailable => ExplosionProtectionGasDb.NotAvailable,
+                ExplosionProtectionGasPortfolio.None => ExplosionProtectionGasDb.None,
                 _ => throw new ArgumentOutOfRangeException(nameof(exProtectionGasPortfolio))
             };
         }
@@ -128,9 +130,9 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return exProtectionDustPortfolio switch
             {
-                ExplosionProtectionDustPortfolio.standard => ExplosionProtectionDustDb.Standard,
-                ExplosionProtectionDustPortfolio.nonStandard => ExplosionProtectionDustDb.NonStandard,
-                ExplosionProtectionDustPortfolio.notAvailable => ExplosionProtectionDustDb.NotAvailable,
+                ExplosionProtectionDustPortfolio.None => ExplosionProtectionDustDb.None,
+                ExplosionProtectionDustPortfolio.Ex_tc_Zone22 => ExplosionProtectionDustDb.Zone22,
+                ExplosionProtectionDustPortfolio.Ex_tb_Zone21 => ExplosionProtectionDustDb.Zone21,
                 _ => throw new ArgumentOutOfRangeException(nameof(exProtectionDustPortfolio))
             };
         }
@@ -142,8 +144,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return gearLubricant switch
             {
-                Shared.Motor.DomainModel.Enums.GearLubricant.oilLubrication => LubricantTypeDb.OilLubrication,
-                Shared.Motor.DomainModel.Enums.GearLubricant.lifeTimeLubricated => LubricantTypeDb.lifeTimeLubricated,
+                Shared.Motor.DomainModel.Enums.GearLubricant.Standard => LubricantTypeDb.Standard,
+                Shared.Motor.DomainModel.Enums.GearLubricant.FoodQuality => LubricantTypeDb.FoodQuality,
                 _ => throw new ArgumentOutOfRangeException(nameof(gearLubricant))
             };
         }
@@ -156,8 +158,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return outputDirection switch
             {
-                Shared.Common.DomainModel.Commons.Enums.GearboxOutputDirection.CW => GearboxOutputDirectionDb.CW,
-                Shared.Common.DomainModel.Commons.Enums.GearboxOutputDirection.CCW => GearboxOutputDirectionDb.CCW,
+                Shared.Common.DomainModel.Commons.Enums.GearboxOutputDirection.Axial => GearboxOutputDirectionDb.Axial,
+                Shared.Common.DomainModel.Commons.Enums.GearboxOutputDirection.Angled => GearboxOutputDirectionDb.Angled,
                 _ => throw new ArgumentOutOfRangeException(nameof(outputDirection))
             };
         }
@@ -170,9 +172,9 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return gearboxPlanetaryCategory switch
             {
-                Shared.Common.DomainModel.Commons.Enums.GearboxPlanetaryCategory.i1a => GearboxPlanetaryCategoryDb.i1a,
-                Shared.Common.DomainModel.Commons.Enums.GearboxPlanetaryCategory.i55a => GearboxPlanetaryCategoryDb.i55a,
-                Shared.Common.DomainModel.Commons.Enums.GearboxPlanetaryCategory.i10a => GearboxPlanetaryCategoryDb.i10a,
+                Shared.Common.DomainModel.Commons.Enums.GearboxPlanetaryCategory.Eco => GearboxPlanetaryCategoryDb.Eco,
+                Shared.Common.DomainModel.Commons.Enums.GearboxPlanetaryCategory.Precision => GearboxPlanetaryCategoryDb.Precision,
+                Shared.Common.DomainModel.Commons.Enums.GearboxPlanetaryCategory.BalancedLine => GearboxPlanetaryCategoryDb.BalancedLine,
                 _ => throw new ArgumentOutOfRangeException(nameof(gearboxPlanetaryCategory))
             };
         }
@@ -203,8 +205,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return cuGeneration switch
             {
-                ControlUnitGeneration.cu320 => CuGenerationDb.cu320,
-                ControlUnitGeneration.cu320_2 => CuGenerationDb.cu320_2,
+                ControlUnitGeneration.Gen2 => CuGenerationDb.Gen2,
+                ControlUnitGeneration.Gen3 => CuGenerationDb.Gen3,
                 _ => null
             };
         }
@@ -217,8 +219,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return cuGeneration switch
             {
-                ControlUnitGeneration.cu320 => ModeDb.enhanced_fast_mode,
-                ControlUnitGeneration.cu320_2 => ModeDb.extended_mode,
+                ControlUnitGeneration.Gen2 => ModeDb.Gen2,
+                ControlUnitGeneration.Gen3 => ModeDb.Gen3,
                 _ => null
             };
         }
@@ -231,8 +233,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return mode switch
             {
-                ModeDb.enhanced_fast_mode => ControlUnitGeneration.cu320,
-                ModeDb.extended_mode => ControlUnitGeneration.cu320_2,
+                ModeDb.Gen2 => ControlUnitGeneration.Gen2,
+                ModeDb.Gen3 => ControlUnitGeneration.Gen3,
                 _ => ControlUnitGeneration.None
             };
         }
@@ -245,7 +247,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return tech switch
             {
-                MotorTechnology.SynchronousMotor => MotorTechnologyDb.SynchronousMotor,
+                MotorTechnology.Asynchronous => MotorTechnologyDb.Asynchronous,
+                MotorTechnology.Synchron => MotorTechnologyDb.Synchron,
                 MotorTechnology.Reluctance => MotorTechnologyDb.Reluctance,
                 _ => MotorTechnologyDb.Asynchronous
             };

@@ -111,7 +111,7 @@ public static partial class ConverterExtensionMethods
             motorBasicDb.CurrentCalculationMethod is not null ? motorBasicDb.CurrentCalculationMethod.Value.ToSizerEnum()
                 : (motorBasicDb.Technology == MotorTechnologyDb.TWOPOLEPMSM) 
                     ? CurrentCalculationMethodDb.CURRENT_AND_FLUXLINKAGE.ToSizerEnum()
-                    : CurrentCalculationMethodDb.CURRENT.ToSizerEnum(),
+                    : CurrentCalculationMethodDb.CurrentMap.ToSizerEnum(),
             motorBasicDb.Type.ToSizerEnum(),
             motorBasicDb.CoolingMethod.ToSizerEnum(),
             motorBasicDb.TemperatureClass.ToSizerEnum(),

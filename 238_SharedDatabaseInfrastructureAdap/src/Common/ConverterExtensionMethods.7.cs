@@ -179,41 +179,41 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             switch (gerBoxType)
             {
-                case GearboxTypeDb.HelicalFirmMonobloc:
-                    return GearboxType.HelicalFirmMonobloc;
+                case GearboxTypeDb.Helical:
+                    return GearboxType.Helical;
+                case GearboxTypeDb.ParallelShaft:
+                    return GearboxType.ParallelShaft;
+                case GearboxTypeDb.BevelHelical:
+                    return GearboxType.BevelHelical;
+                case GearboxTypeDb.HelicalWorm:
+                    return GearboxType.HelicalWorm;
+                case GearboxTypeDb.Worm:
+                    return GearboxType.Worm;
+                case GearboxTypeDb.ElectrifiedMonorail:
+                    return GearboxType.ElectrifiedMonorail;
+                case GearboxTypeDb.CoolingTower:
+                    return GearboxType.CoolingTower;
+                case GearboxTypeDb.Planetary:
+                    return GearboxType.Planetary;
+                case GearboxTypeDb.PrecisionPlanetary:
+                    return GearboxType.PrecisionPlanetary;
+                case GearboxTypeDb.RightAnglePlanetary:
+                    return GearboxType.RightAnglePlanetary;
+                case GearboxTypeDb.PrecisionRightAnglePlanetary:
+                    return GearboxType.PrecisionRightAnglePlanetary;
 
-                case GearboxTypeDb.HelicalFirmComponent:
-                    return GearboxType.RightAngleHelicalGearbox;
 
-                case GearboxTypeDb.HelicalFirmAssembly:
-                    return GearboxType.HelicalFirmAssembly;
 
-                case GearboxTypeDb.HelicalFlanged:
-                    return GearboxType.HelicalGearbox;
 
-                case GearboxTypeDb.HelicalFoot:
-                    return GearboxType.FootGearbox;
 
-                case GearboxTypeDb.HelicalFootCenter:
-                    return GearboxType.RightAngleGearbox;
 
-                case GearboxTypeDb.StandAlone:
-                    return GearboxType.StandAlone;
 
-                case GearboxTypeDb.FlangedGM:
-                    return GearboxType.FlangedGM;
 
-                case GearboxTypeDb.FlangedGK:
-                    return GearboxType.FlangedGK;
 
-                case GearboxTypeDb.FootGM:
-                    return GearboxType.FootGM;
 
-                case GearboxTypeDb.FootGK:
-                    return GearboxType.FootGK;
 
                 default:
-                    return GearboxType.Undefined;
+                    return GearboxType.UNKNOWN;
             }
         }
 
@@ -225,14 +225,14 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             switch (gerBoxType)
             {
-                case GearboxStageTypeDb.Unlimited:
-                    return GearboxStageType.Unlimited;
+                case GearboxStageTypeDb.Planetary:
+                    return GearboxStageType.Planetary;
+                case GearboxStageTypeDb.Crown:
+                    return GearboxStageType.Crown;
 
-                case GearboxStageTypeDb.OneStage:
-                    return GearboxStageType.OneStage;
 
                 default:
-                    return GearboxStageType.Unlimited;
+                    return GearboxStageType.Planetary;
             }
         }
 
@@ -244,14 +244,14 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             switch (gerBoxType)
             {
-                case GearboxBearingTypeDb.Antifriction:
-                    return GearboxBearingType.Antifriction;
+                case GearboxBearingTypeDb.Sliding:
+                    return GearboxBearingType.Sliding;
+                case GearboxBearingTypeDb.Rolling:
+                    return GearboxBearingType.Rolling;
 
-                case GearboxBearingTypeDb.Plain:
-                    return GearboxBearingType.Plain;
 
                 default:
-                    return GearboxBearingType.Antifriction;
+                    return GearboxBearingType.Sliding;
             }
         }
 
@@ -269,11 +269,11 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 case MessageSeverityDb.Warning:
                     return Severity.Warning;
 
-                case MessageSeverityDb.Information:
-                    return Severity.Information;
+                case MessageSeverityDb.Info:
+                    return Severity.Info;
 
                 default:
-                    return Severity.Unknown;
+                    return Severity.Info;
             }
         }
 

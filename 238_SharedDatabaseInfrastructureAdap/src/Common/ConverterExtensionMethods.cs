@@ -48,14 +48,14 @@ public static partial class ConverterExtensionMethods
         // a new arm here.
         return tmTypeDb switch
         {
-            TerminalModuleTypeDb.None => TerminalModule.None,
+            TerminalModuleTypeDb.TM41_3 => TerminalModule.TM41_3,
+            TerminalModuleTypeDb.TM120 => TerminalModule.TM120,
+            TerminalModuleTypeDb.TM150 => TerminalModule.TM150,
+            TerminalModuleTypeDb.TM15_DIDO => TerminalModule.TM15_DIDO,
             TerminalModuleTypeDb.TM15 => TerminalModule.TM15,
             TerminalModuleTypeDb.TM31 => TerminalModule.TM31,
             TerminalModuleTypeDb.TM41 => TerminalModule.TM41,
-            TerminalModuleTypeDb.AdvancedTM31 => TerminalModule.AdvancedTM31,
-            TerminalModuleTypeDb.TM43 => TerminalModule.TM43,
             TerminalModuleTypeDb.TM54F => TerminalModule.TM54F,
-            TerminalModuleTypeDb.TM54F_Sensor => TerminalModule.TM54F_Sensor,
             _ => throw new UnreachableException($"Missing mapping for {tmTypeDb}")
         };
     }
@@ -77,21 +77,21 @@ public static partial class ConverterExtensionMethods
             list.Add(TechnologyFieldbus.ANALOG);
         }
 
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.PROFIBUS))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.ProfibusDP))
         {
-            list.Add(TechnologyFieldbus.PROFIBUS);
+            list.Add(TechnologyFieldbus.Profibus_dp);
         }
 
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.PROFINET))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.Profinet))
         {
-            list.Add(TechnologyFieldbus.PROFINET);
+            list.Add(TechnologyFieldbus.Profinet);
         }
 
         // The database ETHERNET flag is reported as ETHERCAT. The same pairing is used in
         // ToSizerFieldbusInterface, so both conversions agree.
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.ETHERNET))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.EtherCat))
         {
-            list.Add(TechnologyFieldbus.ETHERCAT);
+            list.Add(TechnologyFieldbus.EtherCat);
         }
 
         if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.SINECPT))
@@ -168,7 +168,7 @@ public static partial class ConverterExtensionMethods
 
         if (controlMethodDb.HasFlag(ControlMethodDb.SCALAR_LINEAR))
         {
-            list.Add(ControlMode.V_F);
+            list.Add(ControlMode.V_f);
         }
 
         // Either the asynchronous or the synchronous FOC flag is enough. ToDbEnum turns
@@ -216,7 +216,7 @@ public static partial class ConverterExtensionMethods
                     // either one to DYNAMIC_FOC.
                     return ControlMethodDb.FOC_ASYNC | ControlMethodDb.FOC_SYNC;
 
-                case ControlMode.V_F:
+                case ControlMode.V_f:
                     return ControlMethodDb.SCALAR_LINEAR; 
             }
         }
@@ -310,14 +310,6 @@ public static partial class ConverterExtensionMethods
         // Any other value throws ArgumentException.
         switch (value)
         {
-            case FreqConvInstallationDb.On_Site:
-                return PortfolioInstallation.ON_SITE;
-            case FreqConvInstallationDb.Finger_Protected:
-                return PortfolioInstallation.PROTECTED;
-            case FreqConvInstallationDb.Control_Cabinet:
-                return PortfolioInstallation.ON_SITE;
-            case FreqConvInstallationDb.IP_Protected:
-                return PortfolioInstallation.PROTECTED;
             default:
                 throw new ArgumentException("Invalid enum value");
         }
@@ -380,21 +372,21 @@ public static partial class ConverterExtensionMethods
             list.Add(TechnologyFieldbus.ANALOG);
         }
 
-        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.Profibus))
+        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.ProfibusDp))
         {
-            list.Add(TechnologyFieldbus.PROFIBUS);
+            list.Add(TechnologyFieldbus.Profibus_dp);
         }
 
         if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.Profinet))
         {
-            list.Add(TechnologyFieldbus.PROFINET);
+            list.Add(TechnologyFieldbus.Profinet);
         }
 
         // Ethernet is reported as ETHERCAT, matching the pairing in the TechnologyFieldbusDb
         // overload.
-        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.Ethernet))
+        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.EtherCat))
         {
-            list.Add(TechnologyFieldbus.ETHERCAT);
+            list.Add(TechnologyFieldbus.EtherCat);
         }
 
         if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.SinecPt))
@@ -429,7 +421,7 @@ public static partial class ConverterExtensionMethods
 
         if (typeOfConstructionFlagDb.HasFlag(TypeOfConstructionFlagDb.CHASSIS))
         {
-            list.Add(TypeOfConstruction.CHASSIS);
+            list.Add(TypeOfConstruction.Chassis);
         }
 
         if (typeOfConstructionFlagDb.HasFlag(TypeOfConstructionFlagDb.COOLPACK))
@@ -461,10 +453,10 @@ public static partial class ConverterExtensionMethods
         // raising an error.
         return technologyDb switch
         {
-            MotorTechnologyDb.Permanent_Excited_AC => MotorTechnology.Permanent_Excited_AC,
+            MotorTechnologyDb.Asynchronous => MotorTechnology.Asynchronous,
+            MotorTechnologyDb.Synchron => MotorTechnology.Synchron,
             MotorTechnologyDb.Reluctance => MotorTechnology.Reluctance,
-            MotorTechnologyDb.Synchronous => MotorTechnology.Synchronous,
-            _ => MotorTechnology.Induction
+            _ => MotorTechnology.UNKNOWN
         };
     }
 
@@ -473,9 +465,9 @@ public static partial class ConverterExtensionMethods
         // Unknown methods fall back to RMS, the same result as an explicit RMS.
         return currentCalcMethodDb switch
         {
-            CurrentCalculationMethodDb.Oversize => CurrentCalculationMethod.Oversize,
-            CurrentCalculationMethodDb.RMS => CurrentCalculationMethod.RMS,
-            _ => CurrentCalculationMethod.RMS,
+            CurrentCalculationMethodDb.Algorithm => CurrentCalculationMethod.Algorithm,
+            CurrentCalculationMethodDb.CurrentMap => CurrentCalculationMethod.CurrentMap,
+            _ => CurrentCalculationMethod.Algorithm,
         };
     }
 
@@ -500,12 +492,10 @@ public static partial class ConverterExtensionMethods
         // Cooling codes not listed map to NONE instead of throwing.
         return coolingMethodDb switch
         {
-            MotorCoolingMethodDb.IC01 => CoolingMethod.IC01,
-            MotorCoolingMethodDb.IC410 => CoolingMethod.IC410,
-            MotorCoolingMethodDb.IC411 => CoolingMethod.IC411,
-            MotorCoolingMethodDb.IC416R => CoolingMethod.IC416R,
-            MotorCoolingMethodDb.IC418 => CoolingMethod.IC418,
-            _ => CoolingMethod.NONE
+            MotorCoolingMethodDb.WaterCooling => CoolingMethod.WaterCooling,
+            MotorCoolingMethodDb.NaturalCooling => CoolingMethod.NaturalCooling,
+            MotorCoolingMethodDb.OpenCircuitVentilation => CoolingMethod.OpenCircuitVentilation,
+            _ => CoolingMethod.UNKNOWN
         };
     }
 
@@ -514,13 +504,9 @@ public static partial class ConverterExtensionMethods
         // Cooling types not listed map to UNSPECIFIED instead of throwing.
         return coolingMethodDb switch
         {
-            FreqConvCoolingMethodDb.Air_Cooled => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Air_Cooled,
-            FreqConvCoolingMethodDb.Liquid_cooled_a => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Liquid_cooled_a,
-            FreqConvCoolingMethodDb.Liquid_cooled_b => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Liquid_cooled_b,
-            FreqConvCoolingMethodDb.Liquid_cooled_c => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Liquid_cooled_c,
-            FreqConvCoolingMethodDb.Liquid_cooled_d => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Liquid_cooled_d,
-            FreqConvCoolingMethodDb.Liquid_cooled_e => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Liquid_cooled_e,
-            _ => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.UNSPECIFIED
+            FreqConvCoolingMethodDb.WaterCooling => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.WaterCooling,
+            FreqConvCoolingMethodDb.SelfVentilated => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.SelfVentilated,
+            _ => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.UNKNOWN
         };
     }
 
@@ -529,10 +515,10 @@ public static partial class ConverterExtensionMethods
         // Unknown load types default to VT, which cannot be told apart from an explicit VT.
         return loadTypeDb switch
         {
-            LoadTypeDb.VT => Shared.Converter.DomainModel.Common.Enums.LoadType.VT,
-            LoadTypeDb.CT => Shared.Converter.DomainModel.Common.Enums.LoadType.CT,
-            LoadTypeDb.CP => Shared.Converter.DomainModel.Common.Enums.LoadType.CP,
-            _ => Shared.Converter.DomainModel.Common.Enums.LoadType.VT
+            LoadTypeDb.Normal => Shared.Converter.DomainModel.Common.Enums.LoadType.Normal,
+            LoadTypeDb.C_Type => Shared.Converter.DomainModel.Common.Enums.LoadType.C_Type,
+            LoadTypeDb.D_Type => Shared.Converter.DomainModel.Common.Enums.LoadType.D_Type,
+            _ => Shared.Converter.DomainModel.Common.Enums.LoadType.Normal
         };
     }
 

@@ -133,17 +133,16 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         public static CoolingMethodLinearMotor ToSizerEnum(this LinearMotorCoolingMethodsDb value) =>
             value switch
             {
-                LinearMotorCoolingMethodsDb.NC => CoolingMethodLinearMotor.NaturallyCooled,
-                LinearMotorCoolingMethodsDb.WAT => CoolingMethodLinearMotor.WaterCooled,
-                _ => CoolingMethodLinearMotor.NaturallyCooled,
+                LinearMotorCoolingMethodsDb.WaterCooling => CoolingMethodLinearMotor.WaterCooling,
+                LinearMotorCoolingMethodsDb.NaturalCooling => CoolingMethodLinearMotor.WaterCooling,
+                _ => CoolingMethodLinearMotor.WaterCooling,
             };
 
         public static LinearMotorCoolingMethodsDb ToDbEnum(this CoolingMethodLinearMotor value) =>
             value switch
             {
-                CoolingMethodLinearMotor.NaturallyCooled => LinearMotorCoolingMethodsDb.NC,
-                CoolingMethodLinearMotor.WaterCooled => LinearMotorCoolingMethodsDb.WAT,
-                _ => LinearMotorCoolingMethodsDb.NC,
+                CoolingMethodLinearMotor.WaterCooling => LinearMotorCoolingMethodsDb.WaterCooling,
+                _ => LinearMotorCoolingMethodsDb.WaterCooling,
             };
 
         #endregion CoolingMethodLinearMotor
@@ -153,9 +152,9 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         private static SecondarySectionType ToSizerEnum(this LinearMotorSecondaryTypeDb value) =>
             value switch
             {
-                LinearMotorSecondaryTypeDb.CoolingProfile => SecondarySectionType.CoolingProfile,
-                LinearMotorSecondaryTypeDb.StaticCooling => SecondarySectionType.StaticCooling,
-                _ => SecondarySectionType.CoolingProfile,
+                LinearMotorSecondaryTypeDb.Standard => SecondarySectionType.Standard,
+                LinearMotorSecondaryTypeDb.Extended => SecondarySectionType.Extended,
+                _ => SecondarySectionType.Standard,
             };
 
         #endregion SecondarySectionType

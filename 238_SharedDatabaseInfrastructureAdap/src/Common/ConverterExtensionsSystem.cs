@@ -24,13 +24,11 @@ public static class ConverterExtensionsSystem
     {
         switch (value)
         {
-            case ProductMigrationStrategyDb.AllowedUntilSuccessorInSizer:
-                return ProductMigrationStrategy.AllowedUntilSuccessorInCurrentSizerVersion;
-            case ProductMigrationStrategyDb.AllowedUntilSuccessorInMarketing:
-                return ProductMigrationStrategy.AllowedUntilSuccessorInMarketing;
+            case ProductMigrationStrategyDb.SimpleWithSeriesSelection:
+                return ProductMigrationStrategy.SimpleWithSeriesSelection;
             // Any stored value not listed, including values added later, maps to NotAllowed.
             default:
-                return ProductMigrationStrategy.NotAllowed;
+                return ProductMigrationStrategy.UNKNOWN;
         }
     }
 }

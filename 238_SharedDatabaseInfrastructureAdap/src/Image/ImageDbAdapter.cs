@@ -42,7 +42,7 @@ namespace Shared.Database.Infrastructure.Adapters.Image
           case ImageType.Product:
             imageQuery = sizerContext.ProductImages.AsNoTracking<ProductImageDb>();
             break;
-          case ImageType.Topology:
+          case ImageType.TopologyImage:
             imageQuery = sizerContext.TopologyImages.AsNoTracking<TopologyImageDb>();
             break;
           // Other image types leave the query null, so the null-conditional below yields null

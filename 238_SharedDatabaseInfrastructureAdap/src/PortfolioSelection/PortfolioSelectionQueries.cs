@@ -171,11 +171,11 @@ internal static class PortfolioSelectionQueries
         {
             query = query.Where(x => x.ControlUnit.SafetyEncoderless == true);
         }
-        else if (queryValues.SafetyActualValueSensing == SafetyActualValueSensing.Single_Encoder_System)
+        else if (queryValues.SafetyActualValueSensing == SafetyActualValueSensing.SingleEncoderSystem)
         {
             query = query.Where(x => x.ControlUnit.SafetySingleEncoderSystem == true);
         }
-        else if (queryValues.SafetyActualValueSensing == SafetyActualValueSensing.Double_Encoder_System)
+        else if (queryValues.SafetyActualValueSensing == SafetyActualValueSensing.DoubleEncoderSystem)
         {
             query = query.Where(x => x.ControlUnit.SafetyDoubleEncoderSystem == true);
         }

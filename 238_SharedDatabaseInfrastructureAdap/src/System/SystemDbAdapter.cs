@@ -333,7 +333,7 @@ namespace Shared.Database.Infrastructure.Adapters.System
                 return (null, null);
             }
 
-            ArticleType unknown = ArticleType.Unknown;
+            ArticleType unknown = ArticleType.UNKNOWN;
 
             ArticleWithQuantity orderNumberObj = new ArticleWithQuantity(orderNumber, unknown, 1, null);
 

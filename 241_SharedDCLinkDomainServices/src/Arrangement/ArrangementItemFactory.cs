@@ -12,8 +12,6 @@ using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.LineModule;
 using Shared.Converter.DomainModel.MotorModule;
 
-using Shared.DCLink.DomainModel.Constants;
-using Shared.DCLink.DomainModel.DtoHelpers.Enums;
 using Shared.DCLink.DomainModel.Arrangement;
 using Shared.DCLink.DomainModel.Enums;
 using Shared.DCLink.DomainModel;

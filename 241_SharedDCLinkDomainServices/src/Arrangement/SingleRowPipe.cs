@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Shared.Common.DomainMath;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Commons.Pipeline;
 using Siemens.Sizer.Significance.Compare;

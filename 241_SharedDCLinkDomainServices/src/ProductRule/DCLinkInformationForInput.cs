@@ -5,20 +5,9 @@ using Siemens.Sizer.Significance;
 
 using Shared.Common.DomainModel;
 using Shared.Converter.DomainModel;
-using Shared.Converter.DomainServices.Interfaces.CalculationData;
-using Shared.Converter.DomainModel.CalculationData;
 using Shared.Converter.DomainServices.Interfaces;
-using Shared.DCLink.DomainServices.Enums;
-using Shared.DCLink.DomainServices.Products;
-using Shared.DCLink.DomainServices.RuleBasedCalculation;
-using Shared.DCLink.DomainServices.SectionCalculation;
-using Shared.Significance.DsUtils;
-using Shared.ComponentCommon.DomainServices.Enums;
-using Shared.Load.DomainModel.InputData;
 using Shared.DCLink.DomainServices.ProductRule;
 
-using static Shared.Significance.DsUtils.EnumerableExtentions;
-using static Shared.Significance.DsUtils.StringExtentions;
 
 namespace Shared.DCLink.DomainServices.ProductRule
 {

@@ -179,6 +179,13 @@ namespace Shared.Motor.DomainModel.LinearMotor
         /// Copy Constructor.
         /// </summary>
         /// <param name="obj"></param>
+        /// <summary>
+        /// No result determined yet: every value null (255 LinearMotorResultsCalculator starts from it).
+        /// </summary>
+        public LinearMotorDimensioningResults()
+        {
+        }
+
         public LinearMotorDimensioningResults(LinearMotorDimensioningResults obj)
         {
             // The curve points are assigned by reference, so the copy and the source share the

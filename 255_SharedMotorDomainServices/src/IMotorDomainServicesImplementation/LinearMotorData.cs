@@ -924,7 +924,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
         // Without a usable load, the result is empty currents, no course and an empty list.
         if (!HasLoadForCurrentCalculation(loads))
         {
-            return new MotorCurrentsForLoadsWithCourse(new MotorCurrentsForLoad(),
+            return new MotorCurrentsForLoadsWithCourse(new MotorCurrentsForLoad(null, null, null, null, default),
                                                        null,
                                                        new List<double>());
         }

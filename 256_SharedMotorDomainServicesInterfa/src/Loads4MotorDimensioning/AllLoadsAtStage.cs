@@ -142,7 +142,7 @@ namespace Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning
             double loadInertia,
             double externalInertia,
             double internalInertia,
-            double? tensionTorqueMotor)
+            double? tensionTorqueMotor = null)
         {
             this.LoadCycleAtStage = loadCycleAtStage;
             this.LoadCharacteristics = null;

@@ -1,3 +1,4 @@
+using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Converter.DomainModel.FrequencyConverter;
 
 namespace Shared.CE.DomainServices.Interfaces.Database;
@@ -11,4 +12,24 @@ public interface IDBAdapterForControlElectronics
     DriveCliqHubData GetDriveCliqHubData(string driveCliqHubName);
 
     MaxEncoderCounts GetMaxEncoderCount(string orderNumber, string shortOptions);
+
+    ControlUnitData GetControlUnitDataById(int controlUnitId);
+
+    ControlUnitData[] GetControlUnitDataById(IEnumerable<int> controlUnitIds);
+
+    ControlUnitCpuDependantData GetControlUnitCpuDependantData(int? seriesId, int controlUnitId);
+
+    CentralProcessingUnitData GetCentralProcessingUnitData(string orderNumber, string cncSoftware);
+
+    bool IsSupportedCuConverterCombination(int cuInternalId, string converterOrderNumber, string converterShortOptions);
+
+    TerminalModuleData GetTerminalModuleDataFromOrderNumber(string orderNumber);
+
+    TerminalModuleData[] GetTerminalModulesByOrderNumber(IEnumerable<string> orderNumbers);
+
+    IList<string> GetSupportedCPUsMLFB();
+
+    IList<TerminalModule> GetNonCompatibleTerminalModules(string momoOrderNumber, string shortOptions);
+
+    IEnumerable<ControlUnitCombinationData> GetSupportedTerminalModules(int? cpuSeriesId, int cuId);
 }

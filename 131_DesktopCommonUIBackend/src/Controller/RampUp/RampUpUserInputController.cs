@@ -26,10 +26,13 @@ public class RampUpUserInputController : IRampUpUserInputController, IChangeNoti
     private ILoadDataProviderForRotaryMotorsFactory LoadDataProviderFactory { get; }
     private IChangeObserver ChangeObserver { get; }
 
+    /// <summary>
+    /// Registered on the axis id (the ramp-up adapter's id): the stored user input changed, or a
+    /// load device was created or removed (which changes the spindle inertia).
+    /// </summary>
     private readonly HashSet<int> _axisNotifications = new()
     {
         (int)RampUpInputChangeRequestsId.RampUpSelectionsChangeRequest,
-        (int)AxisInputChangeOperationsId.TransmissionChanged,
         NotificationLoad.MechanicalSystemCreatedOrRemoved,
         NotificationLoad.MotionProfileCreatedOrRemoved
     };

@@ -648,7 +648,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
         {
           var motorShaft = transmissionChain.CalculateInput(
             new ValuesToTransmit(point.X, point.Y, 0, OperationMode.Motoring),
-            false, false, 4, 1);
+            isPause: false, applyFriction: true, fromStage: 4, toStage: 1);
 
           loadCurve.AddPoint(motorShaft.Speed, motorShaft.Torque);
         }
@@ -733,7 +733,7 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
         // Shaft of the load ==> swap input and output
         var loadShaft =  transmissionChain.CalculateOutput(
           new ValuesToTransmit(point.X, point.Y, 0, OperationMode.Motoring),
-          false, false, 4, 1);
+          isPause: false, applyFriction: true, fromStage: 1, toStage: 4);
       
         resultCurve.AddPoint(loadShaft.Speed, loadShaft.Torque);
       }

@@ -1,5 +1,4 @@
 using Shared.DCLink.DomainModel.Arrangement;
-using Shared.DCLink.DomainModel.Constants;
 using Shared.DCLink.DomainModel.Enums;
 using Shared.DCLink.DomainServices.Helpers;
 
