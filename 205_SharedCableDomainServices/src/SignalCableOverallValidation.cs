@@ -49,9 +49,7 @@ namespace Shared.Cable.DomainServices
         /// Validates the max number of encoders available on drive object regarding their inclusion in any of the Sizer connections.
         /// </summary>
         /// <returns>Validation result for both max total and max per axis number of encoders on the drive object.</returns>
-        public (result, resultIgnoreMc, invalidCableConnectionTypes).
-        /// </returns>
-        (ValidationResult Result, ValidationResult ResultIgnoreMc, IEnumerable<CableConnectionType> invalidCableConnectionTypes) ValidateMaxEncoderCount()
+        public (ValidationResult Result, ValidationResult ResultIgnoreMc, IEnumerable<CableConnectionType> invalidCableConnectionTypes) ValidateMaxEncoderCount()
         {
             int totalMaxEncoderCount = EncoderEvaluation.MaxCount();
             int totalMaxEncoderCountPerAxis = EncoderEvaluation.MaxCountPerAxis();
@@ -74,8 +72,7 @@ namespace Shared.Cable.DomainServices
         /// Validates the max number of encoders available on drive object dq-port regarding their inclusion in any of the Sizer connections.
         /// </summary>
         /// <returns>Validation result for dq port number of encoders on the drive object.</returns>
-        public (result, resultIgnoreMc, availableSlots, invalidConnectionTypes).</returns>
-        (ValidationResult Result, ValidationResult ResultTakeToActualSetting, int AvailableSlots, IEnumerable<CableConnectionType> InvalidConnectionTypes) ValidateMaxEncoderCountOnDqPort()
+        public (ValidationResult Result, ValidationResult ResultTakeToActualSetting, int AvailableSlots, IEnumerable<CableConnectionType> InvalidConnectionTypes) ValidateMaxEncoderCountOnDqPort()
         {
             int totalMaxEncoderCountPerAxis = EncoderEvaluation.MaxCountForDQ();
             var countUsageDq = CountUsageDq(SignalConnTypeProperties);
@@ -100,8 +97,7 @@ namespace Shared.Cable.DomainServices
         /// <summary>
         /// Validates that none of the M12 HTL, M12 SSI, terminal and SubD interfaces is used by more than one connection.
         /// </summary>
-        public (result, usedConnections).</returns>
-        (ValidationResult OkValidation, IEnumerable<CableConnectionType> UsedConnections) ValidateAnalogSignalInterfaceUsage()
+        public (ValidationResult OkValidation, IEnumerable<CableConnectionType> UsedConnections) ValidateAnalogSignalInterfaceUsage()
         {
             ValidationResult result = ValidationResult.OK;
             (int m12HtlValue, IEnumerable<CableConnectionType> m12HtlConnectionTypes) = CountUsageM12Htl(SignalConnTypeProperties);

@@ -1,6 +1,5 @@
 using System.Linq;
 using Shared.CE.DomainModel.Validation;
-using Shared.CE.DomainServices.Commons;
 using Shared.CE.DomainServices.Extensions;
 using Shared.Common.DomainServices.Commons.Pipeline;
 

@@ -1,7 +1,6 @@
 using Shared.CE.DomainModel.Validation;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.ExtensionMethods;
-using Shared.Common.DomainModel.Resource;
+using static Shared.Common.DomainModel.Commons.ExtensionMethods;
 using Shared.Common.DomainServices.Commons.Pipeline;
 using System.Collections.Generic;
 using System.Linq;

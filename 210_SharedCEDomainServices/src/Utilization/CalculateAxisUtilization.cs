@@ -1,10 +1,8 @@
-using Shared.CE.DomainModel.Extensions;
 using Shared.CE.DomainModel.Utilization;
 using Shared.CE.DomainServices.Extensions;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.Pipeline;
-using Shared.Converter.DomainModel.Records;
 using Siemens.Sizer.Significance;
 
 namespace Shared.CE.DomainServices.Utilization;

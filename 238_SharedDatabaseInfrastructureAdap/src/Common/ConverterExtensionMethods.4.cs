@@ -20,11 +20,11 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static List<ControlMethodDb> GetMatchingControlMethods(this TechnologySpeedControlMode value) => value switch
                                                                                                         {
-                                                                                                            TechnologySpeedControlMode.V_F            => [ControlMethodDb.V_F],
-                                                                                                            TechnologySpeedControlMode.SLVC           => [ControlMethodDb.SLVC, ControlMethodDb.SLVC_Advanced],
-                                                                                                            TechnologySpeedControlMode.V_F_textile    => [ControlMethodDb.V_F_Textile],
-                                                                                                            TechnologySpeedControlMode.FOC            => [ControlMethodDb.FOC, ControlMethodDb.FOCPM],
-                                                                                                            TechnologySpeedControlMode.ECO_Mode_Light => [ControlMethodDb.V_F_Textile, ControlMethodDb.FOC, ControlMethodDb.FOCPM],
+                                                                                                            TechnologySpeedControlMode.FrequencyControlled            => [ControlMethodDb.FrequencyControlled],
+                                                                                                            TechnologySpeedControlMode.SensorlessSpeedControl           => [ControlMethodDb.SpeedControlledSensorless, ControlMethodDb.SpeedControlledSensorless_FW64],
+                                                                                                            TechnologySpeedControlMode.SpeedControlWithEncoder    => [ControlMethodDb.SpeedControlledWithEncoderVector, ControlMethodDb.SpeedControlledWithEncoderServo, ControlMethodDb.SpeedControlledWithEncoderVector_FW64],
+                                                                                                            TechnologySpeedControlMode.SpeedControlWithEncoderVector            => [ControlMethodDb.SpeedControlledWithEncoderVector, ControlMethodDb.SpeedControlledWithEncoderVector_FW64],
+                                                                                                            TechnologySpeedControlMode.SpeedControlWithEncoderServo => [ControlMethodDb.SpeedControlledWithEncoderServo],
                                                                                                             _                                         => []                  };
 
     /// <summary>
@@ -38,10 +38,10 @@ public static partial class ConverterExtensionMethods
         // DC supply. Any other count, including negative ones, gives None rather than an error.
         return value switch
         {
-            1 => MainsPhasesDb.Single_Phase,
-            3 => MainsPhasesDb.Three_Phase,
+            1 => MainsPhasesDb._1AC,
+            3 => MainsPhasesDb._3AC,
             0 => MainsPhasesDb._DC,
-            _ => MainsPhasesDb.None,
+            _ => default(MainsPhasesDb),
         };
     }
 
@@ -54,99 +54,83 @@ public static partial class ConverterExtensionMethods
     {
         // The method starts from NoSafetyFunction, so an input with no recognised flag returns
         // that value.
-        var result = SafetyFunctionDb.NoSafetyFunction;
+        var result = default(SafetyFunctionDb);
 
         // Each domain flag is tested on its own and OR-ed in, so a combined input gives a combined
         // database value. Adding a domain flag without a matching block here drops it silently.
-        if (safety.HasFlag(SafetyFunctions.STO_EN13849_SIL3_PLe))
+        if (safety.HasFlag(SafetyFunctions.STO))
         {
-            result |= SafetyFunctionDb.STO_EN13849_SIL3_PLe;
+            result |= SafetyFunctionDb.STO;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SS1_Static_or_Mobile_EN61800_5_2_SIL3_PLe))
+        if (safety.HasFlag(SafetyFunctions.SLS))
         {
-            // This domain flag maps to a database flag whose name differs from its own; the
-            // mapping is by this table, not by matching names.
-            result |= SafetyFunctionDb.SS1_Mobile_InByPass_No_Brake;
+            result |= SafetyFunctionDb.SLS;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SLS_EN61800_5_2_SIL3_or_PLe_Monitored))
+        if (safety.HasFlag(SafetyFunctions.SDI))
         {
-            result |= SafetyFunctionDb.SLS_EN61800_5_2_SIL3_or_PLe_Monitored;
+            result |= SafetyFunctionDb.SDI;
         }
 
-        if (safety.HasFlag(SafetyFunctions.STO_EN61800_5_2_SIL3))
+        if (safety.HasFlag(SafetyFunctions.SSM))
         {
-            result |= SafetyFunctionDb.STO_EN61800_5_2_SIL3;
+            result |= SafetyFunctionDb.SSM;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SS1_Static_with_Brake_PLe))
+        if (safety.HasFlag(SafetyFunctions.SS2))
         {
-            result |= SafetyFunctionDb.SS1_Static_with_Brake_PLe;
+            result |= SafetyFunctionDb.SS2;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_No_Brake_PLe))
+        if (safety.HasFlag(SafetyFunctions.SOS))
         {
-            // Here too the database flag is chosen by this table, not by name similarity, so
-            // renaming either enum does not change the mapping.
-            result |= SafetyFunctionDb.SS1_Static_No_Brake_PLe;
+            result |= SafetyFunctionDb.SOS;
         }
 
-        if (safety.HasFlag(SafetyFunctions.STO_EN13849_SIL2_PLd))
+        if (safety.HasFlag(SafetyFunctions.SLA))
         {
-            result |= SafetyFunctionDb.STO_EN13849_SIL2_PLd;
+            result |= SafetyFunctionDb.SLA;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SLS_EN13849_SIL2_PLd_Monitored))
+        if (safety.HasFlag(SafetyFunctions.SP))
         {
-            result |= SafetyFunctionDb.SLS_EN13849_SIL2_PLd_Monitored;
+            result |= SafetyFunctionDb.SP;
         }
 
-        // HasFlag with a zero-valued flag is true for every input, so if SafetyFunctions.None is
-        // zero, this block runs every time.
-        if (safety.HasFlag(SafetyFunctions.None))
+        if (safety.HasFlag(SafetyFunctions.SLP))
         {
-            result |= SafetyFunctionDb.None;
+            result |= SafetyFunctionDb.SLP;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SS1_Static_without_Brake_SIL2_PLd))
+        if (safety.HasFlag(SafetyFunctions.SCA))
         {
-            result |= SafetyFunctionDb.SS1_Static_without_Brake_SIL2_PLd;
+            result |= SafetyFunctionDb.SCA;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SS1_Static_with_Brake_SIL2_PLd))
+        if (safety.HasFlag(SafetyFunctions.SBC))
         {
-            result |= SafetyFunctionDb.SS1_Static_with_Brake_SIL2_PLd;
+            result |= SafetyFunctionDb.SBC;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SLS_EN61800_5_2_SIL2_or_PLd_Monitored))
+        if (safety.HasFlag(SafetyFunctions.SBT))
         {
-            result |= SafetyFunctionDb.SLS_EN61800_5_2_SIL2_or_PLd_Monitored;
+            result |= SafetyFunctionDb.SBT;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_No_Brake_SIL2_PLd))
+        if (safety.HasFlag(SafetyFunctions.SS1t))
         {
-            result |= SafetyFunctionDb.SS1_Mobile_No_Brake_SIL2_PLd;
+            result |= SafetyFunctionDb.SS1t;
         }
 
-        if (safety.HasFlag(SafetyFunctions.STO_EN61800_5_2_SIL2))
+        if (safety.HasFlag(SafetyFunctions.SS1ar))
         {
-            result |= SafetyFunctionDb.STO_EN61800_5_2_SIL2;
+            result |= SafetyFunctionDb.SS1ar;
         }
 
-        if (safety.HasFlag(SafetyFunctions.SLS_EN13849_SIL3_PLe_Monitored))
+        if (safety.HasFlag(SafetyFunctions.SMT))
         {
-            result |= SafetyFunctionDb.SLS_EN13849_SIL3_PLe_Monitored;
-        }
-
-        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_InBypass_PLe))
-        {
-            result |= SafetyFunctionDb.SS1_Mobile_InBypass_PLe;
-        }
-
-        if (safety.HasFlag(SafetyFunctions.SS1_Mobile_No_Brake_SIL3_PLe))
-        {
-            result |= SafetyFunctionDb.SS1_Mobile_No_Brake_SIL3_PLe;
+            result |= SafetyFunctionDb.SMT;
         }
 
         // Bits of the input that have no block above are not carried over.
@@ -162,33 +146,33 @@ public static partial class ConverterExtensionMethods
     {
         // The method starts from None, so an input without any of the five listed flags returns
         // ProductCertificateDb.None.
-        var result = ProductCertificateDb.None;
+        var result = default(ProductCertificateDb);
 
         // The flags are independent, so a motor can carry several certificates at once, for
         // example CSA together with IE3.
-        if (certificates.HasFlag(ProductCertificates.CSA))
+        if (certificates.HasFlag(ProductCertificates.CE))
         {
-            result |= ProductCertificateDb.CSA;
+            result |= ProductCertificateDb.CE;
         }
 
-        if (certificates.HasFlag(ProductCertificates.IE2))
+        if (certificates.HasFlag(ProductCertificates.ULR_CSA))
         {
-            result |= ProductCertificateDb.IE2;
+            result |= ProductCertificateDb.ULR_CSA;
         }
 
-        if (certificates.HasFlag(ProductCertificates.IE3))
+        if (certificates.HasFlag(ProductCertificates.CCC_CEL))
         {
-            result |= ProductCertificateDb.IE3;
+            result |= ProductCertificateDb.CCC_CEL;
         }
 
-        if (certificates.HasFlag(ProductCertificates.IE4))
+        if (certificates.HasFlag(ProductCertificates.EAC))
         {
-            result |= ProductCertificateDb.IE4;
+            result |= ProductCertificateDb.EAC;
         }
 
-        if (certificates.HasFlag(ProductCertificates.UL))
+        if (certificates.HasFlag(ProductCertificates.KC))
         {
-            result |= ProductCertificateDb.UL;
+            result |= ProductCertificateDb.KC;
         }
 
         return result;

@@ -72,9 +72,9 @@ public static partial class ConverterExtensionMethods
             return list;
         }
 
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.ANALOG))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.ASi))
         {
-            list.Add(TechnologyFieldbus.ANALOG);
+            list.Add(TechnologyFieldbus.AS_i);
         }
 
         if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.ProfibusDP))
@@ -94,19 +94,19 @@ public static partial class ConverterExtensionMethods
             list.Add(TechnologyFieldbus.EtherCat);
         }
 
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.SINECPT))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.USS_ModbusRTU))
         {
-            list.Add(TechnologyFieldbus.SINECPT);
+            list.Add(TechnologyFieldbus.USS_Modbus_RTU);
         }
 
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.ETHERNET_IP))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.CanOpen))
         {
-            list.Add(TechnologyFieldbus.ETHERNET_IP);
+            list.Add(TechnologyFieldbus.CanOpen);
         }
 
-        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.OTHERS))
+        if (technologyFieldbusDb.Value.HasFlag(TechnologyFieldbusDb.IoControlled))
         {
-            list.Add(TechnologyFieldbus.OTHERS);
+            list.Add(TechnologyFieldbus.IoControlled);
         }
 
         return list;
@@ -119,37 +119,37 @@ public static partial class ConverterExtensionMethods
         // once even when both of its source flags are set.
         var list = new HashSet<TechnologyMotionControl>();
 
-        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.CS_SERVO))
+        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.PositioningViaEpos))
         {
-            list.Add(TechnologyMotionControl.CS_SERVO);
+            list.Add(TechnologyMotionControl.DriveControllerEpos);
         }
 
-        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.FSE))
+        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.PositioningViaSimatic))
         {
-            list.Add(TechnologyMotionControl.FSE);
+            list.Add(TechnologyMotionControl.PlcBased);
         }
 
-        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.SK))
+        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.MotionControlViaSimatic))
         {
-            list.Add(TechnologyMotionControl.SK);
+            list.Add(TechnologyMotionControl.PlcBased);
         }
 
         // INTEGRATED_CONVERTER has no value of its own on the sizer side and is reported as
         // CS_SERVO.
-        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.INTEGRATED_CONVERTER))
+        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.MotionControlViaSinamicsTec))
         {
-            list.Add(TechnologyMotionControl.CS_SERVO);
+            list.Add(TechnologyMotionControl.DriveControllerEpos);
         }
 
         // SINAMICS_GH180 has no value of its own on the sizer side and is reported as SK.
-        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.SINAMICS_GH180))
+        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.MotionControlViaSimotion))
         {
-            list.Add(TechnologyMotionControl.SK);
+            list.Add(TechnologyMotionControl.PlcBased);
         }
 
-        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.PROFIBUS_PA))
+        if (technologyMotionControlDb.HasFlag(TechnologyMotionControlDb.NumericControlViaSinumerik))
         {
-            list.Add(TechnologyMotionControl.PROFIBUS_PA);
+            list.Add(TechnologyMotionControl.NumericalControl);
         }
 
         // The order of the returned list follows HashSet enumeration, which is not guaranteed to
@@ -166,28 +166,28 @@ public static partial class ConverterExtensionMethods
     {
         var list = new List<ControlMode>();
 
-        if (controlMethodDb.HasFlag(ControlMethodDb.SCALAR_LINEAR))
+        if (controlMethodDb.HasFlag(ControlMethodDb.FrequencyControlled))
         {
             list.Add(ControlMode.V_f);
         }
 
         // Either the asynchronous or the synchronous FOC flag is enough. ToDbEnum turns
         // DYNAMIC_FOC back into both flags, so a round trip widens a single flag to the pair.
-        if (controlMethodDb.HasFlag(ControlMethodDb.FOC_ASYNC) || controlMethodDb.HasFlag(ControlMethodDb.FOC_SYNC))
+        if (controlMethodDb.HasFlag(ControlMethodDb.SpeedControlledSensorless) || controlMethodDb.HasFlag(ControlMethodDb.SpeedControlledWithEncoderVector))
         {
-            list.Add(ControlMode.DYNAMIC_FOC);
+            list.Add(ControlMode.Vector);
         }
 
         // DTC flags are reported as V_F_QUAD. ToDbEnum maps V_F_QUAD back to both DTC flags, so
         // the pairing holds in both directions.
-        if (controlMethodDb.HasFlag(ControlMethodDb.DTC_ASYNC) || controlMethodDb.HasFlag(ControlMethodDb.DTC_SYNC))
+        if (controlMethodDb.HasFlag(ControlMethodDb.SpeedControlledWithEncoderServo) || controlMethodDb.HasFlag(ControlMethodDb.BlockControlled))
         {
-            list.Add(ControlMode.V_F_QUAD);
+            list.Add(ControlMode.Servo);
         }
 
-        if (controlMethodDb.HasFlag(ControlMethodDb.SCALAR_ASYNC))
+        if (controlMethodDb.HasFlag(ControlMethodDb.SpeedControlledSensorless_FW64) || controlMethodDb.HasFlag(ControlMethodDb.SpeedControlledWithEncoderVector_FW64))
         {
-            list.Add(ControlMode.V_F_LINEAR);
+            list.Add(ControlMode.Vector_FW64);
         }
 
         return list;
@@ -203,25 +203,25 @@ public static partial class ConverterExtensionMethods
         {
             switch (controlMode)
             {
-                case ControlMode.V_F_LINEAR:
-                    return ControlMethodDb.SCALAR_ASYNC;
+                case ControlMode.Vector_FW64:
+                    return ControlMethodDb.SpeedControlledSensorless_FW64 | ControlMethodDb.SpeedControlledWithEncoderVector_FW64;
 
-                case ControlMode.V_F_QUAD:
+                case ControlMode.Servo:
                     // Both DTC variants are returned together because ToSizerControlMode maps
                     // either one to V_F_QUAD.
-                    return ControlMethodDb.DTC_ASYNC | ControlMethodDb.DTC_SYNC;
+                    return ControlMethodDb.SpeedControlledWithEncoderServo | ControlMethodDb.BlockControlled;
 
-                case ControlMode.DYNAMIC_FOC:
+                case ControlMode.Vector:
                     // Both FOC variants are returned together because ToSizerControlMode maps
                     // either one to DYNAMIC_FOC.
-                    return ControlMethodDb.FOC_ASYNC | ControlMethodDb.FOC_SYNC;
+                    return ControlMethodDb.SpeedControlledSensorless | ControlMethodDb.SpeedControlledWithEncoderVector;
 
                 case ControlMode.V_f:
-                    return ControlMethodDb.SCALAR_LINEAR; 
+                    return ControlMethodDb.FrequencyControlled; 
             }
         }
 
-        return ControlMethodDb.ALL;
+        return Enum.GetValues<ControlMethodDb>().Aggregate((all, method) => all | method);
     }
 
     /// <summary>
@@ -231,49 +231,49 @@ public static partial class ConverterExtensionMethods
     {
         var list = new List<AxisType>();
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.T_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.DriveBasedPositioning))
         {
-            list.Add(AxisType.T);
+            list.Add(AxisType.DriveControlledAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.A_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.SpeedControlled))
         {
-            list.Add(AxisType.A);
+            list.Add(AxisType.PlcS71500SpeedAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.B_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.PlcBasedPositioning))
         {
-            list.Add(AxisType.B);
+            list.Add(AxisType.PlcS71500PositionAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.C_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.Synchronous))
         {
-            list.Add(AxisType.C);
+            list.Add(AxisType.PlcS71500SynchronousAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.SRE_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.ExternalPlcAuxiliary))
         {
-            list.Add(AxisType.SRE);
+            list.Add(AxisType.ExternalPlcAuxiliaryAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.X_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.NcInterpolation))
         {
-            list.Add(AxisType.X);
+            list.Add(AxisType.NcInterpolationAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.Y_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.NcInterpolationSpindle))
         {
-            list.Add(AxisType.Y);
+            list.Add(AxisType.NcInterpolationSpindle);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.Z_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.NcPosition))
         {
-            list.Add(AxisType.Z);
+            list.Add(AxisType.NcPositionAxis);
         }
 
-        if (axisTypeDb.HasFlag(AxisTypeDb.W_AXIS))
+        if (axisTypeDb.HasFlag(AxisTypeDb.NcAuxiliarySpindle))
         {
-            list.Add(AxisType.W);
+            list.Add(AxisType.NcAuxiliarySpindle);
         }
 
         return list;
@@ -287,10 +287,10 @@ public static partial class ConverterExtensionMethods
     {
         if (value == null)
         {
-            return TechnologyRegenerativeBrake.NONE;
+            return TechnologyRegenerativeBrake.Any;
         }
 
-        return value.Value ? TechnologyRegenerativeBrake.WITH : TechnologyRegenerativeBrake.WITHOUT;
+        return value.Value ? TechnologyRegenerativeBrake.FeedbackMainSupply : TechnologyRegenerativeBrake.DissipateBrakeResistor;
     }
     
     #region Converter
@@ -327,29 +327,29 @@ public static partial class ConverterExtensionMethods
         // Returns one entry for each module flag set, from B_F1 to B_F5 in that order.
         var list = new List<FunctionModule>();
 
-        if (functionModuleDb.HasFlag(FunctionModuleDb.B_F1))
+        if (functionModuleDb.HasFlag(FunctionModuleDb.SetpointChannel))
         {
-            list.Add(FunctionModule.B_F1);
+            list.Add(FunctionModule.SC);
         }
 
-        if (functionModuleDb.HasFlag(FunctionModuleDb.B_F2))
+        if (functionModuleDb.HasFlag(FunctionModuleDb.ExtendedBrakeControl))
         {
-            list.Add(FunctionModule.B_F2);
+            list.Add(FunctionModule.EBC);
         }
 
-        if (functionModuleDb.HasFlag(FunctionModuleDb.B_F3))
+        if (functionModuleDb.HasFlag(FunctionModuleDb.TechnologyController))
         {
-            list.Add(FunctionModule.B_F3);
+            list.Add(FunctionModule.TC);
         }
 
-        if (functionModuleDb.HasFlag(FunctionModuleDb.B_F4))
+        if (functionModuleDb.HasFlag(FunctionModuleDb.ExtendedMessagesMonitoring))
         {
-            list.Add(FunctionModule.B_F4);
+            list.Add(FunctionModule.EMM);
         }
 
-        if (functionModuleDb.HasFlag(FunctionModuleDb.B_F5))
+        if (functionModuleDb.HasFlag(FunctionModuleDb.BasicPositioner))
         {
-            list.Add(FunctionModule.B_F5);
+            list.Add(FunctionModule.BP);
         }
 
         return list;
@@ -367,9 +367,9 @@ public static partial class ConverterExtensionMethods
     {
         var list = new List<TechnologyFieldbus>();
 
-        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.Analog))
+        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.Asi))
         {
-            list.Add(TechnologyFieldbus.ANALOG);
+            list.Add(TechnologyFieldbus.AS_i);
         }
 
         if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.ProfibusDp))
@@ -389,19 +389,19 @@ public static partial class ConverterExtensionMethods
             list.Add(TechnologyFieldbus.EtherCat);
         }
 
-        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.SinecPt))
+        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.UssModbusRtu))
         {
-            list.Add(TechnologyFieldbus.SINECPT);
+            list.Add(TechnologyFieldbus.USS_Modbus_RTU);
         }
 
-        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.EthernetIp))
+        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.CanOpen))
         {
-            list.Add(TechnologyFieldbus.ETHERNET_IP);
+            list.Add(TechnologyFieldbus.CanOpen);
         }
 
-        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.Others))
+        if (fieldbusInterfaceDb.HasFlag(FieldbusInterfaceDb.IoControlled))
         {
-            list.Add(TechnologyFieldbus.OTHERS);
+            list.Add(TechnologyFieldbus.IoControlled);
         }
 
         return list;
@@ -419,14 +419,14 @@ public static partial class ConverterExtensionMethods
         // Only CHASSIS and COOLPACK are carried over. Any other flags in the value are ignored.
         var list = new List<TypeOfConstruction>();
 
-        if (typeOfConstructionFlagDb.HasFlag(TypeOfConstructionFlagDb.CHASSIS))
+        if (typeOfConstructionFlagDb.HasFlag(TypeOfConstructionFlagDb.Booksize))
         {
-            list.Add(TypeOfConstruction.Chassis);
+            list.Add(TypeOfConstruction.Booksize);
         }
 
-        if (typeOfConstructionFlagDb.HasFlag(TypeOfConstructionFlagDb.COOLPACK))
+        if (typeOfConstructionFlagDb.HasFlag(TypeOfConstructionFlagDb.BooksizeCompact))
         {
-            list.Add(TypeOfConstruction.COOLPACK);
+            list.Add(TypeOfConstruction.BooksizeCompact);
         }
 
         return list;
@@ -477,14 +477,14 @@ public static partial class ConverterExtensionMethods
         // Database flags with no counterpart here are dropped, and an input with no matching flags
         // gives Type.None.
         return
-            (type.HasFlag(MotorTypeDb.Air_cooled_cage) ? Type.Air_cooled_cage : Type.None) |
-            (type.HasFlag(MotorTypeDb.Blower_unit) ? Type.Blower_unit : Type.None) |
-            (type.HasFlag(MotorTypeDb.Explosion_Proof_Gas) ? Type.Explosion_Proof_Gas : Type.None) |
-            (type.HasFlag(MotorTypeDb.Explosion_Proof_Dust) ? Type.Explosion_Proof_Dust : Type.None) |
-            (type.HasFlag(MotorTypeDb.Flange_mount) ? Type.Flange_mount : Type.None) |
-            (type.HasFlag(MotorTypeDb.Forced_Liquid_cooled) ? Type.Forced_Liquid_cooled : Type.None) |
-            (type.HasFlag(MotorTypeDb.Forced_Ventilated) ? Type.Forced_Ventilated : Type.None) |
-            (type.HasFlag(MotorTypeDb.Water_cooled_cage) ? Type.Water_cooled_cage : Type.None);
+            (type.HasFlag(MotorTypeDb.Servo) ? Type.Servo : Type.None) |
+            (type.HasFlag(MotorTypeDb.MainsMotorAtConverter) ? Type.MainsMotorAtConverter : Type.None) |
+            (type.HasFlag(MotorTypeDb.ConverterDutyMotor) ? Type.ConverterDutyMotor : Type.None) |
+            (type.HasFlag(MotorTypeDb.SpindleCompact) ? Type.SpindleCompact : Type.None) |
+            (type.HasFlag(MotorTypeDb.SpindleBuiltIn) ? Type.SpindleBuiltIn : Type.None) |
+            (type.HasFlag(MotorTypeDb.TorqueComplete) ? Type.TorqueComplete : Type.None) |
+            (type.HasFlag(MotorTypeDb.TorqueBuiltIn) ? Type.TorqueBuiltIn : Type.None) |
+            (type.HasFlag(MotorTypeDb.BrushlessDCMotor) ? Type.BrushlessDCMotor : Type.None);
     }
 
     public static CoolingMethod ToSizerEnum(this MotorCoolingMethodDb coolingMethodDb)
@@ -527,9 +527,8 @@ public static partial class ConverterExtensionMethods
         // Each zone flag is carried over separately, so a combination such as Gb and Gc stays
         // combined. No matching flag gives None.
         return
-            (explosionProtection.HasFlag(ExplosionProtectionGasDb.Ga) ? ExplosionProtectionGas.GA : ExplosionProtectionGas.None) |
-            (explosionProtection.HasFlag(ExplosionProtectionGasDb.Gb) ? ExplosionProtectionGas.GB : ExplosionProtectionGas.None) |
-            (explosionProtection.HasFlag(ExplosionProtectionGasDb.Gc) ? ExplosionProtectionGas.GC : ExplosionProtectionGas.None);
+            (explosionProtection.HasFlag(ExplosionProtectionGasDb.Zone1) ? ExplosionProtectionGas.ExDbZone1 : ExplosionProtectionGas.None) |
+            (explosionProtection.HasFlag(ExplosionProtectionGasDb.Zone2) ? ExplosionProtectionGas.ExEcZone2 : ExplosionProtectionGas.None);
     }
 
     public static ExplosionProtectionDust ToSizerEnum(this ExplosionProtectionDustDb explosionProtection)
@@ -537,9 +536,8 @@ public static partial class ConverterExtensionMethods
         // Each zone flag is carried over separately, so combinations are kept. No matching flag
         // gives None.
         return
-            (explosionProtection.HasFlag(ExplosionProtectionDustDb.Da) ? ExplosionProtectionDust.DA : ExplosionProtectionDust.None) |
-            (explosionProtection.HasFlag(ExplosionProtectionDustDb.Db) ? ExplosionProtectionDust.DB : ExplosionProtectionDust.None) |
-            (explosionProtection.HasFlag(ExplosionProtectionDustDb.Dc) ? ExplosionProtectionDust.DC : ExplosionProtectionDust.None);
+            (explosionProtection.HasFlag(ExplosionProtectionDustDb.Zone21) ? ExplosionProtectionDust.ExTbZone21 : ExplosionProtectionDust.None) |
+            (explosionProtection.HasFlag(ExplosionProtectionDustDb.Zone22) ? ExplosionProtectionDust.ExTcZone22 : ExplosionProtectionDust.None);
     }
 
     #endregion
