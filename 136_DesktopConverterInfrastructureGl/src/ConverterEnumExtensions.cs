@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Converter.DomainModel.Common.Enums;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Converter.DomainModel.Common.Enums;
 namespace Desktop.Converter.Infrastructure.Globalization;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.Enums;
 namespace Desktop.Converter.Infrastructure.Globalization;
 
 /// <summary>

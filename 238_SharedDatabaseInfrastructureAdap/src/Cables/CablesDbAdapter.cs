@@ -499,7 +499,7 @@ public class CablesDbAdapter : IDBAdapterForCables
     public CableAddArticle? GetCableAdditionalArticleOfType(CableAddArticleType type)
     {
         // None means no article, so it returns null without opening a context.
-        if (type == CableAddArticleType.None)
+        if (type == CableAddArticleType.Unknwon)
         {
             return null;
         }
@@ -578,7 +578,7 @@ public class CablesDbAdapter : IDBAdapterForCables
     public SensorModule? GetSensorModuleOfType(CableAddArticleType type)
     {
         // None returns null before any database access.
-        if (type == CableAddArticleType.None)
+        if (type == CableAddArticleType.Unknwon)
         {
             return null;
         }

@@ -57,22 +57,22 @@ public static partial class ConverterExtensionMethods
             return sizerProductCertificates;
 
         // Checking each flag individually
-        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.UL))
-            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.UL;
+        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.CE))
+            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.CE;
 
         // Each flag is tested on its own so that a stored combination such as UL together with cUL
         // keeps both bits in the result; a switch would only match exact single values.
-        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.cUL))
-            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.cUL;
+        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.ULR_CSA))
+            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.ULR_CSA;
 
-        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.CCC))
-            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.CCC;
+        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.CCC_CEL))
+            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.CCC_CEL;
 
-        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.GOST))
-            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.GOST;
+        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.EAC))
+            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.EAC;
 
-        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.Kvoteny))
-            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.Kvoteny;
+        if (certificates.Value.HasFlag(Enums.ProductCertificateDb.KC))
+            sizerProductCertificates |= Sizer.Common.DomainModel.Commons.Enums.ProductCertificates.KC;
 
         // Any Db flag bits not tested above are dropped silently, so a new certificate added to
         // the Db enum is lost here until a matching check is added.
@@ -259,50 +259,78 @@ public static partial class ConverterExtensionMethods
     {
         return endpointDeviceDb switch
         {
-            Enums.DriveCliqEndpointDeviceDb.ActorProtectionModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.ActorProtectionModule,
-            Enums.DriveCliqEndpointDeviceDb.ArmatureShortCircuitModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.ArmatureShortCircuitModule,
-            Enums.DriveCliqEndpointDeviceDb.CompactExpansionModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.CompactExpansionModule,
-            Enums.DriveCliqEndpointDeviceDb.ControlSupplyModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.ControlSupplyModule,
-            Enums.DriveCliqEndpointDeviceDb.GateDriveUnit =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.GateDriveUnit,
-            Enums.DriveCliqEndpointDeviceDb.ReactiveCurrentCompensationModuleMotorB =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.ReactiveCurrentCompensationModuleMotorB,
-            Enums.DriveCliqEndpointDeviceDb.ServoDriver =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.ServoDriver,
-            Enums.DriveCliqEndpointDeviceDb.SignalizationManagementModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SignalizationManagementModule,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSControlUnit =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSControlUnit,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSExpansionModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSExpansionModule,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSLine =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSLine,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSLink =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSLink,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSPowerModule =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSPowerModule,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSReduced =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSReduced,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSS110ControlUnit =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSS110ControlUnit,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSS120ControlUnit =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSS120ControlUnit,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSS150 =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSS150,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSSensorDataHub =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSSensorDataHub,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSSensorModuleChassis =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSSensorModuleChassis,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSSensorModuleIntegrated =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSSensorModuleIntegrated,
-            Enums.DriveCliqEndpointDeviceDb.SINAMICSSensorModuleExternal =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SINAMICSSensorModuleExternal,
-            Enums.DriveCliqEndpointDeviceDb.ASIOnboard =>
-                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.ASIOnboard,
+            Enums.DriveCliqEndpointDeviceDb.BLM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.BLM,
+            Enums.DriveCliqEndpointDeviceDb.SLM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SLM,
+            Enums.DriveCliqEndpointDeviceDb.SMM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SMM,
+            Enums.DriveCliqEndpointDeviceDb.DMM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.DMM,
+            Enums.DriveCliqEndpointDeviceDb.DMC20 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.DMC20,
+            Enums.DriveCliqEndpointDeviceDb.DME20 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.DME20,
+            Enums.DriveCliqEndpointDeviceDb.TM15 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM15,
+            Enums.DriveCliqEndpointDeviceDb.TM31 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM31,
+            Enums.DriveCliqEndpointDeviceDb.TM41 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM41,
+            Enums.DriveCliqEndpointDeviceDb.TM54F =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM54F,
+            Enums.DriveCliqEndpointDeviceDb.TM120 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM120,
+            Enums.DriveCliqEndpointDeviceDb.TM150 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM150,
+            Enums.DriveCliqEndpointDeviceDb.VSM10 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.VSM10,
+            Enums.DriveCliqEndpointDeviceDb.SMC10 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SMC10,
+            Enums.DriveCliqEndpointDeviceDb.SMC20 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SMC20,
+            Enums.DriveCliqEndpointDeviceDb.SMC30 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SMC30,
+            Enums.DriveCliqEndpointDeviceDb.SMC40 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SMC40,
+            Enums.DriveCliqEndpointDeviceDb.SME20 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SME20,
+            Enums.DriveCliqEndpointDeviceDb.SME25 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SME25,
+            Enums.DriveCliqEndpointDeviceDb.SME120 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SME120,
+            Enums.DriveCliqEndpointDeviceDb.SME125 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.SME125,
+            Enums.DriveCliqEndpointDeviceDb.S120_CU320_2 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.S120_CU320_2,
+            Enums.DriveCliqEndpointDeviceDb.Integrated =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.Integrated,
+            Enums.DriveCliqEndpointDeviceDb.NX =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.NX,
+            Enums.DriveCliqEndpointDeviceDb.CUA31 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.CUA31,
+            Enums.DriveCliqEndpointDeviceDb.AIM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.AIM,
+            Enums.DriveCliqEndpointDeviceDb.CUA32 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.CUA32,
+            Enums.DriveCliqEndpointDeviceDb.CIM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.CIM,
+            Enums.DriveCliqEndpointDeviceDb.CU310_2 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.S120_CU310_2,
+            Enums.DriveCliqEndpointDeviceDb.CU305 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.CU305,
+            Enums.DriveCliqEndpointDeviceDb.CU250S_2 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.CU250S_2,
+            Enums.DriveCliqEndpointDeviceDb.G220 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.G220,
+            Enums.DriveCliqEndpointDeviceDb.S120_CU320_2_CM =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.S120_CU320_2_CM,
+            Enums.DriveCliqEndpointDeviceDb.S210 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.S210,
+            Enums.DriveCliqEndpointDeviceDb.TM41_3 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.TM41_3,
+            Enums.DriveCliqEndpointDeviceDb.DMC20_3 =>
+                Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.DMC20,
             _ => Sizer.Common.DomainModel.Commons.Enums.EndpointDevice.None
         };
     }
@@ -353,7 +381,7 @@ public static partial class ConverterExtensionMethods
         // Calling ToSizerEnum on the unwrapped Value picks the non-nullable overload, so this does
         // not recurse into itself.
         return driveCliqConnectorDb == null
-            ? Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.NoConnector
+            ? Sizer.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None
             : driveCliqConnectorDb.Value.ToSizerEnum();
     }
 

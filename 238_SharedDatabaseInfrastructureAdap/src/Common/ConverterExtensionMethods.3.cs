@@ -79,9 +79,9 @@ public static partial class ConverterExtensionMethods
     {
         return productId switch
         {
-            200000 or 200001 => LineModuleProductType.LM,
-            201001 => LineModuleProductType.HLM,
-            _ => LineModuleProductType.LM
+            200000 or 200001 => LineModuleProductType.S120,
+            201001 => LineModuleProductType.S220,
+            _ => LineModuleProductType.S120
         };
     }
 
@@ -112,17 +112,17 @@ public static partial class ConverterExtensionMethods
     /// <returns>the mapped enum.</returns>
     public static ConnectableSide ToSizerEnum(this ConnectableSidesDb connectableSidesDb)
     {
-        if (connectableSidesDb.HasFlag(ConnectableSidesDb.Front) && connectableSidesDb.HasFlag(ConnectableSidesDb.Rear))
+        if (connectableSidesDb.HasFlag(ConnectableSidesDb.Left) && connectableSidesDb.HasFlag(ConnectableSidesDb.Right))
         {
-            return ConnectableSide.FrontRear;
+            return ConnectableSide.Both;
         }
     
-        if (connectableSidesDb.HasFlag(ConnectableSidesDb.Front))
+        if (connectableSidesDb.HasFlag(ConnectableSidesDb.Left))
         {
-            return ConnectableSide.Front;
+            return ConnectableSide.Left;
         }
 
-        return ConnectableSide.Rear;
+        return ConnectableSide.Right;
     }
 
     /// <summary>

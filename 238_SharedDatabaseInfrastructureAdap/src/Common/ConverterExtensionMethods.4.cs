@@ -421,35 +421,35 @@ public static partial class ConverterExtensionMethods
         {
             // The stored value is in hertz, while the enum names are in kilohertz; for example,
             // _8k is stored as 8000.
-            case PulseFrequency._2k:
+            case PulseFrequency.Pulse_2kHz:
                 result = 2000;
                 break;
 
-            case PulseFrequency._4k:
+            case PulseFrequency.Pulse_4kHz:
                 result = 4000;
                 break;
 
-            case PulseFrequency._6k:
+            case PulseFrequency.Pulse_6kHz:
                 result = 6000;
                 break;
 
-            case PulseFrequency._8k:
+            case PulseFrequency.Pulse_8kHz:
                 result = 8000;
                 break;
 
-            case PulseFrequency._10k:
+            case PulseFrequency.Pulse_10kHz:
                 result = 10000;
                 break;
 
-            case PulseFrequency._12k:
+            case PulseFrequency.Pulse_12kHz:
                 result = 12000;
                 break;
 
-            case PulseFrequency._14k:
+            case PulseFrequency.Pulse_14kHz:
                 result = 14000;
                 break;
 
-            case PulseFrequency._16k:
+            case PulseFrequency.Pulse_16kHz:
                 result = 16000;
                 break;
         }

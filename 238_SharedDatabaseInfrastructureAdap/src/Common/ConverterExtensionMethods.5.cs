@@ -187,12 +187,12 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return mountingPositions switch
             {
-                Shared.Motor.DomainModel.Enums.MountingPositions.IM_B5 => 1,
-                Shared.Motor.DomainModel.Enums.MountingPositions.IM_B35 => 2,
-                Shared.Motor.DomainModel.Enums.MountingPositions.IM_B14 => 3,
-                Shared.Motor.DomainModel.Enums.MountingPositions.IM_B34 => 4,
-                Shared.Motor.DomainModel.Enums.MountingPositions.IM_V1 => 5,
-                Shared.Motor.DomainModel.Enums.MountingPositions.IM_V15 => 6,
+                Shared.Motor.DomainModel.Enums.MountingPositions.M1 => 1,
+                Shared.Motor.DomainModel.Enums.MountingPositions.M2 => 2,
+                Shared.Motor.DomainModel.Enums.MountingPositions.M3 => 3,
+                Shared.Motor.DomainModel.Enums.MountingPositions.M4 => 4,
+                Shared.Motor.DomainModel.Enums.MountingPositions.M5 => 5,
+                Shared.Motor.DomainModel.Enums.MountingPositions.M6 => 6,
                 _ => throw new ArgumentOutOfRangeException(nameof(mountingPositions))
             };
         }
@@ -265,8 +265,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             // default.
             var currentCalculationMethod = (motorBasicDb.CurrentCalculationMethod ??
                                            (motorBasicDb.Technology == MotorTechnologyDb.Reluctance
-                                               ? CurrentCalculationMethodDb.Vector
-                                               : CurrentCalculationMethodDb.Linear)).ToSizerEnum();
+                                               ? CurrentCalculationMethodDb.CurrentMap
+                                               : CurrentCalculationMethodDb.Algorithm)).ToSizerEnum();
             var motorType = motorBasicDb.Type.ToSizerEnum();
             var cooling = motorBasicDb.CoolingMethod.ToSizerEnum();
             // The temperature class is never taken from the record; it is always passed on as
@@ -325,7 +325,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 motorBasicDb.DeratingCurveRotationSpeed.ToSizerCurve();
             // The derating type is always Undefined and the motor is never flagged as part of the
             // AM family here, whatever the record holds.
-            var deratingType = Shared.Motor.DomainModel.Enums.DeratingType.Undefined;
+            var deratingType = Shared.Motor.DomainModel.Enums.DeratingType.UNKNOWN;
             var isAMMotorFamily = false;
             // A missing internal motor type becomes an empty string, so MotorBasicData never
             // receives null for it.

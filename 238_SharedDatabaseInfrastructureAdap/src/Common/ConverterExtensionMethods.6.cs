@@ -109,8 +109,8 @@ public static partial class ConverterExtensionMethods
             motorBasicDb.SeriesName,
             motorBasicDb.Technology.ToSizerEnum(),
             motorBasicDb.CurrentCalculationMethod is not null ? motorBasicDb.CurrentCalculationMethod.Value.ToSizerEnum()
-                : (motorBasicDb.Technology == MotorTechnologyDb.TWOPOLEPMSM) 
-                    ? CurrentCalculationMethodDb.CURRENT_AND_FLUXLINKAGE.ToSizerEnum()
+                : (motorBasicDb.Technology == MotorTechnologyDb.Synchron) 
+                    ? CurrentCalculationMethodDb.Algorithm.ToSizerEnum()
                     : CurrentCalculationMethodDb.CurrentMap.ToSizerEnum(),
             motorBasicDb.Type.ToSizerEnum(),
             motorBasicDb.CoolingMethod.ToSizerEnum(),

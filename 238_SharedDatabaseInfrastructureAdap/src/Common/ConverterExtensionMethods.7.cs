@@ -42,7 +42,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                     data.OperationalShortOptions ?? string.Empty,   // ShortOptions
                     data.OperationalExtensionTexts ?? string.Empty, // OrderNumberExtension
                     data.Ident,                                     // Ident
-                    OverloadCheckMethod.Unknown,                    // OverloadCheckType
+                    OverloadCheckMethod.NoCheck,                    // OverloadCheckType
                     default,                                        // ToLMaxPartialLoadOperation
                     default,                                        // ToLMaxPulseFrequencyLessEqualT2MaxLoopDuration
                     default,                                        // ToLMaxPulseFrequencyGreaterThanT2MaxLoopDuration
@@ -82,7 +82,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                                                         (SZDouble)data.RatedCurrent,    // RatedCurrent
                                                         (SZDouble?)data.MaxTorque,      // Intersection point for LM curve
                                                         (SZDouble)data.MaxCurrent,      // MaximalCurrent,
-                                                        CurrentInterpolationType.RatedCurrent  // CurrentInterpolationType
+                                                        CurrentInterpolationType.Linear  // CurrentInterpolationType
                                                      )
                 );
         }

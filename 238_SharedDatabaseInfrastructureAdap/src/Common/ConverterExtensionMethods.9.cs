@@ -112,37 +112,37 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             // object is still filled in and returned.
             switch (driveCliqAccessoryDb.Type)
             {
-                case DriveCliqAccessoryTypeDb.Adapter:
+                case DriveCliqAccessoryTypeDb.Coupler:
                     // Any plain male or female connector at either end classifies the adapter as a
                     // standard adapter; this check runs first, so an adapter with one plain end
                     // and one M12 end is never an IE fixing kit.
-                    if (driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.Female
-                       || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.Female
-                       || driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.Male
-                       || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.Male)
+                    if (driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.RJ45SocketIP20
+                       || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.RJ45SocketIP20
+                       || driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.RJ45PlugIP20
+                       || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.RJ45PlugIP20)
                     {
-                        driveCliqAccessory.Type = DriveCliqAccessoryType.Adapter;
+                        driveCliqAccessory.Type = DriveCliqAccessoryType.Coupler;
                     }
                     else
-                    if (driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.M12ConnectorFemale
-                        || driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.M12ConnectorMale
-                        || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.M12ConnectorFemale
-                        || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.M12ConnectorMale)
+                    if (driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.M12SocketIP67
+                        || driveCliqAccessoryDb.ModuleEndConnector.Value == DriveCliqConnectorDb.M12PlugIP67
+                        || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.M12SocketIP67
+                        || driveCliqAccessoryDb.MotorEndConnector.Value == DriveCliqConnectorDb.M12PlugIP67)
                     {
-                        driveCliqAccessory.Type = DriveCliqAccessoryType.IE_Fixing_Kit;
+                        driveCliqAccessory.Type = DriveCliqAccessoryType.MountingFlange;
                     }
                     break;
 
-                case DriveCliqAccessoryTypeDb.Bushing:
-                    driveCliqAccessory.Type = DriveCliqAccessoryType.Bushing;
+                case DriveCliqAccessoryTypeDb.CabinetBushing:
+                    driveCliqAccessory.Type = DriveCliqAccessoryType.CabinetBushing;
                     break;
 
-                case DriveCliqAccessoryTypeDb.TERMINATION_KIT:
-                    driveCliqAccessory.Type = DriveCliqAccessoryType.Termination_Kit;
+                case DriveCliqAccessoryTypeDb.HighFrequencyClamp:
+                    driveCliqAccessory.Type = DriveCliqAccessoryType.HighFrequencyClamp;
                     break;
 
-                case DriveCliqAccessoryTypeDb.TerminatingResistor:
-                    driveCliqAccessory.Type = DriveCliqAccessoryType.TerminatingResistor;
+                case DriveCliqAccessoryTypeDb.MountingFlange:
+                    driveCliqAccessory.Type = DriveCliqAccessoryType.MountingFlange;
                     break;
             }
 

@@ -15,7 +15,7 @@ public static class ConverterExtensionsSystem
         new(dbObject?.SuccessorOrderNumber,
             dbObject?.SuccessorShortOptions2BeAdded,
             dbObject?.ShortOptions2BeRemoved,
-            dbObject?.MigrationStrategy.ToSizerEnum() ?? ProductMigrationStrategy.NotAllowed, dbObject?.MigrationMessage);
+            dbObject?.MigrationStrategy.ToSizerEnum() ?? ProductMigrationStrategy.UNKNOWN, dbObject?.MigrationMessage);
 
     /// <summary>
     /// Maps the stored migration strategy to the domain value.

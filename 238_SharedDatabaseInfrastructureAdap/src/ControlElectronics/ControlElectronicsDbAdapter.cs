@@ -367,7 +367,7 @@ public class ControlElectronicsDbAdapter : IDBAdapterForControlElectronics
             var cuCpuDependantDataDb = context.CuCpuDependantData
                 .AsNoTracking();
 
-            cuCpuDependantDataId = controlUnitDb?.Generation != CuGenerationDb.ThirdGen
+            cuCpuDependantDataId = controlUnitDb?.Generation != CuGenerationDb.Gen3
                 ? cuCpuDependantDataDb.FirstOrDefault(x => x.DefaultFor2ndGen)?.InternalId
                 : cuCpuDependantDataDb.FirstOrDefault(x => x.DefaultFor3rdGen)?.InternalId;
         }
@@ -542,14 +542,14 @@ public class ControlElectronicsDbAdapter : IDBAdapterForControlElectronics
     {
         if (!generation.HasValue)
         {
-            return ControlUnitGeneration.NoCU;
+            return ControlUnitGeneration.None;
         }
 
         return generation switch
         {
-            2 => ControlUnitGeneration.SecondGen,
-            3 => ControlUnitGeneration.ThirdGen,
-            _ => ControlUnitGeneration.NoCU,
+            2 => ControlUnitGeneration.Gen2,
+            3 => ControlUnitGeneration.Gen3,
+            _ => ControlUnitGeneration.None,
         };
     }
 

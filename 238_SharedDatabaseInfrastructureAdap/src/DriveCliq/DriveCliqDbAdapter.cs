@@ -77,7 +77,7 @@ public class DriveCliqDbAdapter : IDBAdapterForDriveCliq
         // which filters them in the query.
         if (!_featureToggle.EnableCU3203)
         {
-            cables = cables.Where(x => x.Speed != Speed.High).ToList();
+            cables = cables.Where(x => x.Speed != Speed.Gigabit).ToList();
         }
 
         return cables;
@@ -132,7 +132,7 @@ public class DriveCliqDbAdapter : IDBAdapterForDriveCliq
 
         if (!_featureToggle.EnableCU3203)
         {
-            relevantCables = relevantCables.Where(x => x.Speed != Speed.High).ToList();
+            relevantCables = relevantCables.Where(x => x.Speed != Speed.Gigabit).ToList();
         }
 
         return relevantCables;

@@ -68,7 +68,7 @@ public sealed class ControlUnitEndpointCompleter : IDriveCliqEndpointCompleter
                 IsCabinetInternal = endpointData.IsCabinetInternal,
                 Ports = endpointData.Ports,
                 OrderNumber = resultOrderNumber,
-                State = EndpointState.Default,
+                State = EndpointState.Complete,
             };
 
             return true;

@@ -39,7 +39,7 @@ public sealed class DefaultEndpointCompleter : IDriveCliqEndpointCompleter
                 IsCabinetInternal = endpointData.IsCabinetInternal,
                 Ports = endpointData.Ports,
 
-                State = EndpointState.Default,
+                State = EndpointState.Complete,
             };
 
             return true;

@@ -31,7 +31,7 @@ public sealed class FreqConvEndpointCompleter : IDriveCliqEndpointCompleter
     {
         ArgumentNullException.ThrowIfNull(partial);
 
-        return partial.EndpointDevice.GetDeviceType() == EndpointDeviceType.Converter;
+        return partial.EndpointDevice.GetDeviceType() is EndpointDeviceType.FrequencyConverterWithCua or EndpointDeviceType.UnspecifiedFrequencyConverter or EndpointDeviceType.FrequencyConverterWithCu or EndpointDeviceType.FrequencyConverterWithCim;
     }
     public bool TryFill(DriveCliqEndpoint partial, out DriveCliqEndpoint full)
     {
@@ -64,7 +64,7 @@ public sealed class FreqConvEndpointCompleter : IDriveCliqEndpointCompleter
             IsCabinetInternal = endpointData.IsCabinetInternal,
             Ports = endpointData.Ports,
 
-            State = EndpointState.Default,
+            State = EndpointState.Complete,
         };
 
         return true;
@@ -74,7 +74,7 @@ public sealed class FreqConvEndpointCompleter : IDriveCliqEndpointCompleter
     {
         // Single-axis drives carry no usable order number of their own; it is resolved through the
         // participant id stored in the additional properties.
-        if (partial.EndpointDevice == EndpointDevice.ILMDrive1Axis)
+        if (partial.EndpointDevice == EndpointDevice.UnspecifiedSingleAxisParticipant)
         {
             var partId = partial.AdditionalProps.GetOrDefault<string>(EndpointProperties.SingleAxisParticipantId);
             return _dbContextProvider.GetOrderNumberFromMappingData(partId);

@@ -46,7 +46,7 @@ public sealed class LineModuleEndpointCompleter : IDriveCliqEndpointCompleter
                 IsCabinetInternal = endpointData.IsCabinetInternal,
                 Ports = endpointData.Ports,
 
-                State = EndpointState.Default,
+                State = EndpointState.Complete,
                 AdditionalProps = GetAdditionalProps(partial, endpointData),
             };
 

@@ -51,26 +51,26 @@ public sealed class MotorEndpointCompleter : IDriveCliqEndpointCompleter
         full = motorEncoderData switch
         {
             // Example Motor with internal DRIVE-CLiQ slot
-            { EncoderType: EncoderType.ME }
+            { EncoderType: EncoderType.DriveCLiQ }
                 => partial with
                 {
                     IsCabinetInternal = false,
                     Ports = motorEncoderData.CreateDriveCliqPorts().ToArray(),
 
-                    State = EndpointState.Default,
+                    State = EndpointState.Complete,
                 },
 
             // Example 1FR6196
-            { EncoderType: EncoderType.OCC }
+            { EncoderType: EncoderType.DriveCLiQinOCC }
                 => partial with
                 {
                     IsCabinetInternal = false,
                     Ports = motorEncoderData.CreateDriveCliqPorts().ToArray(),
 
-                    State = EndpointState.Default,
+                    State = EndpointState.Complete,
                     AdditionalProps = new PropertyStorage
                     {
-                        { EndpointProperties.EncoderType, DriveCliqEncoderType.ME },
+                        { EndpointProperties.EncoderType, DriveCliqEncoderType.MotorEncoder },
                         { EndpointProperties.Id4PredefinedConnections, "Motor encoder via OCC" },
                     },
                 },

@@ -162,7 +162,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         // A None filter selection matches only rows with no filter recorded, not rows that hold
         // any filter value. The same rule applies to the external filter below.
-        if (internalFilter != InternalFilterTypes.None)
+        if (internalFilter != InternalFilterTypes.NoInternalFilter)
         {
             queryPredicate = queryPredicate.And(x => x.InternalFilter == (int)internalFilter);
         }
@@ -171,7 +171,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
             queryPredicate = queryPredicate.And(x => x.InternalFilter == null);
         }
 
-        if (externalFilter != ExternalFilterTypes.None)
+        if (externalFilter != ExternalFilterTypes.NoExternalFilter)
         {
             queryPredicate = queryPredicate.And(x => x.ExternalFilter == (int)externalFilter);
         }
@@ -186,7 +186,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         // Real options match rows that store one of them. None in the list also lets rows without
         // an option through. A list holding both kinds therefore accepts both kinds of row.
-        if (options.Any(x => x != OutputOptions.None))
+        if (options.Any(x => x != OutputOptions.NotRelevant))
         {
             // The option list is turned into database enum values before the expression is built,
             // so that Contains can be translated into an IN clause.
@@ -195,7 +195,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
             any4Convert = any4Convert.Or(x => x.OutPutOptionsDb != null && optionsDb.Contains(x.OutPutOptionsDb.Value));
         }
 
-        if (options.Contains(OutputOptions.None))
+        if (options.Contains(OutputOptions.NotRelevant))
         {
             any4Convert = any4Convert.Or(x => x.OutPutOptionsDb == null);
         }
@@ -327,7 +327,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         // Both sides are cast to int so that the comparison can be translated as a plain integer
         // comparison on the stored column.
-        var queryWithExcludeReluctanceSystem = baseConverterQuery.Where(x => (int)x.General.TypeOfConstruction != (int)TypeOfConstruction.ReluctanceSystem);
+        var queryWithExcludeReluctanceSystem = baseConverterQuery.Where(x => (int)x.General.TypeOfConstruction != (int)TypeOfConstruction.VariablePole);
 
         var queryWithProductFilter = queryWithExcludeReluctanceSystem.QueryProductFilterSettings(null, false);
 
@@ -503,24 +503,24 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
         var pulseFrequenciesForOutputFrequency = freqConvPulseFrequencies.Where(x => SizerDbFunctions.IsDoubleEqual(x.MaxOutputFrequency, maxOutputFrequency) ||
                                                                                      SizerDbFunctions.IsDoubleGreater(x.MaxOutputFrequency, maxOutputFrequency));
 
-        var pulseFrequenciesForU_fControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.VoltFreqControl));
+        var pulseFrequenciesForU_fControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.FrequencyControlled));
 
-        var pulseFrequenciesForI_fControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.CurrentFreqControl) ||
-                                                                                          x.ControlMethod.HasFlag(ControlMethodDb.CurrentFreqControlPM));
+        var pulseFrequenciesForI_fControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.SpeedControlledSensorless) ||
+                                                                                          x.ControlMethod.HasFlag(ControlMethodDb.SpeedControlledSensorless_FW64));
 
-        var pulseFrequenciesForVectorControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.VectorControl));
+        var pulseFrequenciesForVectorControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.SpeedControlledWithEncoderVector));
 
         // These motor solutions count only plain vector control. For other motors, field control
         // with or without an encoder also counts as vector capable.
-        var vectorControlOnlyMotorSelected = (motorSolution == MotorSolution.ReluctanceMotor) ||
-            (motorSolution == MotorSolution.PermanentMagnetSynchronousMotorVectorControl) ||
-            (motorSolution == MotorSolution.PermanentMagnetSynchronousMotorVoltageControl);
+        var vectorControlOnlyMotorSelected = (motorSolution == MotorSolution.Rm) ||
+            (motorSolution == MotorSolution.Servo) ||
+            (motorSolution == MotorSolution.ExtraLowVoltageBrushless);
 
         if (!vectorControlOnlyMotorSelected)
         {
-            pulseFrequenciesForVectorControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.FieldControl) ||
-                                                                                             x.ControlMethod.HasFlag(ControlMethodDb.FieldControlWithEncoder) ||
-                                                                                             x.ControlMethod.HasFlag(ControlMethodDb.VectorControl));
+            pulseFrequenciesForVectorControl = pulseFrequenciesForOutputFrequency.Where(x => x.ControlMethod.HasFlag(ControlMethodDb.SpeedControlledWithEncoderServo) ||
+                                                                                             x.ControlMethod.HasFlag(ControlMethodDb.SpeedControlledWithEncoderVector_FW64) ||
+                                                                                             x.ControlMethod.HasFlag(ControlMethodDb.SpeedControlledWithEncoderVector));
         }
 
         // Each query here is built lazily, so every Any and Contains runs as a separate database
@@ -530,18 +530,18 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
             // Contains tests for an exact flag value. A stored control method that combines
             // several flags does not count as supporting a single one of them here, even though
             // the HasFlag filters above do accept it.
-            if (controlMethods.Contains(ControlMethodDb.VoltFreqControl))
+            if (controlMethods.Contains(ControlMethodDb.FrequencyControlled))
             {
-                controlModes.Add(TechnologySpeedControlMode.Us_Control);
+                controlModes.Add(TechnologySpeedControlMode.FrequencyControlled);
             }
         }
 
         if (!pulseFrequenciesForI_fControl.Any())
         {
-            if (controlMethods.Contains(ControlMethodDb.CurrentFreqControl) ||
-                controlMethods.Contains(ControlMethodDb.CurrentFreqControlPM))
+            if (controlMethods.Contains(ControlMethodDb.SpeedControlledSensorless) ||
+                controlMethods.Contains(ControlMethodDb.SpeedControlledSensorless_FW64))
             {
-                controlModes.Add(TechnologySpeedControlMode.I_f_Control);
+                controlModes.Add(TechnologySpeedControlMode.SensorlessSpeedControl);
             }
         }
 
@@ -550,20 +550,20 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
         if (!pulseFrequenciesForVectorControl.Any() && 
             !vectorControlOnlyMotorSelected)
         {
-            if (controlMethods.Contains(ControlMethodDb.FieldControl) ||
-                controlMethods.Contains(ControlMethodDb.FieldControlWithEncoder) ||
-                controlMethods.Contains(ControlMethodDb.VectorControl))
+            if (controlMethods.Contains(ControlMethodDb.SpeedControlledWithEncoderServo) ||
+                controlMethods.Contains(ControlMethodDb.SpeedControlledWithEncoderVector_FW64) ||
+                controlMethods.Contains(ControlMethodDb.SpeedControlledWithEncoderVector))
             {
-                controlModes.Add(TechnologySpeedControlMode.Vector_Control);
+                controlModes.Add(TechnologySpeedControlMode.SpeedControlWithEncoder);
             }
         }
 
         if (!pulseFrequenciesForVectorControl.Any() &&
             vectorControlOnlyMotorSelected)
         {
-            if (controlMethods.Contains(ControlMethodDb.VectorControl))
+            if (controlMethods.Contains(ControlMethodDb.SpeedControlledWithEncoderVector))
             {
-                controlModes.Add(TechnologySpeedControlMode.Vector_Control);
+                controlModes.Add(TechnologySpeedControlMode.SpeedControlWithEncoder);
             }
         }
 

@@ -366,7 +366,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
 
             // With no internal filter, only rows that list no internal filter match, so filtered
             // rows never apply to an unfiltered drive.
-            if (internalFilter != InternalFilterTypes.None)
+            if (internalFilter != InternalFilterTypes.NoInternalFilter)
             {
                 filterCondition = PredicateBuilder.And(filterCondition, x => x.InternalFilter == (int)internalFilter);
             }
@@ -375,7 +375,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
                 filterCondition = PredicateBuilder.And(filterCondition, x => x.InternalFilter == null);
             }
 
-            if (externalFilter != ExternalFilterTypes.None)
+            if (externalFilter != ExternalFilterTypes.NoExternalFilter)
             {
                 filterCondition = PredicateBuilder.And(filterCondition, x => x.ExternalFilter == (int)externalFilter);
             }
@@ -387,7 +387,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
             // Starts from false, so if the options list is empty no row matches and the method
             // returns null.
             var expressionContainsOutputOptions = PredicateBuilder.False<PermissibleCableLengthDb>();
-            if (options.Any(x => x != OutputOptions.None))
+            if (options.Any(x => x != OutputOptions.NotRelevant))
             {
                 var outputOptionsDb = options.Select(x => x.ToDbEnum()).ToList();
                 expressionContainsOutputOptions = PredicateBuilder.Or(expressionContainsOutputOptions,
@@ -396,7 +396,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
 
             // None in the list also admits rows without an output option, so a mixed list matches
             // both kinds of rows.
-            if (options.Contains(OutputOptions.None))
+            if (options.Contains(OutputOptions.NotRelevant))
             {
                 expressionContainsOutputOptions = PredicateBuilder.Or(expressionContainsOutputOptions,
                     x => x.OutPutOptionsDb == null);

@@ -138,6 +138,11 @@ namespace Shared.Load.DomainModel.MotionProfile
 		{
 		}
 
+		public MotionProfileMovement(int index)
+		{
+			Index = index;
+		}
+
 		/// <summary>
 		/// Restores a movement by key name, so field order in the stream does not matter, but every
 		/// key must be present: GetValue throws SerializationException for a missing name, so data

@@ -65,7 +65,7 @@ internal static class CompleterExtensions
         {
             Port = x,
             Connector = encoderData.Connector,
-            Speed = Speed.SpeedMax12
+            Speed = Speed.Megabit
         });
     }
 

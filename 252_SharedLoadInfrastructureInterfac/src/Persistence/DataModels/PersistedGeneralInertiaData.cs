@@ -1,4 +1,4 @@
-using Shared.Load.Domain.Models.GeneralInertia;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.GeneralInertiaEditor;
 
 namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels;
 

@@ -12,35 +12,35 @@ public sealed record PersistedGeneralInertiaEditorUnits
     /// <summary>
     /// Gets or sets the PersistedUnitId of the OwnInertia property.
     /// </summary>
-    public PersistedUnitId OwnInertiaUnitId { get; init; } = PersistedUnitId.KilogramMeterSquared;
+    public PersistedUnitId OwnInertiaUnitId { get; init; } = PersistedUnitId.MomentOfInertia_kgxSqrMeter;
 
     /// <summary>
     /// Gets or sets the PersistedUnitId of the Mass property.
     /// </summary>
-    public PersistedUnitId MassUnitId { get; init; } = PersistedUnitId.Kilogram;
+    public PersistedUnitId MassUnitId { get; init; } = PersistedUnitId.Mass_kg;
 
     /// <summary>
     /// Gets or sets the PersistedUnitId of the Outer Radius property.
     /// </summary>
-    public PersistedUnitId OuterRadiusUnitId { get; init; } = PersistedUnitId.Meter;
+    public PersistedUnitId OuterRadiusUnitId { get; init; } = PersistedUnitId.Length_m;
 
     /// <summary>
     /// Gets or sets the PersistedUnitId of the Inner Radius property.
     /// </summary>
-    public PersistedUnitId InnerRadiusUnitId { get; init; } = PersistedUnitId.Meter;
+    public PersistedUnitId InnerRadiusUnitId { get; init; } = PersistedUnitId.Length_m;
 
     /// <summary>
     /// Gets or sets the PersistedUnitId of the Length property.
     /// </summary>
-    public PersistedUnitId LengthUnitId { get; init; } = PersistedUnitId.Meter;
+    public PersistedUnitId LengthUnitId { get; init; } = PersistedUnitId.Length_m;
 
     /// <summary>
     /// Gets or sets the PersistedUnitId of the Width property.
     /// </summary>
-    public PersistedUnitId WidthUnitId { get; init; } = PersistedUnitId.Meter;
+    public PersistedUnitId WidthUnitId { get; init; } = PersistedUnitId.Length_m;
 
     /// <summary>
     /// Gets or sets the PersistedUnitId of the missing mass property.
     /// </summary>
-    public PersistedUnitId MassMissingUnitId { get; init; } = PersistedUnitId.Kilogram;
+    public PersistedUnitId MassMissingUnitId { get; init; } = PersistedUnitId.Mass_kg;
 }

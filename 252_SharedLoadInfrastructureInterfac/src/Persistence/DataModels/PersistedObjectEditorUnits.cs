@@ -21,24 +21,24 @@ namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels
             // constructor and only overwrites the units present in the data. A unit missing from
             // older stored data keeps the value set here, so changing a default changes how such
             // data is read.
-            OwnInertiaUnitId = PersistedUnitId.Kilogram_mSquared;
-            ParallelInertiaUnitId = PersistedUnitId.Kilogram_mSquared;
-            SumInertiaUnitId = PersistedUnitId.Kilogram_mSquared;
+            OwnInertiaUnitId = PersistedUnitId.MomentOfInertia_kgxSqrMeter;
+            ParallelInertiaUnitId = PersistedUnitId.MomentOfInertia_kgxSqrMeter;
+            SumInertiaUnitId = PersistedUnitId.MomentOfInertia_kgxSqrMeter;
             // The radius and the length, width and height units share a millimetre default, as do
             // the inertia units above with kilogram square metres. Each unit is stored separately,
             // so a later change to one never moves the others.
-            RadiusUnitId = PersistedUnitId.Millimeter;
-            AngleUnitId = PersistedUnitId.Degree;
-            DensityUnitId = PersistedUnitId.Kilogram_Cubic_meter;
-            MassUnitId = PersistedUnitId.Kilogram;
-            OuterRadiusUnitId = PersistedUnitId.Millimeter;
-            InnerRadiusUnitId = PersistedUnitId.Millimeter;
-            LengthUnitId = PersistedUnitId.Millimeter;
-            WidthUnitId = PersistedUnitId.Millimeter;
-            HeightUnitId = PersistedUnitId.Millimeter;
+            RadiusUnitId = PersistedUnitId.Length_mm;
+            AngleUnitId = PersistedUnitId.PlaneAngle_Degrees;
+            DensityUnitId = PersistedUnitId.Density_kg_per_CubMeter;
+            MassUnitId = PersistedUnitId.Mass_kg;
+            OuterRadiusUnitId = PersistedUnitId.Length_mm;
+            InnerRadiusUnitId = PersistedUnitId.Length_mm;
+            LengthUnitId = PersistedUnitId.Length_mm;
+            WidthUnitId = PersistedUnitId.Length_mm;
+            HeightUnitId = PersistedUnitId.Length_mm;
             // This mass unit is kept apart from the general mass unit, so each can be chosen
             // independently.
-            MassMissingUnitId = PersistedUnitId.Kilogram;
+            MassMissingUnitId = PersistedUnitId.Mass_kg;
         }
 
         /// <summary>Unit of <see cref="LoadObjectData.OwnInertiaMoment_Half"/></summary>

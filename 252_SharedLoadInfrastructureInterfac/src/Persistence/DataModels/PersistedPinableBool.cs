@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Shared.Load.DomainModel.CalculationResult;
+using Shared.Common.DomainModel.Commons;
 
 namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels
 {

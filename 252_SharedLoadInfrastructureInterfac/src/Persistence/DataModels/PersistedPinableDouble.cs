@@ -1,6 +1,4 @@
-using Shared.Load.DomainModel.CalculationResult;
-using Shared.Load.DomainModel.CalculationResult.DeclarativeValues;
-using Shared.Load.Domain.LoadService.CalculationResult.DeclarativeValues;
+using Shared.Common.DomainModel.Commons;
 
 namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels
 {

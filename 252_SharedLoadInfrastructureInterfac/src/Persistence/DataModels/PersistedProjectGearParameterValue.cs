@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Shared.Load.Domain.LoadService.Gears.LoadGear;
+using Shared.Load.DomainModel.MechanicalSystems.Project;
 
 namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels
 {

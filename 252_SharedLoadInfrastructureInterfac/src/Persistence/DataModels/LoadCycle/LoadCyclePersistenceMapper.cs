@@ -1,5 +1,4 @@
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.LoadCharacteristic;
 
 namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.LoadCycle;
 

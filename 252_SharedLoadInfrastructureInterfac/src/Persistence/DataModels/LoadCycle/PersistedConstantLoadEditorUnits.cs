@@ -51,7 +51,7 @@ public sealed record PersistedConstantLoadEditorUnits
     {
         PowerUnit = PersistedUnitId.Power_kW;
         TorqueUnit = PersistedUnitId.Torque_Nm;
-        SpeedUnit = PersistedUnitId.Speed_RpM;
-        AdditionalInertiaUnit = PersistedUnitId.Acceleration_GD2_MK_MKg2;
+        SpeedUnit = PersistedUnitId.RotationalSpeed_min;
+        AdditionalInertiaUnit = PersistedUnitId.MomentOfInertia_kgxSqrMeter;
     }
 }

@@ -24,28 +24,28 @@ namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.LoadCycle
 		/// The three load speed fields default to revolutions per minute, so an instance built
 		/// without initializers shows every speed in rpm.
 		/// </summary>
-		public PersistedUnitId MinLoadSpeedUnit { get; init; } = PersistedUnitId.RpmAngular;
-		public PersistedUnitId CornerLoadSpeedUnit { get; init; } = PersistedUnitId.RpmAngular;
-		public PersistedUnitId MaxLoadSpeedUnit { get; init; } = PersistedUnitId.RpmAngular;
+		public PersistedUnitId MinLoadSpeedUnit { get; init; } = PersistedUnitId.RotationalSpeed_min;
+		public PersistedUnitId CornerLoadSpeedUnit { get; init; } = PersistedUnitId.RotationalSpeed_min;
+		public PersistedUnitId MaxLoadSpeedUnit { get; init; } = PersistedUnitId.RotationalSpeed_min;
 		/// <summary>
 		/// Torque fields default to newton metres and power fields to kilowatts. Each field carries
 		/// its own unit, so changing one default leaves the matching torque or power field
 		/// unchanged.
 		/// </summary>
-		public PersistedUnitId BaseLoadTorqueUnit { get; init; } = PersistedUnitId.NewtonMeterTorque;
-		public PersistedUnitId BaseLoadPowerUnit { get; init; } = PersistedUnitId.KilowattPower;
-		public PersistedUnitId OverloadTorqueAtCornerLoadSpeedUnit { get; init; } = PersistedUnitId.NewtonMeterTorque;
-		public PersistedUnitId OverloadTorqueAtMaxLoadSpeedUnit { get; init; } = PersistedUnitId.NewtonMeterTorque;
-		public PersistedUnitId OverloadPowerAtCornerLoadSpeedUnit { get; init; } = PersistedUnitId.KilowattPower;
-		public PersistedUnitId OverloadPowerAtMaxLoadSpeedUnit { get; init; } = PersistedUnitId.KilowattPower;
+		public PersistedUnitId BaseLoadTorqueUnit { get; init; } = PersistedUnitId.Torque_Nm;
+		public PersistedUnitId BaseLoadPowerUnit { get; init; } = PersistedUnitId.Power_kW;
+		public PersistedUnitId OverloadTorqueAtCornerLoadSpeedUnit { get; init; } = PersistedUnitId.Torque_Nm;
+		public PersistedUnitId OverloadTorqueAtMaxLoadSpeedUnit { get; init; } = PersistedUnitId.Torque_Nm;
+		public PersistedUnitId OverloadPowerAtCornerLoadSpeedUnit { get; init; } = PersistedUnitId.Power_kW;
+		public PersistedUnitId OverloadPowerAtMaxLoadSpeedUnit { get; init; } = PersistedUnitId.Power_kW;
 		/// <summary>
 		/// The further load points share one unit per quantity rather than one per point. A single
 		/// change here applies to every further point's torque, power or speed.
 		/// </summary>
-		public PersistedUnitId FurtherLoadPointsBaseTorqueUnit { get; init; } = PersistedUnitId.NewtonMeterTorque;
-		public PersistedUnitId FurtherLoadPointsBasePowerUnit { get; init; } = PersistedUnitId.KilowattPower;
-		public PersistedUnitId FurtherLoadPointsOverloadPowerUnit { get; init; } = PersistedUnitId.KilowattPower;
-		public PersistedUnitId FurtherLoadPointsOverloadTorqueUnit { get; init; } = PersistedUnitId.NewtonMeterTorque;
-		public PersistedUnitId FurtherLoadPointsLoadSpeedUnit { get; init; } = PersistedUnitId.RpmAngular;
+		public PersistedUnitId FurtherLoadPointsBaseTorqueUnit { get; init; } = PersistedUnitId.Torque_Nm;
+		public PersistedUnitId FurtherLoadPointsBasePowerUnit { get; init; } = PersistedUnitId.Power_kW;
+		public PersistedUnitId FurtherLoadPointsOverloadPowerUnit { get; init; } = PersistedUnitId.Power_kW;
+		public PersistedUnitId FurtherLoadPointsOverloadTorqueUnit { get; init; } = PersistedUnitId.Torque_Nm;
+		public PersistedUnitId FurtherLoadPointsLoadSpeedUnit { get; init; } = PersistedUnitId.RotationalSpeed_min;
 	}
 }
