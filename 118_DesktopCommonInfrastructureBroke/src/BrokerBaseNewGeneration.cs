@@ -181,7 +181,7 @@ namespace Desktop.Common.Infrastructure.Broker
         {
             switch (objectExistenceEntry.ChangeType)
             {
-                case ObjectChangeType.Create:
+                case ObjectChangeType.Created:
                     // A repeated Create for an id already in the table is ignored, so each axis
                     // keeps a single machine.
                     if (!_brokerTable.ContainsKey(objectExistenceEntry.ChangedObjectId))
@@ -196,7 +196,7 @@ namespace Desktop.Common.Infrastructure.Broker
                     }
 
                     break;
-                case ObjectChangeType.Delete:
+                case ObjectChangeType.Deleted:
                     // A Delete for an unknown id is ignored, so a repeated delete is harmless.
                     if (_brokerTable.ContainsKey(objectExistenceEntry.ChangedObjectId))
                     {

@@ -110,7 +110,7 @@ namespace Desktop.Common.Infrastructure.Broker
             // would be stale.
             CancelPreviousStartedService();
 
-            _brokerStrategy.SetValidationState(ValidationState.InProgress);
+            _brokerStrategy.SetValidationState(ValidationState.Pending);
 
             _state = BrokerState.Pending;
         }
@@ -119,7 +119,7 @@ namespace Desktop.Common.Infrastructure.Broker
         {
             CancelPreviousStartedService();
             _state = BrokerState.ServiceIsRunning;
-            _brokerStrategy.SetValidationState(ValidationState.InProgress);
+            _brokerStrategy.SetValidationState(ValidationState.Pending);
             StartCalculation(inputData);
         }
 
@@ -127,7 +127,7 @@ namespace Desktop.Common.Infrastructure.Broker
         {
             _brokerStrategy.DeleteValidationResult();
             _state = BrokerState.ServiceFailed;
-            _brokerStrategy.SetValidationState(ValidationState.Faulted);
+            _brokerStrategy.SetValidationState(ValidationState.Failed);
         }
 
         private void NextState_ServiceSucceeded(TServiceOutputData serviceOutputData)
@@ -142,7 +142,7 @@ namespace Desktop.Common.Infrastructure.Broker
             {
                 _brokerStrategy.SetValidationResult(serviceOutputData);
             }
-            _brokerStrategy.SetValidationState(ValidationState.Succeeded);
+            _brokerStrategy.SetValidationState(ValidationState.Done);
             _state = BrokerState.ServiceSucceeded;
         }
 
@@ -164,7 +164,7 @@ namespace Desktop.Common.Infrastructure.Broker
 
             // While the inputs are still being validated, the machine waits in Pending instead of
             // running on incomplete data.
-            if (_brokerStrategy.GetStateOfInputs() != ValidationState.InProgress)
+            if (_brokerStrategy.GetStateOfInputs() != ValidationState.Pending)
             {
                 try
                 {

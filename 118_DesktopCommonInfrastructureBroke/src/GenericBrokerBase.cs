@@ -168,7 +168,7 @@ namespace Desktop.Common.Infrastructure.Broker
             {
                 switch (objectExistenceEntry.ChangeType)
                 {
-                    case ObjectChangeType.Create:
+                    case ObjectChangeType.Created:
 
                         // A repeated Create for a known id is ignored, keeping one machine per
                         // device.
@@ -182,7 +182,7 @@ namespace Desktop.Common.Infrastructure.Broker
                         }
 
                         break;
-                    case ObjectChangeType.Delete:
+                    case ObjectChangeType.Deleted:
                         // A Delete for an id not in the table is ignored.
                         if (_brokerTable.ContainsKey(objectExistenceEntry.ChangedObjectId))
                         {

@@ -27,7 +27,7 @@ public static class ConverterEnumExtensions
             case TypeOfConstruction.Chassis:
                 return "ID_TypeOfConstruction_Chassis";
 
-            case TypeOfConstruction.Chassis2:
+            case TypeOfConstruction.Chassis_2:
                 // The key spells the suffix as "_2", unlike the member name, so it cannot be
                 // derived from the name.
                 return "ID_TypeOfConstruction_Chassis_2";
@@ -47,12 +47,12 @@ public static class ConverterEnumExtensions
         // Unlisted slot types map to null, as with the other nullable lookups here.
         return combiSlotType switch
         {
-            CombiSlotType.SpindleModule => "Sizer_ID_LineModule_Combi_Spindle_Label",
-            CombiSlotType.Feed1Module => "Sizer_ID_LineModule_Combi_Feed1_Label",
-            CombiSlotType.Feed2Module => "Sizer_ID_LineModule_Combi_Feed2_Label",
-            CombiSlotType.Feed3Module => "Sizer_ID_LineModule_Combi_Feed3_Label",
-            CombiSlotType.ExpansionModule1 => "Sizer_ID_LineModule_Combi_Expansion1_Label",
-            CombiSlotType.ExpansionModule2 => "Sizer_ID_LineModule_Combi_Expansion2_Label",
+            CombiSlotType.Spindle => "Sizer_ID_LineModule_Combi_Spindle_Label",
+            CombiSlotType.Feed1 => "Sizer_ID_LineModule_Combi_Feed1_Label",
+            CombiSlotType.Feed2 => "Sizer_ID_LineModule_Combi_Feed2_Label",
+            CombiSlotType.Feed3 => "Sizer_ID_LineModule_Combi_Feed3_Label",
+            CombiSlotType.Expansion1 => "Sizer_ID_LineModule_Combi_Expansion1_Label",
+            CombiSlotType.Expansion2 => "Sizer_ID_LineModule_Combi_Expansion2_Label",
             _ => null
         };
     }
@@ -62,8 +62,8 @@ public static class ConverterEnumExtensions
         return loadType switch
         {
             LoadType.Normal => "ID_LoadType_Normal",
-            LoadType.C => "ID_LoadType_C",
-            LoadType.D => "ID_LoadType_D",
+            LoadType.C_Type => "ID_LoadType_C",
+            LoadType.D_Type => "ID_LoadType_D",
             _ => null
         };
     }
@@ -74,7 +74,7 @@ public static class ConverterEnumExtensions
         string configurationTextId = "";
         switch (configuration)
         {
-            case Configuration.NONE:
+            case Configuration.UNKNOWN:
                 // NONE maps to a literal placeholder in angle brackets rather than an ID_ key.
                 configurationTextId = "<Configuration>";
                 break;
@@ -87,7 +87,7 @@ public static class ConverterEnumExtensions
             case Configuration.MotorIntegrated:
                 configurationTextId = "ID_MotorIntegrated";
                 break;
-            case Configuration.DecentralizedNotIntegrated:
+            case Configuration.DistributedNotMotorIntegrated:
                 configurationTextId = "ID_DecentralizedNotMotorIntegrated";
                 break;
         }
@@ -101,7 +101,7 @@ public static class ConverterEnumExtensions
         string coolingMethodId = "";
         switch (coolingMethod)
         {
-            case CoolingMethod.NONE:
+            case CoolingMethod.UNKNOWN:
                 // NONE yields a literal placeholder; GetCoolingMethod does not list it, so it maps
                 // back to NONE only through the default.
                 coolingMethodId = "<Cooling method>";
@@ -118,10 +118,10 @@ public static class ConverterEnumExtensions
             case CoolingMethod.AirCooledPushThrough:
                 coolingMethodId = "ID_AirCooledPushThrough";
                 break;
-            case CoolingMethod.SelfVentilation:
+            case CoolingMethod.SelfVentilated:
                 coolingMethodId = "ID_SelfVentilation";
                 break;
-            case CoolingMethod.LiquidCooled:
+            case CoolingMethod.Liquid:
                 // This key carries the "Sizer_" prefix unlike its siblings; GetCoolingMethod
                 // matches on this exact text, so both must change together.
                 coolingMethodId = "Sizer_ID_LiquidCooled";
@@ -136,7 +136,7 @@ public static class ConverterEnumExtensions
     /// </summary>
     public static CoolingMethod GetCoolingMethod(this string coolingMethod)
     {
-        CoolingMethod coolingMethodValue = CoolingMethod.NONE;
+        CoolingMethod coolingMethodValue = CoolingMethod.UNKNOWN;
         // String switch matching is ordinal and case-sensitive; a null, empty, unknown or
         // differently cased key leaves the result at NONE.
         switch (coolingMethod)
@@ -154,10 +154,10 @@ public static class ConverterEnumExtensions
                 coolingMethodValue = CoolingMethod.AirCooledPushThrough;
                 break;
             case "ID_SelfVentilation":
-                coolingMethodValue = CoolingMethod.SelfVentilation;
+                coolingMethodValue = CoolingMethod.SelfVentilated;
                 break;
             case "Sizer_ID_LiquidCooled":
-                coolingMethodValue = CoolingMethod.LiquidCooled;
+                coolingMethodValue = CoolingMethod.Liquid;
                 break;
         }
 

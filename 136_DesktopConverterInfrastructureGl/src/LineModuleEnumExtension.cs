@@ -17,14 +17,14 @@ public static class LineModuleEnumExtension
         string textId = string.Empty;
         switch (lineModule)
         {
-            case LineModule.ALM:
+            case LineModule.Active:
                 textId = "ID_LineModule_ALM";
                 break;
-            case LineModule.ALMBaseInfeed:
+            case LineModule.Basic:
                 // ALMBaseInfeed uses the BLM key, so the key does not follow the member name.
                 textId = "ID_LineModule_BLM";
                 break;
-            case LineModule.SLM:
+            case LineModule.Smart:
                 textId = "ID_LineModule_SLM";
                 break;
         }
@@ -42,15 +42,15 @@ public static class LineModuleEnumExtension
         string textId = string.Empty;
         switch (lineModule)
         {
-            case LineModule.ALM:
+            case LineModule.Active:
                 textId = "ID_CU_ALM_Abbreviation_Meaning";
                 break;
-            case LineModule.ALMBaseInfeed:
+            case LineModule.Basic:
                 // ALMBaseInfeed again uses the BLM key, keeping this method aligned with
                 // GetTextId.
                 textId = "ID_CU_BLM_Abbreviation_Meaning";
                 break;
-            case LineModule.SLM:
+            case LineModule.Smart:
                 textId = "ID_CU_SLM_Abbreviation_Meaning";
                 break;
         }

@@ -1,10 +1,10 @@
 using System.Linq;
 using System.Xml;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.ProjectExport.Interfaces;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.ProjectExport.Interfaces;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Converter.Infrastructure.ProjectExport
 {
@@ -33,9 +33,9 @@ namespace Desktop.Converter.Infrastructure.ProjectExport
                 return;
             }
 
-            // Only the first article of type Device supplies the order number; with no articles or
+            // Only the first article of type PrimaryProduct (the device) supplies the order number; with no articles or
             // no device article an empty string is written, never null.
-            var article = converter.GetArticles()?.FirstOrDefault(a => a.Type == ArticleType.Device)?.OrderNumberWithSeparators ?? string.Empty;
+            var article = converter.GetArticles()?.FirstOrDefault(a => a.Type == ArticleType.PrimaryProduct)?.OrderNumberWithSeparators ?? string.Empty;
             var converterName = converter.Name;
 
             // Reached only when both the axis and its converter exist, so the parent gets at most

@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Common.Infrastructure.ProjectExport.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.ProjectExport.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Converter.Infrastructure.ProjectExport
 {

@@ -1,4 +1,4 @@
-using Desktop.Common.Infrastructure.Commons.NewAdapterGeneration.Notification;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
 
 
 namespace Desktop.DCLink.Infrastructure.Adapter

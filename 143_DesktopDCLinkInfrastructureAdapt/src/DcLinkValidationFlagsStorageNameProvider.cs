@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons;
 using System.Collections.Generic;
 
 namespace Desktop.DCLink.Infrastructure.Adapter

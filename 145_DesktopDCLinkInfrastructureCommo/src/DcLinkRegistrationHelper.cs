@@ -54,7 +54,7 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
         // Removals are handled before additions, so an object that is both removed and added in
         // the same batch ends up registered.
         foreach (var change in existenceChanges.SelectMany(change => change.ExistenceChanges
-                     .Where(c => c.ChangeType == ObjectChangeType.Removed).Select(x => x.ChangedObjectId)))
+                     .Where(c => c.ChangeType == ObjectChangeType.Deleted).Select(x => x.ChangedObjectId)))
         {
             // Only axes this helper tracks are released, which skips ids that belong to other
             // object kinds.
@@ -71,7 +71,7 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
         }
 
         foreach (var change in existenceChanges.SelectMany(change => change.ExistenceChanges
-                     .Where(c => c.ChangeType == ObjectChangeType.Added).Select(x => x.ChangedObjectId)))
+                     .Where(c => c.ChangeType == ObjectChangeType.Created).Select(x => x.ChangedObjectId)))
         {
             var axis = project.GetAxis(change);
 
@@ -93,12 +93,12 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             return;
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Removed))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Deleted))
         {
             UnregisterFromLineModule(change.ChangedObjectId);
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Added))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Created))
         {
             RegisterForLineModule(change.ChangedObjectId, lineModuleNotifications);
         }
@@ -117,12 +117,12 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             return;
         }
         
-        foreach (var change in objectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Removed))
+        foreach (var change in objectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Deleted))
         {
             changeObserver.UnRegister(notifiable, change.ChangedObjectId);
         }
         
-        foreach (var change in objectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Added))
+        foreach (var change in objectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Created))
         {
             RegisterForMotor(change.ChangedObjectId, motorNotifications);
         }
@@ -146,12 +146,12 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             return;
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Removed))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Deleted))
         {
             UnregisterFromBrakingModule(change.ChangedObjectId);
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Added))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Created))
         {
             RegisterForBrakingModule(change.ChangedObjectId);
         }
@@ -176,7 +176,7 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             return;
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Removed))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Deleted))
         {
             // Untracked axes are skipped, so removing an axis that was never registered does not
             // touch the observer.
@@ -186,7 +186,7 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             }
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Added))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Created))
         {
             // Axes that are already tracked are not registered again, which keeps their current
             // converter link.
@@ -237,7 +237,7 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             return;
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Removed))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Deleted))
         {
             // Only converters linked to a tracked axis are released.
             if (_axisAndConverterIds.ContainsValue(change.ChangedObjectId))
@@ -246,7 +246,7 @@ public sealed class DcLinkRegistrationHelper(IChangeObserver changeObserver, IRe
             }
         }
 
-        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Added))
+        foreach (var change in objectExistenceEntries.Where(x => x.ChangeType == ObjectChangeType.Created))
         {
             if (!_axisAndConverterIds.ContainsValue(change.ChangedObjectId))
             {

@@ -52,10 +52,10 @@ namespace Shared.Cable.DomainServices
                 list.Add(CableConnectionType.Brake);
             }
 
-            var tempConn = Connections.FirstOrDefault(conn => conn.ConnectionType == CableConnectionType.Temp).ConnectionLengthInfos;
+            var tempConn = Connections.FirstOrDefault(conn => conn.ConnectionType == CableConnectionType.Temperature).ConnectionLengthInfos;
             if (IsTempCableMissing(allSignalConnections, tempConn))
             {
-                list.Add(CableConnectionType.Temp);
+                list.Add(CableConnectionType.Temperature);
             }
             return list;
         }
@@ -77,7 +77,7 @@ namespace Shared.Cable.DomainServices
         {
             // Only the first connection that is neither brake, temperature nor unspecified is
             // looked at; any further signal connections are ignored.
-            var signalCableConnInfo = allSignalConnections?.FirstOrDefault(x => x.ConnectionType != SignalConnectionType.Brake && x.ConnectionType.IsTemperatureConnection() == false && x.ConnectionType != SignalConnectionType.Unspecified);
+            var signalCableConnInfo = allSignalConnections?.FirstOrDefault(x => x.ConnectionType != SignalConnectionType.SIG_BRAKE && x.ConnectionType.IsTemperatureConnection() == false && x.ConnectionType != SignalConnectionType.UNKNOWN);
             // No matching signal connection on the motor means no signal cable is required.
             if (signalCableConnInfo is null)
             {
@@ -100,7 +100,7 @@ namespace Shared.Cable.DomainServices
 
         internal static bool IsBrakeCableMissing(List<SignalConnection> allSignalConnections, ConnectionLengthInfos brakeConnLengthInfo)
         {
-            var brakeConnInfo = allSignalConnections?.FirstOrDefault(x => x.ConnectionType == SignalConnectionType.Brake);
+            var brakeConnInfo = allSignalConnections?.FirstOrDefault(x => x.ConnectionType == SignalConnectionType.SIG_BRAKE);
             if (brakeConnInfo is null)
             {
                 return false;

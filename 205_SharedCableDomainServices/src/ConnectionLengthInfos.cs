@@ -15,7 +15,7 @@ namespace Shared.Cable.DomainServices
     {
         public ConnectionLengthInfos()
         {
-            SegmentationType = CableSegmentationType.NotSelected;
+            SegmentationType = CableSegmentationType.Undefined;
             BasicCable = ConnectionPartLengthInfo.Empty();
             AdapterCable = ConnectionPartLengthInfo.Empty();
             FirstExtension = ConnectionPartLengthInfo.Empty();

@@ -3,6 +3,7 @@ using Shared.Cable.DomainModel;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
+using GuardClauses = Shared.Common.DomainModel.Commons.GuardClauses;
 using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
 
@@ -44,12 +45,12 @@ public class CurrentChecker : EqualityComparerBase<CurrentChecker>, ICurrentChec
         var deratedCableCurrent = GetDeratedCableCurrent(powerCable, AmbientTemperature);
         // With a cable but no check possible, the result stays NotChecked. Without a cable it is
         // NotAvailable.
-        var result = powerCable is null ? ValidationResult.NotAvailable : ValidationResult.NotChecked;
+        var result = powerCable is null ? ValidationResult.Unknown : ValidationResult.Unknown;
         if (currentToCheck.HasValue && deratedCableCurrent.HasValue)
         {
             // Equality passes. For example, a 20 A cable derated by 0.9 gives 18 A, so it is Ok
             // for 18 A and NotSufficient for 18.5 A.
-            result = Compare.Double.IsGreaterOrEqual(deratedCableCurrent.Value, currentToCheck.Value) ? ValidationResult.Ok : ValidationResult.NotSufficient;
+            result = Compare.Double.IsGreaterOrEqual(deratedCableCurrent.Value, currentToCheck.Value) ? ValidationResult.Ok : ValidationResult.Error;
         }
 
         // The raw and derated cable currents are reported even when no comparison was made, so

@@ -36,7 +36,7 @@ public class LengthCheckResult : EqualityComparerBase<LengthCheckResult>, IClone
         SelectedCableLengths = new List<(CableVariant cableType, SZDouble length)>();
         PhysicalLength = 0;
         EffectiveLength = 0;
-        CheckResult = ValidationResult.NotAvailable;
+        CheckResult = ValidationResult.Unknown;
     }
 
     public SZDouble? PermissibleCableLength => _permissibleCableLength;

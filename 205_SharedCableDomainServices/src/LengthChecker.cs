@@ -38,7 +38,7 @@ public class LengthChecker
         {
             // Without a permissible length no verdict is possible, so the result is NotAvailable
             // and not a failure.
-            checkResult = ValidationResult.NotAvailable;
+            checkResult = ValidationResult.Unknown;
         }
         else if (IsLengthAllowed(maxLength.Value, effectiveLength))
         {
@@ -46,7 +46,7 @@ public class LengthChecker
         }
         else
         {
-            checkResult = ValidationResult.NotSufficient;
+            checkResult = ValidationResult.Error;
         }
 
         return (checkResult, effectiveLength, maxLength);

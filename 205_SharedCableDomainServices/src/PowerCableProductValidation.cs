@@ -44,13 +44,13 @@ public class PowerCableProductValidation
         // Basic cable is set, but no converter is selected
         if (ConnectionInfos.BasicCable.IsConnectionSelected && !SelectedConverterInfo.IsProductSelected())
         {
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         // Segmented cable with group drive is not supported
-        if (ConnectionInfos.SegmentationType != CableSegmentationType.None && SelectedMotorInfo.IsGroupDrive())
+        if (ConnectionInfos.SegmentationType != CableSegmentationType.NoCable && SelectedMotorInfo.IsGroupDrive())
         {
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         return ValidationResult.Ok;
@@ -79,7 +79,7 @@ public class PowerCableProductValidation
             if (!string.IsNullOrEmpty(ConnectionInfos.BasicCable.CableOrderNumber))
             {
                 // Cable is not allowed for motor combination
-                return ValidationResult.NotSufficient;
+                return ValidationResult.Error;
             }
         }
         else
@@ -89,7 +89,7 @@ public class PowerCableProductValidation
             if (!connectionMotor.IsExtensionAllowed && ConnectionInfos.FirstExtension.IsConnectionSelected)
             {
                 // Extensions are not allowed for cable and motor combination
-                return ValidationResult.NotSufficient;
+                return ValidationResult.Error;
             }
 
             // A tail-only pairing needs more than the basic cable to reach the motor, so selecting
@@ -97,21 +97,21 @@ public class PowerCableProductValidation
             if (connectionMotor.IsCableTailOnly && ConnectionInfos.BasicCable.IsConnectionSelected)
             {
                 // Basic cable must not be set, because more cables are required to fit to motor
-                return ValidationResult.NotSufficient;
+                return ValidationResult.Error;
             }
         }
 
         // Check motor power connector type
         if (SelectedConverterInfo.IsPowerConnectorNeeded())
         {
-            if (PowerConnectorType == S120MoMoPowerConnectorType.None)
+            if (PowerConnectorType == S120MoMoPowerConnectorType.NoPowerConnector)
             {
-                return ValidationResult.NotSufficient;
+                return ValidationResult.Error;
             }
         }
-        else if (PowerConnectorType != S120MoMoPowerConnectorType.S120PowerConnector)
+        else if (PowerConnectorType != S120MoMoPowerConnectorType.Default)
         {
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         // The converter and star/delta checks below need a basic cable order number.
@@ -143,13 +143,13 @@ public class PowerCableProductValidation
         if (!converterOrderShortOptionsPairs.Any())
         {
             // Cable is not allowed for converter combination
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         // Check star/delta connection type
         if (!DoStarDeltaConnectionsFit(SelectedMotorInfo.GetMotorConnection(), BasePowerCable?.ConnectorMotorSideStarDelta ?? CableConnectorMotorSideStarDelta.Unknown))
         {
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         return ValidationResult.Ok;
@@ -165,26 +165,26 @@ public class PowerCableProductValidation
         {
             // Checks that the selected cable parts exist in the database. With no basic cable
             // selected the result is NotAvailable, not a failure.
-            return ValidationResult.NotAvailable;
+            return ValidationResult.Unknown;
         }
 
         if (BasePowerCable is null)
         {
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         // The adapter cable is checked only when the segmentation type includes one.
         if (CableSegmentationTypeEnumExtension.HasAdapterCable(ConnectionInfos.SegmentationType)
               && DbAdapterForCables.GetAdapterCableFromOrderNumber(ConnectionInfos.AdapterCable.CableOrderNumber) is null)
         {
-            return ValidationResult.NotSufficient;
+            return ValidationResult.Error;
         }
 
         foreach (var orderNumber in CollectExtensionOrderNumbers())
         {
             if (DbAdapterForCables.GetPowerCableExtensionFromOrderNumber(orderNumber) is null)
             {
-                return ValidationResult.NotSufficient;
+                return ValidationResult.Error;
             }
         }
 
@@ -226,14 +226,14 @@ public class PowerCableProductValidation
         {
             case CableConnectorMotorSideStarDelta.Unknown:
                 return true;
-            case CableConnectorMotorSideStarDelta.OnlyStar:
+            case CableConnectorMotorSideStarDelta.Star:
                 if (motorConnection == Connection.Star)
                 {
                     return true;
                 }
 
                 break;
-            case CableConnectorMotorSideStarDelta.OnlyDelta:
+            case CableConnectorMotorSideStarDelta.Delta:
                 if (motorConnection == Connection.Delta)
                 {
                     return true;

@@ -93,9 +93,9 @@ namespace Shared.Cable.DomainServices
             CableConnectionInfo result = CableConnectionInfo.CreateCableConnectionInfoValidConnection(false, 0.0, false, false);
             if (powerConnection4Motor == null) { return result; }
             return CableConnectionInfo.CreateCableConnectionInfoValidConnection(
-                cableLengthSpecified:    powerConnection4Motor.CableTailLength.HasValue, 
-                cableLength:             powerConnection4Motor.CableTailLength ?? 0.0, 
-                isCableForTailSpecified: !string.IsNullOrEmpty(powerConnection4Motor.BasicCable), 
+                hasCableTail:            powerConnection4Motor.CableTailLength.HasValue, 
+                cableTailLength:         powerConnection4Motor.CableTailLength ?? 0.0, 
+                hasBasicCable:           !string.IsNullOrEmpty(powerConnection4Motor.BasicCable), 
                 isCableTailOnly:         powerConnection4Motor.IsCableTailOnly);
         }
     }

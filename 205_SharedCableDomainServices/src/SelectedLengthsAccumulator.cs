@@ -55,7 +55,7 @@ namespace Shared.Cable.DomainServices
             if (connectionLengthInfos.BasicCable.IsConnectionSelected)
             {
                 SZDouble baseCableLength = GetBaseCableLength(connectionLengthInfos.BasicCable);
-                cableLengthsDetails.Add((CableVariant.VariableCable, baseCableLength));
+                cableLengthsDetails.Add((CableVariant.BasicCable, baseCableLength));
                 // Assignment rather than +=, which is safe only because this is the first
                 // contribution to the sum.
                 lengthSum = baseCableLength.Value;
@@ -71,7 +71,7 @@ namespace Shared.Cable.DomainServices
                 // so the returned sum holds cable lengths only. For example, a base of 10 m plus
                 // one 5 m extension with an offset of 1 gives a sum of 15 and four detail entries.
                 lengthSum += AddSelectedExtensionLength(connectionLengthInfos.FirstExtension, 
-                                                        CableVariant.VariableCableFirstExtension, cableLengthsDetails, OffsetPerCableExtension);
+                                                        CableVariant.FirstExtensionCable, cableLengthsDetails, OffsetPerCableExtension);
             }
 
             if (connectionLengthInfos.SegmentationType.ExtensionCount() >= 2 && 
@@ -79,7 +79,7 @@ namespace Shared.Cable.DomainServices
             {
                 selectedCables++;
                 lengthSum += AddSelectedExtensionLength(connectionLengthInfos.SecondExtension, 
-                                                        CableVariant.VariableCableSecondExtension, cableLengthsDetails, OffsetPerCableExtension);
+                                                        CableVariant.SecondExtensionCable, cableLengthsDetails, OffsetPerCableExtension);
             }
 
             if (connectionLengthInfos.SegmentationType.ExtensionCount() >= 3 &&
@@ -87,7 +87,7 @@ namespace Shared.Cable.DomainServices
             {
                 selectedCables++;
                 lengthSum += AddSelectedExtensionLength(connectionLengthInfos.ThirdExtension, 
-                                                        CableVariant.VariableCableThirdExtension, cableLengthsDetails, OffsetPerCableExtension);
+                                                        CableVariant.ThirdExtensionCable, cableLengthsDetails, OffsetPerCableExtension);
             }
 
             // The adapter uses the same per-extension offset as the extensions.
@@ -113,10 +113,10 @@ namespace Shared.Cable.DomainServices
             {
                 // The offset row is added before the adapter row, which keeps each offset directly
                 // ahead of the cable it belongs to.
-                cableLengthsDetails.Add((CableVariant.SafetyOffset, new SZDouble(offsetPerCableExtension)));
+                cableLengthsDetails.Add((CableVariant.ConnectionPointCompensation, new SZDouble(offsetPerCableExtension)));
             }
             SZDouble adapterLength = GetAdapterCableLength(connectionPartLengthInfo);
-            cableLengthsDetails.Add((CableVariant.Adapter, adapterLength));
+            cableLengthsDetails.Add((CableVariant.AdapterCable, adapterLength));
             return adapterLength.Value;
         }
 
@@ -131,7 +131,7 @@ namespace Shared.Cable.DomainServices
             // extension entry and is not included in the returned length.
             if (Compare.Double.IsGreater(offsetPerCableExtension, 0.0))
             {
-                cableLengthsDetails.Add((CableVariant.SafetyOffset, new SZDouble(offsetPerCableExtension)));
+                cableLengthsDetails.Add((CableVariant.ConnectionPointCompensation, new SZDouble(offsetPerCableExtension)));
             }
             SZDouble extensionLength = GetExtensionCableLength(connectionPartLengthInfo);
             cableLengthsDetails.Add((cableVariant, extensionLength));

@@ -10,23 +10,23 @@ namespace Shared.Cable.DomainServices
         {
             // Several connection types share one article type: SMC20Cabinet and SMC20Motor both
             // give SMC30, and SMAC20Motor gives SMAxHS rather than SMAx20. Any unlisted type,
-            // including None, maps to CableAddArticleType.None.
+            // including None, maps to CableAddArticleType.Unknwon.
             return signalConnectionType switch
             {
-                SignalConnectionType.SMC10 => CableAddArticleType.SMC10,
-                SignalConnectionType.SMC20 => CableAddArticleType.SMC20,
-                SignalConnectionType.SMC30 => CableAddArticleType.SMC30,
-                SignalConnectionType.SMC20Cabinet => CableAddArticleType.SMC30,
-                SignalConnectionType.SMC20Motor => CableAddArticleType.SMC30,
-                SignalConnectionType.SMAxS => CableAddArticleType.SMAxx,
-                SignalConnectionType.SMAC20 => CableAddArticleType.SMAx20,
-                SignalConnectionType.SMAHC => CableAddArticleType.SMAxHC,
-                SignalConnectionType.SMAHS => CableAddArticleType.SMAxHS,
-                SignalConnectionType.SMAxM => CableAddArticleType.SMAx30,
-                SignalConnectionType.Sin_CosMotorUnit4G => CableAddArticleType.Sin_CosMotor,
-                SignalConnectionType.SMAC20Motor => CableAddArticleType.SMAxHS,
-                SignalConnectionType.SMAHCMotor => CableAddArticleType.SMAx30,
-                _ => CableAddArticleType.None,
+                SignalConnectionType.SIG_SMC10 => CableAddArticleType.Smc10,
+                SignalConnectionType.SIG_SMC20 => CableAddArticleType.Smc20,
+                SignalConnectionType.SIG_SMC30_TERMINALS => CableAddArticleType.Smc30,
+                SignalConnectionType.SIG_SMC30_SUBD => CableAddArticleType.Smc30,
+                SignalConnectionType.SIG_SMC30_TERMINALS_SUBD => CableAddArticleType.Smc30,
+                SignalConnectionType.SIG_SME20 => CableAddArticleType.Sme20,
+                SignalConnectionType.SIG_SME25 => CableAddArticleType.Sme25,
+                SignalConnectionType.SIG_SME120 => CableAddArticleType.Sme120,
+                SignalConnectionType.SIG_SME125 => CableAddArticleType.Sme125,
+                SignalConnectionType.SIG_SMC40 => CableAddArticleType.Smc40,
+                SignalConnectionType.SIG_INT_SMC10 => CableAddArticleType.Smc10,
+                SignalConnectionType.SIG_INT_SMC20 => CableAddArticleType.Sme125,
+                SignalConnectionType.SIG_INT_SMC30_TERMINALS => CableAddArticleType.Smc40,
+                _ => CableAddArticleType.Unknwon,
             };
         }
     }

@@ -46,13 +46,13 @@ namespace Shared.Cable.DomainServices
         /// <inheritdoc cref="ISignalCableProductValidation.ValidateSignalConnectionInterface" />
         public ValidationResult ValidateSignalConnectionInterface()
         {
-            if (ConnectionType == SignalConnectionType.None) { return ValidationResult.NoMotorCable; }
+            if (ConnectionType == SignalConnectionType.UNKNOWN) { return ValidationResult.Warning; }
             // Tail-only connections skip the database lookup and are always valid.
-            if (ConnectionType == SignalConnectionType.OnlyCableTail) { return ValidationResult.Valid; }
+            if (ConnectionType == SignalConnectionType.SIG_INT_TERMINALS) { return ValidationResult.Ok; }
             // The interface is valid only if some DMS connection for this encoder type has exactly
             // the chosen connection type.
-            if (!_connProvider.GetSignalConnectionsDms(EncoderType).Where(x => x.ConnectionType == ConnectionType).Any()) { return ValidationResult.NotSuitable; }
-            return ValidationResult.Valid;
+            if (!_connProvider.GetSignalConnectionsDms(EncoderType).Where(x => x.ConnectionType == ConnectionType).Any()) { return ValidationResult.Error; }
+            return ValidationResult.Ok;
         }
 
         /// <inheritdoc cref="ISignalCableProductValidation.ValidateConnectionValidity" />
@@ -60,13 +60,13 @@ namespace Shared.Cable.DomainServices
         {
             // Without a selected converter this check fails before the tail-only shortcut, unlike
             // ValidateSignalConnectionInterface.
-            if (!SelectedConverterInfo.IsProductSelected()) { return ValidationResult.NotSuitable; }
-            if (ConnectionType == SignalConnectionType.OnlyCableTail) { return ValidationResult.Valid; }
+            if (!SelectedConverterInfo.IsProductSelected()) { return ValidationResult.Error; }
+            if (ConnectionType == SignalConnectionType.SIG_INT_TERMINALS) { return ValidationResult.Ok; }
 
-            // The encoder type is not passed here, so any DMS connection for the converter is
+            // No encoder type (None) is passed here, so any DMS connection for the converter is
             // enough.
-            if (!_connProvider.GetSignalConnectionsDms().Any()) { return ValidationResult.NotSuitable; }
-            return ValidationResult.Valid;
+            if (!_connProvider.GetSignalConnectionsDms(EncoderType.None).Any()) { return ValidationResult.Error; }
+            return ValidationResult.Ok;
         }
 
         /// <inheritdoc cref="ISignalCableProductValidation.ValidateCableSuitability()" />
@@ -74,7 +74,7 @@ namespace Shared.Cable.DomainServices
         {
             if (string.IsNullOrEmpty(ConnectionInfos?.BasicCable.CableOrderNumber))
             {
-                return ValidationResult.NoMotorCable;
+                return ValidationResult.Warning;
             }
 
             // Only the first connection whose basic cable is mergeable with the order number is
@@ -82,35 +82,35 @@ namespace Shared.Cable.DomainServices
             var matchingSignalConnection = _connProvider.GetSignalConnectionsDms(EncoderType).FirstOrDefault(x => x.BasicCable.IsMergeable(ConnectionInfos.BasicCable.CableOrderNumber));
             if (matchingSignalConnection == null)
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
             // A selected first extension needs the matched connection to define an extension
             // cable. This check only looks at the first extension.
             if (string.IsNullOrEmpty(matchingSignalConnection.ExtensionCable) && ConnectionInfos.FirstExtension.IsConnectionSelected)
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
             if (ConnectionInfos.FirstExtension.IsConnectionSelected 
                 && !matchingSignalConnection.ExtensionCable.IsMergeable(ConnectionInfos.FirstExtension.CableOrderNumber))
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
             if (ConnectionInfos.SecondExtension.IsConnectionSelected 
                 && !matchingSignalConnection.ExtensionCable.IsMergeable(ConnectionInfos.SecondExtension.CableOrderNumber))
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
             if (ConnectionInfos.ThirdExtension.IsConnectionSelected
                 && !matchingSignalConnection.ExtensionCable.IsMergeable(ConnectionInfos.ThirdExtension.CableOrderNumber))
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         /// <summary>The same method as the default ISignalCableProductValidation.ValidateCableSuitability()
@@ -122,13 +122,13 @@ namespace Shared.Cable.DomainServices
         {
             if (string.IsNullOrEmpty(basicCableOrderNumber))
             {
-                return ValidationResult.NoMotorCable;
+                return ValidationResult.Warning;
             }
 
             var matchingSignalConnection = _connProvider.GetSignalConnectionsDms(EncoderType).FirstOrDefault(x => x.BasicCable.IsMergeable(basicCableOrderNumber));
             if (matchingSignalConnection == null)
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
             // A null extension sequence throws here. Unlike the parameterless overload, the
@@ -137,11 +137,11 @@ namespace Shared.Cable.DomainServices
             {
                 if (!matchingSignalConnection.ExtensionCable.IsMergeable(extensionCable))
                 {
-                    return ValidationResult.NotSuitable;
+                    return ValidationResult.Error;
                 }
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         /// <inheritdoc cref="ISignalCableProductValidation.ValidateProductAvailability()" />
@@ -149,17 +149,17 @@ namespace Shared.Cable.DomainServices
         {
             if (string.IsNullOrEmpty(ConnectionInfos?.BasicCable.CableOrderNumber))
             {
-                return ValidationResult.NoMotorCable;
+                return ValidationResult.Warning;
             }
 
             // This only checks that the base signal cable exists in the database; it does not
             // check extensions or compatibility with the converter.
             if (DbAdapterForCables.GetBaseSignalCableFromOrderNumber(ConnectionInfos.BasicCable.CableOrderNumber) == null)
             {
-                return ValidationResult.NotSuitable;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
     }
 }

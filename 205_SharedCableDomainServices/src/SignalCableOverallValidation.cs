@@ -58,12 +58,12 @@ namespace Shared.Cable.DomainServices
             // With no encoders there is nothing to judge, so both results are Undetermined and the
             // list is empty.
             if (existingEncoders.count == 0)
-                return (ValidationResult.Undetermined, ValidationResult.Undetermined, existingEncoders.indices);
+                return (ValidationResult.Unknown, ValidationResult.Unknown, existingEncoders.indices);
 
             // Example: a limit of 2 with 3 counted encoders gives NotOK.
-            ValidationResult maxCountResult = totalMaxEncoderCount >= existingEncoders.count ? ValidationResult.OK : ValidationResult.NotOK;
+            ValidationResult maxCountResult = totalMaxEncoderCount >= existingEncoders.count ? ValidationResult.Ok : ValidationResult.Error;
             // The per-axis limit is compared with the same total count used for the overall limit.
-            ValidationResult axisCountResult = totalMaxEncoderCountPerAxis >= existingEncoders.count ? ValidationResult.OK : ValidationResult.NotOK;
+            ValidationResult axisCountResult = totalMaxEncoderCountPerAxis >= existingEncoders.count ? ValidationResult.Ok : ValidationResult.Error;
 
             return (maxCountResult, axisCountResult, existingEncoders.indices);
         }
@@ -81,17 +81,17 @@ namespace Shared.Cable.DomainServices
             // The usage count is checked first, so an axis with no DQ usage is Undetermined even
             // when the port limit is 0.
             if (count == 0)
-                return (ValidationResult.Undetermined, ValidationResult.Undetermined, totalMaxEncoderCountPerAxis, connTypes);
+                return (ValidationResult.Unknown, ValidationResult.Unknown, totalMaxEncoderCountPerAxis, connTypes);
 
             // A limit of 0 means the drive offers no DQ port. Availability is NotOK, the count
             // result is Undetermined and 0 is returned as the limit.
             if (totalMaxEncoderCountPerAxis == 0)
-                return (ValidationResult.Undetermined, ValidationResult.NotOK, 0, connTypes);
+                return (ValidationResult.Unknown, ValidationResult.Error, 0, connTypes);
 
             // Example: a DQ limit of 1 with Motor and Dms1 both on DQ gives NotOK. Availability is
             // OK because the limit is above 0.
-            ValidationResult axisCountResult = totalMaxEncoderCountPerAxis >= count ? ValidationResult.OK : ValidationResult.NotOK;
-            return (axisCountResult, ValidationResult.OK, totalMaxEncoderCountPerAxis, connTypes);
+            ValidationResult axisCountResult = totalMaxEncoderCountPerAxis >= count ? ValidationResult.Ok : ValidationResult.Error;
+            return (axisCountResult, ValidationResult.Ok, totalMaxEncoderCountPerAxis, connTypes);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Shared.Cable.DomainServices
         /// </summary>
         public (ValidationResult OkValidation, IEnumerable<CableConnectionType> UsedConnections) ValidateAnalogSignalInterfaceUsage()
         {
-            ValidationResult result = ValidationResult.OK;
+            ValidationResult result = ValidationResult.Ok;
             (int m12HtlValue, IEnumerable<CableConnectionType> m12HtlConnectionTypes) = CountUsageM12Htl(SignalConnTypeProperties);
             (int m12SsiValue, IEnumerable<CableConnectionType> m12SsiConnectionTypes) = CountUsageM12Ssi(SignalConnTypeProperties);
             (int terminalValue, IEnumerable<CableConnectionType> terminalConnectionTypes) = CountUsageTerminals(SignalConnTypeProperties);
@@ -113,22 +113,22 @@ namespace Shared.Cable.DomainServices
             // gives NotOK and lists both.
             if (m12HtlValue > 1)
             {
-                result = ValidationResult.NotOK;
+                result = ValidationResult.Error;
                 outConnectionTypes.UnionWith(m12HtlConnectionTypes);
             }
             if (m12SsiValue > 1)
             {
-                result = ValidationResult.NotOK;
+                result = ValidationResult.Error;
                 outConnectionTypes.UnionWith(m12SsiConnectionTypes);
             }
             if (terminalValue > 1)
             {
-                result = ValidationResult.NotOK;
+                result = ValidationResult.Error;
                 outConnectionTypes.UnionWith(terminalConnectionTypes);
             }
             if (subDValue > 1)
             {
-                result = ValidationResult.NotOK;
+                result = ValidationResult.Error;
                 outConnectionTypes.UnionWith(subDConnectionTypes);
             }
 
@@ -142,9 +142,9 @@ namespace Shared.Cable.DomainServices
         {
             // True only when Motor, DMS1 and DMS2 are all in use. Each slot counts once here,
             // whether or not it is handled as two encoders.
-            if (SignalConnTypeProperties.MotorEncoderConnectionType != SignalConnectionType.NotUsed &&
-                SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.NotUsed &&
-                SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.NotUsed)
+            if (SignalConnTypeProperties.MotorEncoderConnectionType != SignalConnectionType.UNKNOWN &&
+                SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.UNKNOWN &&
+                SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.UNKNOWN)
             {
                 return true;
             }
@@ -169,12 +169,12 @@ namespace Shared.Cable.DomainServices
             // with no connections listed.
             if (Smc40Info == null)
             {
-                return (ValidationResult.Undetermined, new List<CableConnectionType>());
+                return (ValidationResult.Unknown, new List<CableConnectionType>());
             }
             // Lists the connections that use an SMC40, so they can be flagged together with the
             // result.
             IEnumerable<CableConnectionType> connectionType = GetTypesWithSmc40(SignalConnTypeProperties);
-            return (Smc40Info.IsSlot2UsageGreater() ? ValidationResult.NotOK : ValidationResult.OK, connectionType);
+            return (Smc40Info.IsSlot2UsageGreater() ? ValidationResult.Error : ValidationResult.Ok, connectionType);
         }
 
         /// <summary>
@@ -215,12 +215,12 @@ namespace Shared.Cable.DomainServices
             return smc10Usage > selectedCabinetOptionSmcProperties.Smc10Count ||
                    smc20Usage > selectedCabinetOptionSmcProperties.Smc20Count ||
                    smc30Usage > selectedCabinetOptionSmcProperties.Smc30Count
-                       ? ValidationResult.NotOK
+                       ? ValidationResult.Error
                        : smc10Usage < selectedCabinetOptionSmcProperties.Smc10Count ||
                          smc20Usage < selectedCabinetOptionSmcProperties.Smc20Count ||
                          smc30Usage < selectedCabinetOptionSmcProperties.Smc30Count
-                       ? ValidationResult.Blocked
-                       : ValidationResult.OK;
+                       ? ValidationResult.Error
+                       : ValidationResult.Ok;
         }
 
         /// <summary>
@@ -230,14 +230,14 @@ namespace Shared.Cable.DomainServices
         {
             List<CableConnectionType> list = new List<CableConnectionType>();
 
-            if (connProps.MotorEncoderConnectionType == SignalConnectionType.Smc40_Load)
-                list.Add(CableConnectionType.Motor);
+            if (connProps.MotorEncoderConnectionType == SignalConnectionType.SIG_SMC40)
+                list.Add(CableConnectionType.Power);
 
-            if (connProps.Dms1ConnectionType == SignalConnectionType.Smc40_Load)
-                list.Add(CableConnectionType.Dms1);
+            if (connProps.Dms1ConnectionType == SignalConnectionType.SIG_SMC40)
+                list.Add(CableConnectionType.DirectMeasurementSystem1);
 
-            if (connProps.Dms2ConnectionType == SignalConnectionType.Smc40_Load)
-                list.Add(CableConnectionType.Dms2);
+            if (connProps.Dms2ConnectionType == SignalConnectionType.SIG_SMC40)
+                list.Add(CableConnectionType.DirectMeasurementSystem2);
 
             return list;
         }
@@ -255,17 +255,17 @@ namespace Shared.Cable.DomainServices
             if (connProps.MotorEncoderConnectionType.UsesInterfaceM12Htl())
             {
                 ++num;
-                indices.Add(CableConnectionType.Motor);
+                indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceM12Htl())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms1);
+                indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceM12Htl())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms2);
+                indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
             return (num, indices);
@@ -279,17 +279,17 @@ namespace Shared.Cable.DomainServices
             if (connProps.MotorEncoderConnectionType.UsesInterfaceM12Ssi())
             {
                 ++num;
-                indices.Add(CableConnectionType.Motor);
+                indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceM12Ssi())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms1);
+                indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceM12Ssi())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms2);
+                indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
             return (num, indices);
@@ -303,17 +303,17 @@ namespace Shared.Cable.DomainServices
             if (connProps.MotorEncoderConnectionType.UsesInterfaceTerminals())
             {
                 ++num;
-                indices.Add(CableConnectionType.Motor);
+                indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceTerminals())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms1);
+                indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceTerminals())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms2);
+                indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
             return (num, indices);
@@ -327,17 +327,17 @@ namespace Shared.Cable.DomainServices
             if (connProps.MotorEncoderConnectionType.UsesInterfaceSubD())
             {
                 ++num;
-                indices.Add(CableConnectionType.Motor);
+                indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceSubD())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms1);
+                indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceSubD())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms2);
+                indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
             return (num, indices);
@@ -351,17 +351,17 @@ namespace Shared.Cable.DomainServices
             if (connProps.MotorEncoderConnectionType.UsesInterfaceDq())
             {
                 ++num;
-                indices.Add(CableConnectionType.Motor);
+                indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceDq())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms1);
+                indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceDq())
             {
                 ++num;
-                indices.Add(CableConnectionType.Dms2);
+                indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
             return (num, indices);
@@ -384,7 +384,7 @@ namespace Shared.Cable.DomainServices
             if (motorEncoderCount > 0)
             {
                 count += motorEncoderCount;
-                indices.Add(CableConnectionType.Motor);
+                indices.Add(CableConnectionType.Power);
             }
 
             // DMS 1 connection (encoder)
@@ -393,7 +393,7 @@ namespace Shared.Cable.DomainServices
             if (dms1EncoderCount > 0)
             {
                 count += dms1EncoderCount;
-                indices.Add(CableConnectionType.Dms1);
+                indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
 
             // DMS 2 connection (encoder)
@@ -402,7 +402,7 @@ namespace Shared.Cable.DomainServices
             if (dms2EncoderCount > 0)
             {
                 count += dms2EncoderCount;
-                indices.Add(CableConnectionType.Dms2);
+                indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
             return (count, indices);
@@ -419,10 +419,10 @@ namespace Shared.Cable.DomainServices
         {
             // This is checked before the provider lookup, so a DMS length measuring system counts
             // even when the provider has no matching connection.
-            if (isDmsConnection && connType == SignalConnectionType.LengthMeasSystem)
+            if (isDmsConnection && connType == SignalConnectionType.SIG_DQ)
                 return 1;
 
-            if (connType != SignalConnectionType.NotUsed)
+            if (connType != SignalConnectionType.UNKNOWN)
             {
                 // Only the DMS lookup takes the encoder type; the motor path looks up by
                 // connection type alone.
@@ -452,27 +452,27 @@ namespace Shared.Cable.DomainServices
         {
             // When safety sensing is not offered or not specified, every checkbox result is
             // Undetermined.
-            if (SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.NotInOffering ||
-               SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.NotSpecified)
+            if (SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.WithoutEncoder ||
+               SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.None)
             {
-                return new DmsSafetyEncoderValidationResults(ValidationResult.Undetermined);
+                return new DmsSafetyEncoderValidationResults(ValidationResult.Unknown);
             }
 
             // These stay Undetermined unless single encoder sensing is chosen.
-            ValidationResult dms1SingleSafeEncoderResult = ValidationResult.Undetermined;
-            ValidationResult dms2SingleSafeEncoderResult = ValidationResult.Undetermined;
+            ValidationResult dms1SingleSafeEncoderResult = ValidationResult.Unknown;
+            ValidationResult dms2SingleSafeEncoderResult = ValidationResult.Unknown;
 
-            if (SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.SingleEncoder)
+            if (SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.SingleEncoderSystem)
             {
                 (dms1SingleSafeEncoderResult, dms2SingleSafeEncoderResult) = ValidateSingleEncoderSystem();
             }
 
             // These stay Undetermined unless double encoder sensing is chosen.
-            ValidationResult dms1IsDqCableUnselectable = ValidationResult.Undetermined;
-            ValidationResult dms2IsDqCableUnselectable = ValidationResult.Undetermined;
-            ValidationResult motorIsDqCableUnselectable = ValidationResult.Undetermined;
+            ValidationResult dms1IsDqCableUnselectable = ValidationResult.Unknown;
+            ValidationResult dms2IsDqCableUnselectable = ValidationResult.Unknown;
+            ValidationResult motorIsDqCableUnselectable = ValidationResult.Unknown;
 
-            if (SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.DoubleEncoder)
+            if (SafetyPortfolioSettings.SafetyActualValueSensing == SafetyActualValueSensing.DoubleEncoderSystem)
             {
                 (motorIsDqCableUnselectable, dms1IsDqCableUnselectable, dms2IsDqCableUnselectable) = ValidateDoubleEncoderSafetySystem();
             }
@@ -487,36 +487,36 @@ namespace Shared.Cable.DomainServices
         private (ValidationResult dms1SingleSafeEncoderResult, ValidationResult dms2SingleSafeEncoderResult) ValidateSingleEncoderSystem()
         {
             ValidationResult motorSingleSafeEncoderResult;
-            ValidationResult dmsSingleSafeEncoderResult = ValidationResult.Undetermined;
+            ValidationResult dmsSingleSafeEncoderResult = ValidationResult.Unknown;
 
             // With a motor encoder the first result is OK and the DMS result stays Undetermined.
             if (IsMotorEncoderSelected)
             {
-                motorSingleSafeEncoderResult = ValidationResult.OK;
+                motorSingleSafeEncoderResult = ValidationResult.Ok;
             }
-            else if (SignalConnTypeProperties.Dms1ConnectionType == SignalConnectionType.NotUsed && SignalConnTypeProperties.Dms2ConnectionType == SignalConnectionType.NotUsed)
+            else if (SignalConnTypeProperties.Dms1ConnectionType == SignalConnectionType.UNKNOWN && SignalConnTypeProperties.Dms2ConnectionType == SignalConnectionType.UNKNOWN)
             {
-                motorSingleSafeEncoderResult = ValidationResult.NotOK;
+                motorSingleSafeEncoderResult = ValidationResult.Error;
             }
             else
             {
-                motorSingleSafeEncoderResult = ValidationResult.OK;
+                motorSingleSafeEncoderResult = ValidationResult.Ok;
                 // The DMS result is NotOK unless the DMS in use is marked usable as a single
                 // safety encoder.
-                dmsSingleSafeEncoderResult = ValidationResult.NotOK;
+                dmsSingleSafeEncoderResult = ValidationResult.Error;
 
                 // DMS1 decides when it is used. DMS2 is only looked at when DMS1 is unused.
-                if (SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.NotUsed)
+                if (SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.UNKNOWN)
                 {
                     if (SignalConnTypeProperties.Dms1UsableAsSingleSafetyEncoder)
                     {
-                        dmsSingleSafeEncoderResult = ValidationResult.OK;
+                        dmsSingleSafeEncoderResult = ValidationResult.Ok;
                     }
                 }
-                else if (SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.NotUsed &&
+                else if (SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.UNKNOWN &&
                     SignalConnTypeProperties.Dms2UsableAsSingleSafetyEncoder)
                 {
-                    dmsSingleSafeEncoderResult = ValidationResult.OK;
+                    dmsSingleSafeEncoderResult = ValidationResult.Ok;
                 }
             }
 
@@ -530,58 +530,58 @@ namespace Shared.Cable.DomainServices
         private (ValidationResult motorIsDqCableUnselectable, ValidationResult dms1UsableForDualEncoderSafety, ValidationResult dms2UsableForDualEncoderSafety) ValidateDoubleEncoderSafetySystem()
         {
             ValidationResult motorIsDqCableUnselectable;
-            ValidationResult dms1IsDqCableUnselectable = ValidationResult.Undetermined;
-            ValidationResult dms2IsDqCableUnselectable = ValidationResult.Undetermined;
+            ValidationResult dms1IsDqCableUnselectable = ValidationResult.Unknown;
+            ValidationResult dms2IsDqCableUnselectable = ValidationResult.Unknown;
 
             if (IsMotorEncoderSelected)
             {
                 // A motor encoder alone, with no DMS in use, gives NotOK for the motor.
-                if (SignalConnTypeProperties.Dms1ConnectionType == SignalConnectionType.NotUsed
-                    && SignalConnTypeProperties.Dms2ConnectionType == SignalConnectionType.NotUsed)
+                if (SignalConnTypeProperties.Dms1ConnectionType == SignalConnectionType.UNKNOWN
+                    && SignalConnTypeProperties.Dms2ConnectionType == SignalConnectionType.UNKNOWN)
                 {
-                    motorIsDqCableUnselectable = ValidationResult.NotOK;
+                    motorIsDqCableUnselectable = ValidationResult.Error;
                 }
                 else
                 {
-                    motorIsDqCableUnselectable = ValidationResult.OK;
+                    motorIsDqCableUnselectable = ValidationResult.Ok;
                     // The DMS1 result is NotOK unless the DMS in use allows dual encoder safety.
                     // DMS1 takes precedence over DMS2, as in the single encoder check.
-                    dms1IsDqCableUnselectable = ValidationResult.NotOK;
-                    if (SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.NotUsed)
+                    dms1IsDqCableUnselectable = ValidationResult.Error;
+                    if (SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.UNKNOWN)
                     {
                         if (SignalConnTypeProperties.Dms1UsableForDualEncoderSafety)
                         {
-                            dms1IsDqCableUnselectable = ValidationResult.OK;
+                            dms1IsDqCableUnselectable = ValidationResult.Ok;
                         }
                     }
-                    else if (SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.NotUsed
+                    else if (SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.UNKNOWN
                         && SignalConnTypeProperties.Dms2UsableForDualEncoderSafety)
                     {
-                        dms1IsDqCableUnselectable = ValidationResult.OK;
+                        dms1IsDqCableUnselectable = ValidationResult.Ok;
                     }
                 }
             }
-            else if (SignalConnTypeProperties.Dms1ConnectionType == SignalConnectionType.NotUsed
-                || SignalConnTypeProperties.Dms2ConnectionType == SignalConnectionType.NotUsed)
+            else if (SignalConnTypeProperties.Dms1ConnectionType == SignalConnectionType.UNKNOWN
+                || SignalConnTypeProperties.Dms2ConnectionType == SignalConnectionType.UNKNOWN)
             {
-                motorIsDqCableUnselectable = ValidationResult.NotOK;
+                motorIsDqCableUnselectable = ValidationResult.Error;
             }
             else
             {
-                motorIsDqCableUnselectable = ValidationResult.OK;
+                motorIsDqCableUnselectable = ValidationResult.Ok;
 
                 // Both DMS must allow dual encoder safety for the DMS2 result to be OK. In this
                 // branch the DMS1 result stays Undetermined.
-                if (SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.NotUsed
+                if (SignalConnTypeProperties.Dms1ConnectionType != SignalConnectionType.UNKNOWN
                     && SignalConnTypeProperties.Dms1UsableForDualEncoderSafety
-                    && SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.NotUsed
+                    && SignalConnTypeProperties.Dms2ConnectionType != SignalConnectionType.UNKNOWN
                     && SignalConnTypeProperties.Dms2UsableForDualEncoderSafety)
                 {
-                    dms2IsDqCableUnselectable = ValidationResult.OK;
+                    dms2IsDqCableUnselectable = ValidationResult.Ok;
                 }
                 else
                 {
-                    dms2IsDqCableUnselectable = ValidationResult.NotOK;
+                    dms2IsDqCableUnselectable = ValidationResult.Error;
                 }
             }
 

@@ -47,8 +47,8 @@ namespace Shared.Cable.DomainServices
             // Brake and temperature connections are included here, so a configured brake or
             // temperature type can pass this check.
             return signalConnections.Where(x => x.ConnectionType == ConnectionType).Any()
-                       ? ValidationResult.Valid
-                       : ValidationResult.NoSuitableConnectionExistsForInterface;
+                       ? ValidationResult.Ok
+                       : ValidationResult.Error;
         }
 
         public ValidationResult ValidateConnectionValidity()
@@ -57,12 +57,12 @@ namespace Shared.Cable.DomainServices
             // selection counts as no suitable connection rather than as an invalid argument.
             if (SelectedMotorInfo.IsMotorSelected() == false)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             if (SelectedConverterInfo.IsProductSelected() == false)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             System.Collections.Generic.IEnumerable<SignalConnection> signalConnections;
@@ -71,13 +71,13 @@ namespace Shared.Cable.DomainServices
             // type.
             switch (ConnectionType)
             {
-                case SignalConnectionType.Brake:
+                case SignalConnectionType.SIG_BRAKE:
                     signalConnections = _connProvider.GetBrakeConnections();
                     break;
-                case SignalConnectionType.TempKtyOrPtMotor:
-                case SignalConnectionType.TempKtyMotor:
-                case SignalConnectionType.TempBimetalNC:
-                case SignalConnectionType.TempNTC:
+                case SignalConnectionType.SIG_TEMPERATURE:
+                case SignalConnectionType.SIG_TEMPERATURE_TM120:
+                case SignalConnectionType.SIG_TEMPERATURE_SME120:
+                case SignalConnectionType.SIG_TEMPERATURE_SME125:
                     {
                         signalConnections = _connProvider.GetTempConnectionsOfType(ConnectionType);
                         break;
@@ -88,7 +88,7 @@ namespace Shared.Cable.DomainServices
             }
 
             var anyConnection = signalConnections.Any();
-            return anyConnection ? ValidationResult.Valid : ValidationResult.NoSuitableConnectionExistsForInterface;
+            return anyConnection ? ValidationResult.Ok : ValidationResult.Error;
         }
 
         /**
@@ -98,7 +98,7 @@ namespace Shared.Cable.DomainServices
         {
             if (ConnectionInfos == null)
             {
-                return ValidationResult.InvalidArgument;
+                return ValidationResult.Error;
             }
 
             // query the convenient connections and check whether a connection has matching cable combination
@@ -127,7 +127,7 @@ namespace Shared.Cable.DomainServices
 
             if (connection == null)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             // The connection's adapter cable must be present exactly when the segmentation calls
@@ -135,25 +135,25 @@ namespace Shared.Cable.DomainServices
             if (string.IsNullOrEmpty(connection.AdapterCable) && ConnectionInfos.SegmentationType.HasAdapterCable())
             {
                 // matching connection was found which has no adapter cable information, but one is required => invalid
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             if (string.IsNullOrEmpty(connection.AdapterCable) == false && !ConnectionInfos.SegmentationType.HasAdapterCable())
             {
                 // matching connection was found which has adapter cable information, but it is not required => invalid
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             if (string.IsNullOrEmpty(connection.ExtensionCable) && ConnectionInfos.FirstExtension.IsConnectionSelected)
             {
                 // matching connection was found which has no extension cable information, but one is selected => invalid
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             // A connection limited to a cable tail cannot take a selected basic cable.
             if (connection.CableTailOnly && ConnectionInfos.BasicCable.IsConnectionSelected)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             // Extension cables are checked only after a connection has been chosen, against that
@@ -169,14 +169,14 @@ namespace Shared.Cable.DomainServices
         {
             if (ConnectionInfos == null)
             {
-                return ValidationResult.InvalidArgument;
+                return ValidationResult.Error;
             }
 
             if (ConnectionInfos.FirstExtension.IsConnectionSelected)
             {
                 if (connection.ExtensionCable.IsMergeable(ConnectionInfos.FirstExtension.CableOrderNumber) == false)
                 {
-                    return ValidationResult.NoSuitableConnectionExistsForInterface;
+                    return ValidationResult.Error;
                 }
             }
 
@@ -184,7 +184,7 @@ namespace Shared.Cable.DomainServices
             {
                 if (connection.ExtensionCable.IsMergeable(ConnectionInfos.SecondExtension.CableOrderNumber) == false)
                 {
-                    return ValidationResult.NoSuitableConnectionExistsForInterface;
+                    return ValidationResult.Error;
                 }
             }
 
@@ -192,11 +192,11 @@ namespace Shared.Cable.DomainServices
             {
                 if (connection.ExtensionCable.IsMergeable(ConnectionInfos.ThirdExtension.CableOrderNumber) == false)
                 {
-                    return ValidationResult.NoSuitableConnectionExistsForInterface;
+                    return ValidationResult.Error;
                 }
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace Shared.Cable.DomainServices
 
             if (connection == null)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
 
             // An empty extension list passes; each given order number must be mergeable with the
@@ -232,11 +232,11 @@ namespace Shared.Cable.DomainServices
             {
                 if (connection.ExtensionCable.IsMergeable(currentExtension) == false)
                 {
-                    return ValidationResult.NoSuitableConnectionExistsForInterface;
+                    return ValidationResult.Error;
                 }
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -247,24 +247,24 @@ namespace Shared.Cable.DomainServices
         {
             if (ConnectionInfos == null)
             {
-                return ValidationResult.InvalidArgument;
+                return ValidationResult.Error;
             }
             if (ConnectionInfos.SegmentationType.HasBasicCable() &&
                 this.DbAdapterForCables.GetBaseSignalCableFromOrderNumber(this.ConnectionInfos.BasicCable.CableOrderNumber) == null)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
             if (ConnectionInfos.SegmentationType.HasAdapterCable() &&
                 this.DbAdapterForCables.GetBaseSignalCableFromOrderNumber(this.ConnectionInfos.AdapterCable.CableOrderNumber) == null)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
             if (ConnectionInfos.SegmentationType.HasExtension() &&
                 this.DbAdapterForCables.GetBaseSignalCableFromOrderNumber(this.ConnectionInfos.FirstExtension.CableOrderNumber) == null)
             {
-                return ValidationResult.NoSuitableConnectionExistsForInterface;
+                return ValidationResult.Error;
             }
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
     }
 }

@@ -82,7 +82,7 @@ namespace Shared.Cable.DomainServices
             }
 
             return _allConnections
-                .Where(x => x.ConnectionType != SignalConnectionType.Brake && !x.ConnectionType.IsTemperatureConnection());
+                .Where(x => x.ConnectionType != SignalConnectionType.SIG_BRAKE && !x.ConnectionType.IsTemperatureConnection());
         }
 
         public IEnumerable<SignalConnection> GetBrakeConnections()
@@ -92,7 +92,7 @@ namespace Shared.Cable.DomainServices
                 this._allConnections = this.QueryAllSignalConnections();
             }
 
-            return _allConnections.Where(x => x.ConnectionType == SignalConnectionType.Brake);
+            return _allConnections.Where(x => x.ConnectionType == SignalConnectionType.SIG_BRAKE);
         }
 
         public IEnumerable<SignalConnection> GetAllTempConnections()

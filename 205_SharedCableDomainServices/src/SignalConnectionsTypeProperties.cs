@@ -198,22 +198,22 @@ namespace Shared.Cable.DomainServices
             // 4. Example: motor encoder and DMS1 on Cu310 and the others elsewhere gives 2.
             int counter = 0;
 
-            if (this.MotorEncoderConnectionType == SignalConnectionType.Cu310)
+            if (this.MotorEncoderConnectionType == SignalConnectionType.SIG_SMC10)
             {
                 counter++;
             }
 
-            if (this.TemperatureConnectionType == SignalConnectionType.Cu310)
+            if (this.TemperatureConnectionType == SignalConnectionType.SIG_SMC10)
             {
                 counter++;
             }
 
-            if (this.Dms1ConnectionType == SignalConnectionType.Cu310)
+            if (this.Dms1ConnectionType == SignalConnectionType.SIG_SMC10)
             {
                 counter++;
             }
 
-            if (this.Dms2ConnectionType == SignalConnectionType.Cu310)
+            if (this.Dms2ConnectionType == SignalConnectionType.SIG_SMC10)
             {
                 counter++;
             }
@@ -230,22 +230,22 @@ namespace Shared.Cable.DomainServices
             // Counted like the SMC 10 case, with one point per connection on Tm120; range 0 to 4.
             int counter = 0;
 
-            if (this.MotorEncoderConnectionType == SignalConnectionType.Tm120)
+            if (this.MotorEncoderConnectionType == SignalConnectionType.SIG_SMC20)
             {
                 counter++;
             }
 
-            if (this.TemperatureConnectionType == SignalConnectionType.Tm120)
+            if (this.TemperatureConnectionType == SignalConnectionType.SIG_SMC20)
             {
                 counter++;
             }
 
-            if (this.Dms1ConnectionType == SignalConnectionType.Tm120)
+            if (this.Dms1ConnectionType == SignalConnectionType.SIG_SMC20)
             {
                 counter++;
             }
 
-            if (this.Dms2ConnectionType == SignalConnectionType.Tm120)
+            if (this.Dms2ConnectionType == SignalConnectionType.SIG_SMC20)
             {
                 counter++;
             }
@@ -264,30 +264,30 @@ namespace Shared.Cable.DomainServices
             // connections on Tm150Slot1 and Tm150Slot2 give 2, not 1; range 0 to 4.
             int counter = 0;
 
-            if (this.MotorEncoderConnectionType == SignalConnectionType.Tm150 ||
-                this.MotorEncoderConnectionType == SignalConnectionType.Tm150Slot1 ||
-                this.MotorEncoderConnectionType == SignalConnectionType.Tm150Slot2)
+            if (this.MotorEncoderConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS ||
+                this.MotorEncoderConnectionType == SignalConnectionType.SIG_SMC30_SUBD ||
+                this.MotorEncoderConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS_SUBD)
             {
                 counter++;
             }
 
-            if (this.TemperatureConnectionType == SignalConnectionType.Tm150 ||
-                this.TemperatureConnectionType == SignalConnectionType.Tm150Slot1 ||
-                this.TemperatureConnectionType == SignalConnectionType.Tm150Slot2)
+            if (this.TemperatureConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS ||
+                this.TemperatureConnectionType == SignalConnectionType.SIG_SMC30_SUBD ||
+                this.TemperatureConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS_SUBD)
             {
                 counter++;
             }
 
-            if (this.Dms1ConnectionType == SignalConnectionType.Tm150 ||
-                this.Dms1ConnectionType == SignalConnectionType.Tm150Slot1 ||
-                this.Dms1ConnectionType == SignalConnectionType.Tm150Slot2)
+            if (this.Dms1ConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS ||
+                this.Dms1ConnectionType == SignalConnectionType.SIG_SMC30_SUBD ||
+                this.Dms1ConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS_SUBD)
             {
                 counter++;
             }
 
-            if (this.Dms2ConnectionType == SignalConnectionType.Tm150 ||
-                this.Dms2ConnectionType == SignalConnectionType.Tm150Slot1 ||
-                this.Dms2ConnectionType == SignalConnectionType.Tm150Slot2)
+            if (this.Dms2ConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS ||
+                this.Dms2ConnectionType == SignalConnectionType.SIG_SMC30_SUBD ||
+                this.Dms2ConnectionType == SignalConnectionType.SIG_SMC30_TERMINALS_SUBD)
             {
                 counter++;
             }

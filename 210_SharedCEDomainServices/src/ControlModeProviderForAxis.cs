@@ -17,6 +17,18 @@ namespace Shared.CE.DomainServices
         private readonly string _cpuOrderNumber;
         private readonly string _cncSoftware;
 
+        public ControlModeProviderForAxis(IDBAdapterForControlElectronics dbAdapter, ICPUDataProvider cpuDataProvider, string controlUnitId, int? cuInternalId, string cpuOrderNumber, string cncSoftware)
+        {
+            _dbAdapter = dbAdapter;
+            _cpuDataProvider = cpuDataProvider;
+            _controlUnitId = controlUnitId;
+            _cuInternalId = cuInternalId;
+            _cpuOrderNumber = cpuOrderNumber;
+            _cncSoftware = cncSoftware;
+            // Without a control unit every control mode is offered.
+            _defaultSupportedControlModes = Enum.GetValues<ControlMode>().Where(x => x != ControlMode.None).ToArray();
+        }
+
         /// <summary>
         /// With no control unit every mode is supported by default; a control unit without an
         /// internal id supports none, and one whose processor series cannot be resolved falls back

@@ -14,9 +14,9 @@ public static class ValidateControlElectronicsAssignment
         // rather than per type.
         if (controlUnits.Sum(x => x.Value) > maxCU)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 
     public static ValidationResult ValidateMaxCU3x0sAssignment(IDictionary<ControlUnitType, int> controlUnits,int maxCU3x0)
@@ -24,13 +24,13 @@ public static class ValidateControlElectronicsAssignment
         // A type missing from the dictionary counts as zero and always passes.
         if (!controlUnits.ContainsKey(ControlUnitType.CU3x0))
         {
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
         if (controlUnits[ControlUnitType.CU3x0] > maxCU3x0)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 
     public static ValidationResult ValidateMaxNxModulesAssignment(IDictionary<ControlUnitType, int> controlUnits, int maxNxModules)
@@ -54,35 +54,35 @@ public static class ValidateControlElectronicsAssignment
 
         if (nx10Count + nx15Count > maxNxModules)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 
     public static ValidationResult ValidateMaxNx10ModulesAssignment(IDictionary<ControlUnitType, int> controlUnits,int maxNX10Modules)
     {
         if (!controlUnits.ContainsKey(ControlUnitType.NX10))
         {
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
         if (controlUnits[ControlUnitType.NX10] > maxNX10Modules)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 
     public static ValidationResult ValidateMaxNx15ModulesAssignment(IDictionary<ControlUnitType, int> controlUnits,int maxNX15Modules)
     {
         if (!controlUnits.ContainsKey(ControlUnitType.NX15))
         {
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
         if (controlUnits[ControlUnitType.NX15] > maxNX15Modules)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 
     public static ValidationResult ValidateMaxCombiAssignment(int assignedCombiCount, int maxCombiCount)
@@ -90,23 +90,23 @@ public static class ValidateControlElectronicsAssignment
         // Zero assigned combinations pass even if the maximum is negative.
         if (assignedCombiCount == 0)
         {
-            return ValidationResult.Valid;  
+            return ValidationResult.Ok;  
         }
         
         if (assignedCombiCount > maxCombiCount)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 
     public static ValidationResult ValidateMaxHighPerformanceAxis(int highPerformanceAxisCount, int highPerformanceAxisAllowed)
     {
         if (highPerformanceAxisCount > highPerformanceAxisAllowed)
         {
-            return ValidationResult.ControlElectronicsMaxControlUnitsExceeded;
+            return ValidationResult.Error;
         }
-        return ValidationResult.Valid;
+        return ValidationResult.Ok;
     }
 }

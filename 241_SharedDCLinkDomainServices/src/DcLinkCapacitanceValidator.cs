@@ -123,7 +123,7 @@ namespace Shared.DCLink.DomainServices
             // GetValidationResults having run.
             var requiredCapacitanceResult = GetRequiredCapacitanceValidationResult(lineModuleData, suitabilityValues, suitabilityLimits);
 
-            var insufficientDcLinkCapacitance = requiredCapacitanceResult == ValidationResult.Invalid;
+            var insufficientDcLinkCapacitance = requiredCapacitanceResult == ValidationResult.Error;
 
             return new DcLinkCapacitanceValidationFlags
             {
@@ -261,7 +261,7 @@ namespace Shared.DCLink.DomainServices
             // A required capacitance of exactly 0 disables the check instead of passing it.
             if (!IsLineModuleSelected(lineModuleData) || suitabilityValues.RequiredCapacitance == 0)
             {
-                return ValidationResult.Disabled;
+                return ValidationResult.Irrelevant;
             }
 
             // Invalid when the requirement reaches or exceeds the capacitance present, equality
@@ -272,10 +272,10 @@ namespace Shared.DCLink.DomainServices
                     suitabilityValues.RequiredCapacitance.Value,
                     suitabilityLimits.RequiredCapacitanceLimit.Value))
             {
-                return ValidationResult.Invalid;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         private ValidationResult GetDcLinkCapacitanceValidationResult(
@@ -285,7 +285,7 @@ namespace Shared.DCLink.DomainServices
         {
             if (!IsLineModuleSelected(lineModuleData))
             {
-                return ValidationResult.Disabled;
+                return ValidationResult.Irrelevant;
             }
 
             // Invalid when the capacitance reaches the drive line-up limit; a missing value or
@@ -296,10 +296,10 @@ namespace Shared.DCLink.DomainServices
                     suitabilityValues.DcLinkCapacitance.Value,
                     suitabilityLimits.DcLinkCapacitanceLimit.Value))
             {
-                return ValidationResult.Invalid;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         private ValidationResult GetSelectedCapacitorModulesResult(
@@ -309,17 +309,17 @@ namespace Shared.DCLink.DomainServices
         {
             if (!suitabilityValues.SelectedCapacitorModules.HasValue || !suitabilityLimits.SelectedCapacitorModulesLimit.HasValue)
             {
-                return ValidationResult.Disabled;
+                return ValidationResult.Irrelevant;
             }
 
             if (HasExcessCapacitorModules(suitabilityValues, suitabilityLimits) ||
                 validationFlags.IncompatibleMotorModule ||
                 validationFlags.IncompatibleLineModule)
             {
-                return ValidationResult.Invalid;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Valid;
+            return ValidationResult.Ok;
         }
 
         private bool HasExcessCapacitorModules(
@@ -339,8 +339,8 @@ namespace Shared.DCLink.DomainServices
         private bool IsLineModuleSelected(ILineModuleDataForDcLink lineModuleData)
         {
             var lineModuleType = lineModuleData?.LineModuleType;
-            // LineModule.None counts as not selected, the same as missing data.
-            return lineModuleType.HasValue && lineModuleType != LineModule.None;
+            // LineModule.Irrelevant counts as not selected, the same as missing data.
+            return lineModuleType.HasValue && lineModuleType != LineModule.Irrelevant;
         }
 
         private double CalculateCapacitance(

@@ -25,7 +25,7 @@ namespace Shared.DCLink.DomainServices
         /// <summary>
         /// A null axis provider yields None for the enums and null for the nullable values.
         /// </summary>
-        public StandardSupplySystem SupplySystem => _axisDataProvider?.SupplySystem ?? StandardSupplySystem.None;
+        public StandardSupplySystem SupplySystem => _axisDataProvider?.SupplySystem ?? StandardSupplySystem.UNKNOWN;
         public double? SupplySystemVoltage => _axisDataProvider?.SupplySystemVoltage;
         /// <summary>
         /// LineVoltage is taken from the axis provider's permanently divergent supply voltage.
@@ -34,7 +34,7 @@ namespace Shared.DCLink.DomainServices
         public bool? ShortTermFluctuationEnabled => _axisDataProvider?.ShortTermFluctuationEnabled;
         public ProductCertificates? ProductCertificates => _axisDataProvider?.ProductCertificates;
         public AmbientConditions AmbientConditions => _axisDataProvider?.AmbientConditions;
-        public LineModule LineModuleType => _axisDataProvider?.LineModuleType ?? LineModule.None;
+        public LineModule LineModuleType => _axisDataProvider?.LineModuleType ?? LineModule.Irrelevant;
 
 
         // ---------- IConverterDataForDclink ----------
@@ -107,7 +107,7 @@ namespace Shared.DCLink.DomainServices
         public CoolingMethod GetCoolingMethod() {
             // If the fetch returns null, nothing is cached, and the next call fetches again.
             _converterData ??= _converterDataProvider?.GetConverterDataForDcLinkDimSpec();
-            return _converterData?.CoolingMethod ?? CoolingMethod.None;
+            return _converterData?.CoolingMethod ?? CoolingMethod.UNKNOWN;
         }
 
         public string GetFrameSize()

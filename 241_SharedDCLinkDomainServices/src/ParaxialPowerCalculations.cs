@@ -20,17 +20,17 @@ namespace Shared.DCLink.DomainServices
             // check below then decide the result.
             if (!IsParaxialCalculable(powerDataForEachAxes))
             {
-                return (null, PowerCalculationValidationResult.Failed);
+                return (null, PowerCalculationValidationResult.TotalError);
             }
 
             if (!DCLinkPowerHelper.TryGetPowerDataFromSelectedAxes(selectedAxes, powerDataForEachAxes, out var axes))
             {
-                return (null, PowerCalculationValidationResult.Failed);
+                return (null, PowerCalculationValidationResult.TotalError);
             }
 
             if (!axes.Any())
             {
-                return (null, PowerCalculationValidationResult.NotParaxialCalculable);
+                return (null, PowerCalculationValidationResult.ParaxialError);
             }
 
             var maxSegmentCount = axes.Max(x => x.PowerValues.Count);
@@ -100,7 +100,7 @@ namespace Shared.DCLink.DomainServices
                 maxPower,
                 Math.Abs(averageRegenerativePower),
                 Math.Abs(minMaxRegenerativePowerWhenEmerMaxPowerIsSet));
-            return (calculatedValues, PowerCalculationValidationResult.Successful);
+            return (calculatedValues, PowerCalculationValidationResult.Ok);
         }
 
         internal static bool IsParaxialCalculable(IEnumerable<PowerData> powerDataForEachAxes)
@@ -218,7 +218,7 @@ namespace Shared.DCLink.DomainServices
             // The result is marked valid only when the paraxial calculation succeeded. The curve
             // itself is built even when it did not.
             var paraxialPowerData = new PowerData(string.Empty, commonCycleTime, paraxialPowerCurve,
-                isCalculationValid: paraxialValidationResult == PowerCalculationValidationResult.Successful,
+                isCalculationValid: paraxialValidationResult == PowerCalculationValidationResult.Ok,
                 paraxialCalculatedValues, isParaxialCalculable);
 
             return new PowerGroupAxisInfo(string.Empty, string.Empty, calculatedPoints, paraxialPowerData);

@@ -23,7 +23,7 @@ namespace Shared.DCLink.DomainServices
 
             if (!input.PowerDataForEachAxes.Any() || !powerValuesCalculationCompleted)
             {
-                return (null, PowerCalculationValidationResult.NoLoadsOrNoMotors);
+                return (null, PowerCalculationValidationResult.Irrelevant);
             }
 
             var groupSum = new Dictionary<int, SumOfPowerValues>();
@@ -39,10 +39,10 @@ namespace Shared.DCLink.DomainServices
 
                 // Invalid additional powers are only checked for Total groups. The first failing
                 // group stops the whole calculation.
-                if (powerGroup.CalculationMethod == PowerCalculationMethod.Total)
+                if (powerGroup.CalculationMethod == PowerCalculationMethod.TotalPowerRating)
                 {
-                    if (GetValidationForTotalCalculation(input) == PowerCalculationValidationResult.AdditionalPowerIsInvalid)
-                        return (null, PowerCalculationValidationResult.AdditionalPowerIsInvalid);
+                    if (GetValidationForTotalCalculation(input) == PowerCalculationValidationResult.TotalError)
+                        return (null, PowerCalculationValidationResult.TotalError);
 
                     var powerValues = TotalPowerCalculations
                         .GetTotalPowerValues(powerDataGroup, input.SelectedContinuousPowers, input.SelectedMaxPowers,
@@ -59,8 +59,8 @@ namespace Shared.DCLink.DomainServices
                     var (paraxialPowerValues, paraxialPowerValidationResult) = ParaxialPowerCalculations.CalculateParaxialPowerValues(converterDataForGroup, powerDataGroup, selectedPersistedModeAxes, CalculateDeltaT(powerDataGroup));
                     // A null paraxial result with any other validation outcome counts as zero
                     // power for the group.
-                    if (paraxialPowerValues == null && paraxialPowerValidationResult == PowerCalculationValidationResult.ParaxialCalculationNotPossible)
-                        return (null, PowerCalculationValidationResult.ParaxialCalculationNotPossible);
+                    if (paraxialPowerValues == null && paraxialPowerValidationResult == PowerCalculationValidationResult.ParaxialError)
+                        return (null, PowerCalculationValidationResult.ParaxialError);
 
                     SumOfPowerValues sumOfPowerValues = new(0.0, 0.0, 0.0, 0.0);
 
@@ -87,10 +87,10 @@ namespace Shared.DCLink.DomainServices
                 var invalidAdditionalpowersFound = input.AdditionalPowers.Any(a => !a.IsValid);
 
                 if (invalidAdditionalpowersFound)
-                    return PowerCalculationValidationResult.AdditionalPowerIsInvalid;
+                    return PowerCalculationValidationResult.TotalError;
             }
 
-            return PowerCalculationValidationResult.NoError;
+            return PowerCalculationValidationResult.Ok;
         }
 
         private static PowerCalculationValidationResult GetTotalPowerValidation(CalculatedSumOfPowerValues input)
@@ -104,20 +104,20 @@ namespace Shared.DCLink.DomainServices
             // Both failures together take precedence over either one alone.
             if (isContinuousPowerLowerThan0 && isMaxPowerLowerThan0)
             {
-                return PowerCalculationValidationResult.ContinuousPowerAndMaxPowerLowerThan0;
+                return PowerCalculationValidationResult.TotalContAndMaxError;
             }
 
             if (isContinuousPowerLowerThan0)
             {
-                return PowerCalculationValidationResult.ContinuousPowerLowerThan0;
+                return PowerCalculationValidationResult.TotalContError;
             }
 
             if (isMaxPowerLowerThan0)
             {
-                return PowerCalculationValidationResult.MaxPowerLowerThan0;
+                return PowerCalculationValidationResult.TotalMaxError;
             }
 
-            return PowerCalculationValidationResult.NoError;
+            return PowerCalculationValidationResult.Ok;
         }
 
         /// <summary>

@@ -19,15 +19,15 @@ namespace Shared.Motor.UI.Backend
 
         public static readonly IReadOnlyList<SortingCriteria> NonGearedMainsMotorAtConverterSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
+            SortingCriteria.FrameSize,
             SortingCriteria.Weight,
             SortingCriteria.Length,
         };
 
         public static readonly IReadOnlyList<SortingCriteria> NonGearedServoSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
-            SortingCriteria.Inertia,
+            SortingCriteria.FrameSize,
+            SortingCriteria.InertiaClass,
             SortingCriteria.Length,
         };
 
@@ -37,43 +37,43 @@ namespace Shared.Motor.UI.Backend
         /// </summary>
         public static readonly IReadOnlyList<SortingCriteria> SimogearMainsMotorAtConverterSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
+            SortingCriteria.FrameSize,
             SortingCriteria.Weight,
-            SortingCriteria.Gear,
+            SortingCriteria.GearboxSize,
         };
 
         public static readonly IReadOnlyList<SortingCriteria> SimogearConverterDutyMotorSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
+            SortingCriteria.FrameSize,
             SortingCriteria.Weight,
-            SortingCriteria.Gear,
+            SortingCriteria.GearboxSize,
         };
 
         public static readonly IReadOnlyList<SortingCriteria> SimogearServoSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
-            SortingCriteria.Inertia,
+            SortingCriteria.FrameSize,
+            SortingCriteria.InertiaClass,
             SortingCriteria.Length,
-            SortingCriteria.Gear,
+            SortingCriteria.GearboxSize,
         };
 
         public static readonly IReadOnlyList<SortingCriteria> PlanetaryServoSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
-            SortingCriteria.Inertia,
+            SortingCriteria.FrameSize,
+            SortingCriteria.InertiaClass,
             SortingCriteria.Length,
-            SortingCriteria.Gear,
+            SortingCriteria.GearboxSize,
         };
 
         public static readonly IReadOnlyList<SortingCriteria> DriveSystemSortingCriteriaList = new List<SortingCriteria>()
         {
             SortingCriteria.InputVoltage,
-            SortingCriteria.Gear,
+            SortingCriteria.GearboxSize,
         };
 
         public static readonly IReadOnlyList<SortingCriteria> LinearMotorSortingCriteriaList = new List<SortingCriteria>()
         {
-            SortingCriteria.Frame,
+            SortingCriteria.FrameSize,
             SortingCriteria.DesignNoLDM,
             SortingCriteria.NoFlowUnits,
         };
@@ -82,11 +82,11 @@ namespace Shared.Motor.UI.Backend
         {
             switch (motorSolution)
             {
-                case MotorSolution.Mains:
+                case MotorSolution.MainsMotorAtConverter:
                     return NonGearedMainsMotorAtConverterSortingCriteriaList;
                 // A non-geared Duty motor has no criteria, while a Duty motor on a Simogear
                 // gearbox does.
-                case MotorSolution.Duty:
+                case MotorSolution.ConverterDutyMotor:
                     return NotSupportedSortingCriteriaList;
                 default:
                     // Servo handling goes through IsTreatedAsServo() and not a fixed case, so any
@@ -108,12 +108,12 @@ namespace Shared.Motor.UI.Backend
             // and gets the empty list.
             switch (gearboxCategory)
             {
-                case GearboxCategory.Simogear:
+                case GearboxCategory.Standard:
                     return GetSortingCriteriaListForSimogear(motorSolution);
                 // CHZ and LPZ fall through to the same planetary lookup and share one criteria
                 // list.
-                case GearboxCategory.CHZ:
-                case GearboxCategory.LPZ:
+                case GearboxCategory.Planetary:
+                case GearboxCategory.ExtraLowVoltageServo:
                     return GetSortingCriteriaListForPlanetary(motorSolution);
             }
             return NotSupportedSortingCriteriaList;
@@ -130,8 +130,8 @@ namespace Shared.Motor.UI.Backend
             {
                 // Planetary gearboxes have criteria only for servo motors; Mains and Duty get the
                 // empty list.
-                case MotorSolution.Mains:
-                case MotorSolution.Duty:
+                case MotorSolution.MainsMotorAtConverter:
+                case MotorSolution.ConverterDutyMotor:
                     return NotSupportedSortingCriteriaList;
                 default:
                     if (motorSolution.IsTreatedAsServo())
@@ -146,9 +146,9 @@ namespace Shared.Motor.UI.Backend
         {
             switch (motorSolution)
             {
-                case MotorSolution.Mains:
+                case MotorSolution.MainsMotorAtConverter:
                     return SimogearMainsMotorAtConverterSortingCriteriaList;
-                case MotorSolution.Duty:
+                case MotorSolution.ConverterDutyMotor:
                     return SimogearConverterDutyMotorSortingCriteriaList;
                 default:
                     if (motorSolution.IsTreatedAsServo())

@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Desktop.Common.UI.DataTypes;
-using Desktop.Common.UI.Extension;
+using Desktop.Common.UI.Extensions;
 using Desktop.Common.UI.Helpers;
 using Cyravex.Base.Ui.Controls;
 

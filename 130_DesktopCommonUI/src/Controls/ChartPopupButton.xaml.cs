@@ -8,7 +8,6 @@ using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Controls.TranslatedText;
 using Cyravex.Base.Ui.Controls;
 using Microsoft.Practices.Prism.Commands;
-using static Desktop.Common.UI.Controls.SizerPluginPopUpService.SizerPluginPopUpService;
 
 namespace Desktop.Common.UI.Controls
 {

@@ -45,7 +45,7 @@ namespace Desktop.Common.UI.Helpers
                     Name = additionalText,
                     Value = additionalText,
                     Mlfb = null,
-                    GroupName = configuration?.ResultStatus?.State == ResultState.ResultState_OK
+                    GroupName = configuration?.ResultStatus?.State == ResultState.Ok
                         ? string.Empty
                         : configuration?.ResultStatus?.Message,
                 });
@@ -99,7 +99,7 @@ namespace Desktop.Common.UI.Helpers
         private string GetOptionValue(IOption option)
         {
             // Non-choice-box options return the selected text as is, which may be null.
-            if (option.RenderType != RenderTypes.ChoiceBox)
+            if (option.RenderType != RenderTypes.Checkbox)
             {
                 return option.Selected?.Value;
             }

@@ -308,6 +308,15 @@ namespace Desktop.Common.UI.Helpers
         public override BuiltInReportProvider Provider { get; }
 
         /// <summary>
+        /// The proxy only renders content for this helper and prints no project item itself.
+        /// </summary>
+        public override bool CanPrint(IEnumerable<IReadOnlyAccessor> sources) => false;
+
+        /// <inheritdoc/>
+        public override Task<IEnumerable<IReportResult>> GetPrintData(IEnumerable<IReadOnlyAccessor> sources, CultureInfo culture, CancellationToken token)
+            => Task.FromResult(Enumerable.Empty<IReportResult>());
+
+        /// <summary>
         /// Exposes the protected RenderToByteArray of OverrideProvider to this helper.
         /// </summary>
         public byte[] RenderToByteArrayWrapper(Func<object> contentFunc, double resolution = 96.0)

@@ -9,18 +9,18 @@ namespace Desktop.DCLink.Infrastructure.Adapter.EventHandling
         public int[] AffectedGroupIds { get; }
 
         /// <summary>
-        /// Always starts with the PowerGroup graph reason; affectedGroupIds is stored as passed,
+        /// Always starts with the Change graph reason (a power group edit); affectedGroupIds is stored as passed,
         /// without a copy or null check.
         /// </summary>
         public PowerGroupChangedEventArgs(GroupChangeReason groupChangeReason, int[] affectedGroupIds) :
-            base(GraphChangeReason.PowerGroup)
+            base(GraphChangeReason.Change)
         {
             GroupChangeReason = groupChangeReason;
             AffectedGroupIds = affectedGroupIds;
         }
 
         /// <summary>
-        /// Lets a handler replace the PowerGroup reason set by the constructor.
+        /// Lets a handler replace the Change reason set by the constructor.
         /// </summary>
         public void SetGraphChangeReason(GraphChangeReason graphChangeReason) => ChangeReason = graphChangeReason;
     }

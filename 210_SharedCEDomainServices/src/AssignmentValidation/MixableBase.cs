@@ -25,9 +25,9 @@ public abstract class MixableBase : PipeBase<AssignmentValidationPipeInput, Assi
 
         // True only when at least one axis is Optional and at least one other is MxResource,
         // Optimized or MxHighPerformance; a list of only Optional axes, or none, is not mixed.
-        return input.AssignedAxes.Any(container => container.ControlMode == ControlMode.Optional)
-            && input.AssignedAxes.Any(container => container.ControlMode == ControlMode.MxResource
-                                                   || container.ControlMode == ControlMode.Optimized
-                                                   || container.ControlMode == ControlMode.MxHighPerformance);
+        return input.AssignedAxes.Any(container => container.ControlMode == ControlMode.V_f)
+            && input.AssignedAxes.Any(container => container.ControlMode == ControlMode.Servo
+                                                   || container.ControlMode == ControlMode.Vector
+                                                   || container.ControlMode == ControlMode.Vector_FW64);
     }
 }

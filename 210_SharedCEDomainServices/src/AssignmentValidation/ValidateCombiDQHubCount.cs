@@ -26,7 +26,7 @@ public sealed class ValidateCombiDQHubCount : PipeBase<AssignmentValidationPipeI
             return prevResult;
         }
 
-        if (input.CpuType == CpuType.Compact828D)
+        if (input.CpuType == CpuType.Sinumerik828D)
         {
             var isCombiAssigned = input.GetAssignedCombiItems().Any();
 

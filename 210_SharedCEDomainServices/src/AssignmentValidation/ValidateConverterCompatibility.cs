@@ -58,7 +58,7 @@ public sealed class ValidateConverterCompatibility : PipeBase<AssignmentValidati
         prevResult.Flags.IncompatibleConverterError = input.AssignedAxes.Any(axis =>
         {
             // If CU is not CU320-3, and axis is CUA, then we can't check compatibility
-            if (axis.HasCua && cuGen != ControlUnitGeneration.Generation3)
+            if (axis.HasCua && cuGen != ControlUnitGeneration.Gen3)
             {
                 // An axis with a CUA counts as compatible unless the generation is Generation3.
                 return false;

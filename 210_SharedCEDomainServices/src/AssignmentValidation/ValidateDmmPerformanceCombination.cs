@@ -13,10 +13,10 @@ public sealed class ValidateDmmPerformanceCombination : PipeBase<AssignmentValid
     /// </summary>
     private readonly IEnumerable<(PerformanceLevel FirstPerformanceLevel, PerformanceLevel SecondPerformanceLevel)> _deniedCombinations = new HashSet<(PerformanceLevel FirstPerformanceLevel, PerformanceLevel SecondPerformanceLevel)>
     {
-        (PerformanceLevel.HighPerformance, PerformanceLevel.Economy),
-        (PerformanceLevel.HighPerformance, PerformanceLevel.Standard),
-        (PerformanceLevel.Economy, PerformanceLevel.HighPerformance),
-        (PerformanceLevel.Standard, PerformanceLevel.HighPerformance),
+        (PerformanceLevel.High, PerformanceLevel.Low),
+        (PerformanceLevel.High, PerformanceLevel.Medium),
+        (PerformanceLevel.Low, PerformanceLevel.High),
+        (PerformanceLevel.Medium, PerformanceLevel.High),
     };
 
     protected override AssignmentValidationData HandleRequest(AssignmentValidationPipeInput input, AssignmentValidationData prevResult)
@@ -50,7 +50,7 @@ public sealed class ValidateDmmPerformanceCombination : PipeBase<AssignmentValid
     {
         // Only pairs where both axes are MxResource are restricted; any other control mode, or a
         // missing axis, passes.
-        if (first is null || first.ControlMode != ControlMode.MxResource || second is null || second.ControlMode != ControlMode.MxResource)
+        if (first is null || first.ControlMode != ControlMode.Servo || second is null || second.ControlMode != ControlMode.Servo)
         {
             return true;
         }

@@ -16,7 +16,7 @@ public sealed class ValidateHighPerformanceAxisCount : PipeBase<AssignmentValida
 
         // Counts only axes whose level is HighPerformance; the error is raised only when the count
         // is strictly greater than the allowed number.
-        var highPerformanceCount = input.AssignedAxes.Count(x => x.Performance.Level == PerformanceLevel.HighPerformance);
+        var highPerformanceCount = input.AssignedAxes.Count(x => x.Performance.Level == PerformanceLevel.High);
 
         prevResult.Flags.MaxHighPerformanceAxisPerCUExceededError =
             highPerformanceCount > input.AllowedHighPerformanceAxisCount;

@@ -29,7 +29,7 @@ public sealed class ValidateLineModuleCount : PipeBase<AssignmentValidationPipeI
         // WSupply constructions are left out of the count, so any number of them pass; two or more
         // of any other type fail, since the limit is 1.
         var lineModuleCountExceeded = input.AssignedLineModules
-            .Count(x => x.TypeOfConstruction != TypeOfConstruction.WSupply) > _maxLineModuleCount;
+            .Count(x => x.TypeOfConstruction != TypeOfConstruction.Unknown) > _maxLineModuleCount;
 
         prevResult.Flags.MaxLineModuleCountExceededError = lineModuleCountExceeded;
         return prevResult;

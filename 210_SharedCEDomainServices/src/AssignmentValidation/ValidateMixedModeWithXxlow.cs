@@ -28,7 +28,7 @@ namespace Shared.CE.DomainServices.AssignmentValidation
             // present, so a servo-only or vector-only assignment never raises this error.
             var hasXXLowError =
                 IsMixedMode(input)
-                && input.AssignedAxes.Any(c => c.Performance.Level == PerformanceLevel.XXLOW);
+                && input.AssignedAxes.Any(c => c.Performance.Level == PerformanceLevel.Xxlow);
 
             // Assigned outright, so a stale true is reset to false once the assignment is no
             // longer mixed or no XXLOW axis remains.

@@ -29,7 +29,7 @@ namespace Shared.CE.DomainServices.AssignmentValidation
             // single module, and BeforeBoost construction is excluded even when it has several.
             var hasParallelSupplyUnits =
                 input.AssignedLineModules.Any(
-                    x => x.NumberOfParallelConnections > 1 && x.TypeOfConstruction != TypeOfConstruction.BeforeBoost);
+                    x => x.NumberOfParallelConnections > 1 && x.TypeOfConstruction != TypeOfConstruction.Unknown);
 
             // Both conditions are needed: parallel modules on a non-Sinumerik CPU, or a Sinumerik
             // CPU with only single modules, leave the flag false.

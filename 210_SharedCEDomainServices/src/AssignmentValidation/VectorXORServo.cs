@@ -27,7 +27,7 @@ namespace Shared.CE.DomainServices.AssignmentValidation
             // Converter mode counts on the vector side, so servo axes mixed with converter axes
             // raise the same error as servo mixed with vector.
             var vectorQuantity = input.AssignedAxes.Count(container =>
-                container.ControlMode == ControlMode.Vector || container.ControlMode == ControlMode.Converter);
+                container.ControlMode == ControlMode.Vector || container.ControlMode == ControlMode.Vector_FW64);
 
             // Error only when both counts are positive; for example 2 servo and 1 converter gives
             // true, while 3 servo and 0 vector, or an empty axis list, gives false.

@@ -36,8 +36,8 @@ public class ValidateGantryAxisType : PipeBase<CoupledDrivesValidationPipeInput,
             return null;
         }
 
-        return axis.AxisType.Value == AxisType.OperationNotImplementedForGantry ||
-               axis.AxisType.Value == AxisType.OperationNotImplementedForGantryEl0004
+        return axis.AxisType.Value == AxisType.ExternalPlcAuxiliaryAxis ||
+               axis.AxisType.Value == AxisType.DriveControlledAxis
             ? axis.ItemId
             : null;
     }

@@ -24,7 +24,7 @@ public sealed class Validate828DCombiMomoSeparation : PipeBase<IEnumerable<Contr
   public Validate828DCombiMomoSeparation(IDBAdapterForControlElectronics dBAdapterForControlElectronics)
   {
     // This step checks only combis that involve an 828D CPU.
-    _cpuType = CpuType.SINUMERIK_828D;
+    _cpuType = CpuType.Sinumerik828D;
     _dBAdapterForControlElectronics = dBAdapterForControlElectronics;
   }
 

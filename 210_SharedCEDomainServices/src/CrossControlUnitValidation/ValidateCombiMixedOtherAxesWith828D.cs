@@ -66,7 +66,7 @@ public class ValidateCombiMixedOtherAxesWith828D : PipeBase<IEnumerable<ControlU
             // A null result from the adapter means no CPU data, so that unit is skipped and its
             // flag is left unchanged.
             var cpuData = _dBAdapterForControlElectronics.GetCentralProcessingUnitData(controlUnit.CpuValidationData.CpuOrderNumber, controlUnit.CpuValidationData.CncSoftware);
-            if (cpuData?.CpuType == CpuType.Cpu828D)
+            if (cpuData?.CpuType == CpuType.Sinumerik828D)
             {
                 // The expansion check is negated with a default of false, so an axis with no slot
                 // type counts as non-combi.

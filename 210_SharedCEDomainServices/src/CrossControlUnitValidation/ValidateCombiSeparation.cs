@@ -20,7 +20,7 @@ public sealed class ValidateCombiSeparation : PipeBase<IEnumerable<ControlUnitWi
 
     public ValidateCombiSeparation(IDBAdapterForControlElectronics dBAdapterForControlElectronics)
     {
-        _cpuType = CpuType.Cpu840DSL;
+        _cpuType = CpuType.Sinumerik840D;
         _dBAdapterForControlElectronics = dBAdapterForControlElectronics;
     }
 

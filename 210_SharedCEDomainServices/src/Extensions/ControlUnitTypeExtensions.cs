@@ -17,13 +17,11 @@ public static class ControlUnitTypeExtensions
     // Both NX variants map to the same endpoint device.
     switch (controlUnitType)
     {
-      case ControlUnitType.CX32_2:
-        return EndpointDevice.CX32_ACS828D_D445;
-      case ControlUnitType.CX32_3:
-        return EndpointDevice.CX32_3_ACS828D_D445;
-      case ControlUnitType.NX_15:
-      case ControlUnitType.NX_10:
-        return EndpointDevice.NX_ACS_628D;
+      case ControlUnitType.Integrated:
+        return EndpointDevice.Integrated;
+      case ControlUnitType.NX15:
+      case ControlUnitType.NX10:
+        return EndpointDevice.NX;
       default:
         // Any other control unit type, including values added to the enum later, throws instead of
         // falling back to a default device.

@@ -18,7 +18,7 @@ public static class PropertyContainerExtensions
       container switch
       {
         LineModulePropertyContainer lmPropertyContainer => lmPropertyContainer.TypeOfConstruction.IsCombi(),
-        ExtendedAxisPropertyContainer axisPropertyContainer => axisPropertyContainer.CombiSlotType is not null and not CombiSlotType.None,
+        ExtendedAxisPropertyContainer axisPropertyContainer => axisPropertyContainer.CombiSlotType is not null and not CombiSlotType.UNKNOWN,
         _ => false
       };
 

@@ -27,7 +27,7 @@ public sealed class Validate828dCombiTerminalModules : PipeBase<TerminalModuleVa
         {
             // Only the NCU 810D SX CPU with a combi motor module on the axis is checked; other
             // CPUs never set the combi error.
-            if (input.CpuType == Common.DomainModel.Commons.Enums.CpuType.CpuNcu810DSx
+            if (input.CpuType == Common.DomainModel.Commons.Enums.CpuType.Sinumerik840D
                 && !string.IsNullOrEmpty(propertyContainer.CombiMotorModuleOrderNumber))
             {
                 var unsupportedTms = _dbAdapter.GetNonCompatibleTerminalModules(propertyContainer.CombiMotorModuleOrderNumber, null);

@@ -9,27 +9,21 @@ public sealed class TerminalModuleComparer : IComparer<TerminalModule>
     /// </summary>
     private static readonly TerminalModule[] CustomOrder =
     [
-        TerminalModule.NoTerminalModule,
-        TerminalModule.Advanced_Safety_Terminalmodule,
-        TerminalModule.One_Encoder_Interface_at_X430,
-        TerminalModule.Motor_Module_with_Safety,
-        TerminalModule.Motor_Module,
-        TerminalModule.Safety_Module,
-        TerminalModule.Motor_Module_With_Safety_And_One_Encoder_Interface,
-        TerminalModule.Safety_Module_with_SINAMICS_Sensor_hub,
-        TerminalModule.Safety_Module_with_SINAMICS_Sensor_hubLinear_Motors_Only,
-        TerminalModule.Safety_Module_with_SINAMICS_Safety_Sensor_Module_Central,
-        TerminalModule.Safety_Module_with_One_Sensor_Interface_at_X520,
-        TerminalModule.Safety_Module_with_One_Encoder_Interface_at_X520,
-        TerminalModule.Linear_Motors_Supported_By_TM120,
+        TerminalModule.TM15,
+        TerminalModule.TM15_DIDO,
+        TerminalModule.TM31,
+        TerminalModule.TM41,
+        TerminalModule.TM41_3,
+        TerminalModule.TM54F,
+        TerminalModule.TM120,
+        TerminalModule.TM150,
     ];
     public int Compare(TerminalModule x, TerminalModule y)
     {
         var indexX = Array.IndexOf(CustomOrder, x);
         var indexY = Array.IndexOf(CustomOrder, y);
 
-        // Example: listed NoTerminalModule (index 0) sorts before Motor_Module (index 4), and both
-        // before any unlisted module.
+        // Example: TM15_DIDO (index 1) sorts before TM31 (index 2) although its enum value is higher.
         if (indexX == -1 && indexY == -1) return x.CompareTo(y);
         if (indexX == -1) return 1;
         if (indexY == -1) return -1;

@@ -62,9 +62,7 @@ public class TerminalModuleServiceUtils : ITerminalModuleServiceUtils
 
     public bool IsPerformanceAvailable(TerminalModule selectedType)
     {
-        // These safety-module variants have no performance option.
-        return selectedType is not (TerminalModule.Safety_Module or
-            TerminalModule.Safety_Module_with_SINAMICS_Safety_Sensor_Module_Central or
-            TerminalModule.Safety_Module_with_SINAMICS_Sensor_hub);
+        // The safety terminal module (TM54F) has no performance option.
+        return selectedType is not TerminalModule.TM54F;
     }
 }

@@ -80,9 +80,9 @@ public sealed class ConfigInput4AxisAssignment : IConfigInputFromController, ICl
 
     private bool IsPerformanceExpansionNecessary(ControlUnitData cuData)
     {
-        var numberOfUFAxes = _axisInfos.Count(x => x is ControlMode.UF);
-        var numberOfVectorAxes = _axisInfos.Count(x => x is ControlMode.VC or ControlMode.V);
-        var numberOfServoAxes = _axisInfos.Count(x => x is ControlMode.SERVO);
+        var numberOfUFAxes = _axisInfos.Count(x => x is ControlMode.V_f);
+        var numberOfVectorAxes = _axisInfos.Count(x => x is ControlMode.Vector or ControlMode.Vector_FW64);
+        var numberOfServoAxes = _axisInfos.Count(x => x is ControlMode.Servo);
 
         // A null limit makes its comparison false, so that limit never forces the extension on its
         // own.

@@ -24,7 +24,7 @@ public class CalculateAxisTerminalModuleUtilization : PipeBase<IEnumerable<Termi
 
         // Only large-package TM120 modules add load: the first uses the First rate and each
         // further one the Nth rate, all at high performance level.
-        foreach (var cu in input.Where(t => t == TerminalModule.Tm120_LargePackage))
+        foreach (var cu in input.Where(t => t == TerminalModule.TM120))
         {
             if (first)
             {

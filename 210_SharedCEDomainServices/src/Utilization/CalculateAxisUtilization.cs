@@ -58,7 +58,7 @@ public sealed class CalculateAxisUtilization : PipeBase<IEnumerable<ExtendedAxis
 		foreach (KeyValuePair<ControlMode, IOrderedEnumerable<OrdinalData>> item in axisContainer
 			.GroupBy((ExtendedAxisPropertyContainer x) => x.ControlMode)
 			.ToDictionary((IGrouping<ControlMode, ExtendedAxisPropertyContainer> x) => x.Key, (IGrouping<ControlMode, ExtendedAxisPropertyContainer> x) => x
-				.Select((ExtendedAxisPropertyContainer y) => _provider.GetAxisUtilization(y.ControlMode, y.Performance?.Level ?? PerformanceLevel.Unknown, y.TypeOfConstruction, y.StandardSupplySystem, y.FrameSize, y.IsExpansion))
+				.Select((ExtendedAxisPropertyContainer y) => _provider.GetAxisUtilization(y.ControlMode, y.Performance?.Level ?? PerformanceLevel.Undefined, y.TypeOfConstruction, y.StandardSupplySystem, y.FrameSize, y.IsExpansion))
 				.OrderByDescending((OrdinalData y) => y?.First)))
 		{
 			// A missing value makes the total null and stops the loop, so the method returns null.
@@ -78,18 +78,18 @@ public sealed class CalculateAxisUtilization : PipeBase<IEnumerable<ExtendedAxis
 
 	private double? CalculateAdditionalUtilizationBasedOnWeightedSumOfAxes(IEnumerable<ExtendedAxisPropertyContainer> axisContainer)
 	{
-		Dictionary<PerformanceLevel, int> nonSynchronizedAxes = CreateAxisDictionary(axisContainer, ControlMode.NonSynchronized);
-		Dictionary<PerformanceLevel, int> selfSynchronizedAxes = CreateAxisDictionary(axisContainer, [ControlMode.Infeed, ControlMode.RegenerationSelfSynchronized]);
-		Dictionary<PerformanceLevel, int> externallySynchronizedAxes = CreateAxisDictionary(axisContainer, ControlMode.RegenerationExternallySynchronized);
+		Dictionary<PerformanceLevel, int> nonSynchronizedAxes = CreateAxisDictionary(axisContainer, ControlMode.Servo);
+		Dictionary<PerformanceLevel, int> selfSynchronizedAxes = CreateAxisDictionary(axisContainer, [ControlMode.Vector, ControlMode.Vector_FW64]);
+		Dictionary<PerformanceLevel, int> externallySynchronizedAxes = CreateAxisDictionary(axisContainer, ControlMode.V_f);
 		double weightedSum = 0.0;
 		// Non-synchronized axes at _500V and Infeed or self-synchronized axes at _380V weigh 4.
 		// Other non-synchronized axes, self-synchronized axes at _200V and externally synchronized
 		// axes at _380V weigh 2. Externally synchronized axes at _200V or Unspecified weigh 1, and
 		// all other axes weigh 0. For example, one non-synchronized _500V axis plus three
 		// externally synchronized _200V axes gives 7 before the factor.
-		weightedSum += 4.0 * ((double)GetAxisCountByPerformance(nonSynchronizedAxes, PerformanceLevel._500V) + (double)GetAxisCountByPerformance(selfSynchronizedAxes, PerformanceLevel._380V));
-		weightedSum += 2.0 * ((double)GetAxisCountByExcludedPerformance(nonSynchronizedAxes, PerformanceLevel._500V) + (double)GetAxisCountByPerformance(selfSynchronizedAxes, PerformanceLevel._200V) + (double)GetAxisCountByPerformance(externallySynchronizedAxes, PerformanceLevel._380V));
-		weightedSum += (double)GetAxisCountByPerformance(externallySynchronizedAxes, PerformanceLevel._200V) + (double)GetAxisCountByPerformance(externallySynchronizedAxes, PerformanceLevel.Unspecified);
+		weightedSum += 4.0 * ((double)GetAxisCountByPerformance(nonSynchronizedAxes, PerformanceLevel.High) + (double)GetAxisCountByPerformance(selfSynchronizedAxes, PerformanceLevel.Medium));
+		weightedSum += 2.0 * ((double)GetAxisCountByExcludedPerformance(nonSynchronizedAxes, PerformanceLevel.High) + (double)GetAxisCountByPerformance(selfSynchronizedAxes, PerformanceLevel.Low) + (double)GetAxisCountByPerformance(externallySynchronizedAxes, PerformanceLevel.Medium));
+		weightedSum += (double)GetAxisCountByPerformance(externallySynchronizedAxes, PerformanceLevel.Low) + (double)GetAxisCountByPerformance(externallySynchronizedAxes, PerformanceLevel.Undefined);
 		weightedSum *= _provider.UtilizationFactor;
 		return GetAdditionalUtilizationValue(weightedSum);
 	}

@@ -57,8 +57,8 @@ namespace Shared.CE.DomainServices.Utilization
             // Disabled or unset performance modules contribute nothing; the sum is then scaled by
             // the provider's utilization factor.
             var normalLoad = axisContainer.SelectMany(x => x.FunctionModules.GetPerformanceModulesWithNames()
-                .Where(y => y.Performance is not null && y.Performance.IsEnabled)
-                .Select(y => _provider.GetPerformanceModuleUtilization(y.Enum, x.ControlMode, y.Performance.Performance)))
+                .Where(y => y.Module is not null && y.Module.IsEnabled)
+                .Select(y => _provider.GetPerformanceModuleUtilization(y.Name, x.ControlMode, y.Module.Performance)))
                 .NullableSum();
 
             return normalLoad * _provider.UtilizationFactor;

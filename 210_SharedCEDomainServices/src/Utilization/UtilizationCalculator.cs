@@ -38,7 +38,7 @@ public sealed class UtilizationCalculator
         double? utilization = cuDbData.StartUtilization;
         // Only units of type ControlUnit get the share that depends on the number of control units
         // per internal id; any other type starts from StartUtilization alone.
-        if( cuDbData.ControlUnitType == ControlUnitType.ControlUnit )
+        if( cuDbData.ControlUnitType == ControlUnitType.CU3x0 )
         {
             utilization += CalculateAdditionalUtilization( data );
         }

@@ -7,5 +7,6 @@ public enum ConfigType
 {
     Motor,
     Gearbox,
-    Converter
+    Converter,
+    Cu
 }

@@ -32,7 +32,6 @@ public static partial class ConverterExtensionMethods
             OutputOptionsDb.DuDtFilterCompact => OutputOptions.DuDtFilterCompact,
             OutputOptionsDb.ThreeMotorReactors => OutputOptions.ThreeMotorReactors,
             OutputOptionsDb.VPM => OutputOptions.VPM,
-            OutputOptionsDb.MotorReactor => throw new ArgumentOutOfRangeException(nameof(options), options, null),
             _ => throw new ArgumentOutOfRangeException(nameof(options), options, null)
         };
     }
@@ -178,6 +177,19 @@ public static partial class ConverterExtensionMethods
             _ => CpuType.None
         };
     }
+
+    /// <summary>
+    /// Converts the stored control unit type to the Sizer control unit type (the two enums list
+    /// the same types; CU32X is the CU3x0 family).
+    /// </summary>
+    public static ControlUnitType ToSizerEnum(this CuTypeDb cuTypeDb) => cuTypeDb switch
+    {
+        CuTypeDb.CU32X => ControlUnitType.CU3x0,
+        CuTypeDb.Integrated => ControlUnitType.Integrated,
+        CuTypeDb.NX10 => ControlUnitType.NX10,
+        CuTypeDb.NX15 => ControlUnitType.NX15,
+        _ => ControlUnitType.CU3x0
+    };
 
     /// <summary>
     /// Converts the DB control unit generation choice to the corresponding Sizer control unit generation.

@@ -32,18 +32,6 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.IxSocketIP20 => DriveCliqConnectorDb.IXSocketIP20,
                 Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
                     DriveCliqConnectorDb.RJ45PlugIP20,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
-                    DriveCliqConnectorDb.RJ45PlugIP20,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
-                    DriveCliqConnectorDb.RJ45PlugIP20,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
-                    DriveCliqConnectorDb.RJ45PlugIP20,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
-                    DriveCliqConnectorDb.RJ45PlugIP20,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
-                    DriveCliqConnectorDb.RJ45PlugIP20,
-                Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqConnector.None =>
-                    DriveCliqConnectorDb.RJ45PlugIP20,
                 _ => DriveCliqConnectorDb.RJ45PlugIP20
             };
         }
@@ -84,7 +72,6 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             return accessory switch
             {
                 Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.CabinetBushing or Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.CabinetBushing => DriveCliqAccessoryTypeDb.CabinetBushing,
-                Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.CabinetBushing => DriveCliqAccessoryTypeDb.CabinetBushing,
                 Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.Coupler => DriveCliqAccessoryTypeDb.Coupler,
                 Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.MountingFlange => DriveCliqAccessoryTypeDb.MountingFlange,
                 Shared.DQ.DomainModel.Enums.DriveCliqAccessoryType.HighFrequencyClamp => DriveCliqAccessoryTypeDb.HighFrequencyClamp,

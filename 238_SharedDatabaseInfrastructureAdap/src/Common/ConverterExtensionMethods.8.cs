@@ -34,29 +34,29 @@ public static partial class ConverterExtensionMethods
             // the domain object as null rather than as zero. The same pattern repeats for every
             // optional value below.
             if (planetaryDb.StandardBacklash != null)
-                standardBacklash = planetaryDb.StandardBacklash.Value;
+                standardBacklash = (SZDouble?)planetaryDb.StandardBacklash.Value;
             if (planetaryDb.ReducedBacklash != null)
-                reducedBacklash = planetaryDb.ReducedBacklash.Value;
+                reducedBacklash = (SZDouble?)planetaryDb.ReducedBacklash.Value;
             if (planetaryDb.TiltingTorque != null)
-                tiltingTorque = planetaryDb.TiltingTorque.Value;
+                tiltingTorque = (SZDouble?)planetaryDb.TiltingTorque.Value;
             if (planetaryDb.TorsionalStiffness != null)
-                torsionalStiffness = planetaryDb.TorsionalStiffness.Value;
+                torsionalStiffness = (SZDouble?)planetaryDb.TorsionalStiffness.Value;
             if (planetaryDb.MaxBendingMoment != null)
-                maxBendingMoment = planetaryDb.MaxBendingMoment.Value;
+                maxBendingMoment = (SZDouble?)planetaryDb.MaxBendingMoment.Value;
             if (planetaryDb.ServiceLifeGearbox != null)
-                servicelifeGearbox = planetaryDb.ServiceLifeGearbox.Value;
+                servicelifeGearbox = (SZDouble?)planetaryDb.ServiceLifeGearbox.Value;
             if (planetaryDb.ServiceLifeOutputBearing != null)
-                servicelifeOutputbearing = planetaryDb.ServiceLifeOutputBearing.Value;
+                servicelifeOutputbearing = (SZDouble?)planetaryDb.ServiceLifeOutputBearing.Value;
             if (planetaryDb.BearingCoefficientP != null)
-                bearingCoefficientP = planetaryDb.BearingCoefficientP.Value;
+                bearingCoefficientP = (SZDouble?)planetaryDb.BearingCoefficientP.Value;
             if (planetaryDb.InnerShaftLength != null)
-                innerShaftLength = planetaryDb.InnerShaftLength.Value;
+                innerShaftLength = (SZDouble?)planetaryDb.InnerShaftLength.Value;
             if (planetaryDb.TiltingCoefficientK1 != null)
-                tiltingCoefficientK1 = planetaryDb.TiltingCoefficientK1.Value;
+                tiltingCoefficientK1 = (SZDouble?)planetaryDb.TiltingCoefficientK1.Value;
             if (planetaryDb.MaxRadialForce != null)
-                maxRadialForce = planetaryDb.MaxRadialForce.Value;
+                maxRadialForce = (SZDouble?)planetaryDb.MaxRadialForce.Value;
             if (planetaryDb.OutputBearingsDistance != null)
-                outputBearingsDistance = planetaryDb.OutputBearingsDistance.Value;
+                outputBearingsDistance = (SZDouble?)planetaryDb.OutputBearingsDistance.Value;
 
             // Argument order must match the constructor's parameter order exactly. Most parameters
             // share the SZDouble? type, so a swap would still compile and silently mix up values.
@@ -195,45 +195,45 @@ public static partial class ConverterExtensionMethods
             SZDouble? pvLD = null;
             SZDouble? pvMax = null;
             if (wormEtaDb.FactorA1 != null)
-                factorA1 = wormEtaDb.FactorA1.Value;
+                factorA1 = (SZDouble?)wormEtaDb.FactorA1.Value;
             if (wormEtaDb.FactorB1 != null)
-                factorB1 = wormEtaDb.FactorB1.Value;
+                factorB1 = (SZDouble?)wormEtaDb.FactorB1.Value;
             if (wormEtaDb.FactorC1 != null)
-                factorC1 = wormEtaDb.FactorC1.Value;
+                factorC1 = (SZDouble?)wormEtaDb.FactorC1.Value;
             if (wormEtaDb.FactorA2 != null)
-                factorA2 = wormEtaDb.FactorA2.Value;
+                factorA2 = (SZDouble?)wormEtaDb.FactorA2.Value;
             if (wormEtaDb.FactorB2 != null)
-                factorB2 = wormEtaDb.FactorB2.Value;
+                factorB2 = (SZDouble?)wormEtaDb.FactorB2.Value;
             if (wormEtaDb.FactorC2 != null)
-                factorC2 = wormEtaDb.FactorC2.Value;
+                factorC2 = (SZDouble?)wormEtaDb.FactorC2.Value;
             if (wormEtaDb.FactorA3 != null)
-                factorA3 = wormEtaDb.FactorA3.Value;
+                factorA3 = (SZDouble?)wormEtaDb.FactorA3.Value;
             if (wormEtaDb.FactorB3 != null)
-                factorB3 = wormEtaDb.FactorB3.Value;
+                factorB3 = (SZDouble?)wormEtaDb.FactorB3.Value;
             if (wormEtaDb.FactorC3 != null)
-                factorC3 = wormEtaDb.FactorC3.Value;
+                factorC3 = (SZDouble?)wormEtaDb.FactorC3.Value;
             if (wormEtaDb.FactorA4 != null)
-                factorA4 = wormEtaDb.FactorA4.Value;
+                factorA4 = (SZDouble?)wormEtaDb.FactorA4.Value;
             if (wormEtaDb.FactorB4 != null)
-                factorB4 = wormEtaDb.FactorB4.Value;
+                factorB4 = (SZDouble?)wormEtaDb.FactorB4.Value;
             if (wormEtaDb.FactorC4 != null)
-                factorC4 = wormEtaDb.FactorC4.Value;
+                factorC4 = (SZDouble?)wormEtaDb.FactorC4.Value;
             if (wormEtaDb.FactorD != null)
-                factorD = wormEtaDb.FactorD.Value;
+                factorD = (SZDouble?)wormEtaDb.FactorD.Value;
             if (wormEtaDb.WormRatio != null)
-                wormRatio = wormEtaDb.WormRatio.Value;
+                wormRatio = (SZDouble?)wormEtaDb.WormRatio.Value;
             if (wormEtaDb.HelicalEfficiency != null)
-                helicalEfficiency = wormEtaDb.HelicalEfficiency.Value;
+                helicalEfficiency = (SZDouble?)wormEtaDb.HelicalEfficiency.Value;
             if (wormEtaDb.T1LH10 != null)
-                t1LH10 = wormEtaDb.T1LH10.Value;
+                t1LH10 = (SZDouble?)wormEtaDb.T1LH10.Value;
             if (wormEtaDb.T1Stability != null)
-                t1Stability = wormEtaDb.T1Stability.Value;
+                t1Stability = (SZDouble?)wormEtaDb.T1Stability.Value;
             if (wormEtaDb.T2MaxA != null)
-                t2MaxA = wormEtaDb.T2MaxA.Value;
+                t2MaxA = (SZDouble?)wormEtaDb.T2MaxA.Value;
             if (wormEtaDb.PvLD != null)
-                pvLD = wormEtaDb.PvLD.Value;
+                pvLD = (SZDouble?)wormEtaDb.PvLD.Value;
             if (wormEtaDb.Pvmax != null)
-                pvMax = wormEtaDb.Pvmax.Value;
+                pvMax = (SZDouble?)wormEtaDb.Pvmax.Value;
 
 
             // Twenty positional arguments of the same type follow. The order must match the
@@ -296,15 +296,15 @@ public static partial class ConverterExtensionMethods
             SZDouble? maxInputSpeed = null;
             SZDouble? maxEmergencyInputTorque = null;
             if (mechanicalDb.MaxInputSpeed != null)
-                maxInputSpeed = mechanicalDb.MaxInputSpeed.Value;
+                maxInputSpeed = (SZDouble?)mechanicalDb.MaxInputSpeed.Value;
             if (mechanicalDb.MaxEmergencyInputTorque != null)
-                maxEmergencyInputTorque = mechanicalDb.MaxEmergencyInputTorque.Value;
+                maxEmergencyInputTorque = (SZDouble?)mechanicalDb.MaxEmergencyInputTorque.Value;
 
             // A missing inertia becomes 0 through GetValueOrDefault, so an adapter without inertia
             // data adds nothing to the drive inertia. Efficiency is passed through unchanged and
             // may stay null.
-            return new GearBoxAdapterMechanicalData(mechanicalDb.Inertia.GetValueOrDefault(),
-                mechanicalDb.Efficiency,
+            return new GearBoxAdapterMechanicalData((SZDouble)mechanicalDb.Inertia.GetValueOrDefault(),
+                (SZDouble)mechanicalDb.Efficiency,
                 maxInputSpeed,
                 maxEmergencyInputTorque,
                 torqueM1
@@ -326,29 +326,29 @@ public static partial class ConverterExtensionMethods
             // The many numeric thermal coefficients are positional. Keep this order aligned with
             // the MotorThermalParameterData constructor.
             return new MotorThermalParameterData(motorThermalParameterDb.MaxWindingTemperatureCurve.ToSizerCurve(),
-                motorThermalParameterDb.InductanceAtIMax,
-                motorThermalParameterDb.Inductance,
-                motorThermalParameterDb.InductanceAtIk,
-                motorThermalParameterDb.PowerLossOffsetConstant,
-                motorThermalParameterDb.PowerLossCoefficientSpeedLinear,
-                motorThermalParameterDb.PowerLossCoefficientSpeedQuadratic,
-                motorThermalParameterDb.PowerLossCoefficientLoadLinear,
-                motorThermalParameterDb.PowerLossCoefficientLoadQuadratic,
-                motorThermalParameterDb.HeatCapacityStator,
-                motorThermalParameterDb.HeatCapacityCopper,
-                motorThermalParameterDb.HeatCapacityRotor,
-                motorThermalParameterDb.ThermalConductanceFe0,
-                motorThermalParameterDb.ThermalConductanceCuFe,
-                motorThermalParameterDb.ThermalConductanceRFe,
-                motorThermalParameterDb.ThermalConductanceCoefficientSpeedLinear,
-                motorThermalParameterDb.ThermalConductanceCoefficientSpeedQuadratic,
-                motorThermalParameterDb.ThermalConductanceHousingFlange,
-                motorThermalParameterDb.ThermalConductanceFlangeGegeAngle,
-                motorThermalParameterDb.Surface,
-                motorThermalParameterDb.EmissionCoefficient,
+                (SZDouble)motorThermalParameterDb.InductanceAtIMax,
+                (SZDouble)motorThermalParameterDb.Inductance,
+                (SZDouble)motorThermalParameterDb.InductanceAtIk,
+                (SZDouble)motorThermalParameterDb.PowerLossOffsetConstant,
+                (SZDouble)motorThermalParameterDb.PowerLossCoefficientSpeedLinear,
+                (SZDouble)motorThermalParameterDb.PowerLossCoefficientSpeedQuadratic,
+                (SZDouble)motorThermalParameterDb.PowerLossCoefficientLoadLinear,
+                (SZDouble)motorThermalParameterDb.PowerLossCoefficientLoadQuadratic,
+                (SZDouble)motorThermalParameterDb.HeatCapacityStator,
+                (SZDouble)motorThermalParameterDb.HeatCapacityCopper,
+                (SZDouble)motorThermalParameterDb.HeatCapacityRotor,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceFe0,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceCuFe,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceRFe,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceCoefficientSpeedLinear,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceCoefficientSpeedQuadratic,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceHousingFlange,
+                (SZDouble)motorThermalParameterDb.ThermalConductanceFlangeGegeAngle,
+                (SZDouble)motorThermalParameterDb.Surface,
+                (SZDouble)motorThermalParameterDb.EmissionCoefficient,
                 motorThermalParameterDb.RotorTemperatureColdWarm.ToSizerEnum(),
                 motorThermalParameterDb.WindingTemperatureColdWarm.ToSizerEnum(),
-                motorThermalParameterDb.CorrectionAlphaK);
+                (SZDouble)motorThermalParameterDb.CorrectionAlphaK);
         }
 
         return null;

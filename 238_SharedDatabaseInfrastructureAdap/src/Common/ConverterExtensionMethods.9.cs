@@ -15,6 +15,7 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.ThermalParameterData;
+using Siemens.Sizer.Significance;
 using System;
 using System.Linq;
 
@@ -31,20 +32,20 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             if (gearboxThermalParameterDb != null)
             {
-                return new GearboxThermalParameterData(gearboxThermalParameterDb.MaxGearTemperature,
-                                                       gearboxThermalParameterDb.MaxSealSpeed,
-                                                       gearboxThermalParameterDb.LossCoefficientA,
-                                                       gearboxThermalParameterDb.LossCoefficientB,
-                                                       gearboxThermalParameterDb.LossCoefficientC,
-                                                       gearboxThermalParameterDb.LossCoefficientD,
-                                                       gearboxThermalParameterDb.LossCoefficientF,
-                                                       gearboxThermalParameterDb.LossCoefficientG,
-                                                       gearboxThermalParameterDb.HeatCapacity,
-                                                       gearboxThermalParameterDb.ThermalConductanceToothingOutputFlange,
-                                                       gearboxThermalParameterDb.ThermalConductanceToothingInputFlange,
-                                                       gearboxThermalParameterDb.ThermalConductanceOutputFlange,
-                                                       gearboxThermalParameterDb.Surface,
-                                                       gearboxThermalParameterDb.EmissionCoefficient);
+                return new GearboxThermalParameterData((SZDouble)gearboxThermalParameterDb.MaxGearTemperature,
+                                                       (SZDouble?)gearboxThermalParameterDb.MaxSealSpeed,
+                                                       (SZDouble)gearboxThermalParameterDb.LossCoefficientA,
+                                                       (SZDouble)gearboxThermalParameterDb.LossCoefficientB,
+                                                       (SZDouble)gearboxThermalParameterDb.LossCoefficientC,
+                                                       (SZDouble)gearboxThermalParameterDb.LossCoefficientD,
+                                                       (SZDouble?)gearboxThermalParameterDb.LossCoefficientF,
+                                                       (SZDouble?)gearboxThermalParameterDb.LossCoefficientG,
+                                                       (SZDouble)gearboxThermalParameterDb.HeatCapacity,
+                                                       (SZDouble)gearboxThermalParameterDb.ThermalConductanceToothingOutputFlange,
+                                                       (SZDouble)gearboxThermalParameterDb.ThermalConductanceToothingInputFlange,
+                                                       (SZDouble)gearboxThermalParameterDb.ThermalConductanceOutputFlange,
+                                                       (SZDouble)gearboxThermalParameterDb.Surface,
+                                                       (SZDouble)gearboxThermalParameterDb.EmissionCoefficient);
             }
             return null;
         }
@@ -55,12 +56,12 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             {
                 // Arguments are positional, so swapping two same-typed values such as rated
                 // current and stall current would compile without error.
-                return new SystemicDataAtGearboxOutput(motorGearboxCombinationDataDb.RatedPower,
-                                                       motorGearboxCombinationDataDb.RatedTorqueM2,
-                                                       motorGearboxCombinationDataDb.RatedSpeedN2,
-                                                       motorGearboxCombinationDataDb.RatedCurrent,
-                                                       motorGearboxCombinationDataDb.TorqueAtSpeed0,
-                                                       motorGearboxCombinationDataDb.StallCurrent);
+                return new SystemicDataAtGearboxOutput((SZDouble)motorGearboxCombinationDataDb.RatedPower,
+                                                       (SZDouble)motorGearboxCombinationDataDb.RatedTorqueM2,
+                                                       (SZDouble)motorGearboxCombinationDataDb.RatedSpeedN2,
+                                                       (SZDouble)motorGearboxCombinationDataDb.RatedCurrent,
+                                                       (SZDouble)motorGearboxCombinationDataDb.TorqueAtSpeed0,
+                                                       (SZDouble)motorGearboxCombinationDataDb.StallCurrent);
             }
 
             return null;
@@ -81,14 +82,14 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 {
                     OrderNumber = driveCliqCableDb.OrderNumber,
                     Description = driveCliqCableDb.Description,
-                    FixedLength = driveCliqCableDb.FixedLength,
+                    FixedLength = (SZDouble?)driveCliqCableDb.FixedLength,
                     Has24VCore = driveCliqCableDb.Has24VCore,
                     IsTrailable = driveCliqCableDb.IsTrailable,
                     LengthStep = driveCliqCableDb.LengthStep.ToSizerEnum(),
                     ModuleEndConnector = driveCliqCableDb.ModuleEndConnector.ToSizerEnum(),
                     MotorEndConnector = driveCliqCableDb.MotorEndConnector.ToSizerEnum(),
                     ShortOptions = driveCliqCableDb.ShortOptions,
-                    VarLengthMax = driveCliqCableDb.VarLengthMax,
+                    VarLengthMax = (SZDouble?)driveCliqCableDb.VarLengthMax,
                     IsBundled = isBundled,
                     Speed = driveCliqCableDb.Speed.ToSizerEnum()
                 };
@@ -252,12 +253,12 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         /// </summary>
         public static PowerStackData? ToSizerObject(this PowerStackDataDb dbObject) =>
             dbObject == null ? null : new PowerStackData(
-                dbObject.ReferenceCurrent,
-                dbObject.TimeConstant,
-                dbObject.ReserveFactor,
-                dbObject.OverloadFactor,
-                dbObject.WarningLimit,
-                dbObject.ErrorLimit,
+                (SZDouble)dbObject.ReferenceCurrent,
+                (SZDouble)dbObject.TimeConstant,
+                (SZDouble)dbObject.ReserveFactor,
+                (SZDouble)dbObject.OverloadFactor,
+                (SZDouble)dbObject.WarningLimit,
+                (SZDouble)dbObject.ErrorLimit,
                 dbObject.DeratingFactorVDCLink,
                 dbObject.MaxVDCLinkWithoutDerating,
                 dbObject.MaxVDCLinkWithDerating,
@@ -273,7 +274,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 dbObject.PulseFreqDeratingFactorF2,
                 dbObject.RelativeNominalPulseFreqForFactorF3,
                 dbObject.PulseFreqDeratingFactorF3,
-                dbObject.TimeConstantPower,
+                (SZDouble?)dbObject.TimeConstantPower,
                 dbObject.PowerAvg);
 
         #endregion IGBT

@@ -43,8 +43,8 @@ internal static class ConverterMethods
         if (main.VoltageLimitCurve?.ToSizerCurve()?.CurvePoints is { } voltageLimitCurvePoints)
         {
             winding1Curve = new MotorRelativeCharacteristicCurve(
-                operationalDb.RatedSpeed,
-                operationalDb.RatedTorque,
+                (SZDouble)operationalDb.RatedSpeed,
+                (SZDouble)operationalDb.RatedTorque,
                 voltageLimitCurvePoints);
         }
 
@@ -52,29 +52,29 @@ internal static class ConverterMethods
         // record is given.
         MotorRelativeCharacteristicCurve? continuousCurve = null;
         MotorRelativeCharacteristicCurve? maxCurve = null;
-        SZDouble secondaryReferenceVoltage = 0;
+        SZDouble secondaryReferenceVoltage = (SZDouble)0;
 
         if (secondary != null)
         {
             // Unlike the voltage limit curves, these are built even when the stored curve converts
             // to no points, passing null points through.
             continuousCurve = new MotorRelativeCharacteristicCurve(
-                operationalDb.RatedSpeed,
-                operationalDb.RatedTorque,
+                (SZDouble)operationalDb.RatedSpeed,
+                (SZDouble)operationalDb.RatedTorque,
                 secondary.ContinuousMotorCurve?.ToSizerCurve()?.CurvePoints);
             maxCurve = new MotorRelativeCharacteristicCurve(
-                operationalDb.RatedSpeed,
-                operationalDb.RatedTorque,
+                (SZDouble)operationalDb.RatedSpeed,
+                (SZDouble)operationalDb.RatedTorque,
                 secondary.MaxMotorCurve?.ToSizerCurve()?.CurvePoints);
-            secondaryReferenceVoltage = secondary.ReferenceVoltage;
+            secondaryReferenceVoltage = (SZDouble)secondary.ReferenceVoltage;
 
             // The field curve is only created when the secondary voltage limit curve yields
             // points.
             if (secondary.VoltageLimitCurve?.ToSizerCurve()?.CurvePoints != null)
             {
                 field1Curve = new MotorRelativeCharacteristicCurve(
-                    operationalDb.RatedSpeed,
-                    operationalDb.RatedTorque,
+                    (SZDouble)operationalDb.RatedSpeed,
+                    (SZDouble)operationalDb.RatedTorque,
                     secondary.VoltageLimitCurve.ToSizerCurve()!.CurvePoints);
             }
         }
@@ -87,34 +87,34 @@ internal static class ConverterMethods
         {
             allMaxCurves.Add((
                 new MotorRelativeCharacteristicCurve(
-                    operationalDb.RatedSpeed,
-                    operationalDb.RatedTorque,
+                    (SZDouble)operationalDb.RatedSpeed,
+                    (SZDouble)operationalDb.RatedTorque,
                     c.MaxMotorCurve?.ToSizerCurve()?.CurvePoints),
-                c.ReferenceVoltage,
-                c.MaxCurveShiftFactor)
+                (SZDouble)c.ReferenceVoltage,
+                (SZDouble)c.MaxCurveShiftFactor)
             );
         });
         
         // Argument order must match the MotorCurves constructor; the main and secondary reference
         // voltages sit next to their curves.
         return new MotorCurves(
-            main.MaxCurveShiftFactor,
+            (SZDouble)main.MaxCurveShiftFactor,
             new MotorRelativeCharacteristicCurve(
-                operationalDb.RatedSpeed,
-                operationalDb.RatedTorque,
+                (SZDouble)operationalDb.RatedSpeed,
+                (SZDouble)operationalDb.RatedTorque,
                 main.ContinuousMotorCurve?.ToSizerCurve()?.CurvePoints),
             new MotorRelativeCharacteristicCurve(
-                operationalDb.RatedSpeed,
-                operationalDb.RatedTorque,
+                (SZDouble)operationalDb.RatedSpeed,
+                (SZDouble)operationalDb.RatedTorque,
                 main.MaxMotorCurve?.ToSizerCurve()?.CurvePoints),
             winding1Curve,
-            main.ReferenceVoltage,
-            main.ReferenceVoltageContinuous,
+            (SZDouble)main.ReferenceVoltage,
+            (SZDouble?)main.ReferenceVoltageContinuous,
             continuousCurve,
             maxCurve,
             field1Curve,
             secondaryReferenceVoltage,
-            secondary?.ReferenceVoltageContinuous,
+            (SZDouble?)secondary?.ReferenceVoltageContinuous,
             operationalDb.InterpolationContinuousAllowed,
             operationalDb.InterpolationTypeContinuous?.ToSizerEnum(),
             operationalDb.InterpolationTypeMax?.ToSizerEnum(),
@@ -135,33 +135,33 @@ internal static class ConverterMethods
         // and its reference voltage 0.
         if (main == null) return null;
 
-        SZDouble secondaryReferenceVoltage = 0;
+        SZDouble secondaryReferenceVoltage = (SZDouble)0;
         MotorRelativeCharacteristicCurve? continuousCurve = null;
         MotorRelativeCharacteristicCurve? maxCurve = null;
         if (secondary != null)
         {
-            secondaryReferenceVoltage = secondary.ReferenceVoltage;
+            secondaryReferenceVoltage = (SZDouble)secondary.ReferenceVoltage;
             continuousCurve = new MotorRelativeCharacteristicCurve(
-                ratedVelocity,
-                ratedForce,
+                (SZDouble)ratedVelocity,
+                (SZDouble)ratedForce,
                 secondary.ContinuousMotorCurve?.ToSizerCurve()?.CurvePoints);
             maxCurve = new MotorRelativeCharacteristicCurve(
-                ratedVelocity,
-                ratedForce,
+                (SZDouble)ratedVelocity,
+                (SZDouble)ratedForce,
                 secondary.MaxMotorCurve?.ToSizerCurve()?.CurvePoints);
         }
         
         // Argument order must match the LinearMotorCurves constructor.
         return new LinearMotorCurves(
-            main.MaxCurveShiftFactor,
-            main.ReferenceVoltage,
+            (SZDouble)main.MaxCurveShiftFactor,
+            (SZDouble)main.ReferenceVoltage,
             new MotorRelativeCharacteristicCurve(
-                ratedVelocity,
-                ratedForce,
+                (SZDouble)ratedVelocity,
+                (SZDouble)ratedForce,
                 main.ContinuousMotorCurve?.ToSizerCurve()?.CurvePoints),
             new MotorRelativeCharacteristicCurve(
-                ratedVelocity,
-                ratedForce,
+                (SZDouble)ratedVelocity,
+                (SZDouble)ratedForce,
                 main.MaxMotorCurve?.ToSizerCurve()?.CurvePoints),
             secondaryReferenceVoltage,
             continuousCurve,

@@ -459,13 +459,13 @@ public class ControlElectronicsDbAdapter : IDBAdapterForControlElectronics
             dbObject.ShortOptions,
             dbObject.SeriesId,
             dbObject.SeriesName,
-            dbObject.ElectronicsCurrentConsumption24V == null ? 0 : (SZDouble)dbObject.ElectronicsCurrentConsumption24V,
-            dbObject.RatedPowerLoss == null ? 0 : (SZDouble)dbObject.RatedPowerLoss,
+            (SZDouble?)(dbObject.ElectronicsCurrentConsumption24V ?? 0),
+            (SZDouble?)(dbObject.RatedPowerLoss ?? 0),
             dbObject.TemperatureSensorInputs,
             dbObject.MotionControlMaxAxes,
-            dbObject.Width == null ? 0 : (SZDouble)dbObject.Width,
-            dbObject.Height == null ? 0 : (SZDouble)dbObject.Height,
-            dbObject.Depth == null ? 0 : (SZDouble)dbObject.Depth,
+            (SZDouble?)(dbObject.Width ?? 0),
+            (SZDouble?)(dbObject.Height ?? 0),
+            (SZDouble?)(dbObject.Depth ?? 0),
             dbObject.DISockets,
             dbObject.DOSockets,
             dbObject.DIOSockets,
@@ -483,7 +483,7 @@ public class ControlElectronicsDbAdapter : IDBAdapterForControlElectronics
             dbObject.MaxAxesWithoutPerformanceExtensionVector,
             dbObject.MaxTerminalModuleWithCombi,
             dbObject.MaxTerminalModuleWithoutCombi,
-            dbObject.CuType,
+            dbObject.CuType.ToSizerEnum(),
             dbObject.Generation.ToSizerEnum()
             );
     }

@@ -469,9 +469,9 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
                                                     .LastOrDefault();
 
         // The query is run a second time here instead of reusing the list already loaded above.
-        SZDouble maxOutputFrequency = GetMaxOutputFrequency(freqConvPulseFrequencies.ToList(), controlMode.ToDbEnum());
+        SZDouble maxOutputFrequency = (SZDouble)(GetMaxOutputFrequency(freqConvPulseFrequencies.ToList(), controlMode.ToDbEnum()));
 
-        return new PulseFrequencyCatalogData(foundControlMode, foundPulseFrequencyDb.PulseFrequency, maxOutputFrequency);
+        return new PulseFrequencyCatalogData(foundControlMode, (SZDouble)foundPulseFrequencyDb.PulseFrequency, maxOutputFrequency);
     }
 
     /// <summary>
@@ -776,8 +776,8 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
                 (CoolingMethod)Enum.Parse(typeof(CoolingMethod), freqConvProductDb.General.CoolingMethod.ToString()),
                 (Configuration)Enum.Parse(typeof(Configuration), freqConvProductDb.General.Configuration.ToString()),
                 freqConvProductDb.General.CompactDeviceWithConverter,
-                freqConvProductDb.General.PulseFrequencyFactorySetting,
-                freqConvProductDb.General.PowerDeratingFactor != null ? freqConvProductDb.General.PowerDeratingFactor.Value : 0,
+                (SZDouble)freqConvProductDb.General.PulseFrequencyFactorySetting,
+                (SZDouble?)(freqConvProductDb.General.PowerDeratingFactor != null ? freqConvProductDb.General.PowerDeratingFactor.Value : 0),
                 freqConvProductDb.General.IpProtection,
                 freqConvProductDb.General.IgbtType,
                 new ProductDimensions(freqConvProductDb.General.Width, freqConvProductDb.General.Height, freqConvProductDb.General.Depth)
@@ -791,24 +791,24 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
         if (freqConvProductDb.Electrical != null)
         {
             electricalData = new ElectricalData(
-                freqConvProductDb.Electrical.RatedCurrent,
-                freqConvProductDb.Electrical.RatedCurrent4ReluctanceSystem != null ? freqConvProductDb.Electrical.RatedCurrent4ReluctanceSystem.Value : null,
-                freqConvProductDb.Electrical.MaxCurrent,
-                freqConvProductDb.Electrical.MaxRegenerativeCurrent != null ? freqConvProductDb.Electrical.MaxRegenerativeCurrent.Value : null,
-                freqConvProductDb.Electrical.LowOverloadCurrent != null ? freqConvProductDb.Electrical.LowOverloadCurrent.Value : null,
-                freqConvProductDb.Electrical.HighOverloadCurrent != null ? freqConvProductDb.Electrical.HighOverloadCurrent.Value : null,
-                freqConvProductDb.Electrical.ReferenceVoltage,
-                freqConvProductDb.Electrical.OutputVoltageWithoutPulseEdgeModulation,
-                freqConvProductDb.Electrical.OutputVoltageWithPulseEdgeModulation != null ? freqConvProductDb.Electrical.OutputVoltageWithPulseEdgeModulation.Value : null,
-                freqConvProductDb.Electrical.DcLinkVoltage,
-                freqConvProductDb.Electrical.MaxDcLinkVoltage,
+                (SZDouble)freqConvProductDb.Electrical.RatedCurrent,
+                (SZDouble?)freqConvProductDb.Electrical.RatedCurrent4ReluctanceSystem,
+                (SZDouble)freqConvProductDb.Electrical.MaxCurrent,
+                (SZDouble?)freqConvProductDb.Electrical.MaxRegenerativeCurrent,
+                (SZDouble?)freqConvProductDb.Electrical.LowOverloadCurrent,
+                (SZDouble?)freqConvProductDb.Electrical.HighOverloadCurrent,
+                (SZDouble)freqConvProductDb.Electrical.ReferenceVoltage,
+                (SZDouble)freqConvProductDb.Electrical.OutputVoltageWithoutPulseEdgeModulation,
+                (SZDouble?)freqConvProductDb.Electrical.OutputVoltageWithPulseEdgeModulation,
+                (SZDouble)freqConvProductDb.Electrical.DcLinkVoltage,
+                (SZDouble)freqConvProductDb.Electrical.MaxDcLinkVoltage,
                 freqConvProductDb.Electrical.DcLinkControlled,
-                freqConvProductDb.Electrical.RatedPower,
-                freqConvProductDb.Electrical.Efficiency,
+                (SZDouble)freqConvProductDb.Electrical.RatedPower,
+                (SZDouble?)freqConvProductDb.Electrical.Efficiency,
                 freqConvProductDb.Electrical.MainsFrequency,
-                freqConvProductDb.Electrical.BrakingPowerMax != null ? freqConvProductDb.Electrical.BrakingPowerMax.Value : null,
-                freqConvProductDb.Electrical.BrakingPowerRated != null ? freqConvProductDb.Electrical.BrakingPowerRated.Value : null,
-                freqConvProductDb.Electrical.BrakingChopperCycleTime != null ? freqConvProductDb.Electrical.BrakingChopperCycleTime.Value : null
+                (SZDouble?)freqConvProductDb.Electrical.BrakingPowerMax,
+                (SZDouble?)freqConvProductDb.Electrical.BrakingPowerRated,
+                (SZDouble?)freqConvProductDb.Electrical.BrakingChopperCycleTime
             );
         }
 
@@ -854,14 +854,14 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
         if (environmentalConstraintsDb is not null)
         {
             environmentalConstraints = new EnvironmentalConstraints(
-                environmentalConstraintsDb.MaxAltitude,
-                environmentalConstraintsDb.MaxAmbientTemperature,
-                environmentalConstraintsDb.MinCoolantTemperature.HasValue ? environmentalConstraintsDb.MinCoolantTemperature.Value : null,
-                environmentalConstraintsDb.MaxCoolantTemperature.HasValue ? environmentalConstraintsDb.MaxCoolantTemperature.Value : null,
-                environmentalConstraintsDb.MinLineVoltage,
-                environmentalConstraintsDb.MaxLineVoltage,
+                (SZDouble)environmentalConstraintsDb.MaxAltitude,
+                (SZDouble)environmentalConstraintsDb.MaxAmbientTemperature,
+                (SZDouble?)environmentalConstraintsDb.MinCoolantTemperature,
+                (SZDouble?)environmentalConstraintsDb.MaxCoolantTemperature,
+                (SZDouble)environmentalConstraintsDb.MinLineVoltage,
+                (SZDouble)environmentalConstraintsDb.MaxLineVoltage,
                 environmentalConstraintsDb.MainsPhases,
-                environmentalConstraintsDb.ThermalTimeConstant);
+                (SZDouble)environmentalConstraintsDb.ThermalTimeConstant);
         }
 
         return environmentalConstraints;

@@ -108,7 +108,7 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
             }
 
             // A None value for any of these enums means no restriction, so that filter is skipped.
-            if (freqConvPortfolioSelSettings.Fieldbus != TechnologyFieldbus.None)
+            if (freqConvPortfolioSelSettings.Fieldbus != TechnologyFieldbus.Any)
             {
                 // Fieldbus is a flag set. A product passes if it shares at least one bit with the
                 // selection, not all of them. For example, a selection of two buses keeps a
@@ -122,11 +122,11 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
                 query = query.Where(x => (x.Portfolio.SafetyFunctions != null) &&
                             ((int)((SafetyFunctionDb)((int)x.Portfolio.SafetyFunctions.Value & (int)freqConvPortfolioSelSettings.Safety.ToDbEnum())) > 0));
             }
-            if (freqConvPortfolioSelSettings.MotionControl != TechnologyMotionControl.None)
+            if (freqConvPortfolioSelSettings.MotionControl != TechnologyMotionControl.Any)
             {
                 query = query.Where(x => (TechnologyMotionControlDb)(x.Portfolio.MotionControl & freqConvPortfolioSelSettings.MotionControl.ToDbEnum()) > 0);
             }
-            if (freqConvPortfolioSelSettings.SpeedControlMode != TechnologySpeedControlMode.None)
+            if (freqConvPortfolioSelSettings.SpeedControlMode != TechnologySpeedControlMode.Any)
             {
                 var matchingControlMethods = freqConvPortfolioSelSettings.SpeedControlMode.GetMatchingControlMethods();
                 // The speed control mode is widened to a list of control methods. A product passes
@@ -189,12 +189,12 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
         {
             // None means no preference. Any other value requires an exact match of the product's
             // boolean, so a non-On setting selects only products without regenerative braking.
-            if (settings.RegenerativeBrake == TechnologyRegenerativeBrake.None)
+            if (settings.RegenerativeBrake == TechnologyRegenerativeBrake.Any)
             {
                 return query;
             }
 
-            var regenerativeBreak = settings.RegenerativeBrake == TechnologyRegenerativeBrake.On;
+            var regenerativeBreak = settings.RegenerativeBrake == TechnologyRegenerativeBrake.FeedbackMainSupply;
 
             query = query.Where(x => x.Portfolio.RegenerativeBrake == regenerativeBreak);
             return query;
@@ -205,15 +205,15 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
         {
             // Only the two listed installation types filter anything. Any other installation value
             // returns the query unchanged.
-            if (settings.Installation == PortfolioInstallation.CabinetInstallation)
+            if (settings.Installation == PortfolioInstallation.CentralCabinetMounted)
             {
-                query = query.Where(x => (ConfigurationDb)x.General.Configuration == ConfigurationDb.BookstyleAndUsbPowered &&
+                query = query.Where(x => (FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.InstallationDevice &&
                                         x.General.CompactDeviceWithConverter == true);
             }
-            else if (settings.Installation == PortfolioInstallation.BookstyleInstallation)
+            else if (settings.Installation == PortfolioInstallation.DecentralDistributedSingleAxis)
             {
-                query = query.Where(x => ((ConfigurationDb)x.General.Configuration == ConfigurationDb.BookstyleInstallation ||
-                                        (ConfigurationDb)x.General.Configuration == ConfigurationDb.BookstyleAndIPOnlyPowered) &&
+                query = query.Where(x => ((FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.DistributedNotMotorIntegrated ||
+                                        (FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.DistributedNotMotorIntegrated) &&
                                         x.General.CompactDeviceWithConverter == true);
             }
 
@@ -223,19 +223,19 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
         private static IQueryable<FreqConvProductDb> QueryInstallationIncludingMotorIntegrated(IQueryable<FreqConvProductDb> query,
                                     FreqConvPortfolioSelectionSettings settings)
         {
-            if (settings.Installation == PortfolioInstallation.CabinetInstallation)
+            if (settings.Installation == PortfolioInstallation.CentralCabinetMounted)
             {
                 // Besides the basic variant, this also admits the CabinetInstallation
                 // configuration for cabinet selections. Both variants require
                 // CompactDeviceWithConverter.
-                query = query.Where(x => ((ConfigurationDb)x.General.Configuration == ConfigurationDb.BookstyleAndUsbPowered ||
-                                        (ConfigurationDb)x.General.Configuration == ConfigurationDb.CabinetInstallation) &&
+                query = query.Where(x => ((FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.InstallationDevice ||
+                                        (FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.CabinetUnit) &&
                                         x.General.CompactDeviceWithConverter == true);
             }
-            else if (settings.Installation == PortfolioInstallation.BookstyleInstallation)
+            else if (settings.Installation == PortfolioInstallation.DecentralDistributedSingleAxis)
             {
-                query = query.Where(x => ((ConfigurationDb)x.General.Configuration == ConfigurationDb.BookstyleAndIPOnlyPowered ||
-                                        (ConfigurationDb)x.General.Configuration == ConfigurationDb.BookstyleInstallation) &&
+                query = query.Where(x => ((FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.MotorIntegrated ||
+                                        (FreqConvConfigurationDb)x.General.Configuration == FreqConvConfigurationDb.DistributedNotMotorIntegrated) &&
                                         x.General.CompactDeviceWithConverter == true);
             }
 

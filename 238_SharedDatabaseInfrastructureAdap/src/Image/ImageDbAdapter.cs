@@ -39,7 +39,7 @@ namespace Shared.Database.Infrastructure.Adapters.Image
 
         switch (imageType)
         {
-          case ImageType.Product:
+          case ImageType.ProductImage:
             imageQuery = sizerContext.ProductImages.AsNoTracking<ProductImageDb>();
             break;
           case ImageType.TopologyImage:

@@ -590,7 +590,7 @@ namespace Shared.Database.Infrastructure.Adapters.LineModule
             lineModuleProducts = lineModuleProducts.Where(x => x.TypeOfConstruction != TypeOfConstructionDb.Combi);
 
             //Specific series
-            if (type != LineModuleType.NotDefined)
+            if (type != LineModuleType.Irrelevant)
             {
                 LineModuleTypeDb lineModuleTypeDb = type.ToDbEnum();
                 lineModuleProducts = lineModuleProducts.Where(x => x.ProductDescription == lineModuleTypeDb);

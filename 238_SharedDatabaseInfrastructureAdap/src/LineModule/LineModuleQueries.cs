@@ -36,12 +36,12 @@ public static class LineModuleQueries
             // Each bound is applied only when set, and both bounds are inclusive.
             if (ratedPowerCriterion.MinValue.HasValue)
             {
-                query = query.Where(x => x.RatedPower >= ratedPowerCriterion.MinValue.Value);
+                query = query.Where(x => x.RatedPower >= (double)ratedPowerCriterion.MinValue.Value);
             }
 
             if (ratedPowerCriterion.MaxValue.HasValue)
             {
-                query = query.Where(x => x.RatedPower <= ratedPowerCriterion.MaxValue.Value);
+                query = query.Where(x => x.RatedPower <= (double)ratedPowerCriterion.MaxValue.Value);
             }
         }
 

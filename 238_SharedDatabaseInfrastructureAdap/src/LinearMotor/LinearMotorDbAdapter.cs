@@ -379,7 +379,7 @@ namespace Shared.Database.Infrastructure.Adapters.LinearMotor
         {
             // Extendible tracks need a primary section that lists an extension secondary part.
             // Other configurations are not restricted.
-            if (secondaryConfig == SecondarySectionConfiguration.Extendible)
+            if (secondaryConfig == SecondarySectionConfiguration.StandardWithExtension)
             {
                 return query.Where(p => string.IsNullOrEmpty(p.SecondarySectionExt) == false);
             }

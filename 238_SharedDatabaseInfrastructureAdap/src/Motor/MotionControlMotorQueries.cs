@@ -677,7 +677,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             {
                 return query;
             }
-            else if (inertiaClasses.Contains(InertiaClass.Any) || inertiaClasses.Contains(InertiaClass.No))
+            else if (inertiaClasses.Contains(InertiaClass.Any) || inertiaClasses.Contains(InertiaClass.Any))
             {
                 // falls before-action mehere gesetzt sind kehrt No oder Any immer zurück
                 return query;
@@ -702,7 +702,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             var requiredBrake = brakeRequired.Value;
 
             var condition = PredicateBuilder.False<McMotorProductDb>();
-            if (requiredBrake == BrakeRequired.Mandatory)
+            if (requiredBrake == BrakeRequired.Yes)
             {
                 condition = condition.Or(x => x.Basic.Brake.HasValue && (int)x.Basic.Brake.Value == 2)// BrakeDb.Mandatory
                                      .Or(x => x.Basic.Brake.HasValue && (int)x.Basic.Brake.Value == 0)// BrakeDb.Optional
@@ -739,7 +739,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             var requiredBrake = brakeRequired.Value;
 
             var condition = PredicateBuilder.False<McMotorCombinationDb>();
-            if (requiredBrake == BrakeRequired.Mandatory)
+            if (requiredBrake == BrakeRequired.Yes)
             {
                 condition = condition.Or(x => x.Operational.Brake.HasValue && (int)x.Operational.Brake.Value == 2)// BrakeDb.Mandatory
                                      .Or(x => x.Operational.Brake.HasValue && (int)x.Operational.Brake.Value == 0)// BrakeDb.Optional
@@ -765,13 +765,13 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             {
                 return query;
             }
-            else if (ratedSpeeds.Contains(RatedSpeed.Any) || ratedSpeeds.Contains(RatedSpeed.No))
+            else if (ratedSpeeds.Contains(RatedSpeed.Any) || ratedSpeeds.Contains(RatedSpeed.Any))
             {
                 // falls before-action mehere gesetzt sind kehrt No oder Any immer zurück
                 return query;
             }
 
-            var ratedSpeedList = new List<long>();
+            var ratedSpeedList = new List<double>();
             foreach (var critNum in ratedSpeeds)
             {
                 ratedSpeedList.Add(critNum.GetNumericValueFromEnum());

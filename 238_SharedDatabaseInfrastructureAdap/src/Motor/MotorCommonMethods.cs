@@ -56,7 +56,7 @@ internal static class MotorCommonMethods
 
         // Wye is the fallback when neither an explicit connection nor the winding yields one, so
         // the result is never null.
-        return Connection.wye;
+        return Connection.Star;
     }
 
     /// <summary>

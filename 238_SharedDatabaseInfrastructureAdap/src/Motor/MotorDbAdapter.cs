@@ -449,7 +449,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                     .ToList();
                 // Undefined is always placed first, ahead of the classes from the database, even
                 // when none are found.
-                result.Insert(0, EfficiencyClass.Undefined);
+                result.Insert(0, EfficiencyClass.Any);
                 return result;
             }
         }
@@ -468,7 +468,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                 // entry.
                 if (result.Count == 0)
                 {
-                    result.Add(EfficiencyClass.Undefined);
+                    result.Add(EfficiencyClass.Any);
                 }
 
                 return result;
@@ -734,7 +734,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                 {
                     // Gear_SD2 is compared as the plain Gear category, so SD2 and other gear types
                     // both pass when Gear_SD2 is selected.
-                    GearboxCategory enumGbCat = motorPortfolioSelectionSettings.GearboxPortfolio.GearboxCategory == GearboxCategory.Gear_SD2 ? GearboxCategory.Gear : motorPortfolioSelectionSettings.GearboxPortfolio.GearboxCategory;
+                    GearboxCategory enumGbCat = motorPortfolioSelectionSettings.GearboxPortfolio.GearboxCategory == GearboxCategory.Komplett ? GearboxCategory.Standard : motorPortfolioSelectionSettings.GearboxPortfolio.GearboxCategory;
                     // select all gear boxes
                     // and select all SD2 gear boxes if Gear_SD2 is selected
                     if (gearboxDetails.General.TypeId.ToSizerObject().ConvertType2Category() != enumGbCat)
@@ -1370,28 +1370,28 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             IMotorQueries queryHandler;
             switch (motorSolution)
             {
-                case MotorSolution.MotionControl:
+                case MotorSolution.Servo:
                     queryHandler = new MotionControlMotorQueries();
                     break;
-                case MotorSolution.MotionControlAlternative:
+                case MotorSolution.SpindleCompact:
                     queryHandler = new MotionControlMotorQueries();
                     break;
-                case MotorSolution.B2B:
+                case MotorSolution.SpindleBuiltIn:
                     queryHandler = new MotionControlMotorQueries();
                     break;
-                case MotorSolution.B2B_UL_CSA:
+                case MotorSolution.TorqueComplete:
                     queryHandler = new MotionControlMotorQueries();
                     break;
-                case MotorSolution.B2B_FW:
+                case MotorSolution.TorqueBuiltin:
                     queryHandler = new MotionControlMotorQueries();
                     break;
-                case MotorSolution.Standard3adPlus:
+                case MotorSolution.ConverterDutyMotor:
                     queryHandler = new StandardMotorQueries();
                     break;
-                case MotorSolution.Standard:
+                case MotorSolution.MainsMotorAtConverter:
                     queryHandler = new StandardMotorQueries();
                     break;
-                case MotorSolution.LV_AFE_AMB_Plugin:
+                case MotorSolution.ExtraLowVoltageBrushless:
                     queryHandler = new MotionControlMotorQueries();
                     break;
                 default:

@@ -28,10 +28,10 @@ internal static class MotorQueries
         // unchanged.
         switch (coupling)
         {
-            case GearboxCoupling.CouplingGearbox:
+            case GearboxCoupling.Direct:
                 query = query.Where(x => x.GearboxId != null);
                 break;
-            case GearboxCoupling.CouplingAdapter:
+            case GearboxCoupling.Flange:
                 query = query.Where(x => x.AdapterId != null);
                 break;
         }
@@ -64,7 +64,7 @@ internal static class MotorQueries
             // The VDI filter applies only when the requested type is Helical3Step and VDI design
             // is requested. When the flag is false, VDI and non-VDI gearboxes both stay in the
             // result.
-            if (dimensioningSpecifications.GearedSpecificDimSpecs.GearBoxType is not null and Shared.Motor.DomainModel.Enums.GearboxType.Helical3Step
+            if (dimensioningSpecifications.GearedSpecificDimSpecs.GearBoxType is not null and Shared.Motor.DomainModel.Enums.GearboxType.Helical
                 && dimensioningSpecifications.GearedSpecificDimSpecs.DesignAccordingtoVdi)
             {
                 gearboxes = gearboxes.Where(x => x.General.AccordingToVdiNorm == dimensioningSpecifications.GearedSpecificDimSpecs.DesignAccordingtoVdi);
@@ -211,71 +211,71 @@ internal static class MotorQueries
         // Each supported supply system adds exactly one flag condition to the always-true start.
         switch (supplySystem)
         {
-            case StandardSupplySystem.At1Ac230V50Hz:
+            case StandardSupplySystem.StdSupplySystem__230V_1AC_50Hz:
                 predicate = predicate.And(x => x.At1Ac230V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac230V50Hz:
+            case StandardSupplySystem.StdSupplySystem__230V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac230V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac380V50Hz:
+            case StandardSupplySystem.StdSupplySystem__380V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac380V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac400V50Hz:
+            case StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac400V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac415V50Hz:
+            case StandardSupplySystem.StdSupplySystem__415V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac415V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac480V50Hz:
+            case StandardSupplySystem.StdSupplySystem__480V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac480V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac500V50Hz:
+            case StandardSupplySystem.StdSupplySystem__500V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac500V50Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac690V50Hz:
+            case StandardSupplySystem.StdSupplySystem__690V_3AC_50Hz:
                 predicate = predicate.And(x => x.At3Ac690V50Hz);
                 break;
 
-            case StandardSupplySystem.At1Ac240V60Hz:
+            case StandardSupplySystem.StdSupplySystem__240V_1AC_60Hz:
                 predicate = predicate.And(x => x.At1Ac240V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac240V60Hz:
+            case StandardSupplySystem.StdSupplySystem__240V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac240V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac380V60Hz:
+            case StandardSupplySystem.StdSupplySystem__380V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac380V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac400V60Hz:
+            case StandardSupplySystem.StdSupplySystem__400V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac400V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac440V60Hz:
+            case StandardSupplySystem.StdSupplySystem__440V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac440V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac460V60Hz:
+            case StandardSupplySystem.StdSupplySystem__460V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac460V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac480V60Hz:
+            case StandardSupplySystem.StdSupplySystem__480V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac480V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac600V60Hz:
+            case StandardSupplySystem.StdSupplySystem__600V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac600V60Hz);
                 break;
 
-            case StandardSupplySystem.At3Ac690V60Hz:
+            case StandardSupplySystem.StdSupplySystem__690V_3AC_60Hz:
                 predicate = predicate.And(x => x.At3Ac690V60Hz);
                 break;
 

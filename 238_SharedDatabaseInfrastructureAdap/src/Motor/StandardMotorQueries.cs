@@ -96,7 +96,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             IEnumerable<StdMotorCombinationDb> motorCombination;
             // Due to the many filter-lists, the complete query execution is performed with linq (and not EF-query) and by applying Enumerable.ToList<>.
             // Step 1 : Find all relevant motor combinations
-            if (portfolioSettings.MotorSolution == MotorSolution.Mains)
+            if (portfolioSettings.MotorSolution == MotorSolution.MainsMotorAtConverter)
             {
                 // Both branches execute the query with ToList, so everything from here on runs in
                 // memory.
@@ -207,7 +207,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
 
             if (basicProduct?.Basic.IsDriveSystem == true)
             {
-                if (dimSpecs.InverterMounting == InverterMounting.FloorMounting)
+                if (dimSpecs.InverterMounting == InverterMounting.WallMounted)
                 {
                     query = StdQueryDaisyChain(query, dimSpecs.DaisyChain);
                 }
@@ -218,7 +218,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                     query = query.Where(x => x.Operational.PulseFrequency.Value.Equals(pulseFrequency));
                 }
             }
-            else if (basicProduct?.Basic.Type.HasFlag(MotorTypeDb.Converter) == true)
+            else if (basicProduct?.Basic.Type.HasFlag(MotorTypeDb.ConverterDutyMotor) == true)
             {
                 query = QueryFrequency4ConverterMotors(context, query, new List<int>{ basicProduct.Basic.SeriesId }, standardSupplySystem);
             }
@@ -297,7 +297,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
 
             if (basicProduct?.Basic.IsDriveSystem == true)
             {
-                if (dimSpecs.InverterMounting == InverterMounting.FloorMounting)
+                if (dimSpecs.InverterMounting == InverterMounting.WallMounted)
                 {
                     query = StdQueryDaisyChain(query, dimSpecs.DaisyChain);
                 }
@@ -308,7 +308,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                     query = query.Where(x => x.Operational.PulseFrequency.Value.Equals(pulseFrequency));
                 }
             }
-            else if (basicProduct?.Basic.Type.HasFlag(MotorTypeDb.Converter) == true)
+            else if (basicProduct?.Basic.Type.HasFlag(MotorTypeDb.ConverterDutyMotor) == true)
             {
                 query = QueryFrequency4ConverterMotors(context, query, new List<int> {basicProduct.Basic.SeriesId },
                     standardSupplySystem);
@@ -972,7 +972,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
 
         public static IQueryable<StdMotorCombinationDb> StdQueryCertificates(IQueryable<StdMotorCombinationDb> query, MotorPortfolioSelectionSettings settings)
         {
-            if (settings.ProductCertificates != ProductCertificates.NoProductCertificate) // not certified selected
+            if (settings.ProductCertificates != ProductCertificates.None) // not certified selected
             {
                 var portfolioCertificates = settings.ProductCertificates.ToDbEnum();
                 // Products without certificate data pass; others must hold all requested
@@ -999,7 +999,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
 			// products with Both or no brake data match either choice.
 			var predicate = PredicateBuilder.False<StdMotorProductDb>();
 
-			if (brakeDisplayed == BrakeRequired.WithBrake)
+			if (brakeDisplayed == BrakeRequired.Yes)
 			{
 				predicate = predicate
 					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == MotorBrakeDb.WithBrake)
@@ -1033,7 +1033,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             query = StdQueryInverterMounting(query, dimSpecs?.InverterMounting);
 
 			// Daisy chain
-			if (dimSpecs != null && dimSpecs.InverterMounting == InverterMounting.FloorMounting)
+			if (dimSpecs != null && dimSpecs.InverterMounting == InverterMounting.WallMounted)
 			{
 				query = StdQueryDaisyChain(query, dimSpecs.DaisyChain);
 			}
@@ -1068,7 +1068,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             IReadOnlyList<int> motorSeriesIds, StandardSupplySystem standardSupplySystem)
         {
             // Frequency is not filtered for an AC/DC link supply.
-            if (standardSupplySystem == StandardSupplySystem.AcDcLink)
+            if (standardSupplySystem is StandardSupplySystem.StdSupplySystem__24V_DC or StandardSupplySystem.StdSupplySystem__48V_DC)
             {
                 return query;
             }
@@ -1315,7 +1315,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             {
                 // A null DaisyChain adds no filter; otherwise rows must match the chosen value
                 // exactly.
-                query = query.Where(x => x.Operational.IsDaisyChain == (daisyChain == DaisyChain.DaisyChain));
+                query = query.Where(x => x.Operational.IsDaisyChain == (daisyChain == DaisyChain.Yes));
             }
 
             return query;
@@ -1325,7 +1325,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             IQueryable<StdMotorCombinationDb> query, SpeedRange? speedRange)
         {
             // The unknown speed range is treated as no selection.
-            if (speedRange.HasValue && speedRange.Value != SpeedRange.FrequencyRange_Unknown)
+            if (speedRange.HasValue && speedRange.Value != SpeedRange.Any)
             {
                 query = query.Where(x => x.Operational.SpeedRange.Equals(speedRange.Value.ToDbEnum()));
             }

@@ -163,7 +163,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
         {
             // When a record maps to several control modes, only the last one is reported as the
             // chosen mode.
-            return new PulseFrequencyCatalogData(pulseFrequencyDb.ControlMethod.ToSizerControlMode().LastOrDefault(), pulseFrequencyDb.PulseFrequency, GetMaxOutputFrequency(pulseFrequencies.ToList(), controlMode.ToDbEnum()));
+            return new PulseFrequencyCatalogData(pulseFrequencyDb.ControlMethod.ToSizerControlMode().LastOrDefault(), (SZDouble)pulseFrequencyDb.PulseFrequency, (SZDouble)(GetMaxOutputFrequency(pulseFrequencies.ToList(), controlMode.ToDbEnum())));
         }
 
         return null;
@@ -237,8 +237,8 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
             motorModuleDb.FrameSize ?? string.Empty,
             motorModuleDb.CoolingMethod.ToSizerEnum(),
             new ProductDimensions(motorModuleDb.Width, motorModuleDb.Height, motorModuleDb.Depth),
-            motorModuleDb.MaxPulseFrequency,
-            motorModuleDb.MaxPulseFrequencyServo,
+            (SZDouble)motorModuleDb.MaxPulseFrequency,
+            (SZDouble)motorModuleDb.MaxPulseFrequencyServo,
             IsOrderNumberForDoubleMotorModule(motorModuleDb.OrderNumber),
             motorModuleDb.SeriesType.ToSizerEnum(),
             motorModuleDb.SeriesNameShort ?? string.Empty,
@@ -246,19 +246,19 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
             motorModuleDb.IgbtType);
 
         var electricalData = new MotorModuleElectricalData(
-            motorModuleDb.RatedCurrent,
-            motorModuleDb.MaxCurrent,
-            motorModuleDb.LowOverloadCurrent,
-            motorModuleDb.HighOverloadCurrent,
-            motorModuleDb.RatedPower,
-            motorModuleDb.Efficiency,
-            motorModuleDb.PowerLoss,
-            motorModuleDb.DcLinkCapacity,
+            (SZDouble)motorModuleDb.RatedCurrent,
+            (SZDouble)motorModuleDb.MaxCurrent,
+            (SZDouble?)motorModuleDb.LowOverloadCurrent,
+            (SZDouble?)motorModuleDb.HighOverloadCurrent,
+            (SZDouble)motorModuleDb.RatedPower,
+            (SZDouble?)motorModuleDb.Efficiency,
+            (SZDouble?)motorModuleDb.PowerLoss,
+            (SZDouble?)motorModuleDb.DcLinkCapacity,
             motorModuleDb.DcLinkCurrent.HasValue ? (SZDouble)motorModuleDb.DcLinkCurrent.Value : default(SZDouble),
             motorModuleDb.MaxDcLinkVoltage.HasValue ? (SZDouble)motorModuleDb.MaxDcLinkVoltage.Value : default(SZDouble),
             motorModuleDb.DcLinkCurrentCarryingCapacity,
-            motorModuleDb.ElectronicsCurrentConsumption24V,
-            motorModuleDb.RatedCurrentWoOverload);
+            (SZDouble)motorModuleDb.ElectronicsCurrentConsumption24V,
+            (SZDouble?)motorModuleDb.RatedCurrentWoOverload);
 
         // Only the ambient, pulse-frequency and output-frequency factor curves are filled for
         // motor modules; the other slots stay null.
@@ -275,7 +275,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
         return new MotorModuleProductData(generalData,
             electricalData,
             deratingData,
-            motorModuleDb.ThermalTimeConstant);
+            (SZDouble?)motorModuleDb.ThermalTimeConstant);
     }
 
     private double GetMaxOutputFrequency(IList<PulseFrequencyDb>? inputs, ControlMethodDb controlMode = default)
@@ -493,10 +493,10 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
             OrderNumber = motorReactorDb.OrderNumber,
             ShortOptions = motorReactorDb.ShortOptions,
             SeriesName = motorReactorDb.SeriesName,
-            RatedCurrent = motorReactorDb.RatedCurrent,
-            Width = motorReactorDb.Width,
-            Height = motorReactorDb.Height,
-            Depth = motorReactorDb.Depth
+            RatedCurrent = (SZDouble)motorReactorDb.RatedCurrent,
+            Width = (SZDouble?)motorReactorDb.Width,
+            Height = (SZDouble?)motorReactorDb.Height,
+            Depth = (SZDouble?)motorReactorDb.Depth
         };
     }
 
@@ -514,10 +514,10 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
             SeriesName = voltageProtectionModuleDb.SeriesName,
             Name = voltageProtectionModuleDb.Name,
             Description = voltageProtectionModuleDb.ProductDescription,
-            RatedCurrent = voltageProtectionModuleDb.RatedCurrent,
-            Width = voltageProtectionModuleDb.Width,
-            Height = voltageProtectionModuleDb.Height,
-            Depth = voltageProtectionModuleDb.Depth
+            RatedCurrent = (SZDouble)voltageProtectionModuleDb.RatedCurrent,
+            Width = (SZDouble?)voltageProtectionModuleDb.Width,
+            Height = (SZDouble?)voltageProtectionModuleDb.Height,
+            Depth = (SZDouble?)voltageProtectionModuleDb.Depth
         };
     }
 

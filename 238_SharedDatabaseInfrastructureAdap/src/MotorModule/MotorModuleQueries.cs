@@ -66,7 +66,7 @@ public static class MotorModuleQueries
         {
             // With no generation chosen, modules without a mode and G120 modules are both kept;
             // every other mode is dropped.
-            filteredQuery = filteredQuery.Where(x => !x.Mode.HasValue || x.Mode == Database.Infrastructure.Enums.ModeDb.G120);
+            filteredQuery = filteredQuery.Where(x => !x.Mode.HasValue || x.Mode == Database.Infrastructure.Enums.ModeDb.Gen2);
         }
         else
         {
@@ -153,22 +153,22 @@ public static class MotorModuleQueries
             // This filter queries the LoadType based on the selected values
             if (loadTypeCriterion.SelectedValues?.FirstOrDefault() == "ID_LoadType_C")
             {
-                query = query.Where(x => x.LoadType.Equals(Shared.Database.Infrastructure.Enums.LoadTypeDb.CT_OL));
+                query = query.Where(x => x.LoadType.Equals(Shared.Database.Infrastructure.Enums.LoadTypeDb.C_Type));
             }
             if (loadTypeCriterion.SelectedValues?.FirstOrDefault() == "ID_LoadType_D")
             {
-                query = query.Where(x => x.LoadType.Equals(Shared.Database.Infrastructure.Enums.LoadTypeDb.VT_OL));
+                query = query.Where(x => x.LoadType.Equals(Shared.Database.Infrastructure.Enums.LoadTypeDb.D_Type));
             }
             if (loadTypeCriterion.SelectedValues?.FirstOrDefault() == "ID_LoadType_Normal")
             {
-                // The "Normal" selection maps to LoadTypeDb.None, so it keeps only modules with no
+                // The "Normal" selection maps to LoadTypeDb.Normal, so it keeps only modules with no
                 // load type set.
-                query = query.Where(x => x.LoadType.Equals(Shared.Database.Infrastructure.Enums.LoadTypeDb.None));
+                query = query.Where(x => x.LoadType.Equals(Shared.Database.Infrastructure.Enums.LoadTypeDb.Normal));
             }
         }
 
         // Exclude MotVar modules
-        query = query.Where(x => x.TypeOfConstruction != Shared.Database.Infrastructure.Enums.TypeOfConstructionDb.MotVar);
+        query = query.Where(x => x.TypeOfConstruction != Shared.Database.Infrastructure.Enums.TypeOfConstructionDb.Unknown);
 
         // The MotVar exclusion runs even when productFilterSettings is null, so those
         // constructions are never returned from this method.

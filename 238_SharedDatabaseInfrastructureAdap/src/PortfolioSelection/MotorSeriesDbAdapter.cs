@@ -35,8 +35,8 @@ namespace Shared.Database.Infrastructure.Adapters.PortfolioSelection
                 // Only these two handling values allow calculation. A missing series yields the
                 // enum's default value, and the answer then depends on whether that default is one
                 // of the two.
-                result = currentCalculationHandlingDb == CurrentCalculationHandlingDb.CalculationAllowed ||
-                         currentCalculationHandlingDb == CurrentCalculationHandlingDb.LowOverloadCalculationAllowed;
+                result = currentCalculationHandlingDb == CurrentCalculationHandlingDb.NoLimitation ||
+                         currentCalculationHandlingDb == CurrentCalculationHandlingDb.CalculateButRestrictedUse;
             }
 
             return result;

@@ -276,8 +276,8 @@ public class PortfolioSelectionDbAdapter : IDBAdapterForPortfolioSelection
             {
                 // Both sides are compared as int so that the domain value converted to the
                 // database enum can be matched against the stored column.
-                if (gearboxOutputDirection != GearboxOutputDirection.All) { query = query.Where(x => (int)x.OutputDirection == (int)gearboxOutputDirection.ToDbEnum()); }
-                if (gearboxPlanetaryCategory != GearboxPlanetaryCategory.All) { query = query.Where(x => x.PlanetaryCategory == gearboxPlanetaryCategory.ToDbEnum()); }
+                if (gearboxOutputDirection != GearboxOutputDirection.Any) { query = query.Where(x => (int)x.OutputDirection == (int)gearboxOutputDirection.ToDbEnum()); }
+                if (gearboxPlanetaryCategory != GearboxPlanetaryCategory.Any) { query = query.Where(x => x.PlanetaryCategory == gearboxPlanetaryCategory.ToDbEnum()); }
             }
 
             // Explosion protection filters every gearbox category.
@@ -529,7 +529,7 @@ public class PortfolioSelectionDbAdapter : IDBAdapterForPortfolioSelection
     {
         // A missing supply system and a voltage that no module covers both give (0, 0), so callers
         // cannot tell the two cases apart.
-        if (standardSupplySystem == StandardSupplySystem.NotAvailable)
+        if (standardSupplySystem == StandardSupplySystem.UNKNOWN)
         {
             // (0, 0) is also the answer when no combination matches further below.
             return new Tuple<int, int>(0, 0);

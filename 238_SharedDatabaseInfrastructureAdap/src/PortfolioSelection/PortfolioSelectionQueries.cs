@@ -31,9 +31,9 @@ internal static class PortfolioSelectionQueries
 
         // When RegenerativeBrake is Undefined, no filter is added, so modules with or without
         // regenerative braking are kept.
-        if (queryValues.RegenerativeBrake != TechnologyRegenerativeBrake.Undefined)
+        if (queryValues.RegenerativeBrake != TechnologyRegenerativeBrake.Any)
         {
-            var isRegenerativeBrakeSupported = queryValues.RegenerativeBrake == TechnologyRegenerativeBrake.True;
+            var isRegenerativeBrakeSupported = queryValues.RegenerativeBrake == TechnologyRegenerativeBrake.FeedbackMainSupply;
             query = query.Where(x => x.PowerModule.RegenerativeBrakingSupported == isRegenerativeBrakeSupported);
 
         }
@@ -44,21 +44,21 @@ internal static class PortfolioSelectionQueries
         {
             query = QueryPowerModuleExtraLowVoltage(query, queryValues);
         }
-        else if (queryValues.Installation == PortfolioInstallation.Cabinet &&
-            queryValues.Mounting == PortfolioFcMounting.WallCentralCabinet)
+        else if (queryValues.Installation == PortfolioInstallation.CentralCabinetMounted &&
+            queryValues.Mounting == PortfolioFcMounting.WallMountedSystem)
         {
             query = QueryPowerModuleCentralCabinetMounted(query, queryValues);
         }
-        else if (queryValues.Installation == PortfolioInstallation.CabinetLess &&
-            (queryValues.Mounting == PortfolioFcMounting.WallCabinet || queryValues.Mounting == PortfolioFcMounting.WallCabinetHorizontal))
+        else if (queryValues.Installation == PortfolioInstallation.DecentralDistributedSingleAxis &&
+            (queryValues.Mounting == PortfolioFcMounting.WallMounted || queryValues.Mounting == PortfolioFcMounting.WallMountedSystem))
         {
             // Cabinetless installation with any other mounting value falls through every branch,
             // and no installation filter is applied.
-            query = query.Where(x => x.PowerModule.Installation == PortfolioInstallationDb.Cabinetless);
+            query = query.Where(x => x.PowerModule.Installation == PortfolioSelectionInstallationDb.Decentral);
         }
-        else if (queryValues.Installation == PortfolioInstallation.CabinetLess && queryValues.Mounting == PortfolioFcMounting.WallCabinetVertical)
+        else if (queryValues.Installation == PortfolioInstallation.DecentralDistributedSingleAxis && queryValues.Mounting == PortfolioFcMounting.MotorMountedSystem)
         {
-            query = query.Where(x => x.PowerModule.Installation == PortfolioInstallationDb.Cabinetless && x.PowerModule.Mounting == PortfolioMountingTypeDb.Regular);
+            query = query.Where(x => x.PowerModule.Installation == PortfolioSelectionInstallationDb.Decentral && x.PowerModule.Mounting == PortfolioMountingTypeDb.MotorMounted);
 
         }
 
@@ -71,10 +71,10 @@ internal static class PortfolioSelectionQueries
     private static IQueryable<FreqConvCombinationDb> QueryPowerModuleCentralCabinetMounted (IQueryable<FreqConvCombinationDb> query, FrequencyConverterQueryValues queryValues)
     {
         bool isMultiAxisSelected = IsMultiAxisSelected(queryValues);
-        query = query.Where(x => x.PowerModule.Installation == PortfolioInstallationDb.CentralCabinet)
+        query = query.Where(x => x.PowerModule.Installation == PortfolioSelectionInstallationDb.Cabinet)
                      .Where(x => x.Series.MultiAxisSupported == isMultiAxisSelected);
 
-        if (queryValues.AxisDriveType == AxisDriveType.DcCentral)
+        if (queryValues.AxisDriveType == AxisDriveType.MultiAxis)
         {
             query = query.Where(x => x.Series.DcLinkSupported);
         }
@@ -92,15 +92,15 @@ internal static class PortfolioSelectionQueries
     private static IQueryable<FreqConvCombinationDb> QueryPowerModuleExtraLowVoltage (IQueryable<FreqConvCombinationDb> query, FrequencyConverterQueryValues queryValues)
     {
         // Any other drive type reported as extra low voltage falls through both checks unfiltered.
-        if (queryValues.AxisDriveType == AxisDriveType.AdExtraLowVoltage)
+        if (queryValues.AxisDriveType == AxisDriveType.ExtraLowVoltageExternalAxis)
         {
-            query = query.Where(x => x.PowerModule.Installation == PortfolioInstallationDb.CentralCabinet)
-                .Where(x => x.PowerModule.Mounting == PortfolioMountingTypeDb.Regular);
+            query = query.Where(x => x.PowerModule.Installation == PortfolioSelectionInstallationDb.Cabinet)
+                .Where(x => x.PowerModule.Mounting == PortfolioMountingTypeDb.WallMounted);
         }
-        if (queryValues.AxisDriveType == AxisDriveType.AdExtraLowVoltagePowerSupply)
+        if (queryValues.AxisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis)
         {
-            query = query.Where(x => x.PowerModule.Installation == PortfolioInstallationDb.Cabinetless)
-                .Where(x => x.PowerModule.Mounting == PortfolioMountingTypeDb.DinRail);
+            query = query.Where(x => x.PowerModule.Installation == PortfolioSelectionInstallationDb.Decentral)
+                .Where(x => x.PowerModule.Mounting == PortfolioMountingTypeDb.WallMounted);
         }
 
         return query;
@@ -118,7 +118,7 @@ internal static class PortfolioSelectionQueries
         FrequencyConverterQueryValues queryValues)
     {
         // Conduct check whether a technology fieldbus other than NoFieldBus is selected
-        if (queryValues.FieldBus != TechnologyFieldbus.NoFieldBus)
+        if (queryValues.FieldBus != TechnologyFieldbus.Any)
         {
             // A control unit with no fieldbus value is dropped. Otherwise it must contain every
             // flag of the requested fieldbus.
@@ -127,7 +127,7 @@ internal static class PortfolioSelectionQueries
             query = query
                 .Where(x => x.ControlUnit.Fieldbus.HasValue && ((TechnologyFieldbusDb)x.ControlUnit.Fieldbus).HasFlag(technologyFieldBusDb));
         }
-        if (queryValues.MotionControl != TechnologyMotionControl.Undefined)
+        if (queryValues.MotionControl != TechnologyMotionControl.Any)
         {
             var motionControlDb = queryValues.MotionControl.ToDbEnum();
 
@@ -146,7 +146,7 @@ internal static class PortfolioSelectionQueries
                 ((TechnologyNumericalControlTypeDb)x.ControlUnit.NumericalControlType).HasFlag(numControlDb));
         }
         // filter for Speed Control Mode
-        if (queryValues.SpeedControl != TechnologySpeedControlMode.Undefined)
+        if (queryValues.SpeedControl != TechnologySpeedControlMode.Any)
         {
             var matchingControlMethods = queryValues.SpeedControl.GetMatchingControlMethods();
 
@@ -167,7 +167,7 @@ internal static class PortfolioSelectionQueries
     /// </summary>
     public static IQueryable<FreqConvCombinationDb> QuerySafety (this IQueryable<FreqConvCombinationDb> query, FrequencyConverterQueryValues queryValues)
     {
-        if (queryValues.SafetyActualValueSensing == SafetyActualValueSensing.Encoderless)
+        if (queryValues.SafetyActualValueSensing == SafetyActualValueSensing.WithoutEncoder)
         {
             query = query.Where(x => x.ControlUnit.SafetyEncoderless == true);
         }
@@ -180,7 +180,7 @@ internal static class PortfolioSelectionQueries
             query = query.Where(x => x.ControlUnit.SafetyDoubleEncoderSystem == true);
         }
 
-        if (queryValues.SafetyFunctions != SafetyFunctions.NoSafetyFunction)
+        if (queryValues.SafetyFunctions != SafetyFunctions.None)
         {
             query = query.Where(x => x.ControlUnit.IntegratedSafety != null &&
                                 ((SafetyFunctionDb)x.ControlUnit.IntegratedSafety).
@@ -199,11 +199,11 @@ internal static class PortfolioSelectionQueries
     {
         if (silLevel == SILLevel.SIL3)
         {
-            return query.Where(x => x.ControlUnit.MaxSILLevel == SILLevelDb.SIL3);
+            return query.Where(x => x.ControlUnit.MaxSILLevel == SafetyIntegratedLevelDb.SIL3);
         }
         if (silLevel == SILLevel.SIL2)
         {
-            return query.Where(x => x.ControlUnit.MaxSILLevel == SILLevelDb.SIL3 || x.ControlUnit.MaxSILLevel == SILLevelDb.SIL2);
+            return query.Where(x => x.ControlUnit.MaxSILLevel == SafetyIntegratedLevelDb.SIL3 || x.ControlUnit.MaxSILLevel == SafetyIntegratedLevelDb.SIL2);
         }
         
         return query;
@@ -221,7 +221,7 @@ internal static class PortfolioSelectionQueries
         FrequencyConverterQueryValues queryValues)
     {
         // Filter for product certificates
-        if (queryValues.Certificates != ProductCertificates.Undefined)
+        if (queryValues.Certificates != ProductCertificates.None)
             query = query.Where(x => !x.Series.Certificates.HasValue ||
                                 x.Series.Certificates.Value.
                                 HasFlag(queryValues.Certificates.ToDbEnum()));
@@ -230,7 +230,7 @@ internal static class PortfolioSelectionQueries
         // MultiAxisSupported false.
         query = query.Where(x => x.Series.MultiAxisSupported == IsMultiAxisSelected(queryValues));
 
-        if (queryValues.AxisDriveType == AxisDriveType.DcCentral)
+        if (queryValues.AxisDriveType == AxisDriveType.MultiAxis)
         {
             query = query.Where(x => x.Series.DcLinkSupported);
         }
@@ -239,7 +239,7 @@ internal static class PortfolioSelectionQueries
     }
     private static bool IsMultiAxisSelected(FrequencyConverterQueryValues queryValues)
     {
-        return queryValues.AxisDriveType == AxisDriveType.Multi;
+        return queryValues.AxisDriveType == AxisDriveType.MultiAxis;
     }
 
     /// <summary>

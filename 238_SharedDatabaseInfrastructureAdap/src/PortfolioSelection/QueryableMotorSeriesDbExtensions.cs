@@ -85,7 +85,7 @@ namespace Shared.Database.Infrastructure.Adapters.PortfolioSelection
 
         public static IQueryable<MotorSeriesDb> QuerySpeedControl(this IQueryable<MotorSeriesDb> query, MotorQueryValues queryValues)
         {
-            if (queryValues.PortfolioSpeedControl != TechnologySpeedControlMode.None)
+            if (queryValues.PortfolioSpeedControl != TechnologySpeedControlMode.Any)
             {
                 var matchingControlMethods = queryValues.PortfolioSpeedControl.GetMatchingControlMethods();
 
@@ -112,14 +112,14 @@ namespace Shared.Database.Infrastructure.Adapters.PortfolioSelection
             if (queryValues.MotorPortfolio.IsExtraLowVoltage())
                 return query;
 
-            if (queryValues.Installation == PortfolioInstallation.Inside)
+            if (queryValues.Installation == PortfolioInstallation.CentralCabinetMounted)
             {
-                if (queryValues.Mounting == PortfolioFcMounting.InsideCabinet)
-                    query = query.Where(x => (int?)x.DimApproach == (int?)DimensioningApproachDb.None ||
-                                             (int?)x.DimApproach == (int?)DimensioningApproachDb.Outside);
-                else if (queryValues.Mounting == PortfolioFcMounting.MotorMounting)
-                    query = query.Where(x => (int?)x.DimApproach == (int?)DimensioningApproachDb.Inside || 
-                                             (int?)x.DimApproach == (int?)DimensioningApproachDb.None);
+                if (queryValues.Mounting == PortfolioFcMounting.WallMounted)
+                    query = query.Where(x => x.DimApproach == null ||
+                                             (int?)x.DimApproach == (int?)DimensioningApproachDb.SpeedRange);
+                else if (queryValues.Mounting == PortfolioFcMounting.MotorMountedSystem)
+                    query = query.Where(x => (int?)x.DimApproach == (int?)DimensioningApproachDb.CornerFrequency || 
+                                             x.DimApproach == null);
             }
 
             return query;
@@ -148,7 +148,7 @@ namespace Shared.Database.Infrastructure.Adapters.PortfolioSelection
         public static IQueryable<MotorSeriesDb> QuerySafetyIntegrityLevel(this IQueryable<MotorSeriesDb> query, MotorQueryValues queryValues)
         {
             //Not relevant if FC with safe one-signal detection
-            if ((queryValues?.SafetyActualValueSensing == SafetyActualValueSensing.SafeBinarySignal || queryValues?.SafetyActualValueSensing == SafetyActualValueSensing.AlwaysInConfiguredSILLevel))
+            if ((queryValues?.SafetyActualValueSensing == SafetyActualValueSensing.SingleEncoderSystem || queryValues?.SafetyActualValueSensing == SafetyActualValueSensing.DoubleEncoderSystem))
             {
                 if (queryValues?.SafetyIntegrityLevel == SILLevel.SIL2)//Motor SIL3 can be placed on FC with SIL2, but motor with SIL2 can not be placed on SIL3 FC
                 {

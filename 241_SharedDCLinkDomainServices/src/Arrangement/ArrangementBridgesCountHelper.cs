@@ -36,13 +36,13 @@ public static class ArrangementBridgesCountHelper
     {
         // The capacity compare is exact, and a missing capacity reads as 0, so it never matches.
         return item != null
-               && item.TypeInfo.MainType == ArrangementItemType.DriveAddOn
+               && item.TypeInfo.MainType == ArrangementItemType.MotorModule
                && item.ElectricalData.DCLinkCurrentCarryingCapacity.GetValueOrDefault() == 100;
     }
 
     private static bool IsSplitterOrClearance(ArrangementItem item)
     {
-        return item.TypeInfo.MainType == ArrangementItemType.BranchingSwitchbreak ||
-               item.TypeInfo.MainType == ArrangementItemType.LaneChangingModule;
+        return item.TypeInfo.MainType == ArrangementItemType.Splitter ||
+               item.TypeInfo.MainType == ArrangementItemType.Clearance;
     }
 }

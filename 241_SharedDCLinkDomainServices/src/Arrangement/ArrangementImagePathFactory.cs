@@ -37,21 +37,21 @@ namespace Shared.DCLink.DomainServices.Arrangement
 
             switch (item.TypeInfo.MainType)
             {
-                case ArrangementItemType.SingleAxis:
+                case ArrangementItemType.FrequencyConverter:
                     imagePath = GetImageForSingleAxis(item.FrameSize);
                     break;
                 case ArrangementItemType.LineModule:
                 case ArrangementItemType.MotorModule:
-                case ArrangementItemType.BrakeModule:
+                case ArrangementItemType.BrakingModule:
                 case ArrangementItemType.ActiveInterfaceModule:
-                case ArrangementItemType.BrakeResistorModule:
+                case ArrangementItemType.BrakingModule:
                     imagePath = GetImageForMultiAxis(item);
                     break;
-                case ArrangementItemType.AccAxisCoupling:
-                case ArrangementItemType.AccDcCoupling:
+                case ArrangementItemType.Splitter:
+                case ArrangementItemType.Clearance:
                     imagePath = GetImageForAccessories(item);
                     break;
-                case ArrangementItemType.Csm:
+                case ArrangementItemType.ControlSupplyModule:
                     imagePath = GetImageForCsm(item);
                     break;
                 case ArrangementItemType.CapacitorModule:
@@ -103,8 +103,8 @@ namespace Shared.DCLink.DomainServices.Arrangement
                 {
                     // For a DC coupling, the SplittingWithJumper subtype maps to the cable
                     // drawing, and every other subtype maps to the splitter drawing.
-                    return item.TypeInfo.MainType == ArrangementItemType.AccDcCoupling
-                               ? item.TypeInfo.SubType is ClearanceType.SplittingWithJumper
+                    return item.TypeInfo.MainType == ArrangementItemType.Clearance
+                               ? item.TypeInfo.SubType is ClearanceType.Jumper
                                      ? @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisLeftCable.xaml"
                                      : @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisLeftSplitter.xaml"
                                : @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisLeftCable.xaml";
@@ -117,7 +117,7 @@ namespace Shared.DCLink.DomainServices.Arrangement
 
             if (item != null)
             {
-                return item.TypeInfo.MainType == ArrangementItemType.AccDcCoupling ?  item.TypeInfo.SubType is ClearanceType.SplittingWithJumper 
+                return item.TypeInfo.MainType == ArrangementItemType.Clearance ?  item.TypeInfo.SubType is ClearanceType.Jumper 
                            ? @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisRightCable.xaml" 
                            : @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisRightSplitter.xaml"
                            : @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisRightCable.xaml";
@@ -135,14 +135,14 @@ namespace Shared.DCLink.DomainServices.Arrangement
         /// </summary>
         private static string GetImageForAccessories(ArrangementItem item)
         {
-            if (item.TypeInfo.MainType == ArrangementItemType.AccAxisCoupling)
+            if (item.TypeInfo.MainType == ArrangementItemType.Splitter)
             {
                 return @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.MultiAxisRightSplitter.xaml";
             }
 
             if (item.TypeInfo.SubType is ClearanceType type)
             {
-                if (type == ClearanceType.ClosedJumper)
+                if (type == ClearanceType.Jumper)
                 {
                     return @"Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\XamlImages.DcLink.Accessories.ClearanceJumperClosed.xaml";
                 }
@@ -199,11 +199,11 @@ namespace Shared.DCLink.DomainServices.Arrangement
             switch (typeOfConstruction)
             {
                 case TypeOfConstruction.Booksize:
-                case TypeOfConstruction.BooksizeFlat:
-                case TypeOfConstruction.NotApplicable:
+                case TypeOfConstruction.BooksizeCompact:
+                case TypeOfConstruction.Unknown:
                     return ".Booksize" + GetImageForBooksize(item);
                 case TypeOfConstruction.Chassis:
-                case TypeOfConstruction.ChassisFlat:
+                case TypeOfConstruction.Chassis_2:
                     return $".Chassis.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}.xaml";
                 case TypeOfConstruction.Combi:
                     return $".Combi.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}.xaml";
@@ -220,11 +220,11 @@ namespace Shared.DCLink.DomainServices.Arrangement
                     return GetMotorModuleImage(item);
                 case ArrangementItemType.LineModule:
                     return GetLineModuleImage(item);
-                case ArrangementItemType.BrakeModule:
+                case ArrangementItemType.BrakingModule:
                     return $".BM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}_Closed.xaml";
                 case ArrangementItemType.ActiveInterfaceModule:
                     return $".AIM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}.xaml";
-                case ArrangementItemType.BrakeResistorModule:
+                case ArrangementItemType.BrakingModule:
                     return $".BLF.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}.xaml";
                 default:
                     return string.Empty;
@@ -241,9 +241,9 @@ namespace Shared.DCLink.DomainServices.Arrangement
             {
                 switch (type)
                 {
-                    case LineModule.Alm:
+                    case LineModule.Active:
                         return $".ALM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}_Closed.xaml";
-                    case LineModule.Slm:
+                    case LineModule.Smart:
                         return $".SLM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}_Closed.xaml";
                     default:
                         break;
@@ -262,9 +262,9 @@ namespace Shared.DCLink.DomainServices.Arrangement
             {
                 switch (type)
                 {
-                    case MotorModuleType.SingleMotorModule:
+                    case MotorModuleType.Single:
                         return $".SMM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}_Closed.xaml";
-                    case MotorModuleType.DoubleMotorModule:
+                    case MotorModuleType.Double:
                         return $".DMM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}_Closed.xaml";
                 }
             }

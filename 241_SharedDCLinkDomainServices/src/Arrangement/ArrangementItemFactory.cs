@@ -78,7 +78,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
         // is matched by exactly one branch, so the order does not change the result.
         if (_creators.TryGetValue(input.TypeInfo.MainType, out var creator)) return creator(input, dataForDcLink);
         if (_accessoryCreators.TryGetValue(input.TypeInfo.MainType, out var accessoryCreator)) return accessoryCreator(input);
-        if (input.TypeInfo.MainType == ArrangementItemType.CustomSupplyModule) return CreateCsmItem(input);
+        if (input.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule) return CreateCsmItem(input);
         if (input.TypeInfo.MainType == ArrangementItemType.CapacitorModule) return CreateCapacitorModuleItem(input);
 
         throw new NotSupportedException($"Unsupported type: {input.TypeInfo.MainType}");
@@ -176,7 +176,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
 
         var typeInfo = new ArrangementItemTypeInfo()
         {
-            MainType = ArrangementItemType.AimModule,
+            MainType = ArrangementItemType.ActiveInterfaceModule,
             TypeOfConstruction = data.TypeOfConstruction,
             SeriesType = seriesType,
         };
@@ -210,7 +210,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
 
     private static IEnumerable<ArrangementItem> CreateBasicLineFilter(ConfigItem[] items, ILineModuleDataForDcLink data)
     {
-        ConfigItem[] filters = [.. items.Where(i => i.ConfigItemType == ConfigItemType.BasicLineFilter)];
+        ConfigItem[] filters = [.. items.Where(i => i.ConfigItemType == ConfigItemType.BLF)];
         if (filters.Length == 0)
         {
             yield break;

@@ -55,8 +55,8 @@ namespace Shared.DCLink.DomainServices.Arrangement
             // ActiveInfeed, DCLinkPowerSupply, then the rest, ordered by CombiSlotType and then by
             // power, highest first. Missing power counts as 0.
             var orderedItems = items.OrderByDescending(d => d.TypeInfo.MainType == ArrangementItemType.BrakingModule)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.ActiveInfeed)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.DCLinkPowerSupply)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.LineModule)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.LineModule)
                                     .ThenByDescending(d => d.CombiSlotType)
                                     .ThenByDescending(d => d.ElectricalData.Power ?? 0);
             var result = new List<IReadOnlyList<ArrangementItem>>() { orderedItems.ToArray() };
@@ -69,14 +69,14 @@ namespace Shared.DCLink.DomainServices.Arrangement
             // the DCLinkPowerConsumer. If there are more DCLink consumers they are ordered by
             // their power. Drives are ordered, same as DCLinkPowerConsumer.
             var orderedItems = items.OrderByDescending(d => d.TypeInfo.MainType == ArrangementItemType.BrakingModule)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.APFCFrontEnd)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.ActiveInfeed)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.PassiveInfeed)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.DCLinkPowerSupply)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.DCLinkPowerConsumer)
-                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.Drive)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.LineModule)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.LineModule)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.LineModule)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.LineModule)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.MotorModule)
+                                    .ThenByDescending(d => d.TypeInfo.MainType == ArrangementItemType.MotorModule)
                                     .ThenByDescending(d => d.ElectricalData.Power ?? 0)
-                                    .ThenBy(d => d.TypeInfo.MainType == ArrangementItemType.Drive ? d.CreationTime : DateTime.MinValue);
+                                    .ThenBy(d => d.TypeInfo.MainType == ArrangementItemType.MotorModule ? d.CreationTime : DateTime.MinValue);
 
             var result = new List<IReadOnlyList<ArrangementItem>> { orderedItems.ToArray() };
             return result;
@@ -104,7 +104,7 @@ namespace Shared.DCLink.DomainServices.Arrangement
                     {
                         var activeInfeedOrBraVonItems = items.Where(x => x.TypeInfo.MainType == ArrangementItemType.BrakingModule).ToList();
                         var dcLinkSupplyOrConsumerItems = items.Where(x =>
-                            x.TypeInfo.MainType == ArrangementItemType.APFCFrontEnd).ToList();
+                            x.TypeInfo.MainType == ArrangementItemType.LineModule).ToList();
                         if (activeInfeedOrBraVonItems.Count != 0)
                         {
                             row.AddRange(activeInfeedOrBraVonItems);

@@ -109,7 +109,7 @@ public sealed class ArrangementItemInput : ICloneable<ArrangementItemInput>, IEq
         Id = string.Empty;
         Name = string.Empty;
         AssignedIds = [];
-        CombiSlotType = CombiSlotType.None;
+        CombiSlotType = CombiSlotType.UNKNOWN;
         LineModuleArticleContainerIds = [];
         TerminalAdapterPositions = ReadOnlyDictionary<string, TerminalAdapterPosition>.Empty;
     }

@@ -17,10 +17,10 @@ public static class DcLink24VConsumerExtensions
         {
             { } consumerItem
                 when consumerItem.TypeInfo.TypeOfConstruction.IsChassis() &&
-                     consumerItem.Consumption is > 20 => ValidationResult.Failed,
+                     consumerItem.Consumption is > 20 => ValidationResult.Error,
             { } consumerItem
-                when consumerItem.Consumption is > 20 => ValidationResult.NotSuitable,
-            _ => ValidationResult.Valid
+                when consumerItem.Consumption is > 20 => ValidationResult.Error,
+            _ => ValidationResult.Ok
         };
 
         var dcLinkSuitability = new DcLinkSuitability
@@ -30,7 +30,7 @@ public static class DcLink24VConsumerExtensions
             CurrentConsumption = item.Consumption ?? 0,
             ValidationResult = validationResult,
             CsmDeviceName = item.Items
-                .FirstOrDefault(x => x.TypeInfo.MainType == ArrangementItemType.CSM)?.Name
+                .FirstOrDefault(x => x.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule)?.Name
         };
         return dcLinkSuitability;
     }
@@ -56,8 +56,8 @@ public static class DcLink24VConsumerExtensions
             {
                 TypeInfo:
                 {
-                    SubType: not ClearanceType.TerminalAddOnModule,
-                    MainType: ArrangementItemType.TA or ArrangementItemType.If3CM
+                    SubType: not ClearanceType.Jumper,
+                    MainType: ArrangementItemType.Clearance or ArrangementItemType.Splitter
                 }
             }
             or { TerminalAdapterPosition: not null };
@@ -66,24 +66,24 @@ public static class DcLink24VConsumerExtensions
     public static bool HasMoreThanOneTerminalAdapter(this DcLink24VConsumer consumerGroup)
     {
         // TA and If3CM items count together, so one of each already exceeds the limit.
-        return consumerGroup.Items.Count(x => x.TypeInfo.MainType == ArrangementItemType.If3CM ||
-                                              x.TypeInfo.MainType == ArrangementItemType.TA) > 1;
+        return consumerGroup.Items.Count(x => x.TypeInfo.MainType == ArrangementItemType.Splitter ||
+                                              x.TypeInfo.MainType == ArrangementItemType.Clearance) > 1;
     }
 
     public static ValidationResult ValidateTerminalAdaptersCount(this IEnumerable<DcLink24VConsumer> consumerGroups)
     {
         // The seed Failed is returned only for empty input. Once a group yields NotSuitable it
         // stays NotSuitable. Otherwise the result is Valid.
-        return consumerGroups.Aggregate(ValidationResult.Failed, (result, group) =>
-                   result != ValidationResult.NotSuitable
-                       ? group.HasMoreThanOneTerminalAdapter() ? ValidationResult.NotSuitable : ValidationResult.Valid
+        return consumerGroups.Aggregate(ValidationResult.Error, (result, group) =>
+                   result != ValidationResult.Error
+                       ? group.HasMoreThanOneTerminalAdapter() ? ValidationResult.Error : ValidationResult.Ok
                        : result
                );
     }
 
     public static bool IsCsm(this DcLink24VConsumer? consumer)
     {
-        return consumer?.TypeInfo.MainType == ArrangementItemType.CSM;
+        return consumer?.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule;
     }
 
     public static IEnumerable<ConsumerBridgeInfo> ToConsumerBridges(
@@ -122,32 +122,32 @@ public static class DcLink24VConsumerExtensions
             next.TypeInfo.TypeOfConstruction.IsChassis())
             return false;
 
-        if (current.TypeInfo.MainType is ArrangementItemType.CSM && next.TypeInfo.MainType is ArrangementItemType.CSM)
+        if (current.TypeInfo.MainType is ArrangementItemType.ControlSupplyModule && next.TypeInfo.MainType is ArrangementItemType.ControlSupplyModule)
             return false;
 
         // A TA that is a terminal add-on module may still be bridged; only other TAs block the
         // bridge.
         if (current.TypeInfo is
             {
-                MainType: ArrangementItemType.TA,
-                SubType: not ClearanceType.TerminalAddOnModule
+                MainType: ArrangementItemType.Clearance,
+                SubType: not ClearanceType.Jumper
             })
             return false;
 
         if (next.TypeInfo is
             {
-                MainType: ArrangementItemType.TA,
-                SubType: not ClearanceType.TerminalAddOnModule
+                MainType: ArrangementItemType.Clearance,
+                SubType: not ClearanceType.Jumper
             })
             return false;
 
-        if (current.TypeInfo.MainType is ArrangementItemType.If3CM ||
-            next.TypeInfo.MainType is ArrangementItemType.If3CM)
+        if (current.TypeInfo.MainType is ArrangementItemType.Splitter ||
+            next.TypeInfo.MainType is ArrangementItemType.Splitter)
             return false;
         // A right-side adapter blocks the link to the next item. A left-side adapter on the next
         // item blocks the link from the previous one.
-        if (current.TerminalAdapterPosition is TerminalAdapterPosition.TAR ||
-            next.TerminalAdapterPosition is TerminalAdapterPosition.TAL)
+        if (current.TerminalAdapterPosition is TerminalAdapterPosition.Right ||
+            next.TerminalAdapterPosition is TerminalAdapterPosition.Left)
             return false;
 
         return true;

@@ -31,7 +31,7 @@ public static class DevicesWithout24V
         }
 
         return arrangementItems
-            .Where(d => d.TypeInfo.MainType != ArrangementItemType.CSM && !consumerIds.Contains(d.Id))
+            .Where(d => d.TypeInfo.MainType != ArrangementItemType.ControlSupplyModule && !consumerIds.Contains(d.Id))
             .Select(d => d.Name);
     }
 
@@ -43,15 +43,15 @@ public static class DevicesWithout24V
         return consumerGroups.Where(x => !x.ContainsDeviceWhichCanHaveTerminalAdapter()).SelectMany(x => x.Items).Where(
                 x =>
                     x.TypeInfo.TypeOfConstruction != TypeOfConstruction.Chassis &&
-                    x.CombiSlotType == CombiSlotType.None)
+                    x.CombiSlotType == CombiSlotType.UNKNOWN)
             .Select(x => x.Name);
     }
 
     internal static bool ContainsDeviceWhichCanHaveTerminalAdapter(this DcLink24VConsumer? consumerGroup)
     {
         // A null group yields false.
-        return consumerGroup?.Items.Any(x => x.TypeInfo.TypeOfConstruction is TypeOfConstruction.HeatExchangerAir
-            or TypeOfConstruction.Disconnector or TypeOfConstruction.PowerDistributionOnAcEnd
-            or TypeOfConstruction.PowerDistributionOnDCEnd or TypeOfConstruction.PowerDistribution) ?? false;
+        return consumerGroup?.Items.Any(x => x.TypeInfo.TypeOfConstruction is TypeOfConstruction.Unknown
+            or TypeOfConstruction.Unknown or TypeOfConstruction.Unknown
+            or TypeOfConstruction.Unknown or TypeOfConstruction.Unknown) ?? false;
     }
 }

@@ -52,11 +52,11 @@ public static class DCLinkPowerHelper
         {
             // Union and Intersect compare PowerData by its own equality, so entries from both
             // lists merge only if they are equal.
-            case PowerCalculationMethod.Union:
+            case PowerCalculationMethod.TotalPowerRating:
                 powerDataFromSelectedPowers = continuousPowerData.Union(maxPowerData).ToList();
                 break;
             // Any other calculation method leaves the result empty while still returning true.
-            case PowerCalculationMethod.Intersect:
+            case PowerCalculationMethod.ParaxialRating:
                 powerDataFromSelectedPowers = continuousPowerData.Intersect(maxPowerData).ToList();
                 break;
         }

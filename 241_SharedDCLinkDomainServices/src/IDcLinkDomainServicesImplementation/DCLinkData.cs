@@ -64,7 +64,7 @@ public class DCLinkData : EqualityComparerBase<DCLinkData>, IDclinkDataForLineMo
     /// </summary>
     public PowerRequirementsOnDcLink? GetPowerRequirementsOnDcLink()
     {
-        if (_dcLinkPowerSuitability != ValidationResult.Valid)
+        if (_dcLinkPowerSuitability != ValidationResult.Ok)
         {
             return null;
         }

@@ -65,4 +65,9 @@ public enum SortingCriteria
     ProfileLength = 30,
     ProfileArea = 31,
     ThermalDatum = 32,
+    // criteria the motor list views offer (260 SortingCriteriaListProvider)
+    Length = 33,
+    InputVoltage = 34,
+    DesignNoLDM = 35,
+    NoFlowUnits = 36,
 }

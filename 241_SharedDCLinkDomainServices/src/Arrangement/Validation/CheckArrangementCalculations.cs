@@ -44,11 +44,11 @@ namespace Shared.DCLink.DomainServices.Arrangement.Validation
       // NotValidated instead of a pass or a failure.
       if (!limit.HasValue || !actual.HasValue || !CalculationHelpers.IsParameterValid(limit))
       {
-        return ValidationResult.NotValidated;
+        return ValidationResult.Unknown;
       }
 
       // Equal to the limit counts as Valid.
-      return Compare.Double.IsGreaterOrEqual((double)limit, (double)actual) ? ValidationResult.Valid : ValidationResult.Invalid;
+      return Compare.Double.IsGreaterOrEqual((double)limit, (double)actual) ? ValidationResult.Ok : ValidationResult.Error;
     }
   }
 }

@@ -14,7 +14,7 @@ namespace Shared.DCLink.DomainServices.DcLink24V.ConsumerGroupPipes
         {
             // These queries are deferred and are evaluated again by both Except and Concat.
             var vsms = prevResult.Where(x => x.IsVsm);
-            var combis = prevResult.Where(x => x.TypeInfo.MainType == DCLink.DomainModel.Enums.ArrangementItemType.Combi);
+            var combis = prevResult.Where(x => x.TypeInfo.MainType == DCLink.DomainModel.Enums.ArrangementItemType.FrequencyConverter);
             var items = prevResult
                 .Except(vsms).Except(combis)
                 .GroupBy(x => x.ConsumerGroupId, (articleContainerId, elements) =>

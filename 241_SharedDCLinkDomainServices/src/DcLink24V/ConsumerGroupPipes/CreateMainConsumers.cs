@@ -49,10 +49,10 @@ namespace Shared.DCLink.DomainServices.DcLink24V.ConsumerGroupPipes
                 ArrangementItemType.MotorModule => SetMotorModuleConsumption(x),
                 ArrangementItemType.LineModule => SetLineModuleConsumption(x),
                 ArrangementItemType.BrakingModule => SetBrakingModuleConsumption(x),
-                ArrangementItemType.ActiveInterfacesModule => SetAimConsumption(x),
-                ArrangementItemType.Line when x.IsVsm => SetVsmConsumption(x),
-                ArrangementItemType.TablePowerSupply => x,
-                ArrangementItemType.BusBarConnectors => x,
+                ArrangementItemType.ActiveInterfaceModule => SetAimConsumption(x),
+                ArrangementItemType.LineModule when x.IsVsm => SetVsmConsumption(x),
+                ArrangementItemType.LineModule => x,
+                ArrangementItemType.Unknown => x,
                 ArrangementItemType.CapacitorModule => SetCapacitorModuleConsumption(x),
                 _ => throw new InvalidOperationException($"{nameof(ArrangementItemType)} is not supported: {x.TypeInfo.MainType}")
             }).ToImmutableArray();

@@ -18,7 +18,7 @@ public sealed class PlaceCombiInternalItemsUnderLineModule : PipeBase<ImmutableA
         }
 
         // When a combi exists, a Line item must exist too, or First throws.
-        DcLink24VConsumer line = prevResult.First(x => x.TypeInfo.MainType == ArrangementItemType.Line);
+        DcLink24VConsumer line = prevResult.First(x => x.TypeInfo.MainType == ArrangementItemType.LineModule);
         DcLink24VConsumer[] combiInternalItems =
             prevResult.Where(x => x.CombiSlotType.IsInternal()).ToArray();
 

@@ -18,7 +18,7 @@ public sealed class RemoveTerminalAdapters: PipeBase<ImmutableArray<DcLink24VCon
     /// </summary>
     private static DcLink24VConsumer RemoveTerminalAdapter(DcLink24VConsumer consumer)
     {
-        if (consumer.TypeInfo.MainType != Shared.DCLink.DomainModel.Enums.ArrangementItemType.TerminalAdapter)
+        if (consumer.TypeInfo.MainType != Shared.DCLink.DomainModel.Enums.ArrangementItemType.Clearance)
         {
             return consumer with {TerminalAdapterPosition = null};
         }

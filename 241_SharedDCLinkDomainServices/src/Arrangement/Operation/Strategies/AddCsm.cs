@@ -14,11 +14,11 @@ public sealed class AddCsm : IOperation
     /// </summary>
     private readonly ArrangementItemType[] _allowedItemsForSelection =
     [
-        ArrangementItemType.Rectifier,
-        ArrangementItemType.AirCooler,
-        ArrangementItemType.Motormodule,
-        ArrangementItemType.Csm,
-        ArrangementItemType.LiquidCooler
+        ArrangementItemType.LineModule,
+        ArrangementItemType.BrakingModule,
+        ArrangementItemType.MotorModule,
+        ArrangementItemType.ControlSupplyModule,
+        ArrangementItemType.ActiveInterfaceModule
     ];
 
     private readonly ICsmTemporaryIdProvider _csmTemporaryIdProvider;

@@ -11,7 +11,7 @@ public class DeleteCsm : IOperation
     /// <inheritdoc />
     public bool CanExecute(ArrangementState state)
     {
-        return state.IsSelectedItemTypeAnyOf(ArrangementItemType.Csm);
+        return state.IsSelectedItemTypeAnyOf(ArrangementItemType.ControlSupplyModule);
     }
 
     /// <inheritdoc />

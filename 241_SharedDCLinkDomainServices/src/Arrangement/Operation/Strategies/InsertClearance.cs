@@ -14,14 +14,14 @@ public sealed class InsertClearance : IOperation
     /// </summary>
     private readonly ArrangementItemType[] _notSupportedTypesForSelection =
     {
-        ArrangementItemType.Csm,
+        ArrangementItemType.ControlSupplyModule,
         ArrangementItemType.Clearance,
-        ArrangementItemType.Other,
-        ArrangementItemType.HarmonicFilter,
-        ArrangementItemType.LCLFilter,
-        ArrangementItemType.GridCompensationConverter,
-        ArrangementItemType.GridFilter,
-        ArrangementItemType.Reactor
+        ArrangementItemType.Unknown,
+        ArrangementItemType.BasicLineFilter,
+        ArrangementItemType.BasicLineFilter,
+        ArrangementItemType.Unknown,
+        ArrangementItemType.BasicLineFilter,
+        ArrangementItemType.BasicLineFilter
     };
 
     /// <summary>
@@ -30,7 +30,7 @@ public sealed class InsertClearance : IOperation
     /// </summary>
     private readonly ArrangementItemType[] _notSupportedTypesOnRightSide =
     {
-        ArrangementItemType.Csm,
+        ArrangementItemType.ControlSupplyModule,
         ArrangementItemType.Clearance
     };
 

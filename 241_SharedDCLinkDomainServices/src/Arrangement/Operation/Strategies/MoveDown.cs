@@ -15,8 +15,8 @@ public sealed class MoveDown : IOperation
     {
         _notSupportedTypesForSelection =
         [
-            ArrangementItemType.MainSwitch,
-            ArrangementItemType.GridFilter
+            ArrangementItemType.Splitter,
+            ArrangementItemType.BasicLineFilter
         ];
     }
 
@@ -84,13 +84,13 @@ public sealed class MoveDown : IOperation
     private static bool IsMovementPossible(ArrangementState state)
     {
         var currentRow = state.Items[state.Selection!.RowIndex];
-        var splitters = currentRow.Where(x => x.TypeInfo.MainType is ArrangementItemType.MainSwitch or ArrangementItemType.GridFilter);
+        var splitters = currentRow.Where(x => x.TypeInfo.MainType is ArrangementItemType.Splitter or ArrangementItemType.BasicLineFilter);
         if (splitters.Any())
         {
             // Counts the other real items left in the row once the selected one is gone, ignoring
             // splitters, clearances and Other items; a row with splitters must keep at least one
             // of them.
-            var countOfRelevantElements = currentRow.Except(splitters).Count(x => x.TypeInfo.MainType != ArrangementItemType.Clearance && x.TypeInfo.MainType != ArrangementItemType.Other) - 1;
+            var countOfRelevantElements = currentRow.Except(splitters).Count(x => x.TypeInfo.MainType != ArrangementItemType.Clearance && x.TypeInfo.MainType != ArrangementItemType.Unknown) - 1;
             return countOfRelevantElements > 0;
         }
         // Without splitters, emptying the row is allowed.

@@ -16,14 +16,14 @@ public sealed class MoveLeft : IOperation
     {
         _notSupportedTypesForSelection =
         [
-            ArrangementItemType.MainSwitch,
-            ArrangementItemType.GridFilter
+            ArrangementItemType.Splitter,
+            ArrangementItemType.BasicLineFilter
         ];
 
         _notSupportedTypesOnLeftSide =
         [
-            ArrangementItemType.MainSwitch,
-            ArrangementItemType.GridFilter
+            ArrangementItemType.Splitter,
+            ArrangementItemType.BasicLineFilter
         ];
     }
 

@@ -13,8 +13,8 @@ public sealed class MoveRight : IOperation
 
     public MoveRight()
     {
-        _notSupportedTypesForSelection = [ArrangementItemType.CsmGap, ArrangementItemType.DcLinkGap];
-        _notSupportedTypesOnRightSide = [ArrangementItemType.UpsAlarmPowerComponent];
+        _notSupportedTypesForSelection = [ArrangementItemType.Clearance, ArrangementItemType.Clearance];
+        _notSupportedTypesOnRightSide = [ArrangementItemType.CapacitorModule];
     }
     
     public bool IsSupported(ArrangementState state)

@@ -12,7 +12,7 @@ public sealed class MoveUp : IOperation
 
     public MoveUp()
     {
-        _notSupportedTypesForSelection = [ArrangementItemType.CsmGap, ArrangementItemType.DcLinkGap];
+        _notSupportedTypesForSelection = [ArrangementItemType.Clearance, ArrangementItemType.Clearance];
     }
 
     public bool IsSupported(ArrangementState state)

@@ -1,0 +1,5 @@
+namespace Cyravex.Talnedor.Base.UserSelection.Engine.Model;
+
+public class UserSelectionConfiguratorOptionalBool : UserSelectionConfiguratorOptionalValue<bool>
+{
+}
