@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Markup;
 using Desktop.Common.UI.DataTypes;
+using Cyravex.Base.Ui.Controls;
 
 namespace Desktop.Common.UI.Converters
 {

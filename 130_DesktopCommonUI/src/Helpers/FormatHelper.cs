@@ -178,31 +178,31 @@ namespace Desktop.Common.UI.Helpers
         public Image GetIcon(CalculationResultType? status)
         {
             ImageSource imageSource;
-            // A null status, BUILD_ERROR and any unknown status all show the calculation-error
-            // icon; NOT_RELEVANT and NOT_CALCULATED share the unknown icon.
+            // A null status, CalculationError and any unknown status all show the calculation-error
+            // icon; Inconclusive and Unknown share the unknown icon.
             if (status != null)
             {
                 switch (status)
                 {
-                    case CalculationResultType.ALL_OK:
+                    case CalculationResultType.Ok:
                         imageSource = new BitmapImage(ImageProvider.StatusOk20Uri);
                         break;
-                    case CalculationResultType.INFO_AVAILABLE:
+                    case CalculationResultType.Info:
                         imageSource = new BitmapImage(ImageProvider.StatusInfo20Uri);
                         break;
-                    case CalculationResultType.WARNING_AVAILABLE:
+                    case CalculationResultType.Warning:
                         imageSource = new BitmapImage(ImageProvider.StatusWarning20Uri);
                         break;
-                    case CalculationResultType.ERRORS_AVAILABLE:
+                    case CalculationResultType.Error:
                         imageSource = new BitmapImage(ImageProvider.StatusError20Uri);
                         break;
-                    case CalculationResultType.BUILD_ERROR:
+                    case CalculationResultType.CalculationError:
                         imageSource = new BitmapImage(ImageProvider.StatusErrorCalculationUri);
                         break;
-                    case CalculationResultType.NOT_RELEVANT:
+                    case CalculationResultType.Inconclusive:
                         imageSource = new BitmapImage(ImageProvider.StatusUnknown20Uri);
                         break;
-                    case CalculationResultType.NOT_CALCULATED:
+                    case CalculationResultType.Unknown:
                         imageSource = new BitmapImage(ImageProvider.StatusUnknown20Uri);
                         break;
                     default:
@@ -250,20 +250,20 @@ namespace Desktop.Common.UI.Helpers
         {
             switch (result)
             {
-                case ValidationResult.NotSet:
-                    return CalculationResultType.NOT_CALCULATED;
-                case ValidationResult.NotValidated:
-                    return CalculationResultType.NOT_CALCULATED;
+                case ValidationResult.__Uninitialized__:
+                    return CalculationResultType.Unknown;
+                case ValidationResult.Unknown:
+                    return CalculationResultType.Unknown;
                 case ValidationResult.Ok:
-                    return CalculationResultType.ALL_OK;
+                    return CalculationResultType.Ok;
                 case ValidationResult.Warning:
-                    return CalculationResultType.WARNING_AVAILABLE;
+                    return CalculationResultType.Warning;
                 case ValidationResult.Error:
-                    return CalculationResultType.ERRORS_AVAILABLE;
-                case ValidationResult.DeviceNotConfigured:
-                    return CalculationResultType.NOT_RELEVANT;
+                    return CalculationResultType.Error;
+                case ValidationResult.Irrelevant:
+                    return CalculationResultType.Inconclusive;
                 default:
-                    return CalculationResultType.NOT_CALCULATED;
+                    return CalculationResultType.Unknown;
             }
         }
 

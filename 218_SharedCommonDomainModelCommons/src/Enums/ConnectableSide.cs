@@ -11,6 +11,9 @@ namespace Shared.Common.DomainModel.Commons.Enums
         Left,
         Right,
         Both,
-        Irrelevant
+        Irrelevant,
+        // Connector genders of an arrangement item (241 CheckDeviceConnectability).
+        Male,
+        Female
     }
 }

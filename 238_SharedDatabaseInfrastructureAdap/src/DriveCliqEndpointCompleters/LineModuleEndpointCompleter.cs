@@ -8,6 +8,7 @@ using Shared.Common.DomainServices.Commons;
 using Shared.Database.Infrastructure.Adapters.DriveCliqEndpointCompleters.Extensions/* CompleterExtensions */;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;
+using OrderNumberOperations = Shared.Common.DomainModel.Commons.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.DriveCliqEndpointCompleters;
 

@@ -18,6 +18,7 @@ using Shared.Database.Infrastructure.DbContext;
 using Shared.Database.Infrastructure.Entities.Common;
 using Shared.Database.Infrastructure.Entities.FrequencyConverter;
 using Shared.Database.Infrastructure.Enums;
+using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.FreqConv;
 

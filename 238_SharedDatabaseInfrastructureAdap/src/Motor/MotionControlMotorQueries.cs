@@ -16,6 +16,7 @@ using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel.VoltageData;
 using Siemens.Sizer.Significance;
+using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.Motor
 {

@@ -1,3 +1,5 @@
+using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
+
 namespace Shared.Database.Infrastructure.Adapters.Motor;
 
 using Siemens.Sizer.Significance.Compare;

@@ -24,6 +24,7 @@ using Shared.Motor.DomainModel.ThermalParameterData;
 using Shared.Motor.DomainModel.VoltageData;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Siemens.Sizer.Significance;
+using OrderNumberOperations = Shared.Common.DomainModel.Commons.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.Motor
 {

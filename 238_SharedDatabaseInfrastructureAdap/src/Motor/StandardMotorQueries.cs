@@ -19,6 +19,7 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 
+using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.Motor
 {

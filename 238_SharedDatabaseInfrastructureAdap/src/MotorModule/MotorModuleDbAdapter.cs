@@ -20,6 +20,7 @@ using Shared.Database.Infrastructure.Enums;
 
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.MotorModule;
 

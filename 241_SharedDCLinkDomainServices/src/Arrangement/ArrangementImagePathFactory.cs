@@ -44,7 +44,7 @@ namespace Shared.DCLink.DomainServices.Arrangement
                 case ArrangementItemType.MotorModule:
                 case ArrangementItemType.BrakingModule:
                 case ArrangementItemType.ActiveInterfaceModule:
-                case ArrangementItemType.BrakingModule:
+                case ArrangementItemType.BasicLineFilter:
                     imagePath = GetImageForMultiAxis(item);
                     break;
                 case ArrangementItemType.Splitter:
@@ -224,7 +224,7 @@ namespace Shared.DCLink.DomainServices.Arrangement
                     return $".BM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}_Closed.xaml";
                 case ArrangementItemType.ActiveInterfaceModule:
                     return $".AIM.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}.xaml";
-                case ArrangementItemType.BrakingModule:
+                case ArrangementItemType.BasicLineFilter:
                     return $".BLF.{item.Dimensions.Width * MULTIPLIER}_{item.Dimensions.Height * MULTIPLIER}.xaml";
                 default:
                     return string.Empty;

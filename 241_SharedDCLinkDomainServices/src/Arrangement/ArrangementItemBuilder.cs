@@ -40,7 +40,7 @@ namespace Shared.DCLink.DomainServices.Arrangement
             _typeInfo = new ArrangementItemTypeInfo();
             _dimensions = new ProductDimensions();
             _electricalData = new ArrangementItemElectricalData();
-            _connectableSide = ConnectableSide.None;
+            _connectableSide = ConnectableSide.Irrelevant;
             _brakingModuleOrderNumber = string.Empty;
             _frameSize = string.Empty;
         }

@@ -311,7 +311,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
         // The multiplier stays 1 for every motor module that is not FSX, and for an FSX module
         // with a null or empty ConnectedId.
         double multiplier = 1;
-        if (motorModuleData?.GetMotorModuleType() == MotorModuleType.FSX && !string.IsNullOrEmpty(input.ConnectedId))
+        if (motorModuleData?.GetMotorModuleType() == MotorModuleType.Double && !string.IsNullOrEmpty(input.ConnectedId))
         {
             multiplier = 2;
         }

@@ -1,11 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.User;
-using Cyravex.Graph.Controls;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Core.Tabs;
 using Cyravex.Windows.Prism;
-using Cyravex.Windows.Prism.Shared.View;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,6 +3,8 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.ViewModels;
+using BasePopupViewModel = Cyravex.Windows.Prism.Popup.BasePopupViewModel;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

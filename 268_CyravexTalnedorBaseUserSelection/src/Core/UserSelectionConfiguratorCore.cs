@@ -9,6 +9,8 @@ using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Base.Windows.Prism.ViewModels;
+using BasePopupViewModel = Cyravex.Windows.Prism.Popup.BasePopupViewModel;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

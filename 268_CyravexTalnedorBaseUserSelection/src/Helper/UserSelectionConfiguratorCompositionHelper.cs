@@ -62,6 +62,11 @@ public static class UserSelectionConfiguratorCompositionHelper
 		return AddOption(model, name, parent, modelInitializer, new UserSelectionConfiguratorOptionalArticle { IsRequired = isRequired });
 	}
 
+	public static UserSelectionImagesWithDescription AddOptionImagesWithDescription(IGraph model, string name, UserSelectionConfiguratorComposition parent, IModelInitializer modelInitializer)
+	{
+		return AddOption(model, name, parent, modelInitializer, new UserSelectionImagesWithDescription());
+	}
+
 	private static T AddOption<T>(IGraph model, string name, UserSelectionConfiguratorComposition parent, IModelInitializer modelInitializer, T option)
 		where T : UserSelectionConfiguratorOptionalValueBase
 	{

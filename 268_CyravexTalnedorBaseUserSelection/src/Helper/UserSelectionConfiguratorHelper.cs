@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.BusinessObject;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

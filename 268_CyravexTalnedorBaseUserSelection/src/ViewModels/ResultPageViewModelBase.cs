@@ -7,7 +7,7 @@ using Cyravex.Base.SelectionTool.Files;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Base.SelectionTool.Model.Comparison;
 using Cyravex.Base.SelectionTool.Settings;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;

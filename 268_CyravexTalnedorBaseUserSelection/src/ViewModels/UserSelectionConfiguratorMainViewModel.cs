@@ -14,8 +14,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using BasePopupViewModel = Cyravex.Base.Windows.Prism.BasePopupViewModel;
-using PopupCloseStates = Cyravex.Base.Windows.Prism.PopupCloseStates;
+using BasePopupViewModel = Cyravex.Windows.Prism.Popup.BasePopupViewModel;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
 {

@@ -6,6 +6,7 @@ using Shared.Database.Infrastructure.Adapters.Common;
 using Shared.Database.Infrastructure.Compare;
 using Shared.Database.Infrastructure.DbContext;
 using Shared.Database.Infrastructure.Entities.Cables;
+using OrderNumberOperations = Shared.Common.DomainModel.Commons.OrderNumberOperations;
 
 namespace Shared.Database.Infrastructure.Adapters.DriveCliqEndpointCompleters.Extensions;
 

@@ -46,7 +46,7 @@ public sealed class CheckDeviceConnectability(
           {
             return false;
           }
-          else if (sidesArray[i] == ConnectableSide.DoubleFemale && next == ConnectableSide.Female)
+          else if (sidesArray[i] == ConnectableSide.Both && next == ConnectableSide.Female)
             return false;
         }
       }
@@ -69,7 +69,7 @@ public sealed class CheckDeviceConnectability(
       // counts as a neighbour in IsMatch.
       var connectableItems = row
         .Select((item, index) => (item, index))
-        .Where(x => x.item.ConnectableSide != ConnectableSide.None && x.item.ConnectableSide != ConnectableSide.DoubleFemale)
+        .Where(x => x.item.ConnectableSide != ConnectableSide.Irrelevant && x.item.ConnectableSide != ConnectableSide.Both)
         .ToArray();
       foreach (var item in connectableItems)
       {

@@ -17,8 +17,8 @@ public static class GetConsumptionsExtension
     {
         ArgumentNullException.ThrowIfNull(motorData);
 
-        var motorDataForMaxima = motorData.GetCurrentDataFromMotors(AuxCurrentType.Maxima);
-        var motorDataForNominal = motorData.GetCurrentDataFromMotors(AuxCurrentType.Nominal);
+        var motorDataForMaxima = motorData.GetCurrentDataFromMotors(AuxCurrentType.Brake24V);
+        var motorDataForNominal = motorData.GetCurrentDataFromMotors(AuxCurrentType.Encoder);
 
         return motorDataForMaxima
             .Concat(motorDataForNominal)

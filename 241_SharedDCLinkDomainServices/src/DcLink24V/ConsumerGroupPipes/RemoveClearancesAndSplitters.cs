@@ -21,7 +21,7 @@ public class RemoveClearancesAndSplitters : PipeBase<ImmutableArray<DcLink24VCon
                 is not
                 (Shared.DCLink.DomainModel.Enums.ArrangementItemType.Clearance
                 or Shared.DCLink.DomainModel.Enums.ArrangementItemType
-                    .UpperArrangementSplitter))
+                    .Splitter))
             .ToImmutableArray();
     }
 }
