@@ -45,7 +45,7 @@ public sealed class RemoveOutdatedExternalDQArticles : IGraphManipulationRule
 
     private static IEnumerable<IReadOnlyArticleContainer> GetCreatedExternalDQArticleContainers(
         GraphChangeSet changeSet) =>
-        changeSet.CreatedArticleContainers.Where(x => x.IsSupportedExternalDQArticleContainer());
+        changeSet.CreatedArticleContainers.Where(x => DQArticleHelper.IsSupportedExternalDQArticleContainer(x));
 
     private static void HandleExternalDQArticleContainerCreation(IGraph graph, GraphChangeSet changeSet)
     {
@@ -68,7 +68,7 @@ public sealed class RemoveOutdatedExternalDQArticles : IGraphManipulationRule
     {
         // Copied to an array so the connection checks do not run over a live collection of the
         // container.
-        var dqArticles = container.GetDQArticles().ToArray();
+        var dqArticles = DQArticleHelper.GetDQArticles(container).ToArray();
 
         foreach (var dqArticle in dqArticles)
         {
@@ -98,7 +98,7 @@ public sealed class RemoveOutdatedExternalDQArticles : IGraphManipulationRule
             foreach (var centralContainer in changeSet.RemovedArticleContainers
                          .Where(x => x.Device?.Id == dqMaster.Id)
                          .Select(x => x.ArticleContainer)
-                         .Where(x => x.IsCentralContainer()).ToArray())
+                         .Where(x => DQArticleHelper.IsCentralContainer(x)).ToArray())
             {
                 HandleCentralContainerRemoval(centralContainer, graph, changeSet);
             }

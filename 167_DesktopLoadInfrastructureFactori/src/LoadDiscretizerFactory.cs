@@ -134,14 +134,14 @@ namespace Desktop.Load.Infrastructure.Factories
         }
 
         /// <summary>
-        /// Object editor data is checked only for position-constraint models; a null collection
+        /// Object editor data is checked only for position-constraint (linear driven) models; a null collection
         /// passes, and one invalid object fails the whole check.
         /// </summary>
         private static bool CheckObjectsEditorObjects(Shared.Load.DomainModel.MechanicalSystems.DomainObjects.MechanicalSystemDefinition mechanicalSystemDefinition, IEnumerable<Shared.Load.DomainModel.MechanicalSystems.DomainObjects.ObjectsEditor.ObjectData> objectData)
         {
             // Dereferences the definition without a null check, so callers must evaluate the
             // transmission check first or supply a definition.
-            if (mechanicalSystemDefinition.ModelType == Shared.Common.DomainModel.Commons.ModelType.PositionConstraint)
+            if (mechanicalSystemDefinition.ModelType == Shared.Common.DomainModel.Commons.ModelType.LinearDrivenModel)
             {
                 return objectData == null || !objectData.Any(o => !o.AllValid());
             }

@@ -66,11 +66,11 @@ namespace Desktop.Load.Infrastructure.Factories
         {
             var loadGroup = _project.GetAxis(axisId)?.GetLoadAdapter().GetLoadGroup();
 
-            // Velocity constraint is the fallback model type for a missing axis, a missing
+            // Velocity constraint (the rotary model) is the fallback model type for a missing axis, a missing
             // definition, or load-characteristic load groups.
             if (loadGroup == null)
             {
-                return ModelType.VelocityConstraint;
+                return ModelType.RotaryModel;
             }
 
             MechanicalSystemDefinition mechanicalSystemDefinition = null;
@@ -83,7 +83,7 @@ namespace Desktop.Load.Infrastructure.Factories
                 loadGroup.GetLoadCycle().TryGetMechanicalSystemDefinition(out mechanicalSystemDefinition);
             }
 
-            return mechanicalSystemDefinition?.ModelType ?? ModelType.VelocityConstraint;
+            return mechanicalSystemDefinition?.ModelType ?? ModelType.RotaryModel;
         }
 
         public bool IsTorqueSinusoidal(string axisId)
@@ -179,9 +179,9 @@ namespace Desktop.Load.Infrastructure.Factories
 
             IMechanicalSystemValidator mechanicalSystemValidator = null;
 
-            // A validator is created only for linear drive models; other models pass a null
+            // A validator is created only for linear drive (linear motor) models; other models pass a null
             // validator.
-            if (mechanicalSystemDefinition.ModelType == ModelType.LinearDrive)
+            if (mechanicalSystemDefinition.ModelType == ModelType.LinearModel)
             {
                 mechanicalSystemValidator = _mechanicalSystemValidatorFactory.Create(axisId, loadDistribution);
             }

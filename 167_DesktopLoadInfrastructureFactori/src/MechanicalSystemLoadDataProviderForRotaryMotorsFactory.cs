@@ -59,7 +59,7 @@ namespace Desktop.Load.Infrastructure.Factories
             IAllLoads4MotorDimensioningCalculator allLoads4MotorDimensioningCalculator = null;
 
             // Linear drives get no dimensioning calculator; the provider receives null for them.
-            if (modelType != ModelType.LinearDrive)
+            if (modelType != ModelType.LinearModel)
             {
                 allLoads4MotorDimensioningCalculator = AllLoads4MotorDimensioningCalculatorFactory.Create(axis.Id, loadDistribution);
             }

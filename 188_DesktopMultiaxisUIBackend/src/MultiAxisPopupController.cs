@@ -136,6 +136,14 @@ public sealed partial class MultiAxisPopupController : IController
     }
 
     /// <summary>
+    /// The new group is created where the first of the axes sits now (its top-level parent).
+    /// </summary>
+    private string GetTopLevelParentId(IReadOnlyList<string> axisIds)
+    {
+        return GetFullPathAndTopLevelParentId(_project.GetAxis(axisIds[0])).Item2;
+    }
+
+    /// <summary>
     /// Gantry and main/sub axes sit in their own subgroup, so the top-level parent is the parent of
     /// that subgroup rather than the axis's direct parent.
     /// </summary>

@@ -43,9 +43,9 @@ public class CurrentChecker : EqualityComparerBase<CurrentChecker>, ICurrentChec
 
         var currentToCheck = GetCurrentToCheck();
         var deratedCableCurrent = GetDeratedCableCurrent(powerCable, AmbientTemperature);
-        // With a cable but no check possible, the result stays NotChecked. Without a cable it is
-        // NotAvailable.
-        var result = powerCable is null ? ValidationResult.Unknown : ValidationResult.Unknown;
+        // With a cable but no check possible, the result stays Unknown. Without a cable it is
+        // Irrelevant.
+        var result = powerCable is null ? ValidationResult.Irrelevant : ValidationResult.Unknown;
         if (currentToCheck.HasValue && deratedCableCurrent.HasValue)
         {
             // Equality passes. For example, a 20 A cable derated by 0.9 gives 18 A, so it is Ok

@@ -8,9 +8,9 @@ namespace Shared.Cable.DomainServices
         /// <summary>Maps a <see cref="SignalConnectionType"/> to <see cref="CableAddArticleType"/>.</summary>
         public static CableAddArticleType ToSensorModuleType(this SignalConnectionType signalConnectionType)
         {
-            // Several connection types share one article type: SMC20Cabinet and SMC20Motor both
-            // give SMC30, and SMAC20Motor gives SMAxHS rather than SMAx20. Any unlisted type,
-            // including None, maps to CableAddArticleType.Unknwon.
+            // Several connection types share one article type: the three SMC30 interfaces all give
+            // Smc30, and an integrated SMC interface gives its module type. Any unlisted type,
+            // including UNKNOWN, maps to CableAddArticleType.Unknwon.
             return signalConnectionType switch
             {
                 SignalConnectionType.SIG_SMC10 => CableAddArticleType.Smc10,
@@ -24,8 +24,8 @@ namespace Shared.Cable.DomainServices
                 SignalConnectionType.SIG_SME125 => CableAddArticleType.Sme125,
                 SignalConnectionType.SIG_SMC40 => CableAddArticleType.Smc40,
                 SignalConnectionType.SIG_INT_SMC10 => CableAddArticleType.Smc10,
-                SignalConnectionType.SIG_INT_SMC20 => CableAddArticleType.Sme125,
-                SignalConnectionType.SIG_INT_SMC30_TERMINALS => CableAddArticleType.Smc40,
+                SignalConnectionType.SIG_INT_SMC20 => CableAddArticleType.Smc20,
+                SignalConnectionType.SIG_INT_SMC30_TERMINALS => CableAddArticleType.Smc30,
                 _ => CableAddArticleType.Unknwon,
             };
         }

@@ -32,6 +32,12 @@ namespace Shared.Common.DomainModel.Commons
 
         public string OrderNumberWithSeparators => AddHyphens(OrderNumber);
 
+        /// <summary>The order number without hyphens, short options and extension texts.</summary>
+        public string OrderNumberWithoutShortOptions => SplitOrderNumberAndShortOptions(OrderNumber).OrderNumber;
+
+        /// <summary>The short options of the order number, '+'-separated.</summary>
+        public string ShortOptions => SplitOrderNumberAndShortOptions(OrderNumber).ShortOptions;
+
         /// <summary>
         /// A Siemens MLFB (not a solution partner's number): only these carry Y options to split off.
         /// </summary>

@@ -236,7 +236,7 @@ namespace Shared.DCLink.DomainServices
             // Null when the single capacitance is missing or not positive, which also keeps the
             // division below from dividing by zero.
             if (!singleCapacitorModuleCapacitance.HasValue ||
-                Significance.Compare.Double.IsLowerOrEqual(singleCapacitorModuleCapacitance.Value, 0) ||
+                Compare.Double.IsLowerOrEqual(singleCapacitorModuleCapacitance.Value, 0) ||
                 !dcLinkCapacitanceLimit.HasValue || calculatedTotalCapacitanceValues == null)
             {
                 return null;
@@ -268,7 +268,7 @@ namespace Shared.DCLink.DomainServices
             // included.
             if (suitabilityValues.RequiredCapacitance.HasValue &&
                 suitabilityLimits.RequiredCapacitanceLimit.HasValue &&
-                Significance.Compare.Double.IsGreaterOrEqual(
+                Compare.Double.IsGreaterOrEqual(
                     suitabilityValues.RequiredCapacitance.Value,
                     suitabilityLimits.RequiredCapacitanceLimit.Value))
             {
@@ -292,7 +292,7 @@ namespace Shared.DCLink.DomainServices
             // limit counts as valid.
             if (suitabilityValues.DcLinkCapacitance.HasValue &&
                 suitabilityLimits.DcLinkCapacitanceLimit.HasValue &&
-                Significance.Compare.Double.IsGreaterOrEqual(
+                Compare.Double.IsGreaterOrEqual(
                     suitabilityValues.DcLinkCapacitance.Value,
                     suitabilityLimits.DcLinkCapacitanceLimit.Value))
             {

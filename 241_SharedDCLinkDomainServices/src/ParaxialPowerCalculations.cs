@@ -218,7 +218,7 @@ namespace Shared.DCLink.DomainServices
             // The result is marked valid only when the paraxial calculation succeeded. The curve
             // itself is built even when it did not.
             var paraxialPowerData = new PowerData(string.Empty, commonCycleTime, paraxialPowerCurve,
-                isCalculationValid: paraxialValidationResult == PowerCalculationValidationResult.Ok,
+                isValid: paraxialValidationResult == PowerCalculationValidationResult.Ok,
                 paraxialCalculatedValues, isParaxialCalculable);
 
             return new PowerGroupAxisInfo(string.Empty, string.Empty, calculatedPoints, paraxialPowerData);

@@ -112,9 +112,11 @@ namespace Shared.DCLink.DomainServices
                 totalContinuousPower,
                 totalMaxPower,
                 totalRegenerativeContinuousPower,
-                totalRegenerativeMaxPower,
-                totalAdditionalContinuousPower: totalAdditionalContinuousPower,
-                totalAdditionalMaxPower: totalAdditionalMaxPower);
+                totalRegenerativeMaxPower)
+            {
+                AdditionalContinuousPower = totalAdditionalContinuousPower,
+                AdditionalMaxPower = totalAdditionalMaxPower
+            };
         }
 
         private static bool ShouldConsiderContinuousPower(List<string> selectedContinuousPowers, string axisId)

@@ -10,4 +10,5 @@ public interface IReadOnlyDCLink
     string ParentId { get; }
     string Name { get; }
     IReadOnlyControlSupplyModuleGroup? GetControlSupplyModuleGroup();
+    IEnumerable<string> GetAssignedAxes();
 }

@@ -1,3 +1,5 @@
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Axis;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 
 namespace Shared.Multiaxis.Adapter.Interfaces;
@@ -10,6 +12,10 @@ public interface IReadOnlyMultiAxis : IReadOnlyIdentifiable
     string Name { get; }
 
     IReadOnlyList<string> GetAxisIds();
+
+    MultiAxisGroupKind GetGroupKind();
+
+    string? GetDefaultDcLinkId();
 }
 
 /// <summary>
@@ -17,4 +23,9 @@ public interface IReadOnlyMultiAxis : IReadOnlyIdentifiable
 /// </summary>
 public interface IMultiAxis : IReadOnlyMultiAxis
 {
+    void AddCuaAxis(string axisId);
+
+    void AddAxes(IReadOnlyList<AxisTransformResult> axisTransformResults);
+
+    void TransformToSingleAxes(IReadOnlyList<AxisTransformResult> axisTransformResults);
 }

@@ -5,4 +5,10 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 /// </summary>
 public class UserSelectionConfiguratorComposition : UserSelectionConfiguratorBusinessObject
 {
+    /// <summary>Id for UI automation; null lets the view fall back to the tree id.</summary>
+    public string AutomationId
+    {
+        get => this[nameof(AutomationId)] as string;
+        set => this[nameof(AutomationId)] = value;
+    }
 }

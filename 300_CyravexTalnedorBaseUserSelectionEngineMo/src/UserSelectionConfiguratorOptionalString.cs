@@ -13,6 +13,13 @@ public class UserSelectionConfiguratorOptionalString : UserSelectionConfigurator
         set => this[nameof(AvailableValues)] = value;
     }
 
+    /// <summary>Whether an empty entry may be chosen (read by dynamically nullable combo boxes).</summary>
+    public bool Nullable
+    {
+        get => GetBool(nameof(Nullable));
+        set => this[nameof(Nullable)] = value;
+    }
+
     public ScalarTypeList<string> ConflictingValues
     {
         get => this[nameof(ConflictingValues)] as ScalarTypeList<string> ?? new ScalarTypeList<string>();

@@ -34,6 +34,12 @@ namespace Cyravex.Business.SelectionTool.Model
         public double Price { get; set; }
         public int PriceQuantity { get; private set; }
 
+        /// <summary>False when the price service knows no price for the article (Price is then not meaningful).</summary>
+        public bool PriceFound { get; set; } = true;
+
+        /// <summary>Whether Price is the list price or the customer's price.</summary>
+        public PriceMode PriceMode { get; set; }
+
 
         public CommercialData Clone(IArticle article)
         {
@@ -48,7 +54,7 @@ namespace Cyravex.Business.SelectionTool.Model
                 throw new Exception("The article can not be used with the mlfb.");
             }
 
-            return new CommercialData(article, Currency, Description, Price, PriceQuantity);
+            return new CommercialData(article, Currency, Description, Price, PriceQuantity) { PriceFound = PriceFound, PriceMode = PriceMode };
         }
 
         /// <summary>

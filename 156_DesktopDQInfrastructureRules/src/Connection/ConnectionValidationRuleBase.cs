@@ -36,15 +36,15 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             if (storage.TryGetValue(businessObjectId, RelevantStoragePropertyNames[0], out int value))
                 return (ValidationState)value;
 
-            return ValidationState.Unchanged;
+            return ValidationState.__Uninitialized__;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
         {
             // Connections are only examined after a completed validation; otherwise the rule
             // reports disabled.
-            if (validationState != ValidationState.Validated)
-                return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DISABLED);
+            if (validationState != ValidationState.Done)
+                return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Unknown);
 
             // A missing connection entry or a JSON null list gives the default result, so
             // subclasses never receive null.
@@ -55,7 +55,7 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
                     return CreateTstCalculationResult(validatedConnections);
             }
 
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
 
         protected abstract TstCalculationResult CreateTstCalculationResult(IEnumerable<ValidatedDriveCliqConnection> validatedConnections);

@@ -25,11 +25,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
 			{
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title", 
                     "ID_DriveCliqValidationMessage_ShortCable",
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
             // No connections, or none flagged, gives the default result with empty texts.
-            return new TstCalculationResult(String.Empty, String.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(String.Empty, String.Empty, CalculationResultType.Ok);
         }
     }
 }

@@ -26,11 +26,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             if (validatedConnections.Any(x => x.ValidationFlags.ConflictWithPredefined))
             {
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title", "Sizer_ID_DriveCliqValidationMessage_ConflictWithPredefined",
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
             // An empty connection list also lands here, giving the default result.
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
     }
 }

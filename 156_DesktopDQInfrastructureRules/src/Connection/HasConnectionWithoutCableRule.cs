@@ -27,11 +27,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             {
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title", 
                     "ID_DriveCliqValidationMessage_HasInvalidConnection",
-                    CalculationResultType.WARNING);
+                    CalculationResultType.Warning);
             }
 
             // No connection without cable, or an empty list, gives the default result.
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
     }
 }

@@ -27,11 +27,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             {
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title", 
                     "Sizer_ID_DriveCliqValidationMessage_WrongChassisLmTarget",
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
             // Reached for an empty list as well as for a list with no flagged connection.
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
     }
 }

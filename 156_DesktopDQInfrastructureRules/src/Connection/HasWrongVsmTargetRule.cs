@@ -29,13 +29,18 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
                 // If either end is a single axis VSM, the single axis message is used; otherwise
                 // the general one.
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title",
-                    (wrongVsmTarget.ModuleEndDevice.EndpointDevice == EndpointDevice.SingleAxisVsm || wrongVsmTarget.MotorEndDevice.EndpointDevice == EndpointDevice.SingleAxisVsm)
+                    (IsSingleAxisVsm(wrongVsmTarget.ModuleEndDevice, wrongVsmTarget.MotorEndDevice) || IsSingleAxisVsm(wrongVsmTarget.MotorEndDevice, wrongVsmTarget.ModuleEndDevice))
                         ? "Sizer_ID_DriveCliqValidationMessage_WrongSingleAxisVsmTarget"
                         : "Sizer_ID_DriveCliqValidationMessage_WrongVsmTarget",
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
+
+        // EndpointDevice has one VSM (VSM10); it is a single axis VSM when wired to a frequency converter with CIM,
+        // the VSM target of single axis topologies (246 CheckSingleAxisVsmTarget).
+        private static bool IsSingleAxisVsm(Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqEndpoint end, Shared.Common.DomainModel.Commons.DriveCliq.DriveCliqEndpoint otherEnd) =>
+            end.EndpointDevice.IsVsm() && otherEnd.EndpointDevice.IsFrequencyConverterWithCim();
     }
 }

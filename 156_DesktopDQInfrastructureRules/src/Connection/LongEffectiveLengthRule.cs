@@ -25,11 +25,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             {
                 return new TstCalculationResult("Sizer_ID_DriveCliq_Rules_LongEffectiveLength",
                     "Sizer_ID_DriveCliqValidationMessage_LongEffectiveLength",
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
             // An empty list or no overlong connection gives the default result.
-            return new TstCalculationResult(String.Empty, String.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(String.Empty, String.Empty, CalculationResultType.Ok);
         }
     }
 }

@@ -23,11 +23,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             if (validatedConnections.Any(x => x.ValidationFlags.SocketTypeMismatch))
             {
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title", "ID_DriveCliqValidationErrorMessage_SocketTypeMismatch", 
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
             // No connections, or no mismatch, gives the default result.
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
     }
 }

@@ -23,11 +23,11 @@ namespace Desktop.DQ.Infrastructure.Rules.Connection
             if (validatedConnections.Any(x => x.ValidationFlags.MissingEndpoint || x.ValidationFlags.MissingPort))
             {
                 return new TstCalculationResult("ID_DriveCliqValidationMessage_Title", "ID_DriveCliqValidationErrorMessage_UnterminatedConnection",
-                    CalculationResultType.ERROR);
+                    CalculationResultType.Error);
             }
 
             // Default result when every connection is fully terminated or the list is empty.
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.DEFAULT);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Desktop.DQ.Infrastructure.Rules.Topology
 
         public override IReadOnlyList<string> RelevantStoragePropertyNames => ["MaxDriveObjectsCountPerLineExceededError"];
 
-        protected override CalculationResultType Status => CalculationResultType.ERROR;
+        protected override CalculationResultType Status => CalculationResultType.Error;
 
         protected override string Title => "ID_DriveCliqValidationMessage_Title";
 

@@ -28,7 +28,7 @@ namespace Desktop.DQ.Infrastructure.Rules.Topology
         /// </summary>
         public override IReadOnlyList<string> RelevantStoragePropertyNames => ["MaxExtendedOrAdvancedSafetyCountExceededError"];
 
-        protected override CalculationResultType Status => CalculationResultType.ERROR;
+        protected override CalculationResultType Status => CalculationResultType.Error;
 
 		protected override string Title => "ID_DriveCliqValidationMessage_Title";
 

@@ -29,7 +29,7 @@ namespace Desktop.DQ.Infrastructure.Rules.Topology
 
         public override IReadOnlyList<string> RelevantStoragePropertyNames => ["ServoHighMixedWithOtherError"];
 
-        protected override CalculationResultType Status => CalculationResultType.ERROR;
+        protected override CalculationResultType Status => CalculationResultType.Error;
 
 		protected override string Title => "ID_DriveCliqValidationMessage_Title";
 

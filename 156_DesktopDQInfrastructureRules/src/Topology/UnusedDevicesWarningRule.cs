@@ -46,21 +46,21 @@ public sealed class UnusedDevicesWarningRule : ValidationTriggeredRuleBase
     {
         return (
             storage?.TryGetValue(businessObjectId, "TopologyValidationState", out int value) != true)
-            ? ValidationState.Unchanged
+            ? ValidationState.__Uninitialized__
             : (ValidationState)value;
     }
 
     protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
     {
-        CalculationResultType resultType = CalculationResultType.DEFAULT;
+        CalculationResultType resultType = CalculationResultType.Ok;
         string title = string.Empty;
         string description = string.Empty;
 
         // Any state other than Validated yields a disabled result with empty title and
         // description.
-        if (validationState != ValidationState.Validated)
+        if (validationState != ValidationState.Done)
         {
-            resultType = CalculationResultType.DISABLED;
+            resultType = CalculationResultType.Unknown;
         }
         else
         {
@@ -74,15 +74,15 @@ public sealed class UnusedDevicesWarningRule : ValidationTriggeredRuleBase
                 if (endpoints == null) return new TstCalculationResult(title, description, resultType);
 
                 // An empty list means every device is in use, so the result stays default.
-                resultType = endpoints.Any() ? CalculationResultType.WARNING : CalculationResultType.DEFAULT;
-                if (resultType == CalculationResultType.WARNING)
+                resultType = endpoints.Any() ? CalculationResultType.Warning : CalculationResultType.Ok;
+                if (resultType == CalculationResultType.Warning)
                 {
                     title = "ID_DriveCliqValidationMessage_Title";
                     description = "ID_DriveCliqValidationWarningMessage_UnusedDevices";
                     // The extra text carries the unused device names for the warning; it is only
                     // built when a warning is reported.
                     string driveCliqUnusedDeviceList = endpoints.GetUnusedDevicesText();
-                    return new TstCalculationResult(title, description, resultType, driveCliqUnusedDeviceList);
+                    return new TstCalculationResult(title, description, resultType, [driveCliqUnusedDeviceList]);
                 }
                 
             }

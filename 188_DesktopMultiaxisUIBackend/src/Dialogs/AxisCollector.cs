@@ -20,7 +20,7 @@ public static class AxisCollector
         {
             var axisKind = axis.GetAxisKind();
 
-            if (axisKind.DriveType != AxisDriveType.Converter)
+            if (axisKind.DriveType != AxisDriveType.SingleAxis)
             {
                 continue;
             }

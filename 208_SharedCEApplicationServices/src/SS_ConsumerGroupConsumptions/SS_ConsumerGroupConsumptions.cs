@@ -1,8 +1,6 @@
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
-using Shared.Common.DomainModel.Commons.ThreadSafeContentaddressableCache;
-using Shared.Common.DomainModel.Commons.TimeoutRequestCache;
 
 namespace Shared.CE.ApplicationServices.SS_ConsumerGroupConsumptions;
 

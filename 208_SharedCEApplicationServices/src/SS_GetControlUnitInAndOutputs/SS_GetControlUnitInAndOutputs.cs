@@ -1,7 +1,5 @@
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
-using Shared.Common.DomainModel.Commons.ThreadSafeContentaddressableCache;
-using Shared.Common.DomainModel.Commons.TimeoutRequestCache;
 
 namespace Shared.CE.ApplicationServices.SS_GetControlUnitInAndOutputs;
 

@@ -3,6 +3,7 @@ using Shared.CE.DomainModel.Enums;
 using Shared.CE.DomainModel.FunctionModules;
 using Shared.Common.DomainModel.Commons.Enums;
 using System.Runtime.InteropServices;
+using FunctionModule = Shared.Common.DomainModel.Commons.Enums.FunctionModule;
 
 namespace Shared.CE.Infrastructure.Interfaces;
 

@@ -390,6 +390,11 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
                 EncoderTypeEnumeration.Hallsensor => EncoderTypeDbEnumeration.Hallsensor,
                 EncoderTypeEnumeration.BISS => EncoderTypeDbEnumeration.BISS,
                 EncoderTypeEnumeration.IQ => EncoderTypeDbEnumeration.IQ,
+                EncoderTypeEnumeration.SinCos_1Vpp_Without_CD => EncoderTypeDbEnumeration.SINCOS_NOCD,
+                EncoderTypeEnumeration.SSI_with_SinCos_1Vpp => EncoderTypeDbEnumeration.SSI_SINCOS,
+                EncoderTypeEnumeration.DriveCLiQ => EncoderTypeDbEnumeration.DQ,
+                EncoderTypeEnumeration.DriveCLiQinOCC => EncoderTypeDbEnumeration.DQinOCC,
+                EncoderTypeEnumeration.PreparedForMounting => EncoderTypeDbEnumeration.Prepared,
                 _ => EncoderTypeDbEnumeration.RESOLVER
             };
         }
@@ -418,6 +423,11 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
                 EncoderTypeDbEnumeration.Hallsensor => EncoderTypeEnumeration.Hallsensor,
                 EncoderTypeDbEnumeration.BISS => EncoderTypeEnumeration.BISS,
                 EncoderTypeDbEnumeration.IQ => EncoderTypeEnumeration.IQ,
+                EncoderTypeDbEnumeration.SINCOS_NOCD => EncoderTypeEnumeration.SinCos_1Vpp_Without_CD,
+                EncoderTypeDbEnumeration.SSI_SINCOS => EncoderTypeEnumeration.SSI_with_SinCos_1Vpp,
+                EncoderTypeDbEnumeration.DQ => EncoderTypeEnumeration.DriveCLiQ,
+                EncoderTypeDbEnumeration.DQinOCC => EncoderTypeEnumeration.DriveCLiQinOCC,
+                EncoderTypeDbEnumeration.Prepared => EncoderTypeEnumeration.PreparedForMounting,
                 _ => EncoderTypeEnumeration.None
             };
         }
@@ -519,6 +529,9 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
         {
             return motorTypeDb switch
             {
+                OtherMotorTechnologyDbEnumeration.RotAsync => OtherMotorTechnologyEnumeration.RotaryAsynchronous,
+                OtherMotorTechnologyDbEnumeration.RotSync => OtherMotorTechnologyEnumeration.RotarySynchronous,
+                OtherMotorTechnologyDbEnumeration.Linear => OtherMotorTechnologyEnumeration.LinearSynchronous,
                 _ => OtherMotorTechnologyEnumeration.UNKNOWN
             };
         }

@@ -64,7 +64,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 .ToList();
         }
 
-        public static PowerStackDataDb? GetPowerStackData(SizerDtbeContext context,
+        public static PowerStackDataDb? GetPowerStackData(this SizerDtbeContext context,
             string orderNumber, string shortOptions, int seriesId, MotorTechnology motorTechnology,
             double supplyVoltage)
         {

@@ -124,6 +124,9 @@ public static partial class ConverterExtensionMethods
     {
         return temperatureClass switch
         {
+            Enums.TemperatureClassDb.Class130 => Sizer.Common.DomainModel.Commons.Enums.TemperatureClass.B80K,
+            Enums.TemperatureClassDb.Class155 => Sizer.Common.DomainModel.Commons.Enums.TemperatureClass.F105K,
+            Enums.TemperatureClassDb.Class180 => Sizer.Common.DomainModel.Commons.Enums.TemperatureClass.H130K,
             _ => default,
         };
     }
@@ -155,6 +158,9 @@ public static partial class ConverterExtensionMethods
     /// </summary>
     public static Sizer.Motor.DomainModel.Enums.SpeedRange ToSizerEnum(this Enums.SpeedRangeDb value) => value switch
     {
+        Enums.SpeedRangeDb._1_5 => Sizer.Motor.DomainModel.Enums.SpeedRange.OneToFive,
+        Enums.SpeedRangeDb._1_10 => Sizer.Motor.DomainModel.Enums.SpeedRange.OneToTen,
+        Enums.SpeedRangeDb._1_87 => Sizer.Motor.DomainModel.Enums.SpeedRange.OneToEightPointSeven,
         _ => default
     };
 

@@ -91,6 +91,36 @@ public static partial class ConverterExtensionMethods
     /// <returns>the mapped output.</returns>
     public static PoleSpeedFrequencySelection ToSizerEnum(this MotorPolesSpeedDb x) => x switch
     {
+        MotorPolesSpeedDb._2P50Hz => PoleSpeedFrequencySelection.PSF_2_3000_50,
+        MotorPolesSpeedDb._4P50Hz => PoleSpeedFrequencySelection.PSF_4_1500_50,
+        MotorPolesSpeedDb._6P50Hz => PoleSpeedFrequencySelection.PSF_6_1000_50,
+        MotorPolesSpeedDb._8P50Hz => PoleSpeedFrequencySelection.PSF_8_750_50,
+        MotorPolesSpeedDb._2P87Hz => PoleSpeedFrequencySelection.PSF_2_5220_87,
+        MotorPolesSpeedDb._4P87Hz => PoleSpeedFrequencySelection.PSF_4_2610_87,
+        MotorPolesSpeedDb._6P87Hz => PoleSpeedFrequencySelection.PSF_6_1740_87,
+        MotorPolesSpeedDb._8P87Hz => PoleSpeedFrequencySelection.PSF_8_1305_87,
+        MotorPolesSpeedDb._2P60HzP60 => PoleSpeedFrequencySelection.PSF_2_3600_60,
+        MotorPolesSpeedDb._4P60HzP60 => PoleSpeedFrequencySelection.PSF_4_1800_60,
+        MotorPolesSpeedDb._6P60HzP60 => PoleSpeedFrequencySelection.PSF_6_1200_60,
+        MotorPolesSpeedDb._8P60HzP60 => PoleSpeedFrequencySelection.PSF_8_900_60,
+        MotorPolesSpeedDb._2P60HzP50 => PoleSpeedFrequencySelection.PSF_2_3600_60_50HzPower,
+        MotorPolesSpeedDb._4P60HzP50 => PoleSpeedFrequencySelection.PSF_4_1800_60_50HzPower,
+        MotorPolesSpeedDb._6P60HzP50 => PoleSpeedFrequencySelection.PSF_6_1200_60_50HzPower,
+        MotorPolesSpeedDb._8P60HzP50 => PoleSpeedFrequencySelection.PSF_8_900_60_50HzPower,
+        MotorPolesSpeedDb._4P104HzP104 => PoleSpeedFrequencySelection.PSF_4_3120_104,
+        MotorPolesSpeedDb._6P104HzP104 => PoleSpeedFrequencySelection.PSF_6_2080_104,
+        MotorPolesSpeedDb._8P104HzP104 => PoleSpeedFrequencySelection.PSF_8_1560_104,
+        MotorPolesSpeedDb._4P104HzP87 => PoleSpeedFrequencySelection.PSF_4_3120_104_87HzPower,
+        MotorPolesSpeedDb._6P104HzP87 => PoleSpeedFrequencySelection.PSF_6_2080_104_87HzPower,
+        MotorPolesSpeedDb._8P104HzP87 => PoleSpeedFrequencySelection.PSF_8_1560_104_87HzPower,
+        MotorPolesSpeedDb._6P75Hz => PoleSpeedFrequencySelection.PSF_6_1500_75,
+        MotorPolesSpeedDb._6P150Hz => PoleSpeedFrequencySelection.PSF_6_3000_150,
+        MotorPolesSpeedDb._8P100Hz => PoleSpeedFrequencySelection.PSF_8_1500_100,
+        MotorPolesSpeedDb._8P200Hz => PoleSpeedFrequencySelection.PSF_8_3000_200,
+        MotorPolesSpeedDb._6P90Hz => PoleSpeedFrequencySelection.PSF_6_1800_90,
+        MotorPolesSpeedDb._6P180Hz => PoleSpeedFrequencySelection.PSF_6_3600_180,
+        MotorPolesSpeedDb._8P120Hz => PoleSpeedFrequencySelection.PSF_8_1800_120,
+        MotorPolesSpeedDb._8P240Hz => PoleSpeedFrequencySelection.PSF_8_3600_240,
         _ => PoleSpeedFrequencySelection.UNKNOWN
     };
 
@@ -101,6 +131,35 @@ public static partial class ConverterExtensionMethods
     /// <returns>The corresponding WindingsSelection enum in the Siemens Sizer.</returns>
     public static WindingsSelection ToSizerEnum(this MotorVoltageConnectionDb x) => x switch
     {
+        MotorVoltageConnectionDb._200D => WindingsSelection.Winding_200_d,
+        MotorVoltageConnectionDb._220D => WindingsSelection.Winding_220_d,
+        MotorVoltageConnectionDb._230Y => WindingsSelection.Winding_230_s,
+        MotorVoltageConnectionDb._230D => WindingsSelection.Winding_230_d,
+        MotorVoltageConnectionDb._240D => WindingsSelection.Winding_240_d,
+        MotorVoltageConnectionDb._254D => WindingsSelection.Winding_254_d,
+        MotorVoltageConnectionDb._345Y => WindingsSelection.Winding_345_s,
+        MotorVoltageConnectionDb._380Y => WindingsSelection.Winding_380_s,
+        MotorVoltageConnectionDb._380D => WindingsSelection.Winding_380_d,
+        MotorVoltageConnectionDb._400Y => WindingsSelection.Winding_400_s,
+        MotorVoltageConnectionDb._400D => WindingsSelection.Winding_400_d,
+        MotorVoltageConnectionDb._415Y => WindingsSelection.Winding_415_s,
+        MotorVoltageConnectionDb._415D => WindingsSelection.Winding_415_d,
+        MotorVoltageConnectionDb._440Y => WindingsSelection.Winding_440_s,
+        MotorVoltageConnectionDb._440D => WindingsSelection.Winding_440_d,
+        MotorVoltageConnectionDb._460Y => WindingsSelection.Winding_460_s,
+        MotorVoltageConnectionDb._460D => WindingsSelection.Winding_460_d,
+        MotorVoltageConnectionDb._480Y => WindingsSelection.Winding_480_s,
+        MotorVoltageConnectionDb._480D => WindingsSelection.Winding_480_d,
+        MotorVoltageConnectionDb._500Y => WindingsSelection.Winding_500_s,
+        MotorVoltageConnectionDb._500D => WindingsSelection.Winding_500_d,
+        MotorVoltageConnectionDb._550Y => WindingsSelection.Winding_550_s,
+        MotorVoltageConnectionDb._550D => WindingsSelection.Winding_550_d,
+        MotorVoltageConnectionDb._575Y => WindingsSelection.Winding_575_s,
+        MotorVoltageConnectionDb._575D => WindingsSelection.Winding_575_d,
+        MotorVoltageConnectionDb._660Y => WindingsSelection.Winding_660_s,
+        MotorVoltageConnectionDb._660D => WindingsSelection.Winding_660_d,
+        MotorVoltageConnectionDb._690Y => WindingsSelection.Winding_690_s,
+        MotorVoltageConnectionDb._690D => WindingsSelection.Winding_690_d,
         _ => WindingsSelection.UNKNOWN
     };
 
@@ -221,6 +280,9 @@ public static partial class ConverterExtensionMethods
         EfficiencyClassExtDb.NemaHigh => EfficiencyClass.NemaHigh,
         EfficiencyClassExtDb.NemaPrem => EfficiencyClass.NemaPrem,
         EfficiencyClassExtDb.NemaSuperPrem => EfficiencyClass.NemaSuperPrem,
+       EfficiencyClassExtDb.Grade2 => EfficiencyClass.ChinaGrade2,
+       EfficiencyClassExtDb.Grade3 => EfficiencyClass.ChinaGrade3,
+       EfficiencyClassExtDb.Grade4 => EfficiencyClass.ChinaGrade4,
        _ => EfficiencyClass.None
     };
 
@@ -277,6 +339,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>the database enum.</returns>
     public static TechnologyMotionControlDb ToDbEnum(this Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl value) => value switch
     {
+        Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl.DriveControllerEpos => TechnologyMotionControlDb.PositioningViaEpos | TechnologyMotionControlDb.MotionControlViaSinamicsTec,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl.PlcBased => TechnologyMotionControlDb.PositioningViaSimatic | TechnologyMotionControlDb.MotionControlViaSimatic | TechnologyMotionControlDb.MotionControlViaSimotion,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyMotionControl.NumericalControl => TechnologyMotionControlDb.NumericControlViaSinumerik,
         _ => TechnologyMotionControlDb.SpeedControlled
     };
 
@@ -287,6 +352,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>the db enum.</returns>
     public static TechnologyNumericalControlTypeDb ToDbEnum(this Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType value) => value switch
     {
+        Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType.CNCSolution => TechnologyNumericalControlTypeDb.Sinumerik808DAdvanced,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType.MachineSolutuionCustomizedUserInterface => TechnologyNumericalControlTypeDb.SinumerikMc,
+        Shared.Common.DomainModel.Commons.Enums.TechnologyNumericalControlType.HighlyProductiveMachineTools => TechnologyNumericalControlTypeDb.SinumerikOne,
         _ => TechnologyNumericalControlTypeDb.Sinumerik808DAdvanced
     };
 }

@@ -253,6 +253,10 @@ public static partial class ConverterExtensionMethods
     public static MotorCoolingMethodDb ToDbEnum(this Shared.Motor.DomainModel.Enums.CoolingMethod cooling) => cooling switch
                                                                                               {
                                                                                                   Shared.Motor.DomainModel.Enums.CoolingMethod.WaterCooling        => MotorCoolingMethodDb.WaterCooling,
+                                                                                                            Shared.Motor.DomainModel.Enums.CoolingMethod.ForceVentilated => MotorCoolingMethodDb.ForcedAirCooling,
+                                                                                                            Shared.Motor.DomainModel.Enums.CoolingMethod.SelfVentilated => MotorCoolingMethodDb.SelfCooling,
+                                                                                                            Shared.Motor.DomainModel.Enums.CoolingMethod.NaturalCooling => MotorCoolingMethodDb.NaturalCooling,
+                                                                                                            Shared.Motor.DomainModel.Enums.CoolingMethod.OpenCircuitVentilation => MotorCoolingMethodDb.OpenCircuitVentilation,
                                                                                                             _ => MotorCoolingMethodDb.SelfCooling,
                                                                                               };
 
@@ -292,6 +296,9 @@ public static partial class ConverterExtensionMethods
     /// <returns>The equivalent db value.</returns>
     public static TemperatureClassDb ToDbEnum(this TemperatureClass temperatureClass) => temperatureClass switch
                                                                                  {
+                                                                                     TemperatureClass.B80K => TemperatureClassDb.Class130,
+                                                                                     TemperatureClass.F105K => TemperatureClassDb.Class155,
+                                                                                     TemperatureClass.H130K => TemperatureClassDb.Class180,
                                                                                      _                  => TemperatureClassDb.Class130,
                                                                                  };
 
@@ -362,6 +369,9 @@ public static partial class ConverterExtensionMethods
         // Speed ranges that are not listed below are stored as None rather than rejected.
         return speedRange switch
         {
+            Shared.Motor.DomainModel.Enums.SpeedRange.OneToFive => SpeedRangeDb._1_5,
+            Shared.Motor.DomainModel.Enums.SpeedRange.OneToTen => SpeedRangeDb._1_10,
+            Shared.Motor.DomainModel.Enums.SpeedRange.OneToEightPointSeven => SpeedRangeDb._1_87,
             _                                                         => SpeedRangeDb._1_5,
         };
     }
@@ -381,6 +391,8 @@ public static partial class ConverterExtensionMethods
             // returns null and never reaches the regex path.
             return supplySystem switch
                    {
+                       StandardSupplySystem.StdSupplySystem__24V_DC => SupplySystemsDb.System24V_DC,
+                       StandardSupplySystem.StdSupplySystem__48V_DC => SupplySystemsDb.System48V_DC,
                        _ => null,
                    };
         }

@@ -58,6 +58,9 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         {
             return brake switch
             {
+                Shared.Motor.DomainModel.Enums.BrakeRequired.No => BrakeDb.WithoutBrake,
+                Shared.Motor.DomainModel.Enums.BrakeRequired.Yes => BrakeDb.WithBrake,
+                Shared.Motor.DomainModel.Enums.BrakeRequired.YesWithoutEmergency => BrakeDb.WithBrake,
                 _ => BrakeDb.Optional
             };
         }

@@ -310,6 +310,12 @@ public static partial class ConverterExtensionMethods
         // Any other value throws ArgumentException.
         switch (value)
         {
+            case FreqConvInstallationDb.BuiltIn:
+            case FreqConvInstallationDb.Cabinet:
+                return PortfolioInstallation.CentralCabinetMounted;
+            case FreqConvInstallationDb.MotorIntegrated:
+            case FreqConvInstallationDb.Decentralized:
+                return PortfolioInstallation.DecentralDistributedSingleAxis;
             default:
                 throw new ArgumentException("Invalid enum value");
         }
@@ -495,6 +501,8 @@ public static partial class ConverterExtensionMethods
             MotorCoolingMethodDb.WaterCooling => CoolingMethod.WaterCooling,
             MotorCoolingMethodDb.NaturalCooling => CoolingMethod.NaturalCooling,
             MotorCoolingMethodDb.OpenCircuitVentilation => CoolingMethod.OpenCircuitVentilation,
+            MotorCoolingMethodDb.SelfCooling => CoolingMethod.SelfVentilated,
+            MotorCoolingMethodDb.ForcedAirCooling => CoolingMethod.ForceVentilated,
             _ => CoolingMethod.UNKNOWN
         };
     }

@@ -127,7 +127,7 @@ public class DriveCliqDbAdapter : IDBAdapterForDriveCliq
         using SizerContext lContext = _dbContextProvider.GetDbContext();
         List<DriveCliqCable> relevantCables = lContext.DriveCliqBundledCables.AsNoTracking()
             .Where(x => SizerDbFunctions.MatchOrderNumbersWithDot(orderNumber, x.OrderNumber) && SizerDbFunctions.MatchShortOptionsBasic(shortOptions, x.ShortOptions))
-            .Select(x => x.BundledCable.ToSizerObject(setFixedLength: true))
+            .Select(x => x.BundledCable.ToSizerObject(isBundled: true))
             .ToList();
 
         if (!_featureToggle.EnableCU3203)
@@ -166,13 +166,13 @@ public class DriveCliqDbAdapter : IDBAdapterForDriveCliq
 
         if (!_featureToggle.EnableCU3203)
         {
-            queryResult = queryResult.Where(x => x.Speed != SpeedDb.High);
+            queryResult = queryResult.Where(x => x.Speed != DriveCliqSpeedDb.Gigabit);
         }
 
         // Unlike the unbundled lookup, connectors must match in stored orientation only, and
         // nothing is swapped.
         List<DriveCliqCable> relevantCables = queryResult.Where(x => moduleEndDbConnectors.Contains(x.ModuleEndConnector) && motorEndDbConnectors.Contains(x.MotorEndConnector))
-            .Select(x => x.ToSizerObject(setFixedLength: true)).ToList();
+            .Select(x => x.ToSizerObject(isBundled: true)).ToList();
 
         return relevantCables;
     }

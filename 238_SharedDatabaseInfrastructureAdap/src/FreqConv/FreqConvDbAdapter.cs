@@ -252,7 +252,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         var baseConverterQuery = dbContext.FreqConvProducts.AsNoTracking();
 
-        var queryWithEnumPortfolio = baseConverterQuery.QueryPortfolioSelectionSettingsBasic((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings, isActiveProductOnly:true, onlyCheckSeries:true).QueryPortfolioSelectionSettingsEnum((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings);
+        var queryWithEnumPortfolio = baseConverterQuery.QueryPortfolioSelectionSettingsBasic((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings, ignoreProductSeries: false, includeMotorIntegrated: false).QueryPortfolioSelectionSettingsEnum((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings);
 
         var converterDb = queryWithEnumPortfolio.Where(x => x.General.SeriesId == seriesId)
                                                 .FirstOrDefault();
@@ -286,7 +286,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         var queryWithProductFilter = queryWithMotorTechReluctance.QueryProductFilterSettings(productFilterSettings, isReluctance);
 
-        var queryWithBasicPortfolio = queryWithProductFilter.QueryPortfolioSelectionSettingsBasic((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings,isActiveProductOnly:false, onlyCheckSeries:false);
+        var queryWithBasicPortfolio = queryWithProductFilter.QueryPortfolioSelectionSettingsBasic((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings,ignoreProductSeries: true, includeMotorIntegrated: false);
 
         var queryWithEnumPortfolio = queryWithBasicPortfolio.QueryPortfolioSelectionSettingsEnum((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings);
 
@@ -332,7 +332,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         var queryWithProductFilter = queryWithExcludeReluctanceSystem.QueryProductFilterSettings(null, false);
 
-        var queryWithBasicPortfolio = queryWithProductFilter.QueryPortfolioSelectionSettingsBasic((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings, isActiveProductOnly:false, onlyCheckSeries:true);
+        var queryWithBasicPortfolio = queryWithProductFilter.QueryPortfolioSelectionSettingsBasic((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings, ignoreProductSeries: false, includeMotorIntegrated: false);
 
         var queryWithEnumPortfolio = queryWithBasicPortfolio.QueryPortfolioSelectionSettingsEnum((FreqConvPortfolioSelectionSettings)portfolioSelectionSettings);
 
@@ -1085,7 +1085,7 @@ public class FreqConvDbAdapter : IDBAdapterForFreqConv
 
         if (freqConvPortfolioSelSettings != null)
         {
-            query = query.QueryPortfolioSelectionSettingsBasic(freqConvPortfolioSelSettings, isActiveProductOnly:true, onlyCheckSeries:true);
+            query = query.QueryPortfolioSelectionSettingsBasic(freqConvPortfolioSelSettings, ignoreProductSeries: false, includeMotorIntegrated: false);
         }
 
         // The series feature filter is not applied here, so an id can be returned for a product

@@ -14,7 +14,7 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
     /// </summary>
     internal static class FreqConvQueries
     {
-        public static IQueryable<FreqConvProductDb> QueryProductFilterSettings(IQueryable<FreqConvProductDb> query, ProductFilterSettings productFilterSettings, bool isReluctance)
+        public static IQueryable<FreqConvProductDb> QueryProductFilterSettings(this IQueryable<FreqConvProductDb> query, ProductFilterSettings productFilterSettings, bool isReluctance)
         {
             // A missing criterion or null SelectedValues skips the series filter. An empty list
             // instead matches no product, because Contains on an empty list is always false.
@@ -77,7 +77,7 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
             return query;
         }
 
-        public static IQueryable<FreqConvProductDb> QueryPortfolioSelectionSettingsBasic(IQueryable<FreqConvProductDb> query,
+        public static IQueryable<FreqConvProductDb> QueryPortfolioSelectionSettingsBasic(this IQueryable<FreqConvProductDb> query,
                                     FreqConvPortfolioSelectionSettings settings, bool ignoreProductSeries, bool includeMotorIntegrated)
         {
             // When the series restriction is ignored, the remaining portfolio filters still apply.
@@ -100,7 +100,7 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
             return query;
         }
 
-        public static IQueryable<FreqConvProductDb> QueryPortfolioSelectionSettingsEnum(IQueryable<FreqConvProductDb> query, FreqConvPortfolioSelectionSettings freqConvPortfolioSelSettings)
+        public static IQueryable<FreqConvProductDb> QueryPortfolioSelectionSettingsEnum(this IQueryable<FreqConvProductDb> query, FreqConvPortfolioSelectionSettings freqConvPortfolioSelSettings)
         {
             if (freqConvPortfolioSelSettings is null)
             {
@@ -242,7 +242,7 @@ namespace Shared.Database.Infrastructure.Adapters.FreqConv
             return query;
         }
 
-        public static IQueryable<FreqConvProductDb> QueryMotorTechnologyReluctance(IQueryable<FreqConvProductDb> query, bool isReluctanceMotor)
+        public static IQueryable<FreqConvProductDb> QueryMotorTechnologyReluctance(this IQueryable<FreqConvProductDb> query, bool isReluctanceMotor)
         {        
             if (isReluctanceMotor)
             {

@@ -6,6 +6,7 @@ using Siemens.Sizer.Significance;
 
 namespace Shared.Database.Infrastructure.Adapters.LinearMotor
 {
+    using Compare = Siemens.Sizer.Significance.Compare;
     /// <summary>
     /// Builds linear-motor product data and picks characteristic curves from database records.
     /// </summary>
@@ -38,16 +39,16 @@ namespace Shared.Database.Infrastructure.Adapters.LinearMotor
         return new LinearMotorProductData(
                                           productId: new ProductId(
                                                                    orderNumber: primarySectionBasicDb.OrderNumber,
-                                                                   referenceNumber: string.Empty),
-                                          primarySectionBasicData: primarySectionBasicDb.ToSizerObject(),
+                                                                   shortOptions: string.Empty),
+                                          basicData: primarySectionBasicDb.ToSizerObject(),
                                           
-                                          primarySectionOpData: primarySectionOpDb?.ToSizerObject(),
+                                          opData: primarySectionOpDb?.ToSizerObject(),
                                           
                                           waterCoolingData: waterCoolingDb?.ToSizerObject(),
                                           
-                                          curveData: curveData,
+                                          curves: curveData,
                                           
-                                          mlFlag: primarySectionOpDb is not null);
+                                          isOpDataAvailable: primarySectionOpDb is not null);
     }
 
     /// <summary>

@@ -428,7 +428,7 @@ namespace Shared.Database.Infrastructure.Adapters.LinearMotor
         {
             // The voltage is rounded to three significant digits before the range check, so 399.6
             // V becomes 400 V and matches a row whose VoltageMin is 400.
-            var roundedVoltage = terminalVoltage.RoundToSigDigits(3).roundValue;
+            var roundedVoltage = terminalVoltage.RoundToSigDigits(3).rounded;
 
             return query.Where(op => op.VoltageMin <= roundedVoltage && op.VoltageMax >= roundedVoltage);
         }

@@ -404,7 +404,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
             }
 
             var mergedOrderData = OrderNumberOperations.MergeOrderNumberAndShortOptions(combination.Product.OrderNumber, combination.Product.ShortOptions, combination.Operational?.OperationalOrderNumber, combination.Operational?.OperationalShortOptions);
-            return (productId: new ProductId(mergedOrderData.mergedOrderNo, mergedOrderData.mergedShortOptions ?? string.Empty, ""), seriesId: combination.Product.Basic.SeriesId);
+            return (productId: new ProductId(mergedOrderData.orderNumber, mergedOrderData.shortOptions ?? string.Empty, ""), seriesId: combination.Product.Basic.SeriesId);
         }
 
         public MotorProductData GetAlternativeMotor(SizerContext context, string orderNumber, string shortOptions, int motorFrequency, double voltageForOperationalDataAndCurves, OptimizedFor optimizedFor)

@@ -1,7 +1,6 @@
-using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
-
 namespace Shared.Database.Infrastructure.Adapters.Motor;
 
+using OrderNumberOperations = Shared.Database.Infrastructure.Compare.OrderNumberOperations;
 using Siemens.Sizer.Significance.Compare;
 using Shared.Common.DomainModel.Commons;
 using Shared.Database.Infrastructure.Adapters.Common;

@@ -875,7 +875,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                 // based on the given gearboxIDs we are collecting all adapters (unique combination including as well default or not default flag)
                 // All adapter combinations are selected first and filtered afterwards on the adapter list
                 var motorGearboxAdapterCombinations = context.MotorGearboxAdapterCombinations.AsNoTracking()
-                    .Where(x => x.AdapterId != null && x.ConnectionType == MotorConnectionTypeDb.GearboxAdapter).ToList();
+                    .Where(x => x.AdapterId != null && (x.ConnectionType == GearboxConnectionTypeDb.AdapterOneProduct || x.ConnectionType == GearboxConnectionTypeDb.AdapterTwoProducts)).ToList();
                 
                 cancelToken.ThrowIfCancellationRequested();
                 // Filter Query DB
@@ -1111,12 +1111,12 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                 // base type present in both tables appears twice.
                 foreach (var mcDb in context.McMotorProducts.AsNoTracking().Where(x => SizerDbFunctions.MatchOrderNumbersWithQuestionMark(matchOrderNumber, x.OrderNumber)))
                 {
-                    motorBaseTypeIds.Add(MotorCommonMethods.MakeMotorProductData(mcDb, null, null, null).DataId.MotorBaseTypeId);
+                    motorBaseTypeIds.Add(MotorCommonMethods.MakeMotorProductData(mcDb, null, null, null, null, null, Connection.Delta).DataId.MotorBaseTypeId);
                 }
 
                 foreach (var stdDb in context.StdMotorProducts.AsNoTracking().Where(x => SizerDbFunctions.MatchOrderNumbersWithQuestionMark(matchOrderNumber, x.OrderNumber)))
                 {
-                    motorBaseTypeIds.Add(MotorCommonMethods.MakeMotorProductData(stdDb, null, null, null).DataId.MotorBaseTypeId);
+                    motorBaseTypeIds.Add(MotorCommonMethods.MakeMotorProductData(stdDb, null, null, null, null, null, Connection.Delta).DataId.MotorBaseTypeId);
                 }
 
                 return motorBaseTypeIds;

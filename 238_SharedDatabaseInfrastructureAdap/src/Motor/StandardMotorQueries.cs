@@ -1003,15 +1003,15 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
 			if (brakeDisplayed == BrakeRequired.Yes)
 			{
 				predicate = predicate
-					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == MotorBrakeDb.WithBrake)
-					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == MotorBrakeDb.Both)
+					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == BrakeDb.WithBrake)
+					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == BrakeDb.Optional)
 					.Or(x => x.Basic.Brake.HasValue == false);
 			}
 			else
 			{
 				predicate = predicate
-					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == MotorBrakeDb.WithoutBrake)
-					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == MotorBrakeDb.Both)
+					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == BrakeDb.WithoutBrake)
+					.Or(x => x.Basic.Brake.HasValue && x.Basic.Brake.Value == BrakeDb.Optional)
 					.Or(x => x.Basic.Brake.HasValue == false);
 			}
 

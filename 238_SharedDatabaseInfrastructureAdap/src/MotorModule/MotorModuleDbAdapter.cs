@@ -191,7 +191,7 @@ public class MotorModuleDbAdapter(IDbContextProvider<SizerContext> dbContextProv
         {
             // Applied in memory after the control-mode filter, since the control-method conversion
             // cannot be translated to SQL.
-            pulseFrequencies = pulseFrequencies.Where(x => x.PulseFrequency.IsGreaterOrEqual(minimumPermissiblePulseFrequency.Value));
+            pulseFrequencies = pulseFrequencies.Where(x => ((SZDouble)x.PulseFrequency).IsGreaterOrEqual(minimumPermissiblePulseFrequency.Value));
         }
 
 

@@ -23,7 +23,7 @@ public static class MotorModuleQueries
     /// <param name="portfolioSelelectionSettings">The settings containing series IDs for filtering.</param>
     /// <returns>A query filtered by the specified series.</returns>
     public static IQueryable<MotorModuleDb> QueryPortfolioSelectionSettingsBasic(
-        IQueryable<MotorModuleDb> query,
+        this IQueryable<MotorModuleDb> query,
        BasePortfolioSelectionSettings portfolioSelelectionSettings)
     {
         // A null settings object or a null Series list gives an empty result, not an unfiltered
@@ -54,7 +54,7 @@ public static class MotorModuleQueries
     /// <param name="controlUnitGeneration">The control unit generation used to filter the motor modules.</param>
     /// <returns>An IQueryable that includes only modules matching the control unit generation.</returns>
     public static IQueryable<MotorModuleDb> QueryMode(
-        IQueryable<MotorModuleDb> query,
+        this IQueryable<MotorModuleDb> query,
         ControlUnitGeneration controlUnitGeneration)
     {
         // AsEnumerable ends server-side translation: every row of the incoming query is read into
@@ -85,7 +85,7 @@ public static class MotorModuleQueries
     /// <param name="query">The base query to apply the filters to.</param>
     /// <param name="productFilterSettings">The settings containing filter criteria for selection and range filters.</param>
     /// <returns>An IQueryable that includes only products matching the specified filter criteria.</returns>
-    public static IQueryable<MotorModuleDb> QueryProductFilterSettings(IQueryable<MotorModuleDb> query, ProductFilterSettings productFilterSettings)
+    public static IQueryable<MotorModuleDb> QueryProductFilterSettings(this IQueryable<MotorModuleDb> query, ProductFilterSettings productFilterSettings)
     {
         // Apply single string filter
         List<string>? selectedSeries = productFilterSettings?.

@@ -16,7 +16,7 @@ internal static class PortfolioSelectionQueries
     /// <param name="query"></param>
     /// <param name="queryValues"></param>
     /// <returns></returns>
-    public static IQueryable<FreqConvCombinationDb> QueryPowerModule (IQueryable<FreqConvCombinationDb> query, FrequencyConverterQueryValues queryValues)
+    public static IQueryable<FreqConvCombinationDb> QueryPowerModule (this IQueryable<FreqConvCombinationDb> query, FrequencyConverterQueryValues queryValues)
     {
         // The `> 0` guard rejects every row when the requested phases map to no flag, because
         // HasFlag with an empty flag would otherwise match every power module. The lowest supply
@@ -114,7 +114,7 @@ internal static class PortfolioSelectionQueries
     /// <param name="queryValues"></param>
     /// <returns></returns>
     public static IQueryable<FreqConvCombinationDb> QueryControlUnit (
-        IQueryable<FreqConvCombinationDb> query,
+        this IQueryable<FreqConvCombinationDb> query,
         FrequencyConverterQueryValues queryValues)
     {
         // Conduct check whether a technology fieldbus other than NoFieldBus is selected
@@ -217,7 +217,7 @@ internal static class PortfolioSelectionQueries
     /// <param name="queryValues"></param>
     /// <returns></returns>
     public static IQueryable<FreqConvCombinationDb> QueryFreqConvSeries (
-        IQueryable<FreqConvCombinationDb> query,
+        this IQueryable<FreqConvCombinationDb> query,
         FrequencyConverterQueryValues queryValues)
     {
         // Filter for product certificates
@@ -249,7 +249,7 @@ internal static class PortfolioSelectionQueries
     /// <param name="gbType"></param>
     /// <returns></returns>
     public static IQueryable<GearboxSeriesDb> QueryGearboxSeriesType (
-        IQueryable<GearboxSeriesDb> query,
+        this IQueryable<GearboxSeriesDb> query,
         GearboxCategory gbType)
     {
         query = query
@@ -265,7 +265,7 @@ internal static class PortfolioSelectionQueries
     /// <param name="reqExProtectionDust"></param>
     /// <returns></returns>
     public static IQueryable<GearboxSeriesDb> QueryGearboxSeriesExProtection (
-        IQueryable<GearboxSeriesDb> query,
+        this IQueryable<GearboxSeriesDb> query,
         ExplosionProtectionGasPortfolio reqExProtectionGas,
         ExplosionProtectionDustPortfolio reqExProtectionDust)
     {

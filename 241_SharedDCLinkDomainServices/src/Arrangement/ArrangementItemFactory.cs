@@ -468,7 +468,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
         }
 
         // A clearance takes its width from the input and has no height.
-        var dimensions = new ProductDimensions(input.CustomWidth, ClearanceHeight);
+        var dimensions = new ProductDimensions(input.CustomWidth, ClearanceHeight, null);
 
         yield return new ArrangementItemBuilder()
              .WithId(input.Id)
@@ -492,7 +492,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
             .WithConnectedId(string.Empty)
             .WithName(string.Empty)
             .WithTypeInfo(input.TypeInfo.Clone())
-            .WithDimensions(new ProductDimensions(SplitterWidth, SplitterHeight))
+            .WithDimensions(new ProductDimensions(SplitterWidth, SplitterHeight, null))
             .WithElectricalData(new ArrangementItemElectricalData())
             .WithIsSelectable(false)
             .WithIsMoveable(true)

@@ -72,9 +72,9 @@ public static class DcLink24VConsumerExtensions
 
     public static ValidationResult ValidateTerminalAdaptersCount(this IEnumerable<DcLink24VConsumer> consumerGroups)
     {
-        // The seed Failed is returned only for empty input. Once a group yields NotSuitable it
-        // stays NotSuitable. Otherwise the result is Valid.
-        return consumerGroups.Aggregate(ValidationResult.Error, (result, group) =>
+        // The seed Unknown is returned only for empty input. Once a group yields Error it
+        // stays Error. Otherwise the result is Ok.
+        return consumerGroups.Aggregate(ValidationResult.Unknown, (result, group) =>
                    result != ValidationResult.Error
                        ? group.HasMoreThanOneTerminalAdapter() ? ValidationResult.Error : ValidationResult.Ok
                        : result

@@ -73,7 +73,7 @@ public class DCLinkData : EqualityComparerBase<DCLinkData>, IDclinkDataForLineMo
 
         // Motoring demand comes from the total powers while regenerative demand comes straight
         // from the calculated power values.
-        var powerRequirementsOnDcLink = new PowerRequirementsOnDcLink(totalPowers.NominalContPower, totalPowers.NominalMaxPower, _calculatedPowerValues.RegenerativeContinuousPower, _calculatedPowerValues.RegenerativeMaxPower);
+        var powerRequirementsOnDcLink = new PowerRequirementsOnDcLink(totalPowers.Item1, totalPowers.Item2, _calculatedPowerValues.RegenerativeContinuousPower, _calculatedPowerValues.RegenerativeMaxPower);
 
         return powerRequirementsOnDcLink;
     }

@@ -40,9 +40,9 @@ namespace Shared.Load.Infrastructure.PropertySetters
 
             _mechanicalSystemPersistence.SetBaseMechName(sizerMechanicalSystem, definition.Name);
             SetMechanicalParameters(sizerMechanicalSystem, definition);
-            // Object editor data and units are written only for the HCI model type. Other model
-            // types get no object editor entries at all.
-            if (definition.ModelType == ModelType.HCI)
+            // Object editor data and units are written only for systems with an objects-editor
+            // group (ModelType has no HCI member). Others get no object editor entries at all.
+            if (!string.IsNullOrEmpty(definition.ObjectsEditorGroupName))
             {
                 SetObjectEditor(sizerMechanicalSystem);
             }
@@ -95,7 +95,7 @@ namespace Shared.Load.Infrastructure.PropertySetters
 
                 // A parameter whose read-only type is HiddenAlways is skipped just like a hidden
                 // one. It keeps its unit entry but gets no value or selector entry.
-                if (parDef.ReadOnlyValue.Type.Equals(HiddenReadOnlyType.HiddenAlways) || isHidden)
+                if (parDef.ReadOnlyValue.Type.Equals(HiddenReadOnlyType.True) || isHidden)
                 {
                     continue;
                 }
@@ -134,14 +134,14 @@ namespace Shared.Load.Infrastructure.PropertySetters
             IEnumerable<ParameterDefinition> allParameters,
             IEnumerable<ParameterDefinition> parametersWithSelectors)
         {
-            if (parDef.HiddenValue.Type.Equals(HiddenReadOnlyType.HiddenAlways))
+            if (parDef.HiddenValue.Type.Equals(HiddenReadOnlyType.True))
             {
                 return true;
             }
 
             // Any other hidden type, or a dependency on a parameter without selectors, means
             // visible.
-            if (!parDef.HiddenValue.Type.Equals(HiddenReadOnlyType.HiddenBasedOnParameter) || !parametersWithSelectors.Any(
+            if (!parDef.HiddenValue.Type.Equals(HiddenReadOnlyType.Depends) || !parametersWithSelectors.Any(
                     x => x.Name.Equals(parDef.HiddenValue.Dependency.Parameter)))
             {
                 return false;

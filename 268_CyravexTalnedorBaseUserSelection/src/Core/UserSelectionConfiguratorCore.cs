@@ -411,7 +411,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.Core
                 return;
             }
 
-            if (e.Action != ObjectChangedAction.ValueChanged || e.NotifyCollectionChangedEventArgs is null)
+            if (e.Action != ObjectChangedAction.CollectionChanged || e.NotifyCollectionChangedEventArgs is null)
             {
                 return;
             }

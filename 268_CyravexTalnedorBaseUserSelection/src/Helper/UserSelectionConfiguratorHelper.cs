@@ -35,7 +35,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.Helper
 
 		public static IEnumerable<UserSelectionConfiguratorBusinessObject> GetChildren(IGraph graph, UserSelectionConfiguratorBusinessObject parent)
 		{
-			return graph.GetNodesFromOutgoingEdges<UserSelectionConfiguratorBusinessObject>(parent, AggregationType.Aggregation);
+			return graph.GetNodesFromOutgoingEdges<UserSelectionConfiguratorBusinessObject>(parent, AggregationType.Composite);
 		}
 
 		public static UserSelectionConfiguratorBusinessObject GetParent(IGraph graph, UserSelectionConfiguratorBusinessObject child)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.BusinessModel.Base.Extensions;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using JetBrains.Annotations;

@@ -327,7 +327,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
             // Lists follow the same order: refresh first, subscribe after.
             CallForAllLists(list => list.Refresh());
             CallForAllLists(list => list.CollectionChanged += OnListCollectionChanged);
-            CallForAllLists(list => list.PropertyChanged += OnListPropertyChanged);
+            CallForAllLists(list => ((INotifyPropertyChanged)list).PropertyChanged += OnListPropertyChanged);
         }
 
         /// <summary>
@@ -508,7 +508,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
             // children.
             base.Reset();
             CompositionModel.ObjectChanged -= OnCompositionObjectChanged;
-            CallForAllLists(list => list.PropertyChanged -= OnListPropertyChanged);
+            CallForAllLists(list => ((INotifyPropertyChanged)list).PropertyChanged -= OnListPropertyChanged);
             CallForAllLists(list => list.CollectionChanged -= OnListCollectionChanged);
             CallForAllLists(list => list.Reset());
             CallForAllOptions(vm => vm.PropertyChanged -= OnOptionChanged);

@@ -23,7 +23,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
         /// <param name="optionName">Der Name der Option.</param>
         /// <param name="displayType">Der Darstellungstyp.</param>
         /// <param name="unit">Die Einheit der Zahl.</param>
-        public DoubleOptionViewModel(IUserSelectionConfiguratorCore core, UserSelectionConfiguratorComposition compositionModel, string optionName, DoubleOptionDisplayTypes displayType, Units.Unit unit)
+        public DoubleOptionViewModel(IUserSelectionConfiguratorCore core, UserSelectionConfiguratorComposition compositionModel, string optionName, DoubleOptionDisplayTypes displayType, Unit unit)
             : base(core, compositionModel)
         {
             DisplayType = displayType;
@@ -139,7 +139,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
         /// <summary>
         /// Ruft die angezeigte Einheit ab.
         /// </summary>
-        public Units.Unit Unit { get; }
+        public Unit Unit { get; }
 
         /// <summary>
         /// Aktualisiert den Zustand des Views.

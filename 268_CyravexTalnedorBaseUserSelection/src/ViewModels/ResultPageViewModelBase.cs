@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-using Cyravex.Base.SelectionTool.Files;
 using Cyravex.Base.SelectionTool.Globalization;
-using Cyravex.Base.SelectionTool.Model.Comparison;
 using Cyravex.Base.SelectionTool.Settings;
 using static Cyravex.Business.GlobalConstants;
-using Cyravex.Business.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;

@@ -1,4 +1,3 @@
-using Cyravex.Shared.CommonClasses.WPF;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Cyravex.ApplicationWizard.Data.EquipmentIdentifier;
+using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.InferenceEngine;
 using Cyravex.Product.ApplicationWizard.Modules.Configurator.Logic.Creation.Rules;
 using Cyravex.Product.ApplicationWizard.Modules.Configurator.Logic.Facts;

@@ -1,4 +1,5 @@
 using Cyravex.ApplicationWizard.Data.EquipmentIdentifier;
+using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Product.ApplicationWizard.Modules.Configurator.Logic;
 using Cyravex.Product.ApplicationWizard.Modules.Configurator.Models;
 using Cyravex.Product.ApplicationWizard.Modules.Configurator.ViewModels;

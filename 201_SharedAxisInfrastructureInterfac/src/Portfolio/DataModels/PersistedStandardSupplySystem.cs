@@ -1,9 +1,9 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons;
 using Siemens.Sizer.Significance;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces;
-using Siemens.Sizer.Shared.MultiAxis.Infrastructure.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel;
+using Shared.Motor.Infrastructure.Interfaces;
+using Shared.MultiAxis.Infrastructure.Interfaces;
+using Shared.Common.DomainModel;
 
 namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels
 {

@@ -373,7 +373,7 @@ namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels
                 PersistedLineModule.Irrelevant => LineModule.Irrelevant,
                 PersistedLineModule.Active => LineModule.Active,
                 PersistedLineModule.Smart => LineModule.Smart,
-                PersistedLineModule.Basic => LineModule.Base,
+                PersistedLineModule.Basic => LineModule.Basic,
                 _ => throw new UnreachableException($"Unknown enum value: {source}"),
             };
 
@@ -383,7 +383,7 @@ namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels
                 LineModule.Irrelevant => PersistedLineModule.Irrelevant,
                 LineModule.Active => PersistedLineModule.Active,
                 LineModule.Smart => PersistedLineModule.Smart,
-                LineModule.Base => PersistedLineModule.Basic,
+                LineModule.Basic => PersistedLineModule.Basic,
                 _ => throw new UnreachableException($"Unknown enum value: {source}"),
             };
 
@@ -809,7 +809,7 @@ namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels
         {
             if (source is null)
             {
-                return StandardSupplySystem.None;
+                return StandardSupplySystem.UNKNOWN;
             }
 
             // The enum is looked up from the voltage, phase and frequency triple. Any result for a
@@ -988,9 +988,9 @@ namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels
         public static Shared.Common.DomainModel.Commons.Enums.SafetyActualValueSensing ToSafetyActualValueSensing(int source) => source switch
         {
             0 => SafetyActualValueSensing.None,
-            1 => SafetyActualValueSensing.MotorEncoder,
-            2 => SafetyActualValueSensing.MachineEncoder,
-            3 => SafetyActualValueSensing.ToothedPlate,
+            1 => SafetyActualValueSensing.WithoutEncoder,
+            2 => SafetyActualValueSensing.SingleEncoderSystem,
+            3 => SafetyActualValueSensing.DoubleEncoderSystem,
             _ => throw new UnreachableException($"Unable to convert value: {source}"),
         };
 
@@ -1001,9 +1001,9 @@ namespace Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels
         public static int ToPersisted(this Shared.Common.DomainModel.Commons.Enums.SafetyActualValueSensing source) => source switch
         {
             SafetyActualValueSensing.None => 0,
-            SafetyActualValueSensing.MotorEncoder => 1,
-            SafetyActualValueSensing.MachineEncoder => 2,
-            SafetyActualValueSensing.ToothedPlate => 3,
+            SafetyActualValueSensing.WithoutEncoder => 1,
+            SafetyActualValueSensing.SingleEncoderSystem => 2,
+            SafetyActualValueSensing.DoubleEncoderSystem => 3,
             _ => throw new UnreachableException($"Unknown enum value: {source}"),
         };
     }

@@ -1,5 +1,4 @@
 using Shared.CE.DomainModel;
-using Shared.CE.DomainServices.OrderNumbers;
 using Siemens.Sizer.ConfigurationEngineInterface;
 
 namespace Shared.CE.Infrastructure.Factories.Interfaces;

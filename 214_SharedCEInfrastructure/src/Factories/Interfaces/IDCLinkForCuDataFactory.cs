@@ -1,4 +1,3 @@
-using Shared.CE.DomainModel.ConfigurationInput;
 using Shared.Common.DomainModel.Commons.ControlElectronics;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 

@@ -30,9 +30,9 @@ namespace Shared.DCLink.DomainServices.Arrangement.Validation
       // prevResult is assumed non-null here; each dimension is checked independently against its
       // limit.
       prevResult!.DimensionValidationResult = new DimensionValidationResult(boundingBoxResult,
-          width: ValidateDimension(input.Limits.Width, boundingBoxResult.Width),
-          height: ValidateDimension(input.Limits.Height, boundingBoxResult.Height),
-          depth: ValidateDimension(input.Limits.Depth, boundingBoxResult.Depth)
+          widthValid: ValidateDimension(input.Limits.Width, boundingBoxResult.Width),
+          heightValid: ValidateDimension(input.Limits.Height, boundingBoxResult.Height),
+          depthValid: ValidateDimension(input.Limits.Depth, boundingBoxResult.Depth)
           );
 
       return prevResult;

@@ -42,16 +42,16 @@ namespace Shared.DCLink.DomainServices.DcLink24V.ConsumerGroupPipes
 
         protected override ImmutableArray<DcLink24VConsumer> HandleRequest(ImmutableArray<DcLink24VConsumer> input, ImmutableArray<DcLink24VConsumer> prevResult)
         {
-            // Every listed type keeps its position and count in the output; any type not listed,
-            // including a Line that is not a VSM, throws and stops the whole step.
+            // Every listed type keeps its position and count in the output; any type not listed
+            // throws and stops the whole step. A VSM entry (line type flagged IsVsm) gets the VSM
+            // consumption.
             return input.Select(x=>x.TypeInfo.MainType switch
             {
                 ArrangementItemType.MotorModule => SetMotorModuleConsumption(x),
+                ArrangementItemType.LineModule when x.IsVsm => SetVsmConsumption(x),
                 ArrangementItemType.LineModule => SetLineModuleConsumption(x),
                 ArrangementItemType.BrakingModule => SetBrakingModuleConsumption(x),
                 ArrangementItemType.ActiveInterfaceModule => SetAimConsumption(x),
-                ArrangementItemType.LineModule when x.IsVsm => SetVsmConsumption(x),
-                ArrangementItemType.LineModule => x,
                 ArrangementItemType.Unknown => x,
                 ArrangementItemType.CapacitorModule => SetCapacitorModuleConsumption(x),
                 _ => throw new InvalidOperationException($"{nameof(ArrangementItemType)} is not supported: {x.TypeInfo.MainType}")

@@ -178,7 +178,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.kg)
                 .WithMinMaxDependencyValue(new MinMaxDependencyValue("Mass", string.Empty))
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionalMass", new List<string> { "ByRatio" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -201,7 +201,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.kg)
                 .WithMinMaxDependencyValue(new MinMaxDependencyValue("Mass", string.Empty))
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionalMass", new List<string> { "ByRatio" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -224,7 +224,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.kg)
                 .WithMinMaxDependencyValue(new MinMaxDependencyValue("Mass", string.Empty))
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionalMass", new List<string> { "ByRatio" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -269,7 +269,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.kg_m2)
                 .WithReadOnlyValue(new ReadOnlyValue
                 (
-                    HiddenReadOnlyType.Hidden,
+                    HiddenReadOnlyType.True,
                     new DependencyValue())) //No dependency -> always readonly
                 .Build();
 
@@ -511,7 +511,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithIsOptional(true)
                 .WithDefaultUnitId(UnitId.kg_m2)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("InertiaWheel", new List<string> { "ByMass", "ByDensity" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -726,7 +726,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMaxValue(99999)
                 .WithDefaultUnitId(UnitId.mm)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("DiameterDrive", new List<string> { "Module", "ToothPitch", "Circumference" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -780,7 +780,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultValue(0)
                 .WithIsOptional(true)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "ByBearingRollingTrackGuide" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -804,7 +804,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultValue(0)
                 .WithIsOptional(true)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "ByBearingRollingTrackGuide" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -852,7 +852,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultValue(0)
                 .WithIsOptional(true)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "ByBearingRollingTrackGuide" })))
                 .WithSelectorValues(new List<SelectorValue>
                 {
@@ -942,7 +942,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.mm)
                 .WithIsOptional(true)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "SpecificValue" })))
                 .Build();
 
@@ -962,7 +962,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithIsOptional(true)
                 .WithPossibleValues(GetBearingCoefficientOfFrictionPossibleValues("CoefficientOfBearingFriction"))
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "SpecificValue" })))
                 .Build();
 
@@ -982,7 +982,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.mm)
                 .WithIsOptional(true)
                 .WithPossibleValues(GetLevelArmPossibleValues("LeverArmOfRollingResistance"))
-                .WithHiddenValue(new HiddenValue(HiddenReadOnlyType.ReadOnly,
+                .WithHiddenValue(new HiddenValue(HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "SpecificValue" })))
                 .Build();
 
@@ -1000,7 +1000,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithIsOptional(true)
                 .WithPossibleValues(GetTrackGuideCoefficientOfFrictionPossibleValues("CoefficientOfTrackGuideFriction"))
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionCoefficient", new List<string> { "SpecificValue" })))
                 .Build();
 
@@ -1059,7 +1059,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMaxValue(999999.9)
                 .WithDefaultUnitId(UnitId.g_cm3)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("InertiaWheel", new List<string> { "SpecificValue", "ByMass" })))
                 .WithPossibleValues(GetDensityValues("PinionDensity"))
                 .WithIsOptional(true)
@@ -1081,10 +1081,10 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultValue(0)
                 .WithDefaultUnitId(UnitId.kg)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("InertiaWheel", new List<string> { "ByDensity" })))
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("InertiaWheel", new List<string> { "SpecificValue" })))
                 .WithIsOptional(true)
                 .Build();
@@ -1104,7 +1104,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMaxValue(999999)
                 .WithDefaultValue(1)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("InertiaWheel", new List<string> { "SpecificValue" })))
                 .WithIsOptional(true)
                 .WithIsInteger(true)
@@ -1123,7 +1123,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMinValue(0.001)
                 .WithMaxValue(99999)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("InertiaWheel", new List<string> { "SpecificValue", "ByMass" })))
                 .WithDefaultUnitId(UnitId.mm)
                 .WithIsOptional(true)
@@ -1144,7 +1144,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMaxValue(999999)
                 .WithDefaultValue(1)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("DiameterDrive", new List<string> { "Diameter", "Circumference" })))
                 .WithIsInteger(true)
                 .Build();
@@ -1163,7 +1163,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMinValue(0.001)
                 .WithMaxValue(99999)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("DiameterDrive", new List<string> { "Diameter", "ToothPitch", "Circumference" })))
                 .WithDefaultUnitId(UnitId.mm)
                 .Build();
@@ -1181,7 +1181,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMinValue(0.001)
                 .WithMaxValue(99999)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("DiameterDrive", new List<string> { "Diameter", "Module", "Circumference" })))
                 .WithDefaultUnitId(UnitId.mm)
                 .Build();
@@ -1200,7 +1200,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMinValue(0.001)
                 .WithMaxValue(99999)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("DiameterDrive", new List<string> { "Diameter", "Module", "ToothPitch" })))
                 .WithDefaultUnitId(UnitId.mm)
                 .Build();
@@ -1242,7 +1242,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithMaxValue(2)
                 .WithMinValue(2)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                        HiddenReadOnlyType.Hidden,
+                        HiddenReadOnlyType.True,
                         new DependencyValue()
                     ))
                 .Build();
@@ -1277,7 +1277,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultValue(0)
                 .WithIsOptional(true)
                 .WithReadOnlyValue(new ReadOnlyValue(
-                    HiddenReadOnlyType.Hidden,
+                    HiddenReadOnlyType.True,
                     new DependencyValue()))
                 .Build();
 
@@ -1421,7 +1421,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.PlainDimensionLess)
                 .WithIsOptional(true)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionalMass", new List<string> { "SpecificValue" })))
                 .Build();
 
@@ -1438,7 +1438,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                 .WithDefaultUnitId(UnitId.PlainDimensionLess)
                 .WithIsOptional(true)
                 .WithHiddenValue(new HiddenValue(
-                    HiddenReadOnlyType.ReadOnly,
+                    HiddenReadOnlyType.Depends,
                     new DependencyValue("FrictionalMass", new List<string> { "SpecificValue" })))
                 .Build();
 
@@ -1459,7 +1459,7 @@ namespace Shared.Load.Infrastructure.MechanicalSystems.Constants
                .WithDefaultUnitId(UnitId.PlainDimensionLess)
                .WithIsOptional(true)
                .WithHiddenValue(new HiddenValue(
-                   HiddenReadOnlyType.ReadOnly,
+                   HiddenReadOnlyType.Depends,
                    new DependencyValue("FrictionalMass", new List<string> { "SpecificValue" })))
                .Build();
 

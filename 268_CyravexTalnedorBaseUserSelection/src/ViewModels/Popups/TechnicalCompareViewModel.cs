@@ -50,7 +50,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Popups
             CleanUp();
 
             // Passes the UI scheduler, so the area must be created on the UI thread.
-            CompareArea = _userSelectionService.GetTechnicalCompareArea(true, new object[] { TaskScheduler.FromCurrentSynchronizationContext(), TechnicalCompareOptions.ConstantParameter }, ArticleSelectedAction);
+            CompareArea = _userSelectionService.GetTechnicalCompareArea(true, new object[] { TaskScheduler.FromCurrentSynchronizationContext(), TechnicalCompareOptions.FreezeFirstDataColumn }, ArticleSelectedAction);
         }
 
         public override void Dispose()

@@ -74,8 +74,8 @@ public static class ControlUnitPersistenceMapper
         => source switch
         {
             PersistedPerformanceLevel.Undefined => PerformanceLevel.Undefined,
-            PersistedPerformanceLevel.Xxlow => PerformanceLevel.XXLow,
-            PersistedPerformanceLevel.Xlow => PerformanceLevel.XLow,
+            PersistedPerformanceLevel.Xxlow => PerformanceLevel.Xxlow,
+            PersistedPerformanceLevel.Xlow => PerformanceLevel.Xlow,
             PersistedPerformanceLevel.Low => PerformanceLevel.Low,
             PersistedPerformanceLevel.Medium => PerformanceLevel.Medium,
             PersistedPerformanceLevel.High => PerformanceLevel.High,
@@ -90,8 +90,8 @@ public static class ControlUnitPersistenceMapper
         => source switch
         {
             PerformanceLevel.Undefined => PersistedPerformanceLevel.Undefined,
-            PerformanceLevel.XXLow => PersistedPerformanceLevel.Xxlow,
-            PerformanceLevel.XLow => PersistedPerformanceLevel.Xlow,
+            PerformanceLevel.Xxlow => PersistedPerformanceLevel.Xxlow,
+            PerformanceLevel.Xlow => PersistedPerformanceLevel.Xlow,
             PerformanceLevel.Low => PersistedPerformanceLevel.Low,
             PerformanceLevel.Medium => PersistedPerformanceLevel.Medium,
             PerformanceLevel.High => PersistedPerformanceLevel.High,
