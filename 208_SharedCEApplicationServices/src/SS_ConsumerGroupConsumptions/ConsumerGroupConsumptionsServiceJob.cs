@@ -3,7 +3,6 @@ using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.CE.DomainModel.ControlElectronics24V;
-using Shared.CE.DomainModel.ControlElectronics24V.Handling;
 using Shared.CE.DomainServices.ControlElectronics24V;
 using Shared.CE.DomainServices.Interfaces.Database;
 using Shared.DQ.DomainServices.Interfaces.Database;

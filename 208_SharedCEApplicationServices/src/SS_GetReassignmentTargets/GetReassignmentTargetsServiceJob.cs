@@ -1,8 +1,6 @@
 using Shared.CE.DomainModel.Assignment;
 using Shared.CE.DomainServices;
 using Shared.CE.DomainServices.Assignment;
-using Shared.CE.DomainServices.Debugging;
-using Shared.CE.DomainServices.Interfaces.Common;
 using Shared.CE.DomainServices.Interfaces.Database;
 using Shared.CE.DomainServices.Utilization;
 using Shared.Common.ApplicationServices.Commons;

@@ -7,7 +7,6 @@ using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Converter.DomainModel.FrequencyConverter;
-using Shared.Significance.DomainModel.AppOnDemand;
 using System;
 using System.Collections.Generic;
 using System.Linq;

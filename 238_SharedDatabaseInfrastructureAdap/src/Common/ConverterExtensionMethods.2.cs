@@ -350,8 +350,6 @@ public static partial class ConverterExtensionMethods
     {
         return portDb switch
         {
-            Enums.PortDb.X506 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X505,
-            Enums.PortDb.X507 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X505,
             Enums.PortDb.X100 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X100,
             Enums.PortDb.X101 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X101,
             Enums.PortDb.X102 => Sizer.Common.DomainModel.Commons.DriveCliq.Port.X102,

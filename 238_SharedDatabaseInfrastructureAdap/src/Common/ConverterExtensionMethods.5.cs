@@ -111,6 +111,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             return exProtectionGasPortfolio switch
             {
                 ExplosionProtectionGasPortfolio.None => ExplosionProtectionGasDb.None,
+                ExplosionProtectionGasPortfolio.Ex_db_Zone1 => ExplosionProtectionGasDb.Zone1,
+                ExplosionProtectionGasPortfolio.Ex_ec_Zone2 => ExplosionProtectionGasDb.Zone2,
                 _ => throw new ArgumentOutOfRangeException(nameof(exProtectionGasPortfolio))
             };
         }

@@ -134,7 +134,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             value switch
             {
                 LinearMotorCoolingMethodsDb.WaterCooling => CoolingMethodLinearMotor.WaterCooling,
-                LinearMotorCoolingMethodsDb.NaturalCooling => CoolingMethodLinearMotor.WaterCooling,
+                LinearMotorCoolingMethodsDb.NaturalCooling => CoolingMethodLinearMotor.SelfCooling,
                 _ => CoolingMethodLinearMotor.WaterCooling,
             };
 
@@ -142,6 +142,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             value switch
             {
                 CoolingMethodLinearMotor.WaterCooling => LinearMotorCoolingMethodsDb.WaterCooling,
+                CoolingMethodLinearMotor.SelfCooling => LinearMotorCoolingMethodsDb.NaturalCooling,
                 _ => LinearMotorCoolingMethodsDb.WaterCooling,
             };
 
