@@ -16,13 +16,11 @@ namespace Cyravex.Product.ApplicationWizard.Modules.Configurator;
 internal class Engine : IApplicationWizardData
 {
     private readonly ProductService _productService;
-    private readonly IReadOnlyDevice _device;
     private readonly Manager _manager;
 
     public Engine(ProductService productService, IReadOnlyDevice device, IUpdateHandler updateHandler, EquipmentTagProvider equipmentTagProvider)
     {
         _productService = productService;
-        _device = device;
         _manager = new Manager(this);
         Model = new ApplicationWizardModel(updateHandler, equipmentTagProvider, _manager);
     }

@@ -1,6 +1,7 @@
 using Shared.Cable.ApplicationServices.Common;
 using Shared.Cable.DomainModel;
 using Shared.Cable.DomainServices;
+using Shared.Cable.DomainServices.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;

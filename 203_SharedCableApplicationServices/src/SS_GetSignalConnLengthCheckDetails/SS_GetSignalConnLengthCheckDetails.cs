@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using Shared.Cable.ApplicationServices.Common;
-using Shared.Cable.ApplicationServices.Common.SelectionInfo;
 using Shared.Cable.DomainModel;
 using Shared.Cable.DomainServices;
 using Shared.Cable.DomainServices.CableGeneralDataProvider;

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using Shared.Cable.ApplicationServices.Common;
-using Shared.Cable.ApplicationServices.Common.SelectionInfo;
 using Shared.Cable.DomainModel;
 using Shared.Cable.DomainServices;
 using Shared.Cable.DomainServices.Interfaces;

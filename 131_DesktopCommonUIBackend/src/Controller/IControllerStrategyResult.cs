@@ -1,0 +1,16 @@
+using System;
+
+namespace Desktop.Common.UI.Backend.Controller;
+
+/// <summary>
+/// Read side of a controller strategy: the state of its search service and the last result.
+/// ResultChanged is raised when either changes, so listeners read both.
+/// </summary>
+public interface IControllerStrategyResult<out TResult>
+{
+    event EventHandler ResultChanged;
+
+    TResult ServiceResult { get; }
+
+    SearchServiceState ServiceState { get; }
+}
