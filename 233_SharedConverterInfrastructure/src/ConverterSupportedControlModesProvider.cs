@@ -5,15 +5,21 @@ using Shared.Motor.Infrastructure.Interfaces;
 
 namespace Shared.Converter.Infrastructure;
 
-public abstract partial class ConverterSupportedControlModesProvider : ISupportedControlModesProvider
+public abstract partial class ConverterSupportedControlModesProvider : IConverterSupportedControlModesProvider
 {
     /// <summary>
     /// Fallback list used by the frequency converter provider when the selected order number yields
     /// no portfolio data.
     /// </summary>
-    protected readonly ControlMode[] DefaultSupportedControlModes = [ControlMode.Undefined, ControlMode.Scalar, ControlMode.Vector];
+    protected readonly ControlMode[] DefaultSupportedControlModes = [ControlMode.None, ControlMode.V_f, ControlMode.Vector];
 
     public abstract IReadOnlyList<ControlMode> GetSupportedControlModes(IReadOnlyList<int> seriesIds);
+
+    protected ConverterSupportedControlModesProvider(IDBAdapterForPortfolioSelection dbAdapterForPortfolioSelection, string primaryOrderNumber)
+    {
+        DbAdapterForPortfolioSelection = dbAdapterForPortfolioSelection;
+        PrimaryOrderNumber = primaryOrderNumber;
+    }
 
     protected string PrimaryOrderNumber { get; }
 

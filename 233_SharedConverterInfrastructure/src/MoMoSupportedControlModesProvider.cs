@@ -42,6 +42,6 @@ public class MoMoSupportedControlModesProvider : ConverterSupportedControlModesP
 
     private MotorModuleProductData? GetMotorModuleProductData()
     {
-        return DbAdapterForMotorModules.GetConverter(PrimaryOrderNumber);
+        return DbAdapterForMotorModules.GetConverter(PrimaryOrderNumber, ControlUnitGeneration.None);
     }
 }

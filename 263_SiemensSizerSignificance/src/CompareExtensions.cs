@@ -24,6 +24,8 @@ public static class CompareExtensions
 
     public static bool IsLowerOrEqual(this double first, double second) => Compare.Double.IsLowerOrEqual(first, second);
 
+    public static bool IsGreaterOrEqual(this double first, double second) => Compare.Double.IsGreaterOrEqual(first, second);
+
     public static bool IsGreaterOrEqual(this SZDouble first, double second) => Compare.Double.IsGreaterOrEqual(first, second);
 
     public static bool IsNullableEqual(this double? first, double? second) => Compare.Double.IsNullableEqual(first, second);

@@ -1,3 +1,4 @@
+using Shared.CE.ApplicationServices.VS_ControlElectronicsValidation;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 
 namespace Shared.CE.Infrastructure.Adapter.Interfaces;
@@ -8,6 +9,17 @@ namespace Shared.CE.Infrastructure.Adapter.Interfaces;
 public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
 {
     string Name { get; }
+
+    /// <summary>The stored control electronics check of the group (CPU limits for the assigned units).</summary>
+    IReadOnlyBrokerStateManager<ControlElectronicsValidationResult> ValidateControlElectronics { get; }
+
+    /// <summary>Device ids of the control units in the group.</summary>
+    IEnumerable<string> GetAllControlUnitDeviceId();
+
+    /// <summary>Object id of the CPU the group is connected to (null without one).</summary>
+    string GetAssignedCPUId();
+
+    string GetAssignedCPUOrderNumber();
 }
 
 /// <summary>
@@ -15,4 +27,5 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
 /// </summary>
 public interface IControlElectronicsGroup : IReadOnlyControlElectronicsGroup
 {
+    new IBrokerStateManager<ControlElectronicsValidationResult> ValidateControlElectronics { get; }
 }

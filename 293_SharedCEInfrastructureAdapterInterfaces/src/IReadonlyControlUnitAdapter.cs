@@ -1,3 +1,5 @@
+using Shared.CE.DomainModel;
+using Shared.CE.DomainModel.TerminalModules;
 using Shared.CE.DomainModel.Validation;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
@@ -14,6 +16,21 @@ public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
     IReadOnlyDriveCliqAdapter DriveCliq { get; }
 
     IReadOnlyBrokerStateManager<CrossControlUnitValidationData> CrossControlUnitValidator { get; }
+
+    /// <summary>Id of the control electronics group holding the unit (empty without one).</summary>
+    string ParentId { get; }
+
+    int GetSelectedControlUnitId();
+
+    AxisPropertyContainer GetAxisProperties(string axisId);
+
+    IEnumerable<LineModulePropertyContainer> GetLineModulePropertyContainers();
+
+    IList<TerminalModuleContainer> GetTerminalModules();
+
+    TerminalModuleValidationData GetTerminalModuleValidationData();
+
+    AssignmentValidationData GetAssignmentValidationData();
 }
 
 /// <summary>

@@ -25,6 +25,18 @@ public abstract class UserSelectionConfiguratorOptionalValue<T> : UserSelectionC
         }
     }
 
+    /// <summary>The value, or <paramref name="defaultValue"/> when the option has none.</summary>
+    public T GetValueOrDefault(T defaultValue = default)
+    {
+        return HasValue ? Value : defaultValue;
+    }
+
+    /// <summary>True when the option is shown and answered.</summary>
+    public bool IsVisibleAndHasValue()
+    {
+        return Visible && HasValue;
+    }
+
     /// <summary>True when the option has a value equal to the given one.</summary>
     public bool ValueIsEqualTo(T value)
     {

@@ -2,7 +2,6 @@
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.ApplicationServices.Alien.SS_GetAlienMotorDetails;
-using Shared.Common.ApplicationServices.Commons.Services.BusinessObjectGenerator;
 using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Motor.UI.Backend.Interfaces.Alien;

@@ -1,5 +1,6 @@
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
+using Double = Siemens.Sizer.Significance.Compare.Double;
 
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.LoadData;

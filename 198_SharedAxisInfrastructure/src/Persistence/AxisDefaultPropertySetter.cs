@@ -17,7 +17,7 @@ namespace Shared.Axis.Infrastructure.Persistence;
 /// </summary>
 public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
 {
-    private const AxisType DefaultAxisType = AxisType.SingleAxis;
+    private const AxisType DefaultAxisType = AxisType.PlcS71500SpeedAxis;
 
     private readonly IPortfolioPersistence _portfolioPersistence;
     private readonly IAxisPersistence _axisPersistence;
@@ -39,7 +39,7 @@ public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
         // active line module, every other drive type a non-regenerative one.
         _portfolioPersistence.SetAxisDriveType(axis, PortfolioPersistenceMapper.ToPersisted(axisDriveType));
 
-        var lineModule = axisDriveType == AxisDriveType.MultiAxis ? LineModule.ActiveLineModule : LineModule.NonRegenerative;
+        var lineModule = axisDriveType == AxisDriveType.MultiAxis ? LineModule.Active : LineModule.Basic;
 
         _portfolioPersistence.SetLineModule(axis, PortfolioPersistenceMapper.ToPersisted(lineModule));
     }
@@ -56,7 +56,7 @@ public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
         // describe one 50 Hz, three-phase, 400 V supply; changing one of them alone leaves the
         // supply settings inconsistent.
         _portfolioPersistence.SetSupplySystemVoltageLevel(axis,
-            PortfolioPersistenceMapper.ToPersisted(SupplySystemVoltageLevel.FiftyHertZ));
+            PortfolioPersistenceMapper.ToPersisted(SupplySystemVoltageLevel.LowVoltage));
 
         _portfolioPersistence.SetCountryPreselection(axis, "Europe");
 
@@ -81,11 +81,11 @@ public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
         _portfolioPersistence.SetAmbientTemperaturesCombined(axis, true);
         // Written literally instead of from DefaultAxisType, so changing that constant does not
         // change what is stored here.
-        _portfolioPersistence.SetAxisType(axis, PortfolioPersistenceMapper.ToPersisted(AxisType.SingleAxis));
+        _portfolioPersistence.SetAxisType(axis, PortfolioPersistenceMapper.ToPersisted(AxisType.PlcS71500SpeedAxis));
 
         // The same motor solution feeds the portfolio selection and the default control mode
         // below; keep the two in step.
-        CreatePortfolioSelectionProperties(axis, MotorSolution.Normal);
+        CreatePortfolioSelectionProperties(axis, MotorSolution.ConverterDutyMotor);
 
         // One array instance is passed to all three series setters.
         var defaultOptionBase = new[] { PortfolioPersistenceMapper.ToPersisted(PossibleOptionBase.GetDefaultOptionBase()) };
@@ -98,7 +98,7 @@ public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
         _portfolioPersistence.SetShortTermFluctuationsEnabled(axis, false);
         _portfolioPersistence.SetShortTermFluctuationPercentage(axis, 15);
 
-        _portfolioPersistence.SetControlMode(axis, PortfolioPersistenceMapper.ToPersisted(MotorSolution.Normal.GetDefaultControlMode()));
+        _portfolioPersistence.SetControlMode(axis, PortfolioPersistenceMapper.ToPersisted(MotorSolution.ConverterDutyMotor.GetDefaultControlMode()));
 
         CreateLoadDistributionProperties(axis);
 
@@ -124,7 +124,7 @@ public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
     public void SetMultiDefaults(SizerAxis axis)
     {
         _portfolioPersistence.SetAxisDriveType(axis, PersistedAxisDriveType.MultiAxis);
-        _portfolioPersistence.SetLineModule(axis, PersistedLineModule.ActiveLineModule);
+        _portfolioPersistence.SetLineModule(axis, PersistedLineModule.Active);
         _portfolioPersistence.SetMainsPhases(axis, 3);
         _portfolioPersistence.SetGearboxRequired(axis, false);
         // Separate motor and converter values are needed here, so the combined flags set by the
@@ -166,31 +166,31 @@ public class AxisDefaultPropertySetter : IAxisDefaultPropertySetter
     /// </summary>
     private void CreatePortfolioSelectionProperties(SizerAxis axis, MotorSolution motorSolution)
     {
-        _portfolioPersistence.SetMotorCoolantTemperatureSelection(axis, PortfolioPersistenceMapper.ToPersisted(CoolantTemperatureSelection.Normal));
-        _portfolioPersistence.SetExProtectionDust(axis, PortfolioPersistenceMapper.ToPersisted(ExplosionProtectionDustPortfolio.NoIndication));
-        _portfolioPersistence.SetExProtectionGas(axis, PortfolioPersistenceMapper.ToPersisted(ExplosionProtectionGasPortfolio.NoIndication));
+        _portfolioPersistence.SetMotorCoolantTemperatureSelection(axis, PortfolioPersistenceMapper.ToPersisted(CoolantTemperatureSelection.CatalogValue));
+        _portfolioPersistence.SetExProtectionDust(axis, PortfolioPersistenceMapper.ToPersisted(ExplosionProtectionDustPortfolio.None));
+        _portfolioPersistence.SetExProtectionGas(axis, PortfolioPersistenceMapper.ToPersisted(ExplosionProtectionGasPortfolio.None));
         _portfolioPersistence.SetGearBoxForPortfolio(axis, new PersistedGearboxPortfolio
         {
             IsEnabled = false,
             IsPlanetaryEnabled = false,
-            Coupling = PortfolioPersistenceMapper.ToPersisted(GearboxCoupling.Flexible),
-            GearboxCategory = PortfolioPersistenceMapper.ToPersisted(GearboxCategory.Class2),
-            GearboxOutputDirection = PortfolioPersistenceMapper.ToPersisted(GearboxOutputDirection.Parallel),
-            GearboxPlanetaryCategory = PortfolioPersistenceMapper.ToPersisted(GearboxPlanetaryCategory.Class1)
+            Coupling = PortfolioPersistenceMapper.ToPersisted(GearboxCoupling.Direct),
+            GearboxCategory = PortfolioPersistenceMapper.ToPersisted(GearboxCategory.Standard),
+            GearboxOutputDirection = PortfolioPersistenceMapper.ToPersisted(GearboxOutputDirection.Axial),
+            GearboxPlanetaryCategory = PortfolioPersistenceMapper.ToPersisted(GearboxPlanetaryCategory.Any)
         });
         _portfolioPersistence.SetMotorSolution(axis, PortfolioPersistenceMapper.ToPersisted(motorSolution));
-        _portfolioPersistence.SetProductCertificates(axis, PortfolioPersistenceMapper.ToPersisted(ProductCertificates.SelfCertificate));
+        _portfolioPersistence.SetProductCertificates(axis, PortfolioPersistenceMapper.ToPersisted(ProductCertificates.CE));
         _portfolioPersistence.SetTechnologyFieldBus(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyFieldbus.Profinet));
-        _portfolioPersistence.SetInstallation(axis, PortfolioPersistenceMapper.ToPersisted(PortfolioInstallation.InControlCabinet));
-        _portfolioPersistence.SetConverterMounting(axis, PortfolioPersistenceMapper.ToPersisted(PortfolioFcMounting.FrameSize));
-        _portfolioPersistence.SetTechnologyMotionControl(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyMotionControl.StandardCU));
-        _portfolioPersistence.SetTechnologyNumericalControl(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyNumericalControlType.None));
-        _portfolioPersistence.SetTechnologySpeedControlMode(axis, PortfolioPersistenceMapper.ToPersisted(TechnologySpeedControlMode.Standard));
-        _portfolioPersistence.SetTechnologyRegenerativeBrake(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyRegenerativeBrake.None));
+        _portfolioPersistence.SetInstallation(axis, PortfolioPersistenceMapper.ToPersisted(PortfolioInstallation.CentralCabinetMounted));
+        _portfolioPersistence.SetConverterMounting(axis, PortfolioPersistenceMapper.ToPersisted(PortfolioFcMounting.Irrelevant));
+        _portfolioPersistence.SetTechnologyMotionControl(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyMotionControl.Any));
+        _portfolioPersistence.SetTechnologyNumericalControl(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyNumericalControlType.CNCSolution));
+        _portfolioPersistence.SetTechnologySpeedControlMode(axis, PortfolioPersistenceMapper.ToPersisted(TechnologySpeedControlMode.Any));
+        _portfolioPersistence.SetTechnologyRegenerativeBrake(axis, PortfolioPersistenceMapper.ToPersisted(TechnologyRegenerativeBrake.Any));
         _portfolioPersistence.SetTechnologySafetyFunctions(axis, PortfolioPersistenceMapper.ToPersisted(SafetyFunctions.None));
-        _portfolioPersistence.SetTechnologySafetyActualValueSensing(axis, PortfolioPersistenceMapper.ToPersisted(SafetyActualValueSensing.MotorEncoder));
-        _portfolioPersistence.SetTechnologySafetyIntegrityLevel(axis, PortfolioPersistenceMapper.ToPersisted(SILLevel.Sil2));
+        _portfolioPersistence.SetTechnologySafetyActualValueSensing(axis, PortfolioPersistenceMapper.ToPersisted(SafetyActualValueSensing.WithoutEncoder));
+        _portfolioPersistence.SetTechnologySafetyIntegrityLevel(axis, PortfolioPersistenceMapper.ToPersisted(SILLevel.SIL2));
         _portfolioPersistence.SetAlmRegulationMode(axis,
-            PortfolioPersistenceMapper.ToPersisted(AlmRegulationMode.AlmRegImpossible));
+            PortfolioPersistenceMapper.ToPersisted(AlmRegulationMode.Smart));
     }
 }

@@ -134,7 +134,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetAddPowerCables
 
             var cablesFromDb = new List<AdapterOrExtensionCable>();
 
-            if (input.AddPowerCableType == AdditionalPowerCableType.Extension)
+            if (input.AddPowerCableType == AdditionalPowerCableType.PowerCableExtension)
             {
                 cablesFromDb = DbAdapterForCables.GetPowerCableExtensionsFromOrderNumber(input.AddCableOrderNumber);
             }

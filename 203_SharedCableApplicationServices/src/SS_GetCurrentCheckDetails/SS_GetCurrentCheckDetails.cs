@@ -16,7 +16,7 @@ public class SS_GetCurrentCheckDetails : ServiceBase<GetCurrentCheckDetailsInput
     private IDBAdapterForCables DbAdapterForCables { get; }
 
     public SS_GetCurrentCheckDetails(IServiceInfrastructure serviceInfrastructure, IDBAdapterForCables dbAdapterForCables)
-        : base(serviceInfrastructure, TaskPriority.interactiveWithMediumPriority, MaxRequestTableSize)
+        : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
     {
         DbAdapterForCables = dbAdapterForCables;
     }

@@ -26,7 +26,7 @@ public class SS_GetPossibleConnections : ServiceBase<GetPossibleConnectionsInput
     private readonly IDBAdapterForCables _dbAdapterForCables;
 
     public SS_GetPossibleConnections(IServiceInfrastructure serviceInfrastructure, IDBAdapterForCables dbAdapterForCables)
-        : base(serviceInfrastructure, TaskPriority.interactiveWithHighPriority, MaxRequestTableSize)
+        : base(serviceInfrastructure, TaskPriority.High, MaxRequestTableSize)
     {
         _dbAdapterForCables = dbAdapterForCables;
     }
@@ -110,16 +110,16 @@ public class SS_GetPossibleConnections : ServiceBase<GetPossibleConnectionsInput
         // The general signal connection is the first entry that is not brake, temperature or
         // internal.
         var signalConnection = allSignalConnections.FirstOrDefault(x =>
-            x.ConnectionType != SignalConnectionType.Brake
+            x.ConnectionType != SignalConnectionType.SIG_BRAKE
             && !x.ConnectionType.IsTemperatureConnection()
-            && x.ConnectionType != SignalConnectionType.Internal);
+            && x.ConnectionType != SignalConnectionType.UNKNOWN);
 
         return CreateSignalConnectionInfo(signalConnection);
     }
 
     private CableConnectionInfo FilterAndCreateBrakeConnectionInfoFrom(List<SignalConnection> allSignalConnections)
     {
-        var brakeConnection = allSignalConnections.FirstOrDefault(x => x.ConnectionType == SignalConnectionType.Brake);
+        var brakeConnection = allSignalConnections.FirstOrDefault(x => x.ConnectionType == SignalConnectionType.SIG_BRAKE);
 
         return CreateSignalConnectionInfo(brakeConnection);
     }

@@ -3,6 +3,7 @@ using Shared.Cable.DomainServices;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Cable.DomainServices.Interfaces.Database;
 using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.DomainModel.Commons.Enums;
 using System.Threading;
@@ -24,7 +25,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetPossibleDmsEncoderTypes
         public SS_GetPossibleDmsEncoderTypes(
             IServiceInfrastructure serviceInfrastructure,
             IDBAdapterForCables dbAdapterForCables)                       
-            : base(serviceInfrastructure, TaskScheduling.TaskPriority.AsyncResolveRequest, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
             _dbAdapterForCables = dbAdapterForCables;
         }
@@ -46,11 +47,11 @@ namespace Shared.Cable.ApplicationServices.SS_GetPossibleDmsEncoderTypes
         {
             // NotSpecified is always the first entry for valid input, followed by DRIVE_CLiQ when
             // allowed, then the types from the database.
-            List<EncoderType> resultEncoderTypes = new List<EncoderType> { EncoderType.NotSpecified };
+            List<EncoderType> resultEncoderTypes = new List<EncoderType> { EncoderType.None };
             // EncoderEvaluation is not null-checked; a null evaluation throws here.
             if (input.EncoderEvaluation.DriveCliqEncoderAllowed())
             {
-                resultEncoderTypes.Add(EncoderType.DRIVE_CLiQ);
+                resultEncoderTypes.Add(EncoderType.DriveCLiQ);
             }
 
             // No motor is passed, since encoder types for a direct measuring system depend only on

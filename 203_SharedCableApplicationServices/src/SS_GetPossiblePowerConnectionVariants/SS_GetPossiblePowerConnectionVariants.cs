@@ -3,6 +3,7 @@ using Shared.Cable.DomainModel.Connections;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Cable.DomainServices.Interfaces.Database;
 using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.DomainModel.Commons;
 using System.Diagnostics.CodeAnalysis;
@@ -26,7 +27,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetPossiblePowerConnectionVariants
         public SS_GetPossiblePowerConnectionVariants(
             IServiceInfrastructure serviceInfrastructure,
             IDBAdapterForCables dbAdapterForCables)                       
-            : base(serviceInfrastructure, TaskScheduling.TaskPriority.UiRequest, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.High, MaxRequestTableSize)
         {
             _dbAdapterForCables = dbAdapterForCables;
         }

@@ -5,6 +5,7 @@ using Shared.Cable.DomainServices;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Cable.DomainServices.Interfaces.Database;
 using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
@@ -26,7 +27,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetPossibleSignalConnectionVariant
         public SS_GetPossibleSignalConnectionVariants(
             IServiceInfrastructure serviceInfrastructure,
             IDBAdapterForCables dbAdapterForCables)                       
-            : base(serviceInfrastructure, TaskScheduling.TaskPriority.UiRequest, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.High, MaxRequestTableSize)
         {
             _dbAdapterForCables = dbAdapterForCables;
         }
@@ -113,9 +114,9 @@ namespace Shared.Cable.ApplicationServices.SS_GetPossibleSignalConnectionVariant
                 // no variants are produced for them.
                 connections = input.ConnectionType switch
                 {
-                    CableConnectionType.SignalCable => connectionsProvider.GetSignalConnections(false),
-                    CableConnectionType.BrakeCable => connectionsProvider.GetBrakeConnections(),
-                    CableConnectionType.TemperatureCable => connectionsProvider.GetAllTempConnections(),
+                    CableConnectionType.Signal => connectionsProvider.GetSignalConnections(false),
+                    CableConnectionType.Brake => connectionsProvider.GetBrakeConnections(),
+                    CableConnectionType.Temperature => connectionsProvider.GetAllTempConnections(),
                     _ => new List<SignalConnection>(),
                 };
             }
@@ -150,14 +151,14 @@ namespace Shared.Cable.ApplicationServices.SS_GetPossibleSignalConnectionVariant
             if (isDqConnectionAllowed)
             {
                 // An encoder choice other than NotSpecified or DRIVE_CLiQ excludes the Dq entry.
-                isDqConnectionAllowed &= selectedEncoder is Shared.Common.DomainModel.Commons.Enums.EncoderType.NotSpecified or Shared.Common.DomainModel.Commons.Enums.EncoderType.DRIVE_CLiQ;
+                isDqConnectionAllowed &= selectedEncoder is Shared.Common.DomainModel.Commons.Enums.EncoderType.None or Shared.Common.DomainModel.Commons.Enums.EncoderType.DriveCLiQ;
             }
 
             if (isDqConnectionAllowed)
             {
                 // Dq carries no cables, hints, extension or sensor module, so every reference is
                 // left empty.
-                result.Add(new SignalConnectionVariantInfo(SignalConnectionType.Dq, new ConnectionVariantInfo(false, false, new List<string>(), new ConnectionCableRefs(string.Empty, string.Empty, new List<string>())), string.Empty, new List<string>(), false, string.Empty, string.Empty));
+                result.Add(new SignalConnectionVariantInfo(SignalConnectionType.SIG_DQ, new ConnectionVariantInfo(false, false, new List<string>(), new ConnectionCableRefs(string.Empty, string.Empty, new List<string>())), string.Empty, new List<string>(), false, string.Empty, string.Empty));
             }
         }
 

@@ -32,7 +32,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetPowerConnectionLengthCheckDetai
             base(
                 serviceInfrastructure,
                 taskPriority: TaskPriority.High,
-                maxRequestTableSize: MaxRequestTableSize)
+                maxRequestCacheSize: MaxRequestTableSize)
         {
             _dbAdapterForCables = dbAdapterForCables;
         }
@@ -68,7 +68,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetPowerConnectionLengthCheckDetai
                     if (Compare.Double.IsGreater(mtCableTailLength, 0d))
                     {
                         sumOfSelectedLengths += mtCableTailLength;
-                        cableLengthsDetails.Add((CableVariant.MotorCableTail, new SZDouble(mtCableTailLength)));
+                        cableLengthsDetails.Add((CableVariant.CableTail, new SZDouble(mtCableTailLength)));
                     }
                 }
 
@@ -80,11 +80,11 @@ namespace Shared.Cable.ApplicationServices.SS_GetPowerConnectionLengthCheckDetai
 
                 return new GetPowerConnectionLengthCheckDetailsResult(
                     new LengthCheckResult(
-                        maxPermissible: maxPermissibleLength,
-                        cableLengthsDetails: cableLengthsDetails,
-                        sumOfSelectedLengths: sumOfSelectedLengths,
-                        recBasicCableLength: recBasicCableLength,
-                        validationResult: validationResult));
+                        permissibleCableLength: maxPermissibleLength,
+                        selectedCableLengths: cableLengthsDetails,
+                        physicalLength: sumOfSelectedLengths,
+                        effectiveLength: recBasicCableLength,
+                        checkResult: validationResult));
             }
 
             cancelToken.ThrowIfCancellationRequested();

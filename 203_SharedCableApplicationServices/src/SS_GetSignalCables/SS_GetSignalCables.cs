@@ -32,7 +32,7 @@ namespace Shared.Cable.ApplicationServices.SS_GetSignalCables
             base(
                 serviceInfrastructure,
                 taskPriority: TaskPriority.Normal,
-                maxRequestTableSize: MaxRequestTableSize)
+                maxRequestCacheSize: MaxRequestTableSize)
         {
             DbAdapterForCables = dbAdapterForCables;
         }
@@ -113,9 +113,9 @@ namespace Shared.Cable.ApplicationServices.SS_GetSignalCables
                 // Only entries without FixLength reach this point. The VarLength values are
                 // assumed to be present, and a missing min, max or step width throws here.
                 var cableLengthCoder = new CableLengthCoder(
-                    basicOrderNumber: cableFromDb.OrderNumber,
-                    minLen: cableFromDb.GeneralData.VarLengthMin!.Value.Value,
-                    maxLen: cableFromDb.GeneralData.VarLengthMax!.Value.Value,
+                    orderNumber: cableFromDb.OrderNumber,
+                    minLength: cableFromDb.GeneralData.VarLengthMin!.Value.Value,
+                    maxLength: cableFromDb.GeneralData.VarLengthMax!.Value.Value,
                     stepWidth: cableFromDb.GeneralData.VarLengthStepWidth!.Value.Value);
 
                 // TryCodeLength yields the length that fits and the order number with that length

@@ -53,7 +53,7 @@ public class SS_GetSignalConnLengthCheckDetails : ServiceBase<GetSignalConnLengt
             if (cableTailLength.HasValue && Compare.Double.IsGreater(cableTailLength.Value, 0))
             {
                 cableLength += cableTailLength.Value.Value;
-                cableLengthsDetails.Add((CableVariant.CableWithTail, new SZDouble(cableTailLength.Value.Value)));
+                cableLengthsDetails.Add((CableVariant.CableTail, new SZDouble(cableTailLength.Value.Value)));
             }
 
             // Length check with respect to permissible maximum cable length

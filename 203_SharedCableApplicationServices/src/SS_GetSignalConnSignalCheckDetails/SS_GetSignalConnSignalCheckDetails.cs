@@ -42,7 +42,7 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
         // nothing else is evaluated.
         if (!CheckInputParameters(input))
         {
-            return new GetSignalConnSignalCheckDetailsResult(ValidationResult.Undefined);
+            return new GetSignalConnSignalCheckDetailsResult(ValidationResult.Unknown);
         }
         
         // Null for connection types that have no product validator, for example DrivecliqOut. The
@@ -51,12 +51,12 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
             input.ConnectionType, _dbAdapterForCables, input.SelectedProductInfo, input.SignalConnTypeProps);
         
         ValidationResult okSignalInterface =
-            signalCableValidator?.ValidateSignalConnectionInterface() ?? ValidationResult.Undefined;
+            signalCableValidator?.ValidateSignalConnectionInterface() ?? ValidationResult.Unknown;
         ValidationResult okCableSuitableForConnection =
             signalCableValidator?.ValidateCableSuitability(input.OrderNumbersOfConnection.BasicCable,
-                input.OrderNumbersOfConnection.AdapterCable, input.OrderNumbersOfConnection.Extensions) ?? ValidationResult.Undefined;
+                input.OrderNumbersOfConnection.AdapterCable, input.OrderNumbersOfConnection.Extensions) ?? ValidationResult.Unknown;
         
-        var okConnectionValidAndSupported = signalCableValidator?.ValidateConnectionValidity() ?? ValidationResult.Undefined;
+        var okConnectionValidAndSupported = signalCableValidator?.ValidateConnectionValidity() ?? ValidationResult.Unknown;
 
         // Cancellation is checked only between the phases, not inside the validators.
         cancelToken.ThrowIfCancellationRequested();
@@ -85,7 +85,7 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
 
         // Module-slot results only apply when this connection type is one of those using slot 2.
         // Otherwise they stay DoesNotApply and false, even though both checks always run.
-        ValidationResult okSmc40Slot2UsageValidation = ValidationResult.DoesNotApply;
+        ValidationResult okSmc40Slot2UsageValidation = ValidationResult.Irrelevant;
         bool okTooManySmc40Result = false;
         var res = signalCableOverallValidation.ValidateSmc40Slot2Usages();
         bool tooManySmc40Result = signalCableOverallValidation.AreTooManySmc40Available().OkValidation;
@@ -97,7 +97,7 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
             
         // The safety-encoder check only runs for direct measuring system connections. Any other
         // type reports DoesNotApply.
-        var dmsSafetyEncoderValidationResult = new DmsSafetyEncoderValidationResults(ValidationResult.DoesNotApply);
+        var dmsSafetyEncoderValidationResult = new DmsSafetyEncoderValidationResults(ValidationResult.Irrelevant);
         if (input.ConnectionType.IsDirectMeasuringSystem())
         {
             dmsSafetyEncoderValidationResult = signalCableOverallValidation.ValidateDmsSafetyEncoderSettings();
@@ -106,14 +106,14 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
         // The DRIVE-CLiQ encoder rule applies to a DrivecliqOut connection, or to a Compact Plus
         // DMS slot configured as DrivecliqOut. A missing encoder evaluation counts as not allowed
         // and gives Error.
-        ValidationResult ohkDriveCliqEncoderAllowedValidation = ValidationResult.DoesNotApply;
-        if (input.ConnectionType == CableConnectionType.DrivecliqOut)
+        ValidationResult ohkDriveCliqEncoderAllowedValidation = ValidationResult.Irrelevant;
+        if (input.ConnectionType == CableConnectionType.DriveCLiQ)
         {
             ohkDriveCliqEncoderAllowedValidation = (input.EncoderEvaluation?.DriveCliqEncoderAllowed() ?? false) ? ValidationResult.Ok 
                 : ValidationResult.Error;
         }
-        else if (input is { ConnectionType: CableConnectionType.BaseDmsCableCompactPlus1, SignalConnTypeProps.Dms1ConnectionType: SignalConnectionType.DrivecliqOut }
-                 or { ConnectionType: CableConnectionType.BaseDmsCableCompactPlus2, SignalConnTypeProps.Dms2ConnectionType: SignalConnectionType.DrivecliqOut })
+        else if (input is { ConnectionType: CableConnectionType.DirectMeasurementSystem1, SignalConnTypeProps.Dms1ConnectionType: SignalConnectionType.SIG_DQ }
+                 or { ConnectionType: CableConnectionType.DirectMeasurementSystem2, SignalConnTypeProps.Dms2ConnectionType: SignalConnectionType.SIG_DQ })
         {
             ohkDriveCliqEncoderAllowedValidation = (input.EncoderEvaluation?.DriveCliqEncoderAllowed() ?? false) ? ValidationResult.Ok 
                 : ValidationResult.Error;
@@ -155,7 +155,7 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
     {
         switch (connType)
         {
-            case CableConnectionType.MotorEncoder:
+            case CableConnectionType.Signal:
                 return new SignalCableProductValidation(dbAdapterForCables, selectedProductInfo.SelectionInfoMotor, selectedProductInfo.SelectionInfoConverter,
                     null, signalConnProps.MotorEncoderConnectionType);
 
@@ -163,11 +163,11 @@ public class SS_GetSignalConnSignalCheckDetails : ServiceBase<GetSignalConnSigna
                 return new SignalCableProductValidation(dbAdapterForCables, selectedProductInfo.SelectionInfoMotor, selectedProductInfo.SelectionInfoConverter,
                     null, signalConnProps.TemperatureConnectionType);
 
-            case CableConnectionType.BaseDmsCableCompactPlus1:
+            case CableConnectionType.DirectMeasurementSystem1:
                 return new SignalCableForDmsProductValidation(dbAdapterForCables, selectedProductInfo.SelectionInfoConverter, 
                     signalConnProps.Dms1EncoderType, null, signalConnProps.Dms1ConnectionType);
 
-            case CableConnectionType.BaseDmsCableCompactPlus2:
+            case CableConnectionType.DirectMeasurementSystem2:
                 return new SignalCableForDmsProductValidation(dbAdapterForCables, selectedProductInfo.SelectionInfoConverter, 
                     signalConnProps.Dms2EncoderType, null, signalConnProps.Dms2ConnectionType);
         }

@@ -49,9 +49,9 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         {
             var connValidationResult4OneConns = new List<ConnValidationResult4OneConn>();
             var missingCableTypes = new List<CableConnectionType>();
-            var signalConnTypesValidity = ValidationResult.NotSet;
-            var hasAxisEncodersValidity = ValidationResult.NotSet;
-            var encoderValidations = new DmsSafetyEncoderValidationResults(ValidationResult.NotSet);
+            var signalConnTypesValidity = ValidationResult.Unknown;
+            var hasAxisEncodersValidity = ValidationResult.Unknown;
+            var encoderValidations = new DmsSafetyEncoderValidationResults(ValidationResult.Unknown);
 
             // Everything below depends on this check, because it guarantees that the motor and
             // converter selection infos are non-null and that each cable type present in
@@ -63,10 +63,10 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
                 // they run.
                 foreach (var connection in input.Connections)
                 {
-                    var connValidationResult = ValidateCableConnection(connection.cableConnectionType,
-                        connection.connectionLengthInfos, input, cancelToken);
+                    var connValidationResult = ValidateCableConnection(connection.connectionType,
+                        connection.lengthInfos, input, cancelToken);
 
-                    connValidationResult4OneConns.Add(new ConnValidationResult4OneConn(connection.cableConnectionType,
+                    connValidationResult4OneConns.Add(new ConnValidationResult4OneConn(connection.connectionType,
                         connValidationResult));
 
                     // Cancellation is checked after each connection, so a long list can be stopped
@@ -123,7 +123,7 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
             // when CheckInputParameters returned false, hence the null-conditional.
             var allConnValidationResults = new ConnValidationResult4AllConn(
                 connValidationResult4OneConns, missingCableTypes, signalConnTypesValidity, hasAxisEncodersValidity,
-                input?.LoadDistributionType ?? LoadDistributionType.NotSpecified, encoderValidations);
+                input?.LoadDistributionType ?? LoadDistributionType.None, encoderValidations);
 
             return new ValidateCableConnectionsResult(allConnValidationResults);
         }
@@ -204,17 +204,17 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         private static ValidationResult ValidateHasAxisEncoders(ISignalCableOverallValidation validator,
             LoadDistributionType loadDistributionType, bool isMotorSelected)
         {
-            if (loadDistributionType == LoadDistributionType.NotSpecified)
+            if (loadDistributionType == LoadDistributionType.None)
             {
-                return ValidationResult.NotSet;
+                return ValidationResult.Unknown;
             }
 
             if (!isMotorSelected)
             {
-                return ValidationResult.NotSet;
+                return ValidationResult.Unknown;
             }
 
-            return validator.HasAxisEncoders() ? ValidationResult.NotSet : ValidationResult.OK;
+            return validator.HasAxisEncoders() ? ValidationResult.Unknown : ValidationResult.Ok;
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
             }
 
             // Power cable
-            if (input.Connections.Any(x => x.cableConnectionType == CableConnectionType.PowerCable))
+            if (input.Connections.Any(x => x.connectionType == CableConnectionType.Power))
             {
                 // The power cable needs both a length provider and a current checker, because
                 // ValidatePowerConnection uses both without null checks.
@@ -258,35 +258,35 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
             }
 
             // Encoder cable
-            if (input.Connections.Any(x => x.cableConnectionType == CableConnectionType.Encoder) &&
+            if (input.Connections.Any(x => x.connectionType == CableConnectionType.Signal) &&
                 input.PermissibleCableLengthProviders.PermissibleSignalCableLengthProvider is null)
             {
                 return false;
             }
 
             // Brake cable
-            if (input.Connections.Any(x => x.cableConnectionType == CableConnectionType.Brake) &&
+            if (input.Connections.Any(x => x.connectionType == CableConnectionType.Brake) &&
                 input.PermissibleCableLengthProviders.PermissibleBrakeCableLengthProvider is null)
             {
                 return false;
             }
 
             // Temperature cable
-            if (input.Connections.Any(x => x.cableConnectionType == CableConnectionType.Temperature) &&
+            if (input.Connections.Any(x => x.connectionType == CableConnectionType.Temperature) &&
                 input.PermissibleCableLengthProviders.PermissibleTemperatureCableLengthProvider is null)
             {
                 return false;
             }
 
             // DMS1 cable
-            if (input.Connections.Any(x => x.cableConnectionType == CableConnectionType.Dms1Encoder) &&
+            if (input.Connections.Any(x => x.connectionType == CableConnectionType.DirectMeasurementSystem1) &&
                 input.PermissibleCableLengthProviders.PermissibleDms1CableLengthProvider is null)
             {
                 return false;
             }
 
             // DMS2 cable
-            if (input.Connections.Any(x => x.cableConnectionType == CableConnectionType.Dms2Encoder) &&
+            if (input.Connections.Any(x => x.connectionType == CableConnectionType.DirectMeasurementSystem2) &&
                 input.PermissibleCableLengthProviders.PermissibleDms2CableLengthProvider is null)
             {
                 return false;
@@ -304,11 +304,11 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         {
             switch (type)
             {
-                case CableConnectionType.PowerCable:
+                case CableConnectionType.Power:
                     return ValidatePowerConnection(info, input.PowerConnectorType, input.SelectedProductInfo,
                         input.PermissibleCableLengthProviders.PermissiblePowerCableLengthProvider,
                         input.CurrentChecker, cancelToken);
-                case CableConnectionType.Encoder:
+                case CableConnectionType.Signal:
                     return ValidateSignalConnection(info, input.SelectedProductInfo,
                         input.PermissibleCableLengthProviders.PermissibleSignalCableLengthProvider,
                         input.EncoderEvaluation,
@@ -323,7 +323,7 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
                         input.PermissibleCableLengthProviders.PermissibleTemperatureCableLengthProvider,
                         input.EncoderEvaluation,
                         input.SignalConnTypeProperties.TemperatureConnectionType, cancelToken);
-                case CableConnectionType.Dms1Encoder:
+                case CableConnectionType.DirectMeasurementSystem1:
                     var dms1Result = ValidateDmsConnection(info, input.SelectedProductInfo,
                         input.PermissibleCableLengthProviders.PermissibleDms1CableLengthProvider,
                         input.EncoderEvaluation,
@@ -334,7 +334,7 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
                     var integrityValidationResult = ValidateSme12xIntegrity(input.SignalConnTypeProperties.Dms1ConnectionType,
                         input.SignalConnTypeProperties.TemperatureConnectionType);
                     return dms1Result.MergeIntoConnectionValidity(integrityValidationResult);
-                case CableConnectionType.Dms2Encoder:
+                case CableConnectionType.DirectMeasurementSystem2:
                     return ValidateDmsConnection(info, input.SelectedProductInfo,
                         input.PermissibleCableLengthProviders.PermissibleDms2CableLengthProvider,
                         input.EncoderEvaluation,
@@ -353,25 +353,25 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         internal static ValidationResult ValidateSme12xIntegrity(SignalConnectionType dms1ConnType,
             SignalConnectionType tempConnType)
         {
-            if (dms1ConnType != SignalConnectionType.Sme120StandardCable &&
-                dms1ConnType != SignalConnectionType.Sme120ExtendedCable)
+            if (dms1ConnType != SignalConnectionType.SIG_SME120 &&
+                dms1ConnType != SignalConnectionType.SIG_SME125)
             {
-                return ValidationResult.NotSet;
+                return ValidationResult.Unknown;
             }
 
-            if (dms1ConnType == SignalConnectionType.Sme120StandardCable &&
-                tempConnType != SignalConnectionType.TemperatureStandardCable)
+            if (dms1ConnType == SignalConnectionType.SIG_SME120 &&
+                tempConnType != SignalConnectionType.SIG_TEMPERATURE_SME120)
             {
-                return ValidationResult.NotOkError;
+                return ValidationResult.Error;
             }
 
-            if (dms1ConnType == SignalConnectionType.Sme120ExtendedCable &&
-                tempConnType != SignalConnectionType.TemperatureExtendedCable)
+            if (dms1ConnType == SignalConnectionType.SIG_SME125 &&
+                tempConnType != SignalConnectionType.SIG_TEMPERATURE_SME125)
             {
-                return ValidationResult.NotOkError;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.OK;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         {
             if (!connectionInfos.HasAnyCable)
             {
-                return new ConnectionValidationResult(ValidationResult.NotSet);
+                return new ConnectionValidationResult(ValidationResult.Unknown);
             }
 
             var cableProductValidation = new PowerCableProductValidation(DbAdapterForCables,
@@ -423,9 +423,9 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
                 isCableSuitableResult,
                 lengthCheckResult.Item1,
                 currentCheckResult.Item1.Result,
-                ValidationResult.NotSet,
-                ValidationResult.NotSet,
-                new OverallSignalConnValidationResult(ValidationResult.NotSet));
+                ValidationResult.Unknown,
+                ValidationResult.Unknown,
+                new OverallSignalConnValidationResult(ValidationResult.Unknown));
         }
 
         /// <summary>
@@ -498,25 +498,25 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         {
             var signalInterfaceResult = cableProductValidation.ValidateSignalConnectionInterface();
             var invalidConnectedCableNumberResult = cableProductValidation.ValidateConnectionValidity();
-            var driveCliqEncoderResult = ValidationResult.NotSet;
-            if (connectionType == SignalConnectionType.DriveCliqEncoderCable)
+            var driveCliqEncoderResult = ValidationResult.Unknown;
+            if (connectionType == SignalConnectionType.SIG_DQ)
             {
                 // If encoderEvaluation is null, a DRIVE-CLiQ encoder cable counts as not allowed.
                 driveCliqEncoderResult = encoderEvaluation is not null && encoderEvaluation.DriveCliqEncoderAllowed()
-                    ? ValidationResult.OK
-                    : ValidationResult.NotOkError;
+                    ? ValidationResult.Ok
+                    : ValidationResult.Error;
             }
 
             if (!connectionInfos.HasAnyCable)
             {
-                return new ConnectionValidationResult(ValidationResult.NotSet,
+                return new ConnectionValidationResult(ValidationResult.Unknown,
                     invalidConnectedCableNumberResult,
-                    ValidationResult.NotSet,
-                    ValidationResult.NotSet,
-                    ValidationResult.NotSet,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown,
                     signalInterfaceResult,
                     driveCliqEncoderResult,
-                    new OverallSignalConnValidationResult(ValidationResult.NotSet));
+                    new OverallSignalConnValidationResult(ValidationResult.Unknown));
             }
 
             var isCableSuitableResult = cableProductValidation.ValidateCableSuitability();
@@ -539,10 +539,10 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
                 invalidConnectedCableNumberResult,
                 isCableSuitableResult,
                 lengthCheckResult.Item1,
-                ValidationResult.NotSet,
+                ValidationResult.Unknown,
                 signalInterfaceResult,
                 driveCliqEncoderResult,
-                new OverallSignalConnValidationResult(ValidationResult.NotSet));
+                new OverallSignalConnValidationResult(ValidationResult.Unknown));
         }
 
         /// <summary>
@@ -555,17 +555,17 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
         {
             var validation = new SignalCableProductValidation(DbAdapterForCables,
                 selectedProductInfo.SelectionInfoMotor, selectedProductInfo.SelectionInfoConverter, connectionInfos,
-                SignalConnectionType.BrakeCable);
+                SignalConnectionType.SIG_BRAKE);
 
-            var signalInterfaceResult = ValidationResult.NotSet;
+            var signalInterfaceResult = ValidationResult.Unknown;
             var invalidConnectedCableNumberResult = validation.ValidateConnectionValidity();
 
             if (!connectionInfos.HasAnyCable)
             {
-                return new ConnectionValidationResult(ValidationResult.NotSet,
-                    invalidConnectedCableNumberResult, ValidationResult.NotSet, ValidationResult.NotSet,
-                    ValidationResult.NotSet, signalInterfaceResult, ValidationResult.NotSet,
-                    new OverallSignalConnValidationResult(ValidationResult.NotSet));
+                return new ConnectionValidationResult(ValidationResult.Unknown,
+                    invalidConnectedCableNumberResult, ValidationResult.Unknown, ValidationResult.Unknown,
+                    ValidationResult.Unknown, signalInterfaceResult, ValidationResult.Unknown,
+                    new OverallSignalConnValidationResult(ValidationResult.Unknown));
             }
 
             var isCableSuitableResult = validation.ValidateCableSuitability();
@@ -585,10 +585,10 @@ namespace Shared.Cable.ApplicationServices.VS_ValidateCableConnections
                 invalidConnectedCableNumberResult,
                 isCableSuitableResult,
                 lengthCheckResult.Item1,
-                ValidationResult.NotSet,
+                ValidationResult.Unknown,
                 signalInterfaceResult,
-                ValidationResult.NotSet,
-                new OverallSignalConnValidationResult(ValidationResult.NotSet));
+                ValidationResult.Unknown,
+                new OverallSignalConnValidationResult(ValidationResult.Unknown));
         }
 
         /// <summary>

@@ -51,12 +51,12 @@ public sealed class AssignmentServiceJob(
     private void SetCuCompatibility(ControlUnitAssignmentInfo[] assignmentInfos, int cuInternalId)
     {
         var controlUnitData = _dbAdapter.GetControlUnitDataById(cuInternalId);
-        ControlUnitGeneration controlUnitGeneration = controlUnitData?.Generation ?? ControlUnitGeneration.Old;
+        ControlUnitGeneration controlUnitGeneration = controlUnitData?.Generation ?? ControlUnitGeneration.Gen2;
 
         foreach (var axisAssignment in assignmentInfos)
         {
             if (axisAssignment is not ControlUnitAxisAssignmentInfo { HasCua: true } ||
-                controlUnitGeneration == ControlUnitGeneration.New)
+                controlUnitGeneration == ControlUnitGeneration.Gen3)
             {
                 // The third argument is always an empty string.
                 axisAssignment.IsCompatibleWithCuGeneration = _dbAdapter.IsSupportedCuConverterCombination(cuInternalId,

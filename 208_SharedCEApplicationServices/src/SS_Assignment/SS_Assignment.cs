@@ -11,7 +11,7 @@ namespace Shared.CE.ApplicationServices.SS_Assignment;
 public sealed class SS_Assignment(IServiceJobEx<AssignmentInput, AssignmentResult> serviceJob,
     IServiceInfrastructure serviceInfrastructure)
     : ServiceBaseEx<AssignmentInput, AssignmentResult>(serviceJob, serviceInfrastructure,
-        priority: TaskPriority.normal, maxRequestCacheSize: MaxRequestCacheSize)
+        taskPriority: TaskPriority.Normal, maxRequestCacheSize: MaxRequestCacheSize)
 {
     private const int MaxRequestCacheSize = 10;
 }

@@ -12,4 +12,4 @@ public sealed class SS_ConsumerGroupConsumptions(
     IServiceJobEx<ConsumerGroupConsumptionsInput, ConsumerGroupConsumptionsResult> serviceJob,
     IServiceInfrastructure serviceInfrastructure)
     : ServiceBaseEx<ConsumerGroupConsumptionsInput, ConsumerGroupConsumptionsResult>(serviceJob,
-        serviceInfrastructure, priority: TaskPriority.high, maxRequestCacheSize: 10);
+        serviceInfrastructure, taskPriority: TaskPriority.High, maxRequestCacheSize: 10);

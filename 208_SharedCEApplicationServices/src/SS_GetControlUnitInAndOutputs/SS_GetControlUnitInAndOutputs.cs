@@ -1,5 +1,6 @@
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 
 namespace Shared.CE.ApplicationServices.SS_GetControlUnitInAndOutputs;
 
@@ -10,7 +11,7 @@ public class SS_GetControlUnitInAndOutputs(
     IServiceJobEx<GetControlUnitInAndOutputsInput, GetControlUnitInAndOutputsResult> serviceJob,
     IServiceInfrastructure serviceInfrastructure)
     : ServiceBaseEx<GetControlUnitInAndOutputsInput, GetControlUnitInAndOutputsResult>(serviceJob,
-        serviceInfrastructure, maxRequestCacheSize: MaxRequestTableSize)
+        serviceInfrastructure, taskPriority: TaskPriority.Normal, maxRequestCacheSize: MaxRequestTableSize)
 {
     private const int MaxRequestTableSize = 10;
 }

@@ -13,7 +13,7 @@ public sealed class SS_GetReassignmentTargets : ServiceBaseEx<GetReassignmentTar
     private const int MaxRequestCacheSize = 10;
         
     public SS_GetReassignmentTargets(IServiceJobEx<GetReassignmentTargetsInput, GetReassignmentTargetsResult> serviceJob,
-        IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.MediumHigh, MaxRequestCacheSize)
+        IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.High, MaxRequestCacheSize)
     {
     }
 }

@@ -44,7 +44,7 @@ public class AxisFrequencyLimitValidationServiceJob : ServiceJobExBase<AxisFrequ
             string itemId = container.ItemId;
             ValidationResult combiPerformanceResult = ValidateCombiPerformance(container);
             // The converter entry for the axis is its pulse frequency. A missing value makes the
-            // cycle clock check NotEvaluable, with no limits and no alternatives.
+            // cycle clock check Irrelevant, with no limits and no alternatives.
             ValidationResult cycleClockResult = ValidateCycleClock(container, container.Performance, input.ConverterData[container.ItemId], out (double?, double?) cycleClockLimits, out Performance[] availablePerformances);
             int? maxMotorOutputFrequency = input.MotorData[container.ItemId]?.GetMaxMotorOutputFrequency();
             ValidationResult outputFrequencyResult = ValidateOutputFrequency(container, maxMotorOutputFrequency, out double? outputFrequencyLimit);
@@ -72,7 +72,7 @@ public class AxisFrequencyLimitValidationServiceJob : ServiceJobExBase<AxisFrequ
         availablePerformances = Enumerable.Empty<Performance>().ToArray();
         if (!actualPulseFrequency.HasValue)
         {
-            return ValidationResult.NotEvaluable;
+            return ValidationResult.Irrelevant;
         }
             
         Performance[] allPerformances = _performanceProvider.GetAvailable(container.ControlMode, container.StandardSupplySystem, container.TypeOfConstruction, container.FrameSize, container.IsExpansion);
@@ -98,7 +98,7 @@ public class AxisFrequencyLimitValidationServiceJob : ServiceJobExBase<AxisFrequ
             
         if (!relevantCycleClocks.Any())
         {
-            return ValidationResult.Failed;
+            return ValidationResult.Error;
         }
 
         // The limits are only set once at least one clock matches. Otherwise they stay (null,
@@ -108,15 +108,15 @@ public class AxisFrequencyLimitValidationServiceJob : ServiceJobExBase<AxisFrequ
         // A null current performance is never in the list, so it fails here.
         if (!availablePerformances.Contains(actualPerformance))
         {
-            return ValidationResult.Failed;
+            return ValidationResult.Error;
         }
 
-        return ValidationResult.Success;
+        return ValidationResult.Ok;
     }
 
     /// <summary>
     /// Only Servo and IPos axes with a set sampling are checked. For all others the limit stays
-    /// null and the result is NotEvaluable.
+    /// null and the result is Irrelevant.
     /// </summary>
     private static ValidationResult ValidateOutputFrequency(ExtendedAxisPropertyContainer container, int? outputFrequency, out double? limit)
     {
@@ -130,12 +130,12 @@ public class AxisFrequencyLimitValidationServiceJob : ServiceJobExBase<AxisFrequ
             // An unknown motor maximum passes. Equality with the limit also passes.
             if (outputFrequency.HasValue && outputFrequency.Value > limit.GetValueOrDefault())
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
-            return ValidationResult.Success;
+            return ValidationResult.Ok;
         }
     
-        return ValidationResult.NotEvaluable;
+        return ValidationResult.Irrelevant;
     }
 
     private static ValidationResult ValidateCombiPerformance(ExtendedAxisPropertyContainer container)
@@ -148,12 +148,12 @@ public class AxisFrequencyLimitValidationServiceJob : ServiceJobExBase<AxisFrequ
             // performance fails.
             if (container.Performance != PerformanceConstants.Medium_125_125)
             {
-                return ValidationResult.Failed;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.Success;
+            return ValidationResult.Ok;
         }
 
-        return ValidationResult.NotEvaluable;
+        return ValidationResult.Irrelevant;
     }
 }

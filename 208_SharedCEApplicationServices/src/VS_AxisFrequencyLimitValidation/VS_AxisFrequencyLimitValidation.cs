@@ -13,7 +13,7 @@ public sealed class VS_AxisFrequencyLimitValidation : ServiceBaseEx<AxisFrequenc
     private const int MaxRequestTableSize = 25;
     
     public VS_AxisFrequencyLimitValidation(IServiceJobEx<AxisFrequencyLimitValidationInput, AxisFrequencyLimitValidationResult> serviceJob,
-        IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+        IServiceInfrastructure serviceInfrastructure) : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
     {
     }
 }

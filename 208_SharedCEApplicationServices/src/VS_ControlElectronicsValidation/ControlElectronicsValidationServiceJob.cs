@@ -75,13 +75,13 @@ namespace Shared.CE.ApplicationServices.VS_ControlElectronicsValidation
                 // defaults.
                 return new ControlElectronicsValidationResult
                 {
-                    MaxCUsAssignment = ValidationResult.NotValidable,
-                    MaxCU3x0sAssignment = ValidationResult.NotValidable,
+                    MaxCUsAssignment = ValidationResult.Unknown,
+                    MaxCU3x0sAssignment = ValidationResult.Unknown,
                     MaxNxModulesAssignment = validationResultMaxAssignedCuNotFound,
                     MaxNx10ModulesAssignment = validationResultMaxAssignedCu10NotFound,
                     MaxNx15ModulesAssignment = validationResultMaxAssignedCu15NotFound,
                     MaxCombiAssignment = validationResultMaxCombiAssignmentNotFound,
-                    MaxHighPerformanceAxis = ValidationResult.NotValidable,
+                    MaxHighPerformanceAxis = ValidationResult.Unknown,
                     MaxAssignableCUs = 0,
                     MaxAssignableNx10Modules = 0,
                     MaxAssignableNx15Modules = 0,

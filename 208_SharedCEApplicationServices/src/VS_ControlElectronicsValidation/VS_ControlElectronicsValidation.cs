@@ -21,7 +21,7 @@ namespace Shared.CE.ApplicationServices.VS_ControlElectronicsValidation
         /// <param name="serviceJob"><see cref="IServiceJobEx{TInput, TResult}"/> of control electronics validation service. This service job is used to validate assignment of control units to CPUs. </param>        
         /// <param name="serviceInfrastructure"><see cref="IServiceInfrastructure"/>  implementing database update and logging</param>
         public VS_ControlElectronicsValidation(IServiceJobEx<ControlElectronicsValidationInput, ControlElectronicsValidationResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-            : base(serviceJob, serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+            : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
     }

@@ -20,6 +20,6 @@ public sealed class VS_CrossControlUnitValidation : ServiceBaseEx<CrossControlUn
     /// <param name="serviceJob">Service job for cross-control unit validation.</param>
     /// <param name="serviceInfrastructure">Service infrastructure.</param>
     public VS_CrossControlUnitValidation(IServiceJobEx<CrossControlUnitValidationInput, CrossControlUnitValidationResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
     { }
 }

@@ -15,6 +15,6 @@ public class VS_SafetyLicenceValidation : ServiceBaseEx<SafetyLicenceValidationI
     private const int MaxRequestTableSize = 25;
 
     public VS_SafetyLicenceValidation(IServiceJobEx<SafetyLicenceValidationInput, SafetyLicenceValidationResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
     { }
 }

@@ -14,5 +14,6 @@ namespace Shared.Common.DomainModel.Commons.Enums
         V_f_linear_Advanced = 5,
         V_f_parabolic = 6,
         V_f_programmable = 7,
+        IPos = 8,         // positioning axis (208 AxisFrequencyLimitValidation checks it like Servo)
     }
 }

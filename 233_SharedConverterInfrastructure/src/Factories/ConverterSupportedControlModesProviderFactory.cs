@@ -50,7 +50,7 @@ public class ConverterSupportedControlModesProviderFactory : ISupportedControlMo
         var orderNumber = GetSelectedConverterOrderPrimaryOrderNumber(axis, axisDriveType);
         // Only MotorModule selects the motor module provider; every other drive type, including
         // unset ones, falls through to the frequency inverter provider.
-        if (axisDriveType == PersistedAxisDriveType.MotorModule)
+        if (axisDriveType == PersistedAxisDriveType.MultiAxis)
         {
             return new MoMoSupportedControlModesProvider(DbAdapterForMotorModules, DbAdapterForPortfolioSelection, orderNumber);
         }
@@ -71,7 +71,7 @@ public class ConverterSupportedControlModesProviderFactory : ISupportedControlMo
 
         // The container name follows the drive type: motor modules use "MotorModule", everything
         // else uses "Inverter".
-        var converterTypeControlDrive = driveType == PersistedAxisDriveType.MotorModule ? "MotorModule" : "Inverter";
+        var converterTypeControlDrive = driveType == PersistedAxisDriveType.MultiAxis ? "MotorModule" : "Inverter";
         var converterTypeArticleContainer = ReadOnlyArticleObjectManager.GetArticleContainerOfType(converter, converterTypeControlDrive);
         if (converterTypeArticleContainer == null)
         {
@@ -88,6 +88,6 @@ public class ConverterSupportedControlModesProviderFactory : ISupportedControlMo
         // container are ignored.
         return ArticleWithQuantityMapper.ToDomain(
             ReadOnlyArticlePersistence.RestoreArticles(converterTypeArticles)
-            .FirstOrDefault(x => x.Type == PersistedArticleType.Primary)).OrderNumber;
+            .FirstOrDefault(x => x.Type == PersistedArticleType.PrimaryProduct)).OrderNumber;
     }
 }

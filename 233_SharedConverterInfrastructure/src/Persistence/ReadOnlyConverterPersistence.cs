@@ -94,10 +94,10 @@ public class ReadOnlyConverterPersistence : IReadOnlyConverterPersistence {
         var userUnitId = PropertyPersistence.ReadEnum<PersistedUnitId>(sizerConverter, $"ExtraRatedCurrentFor24V{KeyExtNumericInputValueUserUnitId}");
 
         // A result is always returned, even when nothing is stored; DomainValue may then be null
-        // and a missing unit becomes PersistedUnitId.None.
+        // and a missing unit becomes PersistedUnitId.Undefined.
         return new PersistedConverterNumericInputValue {
             DomainValue = value,
-            UserUnitId = userUnitId ?? PersistedUnitId.None
+            UserUnitId = userUnitId ?? PersistedUnitId.Undefined
         };
     }
 
@@ -108,11 +108,11 @@ public class ReadOnlyConverterPersistence : IReadOnlyConverterPersistence {
         var value = PropertyPersistence.ReadSZDouble(sizerConverter, "ExtraPeakCurrentFor24V");
         var userUnitId = PropertyPersistence.ReadEnum<PersistedUnitId>(sizerConverter, $"ExtraPeakCurrentFor24V{KeyExtNumericInputValueUserUnitId}");
 
-        // A result is always returned here too, with PersistedUnitId.None standing in for a unit
+        // A result is always returned here too, with PersistedUnitId.Undefined standing in for a unit
         // that was never stored.
         return new PersistedConverterNumericInputValue {
             DomainValue = value,
-            UserUnitId = userUnitId ?? PersistedUnitId.None
+            UserUnitId = userUnitId ?? PersistedUnitId.Undefined
         };
     }
 

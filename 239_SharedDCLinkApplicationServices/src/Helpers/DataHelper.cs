@@ -6,7 +6,7 @@ using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.DCLink.DomainModel;
 using Shared.DCLink.DomainServices.ProductRule;
 
@@ -27,7 +27,7 @@ public static class DataHelper
             return string.Empty;
         }
 
-        return new SZDouble(_unitConverter.Convert(value.Value, sourceUnit, targetUnit)).Double2String(CultureInfo.InvariantCulture);
+        return GuiRelevant.Double2String(new SZDouble(_unitConverter.Convert(value.Value, sourceUnit, targetUnit)), CultureInfo.InvariantCulture);
     }
 
 
@@ -54,7 +54,7 @@ public static class DataHelper
             return string.Empty;
         }
 
-        string valueString = freqConvRatedPower.Value.Double2String(CultureInfo.InvariantCulture);
+        string valueString = GuiRelevant.Double2String(freqConvRatedPower.Value, CultureInfo.InvariantCulture);
         // Example: a rated power of 7.5 gives "(7.5 kW)"; no power gives an empty string.
         return $"({valueString} kW)";
     }

@@ -23,7 +23,7 @@ namespace Shared.DCLink.ApplicationServices.SS_GetBrakingResistorConfigData
 
         /// <inheritdoc />
         public SS_GetBrakingResistorConfigData(IServiceInfrastructure serviceInfrastructure, IDBAdapterForFreqConv dbAdapterForFreqConv)
-            : base(serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
             _dbAdapterForFreqConv = dbAdapterForFreqConv;
         }

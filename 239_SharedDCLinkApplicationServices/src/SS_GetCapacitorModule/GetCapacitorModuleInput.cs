@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using Siemens.Sizer.UnitHandling;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
-using Shared.DCLink.DomainServices.Interfaces.SS_GetCapacitorModule;
 
 namespace Shared.DCLink.ApplicationServices.SS_GetCapacitorModule
 {

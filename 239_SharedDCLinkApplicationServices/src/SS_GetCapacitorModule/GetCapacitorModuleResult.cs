@@ -5,7 +5,6 @@ using Siemens.Sizer.UnitHandling;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.DCLink.DomainModel;
-using Shared.DCLink.DomainServices.Interfaces.SS_GetCapacitorModule;
 
 namespace Shared.DCLink.ApplicationServices.SS_GetCapacitorModule
 {

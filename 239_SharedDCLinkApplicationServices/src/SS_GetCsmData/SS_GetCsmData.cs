@@ -16,7 +16,7 @@ namespace Shared.DCLink.ApplicationServices.SS_GetCsmData
 
         /// <inheritdoc />
         public SS_GetCsmData(IServiceInfrastructure serviceInfrastructure, ICsmDataProvider csmDataProvider)
-            : base(serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
             _csmDataProvider = csmDataProvider;
         }

@@ -39,11 +39,10 @@ public sealed class GetDcLinkAssignmentServiceJob : ServiceJobExBase<GetDcLinkAs
             CoolingMethod = coolingMethod,
             LineModuleType = input.DimSpecProvider.LineModuleType,
             ValidationResult = input.ValidationResult,
+            // Null-conditional so that a null assigned-axes collection stays null, assuming
+            // CloneEnumerable passes null through.
+            AssignedAxes = input.AssignedAxes.CloneEnumerable()?.ToArray(),
         };
-
-        // Null-conditional so that a null assigned-axes collection stays null, assuming
-        // CloneEnumerable passes null through.
-        result.AssignedAxes = input.AssignedAxes.CloneEnumerable()?.ToArray();
 
         return result;
     }

@@ -16,7 +16,7 @@ public sealed class SS_GetDcLinkAssignment : ServiceBaseEx<GetDcLinkAssignmentIn
     public SS_GetDcLinkAssignment(
         IServiceJobEx<GetDcLinkAssignmentInput, GetDcLinkAssignmentResult> serviceJob,
         IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.AboveNormal, RequestCacheSize)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.High, RequestCacheSize)
     {
     }
 }

@@ -91,7 +91,7 @@ namespace Shared.DCLink.ApplicationServices.SS_GetPowerGroupData
             // single step.
             progressReporter.StepForwardBy(50);
 
-            if (input.CalculationMethod == PowerCalculationMethod.Assigned)
+            if (input.CalculationMethod == PowerCalculationMethod.TotalPowerRating)
             {
                 totalPowerValues = TotalPowerCalculations.GetTotalPowerValues(
                     input.AxisInfo.Select(x => x.PowerData).ToList(),
@@ -144,7 +144,7 @@ namespace Shared.DCLink.ApplicationServices.SS_GetPowerGroupData
 
             foreach (PowerGroupAxisInfoInput axisInfo in axisInfoList)
             {
-                if (calculationMethod == PowerCalculationMethod.CommonDcLink)
+                if (calculationMethod == PowerCalculationMethod.ParaxialRating)
                 {
                     // An axis counts toward the paraxial curve only when it appears in both
                     // selections; otherwise its points are still computed with the flag cleared.

@@ -35,7 +35,7 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
             {
                 // Missing groups, converter data or mechanical provider rate the result as
                 // incomplete.
-                return new CalculatePowerDataResult(powerCurvesForEachAxes, ValidationResult.IncompleteData);
+                return new CalculatePowerDataResult(powerCurvesForEachAxes, ValidationResult.Unknown);
             }
 
             cancellationToken.ThrowIfCancellationRequested();
@@ -43,7 +43,7 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
             var mechanicalSystemDataForDcLink = input.MechanicalSystemDataProviderForDcLink.GetMechanicalSystemDataForDcLink();
             if (mechanicalSystemDataForDcLink == null)
             {
-                return new CalculatePowerDataResult(powerCurvesForEachAxes, ValidationResult.IncompleteData);
+                return new CalculatePowerDataResult(powerCurvesForEachAxes, ValidationResult.Unknown);
             }
 
             // Checks across all groups; one axis in any group is enough.
@@ -65,7 +65,7 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
             {
                 // With no axes at all there is nothing to rate, so the empty result counts as
                 // valid; with axes but missing data it is not valid.
-                var validationResult = isAxesDataExists ? ValidationResult.NotValid : ValidationResult.ValidWithNoWarning;
+                var validationResult = isAxesDataExists ? ValidationResult.Error : ValidationResult.Ok;
                 return new CalculatePowerDataResult(new List<PowerData>(), validationResult);
             }
 
@@ -76,7 +76,7 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
 
                 // Re-discretizing applies only to synchronous groups whose axes share an identical
                 // cycle time.
-                var shouldReDiscretize = powerGroupInfo.CalculationMethod == PowerCalculationMethod.Synchronous && mechanicalSystemDataForDcLink.IsCycleTimeIdentical(powerGroupInfo.AxisIds.ToArray());
+                var shouldReDiscretize = powerGroupInfo.CalculationMethod == PowerCalculationMethod.ParaxialRating && mechanicalSystemDataForDcLink.IsCycleTimeIdentical(powerGroupInfo.AxisIds.ToArray());
                 // Recomputed per group, so each group uses the delta t common to its own axes
                 // only.
                 commonDeltaT = mechanicalSystemDataForDcLink.CalculateCommonDeltaT(powerGroupInfo.AxisIds.ToArray());
@@ -99,12 +99,12 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
                 }
             }
             
-            var validResult = ValidationResult.ValidWithNoWarning;
+            var validResult = ValidationResult.Ok;
             // All valid gives no warning, some invalid gives a warning, all invalid gives not
             // valid. E.g. 3 axes with 1 invalid rate as ValidWithWarning.
             if (powerCurvesForEachAxes.Any(powerCurve => !powerCurve.IsValid))
             {
-                validResult = powerCurvesForEachAxes.All(powerCurve => !powerCurve.IsValid) ?  ValidationResult.NotValid : ValidationResult.ValidWithWarning;
+                validResult = powerCurvesForEachAxes.All(powerCurve => !powerCurve.IsValid) ?  ValidationResult.Error : ValidationResult.Warning;
             }
             
             return new CalculatePowerDataResult(powerCurvesForEachAxes, validResult);
@@ -147,7 +147,7 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
                 }
             }
 
-            return new PowerData(axisId, 0, new List<double>());
+            return new PowerData(axisId, 0, new List<double>(), false, null, false);
         }
         
         /// <summary>

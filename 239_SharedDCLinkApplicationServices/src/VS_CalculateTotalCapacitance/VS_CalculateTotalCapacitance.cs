@@ -1,7 +1,6 @@
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
-using Shared.DCLink.ApplicationServices.VS_CalculateDcLinkSymmetrization;
 using Shared.DCLink.DomainServices;
 using System.Linq;
 using System.Threading;

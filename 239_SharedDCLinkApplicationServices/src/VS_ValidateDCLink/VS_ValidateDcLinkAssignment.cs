@@ -39,7 +39,7 @@ public class VS_ValidateDcLinkAssignment :
         CancelableProgress<int> progress, CancellationToken cancelToken)
     {
         List<ConnectedAxes> assignedAxes = new List<ConnectedAxes>();
-        ValidationResult validationResult = ValidationResult.SUCCESS;
+        ValidationResult validationResult = ValidationResult.Ok;
 
         // Invalid input gives an empty assignment with SUCCESS, not an error.
         if (InputDataIsValid(input))

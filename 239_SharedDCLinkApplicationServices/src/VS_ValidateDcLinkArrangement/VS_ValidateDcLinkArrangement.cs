@@ -1,5 +1,4 @@
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.ApplicationServices.Commons.Compression;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.TaskScheduling;
 using Shared.Common.DomainModel.Commons;

@@ -39,13 +39,13 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
 
             var resultValidity = IsFreqConvSelected(freqConvInfo.IsFreqConvSelected);
             var validationRuleData = new SerializableKeyValuePair<ProductRuleViolationForDcLink, ValidationResult>(
-                ProductRuleViolationForDcLink.FREQ_CONV_IS_SELECTED, resultValidity);
+                ProductRuleViolationForDcLink.FreqConvNotSelected, resultValidity);
 
             result.Add(validationRuleData); 
             
             // Without a selected converter, the later checks would read data that has no meaning,
             // so the result stops after one entry.
-            if (resultValidity == ValidationResult.RULE_VIOLATED)
+            if (resultValidity == ValidationResult.Error)
             {
                 return result;
             }
@@ -57,13 +57,13 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             // support flag alone decides the outcome here.
             resultValidity = IsFreqConvSupportsDcLink(resultValidity, freqConvInfo.DcLinkSupport);
             validationRuleData = new SerializableKeyValuePair<ProductRuleViolationForDcLink, ValidationResult>(
-                ProductRuleViolationForDcLink.FREQ_CONV_SUPPORTS_DC_LINK, resultValidity);
+                ProductRuleViolationForDcLink.FreqConvBaseTypeMismatch, resultValidity);
 
             result.Add(validationRuleData);
 
             // A converter that cannot join a DC link gets no further checks; the list then holds
             // exactly two entries.
-            if (resultValidity == ValidationResult.RULE_VIOLATED)
+            if (resultValidity == ValidationResult.Error)
             {
                 return result;
             }
@@ -75,7 +75,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             // validation goes on, so the frame size, group and connection checks still run.
             resultValidity = IsAssignedProductLimitationMismatch(axisCount, freqConvInfo.DcLinkAssignmentLimitation);
             validationRuleData = new SerializableKeyValuePair<ProductRuleViolationForDcLink, ValidationResult>(
-                ProductRuleViolationForDcLink.ASSIGNED_PRODUCT_LIMITATION, resultValidity);
+                ProductRuleViolationForDcLink.AssignedProductLimitationMismatch, resultValidity);
 
             result.Add(validationRuleData);
              
@@ -88,7 +88,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             resultValidity = IsFrameSizeEqualsWithDCLinkFrameSize(freqConvInfo.FrameSize, dcLinkInfo.DimSpecProvider, 
                 freqConvInfo.LowVoltageFrameSizeRestriction, freqConvInfo.VoltageLimitsMin.Item2);
             validationRuleData = new SerializableKeyValuePair<ProductRuleViolationForDcLink, ValidationResult>(
-                ProductRuleViolationForDcLink.FRAME_SIZE, resultValidity);
+                ProductRuleViolationForDcLink.DCLinkFrameSizeMismatch, resultValidity);
 
             result.Add(validationRuleData);
 
@@ -98,7 +98,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
 
             resultValidity = IsLogicalGroupEqualsWithDcLinkLogicalGroup(freqConvInfo.DcLinkLogicalGroup, dcLinkInfo.DimSpecProvider);
             validationRuleData = new SerializableKeyValuePair<ProductRuleViolationForDcLink, ValidationResult>(
-                ProductRuleViolationForDcLink.LOGICAL_GROUP, resultValidity);
+                ProductRuleViolationForDcLink.DCLinkLogicalGroupMismatch, resultValidity);
 
             result.Add(validationRuleData);
 
@@ -108,10 +108,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             // The caller passes true when the axis has no connected axis, or when its connected
             // axis is itself under a DC link group.
             resultValidity = isConnectedAxisUnderDcLinkGroup
-                ? ValidationResult.SUCCESS
-                : ValidationResult.RULE_VIOLATED;
+                ? ValidationResult.Ok
+                : ValidationResult.Error;
             validationRuleData = new SerializableKeyValuePair<ProductRuleViolationForDcLink, ValidationResult>(
-                ProductRuleViolationForDcLink.CONNECTED_AXIS, resultValidity);
+                ProductRuleViolationForDcLink.DMMPairOutOfScope, resultValidity);
 
             result.Add(validationRuleData);
 
@@ -134,10 +134,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             // DC Link model may be empty. In this case LogicalGroup is 0 -> SUCCESS.
             if (logicalGroup != 0 && deviceLogicalGroup != logicalGroup)
             {
-                return ValidationResult.RULE_VIOLATED;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.SUCCESS;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -153,10 +153,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             // it.
             if (dcLinkAssignmentLimitation != null && axisCount > dcLinkAssignmentLimitation)
             {
-                return ValidationResult.EXCEEDS_LIMIT;
+                return ValidationResult.Warning;
             }
             
-            return ValidationResult.SUCCESS;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -168,10 +168,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
         {
             if (!isSelected)
             {
-                return ValidationResult.RULE_VIOLATED;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.SUCCESS;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -184,17 +184,17 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
         {
             // If the converter is not selected, this rule reports SUCCESS so the fault is charged
             // only to the selection rule and is not reported twice.
-            if (isFreqConvSelected != ValidationResult.SUCCESS)
+            if (isFreqConvSelected != ValidationResult.Ok)
             {
-                return ValidationResult.SUCCESS;
+                return ValidationResult.Ok;
             }
 
             if (!support)
             {
-                return ValidationResult.RULE_VIOLATED;
+                return ValidationResult.Error;
             }
 
-            return ValidationResult.SUCCESS;
+            return ValidationResult.Ok;
         }
 
         /// <summary>
@@ -215,21 +215,21 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             if (string.IsNullOrEmpty(dcLinkFrameSize))
             {
                 // If the DClink frame size is empty, it is a preparatory item. All frame sizes can be added to the DClink.
-                return ValidationResult.SUCCESS;
+                return ValidationResult.Ok;
             }
             
             var supplySystem = dimSpecProvider.SupplySystem;
             // With no supply system, there are no phase or voltage values to check against, so any
             // frame size is accepted.
-            if (supplySystem == StandardSupplySystem.NONE)
+            if (supplySystem == StandardSupplySystem.UNKNOWN)
             {
-                return ValidationResult.SUCCESS;
+                return ValidationResult.Ok;
             }
             
             if (!lowVoltageFrameSizeRestriction)
             {
                 // For DCL mode all axes with the same supplySystem could be combined.
-                return ValidationResult.SUCCESS;
+                return ValidationResult.Ok;
             }
             
             int numPh = supplySystem.GetPhasesFromStandardSupplySystemEnum();
@@ -240,10 +240,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkAssignment
             // three-phase 400 V supply must match, while a 690 V supply need not.
             if (numPh == 3 && vLim <= maxVoltageForMin && !string.Equals(frameSize, dcLinkFrameSize))
             {
-                return ValidationResult.RULE_VIOLATED;
+                return ValidationResult.Error;
             }
             
-            return ValidationResult.SUCCESS;
+            return ValidationResult.Ok;
         }
     }
 }

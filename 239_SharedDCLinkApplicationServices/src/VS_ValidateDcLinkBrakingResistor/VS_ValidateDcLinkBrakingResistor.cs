@@ -13,6 +13,7 @@ using Shared.DCLink.DomainModel;
 using Shared.DCLink.DomainModel.BrakingResistor;
 using Shared.DCLink.DomainServices;
 using Shared.DCLink.DomainServices.Helpers;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.Significance.Compare;
 
 namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
@@ -37,7 +38,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
       }
 
       var resistorId = (string)null;
-      var missingResistor = ValidationResult.ValidProductWithoutWarning;
+      var missingResistor = ValidationResult.Ok;
       var brakingModuleResultList = new List<BrakingModuleValidationResult>();
       var comparisonResult = new BrakingModuleValidationFlags();
 
@@ -54,7 +55,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
           // checked.
           if (string.IsNullOrEmpty(brakingModule.ResistorId))
           {
-            missingResistor = ValidationResult.ValidProductWithWarning;
+            missingResistor = ValidationResult.Warning;
           }
           else
           {
@@ -62,21 +63,21 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
           }
 
           var brakingModuleData = _dbAdapterForFreqConv.GetBrakingModuleDataById(brakingModule.ModuleId);
-          var brakingModuleValidation = ValidationResult.ValidProductWithoutWarning;
+          var brakingModuleValidation = ValidationResult.Ok;
 
           // Only external modules missing from the suitable list count as master-drive
           // incompatibilities. Any other unlisted module, or one with no database record, counts
           // as unsupported by the devices.
-          if (brakingModuleData?.TypeOfConstruction == TypeOfConstruction.External &&
+          if (brakingModuleData?.TypeOfConstruction == TypeOfConstruction.Masterdrives &&
               !suitableBrakingModules.Any(x => x.Id == brakingModule.ModuleId))
           {
             comparisonResult.IncompatibleMasterDrive = true;
-            brakingModuleValidation = ValidationResult.CriticalFailure;
+            brakingModuleValidation = ValidationResult.Error;
           }
           else if (!suitableBrakingModules.Any(x => x.Id == brakingModule.ModuleId))
           {
             comparisonResult.DevicesNotSupportBrakingModule = true;
-            brakingModuleValidation = ValidationResult.CriticalFailure;
+            brakingModuleValidation = ValidationResult.Error;
           }
 
           // The same flags object is passed for every module and is never reset. A flag set by one
@@ -111,7 +112,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
 
       // This is true only when there is exactly one power group and it is paraxial.
       var isParalleledPowerGroupMode = powerDataInput.PowerGroups.Count() == 1 &&
-                                       powerDataInput.PowerGroups.Any(group => group.CalculationMethod == PowerCalculationMethod.Paraxial);
+                                       powerDataInput.PowerGroups.Any(group => group.CalculationMethod == PowerCalculationMethod.ParaxialRating);
 
       var (cycleTime, brakingCycleTime) = CalculateCycleTimes(powerDataInput);
 
@@ -131,16 +132,16 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
         // utilization.
         var selectedAxisIds = powerGroup.AxisIds.Intersect(powerDataInput.SelectedContinuousPowers).ToList();
         var powerData = powerDataInput.PowerDataForEachAxes.Where(x => selectedAxisIds.Contains(x.AxisId)).ToList();
-        var deltaT = powerData.CalculateDeltaT();
-        var isParaxialCalculable = powerData.IsParaxialCalculable();
+        var deltaT = PowerDataCalculations.CalculateDeltaT(powerData);
+        var isParaxialCalculable = PowerCurveCalculations.IsParaxialCalculable(powerData);
         var converterData = powerDataInput.ConverterDataForDcLink.Where(kvp => powerGroup.AxisIds.Contains(kvp.Key))
                                           .ToDictionary(kvp => kvp.Key, kvp => kvp.Value);
-        if (powerGroup.CalculationMethod == PowerCalculationMethod.Paraxial)
+        if (powerGroup.CalculationMethod == PowerCalculationMethod.ParaxialRating)
         {
-          var maxCycleTime = powerData.MaxCycleTime();
+          var maxCycleTime = PowerCurveCalculations.MaxCycleTime(powerData);
           // Only regenerative samples load the resistor. Samples at or above zero become 0, and
           // negative samples are taken as their magnitude.
-          var powerValues = converterData.CalculateParaxialTotalPowerCurve(selectedAxisIds, powerData, maxCycleTime, isParaxialCalculable, deltaT)
+          var powerValues = ParaxialPowerCalculations.CalculateParaxialTotalPowerCurve(converterData, selectedAxisIds, powerData, maxCycleTime, isParaxialCalculable, deltaT)
                                          .PowerData.PowerValues.Select(x => x.IsGreaterOrEqual(0) == true ? 0.0 : Math.Abs(x))
                                          .ToArray();
           // A missing resistor gives a window length of 0.0. The group's share then depends on how
@@ -184,15 +185,15 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
     private BrakingResistorValidationResult GetBrakingResistorValidationStatus(BrakingResistorSuitabilityValues values,
      BrakingResistorSuitabilityLimits limits, ValidationResult missingResistor, bool? meanBrakingPowerEnabled)
     {
-      var maximumBrakingPowerResult = ValidationResult.NotChecked;
-      var meanBrakingPowerResult = ValidationResult.NotChecked;
-      var utilizationResult = ValidationResult.NotChecked;
+      var maximumBrakingPowerResult = ValidationResult.Unknown;
+      var meanBrakingPowerResult = ValidationResult.Unknown;
+      var utilizationResult = ValidationResult.Unknown;
 
       // A check runs only when both the value and its limit are positive. A value above the limit
       // is a critical failure, and a value equal to it passes.
       if (values.MaximumBrakingPower > 0 && limits.MaximumBrakingPowerLimit > 0)
       {
-        maximumBrakingPowerResult = limits.MaximumBrakingPowerLimit.Value.IsLower(values.MaximumBrakingPower.Value) ? ValidationResult.CriticalFailure : ValidationResult.ValidProductWithoutWarning;
+        maximumBrakingPowerResult = limits.MaximumBrakingPowerLimit.Value.IsLower(values.MaximumBrakingPower.Value) ? ValidationResult.Error : ValidationResult.Ok;
       }
 
       // A null flag counts as disabled. The mean and utilization results then stay NotChecked.
@@ -200,12 +201,12 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
       {
         if (values.MeanBrakingPower > 0 && limits.MeanBrakingPowerLimit > 0)
         {
-          meanBrakingPowerResult = limits.MeanBrakingPowerLimit.Value.IsLower(values.MeanBrakingPower.Value) ? ValidationResult.CriticalFailure : ValidationResult.ValidProductWithoutWarning;
+          meanBrakingPowerResult = limits.MeanBrakingPowerLimit.Value.IsLower(values.MeanBrakingPower.Value) ? ValidationResult.Error : ValidationResult.Ok;
         }
 
         if (values.Utilization > 0 && limits.UtilizationLimit > 0)
         {
-          utilizationResult = limits.UtilizationLimit.Value.IsLower(values.Utilization.Value) ? ValidationResult.CriticalFailure : ValidationResult.ValidProductWithoutWarning;
+          utilizationResult = limits.UtilizationLimit.Value.IsLower(values.Utilization.Value) ? ValidationResult.Error : ValidationResult.Ok;
         }
       }
 
@@ -222,13 +223,13 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
       var cycleTime = 0.0;
       var brakingCycleTime = 0.0;
 
-      if (input.PowerGroups.Count() == 1 && input.PowerGroups.First().CalculationMethod == PowerCalculationMethod.Paraxial)
+      if (input.PowerGroups.Count() == 1 && input.PowerGroups.First().CalculationMethod == PowerCalculationMethod.ParaxialRating)
       { // only for paraxial power groups
         // Only a single paraxial group yields a cycle time. Every other setup leaves both values
         // at 0.
-        cycleTime = input.PowerDataForEachAxes.MaxCycleTime();
+        cycleTime = PowerCurveCalculations.MaxCycleTime(input.PowerDataForEachAxes);
 
-        var deltaT = input.PowerDataForEachAxes.CalculateDeltaT();
+        var deltaT = PowerDataCalculations.CalculateDeltaT(input.PowerDataForEachAxes);
         // Braking cycle time is the share of the cycle spent regenerating. The count of samples
         // below zero, times deltaT, is divided by the cycle time. Example: 40 negative samples at
         // deltaT 0.01 over a 2.0 cycle give 40 * 0.01 / 2.0 = 0.2.

@@ -46,10 +46,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
         public ValidateDcLinkBrakingResistorResult()
         {
             ValidationResults = new BrakingResistorValidationResult(
-                ValidationResult.NotValidated,
-                ValidationResult.NotValidated,
-                ValidationResult.NotValidated,
-                ValidationResult.NotValidated);
+                ValidationResult.Unknown,
+                ValidationResult.Unknown,
+                ValidationResult.Unknown,
+                ValidationResult.Unknown);
         }
 
         public ValidateDcLinkBrakingResistorResult Clone()

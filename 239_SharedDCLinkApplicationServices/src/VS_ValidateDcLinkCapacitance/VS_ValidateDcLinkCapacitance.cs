@@ -13,7 +13,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkCapacitance
 
         public VS_ValidateDcLinkCapacitance(IServiceJobEx<ValidateDcLinkCapacitanceInput, ValidateDcLinkCapacitanceResult> serviceJob,
                                              IServiceInfrastructure serviceInfrastructure) :
-            base(serviceJob, serviceInfrastructure, TaskPriority.Medium, MaxRequestCacheSize)
+            base(serviceJob, serviceInfrastructure, TaskPriority.Normal, MaxRequestCacheSize)
         {
         }
     }

@@ -26,7 +26,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkPowerSuitability
         private const int MaxRequestTableSize = 25;
 
         public VS_ValidateDcLinkPowerSuitability(IServiceInfrastructure serviceInfrastructure)
-            : base(serviceInfrastructure, TaskPriority.Medium, MaxRequestTableSize)
+            : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
         }
 
@@ -50,27 +50,27 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkPowerSuitability
                 // Order of the four values is continuous, max, regenerative continuous,
                 // regenerative max; only the missing value is marked Error, the rest stay
                 // unchecked.
-                case PowerCalculationValidationResult.ContinuousPowerNeitherSelectNorEntered:
+                case PowerCalculationValidationResult.TotalContError:
                     suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.Error,
-                                                                                       ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked);
+                                                                                       ValidationResult.Ok,
+                                                                                       ValidationResult.Ok,
+                                                                                       ValidationResult.Ok);
                     break;
-                case PowerCalculationValidationResult.MaxPowerNeitherSelectNorEntered:
-                    suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.ValidAndNotChecked,
+                case PowerCalculationValidationResult.TotalMaxError:
+                    suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.Ok,
                                                                                        ValidationResult.Error,
-                                                                                       ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked);
+                                                                                       ValidationResult.Ok,
+                                                                                       ValidationResult.Ok);
                     break;
-                case PowerCalculationValidationResult.ContinuousPowerAndMaxPowerNeitherSelectNorEntered:
+                case PowerCalculationValidationResult.TotalContAndMaxError:
                     suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.Error,
                                                                                        ValidationResult.Error,
-                                                                                       ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked);
+                                                                                       ValidationResult.Ok,
+                                                                                       ValidationResult.Ok);
                     break;
                 // Both mixed-selection states make every value unusable, so all four are Error.
-                case PowerCalculationValidationResult.OnlySelectedPowerValues:
-                case PowerCalculationValidationResult.OnlyUnselectedPowerValues:
+                case PowerCalculationValidationResult.TotalError:
+                case PowerCalculationValidationResult.ParaxialError:
                     suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.Error,
                                                                                        ValidationResult.Error,
                                                                                        ValidationResult.Error,
@@ -78,10 +78,10 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkPowerSuitability
                     break;
                 // Ok does not mean checked: the values are still only ValidAndNotChecked here.
                 case PowerCalculationValidationResult.Ok:
-                    suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked,
-                                                                                       ValidationResult.ValidAndNotChecked);
+                    suitabilityValidationResults = new CalculatedPowerValuesValidation(ValidationResult.Ok,
+                                                                                       ValidationResult.Ok,
+                                                                                       ValidationResult.Ok,
+                                                                                       ValidationResult.Ok);
                     break;
             }
             // Checked after the cheap state mapping and before building the result, so a cancelled

@@ -13,15 +13,21 @@ public interface IDBAdapterForControlElectronics
 
     MaxEncoderCounts GetMaxEncoderCount(string orderNumber, string shortOptions);
 
+    ControlUnitData GetDefaultControlUnit();
+
     ControlUnitData GetControlUnitDataById(int controlUnitId);
 
     ControlUnitData[] GetControlUnitDataById(IEnumerable<int> controlUnitIds);
 
     ControlUnitCpuDependantData GetControlUnitCpuDependantData(int? seriesId, int controlUnitId);
 
+    ControlUnitData GetControlUnitDataByCpu(int seriesId, int addOrder);
+
     CentralProcessingUnitData GetCentralProcessingUnitData(string orderNumber, string cncSoftware);
 
     bool IsSupportedCuConverterCombination(int cuInternalId, string converterOrderNumber, string converterShortOptions);
+
+    TerminalModuleData GetTerminalModuleData(string terminalModuleName);
 
     TerminalModuleData GetTerminalModuleDataFromOrderNumber(string orderNumber);
 

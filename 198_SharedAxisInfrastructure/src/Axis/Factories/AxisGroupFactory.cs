@@ -109,7 +109,7 @@ public class AxisGroupFactory
             case MultiAxisGroupKind.CoupledSingleAxis:
                 AxisDefaultPropertySetter.SetCoupledSingleDefaults(sizerAxis);
                 break;
-            case MultiAxisGroupKind.CoupledMultiAxis:
+            case MultiAxisGroupKind.MultiAxis:
                 AxisDefaultPropertySetter.SetMultiDefaults(sizerAxis);
                 break;
             // ReSharper disable once RedundantCaseLabel

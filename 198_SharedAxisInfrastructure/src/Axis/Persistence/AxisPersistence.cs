@@ -37,7 +37,7 @@ public sealed class AxisPersistence : ReadOnlyAxisPersistence, IAxisPersistence
         SetGroupDriveSelection(sizerAxis, false);
         SetNumberOfMotorsForGroupDrive(sizerAxis, 1);
         SetMaxLoadDistributionForGroupDrive(sizerAxis, new SZDouble(100));
-        SetControlMode(sizerAxis, ControlMode.Default);
+        SetControlMode(sizerAxis, ControlMode.None);
     }
 
     public void SetGroupDriveSelection(SizerGroup sizerAxis, bool groupDriveSelection)
@@ -58,6 +58,6 @@ public sealed class AxisPersistence : ReadOnlyAxisPersistence, IAxisPersistence
 
     public void SetControlMode(SizerGroup sizerAxis, ControlMode controlMode)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "ControlMode", controlMode);
+        PropertyPersistence.WriteEnum<ControlMode>(sizerAxis, "ControlMode", controlMode);
     }
 }

@@ -28,7 +28,7 @@ public class ReadOnlyAxisPersistence : IReadOnlyAxisPersistence
     {
         var value = ReadOnlyPropertyPersistence.ReadEnum<ControlMode>(sizerAxis, "ControlMode");
         // A missing control mode falls back to Default, matching what SetAxisDefaults writes.
-        return value ?? ControlMode.Default;
+        return value ?? ControlMode.None;
     }
 
     public IEnumerable<ControlMode> GetSupportedControlModes(SizerGroup sizerAxis)
@@ -36,10 +36,10 @@ public class ReadOnlyAxisPersistence : IReadOnlyAxisPersistence
         // The same four modes are returned for every axis; the argument is not consulted.
         return new List<ControlMode>
         {
-            ControlMode.Default,
-            ControlMode.Synchron,
-            ControlMode.Vdot,
-            ControlMode.FlyingStart
+            ControlMode.None,
+            ControlMode.Servo,
+            ControlMode.V_f,
+            ControlMode.Vector
         };
     }
 }

@@ -19,7 +19,7 @@ namespace Shared.Axis.Infrastructure.Portfolio.Persistence;
 public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPersistence
 {
     #region default values
-    private const PersistedAxisType DefaultAxisType = PersistedAxisType.Standard;
+    private const PersistedAxisType DefaultAxisType = PersistedAxisType.PlcS71500SpeedAxis;
     #endregion
     private IPropertyPersistence PropertyPersistence { get; }
 
@@ -89,7 +89,7 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
     public void SetSupplySystemVoltageLevel(SizerAxis sizerAxis, PersistedSupplySystemVoltageLevel voltageLevel)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "SupplySystemVoltageLevel", voltageLevel);
+        PropertyPersistence.WriteEnum<PersistedSupplySystemVoltageLevel>(sizerAxis, "SupplySystemVoltageLevel", voltageLevel);
     }
 
 
@@ -112,22 +112,22 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
     public void SetAlmRegulationMode(SizerAxis sizerAxis, PersistedAlmRegulationMode regulationMode)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "AlmRegulationMode", regulationMode);
+        PropertyPersistence.WriteEnum<PersistedAlmRegulationMode>(sizerAxis, "AlmRegulationMode", regulationMode);
     }
 
     public void SetLineModule(SizerAxis sizerAxis, PersistedLineModule lineModule)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "PortfolioLineModule", lineModule);
+        PropertyPersistence.WriteEnum<PersistedLineModule>(sizerAxis, "PortfolioLineModule", lineModule);
     }
 
     public void SetInstallation(SizerAxis sizerAxis, PersistedInstallation installation)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "Installation", installation);
+        PropertyPersistence.WriteEnum<PersistedInstallation>(sizerAxis, "Installation", installation);
     }
 
     public void SetAxisDriveType(SizerAxis sizerAxis, PersistedAxisDriveType axisDriveType)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "AxisDriveType", axisDriveType);
+        PropertyPersistence.WriteEnum<PersistedAxisDriveType>(sizerAxis, "AxisDriveType", axisDriveType);
     }
 
     public void SetGearBoxForPortfolio(SizerAxis sizerAxis, PersistedGearboxPortfolio gearboxPortfolio)
@@ -137,20 +137,20 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
         PropertyPersistence.WriteBool(sizerAxis, "GearboxRequired", gearboxPortfolio.IsEnabled);
         PropertyPersistence.WriteBool(sizerAxis, "GearboxPlanetaryRequired", gearboxPortfolio.IsPlanetaryEnabled);
 
-        PropertyPersistence.WriteEnum(sizerAxis, "GearboxCoupling", gearboxPortfolio.Coupling);
-        PropertyPersistence.WriteEnum(sizerAxis, "GearboxCategory", gearboxPortfolio.GearboxCategory);
-        PropertyPersistence.WriteEnum(sizerAxis, "GearboxOutputDirection", gearboxPortfolio.GearboxOutputDirection);
-        PropertyPersistence.WriteEnum(sizerAxis, "GearboxPlanetaryCategory", gearboxPortfolio.GearboxPlanetaryCategory);
+        PropertyPersistence.WriteEnum<PersistedGearboxCoupling>(sizerAxis, "GearboxCoupling", gearboxPortfolio.Coupling);
+        PropertyPersistence.WriteEnum<PersistedGearboxCategory>(sizerAxis, "GearboxCategory", gearboxPortfolio.GearboxCategory);
+        PropertyPersistence.WriteEnum<PersistedGearboxOutputDirection>(sizerAxis, "GearboxOutputDirection", gearboxPortfolio.GearboxOutputDirection);
+        PropertyPersistence.WriteEnum<PersistedGearboxPlanetaryCategory>(sizerAxis, "GearboxPlanetaryCategory", gearboxPortfolio.GearboxPlanetaryCategory);
     }
 
     public void SetMotorSolution(SizerAxis sizerAxis, PersistedMotorSolution motorSolution)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "MotorSolution", motorSolution);
+        PropertyPersistence.WriteEnum<PersistedMotorSolution>(sizerAxis, "MotorSolution", motorSolution);
     }
 
     public void SetAxisType(SizerAxis sizerAxis, PersistedAxisType axisType)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "AxisType", axisType);
+        PropertyPersistence.WriteEnum<PersistedAxisType>(sizerAxis, "AxisType", axisType);
     }
 
     public void SetMotorInstallationAltitude(SizerAxis sizerAxis, int installationAltitude) =>
@@ -167,7 +167,7 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
     public void SetMotorCoolantTemperatureSelection(SizerAxis sizerAxis, PersistedCoolantTemperatureSelection motorCoolantTemperatureSelection)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "MotCoolantTempSelection", motorCoolantTemperatureSelection);
+        PropertyPersistence.WriteEnum<PersistedCoolantTemperatureSelection>(sizerAxis, "MotCoolantTempSelection", motorCoolantTemperatureSelection);
     }
 
     public void SetMotorCoolantTemperature(SizerAxis sizerAxis, double coolantTemperature)
@@ -186,16 +186,16 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
         PropertyPersistence.WriteBool(sizerAxis, "CombAmbTemp", combinedAmbientTemperature);
 
     public void SetExProtectionDust(SizerAxis sizerAxis, PersistedExplosionProtectionDust defaultExplosionProtectionDust) =>
-        PropertyPersistence.WriteEnum(sizerAxis, "ExplosionProtectionDust", defaultExplosionProtectionDust);
+        PropertyPersistence.WriteEnum<PersistedExplosionProtectionDust>(sizerAxis, "ExplosionProtectionDust", defaultExplosionProtectionDust);
 
     public void SetExProtectionGas(SizerAxis sizerAxis, PersistedExplosionProtectionGas defaultExplosionProtectionGas) =>
-        PropertyPersistence.WriteEnum(sizerAxis, "ExplosionProtectionGas", defaultExplosionProtectionGas);
+        PropertyPersistence.WriteEnum<PersistedExplosionProtectionGas>(sizerAxis, "ExplosionProtectionGas", defaultExplosionProtectionGas);
 
     public void SetGearboxCoupling(SizerAxis sizerAxis, PersistedGearboxCoupling gearboxCoupling) =>
-        PropertyPersistence.WriteEnum(sizerAxis, "GearboxCoupling", gearboxCoupling);
+        PropertyPersistence.WriteEnum<PersistedGearboxCoupling>(sizerAxis, "GearboxCoupling", gearboxCoupling);
 
     public void SetGearboxCategory(SizerAxis sizerAxis, PersistedGearboxCategory gearboxCategory) =>
-        PropertyPersistence.WriteEnum(sizerAxis, "GearboxCategory", gearboxCategory);
+        PropertyPersistence.WriteEnum<PersistedGearboxCategory>(sizerAxis, "GearboxCategory", gearboxCategory);
 
     public void SetGearboxRequired(SizerAxis sizerAxis, bool gearboxRequired) =>
         PropertyPersistence.WriteBool(sizerAxis, "GearboxRequired", gearboxRequired);
@@ -204,36 +204,36 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
         PropertyPersistence.WriteBool(sizerAxis, "GearboxPlanetaryRequired", planetaryGearboxRequired);
 
     public void SetProductCertificates(SizerAxis sizerAxis, PersistedProductCertificates productCertificates) =>
-        PropertyPersistence.WriteEnum(sizerAxis, "ProductCertificates", productCertificates);
+        PropertyPersistence.WriteEnum<PersistedProductCertificates>(sizerAxis, "ProductCertificates", productCertificates);
 
     public void SetConverterMounting(SizerAxis sizerAxis, PersistedFcMounting portfolioFcMounting)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "FcMounting", portfolioFcMounting);
+        PropertyPersistence.WriteEnum<PersistedFcMounting>(sizerAxis, "FcMounting", portfolioFcMounting);
     }
 
     public void SetTechnologyFieldBus(SizerAxis sizerAxis, PersistedTechnologyFieldbus technologyFieldBus)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "TechFieldbus", technologyFieldBus);
+        PropertyPersistence.WriteEnum<PersistedTechnologyFieldbus>(sizerAxis, "TechFieldbus", technologyFieldBus);
     }
 
     public void SetTechnologyMotionControl(SizerAxis sizerAxis, PersistedTechnologyMotionControl technologyMotionControl)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "TechMotionControl", technologyMotionControl);
+        PropertyPersistence.WriteEnum<PersistedTechnologyMotionControl>(sizerAxis, "TechMotionControl", technologyMotionControl);
     }
 
     public void SetTechnologyNumericalControl(SizerAxis sizerAxis, PersistedTechnologyNumericalControlType technologyNumericalControlType)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "TechnologyNumericalControl", technologyNumericalControlType);
+        PropertyPersistence.WriteEnum<PersistedTechnologyNumericalControlType>(sizerAxis, "TechnologyNumericalControl", technologyNumericalControlType);
     }
 
     public void SetTechnologyRegenerativeBrake(SizerAxis sizerAxis, PersistedTechnologyRegenerativeBrake technologyRegenerativeBrake)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "TechRegenerativeBrake", technologyRegenerativeBrake);
+        PropertyPersistence.WriteEnum<PersistedTechnologyRegenerativeBrake>(sizerAxis, "TechRegenerativeBrake", technologyRegenerativeBrake);
     }
 
     public void SetTechnologySafetyFunctions(SizerAxis sizerAxis, PersistedSafetyFunctions safetyFunctions)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "SafetyFunctions", safetyFunctions);
+        PropertyPersistence.WriteEnum<PersistedSafetyFunctions>(sizerAxis, "SafetyFunctions", safetyFunctions);
     }
 
     public void SetTechnologySafetyActualValueSensing(SizerAxis sizerAxis, int safetyActualValueSensing)
@@ -248,7 +248,7 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
     public void SetTechnologySpeedControlMode(SizerAxis sizerAxis, PersistedTechnologySpeedControlMode technologySpeedControlMode)
     {
-        PropertyPersistence.WriteEnum(sizerAxis, "TechSpeedControl", technologySpeedControlMode);
+        PropertyPersistence.WriteEnum<PersistedTechnologySpeedControlMode>(sizerAxis, "TechSpeedControl", technologySpeedControlMode);
     }
 
     public void SetControlMode(SizerAxis sizerAxis, PersistedControlMode controlMode)
@@ -332,35 +332,35 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
         // Each Copy call passes a typed value as the default for its key. These values match the
         // factory defaults written by SetPortfolioSettingDefaults, so keep both places in step.
-        PropertyPersistence.CopyEnum(source, target, "MotCoolantTempSelection", CoolantTemperatureSelection.None);
+        PropertyPersistence.CopyEnum<CoolantTemperatureSelection>(source, target, "MotCoolantTempSelection", CoolantTemperatureSelection.CatalogValue);
 
         // This reads the selection from the source, not the target. The coolant temperature is
         // copied only when the source uses FromSelection; otherwise the target's "MotCoolantTemp"
         // is left as it was.
-        if (PropertyPersistence.ReadEnum<CoolantTemperatureSelection>(source, "MotCoolantTempSelection") == CoolantTemperatureSelection.FromSelection)
+        if (PropertyPersistence.ReadEnum<CoolantTemperatureSelection>(source, "MotCoolantTempSelection") == CoolantTemperatureSelection.Manually)
         {
             PropertyPersistence.CopySZDouble(source, target, "MotCoolantTemp", null);
         }
 
-        PropertyPersistence.CopyEnum(source, target, "ExplosionProtectionDust", ExplosionProtectionDustPortfolio.NotRelevant);
-        PropertyPersistence.CopyEnum(source, target, "ExplosionProtectionGas", ExplosionProtectionGasPortfolio.NotRelevant);
-        PropertyPersistence.CopyEnum(source, target, "GearboxCoupling", GearboxCoupling.DriveShaft);
-        PropertyPersistence.CopyEnum(source, target, "GearboxCategory", GearboxCategory.Smart);
-        PropertyPersistence.CopyEnum(source, target, "GearboxOutputDirection", GearboxOutputDirection.Perpendicular);
-        PropertyPersistence.CopyEnum(source, target, "GearboxPlanetaryCategory", GearboxPlanetaryCategory.Compact);
+        PropertyPersistence.CopyEnum<ExplosionProtectionDustPortfolio>(source, target, "ExplosionProtectionDust", ExplosionProtectionDustPortfolio.None);
+        PropertyPersistence.CopyEnum<ExplosionProtectionGasPortfolio>(source, target, "ExplosionProtectionGas", ExplosionProtectionGasPortfolio.None);
+        PropertyPersistence.CopyEnum<GearboxCoupling>(source, target, "GearboxCoupling", GearboxCoupling.Direct);
+        PropertyPersistence.CopyEnum<GearboxCategory>(source, target, "GearboxCategory", GearboxCategory.Standard);
+        PropertyPersistence.CopyEnum<GearboxOutputDirection>(source, target, "GearboxOutputDirection", GearboxOutputDirection.Angled);
+        PropertyPersistence.CopyEnum<GearboxPlanetaryCategory>(source, target, "GearboxPlanetaryCategory", GearboxPlanetaryCategory.Any);
         PropertyPersistence.CopyBool(source, target, "GearboxPlanetaryRequired", false);
-        PropertyPersistence.CopyEnum(source, target, "MotorSolution", MotorSolution.ConverterOperation);
+        PropertyPersistence.CopyEnum<MotorSolution>(source, target, "MotorSolution", MotorSolution.ConverterDutyMotor);
         PropertyPersistence.CopyBool(source, target, "GearboxRequired", false);
-        PropertyPersistence.CopyEnum(source, target, "ProductCertificates", ProductCertificates.Standard);
-        PropertyPersistence.CopyEnum(source, target, "TechSpeedControl", TechnologySpeedControlMode.Standard);
-        PropertyPersistence.CopyEnum(source, target, "SafetyFunctions", SafetyFunctions.None);
+        PropertyPersistence.CopyEnum<ProductCertificates>(source, target, "ProductCertificates", ProductCertificates.CE);
+        PropertyPersistence.CopyEnum<TechnologySpeedControlMode>(source, target, "TechSpeedControl", TechnologySpeedControlMode.Any);
+        PropertyPersistence.CopyEnum<SafetyFunctions>(source, target, "SafetyFunctions", SafetyFunctions.None);
         // The safety values are stored as ints, so their defaults go through ToPersisted to match
         // what SetTechnologySafetyActualValueSensing and SetTechnologySafetyIntegrityLevel write.
-        PropertyPersistence.CopyInt(source, target, "SafetyActualValueSensing", SafetyActualValueSensing.Without.ToPersisted());
-        PropertyPersistence.CopyInt(source, target, "SafetyIntegrityLevel", SILLevel.StandardSII0.ToPersisted());
+        PropertyPersistence.CopyInt(source, target, "SafetyActualValueSensing", SafetyActualValueSensing.None.ToPersisted());
+        PropertyPersistence.CopyInt(source, target, "SafetyIntegrityLevel", SILLevel.None.ToPersisted());
         // The default control mode is derived from the default motor solution. If the default
         // MotorSolution changes, this must follow it.
-        PropertyPersistence.CopyInt(source, target, "ControlMode", (int)MotorSolution.ConverterOperation.GetDefaultControlMode());
+        PropertyPersistence.CopyInt(source, target, "ControlMode", (int)MotorSolution.ConverterDutyMotor.GetDefaultControlMode());
         // The option lists are JSON strings written by the SetSelected...SeriesInformation
         // methods. They are copied verbatim rather than re-serialized.
         PropertyPersistence.CopyString(source, target, "GearboxOptions", string.Empty);
@@ -378,11 +378,11 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
     /// </summary>
     private void CopyMultiAxisRelevantPortfolio(SizerAxis source, SizerAxis target)
     {
-        PropertyPersistence.CopyEnum(source, target, "Installation", PortfolioInstallation.Indoor);
-        PropertyPersistence.CopyEnum(source, target, "FcMounting", PortfolioFcMounting.Mounted);
-        PropertyPersistence.CopyEnum(source, target, "AxisDriveType", AxisDriveType.MultiAxis);
-        PropertyPersistence.CopyEnum(source, target, "PortfolioLineModule", LineModule.NotIncluded);
-        PropertyPersistence.CopyEnum(source, target, "AlmRegulationMode", AlmRegulationMode.Diode);
+        PropertyPersistence.CopyEnum<PortfolioInstallation>(source, target, "Installation", PortfolioInstallation.CentralCabinetMounted);
+        PropertyPersistence.CopyEnum<PortfolioFcMounting>(source, target, "FcMounting", PortfolioFcMounting.Irrelevant);
+        PropertyPersistence.CopyEnum<AxisDriveType>(source, target, "AxisDriveType", AxisDriveType.MultiAxis);
+        PropertyPersistence.CopyEnum<LineModule>(source, target, "PortfolioLineModule", LineModule.Irrelevant);
+        PropertyPersistence.CopyEnum<AlmRegulationMode>(source, target, "AlmRegulationMode", AlmRegulationMode.Smart);
         var networkVoltage = new SZDouble(400d, 3);
         var permanentlyDivergentSupplyVoltage = new SZDouble(400d, 3);
         PropertyPersistence.CopySZDouble(source, target, "StandardVoltageOfSupplySystem", networkVoltage);
@@ -392,10 +392,10 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
         PropertyPersistence.CopyString(source, target, "CountryPreselectionId", "Europe");
         PropertyPersistence.CopyBool(source, target, "Fluctoations", false);
         PropertyPersistence.CopyInt(source, target, "FluctionsPercent", 15);
-        PropertyPersistence.CopyEnum(source, target, "TechFieldbus", TechnologyFieldbus.Without);
-        PropertyPersistence.CopyEnum(source, target, "TechRegenerativeBrake", TechnologyRegenerativeBrake.Without);
-        PropertyPersistence.CopyEnum(source, target, "TechMotionControl", TechnologyMotionControl.Standard);
-        PropertyPersistence.CopyEnum(source, target, "TechnologyNumericalControl", TechnologyNumericalControlType.Standard);
+        PropertyPersistence.CopyEnum<TechnologyFieldbus>(source, target, "TechFieldbus", TechnologyFieldbus.Any);
+        PropertyPersistence.CopyEnum<TechnologyRegenerativeBrake>(source, target, "TechRegenerativeBrake", TechnologyRegenerativeBrake.Any);
+        PropertyPersistence.CopyEnum<TechnologyMotionControl>(source, target, "TechMotionControl", TechnologyMotionControl.Any);
+        PropertyPersistence.CopyEnum<TechnologyNumericalControlType>(source, target, "TechnologyNumericalControl", TechnologyNumericalControlType.CNCSolution);
         PropertyPersistence.CopyInt(source, target, "MotInstAlt", 1000);
         PropertyPersistence.CopyInt(source, target, "FreqConvInstAlt", 1000);
         PropertyPersistence.CopyBool(source, target, "CombInstAlt", true);
@@ -425,35 +425,35 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
         // Line module should depend on the axis drive type
         var lineModule = axisDriveType == PersistedAxisDriveType.MultiAxis
-            ? PersistedLineModule.Included
-            : PersistedLineModule.NotIncluded;
+            ? PersistedLineModule.Active
+            : PersistedLineModule.Irrelevant;
         SetLineModule(sizerAxis, lineModule);
 
-        SetInstallation(sizerAxis, PortfolioInstallation.Indoor.ToPersisted());
-        SetConverterMounting(sizerAxis, PortfolioFcMounting.Mounted.ToPersisted());
-        SetAlmRegulationMode(sizerAxis, AlmRegulationMode.Diode.ToPersisted());
+        SetInstallation(sizerAxis, PortfolioInstallation.CentralCabinetMounted.ToPersisted());
+        SetConverterMounting(sizerAxis, PortfolioFcMounting.Irrelevant.ToPersisted());
+        SetAlmRegulationMode(sizerAxis, AlmRegulationMode.Smart.ToPersisted());
     }
 
     private void SetMotorAndGearboxDefaults(SizerAxis sizerAxis)
     {
-        SetMotorSolution(sizerAxis, MotorSolution.ConverterOperation.ToPersisted());
-        SetGearboxCoupling(sizerAxis, GearboxCoupling.DriveShaft.ToPersisted());
-        SetGearboxCategory(sizerAxis, GearboxCategory.Smart.ToPersisted());
+        SetMotorSolution(sizerAxis, MotorSolution.ConverterDutyMotor.ToPersisted());
+        SetGearboxCoupling(sizerAxis, GearboxCoupling.Direct.ToPersisted());
+        SetGearboxCategory(sizerAxis, GearboxCategory.Standard.ToPersisted());
         SetGearboxRequired(sizerAxis, false);
         SetGearboxPlanetaryRequired(sizerAxis, false);
     }
 
     private void SetTechnologyDefaults(SizerAxis sizerAxis)
     {
-        SetTechnologyFieldBus(sizerAxis, TechnologyFieldbus.Without.ToPersisted());
-        SetTechnologyRegenerativeBrake(sizerAxis, TechnologyRegenerativeBrake.Without.ToPersisted());
+        SetTechnologyFieldBus(sizerAxis, TechnologyFieldbus.Any.ToPersisted());
+        SetTechnologyRegenerativeBrake(sizerAxis, TechnologyRegenerativeBrake.Any.ToPersisted());
         SetTechnologySafetyFunctions(sizerAxis, SafetyFunctions.None.ToPersisted());
-        SetTechnologySafetyActualValueSensing(sizerAxis, SafetyActualValueSensing.Without.ToPersisted());
-        SetTechnologySafetyIntegrityLevel(sizerAxis, SILLevel.StandardSII0.ToPersisted());
-        SetAxisType(sizerAxis, PersistedAxisType.Standard);
-        SetTechnologyMotionControl(sizerAxis, TechnologyMotionControl.Standard.ToPersisted());
-        SetTechnologyNumericalControl(sizerAxis, TechnologyNumericalControlType.Standard.ToPersisted());
-        SetTechnologySpeedControlMode(sizerAxis, TechnologySpeedControlMode.Standard.ToPersisted());
+        SetTechnologySafetyActualValueSensing(sizerAxis, SafetyActualValueSensing.None.ToPersisted());
+        SetTechnologySafetyIntegrityLevel(sizerAxis, SILLevel.None.ToPersisted());
+        SetAxisType(sizerAxis, PersistedAxisType.PlcS71500SpeedAxis);
+        SetTechnologyMotionControl(sizerAxis, TechnologyMotionControl.Any.ToPersisted());
+        SetTechnologyNumericalControl(sizerAxis, TechnologyNumericalControlType.CNCSolution.ToPersisted());
+        SetTechnologySpeedControlMode(sizerAxis, TechnologySpeedControlMode.Any.ToPersisted());
     }
 
     private void SetAmbientConditionsDefaults(SizerAxis sizerAxis)
@@ -464,7 +464,7 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
         SetMotorAmbientTemperature(sizerAxis, 40);
         // Only the selection is set to None here. No coolant temperature value is written as a
         // default.
-        SetMotorCoolantTemperatureSelection(sizerAxis, CoolantTemperatureSelection.None.ToPersisted());
+        SetMotorCoolantTemperatureSelection(sizerAxis, CoolantTemperatureSelection.CatalogValue.ToPersisted());
         SetConverterAmbientTemperature(sizerAxis, 40);
         SetAmbientTemperaturesCombined(sizerAxis, true);
         SetExplosionProtectionDefaults(sizerAxis);
@@ -472,13 +472,13 @@ public class PortfolioPersistence : ReadOnlyPortfolioPersistence, IPortfolioPers
 
     private void SetExplosionProtectionDefaults(SizerAxis sizerAxis)
     {
-        SetExProtectionDust(sizerAxis, ExplosionProtectionDustPortfolio.NotRelevant.ToPersisted());
-        SetExProtectionGas(sizerAxis, ExplosionProtectionGasPortfolio.NotRelevant.ToPersisted());
+        SetExProtectionDust(sizerAxis, ExplosionProtectionDustPortfolio.None.ToPersisted());
+        SetExProtectionGas(sizerAxis, ExplosionProtectionGasPortfolio.None.ToPersisted());
     }
 
     private void SetProductCertificatesDefaults(SizerAxis sizerAxis)
     {
-        SetProductCertificates(sizerAxis, ProductCertificates.Standard.ToPersisted());
+        SetProductCertificates(sizerAxis, ProductCertificates.CE.ToPersisted());
     }
 
     private void SetSelectedSeriesInformationDefaults(SizerAxis sizerAxis)

@@ -110,7 +110,7 @@ public class ReadOnlyPortfolioPersistence : IReadOnlyPortfolioPersistence
         // Unset maps to the explicit NotSelected member rather than the zero value.
         return ReadOnlyPropertyPersistence.ReadEnum<PersistedAlmRegulationMode>(
             sizerAxis,
-            "AlmRegulationMode") ?? PersistedAlmRegulationMode.NotSelected;
+            "AlmRegulationMode") ?? PersistedAlmRegulationMode.Smart;
     }
 
     public PersistedLineModule GetLineModuleType(SizerAxis sizerAxis)
@@ -139,7 +139,7 @@ public class ReadOnlyPortfolioPersistence : IReadOnlyPortfolioPersistence
         // Unset maps to FloorMounted, which may differ from the enum's zero value.
         return ReadOnlyPropertyPersistence.ReadEnum<PersistedFcMounting>(
             sizerAxis,
-            "FcMounting") ?? PersistedFcMounting.FloorMounted;
+            "FcMounting") ?? PersistedFcMounting.Irrelevant;
     }
 
     public PersistedGearboxPortfolio GetGearBoxForPortfolio(SizerAxis sizerAxis)
@@ -155,7 +155,7 @@ public class ReadOnlyPortfolioPersistence : IReadOnlyPortfolioPersistence
                 "GearboxCoupling") ?? default,
             GearboxCategory = ReadOnlyPropertyPersistence.ReadEnum<PersistedGearboxCategory>(
                 sizerAxis,
-                "GearboxCategory") ?? PersistedGearboxCategory.BevelGear,
+                "GearboxCategory") ?? PersistedGearboxCategory.Standard,
             GearboxOutputDirection = ReadOnlyPropertyPersistence.ReadEnum<PersistedGearboxOutputDirection>(
                 sizerAxis,
                 "GearboxOutputDirection") ?? default,
@@ -281,7 +281,7 @@ public class ReadOnlyPortfolioPersistence : IReadOnlyPortfolioPersistence
     {
         return ReadOnlyPropertyPersistence.ReadEnum<PersistedCoolantTemperatureSelection>(
             sizerAxis,
-            "MotCoolantTempSelection") ?? PersistedCoolantTemperatureSelection.KeepProductDefaultSetting;
+            "MotCoolantTempSelection") ?? PersistedCoolantTemperatureSelection.CatalogValue;
     }
 
     public double GetCoolantTemperature(SizerAxis sizerAxis)

@@ -65,5 +65,6 @@ public enum SizerModule
     MainSub,
     FeedDriveConfigure,
     BallScrewConfigure,
-    SizerDummiesView
+    SizerDummiesView,
+    ExcelInterface
 }

@@ -15,5 +15,5 @@ public sealed class SS_CreateConsumerGroupsFor24VBridges : ServiceBaseEx<CreateC
     public SS_CreateConsumerGroupsFor24VBridges(
         IServiceJobEx<CreateConsumerGroupsFor24VBridgesInput, CreateConsumerGroupsFor24VBridgesResult> serviceJob,
         IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.Low4, CacheSize) { }
+        : base(serviceJob, serviceInfrastructure, TaskPriority.Low, CacheSize) { }
 }

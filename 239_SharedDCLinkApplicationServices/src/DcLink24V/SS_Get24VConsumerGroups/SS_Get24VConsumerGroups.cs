@@ -14,5 +14,5 @@ public sealed class SS_Get24VConsumerGroups : ServiceBaseEx<Get24VConsumerGroups
     public SS_Get24VConsumerGroups(
         IServiceJobEx<Get24VConsumerGroupsInput, Get24VConsumerGroupsResult> serviceJob,
         IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.Low4, RequestCacheSize) { }
+        : base(serviceJob, serviceInfrastructure, TaskPriority.Low, RequestCacheSize) { }
 }

@@ -2,7 +2,6 @@ using System.Collections.Immutable;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.Commons.Progress;
 using Shared.Common.ApplicationServices.Commons.ServiceBaseEx;
-using Shared.Common.DomainServices.Commons.Collections;
 using Shared.DCLink.DomainModel.Arrangement;
 using Shared.DCLink.DomainModel.DcLink24V;
 using Shared.DCLink.DomainModel.Enums;
@@ -71,7 +70,7 @@ public sealed class GetDcLink24VViewDataServiceJob : ServiceJobExBase<GetDcLink2
             // A splitter belongs to no group of its own and inherits the group of the item just
             // before it; a splitter that comes first has no predecessor and falls through to the
             // lookup below.
-            if (item.TypeInfo is { MainType: ArrangementItemType.Clearance, SubType: ClearanceType.Splitter } && prevItem != null)
+            if (item.TypeInfo is { MainType: ArrangementItemType.Splitter } && prevItem != null)
             {
                 id = prevItem.ConsumerGroupId;
             }

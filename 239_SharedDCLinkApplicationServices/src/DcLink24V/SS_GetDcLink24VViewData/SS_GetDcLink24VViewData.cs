@@ -15,5 +15,5 @@ public sealed class SS_GetDcLink24VViewData : ServiceBaseEx<GetDcLink24VViewData
     public SS_GetDcLink24VViewData(
         IServiceJobEx<GetDcLink24VViewDataInput, GetDcLink24VViewDataResult> serviceJob,
         IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.Low4, RequestCacheSize) { }
+        : base(serviceJob, serviceInfrastructure, TaskPriority.Low, RequestCacheSize) { }
 }

@@ -94,14 +94,14 @@ public sealed class GetDeviceDetailsServiceJob : ServiceJobExBase<GetDeviceDetai
             return new()
             {
                 DeviceDetails = selectedConsumer.ToDeviceDetails(-1),
-                CsmDeviceName = csmConsumerGroup?.Items.FirstOrDefault(x => x.TypeInfo.MainType == ArrangementItemType.MicroSafetyControl)?.Name ?? string.Empty
+                CsmDeviceName = csmConsumerGroup?.Items.FirstOrDefault(x => x.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule)?.Name ?? string.Empty
             };
         }
 
         return new()
         {
             DeviceDetails = selectedConsumer.ToDeviceDetails(regularGroups.IndexOf(csmConsumerGroup)),
-            CsmDeviceName = csmConsumerGroup?.Items.FirstOrDefault(x => x.TypeInfo.MainType == ArrangementItemType.MicroSafetyControl)?.Name ?? string.Empty
+            CsmDeviceName = csmConsumerGroup?.Items.FirstOrDefault(x => x.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule)?.Name ?? string.Empty
         };
     }
 
@@ -174,7 +174,7 @@ public sealed class SS_GetDeviceDetails
     : ServiceBaseEx<GetDeviceDetailsInput, GetDeviceDetailsResult>
 {
     public SS_GetDeviceDetails(IServiceJobEx<GetDeviceDetailsInput, GetDeviceDetailsResult> serviceJob, IServiceInfrastructure serviceInfrastructure)
-        : base(serviceJob, serviceInfrastructure, TaskPriority.UserInput, 10)
+        : base(serviceJob, serviceInfrastructure, TaskPriority.VeryHigh, 10)
     {
     }
 }

@@ -22,7 +22,7 @@ public sealed class VS_ValidateDcLink24VGroups : ServiceBaseEx<ValidateDcLink24V
         base(serviceJob: 
             serviceJob, 
             serviceInfrastructure,
-            TaskPriority.AboveNormal, 
+            TaskPriority.High, 
             10)
     {
     }

@@ -61,7 +61,7 @@ public sealed class ValidateDcLink24VGroupsServiceJob : ServiceJobExBase<Validat
                 GroupCurrents = Enumerable.Empty<DcLinkSuitability>(),
                 TerminalAdapterSuitability = TerminalAdapterSuitability.Irrelevant,
                 DevicesWithoutConnector = ImmutableArray<string>.Empty,
-                TerminalAdaptersCountResult = ValidationResult.NotRelevant
+                TerminalAdaptersCountResult = ValidationResult.Irrelevant
             };
         }
 

@@ -1,9 +1,7 @@
 using Shared.Axis.Infrastructure.Interfaces.Axis.Persistence;
-using Shared.Axis.Infrastructure.Interfaces.Commons.Factories;
 using Shared.Axis.Infrastructure.Interfaces.Factories;
 using Shared.Axis.Infrastructure.Interfaces.Navigators;
 using Shared.Axis.Infrastructure.Interfaces.Portfolio.Persistence;
-using Shared.Axis.Infrastructure.Interfaces.Services;
 using Shared.Base.GuidPool;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.ObjectManager;

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Shared.Axis.Infrastructure.Interfaces.Axis.Persistence;
-using Shared.Axis.Infrastructure.Interfaces.Commons.Factories;
 using Shared.Axis.Infrastructure.Interfaces.Factories;
 using Shared.Axis.Infrastructure.Interfaces.Navigators;
 using Shared.Axis.Infrastructure.Interfaces.Portfolio.DataModels;
 using Shared.Axis.Infrastructure.Interfaces.Portfolio.Persistence;
-using Shared.Axis.Infrastructure.Interfaces.Services;
 using Shared.Base.GuidPool;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;

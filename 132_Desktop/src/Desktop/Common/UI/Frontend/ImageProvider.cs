@@ -34,7 +34,7 @@ namespace Desktop.Common.UI.Frontend
                     ValidationResult.Ok => Desktop.Common.UI.Icons.ImageProvider.StatusOk15Image ,
                     ValidationResult.Warning => Desktop.Common.UI.Icons.ImageProvider.StatusWarning15Image ,
                     ValidationResult.Error => Desktop.Common.UI.Icons.ImageProvider.StatusError15Image ,
-                    ValidationResult.NotRelevant => Desktop.Common.UI.Icons.ImageProvider.StatusIrrelevant15Image ,
+                    ValidationResult.Irrelevant => Desktop.Common.UI.Icons.ImageProvider.StatusIrrelevant15Image ,
                     _ => Desktop.Common.UI.Icons.ImageProvider.StatusUnknown15Image
                 };
         }
@@ -50,7 +50,7 @@ namespace Desktop.Common.UI.Frontend
                     ValidationResult.Ok => "ID_StatusOK_15x15",
                     ValidationResult.Warning => "ID_StatusWarning_15x15",
                     ValidationResult.Error => "ID_StatusError_15x15",
-                    ValidationResult.NotRelevant => "ID_StatusIrrelevant_15x15",
+                    ValidationResult.Irrelevant => "ID_StatusIrrelevant_15x15",
                     _ => "ID_StatusIrrelevant_15x15"
                 };
         }
@@ -109,7 +109,7 @@ namespace Desktop.Common.UI.Frontend
                 return Desktop.Common.UI.Icons.ImageProvider.StatusWarning20Image;
             }
 
-            if (dimensioningStatusBase.Ok_Applicability == ValidationResult.NotRelevant)
+            if (dimensioningStatusBase.Ok_Applicability == ValidationResult.Irrelevant)
             {
                 return Desktop.Common.UI.Icons.ImageProvider.StatusIrrelevant20Image;
             }
@@ -181,7 +181,7 @@ namespace Desktop.Common.UI.Frontend
                 return Desktop.Common.UI.Icons.ImageProvider.StatusWarning20Image;
             }
 
-            if (baseTypeState.Ok_Applicability == ValidationResult.NotRelevant)
+            if (baseTypeState.Ok_Applicability == ValidationResult.Irrelevant)
             {
                 return Desktop.Common.UI.Icons.ImageProvider.StatusIrrelevant20Image;
             }

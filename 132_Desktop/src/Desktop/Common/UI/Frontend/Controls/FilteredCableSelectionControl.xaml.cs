@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using Desktop.Common.UI.Frontend.Models;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.DomainModel.Commons.Annotations;
+using JetBrains.Annotations;
 
 namespace Desktop.Common.UI.Frontend.Controls
 {

@@ -41,7 +41,7 @@ public class AxisGroupFilterViewModel : BindableBase
 
         // Each top-level entry becomes a root of the tree, and its subgroups are converted
         // recursively.
-        IList<GroupInfo> axisGroups  =_controller.GetAxisGroupsInformations();
+        IList<GroupInfo> axisGroups  =_controller.GetAxisGroupsInformations().ToList();
 
         foreach (GroupInfo info in axisGroups)
         {
@@ -129,10 +129,10 @@ public class AxisGroupFilterViewModel : BindableBase
             }
         }
 
-        AxisGroupItem item = new AxisGroupItem(info.GroupID, info.Name, info.Type == GroupType.Drive, childItems, _command, _globalization);
+        AxisGroupItem item = new AxisGroupItem(info.GroupID, info.Name, info.Type == GroupType.Axis, childItems, _command, _globalization);
         item.ToolTipFullPath  = item.Name;
 
-        if (info.Type == GroupType.Drive)
+        if (info.Type == GroupType.Axis)
         {
             // An axis is checked unless its ID is already in the saved filter. The saved filter
             // list is fetched again for every axis.

@@ -124,14 +124,12 @@ public class AxisGroupItem : BindableBase
         if (isAxis)
         {
             var obj = new BitmapIconResource { BitmapIconSource = _globalization.GetTranslatedPicture("ID_DriveAxis16x16") };
-            obj.ResourceType = IconResourceType.Bitmap;
 
             AxisGroupIcon = obj;
         }
         else
         {
             var obj = new BitmapIconResource { BitmapIconSource = _globalization.GetTranslatedPicture("ID_iconTSTFolder") };
-            obj.ResourceType = IconResourceType.Bitmap;
 
             AxisGroupIcon = obj;
         }

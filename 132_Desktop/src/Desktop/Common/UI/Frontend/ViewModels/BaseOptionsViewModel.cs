@@ -6,13 +6,10 @@ using System.Windows;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.DataTypes;
-using Desktop.Common.UI.Dialogs.Modal;
-using Desktop.Common.UI.ViewModels;
 using Microsoft.Practices.Prism.Commands;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Shared.Common.ApplicationServices.General.SS_SelectArticle;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.ApplicationServices.General.SS_UpdateArticles;
 using Shared.Common.DomainModel.Commons;
@@ -234,7 +231,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
             
             // A sender that matches none of the strategies falls back to Idle, so the busy pop-up
             // is dismissed rather than left open.
-            var controllerState = SearchServiceState.Idle;
+            var controllerState = SearchServiceState.__Uninitialized__;
             if (sender == GetConfigurationControllerStrategy)
             {
                 controllerState = GetConfigurationControllerStrategy.State;

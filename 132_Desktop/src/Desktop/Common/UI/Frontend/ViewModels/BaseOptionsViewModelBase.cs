@@ -300,7 +300,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
             };
 
             // QI00011743: only restyle static options with 1 fixed value and necessarily without helpimages
-            if (optionValueViewModels.Count == 1 && option.RenderType == RenderTypes.Text && !IsOptionHasHelpImages(option, helpData))
+            if (optionValueViewModels.Count == 1 && option.RenderType == RenderTypes.None && !IsOptionHasHelpImages(option, helpData))
             {
                 optionVm.IsLabelRenderingOn = true;
             }
@@ -485,11 +485,11 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                 {
                     Url = uri2,
                 },
-                Size = SizerPopUpSize.SizeMedium,
-                Position = SizerPopUpPosition.Centered,
+                Size = SizerPopUpSize.Medium,
+                Position = SizerPopUpPosition.Center,
                 TitleTextId = string.Empty,
-                Buttons = SizerPopupFooterButtons.OkButton,
-                HeaderButtons = SizerPopupHeaderButtons.CloseButton,
+                Buttons = SizerPopupFooterButtons.Ok,
+                HeaderButtons = SizerPopupHeaderButtons.Close,
                 CloseCommand = ClosePopupCommand
             };
             _pluginPopupService.ShowModal(popupDefinition);
@@ -567,7 +567,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                     }
                 }
 
-                if (affectedOption != null && affectedOption.RenderType == RenderTypes.FreeText)
+                if (affectedOption != null && affectedOption.RenderType == RenderTypes.EditBox)
                 {
                     changedOption = affectedOption.OptionValueList?.FirstOrDefault();
                     if (changedOption != null)
@@ -651,13 +651,13 @@ namespace Desktop.Common.UI.Frontend.ViewModels
         {
             switch (state)
             {
-                case SearchServiceState.Fetching:
+                case SearchServiceState.ServiceIsRunning:
                     // User input stays blocked while a search is fetching and is released on
                     // either other state.
                     _pluginPopupService?.BlockUserInput();
                     break;
-                case SearchServiceState.Initialized:
-                case SearchServiceState.Uninitialized:
+                case SearchServiceState.ServiceSucceeded:
+                case SearchServiceState.__Uninitialized__:
                     _pluginPopupService?.ReleaseUserInput();
                     break;
             }

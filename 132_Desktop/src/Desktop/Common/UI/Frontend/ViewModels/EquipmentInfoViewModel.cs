@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Backend.Controller.DeviceSettings;
 using Cyravex.Plugin.UI;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.Infrastructure.Commons.ChangeListener;

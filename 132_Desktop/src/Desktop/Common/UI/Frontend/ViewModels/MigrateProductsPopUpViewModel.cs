@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
 using Desktop.Common.UI.Backend.Controller.MigrateProducts;
-using Desktop.Common.UI.Backend.Controller.SubmitModel;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Cyravex.Collections;
@@ -151,8 +150,8 @@ namespace Desktop.Common.UI.Frontend.ViewModels
         CancelCommand = CancelCommand,
         CloseCommand = CancelCommand,
         Buttons = SizerPopupFooterButtons.OkCancel,
-        Size = SizerPopUpSize.ExtraSmall,
-        HeaderButtons = SizerPopupHeaderButtons.CloseButton,
+        Size = SizerPopUpSize.Small,
+        HeaderButtons = SizerPopupHeaderButtons.Close,
       };
     }
   }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.UI.Backend.Controller.DeviceSettings;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Microsoft.Practices.Prism.Commands;
@@ -117,12 +116,12 @@ namespace Desktop.Common.UI.Frontend.ViewModels
       State = Controller.State;
       switch (State)
       {
-        case SearchServiceState.SelectionSearching:
-        case SearchServiceState.ReplacementSearching:
+        case SearchServiceState.Pending:
+        case SearchServiceState.ServiceIsRunning:
           UpdateArticleIsBusy = true;
           break;
-        case SearchServiceState.SelectionReady:
-        case SearchServiceState.ReplacementReady:
+        case SearchServiceState.ServiceSucceeded:
+        case SearchServiceState.ServiceFailed:
           UpdateArticleIsBusy = false;
           break;
       }
@@ -280,7 +279,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
           OkCommand = OkCommand,
           CancelCommand = CancelCommand,
           Buttons = SizerPopupFooterButtons.OkCancel,
-          Size = SizerPopUpSize.ExtraSmall,
+          Size = SizerPopUpSize.Small,
         };
       }
 
@@ -289,8 +288,8 @@ namespace Desktop.Common.UI.Frontend.ViewModels
         Content = this,
         TitleTextId = title,
         OkCommand = OkCommand,
-        Buttons = SizerPopupFooterButtons.OkOnly,
-        Size = SizerPopUpSize.ExtraSmall,
+        Buttons = SizerPopupFooterButtons.Ok,
+        Size = SizerPopUpSize.Small,
       };
     }
   }

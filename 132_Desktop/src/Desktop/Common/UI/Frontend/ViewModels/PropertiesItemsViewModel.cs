@@ -1,5 +1,4 @@
 using Desktop.Common.UI.Frontend.Models;
-using dotSettings.Shared;
 using Cyravex.Base.Ui.Mvvm;
 using Microsoft.Practices.Prism.Mvvm;
 using System;

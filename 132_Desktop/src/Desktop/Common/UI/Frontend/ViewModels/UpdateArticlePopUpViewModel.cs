@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.UI.Backend.Controller.Momento;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using SizerPluginPopUpService = Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Microsoft.Practices.Prism.Commands;
@@ -214,12 +213,12 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                 // States not listed here leave UpdateArticleIsBusy at its previous value.
                 switch (State)
                 {
-                    case SearchServiceState.Nothing:
-                    case SearchServiceState.SearchSucceeded:
+                    case SearchServiceState.ServiceFailed:
+                    case SearchServiceState.ServiceSucceeded:
                         UpdateArticleIsBusy = false;
                         break;
-                    case SearchServiceState.SearchRunning:
-                    case SearchServiceState.SearchWaitingForResult:
+                    case SearchServiceState.ServiceIsRunning:
+                    case SearchServiceState.Pending:
                         UpdateArticleIsBusy = true;
                         break;
                 }
@@ -261,7 +260,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                     // of the merged new primary articles. This keeps numbers that survive the
                     // update off the list.
                     updatedArticle.MergedOldOrderNumbers
-                        .Where(x => x.Type == ArticleType.Device)
+                        .Where(x => x.Type == ArticleType.PrimaryProduct)
                         .Where(x => updatedArticle.NewPrimaryOrderNumber.OrderNumberWithSeparators !=
                                     x.OrderNumberWithSeparators)
                         .Where(x =>
@@ -275,7 +274,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                     // listed unless they equal the old primary number, the device articles' old
                     // primary number, or one of the merged old primary articles.
                     updatedArticle.MergedNewOrderNumbers.Values
-                        .SelectMany(x => x.Where(x => x.Type == ArticleType.Device)
+                        .SelectMany(x => x.Where(x => x.Type == ArticleType.PrimaryProduct)
                             .Where(y => updatedArticle.OldPrimaryOrderNumber.OrderNumberWithSeparators != y.OrderNumberWithSeparators)
                             .Where(y =>
                                 updatedArticle.DeviceArticles().OldPrimaryOrderNumber.OrderNumberWithSeparators !=
@@ -339,7 +338,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                     TitleTextId = header,
                     OkCommand = OkCommand,
                     CancelCommand = CancelCommand,
-                    Buttons = SizerPluginPopUpService.SizerPopupFooterButtons.OkAndCancel,
+                    Buttons = SizerPluginPopUpService.SizerPopupFooterButtons.OkCancel,
                     Size = SizerPluginPopUpService.SizerPopUpSize.Default
                 }
                 : new SizerPluginPopUpService.SizerPopupDefinition
@@ -347,7 +346,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                     Content = this,
                     TitleTextId = header,
                     OkCommand = OkCommand,
-                    Buttons = SizerPluginPopUpService.SizerPopupFooterButtons.OkButtonOnly,
+                    Buttons = SizerPluginPopUpService.SizerPopupFooterButtons.Ok,
                     Size = SizerPluginPopUpService.SizerPopUpSize.Default
                 };
         }

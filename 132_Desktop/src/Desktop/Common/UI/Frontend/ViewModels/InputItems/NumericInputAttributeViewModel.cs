@@ -6,7 +6,6 @@ using Shared.Common.Infrastructure.Commons.NumericValue;
 using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using Siemens.Sizer.UnitHandling;
-using Base.Ui.Commons;
 
 namespace Desktop.Common.UI.Frontend.ViewModels.InputItems
 {

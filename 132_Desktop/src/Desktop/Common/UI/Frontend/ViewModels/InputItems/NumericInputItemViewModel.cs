@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Desktop.Common.UI.Backend.Controller.InputItems;
+using Desktop.Common.UI.Backend.Interfaces;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Siemens.Sizer.UnitHandling.Ids;
 

@@ -1,4 +1,5 @@
 using Desktop.Common.UI.Backend.Controller.InputItems;
+using Desktop.Common.UI.Backend.Interfaces;
 
 namespace Desktop.Common.UI.Frontend.ViewModels.InputItems
 {

@@ -1,16 +1,15 @@
 using Cyravex.Base.Ui.Controls;
 using Desktop.Common.UI.Frontend.ChartControl;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.RampUp;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Curves;
+using Shared.Common.DomainModel.Commons.RampUp;
+using Shared.Common.DomainModel.Commons.Curves;
 using System.Windows.Media;
 using System.Windows;
 using Desktop.Common.UI.Controls.TranslatedText;
 using Desktop.Common.UI.DataTypes;
-using Desktop.Common.UI.DppServices;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Common.Infrastructure.Globalization;
 using System.Windows.Controls;
 using System.Linq;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons;
 using System.Collections.Generic;
 
 namespace Desktop.Common.UI.Frontend.ViewModels.RampUp;
@@ -19,13 +18,13 @@ namespace Desktop.Common.UI.Frontend.ViewModels.RampUp;
 /// Builds the chart series, Y axis, legend and error hints for one ramp-up chart; which curves are
 /// drawn depends on Context.
 /// </summary>
-public class RampUpCurveCreator : ChartCreator
+public class RampUpCurveCreator : CurveCreatorBase
 {
     public RampUpViewModel.Context Context { get; }
     public RampUpCurves? RampUpCurves { get; }
     public RampUpLimits? RampUpLimits { get; }
 
-    public override AxisLabel AxisXLabel { get; }
+    protected override AxisLabel AxisXLabel { get; }
 
     /// <summary>
     /// Both curve sets may be null; CreateSeries then yields an empty list and no chart content is
@@ -216,7 +215,7 @@ public class RampUpCurveCreator : ChartCreator
 
     private Chart CreateCompleteChart(double width, double height, List<PointSeries> curvesToDraw)
     {
-        var chart = CreateChart(curvesToDraw, width, height);
+        var chart = CreateChartControl(curvesToDraw, width, height);
 
         if (chart != null)
         {
@@ -273,7 +272,7 @@ public class RampUpCurveCreator : ChartCreator
         return (showCurves, hintTextId, showHint);
     }
 
-    public override List<Axis> CreateAxisY(IList<PointSeries> pointSeries, Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
+    protected override List<Axis> CreateAxisY(IList<PointSeries> pointSeries, Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
     {
         var axes = new List<Axis>();
 
@@ -298,7 +297,7 @@ public class RampUpCurveCreator : ChartCreator
         return axes;
     }
 
-    public override List<DisplayDefinition> CreateDisplayDefinitions()
+    protected override List<DisplayDefinition> CreateDisplayDefinitions()
     {
         // The resource dictionary is loaded again on every call.
         var resourceDictionary = new ResourceDictionary()

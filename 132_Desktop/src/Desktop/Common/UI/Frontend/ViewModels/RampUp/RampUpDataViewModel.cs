@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Common.Infrastructure.Globalization;
 using Microsoft.Practices.Prism.Mvvm;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.UI.Backend.Controller.RampUp;

@@ -1,7 +1,7 @@
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons;
 using System;
 using Desktop.Common.UI.Backend.Controller.RampUp;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
@@ -201,9 +201,9 @@ public class RampUpDialogViewModel : BindableBase, IViewModel
             TitleTextId = "Sizer_ID_Button_RampUp",
             CloseCommand = DialogCloseCommand,
             Buttons = SizerPopupFooterButtons.Ok,
-            Size = SizerPopUpSize.Extended,
+            Size = SizerPopUpSize.Full,
             DefaultButton = SizerPopupFooterButton.Ok,
-            HeaderButtons = SizerPopupHeaderButtons.Help
+            HeaderButtons = SizerPopupHeaderButtons.Close
             
         };
     }

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Base.Ui.Helper;
 using Desktop.Common.UI.Frontend.ViewModels.Filter;
 
 namespace Desktop.Common.UI.Frontend.Views.Filter;

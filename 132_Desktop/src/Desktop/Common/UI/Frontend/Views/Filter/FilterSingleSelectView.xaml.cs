@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
-using Base.Ui.Helper;
 using Desktop.Common.UI.Frontend.ViewModels.Filter;
 
 namespace Desktop.Common.UI.Frontend.Views.Filter;

@@ -5,7 +5,7 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using static System.Double;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Converters;
+namespace Desktop.Common.UI.Frontend.Converters;
 
 /// <summary>
 ///  This converter can be used on signal value binding with numeric display formatting of 3 significant digits

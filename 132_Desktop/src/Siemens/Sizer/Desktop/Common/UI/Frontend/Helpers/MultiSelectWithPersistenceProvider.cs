@@ -1,14 +1,14 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.DimensionSpecification;
-using Siemens.Sizer.Desktop.Common.UI.DataTypes;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend.DimensionSpecification;
+using Desktop.Common.UI.DataTypes;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 ///   Provider class for the controller of a checkbox-based multi-select combo-box.

@@ -1,9 +1,9 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.DimensionSpecification;
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend.DimensionSpecification;
+using Shared.Common.DomainModel;
+using Shared.Common.Infrastructure.Globalization;
 using System;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 ///   Factory class, which encapsulates the creation of a <see cref="MultiSelectWithPersistenceProvider{T}" /> object.

@@ -1,10 +1,10 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 /// Helper class to handle the parsing and formatting of an Order Number for searching.

@@ -1,8 +1,8 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using System;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 ///   Data type representing an item of C# enum type T in the UI which is:

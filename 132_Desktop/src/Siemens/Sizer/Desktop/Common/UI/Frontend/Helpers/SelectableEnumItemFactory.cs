@@ -1,9 +1,9 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 /// Builds items in the same order as the dim spec values; this order later decides whether two item

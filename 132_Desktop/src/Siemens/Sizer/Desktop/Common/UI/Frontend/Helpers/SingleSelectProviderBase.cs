@@ -1,10 +1,10 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 ///   Base class for the controller of a single-select combo-box.

@@ -1,11 +1,11 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.DimensionSpecification;
-using Siemens.Sizer.Desktop.Common.UI.Frontend.ViewModels;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend.DimensionSpecification;
+using Desktop.Common.UI.Frontend.ViewModels;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 using System;
 using System.Collections.Generic;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 /// Provider class for the controller of a new update article pop-up single-select combo-box.
@@ -16,7 +16,7 @@ public class SingleSelectWithNewUpdateArticleProvider<T> : SingleSelectProviderB
   #region Properties
 
   public SingleSelectWithNewUpdateArticleDimSpec<T> SingleSelectDimSpec { get; private set; }
-  public Controls.SizerPluginPopUpService.ISizerPluginPopUpService       PopupService      { get; }
+  public Desktop.Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService       PopupService      { get; }
 
 
 
@@ -27,7 +27,7 @@ public class SingleSelectWithNewUpdateArticleProvider<T> : SingleSelectProviderB
   public SingleSelectWithNewUpdateArticleProvider(
     IReadOnlyList<SelectableEnumItem<T>> itemList,
     SingleSelectWithNewUpdateArticleDimSpec<T> singleSelectDimSpec,
-    Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
+    Desktop.Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
     ISizerGlobalization globalization)
     : base(itemList, globalization)
   {

@@ -1,8 +1,8 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.DimensionSpecification;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend.DimensionSpecification;
+using Shared.Common.Infrastructure.Globalization;
 using System;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 ///   Factory class, which encapsulates the creation of a
@@ -12,14 +12,14 @@ public class SingleSelectWithNewUpdateArticleProviderFactory
 {
   #region Properties
 
-  public Controls.SizerPluginPopUpService.ISizerPluginPopUpService PopupService { get; }
+  public Desktop.Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService PopupService { get; }
   private ISizerGlobalization                                      Globalization    { get; }
 
   #endregion
 
   #region Constructors
 
-  public SingleSelectWithNewUpdateArticleProviderFactory(Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
+  public SingleSelectWithNewUpdateArticleProviderFactory(Desktop.Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
                                                         ISizerGlobalization globalization)
   {
     PopupService = popupService;

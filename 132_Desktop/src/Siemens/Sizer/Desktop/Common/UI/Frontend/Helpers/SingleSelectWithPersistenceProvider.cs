@@ -1,11 +1,10 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.DimensionSpecification;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Interfaces.DimensionSpecification;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend.DimensionSpecification;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 using System;
 using System.Collections.Generic;
 
-namespace Siemens.Sizer.Desktop.Common.UI.Frontend.Helpers;
+namespace Desktop.Common.UI.Frontend.Helpers;
 
 /// <summary>
 ///   Provider class for the controller of a single-select combo-box.

@@ -1,0 +1,10 @@
+namespace Desktop.Common.UI.Backend.Filter;
+
+/// <summary>
+/// Filter that keeps the products whose text contains the entered text.
+/// </summary>
+public class FilterPureText : FilterBase
+{
+    /// <summary>The text the products must contain.</summary>
+    public string TextValue { get; set; } = string.Empty;
+}
