@@ -1,4 +1,3 @@
-using Shared.Axis.DomainModel.Collections;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Cable.DomainModel;
 using Shared.Cable.DomainServices.CableDomainServicesInterfaceImplementation;

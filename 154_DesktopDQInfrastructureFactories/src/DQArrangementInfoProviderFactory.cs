@@ -36,6 +36,6 @@ public sealed class DQArrangementInfoProviderFactory : IDQArrangementInfoProvide
 
         // Single-axis and any other topology type yield null, so callers must accept a null
         // arrangement provider.
-        return (driveCliqAdapter.TopologyType == TopologyType.MultipleAxisConfiguration) ? new MultiAxisArrangementInfoProvider(_dcLinkProviderFactory.CreateDcLinkProviderForDQ(), _tmProviderFactory.CreateTerminalModuleProviderForDQ(deviceId)) : null;
+        return (driveCliqAdapter.TopologyType == TopologyType.MultiAxis) ? new MultiAxisArrangementInfoProvider(_dcLinkProviderFactory.CreateDcLinkProviderForDQ(), _tmProviderFactory.CreateTerminalModuleProviderForDQ(deviceId)) : null;
     }
 }

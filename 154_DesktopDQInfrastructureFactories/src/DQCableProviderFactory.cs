@@ -44,7 +44,7 @@ public sealed class DQCableProviderFactory : IDQCableProviderFactory
         }
 
         QueryDQCablesByConfig queryDQCablesByConfig = new QueryDQCablesByConfig(_dqDbAdapter);
-        if (driveCliqAdapter.TopologyType == TopologyType.SingleAxisConfiguration)
+        if (driveCliqAdapter.TopologyType == TopologyType.SingleAxis)
         {
             // Single-axis cables come straight from the database and ignore the arrangement
             // provider.

@@ -105,9 +105,9 @@ public sealed partial class DQDataFactory : IDriveCliqForDcLink24VFactory, IDriv
             {
                 EndpointTypeForCe24V endpointType = targetEndpoint.EndpointDevice.GetDeviceType() switch
                 {
-                    EndpointDeviceType.CMM => EndpointTypeForCe24V.CMM,
-                    EndpointDeviceType.SMx => EndpointTypeForCe24V.SMx,
-                    EndpointDeviceType.SMC => EndpointTypeForCe24V.SMC,
+                    EndpointDeviceType.ControlUnit => EndpointTypeForCe24V.ControlUnit,
+                    EndpointDeviceType.TerminalModule => EndpointTypeForCe24V.TerminalModule,
+                    EndpointDeviceType.Hub => EndpointTypeForCe24V.Hub,
                     _ => EndpointTypeForCe24V.Other
                 };
                 yield return new SmeConnectionInfoForCe24V(smeId, targetId, endpointType);

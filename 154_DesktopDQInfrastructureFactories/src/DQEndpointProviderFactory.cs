@@ -49,6 +49,6 @@ public sealed class DQEndpointProviderFactory : IDQEndpointProviderFactory
 
         // The adapter's own Id, not deviceId, selects the endpoints; the completers, filter,
         // arranger and the possibly null arrangement provider are passed through unchanged.
-        return new EndpointProvider((driveCliqAdapter.TopologyType == TopologyType.MultipleAxisConfiguration) ? _controlUnitEndpointFactory.Create(driveCliqAdapter.Id) : _axisEndpointFactory.Create(driveCliqAdapter.Id), _completers, _filterFactory, _arrangerFactory, arrangementInfoProvider);
+        return new EndpointProvider((driveCliqAdapter.TopologyType == TopologyType.MultiAxis) ? _controlUnitEndpointFactory.Create(driveCliqAdapter.Id) : _axisEndpointFactory.Create(driveCliqAdapter.Id), _completers, _filterFactory, _arrangerFactory, arrangementInfoProvider);
     }
 }

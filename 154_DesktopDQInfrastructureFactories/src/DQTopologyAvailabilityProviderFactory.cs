@@ -35,6 +35,6 @@ public sealed class DQTopologyAvailabilityProviderFactory : IDQTopologyAvailabil
 
         // Multi-axis devices are checked as control units; all other topology types as frequency
         // converters.
-        return (driveCliqAdapter.TopologyType == TopologyType.MultipleAxisConfiguration) ? _cuTopologyAvailabilityProviderFactory.Create(driveCliqAdapter.Id) : _freqConvTopologyAvailabilityProviderFactory.Create(driveCliqAdapter.Id);
+        return (driveCliqAdapter.TopologyType == TopologyType.MultiAxis) ? _cuTopologyAvailabilityProviderFactory.Create(driveCliqAdapter.Id) : _freqConvTopologyAvailabilityProviderFactory.Create(driveCliqAdapter.Id);
     }
 }

@@ -33,7 +33,7 @@ public sealed class PredefinedConnectionsProviderFactory : IPredefinedConnection
 
         // Only converter topologies get predefined drive bus connections; every other topology
         // falls through to null.
-        if (axis.TopologyType is TopologyType.Converter)
+        if (axis.TopologyType is TopologyType.SingleAxis)
         {
             // The bus info is built per call for this device id and is not reused between calls.
             var freqConvDqInfo = _freqConvDqInfoFactory.Create(deviceId);

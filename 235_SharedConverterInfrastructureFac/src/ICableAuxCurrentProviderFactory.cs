@@ -9,7 +9,7 @@ public interface ICableAuxCurrentProviderFactory
     /// <summary>
     /// Each sensor module input is paired with a flag the caller reads as IsTimerSens.
     /// </summary>
-    IReadOnlyList<(SmcFor24VInput Input, bool IsTimerSens)> GetSensorModules(string axisId);
+    IReadOnlyList<(SmcFor24VInput, bool isExternal)> GetSensorModules(string axisId);
 
     IReadOnlyList<Simple24VConsumer> GetTerminalModules(string axisId);
 

@@ -11,4 +11,5 @@ public interface IReadOnlyDCLink
     string Name { get; }
     IReadOnlyControlSupplyModuleGroup? GetControlSupplyModuleGroup();
     IEnumerable<string> GetAssignedAxes();
+    Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule.IReadOnlyLineModule? GetLineModuleById(string deviceId);
 }

@@ -49,6 +49,11 @@ namespace Desktop.Load.Infrastructure.Factories.Interfaces
         IMechanicalSystemValidator Create(string axisId, LoadDistribution loadDistribution);
     }
 
+    public interface IRadialForceCalculatorFactory
+    {
+        IRadialForceCalculator Create(string axisId);
+    }
+
     public interface ILoadCycle4DimensioningCalculatorFactory
     {
         ILoadCycle4DimensioningCalculator Create(string axisId);

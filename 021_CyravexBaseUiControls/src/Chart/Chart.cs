@@ -39,6 +39,12 @@ public class Chart : Control
     public static readonly DependencyProperty LegendBorderBrushProperty = DependencyProperty.Register(
         nameof(LegendBorderBrush), typeof(Brush), typeof(Chart), new PropertyMetadata(null));
 
+    public static readonly DependencyProperty LegendPlacementProperty = DependencyProperty.Register(
+        nameof(LegendPlacement), typeof(LegendPlacement), typeof(Chart), new PropertyMetadata(LegendPlacement.Right));
+
+    public static readonly DependencyProperty LegendOrientationProperty = DependencyProperty.Register(
+        nameof(LegendOrientation), typeof(Orientation), typeof(Chart), new PropertyMetadata(Orientation.Vertical));
+
     public Chart()
     {
         // Each chart gets its own list, so definitions added to one chart don't show up on another.
@@ -94,6 +100,18 @@ public class Chart : Control
     {
         get => (Brush)GetValue(LegendBorderBrushProperty);
         set => SetValue(LegendBorderBrushProperty, value);
+    }
+
+    public LegendPlacement LegendPlacement
+    {
+        get => (LegendPlacement)GetValue(LegendPlacementProperty);
+        set => SetValue(LegendPlacementProperty, value);
+    }
+
+    public Orientation LegendOrientation
+    {
+        get => (Orientation)GetValue(LegendOrientationProperty);
+        set => SetValue(LegendOrientationProperty, value);
     }
 
     /// <summary>

@@ -1,10 +1,10 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Broker;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.Infrastructure.Broker;
+using Desktop.Common.Infrastructure.Commons.Observer;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Axis.Infrastructure.Broker.CalculateAxisVoltageBroker;
 

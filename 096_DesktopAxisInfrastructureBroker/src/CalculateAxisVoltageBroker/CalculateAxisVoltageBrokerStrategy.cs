@@ -1,11 +1,11 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Broker;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Desktop.Common.Infrastructure.Broker;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Axis.ApplicationServices.VS_CalculateAxisVoltage;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 
 namespace Desktop.Axis.Infrastructure.Broker.CalculateAxisVoltageBroker;
 
@@ -13,7 +13,7 @@ namespace Desktop.Axis.Infrastructure.Broker.CalculateAxisVoltageBroker;
 /// Strategy that recalculates the axis supply and DC-link voltages from the axis portfolio settings
 /// and stores them there.
 /// </summary>
-public class CalculateAxisVoltageBrokerStrategy : IBrokerStrategy<CalculateAxisVoltageInput, CalculateAxisVoltageResult>
+public class CalculateAxisVoltageBrokerStrategy : IBrokerStrategy<CalculateAxisVoltageInput, CalculateAxisVoltageResult>, IChangeNotifiable
 {
     private readonly IAxis _axis;
     private readonly IChangeObserver _changeObserver;
@@ -70,7 +70,7 @@ public class CalculateAxisVoltageBrokerStrategy : IBrokerStrategy<CalculateAxisV
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public bool IsCalculationNecessary()
@@ -89,7 +89,7 @@ public class CalculateAxisVoltageBrokerStrategy : IBrokerStrategy<CalculateAxisV
         // The three calculated voltages are stored before the result is marked valid, so a valid
         // result always has values written for this run.
         _axis.GetPortfolioSettings().SetCalculatedVoltages(result.CalculatedDcLinkVoltage, result.CalculatedFlutctVoltage, result.CalculatedFluctDcLinkVoltage);
-        _axis.GetPortfolioSettings().SetValidationResultForCalculatedVoltages(ValidationResult.Valid);
+        _axis.GetPortfolioSettings().SetValidationResultForCalculatedVoltages(ValidationResult.Ok);
     }
 
     public void SetValidationState(ValidationState validationState)

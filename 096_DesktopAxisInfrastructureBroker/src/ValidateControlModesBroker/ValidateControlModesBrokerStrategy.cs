@@ -1,13 +1,13 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Broker;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.ApplicationServices.VS_ValidateControlModes;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Broker;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Axis.ApplicationServices.VS_ValidateControlModes;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Axis.Infrastructure.Broker.ValidateControlModesBroker;
 
@@ -16,7 +16,7 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateControlModesBroker;
 /// converter, control-unit group or project settings change, and stores the state and result on the
 /// axis.
 /// </summary>
-public class ValidateControlModesBrokerStrategy : IBrokerStrategy<ValidateControlModesInput, ValidateControlModesResult>
+public class ValidateControlModesBrokerStrategy : IBrokerStrategy<ValidateControlModesInput, ValidateControlModesResult>, IChangeNotifiable
 {
     private readonly IProject _project;
     private readonly IChangeObserver _changeObserver;
@@ -221,7 +221,7 @@ public class ValidateControlModesBrokerStrategy : IBrokerStrategy<ValidateContro
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetValidationState(ValidationState validationState)

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Exception.UnhandledExceptionHandling;
 
 using Shared.Axis.ApplicationServices.VS_ValidateGroupDrive;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;

@@ -18,7 +18,7 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateGroupDriveBroker;
 /// settings of one axis.
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class ValidateGroupDriveBrokerStrategy : IBrokerStrategy<ValidateGroupDriveInput, ValidateGroupDriveResult>
+public class ValidateGroupDriveBrokerStrategy : IBrokerStrategy<ValidateGroupDriveInput, ValidateGroupDriveResult>, IChangeNotifiable
 {
     /// <summary>
     /// These are all registered against the axis id. Any one of them re-runs the check, because
@@ -79,7 +79,7 @@ public class ValidateGroupDriveBrokerStrategy : IBrokerStrategy<ValidateGroupDri
     public ValidationState GetStateOfInputs()
     {
         // This check has no upstream state that could block it, so its inputs always report OK.
-        return ValidationState.OK;
+        return ValidationState.Done;
     }
 
     public void SetValidationResult(ValidateGroupDriveResult result)

@@ -20,7 +20,7 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateMotorFreqConvCombination;
 /// axis, its current motor or its current converter reports a watched notification.
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class ValidateMotorFreqConvCombinationBrokerStrategy : IBrokerStrategy<ValidateProductSeriesCombinationInput, ValidateProductSeriesCombinationResult>
+public class ValidateMotorFreqConvCombinationBrokerStrategy : IBrokerStrategy<ValidateProductSeriesCombinationInput, ValidateProductSeriesCombinationResult>, IChangeNotifiable
 {
     private readonly IProject _project;
     private readonly IAxis _axis;
@@ -149,7 +149,7 @@ public class ValidateMotorFreqConvCombinationBrokerStrategy : IBrokerStrategy<Va
     {
         // With no axis the state falls back to OK. Otherwise the state of the calculated voltages
         // decides whether this check's inputs count as valid.
-        return _axis?.GetPortfolioSettings().GetValidationStateForCalculatedVoltages() ?? ValidationState.OK;
+        return _axis?.GetPortfolioSettings().GetValidationStateForCalculatedVoltages() ?? ValidationState.Done;
     }
 
     public void SetValidationResult(ValidateProductSeriesCombinationResult result)

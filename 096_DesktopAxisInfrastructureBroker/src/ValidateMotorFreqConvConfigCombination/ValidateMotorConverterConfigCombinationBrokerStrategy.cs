@@ -11,7 +11,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.Infrastructure.Commons.Validations;
 
 namespace Desktop.Axis.Infrastructure.Broker.ValidateMotorFreqConvConfigCombination
 {
@@ -81,22 +80,22 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateMotorFreqConvConfigCombinat
         {
             // A missing converter or motor state counts as Calculable, so only an explicit state
             // can block the check.
-            var convertersValidationStates = (_converter?.GetValidationState()) ?? ValidationState.Calculable;
-            var motorValidationStates = (_axis?.GetValidateMotorValidationState()) ?? ValidationState.Calculable;
+            var convertersValidationStates = (_converter?.GetValidationState()) ?? ValidationState.Done;
+            var motorValidationStates = (_axis?.GetValidateMotorValidationState()) ?? ValidationState.Done;
             
             // Invalid outranks NotYetCalculable: if one side is Invalid and the other is
             // NotYetCalculable, the result is Invalid.
-            if (convertersValidationStates == ValidationState.Invalid || motorValidationStates == ValidationState.Invalid)
+            if (convertersValidationStates == ValidationState.Failed || motorValidationStates == ValidationState.Failed)
             {
-                return ValidationState.Invalid;
+                return ValidationState.Failed;
             }
 
-            if (convertersValidationStates == ValidationState.NotYetCalculable || motorValidationStates == ValidationState.NotYetCalculable)
+            if (convertersValidationStates == ValidationState.Pending || motorValidationStates == ValidationState.Pending)
             {
-                return ValidationState.NotYetCalculable;
+                return ValidationState.Pending;
             }
 
-            return ValidationState.Calculable;
+            return ValidationState.Done;
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateMotorGearboxBroker
         {
             // Inputs always count as calculable, so the service must accept an empty motor list or
             // null motor data.
-            return ValidationState.Calculable;
+            return ValidationState.Done;
         }
 
         /// <inheritdoc/>

@@ -62,7 +62,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // The external loads use spaced names such as "Load cycle".
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("BallScrew")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_BallScrew")
                     .WithMechanicalSystemNameId("ID_LoadSelector_BallScrew_Mechanics")
@@ -115,7 +115,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("BeltConveyor")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_BeltConveyor")
                     .WithMechanicalSystemNameId("ID_LoadSelector_BeltConveyor_Mechanics")
@@ -168,7 +168,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("ChainConveyor")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_ChainConveyor")
                     .WithMechanicalSystemNameId("ID_LoadSelector_ChainConveyor_Mechanics")
@@ -227,7 +227,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("FeedDrive")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_FeedDrive")
                     .WithMechanicalSystemNameId("ID_LoadSelector_FeedDrive_Mechanics")
@@ -278,7 +278,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("HoistDrive")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_HoistDrive")
                     .WithMechanicalSystemNameId("ID_LoadSelector_HoistDrive_Mechanics")
@@ -337,7 +337,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("RackAndPinion")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_RackAndPinion")
                     .WithMechanicalSystemNameId("ID_LoadSelector_RackAndPinion_Mechanics")
@@ -392,7 +392,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("RollerConveyor")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_RollerConveyor")
                     .WithMechanicalSystemNameId("ID_LoadSelector_RollerConveyor_Mechanics")
@@ -447,7 +447,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("SkidConveyor")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_SkidConveyor")
                     .WithMechanicalSystemNameId("ID_LoadSelector_SkidConveyor_Mechanics")
@@ -488,7 +488,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // id. Its three text keys carry a "Sizer_" prefix that no other entry uses.
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("SpindleWithLoadPoints")
-                    .WithModelType(ModelType.RotativeWithoutReduction)
+                    .WithModelType(ModelType.RotaryModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.SpindleWithLoadPointsDeviceTypeId)
                     .WithSystemNameId("Sizer_ID_LoadSelector_SpindleWithLoadPoints")
                     .WithMechanicalSystemNameId("Sizer_ID_LoadSelector_SpindleWithLoadPoints_Mechanics")
@@ -502,7 +502,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
         }
 
         /// <summary>
-        /// The travelling trolley sits in the Axes region but uses ModelType.Linear and the shared
+        /// The travelling trolley sits in the Axes region but uses ModelType.LinearModel and the shared
         /// device type.
         /// </summary>
         public static MechanicalSystemDefinition TravellingTrolley
@@ -542,7 +542,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
 
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("TravellingTrolley")
-                    .WithModelType(ModelType.Linear)
+                    .WithModelType(ModelType.LinearModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_TravellingTrolley")
                     .WithMechanicalSystemNameId("ID_LoadSelector_TravellingTrolley_Mechanics")
@@ -592,7 +592,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // still gets the two gear stages.
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("RotaryTable")
-                    .WithModelType(ModelType.RotativeWithoutReduction)
+                    .WithModelType(ModelType.RotaryModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithObjectsEditorGroupName("ID_RotatingMasses")
                     .WithSystemNameId("ID_LoadSelector_RotaryTable")
@@ -639,7 +639,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // mechanical-system id.
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("Load cycle")
-                    .WithModelType(ModelType.Equipment)
+                    .WithModelType(ModelType.Undefined)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.LoadCycleDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_LoadCycle")
                     .WithIconId("ID_icon_MechanicalSystem_LoadCycle")
@@ -671,7 +671,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // icon. Its parameters and gear stages match those of "Load cycle".
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("Load cycle import")
-                    .WithModelType(ModelType.Equipment)
+                    .WithModelType(ModelType.Undefined)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.LoadCycleImportDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_LoadCycleImport")
                     .WithIconId("ID_icon_MechanicalSystem_ImportedLoadCycle")
@@ -703,7 +703,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // text and icon keys.
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("Constant load")
-                    .WithModelType(ModelType.Equipment)
+                    .WithModelType(ModelType.Undefined)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.ConstantLoadDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_ConstantLoad")
                     .WithIconId("ID_icon_MechanicalSystem_ConstantLoad")
@@ -726,7 +726,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // catalogue without a parameter list.
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("Load characteristic")
-                    .WithModelType(ModelType.Equipment)
+                    .WithModelType(ModelType.Undefined)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.LoadCharacteristicDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_LoadCharacteristic")
                     .WithIconId("ID_icon_MechanicalSystem_LoadCharacteristic")
@@ -764,12 +764,12 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems
                 // other geared entry lists exactly Gear1 and Gear2.
                 IList<GearDefinition> gears = new List<GearDefinition>();
 
-                // This is the only entry built with ModelType.freqDM. It still uses the shared
+                // This is the only entry built with ModelType.LinearDrivenModel. It still uses the shared
                 // MechanicalSystemDeviceTypeId and the usual mechanics, header, overview and image
                 // ids, like the linear drives.
                 return new MechanicalSystemDefinitionBuilder()
                     .WithName("LinearFeeder")
-                    .WithModelType(ModelType.freqDM)
+                    .WithModelType(ModelType.LinearDrivenModel)
                     .WithDeviceTypeId(Shared.Base.GuidPool.Guids4Plugin.MechanicalSystemDeviceTypeId)
                     .WithSystemNameId("ID_LoadSelector_LinearFeeder")
                     .WithMechanicalSystemNameId("ID_LoadSelector_LinearFeeder_Mechanics")

@@ -39,8 +39,8 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems {
                     var unitId = (units.ContainsKey(definition.Name)) ? units.FirstOrDefault(x => x.Key.Equals(definition.Name)).Value : definition.DefaultUnitId;
 
                     switch (definition.HiddenValue.Type) {
-                        case HiddenReadOnlyType.NotHidden:
-                        case HiddenReadOnlyType.AlwaysHidden:
+                        case HiddenReadOnlyType.False:
+                        case HiddenReadOnlyType.True:
                             //always add the default parameters (don't remove parameter)
                             parameter ??= new ParameterValue { Value = definition.DefaultValue, SigDigit = definition.SignificantDigits, Name = definition.Name };
 
@@ -48,7 +48,7 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems {
                             // would fail here.
                             listParameters.Add(parameter); listUnits.Add(definition.Name, unitId);
                             break;
-                        case HiddenReadOnlyType.HiddenDependsOnSelection:
+                        case HiddenReadOnlyType.Depends:
                             if (definition.HiddenValue.Dependency.Parameter.Equals(selectorTypeId)) {
                                 // A parameter is hidden by leaving it out of the result, which
                                 // drops any value it already had.
@@ -84,10 +84,10 @@ namespace Desktop.Load.Infrastructure.MechanicalSystems {
                 if (parameter == null) continue;
 
                 switch (definition.ReadOnlyValue.Type) {
-                    case HiddenReadOnlyType.AlwaysReadOnly:
+                    case HiddenReadOnlyType.True:
                         parameter.IsReadOnly = true;
                         break;
-                    case HiddenReadOnlyType.ReadOnlyDependsOnSelection:
+                    case HiddenReadOnlyType.Depends:
                         if (definition.ReadOnlyValue.Dependency.Parameter.Equals(selectorTypeId)) {
                             // A dependent parameter is locked only for the listed selections and
                             // unlocked for any other, while a different selector leaves the flag

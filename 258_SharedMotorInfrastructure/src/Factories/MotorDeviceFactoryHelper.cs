@@ -137,7 +137,7 @@ public static class MotorDeviceFactoryHelper
 	/// non-three-phase order.
 	/// </summary>
 	private static bool IsMotorSolutionThreePhaseMotor(MotorSolution motorSolution)
-		=> motorSolution is MotorSolution.ThreePhaseMotorPlusGearbox or MotorSolution.InlineGearMotorWith3PhaseMotor;
+		=> motorSolution is MotorSolution.MainsMotorAtConverter or MotorSolution.ConverterDutyMotor;
 
 	/// <summary>
 	/// The following text describes the logic for the case when the motor solution is
@@ -156,21 +156,21 @@ public static class MotorDeviceFactoryHelper
 	{
 		// Torque is the result whenever none of the preferred modes is present, including for an
 		// empty list.
-		var result = ControlMode.Torque;
+		var result = ControlMode.None;
 
 		// The order of checks is the priority order: Polygon, then Position, then Speed. The first
 		// match wins.
-		if (supportedControlModes.Contains(ControlMode.Polygon))
+		if (supportedControlModes.Contains(ControlMode.V_f_programmable))
 		{
-			result = ControlMode.Polygon;
+			result = ControlMode.V_f_programmable;
 		}
-		else if (supportedControlModes.Contains(ControlMode.Position))
+		else if (supportedControlModes.Contains(ControlMode.IPos))
 		{
-			result = ControlMode.Position;
+			result = ControlMode.IPos;
 		}
-		else if (supportedControlModes.Contains(ControlMode.Speed))
+		else if (supportedControlModes.Contains(ControlMode.Vector))
 		{
-			result = ControlMode.Speed;
+			result = ControlMode.Vector;
 		}
 
 		return result;
@@ -178,7 +178,7 @@ public static class MotorDeviceFactoryHelper
 
 	/// <summary>
 	/// The following text describes the logic for the case when the motor solution is
-	/// MotorSolution.ThreePhaseMotorPlusGearbox or MotorSolution.InlineGearMotorWith3PhaseMotor.
+	/// MotorSolution.MainsMotorAtConverter or MotorSolution.ConverterDutyMotor.
 	/// If POSITION is supported, then default to POSITION.
 	/// If SPEED is supported, then default to SPEED.
 	/// If POLYGON is supported, then default to POLYGON.
@@ -192,20 +192,20 @@ public static class MotorDeviceFactoryHelper
 	private static ControlMode GetControlModeForThreePhaseMotors(IReadOnlyList<ControlMode> supportedControlModes)
 	{
 		// Torque is the fallback when Position, Speed and Polygon are all missing.
-		var result = ControlMode.Torque;
+		var result = ControlMode.None;
 		// For three-phase motors the priority is Position, then Speed, then Polygon, so Polygon is
 		// chosen only when the other two are missing.
-		if (supportedControlModes.Contains(ControlMode.Position))
+		if (supportedControlModes.Contains(ControlMode.IPos))
 		{
-			result = ControlMode.Position;
+			result = ControlMode.IPos;
 		}
-		else if (supportedControlModes.Contains(ControlMode.Speed))
+		else if (supportedControlModes.Contains(ControlMode.Vector))
 		{
-			result = ControlMode.Speed;
+			result = ControlMode.Vector;
 		}
-		else if (supportedControlModes.Contains(ControlMode.Polygon))
+		else if (supportedControlModes.Contains(ControlMode.V_f_programmable))
 		{
-			result = ControlMode.Polygon;
+			result = ControlMode.V_f_programmable;
 		}
 
 		return result;

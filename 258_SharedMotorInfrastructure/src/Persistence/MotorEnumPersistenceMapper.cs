@@ -37,16 +37,16 @@ public static class MotorEnumPersistenceMapper
         // is never passed through unchanged.
         return source switch
         {
-            Persisted.PersistedSortingCriteria.HighestSpeedForAllWindings => DomainEnums.SortingCriteria.HighestSpeedForAllWindings,
-            Persisted.PersistedSortingCriteria.Power => DomainEnums.SortingCriteria.Power,
-            Persisted.PersistedSortingCriteria.Torque => DomainEnums.SortingCriteria.Torque,
-            Persisted.PersistedSortingCriteria.Current => DomainEnums.SortingCriteria.Current,
-            Persisted.PersistedSortingCriteria.DBbLevel => DomainEnums.SortingCriteria.DBbLevel,
-            Persisted.PersistedSortingCriteria.CostEfficiency => DomainEnums.SortingCriteria.CostEfficiency,
-            Persisted.PersistedSortingCriteria.Weight => DomainEnums.SortingCriteria.Weight,
-            Persisted.PersistedSortingCriteria.LifeTime => DomainEnums.SortingCriteria.LifeTime,
-            Persisted.PersistedSortingCriteria.CostPrice => DomainEnums.SortingCriteria.CostPrice,
-            Persisted.PersistedSortingCriteria.ProductionTimeIncludingLeadTimes => DomainEnums.SortingCriteria.ProductionTimeIncludingLeadTimes,
+            Persisted.PersistedSortingCriteria.UNKNOWN => DomainEnums.SortingCriteria.UNKNOWN,
+            Persisted.PersistedSortingCriteria.MotorPower => DomainEnums.SortingCriteria.MotorPower,
+            Persisted.PersistedSortingCriteria.GearboxSize => DomainEnums.SortingCriteria.GearboxSize,
+            Persisted.PersistedSortingCriteria.RatedTorque => DomainEnums.SortingCriteria.RatedTorque,
+            Persisted.PersistedSortingCriteria.StaticTorque => DomainEnums.SortingCriteria.StaticTorque,
+            Persisted.PersistedSortingCriteria.RatedPower => DomainEnums.SortingCriteria.RatedPower,
+            Persisted.PersistedSortingCriteria.MotorSize => DomainEnums.SortingCriteria.MotorSize,
+            Persisted.PersistedSortingCriteria.PowerDensity => DomainEnums.SortingCriteria.PowerDensity,
+            Persisted.PersistedSortingCriteria.RatedForce => DomainEnums.SortingCriteria.RatedForce,
+            Persisted.PersistedSortingCriteria.StaticForce => DomainEnums.SortingCriteria.StaticForce,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -69,16 +69,16 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.SortingCriteria.HighestSpeedForAllWindings => Persisted.PersistedSortingCriteria.HighestSpeedForAllWindings,
-            DomainEnums.SortingCriteria.Power => Persisted.PersistedSortingCriteria.Power,
-            DomainEnums.SortingCriteria.Torque => Persisted.PersistedSortingCriteria.Torque,
-            DomainEnums.SortingCriteria.Current => Persisted.PersistedSortingCriteria.Current,
-            DomainEnums.SortingCriteria.DBbLevel => Persisted.PersistedSortingCriteria.DBbLevel,
-            DomainEnums.SortingCriteria.CostEfficiency => Persisted.PersistedSortingCriteria.CostEfficiency,
-            DomainEnums.SortingCriteria.Weight => Persisted.PersistedSortingCriteria.Weight,
-            DomainEnums.SortingCriteria.LifeTime => Persisted.PersistedSortingCriteria.LifeTime,
-            DomainEnums.SortingCriteria.CostPrice => Persisted.PersistedSortingCriteria.CostPrice,
-            DomainEnums.SortingCriteria.ProductionTimeIncludingLeadTimes => Persisted.PersistedSortingCriteria.ProductionTimeIncludingLeadTimes,
+            DomainEnums.SortingCriteria.UNKNOWN => Persisted.PersistedSortingCriteria.UNKNOWN,
+            DomainEnums.SortingCriteria.MotorPower => Persisted.PersistedSortingCriteria.MotorPower,
+            DomainEnums.SortingCriteria.GearboxSize => Persisted.PersistedSortingCriteria.GearboxSize,
+            DomainEnums.SortingCriteria.RatedTorque => Persisted.PersistedSortingCriteria.RatedTorque,
+            DomainEnums.SortingCriteria.StaticTorque => Persisted.PersistedSortingCriteria.StaticTorque,
+            DomainEnums.SortingCriteria.RatedPower => Persisted.PersistedSortingCriteria.RatedPower,
+            DomainEnums.SortingCriteria.MotorSize => Persisted.PersistedSortingCriteria.MotorSize,
+            DomainEnums.SortingCriteria.PowerDensity => Persisted.PersistedSortingCriteria.PowerDensity,
+            DomainEnums.SortingCriteria.RatedForce => Persisted.PersistedSortingCriteria.RatedForce,
+            DomainEnums.SortingCriteria.StaticForce => Persisted.PersistedSortingCriteria.StaticForce,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -96,21 +96,21 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedEfficiencyClass.Invalid => DomainEnums.EfficiencyClass.Invalid,
-            Persisted.PersistedEfficiencyClass.StandardEfficiency => DomainEnums.EfficiencyClass.StandardEfficiency,
-            Persisted.PersistedEfficiencyClass.ImprovedEfficiency => DomainEnums.EfficiencyClass.ImprovedEfficiency,
-            Persisted.PersistedEfficiencyClass.HighEfficiency => DomainEnums.EfficiencyClass.HighEfficiency,
-            Persisted.PersistedEfficiencyClass.GroupedEfficiency => DomainEnums.EfficiencyClass.GroupedEfficiency,
-            Persisted.PersistedEfficiencyClass.IE0 => DomainEnums.EfficiencyClass.IE0,
+            Persisted.PersistedEfficiencyClass.Any => DomainEnums.EfficiencyClass.Any,
+            Persisted.PersistedEfficiencyClass.None => DomainEnums.EfficiencyClass.None,
             Persisted.PersistedEfficiencyClass.IE1 => DomainEnums.EfficiencyClass.IE1,
             Persisted.PersistedEfficiencyClass.IE2 => DomainEnums.EfficiencyClass.IE2,
             Persisted.PersistedEfficiencyClass.IE3 => DomainEnums.EfficiencyClass.IE3,
-            Persisted.PersistedEfficiencyClass.SE => DomainEnums.EfficiencyClass.SE,
-            Persisted.PersistedEfficiencyClass.IES => DomainEnums.EfficiencyClass.IES,
-            Persisted.PersistedEfficiencyClass.IES1 => DomainEnums.EfficiencyClass.IES1,
-            Persisted.PersistedEfficiencyClass.IES2 => DomainEnums.EfficiencyClass.IES2,
-            Persisted.PersistedEfficiencyClass.IES3 => DomainEnums.EfficiencyClass.IES3,
-            Persisted.PersistedEfficiencyClass.IES4 => DomainEnums.EfficiencyClass.IES4,
+            Persisted.PersistedEfficiencyClass.IE4 => DomainEnums.EfficiencyClass.IE4,
+            Persisted.PersistedEfficiencyClass.IE5 => DomainEnums.EfficiencyClass.IE5,
+            Persisted.PersistedEfficiencyClass.NemaStd => DomainEnums.EfficiencyClass.NemaStd,
+            Persisted.PersistedEfficiencyClass.NemaHigh => DomainEnums.EfficiencyClass.NemaHigh,
+            Persisted.PersistedEfficiencyClass.NemaPrem => DomainEnums.EfficiencyClass.NemaPrem,
+            Persisted.PersistedEfficiencyClass.NemaSuperPrem => DomainEnums.EfficiencyClass.NemaSuperPrem,
+            Persisted.PersistedEfficiencyClass.ChinaGrade1 => DomainEnums.EfficiencyClass.ChinaGrade1,
+            Persisted.PersistedEfficiencyClass.ChinaGrade2 => DomainEnums.EfficiencyClass.ChinaGrade2,
+            Persisted.PersistedEfficiencyClass.ChinaGrade3 => DomainEnums.EfficiencyClass.ChinaGrade3,
+            Persisted.PersistedEfficiencyClass.ChinaGrade4 => DomainEnums.EfficiencyClass.ChinaGrade4,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -128,21 +128,21 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.EfficiencyClass.Invalid => Persisted.PersistedEfficiencyClass.Invalid,
-            DomainEnums.EfficiencyClass.StandardEfficiency => Persisted.PersistedEfficiencyClass.StandardEfficiency,
-            DomainEnums.EfficiencyClass.ImprovedEfficiency => Persisted.PersistedEfficiencyClass.ImprovedEfficiency,
-            DomainEnums.EfficiencyClass.HighEfficiency => Persisted.PersistedEfficiencyClass.HighEfficiency,
-            DomainEnums.EfficiencyClass.GroupedEfficiency => Persisted.PersistedEfficiencyClass.GroupedEfficiency,
-            DomainEnums.EfficiencyClass.IE0 => Persisted.PersistedEfficiencyClass.IE0,
+            DomainEnums.EfficiencyClass.Any => Persisted.PersistedEfficiencyClass.Any,
+            DomainEnums.EfficiencyClass.None => Persisted.PersistedEfficiencyClass.None,
             DomainEnums.EfficiencyClass.IE1 => Persisted.PersistedEfficiencyClass.IE1,
             DomainEnums.EfficiencyClass.IE2 => Persisted.PersistedEfficiencyClass.IE2,
             DomainEnums.EfficiencyClass.IE3 => Persisted.PersistedEfficiencyClass.IE3,
-            DomainEnums.EfficiencyClass.SE => Persisted.PersistedEfficiencyClass.SE,
-            DomainEnums.EfficiencyClass.IES => Persisted.PersistedEfficiencyClass.IES,
-            DomainEnums.EfficiencyClass.IES1 => Persisted.PersistedEfficiencyClass.IES1,
-            DomainEnums.EfficiencyClass.IES2 => Persisted.PersistedEfficiencyClass.IES2,
-            DomainEnums.EfficiencyClass.IES3 => Persisted.PersistedEfficiencyClass.IES3,
-            DomainEnums.EfficiencyClass.IES4 => Persisted.PersistedEfficiencyClass.IES4,
+            DomainEnums.EfficiencyClass.IE4 => Persisted.PersistedEfficiencyClass.IE4,
+            DomainEnums.EfficiencyClass.IE5 => Persisted.PersistedEfficiencyClass.IE5,
+            DomainEnums.EfficiencyClass.NemaStd => Persisted.PersistedEfficiencyClass.NemaStd,
+            DomainEnums.EfficiencyClass.NemaHigh => Persisted.PersistedEfficiencyClass.NemaHigh,
+            DomainEnums.EfficiencyClass.NemaPrem => Persisted.PersistedEfficiencyClass.NemaPrem,
+            DomainEnums.EfficiencyClass.NemaSuperPrem => Persisted.PersistedEfficiencyClass.NemaSuperPrem,
+            DomainEnums.EfficiencyClass.ChinaGrade1 => Persisted.PersistedEfficiencyClass.ChinaGrade1,
+            DomainEnums.EfficiencyClass.ChinaGrade2 => Persisted.PersistedEfficiencyClass.ChinaGrade2,
+            DomainEnums.EfficiencyClass.ChinaGrade3 => Persisted.PersistedEfficiencyClass.ChinaGrade3,
+            DomainEnums.EfficiencyClass.ChinaGrade4 => Persisted.PersistedEfficiencyClass.ChinaGrade4,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -162,36 +162,37 @@ public static class MotorEnumPersistenceMapper
         // names. Their order has no effect, because each arm matches exactly one member.
         return source switch
         {
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_150Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_150Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_200Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_200Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_210Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_210Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_300Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_300Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_60Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_60Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_73_8Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_73_8Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_87Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_87Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_97Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_97Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_99Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_99Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_150Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_150Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_179Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_179Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_200Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_200Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_210Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_210Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_47Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_47Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_60Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_60Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_87Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_87Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_100Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_100Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_35_7Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_35_7Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_46Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_46Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_50_1Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_50_1Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_50Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_50Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_70Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_70Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_86_7Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_86_7Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_87Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_87Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_90Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_90Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_92_1Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_92_1Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_97Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_97Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_5_100Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_5_100Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_5_500Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_5_500Hz,
-            Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_5_580Hz => DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_5_580Hz,
+            Persisted.PersistedPoleSpeedFrequencySelection.UNKNOWN => DomainEnums.PoleSpeedFrequencySelection.UNKNOWN,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_1500_50 => DomainEnums.PoleSpeedFrequencySelection.PSF_4_1500_50,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_1800_60 => DomainEnums.PoleSpeedFrequencySelection.PSF_4_1800_60,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_1800_60_50HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_4_1800_60_50HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_2610_87 => DomainEnums.PoleSpeedFrequencySelection.PSF_4_2610_87,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_3120_104 => DomainEnums.PoleSpeedFrequencySelection.PSF_4_3120_104,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_3120_104_87HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_4_3120_104_87HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_3000_50 => DomainEnums.PoleSpeedFrequencySelection.PSF_2_3000_50,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_3600_60 => DomainEnums.PoleSpeedFrequencySelection.PSF_2_3600_60,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_3600_60_50HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_2_3600_60_50HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1000_50 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_1000_50,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1740_87 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_1740_87,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1200_60 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_1200_60,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1200_60_50HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_6_1200_60_50HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_2080_104 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_2080_104,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_2080_104_87HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_6_2080_104_87HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_750_50 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_750_50,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1305_87 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_1305_87,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_900_60 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_900_60,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_900_60_50HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_8_900_60_50HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1560_104 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_1560_104,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1560_104_87HzPower => DomainEnums.PoleSpeedFrequencySelection.PSF_8_1560_104_87HzPower,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_5220_87 => DomainEnums.PoleSpeedFrequencySelection.PSF_2_5220_87,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1500_75 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_1500_75,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_3000_150 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_3000_150,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1500_100 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_1500_100,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_3000_200 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_3000_200,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1800_90 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_1800_90,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_3600_180 => DomainEnums.PoleSpeedFrequencySelection.PSF_6_3600_180,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1800_120 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_1800_120,
+            Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_3600_240 => DomainEnums.PoleSpeedFrequencySelection.PSF_8_3600_240,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -209,36 +210,37 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_150Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_150Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_200Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_200Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_210Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_210Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_300Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_300Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_60Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_60Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_73_8Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_73_8Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_87Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_87Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_97Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_97Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_2_99Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_2_99Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_150Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_150Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_179Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_179Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_200Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_200Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_210Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_210Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_47Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_47Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_60Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_60Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_3_87Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_3_87Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_100Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_100Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_35_7Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_35_7Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_46Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_46Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_50_1Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_50_1Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_50Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_50Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_70Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_70Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_86_7Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_86_7Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_87Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_87Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_90Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_90Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_92_1Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_92_1Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_4_97Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_4_97Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_5_100Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_5_100Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_5_500Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_5_500Hz,
-            DomainEnums.PoleSpeedFrequencySelection.PoleSpeedFrequency_5_580Hz => Persisted.PersistedPoleSpeedFrequencySelection.PoleSpeedFrequency_5_580Hz,
+            DomainEnums.PoleSpeedFrequencySelection.UNKNOWN => Persisted.PersistedPoleSpeedFrequencySelection.UNKNOWN,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_4_1500_50 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_1500_50,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_4_1800_60 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_1800_60,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_4_1800_60_50HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_1800_60_50HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_4_2610_87 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_2610_87,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_4_3120_104 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_3120_104,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_4_3120_104_87HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_4_3120_104_87HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_2_3000_50 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_3000_50,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_2_3600_60 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_3600_60,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_2_3600_60_50HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_3600_60_50HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_1000_50 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1000_50,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_1740_87 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1740_87,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_1200_60 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1200_60,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_1200_60_50HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1200_60_50HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_2080_104 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_2080_104,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_2080_104_87HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_2080_104_87HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_750_50 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_750_50,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_1305_87 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1305_87,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_900_60 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_900_60,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_900_60_50HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_900_60_50HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_1560_104 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1560_104,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_1560_104_87HzPower => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1560_104_87HzPower,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_2_5220_87 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_2_5220_87,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_1500_75 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1500_75,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_3000_150 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_3000_150,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_1500_100 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1500_100,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_3000_200 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_3000_200,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_1800_90 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_1800_90,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_6_3600_180 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_6_3600_180,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_1800_120 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_1800_120,
+            DomainEnums.PoleSpeedFrequencySelection.PSF_8_3600_240 => Persisted.PersistedPoleSpeedFrequencySelection.PSF_8_3600_240,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -258,36 +260,37 @@ public static class MotorEnumPersistenceMapper
         // identifier and must match exactly on both sides.
         return source switch
         {
-            Persisted.PersistedWindingsSelection.Winding2_150hz => DomainEnums.WindingsSelection.Winding2_150hz,
-            Persisted.PersistedWindingsSelection.Winding2_200hz => DomainEnums.WindingsSelection.Winding2_200hz,
-            Persisted.PersistedWindingsSelection.Winding2_210hz => DomainEnums.WindingsSelection.Winding2_210hz,
-            Persisted.PersistedWindingsSelection.Winding2_300hz => DomainEnums.WindingsSelection.Winding2_300hz,
-            Persisted.PersistedWindingsSelection.Winding2_60hz => DomainEnums.WindingsSelection.Winding2_60hz,
-            Persisted.PersistedWindingsSelection.Winding2_73_8hz => DomainEnums.WindingsSelection.Winding2_73_8hz,
-            Persisted.PersistedWindingsSelection.Winding2_87hz => DomainEnums.WindingsSelection.Winding2_87hz,
-            Persisted.PersistedWindingsSelection.Winding2_97hz => DomainEnums.WindingsSelection.Winding2_97hz,
-            Persisted.PersistedWindingsSelection.Winding2_99hz => DomainEnums.WindingsSelection.Winding2_99hz,
-            Persisted.PersistedWindingsSelection.Winding3_150hz => DomainEnums.WindingsSelection.Winding3_150hz,
-            Persisted.PersistedWindingsSelection.Winding3_179hz => DomainEnums.WindingsSelection.Winding3_179hz,
-            Persisted.PersistedWindingsSelection.Winding3_200hz => DomainEnums.WindingsSelection.Winding3_200hz,
-            Persisted.PersistedWindingsSelection.Winding3_210hz => DomainEnums.WindingsSelection.Winding3_210hz,
-            Persisted.PersistedWindingsSelection.Winding3_47hz => DomainEnums.WindingsSelection.Winding3_47hz,
-            Persisted.PersistedWindingsSelection.Winding3_60hz => DomainEnums.WindingsSelection.Winding3_60hz,
-            Persisted.PersistedWindingsSelection.Winding3_87hz => DomainEnums.WindingsSelection.Winding3_87hz,
-            Persisted.PersistedWindingsSelection.Winding4_100hz => DomainEnums.WindingsSelection.Winding4_100hz,
-            Persisted.PersistedWindingsSelection.Winding4_35_7hz => DomainEnums.WindingsSelection.Winding4_35_7hz,
-            Persisted.PersistedWindingsSelection.Winding4_46hz => DomainEnums.WindingsSelection.Winding4_46hz,
-            Persisted.PersistedWindingsSelection.Winding4_50_1hz => DomainEnums.WindingsSelection.Winding4_50_1hz,
-            Persisted.PersistedWindingsSelection.Winding4_50hz => DomainEnums.WindingsSelection.Winding4_50hz,
-            Persisted.PersistedWindingsSelection.Winding4_70hz => DomainEnums.WindingsSelection.Winding4_70hz,
-            Persisted.PersistedWindingsSelection.Winding4_86_7hz => DomainEnums.WindingsSelection.Winding4_86_7hz,
-            Persisted.PersistedWindingsSelection.Winding4_87hz => DomainEnums.WindingsSelection.Winding4_87hz,
-            Persisted.PersistedWindingsSelection.Winding4_90hz => DomainEnums.WindingsSelection.Winding4_90hz,
-            Persisted.PersistedWindingsSelection.Winding4_92_1hz => DomainEnums.WindingsSelection.Winding4_92_1hz,
-            Persisted.PersistedWindingsSelection.Winding4_97hz => DomainEnums.WindingsSelection.Winding4_97hz,
-            Persisted.PersistedWindingsSelection.Winding5_100hz => DomainEnums.WindingsSelection.Winding5_100hz,
-            Persisted.PersistedWindingsSelection.Winding5_500hz => DomainEnums.WindingsSelection.Winding5_500hz,
-            Persisted.PersistedWindingsSelection.Winding5_580hz => DomainEnums.WindingsSelection.Winding5_580hz,
+            Persisted.PersistedWindingsSelection.UNKNOWN => DomainEnums.WindingsSelection.UNKNOWN,
+            Persisted.PersistedWindingsSelection.Winding_200_d => DomainEnums.WindingsSelection.Winding_200_d,
+            Persisted.PersistedWindingsSelection.Winding_220_d => DomainEnums.WindingsSelection.Winding_220_d,
+            Persisted.PersistedWindingsSelection.Winding_230_s => DomainEnums.WindingsSelection.Winding_230_s,
+            Persisted.PersistedWindingsSelection.Winding_230_d => DomainEnums.WindingsSelection.Winding_230_d,
+            Persisted.PersistedWindingsSelection.Winding_240_d => DomainEnums.WindingsSelection.Winding_240_d,
+            Persisted.PersistedWindingsSelection.Winding_254_d => DomainEnums.WindingsSelection.Winding_254_d,
+            Persisted.PersistedWindingsSelection.Winding_330_d => DomainEnums.WindingsSelection.Winding_330_d,
+            Persisted.PersistedWindingsSelection.Winding_345_s => DomainEnums.WindingsSelection.Winding_345_s,
+            Persisted.PersistedWindingsSelection.Winding_380_s => DomainEnums.WindingsSelection.Winding_380_s,
+            Persisted.PersistedWindingsSelection.Winding_380_d => DomainEnums.WindingsSelection.Winding_380_d,
+            Persisted.PersistedWindingsSelection.Winding_400_s => DomainEnums.WindingsSelection.Winding_400_s,
+            Persisted.PersistedWindingsSelection.Winding_400_d => DomainEnums.WindingsSelection.Winding_400_d,
+            Persisted.PersistedWindingsSelection.Winding_415_s => DomainEnums.WindingsSelection.Winding_415_s,
+            Persisted.PersistedWindingsSelection.Winding_415_d => DomainEnums.WindingsSelection.Winding_415_d,
+            Persisted.PersistedWindingsSelection.Winding_440_s => DomainEnums.WindingsSelection.Winding_440_s,
+            Persisted.PersistedWindingsSelection.Winding_440_d => DomainEnums.WindingsSelection.Winding_440_d,
+            Persisted.PersistedWindingsSelection.Winding_460_s => DomainEnums.WindingsSelection.Winding_460_s,
+            Persisted.PersistedWindingsSelection.Winding_460_d => DomainEnums.WindingsSelection.Winding_460_d,
+            Persisted.PersistedWindingsSelection.Winding_480_s => DomainEnums.WindingsSelection.Winding_480_s,
+            Persisted.PersistedWindingsSelection.Winding_480_d => DomainEnums.WindingsSelection.Winding_480_d,
+            Persisted.PersistedWindingsSelection.Winding_500_s => DomainEnums.WindingsSelection.Winding_500_s,
+            Persisted.PersistedWindingsSelection.Winding_500_d => DomainEnums.WindingsSelection.Winding_500_d,
+            Persisted.PersistedWindingsSelection.Winding_575_s => DomainEnums.WindingsSelection.Winding_575_s,
+            Persisted.PersistedWindingsSelection.Winding_575_d => DomainEnums.WindingsSelection.Winding_575_d,
+            Persisted.PersistedWindingsSelection.Winding_660_s => DomainEnums.WindingsSelection.Winding_660_s,
+            Persisted.PersistedWindingsSelection.Winding_690_s => DomainEnums.WindingsSelection.Winding_690_s,
+            Persisted.PersistedWindingsSelection.Winding_660_d => DomainEnums.WindingsSelection.Winding_660_d,
+            Persisted.PersistedWindingsSelection.Winding_690_d => DomainEnums.WindingsSelection.Winding_690_d,
+            Persisted.PersistedWindingsSelection.Winding_550_s => DomainEnums.WindingsSelection.Winding_550_s,
+            Persisted.PersistedWindingsSelection.Winding_550_d => DomainEnums.WindingsSelection.Winding_550_d,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -304,36 +307,37 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.WindingsSelection.Winding2_150hz => Persisted.PersistedWindingsSelection.Winding2_150hz,
-            DomainEnums.WindingsSelection.Winding2_200hz => Persisted.PersistedWindingsSelection.Winding2_200hz,
-            DomainEnums.WindingsSelection.Winding2_210hz => Persisted.PersistedWindingsSelection.Winding2_210hz,
-            DomainEnums.WindingsSelection.Winding2_300hz => Persisted.PersistedWindingsSelection.Winding2_300hz,
-            DomainEnums.WindingsSelection.Winding2_60hz => Persisted.PersistedWindingsSelection.Winding2_60hz,
-            DomainEnums.WindingsSelection.Winding2_73_8hz => Persisted.PersistedWindingsSelection.Winding2_73_8hz,
-            DomainEnums.WindingsSelection.Winding2_87hz => Persisted.PersistedWindingsSelection.Winding2_87hz,
-            DomainEnums.WindingsSelection.Winding2_97hz => Persisted.PersistedWindingsSelection.Winding2_97hz,
-            DomainEnums.WindingsSelection.Winding2_99hz => Persisted.PersistedWindingsSelection.Winding2_99hz,
-            DomainEnums.WindingsSelection.Winding3_150hz => Persisted.PersistedWindingsSelection.Winding3_150hz,
-            DomainEnums.WindingsSelection.Winding3_179hz => Persisted.PersistedWindingsSelection.Winding3_179hz,
-            DomainEnums.WindingsSelection.Winding3_200hz => Persisted.PersistedWindingsSelection.Winding3_200hz,
-            DomainEnums.WindingsSelection.Winding3_210hz => Persisted.PersistedWindingsSelection.Winding3_210hz,
-            DomainEnums.WindingsSelection.Winding3_47hz => Persisted.PersistedWindingsSelection.Winding3_47hz,
-            DomainEnums.WindingsSelection.Winding3_60hz => Persisted.PersistedWindingsSelection.Winding3_60hz,
-            DomainEnums.WindingsSelection.Winding3_87hz => Persisted.PersistedWindingsSelection.Winding3_87hz,
-            DomainEnums.WindingsSelection.Winding4_100hz => Persisted.PersistedWindingsSelection.Winding4_100hz,
-            DomainEnums.WindingsSelection.Winding4_35_7hz => Persisted.PersistedWindingsSelection.Winding4_35_7hz,
-            DomainEnums.WindingsSelection.Winding4_46hz => Persisted.PersistedWindingsSelection.Winding4_46hz,
-            DomainEnums.WindingsSelection.Winding4_50_1hz => Persisted.PersistedWindingsSelection.Winding4_50_1hz,
-            DomainEnums.WindingsSelection.Winding4_50hz => Persisted.PersistedWindingsSelection.Winding4_50hz,
-            DomainEnums.WindingsSelection.Winding4_70hz => Persisted.PersistedWindingsSelection.Winding4_70hz,
-            DomainEnums.WindingsSelection.Winding4_86_7hz => Persisted.PersistedWindingsSelection.Winding4_86_7hz,
-            DomainEnums.WindingsSelection.Winding4_87hz => Persisted.PersistedWindingsSelection.Winding4_87hz,
-            DomainEnums.WindingsSelection.Winding4_90hz => Persisted.PersistedWindingsSelection.Winding4_90hz,
-            DomainEnums.WindingsSelection.Winding4_92_1hz => Persisted.PersistedWindingsSelection.Winding4_92_1hz,
-            DomainEnums.WindingsSelection.Winding4_97hz => Persisted.PersistedWindingsSelection.Winding4_97hz,
-            DomainEnums.WindingsSelection.Winding5_100hz => Persisted.PersistedWindingsSelection.Winding5_100hz,
-            DomainEnums.WindingsSelection.Winding5_500hz => Persisted.PersistedWindingsSelection.Winding5_500hz,
-            DomainEnums.WindingsSelection.Winding5_580hz => Persisted.PersistedWindingsSelection.Winding5_580hz,
+            DomainEnums.WindingsSelection.UNKNOWN => Persisted.PersistedWindingsSelection.UNKNOWN,
+            DomainEnums.WindingsSelection.Winding_200_d => Persisted.PersistedWindingsSelection.Winding_200_d,
+            DomainEnums.WindingsSelection.Winding_220_d => Persisted.PersistedWindingsSelection.Winding_220_d,
+            DomainEnums.WindingsSelection.Winding_230_s => Persisted.PersistedWindingsSelection.Winding_230_s,
+            DomainEnums.WindingsSelection.Winding_230_d => Persisted.PersistedWindingsSelection.Winding_230_d,
+            DomainEnums.WindingsSelection.Winding_240_d => Persisted.PersistedWindingsSelection.Winding_240_d,
+            DomainEnums.WindingsSelection.Winding_254_d => Persisted.PersistedWindingsSelection.Winding_254_d,
+            DomainEnums.WindingsSelection.Winding_330_d => Persisted.PersistedWindingsSelection.Winding_330_d,
+            DomainEnums.WindingsSelection.Winding_345_s => Persisted.PersistedWindingsSelection.Winding_345_s,
+            DomainEnums.WindingsSelection.Winding_380_s => Persisted.PersistedWindingsSelection.Winding_380_s,
+            DomainEnums.WindingsSelection.Winding_380_d => Persisted.PersistedWindingsSelection.Winding_380_d,
+            DomainEnums.WindingsSelection.Winding_400_s => Persisted.PersistedWindingsSelection.Winding_400_s,
+            DomainEnums.WindingsSelection.Winding_400_d => Persisted.PersistedWindingsSelection.Winding_400_d,
+            DomainEnums.WindingsSelection.Winding_415_s => Persisted.PersistedWindingsSelection.Winding_415_s,
+            DomainEnums.WindingsSelection.Winding_415_d => Persisted.PersistedWindingsSelection.Winding_415_d,
+            DomainEnums.WindingsSelection.Winding_440_s => Persisted.PersistedWindingsSelection.Winding_440_s,
+            DomainEnums.WindingsSelection.Winding_440_d => Persisted.PersistedWindingsSelection.Winding_440_d,
+            DomainEnums.WindingsSelection.Winding_460_s => Persisted.PersistedWindingsSelection.Winding_460_s,
+            DomainEnums.WindingsSelection.Winding_460_d => Persisted.PersistedWindingsSelection.Winding_460_d,
+            DomainEnums.WindingsSelection.Winding_480_s => Persisted.PersistedWindingsSelection.Winding_480_s,
+            DomainEnums.WindingsSelection.Winding_480_d => Persisted.PersistedWindingsSelection.Winding_480_d,
+            DomainEnums.WindingsSelection.Winding_500_s => Persisted.PersistedWindingsSelection.Winding_500_s,
+            DomainEnums.WindingsSelection.Winding_500_d => Persisted.PersistedWindingsSelection.Winding_500_d,
+            DomainEnums.WindingsSelection.Winding_575_s => Persisted.PersistedWindingsSelection.Winding_575_s,
+            DomainEnums.WindingsSelection.Winding_575_d => Persisted.PersistedWindingsSelection.Winding_575_d,
+            DomainEnums.WindingsSelection.Winding_660_s => Persisted.PersistedWindingsSelection.Winding_660_s,
+            DomainEnums.WindingsSelection.Winding_690_s => Persisted.PersistedWindingsSelection.Winding_690_s,
+            DomainEnums.WindingsSelection.Winding_660_d => Persisted.PersistedWindingsSelection.Winding_660_d,
+            DomainEnums.WindingsSelection.Winding_690_d => Persisted.PersistedWindingsSelection.Winding_690_d,
+            DomainEnums.WindingsSelection.Winding_550_s => Persisted.PersistedWindingsSelection.Winding_550_s,
+            DomainEnums.WindingsSelection.Winding_550_d => Persisted.PersistedWindingsSelection.Winding_550_d,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -355,10 +359,10 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedTemperatureClass.Celsius_0 => TemperatureClass.Celsius_0,
-            Persisted.PersistedTemperatureClass.Celsius_130 => TemperatureClass.Celsius_130,
-            Persisted.PersistedTemperatureClass.Celsius_155 => TemperatureClass.Celsius_155,
-            Persisted.PersistedTemperatureClass.Celsius_180 => TemperatureClass.Celsius_180,
+            Persisted.PersistedTemperatureClass.UNKNOWN => TemperatureClass.UNKNOWN,
+            Persisted.PersistedTemperatureClass.B80K => TemperatureClass.B80K,
+            Persisted.PersistedTemperatureClass.F105K => TemperatureClass.F105K,
+            Persisted.PersistedTemperatureClass.H130K => TemperatureClass.H130K,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -375,10 +379,10 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            TemperatureClass.Celsius_0 => Persisted.PersistedTemperatureClass.Celsius_0,
-            TemperatureClass.Celsius_130 => Persisted.PersistedTemperatureClass.Celsius_130,
-            TemperatureClass.Celsius_155 => Persisted.PersistedTemperatureClass.Celsius_155,
-            TemperatureClass.Celsius_180 => Persisted.PersistedTemperatureClass.Celsius_180,
+            TemperatureClass.UNKNOWN => Persisted.PersistedTemperatureClass.UNKNOWN,
+            TemperatureClass.B80K => Persisted.PersistedTemperatureClass.B80K,
+            TemperatureClass.F105K => Persisted.PersistedTemperatureClass.F105K,
+            TemperatureClass.H130K => Persisted.PersistedTemperatureClass.H130K,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -396,11 +400,11 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedInertiaClass.StandardInertia => DomainEnums.InertiaClass.StandardInertia,
+            Persisted.PersistedInertiaClass.Unknown => DomainEnums.InertiaClass.Unknown,
+            Persisted.PersistedInertiaClass.Any => DomainEnums.InertiaClass.Any,
+            Persisted.PersistedInertiaClass.HighDynamicLowInertia => DomainEnums.InertiaClass.HighDynamicLowInertia,
+            Persisted.PersistedInertiaClass.Compact => DomainEnums.InertiaClass.Compact,
             Persisted.PersistedInertiaClass.HighInertia => DomainEnums.InertiaClass.HighInertia,
-            Persisted.PersistedInertiaClass.WMotors => DomainEnums.InertiaClass.WMotors,
-            Persisted.PersistedInertiaClass.Planar => DomainEnums.InertiaClass.Planar,
-            Persisted.PersistedInertiaClass.NoBrakeMotor => DomainEnums.InertiaClass.NoBrakeMotor,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -417,11 +421,11 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.InertiaClass.StandardInertia => Persisted.PersistedInertiaClass.StandardInertia,
+            DomainEnums.InertiaClass.Unknown => Persisted.PersistedInertiaClass.Unknown,
+            DomainEnums.InertiaClass.Any => Persisted.PersistedInertiaClass.Any,
+            DomainEnums.InertiaClass.HighDynamicLowInertia => Persisted.PersistedInertiaClass.HighDynamicLowInertia,
+            DomainEnums.InertiaClass.Compact => Persisted.PersistedInertiaClass.Compact,
             DomainEnums.InertiaClass.HighInertia => Persisted.PersistedInertiaClass.HighInertia,
-            DomainEnums.InertiaClass.WMotors => Persisted.PersistedInertiaClass.WMotors,
-            DomainEnums.InertiaClass.Planar => Persisted.PersistedInertiaClass.Planar,
-            DomainEnums.InertiaClass.NoBrakeMotor => Persisted.PersistedInertiaClass.NoBrakeMotor,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -441,15 +445,15 @@ public static class MotorEnumPersistenceMapper
         // exactly one member.
         return source switch
         {
-            Persisted.PersistedRatedSpeed.RatedSpeed_150HzOr460Hz => DomainEnums.RatedSpeed.RatedSpeed_150HzOr460Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_120HzOr3_000Hz => DomainEnums.RatedSpeed.RatedSpeed_120HzOr3_000Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_230Hz => DomainEnums.RatedSpeed.RatedSpeed_230Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_300Hz => DomainEnums.RatedSpeed.RatedSpeed_300Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_400Hz => DomainEnums.RatedSpeed.RatedSpeed_400Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_72_9HzOr9_000Hz => DomainEnums.RatedSpeed.RatedSpeed_72_9HzOr9_000Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_72HzOr200Hz => DomainEnums.RatedSpeed.RatedSpeed_72HzOr200Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_120Hz => DomainEnums.RatedSpeed.RatedSpeed_120Hz,
-            Persisted.PersistedRatedSpeed.RatedSpeed_100HzOr800Hz => DomainEnums.RatedSpeed.RatedSpeed_100HzOr800Hz,
+            Persisted.PersistedRatedSpeed.Unknown => DomainEnums.RatedSpeed.Unknown,
+            Persisted.PersistedRatedSpeed.Any => DomainEnums.RatedSpeed.Any,
+            Persisted.PersistedRatedSpeed.Rpm750 => DomainEnums.RatedSpeed.Rpm750,
+            Persisted.PersistedRatedSpeed.Rpm1000 => DomainEnums.RatedSpeed.Rpm1000,
+            Persisted.PersistedRatedSpeed.Rpm1500 => DomainEnums.RatedSpeed.Rpm1500,
+            Persisted.PersistedRatedSpeed.Rpm2000 => DomainEnums.RatedSpeed.Rpm2000,
+            Persisted.PersistedRatedSpeed.Rpm3000 => DomainEnums.RatedSpeed.Rpm3000,
+            Persisted.PersistedRatedSpeed.Rpm4500 => DomainEnums.RatedSpeed.Rpm4500,
+            Persisted.PersistedRatedSpeed.Rpm6000 => DomainEnums.RatedSpeed.Rpm6000,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -466,15 +470,15 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.RatedSpeed.RatedSpeed_150HzOr460Hz => Persisted.PersistedRatedSpeed.RatedSpeed_150HzOr460Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_120HzOr3_000Hz => Persisted.PersistedRatedSpeed.RatedSpeed_120HzOr3_000Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_230Hz => Persisted.PersistedRatedSpeed.RatedSpeed_230Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_300Hz => Persisted.PersistedRatedSpeed.RatedSpeed_300Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_400Hz => Persisted.PersistedRatedSpeed.RatedSpeed_400Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_72_9HzOr9_000Hz => Persisted.PersistedRatedSpeed.RatedSpeed_72_9HzOr9_000Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_72HzOr200Hz => Persisted.PersistedRatedSpeed.RatedSpeed_72HzOr200Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_120Hz => Persisted.PersistedRatedSpeed.RatedSpeed_120Hz,
-            DomainEnums.RatedSpeed.RatedSpeed_100HzOr800Hz => Persisted.PersistedRatedSpeed.RatedSpeed_100HzOr800Hz,
+            DomainEnums.RatedSpeed.Unknown => Persisted.PersistedRatedSpeed.Unknown,
+            DomainEnums.RatedSpeed.Any => Persisted.PersistedRatedSpeed.Any,
+            DomainEnums.RatedSpeed.Rpm750 => Persisted.PersistedRatedSpeed.Rpm750,
+            DomainEnums.RatedSpeed.Rpm1000 => Persisted.PersistedRatedSpeed.Rpm1000,
+            DomainEnums.RatedSpeed.Rpm1500 => Persisted.PersistedRatedSpeed.Rpm1500,
+            DomainEnums.RatedSpeed.Rpm2000 => Persisted.PersistedRatedSpeed.Rpm2000,
+            DomainEnums.RatedSpeed.Rpm3000 => Persisted.PersistedRatedSpeed.Rpm3000,
+            DomainEnums.RatedSpeed.Rpm4500 => Persisted.PersistedRatedSpeed.Rpm4500,
+            DomainEnums.RatedSpeed.Rpm6000 => Persisted.PersistedRatedSpeed.Rpm6000,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -492,17 +496,17 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedCoolingMethod.Invalid => DomainEnums.CoolingMethod.Invalid,
-            Persisted.PersistedCoolingMethod.IC410_natural_cooling => DomainEnums.CoolingMethod.IC410_natural_cooling,
-            Persisted.PersistedCoolingMethod.IC416_natural_cooling => DomainEnums.CoolingMethod.IC416_natural_cooling,
-            Persisted.PersistedCoolingMethod.IC411_self_ventilation => DomainEnums.CoolingMethod.IC411_self_ventilation,
-            Persisted.PersistedCoolingMethod.IC416_self_ventilation => DomainEnums.CoolingMethod.IC416_self_ventilation,
-            Persisted.PersistedCoolingMethod.IC416_auxiliary_ventilation_AC => DomainEnums.CoolingMethod.IC416_auxiliary_ventilation_AC,
-            Persisted.PersistedCoolingMethod.IC411_jacket_cooling => DomainEnums.CoolingMethod.IC411_jacket_cooling,
-            Persisted.PersistedCoolingMethod.IC416_jacket_cooling => DomainEnums.CoolingMethod.IC416_jacket_cooling,
-            Persisted.PersistedCoolingMethod.IC416_auxiliary_ventilation_DC => DomainEnums.CoolingMethod.IC416_auxiliary_ventilation_DC,
-            Persisted.PersistedCoolingMethod.IC417_hollow_shaft_cooling => DomainEnums.CoolingMethod.IC417_hollow_shaft_cooling,
-            Persisted.PersistedCoolingMethod.IC71W_water_cooling => DomainEnums.CoolingMethod.IC71W_water_cooling,
+            Persisted.PersistedCoolingMethod.UNKNOWN => DomainEnums.CoolingMethod.UNKNOWN,
+            Persisted.PersistedCoolingMethod.ForceVentilated => DomainEnums.CoolingMethod.ForceVentilated,
+            Persisted.PersistedCoolingMethod.SelfVentilated => DomainEnums.CoolingMethod.SelfVentilated,
+            Persisted.PersistedCoolingMethod.WaterCooling => DomainEnums.CoolingMethod.WaterCooling,
+            Persisted.PersistedCoolingMethod.NaturalCooling => DomainEnums.CoolingMethod.NaturalCooling,
+            Persisted.PersistedCoolingMethod.OpenCircuitVentilation => DomainEnums.CoolingMethod.OpenCircuitVentilation,
+            Persisted.PersistedCoolingMethod.ForceVentilatedNotAvailable => DomainEnums.CoolingMethod.ForceVentilatedNotAvailable,
+            Persisted.PersistedCoolingMethod.SelfVentilatedNotAvailable => DomainEnums.CoolingMethod.SelfVentilatedNotAvailable,
+            Persisted.PersistedCoolingMethod.WaterCoolingNotAvailable => DomainEnums.CoolingMethod.WaterCoolingNotAvailable,
+            Persisted.PersistedCoolingMethod.NaturalCoolingNotAvailable => DomainEnums.CoolingMethod.NaturalCoolingNotAvailable,
+            Persisted.PersistedCoolingMethod.OpenCircuitVentilationNotAvailable => DomainEnums.CoolingMethod.OpenCircuitVentilationNotAvailable,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -519,17 +523,17 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.CoolingMethod.Invalid => Persisted.PersistedCoolingMethod.Invalid,
-            DomainEnums.CoolingMethod.IC410_natural_cooling => Persisted.PersistedCoolingMethod.IC410_natural_cooling,
-            DomainEnums.CoolingMethod.IC416_natural_cooling => Persisted.PersistedCoolingMethod.IC416_natural_cooling,
-            DomainEnums.CoolingMethod.IC411_self_ventilation => Persisted.PersistedCoolingMethod.IC411_self_ventilation,
-            DomainEnums.CoolingMethod.IC416_self_ventilation => Persisted.PersistedCoolingMethod.IC416_self_ventilation,
-            DomainEnums.CoolingMethod.IC416_auxiliary_ventilation_AC => Persisted.PersistedCoolingMethod.IC416_auxiliary_ventilation_AC,
-            DomainEnums.CoolingMethod.IC411_jacket_cooling => Persisted.PersistedCoolingMethod.IC411_jacket_cooling,
-            DomainEnums.CoolingMethod.IC416_jacket_cooling => Persisted.PersistedCoolingMethod.IC416_jacket_cooling,
-            DomainEnums.CoolingMethod.IC416_auxiliary_ventilation_DC => Persisted.PersistedCoolingMethod.IC416_auxiliary_ventilation_DC,
-            DomainEnums.CoolingMethod.IC417_hollow_shaft_cooling => Persisted.PersistedCoolingMethod.IC417_hollow_shaft_cooling,
-            DomainEnums.CoolingMethod.IC71W_water_cooling => Persisted.PersistedCoolingMethod.IC71W_water_cooling,
+            DomainEnums.CoolingMethod.UNKNOWN => Persisted.PersistedCoolingMethod.UNKNOWN,
+            DomainEnums.CoolingMethod.ForceVentilated => Persisted.PersistedCoolingMethod.ForceVentilated,
+            DomainEnums.CoolingMethod.SelfVentilated => Persisted.PersistedCoolingMethod.SelfVentilated,
+            DomainEnums.CoolingMethod.WaterCooling => Persisted.PersistedCoolingMethod.WaterCooling,
+            DomainEnums.CoolingMethod.NaturalCooling => Persisted.PersistedCoolingMethod.NaturalCooling,
+            DomainEnums.CoolingMethod.OpenCircuitVentilation => Persisted.PersistedCoolingMethod.OpenCircuitVentilation,
+            DomainEnums.CoolingMethod.ForceVentilatedNotAvailable => Persisted.PersistedCoolingMethod.ForceVentilatedNotAvailable,
+            DomainEnums.CoolingMethod.SelfVentilatedNotAvailable => Persisted.PersistedCoolingMethod.SelfVentilatedNotAvailable,
+            DomainEnums.CoolingMethod.WaterCoolingNotAvailable => Persisted.PersistedCoolingMethod.WaterCoolingNotAvailable,
+            DomainEnums.CoolingMethod.NaturalCoolingNotAvailable => Persisted.PersistedCoolingMethod.NaturalCoolingNotAvailable,
+            DomainEnums.CoolingMethod.OpenCircuitVentilationNotAvailable => Persisted.PersistedCoolingMethod.OpenCircuitVentilationNotAvailable,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -583,8 +587,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedOptimizedFor.Infeed => DomainEnums.OptimizedFor.Infeed,
-            Persisted.PersistedOptimizedFor.InfeedHarmonicFilter => DomainEnums.OptimizedFor.InfeedHarmonicFilter,
+            Persisted.PersistedOptimizedFor.Performance => DomainEnums.OptimizedFor.Performance,
+            Persisted.PersistedOptimizedFor.EnergyEfficiency => DomainEnums.OptimizedFor.EnergyEfficiency,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -601,8 +605,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.OptimizedFor.Infeed => Persisted.PersistedOptimizedFor.Infeed,
-            DomainEnums.OptimizedFor.InfeedHarmonicFilter => Persisted.PersistedOptimizedFor.InfeedHarmonicFilter,
+            DomainEnums.OptimizedFor.Performance => Persisted.PersistedOptimizedFor.Performance,
+            DomainEnums.OptimizedFor.EnergyEfficiency => Persisted.PersistedOptimizedFor.EnergyEfficiency,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -619,10 +623,10 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedSpeedRange.SpeedRangeA => DomainEnums.SpeedRange.SpeedRangeA,
-            Persisted.PersistedSpeedRange.SpeedRangeB => DomainEnums.SpeedRange.SpeedRangeB,
-            Persisted.PersistedSpeedRange.SpeedRangeC => DomainEnums.SpeedRange.SpeedRangeC,
-            Persisted.PersistedSpeedRange.SpeedRangeD => DomainEnums.SpeedRange.SpeedRangeD,
+            Persisted.PersistedSpeedRange.Any => DomainEnums.SpeedRange.Any,
+            Persisted.PersistedSpeedRange.OneToFive => DomainEnums.SpeedRange.OneToFive,
+            Persisted.PersistedSpeedRange.OneToTen => DomainEnums.SpeedRange.OneToTen,
+            Persisted.PersistedSpeedRange.OneToEightPointSeven => DomainEnums.SpeedRange.OneToEightPointSeven,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -639,10 +643,10 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.SpeedRange.SpeedRangeA => Persisted.PersistedSpeedRange.SpeedRangeA,
-            DomainEnums.SpeedRange.SpeedRangeB => Persisted.PersistedSpeedRange.SpeedRangeB,
-            DomainEnums.SpeedRange.SpeedRangeC => Persisted.PersistedSpeedRange.SpeedRangeC,
-            DomainEnums.SpeedRange.SpeedRangeD => Persisted.PersistedSpeedRange.SpeedRangeD,
+            DomainEnums.SpeedRange.Any => Persisted.PersistedSpeedRange.Any,
+            DomainEnums.SpeedRange.OneToFive => Persisted.PersistedSpeedRange.OneToFive,
+            DomainEnums.SpeedRange.OneToTen => Persisted.PersistedSpeedRange.OneToTen,
+            DomainEnums.SpeedRange.OneToEightPointSeven => Persisted.PersistedSpeedRange.OneToEightPointSeven,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -660,9 +664,9 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedInverterMounting.InverterMounting_WallMounting => DomainEnums.InverterMounting.InverterMounting_WallMounting,
-            Persisted.PersistedInverterMounting.InverterMounting_CabinetMounting => DomainEnums.InverterMounting.InverterMounting_CabinetMounting,
-            Persisted.PersistedInverterMounting.InverterMounting_ControlCabinetInstallation => DomainEnums.InverterMounting.InverterMounting_ControlCabinetInstallation,
+            Persisted.PersistedInverterMounting.Unknown => DomainEnums.InverterMounting.Unknown,
+            Persisted.PersistedInverterMounting.MotorMounted => DomainEnums.InverterMounting.MotorMounted,
+            Persisted.PersistedInverterMounting.WallMounted => DomainEnums.InverterMounting.WallMounted,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -682,9 +686,9 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.InverterMounting.InverterMounting_WallMounting => Persisted.PersistedInverterMounting.InverterMounting_WallMounting,
-            DomainEnums.InverterMounting.InverterMounting_CabinetMounting => Persisted.PersistedInverterMounting.InverterMounting_CabinetMounting,
-            DomainEnums.InverterMounting.InverterMounting_ControlCabinetInstallation => Persisted.PersistedInverterMounting.InverterMounting_ControlCabinetInstallation,
+            DomainEnums.InverterMounting.Unknown => Persisted.PersistedInverterMounting.Unknown,
+            DomainEnums.InverterMounting.MotorMounted => Persisted.PersistedInverterMounting.MotorMounted,
+            DomainEnums.InverterMounting.WallMounted => Persisted.PersistedInverterMounting.WallMounted,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -702,15 +706,15 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedPulseFrequency.PulseFrequency_Default => DomainEnums.PulseFrequency.PulseFrequency_Default,
-            Persisted.PersistedPulseFrequency.PulseFrequency_1_25kHz => DomainEnums.PulseFrequency.PulseFrequency_1_25kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_2_5kHz => DomainEnums.PulseFrequency.PulseFrequency_2_5kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_3_75kHz => DomainEnums.PulseFrequency.PulseFrequency_3_75kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_4_75kHz => DomainEnums.PulseFrequency.PulseFrequency_4_75kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_5_0kHz => DomainEnums.PulseFrequency.PulseFrequency_5_0kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_9_0kHz => DomainEnums.PulseFrequency.PulseFrequency_9_0kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_10_0kHz => DomainEnums.PulseFrequency.PulseFrequency_10_0kHz,
-            Persisted.PersistedPulseFrequency.PulseFrequency_15_0kHz => DomainEnums.PulseFrequency.PulseFrequency_15_0kHz,
+            Persisted.PersistedPulseFrequency.Unknown => DomainEnums.PulseFrequency.Unknown,
+            Persisted.PersistedPulseFrequency.Pulse_2kHz => DomainEnums.PulseFrequency.Pulse_2kHz,
+            Persisted.PersistedPulseFrequency.Pulse_4kHz => DomainEnums.PulseFrequency.Pulse_4kHz,
+            Persisted.PersistedPulseFrequency.Pulse_6kHz => DomainEnums.PulseFrequency.Pulse_6kHz,
+            Persisted.PersistedPulseFrequency.Pulse_8kHz => DomainEnums.PulseFrequency.Pulse_8kHz,
+            Persisted.PersistedPulseFrequency.Pulse_10kHz => DomainEnums.PulseFrequency.Pulse_10kHz,
+            Persisted.PersistedPulseFrequency.Pulse_12kHz => DomainEnums.PulseFrequency.Pulse_12kHz,
+            Persisted.PersistedPulseFrequency.Pulse_14kHz => DomainEnums.PulseFrequency.Pulse_14kHz,
+            Persisted.PersistedPulseFrequency.Pulse_16kHz => DomainEnums.PulseFrequency.Pulse_16kHz,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -728,15 +732,15 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.PulseFrequency.PulseFrequency_Default => Persisted.PersistedPulseFrequency.PulseFrequency_Default,
-            DomainEnums.PulseFrequency.PulseFrequency_1_25kHz => Persisted.PersistedPulseFrequency.PulseFrequency_1_25kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_2_5kHz => Persisted.PersistedPulseFrequency.PulseFrequency_2_5kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_3_75kHz => Persisted.PersistedPulseFrequency.PulseFrequency_3_75kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_4_75kHz => Persisted.PersistedPulseFrequency.PulseFrequency_4_75kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_5_0kHz => Persisted.PersistedPulseFrequency.PulseFrequency_5_0kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_9_0kHz => Persisted.PersistedPulseFrequency.PulseFrequency_9_0kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_10_0kHz => Persisted.PersistedPulseFrequency.PulseFrequency_10_0kHz,
-            DomainEnums.PulseFrequency.PulseFrequency_15_0kHz => Persisted.PersistedPulseFrequency.PulseFrequency_15_0kHz,
+            DomainEnums.PulseFrequency.Unknown => Persisted.PersistedPulseFrequency.Unknown,
+            DomainEnums.PulseFrequency.Pulse_2kHz => Persisted.PersistedPulseFrequency.Pulse_2kHz,
+            DomainEnums.PulseFrequency.Pulse_4kHz => Persisted.PersistedPulseFrequency.Pulse_4kHz,
+            DomainEnums.PulseFrequency.Pulse_6kHz => Persisted.PersistedPulseFrequency.Pulse_6kHz,
+            DomainEnums.PulseFrequency.Pulse_8kHz => Persisted.PersistedPulseFrequency.Pulse_8kHz,
+            DomainEnums.PulseFrequency.Pulse_10kHz => Persisted.PersistedPulseFrequency.Pulse_10kHz,
+            DomainEnums.PulseFrequency.Pulse_12kHz => Persisted.PersistedPulseFrequency.Pulse_12kHz,
+            DomainEnums.PulseFrequency.Pulse_14kHz => Persisted.PersistedPulseFrequency.Pulse_14kHz,
+            DomainEnums.PulseFrequency.Pulse_16kHz => Persisted.PersistedPulseFrequency.Pulse_16kHz,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -754,9 +758,9 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedDaisyChain.DaisyChain_NotCompatible => DomainEnums.DaisyChain.DaisyChain_NotCompatible,
-            Persisted.PersistedDaisyChain.DaisyChain_Supplied => DomainEnums.DaisyChain.DaisyChain_Supplied,
-            Persisted.PersistedDaisyChain.DaisyChain_NotAssigned => DomainEnums.DaisyChain.DaisyChain_NotAssigned,
+            Persisted.PersistedDaisyChain.UNKNOWN => DomainEnums.DaisyChain.UNKNOWN,
+            Persisted.PersistedDaisyChain.No => DomainEnums.DaisyChain.No,
+            Persisted.PersistedDaisyChain.Yes => DomainEnums.DaisyChain.Yes,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -773,9 +777,9 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.DaisyChain.DaisyChain_NotCompatible => Persisted.PersistedDaisyChain.DaisyChain_NotCompatible,
-            DomainEnums.DaisyChain.DaisyChain_Supplied => Persisted.PersistedDaisyChain.DaisyChain_Supplied,
-            DomainEnums.DaisyChain.DaisyChain_NotAssigned => Persisted.PersistedDaisyChain.DaisyChain_NotAssigned,
+            DomainEnums.DaisyChain.UNKNOWN => Persisted.PersistedDaisyChain.UNKNOWN,
+            DomainEnums.DaisyChain.No => Persisted.PersistedDaisyChain.No,
+            DomainEnums.DaisyChain.Yes => Persisted.PersistedDaisyChain.Yes,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -792,8 +796,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedGearLubricant.Grease => DomainEnums.GearLubricant.Grease,
-            Persisted.PersistedGearLubricant.Oil => DomainEnums.GearLubricant.Oil,
+            Persisted.PersistedGearLubricant.Standard => DomainEnums.GearLubricant.Standard,
+            Persisted.PersistedGearLubricant.FoodQuality => DomainEnums.GearLubricant.FoodQuality,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -810,8 +814,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.GearLubricant.Grease => Persisted.PersistedGearLubricant.Grease,
-            DomainEnums.GearLubricant.Oil => Persisted.PersistedGearLubricant.Oil,
+            DomainEnums.GearLubricant.Standard => Persisted.PersistedGearLubricant.Standard,
+            DomainEnums.GearLubricant.FoodQuality => Persisted.PersistedGearLubricant.FoodQuality,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -829,12 +833,12 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedMountingPositions.MountingPosition_I_40UpInclined20 => DomainEnums.MountingPositions.MountingPosition_I_40UpInclined20,
-            Persisted.PersistedMountingPositions.MountingPosition_II_0 => DomainEnums.MountingPositions.MountingPosition_II_0,
-            Persisted.PersistedMountingPositions.MountingPosition_III_90UpInclined20 => DomainEnums.MountingPositions.MountingPosition_III_90UpInclined20,
-            Persisted.PersistedMountingPositions.MountingPosition_IV_90Down => DomainEnums.MountingPositions.MountingPosition_IV_90Down,
-            Persisted.PersistedMountingPositions.MountingPosition_V_180UpSideDown => DomainEnums.MountingPositions.MountingPosition_V_180UpSideDown,
-            Persisted.PersistedMountingPositions.MountingPosition_VI_40DownInclined20 => DomainEnums.MountingPositions.MountingPosition_VI_40DownInclined20,
+            Persisted.PersistedMountingPositions.M1 => DomainEnums.MountingPositions.M1,
+            Persisted.PersistedMountingPositions.M2 => DomainEnums.MountingPositions.M2,
+            Persisted.PersistedMountingPositions.M3 => DomainEnums.MountingPositions.M3,
+            Persisted.PersistedMountingPositions.M4 => DomainEnums.MountingPositions.M4,
+            Persisted.PersistedMountingPositions.M5 => DomainEnums.MountingPositions.M5,
+            Persisted.PersistedMountingPositions.M6 => DomainEnums.MountingPositions.M6,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -851,12 +855,12 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.MountingPositions.MountingPosition_I_40UpInclined20 => Persisted.PersistedMountingPositions.MountingPosition_I_40UpInclined20,
-            DomainEnums.MountingPositions.MountingPosition_II_0 => Persisted.PersistedMountingPositions.MountingPosition_II_0,
-            DomainEnums.MountingPositions.MountingPosition_III_90UpInclined20 => Persisted.PersistedMountingPositions.MountingPosition_III_90UpInclined20,
-            DomainEnums.MountingPositions.MountingPosition_IV_90Down => Persisted.PersistedMountingPositions.MountingPosition_IV_90Down,
-            DomainEnums.MountingPositions.MountingPosition_V_180UpSideDown => Persisted.PersistedMountingPositions.MountingPosition_V_180UpSideDown,
-            DomainEnums.MountingPositions.MountingPosition_VI_40DownInclined20 => Persisted.PersistedMountingPositions.MountingPosition_VI_40DownInclined20,
+            DomainEnums.MountingPositions.M1 => Persisted.PersistedMountingPositions.M1,
+            DomainEnums.MountingPositions.M2 => Persisted.PersistedMountingPositions.M2,
+            DomainEnums.MountingPositions.M3 => Persisted.PersistedMountingPositions.M3,
+            DomainEnums.MountingPositions.M4 => Persisted.PersistedMountingPositions.M4,
+            DomainEnums.MountingPositions.M5 => Persisted.PersistedMountingPositions.M5,
+            DomainEnums.MountingPositions.M6 => Persisted.PersistedMountingPositions.M6,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -873,8 +877,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedOutputSide.LA => DomainEnums.OutputSide.LA,
-            Persisted.PersistedOutputSide.BS => DomainEnums.OutputSide.BS,
+            Persisted.PersistedOutputSide.A => DomainEnums.OutputSide.A,
+            Persisted.PersistedOutputSide.B => DomainEnums.OutputSide.B,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -891,8 +895,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.OutputSide.LA => Persisted.PersistedOutputSide.LA,
-            DomainEnums.OutputSide.BS => Persisted.PersistedOutputSide.BS,
+            DomainEnums.OutputSide.A => Persisted.PersistedOutputSide.A,
+            DomainEnums.OutputSide.B => Persisted.PersistedOutputSide.B,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -909,8 +913,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedGearBoxRating.GearBoxRating_I => DomainEnums.GearBoxRating.GearBoxRating_I,
-            Persisted.PersistedGearBoxRating.GearBoxRating_II => DomainEnums.GearBoxRating.GearBoxRating_II,
+            Persisted.PersistedGearBoxRating.EnduranceStrength => DomainEnums.GearBoxRating.EnduranceStrength,
+            Persisted.PersistedGearBoxRating.FatigueStrength => DomainEnums.GearBoxRating.FatigueStrength,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -927,8 +931,8 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.GearBoxRating.GearBoxRating_I => Persisted.PersistedGearBoxRating.GearBoxRating_I,
-            DomainEnums.GearBoxRating.GearBoxRating_II => Persisted.PersistedGearBoxRating.GearBoxRating_II,
+            DomainEnums.GearBoxRating.EnduranceStrength => Persisted.PersistedGearBoxRating.EnduranceStrength,
+            DomainEnums.GearBoxRating.FatigueStrength => Persisted.PersistedGearBoxRating.FatigueStrength,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -946,18 +950,18 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            Persisted.PersistedGearboxType.None => DomainEnums.GearboxType.None,
+            Persisted.PersistedGearboxType.UNKNOWN => DomainEnums.GearboxType.UNKNOWN,
+            Persisted.PersistedGearboxType.Helical => DomainEnums.GearboxType.Helical,
             Persisted.PersistedGearboxType.ParallelShaft => DomainEnums.GearboxType.ParallelShaft,
-            Persisted.PersistedGearboxType.RightAngle => DomainEnums.GearboxType.RightAngle,
+            Persisted.PersistedGearboxType.BevelHelical => DomainEnums.GearboxType.BevelHelical,
+            Persisted.PersistedGearboxType.HelicalWorm => DomainEnums.GearboxType.HelicalWorm,
+            Persisted.PersistedGearboxType.CoolingTower => DomainEnums.GearboxType.CoolingTower,
+            Persisted.PersistedGearboxType.ElectrifiedMonorail => DomainEnums.GearboxType.ElectrifiedMonorail,
+            Persisted.PersistedGearboxType.Worm => DomainEnums.GearboxType.Worm,
             Persisted.PersistedGearboxType.Planetary => DomainEnums.GearboxType.Planetary,
-            Persisted.PersistedGearboxType.PlanetaryRA => DomainEnums.GearboxType.PlanetaryRA,
-            Persisted.PersistedGearboxType.CHPCModule => DomainEnums.GearboxType.CHPCModule,
-            Persisted.PersistedGearboxType.CHPCModuleRA => DomainEnums.GearboxType.CHPCModuleRA,
-            Persisted.PersistedGearboxType.NGDCMicroDrive => DomainEnums.GearboxType.NGDCMicroDrive,
-            Persisted.PersistedGearboxType.Hypoid => DomainEnums.GearboxType.Hypoid,
-            Persisted.PersistedGearboxType.CycloConveyor => DomainEnums.GearboxType.CycloConveyor,
-            Persisted.PersistedGearboxType.CycloDrive => DomainEnums.GearboxType.CycloDrive,
-            Persisted.PersistedGearboxType.ParallelShaftLightweight => DomainEnums.GearboxType.ParallelShaftLightweight,
+            Persisted.PersistedGearboxType.PrecisionPlanetary => DomainEnums.GearboxType.PrecisionPlanetary,
+            Persisted.PersistedGearboxType.RightAnglePlanetary => DomainEnums.GearboxType.RightAnglePlanetary,
+            Persisted.PersistedGearboxType.PrecisionRightAnglePlanetary => DomainEnums.GearboxType.PrecisionRightAnglePlanetary,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -974,18 +978,18 @@ public static class MotorEnumPersistenceMapper
     {
         return source switch
         {
-            DomainEnums.GearboxType.None => Persisted.PersistedGearboxType.None,
+            DomainEnums.GearboxType.UNKNOWN => Persisted.PersistedGearboxType.UNKNOWN,
+            DomainEnums.GearboxType.Helical => Persisted.PersistedGearboxType.Helical,
             DomainEnums.GearboxType.ParallelShaft => Persisted.PersistedGearboxType.ParallelShaft,
-            DomainEnums.GearboxType.RightAngle => Persisted.PersistedGearboxType.RightAngle,
+            DomainEnums.GearboxType.BevelHelical => Persisted.PersistedGearboxType.BevelHelical,
+            DomainEnums.GearboxType.HelicalWorm => Persisted.PersistedGearboxType.HelicalWorm,
+            DomainEnums.GearboxType.CoolingTower => Persisted.PersistedGearboxType.CoolingTower,
+            DomainEnums.GearboxType.ElectrifiedMonorail => Persisted.PersistedGearboxType.ElectrifiedMonorail,
+            DomainEnums.GearboxType.Worm => Persisted.PersistedGearboxType.Worm,
             DomainEnums.GearboxType.Planetary => Persisted.PersistedGearboxType.Planetary,
-            DomainEnums.GearboxType.PlanetaryRA => Persisted.PersistedGearboxType.PlanetaryRA,
-            DomainEnums.GearboxType.CHPCModule => Persisted.PersistedGearboxType.CHPCModule,
-            DomainEnums.GearboxType.CHPCModuleRA => Persisted.PersistedGearboxType.CHPCModuleRA,
-            DomainEnums.GearboxType.NGDCMicroDrive => Persisted.PersistedGearboxType.NGDCMicroDrive,
-            DomainEnums.GearboxType.Hypoid => Persisted.PersistedGearboxType.Hypoid,
-            DomainEnums.GearboxType.CycloConveyor => Persisted.PersistedGearboxType.CycloConveyor,
-            DomainEnums.GearboxType.CycloDrive => Persisted.PersistedGearboxType.CycloDrive,
-            DomainEnums.GearboxType.ParallelShaftLightweight => Persisted.PersistedGearboxType.ParallelShaftLightweight,
+            DomainEnums.GearboxType.PrecisionPlanetary => Persisted.PersistedGearboxType.PrecisionPlanetary,
+            DomainEnums.GearboxType.RightAnglePlanetary => Persisted.PersistedGearboxType.RightAnglePlanetary,
+            DomainEnums.GearboxType.PrecisionRightAnglePlanetary => Persisted.PersistedGearboxType.PrecisionRightAnglePlanetary,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }

@@ -136,7 +136,7 @@ public class ReadOnlyMotorPersistence : IReadOnlyMotorPersistence
         // Both the read fallback here and the linear default writer use
         // GearedOrderNumberAscending; changing one without the other makes a fresh motor sort
         // differently before and after defaults are written.
-        return ReadOnlyPropertyPersistence.ReadEnum<PersistedSortingCriteria>(sizerMotor, "BaseTypeListSortingCriteria") ?? PersistedSortingCriteria.GearedOrderNumberAscending;
+        return ReadOnlyPropertyPersistence.ReadEnum<PersistedSortingCriteria>(sizerMotor, "BaseTypeListSortingCriteria") ?? PersistedSortingCriteria.UNKNOWN;
     }
     
     public PersistedEfficiencyClass? GetRequiredEnergyEfficiency(SizerMotor sizerMotor)

@@ -32,8 +32,8 @@ namespace Shared.Plugin.SizerCore
                     saltString = reader.ReadString();
                 }
             }
-            uint[] content = Converter.Convert(contentString);
-            uint[] salt = Converter.Convert(saltString);
+            uint[] content = Shared.Common.DomainServices.Commons.Helpers.Converter.Convert(contentString);
+            uint[] salt = Shared.Common.DomainServices.Commons.Helpers.Converter.Convert(saltString);
             // Each uint becomes four bytes in machine byte order, so 3 values give 12 bytes.
             byte[] contentArr = new byte[content.Length * 4];
             System.Buffer.BlockCopy(content, 0, contentArr, 0, contentArr.Length);

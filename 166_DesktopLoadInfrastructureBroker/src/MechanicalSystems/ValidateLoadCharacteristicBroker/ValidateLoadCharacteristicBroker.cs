@@ -4,8 +4,8 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Broker.Common;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Load.ApplicationServices.LoadCharacteristic.VS_ValidateLoadCharacteristic;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Load.ApplicationServices.LoadCharacteristic.VS_ValidateLoadCharacteristic;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.Infrastructure.Broker.MechanicalSystems.ValidateLoadCharacteristicBroker;
 
@@ -30,7 +30,7 @@ public class ValidateLoadCharacteristicBroker : BrokerBaseNewGeneration, IValida
         _loadCharacteristicCalculatorFactory = loadCharacteristicCalculatorFactory;
     }
 
-    protected override IBrokerStateMachine CreateVSController(Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis)
+    protected override IBrokerStateMachine CreateVSController(Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis)
     {
         // Following or sub-axes get the no-op strategy; all other axes get a strategy built from
         // their load adapter.

@@ -4,9 +4,9 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Broker.Common;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MechanicalSystems.VS_ValidateMechanicalSystem;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Load.ApplicationServices.MechanicalSystems.VS_ValidateMechanicalSystem;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.Infrastructure.Broker.MechanicalSystems.ValidateMechanicalSystem;
 
@@ -25,7 +25,7 @@ public class ValidateMechanicalSystemBroker : BrokerBaseNewGeneration, IValidate
         _mechanicalSystemCalculatorFactory = mechanicalSystemCalculatorFactory;
     }
 
-    protected override IBrokerStateMachine CreateVSController(Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis)
+    protected override IBrokerStateMachine CreateVSController(Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis)
     {
         // Following or sub-axes get an empty strategy and are never validated here; other axes are
         // given only their load adapter.

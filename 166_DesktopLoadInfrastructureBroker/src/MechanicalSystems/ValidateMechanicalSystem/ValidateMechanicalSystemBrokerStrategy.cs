@@ -5,13 +5,13 @@ using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using JetBrains.Annotations;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MechanicalSystems.VS_ValidateMechanicalSystem;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Load.ApplicationServices.MechanicalSystems.VS_ValidateMechanicalSystem;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.Infrastructure.Broker.MechanicalSystems.ValidateMechanicalSystem;
 
@@ -30,7 +30,7 @@ public class ValidateMechanicalSystemBrokerStrategy : IBrokerStrategy<ValidateMe
         NotificationLoad.MechanicalSystemCreatedOrRemoved
     ];
     private readonly HashSet<int> _mechanicalSystemNotifications = [
-        Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces.NotificationMechanicalSystem.TransmissitionChanged
+        Shared.Load.Infrastructure.Adapter.Interfaces.NotificationMechanicalSystem.TransmissitionChanged
     ];
 
     private IMechanicalSystem _mechanicalSystemAdapter;

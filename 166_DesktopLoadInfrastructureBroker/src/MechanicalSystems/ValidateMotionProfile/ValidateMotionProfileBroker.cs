@@ -4,9 +4,9 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Broker.Common;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.Infrastructure.Broker.MechanicalSystems.ValidateMotionProfile;
 
@@ -27,7 +27,7 @@ public class ValidateMotionProfileBroker : BrokerBaseNewGeneration, IValidateMot
         _motionProfileCalculatorFactory = motionProfileCalculatorFactory;
     }
 
-    protected override IBrokerStateMachine CreateVSController(Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis)
+    protected override IBrokerStateMachine CreateVSController(Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis)
     {
         // Following or sub-axes get an empty strategy, so no events are registered and no motion
         // profile check runs for them.

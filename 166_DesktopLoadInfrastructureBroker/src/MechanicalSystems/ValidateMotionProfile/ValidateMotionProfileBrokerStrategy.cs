@@ -5,14 +5,14 @@ using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using JetBrains.Annotations;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.Infrastructure.Broker.MechanicalSystems.ValidateMotionProfile;
 
@@ -42,7 +42,7 @@ public class ValidateMotionProfileBrokerStrategy : IBrokerStrategy<ValidateMotio
         60409
     ];
     private readonly HashSet<int> _mechanicalSystemNotifications = [
-        Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces.NotificationMechanicalSystem.TransmissitionChanged
+        Shared.Load.Infrastructure.Adapter.Interfaces.NotificationMechanicalSystem.TransmissitionChanged
     ];
 
     private IMotionProfile _motionProfileAdapter;

@@ -31,7 +31,7 @@ public sealed class ControlUnitPersistence : ReadOnlyControlUnitPersistence, ICo
 
     /// <inheritdoc />
     public void SetControlUnitType(SizerDevice controlUnit, PersistedControlUnitType type)
-        => _propertyPersistence.WriteEnum(controlUnit, "ControlUnitType", type);
+        => _propertyPersistence.WriteEnum<PersistedControlUnitType>(controlUnit, "ControlUnitType", type);
 
     /// <inheritdoc />
     public void SetControlUnitGeneration(SizerDevice controlUnit, PersistedControlUnitGeneration generation)
@@ -40,7 +40,7 @@ public sealed class ControlUnitPersistence : ReadOnlyControlUnitPersistence, ICo
         // returns default then, so both sides stay consistent.
         if (_featureToggleState.EnableCU3203)
         {
-            _propertyPersistence.WriteEnum(controlUnit, "ControlUnitGeneration", generation);
+            _propertyPersistence.WriteEnum<PersistedControlUnitGeneration>(controlUnit, "ControlUnitGeneration", generation);
         }
     }
 }

@@ -115,8 +115,8 @@ namespace Shared.Motor.Infrastructure.Factories.AlienMotor
             }
 
             VersionWriter.SetCurrentSizerVersion(motor);
-            AlienMotorPersistence.SetMotorSolution(motor, MotorSolution.Other);
-            AlienMotorPersistence.SetMotorTechnology(motor, AlienMotorPersistenceMapper.ToPersisted(Technology.DcPmsm));
+            AlienMotorPersistence.SetMotorSolution(motor, MotorSolution.Alien);
+            AlienMotorPersistence.SetMotorTechnology(motor, AlienMotorPersistenceMapper.ToPersisted(Technology.RotarySynchronous));
             // The pulse frequency, power connection, signal connection and induced-voltage
             // speed-limit checks all start selected.
             AlienMotorPersistence.SetOutputPulseFrequencyIsSelected(motor, true);

@@ -176,10 +176,10 @@ namespace Shared.Motor.Infrastructure.Factories.DriveSystem
             // Motor selection data
             MotorSolution preferredMotorSolution = PortfolioPersistenceMapper.ToDomain(PortfolioPersistence.GetMotorSolution(axis));
             MotorPersistence.SetMotorSolution(motor, preferredMotorSolution);
-            MotorPersistence.SetDaisyChainSupply(motor, MotorEnumPersistenceMapper.ToPersisted(DaisyChain.DriveConnect));
-            MotorPersistence.SetPulseFrequency(motor, MotorEnumPersistenceMapper.ToPersisted(PulseFrequency.FrequencyHigh));
-            MotorPersistence.SetRequiredSpeedRange(motor, MotorEnumPersistenceMapper.ToPersisted(SpeedRange.StandardSpeedRange));
-            MotorPersistence.SetInverterMounting(motor, MotorEnumPersistenceMapper.ToPersisted(InverterMounting.Wall));
+            MotorPersistence.SetDaisyChainSupply(motor, MotorEnumPersistenceMapper.ToPersisted(DaisyChain.Yes));
+            MotorPersistence.SetPulseFrequency(motor, MotorEnumPersistenceMapper.ToPersisted(PulseFrequency.Pulse_16kHz));
+            MotorPersistence.SetRequiredSpeedRange(motor, MotorEnumPersistenceMapper.ToPersisted(SpeedRange.Any));
+            MotorPersistence.SetInverterMounting(motor, MotorEnumPersistenceMapper.ToPersisted(InverterMounting.WallMounted));
             // Inertia ratio limit default of 7, built with the second SZDouble argument 3; both
             // device paths use the same value.
             SZDouble inertiaRatioLimit = new SZDouble(7, 3);
@@ -217,7 +217,7 @@ namespace Shared.Motor.Infrastructure.Factories.DriveSystem
         {
             // Gearbox selection data
             MotorPersistence.SetMountingPosition(motor, MotorEnumPersistenceMapper.ToPersisted(MountingPositions.M1));
-            MotorPersistence.SetOutputSide(motor, MotorEnumPersistenceMapper.ToPersisted(OutputSide.Right));
+            MotorPersistence.SetOutputSide(motor, MotorEnumPersistenceMapper.ToPersisted(OutputSide.B));
             MotorPersistence.SetDesignAccordingToVdi(motor, false);
             // Daily operating time 24 means continuous operation; the operating frequency override
             // is off and its value is 1.
@@ -225,18 +225,18 @@ namespace Shared.Motor.Infrastructure.Factories.DriveSystem
             MotorPersistence.SetOperatingFrequencyOverride(motor, false);
             SZDouble operatingFrequencyValue = new SZDouble(1);
             MotorPersistence.SetOperatingFrequencyValue(motor, operatingFrequencyValue);
-            MotorPersistence.SetBaseTypeListSortingCriteria(motor, MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.Efficiency));
+            MotorPersistence.SetBaseTypeListSortingCriteria(motor, MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.GearboxSize));
             MotorPersistence.SetOptimalGearRatioOnly(motor, true);
             GearboxPortfolio gearboxPortfolio = PortfolioPersistenceMapper.ToDomain(PortfolioPersistence.GetGearBoxForPortfolio(axis));
             // Other categories keep only the shared defaults and the coupling; BrHydrodynamics
             // gets the Antifriction gearbox type.
             switch (gearboxPortfolio.GearboxCategory)
             {
-                case GearboxCategory.BrHydrodynamics:
-                    MotorPersistence.SetGearboxType(motor, MotorEnumPersistenceMapper.ToPersisted(GearboxType.Antifriction));
+                case GearboxCategory.Standard:
+                    MotorPersistence.SetGearboxType(motor, MotorEnumPersistenceMapper.ToPersisted(GearboxType.Helical));
                     break;
                 case GearboxCategory.Planetary:
-                case GearboxCategory.TurboHypoid:
+                case GearboxCategory.Worm:
                     IReadOnlyList<int> pospSeries = MotorDeviceFactoryHelper.GetSelectedGearboxSeries(axis, PortfolioPersistence);
                     // The first default lubricant for the selected gearbox series is used; a null
                     // or empty result leaves the required lubricant unset.
@@ -246,7 +246,7 @@ namespace Shared.Motor.Infrastructure.Factories.DriveSystem
                         MotorPersistence.SetRequiredGearLubricant(motor, MotorEnumPersistenceMapper.ToPersisted(defaultGearLubricant.Value));
                     }
 
-                    MotorPersistence.SetGearBoxRating(motor, MotorEnumPersistenceMapper.ToPersisted(GearBoxRating.LowApplications));
+                    MotorPersistence.SetGearBoxRating(motor, MotorEnumPersistenceMapper.ToPersisted(GearBoxRating.FatigueStrength));
                     break;
             }
 

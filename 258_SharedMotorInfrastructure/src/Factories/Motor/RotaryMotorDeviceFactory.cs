@@ -141,7 +141,7 @@ public class RotaryMotorDeviceFactory
         // the motor's stored solution.
         MotorPersistence.SetMotorSolution(motor, motorSolution);
 
-        if (motorSolution == MotorSolution.LinearMotor)
+        if (motorSolution == MotorSolution.Linear)
         {
             SetLinearMotorProps(motor);
         }
@@ -157,10 +157,10 @@ public class RotaryMotorDeviceFactory
             {
                 switch (motorSolution)
                 {
-                    case MotorSolution.Mains:
+                    case MotorSolution.MainsMotorAtConverter:
                         SetDefaultProperties4MainsMotorAtConverter(axis, motor);
                         break;
-                    case MotorSolution.ConverterDuty:
+                    case MotorSolution.ConverterDutyMotor:
                         SetDefaultProperties4ConverterDutyMotor(motor);
                         break;
                 }
@@ -236,17 +236,17 @@ public class RotaryMotorDeviceFactory
     private void SetDefaultProperties4Gearbox(SizerAxis axis, SizerMotor motor)
     {
         MotorPersistence.SetMountingPosition(motor,
-            MotorEnumPersistenceMapper.ToPersisted(MountingPositions.Floor));
+            MotorEnumPersistenceMapper.ToPersisted(MountingPositions.M1));
 
         MotorPersistence.SetOutputSide(motor,
-            MotorEnumPersistenceMapper.ToPersisted(OutputSide.Left));
+            MotorEnumPersistenceMapper.ToPersisted(OutputSide.A));
 
         MotorPersistence.SetDesignAccordingToVdi(motor, false);
         MotorPersistence.SetDailyOperatingTime(motor, 24);
         MotorPersistence.SetOperatingFrequencyOverride(motor, false);
         MotorPersistence.SetOperatingFrequencyValue(motor, new SZDouble(1d));
         MotorPersistence.SetBaseTypeListSortingCriteria(motor,
-            MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.Priority4Gearbox));
+            MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.GearboxSize));
         MotorPersistence.SetOptimalGearRatioOnly(motor, true);
 
 
@@ -258,10 +258,10 @@ public class RotaryMotorDeviceFactory
         {
             case GearboxCategory.Planetary:
                 MotorPersistence.SetGearboxType(motor,
-                    MotorEnumPersistenceMapper.ToPersisted(GearboxType.Multistage));
+                    MotorEnumPersistenceMapper.ToPersisted(GearboxType.Planetary));
                 break;
-            case GearboxCategory.Helical:
-            case GearboxCategory.BevelHelical:
+            case GearboxCategory.Standard:
+            case GearboxCategory.Worm:
                 var defaultGearLubricant = GetDefault4GearLubricant(axis);
                 // The lubricant is stored only when the gearbox series lists one, so an empty
                 // catalogue list leaves the stored value untouched.
@@ -272,14 +272,14 @@ public class RotaryMotorDeviceFactory
                 }
 
                 MotorPersistence.SetGearBoxRating(motor,
-                    MotorEnumPersistenceMapper.ToPersisted(GearBoxRating.CyclicDurationFactor));
+                    MotorEnumPersistenceMapper.ToPersisted(GearBoxRating.EnduranceStrength));
                 break;
         }
 
         MotorPersistence.SetGearboxCoupling(motor, gearbox.Coupling);
         // The coupling is always stored. Only a shaft-end coupling clears the drive-train flag,
         // and any other coupling leaves that flag as it was.
-        if (gearbox.Coupling == GearboxCoupling.ShaftEnd)
+        if (gearbox.Coupling == GearboxCoupling.Flange)
         {
             MotorPersistence.SetIsDriveTrain(motor, false);
         }
@@ -288,7 +288,7 @@ public class RotaryMotorDeviceFactory
     private void SetDefaultProperties4ConverterDutyMotor(SizerMotor motor)
     {
         MotorPersistence.SetOptimizedFor(motor,
-            MotorEnumPersistenceMapper.ToPersisted(OptimizedFor.MainsSupply));
+            MotorEnumPersistenceMapper.ToPersisted(OptimizedFor.EnergyEfficiency));
     }
 
     private PoleSpeedFrequencySelection? GetDefault4PoleSpeedFrequencySelection(SizerAxis axis)
@@ -342,11 +342,11 @@ public class RotaryMotorDeviceFactory
     private void SetDefaultProperties4Synchronous(SizerMotor motor)
     {
         MotorPersistence.SetBaseTypeListSortingCriteria(motor,
-            MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.Priority4Gearbox));
+            MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.GearboxSize));
         MotorPersistence.SetInertiaClasses(motor,
-            new List<PersistedInertiaClass>() { MotorEnumPersistenceMapper.ToPersisted(InertiaClass.Standard) });
+            new List<PersistedInertiaClass>() { MotorEnumPersistenceMapper.ToPersisted(InertiaClass.Any) });
         MotorPersistence.SetRatedSpeeds(motor,
-            new List<PersistedRatedSpeed>() { MotorEnumPersistenceMapper.ToPersisted(RatedSpeed.Normal) });
+            new List<PersistedRatedSpeed>() { MotorEnumPersistenceMapper.ToPersisted(RatedSpeed.Any) });
     }
 
     private void SetDefaultProperties4MainsMotorAtConverter(SizerAxis axis, SizerMotor motor)
@@ -355,12 +355,12 @@ public class RotaryMotorDeviceFactory
         var tempClass = PortfolioPersistence.GetExplosionProtectionDust(axis) != PersistedExplosionProtectionDust.None
                         || PortfolioPersistence.GetExplosionProtectionGas(axis) !=
                         PersistedExplosionProtectionGas.None
-            ? TemperatureClass.T130
-            : TemperatureClass.T155;
+            ? TemperatureClass.B80K
+            : TemperatureClass.F105K;
         MotorPersistence.SetTemperatureClass(motor, MotorEnumPersistenceMapper.ToPersisted(tempClass));
 
         MotorPersistence.SetBaseTypeListSortingCriteria(motor,
-            MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.Priority4Gearbox));
+            MotorEnumPersistenceMapper.ToPersisted(SortingCriteria.GearboxSize));
 
         var defaultPolesAndSpeedFreq = GetDefault4PoleSpeedFrequencySelection(axis);
         if (defaultPolesAndSpeedFreq.HasValue)

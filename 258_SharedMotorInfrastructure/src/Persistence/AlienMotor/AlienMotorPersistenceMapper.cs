@@ -18,10 +18,10 @@ public static class AlienMotorPersistenceMapper
     public static Technology ToDomain(this PersistedTechnology source)
         => source switch
         {
-            PersistedTechnology.PT_None => Technology.TT_None,
-            PersistedTechnology.PT_Standard => Technology.TT_Standard,
-            PersistedTechnology.PT_LeadWire => Technology.TT_LeadWire,
-            PersistedTechnology.PT_Planetary => Technology.TT_Planetary,
+            PersistedTechnology.UNKNOWN => Technology.UNKNOWN,
+            PersistedTechnology.RotaryAsynchronous => Technology.RotaryAsynchronous,
+            PersistedTechnology.RotarySynchronous => Technology.RotarySynchronous,
+            PersistedTechnology.LinearSynchronous => Technology.LinearSynchronous,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -35,10 +35,10 @@ public static class AlienMotorPersistenceMapper
     public static PersistedTechnology ToPersisted(this Technology source)
         => source switch
         {
-            Technology.TT_None => PersistedTechnology.PT_None,
-            Technology.TT_Standard => PersistedTechnology.PT_Standard,
-            Technology.TT_LeadWire => PersistedTechnology.PT_LeadWire,
-            Technology.TT_Planetary => PersistedTechnology.PT_Planetary,
+            Technology.UNKNOWN => PersistedTechnology.UNKNOWN,
+            Technology.RotaryAsynchronous => PersistedTechnology.RotaryAsynchronous,
+            Technology.RotarySynchronous => PersistedTechnology.RotarySynchronous,
+            Technology.LinearSynchronous => PersistedTechnology.LinearSynchronous,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -52,12 +52,12 @@ public static class AlienMotorPersistenceMapper
     public static PowerCableVariant ToDomain(this PersistedPowerCableVariant source)
         => source switch
         {
-            PersistedPowerCableVariant.PPCV_None => PowerCableVariant.PCV_None,
-            PersistedPowerCableVariant.PPCV_Std3m000 => PowerCableVariant.PCV_Std3m000,
-            PersistedPowerCableVariant.PPCV_Std4m500 => PowerCableVariant.PCV_Std4m500,
-            PersistedPowerCableVariant.PPCV_SuperFlex3m000 => PowerCableVariant.PCV_SuperFlex3m000,
-            PersistedPowerCableVariant.PPCV_SuperFlex4m500 => PowerCableVariant.PCV_SuperFlex4m500,
-            PersistedPowerCableVariant.PPCV_SuperFlex10m000 => PowerCableVariant.PCV_SuperFlex10m000,
+            PersistedPowerCableVariant.UseOrderNumber => PowerCableVariant.UseOrderNumber,
+            PersistedPowerCableVariant.OCC => PowerCableVariant.OCC,
+            PersistedPowerCableVariant.WithBrake => PowerCableVariant.WithBrake,
+            PersistedPowerCableVariant.WithoutBrake => PowerCableVariant.WithoutBrake,
+            PersistedPowerCableVariant.LinearSeparate => PowerCableVariant.LinearSeparate,
+            PersistedPowerCableVariant.LinearCombi => PowerCableVariant.LinearCombi,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -67,12 +67,12 @@ public static class AlienMotorPersistenceMapper
     public static PersistedPowerCableVariant ToPersisted(this PowerCableVariant source)
         => source switch
         {
-            PowerCableVariant.PCV_None => PersistedPowerCableVariant.PPCV_None,
-            PowerCableVariant.PCV_Std3m000 => PersistedPowerCableVariant.PPCV_Std3m000,
-            PowerCableVariant.PCV_Std4m500 => PersistedPowerCableVariant.PPCV_Std4m500,
-            PowerCableVariant.PCV_SuperFlex3m000 => PersistedPowerCableVariant.PPCV_SuperFlex3m000,
-            PowerCableVariant.PCV_SuperFlex4m500 => PersistedPowerCableVariant.PPCV_SuperFlex4m500,
-            PowerCableVariant.PCV_SuperFlex10m000 => PersistedPowerCableVariant.PPCV_SuperFlex10m000,
+            PowerCableVariant.UseOrderNumber => PersistedPowerCableVariant.UseOrderNumber,
+            PowerCableVariant.OCC => PersistedPowerCableVariant.OCC,
+            PowerCableVariant.WithBrake => PersistedPowerCableVariant.WithBrake,
+            PowerCableVariant.WithoutBrake => PersistedPowerCableVariant.WithoutBrake,
+            PowerCableVariant.LinearSeparate => PersistedPowerCableVariant.LinearSeparate,
+            PowerCableVariant.LinearCombi => PersistedPowerCableVariant.LinearCombi,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -86,16 +86,16 @@ public static class AlienMotorPersistenceMapper
     public static PowerCableConnector ToDomain(this PersistedPowerCableConnector source)
         => source switch
         {
-            PersistedPowerCableConnector.PPCC_None => PowerCableConnector.PCC_None,
-            PersistedPowerCableConnector.PPCC_Std => PowerCableConnector.PCC_Std,
-            PersistedPowerCableConnector.PPCC_Right => PowerCableConnector.PCC_Right,
-            PersistedPowerCableConnector.PPCC_Turned => PowerCableConnector.PCC_Turned,
-            PersistedPowerCableConnector.PPCC_Straight => PowerCableConnector.PCC_Straight,
-            PersistedPowerCableConnector.PPCC_Push => PowerCableConnector.PCC_Push,
-            PersistedPowerCableConnector.PPCC_Pull => PowerCableConnector.PCC_Pull,
-            PersistedPowerCableConnector.PPCC_Left => PowerCableConnector.PCC_Left,
-            PersistedPowerCableConnector.PPCC_Exit => PowerCableConnector.PCC_Exit,
-            PersistedPowerCableConnector.PPCC_Loop => PowerCableConnector.PCC_Loop,
+            PersistedPowerCableConnector.M12SC => PowerCableConnector.M12SC,
+            PersistedPowerCableConnector.M17SC => PowerCableConnector.M17SC,
+            PersistedPowerCableConnector.M23SC => PowerCableConnector.M23SC,
+            PersistedPowerCableConnector.M40SC => PowerCableConnector.M40SC,
+            PersistedPowerCableConnector.M17FT => PowerCableConnector.M17FT,
+            PersistedPowerCableConnector.M23FT => PowerCableConnector.M23FT,
+            PersistedPowerCableConnector.M40FT => PowerCableConnector.M40FT,
+            PersistedPowerCableConnector.M58FT => PowerCableConnector.M58FT,
+            PersistedPowerCableConnector.TBox => PowerCableConnector.TBox,
+            PersistedPowerCableConnector.Exposed => PowerCableConnector.Exposed,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -105,16 +105,16 @@ public static class AlienMotorPersistenceMapper
     public static PersistedPowerCableConnector ToPersisted(this PowerCableConnector source)
         => source switch
         {
-            PowerCableConnector.PCC_None => PersistedPowerCableConnector.PPCC_None,
-            PowerCableConnector.PCC_Std => PersistedPowerCableConnector.PPCC_Std,
-            PowerCableConnector.PCC_Right => PersistedPowerCableConnector.PPCC_Right,
-            PowerCableConnector.PCC_Turned => PersistedPowerCableConnector.PPCC_Turned,
-            PowerCableConnector.PCC_Straight => PersistedPowerCableConnector.PPCC_Straight,
-            PowerCableConnector.PCC_Push => PersistedPowerCableConnector.PPCC_Push,
-            PowerCableConnector.PCC_Pull => PersistedPowerCableConnector.PPCC_Pull,
-            PowerCableConnector.PCC_Left => PersistedPowerCableConnector.PPCC_Left,
-            PowerCableConnector.PCC_Exit => PersistedPowerCableConnector.PPCC_Exit,
-            PowerCableConnector.PCC_Loop => PersistedPowerCableConnector.PPCC_Loop,
+            PowerCableConnector.M12SC => PersistedPowerCableConnector.M12SC,
+            PowerCableConnector.M17SC => PersistedPowerCableConnector.M17SC,
+            PowerCableConnector.M23SC => PersistedPowerCableConnector.M23SC,
+            PowerCableConnector.M40SC => PersistedPowerCableConnector.M40SC,
+            PowerCableConnector.M17FT => PersistedPowerCableConnector.M17FT,
+            PowerCableConnector.M23FT => PersistedPowerCableConnector.M23FT,
+            PowerCableConnector.M40FT => PersistedPowerCableConnector.M40FT,
+            PowerCableConnector.M58FT => PersistedPowerCableConnector.M58FT,
+            PowerCableConnector.TBox => PersistedPowerCableConnector.TBox,
+            PowerCableConnector.Exposed => PersistedPowerCableConnector.Exposed,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -132,22 +132,22 @@ public static class AlienMotorPersistenceMapper
     public static SignalType ToDomain(this PersistedSignalType source)
         => source switch
         {
-            PersistedSignalType.PST_None => SignalType.ST_None,
-            PersistedSignalType.PST_Std2m000 => SignalType.ST_Std2m000,
-            PersistedSignalType.PST_Std3m000 => SignalType.ST_Std3m000,
-            PersistedSignalType.PST_Std4m500 => SignalType.ST_Std4m500,
-            PersistedSignalType.PST_Std2m000Blue => SignalType.ST_Std2m000Blue,
-            PersistedSignalType.PST_Std2m000Black => SignalType.ST_Std2m000Black,
-            PersistedSignalType.PST_Std3m000Blue => SignalType.ST_Std3m000Blue,
-            PersistedSignalType.PST_Std3m000Black => SignalType.ST_Std3m000Black,
-            PersistedSignalType.PST_SuperFlex3m000 => SignalType.ST_SuperFlex3m000,
-            PersistedSignalType.PST_SuperFlex4m500 => SignalType.ST_SuperFlex4m500,
-            PersistedSignalType.PST_SuperFlex10m000Blue => SignalType.ST_SuperFlex10m000Blue,
-            PersistedSignalType.PST_SuperFlex10m000Black => SignalType.ST_SuperFlex10m000Black,
-            PersistedSignalType.PST_Std2m000ForMl => SignalType.ST_Std2m000ForMl,
-            PersistedSignalType.PST_Std3m000ForMl => SignalType.ST_Std3m000ForMl,
-            PersistedSignalType.PST_Std4m500ForMl => SignalType.ST_Std4m500ForMl,
-            PersistedSignalType.PST_SuperFlex3m000ForMl => SignalType.ST_SuperFlex3m000ForMl,
+            PersistedSignalType.UseOrderNumber => SignalType.UseOrderNumber,
+            PersistedSignalType.Temperature => SignalType.Temperature,
+            PersistedSignalType.Dq => SignalType.Dq,
+            PersistedSignalType.Resolver => SignalType.Resolver,
+            PersistedSignalType.Htl => SignalType.Htl,
+            PersistedSignalType.Ttl => SignalType.Ttl,
+            PersistedSignalType.SinCos => SignalType.SinCos,
+            PersistedSignalType.SinCos_NoCD => SignalType.SinCos_NoCD,
+            PersistedSignalType.Endat2_1 => SignalType.Endat2_1,
+            PersistedSignalType.Endat2_2_01 => SignalType.Endat2_2_01,
+            PersistedSignalType.Endat2_2_02 => SignalType.Endat2_2_02,
+            PersistedSignalType.Endat2_2_21 => SignalType.Endat2_2_21,
+            PersistedSignalType.Endat2_2_22 => SignalType.Endat2_2_22,
+            PersistedSignalType.Ssi => SignalType.Ssi,
+            PersistedSignalType.Ssi_HtlTtl => SignalType.Ssi_HtlTtl,
+            PersistedSignalType.Ssi_SinCos => SignalType.Ssi_SinCos,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -157,22 +157,22 @@ public static class AlienMotorPersistenceMapper
     public static PersistedSignalType ToPersisted(this SignalType source)
         => source switch
         {
-            SignalType.ST_None => PersistedSignalType.PST_None,
-            SignalType.ST_Std2m000 => PersistedSignalType.PST_Std2m000,
-            SignalType.ST_Std3m000 => PersistedSignalType.PST_Std3m000,
-            SignalType.ST_Std4m500 => PersistedSignalType.PST_Std4m500,
-            SignalType.ST_Std2m000Blue => PersistedSignalType.PST_Std2m000Blue,
-            SignalType.ST_Std2m000Black => PersistedSignalType.PST_Std2m000Black,
-            SignalType.ST_Std3m000Blue => PersistedSignalType.PST_Std3m000Blue,
-            SignalType.ST_Std3m000Black => PersistedSignalType.PST_Std3m000Black,
-            SignalType.ST_SuperFlex3m000 => PersistedSignalType.PST_SuperFlex3m000,
-            SignalType.ST_SuperFlex4m500 => PersistedSignalType.PST_SuperFlex4m500,
-            SignalType.ST_SuperFlex10m000Blue => PersistedSignalType.PST_SuperFlex10m000Blue,
-            SignalType.ST_SuperFlex10m000Black => PersistedSignalType.PST_SuperFlex10m000Black,
-            SignalType.ST_Std2m000ForMl => PersistedSignalType.PST_Std2m000ForMl,
-            SignalType.ST_Std3m000ForMl => PersistedSignalType.PST_Std3m000ForMl,
-            SignalType.ST_Std4m500ForMl => PersistedSignalType.PST_Std4m500ForMl,
-            SignalType.ST_SuperFlex3m000ForMl => PersistedSignalType.PST_SuperFlex3m000ForMl,
+            SignalType.UseOrderNumber => PersistedSignalType.UseOrderNumber,
+            SignalType.Temperature => PersistedSignalType.Temperature,
+            SignalType.Dq => PersistedSignalType.Dq,
+            SignalType.Resolver => PersistedSignalType.Resolver,
+            SignalType.Htl => PersistedSignalType.Htl,
+            SignalType.Ttl => PersistedSignalType.Ttl,
+            SignalType.SinCos => PersistedSignalType.SinCos,
+            SignalType.SinCos_NoCD => PersistedSignalType.SinCos_NoCD,
+            SignalType.Endat2_1 => PersistedSignalType.Endat2_1,
+            SignalType.Endat2_2_01 => PersistedSignalType.Endat2_2_01,
+            SignalType.Endat2_2_02 => PersistedSignalType.Endat2_2_02,
+            SignalType.Endat2_2_21 => PersistedSignalType.Endat2_2_21,
+            SignalType.Endat2_2_22 => PersistedSignalType.Endat2_2_22,
+            SignalType.Ssi => PersistedSignalType.Ssi,
+            SignalType.Ssi_HtlTtl => PersistedSignalType.Ssi_HtlTtl,
+            SignalType.Ssi_SinCos => PersistedSignalType.Ssi_SinCos,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -186,12 +186,12 @@ public static class AlienMotorPersistenceMapper
     public static SignalConnector ToDomain(this PersistedSignalConnector source)
         => source switch
         {
-            PersistedSignalConnector.PSC_None => SignalConnector.SC_None,
-            PersistedSignalConnector.PSC_Std => SignalConnector.SC_Std,
-            PersistedSignalConnector.PSC_Turned => SignalConnector.SC_Turned,
-            PersistedSignalConnector.PSC_Right => SignalConnector.SC_Right,
-            PersistedSignalConnector.PSC_Left => SignalConnector.SC_Left,
-            PersistedSignalConnector.PSC_TurnedIn => SignalConnector.SC_TurnedIn,
+            PersistedSignalConnector.M17SC => SignalConnector.M17SC,
+            PersistedSignalConnector.M23SC => SignalConnector.M23SC,
+            PersistedSignalConnector.M17FT => SignalConnector.M17FT,
+            PersistedSignalConnector.M23FT => SignalConnector.M23FT,
+            PersistedSignalConnector.RJ45 => SignalConnector.RJ45,
+            PersistedSignalConnector.Exposed => SignalConnector.Exposed,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 
@@ -201,12 +201,12 @@ public static class AlienMotorPersistenceMapper
     public static PersistedSignalConnector ToPersisted(this SignalConnector source)
         => source switch
         {
-            SignalConnector.SC_None => PersistedSignalConnector.PSC_None,
-            SignalConnector.SC_Std => PersistedSignalConnector.PSC_Std,
-            SignalConnector.SC_Turned => PersistedSignalConnector.PSC_Turned,
-            SignalConnector.SC_Right => PersistedSignalConnector.PSC_Right,
-            SignalConnector.SC_Left => PersistedSignalConnector.PSC_Left,
-            SignalConnector.SC_TurnedIn => PersistedSignalConnector.PSC_TurnedIn,
+            SignalConnector.M17SC => PersistedSignalConnector.M17SC,
+            SignalConnector.M23SC => PersistedSignalConnector.M23SC,
+            SignalConnector.M17FT => PersistedSignalConnector.M17FT,
+            SignalConnector.M23FT => PersistedSignalConnector.M23FT,
+            SignalConnector.RJ45 => PersistedSignalConnector.RJ45,
+            SignalConnector.Exposed => PersistedSignalConnector.Exposed,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
 

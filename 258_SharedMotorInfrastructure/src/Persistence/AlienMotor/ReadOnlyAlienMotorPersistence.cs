@@ -40,7 +40,7 @@ public class ReadOnlyAlienMotorPersistence : IReadOnlyAlienMotorPersistence
 	#region BooleanGetters
 
 	/// <inheritdoc />
-	public bool GetIsLinearTechnology(SizerMotor sizerMotor) => GetTechnology(sizerMotor) == PersistedTechnology.LinearMotorAbsencesOfRefinedDetailMechanics;
+	public bool GetIsLinearTechnology(SizerMotor sizerMotor) => GetTechnology(sizerMotor) == PersistedTechnology.LinearSynchronous;
 
 	#endregion
 
@@ -90,16 +90,17 @@ public class ReadOnlyAlienMotorPersistence : IReadOnlyAlienMotorPersistence
 			.ReadNumericInputValue(sizerMotor, nameof(PersistedMotor.PoleCount), default(UnitGroupId), 2, 200);
 
 		// A missing value stays null. A present one is rebuilt with the same value, unit group,
-		// limits and read-only flag, but tagged NumberType.Natural so the count is handled as a
+		// limits and read-only flag, but tagged NumberType.Integer so the count is handled as a
 		// whole number.
 		return persistedNumericInputValue != null
 			? new NumericInputValue(
 				persistedNumericInputValue.DomainValue,
+				persistedNumericInputValue.UserUnitId,
 				persistedNumericInputValue.UnitGroupId,
 				persistedNumericInputValue.MinValue,
 				persistedNumericInputValue.MaxValue,
 				persistedNumericInputValue.IsReadOnly,
-				NumberType.Natural)
+				NumberType.Integer)
 			: null;
 	}
 

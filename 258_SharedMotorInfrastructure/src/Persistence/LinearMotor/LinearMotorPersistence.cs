@@ -28,9 +28,9 @@ internal class LinearMotorPersistence : ReadOnlyLinearMotorPersistence, ILinearM
     /// </summary>
     public void SetDefaultSettings(SizerMotor sizerMotor, double? maxTraversingDistance)
     {
-        SetBaseTypeListSortingCriteria(sizerMotor, PersistedSortingCriteria.GearedOrderNumberAscending);
-        SetCoolingMethod(sizerMotor, PersistedCoolingMethodLinear.Natural, false, 0.0009);
-        SetSecondarySectionConfiguration(sizerMotor, PersistedSecondarySectionConfig.Single);
+        SetBaseTypeListSortingCriteria(sizerMotor, PersistedSortingCriteria.RatedForce);
+        SetCoolingMethod(sizerMotor, PersistedCoolingMethodLinear.SelfCooling, false, 0.0009);
+        SetSecondarySectionConfiguration(sizerMotor, PersistedSecondarySectionConfig.Standard);
         SetHeatSinkProfilesNeeded(sizerMotor, false);
 
         // A null distance leaves any stored traversing distance untouched rather than deleting it;

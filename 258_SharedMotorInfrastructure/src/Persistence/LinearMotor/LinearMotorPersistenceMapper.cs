@@ -30,8 +30,8 @@ public static class LinearMotorPersistenceMapper
         // throws instead of being silently mapped.
         return source switch
         {
-            PersistedCoolingMethodLinear.Air => CoolingMethodLinearMotor.Air,
-            PersistedCoolingMethodLinear.Liquid => CoolingMethodLinearMotor.Liquid,
+            PersistedCoolingMethodLinear.WaterCooling => CoolingMethodLinearMotor.WaterCooling,
+            PersistedCoolingMethodLinear.SelfCooling => CoolingMethodLinearMotor.SelfCooling,
             _ => throw new UnreachableException($"Unknown enum value: {source}"),
         };
     }
@@ -54,8 +54,8 @@ public static class LinearMotorPersistenceMapper
     {
         return source switch
         {
-            CoolingMethodLinearMotor.Air => PersistedCoolingMethodLinear.Air,
-            CoolingMethodLinearMotor.Liquid => PersistedCoolingMethodLinear.Liquid,
+            CoolingMethodLinearMotor.WaterCooling => PersistedCoolingMethodLinear.WaterCooling,
+            CoolingMethodLinearMotor.SelfCooling => PersistedCoolingMethodLinear.SelfCooling,
             _ => throw new UnreachableException($"Unknown enum value: {source}"),
         };
     }
@@ -77,8 +77,8 @@ public static class LinearMotorPersistenceMapper
     {
         return source switch
         {
-            PersistedSecondarySectionConfig.Long => SecondarySectionConfiguration.Long,
-            PersistedSecondarySectionConfig.Short => SecondarySectionConfiguration.Short,
+            PersistedSecondarySectionConfig.Standard => SecondarySectionConfiguration.Standard,
+            PersistedSecondarySectionConfig.StandardWithExtension => SecondarySectionConfiguration.StandardWithExtension,
             _ => throw new UnreachableException($"Unknown enum value: {source}"),
         };
     }
@@ -97,8 +97,8 @@ public static class LinearMotorPersistenceMapper
     {
         return source switch
         {
-            SecondarySectionConfiguration.Long => PersistedSecondarySectionConfig.Long,
-            SecondarySectionConfiguration.Short => PersistedSecondarySectionConfig.Short,
+            SecondarySectionConfiguration.Standard => PersistedSecondarySectionConfig.Standard,
+            SecondarySectionConfiguration.StandardWithExtension => PersistedSecondarySectionConfig.StandardWithExtension,
             _ => throw new UnreachableException($"Unknown enum value: {source}"),
         };
     }

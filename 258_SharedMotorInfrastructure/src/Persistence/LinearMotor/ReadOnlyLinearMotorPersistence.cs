@@ -75,7 +75,7 @@ public class ReadOnlyLinearMotorPersistence(
     public PersistedLinearDimSpecs GetDimensioningSpecifications(SizerMotor sizerMotor)
     {
         return new(
-            this.GetCoolingMethod(sizerMotor) ?? PersistedCoolingMethodLinear.Liquid,
+            this.GetCoolingMethod(sizerMotor) ?? PersistedCoolingMethodLinear.WaterCooling,
             this.GetPrecisionCoolerNeeded(sizerMotor),
             this.GetMaxTraversingDistance(sizerMotor)?.Value,
             this.GetSecondarySectionConfiguration(sizerMotor) ?? default,

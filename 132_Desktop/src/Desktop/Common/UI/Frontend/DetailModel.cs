@@ -56,7 +56,7 @@ namespace Desktop.Common.UI.Frontend
             ShowAtSign = showAtSign;
             // A missing tooltip is replaced with a hidden one, so bindings to InfoIcon never meet
             // null from this constructor.
-            InfoIcon = info ?? new InfoTooltip(false, null);
+            InfoIcon = info ?? new InfoTooltip(false, null, null);
         }
     }
 }

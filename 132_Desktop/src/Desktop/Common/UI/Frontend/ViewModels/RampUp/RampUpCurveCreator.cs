@@ -18,13 +18,13 @@ namespace Desktop.Common.UI.Frontend.ViewModels.RampUp;
 /// Builds the chart series, Y axis, legend and error hints for one ramp-up chart; which curves are
 /// drawn depends on Context.
 /// </summary>
-public class RampUpCurveCreator : CurveCreatorBase
+public class RampUpCurveCreator : ChartCreator
 {
     public RampUpViewModel.Context Context { get; }
     public RampUpCurves? RampUpCurves { get; }
     public RampUpLimits? RampUpLimits { get; }
 
-    protected override AxisLabel AxisXLabel { get; }
+    public override AxisLabel AxisXLabel { get; }
 
     /// <summary>
     /// Both curve sets may be null; CreateSeries then yields an empty list and no chart content is
@@ -207,7 +207,7 @@ public class RampUpCurveCreator : CurveCreatorBase
 
     private static void SetLegend(Chart chart)
     {
-        chart.LegendPlacement = LegendPlacement.BelowInside;
+        chart.LegendPlacement = LegendPlacement.Bottom;
         chart.LegendOrientation = Orientation.Horizontal;
         chart.LegendBorderThickness = new Thickness(1);
         chart.LegendBorderBrush = Brushes.Black;
@@ -215,7 +215,7 @@ public class RampUpCurveCreator : CurveCreatorBase
 
     private Chart CreateCompleteChart(double width, double height, List<PointSeries> curvesToDraw)
     {
-        var chart = CreateChartControl(curvesToDraw, width, height);
+        var chart = CreateChart(curvesToDraw, width, height);
 
         if (chart != null)
         {
@@ -272,7 +272,7 @@ public class RampUpCurveCreator : CurveCreatorBase
         return (showCurves, hintTextId, showHint);
     }
 
-    protected override List<Axis> CreateAxisY(IList<PointSeries> pointSeries, Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
+    public override List<Axis> CreateAxisY(IList<PointSeries> pointSeries, Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
     {
         var axes = new List<Axis>();
 
@@ -297,7 +297,7 @@ public class RampUpCurveCreator : CurveCreatorBase
         return axes;
     }
 
-    protected override List<DisplayDefinition> CreateDisplayDefinitions()
+    public override List<DisplayDefinition> CreateDisplayDefinitions()
     {
         // The resource dictionary is loaded again on every call.
         var resourceDictionary = new ResourceDictionary()

@@ -212,18 +212,18 @@ public class RampUpViewModel: BindableBase
     {
 	    KeyValueListSelectedChartTransmissionChainPosition.Add(
 	     new KeyValuePair<RampUpChartTransmissionChainPosition, string>(
-		     RampUpChartTransmissionChainPosition.Motor,
+		     RampUpChartTransmissionChainPosition.AtMotorShaft,
 		     RampUpChartTransmissionChainPositionEnumExtension.GetTextId(
-			     RampUpChartTransmissionChainPosition.Motor)));
+			     RampUpChartTransmissionChainPosition.AtMotorShaft)));
             
 	    _selectedChartTransmissionChainPositionIndex = 0;
 	    if (!Controller.IsNonGearedMotor)
 	    {
 		    KeyValueListSelectedChartTransmissionChainPosition.Add(
 		     new KeyValuePair<RampUpChartTransmissionChainPosition, string>(
-			     RampUpChartTransmissionChainPosition.GearboxOutput,
+			     RampUpChartTransmissionChainPosition.AtGearBoxOutputShaft,
 			     RampUpChartTransmissionChainPositionEnumExtension.GetTextId(
-				     RampUpChartTransmissionChainPosition.GearboxOutput)));
+				     RampUpChartTransmissionChainPosition.AtGearBoxOutputShaft)));
 
 		    var selectedChartTransmissionChainPosition = Controller.GetUiSettings().ChartTransmissionChainPosition;
 		    // IndexOf returns -1 if the stored position is not in the list.
@@ -374,12 +374,12 @@ public class RampUpViewModel: BindableBase
 	    // The details view always charts at the motor, whatever position is selected in the
 	    // dialog.
 	    var chartTransmissionChainPosition = _context == Context.InDetailsView ?
-		    RampUpChartTransmissionChainPosition.Motor
+		    RampUpChartTransmissionChainPosition.AtMotorShaft
 		    : Controller.GetUiSettings().ChartTransmissionChainPosition;
-	    var curves = chartTransmissionChainPosition == RampUpChartTransmissionChainPosition.Motor ?
+	    var curves = chartTransmissionChainPosition == RampUpChartTransmissionChainPosition.AtMotorShaft ?
 		    RampUpResult.RampUpResult?.RampUpCurvesAtMotor 
 		    : RampUpResult.RampUpResult?.RampUpCurvesAtGearboxOutput;
-	    var limits = chartTransmissionChainPosition == RampUpChartTransmissionChainPosition.Motor ?
+	    var limits = chartTransmissionChainPosition == RampUpChartTransmissionChainPosition.AtMotorShaft ?
 		    RampUpResult.RampUpResult?.RampUpLimitsAtMotor
 		    : RampUpResult.RampUpResult?.RampUpLimitsAtGearboxOutput;
 	    var rampUpCurveCreator = new RampUpCurveCreator(_context, curves, limits);

@@ -24,7 +24,7 @@ public class SelectableEnumItem<T> : EqualityComparerBase<SelectableEnumItem<T>>
   {
     // An empty text id is rejected because items are looked up by text id.
     Precondition.IsNotNull(textId);
-    Precondition.IsNotEmpty(textId);
+    Precondition.IsNotEmpty(textId, nameof(textId));
     
     EnumValue = enumValue;
     TextId = textId;
