@@ -1,10 +1,10 @@
 using Desktop.Common.Infrastructure.Broker;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Cable.ApplicationServices.VS_ValidateCableConnections;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.ApplicationServices.VS_ValidateCableConnections;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Cable.Infrastructure.Broker
 {

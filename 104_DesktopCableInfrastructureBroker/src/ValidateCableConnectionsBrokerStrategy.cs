@@ -214,7 +214,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
       var currentChecker = new CurrentChecker(motorDataForPowerCables, converterDataForPowerCables, cable?.GetPowerCableAmbientTemperature());
 
       // With no cable, or no stored connector type, single cables are assumed.
-      var powerConnectorType = cable?.GetPowerConnectorType() ?? S120MoMoPowerConnectorType.SingleCables;
+      var powerConnectorType = cable?.GetPowerConnectorType() ?? S120MoMoPowerConnectorType.Default;
 
       var connectionLengthInfos = new List<(CableConnectionType cableConnectionType, ConnectionLengthInfos connectionInfo)>();
 
@@ -243,12 +243,12 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
       var (dms1ConnectionInfos, dms1EncoderType, dms1SignalCableType, dms1UseSecondSmxSlot, dms1UseAsSingleSafetyEncoder, dms1UseAsDualSafetyEncoder) = GetDms1ConnectionInfo(cable);
       var dms1CableLengthProvider = PermissibleSignalCableLengthProviderFactory.CreateForDms( selectedConverterInfo, dms1EncoderType, dms1ConnectionInfos.BasicCable.CableOrderNumber);
       if (cable?.IsDms1ConnectionSelectionStored() == true)
-         connectionLengthInfos.Add((CableConnectionType.Dms1, dms1ConnectionInfos));
+         connectionLengthInfos.Add((CableConnectionType.DirectMeasurementSystem1, dms1ConnectionInfos));
 
       var (dms2ConnectionInfos, dms2EncoderType, dms2SignalCableType, dms2UseSecondSmxSlot, dms2UseAsSingleSafetyEncoder, dms2UseAsDualSafetyEncoder) = GetDms2ConnectionInfo(cable);
       var dms2CableLengthProvider = PermissibleSignalCableLengthProviderFactory.CreateForDms(selectedConverterInfo, dms2EncoderType, dms2ConnectionInfos.BasicCable.CableOrderNumber);
       if (cable?.IsDms2ConnectionSelectionStored() == true)
-         connectionLengthInfos.Add((CableConnectionType.Dms2, dms2ConnectionInfos));
+         connectionLengthInfos.Add((CableConnectionType.DirectMeasurementSystem2, dms2ConnectionInfos));
 
       var encoderEvaluation = EncoderEvaluationInterfaceProvider.CreateEncoderEvaluation(Axis.Id, CultureInfo);
 
@@ -356,7 +356,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
    /// </summary>
    internal static (ConnectionLengthInfos connectionInfos, SignalConnectionType signalType) GetSignalConnectionInfoAndType(IReadOnlyCable? cableAdapter)
    {
-      var signalCableType = SignalConnectionType.Cu;
+      var signalCableType = SignalConnectionType.UNKNOWN;
       if (cableAdapter is null)
          return (new ConnectionLengthInfos(), signalCableType);
 
@@ -404,7 +404,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
       var minLengthBasic = cableAdapter.GetBrakeBasicCableMinLength();
       var articles = cableAdapter.GetBrakeConnectionArticles().ToList();
 
-      return CreateConnectionLengthInfosFromStoredData(CableSegmentationType.Cable, minLengthBasic, null, null, null, null, articles);
+      return CreateConnectionLengthInfosFromStoredData(CableSegmentationType.Basic, minLengthBasic, null, null, null, null, articles);
    }
 
    /// <summary>
@@ -414,7 +414,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
    /// </summary>
    internal static (ConnectionLengthInfos connectionInfos, SignalConnectionType signalType) GetTemperatureConnectionInfoAndType(IReadOnlyCable? cableAdapter)
    {
-      var signalCableType = SignalConnectionType.Cu;
+      var signalCableType = SignalConnectionType.UNKNOWN;
       if (cableAdapter is null)
          return (new ConnectionLengthInfos(), signalCableType);
 
@@ -451,8 +451,8 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
    /// </summary>
    internal static (ConnectionLengthInfos connectionInfos, EncoderType encoderType, SignalConnectionType signalType, bool useSecondSmxSlot, bool useAsSingleSafetyEncoder, bool useAsDualSafetyEncoder) GetDms1ConnectionInfo(IReadOnlyCable? cableAdapter)
    {
-      var encoderType = EncoderType.Rotatory;
-      var signalCableType = SignalConnectionType.Cu;
+      var encoderType = EncoderType.Unknown;
+      var signalCableType = SignalConnectionType.UNKNOWN;
       var useSecondSmxSlot = false;
       var useAsSingleSafetyEncoder = false;
       var useAsDualSafetyEncoder = false;
@@ -469,7 +469,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
       useAsDualSafetyEncoder = cableAdapter.GetDms1UseAsDualSafetyEncoder();
 
       var segmentationType = cableAdapter.GetDms1CableSegmentationType();
-      if (!segmentationType.HasValue || segmentationType == CableSegmentationType.None)
+      if (!segmentationType.HasValue || segmentationType == CableSegmentationType.NoCable)
          return (new ConnectionLengthInfos(), encoderType, signalCableType, useSecondSmxSlot, useAsSingleSafetyEncoder, useAsDualSafetyEncoder);
 
       var minLengthBasic = cableAdapter.GetDms1BasicCableMinLength();
@@ -493,8 +493,8 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
    /// </summary>
    internal static (ConnectionLengthInfos connectionInfos, EncoderType encoderType, SignalConnectionType signalType, bool useSecondSmxSlot, bool useAsSingleSafetyEncoder, bool useAsDualSafetyEncoder) GetDms2ConnectionInfo(IReadOnlyCable? cableAdapter)
    {
-      var encoderType = EncoderType.Rotatory;
-      var signalCableType = SignalConnectionType.Cu;
+      var encoderType = EncoderType.Unknown;
+      var signalCableType = SignalConnectionType.UNKNOWN;
       var useSecondSmxSlot = false;
       var useAsSingleSafetyEncoder = false;
       var useAsDualSafetyEncoder = false;
@@ -510,7 +510,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
       useAsSingleSafetyEncoder = cableAdapter.GetDms2UseAsSingleSafetyEncoder();
       useAsDualSafetyEncoder = cableAdapter.GetDms2UseAsDualSafetyEncoder();
       var segmentationType = cableAdapter.GetDms2CableSegmentationType();
-      if (!segmentationType.HasValue || segmentationType == CableSegmentationType.None)
+      if (!segmentationType.HasValue || segmentationType == CableSegmentationType.NoCable)
          return (new ConnectionLengthInfos(), encoderType, signalCableType, useSecondSmxSlot, useAsSingleSafetyEncoder, useAsDualSafetyEncoder);
 
       var minLengthBasic = cableAdapter.GetDms2BasicCableMinLength();
@@ -558,9 +558,9 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
           segmentationType,
           new ConnectionPartLengthInfo(minLengthBasic.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.BasicCable)),
           new ConnectionPartLengthInfo(minLengthAdapter?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.AdapterCable)),
-          new ConnectionPartLengthInfo(minLengthExt1?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.ExtensionCable1)),
-          new ConnectionPartLengthInfo(minLengthExt2?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.ExtensionCable2)),
-          new ConnectionPartLengthInfo(minLengthExt3?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.ExtensionCable3)));
+          new ConnectionPartLengthInfo(minLengthExt1?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.FirstExtensionCable)),
+          new ConnectionPartLengthInfo(minLengthExt2?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.SecondExtensionCable)),
+          new ConnectionPartLengthInfo(minLengthExt3?.DomainValue, GetOrderNumber4ArticleOfType(articles, ArticleAtConnectionType.ThirdExtensionCable)));
    }
 
    /// <summary>
@@ -587,7 +587,7 @@ public class ValidateCableConnectionsBrokerStrategy : IBrokerStrategy<ValidateCa
    /// </summary>
    public ValidationState GetStateOfInputs()
    {
-      return ValidationState.NeedCalculation;
+      return ValidationState.Pending;
    }
    public void SetValidationResult(ValidateCableConnectionsResult result)
    {

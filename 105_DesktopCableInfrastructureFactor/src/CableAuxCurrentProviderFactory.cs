@@ -1,3 +1,4 @@
+using CableDomainServicesInterfaceImplementation = Shared.Cable.DomainServices.CableDomainServicesInterfaceImplementation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -166,7 +167,7 @@ namespace Desktop.Cable.Infrastructure.Factories
             IReadOnlyList<Cable24VConsumerInfo> consumerInfos = _cable24VAdapter.GetTerminalModules(axisId);
             foreach (var info in consumerInfos)
             {
-                if (info.SignalConnectionType != SignalConnectionType.TerminalModule_24V)
+                if (info.SignalConnectionType != SignalConnectionType.SIG_TEMPERATURE_TM120)
                 {
                     throw new NotSupportedException($"{info.SignalConnectionType} is not supported");
                 }

@@ -64,13 +64,13 @@ public class EncoderDataForControlUnitFactory : IEncoderDataForControlUnitFactor
         // An encoder counts only if a selection is stored and that selection is not None, so the
         // result is always in the range 0 to 2.
         if (cable.IsDms1ConnectionSelectionStored()
-            && cable.GetDms1ConnectionType() != Shared.Cable.DomainModel.SignalConnectionType.None)
+            && cable.GetDms1ConnectionType() != Shared.Cable.DomainModel.SignalConnectionType.UNKNOWN)
         {
             encoderCount++;
         }
 
         if (cable.IsDms2ConnectionSelectionStored()
-            && cable.GetDms2ConnectionType() != Shared.Cable.DomainModel.SignalConnectionType.None)
+            && cable.GetDms2ConnectionType() != Shared.Cable.DomainModel.SignalConnectionType.UNKNOWN)
         {
             encoderCount++;
         }

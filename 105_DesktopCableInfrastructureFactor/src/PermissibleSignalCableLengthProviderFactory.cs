@@ -1,3 +1,4 @@
+using CableDomainServicesInterfaceImplementation = Shared.Cable.DomainServices.CableDomainServicesInterfaceImplementation;
 using Shared.Cable.DomainServices;
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Cable.DomainServices.Interfaces.Database;

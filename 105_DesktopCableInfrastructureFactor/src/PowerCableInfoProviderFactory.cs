@@ -58,7 +58,7 @@ namespace Desktop.Cable.Infrastructure.Factories
                 return false;
          
             // Any segmentation type other than None counts as a selected power cable.
-            return !(cable.GetPowerCableSegmentationType() == CableSegmentationType.None);
+            return !(cable.GetPowerCableSegmentationType() == CableSegmentationType.NoCable);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Desktop.Cable.Infrastructure.Factories
             var segmentationType = cable.GetPowerCableSegmentationType();
             // Without segmentation no articles are summed; the basic cable minimum length is used,
             // falling back to 0.
-            if (segmentationType == CableSegmentationType.None)
+            if (segmentationType == CableSegmentationType.NoCable)
                 return cable.GetPowerBasicCableMinLength()?.DomainValue ?? new SZDouble(0d);
 
             // Total length is the sum of basic, adapter and up to three extension articles; a

@@ -41,7 +41,7 @@ namespace Desktop.Cable.Infrastructure.Factories
                 return default;
 
             CableSegmentationType? segmentationType = cable.GetPowerCableSegmentationType();
-            if (segmentationType == CableSegmentationType.None)
+            if (segmentationType == CableSegmentationType.NoCable)
                 return cable.GetPowerBasicCableMinLength()?.DomainValue ?? new SZDouble(0d);
 
             // Missing segment articles contribute 0, so partially filled segmentations still give

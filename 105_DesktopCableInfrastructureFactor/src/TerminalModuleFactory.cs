@@ -64,16 +64,16 @@ namespace Desktop.Cable.Infrastructure.Factories
 
             // A module exists only when a temperature connection selection is stored and its type
             // is TerminalBoard.
-            if (cable.IsTemperatureConnectionSelectionStored() && cable.GetTemperatureConnectionType() == SignalConnectionType.TerminalBoard)
+            if (cable.IsTemperatureConnectionSelectionStored() && cable.GetTemperatureConnectionType() == SignalConnectionType.SIG_TEMPERATURE_TM120)
             {
                 // Only the first article placed at the terminal board is used; without one no
                 // module is created.
-                CableArticleInformation? article = cable.GetTemperatureConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.TerminalBoard);
+                CableArticleInformation? article = cable.GetTemperatureConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
                 if (article == null) return null;
                 // The module carries the temperature article container id, the terminal board
                 // name, the axis name and the article order number.
                 return new TerminalModuleFor24V(cable.GetTemperatureArticleContainerId(),
-                    SignalConnectionType.TerminalBoard.GetSmxName(), axis.Name, article!.OrderNumber, TerminalModule.TerminalBoard);
+                    SignalConnectionType.SIG_TEMPERATURE_TM120.GetSmxName(), axis.Name, article!.OrderNumber, TerminalModule.TM120);
             }
 
             return null;

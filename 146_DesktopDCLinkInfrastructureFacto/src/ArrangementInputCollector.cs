@@ -1,17 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Arrangement;
-using Siemens.Sizer.Shared.DCLink.DomainModel.DcLink24V;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Enums;
-using Siemens.Sizer.Shared.DCLink.DomainServices.Arrangement;
-using Siemens.Sizer.Shared.DCLink.DomainServices.Helpers;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Factories.Interfaces;
-using DcLink = Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces.IReadOnlyDCLink;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.DomainModel.Arrangement;
+using Shared.DCLink.DomainModel.DcLink24V;
+using Shared.DCLink.DomainModel.Enums;
+using Shared.DCLink.DomainServices.Arrangement;
+using Shared.DCLink.DomainServices.Helpers;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.DCLink.Infrastructure.Factories.Interfaces;
+using DcLink = Shared.DCLink.Infrastructure.Adapter.Interfaces.IReadOnlyDCLink;
 
 namespace Desktop.DCLink.Infrastructure.Factories
 {
@@ -55,12 +55,12 @@ namespace Desktop.DCLink.Infrastructure.Factories
             {
                 switch (dcLinkType.Value)
                 {
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisDriveType.AFE:
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisDriveType.VFD:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.AFE:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.VFD:
                         // AFE and VFD links share one path: every axis on them is laid out as a
                         // frequency converter.
                         return GetFrequencyConverterInputs(dcLink);
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis:
                         return GetMultiAxisItemInputs(dcLink);
                 }
             }
@@ -94,12 +94,12 @@ namespace Desktop.DCLink.Infrastructure.Factories
             return new DataForDcLink(converterData, lineModuleData, brakingModuleData, culture);
         }
 
-        public Siemens.Sizer.Shared.Common.DomainModel.Commons.ProductDimensions GetLimits(DcLink? dcLink)
+        public Shared.Common.DomainModel.Commons.ProductDimensions GetLimits(DcLink? dcLink)
         {
             // With no link the limits are a default ProductDimensions, not an exception.
             if (dcLink == null)
             {
-                return new Siemens.Sizer.Shared.Common.DomainModel.Commons.ProductDimensions();
+                return new Shared.Common.DomainModel.Commons.ProductDimensions();
             }
 
             var width = dcLink.GetArrangementMaxWidth();
@@ -124,7 +124,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
                 terminalAdapters?.Any(x => x.Value.AdapterType == TerminalAdapterType.Combistick) == true;
 
             // Copied to an array so the index can mark the first axis as the current drive object.
-            Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis[] axes = [.. converters];
+            Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis[] axes = [.. converters];
             for (var i = 0; i < axes.Length; i++)
             {
                 var axis = axes[i];

@@ -1,8 +1,8 @@
 using System;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Arrangement;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.DomainModel.Arrangement;
+using Shared.DCLink.DomainModel.Enums;
 
 namespace Desktop.DCLink.Infrastructure.Factories
 {

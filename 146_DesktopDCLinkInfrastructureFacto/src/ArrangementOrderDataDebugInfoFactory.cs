@@ -1,8 +1,8 @@
 using System.Linq;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Arrangement;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Enums;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.DCLink.DomainModel.Arrangement;
+using Shared.DCLink.DomainModel.Enums;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.DCLink.Infrastructure.Factories
 {

@@ -23,6 +23,9 @@ namespace Shared.Cable.DomainModel
 
         DirectMeasurementSystem1,
 
-        DirectMeasurementSystem2
+        DirectMeasurementSystem2,
+
+        /// <summary>SMX sensor module outside the cabinet, reached over a twisted-pair cable (counts as an external 24 V consumer).</summary>
+        TwistedPairExternalSmx
     }
 }

@@ -77,7 +77,7 @@ public sealed class Ce24VDataFactory : ICe24VDataFactory
                 {
                     EndpointTypeForCe24V.ControlUnit => _project
                         .GetDeviceIdByArticleContainer(connectedSme.TargetId),
-                    EndpointTypeForCe24V.TermModule => null,
+                    EndpointTypeForCe24V.TerminalModule => null,
                     _ => connectedSme.TargetId
                 };
 

@@ -1,3 +1,13 @@
+using Shared.CE.DomainServices;
+using Shared.Common.Infrastructure.Commons.ConfigContextMapper;
+using Shared.CE.DomainModel;
+using Shared.CE.DomainServices.Interfaces.Database;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Siemens.Sizer.ConfigurationEngineInterface;
+using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
 using Shared.CE.DomainServices.UpdateArticles;
 
 namespace Shared.CE.Infrastructure.Factories
@@ -41,7 +51,7 @@ namespace Shared.CE.Infrastructure.Factories
             if (string.IsNullOrEmpty(configNumbers.PrimaryOrderNumber))
             {
                 var cuData = _dbAdapter.GetControlUnitDataById(controlUnit.GetSelectedControlUnitId());
-                if (cuData is { HasConfig: true, ControlUnitType: ControlUnitType.NxModule })
+                if (cuData is { HasConfig: true } && cuData.ControlUnitType.IsNxModule())
                 {
                     var controlElectronicsOrderNumber = _project.ControlElectronics.GetControllerOrderNumber(_project.ControlElectronics.GetControlElectronics(controlUnit.ParentId)?.GetAssignedCPUId());
                     configNumbers = new OrderNumbers(controlElectronicsOrderNumber, configNumbers.SecondaryOrderNumbers, cuData.OrderNumber);

@@ -1,3 +1,14 @@
+using Shared.CE.DomainServices;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using System.Globalization;
+using Shared.CE.DomainServices.Interfaces.Database;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Converter.DomainModel.FrequencyConverter;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+
 namespace Shared.CE.Infrastructure.Factories
 {
     /// <summary>

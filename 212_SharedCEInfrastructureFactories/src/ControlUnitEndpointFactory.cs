@@ -1,3 +1,12 @@
+using Shared.Common.DomainModel.Commons;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.DomainModel.Commons.DriveCliq;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.DriveCliq;
+using Shared.DQ.Infrastructure.Factories.Interfaces.EndpointFactories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+
 namespace Shared.CE.Infrastructure.Factories;
 
 /// <summary>
@@ -54,7 +63,7 @@ public sealed class ControlUnitEndpointFactory :
         var result = endpoints;
         // When the unit is itself an NxModule, the NX module list also contains this unit, so its
         // own endpoint can appear twice in the result.
-        if (cu.GetControlUnitType() == ControlUnitType.NxModule)
+        if (cu.GetControlUnitType().IsNxModule())
         {
             result.AddRange(GetNxModuleEndpoints(cu));
         }

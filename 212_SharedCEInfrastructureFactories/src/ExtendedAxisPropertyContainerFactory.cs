@@ -54,7 +54,7 @@ public class ExtendedAxisPropertyContainerFactory : IExtendedAxisPropertyContain
             ControlMode = axisData?.ControlMode ?? ControlMode.Servo,
             SafetyCategory = axisData?.SafetyFunctions.GetHighestSafetyCategory() ?? SafetyCategory.None,
             ConnectedAxisId = axisData?.ConnectedAxisId ?? "",
-            StandardSupplySystem = axisData?.StandardSupplySystem ?? StandardSupplySystem.ThreePhaseAc400V,
+            StandardSupplySystem = axisData?.StandardSupplySystem ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz,
             IsDoubleMotorModule = axisData?.IsDoubleMotorModule ?? false,
             HasCua = axisData?.HasCua ?? false,
             AxisDriveType = axisData?.DriveType ?? AxisDriveType.Unknown,
@@ -78,7 +78,7 @@ public class ExtendedAxisPropertyContainerFactory : IExtendedAxisPropertyContain
     /// An axis is in scope when the parent of its control unit names a group whose axis scope lists
     /// the axis id. An unknown control unit or an empty parent id gives false.
     /// </summary>
-    private bool IsInControlUnitScope(IAxisDomainServicesImplementation.AxisDataForCU? axisData)
+    private bool IsInControlUnitScope(Shared.Axis.DomainServices.IAxisDomainServicesImplementation.AxisDataForCU? axisData)
     {
         string? cegId = _project.ControlElectronics?
             .GetControlUnit(axisData?.ControlUnitId)?.ParentId;

@@ -39,8 +39,8 @@ public sealed class ExtendedLineModulePropertyContainerFactory : IExtendedLineMo
         // Missing line-module info falls back to NoValue type and construction, a 400 V
         // three-phase supply and a single parallel connection.
         var lineModuleInfo = GetLineModuleInfo(container.ItemId);
-        var lineModuleType = lineModuleInfo?.Type ?? Common.DomainModel.Commons.Enums.LineModule.NoValue;
-        var lineModuleTypeOfConstruction = lineModuleInfo?.TypeOfConstruction ?? Common.DomainModel.Commons.Enums.TypeOfConstruction.NoValue;
+        var lineModuleType = lineModuleInfo?.Type ?? Common.DomainModel.Commons.Enums.LineModule.Irrelevant;
+        var lineModuleTypeOfConstruction = lineModuleInfo?.TypeOfConstruction ?? Common.DomainModel.Commons.Enums.TypeOfConstruction.Unknown;
         string? frameSize = lineModuleInfo?.FrameSize;
 
         return new ExtendedLineModulePropertyContainer
@@ -51,7 +51,7 @@ public sealed class ExtendedLineModulePropertyContainerFactory : IExtendedLineMo
             SamplingTime = container.SamplingTime,
             TypeOfConstruction = lineModuleTypeOfConstruction,
             IsFirstLineModuleOnCu = container.IsFirstLineModuleOnCu,
-            StandardSupplySystem = lineModuleInfo?.StandardSupplySystem ?? Common.DomainModel.Commons.Enums.StandardSupplySystem.ThreePhaseAc400V,
+            StandardSupplySystem = lineModuleInfo?.StandardSupplySystem ?? Common.DomainModel.Commons.Enums.StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz,
             FrameSize = frameSize,
             Performance = _performanceProvider.GetAvailable(lineModuleType, lineModuleTypeOfConstruction, frameSize),
             IsOutOfControlUnitScope = !IsInControlUnitScope(lineModuleInfo),

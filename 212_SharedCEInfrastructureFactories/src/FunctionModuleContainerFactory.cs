@@ -5,6 +5,7 @@ using Shared.CE.DomainModel.FunctionModules;
 using Shared.CE.Infrastructure.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
+using FunctionModule = Shared.Common.DomainModel.Commons.Enums.FunctionModule;
 
 
 namespace Shared.CE.Infrastructure.Factories;
@@ -35,10 +36,10 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
         {
             ControlMode.Servo => CreateForServo(current),
 
-            ControlMode.Fc_F2F4 or
-                ControlMode.Fc_F6F18 => CreateForVector(current),
+            ControlMode.Vector or
+                ControlMode.Vector_FW64 => CreateForVector(current),
 
-            ControlMode.Fc_Uf => CreateForUf(current),
+            ControlMode.V_f => CreateForUf(current),
 
             _ => throw new InvalidOperationException()
         };
@@ -74,27 +75,27 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
 
         if (functionModules is not null)
         {
-            if (!functionModules.Contains(FunctionModule.M450_1))
+            if (!functionModules.Contains(FunctionModule.SC))
             {
                 container.SetpointChanel = null;
             }
 
-            if (!functionModules.Contains(FunctionModule.P4))
+            if (!functionModules.Contains(FunctionModule.EBC))
             {
                 container.ExtendedBrakeControl = null;
             }
 
-            if (!functionModules.Contains(FunctionModule.Tcus))
+            if (!functionModules.Contains(FunctionModule.TC))
             {
                 container.TechnologyController = null;
             }
 
-            if (!functionModules.Contains(FunctionModule.Tema2_4))
+            if (!functionModules.Contains(FunctionModule.EMM))
             {
                 container.ExtendedMessages = null;
             }
 
-            if (!functionModules.Contains(FunctionModule.B1))
+            if (!functionModules.Contains(FunctionModule.BP))
             {
                 container.BasicPositioner = null;
             }
@@ -112,25 +113,25 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
         var setpointChanel = current?.SetpointChanel?.Clone()
                              ?? new PerformanceModule
                              {
-                                 Performance = FunctionModulePerformance.Standard
+                                 Performance = FunctionModulePerformance.Medium
                              };
 
         var extendedBrakeControl = current?.ExtendedBrakeControl?.Clone()
                                    ?? new PerformanceModule
                                    {
-                                       Performance = FunctionModulePerformance.HighServo
+                                       Performance = FunctionModulePerformance.High
                                    };
 
         var technologyController = current?.TechnologyController?.Clone()
                                    ?? new PerformanceModule
                                    {
-                                       Performance = FunctionModulePerformance.Basic
+                                       Performance = FunctionModulePerformance.Low
                                    };
 
         var extendedMessages = current?.ExtendedMessages?.Clone()
                                ?? new PerformanceModule
                                {
-                                   Performance = FunctionModulePerformance.Basic
+                                   Performance = FunctionModulePerformance.Low
                                };
 
         var basicPositioner = current?.BasicPositioner?.Clone()
@@ -156,19 +157,19 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
         var extendedBrakeControl = current?.ExtendedBrakeControl?.Clone()
                                    ?? new PerformanceModule
                                    {
-                                       Performance = FunctionModulePerformance.HighServo
+                                       Performance = FunctionModulePerformance.High
                                    };
 
         var technologyController = current?.TechnologyController?.Clone()
                                    ?? new PerformanceModule
                                    {
-                                       Performance = FunctionModulePerformance.Basic
+                                       Performance = FunctionModulePerformance.Low
                                    };
 
         var extendedMessages = current?.ExtendedMessages?.Clone()
                                ?? new PerformanceModule
                                {
-                                   Performance = FunctionModulePerformance.Basic
+                                   Performance = FunctionModulePerformance.Low
                                };
 
         var basicPositioner = current?.BasicPositioner?.Clone()
@@ -194,19 +195,19 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
         var extendedBrakeControl = current?.ExtendedBrakeControl?.Clone()
                                    ?? new PerformanceModule
                                    {
-                                       Performance = FunctionModulePerformance.HighServo
+                                       Performance = FunctionModulePerformance.High
                                    };
 
         var technologyController = current?.TechnologyController?.Clone()
                                    ?? new PerformanceModule
                                    {
-                                       Performance = FunctionModulePerformance.Basic
+                                       Performance = FunctionModulePerformance.Low
                                    };
 
         var extendedMessages = current?.ExtendedMessages?.Clone()
                                ?? new PerformanceModule
                                {
-                                   Performance = FunctionModulePerformance.Basic
+                                   Performance = FunctionModulePerformance.Low
                                };
 
         return new FunctionModuleContainer(

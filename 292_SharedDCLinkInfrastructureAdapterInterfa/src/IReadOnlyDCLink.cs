@@ -12,4 +12,5 @@ public interface IReadOnlyDCLink
     IReadOnlyControlSupplyModuleGroup? GetControlSupplyModuleGroup();
     IEnumerable<string> GetAssignedAxes();
     Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule.IReadOnlyLineModule? GetLineModuleById(string deviceId);
+    IEnumerable<Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule.ILineModule> GetLineModules();
 }

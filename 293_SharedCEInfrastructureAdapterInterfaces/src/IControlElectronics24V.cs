@@ -1,3 +1,4 @@
+using Shared.CE.DomainModel.ControlElectronics24V;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 
 namespace Shared.CE.Infrastructure.Adapter.Interfaces;
@@ -7,4 +8,7 @@ namespace Shared.CE.Infrastructure.Adapter.Interfaces;
 /// </summary>
 public interface IControlElectronics24V : IReadOnlyIdentifiable
 {
+    string ParentId { get; }
+
+    IEnumerable<ConsumerGroupForCe24V> GetConsumerGroups();
 }

@@ -20,6 +20,9 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
     string GetAssignedCPUId();
 
     string GetAssignedCPUOrderNumber();
+
+    /// <summary>Id of the group the control electronics sit in (empty without one).</summary>
+    string ParentId { get; }
 }
 
 /// <summary>

@@ -1,3 +1,6 @@
+using Shared.Common.DomainModel.Commons.Enums;
+using Siemens.Sizer.ConfigurationEngineInterface;
+using FunctionModule = Shared.Common.DomainModel.Commons.Enums.FunctionModule;
 using Shared.CE.DomainModel;
 using Shared.CE.DomainModel.TerminalModules;
 using Shared.CE.DomainModel.Validation;
@@ -31,6 +34,19 @@ public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
     TerminalModuleValidationData GetTerminalModuleValidationData();
 
     AssignmentValidationData GetAssignmentValidationData();
+
+    IOrderNumbers GetOrderNumbersForConfiguration();
+
+    IEnumerable<AxisPropertyContainer> GetAxisPropertyContainers();
+
+    ControlUnitType GetControlUnitType();
+
+    /// <summary>
+    /// The control units of the group counted by internal id, without this unit.
+    /// </summary>
+    IDictionary<int, int> CountOtherControlUnitsByInternalIdInGroup();
+
+    IList<FunctionModule> GetFunctionModules(AxisType? axisType, string cncSoftware, IEnumerable<FunctionModule> nonSupportedFunctionModules = null);
 }
 
 /// <summary>

@@ -13,7 +13,6 @@ using Shared.CE.Infrastructure.Adapter.Interfaces;
 using Shared.Converter.Infrastructure.Adapter.Interfaces;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Shared.DQ.DomainServices.Interfaces.BusinessLogic;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;

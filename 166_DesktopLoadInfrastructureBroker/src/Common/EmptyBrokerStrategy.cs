@@ -31,7 +31,7 @@ namespace Desktop.Load.Infrastructure.Broker.Common
 
         public ValidationState GetStateOfInputs()
         {
-            return ValidationState.Valid;
+            return ValidationState.Done;
         }
 
         public void SetValidationState(ValidationState validationState)

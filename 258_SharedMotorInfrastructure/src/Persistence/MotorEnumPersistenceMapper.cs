@@ -47,6 +47,13 @@ public static class MotorEnumPersistenceMapper
             Persisted.PersistedSortingCriteria.PowerDensity => DomainEnums.SortingCriteria.PowerDensity,
             Persisted.PersistedSortingCriteria.RatedForce => DomainEnums.SortingCriteria.RatedForce,
             Persisted.PersistedSortingCriteria.StaticForce => DomainEnums.SortingCriteria.StaticForce,
+            Persisted.PersistedSortingCriteria.FrameSize => DomainEnums.SortingCriteria.FrameSize,
+            Persisted.PersistedSortingCriteria.Weight => DomainEnums.SortingCriteria.Weight,
+            Persisted.PersistedSortingCriteria.InertiaClass => DomainEnums.SortingCriteria.InertiaClass,
+            Persisted.PersistedSortingCriteria.Length => DomainEnums.SortingCriteria.Length,
+            Persisted.PersistedSortingCriteria.InputVoltage => DomainEnums.SortingCriteria.InputVoltage,
+            Persisted.PersistedSortingCriteria.DesignNoLDM => DomainEnums.SortingCriteria.DesignNoLDM,
+            Persisted.PersistedSortingCriteria.NoFlowUnits => DomainEnums.SortingCriteria.NoFlowUnits,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }
@@ -79,6 +86,13 @@ public static class MotorEnumPersistenceMapper
             DomainEnums.SortingCriteria.PowerDensity => Persisted.PersistedSortingCriteria.PowerDensity,
             DomainEnums.SortingCriteria.RatedForce => Persisted.PersistedSortingCriteria.RatedForce,
             DomainEnums.SortingCriteria.StaticForce => Persisted.PersistedSortingCriteria.StaticForce,
+            DomainEnums.SortingCriteria.FrameSize => Persisted.PersistedSortingCriteria.FrameSize,
+            DomainEnums.SortingCriteria.Weight => Persisted.PersistedSortingCriteria.Weight,
+            DomainEnums.SortingCriteria.InertiaClass => Persisted.PersistedSortingCriteria.InertiaClass,
+            DomainEnums.SortingCriteria.Length => Persisted.PersistedSortingCriteria.Length,
+            DomainEnums.SortingCriteria.InputVoltage => Persisted.PersistedSortingCriteria.InputVoltage,
+            DomainEnums.SortingCriteria.DesignNoLDM => Persisted.PersistedSortingCriteria.DesignNoLDM,
+            DomainEnums.SortingCriteria.NoFlowUnits => Persisted.PersistedSortingCriteria.NoFlowUnits,
             _ => throw new UnreachableException($"Unknown enum value: {source}")
         };
     }

@@ -33,14 +33,14 @@ namespace Desktop.Load.Infrastructure.Broker.Common.CreateLoadCycleDataBroker
 
         public ValidationState GetStateOfInputs()
         {
-            return ValidationState.Valid;
+            return ValidationState.Done;
         }
 
         public void SetValidationResult(ValidateLoadCycleDataResult result)
         {
             // A null result counts as invalid and is stored as Error.
             var validResult = result?.LoadCycleIsValid ?? false;
-            LoadCycle?.SetDiscretizationValidationResult(validResult ? ValidationResult.Valid : ValidationResult.Error);
+            LoadCycle?.SetDiscretizationValidationResult(validResult ? ValidationResult.Ok : ValidationResult.Error);
         }
 
         public void DeleteValidationResult()

@@ -66,7 +66,7 @@ public class CalculateRadialForceBrokerStrategy(
     public ValidationState GetStateOfInputs()
     {
         // input domain object are always valid because they have no precondition check
-        return ValidationState.Success;
+        return ValidationState.Done;
     }
 
     public void RegisterForEvents()
@@ -131,7 +131,7 @@ public class CalculateRadialForceBrokerStrategy(
     {
         // The result is always stored as successful; a missing load group drops it silently.
         LoadAdapter.GetLoadGroup()
-            ?.SetValidationResultForRadialForceData(ValidationResult.ValidationSuccessful,
+            ?.SetValidationResultForRadialForceData(ValidationResult.Ok,
                 result.CalculatedRadialForce);
     }
 

@@ -62,7 +62,7 @@ public class ValidateBrakeBrokerStrategy : AbstractMechanicalSystemBrokerStrateg
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetValidationState(ValidationState validationState)
@@ -74,11 +74,11 @@ public class ValidateBrakeBrokerStrategy : AbstractMechanicalSystemBrokerStrateg
     {
         // A failed validation is stored as ExtraOutput together with the result, so the details
         // stay available.
-        var validationResult = ValidationResult.Valid;
+        var validationResult = ValidationResult.Ok;
 
         if (result.IsValid == false)
         {
-            validationResult = ValidationResult.ExtraOutput;
+            validationResult = ValidationResult.Error;
         }
 
         LoadAdapter.GetLoadGroup()?.SetElectricalBrakeValidationResult(validationResult, result);

@@ -100,7 +100,7 @@ public class ValidateLoadCharacteristicBrokerStrategy : IBrokerStrategy<Validate
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetValidationState(ValidationState validationState)
@@ -114,8 +114,8 @@ public class ValidateLoadCharacteristicBrokerStrategy : IBrokerStrategy<Validate
         // An invalid result is stored as ExtraOutput together with the full result, so its details
         // are kept instead of being dropped.
         var validationResult = result.IsValid
-            ? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Valid
-            : Shared.Common.DomainModel.Commons.Enums.ValidationResult.ExtraOutput;
+            ? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok
+            : Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error;
 
         _loadAdapter.GetLoadGroup()?.SetLoadCharacteristicsValidationResult(validationResult, result);
     }

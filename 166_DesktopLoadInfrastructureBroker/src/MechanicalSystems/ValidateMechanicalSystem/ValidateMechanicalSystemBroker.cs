@@ -1,5 +1,4 @@
 using Desktop.Common.Infrastructure.Broker;
-using Desktop.Common.Infrastructure.Broker.NeedsObserver;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Broker.Common;
 using Desktop.Load.Infrastructure.Factories.Interfaces;

@@ -61,7 +61,7 @@ public class ValidateMechanicalSystemBrokerStrategy : IBrokerStrategy<ValidateMe
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetValidationResult(ValidateMechanicalSystemResult result)

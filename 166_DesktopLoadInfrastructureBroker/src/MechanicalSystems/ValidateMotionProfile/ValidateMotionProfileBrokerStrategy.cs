@@ -76,14 +76,14 @@ public class ValidateMotionProfileBrokerStrategy : IBrokerStrategy<ValidateMotio
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetValidationResult(ValidateMotionProfileResult result)
     {
         // Passed or Failed is derived from ProfileIsValid, and the full result is stored alongside
         // it.
-        _motionProfileAdapter?.SetMotionProfileValidationResult(result.ProfileIsValid ? ValidationResult.Passed : ValidationResult.Failed, result);
+        _motionProfileAdapter?.SetMotionProfileValidationResult(result.ProfileIsValid ? ValidationResult.Ok : ValidationResult.Error, result);
     }
 
     public void SetValidationState(ValidationState validationState)

@@ -16,5 +16,12 @@ namespace Shared.Motor.Infrastructure.Interfaces.Persistence.DataModels
         PowerDensity = 7,
         RatedForce = 8,
         StaticForce = 9,
+        FrameSize = 22,
+        Weight = 23,
+        InertiaClass = 26,
+        Length = 33,
+        InputVoltage = 34,
+        DesignNoLDM = 35,
+        NoFlowUnits = 36,
     }
 }
