@@ -55,8 +55,8 @@ namespace Desktop.DCLink.Infrastructure.Factories
             {
                 switch (dcLinkType.Value)
                 {
-                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.AFE:
-                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.VFD:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.SingleAxis:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis:
                         // AFE and VFD links share one path: every axis on them is laid out as a
                         // frequency converter.
                         return GetFrequencyConverterInputs(dcLink);
@@ -131,7 +131,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
                 // The terminal adapter lookup uses the indexer, not TryGetValue, so each axis id
                 // is expected to have an entry.
                 yield return new ArrangementItemInputBuilder()
-                            .WithMainType(ArrangementItemType.Converter)
+                            .WithMainType(ArrangementItemType.FrequencyConverter)
                             .WithId(axis.Id)
                             .WithName(axis.Name)
                             .WithCombiAdapter(hasCombifixAdapters)
@@ -243,7 +243,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
             {
                 var csmInput = _csmDataProviderInputFactory.Create(dcLink.Id, csm.Id);
                 yield return new ArrangementItemInputBuilder()
-                            .WithMainType(ArrangementItemType.Csm)
+                            .WithMainType(ArrangementItemType.ControlSupplyModule)
                             .WithId(csm.Id)
                             .WithName(csm.Name)
                             .WithCsmDataProviderInput(csmInput)

@@ -19,9 +19,9 @@ namespace Desktop.DCLink.Infrastructure.Factories
 				case MotorModuleType motorModuleType:
 					switch (motorModuleType)
 					{
-						case MotorModuleType.SMM:
+						case MotorModuleType.Single:
 							return "ID_icon_SMM_white";
-						case MotorModuleType.DMM:
+						case MotorModuleType.Double:
 							return "ID_icon_DMM_white";
 					}
 					// A motor module subtype without its own icon drops through to the main-type
@@ -30,11 +30,11 @@ namespace Desktop.DCLink.Infrastructure.Factories
 				case LineModule lineModuleType:
 					switch (lineModuleType)
 					{
-						case LineModule.SLM:
+						case LineModule.Smart:
 							return "ID_icon_SLM";
-						case LineModule.ALM:
+						case LineModule.Active:
 							return "ID_icon_ALM";
-						case LineModule.BLM:
+						case LineModule.Basic:
 							return "ID_icon_BLM";
 					}
 					break;

@@ -76,7 +76,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
 
             if (axis != null)
             {
-                info = $"{axis.Name} [{ArrangementItemType.Converter}]";
+                info = $"{axis.Name} [{ArrangementItemType.FrequencyConverter}]";
                 return true;
             }
 
@@ -153,7 +153,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
             var csm = dcLink.GetControlSupplyModuleGroup()?.GetControlSupplyModuleById(id);
             if (csm != null)
             {
-                info = $"{csm.Name} [{ArrangementItemType.Csm}]";
+                info = $"{csm.Name} [{ArrangementItemType.ControlSupplyModule}]";
                 return true;
             }
 

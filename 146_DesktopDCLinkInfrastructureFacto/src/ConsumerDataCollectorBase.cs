@@ -130,7 +130,7 @@ public abstract class ConsumerDataCollectorBase
         return new DcLink24VConsumer
         {
             ConsumerGroupId = articleContainerId,
-            Id = item.TypeInfo.MainType == ArrangementItemType.DoubleMotorModule ? consumerId : item.Id,
+            Id = item.TypeInfo.MainType == ArrangementItemType.MotorModule ? consumerId : item.Id,
             Name = item.Name,
             OrderNumber = item.BaseTypeOrderNumber ?? string.Empty,
             TypeInfo = item.TypeInfo,
@@ -148,7 +148,7 @@ public abstract class ConsumerDataCollectorBase
     {
         // A default position in the per-consumer map counts as unset, so the item position is
         // used.
-        if (item.TypeInfo.MainType == ArrangementItemType.DoubleMotorModule &&
+        if (item.TypeInfo.MainType == ArrangementItemType.MotorModule &&
             item.TerminalAdapterPositions.GetValueOrDefault(consumerId) != default(TerminalAdapterPosition))
         {
             return item.TerminalAdapterPositions[consumerId];

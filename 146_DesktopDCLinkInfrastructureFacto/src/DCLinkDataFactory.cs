@@ -61,7 +61,7 @@ public class DCLinkDataFactory : IDCLinkForLineModuleFactory, IDCLinkForCuDataFa
 
     public IDcLinkDimSpecProviderForLineModule GetDimSpecProvider(string dcLinkId)
     {
-        return _dimSpecProviderFactory.Create(dcLinkId);
+        return (IDcLinkDimSpecProviderForLineModule)_dimSpecProviderFactory.Create(dcLinkId);
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public class DCLinkDataFactory : IDCLinkForLineModuleFactory, IDCLinkForCuDataFa
         // the same normalized form.
         IEnumerable<string> capacitorModulesMlfb = dcLink.GetCapacitorModules().Select(x => ArticleWithQuantity.RemoveHyphens(x.Mlfb));
 
-        return new DCLinkData(_dimSpecProviderFactory.Create(dcLinkId), assignedAxes, calculatedPowerValues, calculatedTotalCapacitanceValues, deviceCapacitancesByAxis, validationResult, typeOfConstructions, capacitorModulesMlfb);
+        return new DCLinkData((IDcLinkDimSpecProviderForLineModule)_dimSpecProviderFactory.Create(dcLinkId), assignedAxes, calculatedPowerValues, calculatedTotalCapacitanceValues, deviceCapacitancesByAxis, validationResult, typeOfConstructions, capacitorModulesMlfb);
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public sealed class DcLink24VConsumerDataCollector : ConsumerDataCollectorBase, 
         // item type falls back to the whole DC link.
         if (!string.IsNullOrEmpty(consumerGroupId))
         {
-            if (item.TypeInfo.MainType == ArrangementItemType.BLF)
+            if (item.TypeInfo.MainType == ArrangementItemType.BasicLineFilter)
             {
                 var consumerGroup = new ConsumerGroup(string.Empty, ImmutableCollectionsMarshal.AsImmutableArray(new[] { item.Id }));
                 return Create(dcLink, [consumerGroup]);
@@ -100,9 +100,9 @@ public sealed class DcLink24VConsumerDataCollector : ConsumerDataCollectorBase, 
             {
                 ConsumerGroupId = art.ArticleContainerId,
                 Id = art.ArticleId,
-                Name = _sizerGlobalization.GetTranslatedText("ID_DriveCliq_DeviceType_VSM_Full", translateToAmericanEnglish: true),
+                Name = _sizerGlobalization.GetTranslatedText("ID_DriveCliq_DeviceType_VSM_Full", System.Globalization.CultureInfo.GetCultureInfo("en-US")),
                 OrderNumber = art.OrderNumber,
-                TypeInfo = new ArrangementItemTypeInfo { MainType = ArrangementItemType.VSM },
+                TypeInfo = new ArrangementItemTypeInfo { MainType = ArrangementItemType.LineModule },
                 IsVsm = true
             };
         }
@@ -118,9 +118,9 @@ public sealed class DcLink24VConsumerDataCollector : ConsumerDataCollectorBase, 
             {
                 ConsumerGroupId = art.ArticleContainerId,
                 Id = art.ArticleId,
-                Name = _sizerGlobalization.GetTranslatedText("Sizer_ID_AIM_Full_Name", translateToAmericanEnglish: true),
+                Name = _sizerGlobalization.GetTranslatedText("Sizer_ID_AIM_Full_Name", System.Globalization.CultureInfo.GetCultureInfo("en-US")),
                 OrderNumber = art.OrderNumber,
-                TypeInfo = new ArrangementItemTypeInfo { MainType = ArrangementItemType.AIM }
+                TypeInfo = new ArrangementItemTypeInfo { MainType = ArrangementItemType.ActiveInterfaceModule }
             };
         }
     }

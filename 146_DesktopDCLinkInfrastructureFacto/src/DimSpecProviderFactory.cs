@@ -44,7 +44,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
             var supplySystem = dcLink.GetDCLinkSupplySystem();
             // With no supply system there is no voltage to derive, so the voltage stays null
             // rather than a default.
-            double? supplySystemVoltage = supplySystem == StandardSupplySystem.None
+            double? supplySystemVoltage = supplySystem == StandardSupplySystem.UNKNOWN
                 ? null
                 : StandardSupplySystemExtensions.GetVoltageFromStandardSupplySystemEnum(supplySystem);
             // A missing fluctuation setting counts as disabled.

@@ -45,7 +45,7 @@ public sealed class MotorModuleInputCollector
             string? baseTypeOrderNumber = axis.GetMotorModule()?.GetSelectedBaseTypeOrderNumber();
             string name = CreateMotorModuleName(axis.Name, connectedAxisId);
             // A missing combi slot type is treated as None.
-            CombiSlotType combiSlotType = axis.GetCombiSlotType() ?? CombiSlotType.None;
+            CombiSlotType combiSlotType = axis.GetCombiSlotType() ?? CombiSlotType.UNKNOWN;
 
             // Axes without a stored terminal adapter position get null rather than the default
             // struct value.

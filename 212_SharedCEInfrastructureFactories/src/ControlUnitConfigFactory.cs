@@ -130,7 +130,7 @@ namespace Shared.CE.Infrastructure.Factories
 
             if (lineModulePropertyContainer != null)
             {
-                // Construction types map Basic to 0, Premium to 1 and Ultra to 2; any other type
+                // Construction types map Booksize to 0, Chassis to 1 and Chassis_2 to 2; any other type
                 // stores a null value under the key.
                 configContext.Add(ConfigContextList.LineModuleType, GetConfigContextValue(lineModulePropertyContainer.TypeOfConstruction));
             }
@@ -142,9 +142,9 @@ namespace Shared.CE.Infrastructure.Factories
         {
             return construction switch
             {
-                TypeOfConstruction.Basic => 0,
-                TypeOfConstruction.Premium => 1,
-                TypeOfConstruction.Ultra => 2,
+                TypeOfConstruction.Booksize => 0,
+                TypeOfConstruction.Chassis => 1,
+                TypeOfConstruction.Chassis_2 => 2,
                 _ => null,
             };
         }

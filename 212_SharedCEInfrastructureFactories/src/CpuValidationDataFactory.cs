@@ -21,11 +21,13 @@ public class CpuValidationDataFactory(IReadOnlyProject project) : ICpuValidation
             return default;
         }
 
-        var result = new CpuValidationData();
         var controlElectronics = _project.ControlElectronics.GetControlElectronics(parentId);
         var cpuId = controlElectronics.GetAssignedCPUId();
-        result.CncSoftware = _project.ControlElectronics.GetCncSoftware(cpuId);
-        result.CpuOrderNumber = controlElectronics.GetAssignedCPUOrderNumber();
+        var result = new CpuValidationData
+        {
+            CncSoftware = _project.ControlElectronics.GetCncSoftware(cpuId),
+            CpuOrderNumber = controlElectronics.GetAssignedCPUOrderNumber()
+        };
 
         return result;
     }

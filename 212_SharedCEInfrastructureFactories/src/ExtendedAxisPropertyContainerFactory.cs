@@ -57,7 +57,7 @@ public class ExtendedAxisPropertyContainerFactory : IExtendedAxisPropertyContain
             StandardSupplySystem = axisData?.StandardSupplySystem ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz,
             IsDoubleMotorModule = axisData?.IsDoubleMotorModule ?? false,
             HasCua = axisData?.HasCua ?? false,
-            AxisDriveType = axisData?.DriveType ?? AxisDriveType.Unknown,
+            AxisDriveType = axisData?.DriveType ?? AxisDriveType.SingleAxis,
             IsOutOfControlUnitScope = !IsInControlUnitScope(axisData),
             AssignedLineModuleId = axisData?.AssignedLineModuleId,
 

@@ -137,8 +137,8 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
         var basicPositioner = current?.BasicPositioner?.Clone()
                               ?? new SamplingModule
                               {
-                                  BasicPositioner = Sampling.BasicPositioner,
-                                  PositionControl = Sampling.PositionControl
+                                  BasicPositioner = Sampling.FourMs,
+                                  PositionControl = Sampling.OneMs
                               };
 
         return new FunctionModuleContainer(
@@ -175,8 +175,8 @@ public sealed class FunctionModuleContainerFactory : IFunctionModuleContainerFac
         var basicPositioner = current?.BasicPositioner?.Clone()
                               ?? new SamplingModule
                               {
-                                  BasicPositioner = Sampling.BasicPositioner,
-                                  PositionControl = Sampling.PositionControl
+                                  BasicPositioner = Sampling.FourMs,
+                                  PositionControl = Sampling.OneMs
                               };
 
         return new FunctionModuleContainer(

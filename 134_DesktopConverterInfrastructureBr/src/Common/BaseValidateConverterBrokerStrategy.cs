@@ -107,7 +107,7 @@ namespace Desktop.Converter.Infrastructure.Broker.Common
             // A missing or blank motor id blocks the inputs, whatever the stored motor validation
             // state is.
             if (string.IsNullOrWhiteSpace(Axis.GetMotorId()))
-                return ValidationState.BlockedByInputValues;
+                return ValidationState.Pending;
 
             return Axis.GetValidateMotorValidationState();
         }

@@ -318,13 +318,13 @@ namespace Desktop.Converter.Infrastructure.Factories.Common
             var products = converter.GetArticles();
             // Only the first article of type Product is used; further Product articles are
             // ignored, and null is returned when there is none.
-            var productsForConfigContext = products.FirstOrDefault(product => product.Type == ArticleType.Product)?.OrderNumber;
+            var productsForConfigContext = products.FirstOrDefault(product => product.Type == ArticleType.PrimaryProduct)?.OrderNumber;
             var optionalPartOrderNumberWithQuantities = new List<IOrderNumberWithQuantity>();
             // The list is always returned, empty rather than null, when no optional parts exist.
-            if (products.Any(product => product.Type == ArticleType.OptionalPart))
+            if (products.Any(product => product.Type == ArticleType.AdditionalProduct))
             {
                 // optional parts with molded quantity ( just add the order number, no context available from old project files)
-                foreach (var optionalPart in products.Where(product => product.Type == ArticleType.OptionalPart))
+                foreach (var optionalPart in products.Where(product => product.Type == ArticleType.AdditionalProduct))
                 {
                     // Only order number and quantity are carried over; both context arguments stay
                     // null because the stored articles provide nothing more.

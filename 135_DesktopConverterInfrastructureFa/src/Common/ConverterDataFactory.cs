@@ -21,7 +21,8 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 using Shared.Converter.DomainServices.Interfaces.Internal;
-using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModules;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
+using IConfigInputBuilderFactory = Shared.Converter.Infrastructure.Factories.Interfaces.IConfigInputBuilderFactory;
 using Shared.Converter.DomainModel.MotorModule;
 using Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesImplementation;
 using Shared.Converter.DomainServices.Interfaces.MotorModule;
@@ -291,6 +292,38 @@ namespace Desktop.Converter.Infrastructure.Factories.Common
             // axis's current selection is ignored here.
             return new FCDataForMotor(DbAdapterForFreqConv, PortfolioSelectionQueries, DbAdapterForDcLink, Configurator, configInputBuilder, productId.OrderNumber, productId, portfolioSelectionSettings, 
                 productId.SeriesId, readOnlyAxis.GetSelectedControlMode());
+        }
+
+        private MMData GetMMData(IReadOnlyAxis readOnlyAxis, int? selectedConverterId, string userSelectedOrderNumber)
+        {
+            var motorModule = readOnlyAxis.GetMotorModule();
+
+            // As for the frequency converter: the caller's order number wins over the primary
+            // configuration order number of the assigned motor module.
+            var orderNumberForConfiguration = userSelectedOrderNumber ?? motorModule?.GetOrderNumbersForConfiguration()?.PrimaryOrderNumber;
+
+            var configInputBuilder = ConfigInputBuilderFactory.GetMotorModuleInputBuilder(readOnlyAxis.Id, null, Globalization.GetCurrentCulture());
+
+            var portfolioSelectionSettings = readOnlyAxis.GetPortfolioSettings().GetMotorModulePortfolioSelectionSettings();
+
+            return new MMData(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, configInputBuilder, orderNumberForConfiguration,
+                readOnlyAxis.GetCuGeneration(), PortfolioSelectionQueries, portfolioSelectionSettings,
+                selectedConverterId, readOnlyAxis.GetSelectedControlMode(), CombiInfo.Empty);
+        }
+
+        private MMDataForMotor GetMMDataForMotor(IReadOnlyAxis readOnlyAxis, int? selectedConverterId, string userSelectedOrderNumber)
+        {
+            var motorModule = readOnlyAxis.GetMotorModule();
+
+            var orderNumberForConfiguration = userSelectedOrderNumber ?? motorModule?.GetOrderNumbersForConfiguration()?.PrimaryOrderNumber;
+
+            var configInputBuilder = ConfigInputBuilderFactory.GetMotorModuleInputBuilder(readOnlyAxis.Id, null, Globalization.GetCurrentCulture());
+
+            var portfolioSelectionSettings = PortfolioSelectionSettingsProviderFactory.GetMotorModulePortfolioSelectionSettingsProvider(readOnlyAxis.Id);
+
+            return new MMDataForMotor(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, configInputBuilder, orderNumberForConfiguration,
+                readOnlyAxis.GetCuGeneration(), PortfolioSelectionQueries, portfolioSelectionSettings,
+                selectedConverterId, readOnlyAxis.GetSelectedControlMode(), CombiInfo.Empty);
         }
 
         private MMDataForMotor GetMMDataForCurrentConverter(IReadOnlyAxis readOnlyAxis, string currentOrderNumber, int currentConverterSeriesId)

@@ -63,7 +63,7 @@ namespace Desktop.Converter.Infrastructure.Factories.Common
             // The caller's culture is used instead of the application's current culture.
             var freqConvInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(readOnlyAxis.Id, null, culture);
 
-            IDimensioningSpecifications dimensioningSpecifications = _dimensioningSpecificationsFactory.GetDimensioningSpecifications(readOnlyAxis.Id);
+            DimensioningSpecifications dimensioningSpecifications = _dimensioningSpecificationsFactory.GetDimensioningSpecifications(readOnlyAxis.Id);
             var converterSettings = new ConverterSettings(readOnlyAxis.GetSelectedControlMode(), converter.GetSelectedPulseFrequency());
 
             var freqConvPortfolioSelectionSettings = readOnlyAxis.GetPortfolioSettings().GetFrequencyConverterPortfolioSelectionSettings();

@@ -6,7 +6,6 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.RampUp;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Converter.DomainModel.Common.Enums;
-using Shared.Converter.DomainModel.ConverterInputData;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.MotorModule;
 using Shared.Converter.DomainServices.FrequencyConverter.IConverterDomainServicesImplementation;

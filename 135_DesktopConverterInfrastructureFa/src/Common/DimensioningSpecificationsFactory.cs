@@ -27,8 +27,8 @@ public class DimensioningSpecificationsFactory(IReadOnlyProject project) : IDime
     bool isInverterLoadGroup = ((loadGroup?.HasLoadCycleLoadType() ?? false) || (loadGroup?.HasMechanicalSystemLoadType() ?? false)) && !isSpindleLoadGroup;
 
     return new DimensioningSpecifications(
-      considerLowFrequenciesAndIgbtInDimensioning: converterDimSpecs?.ConsiderIGBTLowOutputFrequency == true,
-      considerIgbtServiceLifeInDimensioning: converterDimSpecs?.ConsiderIGBTServiceLife == true,
-      considerOverridingOfDimensioning: isInverterLoadGroup);
+      lowOutputFrequencyChecked: converterDimSpecs?.ConsiderIGBTLowOutputFrequency == true,
+      igbtDeratingChecked: converterDimSpecs?.ConsiderIGBTServiceLife == true,
+      loadCycleAvailable: isInverterLoadGroup);
   }
 }

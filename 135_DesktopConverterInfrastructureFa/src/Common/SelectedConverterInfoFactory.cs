@@ -90,7 +90,7 @@ public class SelectedConverterInfoFactory : ISelectedConverterInfoFactory
         if (mm == null || orderNumbers == null)
         {
             return new SelectedMotorModuleInfo(false,
-                new List<string>(), _dbAdapterForMotorModules, ControlUnitGeneration.CU310_2);
+                new List<string>(), _dbAdapterForMotorModules, ControlUnitGeneration.Gen2);
         }
 
         // The primary order number comes first, then the secondary articles in their given order.

@@ -26,7 +26,7 @@ namespace Desktop.Converter.Infrastructure.Factories.FrequencyConverter
            IPortfolioSelectionSettingsProviderFactory portfolioSelectionSettingsProviderFactory,
            IReadOnlyProject project) :
              base(dBAdapterForFreqConv,
-                 motorAdapter: null,
+                 dBAdapterForMotorModules: null,
                  portfolioSelectionQueries,
                  dbAdapterForDcLink,
                  configurator,

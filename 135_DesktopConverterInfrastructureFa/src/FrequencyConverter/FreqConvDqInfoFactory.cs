@@ -55,7 +55,7 @@ namespace Desktop.Converter.Infrastructure.Factories.FrequencyConverter
             if (articles is null) { return defaultResult; }
 
             // Only the first article of the frequency converter type is used.
-            var freqConvArticle = articles.FirstOrDefault(x => x.Type is ArticleType.FreqConv);
+            var freqConvArticle = articles.FirstOrDefault(x => x.Type is ArticleType.PrimaryProduct);
 
             return new FreqConvDqInfo(freqConvArticle.OrderNumberWithoutShortOptions, freqConvArticle.ShortOptions);
         }

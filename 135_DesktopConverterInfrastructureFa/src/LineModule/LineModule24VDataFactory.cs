@@ -4,8 +4,6 @@ using System.Linq;
 using Shared.DCLink.Infrastructure.Factories.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
-using Shared.Project.Infrastructure.Adapter.Extensions;
-using Shared.Common.Infrastructure.Commons.Constants;
 using Shared.Common.DomainModel.Commons.Enums;
 
 namespace Desktop.Converter.Infrastructure.Factories.LineModule;

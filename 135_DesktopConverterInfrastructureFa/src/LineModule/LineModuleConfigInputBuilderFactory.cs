@@ -3,8 +3,6 @@ using System.Linq;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
-using Shared.Common.Infrastructure.Commons.Constants;
-using Shared.Project.Infrastructure.Adapter.Extensions;
 using Shared.Converter.DomainServices.LineModule;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -176,15 +174,15 @@ public sealed class LineModuleConfigInputBuilderFactory : ILineModuleConfigInput
         // article type is a value type.
         var articles = converter.GetArticles();
         var productArticle = articles
-            .FirstOrDefault(product => product.Type == ArticleType.Converter).OrderNumber;
+            .FirstOrDefault(product => product.Type == ArticleType.PrimaryProduct).OrderNumber;
         
         var expansionModules = new List<IOrderNumberWithQuantity>();
         // Expansion entries carry only the order number and quantity; the first two constructor
         // values stay null.
-        if (articles.Any(product => product.Type == ArticleType.ConverterExpansion))
+        if (articles.Any(product => product.Type == ArticleType.AdditionalProduct))
         {
             foreach (var expansionModule in articles.Where(product =>
-                             product.Type == ArticleType.ConverterExpansion))
+                             product.Type == ArticleType.AdditionalProduct))
             {
                 expansionModules.Add(new OrderNumberWithQuantity(null, null, expansionModule.OrderNumber,
                     expansionModule.Quantity));

@@ -35,7 +35,7 @@ public class ExpansionMotorModuleDataFactory(IReadOnlyProject project): IExpansi
         // sets.
         foreach (KeyValuePair<string, CombiSlotType> info in combiAssignedAxisInfo)
         {
-            if (info.Value == CombiSlotType.Extension1)
+            if (info.Value == CombiSlotType.Expansion1)
             {
                 var axis = _project.GetAxis(info.Key);
                 var motorModule = axis?.GetMotorModule();
@@ -59,7 +59,7 @@ public class ExpansionMotorModuleDataFactory(IReadOnlyProject project): IExpansi
                 }
             }
             
-            if (info.Value == CombiSlotType.Extension2)
+            if (info.Value == CombiSlotType.Expansion2)
             {
                 var axis = _project.GetAxis(info.Key);
                 var motorModule = axis?.GetMotorModule();

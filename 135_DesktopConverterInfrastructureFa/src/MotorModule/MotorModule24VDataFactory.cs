@@ -41,7 +41,7 @@ public sealed class MotorModule24VDataFactory : IMotorModule24VDataFactory
         {
             // Only connections that end at a sensor module become consumers; other endpoint types
             // are skipped.
-            if (connectedSme.TargetType == EndpointTypeForMomo24V.Sme)
+            if (connectedSme.TargetType == EndpointTypeForMomo24V.Other)
             {
                 // First throws if a connected id is not among the modules found for the axis, so
                 // both sources must agree.

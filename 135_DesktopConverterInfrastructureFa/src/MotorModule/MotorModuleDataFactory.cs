@@ -36,7 +36,7 @@ public class MotorModuleDataFactory : ConverterDataFactory, IMotorModuleDataFact
     /// </summary>
     public IMotorModuleData GetInternalMotorModuleData(string orderNumber, Shared.Common.DomainModel.Commons.Enums.ControlUnitGeneration controlUnitGeneration, int seriesId, MotorModulePortfolioSelectionSettings portfolioSelectionSettings)
     {
-        return new MMData(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, null, orderNumber, controlUnitGeneration, PortfolioSelectionQueries, portfolioSelectionSettings, seriesId, Shared.Common.DomainModel.Commons.Enums.ControlMode.Generic, new CombiInfo(true, true, seriesId));
+        return new MMData(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, null, orderNumber, controlUnitGeneration, PortfolioSelectionQueries, portfolioSelectionSettings, seriesId, Shared.Common.DomainModel.Commons.Enums.ControlMode.None, new CombiInfo(true, true, seriesId));
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class MotorModuleDataFactory : ConverterDataFactory, IMotorModuleDataFact
         
         var configInput = ConfigInputBuilderFactory.GetMotorModuleInputBuilder(axisId, orderNumbers, null, Globalization.GetCurrentCulture());
         var combiSeriesId = axis.GetCombiSeriesId();
-        return new MMData(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, configInput, orderNumber, axis.GetCuGeneration(), PortfolioSelectionQueries, portfolioSelectionSettings, seriesId, Shared.Common.DomainModel.Commons.Enums.ControlMode.Generic, new CombiInfo(true, false, combiSeriesId));
+        return new MMData(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, configInput, orderNumber, axis.GetCuGeneration(), PortfolioSelectionQueries, portfolioSelectionSettings, seriesId, Shared.Common.DomainModel.Commons.Enums.ControlMode.None, new CombiInfo(true, false, combiSeriesId));
     }
 
     public IMotorModuleData? GetMotorModuleData(string axisId, MotorModulePortfolioSelectionSettings portfolioSelectionSettings)
@@ -72,6 +72,6 @@ public class MotorModuleDataFactory : ConverterDataFactory, IMotorModuleDataFact
 
         // Here the series id comes from the axis's selected frequency converter series.
         return new MMData(DbAdapterForDcLink, DbAdapterForMotorModules, Configurator, configInput, 
-            orderNumber, axis.GetCuGeneration(), PortfolioSelectionQueries, portfolioSelectionSettings, axis.GetSelectedFreqConvSeriesId(), Shared.Common.DomainModel.Commons.Enums.ControlMode.Generic, new CombiInfo(true, false, combiSeriesId));
+            orderNumber, axis.GetCuGeneration(), PortfolioSelectionQueries, portfolioSelectionSettings, axis.GetSelectedFreqConvSeriesId(), Shared.Common.DomainModel.Commons.Enums.ControlMode.None, new CombiInfo(true, false, combiSeriesId));
     }
 }

@@ -53,7 +53,7 @@ public class MotorModuleDataForLineModuleCombiFactory : IMotorModuleDataForLineM
         
         // Uses the first axis whose drive type is Drive; with none, a null axis id is passed and
         // the result depends on that call.
-        var motorModuleForTempCircuitBreaker = _motorModuleDataFactory.GetMotorModuleData(axisList.FirstOrDefault(x => x.GetPortfolioSelectionData().AxisDriveType == AxisDriveType.Drive)?.Id, null);
+        var motorModuleForTempCircuitBreaker = _motorModuleDataFactory.GetMotorModuleData(axisList.FirstOrDefault(x => x.GetPortfolioSelectionData().AxisDriveType == AxisDriveType.MultiAxis)?.Id, null);
         return new MotorModuleDataForLineModuleCombi(expansionInfo, combiSlotData, motorModuleForTempCircuitBreaker);
     }
 }

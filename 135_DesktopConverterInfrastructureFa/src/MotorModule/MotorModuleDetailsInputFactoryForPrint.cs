@@ -123,11 +123,11 @@ public class MotorModuleDetailsInputFactoryForPrint : IMotorModuleDetailsInputFa
             converterSettings,
             portfolioSelectionSettings, 
             string.Empty,
-            simpleLoad: requiredCurrentValues,
-            createReport: true,
+            simpleLoadCurrents: requiredCurrentValues,
+            applyExtendedChecks: true,
             cpuPulseFrequencyLimitForConverter: cpuPulseFrequencyLimitForConverter,
-            orderNumbersForGantry: orderNumbersForGantry,
-            orderNumbersForMainSub: orderNumbersForMainSub);
+            gantryConverterOrderNumbers: orderNumbersForGantry,
+            mainSubConverterOrderNumbers: orderNumbersForMainSub);
         
         return new GetMotorModuleDetailsInput(motorModuleDetailsCalculationsInput);
     }

@@ -25,7 +25,7 @@ internal sealed class EmptyValidateDriveCliqTopologyBrokerStateManager : IBroker
     public ValidationState GetState()
     {
         // INVALID stays constant because SetState has no effect.
-        return ValidationState.INVALID;
+        return ValidationState.Failed;
     }
 
     public void SetResult(ValidateDriveCliqTopologyResult result)

@@ -68,6 +68,17 @@ public sealed partial class ValidateDriveCliqTopologyBroker :
     protected override IEnumerable<IDriveCliqAdapter> GetDevices => GetDriveCliqAdapters();
 
     /// <summary>
+    /// The DRIVE-CLiQ adapters of all drive devices (axes and multi-axes) of the project.
+    /// </summary>
+    private IEnumerable<IDriveCliqAdapter> GetDriveCliqAdapters()
+    {
+        return _project.GetAxes().Select(axis => axis.Id)
+            .Concat(_project.GetMultiAxes().Select(multiAxis => multiAxis.Id))
+            .Select(id => _project.GetDriveCliqAdapter(id))
+            .Where(adapter => adapter != null);
+    }
+
+    /// <summary>
     /// Existence entries from both notification ids are merged into one event, so the base class
     /// gets created and removed devices in a single call.
     /// </summary>

@@ -14,6 +14,18 @@ public sealed partial class ValidateDriveCliqTopologyBrokerStrategy : BrokerStra
     private readonly IDQTopologyProviderFactory _topologyProviderFactory;
     private readonly IEventSubscriptionManager _topologyEventManager;
 
+    /// <summary>
+    /// Results go to the adapter's topology validator; a device without an adapter gets a state
+    /// manager that keeps nothing and no event manager.
+    /// </summary>
+    public ValidateDriveCliqTopologyBrokerStrategy(IDriveCliqAdapter dqAdapter, IDQTopologyProviderFactory topologyProviderFactory, IDQEventSubscriptionManagerFactory eventManagerFactory)
+        : base(dqAdapter?.TopologyValidator ?? new EmptyValidateDriveCliqTopologyBrokerStateManager())
+    {
+        _dqAdapter = dqAdapter;
+        _topologyProviderFactory = topologyProviderFactory;
+        _topologyEventManager = dqAdapter == null ? null : eventManagerFactory.CreateTopologyEventSubscriptionManager(dqAdapter.Id);
+    }
+
     public override void RegisterForEvents()
     {
         // A null manager means the strategy runs without change notifications.
@@ -44,7 +56,7 @@ public sealed partial class ValidateDriveCliqTopologyBrokerStrategy : BrokerStra
     public override ValidationState GetStateOfInputs()
     {
         // Inputs are always reported INVALID, so every input change leads to revalidation.
-        return ValidationState.INVALID;
+        return ValidationState.Failed;
     }
 
     /// <summary>

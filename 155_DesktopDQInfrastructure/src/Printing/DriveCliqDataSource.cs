@@ -40,8 +40,10 @@ public sealed class DriveCliqDataSource : IDriveCliqDataSource
 	public DQPrintingData GetPrintingData()
 	{
 		ISS_GetDriveCliqTopology getTopology = _getTopology;
-		GetDriveCliqTopologyInput getDriveCliqTopologyInput = new GetDriveCliqTopologyInput();
-		getDriveCliqTopologyInput.TopologyProvider = _topologyProviderFactory.Create(_dqAdapter.Id);
+		GetDriveCliqTopologyInput getDriveCliqTopologyInput = new GetDriveCliqTopologyInput
+		{
+			TopologyProvider = _topologyProviderFactory.Create(_dqAdapter.Id)
+		};
 		// Topology is requested synchronously on every call, with a fresh provider for the
 		// adapter's Id, so repeated calls repeat the lookup and nothing is cached.
 		GetDriveCliqTopologyResult getDriveCliqTopologyResult = getTopology.RequestSync(getDriveCliqTopologyInput);

@@ -19,7 +19,7 @@ namespace Desktop.Converter.Infrastructure.Broker.LineModule.AxisValidation
 	/// Keeps one axis validation state machine per DC link in the project, created and removed as
 	/// DC links appear and disappear.
 	/// </summary>
-	public class AxisValidationBroker : GenericBrokerBase<IDCLink>, IAxisValidationBroker
+	public class AxisValidationBroker : GenericBrokerBase<IDCLink>, IAxisValidationBroker, IChangeNotifiable
 	{
 		private readonly IChangeObserver _changeObserver;
 		private readonly IVS_AxisValidation _validationService;

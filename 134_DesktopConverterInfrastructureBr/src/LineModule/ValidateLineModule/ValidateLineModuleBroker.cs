@@ -20,7 +20,7 @@ namespace Desktop.Converter.Infrastructure.Broker.LineModule.ValidateLineModule
     /// </summary>
     public class ValidateLineModuleBroker :
         GenericBrokerBase<IDCLink>,
-        IValidateLineModuleBroker
+        IValidateLineModuleBroker, IChangeNotifiable
     {
         private readonly IChangeObserver _changeObserver;
         private readonly IVS_ValidateLineModule _validationService;

@@ -23,7 +23,7 @@ using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Converter.Infrastructure.Broker.LineModule.ValidateLineModule
 {
-    public class ValidateLineModuleBrokerStrategy : IBrokerStrategy<ValidateLineModuleInput, ValidateLineModuleResult>
+    public class ValidateLineModuleBrokerStrategy : IBrokerStrategy<ValidateLineModuleInput, ValidateLineModuleResult>, IChangeNotifiable
     {
         private readonly IChangeObserver _changeObserver;
         private readonly IDCLink _dcLink;
