@@ -23,6 +23,7 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
 
     /// <summary>Id of the group the control electronics sit in (empty without one).</summary>
     string ParentId { get; }
+    IEnumerable<Cyravex.Plugin.IReadOnlyDevice> GetControlUnits();
 }
 
 /// <summary>

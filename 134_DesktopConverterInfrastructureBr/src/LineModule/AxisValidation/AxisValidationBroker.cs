@@ -87,7 +87,7 @@ namespace Desktop.Converter.Infrastructure.Broker.LineModule.AxisValidation
 			IList<ObjectExistenceEntry> entriesForDcLink = notifications.
 				CollectObjectExistenceEntries((int)NotificationIds.DCLinkCreatedOrRemoved);
 
-			OnSizerDeviceCreatedOrRemoved(this, new ObjectExistenceEventArgs(entriesForDcLink));
+			OnSizerDeviceCreatedOrRemoved(this, new ObjectExistenceEventArgs(entriesForDcLink.ToList()));
 		}
 
 		/// <summary>

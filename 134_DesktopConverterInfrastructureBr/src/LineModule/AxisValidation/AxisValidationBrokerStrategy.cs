@@ -112,7 +112,7 @@ namespace Desktop.Converter.Infrastructure.Broker.LineModule.AxisValidation
             // This assumes _lineModule is non-null. Callers are expected to check
             // IsCalculationNecessary first. Other construction types yield an empty input with
             // null data.
-            if (_lineModule.GetTypeOfConstruction() is not TypeOfConstruction.Combi_20_axis)
+            if (_lineModule.GetTypeOfConstruction() is not TypeOfConstruction.Combi)
             {
                 return new AxisValidationInput(string.Empty, null, null);
             }
