@@ -126,7 +126,7 @@ public sealed class MultiAxisDialogs(ISizerPluginPopUpService popUpService, ISiz
 		return new SizerMessageBoxDefinition
 		{
 			Icon = SizerMessageBoxIcons.Warning,
-			FooterButtons = SizerMessageBoxFooterButtons.OK,
+			FooterButtons = SizerMessageBoxFooterButtons.Ok,
 			Title = string.Empty,
 			Message = "Sizer_ID_MultiAxisPopup_WarningMessage"
 		};

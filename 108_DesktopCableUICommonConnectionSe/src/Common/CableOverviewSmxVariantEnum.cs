@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Cable.DomainModel;
+using Shared.Cable.DomainModel;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Common;
 
@@ -27,7 +27,7 @@ public static class CableOverviewSmxVariantEnumExtension
    {
       // The SMC40 check runs first, so this signal type never falls through to the SME12x branches
       // or the default.
-      if (signalConnectionType == SignalConnectionType.Sme13X_Smc40_Encoder)
+      if (signalConnectionType == SignalConnectionType.SIG_SMC40)
       {
          // A null slot flag means no slot was chosen, which gives the plain variant; true picks
          // slot 2 and false picks slot 1.
@@ -37,14 +37,14 @@ public static class CableOverviewSmxVariantEnumExtension
 
       // The Ric and Abs encoder types both map to the same overview variant, so the overview does
       // not tell them apart.
-      if (signalConnectionType == SignalConnectionType.Sme12X_Temp_Encoder_Ric ||
-          signalConnectionType == SignalConnectionType.Sme12X_Temp_Encoder_Abs)
+      if (signalConnectionType == SignalConnectionType.SIG_SME120 ||
+          signalConnectionType == SignalConnectionType.SIG_SME125)
       {
          return CableOverviewSmxVariant.Sme12xTemperatureAndEncoder;
       }
 
-      if (signalConnectionType == SignalConnectionType.Sme12X_Temp_Ric ||
-          signalConnectionType == SignalConnectionType.Sme12X_Temp_Abs)
+      if (signalConnectionType == SignalConnectionType.SIG_TEMPERATURE_SME120 ||
+          signalConnectionType == SignalConnectionType.SIG_TEMPERATURE_SME125)
       {
          return CableOverviewSmxVariant.Sme12xTemperature;
       }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Common;
 

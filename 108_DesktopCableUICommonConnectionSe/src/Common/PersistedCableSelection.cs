@@ -1,6 +1,6 @@
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NumericValue;
+using Shared.Cable.DomainModel;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.NumericValue;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Common
 {
@@ -20,7 +20,7 @@ namespace Desktop.Cable.UI.Common.ConnectionSelection.Common
          string smxText,
          bool hasSme,
          CableOverviewSmxVariant cableOverviewSmxVariant = CableOverviewSmxVariant.Simple,
-         SignalConnectionType signalConnectionType = SignalConnectionType.NotAvailable)
+         SignalConnectionType signalConnectionType = SignalConnectionType.UNKNOWN)
       {
          HasCabinetWall = hasCabinetWall;
          CableSegmentationType = cableSegmentationType;

@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NumericValue;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.NumericValue;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Common
 {

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Siemens.Sizer.Desktop.Cable.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.NumericValue;
-using Siemens.Sizer.Desktop.Common.UI.Frontend.Models;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Cable.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Commons.NumericValue;
+using Desktop.Common.UI.Frontend.Models;
+using Shared.Cable.DomainModel;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Common;
 
@@ -50,7 +50,7 @@ public class UiCable : ISelectableCableFilter
       Globalization = globalization;
       // Derived once from the pre-assembly type: anything other than no pre-assembly counts as
       // pre-assembled.
-      IsPreAssembled = PreAssemblingType != PreAssemblingType.NoPreAssembling;
+      IsPreAssembled = PreAssemblingType != PreAssemblingType.PAT_NO;
    }
 
    public string ExtensionCable { get; }

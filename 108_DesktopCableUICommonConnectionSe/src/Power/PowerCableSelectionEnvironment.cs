@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Cable.DomainModel;
+using Shared.Cable.DomainModel;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Power
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Desktop.Cable.UI.Common.ConnectionSelection.Common;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Power
 {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Desktop.Cable.UI.Common.ConnectionSelection.Common;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.NumericValue;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Commons.NumericValue;
+using Shared.Cable.DomainModel;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Signal
 {

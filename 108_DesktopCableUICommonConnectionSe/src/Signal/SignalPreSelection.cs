@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Shared.Cable.DomainModel;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
 
 namespace Desktop.Cable.UI.Common.ConnectionSelection.Signal
 {

@@ -9,19 +9,19 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.UI;
-using Siemens.Sizer.Desktop.Common.UI.Backend;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Load.UI.SelectorBackend;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.Load.DomainModel;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.UI;
+using Desktop.Common.UI.Backend;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.UI.Frontend;
+using Desktop.Load.UI.SelectorBackend;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Load.DomainModel;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.UI.SelectorFrontend.ViewModels
 {
@@ -130,7 +130,7 @@ namespace Desktop.Load.UI.SelectorFrontend.ViewModels
                 return sSize5460;
             }
 
-            if (mechDef.ModelType == ModelType.LinearDriven)
+            if (mechDef.ModelType == ModelType.LinearDrivenModel)
             {
                 return sSize5458;
             }
@@ -205,36 +205,36 @@ namespace Desktop.Load.UI.SelectorFrontend.ViewModels
                     string targetId, moduleName;
                     if (Guids4Plugin.LoadCycleDeviceTypeId == SelectedMechanic.DeviceTypeId)
                     {
-                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.MotionProfileModule);
+                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleConfigure);
                         // Load cycle, import, constant load and load characteristic all navigate
                         // to the load cycle object, differing only in the editor module.
                         targetId = _loadAdapter.GetLoadGroup().GetLoadCycle().Id;
                     }
                     else if (Guids4Plugin.LoadCycleImportDeviceTypeId == SelectedMechanic.DeviceTypeId)
                     {
-                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.MotionProfileImportModule);
+                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleImportConfigure);
                         targetId = _loadAdapter.GetLoadGroup().GetLoadCycle().Id;                           
                     }
                     else if (Guids4Plugin.ConstantLoadDeviceTypeId == SelectedMechanic.DeviceTypeId)
                     {
-                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.ConstantLoadModule);
+                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.ConstantLoadConfigure);
                         targetId = _loadAdapter.GetLoadGroup().GetLoadCycle().Id;
                     }
                     else if (Guids4Plugin.LoadCharacteristicDeviceTypeId == SelectedMechanic.DeviceTypeId)
                     {
-                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LinearDrivenMotionProfileModule);
+                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCharacteristicConfigure);
                         targetId = _loadAdapter.GetLoadGroup().GetLoadCycle().Id;
                     }
                     else if (Guids4Plugin.SpindleWithLoadPointsDeviceTypeId == SelectedMechanic.DeviceTypeId)
                     {
-                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.SpindleModule);
+                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.SpindleWithLoadPointsConfigure);
                         targetId = _loadAdapter.GetLoadGroup().GetSpindleWithLoadPoints().Id;
                     }
                     else
                     {
                         // Any device type not listed above goes to the generic mechanical system
                         // editor.
-                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.MechanicalSystemModule);
+                        moduleName = _moduleNameResolver.ResolveFullName(SizerModule.MechanicsConfigure);
                         targetId = _loadAdapter.GetLoadGroup().GetMechanicalSystem().Id;
                     }
                     // Navigation is skipped rather than attempted when either the target id or the

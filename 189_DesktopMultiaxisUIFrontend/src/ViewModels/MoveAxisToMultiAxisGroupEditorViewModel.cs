@@ -80,8 +80,8 @@ public class MoveAxisToMultiAxisGroupEditorViewModel : BindableBase, IViewModel,
 		return new SizerPopupDefinition
 		{
 			Buttons = SizerPopupFooterButtons.Cancel | SizerPopupFooterButtons.Ok,
-			HeaderButtons = SizerPopupHeaderButtons.NoHelp,
-			Position = SizerPopUpPosition.CenterScreen,
+			HeaderButtons = SizerPopupHeaderButtons.Close,
+			Position = SizerPopUpPosition.Center,
 			CancelCommand = CancelCommand,
 			OkCommand = OkCommand,
 			Content = this

@@ -217,8 +217,8 @@ public sealed class MultiAxisPopupViewModel : BindableBase, IViewModel, IModalDe
     {
         return popupMode switch
         {
-            MultiAxisPopupMode.SingleToCoupled or MultiAxisPopupMode.CoupledToSingle or MultiAxisPopupMode.MultiToCoupled or MultiAxisPopupMode.CoupledToExtraLowVoltageSingle => MultiAxisGroupKind.Coupled,
-            MultiAxisPopupMode.SingleToMulti or MultiAxisPopupMode.MultiToSingle or MultiAxisPopupMode.CoupledToMulti or MultiAxisPopupMode.PmbToMulti or MultiAxisPopupMode.MultiToExtraLowVoltageSingle => MultiAxisGroupKind.Multi,
+            MultiAxisPopupMode.SingleToCoupled or MultiAxisPopupMode.CoupledToSingle or MultiAxisPopupMode.MultiToCoupled or MultiAxisPopupMode.CoupledToExtraLowVoltageSingle => MultiAxisGroupKind.CoupledSingleAxis,
+            MultiAxisPopupMode.SingleToMulti or MultiAxisPopupMode.MultiToSingle or MultiAxisPopupMode.CoupledToMulti or MultiAxisPopupMode.PmbToMulti or MultiAxisPopupMode.MultiToExtraLowVoltageSingle => MultiAxisGroupKind.MultiAxis,
             _ => throw new UnreachableException("Unknown enum value"),
         };
     }
@@ -312,8 +312,8 @@ public sealed class MultiAxisPopupViewModel : BindableBase, IViewModel, IModalDe
         {
             TitleTextId = "Sizer_ID_MultiAxisPopup_Title",
             Buttons = SizerPopupFooterButtons.Cancel | SizerPopupFooterButtons.Ok,
-            HeaderButtons = SizerPopupHeaderButtons.NoHelp,
-            Position = SizerPopUpPosition.CenterScreen,
+            HeaderButtons = SizerPopupHeaderButtons.Close,
+            Position = SizerPopUpPosition.Center,
             CancelCommand = CancelCommand,
             OkCommand = OkCommand,
             Content = this

@@ -1,6 +1,5 @@
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
-using Desktop.Multiaxis.UI.Frontend.Properties;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.PlugIn.Factories;
 
@@ -22,11 +21,11 @@ namespace Desktop.Multiaxis.UI.Frontend.ViewModels
             ISizerNavigator sizerNavigator,
             IPropertiesItemProvider propertiesItemProvider,
             ISizerNavigationService sizerNavigationService)
-            : base(adapter, sizerNavigator, ProgramModuleFactories.SizerModule.MultiAxisPropertiesUi)
+            : base(adapter, sizerNavigator, Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.MultiAxisProperties)
         {
             // The item list is bound to this adapter's Id, so it shows properties of this system
             // only.
-            PropertiesItemsViewModel = new PropertiesItemsViewModel(sizerNavigationService, propertiesItemProvider, adapter.Id);
+            PropertiesItemsViewModel = new PropertiesItemsViewModel(sizerNavigationService, propertiesItemProvider, adapter.Id, null);
         }
 
         public PropertiesItemsViewModel PropertiesItemsViewModel { get; }

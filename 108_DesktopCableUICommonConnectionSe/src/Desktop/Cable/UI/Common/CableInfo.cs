@@ -1,4 +1,4 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.NumericValue;
+using Desktop.Common.Infrastructure.Commons.NumericValue;
 
 namespace Desktop.Cable.UI.Common
 {
