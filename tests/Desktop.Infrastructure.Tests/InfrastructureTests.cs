@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Load.Infrastructure.Factories;
 using Shared.Common.ApplicationServices.Commons;
+using Shared.Services.Tests;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Converter.DomainServices.Interfaces.Common;

@@ -6,6 +6,7 @@ using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.DriveCliq.Dto;
 using Shared.DQ.DomainServices.Interfaces;
 using Shared.DQ.DomainServices.EndpointArrangement.Common.Comparers;
+using Shared.DQ.DomainServices.EndpointArrangement.SingleAxis.Comparers;
 using Shared.DQ.DomainServices.EndpointArrangement.SinamicsS120.SubArrangers;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.Extensions;
@@ -19,14 +20,14 @@ namespace Shared.DQ.DomainServices.EndpointArrangement.SinamicsS120
     /// </summary>
     public class VisualizatorArranger : IEndpointArranger
     {
-        private readonly TerminalModuleComparer _terminalModuleComparer;
+        private readonly SingleAxisTerminalModuleComparer _terminalModuleComparer;
         private readonly HubComparer _hubComparer;
 
         protected DcLinkArranger _dcLinkArranger;
 
         public VisualizatorArranger(MultiAxisArrangementInfoProvider arrangementInfoProvider)
         {
-            _terminalModuleComparer = new TerminalModuleComparer();
+            _terminalModuleComparer = new SingleAxisTerminalModuleComparer();
             _hubComparer = new HubComparer();
             _dcLinkArranger = new DcLinkArranger(arrangementInfoProvider?.DcLinkInfos ?? Array.Empty<DcLinkForDQ>());
         }
