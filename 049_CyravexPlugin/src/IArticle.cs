@@ -7,7 +7,7 @@ namespace Cyravex.Plugin
     /// holding this interface get mutable containers, devices and interfaces back.
     /// </summary>
     [PublicAPI]
-    public interface IArticle : IReadOnlyArticle, IPropertyContainer, INetworkConnectable, ILogicalConnectable
+    public interface IArticle : IReadOnlyArticle, IPropertyContainer, INetworkConnectable, ILogicalConnectable, IAccessor
     {
         /// <summary>
         /// This amount of the article is in the device.

@@ -7,7 +7,7 @@ namespace Cyravex.Plugin;
 /// Represents the root item of a device. Containers and further articles are nested in an instance of this type.
 /// </summary>
 [PublicAPI]
-public interface IDevice : IReadOnlyDevice, IPropertyContainer, ILogicalConnectable, INetworkConnectable
+public interface IDevice : IReadOnlyDevice, IPropertyContainer, ILogicalConnectable, INetworkConnectable, IAccessor
 {
     /// <summary>
     /// Gets whether this device is considered for the device order.

@@ -98,7 +98,15 @@ public enum CalculationResultType {
     CalculationError,
     Inconclusive,
     Unknown,
-    Pending
+    Pending,
+    /// <summary>
+    /// No result: the rule or check has nothing to report (the desktop plug-ins' rules and printing drop it).
+    /// </summary>
+    None = Pending + 1,
+    /// <summary>
+    /// The name the desktop plug-ins' rules give to <see cref="Ok"/>.
+    /// </summary>
+    Success = Ok
 }
 
 [PublicAPI]

@@ -79,6 +79,11 @@ public interface IStatusCalculationService
     /// Marks the rule's result for the object as pending (still being calculated).
     /// </summary>
     void SetPending(string objectId, Guid ruleId);
+
+    /// <summary>
+    /// Registers a listener that is told each time the status of objects changed.
+    /// </summary>
+    void RegisterListener(IStatusUpdateListener listener);
 }
 
 /// <summary>

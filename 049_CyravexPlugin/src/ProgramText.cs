@@ -112,6 +112,14 @@ public class ArticleText : INotifyPropertyChanged
 {
     private readonly ITranslator _translator;
 
+    /// <summary>
+    ///   The text of an article for a plug-in or the host's catalog: the host services are taken from the service locator.
+    /// </summary>
+    public ArticleText(string mlfb)
+        : this(mlfb, ServiceLocator.Current.GetInstance<ITranslator>(), ServiceLocator.Current.GetInstance<ILocaleAppComponent>())
+    {
+    }
+
     public ArticleText(string mlfb, ITranslator translator, ILocaleAppComponent localeAppComponent)
     {
         Mlfb = mlfb;

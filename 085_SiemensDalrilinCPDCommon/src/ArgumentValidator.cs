@@ -18,7 +18,7 @@ namespace Siemens.Dalrilin.CPD.Common
 		/// <exception cref="ArgumentNullException">If <paramref name="argument"/> is null. The parameter name is set to the name of the variable or property that's checked <paramref name="argument"/> by passing 'nameof(argument)'</exception>
 		[DebuggerStepThrough]
 		[ContractAnnotation("argument:null=>halt")]
-		public static T AssertNotNull<T>([ValidatedNotNull][System.Diagnostics.CodeAnalysis.NotNull] T argument, [CallerArgumentExpression(nameof(argument))] string paramName = null)
+		public static T AssertNotNull<T>([ValidatedNotNull][System.Diagnostics.CodeAnalysis.NotNull] this T argument, [CallerArgumentExpression(nameof(argument))] string paramName = null)
 			where T : class
 		{
 			if (argument == null)

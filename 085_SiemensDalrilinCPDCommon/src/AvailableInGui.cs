@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CableDimensioning.Identifier;
 
 namespace Siemens.Dalrilin.CPD.Common;
 

@@ -5,6 +5,13 @@ namespace Siemens.Dalrilin.CPD.Common
     public static class Constants
     {
         /// <summary>
+        /// Limits of an entered cable length, the same for both standards (IecConstants holds the IEC copies).
+        /// </summary>
+        public static readonly int CableLengthMin = 4;
+
+        public static readonly int CableLengthMax = 65535;
+
+        /// <summary>
         /// These GUIDs identify stored data and statuses, so changing one detaches anything already
         /// saved under it.
         /// </summary>

@@ -1,5 +1,4 @@
 using Cyravex.Plugin;
-using Cyravex.Plugin.Settings;
 
 namespace Siemens.Dalrilin.CPD.Common;
 

@@ -34,4 +34,11 @@ public enum CpdOverloadProtection
 
     [Description("InMotorStarter")]
     InMotorStarter,
+
+    // Values that the UI converters (086) and the UL master table (090) use.
+    Handswitch,
+    HandswitchSpdt,
+    Unknown,
+    Prewired,
+    NoOverLoadProtection,
 }

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
-using Siemens.Dalrilin.CableDimensioning.ProxyMoves;
 using Siemens.Dalrilin.CurveDataLib.Common;
 using Siemens.Dalrilin.CurveDataLib.Database;
 using Siemens.Dalrilin.CurveDataLib.Model;
@@ -101,7 +100,7 @@ namespace Siemens.Dalrilin.CPD.Common
         /// </summary>
         public CableDimensioningCurveDataArgs GetCurveData(string mlfb, string voltage)
         {
-            var configuration = new FeederDeviceConfiguration(suppressStateCalculation: false)
+            var configuration = new FeederDeviceConfiguration(isSinglePhaseLoad: false)
             {
                 ProtectorMlfb = mlfb,
             };

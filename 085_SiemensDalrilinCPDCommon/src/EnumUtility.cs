@@ -419,7 +419,7 @@ public static class EnumUtility
 	///     The enum translated to the <typeparamref name="TTargetEnum" /> type if the value was found,
 	///     otherwise it throws an exception.
 	/// </returns>
-	public static TTargetEnum Translate<TTargetEnum, TSourceEnum>(TSourceEnum valueToTranslate)
+	public static TTargetEnum Translate<TTargetEnum, TSourceEnum>(this TSourceEnum valueToTranslate)
 	{
 		if (!TryTranslate<TTargetEnum, TSourceEnum>(valueToTranslate, out var translatedValue))
 		{

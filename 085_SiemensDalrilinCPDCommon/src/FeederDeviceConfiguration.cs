@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.Sts.Catalogs.Logic.Extensions;
 
 namespace Siemens.Dalrilin.CPD.Common;
 

@@ -4,7 +4,6 @@ namespace Siemens.Dalrilin.CPD.Common
 
     using Siemens.Dalrilin.CPD.Common;
     using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-    using Siemens.Dalrilin.Common;
 
     /// <summary>
     /// The device combination of a load feeder.

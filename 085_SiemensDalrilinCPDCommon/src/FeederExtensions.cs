@@ -36,7 +36,7 @@ namespace Siemens.Dalrilin.CPD.Common
 
 			// Start types other than the two reversing ones have no reversing contactor and get
 			// null.
-			if (feeder.StartType == StartType.ReversingContactor)
+			if (feeder.StartType == StartType.Reversing)
 			{
 				// For the normal reversing starter, the reversing contactor is at position 1 of the switching devices.
 				return feeder.SwitchingDevices?.ElementAtOrDefault(1);
@@ -63,7 +63,7 @@ namespace Siemens.Dalrilin.CPD.Common
 
 			// Position 1 holds the delta contactor only for these two star-delta start types; a
 			// list shorter than two gives null instead of throwing.
-			if (feeder.StartType == StartType.StarDeltaStart || feeder.StartType == StartType.SpringReturnStarDelta)
+			if (feeder.StartType == StartType.StarDelta || feeder.StartType == StartType.SpringReturnStarDelta)
 			{
 				return feeder.SwitchingDevices?.ElementAtOrDefault(1);
 			}
@@ -81,7 +81,7 @@ namespace Siemens.Dalrilin.CPD.Common
 			if (feeder is null)
 				throw new ArgumentNullException(nameof(feeder));
 
-			if (feeder.StartType == StartType.StarDeltaStart || feeder.StartType == StartType.SpringReturnStarDelta)
+			if (feeder.StartType == StartType.StarDelta || feeder.StartType == StartType.SpringReturnStarDelta)
 			{
 				// Position 2 holds the star contactor, so a star-delta feeder with fewer than
 				// three switching devices gives null.
@@ -179,7 +179,7 @@ namespace Siemens.Dalrilin.CPD.Common
 				// unset temperature gives false.
 				if (feeder?.AirTemperatureInsideCabinet?.AsDouble() > 40 &&
 					feeder is not null &&
-					feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuse)
+					feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fused)
 					return true;
 			}
 

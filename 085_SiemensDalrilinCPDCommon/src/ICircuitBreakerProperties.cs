@@ -4,7 +4,6 @@ namespace Siemens.Dalrilin.CPD.Common
 
     using Cyravex.Shared.Units;
 
-    using static Siemens.Dalrilin.CPD.Common.LoadFeederConfig.CpdFeederConfigurationStateUtility;
 
     /// <summary>
     /// Interface that defines circuit breaker properties.

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Cyravex.Plugin;
 
-using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdGraph.Base;
 
 /// <summary>
 /// Represents environment properties of main circuit.

@@ -2,16 +2,13 @@ namespace Siemens.Dalrilin.CPD.Common;
 
 using System;
 
-using CableDimensioning.API.Model;
 
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 
 using Cyravex.Shared.Units;
 
-using Siemens.Dalrilin.CableDimensioning.API.Model;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.Sts.AppContainer.API.Model.Project;
 
 /// <summary>
 /// Inteface for a provider of CP data.

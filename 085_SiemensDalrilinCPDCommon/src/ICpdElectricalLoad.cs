@@ -1,7 +1,6 @@
 namespace Siemens.Dalrilin.CPD.Common;
 
 
-using CableDimensioning.API.Model;
 
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
@@ -11,7 +10,6 @@ using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.Sts.AppContainer;
-using Siemens.Dalrilin.Sts.AppContainer.API.Model.Project;
 
 /// <summary>
 /// Represents electrical load for CP feeder.

@@ -2,23 +2,18 @@ namespace Siemens.Dalrilin.CPD.Common;
 
 using System.Collections.Generic;
 
-using CableDimensioning.API.Model;
 
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Plugin.Product.LoadFeeder.Devices;
 
 using Cyravex.Shared.Units;
 
-using MotorStarter.Model;
 
-using Siemens.Dalrilin.CableDimensioning.API.Model;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
 
-using static Siemens.Dalrilin.CPD.Common.LoadFeederConfig.CpdFeederConfigurationStateUtility;
-using static Siemens.Dalrilin.CPD.Common.TechnologyProvider.TechnologyIds;
 
 /// <summary>
 /// The ICpdFeeder interface represents a Cd feeder.

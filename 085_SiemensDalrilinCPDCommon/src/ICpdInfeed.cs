@@ -1,16 +1,13 @@
 namespace Siemens.Dalrilin.CPD.Common
 {
-    using CableDimensioning.API.Model;
 
     using Cyravex.Plugin.Product.LoadFeeder;
 
     using Cyravex.Shared.Units;
 
-    using Cyravex.Shared.Utils;
 
     using Siemens.Dalrilin.CPD.Common.Attributes;
     using Siemens.Dalrilin.CPD.Common.Models;
-    using Siemens.Dalrilin.Sts.AppContainer.API.Model.Project;
 
     /// <summary>
     /// Interface to handle CPD infeed.

@@ -3,15 +3,11 @@ namespace Siemens.Dalrilin.CPD.Common;
 using System.Collections.Generic;
 using System.Linq;
 
-using CableDimensioning.API.Model;
 
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Plugin.Product.LoadFeeder;
 
-using Siemens.Dalrilin.CableDimensioning.API.Model;
-using Siemens.Dalrilin.CPD.Common.Repositories;
-using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdGraph.Base;
 
 /// <summary>
 /// Represents environment properties of main circuit for Iec configuration.

@@ -7,8 +7,6 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Plugin.Product.LoadFeeder;
 
-using Siemens.Dalrilin.CableDimensioning.API.Model;
-using Siemens.Dalrilin.CPD.Common.Repositories;
 
 /// <summary>
 /// Represents environment properties of main circuit.

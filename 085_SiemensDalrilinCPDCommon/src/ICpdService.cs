@@ -4,7 +4,6 @@ namespace Siemens.Dalrilin.CPD.Common;
 using Cyravex.Plugin;
 
 using Siemens.Dalrilin.CPD.Common.FeatureFlags;
-using Siemens.Dalrilin.CPD.Common.Repositories;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService;
 
 /// <summary>

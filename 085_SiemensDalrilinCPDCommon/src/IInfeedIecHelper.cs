@@ -2,7 +2,6 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ViewModels;
 using System;
 using System.Collections.Generic;
 

@@ -3,6 +3,7 @@ using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Plugin.Product.LoadFeeder2;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common.Models;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
 
 namespace Siemens.Dalrilin.CPD.Common
 {

@@ -5,6 +5,7 @@ using Siemens.Dalrilin.CPD.Common.Helpers;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Cyravex.Plugin.Product.LoadFeeder;
+using Isolation = Cyravex.Plugin.Product.LoadFeeder.Isolation;
 
 namespace Siemens.Dalrilin.CPD.Common
 {
@@ -50,9 +51,9 @@ namespace Siemens.Dalrilin.CPD.Common
             // affecting later calls.
             return new CableTypeSelectionIec[]
             {
-                new CableTypeSelectionIec(ConductorMaterial.Aluminium, Isolation.PVC),
-                new CableTypeSelectionIec(ConductorMaterial.Aluminium, Isolation.Butyl),
-                new CableTypeSelectionIec(ConductorMaterial.Aluminium, Isolation.XLPE),
+                new CableTypeSelectionIec(ConductorMaterial.Alu, Isolation.PVC),
+                new CableTypeSelectionIec(ConductorMaterial.Alu, Isolation.Butyl),
+                new CableTypeSelectionIec(ConductorMaterial.Alu, Isolation.XLPE),
                 new CableTypeSelectionIec(ConductorMaterial.Copper, Isolation.PVC),
                 new CableTypeSelectionIec(ConductorMaterial.Copper, Isolation.Butyl),
                 new CableTypeSelectionIec(ConductorMaterial.Copper, Isolation.XLPE)
@@ -139,9 +140,9 @@ namespace Siemens.Dalrilin.CPD.Common
             // An efficiency class without a table, such as IE1, yields an empty sequence.
             return motorEfficiencyClass switch
             {
-                MotorEfficiencyClass.IE2 => CurrentPowerAssociation690VIE2,
-                MotorEfficiencyClass.IE3 => CurrentPowerAssociation690VIE3,
-                MotorEfficiencyClass.IE4 => CurrentPowerAssociation690VIE4,
+                MotorEfficiencyClass.Ie2 => CurrentPowerAssociation690VIE2,
+                MotorEfficiencyClass.Ie3 => CurrentPowerAssociation690VIE3,
+                MotorEfficiencyClass.Ie4 => CurrentPowerAssociation690VIE4,
                 _ => Enumerable.Empty<PowerCurrentPair>()
             };
         }
@@ -151,9 +152,9 @@ namespace Siemens.Dalrilin.CPD.Common
             // An efficiency class without a table, such as IE1, yields an empty sequence.
             return motorEfficiencyClass switch
             {
-                MotorEfficiencyClass.IE2 => CurrentPowerAssociation500VIE2,
-                MotorEfficiencyClass.IE3 => CurrentPowerAssociation500VIE3,
-                MotorEfficiencyClass.IE4 => CurrentPowerAssociation500VIE4,
+                MotorEfficiencyClass.Ie2 => CurrentPowerAssociation500VIE2,
+                MotorEfficiencyClass.Ie3 => CurrentPowerAssociation500VIE3,
+                MotorEfficiencyClass.Ie4 => CurrentPowerAssociation500VIE4,
                 _ => Enumerable.Empty<PowerCurrentPair>()
             };
         }
@@ -163,9 +164,9 @@ namespace Siemens.Dalrilin.CPD.Common
             // An efficiency class without a table, such as IE1, yields an empty sequence.
             return motorEfficiencyClass switch
             {
-                MotorEfficiencyClass.IE2 => CurrentPowerAssociation400VIE2,
-                MotorEfficiencyClass.IE3 => CurrentPowerAssociation400VIE3,
-                MotorEfficiencyClass.IE4 => CurrentPowerAssociation400VIE4,
+                MotorEfficiencyClass.Ie2 => CurrentPowerAssociation400VIE2,
+                MotorEfficiencyClass.Ie3 => CurrentPowerAssociation400VIE3,
+                MotorEfficiencyClass.Ie4 => CurrentPowerAssociation400VIE4,
                 _ => Enumerable.Empty<PowerCurrentPair>()
             };
         }
@@ -235,8 +236,8 @@ namespace Siemens.Dalrilin.CPD.Common
                 // divide by this value must treat 0 separately.
                 return iecEfficiencyClass switch
                 {
-                    MotorEfficiencyClass.IE1 or MotorEfficiencyClass.IE2 => 0.7,
-                    MotorEfficiencyClass.IE3 => 0.9,
+                    MotorEfficiencyClass.Ie1 or MotorEfficiencyClass.Ie2 => 0.7,
+                    MotorEfficiencyClass.Ie3 => 0.9,
                     _ => 0
                 };
             }

@@ -9,9 +9,9 @@ namespace Siemens.Dalrilin.CPD.Common
             // IE1 and IE2 share one display text; any other class gives an empty string.
             return motorEfficiency switch
             {
-                MotorEfficiencyClass.IE1 or MotorEfficiencyClass.IE2 => "IE1/IE2",
-                MotorEfficiencyClass.IE3 => "IE3",
-                MotorEfficiencyClass.IE4 => "IE4",
+                MotorEfficiencyClass.Ie1 or MotorEfficiencyClass.Ie2 => "IE1/IE2",
+                MotorEfficiencyClass.Ie3 => "IE3",
+                MotorEfficiencyClass.Ie4 => "IE4",
                 _ => ""
             };
         }

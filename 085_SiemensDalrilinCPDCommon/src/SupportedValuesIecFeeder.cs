@@ -7,6 +7,7 @@ using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using StartType = Cyravex.Plugin.Product.LoadFeeder.StartType;
 namespace Siemens.Dalrilin.CPD.Common
 {
     public static class SupportedValuesIecFeeder
@@ -25,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.Common
         /// </summary>
         public static IEnumerable<double> GetPowers(int voltage, MotorEfficiencyClass motorEfficiencyClass)
         {
-            return IecConstants.GetPowerCurrentPairsFromVoltage(voltage, motorEfficiencyClass).Select(pair => pair.Power).Distinct();
+            return IecConstants.GetPowerCurrentPairsFromVoltage(voltage, motorEfficiencyClass).Select(pair => (double)pair.Power).Distinct();
         }
         public static double GetDefaultPower(int voltage, double current, MotorEfficiencyClass motorEfficiencyClass)
         {
@@ -77,11 +78,11 @@ namespace Siemens.Dalrilin.CPD.Common
         }
         public static IEnumerable<MotorEfficiencyClass> GetMotorEfficiencyClasses()
         {
-            return new[] { MotorEfficiencyClass.IE2, MotorEfficiencyClass.IE3 };
+            return new[] { MotorEfficiencyClass.Ie2, MotorEfficiencyClass.Ie3 };
         }
         public static MotorEfficiencyClass GetDefaultMotorEfficiencyClass()
         {
-            return MotorEfficiencyClass.IE3;
+            return MotorEfficiencyClass.Ie3;
         }
         /// <summary>
         /// Both branches currently yield the same five classes, so the protection type does not
@@ -110,7 +111,7 @@ namespace Siemens.Dalrilin.CPD.Common
         public static IEnumerable<CpdOverloadProtection> GetOverloadProtections(StartType startType)
         {
             var values = new[] { CpdOverloadProtection.InMCB, CpdOverloadProtection.ThermalOverloadRelay, CpdOverloadProtection.ElectronicalOverloadRelay, CpdOverloadProtection.SimocodeProS, CpdOverloadProtection.SimocodeProV };
-            if (startType == StartType.Inverter)
+            if (startType == StartType.VFD)
             {
                 values = new[] { CpdOverloadProtection.ThermalOverloadRelay, CpdOverloadProtection.ElectronicalOverloadRelay, CpdOverloadProtection.SimocodeProS, CpdOverloadProtection.SimocodeProV };
             }
@@ -123,7 +124,7 @@ namespace Siemens.Dalrilin.CPD.Common
         public static CpdOverloadProtection GetDefaultOverloadProtection(StartType startType)
         {
             var defaultValue = CpdOverloadProtection.InMCB;
-            if (startType == StartType.Inverter)
+            if (startType == StartType.VFD)
             {
                 defaultValue = CpdOverloadProtection.ThermalOverloadRelay;
             }

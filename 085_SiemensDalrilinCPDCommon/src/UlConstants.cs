@@ -28,11 +28,11 @@ public static class UlConstants
     private static readonly IReadOnlyDictionary<UlMainCircuitVoltage, IList<double>> m_VoltageToAvailablePowersDictionary =
         new Dictionary<UlMainCircuitVoltage, IList<double>>
             {
-                {UlMainCircuitVoltage.V240, m_AvailablePowersAt240V},
-                {UlMainCircuitVoltage.V480, m_AvailablePowersAt480V},
-                {UlMainCircuitVoltage.V480_277, m_AvailablePowersAt480_277V},
-                {UlMainCircuitVoltage.V600, m_AvailablePowersAt600V},
-                {UlMainCircuitVoltage.V600_347, m_AvailablePowersAt600_347V}
+                {UlMainCircuitVoltage.AC240, m_AvailablePowersAt240V},
+                {UlMainCircuitVoltage.AC480, m_AvailablePowersAt480V},
+                {UlMainCircuitVoltage.AC480Y_277, m_AvailablePowersAt480_277V},
+                {UlMainCircuitVoltage.AC600, m_AvailablePowersAt600V},
+                {UlMainCircuitVoltage.AC600Y_347, m_AvailablePowersAt600_347V}
             };
 
     /// <summary>

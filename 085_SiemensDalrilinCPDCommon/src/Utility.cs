@@ -1,6 +1,4 @@
 using Cyravex.Plugin;
-using Cyravex.Plugin.GraphAccess;
-using Cyravex.Plugin.Localized;
 using Cyravex.Plugin.Product;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Plugin.Product.LoadFeeder;
@@ -77,23 +75,23 @@ namespace Siemens.Dalrilin.CPD.Common
             }
             return true;
         }
-        public static string SerializeToString<T>(T toSerialize) where T : class
+        public static string SerializeToString<T>(this T toSerialize) where T : class
         {
             return Serializer.Instance.Serialize(toSerialize);
         }
-        public static string SerializeToString<T>(T toSerialize, bool enumsAsStrings) where T : class
+        public static string SerializeToString<T>(this T toSerialize, bool enumsAsStrings) where T : class
         {
             return Serializer.Instance.Serialize(toSerialize, enumsAsStrings);
         }
-        public static T DeserializeFromString<T>(string toDeserialize) where T : class
+        public static T DeserializeFromString<T>(this string toDeserialize) where T : class
         {
             return Serializer.Instance.Deserialize<T>(toDeserialize);
         }
-        public static T DeserializeFromString<T>(string toDeserialize, bool enumsAsStrings) where T : class
+        public static T DeserializeFromString<T>(this string toDeserialize, bool enumsAsStrings) where T : class
         {
             return Serializer.Instance.Deserialize<T>(toDeserialize, enumsAsStrings);
         }
-        public static bool IsSerializationException(Exception ex)
+        public static bool IsSerializationException(this Exception ex)
         {
             return Serializer.Instance.IsSerializationException(ex);
         }

@@ -1,7 +1,7 @@
 using System.Text;
 using Siemens.Dalrilin.PmdDataLib.Common;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 using Siemens.Dalrilin.CableDimensioning.Common;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection

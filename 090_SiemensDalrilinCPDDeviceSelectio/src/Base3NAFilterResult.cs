@@ -2,7 +2,7 @@ using System.Text;
 using Siemens.Dalrilin.PmdDataLib.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CableDimensioning.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {
     /// <summary>

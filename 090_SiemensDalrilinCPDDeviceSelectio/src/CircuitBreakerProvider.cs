@@ -8,10 +8,8 @@ using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Contracts;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.PmdData;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {

@@ -7,7 +7,7 @@ using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {

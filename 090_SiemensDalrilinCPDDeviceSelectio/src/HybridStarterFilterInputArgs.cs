@@ -1,7 +1,5 @@
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Plugin.Product.DalrilinModulaAnalogue;
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Units.Electric;
 using System.Globalization;
 using System.Text;
 using Siemens.Dalrilin.CPD.Common;

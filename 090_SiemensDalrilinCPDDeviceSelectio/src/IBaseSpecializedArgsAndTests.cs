@@ -1,7 +1,7 @@
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 using System.Globalization;
 using System.Text;
 

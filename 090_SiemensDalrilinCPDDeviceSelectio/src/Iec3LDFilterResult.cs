@@ -1,6 +1,6 @@
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 using System;
 using System.Globalization;
 using System.Text;

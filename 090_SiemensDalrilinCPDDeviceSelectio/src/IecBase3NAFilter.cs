@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Query;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Query;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {

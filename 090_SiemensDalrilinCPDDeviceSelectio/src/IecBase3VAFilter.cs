@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
-using Cyravex.Plugin.Product.LoadFeeder.Common;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Query;
 using Siemens.Dalrilin.CPD.Common;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection

@@ -1,5 +1,4 @@
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Units.Electric;
 using Siemens.Dalrilin.CPD.Common;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Common;
-using Siemens.Dalrilin.CableDimensioning.Common.Iec;
 using Siemens.Dalrilin.CableDimensioning.Logger;
-using Siemens.Dalrilin.CableDimensioning.Service;
 using Siemens.Dalrilin.CPD.Common;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection

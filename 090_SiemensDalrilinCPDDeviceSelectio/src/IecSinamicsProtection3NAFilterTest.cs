@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Arcus;
 using Siemens.Dalrilin.PmdDataLib.Common;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection

@@ -4,7 +4,6 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
     using Siemens.Dalrilin.CPD.Common;
     using PmdDataLib.Common;
     using Siemens.Dalrilin.CableDimensioning.Calculation;
-    using Siemens.Dalrilin.CableDimensioning.Util;
     using System;
     using System.Collections.Generic;
 

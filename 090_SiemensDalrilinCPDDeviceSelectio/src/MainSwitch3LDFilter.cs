@@ -1,6 +1,6 @@
 using System;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds.Switch3LD;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds.Switch3LD;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
-using Siemens.Dalrilin.CableDimensioning.Calculation.SystemParameters;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.PmdDataLib.Common;
 

@@ -6,7 +6,7 @@ using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection;
 

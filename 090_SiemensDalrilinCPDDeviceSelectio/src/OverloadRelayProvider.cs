@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
-using Siemens.Dalrilin.CPD.DeviceSelection.QueryModels;
 using System.Text.RegularExpressions;
 using Cyravex.Plugin.Product.LoadFeeder;
 

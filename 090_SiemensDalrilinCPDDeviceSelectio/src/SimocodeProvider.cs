@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Shared.Interfaces;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;

@@ -1,5 +1,5 @@
 using Siemens.Dalrilin.CableDimensioning.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 
 #nullable enable
 

@@ -1,7 +1,7 @@
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 using System.Diagnostics.CodeAnalysis;
 
 #nullable enable

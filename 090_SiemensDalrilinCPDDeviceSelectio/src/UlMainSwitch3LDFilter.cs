@@ -3,8 +3,8 @@ using System.Globalization;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds.Switch3LD;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds.Switch3LD;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {

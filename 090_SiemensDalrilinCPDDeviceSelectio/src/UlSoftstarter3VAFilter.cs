@@ -1,6 +1,5 @@
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {
-    using Cyravex.Shared.Extensions;
     using PmdDataLib.Common;
     using Siemens.Dalrilin.CableDimensioning.Common;
     using Siemens.Dalrilin.CableDimensioning.Common.Ul;

@@ -1,10 +1,8 @@
 namespace Siemens.Dalrilin.CPD.DeviceSelection
 {
-    using Cyravex.Shared.Extensions;
     using Siemens.Dalrilin.CableDimensioning.Calculation;
     using Siemens.Dalrilin.CPD.Common;
     using PmdDataLib.Common;
-    using Siemens.Dalrilin.CableDimensioning.Util;
     using System;
     using System.Collections.Generic;
 

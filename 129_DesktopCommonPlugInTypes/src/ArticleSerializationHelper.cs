@@ -1,10 +1,10 @@
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Cyravex.Plugin;
-using Serialization.CfgEx.LineSideDevices;
+// using Serialization.CfgEx.LineSideDevices; -- no part declares this namespace and no type from it is used here
 using Shared.Base.GuidPool;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Validators;
+// using Shared.Common.DomainModel.Commons.Validators; -- no part declares this namespace and no type from it is used here
 using Shared.Common.Infrastructure.Commons.Persistence;
 using Shared.Common.PlugIn;
 using Shared.Common.PlugIn.Article;
@@ -32,10 +32,10 @@ public static class ArticleSerializationHelper
         // "1".
         if ("1" == str)
         {
-            return ArticleType.Primary;
+            return ArticleType.PrimaryProduct;
         }
 
-        return ArticleType.Secondary;
+        return ArticleType.AdditionalProduct;
     }
 
     /// <summary>
@@ -185,9 +185,9 @@ public static class ArticleSerializationHelper
             if (oneArticle != null)
             {
                 // articles of this type present already in the list
-                if (structuredArticles.Any(m => m.OrderNumberWithSeparators == oneArticle.Value.OrderNumberWithSeparators && m.Type == oneArticle.Value.Type))
+                if (structuredArticles.Any(m => m.OrderNumberWithSeparators == oneArticle.OrderNumberWithSeparators && m.Type == oneArticle.Type))
                 {
-                    ArticleWithQuantity tempArticle = structuredArticles.First(m => m.OrderNumberWithSeparators == oneArticle.Value.OrderNumberWithSeparators && m.Type == oneArticle.Value.Type);
+                    ArticleWithQuantity tempArticle = structuredArticles.First(m => m.OrderNumberWithSeparators == oneArticle.OrderNumberWithSeparators && m.Type == oneArticle.Type);
 
                     // we assume, only one article with a given orderNumber exists
                     structuredArticles.Remove(tempArticle);
@@ -199,7 +199,7 @@ public static class ArticleSerializationHelper
                 }
                 else
                 {
-                    structuredArticles.Add(oneArticle.Value);
+                    structuredArticles.Add(oneArticle);
                 }
             }
         }
@@ -212,7 +212,7 @@ public static class ArticleSerializationHelper
     /// </summary>
     /// <param name="article">The article.</param>
     /// <returns>The article information.</returns>
-    public static ArticleWithQuantity? ConstructOneArticle(IReadOnlyArticle article)
+    public static ArticleWithQuantity? ConstructOneArticle(this IReadOnlyArticle article)
     {
         // Only items whose "Type" property is "Article" are counted; anything else yields null and
         // is skipped by ConstructArticle.
@@ -283,7 +283,7 @@ public static class ArticleSerializationHelper
             // Iterate over all Articles and find the primary article. For each article, check if this is the primary one and then return the connected networks.
             foreach (IReadOnlyArticle article in articles)
             {
-                if (ArticleType.Primary == GetArticleType(article))
+                if (ArticleType.PrimaryProduct == GetArticleType(article))
                 {
                     primaryArticle = article;
                     // The first primary article found wins; later primary articles are ignored.
@@ -377,7 +377,7 @@ public static class ArticleSerializationHelper
             // Iterate over all Articles and find the primary article. For each article, check if this is the primary one and then return the connected networks.
             foreach (IReadOnlyArticle article in articles)
             {
-                if (ArticleType.Primary == GetArticleType(article))
+                if (ArticleType.PrimaryProduct == GetArticleType(article))
                 {
                     primaryArticle = article;
                     break;
@@ -400,7 +400,7 @@ public static class ArticleSerializationHelper
     /// <param name="connectedNetworks">The connected networks if any.</param>
     /// <param name="articleContainerModifier">Can be used to modify the article container e.g. the UI list properties.</param>
     public static IArticle? StoreOneArticleInArticleContainer(
-        IArticleContainer container,
+        this IArticleContainer container,
         ArticleWithQuantity articleWithQuantity,
         bool create24VNetworkInterface = false,
         IReadOnlyList<IReadOnlyNetwork>? connectedNetworks = null,
@@ -437,7 +437,7 @@ public static class ArticleSerializationHelper
         }
 
         // Second step is to set the Primary flag to the primary article
-        if (ArticleType.Primary == articleWithQuantity.Type)
+        if (ArticleType.PrimaryProduct == articleWithQuantity.Type)
         {
             SerializationHelperCommons.StoreString(article, "isPrimaryArticle", "1");
 
@@ -453,7 +453,8 @@ public static class ArticleSerializationHelper
                     // ignored.
                     foreach (var network in connectedNetworks.Where(x => x.Type == NetworkType.Dc24Volt).ToList())
                     {
-                        article.ConnectTo(network, ConnectionType.Undefined);
+                        // An article takes no composite connection (INetwork.Connect): it joins the network by reference.
+                        article.ConnectTo(network, ConnectionType.Shared);
                     }
                 }
             }
@@ -831,14 +832,14 @@ public static class ArticleSerializationHelper
         // there are possible empty main devices.
         if (orderNumbers != null && orderNumbers.PrimaryOrderNumber != null)
         {
-            result.Add(new ArticleWithQuantity(orderNumbers.PrimaryOrderNumber, ArticleType.Primary, 1, primaryManufacturerName));
+            result.Add(new ArticleWithQuantity(orderNumbers.PrimaryOrderNumber, ArticleType.PrimaryProduct, 1, primaryManufacturerName));
         }
 
         if (orderNumbers?.SecondaryOrderNumbers != null && orderNumbers.SecondaryOrderNumbers.Any())
         {
             // Secondary entries with empty or whitespace order numbers are dropped; duplicates are
             // not merged.
-            result.AddRange(orderNumbers.SecondaryOrderNumbers.Where(x => !string.IsNullOrWhiteSpace(x.OrderNumber)).Select(x => new ArticleWithQuantity(x.OrderNumber, ArticleType.Secondary, x.Quantity, x.Manufacturer)));
+            result.AddRange(orderNumbers.SecondaryOrderNumbers.Where(x => !string.IsNullOrWhiteSpace(x.OrderNumber)).Select(x => new ArticleWithQuantity(x.OrderNumber, ArticleType.AdditionalProduct, x.Quantity, x.Manufacturer)));
         }
 
         return result;
@@ -862,7 +863,7 @@ public static class ArticleSerializationHelper
         {
             if (config?.OrderNumbers != null)
             {
-                primaryStore.Articles.Add(new ArticleWithProperties(config.OrderNumbers.PrimaryOrderNumber, ArticleType.Primary));
+                primaryStore.Articles.Add(new ArticleWithProperties(config.OrderNumbers.PrimaryOrderNumber, ArticleType.PrimaryProduct));
             }
         }
 
@@ -974,7 +975,7 @@ public static class ArticleSerializationHelper
     {
         for (int i = 0; i < quantity; i++)
         {
-            ArticleWithProperties article = new(orderNumber, ArticleType.Secondary);
+            ArticleWithProperties article = new(orderNumber, ArticleType.AdditionalProduct);
             article.Properties.Manufacturer = manufacturer;
             store.Articles.Add(article);
         }

@@ -6,7 +6,7 @@ namespace Desktop.Common.PlugIn.Types;
 
 public static class AxisHelper
 {
-    public static AxisDriveType GetDriveType(IReadOnlyPropertyContainer container)
+    public static AxisDriveType GetDriveType(this IReadOnlyPropertyContainer container)
     {
         // A missing or unreadable "AxisDriveType" entry falls back to the enum's default member
         // rather than failing.

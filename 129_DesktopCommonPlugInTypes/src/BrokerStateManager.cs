@@ -69,10 +69,10 @@ namespace Desktop.Common.PlugIn.Types
             {
                 throw new InvalidOperationException(nameof(State));
             }
-            // A missing state reads as NotValidated, so deleting the state resets it.
+            // A missing state reads as not validated (__Uninitialized__), so deleting the state resets it.
             return _storage.TryGetValue(_readOnlyAccessor, State, out ValidationState validationState)
                 ? validationState
-                : ValidationState.NotValidated;
+                : ValidationState.__Uninitialized__;
         }
 
         public virtual void SetState(ValidationState validationState)

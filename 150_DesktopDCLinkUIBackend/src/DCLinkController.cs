@@ -7,14 +7,14 @@ using Desktop.DCLink.Infrastructure.Factories;
 using Desktop.DCLink.UI.Backend.Models;
 using Desktop.DCLink.UI.Backend.ProductRule;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Converter.DomainModel.Common.Enums;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.DCLink.ApplicationServices.SS_GetDcLinkAssignment;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Converter.DomainModel.Common.Enums;
+using Shared.DCLink.Infrastructure.Factories.Interfaces;
+using Shared.DCLink.ApplicationServices.SS_GetDcLinkAssignment;
+using Shared.DCLink.DomainModel;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.DCLink.UI.Backend;
 
@@ -62,7 +62,7 @@ public sealed class DCLinkController : IDCLinkController
    /// </summary>
    public int GetNumberOfAssignedAxes()
    {
-      var squseAxes = AssignedAxes.Where(x => x.MotorModuleType == MotorModuleType.SimotiqsSqPremium);
+      var squseAxes = AssignedAxes.Where(x => x.MotorModuleType == MotorModuleType.DriveModuleMonitoring);
       return AssignedAxes.Count() - squseAxes.Count() + squseAxes.Sum(x => x.AxesInformationUi?.Count() ?? 0);
    }
 
@@ -169,7 +169,7 @@ public sealed class DCLinkController : IDCLinkController
       var converterDataForDcLink = _converterForDcLinkFactory.GetConverterDataForDcLink(axis?.Id);
 
       var typeOfConstructionFromMappedConverter =
-         converterDataForDcLink?.GetTypeOfConstruction() ?? TypeOfConstruction.NotAvailable;
+         converterDataForDcLink?.GetTypeOfConstruction() ?? TypeOfConstruction.Unknown;
 
       var translatedTypeOfConstruction = axisInfo.IsCombi
          ? _sizerGlobalization.GetTranslatedText("Sizer_ID_LineModule_Combi_Label")

@@ -4,10 +4,10 @@ using System.Linq;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.DCLink.Infrastructure.Factories;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.DCLink.ApplicationServices.SS_GetDcLinkAssignment;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.DCLink.ApplicationServices.SS_GetDcLinkAssignment;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.DCLink.UI.Backend;
 
@@ -16,7 +16,7 @@ namespace Desktop.DCLink.UI.Backend;
 /// events. It listens to the link for notification 80003.
 /// </summary>
 public sealed class
-   DCLinkControllerStrategy : IDCLinkControllerStrategy
+   DCLinkControllerStrategy : IDCLinkControllerStrategy, IChangeNotifiable
 {
    private readonly IReadOnlyDCLink _dcLink;
    private readonly IChangeObserver _changeObserver;
@@ -69,7 +69,7 @@ public sealed class
    {
       // The input is always reported as valid, so no search is ever held back on validation
       // grounds.
-      return ValidationState.Valid;
+      return ValidationState.Done;
    }
 
    public void RegisterForEvents()

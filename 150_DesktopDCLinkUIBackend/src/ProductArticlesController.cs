@@ -4,11 +4,11 @@ using System.Linq;
 using System.Text;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NotificationHandling;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NotificationHandling;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.DCLink.UI.Backend;
 
@@ -109,7 +109,7 @@ public class ProductArticlesController : IController, IChangeNotifiable
       // creation in the same entry. The loop below then registers the creations again, so removals
       // have to run first.
       foreach (var objectRemovedInfo in objectExistenceInfos
-         .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Removed))
+         .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Deleted))
          .SelectMany(x => x.ObjectExistenceChanges))
       {
          UnregisterBrakingModule(objectRemovedInfo.ChangedObjectId);

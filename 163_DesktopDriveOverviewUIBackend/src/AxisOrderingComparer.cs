@@ -17,15 +17,15 @@ public class AxisOrderingComparer : Comparer<AxisModel>
     {
         switch (SortingMode)
         {
-            case DriveOverViewSorting.NoSorting:
+            case DriveOverViewSorting.Standard:
                 // Returning 0 for every pair leaves the order up to the sort algorithm, which need
                 // not keep the input order.
                 return 0;
-            case DriveOverViewSorting.Group_MC_DC:
+            case DriveOverViewSorting.ByGroup:
                 return CompareByGroupNameDcLinkController(x, y);
-            case DriveOverViewSorting.DC_MC_Group:
+            case DriveOverViewSorting.ByDcLink:
                 return CompareByDcLinkNameController(x, y);
-            case DriveOverViewSorting.MC_DC_Group:
+            case DriveOverViewSorting.ByController:
                 return CompareByControllerNameDcLink(x, y);
             default:
                 // Any enum value added later must get a case here, or sorting throws.

@@ -33,7 +33,7 @@ public class DriveOverviewController : IDriveOverviewController, IController
 {
     private readonly IMechanicalSystemsLoader _mechanicalSystemsLoader;
     private readonly IProject _project;
-    private readonly AxisModelBuilder _axisModelBuilder;
+    private readonly AxisModelBuilder.AxisModelBuilder _axisModelBuilder;
     private readonly ISizerPluginPopUpService _pluginPopupService;
     private readonly ISizerNavigationService _navigationService;
     private readonly ISizerModuleNameResolver _moduleNameResolver;
@@ -57,7 +57,7 @@ public class DriveOverviewController : IDriveOverviewController, IController
         _pluginPopupService = pluginPopupService;
         _moduleNameResolver = moduleNameResolver;
         _sizerGlobalization = sizerGlobalization;
-        _axisModelBuilder = new AxisModelBuilder(moduleNameResolver, getImageId, project, sizerGlobalization);
+        _axisModelBuilder = new AxisModelBuilder.AxisModelBuilder(moduleNameResolver, getImageId, project, sizerGlobalization);
         // The refresh controller calls HandleChangeOrCreated on every relevant project
         // notification and when the sorting setting changes.
         _refreshController = new DriveOverviewRefreshController(_project, changeObserver, HandleChangeOrCreated);
@@ -260,7 +260,7 @@ public class DriveOverviewController : IDriveOverviewController, IController
     /// </summary>
     void CreateMotionProfile(IAxis axis)
     {
-        ModelType targetModelType = ModelType.SIZER_MODELS_DEMO_CLASSIC_MODEL;
+        ModelType targetModelType = ModelType.RotaryModel;
         if (axis.GetLoadAdapter().GetLoadGroup()?.GetMechanicalSystem().TryGetMechanicalSystemDefinition(out MechanicalSystemDefinition existingMsd) == true)
         {
             targetModelType = existingMsd.ModelType;
@@ -271,7 +271,7 @@ public class DriveOverviewController : IDriveOverviewController, IController
         var mechanicsDeviceSelection = _mechanicalSystemsLoader.GetMechanicalSystemDefinitions()
             .FirstOrDefault(x => x.DeviceTypeId == Guids4Plugin.MechanicalSystemDeviceTypeId && x.ModelType == targetModelType);
 
-        axis.GetLoadAdapter().CreateOrDeleteLoadDevice(mechanicsDeviceSelection.DeviceTypeId, mechanicsDeviceSelection, CreateDeviceOptions.CreateOnlyMotionProfile);
+        axis.GetLoadAdapter().CreateOrDeleteLoadDevice(mechanicsDeviceSelection.DeviceTypeId, mechanicsDeviceSelection, CreateDeviceOptions.TraversingOnly);
     }
     
     /// <summary>

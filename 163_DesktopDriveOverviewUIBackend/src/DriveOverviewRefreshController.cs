@@ -1,8 +1,6 @@
-using Desktop.Common.Infrastructure.Commons.InfrastructureAdapterABC;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
-using Shared.Common.Infrastructure.Commons.Common;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using System;
@@ -129,10 +127,8 @@ public sealed class DriveOverviewRefreshController(IProject project, IChangeObse
             throw new ArgumentException("missing notification ids");
         }
 
-        var removed = ojectExistance.ObjectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Removed);
-        // Any change type other than None is treated as created, so removed objects are registered
-        // again right after being unregistered.
-        var created = ojectExistance.ObjectExistenceChanges.Where(x => x.ChangeType != ObjectChangeType.None);
+        var removed = ojectExistance.ObjectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Deleted);
+        var created = ojectExistance.ObjectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Created);
 
         foreach (var object4remove in removed)
         {

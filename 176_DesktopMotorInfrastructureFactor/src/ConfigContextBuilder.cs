@@ -19,7 +19,7 @@ public class ConfigContextBuilder : IConfigContextBuilder
         // Fails at construction, so a missing axis surfaces here instead of inside later calls.
         _axis = axis ?? throw new ArgumentNullException(nameof(_axis));
     }
-    public (ConfigContext MotorConfigContext, ConfigContext? GearBoxConfigContext) GetMotorAndGearBoxConfigContext()
+    public (ConfigContext, ConfigContext) GetMotorAndGearBoxConfigContext()
     {
         Dictionary<string, object>? motorConfigContextParameters = new(), gearBoxConfigContextParameters = null;
         // Alien motors, missing motors and motors without a selected base type all get the same

@@ -3,31 +3,29 @@ using System.Collections.Generic;
 using System.Globalization;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Application.Commons.ConfigUpdater;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ConfigContextMapper.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Motor.Application.ConfigInputCollector;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.LinearMotor;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainServices;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorVoltage;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.DriveSystem;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxAdapter;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Motor.Infrastructure.UpdateArticles;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Commons;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Common.Infrastructure.Commons.ConfigContextMapper.Interfaces;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.LinearMotor;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainServices;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainServices.MotorVoltage;
+using Shared.Motor.DomainServices.UpdateArticles;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.DriveSystem;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxAdapter;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Motor.Infrastructure.UpdateArticles;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 namespace Desktop.Motor.Infrastructure.Factories;
 
 /// <summary>
@@ -642,11 +640,11 @@ public class ConfigInputBuilderFactory : IConfigInputBuilderFactory
         var permanentlyDivergentSupplyVoltage = Convert.ToInt32(axis.GetPortfolioSettings().GetPermanentlyDivergentSupplyVoltage().Value);
         var gearboxPortfolio = axis.GetPortfolioSettings().GetGearBoxForPortfolio();
         // The nested conditional maps the gearbox coupling to a tri-state value. A disabled
-        // gearbox gives null, slip coupling gives 1, and any other coupling gives 0. Null is
+        // gearbox gives null, flange (adapter) coupling gives 1, and any other coupling gives 0. Null is
         // stored deliberately, so the key is present but has no value when no gearbox is in the
         // portfolio.
         int? gearboxMotorCoupling = gearboxPortfolio.IsEnabled
-            ? gearboxPortfolio.Coupling == GearboxCoupling.Slip
+            ? gearboxPortfolio.Coupling == GearboxCoupling.Flange
                 ? 1
                 : 0
             : null;
@@ -689,7 +687,7 @@ public class ConfigInputBuilderFactory : IConfigInputBuilderFactory
 
         // A brake counts as required for every value other than NotRequired. A null brake setting
         // is treated as NotRequired, so a missing value gives false and not an exception.
-        bool hasBrake = motor.GetBrakeRequired().GetValueOrDefault(BrakeRequired.NotRequired) != BrakeRequired.NotRequired;
+        bool hasBrake = motor.GetBrakeRequired().GetValueOrDefault(BrakeRequired.No) != BrakeRequired.No;
 
         var dimSpecs = new Dictionary<string, object>
         {

@@ -4,7 +4,6 @@ using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.DomainServices.IMotorDomainServicesImplementation;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
-using Shared.Motor.Infrastructure.Interfaces.PreValidation;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.Infrastructure.Factories;
@@ -36,10 +35,10 @@ public class ConverterCurrentCalculatorForDriveSystemFactory : IConverterCurrent
 		var motor = axis.GetMotor();
 		// Takes the first N500B article only; with no motor or no such article the order number
 		// passed on is null.
-		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.N500B);
+		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
 		var ambientConditions = axis.GetPortfolioSettings().GetAmbientConditions4FrequencyConverter();
 		// Without a motor the calculator falls back to a 4 kHz pulse frequency.
-		var pulseFrequency = motor?.GetPulseFrequency() ?? Shared.Motor.DomainModel.Enums.PulseFrequency.FourKiloHertz;
+		var pulseFrequency = motor?.GetPulseFrequency() ?? Shared.Motor.DomainModel.Enums.PulseFrequency.Pulse_4kHz;
 		return new ConverterDimensioningCalculatorForDriveSystem(DbAdapterForFreqConv, supplyVoltage, ambientConditions, pulseFrequency, n500B?.OrderNumberWithoutShortOptions);
 	}
 }

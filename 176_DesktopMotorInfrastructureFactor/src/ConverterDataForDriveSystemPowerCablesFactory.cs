@@ -36,7 +36,7 @@ public class ConverterDataForDriveSystemPowerCablesFactory : IConverterDataForDr
 		// an exception.
 		var invertMounting = serviceInputReader.ReadGearedDimensioningSpecifications()?.MotorDimSpecs?.InverterMounting ?? Shared.Motor.DomainModel.Enums.InverterMounting.Unknown;
 		// With no motor or no N500B article, a null order number is passed to the provider.
-		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.N500B);
+		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
 		var isShortTermFluctuation = axis.GetPortfolioSettings().GetShortTermFluctuationsEnabled();
 		// Stays 0 when short-term fluctuations are disabled, so the stored percent is ignored
 		// unless the flag is set.

@@ -38,7 +38,7 @@ public class ConverterDataProviderForDriveSystemFactory : IConverterDataProvider
 		// Falls back to InverterMounting.Unknown when geared dimensioning specs or motor specs are
 		// absent.
 		var invertMounting = serviceInputReader.ReadGearedDimensioningSpecifications()?.MotorDimSpecs?.InverterMounting ?? Shared.Motor.DomainModel.Enums.InverterMounting.Unknown;
-		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.N500B);
+		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
 		var isShortTermFluctuation = axis.GetPortfolioSettings().GetShortTermFluctuationsEnabled();
 		// The percent is only read when fluctuations are enabled; otherwise 0 goes to the provider
 		// together with false.

@@ -1,7 +1,6 @@
 using Shared.Cable.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.IMotorDomainServicesImplementation;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
-using Shared.Motor.Infrastructure.Interfaces.PreValidation;
 
 namespace Desktop.Motor.Infrastructure.Factories;
 

@@ -36,6 +36,8 @@ using Shared.Motor.DomainServices.UpdateArticles;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
+using IConfigInputBuilderFactory = Shared.Motor.Infrastructure.Interfaces.Factories.IConfigInputBuilderFactory;
+using IConfigurationResultsProviderFactory = Shared.Motor.Infrastructure.Interfaces.Factories.IConfigurationResultsProviderFactory;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.Infrastructure.Factories
@@ -262,11 +264,11 @@ namespace Desktop.Motor.Infrastructure.Factories
             // The series id depends only on the motor's own flag, so two alien motors with the
             // same flag share one series id.
             var seriesId = AlienMotorData.GetAlienMotorSeriesId(alienMotor.GetIsSiemens());
-            // Null when the attribute is absent; the provider receives the missing voltage as
+            // Null when the attribute is absent; the provider receives the missing power as
             // null.
-            var realRatedVoltage =
-                alienMotor.GetAttributeValue(AlienMotorAttributeId.RatedVoltage)?.DomainValue;
-            return new AlienMotorDataProviderForAxis(isArticleSet, productData, seriesId, realRatedVoltage);
+            var ratedPower =
+                alienMotor.GetAttributeValue(AlienMotorAttributeId.RatedPower)?.DomainValue;
+            return new AlienMotorDataProviderForAxis(isArticleSet, productData, seriesId, ratedPower);
         }
 
         internal IMotorDataProviderForAxis CreateLinear(IReadOnlyAxis axis)
@@ -303,9 +305,9 @@ namespace Desktop.Motor.Infrastructure.Factories
             var orderNumber = motor.GetOrderNumbersForConfiguration()?.PrimaryOrderNumber;
             var motorId = motor.GetSelectedBaseTypeDataId();
             // A motor without a stored connection type is treated as triangle connection.
-            var connection = motor.GetConnectionType() ?? Connection.TriangleConnection;
+            var connection = motor.GetConnectionType() ?? Connection.Delta;
             // Europe is the fallback supply system, matching the rotary motor data path.
-            var standardSupplySystem = axis.GetPortfolioSettings()?.GetStandardSupplySystem() ?? StandardSupplySystem.Europe;
+            var standardSupplySystem = axis.GetPortfolioSettings()?.GetStandardSupplySystem() ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
 
             return new MotorDataProviderForAxis(_dbAdapterForMotors, converterDataProvider, orderNumber, motorSpec,
                 portfolioSettings, motorId?.MotorBaseTypeId, connection, MotorVoltageDeterminator, standardSupplySystem);
@@ -340,7 +342,7 @@ namespace Desktop.Motor.Infrastructure.Factories
                 = readOnlyAxis?.GetPortfolioSettings().GetMotorPortfolioSelectionSettings();
 
             // Europe is the fallback when the portfolio settings give no standard supply system.
-            var standardSupplySystem = readOnlyAxis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.Europe;
+            var standardSupplySystem = readOnlyAxis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
             var axisDataForMotor = AxisDataForMotorFactory.GetAxisDataForMotor(readOnlyAxis?.Id);
             var configConsequenceProvider = CreateConfigConsequenceProvider(readOnlyAxis);
 

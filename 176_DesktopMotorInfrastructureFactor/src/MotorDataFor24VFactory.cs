@@ -90,7 +90,7 @@ namespace Desktop.Motor.Infrastructure.Factories
             else
             {
                 selectedMotorOrderNumber = axis.GetMotor()?.GetArticlesFromMotorContainer()
-                    ?.FirstOrDefault(x => x.Type == ArticleType.Motor).OrderNumber;
+                    ?.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct).OrderNumber;
             }
 
             // An axis with no motor selected yields an empty order number rather than null, so

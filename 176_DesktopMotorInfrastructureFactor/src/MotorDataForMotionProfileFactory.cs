@@ -1,7 +1,6 @@
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Enums.Motor;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Common.DomainServices.Interfaces.Database;
 using Shared.Common.Infrastructure.Commons;
@@ -138,7 +137,7 @@ namespace Desktop.Motor.Infrastructure.Factories
 
             // The first argument is true only when a third-party motor exists and its article has
             // a value.
-            return new AlienMotorDataForMotionProfile(alienMotor?.GetArticle().HasValue ?? false, null);
+            return new AlienMotorDataForMotionProfile(alienMotor?.GetArticle() != null, null);
         }
     }
 }

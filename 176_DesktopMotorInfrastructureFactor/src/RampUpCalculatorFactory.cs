@@ -16,6 +16,7 @@ using Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp;
 using Shared.Motor.DomainServices.LoadCalculations;
 using Shared.Motor.DomainServices.MotorVoltage;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
+using IConfigurationResultsProviderFactory = Shared.Motor.Infrastructure.Interfaces.Factories.IConfigurationResultsProviderFactory;
 
 namespace Desktop.Motor.Infrastructure.Factories;
 

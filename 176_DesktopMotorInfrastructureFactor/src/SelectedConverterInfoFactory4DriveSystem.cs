@@ -52,7 +52,7 @@ public class SelectedConverterInfoFactory4DriveSystem : ISelectedConverterInfoFa
 
         // Compared with the default value, so the flag is true as soon as one article of type
         // Converter exists.
-        return new SelectedConverterInfo(convertersWithQuantities.FirstOrDefault(x => x.Type == ArticleType.Converter) != default(ArticleWithQuantity),
+        return new SelectedConverterInfo(convertersWithQuantities.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct) != default(ArticleWithQuantity),
                                          orderNumbers);
     }
 }

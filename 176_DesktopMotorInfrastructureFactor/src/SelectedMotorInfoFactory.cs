@@ -1,31 +1,31 @@
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Cable.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Converter.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorCalculations;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainModel.AlienMotor.Data;
-using Siemens.Sizer.Shared.Motor.DomainModel.LinearMotor;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.DomainServices;
-using Siemens.Sizer.Shared.Motor.DomainServices.AlienMotor;
-using Siemens.Sizer.Shared.Motor.DomainServices.AlienMotor.MotorCalculations;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.DomainServices.MotorVoltage;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums.AlienMotor;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.DomainServices.Interfaces;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainServices.Interfaces.Database;
+using Shared.Converter.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainServices.MotorCalculations;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
+using Shared.Motor.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainModel.AlienMotor.Data;
+using Shared.Motor.DomainModel.LinearMotor;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.DomainServices;
+using Shared.Motor.DomainServices.AlienMotor;
+using Shared.Motor.DomainServices.AlienMotor.MotorCalculations;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.MotorVoltage;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.Enums.AlienMotor;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 
 namespace Desktop.Motor.Infrastructure.Factories
@@ -107,20 +107,20 @@ namespace Desktop.Motor.Infrastructure.Factories
             // returned, so callers always get an object.
             if (motor == null)
             {
-                return new IMotorDomainServicesImplementation.SelectedLinearMotorInfo(
+                return new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.SelectedLinearMotorInfo(
                     DbAdapterForLinearMotors, null, null, null, null);
             }
 
             // FirstOrDefault returns null when no Device article exists, and reading OrderNumber
             // then throws; the motor container is expected to hold a device article.
-            string orderNumber = GetArticles(axis, motor).FirstOrDefault(x => x.Type == ArticleType.Device).OrderNumber;
+            string orderNumber = GetArticles(axis, motor).FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct).OrderNumber;
             LinearMotorProductDataId baseTypeDataId = motor.GetSelectedLinearBaseTypeDataId();
             LinearMotorDimSpecs dimSpecs = motor.GetLinearMotorDimSpecs();
             // Linear motors never ask for the drive-system voltage provider and leave inverter
             // mounting at Undefined.
             IConverterDataProvider converterDataProvider = GetConverterDataProvider(axis, false);
 
-            return new IMotorDomainServicesImplementation.SelectedLinearMotorInfo(
+            return new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.SelectedLinearMotorInfo(
                 DbAdapterForLinearMotors, orderNumber, baseTypeDataId, dimSpecs, converterDataProvider);
         }
 
@@ -129,7 +129,7 @@ namespace Desktop.Motor.Infrastructure.Factories
             IReadOnlyAlienMotor alienMotor = axis?.GetAlienMotor();
             if (alienMotor == null)
             {
-                return new IMotorDomainServicesImplementation.SelectedAlienMotorInfo(
+                return new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.SelectedAlienMotorInfo(
                     DbAdapterForMotors, DbAdapterForOtherMotors, null, false, null, null);
             }
 
@@ -147,10 +147,10 @@ namespace Desktop.Motor.Infrastructure.Factories
             // Without active feature info the calculator is built for a synchronous motor; if the
             // factory returns null, the motor data counts as incomplete.
             bool motorDataComplete = AlienMotorResultsCalculatorFactory
-                .Create(activeFeatureInfo?.Technology ?? Technology.SynchronousMotor, productData, safetyChecks)
+                .Create(activeFeatureInfo?.Technology ?? Technology.RotarySynchronous, productData, safetyChecks)
                 ?.IsMotorDataComplete(activeFeatureInfo) ?? false;
 
-            return new IMotorDomainServicesImplementation.SelectedAlienMotorInfo(
+            return new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.SelectedAlienMotorInfo(
                 DbAdapterForMotors, DbAdapterForOtherMotors, orderNumber, motorDataComplete, activeFeatureInfo, productData?.ConnectionData);
         }
 
@@ -159,8 +159,8 @@ namespace Desktop.Motor.Infrastructure.Factories
             IReadOnlyMotor motor = axis?.GetMotor();
             if (motor == null)
             {
-                return new IMotorDomainServicesImplementation.SelectedRotaryMotorInfo(DbAdapterForMotors,
-                    MotorVoltageDeterminator, null, null, null, null);
+                return new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.SelectedRotaryMotorInfo(DbAdapterForMotors,
+                    MotorVoltageDeterminator, null, null, null, null, default, default, false);
             }
 
             // More than one motor in the load distribution marks a two-motor drive, for example 2
@@ -168,7 +168,7 @@ namespace Desktop.Motor.Infrastructure.Factories
             bool twoMotors = axis.GetLoadDistributionSettings().GetNumberOfMotors() > 1;
             // Same precondition as the linear case: a Device article must be present or this line
             // throws.
-            string orderNumber = GetArticles(axis, motor).FirstOrDefault(x => x.Type == ArticleType.Device).OrderNumber;
+            string orderNumber = GetArticles(axis, motor).FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct).OrderNumber;
 
             // The reader is built from the axis and its motor; the dimensioning specifications
             // come from it, not from the motor directly.
@@ -184,7 +184,7 @@ namespace Desktop.Motor.Infrastructure.Factories
 
             StandardSupplySystem standardSupplySystem = axis.GetPortfolioSettings().GetStandardSupplySystem();
 
-            return new IMotorDomainServicesImplementation.SelectedRotaryMotorInfo(
+            return new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.SelectedRotaryMotorInfo(
                 DbAdapterForMotors, MotorVoltageDeterminator, orderNumber, baseTypeDataId, dimSpecs, converterDataProvider,
                 motorSolution, standardSupplySystem, twoMotors);
         }
@@ -203,7 +203,7 @@ namespace Desktop.Motor.Infrastructure.Factories
 
         private IConverterDataProvider GetConverterDataProvider(IReadOnlyAxis axis,
             bool driveSystemVoltageProviderRequired,
-            InverterMounting inverterMounting = InverterMounting.Undefined)
+            InverterMounting inverterMounting = InverterMounting.Unknown)
         {
             // Value is read before the branch, so a missing divergent supply voltage throws even
             // when the ordinary provider would be returned.
@@ -225,8 +225,9 @@ namespace Desktop.Motor.Infrastructure.Factories
                 return ConverterDataProviderFactory.GetConverterDataProvider(axis.Id);
             }
 
-            IConverterDataProvider converterDataProvider = new IMotorDomainServicesImplementation.ConverterDataProviderForDriveSystem(
-                DbAdapterForFreqConv, supplyVoltage, shortTermFluctationsGiven, shortTermFluctations, inverterMounting);
+            IConverterDataProvider converterDataProvider = new Shared.Motor.DomainServices.IMotorDomainServicesImplementation.ConverterDataProviderForDriveSystem(
+                DbAdapterForFreqConv, supplyVoltage, shortTermFluctationsGiven, shortTermFluctations, inverterMounting,
+                axis.GetMotor()?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == ArticleType.PrimaryProduct)?.OrderNumberWithoutShortOptions);
 
             return converterDataProvider;
         }

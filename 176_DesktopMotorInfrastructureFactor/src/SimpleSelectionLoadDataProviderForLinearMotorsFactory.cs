@@ -1,8 +1,8 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.LoadData;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
-using Siemens.Sizer.Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
+using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.Infrastructure.Factories
 {

@@ -1,7 +1,7 @@
-using Siemens.Sizer.Shared.Motor.DomainModel.LoadData;
-using Siemens.Sizer.Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.Infrastructure.Factories
 {

@@ -1,12 +1,12 @@
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Converter.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Converter.DomainServices.Interfaces;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.Infrastructure.Factories
 {

@@ -5,6 +5,7 @@ using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Shared.Axis.DomainServices;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
@@ -25,6 +26,7 @@ using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMoto
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using System.Xml;
@@ -190,18 +192,18 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
                 (torqueConstant, speedConstant, totalInertia) = GetInertiaDataForAdapterGearedMotor(motor);
             }
 
-            // Only the first article of type SdAss is taken. If the container is null or holds no
+            // Only the first primary-product article is taken. If the container is null or holds no
             // such article, the adapter order number is an empty string. Third-party motors never
             // reach this lookup.
             var articleOfAdapter = (motor
                 .GetArticlesFromAdapterGearedContainer()
-                ?.FirstOrDefault(a => a.Type == ArticleType.SdAss))?.OrderNumberWithSeparators ?? string.Empty;
+                ?.FirstOrDefault(a => a.Type == ArticleType.PrimaryProduct))?.OrderNumberWithSeparators ?? string.Empty;
 
-            // Same rule for the motor order number: first SdAss article, otherwise an empty
+            // Same rule for the motor order number: first primary-product article, otherwise an empty
             // string.
             var articleOrderNumber = (motor
                 .GetArticlesFromMotorContainer()
-                ?.FirstOrDefault(a => a.Type == ArticleType.SdAss))?.OrderNumberWithSeparators ?? string.Empty;
+                ?.FirstOrDefault(a => a.Type == ArticleType.PrimaryProduct))?.OrderNumberWithSeparators ?? string.Empty;
 
             var motorName = motor.Name;
 
@@ -220,7 +222,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
             // The external and internal sums become load and motor inertia in GetInertiaData. Keep
             // this argument order in step with its parameter order.
             var externalInertiaValue = result.CompleteDimensioningData?.DimensioningResults?.SumOfExternalInertia;
-            var internalInertiaValue = result.CompleteDimensioningData?.DimensioningResults?.SumOfInternalInertia.Value;
+            var internalInertiaValue = result.CompleteDimensioningData?.SumOfInternalInertia.Value;
             var inertiaRatioValue = result.CompleteDimensioningData?.DimensioningResults?.InertiaRatio;
 
             return GetInertiaData(inertiaRatioValue, externalInertiaValue, internalInertiaValue);
@@ -249,7 +251,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
             var result = _getGearedMotorDetailsService.RequestSync(input);
 
             var externalInertiaValue = result.GearedMotorData.MotorCompleteDimensioningData?.DimensioningResults?.SumOfExternalInertia;
-            var internalInertiaValue = result.GearedMotorData.MotorCompleteDimensioningData?.DimensioningResults?.SumOfInternalInertia.Value;
+            var internalInertiaValue = result.GearedMotorData.MotorCompleteDimensioningData?.SumOfInternalInertia.Value;
             var inertiaRatioValue = result.GearedMotorData.MotorCompleteDimensioningData?.DimensioningResults?.InertiaRatio;
 
             return GetInertiaData(inertiaRatioValue, externalInertiaValue, internalInertiaValue);
@@ -276,7 +278,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
             var result = _getAdapterGearedMotorDetailsService.RequestSync(input);
 
             var externalInertiaValue = result.GearedMotorData.MotorCompleteDimensioningData?.DimensioningResults?.SumOfExternalInertia;
-            var internalInertiaValue = result.GearedMotorData.MotorCompleteDimensioningData?.DimensioningResults?.SumOfInternalInertia.Value;
+            var internalInertiaValue = result.GearedMotorData.MotorCompleteDimensioningData?.SumOfInternalInertia.Value;
             var inertiaRatioValue = result.GearedMotorData.MotorCompleteDimensioningData?.DimensioningResults?.InertiaRatio;
 
             return GetInertiaData(inertiaRatioValue, externalInertiaValue, internalInertiaValue);
@@ -284,7 +286,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
 
         /// <summary>
         /// Assembles the input by hand instead of through ServiceInputFactory, because it needs the
-        /// adapter-geared configuration results provider and includeAdapter set to true.
+        /// adapter-geared configuration results provider and useConfiguration set to true.
         /// </summary>
         private GetAdapterGearedMotorDetailsInput GetInputDataForAdapterGearedMotorDetails(IReadOnlyMotor motor)
         {
@@ -324,7 +326,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
                 new PortfolioAndDimSpecSettings(portfolioSettings, gearedDimSpecs.MotorDimSpecs, 
                     gearedDimSpecs.GearedSpecificDimSpecs, voltageDeterminationSettings), 
                 _auxiliaryInterfacesFactory.Create(axis), 
-                configurationResultsProvider, includeAdapter: true, orderNumbersAtDistribution4ND_4THHB, 
+                configurationResultsProvider, useConfiguration: true, orderNumbersAtDistribution4ND_4THHB, 
                 loadDistributionType: loadDistributionType);
         }
 
@@ -338,7 +340,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
             var result = _getDriveSystemDetailsService.RequestSync(input);
 
             var externalInertiaValue = result.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData?.DimensioningResults?.SumOfExternalInertia;
-            var internalInertiaValue = result.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData?.DimensioningResults?.SumOfInternalInertia.Value;
+            var internalInertiaValue = result.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData?.SumOfInternalInertia.Value;
             var inertiaRatioValue = result.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData?.DimensioningResults?.InertiaRatio;
 
             return GetInertiaData(inertiaRatioValue, externalInertiaValue, internalInertiaValue);
@@ -383,7 +385,7 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
 
             var loadDistributionType = serviceInputFromAdapterFactory.GetLoadDistributionType();
 
-            // The arguments are positional after includeAdapter. The braking resistor, order
+            // The arguments are positional after useConfiguration. The braking resistor, order
             // numbers and distribution type must stay in the order the input's constructor
             // expects.
             var input = new GetDriveSystemDetailsInput(
@@ -391,8 +393,8 @@ namespace Desktop.Motor.Infrastructure.ProjectExport
                 new LoadRelatedData(loadDataProviderForRotaryMotors), 
                 new PortfolioAndDimSpecSettings(portfolioSettings, gearedDimSpecs.MotorDimSpecs, 
                     gearedDimSpecs.GearedSpecificDimSpecs, voltageDeterminationSettings), 
-                new AuxiliaryInterfaces(converterDataProvider, checkMotorConverterCombination, axisDataForMotors), 
-                configResultsProvider, includeAdapter: true, driveSystemBrakingResistorDimensioning, 
+                new AuxiliaryInterfaces(converterDataProvider, checkMotorConverterCombination, axisDataForMotors, null), 
+                configResultsProvider, useConfiguration: true, driveSystemBrakingResistorDimensioning, 
                 orderNumbersAtDistribution4ND_4THHB, loadDistributionType);
             return input;
         }

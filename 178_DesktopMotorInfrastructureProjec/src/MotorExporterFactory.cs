@@ -1,16 +1,16 @@
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.Infrastructure.ProjectExport.Interfaces;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetMotorDetails;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.Infrastructure.ProjectExport.Interfaces;
+using Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
+using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
+using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
+using Shared.Motor.ApplicationServices.SS_GetMotorDetails;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.Infrastructure.ProjectExport
 {

@@ -8,5 +8,15 @@ public enum ValidationState
     __Uninitialized__,
     Pending,
     Done,
-    Failed
+    Failed,
+    // The names the UI backend strategies (141, 158, 107, 181, ...) give the same states: the controller state machine
+    // starts a service unless the inputs have failed.
+    Valid = Done,
+    NotValid = Failed,
+    InputMissing = Failed,
+    Waiting = Pending,
+    // The names the motor brokers (175) give their input states; the broker state machine starts the service unless
+    // the inputs are pending.
+    Completed = Done,
+    ValidationIsNotPossible = Failed,
 }

@@ -8,7 +8,7 @@ namespace Shared.Load.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read and write access to a load cycle device.
 /// </summary>
-public interface ILoadCycle : IReadOnlyLoadCycle
+public interface ILoadCycle : IReadOnlyLoadCycle, ITransmission
 {
     void SetDiscretizationValidationState(ValidationState validationState);
 
@@ -30,6 +30,4 @@ public interface ILoadCycle : IReadOnlyLoadCycle
     void TriggerBrakeHintMessageInStorage(LoadCycleData loadCycle);
 
     void SetLastValidDiscretizedLoad(DiscretizedLoad discretized);
-
-    bool TrySetTransmission(Transmission transmission);
 }

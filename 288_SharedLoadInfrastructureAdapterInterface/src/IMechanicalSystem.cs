@@ -13,13 +13,11 @@ namespace Shared.Load.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read and write access to a mechanical system device; each Set returns whether a value was written.
 /// </summary>
-public interface IMechanicalSystem : IReadOnlyMechanicalSystem
+public interface IMechanicalSystem : IReadOnlyMechanicalSystem, ITransmission
 {
     bool SetParameterValue(ParameterValue parameterValue);
 
     bool SetSelectorValue(string name, string selectorValue, List<ParameterValue> updatedParameterList, Dictionary<string, UnitId> units);
-
-    bool TrySetTransmission(Transmission transmission);
 
     bool SetUnitValue(string parameterName, UnitId unitId);
 

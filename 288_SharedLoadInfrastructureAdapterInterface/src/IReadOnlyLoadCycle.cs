@@ -9,7 +9,7 @@ namespace Shared.Load.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read access to a load cycle device (load cycle, load cycle import, constant load or load characteristic).
 /// </summary>
-public interface IReadOnlyLoadCycle : IReadOnlyNamedIdentifiable
+public interface IReadOnlyLoadCycle : IReadOnlyNamedIdentifiable, IReadOnlyTransmission
 {
     LoadCycleData GetLoadCycleData();
 
@@ -34,8 +34,6 @@ public interface IReadOnlyLoadCycle : IReadOnlyNamedIdentifiable
     DiscretizedLoad GetLastValidDiscretizedLoad();
 
     string GetOpenXMLFilename();
-
-    bool TryGetTransmission(out Transmission transmission);
 
     bool TryGetMechanicalSystemDefinition(out MechanicalSystemDefinition mechanicalSystemDefinition);
 

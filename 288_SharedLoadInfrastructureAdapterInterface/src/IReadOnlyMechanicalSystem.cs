@@ -13,15 +13,13 @@ namespace Shared.Load.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read access to a mechanical system device; each TryGet returns false when the value is not stored.
 /// </summary>
-public interface IReadOnlyMechanicalSystem : IReadOnlyNamedIdentifiable
+public interface IReadOnlyMechanicalSystem : IReadOnlyNamedIdentifiable, IReadOnlyTransmission
 {
     bool TryGetMechanicalSystemDefinition(out MechanicalSystemDefinition mechanicalSystemDefinition);
 
     bool TryGetParameterValues(out List<ParameterValue> parameterValues);
 
     bool TryGetSelectorValues(out Dictionary<string, string> selectorValues);
-
-    bool TryGetTransmission(out Transmission transmission);
 
     bool TryGetUnitValues(out Dictionary<string, UnitId> unitValues);
 

@@ -1,4 +1,3 @@
-using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.ConfigurationEngineInterface;
 
 namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
@@ -6,13 +5,8 @@ namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// A braking module of a DC link (implemented by the DC link plug-in's BrakingModule).
 /// </summary>
-public interface IBrakingModule
+public interface IBrakingModule : IReadOnlyBrakingModule
 {
-    string Id { get; }
-    string GetModuleId();
-    string GetName();
-    System.Collections.Generic.IEnumerable<Shared.Common.DomainModel.Commons.ArticleWithQuantity> GetArticles();
-    string GetBrakingResistorId();
-    IOrderNumbers GetOrderNumbersForConfiguration();
-    TypeOfConstruction? GetTypeOfConstruction();
+    void SetBrakingResistor(IConfiguration configuration);
+    void SetName(string name);
 }

@@ -1,3 +1,19 @@
+using Shared.DCLink.DomainServices.Helpers;
+using Shared.DCLink.DomainModel.DcLink24V;
+using Shared.Common.DomainModel.Commons;
+using System.Collections.Immutable;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.DCLink.ApplicationServices.DcLink24V.VS_ValidateDcLink24VGroups;
+using Shared.DCLink.ApplicationServices.VS_CalculatePowerData;
+using Shared.DCLink.ApplicationServices.VS_CalculateTotalCapacitance;
+using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkArrangement;
+using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor;
+using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkCapacitance;
+using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkPowerSuitability;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.DomainModel.Arrangement;
+
 namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
 
 /// <summary>
@@ -45,4 +61,44 @@ public interface IReadOnlyDCLink : Shared.Common.Infrastructure.Commons.NewAdapt
     string GetDCLinkFrameSize();
     int GetDCLinkLogicalGroup();
     IReadOnlyList<IReadOnlyList<Shared.DCLink.DomainModel.Arrangement.ArrangementItem>> GetArrangement();
+
+    // Stored states and results of the DC-link checks, read by the DC-link brokers.
+    List<AdditionalPower> GetAdditionalPowers();
+    IEnumerable<ArrangementOrderData> GetArrangementOrderData();
+    List<PowerData>? GetCalculatedPowerData();
+    ValidationResult GetCommonValidationResult();
+    ValidationState GetCommonValidationState();
+    List<string> GetDCLinkContinuousPowerSelection();
+    List<string> GetDCLinkMaxPowerSelection();
+    bool? GetMeanBrakingPowerEnabled();
+    int GetOrderedDCLinkBridgesPackCount();
+    IEnumerable<PowerGroupInfo> GetPowerGroups();
+    bool GetShouldConsiderAdditionalPowersCheckStatus();
+    bool GetShowPowerComponents();
+    IEnumerable<ConnectedAxes> GetValidatedAxes();
+    ValidationResult GetValidationResult();
+    ValidationResult GetValidationResultForPowerData();
+    ValidationState GetValidationState();
+    ValidationState GetValidationStateForArrangement();
+    ValidationState GetValidationStateForPowerData();
+    ValidationState GetValidationStateForTotalCapacitanceCalculation();
+    Shared.Common.Infrastructure.Commons.NewAdapterGeneration.IReadOnlyBrokerStateManager<ValidateDcLink24VGroupsResult> Validate24VGroups { get; }
+
+    // Read by the DC-link UI backend (power groups, braking resistor, arrangement, 24 V).
+    bool ContinuousPowerSelectionExistsForAxis(string axisId);
+    IEnumerable<TypeOfConstruction> GetAssignedLineModuleConstructions();
+    ValidateDcLinkBrakingResistorResult? GetBrakingResistorValidation();
+    List<string> GetDCLinkPowerAxisSelection();
+    CalculatedPowerValuesValidation? GetDcLinkPowerSuitabilityValuesValidation();
+    bool GetIs24VResetNecessary();
+    PowerCalculationMethod GetPowerCalculationMethodByGroupId(int groupId);
+    PowerFactors GetPowerFactorsByGroupId(int groupId);
+    PowerGroupInfo GetPowerGroupingByGroupId(int groupId);
+    IEnumerable<ArticleWithQuantity> GetTerminalAdapterArticles();
+    ValidateDcLinkArrangementResult GetValidationResultForArrangement();
+    ValidationState GetValidationStateForBrakingResistor();
+    bool MaxPowerSelectionExistsForAxis(string axisId);
+    IEnumerable<ArticleWithQuantity> GetArticles();
+    ValidateDcLinkCapacitanceResult? GetDcLinkCapacitanceValidation();
+    ValidationState GetValidationStateForDcLinkCapacitance();
 }

@@ -24,6 +24,9 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
     /// <summary>Id of the group the control electronics sit in (empty without one).</summary>
     string ParentId { get; }
     IEnumerable<Cyravex.Plugin.IReadOnlyDevice> GetControlUnits();
+
+    /// <summary>The control units of the group counted by type.</summary>
+    IDictionary<Shared.Common.DomainModel.Commons.Enums.ControlUnitType, int> CountControlUnitsByType();
 }
 
 /// <summary>

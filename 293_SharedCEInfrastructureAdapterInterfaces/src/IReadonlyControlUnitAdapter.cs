@@ -4,7 +4,9 @@ using FunctionModule = Shared.Common.DomainModel.Commons.Enums.FunctionModule;
 using Shared.CE.DomainModel;
 using Shared.CE.DomainModel.TerminalModules;
 using Shared.CE.DomainModel.Validation;
+using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.CE.ApplicationServices.VS_AxisFrequencyLimitValidation;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
 
 namespace Shared.CE.Infrastructure.Adapter.Interfaces;
@@ -15,6 +17,9 @@ namespace Shared.CE.Infrastructure.Adapter.Interfaces;
 public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
 {
     string Name { get; }
+
+    /// <summary>Group path and name of the control unit in the project tree (115's adapter; 158 lists it).</summary>
+    string ProjectRepresentationPath { get; }
 
     IReadOnlyDriveCliqAdapter DriveCliq { get; }
 
@@ -47,6 +52,9 @@ public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
     IDictionary<int, int> CountOtherControlUnitsByInternalIdInGroup();
 
     IList<FunctionModule> GetFunctionModules(AxisType? axisType, string cncSoftware, IEnumerable<FunctionModule> nonSupportedFunctionModules = null);
+
+    /// <summary>Stored state of the axis control mode check of the unit.</summary>
+    ValidationState GetAxisControlModeValidationState();
 }
 
 /// <summary>
@@ -57,4 +65,37 @@ public interface IControlUnitAdapter : IReadonlyControlUnitAdapter
     new IDriveCliqAdapter DriveCliq { get; }
 
     new IBrokerStateManager<CrossControlUnitValidationData> CrossControlUnitValidator { get; }
+
+    // State and results of the control unit's own checks, written by the CE brokers.
+    void SaveValidationState(ValidationState validationState);
+
+    void SaveValidationResult(AssignmentValidationData assignmentValidationData, TerminalModuleValidationData terminalModuleValidationData, CoupledDrivesValidationData coupledDrivesValidationData, double? utilization, bool hasConfig, IConfigurationStatus configurationStatus);
+
+    void DeleteValidationResults();
+
+    void DeleteValidationState();
+
+    void SaveSafetyLicenceValidationState(ValidationState validationState);
+
+    void DeleteSafetyLicenceValidationState();
+
+    void SaveSafetyLicenceValidationResult(SafetyLicenceValidationFlags safetyLicenceValidationFlags);
+
+    void DeleteSafetyLicenceValidationResult();
+
+    void SaveAxisFrequencyLimitValidationState(ValidationState validationState);
+
+    void SaveAxisFrequencyLimitValidationResult(AxisFrequencyLimitValidationResult result);
+
+    void DeleteAxisFrequencyLimitValidationResult();
+
+    void DeleteAxisFrequencyLimitValidationState();
+
+    void SaveAxisControlModeValidationState(ValidationState validationState);
+
+    void DeleteAxisControlModeValidationState();
+
+    void SaveAxisControlModeValidationResult(AxisControlModeValidationFlags controlModeValidationFlags);
+
+    void DeleteAxisControlModeValidationResult();
 }

@@ -68,6 +68,13 @@ namespace STS_3RW.Model
         /// <summary>High short-circuit current rating.</summary>
         SCCR
     }
+    /// <summary>System of units that the soft-starter tool is started with (its name is handed to the boot loader).</summary>
+    public enum MetricSystem
+    {
+        IEC,
+        Nema,
+        Metric
+    }
 }
 
 namespace STS_3RW.Model.Enums

@@ -12,5 +12,15 @@ public enum ReturnGroupTypes
     OnlyNormalGroup,
     OnlyNormalGroupAndNoTemplate,
     OnlyNormalGroupAndTemplate,
-    AllGroupsAndNoTemplate
+    AllGroupsAndNoTemplate,
+
+    // The names that 016's ConfigurationWizardService.GetGroups switches on, for the same selections.
+    All = AllGroups,
+    None = AllGroupsAndNoTemplate,
+    NormalGroup = OnlyNormalGroup,
+    NormalGroupTemplate = OnlyNormalGroupAndTemplate,
+    NormalGroupNormalGroup = OnlyNormalGroupAndNoTemplate,
+    SubGroup = OnlySubGroup,
+    SubGroupTemplate = OnlySubGroupAndTemplate,
+    SubGroupNormalGroup = OnlySubGroupAndNoTemplate
 }

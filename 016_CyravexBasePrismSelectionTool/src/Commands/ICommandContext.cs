@@ -2,17 +2,12 @@ using System.IO;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Base.Prism.SelectionTool.Views.MailViewer;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Business.Model;
-using Cyravex.Business.SelectionTool.Helpers;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
-using Cyravex.Extensions;
-using Cyravex.Software.Client.LogClient;
 using Microsoft.Extensions.DependencyInjection;
 using System.IO.Compression;
-using Cyravex.Base.Prism.SelectionTool.TstCloud.Business;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands
 {

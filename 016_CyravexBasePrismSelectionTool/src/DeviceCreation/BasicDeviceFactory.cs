@@ -2,7 +2,6 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Devices;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 

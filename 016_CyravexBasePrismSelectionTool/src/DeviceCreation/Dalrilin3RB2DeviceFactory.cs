@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.Base.Helpers;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

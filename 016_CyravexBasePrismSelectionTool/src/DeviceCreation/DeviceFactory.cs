@@ -3,7 +3,6 @@ using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.DeviceCreation;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Devices;
 using Cyravex.Business.SelectionTool.Services;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation

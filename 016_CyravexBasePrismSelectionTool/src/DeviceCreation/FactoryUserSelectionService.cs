@@ -6,7 +6,6 @@ using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.PropertySystem;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation

@@ -3,7 +3,6 @@ using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Graph.PropertySystem;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
 {

@@ -2,7 +2,6 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.PropertySystem;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
 {

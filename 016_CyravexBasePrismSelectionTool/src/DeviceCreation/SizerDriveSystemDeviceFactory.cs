@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.General;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

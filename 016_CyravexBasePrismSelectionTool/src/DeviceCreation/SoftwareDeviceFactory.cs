@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Cyravex.Base.Locale;
-using Cyravex.Base.Prism.SelectionTool.General;
 using Cyravex.Base.Services;
 using Cyravex.Base.Services.Resources;
 using Cyravex.Business.ProductDefinition.Helper;
@@ -12,11 +11,9 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.Services;
-using Cyravex.Business.Services.SelectionMValues;
 using Cyravex.Graph;
 using Cyravex.ServiceLocation;
 using Cyravex.Shared.Units;
-using Cyravex.XGraph.Extensions;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation;
 

@@ -1,5 +1,4 @@
 using Cyravex.Base.Locale;
-using Cyravex.Base.Prism.SelectionTool.General;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection;
-using Cyravex.Base.Prism.SelectionTool.General;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.Services;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
-using Cyravex.Business.Helper;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific;
-using Cyravex.Business.SelectionTool.Specific.Optimizer;
-using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
 {

@@ -6,7 +6,7 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;

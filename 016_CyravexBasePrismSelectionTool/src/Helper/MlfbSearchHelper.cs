@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Cyravex.Base.Prism.SelectionTool.Helper.Ipc;
 using Cyravex.Base.Services;
 using Cyravex.Base.Services.Resources;
 using Cyravex.Base.ValueObjects.Search;

@@ -1,5 +1,4 @@
 using System;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Networking;
 using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.Base.Prism.SelectionTool.Helper

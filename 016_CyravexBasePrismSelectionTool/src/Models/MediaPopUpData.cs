@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 
 namespace Cyravex.Base.Prism.SelectionTool.Models;

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
-using Cyravex.Plugin.ArticleText;
+using static Cyravex.Plugin.ArticleText;
 
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin

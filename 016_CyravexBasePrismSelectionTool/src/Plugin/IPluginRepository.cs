@@ -11,10 +11,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Cloud;
 using Cyravex.Business.SelectionTool.ProjectTree;
-using Cyravex.Plugin.PluginDataProviderService;
 using Cyravex.Plugin.TstEcad;
-using Cyravex.Plugin.Valueobjects;
-using Cyravex.Shared.Preferences;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin
 {

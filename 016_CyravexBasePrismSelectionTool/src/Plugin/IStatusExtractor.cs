@@ -1,4 +1,3 @@
-using Cyravex.Plugin.PluginDataProviderService;
 using Cyravex.Rule;
 using System.Collections.Generic;
 

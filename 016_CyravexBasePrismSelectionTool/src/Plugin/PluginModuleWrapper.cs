@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.Model.Strategies;
 using Cyravex.Base.Locale;
@@ -5,10 +6,8 @@ using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.ComponentModel;
-using Cyravex.Base.SelectionTool.Model.ApiAccess;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ApiAccess;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Messaging;
 using Cyravex.Plugin;

@@ -1,6 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
+using static Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 using Cyravex.Plugin;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin;

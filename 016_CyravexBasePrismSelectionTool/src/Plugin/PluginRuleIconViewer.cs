@@ -2,7 +2,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Wpf.Controls;
-using Cyravex.Plugin.Wpf.Converters.Lookup;
+using static Cyravex.Plugin.Wpf.Converters.Lookup;
 using Cyravex.Plugin.Wpf.Services;
 using Cyravex.Windows.Controls.Icons;
 

@@ -1,6 +1,5 @@
 using Cyravex.Base.Locale;
 using Cyravex.Base.Services;
-using Cyravex.Base.Shared.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 

@@ -3,7 +3,7 @@ using System.Globalization;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
-using Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
+using static Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin;
 

@@ -1,3 +1,4 @@
+using Stimulsoft.Report;
 using System.Collections.Generic;
 using Stimulsoft.Report.Components;
 

@@ -26,7 +26,7 @@ using Cyravex.Plugin.Cloud;
 using Cyravex.Windows;
 using Cyravex.Windows.ApplicationTermination;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Windows.Threading.AsynchronousPublisher;
+using static Cyravex.Windows.Threading.AsynchronousPublisher;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
 

@@ -5,14 +5,12 @@ using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection;
 using Cyravex.Base.Services;
 using Cyravex.Business;
-using Cyravex.Business.SelectionTool.Calculation.Context;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.ValueObjects;
 using Cyravex.Collections.Generic;
-using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 using Cyravex.SelectionTool.Business.Calculation.IoSystems;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services;

@@ -1,4 +1,3 @@
-using Cyravex.Services;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services;
 

@@ -1,11 +1,10 @@
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
-using Cyravex.Base.Prism.SelectionTool.Plugin.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.ObjectExtension;
+using static Cyravex.ObjectExtension;
 using Cyravex.Plugin;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services;

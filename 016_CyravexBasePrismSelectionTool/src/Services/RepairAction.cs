@@ -1,5 +1,4 @@
 using System;
-using Cyravex.Base.Prism.Services;
 using JetBrains.Annotations;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services

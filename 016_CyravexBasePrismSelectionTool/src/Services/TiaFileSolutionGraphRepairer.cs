@@ -18,7 +18,7 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.Controller.S7400;

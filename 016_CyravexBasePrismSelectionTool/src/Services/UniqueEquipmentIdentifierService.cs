@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.Model.Bindings.ReferenceText;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Text;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.AppComponents;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare;
 using Cyravex.Base.Prism.SelectionTool.Commands;

@@ -4,7 +4,6 @@ using System.Windows.Data;
 using Cyravex.Base.Text;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
-using Cyravex.Windows.Markup.EnumerationExtension;
 
 namespace Cyravex.Base.Prism.SelectionTool.Text
 {

@@ -17,7 +17,8 @@ public readonly struct IndustryConfigurationValues
             public enum ActionTypes
             {
                 Check,
-                Edit
+                Edit,
+                None
             }
         }
 
@@ -40,7 +41,8 @@ public readonly struct IndustryConfigurationValues
     public enum CheckStates
     {
         Failed,
-        Succeeded
+        Succeeded,
+        Complete
     }
 
 }

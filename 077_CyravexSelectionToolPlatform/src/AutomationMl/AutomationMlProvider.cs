@@ -1,3 +1,4 @@
+using Cyravex.Base.ValueObjects;
 using System;
 using System.IO;
 using System.Linq;
@@ -6,12 +7,8 @@ using System.Xml.Linq;
 using Cyravex.Aml.Apc;
 using Cyravex.Aml.Apc.Common;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.Common.ProfinetGraphElements;
 using Cyravex.Aml.Common;
-using Cyravex.Aml.Common.IO;
 using Cyravex.Aml.Common.Schema;
-using Cyravex.Aml.Common.Serialization;
-using Cyravex.Aml.Common.Validation;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

@@ -1,3 +1,4 @@
+using Cyravex.Base.ValueObjects;
 using System.Threading.Tasks;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;

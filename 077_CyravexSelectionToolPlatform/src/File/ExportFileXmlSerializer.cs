@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Siemens.Industrial.Configuration.Commons.StreamingServices;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Xml;
-using Siemens.Industrial.Configuration.Commons.StreamingServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using Cyravex.Aml.Apc.Common;
-using Cyravex.Base.Logging.Interfaces;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;

@@ -1,3 +1,4 @@
+using Cyravex.SelectionTool.Platform.Data.DatabaseService;
 namespace Cyravex.SelectionTool.Platform.Product;
 
 /// <summary>

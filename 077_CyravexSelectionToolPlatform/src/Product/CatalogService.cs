@@ -110,7 +110,7 @@ public class CatalogService : Cyravex.Business.SelectionTool.Model.Catalog.ICata
         // Unknown item types become UnspecifiedCatalogItem. An Article passes its Id twice.
         return entity.ItemType switch
         {
-            "DeviceType" => new Business.SelectionTool.Model.Catalog.Catalog(entity.Text, entity.Id),
+            "DeviceType" => new Cyravex.Business.SelectionTool.Model.Catalog.Catalog(entity.Text, entity.Id),
             "Folder" => new FolderCatalogItem(entity.Text, entity.Id),
             "Article" => new ArticleCatalogItem(entity.Text, entity.Id, entity.Id),
             "Command" => new CommandCatalogItem(entity.Text, entity.Id),

@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Business.App;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Converter;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.SelectionTool.Platform.Data.DatabaseService;

@@ -6,7 +6,6 @@ using Cyravex.Base.Services;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Diagnostics;
 
 namespace Cyravex.SelectionTool.Platform.Product
 {

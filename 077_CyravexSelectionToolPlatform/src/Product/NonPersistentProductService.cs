@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Helper;
-using Cyravex.Base.SelectionTool.Product;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Cache;

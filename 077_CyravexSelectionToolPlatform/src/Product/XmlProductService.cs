@@ -1,3 +1,4 @@
+using static Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 namespace Cyravex.SelectionTool.Platform.Product
 {
     using System;
@@ -24,17 +25,13 @@ namespace Cyravex.SelectionTool.Platform.Product
     using Cyravex.Business.SelectionTool.Model.Network;
     using Cyravex.Business.SelectionTool.Services;
     using Cyravex.Business.SelectionTool.Services.Editions;
-    using Cyravex.Business.SelectionTool.Services.Languuages;
     using Cyravex.Business.SelectionTool.Specific.WlanDistanceConfigurator;
     using Cyravex.Business.ValueObjects;
     using Cyravex.Cache;
     using Cyravex.Business.SelectionTool.Model.ValueObjects;
-    using Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
-    using Cyravex.Business.ValueObjects.Connectors;
     using Cyravex.Collections;
     using Cyravex.Graph;
     using Cyravex.Logging;
-    using Cyravex.Mine;
     using Cyravex.PropertyGrid;
     using Cyravex.SelectionTool.Business.Filters.AccessoryCatalogFilter;
     using Cyravex.SelectionTool.Business.Filters.Catalog;

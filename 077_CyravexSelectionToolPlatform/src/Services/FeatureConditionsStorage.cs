@@ -6,7 +6,6 @@ using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping;
 using Cyravex.Base.Services;
 using Cyravex.Business.Configuration;
 using Cyravex.Collections.Generic;
-using Cyravex.Extensions;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Platform.FeatureFlags.Expressions;
 using Cyravex.SelectionTool.Platform.FeatureFlags.Serialization;
@@ -165,6 +164,19 @@ namespace Cyravex.SelectionTool.Platform.Services
             }
 
             return _data.GetKeyValue(featureId);
+        }
+
+        /// <summary>
+        /// Drops the loaded conditions, so that the next request reads the files again.
+        /// </summary>
+        public Task RefreshAsync()
+        {
+            lock (_lockObject)
+            {
+                _data = null;
+            }
+
+            return Task.CompletedTask;
         }
 
         #endregion

@@ -14,7 +14,6 @@ using Cyravex.Base.ValueObjects.StartPages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Platform.Data.DatabaseService;
-using Cyravex.Business.Internal;
 using Cyravex.Business.SelectionTool.Services.Editions;
 
 namespace Cyravex.SelectionTool.Platform.Services

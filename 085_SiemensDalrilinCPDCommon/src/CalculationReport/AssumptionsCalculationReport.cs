@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Documents;
 
 using Siemens.Dalrilin.CableDimensioning.Common;
+using Section = System.Windows.Documents.Section;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport;
 

@@ -1,7 +1,6 @@
 using System.Windows.Documents;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.ReportGenerator2;
 using Siemens.Dalrilin.Sts;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport

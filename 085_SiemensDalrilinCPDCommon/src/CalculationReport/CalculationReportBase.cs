@@ -5,11 +5,9 @@ using System.Linq;
 using Cyravex.Plugin.Product.LoadFeeder2;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Common;
-using Siemens.Dalrilin.CableDimensioning.CurveDataLib.Helpers;
 using Siemens.Dalrilin.CPD.Common.FootNotes;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Logger;
-using Siemens.Dalrilin.Sts.Shared.Helpers;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport
 {

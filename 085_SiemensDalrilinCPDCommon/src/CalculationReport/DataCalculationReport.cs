@@ -4,6 +4,7 @@ using System.Windows.Documents;
 using Siemens.Dalrilin.CableDimensioning.Common;
 
 using Cyravex.Plugin.Product.LoadFeeder;
+using Section = System.Windows.Documents.Section;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport;
 
@@ -83,6 +84,6 @@ public class DataCalculationReport : CalculationReportBase
     {
         // One-pole loads, with or without an auxiliary, get Ik1max; every other pole setting gets
         // Ik3max.
-        return pole is Poles.OnePoleLoad or Poles.OnePoleOneAuxiliary ? GetText("Ik1max") : GetText("Ik3max");
+        return pole is Poles.One or Poles.OnePlusNeutral ? GetText("Ik1max") : GetText("Ik3max");
     }
 }

@@ -5,6 +5,7 @@ using System.Windows.Documents;
 using Siemens.Dalrilin.CableDimensioning.Common;
 
 using Cyravex.Plugin.Product.LoadFeeder;
+using Section = System.Windows.Documents.Section;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport;
 

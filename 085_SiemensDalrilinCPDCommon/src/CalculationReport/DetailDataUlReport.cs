@@ -1,11 +1,7 @@
 using System.Windows;
 using System.Windows.Documents;
-using Cyravex.Plugin.Product.CableDimensioning.UL;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CableDimensioning.Model;
-using Siemens.Dalrilin.CableDimensioning.UL;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.ReportGenerator2;
 using Siemens.Dalrilin.Sts;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport

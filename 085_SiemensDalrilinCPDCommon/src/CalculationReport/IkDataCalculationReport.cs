@@ -1,10 +1,9 @@
 using System.Windows;
 using System.Windows.Documents;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CableDimensioning.Calculation.IkResultIec;
+using static Siemens.Dalrilin.CableDimensioning.Calculation.IkResultIec;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.ReportGenerator2;
 using Siemens.Dalrilin.Sts;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport

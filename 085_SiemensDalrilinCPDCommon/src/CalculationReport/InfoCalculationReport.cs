@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
 using Cyravex.Plugin.Product;
+using LoadFeeder = Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.ReportGenerator2;
 using Siemens.Dalrilin.Sts;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport

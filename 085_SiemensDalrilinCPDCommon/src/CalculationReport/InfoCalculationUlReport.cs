@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Documents;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
-using Siemens.Dalrilin.CableDimensioning.Parsing;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport
 {
@@ -196,7 +195,7 @@ namespace Siemens.Dalrilin.CPD.Common.CalculationReport
 
             // The terminal temperature row, after a blank spacer row, appears only when the inside
             // cabinet standard is UL.
-            if (m_InfeedSettings is not null && m_InfeedSettings.ElectricalNet?.ElectricalStandardInsideCabinet == Standard.UL)
+            if (m_InfeedSettings is not null && m_InfeedSettings.ElectricalNet?.ElectricalStandardInsideCabinet == Standard.UL508)
             {
                 ReportBaseHelper.AddRowWithoutAlignment(currentRowGroup, string.Empty, string.Empty, ref i);
                 // A null cable gives a null value for this cell.

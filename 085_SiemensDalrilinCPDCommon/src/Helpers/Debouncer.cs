@@ -1,8 +1,8 @@
-using Siemens.Dalrilin.CPD.Common.Disposable;
 
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using Siemens.Dalrilin.CPD.Common.Disposable;
 
 using TimerCallback = System.Threading.TimerCallback;
 

@@ -2,6 +2,8 @@ using Siemens.Dalrilin.CPD.Common.Logger;
 
 using System.Reflection;
 
+using System.IO;
+
 namespace Siemens.Dalrilin.CPD.Common.Helpers
 {
     public static class FileHashChecker

@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
             m_LoadDefaultsIec.InstallationMethod.Translate<IecInstallationMethodPlugin, InstallationMethodIec>();
 
         public Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial ConductorMaterial =>
-            m_LoadDefaultsIec.ConductorMaterial.Translate<Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial, ConductorMaterial>();
+            m_LoadDefaultsIec.ConductorMaterial.Translate<Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial, Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial>();
 
         public Cyravex.Plugin.Product.LoadFeeder.Isolation Isolation =>
             m_LoadDefaultsIec.Isolation.Translate<Cyravex.Plugin.Product.LoadFeeder.Isolation, Isolation>();

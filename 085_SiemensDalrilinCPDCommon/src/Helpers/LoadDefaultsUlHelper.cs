@@ -41,11 +41,11 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
             // Only sizes 10, 8, 7, 6 and 5 are accepted; any other value throws.
             return m_LoadDefaultsUl.MinimumCableCrossSectionOutside switch
             {
-                CrossSectionUl._10 => UlCrossSection._10,
-                CrossSectionUl._8 => UlCrossSection._8,
-                CrossSectionUl._7 => UlCrossSection._7,
-                CrossSectionUl._6 => UlCrossSection._6,
-                CrossSectionUl._5 => UlCrossSection._5,
+                CrossSectionUl._10 => UlCrossSection.AWG_10,
+                CrossSectionUl._8 => UlCrossSection.AWG_8,
+                CrossSectionUl._7 => UlCrossSection.AWG_7,
+                CrossSectionUl._6 => UlCrossSection.AWG_6,
+                CrossSectionUl._5 => UlCrossSection.AWG_5,
                 _ => throw new ArgumentException("type not defined in switch case")
             };
         }
@@ -57,23 +57,23 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
 
             if (temperature.IsEqual(60))
             {
-                return UlTerminalTemperature._60;
+                return UlTerminalTemperature.Celsius60;
             }
 
             // A 65 degree setting maps to the 60 degree value, not to a 65 degree one.
             if (temperature.IsEqual(65))
             {
-                return UlTerminalTemperature._60;
+                return UlTerminalTemperature.Celsius60;
             }
 
             if (temperature.IsEqual(75))
             {
-                return UlTerminalTemperature._75;
+                return UlTerminalTemperature.Celsius75;
             }
 
             if (temperature.IsEqual(90))
             {
-                return UlTerminalTemperature._90;
+                return UlTerminalTemperature.Celsius90;
             }
 
             // Any temperature other than 60, 65, 75 or 90 throws.

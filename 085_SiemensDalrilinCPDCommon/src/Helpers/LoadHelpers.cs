@@ -73,7 +73,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
         {
             var isValid = false;
             string? errorStr = null;
-            if (location == LoadLocation.Inside)
+            if (location == LoadLocation.InsideCabinet)
             {
                 isValid = true;
             }
@@ -107,7 +107,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
         {
             var isValid = false;
             errorMessage = null;
-            if (location == LoadLocation.Inside)
+            if (location == LoadLocation.InsideCabinet)
             {
                 isValid = true;
             }
@@ -137,8 +137,8 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
         {
             return efficiencyClassMotor switch
             {
-                MotorEfficiencyClass.IE2 or MotorEfficiencyClass.IE1 => 8.0,
-                MotorEfficiencyClass.IE3 or MotorEfficiencyClass.IE4 => 8.5,
+                MotorEfficiencyClass.Ie2 or MotorEfficiencyClass.Ie1 => 8.0,
+                MotorEfficiencyClass.Ie3 or MotorEfficiencyClass.Ie4 => 8.5,
                 _ => throw new ArgumentOutOfRangeException(nameof(efficiencyClassMotor)),
             };
         }

@@ -1,16 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Cyravex.Plugin.Contracts;
-using Siemens.MainDevices.Common.Ul3Va;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
-using Siemens.Dalrilin.CableDimensioning.Common.Ul.MainHandling;
-using Siemens.Dalrilin.CPD.Common.Controls.NodeTreeView.Base;
-using Siemens.Dalrilin.CPD.Common.Entities;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.Properties;
-using Siemens.Dalrilin.CPD.Common.Services.Contracts;
-using Siemens.Dalrilin.CPD.Common.Services.MainSwitch;
 
 namespace Siemens.Dalrilin.CPD.Common.Helpers
 {

@@ -12,7 +12,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
             return decimal.ToDouble(Math.Round(Math.Ceiling(Math.Round(((decimal)value) * multiplier, 2)) / multiplier, digits + 2));
         }
 
-        public static double RoundDown(this double value, int digits)
+        public static double RoundDown(this double value, int digits = 0)
         {
             decimal multiplier = (decimal)Math.Pow(10, digits);
             return decimal.ToDouble(Math.Round(Math.Floor(Math.Round(((decimal)value) * multiplier, 2)) / multiplier, digits + 2));

@@ -17,21 +17,21 @@ internal static class StsCommonHelper
         // IEC loads use 50 Hz and UL loads use 60 Hz.
         var environmentAndSupplyState = new EnvironmentAndSupplyState
         {
-            Frequency = isElectricalLoadIec ? Frequency.HZ50 : Frequency.HZ60,
+            Frequency = isElectricalLoadIec ? Frequency.Frequency_50Hz : Frequency.Frequency_60Hz,
             Voltage = isElectricalLoadIec
                 ? (((electricalNet as IIecElectricalNetProperties)?.NominalVoltage?.Minimum.AsInt()) switch
                 {
-                    400 => Voltage.V400,
-                    500 => Voltage.V500,
-                    690 => Voltage.V690,
-                    _ => Voltage.V400,
+                    400 => Voltage.Voltage_400,
+                    500 => Voltage.Voltage_500,
+                    690 => Voltage.Voltage_690,
+                    _ => Voltage.Voltage_400,
                 })
                 : ((((electricalNet as IUlElectricalNetProperties)?.NominalVoltage)) switch
                 {
-                    UlMainCircuitVoltage.V240 => Voltage.V240,
-                    UlMainCircuitVoltage.V480 => Voltage.V480,
-                    UlMainCircuitVoltage.V600 => Voltage.V600,
-                    _ => Voltage.V480,
+                    UlMainCircuitVoltage.AC240 => Voltage.Voltage_240,
+                    UlMainCircuitVoltage.AC480 => Voltage.Voltage_480,
+                    UlMainCircuitVoltage.AC600 => Voltage.Voltage_600,
+                    _ => Voltage.Voltage_480,
                 }),
             MaximumAmbientTemperature = isElectricalLoadIec ? 40 : 104
         };
@@ -39,7 +39,7 @@ internal static class StsCommonHelper
         simulationState.EnvironmentAndSupply = environmentAndSupplyState;
         simulationState.MotorState = new MotorState
         {
-            NumberOfPoles = NumberOfPoles.Poles4
+            NumberOfPoles = NumberOfPoles.Four
         };
 
         simulationState.LoadState = new LoadState()

@@ -1,12 +1,13 @@
 using Cyravex.Plugin;
+using Siemens.Dalrilin.CPD.Common.Enums;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Plugin.Product.LoadFeeder2;
 using Cyravex.Shared.Units;
-using Siemens.Dalrilin.CableDimensioning.Core;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CurveDataLib;
 using System.Linq;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
 
 namespace Siemens.Dalrilin.CPD.Common.Models
 {
@@ -49,7 +50,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// <inheritdoc />
         public ConnectionType ConnectionType { get; set; }
 
-        public Voltage ControlSupplyVoltage { get; set; } = 24.As(Unit.Volt).AsVoltage(VoltageType.DcVoltage);
+        public Voltage ControlSupplyVoltage { get; set; } = 24.As(Unit.Volt).AsVoltage(VoltageType.Dc);
 
         public ValueWithUnit AirTemperatureInsideCabinet { get; set; }
 
@@ -73,7 +74,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// Feeder soft starter device. Insight: <see cref="FeederDeviceType"/> is set to 
         /// <see cref="FeederDeviceType"/> not equal to <see cref="FeederDeviceType.None"/> when using copy paste of feeders.
         /// </summary>
-        public ICpdFeederDeviceProperties SoftStarterDevice => CreateDeviceProperties(ControlDevicesGroup, Constants.SoftStarterFeederRole, FeederDeviceType.SoftStarter)?.FirstOrDefault();
+        public ICpdFeederDeviceProperties SoftStarterDevice => CreateDeviceProperties(ControlDevicesGroup, Constants.SoftStarterFeederRole, FeederDeviceType.Softstarter)?.FirstOrDefault();
 
         /// <summary>
         /// Feeder semi conductor fuse device. Insight: <see cref="FeederDeviceType"/> is set to 

@@ -10,6 +10,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
     using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
     using Siemens.Dalrilin.CPD.Common.Enums;
     using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
+    using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
 
     /// <summary>
     /// UL specific implementation of a feeder object.
@@ -111,7 +112,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         public ICpdFeederDeviceProperties SoftStarterDevice => CreateDeviceProperties(
             ControlDevicesGroup,
             Constants.SoftStarterFeederRole,
-            FeederDeviceType.SoftStarter)?.FirstOrDefault();
+            FeederDeviceType.Softstarter)?.FirstOrDefault();
 
         /// <summary>
         /// Gets the semi conductor fuse device with the fuse properties.
@@ -180,8 +181,8 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// </summary>
         public UlCablePropertiesModel CableInside { get; set; } = new()
         {
-            MaximumTerminalTemperature = UlTerminalTemperature.C75,
-            ConductorType = UlConductorType.CopperConductor,
+            MaximumTerminalTemperature = UlTerminalTemperature.Celsius75,
+            ConductorType = UlConductorType.UncoatedCopper,
             NoOfLoadedConductorsInDuct = 3,
         };
 

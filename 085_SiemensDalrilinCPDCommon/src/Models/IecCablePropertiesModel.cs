@@ -3,7 +3,6 @@ namespace Siemens.Dalrilin.CPD.Common.Models
     using Cyravex.Plugin.Product.LoadFeeder;
     using Cyravex.Plugin.Product.LoadFeeder2;
     using Cyravex.Shared.Units;
-    using Siemens.Dalrilin.CableDimensioning.Common.Iec;
 
     /// <summary>
     /// Implementation of IIecCableProperties.

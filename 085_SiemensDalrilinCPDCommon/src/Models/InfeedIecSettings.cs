@@ -3,7 +3,6 @@ namespace Siemens.Dalrilin.CPD.Common.Models
     using Cyravex.Plugin.Product.ElectricalSettings;
     using Cyravex.Plugin.Product.LoadFeeder;
     using Cyravex.Shared.Units;
-    using LoadFeeder;
     using Siemens.Dalrilin.CableDimensioning.Calculation;
 
     /// <summary>
@@ -58,8 +57,8 @@ namespace Siemens.Dalrilin.CPD.Common.Models
 
             // A saved AC flag of false always yields a DC nominal voltage.
             var voltageType = infeedSettingsSaveModel.IsAc
-                                  ? VoltageType.AC
-                                  : VoltageType.DC;
+                                  ? VoltageType.Ac
+                                  : VoltageType.Dc;
 
             ElectricalNet = new IecElectricalNetPropertiesModel()
             {

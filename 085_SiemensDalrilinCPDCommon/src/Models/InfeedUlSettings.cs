@@ -3,7 +3,6 @@ namespace Siemens.Dalrilin.CPD.Common.Models
     using Cyravex.Plugin.Product.ElectricalSettings;
     using Cyravex.Plugin.Product.LoadFeeder;
     using Cyravex.Shared.Units;
-    using LoadFeeder;
     using System.Text.Json.Serialization;
 
     /// <summary>

@@ -1,7 +1,6 @@
 namespace Siemens.Dalrilin.CPD.Common.Models
 {
     using Cyravex.Plugin;
-    using LoadFeeder;
 
     /// <summary>
     /// Implementation of the <see cref="IInitialFeederConfiguration" /> interface.

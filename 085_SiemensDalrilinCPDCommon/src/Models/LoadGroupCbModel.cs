@@ -5,6 +5,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
     using Cyravex.Plugin.Product.LoadFeeder2;
     using Cyravex.Shared.Units;
     using System.Text.Json.Serialization;
+    using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
 
     /// <summary>
     /// IEC specific implementation of a LoadGroup Switch model.

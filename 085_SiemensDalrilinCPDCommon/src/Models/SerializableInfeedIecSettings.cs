@@ -47,7 +47,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
             SystemConfiguration = infeedSettings.ElectricalNet.SystemConfiguration;
             ElectricalStandard = infeedSettings.Standard;
             // Any voltage type other than AC is stored as false.
-            IsAc = infeedSettings.ElectricalNet.NominalVoltage.VoltageType == VoltageType.AC;
+            IsAc = infeedSettings.ElectricalNet.NominalVoltage.VoltageType == VoltageType.Ac;
             MaximumInstallationAltitude = infeedSettings.MaximumInstallationAltitude.GetInt(Unit.Meter);
         }
 

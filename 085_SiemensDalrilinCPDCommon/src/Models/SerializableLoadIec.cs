@@ -1,5 +1,7 @@
 using System.Text.Json.Serialization;
+using Cyravex.Shared.Units;
 using Cyravex.Plugin.Product.ElectricalSettings;
+using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Serializing;
 using Siemens.Dalrilin.Sts.AppContainer.API.Model;

@@ -1,4 +1,5 @@
 using Cyravex.Plugin.Product.ElectricalSettings;
+using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.Sts.AppContainer.API.Model;

@@ -1,4 +1,5 @@
 using System.Text.Json.Serialization;
+using Cyravex.Shared.Units;
 
 namespace Siemens.Dalrilin.CPD.Common.Models;
 

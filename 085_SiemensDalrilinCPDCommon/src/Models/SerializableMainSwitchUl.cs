@@ -1,4 +1,5 @@
 using Siemens.Dalrilin.CPD.Common.Serializing;
+using Cyravex.Shared.Units;
 using System.Text.Json.Serialization;
 
 namespace Siemens.Dalrilin.CPD.Common.Models;

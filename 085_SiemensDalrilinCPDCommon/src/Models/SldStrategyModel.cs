@@ -1,4 +1,4 @@
-using Cyravex.Shared.Drawing;
+using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 
 namespace Siemens.Dalrilin.CPD.Common.Models;

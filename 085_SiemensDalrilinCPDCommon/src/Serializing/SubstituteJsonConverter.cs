@@ -62,7 +62,7 @@ namespace Siemens.Dalrilin.CPD.Common.Serializing
         /// <summary>
         /// Writes an invariant-culture string with the unit text removed.
         /// </summary>
-        public override Func<ValueWithUnit, string> ToSubstitute => original => original.AsString(CultureInfo.InvariantCulture, stripUnitString: true);
+        public override Func<ValueWithUnit, string> ToSubstitute => original => original.AsString(CultureInfo.InvariantCulture, showSymbol: false);
         public ValueWithUnitAsStringSystemTextJsonConverter() : base() { }
     }
     /// <summary>

@@ -36,9 +36,9 @@ namespace Siemens.Dalrilin.CPD.Common.Ui.Converters
 
         public bool      UseIntValues    { get; set; }
         /// <summary>
-        /// By default, values flagged NotAvailable or NotUsed are left out.
+        /// By default, values named None or marked to be ignored for bindings are left out.
         /// </summary>
-        public ExcludeElementsOptions ExcludeElementsOptions { get; set; } = ExcludeElementsOptions.NotAvailable | ExcludeElementsOptions.NotUsed;
+        public ExcludeElementsOptions ExcludeElementsOptions { get; set; } = ExcludeElementsOptions.ElementsNamedNone | ExcludeElementsOptions.ElementsWithBindingIgnoreAttribute;
 
         public EnumBindingSourceExtension()
         {

@@ -1,6 +1,5 @@
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CableDimensioning.Common;
-using Siemens.Dalrilin.CPD.DeviceData.Devices.OverloadRelays;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection.Common;

@@ -1,5 +1,4 @@
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
-using Siemens.Dalrilin.PmdDataLib.Models;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 

@@ -1,7 +1,6 @@
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
-using Siemens.Dalrilin.PmdDataLib.Models;
 
 namespace Siemens.Dalrilin.CPD.DeviceSelection.Ul;
 

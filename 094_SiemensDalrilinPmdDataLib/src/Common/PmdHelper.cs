@@ -5,6 +5,7 @@ using System.Collections.Immutable;
 using System.Linq;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common;
+using Logger = Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.PmdDataLib.Database;
 
 namespace Siemens.Dalrilin.PmdDataLib.Common

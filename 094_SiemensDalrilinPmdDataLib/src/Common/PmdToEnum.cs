@@ -38,40 +38,40 @@ public static class PmdToEnum
 	/// </summary>
 	public static Enum GetDalrilinDeviceSize(string pmdValue)
 	{
-		DalrilinDeviceSize result = DalrilinDeviceSize.None;
+		DalrilinDeviceSize result = DalrilinDeviceSize.none;
 		if (!string.IsNullOrEmpty(pmdValue))
 		{
 			if (pmdValue.Equals("S00", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS00;
+				result = DalrilinDeviceSize.S00;
 			}
 			else if (pmdValue.Equals("S0", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS0;
+				result = DalrilinDeviceSize.S0;
 			}
 			else if (pmdValue.Equals("S2", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS2;
+				result = DalrilinDeviceSize.S2;
 			}
 			else if (pmdValue.Equals("S3", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS3;
+				result = DalrilinDeviceSize.S3;
 			}
 			else if (pmdValue.Equals("S6", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS6;
+				result = DalrilinDeviceSize.S6;
 			}
 			else if (pmdValue.Equals("S10", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS10;
+				result = DalrilinDeviceSize.S10;
 			}
 			else if (pmdValue.Equals("S12", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS12;
+				result = DalrilinDeviceSize.S12;
 			}
 			else if (pmdValue.Equals("S10, S12", StringComparison.InvariantCultureIgnoreCase))
 			{
-				result = DalrilinDeviceSize.DalrilinS10_S12;
+				result = DalrilinDeviceSize.S10_S12;
 			}
 		}
 		return result;
@@ -88,39 +88,39 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("für Anlagenschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.AnlagenSchutz;
+				application3RV = Application3RV.LineProtection;
 			}
 			else if (pmdValue.Equals("für Anlagenschutz gemäß UL 489/CSA C22.2 No.5", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.AnlagenSchutzUL489;
+				application3RV = Application3RV.LineProtectionUL;
 			}
 			else if (pmdValue.Equals("für Distanzschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.DistanzSchutz;
+				application3RV = Application3RV.DistanceProtection;
 			}
 			else if (pmdValue.Equals("für Motorschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.MotorSchutz;
+				application3RV = Application3RV.MotorProtection;
 			}
 			else if (pmdValue.Equals("für Motorschutz mit Überlastrelaisfunktion", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.MotorSchutzOverload;
+				application3RV = Application3RV.MotorProtectionWithOVRelay;
 			}
 			else if (pmdValue.Equals("für Sicherungsüberwachung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.SicherungsUerwachung;
+				application3RV = Application3RV.FuseMonitoring;
 			}
 			else if (pmdValue.Equals("für Starterkombinationen", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.StarterCombination;
+				application3RV = Application3RV.StarterProtection;
 			}
 			else if (pmdValue.Equals("für Transformatorschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.TransformatorSchutz;
+				application3RV = Application3RV.TransformerProtection;
 			}
 			else if (pmdValue.Equals("für Transformatorschutz gemäß UL 489/CSA C22.2 No.5", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3RV = Application3RV.TransformatorSchutzUL489;
+				application3RV = Application3RV.TransformerProtectionUL;
 			}
 		}
 		if (application3RV == Application3RV.None)
@@ -140,15 +140,15 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Hauptschalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3LD = Application3LD.MainSwitchOrEmergencyOff;
+				application3LD = Application3LD.MainSwitch;
 			}
 			else if (pmdValue.Equals("Not-Aus-Schalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3LD = Application3LD.EmergencyOffswitch;
+				application3LD = Application3LD.EmergencyStopSwitch;
 			}
 			else if (pmdValue.Equals("Umschalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3LD = Application3LD.ChangeOver;
+				application3LD = Application3LD.ToggleSwitch;
 			}
 			else if (pmdValue.Equals("Schalter", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -180,31 +180,31 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("Bodenbefestigung mit Türkupplung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.BaseMountedDoorCouplingga;
+				switchType3LD = SwitchType3LD.FloorMountingDoorCoupling;
 			}
 			else if (pmdValue.Equals("Bodenbefestigung mit Direktantrieb", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.BaseMountedDirectDrive;
+				switchType3LD = SwitchType3LD.FloorMountingDirectDrive;
 			}
 			else if (pmdValue.Equals("Isolierstoff-Kapselung für metrische Verschraubung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.InsulatingEnclosureMetricScrewing;
+				switchType3LD = SwitchType3LD.MoldedPlasticEncapsulationForMetricCableGland;
 			}
 			else if (pmdValue.Equals("Isolierstoff-Kapselung für PG Verschraubung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.InsulatingEnclosurePgScrewing;
+				switchType3LD = SwitchType3LD.MoldedPlasticEncapsulationForPGCableGland;
 			}
 			else if (pmdValue.Equals("Isolierstoff-Kapselung für Zoll Verschraubung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.InsulatingEnclosureZollsScrewing;
+				switchType3LD = SwitchType3LD.MoldedPlasticEncapsulationForInchCableGland;
 			}
 			else if (pmdValue.Equals("Schraubbefestigung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.ScrewMounting;
+				switchType3LD = SwitchType3LD.ScrewFixing;
 			}
 			else if (pmdValue.Equals("Verteilereinbau", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchType3LD = SwitchType3LD.DistributionInstallation;
+				switchType3LD = SwitchType3LD.DistributionBoard;
 			}
 		}
 		return switchType3LD;
@@ -228,7 +228,7 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("rot", StringComparison.InvariantCultureIgnoreCase))
 			{
-				color3LD = Color3LD.Red;
+				color3LD = Color3LD.RedYellow;
 			}
 		}
 		return color3LD;
@@ -244,23 +244,23 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("3LD2", StringComparison.InvariantCultureIgnoreCase))
 			{
-				baseUnitType3LD = BaseUnitType3LD._3LD2;
+				baseUnitType3LD = BaseUnitType3LD.Base3LD2;
 			}
 			else if (pmdValue.Equals("3LD3", StringComparison.InvariantCultureIgnoreCase))
 			{
-				baseUnitType3LD = BaseUnitType3LD._3LD3;
+				baseUnitType3LD = BaseUnitType3LD.Base3LD3;
 			}
 			else if (pmdValue.Equals("3LD5", StringComparison.InvariantCultureIgnoreCase))
 			{
-				baseUnitType3LD = BaseUnitType3LD._3LD5;
+				baseUnitType3LD = BaseUnitType3LD.Base3LD5;
 			}
 			else if (pmdValue.Equals("3LD6", StringComparison.InvariantCultureIgnoreCase))
 			{
-				baseUnitType3LD = BaseUnitType3LD._3LD6;
+				baseUnitType3LD = BaseUnitType3LD.Base3LD6;
 			}
 			else if (pmdValue.Equals("3LD7", StringComparison.InvariantCultureIgnoreCase))
 			{
-				baseUnitType3LD = BaseUnitType3LD._3LD7;
+				baseUnitType3LD = BaseUnitType3LD.Base3LD7;
 			}
 		}
 		if (baseUnitType3LD == BaseUnitType3LD.None)
@@ -281,27 +281,27 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Einbaugerät Festeinbautechnik", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3LD = MountingType3LD.Einbaugeraet;
+				mountingType3LD = MountingType3LD.FixedMounted;
 			}
 			else if (pmdValue.Equals("Einbauger?t Festeinbautechnik", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3LD = MountingType3LD.Einbaugeraet;
+				mountingType3LD = MountingType3LD.FixedMounted;
 			}
 			else if (pmdValue.Equals("Komplettgerät im Gehäuse", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3LD = MountingType3LD.KompletterGeraeteanschaltungMitGehaeuse;
+				mountingType3LD = MountingType3LD.InEnclosure;
 			}
 			else if (pmdValue.Equals("Komplettger?t im Geh?use", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3LD = MountingType3LD.KompletterGeraeteanschaltungMitGehaeuse;
+				mountingType3LD = MountingType3LD.InEnclosure;
 			}
 			else if (pmdValue.Equals("Komplettgerät im Gehäuse mit EMV Schirmblech", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3LD = MountingType3LD.KompletterGeraeteanschaltungMitGehaeuseUndEmvSchirmblech;
+				mountingType3LD = MountingType3LD.InEnclosureWithEMC;
 			}
 			else if (pmdValue.Equals("Komplettger?t im Geh?use mit EMV Schirmblech", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3LD = MountingType3LD.KompletterGeraeteanschaltungMitGehaeuseUndEmvSchirmblech;
+				mountingType3LD = MountingType3LD.InEnclosureWithEMC;
 			}
 		}
 		if (mountingType3LD == MountingType3LD.None)
@@ -325,11 +325,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("IP40", StringComparison.InvariantCultureIgnoreCase))
 			{
-				protectionClassIP3LD = ProtectionClassIP3LD.IP40;
+				protectionClassIP3LD = ProtectionClassIP3LD.IP040;
 			}
 			else if (pmdValue.Equals("IP20", StringComparison.InvariantCultureIgnoreCase))
 			{
-				protectionClassIP3LD = ProtectionClassIP3LD.IP20;
+				protectionClassIP3LD = ProtectionClassIP3LD.IP020;
 			}
 			else if (pmdValue.Equals("IP00", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -381,11 +381,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("IP20 / UL open type", StringComparison.InvariantCultureIgnoreCase))
 			{
-				protectionClassIPSinamics = ProtectionClassIPSinamics.IP20ULOpen;
+				protectionClassIPSinamics = ProtectionClassIPSinamics.IP20_UL_OpenType;
 			}
 			else if (pmdValue.Equals("IP65/66 / UL type 4X", StringComparison.InvariantCultureIgnoreCase))
 			{
-				protectionClassIPSinamics = ProtectionClassIPSinamics.IP65ULType4X;
+				protectionClassIPSinamics = ProtectionClassIPSinamics.IP65_66_UL_Type4X;
 			}
 			else if (pmdValue.Equals("IPXXB", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -410,19 +410,19 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("4-Loch Befestigung der Handhabe", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingOfHandle3LD = MountingOfHandle3LD.Mount4holes;
+				mountingOfHandle3LD = MountingOfHandle3LD.FourHole;
 			}
 			else if (pmdValue.Equals("Zentralbefestigung 22,5 mm der Handhabe", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingOfHandle3LD = MountingOfHandle3LD.Mount22_5;
+				mountingOfHandle3LD = MountingOfHandle3LD.CenterHole;
 			}
 			else if (pmdValue.Equals("Zentralbefestigung 22,5mm der Handhabe", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingOfHandle3LD = MountingOfHandle3LD.Mount22_5;
+				mountingOfHandle3LD = MountingOfHandle3LD.CenterHole;
 			}
 			else if (pmdValue.Equals("Handhabe direkt am Schalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingOfHandle3LD = MountingOfHandle3LD.MountOnSwitch;
+				mountingOfHandle3LD = MountingOfHandle3LD.DirektOnSwitch;
 			}
 			else
 			{
@@ -442,19 +442,19 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Drehantrieb, schwarz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				typeOfHandle3LD = TypeOfHandle3LD.BlackRotation;
+				typeOfHandle3LD = TypeOfHandle3LD.RotaryBlack;
 			}
 			else if (pmdValue.Equals("Drehantrieb, rot/gelb", StringComparison.InvariantCultureIgnoreCase))
 			{
-				typeOfHandle3LD = TypeOfHandle3LD.RedYellowRotation;
+				typeOfHandle3LD = TypeOfHandle3LD.RotaryRedYellow;
 			}
 			else if (pmdValue.Equals("Knebelantrieb, schwarz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				typeOfHandle3LD = TypeOfHandle3LD.BlackHandle;
+				typeOfHandle3LD = TypeOfHandle3LD.KnobBlack;
 			}
 			else if (pmdValue.Equals("Knebelantrieb, rot/gelb", StringComparison.InvariantCultureIgnoreCase))
 			{
-				typeOfHandle3LD = TypeOfHandle3LD.RedYellowHandle;
+				typeOfHandle3LD = TypeOfHandle3LD.KnobRedYellow;
 			}
 			else
 			{
@@ -475,11 +475,11 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Knebel", StringComparison.InvariantCultureIgnoreCase))
 			{
-				designOfHandle3LD = DesignOfHandle3LD.Handle;
+				designOfHandle3LD = DesignOfHandle3LD.Knob;
 			}
 			else if (pmdValue.Equals("kurzer Drehgriff", StringComparison.InvariantCultureIgnoreCase))
 			{
-				designOfHandle3LD = DesignOfHandle3LD.ShortHandle;
+				designOfHandle3LD = DesignOfHandle3LD.Rotary;
 			}
 			else if (pmdValue.Equals("ohne Handgriff", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -487,11 +487,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("Türkupplungsdrehantrieb", StringComparison.InvariantCultureIgnoreCase))
 			{
-				designOfHandle3LD = DesignOfHandle3LD.DoorCoupling;
+				designOfHandle3LD = DesignOfHandle3LD.DoorDrive;
 			}
 			else if (pmdValue.Equals("T?rkupplungsdrehantrieb", StringComparison.InvariantCultureIgnoreCase))
 			{
-				designOfHandle3LD = DesignOfHandle3LD.DoorCoupling;
+				designOfHandle3LD = DesignOfHandle3LD.DoorDrive;
 			}
 			else
 			{
@@ -533,15 +533,15 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Anlagenschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3VA = Application3VA.AnlagenSchutz;
+				application3VA = Application3VA.SystemProtection;
 			}
 			else if (pmdValue.Equals("Starterschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3VA = Application3VA.StarterSchutz;
+				application3VA = Application3VA.StarterProtection;
 			}
 			else if (pmdValue.Equals("Motorschutz", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3VA = Application3VA.MotorSchutz;
+				application3VA = Application3VA.MotorProtection;
 			}
 			else if (pmdValue.Equals("Molded Case Switch", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -549,7 +549,7 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("Not-Aus-Schalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3VA = Application3VA.NotAusSchalter;
+				application3VA = Application3VA.EmergencyStopSwitch;
 			}
 			else if (pmdValue.Equals("Hauptschalter", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -561,11 +561,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("Umschalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3VA = Application3VA.Changeover;
+				application3VA = Application3VA.ToggleSwitch;
 			}
 			else if (pmdValue.Equals("DC-Schalter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				application3VA = Application3VA.DCSwitch;
+				application3VA = Application3VA.DcSwitch;
 			}
 		}
 		return application3VA;
@@ -581,19 +581,19 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Festeinbau", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3VA = MountingType3VA.Einbaugeraet;
+				mountingType3VA = MountingType3VA.FixedMounted;
 			}
 			else if (pmdValue.Equals("Einbaugerät Festeinbautechnik", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3VA = MountingType3VA.Einbaugeraet;
+				mountingType3VA = MountingType3VA.FixedMounted;
 			}
 			else if (pmdValue.Equals("Komplettgerät im Gehäuse", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3VA = MountingType3VA.KompletterGeraeteanschaltungMitGehaeuse;
+				mountingType3VA = MountingType3VA.InEnclosure;
 			}
 			else if (pmdValue.Equals("Komplettgerät im Gehäuse mit EMV Schirmblech", StringComparison.InvariantCultureIgnoreCase))
 			{
-				mountingType3VA = MountingType3VA.KompletterGeraeteanschaltungMitGehaeuseUndEmvSchirmblech;
+				mountingType3VA = MountingType3VA.InEnclosureWithEMC;
 			}
 			// This check sits inside the non-empty branch, so null or empty text never reaches it.
 			if (mountingType3VA == MountingType3VA.None)
@@ -611,7 +611,7 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Kipphebel", StringComparison.InvariantCultureIgnoreCase))
 			{
-				designOfHandle3VA = DesignOfHandle3VA.RockerArm;
+				designOfHandle3VA = DesignOfHandle3VA.Toggle;
 			}
 			else if (pmdValue.Equals("kurzer Drehgriff", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -647,7 +647,7 @@ public static class PmdToEnum
 		TripUnit3VA tripUnit3VA;
 		if (string.IsNullOrEmpty(pmdValue))
 		{
-			tripUnit3VA = TripUnit3VA.NONE;
+			tripUnit3VA = TripUnit3VA.None;
 		}
 		else
 		{
@@ -685,7 +685,7 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("LSI-G-alarm only", StringComparison.InvariantCultureIgnoreCase))
 			{
-				tripUnitFunction3VA = TripUnitFunction3VA.LSI_GAlarm;
+				tripUnitFunction3VA = TripUnitFunction3VA.LSIG_AlarmOnly;
 			}
 			else if (pmdValue.Equals("LSI", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -693,11 +693,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("ELISA LI", StringComparison.InvariantCultureIgnoreCase))
 			{
-				tripUnitFunction3VA = TripUnitFunction3VA.ELISA_LI;
+				tripUnitFunction3VA = TripUnitFunction3VA.ElisaLI;
 			}
 			else if (pmdValue.Equals("LI DTVE", StringComparison.InvariantCultureIgnoreCase))
 			{
-				tripUnitFunction3VA = TripUnitFunction3VA.LI_DTVE;
+				tripUnitFunction3VA = TripUnitFunction3VA.LIDTVE;
 			}
 			if (tripUnitFunction3VA == TripUnitFunction3VA.None)
 			{
@@ -714,15 +714,15 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("100%", StringComparison.InvariantCultureIgnoreCase))
 			{
-				nConductorProtection3VA = NConductorProtection3VA.Neutral100;
+				nConductorProtection3VA = NConductorProtection3VA.HundredPercent;
 			}
 			else if (pmdValue.Equals("1", StringComparison.InvariantCultureIgnoreCase))
 			{
-				nConductorProtection3VA = NConductorProtection3VA.Neutral100;
+				nConductorProtection3VA = NConductorProtection3VA.HundredPercent;
 			}
 			else if (pmdValue.Equals("50%", StringComparison.InvariantCultureIgnoreCase))
 			{
-				nConductorProtection3VA = NConductorProtection3VA.Neutral50;
+				nConductorProtection3VA = NConductorProtection3VA.FiftyPercent;
 			}
 			else if (pmdValue.Equals("Ohne", StringComparison.InvariantCultureIgnoreCase))
 			{
@@ -730,7 +730,7 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.StartsWith("einstellbar", StringComparison.InvariantCultureIgnoreCase))
 			{
-				nConductorProtection3VA = NConductorProtection3VA.Neutral100log;
+				nConductorProtection3VA = NConductorProtection3VA.Adjustable;
 			}
 		}
 		return nConductorProtection3VA;
@@ -746,19 +746,19 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Schraubanschluss", StringComparison.InvariantCultureIgnoreCase))
 			{
-				connectionTypeSitop = ConnectionTypeSitop.ScrewTerminal;
+				connectionTypeSitop = ConnectionTypeSitop.ScrewConnection;
 			}
 			else if (pmdValue.Equals("Schraub-/Federzuganschluss", StringComparison.InvariantCultureIgnoreCase))
 			{
-				connectionTypeSitop = ConnectionTypeSitop.ScrewTerminalOrSpringCage;
+				connectionTypeSitop = ConnectionTypeSitop.SpringScrewConnection;
 			}
 			else if (pmdValue.Equals("Push-in-Klemmen", StringComparison.InvariantCultureIgnoreCase))
 			{
-				connectionTypeSitop = ConnectionTypeSitop.PushWireClampingTerminals;
+				connectionTypeSitop = ConnectionTypeSitop.PushInClamp;
 			}
 			else if (pmdValue.Equals("Steckklemmen mit Schraubanschluss", StringComparison.InvariantCultureIgnoreCase))
 			{
-				connectionTypeSitop = ConnectionTypeSitop.PlugTerminalsWithScrewConnection;
+				connectionTypeSitop = ConnectionTypeSitop.PushInClampWithScrew;
 			}
 		}
 		return connectionTypeSitop;
@@ -785,28 +785,28 @@ public static class PmdToEnum
 	/// </summary>
 	private static readonly (string PmdValueText, ConnectionTypeMainCircuit3VA Result, PmdCompareDelegate CompareMethod)[] m_ConnectionTypeMainCircuit3VAComparers = new(string, ConnectionTypeMainCircuit3VA, PmdCompareDelegate)[23]
 	{
-		("beidseitiger Schraubenflachanschluss", ConnectionTypeMainCircuit3VA.BothSidesFlatScrewTerminal, PmdTestEquals),
-		("Schraubenflachanschluss", ConnectionTypeMainCircuit3VA.FlatScrewTerminal, PmdTestEquals),
-		("beidseitig Rahmenklemme", ConnectionTypeMainCircuit3VA.BothSidesBoxTerminal, PmdTestEquals),
-		("Rahmenklemme", ConnectionTypeMainCircuit3VA.BoxTerminals, PmdTestEquals),
-		("Rahmenklemme u.", ConnectionTypeMainCircuit3VA.BoxTerminals, PmdTestEquals),
-		("Rahmenklemme unten; Schraubenflachanschluss oben", ConnectionTypeMainCircuit3VA.BoxTerminals, PmdTestEquals),
-		("beidseitig verbreiterte Schienenan", ConnectionTypeMainCircuit3VA.ConnectingRail, PmdTestStartsWith),
-		("beidseitig verlängerte Schienenan", ConnectionTypeMainCircuit3VA.BothSidesExtendedBusbarConnection, PmdTestStartsWith),
-		("beidseitig Rundleiteranschlussklemme", ConnectionTypeMainCircuit3VA.BothSidesRoundConductorClamp, PmdTestEquals),
-		("eingangsseitig Rundleiteranschlussklemme", ConnectionTypeMainCircuit3VA.EntranceRoundConductorClamp, PmdTestEquals),
+		("beidseitiger Schraubenflachanschluss", ConnectionTypeMainCircuit3VA.BothSidedLugTerminal, PmdTestEquals),
+		("Schraubenflachanschluss", ConnectionTypeMainCircuit3VA.LugTerminal, PmdTestEquals),
+		("beidseitig Rahmenklemme", ConnectionTypeMainCircuit3VA.BothSidedBoxTerminal, PmdTestEquals),
+		("Rahmenklemme", ConnectionTypeMainCircuit3VA.BoxTerminal, PmdTestEquals),
+		("Rahmenklemme u.", ConnectionTypeMainCircuit3VA.BoxTerminal, PmdTestEquals),
+		("Rahmenklemme unten; Schraubenflachanschluss oben", ConnectionTypeMainCircuit3VA.BoxTerminal, PmdTestEquals),
+		("beidseitig verbreiterte Schienenan", ConnectionTypeMainCircuit3VA.WidenedRailConnection, PmdTestStartsWith),
+		("beidseitig verlängerte Schienenan", ConnectionTypeMainCircuit3VA.ExtendedRailConnection, PmdTestStartsWith),
+		("beidseitig Rundleiteranschlussklemme", ConnectionTypeMainCircuit3VA.BothSidedRoundConductorTerminal, PmdTestEquals),
+		("eingangsseitig Rundleiteranschlussklemme", ConnectionTypeMainCircuit3VA.InputSidedRoundConductorTerminal, PmdTestEquals),
 		("Schraubanschluss", ConnectionTypeMainCircuit3VA.ScrewConnection, PmdTestEquals),
-		("Federzuganschluss", ConnectionTypeMainCircuit3VA.SpringClamps, PmdTestEquals),
-		("Ringkabelschuhanschluss", ConnectionTypeMainCircuit3VA.RingCableLugCircuit, PmdTestEquals),
-		("Anschlussschiene", ConnectionTypeMainCircuit3VA.ConnectingRail, PmdTestEquals),
+		("Federzuganschluss", ConnectionTypeMainCircuit3VA.SpringTypeTerminal, PmdTestEquals),
+		("Ringkabelschuhanschluss", ConnectionTypeMainCircuit3VA.RingCableLugConnection, PmdTestEquals),
+		("Anschlussschiene", ConnectionTypeMainCircuit3VA.WidenedRailConnection, PmdTestEquals),
 		("ohne Anschlussklemmen", ConnectionTypeMainCircuit3VA.WithoutTerminal, PmdTestEquals),
-		("Flachsteckanschluss", ConnectionTypeMainCircuit3VA.FlatPlugInConnection, PmdTestStartsWith),
-		("Lötstiftanschluss", ConnectionTypeMainCircuit3VA.SolderPinConnection, PmdTestEquals),
-		("Schienenanschluss", ConnectionTypeMainCircuit3VA.RailConnection, PmdTestEquals),
-		("Durchsteckwandler", ConnectionTypeMainCircuit3VA.SliceOnSequence, PmdTestEquals),
-		("Einspeiseseite: Kabelanschluss;  Abgangsseite: Kabelanschluss mit Spannungsabgriff", ConnectionTypeMainCircuit3VA.SupplyCableTapOffCableTap, PmdTestEquals),
-		("Einspeiseseite: Kabelanschluss mit Spannungsabgriff;  Abgangsseite: Kabelanschluss", ConnectionTypeMainCircuit3VA.SupplyCableTapTapOffCable, PmdTestEquals),
-		("Einspeiseseite: Schienenflachanschluss;  Abgangsseite: Kabelanschluss mit Spannungsabgriff", ConnectionTypeMainCircuit3VA.SupplyConnectionCableTap, PmdTestEquals),
+		("Flachsteckanschluss", ConnectionTypeMainCircuit3VA.TabTerminals, PmdTestStartsWith),
+		("Lötstiftanschluss", ConnectionTypeMainCircuit3VA.SolderPins, PmdTestEquals),
+		("Schienenanschluss", ConnectionTypeMainCircuit3VA.BusbarConnection, PmdTestEquals),
+		("Durchsteckwandler", ConnectionTypeMainCircuit3VA.StraightThroughTransformers, PmdTestEquals),
+		("Einspeiseseite: Kabelanschluss;  Abgangsseite: Kabelanschluss mit Spannungsabgriff", ConnectionTypeMainCircuit3VA.InputSideCableConnectionOutputSideCableConnectionWithVoltageTap, PmdTestEquals),
+		("Einspeiseseite: Kabelanschluss mit Spannungsabgriff;  Abgangsseite: Kabelanschluss", ConnectionTypeMainCircuit3VA.InputSideCableConnectionWithVoltageTapOutputSideCableConnection, PmdTestEquals),
+		("Einspeiseseite: Schienenflachanschluss;  Abgangsseite: Kabelanschluss mit Spannungsabgriff", ConnectionTypeMainCircuit3VA.InputSideRailFlatConnectionOutputSideCableConnectionWithVoltageTap, PmdTestEquals),
 		("ohne", ConnectionTypeMainCircuit3VA.None, PmdTestEquals)
 	};
 
@@ -840,9 +840,9 @@ public static class PmdToEnum
 		// None. Null also falls to the default arm.
 		return pmdValue switch
 		{
-			"AC" => ControlSupplyVoltageType.ControlAC, 
-			"DC" => ControlSupplyVoltageType.ControlDC, 
-			"AC/DC" => ControlSupplyVoltageType.ControlAC_DC, 
+			"AC" => ControlSupplyVoltageType.AC, 
+			"DC" => ControlSupplyVoltageType.DC, 
+			"AC/DC" => ControlSupplyVoltageType.ACDC, 
 			_ => ControlSupplyVoltageType.None, 
 		};
 	}
@@ -861,11 +861,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("Wendestarter", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productDesignationStarter = ProductDesignationStarter.ReversingStarter;
+				productDesignationStarter = ProductDesignationStarter.ReverseStarter;
 			}
 			else if (pmdValue.Equals("Starterkit", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productDesignationStarter = ProductDesignationStarter.AssemblyKit;
+				productDesignationStarter = ProductDesignationStarter.StarterKit;
 			}
 		}
 		return productDesignationStarter;
@@ -881,15 +881,15 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("gG", StringComparison.InvariantCultureIgnoreCase))
 			{
-				fuseOperatingClass = FuseOperatingClass.General;
+				fuseOperatingClass = FuseOperatingClass.GG;
 			}
 			else if (pmdValue.Equals("gFF", StringComparison.InvariantCultureIgnoreCase))
 			{
-				fuseOperatingClass = FuseOperatingClass.OverCurrents;
+				fuseOperatingClass = FuseOperatingClass.GFF;
 			}
 			else if (pmdValue.Equals("aM", StringComparison.InvariantCultureIgnoreCase))
 			{
-				fuseOperatingClass = FuseOperatingClass.Motor;
+				fuseOperatingClass = FuseOperatingClass.AM;
 			}
 		}
 		return fuseOperatingClass;
@@ -949,11 +949,11 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("spannungsführende Grifflaschen", StringComparison.InvariantCultureIgnoreCase))
 			{
-				fuseMountingType = FuseMountingType.VoltageFlanges;
+				fuseMountingType = FuseMountingType.LiveGripLugs;
 			}
 			else if (pmdValue.Equals("isolierte Grifflaschen", StringComparison.InvariantCultureIgnoreCase))
 			{
-				fuseMountingType = FuseMountingType.IsolatedFlanges;
+				fuseMountingType = FuseMountingType.InsulatedGripLugs;
 			}
 		}
 		return fuseMountingType;
@@ -973,7 +973,7 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("Kombikennmelder", StringComparison.InvariantCultureIgnoreCase))
 			{
-				fuseIndicatorDesign = FuseIndicatorDesign.CombiIndicator;
+				fuseIndicatorDesign = FuseIndicatorDesign.CombinedIndicator;
 			}
 		}
 		return fuseIndicatorDesign;
@@ -991,11 +991,11 @@ public static class PmdToEnum
 		}
 		if (pmdValue.Equals("Flachanschluss", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderConnectionType.FlatConnection;
+			return FuseHolderConnectionType.FlatTerminal;
 		}
 		if (pmdValue.Equals("Flachanschluss mit Mutter", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderConnectionType.FlatConnectionWithNut;
+			return FuseHolderConnectionType.FlatTerminalWithNut;
 		}
 		// Both languages map to BoxTerminal.
 		if (pmdValue.Equals("Rahmenklemme", StringComparison.OrdinalIgnoreCase) || pmdValue.Equals("box terminal", StringComparison.OrdinalIgnoreCase))
@@ -1004,15 +1004,15 @@ public static class PmdToEnum
 		}
 		if (pmdValue.Equals("Schellenanschluss", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderConnectionType.Clamp;
+			return FuseHolderConnectionType.SaddleTypeTerminal;
 		}
 		if (pmdValue.Equals("Steckanschluss", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderConnectionType.PlugIn;
+			return FuseHolderConnectionType.PlugInTerminal;
 		}
 		if (pmdValue.Equals("Bolzenanschluss", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderConnectionType.Bolt;
+			return FuseHolderConnectionType.BoltTerminal;
 		}
 		return FuseHolderConnectionType.None;
 	}
@@ -1029,13 +1029,13 @@ public static class PmdToEnum
 		}
 		if (pmdValue.Equals("Bodenbefestigung", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderMounting.BaseMounting;
+			return FuseHolderMounting.Floor;
 		}
 		// Must stay an exact Equals. The Contains tests below would not catch this text, but
 		// reordering them ahead of it could change the result for other inputs.
 		if (pmdValue.Equals("Bodenbefestigung und Schnappbefestigung auf Hutschiene 35 mm", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderMounting.BaseMountingAndRailMounting;
+			return FuseHolderMounting.FloorAndDinRail;
 		}
 		// Busbar texts are split on whether "8US" occurs anywhere in the value. The Contains tests
 		// match substrings, so any busbar text that was not matched exactly above lands here. This
@@ -1047,7 +1047,7 @@ public static class PmdToEnum
 		// This is the same busbar test as above, but only for texts that contain "8US".
 		if ((pmdValue.Contains("Sammelschiene", StringComparison.OrdinalIgnoreCase) || pmdValue.Contains("busbar system", StringComparison.OrdinalIgnoreCase)) && pmdValue.Contains("8US", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderMounting.BusbarSingleArray;
+			return FuseHolderMounting.Busbar;
 		}
 		// Matches "Montageplatte" or "mounting plate" anywhere in the text.
 		if (pmdValue.Contains("Montageplatte", StringComparison.OrdinalIgnoreCase) || pmdValue.Contains("mounting plate", StringComparison.OrdinalIgnoreCase))
@@ -1056,11 +1056,11 @@ public static class PmdToEnum
 		}
 		if (pmdValue.Equals("Festeinbau", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderMounting.PermanentInstallation;
+			return FuseHolderMounting.Fixed;
 		}
 		if (pmdValue.Equals("Reiheneinbau", StringComparison.OrdinalIgnoreCase))
 		{
-			return FuseHolderMounting.RowInstallation;
+			return FuseHolderMounting.InLine;
 		}
 		return FuseHolderMounting.None;
 	}
@@ -1091,11 +1091,11 @@ public static class PmdToEnum
 			}
 			else if (pmdValue.Equals("F1", StringComparison.InvariantCultureIgnoreCase))
 			{
-				trippingCharacteristicClass = TrippingCharacteristicClass.K1;
+				trippingCharacteristicClass = TrippingCharacteristicClass.F1;
 			}
 			else if (pmdValue.Equals("F2", StringComparison.InvariantCultureIgnoreCase))
 			{
-				trippingCharacteristicClass = TrippingCharacteristicClass.K2;
+				trippingCharacteristicClass = TrippingCharacteristicClass.F2;
 			}
 		}
 		return trippingCharacteristicClass;
@@ -1142,19 +1142,19 @@ public static class PmdToEnum
 			// written when adding texts.
 			if (pmdValue.Equals("kurzzeitverzögert G, superresistent K", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.G;
+				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.ShortTimeDelayG_SuperResistantK;
 			}
 			else if (pmdValue.Equals("unverzögert", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.K;
+				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.Instantaneous;
 			}
 			else if (pmdValue.Equals("superresistent K", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.Super;
+				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.SuperResistantK;
 			}
 			else if (pmdValue.Equals("selektiv", StringComparison.InvariantCultureIgnoreCase))
 			{
-				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.S;
+				switchOffCharactersticRcbo = SwitchOffCharactersticRcbo.Selective;
 			}
 		}
 		return switchOffCharactersticRcbo;
@@ -1167,39 +1167,39 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("Balcony, N-Tail 300mm, FE-Tail 500mm, solid N", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.BalkonPigTailStandard;
+				productVariantRcbo = ProductVariantRcbo.Balcony;
 			}
 			else if (pmdValue.StartsWith("China", StringComparison.InvariantCultureIgnoreCase) || pmdValue.StartsWith("kompakt, China", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.KompaktChina;
+				productVariantRcbo = ProductVariantRcbo.ChinaLine;
 			}
 			else if (pmdValue.Equals("Großverpackung", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.GrossverpackungStandard;
+				productVariantRcbo = ProductVariantRcbo.BulkPackage;
 			}
 			else if (pmdValue.StartsWith("mit Ausgelöstanzeige", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.MitAusgeloestAnzeigeStandard;
+				productVariantRcbo = ProductVariantRcbo.WithTripIndicator;
 			}
 			else if (pmdValue.Equals("kompakt", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.Kompakt;
+				productVariantRcbo = ProductVariantRcbo.Compact;
 			}
 			else if (pmdValue.Equals("N-Tail 300mm", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.N300;
+				productVariantRcbo = ProductVariantRcbo.NTail;
 			}
 			else if (pmdValue.StartsWith("pigtail", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.PigTailStandard;
+				productVariantRcbo = ProductVariantRcbo.PigTail;
 			}
 			else if (pmdValue.Equals("w/o tails", StringComparison.InvariantCultureIgnoreCase))
 			{
-				productVariantRcbo = ProductVariantRcbo.WOTails;
+				productVariantRcbo = ProductVariantRcbo.WoTail;
 			}
 			else
 			{
-				productVariantRcbo = ProductVariantRcbo.GrossverpackungStandard;
+				productVariantRcbo = ProductVariantRcbo.BulkPackage;
 			}
 		}
 		return productVariantRcbo;
@@ -1215,27 +1215,27 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("1P", StringComparison.InvariantCultureIgnoreCase))
 			{
-				poles = Poles.P1;
+				poles = Poles.One;
 			}
 			else if (pmdValue.Equals("2P", StringComparison.InvariantCultureIgnoreCase))
 			{
-				poles = Poles.P2;
+				poles = Poles.Two;
 			}
 			else if (pmdValue.Equals("3P", StringComparison.InvariantCultureIgnoreCase))
 			{
-				poles = Poles.P3c;
+				poles = Poles.Three;
 			}
 			else if (pmdValue.Equals("4P", StringComparison.InvariantCultureIgnoreCase))
 			{
-				poles = Poles.P4;
+				poles = Poles.Four;
 			}
 			else if (pmdValue.Equals("1P+N", StringComparison.InvariantCultureIgnoreCase))
 			{
-				poles = Poles.P1_N;
+				poles = Poles.OnePlusNeutral;
 			}
 			else if (pmdValue.Equals("3P+N", StringComparison.InvariantCultureIgnoreCase))
 			{
-				poles = Poles.P3_N;
+				poles = Poles.ThreePlusNeutral;
 			}
 		}
 		return poles;
@@ -1246,7 +1246,7 @@ public static class PmdToEnum
 	/// </summary>
 	public static Enum GetPhasesSitop(string pmdValue)
 	{
-		PhasesSitop phasesSitop = PhasesSitop.NONE;
+		PhasesSitop phasesSitop = PhasesSitop.None;
 		if (!string.IsNullOrEmpty(pmdValue))
 		{
 			// Leading and trailing whitespace is removed before comparing, so " 1-phasig AC "
@@ -1255,31 +1255,31 @@ public static class PmdToEnum
 			string value = pmdValue.Trim();
 			if (value.Equals("1-phasig AC oder DC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M1_AC_DC;
+				phasesSitop = PhasesSitop.AC_DC_1;
 			}
 			else if (value.Equals("1- und 2-phasig AC oder DC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M12_AC_DC;
+				phasesSitop = PhasesSitop.AC_DC_1_2;
 			}
 			else if (value.Equals("1- und 2-phasig AC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M12_AC;
+				phasesSitop = PhasesSitop.AC_1_2;
 			}
 			else if (value.Equals("1-, 2- und 3-phasig AC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M123_AC;
+				phasesSitop = PhasesSitop.AC_1_2_3;
 			}
 			else if (value.Equals("1-phasig AC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M1_AC;
+				phasesSitop = PhasesSitop.AC_1;
 			}
 			else if (value.Equals("3-phasig AC oder DC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M3_M3_General_AC_DC;
+				phasesSitop = PhasesSitop.AC_DC_3;
 			}
 			else if (value.Equals("3-phasig AC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSitop = PhasesSitop.M3_General_AC;
+				phasesSitop = PhasesSitop.AC_3;
 			}
 		}
 		return phasesSitop;
@@ -1298,19 +1298,19 @@ public static class PmdToEnum
 			string value = pmdValue.Trim();
 			if (value.Equals("1", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSinamicsProtDevices = PhasesSinamicsProtDevices._1;
+				phasesSinamicsProtDevices = PhasesSinamicsProtDevices.One;
 			}
 			else if (value.Equals("2", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSinamicsProtDevices = PhasesSinamicsProtDevices._2;
+				phasesSinamicsProtDevices = PhasesSinamicsProtDevices.Two;
 			}
 			else if (value.Equals("3", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSinamicsProtDevices = PhasesSinamicsProtDevices._3;
+				phasesSinamicsProtDevices = PhasesSinamicsProtDevices.Three;
 			}
 			else if (value.Equals("1|3", StringComparison.InvariantCultureIgnoreCase) || value.Equals("1/3", StringComparison.InvariantCultureIgnoreCase))
 			{
-				phasesSinamicsProtDevices = PhasesSinamicsProtDevices._13;
+				phasesSinamicsProtDevices = PhasesSinamicsProtDevices.OneOrThree;
 			}
 		}
 		return phasesSinamicsProtDevices;
@@ -1326,11 +1326,11 @@ public static class PmdToEnum
 		{
 			if (pmdValue.Equals("IEC", StringComparison.InvariantCultureIgnoreCase))
 			{
-				netStandard = NetStandard.Iec;
+				netStandard = NetStandard.IEC;
 			}
 			else if (pmdValue.Equals("UL/CSA", StringComparison.InvariantCultureIgnoreCase))
 			{
-				netStandard = NetStandard.Ul_Csa;
+				netStandard = NetStandard.UL508;
 			}
 		}
 		return netStandard;
@@ -1347,11 +1347,11 @@ public static class PmdToEnum
 		// None.
 		if (pmdValue == "1")
 		{
-			result = CpdCoordinationType.Type_1;
+			result = CpdCoordinationType.CoordType1;
 		}
 		else if (pmdValue == "2")
 		{
-			result = CpdCoordinationType.Type_2;
+			result = CpdCoordinationType.CoordType2;
 		}
 		return result;
 	}
@@ -1369,16 +1369,16 @@ public static class PmdToEnum
 			switch (pmdValue.ToUpper(CultureInfo.InvariantCulture))
 			{
 			case "A":
-				ulConstructionType = UlConstructionType.Type_A;
+				ulConstructionType = UlConstructionType.A;
 				break;
 			case "C":
-				ulConstructionType = UlConstructionType.Type_C;
+				ulConstructionType = UlConstructionType.C;
 				break;
 			case "E":
-				ulConstructionType = UlConstructionType.Type_E;
+				ulConstructionType = UlConstructionType.E;
 				break;
 			case "F":
-				ulConstructionType = UlConstructionType.Type_F;
+				ulConstructionType = UlConstructionType.F;
 				break;
 			}
 		}

@@ -73,13 +73,13 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// member of the enum and a PmdToEnum converter that turns the stored text into that
             /// enum. The default and the converter must use the same enum type.
             /// </summary>
-            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, FuseHolderConnectionType.screw_connection, PmdToEnum.GetFuseHolderConnectionType, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, FuseHolderConnectionType.None, PmdToEnum.GetFuseHolderConnectionType, "type of electrical connection / for main current circuit");
 
             /// <summary>
             /// The catalogue code here is the "type of device" code, not the "fastening method"
             /// code used by 3NH. Both still map onto FuseHolderMounting through the same converter.
             /// </summary>
-            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAC867_001_000", "", PmdValueType.PmdEnum, FuseHolderMounting.mounting_baseplate_with_screws, PmdToEnum.GetFuseHolderMountingType, "type of device");
+            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAC867_001_000", "", PmdValueType.PmdEnum, FuseHolderMounting.MountingPlate, PmdToEnum.GetFuseHolderMountingType, "type of device");
 
             /// <summary>
             /// Temperatures are whole degrees Celsius (PmdInt). A fractional value in the data has
@@ -97,7 +97,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// The converter is specific to 3LD. Application values for 3RV and 3VA go through
             /// their own enums, even though all three share one catalogue code.
             /// </summary>
-            public static PmdDescr Application { get; } = new PmdDescr(PmdName.Application, "PMD_AAA359_001_000", "", PmdValueType.PmdEnum, Application3LD.product_for_special_applications, PmdToEnum.GetApplication3LD, "design of the product");
+            public static PmdDescr Application { get; } = new PmdDescr(PmdName.Application, "PMD_AAA359_001_000", "", PmdValueType.PmdEnum, Application3LD.None, PmdToEnum.GetApplication3LD, "design of the product");
 
             public static PmdDescr AmbientTemperatureMax { get; } = new PmdDescr(PmdName.AmbientTemperatureMax, "PMD_ABJ550_001_000", "°C", PmdValueType.PmdInt, "ambient temperature / during operation / maximum");
 
@@ -108,13 +108,13 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// BaseUnitType3LD member. The same holds for every other enum default in this file, as
             /// far as the converter falls back to it.
             /// </summary>
-            public static PmdDescr BaseUnitType { get; } = new PmdDescr(PmdName.BaseUnitType, "PMD_AAA799_001_000", "", PmdValueType.PmdEnum, BaseUnitType3LD.pole_separation_less_equal_30_mm, PmdToEnum.GetBaseUnitType3LD, "design of the base unit");
+            public static PmdDescr BaseUnitType { get; } = new PmdDescr(PmdName.BaseUnitType, "PMD_AAA799_001_000", "", PmdValueType.PmdEnum, BaseUnitType3LD.None, PmdToEnum.GetBaseUnitType3LD, "design of the base unit");
 
-            public static PmdDescr ColorOfOperator { get; } = new PmdDescr(PmdName.ColorOfOperator, "PMD_ABQ075_001_000", "", PmdValueType.PmdEnum, Color3LD.black, PmdToEnum.GetColor3LD, "color / of the actuating element");
+            public static PmdDescr ColorOfOperator { get; } = new PmdDescr(PmdName.ColorOfOperator, "PMD_ABQ075_001_000", "", PmdValueType.PmdEnum, Color3LD.Black, PmdToEnum.GetColor3LD, "color / of the actuating element");
 
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3LD.busbar_connection, PmdToEnum.GetConnectionTypeMainCircuit3LD, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3LD.None, PmdToEnum.GetConnectionTypeMainCircuit3LD, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr DesignOfHandle { get; } = new PmdDescr(PmdName.DesignOfHandle, "PMD_AAA226_001_000", "", PmdValueType.PmdEnum, DesignOfHandle3LD.handle, PmdToEnum.GetDesignOfHandle3LD, "design of the actuating element");
+            public static PmdDescr DesignOfHandle { get; } = new PmdDescr(PmdName.DesignOfHandle, "PMD_AAA226_001_000", "", PmdValueType.PmdEnum, DesignOfHandle3LD.Knob, PmdToEnum.GetDesignOfHandle3LD, "design of the actuating element");
 
             /// <summary>
             /// The let-through current entries for 3LD are in kA. The 3KF and 3NP1 let-through
@@ -136,9 +136,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr LetThroughEnergyWithFuseAt690V { get; } = new PmdDescr(PmdName.LetThroughEnergyWithFuseAt690V, "PMD_ACC259_001_000", "kA2.s", PmdValueType.PmdDouble, "I2t value / with closed switch / at 690 V / for combination switch + gG fuse / maximum");
 
-            public static PmdDescr MountingOfHandle { get; } = new PmdDescr(PmdName.MountingOfHandle, "PMD_ABX833_001_000", "", PmdValueType.PmdEnum, MountingOfHandle3LD.without_handle, PmdToEnum.GetMountingOfHandle3LD, "fastening method / of modules and accessories");
+            public static PmdDescr MountingOfHandle { get; } = new PmdDescr(PmdName.MountingOfHandle, "PMD_ABX833_001_000", "", PmdValueType.PmdEnum, MountingOfHandle3LD.None, PmdToEnum.GetMountingOfHandle3LD, "fastening method / of modules and accessories");
 
-            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, MountingType3LD.mounting_baseplate_wo_screws, PmdToEnum.GetMountingType3LD, "fastening method");
+            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, MountingType3LD.None, PmdToEnum.GetMountingType3LD, "fastening method");
 
             public static PmdDescr NumberOfPoles { get; } = new PmdDescr(PmdName.NumberOfPoles, "PMD_AAB006_001_000", "", PmdValueType.PmdInt, "number of poles");
 
@@ -202,9 +202,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr TypeOfFuseUl { get; } = new PmdDescr(PmdName.TypeOfFuseUl, "PMD_ACR853_001_000", "", PmdValueType.PmdString, "type of fuse / according to UL");
 
-            public static PmdDescr TypeOfHandle { get; } = new PmdDescr(PmdName.TypeOfHandle, "ABR170_001_000", "", PmdValueType.PmdEnum, TypeOfHandle3LD.rotary_handle, PmdToEnum.GetTypeOfHandle3LD, "design of handle");
+            public static PmdDescr TypeOfHandle { get; } = new PmdDescr(PmdName.TypeOfHandle, "ABR170_001_000", "", PmdValueType.PmdEnum, TypeOfHandle3LD.None, PmdToEnum.GetTypeOfHandle3LD, "design of handle");
 
-            public static PmdDescr TypeOfSwitch { get; } = new PmdDescr(PmdName.TypeOfSwitch, "PMD_ABN953_001_000", "", PmdValueType.PmdEnum, SwitchType3LD.switch_disconnectors, PmdToEnum.GetSwitchType3LD, "type of switch");
+            public static PmdDescr TypeOfSwitch { get; } = new PmdDescr(PmdName.TypeOfSwitch, "PMD_ABN953_001_000", "", PmdValueType.PmdEnum, SwitchType3LD.None, PmdToEnum.GetSwitchType3LD, "type of switch");
 
             /// <summary>
             /// The operating voltage is a double for 3LD. The UL voltage just below is an int.
@@ -267,16 +267,16 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr RatedCurrentAt60C { get; } = new PmdDescr(PmdName.RatedCurrentAt60C, "PMD_AAG004_001_000", "A", PmdValueType.PmdDouble, "operational current / at 60 °C / rated value");
 
-            public static PmdDescr OperatingClass { get; } = new PmdDescr(PmdName.OperatingClass, "PMD_AAA101_001_000", "", PmdValueType.PmdEnum, FuseOperatingClass.type_gg, PmdToEnum.GetFuseOperatingClass, "operating class of the fuse link");
+            public static PmdDescr OperatingClass { get; } = new PmdDescr(PmdName.OperatingClass, "PMD_AAA101_001_000", "", PmdValueType.PmdEnum, FuseOperatingClass.GG, PmdToEnum.GetFuseOperatingClass, "operating class of the fuse link");
 
             /// <summary>
-            /// The default size is FuseSize._00, the member the converter maps to.
+            /// The default size is FuseSize.NH00, the member the converter maps to.
             /// </summary>
-            public static PmdDescr Size { get; } = new PmdDescr(PmdName.Size, "PMD_AAE149_001_000", "", PmdValueType.PmdEnum, FuseSize._00, PmdToEnum.GetFuseSize, "size of fuse system / according to EN 60269-1");
+            public static PmdDescr Size { get; } = new PmdDescr(PmdName.Size, "PMD_AAE149_001_000", "", PmdValueType.PmdEnum, FuseSize.NH00, PmdToEnum.GetFuseSize, "size of fuse system / according to EN 60269-1");
 
-            public static PmdDescr IndicatorDesign { get; } = new PmdDescr(PmdName.IndicatorDesign, "PMD_AAA891_001_000", "", PmdValueType.PmdEnum, FuseIndicatorDesign.with_trip_indicator, PmdToEnum.GetFuseIndicatorDesign, "design of an identification indicator");
+            public static PmdDescr IndicatorDesign { get; } = new PmdDescr(PmdName.IndicatorDesign, "PMD_AAA891_001_000", "", PmdValueType.PmdEnum, FuseIndicatorDesign.None, PmdToEnum.GetFuseIndicatorDesign, "design of an identification indicator");
 
-            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, FuseMountingType.mounting_screw_connection, PmdToEnum.GetFuseMountingType, "fastening method");
+            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, FuseMountingType.None, PmdToEnum.GetFuseMountingType, "fastening method");
 
             public static PmdDescr ShortTextDe { get; } = new PmdDescr(PmdName.ShortTextDe, "PMD_ACJ987_001_000", "", PmdValueType.PmdString, "short text (abstract) / with 80 characters / maximum");
 
@@ -312,9 +312,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr MaxI2t { get; } = new PmdDescr(PmdName.MaxI2t, "PMD_ACR650_001_000", "A2.s", PmdValueType.PmdDouble, "let-through I2t value / for utilization category / maximum permissible");
 
-            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, FuseHolderConnectionType.screw_connection, PmdToEnum.GetFuseHolderConnectionType, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, FuseHolderConnectionType.None, PmdToEnum.GetFuseHolderConnectionType, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, FuseHolderMounting.mounting_baseplate_with_screws, PmdToEnum.GetFuseHolderMountingType, "fastening method");
+            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, FuseHolderMounting.MountingPlate, PmdToEnum.GetFuseHolderMountingType, "fastening method");
         }
         /// <summary>
         /// Descriptors for 3NP1 fuse switch disconnectors.
@@ -372,13 +372,13 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr MaxI2tAt690V { get; } = new PmdDescr(PmdName.MaxI2tAt690V, "PMD_ACR828_001_000", "A2.s", PmdValueType.PmdDouble, "let-through I2t value / at 690 V / maximum");
 
-            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, FuseHolderConnectionType.screw_connection, PmdToEnum.GetFuseHolderConnectionType, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, FuseHolderConnectionType.None, PmdToEnum.GetFuseHolderConnectionType, "type of electrical connection / for main current circuit");
 
             /// <summary>
             /// The MountingType enum and FasteningMethod are separate. FasteningMethod is a plain
             /// string under the code that 3NH and 3LD use for MountingType.
             /// </summary>
-            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAC867_001_000", "", PmdValueType.PmdEnum, FuseHolderMounting.mounting_baseplate_with_screws, PmdToEnum.GetFuseHolderMountingType, "type of device");
+            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAC867_001_000", "", PmdValueType.PmdEnum, FuseHolderMounting.MountingPlate, PmdToEnum.GetFuseHolderMountingType, "type of device");
 
             /// <summary>
             /// Stored as a string, with no converter.
@@ -421,9 +421,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// The connection enums of this and the other Dalrilin devices reuse the 3VA enum and
             /// converter.
             /// </summary>
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / of magnet coil");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / of magnet coil");
 
             /// <summary>
             /// The enum is written with its full namespace, so that it is not taken for the PmdName
@@ -461,13 +461,13 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
         public static class Contactor3RF
         // Contactor 3RF
         {
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
             /// <summary>
             /// 3RF reads the control-circuit connection from the "auxiliary and control circuit"
             /// code. 3RT reads it from a separate magnet-coil code.
             /// </summary>
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuitl");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuitl");
 
             public static PmdDescr ControlSupplyVoltageType { get; } = new PmdDescr(PmdName.ControlSupplyVoltageType, "PMD_AAE082_001_000", "", PmdValueType.PmdEnum, Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.AC, PmdToEnum.GetControlSupplyVoltageType, "type of voltage / of the control supply voltage");
 
@@ -505,15 +505,15 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
         public static class Contactor3RT
         // Contactor 3RT
         {
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
             /// <summary>
             /// This is the newer magnet-coil code. The entry below keeps the auxiliary and control
             /// circuit code under a separate name, so that both can be read.
             /// </summary>
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_ACH242_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / of magnet coil");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_ACH242_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / of magnet coil");
 
-            public static PmdDescr ConnectionTypeControlCircuitOld { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuitOld, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuit");
+            public static PmdDescr ConnectionTypeControlCircuitOld { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuitOld, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuit");
 
             public static PmdDescr ControlSupplyVoltageType { get; } = new PmdDescr(PmdName.ControlSupplyVoltageType, "PMD_AAE082_001_000", "", PmdValueType.PmdEnum, Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.AC, PmdToEnum.GetControlSupplyVoltageType, "type of voltage / of the control supply voltage");
 
@@ -612,9 +612,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr InstallationAltitudeMax { get; } = new PmdDescr(PmdName.InstallationAltitudeMax, "PMD_ABJ888_001_000", "", PmdValueType.PmdInt, "installation altitude / at height above sea level / maximum");
 
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / of magnet coil");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / of magnet coil");
 
             public static PmdDescr Size { get; } = new PmdDescr(PmdName.Size, "PMD_AAA399_001_000", "", PmdValueType.PmdEnum, DalrilinDeviceSize.S00, PmdToEnum.GetDalrilinDeviceSize, "size of overload relay");
         }
@@ -624,11 +624,11 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
         public static class Breaker3RV
         // Breaker 3RV
         {
-            public static PmdDescr Application { get; } = new PmdDescr(PmdName.Application, "PMD_AAA359_001_000", "", PmdValueType.PmdEnum, Application3RV.product_for_special_applications, PmdToEnum.GetApplication3RV, "design of the product");
+            public static PmdDescr Application { get; } = new PmdDescr(PmdName.Application, "PMD_AAA359_001_000", "", PmdValueType.PmdEnum, Application3RV.None, PmdToEnum.GetApplication3RV, "design of the product");
 
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuit");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuit");
 
             public static PmdDescr NumberOfNCContacts { get; } = new PmdDescr(PmdName.NumberOfNCContacts, "PMD_AAD424_001_000", "", PmdValueType.PmdInt, "number of NC contacts / for auxiliary contacts");
 
@@ -761,9 +761,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
         public static class Contactor3TF
         // Contactor 3TF
         {
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuitl");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuitl");
 
             public static PmdDescr ControlSupplyVoltageType { get; } = new PmdDescr(PmdName.ControlSupplyVoltageType, "PMD_AAE082_001_000", "", PmdValueType.PmdEnum, Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.AC, PmdToEnum.GetControlSupplyVoltageType, "type of voltage / of the control supply voltage");
 
@@ -814,9 +814,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// </summary>
             public static PmdDescr InstallationAltitudeMax { get; } = new PmdDescr(PmdName.InstallationAltitudeMax, "PMD_ACK588_001_000", "", PmdValueType.PmdInt, "installation altitude / at height above sea level / 1 / maximum");
 
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
-            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuit");
+            public static PmdDescr ConnectionTypeControlCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeControlCircuit, "PMD_AAB508_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for auxiliary and control circuit");
 
             public static PmdDescr ControlSupplyVoltageType { get; } = new PmdDescr(PmdName.ControlSupplyVoltageType, "PMD_AAE082_001_000", "", PmdValueType.PmdEnum, Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.AC, PmdToEnum.GetControlSupplyVoltageType, "type of voltage / of the control supply voltage");
 
@@ -839,18 +839,18 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
         public static class Breaker3VA
         // Breaker 3VA
         {
-            public static PmdDescr Application { get; } = new PmdDescr(PmdName.Application, "PMD_AAA359_001_000", "", PmdValueType.PmdEnum, Application3VA.product_for_special_applications, PmdToEnum.GetApplication3VA, "design of the product");
+            public static PmdDescr Application { get; } = new PmdDescr(PmdName.Application, "PMD_AAA359_001_000", "", PmdValueType.PmdEnum, Application3VA.None, PmdToEnum.GetApplication3VA, "design of the product");
 
-            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.screw_connection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
+            public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3VA.ScrewConnection, PmdToEnum.GetConnectionTypeMainCircuit3VA, "type of electrical connection / for main current circuit");
 
             /// <summary>
             /// The frame size is read as the maximum rated current in whole amperes.
             /// </summary>
             public static PmdDescr FrameSize { get; } = new PmdDescr(PmdName.FrameSize, "PMD_ABQ375_001_000", "A", PmdValueType.PmdInt, "operational current / rated value / maximum");
 
-            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, MountingType3VA.mounting_baseplate_wo_screws, PmdToEnum.GetMountingType3VA, "fastening method");
+            public static PmdDescr MountingType { get; } = new PmdDescr(PmdName.MountingType, "PMD_AAA543_001_000", "", PmdValueType.PmdEnum, MountingType3VA.None, PmdToEnum.GetMountingType3VA, "fastening method");
 
-            public static PmdDescr NConductorProtection { get; } = new PmdDescr(PmdName.NConductorProtection, "PMD_ACE869_001_000", "", PmdValueType.PmdEnum, NConductorProtection3VA.neutral_conductor_switched, PmdToEnum.GetNConductorProtection3VA, "design of the N-conductor protection");
+            public static PmdDescr NConductorProtection { get; } = new PmdDescr(PmdName.NConductorProtection, "PMD_ACE869_001_000", "", PmdValueType.PmdEnum, NConductorProtection3VA.None, PmdToEnum.GetNConductorProtection3VA, "design of the N-conductor protection");
 
             public static PmdDescr NumberOfPoles { get; } = new PmdDescr(PmdName.NumberOfPoles, "PMD_AAB006_001_000", "", PmdValueType.PmdInt, "number of poles");
 
@@ -858,7 +858,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// The converter name GetOperator3VA does not follow the Get-plus-enum pattern used
             /// elsewhere. It is the one to use for DesignOfHandle3VA.
             /// </summary>
-            public static PmdDescr DesignOfHandle { get; } = new PmdDescr(PmdName.DesignOfHandle, "PMD_AAA226_001_000", "", PmdValueType.PmdEnum, DesignOfHandle3VA.toggle, PmdToEnum.GetOperator3VA, "design of the actuating element");
+            public static PmdDescr DesignOfHandle { get; } = new PmdDescr(PmdName.DesignOfHandle, "PMD_AAA226_001_000", "", PmdValueType.PmdEnum, DesignOfHandle3VA.Toggle, PmdToEnum.GetOperator3VA, "design of the actuating element");
 
             /// <summary>
             /// True marks a breaker that the UL 489 description calls 100%-rated.
@@ -923,9 +923,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// The defaults of TripUnit and TripUnitFunction are chosen independently. Nothing here
             /// ties the two together.
             /// </summary>
-            public static PmdDescr TripUnit { get; } = new PmdDescr(PmdName.TripUnit, "PMD_AAA908_001_000", "", PmdValueType.PmdEnum, TripUnit3VA.transition_function_8, PmdToEnum.GetTripUnit3VA, "design of the overcurrent release");
+            public static PmdDescr TripUnit { get; } = new PmdDescr(PmdName.TripUnit, "PMD_AAA908_001_000", "", PmdValueType.PmdEnum, TripUnit3VA.None, PmdToEnum.GetTripUnit3VA, "design of the overcurrent release");
 
-            public static PmdDescr TripUnitFunction { get; } = new PmdDescr(PmdName.TripUnitFunction, "PMD_AAA340_001_000", "", PmdValueType.PmdEnum, TripUnitFunction3VA.ETU530LI, PmdToEnum.GetTripUnitFunction3VA, "protection function of the overcurrent release");
+            public static PmdDescr TripUnitFunction { get; } = new PmdDescr(PmdName.TripUnitFunction, "PMD_AAA340_001_000", "", PmdValueType.PmdEnum, TripUnitFunction3VA.None, PmdToEnum.GetTripUnitFunction3VA, "protection function of the overcurrent release");
 
             /// <summary>
             /// Ii setting values are kept as one string. Any list inside it has to be split by the
@@ -979,13 +979,13 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr NumberOfPoles { get; } = new PmdDescr(PmdName.NumberOfPoles, "PMD_AAB006_001_000", "", PmdValueType.PmdInt, "number of poles");
 
-            public static PmdDescr PoleDesign { get; } = new PmdDescr(PmdName.PoleDesign, "PMD_ACC471_001_000", "", PmdValueType.PmdEnum, Poles._1NP, PmdToEnum.GetPoles, "design of pole");
+            public static PmdDescr PoleDesign { get; } = new PmdDescr(PmdName.PoleDesign, "PMD_ACC471_001_000", "", PmdValueType.PmdEnum, Poles.OnePlusNeutral, PmdToEnum.GetPoles, "design of pole");
 
             /// <summary>
             /// The PmdName is ProductVariantRcbo, not a name matching the property, so lookups by
             /// PmdName use that key.
             /// </summary>
-            public static PmdDescr ProductVariant { get; } = new PmdDescr(PmdName.ProductVariantRcbo, "PMD_AAA811_001_000", "", PmdValueType.PmdEnum, ProductVariantRcbo.residual_current_switing_device_RCBO, PmdToEnum.GetProductVariantRcbo, "product variations");
+            public static PmdDescr ProductVariant { get; } = new PmdDescr(PmdName.ProductVariantRcbo, "PMD_AAA811_001_000", "", PmdValueType.PmdEnum, ProductVariantRcbo.None, PmdToEnum.GetProductVariantRcbo, "product variations");
 
             public static PmdDescr RatedCurrent { get; } = new PmdDescr(PmdName.RatedCurrent, "PMD_AAG285_001_000", "A", PmdValueType.PmdDouble, "operational current / at AC / rated value");
 
@@ -1012,7 +1012,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// <summary>
             /// The PmdName is SwitchOffCharacteristicRcbo, which differs from the property name.
             /// </summary>
-            public static PmdDescr SwitchOffCharacteristic { get; } = new PmdDescr(PmdName.SwitchOffCharacteristicRcbo, "PMD_ACP434_001_000", "", PmdValueType.PmdEnum, SwitchOffCharactersticRcbo.B, PmdToEnum.GetSwitchOffCharactersticRcbo, "switch-off characteristic");
+            public static PmdDescr SwitchOffCharacteristic { get; } = new PmdDescr(PmdName.SwitchOffCharacteristicRcbo, "PMD_ACP434_001_000", "", PmdValueType.PmdEnum, SwitchOffCharactersticRcbo.None, PmdToEnum.GetSwitchOffCharactersticRcbo, "switch-off characteristic");
 
             /// <summary>
             /// Unlike every other current in this file, the fault current is in mA. For example, 30
@@ -1083,7 +1083,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// <summary>
             /// Default pole design is _1NP, the same as for 5SU.
             /// </summary>
-            public static PmdDescr PoleDesign { get; } = new PmdDescr(PmdName.PoleDesign, "PMD_ACC471_001_000", "", PmdValueType.PmdEnum, Poles._1NP, PmdToEnum.GetPoles, "design of pole");
+            public static PmdDescr PoleDesign { get; } = new PmdDescr(PmdName.PoleDesign, "PMD_ACC471_001_000", "", PmdValueType.PmdEnum, Poles.OnePlusNeutral, PmdToEnum.GetPoles, "design of pole");
 
             public static PmdDescr WithSwitchingNeutralConductor { get; } = new PmdDescr(PmdName.WithSwitchingNeutralConductor, "PMD_AAB868_001_000", "", PmdValueType.PmdBool, "product component / neutral conductor switching");
 
@@ -1164,7 +1164,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// <summary>
             /// The default designation is the overload relay without short-circuit protection.
             /// </summary>
-            public static PmdDescr ProductDesignation { get; } = new PmdDescr(PmdName.ProductDesignation, "PMD_ABJ175_001_000", "", PmdValueType.PmdEnum, ProductDesignationStarter.overload_relay_without_short_circuit_protection, PmdToEnum.GetProductDesignationStarter, "product designation");
+            public static PmdDescr ProductDesignation { get; } = new PmdDescr(PmdName.ProductDesignation, "PMD_ABJ175_001_000", "", PmdValueType.PmdEnum, ProductDesignationStarter.None, PmdToEnum.GetProductDesignationStarter, "product designation");
 
             public static PmdDescr SafetyIntegrityLevel { get; } = new PmdDescr(PmdName.SafetyIntegrityLevel, "PMD_AAD948_001_000", "", PmdValueType.PmdString, "Safety Integrity Level (SIL) / according to IEC 61508");
 
@@ -1384,7 +1384,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// <summary>
             /// Correlation type
             /// </summary>
-            public static PmdDescr MasterTableUl_CoordinationType { get; } = new PmdDescr(PmdName.MasterTableUl_CoordinationType, "PMD_MasterTableUl_CoordinationType", "", PmdValueType.PmdEnum, CpdCoordinationType.RESIDENCE, PmdToEnum.GetCpdCoordinationType, "Correlation type", "_MasterTableUl");
+            public static PmdDescr MasterTableUl_CoordinationType { get; } = new PmdDescr(PmdName.MasterTableUl_CoordinationType, "PMD_MasterTableUl_CoordinationType", "", PmdValueType.PmdEnum, CpdCoordinationType.None, PmdToEnum.GetCpdCoordinationType, "Correlation type", "_MasterTableUl");
 
             /// <summary>
             /// Start
@@ -1394,7 +1394,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// <summary>
             /// Construction type
             /// </summary>
-            public static PmdDescr MasterTableUl_ConstructionType { get; } = new PmdDescr(PmdName.MasterTableUl_ConstructionType, "PMD_MasterTableUl_ConstructionType", "", PmdValueType.PmdEnum, UlConstructionType.Type_2, PmdToEnum.GetUlContructionType, "Construction type", "_MasterTableUl");
+            public static PmdDescr MasterTableUl_ConstructionType { get; } = new PmdDescr(PmdName.MasterTableUl_ConstructionType, "PMD_MasterTableUl_ConstructionType", "", PmdValueType.PmdEnum, UlConstructionType.None, PmdToEnum.GetUlContructionType, "Construction type", "_MasterTableUl");
 
             /// <summary>
             /// Installation
@@ -1664,7 +1664,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             /// <summary>
             /// The number of phases is an enum with the default _1.
             /// </summary>
-            public static PmdDescr SinamicsCountPhase { get; } = new PmdDescr(PmdName.SinamicsCountPhase, "PMD_INV_PHASES", "", PmdValueType.PmdEnum, PhasesSinamicsProtDevices._1, PmdToEnum.GetPhasesSinamicsProtDevices, "INV_PHASES", "_SinamicsProtDev");
+            public static PmdDescr SinamicsCountPhase { get; } = new PmdDescr(PmdName.SinamicsCountPhase, "PMD_INV_PHASES", "", PmdValueType.PmdEnum, PhasesSinamicsProtDevices.One, PmdToEnum.GetPhasesSinamicsProtDevices, "INV_PHASES", "_SinamicsProtDev");
 
             /// <summary>
             /// The standard is an enum and defaults to IEC.
@@ -1808,14 +1808,14 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr RatedCurrent500V { get; } = new PmdDescr(PmdName.RatedCurrent500V, "PMD_ABN769_001_000", "A", PmdValueType.PmdDouble, "Eingangsstrom / bei Nennwert der Eingangsspannung 500 V / Nennwert", "_Sitop");
 
-            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAA581_001_000", "", PmdValueType.PmdEnum, ConnectionTypeSitop.rail_mounted, PmdToEnum.GetConnectionTypeSitop, "Ausführung des elektrischen Anschlusses", "_Sitop");
+            public static PmdDescr ConnectionType { get; } = new PmdDescr(PmdName.ConnectionType, "PMD_AAA581_001_000", "", PmdValueType.PmdEnum, ConnectionTypeSitop.None, PmdToEnum.GetConnectionTypeSitop, "Ausführung des elektrischen Anschlusses", "_Sitop");
 
             public static PmdDescr PowerSupplyType { get; } = new PmdDescr(PmdName.PowerSupplyType, "PMD_AAA350_001_000", "", PmdValueType.PmdString, "Typ der Stromversorgung", "_Sitop");
 
             /// <summary>
             /// The default phase form is v_1_2_3.
             /// </summary>
-            public static PmdDescr PhaseConnections { get; } = new PmdDescr(PmdName.PhaseConnections, "PMD_AAA455_001_000", "", PmdValueType.PmdEnum, PhasesSitop.v_1_2_3, PmdToEnum.GetPhasesSitop, "Form des Stromnetzwerks", "_Sitop");
+            public static PmdDescr PhaseConnections { get; } = new PmdDescr(PmdName.PhaseConnections, "PMD_AAA455_001_000", "", PmdValueType.PmdEnum, PhasesSitop.AC_1_2_3, PmdToEnum.GetPhasesSitop, "Form des Stromnetzwerks", "_Sitop");
         }
 
         /// <summary>

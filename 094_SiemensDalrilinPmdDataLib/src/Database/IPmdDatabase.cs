@@ -1,4 +1,3 @@
-using Siemens.Dalrilin.Cpd.Common.Pmd;
 
 namespace Siemens.Dalrilin.PmdDataLib.Database;
 
@@ -24,5 +23,5 @@ public interface IPmdDatabase: IDisposable
     /// <summary>
     /// Each tuple associates two strings, written to the given table.
     /// </summary>
-    int InsertReferenceFiles(string tablename, (string, string)[] refrenceAssociations);
+    int InsertReferenceFiles(string tablename, (string Mlfb, string filename)[] refrenceAssociations);
 }

@@ -181,7 +181,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Database
 
             // Chooses only which column is returned; the match is always made against
             // pmdDescr.Key.
-            string propMlfb = returnItemType == PmdHelper.ReturnItemType.MATCHING_PROP_VALUES ? pmdDescr.Key : Mlfb;
+            string propMlfb = returnItemType == PmdHelper.ReturnItemType.Value ? pmdDescr.Key : Mlfb;
             try
             {
                 // matchStartsWith is written into the SQL as True or False and reaches the
@@ -238,7 +238,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Database
             }
 
             // Here propMlfb chooses the column compared, while the MLFB column is always returned.
-            string propMlfb = returnItemType == PmdHelper.ReturnItemType.MATCHING_PROP_VALUES ? pmdDescr.Key : Mlfb;
+            string propMlfb = returnItemType == PmdHelper.ReturnItemType.Value ? pmdDescr.Key : Mlfb;
             using SqliteConnection connection = GetConnectionInternal();
             return connection.Query<string>($@"
                 SELECT {Mlfb}

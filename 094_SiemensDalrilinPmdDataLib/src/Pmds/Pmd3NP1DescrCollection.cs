@@ -1,5 +1,5 @@
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 using System.Collections.Generic;
 
 namespace Siemens.Dalrilin.PmdDataLib.Pmds

@@ -1,3 +1,4 @@
+using Shared.CE.Infrastructure.Interfaces.Notifications;
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Broker;
@@ -59,7 +60,7 @@ public class ValidateAxisControlModeBroker : GenericBrokerBase<IControlUnitAdapt
         // Registered on the project group id rather than per control unit, so type changes of any
         // control unit are reported here.
         _changeObserver.Register(this, _project.GetProjectGroupId(),
-            new HashSet<int> { NotificationIdentifiers.ControlElectronics.ControlUnitTypeChanged_15002 });
+            new HashSet<int> { ControlElectronicsNotifications.ControlUnitCreatedOrRemoved });
     }
 
     protected override void UnRegisterFromEvents()
@@ -78,8 +79,7 @@ public class ValidateAxisControlModeBroker : GenericBrokerBase<IControlUnitAdapt
     {
         // Turns type change notifications into existence entries, so the base class handles a type
         // change as creating or removing a device.
-        var exist = notifications.CollectObjectExistenceEntries(NotificationIdentifiers
-            .ControlElectronics.ControlUnitTypeChanged_15002);
+        var exist = notifications.CollectObjectExistenceEntries(ControlElectronicsNotifications.ControlUnitCreatedOrRemoved);
 
         OnSizerDeviceCreatedOrRemoved(this, new ObjectExistenceEventArgs(exist));
     }

@@ -169,8 +169,8 @@ public class ValidateAxisControlModeBrokerStrategy : IBrokerStrategy<ValidateAxi
 
     public ValidationState GetStateOfInputs()
     {
-        // This always reports Invalid, so the inputs are never treated as already valid.
-        return ValidationState.Invalid;
+        // This always reports Failed, so the inputs are never treated as already valid.
+        return ValidationState.Failed;
     }
 
     public void SetValidationState(ValidationState validationState)
@@ -229,7 +229,7 @@ public class ValidateAxisControlModeBrokerStrategy : IBrokerStrategy<ValidateAxi
         var notAssignedAxesIds = assignmentChanges
             .Where(x => x.AdditionalInfo != null)
             .SelectMany(x => x.AdditionalInfo.ObjectExistenceChanges
-                .Where(c => c.ChangeType == ObjectChangeType.NotAssigned))
+                .Where(c => c.ChangeType == ObjectChangeType.Deleted))
             .Select(x => x.ChangedObjectId);
 
         // Only axes already tracked are unregistered. An unassign for an axis that was never
@@ -247,7 +247,7 @@ public class ValidateAxisControlModeBrokerStrategy : IBrokerStrategy<ValidateAxi
         var assignedAxesIds = assignmentChanges
             .Where(x => x.AdditionalInfo != null)
             .SelectMany(x => x.AdditionalInfo.ObjectExistenceChanges
-                .Where(c => c.ChangeType == ObjectChangeType.Assigned))
+                .Where(c => c.ChangeType == ObjectChangeType.Created))
             .Select(x => x.ChangedObjectId);
 
         foreach (var axisId in assignedAxesIds)

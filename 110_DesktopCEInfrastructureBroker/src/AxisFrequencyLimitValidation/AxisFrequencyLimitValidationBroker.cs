@@ -24,7 +24,7 @@ public class AxisFrequencyLimitValidationBroker(
     IServiceBase<AxisFrequencyLimitValidationInput, AxisFrequencyLimitValidationResult> validationService,
    IAxisDataForCuFactory axisDataForCuFactory,
    IMotorDataForControlUnitFactory motorDataForControlUnitFactory,
-   IConverterForControlUnitFactory converterForControlUnitFactory) : GenericBrokerBase<IControlUnitAdapter>(project, logging), IAxisFrequencyLimitValidationBroker
+   IConverterForControlUnitFactory converterForControlUnitFactory) : GenericBrokerBase<IControlUnitAdapter>(project, logging), IAxisFrequencyLimitValidationBroker, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver = changeObserver;
     private readonly IServiceBase<AxisFrequencyLimitValidationInput, AxisFrequencyLimitValidationResult> _validationService = validationService;

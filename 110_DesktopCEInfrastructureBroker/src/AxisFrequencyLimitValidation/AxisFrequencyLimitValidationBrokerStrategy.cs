@@ -188,7 +188,7 @@ public class AxisFrequencyLimitValidationBrokerStrategy :
 
     /// <summary>
     /// Combines the control unit's control mode state with each motor's and converter's state.
-    /// Priority is Invalid, then NotRelevant, then NotCalculated, so one Invalid anywhere outweighs
+    /// Priority is Failed, then unset, then Pending, so one Failed anywhere outweighs
     /// every other state.
     /// </summary>
     public ValidationState GetStateOfInputs()
@@ -203,28 +203,28 @@ public class AxisFrequencyLimitValidationBrokerStrategy :
             .GetAxisPropertyContainers().Select(x => _project.GetAxis(x.ItemId).GetConverter())
             .Select(x => x?.GetValidationState());
 
-        if ( cuValidationState == ValidationState.Invalid
-        ||axesCompatibilityValidationStates.Contains(ValidationState.Invalid)
-        ||convertorValidationStates.Contains(ValidationState.Invalid))
+        if ( cuValidationState == ValidationState.Failed
+        ||axesCompatibilityValidationStates.Contains(ValidationState.Failed)
+        ||convertorValidationStates.Contains(ValidationState.Failed))
         {
-            return ValidationState.Invalid;
+            return ValidationState.Failed;
         }
 
-        if (cuValidationState == ValidationState.NotRelevant
-            || axesCompatibilityValidationStates.Contains(ValidationState.NotRelevant)
-            || convertorValidationStates.Contains(ValidationState.NotRelevant))
+        if (cuValidationState == ValidationState.__Uninitialized__
+            || axesCompatibilityValidationStates.Contains(ValidationState.__Uninitialized__)
+            || convertorValidationStates.Contains(ValidationState.__Uninitialized__))
         {
-            return ValidationState.NotRelevant;
+            return ValidationState.__Uninitialized__;
         }
 
-        if (cuValidationState == ValidationState.NotCalculated
-            || axesCompatibilityValidationStates.Contains(ValidationState.NotCalculated)
-            || convertorValidationStates.Contains(ValidationState.NotCalculated))
+        if (cuValidationState == ValidationState.Pending
+            || axesCompatibilityValidationStates.Contains(ValidationState.Pending)
+            || convertorValidationStates.Contains(ValidationState.Pending))
         {
-            return ValidationState.NotCalculated;
+            return ValidationState.Pending;
         }
 
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetValidationState(ValidationState validationState)

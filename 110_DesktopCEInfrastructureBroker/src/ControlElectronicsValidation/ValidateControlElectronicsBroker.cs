@@ -18,7 +18,7 @@ public class ValidateControlElectronicsBroker(
     IChangeObserver changeObserver,
     IProject project,
     IServiceBase<ControlElectronicsValidationInput, ControlElectronicsValidationResult> validationService,
-    ISizerLogging logging) : GenericBrokerBase<IControlElectronicsGroup>(project, logging), IValidateControlElectronicsBroker
+    ISizerLogging logging) : GenericBrokerBase<IControlElectronicsGroup>(project, logging), IValidateControlElectronicsBroker, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver = changeObserver;
     private readonly IServiceBase<ControlElectronicsValidationInput, ControlElectronicsValidationResult> _validationService = validationService;

@@ -18,7 +18,7 @@ namespace Desktop.CE.Infrastructure.Broker.ControlElectronicsValidation;
 public class ValidateControlElectronicsBrokerStrategy(
     IChangeObserver changeObserver,
     IControlElectronicsGroup controlElectronicsGroup,
-    IReadOnlyProject project) : IBrokerStrategy<ControlElectronicsValidationInput, ControlElectronicsValidationResult>
+    IReadOnlyProject project) : IBrokerStrategy<ControlElectronicsValidationInput, ControlElectronicsValidationResult>, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver = changeObserver;
     private readonly IControlElectronicsGroup _controlElectronicsGroup = controlElectronicsGroup;
@@ -65,16 +65,16 @@ public class ValidateControlElectronicsBrokerStrategy(
         // Counts only line modules whose construction type is combi, summed over every control
         // unit of the group.
         int combiModules = activeControlUnits.Sum(cu => cu.GetLineModulePropertyContainers().Count(x => x.TypeOfConstruction.IsCombi()));
-        // Counts axes at the Advanced performance level across all control units; this total is
+        // Counts axes at the Expert performance level across all control units; this total is
         // passed as the isolation module count.
-        int isolationModules = activeControlUnits.Sum(x => x.GetAxisPropertyContainers().Count(y => y.Performance.Level.Equals(PerformanceLevel.Advanced)));
+        int isolationModules = activeControlUnits.Sum(x => x.GetAxisPropertyContainers().Count(y => y.Performance.Level.Equals(PerformanceLevel.Expert)));
         return new ControlElectronicsValidationInput(orderNumber, controlUnitTypeCounters, combiModules, cncSoftware, isolationModules);
     }
 
     public ValidationState GetStateOfInputs()
     {
         // Inputs are never reported invalid, so every change leads to a full validation run.
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public bool IsCalculationNecessary()

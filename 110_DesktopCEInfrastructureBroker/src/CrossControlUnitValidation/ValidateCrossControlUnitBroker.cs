@@ -1,11 +1,11 @@
 using Desktop.CE.Infrastructure.Broker.ValidationBroker;
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.CE.ApplicationServices.VS_CrossControlUnitValidation;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.CE.ApplicationServices.VS_CrossControlUnitValidation;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.CE.Infrastructure.Broker.CrossControlUnitValidation
 {

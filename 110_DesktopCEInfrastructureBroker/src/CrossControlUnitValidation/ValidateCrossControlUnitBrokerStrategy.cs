@@ -1,14 +1,13 @@
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.CE.ApplicationServices.VS_CrossControlUnitValidation;
-using Siemens.Sizer.Shared.CE.DomainServices;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.PropertyChanger;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.CE.ApplicationServices.VS_CrossControlUnitValidation;
+using Shared.CE.DomainServices;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,10 +74,17 @@ namespace Desktop.CE.Infrastructure.Broker.CrossControlUnitValidation
 
 		public CrossControlUnitValidationInput GetInputData()
 		{
-			// Each entry carries the CPU's control object and type, plus its subunits followed by
-			// the CPU itself as devices.
+			// Each entry carries the unit's assigned axes and line modules in their extended form and
+			// the CPU data of its control electronics group.
 			var controlUnitsWithAssignedDevices = _project.ControlElectronics.GetControlUnits()
-				.Select(cu => new ControlUnitWithAssignedDevices(cu.Cpu.CtrlObj, cu.Cpu.Type, cu.GetSubunits().Concat<IReadOnlySizerDevice>([cu.Cpu])))
+				.Select(cu => new ControlUnitWithAssignedDevices
+				{
+					ControlUnitId = cu.Id,
+					ControlElectronicsGroupId = cu.ParentId,
+					AxisPropertyContainers = cu.GetAxisPropertyContainers().Select(_axisPropertiesFactory.Create).ToArray(),
+					LineModulePropertyContainers = cu.GetLineModulePropertyContainers().Select(_lineModulePropertiesFactory.Create).ToArray(),
+					CpuValidationData = _cpuValidationDataFactory.Create(cu.ParentId)
+				})
 				.ToArray();
 
 			return new CrossControlUnitValidationInput() { ControlUnitsWithAssignedDevices = controlUnitsWithAssignedDevices };
@@ -123,12 +129,12 @@ namespace Desktop.CE.Infrastructure.Broker.CrossControlUnitValidation
 		}
 
 		/// <summary>
-		/// Always None and always true below: validation runs on every trigger rather than being
+		/// Always Done and always true below: validation runs on every trigger rather than being
 		/// gated by input state.
 		/// </summary>
 		public ValidationState GetStateOfInputs()
 		{
-			return ValidationState.None;
+			return ValidationState.Done;
 		}
 
 		public bool IsCalculationNecessary()

@@ -1,5 +1,5 @@
+using Shared.CE.Infrastructure.Interfaces.Notifications;
 using Desktop.Common.Infrastructure.Broker;
-using Desktop.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Axis.DomainServices.Interfaces;
 using Shared.CE.ApplicationServices.VS_SafetyLicenceValidation;
 using Shared.Common.ApplicationServices.Commons;
@@ -88,7 +88,7 @@ public class ValidateSafetyLicenceBroker : GenericBrokerBase<IControlUnitAdapter
     /// </summary>
     protected override void RegisterForEvents()
     {
-        _changeObserver.Register(this, _project.GetProjectGroupId(), new HashSet<int> { (int)NewNotifications.CL_OBJECT_EXISTENCE_WAS_CHANGED });
+        _changeObserver.Register(this, _project.GetProjectGroupId(), new HashSet<int> { ControlElectronicsNotifications.ControlUnitCreatedOrRemoved });
     }
 
     protected override void UnRegisterFromEvents()
@@ -103,7 +103,7 @@ public class ValidateSafetyLicenceBroker : GenericBrokerBase<IControlUnitAdapter
     /// </summary>
     public void Notify(IReadOnlySet<OccurredNotifications> notifications)
     {
-        var relevantEvents = notifications.CollectObjectExistenceEntries((int)NewNotifications.CL_OBJECT_EXISTENCE_WAS_CHANGED);
+        var relevantEvents = notifications.CollectObjectExistenceEntries(ControlElectronicsNotifications.ControlUnitCreatedOrRemoved);
         
         OnSizerDeviceCreatedOrRemoved(this, new ObjectExistenceEventArgs(relevantEvents));
     }

@@ -1,5 +1,4 @@
 using Desktop.Common.Infrastructure.Broker;
-using Desktop.Common.Infrastructure.Commons.NotificationHandling;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Shared.CE.ApplicationServices.VS_SafetyLicenceValidation;
 using Shared.CE.DomainServices;
@@ -175,7 +174,7 @@ public class ValidateSafetyLicenceBrokerStrategy : IBrokerStrategy<SafetyLicence
     {
         // Inputs are always reported valid. Any input problem has to surface from the service
         // result instead.
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     /// <summary>
@@ -303,7 +302,7 @@ public class ValidateSafetyLicenceBrokerStrategy : IBrokerStrategy<SafetyLicence
         // the return value.
         var objectExistenceEntriesToRemove = objectExistenceEntries
             .Where(x => x.AdditionalInfo != null)
-            .SelectMany(x => x.AdditionalInfo.ObjectExistenceChanges.Where(c => c.ChangeType == ObjectChangeType.ObjectRemoved))
+            .SelectMany(x => x.AdditionalInfo.ObjectExistenceChanges.Where(c => c.ChangeType == ObjectChangeType.Deleted))
             .Select(x => x.ChangedObjectId);
 
         // Only ids already in the list are removed. Removals of unknown objects are ignored.
@@ -319,7 +318,7 @@ public class ValidateSafetyLicenceBrokerStrategy : IBrokerStrategy<SafetyLicence
 
         var objectExistenceEntriesToAdd = objectExistenceEntries
             .Where(x => x.AdditionalInfo != null)
-            .SelectMany(x => x.AdditionalInfo.ObjectExistenceChanges.Where(c => c.ChangeType == ObjectChangeType.ObjectAdded))
+            .SelectMany(x => x.AdditionalInfo.ObjectExistenceChanges.Where(c => c.ChangeType == ObjectChangeType.Created))
             .Select(x => x.ChangedObjectId);
 
         // Added ids are not checked against the list. An id reported as added twice is registered

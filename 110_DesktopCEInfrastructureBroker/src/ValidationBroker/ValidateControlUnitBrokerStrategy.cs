@@ -126,7 +126,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
     public ValidationState GetStateOfInputs()
     {
         // Results are stored even if value to validate is not set.
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     /// <summary>
@@ -171,9 +171,9 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         _changeObserver.Register(this, _controlUnitAdapter.Id, _controlUnitNotifications);
 
         var controlUnitType = _controlUnitAdapter.GetControlUnitType();
-        // Only CU320_2 units watch their control electronics group. HandleControlUnitTypeChange
+        // Only CU3x0 units watch their control electronics group. HandleControlUnitTypeChange
         // keeps this in step when the type changes.
-        if (controlUnitType == ControlUnitType.CU320_2)
+        if (controlUnitType == ControlUnitType.CU3x0)
         {
             RegisterForRelevantControlElectronicsGroupNotifications();
         }
@@ -455,7 +455,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         // Re-reads the type instead of taking it from the notification, so the subscription
         // follows the unit's current type.
         var controlUnitType = _controlUnitAdapter.GetControlUnitType();
-        if (controlUnitType == ControlUnitType.CU320_2)
+        if (controlUnitType == ControlUnitType.CU3x0)
         {
             RegisterForRelevantControlElectronicsGroupNotifications();
         }
@@ -485,7 +485,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var unassignChangedAxes = assignChanges
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Removed)
+                .Where(c => c.ChangeType is ObjectChangeType.Deleted)
                 .Select(x => x.ChangedObjectId));
 
         // A changed id may be an axis or a line module. Both handlers are tried, and the one that
@@ -500,7 +500,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var assignedAxes = assignChanges
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Added)
+                .Where(c => c.ChangeType is ObjectChangeType.Created)
                 .Select(x => x.ChangedObjectId));
 
         foreach (var changedAxis in assignedAxes)
@@ -530,7 +530,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var removedOrUnassignedMomos = creationOrRemovalChanges
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Removed)
+                .Where(c => c.ChangeType is ObjectChangeType.Deleted)
                 .Select(x => x.ChangedObjectId));
         foreach (var momoId in removedOrUnassignedMomos)
         {
@@ -540,7 +540,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var createdOrAssignedMomos = creationOrRemovalChanges
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Added)
+                .Where(c => c.ChangeType is ObjectChangeType.Created)
                 .Select(x => x.ChangedObjectId));
         foreach (var momoId in createdOrAssignedMomos)
         {
@@ -568,7 +568,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var removedOrUnassignedFreqConvs = creationOrRemovalChanges
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Removed)
+                .Where(c => c.ChangeType is ObjectChangeType.Deleted)
                 .Select(x => x.ChangedObjectId));
         foreach (var freqConvId in removedOrUnassignedFreqConvs)
         {
@@ -578,7 +578,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var createdOrAssignedFreqConvs = creationOrRemovalChanges
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Added)
+                .Where(c => c.ChangeType is ObjectChangeType.Created)
                 .Select(x => x.ChangedObjectId));
         foreach (var freqConvId in createdOrAssignedFreqConvs)
         {
@@ -606,7 +606,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var removedOrUnassignedMotors = creationOrRemoval
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Removed)
+                .Where(c => c.ChangeType is ObjectChangeType.Deleted)
                 .Select(x => new { AxisId = change.AxisId, MotorId = x.ChangedObjectId }));
         // Unregistering by axis frees the map entry, so the added motor below can register for the
         // same axis.
@@ -618,7 +618,7 @@ public sealed class ValidateControlUnitBrokerStrategy : IBrokerStrategy<ControlU
         var createdOrAssignedMotors = creationOrRemoval
             .SelectMany(change => change
                 .ExistenceChanges
-                .Where(c => c.ChangeType is ObjectChangeType.Added)
+                .Where(c => c.ChangeType is ObjectChangeType.Created)
                 .Select(x => new { AxisId = change.AxisId, MotorId = x.ChangedObjectId }));
         foreach (var motor in createdOrAssignedMotors)
         {

@@ -79,7 +79,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreBool(IPropertyContainer graphPropertyContainer, string key, bool value)
+        public static void StoreBool(this IPropertyContainer graphPropertyContainer, string key, bool value)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -97,7 +97,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der Wert extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null</returns>
-        public static bool? RestoreBool(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static bool? RestoreBool(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             bool? result = null;
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
@@ -119,7 +119,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der Wert gelöscht werden soll.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
-        public static void DeleteBool(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteBool(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -139,7 +139,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreInt(IPropertyContainer graphPropertyContainer, string key, int value)
+        public static void StoreInt(this IPropertyContainer graphPropertyContainer, string key, int value)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -155,7 +155,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der Wert extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null</returns>
-        public static int? RestoreInt(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static int? RestoreInt(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             int? result = null;
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
@@ -178,7 +178,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der Wert gelöscht werden soll.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
-        public static void DeleteInt(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteInt(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -198,7 +198,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreDouble(IPropertyContainer graphPropertyContainer, string key, double value)
+        public static void StoreDouble(this IPropertyContainer graphPropertyContainer, string key, double value)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -217,7 +217,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der Wert extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null</returns>
-        public static double? RestoreDouble(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static double? RestoreDouble(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             double? result = null;
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
@@ -240,7 +240,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der Wert gelöscht werden soll.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
-        public static void DeleteDouble(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteDouble(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -260,7 +260,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der String abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde String.</param>
-        public static void StoreString(IPropertyContainer graphPropertyContainer, string key, string value)
+        public static void StoreString(this IPropertyContainer graphPropertyContainer, string key, string value)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -278,7 +278,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der String extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der String abgelegt wurde.</param>
         /// <returns>Der String, falls einer unter dem Schlüssel gefunden wurde, ansonsten null.</returns>
-        public static string RestoreString(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static string RestoreString(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -295,7 +295,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der String geloescht wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der String gefunden wird.</param>
-        public static void DeleteString(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteString(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -314,7 +314,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreSZDouble(IPropertyContainer graphPropertyContainer, string key, SZDouble value)
+        public static void StoreSZDouble(this IPropertyContainer graphPropertyContainer, string key, SZDouble value)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -336,7 +336,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der Wert extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null</returns>
-        public static SZDouble? RestoreSZDouble(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static SZDouble? RestoreSZDouble(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -366,7 +366,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der Wert gelöscht werden soll.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
-        public static void DeleteSZDouble(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteSZDouble(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -390,7 +390,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreNumericInputValue(IPropertyContainer graphPropertyContainer, string key, NumericInputValue value)
+        public static void StoreNumericInputValue(this IPropertyContainer graphPropertyContainer, string key, NumericInputValue value)
         {
             // Nothing is stored, not even the unit, when the value has no DomainValue; any earlier
             // stored entries under the key stay unchanged.
@@ -410,7 +410,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreNumericInputValueWaInFarigh(IPropertyContainer graphPropertyContainer, string key, NumericInputValue value)
+        public static void StoreNumericInputValueWaInFarigh(this IPropertyContainer graphPropertyContainer, string key, NumericInputValue value)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key) || value == null)
             {
@@ -437,7 +437,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="minVal">minVal des NumericInputValue</param>
         /// <param name="maxVal">maxVal des NumericInputValue</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null</returns>
-        public static NumericInputValue RestoreNumericInputValue(IReadOnlyPropertyContainer graphPropertyContainer, string key, UnitGroupId unitGroupId, double? minVal, double? maxVal)
+        public static NumericInputValue RestoreNumericInputValue(this IReadOnlyPropertyContainer graphPropertyContainer, string key, UnitGroupId unitGroupId, double? minVal, double? maxVal)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -464,7 +464,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der Wert gelöscht werden soll.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
-        public static void DeleteNumericInputValue(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteNumericInputValue(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -488,7 +488,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Der abzuspeichernde Wert.</param>
-        public static void StoreEnum<T>(IPropertyContainer graphPropertyContainer, string key, T value) where T : struct, Enum
+        public static void StoreEnum<T>(this IPropertyContainer graphPropertyContainer, string key, T value) where T : struct, Enum
         {
             // The Enum constraint already guarantees this; the check only matters if the
             // constraint is ever relaxed.
@@ -518,7 +518,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der Wert extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null</returns>
-        public static T? RestoreEnum<T>(IReadOnlyPropertyContainer graphPropertyContainer, string key) where T : struct, Enum
+        public static T? RestoreEnum<T>(this IReadOnlyPropertyContainer graphPropertyContainer, string key) where T : struct, Enum
         {
             T? result = null;
 
@@ -570,7 +570,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der containere aus dem der int geloescht werden soll</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgelegt wurde.</param>
-        public static void DeleteEnum(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteEnum(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -593,7 +593,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der String abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Die abzuspeichernde Liste.</param>
-        public static void StoreList<T>(IPropertyContainer graphPropertyContainer, string key, IEnumerable<T> value)
+        public static void StoreList<T>(this IPropertyContainer graphPropertyContainer, string key, IEnumerable<T> value)
         {
             string valueSer;
             // The XML is written on one line without indentation so it fits into a single property
@@ -624,7 +624,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container in den der String abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="value">Die abzuspeichernde Liste.</param>
-        public static void StoreListJson<T>(IPropertyContainer graphPropertyContainer, string key, IEnumerable<T> value)
+        public static void StoreListJson<T>(this IPropertyContainer graphPropertyContainer, string key, IEnumerable<T> value)
         {
             // Null settings mean Json.NET defaults; StoreListJson and RestoreListJson must keep
             // matching settings so the lists round-trip.
@@ -643,7 +643,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der String extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der String abgelegt wurde.</param>
         /// <returns>Die Liste, falls eine unter dem Schlüssel gefunden wurde, ansonsten eine leere Liste.</returns>
-        public static List<T> RestoreList<T>(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static List<T> RestoreList<T>(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             // Unlike the other Restore methods, there is no null check on the container or key
             // here.
@@ -671,7 +671,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="graphPropertyContainer">Der container aus dem der String extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der String abgelegt wurde.</param>
         /// <returns>Die Liste, falls eine unter dem Schlüssel gefunden wurde, ansonsten eine leere Liste.</returns>
-        public static List<T> RestoreListJson<T>(IReadOnlyPropertyContainer graphPropertyContainer, string key)
+        public static List<T> RestoreListJson<T>(this IReadOnlyPropertyContainer graphPropertyContainer, string key)
         {
             var valueSer = graphPropertyContainer.GetProperty(key);
             List<T>? valueDe = new List<T>();
@@ -692,7 +692,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="graphPropertyContainer">Der container aus dem der String geloescht wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der String gefunden wird.</param>
-        public static void DeleteList(IPropertyContainer graphPropertyContainer, string key)
+        public static void DeleteList(this IPropertyContainer graphPropertyContainer, string key)
         {
             if (graphPropertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -710,7 +710,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="propertyContainer">Der container in den der Wert abgespeichert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem abgespeichert wird.</param>
         /// <param name="dateTime">Der abzuspeichernde DateTime-Wert.</param>
-        public static void StoreDateTime(IPropertyContainer propertyContainer, string key, DateTime dateTime)
+        public static void StoreDateTime(this IPropertyContainer propertyContainer, string key, DateTime dateTime)
         {
             if (propertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -731,7 +731,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="propertyContainer">Der container aus dem der Wert extrahiert wird.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
         /// <returns>Der Wert, falls einer unter dem Schlüssel gefunden wurde, ansonsten null.</returns>
-        public static DateTime? RestoreDateTime(IReadOnlyPropertyContainer propertyContainer, string key)
+        public static DateTime? RestoreDateTime(this IReadOnlyPropertyContainer propertyContainer, string key)
         {
             if (propertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -751,7 +751,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <param name="propertyContainer">Der container aus dem der Wert gelöscht werden soll.</param>
         /// <param name="key">Der Schlüssel, unter dem der Wert abgespeichert wurde.</param>
-        public static void DeleteDateTime(IPropertyContainer propertyContainer, string key)
+        public static void DeleteDateTime(this IPropertyContainer propertyContainer, string key)
         {
             if (propertyContainer == null || string.IsNullOrEmpty(key))
             {
@@ -819,7 +819,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="container">Target property container.</param>
         /// <param name="key">Key under which the value is stored.</param>
         /// <param name="value">String value to store or delete if empty or null.</param>
-        public static void StoreOrDeleteString(IPropertyContainer container, string key, string value)
+        public static void StoreOrDeleteString(this IPropertyContainer container, string key, string value)
         {
             // Only a null key is checked here; an empty key falls through to StoreString or
             // DeleteString, which ignore it.
@@ -847,7 +847,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="container">Target property container.</param>
         /// <param name="key">Key under which the value is stored.</param>
         /// <param name="value">Nullable enum value to store or delete.</param>
-        public static void StoreOrDeleteNullableEnum<TEnum>(IPropertyContainer container, string key, TEnum? value)
+        public static void StoreOrDeleteNullableEnum<TEnum>(this IPropertyContainer container, string key, TEnum? value)
             where TEnum : struct, Enum
         {
             if (container == null || key == null)
@@ -871,7 +871,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <param name="container">Target property container.</param>
         /// <param name="key">Key under which the value is stored.</param>
         /// <param name="value">Nullable SZDouble value to store or delete.</param>
-        public static void StoreOrDeleteNullableSZDouble(IPropertyContainer container, string key, SZDouble? value)
+        public static void StoreOrDeleteNullableSZDouble(this IPropertyContainer container, string key, SZDouble? value)
         {
             if (container == null || key == null)
             {
@@ -893,7 +893,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// Stores the EnumStr text of the value, or removes the entry when the value or its EnumStr
         /// is null.
         /// </summary>
-        public static void Serialize(IPropertyContainer container, string key, SerializableEnumBase? type)
+        public static void Serialize(this IPropertyContainer container, string key, SerializableEnumBase? type)
         {
             var strType = type?.EnumStr;
             if (strType != null)
@@ -910,7 +910,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// A missing entry gives null; otherwise the stored text is handed to
         /// SerializableEnumBase.FromString.
         /// </summary>
-        public static SerializableEnumBase? Deserialize(IReadOnlyPropertyContainer container, string key)
+        public static SerializableEnumBase? Deserialize(this IReadOnlyPropertyContainer container, string key)
         {
             var strType = RestoreString(container, key);
             if (strType == null)
@@ -924,7 +924,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <summary>
         /// Reuses the string deletion, matching the single string entry written by Serialize.
         /// </summary>
-        public static void Delete(IArticleContainer container, string key)
+        public static void Delete(this IPropertyContainer container, string key)
         {
             DeleteString(container, key);
         }

@@ -96,12 +96,12 @@ public class ArticleConfig : ArticleConfigBase
             ArticleWithQuantity? constructedArticle = ArticleSerializationHelper.ConstructOneArticle(article);
             // Articles that cannot be constructed are skipped, so the restored list may be shorter
             // than the container's.
-            if (!constructedArticle.HasValue)
+            if (constructedArticle == null)
             {
                 continue;
             }
-            ArticleWithProperties articleWithProperties = new ArticleWithProperties(constructedArticle.Value.OrderNumber, constructedArticle.Value.Type, article.Id) { Properties = CreateArticleProperties() };
-            articleWithProperties.Properties.Manufacturer = constructedArticle.Value.ManufacturerName;
+            ArticleWithProperties articleWithProperties = new ArticleWithProperties(constructedArticle.OrderNumber, constructedArticle.Type, article.Id) { Properties = CreateArticleProperties() };
+            articleWithProperties.Properties.Manufacturer = constructedArticle.ManufacturerName;
             RestoreArticleProperties(article, articleWithProperties.Properties);
             articleStore.Articles.Add(articleWithProperties);
         }

@@ -96,7 +96,7 @@ public static class GraphExtensions
 
    /// <summary>
    /// Checks whether the group is a <see cref="ISizerGroup"/> of the type <see cref="Guids4Plugin.DcLinkGroupTypeId"/> and
-   /// its parent is of the type <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.MultipleDcLinks"/>.
+   /// its parent is of the type <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.MultiAxis"/>.
    /// </summary>
    /// <param name="group">The group to check.</param>
    /// <returns>True if the group is of the specified type and nested as described; False otherwise.</returns>
@@ -106,12 +106,12 @@ public static class GraphExtensions
          return false;
       // GetParent may return null here; IsMultiGroupWithKind accepts null and returns false, so a
       // DC link without a parent is not a multi-axis DC link.
-      return group.IsDcLink() && group.GetParent().IsMultiGroupWithKind(MultiAxisGroupKind.MultipleDcLinks);
+      return group.IsDcLink() && group.GetParent().IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxis);
    }
 
    /// <summary>
    /// Checks whether the group is a <see cref="ISizerGroup"/> of the type <see cref="Guids4Plugin.DcLinkGroupTypeId"/> and
-   /// its parent is of the type <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.Coupled"/>.
+   /// its parent is of the type <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.CoupledSingleAxis"/>.
    /// </summary>
    /// <param name="group">The group to check.</param>
    /// <returns>True if the group is of the specified type and nested as described; False otherwise.</returns>
@@ -121,7 +121,7 @@ public static class GraphExtensions
          return false;
       // The same parent check as IsMultiAxisDcLink, but for the Coupled kind; a DC link matches at
       // most one of the two because the kind is a single stored value.
-      return group.IsDcLink() && group.GetParent().IsMultiGroupWithKind(MultiAxisGroupKind.Coupled);
+      return group.IsDcLink() && group.GetParent().IsMultiGroupWithKind(MultiAxisGroupKind.CoupledSingleAxis);
    }
    
    public static bool IsInRegularGroup(this Global.IReadOnlyGroup group)
@@ -144,7 +144,7 @@ public static class GraphExtensions
       if (group is null || !group.IsAxis())
          return false;
 
-      return group.GetDriveType() == Commons.Enums.AxisDriveType.SingleDrive;
+      return group.GetDriveType() == Commons.Enums.AxisDriveType.SingleAxis;
    }
    
    /// <summary>
@@ -159,7 +159,7 @@ public static class GraphExtensions
 
       // Only single-drive axes can report a CUA adapter; every other drive type returns false even
       // if its converter carries the flag.
-      if (group.GetDriveType() == Commons.Enums.AxisDriveType.SingleDrive)
+      if (group.GetDriveType() == Commons.Enums.AxisDriveType.SingleAxis)
       {
          //FC
          var device = group.GetDevices().FirstOrDefault(d => d.DeviceType.DeviceTypeId == FrequencyConverterDeviceTypeId.ToString());
@@ -180,7 +180,7 @@ public static class GraphExtensions
       if (group is null || !group.IsAxis())
          return false;
 
-      return group.GetDriveType() == Commons.Enums.AxisDriveType.CoupledDrive;
+      return group.GetDriveType() == Commons.Enums.AxisDriveType.CoupledSingleAxis;
    }
 
    /// <summary>
@@ -193,12 +193,12 @@ public static class GraphExtensions
       if (group is null || !group.IsAxis())
          return false;
 
-      return group.GetDriveType() == Commons.Enums.AxisDriveType.MultipleDrives;
+      return group.GetDriveType() == Commons.Enums.AxisDriveType.MultiAxis;
    }
 
    /// <summary>
-   /// Determines wether the specified group is a multi group. Either <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.MultipleDcLinks"/>,
-   /// or <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.Coupled"/>.
+   /// Determines wether the specified group is a multi group. Either <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.MultiAxis"/>,
+   /// or <see cref="Guids4Plugin.MultiAxisGroupTypeId"/> and <see cref="MultiAxisGroupKind.CoupledSingleAxis"/>.
    /// </summary>
    /// <param name="group">The group.</param>
    /// <returns>True if is a multi group; false otherwise.</returns>
@@ -207,8 +207,8 @@ public static class GraphExtensions
       if (group is null)
          return false;
 
-      return group.IsMultiGroupWithKind(MultiAxisGroupKind.MultipleDcLinks)
-             || group.IsMultiGroupWithKind(MultiAxisGroupKind.Coupled);
+      return group.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxis)
+             || group.IsMultiGroupWithKind(MultiAxisGroupKind.CoupledSingleAxis);
    }
 
    public static bool IsMultiGroupWithKind(this Global.IReadOnlyPropertyContainer group, MultiAxisGroupKind kind)

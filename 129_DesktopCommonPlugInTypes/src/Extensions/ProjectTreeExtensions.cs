@@ -143,9 +143,9 @@ public static class ProjectTreeExtensions
         {
             return false;
         }
-        // Only a control unit whose stored ControlUnitType property is IntegratedInControlUnit
+        // Only a control unit whose stored ControlUnitType property is Integrated
         // counts as integrated.
-        return ((IReadOnlyPropertyContainer)projectTreeDevice.Device).RestoreEnum<ControlUnitType>("ControlUnitType") == ControlUnitType.IntegratedInControlUnit;
+        return ((IReadOnlyPropertyContainer)projectTreeDevice.Device).RestoreEnum<ControlUnitType>("ControlUnitType") == ControlUnitType.Integrated;
     }
 
     public static bool IsDcLink(this IProjectTreeItem item)

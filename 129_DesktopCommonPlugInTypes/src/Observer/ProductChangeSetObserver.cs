@@ -52,7 +52,7 @@ public class ProductChangeSetObserver : ChangeSetObserver, IProductChangeSetObse
             .Select(articleChange =>
                 new Tuple<string, HashSet<ObjectExistenceEntry>>(
                     articleChange.Article.GetDevice().Id,
-                    [new ObjectExistenceEntry(articleChange.Article.GetDevice().Id, ObjectChangeType.Modified)]))
+                    [new ObjectExistenceEntry(articleChange.Article.GetDevice().Id, ObjectChangeType.Change)]))
             .ToHashSet());
 
         // delete
@@ -63,7 +63,7 @@ public class ProductChangeSetObserver : ChangeSetObserver, IProductChangeSetObse
                     articleRemoval.ArticleContainer.GetDevice().Id,
                     [
                         new ObjectExistenceEntry(articleRemoval.ArticleContainer.GetDevice().Id,
-                            ObjectChangeType.Removed)
+                            ObjectChangeType.Deleted)
                     ]))
             .ToHashSet());
         // A removal is checked both through its container's device and through its own device.
@@ -74,7 +74,7 @@ public class ProductChangeSetObserver : ChangeSetObserver, IProductChangeSetObse
             .Select(articleRemoval =>
                 new Tuple<string, HashSet<ObjectExistenceEntry>>(
                     articleRemoval.Device?.Id,
-                    [new ObjectExistenceEntry(articleRemoval.Device?.Id, ObjectChangeType.Removed)]))
+                    [new ObjectExistenceEntry(articleRemoval.Device?.Id, ObjectChangeType.Deleted)]))
             .ToHashSet());
 
         AddNotifications(changeNotifications, changes, selectedProductIds);

@@ -49,8 +49,9 @@ public class Product : IReadOnlyProduct
             if (articles.Count > 0)
             {
                 // Take the first known article
-                var article = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.KnownArticleWithQuantity);
-                if (!string.IsNullOrEmpty(article.OrderNumber))
+                // The known article is the primary product; the restored articles are primary or additional ones.
+                var article = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
+                if (!string.IsNullOrEmpty(article?.OrderNumber))
                 {
                     // The order number is returned without the short options; these come back
                     // separately in the second value.
@@ -109,8 +110,8 @@ public class Product : IReadOnlyProduct
             }
             else
             {
-                Shared.Common.DomainModel.Commons.ArticleWithQuantity article = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.KnownArticleWithQuantity);
-                if (!string.IsNullOrEmpty(article.OrderNumber))
+                Shared.Common.DomainModel.Commons.ArticleWithQuantity article = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
+                if (!string.IsNullOrEmpty(article?.OrderNumber))
                 {
                     result = article.OrderNumberWithoutShortOptions;
                     shortOptionsString = article.ShortOptions;
@@ -128,8 +129,8 @@ public class Product : IReadOnlyProduct
     private static string GetAlienMotorOrderNumber(IReadOnlyList<Shared.Common.DomainModel.Commons.ArticleWithQuantity> articles,
         IReadOnlyDevice device)
     {
-        var knownArticle = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.KnownArticleWithQuantity);
-        if (!string.IsNullOrEmpty(knownArticle.OrderNumber))
+        var knownArticle = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
+        if (!string.IsNullOrEmpty(knownArticle?.OrderNumber))
             return knownArticle.OrderNumber;
         // The device type was already checked by the only caller, so this check always passes for
         // calls from within this class.
@@ -137,8 +138,8 @@ public class Product : IReadOnlyProduct
         {
             // The unknown article is only a fallback used when no known article carries an order
             // number.
-            var unknownArticle = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.UnknownArticleWithQuantity);
-            if (!string.IsNullOrEmpty(unknownArticle.OrderNumber))
+            var unknownArticle = articles.FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.AdditionalProduct);
+            if (!string.IsNullOrEmpty(unknownArticle?.OrderNumber))
                 return unknownArticle.OrderNumber;
         }
 

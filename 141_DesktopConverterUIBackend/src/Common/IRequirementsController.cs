@@ -1,6 +1,6 @@
 using System;
 using Desktop.Converter.UI.Backend.Common.Models;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Backend.Controller;
 
 namespace Desktop.Converter.UI.Backend.Common;
 

@@ -75,11 +75,11 @@ public class CalculatePowerDataBrokerStrategy : IBrokerStrategy<CalculatePowerDa
 
     public CalculatePowerDataInput GetInputData()
     {
-        // Inputs are built only when the bus validation result is INFORMATION or VALID; any other
+        // Inputs are built only when the bus validation result is Warning or Ok; any other
         // result yields an input made entirely of nulls.
         var validationResult = _dcLink.GetValidationResult();
 
-        if (validationResult is ValidationResult.INFORMATION or ValidationResult.VALID)
+        if (validationResult is ValidationResult.Warning or ValidationResult.Ok)
         {
             var converterDataForDc = _converterDataForDcLinkFactory.GetConverterDataConnectedToDcLink(_dcLink.Id);
             var converterDimensioningCalculatorForDc =
@@ -148,18 +148,18 @@ public class CalculatePowerDataBrokerStrategy : IBrokerStrategy<CalculatePowerDa
     {
         var dcLinkRef = _dcLink;
 
-        return dcLinkRef is not null && dcLinkRef.GetValidationResult() != ValidationResult.NOT_CALCULATED;
+        return dcLinkRef is not null && dcLinkRef.GetValidationResult() != ValidationResult.Unknown;
     }
 
     /// <summary>
-    /// Returns the first non-VALID state found: the bus state first, then each assigned axis's
+    /// Returns the first state other than Done found: the bus state first, then each assigned axis's
     /// converter in assignment order. Axes without a converter are ignored.
     /// </summary>
     public ValidationState GetStateOfInputs()
     {
         var state = _dcLink.GetValidationState();
 
-        if (state != ValidationState.VALID)
+        if (state != ValidationState.Done)
         {
             return state;
         }
@@ -174,14 +174,14 @@ public class CalculatePowerDataBrokerStrategy : IBrokerStrategy<CalculatePowerDa
             {
                 var inputState = converter.GetValidationState();
 
-                if (inputState != ValidationState.VALID)
+                if (inputState != ValidationState.Done)
                 {
                     return inputState;
                 }
             }
         }
 
-        return ValidationState.VALID;
+        return ValidationState.Done;
     }
 
     public void SetValidationState(ValidationState validationState)

@@ -84,11 +84,11 @@ public class CalculateTotalCapacitanceBrokerStrategy : IBrokerStrategy<Calculate
     }
 
     /// <summary>
-    /// Inputs are always reported VALID, so the calculation never waits on upstream validation.
+    /// Inputs are always reported Done, so the calculation never waits on upstream validation.
     /// </summary>
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.VALID;
+        return ValidationState.Done;
     }
 
     /// <summary>

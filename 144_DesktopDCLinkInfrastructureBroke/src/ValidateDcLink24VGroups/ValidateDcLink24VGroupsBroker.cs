@@ -15,7 +15,7 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLink24VGroups;
 /// Broker with one state machine per DC link in the project; it reacts to DC links being created or
 /// removed and hands each one a validation strategy.
 /// </summary>
-public sealed class ValidateDcLink24VGroupsBroker : GenericBrokerBase<IDCLink>, IValidateDcLink24VGroupsBroker
+public sealed class ValidateDcLink24VGroupsBroker : GenericBrokerBase<IDCLink>, IValidateDcLink24VGroupsBroker, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver;
     private readonly IServiceBase<ValidateDcLink24VGroupsInput, ValidateDcLink24VGroupsResult> _validationService;

@@ -23,7 +23,7 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLink24VGroups;
 /// Collects the 24 V validation input for one DC link and tracks every object whose changes can
 /// alter that input.
 /// </summary>
-public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<ValidateDcLink24VGroupsInput, ValidateDcLink24VGroupsResult>
+public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<ValidateDcLink24VGroupsInput, ValidateDcLink24VGroupsResult>, IChangeNotifiable
 {
     private readonly IDCLink _dcLink;
     private readonly IReadOnlyProject _project;
@@ -62,7 +62,7 @@ public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<Vali
             {
                 Consumers = dcLinkData.Consumers.Where(consumer =>
                     !consumer.IsVsm &&
-                    consumer.TypeInfo.MainType is not ArrangementItemType.DcLinkFeeding
+                    consumer.TypeInfo.MainType is not ArrangementItemType.LineModule
                 ).ToArray().ToImmutableArray(),
                 MotorData = dcLinkData.MotorData,
                 Smes = dcLinkData.Smes,
@@ -71,7 +71,7 @@ public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<Vali
             ConsumerGroups = GetNumberOfConsumerGroups(),
             TerminalAdapters = _dcLink.GetTerminalAdapters().Count,
             Devices = GetArrangement(),
-            IsDcLinkValid = _dcLink.GetValidationResult() == ValidationResult.Valid,
+            IsDcLinkValid = _dcLink.GetValidationResult() == ValidationResult.Ok,
         };
     }
 
@@ -129,11 +129,11 @@ public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<Vali
 
     public ValidationState GetStateOfInputs()
     {
-        // A DC link that is not valid still gives a calculable input; it reports Warning instead
+        // A DC link that is not valid still gives a calculable input; it reports Done instead
         // of blocking.
-        if (_dcLink.GetValidationState() != ValidationState.Valid)
+        if (_dcLink.GetValidationState() != ValidationState.Done)
         {
-            return ValidationState.Warning; // If state of dcLink is not valid, input is calculable.
+            return ValidationState.Done; // If state of dcLink is not valid, input is calculable.
         }
 
         return _dcLink.GetValidationStateForArrangement();
@@ -150,7 +150,7 @@ public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<Vali
             return false;
         }
 
-        return multiAxis.GetGroupKind() == MultiAxisGroupKind.SingleDevice;
+        return multiAxis.GetGroupKind() == MultiAxisGroupKind.CoupledSingleAxis;
     }
 
     /// <summary>

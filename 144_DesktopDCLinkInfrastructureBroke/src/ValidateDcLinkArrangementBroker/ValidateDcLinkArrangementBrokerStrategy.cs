@@ -74,8 +74,8 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLinkArrangementBroker
             ValidationResult pluginCommonValidationResult = _dcLink.GetCommonValidationResult();
             // A plugin error is reported when the common result is Invalid, or when the link's own
             // result is Invalid while the common result is Valid.
-            var hasPluginError = pluginCommonValidationResult == ValidationResult.Invalid ||
-                (_dcLink.GetValidationResult() == ValidationResult.Invalid && pluginCommonValidationResult == ValidationResult.Valid);
+            var hasPluginError = pluginCommonValidationResult == ValidationResult.Error ||
+                (_dcLink.GetValidationResult() == ValidationResult.Error && pluginCommonValidationResult == ValidationResult.Ok);
             var showPowerComponents = _dcLink.GetShowPowerComponents();
             int orderedDclBPCount = _dcLink.GetOrderedDCLinkBridgesPackCount();
 

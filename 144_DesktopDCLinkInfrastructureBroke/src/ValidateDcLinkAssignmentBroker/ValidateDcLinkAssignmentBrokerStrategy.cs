@@ -130,24 +130,24 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLinkAssignmentBroker
                 // Value is read directly from the supply voltage, so that voltage must be set for
                 // every assigned axis.
                 axisInformation.Add(new AxisInformationForInput(
-                    axisId: axis.Id,
-                    standardSupplySystem: axis.GetPortfolioSettings().GetStandardSupplySystem(),
+                    id: axis.Id,
+                    supplySystem: axis.GetPortfolioSettings().GetStandardSupplySystem(),
                     axisName: axis.Name,
-                    permanentlyDivergentSupplyVoltage: axis.GetPortfolioSettings()
+                    minLineVoltage: axis.GetPortfolioSettings()
                         .GetPermanentlyDivergentSupplyVoltage().Value,
-                    dcLinkVoltage: dcLinkVoltage,
-                    dcLinkId: _dcLink.Id,
-                    axisDriveType: axis.GetPortfolioSettings().GetAxisDriveType(),
-                    productCertificates: axis.GetPortfolioSettings().GetProductCertificates(),
-                    ambientConditions4FrequencyConverter: axis.GetPortfolioSettings()
+                    calculatedDcLinkVoltage: dcLinkVoltage,
+                    assignedDcLinkId: _dcLink.Id,
+                    axisType: axis.GetPortfolioSettings().GetAxisDriveType(),
+                    axisCertificates: axis.GetPortfolioSettings().GetProductCertificates(),
+                    ambientConditions: axis.GetPortfolioSettings()
                         .GetAmbientConditions4FrequencyConverter(),
-                    isPowerSharingPossible: scopeOfNodes.Contains(axis.Id),
-                    calculatedMinTempUndervoltage: !shortTermFluctuationsEnabled
+                    isUnderDcLinkGroup: scopeOfNodes.Contains(axis.Id),
+                    calculatedMinUndervoltage: !shortTermFluctuationsEnabled
                         ? null
                         : axis.GetPortfolioSettings().GetCalculatedMinTempUndervoltage(),
-                    shortTermFluctuationsEnabled: shortTermFluctuationsEnabled,
-                    lineModule: axis.GetPortfolioSettings().GetPortfolioLineModule(),
-                    axisModuleId: _project.GetConnectedAxisId(axis)
+                    fluctuationEnabled: shortTermFluctuationsEnabled,
+                    lineModuleType: axis.GetPortfolioSettings().GetPortfolioLineModule(),
+                    connectedAxisId: _project.GetConnectedAxisId(axis)
                     ));
             }
 
@@ -164,38 +164,38 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLinkAssignmentBroker
         }
 
         /// <summary>
-        /// Worst state wins, in this order: Uncalculated, ModificationNecessary,
-        /// DependentUncalculated, Calculated. No assigned axes yields Calculated.
+        /// Worst state wins, in this order: Pending (not calculated), Failed (modification necessary),
+        /// Pending (dependent not calculated), Done. No assigned axes yields Done.
         /// </summary>
         public ValidationState GetStateOfInputs()
         {
             var validationStatesAxis = _dcLink.GetAssignedAxes()
                 .Select(x => _project.GetAxis(x).GetPortfolioSettings().GetValidationStateForCalculatedVoltages());
 
-            // An axis without a motor counts as Calculated, so it never holds back the result.
+            // An axis without a motor counts as Done, so it never holds back the result.
             var validationStatesMotor = _dcLink.GetAssignedAxes()
                 .Select(x => _project.GetAxis(x).GetMotor()?.GetValidateMotorValidationState() ??
-                             ValidationState.Calculated);
+                             ValidationState.Done);
 
             List<ValidationState> validationResults =
                 validationStatesAxis.Concat(validationStatesMotor).Distinct().ToList();
 
-            if (validationResults.Contains(ValidationState.Uncalculated))
+            if (validationResults.Contains(ValidationState.Pending))
             {
-                return ValidationState.Uncalculated;
+                return ValidationState.Pending;
             }
 
-            if (validationResults.Contains(ValidationState.ModificationNecessary))
+            if (validationResults.Contains(ValidationState.Failed))
             {
-                return ValidationState.ModificationNecessary;
+                return ValidationState.Failed;
             }
 
-            if (validationResults.Contains(ValidationState.DependentUncalculated))
+            if (validationResults.Contains(ValidationState.Pending))
             {
-                return ValidationState.DependentUncalculated;
+                return ValidationState.Pending;
             }
 
-            return ValidationState.Calculated;
+            return ValidationState.Done;
         }
 
         public void SetValidationResult(ValidateDcLinkAssignmentResult result)

@@ -106,11 +106,11 @@ public class ValidateDcLinkBrakingResistorBrokerStrategy : IBrokerStrategy<Valid
             brakingModulesValidationData.Add(new BrakingModuleValidationData(brakingModule.Id, brakingModule.GetModuleId() ?? string.Empty, brakingModule.GetBrakingResistorId() ?? string.Empty));
         }
         
-        // Only articles of type Module count; part numbers from all line modules are flattened
+        // Only primary product (module) articles count; part numbers from all line modules are flattened
         // into one array, keeping duplicates.
         var lineModuleOrderNumbers = _dcLink.GetLineModules()
             .SelectMany(x => x.GetArticles()
-                .Where(a => a.Type == ArticleType.Module)
+                .Where(a => a.Type == ArticleType.PrimaryProduct)
                 .Select(@as => @as.OrderNumber)).ToArray();
 
         // An axis without a motor module adds no numbers instead of failing; a null axis from
@@ -120,7 +120,7 @@ public class ValidateDcLinkBrakingResistorBrokerStrategy : IBrokerStrategy<Valid
             .Select(axis => axis.GetMotorModule())
             .SelectMany(momo => momo?
                 .GetArticles()
-                .Where(x => x.Type == ArticleType.Module)
+                .Where(x => x.Type == ArticleType.PrimaryProduct)
                 .Select(x => x.OrderNumber) ?? new List<string>())
             .ToArray();
 

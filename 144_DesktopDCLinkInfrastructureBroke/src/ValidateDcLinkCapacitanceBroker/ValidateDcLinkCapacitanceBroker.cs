@@ -1,13 +1,10 @@
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Commons.ValidationResult;
 using Desktop.DCLink.Infrastructure.Factories;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.Infrastructure.Commons.AdapterConcept;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.EventHandler;
-using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.Identifier;
 using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkCapacitance;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
@@ -26,7 +23,7 @@ public class ValidateDcLinkCapacitanceBroker(
     IProject project,
     IDimSpecProviderFactory dimSpecProviderFactory,
     ISizerLogging logging)
-    : GenericBrokerBase<IDCLink>(project, logging), IValidateDcLinkCapacitanceBroker
+    : GenericBrokerBase<IDCLink>(project, logging), IValidateDcLinkCapacitanceBroker, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver = changeObserver;
     private readonly IServiceBase<ValidateDcLinkCapacitanceInput, ValidateDcLinkCapacitanceResult> _validationService = vsValidateDcLinkBrakingResistor;

@@ -1,14 +1,11 @@
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Commons.ValidationResult;
 using Desktop.DCLink.Infrastructure.Commons;
 using Desktop.DCLink.Infrastructure.Factories;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
-using Shared.Common.Infrastructure.Commons.AdapterConcept;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
-using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.Identifier;
 using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkCapacitance;
 using Shared.DCLink.DomainModel;
 using Shared.DCLink.DomainModel.BrakingResistor;
@@ -22,7 +19,7 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLinkCapacitanceBroker;
 /// Builds capacitance check input from the DC link, its braking and line modules, capacitor modules
 /// and assigned axes, and listens to changes on all of them.
 /// </summary>
-public class ValidateDcLinkCapacitanceBrokerStrategy : IBrokerStrategy<ValidateDcLinkCapacitanceInput, ValidateDcLinkCapacitanceResult>
+public class ValidateDcLinkCapacitanceBrokerStrategy : IBrokerStrategy<ValidateDcLinkCapacitanceInput, ValidateDcLinkCapacitanceResult>, IChangeNotifiable
 {
     public event EventHandler? InputChanged; // should be fired, when there was changed data
 
@@ -130,11 +127,11 @@ public class ValidateDcLinkCapacitanceBrokerStrategy : IBrokerStrategy<ValidateD
     {
         // Check dependent validations first
         var powerValidationState = _dcLink.GetValidationStateForDcLinkPowerSuitability();
-        if (powerValidationState != ValidationState.UpToDate)
+        if (powerValidationState != ValidationState.Done)
             return powerValidationState;
 
         var capacitanceCalculationState = _dcLink.GetValidationStateForTotalCapacitanceCalculation();
-        if (capacitanceCalculationState != ValidationState.UpToDate)
+        if (capacitanceCalculationState != ValidationState.Done)
             return capacitanceCalculationState;
 
         // Only check input state if all dependencies are UpToDate

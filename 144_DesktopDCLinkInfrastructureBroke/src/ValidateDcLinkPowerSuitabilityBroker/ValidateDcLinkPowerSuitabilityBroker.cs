@@ -1,11 +1,8 @@
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Commons.ValidationResult;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.Infrastructure.Commons.AdapterConcept;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.EventHandler;
-using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.Identifier;
 using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkPowerSuitability;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.DCLink.Infrastructure.Factories.Interfaces;
@@ -24,7 +21,7 @@ public class ValidateDcLinkPowerSuitabilityBroker(
     IConverterForDcLinkFactory converterDataForDcLinkFactory,
     IProject project,
     ISizerLogging logging)
-    : GenericBrokerBase<IDCLink>(project, logging), IValidateDcLinkPowerSuitabilityBroker
+    : GenericBrokerBase<IDCLink>(project, logging), IValidateDcLinkPowerSuitabilityBroker, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver = changeObserver;
     private readonly IVS_ValidateDcLinkPowerSuitability _validateDcLinkPowerSuitability = validateDcLinkPowerSuitability;

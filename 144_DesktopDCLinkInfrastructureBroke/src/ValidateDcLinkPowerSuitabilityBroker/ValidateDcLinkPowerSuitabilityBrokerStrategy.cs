@@ -1,11 +1,8 @@
 using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Commons.ValidationResult;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
-using Shared.Common.Infrastructure.Commons.AdapterConcept;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
-using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.Identifier;
 using Shared.DCLink.ApplicationServices.VS_ValidateDcLinkPowerSuitability;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.DCLink.Infrastructure.Factories.Interfaces;
@@ -23,7 +20,7 @@ public class ValidateDcLinkPowerSuitabilityBrokerStrategy
         IReadOnlyProject project,
         IDCLink dcLink,
         IConverterForDcLinkFactory converterDataForDcLinkFactory
-    ) : IBrokerStrategy<ValidateDcLinkPowerSuitabilityInput, ValidateDcLinkPowerSuitabilityResult>
+    ) : IBrokerStrategy<ValidateDcLinkPowerSuitabilityInput, ValidateDcLinkPowerSuitabilityResult>, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver = changeObserver;
     private readonly IReadOnlyProject _project = project;

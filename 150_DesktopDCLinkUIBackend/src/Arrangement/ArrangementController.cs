@@ -169,7 +169,7 @@ public sealed class ArrangementController : IArrangementController, IController,
 				// Limits and the dimension result are refreshed only when validation has
 				// completed; in any other state besides Pending, the pending flag keeps its
 				// previous value.
-				if (_dcLink.GetValidationStateForArrangement() == ValidationState.Completed)
+				if (_dcLink.GetValidationStateForArrangement() == ValidationState.Done)
 				{
 						OnLimitsChaged();
 						ArrangementValidationIsPending = false;
@@ -270,12 +270,12 @@ public sealed class ArrangementController : IArrangementController, IController,
 
 		private void UpdateDcLinkValid()
 		{
-				var arrangement = _dcLink?.GetCommonValidationResult() ?? ValidationResult.Success;
+				var arrangement = _dcLink?.GetCommonValidationResult() ?? ValidationResult.Ok;
 				// The DC link counts as valid when the arrangement result is Success, or when it
 				// is only a Warning and the overall DC link validation succeeded; with no DC link
 				// the arrangement result defaults to Success.
-				IsDcLinkValid = (arrangement == ValidationResult.Success || (_dcLink?.GetValidationResult()
-						== ValidationResult.Success && arrangement == ValidationResult.Warning));
+				IsDcLinkValid = (arrangement == ValidationResult.Ok || (_dcLink?.GetValidationResult()
+						== ValidationResult.Ok && arrangement == ValidationResult.Warning));
 
 				ValidationIsPending = _dcLink?.GetCommonValidationState() == ValidationState.Pending;
 
@@ -289,7 +289,7 @@ public sealed class ArrangementController : IArrangementController, IController,
 				// Combi constructions disable the bridges check before any warning is considered.
 				if (allArrangementItems.Any(x => x.TypeInfo.TypeOfConstruction.IsCombi()))
 				{
-						return ValidationResult.Disabled;
+						return ValidationResult.Irrelevant;
 				}
 				if (result.ValidationFlags.BridgesPackCountWarning)
 				{
@@ -298,8 +298,8 @@ public sealed class ArrangementController : IArrangementController, IController,
 				// Without a relevant motor module the bridges check does not apply, so it is
 				// Disabled rather than Success.
 				return !allArrangementItems.Any(ArrangementBridgesCountHelper.IsRelevantMotormodule)
-										? ValidationResult.Disabled
-										: ValidationResult.Success;
+										? ValidationResult.Irrelevant
+										: ValidationResult.Ok;
 		}
 
 		public void Notify(IReadOnlySet<OccurredNotifications> notifications)

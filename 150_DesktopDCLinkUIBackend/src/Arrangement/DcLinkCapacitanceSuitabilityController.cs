@@ -103,12 +103,12 @@ namespace Desktop.DCLink.UI.Backend.Arrangement
         /// </summary>
         private void OnDcLinkCapacitanceValidationStateChanged()
         {
-            // Only Ready and Pending update properties. Other states keep the previous values and
+            // Only Done and Pending update properties. Other states keep the previous values and
             // IsPending, yet the event below is still raised for every notification.
             var state = ((IReadOnlyDCLink)_dcLink).GetValidationStateForDcLinkCapacitance();
 
-            // Ready
-            if (state == ValidationState.Ready)
+            // Done
+            if (state == ValidationState.Done)
             {
                 IsPending = false; // NOTE: May be redundant.
 

@@ -69,7 +69,7 @@ public sealed class GetMultiAxisArrangementControllerStrategy : GetSingleAxisArr
 
         var dataForDcLink = _inputCollector.GetDataForDcLink(_dcLink.Id);
 
-        var validation = _dcLink.GetValidationResult() == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Invalid;
+        var validation = _dcLink.GetValidationResult() == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error;
 
         var showPowerComponents = _dcLink.GetShowPowerComponents();
 
@@ -133,7 +133,7 @@ public sealed class GetMultiAxisArrangementControllerStrategy : GetSingleAxisArr
         // The filter picks whole notifications that contain at least one removal, then unregisters
         // every change in them, including created entries in a mixed notification.
         foreach (var changedObject in notificationsFromDcLink
-                     .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Removed))
+                     .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Deleted))
                      .SelectMany(x => x.ObjectExistenceChanges))
         {
             UnRegisterFromLineModule(changedObject.ChangedObjectId);
@@ -167,7 +167,7 @@ public sealed class GetMultiAxisArrangementControllerStrategy : GetSingleAxisArr
         }
 
         foreach (var changedObject in notificationsFromDcLink
-                     .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Removed))
+                     .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Deleted))
                      .SelectMany(x => x.ObjectExistenceChanges))
         {
             UnRegisterFromBrakingModule(changedObject.ChangedObjectId);
@@ -200,7 +200,7 @@ public sealed class GetMultiAxisArrangementControllerStrategy : GetSingleAxisArr
         }
 
         foreach (var changedObject in notificationsFromDcLink
-                     .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Removed))
+                     .Where(x => x.ObjectExistenceChanges.Any(y => y.ChangeType == ObjectChangeType.Deleted))
                      .SelectMany(x => x.ObjectExistenceChanges))
         {
             UnRegisterFromControlUnit(changedObject.ChangedObjectId);

@@ -83,7 +83,7 @@ public class GetSingleAxisArrangementControllerStrategy : IControllerStrategyWit
         
         // Only ValidNormal counts as valid; any other validation result marks the DC link invalid
         // in the input.
-        var isDcLinkValid = _dcLink.GetValidationResult() == Shared.Common.DomainModel.Commons.Enums.ValidationResult.ValidNormal;
+        var isDcLinkValid = _dcLink.GetValidationResult() == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok;
         
         return new GetDcLinkArrangementInput(inputDataForArrangement, null, dataForDcLink, isDcLinkValid, false);
     }

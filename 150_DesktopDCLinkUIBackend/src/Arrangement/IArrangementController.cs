@@ -1,15 +1,10 @@
 using System;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.DCLink.UI.Backend.Arrangement;
-using Desktop.DCLink.UI.Backend.ArticleDetails;
-using Shared.Common.DomainModel.Project;
 using Shared.Common.DomainServices.Commons;
-using Shared.DCLink.ApplicationServices.SS_GetArticleDetails;
 using Shared.DCLink.DomainModel;
 using Shared.DCLink.DomainModel.Arrangement;
-using Shared.DCLink.DomainServices.Arrangement.Arrangement;
 using Shared.DCLink.DomainServices.Arrangement.Operation;
-using Siemens.Sizer.Significance.Infrastructure.Factories.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using System.Collections.Generic;
 

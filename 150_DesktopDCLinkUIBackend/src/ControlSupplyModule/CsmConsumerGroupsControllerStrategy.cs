@@ -57,7 +57,7 @@ public sealed class CsmConsumerGroupsControllerStrategy : ICsmConsumerGroupsCont
     /// <summary>
     /// Inputs always count as valid, because no checks are made here.
     /// </summary>
-    public ValidationState GetStateOfInputs() => ValidationState.Valid;
+    public ValidationState GetStateOfInputs() => ValidationState.Done;
 
     public void RegisterForEvents()
     {

@@ -47,7 +47,7 @@ public sealed class CsmDataControllerStrategy : ICsmDataControllerStrategy
         return new GetCsmDataInput(input.InstallationAltitude, input.OrderNumber);
     }
 
-    public ValidationState GetStateOfInputs() => ValidationState.Valid;
+    public ValidationState GetStateOfInputs() => ValidationState.Done;
 
     public void RegisterForEvents()
     {

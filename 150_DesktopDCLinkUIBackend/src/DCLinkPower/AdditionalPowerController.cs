@@ -81,9 +81,9 @@ public class AdditionalPowerController : IAdditionalPowerController, IController
 
     private void OnDcLinkPowerSuitabilityValidationStateChanged(object sender, EventArgs e)
     {
-        // Sums are taken only while the suitability check is Relevant. Otherwise the last values
+        // Sums are taken only while the suitability check is Done. Otherwise the last values
         // are kept.
-        if (_dcLink.GetValidationStateForDcLinkPowerSuitability() == ValidationState.Relevant)
+        if (_dcLink.GetValidationStateForDcLinkPowerSuitability() == ValidationState.Done)
         {
             UpdateVM();
         }

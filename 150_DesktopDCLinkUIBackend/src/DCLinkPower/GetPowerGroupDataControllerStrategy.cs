@@ -1,22 +1,21 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Axis;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Converter.DomainModel.Interfaces;
-using Siemens.Sizer.Shared.DCLink.ApplicationServices.SS_GetPowerGroupData;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.DCLink.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.Axis.DomainServices.IAxisDomainServicesImplementation;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.DCLink.DomainServices;
+using Desktop.DCLink.Infrastructure.Adapter;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.DomainModel.Commons.Axis;
+using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
+using Shared.DCLink.ApplicationServices.SS_GetPowerGroupData;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.DomainServices.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.Axis.DomainServices.IAxisDomainServicesImplementation;
+using Shared.DCLink.Infrastructure.Factories.Interfaces;
+using Shared.DCLink.DomainServices;
 
 namespace Desktop.DCLink.UI.Backend.DCLinkPower
 {
@@ -138,10 +137,10 @@ namespace Desktop.DCLink.UI.Backend.DCLinkPower
                 new HashSet<int>
                 {
                     80004,
-                    NotificationIds.PowerGroupingChanged,
-                    NotificationIds.CalculationMethodChanged,
+                    DcLinkNotifications.PowerGroupingChanged,
+                    DcLinkNotifications.PowerCalculationMethodChanged,
                     80025,
-                    NotificationIds.DCLinkAxesSelectorChanged
+                    DcLinkNotifications.DCLinkPowerAxisSelectionChanged
                 });
         }
 
@@ -195,7 +194,7 @@ namespace Desktop.DCLink.UI.Backend.DCLinkPower
             Dictionary<string, IConverterDataForDclink> converterDataSet = null;
 
             // Warnings still count as valid, so input is built for them as well.
-            if (validationResult is ValidationResult.IsValid or ValidationResult.IsValidWithWarnings)
+            if (validationResult is ValidationResult.Ok or ValidationResult.Warning)
             {
                 // Refresh grouping to ensure we're using current data
                 _grouping = _dcLink.GetPowerGroupingByGroupId(_groupId);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.DCLink.DomainModel;
-using Shared.DCLink.DomainServices.Interface;
 using Siemens.Sizer.UnitHandling.Interfaces;
 
 namespace Desktop.DCLink.UI.Backend.DCLinkPower

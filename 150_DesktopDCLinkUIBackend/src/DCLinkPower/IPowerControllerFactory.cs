@@ -1,5 +1,4 @@
 using Desktop.Common.UI.Backend.Controller;
-using Shared.DCLink.DomainServices.DcLink;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 

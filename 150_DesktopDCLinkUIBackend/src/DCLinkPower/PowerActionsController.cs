@@ -1,16 +1,17 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Axis;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.DCLink.Infrastructure.Adapter;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Axis;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.DCLink.UI.Backend.DCLinkPower;
 
@@ -18,7 +19,7 @@ namespace Desktop.DCLink.UI.Backend.DCLinkPower;
 /// Handles a single DC link's power settings: calculation method per group, power axis selection,
 /// continuous and max power factors, and motor order numbers.
 /// </summary>
-public class PowerActionsController : IController
+public class PowerActionsController : IController, IChangeNotifiable
 {
     #region Private Members
 
@@ -65,8 +66,8 @@ public class PowerActionsController : IController
             _dcLink.Id,
             new HashSet<int>
             {
-                NotificationIds.CalculationMethodChanged,
-                NotificationIds.DCLinkAxesSelectorChanged
+                DcLinkNotifications.PowerCalculationMethodChanged,
+                DcLinkNotifications.DCLinkPowerAxisSelectionChanged
             });
     }
 
@@ -129,11 +130,11 @@ public class PowerActionsController : IController
 
             // Hyphens are added only to Siemens order numbers; other alien numbers are returned as
             // they were entered.
-            return getAlienMotor.GetIsSiemens() ? getAlienMotor.GetOrderNumber().AddHyphens() : getAlienMotor.GetOrderNumber();
+            return getAlienMotor.GetIsSiemens() ? ArticleWithQuantity.AddHyphens(getAlienMotor.GetOrderNumber()) : getAlienMotor.GetOrderNumber();
         }
 
         // Any null along the motor chain gives a null order number.
-        return axis.GetMotor()?.GetOrderNumbersForConfiguration()?.PrimaryOrderNumber.AddHyphens();
+        return ArticleWithQuantity.AddHyphens(axis.GetMotor()?.GetOrderNumbersForConfiguration()?.PrimaryOrderNumber);
     }
 
     #region Interface IPowerCalculationController
@@ -305,12 +306,12 @@ public class PowerActionsController : IController
     {
         // Each id is checked on its own, so a single batch can both raise the event and refresh
         // the selection.
-        if (notifications.Any(x => x.GetNotificationIds().Contains(NotificationIds.CalculationMethodChanged)))
+        if (notifications.Any(x => x.GetNotificationIds().Contains(DcLinkNotifications.PowerCalculationMethodChanged)))
         {
             this.PowerCalculationMethodChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        if (notifications.Any(x => x.GetNotificationIds().Contains(NotificationIds.DCLinkAxesSelectorChanged)))
+        if (notifications.Any(x => x.GetNotificationIds().Contains(DcLinkNotifications.DCLinkPowerAxisSelectionChanged)))
         {
             _selectedAxes = _dcLink.GetDCLinkPowerAxisSelection();
         }

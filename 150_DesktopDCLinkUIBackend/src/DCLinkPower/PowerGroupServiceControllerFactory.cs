@@ -1,9 +1,9 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.DCLink.ApplicationServices.SS_GetPowerGroupData;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.DCLink.ApplicationServices.SS_GetPowerGroupData;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.DCLink.Infrastructure.Factories.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 

@@ -1,9 +1,9 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
+using Desktop.DCLink.Infrastructure.Adapter;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Siemens.Sizer.UnitHandling.Interfaces;
 
 namespace Desktop.DCLink.UI.Backend.DCLinkPower
@@ -12,7 +12,7 @@ namespace Desktop.DCLink.UI.Backend.DCLinkPower
     /// Lets the UI add, delete and regroup the power groups of one DC link and passes
     /// PowerGroupingChanged on to listeners.
     /// </summary>
-    public class PowerGroupingController : IPowerGroupingController
+    public class PowerGroupingController : IPowerGroupingController, IChangeNotifiable
     {
         #region Private Members
 
@@ -59,7 +59,7 @@ namespace Desktop.DCLink.UI.Backend.DCLinkPower
                 _dcLink.Id,
                 new HashSet<int>
                 {
-                    NotificationIds.PowerGroupingChanged
+                    DcLinkNotifications.PowerGroupingChanged
                 });
         }
 

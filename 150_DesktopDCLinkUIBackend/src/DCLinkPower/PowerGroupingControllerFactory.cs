@@ -1,5 +1,5 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 
 namespace Desktop.DCLink.UI.Backend.DCLinkPower;

@@ -46,13 +46,13 @@ public class PowerSuitabilityController : IController, IPowerSuitability, IChang
     internal void OnDcLinkPowerSuitabilityValidationStateChanged()
     {
         var validationState = _dcLink.GetValidationStateForDcLinkPowerSuitability();
-        if (validationState == ValidationState.Valid)
+        if (validationState == ValidationState.Done)
         {
             DcLinkPowerSuitabilityBusyIndicatorVisible = false;
             DcLinkPowerSuitabilityValues = _dcLink.GetDcLinkPowerSuitabilityValues();
             DcLinkPowerSuitabilityValuesValidation = _dcLink.GetDcLinkPowerSuitabilityValuesValidation();
         }
-        else if (validationState == ValidationState.Validating)
+        else if (validationState == ValidationState.Pending)
         {
             DcLinkPowerSuitabilityBusyIndicatorVisible = true;
         }

@@ -159,8 +159,8 @@ public sealed class DcLink24VController : IDcLink24VController
 
     private static bool IsNotAimOrBlf(DcLink24VConsumer arrangementItem)
     {
-        var isAim = arrangementItem?.TypeInfo?.MainType is ArrangementItemType.Aim;
-        var isBlf = arrangementItem?.TypeInfo?.MainType is ArrangementItemType.Blf;
+        var isAim = arrangementItem?.TypeInfo?.MainType is ArrangementItemType.ActiveInterfaceModule;
+        var isBlf = arrangementItem?.TypeInfo?.MainType is ArrangementItemType.BasicLineFilter;
         return !(isAim || isBlf);
     }
 
@@ -176,7 +176,7 @@ public sealed class DcLink24VController : IDcLink24VController
         var flatItems = Items
                             .SelectMany(x => (IEnumerable<DcLink24VConsumer>)x).ToArray()
                             .Where(IsNotAimOrBlf)
-                            .Where(x => x.TypeInfo.SubType is not ClearanceType.Blank
+                            .Where(x => x.TypeInfo.SubType is not ClearanceType.Placeholder
                             )
                             .ToList()
                         ;
@@ -208,7 +208,7 @@ public sealed class DcLink24VController : IDcLink24VController
             return;
         }
 
-        var isCsm = item.TypeInfo.MainType == ArrangementItemType.Csm;
+        var isCsm = item.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule;
         // Any position other than Left, including an unset one, becomes Left.
         var newPosition = item.TerminalAdapterPosition == TerminalAdapterPosition.Left
             ? TerminalAdapterPosition.Right
@@ -232,7 +232,7 @@ public sealed class DcLink24VController : IDcLink24VController
     {
         var consumers = Items.SelectMany(x => (IEnumerable<DcLink24VConsumer>)x).ToArray();
         var specialModulesConsumerGroupIds = consumers
-            .Where(x => x.TypeInfo.MainType == ArrangementItemType.Csm)
+            .Where(x => x.TypeInfo.MainType == ArrangementItemType.ControlSupplyModule)
             .Select(x => x.ConsumerGroupId)
             .ToHashSet();
         // Throws if the item is not among the current Items; callers must pass an item from the

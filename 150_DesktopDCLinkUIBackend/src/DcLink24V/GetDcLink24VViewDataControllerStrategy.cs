@@ -91,7 +91,7 @@ public sealed class GetDcLink24VViewDataControllerStrategy : IControllerStrategy
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     /// <summary>

@@ -57,7 +57,7 @@ public sealed class SidebarController : ISidebarController, IChangeNotifiable
     /// </summary>
     public bool IsChassis => _dcLink.GetAssignedAxesConstructions()
                                     .Concat(_dcLink.GetAssignedLineModuleConstructions())
-                                    .Where(x => x != TypeOfConstruction.None)
+                                    .Where(x => x != TypeOfConstruction.Unknown)
                                     .All(x => x.IsChassis());
 
     public event EventHandler? SuitabilityDetailsChanged;
@@ -88,7 +88,7 @@ public sealed class SidebarController : ISidebarController, IChangeNotifiable
         TerminalAdapterSuitabilities =
         [
             _detailFactory.CreateDetail("Sizer_ID_DcLink24VTerminalAdapters_Adapter"),
-            _detailFactory.CreateDetail("Sizer_ID_DcLink_DcLink24V_TerminalAdapterCountInConsumerGroups", DetailStatus.NotAvailable)
+            _detailFactory.CreateDetail("Sizer_ID_DcLink_DcLink24V_TerminalAdapterCountInConsumerGroups", DetailStatus.None)
         ];
     }
 
@@ -147,9 +147,9 @@ public sealed class SidebarController : ISidebarController, IChangeNotifiable
                               .Where(x => x is not null)
                               .Select((suit, index) => suit.ValidationResult switch
                               {
-                                  ValidationResult.NotRelevant => _detailFactory.CreateDetail(GetGroupName(index, suit.CsmDeviceName),
+                                  ValidationResult.Irrelevant => _detailFactory.CreateDetail(GetGroupName(index, suit.CsmDeviceName),
                                                                                                DetailStatusConverter.ToDetailStatus(suit.ValidationResult)),
-                                  ValidationResult.Valid or ValidationResult.Warning => _detailFactory.CreateDetail(GetGroupName(index, suit.CsmDeviceName),
+                                  ValidationResult.Ok or ValidationResult.Warning => _detailFactory.CreateDetail(GetGroupName(index, suit.CsmDeviceName),
                                                                                                                      suit.CurrentConsumption,
                                                                                                                      20,
                                                                                                                      "ID_Current_A",

@@ -66,7 +66,7 @@ public sealed class Tst24VControllerStrategy : IControllerStrategyWithResult<Get
 
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Relevant;
+        return ValidationState.Done;
     }
 
     /// <summary>

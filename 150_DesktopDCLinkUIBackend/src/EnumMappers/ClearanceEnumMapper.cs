@@ -13,9 +13,9 @@ public class ClearanceEnumMapper : EnumMapperBase<ClearanceType>
     public ClearanceEnumMapper()
         : base(new Dictionary<ClearanceType, string>
         {
-            { ClearanceType.Clearance, "ID_DCLink_Clearance_DcLinkAdapter" },
+            { ClearanceType.Adapter, "ID_DCLink_Clearance_DcLinkAdapter" },
             { ClearanceType.Jumper, "ID_DCLink_Clearance_Jumper" },
-            { ClearanceType.NoClearance, "ID_DCLink_Clearance_Clearence" }
+            { ClearanceType.Clearance, "ID_DCLink_Clearance_Clearence" }
         })
     {
     }

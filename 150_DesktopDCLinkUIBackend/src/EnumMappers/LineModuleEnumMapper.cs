@@ -12,10 +12,10 @@ public class LineModuleEnumMapper : EnumMapperBase<LineModule>
     public LineModuleEnumMapper()
         : base(new Dictionary<LineModule, string>
         {
-            { LineModule.NotAvailable, string.Empty },
-            { LineModule.ALM, "ID_LineModule_ALM" },
-            { LineModule.BLM, "ID_LineModule_BLM" },
-            { LineModule.SLM, "ID_LineModule_SLM" }
+            { LineModule.Irrelevant, string.Empty },
+            { LineModule.Active, "ID_LineModule_ALM" },
+            { LineModule.Basic, "ID_LineModule_BLM" },
+            { LineModule.Smart, "ID_LineModule_SLM" }
         })
     {
     }

@@ -1,7 +1,7 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.DCLink.DomainModel;
-using Siemens.Sizer.Shared.DCLink.DomainModel.ProductRule;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.DCLink.DomainModel;
+using Shared.DCLink.DomainModel.ProductRule;
 
 namespace Desktop.DCLink.UI.Backend.ProductRule;
 
@@ -24,32 +24,32 @@ public static class ProductRuleViolationExtensions
    {
       var result = string.Empty;
       // Valid rules map to an empty key, and callers filter those out.
-      if (rule.Value == ValidationResult.Valid)
+      if (rule.Value == ValidationResult.Ok)
       {
          return result;
       }
 
       switch (rule.Key)
       {
-         case ProductRuleViolationForDcLink.FrameSizesOfSinglesNotSuitable:
+         case ProductRuleViolationForDcLink.FreqConvNotSelected:
             return IsFrequencyConverter(axisDriveType)
                ? "Sizer_ID_ValidationOfAxisWithoutFreqConvBasetype_Tooltip_Message"
                : "Sizer_ID_ValidationOfAxisWithoutMomoBasetype_Tooltip_Message";
-         case ProductRuleViolationForDcLink.NotCouplableWithOtherAxes:
+         case ProductRuleViolationForDcLink.DCLinkLogicalGroupMismatch:
             return IsFrequencyConverter(axisDriveType)
                ? "ID_DcLink_Info_Cannot_Be_Coupled_FreqConv"
                : "ID_DcLink_Info_Cannot_Be_Coupled_MoMo";
-         case ProductRuleViolationForDcLink.MotorModulesWithUnsuitableFrameSizes:
+         case ProductRuleViolationForDcLink.DCLinkFrameSizeMismatch:
             return IsFrequencyConverter(axisDriveType)
                ? "ID_DcLink_Info_FC_FrameSize_Changed"
                : "ID_DcLink_Info_MoMo_FrameSize_Changed";
-         case ProductRuleViolationForDcLink.ProductLimitation:
+         case ProductRuleViolationForDcLink.AssignedProductLimitationMismatch:
             return "ID_DcLink_Info_AssignedProductLimitation";
-         case ProductRuleViolationForDcLink.ProductNotDcLinkCapable:
+         case ProductRuleViolationForDcLink.FreqConvBaseTypeMismatch:
             return IsFrequencyConverter(axisDriveType)
                ? "ID_DcLink_FreqConvNotDcLinkCapable"
                : "ID_DcLink_MomoNotDcLinkCapable";
-         case ProductRuleViolationForDcLink.FrameSizesOfSinglesResultingOutOfScopeOfDmmConfiguration:
+         case ProductRuleViolationForDcLink.DMMPairOutOfScope:
             return "ID_DcLink_Info_Dmm_Pair_Out_Of_Scope";
          // A violation with no mapping here gets an empty key, so no message is shown for it.
          default:

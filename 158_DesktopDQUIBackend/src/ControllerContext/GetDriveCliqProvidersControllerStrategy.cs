@@ -164,6 +164,7 @@ public sealed class GetDriveCliqProvidersControllerStrategy : DQControllerStrate
 
     internal static bool IsDcPwmAxisDriveType(AxisDriveType driveType)
     {
-        return driveType == AxisDriveType.DC || driveType == AxisDriveType.PWM;
+        // The low-voltage single axes: the PWM converter (SingleAxis) and the DC-coupled one (CoupledSingleAxis).
+        return driveType == AxisDriveType.CoupledSingleAxis || driveType == AxisDriveType.SingleAxis;
     }
 }

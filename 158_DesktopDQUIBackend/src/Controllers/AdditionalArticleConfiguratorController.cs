@@ -1,6 +1,5 @@
 using Desktop.DQ.UI.Backend.ControllerContext;
 using Desktop.DQ.UI.Backend.Interfaces;
-using Desktop.DQ.UI.Backend.Utils;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqAccessory;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqAccessoryOptions;

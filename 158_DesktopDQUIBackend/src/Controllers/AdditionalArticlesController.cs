@@ -236,7 +236,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
 
                     additionalArticles[i] = new DriveCliqAdditionalArticle(ArticleWithQuantity.AddHyphens(article.OrderNumber), new DriveCliqAdditionalArticleData(
                         translatedDescription,
-                        articleLength ?? 0.0,// If the article does not exist, the length will be set as 0.0
+                        articleLength ?? (SZDouble)0.0,// If the article does not exist, the length will be set as 0.0
                         article.Data.ConfiguratorLength,
                         article.Data.Comment,
                         article.Data.IsCustom),
@@ -305,7 +305,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
             if (_dbAdapterForDriveCliq?.GetDriveCliqAccessory(orderNumber) != null)
             {
                 return new DriveCliqAdditionalArticle(
-                    orderNumber, new DriveCliqAdditionalArticleData(string.Empty, 0.0, 0.0, comment, false), id)
+                    orderNumber, new DriveCliqAdditionalArticleData(string.Empty, (SZDouble)0.0, (SZDouble)0.0, comment, false), id)
                 { CreationTime = _dateTimeProvider.UtcNow };
             }
 

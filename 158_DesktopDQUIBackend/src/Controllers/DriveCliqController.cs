@@ -106,7 +106,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
         {
             // Busy covers every state except the two final ones, so a failed connection also ends
             // the busy indication.
-            this.IsServiceBusy = state is not SearchServiceState.Connected and not SearchServiceState.ConnectionFailed;
+            this.IsServiceBusy = state is not SearchServiceState.ServiceSucceeded and not SearchServiceState.ServiceFailed;
             this.ServiceBusyChanged?.Invoke(this, EventArgs.Empty);
         }
 

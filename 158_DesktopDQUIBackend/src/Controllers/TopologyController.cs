@@ -111,22 +111,22 @@ public sealed class TopologyController : ITopologyController
         }
 
         var getTopologyTuple = _getTopologyControllerStrategyFactory.Create(_dqAdapter.Id);
-        _getTopologyStrategy = getTopologyTuple.Strategy;
-        _getTopologyStateMachine = getTopologyTuple.StateMachine;
+        _getTopologyStrategy = getTopologyTuple.strategy;
+        _getTopologyStateMachine = getTopologyTuple.stateMachine;
         // The handler is attached before Initialize so a result produced during initialization is
         // not missed.
         _getTopologyStrategy.ResultChanged += OnGetTopologyResultChanged;
         _getTopologyStateMachine.Initialize();
 
         var generateTopologyTuple = _generateTopologyControllerStrategyFactory.Create(_dqAdapter.Id);
-        _generateTopologyStrategy = generateTopologyTuple.Strategy;
-        _generateTopologyStateMachine = generateTopologyTuple.StateMachine;
+        _generateTopologyStrategy = generateTopologyTuple.strategy;
+        _generateTopologyStateMachine = generateTopologyTuple.stateMachine;
         _generateTopologyStrategy.ResultChanged += OnGenerateTopologyResultChanged;
         _generateTopologyStateMachine.Initialize();
 
         var getDqRecommendedCablesTuple = _getRecommendedCablesControllerStrategyFactory.Create(_dqAdapter.Id);
-        _getRecommendedDQCablesStrategy = getDqRecommendedCablesTuple.Strategy;
-        _getRecommendedDQCablesStateMachine = getDqRecommendedCablesTuple.StateMachine;
+        _getRecommendedDQCablesStrategy = getDqRecommendedCablesTuple.strategy;
+        _getRecommendedDQCablesStateMachine = getDqRecommendedCablesTuple.stateMachine;
         _getRecommendedDQCablesStrategy.ResultChanged += OnGetRecommendedCablesResultChanged;
         _getRecommendedDQCablesStateMachine.Initialize();
     }

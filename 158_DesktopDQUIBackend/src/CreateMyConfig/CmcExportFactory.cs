@@ -1,4 +1,3 @@
-using Cyravex.Plugin.Interfaces;
 using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqTopology;
 using Shared.DQ.DomainModel;

@@ -12,7 +12,7 @@ public interface ICmcExport
     /// </summary>
     /// <param name="topoNames">Topology names to export by axis id. Passing the same names as <see cref="GetRelevantAxes"/> is recommended.</param>
     /// <param name="exportOrderNumbers">Determines whether the order numbers of the modules and/or the hub should be exported along with the module name.</param>
-    public void ExportCmc(List<(string, string)> topoNames, bool exportOrderNumbers);
+    public void ExportCmc(List<(string axisId, string topoName)> topoNames, bool exportOrderNumbers);
 
     /// <summary>
     /// Returns information about axes that need topology names, limited to names that actually need to be exported.
@@ -29,5 +29,5 @@ public interface ICmcExport
     /// </summary>
     /// <param name="topoNames">The associations between axis IDs and topology names.</param>
     /// <param name="exportOrderNumbers">Whether order numbers should be exported along with the module name.</param>
-    public void StoreTopoNames(IReadOnlyList<(string, string)> topoNames, bool exportOrderNumbers);
+    public void StoreTopoNames(IReadOnlyList<(string axisId, string topoName)> topoNames, bool exportOrderNumbers);
 }

@@ -12,12 +12,12 @@ public class DriveCliqConnectorEnumMapper : EnumMapperBase<DriveCliqConnector>
     {
         List<string> result = new List<string>()
         {
-            uiTextValues[DriveCliqConnector.M12Plug],
-            uiTextValues[DriveCliqConnector.M17FullThreadPlug],
-            uiTextValues[DriveCliqConnector.M17SpeedConnectPlug],
-            uiTextValues[DriveCliqConnector.M12Socket],
-            uiTextValues[DriveCliqConnector.M17FullThreadSocket],
-            uiTextValues[DriveCliqConnector.M17SpeedConnectSocket],
+            uiTextValues[DriveCliqConnector.M12PlugIP67],
+            uiTextValues[DriveCliqConnector.M17FullThreadPlugIP67],
+            uiTextValues[DriveCliqConnector.M17SpeedConnectPlugIP67],
+            uiTextValues[DriveCliqConnector.M12SocketIP67],
+            uiTextValues[DriveCliqConnector.M17FullThreadSocketIP67],
+            uiTextValues[DriveCliqConnector.M17SpeedConnectSocketIP67],
             uiTextValues[DriveCliqConnector.RJ45PlugIP67],
             uiTextValues[DriveCliqConnector.RJ45SocketIP67]
         };
@@ -33,18 +33,18 @@ public class DriveCliqConnectorEnumMapper : EnumMapperBase<DriveCliqConnector>
     {
         return new List<string>()
         {
-            uiTextValues[DriveCliqConnector.M12Socket],
-            uiTextValues[DriveCliqConnector.M12Plug],
-            uiTextValues[DriveCliqConnector.M17FullThreadSocket],
-            uiTextValues[DriveCliqConnector.M17FullThreadPlug],
-            uiTextValues[DriveCliqConnector.M17SpeedConnectSocket],
-            uiTextValues[DriveCliqConnector.M17SpeedConnectPlug],
+            uiTextValues[DriveCliqConnector.M12SocketIP67],
+            uiTextValues[DriveCliqConnector.M12PlugIP67],
+            uiTextValues[DriveCliqConnector.M17FullThreadSocketIP67],
+            uiTextValues[DriveCliqConnector.M17FullThreadPlugIP67],
+            uiTextValues[DriveCliqConnector.M17SpeedConnectSocketIP67],
+            uiTextValues[DriveCliqConnector.M17SpeedConnectPlugIP67],
             uiTextValues[DriveCliqConnector.RJ45SocketIP20],
             uiTextValues[DriveCliqConnector.RJ45PlugIP20],
             uiTextValues[DriveCliqConnector.RJ45SocketIP67],
             uiTextValues[DriveCliqConnector.RJ45PlugIP67],
-            uiTextValues[DriveCliqConnector.IXSocket],
-            uiTextValues[DriveCliqConnector.IXPlug]
+            uiTextValues[DriveCliqConnector.IxSocketIP20],
+            uiTextValues[DriveCliqConnector.IxPlugIP20]
         };
     }
 
@@ -52,18 +52,18 @@ public class DriveCliqConnectorEnumMapper : EnumMapperBase<DriveCliqConnector>
     {
         return new List<string>()
         {
-            uiTextValues[DriveCliqConnector.M12Socket],
-            uiTextValues[DriveCliqConnector.M12Plug],
-            uiTextValues[DriveCliqConnector.M17FullThreadSocket],
-            uiTextValues[DriveCliqConnector.M17FullThreadPlug],
-            uiTextValues[DriveCliqConnector.M17SpeedConnectSocket],
-            uiTextValues[DriveCliqConnector.M17SpeedConnectPlug],
+            uiTextValues[DriveCliqConnector.M12SocketIP67],
+            uiTextValues[DriveCliqConnector.M12PlugIP67],
+            uiTextValues[DriveCliqConnector.M17FullThreadSocketIP67],
+            uiTextValues[DriveCliqConnector.M17FullThreadPlugIP67],
+            uiTextValues[DriveCliqConnector.M17SpeedConnectSocketIP67],
+            uiTextValues[DriveCliqConnector.M17SpeedConnectPlugIP67],
             uiTextValues[DriveCliqConnector.RJ45SocketIP20],
             uiTextValues[DriveCliqConnector.RJ45PlugIP20],
             uiTextValues[DriveCliqConnector.RJ45SocketIP67],
             uiTextValues[DriveCliqConnector.RJ45PlugIP67],
-            uiTextValues[DriveCliqConnector.IXPlug],
-            uiTextValues[DriveCliqConnector.IXSocket]
+            uiTextValues[DriveCliqConnector.IxPlugIP20],
+            uiTextValues[DriveCliqConnector.IxSocketIP20]
         };
     }
 
@@ -73,18 +73,18 @@ public class DriveCliqConnectorEnumMapper : EnumMapperBase<DriveCliqConnector>
     public DriveCliqConnectorEnumMapper() : base(
         new Dictionary<DriveCliqConnector, string>(14)
         {
-            { DriveCliqConnector.M12Plug, "ID_DriveCliqConnector_M12PlugIP67" },
-            { DriveCliqConnector.M12Socket, "ID_DriveCliqConnector_M12SocketIP67" },
-            { DriveCliqConnector.M17FullThreadPlug, "ID_DriveCliqConnector_M17FullThreadPlugIP67" },
-            { DriveCliqConnector.M17FullThreadSocket, "ID_DriveCliqConnector_M17FullThreadSocketIP67" },
-            { DriveCliqConnector.M17SpeedConnectPlug, "ID_DriveCliqConnector_M17SpeedConnectPlugIP67" },
-            { DriveCliqConnector.M17SpeedConnectSocket, "ID_DriveCliqConnector_M17SpeedConnectSocketIP67" },
+            { DriveCliqConnector.M12PlugIP67, "ID_DriveCliqConnector_M12PlugIP67" },
+            { DriveCliqConnector.M12SocketIP67, "ID_DriveCliqConnector_M12SocketIP67" },
+            { DriveCliqConnector.M17FullThreadPlugIP67, "ID_DriveCliqConnector_M17FullThreadPlugIP67" },
+            { DriveCliqConnector.M17FullThreadSocketIP67, "ID_DriveCliqConnector_M17FullThreadSocketIP67" },
+            { DriveCliqConnector.M17SpeedConnectPlugIP67, "ID_DriveCliqConnector_M17SpeedConnectPlugIP67" },
+            { DriveCliqConnector.M17SpeedConnectSocketIP67, "ID_DriveCliqConnector_M17SpeedConnectSocketIP67" },
             { DriveCliqConnector.RJ45PlugIP20, "ID_DriveCliqConnector_RJ45PlugIP20" },
             { DriveCliqConnector.RJ45PlugIP67, "ID_DriveCliqConnector_RJ45PlugIP67" },
             { DriveCliqConnector.RJ45SocketIP20, "ID_DriveCliqConnector_RJ45SocketIP20" },
             { DriveCliqConnector.RJ45SocketIP67, "ID_DriveCliqConnector_RJ45SocketIP67" },
-            { DriveCliqConnector.IXPlug, "ID_DriveCliqConnector_IXPlugIP20" },
-            { DriveCliqConnector.IXSocket, "ID_DriveCliqConnector_IXSocketIP20" }
+            { DriveCliqConnector.IxPlugIP20, "ID_DriveCliqConnector_IXPlugIP20" },
+            { DriveCliqConnector.IxSocketIP20, "ID_DriveCliqConnector_IXSocketIP20" }
         })
     {
     }

@@ -3,7 +3,6 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
     using DeviceModels;
     using Shared.Motor.Infrastructure.Adapter.Interfaces;
     using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
-    using Shared.Motor.Infrastructure.Adapter.Interfaces.Common;
     using Shared.Common.DomainModel.Commons;
     using Shared.Common.DomainModel.Commons.Enums;
     using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
@@ -61,8 +60,8 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 
             // A drive installation with floor or wall mounting and no motor means the drive system
             // is still missing.
-            if (portfolioInstallation == PortfolioInstallation.Drive && (portfolioFcMounting == PortfolioFcMounting.Floor ||
-                portfolioFcMounting == PortfolioFcMounting.Wall) && motor is null)
+            if (portfolioInstallation == PortfolioInstallation.DecentralDistributedSingleAxis && (portfolioFcMounting == PortfolioFcMounting.MotorMountedSystem ||
+                portfolioFcMounting == PortfolioFcMounting.WallMountedSystem) && motor is null)
             {
                 return MotorState.NoDriveSystem;
             }
@@ -71,12 +70,12 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             {
                 // Drive installations with a motor report how it is mounted and ignore the
                 // gearbox.
-                if (portfolioInstallation == PortfolioInstallation.Drive && portfolioFcMounting == PortfolioFcMounting.Floor)
+                if (portfolioInstallation == PortfolioInstallation.DecentralDistributedSingleAxis && portfolioFcMounting == PortfolioFcMounting.MotorMountedSystem)
                 {
                     return MotorState.DriveSystemMotorMounted;
                 }
 
-                if (portfolioInstallation == PortfolioInstallation.Drive && portfolioFcMounting == PortfolioFcMounting.Wall)
+                if (portfolioInstallation == PortfolioInstallation.DecentralDistributedSingleAxis && portfolioFcMounting == PortfolioFcMounting.WallMountedSystem)
                 {
                     return MotorState.DriveSystemWallMounted;
                 }
@@ -85,7 +84,7 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                 // gearbox shows as a transmission, and a disabled or absent one is ignored.
                 return gearboxPortfolio is not null && gearboxPortfolio.IsEnabled
                     ? gearboxPortfolio.GearboxCategory == GearboxCategory.Planetary &&
-                      gearboxPortfolio.Coupling == GearboxCoupling.Coaxial
+                      gearboxPortfolio.Coupling == GearboxCoupling.Flange
                         ? MotorState.MotorWithAdapter
                         : MotorState.MotorWithTransmission
                     : MotorState.Motor;
@@ -93,7 +92,7 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 
             return gearboxPortfolio is not null && gearboxPortfolio.IsEnabled
                 ? gearboxPortfolio.GearboxCategory == GearboxCategory.Planetary &&
-                  gearboxPortfolio.Coupling == GearboxCoupling.Coaxial
+                  gearboxPortfolio.Coupling == GearboxCoupling.Flange
                     ? MotorState.NoMotorWithAdapter
                     : MotorState.NoMotorWithTransmission
                 : MotorState.NoMotor;
@@ -112,7 +111,7 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 
             if (!isMotorExistent)
             {
-                if (axisDriveType == AxisDriveType.None)
+                if (axisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis)
                 {
                     return MotorState.NoDriveSystem;
                 }
@@ -120,8 +119,8 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                 return isGeared ? MotorState.NoMotorWithTransmission : MotorState.NoMotor;
             }
             
-            // AxisDriveType.None with a motor present maps to a motor-mounted drive system.
-            if (axisDriveType == AxisDriveType.None)
+            // AxisDriveType.ExtraLowVoltageIntegratedAxis with a motor present maps to a motor-mounted drive system.
+            if (axisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis)
             {
                 return MotorState.DriveSystemMotorMounted;
             }

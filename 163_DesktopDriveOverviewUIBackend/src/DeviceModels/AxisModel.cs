@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel.CommonDomainModel;
+using Shared.Common.DomainModel.CommonDomainModel;
 using System;
 
 namespace Desktop.DriveOverview.UI.Backend.DeviceModels;
@@ -36,9 +36,9 @@ public sealed class AxisModel : IEquatable<AxisModel>
     public AssignableState MotionControlStatus { get; set; }
     public AssignableState DcLinkStatus { get; set; }
     /// <summary>
-    /// False when no controller is attached or when its technology is NotAssigned.
+    /// False when no controller is attached or when its technology is NotSpecified.
     /// </summary>
-    public bool HasMotionControlTechnology => MotionController is not null && MotionController.Technology != AxisTechnology.NotAssigned;
+    public bool HasMotionControlTechnology => MotionController is not null && MotionController.Technology != AxisTechnology.NotSpecified;
     public MechanicsState AxisMechanicsState { get; set; }
 
     public int MotorCount { get; set; }

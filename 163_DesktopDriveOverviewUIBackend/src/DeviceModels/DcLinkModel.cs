@@ -1,4 +1,3 @@
-using Desktop.DriveOverview.UI.Backend.Commons;
 using System;
 using System.Collections.Generic;
 

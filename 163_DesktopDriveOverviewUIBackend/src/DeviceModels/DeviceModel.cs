@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Common.DomainModel.CommonDomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.CommonDomainModel;
+using Shared.Common.DomainModel.Commons;
 using System;
 using System.Collections.Generic;
 

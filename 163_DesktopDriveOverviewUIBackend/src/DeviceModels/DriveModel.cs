@@ -1,4 +1,5 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.CommonDomainModel;
+using Shared.Common.DomainModel.Commons;
 using System;
 
 namespace Desktop.DriveOverview.UI.Backend.DeviceModels;

@@ -1,10 +1,6 @@
-using Desktop.DriveOverview.UI.Backend.Commons;
-using Desktop.DriveOverview.UI.Backend.Translation;
-using Siemens.Sizer.Desktop.Common.UI.Backend;
-using Siemens.Sizer.Desktop.Common.UI.Guids;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.CommonDomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.DriveOverview;
+using Desktop.Common.UI.Backend;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.CommonDomainModel;
 using System;
 using System.Collections.Generic;
 

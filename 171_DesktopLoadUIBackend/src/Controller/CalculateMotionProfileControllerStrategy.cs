@@ -13,6 +13,8 @@ using System.Linq;
 
 namespace Desktop.Load.UI.Backend.Controller
 {
+    using MotionProfile = Shared.Load.DomainModel.MotionProfile.MotionProfile;
+
     /// <summary>
     /// Same pattern as the mechanical-system strategy, but it also tracks the motion profile and
     /// can be handed a one-off profile to calculate.
@@ -124,7 +126,7 @@ namespace Desktop.Load.UI.Backend.Controller
 
         public ValidationState GetStateOfInputs()
         {
-            return ValidationState.Valid;
+            return ValidationState.Done;
         }
 
         public void SetSearchServiceState(SearchServiceState state)

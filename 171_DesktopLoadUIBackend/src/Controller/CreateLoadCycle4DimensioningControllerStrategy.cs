@@ -101,7 +101,7 @@ namespace Desktop.Load.UI.Backend.Controller
 
         public ValidationState GetStateOfInputs()
         {
-            return ValidationState.Valid;
+            return ValidationState.Done;
         }
 
         public void SetSearchServiceState(SearchServiceState state)

@@ -26,7 +26,7 @@ namespace Desktop.Load.UI.Backend.LoadCycle
     /// Keeps the shared load cycle and a local copy of its data, gearing and discretized load in
     /// step, and reports each change through ControllerDataChanged with the property name.
     /// </summary>
-    public abstract class LoadCycleBaseController : ILoadCycleBaseController
+    public abstract class LoadCycleBaseController : ILoadCycleBaseController, IChangeNotifiable
     {
         protected readonly ICalculateDiscretizedLoadControllerStrategy CalculateDiscretizedLoadControllerStrategy;
         protected readonly ControllerStateMachine<
@@ -177,7 +177,7 @@ namespace Desktop.Load.UI.Backend.LoadCycle
         }
 
         /// <summary>
-        /// None is ignored completely, Searching only updates the state, and any other state is
+        /// __Uninitialized__ is ignored completely, ServiceIsRunning only updates the state, and any other state is
         /// treated as finished and reloads the result before the state is published.
         /// </summary>
         private void OnDiscretizationStateChanged(object? sender, EventArgs e)
@@ -185,9 +185,9 @@ namespace Desktop.Load.UI.Backend.LoadCycle
             var newState = CalculateDiscretizedLoadControllerStrategy.State;
             switch (newState)
             {
-                case SearchServiceState.None:
+                case SearchServiceState.__Uninitialized__:
                     return;
-                case SearchServiceState.Searching:
+                case SearchServiceState.ServiceIsRunning:
                     break;
                 default:
                     OnDiscretizedLoadChanged();

@@ -110,10 +110,10 @@ namespace Desktop.Load.UI.Backend.MechanicalSystems
             if (parameter.Value != null)
             {
                 // A null value gives an empty input that still carries its unit and unit group.
-                return new(new SZDouble((double)parameter.Value, parameter.SigDigit), unitId, unitGroupId);
+                return new(new SZDouble((double)parameter.Value, parameter.SigDigit), unitId, unitGroupId, null, null, false);
             }
 
-            return new(null, unitId, unitGroupId);
+            return new(null, unitId, unitGroupId, null, null, false);
         }
     }
 }

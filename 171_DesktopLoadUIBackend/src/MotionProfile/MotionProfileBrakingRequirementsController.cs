@@ -41,9 +41,9 @@ public class MotionProfileBrakingRequirementsController : IController, IChangeNo
     /// These throw if the constructor found no motion profile, because CurrentModelType is then
     /// null.
     /// </summary>
-    public bool IsLinearMotionProfile => CurrentModelType!.Equals(ModelType.Linear);
-    public bool IsLinearDrivenMotionProfile => CurrentModelType!.Equals(ModelType.LinearDriven);
-    public bool IsRotaryMotionProfile => CurrentModelType!.Equals(ModelType.Rotary);
+    public bool IsLinearMotionProfile => CurrentModelType!.Equals(ModelType.LinearModel);
+    public bool IsLinearDrivenMotionProfile => CurrentModelType!.Equals(ModelType.LinearDrivenModel);
+    public bool IsRotaryMotionProfile => CurrentModelType!.Equals(ModelType.RotaryModel);
 
     public MotionProfileBrakingRequirementsUnits BrakingRequirementsUnits
     {
@@ -196,7 +196,7 @@ public class MotionProfileBrakingRequirementsController : IController, IChangeNo
     {
         // Only a Valid state reloads the ramp data and result; other states keep the previous
         // values.
-        if (LoadAdapter.GetLoadGroup()?.GetElectricalBrakeValidationState().Equals(ValidationState.Valid) ?? false)
+        if (LoadAdapter.GetLoadGroup()?.GetElectricalBrakeValidationState().Equals(ValidationState.Done) ?? false)
         {
             // Writes the field directly so the cache matches the stored data after validation.
             MotionProfile?.TryRestoreElectricalBrakingRampData(out _brakingRampData);

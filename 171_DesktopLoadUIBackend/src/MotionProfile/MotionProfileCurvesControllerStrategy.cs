@@ -144,7 +144,7 @@ public class MotionProfileCurvesControllerStrategy : IControllerStrategy<CreateM
     public ValidationState GetStateOfInputs()
     {
         // Inputs are always reported valid, so a search is never blocked here.
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetSearchServiceState(SearchServiceState state)
@@ -258,7 +258,7 @@ public class MotionProfileCurvesControllerStrategy : IControllerStrategy<CreateM
             throw new ArgumentOutOfRangeException(nameof(entries));
         }
 
-        if (entries.FirstOrDefault().ChangeType == ObjectChangeType.Removed)
+        if (entries.FirstOrDefault().ChangeType == ObjectChangeType.Deleted)
         {
             UnRegisterFromMotionProfileEvents();
         }
@@ -275,7 +275,7 @@ public class MotionProfileCurvesControllerStrategy : IControllerStrategy<CreateM
     private void OnMechanicsCreatedOrRemoved(HashSet<ObjectExistenceEntry> entries)
     {
         // Only the first entry is inspected. An empty set has no check here.
-        if (entries.FirstOrDefault().ChangeType == ObjectChangeType.Removed)
+        if (entries.FirstOrDefault().ChangeType == ObjectChangeType.Deleted)
         {
             UnRegisterFromMechanicsEvents();
         }
@@ -296,7 +296,7 @@ public class MotionProfileCurvesControllerStrategy : IControllerStrategy<CreateM
 
         // Only the first entry is inspected, so a set mixing removal and creation is treated by
         // whichever comes first.
-        if (entries.First().ChangeType == ObjectChangeType.Removed)
+        if (entries.First().ChangeType == ObjectChangeType.Deleted)
         {
             UnregisterFromMotorIfAvailable();
         }

@@ -11,6 +11,8 @@ using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
@@ -259,6 +261,27 @@ public abstract class AbstractMotorBroker<TInput, TResult> : IBrokerStrategy<TIn
     #region abstract methods
 
     public abstract TInput GetInputData();
+
+    /// <summary>
+    /// Reads the motor data of the axis' current motor.
+    /// </summary>
+    protected ReadDataFromAdapter CreateReader() => new(Axis, Axis.GetMotor(), Axis.GetConverter());
+
+    /// <summary>
+    /// The rotary load and the portfolio and dimensioning settings of a geared motor, adapter geared motor or drive system.
+    /// </summary>
+    protected (LoadRelatedData LoadRelatedData, PortfolioAndDimSpecSettings Settings) GetGearedLoadAndSettings(ReadDataFromAdapter reader)
+    {
+        var gearedSpecifications = reader.RetrieveGearedDimensioningSpecifications();
+        return (new LoadRelatedData(LoadDataProviderFactory.Create(Axis.Id)),
+            new PortfolioAndDimSpecSettings(reader.RetrieveMotorPortfolioSettings(), gearedSpecifications?.MotorDimSpecs,
+                gearedSpecifications?.GearedSpecificDimSpecs, ServiceInputFactoryBase.GetDataToDetermineMotorVoltages(Axis)));
+    }
+
+    /// <summary>
+    /// Messages of the validation service go to the broker log.
+    /// </summary>
+    protected void LogServiceMessage(string message) => Logging?.GetLogger("Broker")?.Warning(message);
 
     public abstract void SetValidationResult(TResult result);
 

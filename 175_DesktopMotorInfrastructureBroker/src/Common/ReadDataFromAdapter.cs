@@ -33,8 +33,8 @@ public class ReadDataFromAdapter(IAxis axis, IMotor motor, IConverter converter)
     /// <returns>VoltageSupply: EU/NA/JA from Axis portfolio settings</returns>
     public StandardSupplySystem RetrieveStandardVoltageSupply()
     {
-        // Other is returned when there is no axis.
-        var standardVoltageSupply = StandardSupplySystem.Other;
+        // UNKNOWN is returned when there is no axis.
+        var standardVoltageSupply = StandardSupplySystem.UNKNOWN;
         if (_Axis != null)
         {
             standardVoltageSupply = _Axis.GetPortfolioSettings().GetStandardSupplySystem();

@@ -3,8 +3,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Broker.Common;
-using Desktop.Motor.Infrastructure.Factories.ConfigurationResults;
-using Desktop.Motor.Infrastructure.Factories.Load4DimensioningDataProviders;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -53,6 +51,14 @@ namespace Desktop.Motor.Infrastructure.Broker.ValidateAdapterGearedMotor
         /// A null result leaves stored results untouched, unlike the alien motor strategy, which
         /// deletes them.
         /// </summary>
+        public override ValidateAdapterGearedMotorInput GetInputData()
+        {
+            var reader = CreateReader();
+            var (loadRelatedData, settings) = GetGearedLoadAndSettings(reader);
+            return new ValidateAdapterGearedMotorInput(reader.RetrieveMotorDataId(), loadRelatedData, settings,
+                AuxiliaryInterfacesFactory.Create(Axis), ConfigResultsProviderFactory.CreateForAdapterGearedMotor(Axis.Id), LogServiceMessage);
+        }
+
         public override void SetValidationResult(ValidateAdapterGearedMotorResult result)
         {
             if (result != null)

@@ -14,10 +14,8 @@ using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.Alien;
 using Shared.Motor.ApplicationServices.Alien.VS_ValidateAlienMotor;
-using Shared.Motor.DomainModel.Alien;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
-using Shared.Motor.Infrastructure.Interfaces.Alien;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Motor.Infrastructure.Broker.ValidateAlienMotor

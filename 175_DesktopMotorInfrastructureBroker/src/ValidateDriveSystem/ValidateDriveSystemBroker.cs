@@ -2,8 +2,6 @@ using Desktop.Common.Infrastructure.Broker;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Desktop.Motor.Infrastructure.Factories.ConfigurationResults;
-using Desktop.Motor.Infrastructure.Factories.Load4DimensioningDataProviders;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;

@@ -122,9 +122,18 @@ public class ValidateDriveSystemBrokerStrategy : AbstractMotorBroker<ValidateDri
     /// <summary>
     /// No null guard here, so result is dereferenced directly.
     /// </summary>
+    public override ValidateDriveSystemInput GetInputData()
+    {
+        var reader = CreateReader();
+        var (loadRelatedData, settings) = GetGearedLoadAndSettings(reader);
+        return new ValidateDriveSystemInput(reader.RetrieveMotorDataId(), loadRelatedData, settings,
+            AuxiliaryInterfacesFactory.Create(Axis), ConfigResultsProviderFactory.CreateForDriveSystem(Axis.Id),
+            _brakingResistorFactory?.CreateDriveSystemBrakingResistorDimensioning(), LogServiceMessage);
+    }
+
     public override void SetValidationResult(ValidateDriveSystemResult result)
     {
-        // The gearbox category is always Dds for drive systems and is not taken from the result.
+        // The gearbox category is always Komplett (complete drive system) for drive systems and is not taken from the result.
         // Motor and inverter configuration results are stored separately.
         Motor?.SetValidationResults(result.SumOfMotorInertia, result.RequiredOutputFrequency,
             result.DimensioningStatus?.Constraints, result.DimensioningStatus?.Environment,
@@ -132,7 +141,7 @@ public class ValidateDriveSystemBrokerStrategy : AbstractMotorBroker<ValidateDri
             result.DimensioningStatus?.PortfolioSettings, result.DimensioningStatus?.DimensioningSpecs,
             result.DimensioningStatus?.OkProductAvailableInDatabase, result.DimensioningStatus?.OkOperatingConditions,
             result.GearBoxDimensioningStatus, result.GearboxFitsMotor, result.OkServiceFactor,
-            Shared.Common.DomainModel.Commons.Enums.GearboxCategory.Dds,
+            Shared.Common.DomainModel.Commons.Enums.GearboxCategory.Komplett,
             result.ConfigurationEngineResultMotor, result.ConfigurationEngineResultInverter,
             result.ElectricalBrakingCheckResults, result.MechanicalBrakeCheckStatus,
             result.BrakingResistorCheckStatus);

@@ -3,7 +3,6 @@ using Desktop.Motor.Infrastructure.Broker.Common;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Globalization.ResourcesTranslation;
 using Shared.Motor.ApplicationServices.VS_ValidateGearedMotor;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;

@@ -32,6 +32,14 @@ public class ValidateGearedMotorBrokerStrategy(IAxis axis, IChangeObserver chang
     /// <summary>
     /// Unlike the other strategies, this has no null guard, so result is dereferenced directly.
     /// </summary>
+    public override ValidateGearedMotorInput GetInputData()
+    {
+        var reader = CreateReader();
+        var (loadRelatedData, settings) = GetGearedLoadAndSettings(reader);
+        return new ValidateGearedMotorInput(reader.RetrieveMotorDataId(), loadRelatedData, settings,
+            AuxiliaryInterfacesFactory.Create(Axis), ConfigResultsProviderFactory.CreateForGearedMotor(Axis.Id), LogServiceMessage);
+    }
+
     public override void SetValidationResult(ValidateGearedMotorResult result)
     {
         // Planetary details use null propagation, so a result without planetary data passes null.

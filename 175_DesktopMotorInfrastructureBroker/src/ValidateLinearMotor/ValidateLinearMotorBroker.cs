@@ -2,7 +2,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Globalization.ResourcesTranslation;
 using Shared.Motor.ApplicationServices.LinearMotor.VS_ValidateLinearMotor;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;

@@ -8,6 +8,7 @@ using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 using Desktop.Motor.Infrastructure.Broker.Common;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
@@ -80,6 +81,15 @@ public class ValidateLinearMotorBrokerStrategy(IAxis axis, IChangeObserver chang
     /// <summary>
     /// A null result removes the stored linear validation rather than keeping outdated data.
     /// </summary>
+    public override ValidateLinearMotorInput GetInputData()
+    {
+        var motor = Axis.GetMotor();
+        var reader = new ServiceInputReaderFromAdapter(Axis, motor);
+        return new ValidateLinearMotorInput(motor?.GetSelectedLinearBaseTypeDataId(), ConfigResultsProviderFactory.CreateForLinearMotor(Axis.Id),
+            _loadProviderFactory.Create(Axis.Id), reader.ReadLinearDimensioningSpecifications(), reader.ReadMotorPortfolioSettings(),
+            AuxiliaryInterfacesFactory.Create(Axis), LogServiceMessage);
+    }
+
     public override void SetValidationResult(ValidateLinearMotorResult result)
     {
         if (result == null)

@@ -4,7 +4,6 @@ using Desktop.Common.Infrastructure.Broker;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Globalization.ResourcesTranslation;
 using Shared.Motor.ApplicationServices.VS_ValidateMotor;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;

@@ -29,6 +29,15 @@ public class ValidateMotorBrokerStrategy(IAxis axis, IChangeObserver changeObser
         return motor != null && !Axis.IsAxis4DriveSystem() && !motor.IsGearedMotor() && !Axis.IsAxis4LinearMotor();
     }
 
+    public override ValidateMotorInput GetInputData()
+    {
+        var reader = CreateReader();
+        return new ValidateMotorInput(reader.RetrieveMotorDataId(), ConfigResultsProviderFactory.CreateForMotor(Axis.Id),
+            LoadDataProviderFactory.Create(Axis.Id), reader.RetrieveDimensioningSpecifications(),
+            reader.RetrieveMotorPortfolioSettings(), reader.RetrieveStandardVoltageSupply(),
+            AuxiliaryInterfacesFactory.Create(Axis), LogServiceMessage);
+    }
+
     public override void SetValidationResult(ValidateMotorResult result)
     {
         // A null result clears the stored validation instead of leaving stale values on the motor.

@@ -1,4 +1,3 @@
-using Desktop.Motor.Infrastructure.Factories.DomainHelper;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -11,7 +10,6 @@ using Shared.Motor.DomainModel.Enums.AlienMotor;
 using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.AlienMotor;
-using Shared.Motor.DomainServices.DriveSystems;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.ExtraLowVoltage;
 using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
@@ -55,7 +53,7 @@ public static class AlienServiceInputFactory
             RatedCurrent = motor.GetAttributeValue(AlienMotorAttributeId.RatedCurrent)?.DomainValue,
             MaxCurrent = motor.GetAttributeValue(AlienMotorAttributeId.MaxCurrent)?.DomainValue,
             StallCurrent = motor.GetAttributeValue(AlienMotorAttributeId.StallCurrent)?.DomainValue,
-            StrandResistance = motor.GetAttributeValue(AlienMotorAttributeId.StrandResistance)?.DomainValue,
+            StrandResistance = motor.GetAttributeValue(AlienMotorAttributeId.StrandResistanceCold)?.DomainValue,
             RatedTorque = motor.GetAttributeValue(AlienMotorAttributeId.RatedTorque)?.DomainValue,
             MaxTorque = motor.GetAttributeValue(AlienMotorAttributeId.MaxTorque)?.DomainValue,
             StaticTorque = motor.GetAttributeValue(AlienMotorAttributeId.StaticTorque)?.DomainValue,
@@ -64,9 +62,9 @@ public static class AlienServiceInputFactory
             Efficiency = motor.GetAttributeValue(AlienMotorAttributeId.Efficiency)?.DomainValue,
             RatedForce = motor.GetAttributeValue(AlienMotorAttributeId.RatedForce)?.DomainValue,
             MaxForce = motor.GetAttributeValue(AlienMotorAttributeId.MaxForce)?.DomainValue,
-            ThermalStaticForce = motor.GetAttributeValue(AlienMotorAttributeId.ThermalStaticForce)?.DomainValue,
-            VelocityAtFrated = motor.GetAttributeValue(AlienMotorAttributeId.VelocityAtFrated)?.DomainValue,
-            VelocityAtFmax = motor.GetAttributeValue(AlienMotorAttributeId.VelocityAtFmax)?.DomainValue,
+            ThermalStaticForce = motor.GetAttributeValue(AlienMotorAttributeId.StaticForce)?.DomainValue,
+            VelocityAtFrated = motor.GetAttributeValue(AlienMotorAttributeId.VelocityAtRatedForce)?.DomainValue,
+            VelocityAtFmax = motor.GetAttributeValue(AlienMotorAttributeId.VelocityAtMaxForce)?.DomainValue,
             MaxVelocity = motor.GetAttributeValue(AlienMotorAttributeId.MaxVelocity)?.DomainValue,
         };
 
@@ -77,13 +75,13 @@ public static class AlienServiceInputFactory
             PoleCount = motor.GetPoleCount()?.DomainValue,
             PolePitch = motor.GetAttributeValue(AlienMotorAttributeId.PolePitch)?.DomainValue,
             RatedFrequency = motor.GetAttributeValue(AlienMotorAttributeId.RatedFrequency)?.DomainValue,
-            MinimumPulseFrequency = motor.GetAttributeValue(AlienMotorAttributeId.MinimumPulseFrequency)?.DomainValue,
+            MinimumPulseFrequency = motor.GetAttributeValue(AlienMotorAttributeId.MinPulseFrequency)?.DomainValue,
         };
 
         var maxInducedVoltageData = new AlienMotorMaxInducedVoltageData
         {
-            VoltageConstantRotary = motor.GetAttributeValue(AlienMotorAttributeId.VoltageConstantRotary)?.DomainValue,
-            VoltageConstantLinear = motor.GetAttributeValue(AlienMotorAttributeId.VoltageConstantLinear)?.DomainValue,
+            VoltageConstantRotary = motor.GetAttributeValue(AlienMotorAttributeId.VoltageConstantAtColdMotorRotary)?.DomainValue,
+            VoltageConstantLinear = motor.GetAttributeValue(AlienMotorAttributeId.VoltageConstantAtColdMotorLinear)?.DomainValue,
         };
 
         // Connection data is built by the shared method below so both paths fill it the same way.
@@ -109,27 +107,19 @@ public static class AlienServiceInputFactory
     }
 
     /// <summary>
-    /// Reads the load figures the application asks of the motor; each stays null when the motor or
-    /// attribute is absent.
+    /// Reads the requirements the application asks of the motor: the maximum work speed (velocity
+    /// for linear motors) and the base-load and overload work-load factors; each stays null when
+    /// the motor or attribute is absent.
     /// </summary>
     public static AlienMotorApplicationRequirements GetApplicationRequirements(IReadOnlyAlienMotor motor)
     {
-        // Technology stays null for a null motor, which skips the load lookup below.
         var technology = motor?.GetTechnology();
-        SZDouble? maxLoadTorque = null;
-        if (technology.HasValue)
-        {
-            // For linear motors the load force goes into the torque slot; all other technologies
-            // use the rotary load torque.
-            maxLoadTorque = technology == Technology.Linear
-                ? motor.GetAttributeValue(AlienMotorAttributeId.LinearLoadForce)?.DomainValue
-                : motor.GetAttributeValue(AlienMotorAttributeId.RotaryLoadTorque)?.DomainValue;
-        }
-
-        // Speed and efficiency are read regardless of technology.
-        var speed = motor?.GetAttributeValue(AlienMotorAttributeId.LoadSpeed)?.DomainValue;
-        var efficiency = motor?.GetAttributeValue(AlienMotorAttributeId.LoadEfficiency)?.DomainValue;
-        return new AlienMotorApplicationRequirements(maxLoadTorque, speed, efficiency);
+        var maxWorkSpeed = technology == Technology.LinearSynchronous
+            ? motor.GetAttributeValue(AlienMotorAttributeId.ReqMaxVelocity)?.DomainValue
+            : motor?.GetAttributeValue(AlienMotorAttributeId.ReqMaxSpeed)?.DomainValue;
+        var baseLoadFactor = motor?.GetAttributeValue(AlienMotorAttributeId.ReqBaseLoadWorkLoadFactor)?.DomainValue;
+        var overloadFactor = motor?.GetAttributeValue(AlienMotorAttributeId.ReqOverloadWorkLoadFactor)?.DomainValue;
+        return new AlienMotorApplicationRequirements(maxWorkSpeed, baseLoadFactor, overloadFactor);
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Desktop.Motor.Infrastructure.Factories.DomainHelper;
 using Siemens.Sizer.Significance;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
@@ -150,10 +149,10 @@ public class GetDriveSystemDetailsInputFactory
 
         // Motor voltages are based on three-phase 400 V supply, shifted by the divergent supply
         // voltage, 0 when none is set.
-        var voltageCalculationsInput = new DataToDetermineMotorVoltages(StandardSupplySystem.ThreePhaseAC400Volt, permanentlyDivergentSupplyVoltage);
+        var voltageCalculationsInput = new DataToDetermineMotorVoltages(StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz, permanentlyDivergentSupplyVoltage);
         (AllMotorOrderNumbers, AllMotorOrderNumbers) gantryAndMainSubMotors = default;
         // Individual is the default when the axis is neither gantry nor main/sub.
-        var loadDistributionType = LoadDistributionType.Individual;
+        var loadDistributionType = LoadDistributionType.None;
         // For gantry, the first item holds this motor's order numbers and the second those of the
         // paired gantry axis; either may be null.
         if (ReadOnlyAxis.GetLoadDistributionSettings()?.IsGantry() == true)

@@ -42,7 +42,7 @@ public static class PortConverter
         return port.ToString().Replace('_', '/');
     }
 
-    public static Port ToPort(string? portText)
+    public static Port ToPort(this string? portText)
     {
         // Reverses ToPortText; null, empty or unknown text gives None. Enum.TryParse also accepts
         // numeric text, so "2" parses to X400.

@@ -14,5 +14,9 @@ public enum ProductType
 	FrequencyConverter,
 	MotorModule,
 	LineModule,
+	// The names the axis adapter's GetProduct uses (100): converter and motor module are the same products as above.
+	FreqConv = FrequencyConverter,
+	MoMo = MotorModule,
+	Motor = LineModule + 1,
 #pragma warning restore SA1602
 }

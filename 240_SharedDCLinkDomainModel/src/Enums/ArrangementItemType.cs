@@ -16,6 +16,9 @@ namespace Shared.DCLink.DomainModel.Enums
         ActiveInterfaceModule,
         BasicLineFilter,
         ControlSupplyModule,
-        CapacitorModule
+        CapacitorModule,
+
+        /// <summary>A measuring device in the arrangement; it opens a new 24 V consumer group.</summary>
+        MeasuringDevice
     }
 }

@@ -8,6 +8,9 @@ namespace Shared.DCLink.DomainModel.Enums
         Unknown,
         Adapter,
         Jumper,
-        Clearance
+        Clearance,
+
+        /// <summary>A placeholder position that holds no device.</summary>
+        Placeholder
     }
 }

@@ -13,34 +13,34 @@ namespace Shared.Motor.Infrastructure.UpdateArticles
     public class MotorConfigContextMapper : EqualityComparerBase<MotorConfigContextMapper>, IMotorConfigContextMapper
     {
         /// <summary>
-        /// The mapping is shifted, not name-for-name: IC410 maps to code IC411 and SelfCooledTENV
-        /// maps to code IC410. IC415 maps to the literal 3.
+        /// Natural cooling (totally enclosed) maps to code IC410, self ventilated to IC411, forced
+        /// ventilated to IC416, open circuit to IC427; water cooling (IC415) maps to the literal 3.
         /// </summary>
         public int CoolingMethod(CoolingMethod coolingMethod) => 
             coolingMethod switch
             {
-                DomainModel.Enums.CoolingMethod.IC410
+                DomainModel.Enums.CoolingMethod.SelfVentilated
                     => (int)Enums.CoolingType.IC411,
-                DomainModel.Enums.CoolingMethod.SelfCooledTENV
+                DomainModel.Enums.CoolingMethod.NaturalCooling
                     => (int)Enums.CoolingType.IC410,
-                DomainModel.Enums.CoolingMethod.Closed_IP55
+                DomainModel.Enums.CoolingMethod.ForceVentilated
                     => (int)Enums.CoolingType.IC416,
-                DomainModel.Enums.CoolingMethod.IC415
+                DomainModel.Enums.CoolingMethod.WaterCooling
                     => 3,
-                DomainModel.Enums.CoolingMethod.Open
+                DomainModel.Enums.CoolingMethod.OpenCircuitVentilation
                     => (int)Enums.CoolingType.IC427,
                 _ => throw new NotSupportedException($"The {nameof(CoolingMethod)} input not supported by Configuration Engine")
             };
 
         /// <summary>
-        /// WaterCooled maps to the literal 3, the same value IC415 gets in the overload above.
+        /// WaterCooling maps to the literal 3, the same value water cooling gets in the overload above.
         /// </summary>
         public int CoolingMethod(CoolingMethodLinearMotor coolingMethodLinear) =>
             coolingMethodLinear switch
             {
-                DomainModel.Enums.CoolingMethodLinearMotor.AirCooled
+                DomainModel.Enums.CoolingMethodLinearMotor.SelfCooling
                     => (int)Enums.CoolingType.IC416,
-                DomainModel.Enums.CoolingMethodLinearMotor.WaterCooled 
+                DomainModel.Enums.CoolingMethodLinearMotor.WaterCooling
                     => 3,
                 _ => throw new NotSupportedException($"The {nameof(CoolingMethod)} input for linear motors not supported by Configuration Engine")
             };
@@ -48,8 +48,8 @@ namespace Shared.Motor.Infrastructure.UpdateArticles
         public int SecondarySectionType(SecondarySectionConfiguration secondarySectionConfig) =>
             secondarySectionConfig switch
             {
-                SecondarySectionConfiguration.Closed => (int)Enums.SecondaryCooling.Pump,
-                SecondarySectionConfiguration.Open => (int)Enums.SecondaryCooling.SurfaceTub,
+                SecondarySectionConfiguration.Standard => (int)Enums.SecondaryCooling.Pump,
+                SecondarySectionConfiguration.StandardWithExtension => (int)Enums.SecondaryCooling.SurfaceTub,
                 _ => throw new NotSupportedException($"The {nameof(SecondarySectionConfiguration)} input for linear motors not supported by Configuration Engine")
             };
 
@@ -61,9 +61,9 @@ namespace Shared.Motor.Infrastructure.UpdateArticles
             temperatureClass switch
             {
                 null => null,
-                Common.DomainModel.Commons.Enums.TemperatureClass._130 => (int)Enums.TemperatureClass._130,
-                Common.DomainModel.Commons.Enums.TemperatureClass._155 => (int)Enums.TemperatureClass._155,
-                Common.DomainModel.Commons.Enums.TemperatureClass._180 => (int)Enums.TemperatureClass._180,
+                Common.DomainModel.Commons.Enums.TemperatureClass.B80K => (int)Enums.TemperatureClass._130,
+                Common.DomainModel.Commons.Enums.TemperatureClass.F105K => (int)Enums.TemperatureClass._155,
+                Common.DomainModel.Commons.Enums.TemperatureClass.H130K => (int)Enums.TemperatureClass._180,
                 _ => throw new NotSupportedException($"The {nameof(TemperatureClass)} input is not supported by Configuration Engine")
             };
 
@@ -72,6 +72,7 @@ namespace Shared.Motor.Infrastructure.UpdateArticles
             {
                 DomainModel.Enums.Connection.Star => (int)Enums.Connection.Star,
                 DomainModel.Enums.Connection.Delta => (int)Enums.Connection.Delta,
+                DomainModel.Enums.Connection.DflyPow => (int)Enums.Connection.DflyPow,
                 _ => throw new NotSupportedException($"The {nameof(Connection)} input not supported by Configuration Engine")
             };
 
@@ -83,29 +84,29 @@ namespace Shared.Motor.Infrastructure.UpdateArticles
         {
             switch (outputSide)
             {
-                case DomainModel.Enums.OutputSide.Drive:
+                case DomainModel.Enums.OutputSide.A:
                     return positions switch
                     {
-                        DomainModel.Enums.MountingPositions.IM1041 => (int)Enums.EShaftPositions.Horizontal,
-                        DomainModel.Enums.MountingPositions.IM4131 => (int)Enums.EShaftPositions.HangingWall,
-                        DomainModel.Enums.MountingPositions.IM1061 => (int)Enums.EShaftPositions.Vertical1,
-                        DomainModel.Enums.MountingPositions.IM3011 => (int)Enums.EShaftPositions.Vertical2,
-                        DomainModel.Enums.MountingPositions.IM1051 => (int)Enums.EShaftPositions.Vertical3,
-                        DomainModel.Enums.MountingPositions.IM3031 => (int)Enums.EShaftPositions.VerticalFoot,
+                        DomainModel.Enums.MountingPositions.M1 => (int)Enums.EShaftPositions.Horizontal,
+                        DomainModel.Enums.MountingPositions.M2 => (int)Enums.EShaftPositions.HangingWall,
+                        DomainModel.Enums.MountingPositions.M3 => (int)Enums.EShaftPositions.Vertical1,
+                        DomainModel.Enums.MountingPositions.M4 => (int)Enums.EShaftPositions.Vertical2,
+                        DomainModel.Enums.MountingPositions.M5 => (int)Enums.EShaftPositions.Vertical3,
+                        DomainModel.Enums.MountingPositions.M6 => (int)Enums.EShaftPositions.VerticalFoot,
                         _ => throw new NotSupportedException($"The {nameof(MountingPosition)} input not supported by Configuration Engine")
                     };
-                case DomainModel.Enums.OutputSide.Opposite:
+                case DomainModel.Enums.OutputSide.B:
                     return positions switch
                     {
-                        DomainModel.Enums.MountingPositions.IM1041 => (int)Enums.EShaftPositions.HorizontalOpSi,
-                        DomainModel.Enums.MountingPositions.IM4131 => (int)Enums.EShaftPositions.HangingWallOpSi,
-                        DomainModel.Enums.MountingPositions.IM1061 => (int)Enums.EShaftPositions.Vertical1OpSi,
-                        DomainModel.Enums.MountingPositions.IM3011 => (int)Enums.EShaftPositions.Vertical2OpSi,
-                        DomainModel.Enums.MountingPositions.IM1051 => (int)Enums.EShaftPositions.Vertical3OpSi,
-                        DomainModel.Enums.MountingPositions.IM3031 => (int)Enums.EShaftPositions.VerticalFootOpSi,
+                        DomainModel.Enums.MountingPositions.M1 => (int)Enums.EShaftPositions.HorizontalOpSi,
+                        DomainModel.Enums.MountingPositions.M2 => (int)Enums.EShaftPositions.HangingWallOpSi,
+                        DomainModel.Enums.MountingPositions.M3 => (int)Enums.EShaftPositions.Vertical1OpSi,
+                        DomainModel.Enums.MountingPositions.M4 => (int)Enums.EShaftPositions.Vertical2OpSi,
+                        DomainModel.Enums.MountingPositions.M5 => (int)Enums.EShaftPositions.Vertical3OpSi,
+                        DomainModel.Enums.MountingPositions.M6 => (int)Enums.EShaftPositions.VerticalFootOpSi,
                         _ => throw new NotSupportedException($"The {nameof(MountingPosition)} input not supported by Configuration Engine")
                     };
-                // Any output side other than Drive or Opposite throws, even when the position
+                // Any output side other than A (drive) or B (opposite) throws, even when the position
                 // itself is supported.
                 default:
                     throw new NotSupportedException($"The {nameof(MountingPosition)} input not supported by Configuration Engine");

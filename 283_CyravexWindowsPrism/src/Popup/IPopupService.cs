@@ -14,5 +14,7 @@ namespace Cyravex.Windows.Prism.Popup
         PopupResult<object> ShowModal(object viewModel, Type viewType);
 
         PopupResult<object> ShowMessage(string title, string message, PopupButtons buttons = PopupButtons.Ok, PopupIcon icon = PopupIcon.None);
+
+        PopupResult<object> ShowMessage(string title, string message, PopupButtons buttons, PopupButton defaultButton);
     }
 }

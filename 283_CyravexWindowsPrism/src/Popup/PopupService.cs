@@ -37,6 +37,11 @@ namespace Cyravex.Windows.Prism.Popup
             return ShowModal<MessagePopup>(new MessagePopupViewModel(title, message, buttons, icon));
         }
 
+        public PopupResult<object> ShowMessage(string title, string message, PopupButtons buttons, PopupButton defaultButton)
+        {
+            return ShowModal<MessagePopup>(new MessagePopupViewModel(title, message, buttons, PopupIcon.None) { DefaultButton = defaultButton });
+        }
+
         private PopupRequest Open(PopupControl view, object viewModel, bool modal, string regionName)
         {
             var presenter = _manager.GetPresenter(regionName) ?? PopupsPresenter.Current

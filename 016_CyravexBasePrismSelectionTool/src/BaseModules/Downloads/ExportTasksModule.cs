@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.ViewModel;

@@ -4,7 +4,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.Model
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.Model.Strategies;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.ViewModel;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.WelcomeScreen;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Windows.Prism.Dialogs;

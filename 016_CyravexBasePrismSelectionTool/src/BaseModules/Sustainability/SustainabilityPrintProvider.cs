@@ -1,6 +1,5 @@
 using System.IO;
 using Cyravex.Base.Printing;
-using Cyravex.Base.SelectionTool.Extensions;
 using Cyravex.Base.SelectionTool.Services.Sustainability;
 using Cyravex.Base.Text;
 using Cyravex.Business.Configuration;

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Cyravex.Business.Model;
-using Cyravex.Business.ProductDefinition.ValueObjects;
-using Cyravex.Business.SelectionTool.Enums;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.ValueObjects;
-using Cyravex.Extensions;
 using Cyravex.Plugin.TstEcad;
-using Cyravex.SelectionEngine.Core.Graph.Module;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport
 {

@@ -1,4 +1,3 @@
-using Cyravex.Extensions;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport
 {

@@ -1,4 +1,3 @@
-using Cyravex.IoC;
 using Cyravex.ServiceLocation;
 using Cyravex.Base.Prism.SelectionTool.Popups.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.Popups.Views;

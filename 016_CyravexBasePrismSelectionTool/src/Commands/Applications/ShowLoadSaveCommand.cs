@@ -1,24 +1,15 @@
 using System;
 using System.Diagnostics;
 using System.Windows;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Prism.SelectionTool.LoadSave;
-using Cyravex.Base.Prism.SelectionTool.Wrapper;
-using Cyravex.Base.SelectionTool.Logging;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
-using Cyravex.Base.Ui.Utils;
-using Cyravex.Base.UI.CustomWpfControls.MessageBox;
-using Cyravex.Base.UiResources.Messages;
 using Cyravex.Business;
-using Cyravex.Business.SelectionTool.Exceptions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ProjectValidation;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Utilities;
 using Cyravex.Logging;
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
 {

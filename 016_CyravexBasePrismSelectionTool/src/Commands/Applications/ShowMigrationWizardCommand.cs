@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Business.SelectionTool.Model.Extensions;

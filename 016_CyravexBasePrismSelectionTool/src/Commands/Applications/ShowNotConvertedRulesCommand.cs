@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Services;
 using Cyravex.Rule;
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications

@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Prism.SelectionTool.Messages;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.States;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Prism.SelectionTool.Messages;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.SelectionTool.Message;

@@ -2,7 +2,6 @@ using Cyravex;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.View;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.QuadatoExportPropertiesViewer;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.QuadatoExportPropertiesViewer.ViewModel;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Quadato.PFEPGateway.Wizzard.Quadato;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.State;

@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Prism.SelectionTool.Messages;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Business;

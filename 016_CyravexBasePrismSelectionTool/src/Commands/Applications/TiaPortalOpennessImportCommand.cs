@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.SelectionTool.Message;

@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.Commands.Applications.Base;
 using Cyravex.Base.Prism.SelectionTool.Services;
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
 {

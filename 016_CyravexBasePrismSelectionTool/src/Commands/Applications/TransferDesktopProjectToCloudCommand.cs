@@ -2,14 +2,10 @@ using System.IO;
 using System.Threading.Tasks;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Business.SelectionTool.DataPlugin.Migration;
-using Cyravex.Business.SelectionTool.Extension;
 using Cyravex.Business.SelectionTool.Helper;
-using Cyravex.Business.SelectionTool.Infrastructure.Options;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.Util;
 using Cyravex.SelectionTool.Platform.File;
 using Cyravex.Windows.Prism.Popup.Controls;
 

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.View;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.View;

@@ -2,7 +2,6 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ProductDefinition;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 

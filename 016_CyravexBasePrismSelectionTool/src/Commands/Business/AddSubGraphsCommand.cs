@@ -1,8 +1,6 @@
-using Cyravex.Application;
 using Cyravex.Business.SelectionTool.Facts;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Visitor;
 using Cyravex.Collections;
 using Cyravex.Graph;
 using Cyravex.Messaging;
@@ -13,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.Editors;
 using Cyravex.Base.Prism.SelectionTool.Plugin.ProjectView;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business

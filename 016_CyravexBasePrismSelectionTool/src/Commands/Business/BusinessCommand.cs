@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.AppComponents.ChangeTracking;
 using Cyravex.Base.AppComponents.Rules;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
@@ -15,7 +14,6 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Messaging;
 using Cyravex.Plugin;
-using IIdentifiable = Cyravex.Business.SelectionTool.Model.IIdentifiable;
 using Identifiable = Cyravex.Business.SelectionTool.Model.Identifiable;
 using IdentifiableAssociation = Cyravex.Business.SelectionTool.Model.IdentifiableAssociation;
 

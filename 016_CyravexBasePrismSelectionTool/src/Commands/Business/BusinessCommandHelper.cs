@@ -1,5 +1,4 @@
 using System.Globalization;
-using Cyravex.Base.Ensure;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.SelectionTool.Helper;
@@ -10,8 +9,6 @@ using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Rules;
-using Cyravex.Business.SelectionTool.Model.Specific;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Plugin;

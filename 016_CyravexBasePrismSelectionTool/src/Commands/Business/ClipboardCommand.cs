@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Modals;
-using Cyravex.Base.Prism.SelectionTool.Modals.ListOutput;
 using Cyravex.Base.Prism.SelectionTool.Plugin.ProjectView;
-using Cyravex.Base.Prism.SelectionTool.Plugin.ProjectView.Operation;
-using Cyravex.Base.Properties;
 using Cyravex.Base.SelectionTool.Configuration;
-using Cyravex.Base.SelectionTool.Configuration.Sections;
 using Cyravex.Base.SelectionTool.States;
-using Cyravex.Base.SelectionTool.Translation;
 using Cyravex.Business.Messages;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
@@ -20,7 +14,6 @@ using Cyravex.Business.SelectionTool.States;
 using Cyravex.Collections;
 using Cyravex.Plugin;
 using Cyravex.Windows.Clipboard;
-using Cyravex.Windows.Prism.Modals;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 {

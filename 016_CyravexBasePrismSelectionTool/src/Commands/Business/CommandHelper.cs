@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Plugin.ProjectView;
-using Cyravex.Base.SelectionTool.Translation;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 using Cyravex.Plugin;

@@ -1,6 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Base.Prism.SelectionTool.ManualSnippetPerformance.Business.Command;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;

@@ -1,7 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Base.Prism.SelectionTool.ManualSnippetPerformance.Business.Command;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

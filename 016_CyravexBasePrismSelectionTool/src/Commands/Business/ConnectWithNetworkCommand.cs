@@ -3,7 +3,6 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Converter;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Transaction;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;

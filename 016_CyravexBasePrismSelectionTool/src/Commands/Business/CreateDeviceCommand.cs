@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Commands.Agenda;
-using Cyravex.Base.Prism.SelectionTool.Commands.Business.Constraints;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Prism.SelectionTool.Plugin.ProjectView;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Collections;
 using Cyravex.Business.SelectionTool.Messages;

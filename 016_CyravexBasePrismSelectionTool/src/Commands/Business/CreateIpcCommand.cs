@@ -1,13 +1,9 @@
-using Cyravex.Base.Prism.SelectionTool.Commands.Extensions;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
-using Cyravex.Base.Prism.SelectionTool.Commands.Services;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.Extensions;
 using Cyravex.Collections.Generic;
-using Cyravex.Messaging.Extensions;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Modularity;

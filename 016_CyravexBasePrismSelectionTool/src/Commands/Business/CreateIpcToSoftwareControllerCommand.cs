@@ -7,8 +7,6 @@ using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.Extensions;
-using Cyravex.Messaging.Extensions;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Modularity;

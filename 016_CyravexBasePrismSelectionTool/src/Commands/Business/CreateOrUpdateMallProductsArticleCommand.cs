@@ -4,7 +4,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Collections;
 using Cyravex.Collections.Generic;

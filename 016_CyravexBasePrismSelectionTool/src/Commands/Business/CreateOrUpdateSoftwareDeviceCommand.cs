@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Business.Messages;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,6 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Messages;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Business.Messages;

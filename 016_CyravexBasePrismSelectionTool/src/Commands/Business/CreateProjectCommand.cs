@@ -1,4 +1,3 @@
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Business.Messages;

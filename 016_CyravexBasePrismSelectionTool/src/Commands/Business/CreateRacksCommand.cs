@@ -1,6 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

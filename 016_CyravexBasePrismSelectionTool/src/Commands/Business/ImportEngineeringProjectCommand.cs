@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.Json;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.SelectionTool.Helper;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

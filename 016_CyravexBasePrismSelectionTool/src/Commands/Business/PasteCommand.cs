@@ -5,7 +5,7 @@ using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Services;
 using Cyravex.Business;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.Messages;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Messages;

@@ -1,6 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.SelectionTool.States;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.State;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business

@@ -5,9 +5,9 @@ using Cyravex.State;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.States;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Base.Prism.SelectionTool.AppComponent;
 using System.Linq;
 

@@ -15,7 +15,7 @@ using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Settings;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism.Popup;

@@ -6,8 +6,6 @@ using Cyravex.Shared.Units;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Transaction;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.CQM.Rules.Model;
-using Cyravex.Common.Linq;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business;
 

@@ -1,7 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
-using Cyravex.Business.SelectionTool.Exceptions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Transaction.Exceptions;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business;
 

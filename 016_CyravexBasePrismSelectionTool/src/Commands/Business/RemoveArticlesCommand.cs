@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
-using Cyravex.Business.SelectionTool.Exceptions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Transaction;
 

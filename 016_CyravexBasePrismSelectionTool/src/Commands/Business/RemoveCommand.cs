@@ -10,7 +10,6 @@ using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.States;
-using Cyravex.Business.SelectionTool.Toolbox.ProjectTreeExecuteHandlers;
 using Cyravex.Collections;
 using Cyravex.Messaging;
 

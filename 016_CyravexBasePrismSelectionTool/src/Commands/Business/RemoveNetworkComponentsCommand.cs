@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Base.SelectionTool.GlobalConstants;
+using static Cyravex.Base.SelectionTool.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Transaction;

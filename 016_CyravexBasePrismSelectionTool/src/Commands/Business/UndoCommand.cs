@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyravex.Business.SelectionTool.Interfaces.Services;
 using Cyravex.Messaging;
 using Cyravex.Transaction;
 

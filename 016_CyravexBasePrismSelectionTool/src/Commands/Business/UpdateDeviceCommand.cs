@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
-using Cyravex.Base.Windows.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Transaction;

@@ -1,7 +1,7 @@
 using System;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Shared.Units;
 

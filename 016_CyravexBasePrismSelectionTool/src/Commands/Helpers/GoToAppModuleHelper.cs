@@ -5,7 +5,7 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.Windows.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.DesignPatterns;
 using Cyravex.Messaging;

@@ -1,5 +1,12 @@
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 
+using Cyravex.Base.Text;
+using Cyravex.Base.Locale;
+using Cyravex.Windows.Prism.Popup.Controls;
+using Cyravex.Windows.Prism.Popup;
+using Cyravex.Business.SelectionTool.Services.Editions;
+using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Business.SelectionTool.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,11 +14,6 @@ using Messaging;
 using Services;
 using Base.Services;
 using Text;
-using Windows.Prism.Popup;
-using Windows.Prism.Popup.Controls;
-using Business.SelectionTool.Model;
-using Business.SelectionTool.Services;
-using Business.SelectionTool.Services.Editions;
 using Base.SelectionTool.Converters;
 using Base.SelectionTool.Message;
 using Graph;

@@ -1,12 +1,13 @@
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 
+using Cyravex.Base.Locale;
+using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Business.SelectionTool.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Base.SelectionTool.Helper;
-using Business.SelectionTool.Model;
-using Business.SelectionTool.Model.Helper;
-using Business.SelectionTool.Model.Network;
-using Business.SelectionTool.Services;
 using ServiceLocation;
 using Locale;
 

@@ -1,8 +1,8 @@
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Model;
 using System.Collections.Generic;
-using Business.SelectionTool.Model;
-using Business.SelectionTool.Model.Network;
 
 /// <summary>
 /// Contains helper methods for <see cref="RemovePortCommand"/>

@@ -4,7 +4,6 @@ using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.TstEcad;
-using Cyravex.Shared.Extensions;
 using Cyravex.Text;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Helpers;

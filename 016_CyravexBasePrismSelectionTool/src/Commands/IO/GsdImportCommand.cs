@@ -4,7 +4,6 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Utils.Class;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.IO
 {

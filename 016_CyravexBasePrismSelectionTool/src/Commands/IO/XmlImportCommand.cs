@@ -1,4 +1,3 @@
-using Cyravex.Utils.Class;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.IO
 {

@@ -1,10 +1,10 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Annotations;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.Business.Model;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection;
-using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 
 using System.Collections.Generic;
 

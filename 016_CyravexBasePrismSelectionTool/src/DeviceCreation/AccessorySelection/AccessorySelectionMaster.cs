@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
-using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 

@@ -1,5 +1,4 @@
 using Cyravex.Base.SelectionEngine.Options;
-using Cyravex.Base.SelectionEngine.Pages;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
-using Cyravex.SelectionEngine.Core.Pages;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection
 {

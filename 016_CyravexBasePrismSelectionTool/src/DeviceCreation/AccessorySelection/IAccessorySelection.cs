@@ -4,7 +4,6 @@ using Cyravex.Base.ValueObjects.ModuleAccessories;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionEngine.Core;
-using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection
 {

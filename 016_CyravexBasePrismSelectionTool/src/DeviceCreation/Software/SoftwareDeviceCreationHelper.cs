@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Xml.Linq;
-using Cyravex.Base.ConfigurationWizard;
 using Cyravex.Business.Model;
-using Cyravex.Business.Rules.Repositories;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.Services;
@@ -16,7 +14,6 @@ using Cyravex.Graph.GraphPathValues;
 using Cyravex.XGraph;
 using Microsoft.Practices.Unity;
 using System.Linq;
-using Cyravex.Base.Prism.Localization;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Helper;
 

@@ -1,5 +1,4 @@
 using Cyravex.Base.SelectionEngine;
-using Cyravex.Base.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71200;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Business.SelectionTool;
-using Cyravex.Business.SelectionTool.DeviceCreation.WithRackDeviceFactories;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific;

@@ -1,5 +1,4 @@
 using Cyravex.Base.SelectionEngine;
-using Cyravex.Base.SelectionEngine.ExportParameterObjects;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -1,6 +1,5 @@
 using System;
 using Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType;
-using Cyravex.Base.Prism.SelectionTool.Filters.Accessories.Calculator;
 using Cyravex.Base.Prism.SelectionTool.Filters.Accessories.Helper;
 using Cyravex.Business.SelectionTool.Services;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
-using Cyravex.Business.SelectionTool.Model.Filters.NetworkFilters;
 
 namespace Cyravex.Base.Prism.SelectionTool.Helper.PlacementService
 {

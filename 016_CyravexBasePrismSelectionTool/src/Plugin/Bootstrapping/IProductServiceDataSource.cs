@@ -3,7 +3,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping
     using System.Collections.Generic;
     using System.Globalization;
     using Cyravex.Business.SelectionTool.Model;
-    using Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
+    using static Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
     using Cyravex.Plugin;
 
     /// <summary>

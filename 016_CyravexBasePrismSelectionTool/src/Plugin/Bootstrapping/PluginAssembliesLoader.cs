@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Cyravex.Base.Prism.SelectionTool.Plugin.Validation;
 using Cyravex.Base.Services;
 using Cyravex.Business.App;
 using Cyravex.Business.Configuration;

@@ -9,19 +9,15 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
 using Cyravex.Base.SelectionTool.Settings;
-using Cyravex.Base.Windows.Prism.Utils;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Cloud;
-using Cyravex.Plugin.ExtensibleGroup;
-using Cyravex.Plugin.SolutionGraph;
 using Cyravex.ServiceLocation;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using Cyravex.Logging;
-using TstCloud.Business.Web;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping
 {

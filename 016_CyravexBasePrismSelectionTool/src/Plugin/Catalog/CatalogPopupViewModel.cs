@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Filter;
 using Cyravex.ServiceLocation;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;

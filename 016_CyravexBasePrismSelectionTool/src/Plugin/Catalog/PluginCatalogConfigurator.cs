@@ -4,7 +4,6 @@ using Cyravex.Base.Locale;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Filter;
 using Cyravex.ServiceLocation;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;

@@ -4,12 +4,10 @@ using System.Globalization;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
-using Cyravex.Base.SelectionTool.Logging;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.Specific;
 using Cyravex.Collections;
 using Cyravex.Plugin;
 

@@ -1,3 +1,4 @@
+using Cyravex.Plugin;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
 using Cyravex.Base.SelectionTool.Settings;

@@ -1,3 +1,4 @@
+using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
 

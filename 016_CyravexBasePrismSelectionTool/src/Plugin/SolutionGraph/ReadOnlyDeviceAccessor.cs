@@ -21,7 +21,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 		private readonly ArticleAccessorFactory _articleAccessorFactory;
 		private Business.SelectionTool.Services.IDeviceModifier _deviceModifier;
 
-		public ReadOnlyDeviceAccessor(IGraphAccessorServices graphServices, Model.Device device)
+		public ReadOnlyDeviceAccessor(IGraphAccessorServices graphServices, Cyravex.Business.SelectionTool.Model.Device device)
 			: base(graphServices, device)
 		{
 			Validate.NotNull(graphServices, nameof(graphServices));
@@ -57,7 +57,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 		}
 
 		public DateTime CreationTime => Device.CreationTime;
-		public Model.Device Device { get; }
+		public Cyravex.Business.SelectionTool.Model.Device Device { get; }
 		public DeviceType DeviceType => new DeviceType( Device.DeviceTypeId );
 
 		/// <summary>

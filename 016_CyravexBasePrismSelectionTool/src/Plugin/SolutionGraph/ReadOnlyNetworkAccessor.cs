@@ -4,7 +4,7 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Plugin;
-using Validate = Cyravex.Validate;
+using Validate = Cyravex.Plugin.Validate;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

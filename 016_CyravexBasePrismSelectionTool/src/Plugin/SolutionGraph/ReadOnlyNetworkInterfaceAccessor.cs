@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Plugin;
-using Validate = Cyravex.Validate;
+using Validate = Cyravex.Plugin.Validate;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

@@ -1,7 +1,7 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Plugin;
-using Validate = Cyravex.Validate;
+using Validate = Cyravex.Plugin.Validate;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

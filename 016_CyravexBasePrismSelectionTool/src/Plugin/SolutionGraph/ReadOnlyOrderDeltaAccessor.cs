@@ -1,6 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
-using Validate = Cyravex.Validate;
+using Validate = Cyravex.Plugin.Validate;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

@@ -4,7 +4,7 @@ using System.Reflection;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Plugin;
-using Validate = Cyravex.Validate;
+using Validate = Cyravex.Plugin.Validate;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

@@ -27,8 +27,8 @@ using Cyravex.Graph;
 using Cyravex.ServiceLocation;
 using Cyravex.State;
 using Cyravex.Windows;
-using ImageEncoder = Cyravex.ImageEncoders;
-using ExportFormat = Cyravex.ImageExportFormats;
+using ImageEncoder = Cyravex.Windows.ImageEncoders;
+using ExportFormat = Cyravex.Windows.ImageExportFormats;
 using LogoPrintObject = Cyravex.Base.Prism.SelectionTool.Printing.Constants.LogoPrintObject;
 
 namespace Cyravex.Base.Prism.SelectionTool.Printing.Utility

@@ -1,3 +1,4 @@
+using Stimulsoft.Report;
 using Cyravex.Business.SelectionTool.Model;
 using Stimulsoft.Report.Components;
 using System.Collections.Generic;

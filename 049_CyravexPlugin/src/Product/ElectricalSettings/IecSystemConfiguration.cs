@@ -10,4 +10,11 @@ public enum IecSystemConfiguration
     TN_C,
     TT,
     IT,
+
+    // Values that the control-panel parts (085-092) use.
+    Ac,
+    Dc,
+    EdgeConductor,
+    NeutralEarthedStar,
+    NonEarthedStar,
 }

@@ -6,4 +6,7 @@ public enum InstallationAltitudeIec
     /// Altitude has a single IEC member here.
     /// </summary>
     Equals1000,
+
+    // Values that the control-panel parts (085-092) use.
+    GreaterThan1000M,
 }

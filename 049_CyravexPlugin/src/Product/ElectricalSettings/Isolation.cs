@@ -8,5 +8,8 @@ public enum Isolation
     None,
     PVC,
     XLPE,
-    EPR
+    EPR,
+
+    // Values that the control-panel parts (085-092) use.
+    Butyl,
 }

@@ -20,7 +20,7 @@ public interface IFeederDefaultsIec
     CoordinationType CoordinationType { get; set; }
     OverloadClass OverloadClass { get; set; }
     Voltage ControlCircuitVoltage { get; set; }
-    ConnectionType ConnectionType { get; set; }
+    Cyravex.Plugin.Product.LoadFeeder.ConnectionType ConnectionType { get; set; }
     InstallationAltitudeIec InstallationAltitude { get; set; }
     ValueWithUnit TemperatureInside { get; set; }
     ValueWithUnit NoOfLoadsInDuct { get; set; }
@@ -38,7 +38,7 @@ public interface IFeederDefaultsUl
     OverloadProtection OverloadProtection { get; set; }
     CoordinationType CoordinationType { get; set; }
     Voltage ControlCircuitVoltage { get; set; }
-    ConnectionType ConnectionType { get; set; }
+    Cyravex.Plugin.Product.LoadFeeder.ConnectionType ConnectionType { get; set; }
     InstallationAltitudeUl InstallationAltitude { get; set; }
     ValueWithUnit TemperatureInside { get; set; }
     ValueWithUnit NoOfLoadsInDuct { get; set; }

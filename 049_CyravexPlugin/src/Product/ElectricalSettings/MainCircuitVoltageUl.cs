@@ -10,5 +10,10 @@ public enum MainCircuitVoltageUl
     AC480,
     AC480Y_277,
     AC600,
-    AC600Y_347
+    AC600Y_347,
+
+    // Values that the control-panel parts (085-092) use.
+    AC690,
+    AC1000,
+    DC24,
 }

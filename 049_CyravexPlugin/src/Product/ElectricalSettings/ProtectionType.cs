@@ -7,5 +7,9 @@ public enum ProtectionType
     /// </summary>
     None,
     Fuseless,
-    Fused
+    Fused,
+
+    // Values that the control-panel parts (085-092) use.
+    MCCB,
+    MCB,
 }

@@ -24,4 +24,10 @@ public enum StartType
 
     [Description("Star Delta")]
     StarDelta,
+
+    // Values that the control-panel parts (085-092) use.
+    FullVoltage,
+    SoftStarter,
+    ReducedVoltage,
+    Frequency,
 }

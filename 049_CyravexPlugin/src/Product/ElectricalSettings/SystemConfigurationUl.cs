@@ -9,5 +9,12 @@ public enum SystemConfigurationUl
     GroundedWye,
     CornerGroundedDelta,
     UngroundedWye,
-    UngroundedDelta
+    UngroundedDelta,
+
+    // Values that the control-panel parts (085-092) use.
+    DeltaLVDelta,
+    StarLVDelta,
+    StarLVGrdStarGrd,
+    StarLVStarGrd,
+    DC,
 }

@@ -14,4 +14,8 @@ public enum ConnectionType
 
     [Description("Screw-type terminal")]
     ScrewTerminal,
+
+    // Values that the control-panel parts (085-092) use.
+    ScrewAluminumConductor,
+    ScrewCopperConductor,
 }

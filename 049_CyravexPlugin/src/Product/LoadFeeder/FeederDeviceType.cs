@@ -12,5 +12,10 @@ public enum FeederDeviceType
     OverloadRelay,
     Contactor,
     SemiconductorContactor,
-    Softstarter
+    Softstarter,
+
+    // Values that the control-panel parts (085-092) use.
+    Switching,
+    ShortCircuitProtection,
+    OverloadProtection,
 }

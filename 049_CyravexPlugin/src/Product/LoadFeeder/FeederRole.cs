@@ -14,4 +14,13 @@ public enum FeederRole
     Limiter,
     MotorstarterProtector,
     OverloadRelay,
+
+    // Values that the control-panel parts (085-092) use.
+    LoadSwitching,
+    FeederSwitching,
+    OperatingSwitching,
+    MotorContactOrSoftStarter,
+    ShortCircuitLimiter,
+    ShortCircuitProtection,
+    Overload,
 }

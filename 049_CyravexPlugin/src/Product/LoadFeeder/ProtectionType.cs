@@ -7,5 +7,14 @@ public enum ProtectionType
     /// </summary>
     None,
     Fuseless,
-    Fused
+    Fused,
+
+    // Values that the control-panel parts (085-092) use.
+    FuseOnly,
+    MCCBOnly,
+    MCB,
+    TypeTwo,
+    LivingHazardous,
+    OnlyOverCurrentProtection,
+    DalrilinFuse,
 }

@@ -23,4 +23,10 @@ public enum StartType
 
     [Description("Star Delta")]
     StarDelta,
+
+    // Values that the control-panel parts (085-092) use.
+    SoftStarter,
+    VFD,
+    ReversingContactorWithStarDelta,
+    SpringReturnStarDelta,
 }

@@ -7,7 +7,6 @@ using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Aml.Common;
 using Cyravex.Aml.Common.Schema;
-using Cyravex.Aml.Common.Serialization;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
@@ -33,7 +32,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130
         private readonly IEquipmentIdentifierService _equipmentIdentifierService;
         private readonly IProductService _productService;
         private CaexWrapper _caexWrapper;
-        private Business.SelectionTool.Model.ISolutionGraph _localSolutionGraph;
+        private Cyravex.Business.SelectionTool.Model.ISolutionGraph _localSolutionGraph;
 
         public AutomationMlExportV130(IProductService productService, IEquipmentIdentifierService equipmentIdentifierService)
         {
@@ -258,7 +257,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130
 
         private void RegenerateDuplicateIds()
         {
-            var allIdentifiables = _localSolutionGraph.GetIdentifiables<Business.SelectionTool.Model.Identifiable>();
+            var allIdentifiables = _localSolutionGraph.GetIdentifiables<Cyravex.Business.SelectionTool.Model.Identifiable>();
             var presentIds = new HashSet<string>();
             foreach (var identifiable in allIdentifiables)
             {
@@ -379,13 +378,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130
             DeviceRenameHelper.RenameDuplicateModuleNames(devices);
         }
 
-        private void FilterByAmlExportSupport(Business.SelectionTool.Model.ISolutionGraph graph)
+        private void FilterByAmlExportSupport(Cyravex.Business.SelectionTool.Model.ISolutionGraph graph)
         {
             FilterUnsupportedDevices(graph);
             FilterUnsupportedAndEmptyNetworks(graph);
         }
 
-        private void FilterUnsupportedAndEmptyNetworks(Business.SelectionTool.Model.ISolutionGraph graph)
+        private void FilterUnsupportedAndEmptyNetworks(Cyravex.Business.SelectionTool.Model.ISolutionGraph graph)
         {
             var supportedNetworkTypes = TstStructureHelper.SupportedNetworkTypes.ToList();
             var unsupportedNetworkTypes = NetworkTypes.GetAll().Except(supportedNetworkTypes);
@@ -396,7 +395,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130
                                      .Where(net => graph.GetConnectedNetworkInterfaces(net).Count() < 2).Distinct()).ToList());
         }
 
-        private static void FilterUnsupportedDevices(Business.SelectionTool.Model.ISolutionGraph graph)
+        private static void FilterUnsupportedDevices(Cyravex.Business.SelectionTool.Model.ISolutionGraph graph)
         {
             // A device is kept when its type id appears in either the device-type mapping or the
             // IPC export mapping; all other devices are removed before export.

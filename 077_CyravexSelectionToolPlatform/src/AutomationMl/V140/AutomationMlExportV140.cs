@@ -7,21 +7,19 @@ using System.Linq;
 using Aml.Apc.V140.Interface;
 using Aml.Common;
 using Aml.Common.Schema;
-using Aml.Common.Serialization;
 using Aml.Apc.Common.Extensions;
 using Aml.Apc.Common.Interface;
 using Base.Locale;
-using Business.SelectionTool.Model;
-using Business.SelectionTool.Model.Extensions;
-using Business.SelectionTool.Model.Network;
-using Business.SelectionTool.Services;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Services;
 using Collections;
 using Export;
 using Export.Exceptions;
 using Export.Network;
 using Helpers;
 using JetBrains.Annotations;
-using Model;
 using ValueObjects;
 
 /// <summary>

@@ -1,6 +1,6 @@
+using static Cyravex.TstCloud.Business.Web.Models.Enums;
 using System.Runtime.Serialization;
 using Cyravex.TstCloud.Business.Web.Models;
-using Cyravex.TstCloud.Business.Web.Models.Enums;
 
 namespace Cyravex.SelectionTool.Platform.CloudNotification.Models
 {

@@ -1,10 +1,11 @@
+using static Cyravex.TstCloud.Business.Web.Models.Enums;
+using Cyravex.TstCloud.Business.Web.Models;
 #region Using directives
 
 
 using Cyravex.Base.Services;
 using Cyravex.ServiceLocation;
 using Cyravex.SelectionTool.Platform.CloudNotification.Models;
-using Cyravex.TstCloud.Business.Web.Models.Enums;
 using Cyravex.Text;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;

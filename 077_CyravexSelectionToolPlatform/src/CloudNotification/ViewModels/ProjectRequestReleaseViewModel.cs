@@ -1,3 +1,5 @@
+using static Cyravex.TstCloud.Business.Web.Models.Enums;
+using Cyravex.TstCloud.Business.Web.Models;
 #region Using directives
 
 
@@ -5,7 +7,6 @@ using System;
 using Cyravex.Base.Services;
 using Cyravex.ServiceLocation;
 using Cyravex.SelectionTool.Platform.CloudNotification.Models;
-using Cyravex.TstCloud.Business.Web.Models.Enums;
 using Cyravex.Text;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;

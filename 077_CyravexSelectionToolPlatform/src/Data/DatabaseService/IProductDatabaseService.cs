@@ -1,8 +1,8 @@
+using static Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 using System.Globalization;
 using Cyravex.Base.Services.Graphics;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 using Cyravex.SelectionTool.Platform.Product;
 using Cyravex.Shared.Units;
 

@@ -1,3 +1,5 @@
+using static Cyravex.Shared.FeatureFlag.Feature;
+using static Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,7 +9,6 @@ using Cyravex.Base.Services.Graphics;
 using Cyravex.Base.Services.Resources;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
 using Cyravex.Graph;
@@ -19,11 +20,8 @@ using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.CacheGroups;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.ServiceClasses.Helpers;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.ValueObjects;
 using Cyravex.SelectionTool.Platform.Product;
-using Cyravex.Shared.Collections.Generic;
 using Cyravex.Shared.FeatureFlag;
-using Cyravex.Shared.FeatureFlag.Feature;
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Validation;
 using Cyravex.TechnicalValuesTransformer.Core.Model;
 using CatalogItemBusinessObject = Cyravex.Business.SelectionTool.Model.CatalogItem;
 

@@ -7,7 +7,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Net;
-using Cyravex.Shared.Extensions;
 using Article = Cyravex.Business.SelectionTool.Model.Article;
 using Device = Cyravex.Business.SelectionTool.Model.Device;
 using Module = Cyravex.Business.SelectionTool.Model.Module;

@@ -1,6 +1,7 @@
+using Cyravex.Base.SelectionTool.Services;
 using System;
 using System.Xml.Linq;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
+using static Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
 
 namespace Cyravex.SelectionTool.Platform.Siemens.IndustryConfiguration
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Linq;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller;
+using static Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller;
 using Cyravex.Xml;
 using AttributeValues = Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller.AttributeValues;
 

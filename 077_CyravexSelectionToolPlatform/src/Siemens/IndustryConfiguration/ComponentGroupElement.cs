@@ -1,8 +1,5 @@
 using System.Diagnostics;
 using System.Xml.Linq;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.ComponentGroup;
-using AttributeValues = Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.ComponentGroup.AttributeValues;
 
 namespace Cyravex.SelectionTool.Platform.Siemens.IndustryConfiguration;
 

@@ -5,7 +5,7 @@ using System.IO.MemoryMappedFiles;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller;
+using static Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller;
 using Cyravex.Business.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -1,8 +1,8 @@
+using Cyravex.Base.SelectionTool.Services;
 using AttributeValues = Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller.AttributeValues;
 using System.Xml.Serialization;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.BusinessStateElement;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller;
+using static Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
+using static Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues.Caller;
 
 
 namespace Cyravex.SelectionTool.Platform.Siemens.IndustryConfiguration

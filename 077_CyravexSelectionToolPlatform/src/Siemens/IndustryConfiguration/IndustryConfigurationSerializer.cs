@@ -1,10 +1,11 @@
+using Cyravex.Base.SelectionTool.Services;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Cyravex.Base.Locale;
-using Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
+using static Cyravex.Base.SelectionTool.Services.IndustryConfigurationValues;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
@@ -140,9 +141,8 @@ namespace Cyravex.SelectionTool.Platform.Siemens.IndustryConfiguration
 
 			VisitSummary(graph);
 
-			// The private section embeds the saved graph, so the graph passed in must also
-			// implement IBinarySerializable or this cast throws.
-			var privateE = _factory.CreatePrivateElement(new SaveDataElement((IBinarySerializable)graph));
+			// The private section embeds the saved graph.
+			var privateE = _factory.CreatePrivateElement(new SaveDataElement(graph));
 			privateE.SetNamespace(_namespacePrefix, _namespace);
 			XElement xPrivate = privateE.ToXElement(false);
 			xBusiness.Add(xPrivate);

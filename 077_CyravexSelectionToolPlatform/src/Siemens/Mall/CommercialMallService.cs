@@ -1,3 +1,5 @@
+using System.IO;
+using static Cyravex.Windows.Threading.AsynchronousPublisher;
 using Cyravex.Base;
 using Cyravex.Base.Globalization;
 using Cyravex.Base.Services;
@@ -21,7 +23,6 @@ using Cyravex.ServiceLocation;
 using Cyravex.Shared.FeatureFlag;
 using Cyravex.TstCloud.Business.Pricing;
 using Cyravex.Windows.ApplicationTermination;
-using Cyravex.Windows.Threading.AsynchronousPublisher;
 using Siemens.UserInfo.Client;
 using Siemens.UserInfo.Client.Models.Mall.Response;
 using System.Globalization;

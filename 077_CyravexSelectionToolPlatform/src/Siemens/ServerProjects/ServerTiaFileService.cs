@@ -1,3 +1,5 @@
+using static Cyravex.TstCloud.Business.Web.Models.Enums;
+using static Cyravex.Business.GlobalConstants;
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
 using System.Net.Http.Json;
@@ -5,14 +7,12 @@ using System.Text.Json;
 using System.Windows;
 
 using Cyravex.Base.Exceptions;
-using Cyravex.Base.Models;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Services;
 using Cyravex.Base.Settings;
 using Cyravex.Base.Web;
 using Cyravex.Base.ValueObjects;
 using Cyravex.Business.Configuration;
-using Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.Logging;
@@ -24,7 +24,6 @@ using Cyravex.Windows.Prism.Popup;
 using Cyravex.SelectionTool.Platform.CloudNotification.Models;
 using Cyravex.SelectionTool.Platform.CloudNotification.Views;
 
-using Cyravex.TstCloud.Business.Web.Models.Enums;
 using Cyravex.TstCloud.Business.Web.Models;
 
 namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Cyravex.Base.Locale;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Services;
-using Cyravex.Base.ValueObjects.Siemens.CLM;
 using Cyravex.Base.Web;
 using Cyravex.Business;
 using Cyravex.IO;

@@ -8,7 +8,6 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Converter;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
 using Cyravex.Base.Web;
 using Cyravex.Business.SelectionTool.Services;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core.Info;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Helpers;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Handlers;
 using Cyravex.Base.Services;

@@ -106,5 +106,9 @@ public enum UlCrossSection
   KCMIL_1750,
 
   [Description("2000 kcmil")]
-  KCMIL_2000
+  KCMIL_2000,
+
+  // Values that the control-panel part 085 uses.
+  AWG_7,
+  AWG_5,
 }

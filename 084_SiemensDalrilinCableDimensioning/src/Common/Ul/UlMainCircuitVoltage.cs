@@ -22,5 +22,10 @@ public enum UlMainCircuitVoltage // aka UlVoltage and UlMotorVoltage
   [Description("AC 600Y/347")]
   AC600Y_347,
 
-  None // new element missing in historic Frontend VDE table (was added to Frontend enum as wrong element)
+  None, // new element missing in historic Frontend VDE table (was added to Frontend enum as wrong element)
+
+  // Values that the control-panel part 085 uses.
+  AC690,
+  AC1000,
+  DC24,
 }

@@ -13,5 +13,12 @@ public enum UlSystemConfiguration
 
   UngroundedDelta,
 
-  None // new element in this Frontend UlSystemConfiguration
+  None, // new element in this Frontend UlSystemConfiguration
+
+  // Values that the control-panel part 085 uses.
+  DeltaDelta,
+  StarDelta,
+  StarStarGrounded,
+  StarStarWYE,
+  DC,
 }

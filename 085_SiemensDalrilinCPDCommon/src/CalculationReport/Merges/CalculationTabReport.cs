@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Documents;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CPD.Common.CalculationReport.CalculationData;
-using Siemens.Dalrilin.CPD.Common.CalculationReport.IkTabel;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport.Merges;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Documents;
-using Cyravex.Plugins.CalculationReportPlugin.Merges;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CPD.Common.CalculationReport.CalculationData;
 
 namespace Siemens.Dalrilin.CPD.Common.CalculationReport.Merges;
 

@@ -27,7 +27,7 @@ public class SerializableFeederIec
         OverloadClass = feeder.OverloadClass;
         CoordinationType = feeder.CoordinationType;
         // Only AcRms maps to Ac. Every other voltage type is stored as Dc.
-        TypeControlVoltage = feeder.ControlSupplyVoltage.VoltageType == VoltageType.AcRms ? ControlSupplyVoltageType.Ac : ControlSupplyVoltageType.Dc;
+        TypeControlVoltage = feeder.ControlSupplyVoltage.VoltageType == VoltageType.Ac ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC;
         // Only the minimum of the control voltage is kept, rounded to whole volts. On reload the
         // voltage is rebuilt from that single value.
         ControlSupplyVoltage = feeder.ControlSupplyVoltage.Minimum.GetInt(Unit.Volt);
@@ -79,7 +79,7 @@ public class SerializableFeederIec
             OverloadProtection = OverloadProtection,
             OverloadClass = OverloadClass,
             CoordinationType = CoordinationType,
-            ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.Ac ? VoltageType.AcRms : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt)),
+            ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.AC ? VoltageType.Ac : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt)),
             ConnectionType = ConnectionType,
             AirTemperatureInsideCabinet = AirTemperatureInsideCabinet.As(Unit.DegreeCentiGrade),
             HasFailSafeSupport = HasFailSafeSupport,
@@ -109,7 +109,7 @@ public class SerializableFeederIec
         feeder.OverloadClass = OverloadClass;
         feeder.CoordinationType = CoordinationType;
         feeder.OverloadProtection = OverloadProtection;
-        feeder.ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.Ac ? VoltageType.AcRms : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt));
+        feeder.ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.AC ? VoltageType.Ac : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt));
         feeder.ConnectionType = ConnectionType;
         feeder.AirTemperatureInsideCabinet = AirTemperatureInsideCabinet.As(Unit.DegreeCentiGrade);
         feeder.HasFailSafeSupport = HasFailSafeSupport;

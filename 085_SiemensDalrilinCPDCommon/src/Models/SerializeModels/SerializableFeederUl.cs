@@ -24,7 +24,7 @@ public class SerializableFeederUl
         CoordinationType = feeder.CoordinationType;
         OverloadProtection = feeder.OverloadProtection;
         // Only AcRms maps to Ac. Every other voltage type is stored as Dc.
-        TypeControlVoltage = feeder.ControlSupplyVoltage.VoltageType == VoltageType.AcRms ? ControlSupplyVoltageType.Ac : ControlSupplyVoltageType.Dc;
+        TypeControlVoltage = feeder.ControlSupplyVoltage.VoltageType == VoltageType.Ac ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC;
         // Only the minimum control voltage is kept, in whole volts.
         ControlSupplyVoltage = feeder.ControlSupplyVoltage.Minimum.GetInt(Unit.Volt);
         ConnectionType = feeder.ConnectionType;
@@ -78,7 +78,7 @@ public class SerializableFeederUl
             ConstructionType = ConstructionType,
             CoordinationType = CoordinationType,
             OverloadProtection = OverloadProtection,
-            ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.Ac ? VoltageType.AcRms : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt)),
+            ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.AC ? VoltageType.Ac : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt)),
             ConnectionType = ConnectionType,
             AirTemperatureInsideCabinet = AirTemperatureInsideCabinet.As(Unit.DegreeCentiGrade),
             CableInside = CableInside?.GetAsCablePropertiesModel(),
@@ -112,7 +112,7 @@ public class SerializableFeederUl
         feeder.ConstructionType = ConstructionType;
         feeder.CoordinationType = CoordinationType;
         feeder.OverloadProtection = OverloadProtection;
-        feeder.ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.Ac ? VoltageType.AcRms : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt));
+        feeder.ControlSupplyVoltage = new Voltage(TypeControlVoltage == ControlSupplyVoltageType.AC ? VoltageType.Ac : VoltageType.Dc, ControlSupplyVoltage.As(Unit.Volt));
         feeder.ConnectionType = ConnectionType;
         feeder.AirTemperatureInsideCabinet = AirTemperatureInsideCabinet.As(Unit.DegreeCentiGrade);
         feeder.LoadFeederShortCircuitCurrentRating = LoadFeederShortCircuitCurrentRating.As(Unit.Ampere);

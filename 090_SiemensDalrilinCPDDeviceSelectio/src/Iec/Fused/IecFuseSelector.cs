@@ -3,7 +3,6 @@ using Dapper;
 using Cyravex.Shared.Units;
 
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.DeviceSelection.ShortCircuitProtection;
 using Siemens.Dalrilin.PmdDataLib.Common;
 using Siemens.Dalrilin.PmdDataLib.Database;
 

@@ -1,10 +1,10 @@
 using System;
 using Desktop.Cable.UI.Common.ConnectionSelection.Common;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Cable.DomainServices;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Shared.Cable.DomainModel;
+using Shared.Cable.DomainServices;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
 using Siemens.Sizer.Significance;
 
 namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common

@@ -1,10 +1,10 @@
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Cable.ApplicationServices.SS_GetAddPowerCables;
-using Siemens.Sizer.Shared.Cable.ApplicationServices.SS_GetBasicPowerCables;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.ApplicationServices.SS_GetAddPowerCables;
+using Shared.Cable.ApplicationServices.SS_GetBasicPowerCables;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.ApplicationServices.General.SS_GetImageId;
+using Shared.Common.Infrastructure.Globalization;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
 using Desktop.Cable.UI.Backend.ConnectionSelection.Power.SettingsProvider;
 

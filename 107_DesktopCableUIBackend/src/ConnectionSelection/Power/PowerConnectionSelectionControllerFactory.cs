@@ -1,11 +1,11 @@
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
 using Desktop.Cable.UI.Common.ConnectionSelection.Power;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Cable.ApplicationServices.SS_GetPossiblePowerConnectionVariants;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.ApplicationServices.SS_GetPossiblePowerConnectionVariants;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 using System.Globalization;
 
 namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power;

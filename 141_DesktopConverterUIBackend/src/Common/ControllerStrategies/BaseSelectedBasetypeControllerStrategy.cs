@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.Common;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Converter.ApplicationServices.Common;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 
 namespace Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 

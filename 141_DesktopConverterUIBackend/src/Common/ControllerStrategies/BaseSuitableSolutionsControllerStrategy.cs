@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.ProductFilter;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.Common.DomainModel.Commons.ProductFilter;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
 
 namespace Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 

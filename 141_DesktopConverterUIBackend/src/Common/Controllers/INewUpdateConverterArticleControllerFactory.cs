@@ -1,7 +1,7 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller.UpdateArticles;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
 using Siemens.Sizer.ConfigurationEngineInterface;
 
 namespace Desktop.Converter.UI.Backend.Common.Controllers;

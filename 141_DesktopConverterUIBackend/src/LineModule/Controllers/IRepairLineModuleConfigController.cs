@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.UpdateArticle;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
 
 namespace Desktop.Converter.UI.Backend.LineModule.Controllers;
 

@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
 
 namespace Desktop.Converter.UI.Backend.LineModule.Controllers;
 

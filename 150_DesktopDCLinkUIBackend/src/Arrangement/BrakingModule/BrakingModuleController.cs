@@ -175,11 +175,11 @@ public sealed class BrakingModuleController : IController, IDisposable
         // reported as ValidNormal rather than failing.
         if (_dcLink == null || _brakingModule == null || results == null || results.All(x => x.ModuleDeviceId != _brakingModule.Id))
         {
-            return ValidationResult.ValidNormal;
+            return ValidationResult.Ok;
         }
 
         return _dcLink.GetBrakingResistorValidation().BrakingModuleValidationResults
-            .FirstOrDefault(x => x.ModuleDeviceId == _brakingModule.Id)?.ValidationResult ?? ValidationResult.ValidNormal;
+            .FirstOrDefault(x => x.ModuleDeviceId == _brakingModule.Id)?.ValidationResult ?? ValidationResult.Ok;
     }
     #endregion
 

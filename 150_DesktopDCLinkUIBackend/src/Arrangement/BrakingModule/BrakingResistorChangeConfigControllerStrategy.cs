@@ -80,10 +80,10 @@ public class BrakingResistorChangeConfigControllerStrategy : IControllerStrategy
         // option value alone still counts as valid.
         if (_brakingModule == null || Option == null)
         {
-            return ValidationState.Invalid;
+            return ValidationState.Failed;
         }
 
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
     #endregion
 

@@ -97,7 +97,7 @@ public class BrakingResistorGetConfigControllerStrategy : IControllerStrategy<Ge
 
         GetConfigurationInput input = new(new ConfigInputBuilder(
             new BrakingModuleConfigInputBuilderBehaviour(seriesId, orderNumbers, context, _cultureInfo)),
-            ConfigurationUseCase.StandAloneSearchArticle);
+            ConfigurationUseCase.Other);
 
         return input;
     }
@@ -107,7 +107,7 @@ public class BrakingResistorGetConfigControllerStrategy : IControllerStrategy<Ge
     /// </summary>
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
     
       

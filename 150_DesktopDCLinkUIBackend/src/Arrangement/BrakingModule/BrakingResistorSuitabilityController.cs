@@ -1,3 +1,4 @@
+using Desktop.DCLink.Infrastructure.Adapter;
 using System;
 using System.Collections.Generic;
 
@@ -50,7 +51,7 @@ public class BrakingResistorSuitabilityController : IController, IChangeNotifiab
     public void Initialize()
     {
         _changeObserver.Register(this, _dcLink.Id, [
-            (int)ChangeNotification.DCLink_GetBrakingResistorValidationState
+            DcLinkNotifications.BrakingResistorValidationStateChanged
         ]);
         
         // Without a stored validation the values stay null until the first valid notification.
@@ -83,7 +84,7 @@ public class BrakingResistorSuitabilityController : IController, IChangeNotifiab
         
         // Values are only replaced once validation is valid; while it is being verified the
         // previous values stay visible with IsPending set. Other states leave both untouched.
-        if (state == ValidationState.Valid)
+        if (state == ValidationState.Done)
         {
             IsPending = false;
             var validation = _dcLink.GetBrakingResistorValidation();
@@ -92,7 +93,7 @@ public class BrakingResistorSuitabilityController : IController, IChangeNotifiab
             Limits = validation?.SuitabilityLimits;
             ValidationResults = validation?.ValidationResults;
         }
-        else if (state == ValidationState.InVerification)
+        else if (state == ValidationState.Pending)
         {
             IsPending = true;
         }

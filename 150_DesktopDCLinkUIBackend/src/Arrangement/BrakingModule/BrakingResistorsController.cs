@@ -108,7 +108,7 @@ public class BrakingResistorsController : IController, IChangeNotifiable
     {
         // Only main articles count; accessories of a line module do not limit the choice.
         var lineModuleOrderNumbers = _lineModules
-            .SelectMany(x => x.GetArticles().Where(a => a.Type == ArticleType.Main).Select(e => e.OrderNumber))
+            .SelectMany(x => x.GetArticles().Where(a => a.Type == ArticleType.PrimaryProduct).Select(e => e.OrderNumber))
             .ToArray();
         
         // Axes without a motor module contribute no order numbers instead of failing; an axis id
@@ -116,7 +116,7 @@ public class BrakingResistorsController : IController, IChangeNotifiable
         var motorModuleOrderNumbers = _dcLink.GetAssignedAxes()
             .Select(axisId => _project.GetAxis(axisId)).Select(axis => axis.GetMotorModule())
             .SelectMany(momo =>
-                momo?.GetArticles().Where(x => x.Type == ArticleType.Main).Select(x => x.OrderNumber) ?? [])
+                momo?.GetArticles().Where(x => x.Type == ArticleType.PrimaryProduct).Select(x => x.OrderNumber) ?? [])
             .ToArray();
 
         var dimSpecProvider = _dimSpecProviderFactory.Create(_dcLink.Id);

@@ -1,3 +1,4 @@
+using Desktop.DCLink.Infrastructure.Adapter;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Common.Infrastructure.Commons;
@@ -79,7 +80,7 @@ public class GetBrakingModuleCatalogDataControllerStrategy: IControllerStrategy<
     /// </summary>
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
 
     public void SetSearchServiceProgress(int progress)
@@ -101,7 +102,7 @@ public class GetBrakingModuleCatalogDataControllerStrategy: IControllerStrategy<
     {
         _changeObserver.Register(this, _dcLink.Id,
         [
-            (int)ChangeNotification.DCLink_GetBrakingResistorValidationState
+            DcLinkNotifications.BrakingResistorValidationStateChanged
         ]);
     }
     

@@ -72,10 +72,10 @@ public class GetBrakingResistorConfigDataControllerStrategy: IControllerStrategy
     {
         if (_configuration == null)
         {
-            return ValidationState.InVerification;
+            return ValidationState.Failed;
         }
         
-        return ValidationState.Valid;
+        return ValidationState.Done;
     }
     
     public void SetSearchServiceState(SearchServiceState state)

@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.DQ.UI.Backend.Models;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.DriveCliq;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons;
-using Siemens.Sizer.Shared.DQ.DomainModel;
-using Siemens.Sizer.Shared.DQ.DomainModel.Enums;
-using Siemens.Sizer.Shared.DQ.DomainServices;
-using Siemens.Sizer.Shared.DQ.DomainServices.Interfaces.Database;
+using Desktop.Common.Infrastructure.Globalization;
+using Shared.Common.ApplicationServices.General.SS_GetImageId;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.DriveCliq;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Commons;
+using Shared.DQ.DomainModel;
+using Shared.DQ.DomainModel.Enums;
+using Shared.DQ.DomainServices;
+using Shared.DQ.DomainServices.Interfaces.Database;
 
 namespace Desktop.DQ.UI.Backend.Controllers.ConnectionsConfigurator;
 

@@ -144,7 +144,7 @@ public sealed class CablesSelectorController : IController
 
 		// A NONE connector on either end means the chosen endpoints and options give no valid
 		// connector, so only the list for this cable type is emptied and no lookup is sent.
-		if (moduleEndConnectors.Any(x => x == DriveCliqConnector.NONE) || motorEndConnectors.Any(x => x == DriveCliqConnector.NONE))
+		if (moduleEndConnectors.Any(x => x == DriveCliqConnector.None) || motorEndConnectors.Any(x => x == DriveCliqConnector.None))
 		{
 			ClearAvailableCables(cableConfigurationData.ConnectionType);
 			return;

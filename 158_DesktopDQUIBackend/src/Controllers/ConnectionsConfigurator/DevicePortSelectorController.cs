@@ -141,8 +141,8 @@ public sealed class DevicePortSelectorController : IDevicePortSelectorController
             return false;
         }
 
-        if (moduleEnd.EndpointDevice == EndpointDevice.Nx ||
-            motorEnd.EndpointDevice == EndpointDevice.Nx)
+        if (moduleEnd.EndpointDevice == EndpointDevice.NX ||
+            motorEnd.EndpointDevice == EndpointDevice.NX)
         {
             return moduleEnd.Id != _mainControlUnitId && motorEnd.Id != _mainControlUnitId;
         }

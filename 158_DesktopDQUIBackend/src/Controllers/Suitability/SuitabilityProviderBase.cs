@@ -16,18 +16,18 @@ public abstract class SuitabilityProviderBase
     protected static DetailStatus GetErrorStatus(bool validationResult, bool hasConnection)
     {
         if (!hasConnection)
-            return DetailStatus.NotApplicable;
+            return DetailStatus.Irrelevant;
 
         return GetErrorStatusFromFlag(validationResult);
     }
 
     protected static DetailStatus GetErrorStatusFromFlag(bool flag)
     {
-        return flag ? DetailStatus.Error : DetailStatus.NoError;
+        return flag ? DetailStatus.Error : DetailStatus.Ok;
     }
 
     protected static DetailStatus GetWarningStatusFromFlag(bool flag)
     {
-        return flag ? DetailStatus.Warning : DetailStatus.NoError;
+        return flag ? DetailStatus.Warning : DetailStatus.Ok;
     }
 }

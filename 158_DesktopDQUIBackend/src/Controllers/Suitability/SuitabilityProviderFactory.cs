@@ -25,22 +25,19 @@ public sealed class SuitabilityProviderFactory
 
         _mapping = new Dictionary<EndpointDevice, Func<SuitabilityProviderBase>>
         {
-            { EndpointDevice.ControlUnit230_2PN, supportedFrequencyConverter },
-            { EndpointDevice.ControlUnit530_2PN, supportedFrequencyConverter },
+            // The control units of this version's EndpointDevice: CU230-2/CU530-2 and CU315-2 have no member here.
             { EndpointDevice.CUA31, supportedFrequencyConverter },
-            { EndpointDevice.Control_Unit_310_2_GX, supportedCu },
-            { EndpointDevice.CU_S_315_2_PN_GX, supportedCu },
-            { EndpointDevice.CU_S_320_2_DP, supportedCu },
-            { EndpointDevice.CU_SCompact_320_2_DP, supportedCu },
-            { EndpointDevice.CU_SCompact_320_2_PN, supportedCu },
-            { EndpointDevice.Control_Unit_305_2_PN_MC, supportedCu },
+            { EndpointDevice.S120_CU310_2, supportedCu },
+            { EndpointDevice.S120_CU320_2, supportedCu },
+            { EndpointDevice.S120_CU320_2_CM, supportedCu },
+            { EndpointDevice.CU305, supportedCu },
         };
     }
 
     public SuitabilityProviderBase Create(DriveCliqEndpoint controlUnit)
     {
         // A null control unit is treated as UnknownType, which is not mapped.
-        EndpointDevice device = controlUnit?.EndpointDevice ?? EndpointDevice.UnknownType;
+        EndpointDevice device = controlUnit?.EndpointDevice ?? EndpointDevice.None;
         if (_mapping.TryGetValue(device, out Func<SuitabilityProviderBase> factory))
         {
             return factory.Invoke();

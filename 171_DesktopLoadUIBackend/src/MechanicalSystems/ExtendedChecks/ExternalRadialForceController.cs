@@ -10,7 +10,6 @@ using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
-using Shared.Common.Infrastructure.Commons.UnitChanger;
 using Shared.Load.ApplicationServices.Common.SS_CalculateDiscretizedLoad;
 using Shared.Load.ApplicationServices.MechanicalSystems.SS_ValidateRadialForce;
 using Shared.Load.DomainModel.MechanicalSystems.ExtendedChecks;
@@ -174,7 +173,7 @@ namespace Desktop.Load.UI.Backend.MechanicalSystems.ExtendedChecks
             // the registration in whichever state the last entry sets.
             foreach (ObjectExistenceEntry entry in entries)
             {
-                if (entry.ChangeType == ObjectChangeType.Removed)
+                if (entry.ChangeType == ObjectChangeType.Deleted)
                 {
                     UnregisterFromLoadEvents();
                 }

@@ -14,6 +14,16 @@ namespace Cyravex.Windows.Prism.Popup.Controls
         Close,
     }
 
+    /// <summary>One button of a message popup (the one focused by default).</summary>
+    public enum PopupButton
+    {
+        Ok,
+        Cancel,
+        Yes,
+        No,
+        Close,
+    }
+
     public enum PopupIcon
     {
         None,

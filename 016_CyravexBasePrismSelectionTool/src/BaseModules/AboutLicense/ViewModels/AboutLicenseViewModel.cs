@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels.Details;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Logging;
 using Cyravex.Windows.Prism;
 

@@ -1,7 +1,7 @@
 using System;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels.Details;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels
 {

@@ -1,4 +1,3 @@
-using Cyravex.Base.Ui.Icons;
 using System.Windows.Controls;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Views

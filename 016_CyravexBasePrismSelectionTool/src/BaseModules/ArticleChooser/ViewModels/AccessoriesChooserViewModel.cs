@@ -1,4 +1,3 @@
-using Cyravex.Base.BusinessTask;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ValueObjects;
 using Cyravex.Base.Services;

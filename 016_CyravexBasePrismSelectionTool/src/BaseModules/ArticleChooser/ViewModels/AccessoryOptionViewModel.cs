@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using Cyravex.Base.Locale;
-using Cyravex.Base.Prism.Helper;
 using Cyravex.Base.Services;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
 using Cyravex.Business.Model;
-using Cyravex.Business.Model.Helper;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels

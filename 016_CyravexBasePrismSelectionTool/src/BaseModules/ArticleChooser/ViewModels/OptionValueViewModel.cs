@@ -1,7 +1,6 @@
 using Cyravex.Base.Services;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
 using Cyravex.Business.Model;
-using Cyravex.Business.Model.Helper;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels

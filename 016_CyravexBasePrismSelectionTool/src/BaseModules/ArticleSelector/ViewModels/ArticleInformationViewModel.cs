@@ -1,5 +1,6 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModels
 {
+    using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -19,7 +20,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModel
     using Cyravex.Business.SelectionTool.Model.Extensions;
     using Cyravex.Business.SelectionTool.Services;
     using Cyravex.Collections.Generic;
-    using Cyravex.Graph.Extensions;
     using Cyravex.Windows.Prism;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.Models;
-using Cyravex.Base.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Logging;

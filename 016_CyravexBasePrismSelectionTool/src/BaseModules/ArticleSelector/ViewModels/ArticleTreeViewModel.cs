@@ -7,7 +7,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.Models;
 using Cyravex.Collections.Generic;
 using Cyravex.Windows.Prism;
 using Cyravex.Messaging;
-using Cyravex.Business.SelectionTool.ModuleCommunication;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModels
 {

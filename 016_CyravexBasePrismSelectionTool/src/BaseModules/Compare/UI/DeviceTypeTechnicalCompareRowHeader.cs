@@ -1,7 +1,6 @@
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.ValueObjects;
-using Cyravex.Graph.Structures;
 using Cyravex.ServiceLocation;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.UI;

@@ -17,7 +17,7 @@ using Cyravex.Base.Services;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.Configuration;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

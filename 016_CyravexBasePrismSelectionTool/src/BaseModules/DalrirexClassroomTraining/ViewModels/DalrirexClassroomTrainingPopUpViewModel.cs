@@ -3,7 +3,6 @@ using System.Globalization;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Resources;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Exceptions;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

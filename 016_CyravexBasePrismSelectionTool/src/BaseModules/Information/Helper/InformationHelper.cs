@@ -1,10 +1,9 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Locale;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Model;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Collectors;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Views;
 using Cyravex.Base.Prism.SelectionTool.Plugin;

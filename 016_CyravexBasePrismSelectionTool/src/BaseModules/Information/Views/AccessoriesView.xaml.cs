@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Cyravex.Base.Windows.SelectionTool.Components;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Windows.Prism.Popup.Controls;
 

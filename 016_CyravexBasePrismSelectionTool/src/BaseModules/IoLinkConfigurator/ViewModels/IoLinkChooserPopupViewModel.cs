@@ -1,3 +1,5 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels;
+using Cyravex.Windows.Prism.Popup;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ValueObjects;
 using Cyravex.Base.Services;

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using System.Globalization;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;

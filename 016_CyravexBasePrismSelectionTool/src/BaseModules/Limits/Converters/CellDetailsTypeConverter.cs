@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
-using Cyravex.CultureComponent;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Limits.Converters;
 

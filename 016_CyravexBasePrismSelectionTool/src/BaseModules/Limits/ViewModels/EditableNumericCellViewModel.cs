@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.CultureComponent;
 using Cyravex.Graph;
 using Cyravex.PropertyGrid;
 using Cyravex.Windows.Prism;

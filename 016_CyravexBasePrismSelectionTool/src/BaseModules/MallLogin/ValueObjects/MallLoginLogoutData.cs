@@ -1,3 +1,4 @@
+using Cyravex.Annotations;
 using System;
 using System.Net;
 using Cyravex.Plugin;

@@ -1,3 +1,5 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ValueObjects;
+using Cyravex.Annotations;
 using System;
 using System.Net;
 using System.Threading;
@@ -9,7 +11,7 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Services;
 using Cyravex.Base.Settings;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.Locale;
 using Cyravex.Logging;
@@ -19,7 +21,7 @@ using Cyravex.Text;
 using Cyravex.Windows.ApplicationTermination;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Windows.Threading.AsynchronousPublisher;
+using static Cyravex.Windows.Threading.AsynchronousPublisher;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 

@@ -1,4 +1,3 @@
-using Cyravex.Localization;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model
 {

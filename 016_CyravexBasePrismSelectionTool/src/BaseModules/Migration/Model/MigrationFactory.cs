@@ -1,6 +1,5 @@
 using System.Data;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model.Options;
-using Cyravex.Localization;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model
 {

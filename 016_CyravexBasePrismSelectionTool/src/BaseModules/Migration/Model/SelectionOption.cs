@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Cyravex.Annotations;

@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Cyravex.ComponentModel;

@@ -10,7 +10,6 @@ using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Base.Windows.Prism.Views;
 using Cyravex.Business;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper;
-using Cyravex.UserSelection.Configurator.Contracts.ConfigurationItems;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.ViewModels;

@@ -9,7 +9,6 @@ using Cyravex.Logging;
 using Cyravex.Plugin;
 using Cyravex.Text;
 using Cyravex.Transaction;
-using Cyravex.Windows.Interfaces;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cyravex.Base.Business.SelectionTool;
-using Cyravex.Base.Business.SelectionTool.Infrastructure;
-using Cyravex.Base.Business.SelectionTool.ProcessControlSystem;
-using Cyravex.Base.Business.SelectionTool.ProcessControlSystem.Specific;
-using Cyravex.Base.Prism.SelectionTool.ViewModels.ProductDefinition.Configuration.Attributes;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.Views;
 

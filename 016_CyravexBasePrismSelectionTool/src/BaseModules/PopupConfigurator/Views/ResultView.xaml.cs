@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cyravex.Base.Prism.SelectionTool.ViewModels.ProductDefinition.Configuration.Attributes.Results;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.Views;
 

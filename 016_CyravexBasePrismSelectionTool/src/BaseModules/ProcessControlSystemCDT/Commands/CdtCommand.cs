@@ -1,6 +1,6 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Abstractions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Abstractions;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProcessControlSystemCDT.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProcessControlSystemCDT.Views;

@@ -1,5 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceFamilies;
+using static Cyravex.Business.SelectionTool.Model.DeviceFamilies;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.Model.Strategies;
 

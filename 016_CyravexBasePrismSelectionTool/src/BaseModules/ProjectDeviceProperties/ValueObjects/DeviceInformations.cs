@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Business.ProductDefinition.Model.Graphics;
 using Cyravex.Business.SelectionTool.Model;

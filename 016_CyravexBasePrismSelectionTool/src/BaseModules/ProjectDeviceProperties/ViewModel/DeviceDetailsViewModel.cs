@@ -1,5 +1,5 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.Locale;
-using Cyravex.Base.Logger;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Popups;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Popups;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;

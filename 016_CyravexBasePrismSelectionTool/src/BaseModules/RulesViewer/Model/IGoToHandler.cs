@@ -6,8 +6,6 @@ using Cyravex.Graph;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
 {
-    using Shared.RulesEngine.Core.Output;
-    using Windows.Prism.Core;
 
     /// <summary>
     /// Returns the objects that navigation should jump to for a single violation.

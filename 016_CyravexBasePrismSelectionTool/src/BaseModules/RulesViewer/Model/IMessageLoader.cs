@@ -5,7 +5,6 @@ using Cyravex.Rule;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
 {
-    using Shared.RulesEngine.Core.Output;
     using Business.SelectionTool.Model;
 
     /// <summary>

@@ -4,7 +4,6 @@ using Cyravex.Graph;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
 {
-    using Shared.RulesEngine.Core.Output;
     using Business.SelectionTool.Model;
     
     /// <summary>

@@ -7,7 +7,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.Text;
-using Cyravex.Windows.Prism.Shell;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.Helpers;
-using Cyravex.Base.Prism.SelectionTool.Events;
-using Cyravex.Base.Prism.SelectionTool.Settings;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
@@ -11,7 +8,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
-using Cyravex.Validation.Rules.SemanticVersioning;
 using Microsoft.Practices.Prism.Events;
 using Cyravex.Graph;
 

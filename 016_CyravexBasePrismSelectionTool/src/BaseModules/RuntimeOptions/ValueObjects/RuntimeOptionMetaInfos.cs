@@ -1,9 +1,6 @@
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Services;
-using Cyravex.Services.Product;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
-using Cyravex.Validation.Rules;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ValueObjects
 {

@@ -1,4 +1,3 @@
-using Cyravex.Business.Properties;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Collections;
 using Cyravex.Collections.Generic;

@@ -10,7 +10,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ValueObjects;
-using Cyravex.Services;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Services;

@@ -1,8 +1,6 @@
 using Cyravex.Business.SelectionTool;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
-using Cyravex.Base.UiResources.Modern.Images;
-using Cyravex.Properties;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ViewModels
 {

@@ -1,16 +1,13 @@
+using Cyravex.Collections.Generic;
 using System.Linq;
-using Collections.Generic;
 using Cyravex.Base.Services;
 using Cyravex.Base.Windows.SelectionTool;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Services;
 using Cyravex.ServiceLocation;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism;
-using Cyravex.Base.UiResources.Modern.Images;
-using Cyravex.Properties;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ViewModels
 {

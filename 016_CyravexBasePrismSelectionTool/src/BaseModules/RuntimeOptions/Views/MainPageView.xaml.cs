@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Cyravex.Base.Windows.Helper;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.Views
 {

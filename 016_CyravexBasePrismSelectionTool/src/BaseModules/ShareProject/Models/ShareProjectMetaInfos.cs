@@ -1,7 +1,4 @@
-using Cyravex.Base.Prism.SelectionTool.AccessoryModule.Models;
 using Cyravex.Base.ValueObjects;
-using Cyravex.Core.ValueObjects;
-using Cyravex.SelectionTool.ProductDefinition;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject.Models
 {

@@ -10,14 +10,12 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Text;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Resources;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using Cyravex.Windows.ApplicationTermination;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Windows.Prism.Themes;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject.ViewModels;
 

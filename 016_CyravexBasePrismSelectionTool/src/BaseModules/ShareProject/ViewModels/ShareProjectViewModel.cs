@@ -1,3 +1,5 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 using System;
 using System.IO;
 using Cyravex;
@@ -15,7 +17,6 @@ using Cyravex.Business.SelectionTool.States;
 using Cyravex.DesignPatterns;
 using Cyravex.Logging;
 using Cyravex.Messaging;
-using Cyravex.Services;
 using Cyravex.Text;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism.Popup;

@@ -1,6 +1,6 @@
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Services;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism.Popup;
 

@@ -3,7 +3,6 @@ using Cyravex.Base.Locale;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Text;
-using Cyravex.Windows.Common;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 

@@ -1,5 +1,4 @@
 using System.Globalization;
-using Cyravex.Windows.Modern.ViewModels;
 using Cyravex.Base.Services;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;

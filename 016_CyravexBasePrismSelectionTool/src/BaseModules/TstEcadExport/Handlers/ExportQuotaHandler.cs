@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core.Info;
 using Cyravex.Text;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Handlers

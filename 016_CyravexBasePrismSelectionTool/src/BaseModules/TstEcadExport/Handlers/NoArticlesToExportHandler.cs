@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core.Info;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Helpers;
 using Cyravex.Text;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core.Info;
 using System.Text;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Helpers;

@@ -13,17 +13,15 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Services;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Cyravex.BaseApp.MainWindow.Presenters;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
-using ViewModels;
 using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.ViewModel

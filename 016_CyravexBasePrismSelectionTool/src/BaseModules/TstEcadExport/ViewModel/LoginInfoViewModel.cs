@@ -1,10 +1,11 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ValueObjects;
 using System.Net;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.Views;
 using Cyravex.Base.Services;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;

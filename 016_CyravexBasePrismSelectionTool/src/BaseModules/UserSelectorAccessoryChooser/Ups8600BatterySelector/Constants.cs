@@ -1,6 +1,4 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Extensions;
-using Cyravex.SelectionEngine.Core.UserSelection;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.Ups8600BatterySelector;
 

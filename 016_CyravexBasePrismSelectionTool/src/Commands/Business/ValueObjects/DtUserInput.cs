@@ -1,5 +1,5 @@
 using System;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 

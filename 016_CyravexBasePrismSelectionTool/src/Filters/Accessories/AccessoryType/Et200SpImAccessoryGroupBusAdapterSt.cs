@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Structure;
-using Cyravex.Business.SelectionTool.Filters;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Option = Cyravex.Business.ProductDefinition.Model.Structure.Option;

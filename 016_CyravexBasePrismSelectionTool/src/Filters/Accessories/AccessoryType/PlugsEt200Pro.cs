@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType.Helper;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Model;

@@ -8,7 +8,7 @@ using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.DeviceProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.SpHa;

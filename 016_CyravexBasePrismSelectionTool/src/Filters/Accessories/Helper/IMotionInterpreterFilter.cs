@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.ValueObjects.DeviceArticleOptions;
 
 namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.Helper
 {

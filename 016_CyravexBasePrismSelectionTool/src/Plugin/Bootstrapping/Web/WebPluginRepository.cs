@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Graph.Device;
 using Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.ProjectTree;

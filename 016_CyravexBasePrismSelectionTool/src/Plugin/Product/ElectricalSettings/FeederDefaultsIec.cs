@@ -1,3 +1,4 @@
+using Cyravex.Plugin.Product.LoadFeeder;
 using System;
 using System.Collections.Generic;
 using Cyravex.Plugin.Product.ElectricalSettings;

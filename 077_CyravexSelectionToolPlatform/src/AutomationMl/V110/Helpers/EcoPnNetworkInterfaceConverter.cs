@@ -14,7 +14,7 @@ internal static class EcoPnNetworkInterfaceConverter
         "6ES7148-6JD00-0AB0"
     };
 
-    public static string GetNetworkInterfaceNameForTiaPortal(Article article, Business.SelectionTool.Model.Network.NetworkInterface networkInterface)
+    public static string GetNetworkInterfaceNameForTiaPortal(Article article, Cyravex.Business.SelectionTool.Model.Network.NetworkInterface networkInterface)
     {
         var name = networkInterface.Name;
 

@@ -1,3 +1,4 @@
+using Cyravex.SelectionTool.Platform.AutomationMl.V140.Import;
 using System.Text.Json;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V110.Interface;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Base.Utils.Common;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Helpers;
 

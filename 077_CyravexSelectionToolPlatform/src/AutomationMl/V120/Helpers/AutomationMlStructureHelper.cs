@@ -4,12 +4,11 @@ using Aml.Apc.Common.Interface;
 using Aml.Apc.V120.Interface;
 using Aml.Common.Schema;
 using AutomationMl.Model;
-using Business.Model;
-using Business.SelectionTool.Helper;
-using Business.SelectionTool.Model;
-using Business.SelectionTool.Model.Internal.SystemGraph;
-using Business.SelectionTool.Model.Network;
-using Business.SelectionTool.Services;
+using Cyravex.Business.Model;
+using Cyravex.Business.SelectionTool.Helper;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Services;
 using Graph;
 
 internal static class AutomationMlStructureHelper
@@ -602,17 +601,17 @@ internal static class AutomationMlStructureHelper
         return orderNumber.Replace(@"OrderNumber:", "").Replace(BlankString, "");
     }
 
-    public static bool HasModuleAnalogAddresses(IProductService productService, Business.SelectionTool.Model.Article article)
+    public static bool HasModuleAnalogAddresses(IProductService productService, Cyravex.Business.SelectionTool.Model.Article article)
     {
         return new[] { "AnalogInput", "AnalogOutput", "AnalogInputOutput" }.Any(group => productService.IsMemberOfArticleGroup(article.Mlfb, group));
     }
 
-    public static bool HasModuleDigitalAddresses(IProductService productService, Business.SelectionTool.Model.Article article)
+    public static bool HasModuleDigitalAddresses(IProductService productService, Cyravex.Business.SelectionTool.Model.Article article)
     {
         return new[] { "DigitalInput", "DigitalOutput", "DigitalInputOutput", "FunctionModule" }.Any(group => productService.IsMemberOfArticleGroup(article.Mlfb, group));
     }
 
-    public static bool IsCpuModule(IProductService productService, Business.SelectionTool.Model.Article article)
+    public static bool IsCpuModule(IProductService productService, Cyravex.Business.SelectionTool.Model.Article article)
     {
         return SolutionProductHelper.GetArticlesByArticleGroup(productService, article.Yield(), "Cpu").Any();
     }
@@ -630,7 +629,7 @@ internal static class AutomationMlStructureHelper
         return typeIdentifier.StartsWith(GsdDeviceTypeIdentifier);
     }
 
-    public static bool IsHeadModule(IProductService productService, Business.SelectionTool.Model.Article article)
+    public static bool IsHeadModule(IProductService productService, Cyravex.Business.SelectionTool.Model.Article article)
     {
         return IsImModule(productService, article) || IsCpuModule(productService, article);
     }
@@ -654,7 +653,7 @@ internal static class AutomationMlStructureHelper
         return typeIdentifier.Contains("/HR");
     }
 
-    public static bool IsImModule(IProductService productService, Business.SelectionTool.Model.Article article)
+    public static bool IsImModule(IProductService productService, Cyravex.Business.SelectionTool.Model.Article article)
     {
         return SolutionProductHelper.GetArticlesByArticleGroup(productService, article.Yield(), "Interfacemodule").Any();
     }

@@ -1,4 +1,3 @@
-using AutomationMl.V111.Logic;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V120.Interface;
 using Cyravex.Business.SelectionTool.Model;

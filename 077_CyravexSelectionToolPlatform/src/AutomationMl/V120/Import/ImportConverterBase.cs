@@ -1,3 +1,4 @@
+using Cyravex.SelectionTool.Platform.AutomationMl.V140.Import;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

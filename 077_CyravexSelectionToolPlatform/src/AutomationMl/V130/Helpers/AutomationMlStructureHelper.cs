@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V130.DataTypes;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Aml.Common.Schema;
 using Cyravex.Business;

@@ -3,11 +3,11 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using System.Linq;
 using Aml.Apc.Common.Interface;
 using Aml.Apc.V130.Interface;
-using Business;
-using Business.SelectionTool.Model;
-using Business.SelectionTool.Model.Extensions;
-using Business.SelectionTool.Model.Network;
-using Business.SelectionTool.Services;
+using Cyravex.Business;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Model.Network;
+using Cyravex.Business.SelectionTool.Services;
 
 internal static class TstStructureHelper
 {

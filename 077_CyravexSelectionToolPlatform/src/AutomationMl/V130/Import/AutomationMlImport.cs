@@ -1,3 +1,4 @@
+using Cyravex.SelectionTool.Platform.AutomationMl.V140.Import;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,11 +6,8 @@ using System.Text.Json;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.SpecificTools.SelectionComfort;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Specific.Helpers;
-using Cyravex.Business.SelectionTool.Specific.Logging;
 using Cyravex.Business.SelectionTool.Specific.Services;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;

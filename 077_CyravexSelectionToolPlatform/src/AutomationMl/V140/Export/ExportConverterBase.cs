@@ -9,7 +9,6 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.Common.Export;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
-using Cyravex.Shared.Extensions;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export;

@@ -1,5 +1,3 @@
-using Cyravex.Aml.V140.Contracts;
-using Cyravex.SelectionTool.Business.Benefit.Components.Classes;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Constants;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
 {
-    using Cyravex.SelectionTool.Base.Extensions;
     using Cyravex.SelectionTool.Platform.AutomationMl.V140.Constants;
     using System;
     using System.Linq;

@@ -1,4 +1,3 @@
-using Cyravex.SelectionTool.Business.Benefit.Components.Classes;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Constants;
 using System;
 using System.Linq;

@@ -4,7 +4,6 @@ using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Aml.Common.Schema;
 using Cyravex.Business.Model;
-using Cyravex.Business.SelectionTool.Exceptions;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Model;

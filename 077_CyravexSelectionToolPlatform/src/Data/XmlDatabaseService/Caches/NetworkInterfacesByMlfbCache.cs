@@ -1,6 +1,5 @@
 using Cyravex.Base.Services.Resources;
 using Cyravex.Collections;
-using Cyravex.Diagnostics;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas;
 using System.Diagnostics.CodeAnalysis;

@@ -1,5 +1,4 @@
 using Cyravex.Base.Services.Resources;
-using Cyravex.Diagnostics;
 using Cyravex.SelectionTool.Platform.Data.DatabaseService;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.ValueObjects;
 using System.Diagnostics.CodeAnalysis;

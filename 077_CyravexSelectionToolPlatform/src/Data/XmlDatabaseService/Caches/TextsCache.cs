@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using Cyravex.Base.Globalization;
-using Cyravex.Base.Services.Exceptions;
 using Cyravex.Base.Services.Resources;
 using Cyravex.SelectionTool.Platform.Data.DatabaseService;
 

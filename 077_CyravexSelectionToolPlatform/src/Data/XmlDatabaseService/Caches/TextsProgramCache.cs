@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cyravex.Base.Globalization;
-using Cyravex.Base.Services.Exceptions;
 using Cyravex.Base.Services.Resources;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Services.Exceptions;
 using Cyravex.Base.Services.Resources;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using Cyravex.Base.Services.Exceptions;
 using Cyravex.Base.Services.Resources;
 
 namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches

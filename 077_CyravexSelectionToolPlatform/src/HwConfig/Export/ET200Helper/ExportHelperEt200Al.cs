@@ -7,7 +7,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Net;
 using Cyravex.Shared.Units;
-using TstCloud.Business;
+using Cyravex.TstCloud.Business;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Export.ET200Helper;
 

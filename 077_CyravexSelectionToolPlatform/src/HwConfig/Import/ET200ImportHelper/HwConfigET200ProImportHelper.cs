@@ -2,7 +2,6 @@ using Cyravex.Base.Services;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.MemberMethods;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;

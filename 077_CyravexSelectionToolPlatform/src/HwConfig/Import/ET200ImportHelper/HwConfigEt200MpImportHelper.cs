@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Logging;
-using MlfbParser.Mlfbs;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.S;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;
-using Cyravex.Shared.Errors;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper;
 

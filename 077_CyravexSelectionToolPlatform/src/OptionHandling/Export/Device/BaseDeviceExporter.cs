@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using System.Text;
 using Cyravex.SelectionTool.Platform.OptionHandling.Model;
 

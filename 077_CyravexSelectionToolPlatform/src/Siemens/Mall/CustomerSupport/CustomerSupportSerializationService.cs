@@ -1,3 +1,4 @@
+using static Cyravex.Business.GlobalConstants;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
@@ -5,7 +6,6 @@ using Cyravex.Business.SelectionTool.Serialization;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Services;
-using Cyravex.Business.GlobalConstants;
 
 namespace Cyravex.SelectionTool.Platform.Siemens.Mall.CustomerSupport
 {

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Xml.Serialization;
-using Cyravex.Business.VersionChecking.ValueObjects;
 
 namespace Cyravex.SelectionTool.Platform.Siemens.Update.ValueObjects
 {

@@ -34,7 +34,7 @@ namespace Siemens.Dalrilin.CPD
                 // not at construction.
                 switch (m_FeederDefaultsIec.ProtectionType)
                 {
-                    case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fuse:
+                    case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fused:
                         type = ProtectionType.FuseOnly;
                         break;
 
@@ -95,7 +95,7 @@ namespace Siemens.Dalrilin.CPD
             Cyravex.Plugin.Product.ElectricalSettings.InstallationMethodIec>(m_FeederDefaultsIec.InstallationMethod);
 
         public ConductorMaterial ConductorMaterial => EnumUtility.Translate<ConductorMaterial,
-            Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial>(m_FeederDefaultsIec.ConductorMaterial);
+            Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial>(m_FeederDefaultsIec.ConductorMaterial);
 
         public Isolation Isolation => EnumUtility.Translate<Isolation, Cyravex.Plugin.Product.ElectricalSettings.Isolation>(m_FeederDefaultsIec.Isolation);
 
@@ -105,11 +105,11 @@ namespace Siemens.Dalrilin.CPD
             {
                 switch (m_FeederDefaultsIec.ConnectionType)
                 {
-                    case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.Spring:
-                        return ConnectionType.Spring;
-                    case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.ScrewAluminumConductor:
+                    case Cyravex.Plugin.Product.LoadFeeder.ConnectionType.SpringTypeTerminal:
+                        return ConnectionType.SpringTypeTerminal;
+                    case Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewAluminumConductor:
                         return ConnectionType.ScrewAluminumConductor;
-                    case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.ScrewCopperConductor:
+                    case Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewCopperConductor:
                         return ConnectionType.ScrewCopperConductor;
                     default:
                         throw new NotSupportedException("type not defined in switch case");
@@ -126,10 +126,10 @@ namespace Siemens.Dalrilin.CPD
                 switch (m_FeederDefaultsIec.CoordinationType)
                 {
                     // NoWelding and the unknown type 1 both map to CoordType1.
-                    case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.UnknownCoordinationType1:
-                    case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.NoWelding:
+                    case Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1:
+                    case Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1And2:
                         return CpdCoordinationType.CoordType1;
-                    case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.UnknownCoordinationType2:
+                    case Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType2:
                         return CpdCoordinationType.CoordType2;
                     default:
                         throw new NotSupportedException("ConstructionType not defined in switch case");
@@ -145,15 +145,15 @@ namespace Siemens.Dalrilin.CPD
             {
                 switch (m_FeederDefaultsIec.OverloadProtection)
                 {
-                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Electronic:
+                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ElectronicalOverloadRelay:
                         return CpdOverloadProtection.ElectronicalOverloadRelay;
                     // Values that are not listed throw NotSupportedException when this property is
                     // read.
-                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.BuiltInMCB:
+                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.InMCB:
                         return CpdOverloadProtection.InMCB;
-                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.SimocodeProS:
+                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Simocode:
                         return CpdOverloadProtection.SimocodeProS;
-                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Thermal:
+                    case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ThermalOverloadRelay:
                         return CpdOverloadProtection.ThermalOverloadRelay;
                     case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.None:
                         return CpdOverloadProtection.None;
@@ -171,9 +171,9 @@ namespace Siemens.Dalrilin.CPD
                 {
                     // DirectOnline and FullVoltage both mean a DOL starter. SoftStarter and
                     // ReducedVoltage both map to SoftStarter.
-                    case Cyravex.Plugin.Product.ElectricalSettings.StartType.DirectOnline:
+                    case Cyravex.Plugin.Product.ElectricalSettings.StartType.Direct:
                     case Cyravex.Plugin.Product.ElectricalSettings.StartType.FullVoltage:
-                        return StartType.StarterDOL;
+                        return StartType.Direct;
                     case Cyravex.Plugin.Product.ElectricalSettings.StartType.SoftStarter:
                     case Cyravex.Plugin.Product.ElectricalSettings.StartType.ReducedVoltage:
                         return StartType.SoftStarter;

@@ -45,13 +45,13 @@ namespace Siemens.Dalrilin.CPD
             {
                 switch (this.m_FeederDefaultsUl.ConnectionType)
                 {
-                    case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.Spring:
-                        return Cyravex.Plugin.Product.LoadFeeder.ConnectionType.Spring;
+                    case Cyravex.Plugin.Product.LoadFeeder.ConnectionType.SpringTypeTerminal:
+                        return Cyravex.Plugin.Product.LoadFeeder.ConnectionType.SpringTypeTerminal;
 
-                    case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.ScrewAluminumConductor:
+                    case Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewAluminumConductor:
                         return Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewAluminumConductor;
 
-                    case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.ScrewCopperConductor:
+                    case Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewCopperConductor:
                         return Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewCopperConductor;
 
                     default:
@@ -91,7 +91,7 @@ namespace Siemens.Dalrilin.CPD
         /// <summary>
         /// Static and constant: 75 °C terminals for every instance.
         /// </summary>
-        public static UlTerminalTemperature MaximumTerminalTemperature => UlTerminalTemperature.Tc75;
+        public static UlTerminalTemperature MaximumTerminalTemperature => UlTerminalTemperature.Celsius75;
 
         public int NoOfLoadedConductorsInDuct => this.m_FeederDefaultsUl.NoOfLoadsInDuct.AsInt();
 
@@ -107,11 +107,11 @@ namespace Siemens.Dalrilin.CPD
             // below.
             switch (this.m_FeederDefaultsUl?.CoordinationType)
             {
-                case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.NoWelding:
-                case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.UnknownCoordinationType1:
+                case Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1And2:
+                case Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1:
                     return CpdCoordinationType.CoordType1;
 
-                case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.UnknownCoordinationType2:
+                case Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType2:
                     return CpdCoordinationType.CoordType2;
             }
 
@@ -122,18 +122,18 @@ namespace Siemens.Dalrilin.CPD
         {
             switch (this.m_FeederDefaultsUl.OverloadProtection)
             {
-                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Electronic:
+                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ElectronicalOverloadRelay:
                     return CpdOverloadProtection.ElectronicalOverloadRelay;
 
-                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.BuiltInMCB:
+                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.InMCB:
                     return CpdOverloadProtection.InMCB;
 
                 // SimocodeProS maps to ThermalOverloadRelay here. The IEC helper maps the same
                 // value to SimocodeProS, so the two helpers differ for this input.
-                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.SimocodeProS:
+                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Simocode:
                     return CpdOverloadProtection.ThermalOverloadRelay;
 
-                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Thermal:
+                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ThermalOverloadRelay:
                     return CpdOverloadProtection.ThermalOverloadRelay;
 
                 case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.None:
@@ -150,9 +150,9 @@ namespace Siemens.Dalrilin.CPD
             {
                 // DirectOnline and FullVoltage both mean a DOL starter. SoftStarter and
                 // ReducedVoltage both map to SoftStarter.
-                case Cyravex.Plugin.Product.ElectricalSettings.StartType.DirectOnline:
+                case Cyravex.Plugin.Product.ElectricalSettings.StartType.Direct:
                 case Cyravex.Plugin.Product.ElectricalSettings.StartType.FullVoltage:
-                    return Cyravex.Plugin.Product.LoadFeeder.StartType.StarterDOL;
+                    return Cyravex.Plugin.Product.LoadFeeder.StartType.Direct;
 
                 case Cyravex.Plugin.Product.ElectricalSettings.StartType.SoftStarter:
                 case Cyravex.Plugin.Product.ElectricalSettings.StartType.ReducedVoltage:

@@ -50,7 +50,7 @@ namespace Siemens.Dalrilin.CPD
         public int NominalVoltage => m_InfeedDefaultsIec.NominalVoltage.GetInt((Unit.Volt));
         public double MaximumShortCircuitCurrentRating => m_InfeedDefaultsIec.MaximumShortCircuitCurrentRating.GetDouble(Unit.Ampere);
         public SystemConfiguration SystemConfiguration => m_SystemConfiguration;
-        public static ElectricalStandard ElectricalStandard => ElectricalStandard.Iec;
+        public static ElectricalStandard ElectricalStandard => ElectricalStandard.IEC;
 
         private readonly IInfeedDefaultsIec m_InfeedDefaultsIec;
         private readonly SystemConfiguration m_SystemConfiguration;

@@ -45,20 +45,20 @@ namespace Siemens.Dalrilin.CPD
                 // Any unlisted voltage maps to Vdc24, the same result as an explicit V24Vdc.
                 switch (m_InfeedDefaultsUl.NominalVoltage)
                 {
-                    case MainCircuitVoltageUl.V240Vac:
-                        return UlMainCircuitVoltage.Vac240;
-                    case MainCircuitVoltageUl.V480Vac:
-                        return UlMainCircuitVoltage.Vac480;
-                    case MainCircuitVoltageUl.V600Vac:
-                        return UlMainCircuitVoltage.Vac600;
-                    case MainCircuitVoltageUl.V690Vac:
-                        return UlMainCircuitVoltage.Vac690;
-                    case MainCircuitVoltageUl.V1000Vac:
-                        return UlMainCircuitVoltage.Vac1000;
-                    case MainCircuitVoltageUl.V24Vdc:
-                        return UlMainCircuitVoltage.Vdc24;
+                    case MainCircuitVoltageUl.AC240:
+                        return UlMainCircuitVoltage.AC240;
+                    case MainCircuitVoltageUl.AC480:
+                        return UlMainCircuitVoltage.AC480;
+                    case MainCircuitVoltageUl.AC600:
+                        return UlMainCircuitVoltage.AC600;
+                    case MainCircuitVoltageUl.AC690:
+                        return UlMainCircuitVoltage.AC690;
+                    case MainCircuitVoltageUl.AC1000:
+                        return UlMainCircuitVoltage.AC1000;
+                    case MainCircuitVoltageUl.DC24:
+                        return UlMainCircuitVoltage.DC24;
                     default:
-                        return UlMainCircuitVoltage.Vdc24;
+                        return UlMainCircuitVoltage.DC24;
                 }
             }
         }
@@ -85,8 +85,8 @@ namespace Siemens.Dalrilin.CPD
             }
         }
 
-        public static Standard ElectricalStandardInsideCabinet => Standard.Ul508a;
-        public static Standard ElectricalStandardOutsideCabinet => Standard.Ul60204;
+        public static Standard ElectricalStandardInsideCabinet => Standard.UL508;
+        public static Standard ElectricalStandardOutsideCabinet => Standard.NFPA79;
 
         private readonly IInfeedDefaultsUl m_InfeedDefaultsUl;
     }

@@ -11,6 +11,13 @@ namespace Siemens.Dalrilin.CPD
     /// </summary>
     public static class ValueWithUnitExtensions
     {
+        /// <summary>
+        /// The value in the given unit (the form the serializable models read their stored numbers back with).
+        /// </summary>
+        public static ValueWithUnit Create(this double value, Unit unit) => ValueWithUnit.Create(value, unit);
+
+        public static ValueWithUnit Create(this int value, Unit unit) => ValueWithUnit.Create(value, unit);
+
         public static int GetInt(this ValueWithUnit value, Unit unit)
         {
             var int32 = 0;
@@ -53,7 +60,7 @@ namespace Siemens.Dalrilin.CPD
             return roundString;
         }
 
-        public static Voltage AsVoltage(this ValueWithUnit value, VoltageType voltageType)
+        public static Voltage AsVoltage(this ValueWithUnit value, VoltageType voltageType = VoltageType.Dc)
         {
             // Only values already in volts are accepted. A null value or one in another voltage
             // unit throws, and no conversion is attempted.

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Converter.DomainModel.MotorModule;
+using Shared.Converter.DomainModel.MotorModule;
 
 namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi;
 

@@ -1,11 +1,10 @@
 #nullable enable
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.UI.Backend.Suitability;
-using Siemens.Sizer.Shared.DQ.DomainModel;
-using Siemens.Sizer.Shared.DQ.DomainServices.Extensions;
-using Siemens.Sizer.Shared.DQ.DomainServices.Mappers;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.UI.Backend.Suitability;
+using Shared.DQ.DomainModel;
+using Shared.DQ.DomainServices.Extensions;
 
 namespace Desktop.DQ.UI.Backend.Controllers.Suitability.SinamicsS120;
 
@@ -89,7 +88,7 @@ public sealed class SinamicsS120Suitability(
                     validationFlags.MaxAxisCountPerLineExceededWithCuaFirstError
                     || validationFlags.MaxAxisCountPerLineExceededWithNotCuaFirstError
                 )
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
         yield return _suitabilityDetailFactory.CreateDetail("ID_DriveCliq_ServoMix_Suitability",
@@ -104,7 +103,7 @@ public sealed class SinamicsS120Suitability(
         yield return _suitabilityDetailFactory.CreateDetail("Sizer_ID_DriveCliq_VSM_Position_Suitability",
             hasLineModule
                 ? GetErrorStatus(validatedConnections.Any(x => x.ValidationFlags.WrongVsmTarget), hasConnection)
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
         yield return _suitabilityDetailFactory.CreateDetail("ID_DriveCliq_SocketMismatch_Suitability",
@@ -122,7 +121,7 @@ public sealed class SinamicsS120Suitability(
         yield return _suitabilityDetailFactory.CreateDetail("ID_DriveCliq_InvalidConnection_Suitability",
             hasConnection 
                 ? GetWarningStatusFromFlag(validatedConnections.Any(x => x.ValidationFlags.NoCable))
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
         // A cable that is too short and one whose effective length is too long share the same
@@ -132,7 +131,7 @@ public sealed class SinamicsS120Suitability(
                 ? GetErrorStatusFromFlag(validatedConnections.Any(
                     x => x.ValidationFlags.ShortCable || x.ValidationFlags.LongEffectiveCableLength)
                   )
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
         yield return _suitabilityDetailFactory.CreateDetail("ID_DriveCliq_Rules_NoCycle", 

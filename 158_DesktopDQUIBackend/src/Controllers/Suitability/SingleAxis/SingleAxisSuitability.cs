@@ -65,7 +65,7 @@ public class SingleAxisSuitability : SuitabilityProviderBase
             "Sizer_ID_DriveCliq_VSM_Position_Suitability",
             hasFrequencyConverterWithCim
                 ? GetErrorStatus(validatedConnections.Any(x => x.ValidationFlags.WrongVsmTarget), hasConnection)
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
         // Also reports the actual and maximum hub count, e.g. 3 of 4.
@@ -86,7 +86,7 @@ public class SingleAxisSuitability : SuitabilityProviderBase
             "ID_DriveCliq_InvalidConnection_Suitability",
             hasConnection
                 ? GetWarningStatusFromFlag(validatedConnections.Any(x => x.ValidationFlags.NoCable))
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
         // A short cable and a too long effective cable length share one error entry.
@@ -95,7 +95,7 @@ public class SingleAxisSuitability : SuitabilityProviderBase
             hasConnection
                 ? GetErrorStatusFromFlag(validatedConnections.Any(x => x.ValidationFlags.ShortCable ||
                                                                        x.ValidationFlags.LongEffectiveCableLength))
-                : DetailStatus.NotApplicable
+                : DetailStatus.Irrelevant
         );
 
 
@@ -106,7 +106,7 @@ public class SingleAxisSuitability : SuitabilityProviderBase
 
             // when no TM54F is used skip this rule (state of entry can still be "Not relevant")
             if (values.UnusedEndpoints.Any(x => x.EndpointDevice == EndpointDevice.TM54F))
-                status = DetailStatus.NotApplicable;
+                status = DetailStatus.Irrelevant;
 
             yield return _suitabilityDetailFactory.CreateDetail(
                 "ID_DriveCliq_Rules_TM54FPosition",

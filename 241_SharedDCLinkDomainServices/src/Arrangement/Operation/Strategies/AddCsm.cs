@@ -23,6 +23,11 @@ public sealed class AddCsm : IOperation
 
     private readonly ICsmTemporaryIdProvider _csmTemporaryIdProvider;
 
+    public AddCsm(ICsmTemporaryIdProvider csmTemporaryIdProvider)
+    {
+        _csmTemporaryIdProvider = csmTemporaryIdProvider;
+    }
+
     /// <inheritdoc />
     public bool CanExecute(ArrangementState state)
     {

@@ -8,7 +8,7 @@ using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Services;
 using Cyravex.Base.Text;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Logging;
 using Cyravex.Plugin;
 using Cyravex.Windows.Prism;

@@ -2,7 +2,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Det
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern;
 using Cyravex.Base.Prism.SelectionTool.data.AI;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
-using Cyravex.Base.Prism.SelectionTool.SGKernel;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Plugin;

@@ -1,7 +1,3 @@
-using Cyravex.Base.IpcAssistantModule;
-using Cyravex.Base.Prism.SelectionTool.Configuration.Core;
-using Cyravex.Base.Prism.SelectionTool.SG;
-using Cyravex.Base.Prism.SelectionTool.SGKernel;
 using Cyravex.Base.Services;
 using Cyravex.Business.Model;
 using Cyravex.Business.ProductDefinition.Model;

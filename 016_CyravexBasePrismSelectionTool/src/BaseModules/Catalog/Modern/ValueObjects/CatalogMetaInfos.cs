@@ -1,9 +1,10 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects
 {
+	using Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;
+	using Cyravex.Business.SelectionTool.Constants;
 	using System;
 	using System.Collections.Generic;
 	using Base.ValueObjects;
-	using Business.Filter;
 	using Business.SelectionTool.Model;
 	using Collections.Generic;
 	using ICatalog = Business.SelectionTool.Model.ICatalog;

@@ -1,5 +1,6 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects
 {
+	using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details;
 	using ViewModels.Details;
 
 	internal class CompareItemMessage : CatalogMessage

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,7 +23,6 @@ using Cyravex.Text;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Windows.Prism.Popup.PopupViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Filters;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Popups;
@@ -32,7 +32,6 @@ using Cyravex.Collections;
 using Cyravex.Collections.Generic;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Business.Filters.Catalog.FeatureFilters.Features;
-using Cyravex.Windows.Prism.Popup.PopupViewModels.Commands;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 

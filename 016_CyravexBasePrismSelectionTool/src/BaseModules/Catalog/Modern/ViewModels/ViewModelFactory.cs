@@ -9,7 +9,6 @@ using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Business.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
@@ -18,8 +17,6 @@ using Cyravex.Text;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Base.Services;
-using Cyravex.Business.Rules.Services;
-using Cyravex.Business.SelectionTool.Managers;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
 {

@@ -1,5 +1,4 @@
 using Cyravex.Base.Locale;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Model;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ViewModels;
 using Cyravex.Business.SelectionTool.Services;

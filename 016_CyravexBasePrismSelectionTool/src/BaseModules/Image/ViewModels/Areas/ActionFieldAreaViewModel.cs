@@ -1,6 +1,6 @@
+using Cyravex.Windows;
 using Cyravex.Base.Services.Graphics;
 using Cyravex.Base.SelectionTool.Services;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using System;
 using System.Collections.Generic;

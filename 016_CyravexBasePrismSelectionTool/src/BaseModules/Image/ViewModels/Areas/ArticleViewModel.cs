@@ -1,3 +1,4 @@
+using Cyravex.Windows;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.ImageGenerator;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Helper;
@@ -15,7 +16,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
-using Cyravex.Enums;
 using Cyravex.Graph;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;

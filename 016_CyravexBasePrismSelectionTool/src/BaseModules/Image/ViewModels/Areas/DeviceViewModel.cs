@@ -1,3 +1,4 @@
+using Cyravex.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,17 +8,14 @@ using System.Text;
 using System.Windows;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
-using Cyravex.Base.SelectionTool.Model.Extensions;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Services;
 using Cyravex.Base.Services.Graphics;
-using Cyravex.Base.UiResources.Modern;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Util;
 using Cyravex.Collections.Generic;
 using Cyravex.Logging;
 

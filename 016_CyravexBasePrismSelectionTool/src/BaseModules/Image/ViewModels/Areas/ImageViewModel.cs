@@ -1,3 +1,4 @@
+using Cyravex.Windows;
 using System;
 using System.Windows.Media.Imaging;
 using Cyravex.Annotations;

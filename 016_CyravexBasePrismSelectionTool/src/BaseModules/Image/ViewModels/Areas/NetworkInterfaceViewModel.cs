@@ -1,3 +1,4 @@
+using Cyravex.Windows;
 using System;
 using System.Windows;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;

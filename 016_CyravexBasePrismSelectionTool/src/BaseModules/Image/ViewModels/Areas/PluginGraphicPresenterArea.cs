@@ -1,11 +1,10 @@
+using Cyravex.Windows;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using Cyravex.Annotations;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Service.Dimming;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Views;
-using Cyravex.Base.SelectionTool.Services.Datasheet;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections.Generic;
 using Cyravex.Logging;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Annotations;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Evaluations.Image;
-using Cyravex.Reflection.Activator;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;

@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,5 @@
+using Cyravex.Business.ProductDefinition.Model;
+using Cyravex.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,15 +1,13 @@
+using Cyravex.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Events;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Models;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Views;
 using Cyravex.Base.Services.Graphics;
-using Cyravex.Base.Services.SelectionEngine.GraphAccess.Helper;
 using Cyravex.Base.Windows.SelectionTool.Controls.Xaml;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;

@@ -1,7 +1,7 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Cyravex.Base.Printing;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using Cyravex.Business.Configuration;
 

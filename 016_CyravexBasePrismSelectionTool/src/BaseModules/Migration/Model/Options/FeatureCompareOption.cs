@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Data;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model.Options

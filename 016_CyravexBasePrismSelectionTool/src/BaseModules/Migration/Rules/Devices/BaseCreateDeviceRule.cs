@@ -7,7 +7,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.ValueObjects;
 using Cyravex.Base.Windows.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
-using Cyravex.Business.SelectionTool.Service.Products;
 using Cyravex.Collections;
 using Cyravex.Logging;
 using Cyravex.Rule.Fact;

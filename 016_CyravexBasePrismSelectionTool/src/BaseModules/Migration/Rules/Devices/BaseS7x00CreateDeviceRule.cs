@@ -1,9 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Identification;
-using Cyravex.Log;
 using Cyravex.Logging;
-using Cyravex.Products;
-using Cyravex.Solution;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Facts;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
@@ -11,8 +7,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
-using Cyravex.Pdf;
-using Cyravex.Window;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices
 {

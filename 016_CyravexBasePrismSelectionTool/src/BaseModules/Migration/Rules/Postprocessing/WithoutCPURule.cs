@@ -3,7 +3,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Facts;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Mlfb;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,4 +1,3 @@
-using Cyravex.Base.UiResources.Modern.Converters;
 using System;
 using System.Globalization;
 

@@ -1,6 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers;
 using Cyravex.Base.Prism.SelectionTool.Commands;
-using Cyravex.Business.SelectionTool.BaseModules.TransactionLog.Models;
 using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -1,6 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Dialog;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Shared.Units;

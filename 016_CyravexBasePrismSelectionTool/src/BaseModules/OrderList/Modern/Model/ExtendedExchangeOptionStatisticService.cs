@@ -1,6 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
 using Cyravex.Base.Services;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Windows.Prism.Popup;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
 using Cyravex.Base.Prism.SelectionTool.Plugin;

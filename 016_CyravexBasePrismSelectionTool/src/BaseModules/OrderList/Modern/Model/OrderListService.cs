@@ -8,7 +8,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.SlotList.ValueObjects;
 using Cyravex.Base.Services;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
+using static Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OperatingParameters.BatteryOperatingTimeSelectorPage.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.ViewModels;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;

@@ -1,7 +1,8 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.Ups8600BatterySelector.ViewModels;
 
-using Tst.Base.UserSelection.Engine.Core;
-using Tst.Base.UserSelection.Engine.Model;
+using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
+using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+using Cyravex.Base.Text;
 using Text;
 
 /// <summary>

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Base.Business.IoSystems.SelectionOutcomeProvider;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.SelectionTool;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Language.SelectionTool;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems;

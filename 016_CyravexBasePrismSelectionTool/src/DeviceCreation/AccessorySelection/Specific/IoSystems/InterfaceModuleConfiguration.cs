@@ -1,3 +1,5 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,11 +7,9 @@ using Cyravex.Annotations;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.Base.SelectionEngine.Options.Article;
-using Cyravex.Base.SelectionEngine.Options.Text;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
-using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.SelectionTool.Business.Calculation;
 using Article = Cyravex.Business.SelectionTool.Model.Article;
 using IArticle = Cyravex.Business.Model.IArticle;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyravex.Prism.SelectionTool.Resources;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems
 {

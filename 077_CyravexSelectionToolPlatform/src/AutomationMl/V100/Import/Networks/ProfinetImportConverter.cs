@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Extensions;
 using Cyravex.Base.Services;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Networks;

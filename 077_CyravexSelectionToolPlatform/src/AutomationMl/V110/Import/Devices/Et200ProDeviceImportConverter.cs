@@ -1,7 +1,6 @@
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V110.Interface;
 using Cyravex.Base.Services;
-using Cyravex.Base.SolutionCheck;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;

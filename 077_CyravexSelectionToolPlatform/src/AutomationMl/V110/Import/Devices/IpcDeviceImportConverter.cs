@@ -8,7 +8,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
-using Cyravex.Graph.Extensions;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers;
 using Cyravex.ServiceLocation;
@@ -280,7 +279,7 @@ internal class IpcDeviceImportConverter : DefaultDeviceImportConverter
 
     private void SetUserSelectionValues(IEnumerable<KeyValuePair<string, string>> userSelections, Device device)
     {
-        var formattedUserSelection = Business.SelectionTool.Helper.UserSelectionPersistenceHelper.GetFormattedUserSelections(userSelections);
-        Business.SelectionTool.Helper.UserSelectionPersistenceHelper.SetUserSelectionsProperty(device, formattedUserSelection);
+        var formattedUserSelection = Cyravex.Business.SelectionTool.Helper.UserSelectionPersistenceHelper.GetFormattedUserSelections(userSelections);
+        Cyravex.Business.SelectionTool.Helper.UserSelectionPersistenceHelper.SetUserSelectionsProperty(device, formattedUserSelection);
     }
 }

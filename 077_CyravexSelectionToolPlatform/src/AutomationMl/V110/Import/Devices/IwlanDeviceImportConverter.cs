@@ -4,7 +4,6 @@ using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Graph.Extensions;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers;
 using System.Collections.Generic;

@@ -72,7 +72,7 @@ internal class KeyPanelImportConverter : DeviceImportConverterBase
     /// Searches only development-edition order numbers; the first one passing the filter is used,
     /// so the catalog order decides which is chosen.
     /// </summary>
-    private Article? SearchFirstPossibleMlfb(Business.Model.IArticle article)
+    private Article? SearchFirstPossibleMlfb(Cyravex.Business.Model.IArticle article)
     {
         var mlfbs = ProductService.GetAllMlfb(Business.EditionsFilterMode.DevelopmentOnly);
         var filteredMlfbs = TstStructureHelper.FilterMlfbs(article.Mlfb, mlfbs).ToList();

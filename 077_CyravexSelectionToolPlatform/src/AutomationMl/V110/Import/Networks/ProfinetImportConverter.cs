@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V110.Interface;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Base;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Base.Services;

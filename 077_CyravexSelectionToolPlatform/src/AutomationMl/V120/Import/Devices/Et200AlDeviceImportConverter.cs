@@ -1,3 +1,5 @@
+using Cyravex.SelectionTool.Platform.Logging;
+using Cyravex.Annotations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

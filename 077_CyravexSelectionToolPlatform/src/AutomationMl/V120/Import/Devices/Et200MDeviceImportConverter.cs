@@ -1,3 +1,5 @@
+using Cyravex.SelectionTool.Platform.Logging;
+using Cyravex.Annotations;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Interface;

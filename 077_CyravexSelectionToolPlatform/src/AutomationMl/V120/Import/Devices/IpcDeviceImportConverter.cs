@@ -4,8 +4,6 @@ using Cyravex.Aml.Apc.V120.Interface;
 using Cyravex.Base.Services;
 using Cyravex.Business.Model;
 using Cyravex.Business.ProductDefinition.Model;
-using Cyravex.Business.ProductDefinition.Model.Extensions;
-using Cyravex.Business.ProductDefinition.Model.Helper;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;

@@ -3,11 +3,10 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
     using System.Collections.Generic;
     using System.Linq;
     using Base.Services;
-    using Base.Windows.Services;
-    using Business.SelectionTool.Helper;
-    using Business.SelectionTool.Model;
-    using Business.SelectionTool.Model.Extensions;
-    using Business.SelectionTool.Services;
+    using Cyravex.Business.SelectionTool.Helper;
+    using Cyravex.Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Model.Extensions;
+    using Cyravex.Business.SelectionTool.Services;
     using Aml.Apc.V120.Interface;
     using Aml.Apc.Common.Interface;
     using Helpers;

@@ -2,16 +2,15 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Business.SelectionTool.Model;
-    using Business.SelectionTool.Model.Extensions;
-    using Business.SelectionTool.Model.Helper;
-    using Business.SelectionTool.Services;
+    using Cyravex.Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Model.Extensions;
+    using Cyravex.Business.SelectionTool.Model.Helper;
+    using Cyravex.Business.SelectionTool.Services;
     using Aml.Apc.V120.Interface;
     using Aml.Apc.Common.Extensions;
     using Aml.Apc.Common.Interface;
     using Base.Prism.SelectionTool.Commands.Helpers;
     using Base.Services;
-    using Base.Windows.Services;
     using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
     using Helpers;
 

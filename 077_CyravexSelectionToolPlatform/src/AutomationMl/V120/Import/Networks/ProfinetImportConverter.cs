@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V120.Interface;
-using Cyravex.Aml.Common.Interface;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Region;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 

@@ -8,7 +8,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Specific.Base;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Pro;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;

@@ -1,10 +1,9 @@
+using static Cyravex.Business.SelectionTool.Model.Module;
 using System.Text.RegularExpressions;
 using Cyravex.Aml.Apc.V130.Interface;
-using Cyravex.Aml.Apc.V130.RelationTypes;
 using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Module;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;

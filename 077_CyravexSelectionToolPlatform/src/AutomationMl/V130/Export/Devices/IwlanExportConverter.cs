@@ -34,7 +34,7 @@ internal class IwlanExportConverter : ExportConverterBase
 
     #region Methods
 
-    public override IDevice CreateDevice(Business.SelectionTool.Model.Device device)
+    public override IDevice CreateDevice(Cyravex.Business.SelectionTool.Model.Device device)
     {
         if (null == device)
         {
@@ -65,7 +65,7 @@ internal class IwlanExportConverter : ExportConverterBase
         return result;
     }
 
-    protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Business.SelectionTool.Model.Device device)
+    protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Cyravex.Business.SelectionTool.Model.Device device)
     {
         var scalanceWDevice = GetScalanceWDevice(device);
 
@@ -90,7 +90,7 @@ internal class IwlanExportConverter : ExportConverterBase
     /// The first match in the graph's article order wins; further ScalanceW articles on the same
     /// device are ignored.
     /// </summary>
-    private Article GetScalanceWDevice(Business.SelectionTool.Model.Device device) => SolutionGraph.GetArticles(device).FirstOrDefault(art => ProductService.IsMemberOfArticleGroup(art.Mlfb, "ScalanceW"));
+    private Article GetScalanceWDevice(Cyravex.Business.SelectionTool.Model.Device device) => SolutionGraph.GetArticles(device).FirstOrDefault(art => ProductService.IsMemberOfArticleGroup(art.Mlfb, "ScalanceW"));
 
     #endregion
 }

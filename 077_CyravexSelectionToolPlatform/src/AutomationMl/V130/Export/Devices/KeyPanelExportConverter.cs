@@ -34,7 +34,7 @@ internal class KeyPanelExportConverter : ExportConverterBase
         return result;
     }
 
-    public override IDevice CreateDevice(Business.SelectionTool.Model.Device device)
+    public override IDevice CreateDevice(Cyravex.Business.SelectionTool.Model.Device device)
     {
         var result = AutomationMlFactory.CreateDevice(device);
 
@@ -47,7 +47,7 @@ internal class KeyPanelExportConverter : ExportConverterBase
         return result;
     }
 
-    protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Business.SelectionTool.Model.Device device)
+    protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Cyravex.Business.SelectionTool.Model.Device device)
     {
         var panel = GetPanel(device);
 
@@ -119,7 +119,7 @@ internal class KeyPanelExportConverter : ExportConverterBase
         return ProductService.GetArticlePropertyValue(panel, "AmlRackTypeIdentifier").AsString();
     }
 
-    private Article GetPanel(Business.SelectionTool.Model.Device device) => SolutionGraph.GetArticles(device).FirstOrDefault(IsPanel);
+    private Article GetPanel(Cyravex.Business.SelectionTool.Model.Device device) => SolutionGraph.GetArticles(device).FirstOrDefault(IsPanel);
 
     private bool IsPanel(Article art) => ProductService.IsMemberOfArticleGroup(art.Mlfb, "Panel");
 }

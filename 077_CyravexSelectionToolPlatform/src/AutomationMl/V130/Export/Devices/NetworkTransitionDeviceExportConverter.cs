@@ -23,7 +23,7 @@ internal class NetworkTransitionDeviceExportConverter : ExportConverterBase
 
     #region Methods
 
-    public override IDevice CreateDevice(Business.SelectionTool.Model.Device device)
+    public override IDevice CreateDevice(Cyravex.Business.SelectionTool.Model.Device device)
     {
         if (null == device)
         {
@@ -37,7 +37,7 @@ internal class NetworkTransitionDeviceExportConverter : ExportConverterBase
         return result;
     }
 
-    protected override IDeviceItem GetRackWithModules(Business.SelectionTool.Model.Device device, Rack rack, int rackNumber)
+    protected override IDeviceItem GetRackWithModules(Cyravex.Business.SelectionTool.Model.Device device, Rack rack, int rackNumber)
     {
         var newRack = AutomationMlFactory.CreateDeviceItem(rack.Name);
 

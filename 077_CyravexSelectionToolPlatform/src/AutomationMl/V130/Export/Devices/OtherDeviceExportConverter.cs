@@ -35,7 +35,7 @@ internal class OtherDeviceExportConverter : ExportConverterBase
     #region Methods
 
     /// <inheritdoc />
-    public override IDevice CreateDevice(Business.SelectionTool.Model.Device device)
+    public override IDevice CreateDevice(Cyravex.Business.SelectionTool.Model.Device device)
     {
         // Keeps the base device and replaces only the type identifier with the GSD device type
         // property.
@@ -47,7 +47,7 @@ internal class OtherDeviceExportConverter : ExportConverterBase
         return createDevice;
     }
 
-    private IDeviceItem CreateRackItem(Business.SelectionTool.Model.Device device)
+    private IDeviceItem CreateRackItem(Cyravex.Business.SelectionTool.Model.Device device)
     {
         var result = AutomationMlFactory.CreateDeviceItem(CentralRackName);
         result.PositionNumber = CentralRackNumber;
@@ -57,7 +57,7 @@ internal class OtherDeviceExportConverter : ExportConverterBase
         return result;
     }
 
-    protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Business.SelectionTool.Model.Device device)
+    protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Cyravex.Business.SelectionTool.Model.Device device)
     {
         var rackItem = CreateRackItem(device);
 
@@ -82,7 +82,7 @@ internal class OtherDeviceExportConverter : ExportConverterBase
         return rackItem.Yield();
     }
 
-    private static void SetHeadModuleItemProperties(Business.SelectionTool.Model.Device device, IDeviceItem moduleItem)
+    private static void SetHeadModuleItemProperties(Cyravex.Business.SelectionTool.Model.Device device, IDeviceItem moduleItem)
     {
         var typeIdentifierProperty = AutomationMlStructureHelper.GetAutomationMlGsdHeadModuleIdentifierProperty(device);
         // The "as string" cast gives null for a missing or non-string property, and the checks

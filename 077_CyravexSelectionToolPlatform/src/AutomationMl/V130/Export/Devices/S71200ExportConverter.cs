@@ -22,7 +22,7 @@ internal class S71200ExportConverter : ExportConverterBase
     {
     }
 
-    private void AddSignalBoard(Business.SelectionTool.Model.Device device, Module module, IDeviceItem moduleItem)
+    private void AddSignalBoard(Cyravex.Business.SelectionTool.Model.Device device, Module module, IDeviceItem moduleItem)
     {
         // Only the first slot linked to the module is checked, and its board is nested inside the
         // module item, not placed on the rack.
@@ -44,7 +44,7 @@ internal class S71200ExportConverter : ExportConverterBase
         moduleItem.AddElement(deviceItem);
     }
 
-    protected override IEnumerable<IDeviceItem> CreateRackModuleItems(Business.SelectionTool.Model.Device device, Rack rack, bool withConnectionReceiver)
+    protected override IEnumerable<IDeviceItem> CreateRackModuleItems(Cyravex.Business.SelectionTool.Model.Device device, Rack rack, bool withConnectionReceiver)
     {
         // A null rack yields an empty list, not an exception.
         if (null == rack)
@@ -94,7 +94,7 @@ internal class S71200ExportConverter : ExportConverterBase
         return result;
     }
 
-    private IDeviceItem CreateSignalBoardModuleItem(Business.SelectionTool.Model.Device device, Module signalBoard)
+    private IDeviceItem CreateSignalBoardModuleItem(Cyravex.Business.SelectionTool.Model.Device device, Module signalBoard)
     {
         var newModuleItem = CreateModuleItem(device, signalBoard);
         // A signal board is built like any module, plus the signal-board attributes.

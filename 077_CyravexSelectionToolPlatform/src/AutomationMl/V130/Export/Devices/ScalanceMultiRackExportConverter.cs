@@ -1,11 +1,9 @@
+using Cyravex.Aml.Apc.V130.Interface;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.Devices.Interface;
-using Cyravex.Aml.Apc.Devices.Interface.Network;
 using Cyravex.Shared;
-using Cyravex.Utils;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
@@ -13,7 +11,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using Cyravex.Collections;
 using Cyravex.Windows;
-using Siemens.UserInfo.Client.Model;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
 {

@@ -1,5 +1,5 @@
+using Cyravex.Aml.Apc.V130.Interface;
 using System.Collections.Generic;
-using Cyravex.Aml.Apc.Devices.Interface;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 

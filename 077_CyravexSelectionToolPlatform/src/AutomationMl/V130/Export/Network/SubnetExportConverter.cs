@@ -53,7 +53,7 @@ internal class SubnetExportConverter : NetworkExportConverterBase
     /// This function filters the network-types relevant for the export.
     /// </summary>
     /// <returns>Creates an enumeration of filtered network objects.</returns>
-    private IEnumerable<Business.SelectionTool.Model.Network.Network> FilterSupportedNetworks() =>
-        SolutionGraph.GetIdentifiables<Business.SelectionTool.Model.Network.Network>().ToList()
+    private IEnumerable<Cyravex.Business.SelectionTool.Model.Network.Network> FilterSupportedNetworks() =>
+        SolutionGraph.GetIdentifiables<Cyravex.Business.SelectionTool.Model.Network.Network>().ToList()
             .Where(network => TstStructureHelper.SupportedNetworkTypes.Contains(network.NetworkType));
 }

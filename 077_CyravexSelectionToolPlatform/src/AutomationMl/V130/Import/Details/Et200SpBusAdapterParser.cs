@@ -9,7 +9,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Details;
 
 internal static class Et200SpBusAdapterParser
 {
-    public static IEnumerable<Business.SelectionTool.Model.Article> GetBusAdapter(IDeviceItem headModuleDeviceItem)
+    public static IEnumerable<Cyravex.Business.SelectionTool.Model.Article> GetBusAdapter(IDeviceItem headModuleDeviceItem)
     {
         // Tries the layout with the bus adapter under the head module's first communication
         // interface first; only when that yields no article are the head module's direct device
@@ -25,7 +25,7 @@ internal static class Et200SpBusAdapterParser
         return busAdapterArticleTiaPortalV15OrNewer.Yield();
     }
 
-    private static IEnumerable<Business.SelectionTool.Model.Article> GetBusAdapterArticleTiaPortalV151OrNewer(IDeviceItem headModuleDeviceItem)
+    private static IEnumerable<Cyravex.Business.SelectionTool.Model.Article> GetBusAdapterArticleTiaPortalV151OrNewer(IDeviceItem headModuleDeviceItem)
     {
         // Every direct child with a type identifier whose article resolves is returned, so this
         // can yield more than one article or none.
@@ -35,7 +35,7 @@ internal static class Et200SpBusAdapterParser
             .Where(a => a != null);
     }
 
-    private static Business.SelectionTool.Model.Article GetBusAdapterArticleTiaPortalV15OrOlder(IDeviceItem headModuleDeviceItem)
+    private static Cyravex.Business.SelectionTool.Model.Article GetBusAdapterArticleTiaPortalV15OrOlder(IDeviceItem headModuleDeviceItem)
     {
         // Only the first communication interface and its first typed child are looked at; a
         // missing interface leaves the item null.

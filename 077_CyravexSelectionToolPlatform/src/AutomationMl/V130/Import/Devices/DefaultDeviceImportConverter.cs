@@ -5,14 +5,11 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Services.Accessories;
-using Cyravex.Business.SelectionTool.Services.Budgeting;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 {
     #region Using
 
-    using Interface;
     using Helpers;
     using System.Collections.Generic;
 

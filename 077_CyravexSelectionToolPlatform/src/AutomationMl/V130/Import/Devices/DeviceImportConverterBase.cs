@@ -61,7 +61,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 			}
 		}
 
-		private void ConnectInterfacesAndPorts(INode node, ICommunicationInterface communicationInterface, Business.SelectionTool.Model.Network.NetworkInterface networkInterface, string networkType)
+		private void ConnectInterfacesAndPorts(INode node, ICommunicationInterface communicationInterface, Cyravex.Business.SelectionTool.Model.Network.NetworkInterface networkInterface, string networkType)
 		{
 			SetNetworkInterfaceProperties(node, networkInterface);
 
@@ -147,7 +147,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 			return article;
 		}
 
-		private Business.SelectionTool.Model.Network.NetworkInterface CreateNetworkInterfaceAndPorts(Article article,
+		private Cyravex.Business.SelectionTool.Model.Network.NetworkInterface CreateNetworkInterfaceAndPorts(Article article,
 			ICommunicationInterface communicationInterface, string networkType)
 		{
 			if (string.IsNullOrEmpty(networkType))
@@ -159,7 +159,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 				!string.IsNullOrEmpty(communicationInterface.Label) ? communicationInterface.Label : communicationInterface.Name,
 				networkType, communicationInterface.PositionNumber);
 
-			var ports = new List<Business.SelectionTool.Model.Network.Port>();
+			var ports = new List<Cyravex.Business.SelectionTool.Model.Network.Port>();
 			foreach (var commPort in communicationInterface.Elements.OfType<ICommunicationPort>().ToList())
 			{
 				var portName = !string.IsNullOrEmpty(commPort.Label) ? commPort.Label : commPort.Name;
@@ -174,7 +174,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 			return networkInterface;
 		}
 
-		private static string GetDefaultPortPlugTypeGroup(Business.SelectionTool.Model.Network.NetworkInterface networkInterface)
+		private static string GetDefaultPortPlugTypeGroup(Cyravex.Business.SelectionTool.Model.Network.NetworkInterface networkInterface)
 		{
 			string defaultPlugTypeGroup = null;
 			// Only Ethernet and Profibus have a default plug type. Other types, such as
@@ -207,9 +207,9 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 			return communicationInterface.Elements.OfType<IIoSystem>()?.FirstOrDefault();
 		}
 
-		private IEnumerable<Business.SelectionTool.Model.Network.NetworkInterface> GetNetworkInterfaces(Article article, string networkType)
+		private IEnumerable<Cyravex.Business.SelectionTool.Model.Network.NetworkInterface> GetNetworkInterfaces(Article article, string networkType)
 		{
-			var networkInterfaces = new List<Business.SelectionTool.Model.Network.NetworkInterface>();
+			var networkInterfaces = new List<Cyravex.Business.SelectionTool.Model.Network.NetworkInterface>();
 
 			// Any other network type yields an empty list, so a new interface is always created
 			// for it.
@@ -317,7 +317,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 			article.SetEquipmentIdentifierProperty(deviceItem.ProductDesignationIec, EquipmentTypeEnum.Label);
 		}
 
-		private void SetNetworkInterfaceConnection(Business.SelectionTool.Model.Network.NetworkInterface networkInterface, string subnet,
+		private void SetNetworkInterfaceConnection(Cyravex.Business.SelectionTool.Model.Network.NetworkInterface networkInterface, string subnet,
 			string networkType)
 		{
 			// Only networks of the interface's own type are searched. If no name matches, the
@@ -327,7 +327,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 				LocalSolutionGraph.Connect(networkInterface, network);
 		}
 
-		private static void SetNetworkInterfaceProperties(INode interfaceNode, Business.SelectionTool.Model.Network.NetworkInterface networkInterface)
+		private static void SetNetworkInterfaceProperties(INode interfaceNode, Cyravex.Business.SelectionTool.Model.Network.NetworkInterface networkInterface)
 		{
 			
 			var address = TstStructureHelper.GetNetworkAddress(interfaceNode.NetworkAddress,interfaceNode.Type) ;
@@ -336,7 +336,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 			networkInterface.SubnetMask = interfaceNode.SubnetMask;
 		}
 
-		private static void SetRunningMode(ICommunicationInterface communicationInterface, Business.SelectionTool.Model.Network.NetworkInterface networkInterface, string networkType)
+		private static void SetRunningMode(ICommunicationInterface communicationInterface, Cyravex.Business.SelectionTool.Model.Network.NetworkInterface networkInterface, string networkType)
 		{
 			// A communication interface that owns an IO system is the master of it. Without one,
 			// the interface is a slave.
@@ -346,14 +346,14 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 				// The IO system ID is kept on the master interface so it can be related back to
 				// the IO system later.
 				networkInterface["AutomationMlIoSystemId"] = ioSystem.ID;
-				networkInterface.RunningMode = Business.SelectionTool.Model.Network.RunningModes.GetMaster(networkType);
+				networkInterface.RunningMode = Cyravex.Business.SelectionTool.Model.Network.RunningModes.GetMaster(networkType);
 			}
 			else
-				networkInterface.RunningMode = Business.SelectionTool.Model.Network.RunningModes.GetSlave(networkType);
+				networkInterface.RunningMode = Cyravex.Business.SelectionTool.Model.Network.RunningModes.GetSlave(networkType);
 		}
 
 
-		private Business.SelectionTool.Model.Network.NetworkInterface TryGetNetworkInterface(Article article, ICommunicationInterface communicationInterface,
+		private Cyravex.Business.SelectionTool.Model.Network.NetworkInterface TryGetNetworkInterface(Article article, ICommunicationInterface communicationInterface,
 			string networkType)
 		{
 			var name = communicationInterface.Label;

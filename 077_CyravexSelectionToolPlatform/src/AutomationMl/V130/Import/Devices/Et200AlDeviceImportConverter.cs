@@ -6,8 +6,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Specific.IoSystems.Conventional;
-using Cyravex.Business.SelectionTool.Specific.IoSystems.Et200Al;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using System.Collections;

@@ -5,7 +5,6 @@ using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.ExtendedConfiguration.Constants;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using System.Collections.Generic;
 using System.Linq;

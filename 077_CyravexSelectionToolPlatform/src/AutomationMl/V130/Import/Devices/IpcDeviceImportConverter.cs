@@ -1,7 +1,5 @@
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V130.Helpers;
 using Cyravex.Aml.Apc.V130.Interface;
-using Cyravex.Base.ExtensionMethods;
 using Cyravex.Base.Services;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Structure;

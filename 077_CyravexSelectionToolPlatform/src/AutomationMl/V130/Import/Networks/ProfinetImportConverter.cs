@@ -1,12 +1,9 @@
+using static Cyravex.Business.SelectionTool.Model.Accessories;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V130.Interface;
-using Cyravex.Aml.Common.Model;
 using Cyravex.Base;
 using Cyravex.Base.Services;
-using Cyravex.Business.SelectionTool.Interfaces;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Accessories;
-using Cyravex.Business.SelectionTool.Model.ControlCabinet;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;

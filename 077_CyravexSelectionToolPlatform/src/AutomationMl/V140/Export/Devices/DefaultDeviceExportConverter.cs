@@ -1,4 +1,3 @@
-using Cyravex.Aml.Apc.Common.Element.V14;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Common;
 using Cyravex.Aml.Common.Schema;

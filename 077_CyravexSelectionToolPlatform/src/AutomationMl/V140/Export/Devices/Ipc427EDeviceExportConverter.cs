@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Extensions;
-using Cyravex.Aml.Apc.Common.Model;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Collections;
 using Cyravex.Business.SelectionTool;

@@ -26,7 +26,7 @@ internal class ScalanceXf200ExportConverter:
     /// A new converter is created on each call, so CreateDevice and GetDeviceItems each choose on
     /// their own.
     /// </summary>
-    private IExportConverter ActualConverter(Business.SelectionTool.Model.Device device)
+    private IExportConverter ActualConverter(Cyravex.Business.SelectionTool.Model.Device device)
     {
         // A device without a switch article falls through to the default converter.
         if (GetSwitchArticle(device)?.Mlfb is ScalanceXf2042Ba)
@@ -39,10 +39,10 @@ internal class ScalanceXf200ExportConverter:
 
     #region Implementation of IExportConverter
 
-    public override IDevice CreateDevice(Business.SelectionTool.Model.Device device)
+    public override IDevice CreateDevice(Cyravex.Business.SelectionTool.Model.Device device)
         => ActualConverter(device).CreateDevice(device);
 
-    public override IEnumerable<IDeviceItem> GetDeviceItems(Business.SelectionTool.Model.Device device)
+    public override IEnumerable<IDeviceItem> GetDeviceItems(Cyravex.Business.SelectionTool.Model.Device device)
         => ActualConverter(device).GetDeviceItems(device);
 
     #endregion

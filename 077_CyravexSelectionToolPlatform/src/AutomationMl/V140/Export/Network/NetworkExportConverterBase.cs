@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
-using Cyravex.Aml.Apc.Common.AutomationProjectHierarchy;
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Common.Schema;

@@ -63,8 +63,8 @@ internal class ProfinetExportConverter : NetworkExportConverterBase
 
         // Both ends are looked up as network interfaces: the source supplies the interface id, the
         // target the IO-system id.
-        var sourceInterface = SolutionGraph.GetIdentifiable<Business.SelectionTool.Model.Network.NetworkInterface>(source.Id);
-        var targetInterface = SolutionGraph.GetIdentifiable<Business.SelectionTool.Model.Network.NetworkInterface>(target.Id);
+        var sourceInterface = SolutionGraph.GetIdentifiable<Cyravex.Business.SelectionTool.Model.Network.NetworkInterface>(source.Id);
+        var targetInterface = SolutionGraph.GetIdentifiable<Cyravex.Business.SelectionTool.Model.Network.NetworkInterface>(target.Id);
 
         var types = AutomationMlFactory.CreateInternalLinkTypes();
 

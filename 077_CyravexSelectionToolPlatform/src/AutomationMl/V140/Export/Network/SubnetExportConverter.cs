@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Aml.Apc.Common.AutomationProjectHierarchy;
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Common.Schema;
@@ -50,8 +49,8 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Network
         /// Keeps only networks whose type appears in the supported set; other networks are left out
         /// of the export without notice.
         /// </summary>
-        private IEnumerable<Business.SelectionTool.Model.Network.Network> FilterSupportedNetworks() =>
-            SolutionGraph.GetIdentifiables<Business.SelectionTool.Model.Network.Network>().ToList().Where(
+        private IEnumerable<Cyravex.Business.SelectionTool.Model.Network.Network> FilterSupportedNetworks() =>
+            SolutionGraph.GetIdentifiables<Cyravex.Business.SelectionTool.Model.Network.Network>().ToList().Where(
                 network => TstStructureHelper.SupportedNetworkTypes.Contains(network.NetworkType));
     }
 }

@@ -4,7 +4,6 @@ using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Base.Services;
 using Cyravex.Business;
-using Cyravex.Business.Common.Filter;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

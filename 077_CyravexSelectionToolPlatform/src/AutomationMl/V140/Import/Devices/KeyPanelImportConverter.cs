@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
 using Cyravex.Aml.Apc.V140.Interface;
-using Cyravex.Business.SelectionTool.Model.Others;
 using Cyravex.Aml.Apc.Common.Interface;
 using System.Collections.Generic;
 

@@ -17,7 +17,7 @@ internal class NetworkImportConverter
         _localSolutionGraph = localSolutionGraph;
     }
 
-    public void BuildNetworks(IAutomationProject automationProject, Business.SelectionTool.Model.Solution solution)
+    public void BuildNetworks(IAutomationProject automationProject, Cyravex.Business.SelectionTool.Model.Solution solution)
     {
         var subnets = AutomationMlStructureHelper.GetSubnets(automationProject);
         var networks = AutomationMlStructureHelper.GetNetworks(subnets);

@@ -9,7 +9,7 @@ using Shared.Common.PlugIn;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
 using Shared.DQ.ApplicationServices.VS_ValidateDriveCliqTopology;
 using Desktop.Common.Infrastructure.Commons;
-using Shared.Base.GuidPool.Enums;
+// using Shared.Base.GuidPool.Enums; -- no part declares this namespace and no type from it is used here
 using Shared.DQ.DomainModel;
 using Shared.Plugin.Mediator;
 using Guids4Plugin = Shared.Base.GuidPool.Guids4Plugin;
@@ -61,12 +61,12 @@ public sealed class DriveCliqAdapter : IDriveCliqAdapter
     }
 
     /// <summary>
-    /// Only module-cabinet-unit topologies depend on the device holding a "DqParticipant"
+    /// Only single-axis (converter) topologies depend on the device holding a "DqParticipant"
     /// container; every other topology type always counts as having a topology.
     /// </summary>
     public bool HasTopology()
     {
-        return TopologyType == TopologyType.ModuleCabinetUnit
+        return TopologyType == TopologyType.SingleAxis
             ? _device.GetContainers().Any(x => x.ContainerType == "DqParticipant")
             : true;
     }

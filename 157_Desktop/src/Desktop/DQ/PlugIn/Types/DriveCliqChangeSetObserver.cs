@@ -5,7 +5,7 @@ using Desktop.DQ.Infrastructure.Adapter.Interfaces;
 using Desktop.DQ.PlugIn.Types.Article;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
-using Shared.Base.GuidPool.Enums;
+// using Shared.Base.GuidPool.Enums; -- no part declares this namespace and no type from it is used here
 
 
 namespace Desktop.DQ.PlugIn.Types;

@@ -45,12 +45,12 @@ public sealed class DriveCliqLogicalConnectionWrapper
 
         if (moduleEndId != null)
         {
-            _moduleEndConnectionWrapper.Connect(graph, moduleEndId, ConnectionType.To, lc => StorePort(lc, moduleEndPort));
+            _moduleEndConnectionWrapper.Connect(graph, moduleEndId, ConnectionType.User, lc => StorePort(lc, moduleEndPort));
         }
 
         if (motorEndId != null)
         {
-            _motorEndConnectionWrapper.Connect(graph, motorEndId, ConnectionType.To, lc => StorePort(lc, motorEndPort));
+            _motorEndConnectionWrapper.Connect(graph, motorEndId, ConnectionType.User, lc => StorePort(lc, motorEndPort));
         }
     }
 

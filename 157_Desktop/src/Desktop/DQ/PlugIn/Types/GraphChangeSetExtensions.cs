@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Desktop.DQ.PlugIn.Types.Article;
 using Cyravex.Plugin;
-using Shared.Base.GuidPool.Enums;
+// using Shared.Base.GuidPool.Enums; -- no part declares this namespace and no type from it is used here
 using Shared.Common.PlugIn.GraphChangeSetHelper;
 using HelperExtensions = Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetExtensions;
 

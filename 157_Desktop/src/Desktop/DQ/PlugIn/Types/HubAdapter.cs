@@ -72,7 +72,7 @@ public sealed class HubAdapter : IHubAdapter
                 }
 
                 var devices = config.StoreChanges(device);
-                _graphChangeDispatcher.Dispatch(new Ce24VConsumerCreated(graph, device, devices, ConsumerType.DQHub));
+                _graphChangeDispatcher.Dispatch(new Ce24VConsumerCreated(graph, device, devices, ConsumerType.DriveCliqHub));
             }).Execute();
         }
     }
@@ -128,7 +128,7 @@ public sealed class HubAdapter : IHubAdapter
         // without articles, and it reads back as a null order number.
         if (!string.IsNullOrEmpty(hub.OrderNumber))
         {
-            var article = new ArticleWithProperties(hub.OrderNumber, ArticleType.Sticker);
+            var article = new ArticleWithProperties(hub.OrderNumber, ArticleType.AdditionalProduct);
             articleStore.Articles.Add(article);
         }
 

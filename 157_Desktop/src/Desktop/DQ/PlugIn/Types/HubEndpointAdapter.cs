@@ -47,7 +47,7 @@ public sealed class HubEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnlyD
                 EndpointDevice = deviceType.ToEndpointDevice(),
                 OrderNumber = orderNo,
                 CreationTime = creationTime,
-                State = EndpointState.None,
+                State = EndpointState.Complete,
             };
         }
     }

@@ -1,5 +1,5 @@
-using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Abstractions;
+using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.PseudoArticle.Views;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareV18.ViewModels;

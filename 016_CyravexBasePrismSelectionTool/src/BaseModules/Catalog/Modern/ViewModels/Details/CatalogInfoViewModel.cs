@@ -8,7 +8,7 @@ using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;

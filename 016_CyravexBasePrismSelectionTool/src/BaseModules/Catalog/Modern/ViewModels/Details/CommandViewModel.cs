@@ -1,10 +1,9 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Abstractions;
 using System;
 using System.Linq;
 using Cyravex.Messaging;
 using Cyravex.Text;
 using Microsoft.Practices.Prism.Commands;
-using Cyravex.Base.Agents.Prism.Catalog;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Abstractions;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Base.Services;
 using Cyravex.Base.Windows.Prism.Dialogs;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using Cyravex.Base.Prism;
 using Microsoft.Practices.Prism.Commands;
-using Cyravex.Base.Agents.Prism.Catalog;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Popups;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;

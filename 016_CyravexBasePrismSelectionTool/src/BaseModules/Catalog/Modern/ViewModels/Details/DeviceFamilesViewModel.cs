@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using Cyravex.Base.Agents.Prism.Catalog;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Services;
@@ -10,7 +9,7 @@ using Cyravex.Base.Text;
 using Cyravex.Base.ValueObjects.CatalogInfos;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;

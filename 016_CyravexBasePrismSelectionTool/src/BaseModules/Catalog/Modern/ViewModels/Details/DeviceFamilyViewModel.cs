@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Services;

@@ -1,5 +1,10 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details
 {
+    using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
+    using Cyravex.Text;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+    using Cyravex.Base.Locale;
+    using Cyravex.Windows.Prism.Popup;
     using System;
     using System.Linq;
     using Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
@@ -9,7 +14,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
     using Base.Prism.SelectionTool.BaseModules.Image;
     using Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
     using Base.Prism.SelectionTool.Commands;
-    using Base.Prism.SelectionTool.Plugin.Collection;
     using Base.Services;
     using Base.SelectionTool.Settings;
     using Base.Text;
@@ -24,8 +28,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
     using Messaging;
     using Microsoft.Practices.Prism.Commands;
     using Text;
-    using Tst.Base.UserSelection.Engine.Core;
-    using Windows.Prism.Popup;
 
     /// <summary>
     /// Catalog entry for a device type: shows its package image, exposes at most one compare and

@@ -1,5 +1,9 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details
 {
+    using Cyravex.Text;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+    using Cyravex.Base.Locale;
+    using Cyravex.Windows.Prism.Popup;
     using System;
     using System.Collections.ObjectModel;
     using System.Collections.Specialized;
@@ -12,7 +16,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
     using Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Popups;
     using Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
     using Base.Prism.SelectionTool.Plugin;
-    using Base.Prism.SelectionTool.Plugin.Collection;
     using Base.Services;
     using Base.SelectionTool.Settings;
     using Base.Text;
@@ -26,11 +29,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
     using Logging;
     using Messaging;
     using Microsoft.Practices.Prism.Commands;
-    using ModuleBases;
     using Text;
-    using Tst.Base.UserSelection.Engine.Core;
     using ValueObjects;
-    using Windows.Prism.Popup;
 
     /// <summary>
     /// Catalog entry that builds a filter or assistant for its configured filter type and shows it

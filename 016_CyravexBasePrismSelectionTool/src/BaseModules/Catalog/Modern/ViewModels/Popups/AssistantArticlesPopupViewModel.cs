@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Popups.Details;
-using Cyravex.Base.Prism.SelectionTool.RightContent.SharedViewModels;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Services;

@@ -1,7 +1,7 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Services;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using Cyravex.Base.UiResources.Modern.Converters;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Converters;
 

@@ -5,7 +5,6 @@ using System.Linq;
 
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;
-using Cyravex.Base.SelectionTool.Globalization.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.Logging;

@@ -1,7 +1,5 @@
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Models;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
-using Cyravex.Base.Services.SelectionEngine.GraphAccess.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;

@@ -1,12 +1,8 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
-using Cyravex.Base.Services.SelectionEngine.TradingArticleService;
-using Cyravex.Base.UiResources.Messages;
-using Cyravex.Base.UiResources.Messages.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Localization;
 using Cyravex.Windows.DragAndDrop;
 using Microsoft.Practices.Prism.Commands;
 using System;

@@ -1,7 +1,7 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.Helper;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Base.SelectionTool.Reporting;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,7 +1,7 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Base.Services;
@@ -11,7 +11,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Windows;
 using Cyravex.Text;
 using Cyravex.Business.ProductDefinition.Model;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.Interfaces;
 using Cyravex.Business.ProductDefinition.Helper.Ipc;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Collectors;

@@ -1,7 +1,7 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Base.SelectionTool.Settings;

@@ -1,8 +1,8 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Services;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.Helper;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Text;
 using Cyravex.XGraph;

@@ -1,6 +1,6 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCProvider.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Base.Services;
 using Cyravex.Base.Text;

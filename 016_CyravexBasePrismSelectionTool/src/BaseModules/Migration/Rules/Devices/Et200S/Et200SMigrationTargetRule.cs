@@ -1,9 +1,9 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Facts;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Localization;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.Et200S
 {

@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Facts;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;

@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Rule;

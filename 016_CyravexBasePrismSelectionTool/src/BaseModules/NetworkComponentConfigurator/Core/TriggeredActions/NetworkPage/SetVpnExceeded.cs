@@ -27,9 +27,9 @@ internal class SetVpnExceeded : NetworkComponentConfiguratorTriggeredAction
         }
     }
 
-    public override void Execute(IGraph model, IEnumerable<Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorBusinessObject> changedOptions)
+    public override void Execute(IGraph model, IEnumerable<Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorBusinessObject> changedOptions)
     {
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalBool vpnExceededOption = StructureHelper.GetVpnExceededOption(model);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalBool vpnExceededOption = StructureHelper.GetVpnExceededOption(model);
         // The whole model is checked on every trigger, whatever options changed.
         vpnExceededOption.Value = ConfiguratorHost.IsVpnExceeded(model);
     }

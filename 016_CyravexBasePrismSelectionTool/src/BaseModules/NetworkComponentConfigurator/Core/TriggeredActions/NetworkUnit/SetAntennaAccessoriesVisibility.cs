@@ -21,10 +21,10 @@ internal class SetAntennaAccessoriesVisibility : NetworkUnitTriggeredActionBase
         }
     }
 
-    protected override void UpdateRow(IGraph model, Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
+    protected override void UpdateRow(IGraph model, Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
     {
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalString connectionMlfb = StructureHelper.GetConnectionOption(model, row);
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorList accessoriesList = StructureHelper.GetAntennaAccessoriesUnitList(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalString connectionMlfb = StructureHelper.GetConnectionOption(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorList accessoriesList = StructureHelper.GetAntennaAccessoriesUnitList(model, row);
 
         // An unset connection is not equal to the wired key, so the accessories stay visible until
         // wired is chosen.

@@ -21,11 +21,11 @@ internal class SetNeedBraridexRemoteConnect : NetworkUnitTriggeredActionBase
         }
     }
 
-    protected override void UpdateRow(IGraph model, Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
+    protected override void UpdateRow(IGraph model, Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
     {
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorList braridexUnitList = StructureHelper.GeBraridexProductUnitsList(model);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorList braridexUnitList = StructureHelper.GeBraridexProductUnitsList(model);
 
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalBool needBraridexRemoteConnect = StructureHelper.GetNeedBraridexPlatformOption(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalBool needBraridexRemoteConnect = StructureHelper.GetNeedBraridexPlatformOption(model, row);
         // A value that is already set is kept, so a user's choice is never overwritten.
         if (needBraridexRemoteConnect.HasValue)
         {

@@ -23,10 +23,10 @@ internal class SetNeedBraridexRemoteVisibility : NetworkUnitTriggeredActionBase
         }
     }
 
-    protected override void UpdateRow(IGraph model, Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
+    protected override void UpdateRow(IGraph model, Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
     {
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorList accessoriesList = StructureHelper.GetAccessoriesList(model, row);
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalBool needBraridexRemoteConnect = StructureHelper.GetNeedBraridexPlatformOption(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorList accessoriesList = StructureHelper.GetAccessoriesList(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalBool needBraridexRemoteConnect = StructureHelper.GetNeedBraridexPlatformOption(model, row);
 
         // Both visibilities depend on the same count, so they always show or hide together.
         accessoriesList.Visible = accessoriesList.Count > 0;

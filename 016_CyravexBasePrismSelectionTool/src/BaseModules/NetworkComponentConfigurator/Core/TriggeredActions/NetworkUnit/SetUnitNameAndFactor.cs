@@ -24,10 +24,10 @@ internal class SetUnitNameAndFactor : NetworkUnitTriggeredActionBase
         }
     }
 
-    protected override void UpdateRow(IGraph model, Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
+    protected override void UpdateRow(IGraph model, Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement row)
     {
         string name = ServiceWrapper.GetProgramText(UnitNameDefault);
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalString unitNameOption = StructureHelper.GetUnitNameOption(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalString unitNameOption = StructureHelper.GetUnitNameOption(model, row);
 
         if (!unitNameOption.HasValue)
         {
@@ -36,7 +36,7 @@ internal class SetUnitNameAndFactor : NetworkUnitTriggeredActionBase
             unitNameOption.Value = name + "_" + (row.Sorting + 1);
         }
 
-        Tst.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalInt unitFactorOption = StructureHelper.GetUnitFactorOption(model, row);
+        Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorOptionalInt unitFactorOption = StructureHelper.GetUnitFactorOption(model, row);
 
         if (!unitFactorOption.HasValue)
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Core;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface
 {

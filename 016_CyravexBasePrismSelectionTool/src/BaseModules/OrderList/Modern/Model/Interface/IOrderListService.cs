@@ -4,7 +4,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.In
     using System.Linq;
 
     using Business.SelectionTool.Model;
-    using Business.SelectionTool.Model.Calculation.Context;
     using Commands;
     using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
     using ViewModels.Miscellaneous;

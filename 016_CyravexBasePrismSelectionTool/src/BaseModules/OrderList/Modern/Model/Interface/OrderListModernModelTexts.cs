@@ -7,7 +7,6 @@ using Cyravex.Base.Text;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Mvvm.Extensions;
 using Cyravex.Text;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;

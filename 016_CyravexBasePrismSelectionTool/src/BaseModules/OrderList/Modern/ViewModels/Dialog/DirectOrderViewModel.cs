@@ -5,7 +5,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
     using System.Threading.Tasks;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
-    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ValueObjects;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Miscellaneous;
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Business.SelectionTool.Model.ValueObjects;

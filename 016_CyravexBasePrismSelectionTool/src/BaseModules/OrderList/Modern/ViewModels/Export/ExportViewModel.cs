@@ -6,7 +6,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.SolutionGraphAbstraction;
-    using Cyravex.Business.GlobalConstants;
+    using static Cyravex.Business.GlobalConstants;
     using Cyravex.Logging;
     using Cyravex.Windows.Prism.Popup;
     using Microsoft.Practices.Prism.Commands;

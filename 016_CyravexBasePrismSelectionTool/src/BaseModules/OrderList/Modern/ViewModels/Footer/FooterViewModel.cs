@@ -8,9 +8,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.SolutionGraphAbstraction;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Dialog;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Export;
-    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
-    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Export;
-    using Cyravex.Business.GlobalConstants;
+    using static Cyravex.Business.GlobalConstants;
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Business.SelectionTool.Services;
     using Cyravex.Logging;

@@ -5,9 +5,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
     using System.Linq;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
-    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ValueObjects;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Dialog;
-    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Business.SelectionTool.Model.Helper;
     using Cyravex.Business.SelectionTool.Services;

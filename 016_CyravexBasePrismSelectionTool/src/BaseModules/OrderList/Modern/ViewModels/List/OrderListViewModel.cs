@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Dialog;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Miscellaneous;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;

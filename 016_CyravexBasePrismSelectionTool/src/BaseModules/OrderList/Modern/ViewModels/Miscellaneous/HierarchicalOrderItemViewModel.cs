@@ -8,7 +8,6 @@ using Cyravex.Annotations;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
 using Cyravex.Base.SelectionTool.Globalization;
-using Cyravex.Base.SelectionTool.SelectionService.Interface;
 using Cyravex.Collections;
 using Cyravex.ServiceLocation;
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Miscellaneous;

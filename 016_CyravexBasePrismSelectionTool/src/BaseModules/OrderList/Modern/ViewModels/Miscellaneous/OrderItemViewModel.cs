@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Miscellaneous;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Windows.Prism;
 

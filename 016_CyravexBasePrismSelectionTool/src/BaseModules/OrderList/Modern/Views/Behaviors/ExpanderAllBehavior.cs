@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ValueObjects;
 using Cyravex.Messaging;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ValueObjects;
 using Cyravex.Messaging;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Miscellaneous;
-using Cyravex.Base.Prism.SelectionTool.Miscellaneous;
 using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.TemplateSelector

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Cyravex.Windows.Converters.Double;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.Ups8600BatterySelector.Views.Converters
 {

@@ -1,3 +1,5 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Annotations;
@@ -13,7 +15,6 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.Collections;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection;
-using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP

@@ -1,3 +1,4 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Annotations;

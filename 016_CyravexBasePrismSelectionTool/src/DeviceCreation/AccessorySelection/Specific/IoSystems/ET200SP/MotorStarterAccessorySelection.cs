@@ -3,7 +3,6 @@ using Cyravex.SelectionEngine.Core.Configuration.Options;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
-using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using System.Collections.Generic;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.ValueObjects.ModuleAccessories;

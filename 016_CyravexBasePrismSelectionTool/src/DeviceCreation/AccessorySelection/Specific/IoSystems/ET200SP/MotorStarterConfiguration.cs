@@ -1,10 +1,11 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.Base.SelectionEngine.Options.Article;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.Annotations;
 using Cyravex.Base.SelectionEngine;

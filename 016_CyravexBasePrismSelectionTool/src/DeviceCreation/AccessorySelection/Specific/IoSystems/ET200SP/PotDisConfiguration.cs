@@ -1,9 +1,10 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System.Collections.Generic;
 using System.Linq;
 
 using Cyravex.Annotations;
 
-using Cyravex.Base.Locale.Extensions;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.Base.SelectionEngine.Options.Article;
@@ -13,7 +14,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection;
-using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP;

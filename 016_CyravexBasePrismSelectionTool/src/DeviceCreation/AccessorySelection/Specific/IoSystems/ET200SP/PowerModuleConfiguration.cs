@@ -1,5 +1,5 @@
+using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Annotations;
-using Cyravex.Base.Locale.Extensions;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.Base.SelectionEngine.Options.Article;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Cyravex.Base.Locale.Extensions;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP;
 /// <summary>

@@ -23,7 +23,7 @@ public static class ControlDeviceStatus
         // cable dimensioning calculations are ignored. Any other non-valid message makes the group
         // not OK.
         var isValid = !messages
-                     .Where(message => message.ResultType != CalculationResultType.Valid)
+                     .Where(message => message.ResultType != CalculationResultType.Ok)
                      .Where(message => !Utility.GuidEqualsString(Constants.StsIkmaxNotIncludedGuid, message.CalculationId))
                      .Where(message => !Utility.GuidEqualsString(Constants.ProtectedByDriveConfiguratorStatusGuid, message.CalculationId))
                      .Where(message => !Utility.GuidEqualsString(Constants.CableDimensioningStatusGuid, message.CalculationId))

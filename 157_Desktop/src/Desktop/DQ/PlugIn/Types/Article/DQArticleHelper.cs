@@ -12,30 +12,30 @@ namespace Desktop.DQ.PlugIn.Types.Article;
 /// </summary>
 public static class DQArticleHelper
 {
-    public static bool HasDQConnection(IReadOnlyDevice? dqMaster) =>
+    public static bool HasDQConnection(this IReadOnlyDevice? dqMaster) =>
         dqMaster?.GetContainers().Any(IsCentralContainer) ?? false;
 
-    public static IEnumerable<IArticleContainer> GetCentralContainersOfDQConnections(IDevice? dqMaster)
+    public static IEnumerable<IArticleContainer> GetCentralContainersOfDQConnections(this IDevice? dqMaster)
     {
         return dqMaster?.GetContainers().Where(IsCentralContainer) ?? [];
     }
 
-    public static IEnumerable<IReadOnlyArticleContainer> GetCentralContainersOfDQConnections(IReadOnlyDevice? dqMaster)
+    public static IEnumerable<IReadOnlyArticleContainer> GetCentralContainersOfDQConnections(this IReadOnlyDevice? dqMaster)
     {
         return dqMaster?.GetContainers().Where(IsCentralContainer) ?? [];
     }
 
-    public static bool IsCentralContainer(IReadOnlyArticleContainer? container) =>
+    public static bool IsCentralContainer(this IReadOnlyArticleContainer? container) =>
         container?.ContainerType == "DriveCliqConnection";
 
-    public static IArticleContainer? CreateCentralContainerForDQConnection(IDevice? dqMaster)
+    public static IArticleContainer? CreateCentralContainerForDQConnection(this IDevice? dqMaster)
     {
         return dqMaster?.CreateContainer("DriveCliqConnection");
     }
     
-    public static IEnumerable<IReadOnlyArticle> GetDQArticles(IReadOnlyArticleContainer? container) => GetDQArticles(container, false);
+    public static IEnumerable<IReadOnlyArticle> GetDQArticles(this IReadOnlyArticleContainer? container) => GetDQArticles(container, false);
 
-    public static IEnumerable<IReadOnlyArticle> GetDQArticles(IReadOnlyArticleContainer? container, bool includeExternalArticles)
+    public static IEnumerable<IReadOnlyArticle> GetDQArticles(this IReadOnlyArticleContainer? container, bool includeExternalArticles)
     {
         // Only articles whose ArticleAtConnectionType is DRIVE-CLiQ relevant are kept; a null
         // container yields an empty list.
@@ -52,9 +52,9 @@ public static class DQArticleHelper
         return dqArticles;
     }
 
-    public static void RemoveDQArticles(IArticleContainer? container) => RemoveDQArticles(container, false, null);
+    public static void RemoveDQArticles(this IArticleContainer? container) => RemoveDQArticles(container, false, null);
 
-    public static void RemoveDQArticles(IArticleContainer? container, bool includeExternalArticles, IGraph? graph)
+    public static void RemoveDQArticles(this IArticleContainer? container, bool includeExternalArticles, IGraph? graph)
     {
         if (container == null) return;
         
@@ -89,7 +89,7 @@ public static class DQArticleHelper
         }
     }
 
-    public static bool IsDQRelevant(IReadOnlyPropertyContainer? article)
+    public static bool IsDQRelevant(this IReadOnlyPropertyContainer? article)
     {
         if (article == null)
             return false;
@@ -99,7 +99,7 @@ public static class DQArticleHelper
         return articleAtConnectionType.HasValue && articleAtConnectionType.Value.IsDriveCliqRelevant();
     }
 
-    public static IArticleContainer? ResolveDQArticleContainerAsWritable(IReadOnlyArticleContainer? centralContainer, IGraph? graph)
+    public static IArticleContainer? ResolveDQArticleContainerAsWritable(this IReadOnlyArticleContainer? centralContainer, IGraph? graph)
     {
         var externalContainer = ResolveDQArticleContainer(centralContainer);
         if (externalContainer is null)
@@ -111,7 +111,7 @@ public static class DQArticleHelper
         return graph.GetWriter(externalContainer);
     }
 
-    public static IReadOnlyArticleContainer? ResolveDQArticleContainer(IReadOnlyArticleContainer? centralContainer)
+    public static IReadOnlyArticleContainer? ResolveDQArticleContainer(this IReadOnlyArticleContainer? centralContainer)
     {
         if (centralContainer is null)
             return null;
@@ -136,7 +136,7 @@ public static class DQArticleHelper
         return centralContainer;
     }
 
-    public static bool IsSupportedExternalDQArticleContainer(IReadOnlyArticleContainer? container)
+    public static bool IsSupportedExternalDQArticleContainer(this IReadOnlyArticleContainer? container)
     {
         if (container is null)
             return false;

@@ -1,8 +1,8 @@
-using All;
+// using All; -- no part declares this namespace and no type from it is used here
 using Newtonsoft.Json;
 using Shared.Common.DomainModel.Configuration;
 using Shared.Common.PlugIn.Article;
-using Shared.Common.PlugIn.Common;
+// using Shared.Common.PlugIn.Common; -- no part declares this namespace and no type from it is used here
 using Shared.DQ.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Helper;

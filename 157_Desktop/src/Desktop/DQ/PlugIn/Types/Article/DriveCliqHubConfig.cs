@@ -11,6 +11,12 @@ namespace Desktop.DQ.PlugIn.Types.Article
     {
         private readonly Dictionary<string, string> _resolvedTemporaryIds = new Dictionary<string, string>();
 
+        // Each hub is one "DriveCliqHub" container; a device holds several, so none is the primary one.
+        public DriveCliqHubConfig()
+            : base(null, new List<string> { "DriveCliqHub" })
+        {
+        }
+
         public void StoreChanges(IDevice device, out IReadOnlyDictionary<string, string> resolvedTemporaryIds)
         {
             StoreChanges(device);

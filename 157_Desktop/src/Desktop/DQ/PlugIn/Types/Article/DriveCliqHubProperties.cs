@@ -1,5 +1,5 @@
 using Shared.Common.PlugIn.Article;
-using Shared.Common.PlugIn.Common;
+// using Shared.Common.PlugIn.Common; -- no part declares this namespace and no type from it is used here
 
 // ReSharper disable once CheckNamespace
 namespace Desktop.DQ.PlugIn.Types.Article;

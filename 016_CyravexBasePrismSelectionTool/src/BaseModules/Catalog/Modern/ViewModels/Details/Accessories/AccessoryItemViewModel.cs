@@ -1,8 +1,8 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Accessories
 {
+	using Cyravex.Windows.Prism;
 	using System.Diagnostics;
 	using Business.Model;
-	using Business.Model.Helper;
 	using ServiceLocation;
 	using Base.Services;
 	using Base.ValueObjects.ModuleAccessories;

@@ -4,7 +4,6 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
 	using System.Diagnostics;
 	using System.Linq;
 	using Business.Model;
-	using Business.Model.Helper;
 	using Collections;
 	using ServiceLocation;
 	using Base.Services;

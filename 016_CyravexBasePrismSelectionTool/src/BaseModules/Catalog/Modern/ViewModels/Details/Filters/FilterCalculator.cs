@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Business;
-using Cyravex.Business.Extensions;
-using Cyravex.Business.SelectionTool.GraphElements;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Data.Object;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Filters;

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Presenters;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

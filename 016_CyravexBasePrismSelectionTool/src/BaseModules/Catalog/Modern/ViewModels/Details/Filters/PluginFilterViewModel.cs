@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Presenters;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;
 using Cyravex.Collections.Generic;
-using Cyravex.Business.SelectionTool.GraphElements;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Data.Object;
 using Cyravex.Plugin;
 using Cyravex.ServiceLocation;
 

@@ -1,11 +1,11 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Filters
 {
+	using Cyravex.Windows.Prism;
 	using System;
 	using System.Collections.Generic;
 	using System.Collections.ObjectModel;
 	using System.Diagnostics;
 	using System.Linq;
-	using Core;
 	using Base.Services;
 	using Business.Model;
 	using Helper;

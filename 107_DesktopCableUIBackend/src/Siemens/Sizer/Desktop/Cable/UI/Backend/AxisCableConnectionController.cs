@@ -1,19 +1,19 @@
 using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Cable.ApplicationServices.SS_GetPossibleConnections;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.ApplicationServices.SS_GetPossibleConnections;
+using Shared.Cable.DomainModel;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
 
 namespace Siemens.Sizer.Desktop.Cable.UI.Backend;
 

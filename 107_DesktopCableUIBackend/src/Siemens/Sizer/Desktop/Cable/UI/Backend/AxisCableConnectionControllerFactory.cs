@@ -1,11 +1,11 @@
 using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Cable.ApplicationServices.SS_GetPossibleConnections;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.ApplicationServices.SS_GetPossibleConnections;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.ApplicationServices.General.SS_GetImageId;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 using Siemens.Sizer.Logging.Interfaces;
 
 namespace Siemens.Sizer.Desktop.Cable.UI.Backend;

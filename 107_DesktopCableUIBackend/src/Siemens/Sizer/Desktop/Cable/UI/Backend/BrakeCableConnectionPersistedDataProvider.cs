@@ -1,7 +1,7 @@
 using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Cable.UI.Common.ConnectionSelection.Common;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Shared.Cable.DomainModel;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
 
 namespace Siemens.Sizer.Desktop.Cable.UI.Backend;
 

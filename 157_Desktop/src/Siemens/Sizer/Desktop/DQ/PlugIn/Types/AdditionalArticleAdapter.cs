@@ -1,16 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.DQ.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.DQ.PlugIn.Types.Article;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.DQ.Infrastructure.Adapter.Interfaces;
+using Desktop.DQ.PlugIn.Types.Article;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.PlugIn.Article;
-using Siemens.Sizer.Shared.DQ.DomainModel;
-using Siemens.Sizer.Shared.DQ.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Common.PlugIn.Article;
+using Shared.DQ.DomainModel;
+using Siemens.Sizer.Significance;
+using Shared.DQ.Infrastructure.Adapter.Interfaces;
 
-namespace Siemens.Sizer.Desktop.DQ.PlugIn.Types;
+namespace Desktop.DQ.PlugIn.Types;
 
 /// <summary>
 /// Adapter which provides the additional DQ articles.
@@ -91,8 +92,8 @@ public sealed class AdditionalArticleAdapter : IAdditionalArticleAdapter
 		var isCustom = properties.IsCustom;
 		return new DriveCliqAdditionalArticleData(
 			isCustom ? properties.Description : string.Empty,
-			isCustom ? properties.Length : 0,
-			isCustom ? 0 : properties.Length,
+			isCustom ? properties.Length : new SZDouble(0),
+			isCustom ? new SZDouble(0) : properties.Length,
 			properties.Comment,
 			isCustom
 		);
@@ -109,7 +110,7 @@ public sealed class AdditionalArticleAdapter : IAdditionalArticleAdapter
 	private static ArticleWithProperties ConvertToArticleWithProperties(DriveCliqAdditionalArticle article)
 	{
 		var isCustom = article.Data.IsCustom;
-		return new ArticleWithProperties(article.OrderNumber, ArticleType.SizerArticle, article.Id)
+		return new ArticleWithProperties(article.OrderNumber, ArticleType.AdditionalProduct, article.Id)
 		{
 			Properties = new DriveCliqAdditionalArticlesProperties
 			{

@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.SerializationHelper;
-using Siemens.Sizer.Desktop.Common.PlugIn.Types;
-using Siemens.Sizer.Desktop.DQ.PlugIn.Types.Article;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Commons.SerializationHelper;
+using Desktop.Common.PlugIn.Types;
+using Desktop.DQ.PlugIn.Types.Article;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.DriveCliq;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.DQ.DomainModel;
-using Siemens.Sizer.Shared.DQ.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.DriveCliq;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.DQ.DomainModel;
+using Shared.DQ.DomainModel.Enums;
 
-namespace Siemens.Sizer.Desktop.DQ.PlugIn.Types;
+namespace Desktop.DQ.PlugIn.Types;
 
 /// <summary>
 /// Adapter which provides functions for connection management between DQ devices.
@@ -294,7 +295,7 @@ public sealed class ConnectionAdapter
 	{
 		foreach (var article in articles.Where(x => !x.IsBundled))
 		{
-			var serializedArticle = container.StoreOneArticleInArticleContainer(new ArticleWithQuantity(article.OrderNumber, ArticleType.SizerArticle, 1));
+			var serializedArticle = container.StoreOneArticleInArticleContainer(new ArticleWithQuantity(article.OrderNumber, ArticleType.AdditionalProduct, 1));
 			var properties = new DriveCliqConnectionArticleProperties
 			{
 				Length = article.ConfiguratorLength,
@@ -311,7 +312,7 @@ public sealed class ConnectionAdapter
 		// with the central container ID as its article ID.
 		if (!string.IsNullOrEmpty(connectionProperties.BasicBundledCableOrderNumber))
 		{
-			var bundledArticle = new DriveCliqConnectionArticle(centralContainer.Id, connectionProperties.BasicBundledCableOrderNumber!, ArticleAtConnectionType.Cable, true, connectionProperties.BasicBundledCableProviderEndpointId, connectionProperties.BasicBundledCableLength, Speed.None);
+			var bundledArticle = new DriveCliqConnectionArticle(centralContainer.Id, connectionProperties.BasicBundledCableOrderNumber!, ArticleAtConnectionType.BasicDriveCliQCable, true, connectionProperties.BasicBundledCableProviderEndpointId, connectionProperties.BasicBundledCableLength, Speed.None);
 			yield return bundledArticle;
 		}
 
@@ -342,7 +343,7 @@ public sealed class ConnectionAdapter
 	{
 		return new DriveCliqConnectionArticleProperties
 		{
-			Type = article.RestoreEnum<ArticleAtConnectionType>("ArticleAtConnectionType") ?? ArticleAtConnectionType.Cable,
+			Type = article.RestoreEnum<ArticleAtConnectionType>("ArticleAtConnectionType") ?? ArticleAtConnectionType.BasicDriveCliQCable,
 			Length = article.RestoreSZDouble("DQLength")
 		};
 	}

@@ -2,30 +2,29 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Siemens.Sizer.Desktop.DriveOverview.UI.Backend;
-using Siemens.Sizer.Desktop.DriveOverview.UI.Backend.DeviceModels;
-using Siemens.Sizer.Desktop.Common.UI.Backend;
-using Siemens.Sizer.Desktop.DriveOverview.UI.Backend.DeviceModels.Helpers;
-using Siemens.Sizer.Desktop.DriveOverview.UI.Backend.Helpers;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Helpers;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
+using Desktop.DriveOverview.UI.Backend;
+using Desktop.DriveOverview.UI.Backend.DeviceModels;
+using Desktop.Common.UI.Backend;
+using Desktop.Common.UI.Backend.Helpers;
+using Desktop.DriveOverview.UI.Backend.Helpers;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.General.SS_GetImageId;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.UI.Frontend;
 
-namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
+namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 {
     public class AxisModelBuilder
     {
@@ -125,7 +124,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
         {
             if (loadCycle.IsLoadCycleImport())
             {
-                module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleImport);
+                module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleImportProperties);
 
                 icon = "ID_icon_ImportedDiscontinuousMotion";
                 return;
@@ -133,20 +132,20 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 
             if (loadCycle.IsConstantLoad())
             {
-                module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleConstant);
+                module = _moduleNameResolver.ResolveFullName(SizerModule.ConstantLoadProperties);
 
                 icon = "ID_icon_LoadConstant";
                 return;
             }
             if (loadCycle.IsLoadCharacteristic())
             {
-                module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleCharacteristic);
+                module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCharacteristicProperties);
 
                 icon = "ID_icon_LoadCharacteristic";
                 return;
             }
 
-            module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycle);
+            module = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleProperties);
 
             icon = "ID_icon_DiscontinuousMotion";
         }
@@ -229,7 +228,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 
                 CombiSlotType? combiSlotType = axis.GetCombiSlotType();
                 // Without a combi slot type the motor module is looked up as usual. Combi types
-                // with an internal module only set the status, and Combi_R_R leaves it at NoMoMo.
+                // with an internal module only set the status, and the other slots leave it at NoMoMo.
                 if (combiSlotType == null)
                 {
                     FillMotorModuleModel(axisModel, axis);
@@ -238,17 +237,18 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                 {
                     switch (combiSlotType)
                     {
-                        case CombiSlotType.Combi_R_M:
-                        case CombiSlotType.Combi_M_R:
-                        case CombiSlotType.Combi_R_M_Angular:
-                        case CombiSlotType.Combi_M_R_Angular:
+                        // The spindle and feed slots are the Combi's internal motor modules, the expansion slots external ones.
+                        case CombiSlotType.Spindle:
+                        case CombiSlotType.Feed1:
+                        case CombiSlotType.Feed2:
+                        case CombiSlotType.Feed3:
                             axisModel.FreqConvOrMoMoStatus = FreqConvOrMoMoState.CombiInternalMoMo;
                             break;
-                        case CombiSlotType.Compact:
-                        case CombiSlotType.SingleLoad:
+                        case CombiSlotType.Expansion1:
+                        case CombiSlotType.Expansion2:
                             FillMotorModuleModel(axisModel, axis);
                             break;
-                        case CombiSlotType.Combi_R_R:
+                        default:
                             break;
                     }
                 }
@@ -378,7 +378,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                 {
                     DcLinkId = link.Id,
                     Name = link.Name,
-                    DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.DCLink),
+                    DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.DcLinkProperties),
                     AssociatedIndex = associatedIndex,
                     IsLastDcLinkOfMultiAxisGroup = dclinks.Where(dclink => dclink.ParentId == link.ParentId).Count() == 1
                 };
@@ -422,8 +422,8 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                     {
                         ParentId = axis.Id,
                         DeviceId = axis.GetMotorDeviceId(),
-                        DefaultModule = _moduleNameResolver.ResolveFullAxisModuleName(axis.GetMotorDeviceId(), SizerAxisModule.AxisDriveMotor),
-                        Icon = ArticleImageProvider.GetArticleImageIdForMotor(axis.GetProduct(ProductType.IP), _getImageId),
+                        DefaultModule = _moduleNameResolver.ResolveFullAxisModuleName(axis.GetMotorDeviceId(), SizerAxisModule.AbstractProperties),
+                        Icon = ArticleImageProvider.GetArticleImageIdForMotor(axis.GetProduct(ProductType.Motor), _getImageId),
                         AdditionalIcon = string.Empty,
                         Tooltip = string.Empty,
                         TooltipParameter = string.Empty,
@@ -461,26 +461,26 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                 case MotorState.NoMotorWithAdapter:
                 case MotorState.Motor:
                 case MotorState.MotorWithAdapter:
-                    defaultModule = _moduleNameResolver.ResolveFullAxisModuleName(axis.GetMotorDeviceId(), SizerAxisModule.AxisDriveMotor);
-                    articleImageId = ArticleImageProvider.GetArticleImageIdForMotor(axis.GetProduct(ProductType.IP), _getImageId);
+                    defaultModule = _moduleNameResolver.ResolveFullAxisModuleName(axis.GetMotorDeviceId(), SizerAxisModule.AbstractProperties);
+                    articleImageId = ArticleImageProvider.GetArticleImageIdForMotor(axis.GetProduct(ProductType.Motor), _getImageId);
                     articleAdditionalImageId = string.Empty;
                     break;
                 case MotorState.NoMotorWithTransmission:
                 case MotorState.MotorWithTransmission:
-                    defaultModule = _moduleNameResolver.ResolveFullAxisModuleName(axis.GetMotorDeviceId(), SizerAxisModule.AxisDriveMotor);
-                    articleImageId = ArticleImageProvider.GetArticleImageIdForGearedMotor(axis.GetProduct(ProductType.IP), _getImageId);
+                    defaultModule = _moduleNameResolver.ResolveFullAxisModuleName(axis.GetMotorDeviceId(), SizerAxisModule.AbstractProperties);
+                    articleImageId = ArticleImageProvider.GetArticleImageIdForGearedMotor(axis.GetProduct(ProductType.Motor), _getImageId);
                     articleAdditionalImageId = string.Empty;
                     break;
                 case MotorState.NoDriveSystem:
                 case MotorState.DriveSystemMotorMounted:
-                    defaultModule = _moduleNameResolver.ResolveFullName(SizerModule.DriveSystems);
-                    articleImageId = ArticleImageProvider.GetArticleImageIdForDriveSystem(axis.GetProduct(ProductType.IP), _getImageId);
+                    defaultModule = _moduleNameResolver.ResolveFullName(SizerModule.DriveSystemProperties);
+                    articleImageId = ArticleImageProvider.GetArticleImageIdForDriveSystem(axis.GetProduct(ProductType.Motor), _getImageId);
                     articleAdditionalImageId = string.Empty;
                     break;
                 case MotorState.DriveSystemWallMounted:
-                    defaultModule = _moduleNameResolver.ResolveFullName(SizerModule.DriveSystems);
-                    articleImageId = ArticleImageProvider.GetArticleImageIdForWallMountedDriveSystem(axis.GetProduct(ProductType.IP), _getImageId, "Motor");
-                    articleAdditionalImageId = ArticleImageProvider.GetArticleImageIdForWallMountedDriveSystem(axis.GetProduct(ProductType.IP), _getImageId, "Inverter");
+                    defaultModule = _moduleNameResolver.ResolveFullName(SizerModule.DriveSystemProperties);
+                    articleImageId = ArticleImageProvider.GetArticleImageIdForWallMountedDriveSystem(axis.GetProduct(ProductType.Motor), _getImageId, "Motor");
+                    articleAdditionalImageId = ArticleImageProvider.GetArticleImageIdForWallMountedDriveSystem(axis.GetProduct(ProductType.Motor), _getImageId, "Inverter");
                     break;
                 default:
                     defaultModule = string.Empty;
@@ -511,7 +511,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                     ParentId = axis.Id,
                     DeviceId = motor.Id,
                     DefaultModule = defaultModule,
-                    Icon = ArticleImageProvider.GetArticleImageIdForAdapterGearedMotor(axis.GetProduct(ProductType.IP), _getImageId, "AdapterGearbox"),
+                    Icon = ArticleImageProvider.GetArticleImageIdForAdapterGearedMotor(axis.GetProduct(ProductType.Motor), _getImageId, "AdapterGearbox"),
                     Tooltip = productFilters.Item1,
                     TooltipParameter = productFilters.Item2,
                     HasBaseType = motor.GetSelectedBaseTypeDataId() != null
@@ -539,7 +539,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             // that is not in that list gives IndexOf -1.
             string associatedIndex = AxisDeviceNameGenerator.GenerateDeviceName(_controllerIds.IndexOf(motionControlInfo.MotionControlID));
 
-            Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType? axisType = axis.GetAxisType();
+            Shared.Common.DomainModel.Commons.Enums.AxisType? axisType = axis.GetAxisType();
             // With no axis type the technology is NotSpecified with the "no selection" text.
             // Unlisted types give Unknown with an empty text id.
             Tuple<AxisTechnology, string> axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.NotSpecified, "ID_NoSelection");
@@ -547,31 +547,31 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             {
                 switch (axisType)
                 {
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.PositioningAxis:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.PlcS71500PositionAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.PositioningAxis, "ID_Positioning_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.Speed:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.PlcS71500SpeedAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.SpeedAxis, "ID_Speed_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.Synchronous:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.PlcS71500SynchronousAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.SynchronousAxis, "ID_Synchronous_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.Feed:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.NcInterpolationAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.FeedAxis, "ID_Feed_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.ExternalPlcAuxiliary:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.ExternalPlcAuxiliaryAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.ExternalPlcAuxiliaryAxis, "ID_ExternalPlcAuxiliary_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.MainAxis:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.NcInterpolationSpindle:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.MainAxis, "ID_Main_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.NcAuxiliarySpindle:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.NcAuxiliarySpindle:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.NcAuxiliarySpindle, "ID_NcAuxiliary_Spindle_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.NcPosition:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.NcPositionAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.NcPositionAxis, "ID_NcPosition_Axis");
                         break;
-                    case Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.AxisType.DriveControlledAxis:
+                    case Shared.Common.DomainModel.Commons.Enums.AxisType.DriveControlledAxis:
                         axisTechnology = new Tuple<AxisTechnology, string>(AxisTechnology.DriveControlledAxis, "ID_DriveControlledAxis");
                         break;
                     default:
@@ -605,8 +605,8 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             {
                 ParentId = axis.Id,
                 DeviceId = frequencyConverter.Id,
-                DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.Converter),
-                Icon = ArticleImageProvider.GetArticleImageIdForFrequencyConverter(axis.GetProduct(ProductType.SINAMICS), _getImageId),
+                DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.ConverterProperties),
+                Icon = ArticleImageProvider.GetArticleImageIdForFrequencyConverter(axis.GetProduct(ProductType.FreqConv), _getImageId),
                 Tooltip = productFilters.Item1,
                 TooltipParameter = productFilters.Item2,
                 HasBaseType = frequencyConverter.GetSelectedBaseTypeDataId() != null
@@ -619,8 +619,8 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             {
                 ParentId = axis.Id,
                 DeviceId = momo.Id,
-                DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.MotorModule),
-                Icon = ArticleImageProvider.GetArticleImageIdForMotorModule(axis.GetProduct(ProductType.MM), _getImageId),
+                DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.MotorModuleProperties),
+                Icon = ArticleImageProvider.GetArticleImageIdForMotorModule(axis.GetProduct(ProductType.MoMo), _getImageId),
                 Tooltip = string.Empty,
                 TooltipParameter = string.Empty,
                 HasBaseType = momo.GetSelectedBaseTypeOrderNumber() != null
@@ -645,7 +645,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                 {
                     ParentId = axis.Id,
                     DeviceId = mechHandle.Id,
-                    DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.MechanicalSystems),
+                    DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.MechanicsProperties),
                 };
 
                 mechHandle.TryGetMechanicalSystemDefinition(out mechanicalSystemDefinition);
@@ -663,7 +663,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
                     ParentId = axis.Id,
                     DeviceId = motionProfileHandle.Id,
                     Icon = GetMotionProfileIcon(mechanicalSystemDefinition, motionProfileHandle),
-                    DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.MotionProfiles),
+                    DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.MotionProfileProperties),
                 };
             }
 
@@ -694,7 +694,7 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             {
                 ParentId = axis.Id,
                 DeviceId = spindle.Id,
-                DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.Spindles),
+                DefaultModule = _moduleNameResolver.ResolveFullName(SizerModule.SpindleWithLoadPointsProperties),
             }, "ID_icon_MechanicalSystem_DriveOverview_SpindleWithLoadPoints", true);
 
             axisModel.AxisMechanicsState = StateBuilder.GetMechanicsState(axisModel.Mechanics);
@@ -719,10 +719,10 @@ namespace Siemens.Sizer.Desktop.DriveOverview.UI.Backend.AxisModelBuilder
 
             switch (modelType)
             {
-                case ModelType.LinearLoadForce:
-                case ModelType.LinearLoadForceWithAcceleration:
+                case ModelType.LinearModel:
+                case ModelType.LinearDrivenModel:
                     return "ID_icon_ContinuousMotion";
-                case ModelType.RotaryLoadTorque:
+                case ModelType.RotaryModel:
                     return "ID_icon_RotaryMotion";
 
                 default:

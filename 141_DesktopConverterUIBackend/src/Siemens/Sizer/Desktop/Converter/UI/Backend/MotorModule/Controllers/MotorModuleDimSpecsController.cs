@@ -1,12 +1,12 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Converter.UI.Backend.Common.Controllers;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 using System.Collections.Generic;
-using IMotorModule = Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule;
+using IMotorModule = Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     /// <summary>
     /// Dimension-spec controller for the motor module of an axis; it also follows which load group

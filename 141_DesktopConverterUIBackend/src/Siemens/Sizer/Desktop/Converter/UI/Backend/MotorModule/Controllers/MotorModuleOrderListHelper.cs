@@ -1,22 +1,22 @@
 using System.Globalization;
 using System.Linq;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Converter.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Converter.Infrastructure.Globalization;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Converter.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
+using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Converter.DomainServices.Interfaces.Database;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Siemens.Sizer.UnitHandling.Ids;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     /// <summary>
     /// Helper class for OrderListController

@@ -1,8 +1,8 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Converter.UI.Backend.Common.Controllers;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     /// <summary>
     /// Product-article summary for the axis's motor module.

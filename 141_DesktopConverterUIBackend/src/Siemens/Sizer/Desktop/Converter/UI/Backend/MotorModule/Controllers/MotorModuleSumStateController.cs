@@ -1,12 +1,12 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Models;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModule;
-using Siemens.Sizer.Shared.Converter.DomainModel.FrequencyConverter;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Converter.UI.Backend.Common.Controllers;
+using Desktop.Converter.UI.Backend.Common.Models;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Converter.ApplicationServices.MotorModule.VS_ValidateMotorModule;
+using Shared.Converter.DomainModel.FrequencyConverter;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     public class MotorModuleSumStateController : BaseSumStateController
     {

@@ -1,16 +1,16 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Filter;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.ProductFilter;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.MotorModule.SS_GetProductSeriesFilter;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Filter;
+using Desktop.Converter.UI.Backend.Common.Controllers;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons.ProductFilter;
+using Shared.Converter.ApplicationServices.MotorModule.SS_GetProductSeriesFilter;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
 using System.Collections.Generic;
 using System.Linq;
-using IMotorModule = Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule;
+using IMotorModule = Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     /// <summary>
     /// Adds load type, configuration and product series filters to the base converter filters.

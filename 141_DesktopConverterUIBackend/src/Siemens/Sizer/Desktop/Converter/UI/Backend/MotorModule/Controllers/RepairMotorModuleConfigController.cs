@@ -1,18 +1,18 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller.UpdateArticles;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
+using Desktop.Converter.UI.Backend.Common.Controllers;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
+using Shared.Common.DomainServices.Interfaces.Database;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
 using System.Collections.Generic;
 using System.Linq;
-using IMotorModule = Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule;
+using IMotorModule = Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     /// <summary>
     /// RepairConfigController for MotorModules

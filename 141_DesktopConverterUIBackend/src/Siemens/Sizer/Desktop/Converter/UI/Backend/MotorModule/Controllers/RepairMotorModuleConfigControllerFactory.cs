@@ -1,9 +1,9 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.Common.Controllers;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces.Database;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Converter.UI.Backend.Common.Controllers;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainServices.Interfaces.Database;
 
-namespace Siemens.Sizer.Desktop.Converter.UI.Backend.MotorModule.Controllers
+namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
     /// <summary>
     /// Factory for creating RepairMotorModuleConfigController

@@ -1,0 +1,14 @@
+// ICompareTableBuilder: the interface that CompareTableBuilder implements and its callers use (missing from the first commit).
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.DataProvider;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;
+using Cyravex.Collections.Generic;
+using System.Collections.Generic;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Builder;
+
+public interface ICompareTableBuilder
+{
+    CompareTable Result { get; }
+    void CreateCompareTable(IList<string> mlfbs);
+    void AddCompareProperties(ICompareDataProvider compareDataProvider);
+}

@@ -1,0 +1,16 @@
+// IActionConnectionPresenter: the interface that ActionConnectionViewModel implements and its callers use (missing from the first commit).
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
+using Cyravex.Windows.Prism;
+using System;
+
+namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Connections;
+
+public interface IActionConnectionPresenter
+{
+    double EndX { get; set; }
+    double EndY { get; set; }
+    ActionFieldMetaInfo MetaInfo { get; set; }
+    string PathData { get; set; }
+    double StartX { get; set; }
+    double StartY { get; set; }
+}

@@ -1,0 +1,16 @@
+// IItemSelection: the interface that PluginCatalogItemSelection implements and its callers use (missing from the first commit).
+using System.Linq;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
+using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Plugin;
+
+namespace Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;
+
+public interface IItemSelection
+{
+    int? GetValue(ICatalogItem catalogItem);
+    int? GetMax(ICatalogItem catalogItem);
+    int? GetMin(ICatalogItem catalogItem);
+    int? GetMax(List<ICatalogItem> catalogItems, ICatalogItem catalogItem);
+    bool IsSelected(ICatalogItem catalogItem);
+}
