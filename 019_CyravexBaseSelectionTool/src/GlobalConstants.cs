@@ -69,7 +69,12 @@ namespace Cyravex.Base.SelectionTool
         {
             LogicalNetworks,
             PhysicalNetworks,
-            Dc24Volt
+            Dc24Volt,
+
+            // Members that 016 uses (another version of this enum); added after the existing ones.
+            Dc24VoltNetview,
+            LogicalNetview,
+            PhysicalNetview
         }
 
         #endregion

@@ -36,6 +36,12 @@ namespace Cyravex.Base.Windows.Prism
             }
         }
 
+        /// <summary>
+        /// The category the shell's navigation lists the module under; modules without one have null (plug-in modules
+        /// override it with their module's category).
+        /// </summary>
+        public virtual string Category => null;
+
         public string ModuleNameId { get; }
 
         /// <summary>The module's texts, the program's text provider unless the module brought its own.</summary>

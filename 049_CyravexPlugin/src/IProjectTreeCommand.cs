@@ -8,7 +8,7 @@ namespace Cyravex.Plugin;
 /// A command that a plugin offers for one of its extensible groups; the host shows it where <see cref="Locations"/> says.
 /// </summary>
 [PublicAPI]
-public interface IProjectTreeCommand
+public interface IProjectTreeCommand : IProjectTreeItem
 {
     /// <summary>
     /// The command run with the extensible group as its parameter.
@@ -17,11 +17,9 @@ public interface IProjectTreeCommand
 
     CommandLocations Locations { get; }
 
-    string TextId { get; }
-
-    object Icon { get; }
-
-    object LargeIcon { get; }
-
-    bool IsVisible(IReadOnlyExtensibleGroup group);
+    /// <summary>
+    /// A command stands in the project tree beside the devices and groups (the plug-in types add it to their sub-tree,
+    /// the navigation tells it apart by this interface); it is known there by its text id.
+    /// </summary>
+    string IProjectTreeItem.Id => TextId;
 }

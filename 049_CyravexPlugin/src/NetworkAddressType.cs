@@ -15,7 +15,10 @@ public enum NetworkAddressType
     String,
 
     /// <summary>The interface type decides how it is addressed.</summary>
-    InterfaceSpecific
+    InterfaceSpecific,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    IP
 }
 
 /// <summary>

@@ -16,7 +16,10 @@ public enum AcceptanceLifetime {
 [PublicAPI]
 public enum ArticleDetailsFooterButton {
     None,
-    Select
+    Select,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    AddToBasket
 }
 
 internal enum AssertionConditionType {
@@ -45,7 +48,11 @@ public enum ConversionType {
     KnownToPluginNoActionNeeded,
     Delete,
     Replace,
-    Unknown
+    Unknown,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Active,
+    NotFound
 }
 
 [Flags, PublicAPI]
@@ -66,7 +73,11 @@ public enum ConnectionType {
     Shared,
     // Kinds the plugins pass to LogicalConnectTo (226 LogicalConnectionWrapper, SizerObjectManager).
     User,
-    SoftConnect
+    SoftConnect,
+    // Kinds 016's network accessors pass on: a rack aggregated into a rack, and the default network connection
+    // (through a compatible interface where there is one).
+    RackInRack,
+    AllocationIfPossible
 }
 
 public enum DisclaimerInfoType {
@@ -78,7 +89,13 @@ public enum DisclaimerInfoType {
 public enum EquipmentIdentifierDisplayMode {
     None,
     LocationUnit,
-    LocationUnitLabel
+    LocationUnitLabel,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    All,
+    AutomaticGeneration,
+    ManualInsertion,
+    OnlyReadable
 }
 
 public enum GraphChangeReason {
@@ -86,7 +103,12 @@ public enum GraphChangeReason {
     Redo,
     Change,
     FileOpen,
-    FileNew
+    FileNew,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    LoadSolution,
+    NewSolution,
+    UserAction
 }
 
 [PublicAPI]
@@ -119,13 +141,22 @@ public enum Format {
     Docx,
     Pdf,
     Printer,
-    Xps
+    Xps,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Csv,
+    Html,
+    Xlsx
 }
 
 [PublicAPI]
 public enum BuiltInReportProvider {
     DeviceProperties,
-    GroupProperties
+    GroupProperties,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    PropertiesForDevice,
+    PropertiesForProject
 }
 
 [PublicAPI]

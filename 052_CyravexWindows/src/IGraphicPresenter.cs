@@ -39,7 +39,10 @@ namespace Cyravex.Windows
         TstPng,
         Bmp,
         Jpeg,
-        Pdf
+        Pdf,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        PngImage
     }
 
     /// <summary>
@@ -63,6 +66,9 @@ namespace Cyravex.Windows
         Png,
         Svg,
         Grf,
-        RAW
+        RAW,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        Original
     }
 }

@@ -547,7 +547,7 @@ namespace Cyravex.SelectionTool.Platform
                     var newPath = EditionHelper.GetChangedGraphicRelativePath(ActualEdition.Name, temp.ChangedGraphicFileName);
                     // The replacement is used only if its file exists under the entry assembly
                     // folder; otherwise the original path is kept.
-                    if (File.Exists(Path.Combine(AssemblyHelper.GetEntryAssemblyFolder(), newPath)))
+                    if (System.IO.File.Exists(Path.Combine(AssemblyHelper.GetEntryAssemblyFolder(), newPath)))
                         return newPath;
                 }
             }
@@ -609,7 +609,7 @@ namespace Cyravex.SelectionTool.Platform
                         FileInfo fileInfo = new FileInfo(file);
                         string destFile = Path.Combine(targetPath, fileInfo.Name);
                         if (file != destFile)
-                            File.Copy(file, destFile, true);
+                            System.IO.File.Copy(file, destFile, true);
                     }
                 }
             }

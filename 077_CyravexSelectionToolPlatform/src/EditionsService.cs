@@ -183,7 +183,7 @@ namespace Cyravex.SelectionTool.Platform
                         {
                             // Copy overwrites files of the same name in the target. Subdirectories
                             // are not copied.
-                            File.Copy(file, newFile, true);
+                            System.IO.File.Copy(file, newFile, true);
                         }
                     }
                 }

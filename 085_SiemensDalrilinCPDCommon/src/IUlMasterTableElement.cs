@@ -7,12 +7,12 @@ namespace Siemens.Dalrilin.CPD.Common
     /// </summary>
     public interface IUlMasterTableElement
     {
-        double FuseJRatedCurrent { get; set; }
-        double FuseCCRatedCurrent { get; set; }
-        double FuseLRatedCurrent { get; set; }
-        double FuseRK1RatedCurrent { get; set; }
-        double FuseRK5RatedCurrent { get; set; }
-        double FuseK5RatedCurrent { get; set; }
+        double FuseJRatedCurrent { get; }
+        double FuseCCRatedCurrent { get; }
+        double FuseLRatedCurrent { get; }
+        double FuseRK1RatedCurrent { get; }
+        double FuseRK5RatedCurrent { get; }
+        double FuseK5RatedCurrent { get; }
         /// <summary>
         /// Read-only and placed beside the class ratings, so it reads as a value derived from them.
         /// </summary>

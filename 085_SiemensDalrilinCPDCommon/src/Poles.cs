@@ -21,6 +21,18 @@ namespace Siemens.Dalrilin.CPD.Common
         [Description("4")]
         Four,
         [Description("None")]
-        None
+        None,
+
+        // Phase connections of a SITOP power supply and six-pole devices, read by the device selection (090).
+        [Description("6")]
+        Six,
+        [Description("2 of 3")]
+        TWO_OF_THREE,
+        [Description("3x1")]
+        THREE_X_ONE_PHASE,
+        [Description("Delta")]
+        DELTA,
+        [Description("Star-delta")]
+        STAR_DELTA,
     }
 }

@@ -114,7 +114,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// Constructor
         /// </summary>
         public Base3LDFilterResult(string mlfb)
-            : base(PmdProductGroup.Switch3LD, mlfb, 1)
+            : base(PmdProductGroup.Pmd3LD, mlfb, 1)
         {
             // Each reader fills the backing field directly through an out parameter, so the
             // property setters are bypassed during construction.

@@ -17,7 +17,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		protected Base3NAFilter()
 		{
-			ProductGroup = PmdProductGroup.Fuses;
+			ProductGroup = PmdProductGroup.Pmd3NA;
 			ResultComparer = new ResultComparer3NA();
 		}
 

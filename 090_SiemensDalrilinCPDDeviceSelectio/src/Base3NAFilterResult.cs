@@ -21,7 +21,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// Constructor
         /// </summary>
         public Base3NAFilterResult(string mlfb, int temperature)
-            : base(PmdProductGroup.Fuse3NA, mlfb, 1)
+            : base(PmdProductGroup.Pmd3NA, mlfb, 1)
         {
             // Takes the maximum voltage from the product data as the device voltage.
             Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageMax);
@@ -31,7 +31,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             NumberOfPoles = 1;
             // The fuse breaking capacity goes into this type's own integer property, not into the
             // base breaking capacity Icu, so base code that reads Icu does not see it.
-            BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.BreakingCapacityShortCircuitCurrent);
+            BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuIec60269);
             Fuse3NA.OperatingClass.GetValueFromCpd(mlfb, out m_OperatingClass);
             Fuse3NA.Size.GetValueFromCpd(mlfb, out m_Size);
             Fuse3NA.IndicatorDesign.GetValueFromCpd(mlfb, out m_IndicatorDesign);

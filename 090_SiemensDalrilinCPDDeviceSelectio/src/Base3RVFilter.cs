@@ -16,7 +16,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		protected Base3RVFilter()
 		{
-			ProductGroup = PmdProductGroup.MotorProtection;
+			ProductGroup = PmdProductGroup.Pmd3RV;
 			ResultComparer = new ResultComparer3RV();
 		}
 
@@ -38,20 +38,20 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			// A positive double rated current wins; otherwise the star-delta running value is
 			// tried, and if neither applies the motor current stays 0 and fails any positive
 			// minimum.
-			if (ratedCurrent != null && ratedCurrent.Type == PmdValueType.Double && ratedCurrent.DoubleValue > 0)
+			if (ratedCurrent != null && ratedCurrent.Type == PmdValueType.PmdDouble && ratedCurrent.DoubleValue > 0)
 			{
 				motorCurrent = ratedCurrent.DoubleValue;
 			}
 			else
 			{
 				PmdValue starDeltaRunning = PmdHelper.GetPmdValue(mlfb, PmdName.STAR_DELTA_RUNNING_Feeder);
-				if (starDeltaRunning != null && starDeltaRunning.Type == PmdValueType.Double && starDeltaRunning.DoubleValue > 0 &&
+				if (starDeltaRunning != null && starDeltaRunning.Type == PmdValueType.PmdDouble && starDeltaRunning.DoubleValue > 0 &&
 					(int)customValues[1] <= 60) // use the star-delta value, if this is an option depending on the starting time
 				{
 					PmdValue driveRatedTransformationRatio = PmdHelper.GetPmdValue(mlfb, PmdName.DRIVE_RATED_TRANSFORMATION_RATIO);
 					// Example: ratio 0.58 and star-delta running value 10 give a motor current of
 					// 5.8.
-					if (driveRatedTransformationRatio != null && driveRatedTransformationRatio.Type == PmdValueType.Double)
+					if (driveRatedTransformationRatio != null && driveRatedTransformationRatio.Type == PmdValueType.PmdDouble)
 						motorCurrent = driveRatedTransformationRatio.DoubleValue * starDeltaRunning.DoubleValue;
 				}
 			}

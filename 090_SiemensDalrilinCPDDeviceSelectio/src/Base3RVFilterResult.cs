@@ -22,7 +22,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// Constructor
         /// </summary>
         public Base3RVFilterResult(string mlfb, int voltage, Poles poles, int temperature)
-            : base(PmdProductGroup.Switchgear3RV, mlfb, 1)
+            : base(PmdProductGroup.Pmd3RV, mlfb, 1)
         {
             // The device voltage is the AC3 rating, while VoltageGeneral holds the general voltage
             // separately; both appear in the CSV and the debug text.

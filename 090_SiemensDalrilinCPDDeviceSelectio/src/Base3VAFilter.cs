@@ -14,7 +14,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		protected Base3VAFilter()
 		{
-			ProductGroup = PmdProductGroup.CircuitBreaker;
+			ProductGroup = PmdProductGroup.Pmd3VA;
 			ResultComparer = new ResultComparer3VA();
 		}
 	}

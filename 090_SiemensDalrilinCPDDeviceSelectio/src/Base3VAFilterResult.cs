@@ -20,7 +20,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// Constructor
         /// </summary>
         public Base3VAFilterResult(string mlfb)
-            : base(PmdProductGroup.Switchgear3VA, mlfb, 1)
+            : base(PmdProductGroup.Pmd3VA, mlfb, 1)
         {
             // The AC voltage of the device becomes the base Voltage used by the selection.
             Voltage = m_DeviceData3VA.GetVoltageAC(mlfb);

@@ -15,7 +15,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		protected Base5SUFilter()
 		{
-			ProductGroup = PmdProductGroup.EssGeneratorProtection;
+			ProductGroup = PmdProductGroup.Pmd5SU;
 			ResultComparer = new ResultComparer5SU();
 		}
 

@@ -31,9 +31,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public double FaultCurrent { get; set; }
         public int Width { get; set; }
         public Poles Poles { get; set; }
-        public Base5SUFilterResult(string mlfb, int temperature) : base(mlfb: mlfb, productGroup: PmdProductGroup.PG5SUMiniatureCircuitBreaker, deviceCount: 1)
+        public Base5SUFilterResult(string mlfb, int temperature) : base(mlfb: mlfb, productGroup: PmdProductGroup.Pmd5SU, deviceCount: 1)
         {
-            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_PROD_VOLTAGE_MPB_MCCB);
+            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Voltage);
             // The last argument selects the plain rating (false) or the rating derated for the
             // cabinet temperature (true); both are kept so results can show each.
             this.RatedCurrent = m_DeviceData5SU.GetRatedCurrent(ProductGroup, mlfb, temperature, false);
@@ -41,35 +41,35 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             this.NumberOfPoles = m_DeviceData5SU.GetNumberOfPoles(mlfb);
             
             // Full is the value kept if the database lookup leaves the ref argument untouched.
-            Poles tmpPoles = Poles.Full;
-            BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.PG5SUMiniatureCircuitBreaker, Mlfb, PmdName.DEV_CHAR_PROD_FUNC_MCCB_MPB_CUBICLE_POLES, ref tmpPoles);
+            Poles tmpPoles = Poles.Four;
+            BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.Pmd5SU, Mlfb, PmdName.PoleDesign, ref tmpPoles);
             this.Poles = tmpPoles;
             this.CabinetTemperature = temperature;
-            this.BreakingCapacityIcuIec60947 = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_ICU_IEC60947);
+            this.BreakingCapacityIcuIec60947 = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuIec60947);
             // The base class compares devices by BreakingCapacityIcu, so the IEC 60947 value is
             // copied there; the EN 60898 value is kept only as a device property.
             this.BreakingCapacityIcu = this.BreakingCapacityIcuIec60947;
-            this.BreakingCapacityIcnEn60898 = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_ICN_EN60898);
+            this.BreakingCapacityIcnEn60898 = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcnEn60898);
 
             // Each enum lookup starts from a default (Undefined, NoRcbo, Inst) that stands when
             // the database has no entry; the return value is not checked here.
-            TrippingCharacteristicClass tmpTrippingCharacteristicClass = TrippingCharacteristicClass.Undefined;
-            BaseDeviceData.GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.DEV_CHAR_MCCB_TRIPCHARACTERISTIC, ref tmpTrippingCharacteristicClass);
+            TrippingCharacteristicClass tmpTrippingCharacteristicClass = TrippingCharacteristicClass.None;
+            BaseDeviceData.GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TrippingCharacteristic, ref tmpTrippingCharacteristicClass);
             this.TripClass = tmpTrippingCharacteristicClass;
 
-            this.AmbientTemperatureMax = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_MCCB_OPERATE_TMPMAX);
+            this.AmbientTemperatureMax = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.AmbientTemperatureMax);
 
-            ResidualCurrentTypeRcbo tmpResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.NoRcbo;
-            BaseDeviceData.GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.DEV_CHAR_RCBO_TYPE, ref tmpResidualCurrentTypeRcbo);
+            ResidualCurrentTypeRcbo tmpResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.None;
+            BaseDeviceData.GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.ResidualCurrentType, ref tmpResidualCurrentTypeRcbo);
             this.ResidualCurrentType = tmpResidualCurrentTypeRcbo;
             
-            this.FaultCurrent = BaseDeviceData.GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.DEV_DOUBLE_RCBO_FAULT_CURRENT);
+            this.FaultCurrent = BaseDeviceData.GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.TripFaultCurrent);
             
-            SwitchOffCharactersticRcbo tmpSwitchOffCharactersticRcbo = SwitchOffCharactersticRcbo.Inst;
-            BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.PG5SUMiniatureCircuitBreaker, Mlfb, PmdName.DEV_CHAR_RCBO_SWITCHOFFCHARACTERISTIC, ref tmpSwitchOffCharactersticRcbo);
+            SwitchOffCharactersticRcbo tmpSwitchOffCharactersticRcbo = SwitchOffCharactersticRcbo.Instantaneous;
+            BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.Pmd5SU, Mlfb, PmdName.SwitchOffCharacteristicRcbo, ref tmpSwitchOffCharactersticRcbo);
             this.SwitchOffCharactersticRcbo = tmpSwitchOffCharactersticRcbo;
 
-            this.Width = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_WIDTH_MODULE);
+            this.Width = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Width);
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             DeviceFilterUtilities.AddSeperatedItem(TripClass, ref stringBuilder);
             // The residual current type is read again from the database instead of from
             // ResidualCurrentType, so both paths must use the same product group and key.
-            ResidualCurrentTypeRcbo tmpResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.NoRcbo;
-            BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.PG5SUMiniatureCircuitBreaker, Mlfb, PmdName.DEV_CHAR_RCBO_TYPE, ref tmpResidualCurrentTypeRcbo);
+            ResidualCurrentTypeRcbo tmpResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.None;
+            BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.Pmd5SU, Mlfb, PmdName.ResidualCurrentType, ref tmpResidualCurrentTypeRcbo);
             DeviceFilterUtilities.AddSeperatedItem(tmpResidualCurrentTypeRcbo, ref stringBuilder);
             DeviceFilterUtilities.AddSeperatedItem(FaultCurrent, ref stringBuilder);
             DeviceFilterUtilities.AddSeperatedItem(AmbientTemperatureMax, ref stringBuilder);

@@ -14,7 +14,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		protected Base5SYFilter()
 		{
-			ProductGroup = PmdProductGroup.Switch;
+			ProductGroup = PmdProductGroup.Pmd5SY;
 			ResultComparer = new ResultComparer5SY();
 		}
 

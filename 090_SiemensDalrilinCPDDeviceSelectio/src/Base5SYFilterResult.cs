@@ -20,29 +20,29 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public int AmbientTemperatureMax { get; set; }
         public int CabinetTemperature { get; set; }
         public Poles Poles { get; set; }
-        public Base5SYFilterResult(string mlfb, int temperature, Poles poles) : base(mlfb: mlfb, productGroup: PmdProductGroup.PG5SYMoldedCaseCircuitBreaker, deviceCount: 1)
+        public Base5SYFilterResult(string mlfb, int temperature, Poles poles) : base(mlfb: mlfb, productGroup: PmdProductGroup.Pmd5SY, deviceCount: 1)
         {
             // The series voltage is the default; three and four pole devices replace it with the
             // four pole rating, so other pole values keep the series value.
-            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_RAT_VOLT_ICS2_AC_MCCB_SER);
+            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageOnePhaseAC);
             if ((poles == Poles.Three) || (poles == Poles.Four))
             {
-                this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_RAT_VOLT_ICS2_FOR_4_POLE_MCCB);
+                this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageMultiPhaseAC);
             }
             this.RatedCurrent = m_DeviceData5SY.GetRatedCurrent(ProductGroup, mlfb, temperature, false);
             this.RatedCurrentForTemperature = m_DeviceData5SY.GetRatedCurrent(ProductGroup, mlfb, temperature, true);
             this.NumberOfPoles = m_DeviceData5SY.GetNumberOfPoles(mlfb);
             this.CabinetTemperature = temperature;
-            this.BreakingCapacityIcuIec60947 = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_ICU_IEC60947);
+            this.BreakingCapacityIcuIec60947 = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuIec60947);
             // Copied to BreakingCapacityIcu so the base class can compare breaking capacity across
             // device types.
             this.BreakingCapacityIcu = this.BreakingCapacityIcuIec60947;
             this.Poles = poles;
-            TrippingCharacteristicClass tmpTrippingCharacteristicClass = TrippingCharacteristicClass.Undefined;
+            TrippingCharacteristicClass tmpTrippingCharacteristicClass = TrippingCharacteristicClass.None;
             // If the lookup reports failure, Undefined is used even if the ref value was partly
             // set.
-            this.TripClass = (BaseDeviceData.GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.DEV_CHAR_MCCB_TRIPCHARACTERISTIC, ref tmpTrippingCharacteristicClass)) ? tmpTrippingCharacteristicClass : TrippingCharacteristicClass.Undefined;
-            this.AmbientTemperatureMax = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_MCCB_OPERATE_TMPMAX);
+            this.TripClass = (BaseDeviceData.GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TrippingCharacteristic, ref tmpTrippingCharacteristicClass)) ? tmpTrippingCharacteristicClass : TrippingCharacteristicClass.None;
+            this.AmbientTemperatureMax = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.AmbientTemperatureMax);
         }
 
         /// <summary>

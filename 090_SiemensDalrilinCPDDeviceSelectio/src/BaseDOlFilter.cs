@@ -63,7 +63,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				string contactorRegex = feeder.ContactorRegex;
 
-				if (inputArgs.StartType == StartType.LineDelta)
+				if (inputArgs.StartType == StartType.StarDelta)
 				{
 					contactorRegex = feeder.LineDeltaContactorRegex;
 				}
@@ -75,7 +75,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					// check.
 					result?.SetAllSwitchingMlfbs(contactorProvider.Articles);
 
-					if (inputArgs.StartType == StartType.LineDelta)
+					if (inputArgs.StartType == StartType.StarDelta)
 					{
 						var contactorWyeProvider = ComplementSwitchingMlfb(feeder.WyeContactorRegex, inputArgs);
 						if (contactorWyeProvider?.Articles != null && contactorWyeProvider.Articles.Count > 0)
@@ -103,7 +103,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			{
 				string protectionDevice;
 
-				if (feeder.ProtectionType == ProtectionType.CircuitBreaker)
+				if (feeder.ProtectionType == ProtectionType.Fuseless)
 				{
 					protectionDevice = feeder.CircuitBreakerRegex;
 				}
@@ -260,7 +260,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			{
 				if (!string.IsNullOrEmpty(mlfb))
 				{
-					if (protectionType == ProtectionType.Fuse)
+					if (protectionType == ProtectionType.Fused)
 					{
 						// handle fuse
 						device = new FuseProvider(mlfb, Services, m_IecFuseSelector);
@@ -323,7 +323,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				{
 					result?.SetAllShortCircuitProtectionMlfbs(deviceProvider.Articles);
 				}
-				else if (protectionType == ProtectionType.CircuitBreaker)
+				else if (protectionType == ProtectionType.Fuseless)
 					success = false;
 			}
 

@@ -53,19 +53,19 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 			switch (pole)
 			{
-				case Poles.TwoPole:
+				case Poles.Two:
 					numPoles = 1;
 					break;
-				case Poles.FourPole:
+				case Poles.Four:
 					numPoles = 2;
 					break;
-				case Poles.ThreePole:
+				case Poles.Three:
 					numPoles = 3;
 					break;
-				case Poles.SixPole:
+				case Poles.Six:
 					numPoles = 4;
 					break;
-				case Poles.YPoles:
+				case Poles.OnePlusNeutral:
 					numPoles = 2;
 					break;
 				default:
@@ -190,11 +190,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		/// Is the current device a motor starter protector
 		/// </summary>
 		public static bool IsMotorStarterProtector(ShortCircuitProtectionDeviceType protectionDeviceType) =>
-			protectionDeviceType == ShortCircuitProtectionDeviceType.Mssb ||
-			protectionDeviceType == ShortCircuitProtectionDeviceType.Mssbxc;
+			protectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20 ||
+			protectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA;
 
 		public static double GetRatedCurrentFromMlfb(string mlfb) =>
-			GetNamedDoubleFromPmd(PmdHelper.GetPmdProductGroup(mlfb), mlfb, PmdName.ILong_20_C);
+			GetNamedDoubleFromPmd(PmdHelper.GetPmdProductGroup(mlfb), mlfb, PmdName.RatedCurrentAt20C);
 
 		/// <summary>
 		/// Picks the PMD rated-current property for the ambient temperature. Temperatures up to 40
@@ -203,43 +203,43 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		/// </summary>
 		public virtual PmdName GetPmdNameForRatedCurrent(int temperature, bool useTemperatureDependendCurrent)
 		{
-			var pmdName = PmdName.EmptyProperty;
+			var pmdName = PmdName.None;
 			if (useTemperatureDependendCurrent)
 			{
 				// Example: 42 °C rounds up to the 45 °C column; 40 °C and below all read
 				// ILong_20_C.
 				if (temperature <= 40)
 				{
-					pmdName = PmdName.ILong_20_C;
+					pmdName = PmdName.RatedCurrentAt20C;
 				}
 				else if (temperature <= 45)
 				{
-					pmdName = PmdName.ILong_45_C;
+					pmdName = PmdName.RatedCurrentAt45C;
 				}
 				else if (temperature <= 50)
 				{
-					pmdName = PmdName.ILong_50_C;
+					pmdName = PmdName.RatedCurrentAt50C;
 				}
 				else if (temperature <= 55)
 				{
-					pmdName = PmdName.ILong_55_C;
+					pmdName = PmdName.RatedCurrentAt55C;
 				}
 				else if (temperature <= 60)
 				{
-					pmdName = PmdName.ILong_60_C;
+					pmdName = PmdName.RatedCurrentAt60C;
 				}
 				else if (temperature <= 65)
 				{
-					pmdName = PmdName.ILong_65_C;
+					pmdName = PmdName.RatedCurrentAt65C;
 				}
 				else if (temperature <= 70)
 				{
-					pmdName = PmdName.ILong_70_C;
+					pmdName = PmdName.RatedCurrentAt70C;
 				}
 			}
 			else
 			{
-				pmdName = PmdName.ILong_20_C;
+				pmdName = PmdName.RatedCurrentAt20C;
 			}
 
 			return pmdName;
@@ -261,10 +261,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		public virtual double GetRatedCurrent(string mlfb)
 		{
-			return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.ILong_20_C);
+			return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.RatedCurrentAt20C);
 		}
 
-		public virtual int GetNumberOfPoles(string mlfb) => GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.NumberOfPolesInMainCircuit);
+		public virtual int GetNumberOfPoles(string mlfb) => GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.NumberOfPoles);
 
 		/// <summary>
 		/// returns effective voltage regarding to the current pole number
@@ -273,7 +273,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		{
 			var effectiveVoltage = netVoltage;
 
-			if (poles == Poles.TwoPole || poles == Poles.FourPole)
+			if (poles == Poles.Two || poles == Poles.Four)
 			{
 				effectiveVoltage = (int)(netVoltage / Math.Sqrt(3));
 			}
@@ -292,7 +292,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			var result = new List<PmdName>();
 			if (voltageToBeUsed <= 240)
 			{
-				result.Add(PmdName.BreakingCapacityIcuAt240Voltage);
+				result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt240V);
 			}
 			else if (voltageToBeUsed <= 499)
 			{
@@ -301,33 +301,33 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				// 480.
 				if (voltageToBeUsed <= 400)
 				{
-					result.Add(PmdName.BreakingCapacityIcuAt400Voltage);
+					result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt400V);
 				}
 
 				if (voltageToBeUsed <= 415)
 				{
-					result.Add(PmdName.BreakingCapacityIcuAt415Voltage);
+					result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt415V);
 				}
 
 				if (voltageToBeUsed <= 440)
 				{
-					result.Add(PmdName.BreakingCapacityIcuAt440Voltage);
+					result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt440V);
 				}
 
 				// Voltages from 481 to 499 get no entry and yield an empty list, as do voltages
 				// above 690.
 				if (voltageToBeUsed <= 480)
 				{
-					result.Add(PmdName.BreakingCapacityIcuAt480Voltage);
+					result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt480V);
 				}
 			}
 			else if (voltageToBeUsed <= 500)
 			{
-				result.Add(PmdName.BreakingCapacityIcuAt500Voltage);
+				result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt500V);
 			}
 			else if (voltageToBeUsed <= 690)
 			{
-				result.Add(PmdName.BreakingCapacityIcuAt690Voltage);
+				result.Add(PmdName.ShortCircuitBreakingCapacityIcuAt690V);
 			}
 
 			return result;
@@ -351,28 +351,28 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			var result = new List<PmdName>();
 			switch (voltage)
 			{
-				case UlMainCircuitVoltage._240:
-					result.Add(PmdName.BreakingCapacityIcuAt240Voltage_UL);
+				case UlMainCircuitVoltage.AC240:
+					result.Add(PmdName.ShortCircuitBreakingCapacityUlAt240V);
 					break;
-				case UlMainCircuitVoltage._480:
+				case UlMainCircuitVoltage.AC480:
 					result.AddRange(new[]
 					{
-						PmdName.BreakingCapacityIcuAt480Voltage_UL,
-						PmdName.BreakingCapacityIcuAt480YYVoltage_UL
+						PmdName.ShortCircuitBreakingCapacityUlAt480V,
+						PmdName.ShortCircuitBreakingCapacityUlAt480Y277V
 					});
 					break;
-				case UlMainCircuitVoltage._480YY:
-					result.Add(PmdName.BreakingCapacityIcuAt480YYVoltage_UL);
+				case UlMainCircuitVoltage.AC480Y_277:
+					result.Add(PmdName.ShortCircuitBreakingCapacityUlAt480Y277V);
 					break;
-				case UlMainCircuitVoltage._600:
+				case UlMainCircuitVoltage.AC600:
 					result.AddRange(new[]
 					{
-						PmdName.BreakingCapacityIcuAt600Voltage_UL,
-						PmdName.BreakingCapacityIcuAt600YYVoltage_UL
+						PmdName.ShortCircuitBreakingCapacityUlAt600V,
+						PmdName.ShortCircuitBreakingCapacityUlAt600Y347V
 					});
 					break;
-				case UlMainCircuitVoltage._600YY:
-					result.Add(PmdName.BreakingCapacityIcuAt600YYVoltage_UL);
+				case UlMainCircuitVoltage.AC600Y_347:
+					result.Add(PmdName.ShortCircuitBreakingCapacityUlAt600Y347V);
 					break;
 			}
 
@@ -429,7 +429,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (pmdDescr != null && !string.IsNullOrEmpty(mlfb))
 			{
 				var value = PmdHelper.GetPmdValue(mlfb, pmdDescr);
-				if (value != null && value.Type != PmdValueType.Empty)
+				if (value != null && value.Type != PmdValueType.PmdEmpty)
 				{
 					// Boxing through object is needed because a generic Enum constraint allows no
 					// direct cast.
@@ -501,7 +501,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (pmdDescr != null)
 			{
 				var value = PmdHelper.GetPmdValue(mlfb, pmdDescr);
-				if (value != null && value.Type != PmdValueType.Empty)
+				if (value != null && value.Type != PmdValueType.PmdEmpty)
 				{
 					retVal = value.StringValue;
 				}
@@ -536,7 +536,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (pmdDescr != null)
 			{
 				var value = PmdHelper.GetPmdValue(mlfb, pmdDescr);
-				if (value != null && value.Type != PmdValueType.Empty)
+				if (value != null && value.Type != PmdValueType.PmdEmpty)
 				{
 					retVal = value.IntValue;
 				}
@@ -565,7 +565,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				if (pmdDescr != null)
 				{
 					var value = PmdHelper.GetPmdValue(mlfb, pmdDescr);
-					if (value != null && value.Type != PmdValueType.Empty)
+					if (value != null && value.Type != PmdValueType.PmdEmpty)
 					{
 						retVal = value.IntValue;
 						break;
@@ -631,7 +631,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (pmdDescr != null)
 			{
 				var value = PmdHelper.GetPmdValue(mlfb, pmdDescr);
-				if (value != null && value.Type != PmdValueType.Empty)
+				if (value != null && value.Type != PmdValueType.PmdEmpty)
 				{
 					retVal = value.DoubleValue;
 				}
@@ -695,7 +695,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (pmdDescr != null)
 			{
 				var value = PmdHelper.GetPmdValue(mlfb, pmdDescr);
-				if (value != null && value.Type != PmdValueType.Empty)
+				if (value != null && value.Type != PmdValueType.PmdEmpty)
 				{
 					retVal = value.BoolValue;
 				}

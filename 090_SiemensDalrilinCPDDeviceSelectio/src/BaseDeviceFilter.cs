@@ -110,9 +110,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 					bool compareSuccess = false;
 					if (deviceValue != null &&
-						deviceValue.Type != PmdValueType.Empty &&
-						deviceValue.Type != PmdValueType.NoData &&
-						deviceValue.Type != PmdValueType.OnlyPlaceHolders)
+						deviceValue.Type != PmdValueType.PmdEmpty &&
+						deviceValue.Type != PmdValueType.PmdNoData &&
+						deviceValue.Type != PmdValueType.PmdEmpty)
 					{
 						compareSuccess = DoCompare(filter, deviceValue, mlfbId);
 					}
@@ -334,16 +334,16 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					// with data is used; if none has data, the last one tried is returned.
 					if (
 						deviceValue == null ||
-						deviceValue.Type == PmdValueType.NoData ||
-						deviceValue.Type == PmdValueType.OnlyPlaceHolders)
+						deviceValue.Type == PmdValueType.PmdNoData ||
+						deviceValue.Type == PmdValueType.PmdEmpty)
 					{
 						/* if there are obtainable alternatives for leaning process, we take the first one that is found. */
 						foreach (var altPmd in filter.AlternativePmdDescrs)
 						{
 							deviceValue = PmdHelper.GetPmdValue(mlfb, altPmd);
 							if (deviceValue != null &&
-								deviceValue.Type != PmdValueType.NoData &&
-								deviceValue.Type != PmdValueType.OnlyPlaceHolders)
+								deviceValue.Type != PmdValueType.PmdNoData &&
+								deviceValue.Type != PmdValueType.PmdEmpty)
 								break;
 						}
 					}

@@ -31,9 +31,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public string MlfbBaseUnitWithInfeed { get; set; }
         public string MlfbBaseUnitWithoutInfeed { get; set; }
         public string MlfbBaseUnitWithout500VInfeedWithFDIInfeed { get; set; }
-        public BaseET200SPStarterFilterResult(string mlfb, int voltage, int temperature, bool failSafe) : base(mlfb: mlfb, productGroup: PmdProductGroup.PGET200SPStarters, deviceCount: 1)
+        public BaseET200SPStarterFilterResult(string mlfb, int voltage, int temperature, bool failSafe) : base(mlfb: mlfb, productGroup: PmdProductGroup.PmdET200SPStarter, deviceCount: 1)
         {
-            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_SUPPLYVOLTAGE);
+            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Voltage);
             // The starter stores ratings under temperature dependent database keys, so the key is
             // chosen first and then read; false gives the plain rating, true the derated one.
             PmdName tmpPmdName = m_DeviceDataET200SPStarter.GetPmdNameForRatedCurrent(temperature, false);
@@ -47,13 +47,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // for example 690 V gives 0.
             BreakingCapacity = 0;
             if (voltage <= 400)
-                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_IEC_415VAC);
+                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuAt415V);
             else if (voltage <= 500)
-                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_BC_IEC_480VAC);
+                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuAt480V);
 
             // This database value is overwritten right after by the value from StarterET200SP, so
             // only the latter is kept.
-            OverloadCurrentMin = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.DEV_INT_RATED_CURRENT);
+            OverloadCurrentMin = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.OverloadCurrentMin);
             double tmpValue;
             StarterET200SP.OverloadCurrentMin.GetValueFromCpd(mlfb, out tmpValue);
             OverloadCurrentMin = tmpValue;

@@ -52,7 +52,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// BreakingCapacity or the overload currents later leaves them stale.
         /// </summary>
         public BaseGenericProtectionFilterResult(string mlfb, double ratedCurrent, int breakingCapacity, double shortCircuitTripCurrent, int letThroughEnergy, double overloadCurrentMin, double overloadCurrentMax, double factorI2ToIr)
-            : base(PmdProductGroup.ProtDev, mlfb)
+            : base(PmdProductGroup.PmdSinamicsProtDev, mlfb)
         {
             this.RatedCurrent = ratedCurrent;
             this.BreakingCapacity = breakingCapacity;

@@ -77,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
                 // NumberOfPoles is only set by SetDeviceIndependentProperties, so before that call
                 // it is 0 and this lookup uses TwoOrMorePoles.
-                int breakingCapacity = deviceData.GetBreakingCapacityIec(EntryIdForDebugLog, NetVoltage.EffectiveVoltage, NumberOfPoles == 1 ? Common.Poles.OnePole : Common.Poles.TwoOrMorePoles);
+                int breakingCapacity = deviceData.GetBreakingCapacityIec(EntryIdForDebugLog, NetVoltage.EffectiveVoltage, NumberOfPoles == 1 ? Common.Poles.One : Common.Poles.TwoOrMorePoles);
                 if (breakingCapacity <= 0)
                 {
                     throw new InvalidOperationException($"breakingCapacity is {breakingCapacity}");
@@ -91,7 +91,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             get
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                return deviceData.GetNamedStringFromPmd(EntryIdForDebugLog, PmdName.FootNotePropsAndDimensions);
+                return deviceData.GetNamedStringFromPmd(EntryIdForDebugLog, PmdName.SinamicsNote);
             }
         }
 
@@ -101,7 +101,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             get
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                return deviceData.GetNamedDoubleFromPmd(EntryIdForDebugLog, PmdName.MinimumEnclosureVolumeM3);
+                return deviceData.GetNamedDoubleFromPmd(EntryIdForDebugLog, PmdName.SinamicsMinEnclosureVolumeM);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             get
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                return deviceData.GetNamedDoubleFromPmd(EntryIdForDebugLog, PmdName.MinimumEnclosureVolumeFT3);
+                return deviceData.GetNamedDoubleFromPmd(EntryIdForDebugLog, PmdName.SinamicsMinEnclosureVolumeFt);
             }
         }
 
@@ -131,16 +131,16 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (!string.IsNullOrEmpty(entryId))
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                LineSideCurrentOnePhase = deviceData.GetNamedDoubleFromPmd(entryId, PmdName.LineSideCurrentOfOnePhase);
-                LineSideCurrentThreePhase = deviceData.GetNamedDoubleFromPmd(entryId, PmdName.LineSideCurrentOfThreePhase);
-                var phasesSinamics = PhasesSinamicsProtDevices.Default;
+                LineSideCurrentOnePhase = deviceData.GetNamedDoubleFromPmd(entryId, PmdName.SinamicsInputCurrentOnePhase);
+                LineSideCurrentThreePhase = deviceData.GetNamedDoubleFromPmd(entryId, PmdName.SinamicsInputCurrentThreePhase);
+                var phasesSinamics = PhasesSinamicsProtDevices.None;
                 // PhasesSinamics stays Default when the data holds no value for AutoPH, which then
                 // gives 3 poles.
-                deviceData.GetNamedEnumFromPmd<PhasesSinamicsProtDevices>(entryId, PmdName.AutoPH, ref phasesSinamics);
+                deviceData.GetNamedEnumFromPmd<PhasesSinamicsProtDevices>(entryId, PmdName.SinamicsCountPhase, ref phasesSinamics);
                 PhasesSinamics = phasesSinamics;
                 // Both single-phase variants give 1 pole; every other value, Default included,
                 // gives 3.
-                NumberOfPoles = PhasesSinamics == PhasesSinamicsProtDevices.Single || PhasesSinamics == PhasesSinamicsProtDevices.SingleUl ? 1 : 3;
+                NumberOfPoles = PhasesSinamics == PhasesSinamicsProtDevices.One || PhasesSinamics == PhasesSinamicsProtDevices.One ? 1 : 3;
             }
         }
 

@@ -44,10 +44,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
 	        // Defaults that apply when no input args are given. Zero voltage, zero frequency and
 	        // an undefined connection type are passed on to every complemented article.
-	        ControlSupplyVoltageType controlSupplyVoltageType = ControlSupplyVoltageType.Ac;
+	        ControlSupplyVoltageType controlSupplyVoltageType = ControlSupplyVoltageType.AC;
 	        double controlCircuitVoltage = 0;
 	        int frequency = 0;
-	        ConnectionType connectionType = ConnectionType.Undefined;
+	        ConnectionType connectionType = ConnectionType.None;
 			int temperatureInsidePanel = 0;
 
 			if (inputArgs != null)
@@ -64,8 +64,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             foreach (string currentArticle in ArticlesForMlfbRegex)
             {
-                ConnectionType connTypeMain = ConnectionType.Undefined;
-                ConnectionType connTypeControl = ConnectionType.Undefined;
+                ConnectionType connTypeMain = ConnectionType.None;
+                ConnectionType connTypeControl = ConnectionType.None;
                 DeviceSize size = null;
                 DeviceType currentDeviceType;
 
@@ -96,7 +96,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 var tmp = new ComplementedMlfb(MlfbRegex, currentArticle, null, controlSupplyVoltageType, controlCircuitVoltage, frequency, connectionType, currentDeviceType, null, connTypeMain, connTypeControl, size);
-                if (connTypeControl == ConnectionType.Undefined)
+                if (connTypeControl == ConnectionType.None)
                 {
                     // 3RV2 can be plugged without control conn type.
                     tmp.MatchCriterias |= ArticleMatchCriterias.HasConnTypeControl;
@@ -306,12 +306,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		        bool bIsAdvancedUserAdjustable;
 		        switch( m_DeviceData3VA.GetTripUnitClass(tripUnit) )
 		        {
-			        case TripUnitClass3VA.ThermomagneticCharacteristic:
+			        case TripUnitClass3VA.Thermal:
 				        {
 					        bIsAdvancedUserAdjustable = false;
 				        }
 				        break;
-			        case TripUnitClass3VA.ElectronicAdvancedCharacteristic:
+			        case TripUnitClass3VA.Electronic:
 				        {
 					        bIsAdvancedUserAdjustable = true;
 				        }
@@ -362,12 +362,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		        {
 			        // Control connection type was specified, check TAs
 
-			        if (connectionType == ConnectionType.Spring && (regexStrBuil[11] != '2' &&
+			        if (connectionType == ConnectionType.SpringTypeTerminal && (regexStrBuil[11] != '2' &&
 			                                                             regexStrBuil[11] != '3'))
 			        {
 				        ret |= ComplementMlfbResults.AlternativeConnectionTypeMain;
 			        }
-			        else if (connectionType != ConnectionType.Spring && regexStrBuil[11] != '1')
+			        else if (connectionType != ConnectionType.SpringTypeTerminal && regexStrBuil[11] != '1')
 			        {
 				        ret |= ComplementMlfbResults.AlternativeConnectionTypeMain;
 			        }
@@ -387,10 +387,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				        switch (connectionType)
 				        {
-						    case ConnectionType.Spring:
+						    case ConnectionType.SpringTypeTerminal:
 								regexStrBuil[11] = Definitions.MLFB_3RV2_CONNECTIONTYPE_SPRING;
 							        break;
-							    case ConnectionType.Screw:
+							    case ConnectionType.ScrewTerminal:
 							        regexStrBuil[11] = Definitions.MLFB_3RV2_CONNECTIONTYPE_SCREW;
 							        break;
 							    default:

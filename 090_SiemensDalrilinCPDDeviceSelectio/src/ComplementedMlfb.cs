@@ -280,7 +280,7 @@ public class ComplementedMlfb
 
             // A capability whose type is NotApplicable never earns the voltage flag.
             if (controlVoltageCapability is not null
-                && controlVoltageCapability.ControlSupplyVoltageType != ControlSupplyVoltageType.NotApplicable
+                && controlVoltageCapability.ControlSupplyVoltageType != ControlSupplyVoltageType.None
                 && controlVoltageCapability.IsCapable(this.RequestedControlCircuitVoltageType, this.RequestedControlCircuitVoltage, this.RequestedFrequency))
             {
                 this.MatchCriterias |= ArticleMatchCriterias.HasControlVoltage;
@@ -346,8 +346,8 @@ public class ComplementedMlfb
             return connType switch
             {
                 ConnectionType.None => "None",
-                ConnectionType.Screw => "Screw",
-                ConnectionType.Spring => "Spring",
+                ConnectionType.ScrewTerminal => "Screw",
+                ConnectionType.SpringTypeTerminal => "Spring",
                 _ => "Strange",
             };
         }
@@ -360,8 +360,8 @@ public class ComplementedMlfb
             return connType switch
             {
                 ConnectionType.None => "-",
-                ConnectionType.Screw => "Sc",
-                ConnectionType.Spring => "Sp",
+                ConnectionType.ScrewTerminal => "Sc",
+                ConnectionType.SpringTypeTerminal => "Sp",
                 _ => "Strange",
             };
         }

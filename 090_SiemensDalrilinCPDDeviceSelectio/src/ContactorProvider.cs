@@ -109,10 +109,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
 
             // Get input parameter.
-            var controlSupplyVoltageType = ControlSupplyVoltageType.Unknown;
+            var controlSupplyVoltageType = ControlSupplyVoltageType.None;
             var controlCircuitVoltage = 0.0;
             var frequency = 0;
-            var connectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType.Invalid;
+            var connectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType.None;
             int temperatureInsidePanel = 0;
             // With a null inputArgs, the defaults (Unknown type, 0 V, 0 Hz, Invalid connection,
             // panel temperature 0) are what the checks below see.
@@ -133,7 +133,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 ConnectionType articleConnectionTypeMain;
                 ConnectionType articleConnectionTypeControl;
                 ControlVoltageCapability articleControlVoltage;
-                var articleDeviceSize = DalrilinDeviceSize.Unknown;
+                var articleDeviceSize = DalrilinDeviceSize.unknown;
                 // An article matching none of the three prefixes throws and aborts the whole call.
                 // Articles then holds whatever was added before it.
                 if (IsContactor(articleMlfb))
@@ -160,7 +160,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // Check if control voltage and frequency can be complemented by this contactor.
                 // Article will be added only if the article can handle the given control supply type, voltage and frequency.
-                if (articleControlVoltage.ControlSupplyVoltageType != ControlSupplyVoltageType.Unknown
+                if (articleControlVoltage.ControlSupplyVoltageType != ControlSupplyVoltageType.None
                     && articleControlVoltage.IsCapable(controlSupplyVoltageType, controlCircuitVoltage, frequency)
                     && (IsNcContactsForReversing(inputArgs, articleDeviceSize, articleMlfb))
                     && CheckAmbientTemperature(articleMlfb, temperatureInsidePanel))
@@ -302,7 +302,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             articleControlVoltage.FixVoltageType(mlfb);
 
             // UNKNOWN BY DEFAULT ...
-            articleDeviceSize = DalrilinDeviceSize.Unknown;
+            articleDeviceSize = DalrilinDeviceSize.unknown;
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         // other request flags it unless the character is '1'. The S2 screw code is
                         // also '1', so one check covers both size groups. The flag is OR-ed, so
                         // the result stays Ok plus the warning.
-                        if (connectionType == ConnectionType.Spring)
+                        if (connectionType == ConnectionType.SpringTypeTerminal)
                         {
                             if (tmpSb[8] != MLFB_3RT2_S0_CONNECTIONTYPE_SPRING && tmpSb[8] != MLFB_3RT2_S2_CONNECTIONTYPE_SPRING)
                             {
@@ -532,7 +532,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         // terminal type. S00 and S0 use '1' for screw or '2' for spring; S2 and S3
                         // use '1' or '3'. Any other size, or a request that is neither screw nor
                         // spring, assigns Error.
-                        if (connectionType == ConnectionType.Screw)
+                        if (connectionType == ConnectionType.ScrewTerminal)
                         {
                             if (deviceSize == DalrilinDeviceSize.S0 || deviceSize == DalrilinDeviceSize.S00)
                             {
@@ -547,7 +547,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                 tmpRes = ComplementMlfbResults.Error;
                             }
                         }
-                        else if (connectionType == ConnectionType.Spring)
+                        else if (connectionType == ConnectionType.SpringTypeTerminal)
                         {
                             if (deviceSize == DalrilinDeviceSize.S0 || deviceSize == DalrilinDeviceSize.S00)
                             {
@@ -586,9 +586,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 else
                 {
                     // .. physical connection type of control circuit
-                    if (connectionType == ConnectionType.Screw)
+                    if (connectionType == ConnectionType.ScrewTerminal)
                     {
-                        if (deviceSize == DalrilinDeviceSize.S6 || deviceSize == DalrilinDeviceSize.SM6 || deviceSize == DalrilinDeviceSize.S10L)
+                        if (deviceSize == DalrilinDeviceSize.S6 || deviceSize == DalrilinDeviceSize.S6 || deviceSize == DalrilinDeviceSize.S10)
                         {
                             tmpSb[8] = MLFB_3RT1_S6_CONNECTIONTYPE_SCREW;
                         }
@@ -597,9 +597,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             tmpRes = ComplementMlfbResults.Error;
                         }
                     }
-                    else if (connectionType == ConnectionType.Spring)
+                    else if (connectionType == ConnectionType.SpringTypeTerminal)
                     {
-                        if (deviceSize == DalrilinDeviceSize.S6 || deviceSize == DalrilinDeviceSize.SM6 || deviceSize == DalrilinDeviceSize.S10L)
+                        if (deviceSize == DalrilinDeviceSize.S6 || deviceSize == DalrilinDeviceSize.S6 || deviceSize == DalrilinDeviceSize.S10)
                         {
                             tmpSb[8] = MLFB_3RT1_S6_CONNECTIONTYPE_SPRING;
                         }
@@ -643,7 +643,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Empty or non-contactor input gives Unknown. For contactors, the character at index 5
             // of the trimmed text gives the size. "3RT2015" has '1' there and gives S00, and
             // "3RT1056" has '5' and gives S6. Any other character gives Unknown.
-            var deviceSize = DalrilinDeviceSize.Unknown;
+            var deviceSize = DalrilinDeviceSize.unknown;
             regex = TrimRegex(regex);
             if (!string.IsNullOrEmpty(regex))
             {
@@ -667,13 +667,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             deviceSize = DalrilinDeviceSize.S6;
                             break;
                         case '6':
-                            deviceSize = DalrilinDeviceSize.SM6;
+                            deviceSize = DalrilinDeviceSize.S6;
                             break;
                         case '7':
-                            deviceSize = DalrilinDeviceSize.S10L;
+                            deviceSize = DalrilinDeviceSize.S10;
                             break;
                         default:
-                            deviceSize = DalrilinDeviceSize.Unknown;
+                            deviceSize = DalrilinDeviceSize.unknown;
                             break;
                     }
                 }

@@ -11,7 +11,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         public ControlVoltageCapability()
         {
-            ControlSupplyVoltageType = ControlSupplyVoltageType.NA;
+            ControlSupplyVoltageType = ControlSupplyVoltageType.None;
             LowerVoltageDC = 0;
             UpperVoltageDC = 0;
             LowerVoltageAC50 = 0;
@@ -52,13 +52,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             double requestedControlVoltage, int requestedFrequency)
         {
             var isCapable = true;
-            if (requestedControlVoltageType == ControlSupplyVoltageType.NA ||
-                ControlSupplyVoltageType == ControlSupplyVoltageType.NA)
+            if (requestedControlVoltageType == ControlSupplyVoltageType.None ||
+                ControlSupplyVoltageType == ControlSupplyVoltageType.None)
                 return isCapable;
 
             // Both accepts a DC or an AC request; otherwise the stored type must equal the
             // requested one before the range is checked.
-            isCapable = ControlSupplyVoltageType == ControlSupplyVoltageType.Both ||
+            isCapable = ControlSupplyVoltageType == ControlSupplyVoltageType.ACDC ||
                         ControlSupplyVoltageType == requestedControlVoltageType;
             if (!isCapable)
                 return isCapable;
@@ -83,17 +83,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         public void FixVoltageType(string mlfb)
         {
-            var fixType = ControlSupplyVoltageType.NA;
+            var fixType = ControlSupplyVoltageType.None;
             var acValues = LowerVoltageAC50 != 0 || LowerVoltageAC60 != 0;
             var dcValues = LowerVoltageDC != 0;
             if (acValues && dcValues)
-                fixType = ControlSupplyVoltageType.Both;
+                fixType = ControlSupplyVoltageType.ACDC;
             else if (acValues && !dcValues)
                 fixType = ControlSupplyVoltageType.AC;
             else if (!acValues && dcValues)
                 fixType = ControlSupplyVoltageType.DC;
             else if (!acValues && !dcValues)
-                fixType = ControlSupplyVoltageType.NA;
+                fixType = ControlSupplyVoltageType.None;
 
             // The derived type overrides the table value; a mismatch is only logged at debug
             // level, never rejected.

@@ -18,12 +18,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             switch (ccVoltage)
             {
-                case ControlCircuitVoltage.ACV110V: Lower = 110; Upper = 110; IsDC = false; break;
+                case ControlCircuitVoltage.AC110: Lower = 110; Upper = 110; IsDC = false; break;
                 // 220 V nominal covers 220 to 240 V, and 380 V nominal covers 340 to 420 V.
-                case ControlCircuitVoltage.ACV220V: Lower = 220; Upper = 240; IsDC = false; break;
-                case ControlCircuitVoltage.ACV380V: Lower = 340; Upper = 420; IsDC = false; break;
-                case ControlCircuitVoltage.DCV24V:  Lower = 24;  Upper = 24;  IsDC = true;  break;
-                case ControlCircuitVoltage.DCV48V:  Lower = 48;  Upper = 48;  IsDC = true;  break;
+                case ControlCircuitVoltage.AC220_240: Lower = 220; Upper = 240; IsDC = false; break;
+                case ControlCircuitVoltage.ACDC340_420: Lower = 340; Upper = 420; IsDC = false; break;
+                case ControlCircuitVoltage.DC24:  Lower = 24;  Upper = 24;  IsDC = true;  break;
+                case ControlCircuitVoltage.DC48:  Lower = 48;  Upper = 48;  IsDC = true;  break;
             }
         }
     }

@@ -33,7 +33,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		public static readonly int MaximumShortCircuitCurrentUl = 65000;
 
 		public DeviceData3LD()
-			: base(PmdProductGroup.Sentron3LDType)
+			: base(PmdProductGroup.Pmd3LD)
 		{
 		}
 	}

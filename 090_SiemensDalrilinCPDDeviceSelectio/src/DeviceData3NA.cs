@@ -5,7 +5,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 	public class DeviceData3NA : BaseDeviceData
 	{
 		public DeviceData3NA()
-			: base(PmdProductGroup.SiSdProtection3NAType)
+			: base(PmdProductGroup.Pmd3NA)
 		{
 		}
 
@@ -19,17 +19,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			{
 				if (temperature <= 20)
 				{
-					return PmdName.ILong_20_C;
+					return PmdName.RatedCurrentAt20C;
 				}
 
 				if (temperature <= 30)
 				{
-					return PmdName.ILong_30_C;
+					return PmdName.RatedCurrentAt30C;
 				}
 
 				if (temperature <= 40)
 				{
-					return PmdName.ILong_40_C;
+					return PmdName.RatedCurrentAt40C;
 				}
 				else
 				{
@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			}
 			else
 			{
-				return PmdName.ILong_20_C;
+				return PmdName.RatedCurrentAt20C;
 			}
 		}
 	}

@@ -11,13 +11,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 	public class DeviceData3RV : BaseDeviceData
 	{
 		public DeviceData3RV()
-			: base(PmdProductGroup.Dalrilin3RVType)
+			: base(PmdProductGroup.Pmd3RV)
 		{
 		}
 
 		public int GetVoltage(string mlfb) => GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Voltage);
 
-		public int GetVoltageAC3(string mlfb) => GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Voltage_BI);
+		public int GetVoltageAC3(string mlfb) => GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageAC3);
 
 		/// <summary>
 		/// Returns EmptyItem when PMD has no value, so callers always get a defined enum.
@@ -25,7 +25,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		public Application3RV GetApplication(string mlfb)
 		{
 			var applicaton3RV = Application3RV.EmptyItem;
-			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Applications3RV, ref applicaton3RV))
+			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Application, ref applicaton3RV))
 			{
 				applicaton3RV = Application3RV.EmptyItem;
 			}
@@ -33,18 +33,18 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			return applicaton3RV;
 		}
 
-		public double GetTripCurrentIi(string mlfb) => GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.SchnappStromII);
+		public double GetTripCurrentIi(string mlfb) => GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.TripCurrentIi);
 
-		public double GetOverloadCurrentMin(string mlfb) => GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.CurrentMin);
+		public double GetOverloadCurrentMin(string mlfb) => GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.OverloadCurrentMin);
 
-		public double GetOverloadCurrentMax(string mlfb) => GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.CurrentMax);
+		public double GetOverloadCurrentMax(string mlfb) => GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.OverloadCurrentMax);
 
 		public ConnectionTypeMainCircuit3VA GetConnectionTypeMain(string mlfb)
 		{
-			var connectionType = ConnectionTypeMainCircuit3VA.EmptyItem;
-			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Conn3RV, ref connectionType))
+			var connectionType = ConnectionTypeMainCircuit3VA.None;
+			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.ConnectionTypeMainCircuit, ref connectionType))
 			{
-				connectionType = ConnectionTypeMainCircuit3VA.EmptyItem;
+				connectionType = ConnectionTypeMainCircuit3VA.None;
 			}
 
 			return connectionType;
@@ -52,10 +52,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		public DalrilinDeviceSize GetSize(string mlfb)
 		{
-			var size = DalrilinDeviceSize.Empty;
-			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SizeOfProtector, ref size))
+			var size = DalrilinDeviceSize.none;
+			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Size, ref size))
 			{
-				size = DalrilinDeviceSize.Empty;
+				size = DalrilinDeviceSize.none;
 			}
 
 			return size;

@@ -15,7 +15,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// All master-data lookups below read from this product group; the getters pass it with the
         /// order number.
         /// </summary>
-        public DeviceData3VA() : base(PmdProductGroup.V25MO)
+        public DeviceData3VA() : base(PmdProductGroup.Pmd3VA)
         {
         }
         #endregion        
@@ -25,19 +25,19 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         ///<inheritdoc/>
         public int GetVoltageAC(string mlfb)
         {
-            return GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.SO3_0123_0);
+            return GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageAC);
         }
 
         ///<inheritdoc/>
         public double GetOverloadCurrentMin(string mlfb)
         {
-            return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.SO3_0122);
+            return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.OverloadCurrentMin);
         }
 
         ///<inheritdoc/>
         public double GetOverloadCurrentMax(string mlfb)
         {
-            return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.SO3_0121);
+            return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.OverloadCurrentMax);
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>        
         public TripUnitClass3VA GetTripUnitClass(TripUnit3VA tripUnit)
         {
-            TripUnitClass3VA tripUnitClass = TripUnitClass3VA.Undetected;
+            TripUnitClass3VA tripUnitClass = TripUnitClass3VA.None;
             // Trip unit values below 100 count as thermal and values from 100 up as magnetic.
             // Undetected is excluded from the thermal branch but still falls through to the
             // magnetic test, so it is classed by its numeric value.
@@ -56,7 +56,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             else if (tripUnit.ToInt() >= 100)
             {
-                tripUnitClass = TripUnitClass3VA.Magnetic;
+                tripUnitClass = TripUnitClass3VA.Thermal;
             }
 
             return tripUnitClass;
@@ -71,7 +71,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             TripUnit3VA tripUnit = TripUnit3VA.Undetected;
             // If the master data has no usable value for this order number, the result is reset to
             // Undetected rather than keeping whatever the lookup wrote to the out value.
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0258, out tripUnit))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TripUnit, out tripUnit))
             {
                 tripUnit = TripUnit3VA.Undetected;
             }
@@ -89,7 +89,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 case TripUnitClass3VA.Thermal:
                     isThermal = true;
                     break;
-                case TripUnitClass3VA.Magnetic:
+                case TripUnitClass3VA.Electronic:
                     isThermal = false;
                     break;
                 default:
@@ -103,12 +103,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         public Application3VA GetApplication(string mlfb)
         {
-            Application3VA application = Application3VA.Undetected;
+            Application3VA application = Application3VA.None;
             // A failed lookup yields Undetected, so callers can test for that value instead of
             // handling an error.
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0002, out application))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Application, out application))
             {
-                application = Application3VA.Undetected;
+                application = Application3VA.None;
             }
 
             return application;
@@ -119,11 +119,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>            
         public MountingType3VA GetMountingType(string mlfb)
         {
-            MountingType3VA mountingType = MountingType3VA.Undetected;
+            MountingType3VA mountingType = MountingType3VA.None;
             // A failed lookup yields Undetected, the same pattern as the other enum getters.
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0058, out mountingType))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.MountingType, out mountingType))
             {
-                mountingType = MountingType3VA.Undetected;
+                mountingType = MountingType3VA.None;
             }
 
             return mountingType;
@@ -134,10 +134,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>                               
         public DesignOfHandle3VA GetDesignOfHandle(string mlfb)
         {
-            DesignOfHandle3VA designOfHandle = DesignOfHandle3VA.Undetected;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0018, out designOfHandle))
+            DesignOfHandle3VA designOfHandle = DesignOfHandle3VA.None;
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.DesignOfHandle, out designOfHandle))
             {
-                designOfHandle = DesignOfHandle3VA.Undetected;
+                designOfHandle = DesignOfHandle3VA.None;
             }
 
             return designOfHandle;
@@ -148,10 +148,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>     
         public TripUnitFunction3VA GetTripUnitFunction(string mlfb)
         {
-            TripUnitFunction3VA tripUnitFunction = TripUnitFunction3VA.Undetected;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0259, out tripUnitFunction))
+            TripUnitFunction3VA tripUnitFunction = TripUnitFunction3VA.None;
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TripUnitFunction, out tripUnitFunction))
             {
-                tripUnitFunction = TripUnitFunction3VA.Undetected;
+                tripUnitFunction = TripUnitFunction3VA.None;
             }
 
             return tripUnitFunction;
@@ -162,10 +162,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>      
         public NConductorProtection3VA GetNConductorProtection(string mlfb)
         {
-            NConductorProtection3VA nConductorProtection = NConductorProtection3VA.Undetected;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0057, out nConductorProtection))
+            NConductorProtection3VA nConductorProtection = NConductorProtection3VA.None;
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.NConductorProtection, out nConductorProtection))
             {
-                nConductorProtection = NConductorProtection3VA.Undetected;
+                nConductorProtection = NConductorProtection3VA.None;
             }
 
             return nConductorProtection;
@@ -176,7 +176,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>              
         public bool IsHundertPercentRated(string mlfb)
         {
-            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.SO3_0038);
+            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.HundertPercentRated);
         }
 
         /// <summary>
@@ -343,10 +343,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         public ConnectionTypeMainCircuit3VA GetConnectionTypeMainCircuit(string mlfb)
         {
-            ConnectionTypeMainCircuit3VA conNetTypMainCircuit = ConnectionTypeMainCircuit3VA.Undetected;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.SO3_0009, out conNetTypMainCircuit))
+            ConnectionTypeMainCircuit3VA conNetTypMainCircuit = ConnectionTypeMainCircuit3VA.None;
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.ConnectionTypeMainCircuit, out conNetTypMainCircuit))
             {
-                conNetTypMainCircuit = ConnectionTypeMainCircuit3VA.Undetected;
+                conNetTypMainCircuit = ConnectionTypeMainCircuit3VA.None;
             }
 
             return conNetTypMainCircuit;
@@ -357,7 +357,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>         
         public int GetFrameSize(string mlfb)
         {
-            return GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.SO3_0025);
+            return GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.FrameSize);
         }
 
         /// <summary>
@@ -365,7 +365,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>         
         public bool GetWithDisplay(string mlfb)
         {
-            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.SO3_0271);
+            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.WithDisplay);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>         
         public bool GetWithCommunication(string mlfb)
         {
-            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.SO3_0270);
+            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.WithCommunication);
         }
 
         /// <summary>
@@ -381,7 +381,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>         
         public bool GetWithMetering(string mlfb)
         {
-            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.SO3_0273);
+            return GetNamedBoolFromPmd(ProductGroup, mlfb, PmdName.WithMetering);
         }
         #endregion
 

@@ -14,7 +14,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// <summary>
         /// Rated currents for power sockets are read from this product group's master data.
         /// </summary>
-        public DeviceData5SU() : base(PmdProductGroup.V61MO)
+        public DeviceData5SU() : base(PmdProductGroup.Pmd5SU)
         {
         }
         #endregion
@@ -30,15 +30,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 if (temperature <= 20)
                 {
-                    pmdName = PmdName.SX6_0100;
+                    pmdName = PmdName.RatedCurrent;
                 }
                 else if (temperature <= 30)
                 {
-                    pmdName = PmdName.SX6_0101;
+                    pmdName = PmdName.RatedCurrentAt30C;
                 }
                 else if (temperature <= 40)
                 {
-                    pmdName = PmdName.SX6_0102;
+                    pmdName = PmdName.RatedCurrentAt40C;
                 }
                 else
                 {
@@ -49,7 +49,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 // Without temperature dependence the same value as the lowest band is used,
                 // whatever temperature is passed.
-                pmdName = PmdName.SX6_0100;
+                pmdName = PmdName.RatedCurrent;
             }
             return pmdName;
         }
@@ -61,13 +61,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         public static readonly IEnumerable<PowerSocketProperties> PowerSockets = new List<PowerSocketProperties>
         {
-        new() { Mlfb = "5TE6800", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.FourPole, Color = "grey", Protection = "SUHUKO", PowerSocketStandard = PowerSocketStandard.TJ11 },
-        new() { Mlfb = "5TE6801", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.FourPole, Color = "grey", Protection = "SUHUKO" , PowerSocketStandard = PowerSocketStandard.TJ11, Cover = "hinged lid"},
-        new() { Mlfb = "5TE6810", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.FourPole, Color = "yellow", Protection = "SUHUKO", PowerSocketStandard = PowerSocketStandard.TJ11 },
-        new() { Mlfb = "5TE6802", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.FourPole, Version = "Italy" },
-        new() { Mlfb = "5TE6803", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.FourPole, PowerSocketStandard = PowerSocketStandard.T12 },
-        new() { Mlfb = "5TE68062CC", RatedCurrent = 16.0, Voltage = 250.0, Pole = Poles.FourPole, PowerSocketStandard = PowerSocketStandard.CEEChris },
-        new() { RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.FourPole },
+        new() { Mlfb = "5TE6800", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, Color = "grey", Protection = "SUHUKO", PowerSocketStandard = PowerSocketStandard.TJ11 },
+        new() { Mlfb = "5TE6801", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, Color = "grey", Protection = "SUHUKO" , PowerSocketStandard = PowerSocketStandard.TJ11, Cover = "hinged lid"},
+        new() { Mlfb = "5TE6810", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, Color = "yellow", Protection = "SUHUKO", PowerSocketStandard = PowerSocketStandard.TJ11 },
+        new() { Mlfb = "5TE6802", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, Version = "Italy" },
+        new() { Mlfb = "5TE6803", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, PowerSocketStandard = PowerSocketStandard.T12 },
+        new() { Mlfb = "5TE68062CC", RatedCurrent = 16.0, Voltage = 250.0, Pole = Poles.Four, PowerSocketStandard = PowerSocketStandard.CEEChris },
+        new() { RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four },
         };
     }
 }

@@ -9,7 +9,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
     public class DeviceData5SY : BaseDeviceData
     {
         #region Constructor
-        public DeviceData5SY() : base(PmdProductGroup.V62MO)
+        public DeviceData5SY() : base(PmdProductGroup.Pmd5SY)
         {
         }
 
@@ -31,15 +31,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // temperature dependence the lowest band's value is always used.
                 if (temperature <= 30)
                 {
-                    pmdName = PmdName.SX6_0100;
+                    pmdName = PmdName.RatedCurrent;
                 }
                 else if (temperature <= 35)
                 {
-                    pmdName = PmdName.SX6_0103;
+                    pmdName = PmdName.RatedCurrentAt35C;
                 }
                 else if (temperature <= 40)
                 {
-                    pmdName = PmdName.SX6_0102;
+                    pmdName = PmdName.RatedCurrentAt40C;
                 }
                 else
                 {
@@ -48,7 +48,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             else
             {
-                pmdName = PmdName.SX6_0100;
+                pmdName = PmdName.RatedCurrent;
             }
 
             return pmdName;

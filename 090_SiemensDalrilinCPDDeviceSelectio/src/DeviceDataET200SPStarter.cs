@@ -159,7 +159,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 
 
-        public DeviceDataET200SPStarter() : base(PmdProductGroup.MotorStarterET200SP)
+        public DeviceDataET200SPStarter() : base(PmdProductGroup.PmdET200SPStarter)
         {
         }
 
@@ -174,16 +174,16 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (useTemperatureDependendCurrent)
             {
                 if (temperature <= 40)
-                    pmdName = PmdName.MotorAmpsMin;
+                    pmdName = PmdName.OverloadCurrentMin;
                 else pmdName = base.GetPmdNameForRatedCurrent(temperature, useTemperatureDependendCurrent);
             }
-            else pmdName = PmdName.MotorAmpsMin;
+            else pmdName = PmdName.OverloadCurrentMin;
             return pmdName;
         }
 
         public double GetOverloadCurrentMax(string mlfb)
         {
-            return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.MotorAmpsMax);
+            return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.OverloadCurrentMax);
         }
 
         /// <summary>
@@ -285,15 +285,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             int maximumTemperature = -1000;
 
-            if (current <= CurrentsForMaxTemperature.Last() && mountingPosition != MountingPosition.Undefined &&
-                startType != StartType.Undefined)
+            if (current <= CurrentsForMaxTemperature.Last() && mountingPosition != MountingPosition.None &&
+                startType != StartType.None)
             {
                 IList<int> temperatureLimits;
                 if (mountingPosition == MountingPosition.Horizontal)
-                    temperatureLimits = (startType == StartType.DirectStarting)
+                    temperatureLimits = (startType == StartType.Direct)
                         ? MaxTemperaturesForHorizontalDirect
                         : MaxTemperaturesForHorizontalReverse;
-                else temperatureLimits = (startType == StartType.DirectStarting)
+                else temperatureLimits = (startType == StartType.Direct)
                         ? MaxTemperaturesForVerticalDirect
                         : MaxTemperaturesForVerticalReverse;
 
@@ -318,7 +318,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public static int GetMaximumTemperature(int altitude, MountingPosition mountingPosition)
         {
             int maximumTemperature = -1000;
-            if (altitude <= MaximumAltitude && mountingPosition != MountingPosition.Undefined)
+            if (altitude <= MaximumAltitude && mountingPosition != MountingPosition.None)
             {
                 if (mountingPosition == MountingPosition.Horizontal)
                 {
@@ -364,17 +364,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             string mlfb = "";
 
-            if (current <= MaximumCurrentForFanRequirement && mountingPosition != MountingPosition.Undefined &&
-                startType != StartType.Undefined)
+            if (current <= MaximumCurrentForFanRequirement && mountingPosition != MountingPosition.None &&
+                startType != StartType.None)
             {
                 int minimumTemperature = -1000;
 
                 IList<int> temperatureLimits;
                 if (mountingPosition == MountingPosition.Horizontal)
-                    temperatureLimits = (startType == StartType.DirectStarting)
+                    temperatureLimits = (startType == StartType.Direct)
                         ? MinTemperaturesForFanHorizontalDirect
                         : MinTemperaturesForFanHorizontalReverse;
-                else temperatureLimits = (startType == StartType.DirectStarting)
+                else temperatureLimits = (startType == StartType.Direct)
                         ? MinTemperaturesForFanVerticalDirect
                         : MinTemperaturesForFanVerticalReverse;
 

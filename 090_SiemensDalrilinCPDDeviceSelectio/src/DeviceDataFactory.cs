@@ -21,33 +21,33 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             BaseDeviceData d = null;
             switch (productgroup)
             {
-                case PmdDataLib.Common.PmdProductGroup.SolidStateSwitch:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3LD:
                     d = new DeviceData3LD();
                     break;
-                case PmdDataLib.Common.PmdProductGroup.MccbCommon:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3NA:
                     d = new DeviceData3NA();
                     break;
-                case PmdDataLib.Common.PmdProductGroup.CircuitBreaker3VA:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3VA:
                     d = new DeviceData3VA();
                     break;
-                case PmdDataLib.Common.PmdProductGroup.Motorprotector:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3RV:
                     d = new DeviceData3RV();
                     break;
-                case PmdDataLib.Common.PmdProductGroup.OverloadRelay3IN:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3RU:
                     break;
-                case PmdDataLib.Common.PmdProductGroup.CoordinationType:
+                case PmdDataLib.Common.PmdProductGroup.PmdMasterTable:
                     break;
-                case PmdDataLib.Common.PmdProductGroup.WeldingContactor:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3RT:
                     break;
-                case PmdDataLib.Common.PmdProductGroup.FuseSwitch3KL:
+                case PmdDataLib.Common.PmdProductGroup.Pmd3KF:
                     break;
-                case PmdDataLib.Common.PmdProductGroup.Circuitbreaker5SY:
+                case PmdDataLib.Common.PmdProductGroup.Pmd5SY:
                     d = new DeviceData5SY();
                     break;
-                case PmdDataLib.Common.PmdProductGroup.CircuitBreaker5SUMiniature:
+                case PmdDataLib.Common.PmdProductGroup.Pmd5SU:
                     d = new DeviceData5SU();
                     break;
-                case PmdDataLib.Common.PmdProductGroup.MotorStarterET200SP:
+                case PmdDataLib.Common.PmdProductGroup.PmdET200SPStarter:
                     d = new DeviceDataET200SPStarter();
                     break;
 

@@ -16,26 +16,26 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         public static readonly IReadOnlyList<InrushCurrentRatioDescr> InrushCurrentRatioDescrs = new List<InrushCurrentRatioDescr>
         {
-            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.IE1, 1.4),
-            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.IE1, 1.5),
-            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.IE1, 1.6),
-            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.IE1, 1.6),
-            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.IE1, 1.7),
-            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.IE2, 1.4),
-            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.IE2, 1.5),
-            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.IE2, 1.6),
-            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.IE2, 1.6),
-            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.IE2, 1.7),
-            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.IE3, 1.5),
-            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.IE3, 1.6),
-            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.IE3, 1.7),
-            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.IE3, 1.8),
-            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.IE3, 1.9),
-            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.IE4, 1.6),
-            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.IE4, 1.7),
-            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.IE4, 1.8),
-            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.IE4, 1.8),
-            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.IE4, 1.9)
+            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.Ie1, 1.4),
+            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.Ie1, 1.5),
+            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.Ie1, 1.6),
+            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.Ie1, 1.6),
+            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.Ie1, 1.7),
+            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.Ie2, 1.4),
+            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.Ie2, 1.5),
+            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.Ie2, 1.6),
+            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.Ie2, 1.6),
+            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.Ie2, 1.7),
+            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.Ie3, 1.5),
+            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.Ie3, 1.6),
+            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.Ie3, 1.7),
+            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.Ie3, 1.8),
+            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.Ie3, 1.9),
+            new InrushCurrentRatioDescr(40, 370, MotorEfficiencyClass.Ie4, 1.6),
+            new InrushCurrentRatioDescr(550, 5500, MotorEfficiencyClass.Ie4, 1.7),
+            new InrushCurrentRatioDescr(7500, 15000, MotorEfficiencyClass.Ie4, 1.8),
+            new InrushCurrentRatioDescr(18500, 90000, MotorEfficiencyClass.Ie4, 1.8),
+            new InrushCurrentRatioDescr(110000, 1000000, MotorEfficiencyClass.Ie4, 1.9)
         };
 
         public class InrushCurrentRatioDescr

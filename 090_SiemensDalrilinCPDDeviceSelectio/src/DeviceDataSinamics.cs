@@ -27,7 +27,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         private static readonly ConcurrentDictionary<string, List<SinamicsProperties>> m_PartialSinamicsMlfbToProperties = new ConcurrentDictionary<string, List<SinamicsProperties>>();
 
-        public DeviceDataSinamics() : base(PmdProductGroup.Sinamics)
+        public DeviceDataSinamics() : base(PmdProductGroup.PmdSinamicsProtDev)
         {
         }
 
@@ -44,7 +44,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // voltage checks below would find nothing.
             if (GetAssignmentTableEntries(sinamicsMlfb).Count == 0)
             {
-                reasons.AddReason(ReasonNoResult.SinamicsMlfbNotFoundInAssignmentTable, PmdProductGroup.Sinamics.GetDescription(), sinamicsMlfb);
+                reasons.AddReason(ReasonNoResult.SinamicsMlfbNotFoundInAssignmentTable, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb);
 
                 return reasons;
             }
@@ -53,7 +53,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // the infeed checks still run.
             if (!IsSupportedByAssignementTable(sinamicsMlfb, infeedStandard, sinamicsVoltage, sinamicsPoleCount))
             {
-                reasons.AddReason(ReasonNoResult.SinamicsConfigurationNotCoveredByAssignmentTable, PmdProductGroup.Sinamics.GetDescription(), sinamicsMlfb, $"{sinamicsVoltage} V, {sinamicsPoleCount} P");
+                reasons.AddReason(ReasonNoResult.SinamicsConfigurationNotCoveredByAssignmentTable, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb, $"{sinamicsVoltage} V, {sinamicsPoleCount} P");
             }
 
             // The infeed is incompatible when its effective voltage is outside the table ranges,
@@ -63,7 +63,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 sinamicsFrequency != infeedFrequency ||
                 sinamicsAltitude < infeedAltitude || MaximumAltitude < infeedAltitude)
             {
-                reasons.AddReason(ReasonNoResult.DeviceIncompatibleToInfeed, PmdProductGroup.Sinamics.GetDescription(), sinamicsMlfb);
+                reasons.AddReason(ReasonNoResult.DeviceIncompatibleToInfeed, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb);
             }
 
             return reasons;
@@ -83,7 +83,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Altitude above MaximumAltitude fails at once, before any table lookup.
             if (infeedAltitude > MaximumAltitude)
             {
-                reasons.AddReason(ReasonNoResult.DeviceIncompatibleToInfeed, PmdProductGroup.Sinamics.GetDescription(), sinamicsMlfb);
+                reasons.AddReason(ReasonNoResult.DeviceIncompatibleToInfeed, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb);
                 return reasons;
             }
 
@@ -109,7 +109,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             if (!found)
             {
-                reasons.AddReason(ReasonNoResult.DeviceIncompatibleToInfeed, PmdProductGroup.Sinamics.GetDescription(), sinamicsMlfb);
+                reasons.AddReason(ReasonNoResult.DeviceIncompatibleToInfeed, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb);
             }
             return reasons;
         }
@@ -121,7 +121,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             if (sinamicsMaxTemperature < airTemperatureLoad)
             {
-                selectionFailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, PmdProductGroup.Sinamics.GetDescription(), airTemperatureLoad);
+                selectionFailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), airTemperatureLoad);
             }
 
             // Only pole counts 1 and 3 are accepted. Any other count adds a reason but does not
@@ -133,7 +133,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 case 3:
                     break;
                 default:
-                    selectionFailureReasons.AddReason(ReasonNoResult.PhaseConnectionNotSupported, PmdProductGroup.Sinamics.GetDescription(), sinamicsPoleCount);
+                    selectionFailureReasons.AddReason(ReasonNoResult.PhaseConnectionNotSupported, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsPoleCount);
                     break;
             }
 
@@ -195,7 +195,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 throw new InvalidOperationException($"device type {protDevMlfbRegex.DashedWithTerminals} not supported as SINAMICS protection device (no DeviceData)");
             }
             var mlfbToSearch = new Regex(protDevMlfbRegex);
-            var isThreePoleConnection = poles == Poles.TwoPoleNeutralConductor || poles == Poles.ThreePole;
+            var isThreePoleConnection = poles == Poles.ThreePlusNeutral || poles == Poles.Three;
             foreach (var entry in tableEntries)
             {
                 var table = new SinamicsProperties(entry);
@@ -209,13 +209,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // A one-phase or one-or-three-phase table entry is what a three-pole or
                     // two-pole-with-neutral connection has to match. The two flags must be equal
                     // for an entry to count.
-                    var isSinamivTableThreePoleConnection = table.PhaseCount == PhasesSinamicsProtDevices.OnePhase || table.PhaseCount == PhasesSinamicsProtDevices.OnePhase_or_ThreePhase;
+                    var isSinamivTableThreePoleConnection = table.PhaseCount == PhasesSinamicsProtDevices.One || table.PhaseCount == PhasesSinamicsProtDevices.OneOrThree;
                     if (mlfbToSearch.IsMatch(table.ProtDevMlfbRegEx.DashedWithoutTerminals) && isThreePoleConnection == isSinamivTableThreePoleConnection && standard == table.Standard)
                     {
                         // The three-pole and two-pole-with-neutral connections are checked against
                         // ik1max; every other connection is checked against ik3max.
                         var ikForDevice = ik3max;
-                        if (poles == Poles.TwoPoleNeutralConductor || poles == Poles.ThreePole)
+                        if (poles == Poles.ThreePlusNeutral || poles == Poles.Three)
                         {
                             ikForDevice = ik1max;
                         }
@@ -310,32 +310,32 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 var allProperties = new List<SinamicsProperties>();
                 foreach (var entry in tableEntries)
                 {
-                    var phaseCount = PhasesSinamicsProtDevices.Unspecified;
-                    GetNamedEnumFromPmd(entry, PmdName.Dalrilin_Infeed_SINAMICS_NumberOfPhasesInputOutput_ID2326,
+                    var phaseCount = PhasesSinamicsProtDevices.None;
+                    GetNamedEnumFromPmd(entry, PmdName.SinamicsCountPhase,
                         ref phaseCount);
                     
                     cancellationToken.ThrowIfCancellationRequested();
 
-                    var minVoltage = GetNamedIntFromPmd(PmdProductGroup.Sinamics, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_OperationVoltageMin_ID485);
-                    var maxVoltage = GetNamedIntFromPmd(PmdProductGroup.Sinamics, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_OperationVoltageMax_ID484);
-                    var voltage = GetNamedIntFromPmd(PmdProductGroup.Sinamics, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_Voltage);
-                    var linesideCurrentMin = GetNamedDoubleFromPmd(PmdProductGroup.Sinamics, entry,
+                    var minVoltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
+                        PmdName.MinVoltage);
+                    var maxVoltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
+                        PmdName.MaxVoltage);
+                    var voltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
+                        PmdName.Voltage);
+                    var linesideCurrentMin = GetNamedDoubleFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
                         PmdName.Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMin_ID2401);
-                    var linesideCurrentMed = GetNamedDoubleFromPmd(PmdProductGroup.Sinamics, entry,
+                    var linesideCurrentMed = GetNamedDoubleFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
                         PmdName.Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMed_ID2402);
-                    var linesideCurrentMax = GetNamedDoubleFromPmd(PmdProductGroup.Sinamics, entry,
+                    var linesideCurrentMax = GetNamedDoubleFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
                         PmdName.Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMax_ID2403);
-                    var mlfb = GetNamedStringFromPmd(PmdProductGroup.Sinamics, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_Articleno2310_ID2310);
-                    var protDevMlfb = GetNamedStringFromPmd(PmdProductGroup.Sinamics, entry,
-                        PmdName.ProtDev_Sinamics_MlfbRegEx);
-                    var sinamicsType = GetNamedStringFromPmd(PmdProductGroup.Sinamics, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_SIZEarticleno2425_ID2425);
-                    var standard = NetStandard.Unspecified;
-                    GetNamedEnumFromPmd(entry, PmdName.Dalrilin_Infeed_SINAMICS_CountryVersion_ID2362, ref standard);
+                    var mlfb = GetNamedStringFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
+                        PmdName.SinamicsVfdMlfb);
+                    var protDevMlfb = GetNamedStringFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
+                        PmdName.SinamicsProtDevMlfb);
+                    var sinamicsType = GetNamedStringFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
+                        PmdName.SinamicsSize);
+                    var standard = NetStandard.None;
+                    GetNamedEnumFromPmd(entry, PmdName.SinamicsNorm, ref standard);
 
                     // Entries with no article number, no positive maximum voltage, no phase count
                     // or another standard are dropped before caching.
@@ -380,30 +380,30 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             var tableEntries = GetAssignmentTableEntries(sinamicsMlfb);
             foreach (var entry in tableEntries)
             {
-                var entryNetStandard = NetStandard.Unspecified;
-                GetNamedEnumFromPmd(entry, PmdName.Dalrilin_Infeed_SINAMICS_CountryVersion_ID2362, ref entryNetStandard);
+                var entryNetStandard = NetStandard.None;
+                GetNamedEnumFromPmd(entry, PmdName.SinamicsNorm, ref entryNetStandard);
                 if (entryNetStandard == netStandard)
                 {
-                    var minVoltage = GetNamedIntFromPmd(PmdProductGroup.Sinamics, entry, PmdName.Dalrilin_Infeed_SINAMICS_OperationVoltageMin_ID485);
-                    var maxVoltage = GetNamedIntFromPmd(PmdProductGroup.Sinamics, entry, PmdName.Dalrilin_Infeed_SINAMICS_OperationVoltageMax_ID484);
-                    var phaseCount = PhasesSinamicsProtDevices.Unspecified;
-                    GetNamedEnumFromPmd(entry, PmdName.Dalrilin_Infeed_SINAMICS_NumberOfPhasesInputOutput_ID2326, ref phaseCount);
+                    var minVoltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry, PmdName.MinVoltage);
+                    var maxVoltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry, PmdName.MaxVoltage);
+                    var phaseCount = PhasesSinamicsProtDevices.None;
+                    GetNamedEnumFromPmd(entry, PmdName.SinamicsCountPhase, ref phaseCount);
 
                     var phaseCounts = new List<int>();
 
                     switch (phaseCount)
                     {
-                        case PhasesSinamicsProtDevices.OnePhase:
+                        case PhasesSinamicsProtDevices.One:
                             phaseCounts.Add(1);
                             break;
-                        case PhasesSinamicsProtDevices.TwoPhasesNeutralConductor:
+                        case PhasesSinamicsProtDevices.Two:
                             // A two-phase-with-neutral entry of the requested standard throws, so
                             // the whole lookup fails rather than skipping that entry.
                             throw new InvalidOperationException("2 phase is currently not supported for SINAMICS");
                         case PhasesSinamicsProtDevices.Three:
                             phaseCounts.Add(3);
                             break;
-                        case PhasesSinamicsProtDevices.OnePhase_or_ThreePhase:
+                        case PhasesSinamicsProtDevices.OneOrThree:
                             phaseCounts.Add(1);
                             phaseCounts.Add(3);
                             break;
@@ -477,7 +477,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             foreach (var properties in allProperties)
             {
                 // filter for supported voltages:
-                if (properties.PhaseCount == PhasesSinamicsProtDevices.OnePhase_or_ThreePhase)
+                if (properties.PhaseCount == PhasesSinamicsProtDevices.OneOrThree)
                 {
                     // for 1 phase the line-to-line voltage is used
                     AddIfVoltageFitsForPhaseCount(netStandard, infeedVoltage, supportedEntries, properties, 1);
@@ -489,7 +489,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // for 3 phase the line-to-line voltage is used
                     AddIfVoltageFitsForPhaseCount(netStandard, infeedVoltage, supportedEntries, properties, 3);
                 }
-                else if (properties.PhaseCount == PhasesSinamicsProtDevices.OnePhase)
+                else if (properties.PhaseCount == PhasesSinamicsProtDevices.One)
                 {
                     // for 1 phase the line-to-line voltage is used
                     AddIfVoltageFitsForPhaseCount(netStandard, infeedVoltage, supportedEntries, properties, 1);
@@ -514,10 +514,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // adds a device keeps its entry id.
                 if (!protDevMlfbs.Contains(mlfbWithoutTerm))
                 {
-                    var application = Application3VA.Default;
+                    var application = Application3VA.None;
                     if (diazedApplication)
                     {
-                        GetNamedEnumFromPmd(PmdProductGroup.Circuitbreakers_3VAControls_3RV2, mlfbWithoutTerm, PmdName.CPD_3VA_Application, ref application);
+                        GetNamedEnumFromPmd(PmdProductGroup.Pmd3VA, mlfbWithoutTerm, PmdName.Application, ref application);
                     }
 
                     if (!diazedApplication || application == Application3VA.Diazed)

@@ -13,7 +13,7 @@ public class DeviceDataSitop : BaseDeviceData
     /// Initializes a new instance of the <see cref="DeviceDataSitop"/> class.
     /// </summary>
     public DeviceDataSitop()
-        : base(PmdProductGroup.SITOP) { }
+        : base(PmdProductGroup.PmdSitop) { }
 
     /// <summary>
     /// Returns the rated current of the Sitop
@@ -31,7 +31,7 @@ public class DeviceDataSitop : BaseDeviceData
 
         // Only these phase and pole combinations have a lookup. Any other one, or a net voltage
         // other than 400, 500 or 690, leaves the result at -1.
-        if (phaseConnection is Poles.TWO_OF_THREE or Poles.SINGLE)
+        if (phaseConnection is Poles.TWO_OF_THREE or Poles.One)
         {
             switch (netVoltage)
             {
@@ -166,7 +166,7 @@ public class DeviceDataSitop : BaseDeviceData
         PhasesSitop output = PhasesSitop.SINGLE;
 
         if (
-            GetNamedEnumFromPmd(sitopMlfb, PmdName.PhasesSITOP, ref output)
+            GetNamedEnumFromPmd(sitopMlfb, PmdName.PhaseConnections, ref output)
             && output is PhasesSitop.TWO_PHASE or PhasesSitop.TWO_OR_THREE or PhasesSitop.EXTENDABLE_TO_2_3
         )
         {
@@ -204,7 +204,7 @@ public class DeviceDataSitop : BaseDeviceData
                 case 1: // 1 pole
                     // 2, 3 or 2+3
                     phaseConnections.Add(Poles.TWO_OF_THREE);
-                    phaseConnections.Add(Poles.SINGLE);
+                    phaseConnections.Add(Poles.One);
                     if (IsTwoPhaseCapable(sitopMlfb))
                     {
                         // 2 phase
@@ -246,7 +246,7 @@ public class DeviceDataSitop : BaseDeviceData
                 // 2, 3 or 2+3, 2 phase
                 if (
                     phaseConnection != Poles.TWO_OF_THREE
-                    && phaseConnection != Poles.SINGLE
+                    && phaseConnection != Poles.One
                     && phaseConnection != Poles.THREE_X_ONE_PHASE
                 )
                 {
@@ -311,7 +311,7 @@ public class DeviceDataSitop : BaseDeviceData
         switch (phaseConnection)
         {
             case Poles.TWO_OF_THREE:
-            case Poles.SINGLE:
+            case Poles.One:
                 // For line-to-line wiring on a single-phase unit, the phase voltage is checked
                 // instead. For example, 400 V becomes (int)(400 / √3) = 230 V, because the cast
                 // truncates.
@@ -328,7 +328,7 @@ public class DeviceDataSitop : BaseDeviceData
             default:
                 res.AddReason(
                     ReasonNoResult.DeviceIncompatibleToInfeed,
-                    EnumUtility.GetDescription(PmdProductGroup.SITOP),
+                    EnumUtility.GetDescription(PmdProductGroup.PmdSitop),
                     sitopMlfb
                 );
                 break;
@@ -340,13 +340,13 @@ public class DeviceDataSitop : BaseDeviceData
             res = CheckSitopForVoltage(sitopMlfb, netVoltage);
         }
 
-        int alt = GetNamedIntFromPmd(sitopMlfb, PmdName.CondAltitudeInstallationSite);
+        int alt = GetNamedIntFromPmd(sitopMlfb, PmdName.InstallationAltitudeMax);
         // An altitude of 0 or below means no limit is stored, and the check is skipped.
         if (!res.HasFailureReason && alt > 0 && alt < altitude)
         {
             res.AddReason(
                 ReasonNoResult.AltitudeNotSupportedByProductGroup,
-                EnumUtility.GetDescription(PmdProductGroup.SITOP),
+                EnumUtility.GetDescription(PmdProductGroup.PmdSitop),
                 altitude,
                 alt
             );
@@ -358,7 +358,7 @@ public class DeviceDataSitop : BaseDeviceData
             {
                 res.AddReason(
                     ReasonNoResult.DeviceIncompatibleToInfeed,
-                    EnumUtility.GetDescription(PmdProductGroup.SITOP),
+                    EnumUtility.GetDescription(PmdProductGroup.PmdSitop),
                     sitopMlfb
                 );
             }
@@ -380,12 +380,12 @@ public class DeviceDataSitop : BaseDeviceData
         SelectionFailureReasons res = CheckSitopForInfeed(sitopMlfb, voltage, phaseConnection, altitude);
 
         sitopMlfb = (sitopMlfb != null) ? sitopMlfb.Replace("-", "", StringComparison.InvariantCulture) : "";
-        int temp = GetNamedIntFromPmd(sitopMlfb, PmdName.CondAmbientTemperature);
+        int temp = GetNamedIntFromPmd(sitopMlfb, PmdName.AmbientTemperatureMax);
         if (!res.HasFailureReason && temp > 0 && temp < temperature)
         {
             res.AddReason(
                 ReasonNoResult.TemperatureNotSupportedByProductGroup,
-                EnumUtility.GetDescription(PmdProductGroup.SITOP),
+                EnumUtility.GetDescription(PmdProductGroup.PmdSitop),
                 temperature,
                 temp
             );
@@ -404,21 +404,21 @@ public class DeviceDataSitop : BaseDeviceData
         SelectionFailureReasons res = new SelectionFailureReasons();
 
         sitopMlfb = (sitopMlfb != null) ? sitopMlfb.Replace("-", "", StringComparison.InvariantCulture) : "";
-        int netVoltageTnMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeTNMinAC);
-        int netVoltageItMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeITMinAC);
+        int netVoltageTnMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMin1);
+        int netVoltageItMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMin2);
         if (netVoltageTnMin <= 0)
         {
             netVoltageTnMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeTNNominalMinAC);
         }
 
-        int netVoltageTnMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeTNMaxAC);
-        int netVoltageItMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeITMaxAC);
+        int netVoltageTnMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax1);
+        int netVoltageItMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax2);
         if (netVoltageTnMax <= 0)
         {
             netVoltageTnMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeTNNominalMaxAC);
         }
 
-        int maxVoltage = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeAbsoluteMaxAC);
+        int maxVoltage = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax0);
 
         if (
             (netVoltageTnMin <= operationalVoltage && operationalVoltage <= netVoltageTnMax)
@@ -584,7 +584,7 @@ public class DeviceDataSitop : BaseDeviceData
                     break;
 
                 case Poles.STAR_DELTA:
-                case Poles.SINGLE:
+                case Poles.One:
                     AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_ThreePhase_MCB_S3);
                     break;
             }
@@ -632,7 +632,7 @@ public class DeviceDataSitop : BaseDeviceData
         {
             // This reads from the protection-device product group rather than the SITOP group,
             // keyed by the SITOP article number.
-            string mlfb = GetNamedStringFromPmd(PmdProductGroup.SITOP_PROTECTION_DEVICES, sitopMlfb, pmdName);
+            string mlfb = GetNamedStringFromPmd(PmdProductGroup.PmdSitopProtDev, sitopMlfb, pmdName);
             if (!string.IsNullOrEmpty(mlfb))
             {
                 mlfbs.Add(

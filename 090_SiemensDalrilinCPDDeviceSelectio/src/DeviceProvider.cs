@@ -142,7 +142,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 capability.TemperatureMin = intValue;
             }
 
-            if (productDescr.TryGetValue(PmdName.MaximumInstallationAltitude, out descr) &&
+            if (productDescr.TryGetValue(PmdName.InstallationAltitudeMax, out descr) &&
                 descr.GetValueFromCpd(mlfb, out intValue))
             {
                 capability.InstallationAltitudeMax = intValue;
@@ -503,18 +503,18 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// <param name="value">The PMD value.</param>
         public static ConnectionType PmdValueToConnectionType(string value)
         {
-            var conType = ConnectionType.NotDefined;
+            var conType = ConnectionType.None;
             if (!string.IsNullOrEmpty(value))
             {
                 // Substring match without regard to case, and screw connection is tested first, so
                 // a value naming both yields ScrewConnection.
                 if (value.Contains("SCHRAUBANSCHLUSS", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    conType = ConnectionType.ScrewConnection;
+                    conType = ConnectionType.ScrewTerminal;
                 }
                 else if (value.Contains("FEDERZUGANSCHLUSS", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    conType = ConnectionType.SpringConnection;
+                    conType = ConnectionType.SpringTypeTerminal;
                 }
             }
             return conType;
@@ -528,19 +528,19 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             // Null, empty or unrecognised values yield DontCare; matching is exact after
             // upper-casing.
-            var voltType = ControlSupplyVoltageType.DontCare;
+            var voltType = ControlSupplyVoltageType.None;
             if (!string.IsNullOrEmpty(value))
             {
                 switch (value.ToUpperInvariant())
                 {
                     case "AC/DC":
-                        voltType = ControlSupplyVoltageType.AcDc;
+                        voltType = ControlSupplyVoltageType.ACDC;
                         break;
                     case "AC":
-                        voltType = ControlSupplyVoltageType.AcOnly;
+                        voltType = ControlSupplyVoltageType.AC;
                         break;
                     case "DC":
-                        voltType = ControlSupplyVoltageType.DcOnly;
+                        voltType = ControlSupplyVoltageType.DC;
                         break;
                     default:
                         break;
@@ -584,7 +584,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             // NotDefined only for null or empty input; any other unmatched text, including other
             // spacing of "S10, S12", gives Unknown.
-            var sizeType = DalrilinDeviceSize.NotDefined;
+            var sizeType = DalrilinDeviceSize.none;
             if (!string.IsNullOrEmpty(value))
             {
                 switch (value.ToUpperInvariant())
@@ -611,10 +611,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         sizeType = DalrilinDeviceSize.S12;
                         break;
                     case "S10, S12":
-                        sizeType = DalrilinDeviceSize.S10Or12;
+                        sizeType = DalrilinDeviceSize.S10_S12;
                         break;
                     default:
-                        sizeType = DalrilinDeviceSize.Unknown;
+                        sizeType = DalrilinDeviceSize.unknown;
                         break;
                 }
             }

@@ -69,8 +69,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         }
 
         private bool IsValidDalrilinDeviceSize() =>
-            m_DalrilinDeviceSize != DalrilinDeviceSize.Undefined 
-            && m_DalrilinDeviceSize != DalrilinDeviceSize.NotDefinedYet;
+            m_DalrilinDeviceSize != DalrilinDeviceSize.none 
+            && m_DalrilinDeviceSize != DalrilinDeviceSize.none;
 
         /// <summary>
         /// For sizes that are not of type S, this is the enum's default value.

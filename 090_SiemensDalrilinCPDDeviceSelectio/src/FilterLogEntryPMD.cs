@@ -42,55 +42,51 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 switch (Filter.PmdDescr.Name)
                 {
-                    case PmdName.BreakingCapacityIcu:
-                    case PmdName.BreakingCapacityIcu240:
-                    case PmdName.BreakingCapacityIcu400:
-                    case PmdName.BreakingCapacityIcu480:
-                    case PmdName.BreakingCapacityIcu500:
-                    case PmdName.BreakingCapacityIcu690:
-                    case PmdName.BreakingCapacityIcuAc500:
-                    case PmdName.BreakingCapacityIcuAc690:
+                    case PmdName.ShortCircuitBreakingCapacityIcu:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt240V:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt400V:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt415V:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt440V:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt480V:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt500V:
+                    case PmdName.ShortCircuitBreakingCapacityIcuAt690V:
+                    case PmdName.ShortCircuitBreakingCapacityIcnEn60898:
+                    case PmdName.ShortCircuitBreakingCapacityIcuIec60947:
+                    case PmdName.ShortCircuitBreakingCapacityIcuIec60269:
+                    case PmdName.ShortTimeWithstandCurrent:
                         {
                             // Needs ParentLog and its product group to be set; this entry does not
                             // check that.
                             failureReasons.AddReason(ReasonNoResult.IkmaxNotSupportedByProductGroup, ParentLog.ProductGroup.GetDescription(), value);
                             break;
                         }
-                    case PmdName.OverloadCurrentRange:
-                    case PmdName.OverloadCurrentMinIec:
-                    case PmdName.OverloadCurrentMaxIec:
-                    case PmdName.OverloadCurrentMinUl:
-                    case PmdName.OverloadCurrentMaxUl:
+                    case PmdName.OverloadCurrentMin:
+                    case PmdName.OverloadCurrentMax:
                     case PmdName.RatedCurrent:
-                    case PmdName.RatedCurrentIec:
-                    case PmdName.RatedCurrentAc500:
-                    case PmdName.RatedCurrentAc690:
                     case PmdName.RatedCurrentUl:
-                    case PmdName.RatedCurrentIecMin:
-                    case PmdName.RatedCurrentIecMax:
-                    case PmdName.RatedCurrentAc500Max:
-                    case PmdName.RatedCurrentAc500Min:
-                    case PmdName.RatedCurrentAc690Max:
-                    case PmdName.RatedCurrentAc690Min:
-                    case PmdName.RatedCurrentUlMax:
-                    case PmdName.RatedCurrentUlMin:
-                    case PmdName.RatedCurrentRange:
-                    case PmdName.RatedCurrentRangeAc500:
-                    case PmdName.RatedCurrentRangeAc690:
-                    case PmdName.RatedCurrentRangeIec:
-                    case PmdName.RatedCurrentRangeUl:
+                    case PmdName.RatedCurrentUlAt480V:
+                    case PmdName.RatedCurrentUlAt600V:
+                    case PmdName.RatedCurrentAt20C:
+                    case PmdName.RatedCurrentAt30C:
+                    case PmdName.RatedCurrentAt35C:
+                    case PmdName.RatedCurrentAt40C:
+                    case PmdName.RatedCurrentAt45C:
+                    case PmdName.RatedCurrentAt50C:
+                    case PmdName.RatedCurrentAt55C:
+                    case PmdName.RatedCurrentAt60C:
+                    case PmdName.RatedCurrentAt65C:
+                    case PmdName.RatedCurrentAt70C:
                         {
                             failureReasons.AddReason(ReasonNoResult.RatedCurrentNotSupported, ParentLog.ProductGroup.GetDescription(), value);
                             break;
                         }
-                    case PmdName.ConnectionTypeGroup:
-                    case PmdName.ConnectionTypeGroupGroup:
+                    case PmdName.ConnectionType:
                     case PmdName.ConnectionTypeMainCircuit:
                         {
                             failureReasons.AddReason(ReasonNoResult.ConnectionTypeNotSupported, ParentLog.ProductGroup.GetDescription(), value);
                             break;
                         }
-                    case PmdName.TemperatureApp:
+                    case PmdName.AmbientTemperatureMax:
                         {
                             failureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, ParentLog.ProductGroup.GetDescription(), value); 
                             break;

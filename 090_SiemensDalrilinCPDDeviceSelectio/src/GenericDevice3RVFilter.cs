@@ -23,7 +23,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             IList<string> result = new List<string>();
 
             // Report all filter or failure reasons if something goes wrong.
-            filterLog = new DeviceFilterLog(PmdProductGroup.Iec3RV);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3RV);
 
             if (inputArgs != null)
             {
@@ -32,28 +32,28 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 
                 switch (inputArgs.ProtectionDeviceType)
                 {
-                    case ShortCircuitProtectionDeviceType.CircuitBreaker:
+                    case ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23:
                         {
                             FilterHandler.AddBool(PmdName.Common_IsFuseLess, PmdCompareCondition.Equal, true);
                             break;
                         }
 
-                    case ShortCircuitProtectionDeviceType.Fuse:
+                    case ShortCircuitProtectionDeviceType.Fuse_gG:
                         {
                             FilterHandler.AddBool(PmdName.Common_HasInternalFuse, PmdCompareCondition.Equal, true);
                             break;
                         }
 
-                    case ShortCircuitProtectionDeviceType.MotorStarterProtector:
+                    case ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA:
                         {
-                            FilterHandler.AddEnum(PmdName.Common_Application, PmdCompareCondition.Equal, Application3RV.FrequentDirectStarting);
+                            FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3RV.FrequentDirectStarting);
                             break;
                         }
                 }
 
                 // The rated voltage must be at least the effective voltage for the chosen pole
                 // count.
-                FilterHandler.AddInt(PmdName.Common_RatedVoltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
+                FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
 
                 var voltage = (int)inputArgs.Voltage;
 
@@ -81,9 +81,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // Used fora motor starter protectors, devices which need a lower and upper rated current filter.
                     if (BaseDeviceData.IsMotorStarterProtector(inputArgs.ProtectionDeviceType))
                     {
-                        FilterHandler.AddDouble(PmdName.Common_RatedCurrentLowerLimit, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
+                        FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
 
-                        FilterHandler.AddDouble(PmdName.Common_RatedCurrentUpperLimit, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
+                        FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
 
                         // Motor starter protectors need the rated current inside their lower and
                         // upper limits, plus a custom check that uses the current and the panel
@@ -104,12 +104,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // Only two-pole requests pass, and any other pole count blocks selection through a
                 // failure reason.
-                if (inputArgs.Poles != Poles.TwoPole)
+                if (inputArgs.Poles != Poles.Two)
                 {
                     filterLog.FailureReasons.AddReason(ReasonNoResult.PoleCountNotAvailableInProductGroup, "3RV", inputArgs.Poles);
                 }
 
-                FilterHandler.AddInt(PmdName.Common_ReferenceMasterData, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
                 // The filters are applied only when no failure reason was logged above, and
                 // otherwise an empty list is returned.
                 if (!filterLog.FailureReasons.HasFailureReason)

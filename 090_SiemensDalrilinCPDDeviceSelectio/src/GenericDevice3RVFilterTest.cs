@@ -28,7 +28,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // Template result used by the base test; its values only fix the result type and are
             // not compared.
-            ResultTemplate = new Base3RVFilterResult("", 0, Poles.Single, 40);
+            ResultTemplate = new Base3RVFilterResult("", 0, Poles.One, 40);
 
             // A zero voltage on the template makes CreateInputArgs iterate over all test voltages
             // instead of a single fixed one.
@@ -39,7 +39,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // Only TypeMsp maps to the MSP expectation set; every other value, including TypeCb,
             // uses the CB set.
-            var deviceName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.TypeMsp ? "IecUserLoad3RV20_MSP" : "IecUserLoad3RV23_CB";
+            var deviceName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20 ? "IecUserLoad3RV20_MSP" : "IecUserLoad3RV23_CB";
 
             CheckAllInputCombinations(services, inputArgsTemplate, deviceName);
         }
@@ -170,9 +170,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                     inputArgs.Ikmax1Pole = ikmax1Pole;
 
                                     inputArgs.TemperatureInsidePanel = temperature;
-                                    inputArgs.Poles = Poles.Single;
+                                    inputArgs.Poles = Poles.One;
 
-                                    inputArgs.Standard = NetStandard.Iec;
+                                    inputArgs.Standard = NetStandard.IEC;
                                     inputArgs.ConnectionType = connectionType;
                                     allInputArgsToGenerate.Add(inputArgs);
                                 }
@@ -229,7 +229,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 // RatedCurrent
-                if (feederArgs.ProtectionDeviceType == ShortCircuitProtectionDeviceType.TypeCb)
+                if (feederArgs.ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23)
                 {
                     if (validFilterResult.RatedCurrent < feederArgs.RatedCurrent)
                         {

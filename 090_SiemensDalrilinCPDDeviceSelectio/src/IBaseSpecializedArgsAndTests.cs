@@ -103,13 +103,13 @@ public class FeederDeviceFilterInputArgs : StandardInputArgs
         DeviceFilterUtilities.AddSeperatedItem(ConnectionType, ref valueAsCsv);
 
         // only special cases
-        if (ProtectionDeviceType != ShortCircuitProtectionDeviceType.NotSpecified)
+        if (ProtectionDeviceType != ShortCircuitProtectionDeviceType.None)
         {
             DeviceFilterUtilities.AddSeperatedItem(ProtectionDeviceType, ref valueAsCsv);
         }
 
         // only special cases
-        if (SwitchingDeviceType != SwitchingDeviceType.NotSpecified)
+        if (SwitchingDeviceType != SwitchingDeviceType.None)
         {
             DeviceFilterUtilities.AddSeperatedItem(SwitchingDeviceType, ref valueAsCsv);
         }
@@ -132,13 +132,13 @@ public class FeederDeviceFilterInputArgs : StandardInputArgs
         DeviceFilterUtilities.AddSeperatedItem("Connection type (input)", ref headerAsCsv);
 
         // only special cases
-        if (ProtectionDeviceType != ShortCircuitProtectionDeviceType.NotSpecified)
+        if (ProtectionDeviceType != ShortCircuitProtectionDeviceType.None)
         {
             DeviceFilterUtilities.AddSeperatedItem("ProtectionDeviceType (input)", ref headerAsCsv);
         }
 
         // only special cases
-        if (SwitchingDeviceType != SwitchingDeviceType.NotSpecified)
+        if (SwitchingDeviceType != SwitchingDeviceType.None)
         {
             DeviceFilterUtilities.AddSeperatedItem("Switching device type (input)", ref headerAsCsv);
         }

@@ -17,7 +17,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             get
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                return deviceData.GetNamedStringFromPmd(AssignmentTableEntryId, PmdName.FootNotePropsAndDimensions);
+                return deviceData.GetNamedStringFromPmd(AssignmentTableEntryId, PmdName.SinamicsNote);
             }
         }
 
@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             get
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                return deviceData.GetNamedDoubleFromPmd(AssignmentTableEntryId, PmdName.MinimumEnclosureVolumeM3);
+                return deviceData.GetNamedDoubleFromPmd(AssignmentTableEntryId, PmdName.SinamicsMinEnclosureVolumeM);
             }
         }
 
@@ -35,7 +35,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             get
             {
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
-                return deviceData.GetNamedDoubleFromPmd(AssignmentTableEntryId, PmdName.MinimumEnclosureVolumeFT3);
+                return deviceData.GetNamedDoubleFromPmd(AssignmentTableEntryId, PmdName.SinamicsMinEnclosureVolumeFt);
             }
         }
     }

@@ -89,7 +89,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				throw new ArgumentException("RatedCurrent or Voltage missing");
 
 			IList<string> mlfbs = new List<string>();
-			filterLog = new DeviceFilterLog(PmdProductGroup.EntryProducts3NA1And3NA2And3NA3);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3NA);
 			DeviceData3NA dd = new DeviceData3NA();
 
 			// Filters are reset so criteria from an earlier call on this shared handler do not
@@ -100,7 +100,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			PmdName ratedCurrentPmd = dd.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
 			// An unsupported panel temperature is only logged here, and its failure reason later
 			// blocks the search.
-			if (ratedCurrentPmd == PmdName.NONE)
+			if (ratedCurrentPmd == PmdName.None)
 			{
 				filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3NA", inputArgs.TemperatureInsidePanel);
 			}
@@ -110,19 +110,19 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
 
 			// Predicted short-circuit current
-			FilterHandler.AddInt(PmdName.SwitchPoles_BreakingCapacityAt415V, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+			FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuAt415V, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
 
 			// operating voltage
-			FilterHandler.AddInt(PmdName.ElectricalData_MaxRatedOperationalVoltageGeneral, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+			FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
 
 			if (restrictToToClassGG)
 			{
 				// fuse link class
-				FilterHandler.AddEnum(PmdName.Fuses_FuseLink_Class, PmdCompareCondition.Equal, FuseOperatingClass.TypeGG);
+				FilterHandler.AddEnum(PmdName.OperatingClass, PmdCompareCondition.Equal, FuseOperatingClass.GG);
 			}
 
 			// ambient temperature
-			FilterHandler.AddInt(PmdName.SwitchBlock_Application_AmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+			FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
 			// The comparer is set up and the search run only when no failure reason was logged
 			// above.

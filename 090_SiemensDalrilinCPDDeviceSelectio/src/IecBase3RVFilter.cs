@@ -31,12 +31,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			// search.
 			mlfbResults = new List<string>();
 
-			filterLog = new DeviceFilterLog(PmdProductGroup.ThermalOverloadRelays3RV1And3RV2, culture);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3RV, culture);
 
 			if (inputArgs is FeederDeviceFilterInputArgs args)
 			{
 				// Motor starter protectors without an explicit search space use the 3RV20 pattern.
-				if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector)
+				if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA)
 				{
 					if (mlfbSearchSpace != null)
 						MlfbHandler.SearchSpace = mlfbSearchSpace;
@@ -55,7 +55,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 						}
 					}
 				}
-				else if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker && mlfbSearchSpace == null)
+				else if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23 && mlfbSearchSpace == null)
 				{
 					// STOP, circuitbreaker has own argument type for filter
 					filterLog.FailureReasons.AddReason(ReasonNoResult.InternalErr, "3RV23", "unsupported ProtectionDeviceType", args.ProtectionDeviceType);
@@ -106,7 +106,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		protected virtual IList<string> SelectProtectionDevice(FeederDeviceFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
 		{
 			IList<string> mlfbs = new List<string>();
-			filterLog = new DeviceFilterLog(PmdProductGroup.ThermalOverloadRelays3RV1And3RV2);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3RV);
 
 			if (inputArgs != null)
 			{
@@ -114,7 +114,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				// The voltage limit compares against the effective voltage for the pole
 				// arrangement, not the raw line voltage.
-				FilterHandler.AddInt(PmdName.SwitchPoles_MaxRatedOperationalVoltage_InternalAttribute_ForFiltering_, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
+				FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
 
 				// breaking capacity
 				IList<PmdName> ratedOperationalCurrentPmdList = m_DeviceData3RV.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
@@ -131,7 +131,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				}
 
 				PmdName ratedCurrentPmd = m_DeviceData3RV.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
-				if (ratedCurrentPmd == PmdName.NONE)
+				if (ratedCurrentPmd == PmdName.None)
 				{
 					filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3RV", inputArgs.TemperatureInsidePanel);
 				}
@@ -141,8 +141,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					{
 						// Keeps devices whose setting range contains the rated current: maximum
 						// setting at or above it, minimum at or below it.
-						FilterHandler.AddDouble(PmdName.ProtectionFeature_ReferenceCodeOriginal_FullLoadCurrent_MaxSetting_Amps, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
-						FilterHandler.AddDouble(PmdName.ProtectionFeature_ReferenceCodeOriginal_FullLoadCurrent_MinSetting_Amps, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
+						FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
+						FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
 
 						// A custom predicate receives the rated current and panel temperature to
 						// check the current-rating attribute.
@@ -156,18 +156,18 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				// Any pole setting other than SinglePole logs a failure, so only SinglePole inputs
 				// reach the search.
-				if (inputArgs.Poles != Poles.SinglePole)
+				if (inputArgs.Poles != Poles.One)
 				{
 					filterLog.FailureReasons.AddReason(ReasonNoResult.PoleCountNotAvailableInProductGroup, "3RV", inputArgs.TemperatureInsidePanel);
 				}
 
-				FilterHandler.AddString(PmdName.TrippingClassProtectionFeatures, PmdCompareCondition.Equal, "CLASS 10");
+				FilterHandler.AddString(PmdName.TripClass, PmdCompareCondition.Equal, "CLASS 10");
 
 				// Any connection type other than Feeder1AC is mapped to the 2AC variant.
 				ConnectionTypeMainCircuit3VA connectionType = (inputArgs.ConnectionType == ConnectionType.Feeder1AC) ? ConnectionTypeMainCircuit3VA.Feeder_1AC : ConnectionTypeMainCircuit3VA.Feeder_2AC;
-				FilterHandler.AddEnum(PmdName.MainConnection_ConnectionType, PmdCompareCondition.Equal, connectionType);
+				FilterHandler.AddEnum(PmdName.ConnectionTypeMainCircuit, PmdCompareCondition.Equal, connectionType);
 
-				FilterHandler.AddInt(PmdName.SwitchBlock_Application_AmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
 				// search for mlfbs if all filters could be applied successfully (=> no internal errors)
 				if (!filterLog.FailureReasons.HasFailureReason)

@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			// configure MLFB search space
 			List<IDeviceFilterResult> results = new List<IDeviceFilterResult>();
 			mlfbResults = new List<string>();
-			filterLog = new DeviceFilterLog(PmdProductGroup.MolecularSwitchDisconnectors3Va1And3Va2, culture);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA, culture);
 
 			if (inputArgs is Base3VAInputArgs args)
 			{
@@ -88,7 +88,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		protected virtual IList<string> SelectDevice(Base3VAInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
 		{
 			IList<string> mlfbs = new List<string>();
-			filterLog = new DeviceFilterLog(PmdProductGroup.MolecularSwitchDisconnectors3Va1And3Va2);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA);
 
 			// A non-positive voltage skips all filtering and returns an empty list.
 			if (inputArgs != null && inputArgs.Voltage > 0)
@@ -99,9 +99,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				// The last argument marks the trip unit as empty when it was not supplied in the
 				// input.
-				FilterHandler.AddEnum(PmdName.Release_ReleaseMode, PmdCompareCondition.Equal, inputArgs.TripUnit, inputArgs.EmptyArgs.Contains(ParameterName.TripUnit));
+				FilterHandler.AddEnum(PmdName.TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit, inputArgs.EmptyArgs.Contains(ParameterName.TripUnit3VA));
 
-				FilterHandler.AddInt(PmdName.MaximumNumberLblgPerSet, PmdCompareCondition.Equal, inputArgs.Poles.GetNumberOfPoles());
+				FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, inputArgs.Poles.GetNumberOfPoles());
 
 				// breaking capacity
 				IList<PmdName> ratedOperationalCurrentPmdList = m_DeviceData3VA.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
@@ -113,14 +113,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				// rated current
 				PmdName ratedCurrentPmd = m_DeviceData3VA.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
-				if (ratedCurrentPmd == PmdName.NONE)
+				if (ratedCurrentPmd == PmdName.None)
 				{
 					filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3VA", inputArgs.TemperatureInsidePanel);
 				}
 
 				// Current and short-circuit filters are added only when both attribute names are
 				// known.
-				if (ratedOperationalCurrentPmdList.Count > 0 && ratedCurrentPmd != PmdName.NONE)
+				if (ratedOperationalCurrentPmdList.Count > 0 && ratedCurrentPmd != PmdName.None)
 				{
 					FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
 
@@ -128,14 +128,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
 				}
 
-				FilterHandler.AddEnum(PmdName.CircuitBreaker_FrameSize, PmdCompareCondition.Equal, inputArgs.Application);
+				FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, inputArgs.Application);
 
-				FilterHandler.AddEnum(PmdName.Mounting_Type, PmdCompareCondition.Equal, MountingType3VA.Fixed_mounted);
+				FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted);
 
-				FilterHandler.AddEnum(PmdName.DesignFeatures_DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.Standard_painted);
+				FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.Standard_painted);
 
 				// ambient temperature
-				FilterHandler.AddInt(PmdName.SwitchBlock_Application_AmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
 				// deviceCount is never changed here, so the search always runs, even after a
 				// failure reason was logged.

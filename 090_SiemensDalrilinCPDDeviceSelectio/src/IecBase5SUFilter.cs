@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			List<IDeviceFilterResult> results = new List<IDeviceFilterResult>();
 			mlfbResults = new List<string>();
 
-			filterLog = new DeviceFilterLog(PmdProductGroup.ResidualCurrentDevices, culture);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd5SU, culture);
 
 			// Only power socket input args are handled; other types return an empty result.
 			if (inputArgs is PowerSocketFilterInputArgs args)
@@ -77,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		protected virtual IList<string> SelectProtectionDevice(PowerSocketFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
 		{
 			IList<string> mlfbs = new List<string>();
-			filterLog = new DeviceFilterLog(PmdProductGroup.ResidualCurrentDevices, culture);
+			filterLog = new DeviceFilterLog(PmdProductGroup.Pmd5SU, culture);
 
 			// Only IEC inputs with a positive voltage and protection device type value 400 are
 			// filtered; anything else returns an empty list.
@@ -90,13 +90,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					FilterHandler.Filters = new List<IFilterCriteria>();
 				}
 
-				FilterHandler.AddEnum(PmdName.ResidualCurrentDevice_TypeOfRCD, PmdCompareCondition.Equal, inputArgs.ResidualCurrentTypeRcbo);
+				FilterHandler.AddEnum(PmdName.ResidualCurrentType, PmdCompareCondition.Equal, inputArgs.ResidualCurrentTypeRcbo);
 
 				// A tripping class that is not a TrippingCharacteristicClass throws instead of
 				// being logged.
 				if (inputArgs.TrippingClass is TrippingCharacteristicClass curve)
 				{
-					FilterHandler.AddEnum(PmdName.TrippingCharacteristicClass, PmdCompareCondition.Equal, curve);
+					FilterHandler.AddEnum(PmdName.TrippingCharacteristic, PmdCompareCondition.Equal, curve);
 				}
 				else
 				{
@@ -104,11 +104,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				}
 
 
-				FilterHandler.AddEnum(PmdName.SwitchPoles_Poles, PmdCompareCondition.Equal, inputArgs.Poles);
+				FilterHandler.AddEnum(PmdName.PoleDesign, PmdCompareCondition.Equal, inputArgs.Poles);
 
 				//ambient temperature
 				PmdName ratedCurrentPmd = m_DeviceData5SU.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
-				if (ratedCurrentPmd == PmdName.NONE)
+				if (ratedCurrentPmd == PmdName.None)
 				{
 					filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "5SU", inputArgs.TemperatureInsidePanel);
 				}
@@ -116,27 +116,27 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				// search.
 				FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
 
-				if (inputArgs.Poles == Poles.Feeder1_1AC || inputArgs.Poles == Poles.Feeder2AC)
+				if (inputArgs.Poles == Poles.OnePlusNeutral || inputArgs.Poles == Poles.Two)
 				{
 					// special case: L - PE measurement in TN-S networks
 					int ratedOperationalVoltage = (int)((int)inputArgs.Voltage / Math.Sqrt(3.0));
-					FilterHandler.AddInt(PmdName.ElectricalData_MaxRatedOperationalVoltageGeneral, PmdCompareCondition.GreaterOrEqual, ratedOperationalVoltage);
+					FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, ratedOperationalVoltage);
 
 					// Single-phase arrangements are checked against the single-pole short-circuit
 					// current instead of the three-pole one.
-					FilterHandler.AddInt(PmdName.BreakingCapacity_ConditionalShortCircuitCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
+					FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
 				}
 				else
 				{
-					FilterHandler.AddInt(PmdName.ElectricalData_MaxRatedOperationalVoltageGeneral, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
-					FilterHandler.AddInt(PmdName.BreakingCapacity_ConditionalShortCircuitCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+					FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+					FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
 				}
 
-				FilterHandler.AddInt(PmdName.SwitchBlock_Application_AmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
 
 				//filter RcboAccessories (EP: Bauform)
-				FilterHandler.AddEnum(PmdName.Rcbo_ArrangementType, PmdCompareCondition.NotContains, new List<Enum> { ProductVariantRcbo.PluggableWithLoadSide, ProductVariantRcbo.PluggableWithLineSide });
+				FilterHandler.AddEnum(PmdName.ProductVariantRcbo, PmdCompareCondition.NotContains, new List<Enum> { ProductVariantRcbo.PluggableWithLoadSide, ProductVariantRcbo.PluggableWithLineSide });
 
 				// search for mlfbs if all filters could be applied successfully (=> no internal errors)
 				if (!filterLog.FailureReasons.HasFailureReason)

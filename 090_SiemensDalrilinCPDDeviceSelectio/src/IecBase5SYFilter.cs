@@ -24,7 +24,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             var result = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Iec5_Mcb_5SY, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd5SY, culture);
 
             if (inputArgs is FeederDeviceFilterInputArgs args)
             {
@@ -70,7 +70,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             FeederDeviceFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
         {
             IList<string> mlfbs = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Iec5_Mcb_5SY, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd5SY, culture);
 
             if (inputArgs is not null && (int)inputArgs.Voltage > 0)
             {
@@ -79,11 +79,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // add specific stuff depending on arguments
                 if (inputArgs.TrippingClass is TrippingCharacteristicClass v)
                 {
-                    this.FilterHandler.AddEnum(PmdName.PD_5SY_C_TripCharacteristic, PmdCompareCondition.Equal, v);
+                    this.FilterHandler.AddEnum(PmdName.TrippingCharacteristic, PmdCompareCondition.Equal, v);
                 }
 
-                this.FilterHandler.AddInt(PmdName.PD_5SY_C_PoleNumber, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
-                this.FilterHandler.AddEnum(PmdName.PD_5SY_C_PolesRep1, PmdCompareCondition.Equal, inputArgs.Poles);
+                this.FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
+                this.FilterHandler.AddEnum(PmdName.PoleDesign, PmdCompareCondition.Equal, inputArgs.Poles);
 
                 // The rated-current column depends on the panel temperature; zero means no column
                 // fits, which is logged as a failure so the search below is skipped.
@@ -103,23 +103,23 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup,
                                                         "5SY", effectiveVoltage, DeviceData5SY.MaximumVoltageMultiPhase);
                 }
-                else if (inputArgs.Poles == Poles.P2 || inputArgs.Poles == Poles.P3)
+                else if (inputArgs.Poles == Poles.Two || inputArgs.Poles == Poles.Three)
                 {
                     // Two- and three-pole devices are checked against the 230 V rating and the
                     // single-pole short-circuit current, whatever voltage was entered.
-                    this.FilterHandler.AddInt(PmdName.PD_5SY_D_UNmax, PmdCompareCondition.GreaterOrEqual, 230);
-                    this.FilterHandler.AddInt(PmdName.PD_5SY_D_Icu_1phase_230v_short_circuit_breaking_capacity,
+                    this.FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, 230);
+                    this.FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898,
                                                PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax1Pole));
                 }
                 else
                 {
-                    this.FilterHandler.AddInt(PmdName.PD_5SY_D_Un, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
-                    this.FilterHandler.AddInt(PmdName.PD_5SY_D_Icu_1phase_230v_short_circuit_breaking_capacity,
+                    this.FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+                    this.FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898,
                                                PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax3Pole));
                 }
 
                 //Ambient temperature of electrical control cabinet
-                this.FilterHandler.AddInt(PmdName.PD_5SY_D_Amb_temp_23deg, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                this.FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 // Any logged failure reason suppresses the search, so a partial filter set is
                 // never run.

@@ -1,3 +1,5 @@
+using StartType = Cyravex.Plugin.Product.LoadFeeder.StartType;
+using ProtectionType = Cyravex.Plugin.Product.LoadFeeder.ProtectionType;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -24,8 +26,17 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
     /// starters and electronic contactors.
     /// </summary>
     private const string m_StartCompareValue = "DOL";
-    public IecBaseDOlFilter(ICpdBackendServiceContainer services) : base(services, PmdProductGroup.Iec3_Breaker_3RA1_AssemblyKit)
+    public IecBaseDOlFilter(ICpdBackendServiceContainer services) : base(services, PmdProductGroup.PmdMasterTable)
     {
+    }
+
+    /// <summary>
+    /// Like its UL sibling, this selector answers only through SelectBestFeeder; the generic entry point is not
+    /// supported.
+    /// </summary>
+    public override IList<IDeviceFilterResult> SelectDevice(BaseInputArgs inputArgs, IList<string> mlfbSearchSpace, CultureInfo culture, out DeviceFilterLog filterLog, out IList<string> mlfbResults)
+    {
+        throw new System.NotSupportedException();
     }
 
     /// <inheritdoc />
@@ -33,15 +44,15 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
     {
         var feederResults = new List<IecDeviceSelectorResult>();
         var feeders = new List<IecMasterTableElement>();
-        filterLog = new DeviceFilterLog(PmdProductGroup.Iec3_Breaker_3RA1_AssemblyKit);
+        filterLog = new DeviceFilterLog(PmdProductGroup.PmdMasterTable);
         alternatives = null;
         MlfbHandler.Set(this.Services, "Export_IEC");
 
         if(inputArgs != null)
         {
             // check hard criteria
-            var invalidStartTypeFound = inputArgs.StartType == StartType.SoftStarter || inputArgs.StartType == StartType.ElectronicContactor;
-            var correctEfficiencyClassFound = inputArgs.MotorEfficiencyClass == MotorEfficiencyClass.IE4;
+            var invalidStartTypeFound = inputArgs.StartType == StartType.SoftStarter || inputArgs.StartType == StartType.DirectWithSemiconductor;
+            var correctEfficiencyClassFound = inputArgs.MotorEfficiencyClass == MotorEfficiencyClass.Ie4;
             var temperatureIsInvalid = inputArgs.TemperatureInsidePanel > 40;
 
             if (temperatureIsInvalid)
@@ -96,7 +107,7 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
     /// <inheritdoc />
     public IEnumerable<IecMasterTableElement> GetMasterTable()
     {
-        var filterLog = new DeviceFilterLog(PmdProductGroup.Iec3_Breaker_3RA1_AssemblyKit);
+        var filterLog = new DeviceFilterLog(PmdProductGroup.PmdMasterTable);
         IList<IecMasterTableElement> feeders = new List<IecMasterTableElement>();
 
         MlfbHandler.Set(this.Services, "Export_IEC");
@@ -117,7 +128,7 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         IList<string> feeders = new List<string>();
 
         alternatives = null;
-        filterLog = new DeviceFilterLog(PmdProductGroup.Iec3_Breaker_3RA1_AssemblyKit);
+        filterLog = new DeviceFilterLog(PmdProductGroup.PmdMasterTable);
         if (inputArgs == null)
         {
             alternatives = null;
@@ -149,44 +160,44 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
 
     private void AddStartTypeFilter(IecDeviceSelectorInputArgs inputArgs)
     {
-        if (inputArgs.StartType == StartType.Dol || inputArgs.StartType == StartType.Stuffed)
+        if (inputArgs.StartType == StartType.Direct || inputArgs.StartType == StartType.Stuffed)
         {
-            FilterHandler.AddString(PmdName.IEC_FEEDER_Dalrilin_Start, PmdCompareCondition.Equal, m_StartCompareValue);
-            FilterHandler.AddStringSpecialCharacter(PmdName.CM_OrderNo, PmdCompareCondition.StartsWith, Constants.ContactorMlfbStart, "^");
+            FilterHandler.AddString(PmdName.MasterTableStart, PmdCompareCondition.Equal, m_StartCompareValue);
+            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableSwitchingDevice, PmdCompareCondition.StartsWith, Constants.ContactorMlfbStart, "^");
         }
-        else if (inputArgs.StartType == StartType.ElectronicContactor || inputArgs.StartType == StartType.SoftStarter)
+        else if (inputArgs.StartType == StartType.DirectWithSemiconductor || inputArgs.StartType == StartType.SoftStarter)
         {
-            FilterHandler.AddString(PmdName.IEC_FEEDER_Dalrilin_Start, PmdCompareCondition.Equal, m_StartCompareValue);
-            FilterHandler.AddStringSpecialCharacter(PmdName.CM_OrderNo, PmdCompareCondition.StartsWith, Constants.SemiconductorContactorMlfbStart,
+            FilterHandler.AddString(PmdName.MasterTableStart, PmdCompareCondition.Equal, m_StartCompareValue);
+            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableSwitchingDevice, PmdCompareCondition.StartsWith, Constants.SemiconductorContactorMlfbStart,
                                                      "^");
         }
         else if (inputArgs.StartType == StartType.StarDelta)
         {
-            FilterHandler.AddString(PmdName.IEC_FEEDER_Dalrilin_Start, PmdCompareCondition.Equal, "YD");
+            FilterHandler.AddString(PmdName.MasterTableStart, PmdCompareCondition.Equal, "YD");
         }
     }
     private void AddOverloadClassFilter(IecDeviceSelectorInputArgs inputArgs)
     {
         // Overload classes other than 5 to 40 add no criterion, so every class matches.
-        if (inputArgs.OverloadClass == CpdOverloadClass.OverloadClass5)
+        if (inputArgs.OverloadClass == CpdOverloadClass.Class5)
         {
-            FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_OverloadClass, PmdCompareCondition.Equal, 5);
+            FilterHandler.AddInt(PmdName.MasterTableClass, PmdCompareCondition.Equal, 5);
         }
-        else if (inputArgs.OverloadClass == CpdOverloadClass.OverloadClass10)
+        else if (inputArgs.OverloadClass == CpdOverloadClass.Class10)
         {
-            FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_OverloadClass, PmdCompareCondition.Equal, 10);
+            FilterHandler.AddInt(PmdName.MasterTableClass, PmdCompareCondition.Equal, 10);
         }
-        else if (inputArgs.OverloadClass == CpdOverloadClass.OverloadClass20)
+        else if (inputArgs.OverloadClass == CpdOverloadClass.Class20)
         {
-            FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_OverloadClass, PmdCompareCondition.Equal, 20);
+            FilterHandler.AddInt(PmdName.MasterTableClass, PmdCompareCondition.Equal, 20);
         }
-        else if (inputArgs.OverloadClass == CpdOverloadClass.OverloadClass30)
+        else if (inputArgs.OverloadClass == CpdOverloadClass.Class30)
         {
-            FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_OverloadClass, PmdCompareCondition.Equal, 30);
+            FilterHandler.AddInt(PmdName.MasterTableClass, PmdCompareCondition.Equal, 30);
         }
-        else if (inputArgs.OverloadClass == CpdOverloadClass.OverloadClass40)
+        else if (inputArgs.OverloadClass == CpdOverloadClass.Class40)
         {
-            FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_OverloadClass, PmdCompareCondition.Equal, 40);
+            FilterHandler.AddInt(PmdName.MasterTableClass, PmdCompareCondition.Equal, 40);
         }
     }
     private void AddOverloadProtectionFilter(IecDeviceSelectorInputArgs inputArgs)
@@ -194,37 +205,37 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         if (inputArgs.OverloadProtection == CpdOverloadProtection.None)
         {
             // An empty catalogue value marks feeders without an overload device.
-            FilterHandler.AddStringSpecialCharacter(PmdName.IEC_FEEDER_Dalrilin_OverloadProtection, PmdCompareCondition.Equal, string.Empty);
+            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableOverloadRelay, PmdCompareCondition.Equal, string.Empty);
         }
         else if (inputArgs.OverloadProtection == CpdOverloadProtection.ThermalOverloadRelay)
         {
-            FilterHandler.AddStringSpecialCharacter(PmdName.IEC_FEEDER_Dalrilin_OverloadProtection, PmdCompareCondition.StartsWith,
+            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableOverloadRelay, PmdCompareCondition.StartsWith,
                                                      Constants.ThermalOverloadRelayMlfbStart, "^");
         }
-        else if (inputArgs.OverloadProtection == CpdOverloadProtection.SimocodepPro_S
-                 || inputArgs.OverloadProtection == CpdOverloadProtection.SimocodepPro_C
-                 || inputArgs.OverloadProtection == CpdOverloadProtection.SimocodepPro_V)
+        else if (inputArgs.OverloadProtection == CpdOverloadProtection.SimocodeProS
+                 || inputArgs.OverloadProtection == CpdOverloadProtection.SimocodePro
+                 || inputArgs.OverloadProtection == CpdOverloadProtection.SimocodeProV)
         {
-            FilterHandler.AddStringSpecialCharacter(PmdName.IEC_FEEDER_Dalrilin_OverloadProtection, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
+            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableOverloadRelay, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
         }
-        else if (inputArgs.OverloadProtection == CpdOverloadProtection.ElectronicOverloadRelay)
+        else if (inputArgs.OverloadProtection == CpdOverloadProtection.ElectronicalOverloadRelay)
         {
-            FilterHandler.AddStringSpecialCharacter(PmdName.IEC_FEEDER_Dalrilin_OverloadProtection, PmdCompareCondition.StartsWith,
+            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableOverloadRelay, PmdCompareCondition.StartsWith,
                                                      Constants.ElectronicOverloadRelayMlfbStart, "^");
         }
     }
 
     private void AddCoordinationTypeFilter(IecDeviceSelectorInputArgs inputArgs)
     {
-        if (inputArgs.CoordinationType == CpdCoordinationType.NotSet)
+        if (inputArgs.CoordinationType == CpdCoordinationType.None)
         {
             // nothing to do
         }
-        else if (inputArgs.CoordinationType == CpdCoordinationType.Type602)
+        else if (inputArgs.CoordinationType == CpdCoordinationType.CoordType2)
         {
             // Catalogue table 2 holds the type 602 coordination feeders; when the type is not set,
             // no table filter is added.
-            FilterHandler.AddInt(PmdName.TABLE_ID, PmdCompareCondition.Equal, 2);
+            FilterHandler.AddInt(PmdName.MasterTableAllocationType, PmdCompareCondition.Equal, 2);
         }
     }
     private void AddProtectionTypeFilter(IecDeviceSelectorInputArgs inputArgs)
@@ -241,17 +252,17 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
     }
     private void AddShortCircuitBreakingCapacity(IecDeviceSelectorInputArgs inputArgs)
     {
-        FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_ShortCircuitBreakingCapacity, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
+        FilterHandler.AddInt(PmdName.MasterTableShortCircuitBreakingCapacity, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
     }
     private void AddMotorCurrentFilter(IecDeviceSelectorInputArgs inputArgs)
     {
-        if (inputArgs.MotorEfficiencyClass is MotorEfficiencyClass.IE1 or MotorEfficiencyClass.IE2)
+        if (inputArgs.MotorEfficiencyClass is MotorEfficiencyClass.Ie1 or MotorEfficiencyClass.Ie2)
         {
-            FilterHandler.AddDouble(PmdName.IEC_FEEDER_Dalrilin_MotorCurrentIE1IE2, PmdCompareCondition.GreaterOrEqual, inputArgs.Current);
+            FilterHandler.AddDouble(PmdName.MasterTableMaxMotorCurrentIE2, PmdCompareCondition.GreaterOrEqual, inputArgs.Current);
         }
-        else if (inputArgs.MotorEfficiencyClass == MotorEfficiencyClass.IE3)
+        else if (inputArgs.MotorEfficiencyClass == MotorEfficiencyClass.Ie3)
         {
-            FilterHandler.AddDouble(PmdName.IEC_FEEDER_Dalrilin_MotorCurrentIE3, PmdCompareCondition.GreaterOrEqual, inputArgs.Current);
+            FilterHandler.AddDouble(PmdName.MasterTableMaxMotorCurrentIE3, PmdCompareCondition.GreaterOrEqual, inputArgs.Current);
         }
     }
 
@@ -265,15 +276,15 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         {
             current /= System.Math.Sqrt(3.0);
         }
-        FilterHandler.AddDouble(PmdName.IEC_FEEDER_Dalrilin_LowerRangeOverload,
+        FilterHandler.AddDouble(PmdName.MasterTableResponseValueCurrentOverloadRelayStartValue,
                                  PmdCompareCondition.SmallerOrEqual, current);
-        FilterHandler.AddDouble(PmdName.IEC_FEEDER_Dalrilin_UpperRangeOverload,
+        FilterHandler.AddDouble(PmdName.MasterTableResponseValueCurrentOverloadRelayEndValue,
                                  PmdCompareCondition.GreaterOrEqual, current);
     }
 
     private void AddVoltageFilter(IecDeviceSelectorInputArgs inputArgs)
     {
-        FilterHandler.AddInt(PmdName.IEC_FEEDER_Dalrilin_Voltage500V, PmdCompareCondition.Equal, inputArgs.MainCircuitVoltage);
+        FilterHandler.AddInt(PmdName.MasterTableMainCircuitVoltage, PmdCompareCondition.Equal, inputArgs.MainCircuitVoltage);
     }
 
     private void AddPowerFilter(IecDeviceSelectorInputArgs inputArgs)
@@ -292,8 +303,8 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         // no limit on the search.
         if (suitablePowers.Count == 2)
         {
-            FilterHandler.AddDouble(PmdName.IEC_FEEDER_Dalrilin_PowerOverload, PmdCompareCondition.GreaterOrEqual, suitablePowers[0]);
-            FilterHandler.AddDouble(PmdName.IEC_FEEDER_Dalrilin_PowerOverload, PmdCompareCondition.SmallerOrEqual, suitablePowers[1]);
+            FilterHandler.AddDouble(PmdName.MasterTableStandardPower, PmdCompareCondition.GreaterOrEqual, suitablePowers[0]);
+            FilterHandler.AddDouble(PmdName.MasterTableStandardPower, PmdCompareCondition.SmallerOrEqual, suitablePowers[1]);
         }
     }
 
@@ -333,13 +344,13 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
             // A copy of the input is changed, so the caller's connection type stays as it was.
             var convertedConnectionTypeInputArgs = new IecDeviceSelectorInputArgs();
             convertedConnectionTypeInputArgs.InitFrom(inputArgs);
-            if (convertedConnectionTypeInputArgs.ConnectionType == ConnectionType.SpringConnection)
+            if (convertedConnectionTypeInputArgs.ConnectionType == ConnectionType.SpringTypeTerminal)
             {
-                convertedConnectionTypeInputArgs.ConnectionType = ConnectionType.ScrewConnection;
+                convertedConnectionTypeInputArgs.ConnectionType = ConnectionType.ScrewTerminal;
             }
             else
             {
-                convertedConnectionTypeInputArgs.ConnectionType = ConnectionType.SpringConnection;
+                convertedConnectionTypeInputArgs.ConnectionType = ConnectionType.SpringTypeTerminal;
             }
 
             var convertedSelectorResult = this.FindBestDevices(feeder, convertedConnectionTypeInputArgs);

@@ -48,7 +48,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         protected ET200SPStarterFilter()
         {
-            ProductGroup = PmdProductGroup.ET200SP;
+            ProductGroup = PmdProductGroup.PmdET200SPStarter;
             
             ResultComparer = new ET200SPResultComparer();
         }
@@ -62,7 +62,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
     public class IecET200SPStarterFilter : ET200SPStarterFilter
     {
-        public static string ET200SPName { get; } = PmdProductGroup.ET200SP.GetDescription();
+        public static string ET200SPName { get; } = PmdProductGroup.PmdET200SPStarter.GetDescription();
 
         public override IList<IDeviceFilterResult> SelectDevice(BaseInputArgs inputArgs, IList<string> mlfbSearchSpace, CultureInfo culture, out DeviceFilterLog filterLog, out IList<string> mlfbResults)
         {
@@ -75,7 +75,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             mlfbResults = new List<string>();
             // Returned unchanged when the input is not hybrid starter args, so the caller then
             // gets an empty log and no results.
-            filterLog = new DeviceFilterLog(PmdProductGroup.ET200SP);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdET200SPStarter);
 
             HybridStarterFilterInputArgs hybridStarterInputArgs = inputArgs as HybridStarterFilterInputArgs;
             if (hybridStarterInputArgs != null)
@@ -145,7 +145,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         private IList<string> SelectET200SPStarter(HybridStarterFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
         {
             IList<string> mlfbs = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.ET200SP, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdET200SPStarter, culture);
 
             if (inputArgs != null)
             {
@@ -174,24 +174,24 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // The rated-current filter depends on temperature; it is left out when no PMD name
                 // fits or a failure is already logged.
-                if (!filterLog.FailureReasons.HasFailureReason && pmdNameForRatedCurrentIec != PmdName.UndefinedPmdName)
+                if (!filterLog.FailureReasons.HasFailureReason && pmdNameForRatedCurrentIec != PmdName.None)
                 {
                     FilterHandler.AddDouble(pmdNameForRatedCurrentIec, PmdCompareCondition.GreaterOrEqual, deratedCurrent);
                 }
 
                 if (inputArgs.FailSafe)
                 {
-                    FilterHandler.AddString(PmdName.SilLevelGroup, PmdCompareCondition.Equal, "SIL 3");
+                    FilterHandler.AddString(PmdName.SafetyIntegrityLevel, PmdCompareCondition.Equal, "SIL 3");
                 }
                 else
                 {
                     // Non fail-safe selection accepts only devices with no SIL level data.
-                    FilterHandler.AddString(PmdName.SilLevelGroup, PmdCompareCondition.EmptyOrNoDataOrEqual,"");
+                    FilterHandler.AddString(PmdName.SafetyIntegrityLevel, PmdCompareCondition.EmptyOrNoDataOrEqual,"");
                 }
 
-                var productStarter = inputArgs.StartType == StartType.ReverseStarter ? ProductDesignationStarter.Reversing : ProductDesignationStarter.Direct;
-                FilterHandler.AddEnum(PmdName.ProductDesignationStarter, PmdCompareCondition.Equal, productStarter);
-                var bcsPmdNames = ET200SPStarterFilter.m_DeviceDataET200SPStarter.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, Poles.Single);
+                var productStarter = inputArgs.StartType == StartType.Reversing ? ProductDesignationStarter.ReverseStarter : ProductDesignationStarter.DirectStarter;
+                FilterHandler.AddEnum(PmdName.ProductDesignation, PmdCompareCondition.Equal, productStarter);
+                var bcsPmdNames = ET200SPStarterFilter.m_DeviceDataET200SPStarter.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, Poles.One);
 
                 if (bcsPmdNames.Count <= 0)
                 {
@@ -203,12 +203,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // with the breaking capacity values.
                     FilterHandler.AddInt(bcsPmdNames, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
                 }
-                FilterHandler.AddInt(PmdName.MaxAcOperationalVoltageIec, PmdCompareCondition.SmallerOrEqual, (int)inputArgs.Voltage);
+                FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.SmallerOrEqual, (int)inputArgs.Voltage);
                 FilterHandler.AddInt(PmdName.MaxDcOperationalVoltageIec, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
                 // The assigned motor current must cover the rated current times the starting
                 // factor, for example 10 A x 2 = 20 A.
-                FilterHandler.AddDouble(PmdName.AssignedMotorRatedCurrent, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent*inputArgs.MotorStartingFactor);
-                FilterHandler.AddInt(PmdName.TemperatureApp, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                FilterHandler.AddDouble(PmdName.RatedCurrent, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent*inputArgs.MotorStartingFactor);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 if (!filterLog.FailureReasons.HasFailureReason)
                 {

@@ -15,7 +15,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             mlfbResults = new List<string>();
             // The log is created up front so a rejected load group still returns a log carrying
             // the failure reason.
-            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Device3RV, culture);
+            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Pmd3RV, culture);
 
             // Any other argument type returns an empty result list without selecting anything and
             // without a failure reason.

@@ -20,7 +20,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             var deviceFilterResults = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Device3LD, culture);
+            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Pmd3LD, culture);
 
             if (inputArgs is MainSwitch3LDFilterInputArgs IecMainSwitch3LDFilterInputArgs)
             {
@@ -83,7 +83,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         private IList<string> SelectMainSwitch3LD(MainSwitch3LDFilterInputArgs inputArgs, System.Globalization.CultureInfo culture, out DeviceFilterLog filterLog)
         {
             IList<string> mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Device3LD);
+            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Pmd3LD);
 
             // Do not remove this check. If the 3LD is selected prior to this dialog being opened it will always
             // throw an exception without the check.
@@ -98,17 +98,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 const bool invert = false;
 
                 FilterHandler.AddInt(PmdDataLib.Common.PmdName.NumberOfPoles, PmdCompareCondition.Equal, inputArgs.Poles.GetNumberOfPoles(), invert);
-                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.SwitchType, PmdCompareCondition.Equal, inputArgs.SwitchType, invert);
-                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.Colour, PmdCompareCondition.Equal, inputArgs.Color, invert);
+                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.TypeOfSwitch, PmdCompareCondition.Equal, inputArgs.SwitchType, invert);
+                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.ColorOfOperator, PmdCompareCondition.Equal, inputArgs.Color, invert);
                 // The short circuit current is truncated to an integer before comparison.
-                FilterHandler.AddInt(PmdDataLib.Common.PmdName.Ik3, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole, invert);
-                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.Mounting3LD, PmdCompareCondition.Contains, new List<Enum> { MountingOfHandle3LD.Left, MountingOfHandle3LD.Right });
+                FilterHandler.AddInt(PmdDataLib.Common.PmdName.ShortTimeWithstandCurrent, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole, invert);
+                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingOfHandle, PmdCompareCondition.Contains, new List<Enum> { MountingOfHandle3LD.Left, MountingOfHandle3LD.Right });
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.Application, PmdCompareCondition.Contains, new List<Enum> { Application3LD.Outgoing, Application3LD.Incoming });
-                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingType, PmdCompareCondition.Equal, MountingType3LD.Frontmounting, invert);
-                FilterHandler.AddString(PmdDataLib.Common.PmdName.MlfbText, PmdCompareCondition.EmptyOrNoDataOrEqual, "");
-                FilterHandler.AddBool(PmdDataLib.Common.PmdName.DisplayMlfb, PmdCompareCondition.Equal, true);
-                FilterHandler.AddDouble(PmdDataLib.Common.PmdName.UonAc50Hz, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage, invert);
-                FilterHandler.AddInt(PmdDataLib.Common.PmdName.MaxAmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, invert);
+                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingType, PmdCompareCondition.Equal, MountingType3LD.FixedMounted, invert);
+                FilterHandler.AddString(PmdDataLib.Common.PmdName.SpecialProductFeatures, PmdCompareCondition.EmptyOrNoDataOrEqual, "");
+                FilterHandler.AddBool(PmdDataLib.Common.PmdName.SuitableAsMainswitch, PmdCompareCondition.Equal, true);
+                FilterHandler.AddDouble(PmdDataLib.Common.PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage, invert);
+                FilterHandler.AddInt(PmdDataLib.Common.PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, invert);
                 // Requires a supply current of at least 15 times the rated current, rounded.
                 // Example: 20 A rated needs at least 300.
                 FilterHandler.AddInt(PmdDataLib.Common.PmdName.ControlSupplyCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(15 * inputArgs.RatedCurrent), invert);

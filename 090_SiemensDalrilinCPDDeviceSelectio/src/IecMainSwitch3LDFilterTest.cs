@@ -88,20 +88,20 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // P4 is included on purpose; HasExpectedDeviceProperties expects no result for
                 // anything but P1 or P1N.
-                IList<Poles> polesValues = new List<Poles>() { Poles.P4, Poles.P1, Poles.P1N };
-                if (template.Poles != Poles.Undetermined)
+                IList<Poles> polesValues = new List<Poles>() { Poles.Four, Poles.One, Poles.OnePlusNeutral };
+                if (template.Poles != Poles.None)
                 {
                     polesValues = new[] { template.Poles };
                 }
 
                 IList<SwitchType3LD> switchValues = new List<SwitchType3LD>() { SwitchType3LD.Switch, SwitchType3LD.Disconnector };
-                if (template.SwitchType != SwitchType3LD.Undetermined)
+                if (template.SwitchType != SwitchType3LD.None)
                 {
                     switchValues = new[] { template.SwitchType };
                 }
 
                 IList<Color3LD> colorValues = new List<Color3LD> { Color3LD.Black, Color3LD.Grey };
-                if (template.Color != Color3LD.Undetermined)
+                if (template.Color != Color3LD.Standard)
                 {
                     colorValues = new[] { template.Color };
                 }
@@ -170,7 +170,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // are expected to give no device.
             if ((int)args.Voltage > DeviceData3LD.MaximumVoltageIec ||
                 args.RatedCurrent > DeviceData3LD.MaximumRatedCurrentIec ||
-                (args.Poles != Poles.P1 && args.Poles != Poles.P1N) ||
+                (args.Poles != Poles.One && args.Poles != Poles.OnePlusNeutral) ||
                 args.Ikmax3Pole > DeviceData3LD.MaximumShortCircuitCurrentIec ||
                 args.TemperatureInsidePanel > DeviceData3LD.MaximumAmbientTemperature)
             {
@@ -207,7 +207,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // Only 3LD2 order numbers for main switch use without special features on top-hat
                 // rail are accepted; the prefix check ignores case.
                 if (!filterResult.Mlfb.StartsWith("3LD2", StringComparison.InvariantCultureIgnoreCase) ||
-                    (filterResult.Application != Application3LD.Main && filterResult.Application != Application3LD.Main_Indicate) ||
+                    (filterResult.Application != Application3LD.MainSwitch && filterResult.Application != Application3LD.MainSwitch) ||
                     !filterResult.SuitableForMainSwitch || !filterResult.SpecialProductFeatures.IsNullOrEmpty() || filterResult.MountingType != MountingType3LD.TopHatRail)
                 {
                     testResult = false;
@@ -231,7 +231,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     testResult = false;
                 }
-                if (filterResult.DesignOfHandle != DesignOfHandle3LD.DirectOn && filterResult.DesignOfHandle != DesignOfHandle3LD.Standard)
+                if (filterResult.DesignOfHandle != DesignOfHandle3LD.DirectOn && filterResult.DesignOfHandle != DesignOfHandle3LD.Rotary)
                 {
                     testResult = false;
                 }

@@ -30,7 +30,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // This log is replaced by the one from SelectMainSwitch3VA whenever the input args
             // have the right type, so it is only returned as is for other arg types.
-            filterLog = new DeviceFilterLog(PmdProductGroup.Device3VA, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA, culture);
 
 			if (inputArgs is MainSwitch3VAFilterInputArgs iecInputArgs)
 			{
@@ -96,7 +96,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		private IList<string> SelectMainSwitch3VA(MainSwitch3VAFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
 		{
 			IList<string> devices = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Device3VA);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA);
 
 			if ( inputArgs != null && (int)inputArgs.Voltage > 0)
 			{
@@ -107,8 +107,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				FilterHandler.Filters = new List<IFilterCriteria>();
  
 				// create filters, mind the order: so if sorting doesn't work the important values are in the front
-				FilterHandler.AddEnum(PmdName.P_TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit);
-				FilterHandler.AddInt(PmdName.P_NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
+				FilterHandler.AddEnum(PmdName.TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit);
+				FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
 
 				IList<PmdName> pmdNamesBreakingCapacity = m_DeviceData3VA.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
 				// A zero PmdName means no rated-current column exists for this panel temperature,
@@ -143,12 +143,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					}
 				}
 				
-				FilterHandler.AddEnum(PmdName.P_Application, PmdCompareCondition.Equal, Application3VA.Cable);
-				FilterHandler.AddEnum(PmdName.P_MountingType, PmdCompareCondition.Equal, MountingType3VA.HorizontalSingleMounted);
-				FilterHandler.AddEnum(PmdName.P_DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.None);
+				FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.Cable);
+				FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted);
+				FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.None);
 				// The device's permitted inner temperature must be at least the panel temperature,
 				// so 40 selects devices rated for 40 or above.
-				FilterHandler.AddInt(PmdName.P_TemperatureInsideComp3Va, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
 				if (!noProperDeviceBecauseOutOfCatalog)
 				{

@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			DoUnitTest = doUnitTest;
 			// This template only supplies the result type for the harness; its values take no part
 			// in any check.
-			ResultTemplate = new Iec3VAFilterResult("", 0, Poles.OnePole, 40);
+			ResultTemplate = new Iec3VAFilterResult("", 0, Poles.One, 40);
 
 			if (inputArgsTemplate is MainSwitchFilterInputArgs mscbInputArgs)
 			{
@@ -86,8 +86,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 							// rounds it.
 							foreach (var ikmax3Pole in (inputArgs.Ikmax3Pole > 0 ? new[]{ (int)inputArgs.Ikmax3Pole } : icus))
 							{
-								IList<Poles> polesList = new List<Poles>{Poles.OnePole, Poles.MultiPole };
-								foreach (var poles in (inputArgs.Poles != Poles.Undefined ? new[] { inputArgs.Poles } : polesList))
+								IList<Poles> polesList = new List<Poles>{Poles.One, Poles.Three };
+								foreach (var poles in (inputArgs.Poles != Poles.None ? new[] { inputArgs.Poles } : polesList))
 								{
 									IList<TripUnit3VA> tripUnitList = 
 										Do3VA1 ? new
@@ -143,7 +143,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			// a panel above 70 degrees must yield no device.
 			if ((int)iecInputArgs.Voltage > 690 ||
 			    iecInputArgs.RatedCurrent > 1000 ||
-				(iecInputArgs.Poles != Poles.OnePole && iecInputArgs.Poles != Poles.MultiPole) ||
+				(iecInputArgs.Poles != Poles.One && iecInputArgs.Poles != Poles.Three) ||
 				iecInputArgs.TemperatureInsidePanel > 70) // ambient temperature
 			{
 				shouldWork = false;
@@ -332,11 +332,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				var functionGroup = filterResult.TripUnitFunction;
 
 				// Only these protection function groups count as valid for a main switch.
-				if (functionGroup != TripUnitFunction3VA.Lr &&
-				    functionGroup != TripUnitFunction3VA.LrIi &&
-				    functionGroup != TripUnitFunction3VA.LrSr &&
-				    functionGroup != TripUnitFunction3VA.LrSrIi &&
-				    functionGroup != TripUnitFunction3VA.LrSrIiIg)
+				if (functionGroup != TripUnitFunction3VA.LI &&
+				    functionGroup != TripUnitFunction3VA.LI &&
+				    functionGroup != TripUnitFunction3VA.LSI &&
+				    functionGroup != TripUnitFunction3VA.LSI &&
+				    functionGroup != TripUnitFunction3VA.LSIG)
 				{
 					gotExpectedDevice = false;
 				}

@@ -24,7 +24,7 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
                                                             out DeviceFilterLog filterLog)
     {
         IList<string> availableMlfbs = new List<string>();
-        filterLog = new DeviceFilterLog(PmdProductGroup.PowerSocket, culture);
+        filterLog = new DeviceFilterLog(PmdProductGroup.Pmd5SU, culture);
 
         if (inputArgs is not null)
         {
@@ -33,7 +33,7 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
             if (inputArgs.TrippingClass == TrippingCharacteristicClass.B ||
                 inputArgs.TrippingClass == TrippingCharacteristicClass.C)
             {
-                if (inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.Ac ||
+                if (inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.AC ||
                     inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.Universal)
                 {
                     // Replaces any filters left from an earlier call, so criteria from one
@@ -52,10 +52,10 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
                     }
                     else
                     {
-                        FilterHandler.AddInt(PmdName.IcnInKa, PmdCompareCondition.GreaterOrEqual, MinIcnForIcn, optional: false);
-                        FilterHandler.AddDouble(PmdName.DeviceConsumptionIn, PmdCompareCondition.Equal, FaultCurrentForPowerSockets, optional: false);
-                        FilterHandler.AddDouble(PmdName.CurrentInA, PmdCompareCondition.SmallerOrEqual, MaxCurrentPowerSocket5TE, optional: false);
-                        FilterHandler.AddInt(PmdName.TemperatureInsidePanel, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, optional: false);
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, MinIcnForIcn, optional: false);
+                        FilterHandler.AddDouble(PmdName.TripFaultCurrent, PmdCompareCondition.Equal, FaultCurrentForPowerSockets, optional: false);
+                        FilterHandler.AddDouble(PmdName.RatedCurrent, PmdCompareCondition.SmallerOrEqual, MaxCurrentPowerSocket5TE, optional: false);
+                        FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, optional: false);
 
                         // filterLog is replaced by the one from the base filter, so only that log
                         // is returned.

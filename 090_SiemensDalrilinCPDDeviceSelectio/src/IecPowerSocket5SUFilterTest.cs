@@ -27,170 +27,110 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     Standard = NetStandard.None,
                     Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.Ansi,
+                    Standard = NetStandard.NFPA79,
                     Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.Ul489,
+                    Standard = NetStandard.UL508,
                     Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(230),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(402),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(500),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(690),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Unknown,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Double,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Fourpole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Single,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(400),
                     Poles = Poles.None,
                     Ikmax3Pole = 10000,
@@ -198,218 +138,278 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 35001,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16.1,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 56,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.None,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Fuse,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.None,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Auto,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class20,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2MccbMasterCircuitBreaker,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Mccb,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.None
-                },
-                new PowerSocketFilterInputArgs
-                {
-                    Standard = NetStandard.DinVdeIecVsVde,
-                    Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
-                    Ikmax3Pole = 10000,
-                    Ikmax1Pole = 5000,
-                    RatedCurrent = 16,
-                    TemperatureInsidePanel = 40,
-                    InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Two,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Four,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.One,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.None,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 35001,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16.1,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 56,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.None,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Fuse_gG,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.None,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.None,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class20,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2MccbMasterCircuitBreaker,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Mccb,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.None
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
+                },
+                new PowerSocketFilterInputArgs
+                {
+                    Standard = NetStandard.IEC,
+                    Voltage = new IecNetVoltage(400),
+                    Poles = Poles.Three,
+                    Ikmax3Pole = 10000,
+                    Ikmax1Pole = 5000,
+                    RatedCurrent = 16,
+                    TemperatureInsidePanel = 40,
+                    InstallationAltitude = 1000,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.B
                 },
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 40,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ANotBlocking
                 }
@@ -423,18 +423,18 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 new PowerSocketFilterInputArgs
                 {
-                    Standard = NetStandard.DinVdeIecVsVde,
+                    Standard = NetStandard.IEC,
                     Voltage = new IecNetVoltage(400),
-                    Poles = Poles.Threepole,
+                    Poles = Poles.Three,
                     Ikmax3Pole = 10000,
                     Ikmax1Pole = 5000,
                     RatedCurrent = 16,
                     TemperatureInsidePanel = 20,
                     InstallationAltitude = 1000,
-                    KindOfLoad = KindOfLoad.TwoMotors,
-                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.Circuitbreaker,
+                    KindOfLoad = KindOfLoad.AC3_Motors,
+                    ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
                     TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ALike
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
             };
 
@@ -550,7 +550,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                 {
                                     IList<ResidualCurrentTypeRcbo>
                                         rccbClasses = new List<ResidualCurrentTypeRcbo>
-                                            { ResidualCurrentTypeRcbo.ALike, ResidualCurrentTypeRcbo.F };
+                                            { ResidualCurrentTypeRcbo.A, ResidualCurrentTypeRcbo.F };
                                     // The RCD type follows the same rule: None sweeps ALike and F,
                                     // the only two types the device check accepts.
                                     IList<ResidualCurrentTypeRcbo> rccb = input.ResidualCurrentTypeRcbo !=
@@ -584,10 +584,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         // Poles and standard are fixed for every generated case.
                                         // The device check requires three-pole devices in any
                                         // case.
-                                        inputArgs.Poles = Poles.Threepole;
+                                        inputArgs.Poles = Poles.Three;
                                         inputArgs.TrippingClass = tripClass;
                                         inputArgs.ResidualCurrentTypeRcbo = rccbClass;
-                                        inputArgs.Standard = NetStandard.DinVdeIecVsVde;
+                                        inputArgs.Standard = NetStandard.IEC;
                                         inputArgsList.Add(inputArgs);
                                     } // rccb
                                 } // tripClasses
@@ -624,7 +624,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             else
             {
                 // voltage
-                if (iaInput.Poles is Poles.Double or Poles.Threepole)
+                if (iaInput.Poles is Poles.Two or Poles.Three)
                 {
                     // Two- and three-pole cases compare the device voltage with the line voltage
                     // divided by 1.74. For 400 V the limit is 400 / 1.74 ≈ 229.9 V, so a device
@@ -671,17 +671,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 // poles
-                var poles = Poles.Unknown;
+                var poles = Poles.None;
                 // The pole count is read from the device data by Mlfb, not from the result object.
                 // A failed lookup leaves Unknown, which the next test rejects as well.
-                if (!BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.DeviceSelection, resultObject.Mlfb,
-                        PmdName.Poles, ref poles))
+                if (!BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.Pmd5SU, resultObject.Mlfb,
+                        PmdName.PoleDesign, ref poles))
                 {
                     isValid = false;
                 }
 
                 // A three-pole device is required whatever pole setting the case requested.
-                if (poles != Poles.Threepole)
+                if (poles != Poles.Three)
                 {
                     isValid = false;
                 }
@@ -699,9 +699,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // the result invalid. Only a successful lookup goes on to the type test. Whatever
                 // type the case requested, the device data must name ALike or F, the two types the
                 // generated sweep uses.
-                if (!BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.DeviceSelection, resultObject.Mlfb,
-                        PmdName.ResidualCurrentBreakerRcboType, ref actRcd) ||
-                    actRcd != ResidualCurrentTypeRcbo.ALike && actRcd != ResidualCurrentTypeRcbo.F)
+                if (!BaseDeviceData.GetNamedEnumFromPmd(PmdProductGroup.Pmd5SU, resultObject.Mlfb,
+                        PmdName.ResidualCurrentType, ref actRcd) ||
+                    actRcd != ResidualCurrentTypeRcbo.A && actRcd != ResidualCurrentTypeRcbo.F)
                 {
                     isValid = false;
                 }

@@ -66,7 +66,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             var context = new BaseSinamicsFeederFilterResult(inputArgs);
             mlfbResults = new List<string>();
 
-            filterLog = new DeviceFilterLog(PmdProductGroup.Sinamics, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdSinamicsProtDev, culture);
             IReadOnlyDictionary<string, string> searchSpaceProtectionDevice = null!;
             DeviceDataSinamics deviceData = new DeviceDataSinamics();
             if (inputArgs is SinamicsProtectionFilterInputArgs args)
@@ -96,7 +96,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     }
                     if (MlfbHandler.SearchSpace == null || MlfbHandler.SearchSpace.Count <= 0)
                     {
-                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSinamics, EnumUtility.GetDescription(PmdProductGroup.Sinamics), "3NA", null);
+                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSinamics, EnumUtility.GetDescription(PmdProductGroup.PmdSinamicsProtDev), "3NA", null);
                     }
                     else
                     {
@@ -188,7 +188,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             IList<string> resultList = new List<string>();
 
             // Create device selection list and plausibility check log
-            filterLog = new DeviceFilterLog(PmdProductGroup.PS_Sildmeter);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdSinamicsProtDev);
 
             // Set up filter list for 3NA
             DeviceData3NA deviceData = new DeviceData3NA();
@@ -196,7 +196,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             PmdName ratedCurrentPmdName = deviceData.GetPmdNameForRatedCurrent(theArgs.TemperatureInsidePanel, true);
             // A temperature with no matching rated-current column is logged as a failure, and no
             // selection is done, though the other filters are still added.
-            if (ratedCurrentPmdName == PmdName.NotDefined)
+            if (ratedCurrentPmdName == PmdName.None)
             {
                 filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3NA", theArgs.TemperatureInsidePanel, null);
             }
@@ -205,8 +205,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddDouble(ratedCurrentPmdName, PmdCompareCondition.GreaterOrEqual, theArgs.RatedCurrent, false);
             }
             // Voltage is cut to an integer for the filter, so 400.9 V filters as 400 V.
-            FilterHandler.AddInt(PmdName.AU, PmdCompareCondition.GreaterOrEqual, (int)theArgs.Voltage, false);
-            FilterHandler.AddInt(PmdName.Temperature, PmdCompareCondition.GreaterOrEqual, theArgs.TemperatureInsidePanel, false);
+            FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)theArgs.Voltage, false);
+            FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, theArgs.TemperatureInsidePanel, false);
 
             // The comparer is a ResultComparer3NA here; setting voltage and poles before
             // SelectMlfbs lets it rank results for this feeder.

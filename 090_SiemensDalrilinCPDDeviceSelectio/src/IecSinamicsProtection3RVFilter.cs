@@ -44,7 +44,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
         var result = new BaseSinamicsFeederFilterResult(inputArgs);
 
         mlfbResults = new List<string>();
-        filterLog = new DeviceFilterLog(PmdProductGroup.Sinamics_110, culture);
+        filterLog = new DeviceFilterLog(PmdProductGroup.PmdSinamicsProtDev, culture);
 
         IReadOnlyDictionary<string, string>? entryIds = null;
 
@@ -53,7 +53,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
         // For any other input type or protection device type, the context result is returned
         // without devices and without a failure reason.
         if (inputArgs is SinamicsProtectionFilterInputArgs sinamicsInputArgs &&
-            sinamicsInputArgs.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Dalrilin_3RV)
+            sinamicsInputArgs.ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV)
         {
             var sinamicsMlfb = sinamicsInputArgs.SinamicsMlfb;
 
@@ -81,7 +81,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
                 }
 
                 if (sinamicsInputArgs.ProtectionDeviceType ==
-                    ShortCircuitProtectionDeviceType.Dalrilin_3RV)
+                    ShortCircuitProtectionDeviceType.CircuitBreaker_3RV)
                 {
                     MlfbHandler.SearchSpace = deviceData.CreateProtectionDeviceSearchSpace(
                         (MlfbRegex)sinamicsInputArgs.SinamicsMlfb,
@@ -102,7 +102,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
                 if (MlfbHandler.SearchSpace is null or { Count: <= 0 })
                 {
                     filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSinamics,
-                        PmdProductGroup.Sinamics_110.GetDescription(), "3RV");
+                        PmdProductGroup.PmdSinamicsProtDev.GetDescription(), "3RV");
 
                     return result;
                 }
@@ -177,7 +177,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
         CultureInfo culture, out DeviceFilterLog filterLog)
     {
         IList<string> devices = new List<string>();
-        filterLog = new DeviceFilterLog(PmdProductGroup.GeneralProtection);
+        filterLog = new DeviceFilterLog(PmdProductGroup.PmdSinamicsProtDev);
 
         if (inputArgs != null)
         {
@@ -185,14 +185,14 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
             // accumulate.
             FilterHandler.Filters = new List<IFilterCriteria>();
 
-            FilterHandler.AddInt(PmdName.RatedVoltageAc, PmdCompareCondition.GreaterOrEqual,
+            FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual,
                 inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
 
             // The rated current property depends on the panel temperature. Unknown means there is
             // no rating for that temperature; the reason is logged and selection is skipped below.
             var pmdName = m_DeviceData3RV.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
 
-            if (pmdName == PmdName.Unknown)
+            if (pmdName == PmdName.None)
             {
                 filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3RV",
                     inputArgs.TemperatureInsidePanel);
@@ -212,7 +212,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
                     : ConnectionTypeMainCircuit3VA.TwoJumperClosed;
 
 
-                FilterHandler.AddEnum(PmdName.ConnMainCircAndJumper, PmdCompareCondition.Equal,
+                FilterHandler.AddEnum(PmdName.ConnectionTypeMainCircuit, PmdCompareCondition.Equal,
                     feederConType);
             }
             else
@@ -222,7 +222,7 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
             }
 
             // The device's temperature rating must be at least the temperature inside the panel.
-            FilterHandler.AddInt(PmdName.Temperature, PmdCompareCondition.GreaterOrEqual,
+            FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual,
                 inputArgs.TemperatureInsidePanel);
 
             // Any reason logged above leaves the device list empty instead of running the search.

@@ -47,7 +47,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 throw new ArgumentException("RatedCurrent is missing");
             BaseSinamicsFeederFilterResult filterResult = new BaseSinamicsFeederFilterResult(inputArgs);
             mlfbResults = (IList<string>)new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Sinamics, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdSinamicsProtDev, culture);
             IReadOnlyDictionary<string, string> dictDashedMlfb2Entry = (IReadOnlyDictionary<string, string>)null;
             DeviceDataSinamics deviceDataSinamics = new DeviceDataSinamics();
             // Input of any other args type skips selection and returns an empty context result
@@ -66,11 +66,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         throw new InvalidOperationException("parameter mlfbSearchSpace not supported for sinamics protection devices");
                     // Only MotorProtection builds a new search space; for other device types the
                     // previously set MlfbHandler.SearchSpace is used as it stands.
-                    if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorProtection)
+                    if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20)
                         MlfbHandler.SearchSpace = deviceDataSinamics.CreateProtectionDeviceSearchSpace((MlfbRegex)args.SinamicsMlfb, (MlfbRegex)"^3VA", args.Standard, args.Poles, args.Ikmax3Pole, args.Ikmax1Pole, args.Voltage, args.RatedCurrent, DoUnitTest, Services, out dictDashedMlfb2Entry);
                     if (MlfbHandler.SearchSpace == null || MlfbHandler.SearchSpace.Count <= 0)
                     {
-                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSinamics, EnumUtility.GetDescription(PmdProductGroup.Sinamics), "3VA", null);
+                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSinamics, EnumUtility.GetDescription(PmdProductGroup.PmdSinamicsProtDev), "3VA", null);
                     }
                     else
                     {
@@ -123,21 +123,21 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
           out DeviceFilterLog filterLog)
         {
             IList<string> stringList = (IList<string>)new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.SirCoBeEchC);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdSinamicsProtDev);
             if (inputArgs != null)
             {
                 FilterHandler.Filters = (IList<IFilterCriteria>)new List<IFilterCriteria>();
                 // The rated-current property depends on the panel temperature; Unknown means the
                 // 3VA range has no rating for that temperature.
                 PmdName rangedRatedCurrent = Base3VAFilter.m_DeviceData3VA.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
-                if (rangedRatedCurrent == PmdName.Unknown)
+                if (rangedRatedCurrent == PmdName.None)
                     filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3VA", inputArgs.TemperatureInsidePanel, null);
                 else
                     FilterHandler.AddDouble(rangedRatedCurrent, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent, false);
                 FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles), false);
                 // Compares the rated voltage against the voltage effective for the pole count, not
                 // the nominal net voltage.
-                FilterHandler.AddInt(PmdName.CU_RatedUe_Iec, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles), false);
+                FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles), false);
                 // Each property named here must be at least 1, meaning the breaker has a
                 // breaking-capacity rating for this voltage and pole count; an empty list means
                 // the voltage is unsupported.
@@ -146,7 +146,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup, "3VA", inputArgs.Voltage, null);
                 else
                     FilterHandler.AddInt(capacityPmdNames, PmdCompareCondition.GreaterOrEqual, 1);
-                FilterHandler.AddInt(PmdName.TU_OperatingTemp_Max, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);
                 if (!filterLog.FailureReasons.HasFailureReason)
                     stringList = this.SelectMlfbs(ref filterLog, culture);
             }

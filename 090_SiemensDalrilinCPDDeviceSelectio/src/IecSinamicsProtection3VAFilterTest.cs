@@ -72,9 +72,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     hasExpectedProperties = false;
                 // Double-pole cases must withstand the single-pole short-circuit current,
                 // single-pole cases the three-pole one.
-                if (arg.Poles == Poles.Double && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax1Pole)
+                if (arg.Poles == Poles.Two && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax1Pole)
                     hasExpectedProperties = false;
-                if (arg.Poles == Poles.Single && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax3Pole)
+                if (arg.Poles == Poles.One && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax3Pole)
                     hasExpectedProperties = false;
                 if (((Base3VAFilterResult)result).NumberOfPoles != BaseDeviceData.GetNumberOfPoles(arg.Poles))
                     hasExpectedProperties = false;

@@ -34,7 +34,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             mlfbResults = new List<string>();
             // The Sitop log is returned when the Sitop checks fail or the search space is empty;
             // on the normal path it is replaced by the 3RV log from SelectProtectionDevice.
-            filterLog = new DeviceFilterLog(PmdProductGroup.Sitop, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdSitop, culture);
 
             DeviceDataSitop deviceDataSitop = new DeviceDataSitop();
             // Input of another type, or a voltage of zero or less, skips selection entirely and
@@ -64,7 +64,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     }
                     else
                     {
-                        if (inputArgsSitopProtection.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Sircom3RV)
+                        if (inputArgsSitopProtection.ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV)
                         {
                             MlfbHandler.SearchSpace = deviceDataSitop.CreateMlfbSearchSpace3RV(inputArgsSitopProtection.SitopMlfb, inputArgsSitopProtection.Poles, "^3RV2........$", Services);
                         }
@@ -74,7 +74,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // device type.
                     if (MlfbHandler.SearchSpace == null || MlfbHandler.SearchSpace.Count <= 0)
                     {
-                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSitop, PmdProductGroup.Sitop.GetDescription(), "3RV");
+                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSitop, PmdProductGroup.PmdSitop.GetDescription(), "3RV");
                     }
                     else
                     {
@@ -129,7 +129,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Initialisation
             IList<string> mlfbResults = new List<string>();
             // Unlike the Sitop log, this log is created without a culture.
-            filterLog = new DeviceFilterLog(PmdProductGroup.n3RV);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3RV);
 
             if (inputArgs != null)
             {
@@ -137,7 +137,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.Filters = new List<IFilterCriteria>();
 
                 // Voltage => Determined from Sitop
-                FilterHandler.AddInt(PmdName.RatedVoltageUNe_Devices, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
+                FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
 
                 // Breaking Capacity Ikmax
                 IList<PmdName> breakingCapacityNames3RV = m_DeviceData3RV.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
@@ -158,7 +158,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 PmdName ratedCurrentName3RV = m_DeviceData3RV.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
                 // An unsupported panel temperature gives Unknown; the failure is logged and no
                 // current criterion is added.
-                if (ratedCurrentName3RV == PmdName.Unknown)
+                if (ratedCurrentName3RV == PmdName.None)
                 {
                     filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3RV", inputArgs.TemperatureInsidePanel);
                 }
@@ -176,7 +176,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddEnum(PmdName.ConnectionTypeMainCircuit, PmdCompareCondition.Equal, pmdValueConnectionType);
 
                 // ConFigSupport
-                FilterHandler.AddInt(PmdName.ConfSupportFrom, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 // Go on if we have at least one MLFB left
                 if (!filterLog.FailureReasons.HasFailureReason)

@@ -22,7 +22,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             
             // The template result carries 40 V, three-phase and 3 °C only as a shape for test
             // output, not as expected values.
-            ResultTemplate = new Base3RVFilterResult("", 40, Poles.ThreePhase, 3);
+            ResultTemplate = new Base3RVFilterResult("", 40, Poles.Three, 3);
             
             //For the unit test.
             if (
@@ -101,8 +101,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                     : [sitopProtectionInputs.ConnectionType];
                                 foreach (ConnectionType connectionType in connectionTypes)
                                 {
-                                    IList<Poles> sitopPoles = sitopProtectionInputs.Poles == Poles.Undefined
-                                        ? [Poles.OnePhase, Poles.TwoPole, Poles.TwoPhase, Poles.ThreePhase, Poles.FourPhase]
+                                    IList<Poles> sitopPoles = sitopProtectionInputs.Poles == Poles.None
+                                        ? [Poles.One, Poles.Two, Poles.Two, Poles.Three, Poles.Four]
                                         : [sitopProtectionInputs.Poles];
                                     foreach (Poles poles in sitopPoles)
                                     {
@@ -129,7 +129,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                             inputs1.Ikmax1Pole = ik1;
                                             inputs1.TemperatureInsidePanel = temperature;
                                             inputs1.Poles = poles;
-                                            inputs1.Standard = NetStandard.Iec;
+                                            inputs1.Standard = NetStandard.IEC;
                                             inputs1.ConnectionType = connectionType;
 
                                             inputs.Add(inputs1);

@@ -29,7 +29,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             var results = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Sitop, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdSitop, culture);
 
             DeviceDataSitop deviceDataSitop = new DeviceDataSitop();
             // Input of another type, or a voltage of zero or less, returns an empty list with the
@@ -63,7 +63,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // throw on Count.
                     if (MlfbHandler.SearchSpace.Count <= 0)
                     {
-                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSitop, PmdProductGroup.Sitop.GetDescription(), "5SY");
+                        filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSitop, PmdProductGroup.PmdSitop.GetDescription(), "5SY");
                     }
                     else
                     {
@@ -116,7 +116,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             IList<string> mlfbResults = new List<string>();
             // This uses the SecurityIec product group, so 5SY failures are logged under that
             // group.
-            filterLog = new DeviceFilterLog(PmdProductGroup.SecurityIec, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd5SY, culture);
 
             if (inputArgs != null)
             {
@@ -133,23 +133,23 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // Single-phase and two-pole supplies use phase-to-earth voltage and the
                     // single-pole short-circuit current; for example 400 / √3 ≈ 230.9, truncated
                     // to 230.
-                    if (inputArgs.Poles == Poles.OnePhase || inputArgs.Poles == Poles.TwoPole)
+                    if (inputArgs.Poles == Poles.One || inputArgs.Poles == Poles.Two)
                     {
-                        FilterHandler.AddInt(PmdName.RatedVoltageMaximumUMax_DevicesEth, PmdCompareCondition.GreaterOrEqual, (int)((int)inputArgs.Voltage / Math.Sqrt(3)));
-                        FilterHandler.AddInt(PmdName.BreakingCapacityShortCircuitIcubC_DevicesEth, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
+                        FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)((int)inputArgs.Voltage / Math.Sqrt(3)));
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
                     }
                     else
                     {
                         // Multi-phase supplies compare line voltage and the three-pole
                         // short-circuit current.
-                        FilterHandler.AddInt(PmdName.RatedVoltageMaximumUMax_DevicesInterIndusEth, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
-                        FilterHandler.AddInt(PmdName.BreakingCapacityShortCircuitIcubC_DevicesEth, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+                        FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
                     }
                 }
 
                 // Current (IMax)
                 PmdName ratedCurrentName5SY = m_DeviceData5SY.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
-                if (ratedCurrentName5SY == PmdName.Unknown)
+                if (ratedCurrentName5SY == PmdName.None)
                 {
                     filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "5SY", inputArgs.TemperatureInsidePanel);
                 }
@@ -159,7 +159,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddDouble(ratedCurrentName5SY, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
 
                 // ConFigSupport
-                FilterHandler.AddInt(PmdName.ConfSupportFrom, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 // Go on if we have at least one MLFB left
                 if (!filterLog.FailureReasons.HasFailureReason)

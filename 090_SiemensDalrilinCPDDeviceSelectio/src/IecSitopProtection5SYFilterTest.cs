@@ -21,7 +21,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             DoUnitTest = doUnitTest;
 
             // The template result serves only as a shape for test output.
-            ResultTemplate = new Base5SYFilterResult("", 40, Poles.Undefined);
+            ResultTemplate = new Base5SYFilterResult("", 40, Poles.None);
 
             //For the unit test.
             if (
@@ -79,8 +79,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                             foreach (int breakingCapacityIkmax in breakingCapacityIkmaxs)
                             {
-                                IList<Poles> sitopPoles = sitopProtectionInputs.Poles == Poles.Undefined
-                                    ? [Poles.OnePhase, Poles.TwoPole, Poles.TwoPhase, Poles.ThreePhase, Poles.FourPhase]
+                                IList<Poles> sitopPoles = sitopProtectionInputs.Poles == Poles.None
+                                    ? [Poles.One, Poles.Two, Poles.Two, Poles.Three, Poles.Four]
                                     : [sitopProtectionInputs.Poles];
                                 foreach (Poles poles in sitopPoles)
                                 {
@@ -105,7 +105,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         inputs1.Ikmax1Pole = ik1;
                                         inputs1.TemperatureInsidePanel = temperature;
                                         inputs1.Poles = poles;
-                                        inputs1.Standard = NetStandard.Iec;
+                                        inputs1.Standard = NetStandard.IEC;
 
                                         inputs.Add(inputs1);
                                     }
@@ -139,13 +139,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             DeviceDataSitop deviceDataSitop = new DeviceDataSitop();
             int sitopPoles = deviceDataSitop.GetNumberOfPoles(args.SitopMlfb);
-            if (sitopPoles == 3 && args.Poles != Poles.ThreePhase && args.Poles != Poles.FourPhase)
+            if (sitopPoles == 3 && args.Poles != Poles.Three && args.Poles != Poles.Four)
             {
                 expectInResult = false; //3 Pole Sitop is intended for 400V applications, so this test parameter can be excluded.
             }
-            else if (args.Poles != Poles.OnePhase && args.Poles != Poles.TwoPole)
+            else if (args.Poles != Poles.One && args.Poles != Poles.Two)
             {
-                if (!deviceDataSitop.IsTwoPhaseCapable(args.SitopMlfb) || args.Poles != Poles.TwoPhase)
+                if (!deviceDataSitop.IsTwoPhaseCapable(args.SitopMlfb) || args.Poles != Poles.Two)
                 {
                     expectInResult = false;
                 }
@@ -161,7 +161,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             else
             {
                 Base5SYFilterResult filterResult = (Base5SYFilterResult)result;
-                if (args.Poles == Poles.OnePhase || args.Poles == Poles.TwoPole)
+                if (args.Poles == Poles.One || args.Poles == Poles.Two)
                 {
                     // Check whether result has sufficient voltage
                     if (filterResult.Voltage < (int)args.Voltage / 1.74)
@@ -199,35 +199,35 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // it.
                 switch (args.Poles)
                 {
-                    case Poles.OnePhase:
+                    case Poles.One:
                         // Check for 1 phase infeeds: 1-, 2- and 3-pole-devices are allowed
                         if (filterResult.NumberOfPoles != 1 && filterResult.NumberOfPoles != 2 && filterResult.NumberOfPoles != 3)
                         {
                             resultContainsNoErrors = false;
                         }
                         break;
-                    case Poles.TwoPhase:
+                    case Poles.TWO_OF_THREE:
                         // Check for 2 phase infeeds: only 2-pole-devices allowed
                         if (filterResult.NumberOfPoles != 2)
                         {
                             resultContainsNoErrors = false;
                         }
                         break;
-                    case Poles.ThreePhase:
+                    case Poles.Three:
                         // Check for 3 phase infeeds: only 3-pole-devices allowed
                         if (filterResult.NumberOfPoles != 3)
                         {
                             resultContainsNoErrors = false;
                         }
                         break;
-                    case Poles.TwoPole:
+                    case Poles.Two:
                         // Check for two pole infeeds: only 2-pole-devices allowed
                         if (filterResult.NumberOfPoles != 2)
                         {
                             resultContainsNoErrors = false;
                         }
                         break;
-                    case Poles.FourPhase:
+                    case Poles.Four:
                         if (filterResult.NumberOfPoles != 4)
                         {
                             resultContainsNoErrors = false;

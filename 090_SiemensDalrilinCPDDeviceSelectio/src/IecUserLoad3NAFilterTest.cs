@@ -88,8 +88,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                 newInputArgs.TemperatureInsidePanel = temperature;
                                 // The pole count is fixed because it is not checked for these
                                 // devices.
-                                newInputArgs.Poles = Poles.TwoPole; // other poles not cared
-                                newInputArgs.Standard = NetStandard.Iec;
+                                newInputArgs.Poles = Poles.Two; // other poles not cared
+                                newInputArgs.Standard = NetStandard.IEC;
                                 allPossibleInputArgs.Add(newInputArgs);
                             }
                         }

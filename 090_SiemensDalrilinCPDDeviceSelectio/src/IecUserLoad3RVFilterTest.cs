@@ -19,14 +19,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             DeviceFilter = new IecUserLoad3RVFilter();
             DeviceFilter.DoUnitTest = doUnitTest;
             DoUnitTest = doUnitTest;
-            ResultTemplate = new Base3RVFilterResult("", 0, Poles.P3, 40);
+            ResultTemplate = new Base3RVFilterResult("", 0, Poles.Three, 40);
 
             if (inputArgsTemplate is FeederDeviceFilterInputArgs feederArgs)
             { feederArgs.Voltage = new IecNetVoltage(0); }
 
             // The test case name follows the protection type: motor starter protector or circuit
             // breaker.
-            string tcName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector ? "IecUserLoad3RV20_MSP" : "IecUserLoad3RV23_CB";
+            string tcName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA ? "IecUserLoad3RV20_MSP" : "IecUserLoad3RV23_CB";
             CheckAllInputCombinations(services, inputArgsTemplate, tcName);
         }
 
@@ -107,8 +107,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             {
                                 var testConnectionTypes = new List<ConnectionType>()
                                 {
-                                    ConnectionType.Screw,
-                                    ConnectionType.Spring
+                                    ConnectionType.ScrewTerminal,
+                                    ConnectionType.SpringTypeTerminal
                                 };
                                 IList<ConnectionType> connections = testConnectionTypes;
                                 // ConnectionType.None means "not set", so both screw and spring
@@ -140,7 +140,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                                     inputArgs.TemperatureInsidePanel = temperature;
                                     // Only three-pole devices are generated for 3RV.
-                                    inputArgs.Poles = Poles.P3;
+                                    inputArgs.Poles = Poles.Three;
                                     inputArgs.Standard = NetStandard.IEC;
                                     inputArgs.ConnectionType = connection;
                                     allInputArgs.Add(inputArgs);
@@ -186,7 +186,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 // In fuse mode the overload current range is not set in the table list
-                if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Fuse)
+                if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Fuse_gG)
                 {
                     double minRatedCurrent = filterResult.RatedCurrent;
                     if (minRatedCurrent < args.RatedCurrent)
@@ -209,7 +209,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // Spring input expects a spring load adapter; every other connection type expects
                 // a stripe terminal.
-                ConnectionTypeMainCircuit3VA connectionType = args.ConnectionType == ConnectionType.Spring ? ConnectionTypeMainCircuit3VA.SpringLoadAdapter : ConnectionTypeMainCircuit3VA.StripeTerminalTwSa;
+                ConnectionTypeMainCircuit3VA connectionType = args.ConnectionType == ConnectionType.SpringTypeTerminal ? ConnectionTypeMainCircuit3VA.SpringTypeTerminal : ConnectionTypeMainCircuit3VA.BoxTerminal;
 
                 if (filterResult.ConnectionTypeMainCircuit != connectionType)
                 {

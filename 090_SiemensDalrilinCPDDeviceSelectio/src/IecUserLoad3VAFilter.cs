@@ -25,7 +25,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             var results = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.N3VA, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA, culture);
 
             // Only feeder arguments are filtered; any other type returns the empty list with the
             // fresh log.
@@ -91,7 +91,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         protected virtual IList<string> SelectProtectionDevice(FeederDeviceFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
         {
             IList<string> mlfbs = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.N3VA);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA);
 
             if ((inputArgs != null) && (inputArgs.Voltage > 0))
             {
@@ -102,7 +102,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // The rated-current column depends on the panel temperature. Nix means no column
                 // exists for that temperature.
                 PmdName pmdNameForRatedCurrent = m_DeviceData3VA.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
-                if (pmdNameForRatedCurrent == PmdName.Nix)
+                if (pmdNameForRatedCurrent == PmdName.None)
                 {
                     filterLog.FailureReasons.AddReason(ReasonNoResult.TemperatureNotSupportedByProductGroup, "3VA", inputArgs.TemperatureInsidePanel);
                 }
@@ -112,23 +112,23 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // contains the rated current. For 25 A, a device with min 20 and max 32
                     // matches. The property names are compared inverted against the value, so the
                     // order of these conditions follows the data columns as they stand.
-                    FilterHandler.AddEnum(PmdName.D_SWITCH_TYPE, PmdCompareCondition.Equal, Application3VA.ContactorControlled);
-                    FilterHandler.AddDouble(PmdName.D_OVERLOAD_CURRENT_MAX, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
-                    FilterHandler.AddDouble(PmdName.D_OVERLOAD_CURRENT_MIN, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
+                    FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.ContactorControlled);
+                    FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
+                    FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
                     FilterHandler.AddDouble(pmdNameForRatedCurrent, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
                 }
                 else
                 {
-                    FilterHandler.AddEnum(PmdName.D_SWITCH_TYPE, PmdCompareCondition.Equal, Application3VA.BreakerControlled);
+                    FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.BreakerControlled);
                     // Circuit breakers take only the smallest rated current that is not below the
                     // requested one. For example, with 100 A requested and 100/125 A available,
                     // only 100 A is kept.
                     FilterHandler.AddDouble(pmdNameForRatedCurrent, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
                 }
-                FilterHandler.AddInt(PmdName.D_NUMBER_OF_POLES, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
+                FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
                 // The switching voltage is compared with the voltage seen by the chosen pole
                 // arrangement, not the raw net voltage.
-                FilterHandler.AddInt(PmdName.D_IEC_SWITCH_VOLTAGE_MAX, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
+                FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
 
                 IList<PmdName> pmdNames = m_DeviceData3VA.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
 
@@ -137,7 +137,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // Two- and three-pole selections are matched against the single-pole
                     // short-circuit current. All other pole arrangements use the three-pole
                     // current.
-                    if ((inputArgs.Poles == Poles.TwoPole) || (inputArgs.Poles == Poles.ThreePole))
+                    if ((inputArgs.Poles == Poles.Two) || (inputArgs.Poles == Poles.Three))
                     {
                         // The current is rounded to a whole number because the breaking capacity
                         // columns are integers; for example, 25 432.6 A becomes 25 433.
@@ -155,7 +155,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup, "3VA", inputArgs.TemperatureInsidePanel);
                 }
 
-                FilterHandler.AddInt(PmdName.D_TEMPERATURE_MAX_CHART, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 // The catalogue is never queried once any failure reason has been logged. The
                 // criteria are still built, but they are left unused.

@@ -23,7 +23,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             DoUnitTest = doUnitTest;
             // The template result only defines the result type and its column layout; its values
             // are not checked.
-            ResultTemplate = new Iec3VAFilterResult(string.Empty, 0, Poles.OnePole, 40);
+            ResultTemplate = new Iec3VAFilterResult(string.Empty, 0, Poles.One, 40);
 
             if (inputArgsTemplate is FeederDeviceFilterInputArgs args)
             {
@@ -34,7 +34,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // Motor starter protectors and circuit breakers compare against separate reference
             // files because they select different device families.
-            var refFileName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector ? "IecUserLoad3VA_MSP" : "IecUserLoad3VA_CB";
+            var refFileName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA ? "IecUserLoad3VA_MSP" : "IecUserLoad3VA_CB";
 
             CheckAllInputCombinations(services, inputArgsTemplate, refFileName);
         }
@@ -75,8 +75,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                             foreach (var breakingCapacity in applicableBreakingCapacities)
                             {
-                                IList<Poles> allPoles = new List<Poles> { Poles.OnePole, Poles.ThreeAndAHalfPole }; // 3VA has only 1 or 3.5 poles    
-                                var applicablePoles = userLoadInputArgs.Poles != Poles.Any ? new[] { userLoadInputArgs.Poles } : allPoles;
+                                IList<Poles> allPoles = new List<Poles> { Poles.One, Poles.ThreePlusNeutral }; // 3VA has only 1 or 3.5 poles    
+                                var applicablePoles = userLoadInputArgs.Poles != Poles.None ? new[] { userLoadInputArgs.Poles } : allPoles;
 
                                 foreach (var pole in applicablePoles)
                                 {
@@ -96,7 +96,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                     newInputArgs.Ikmax1Pole = ik1;
                                     newInputArgs.TemperatureInsidePanel = temperature;
                                     newInputArgs.Poles = pole;
-                                    newInputArgs.Standard = NetStandard.Iec;
+                                    newInputArgs.Standard = NetStandard.IEC;
                                     allPossibleInputArgs.Add(newInputArgs);
                                 }
                             }
@@ -132,7 +132,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     expectedFilterResult = false;
                 }
 
-                if (userLoadInputArgs.ProtectionDeviceType == ShortCircuitProtectionDeviceType.ProtectionAndSwitchingDevice)
+                if (userLoadInputArgs.ProtectionDeviceType == ShortCircuitProtectionDeviceType.StarterCombinationProtector_3VA)
                 {
                     if (iecResult.RatedCurrent < userLoadInputArgs.RatedCurrent)
                     {

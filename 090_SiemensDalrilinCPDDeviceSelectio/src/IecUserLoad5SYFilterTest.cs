@@ -19,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 DoUnitTest = doUnitTest
             };
             DoUnitTest = doUnitTest;
-            ResultTemplate = new Base5SYFilterResult(string.Empty, 40, Poles.OnePole);
+            ResultTemplate = new Base5SYFilterResult(string.Empty, 40, Poles.One);
 
             if (inputArgsTemplate is FeederDeviceFilterInputArgs args)
             {
@@ -70,8 +70,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                             foreach (var breakingCapacity in applicableBreakingCapacities)
                             {
-                                IList<Poles> allPoles = new List<Poles> { Poles.TwoPole, Poles.OnePole, Poles.ThreeAndAHalfPole };
-                                var applicablePoles = userLoadInputArgs.Poles != Poles.Any ? new[] { userLoadInputArgs.Poles } : allPoles;
+                                IList<Poles> allPoles = new List<Poles> { Poles.Two, Poles.One, Poles.ThreePlusNeutral };
+                                var applicablePoles = userLoadInputArgs.Poles != Poles.None ? new[] { userLoadInputArgs.Poles } : allPoles;
 
                                 foreach (var pole in applicablePoles)
                                 {
@@ -84,7 +84,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                     };
                                     // TrippingClass is cast, so a template value of Any expands to
                                     // all four classes.
-                                    var applicableClasses = ((TrippingCharacteristicClass)userLoadInputArgs.TrippingClass != TrippingCharacteristicClass.Any) ? new[] { (TrippingCharacteristicClass)userLoadInputArgs.TrippingClass} : allTripClasses;
+                                    var applicableClasses = ((TrippingCharacteristicClass)userLoadInputArgs.TrippingClass != TrippingCharacteristicClass.None) ? new[] { (TrippingCharacteristicClass)userLoadInputArgs.TrippingClass} : allTripClasses;
 
                                     foreach (var tripClass in applicableClasses)
                                     {
@@ -104,7 +104,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         newInputArgs.TemperatureInsidePanel = temperature;
                                         newInputArgs.Poles = pole;
                                         newInputArgs.TrippingClass = tripClass;
-                                        newInputArgs.Standard = NetStandard.Iec;
+                                        newInputArgs.Standard = NetStandard.IEC;
                                         allPossibleInputArgs.Add(newInputArgs);
                                     }
                                 }
@@ -142,7 +142,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             else
             {
-                if (userLoadInputArgs.Poles == Poles.TwoPole || userLoadInputArgs.Poles == Poles.ThreePole)
+                if (userLoadInputArgs.Poles == Poles.Two || userLoadInputArgs.Poles == Poles.Three)
                 {
                 // all 1 or 3 pole devices only have AC rating, so for 1 and 3 pole we need to check voltage / 1.74 and single pole.
                 if (iecResult.Voltage < userLoadInputArgs.Voltage / 1.74)
@@ -175,22 +175,22 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // all values related to number of poles
                 switch (userLoadInputArgs.Poles)
                 {
-                    case Poles.OnePole:
-                    case Poles.TwoPole:
+                    case Poles.One:
+                    case Poles.Two:
                     case Poles.Four:
                         if (iecResult.NumberOfPoles != BaseDeviceData.GetNumberOfPoles(userLoadInputArgs.Poles))
                         {
                             expectedFilterResult = false;
                         }
                         break;
-                    case Poles.ThreePole:
+                    case Poles.Three:
                         // always the full pole number for 3-pole
                         if (iecResult.NumberOfPoles != 2)
                         {
                             expectedFilterResult = false;
                         }
                         break;
-                    case Poles.ThreeAndAHalfPole:
+                    case Poles.ThreePlusNeutral:
                         // A three-and-a-half-pole request expects a four-pole device.
                         if (iecResult.NumberOfPoles != 4)
                         {

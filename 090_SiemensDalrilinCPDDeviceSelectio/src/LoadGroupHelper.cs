@@ -139,7 +139,7 @@ public static class LoadGroupHelper
     public static double GetStartingCurrentFactor(this IElectricalLoadIec load)
     {
         ArgumentValidator.AssertNotNull(() => load);
-        if (load.LoadType != CpdElectricalLoadType.DirectOnline)
+        if (load.LoadType != CpdElectricalLoadType.MotorDirectlySwitched)
         {
             throw new NotSupportedException("only supported for direct online load");
         }
@@ -168,7 +168,7 @@ public static class LoadGroupHelper
         {
             foreach (var loadFeeder in loadGroup.LoadFeeders.OfType<LoadFeederIecModel>())
             {
-                if (loadFeeder.ElectricalLoad != null && loadFeeder.ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.Unknown)
+                if (loadFeeder.ElectricalLoad != null && loadFeeder.ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None)
                 {
                     loadFeederIecModels.Add(loadFeeder);
                 }

@@ -12,7 +12,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
     {
         protected MainSwitch3LDFilter()
         {
-            ProductGroup = PmdProductGroup.SWITCH_3LD;
+            ProductGroup = PmdProductGroup.Pmd3LD;
             ResultComparer = new ResultComparer3LD();
         }
 

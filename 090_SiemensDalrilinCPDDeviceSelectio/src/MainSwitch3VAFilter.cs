@@ -77,12 +77,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				// These four connection types count as easy to connect and are preferred over
 				// every other type.
-				bool isEasyX = (connectionX == ConnectionTypeMainCircuit3VA.Screw) ||
-				               (connectionX == ConnectionTypeMainCircuit3VA.SpringLoaded) ||
+				bool isEasyX = (connectionX == ConnectionTypeMainCircuit3VA.ScrewConnection) ||
+				               (connectionX == ConnectionTypeMainCircuit3VA.SpringTypeTerminal) ||
 				               (connectionX == ConnectionTypeMainCircuit3VA.EasyBusLinkInterface) ||
 				               (connectionX == ConnectionTypeMainCircuit3VA.Visible);
-				bool isEasyY = (connectionY == ConnectionTypeMainCircuit3VA.Screw) ||
-				               (connectionY == ConnectionTypeMainCircuit3VA.SpringLoaded) ||
+				bool isEasyY = (connectionY == ConnectionTypeMainCircuit3VA.ScrewConnection) ||
+				               (connectionY == ConnectionTypeMainCircuit3VA.SpringTypeTerminal) ||
 				               (connectionY == ConnectionTypeMainCircuit3VA.EasyBusLinkInterface) ||
 				               (connectionY == ConnectionTypeMainCircuit3VA.Visible);
 
@@ -104,7 +104,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		protected MainSwitch3VAFilter()
 		{
-			ProductGroup = PmdProductGroup.Device3VA;
+			ProductGroup = PmdProductGroup.Pmd3VA;
 			// Every 3VA filter sorts its results with this comparer.
 			ResultComparer = new ResultComparer3VA();
 		}

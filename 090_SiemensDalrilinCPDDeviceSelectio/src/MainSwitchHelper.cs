@@ -28,17 +28,17 @@ public static class MainSwitchHelper
 
         switch (mainSwitchType)
         {
-            case MainSwitchType.Mcs:
+            case MainSwitchType.Ul3VA_MCS:
                 result = GetInfeedMinimumCurrentForMCS(eligibleLoadFeeders,
                                                        infeed.InfeedSettings.ElectricalNet.NominalVoltage);
                 break;
 
-            case MainSwitchType.Itcb:
+            case MainSwitchType.Ul3VA_ITCB:
                 result = GetInfeedMinimumCurrentForITCB(eligibleLoadFeeders);
                 break;
 
             // No main switch chosen yet gives a requirement of 0 rather than an error.
-            case MainSwitchType.NotChosen:
+            case MainSwitchType.None:
                 result = 0.0;
                 break;
 
@@ -206,7 +206,7 @@ public static class MainSwitchHelper
         {
             // the current will be found in the FuseCurrent/ShortCircuitProtectionDevice.RatedCurrentProperty/Fuse.OrderNumber (mlfb) property
 
-            if (feeder.ProtectionType == ProtectionType.Fuse)
+            if (feeder.ProtectionType == ProtectionType.Fused)
             {
                 var feederFuse = feeder.FuseDevice;
 
@@ -247,13 +247,13 @@ public static class MainSwitchHelper
         var mlfb = new Mlfb(infeed.MainSwitch.SelectedMainSwitchDeviceProperties.OrderNumber);
         var mainSwitchType = GetMainSwitchType(mlfb.MlfbStringWithoutDashes);
 
-        if (mainSwitchType == MainSwitchType.Mcs)
+        if (mainSwitchType == MainSwitchType.Ul3VA_MCS)
         {
             Switch3LD.RatedCurrentOfUpstreamFuseUl.GetValueFromCpd(mlfb.MlfbStringWithoutDashes,
                                                                    out int upstreamFuseRatedCurrent);
             result = upstreamFuseRatedCurrent;
         }
-        else if (mainSwitchType == MainSwitchType.Itcb)
+        else if (mainSwitchType == MainSwitchType.Ul3VA_ITCB)
         {
             // Only MCS and ITCB switches give a value; other types leave 0, which makes
             // GetFeederConductorMinimumAmpacityUl return 0.
@@ -282,7 +282,7 @@ public static class MainSwitchHelper
     /// <param name="mlfb">MLFB of the main switch without any dashes</param>
     public static MainSwitchType GetMainSwitchType(string mlfb)
     {
-        var result = MainSwitchType.NotChosen;
+        var result = MainSwitchType.None;
 
         // Shorter or null strings stay NotChosen. Only the first four characters count, compared
         // without regard to case.
@@ -296,16 +296,16 @@ public static class MainSwitchHelper
                     break;
 
                 case "3LD2":
-                    result = MainSwitchType.Ice;
+                    result = MainSwitchType.Iec3VA;
                     break;
 
                 case "3VA5":
                 case "3VA6":
-                    result = MainSwitchType.Itcb;
+                    result = MainSwitchType.Ul3VA_ITCB;
                     break;
 
                 case "3LD5":
-                    result = MainSwitchType.Mcs;
+                    result = MainSwitchType.Ul3VA_MCS;
                     break;
             }
         }
@@ -322,7 +322,7 @@ public static class MainSwitchHelper
             foreach (LoadFeederUlModel item in infeed.LoadFeeders)
             {
                 // Loads without a concurrency group are left out of every sum in this class.
-                if (item.ElectricalLoad is not null && item.ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.NotSet)
+                if (item.ElectricalLoad is not null && item.ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None)
                 {
                     tempList.Add(item);
                 }
@@ -480,9 +480,9 @@ public static class MainSwitchHelper
             // Only single-phase user-defined loads are tied to one phase; every other load is
             // counted on all three phases.
             if (load.IsUserDefinedLoad && load.UserDefinedLoad is not null &&
-                (load.IsSinglePhaseLoad() || load.Pole == Poles.OneP2N))
+                (load.IsSinglePhaseLoad() || load.Pole == Poles.OnePlusNeutral))
             {
-                if (load.Pole == Poles.OneP2N)
+                if (load.Pole == Poles.OnePlusNeutral)
                 {
                     // Two-phase user-defined loads are rejected here rather than summed, which
                     // aborts the whole calculation.
@@ -541,7 +541,7 @@ public static class MainSwitchHelper
             flcOrPlbc = HasFlcUl(load) ? load.CurrentFlc.AsDouble() * factorMotorLoad : 0;
             flcOrPlbc = Math.Max(flcOrPlbc, faultCurrent);
         }
-        else if (load.IsUserDefinedLoad && load.UserDefinedLoad.KindOfLoad == KindOfLoad.Heating)
+        else if (load.IsUserDefinedLoad && load.UserDefinedLoad.KindOfLoad == KindOfLoad.AC21_Heater)
         {
             flcOrPlbc = load.Current.AsDouble() * factorHeaterLoad;
         }
@@ -619,14 +619,14 @@ public static class MainSwitchHelper
         {
             if (load.IsUserDefinedLoad)
             {
-                result = load.UserDefinedLoad.KindOfLoad == KindOfLoad.Motor ||
-                         load.UserDefinedLoad.KindOfLoad == KindOfLoad.VFD;
+                result = load.UserDefinedLoad.KindOfLoad == KindOfLoad.AC3_Motors ||
+                         load.UserDefinedLoad.KindOfLoad == KindOfLoad.AC3_VFD;
             }
             else
             {
-                result = load.LoadType == CpdElectricalLoadType.Motor ||
+                result = load.LoadType == CpdElectricalLoadType.MotorDirectlySwitched ||
                          load.LoadType == CpdElectricalLoadType.MotorWithDalMarking ||
-                         load.LoadType == CpdElectricalLoadType.VariableFrequencyDrive;
+                         load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled;
             }
         }
 
@@ -641,11 +641,11 @@ public static class MainSwitchHelper
         {
             if (load.IsUserDefinedLoad)
             {
-                result = load.UserDefinedLoad.KindOfLoad == KindOfLoad.VFD;
+                result = load.UserDefinedLoad.KindOfLoad == KindOfLoad.AC3_VFD;
             }
             else
             {
-                result = load.LoadType == CpdElectricalLoadType.VariableFrequencyDrive;
+                result = load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled;
             }
         }
 

@@ -162,7 +162,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
     /// </summary>
     public class UlNetVoltage : BaseNetVoltage
     {
-        private NetStandard m_NetStandard = NetStandard.UL_CSA;
+        private NetStandard m_NetStandard = NetStandard.UL508;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="UlNetVoltage"/> class.
@@ -181,17 +181,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             // Any number other than 240, 480 or 600 falls back to Default, whose effective voltage
             // is 0.
-            this.NetVoltage = UlMainCircuitVoltage.Default;
+            this.NetVoltage = UlMainCircuitVoltage.None;
             switch (voltage)
             {
                 case 240:
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_240;
+                    this.NetVoltage = UlMainCircuitVoltage.AC240;
                     break;
                 case 480:
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_480;
+                    this.NetVoltage = UlMainCircuitVoltage.AC480;
                     break;
                 case 600:
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_600;
+                    this.NetVoltage = UlMainCircuitVoltage.AC600;
                     break;
             }
         }
@@ -207,22 +207,22 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             switch (voltage)
             {
                 case "240V":
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_240;
+                    this.NetVoltage = UlMainCircuitVoltage.AC240;
                     break;
                 case "480V":
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_480;
+                    this.NetVoltage = UlMainCircuitVoltage.AC480;
                     break;
                 case "480Y/277V":
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_480Y_277;
+                    this.NetVoltage = UlMainCircuitVoltage.AC480Y_277;
                     break;
                 case "600V":
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_600;
+                    this.NetVoltage = UlMainCircuitVoltage.AC600;
                     break;
                 case "600Y/347V":
-                    this.NetVoltage = UlMainCircuitVoltage.Voltage_600Y_347;
+                    this.NetVoltage = UlMainCircuitVoltage.AC600Y_347;
                     break;
                 default:
-                    this.NetVoltage = UlMainCircuitVoltage.Default;
+                    this.NetVoltage = UlMainCircuitVoltage.None;
                     break;
             }
         }
@@ -250,15 +250,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 int effectiveVoltage = 0;
                 switch (this.NetVoltage)
                 {
-                    case UlMainCircuitVoltage.Voltage_240:
+                    case UlMainCircuitVoltage.AC240:
                         effectiveVoltage = 240;
                         break;
-                    case UlMainCircuitVoltage.Voltage_480:
-                    case UlMainCircuitVoltage.Voltage_480Y_277:
+                    case UlMainCircuitVoltage.AC480:
+                    case UlMainCircuitVoltage.AC480Y_277:
                         effectiveVoltage = 480;
                         break;
-                    case UlMainCircuitVoltage.Voltage_600:
-                    case UlMainCircuitVoltage.Voltage_600Y_347:
+                    case UlMainCircuitVoltage.AC600:
+                    case UlMainCircuitVoltage.AC600Y_347:
                         effectiveVoltage = 600;
                         break;
                 }
@@ -286,7 +286,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // only single pole needs recalculation after base class: Without UL_564, where all three poles are loadfeeders (series), the voltage must be calculated for each pole seperately
             if (poleCount == 1)
             {
-                if (this.NetVoltage == UlMainCircuitVoltage.Voltage_600Y_347 || this.NetVoltage == UlMainCircuitVoltage.Voltage_600)
+                if (this.NetVoltage == UlMainCircuitVoltage.AC600Y_347 || this.NetVoltage == UlMainCircuitVoltage.AC600)
                 {
                     // For 600 and 600Y/347 a single pole is set to 347 directly rather than taken
                     // from the truncated 600 / 1.732 = 346.
@@ -308,10 +308,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             var textRepr = this.EffectiveVoltage.ToString() + "V";
             switch (this.NetVoltage)
             {
-                case UlMainCircuitVoltage.Voltage_480Y_277:
+                case UlMainCircuitVoltage.AC480Y_277:
                     textRepr = "480Y/277V";
                     break;
-                case UlMainCircuitVoltage.Voltage_600Y_347:
+                case UlMainCircuitVoltage.AC600Y_347:
                     textRepr = "600Y/347V";
                     break;
             }
@@ -330,12 +330,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             string text;
             switch (this.NetVoltage)
             {
-                case UlMainCircuitVoltage.Voltage_480Y_277:
+                case UlMainCircuitVoltage.AC480Y_277:
                     // The format is applied to each number separately and no "V" is appended,
                     // unlike ToString().
                     text = (480).ToString(format, formatProvider) + "Y/" + 277.ToString(format, formatProvider);
                     break;
-                case UlMainCircuitVoltage.Voltage_600Y_347:
+                case UlMainCircuitVoltage.AC600Y_347:
                     text = (600).ToString(format, formatProvider) + "Y/" + 347.ToString(format, formatProvider);
                     break;
                 default:

@@ -58,7 +58,7 @@ public class OverloadRelayProvider(string mlfbRegex, ICpdBackendServiceContainer
                     deviceType = Cyravex.Plugin.DeviceType.Dalrilin3RB2;
                     // Only Spring picks the spring base unit. Any other value picks the screw one,
                     // including the default used when no input args are given.
-                    if (connectionType == ConnectionType.Spring)
+                    if (connectionType == ConnectionType.SpringTypeTerminal)
                     {
                         electronicOverloadRelayTransformerMlfb = [OverloadRelayProvider.Bu3RB29Spring, OverloadRelayProvider.Cable3RB29ToBu];
                     }

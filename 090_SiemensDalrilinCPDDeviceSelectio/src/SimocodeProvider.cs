@@ -129,7 +129,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     {
                         // Every result carries the fixed accessory "3UF79320AA000" as its second
                         // article. Main connection type and device size are left NotDefined.
-                        var complementedMlfb = new ComplementedMlfb(MlfbRegex, selectedCmIma, [mlfbArticle, "3UF79320AA000"], controlVoltageType, controlVoltage, frequency, connectionType, deviceType, articleControlVoltage, ConnectionType.NotDefined, articleConnectionTypeControl, DalrilinDeviceSize.NotDefined);
+                        var complementedMlfb = new ComplementedMlfb(MlfbRegex, selectedCmIma, [mlfbArticle, "3UF79320AA000"], controlVoltageType, controlVoltage, frequency, connectionType, deviceType, articleControlVoltage, ConnectionType.None, articleConnectionTypeControl, DalrilinDeviceSize.none);
                         Articles.Add(complementedMlfb);
                     }
                 }
@@ -144,7 +144,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             articleConnectionTypeControl = GetPmdConnectionType(mlfb, PmdKey3UF7ConnectionTypeControlCircuit);
             // A base unit whose product data gives no control connection type is treated as AcDc.
-            articleConnectionTypeControl = articleConnectionTypeControl == ConnectionType.NotDefined ? ConnectionType.AcDc : articleConnectionTypeControl;
+            articleConnectionTypeControl = articleConnectionTypeControl == ConnectionType.None ? ConnectionType.AcDc : articleConnectionTypeControl;
             articleControlVoltage = new ControlVoltageCapability();
             articleControlVoltage.ControlSupplyVoltageType = GetPmdControlVoltageType(mlfb, PmdKey3UF7ControlVoltageType);
 

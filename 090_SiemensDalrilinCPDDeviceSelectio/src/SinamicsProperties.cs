@@ -88,50 +88,50 @@ public sealed class SinamicsProperties
         DeviceDataSinamics deviceSinamicsInfo = new DeviceDataSinamics();
 
         m_EntryIds = new() { entryId };
-        SinamicType = deviceSinamicsInfo.GetNamedStringFromPmd(entryId, PmdName.SinamicsSeries);
-        SinamicsProduct = deviceSinamicsInfo.GetNamedStringFromPmd(entryId, PmdName.Line);
-        NetStandard standard = NetStandard.NOT_SPECIFIED;
+        SinamicType = deviceSinamicsInfo.GetNamedStringFromPmd(entryId, PmdName.SinamicsProduct);
+        SinamicsProduct = deviceSinamicsInfo.GetNamedStringFromPmd(entryId, PmdName.SinamicsProduct);
+        NetStandard standard = NetStandard.None;
         deviceSinamicsInfo.GetNamedEnumFromPmd(
             entryId,
-            PmdName.LineNetStandard,
+            PmdName.SinamicsNorm,
             ref standard
         );
         Standard = standard;
         Power = deviceSinamicsInfo.GetNamedIntFromPmd(
             entryId,
-            PmdName.ConfigPower
+            PmdName.SinamicsRatedPower
         );
         MinVoltage = deviceSinamicsInfo.GetNamedIntFromPmd(
             entryId,
-            PmdName.AbsoluteVoltageRangeMinVAC
+            PmdName.MinVoltage
         );
         MaxVoltage = deviceSinamicsInfo.GetNamedIntFromPmd(
             entryId,
-            PmdName.AbsoluteVoltageRangeMaxVAC
+            PmdName.MaxVoltage
         );
-        PhasesSinamicsProtDevices phaseCount = PhasesSinamicsProtDevices.NOT_SPECIFIED;
+        PhasesSinamicsProtDevices phaseCount = PhasesSinamicsProtDevices.None;
         deviceSinamicsInfo.GetNamedEnumFromPmd(
             entryId,
-            PmdName.PhaseExtent,
+            PmdName.SinamicsCountPhase,
             ref phaseCount
         );
         PhaseCount = phaseCount;
         LinesideCurrentOnePhase = deviceSinamicsInfo.GetNamedDoubleFromPmd(
             entryId,
-            PmdName.SelCurrent400VACSinglePhase
+            PmdName.SinamicsInputCurrentOnePhase
         );
         LinesideCurrentThreePhase = deviceSinamicsInfo.GetNamedDoubleFromPmd(
             entryId,
-            PmdName.SelCurrent400VAC3Ph
+            PmdName.SinamicsInputCurrentThreePhase
         );
         RatedCurrentProtectionDevice = deviceSinamicsInfo.GetNamedDoubleFromPmd(
             entryId,
-            PmdName.SelCurrentProtectionDeviceMax_400VAC
+            PmdName.SinamicsProtDeviceRatedCurrent
         );
 
         string protDevMlfbRegex = deviceSinamicsInfo.GetNamedStringFromPmd(
             entryId,
-            PmdName.AppRecProtectiveDevices
+            PmdName.SinamicsProtDevMlfb
         );
         if (!string.IsNullOrEmpty(protDevMlfbRegex))
         {
@@ -164,7 +164,7 @@ public sealed class SinamicsProperties
         return poles switch
         {
             Poles.STAR_DELTA or Poles.DELTA => LinesideCurrentThreePhase,
-            Poles.TWO_OF_THREE or Poles.SINGLE => LinesideCurrentOnePhase,
+            Poles.TWO_OF_THREE or Poles.One => LinesideCurrentOnePhase,
             _ => throw new ArgumentOutOfRangeException(nameof(poles)),
         };
     }
@@ -221,7 +221,7 @@ public sealed class SinamicsProperties
                     return false;
                 }
             case Poles.TWO_OF_THREE:
-            case Poles.SINGLE:
+            case Poles.One:
                 if (MinVoltage <= netVoltage1Ph && netVoltage1Ph <= MaxVoltage)
                 {
                     return true;

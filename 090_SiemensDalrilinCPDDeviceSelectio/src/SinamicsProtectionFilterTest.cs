@@ -139,7 +139,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     ConnectionType.Delta
                   };
                                     IList<ConnectionType> connectionTypeList1;
-                                    if (argsTemplate.ConnectionType != ConnectionType.NoConnection)
+                                    if (argsTemplate.ConnectionType != ConnectionType.None)
                                         connectionTypeList1 = (IList<ConnectionType>)new ConnectionType[1]
                                         {
                       argsTemplate.ConnectionType
@@ -148,10 +148,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         connectionTypeList1 = connectionTypeList;
                                     foreach (ConnectionType connectionType in (IEnumerable<ConnectionType>)connectionTypeList1)
                                     {
-                                        // Single-phase drives use Poles.Double and three-phase
-                                        // drives Poles.Single; this mapping applies only when the
+                                        // Single-phase drives use Poles.Two and three-phase
+                                        // drives Poles.One; this mapping applies only when the
                                         // template's Poles is Six.
-                                        Poles poles = supportedVoltagesAndPhaseCount.PhaseCount == 1 ? Poles.Double : Poles.Single;
+                                        Poles poles = supportedVoltagesAndPhaseCount.PhaseCount == 1 ? Poles.Two : Poles.One;
                                         foreach (Poles polarity in argsTemplate.Poles == Poles.Six ? new Poles[1]
                                         {
                       poles
@@ -287,7 +287,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             // the result still matches.
                             if (mlfbRegex.DashedWithoutTerminals.StartsWith("3VA"))
                                 mlfbRegex = new MlfbRegex("^" + mlfbRegex.DashedWithoutTerminals + ".*$");
-                            if (Regex.IsMatch(result.Mlfb, mlfbRegex.Undashed))
+                            if (Regex.IsMatch(result.Mlfb, mlfbRegex.UndashedWithTerminals))
                             {
                                 flag = true;
                                 break;
@@ -320,8 +320,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     string stringFromPmd2 = deviceDataSinamics.GetNamedStringFromPmd(tableEntriesForProtDev, PmdName.ASrelatedSINAMICS_3PH_EMC);
                     // Ul is the fallback so entries without a readable standard are left out of an
                     // IEC request.
-                    NetStandard enumFromPmd = NetStandard.Ul;
-                    deviceDataSinamics.GetNamedEnumFromPmd<NetStandard>(tableEntriesForProtDev, PmdName.Standard, ref enumFromPmd);
+                    NetStandard enumFromPmd = NetStandard.UL508;
+                    deviceDataSinamics.GetNamedEnumFromPmd<NetStandard>(tableEntriesForProtDev, PmdName.SinamicsNorm, ref enumFromPmd);
                     // Entries need the requested standard and both related-MLFB fields, one used
                     // as the key and the other as the value.
                     if (enumFromPmd == requestedStandard && !string.IsNullOrEmpty(stringFromPmd1) && !string.IsNullOrEmpty(stringFromPmd2))

@@ -1,7 +1,7 @@
 namespace Siemens.Dalrilin.CPD.DeviceSelection;
 
 using System.Collections.Generic;
-using Common;
+using Siemens.Dalrilin.CPD.Common;
 
 /// <summary>
 /// Base class for the selection of a protection device for SITOP devices

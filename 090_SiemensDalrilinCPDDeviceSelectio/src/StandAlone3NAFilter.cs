@@ -18,7 +18,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         public StandAlone3NAFilter()
         {
-            ProductGroup = Siemens.Dalrilin.PmdDataLib.Common.PmdProductGroup.Dalrilin3NA;
+            ProductGroup = Siemens.Dalrilin.PmdDataLib.Common.PmdProductGroup.Pmd3NA;
             ResultComparer = new ResultComparerStandalone3NA();
         }
 
@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             var allResults = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(Siemens.Dalrilin.PmdDataLib.Common.PmdProductGroup.Dalrilin3NA, culture);
+            filterLog = new DeviceFilterLog(Siemens.Dalrilin.PmdDataLib.Common.PmdProductGroup.Pmd3NA, culture);
 
             // DC voltage or any other args type returns an empty list without touching the search
             // space.
@@ -88,13 +88,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             System.Collections.Generic.IList<string> mlfbResults = new List<string>();
 
-            filterLog = new DeviceFilterLog(Siemens.Dalrilin.PmdDataLib.Common.PmdProductGroup.Dalrilin3NA);
+            filterLog = new DeviceFilterLog(Siemens.Dalrilin.PmdDataLib.Common.PmdProductGroup.Pmd3NA);
             var devData = new DeviceData3NA();
             FilterHandler.Filters = new List<IFilterCriteria>();
 
             var ratedCurrentOfDevice = devData.GetPmdNameForRatedCurrent(m_AmbientTemperature, true);
 
-            if (ratedCurrentOfDevice == Siemens.Dalrilin.PmdDataLib.Common.PmdName.NotDefined)
+            if (ratedCurrentOfDevice == Siemens.Dalrilin.PmdDataLib.Common.PmdName.None)
             {
                 // An unsupported temperature is logged as a failure reason, which later blocks
                 // selection.
@@ -103,14 +103,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // Each criterion is flagged by whether its parameter was left empty, so unset inputs
             // do not narrow the result.
-            FilterHandler.AddDouble(ratedCurrentOfDevice, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent, inputArgs.EmptyArgs.Contains(ParameterName.FuseRatedCurrent));
-            FilterHandler.AddInt(PmdName.RatedVoltageFuse, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedVoltage, inputArgs.EmptyArgs.Contains(ParameterName.FuseRatedVoltage));
-            FilterHandler.AddEnum(PmdName.OperatingClass, PmdCompareCondition.Equal, inputArgs.OperatingClass, inputArgs.EmptyArgs.Contains(ParameterName.FuseOperatingClass));
-            FilterHandler.AddEnum(PmdName.DesignOfFuseIndicator, PmdCompareCondition.Equal, inputArgs.FuseIndicatorDesign, inputArgs.EmptyArgs.Contains(ParameterName.FuseIndicatorDesign));
+            FilterHandler.AddDouble(ratedCurrentOfDevice, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent, inputArgs.EmptyArgs.Contains(ParameterName.RatedCurrent));
+            FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedVoltage, inputArgs.EmptyArgs.Contains(ParameterName.RatedVoltage));
+            FilterHandler.AddEnum(PmdName.OperatingClass, PmdCompareCondition.Equal, inputArgs.OperatingClass, inputArgs.EmptyArgs.Contains(ParameterName.OperatingClass));
+            FilterHandler.AddEnum(PmdName.IndicatorDesign, PmdCompareCondition.Equal, inputArgs.FuseIndicatorDesign, inputArgs.EmptyArgs.Contains(ParameterName.FuseIndicatorDesign));
             FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, inputArgs.FuseMountingType, inputArgs.EmptyArgs.Contains(ParameterName.FuseMountingType));
-            FilterHandler.AddEnum(PmdName.FuseSize, PmdCompareCondition.Equal, inputArgs.FuseSize, inputArgs.EmptyArgs.Contains(ParameterName.FuseSize));
+            FilterHandler.AddEnum(PmdName.Size, PmdCompareCondition.Equal, inputArgs.FuseSize, inputArgs.EmptyArgs.Contains(ParameterName.FuseSize));
 
-            FilterHandler.AddInt(PmdName.TemperatureOperationPoint, PmdCompareCondition.GreaterOrEqual, m_AmbientTemperature, false);
+            FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, m_AmbientTemperature, false);
 
 
             if (!filterLog.FailureReasons.HasFailureReason)

@@ -58,7 +58,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         protected StandardInputArgs()
         {
             // Single pole plus neutral is the default until the caller sets the poles.
-            this.Poles = Poles.P1N;
+            this.Poles = Poles.OnePlusNeutral;
         }
 
         /// <summary>

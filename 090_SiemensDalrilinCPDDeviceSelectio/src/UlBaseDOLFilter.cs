@@ -39,7 +39,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         /// <param name="services">Services handler</param>
         public UlBaseDOlFilter(ICpdBackendServiceContainer services)
-            : base(services, PmdProductGroup.UsBas)
+            : base(services, PmdProductGroup.PmdMasterTableUl)
         {
         }
 
@@ -190,7 +190,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public IEnumerable<UlMasterTableElement> GetMasterTable()
         {
             // Report all filter or failure reasons if something goes wrong.
-            var filterLog = new DeviceFilterLog(PmdProductGroup.UsBas);
+            var filterLog = new DeviceFilterLog(PmdProductGroup.PmdMasterTableUl);
 
             var masterTable = new List<UlMasterTableElement>();
 
@@ -229,7 +229,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             alternatives = null;
 
             // Report all filter or failure reasons if something goes wrong.
-            filterLog = new DeviceFilterLog(PmdProductGroup.UsBas);
+            filterLog = new DeviceFilterLog(PmdProductGroup.PmdMasterTableUl);
             
             // With null input the log stays empty, so the caller reads an empty master table and
             // takes its failure reasons from the log.
@@ -283,41 +283,41 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 // The electronic relay 575 option matches only rows whose optional suggested
                 // product MLFB is empty.
-                case CpdOverloadProtection.ElectronicRelay575:
+                case CpdOverloadProtection.InMCB:
                     {
-                        FilterHandler.AddString(PmdName.Common_OptionalSuggestedProductMlfb, PmdCompareCondition.Equal, string.Empty);
+                        FilterHandler.AddString(PmdName.MasterTableUl_OverloadRelayRegex, PmdCompareCondition.Equal, string.Empty);
                         break;
                     }
 
                 case CpdOverloadProtection.ThermalOverloadRelay:
                     {
-                        FilterHandler.AddStringSpecialCharacter(PmdName.Common_OptionalSuggestedProductMlfb, PmdCompareCondition.StartsWith, Constants.ThermalOverloadRelayMlfbStart, "^");
+                        FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_OverloadRelayRegex, PmdCompareCondition.StartsWith, Constants.ThermalOverloadRelayMlfbStart, "^");
                         break;
                     }
 
-                case CpdOverloadProtection.ElectronicOverloadRelay:
+                case CpdOverloadProtection.ElectronicalOverloadRelay:
                     {
-                        FilterHandler.AddStringSpecialCharacter(PmdName.Common_OptionalSuggestedProductMlfb, PmdCompareCondition.StartsWith, Constants.ElectronicOverloadRelayMlfbStart, "^");
+                        FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_OverloadRelayRegex, PmdCompareCondition.StartsWith, Constants.ElectronicOverloadRelayMlfbStart, "^");
                         break;
                     }
 
                 // The three SIMOCODE pro variants share one MLFB prefix and cannot be told apart
                 // by this filter.
-                case CpdOverloadProtection.SimocodeProC:
+                case CpdOverloadProtection.SimocodePro:
                     {
-                        FilterHandler.AddStringSpecialCharacter(PmdName.Common_OptionalSuggestedProductMlfb, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
+                        FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_OverloadRelayRegex, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
                         break;
                     }
 
                 case CpdOverloadProtection.SimocodeProV:
                     {
-                        FilterHandler.AddStringSpecialCharacter(PmdName.Common_OptionalSuggestedProductMlfb, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
+                        FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_OverloadRelayRegex, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
                         break;
                     }
 
                 case CpdOverloadProtection.SimocodeProS:
                     {
-                        FilterHandler.AddStringSpecialCharacter(PmdName.Common_OptionalSuggestedProductMlfb, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
+                        FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_OverloadRelayRegex, PmdCompareCondition.StartsWith, Constants.SimocodeProMlfbStart, "^");
                         break;
                     }
             }
@@ -331,7 +331,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             // Power must match a master table value exactly, so callers are expected to pick
             // values from VoltageToPowerList.
-            FilterHandler.AddDouble(PmdName.UlMasterTable_Power, PmdCompareCondition.Equal, inputArgs.Power);
+            FilterHandler.AddDouble(PmdName.MasterTableUl_Power, PmdCompareCondition.Equal, inputArgs.Power);
         }
 
         /// <summary>
@@ -347,11 +347,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // compared as a double.
                 if (inputArgs.UlConstructionType != UlConstructionType.BasicContactorMStarter)
                 {
-                    FilterHandler.AddInt(PmdName.UlMasterTable_ShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
+                    FilterHandler.AddInt(PmdName.MasterTableUl_ShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
                 }
                 else
                 {
-                    FilterHandler.AddDouble(PmdName.UlMasterTable_BasicShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
+                    FilterHandler.AddDouble(PmdName.MasterTableUl_StandardShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
                 }
             }
         }
@@ -363,12 +363,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         private void AddCoordinationTypeFilter(UlDeviceSelectorInputArgs inputArgs)
         {
             // Rows without a coordination type are always excluded.
-            FilterHandler.AddEnum(PmdName.UlMasterTable_CoordinationType, PmdCompareCondition.NotEqual, CpdCoordinationType.NotSet);
+            FilterHandler.AddEnum(PmdName.MasterTableUl_CoordinationType, PmdCompareCondition.NotEqual, CpdCoordinationType.None);
 
             // UL508E adds no equality filter, so it accepts every coordination type that is set.
             if (inputArgs.CoordinationType != CpdCoordinationType.UL508E)
             {
-                FilterHandler.AddEnum(PmdName.UlMasterTable_CoordinationType, PmdCompareCondition.Equal, inputArgs.CoordinationType);
+                FilterHandler.AddEnum(PmdName.MasterTableUl_CoordinationType, PmdCompareCondition.Equal, inputArgs.CoordinationType);
             }
         }
 
@@ -382,11 +382,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 // Basic contactor M starters are looked up among combination starter rows, and
                 // their ratings and voltages come from the basic columns and mapped voltages.
-                FilterHandler.AddEnum(PmdName.UlMasterTable_DeviceType, PmdCompareCondition.Equal, UlConstructionType.CombinationStarter);
+                FilterHandler.AddEnum(PmdName.MasterTableUl_ConstructionType, PmdCompareCondition.Equal, UlConstructionType.CombinationStarter);
             }
             else
             {
-                FilterHandler.AddEnum(PmdName.UlMasterTable_DeviceType, PmdCompareCondition.Equal, inputArgs.UlConstructionType);
+                FilterHandler.AddEnum(PmdName.MasterTableUl_ConstructionType, PmdCompareCondition.Equal, inputArgs.UlConstructionType);
             }
         }
 
@@ -401,11 +401,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Start types that map to ContactorType.None add no contactor filter.
             if (contactorType == ContactorType.Standard)
             {
-                FilterHandler.AddStringSpecialCharacter(PmdName.UlMasterTable_ContactorMLFB, PmdCompareCondition.StartsWith, Constants.ContactorMlfbStart, "^");
+                FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_ContactorRegex, PmdCompareCondition.StartsWith, Constants.ContactorMlfbStart, "^");
             }
             else if (contactorType == ContactorType.Semiconductor)
             {
-                FilterHandler.AddStringSpecialCharacter(PmdName.UlMasterTable_ContactorMLFB, PmdCompareCondition.StartsWith, Constants.SemiconductorContactorMlfbStart, "^");
+                FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableUl_ContactorRegex, PmdCompareCondition.StartsWith, Constants.SemiconductorContactorMlfbStart, "^");
             }
         }
 
@@ -429,16 +429,16 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (inputArgs.UlConstructionType == UlConstructionType.IsolationWithOverload || inputArgs.UlConstructionType == UlConstructionType.BasicContactorMStarter)
             {
                 // Check overload range
-                FilterHandler.AddDouble(PmdName.UlMasterTable_OverloadSettingLowerCurrent, PmdCompareCondition.SmallerOrEqual, currentFla);
-                FilterHandler.AddDouble(PmdName.UlMasterTable_OverloadSettingUpperCurrent, PmdCompareCondition.GreaterOrEqual, currentFla);
+                FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadLowerCurrentOLR, PmdCompareCondition.SmallerOrEqual, currentFla);
+                FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadUpperCurrentOLR, PmdCompareCondition.GreaterOrEqual, currentFla);
             }
             else if (inputArgs.UlConstructionType == UlConstructionType.CircuitBreakerOrFuse)
             {
                 // Check breaker range
-                FilterHandler.AddDouble(PmdName.UlMasterTable_ProtectionDeviceLowerCurrent, PmdCompareCondition.SmallerOrEqual, currentFla);
+                FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadLowerCurrentMCB, PmdCompareCondition.SmallerOrEqual, currentFla);
                 // Circuit breaker or fuse constructions check the protection device range instead,
                 // and any other construction type adds no current filter.
-                FilterHandler.AddDouble(PmdName.UlMasterTable_ProtectionDeviceUpperCurrent, PmdCompareCondition.GreaterOrEqual, currentFla);
+                FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadUpperCurrentMCB, PmdCompareCondition.GreaterOrEqual, currentFla);
             }
         }
 
@@ -450,7 +450,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             // FLC needs an exact match, so it must be one of the values in VoltageToFlcList for
             // the selected voltage.
-            FilterHandler.AddDouble(PmdName.UlMasterTable_CurrentFlc, PmdCompareCondition.Equal, inputArgs.CurrentFlc);
+            FilterHandler.AddDouble(PmdName.MasterTableUl_CurrentFlc, PmdCompareCondition.Equal, inputArgs.CurrentFlc);
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (inputArgs.UlConstructionType != UlConstructionType.BasicContactorMStarter)
             {
                 var netVoltageString = GetVoltageString(inputArgs.UlMainCircuitVoltage);
-                FilterHandler.AddString(PmdName.UlMasterTable_UlMainCircuitVoltage, PmdCompareCondition.Equal, netVoltageString);
+                FilterHandler.AddString(PmdName.MasterTableUl_UlMainCircuitVoltage, PmdCompareCondition.Equal, netVoltageString);
             }
             else
             {
@@ -471,23 +471,23 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 var netVoltage = string.Empty;
                 switch (inputArgs.UlMainCircuitVoltage)
                 {
-                    case UlMainCircuitVoltage.Voltage_240:
+                    case UlMainCircuitVoltage.AC240:
                         {
-                            netVoltage = GetVoltageString(UlMainCircuitVoltage.Voltage_240);
+                            netVoltage = GetVoltageString(UlMainCircuitVoltage.AC240);
                             break;
                         }
 
-                    case UlMainCircuitVoltage.Voltage_480:
-                    case UlMainCircuitVoltage.Voltage_480Y:
+                    case UlMainCircuitVoltage.AC480:
+                    case UlMainCircuitVoltage.AC480Y_277:
                         {
-                            netVoltage = GetVoltageString(UlMainCircuitVoltage.Voltage_480);
+                            netVoltage = GetVoltageString(UlMainCircuitVoltage.AC480);
                             break;
                         }
 
-                    case UlMainCircuitVoltage.Voltage_600:
-                    case UlMainCircuitVoltage.Voltage_600Y:
+                    case UlMainCircuitVoltage.AC600:
+                    case UlMainCircuitVoltage.AC600Y_347:
                         {
-                            netVoltage = GetVoltageString(UlMainCircuitVoltage.Voltage_600);
+                            netVoltage = GetVoltageString(UlMainCircuitVoltage.AC600);
                             break;
                         }
 
@@ -500,7 +500,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         }
                 }
 
-                FilterHandler.AddString(PmdName.UlMasterTable_UlMainCircuitVoltage, PmdCompareCondition.Equal, netVoltage);
+                FilterHandler.AddString(PmdName.MasterTableUl_UlMainCircuitVoltage, PmdCompareCondition.Equal, netVoltage);
             }
         }
 
@@ -513,11 +513,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             switch (ulMainCircuitVoltage)
             {
-                case UlMainCircuitVoltage.Voltage_240: return "240V";
-                case UlMainCircuitVoltage.Voltage_480: return "480V";
-                case UlMainCircuitVoltage.Voltage_480Y: return "480Y/277V";
-                case UlMainCircuitVoltage.Voltage_600: return "600V";
-                case UlMainCircuitVoltage.Voltage_600Y: return "600Y/347V";
+                case UlMainCircuitVoltage.AC240: return "240V";
+                case UlMainCircuitVoltage.AC480: return "480V";
+                case UlMainCircuitVoltage.AC480Y_277: return "480Y/277V";
+                case UlMainCircuitVoltage.AC600: return "600V";
+                case UlMainCircuitVoltage.AC600Y_347: return "600Y/347V";
                 // An unmapped voltage gives an empty string, and the equality filter then compares
                 // against that empty string.
                 default: return string.Empty;
@@ -535,18 +535,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             switch (startType)
             {
-                case StartType.DirectOnlineShortCircuit:
-                case StartType.DirectOnlineOverload:
                 // Direct online start types need a standard contactor, and any start type not
                 // listed stays None and is left unfiltered.
-                case StartType.DirectOnlineUnknown:
+                case StartType.Direct:
                     {
                         result = ContactorType.Standard;
                         break;
                     }
 
-                case StartType.DirectReversingShortCircuit:
-                case StartType.DirectReversingOverload:
+                case StartType.Reversing:
                     {
                         result = ContactorType.Semiconductor;
                         break;

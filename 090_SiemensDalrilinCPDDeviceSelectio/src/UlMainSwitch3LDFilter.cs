@@ -122,7 +122,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // The short-circuit current is cut to a whole number by the int cast before it is
                 // compared with the breaking capacity.
                 FilterHandler.AddInt(Switch3LDPmd.BreakingCapacityUk, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole);
-                FilterHandler.AddEnum(Switch3LDPmd.ApplicationType, PmdCompareCondition.Contains, new List<System.Enum> { Application3LD.Main, Application3LD.Main_Indicate });
+                FilterHandler.AddEnum(Switch3LDPmd.ApplicationType, PmdCompareCondition.Contains, new List<System.Enum> { Application3LD.MainSwitch, Application3LD.MainSwitch });
                 FilterHandler.AddEnum(Switch3LDPmd.MountingType, PmdCompareCondition.Equal, MountingType3LD.TopHatRail);
                 FilterHandler.AddBool(Switch3LDPmd.Specials, PmdCompareCondition.Equal, true);
                 FilterHandler.AddInt(Switch3LDPmd.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);

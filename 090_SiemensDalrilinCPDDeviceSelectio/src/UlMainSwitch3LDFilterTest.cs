@@ -76,20 +76,20 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 // P2 is included on purpose; the expected result allows only P1 or P1N.
-                IList<Poles> polesValues = new List<Poles>() { Poles.P2, Poles.P1, Poles.P1N };
-                if (template.Poles != Poles.Undetermined)
+                IList<Poles> polesValues = new List<Poles>() { Poles.Two, Poles.One, Poles.OnePlusNeutral };
+                if (template.Poles != Poles.None)
                 {
                     polesValues = new[] { template.Poles };
                 }
 
                 IList<SwitchType3LD> switchValues = new List<SwitchType3LD>() { SwitchType3LD.Switch, SwitchType3LD.BreakSwitch, SwitchType3LD.Disconnector };
-                if (template.SwitchType != SwitchType3LD.Undetermined)
+                if (template.SwitchType != SwitchType3LD.None)
                 {
                     switchValues = new[] { template.SwitchType };
                 }
 
                 IList<Color3LD> colorValues = new List<Color3LD> { Color3LD.RedYellow, Color3LD.Grey };
-                if (template.Color != Color3LD.Undetermined)
+                if (template.Color != Color3LD.Standard)
                 {
                     colorValues = new[] { template.Color };
                 }
@@ -118,10 +118,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                                 args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.Drive_1_phase_277_server_120);
                                                 break;
                                             case 480:
-                                                args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.Drive_3_phase_480_server_277);
+                                                args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC480Y_277);
                                                 break;
                                             case 600:
-                                                args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.Drive_3_phase_600_server_347);
+                                                args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC600Y_347);
                                                 break;
                                         }
                                         args.RatedCurrent = ratedCurrent;
@@ -132,7 +132,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         args.Color = color;
                                         // Unlike the IEC test, no single-pole short-circuit
                                         // current is calculated here.
-                                        args.Standard = NetStandard.UL_UsUa;
+                                        args.Standard = NetStandard.UL508;
                                         inputArgs.Add(args);
                                     }
                                 }
@@ -159,7 +159,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if ((int)args.Voltage > DeviceData3LD.MaximumVoltageUl ||
                 args.RatedCurrent > DeviceData3LD.MaximumRatedCurrentUl ||
                 (args.Ikmax3Pole > 50000 && args.RatedCurrent > 125) ||
-                (args.Poles != Poles.P1 && args.Poles != Poles.P1N) ||
+                (args.Poles != Poles.One && args.Poles != Poles.OnePlusNeutral) ||
                 args.Ikmax3Pole > DeviceData3LD.MaximumShortCircuitCurrentUl ||
                 args.TemperatureInsidePanel > DeviceData3LD.MaximumAmbientTemperature)
             {
@@ -195,7 +195,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // Unlike the IEC test, this one accepts devices that have special product
                 // features.
                 if (!filterResult.Mlfb.StartsWith("3LD5", StringComparison.InvariantCultureIgnoreCase) ||
-                    (filterResult.Application != Application3LD.Main && filterResult.Application != Application3LD.Main_Indicate) ||
+                    (filterResult.Application != Application3LD.MainSwitch && filterResult.Application != Application3LD.MainSwitch) ||
                     !filterResult.SuitableForMainSwitch || filterResult.MountingType != MountingType3LD.TopHatRail)
                 {
                     testResult = false;
@@ -219,13 +219,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         testResult = false;
                     }
                 }
-                else if (filterResult.Color != Color3LD.Black && filterResult.Color != Color3LD.NA)
+                else if (filterResult.Color != Color3LD.Black && filterResult.Color != Color3LD.None)
                 {
                     testResult = false;
                 }
                 // UL also accepts NA as a handle design, and the handle mounting side is not
                 // checked.
-                if (filterResult.DesignOfHandle != DesignOfHandle3LD.DirectOn && filterResult.DesignOfHandle != DesignOfHandle3LD.Standard && filterResult.DesignOfHandle != DesignOfHandle3LD.NA)
+                if (filterResult.DesignOfHandle != DesignOfHandle3LD.DirectOn && filterResult.DesignOfHandle != DesignOfHandle3LD.Rotary && filterResult.DesignOfHandle != DesignOfHandle3LD.None)
                 {
                     testResult = false;
                 }

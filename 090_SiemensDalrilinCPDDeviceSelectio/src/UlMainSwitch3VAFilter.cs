@@ -19,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// Looked up once per type, because DoRatedCurrentFilter reads this property for every
         /// candidate in the first filter stage.
         /// </summary>
-        private static readonly PmdDescr m_DescrHundredPercentRated = PmdDataLib.Common.PmdProducts.GetPmdDescr(PmdProductGroup, PmdName.Dv_HundredPercentRated3VA);
+        private static readonly PmdDescr m_DescrHundredPercentRated = PmdDataLib.Common.PmdProducts.GetPmdDescr(PmdProductGroup, PmdName.HundertPercentRated);
 
         public UlMainSwitch3VAFilter() : base()
         {
@@ -83,7 +83,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 throw new ArgumentException($"inputArg has wrong type {inputArgs?.GetType()}");
             }
-            return new Ul3VAFilterResult(mlfb, netVoltage.NetVoltage, args.TemperatureInsidePanel, args.Standard != NetStandard.UL);
+            return new Ul3VAFilterResult(mlfb, netVoltage.NetVoltage, args.TemperatureInsidePanel, args.Standard != NetStandard.UL508);
         }
 
         public override IFilterResult CreateContextResult(BaseInputArgs inputArgs)
@@ -103,8 +103,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // The filter list is reset on every call, so criteria from an earlier selection
                 // never carry over.
                 FilterHandler.Filters = new List<IFilterCriteria>();
-                FilterHandler.AddEnum(PmdName.Dv_TripUnit3VA, PmdCompareCondition.Equal, inputArgs.TripUnit, false);
-                FilterHandler.AddInt(PmdName.Dv_PolesNumber, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles), false);
+                FilterHandler.AddEnum(PmdName.TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit, false);
+                FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles), false);
                 IList<PmdName> scccPmdNames;
                 if (inputArgs.Voltage is UlNetVoltage voltage)
                 {
@@ -118,13 +118,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // With no UL breaking-capacity property for this voltage, or no rated-current
                 // property for this temperature, the filters are still built but no selection is
                 // made, so the result stays empty.
-                if (scccPmdNames.Count <= 0 || ratedCurrentPmdName == PmdName.Dv_Empty)
+                if (scccPmdNames.Count <= 0 || ratedCurrentPmdName == PmdName.None)
                 {
                     sccrInsufficient = true;
                 }
                 if (m_DeviceData.IsThermal(inputArgs.TripUnit))
                 {
-                    if (voltage.NetVoltage != UlMainCircuitVoltage.UL_600Y347V) // at 600Y347V, Hc / Z are not defined, but N1 is with Y, thus only use J for such applications while Lx/Zy can be added
+                    if (voltage.NetVoltage != UlMainCircuitVoltage.AC600Y_347) // at 600Y347V, Hc / Z are not defined, but N1 is with Y, thus only use J for such applications while Lx/Zy can be added
                     {
                         // Picks the device with the smallest breaking capacity that still reaches
                         // the rounded three-pole short-circuit current, for example 20000.4 A
@@ -149,12 +149,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     FilterHandler.AddFilter(ratedCurrentPmdName, PmdCompareCondition.Custom, new List<object>() {inputArgs.RatedCurrent}, DoRatedCurrentFilter);
                     FilterHandler.AddInt(scccPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int) Math.Round(inputArgs.Ikmax3Pole));
                 }
-                FilterHandler.AddEnum(PmdName.Dv_Application3VA, PmdCompareCondition.Equal, Application3VA.Final, false);
-                FilterHandler.AddEnum(PmdName.Dv_MountingType3VA, PmdCompareCondition.Equal, MountingType3VA.Fixed, false);
-                FilterHandler.AddEnum(PmdName.Dv_DesignOfHandleTheRocker3VA, PmdCompareCondition.Equal, DesignOfHandle3VA.FixedSwitchDisconnector, false);
+                FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.Final, false);
+                FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted, false);
+                FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.FixedSwitchDisconnector, false);
                 // The device must be approved for at least the panel temperature, so 60 °C removes
                 // devices rated only up to 40 °C.
-                FilterHandler.AddInt(PmdName.Dv_MaxAmbientTemperature, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);
                 // only select if all criteria are met
                 if (!sccrInsufficient)
                 {
@@ -179,7 +179,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             else
             {
-                if (ratedCurrent3VA != null && ratedCurrent3VA.Type == PmdValueType.Double)
+                if (ratedCurrent3VA != null && ratedCurrent3VA.Type == PmdValueType.PmdDouble)
                 {
                     PmdValue hundredPercentRated = PmdHelper.GetPmdValue(mlfb, m_DescrHundredPercentRated);
                     // Index 0 always holds the requested rated current added as a double in
@@ -205,10 +205,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>
         private PmdValue Get3VA5SccrAt600Y347V(string mlfb)
         {
-            int scccAt600V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.UL_600Y347V);
+            int scccAt600V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.AC600Y_347);
             if (scccAt600V <= 0)
             {
-                scccAt600V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.UL_480Y277V);
+                scccAt600V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.AC480Y_277);
             }
             return new PmdValue(scccAt600V);
         }

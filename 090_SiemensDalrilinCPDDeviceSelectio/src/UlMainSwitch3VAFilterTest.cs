@@ -15,9 +15,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             new MainSwitch3VAFilterInputArgs()
             {
-                Standard = NetStandard.UL,
+                Standard = NetStandard.UL508,
                 Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_240Y148V),
-                Poles = Poles.OnePole,
+                Poles = Poles.One,
                 Ikmax3Pole = 20000d,
                 Ikmax1Pole = 10000d,
                 RatedCurrent = 16d,
@@ -31,9 +31,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             new MainSwitch3VAFilterInputArgs()
             {
-                Standard = NetStandard.UL,
+                Standard = NetStandard.UL508,
                 Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_240Y148V),
-                Poles = Poles.OnePole,
+                Poles = Poles.One,
                 Ikmax3Pole = 20000d,
                 Ikmax1Pole = 10000d,
                 RatedCurrent = 16d,
@@ -89,8 +89,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     {
                         new UlNetVoltage(UlMainCircuitVoltage.None), // ampel is generic
                         new UlNetVoltage(UlMainCircuitVoltage.UL_120Y69V), // 120V-277V range
-                        new UlNetVoltage(UlMainCircuitVoltage.UL_600Y347V), // 600V group - ill-defined product range for non-Y transformer systems
-                        new UlNetVoltage(UlMainCircuitVoltage.UL_480Y277V)  // 277V-480V range
+                        new UlNetVoltage(UlMainCircuitVoltage.AC600Y_347), // 600V group - ill-defined product range for non-Y transformer systems
+                        new UlNetVoltage(UlMainCircuitVoltage.AC480Y_277)  // 277V-480V range
                     };
                     IList<UlNetVoltage> voltageArray = (templateArgs.Voltage.EffectiveVoltage > 0) ?
                             new UlNetVoltage[] { new UlNetVoltage(templateArgs.Voltage.EffectiveVoltage) } : voltages;
@@ -114,10 +114,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             {
                                 IList<Poles> poles = new List<Poles>()
                                 {
-                                    Poles.OnePole,
-                                    Poles.ThreePole
+                                    Poles.One,
+                                    Poles.Three
                                 };
-                                IList<Poles> polesArray = (templateArgs.Poles != Poles.NotSet) ?
+                                IList<Poles> polesArray = (templateArgs.Poles != Poles.None) ?
                                         new Poles[] { templateArgs.Poles } : poles;
                                 foreach (var pole in polesArray)
                                 {
@@ -136,7 +136,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                                 break;
                                             case 480: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_240Y148V);
                                                 break;
-                                            case 600: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_600Y347V);
+                                            case 600: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC600Y_347);
                                                 break;
                                         }
                                         inputArg.RatedCurrent = current;
@@ -144,7 +144,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         inputArg.TemperatureInsidePanel = temp;
                                         inputArg.Poles = pole;
                                         inputArg.TripUnit = trip;
-                                        inputArg.Standard = NetStandard.UL;
+                                        inputArg.Standard = NetStandard.UL508;
                                         inputArgs.Add(inputArg);
                                     }
                                 }
@@ -165,7 +165,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             bool okArgs = true;
             // upper limits are technical boundaries, not in the guidelines
             if ((int)args.Voltage > 690 || args.RatedCurrent > 1000 || 
-                (args.Poles != Poles.OnePole && args.Poles != Poles.ThreePole) || args.TemperatureInsidePanel > 70)
+                (args.Poles != Poles.One && args.Poles != Poles.Three) || args.TemperatureInsidePanel > 70)
             {
                 okArgs = false;
             }
@@ -211,7 +211,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 TripUnitFunction3VA function = resultItem.TripUnitFunction;
                 if (function != TripUnitFunction3VA.ThermalMagnetic && 
-                    function != TripUnitFunction3VA.MagneticOnly && 
+                    function != TripUnitFunction3VA.I && 
                     function != TripUnitFunction3VA.Electronic && 
                     function != TripUnitFunction3VA.ThermalAny)
                 {

@@ -33,7 +33,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             var allResults = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Dalrilin3VA, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA, culture);
 
             // Args of any other type give an empty result instead of an exception.
             var args = inputArgs as MainSwitch3VAFilterInputArgs;
@@ -89,7 +89,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             var result = new Ul3VAFilterResult(mlfb, ulVoltage.NetVoltage,
                                              args.TemperatureInsidePanel,
-                                             args.Standard != NetStandard.An);
+                                             args.Standard != NetStandard.None);
             return result;
         }
 
@@ -105,7 +105,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         private IList<string> SelectDevice(MainSwitch3VAFilterInputArgs inputArgs, System.Globalization.CultureInfo culture, out DeviceFilterLog filterLog)
         {
             IList<string> mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup.Dalrilin3VA);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA);
             if (inputArgs == null || inputArgs.Voltage <= 0)
             { return mlfbResults; }
 
@@ -113,7 +113,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Filters are reset per call because FilterHandler is shared state of the filter
             // instance.
             FilterHandler.Filters = new List<IFilterCriteria>();
-            FilterHandler.AddEnum(PmdName.Ul_TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit);
+            FilterHandler.AddEnum(PmdName.TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit);
             FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
             IList<PmdName> ikPmdNames;
             // The pattern variable is used further down, so a non-UL voltage must throw here
@@ -128,7 +128,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // A parameter failure still lets the remaining filters be added, but selection is
             // skipped and the empty list returned.
             if (ikPmdNames.Count <= 0
-                || ratedCurrentPmdName == PmdName.NotDefined)
+                || ratedCurrentPmdName == PmdName.None)
             { hasParameterFailure = true; }
 
 
@@ -137,7 +137,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // units get no breaking-capacity criterion.
                 if (m_DeviceData.IsThermal(inputArgs.TripUnit))
                 {
-                    if (UlVoltage.NetVoltage != UlMainCircuitVoltage.Ul600Y347V)
+                    if (UlVoltage.NetVoltage != UlMainCircuitVoltage.AC600Y_347)
                     {
                         // The prospective current is rounded to whole units before comparison,
                         // e.g. 14.6 becomes 15.
@@ -155,11 +155,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Picks the smallest rated current not below the requested one, using the attribute
             // that matches the panel temperature.
             FilterHandler.AddDouble(ratedCurrentPmdName, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
-            FilterHandler.AddEnum(PmdName.Application3VA, PmdCompareCondition.Equal, Application3VA.Product);
-            FilterHandler.AddEnum(PmdName.MountingType3VA, PmdCompareCondition.Equal, MountingType3VA.TopHatRail);
-            FilterHandler.AddEnum(PmdName.DesignOfHandle3VA, PmdCompareCondition.Equal, DesignOfHandle3VA.NoHandle);
+            FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.Product);
+            FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.TopHatRail);
+            FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.None);
             // The device's operating temperature point must be at least the panel temperature.
-            FilterHandler.AddInt(PmdName.TemperatureOperationPoint, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);
+            FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);
 
 
             if (!hasParameterFailure)
@@ -174,11 +174,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         private PmdValue Get3VA5SccrAt600Y347V(string mlfb)
         {
             // When no 600Y/347V rating is found, the 480Y/277V rating is used as the fallback.
-            int sccr600Y347V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.Ul600Y347V);
+            int sccr600Y347V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.AC600Y_347);
 
             if (sccr600Y347V <= 0)
             {
-                sccr600Y347V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.Ul480Y277V);
+                sccr600Y347V = m_DeviceData.GetBreakingCapacityUl(mlfb, UlMainCircuitVoltage.AC480Y_277);
             }
 
             return new PmdValue(sccr600Y347V);
@@ -208,13 +208,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // Plus, circular-conductor and box terminals count as screw connections for this
                 // preference.
                 var xIsScrewConnection = (xConnectionType == ConnectionTypeMainCircuit3VA.ScrewConnection
-                                          || xConnectionType == ConnectionTypeMainCircuit3VA.PlusConnection
-                                          || xConnectionType == ConnectionTypeMainCircuit3VA.CircularConductorTerminal
+                                          || xConnectionType == ConnectionTypeMainCircuit3VA.BusbarConnection
+                                          || xConnectionType == ConnectionTypeMainCircuit3VA.BothSidedRoundConductorTerminal
                                           || xConnectionType == ConnectionTypeMainCircuit3VA.BoxTerminal);
 
                 var yIsScrewConnection = (yConnectionType == ConnectionTypeMainCircuit3VA.ScrewConnection
-                                          || yConnectionType == ConnectionTypeMainCircuit3VA.PlusConnection
-                                          || yConnectionType == ConnectionTypeMainCircuit3VA.CircularConductorTerminal
+                                          || yConnectionType == ConnectionTypeMainCircuit3VA.BusbarConnection
+                                          || yConnectionType == ConnectionTypeMainCircuit3VA.BothSidedRoundConductorTerminal
                                           || yConnectionType == ConnectionTypeMainCircuit3VA.BoxTerminal);
 
                 // This overrides the N-conductor difference, so terminal type actually ranks ahead

@@ -22,14 +22,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             DeviceFilter = new IecUserLoad3VAFilter();
             DeviceFilter.DoUnitTest = doUnitTest;
             DoUnitTest = doUnitTest;
-            ResultTemplate = new Iec3VAFilterResult("", 0, Poles.P3, 40);
+            ResultTemplate = new Iec3VAFilterResult("", 0, Poles.Three, 40);
 
             // Voltage is reset to zero so CreateInputArgs iterates its own voltage list instead of
             // a fixed template voltage.
             if (inputArgsTemplate is FeederDeviceFilterInputArgs feederArgs)
             { feederArgs.Voltage = new IecNetVoltage(0); }
 
-            string tcName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker ? "IecUserLoad3VA_MSP" : "IecUserLoad3VA_CB";
+            string tcName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23 ? "IecUserLoad3VA_MSP" : "IecUserLoad3VA_CB";
             CheckAllInputCombinations(services, inputArgsTemplate, tcName);
         }
 
@@ -90,14 +90,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             {
                                 var testPoles = new List<Poles>()
                                 {
-                                    Poles.P3,
-                                    Poles.P4
+                                    Poles.Three,
+                                    Poles.Four
                                 };
 
                                 IList<Poles> poles = testPoles;
                                 // P6 in the template means "not set", so both P3 and P4 are
                                 // tested; any other value is used alone.
-                                if (feederInputArgs.Poles != Poles.P6)
+                                if (feederInputArgs.Poles != Poles.Six)
                                 {
                                     poles = new Poles[] { feederInputArgs.Poles };
                                 }
@@ -174,7 +174,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 // In fuse mode the overload current range is not set in the table list
-                if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.FuseSwitchDisconnector)
+                if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Fuse_gG)
                 {
                     if (filterResult.RatedCurrent < args.RatedCurrent)
                     {

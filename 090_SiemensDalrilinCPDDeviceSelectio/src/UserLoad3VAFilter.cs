@@ -10,7 +10,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
     {
         protected UserLoad3VAFilter()
         {
-            ProductGroup = PmdProductGroup.N3VA;
+            ProductGroup = PmdProductGroup.Pmd3VA;
             ResultComparer = new ResultComparer3VA();
         }
 

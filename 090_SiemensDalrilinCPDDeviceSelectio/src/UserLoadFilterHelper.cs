@@ -14,7 +14,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             // With no services, the culture is null.
             var culture = services?.CultureProvider.GetCurrentCulture();
-            filterLog = new DeviceFilterLog(PmdProductGroup.NoDevice, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.None, culture);
             IDeviceFilter deviceFilter = null;
             var results = new List<IDeviceFilterResult>();
             if (inputArgs != null)
@@ -25,18 +25,18 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     // Circuit breaker and switching device both map to the 3RV filter, and the
                     // MCCB type goes to 3VA together with motor starter protectors.
-                    case ShortCircuitProtectionDeviceType.CircuitBreaker:
-                    case ShortCircuitProtectionDeviceType.SwitchingDevice:
+                    case ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23:
+                    case ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20:
                         deviceFilter = new IecUserLoad3RVFilter();
                         break;
-                    case ShortCircuitProtectionDeviceType.MotorStarterProtector:
-                    case ShortCircuitProtectionDeviceType.MoldedCaseCircuitBreaker:
+                    case ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA:
+                    case ShortCircuitProtectionDeviceType.SystemProtector_3VA:
                         deviceFilter = new IecUserLoad3VAFilter();
                         break;
-                    case ShortCircuitProtectionDeviceType.SwitchDisconnector:
+                    case ShortCircuitProtectionDeviceType.MiniatureCircuitBreaker_5SY:
                         deviceFilter = new IecUserLoad5SYFilter();
                         break;
-                    case ShortCircuitProtectionDeviceType.IsolatingSwitch:
+                    case ShortCircuitProtectionDeviceType.Fuse_3NA:
                         deviceFilter = new IecUserLoad3NAFilter();
                         break;
                 }

@@ -5,7 +5,6 @@ using Shared.Cable.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Interfaces.Database;
-using Shared.Cable.DomainModel.Engineering.Cable;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 
 namespace Desktop.Cable.UI.Backend;

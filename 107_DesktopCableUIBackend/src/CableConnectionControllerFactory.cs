@@ -1,5 +1,4 @@
 using Desktop.Cable.UI.Backend.Interfaces;
-using Desktop.Cable.UI.Backend.Utils.Product;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Cable.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons;

@@ -1,3 +1,4 @@
+using GuardClauses = Shared.Common.DomainModel.Commons.GuardClauses;
 using Desktop.Cable.UI.Backend.Interfaces;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;

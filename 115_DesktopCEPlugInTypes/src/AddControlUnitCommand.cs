@@ -1,8 +1,8 @@
+using Microsoft.Practices.Prism.Commands;
 using System.Windows;
 using System.Windows.Input;
 using Cyravex.Base.Ui.Controls;
 using Cyravex.Plugin;
-using Microsoft.Practices.Prism.Commands;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.CE.PlugIn.Types;

@@ -8,7 +8,7 @@ namespace Desktop.Common.Infrastructure.Commons;
 
 public static class PortfolioSelectionConsequences
 {
-    public static bool IsAxis4DriveSystem(IReadOnlyExtensibleGroup extensibleGroup)
+    public static bool IsAxis4DriveSystem(this IReadOnlyExtensibleGroup extensibleGroup)
     {
         if (extensibleGroup == null)
         {
@@ -47,7 +47,7 @@ public static class PortfolioSelectionConsequences
         return axisDriveType != null && axisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis;
     }
 
-    public static bool IsAlienMotor(IReadOnlyExtensibleGroup extensibleGroup)
+    public static bool IsAlienMotor(this IReadOnlyExtensibleGroup extensibleGroup)
     {
         if (extensibleGroup == null)
         {

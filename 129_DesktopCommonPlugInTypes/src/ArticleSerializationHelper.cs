@@ -41,7 +41,7 @@ public static class ArticleSerializationHelper
     /// <summary>
     /// Restores all <see cref="IReadOnlyArticle" /> in the <see cref="IReadOnlyDevice" /> class and in all of its containers.
     /// </summary>
-    public static IReadOnlyList<ArticleWithQuantity> RestoreArticles(IReadOnlyDevice device)
+    public static IReadOnlyList<ArticleWithQuantity> RestoreArticles(this IReadOnlyDevice device)
         => RestoreArticles(device, new List<string>());
 
     /// <summary>
@@ -689,7 +689,7 @@ public static class ArticleSerializationHelper
     /// <param name="articles2Check"></param>
     /// <returns></returns>
     public static bool CheckIfUpdateNeeded4NonDqArticlesInContainer(
-        IReadOnlyDevice? device,
+        this IReadOnlyDevice? device,
         string containerName,
         IEnumerable<ArticleWithQuantity> articles2Check)
     {

@@ -4,7 +4,8 @@ namespace Desktop.Converter.Infrastructure.Broker;
 /// <summary>
 /// Codes the converter brokers watch. Each value is the code this tree raises for the change: the
 /// axis codes of 100's axis change-set observer, the control unit code the converter controllers
-/// of 141 watch, and the project-group code for DC links created or removed.
+/// of 141 watch, the project-group code for DC links created or removed, and the DC link and line
+/// module codes below.
 /// </summary>
 public enum NotificationIds
 {
@@ -19,4 +20,16 @@ public enum NotificationIds
 
     /// <summary>Existence entries on the project group for DC links created or removed.</summary>
     DCLinkCreatedOrRemoved = 15013,
+
+    // Raised on the DC link (143's DcLinkNotifications, and the codes 141's line module controllers watch on it).
+    DCLinkConverterCreatedOrDeleted = 80022, // LineModuleCreatedOrRemoved
+    DCLinkSelectedBaseTypeChanged = 80018, // infeed changed
+    DCLinkBaseTypeBaySize = 80028, // size configuration changed
+    DCLinkNetworkVoltageChanged = 80003, // common validation result (voltages) changed
+    DCLinkTcapManuallyChanged = 80009, // CalculatedTotalCapacitanceValuesChanged
+
+    // Raised on the line module.
+    ConverterCfgChanged = 40003, // base type data changed
+    DCBusLengthChanged = 40005,
+    NrOfParallelConnectionsChanged = 40003,
 }

@@ -11,7 +11,7 @@ using Shared.Converter.ApplicationServices.Common;
 using Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConvDetails;
 using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Converter.DomainModel.Common.ProductData;
-using Shared.Converter.DomainModel.ConverterApplicationService;
+// using Shared.Converter.DomainModel.ConverterApplicationService; -- no part declares this namespace and nothing here uses it
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
 using Shared.Converter.DomainModel.MotorModule.ProductData;
 using Shared.Converter.DomainServices.Interfaces.Common;
@@ -19,7 +19,7 @@ using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
-using Shared.Converter.Infrastructure.Adapter.Interfaces.SinamicsG120C;
+// using Shared.Converter.Infrastructure.Adapter.Interfaces.SinamicsG120C; -- no part declares this namespace and nothing here uses it
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.UnitHandling.Ids;
 using Cyravex.Plugin;

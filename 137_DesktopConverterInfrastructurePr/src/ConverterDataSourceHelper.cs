@@ -15,14 +15,14 @@ using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using IReadOnlyConverter = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyConverter;
-using IReadOnlyOperatingInputVoltages = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyOperatingInputVoltages;
-using IReadOnlyConverterAmbientConditions = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyConverterAmbientConditions;
-using OperatingConditions = Shared.Converter.DomainModel.Common.OperatingConditions;
-using IReadOnlyOperatingOutputVoltage = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyOperatingOutputVoltage;
+// using IReadOnlyOperatingInputVoltages = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyOperatingInputVoltages; -- no part declares this type and nothing here uses it
+// using IReadOnlyConverterAmbientConditions = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyConverterAmbientConditions; -- no part declares this type and nothing here uses it
+// using OperatingConditions = Shared.Converter.DomainModel.Common.OperatingConditions; -- no part declares this type and nothing here uses it
+// using IReadOnlyOperatingOutputVoltage = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyOperatingOutputVoltage; -- no part declares this type and nothing here uses it
 using SimpleLoadCurrents = Shared.Converter.DomainModel.Common.SimpleLoadCurrents;
 using IReadOnlyConverterSimpleLoadSettings = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyConverterSimpleLoadSettings;
-using OperatingModes = Shared.Converter.DomainModel.Common.OperatingModes;
-using IReadOnlyOperatingModes = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyOperatingModes;
+// using OperatingModes = Shared.Converter.DomainModel.Common.OperatingModes; -- no part declares this type and nothing here uses it
+// using IReadOnlyOperatingModes = Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyOperatingModes; -- no part declares this type and nothing here uses it
 using IReadOnlyFrequencyConverter = Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter.IReadOnlyFrequencyConverter;
 using IReadOnlyMotorModule = Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IReadOnlyMotorModule;
 using Shared.Converter.DomainModel.MotorModule;

@@ -2,31 +2,31 @@ using System;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;
-using Desktop.Common.UI.Backend.Translations;
+// using Desktop.Common.UI.Backend.Translations; -- no part declares this namespace and nothing here uses it
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Constants;
-using Shared.Common.DomainModel.Constants.UseCase;
-using Shared.Common.DomainModel.Gate;
-using Shared.Common.DomainServices.Commons.Infrastructures.Commons;
-using Shared.Common.DomainServices.Commons.Infrastructures.Commons.Units;
+// using Shared.Common.DomainModel.Constants; -- no part declares this namespace and nothing here uses it
+// using Shared.Common.DomainModel.Constants.UseCase; -- no part declares this namespace and nothing here uses it
+// using Shared.Common.DomainModel.Gate; -- no part declares this namespace and nothing here uses it
+// using Shared.Common.DomainServices.Commons.Infrastructures.Commons; -- no part declares this namespace and nothing here uses it
+// using Shared.Common.DomainServices.Commons.Infrastructures.Commons.Units; -- no part declares this namespace and nothing here uses it
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConvDetails;
-using Shared.Converter.DomainModel.FrequencyConverters;
-using Shared.Converter.DomainModel.FrequencyConverters.Enums;
-using Shared.Converter.DomainModel.GenericElements;
-using Shared.Converter.DomainModel.GenericElements.BrakingUnit;
-using Shared.Converter.DomainModel.GenericElements.Common;
-using Shared.Converter.DomainServices.FrequencyConverters;
+// using Shared.Converter.DomainModel.FrequencyConverters; -- no part declares this namespace and nothing here uses it
+// using Shared.Converter.DomainModel.FrequencyConverters.Enums; -- no part declares this namespace and nothing here uses it
+// using Shared.Converter.DomainModel.GenericElements; -- no part declares this namespace and nothing here uses it
+// using Shared.Converter.DomainModel.GenericElements.BrakingUnit; -- no part declares this namespace and nothing here uses it
+// using Shared.Converter.DomainModel.GenericElements.Common; -- no part declares this namespace and nothing here uses it
+// using Shared.Converter.DomainServices.FrequencyConverters; -- no part declares this namespace and nothing here uses it
 using Shared.Converter.Infrastructure.Adapter.Interfaces;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using SizerConstants = Shared.Common.ApplicationServices.General.ApplicationConstants.Constants;
+// using SizerConstants = Shared.Common.ApplicationServices.General.ApplicationConstants.Constants; -- no part declares this type and nothing here uses it
 
 namespace Desktop.Converter.Infrastructure.PrintingNewGen
 {
@@ -88,6 +88,42 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             // assignments has no effect, because no assignment reads another field.
             _converterDatasourceHelper = converterDatasourceHelper;
         }
+        #endregion
+
+        #region Data Source
+
+        /// <summary>
+        /// The frequency converter data source of the axis: its product, the details and configuration of the
+        /// converter, the article description, the converter's ambient conditions and the output frequency the motor
+        /// needs. An unknown axis gives no data source.
+        /// </summary>
+        public Desktop.Common.Infrastructure.PrintingModule.Interfaces.IFreqConvDataSource GetFreqConvDataSource(string parentAxisId, bool isArticleTextLoggingEnabled)
+        {
+            IReadOnlyAxis axis = _project.GetAxis(parentAxisId);
+            if (axis == null)
+            {
+                return null;
+            }
+
+            var logger = isArticleTextLoggingEnabled ? _sizerLogging.GetLogger(nameof(FreqConvDataSourceFactory)) : null;
+            return new FreqConvDataSource(
+                axis.GetProduct(ProductType.FrequencyConverter),
+                _formatHelper,
+                _statusCalculationService,
+                _sizerLogging,
+                _unitGlobalization,
+                _configurationHelper,
+                _converterDatasourceHelper,
+                axis.IsConverterSelected(),
+                _getFreqConvDetails,
+                _converterDetailsInputFactory.GetFreqConvDetailsInput(parentAxisId, _formatHelper.CurrentCulture),
+                _getConfiguration,
+                CreateGetConfigurationServiceInputData(axis),
+                _freqConvArticleDescriptionFactory.GetArticleDescription4FreqConv(parentAxisId, logger),
+                axis.GetPortfolioSettings()?.GetAmbientConditions4FrequencyConverter(),
+                axis.GetMotor()?.GetRequiredOutputFrequency());
+        }
+
         #endregion
 
         #region Service Input Creation

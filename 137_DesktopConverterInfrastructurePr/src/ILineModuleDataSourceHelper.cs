@@ -1,4 +1,4 @@
-using Shared.Axis.Infrastructure.Adapter.Interfaces.Axis;
+// using Shared.Axis.Infrastructure.Adapter.Interfaces.Axis; -- no part declares this namespace and nothing here uses it
 using Shared.Common.Infrastructure.Commons.ProductAdapter;
 using Shared.Converter.ApplicationServices.Common;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;

@@ -16,7 +16,7 @@ using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Converter.ApplicationServices.Common;
 using Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetails;
-using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule;
+// using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule; -- no part declares this namespace and nothing here uses it
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.LineModule.ProductData;
 using Shared.Converter.DomainServices.Interfaces.LineModule;

@@ -3,16 +3,16 @@ using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
-using Desktop.Common.Infrastructure.PrintingModule.Interfaces.DocumentNode.PropertyModel;
+// using Desktop.Common.Infrastructure.PrintingModule.Interfaces.DocumentNode.PropertyModel; -- no part declares this namespace and nothing here uses it
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetails;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces.InputBuilder.LineModule;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetails;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+// using Shared.Converter.Infrastructure.Factories.Interfaces.InputBuilder.LineModule; -- no part declares this namespace and nothing here uses it
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Converter.Infrastructure.PrintingNewGen
 {
@@ -121,11 +121,11 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
         /// Configuration input for printing; the null argument to the builder is passed as is, and
         /// the use case marks the request as coming from the print factory.
         /// </summary>
-        private GetConfigurationInput CreateGetConfigurationServiceInputData(Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule.IReadOnlyLineModule lineModule)
+        private GetConfigurationInput CreateGetConfigurationServiceInputData(Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule.IReadOnlyLineModule lineModule)
         {
             return new GetConfigurationInput(
                 _lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(lineModule.Id, null, _formatHelper.CurrentCulture),
-                Siemens.Sizer.Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.FromPrintFactory);
+                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.FromPrintFactory);
         }
     }
 }

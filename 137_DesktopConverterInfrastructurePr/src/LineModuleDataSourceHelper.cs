@@ -2,14 +2,14 @@ using System;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
 using Desktop.Common.UI.Backend.Helpers;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ProductAdapter;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.Common;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.LineModule.Combi.SS_GetAxisValidation;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.SS_GetImageId;
+using Shared.Common.Infrastructure.Commons.ProductAdapter;
+using Shared.Converter.ApplicationServices.Common;
+using Shared.Converter.ApplicationServices.LineModule.Combi.SS_GetAxisValidation;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Converter.Infrastructure.PrintingNewGen
 {

@@ -1,14 +1,14 @@
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;
 using Desktop.Converter.Infrastructure.Globalization;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ProductAdapter;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.MotorModule.SS_GetMotorModuleData4OrderList;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.ProductAdapter;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Converter.ApplicationServices.MotorModule.SS_GetMotorModuleData4OrderList;
+using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons;
 
 namespace Desktop.Converter.Infrastructure.PrintingNewGen
 {

@@ -1,18 +1,18 @@
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
-using Desktop.Common.Infrastructure.PrintingModule.DataSources;
+// using Desktop.Common.Infrastructure.PrintingModule.DataSources; -- no part declares this namespace and nothing here uses it
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;
 using Desktop.Converter.Infrastructure.Globalization;
 using Cyravex.Plugin;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Axis.Infrastructure.Adapter.Interfaces.Axis;
+// using Shared.Axis.Infrastructure.Adapter.Interfaces.Axis; -- no part declares this namespace and nothing here uses it
 using Shared.Base.GuidPool;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Shared.Common.DomainServices.Commons.Base;
+// using Shared.Common.DomainServices.Commons.Base; -- no part declares this namespace and nothing here uses it
 using Shared.Common.DomainServices.Commons.UpdateArticle;
-using Shared.Common.DomainServices.Commons.ZS_AvailabilityDeterminationForUpdateArticle;
+// using Shared.Common.DomainServices.Commons.ZS_AvailabilityDeterminationForUpdateArticle; -- no part declares this namespace and nothing here uses it
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Converter.ApplicationServices.Common;
@@ -49,6 +49,40 @@ public class MotorModuleDataSourceFactory(IProject project, IFormatHelper format
     private readonly IConfigurationHelper _configurationHelper = configurationHelper;
     private readonly IConfigInputBuilderFactory _configInputBuilderFactory = configInputBuilderFactory;
     private readonly IMotorModuleArticleDescriptionFactory _motorModuleArticleDescriptionFactory = motorModuleArticleDescriptionFactory;
+
+    /// <summary>
+    /// The motor module data source of the device on the axis: its product, details and configuration, the article
+    /// description and the output frequency the motor needs. A double motor module holds its articles on the device it
+    /// is connected to, so its order number comes through the axis' motor-module product. An unknown axis gives no
+    /// data source.
+    /// </summary>
+    public Desktop.Common.Infrastructure.PrintingModule.Interfaces.IMotorModuleDataSource GetMotorModuleDataSource(IReadOnlyAccessor device, string parentAxisId, bool isArticleTextLoggingEnabled)
+    {
+        IReadOnlyAxis axis = _project.GetAxis(parentAxisId);
+        if (axis == null || device == null)
+        {
+            return null;
+        }
+
+        var product = axis.GetProduct(Shared.Common.DomainModel.Commons.Enums.ProductType.MotorModule);
+        var logger = isArticleTextLoggingEnabled ? _sizerLogging.GetLogger(nameof(MotorModuleDataSourceFactory)) : null;
+        return new MotorModuleDataSource(
+            product,
+            _formatHelper,
+            _statusCalculationService,
+            _sizerLogging,
+            _unitGlobalization,
+            _motorModuleArticleDescriptionFactory.GetArticleDescription4MotorModule(parentAxisId, logger),
+            axis.IsConverterSelected(),
+            _motorModuleDetailsInputFactory.GetMotorModuleDetailsInput(parentAxisId, _formatHelper.CurrentCulture),
+            _getMotorModuleDetails,
+            _converterDatasourceHelper,
+            axis.GetMotor()?.GetRequiredOutputFrequency(),
+            _getConfiguration,
+            CreateGetConfigurationServiceInputData(axis),
+            _configurationHelper,
+            product?.GetProductOrderNumber("MotorModule").orderNumber);
+    }
 
     /// <summary>
     /// Builds the configuration service request for one axis, asking for the project configuration

@@ -685,8 +685,8 @@ public class ConfigInputBuilderFactory : IConfigInputBuilderFactory
             return new Dictionary<string, object>();
         }
 
-        // A brake counts as required for every value other than NotRequired. A null brake setting
-        // is treated as NotRequired, so a missing value gives false and not an exception.
+        // A brake counts as required for every value other than No. A null brake setting
+        // is treated as No, so a missing value gives false and not an exception.
         bool hasBrake = motor.GetBrakeRequired().GetValueOrDefault(BrakeRequired.No) != BrakeRequired.No;
 
         var dimSpecs = new Dictionary<string, object>

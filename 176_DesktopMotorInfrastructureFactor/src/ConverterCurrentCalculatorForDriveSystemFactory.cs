@@ -33,7 +33,7 @@ public class ConverterCurrentCalculatorForDriveSystemFactory : IConverterCurrent
 		var supplyVoltage = axis.GetPortfolioSettings().GetPermanentlyDivergentSupplyVoltage().Value; //motor can't be external, no need for "GetSupplyVoltage"
 
 		var motor = axis.GetMotor();
-		// Takes the first N500B article only; with no motor or no such article the order number
+		// Takes the first primary-product (inverter) article of the drive-system converter container only; with no motor or no such article the order number
 		// passed on is null.
 		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
 		var ambientConditions = axis.GetPortfolioSettings().GetAmbientConditions4FrequencyConverter();

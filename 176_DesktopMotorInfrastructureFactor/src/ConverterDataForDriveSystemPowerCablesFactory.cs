@@ -35,7 +35,7 @@ public class ConverterDataForDriveSystemPowerCablesFactory : IConverterDataForDr
 		// Any missing link in the dimensioning chain yields InverterMounting.Unknown rather than
 		// an exception.
 		var invertMounting = serviceInputReader.ReadGearedDimensioningSpecifications()?.MotorDimSpecs?.InverterMounting ?? Shared.Motor.DomainModel.Enums.InverterMounting.Unknown;
-		// With no motor or no N500B article, a null order number is passed to the provider.
+		// With no motor or no primary-product (inverter) article, a null order number is passed to the provider.
 		var n500B = motor?.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(a => a.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct);
 		var isShortTermFluctuation = axis.GetPortfolioSettings().GetShortTermFluctuationsEnabled();
 		// Stays 0 when short-term fluctuations are disabled, so the stored percent is ignored

@@ -306,7 +306,7 @@ namespace Desktop.Motor.Infrastructure.Factories
             var motorId = motor.GetSelectedBaseTypeDataId();
             // A motor without a stored connection type is treated as triangle connection.
             var connection = motor.GetConnectionType() ?? Connection.Delta;
-            // Europe is the fallback supply system, matching the rotary motor data path.
+            // 400 V 3 AC 50 Hz is the fallback supply system, matching the rotary motor data path.
             var standardSupplySystem = axis.GetPortfolioSettings()?.GetStandardSupplySystem() ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
 
             return new MotorDataProviderForAxis(_dbAdapterForMotors, converterDataProvider, orderNumber, motorSpec,
@@ -341,7 +341,7 @@ namespace Desktop.Motor.Infrastructure.Factories
             var selectionSettings
                 = readOnlyAxis?.GetPortfolioSettings().GetMotorPortfolioSelectionSettings();
 
-            // Europe is the fallback when the portfolio settings give no standard supply system.
+            // 400 V 3 AC 50 Hz is the fallback when the portfolio settings give no standard supply system.
             var standardSupplySystem = readOnlyAxis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
             var axisDataForMotor = AxisDataForMotorFactory.GetAxisDataForMotor(readOnlyAxis?.Id);
             var configConsequenceProvider = CreateConfigConsequenceProvider(readOnlyAxis);

@@ -111,7 +111,7 @@ namespace Desktop.Motor.Infrastructure.Factories
                     DbAdapterForLinearMotors, null, null, null, null);
             }
 
-            // FirstOrDefault returns null when no Device article exists, and reading OrderNumber
+            // FirstOrDefault returns null when no primary-product article exists, and reading OrderNumber
             // then throws; the motor container is expected to hold a device article.
             string orderNumber = GetArticles(axis, motor).FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct).OrderNumber;
             LinearMotorProductDataId baseTypeDataId = motor.GetSelectedLinearBaseTypeDataId();
@@ -166,7 +166,7 @@ namespace Desktop.Motor.Infrastructure.Factories
             // More than one motor in the load distribution marks a two-motor drive, for example 2
             // motors give true and 1 gives false.
             bool twoMotors = axis.GetLoadDistributionSettings().GetNumberOfMotors() > 1;
-            // Same precondition as the linear case: a Device article must be present or this line
+            // Same precondition as the linear case: a primary-product article must be present or this line
             // throws.
             string orderNumber = GetArticles(axis, motor).FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct).OrderNumber;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Motor.PlugIn.Types;
 using Shared.Motor.DomainModel.GearedMotor;
-using Cyravex.Plugin.Common.Infrastructure;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.DomainModel.Commons.Enums;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Motor.PlugIn.Types;
-using Cyravex.Plugin.Common.Infrastructure;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.DomainModel.Commons.Enums;

@@ -1,3 +1,4 @@
+using SerializationHelper = Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.Commons;
 
 using Cyravex.Plugin;

@@ -1,3 +1,4 @@
+using SerializationHelper = Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace Desktop.Motor.PlugIn.Types;
 /// </summary>
 public static class DriveTrainNetworkHelper
 {
-  public static bool IsDriveTrainConfigured(IReadOnlyPropertyContainer motor)
+  public static bool IsDriveTrainConfigured(this IReadOnlyPropertyContainer motor)
   {
     return IsDriveTrainConfigured(motor, null);
   }
@@ -38,7 +39,7 @@ public static class DriveTrainNetworkHelper
     return SerializationHelper.SerializationHelperCommons.RestoreBool(motor, "IsDriveTrain") == true;
   }
 
-  public static string GetAtexLabelFromConfiguration(IReadOnlyPropertyContainer motor)
+  public static string GetAtexLabelFromConfiguration(this IReadOnlyPropertyContainer motor)
   {
     return GetAtexLabelFromConfiguration(motor, null);
   }
@@ -80,7 +81,7 @@ public static class DriveTrainNetworkHelper
   /// Rebuilds from scratch: every drive-train network whose name starts with the group id is
   /// removed first, then new ones are made only if still wanted.
   /// </summary>
-  public static void UpdateDriveTrainNetworks(IGraph graphAccessor, IDevice motor, bool isDriveTrain, string atexLabel, int numberOfMotors)
+  public static void UpdateDriveTrainNetworks(this IGraph graphAccessor, IDevice motor, bool isDriveTrain, string atexLabel, int numberOfMotors)
   {
     if (graphAccessor == null)
     {

@@ -1,3 +1,4 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using System.Collections.Generic;
 using System;
 using Desktop.Common.PlugIn.Types;

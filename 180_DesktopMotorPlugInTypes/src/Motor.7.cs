@@ -1,8 +1,6 @@
+using Compare = Siemens.Sizer.Significance.Compare;
 using Desktop.Common.Infrastructure.Commons;
-using Desktop.Motor.Common.Infrastructure;
-using Desktop.Motor.PlugIn.Types.Extension;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Metadata;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;

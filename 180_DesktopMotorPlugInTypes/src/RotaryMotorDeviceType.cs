@@ -2,34 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Desktop.Motor.PlugIn.Types.DrawingNumber;
-using Desktop.Motor.PlugIn.Types.Properties;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
-using Shared.Common.DomainModel.Commons.CharacteristicSchema.StateMachine;
-using Shared.Common.DomainModel.Commons.DIPTypes;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.EnumTypes.InterferenceClass;
-using Shared.Common.DomainModel.Commons.EnumTypes.UnitSystem;
-using Shared.Common.DomainModel.Commons.ErrorHandling;
-using Shared.Common.DomainModel.Commons.ErrorHandling.Persistence;
-using Shared.Common.DomainModel.Commons.Filtering;
-using Shared.Common.DomainModel.Commons.FixedPropertyDomain;
-using Shared.Common.DomainModel.Commons.FixedPropertyDomain.Updater;
-using Shared.Common.DomainModel.Commons.PriceManagement;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.Infrastructure.Commons.PriceManagement;
 using Shared.Common.PlugIn;
 using Shared.Common.PlugIn.Persistence;
-using Shared.Common.PlugIn.Persistence.FixedProperty;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Motor.PlugIn.Types.DrawingNumber.Updater;
 using Siemens.Sizer.Significance;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.DriveCliq;
-using Shared.Common.Infrastructure.Commons.NewAdapterGeneration.Ids;
 
 namespace Desktop.Motor.PlugIn.Types
 {

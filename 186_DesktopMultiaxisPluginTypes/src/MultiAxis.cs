@@ -1,13 +1,11 @@
 using Desktop.Axis.PlugIn.Interfaces;
-using Desktop.Common.Infrastructure.Commons;
-using Desktop.Common.Infrastructure.Commons.Globalization;
-using Desktop.Common.Infrastructure.Commons.SerializationHelper;
-using Desktop.Common.PlugIn.Types.Extensions;
 using Desktop.Multiaxis.Adapter.Interfaces;
 using Desktop.Project.PlugIn.Interfaces;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Commons.SerializationHelper;
+using Desktop.Common.PlugIn.Types.Extensions;
 using Cyravex.Plugin;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Axis.Infrastructure.Adapter.Interfaces.V4;
 using Shared.Base.GuidPool;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Axis;

@@ -2,7 +2,6 @@ using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Multiaxis.Plugin.Types.MultiAxisGroup;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Extensions;
 using Shared.Base.GuidPool;
 using Shared.Common.PlugIn.GraphChangeSetHelper;
 

@@ -1,10 +1,8 @@
 using Desktop.Multiaxis.Plugin.Types.MultiAxisGroup;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Extensions;
 using Shared.Base.GuidPool;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Shared.Common.PlugIn.GraphChangeSetHelper;
-using Cyravex.Plugin.Extensions.GraphExtentions;
 
 namespace Desktop.Multiaxis.Rules;
 

@@ -1,6 +1,5 @@
 using Desktop.CE.PlugIn.Types.ControlElectronics;
 using Desktop.CE.PlugIn.Types.ControlUnit;
-using Desktop.Project.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons;
-using Desktop.Project.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
 using Shared.Common.Infrastructure.Commons;

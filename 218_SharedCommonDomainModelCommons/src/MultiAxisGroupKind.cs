@@ -9,6 +9,11 @@ namespace Shared.Common.DomainModel.Commons
         CoupledSingleAxis = 0,
 
         //axis is in a group all axis parameters are summed up and sent to the LM / CboxM
-        MultiAxis = 1
+        MultiAxis = 1,
+
+        // The names 186 gives the kinds: a coupled group, and a multi-axis group, whose axes share one DC link.
+        COUPLED = CoupledSingleAxis,
+        MULTI_AXIS = MultiAxis,
+        DcGroup = MultiAxis
     }
 }

@@ -19,4 +19,6 @@ public enum ValidationState
     // the inputs are pending.
     Completed = Done,
     ValidationIsNotPossible = Failed,
+    // The name the plug-in types (170, 180) give the unset state.
+    Uninitialized = __Uninitialized__,
 }

@@ -22,6 +22,8 @@ public static class CompareExtensions
 
     public static bool IsLower(this double first, double second) => Compare.Double.IsLower(first, second);
 
+    public static bool IsLower(this double first, SZDouble second) => Compare.Double.IsLower(first, second);
+
     public static bool IsLowerOrEqual(this double first, double second) => Compare.Double.IsLowerOrEqual(first, second);
 
     public static bool IsGreaterOrEqual(this double first, double second) => Compare.Double.IsGreaterOrEqual(first, second);

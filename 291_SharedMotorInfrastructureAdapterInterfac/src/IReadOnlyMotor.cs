@@ -70,6 +70,11 @@ public interface IReadOnlyMotor : IReadOnlyNamedIdentifiable
 
     double? GetSumOfMotorInertia();
 
+    /// <summary>
+    /// The output frequency the motor needs from its converter, as its last validation stored it (null when not validated).
+    /// </summary>
+    double? GetRequiredOutputFrequency();
+
     /// <summary>Product filter of the motor selection (180 implements it; 163 and 181 read it).</summary>
     Shared.Common.DomainModel.Commons.ProductFilter.ProductFilterSettings GetProductFilterSettings();
 }

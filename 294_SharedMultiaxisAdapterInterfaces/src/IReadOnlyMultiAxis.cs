@@ -28,4 +28,10 @@ public interface IMultiAxis : IReadOnlyMultiAxis
     void AddAxes(IReadOnlyList<AxisTransformResult> axisTransformResults);
 
     void TransformToSingleAxes(IReadOnlyList<AxisTransformResult> axisTransformResults);
+
+    /// <summary>Creates a DC link in the group and returns its id.</summary>
+    string CreateNewDcLink();
+
+    /// <summary>Creates control electronics in the group and returns their id.</summary>
+    string CreateNewControlElectronics();
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Backend;
 using Desktop.DriveOverview.UI.Backend;
 using Desktop.DriveOverview.UI.Backend.DeviceModels;
@@ -9,6 +8,8 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.General.SS_GetImageId;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
 using Shared.Load.DomainModel.MechanicalSystems;
@@ -70,7 +71,7 @@ public class DriveOverviewTests
             Fake<IChangeObserver>.Of(),
             null,
             null,
-            Fake<ISizerDesktopGlobalization>.Of(),
+            null, // globalization: its WPF picture members can't load here; only controller tooltips use it
             Fake<ISS_GetImageId>.Of());
         controller.ControllerDataChanged += (_, property) => changed.Add(property);
 
@@ -89,5 +90,31 @@ public class DriveOverviewTests
         changed.Clear();
         Assert.False(controller.ApplyFilter());
         Assert.Empty(changed);
+    }
+
+    [Fact]
+    public void Refresh_registers_created_axes_drops_deleted_ones_and_rebuilds_once()
+    {
+        var calls = new List<(string Method, string ObjectId)>();
+        var observer = Fake<IChangeObserver>.Of((m, args) =>
+        {
+            if (m is "Register" or "UnRegister")
+            {
+                calls.Add((m, (string)args[1]));
+            }
+            return null;
+        });
+        int refreshes = 0;
+        var refresh = new DriveOverviewRefreshController(Fake<IProject>.Of(), observer, () => refreshes++);
+        var axesCreatedOrRemoved = new Notification(15011, new ObjectExistenceInfo(
+        [
+            new ObjectExistenceEntry("new-axis", ObjectChangeType.Created),
+            new ObjectExistenceEntry("old-axis", ObjectChangeType.Deleted),
+        ]));
+
+        refresh.Notify(new HashSet<OccurredNotifications> { new("project", new HashSet<Notification> { axesCreatedOrRemoved }) });
+
+        Assert.Equal([("UnRegister", "old-axis"), ("Register", "new-axis")], calls);
+        Assert.Equal(1, refreshes);
     }
 }

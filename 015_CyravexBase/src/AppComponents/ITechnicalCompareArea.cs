@@ -24,4 +24,10 @@ public enum TechnicalCompareOptions
     /// </summary>
     EnableGroupSelector = 1,
     FreezeFirstDataColumn = 2,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    ConfigurationWizard,
+    HighlightOnlyDifferences,
+    ProductGroupSelector,
+    TargetIsMlfb
 }

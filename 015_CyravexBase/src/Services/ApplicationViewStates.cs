@@ -7,5 +7,8 @@ public enum ApplicationViewStates
 {
     NotDefined,
     Portal,
-    Project
+    Project,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Undefined
 }

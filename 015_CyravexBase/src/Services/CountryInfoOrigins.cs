@@ -6,5 +6,8 @@ namespace Cyravex.Base.Services;
 public enum CountryInfoOrigins
 {
     Mall,
-    WindowsRegion
+    WindowsRegion,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    OperatingSystem
 }

@@ -6,5 +6,9 @@ namespace Cyravex.Base.Services;
 public enum EditOptionMode
 {
     DefaultValue,
-    UserValue
+    UserValue,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Set,
+    User
 }

@@ -13,5 +13,21 @@ public enum OptionTypes
     OptionHeader = 5,
     OptionGraphic = 6,
     OptionInformation = 7,
-    OptionStubGraphic = 8
+    OptionStubGraphic = 8,
+
+    // The names 016's configuration wizard uses for the same option kinds (another version of this enum).
+    Article = ArticleOption,
+    List = OptionList,
+    Bool = OptionBool,
+    Number = OptionNumber,
+    Text = OptionText,
+    StubGraphic = OptionStubGraphic,
+    Header = OptionHeader,
+    Graphic = OptionGraphic,
+    Information = OptionInformation,
+    ListSelection = OptionList,
+    ArticleSelection = ArticleOption,
+    GraphicSelection = OptionGraphic,
+    IconSelection = OptionGraphic,
+    Numeric = OptionNumber
 }

@@ -7,5 +7,10 @@ public enum OptionValueTypes
 {
     OptionList,
     ArticleOption,
-    GraphicArea
+    GraphicArea,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Article,
+    Graphic,
+    List
 }

@@ -12,5 +12,16 @@ public enum TextTypes
     SummaryText,
     Value,
     BasicEquipment,
-    TechnicalValue
+    TechnicalValue,
+
+    // The long text of an accessory type (016 AccessoryTypeService).
+    LongText,
+
+    // Text kinds 016 asks for (another version of this enum).
+    Id,
+    Name,
+    TextId,
+    ArticleText,
+    TechnicalText,
+    StateText
 }

@@ -15,6 +15,10 @@ namespace Cyravex.Base.ValueObjects
         Unauthorized = 4,
         Gone = 5,
         InvalidVersion = 6,
-        Error = 7
+        Error = 7,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        NotFoundOrAccessDenied,
+        WrongPassword
     }
 }

@@ -5,6 +5,11 @@ namespace Cyravex.Base.Web
         /// <summary>
         /// Members have implicit values from zero, so reordering changes their numbers.
         /// </summary>
-        TstCloud, SiemensMall, Other, TstUpdateDownload
+        TstCloud, SiemensMall, Other, TstUpdateDownload,
+
+        /// <summary>
+        /// The plain client that 077's HttpService sends its requests with.
+        /// </summary>
+        Default
     }
 }

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.AppComponent;
 using System.IO;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Plugin;

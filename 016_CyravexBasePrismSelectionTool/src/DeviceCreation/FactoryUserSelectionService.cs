@@ -1,3 +1,4 @@
+using Cyravex.Base.AppComponents;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,6 +68,18 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
 			{
 				action.Invoke();
 			}
+		}
+	
+		/// <summary>
+		/// The same technical comparison area as the shell's user selection service; the dialog service comes from
+		/// the service locator, since a factory has none of its own.
+		/// </summary>
+		public Cyravex.Base.AppComponents.ITechnicalCompareArea GetTechnicalCompareArea(bool shouldArticleCompare, IEnumerable<object> additionalInfos, Action<string> itemSelectedAction)
+		{
+			var dialogService = Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<Cyravex.Base.Windows.Prism.Dialogs.IDialogService>();
+			return Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.TechnicalCompareFactory.GetTechnicalCompareArea(
+				true, [System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext(), Cyravex.Base.AppComponents.TechnicalCompareOptions.HighlightOnlyDifferences],
+				itemSelectedAction, dialogService);
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
 			return null == Device && base.CanAddArticle(articleMlfb);
 		}
 
-		protected override Device CreateDeviceInternal(Project project, string name)
+		public override Device CreateDeviceInternal(Project project, string name)
 		{
 			var device = SolutionFactory.CreateDevice(name, DeviceType);
 			ProjectHelper.AddDevice(SolutionGraph, project, device);

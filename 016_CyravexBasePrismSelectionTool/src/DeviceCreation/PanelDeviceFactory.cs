@@ -56,7 +56,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
         {
         }
 
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             var device = SolutionFactory.CreateDevice(name, DeviceType);
             ProjectHelper.AddDevice(SolutionGraph, project, new[] { device });

@@ -45,7 +45,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
             throw new NotSupportedException();
         }
 
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             var device = SolutionFactory.CreateDevice(name, "SimaticNetSoftware");
             ProjectHelper.AddDevice(SolutionGraph, project, new[] { device });

@@ -354,7 +354,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
         }
 
         /// <inheritdoc />
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             // Device is set before AddRackIfAllowed, which reads Device; the order flag is set
             // only after the rack exists.

@@ -3,6 +3,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Logging;
 using Cyravex.Plugin;
+using DeviceType = Cyravex.Plugin.DeviceType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin
 {

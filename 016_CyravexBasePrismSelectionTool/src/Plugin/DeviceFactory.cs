@@ -11,6 +11,7 @@ using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Cyravex.ServiceLocation;
 using System.Linq;
+using DeviceType = Cyravex.Plugin.DeviceType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin
 {

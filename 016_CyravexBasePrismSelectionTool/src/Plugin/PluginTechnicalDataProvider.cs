@@ -6,6 +6,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
+using DeviceType = Cyravex.Plugin.DeviceType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin;
 

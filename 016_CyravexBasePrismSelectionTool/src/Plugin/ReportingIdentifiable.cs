@@ -21,4 +21,13 @@ internal class ReportingIdentifiable : Identifiable, IReportingIdentifiable
     /// Throws if the accessor is null.
     /// </summary>
     public string GetName() => _accessor.ToString();
+
+    /// <summary>
+    /// The logical connections of the wrapped accessor; an object that has none gives none.
+    /// </summary>
+    public IEnumerable<ILogicalConnection> GetLogicalConnections() =>
+        (_accessor as IReadOnlyLogicalConnectable)?.GetLogicalConnections() ?? Enumerable.Empty<ILogicalConnection>();
+
+    public IEnumerable<ILogicalConnection> GetLogicalConnections(Guid connectionTypeId) =>
+        (_accessor as IReadOnlyLogicalConnectable)?.GetLogicalConnections(connectionTypeId) ?? Enumerable.Empty<ILogicalConnection>();
 }

@@ -53,6 +53,10 @@ using SpinnerOption = Cyravex.Business.SelectionTool.Model.SpinnerOption;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxImage = System.Windows.MessageBoxImage;
 using MessageBoxResult = System.Windows.MessageBoxResult;
+using IdentifiableAssociation = Cyravex.Business.ProductDefinition.Model.Associations.IdentifiableAssociation;
+using NullableBoolValues = Cyravex.Base.Services.NullableBoolValues;
+using OptionTypes = Cyravex.Base.Services.OptionTypes;
+using TextTypes = Cyravex.Base.Services.TextTypes;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services
 {
@@ -1686,6 +1690,18 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       AddProductDefinitionGraph(productDefinitionGraph, metaInfo.Option);
 
       return productDefinitionGraph.GetOrderedArticles();
+    }
+
+    /// <summary>
+    /// A wizard module registers itself here: whenever the application selects that module, the wizard starts from a
+    /// fresh conditioned-action state (the module's graph is processed again when it is shown).
+    /// </summary>
+    public void RegistOnApplicationStateMachine(object moduleInfo)
+    {
+      ArgumentNullException.ThrowIfNull(moduleInfo);
+      _applicationStateMachineClient?.Subscribe<ApplicationModuleSelectedState>(
+        _ => _conditionedActionProcessor?.Reset(),
+        state => ReferenceEquals(state.AdditionalInformation, moduleInfo));
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using static Cyravex.ObjectExtension;
 using Cyravex.Plugin;
+using IProfinetService = Cyravex.Business.SelectionTool.Services.IProfinetService;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services;
 

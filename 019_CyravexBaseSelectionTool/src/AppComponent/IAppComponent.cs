@@ -12,5 +12,10 @@ namespace Cyravex.Base.Prism.SelectionTool.AppComponent
         /// Identifies this run of the program; tracking events carry it.
         /// </summary>
         Guid SessionId { get; }
+
+        /// <summary>
+        /// The project file the program works on.
+        /// </summary>
+        FileProperties FileProperties { get; }
     }
 }

@@ -7,6 +7,11 @@ namespace Cyravex.Base.SelectionTool.Message
   {
     Print,
     PdfExport,
-    PrintOrderList
-  }
+    PrintOrderList,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    OrderList,
+    Project,
+    SaveFile
+}
 }

@@ -10,5 +10,12 @@ namespace Cyravex.Base.SelectionTool.Printing
     Printer,
     Xps,
     Docx,
-  }
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Csv,
+    Html,
+    Print,
+    Stream,
+    Xlsx
+}
 }

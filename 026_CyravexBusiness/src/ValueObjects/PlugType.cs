@@ -8,5 +8,8 @@ namespace Cyravex.Business.ValueObjects
     OneConductor = 1,
     TwoConductors = 2,
     ThreeConductors = 3,
-  }
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Aux
+}
 }

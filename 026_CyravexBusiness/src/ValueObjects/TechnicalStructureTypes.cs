@@ -17,6 +17,10 @@ namespace Cyravex.Business.ValueObjects
 
         Block,
 
-        HeadingFree
+        HeadingFree,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        Communication,
+        Group
     }
 }

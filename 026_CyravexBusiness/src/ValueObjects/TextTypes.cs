@@ -8,5 +8,8 @@ namespace Cyravex.Business.ValueObjects
     ProductText = 0,
     ApplicationText = 1,
     Article, Mlfb, Url, HintText, Message, Feedback, Short, ProductDescription,
-  }
+
+    // The text kind 016 asks for (another version of this enum).
+    ProductTypeElement
+}
 }

@@ -7,6 +7,10 @@ namespace Cyravex.Business.ProductDefinition.Model
     {
         A,
         M,
-        R
+        R,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        ArticleAdapter,
+        Module
     }
 }

@@ -7,6 +7,9 @@ namespace Cyravex.Business.ProductDefinition.Model
     {
         undefined,
         complete,
-        incomplete
+        incomplete,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        Incomplete
     }
 }

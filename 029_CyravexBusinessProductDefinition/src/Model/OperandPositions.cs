@@ -3,5 +3,8 @@ namespace Cyravex.Business.ProductDefinition.Model;
 public enum OperandPositions
 {
     Left,
-    Right
+    Right,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Destination
 }

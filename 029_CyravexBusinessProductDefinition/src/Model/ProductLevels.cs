@@ -7,5 +7,11 @@ public enum ProductLevels
 {
     ProductFamily,
     ProductType,
-    Mapping
+    Mapping,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    DeliveryModel,
+    Family,
+    Product,
+    Type
 }

@@ -5,5 +5,8 @@ public enum SelectionModes
     Single,
     Multi,
     SingleCount,
-    MultiCount
+    MultiCount,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Multiple
 }

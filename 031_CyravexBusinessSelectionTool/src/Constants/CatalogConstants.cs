@@ -4,6 +4,28 @@ namespace Cyravex.Business.SelectionTool.Constants
 {
     public static class CatalogConstants
     {
+        /// <summary>
+        /// What the catalog is opened for (missing from the first commit; 016's catalog presenter switches on it).
+        /// </summary>
+        public enum EditModes
+        {
+            None,
+            Add,
+            Edit,
+            CatalogItem,
+            Accessories
+        }
+
+        /// <summary>
+        /// The navigation shown above the catalog (missing from the first commit).
+        /// </summary>
+        public enum NavigationBars
+        {
+            Non,
+            BreadCrumb,
+            Tabs
+        }
+
         public const string NonFixCatalog = "NonFix";
         public const string FixCatalog = "Fix";
 

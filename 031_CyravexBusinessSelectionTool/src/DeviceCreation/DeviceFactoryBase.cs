@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 
 namespace Cyravex.Business.SelectionTool.DeviceCreation
@@ -49,7 +50,10 @@ namespace Cyravex.Business.SelectionTool.DeviceCreation
 
         public abstract Article AddArticle(string mlfb);
 
-        public abstract Article AddArticle(Rack rack, string slotName, string mlfb);
+        /// <summary>
+        /// Factories of devices without racks add the article to the device itself; rack factories override this.
+        /// </summary>
+        public virtual Article AddArticle(Rack rack, string slotName, string mlfb) => AddArticle(mlfb);
 
         /// <summary>
         /// The base returns null, so callers must handle null unless a subclass overrides this.
@@ -125,6 +129,93 @@ namespace Cyravex.Business.SelectionTool.DeviceCreation
 
         protected Article? GetCreatedArticle(string mlfb)
             => SolutionGraph.GetArticles(Device!).FirstOrDefault(art => art.Mlfb == mlfb);
+
+        /// <summary>
+        /// A device without racks has no slots: the article goes to the device itself. Rack factories override this.
+        /// </summary>
+        public virtual Article AddArticle(string mlfb, Slot slot) => AddArticle(mlfb);
+
+        public virtual Article PlugArticle(Article article) => PlugArticle(article, NextFreeSlot(null, article?.Mlfb));
+
+        /// <summary>
+        /// Plugs an existing article into the slot; without a slot (devices without racks) the article stays where it is.
+        /// </summary>
+        public virtual Article PlugArticle(Article article, Slot slot)
+        {
+            FactoryHasDevice();
+            slot?.Plug(article, SolutionGraph);
+            return article;
+        }
+
+        /// <summary>
+        /// Removes what is plugged in the slot from the graph and frees the slot.
+        /// </summary>
+        public virtual void ClearSlot(Slot slot)
+        {
+            var plugged = slot?.PluggedArticle(SolutionGraph);
+            if (plugged == null) return;
+
+            slot.Unplug();
+            Remove(plugged);
+        }
+
+        public virtual void Remove(Article article)
+        {
+            if (article == null) return;
+
+            SolutionGraphHelper.Remove(SolutionGraph, article);
+        }
+
+        public virtual Article AddArticleWithAccessories(string mlfb, IEnumerable<string> accessoryMlfbs)
+        {
+            var article = AddArticle(mlfb);
+            if (article != null) AddAccessories(article, accessoryMlfbs ?? Enumerable.Empty<string>());
+            return article;
+        }
+
+        public virtual Article AddArticleWithAccessories(string mlfb, IEnumerable<string> accessoryMlfbs, Slot slot)
+        {
+            var article = AddArticle(mlfb, slot);
+            if (article != null) AddAccessories(article, accessoryMlfbs ?? Enumerable.Empty<string>());
+            return article;
+        }
+
+        public virtual IEnumerable<Article> AddArticleWithAccessoriesMultiple(string mlfb, IEnumerable<string> accessoryMlfbs, int count)
+        {
+            var accessories = accessoryMlfbs?.ToList() ?? new List<string>();
+            return Enumerable.Range(0, count).Select(_ => AddArticleWithAccessories(mlfb, accessories)).ToList();
+        }
+
+        /// <summary>
+        /// The first article goes into the given slot, each further one into the next free slot after the previous one.
+        /// </summary>
+        public virtual IEnumerable<Article> AddArticleWithAccessoriesMultiple(string mlfb, IEnumerable<string> accessoryMlfbs, Slot slot, int count)
+        {
+            var accessories = accessoryMlfbs?.ToList() ?? new List<string>();
+            var articles = new List<Article>(count);
+            for (var i = 0; i < count; i++)
+            {
+                articles.Add(slot == null ? AddArticleWithAccessories(mlfb, accessories) : AddArticleWithAccessories(mlfb, accessories, slot));
+                slot = slot == null ? null : NextFreeSlot(slot, mlfb);
+            }
+
+            return articles;
+        }
+
+        /// <summary>
+        /// The next slot after the given one that takes the article; devices without racks have none.
+        /// </summary>
+        protected virtual Slot NextFreeSlot(Slot afterSlot, string forMlfb) => null;
+
+        /// <summary>
+        /// The property info of the device with this id; a factory whose device has none returns null.
+        /// </summary>
+        public virtual IPropertyInfo GetProperty(string propertyInfoId) => null;
+
+        public virtual void SetProperty(IPropertyInfo propertyInfo)
+        {
+            throw new ArgumentException("Invalid PropertyInfo.");
+        }
 
         public virtual void SetDevice(Device device)
         {

@@ -2508,7 +2508,13 @@ namespace Cyravex.Business.SelectionTool.Model
                 /// <summary>
                 /// Cocktail
                 /// </summary>
-                C = 2
+                C = 2,
+
+                // Members that 016 uses (another version of this enum); added after the existing ones.
+                CRow,
+                Ca01,
+                ERow,
+                None
             }
 
             public struct SiplusRail

@@ -7,5 +7,9 @@ namespace Cyravex.Business.SelectionTool.Model;
 public enum PriceMode
 {
     ListPrice = 0,
-    CustomerPrice = 1
+    CustomerPrice = 1,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Default,
+    List
 }

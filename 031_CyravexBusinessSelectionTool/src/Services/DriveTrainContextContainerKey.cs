@@ -6,5 +6,10 @@ namespace Cyravex.Business.SelectionTool.Services;
 public enum DriveTrainContextContainerKey
 {
     Token,
-    Mlfb
+    Mlfb,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    GearBoxMlfb,
+    MLFB,
+    PrimaryToken
 }

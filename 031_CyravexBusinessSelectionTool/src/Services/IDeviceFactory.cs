@@ -105,5 +105,29 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="propertyKey"></param>
         /// <param name="propertyValue"></param>
         void SetDeviceProperty(string propertyKey, string propertyValue);
+
+        // The members that the device modifier and the desktop factories (016) use: placing articles in slots, adding
+        // them with their accessories, and the device's property infos.
+        Article AddArticle(string mlfb, Slot slot);
+
+        Article PlugArticle(Article article);
+
+        Article PlugArticle(Article article, Slot slot);
+
+        void ClearSlot(Slot slot);
+
+        void Remove(Article article);
+
+        Article AddArticleWithAccessories(string mlfb, IEnumerable<string> accessoryMlfbs);
+
+        Article AddArticleWithAccessories(string mlfb, IEnumerable<string> accessoryMlfbs, Slot slot);
+
+        IEnumerable<Article> AddArticleWithAccessoriesMultiple(string mlfb, IEnumerable<string> accessoryMlfbs, int count);
+
+        IEnumerable<Article> AddArticleWithAccessoriesMultiple(string mlfb, IEnumerable<string> accessoryMlfbs, Slot slot, int count);
+
+        Cyravex.Business.SelectionTool.DeviceCreation.IPropertyInfo GetProperty(string propertyInfoId);
+
+        void SetProperty(Cyravex.Business.SelectionTool.DeviceCreation.IPropertyInfo propertyInfo);
     }
 }

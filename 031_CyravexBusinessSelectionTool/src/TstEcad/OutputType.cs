@@ -6,6 +6,9 @@ namespace Cyravex.Business.SelectionTool.TstEcad
         /// Default value of the enum, so an unset output type reads as Undefined.
         /// </summary>
         Undefined,
-        QuadatoPageMacro
+        QuadatoPageMacro,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        TIA
     }
 }

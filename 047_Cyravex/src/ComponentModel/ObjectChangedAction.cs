@@ -13,5 +13,8 @@ namespace Cyravex.ComponentModel
         ObjectChanged,
         PropertyChanged,
         CollectionItemChanged,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        Altered
     }
 }

@@ -13,5 +13,21 @@ namespace Cyravex.Graph
         Component = Composite,
         None = Composite,
         All = 0xffffffff,
+
+        // The names that 016 uses (another version of this enum), mapped onto the kinds above: an aggregating
+        // (shared) edge, a part (composite) edge, every kind, and one kind that no edge has.
+        AGGREGARE = Shared,
+        Aggregation = Shared,
+        association = Shared,
+        Reference = Shared,
+        PART = Composite,
+        composite = Composite,
+        Containment = Composite,
+        PartOfDirect = Composite,
+        Default = Composite,
+        undefined = None,
+        FullHierarchy = All,
+        SuperAggregation = All,
+        NoElement = 0x00000002
     }
 }

@@ -7,5 +7,9 @@ namespace Cyravex.MailInfo
     {
         Tia,
         Csv,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        CSV,
+        None
     }
 }

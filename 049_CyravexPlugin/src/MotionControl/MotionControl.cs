@@ -36,7 +36,28 @@ public enum AxisType
     MotionInterpreterAxis,
     SuperTrakShuttlesNumberAxis,
     MultiCarrierSystemCarriersNumberAxis,
-    MultiCarrierSystemSegmentsNumberAxis
+    MultiCarrierSystemSegmentsNumberAxis,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    DisabledAxis,
+    LiftTechnologyAxis,
+    PositioningAxisWithCrane,
+    PositioningAxisWithExtractor,
+    PositioningAxisWithGantry,
+    PositioningAxisWithoutExtractor,
+    SinumerikMachineAxis,
+    SinumerikMachineAxis_New,
+    SinumerikMachineAxis_New_Gantry,
+    SinumerikNcAxis,
+    SinumerikNcAxisWithoutControllerConnection,
+    SpindleWithCraneControlledFromOnboard,
+    SpindleWithExtractorControlledFromOnboard,
+    SpindleWithGantryControlledFromOnboard,
+    SpindleWithoutExtractorControlledFromOnboard,
+    Synchronous360AxisWithExtractorControlledFromOnboard,
+    Synchronous360AxisWithoutExtractorControlledFromOnboard,
+    SynchronousAxisWithExtractor,
+    SynchronousAxisWithoutExtractor
 }
 
 /// <summary>

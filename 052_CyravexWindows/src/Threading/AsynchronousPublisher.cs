@@ -220,7 +220,11 @@ namespace Cyravex.Windows.Threading
         {
             Multiple,
 
-            Single
+            Single,
+
+            // Members that 016 uses (another version of this enum); added after the existing ones.
+            Background,
+            Sequential
         }
 
         #endregion

@@ -1,3 +1,5 @@
+using Cyravex.Aml.Common.Serialization;
+using Cyravex.Aml.Common.IO;
 using Cyravex.Base.ValueObjects;
 using System;
 using System.IO;

@@ -76,7 +76,7 @@ public static class CsvHelper
 		else if (iEeeStandard.Contains(value: "11n"))
 			fileNameDataRate = $"WlanCardDataRate{"11n"}{fileId}";
 
-		fileNameDataRate = csvResourceService.GetPathOfFile(resourceCategory: "IndustrialCommunication", resourceName: fileNameDataRate);
+		fileNameDataRate = csvResourceService.GetPathOfFile("IndustrialCommunication", fileNameDataRate);
 		return fileNameDataRate;
 	}
 
@@ -169,7 +169,7 @@ public static class CsvHelper
 	public static CsvReader GetReaderCountryList(ICsvResourceService csvResourceService)
 	{
 		var filenameCountrylist = "countrylist_SCALANCE";
-		filenameCountrylist = csvResourceService.GetPathOfFile(resourceCategory: "IndustrialCommunication", resourceName: filenameCountrylist);
+		filenameCountrylist = csvResourceService.GetPathOfFile("IndustrialCommunication", filenameCountrylist);
 		return CsvReader.CreateCsvReader(sourceFile: filenameCountrylist, withHeader: true);
 	}
 
@@ -194,7 +194,7 @@ public static class CsvHelper
 	/// </summary>
 	public static DataTable? GetDataTableForIdentificationSystems(ICsvResourceService csvResourceService, IdentDataTypes dataType, bool withHeader)
 	{
-		var filepath = csvResourceService.GetPathOfFile(resourceCategory: "IdentificationSystems", resourceName: dataType.ToString());
+		var filepath = csvResourceService.GetPathOfFile("IdentificationSystems", dataType.ToString());
 
 		return CsvReader.CreateCsvReader(sourceFile: filepath, withHeader: withHeader, localeForCsv: null).GetCsvContent();
 	}

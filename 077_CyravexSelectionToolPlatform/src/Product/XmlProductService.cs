@@ -44,6 +44,7 @@ namespace Cyravex.SelectionTool.Platform.Product
     using Cyravex.ServiceLocation;
     using Cyravex.Shared.FeatureFlag;
     using Cyravex.Shared.Units;
+    using NetworkInterface = Cyravex.Business.SelectionTool.Model.Network.NetworkInterface;
 
     /// <summary>
     /// This implementation of the <see cref="IProductService"/> can be used to access data in xml format.
@@ -1536,11 +1537,11 @@ namespace Cyravex.SelectionTool.Platform.Product
         /// </summary>
         /// <param name="deviceType">Type of the device.</param>
         /// <returns>Returns the HWConfig items as <see cref="IEnumerable{T}" /> items.</returns>
-        public IEnumerable<PropertyGridItem> GetHwConfigInformations(DeviceType deviceType)
+        public List<PropertyGridItem> GetHwConfigInformations(DeviceType deviceType)
         {
             var hwConfigProperties = this.xmlService.GetHwConfigInformations(deviceType);
 
-            return hwConfigProperties;
+            return hwConfigProperties.ToList();
         }
 
         /// <summary>
@@ -1560,6 +1561,14 @@ namespace Cyravex.SelectionTool.Platform.Product
         /// <param name="dataType">Type of the data.</param>
         /// <param name="withHeader">if set to <c>true</c> [with header].</param>
         /// <returns>Returns a Datatable for the requested identification system.</returns>
+        /// <summary>
+        /// Gets a specific IDENT data table whose first line names the columns.
+        /// </summary>
+        public DataTable GetIdentData(IdentDataTypes dataType)
+        {
+            return GetIdentData(dataType, true);
+        }
+
         public DataTable GetIdentData(IdentDataTypes dataType, bool withHeader)
         {
             return this.identDataCache.GetOrAdd(dataType, CsvHelper.GetDataTableForIdentificationSystems(this.csvResourceService, dataType, withHeader));
@@ -1674,7 +1683,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             }
 
             string imagePath = Path.Combine(this.GetLocation(), folder, imageFileName);
-            if (File.Exists(imagePath))
+            if (System.IO.File.Exists(imagePath))
             {
                 return imagePath;
             }
@@ -1684,7 +1693,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             // separator, as imageFolder does.
             imagePath = this.imageResourceService.FindArticlePath(folder + imageFileName);
 
-            if (File.Exists(imagePath))
+            if (System.IO.File.Exists(imagePath))
             {
                 return imagePath;
             }
@@ -2265,6 +2274,14 @@ namespace Cyravex.SelectionTool.Platform.Product
         /// <param name="valueId">The value identifier.</param>
         /// <param name="culture">The culture.</param>
         /// <returns>The technical value text.</returns>
+        /// <summary>
+        /// Gets the technical value text in the current culture.
+        /// </summary>
+        public string GetTechnicalValueText(string valueId)
+        {
+            return GetTechnicalValueText(valueId, this.localeAppComponent.CurrentCulture);
+        }
+
         public string GetTechnicalValueText(string valueId, CultureInfo culture)
         {
             return this.databaseService.GetTechnicalValueText(valueId, culture);

@@ -66,7 +66,7 @@ namespace Cyravex.SelectionTool.Platform.Services
                 throw new FeatureServiceException($"No feature conditions file path set.");
             }
 
-            if (!File.Exists(featurefilePath))
+            if (!System.IO.File.Exists(featurefilePath))
             {
                 throw new FileNotFoundException("Feature conditions file features.json does not exist.", featurefilePath);
             }
@@ -77,14 +77,14 @@ namespace Cyravex.SelectionTool.Platform.Services
                 // AddRange is called with true, so plugin files are merged after the main file and
                 // can add feature ids on top of it. The main file must parse; any error here
                 // becomes one FeatureServiceException.
-                allConditions.AddRange(LoadConditions(File.ReadAllText(featurefilePath))!, true);
+                allConditions.AddRange(LoadConditions(System.IO.File.ReadAllText(featurefilePath))!, true);
 
                 string[] pluginConditionsFilePaths = GetPluginConditionsFilePaths().ToArray();
                 if (pluginConditionsFilePaths.Length > 0)
                 {
                     foreach (string filePath in pluginConditionsFilePaths)
                     {
-                        allConditions.AddRange(LoadConditions(File.ReadAllText(filePath))!, true);
+                        allConditions.AddRange(LoadConditions(System.IO.File.ReadAllText(filePath))!, true);
                     }
                 }
 

@@ -186,7 +186,7 @@ namespace Cyravex.SelectionTool.Platform.Services
         {
             var relativeSharedContentPath = Path.Combine(_configuration.GraphicsPath, properties.ImageType + ".zip");
             var zipFilePath = string.Intern(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, relativeSharedContentPath));
-            if (!File.Exists(zipFilePath))
+            if (!System.IO.File.Exists(zipFilePath))
             {
                 // An empty string means the archive for this ImageType is not present under the
                 // application directory.
@@ -207,7 +207,7 @@ namespace Cyravex.SelectionTool.Platform.Services
             {
                 // (521) return image path if we already have extracted the file
 
-                if (File.Exists(extractedFilePath))
+                if (System.IO.File.Exists(extractedFilePath))
                 {
                     return extractedFilePath;
                 }
@@ -378,7 +378,7 @@ namespace Cyravex.SelectionTool.Platform.Services
             {
                 // (521) return image path if we already have filtered the file
 
-                if (File.Exists(graphicFilePath))
+                if (System.IO.File.Exists(graphicFilePath))
                 {
                     return graphicFilePath;
                 }
@@ -484,7 +484,7 @@ namespace Cyravex.SelectionTool.Platform.Services
                 // we expand the relative idpath to the local absolute ZIP path e.g. "deploy\shared\Content\Graphics\KnxIp.zip"
                 // extract the png file from the ZIP archive if necessary
 
-                if (!File.Exists(graphicFilePath))
+                if (!System.IO.File.Exists(graphicFilePath))
                 {
                     graphicFilePath = GetExtractedGraphicFullPath(properties);
                 }

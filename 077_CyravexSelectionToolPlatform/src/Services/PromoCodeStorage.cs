@@ -79,7 +79,7 @@ public class PromoCodeStorage : IPromoCodeStorage
 
             // A missing file throws instead of producing an empty set; an empty or whitespace file
             // yields an empty set.
-            if (!File.Exists(_promoCodesFilePath))
+            if (!System.IO.File.Exists(_promoCodesFilePath))
             {
                 throw new FileNotFoundException("Promo codes file promo-codes.json does not exist.", _promoCodesFilePath);
             }
@@ -87,7 +87,7 @@ public class PromoCodeStorage : IPromoCodeStorage
             var result = new Dictionary<Guid, PromoCode>();
             try
             {
-                var fileText = File.ReadAllText(_promoCodesFilePath);
+                var fileText = System.IO.File.ReadAllText(_promoCodesFilePath);
                 if (string.IsNullOrWhiteSpace(fileText))
                 {
                     return result;
@@ -125,7 +125,7 @@ public class PromoCodeStorage : IPromoCodeStorage
             };
             var fileText = JsonSerializer.Serialize(promoCodes.Values.ToList(), options);
             // Overwrites the whole file with the given set.
-            File.WriteAllText(_promoCodesFilePath, fileText);
+            System.IO.File.WriteAllText(_promoCodesFilePath, fileText);
         }
 
         GLog.Info(this, "Promo codes file promo-codes.json has changed.");

@@ -26,9 +26,13 @@ public class UrlService : IUrlService
         return Combine(WebConnectionConstants.GetTstCloudRootUrlPath(WebConnectionConstants.GetRootUrlPath(preferSiemensEnvironment)), apiAction);
     }
 
+    /// <summary>
+    /// The cloud address of the configured environment; for a dynamic server (connection code Cyravex with
+    /// DynamicTstCloudUrl, such as a server on this machine) that the known hosts do not cover, that address itself.
+    /// </summary>
     public string GetTstCloudUrl(string apiAction = null)
     {
-        return Combine(WebConnectionConstants.GetTstCloudRootUrlPath(), apiAction);
+        return Combine(WebConnectionConstants.GetTstCloudRootUrlPath() ?? WebConnectionConstants.GetRootUrlPath(), apiAction);
     }
 
     public string GetMallBaseUrl()

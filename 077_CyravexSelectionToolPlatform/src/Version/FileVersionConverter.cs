@@ -32,7 +32,7 @@ namespace Cyravex.SelectionTool.Platform.Version
         /// </summary>
         public bool Convert(string tiaFile, out XElement root)
         {
-            var file = File.Open(tiaFile, FileMode.Open, FileAccess.Read);
+            var file = System.IO.File.Open(tiaFile, FileMode.Open, FileAccess.Read);
             try
             {
                 var fileXml = Convert(file, out root);

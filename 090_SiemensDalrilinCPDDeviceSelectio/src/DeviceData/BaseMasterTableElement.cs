@@ -324,19 +324,19 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.DeviceData
             switch (iClass)
             {
                 case 5:
-                    r = CpdOverloadClass.OC5;
+                    r = CpdOverloadClass.Class5;
                     break;
                 case 10:
-                    r = CpdOverloadClass.OC10;
+                    r = CpdOverloadClass.Class10;
                     break;
                 case 20:
-                    r = CpdOverloadClass.OC20;
+                    r = CpdOverloadClass.Class20;
                     break;
                 case 30:
-                    r = CpdOverloadClass.OC30;
+                    r = CpdOverloadClass.Class30;
                     break;
                 case 40:
-                    r = CpdOverloadClass.OC40;
+                    r = CpdOverloadClass.Class40;
                     break;
                 default:
                     r = CpdOverloadClass.None;
@@ -415,15 +415,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.DeviceData
             }
             else if (OverloadRelayProvider.IsThermalOverloadRelay(OverloadRelayRegex))
             {
-                r = CpdOverloadProtection.Thermal;
+                r = CpdOverloadProtection.ThermalOverloadRelay;
             }
             else if (OverloadRelayProvider.IsElectronicOverloadRelay(OverloadRelayRegex))
             {
-                r = CpdOverloadProtection.Electronic;
+                r = CpdOverloadProtection.ElectronicalOverloadRelay;
             }
             else if (SimocodeProvider.IsSimocodePro(OverloadRelayRegex))
             {
-                r = CpdOverloadProtection.Simocode;
+                r = CpdOverloadProtection.SimocodePro;
             }
             else
             {

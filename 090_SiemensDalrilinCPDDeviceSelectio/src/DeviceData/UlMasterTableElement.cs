@@ -40,33 +40,33 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     /// CurrentFlc and CurrentFla are read from separate PMD names (full-load current and full-load
     /// amperes). They are cached independently.
     /// </summary>
-    public double CurrentFlc => (double)(m_CurrentFlc ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MotorFlExternalSi));
-    public double CurrentFla => (double)(m_CurrentFla ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MotorFlaExternalSi));
-    public double CircuitBreakerPermittedRangeForCLower => (double)(m_CircuitBreakerPermittedRangeForCLower ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.CircuitBreakerPermittedRangeForCLowerSi));
-    public double CircuitBreakerPermittedRangeForCUpper => (double)(m_CircuitBreakerPermittedRangeForCUpper ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.CircuitBreakerPermittedRangeForCUpperSi));
-    public double CircuitBreakerLowerCurrent => (double)(m_CircuitBreakerLowerCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.CircuitBreakerLowerCurrentSi));
-    public double CircuitBreakerUpperCurrent => (double)(m_CircuitBreakerUpperCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.CircuitBreakerUpperCurrentSi));
-    public double OverloadRelayLowerCurrent => (double)(m_OverloadRelayLowerCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.OverloadRelayLowerCurrentSi));
-    public double OverloadRelayUpperCurrent => (double)(m_OverloadRelayUpperCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.OverloadRelayUpperCurrentSi));
+    public double CurrentFlc => (double)(m_CurrentFlc ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_CurrentFlc));
+    public double CurrentFla => (double)(m_CurrentFla ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_CurrentFla));
+    public double CircuitBreakerPermittedRangeForCLower => (double)(m_CircuitBreakerPermittedRangeForCLower ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_LowerCurrentMCB_C));
+    public double CircuitBreakerPermittedRangeForCUpper => (double)(m_CircuitBreakerPermittedRangeForCUpper ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_UpperCurrentMCB_C));
+    public double CircuitBreakerLowerCurrent => (double)(m_CircuitBreakerLowerCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_OverloadLowerCurrentMCB));
+    public double CircuitBreakerUpperCurrent => (double)(m_CircuitBreakerUpperCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_OverloadUpperCurrentMCB));
+    public double OverloadRelayLowerCurrent => (double)(m_OverloadRelayLowerCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_OverloadLowerCurrentOLR));
+    public double OverloadRelayUpperCurrent => (double)(m_OverloadRelayUpperCurrent ??= GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_OverloadUpperCurrentOLR));
     public StartClass StartClass => (StartClass)(m_StartClass ??= GetStartClass(PmdName.TripClass));
-    public string CertificateContactor => m_CertificateContactor ??= GetNamedStringFromPmd(FeederNumber, PmdName.SccrContactor);
-    public string SiosLinkContactor => m_SiosLinkContactor ??= GetNamedStringFromPmd(FeederNumber, PmdName.SccrContactorUrlSi);
-    public string CertificateBreaker1 => m_CertificateBreaker1 ??= GetNamedStringFromPmd(FeederNumber, PmdName.SccrCircuitBreaker);
-    public string SiosLinkBreaker1 => m_SiosLinkBreaker1 ??= GetNamedStringFromPmd(FeederNumber, PmdName.CircuitBreakerUrlSi);
-    public string CertificateOverloadRelay => m_CertificateOverloadRelay ??= GetNamedStringFromPmd(FeederNumber, PmdName.SccrOverloadRelay);
-    public string SiosLinkOverloadRelay => m_SiosLinkOverloadRelay ??= GetNamedStringFromPmd(FeederNumber, PmdName.OverloadRelayUrlSi);
+    public string CertificateContactor => m_CertificateContactor ??= GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CertificateContactor);
+    public string SiosLinkContactor => m_SiosLinkContactor ??= GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_SIOSLinkContactor);
+    public string CertificateBreaker1 => m_CertificateBreaker1 ??= GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CertificateBreaker1);
+    public string SiosLinkBreaker1 => m_SiosLinkBreaker1 ??= GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_SIOSLinkBreaker1);
+    public string CertificateOverloadRelay => m_CertificateOverloadRelay ??= GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CertificateOverloadRelay);
+    public string SiosLinkOverloadRelay => m_SiosLinkOverloadRelay ??= GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_SIOSLinkOverloadRelay);
     /// <summary>
     /// The fuse ratings are not cached. Every read queries the PMD again, so GetFuseRatedCurrent
     /// may read the same rating twice.
     /// </summary>
-    public double FuseCCRatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.FuseCcRatedCurrentSi);
-    public double FuseJRatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.FuseJRatedCurrentSi);
-    public double FuseLRatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.FuseLRatedCurrentSi);
-    public double FuseRK1RatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.FuseRk1RatedCurrentSi);
-    public double FuseRK5RatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.FuseRk5RatedCurrentSi);
-    public double FuseK5RatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.FuseK5RatedCurrentSi);
+    public double FuseCCRatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_FuseCCRatedCurrent);
+    public double FuseJRatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_FuseJRatedCurrent);
+    public double FuseLRatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_FuseLRatedCurrent);
+    public double FuseRK1RatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_FuseRK1RatedCurrent);
+    public double FuseRK5RatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_FuseRK5RatedCurrent);
+    public double FuseK5RatedCurrent => GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_FuseK5RatedCurrent);
 
-    public UlMasterTableElement(string feederNumber) : base(feederNumber, PmdProductGroup.UlNema)
+    public UlMasterTableElement(string feederNumber) : base(feederNumber, PmdProductGroup.PmdMasterTableUl)
     {
     }
 
@@ -75,12 +75,12 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     /// </summary>
     public bool Verify()
     {
-        if (UlMainCircuitVoltage == UlMainCircuitVoltage.UL_529_VALUE) return false;
+        if (UlMainCircuitVoltage == UlMainCircuitVoltage.None) return false;
         if (ContactorType == ContactorType.None) return false;
         // Fuse protection is only accepted with SeparateWithoutCircuitBreaker.
         // GetUlConstructionType maps a fused SeparateWithoutFuse entry to that type, so it passes
         // here.
-        if (ProtectionType == ProtectionType.FUSE && UlConstructionType != UlConstructionType.SeparateWithoutCircuitBreaker) return false;
+        if (ProtectionType == ProtectionType.Fused && UlConstructionType != UlConstructionType.SeparateWithoutCircuitBreaker) return false;
         // Only these three construction types are usable. SeparateWithoutFuse, which keeps a
         // circuit breaker, is rejected here.
         if (UlConstructionType != UlConstructionType.CombinationWithCircuitBreaker && UlConstructionType != UlConstructionType.CombinationWithFuse && UlConstructionType != UlConstructionType.SeparateWithoutCircuitBreaker) return false;
@@ -107,7 +107,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
 
     public override string GetCircuitBreakerRegex()
     {
-        return CheckWildcardRegex(GetNamedStringFromPmd(FeederNumber, PmdName.CircuitBreakerListSi));
+        return CheckWildcardRegex(GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CircuitBreakerRegex));
     }
 
     /// <summary>
@@ -120,12 +120,12 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
 
     public override string GetContactorRegex()
     {
-        return CheckWildcardRegex(GetNamedStringFromPmd(FeederNumber, PmdName.ContactorType2));
+        return CheckWildcardRegex(GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_ContactorRegex));
     }
 
     public override string GetOverloadRelayRegex()
     {
-        return GetOverloadRelayRegexBase(PmdName.OverloadRelayType2);
+        return GetOverloadRelayRegexBase(PmdName.MasterTableUl_OverloadRelayRegex);
     }
 
     /// <summary>
@@ -142,14 +142,14 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     /// </summary>
     public override string GetWyeContactorRegex()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.WyeDeltaStarterContactors);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_WyeContactorRegex);
     }
 
     public override CpdCoordinationType GetCoordinationType()
     {
         // Preset to None, so None is returned if the lookup leaves the ref value unchanged.
         var coordinationType = CpdCoordinationType.None;
-        GetNamedEnumFromPmd(FeederNumber, PmdName.Coordination, ref coordinationType);
+        GetNamedEnumFromPmd(FeederNumber, PmdName.MasterTableUl_CoordinationType, ref coordinationType);
         return coordinationType;
     }
 
@@ -160,47 +160,47 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // stored integer rating.
         if (UlConstructionType == UlConstructionType.SeparateWithoutFuse || UlConstructionType == UlConstructionType.SeparateWithoutCircuitBreaker)
         {
-            return Convert.ToInt32(GetNamedDoubleFromPmd(FeederNumber, PmdName.HpTccrTestCircuitAmperesSi));
+            return Convert.ToInt32(GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_StandardShortCircuitRating));
         }
         else
         {
-            return GetNamedIntFromPmd(FeederNumber, PmdName.ShortCircuitRating);
+            return GetNamedIntFromPmd(FeederNumber, PmdName.MasterTableUl_ShortCircuitRating);
         }
     }
 
     public override string GetCommentDe()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteDe);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentDe);
     }
 
     public override string GetCommentEn()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteEn);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentEn);
     }
 
     public override string GetCommentEs()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteEs);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentEs);
     }
 
     public override string GetCommentFr()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteFr);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentFr);
     }
 
     public override string GetCommentIt()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteIt);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentIt);
     }
 
     public override string GetCommentRu()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteRu);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentRu);
     }
 
     public override string GetCommentZh()
     {
-        return GetNamedStringFromPmd(FeederNumber, PmdName.HpSelectionNoteZh);
+        return GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_CommentZh);
     }
 
     public override CpdOverloadProtection GetOverloadProtection()
@@ -215,7 +215,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
 
     public override double GetPower()
     {
-        return GetNamedDoubleFromPmd(FeederNumber, PmdName.MotorRatingKwSi);
+        return GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_Power);
     }
 
     public override double GetOverloadSettingLowerCurrent()
@@ -242,15 +242,15 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // result is None without fuse protection or without a positive CC or J rating.
         var result = FuseOperatingClass.None;
 
-        if (ProtectionType == ProtectionType.FUSE)
+        if (ProtectionType == ProtectionType.Fused)
         {
             if (FuseCCRatedCurrent > 0)
             {
-                result = FuseOperatingClass.FuseCC;
+                result = FuseOperatingClass.CC;
             }
             else if (FuseJRatedCurrent > 0)
             {
-                result = FuseOperatingClass.FuseJ;
+                result = FuseOperatingClass.J;
             }
         }
 
@@ -262,7 +262,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // Uses the same CC-before-J priority as GetFuseOperatingClass, so class and current stay
         // paired. It is 0.0 when no fuse applies.
         var fuseRatedCurrent = 0.0;
-        if (ProtectionType == ProtectionType.FUSE)
+        if (ProtectionType == ProtectionType.Fused)
         {
             if (FuseCCRatedCurrent > 0)
             {
@@ -282,11 +282,9 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // including UL_529_VALUE, gives 0.
         return UlMainCircuitVoltage switch
         {
-            UlMainCircuitVoltage.UL_240_VALUE => 240,
-            UlMainCircuitVoltage.UL_480_HPEE => 480,
-            UlMainCircuitVoltage.UL_480_VALUE => 480,
-            UlMainCircuitVoltage.UL_600_HPEE => 600,
-            UlMainCircuitVoltage.UL_600_VALUE => 600,
+            UlMainCircuitVoltage.AC240 => 240,
+            UlMainCircuitVoltage.AC480 => 480,
+            UlMainCircuitVoltage.AC600 => 600,
             _ => 0,
         };
     }
@@ -294,7 +292,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     public override ProtectionType GetProtectionType()
     {
         // A null or empty breaker pattern means the entry is protected by fuses.
-        return string.IsNullOrEmpty(CircuitBreakerRegex) ? ProtectionType.FUSE : ProtectionType.CIRCUIT_BREAKER;
+        return string.IsNullOrEmpty(CircuitBreakerRegex) ? ProtectionType.Fused : ProtectionType.Fuseless;
     }
 
 
@@ -358,11 +356,11 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // Preset to SeparateWithoutFuse, which is kept if the PMD lookup leaves the ref value
         // unchanged.
         var ulConstructionType = UlConstructionType.SeparateWithoutFuse;
-        GetNamedEnumFromPmd(FeederNumber, PmdName.UlConstructionType, ref ulConstructionType);
+        GetNamedEnumFromPmd(FeederNumber, PmdName.MasterTableUl_ConstructionType, ref ulConstructionType);
 
         // A fused entry cannot be "without fuse". It is renamed SeparateWithoutCircuitBreaker so
         // that Verify's fuse rule accepts it.
-        if (ulConstructionType == UlConstructionType.SeparateWithoutFuse && ProtectionType == ProtectionType.FUSE)
+        if (ulConstructionType == UlConstructionType.SeparateWithoutFuse && ProtectionType == ProtectionType.Fused)
         {
             ulConstructionType = UlConstructionType.SeparateWithoutCircuitBreaker;
         }
@@ -373,7 +371,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     private UlMainCircuitVoltage GetUlMainCircuitVoltage()
     {
         // The voltage class is parsed from the stored text by UlNetVoltage.
-        var ulNetVoltage = new UlNetVoltage(GetNamedStringFromPmd(FeederNumber, PmdName.UlNetVoltage));
+        var ulNetVoltage = new UlNetVoltage(GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_Voltage));
         return ulNetVoltage.NetVoltage;
     }
 }

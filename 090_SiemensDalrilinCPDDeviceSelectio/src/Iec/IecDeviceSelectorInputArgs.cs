@@ -29,12 +29,12 @@ public class IecDeviceSelectorInputArgs : BaseDeviceSelectorInputArgs
     /// <summary>
     /// [UI] The Protection Type. Normal Protection (IND) / Advanced Protection (WRC). Used as a search range filter.
     /// </summary>
-    public ProtectionType ProtectionType { get; set; }
+    public Cyravex.Plugin.Product.LoadFeeder.ProtectionType ProtectionType { get; set; }
 
     /// <summary>
     /// [UI] The Overload Class. Used as a search range filter.
     /// </summary>
-    public LoadFeederConfig.CpdOverloadClass OverloadClass { get; set; }
+    public Siemens.Dalrilin.CPD.Common.LoadFeederConfig.CpdOverloadClass OverloadClass { get; set; }
 
 
 
@@ -75,7 +75,7 @@ public class IecDeviceSelectorInputArgs : BaseDeviceSelectorInputArgs
         csv.Append(Definitions.CsvQuote + ProtectionType.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + OverloadProtection.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         // Every coordination type other than TypeOne is written as "2".
-        csv.Append(Definitions.CsvQuote + (CoordinationType == CpdCoordinationType.TypeOne ? "1" : "2") + Definitions.CsvQuote + Definitions.CsvSep);
+        csv.Append(Definitions.CsvQuote + (CoordinationType == CpdCoordinationType.CoordType1 ? "1" : "2") + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + OverloadClass.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + ControlCircuitVoltageType.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + ControlCircuitVoltage.ToString() + Definitions.CsvQuote + Definitions.CsvSep);

@@ -82,7 +82,7 @@ public class UlDeviceSelectorInputArgs : BaseDeviceSelectorInputArgs
         csv.Append(Definitions.CsvQuote + UlConstructionType.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + OverloadProtection.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         // Every coordination type other than TypeOne is written as "2".
-        csv.Append(Definitions.CsvQuote + (CoordinationType == CpdCoordinationType.TypeOne ? "1" : "2") + Definitions.CsvQuote + Definitions.CsvSep);
+        csv.Append(Definitions.CsvQuote + (CoordinationType == CpdCoordinationType.CoordType1 ? "1" : "2") + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + ControlCircuitVoltageType.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + ControlCircuitVoltage.ToString() + Definitions.CsvQuote + Definitions.CsvSep);
         csv.Append(Definitions.CsvQuote + ConnectionType.ToString() + Definitions.CsvQuote + Definitions.CsvSep);

@@ -485,6 +485,41 @@ public enum PmdName
     MasterTableMaxAllowedStartupCurrent,
     MasterTableMaxAllowedStartupTime,
     MasterTableRunupTimeYd,
+
+    /// <summary>
+    /// Names the device selection reads that no other member stands for (sitop protection-device lists,
+    /// sitop derating currents, drive infeed currents, feeder table and generic-device columns).
+    /// </summary>
+    ASrelatedSINAMICS_1PH_EMC,
+    ASrelatedSINAMICS_3PH_EMC,
+    Common_HasInternalFuse,
+    Common_IsFuseLess,
+    CondCurrentAn400VAC3PhAirS1,
+    CondCurrentAn400VAC3PhClimHotS1,
+    CondCurrentAn400VAC3PhSBMS1,
+    CondCurrentAn690VAC3PhAirS1,
+    CondCurrentAn690VAC3PhClimHotS1,
+    CondCurrentAn690VAC3PhSBMS1,
+    ControlSupplyCurrent,
+    DRIVE_RATED_TRANSFORMATION_RATIO,
+    Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMax_ID2403,
+    Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMed_ID2402,
+    Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMin_ID2401,
+    IEC_FEEDER_Dalrilin_HeatSink,
+    MaxDcOperationalVoltageIec,
+    ProtDev_3SY7_Selection_NUD,
+    ProtDev_CB_S0,
+    ProtDev_CB_S2,
+    ProtDev_Fuse_NH,
+    ProtDev_Fuse_NH_S00Universal,
+    ProtDev_Fuse_S00,
+    ProtDev_MCB_S0,
+    ProtDev_MCB_S2,
+    ProtDev_MCB_S3,
+    ProtDev_ThreePhase_MCB_S3,
+    STAR_DELTA_RUNNING_Feeder,
+    VoltageRangeTNNominalMaxAC,
+    VoltageRangeTNNominalMinAC,
 }
 
 /// <summary>

@@ -37,7 +37,7 @@ namespace Desktop.Cable.UI.Backend.MigrateProducts
             Globalization = globalization;
         }
 
-        public (IEnumerable<MigratedProduct> migratedProducts, IEnumerable<string> missingProducts, IEnumerable<string> migrationProtocol) MigrateProducts(bool store)
+        public (IEnumerable<MigratedProduct> migratedProduct, IEnumerable<string> errorMessages, IEnumerable<string> remarkMessage) MigrateProducts(bool store)
         {
             var errorMsg = "Sizer_ID_Error_Product_Migration";
 

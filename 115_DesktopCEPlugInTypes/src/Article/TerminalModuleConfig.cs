@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.PlugIn.Types.Article;
 using Cyravex.Plugin;
-using Shared.CE.PlugIn.Types.Article;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.PlugIn.Article;
 

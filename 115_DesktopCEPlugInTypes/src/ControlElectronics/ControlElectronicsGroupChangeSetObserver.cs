@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.CE.Infrastructure.Adapter.Interfaces;
 using Desktop.CE.PlugIn.Types.ControlUnit;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;

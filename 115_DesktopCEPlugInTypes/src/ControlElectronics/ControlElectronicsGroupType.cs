@@ -1,3 +1,5 @@
+using Microsoft.Practices.Prism;
+using Microsoft.Practices.Prism.Mvvm;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,11 +11,9 @@ using Desktop.Common.PlugIn.Types.Extensions;
 using Desktop.Common.PlugIn.Types.ProjectTree;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Cyravex.Plugin;
-using Microsoft.Practices.Prism;
-using Microsoft.Practices.Prism.Mvvm;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.CE.PlugIn.Types.ControlElectronics;
 

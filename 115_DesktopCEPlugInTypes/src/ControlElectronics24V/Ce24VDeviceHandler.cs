@@ -1,15 +1,14 @@
 using Cyravex.Plugin;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
-using Desktop.CE.Infrastructure.Adapter.Interfaces.AdapterProvider;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.PlugIn.Types.Extensions;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NumericValue;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.CE.DomainModel.ControlElectronics24V;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.NumericValue;
+using Shared.Common.PlugIn;
+using Shared.CE.DomainModel.ControlElectronics24V;
 using ConsumerType = Siemens.Sizer.Shared.CE.DomainModel.ControlElectronics24V.ConsumerType;
 
 namespace Desktop.CE.PlugIn.Types.ControlElectronics24V;

@@ -1,5 +1,5 @@
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.PlugIn;
+using Shared.Common.PlugIn;
 
 namespace Desktop.CE.PlugIn.Types.ControlElectronics24V;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.CE.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;

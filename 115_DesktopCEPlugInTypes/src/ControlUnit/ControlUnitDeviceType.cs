@@ -4,8 +4,6 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
     using System;
     using System.Collections.Generic;
     using System.Globalization;
-    using Common.Infrastructure.Commons.InstanceProvider;
-    using Common.Infrastructure.Globalization;
     using Cyravex.Plugin;
     using Shared;
     using Shared.Base;

@@ -139,6 +139,22 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
         /// <param name="domainValue">The domain value.</param>
         /// <param name="unitGroupId">The unit group id.</param>
         /// <param name="fallbackText">The fallback text.</param>
+        /// <summary>
+        /// A value of the unit group without a fallback text (the printing and UI callers' form).
+        /// </summary>
+        public NumericOutputValue(SZDouble? domainValue, UnitGroupId unitGroupId)
+            : this(domainValue, unitGroupId, null)
+        {
+        }
+
+        /// <summary>
+        /// A value of the unit group without a fallback text (the printing and UI callers' form).
+        /// </summary>
+        public NumericOutputValue(double? domainValue, UnitGroupId unitGroupId)
+            : this(domainValue, unitGroupId, (string)null)
+        {
+        }
+
         public NumericOutputValue(SZDouble? domainValue, UnitGroupId unitGroupId, string fallbackText)
         {
             _domainValue = domainValue;

@@ -15,4 +15,22 @@ public class FilterEnumSelect : FilterBase
 
     /// <summary>The selectable entries; the selected ones make up the filter criteria.</summary>
     public IReadOnlyList<FilterEntry> FilterEntries { get; }
+
+    /// <summary>Clears the selection of every entry.</summary>
+    public void DeactivateAllFilterEntries()
+    {
+        foreach (FilterEntry entry in FilterEntries)
+        {
+            entry.IsSelected = false;
+        }
+    }
+
+    /// <summary>Selects the entries whose ids the stored criterion lists; the others are cleared.</summary>
+    public static void SetFilterFromSelectionCriteria(FilterEnumSelect filter, Shared.Common.DomainModel.Commons.ProductFilter.SelectionFilterCriteria criteria)
+    {
+        foreach (FilterEntry entry in filter.FilterEntries)
+        {
+            entry.IsSelected = criteria?.SelectedValues?.Contains(entry.FilterEntryId) == true;
+        }
+    }
 }

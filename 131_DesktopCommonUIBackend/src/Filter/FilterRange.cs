@@ -8,6 +8,16 @@ namespace Desktop.Common.UI.Backend.Filter;
 /// </summary>
 public class FilterRange : FilterBase
 {
+    public FilterRange()
+    {
+    }
+
+    public FilterRange(string filterId, UnitGroupId unitGroup)
+    {
+        FilterId = filterId;
+        UnitGroup = unitGroup;
+    }
+
     /// <summary>Lower bound in domain units; null means no lower bound.</summary>
     public SZDouble? MinValue { get; set; }
 
@@ -20,4 +30,9 @@ public class FilterRange : FilterBase
     public UnitId MaxValueUserUnitId { get; set; }
 
     public UnitGroupId UnitGroup { get; set; }
+
+    // The bounds the filter's view offers (141's converter filters set them, 142's view models read them).
+    public double? MinLimit { get; set; }
+
+    public double? MaxLimit { get; set; }
 }

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 
 using System.Globalization;
 using System.Windows.Controls;
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
 using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling;

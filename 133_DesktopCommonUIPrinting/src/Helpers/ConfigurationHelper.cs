@@ -39,7 +39,7 @@ public static class ConfigurationHelper
                     Name = notAvailableString,
                     Value = notAvailableString,
                     Mlfb = null,
-                    GroupName = configuration?.ResultStatus?.State == ResultState.Hintergrundkonfiguration ? string.Empty : configuration?.ResultStatus?.Message
+                    GroupName = configuration?.ResultStatus?.State == ResultState.Modified ? string.Empty : configuration?.ResultStatus?.Message
                 }
             };
         }
@@ -92,7 +92,7 @@ public static class ConfigurationHelper
     {
         // Boolean options with no selection show the translated "no"; other types return null in
         // that case. Options reaching here from the list above always have a selection.
-        return option.RenderType != RenderTypes.Boolean
+        return option.RenderType != RenderTypes.Checkbox
             ? option.Selected?.Value
             : option.Selected is not null
                 ? option.Selected?.Value

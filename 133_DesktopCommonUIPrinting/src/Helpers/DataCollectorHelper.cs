@@ -67,7 +67,7 @@ public static class DataCollectorHelper
     ///     The returned array contains three lists representing different status message groups based on their
     ///     <see cref="CalculationResultType" />.
     ///     The first list in the array contains messages of type <see cref="CalculationResultType.Warning" /> or
-    ///     <see cref="CalculationResultType.HardError" />.
+    ///     <see cref="CalculationResultType.Error" />.
     ///     The second list contains messages of type <see cref="CalculationResultType.Info" />.
     ///     The third list contains all other messages that don't fit the types mentioned above.
     /// </remarks>
@@ -84,7 +84,7 @@ public static class DataCollectorHelper
         // messages.
         var warningAndErrorMessages = messages
             .FindAll(x => x.ResultType == CalculationResultType.Warning ||
-                          x.ResultType == CalculationResultType.HardError)
+                          x.ResultType == CalculationResultType.Error)
             .ToList();
         var infoMessages = messages
             .FindAll(x => x.ResultType == CalculationResultType.Info).ToList();
@@ -92,7 +92,7 @@ public static class DataCollectorHelper
         // group.
         var allOtherMessages = messages
             .FindAll(x => x.ResultType != CalculationResultType.Warning &&
-                          x.ResultType != CalculationResultType.HardError &&
+                          x.ResultType != CalculationResultType.Error &&
                           x.ResultType != CalculationResultType.Info)
             .ToList();
 

@@ -15,6 +15,7 @@ using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 
 using System.Windows.Controls;
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using IUnitConverter = Siemens.Sizer.UnitHandling.Interfaces.IUnitConverter;
@@ -240,7 +241,7 @@ namespace Desktop.Common.UI.Printing.Helpers
             return FormatValueUnit(value, significance, sourceUnit, targetUnit, showUnitText, thresholdValue);
         }
 
-        public (string value, string unit) FormatInputValueAndUnit(NumericInputValue inputValue, CultureInfo culture)
+        public (string Value, string Unit) FormatInputValueAndUnit(NumericInputValue inputValue, CultureInfo culture)
         {
             return FormatInputValueAndUnit(inputValue);
         }
@@ -250,7 +251,7 @@ namespace Desktop.Common.UI.Printing.Helpers
         /// unit, together with the user's translated unit text. A null input gives two empty
         /// strings, and a missing value gives an empty value with the unit.
         /// </summary>
-        public (string value, string unit) FormatInputValueAndUnit(NumericInputValue inputValue)
+        public (string Value, string Unit) FormatInputValueAndUnit(NumericInputValue inputValue)
         {
             if (inputValue == null)
             {
@@ -286,7 +287,7 @@ namespace Desktop.Common.UI.Printing.Helpers
             return (formattedString, unitString);
         }
 
-        public (string value, string unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId, CultureInfo culture)
+        public (string Value, string Unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId, CultureInfo culture)
         {
             return FormatValueAndUnit(value, unitGroupId);
         }
@@ -295,7 +296,7 @@ namespace Desktop.Common.UI.Printing.Helpers
         /// Picks a graduated unit that suits the magnitude of the value and converts from the
         /// technical default unit into it, always using 3 significant digits.
         /// </summary>
-        public (string value, string unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId)
+        public (string Value, string Unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId)
         {
             UnitId targetUnitId = UnitGroupInfoFactory.MakeUnitGroupInfo().GetDefaultUnit4Tech(unitGroupId);
 
@@ -326,7 +327,7 @@ namespace Desktop.Common.UI.Printing.Helpers
             return (FormatValueUnit(new NumericOutputValue(new SZDouble(valueToConvert, sigDigits), UnitGroupId.Undefined)), unit);
         }
 
-        public (string value, string unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId, UnitId fixTargetUnit, CultureInfo culture)
+        public (string Value, string Unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId, UnitId fixTargetUnit, CultureInfo culture)
         {
             return FormatValueAndUnit(value, unitGroupId, fixTargetUnit);
         }
@@ -335,7 +336,7 @@ namespace Desktop.Common.UI.Printing.Helpers
         /// Converts from the group's technical default unit into the given fixed unit, using 3
         /// significant digits.
         /// </summary>
-        public (string value, string unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId, UnitId fixTargetUnit)
+        public (string Value, string Unit) FormatValueAndUnit(double? value, UnitGroupId unitGroupId, UnitId fixTargetUnit)
         {
             string unit = GetTranslatedText(UnitGlobalization.GetUnitText(fixTargetUnit));
 
@@ -365,24 +366,22 @@ namespace Desktop.Common.UI.Printing.Helpers
             {
                 switch (status)
                 {
-                    case CalculationResultType.Valid:
+                    case CalculationResultType.Ok:
                         imageSource = new BitmapImage(ImageProvider.StatusOk20Uri);
                         break;
-                    case CalculationResultType.Correction:
-                        // Correction maps to the info icon and Information maps to the warning
-                        // icon.
+                    case CalculationResultType.Info:
                         imageSource = new BitmapImage(ImageProvider.StatusInfo20Uri);
                         break;
-                    case CalculationResultType.Information:
+                    case CalculationResultType.Warning:
                         imageSource = new BitmapImage(ImageProvider.StatusWarning20Uri);
                         break;
                     case CalculationResultType.Error:
                         imageSource = new BitmapImage(ImageProvider.StatusError20Uri);
                         break;
-                    case CalculationResultType.ErrorCalculation:
+                    case CalculationResultType.CalculationError:
                         imageSource = new BitmapImage(ImageProvider.StatusErrorCalculationUri);
                         break;
-                    case CalculationResultType.UnknownNotAllowed:
+                    case CalculationResultType.Inconclusive:
                         imageSource = new BitmapImage(ImageProvider.StatusUnknown20Uri);
                         break;
                     case CalculationResultType.Unknown:
@@ -426,17 +425,14 @@ namespace Desktop.Common.UI.Printing.Helpers
         {
             switch (result)
             {
-                case ValidationResult.Valid:
-                    return CalculationResultType.Valid;
+                case ValidationResult.Ok:
+                    return CalculationResultType.Ok;
 
-                case ValidationResult.Information:
-                    return CalculationResultType.Information;
+                case ValidationResult.Warning:
+                    return CalculationResultType.Warning;
 
                 case ValidationResult.Error:
                     return CalculationResultType.Error;
-
-                case ValidationResult.UnknownNotAllowed:
-                    return CalculationResultType.UnknownNotAllowed;
 
                 // Any unmapped result, including Correction-like values, is reported as Unknown.
                 case ValidationResult.Unknown:

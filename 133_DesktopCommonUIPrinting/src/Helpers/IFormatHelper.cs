@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Windows.Controls;
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
 
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Desktop.Common.Infrastructure.Commons.Model;
+// using Desktop.Common.Infrastructure.Commons.Model; -- no part declares this namespace and no type from it is used here
 using Desktop.Common.Infrastructure.PrintingModule;
-using Desktop.Common.UI.Printing.CollectorStrategies.Device;
+// using Desktop.Common.UI.Printing.CollectorStrategies.Device; -- no part declares this namespace and no type from it is used here
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons.InstanceProvider;
 

@@ -15,7 +15,7 @@ public class SizerDeviceOverrideProvider : OverrideProvider
     /// Gets a <see cref="BuiltInReportProvider"/> which will be overridden by this provider.
     /// </summary>
     /// <value>The provider.</value>
-    public override BuiltInReportProvider Provider => BuiltInReportProvider.DeviceReport;
+    public override BuiltInReportProvider Provider => BuiltInReportProvider.DeviceProperties;
 
     /// <inheritdoc />
     public override bool CanPrint(IEnumerable<IReadOnlyAccessor> sources)

@@ -15,7 +15,7 @@ public class SizerGroupOverrideProvider : OverrideProvider
     /// Gets a <see cref="BuiltInReportProvider"/> which will be overridden by this provider.
     /// </summary>
     /// <value>The provider.</value>
-    public override BuiltInReportProvider Provider => BuiltInReportProvider.GroupReport;
+    public override BuiltInReportProvider Provider => BuiltInReportProvider.GroupProperties;
 
     /// <inheritdoc />
     public override bool CanPrint(IEnumerable<IReadOnlyAccessor> sources)

@@ -47,7 +47,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter
         /// <summary>
         /// When store is false, the result is only computed and the converter is left unchanged.
         /// </summary>
-        public (IEnumerable<MigratedProduct> MigratedProducts, IEnumerable<string> Errors, IEnumerable<string> Warnings) MigrateProducts(bool store)
+        public (IEnumerable<MigratedProduct> migratedProduct, IEnumerable<string> errorMessages, IEnumerable<string> remarkMessage) MigrateProducts(bool store)
         {
             var errorMessageId = "Sizer_ID_Error_Product_Migration";
 

@@ -45,7 +45,7 @@ public class LineModuleProductMigrator : IProductMigrator
     /// The three sequences are the new products, message keys for products that cannot be migrated,
     /// and migration messages. When nothing is configured, all three are empty.
     /// </summary>
-    public (IEnumerable<MigratedProduct> NewProducts, IEnumerable<string> ProductsNotMigratable, IEnumerable<string> ProductsMigratable) MigrateProducts(bool store)
+    public (IEnumerable<MigratedProduct> migratedProduct, IEnumerable<string> errorMessages, IEnumerable<string> remarkMessage) MigrateProducts(bool store)
     {
         const string productNotMigratableMessage = "Sizer_ID_Error_Product_Migration";
 

@@ -141,7 +141,7 @@ public class CalculatePowerDataBrokerStrategy : IBrokerStrategy<CalculatePowerDa
     }
 
     /// <summary>
-    /// A bus whose validation result is NOT_CALCULATED is skipped, so power data follows the bus's
+    /// A bus whose validation result is Unknown (not calculated) is skipped, so power data follows the bus's
     /// own validation.
     /// </summary>
     public bool IsCalculationNecessary()

@@ -72,8 +72,8 @@ namespace Desktop.DCLink.Infrastructure.Broker.ValidateDcLinkArrangementBroker
             var orderData = _dcLink.GetArrangementOrderData().ToArray();
             var dataForDcLink = _inputCollector.GetDataForDcLink(_dcLink.Id);
             ValidationResult pluginCommonValidationResult = _dcLink.GetCommonValidationResult();
-            // A plugin error is reported when the common result is Invalid, or when the link's own
-            // result is Invalid while the common result is Valid.
+            // A plugin error is reported when the common result is Error, or when the link's own
+            // result is Error while the common result is Ok.
             var hasPluginError = pluginCommonValidationResult == ValidationResult.Error ||
                 (_dcLink.GetValidationResult() == ValidationResult.Error && pluginCommonValidationResult == ValidationResult.Ok);
             var showPowerComponents = _dcLink.GetShowPowerComponents();

@@ -172,7 +172,7 @@ public sealed class DcLink24VController : IDcLink24VController
     public void Manage24VBridge(TwinBridgeId twinBridgeId, bool isMerge)
     {
         // Bridge regrouping sees the same consumers as GenerateGroups, minus those whose subtype
-        // is Blank.
+        // is Placeholder.
         var flatItems = Items
                             .SelectMany(x => (IEnumerable<DcLink24VConsumer>)x).ToArray()
                             .Where(IsNotAimOrBlf)

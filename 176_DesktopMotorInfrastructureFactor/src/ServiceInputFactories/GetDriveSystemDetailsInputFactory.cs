@@ -151,7 +151,7 @@ public class GetDriveSystemDetailsInputFactory
         // voltage, 0 when none is set.
         var voltageCalculationsInput = new DataToDetermineMotorVoltages(StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz, permanentlyDivergentSupplyVoltage);
         (AllMotorOrderNumbers, AllMotorOrderNumbers) gantryAndMainSubMotors = default;
-        // Individual is the default when the axis is neither gantry nor main/sub.
+        // None (individual drive) is the default when the axis is neither gantry nor main/sub.
         var loadDistributionType = LoadDistributionType.None;
         // For gantry, the first item holds this motor's order numbers and the second those of the
         // paired gantry axis; either may be null.

@@ -1,7 +1,6 @@
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Motor.PlugIn.Types.Asm;
 using Cyravex.Plugin;
 using Cyravex.Plugin.UI;
 using Shared.Common.DomainModel.Commons;

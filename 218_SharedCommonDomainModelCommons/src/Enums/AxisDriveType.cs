@@ -28,6 +28,10 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// <summary>
         /// extra low voltage / SimoDrive EBW
         /// </summary>
-        ExtraLowVoltageIntegratedAxis
+        ExtraLowVoltageIntegratedAxis,
+
+        // The names 186 gives the axes driven through a DC link of a multi-axis or coupled group.
+        DriveControlLink = MultiAxis,
+        DriveControlSingleLink = CoupledSingleAxis
     }
 }

@@ -15,12 +15,19 @@ public class UserSelectionTextOptionAttribute : UserSelectionOptionAttribute
     /// MaxLength and default value.
     /// </summary>
     public UserSelectionTextOptionAttribute(string optionName, OptionStringDisplayTypes displayType,
-        bool sortByTranslations = false)
+        bool sortByTranslations = false, bool isEditable = true, bool multiline = false)
         : base(optionName)
     {
         DisplayType = displayType;
         SortByTranslations = sortByTranslations;
+        IsEditable = isEditable;
+        Multiline = multiline;
     }
+
+    /// <summary>False for a text the user reads but can't change (016's accessory and battery rows).</summary>
+    public bool IsEditable { get; }
+
+    public bool Multiline { get; }
 
     public OptionStringDisplayTypes DisplayType { get; }
     public int MaxLength { get; set; }
@@ -49,6 +56,8 @@ public class UserSelectionTextOptionAttribute : UserSelectionOptionAttribute
         // length.
         if (MaxLength > 0) model.MaxLength = MaxLength;
         model.ShowResetAction = Resettable;
+        model.IsEditable = IsEditable;
+        model.Multiline = Multiline;
 
         return model;
     }

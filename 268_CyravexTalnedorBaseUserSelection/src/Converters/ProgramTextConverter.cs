@@ -23,7 +23,7 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.Converters
         /// </summary>
         public bool ShowTextIdInsteadOfEmptyStringInDebug { get; set; }
 
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null)
             {

@@ -9,5 +9,8 @@ public enum DisplayUnit
     /// No unit is shown.
     /// </summary>
     None = 0,
-    Ampere = 1
+    Ampere = 1,
+
+    // The name 016's battery selector uses.
+    NoDisplayUnit = None
 }

@@ -10,5 +10,9 @@ public enum DoubleOptionDisplayTypes
     /// <summary>
     /// The value is displayed but cannot be edited.
     /// </summary>
-    ReadOnly
+    ReadOnly,
+
+    // The names 016's option view models use.
+    DoubleWithUnitInBrackets,
+    DoubleBox
 }

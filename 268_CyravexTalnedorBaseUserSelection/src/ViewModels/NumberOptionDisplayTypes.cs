@@ -12,5 +12,12 @@ public enum NumberOptionDisplayTypes
     /// The input fills the available width.
     /// </summary>
     Stretch,
-    ShortModern
+    ShortModern,
+
+    // The names 016's option view models use.
+    Increments,
+    Buttons,
+    IntegerWithUnitInBracket,
+    IntegerBox,
+    Default = Short
 }

@@ -41,5 +41,25 @@ public enum OptionStringDisplayTypes
     Error,
     ArticleChoice,
     AddArticleList,
-    GhostObjectList
+    GhostObjectList,
+
+    // The names 016's option view models use (another version of these display types): same display where one exists.
+    Select,
+    Name,
+    Code,
+    Connection,
+    OptionalString,
+    Product,
+    Hidden,
+    Button,
+    Image,
+    PopupItemsWithList,
+    UneditableTextbox,
+    ComboBoxStatic,
+    ErrorMessage = Error,
+    Mlfb = SingleMlfb,
+    Text = SingleText,
+    TextBlock = SingleText,
+    ComboBox = ProgramTextComboBox,
+    Images = ImageList
 }

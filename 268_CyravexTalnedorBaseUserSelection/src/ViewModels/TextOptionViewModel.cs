@@ -25,6 +25,12 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
         private UserSelectionConfiguratorOptionalString _optionModel;
         private string _warningText;
 
+        /// <summary>Whether the user may change the text (set from the option's attribute).</summary>
+        public bool IsEditable { get; set; } = true;
+
+        /// <summary>Whether the text is shown on several lines.</summary>
+        public bool Multiline { get; set; }
+
         public TextOptionViewModel(IUserSelectionConfiguratorCore core, UserSelectionConfiguratorComposition compositionModel, string optionName, OptionStringDisplayTypes displayType, string nullableDefaultValue = "", bool sortByTranslations = false)
             : base(core, compositionModel)
         {

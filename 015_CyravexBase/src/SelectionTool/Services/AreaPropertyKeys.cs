@@ -17,5 +17,19 @@ public enum AreaPropertyKeys
     ActionFieldHexColor,
     ActionFieldUsable,
     ActionFieldProperty,
-    Undefined
+    Undefined,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    AvailableOnSlot,
+    ColorHex,
+    ColorPropertyName,
+    Distance,
+    GroupOrientation,
+    HorizontalAdd,
+    HorizontalOffset,
+    IsUserUsable,
+    SlotID,
+    TypeAktionfeld,
+    VerticalAdd,
+    VerticalOffset
 }

@@ -15,6 +15,9 @@ namespace Cyravex.Base.Services.Graphics
         /// <summary>
         /// Kept far from the contiguous values so new area types fit below it.
         /// </summary>
-        Others = 999
+        Others = 999,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        DefinedDistanceGroup
     }
 }

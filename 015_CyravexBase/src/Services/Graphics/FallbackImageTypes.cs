@@ -9,6 +9,18 @@ namespace Cyravex.Base.Services.Graphics
         Device,
         Unknown,
         Normal,
-        Thumbnail
+        Thumbnail,
+
+        // The kinds 016's graphic areas and 077's graphic service ask for.
+        None,
+        DeviceView,
+        Category,
+        Overview,
+        TradingPlatform,
+        Standard,
+        ArticleGroup,
+        NeutralDefault,
+        Network,
+        NoAccess
     }
 }

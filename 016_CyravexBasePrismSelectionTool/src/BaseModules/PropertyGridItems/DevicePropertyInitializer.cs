@@ -5,6 +5,7 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.PropertyGrid;
 using Cyravex.Windows.Controls.PropertyGrid;
+using PropertyChangedEventArgs = Cyravex.Windows.Controls.PropertyGrid.PropertyChangedEventArgs;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PropertyGridItems
 {

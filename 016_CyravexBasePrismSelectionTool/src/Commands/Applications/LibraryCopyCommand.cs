@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;

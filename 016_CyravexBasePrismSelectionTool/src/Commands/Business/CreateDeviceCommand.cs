@@ -13,6 +13,7 @@ using Cyravex.Logging;
 using Cyravex.Plugin;
 using Cyravex.Transaction;
 using JetBrains.Annotations;
+using IDeviceFactory = Cyravex.Business.SelectionTool.Services.IDeviceFactory;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 {

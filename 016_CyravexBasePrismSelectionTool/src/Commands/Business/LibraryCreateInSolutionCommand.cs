@@ -12,6 +12,7 @@ using Cyravex.Plugin;
 using Cyravex.Transaction;
 using Cyravex.Windows.Prism.Popup;
 using Unity;
+using IGraph = Cyravex.Graph.IGraph;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 {

@@ -19,6 +19,7 @@ using Cyravex.State;
 using Cyravex.Transaction;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism.Popup;
+using IGraph = Cyravex.Graph.IGraph;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 {

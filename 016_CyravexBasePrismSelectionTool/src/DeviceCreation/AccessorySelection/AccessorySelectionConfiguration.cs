@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Annotations;
 using Cyravex.Business.SelectionTool.Model;

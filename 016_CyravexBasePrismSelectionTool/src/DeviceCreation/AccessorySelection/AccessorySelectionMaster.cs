@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 using System.Linq;
 using System;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;

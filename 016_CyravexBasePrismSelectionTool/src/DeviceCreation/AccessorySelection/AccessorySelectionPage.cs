@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Pages;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;

@@ -1,3 +1,4 @@
+using Cyravex.Base.SelectionEngine;
 using System.Collections.Generic;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
 

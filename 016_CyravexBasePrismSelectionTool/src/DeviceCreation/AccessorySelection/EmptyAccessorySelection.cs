@@ -1,3 +1,5 @@
+using Cyravex.SelectionEngine.Core.Pages;
+using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;

@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.ValueObjects.ModuleAccessories;

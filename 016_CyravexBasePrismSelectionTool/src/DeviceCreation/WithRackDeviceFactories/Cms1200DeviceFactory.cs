@@ -16,7 +16,7 @@ internal class Cms1200DeviceFactory(
     /// Order matters: the device must be in the project and have its rack and slots before the
     /// basic article is added, since adding an article places it in a slot.
     /// </summary>
-    protected override Device CreateDeviceInternal(Project project, string name)
+    public override Device CreateDeviceInternal(Project project, string name)
     {
         Device = SolutionFactory.CreateDevice(name, DeviceType);
 

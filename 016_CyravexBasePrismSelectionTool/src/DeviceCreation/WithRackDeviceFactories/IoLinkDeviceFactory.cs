@@ -128,7 +128,7 @@ internal class IoLinkDeviceFactory : WithRackDeviceFactory
         return true;
     }
 
-    protected override Device CreateDeviceInternal(Project project, string name)
+    public override Device CreateDeviceInternal(Project project, string name)
     {
         Device device = SolutionFactory.CreateDevice(name, DeviceType);
         ProjectHelper.AddDevice(SolutionGraph, project, device);

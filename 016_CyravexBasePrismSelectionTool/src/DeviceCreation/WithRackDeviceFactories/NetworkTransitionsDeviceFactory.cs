@@ -76,7 +76,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactorie
             return catalogFilterWrapper.CanPlugInto(slot, module);
         }
 
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             // Device must be assigned before AddRackWithSlots runs, because rack creation uses
             // this factory's Device property.

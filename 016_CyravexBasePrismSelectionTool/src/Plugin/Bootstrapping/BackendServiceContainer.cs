@@ -16,6 +16,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping
     using Cyravex.Plugin.Product.LoadFeeder2;
     using Cyravex.Shared.FeatureFlag;
     using Cyravex.Structures;
+    using IDeviceFactory = Cyravex.Plugin.IDeviceFactory;
+    using INameService = Cyravex.Plugin.INameService;
+    using IProfinetService = Cyravex.Plugin.IProfinetService;
 
     public partial class BackendServiceContainer : IBackendServiceContainer
     {

@@ -21,6 +21,7 @@ using Cyravex.Text;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
+using CatalogResult = Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects.CatalogResult;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;
 

@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using System.Linq;
+using IProfinetService = Cyravex.Plugin.IProfinetService;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Profinet
 {

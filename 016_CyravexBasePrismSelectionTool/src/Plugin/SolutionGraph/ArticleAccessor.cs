@@ -11,6 +11,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Collections.Generic;
 using Cyravex.Graph;
 using Cyravex.Plugin;
+using INetworkInterface = Cyravex.Plugin.INetworkInterface;
 
 /// <summary>SolutionGraph accessor for <see cref="IArticle"/>.</summary>
 internal class ArticleAccessor : ReadOnlyArticleAccessor, IArticle

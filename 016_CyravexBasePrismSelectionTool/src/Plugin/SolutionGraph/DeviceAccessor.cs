@@ -9,6 +9,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.Plugin.DeviceCreation;
+using INetworkInterface = Cyravex.Plugin.INetworkInterface;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

@@ -10,6 +10,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.Plugin;
+using INetworkInterface = Cyravex.Plugin.INetworkInterface;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
 

@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Collections;
 using Cyravex.Plugin;
+using INetworkInterface = Cyravex.Plugin.INetworkInterface;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

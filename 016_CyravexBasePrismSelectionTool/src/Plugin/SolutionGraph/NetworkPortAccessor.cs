@@ -1,5 +1,6 @@
 using Cyravex.Plugin;
 using Cyravex.Business.SelectionTool.Model.Network;
+using INetworkInterface = Cyravex.Plugin.INetworkInterface;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
 

@@ -1,4 +1,3 @@
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.RackDevice;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
 

@@ -7,6 +7,7 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.DeviceCreation;
 using IReadOnlyDevice=Cyravex.Plugin.IReadOnlyDevice;
 using PropertyInfo=Cyravex.Plugin.DeviceCreation.PropertyInfo;
+using DeviceType = Cyravex.Plugin.DeviceType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Plugin;
 using Validate = Cyravex.Plugin.Validate;
+using NetworkInterfaceType = Cyravex.Plugin.NetworkInterfaceType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 {

@@ -21,7 +21,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Storage
         #endregion
         #region Ctor
 
-        public PluginPersistentStorageContainer(IChangeTrackingService changeTrackingService, Services.IStructuredContextService structuredContextService)
+        public PluginPersistentStorageContainer(IChangeTrackingService changeTrackingService, Cyravex.Base.Services.IStructuredContextService structuredContextService)
         {
             _changeTracker = new PluginChangeTracker(changeTrackingService, null);
             _changeTracker.RegisterListener(this);

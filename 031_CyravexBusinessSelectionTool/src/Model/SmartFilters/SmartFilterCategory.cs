@@ -13,7 +13,10 @@ namespace Cyravex.Business.SelectionTool.Model.SmartFilters
         public enum SmartFilterCategoryVisibility
         {
             Always,
-            Optional
+            Optional,
+
+            // Members that 016 uses (another version of this enum); added after the existing ones.
+            UserFilter
         }
 
         public enum SortingDirection

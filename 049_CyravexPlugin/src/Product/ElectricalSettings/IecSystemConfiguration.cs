@@ -17,4 +17,7 @@ public enum IecSystemConfiguration
     EdgeConductor,
     NeutralEarthedStar,
     NonEarthedStar,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Iec332
 }

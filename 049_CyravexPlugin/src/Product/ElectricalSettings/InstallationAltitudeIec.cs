@@ -9,4 +9,7 @@ public enum InstallationAltitudeIec
 
     // Values that the control-panel parts (085-092) use.
     GreaterThan1000M,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    _0_2000
 }

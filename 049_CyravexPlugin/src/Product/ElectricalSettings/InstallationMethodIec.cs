@@ -11,4 +11,7 @@ public enum InstallationMethodIec
     C,
     E,
 
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    FreeAir,
+    Method1
 }

@@ -16,4 +16,7 @@ public enum MainCircuitVoltageUl
     AC690,
     AC1000,
     DC24,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Up240Vac
 }

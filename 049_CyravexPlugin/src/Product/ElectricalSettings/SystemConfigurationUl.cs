@@ -17,4 +17,7 @@ public enum SystemConfigurationUl
     StarLVGrdStarGrd,
     StarLVStarGrd,
     DC,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Wye
 }

@@ -7,5 +7,8 @@ public enum ConductorMaterial
     /// </summary>
     None,
     Copper,
-    Alu
+    Alu,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Cu
 }

@@ -7,5 +7,8 @@ public enum ElectricalStandard
     /// </summary>
     None,
     IEC,
-    UL
+    UL,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Iec
 }

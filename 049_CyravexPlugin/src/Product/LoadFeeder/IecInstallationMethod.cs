@@ -11,4 +11,8 @@ public enum IecInstallationMethod
     C,
     E,
 
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    A1,
+    Method_B2,
+    Method_C
 }

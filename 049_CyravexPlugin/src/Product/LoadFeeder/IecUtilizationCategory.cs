@@ -10,5 +10,9 @@ public enum IecUtilizationCategory
     AC3,
     AC4,
     AC5,
-    AC6
+    AC6,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    A,
+    Ac2
 }

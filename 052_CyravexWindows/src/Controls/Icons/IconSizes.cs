@@ -55,7 +55,17 @@ namespace Cyravex.Windows.Controls.Icons
         /// <summary>
         /// Custom size.
         /// </summary>
-        Custom = -1
+        Custom = -1,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        Normal,
+        _16px,
+        _24px,
+        _256px,
+        _32px,
+        _48px,
+        _64px,
+        _8px
     }
 
 }

@@ -6,6 +6,8 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers;
 using Guid = System.Guid;
+using INode = Cyravex.Aml.Apc.Common.Interface.INode;
+using Device = Cyravex.Business.SelectionTool.Model.Device;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V110;
 

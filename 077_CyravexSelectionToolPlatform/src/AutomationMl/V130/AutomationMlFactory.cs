@@ -5,6 +5,8 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
+using INode = Cyravex.Aml.Apc.Common.Interface.INode;
+using Device = Cyravex.Business.SelectionTool.Model.Device;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130;
 

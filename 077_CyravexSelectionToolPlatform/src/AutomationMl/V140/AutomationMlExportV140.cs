@@ -20,6 +20,8 @@ using Export.Exceptions;
 using Export.Network;
 using Helpers;
 using JetBrains.Annotations;
+using Cyravex.Aml.Common.Serialization;
+using Cyravex.SelectionTool.Platform.AutomationMl.V140.Model;
 using ValueObjects;
 
 /// <summary>

@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.SelectionTool.Platform.Product;
 using Cyravex.Shared.Units;
+using NetworkInterface = Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData.NetworkInterface;
 
 namespace Cyravex.SelectionTool.Platform.Data.DatabaseService;
 

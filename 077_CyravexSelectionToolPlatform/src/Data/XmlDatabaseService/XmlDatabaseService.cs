@@ -17,13 +17,13 @@ using Cyravex.SelectionTool.Business.Filters.Catalog.FeatureFilters;
 using Cyravex.SelectionTool.Business.Filters.Catalog.FeatureFilters.Features;
 using Cyravex.SelectionTool.Platform.Data.DatabaseService;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.CacheGroups;
-using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.ServiceClasses.Helpers;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.ValueObjects;
 using Cyravex.SelectionTool.Platform.Product;
 using Cyravex.Shared.FeatureFlag;
 using Cyravex.Shared.Units;
 using Cyravex.TechnicalValuesTransformer.Core.Model;
 using CatalogItemBusinessObject = Cyravex.Business.SelectionTool.Model.CatalogItem;
+using Validate = Cyravex.Plugin.Validate;
 
 namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService
 {
@@ -143,7 +143,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService
             // set name label.
             string label;
 
-            IFeatureService featureService = FeatureFlags.Service;
+            IFeatureService featureService = Cyravex.Shared.FeatureFlag.FeatureFlags.Service;
             // The combined label is used only when the assistant feature is in its enabled mode.
             // CreateCatalogEntity uses the combined label in every case.
             if(catalogItem.CatalogItemID == "PlantConfigurations" 
@@ -620,6 +620,32 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService
             }
 
             return roles;
+        }
+
+        /// <summary>
+        /// Gets the members that belong to every one of the given groups; none without a group name.
+        /// </summary>
+        public IEnumerable<string> GetIntersectGroupMembers(params string[] groupNames)
+        {
+            if (groupNames == null || groupNames.Length == 0)
+            {
+                return Enumerable.Empty<string>();
+            }
+
+            return groupNames.Skip(1).Aggregate(GetGroupMembers(groupNames[0]), (members, groupName) => members.Intersect(GetGroupMembers(groupName))).ToList();
+        }
+
+        /// <summary>
+        /// Gets the names of the groups that every one of the given members belongs to; none without a member.
+        /// </summary>
+        public IEnumerable<string> GetIntersectGroupNames(params string[] groupMember)
+        {
+            if (groupMember == null || groupMember.Length == 0)
+            {
+                return Enumerable.Empty<string>();
+            }
+
+            return groupMember.Skip(1).Aggregate(GetGroupNames(groupMember[0]), (names, member) => names.Intersect(GetGroupNames(member))).ToList();
         }
 
         /// <summary>
@@ -1332,7 +1358,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService
                 value.Ports.AddRange(from np in joinedData.Where(
                     item => item.NetworkInterface.InterfaceName == value.Name).SelectMany(
                     np => np.NetworkPorts)
-                                     select new Port(np.NetworkPortName, np.PlugTypeGroup, np.NetworkPortSort));
+                                     select new Cyravex.Business.SelectionTool.Model.ValueObjects.BusinessMetaData.Port(np.NetworkPortName, np.PlugTypeGroup, np.NetworkPortSort));
 
                 list.Add(value);
             }

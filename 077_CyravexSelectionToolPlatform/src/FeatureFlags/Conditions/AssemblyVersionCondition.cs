@@ -12,15 +12,15 @@ namespace Cyravex.SelectionTool.Platform.FeatureFlags.Conditions
         /// <summary>
         /// Cached app version; it is null after deserialization and is filled lazily in Evaluate.
         /// </summary>
-        private Version _appVersion;
+        private System.Version _appVersion;
 
-        public AssemblyVersionCondition(Version compareVersion, CompareOperation compareOperation, IAppAssemblyService appAssemblyService)
+        public AssemblyVersionCondition(System.Version compareVersion, CompareOperation compareOperation, IAppAssemblyService appAssemblyService)
         {
             // Stored as a string so that it serializes; Evaluate parses it again on each access.
             CompareVersion = compareVersion.ToString();
             CompareOperation = compareOperation;
             // Version.Parse throws on a malformed version string from the service.
-            _appVersion = Version.Parse(appAssemblyService.GetEntryAssemblyVersion());
+            _appVersion = System.Version.Parse(appAssemblyService.GetEntryAssemblyVersion());
         }
 
         public AssemblyVersionCondition()
@@ -37,7 +37,7 @@ namespace Cyravex.SelectionTool.Platform.FeatureFlags.Conditions
         /// An unparsable or null CompareVersion yields null, so the condition is false instead of
         /// throwing.
         /// </summary>
-        private Version CompareVersionAsVersion => Version.TryParse(CompareVersion, out Version version) ? version : null;
+        private System.Version CompareVersionAsVersion => System.Version.TryParse(CompareVersion, out System.Version version) ? version : null;
 
         public override bool Evaluate(IServiceLocator serviceLocator)
         {
@@ -50,7 +50,7 @@ namespace Cyravex.SelectionTool.Platform.FeatureFlags.Conditions
                 var appAssemblyService = serviceLocator.GetInstance<IAppAssemblyService>();
                 // Deserialized instances skip the main constructor, so the version is resolved
                 // here on first use.
-                _appVersion = Version.Parse(appAssemblyService.GetEntryAssemblyVersion());
+                _appVersion = System.Version.Parse(appAssemblyService.GetEntryAssemblyVersion());
             }
             switch (CompareOperation)
             { 

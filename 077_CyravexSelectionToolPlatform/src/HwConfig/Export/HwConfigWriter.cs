@@ -10,6 +10,7 @@ using Cyravex.Net;
 using Cyravex.Reflection;
 using Cyravex.ServiceLocation;
 using Cyravex.Shared.Units;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Export;
 

@@ -1,4 +1,3 @@
-using static Cyravex.Graph.Events;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder;
 using Cyravex.Base.Prism.SelectionTool.Services;
@@ -41,6 +40,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Import
 {

@@ -7,6 +7,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
+using NetworkType = Cyravex.Plugin.NetworkType;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Import;
 public class HwConfigImportService : IHwConfigImportService
@@ -208,10 +209,10 @@ public class HwConfigImportService : IHwConfigImportService
             // Ethernet network already present, falls through to the PROFIBUS check and is skipped
             // if it has no PROFIBUS key.
             if (network.Properties.Keys.Any(k => k.Contains("IOSUBSYSTEM"))
-                && !solutionGraph.GetNetworks(NetworkType.Ethernet.ToString()).Any())
+                && !solutionGraph.GetNetworks(NetworkType.Ethernet.Id).Any())
             {
                 // ReSharper disable once VariableHidesOuterVariable
-                createdNetwork = new Network(NetworkType.Ethernet.ToString())
+                createdNetwork = new Network(NetworkType.Ethernet.Id)
                 {
                     Name = network.Properties.Keys.ElementAt(1)
                         .Replace(",", "")
@@ -223,10 +224,10 @@ public class HwConfigImportService : IHwConfigImportService
             {
                 // At most one Profibus network is created across all stations. Later PROFIBUS
                 // entries only reuse the existing one.
-                if (!solutionGraph.GetNetworks(NetworkType.Profibus.ToString()).Any())
+                if (!solutionGraph.GetNetworks(NetworkType.Profibus.Id).Any())
                 {
                     // ReSharper disable once VariableHidesOuterVariable
-                    createdNetwork = new Network(NetworkType.Profibus.ToString())
+                    createdNetwork = new Network(NetworkType.Profibus.Id)
                     {
                         Name = network.Properties.Keys.ElementAt(1)
                             .Replace(",", "")

@@ -17,12 +17,12 @@ public class HwConfigParseService : IHwConfigParseService
 	/// </summary>
 	public IList<string> ReadFile(string filename, CultureInfo currentCulture)
 	{
-		if (!File.Exists(filename))
+		if (!System.IO.File.Exists(filename))
 		{
 			return null;
 		}
 
-		return File.ReadAllLines(filename, CodePagesEncodingProvider.Instance.GetEncoding(currentCulture.TextInfo.ANSICodePage));
+		return System.IO.File.ReadAllLines(filename, CodePagesEncodingProvider.Instance.GetEncoding(currentCulture.TextInfo.ANSICodePage));
 	}
 
 	public decimal? ExtractStepVersion(IList<string> configFileLines)

@@ -42,7 +42,7 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
             throw new FeatureServiceException("No feature conditions file path set.");
         }
 
-        if (!File.Exists(fileName))
+        if (!System.IO.File.Exists(fileName))
         {
             throw new FileNotFoundException("Feature conditions file features.json does not exist.", fileName);
         }
@@ -50,12 +50,12 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
         var data = new Dictionary<Guid, FeatureConditions>();
         try
         {
-            data.AddRange(LoadConditions(File.ReadAllText(fileName)));
+            data.AddRange(LoadConditions(System.IO.File.ReadAllText(fileName)));
 
             var pluginConditionsFilePaths = GetPluginConditionsFilePaths();
             foreach (var pluginConditionsFilePath in pluginConditionsFilePaths)
             {
-                data.AddRange(LoadConditions(File.ReadAllText(pluginConditionsFilePath)));
+                data.AddRange(LoadConditions(System.IO.File.ReadAllText(pluginConditionsFilePath)));
             }
             
             ValidateConditions(data);
@@ -207,7 +207,7 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
         }
 
         // The current file is read only to log whether its content differs from the new list.
-        var content = File.ReadAllText(fileName);
+        var content = System.IO.File.ReadAllText(fileName);
         var localFeatureConditionsList = JsonSerializer.Deserialize<List<FeatureConditions>>(content, new JsonSerializerOptions { Converters = { new ListOfFeatureConditionsConverter() } });
 
         if (localFeatureConditionsList != null)
@@ -216,7 +216,7 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
         }
 
         var jsonString = JsonSerializer.Serialize(featureConditions, new JsonSerializerOptions { Converters = { new ListOfFeatureConditionsConverter() } });
-        File.WriteAllText(fileName, jsonString);
+        System.IO.File.WriteAllText(fileName, jsonString);
     }
 
     /// <summary>

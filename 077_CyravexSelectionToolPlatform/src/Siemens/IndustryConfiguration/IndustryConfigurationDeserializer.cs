@@ -96,7 +96,7 @@ public class IndustryConfigurationDeserializer : IndustryConfigurationVisitor
 
     void AddProfibusNetworkInterface(Article module)
     {
-        var networkInterface = SolutionFactory.CreateNetworkInterface("0", "Profibus");
+        var networkInterface = SolutionFactory.CreateNetworkInterface("0", "Profibus", null);
         networkInterface.SetProperty("CreatedByAutoRule", bool.TrueString, true);
         networkInterface.Name = "2";
 
@@ -105,7 +105,7 @@ public class IndustryConfigurationDeserializer : IndustryConfigurationVisitor
 
     void AddProfinetNetworkInterface(Article module)
     {
-        var networkInterface = SolutionFactory.CreateNetworkInterface("0", "Profinet");
+        var networkInterface = SolutionFactory.CreateNetworkInterface("0", "Profinet", null);
         networkInterface.SetProperty("CreatedByAutoRule", bool.TrueString, true);
         networkInterface.Name = "1";
 
@@ -391,9 +391,9 @@ public class IndustryConfigurationDeserializer : IndustryConfigurationVisitor
 
     void SetDeviceProperties(XElement childElement, string? deviceName, Device device)
     {
-        device.SetProperty("SizerDeviceName", deviceName, noUndoRedo: true);
-        device.SetProperty("Locked", bool.TrueString, noUndoRedo: true);
-        device.SetProperty("SizerDeviceName", deviceName, noUndoRedo: true);
+        device.SetProperty("SizerDeviceName", deviceName);
+        device.SetProperty("Locked", bool.TrueString);
+        device.SetProperty("SizerDeviceName", deviceName);
         device.SetProperty("CreatedBySizer", true, true);
         var refId = childElement.GetAttributeValue("referenceID");
         if (string.IsNullOrEmpty(refId))
@@ -401,7 +401,7 @@ public class IndustryConfigurationDeserializer : IndustryConfigurationVisitor
             return;
         }
 
-        device.SetProperty("ReferenceId", refId, noUndoRedo: true);
+        device.SetProperty("ReferenceId", refId);
     }
 
     /// <summary>
@@ -413,12 +413,12 @@ public class IndustryConfigurationDeserializer : IndustryConfigurationVisitor
         var solution = Graph!.GetSolution();
         if (status is null)
         {
-            solution.SetProperty("SizerStatus", true, noUndoRedo: true);
+            solution.SetProperty("SizerStatus", true);
         }
         else
         {
             var statusIsComplete = status.Equals("complete", StringComparison.InvariantCultureIgnoreCase);
-            solution.SetProperty("SizerStatus", statusIsComplete, noUndoRedo: true);
+            solution.SetProperty("SizerStatus", statusIsComplete);
         }
     }
 

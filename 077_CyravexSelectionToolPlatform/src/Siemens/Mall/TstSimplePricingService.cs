@@ -36,7 +36,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Mall
 
             // Repeated article numbers are merged into one entry with their occurrence count. The
             // Quantity values in the request are not used, only how often each number appears.
-            var itemDictionary = mallProductPricingRequest.Quantities.Select(x => x.ArticleNumber).GroupBy(x => x).ToDictionary(g => g.Key, g => g.Count());
+            var itemDictionary = mallProductPricingRequest.Quantities.Select(x => x.Mlfb).GroupBy(x => x).ToDictionary(g => g.Key, g => g.Count());
 
             var url = _urlService.GetTstCloudUrl("Api/Pricing");
 

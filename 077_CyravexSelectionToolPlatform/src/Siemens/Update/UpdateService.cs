@@ -8,7 +8,6 @@ using Cyravex.Base.Web;
 using Cyravex.Business;
 using Cyravex.IO;
 using Cyravex.Logging;
-using Cyravex.SelectionTool.Platform.Attributes;
 using Cyravex.SelectionTool.Platform.CloudNotification;
 using Cyravex.SelectionTool.Platform.FeatureFlags.Feature;
 using Cyravex.SelectionTool.Platform.Siemens.Update.Providers;

@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused
     /// </summary>
     private static readonly IReadOnlyList<FuseOperatingClass> m_SupportedOperationClasses =
     [
-      FuseOperatingClass.General
+      FuseOperatingClass.GG
     ];
 
     private readonly IComparer<IecFusesTableElement> m_SortingComparer = new IecFusesTableElementSortingComparer();
@@ -237,7 +237,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused
       {
         // Only Enum1000Classes values are converted from their string form; all other values pass
         // through unchanged.
-        if (m_PmdDescr.Type == PmdValueType.Enum1000Classes)
+        if (m_PmdDescr.Type == PmdValueType.PmdEnum)
         {
           return m_PmdDescr.ConvertStringToEnumHandler!(value?.ToString());
         }

@@ -9,8 +9,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused
   public class IecFusesTableElementSortingComparer : IComparer<IecFusesTableElement>
   {
     private const string m_NoCurveFileDataString = "#NO_DATA#";
-    private const FuseIndicatorDesign m_PreferredIndicator = FuseIndicatorDesign.WithInTripIndicatorInOnePhaseRetained;
-    private const FuseMountingType m_PreferredFuseMountingType = FuseMountingType.HasIsolatedGripLugs;
+    private const FuseIndicatorDesign m_PreferredIndicator = FuseIndicatorDesign.CombinedIndicator;
+    private const FuseMountingType m_PreferredFuseMountingType = FuseMountingType.InsulatedGripLugs;
 
     // NH000 is smaller than NH00, so there is no preference. NH4a is the smaller fuse than NH4 supporting
     // the same ampere values, but being a slightly different physical size. When multiple types support

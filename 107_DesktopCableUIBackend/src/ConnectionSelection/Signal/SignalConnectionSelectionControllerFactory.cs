@@ -1,4 +1,3 @@
-using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Connection;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal.SettingsProvider;
 using Desktop.Cable.UI.Common.ConnectionSelection.Signal;

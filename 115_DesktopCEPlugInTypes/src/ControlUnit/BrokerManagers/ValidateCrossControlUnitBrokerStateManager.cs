@@ -8,7 +8,6 @@ using Cyravex.Plugin;
 
 using Newtonsoft.Json;
 
-using Shared.CE.DomainModel.Commons;
 using Shared.CE.DomainModel.Validation;
 using Shared.Common.DomainModel.Commons;
 

@@ -103,7 +103,7 @@ namespace Desktop.Converter.Infrastructure.Broker.LineModule.ValidateLineModule
         {
             IList<ObjectExistenceEntry> entriesForDcLink = notifications.CollectObjectExistenceEntries((int)NotificationIds.DCLinkCreatedOrRemoved);
 
-            OnSizerDeviceCreatedOrRemoved(this, new ObjectExistenceEventArgs(entriesForDcLink));
+            OnSizerDeviceCreatedOrRemoved(this, new ObjectExistenceEventArgs(entriesForDcLink.ToList()));
         }
 
         /// <summary>

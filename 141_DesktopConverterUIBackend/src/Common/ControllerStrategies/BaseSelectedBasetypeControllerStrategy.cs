@@ -11,8 +11,6 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 
 namespace Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 
-using MotorNotificationIds = MotorNotifications;
-using ConverterNotificationIds = ConverterNotifications;
 
 /// <summary>
 /// Strategy for a selected base type. It listens to changes on one axis, its motor and its

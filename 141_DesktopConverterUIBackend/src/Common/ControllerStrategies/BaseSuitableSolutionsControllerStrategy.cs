@@ -114,9 +114,9 @@ public abstract class ConverterBaseSuitableSolutionsControllerStrategy : BaseSui
 
     private readonly HashSet<int> _converterNotifications =
     [
-        (int)ConverterNotifications.UserSelectionUpdated,
-        (int)ConverterNotifications.ProductChanged,
-        (int)ConverterNotifications.ProductRegenerated
+        (int)ConverterNotificationIds.UserSelectionUpdated,
+        (int)ConverterNotificationIds.ProductChanged,
+        (int)ConverterNotificationIds.ProductRegenerated
     ];
 
     private readonly HashSet<int> _motorCreatedOrRemovedNotifications =
@@ -128,9 +128,9 @@ public abstract class ConverterBaseSuitableSolutionsControllerStrategy : BaseSui
 
     private readonly HashSet<int> _motorNotifications =
     [
-        (int)MotorNotifications.NumberOfPowerModulesChanged,
-        (int)MotorNotifications.MotorConnectionChanged,
-        (int)MotorNotifications.RatedPowerBrakingChanged
+        (int)MotorNotificationIds.NumberOfPowerModulesChanged,
+        (int)MotorNotificationIds.MotorConnectionChanged,
+        (int)MotorNotificationIds.RatedPowerBrakingChanged
     ];
 
     /// <summary>

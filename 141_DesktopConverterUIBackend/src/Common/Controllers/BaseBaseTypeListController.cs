@@ -1,11 +1,7 @@
 using System;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Converter.UI.Backend.Common.ControllerStrategies;
-using Desktop.Converter.UI.Backend.Common.Controllers.Navigation;
-using Desktop.Converter.UI.Backend.Common.Messages;
 using Desktop.Converter.UI.Backend.Common.Models;
-using Desktop.Converter.UI.Backend.Converter;
-using Desktop.Converter.UI.Backend.Converter.Helper;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;

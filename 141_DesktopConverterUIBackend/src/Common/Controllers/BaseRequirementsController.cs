@@ -22,7 +22,7 @@ namespace Desktop.Converter.UI.Backend.Common.Controllers;
 /// Builds the requirements model for the converter screen from converter data, the motor validation
 /// state and motor selection, and raises RequirementsChanged on each rebuild.
 /// </summary>
-public class BaseRequirementsController : ControllerWithMotorNotificationBase, IRequirementsController
+public class BaseRequirementsController : ControllerWithMotorNotificationBase, IRequirementsController, IChangeNotifiable
 {
     private readonly HashSet<int> _portfolioNotifications = [20107, 20116];
     private ConverterRequirementsModel? _requirementsForFreqConvInformation;

@@ -19,7 +19,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.ControllerStrategies;
 /// Implements the GetConfigurationControllerStrategy class.
 /// </summary>
 /// <seealso cref="IGetConfigurationControllerStrategy" />
-public class GetConfigurationControllerStrategy : IGetConfigurationControllerStrategy
+public class GetConfigurationControllerStrategy : IGetConfigurationControllerStrategy, IChangeNotifiable
 {
     private readonly IChangeObserver _changeObserver;
     private readonly IAxis _axis;
@@ -33,8 +33,8 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
     private readonly HashSet<int> _portfolioNotifications = [(int)AxisNotifications.FreqConvPortfolioSelected];
     private readonly HashSet<int> _converterNotifications =
     [
-        (int)BaseConverterNotifications.ArticleInformationChanged,
-        (int)FrequencyConverterNotifications.ConfigurationChanged
+        (int)ConverterNotificationIds.ArticleInformationChanged,
+        (int)ConverterNotificationIds.ConfigurationChanged
     ];
     private GetConfigurationResult? _result;
 

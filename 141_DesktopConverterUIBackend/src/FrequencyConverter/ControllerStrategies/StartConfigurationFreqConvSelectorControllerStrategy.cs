@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Converter.UI.Backend.Converter;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;

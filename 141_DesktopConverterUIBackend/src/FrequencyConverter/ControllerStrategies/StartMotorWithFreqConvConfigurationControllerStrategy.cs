@@ -1,9 +1,7 @@
 using System;
 using System.Globalization;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Converter.UI.Backend.Converter;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Axis.Infrastructure.Adapter.Interfaces.AxisData.Loadcases;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -16,7 +14,6 @@ using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainServices.Interfaces.Internal;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
-using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilders.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Converter.UI.Backend.FrequencyConverter.ControllerStrategies;

@@ -8,7 +8,6 @@ using Shared.Axis.Infrastructure.Factories;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
-using Shared.Common.DomainModel.Commons.ProductFilter.Enums;
 using Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitableFreqConvs;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainServices.Interfaces.Common;

@@ -31,7 +31,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
 
         private readonly HashSet<int> _converterNotifications = new()
         {
-            (int)ConverterNotifications.DimensioningState
+            (int)ConverterNotificationIds.DimensioningState
         };
 
         public SumStateController(IChangeObserver changeObserver, IReadOnlyAxis axis) :

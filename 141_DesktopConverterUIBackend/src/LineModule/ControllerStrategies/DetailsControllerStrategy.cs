@@ -6,7 +6,6 @@ using Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 using Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainServices.Commons.ParameterManagement;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
@@ -24,7 +23,6 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Shared.DCLink.Infrastructure.Adapter.Interfaces.Events;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies;

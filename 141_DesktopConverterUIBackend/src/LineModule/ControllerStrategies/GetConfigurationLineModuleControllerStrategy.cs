@@ -70,8 +70,8 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
 		/// </summary>
 		private readonly HashSet<int> _converterNotifications = new()
 		{
-			(int)Notifications.LineModule_SelectedConfigurationChanged,
-			(int)Notifications.LineModule_ModifiedChanged
+			(int)LineModuleNotifications.LineModule_SelectedConfigurationChanged,
+			(int)LineModuleNotifications.LineModule_ModifiedChanged
 		};
 
 		public GetConfigurationLineModuleControllerStrategy(IChangeObserver changeObserver,

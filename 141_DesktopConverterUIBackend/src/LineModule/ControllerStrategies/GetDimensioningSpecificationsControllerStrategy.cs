@@ -99,7 +99,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
 		{
 			// Only a change in the latest power consumption of the line module counts as new input
 			// from the module itself.
-			_changeObserver.Register(this, _lineModule.Id, new HashSet<int> { (int)Notifications.LineModule_LatestPowerConsumptionChanged });
+			_changeObserver.Register(this, _lineModule.Id, new HashSet<int> { (int)LineModuleNotifications.LineModule_LatestPowerConsumptionChanged });
 			_dcLinkEventRegistrationHelper.RegisterForRelevantDcLinkEvents();
 		}
 

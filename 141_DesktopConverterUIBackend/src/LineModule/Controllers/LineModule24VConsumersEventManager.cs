@@ -21,11 +21,11 @@ public sealed class LineModule24VConsumersEventManager(string deviceId, IChangeO
     /// </summary>
     private readonly HashSet<int> _converterNotifications =
     [
-        (int)Notifications.LineModule24VConsumersInputChanged,
-        (int)Notifications.LineModuleVariantChanged,
-        (int)Notifications.LineModuleAccessoriesChanged,
-        (int)Notifications.LineModuleTightenMainScrewAngleChanged,
-        (int)Notifications.DeviceUpdated
+        (int)LineModuleNotifications.LineModule24VConsumersInputChanged,
+        (int)LineModuleNotifications.LineModuleVariantChanged,
+        (int)LineModuleNotifications.LineModuleAccessoriesChanged,
+        (int)LineModuleNotifications.LineModuleTightenMainScrewAngleChanged,
+        (int)LineModuleNotifications.DeviceUpdated
     ];
 
     public void Register()

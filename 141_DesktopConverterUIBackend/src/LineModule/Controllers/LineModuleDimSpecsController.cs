@@ -89,7 +89,7 @@ public class LineModuleDimSpecsController : IController, IChangeNotifiable
     /// Only transformer winding changes trigger a refresh through Notify; other changes come in
     /// through the strategy's ResultChanged.
     /// </summary>
-    private readonly HashSet<int> _converterNotifications = [(int)Notifications.LineModuleTransformerWindingChanged];
+    private readonly HashSet<int> _converterNotifications = [(int)LineModuleNotifications.LineModuleTransformerWindingChanged];
 
     public LineModuleDimSpecsController(
         IChangeObserver changeObserver,

@@ -6,7 +6,6 @@ using Desktop.Common.UI.Backend.Controller;
 using Shared.Common.DomainModel.Commons.Help;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Converter.DomainModel.Common.ListConstants.PropertyIds;
 using Shared.Converter.DomainServices.Interfaces.LineModule;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;

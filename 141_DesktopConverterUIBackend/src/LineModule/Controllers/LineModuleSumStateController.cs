@@ -3,7 +3,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Converter.UI.Backend.Common.Controllers;
 using Desktop.Converter.UI.Backend.Common.Models;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainModel.LineModule.Validation;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;

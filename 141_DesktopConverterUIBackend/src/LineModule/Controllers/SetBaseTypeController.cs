@@ -5,7 +5,6 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
     using Shared.Common.ApplicationServices.Commons;
     using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
     using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-    using Shared.Converter.ApplicationServices.Commons.StartConfigurationData;
     using Shared.Converter.DomainModel.Common;
     using Shared.Converter.DomainModel.LineModule;
     using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;

@@ -38,8 +38,8 @@ public class DetailsControllerStrategy : BaseDetailsControllerStrategy<GetMotorM
     /// CU assignment is watched on the axis; tap position changes are watched on the assigned
     /// control unit.
     /// </summary>
-    private readonly HashSet<int> _cuAssignmentNotifications = new() { (int)ObjNotifications.CuAssigned };
-    private readonly HashSet<int> _cuNotifications = new() { (int)ObjNotifications.TapPositionSet };
+    private readonly HashSet<int> _cuAssignmentNotifications = new() { (int)AxisNotifications.CuAssigned };
+    private readonly HashSet<int> _cuNotifications = new() { (int)CuElectricalNotifications.TapPositionSet };
 
     public DetailsControllerStrategy(IChangeObserver changeObserver, IReadOnlyAxis axis,
         IMotorModuleInputFactory inputFactory) : base(changeObserver, axis)

@@ -53,13 +53,13 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
     /// <summary>
     /// Watched on the axis: whether the DC link motor module is valid.
     /// </summary>
-    private readonly HashSet<int> _portfolioNotifications = new() { (int)ObjNotifications.IsDcLinkMomoValid };
+    private readonly HashSet<int> _portfolioNotifications = new() { (int)AxisNotifications.IsDcLinkMomoValid };
 
     /// <summary>
     /// Watched on the motor module: reload requests, configuration validity and PSU state.
     /// </summary>
     private readonly HashSet<int> _converterNotifications = new()
-        { (int)ObjNotifications.ReloadRequested, (int)ObjNotifications.ConfigValid, (int)ObjNotifications.PsuStateChanged };
+        { (int)ConverterNotificationIds.ReloadRequested, (int)ConverterNotificationIds.ConfigValid, (int)ConverterNotificationIds.PsuStateChanged };
 
     public GetConfigurationControllerStrategy(IChangeObserver changeObserver,
         IAxis axis, IConfigInputBuilderFactory configInputBuilderFactory, CultureInfo culture)

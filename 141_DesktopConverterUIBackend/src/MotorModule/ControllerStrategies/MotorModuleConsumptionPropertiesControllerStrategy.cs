@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;

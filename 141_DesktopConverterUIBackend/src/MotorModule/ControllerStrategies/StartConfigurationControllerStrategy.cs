@@ -4,7 +4,6 @@ using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons;
-using Shared.Common.Infrastructure.Commons.SimpleInterfaces;
 using Shared.Converter.DomainModel.MotorModule;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using System.Globalization;

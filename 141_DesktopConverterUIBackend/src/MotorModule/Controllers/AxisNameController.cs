@@ -5,6 +5,7 @@ using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Project.Infrastructure.Interfaces.Notifications;
 
 namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 {
@@ -24,7 +25,7 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 
         private readonly HashSet<int> _projectNotifications = new()
         {
-            (int)ProjectNotifications.AxisChanged,
+            (int)ProjectNotifications.AxisCreatedOrRemoved,
             (int)ProjectNotifications.SortingChanged
         };
 
@@ -74,14 +75,14 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
             // so later handlers see the current group.
             UpdateRootGroup();
             if (_rootGroup == null || notifications.All(x =>
-                    !x.GetNotificationIds().Contains((int)ProjectNotifications.AxisChanged)))
+                    !x.GetNotificationIds().Contains((int)ProjectNotifications.AxisCreatedOrRemoved)))
             {
                 return;
             }
 
             foreach (var notification in notifications
                          .SelectMany(x => x.GetNotifications())
-                         .Where(y => y.NotificationId == (int)ProjectNotifications.AxisChanged))
+                         .Where(y => y.NotificationId == (int)ProjectNotifications.AxisCreatedOrRemoved))
             {
                 HandleAxisCreation(notification);
                 HandleAxisRemoval(notification);

@@ -12,6 +12,9 @@ namespace Cyravex.Windows.Prism.Popup.Controls
         YesNo,
         YesNoCancel,
         Close,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        OkAndCancel
     }
 
     /// <summary>One button of a message popup (the one focused by default).</summary>

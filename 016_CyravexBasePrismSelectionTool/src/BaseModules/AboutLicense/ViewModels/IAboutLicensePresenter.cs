@@ -17,5 +17,4 @@ public interface IAboutLicensePresenter
     DelegateCommand OpenReleaseNoteFilePdfCommand { get; set; }
     bool ShowEditionInfo { get; }
     bool ShowSiemensLogo { get; }
-    TermsOfUseContentAboutViewModel TermsOfUsePresenter { get; set; }
 }

@@ -8,6 +8,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
+using Accessory = Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.Accessory;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.Rules;
 

@@ -43,6 +43,7 @@ using Cyravex.Base.Windows.SelectionTool;
 using static Cyravex.Business.GlobalConstants;
 using Cyravex.Base.Web;
 using Cyravex.Collections.Generic;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.ViewModels
 {

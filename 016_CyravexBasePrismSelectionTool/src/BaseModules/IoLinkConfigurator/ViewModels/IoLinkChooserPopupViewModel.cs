@@ -124,14 +124,14 @@ public class IoLinkChooserPopupViewModel : BasePopupViewModel
 	/// <summary>
 	/// Registriert die EventListener
 	/// </summary>
-	public override void RegistEvents()
+	protected override void RegistEvents()
 	{
 	}
 
 	/// <summary>
 	/// Unregistriert die EventListener
 	/// </summary>
-	public override void UnregistEvents()
+	protected override void UnregistEvents()
 	{
 		// Content is never null after construction, so no null check is needed here.
 		Content.Finished -= OnFinished;

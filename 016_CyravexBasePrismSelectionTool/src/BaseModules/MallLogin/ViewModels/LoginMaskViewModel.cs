@@ -1,4 +1,5 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ValueObjects;
+using Cyravex.Annotations;
 using Cyravex.Base.Settings;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ServiceLocation;
@@ -105,7 +106,7 @@ public class LoginMaskViewModel : BasePopupViewModel
 		return new Uri(Cyravex.Base.Settings.WebConnectionConstants.GetLoginUrl(returnUrl));
 	}
 
-	private void OnLoginLogoutChanged(LoginStatus status, string loginName, [Cyravex.Plugin.CanBeNull] CookieCollection cookies)
+	private void OnLoginLogoutChanged(LoginStatus status, string loginName, [CanBeNull] CookieCollection cookies)
 	{
 		CurrentLoginStatus = status;
 		this.LoginLogoutChanged?.Invoke(status, loginName, cookies);

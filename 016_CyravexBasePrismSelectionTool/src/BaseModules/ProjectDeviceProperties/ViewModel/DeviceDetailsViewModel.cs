@@ -26,6 +26,7 @@ using Cyravex.Windows.Prism.Popup;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Plugin.Wpf;
+using IArticle = Cyravex.Business.Model.IArticle;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.ViewModel;
 

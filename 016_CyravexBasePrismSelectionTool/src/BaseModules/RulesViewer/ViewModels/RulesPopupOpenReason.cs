@@ -6,6 +6,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.ViewModels
     public enum RulesPopupOpenReason
     {
         UserInput,
-        RuleViolation
+        RuleViolation,
+
+        // Members that 016 uses (another version of this enum); added after the existing ones.
+        SolutionOpen
     }
 }

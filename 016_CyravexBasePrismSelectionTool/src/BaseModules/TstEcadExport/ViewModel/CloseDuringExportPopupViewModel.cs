@@ -1,6 +1,7 @@
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.ViewModel;
 

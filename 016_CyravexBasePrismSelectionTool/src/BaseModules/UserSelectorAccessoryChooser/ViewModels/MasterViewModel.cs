@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels;
 using System;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser;
 using Cyravex.Base.Windows.Prism.Dialogs;

@@ -6,5 +6,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChoo
 public enum Psu8600PowerFailureBridgingSelectorMode
 {
     Ups,
-    Buf
+    Buf,
+
+    // Members that 016 uses (another version of this enum); added after the existing ones.
+    Normal
 }

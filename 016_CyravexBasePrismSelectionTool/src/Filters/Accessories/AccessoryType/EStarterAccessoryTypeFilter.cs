@@ -6,6 +6,7 @@ using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Device = Cyravex.Business.SelectionTool.Model.Device;
+using Article = Cyravex.Business.ProductDefinition.Model.Article.Article;
 
 namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType
 {

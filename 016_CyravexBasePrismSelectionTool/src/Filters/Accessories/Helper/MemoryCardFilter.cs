@@ -8,6 +8,7 @@ using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Shared.Units;
+using Article = Cyravex.Business.ProductDefinition.Model.Article.Article;
 
 namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.Helper
 {

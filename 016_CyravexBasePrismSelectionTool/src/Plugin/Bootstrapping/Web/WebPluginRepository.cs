@@ -293,6 +293,25 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping.Web
             }
         }
         
+        // The web host loads cloud plug-ins only (LoadedPlugins stays empty): the desktop plug-ins' disclaimers, texts,
+        // commands and product conversions don't exist here, and no desktop plug-in can be injected.
+        public IEnumerable<ThirdPartyInfo> GetDisclaimers(System.Globalization.CultureInfo culture, DisclaimerInfoType disclaimerInfoType) => Enumerable.Empty<ThirdPartyInfo>();
+
+        public string GetText(string textId, System.Globalization.CultureInfo culture) => null;
+
+        public IEnumerable<PluginCommandPlacement> GetCommandsFor(Guid location) => Enumerable.Empty<PluginCommandPlacement>();
+
+        public IEnumerable<ProductStatus> GetInvalidMlfbs(ISolutionGraph solutionGraph, IEnumerable<Article> articles) => Enumerable.Empty<ProductStatus>();
+
+        public IEnumerable<MenuItem> GetImportMenuItems() => _pluginDataLoader.LoadImportMenuItems();
+
+        public IEnumerable<MenuItem> GetExportMenuItems() => _pluginDataLoader.LoadExportMenuItems();
+
+        public void InjectPluginInstance(TstPlugin instance)
+        {
+            throw new NotSupportedException("The web host loads cloud plug-ins only.");
+        }
+
         private static void Log(Exception innerException, string message)
         {
             // The message and cause are wrapped in a PluginLoadException and logged as a warning,

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Cyravex.Base.Ui.Controls;
 using Cyravex.Windows;
 using Cyravex.Windows.Prism.Popup.Controls;
+using System.Windows.Interactivity;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Popups.Behaviors;
 

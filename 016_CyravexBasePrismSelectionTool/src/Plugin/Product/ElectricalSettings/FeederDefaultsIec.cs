@@ -1,4 +1,3 @@
-using Cyravex.Plugin.Product.LoadFeeder;
 using System;
 using System.Collections.Generic;
 using Cyravex.Plugin.Product.ElectricalSettings;
@@ -6,6 +5,9 @@ using Cyravex.Shared.Units;
 using System.Globalization;
 using Voltage = Cyravex.Plugin.Product.LoadFeeder.Voltage;
 using VoltageType = Cyravex.Plugin.Product.LoadFeeder.VoltageType;
+using ConductorMaterial = Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
+using CoordinationType = Cyravex.Plugin.Product.LoadFeeder.CoordinationType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings
 {

@@ -5,6 +5,8 @@ using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared;
 using Cyravex.Shared.Units;
+using StartType = Cyravex.Plugin.Product.ElectricalSettings.StartType;
+using OverloadProtection = Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings;
 

@@ -1,10 +1,10 @@
-using Cyravex.Plugin.Product.LoadFeeder;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Shared;
 using Cyravex.Shared.Units;
+using ConductorMaterial = Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings;
 

@@ -1,4 +1,3 @@
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Import;
 using System.Text.Json;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V100.Interface;

@@ -541,7 +541,7 @@ internal static class AutomationMlStructureHelper
         return automationProject.Elements.OfType<ISubnet>();
     }
 
-    public static string GetSubnetTypeFromNodeAttributes(INode node)
+    public static string GetSubnetTypeFromNodeAttributes(Cyravex.Aml.Apc.Common.Interface.INode node)
     {
         var attributes = node.Attributes;
 
@@ -686,7 +686,7 @@ internal static class AutomationMlStructureHelper
     /// <summary>
     /// Set the AutomationMlId property of given INode.
     /// </summary>
-    public static void SetAutomationMlIdProperty(INode node, string guid)
+    public static void SetAutomationMlIdProperty(Cyravex.Graph.INode node, string guid)
     {
         ArgumentNullException.ThrowIfNull(node, nameof(node));
 
@@ -708,7 +708,7 @@ internal static class AutomationMlStructureHelper
     /// <summary>
     /// Sets a property with a given name for an INode.
     /// </summary>
-    public static void SetEquipmentIdentifierProperty(INode node, string value, EquipmentTypeEnum type)
+    public static void SetEquipmentIdentifierProperty(Cyravex.Graph.INode node, string value, EquipmentTypeEnum type)
     {
         // A missing node or a blank value is silently ignored. This lets the import pass through
         // optional designation attributes without checking them first.

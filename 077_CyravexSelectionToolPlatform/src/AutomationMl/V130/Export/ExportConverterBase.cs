@@ -1,6 +1,5 @@
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V100.Interface;
 using Cyravex.Aml.Apc.V130.Extensions;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,4 +1,3 @@
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Import;
 using System;
 using System.Collections.Generic;
 using System.Linq;

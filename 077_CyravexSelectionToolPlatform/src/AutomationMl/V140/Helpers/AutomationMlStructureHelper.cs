@@ -538,7 +538,7 @@ internal static class AutomationMlStructureHelper
         return automationProject.Elements.OfType<ISubnet>();
     }
 
-    public static string? GetSubnetTypeFromNodeAttributes(INode node)
+    public static string? GetSubnetTypeFromNodeAttributes(Cyravex.Aml.Apc.Common.Interface.INode node)
     {
         return node.Attributes.FirstOrDefault(attr => attr.Name == "Type")?.Value as string;
     }
@@ -691,7 +691,7 @@ internal static class AutomationMlStructureHelper
         identifiable.SetProperty("AutomationMlGsdRackTypeIdentifier", guid);
     }
 
-    public static void SetAutomationMlIdProperty(INode node, string guid)
+    public static void SetAutomationMlIdProperty(Cyravex.Graph.INode node, string guid)
     {
         ArgumentNullException.ThrowIfNull(node);
 
@@ -709,7 +709,7 @@ internal static class AutomationMlStructureHelper
         port.SetProperty("AutomationMlPortId", guid);
     }
 
-    public static void SetEquipmentIdentifierProperty(INode? node, string? value, EquipmentTypeEnum type)
+    public static void SetEquipmentIdentifierProperty(Cyravex.Graph.INode? node, string? value, EquipmentTypeEnum type)
     {
         // A missing node or a blank value is ignored silently, so an existing identifier is never
         // overwritten with a blank.

@@ -24,7 +24,7 @@ internal class GraphicPropertyCache : XmlDatabaseServiceCache<Dictionary<string,
         var filteredItems = FilterByIgnoredIds(items.GraphicProperty, item => item.Id).ToArray();
         // Strings are interned in place on the deserialized objects before grouping, so the Id
         // used as the key is already interned.
-        filteredItems.ForEach(InternalizeStrings);
+        Array.ForEach(filteredItems, InternalizeStrings);
         // Keyed by Id; several properties with the same Id collect in one list.
         AddToCache(content, filteredItems, g => GetInterned(g.Id));
         foreach (var v in content.Values.OfType<List<GraphicPropertiesGraphicProperty>>())

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Services.Resources;
 using Cyravex.Shared.FeatureFlag;
+using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas;
 
 namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches;
 

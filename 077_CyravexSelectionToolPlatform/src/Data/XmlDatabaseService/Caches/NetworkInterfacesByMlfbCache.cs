@@ -26,7 +26,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches
             var filteredNetworkInterfaces = FilterByIgnoredIds(networkInterfaces.NetworkInterface, item => item.Mlfb)
                 .ToArray();
 
-            filteredNetworkInterfaces.ForEach(InternalizeStrings);
+            Array.ForEach(filteredNetworkInterfaces, InternalizeStrings);
             
             var result = new Dictionary<string, IList<NetworkInterfacesNetworkInterface>>();
 

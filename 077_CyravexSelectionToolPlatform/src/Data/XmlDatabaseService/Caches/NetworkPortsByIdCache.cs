@@ -22,7 +22,7 @@ internal class NetworkPortsByIdCache : XmlDatabaseServiceCache<Dictionary<int, I
 
         var result = new Dictionary<int, IList<NetworkPortsNetworkPort>>();
 
-        networkPorts.NetworkPort.ForEach(InternalizeStrings);
+        Array.ForEach(networkPorts.NetworkPort, InternalizeStrings);
         // Ports are grouped by the interface id they belong to, one key per interface with all its
         // ports.
         AddToCache(result, networkPorts.NetworkPort, n => n.NetworkInterfacesId);

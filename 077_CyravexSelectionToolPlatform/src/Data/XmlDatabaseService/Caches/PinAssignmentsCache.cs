@@ -24,7 +24,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches
             // array instead of re-running the filter.
             var filteredPinAssignments = FilterByIgnoredIds(pinAssignments.PinAssignment, item => item.Mlfb).ToArray();
 
-            filteredPinAssignments.ForEach(InternalizeString);
+            Array.ForEach(filteredPinAssignments, InternalizeString);
 
             var result = new Dictionary<string, IList<PinAssignmentsPinAssignment>>();
 

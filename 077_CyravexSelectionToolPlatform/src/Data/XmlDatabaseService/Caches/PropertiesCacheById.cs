@@ -91,8 +91,8 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches
             string mappingsPath = XmlResourceService.GetLocation(MappingsFileName, BaseFolder);
             string valuesPath = XmlResourceService.GetLocation(ValuesFileName, BaseFolder);
 
-            using (var mappings = File.OpenRead(mappingsPath))
-            using (var values = File.OpenRead(valuesPath))
+            using (var mappings = System.IO.File.OpenRead(mappingsPath))
+            using (var values = System.IO.File.OpenRead(valuesPath))
             {
                 var catalog = new PropertiesTransformer(mappings, values, propertyCache);
                 return catalog.Read();

@@ -23,7 +23,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches
             var filteredItems = FilterByIgnoredIds(rackInfos.RackInfo, item => item.RackMlfb).ToArray();
             // Strings are interned before they are grouped, so equal values across entries share
             // one instance.
-            filteredItems.ForEach(InternalizeStrings);
+            Array.ForEach(filteredItems, InternalizeStrings);
             var dictionary = new Dictionary<int, IList<RackInfosRackInfo>>();
             AddToCache(dictionary, filteredItems, p => p.RackInfoID);
             // Only lists that are List instances get trimmed; other IList implementations are left

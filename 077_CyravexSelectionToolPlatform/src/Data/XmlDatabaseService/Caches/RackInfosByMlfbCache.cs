@@ -22,7 +22,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches
         {
             var rackInfos = LoadXmlSchemaFile<RackInfos>("RackInfos");
             var filteredItems = FilterByIgnoredIds(rackInfos.RackInfo, item => item.RackMlfb).ToArray();
-            filteredItems.ForEach(InternalizeStrings);
+            Array.ForEach(filteredItems, InternalizeStrings);
             var dictionary = new Dictionary<string, IList<RackInfosRackInfo>>();
             // The key is interned again here. That is harmless because RackMlfb was already
             // interned on the line above.

@@ -70,8 +70,8 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Caches
 
             // Both streams stay open only while the transformer reads them, and both are disposed
             // even when Read throws.
-            using (var mappings = File.OpenRead(mappingsFile))
-            using (var values = File.OpenRead(valuesFile))
+            using (var mappings = System.IO.File.OpenRead(mappingsFile))
+            using (var values = System.IO.File.OpenRead(valuesFile))
             {
                 // A null trace delegate is passed on to the factory as it stands.
                 Action<string> trace = null;

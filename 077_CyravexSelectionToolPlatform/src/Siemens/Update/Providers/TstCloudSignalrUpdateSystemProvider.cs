@@ -144,17 +144,17 @@ internal class TstCloudSignalrUpdateSystemProvider : UpdateSystemProvider
         if (signatureRequired)
         {
             var selectionToolPath = _fileLocator.FindTstLauncherPath();
-            if (!File.Exists(selectionToolPath))
+            if (!System.IO.File.Exists(selectionToolPath))
             {
                 throw new Exception($"Validation error: SelectionTool.exe not found at expected path '{selectionToolPath}'");
             }
 
             var attachedSelectionToolSignature = new X509Certificate2(X509Certificate.CreateFromSignedFile(selectionToolPath));
-            var content = File.ReadAllText(targetPath + ".tstsig");
+            var content = System.IO.File.ReadAllText(targetPath + ".tstsig");
             var serializerOptions = new JsonSerializerOptions { AllowTrailingCommas = true };
             var requiredSignatures = JsonSerializer.Deserialize<ICollection<string>>(content, serializerOptions);
 
-            if (!File.Exists(targetPath) || !File.Exists(targetPath + ".tstsig"))
+            if (!System.IO.File.Exists(targetPath) || !System.IO.File.Exists(targetPath + ".tstsig"))
             {
                 throw new Exception($"Downloading and local storage of the package and signature failed.(Package Path:{targetPath}, Signature Path:{targetPath}.tstsig)");
             }
@@ -164,7 +164,7 @@ internal class TstCloudSignalrUpdateSystemProvider : UpdateSystemProvider
                 throw new Exception($"The downloaded package is corrupt and/or does not match signature.(Package Path:{targetPath}, Signature Path:{targetPath}.tstsig)");
             }
         }
-        else if (!File.Exists(targetPath))
+        else if (!System.IO.File.Exists(targetPath))
         {
             throw new Exception("Downloading and local storage of the package failed.(Package Path:" + targetPath + ")");
         }

@@ -87,7 +87,7 @@ internal abstract class UpdateSystemProvider
     {
         var updaterInfosFileFullPath = Path.Combine(TargetUpdateFolder, "TstUpdaterInfos");
         // if there is no info file, the is no update to execute
-        if (!File.Exists(updaterInfosFileFullPath))
+        if (!System.IO.File.Exists(updaterInfosFileFullPath))
         {
             return false;
         }
@@ -177,7 +177,7 @@ internal abstract class UpdateSystemProvider
                 throw new Exception("Path of updater is not set.");
             }
 
-            if (!File.Exists(path))
+            if (!System.IO.File.Exists(path))
             {
                 throw new FileNotFoundException("Updater with name '" + path + "' exe not found", path);
             }
@@ -232,7 +232,7 @@ internal abstract class UpdateSystemProvider
         };
 
         ZipService.UnpackArchive(zipProperties);
-        File.Delete(source);
+        System.IO.File.Delete(source);
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using GuardClauses = Shared.Common.DomainModel.Commons.GuardClauses;
 using System;
 using System.Collections.Generic;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;

@@ -1,3 +1,4 @@
+using GuardClauses = Shared.Common.DomainModel.Commons.GuardClauses;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common.SettingsProvider;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal.SettingsProvider;
 using Desktop.Cable.UI.Common.ConnectionSelection.Common;

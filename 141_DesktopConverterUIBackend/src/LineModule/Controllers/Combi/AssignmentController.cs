@@ -62,7 +62,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
         private readonly ControllerStateMachine< ISS_GetLineModuleDetails, GetLineModuleDetailsInput, GetLineModuleDetailsResult>
             _detailsControllerStateMachine;
 
-        private readonly DetailsControllerStrategy _detailsControllerStrategy;
+        private readonly ControllerStrategies.Combi.DetailsControllerStrategy _detailsControllerStrategy;
 
         private bool _initNeeded;
         private CombiBaseTypeData _currentCombi;
@@ -162,7 +162,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
                     getAxisAssignmentOrderService
                     , _getAxisAssignmentOrderControllerStrategy
                     , logger);
-            _detailsControllerStrategy = new DetailsControllerStrategy(detailsControllerStrategyParameters);
+            _detailsControllerStrategy = new ControllerStrategies.Combi.DetailsControllerStrategy(detailsControllerStrategyParameters);
             _detailsControllerStateMachine =
                 new ControllerStateMachine<ISS_GetLineModuleDetails, GetLineModuleDetailsInput, GetLineModuleDetailsResult>(
                     getLineModuleDetails
@@ -311,7 +311,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
 
         private void OnGetDetailsResultChanged(object sender, EventArgs e)
         {
-            if (sender is not DetailsControllerStrategy xStrategy)
+            if (sender is not ControllerStrategies.Combi.DetailsControllerStrategy xStrategy)
             {
                 return;
             }
@@ -360,7 +360,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
             UpdatePulseFreqForSlot(result, CombiSlotType.MotorModule4, pulseFrequencyDataResult.MotorModule4PulseFrequencyData);
         }
 
-        private void UpdatePulseFreqForSlot(AxisValidationResult result, CombiSlotType slotType, PulseFrequencyData pulseFrequencyData)
+        private void UpdatePulseFreqForSlot(AxisValidationResult result, CombiSlotType slotType, Shared.Converter.ApplicationServices.LineModule.Combi.Common.PulseFrequencyData pulseFrequencyData)
         {
             // First throws if no slot of that type exists; the constructor creates one slot per
             // motor module type, so this lookup always succeeds.

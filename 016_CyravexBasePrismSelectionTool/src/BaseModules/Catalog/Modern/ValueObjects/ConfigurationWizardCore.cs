@@ -8,6 +8,7 @@ using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.BaseObjects;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.XGraph;
+using OptionTypes = Cyravex.Base.Services.OptionTypes;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 

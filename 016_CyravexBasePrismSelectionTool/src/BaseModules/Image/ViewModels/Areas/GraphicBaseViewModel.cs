@@ -126,7 +126,8 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
 
     public virtual Tuple<double, double> AreaSize => Tuple.Create(GraphicWidth ?? 0d, GraphicHeight ?? 0d);
 
-    public abstract string ImageId { get; }
+    /// <summary>The id the rendered image is cached under: the base id and the shown identifiable's id.</summary>
+    public virtual string ImageId => GetBaseImageId() + GetIdentifierId();
 
     public abstract object ExportImage(ImageEncoders imageEncoder = ImageEncoders.Png,
         ImageExportFormats outputFormat = ImageExportFormats.ApplicationFiles, double resolution = 96);
@@ -134,7 +135,8 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
     public abstract void ExportImageAsync(Action<object> exportCompletedCallBack, ImageEncoders imageEncoder = ImageEncoders.Png,
         ImageExportFormats outputFormat = ImageExportFormats.ApplicationFiles, double resolution = 96);
 
-    public abstract IIdentifiable<string> GetIdentifiable();
+    /// <summary>The identifiable the area shows; areas that show none (images, action fields) have null.</summary>
+    public virtual IIdentifiable<string> GetIdentifiable() => null;
 
     /// <summary>The id of the identifiable the area shows (null for areas without one).</summary>
     public abstract string GetIdentifierId();

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using ProgramTextConverter = Cyravex.Talnedor.Base.UserSelection.Engine.Converters.ProgramTextConverter;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OptimizeOrderList.Views.Converters;
 

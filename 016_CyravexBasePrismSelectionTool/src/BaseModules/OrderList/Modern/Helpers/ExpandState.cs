@@ -4,6 +4,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers
     {
         ExpandAll,
         CollapseAll,
-        Mixed
+        Mixed,
+
+        // The header's expand and collapse buttons publish these names for the same requests.
+        Expanded = ExpandAll,
+        Collapsed = CollapseAll
     }
 }

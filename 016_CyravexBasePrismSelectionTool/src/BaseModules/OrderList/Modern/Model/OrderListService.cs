@@ -306,15 +306,15 @@ public class OrderListService : IOrderListService
         return article.Mlfb == mlfb.OrderNumber && AreDictionariesEqual(article.GetCRows(), mlfb.CRows) && AreDictionariesEqual(article.GetERows(), mlfb.ERows);
     }
 
-    public IEnumerable<Commands.Business.ValueObjects.UpdateBusinessObjectProperty> GetUpdateObjectsFromConfigurationOptions()
+    public IEnumerable<Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects.UpdateBusinessObjectProperty> GetUpdateObjectsFromConfigurationOptions()
     {
-        List<Commands.Business.ValueObjects.UpdateBusinessObjectProperty> updateBusinessSectionsWithIdentifierArticle = new();
+        List<Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects.UpdateBusinessObjectProperty> updateBusinessSectionsWithIdentifierArticle = new();
 
         foreach (var configurationOption in GetConfigurationOptions())
         {
             updateBusinessSectionsWithIdentifierArticle.AddRange(GetConfigurationOptionUpdateArticles(configurationOption, configurationOption.Selected)
             .Select(article =>
-                new Commands.Business.ValueObjects.UpdateBusinessObjectProperty(article, "IsOrder", configurationOption.Selected)));
+                new Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects.UpdateBusinessObjectProperty(article, "IsOrder", configurationOption.Selected)));
         }
 
         return updateBusinessSectionsWithIdentifierArticle;

@@ -1,3 +1,5 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
+using Cyravex.Base.SelectionEngine.Options.Text;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System;
@@ -14,6 +16,7 @@ using Cyravex.SelectionTool.Business.Calculation;
 using Article = Cyravex.Business.SelectionTool.Model.Article;
 using IArticle = Cyravex.Business.Model.IArticle;
 using Device = Cyravex.Business.SelectionTool.Model.Device;
+using ArticleOption = Cyravex.Base.SelectionEngine.Options.Article.ArticleOption;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems;
 

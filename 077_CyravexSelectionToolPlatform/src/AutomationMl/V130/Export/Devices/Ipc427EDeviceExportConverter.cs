@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using Cyravex.Aml.Apc.Common.Extensions;
-using Cyravex.Aml.Apc.V100.Interface;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;

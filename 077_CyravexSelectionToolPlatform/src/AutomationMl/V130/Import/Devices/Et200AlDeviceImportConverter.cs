@@ -1,5 +1,4 @@
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V100.Interface;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V100.Interface;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,6 +1,5 @@
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V100.Interface;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

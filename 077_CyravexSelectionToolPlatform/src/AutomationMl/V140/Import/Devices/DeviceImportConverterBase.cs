@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Apc.V100.Interface;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Services;

@@ -5,7 +5,7 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection
     /// <summary>
     /// A list of parts of one kind; the list notifies its changes and disposes its parts with it.
     /// </summary>
-    public class ListOption<T> : ConfigurationPart, ICollectionOption where T : IConfigurationPart
+    public class ListOption<T> : ConfigurationPart, ICollectionOption, IEnumerable<T> where T : IConfigurationPart
     {
         public ListOption(string textId = "") : base(textId)
         {
@@ -14,6 +14,13 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection
         public ObservableCollection<T> Values { get; } = new();
 
         IEnumerable<IConfigurationPart> ICollectionOption.Parts => Values.Cast<IConfigurationPart>();
+
+        /// <summary>Adds one entry (also what a collection initializer calls).</summary>
+        public void Add(T value) => Values.Add(value);
+
+        public IEnumerator<T> GetEnumerator() => Values.GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
         public void AddValues(params T[] values)
         {

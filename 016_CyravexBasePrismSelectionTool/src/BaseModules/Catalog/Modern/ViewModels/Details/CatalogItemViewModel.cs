@@ -132,7 +132,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
         public virtual bool IsPreSelect
         {
             get => _isPreSelect;
-            set
+            protected set
             {
                 _isPreSelect = value;
                 RaisePropertyChanged(nameof(IsPreSelect));

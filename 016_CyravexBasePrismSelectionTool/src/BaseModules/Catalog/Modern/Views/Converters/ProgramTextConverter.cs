@@ -8,7 +8,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Conv
 /// Strips spaces, slashes and parentheses before the base conversion, so "A / (B)" becomes "AB".
 /// Null and empty values pass through unchanged.
 /// </summary>
-internal class ProgramTextConverter : Base.UiResources.Modern.Converters.ProgramTextConverter
+internal class ProgramTextConverter : Cyravex.Talnedor.Base.UserSelection.Engine.Converters.ProgramTextConverter
 {
 	public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 	{

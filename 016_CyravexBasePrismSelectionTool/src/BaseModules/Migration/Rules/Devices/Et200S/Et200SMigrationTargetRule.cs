@@ -4,6 +4,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Facts;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Business.SelectionTool.Model;
+using Option = Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model.Option;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.Et200S
 {

@@ -9,6 +9,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.S7400
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.S7300;
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model;
+using Option = Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model.Option;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.Global;
 /// <summary>

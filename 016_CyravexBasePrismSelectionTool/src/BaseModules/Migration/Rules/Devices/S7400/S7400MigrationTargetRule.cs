@@ -5,6 +5,7 @@ using Cyravex.Rule;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Facts;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
+using Option = Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model.Option;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.S7400
 {

@@ -1,5 +1,6 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Export
 {
+    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model;
     using System;
     using System.Linq;
     using System.Threading.Tasks;

@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ using Cyravex.Collections;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection;
 using Cyravex.Shared.Units;
+using ArticleOption = Cyravex.Base.SelectionEngine.Options.Article.ArticleOption;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP
 {

@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,7 @@ using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.Collections;
+using ArticleOption = Cyravex.Base.SelectionEngine.Options.Article.ArticleOption;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP
 {

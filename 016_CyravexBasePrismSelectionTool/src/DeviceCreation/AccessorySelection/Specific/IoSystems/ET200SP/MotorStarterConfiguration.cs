@@ -1,3 +1,5 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
+using Cyravex.Base.SelectionEngine.Options.Text;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using System.Collections.Generic;
@@ -9,6 +11,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
 using Cyravex.Annotations;
 using Cyravex.Base.SelectionEngine;
+using ArticleOption = Cyravex.Base.SelectionEngine.Options.Article.ArticleOption;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP;
 

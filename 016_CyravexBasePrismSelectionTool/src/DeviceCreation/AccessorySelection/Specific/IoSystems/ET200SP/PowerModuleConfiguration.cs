@@ -1,3 +1,4 @@
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Annotations;
 using Cyravex.Base.SelectionEngine;
@@ -7,6 +8,7 @@ using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using System.Collections.Generic;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
+using ArticleOption = Cyravex.Base.SelectionEngine.Options.Article.ArticleOption;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection.Specific.IoSystems.ET200SP;
 

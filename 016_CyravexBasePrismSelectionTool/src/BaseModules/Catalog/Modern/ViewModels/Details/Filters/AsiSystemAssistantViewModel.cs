@@ -25,6 +25,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Filters;
 

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Cable.UI.Backend.Interfaces;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -15,7 +15,7 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Cable.UI.Backend;
+namespace Desktop.Cable.UI.Backend;
 
 /// <summary>
 /// Controller for one axis: it owns the motor and converter device controllers and six cable
@@ -654,7 +654,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
     /// Explicit implementation so that IChangeNotifiable callers get the runtime type of the
     /// controller.
     /// </summary>
-    Type IChangeNotifiable.GetType()
+    System.Type IChangeNotifiable.GetType()
     {
         return GetType();
     }

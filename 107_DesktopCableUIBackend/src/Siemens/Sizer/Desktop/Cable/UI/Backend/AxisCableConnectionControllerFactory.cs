@@ -1,4 +1,4 @@
-using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Cable.UI.Backend.Interfaces;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Cable.ApplicationServices.SS_GetPossibleConnections;
@@ -8,7 +8,7 @@ using Shared.Common.DomainModel.Commons.GuardClauses;
 using Shared.Common.Infrastructure.Globalization;
 using Siemens.Sizer.Logging.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Cable.UI.Backend;
+namespace Desktop.Cable.UI.Backend;
 
 /// <summary>
 /// Builds one AxisCableConnectionController per axis, with new device and strategy factories for

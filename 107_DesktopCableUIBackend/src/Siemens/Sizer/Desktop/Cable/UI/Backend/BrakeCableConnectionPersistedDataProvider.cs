@@ -1,9 +1,9 @@
-using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Cable.UI.Backend.Interfaces;
 using Desktop.Cable.UI.Common.ConnectionSelection.Common;
 using Shared.Cable.DomainModel;
 using Shared.Cable.Infrastructure.Adapter.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Cable.UI.Backend;
+namespace Desktop.Cable.UI.Backend;
 
 public class BrakeCableConnectionPersistedDataProvider : ICableConnectionPersistedDataProvider
 {

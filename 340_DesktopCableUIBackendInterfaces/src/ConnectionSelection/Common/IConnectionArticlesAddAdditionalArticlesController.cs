@@ -1,0 +1,32 @@
+// Interface of the cable UI backend (missing from the tree): the members of its implementation in 107 that callers use.
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
+using Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Desktop.Cable.UI.Common.ConnectionSelection.Power;
+using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Cable.DomainModel.ConnectionSelection;
+using Shared.Cable.DomainModel;
+using Shared.Cable.DomainServices.Interfaces.Database;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Globalization;
+using System.Collections.Generic;
+using System.Linq;
+using System;
+
+namespace Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
+
+public interface IConnectionArticlesAddAdditionalArticlesController : IController, IDialogUpdateController
+{
+    ICableArticlesProvider CableArticlesProvider { get; }
+    List<CableAddArticle> AllAvailableCableAddArticles { get; }
+    IDBAdapterForCables DbAdapterForCables { get; }
+    ISizerGlobalization Globalization { get; }
+    void AddAdditionalArticle(string orderNumber, string description);
+}

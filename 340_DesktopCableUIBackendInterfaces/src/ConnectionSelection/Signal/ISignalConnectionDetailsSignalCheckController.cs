@@ -1,0 +1,34 @@
+// Interface of the cable UI backend (missing from the tree): the members of its implementation in 107 that callers use.
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Desktop.Cable.UI.Common.ConnectionSelection.Power;
+using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Cable.ApplicationServices.Common;
+using Shared.Cable.ApplicationServices.SS_GetSignalConnSignalCheckDetails;
+using Shared.Cable.DomainModel.ConnectionSelection.Signal;
+using Shared.Cable.DomainModel.ConnectionSelection;
+using Shared.Cable.DomainModel;
+using Shared.Cable.DomainServices.Interfaces;
+using Shared.Cable.DomainServices;
+using Shared.Cable.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Globalization;
+using System.Collections.Generic;
+using System;
+
+namespace Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
+
+public interface ISignalConnectionDetailsSignalCheckController : IDialogUpdateController
+{
+    Shared.Cable.DomainModel.ConnectionSelection.Signal.SignalCheckDetails GetSignalCheckDetailsData();
+    IEnumerable<ValueTuple<CableConnectionType, SignalConnectionType>> GetConnectionTypes();
+}

@@ -1,0 +1,41 @@
+// Interface of the cable UI backend (missing from the tree): the members of its implementation in 107 that callers use.
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
+using Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Desktop.Cable.UI.Common.ConnectionSelection.Power;
+using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.DomainModel.ConnectionSelection;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using System.Collections.Generic;
+using System;
+
+namespace Desktop.Cable.UI.Backend.Interfaces;
+
+public interface IDqConnectionInfoProvider
+{
+    IAxis Axis { get; }
+    bool IsAvailable { get; }
+    void AddConnection(string dqEndpointId);
+    void EditConnection(string dqEndpointId);
+    void RemoveConnection(string dqEndpointId);
+    bool DoesConnectionExist(string dqEndpointId);
+    bool ConnectionHasAnyCable(string dqEndpointId);
+    int GetExtensionCount(string dqEndpointId);
+    bool GetAddMountingComponents(string dqEndpointId);
+    ValidationResult GetValidationResult(string dqEndpointId);
+    double GetBasicCableLength(string dqEndpointId);
+    bool GetBasicCableIsTrailable(string dqEndpointId);
+    double GetFirstExtensionCableLength(string dqEndpointId);
+    bool GetFirstExtensionCableIsTrailable(string dqEndpointId);
+    double GetSecondExtensionCableLength(string dqEndpointId);
+    bool GetSecondExtensionCableIsTrailable(string dqEndpointId);
+    double GetThirdExtensionCableLength(string dqEndpointId);
+    bool GetThirdExtensionCableIsTrailable(string dqEndpointId);
+}

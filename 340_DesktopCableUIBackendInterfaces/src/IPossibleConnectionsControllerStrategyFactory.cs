@@ -1,0 +1,28 @@
+// Interface of the cable UI backend (missing from the tree): the members of its implementation in 107 that callers use.
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal.SettingsProvider;
+using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
+using Desktop.Cable.UI.Common.ConnectionSelection.Common;
+using Desktop.Cable.UI.Common.ConnectionSelection.Power;
+using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Cable.ApplicationServices.SS_GetPossibleConnections;
+using Shared.Cable.DomainModel.ConnectionSelection;
+using Shared.Cable.Infrastructure.Factories.Interfaces;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Globalization;
+using Siemens.Sizer.Logging.Interfaces;
+using System.Collections.Generic;
+using System;
+
+namespace Desktop.Cable.UI.Backend.Interfaces;
+
+public interface IPossibleConnectionsControllerStrategyFactory
+{
+    (IControllerStrategyResult<GetPossibleConnectionsResult>, IControllerStateMachine) Create( IAxis axis, ISizerGlobalization globalization);
+}

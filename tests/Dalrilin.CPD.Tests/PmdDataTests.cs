@@ -1,0 +1,56 @@
+using Siemens.Dalrilin.PmdDataLib.Common;
+using Siemens.Dalrilin.PmdDataLib.Database;
+using Xunit;
+
+namespace Dalrilin.CPD.Tests;
+
+/// <summary>
+/// Writes the PMD rows it needs into PmdData.db where the library reads it (Resources beside the library assembly),
+/// with the tables the library's own PmdDatabaseRelational creates. The integrity check of the shipped database
+/// (a fixed file hash, checked once per process before the first open) can't pass on a database the test writes:
+/// the tests start behind it through the library's switch PmdDatabaseRelational.IsHashCheckedDisabled.
+/// </summary>
+public class PmdDataTests
+{
+    private static readonly object DbLock = new();
+    private static bool written;
+
+    internal static readonly string[] Breakers = ["3RV2011-1AA10", "3RV2011-1CA10", "3RV2021-4AA10"];
+
+    internal static void WritePmdDatabase()
+    {
+        lock (DbLock)
+        {
+            if (written) return;
+            written = true;
+            PmdDatabaseRelational.IsHashCheckedDisabled = true;
+
+            var path = DatabaseHelper.GetDBPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+            File.Delete(path);
+
+            using var db = new PmdDatabaseRelational();
+            db.Initialize(path, isReadonly: false);
+            var columns = new[] { Pmds.Breaker3RV.RatedCurrent.Key, Pmds.Breaker3RV.NumberOfPoles.Key };
+            db.CreateTable(DatabaseHelper.TableNameDict["3RV"], columns, ["TEXT", "TEXT"]);
+            db.Insert(DatabaseHelper.TableNameDict["3RV"], Breakers.Select((mlfb, i) => new PmdSqlEntryModel
+            {
+                Mlfb = mlfb,
+                PmdValuesByKey = [(columns[0], new[] { "1.6", "4", "16" }[i]), (columns[1], "3")]
+            }).ToList());
+        }
+    }
+
+    [Fact]
+    public void Pmd_query_finds_the_breakers_of_a_pattern_and_reads_their_rated_current()
+    {
+        WritePmdDatabase();
+
+        var mlfbs = PmdHelper.GetPmdMlfbs("^3RV2011").OrderBy(m => m).ToList();
+
+        Assert.Equal(["3RV2011-1AA10", "3RV2011-1CA10"], mlfbs);
+        Assert.Equal(4.0, PmdHelper.GetPmdValue("3RV2011-1CA10", Pmds.Breaker3RV.RatedCurrent).DoubleValue);
+        Assert.Equal(3, PmdHelper.GetPmdValue("3RV2021-4AA10", Pmds.Breaker3RV.NumberOfPoles).IntValue);
+        Assert.Null(PmdHelper.GetPmdValue("3RV2031-4AA10", Pmds.Breaker3RV.RatedCurrent));
+    }
+}

@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Xml;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Load.Infrastructure.Factories.Interfaces;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces.ExtraLowVoltage;
+using Desktop.Motor.Infrastructure.Broker.ValidateMotor;
+using Desktop.Motor.Infrastructure.Factories;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Desktop.Motor.Infrastructure.ProjectExport;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Interfaces.Database;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.ApplicationServices.Common.ConfigurationResultsProviders;
+using Shared.Motor.ApplicationServices.VS_ValidateMotor;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.Curves;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainServices.EnvironmentalAdjustments;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.Interfaces.Database;
+using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
+using Shared.Motor.DomainServices.MotorCalculations;
+using Shared.Motor.DomainServices.MotorVoltage;
+using Shared.Motor.DomainServices.SpeedUtilizationCalculations;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Motor.Infrastructure.UpdateArticles;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Services.Tests;
+using Siemens.Sizer.Logging.Interfaces;
+using Siemens.Sizer.Significance;
+using Xunit;
+
+namespace Desktop.Motor.Tests;
+
+/// <summary>
+/// The jobs of the desktop motor parts, joined as 190's DependencyBuilder joins them: the validation broker (175) with
+/// its state machine, service and service job, the motor factories (176) and the project export (178).
+/// </summary>
+public class MotorJobTests
+{
+    private static readonly List<string> Log = new();
+    private static readonly ISizerLogging Logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger"
+        ? Fake<ISizerLogger>.Of((n, a) => { lock (Log) Log.Add(n + ": " + string.Join(" | ", a)); return null; })
+        : null);
+
+    private static readonly MotorProductDataId BaseType = new(new MotorBaseTypeId(new ProductId("1FK70225AK71")), Connection.Star, null, null);
+
+    private static MotorDimensioningSpecifications Spec() =>
+        new(BrakeRequired.No, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+
+    private static MotorPortfolioSelectionSettings Portfolio() =>
+        new(default, null, default, new AmbientConditionsMotor(new AmbientConditions(1000, 40, 25), default), default, default, default,
+            false, null, null, null);
+
+    private static IPortfolioSettings PortfolioSettings(MotorPortfolioSelectionSettings settings) => Fake<IPortfolioSettings>.Of((name, _) => name switch
+    {
+        "GetMotorPortfolioSelectionSettings" => settings,
+        "GetStandardSupplySystem" => StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz,
+        "GetPermanentlyDivergentSupplyVoltage" => new SZDouble(380),
+        _ => null
+    });
+
+    private static IAxis Axis(IMotor motor, IPortfolioSettings portfolio, ILoadAdapter load = null) => Fake<IAxis>.Of((name, _) => name switch
+    {
+        "get_Id" => "ax1",
+        "get_Name" => "Axis 1",
+        "GetMotor" => motor,
+        "GetPortfolioSettings" => portfolio,
+        "GetLoadAdapter" => load,
+        _ => null
+    });
+
+    private static AuxiliaryInterfacesFactory Auxiliaries(IConverterDataProvider converterData) => new(
+        Fake<IConverterDataProviderFactory>.Of((name, args) => name == "GetConverterDataProvider" && (string)args[0] == "ax1" ? converterData : null),
+        Fake<IConverterDataProviderForDriveSystemFactory>.Of(), Fake<IAxisDataForMotorFactory>.Of(),
+        Fake<IPowerCableInfoProviderFactory>.Of(), Fake<ISelectedPowerCableInfoProviderFactory>.Of());
+
+    [Fact]
+    public void ValidateMotorBroker_RunsTheValidationService_AndStoresThatTheMotorIsNotInTheDatabase()
+    {
+        var stored = new List<object[]>();
+        var states = new List<ValidationState>();
+        var motor = Fake<IMotor>.Of((name, args) =>
+        {
+            switch (name)
+            {
+                case "get_Id": return "m1";
+                case "GetSelectedBaseTypeDataId": return BaseType;
+                case "GetMotorDimensioningSpecifications": return Spec();
+                case "SetValidationResults": lock (stored) stored.Add(args); return null;
+                case "SetValidateMotorValidationState": lock (states) states.Add((ValidationState)args[0]); return null;
+                default: return null;
+            }
+        });
+        var axis = Axis(motor, PortfolioSettings(Portfolio()));
+        var project = Fake<IProject>.Of((name, _) => name switch
+        {
+            "GetAxes" => new[] { axis },
+            "GetProjectGroupId" => "project",
+            _ => null
+        });
+        // The motor database knows no motor: the voltage determination finds no basic data.
+        var requestedBaseTypes = new List<MotorBaseTypeId>();
+        var motorDb = Fake<IDBAdapterForMotors>.Of((name, args) =>
+        {
+            if (name == "GetMotorBasicData") lock (requestedBaseTypes) requestedBaseTypes.Add((MotorBaseTypeId)args[0]);
+            return null;
+        });
+        var sysConstr = Fake<IDBAdapterForSysConstr>.Of();
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var service = new VS_ValidateMotor(new ValidateMotorServiceJob(infrastructure, motorDb, Fake<IDBAdapterForMotorSeries>.Of(), sysConstr,
+            Fake<IMotorCurveDataProvider>.Of(), Fake<IDeraterFactoryProvider>.Of(), Fake<IMotorDimSpecChecks>.Of(),
+            new MotorVoltageDeterminator(motorDb, sysConstr), Fake<ISpeedUtilizationCalculatorFactory>.Of()), infrastructure);
+        var loads = Fake<ILoadDataProviderForRotaryMotorsFactory>.Of((name, _) => name == "Create" ? Fake<ILoadDataProviderForRotaryMotors>.Of() : null);
+        var configuration = Fake<IConfigurationResultsProviderFactory>.Of((name, _) => name == "CreateForMotor" ? Fake<IMotorConfigurationResultsProvider>.Of() : null);
+        var notifications = Fake<ILoad4DimensioningNotificationHandlerFactory>.Of((name, _) => name == "Create" ? Fake<ILoad4DimensioningNotificationHandler>.Of() : null);
+
+        var context = new PumpContext();
+        SynchronizationContext.SetSynchronizationContext(context);
+        var broker = new ValidateMotorBroker(service, project, Fake<ISizerObserver>.Of(), Logging, configuration, loads,
+            null, Fake<IMechanicalSystemDataFactory>.Of(), notifications, Auxiliaries(Fake<IConverterDataProvider>.Of()));
+        broker.Initialize();
+
+        context.PumpUntil(() => Finished(states));
+        Assert.True(Finished(states), string.Join("\n", Log));
+        Assert.Equal(ValidationState.Done, states.Last());
+        Assert.Equal("1FK70225AK71", Assert.Single(requestedBaseTypes).ProductId.OrderNumber);
+        var results = Assert.Single(stored);
+        // The product-in-database status (10th argument) marks the motor as unknown.
+        Assert.Equal(ValidationResult.Error, (ValidationResult?)results[9]);
+    }
+
+    /// <summary>
+    /// The UI thread's part: continuations after the service's await come back to the thread that called
+    /// RequestAsync (ServiceBase checks it), so the test thread pumps them.
+    /// </summary>
+    private sealed class PumpContext : SynchronizationContext
+    {
+        private readonly System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback, object)> _queue = new();
+
+        public override void Post(SendOrPostCallback d, object state) => _queue.Add((d, state));
+
+        public void PumpUntil(Func<bool> done)
+        {
+            for (var deadline = DateTime.UtcNow.AddSeconds(10); !done() && DateTime.UtcNow < deadline;)
+                if (_queue.TryTake(out var item, 25))
+                    item.Item1(item.Item2);
+        }
+    }
+
+    private static bool Finished(List<ValidationState> states)
+    {
+        lock (states) return states.Contains(ValidationState.Done) || states.Contains(ValidationState.Failed);
+    }
+
+    [Fact]
+    public void ServiceInputFactory_BuildsTheMotorInputFromTheAxis_WithTheStoredFactorsWhenNoLoadIsDefined()
+    {
+        var spec = Spec();
+        var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1.5), new SZDouble(1.2));
+        var motor = Fake<IMotor>.Of((name, _) => name switch
+        {
+            "GetSelectedBaseTypeDataId" => BaseType,
+            "GetGearedDimensioningSpecifications" => new GearedDimensioningSpecifications(spec, null),
+            "GetLoadFactorsForSimpleSelection" => factors,
+            _ => null
+        });
+        var portfolio = Portfolio();
+        var noLoad = Fake<ILoadAdapter>.Of((name, _) => name == "HasNoneLoadType" ? true : null);
+        var axis = Axis(motor, PortfolioSettings(portfolio), noLoad);
+        var loadProvider = Fake<ILoadDataProviderForRotaryMotors>.Of();
+        var loadRequests = new List<object[]>();
+        var loads = Fake<ILoadDataProviderForRotaryMotorsFactory>.Of((name, args) =>
+        {
+            loadRequests.Add(args);
+            return loadProvider;
+        });
+        var configResults = Fake<IMotorConfigurationResultsProvider>.Of();
+        var configuration = Fake<IConfigurationResultsProviderFactory>.Of((name, args) => name == "CreateForMotor" && (string)args[0] == "ax1" ? configResults : null);
+        var converterData = Fake<IConverterDataProvider>.Of();
+
+        var input = new ServiceInputFactory(axis, motor, true, true, configuration, loads, Auxiliaries(converterData)).CreateGetMotorDetailsInput();
+
+        Assert.Same(BaseType, input.MotorProductDataId);
+        Assert.Same(portfolio, input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings);
+        Assert.Same(spec, input.PortfolioAndDimSpecSettings.MotorDimensioningSpecifications);
+        Assert.Equal(StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz, input.PortfolioAndDimSpecSettings.DataToDetermineMotorVoltages.StandardSupplySystem);
+        Assert.Equal(380, input.PortfolioAndDimSpecSettings.DataToDetermineMotorVoltages.PermanentlyDivergentSupplyVoltage);
+        Assert.Same(converterData, input.AuxiliaryInterfaces.ConverterDataProvider);
+        Assert.Same(loadProvider, input.LoadRelatedData.LoadDataProvider);
+        // Without a load type the load comes from the motor's stored simple-selection factors.
+        Assert.Equal(new object[] { "ax1", factors }, Assert.Single(loadRequests));
+        Assert.Same(configResults, input.ConfigurationRelatedData.MotorConfigurationResultsProvider);
+        Assert.True(input.ConfigurationRelatedData.UseConfiguration);
+    }
+
+    [Fact]
+    public void MotorExporter_WritesTheLinearMotorWithItsArticle_AndNoInertiaData()
+    {
+        var motor = Fake<IMotor>.Of((name, _) => name switch
+        {
+            "get_Name" => "Motor 1",
+            "GetArticlesFromMotorContainer" => new[]
+            {
+                new ArticleWithQuantity("6SL32100AA000AA0", ArticleType.AdditionalProduct),
+                new ArticleWithQuantity("1FN30502WC000AA2", ArticleType.PrimaryProduct)
+            },
+            _ => null
+        });
+        var axis = Fake<IAxis>.Of((name, _) => name switch
+        {
+            "GetMotor" => motor,
+            "IsAxis4LinearMotor" => true,
+            _ => null
+        });
+        var project = Fake<IProject>.Of((name, args) => name == "GetAxis" && (string)args[0] == "ax1" ? axis : null);
+        var factory = new MotorExporterFactory(project, null, null, null, null, null, null, null, null, null, null, null, null);
+        var document = new XmlDocument();
+        var parent = document.CreateElement("axis");
+
+        factory.Create("ax1").Export(parent);
+
+        var ratio = (XmlElement)parent.SelectSingleNode("inertia_ratio");
+        Assert.Equal(string.Empty, ratio.GetAttribute("j_ext") + ratio.GetAttribute("j_int") + ratio.GetAttribute("ratio"));
+        var exported = (XmlElement)parent.SelectSingleNode("motor");
+        Assert.Equal("1FN3050-2WC00-0AA2", exported.GetAttribute("mlfb"));
+        Assert.Equal("Motor 1", exported.GetAttribute("name"));
+        Assert.Null(parent.SelectSingleNode("gearbox"));
+    }
+
+    [Fact]
+    public void MotorConfigContextMapper_GivesEachCoolingAndShaftSideItsOwnCode_AndRejectsAGearboxWithoutOutputSide()
+    {
+        var mapper = new MotorConfigContextMapper();
+
+        var coolingCodes = new[] { CoolingMethod.NaturalCooling, CoolingMethod.SelfVentilated, CoolingMethod.ForceVentilated,
+            CoolingMethod.WaterCooling, CoolingMethod.OpenCircuitVentilation }.Select(c => mapper.CoolingMethod(c)).ToList();
+        Assert.Equal(coolingCodes.Count, coolingCodes.Distinct().Count());
+        Assert.Equal(mapper.CoolingMethod(CoolingMethod.WaterCooling), mapper.CoolingMethod(CoolingMethodLinearMotor.WaterCooling));
+        Assert.NotEqual(mapper.MountingPosition(MountingPositions.M1, OutputSide.A), mapper.MountingPosition(MountingPositions.M1, OutputSide.B));
+        Assert.NotEqual(mapper.Connection(Connection.Star), mapper.Connection(Connection.DflyPow));
+        Assert.Null(mapper.TemperatureClass(null));
+        Assert.Throws<NotSupportedException>(() => mapper.MountingPosition(MountingPositions.M1, OutputSide.NoOutputSide));
+        Assert.Throws<NotSupportedException>(() => mapper.CoolingMethod(CoolingMethod.UNKNOWN));
+    }
+}
