@@ -22,6 +22,13 @@ public abstract class PersistentStorageChange
     public static PersistentStorageChange Remove(IReadOnlyAccessor accessor, string key)
         => new PersistentStorageRemoveChange(key, accessor?.Id);
 
+    // The converter plug-in types (140) name the object by its id.
+    public static PersistentStorageChange SetValue(string businessObjectId, string key, object value)
+        => new PersistenStorageValueChange(key, value, businessObjectId);
+
+    public static PersistentStorageChange Remove(string businessObjectId, string key)
+        => new PersistentStorageRemoveChange(key, businessObjectId);
+
     public static PersistentStorageChange Clear()
         => new PersistentStorageClearChange();
 }

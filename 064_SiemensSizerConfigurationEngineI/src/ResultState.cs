@@ -18,5 +18,8 @@ namespace Siemens.Sizer.ConfigurationEngineInterface
         Valid = Ok,
         Invalid = Error,
         NOTOK = Error,
+
+        // No configuration run stored yet (180's motor reports it).
+        NotTriggered = Incomplete + 1
     }
 }

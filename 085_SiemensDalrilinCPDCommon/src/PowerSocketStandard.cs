@@ -13,6 +13,12 @@ namespace Siemens.Dalrilin.CPD.Common
         [Description("CEE 7")]
         Cee,
         [Description("GB")]
-        Gb
+        Gb,
+
+        // Swiss sockets of the 5TE power sockets that the device selection (090) lists.
+        [Description("SN 441011 T12")]
+        T12,
+        [Description("SN 441011 T11")]
+        TJ11,
     }
 }

@@ -53,20 +53,22 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 			switch (pole)
 			{
-				case Poles.Two:
+				case Poles.One:
 					numPoles = 1;
 					break;
-				case Poles.Four:
+				case Poles.OnePlusNeutral:
+				case Poles.Two:
 					numPoles = 2;
 					break;
 				case Poles.Three:
 					numPoles = 3;
 					break;
-				case Poles.Six:
+				case Poles.ThreePlusNeutral:
+				case Poles.Four:
 					numPoles = 4;
 					break;
-				case Poles.OnePlusNeutral:
-					numPoles = 2;
+				case Poles.Six:
+					numPoles = 6;
 					break;
 				default:
 					break;
@@ -194,7 +196,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			protectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA;
 
 		public static double GetRatedCurrentFromMlfb(string mlfb) =>
-			GetNamedDoubleFromPmd(PmdHelper.GetPmdProductGroup(mlfb), mlfb, PmdName.RatedCurrentAt20C);
+			GetNamedDoubleFromPmd(PmdHelper.GetPmdProductGroup(mlfb), mlfb, PmdName.RatedCurrent);
 
 		/// <summary>
 		/// Picks the PMD rated-current property for the ambient temperature. Temperatures up to 40
@@ -210,7 +212,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				// ILong_20_C.
 				if (temperature <= 40)
 				{
-					pmdName = PmdName.RatedCurrentAt20C;
+					pmdName = PmdName.RatedCurrent;
 				}
 				else if (temperature <= 45)
 				{
@@ -239,7 +241,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			}
 			else
 			{
-				pmdName = PmdName.RatedCurrentAt20C;
+				pmdName = PmdName.RatedCurrent;
 			}
 
 			return pmdName;
@@ -261,7 +263,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 		public virtual double GetRatedCurrent(string mlfb)
 		{
-			return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.RatedCurrentAt20C);
+			return GetNamedDoubleFromPmd(ProductGroup, mlfb, PmdName.RatedCurrent);
 		}
 
 		public virtual int GetNumberOfPoles(string mlfb) => GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.NumberOfPoles);

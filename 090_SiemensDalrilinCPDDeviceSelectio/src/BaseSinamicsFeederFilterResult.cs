@@ -77,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 DeviceDataSinamics deviceData = new DeviceDataSinamics();
                 // NumberOfPoles is only set by SetDeviceIndependentProperties, so before that call
                 // it is 0 and this lookup uses TwoOrMorePoles.
-                int breakingCapacity = deviceData.GetBreakingCapacityIec(EntryIdForDebugLog, NetVoltage.EffectiveVoltage, NumberOfPoles == 1 ? Common.Poles.One : Common.Poles.TwoOrMorePoles);
+                int breakingCapacity = deviceData.GetBreakingCapacityIec(EntryIdForDebugLog, NetVoltage.EffectiveVoltage, NumberOfPoles == 1 ? Poles.One : Poles.Three);
                 if (breakingCapacity <= 0)
                 {
                     throw new InvalidOperationException($"breakingCapacity is {breakingCapacity}");

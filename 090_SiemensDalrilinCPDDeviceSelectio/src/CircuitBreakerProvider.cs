@@ -71,8 +71,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 if (IsCircuitBreaker3RV(currentArticle))
                 {
-                    connTypeMain = GetPmdConnectionTypeByDescr(currentArticle, Siemens.Dalrilin.PmdDataLib.Common.Pmds.Breaker3RV.Name);
-                    connTypeControl = GetPmdConnectionTypeByDescr(currentArticle, Siemens.Dalrilin.PmdDataLib.Common.Pmds.Connection3RV.Type);
+                    connTypeMain = GetPmdConnectionTypeByDescr(currentArticle, Siemens.Dalrilin.PmdDataLib.Common.Pmds.Breaker3RV.ConnectionTypeMainCircuit.Name);
+                    connTypeControl = GetPmdConnectionTypeByDescr(currentArticle, Siemens.Dalrilin.PmdDataLib.Common.Pmds.Breaker3RV.ConnectionTypeControlCircuit.Name);
 
                     size = DeviceSize.ForDalrilinDevice(GetPmdDalrilinDeviceSize(currentArticle, PmdKey3RV2DeviceSize));
                     currentDeviceType = DeviceType.DalrilinMotorStarterProtector;
@@ -273,8 +273,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 	        {
 		        switch (tripUnit)
 				{
-					case TripUnit3VA.ThermomagneticNonUserAdjustable:
-					case TripUnit3VA.ThermomagneticUserAdjustable:
+					case TripUnit3VA.TM210:
+					case TripUnit3VA.TM220:
 						{
 							// Thermomagnetic units scale the pickup by the breaker's own rated
 							// current at the given temperature.
@@ -282,7 +282,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 						}
 						break;
 					
-					case TripUnit3VA.ElectronicStandard:
+					case TripUnit3VA.ETU320:
 						{
 							// Electronic standard units scale the pickup by the feeder's rated
 							// current instead of the breaker rating.
@@ -290,8 +290,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 						}
 						break;
 
-					case TripUnit3VA.ElectronicAdvanced:
-					case TripUnit3VA.ElectronicHighPerformance:
+					case TripUnit3VA.ETU350:
+					case TripUnit3VA.ETU550:
 						{
 							ret = ratedCur3Va * pickupValue;
 						}

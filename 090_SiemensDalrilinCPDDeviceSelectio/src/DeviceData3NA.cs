@@ -19,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			{
 				if (temperature <= 20)
 				{
-					return PmdName.RatedCurrentAt20C;
+					return PmdName.RatedCurrent;
 				}
 
 				if (temperature <= 30)
@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			}
 			else
 			{
-				return PmdName.RatedCurrentAt20C;
+				return PmdName.RatedCurrent;
 			}
 		}
 	}

@@ -24,10 +24,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		/// </summary>
 		public Application3RV GetApplication(string mlfb)
 		{
-			var applicaton3RV = Application3RV.EmptyItem;
+			var applicaton3RV = Application3RV.None;
 			if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Application, ref applicaton3RV))
 			{
-				applicaton3RV = Application3RV.EmptyItem;
+				applicaton3RV = Application3RV.None;
 			}
 
 			return applicaton3RV;

@@ -46,17 +46,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public TripUnitClass3VA GetTripUnitClass(TripUnit3VA tripUnit)
         {
             TripUnitClass3VA tripUnitClass = TripUnitClass3VA.None;
-            // Trip unit values below 100 count as thermal and values from 100 up as magnetic.
+            // Trip unit values below 100 count as thermal and values from 100 up as electronic.
             // Undetected is excluded from the thermal branch but still falls through to the
             // magnetic test, so it is classed by its numeric value.
-            if (tripUnit != TripUnit3VA.Undetected &&
+            if (tripUnit != TripUnit3VA.None &&
                 tripUnit.ToInt() < 100)
             {
                 tripUnitClass = TripUnitClass3VA.Thermal;
             }
             else if (tripUnit.ToInt() >= 100)
             {
-                tripUnitClass = TripUnitClass3VA.Thermal;
+                tripUnitClass = TripUnitClass3VA.Electronic;
             }
 
             return tripUnitClass;
@@ -68,12 +68,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// </summary>        
         public TripUnit3VA GetTripUnit(string mlfb)
         {
-            TripUnit3VA tripUnit = TripUnit3VA.Undetected;
+            TripUnit3VA tripUnit = TripUnit3VA.None;
             // If the master data has no usable value for this order number, the result is reset to
             // Undetected rather than keeping whatever the lookup wrote to the out value.
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TripUnit, out tripUnit))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TripUnit, ref tripUnit))
             {
-                tripUnit = TripUnit3VA.Undetected;
+                tripUnit = TripUnit3VA.None;
             }
 
             return tripUnit;
@@ -106,7 +106,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             Application3VA application = Application3VA.None;
             // A failed lookup yields Undetected, so callers can test for that value instead of
             // handling an error.
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Application, out application))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.Application, ref application))
             {
                 application = Application3VA.None;
             }
@@ -121,7 +121,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             MountingType3VA mountingType = MountingType3VA.None;
             // A failed lookup yields Undetected, the same pattern as the other enum getters.
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.MountingType, out mountingType))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.MountingType, ref mountingType))
             {
                 mountingType = MountingType3VA.None;
             }
@@ -135,7 +135,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public DesignOfHandle3VA GetDesignOfHandle(string mlfb)
         {
             DesignOfHandle3VA designOfHandle = DesignOfHandle3VA.None;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.DesignOfHandle, out designOfHandle))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.DesignOfHandle, ref designOfHandle))
             {
                 designOfHandle = DesignOfHandle3VA.None;
             }
@@ -149,7 +149,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public TripUnitFunction3VA GetTripUnitFunction(string mlfb)
         {
             TripUnitFunction3VA tripUnitFunction = TripUnitFunction3VA.None;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TripUnitFunction, out tripUnitFunction))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.TripUnitFunction, ref tripUnitFunction))
             {
                 tripUnitFunction = TripUnitFunction3VA.None;
             }
@@ -163,7 +163,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public NConductorProtection3VA GetNConductorProtection(string mlfb)
         {
             NConductorProtection3VA nConductorProtection = NConductorProtection3VA.None;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.NConductorProtection, out nConductorProtection))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.NConductorProtection, ref nConductorProtection))
             {
                 nConductorProtection = NConductorProtection3VA.None;
             }
@@ -344,7 +344,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public ConnectionTypeMainCircuit3VA GetConnectionTypeMainCircuit(string mlfb)
         {
             ConnectionTypeMainCircuit3VA conNetTypMainCircuit = ConnectionTypeMainCircuit3VA.None;
-            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.ConnectionTypeMainCircuit, out conNetTypMainCircuit))
+            if (!GetNamedEnumFromPmd(ProductGroup, mlfb, PmdName.ConnectionTypeMainCircuit, ref conNetTypMainCircuit))
             {
                 conNetTypMainCircuit = ConnectionTypeMainCircuit3VA.None;
             }

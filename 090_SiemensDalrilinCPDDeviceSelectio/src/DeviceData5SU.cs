@@ -66,7 +66,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         new() { Mlfb = "5TE6810", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, Color = "yellow", Protection = "SUHUKO", PowerSocketStandard = PowerSocketStandard.TJ11 },
         new() { Mlfb = "5TE6802", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, Version = "Italy" },
         new() { Mlfb = "5TE6803", RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four, PowerSocketStandard = PowerSocketStandard.T12 },
-        new() { Mlfb = "5TE68062CC", RatedCurrent = 16.0, Voltage = 250.0, Pole = Poles.Four, PowerSocketStandard = PowerSocketStandard.CEEChris },
+        new() { Mlfb = "5TE68062CC", RatedCurrent = 16.0, Voltage = 250.0, Pole = Poles.Four, PowerSocketStandard = PowerSocketStandard.Cee },
         new() { RatedCurrent = 16.0, Voltage = 230.0, Pole = Poles.Four },
         };
     }

@@ -197,7 +197,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             double rmsMotorCurrent = ratedMotorCurrent;
 
             if (ratedMotorCurrent > 0 && actualMotorCurrent > 0 &&
-                operatingMode == MotorOperatingMode.ElectronicStandard && startingFactor >= 1 && timeStartup > 0 &&
+                operatingMode == MotorOperatingMode.Continuous && startingFactor >= 1 && timeStartup > 0 &&
                 switchingCycles >= 1 && dutyCycle > 0 && dutyCycle < 100)
             {
                 // timeMotor is the on-time per cycle minus the start time, so the start phase and

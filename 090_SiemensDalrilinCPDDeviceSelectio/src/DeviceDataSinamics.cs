@@ -42,7 +42,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // An MLFB with no assignment table entries stops here with a single reason; the
             // voltage checks below would find nothing.
-            if (GetAssignmentTableEntries(sinamicsMlfb).Count == 0)
+            if (GetAssignmentTableEntries((MlfbRegex)sinamicsMlfb).Count == 0)
             {
                 reasons.AddReason(ReasonNoResult.SinamicsMlfbNotFoundInAssignmentTable, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb);
 
@@ -51,7 +51,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // Checks the device's own rated voltage against the table. A failure adds a reason but
             // the infeed checks still run.
-            if (!IsSupportedByAssignementTable(sinamicsMlfb, infeedStandard, sinamicsVoltage, sinamicsPoleCount))
+            if (!IsSupportedByAssignementTable((MlfbRegex)sinamicsMlfb, infeedStandard, sinamicsVoltage, sinamicsPoleCount))
             {
                 reasons.AddReason(ReasonNoResult.SinamicsConfigurationNotCoveredByAssignmentTable, PmdProductGroup.PmdSinamicsProtDev.GetDescription(), sinamicsMlfb, $"{sinamicsVoltage} V, {sinamicsPoleCount} P");
             }
@@ -59,7 +59,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // The infeed is incompatible when its effective voltage is outside the table ranges,
             // the frequency differs, or the site is higher than the device's or the global maximum
             // altitude.
-            if (!IsSupportedByAssignementTable(sinamicsMlfb, infeedStandard, infeedEffectiveVoltage, sinamicsPoleCount) ||
+            if (!IsSupportedByAssignementTable((MlfbRegex)sinamicsMlfb, infeedStandard, infeedEffectiveVoltage, sinamicsPoleCount) ||
                 sinamicsFrequency != infeedFrequency ||
                 sinamicsAltitude < infeedAltitude || MaximumAltitude < infeedAltitude)
             {
@@ -87,7 +87,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 return reasons;
             }
 
-            var voltagesAndPhaseCounts = GetSupportedVoltagesAndPhaseCounts(sinamicsMlfb, infeedStandard);
+            var voltagesAndPhaseCounts = GetSupportedVoltagesAndPhaseCounts((MlfbRegex)sinamicsMlfb, infeedStandard);
             var found = false;
             // The first voltage/phase pair whose range holds the infeed voltage is enough to
             // accept the device.
@@ -520,7 +520,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         GetNamedEnumFromPmd(PmdProductGroup.Pmd3VA, mlfbWithoutTerm, PmdName.Application, ref application);
                     }
 
-                    if (!diazedApplication || application == Application3VA.Diazed)
+                    if (!diazedApplication || application == Application3VA.SwitchDisconnector)
                     {
                         protDevMlfbs.Add(mlfbWithoutTerm.Replace("-", "", StringComparison.InvariantCulture));
                         internalProtDevEntriesMap.TryAdd(mlfbWithoutTerm, entry);

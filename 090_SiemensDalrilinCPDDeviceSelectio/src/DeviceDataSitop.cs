@@ -163,11 +163,11 @@ public class DeviceDataSitop : BaseDeviceData
     public bool IsTwoPhaseCapable(string sitopMlfb)
     {
         bool res = false;
-        PhasesSitop output = PhasesSitop.SINGLE;
+        PhasesSitop output = PhasesSitop.AC_1;
 
         if (
             GetNamedEnumFromPmd(sitopMlfb, PmdName.PhaseConnections, ref output)
-            && output is PhasesSitop.TWO_PHASE or PhasesSitop.TWO_OR_THREE or PhasesSitop.EXTENDABLE_TO_2_3
+            && output is PhasesSitop.AC_1_2 or PhasesSitop.AC_1_2_3 or PhasesSitop.AC_DC_1_2
         )
         {
             res = true;

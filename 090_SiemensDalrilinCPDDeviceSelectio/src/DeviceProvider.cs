@@ -374,7 +374,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// <param name="mlfb">The MLFB of the PMD product.</param>
         /// <param name="pmdKeys">The Pmd keys for the connection types.</param>
         /// <returns>The feeder connection type.</returns>
-        public ConnectionType GetPmdConnectionType(string mlfb, string[] pmdKeys)
+        public ConnectionType GetPmdConnectionType(string mlfb, params string[] pmdKeys)
         {
             string pmdValue = GetPmdStringValue(mlfb, pmdKeys);
             return PmdValueToConnectionType(pmdValue);

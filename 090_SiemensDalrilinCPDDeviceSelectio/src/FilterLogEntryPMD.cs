@@ -66,7 +66,6 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     case PmdName.RatedCurrentUl:
                     case PmdName.RatedCurrentUlAt480V:
                     case PmdName.RatedCurrentUlAt600V:
-                    case PmdName.RatedCurrentAt20C:
                     case PmdName.RatedCurrentAt30C:
                     case PmdName.RatedCurrentAt35C:
                     case PmdName.RatedCurrentAt40C:

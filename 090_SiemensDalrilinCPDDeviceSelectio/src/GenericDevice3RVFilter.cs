@@ -44,9 +44,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             break;
                         }
 
-                    case ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA:
+                    case ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20:
                         {
-                            FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3RV.FrequentDirectStarting);
+                            FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3RV.MotorProtection);
                             break;
                         }
                 }

@@ -137,7 +137,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             {
 
                                 // Connection Type
-                                IList<ConnectionType> connectionTypes = new List<ConnectionType> {ConnectionType.OppositeBranchPointConnection, ConnectionType.ThreePhaseLoopConnection};
+                                IList<ConnectionType> connectionTypes = new List<ConnectionType> {ConnectionType.ScrewTerminal, ConnectionType.SpringTypeTerminal};
                                 if (thisInputArs.ConnectionType != 0)
                                 {
                                     connectionTypes = new[] { thisInputArs.ConnectionType };
@@ -254,9 +254,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // ConnectionType
                 ConnectionTypeMainCircuit3VA connectionType = 
-                    feederArgs.ConnectionType == ConnectionType.ThreePhaseLoopConnection
-                        ? ConnectionTypeMainCircuit3VA.Contacting3VAPhasedOut
-                        : ConnectionTypeMainCircuit3VA.Contacting3VA;
+                    feederArgs.ConnectionType == ConnectionType.SpringTypeTerminal
+                        ? ConnectionTypeMainCircuit3VA.SpringTypeTerminal
+                        : ConnectionTypeMainCircuit3VA.ScrewConnection;
                 if (validFilterResult.ConnectionTypeMainCircuit != connectionType)
                 {
                     hasValidResult = false;

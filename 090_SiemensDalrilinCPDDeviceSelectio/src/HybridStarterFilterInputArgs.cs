@@ -34,7 +34,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         public HybridStarterFilterInputArgs() : base()
         {
-            TrippingClass = TrippingCharacteristicClass.TripClass5;
+            TrippingClass = TrippingCharacteristicClass.B;
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ public class FeederDeviceFilterInputArgs : StandardInputArgs
 {
     public FeederDeviceFilterInputArgs()
     {
-        TrippingClass = TrippingCharacteristicClass.CLASS_10;
+        TrippingClass = TrippingCharacteristicClass.C;
     }
 
     public KindOfLoad KindOfLoad { get; set; }

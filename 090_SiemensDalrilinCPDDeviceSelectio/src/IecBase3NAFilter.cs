@@ -67,7 +67,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			IDeviceFilterResult result = new Base3NAFilterResult(mlfb, args.TemperatureInsidePanel);
 
 			// One fuse is counted per pole, so a three-pole feeder yields a device count of three.
-			result.DeviceCount = args.Poles.GetNumberOfPoles();
+			result.DeviceCount = BaseDeviceData.GetNumberOfPoles(args.Poles);
 			return result;
 		}
 

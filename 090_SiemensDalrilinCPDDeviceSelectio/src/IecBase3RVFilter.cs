@@ -36,7 +36,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (inputArgs is FeederDeviceFilterInputArgs args)
 			{
 				// Motor starter protectors without an explicit search space use the 3RV20 pattern.
-				if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA)
+				if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20)
 				{
 					if (mlfbSearchSpace != null)
 						MlfbHandler.SearchSpace = mlfbSearchSpace;
@@ -137,12 +137,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				}
 				else
 				{
-					if (inputArgs.ProtectionDeviceType.IsMotorStarterProtector())
+					if (BaseDeviceData.IsMotorStarterProtector(inputArgs.ProtectionDeviceType))
 					{
 						// Keeps devices whose setting range contains the rated current: maximum
 						// setting at or above it, minimum at or below it.
-						FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
-						FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
+						FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
+						FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
 
 						// A custom predicate receives the rated current and panel temperature to
 						// check the current-rating attribute.
@@ -164,7 +164,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				FilterHandler.AddString(PmdName.TripClass, PmdCompareCondition.Equal, "CLASS 10");
 
 				// Any connection type other than Feeder1AC is mapped to the 2AC variant.
-				ConnectionTypeMainCircuit3VA connectionType = (inputArgs.ConnectionType == ConnectionType.Feeder1AC) ? ConnectionTypeMainCircuit3VA.Feeder_1AC : ConnectionTypeMainCircuit3VA.Feeder_2AC;
+				ConnectionTypeMainCircuit3VA connectionType = (inputArgs.ConnectionType == ConnectionType.ScrewTerminal) ? ConnectionTypeMainCircuit3VA.ScrewConnection : ConnectionTypeMainCircuit3VA.SpringTypeTerminal;
 				FilterHandler.AddEnum(PmdName.ConnectionTypeMainCircuit, PmdCompareCondition.Equal, connectionType);
 
 				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);

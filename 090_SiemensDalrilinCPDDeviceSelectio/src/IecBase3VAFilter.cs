@@ -38,11 +38,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					// unknown classes accept both 3VA1 and 3VA2.
 					switch (m_DeviceData3VA.GetTripUnitClass(args.TripUnit))
 					{
-						case TripUnitClass3VA.Basic1_1_TripUnits:
+						case TripUnitClass3VA.Thermal:
 							MlfbHandler.Set(Services, "^3VA1.*0AA0$");
 							break;
 
-						case TripUnitClass3VA.Standard2_3_TripUnits:
+						case TripUnitClass3VA.Electronic:
 							MlfbHandler.Set(Services, "^3VA2.*0AA0$");
 							break;
 
@@ -101,7 +101,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				// input.
 				FilterHandler.AddEnum(PmdName.TripUnit, PmdCompareCondition.Equal, inputArgs.TripUnit, inputArgs.EmptyArgs.Contains(ParameterName.TripUnit3VA));
 
-				FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, inputArgs.Poles.GetNumberOfPoles());
+				FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
 
 				// breaking capacity
 				IList<PmdName> ratedOperationalCurrentPmdList = m_DeviceData3VA.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
@@ -132,7 +132,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted);
 
-				FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.Standard_painted);
+				FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.Toggle);
 
 				// ambient temperature
 				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);

@@ -136,7 +136,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 
 				//filter RcboAccessories (EP: Bauform)
-				FilterHandler.AddEnum(PmdName.ProductVariantRcbo, PmdCompareCondition.NotContains, new List<Enum> { ProductVariantRcbo.PluggableWithLoadSide, ProductVariantRcbo.PluggableWithLineSide });
+				FilterHandler.AddEnum(PmdName.ProductVariantRcbo, PmdCompareCondition.NotContains, new List<Enum> { ProductVariantRcbo.NTail, ProductVariantRcbo.PigTail });
 
 				// search for mlfbs if all filters could be applied successfully (=> no internal errors)
 				if (!filterLog.FailureReasons.HasFailureReason)

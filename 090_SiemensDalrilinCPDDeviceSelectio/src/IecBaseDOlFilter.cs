@@ -160,7 +160,7 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
 
     private void AddStartTypeFilter(IecDeviceSelectorInputArgs inputArgs)
     {
-        if (inputArgs.StartType == StartType.Direct || inputArgs.StartType == StartType.Stuffed)
+        if (inputArgs.StartType == StartType.Direct || inputArgs.StartType == StartType.Reversing)
         {
             FilterHandler.AddString(PmdName.MasterTableStart, PmdCompareCondition.Equal, m_StartCompareValue);
             FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableSwitchingDevice, PmdCompareCondition.StartsWith, Constants.ContactorMlfbStart, "^");
@@ -205,7 +205,7 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         if (inputArgs.OverloadProtection == CpdOverloadProtection.None)
         {
             // An empty catalogue value marks feeders without an overload device.
-            FilterHandler.AddStringSpecialCharacter(PmdName.MasterTableOverloadRelay, PmdCompareCondition.Equal, string.Empty);
+            FilterHandler.AddString(PmdName.MasterTableOverloadRelay, PmdCompareCondition.Equal, string.Empty);
         }
         else if (inputArgs.OverloadProtection == CpdOverloadProtection.ThermalOverloadRelay)
         {
@@ -243,11 +243,11 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         if (inputArgs.ProtectionType == ProtectionType.IsolatorFeeder)
         {
             // Isolator feeders have no heat-sink entry, and heat-sink feeders have one.
-            FilterHandler.AddStringSpecialCharacter(PmdName.IEC_FEEDER_Dalrilin_HeatSink, PmdCompareCondition.Equal, string.Empty);
+            FilterHandler.AddString(PmdName.IEC_FEEDER_Dalrilin_HeatSink, PmdCompareCondition.Equal, string.Empty);
         }
         else if (inputArgs.ProtectionType == ProtectionType.HeatsinkFeeder)
         {
-            FilterHandler.AddStringSpecialCharacter(PmdName.IEC_FEEDER_Dalrilin_HeatSink, PmdCompareCondition.NotEqual, string.Empty);
+            FilterHandler.AddString(PmdName.IEC_FEEDER_Dalrilin_HeatSink, PmdCompareCondition.NotEqual, string.Empty);
         }
     }
     private void AddShortCircuitBreakingCapacity(IecDeviceSelectorInputArgs inputArgs)

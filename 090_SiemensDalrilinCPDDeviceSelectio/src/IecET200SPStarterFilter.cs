@@ -120,7 +120,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // The switching-cycle limit is only calculated for reversing start operation; all
             // other modes keep 1.
-            if (iecFeederInputArgs.OperatingMode == MotorOperatingMode.StartReverse)
+            if (iecFeederInputArgs.OperatingMode == MotorOperatingMode.Periodic)
             {
                 result.MaximalSwitchingsPerHour = DeviceDataET200SPStarter.GetMaximumSwitchingCycles(iecFeederInputArgs.RatedCurrent, iecFeederInputArgs.CurrentInRunningApp, 
                     iecFeederInputArgs.MotorStartingFactor, iecFeederInputArgs.MotorStartupTime, iecFeederInputArgs.SwitchCyclesPerHour, iecFeederInputArgs.MotorOnPerCycleInPercent, result.RatedCurrent);

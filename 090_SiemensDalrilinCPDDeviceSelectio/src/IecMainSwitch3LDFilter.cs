@@ -97,13 +97,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.Filters = new List<IFilterCriteria>();
                 const bool invert = false;
 
-                FilterHandler.AddInt(PmdDataLib.Common.PmdName.NumberOfPoles, PmdCompareCondition.Equal, inputArgs.Poles.GetNumberOfPoles(), invert);
+                FilterHandler.AddInt(PmdDataLib.Common.PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles), invert);
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.TypeOfSwitch, PmdCompareCondition.Equal, inputArgs.SwitchType, invert);
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.ColorOfOperator, PmdCompareCondition.Equal, inputArgs.Color, invert);
                 // The short circuit current is truncated to an integer before comparison.
                 FilterHandler.AddInt(PmdDataLib.Common.PmdName.ShortTimeWithstandCurrent, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole, invert);
-                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingOfHandle, PmdCompareCondition.Contains, new List<Enum> { MountingOfHandle3LD.Left, MountingOfHandle3LD.Right });
-                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.Application, PmdCompareCondition.Contains, new List<Enum> { Application3LD.Outgoing, Application3LD.Incoming });
+                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingOfHandle, PmdCompareCondition.Contains, new List<Enum> { MountingOfHandle3LD.FourHole, MountingOfHandle3LD.CenterHole });
+                FilterHandler.AddEnum(PmdDataLib.Common.PmdName.Application, PmdCompareCondition.Contains, new List<Enum> { Application3LD.MainSwitch, Application3LD.Switch });
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingType, PmdCompareCondition.Equal, MountingType3LD.FixedMounted, invert);
                 FilterHandler.AddString(PmdDataLib.Common.PmdName.SpecialProductFeatures, PmdCompareCondition.EmptyOrNoDataOrEqual, "");
                 FilterHandler.AddBool(PmdDataLib.Common.PmdName.SuitableAsMainswitch, PmdCompareCondition.Equal, true);

@@ -94,7 +94,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     polesValues = new[] { template.Poles };
                 }
 
-                IList<SwitchType3LD> switchValues = new List<SwitchType3LD>() { SwitchType3LD.Switch, SwitchType3LD.Disconnector };
+                IList<SwitchType3LD> switchValues = new List<SwitchType3LD>() { SwitchType3LD.FrontMounted, SwitchType3LD.FloorMountingDirectDrive };
                 if (template.SwitchType != SwitchType3LD.None)
                 {
                     switchValues = new[] { template.SwitchType };
@@ -208,12 +208,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // rail are accepted; the prefix check ignores case.
                 if (!filterResult.Mlfb.StartsWith("3LD2", StringComparison.InvariantCultureIgnoreCase) ||
                     (filterResult.Application != Application3LD.MainSwitch && filterResult.Application != Application3LD.MainSwitch) ||
-                    !filterResult.SuitableForMainSwitch || !filterResult.SpecialProductFeatures.IsNullOrEmpty() || filterResult.MountingType != MountingType3LD.TopHatRail)
+                    !filterResult.SuitableForMainSwitch || !filterResult.SpecialProductFeatures.IsNullOrEmpty() || filterResult.MountingType != MountingType3LD.FixedMounted)
                 {
                     testResult = false;
                 }
                 if (filterResult.SwitchType != args.SwitchType ||
-                    filterResult.SwitchType != SwitchType3LD.Switch && filterResult.SwitchType != SwitchType3LD.Disconnector)
+                    filterResult.SwitchType != SwitchType3LD.FrontMounted && filterResult.SwitchType != SwitchType3LD.FloorMountingDirectDrive)
                 {
                     testResult = false;
                 }
@@ -231,12 +231,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     testResult = false;
                 }
-                if (filterResult.DesignOfHandle != DesignOfHandle3LD.DirectOn && filterResult.DesignOfHandle != DesignOfHandle3LD.Rotary)
+                if (filterResult.DesignOfHandle != DesignOfHandle3LD.Knob && filterResult.DesignOfHandle != DesignOfHandle3LD.Rotary)
                 {
                     testResult = false;
                 }
 
-                if (filterResult.MountingOfHandle != MountingOfHandle3LD.Left && filterResult.MountingOfHandle != MountingOfHandle3LD.Right)
+                if (filterResult.MountingOfHandle != MountingOfHandle3LD.FourHole && filterResult.MountingOfHandle != MountingOfHandle3LD.CenterHole)
                 {
                     testResult = false;
                 }

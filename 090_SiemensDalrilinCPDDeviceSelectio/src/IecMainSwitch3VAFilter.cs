@@ -143,7 +143,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					}
 				}
 				
-				FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.Cable);
+				FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.SystemProtection);
 				FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted);
 				FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.None);
 				// The device's permitted inner temperature must be at least the panel temperature,

@@ -151,7 +151,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 			if (Do3VA1)
 			{
-				if (iecInputArgs.TripUnit == TripUnit3VA.ThermalMagneticMccbFitsLimit125)
+				if (iecInputArgs.TripUnit == TripUnit3VA.TM110M)
 				{
 					// 3VA1116
 					if (iecInputArgs.RatedCurrent > 160 ||
@@ -176,7 +176,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					}
 				}
 
-				if (iecInputArgs.TripUnit == TripUnit3VA.ThermalMagneticMccbFitsLimit250)
+				if (iecInputArgs.TripUnit == TripUnit3VA.TM120M)
 				{
 					// 3VA1325
 					if (iecInputArgs.RatedCurrent > 630 ||
@@ -196,7 +196,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 				}
 
-				if (iecInputArgs.TripUnit == TripUnit3VA.ThermalMagneticMccbFitsLimit420)
+				if (iecInputArgs.TripUnit == TripUnit3VA.TM230)
 				{// 3VA1463-QF42-0AA0
 					if (iecInputArgs.TemperatureInsidePanel > 50 && iecInputArgs.RatedCurrent > 975)
 					{
@@ -216,7 +216,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					shouldWork = false;
 				}
 
-				if (iecInputArgs.TripUnit == TripUnit3VA.ElectronicFullLoadCurrentRange12_50)
+				if (iecInputArgs.TripUnit == TripUnit3VA.ETU350M)
 				{
 					if (((int)iecInputArgs.Voltage > 240 && iecInputArgs.Ikmax3Pole > 150000) ||
 						((int)iecInputArgs.Voltage > 500 && iecInputArgs.Ikmax3Pole > 35000))
@@ -225,7 +225,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					}
 				}
 
-				if (iecInputArgs.TripUnit == TripUnit3VA.ElectronicFullLoadCurrentRange75_160)
+				if (iecInputArgs.TripUnit == TripUnit3VA.ETU550M)
 				{
 					// 3VA2150
 					if ((iecInputArgs.TemperatureInsidePanel > 60 && iecInputArgs.RatedCurrent > 500) ||
@@ -238,7 +238,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					}
 				}
 
-				if (iecInputArgs.TripUnit == TripUnit3VA.ElectronicFullLoadCurrentRange100_1250)
+				if (iecInputArgs.TripUnit == TripUnit3VA.ETU860M)
 				{
 					if (iecInputArgs.RatedCurrent > 630 ||
 						((int)iecInputArgs.Voltage > 240 && iecInputArgs.Ikmax3Pole > 150000))

@@ -30,11 +30,11 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
         {
             // Tripping classes other than B or C, and residual current types other than AC or
             // universal, return an empty list without a logged reason.
-            if (inputArgs.TrippingClass == TrippingCharacteristicClass.B ||
-                inputArgs.TrippingClass == TrippingCharacteristicClass.C)
+            if (inputArgs.TrippingClass is TrippingCharacteristicClass.B ||
+                inputArgs.TrippingClass is TrippingCharacteristicClass.C)
             {
                 if (inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.AC ||
-                    inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.Universal)
+                    inputArgs.ResidualCurrentTypeRcbo == ResidualCurrentTypeRcbo.B)
                 {
                     // Replaces any filters left from an earlier call, so criteria from one
                     // selection do not carry into the next.
@@ -42,7 +42,7 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
 
                     // Only 400 V is supported; other voltages log a reason and return an empty
                     // list.
-                    if (inputArgs.Voltage != NetVoltage.Volt400)
+                    if (inputArgs.Voltage?.EffectiveVoltage != 400)
                     {
                         var voltage = inputArgs.Voltage.EffectiveVoltage;
                         filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup,
@@ -52,10 +52,10 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
                     }
                     else
                     {
-                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, MinIcnForIcn, optional: false);
-                        FilterHandler.AddDouble(PmdName.TripFaultCurrent, PmdCompareCondition.Equal, FaultCurrentForPowerSockets, optional: false);
-                        FilterHandler.AddDouble(PmdName.RatedCurrent, PmdCompareCondition.SmallerOrEqual, MaxCurrentPowerSocket5TE, optional: false);
-                        FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, optional: false);
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, MinIcnForIcn, ignore: false);
+                        FilterHandler.AddDouble(PmdName.TripFaultCurrent, PmdCompareCondition.Equal, FaultCurrentForPowerSockets, ignore: false);
+                        FilterHandler.AddDouble(PmdName.RatedCurrent, PmdCompareCondition.SmallerOrEqual, MaxCurrentPowerSocket5TE, ignore: false);
+                        FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, ignore: false);
 
                         // filterLog is replaced by the one from the base filter, so only that log
                         // is returned.

@@ -35,7 +35,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -50,7 +50,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -65,7 +65,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -80,7 +80,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -95,7 +95,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -110,7 +110,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -125,7 +125,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -140,7 +140,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -155,7 +155,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -170,7 +170,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -185,7 +185,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -200,7 +200,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -215,7 +215,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -230,7 +230,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -245,7 +245,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -260,7 +260,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.None,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -275,7 +275,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.Fuse_gG,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -320,7 +320,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class20,
+                    TrippingClass = TrippingCharacteristicClass.D,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -335,7 +335,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2MccbMasterCircuitBreaker,
+                    TrippingClass = TrippingCharacteristicClass.F2,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -350,7 +350,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Mccb,
+                    TrippingClass = TrippingCharacteristicClass.F1,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -365,7 +365,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.None
                 },
                 new PowerSocketFilterInputArgs
@@ -380,7 +380,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
                 new PowerSocketFilterInputArgs
@@ -395,7 +395,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.B
                 },
                 new PowerSocketFilterInputArgs
@@ -410,8 +410,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
-                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.ANotBlocking
+                    TrippingClass = TrippingCharacteristicClass.B,
+                    ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.F
                 }
             };
 
@@ -433,7 +433,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     InstallationAltitude = 1000,
                     KindOfLoad = KindOfLoad.AC3_Motors,
                     ProtectionDeviceType = ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
-                    TrippingClass = TrippingCharacteristicClass.Class2,
+                    TrippingClass = TrippingCharacteristicClass.B,
                     ResidualCurrentTypeRcbo = ResidualCurrentTypeRcbo.A
                 },
             };
@@ -536,7 +536,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             {
                                 IList<TrippingCharacteristicClass>
                                     tripClasses = new List<TrippingCharacteristicClass>
-                                        { TrippingCharacteristicClass.Class2, TrippingCharacteristicClass.Class10 };
+                                        { TrippingCharacteristicClass.B, TrippingCharacteristicClass.C };
                                 // The template's trip class is used alone unless it is None, in
                                 // which case Class2 and Class10 are both swept. The result must
                                 // later match the requested class exactly.

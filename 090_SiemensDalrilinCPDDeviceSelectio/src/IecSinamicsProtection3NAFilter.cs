@@ -88,9 +88,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     }
                     // MlfbHandler.SearchSpace is set only for the 3NA type; for any other type the
                     // space left from an earlier call is checked below.
-                    if (args.ProtectionDeviceType == Common.ProtectionDeviceType._3NA)
+                    if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Fuse_3NA)
                     {
-                        MlfbHandler.SearchSpace = deviceData.CreateProtectionDeviceSearchSpace(args.SinamicsMlfb, new MlfbRegex("^3NA.*"),
+                        MlfbHandler.SearchSpace = deviceData.CreateProtectionDeviceSearchSpace((MlfbRegex)args.SinamicsMlfb, new MlfbRegex("^3NA.*"),
                             args.Standard, args.Poles, args.Ikmax3Pole, args.Ikmax1Pole, args.Voltage, args.RatedCurrent, DoUnitTest,
                             Services, out searchSpaceProtectionDevice);
                     }

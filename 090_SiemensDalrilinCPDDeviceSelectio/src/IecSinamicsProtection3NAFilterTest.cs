@@ -1143,7 +1143,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // BaseInputArgs is a class type. The setting therefore applies to every case built
                 // from that template and stays set after this call. Only direct connections are
                 // covered by this test.
-                sinaProtectionInput.ConnectionType = ConnectionType.Direct; //only for direct connections
+                sinaProtectionInput.ConnectionType = ConnectionType.ScrewTerminal; //only for direct connections
             }
 
             // Both preset lists go to the base overload together with the shared dictionary and

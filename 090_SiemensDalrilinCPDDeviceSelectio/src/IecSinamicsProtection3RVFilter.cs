@@ -204,12 +204,11 @@ public class IecSinamicsProtection3RVFilter : IecBase3RVFilter
 
             // Only these two connection types are mapped. FourMainTerminals becomes
             // FourJumperClosed, and the other becomes TwoJumperClosed.
-            if (inputArgs.ConnectionType is ConnectionType.TwoMainTerminalsAndTwoJumpers or ConnectionType
-                    .FourMainTerminals)
+            if (inputArgs.ConnectionType is ConnectionType.SpringTypeTerminal or ConnectionType.ScrewTerminal)
             {
-                var feederConType = inputArgs.ConnectionType == ConnectionType.FourMainTerminals
-                    ? ConnectionTypeMainCircuit3VA.FourJumperClosed
-                    : ConnectionTypeMainCircuit3VA.TwoJumperClosed;
+                var feederConType = inputArgs.ConnectionType == ConnectionType.ScrewTerminal
+                    ? ConnectionTypeMainCircuit3VA.ScrewConnection
+                    : ConnectionTypeMainCircuit3VA.SpringTypeTerminal;
 
 
                 FilterHandler.AddEnum(PmdName.ConnectionTypeMainCircuit, PmdCompareCondition.Equal,

@@ -32,7 +32,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             DoUnitTest = doUnitTest;
             ResultTemplate = new Base3VAFilterResult("");
             if (inputArgsTemplate is SinamicsProtectionFilterInputArgs)
-                ((SinamicsProtectionFilterInputArgs)inputArgsTemplate).Voltage = (NetVoltage)new IecNetVoltage(0);
+                ((SinamicsProtectionFilterInputArgs)inputArgsTemplate).Voltage = (BaseNetVoltage)new IecNetVoltage(0);
             CheckAllInputCombinations(services, inputArgsTemplate, "IecSinamicsProtection3VA");
             WriteSearchedSinamics("IecSinamicsProtection3VA", ref m_IecVfdTo3VAs);
         }
@@ -43,7 +43,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
           out int boundaryOk)
         {
             if (inputArgsTemplate is SinamicsProtectionFilterInputArgs)
-                ((SinamicsProtectionFilterInputArgs)inputArgsTemplate).ConnectionType = ConnectionType.Star;
+                ((SinamicsProtectionFilterInputArgs)inputArgsTemplate).ConnectionType = ConnectionType.ScrewTerminal;
             return CreateTestData(inputArgsTemplate, FailTestData, OkTestData, ref m_IecVfdTo3VAs, new string[1]
             {
                 "^3VA"

@@ -168,8 +168,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 // ConnectionMainCircuit
-                ConnectionTypeMainCircuit3VA pmdValueConnectionType = inputArgs.ConnectionType == Cyravex.Plugin.Product.LoadFeeder.ConnectionType.Connected ?
-                    ConnectionTypeMainCircuit3VA.Rear : ConnectionTypeMainCircuit3VA.Front;
+                ConnectionTypeMainCircuit3VA pmdValueConnectionType = inputArgs.ConnectionType == Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewTerminal ?
+                    ConnectionTypeMainCircuit3VA.ScrewConnection : ConnectionTypeMainCircuit3VA.SpringTypeTerminal;
 
                 // Connected maps to rear connection and every other connection type to front; the
                 // test maps it the same way and must stay in step.

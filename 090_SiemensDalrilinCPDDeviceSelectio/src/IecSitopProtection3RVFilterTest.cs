@@ -97,7 +97,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             {
                                 // A ConnectionType of 0 is treated as unset.
                                 IList<ConnectionType> connectionTypes = sitopProtectionInputs.ConnectionType == 0
-                                    ? [ConnectionType.Plugged, ConnectionType.Connected]
+                                    ? [ConnectionType.SpringTypeTerminal, ConnectionType.ScrewTerminal]
                                     : [sitopProtectionInputs.ConnectionType];
                                 foreach (ConnectionType connectionType in connectionTypes)
                                 {
@@ -214,8 +214,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 // This must use the same Connected-to-Rear mapping as the filter, or every result
                 // would fail the check.
-                var connectionTypeFromFilterInputs = args.ConnectionType == ConnectionType.Connected
-                    ? ConnectionTypeMainCircuit3VA.Rear : ConnectionTypeMainCircuit3VA.Front;
+                var connectionTypeFromFilterInputs = args.ConnectionType == ConnectionType.ScrewTerminal
+                    ? ConnectionTypeMainCircuit3VA.ScrewConnection : ConnectionTypeMainCircuit3VA.SpringTypeTerminal;
 
                 // Check whether result has sufficient connection type
                 if (filterResult.ConnectionTypeMainCircuit != connectionTypeFromFilterInputs)

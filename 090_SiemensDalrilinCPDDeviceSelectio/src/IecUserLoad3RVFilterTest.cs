@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // The test case name follows the protection type: motor starter protector or circuit
             // breaker.
-            string tcName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA ? "IecUserLoad3RV20_MSP" : "IecUserLoad3RV23_CB";
+            string tcName = ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20 ? "IecUserLoad3RV20_MSP" : "IecUserLoad3RV23_CB";
             CheckAllInputCombinations(services, inputArgsTemplate, tcName);
         }
 

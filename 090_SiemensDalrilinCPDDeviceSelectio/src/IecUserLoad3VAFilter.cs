@@ -112,14 +112,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // contains the rated current. For 25 A, a device with min 20 and max 32
                     // matches. The property names are compared inverted against the value, so the
                     // order of these conditions follows the data columns as they stand.
-                    FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.ContactorControlled);
-                    FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
-                    FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
+                    FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.MotorProtection);
+                    FilterHandler.AddDouble(PmdName.OverloadCurrentMin, PmdCompareCondition.SmallerOrEqual, inputArgs.RatedCurrent);
+                    FilterHandler.AddDouble(PmdName.OverloadCurrentMax, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
                     FilterHandler.AddDouble(pmdNameForRatedCurrent, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent);
                 }
                 else
                 {
-                    FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.BreakerControlled);
+                    FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.StarterProtection);
                     // Circuit breakers take only the smallest rated current that is not below the
                     // requested one. For example, with 100 A requested and 100/125 A available,
                     // only 100 A is kept.

@@ -77,10 +77,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                 {
                                     IList<TrippingCharacteristicClass> allTripClasses = new List<TrippingCharacteristicClass>
                                 {
-                                    TrippingCharacteristicClass.Class1,
-                                    TrippingCharacteristicClass.Class2,
-                                    TrippingCharacteristicClass.Class3,
-                                    TrippingCharacteristicClass.Class4
+                                    TrippingCharacteristicClass.A,
+                                    TrippingCharacteristicClass.B,
+                                    TrippingCharacteristicClass.C,
+                                    TrippingCharacteristicClass.D
                                     };
                                     // TrippingClass is cast, so a template value of Any expands to
                                     // all four classes.

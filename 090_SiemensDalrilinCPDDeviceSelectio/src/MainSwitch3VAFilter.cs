@@ -79,12 +79,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				// every other type.
 				bool isEasyX = (connectionX == ConnectionTypeMainCircuit3VA.ScrewConnection) ||
 				               (connectionX == ConnectionTypeMainCircuit3VA.SpringTypeTerminal) ||
-				               (connectionX == ConnectionTypeMainCircuit3VA.EasyBusLinkInterface) ||
-				               (connectionX == ConnectionTypeMainCircuit3VA.Visible);
+				               (connectionX == ConnectionTypeMainCircuit3VA.BusbarConnection) ||
+				               (connectionX == ConnectionTypeMainCircuit3VA.BoxTerminal);
 				bool isEasyY = (connectionY == ConnectionTypeMainCircuit3VA.ScrewConnection) ||
 				               (connectionY == ConnectionTypeMainCircuit3VA.SpringTypeTerminal) ||
-				               (connectionY == ConnectionTypeMainCircuit3VA.EasyBusLinkInterface) ||
-				               (connectionY == ConnectionTypeMainCircuit3VA.Visible);
+				               (connectionY == ConnectionTypeMainCircuit3VA.BusbarConnection) ||
+				               (connectionY == ConnectionTypeMainCircuit3VA.BoxTerminal);
 
 				if (isEasyX != isEasyY)
 				{

@@ -215,7 +215,7 @@ public static class MainSwitchHelper
                     result = feederFuse.FuseCurrent.AsDouble();
                 }
             }
-            else if (feeder.ProtectionType == ProtectionType.ShortCircuitProtection &&
+            else if (feeder.ProtectionType == ProtectionType.Fuseless &&
                 feeder.ShortCircuitProtectionDevice is not null)
             {
                 var mlfb = feeder.ShortCircuitProtectionDevice.OrderNumber;
@@ -257,7 +257,7 @@ public static class MainSwitchHelper
         {
             // Only MCS and ITCB switches give a value; other types leave 0, which makes
             // GetFeederConductorMinimumAmpacityUl return 0.
-            result = m_DeviceData3VA.GetRatedCurrent(mlfb.MlfbStringWithoutDashes, classCode: 40, derate: false);
+            result = m_DeviceData3VA.GetRatedCurrent(mlfb.MlfbStringWithoutDashes, temperature: 40, useTemperatureDependendCurrent: false);
         }
 
         // below requirements would be respected: of the motor load
@@ -292,7 +292,7 @@ public static class MainSwitchHelper
             {
                 case "3VA1":
                 case "3VA2":
-                    result = MainSwitchType.Ends;
+                    result = MainSwitchType.Iec3VA;
                     break;
 
                 case "3LD2":
@@ -625,7 +625,7 @@ public static class MainSwitchHelper
             else
             {
                 result = load.LoadType == CpdElectricalLoadType.MotorDirectlySwitched ||
-                         load.LoadType == CpdElectricalLoadType.MotorWithDalMarking ||
+                         load.LoadType == CpdElectricalLoadType.MotorSoftStarted ||
                          load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled;
             }
         }

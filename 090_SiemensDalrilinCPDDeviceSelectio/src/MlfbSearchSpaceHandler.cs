@@ -114,7 +114,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // step later leaves untouched.
             if (mlfbRegex == "Export_IEC" || mlfbRegex == "Export_UL")
             {
-                this.SearchSpace = PmdHelper.GetPmdMlfbs(mlfbRegex, true);
+                this.SearchSpace = PmdHelper.GetPmdMlfbs(mlfbRegex, true).ToList();
             }
             else
             {
@@ -143,7 +143,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
                 else if (this.DoUnitTest || useCpdPmdMlfb)
                 {
-                    this.SearchSpace = PmdHelper.GetPmdMlfbs(mlfbRegex);
+                    this.SearchSpace = PmdHelper.GetPmdMlfbs(mlfbRegex).ToList();
                 }
             }
         }

@@ -19,7 +19,7 @@ public class OverloadRelayProvider(string mlfbRegex, ICpdBackendServiceContainer
     /// </summary>
     public override IList<ComplementedMlfb> ComplementMlfb(IDeviceSelectorInputArgs? inputArgs)
     {
-        var controlVoltageType = Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.GeneralSuppliedViaExternalCircuit;
+        var controlVoltageType = Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.DC;
         double controlVoltage = 0;
         var frequency = 0;
         ConnectionType connectionType = default;
@@ -140,7 +140,7 @@ public class OverloadRelayProvider(string mlfbRegex, ICpdBackendServiceContainer
         articleControlVoltage = new ControlVoltageCapability();
         // Thermal relays read no control voltage data. They always report supply via an external
         // circuit and no voltage ranges.
-        articleControlVoltage.ControlSupplyVoltageType = Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.GeneralSuppliedViaExternalCircuit;
+        articleControlVoltage.ControlSupplyVoltageType = Siemens.Dalrilin.CableDimensioning.Common.ControlSupplyVoltageType.DC;
         
         articleDeviceSize = GetPmdDalrilinDeviceSize(mlfb, OverloadRelayProvider.PmdKey3RUDeviceSize);
     }
@@ -171,21 +171,21 @@ public class OverloadRelayProvider(string mlfbRegex, ICpdBackendServiceContainer
         // The article number is upper-cased before comparison, so the prefix constant must be
         // upper case to match. A leading "^" is also accepted, so a regex-anchored article string
         // still qualifies.
-        return !string.IsNullOrEmpty(mlfb) && (mlfb.ToUpperInvariant().StartsWith("^" + Common.Constants.ThermalOverloadRelayMlfbStart,
-            StringComparison.InvariantCulture) || mlfb.ToUpperInvariant().StartsWith(Common.Constants.ThermalOverloadRelayMlfbStart,
+        return !string.IsNullOrEmpty(mlfb) && (mlfb.ToUpperInvariant().StartsWith("^" + Siemens.Dalrilin.CPD.Common.Constants.ThermalOverloadRelayMlfbStart,
+            StringComparison.InvariantCulture) || mlfb.ToUpperInvariant().StartsWith(Siemens.Dalrilin.CPD.Common.Constants.ThermalOverloadRelayMlfbStart,
             StringComparison.InvariantCulture));
     }
     
     public static bool IsElectronicOverloadRelay(string mlfb)
     {
         return !string.IsNullOrEmpty(mlfb)
-               && (mlfb.ToUpperInvariant().StartsWith("^"+Common.Constants.ElectronicOverloadRelayMlfbStart, StringComparison.InvariantCulture)
-                || mlfb.ToUpperInvariant().StartsWith(Common.Constants.ElectronicOverloadRelayMlfbStart, StringComparison.InvariantCulture));
+               && (mlfb.ToUpperInvariant().StartsWith("^"+Siemens.Dalrilin.CPD.Common.Constants.ElectronicOverloadRelayMlfbStart, StringComparison.InvariantCulture)
+                || mlfb.ToUpperInvariant().StartsWith(Siemens.Dalrilin.CPD.Common.Constants.ElectronicOverloadRelayMlfbStart, StringComparison.InvariantCulture));
     }
 
     public static bool IsElectronicOverloadRelayTransformer(string mlfb)
     {
         // Empty or null gives false. Matching ignores case.
-        return !string.IsNullOrEmpty(mlfb) && Regex.IsMatch(mlfb, Common.Constants.ElectronicOverloadRelayTransformerRegex, RegexOptions.IgnoreCase);   
+        return !string.IsNullOrEmpty(mlfb) && Regex.IsMatch(mlfb, Siemens.Dalrilin.CPD.Common.Constants.ElectronicOverloadRelayTransformerRegex, RegexOptions.IgnoreCase);   
     }
 }

@@ -48,8 +48,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // A plain Cm request is widened to CmOrXi, so Cm also keeps only modules that match
             // the old current-measuring pattern.
-            var overloadProtection = inputArgs.OverloadProtection == CpdOverloadProtection.Cm
-                ? CpdOverloadProtection.CmOrXi
+            var overloadProtection = inputArgs.OverloadProtection == CpdOverloadProtection.SimocodeProV
+                ? CpdOverloadProtection.SimocodePro
                 : inputArgs.OverloadProtection;
             var controlVoltageType = inputArgs.ControlCircuitVoltageType;
             var controlVoltage = inputArgs.ControlCircuitVoltage;
@@ -78,7 +78,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // Drops everything that is not a current-measuring module. Under CmOrXi, newer
                 // module types are dropped too.
                 if (!IsCurrentMeasureModule(articleIsCmRegexes[i])
-                    || ((overloadProtection == CpdOverloadProtection.CmOrXi)
+                    || ((overloadProtection == CpdOverloadProtection.SimocodePro)
                         && !IsOldCurrentMeasureModule(articleIsCmRegexes[i])))
                 {
                     articleIsCmRegexes.RemoveAt(i);
@@ -112,7 +112,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // stay on Pro S.
                 var articleIsBaseRegexes = Constants.SimocodeProSBaseUnitRegex;
                 var deviceType = DeviceType.SimocodeProS;
-                if (overloadProtection == CpdOverloadProtection.Xi)
+                if (overloadProtection == CpdOverloadProtection.SimocodeProS)
                 {
                     articleIsBaseRegexes = Constants.SimocodeProVBaseUnitRegex;
                     deviceType = DeviceType.SimocodeProV;
@@ -144,7 +144,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             articleConnectionTypeControl = GetPmdConnectionType(mlfb, PmdKey3UF7ConnectionTypeControlCircuit);
             // A base unit whose product data gives no control connection type is treated as AcDc.
-            articleConnectionTypeControl = articleConnectionTypeControl == ConnectionType.None ? ConnectionType.AcDc : articleConnectionTypeControl;
+            articleConnectionTypeControl = articleConnectionTypeControl == ConnectionType.None ? ConnectionType.ScrewTerminal : articleConnectionTypeControl;
             articleControlVoltage = new ControlVoltageCapability();
             articleControlVoltage.ControlSupplyVoltageType = GetPmdControlVoltageType(mlfb, PmdKey3UF7ControlVoltageType);
 

@@ -108,7 +108,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             int voltage = num2;
                             if (num2 == 230)
                                 voltage = supportedVoltagesAndPhaseCount.PhaseCount == 1 ? 400 : 230;
-                            IList<SinamicsProperties> supportedEntries = deviceDataSinamics.GetSupportedEntries((MlfbRegex)key, NetStandard.IEC, (NetVoltage)new IecNetVoltage(voltage));
+                            IList<SinamicsProperties> supportedEntries = deviceDataSinamics.GetSupportedEntries((MlfbRegex)key, NetStandard.IEC, (BaseNetVoltage)new IecNetVoltage(voltage));
                             // A panel temperature of 40 is used when the template gives none.
                             foreach (int num3 in argsTemplate.TemperatureInsidePanel <= 0 ? new int[1]
                             {
@@ -135,8 +135,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                 {
                                     IList<ConnectionType> connectionTypeList = (IList<ConnectionType>)new List<ConnectionType>()
                   {
-                    ConnectionType.Star,
-                    ConnectionType.Delta
+                    ConnectionType.ScrewTerminal,
+                    ConnectionType.SpringTypeTerminal
                   };
                                     IList<ConnectionType> connectionTypeList1;
                                     if (argsTemplate.ConnectionType != ConnectionType.None)
@@ -164,7 +164,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                             double lineSideCurrent = 0.0;
                                             if (supportedEntries.Count > 0)
                                             {
-                                                lineSideCurrent = supportedEntries[0].GetLineSideCurrent((NetVoltage)new IecNetVoltage(voltage), polarity);
+                                                lineSideCurrent = supportedEntries[0].GetLineSideCurrent((BaseNetVoltage)new IecNetVoltage(voltage), polarity);
                                                 electricalPower = supportedEntries[0].Power;
                                             }
                                             // Cases without a table entry or without line-side
@@ -183,12 +183,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                                 givenInputArgs.SinamicsTemperature = 40;
                                                 givenInputArgs.AirTemperatureLoad = 40;
                                                 givenInputArgs.ProtectionDeviceType = ProtectionDeviceType;
-                                                givenInputArgs.ControlCircuitVoltageType = ControlSupplyVoltageType.ElectricalConsumer;
+                                                givenInputArgs.ControlCircuitVoltageType = ControlSupplyVoltageType.AC;
                                                 givenInputArgs.ControlCircuitVoltage = 0.0;
                                                 givenInputArgs.ConnectionType = connectionType;
                                                 givenInputArgs.TrippingClass = (Enum)TrippingCharacteristicClass.None;
                                                 givenInputArgs.Standard = NetStandard.IEC;
-                                                givenInputArgs.Voltage = (NetVoltage)new IecNetVoltage(voltage);
+                                                givenInputArgs.Voltage = (BaseNetVoltage)new IecNetVoltage(voltage);
                                                 givenInputArgs.Poles = polarity;
                                                 givenInputArgs.Ikmax3Pole = num4;
                                                 double Ik1 = 0.0;

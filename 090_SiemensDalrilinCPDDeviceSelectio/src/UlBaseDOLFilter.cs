@@ -345,7 +345,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 // Basic contactor M starters are checked against a separate basic rating column,
                 // compared as a double.
-                if (inputArgs.UlConstructionType != UlConstructionType.BasicContactorMStarter)
+                if (inputArgs.UlConstructionType != UlConstructionType.A)
                 {
                     FilterHandler.AddInt(PmdName.MasterTableUl_ShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
                 }
@@ -366,7 +366,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             FilterHandler.AddEnum(PmdName.MasterTableUl_CoordinationType, PmdCompareCondition.NotEqual, CpdCoordinationType.None);
 
             // UL508E adds no equality filter, so it accepts every coordination type that is set.
-            if (inputArgs.CoordinationType != CpdCoordinationType.UL508E)
+            if (inputArgs.CoordinationType != CpdCoordinationType.None)
             {
                 FilterHandler.AddEnum(PmdName.MasterTableUl_CoordinationType, PmdCompareCondition.Equal, inputArgs.CoordinationType);
             }
@@ -378,11 +378,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// <param name="inputArgs">The input args.</param>
         private void AddConstructionTypeFilter(UlDeviceSelectorInputArgs inputArgs)
         {
-            if (inputArgs.UlConstructionType == UlConstructionType.BasicContactorMStarter)
+            if (inputArgs.UlConstructionType == UlConstructionType.A)
             {
                 // Basic contactor M starters are looked up among combination starter rows, and
                 // their ratings and voltages come from the basic columns and mapped voltages.
-                FilterHandler.AddEnum(PmdName.MasterTableUl_ConstructionType, PmdCompareCondition.Equal, UlConstructionType.CombinationStarter);
+                FilterHandler.AddEnum(PmdName.MasterTableUl_ConstructionType, PmdCompareCondition.Equal, UlConstructionType.C);
             }
             else
             {
@@ -426,13 +426,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
             // The current must lie inside the overload setting range, lower <= current <= upper,
             // with both bounds inclusive.
-            if (inputArgs.UlConstructionType == UlConstructionType.IsolationWithOverload || inputArgs.UlConstructionType == UlConstructionType.BasicContactorMStarter)
+            if (inputArgs.UlConstructionType == UlConstructionType.C || inputArgs.UlConstructionType == UlConstructionType.A)
             {
                 // Check overload range
                 FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadLowerCurrentOLR, PmdCompareCondition.SmallerOrEqual, currentFla);
                 FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadUpperCurrentOLR, PmdCompareCondition.GreaterOrEqual, currentFla);
             }
-            else if (inputArgs.UlConstructionType == UlConstructionType.CircuitBreakerOrFuse)
+            else if (inputArgs.UlConstructionType == UlConstructionType.F)
             {
                 // Check breaker range
                 FilterHandler.AddDouble(PmdName.MasterTableUl_OverloadLowerCurrentMCB, PmdCompareCondition.SmallerOrEqual, currentFla);
@@ -459,7 +459,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// <param name="inputArgs">The input args.</param>
         private void AddVoltageFilter(UlDeviceSelectorInputArgs inputArgs)
         {
-            if (inputArgs.UlConstructionType != UlConstructionType.BasicContactorMStarter)
+            if (inputArgs.UlConstructionType != UlConstructionType.A)
             {
                 var netVoltageString = GetVoltageString(inputArgs.UlMainCircuitVoltage);
                 FilterHandler.AddString(PmdName.MasterTableUl_UlMainCircuitVoltage, PmdCompareCondition.Equal, netVoltageString);
@@ -697,13 +697,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 newInputArgs.InitFrom(inputArgs);
 
                 // Change the connection type
-                if (newInputArgs.ConnectionType == ConnectionType.ThreeWire)
+                if (newInputArgs.ConnectionType == ConnectionType.ScrewTerminal)
                 {
-                    newInputArgs.ConnectionType = ConnectionType.SixWire;
+                    newInputArgs.ConnectionType = ConnectionType.SpringTypeTerminal;
                 }
                 else
                 {
-                    newInputArgs.ConnectionType = ConnectionType.ThreeWire;
+                    newInputArgs.ConnectionType = ConnectionType.ScrewTerminal;
                 }
                 
                 // and select again devices

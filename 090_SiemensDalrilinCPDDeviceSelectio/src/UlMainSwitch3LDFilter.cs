@@ -106,32 +106,32 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // Clears any criteria left over from an earlier call before new ones are added.
                 FilterHandler.Filters = new List<IFilterCriteria>();
 
-                FilterHandler.AddInt(Switch3LDPmd.NumberPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
-                FilterHandler.AddEnum(Switch3LDPmd.SwitchType, PmdCompareCondition.Equal, inputArgs.SwitchType);
+                FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
+                FilterHandler.AddEnum(PmdName.TypeOfSwitch, PmdCompareCondition.Equal, inputArgs.SwitchType);
 
                 // Grey asks for a grey handle; any other colour request accepts every handle that
                 // is not grey.
                 if (inputArgs.Color == Color3LD.Grey)
                 {
-                    FilterHandler.AddEnum(Switch3LDPmd.ColorHandle, PmdCompareCondition.Equal, inputArgs.Color);
+                    FilterHandler.AddEnum(PmdName.ColorOfOperator, PmdCompareCondition.Equal, inputArgs.Color);
                 }
                 else
                 {
-                    FilterHandler.AddEnum(Switch3LDPmd.ColorHandle, PmdCompareCondition.NotEqual, Color3LD.Grey);
+                    FilterHandler.AddEnum(PmdName.ColorOfOperator, PmdCompareCondition.NotEqual, Color3LD.Grey);
                 }
                 // The short-circuit current is cut to a whole number by the int cast before it is
                 // compared with the breaking capacity.
-                FilterHandler.AddInt(Switch3LDPmd.BreakingCapacityUk, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole);
-                FilterHandler.AddEnum(Switch3LDPmd.ApplicationType, PmdCompareCondition.Contains, new List<System.Enum> { Application3LD.MainSwitch, Application3LD.MainSwitch });
-                FilterHandler.AddEnum(Switch3LDPmd.MountingType, PmdCompareCondition.Equal, MountingType3LD.TopHatRail);
-                FilterHandler.AddBool(Switch3LDPmd.Specials, PmdCompareCondition.Equal, true);
-                FilterHandler.AddInt(Switch3LDPmd.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+                FilterHandler.AddInt(PmdName.ShortCircuitCurrentUl, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole);
+                FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Contains, new List<System.Enum> { Application3LD.MainSwitch, Application3LD.MainSwitch });
+                FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3LD.FixedMounted);
+                FilterHandler.AddBool(PmdName.SuitableAsMainswitch, PmdCompareCondition.Equal, true);
+                FilterHandler.AddInt(PmdName.VoltageUl, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
 
-                FilterHandler.AddInt(GeneralProductPmd.TemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
+                FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 // The rated current is rounded and only the smallest catalogue current that is at
                 // least this value is kept, e.g. 37.6 A becomes 38 A.
-                FilterHandler.AddInt(GeneralProductPmd.CurrentIn, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.RatedCurrent));
+                FilterHandler.AddInt(PmdName.RatedCurrentUl, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.RatedCurrent));
 
 
                 // if the Voltage or Current is too high, probably no mlfb will be found, therefor dont do it!

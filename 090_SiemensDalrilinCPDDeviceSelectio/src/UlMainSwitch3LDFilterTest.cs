@@ -82,7 +82,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     polesValues = new[] { template.Poles };
                 }
 
-                IList<SwitchType3LD> switchValues = new List<SwitchType3LD>() { SwitchType3LD.Switch, SwitchType3LD.BreakSwitch, SwitchType3LD.Disconnector };
+                IList<SwitchType3LD> switchValues = new List<SwitchType3LD>() { SwitchType3LD.FrontMounted, SwitchType3LD.FloorMountingDoorCoupling, SwitchType3LD.FloorMountingDirectDrive };
                 if (template.SwitchType != SwitchType3LD.None)
                 {
                     switchValues = new[] { template.SwitchType };
@@ -115,7 +115,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         switch (voltageValue)
                                         {
                                             case 240:
-                                                args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.Drive_1_phase_277_server_120);
+                                                args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.None);
                                                 break;
                                             case 480:
                                                 args.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC480Y_277);
@@ -196,12 +196,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // features.
                 if (!filterResult.Mlfb.StartsWith("3LD5", StringComparison.InvariantCultureIgnoreCase) ||
                     (filterResult.Application != Application3LD.MainSwitch && filterResult.Application != Application3LD.MainSwitch) ||
-                    !filterResult.SuitableForMainSwitch || filterResult.MountingType != MountingType3LD.TopHatRail)
+                    !filterResult.SuitableForMainSwitch || filterResult.MountingType != MountingType3LD.FixedMounted)
                 {
                     testResult = false;
                 }
                 if (filterResult.SwitchType != args.SwitchType ||
-                    filterResult.SwitchType != SwitchType3LD.Switch && filterResult.SwitchType != SwitchType3LD.BreakSwitch && filterResult.SwitchType != SwitchType3LD.Disconnector)
+                    filterResult.SwitchType != SwitchType3LD.FrontMounted && filterResult.SwitchType != SwitchType3LD.FloorMountingDoorCoupling && filterResult.SwitchType != SwitchType3LD.FloorMountingDirectDrive)
                 {
                     testResult = false;
                 }
@@ -225,7 +225,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
                 // UL also accepts NA as a handle design, and the handle mounting side is not
                 // checked.
-                if (filterResult.DesignOfHandle != DesignOfHandle3LD.DirectOn && filterResult.DesignOfHandle != DesignOfHandle3LD.Rotary && filterResult.DesignOfHandle != DesignOfHandle3LD.None)
+                if (filterResult.DesignOfHandle != DesignOfHandle3LD.Knob && filterResult.DesignOfHandle != DesignOfHandle3LD.Rotary && filterResult.DesignOfHandle != DesignOfHandle3LD.None)
                 {
                     testResult = false;
                 }

@@ -19,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         /// Looked up once per type, because DoRatedCurrentFilter reads this property for every
         /// candidate in the first filter stage.
         /// </summary>
-        private static readonly PmdDescr m_DescrHundredPercentRated = PmdDataLib.Common.PmdProducts.GetPmdDescr(PmdProductGroup, PmdName.HundertPercentRated);
+        private static readonly PmdDescr m_DescrHundredPercentRated = PmdDataLib.Common.PmdProducts.GetPmdDescr(PmdProductGroup.Pmd3VA, PmdName.HundertPercentRated);
 
         public UlMainSwitch3VAFilter() : base()
         {
@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             var results = new List<IDeviceFilterResult>();
             mlfbResults = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup, culture);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA, culture);
             var args = inputArgs as MainSwitch3VAFilterInputArgs;
             if (args != null)
             {
@@ -94,7 +94,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         private IList<string> SelectDevice(MainSwitch3VAFilterInputArgs inputArgs, CultureInfo culture, out DeviceFilterLog filterLog)
         {
             IList<string> results = new List<string>();
-            filterLog = new DeviceFilterLog(PmdProductGroup);
+            filterLog = new DeviceFilterLog(PmdProductGroup.Pmd3VA);
             // A voltage whose integer value is zero or below gives an empty list without running
             // any filter.
             if (inputArgs != null && (int)inputArgs.Voltage > 0)
@@ -149,9 +149,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     FilterHandler.AddFilter(ratedCurrentPmdName, PmdCompareCondition.Custom, new List<object>() {inputArgs.RatedCurrent}, DoRatedCurrentFilter);
                     FilterHandler.AddInt(scccPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int) Math.Round(inputArgs.Ikmax3Pole));
                 }
-                FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.Final, false);
+                FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.MainSwitch, false);
                 FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted, false);
-                FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.FixedSwitchDisconnector, false);
+                FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.Toggle, false);
                 // The device must be approved for at least the panel temperature, so 60 °C removes
                 // devices rated only up to 40 °C.
                 FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);

@@ -16,14 +16,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             new MainSwitch3VAFilterInputArgs()
             {
                 Standard = NetStandard.UL508,
-                Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_240Y148V),
+                Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC240),
                 Poles = Poles.One,
                 Ikmax3Pole = 20000d,
                 Ikmax1Pole = 10000d,
                 RatedCurrent = 16d,
                 TemperatureInsidePanel = 40,
                 InstallationAltitude = 1000,
-                TripUnit = TripUnit3VA.Electronic_3PoleRelay
+                TripUnit = TripUnit3VA.ETU310M
             }
         };
 
@@ -32,14 +32,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             new MainSwitch3VAFilterInputArgs()
             {
                 Standard = NetStandard.UL508,
-                Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_240Y148V),
+                Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC240),
                 Poles = Poles.One,
                 Ikmax3Pole = 20000d,
                 Ikmax1Pole = 10000d,
                 RatedCurrent = 16d,
                 TemperatureInsidePanel = 40,
                 InstallationAltitude = 1000,
-                TripUnit = TripUnit3VA.Electronic_3PoleRelay
+                TripUnit = TripUnit3VA.ETU310M
             }
         };
 
@@ -88,7 +88,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     IList<UlNetVoltage> voltages = new List<UlNetVoltage>()
                     {
                         new UlNetVoltage(UlMainCircuitVoltage.None), // ampel is generic
-                        new UlNetVoltage(UlMainCircuitVoltage.UL_120Y69V), // 120V-277V range
+                        new UlNetVoltage(UlMainCircuitVoltage.None), // 120V-277V range
                         new UlNetVoltage(UlMainCircuitVoltage.AC600Y_347), // 600V group - ill-defined product range for non-Y transformer systems
                         new UlNetVoltage(UlMainCircuitVoltage.AC480Y_277)  // 277V-480V range
                     };
@@ -134,7 +134,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         {
                                             case 240: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.None);
                                                 break;
-                                            case 480: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.UL_240Y148V);
+                                            case 480: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC240);
                                                 break;
                                             case 600: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC600Y_347);
                                                 break;
@@ -210,10 +210,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
 
                 TripUnitFunction3VA function = resultItem.TripUnitFunction;
-                if (function != TripUnitFunction3VA.ThermalMagnetic && 
+                if (function != TripUnitFunction3VA.LI && 
                     function != TripUnitFunction3VA.I && 
-                    function != TripUnitFunction3VA.Electronic && 
-                    function != TripUnitFunction3VA.ThermalAny)
+                    function != TripUnitFunction3VA.LSI && 
+                    function != TripUnitFunction3VA.LSIG)
                 {
                     okResult = false;
                 }

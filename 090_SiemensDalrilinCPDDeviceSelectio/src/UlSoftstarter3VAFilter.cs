@@ -155,8 +155,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Picks the smallest rated current not below the requested one, using the attribute
             // that matches the panel temperature.
             FilterHandler.AddDouble(ratedCurrentPmdName, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
-            FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.Product);
-            FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.TopHatRail);
+            FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.StarterProtection);
+            FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted);
             FilterHandler.AddEnum(PmdName.DesignOfHandle, PmdCompareCondition.Equal, DesignOfHandle3VA.None);
             // The device's operating temperature point must be at least the panel temperature.
             FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, false);

@@ -1,12 +1,11 @@
 namespace Desktop.Axis.UI.Backend
 {
-    using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-    using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-    using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-    using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces.LoadDistributionSettings;
-    using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-    using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-    using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NotificationID;
+    using Desktop.Common.Infrastructure.Commons.Observer;
+    using Shared.Load.Infrastructure.Adapter.Interfaces;
+    using Desktop.Common.UI.Backend.Controller;
+    using Shared.Axis.Infrastructure.Adapter.Interfaces;
+    using Shared.Common.Infrastructure.Commons.ChangeListener;
+    using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
     using Siemens.Sizer.Significance;
     using System;
     using System.Collections.Generic;

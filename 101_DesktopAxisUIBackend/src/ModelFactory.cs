@@ -1,9 +1,9 @@
 using System;
-using Siemens.Sizer.Desktop.Axis.UI.Backend.PortfolioModels;
-using Siemens.Sizer.Shared.Axis.DomainModel.PortfolioSelection;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NumericValue;
+using Desktop.Axis.UI.Backend.PortfolioModels;
+using Shared.Axis.DomainModel.PortfolioSelection;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.NumericValue;
 
 namespace Desktop.Axis.UI.Backend
 {
@@ -75,11 +75,11 @@ namespace Desktop.Axis.UI.Backend
                             break;
 
                         case "UL-R/CSA":
-                            productCertificates |= ProductCertificates.UR;
+                            productCertificates |= ProductCertificates.ULR_CSA;
                             break;
 
                         case "CCC/CEL":
-                            productCertificates |= ProductCertificates.CCC;
+                            productCertificates |= ProductCertificates.CCC_CEL;
                             break;
 
                         case "EAC":
@@ -119,8 +119,8 @@ namespace Desktop.Axis.UI.Backend
             return new CountryPreselectionInformations(
                     countryName,
                     supplySystem,
-                    new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(lowestSupplyVoltage), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Voltage),
-                    isVolatile: false);
+                    new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(lowestSupplyVoltage), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Voltage, false),
+                    isDefault: false);
         }
 
         /// <summary>
@@ -130,13 +130,13 @@ namespace Desktop.Axis.UI.Backend
         public static CountryPreselectionInformations CreateDefaultCountryPreselection()
         {
             var supplySystem = CreateDefaultSupplySystem();
-            // The default has an empty country name and is marked volatile, unlike presets built
+            // The default has an empty country name and is marked as the default, unlike presets built
             // from country data.
             return new CountryPreselectionInformations(
                 string.Empty,
                 supplySystem,
-                new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(supplySystem.Voltage), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Voltage),
-                isVolatile: true);
+                new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(supplySystem.Voltage), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Voltage, false),
+                isDefault: true);
         }
 
         /// <summary>

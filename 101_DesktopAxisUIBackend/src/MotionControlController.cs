@@ -149,19 +149,16 @@ namespace Desktop.Axis.UI.Backend
             // control unit; with no control unit or no validation data it is also true.
             var isCoupled = !(coupledAxisTypeIds?.Contains(_axis.Id) ?? false);
 
-            // Segment drives are left out, so an axis inside a multi-axis group with a Segment
-            // drive type does not count as multi-axis.
-            var isMultiAxis = _axis.IsUnderMultiAxisGroup()
-                            && _axis.GetPortfolioSettings().GetAxisDriveType() != AxisDriveType.Segment;
+            var isMultiAxis = _axis.IsUnderMultiAxisGroup();
 
-            MotionControlInformations = new MotionControlInformations(IsVisible: false,
-                                                                      IsEnabled: false,
+            MotionControlInformations = new MotionControlInformations(pending: false,
+                                                                      errorOccurred: false,
                                                                       model,
                                                                       selectedMotionControl,
                                                                       axisTypes,
-                                                                      axisType: axisType,
+                                                                      selectedAxisType: axisType,
                                                                       isMultiAxis,
-                                                                      isControlUnitSingleCoupled: isCoupled);
+                                                                      isAxisTypeSupported: isCoupled);
         }
 
         public void SetMotionController(MotionControlModel selectedMotionControl)

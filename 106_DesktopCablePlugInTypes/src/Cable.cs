@@ -102,7 +102,7 @@ namespace Desktop.Cable.PlugIn.Types
             }
 
             var container = Axis.GetContainers().FirstOrDefault(x => x.ContainerType == "SignalConnection");
-            return container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SME120;
+            return container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SIG_SME120;
         }
 
         public CableSegmentationType? GetSignalCableSegmentationType()
@@ -196,17 +196,17 @@ namespace Desktop.Cable.PlugIn.Types
 
         public CableArticleInformation GetSignalConnectionFirstExtensionCableArticle()
         {
-            return GetCableArticleInformation("SignalConnection", ArticleAtConnectionType.ExtensionCable1);
+            return GetCableArticleInformation("SignalConnection", ArticleAtConnectionType.FirstExtensionCable);
         }
 
         public CableArticleInformation GetSignalConnectionSecondExtensionCableArticle()
         {
-            return GetCableArticleInformation("SignalConnection", ArticleAtConnectionType.ExtensionCable2);
+            return GetCableArticleInformation("SignalConnection", ArticleAtConnectionType.SecondExtensionCable);
         }
 
         public CableArticleInformation GetSignalConnectionThirdExtensionCableArticle()
         {
-            return GetCableArticleInformation("SignalConnection", ArticleAtConnectionType.ExtensionCable3);
+            return GetCableArticleInformation("SignalConnection", ArticleAtConnectionType.ThirdExtensionCable);
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace Desktop.Cable.PlugIn.Types
             }
 
             var container = Axis.GetContainers().FirstOrDefault(x => x.ContainerType == "TemperatureConnection");
-            return container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SME120;
+            return container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SIG_SME120;
         }
 
         /// <summary>
@@ -389,19 +389,19 @@ namespace Desktop.Cable.PlugIn.Types
         /// <inheritdoc />
         public CableArticleInformation GetTemperatureConnectionFirstExtensionCableArticle()
         {
-            return GetCableArticleInformation("TemperatureConnection", ArticleAtConnectionType.ExtensionCable1);
+            return GetCableArticleInformation("TemperatureConnection", ArticleAtConnectionType.FirstExtensionCable);
         }
 
 
         public CableArticleInformation GetTemperatureConnectionSecondExtensionCableArticle()
         {
-            return GetCableArticleInformation("TemperatureConnection", ArticleAtConnectionType.ExtensionCable2);
+            return GetCableArticleInformation("TemperatureConnection", ArticleAtConnectionType.SecondExtensionCable);
         }
 
 
         public CableArticleInformation GetTemperatureConnectionThirdExtensionCableArticle()
         {
-            return GetCableArticleInformation("TemperatureConnection", ArticleAtConnectionType.ExtensionCable3);
+            return GetCableArticleInformation("TemperatureConnection", ArticleAtConnectionType.ThirdExtensionCable);
         }
 
 
@@ -519,17 +519,17 @@ namespace Desktop.Cable.PlugIn.Types
 
         public CableArticleInformation GetPowerConnectionFirstExtensionCableArticle()
         {
-            return GetCableArticleInformation("PowerConnection", ArticleAtConnectionType.ExtensionCable1);
+            return GetCableArticleInformation("PowerConnection", ArticleAtConnectionType.FirstExtensionCable);
         }
 
         public CableArticleInformation GetPowerConnectionSecondExtensionCableArticle()
         {
-            return GetCableArticleInformation("PowerConnection", ArticleAtConnectionType.ExtensionCable2);
+            return GetCableArticleInformation("PowerConnection", ArticleAtConnectionType.SecondExtensionCable);
         }
 
         public CableArticleInformation GetPowerConnectionThirdExtensionCableArticle()
         {
-            return GetCableArticleInformation("PowerConnection", ArticleAtConnectionType.ExtensionCable3);
+            return GetCableArticleInformation("PowerConnection", ArticleAtConnectionType.ThirdExtensionCable);
         }
         /// <summary>
         /// Stores user selection for power connection
@@ -876,10 +876,10 @@ namespace Desktop.Cable.PlugIn.Types
                 case CableConnectionType.Temperature:
                     containerType = "TemperatureConnection";
                     break;
-                case CableConnectionType.FirstMachineEncoder:
+                case CableConnectionType.DirectMeasurementSystem1:
                     containerType = "FirstMachineEncoderConnection";
                     break;
-                case CableConnectionType.SecondMachineEncoder:
+                case CableConnectionType.DirectMeasurementSystem2:
                     containerType = "SecondMachineEncoderConnection";
                     break;
             }
@@ -901,8 +901,8 @@ namespace Desktop.Cable.PlugIn.Types
             {
                 CableConnectionType.Signal => GetContainerOfType("SignalConnection"),
                 CableConnectionType.Temperature => GetContainerOfType("TemperatureConnection"),
-                CableConnectionType.FirstMachineEncoder => GetContainerOfType("FirstMachineEncoderConnection"),
-                CableConnectionType.SecondMachineEncoder => GetContainerOfType("SecondMachineEncoderConnection"),
+                CableConnectionType.DirectMeasurementSystem1 => GetContainerOfType("FirstMachineEncoderConnection"),
+                CableConnectionType.DirectMeasurementSystem2 => GetContainerOfType("SecondMachineEncoderConnection"),
                 _ => null
             };
             return container?.Id ?? string.Empty;
@@ -928,7 +928,7 @@ namespace Desktop.Cable.PlugIn.Types
 
                 var dms1Cont = axis.GetContainers().FirstOrDefault(x => x.ContainerType == "FirstMachineEncoderConnection");
                 var dms1ConnTypeEncoder = GetSmc40InfoFromContainer(dms1Cont);
-                if (axis.Id != axisId2Ignore || cableConnType2Ignore != CableConnectionType.FirstMachineEncoder)
+                if (axis.Id != axisId2Ignore || cableConnType2Ignore != CableConnectionType.DirectMeasurementSystem1)
                 {
                     smc40AddedCount += dms1ConnTypeEncoder.smc40Cnt;
                     smx12AddedCount += dms1ConnTypeEncoder.smx12Cnt;
@@ -936,7 +936,7 @@ namespace Desktop.Cable.PlugIn.Types
 
                 var dms2Cont = axis.GetContainers().FirstOrDefault(x => x.ContainerType == "SecondMachineEncoderConnection");
                 var dms2ConnTypeEncoder = GetSmc40InfoFromContainer(dms2Cont);
-                if (axis.Id != axisId2Ignore || cableConnType2Ignore != CableConnectionType.SecondMachineEncoder)
+                if (axis.Id != axisId2Ignore || cableConnType2Ignore != CableConnectionType.DirectMeasurementSystem2)
                 {
                     smc40AddedCount += dms2ConnTypeEncoder.smc40Cnt;
                     smx12AddedCount += dms2ConnTypeEncoder.smx12Cnt;
@@ -964,7 +964,7 @@ namespace Desktop.Cable.PlugIn.Types
             }
 
             var connType = container.RestoreEnum<SignalConnectionType>("SignalConnectionType");
-            if (connType.HasValue && connType == SignalConnectionType.SME125_3x2)
+            if (connType.HasValue && connType == SignalConnectionType.SIG_SME125)
             {
                 var use2Slot = container.RestoreBool("UseSecondSmxSlot");
                 if (use2Slot.HasValue && use2Slot.Value)
@@ -1094,14 +1094,14 @@ namespace Desktop.Cable.PlugIn.Types
         {
             // hardware variant is same for dq and sincos
 
-            var encoderType = SignalConnectionEncoderType.DQ;
+            var encoderType = SignalConnectionEncoderType.MotorEncoder;
             var connectionArticlesList = connectionArticles.ToList();
-            // When the second SMX slot is used, SmxAoChannelList articles are filtered out before
+            // When the second SMX slot is used, SensorModule articles are filtered out before
             // comparing and storing, so they are neither kept nor counted as a change for this
             // connection.
             if (useSecondSmxSlot)
             {
-                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SmxAoChannelList);
+                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SensorModule);
             }
 
             var oldContainer = GetContainerOfType("SignalConnection");
@@ -1416,7 +1416,7 @@ namespace Desktop.Cable.PlugIn.Types
             // below depends on that earlier value.
             var command = new SizerCommand("ID_Command_SetTemperatureConnectionSelection", graphAccessor =>
             {
-                var origTempType = SignalConnectionType.SME120;
+                var origTempType = SignalConnectionType.SIG_SME120;
                 if (IsTemperatureConnectionSelectionStored())
                 {
                     origTempType = GetTemperatureConnectionType();
@@ -1430,7 +1430,7 @@ namespace Desktop.Cable.PlugIn.Types
                 // in case of SME12x we need a DMS connection, too.
                 if (signalConnectionType.IsSme12X() && !IsDms1ConnectionSelectionStored())
                 {
-                    var info = connectionArticles.FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SmxAoChannelList);
+                    var info = connectionArticles.FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
                     // The list always has exactly one entry, which is whatever FirstOrDefault
                     // returned.
                     var infoList = new List<CableArticleInformation>() { info };
@@ -1440,10 +1440,10 @@ namespace Desktop.Cable.PlugIn.Types
                         EncoderType.None,
                         signalConnectionType.GetFittingDmsConnectionType(),
                         false,
-                        ConnectorType.None,
+                        ConnectorTypeEnumExtension.GetDefaultValue(),
                         false,
                         false,
-                        CableSegmentationType.None,
+                        CableSegmentationType.Undefined,
                         false,
                         null,
                         null,
@@ -1456,7 +1456,7 @@ namespace Desktop.Cable.PlugIn.Types
                 // Clearing the temperature type to undefined removes the DMS1 container only when
                 // the previous type was SME12x, which undoes the automatic creation above. A DMS1
                 // selection made for any other type stays in place.
-                if(signalConnectionType == SignalConnectionType.__Undefined4SC)
+                if(signalConnectionType == SignalConnectionType.UNKNOWN)
                 {
                     if(origTempType.IsSme12X())
                     {
@@ -1493,7 +1493,7 @@ namespace Desktop.Cable.PlugIn.Types
             var connectionArticlesList = connectionArticles.ToList();
             if (useSecondSmxSlot)
             {
-                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SmxAoChannelList);
+                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SensorModule);
             }
 
             var oldContainer = GetContainerOfType("TemperatureConnection");
@@ -1619,7 +1619,7 @@ namespace Desktop.Cable.PlugIn.Types
                     basicCableMinLengthDms1, extension1MinLengthDms1,
                     extension2MinLengthDms1, extension3MinLengthDms1, connectionArticlesDms1);
 
-                GraphChangeDispatcher.Dispatch(new Cable24VConsumerChange(graphAccessor, Axis.Id) { ChangedConsumerIds = new[] { Get24VConsumerId(CableConnectionType.FirstMachineEncoder), Get24VConsumerId(CableConnectionType.Temperature) } });
+                GraphChangeDispatcher.Dispatch(new Cable24VConsumerChange(graphAccessor, Axis.Id) { ChangedConsumerIds = new[] { Get24VConsumerId(CableConnectionType.DirectMeasurementSystem1), Get24VConsumerId(CableConnectionType.Temperature) } });
                 
             });
 
@@ -1662,7 +1662,7 @@ namespace Desktop.Cable.PlugIn.Types
                 // in case of SME12x we need a temp connection, too.
                 if (signalConnectionType.IsSme12X() && !IsTemperatureConnectionSelectionStored())
                 {
-                    var info = connectionArticles.FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SmxAoChannelList);
+                    var info = connectionArticles.FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
                     var infoList = new List<CableArticleInformation>() { info };
 
                     SetTemperatureConnectionSelectionInTransaction(
@@ -1670,7 +1670,7 @@ namespace Desktop.Cable.PlugIn.Types
                         EncoderType.None,
                         signalConnectionType.GetFittingTemperatureConnectionType(),
                         true,
-                        CableSegmentationType.None,
+                        CableSegmentationType.Undefined,
                         false,
                         null,
                         null,
@@ -1681,7 +1681,7 @@ namespace Desktop.Cable.PlugIn.Types
                         );
                 }
 
-                GraphChangeDispatcher.Dispatch(new Cable24VConsumerChange(graphAccessor, Axis.Id) { ChangedConsumerIds = new[] { Get24VConsumerId(CableConnectionType.FirstMachineEncoder) } });
+                GraphChangeDispatcher.Dispatch(new Cable24VConsumerChange(graphAccessor, Axis.Id) { ChangedConsumerIds = new[] { Get24VConsumerId(CableConnectionType.DirectMeasurementSystem1) } });
             });
 
             command.Execute();
@@ -1701,12 +1701,12 @@ namespace Desktop.Cable.PlugIn.Types
             NumericInputValue extension2MinLength, NumericInputValue extension3MinLength,
             IEnumerable<CableArticleInformation> connectionArticles)
         {
-            var connectionEncoderType = SignalConnectionEncoderType.DMS;
+            var connectionEncoderType = SignalConnectionEncoderType.FirstMachineEncoder;
 
             var connectionArticlesList = connectionArticles.ToList();
             if (useSecondSmxSlot)
             {
-                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SmxAoChannelList);
+                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SensorModule);
             }
 
             var oldContainer = GetContainerOfType("FirstMachineEncoderConnection");
@@ -1827,12 +1827,12 @@ namespace Desktop.Cable.PlugIn.Types
         {
             // The DMS2 container is tagged with SMX only when it is created, the same pattern as
             // DMS1. It also never stores an adapter length.
-            var connectionEncoderType = SignalConnectionEncoderType.SMX;
+            var connectionEncoderType = SignalConnectionEncoderType.SecondMachineEncoder;
 
             var connectionArticlesList = connectionArticles.ToList();
             if (useSecondSmxSlot)
             {
-                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SmxAoChannelList);
+                connectionArticlesList = connectionArticlesList.FindAll(x => x.ArticleAtConnectionType != ArticleAtConnectionType.SensorModule);
             }
 
             var oldContainer = GetContainerOfType("SecondMachineEncoderConnection");
@@ -1926,7 +1926,7 @@ namespace Desktop.Cable.PlugIn.Types
                     SetCableArticles(connectionArticlesList, container);
                 }
 
-                GraphChangeDispatcher.Dispatch(new Cable24VConsumerChange(graphAccessor, Axis.Id) { ChangedConsumerIds = new[] { Get24VConsumerId(CableConnectionType.SecondMachineEncoder) } });
+                GraphChangeDispatcher.Dispatch(new Cable24VConsumerChange(graphAccessor, Axis.Id) { ChangedConsumerIds = new[] { Get24VConsumerId(CableConnectionType.DirectMeasurementSystem2) } });
             });
 
             command.Execute();
@@ -1995,7 +1995,7 @@ namespace Desktop.Cable.PlugIn.Types
             }
 
             var container = Axis.GetContainers().FirstOrDefault(x => x.ContainerType == "FirstMachineEncoderConnection");
-            return container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SME120;
+            return container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SIG_SME120;
         }
 
         public CableSegmentationType? GetDms1CableSegmentationType()
@@ -2115,17 +2115,17 @@ namespace Desktop.Cable.PlugIn.Types
 
         public CableArticleInformation GetDms1ConnectionFirstExtensionCableArticle()
         {
-            return GetCableArticleInformation("FirstMachineEncoderConnection", ArticleAtConnectionType.ExtensionCable1);
+            return GetCableArticleInformation("FirstMachineEncoderConnection", ArticleAtConnectionType.FirstExtensionCable);
         }
 
         public CableArticleInformation GetDms1ConnectionSecondExtensionCableArticle()
         {
-            return GetCableArticleInformation("FirstMachineEncoderConnection", ArticleAtConnectionType.ExtensionCable2);
+            return GetCableArticleInformation("FirstMachineEncoderConnection", ArticleAtConnectionType.SecondExtensionCable);
         }
 
         public CableArticleInformation GetDms1ConnectionThirdExtensionCableArticle()
         {
-            return GetCableArticleInformation("FirstMachineEncoderConnection", ArticleAtConnectionType.ExtensionCable3);
+            return GetCableArticleInformation("FirstMachineEncoderConnection", ArticleAtConnectionType.ThirdExtensionCable);
         }
 
         /// <inheritdoc />
@@ -2185,7 +2185,7 @@ namespace Desktop.Cable.PlugIn.Types
             }
 
             var container = Axis.GetContainers().FirstOrDefault(x => x.ContainerType == "SecondMachineEncoderConnection");
-            var signalConnectionType = container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SME120;
+            var signalConnectionType = container?.RestoreEnum<SignalConnectionType>("SignalConnectionType") ?? SignalConnectionType.SIG_SME120;
             return signalConnectionType;
         }
 
@@ -2310,17 +2310,17 @@ namespace Desktop.Cable.PlugIn.Types
 
         public CableArticleInformation GetDms2ConnectionFirstExtensionCableArticle()
         {
-            return GetCableArticleInformation("SecondMachineEncoderConnection", ArticleAtConnectionType.ExtensionCable1);
+            return GetCableArticleInformation("SecondMachineEncoderConnection", ArticleAtConnectionType.FirstExtensionCable);
         }
 
         public CableArticleInformation GetDms2ConnectionSecondExtensionCableArticle()
         {
-            return GetCableArticleInformation("SecondMachineEncoderConnection", ArticleAtConnectionType.ExtensionCable2);
+            return GetCableArticleInformation("SecondMachineEncoderConnection", ArticleAtConnectionType.SecondExtensionCable);
         }
 
         public CableArticleInformation GetDms2ConnectionThirdExtensionCableArticle()
         {
-            return GetCableArticleInformation("SecondMachineEncoderConnection", ArticleAtConnectionType.ExtensionCable3);
+            return GetCableArticleInformation("SecondMachineEncoderConnection", ArticleAtConnectionType.ThirdExtensionCable);
         }
 
         /// <inheritdoc />

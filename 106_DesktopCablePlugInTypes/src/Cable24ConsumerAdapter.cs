@@ -119,14 +119,14 @@ public sealed class Cable24ConsumerAdapter : ICable24ConsumerAdapter
             return null;
         }
 
-        // Only the first article marked SmxTm gives the order number; with none, the order number
+        // Only the first article marked SensorModule gives the order number; with none, the order number
         // passed on is null.
-        var orderNumberInfo = cable.GetSignalConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SmxTm);
-        string consumerId = cable.Get24VConsumerId(CableConnectionType.SignalConnection);
+        var orderNumberInfo = cable.GetSignalConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
+        string consumerId = cable.Get24VConsumerId(CableConnectionType.Signal);
         // Only this description is translated, hence the instance field; the DMS descriptions use
         // fixed prefixes and need no globalization, so those methods stay static.
-        string description = $"{_sizerGlobalization.GetTranslatedText(UITexts.ID_MotorEncoder, shortenText: true)} - {connectionType.GetSmxName()}";
-        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.SignalConnection, connectionType);
+        string description = $"{_sizerGlobalization.GetTranslatedText(UITexts.ID_MotorEncoder, returnIdIfNotFound: true)} - {connectionType.GetSmxName()}";
+        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.Signal, connectionType);
     }
 
     internal static Cable24VConsumerInfo CreateSmx4Dms1(IReadOnlyCable cable)
@@ -152,10 +152,10 @@ public sealed class Cable24ConsumerAdapter : ICable24ConsumerAdapter
             return null;
         }
 
-        var orderNumberInfo = cable.GetDms1ConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SmxTm);
-        string consumerId = cable.Get24VConsumerId(CableConnectionType.FirstMachineEncoderConnection);
+        var orderNumberInfo = cable.GetDms1ConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
+        string consumerId = cable.Get24VConsumerId(CableConnectionType.DirectMeasurementSystem1);
         string description = $"DMS1 - {connectionType.GetSmxName()}";
-        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.FirstMachineEncoderConnection, connectionType);
+        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.DirectMeasurementSystem1, connectionType);
     }
 
     internal static Cable24VConsumerInfo CreateSmx4Dms2(IReadOnlyCable cable)
@@ -181,10 +181,10 @@ public sealed class Cable24ConsumerAdapter : ICable24ConsumerAdapter
             return null;
         }
 
-        var orderNumberInfo = cable.GetDms2ConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SmxTm);
-        string consumerId = cable.Get24VConsumerId(CableConnectionType.SecondMachineEncoderConnection);
+        var orderNumberInfo = cable.GetDms2ConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
+        string consumerId = cable.Get24VConsumerId(CableConnectionType.DirectMeasurementSystem2);
         string description = $"DMS2 - {connectionType.GetSmxName()}";
-        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.SecondMachineEncoderConnection, connectionType);
+        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.DirectMeasurementSystem2, connectionType);
     }
 
     /// <summary>
@@ -209,10 +209,10 @@ public sealed class Cable24ConsumerAdapter : ICable24ConsumerAdapter
             return null;
         }
 
-        var orderNumberInfo = cable.GetTemperatureConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SmxTm);
-        string consumerId = cable.Get24VConsumerId(CableConnectionType.TemperatureConnection);
+        var orderNumberInfo = cable.GetTemperatureConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
+        string consumerId = cable.Get24VConsumerId(CableConnectionType.Temperature);
         string description = connectionType.GetSmxName();
         // Here a missing order number becomes an empty string, whereas the SMX entries pass null.
-        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber ?? string.Empty, CableConnectionType.TemperatureConnection, connectionType);
+        return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber ?? string.Empty, CableConnectionType.Temperature, connectionType);
     }
 }

@@ -65,7 +65,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
 
     /// <summary>
     /// Endpoint for the motor encoder. It needs a non-null axis and cable and a container of type
-    /// "SignalConnection"; otherwise it returns null. The order number comes from the first DQBox
+    /// "SignalConnection"; otherwise it returns null. The order number comes from the first SensorModule
     /// article, if any.
     /// </summary>
     internal DriveCliqEndpoint? CreateEndpoint4SignalConnection(IReadOnlyExtensibleGroup axis, IReadOnlyCable cable)
@@ -91,12 +91,12 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
         bool usesSecondSmxSlot = cable.GetSignalUseSecondSmxSlot();
 
         CableArticleInformation? dqBox = cable.GetSignalConnectionArticles()
-                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.DQBox);
+                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
 
         // This is the only builder that reads instance state. The translated prefix comes from
         // SizerGlobalization, which is why the method is not static.
         string namePrefix = SizerGlobalization?.GetTranslatedText("ID_MotorEncoder", true);
-        return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, usesSecondSmxSlot, dqBox?.OrderNumber, namePrefix, Array.Empty<DriveCliqPort>(), DriveCliqEncoderType.Motor, "Motor encoder");
+        return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, usesSecondSmxSlot, dqBox?.OrderNumber, namePrefix, Array.Empty<DriveCliqPort>(), DriveCliqEncoderType.MotorEncoder, "Motor encoder");
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
 
         SignalConnectionType signalConnType = cable.GetTemperatureConnectionType();
         CableArticleInformation? dqBox = cable.GetTemperatureConnectionArticles()
-                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.DQBox);
+                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
 
         return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, false, dqBox?.OrderNumber, axis.GetName(), Array.Empty<DriveCliqPort>(), DriveCliqEncoderType.Temperature, "Temperature");
     }
@@ -153,7 +153,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
         }
 
         CableArticleInformation? dqBox = cable.GetDms1ConnectionArticles()
-                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.DQBox);
+                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
 
         SignalConnectionType signalConnType = cable.GetDms1ConnectionType();
         ConnectorType connectorType = cable.GetDms1ConnectorType();
@@ -161,7 +161,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
 
         DriveCliqPort[] ports = GetPorts(signalConnType, usesSecondSmxSlot, connectorType).ToArray();
 
-        return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, usesSecondSmxSlot, dqBox?.OrderNumber, "DMS1", ports, DriveCliqEncoderType.DirectMeasureSystem1, "DMS1");
+        return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, usesSecondSmxSlot, dqBox?.OrderNumber, "DMS1", ports, DriveCliqEncoderType.DirectMeasuringSystem1, "DMS1");
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
         }
 
         CableArticleInformation? dqBox = cable.GetDms2ConnectionArticles()
-                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.DQBox);
+                                              .FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.SensorModule);
 
         SignalConnectionType signalConnType = cable.GetDms2ConnectionType();
         ConnectorType connectorType = cable.GetDms2ConnectorType();
@@ -196,25 +196,25 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
 
         DriveCliqPort[] ports = GetPorts(signalConnType, usesSecondSmxSlot, connectorType).ToArray();
 
-        return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, usesSecondSmxSlot, dqBox?.OrderNumber, "DMS2", ports, DriveCliqEncoderType.DirectMeasureSystem2, "DMS2");
+        return CreateDqEndpoint(axis, articleContainer.Id, signalConnType, usesSecondSmxSlot, dqBox?.OrderNumber, "DMS2", ports, DriveCliqEncoderType.DirectMeasuringSystem2, "DMS2");
     }
 
     /// <summary>
-    /// Maps a signal connection type to its cabinet ports. DRIVE_CLIQ_Real yields Cabinet500 with
-    /// the cable's own connector. DRIVE_CLIQ yields Cabinet5002 when the second slot is used and
-    /// Cabinet5001 otherwise, always with an Ext connector. Any other type yields an empty list,
-    /// and that marks the endpoint NotUsed.
+    /// Maps a signal connection type to its cabinet ports. SIG_DQ yields X500 with
+    /// the cable's own connector. DRIVE_CLIQ yields X500_2 when the second slot is used and
+    /// X500_1 otherwise, always with an Ext connector. Any other type yields an empty list,
+    /// and that marks the endpoint Partial.
     /// </summary>
     private static IEnumerable<DriveCliqPort> GetPorts(SignalConnectionType signalConnType, bool usesSecondSlot, ConnectorType connectorType)
     {
         List<DriveCliqPort> ports = new List<DriveCliqPort>();
-        if (signalConnType == SignalConnectionType.DRIVE_CLIQ_Real)
+        if (signalConnType == SignalConnectionType.SIG_DQ)
         {
-            ports.Add(new DriveCliqPort(Port.Cabinet500, connectorType.ToDriveCliqConnector(), Speed.Default));
+            ports.Add(new DriveCliqPort(Port.X500, connectorType.ToDriveCliqConnector(), Speed.Megabit));
         }
         else if (signalConnType == SignalConnectionType.DRIVE_CLIQ)
         {
-            ports.Add(new DriveCliqPort(usesSecondSlot ? Port.Cabinet5002 : Port.Cabinet5001, DriveCliqConnector.Ext, Speed.Default));
+            ports.Add(new DriveCliqPort(usesSecondSlot ? Port.X500_2 : Port.X500_1, DriveCliqConnector.Ext, Speed.Megabit));
         }
 
         return ports;
@@ -222,7 +222,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
 
     /// <summary>
     /// Builds one endpoint. It returns null when the container id is null or empty, or when the
-    /// connection type maps to EndpointDevice.Unknown. In those cases the caller yields nothing for
+    /// connection type maps to EndpointDevice.None. In those cases the caller yields nothing for
     /// this point.
     /// </summary>
     private static DriveCliqEndpoint? CreateDqEndpoint(IReadOnlyGroup axis, string id, SignalConnectionType connType, bool usesSecondSlot, string? orderNumber, string namePrefix, DriveCliqPort[] ports, DriveCliqEncoderType encoderType, string id4PredefinedConnection)
@@ -233,7 +233,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
         }
 
         EndpointDevice endpointDevice = connType.GetEndpointDevice();
-        if (endpointDevice == EndpointDevice.Unknown)
+        if (endpointDevice == EndpointDevice.None)
         {
             return null;
         }
@@ -241,7 +241,7 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
         // The name joins the prefix and the SMX name, for example "DMS1 - " followed by the SMX
         // name for the chosen slot. The project path is derived from this name.
         string endpointName = $"{namePrefix} - {connType.GetSmxName(usesSecondSlot)}";
-        string endpointPath = axis.GetProjectPathAsString(endpointName);
+        string endpointPath = ProjectPathHelper.GetProjectPathAsString(axis, endpointName);
         string parentName = axis.GetName();
 
         return new DriveCliqEndpoint
@@ -252,10 +252,10 @@ public sealed class CableEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnl
             FullName = endpointPath,
             EndpointDevice = endpointDevice,
             OrderNumber = orderNumber,
-            GroupingInfo = new EndpointGroupingInfo(axis.Id, EndpointGroupType.Article),
+            GroupingInfo = new EndpointGroupingInfo(axis.Id, EndpointGroupType.Axis),
             Ports = ports,
             IsCabinetInternal = connType.IsCabinetInternal(),
-            State = ports.Length == 0 ? EndpointState.NotUsed : EndpointState.Used,
+            State = ports.Length == 0 ? EndpointState.Partial : EndpointState.Complete,
             AdditionalProps = new PropertyStorage
             {
                 { EndpointProperties.EncoderType, encoderType },

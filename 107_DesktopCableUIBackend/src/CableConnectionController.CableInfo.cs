@@ -48,7 +48,7 @@ public sealed partial class CableConnectionController
         else
         {
             // drive cliq
-            if ((this.CableConnectionType == CableConnectionType.Dms1 || this.CableConnectionType == CableConnectionType.Dms2) && this.PersistedCableSelection.SignalConnectionType == SignalConnectionType.OCC)
+            if ((this.CableConnectionType == CableConnectionType.DirectMeasurementSystem1 || this.CableConnectionType == CableConnectionType.DirectMeasurementSystem2) && this.PersistedCableSelection.SignalConnectionType == SignalConnectionType.SIG_DQ)
             {
                 cableOptionHintId = "ID_DriveCliq_CableConnectionHint";
             }
@@ -107,23 +107,23 @@ public sealed partial class CableConnectionController
         // throws before the article check is reached.
         var extensionCableMinLength = extensionType switch
         {
-            ArticleAtConnectionType.First_Extension => extensionCableSelection.FirstExtensionCableMinLength,
-            ArticleAtConnectionType.Second_Extension => extensionCableSelection.SecondExtensionCableMinLength,
-            ArticleAtConnectionType.Third_Extension => extensionCableSelection.ThirdExtensionCableMinLength,
+            ArticleAtConnectionType.FirstExtensionCable => extensionCableSelection.FirstExtensionCableMinLength,
+            ArticleAtConnectionType.SecondExtensionCable => extensionCableSelection.SecondExtensionCableMinLength,
+            ArticleAtConnectionType.ThirdExtensionCable => extensionCableSelection.ThirdExtensionCableMinLength,
             _ => throw new InvalidEnumArgumentException(nameof(extensionType)),
         };
         var extensionCableArticle = extensionType switch
         {
-            ArticleAtConnectionType.First_Extension => extensionCableSelection.FirstExtensionCableArticle,
-            ArticleAtConnectionType.Second_Extension => extensionCableSelection.SecondExtensionCableArticle,
-            ArticleAtConnectionType.Third_Extension => extensionCableSelection.ThirdExtensionCableArticle,
+            ArticleAtConnectionType.FirstExtensionCable => extensionCableSelection.FirstExtensionCableArticle,
+            ArticleAtConnectionType.SecondExtensionCable => extensionCableSelection.SecondExtensionCableArticle,
+            ArticleAtConnectionType.ThirdExtensionCable => extensionCableSelection.ThirdExtensionCableArticle,
             _ => throw new InvalidEnumArgumentException(nameof(extensionType)),
         };
         var extensionCableIsTrailChainCable = extensionType switch
         {
-            ArticleAtConnectionType.First_Extension => extensionCableSelection.FirstExtensionCableIsTrailChainCable,
-            ArticleAtConnectionType.Second_Extension => extensionCableSelection.SecondExtensionCableIsTrailChainCable,
-            ArticleAtConnectionType.Third_Extension => extensionCableSelection.ThirdExtensionCableIsTrailChainCable,
+            ArticleAtConnectionType.FirstExtensionCable => extensionCableSelection.FirstExtensionCableIsTrailChainCable,
+            ArticleAtConnectionType.SecondExtensionCable => extensionCableSelection.SecondExtensionCableIsTrailChainCable,
+            ArticleAtConnectionType.ThirdExtensionCable => extensionCableSelection.ThirdExtensionCableIsTrailChainCable,
             _ => throw new InvalidEnumArgumentException(nameof(extensionType)),
         };
 
@@ -200,11 +200,11 @@ public sealed partial class CableConnectionController
         CableConnectionVariant ret;
         if (HasCableTail && CableConnectionInfo.IsCableTailOnly && (!PersistedCableSelection.IsConnectionPersisted))
         {
-            ret = CableConnectionVariant.CableTailOnly;
+            ret = CableConnectionVariant.SingleCableTail;
         }
         else if (HasCableTail && CableConnectionInfo.HasBasicCable)
         {
-            ret = CableConnectionVariant.CableTailAndBasicCable;
+            ret = CableConnectionVariant.CableTailWithBasicCable;
         }
         else
         {

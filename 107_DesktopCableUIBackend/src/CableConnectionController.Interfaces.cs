@@ -45,7 +45,7 @@ public sealed partial class CableConnectionController
                 Cable.RemoveTemperatureConnectionSelection();
             }
         }
-        else if (cableConnectionType == CableConnectionType.Dms1)
+        else if (cableConnectionType == CableConnectionType.DirectMeasurementSystem1)
         {
             if (Cable.GetDms1ConnectionType().HasTemperatureAndEncoderSlot())
             {
@@ -56,7 +56,7 @@ public sealed partial class CableConnectionController
                 Cable.RemoveDms1ConnectionSelection();
             }
         }
-        else if (cableConnectionType == CableConnectionType.Dms2)
+        else if (cableConnectionType == CableConnectionType.DirectMeasurementSystem2)
         {
             Cable.RemoveDms2ConnectionSelection();
         }
@@ -75,14 +75,14 @@ public sealed partial class CableConnectionController
     {
         if (cableConnectionType == CableConnectionType.Power)
         {
-            return SignalConnectionType.NoSelection;
+            return SignalConnectionType.UNKNOWN;
         }
 
         if (cableConnectionType == CableConnectionType.Signal)
         {
             if (!Cable.IsSignalConnectionSelectionStored())
             {
-                return SignalConnectionType.NoSelection;
+                return SignalConnectionType.UNKNOWN;
             }
 
             return Cable.GetSignalConnectionType();
@@ -90,40 +90,40 @@ public sealed partial class CableConnectionController
 
         if (cableConnectionType == CableConnectionType.Brake)
         {
-            return SignalConnectionType.NoSelection;
+            return SignalConnectionType.UNKNOWN;
         }
 
         if (cableConnectionType == CableConnectionType.Temperature)
         {
             if (!Cable.IsTemperatureConnectionSelectionStored())
             {
-                return SignalConnectionType.NoSelection;
+                return SignalConnectionType.UNKNOWN;
             }
 
             return Cable.GetTemperatureConnectionType();
         }
 
-        if (cableConnectionType == CableConnectionType.Dms1)
+        if (cableConnectionType == CableConnectionType.DirectMeasurementSystem1)
         {
             if (!Cable.IsDms1ConnectionSelectionStored())
             {
-                return SignalConnectionType.NoSelection;
+                return SignalConnectionType.UNKNOWN;
             }
 
             return Cable.GetDms1ConnectionType();
         }
 
-        if (cableConnectionType == CableConnectionType.Dms2)
+        if (cableConnectionType == CableConnectionType.DirectMeasurementSystem2)
         {
             if (!Cable.IsDms2ConnectionSelectionStored())
             {
-                return SignalConnectionType.NoSelection;
+                return SignalConnectionType.UNKNOWN;
             }
 
             return Cable.GetDms2ConnectionType();
         }
 
-        return SignalConnectionType.NoSelection;
+        return SignalConnectionType.UNKNOWN;
     }
 
     /// <summary>
@@ -160,15 +160,15 @@ public sealed partial class CableConnectionController
     public CableInfo GetCableTailInfo => CreateCableTailInfo();
 
     public bool HasBasicCable => (CableConnectionVariant == CableConnectionVariant.BasicCable) ||
-                                 (CableConnectionVariant == CableConnectionVariant.CableTailAndBasicCable);
+                                 (CableConnectionVariant == CableConnectionVariant.CableTailWithBasicCable);
 
     public CableInfo GetBasicCableInfo => CreateBasicCableInfo();
 
-    public CableInfo GetFirstExtensionCableInfo => CreateExtensionCableInfo(ArticleAtConnectionType.First_Extension);
+    public CableInfo GetFirstExtensionCableInfo => CreateExtensionCableInfo(ArticleAtConnectionType.FirstExtensionCable);
 
-    public CableInfo GetSecondExtensionCableInfo => CreateExtensionCableInfo(ArticleAtConnectionType.Second_Extension);
+    public CableInfo GetSecondExtensionCableInfo => CreateExtensionCableInfo(ArticleAtConnectionType.SecondExtensionCable);
 
-    public CableInfo GetThirdExtensionCableInfo => CreateExtensionCableInfo(ArticleAtConnectionType.Third_Extension);
+    public CableInfo GetThirdExtensionCableInfo => CreateExtensionCableInfo(ArticleAtConnectionType.ThirdExtensionCable);
 
     public CableConnectionInfo? CableConnectionInfo { get; private set; }
 

@@ -32,8 +32,8 @@ namespace Desktop.Cable.UI.Backend
         /// return defaults before Initialize or Update loads real data.
         /// </summary>
         private PersistedCableSelection PersistedCableSelection { get; set; } =
-            new PersistedCableSelection(false, CableSegmentationType.NoSelection, false, null, null, null, false,
-                                        string.Empty, false, CableOverviewSmxVariant.NoSmx, SignalConnectionType.NoSelection);
+            new PersistedCableSelection(false, CableSegmentationType.Undefined, false, null, null, null, false,
+                                        string.Empty, false, CableOverviewSmxVariant.NoSmx, SignalConnectionType.UNKNOWN);
 
         #endregion Members
 
@@ -52,7 +52,7 @@ namespace Desktop.Cable.UI.Backend
         /// no cable for the user to choose.
         /// </summary>
         public bool IsConnectionSelected =>
-            (CableConnectionVariant == CableConnectionVariant.CableTailOnly) ||
+            (CableConnectionVariant == CableConnectionVariant.SingleCableTail) ||
             PersistedCableSelection.IsConnectionPersisted;
 
         /// <summary>
@@ -62,11 +62,11 @@ namespace Desktop.Cable.UI.Backend
         public bool UseCustomCable => !PersistedCableSelection.CableSegmentationType.HasCable();
 
         /// <summary>
-        /// The cabinet wall is suppressed for the OSMx_SMCs variant even when the persisted
+        /// The cabinet wall is suppressed for the Sme12xTemperatureAndEncoder variant even when the persisted
         /// selection has one.
         /// </summary>
         public bool HasCabinetWall =>
-            (PersistedCableSelection.HasCabinetWall) && (CableOverviewSmxVariant != CableOverviewSmxVariant.OSMx_SMCs);
+            (PersistedCableSelection.HasCabinetWall) && (CableOverviewSmxVariant != CableOverviewSmxVariant.Sme12xTemperatureAndEncoder);
 
         public bool AddMountingComponents => PersistedCableSelection.PersistedExtensionCablesSelection?.AddMountingComponents ?? false;
 
@@ -166,12 +166,12 @@ namespace Desktop.Cable.UI.Backend
         {
             // The selection depends on whether the axis converter has a cabinet wall and on the
             // current cable state.
-            PersistedCableSelection = CableConnectionPersistedDataProvider.GetPersistedCableSelection(Axis.HasConverterCabinetWall(), Cable);
+            PersistedCableSelection = CableConnectionPersistedDataProvider.GetPersistedCableSelection(PortfolioHelper.HasConverterCabinetWall(Axis), Cable);
             ValidationResult = GetValidationResult();
             HasPowerCableSuccessorProduct = false;
             
             // Only the Basic article is checked; extension articles never set a successor flag.
-            string? powerCable = Cable.GetPowerConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.Basic)?.OrderNumber;
+            string? powerCable = Cable.GetPowerConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable)?.OrderNumber;
             if (!string.IsNullOrWhiteSpace(powerCable))
             {
                 // Hyphens are removed from the order number before the successor lookup.
@@ -181,7 +181,7 @@ namespace Desktop.Cable.UI.Backend
 
             HasSignalCableSuccessorProduct = false;
 
-            string? signalCable = Cable.GetSignalConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.Basic)?.OrderNumber;
+            string? signalCable = Cable.GetSignalConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable)?.OrderNumber;
             if (!string.IsNullOrWhiteSpace(signalCable))
             {
                 signalCable = ArticleWithQuantity.RemoveHyphens(signalCable);

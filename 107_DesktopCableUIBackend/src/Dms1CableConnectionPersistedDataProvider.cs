@@ -24,16 +24,16 @@ public class Dms1CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         // A segmentation type that is null or Invalid counts as no stored data, even when the
         // stored flag is set.
-        var hasPersistedData = cable.IsDms1ConnectionSelectionStored() && cableSegmentationType is not null and not CableSegmentationType.Invalid;
+        var hasPersistedData = cable.IsDms1ConnectionSelectionStored() && cableSegmentationType is not null and not CableSegmentationType.Undefined;
 
         // The cabinet wall value always comes from the caller, never from the cable, so it follows
         // the current converter mounting.
         var persistedHasCabinetWall = converterHasCabinetWall;
-        var persistedSmxVariant = CableOverviewSmxVariant.None;
+        var persistedSmxVariant = CableOverviewSmxVariant.NoSmx;
         var persistedHasConnectionExtensions = false;
         var persistedSmxName = string.Empty;
         var persistedHasSME = false;
-        var persistedSignalConnectionType = SignalConnectionType.DqMetalPlugSME;
+        var persistedSignalConnectionType = SignalConnectionType.SIG_DQ;
 
         if (hasPersistedData)
         {
@@ -42,13 +42,13 @@ public class Dms1CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
             persistedSmxName = persistedSignalConnectionType.GetSmxName(useSecondSmxSlot);
             persistedHasSME = persistedSignalConnectionType.HasSme();
-            persistedSmxVariant = CableConnectionType.DMS1Connection.GetSmxVariant(persistedSignalConnectionType, useSecondSmxSlot);
+            persistedSmxVariant = CableConnectionType.DirectMeasurementSystem1.GetSmxVariant(persistedSignalConnectionType, useSecondSmxSlot);
         }
 
         // A null segmentation type is returned as None, even though it also marks the data as not
         // persisted.
         return new PersistedCableSelection(
-            persistedHasCabinetWall, cableSegmentationType ?? CableSegmentationType.None,
+            persistedHasCabinetWall, cableSegmentationType ?? CableSegmentationType.NoCable,
             hasPersistedData,
             hasPersistedData ? (cable.GetDms1BasicCableMinLength()) : null,
             hasPersistedData ? (cable.GetDms1ConnectionBasicCableArticle()) : null,
@@ -77,7 +77,7 @@ public class Dms1CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         NumericInputValue? persistedMinLenFirstExtensionCable = null;
         CableArticleInformation? persistedFirstExtensionCableArticle = null;
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.FirstArticleAtConnection, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.FirstExtensionCable, extensionCount))
         {
             persistedMinLenFirstExtensionCable = cable.GetDms1FirstExtensionCableMinLength();
             persistedFirstExtensionCableArticle = cable.GetDms1ConnectionFirstExtensionCableArticle();
@@ -85,7 +85,7 @@ public class Dms1CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         NumericInputValue? persistedMinLenSecondExtensionCable = null;
         CableArticleInformation? persistedSecondExtensionCableArticle = null;
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.SecondArticleAtConnection, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.SecondExtensionCable, extensionCount))
         {
             persistedMinLenSecondExtensionCable = cable.GetDms1SecondExtensionCableMinLength();
             persistedSecondExtensionCableArticle = cable.GetDms1ConnectionSecondExtensionCableArticle();
@@ -93,7 +93,7 @@ public class Dms1CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         NumericInputValue? persistedMinLenThirdExtensionCable = null;
         CableArticleInformation? persistedThirdExtensionCableArticle = null;
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.ThirdArticleAtConnection, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.ThirdExtensionCable, extensionCount))
         {
             persistedMinLenThirdExtensionCable = cable.GetDms1ThirdExtensionCableMinLength();
             persistedThirdExtensionCableArticle = cable.GetDms1ConnectionThirdExtensionCableArticle();

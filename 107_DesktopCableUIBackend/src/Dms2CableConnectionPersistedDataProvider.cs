@@ -24,15 +24,15 @@ public class Dms2CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         // A segmentation type that is null or Invalid counts as no stored data, even when the
         // stored flag is set.
-        var hasPersistedData = cable.IsDms2ConnectionSelectionStored() && cableSegmentationType is not null and not CableSegmentationType.Invalid;
+        var hasPersistedData = cable.IsDms2ConnectionSelectionStored() && cableSegmentationType is not null and not CableSegmentationType.Undefined;
 
         // The cabinet wall value always comes from the caller, never from the cable.
         var persistedHasCabinetWall = converterHasCabinetWall;
-        var persistedSmxVariant = CableOverviewSmxVariant.None;
+        var persistedSmxVariant = CableOverviewSmxVariant.NoSmx;
         var persistedHasConnectionExtensions = false;
         var persistedSmxName = string.Empty;
         var persistedHasSME = false;
-        var persistedSignalConnectionType = SignalConnectionType.DqMetalPlugSME;
+        var persistedSignalConnectionType = SignalConnectionType.SIG_DQ;
 
         if (hasPersistedData)
         {
@@ -41,13 +41,13 @@ public class Dms2CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
             persistedSmxName = persistedSignalConnectionType.GetSmxName(useSecondSmxSlot);
             persistedHasSME = persistedSignalConnectionType.HasSme();
-            persistedSmxVariant = CableConnectionType.DMS2Connection.GetSmxVariant(persistedSignalConnectionType, useSecondSmxSlot);
+            persistedSmxVariant = CableConnectionType.DirectMeasurementSystem2.GetSmxVariant(persistedSignalConnectionType, useSecondSmxSlot);
         }
 
         // A null segmentation type is returned as None. Lengths, articles and extensions are null
         // unless stored data exists.
         return new PersistedCableSelection(persistedHasCabinetWall,
-            cableSegmentationType ?? CableSegmentationType.None,
+            cableSegmentationType ?? CableSegmentationType.NoCable,
             hasPersistedData,
             hasPersistedData ? (cable.GetDms2BasicCableMinLength()) : null,
             hasPersistedData ? (cable.GetDms2ConnectionBasicCableArticle()) : null,
@@ -76,7 +76,7 @@ public class Dms2CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         NumericInputValue? persistedMinLenFirstExtensionCable = null;
         CableArticleInformation? persistedFirstExtensionCableArticle = null;
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.FirstArticleAtConnection, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.FirstExtensionCable, extensionCount))
         {
             persistedMinLenFirstExtensionCable = cable.GetDms2FirstExtensionCableMinLength();
             persistedFirstExtensionCableArticle = cable.GetDms2ConnectionFirstExtensionCableArticle();
@@ -84,7 +84,7 @@ public class Dms2CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         NumericInputValue? persistedMinLenSecondExtensionCable = null;
         CableArticleInformation? persistedSecondExtensionCableArticle = null;
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.SecondArticleAtConnection, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.SecondExtensionCable, extensionCount))
         {
             persistedMinLenSecondExtensionCable = cable.GetDms2SecondExtensionCableMinLength();
             persistedSecondExtensionCableArticle = cable.GetDms2ConnectionSecondExtensionCableArticle();
@@ -92,7 +92,7 @@ public class Dms2CableConnectionPersistedDataProvider : ICableConnectionPersiste
 
         NumericInputValue? persistedMinLenThirdExtensionCable = null;
         CableArticleInformation? persistedThirdExtensionCableArticle = null;
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.ThirdArticleAtConnection, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(ArticleAtConnectionType.ThirdExtensionCable, extensionCount))
         {
             persistedMinLenThirdExtensionCable = cable.GetDms2ThirdExtensionCableMinLength();
             persistedThirdExtensionCableArticle = cable.GetDms2ConnectionThirdExtensionCableArticle();

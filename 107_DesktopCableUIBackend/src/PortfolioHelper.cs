@@ -6,7 +6,7 @@ namespace Desktop.Cable.UI.Backend;
 public static class PortfolioHelper
 {
     /// <summary>
-    /// True only when the axis portfolio mounting for the converter is CabinetWall. Any other
+    /// True only when the axis portfolio mounting for the converter is WallMounted. Any other
     /// mounting value returns false.
     /// </summary>
     public static bool HasConverterCabinetWall(IReadOnlyAxis axis)
@@ -14,6 +14,6 @@ public static class PortfolioHelper
         ArgumentNullException.ThrowIfNull(axis);
         var foundation = axis.GetPortfolioSettings().GetPortfolioFcMounting();
 
-        return foundation == PortfolioFcMounting.CabinetWall;
+        return foundation == PortfolioFcMounting.WallMounted;
     }
 }

@@ -20,8 +20,8 @@ public class PowerCableConnectionPersistedDataProvider : ICableConnectionPersist
 
         var isPowerConnectionSelectionStored = cable.IsPowerConnectionSelectionStored();
         var hasCabinetWall = converterHasCabinetWall;
-        // With no stored segmentation type, Direct is used.
-        var segmentationType = cable.GetPowerCableSegmentationType() ?? CableSegmentationType.Direct;
+        // With no stored segmentation type, NoCable is used.
+        var segmentationType = cable.GetPowerCableSegmentationType() ?? CableSegmentationType.NoCable;
 
         // Length, basic article and extension details are filled only when a power connection
         // selection is stored; otherwise they are null.
@@ -33,7 +33,10 @@ public class PowerCableConnectionPersistedDataProvider : ICableConnectionPersist
             isPowerConnectionSelectionStored ? cable.GetPowerConnectionBasicCableArticle() : null,
             isPowerConnectionSelectionStored
                 ? GetPersistedCableExtensionSelection(segmentationType, cable)
-                : null);
+                : null,
+            false,
+            string.Empty,
+            false);
     }
 
     /// <summary>
@@ -54,24 +57,23 @@ public class PowerCableConnectionPersistedDataProvider : ICableConnectionPersist
 
         // Extract extension cables based on the number of extension cables in the segmentation type
         var (firstExtensionMinLength, firstExtensionArticleInfo) = (null as Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue, null as Shared.Cable.Infrastructure.Adapter.Interfaces.CableArticleInformation);
-        // The first extension slot is filled when ExtensionCable2 counts as relevant for the
-        // stored number of extensions, and likewise ExtensionCable3 and ExtensionCable4 for the
-        // second and third slots.
-        if ((ArticleAtConnectionType.ExtensionCable2).IsExtensionRelevant(numberOfExtensionCables))
+        // Each extension slot is filled when its extension cable counts as relevant for the
+        // stored number of extensions.
+        if ((ArticleAtConnectionType.FirstExtensionCable).IsExtensionRelevant(numberOfExtensionCables))
         {
             firstExtensionMinLength = cable.GetPowerFirstExtensionCableMinLength();
             firstExtensionArticleInfo = cable.GetPowerConnectionFirstExtensionCableArticle();
         }
 
         var (secondExtensionMinLength, secondExtensionArticleInfo) = (null as Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue, null as Shared.Cable.Infrastructure.Adapter.Interfaces.CableArticleInformation);
-        if ((ArticleAtConnectionType.ExtensionCable3).IsExtensionRelevant(numberOfExtensionCables))
+        if ((ArticleAtConnectionType.SecondExtensionCable).IsExtensionRelevant(numberOfExtensionCables))
         {
             secondExtensionMinLength = cable.GetPowerSecondExtensionCableMinLength();
             secondExtensionArticleInfo = cable.GetPowerConnectionSecondExtensionCableArticle();
         }
 
         var (thirdExtensionMinLength, thirdExtensionArticleInfo) = (null as Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue, null as Shared.Cable.Infrastructure.Adapter.Interfaces.CableArticleInformation);
-        if ((ArticleAtConnectionType.ExtensionCable4).IsExtensionRelevant(numberOfExtensionCables))
+        if ((ArticleAtConnectionType.ThirdExtensionCable).IsExtensionRelevant(numberOfExtensionCables))
         {
             thirdExtensionMinLength = cable.GetPowerThirdExtensionCableMinLength();
             thirdExtensionArticleInfo = cable.GetPowerConnectionThirdExtensionCableArticle();
@@ -86,15 +88,15 @@ public class PowerCableConnectionPersistedDataProvider : ICableConnectionPersist
             // Adapter types other than the three listed change no slot.
             switch (segmentationType)
             {
-                case CableSegmentationType.SingleWithAdapter:
+                case CableSegmentationType.AdapterWithBasic:
                     firstExtensionMinLength = adapterMinLength;
                     firstExtensionArticleInfo = adapterArticleInfo;
                     break;
-                case CableSegmentationType.DualWithAdapter:
+                case CableSegmentationType.AdapterWithBasicOneExtension:
                     secondExtensionMinLength = adapterMinLength;
                     secondExtensionArticleInfo = adapterArticleInfo;
                     break;
-                case CableSegmentationType.TripleWithAdapter:
+                case CableSegmentationType.AdapterWithBasicTwoExtensions:
                     thirdExtensionMinLength = adapterMinLength;
                     thirdExtensionArticleInfo = adapterArticleInfo;
                     break;

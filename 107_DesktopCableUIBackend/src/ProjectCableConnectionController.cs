@@ -81,8 +81,8 @@ namespace Desktop.Cable.UI.Backend
       /// </summary>
       private readonly HashSet<int> _projectNotifications = new()
       {
-         (int)Shared.Project.Infrastructure.Adapter.Interfaces.ProjectProperty.Axes,
-         (int)Shared.Project.Infrastructure.Adapter.Interfaces.ProjectProperty.MarkedAxes,
+         Shared.Project.Infrastructure.Interfaces.Notifications.ProjectNotifications.AxisCreatedOrRemoved,
+         Shared.Project.Infrastructure.Interfaces.Notifications.ProjectNotifications.AnyDeviceChanged,
       };
 
       public ProjectCableConnectionController(
@@ -222,15 +222,15 @@ namespace Desktop.Cable.UI.Backend
                // The five signal dialog controllers differ only in the connection type; each asks
                // axis.GetCable again rather than reusing one result.
                var s1_6pulses = SignalConnectionSelectionDialogControllerFactory.Create(axis, axis.GetCable(),
-                  CableConnectionType.S1_6pulses);
+                  CableConnectionType.Signal);
                var s1_12pulses = SignalConnectionSelectionDialogControllerFactory.Create(axis, axis.GetCable(),
-                  CableConnectionType.S1_12pulses);
+                  CableConnectionType.Brake);
                var s4_12pulses = SignalConnectionSelectionDialogControllerFactory.Create(axis, axis.GetCable(),
-                  CableConnectionType.S4_12pulses);
+                  CableConnectionType.Temperature);
                var S6_12pulses = SignalConnectionSelectionDialogControllerFactory.Create(axis, axis.GetCable(),
-                  CableConnectionType.S6_12pulses);
+                  CableConnectionType.DirectMeasurementSystem1);
                var S7_12pulses = SignalConnectionSelectionDialogControllerFactory.Create(axis, axis.GetCable(),
-                  CableConnectionType.S7_12pulses);
+                  CableConnectionType.DirectMeasurementSystem2);
 
                AxisCableConnectionControllers.Add((axis, axisCableConnectionController,
                   powerConnectionSelectionDialogController, 

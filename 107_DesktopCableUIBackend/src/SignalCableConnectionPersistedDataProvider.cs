@@ -67,21 +67,21 @@ public class SignalCableConnectionPersistedDataProvider : ICableConnectionPersis
         var addSignalMountingComponents = cable.GetAddSignalMountingComponents() ?? false;
         var firstExtensionCableMinLength = default(Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue?);
         var firstExtensionCableArticle = default(CableArticleInformation?);
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CableExtension1, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.FirstExtensionCable, extensionCount))
         {
             firstExtensionCableMinLength = cable.GetSignalFirstExtensionCableMinLength();
             firstExtensionCableArticle = cable.GetSignalConnectionFirstExtensionCableArticle();
         }
         var secondExtensionCableMinLength = default(Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue?);
         var secondExtensionCableArticle = default(CableArticleInformation?);
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CableExtension2, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.SecondExtensionCable, extensionCount))
         {
             secondExtensionCableMinLength = cable.GetSignalSecondExtensionCableMinLength();
             secondExtensionCableArticle = cable.GetSignalConnectionSecondExtensionCableArticle();
         }
         var thirdExtensionCableMinLength = default(Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue?);
         var thirdExtensionCableArticle = default(CableArticleInformation?);
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CableExtension3, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.ThirdExtensionCable, extensionCount))
         {
             thirdExtensionCableMinLength = cable.GetSignalThirdExtensionCableMinLength();
             thirdExtensionCableArticle = cable.GetSignalConnectionThirdExtensionCableArticle();

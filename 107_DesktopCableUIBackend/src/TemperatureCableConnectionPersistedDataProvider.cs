@@ -21,7 +21,7 @@ public class TemperatureCableConnectionPersistedDataProvider : ICableConnectionP
         // stored flag is set.
         var temperatureConnectionSelectionStored = cable.IsTemperatureConnectionSelectionStored() && segmentationType.HasValue && segmentationType != (CableSegmentationType)(-100);
         var hasCabinetWall = converterHasCabinetWall;
-        var smxVariant = CableOverviewSmxVariant.Undefined;
+        var smxVariant = CableOverviewSmxVariant.NoSmx;
         var hasDqPart = false;
         var smxName = string.Empty;
         var hasSme = false;
@@ -50,9 +50,9 @@ public class TemperatureCableConnectionPersistedDataProvider : ICableConnectionP
             extensionCablesSelection = GetPersistedCableExtensionSelection(segmentationType.Value, cable);
             cableArticle = cable.GetTemperatureConnectionBasicCableArticle();
             //load adapter cable
-            if (segmentationType == CableSegmentationType.DMS_2CABLE)
+            if (segmentationType == CableSegmentationType.AdapterOnly)
             {
-                // For DMS_2CABLE the adapter cable takes the place of the basic cable. Its length
+                // For AdapterOnly the adapter cable takes the place of the basic cable. Its length
                 // and article overwrite the basic values read just above.
                 minLength = cable.GetTemperatureAdapterCableMinLength();
                 cableArticle = cable.GetTemperatureConnectionAdapterCableArticle();
@@ -82,43 +82,43 @@ public class TemperatureCableConnectionPersistedDataProvider : ICableConnectionP
         var addTemperatureMountingComponents = cable.GetAddTemperatureMountingComponents() ?? false;
         var firstExtensionCableMinLength = default(Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue?);
         var firstExtensionCableArticle = default(CableArticleInformation?);
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CableExtension1, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.FirstExtensionCable, extensionCount))
         {
             firstExtensionCableMinLength = cable.GetTemperatureFirstExtensionCableMinLength();
             firstExtensionCableArticle = cable.GetTemperatureConnectionFirstExtensionCableArticle();
         }
         var secondExtensionCableMinLength = default(Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue?);
         var secondExtensionCableArticle = default(CableArticleInformation?);
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CableExtension2, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.SecondExtensionCable, extensionCount))
         {
             secondExtensionCableMinLength = cable.GetTemperatureSecondExtensionCableMinLength();
             secondExtensionCableArticle = cable.GetTemperatureConnectionSecondExtensionCableArticle();
         }
         var thirdExtensionCableMinLength = default(Shared.Common.Infrastructure.Commons.NumericValue.NumericInputValue?);
         var thirdExtensionCableArticle = default(CableArticleInformation?);
-        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CableExtension3, extensionCount))
+        if (ArticleAtConnectionTypeEnumExtension.IsExtensionRelevant(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.ThirdExtensionCable, extensionCount))
         {
             thirdExtensionCableMinLength = cable.GetTemperatureThirdExtensionCableMinLength();
             thirdExtensionCableArticle = cable.GetTemperatureConnectionThirdExtensionCableArticle();
         }
         // The adapter cable goes in the slot given by the segmentation: first for
-        // DMS_1CABLE_DMS_2CABLE, second for DMS_2CABLE_DMS_2CABLE, third for
-        // DMS_3CABLE_DMS_2CABLE. Any other adapter type leaves all slots unchanged.
+        // AdapterWithBasic, second for AdapterWithBasicOneExtension, third for
+        // AdapterWithBasicTwoExtensions. Any other adapter type leaves all slots unchanged.
         if (segmentationType.HasAdapterCable())
         {
             var adapterCableMinLength = cable.GetTemperatureAdapterCableMinLength();
             var adapterCableCableArticle = cable.GetTemperatureConnectionAdapterCableArticle();
             switch (segmentationType)
             {
-                case CableSegmentationType.DMS_1CABLE_DMS_2CABLE:
+                case CableSegmentationType.AdapterWithBasic:
                     firstExtensionCableMinLength = adapterCableMinLength;
                     firstExtensionCableArticle = adapterCableCableArticle;
                     break;
-                case CableSegmentationType.DMS_2CABLE_DMS_2CABLE:
+                case CableSegmentationType.AdapterWithBasicOneExtension:
                     secondExtensionCableMinLength = adapterCableMinLength;
                     secondExtensionCableArticle = adapterCableCableArticle;
                     break;
-                case CableSegmentationType.DMS_3CABLE_DMS_2CABLE:
+                case CableSegmentationType.AdapterWithBasicTwoExtensions:
                     thirdExtensionCableMinLength = adapterCableMinLength;
                     thirdExtensionCableArticle = adapterCableCableArticle;
                     break;

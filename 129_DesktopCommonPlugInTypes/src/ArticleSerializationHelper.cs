@@ -23,7 +23,7 @@ public static class ArticleSerializationHelper
     /// </summary>
     /// <param name="article"></param>
     /// <returns></returns>
-    public static ArticleType GetArticleType(IReadOnlyPropertyContainer article)
+    public static ArticleType GetArticleType(this IReadOnlyPropertyContainer article)
     {
         string str = SerializationHelperCommons.RestoreString(article, "isPrimaryArticle");
 
@@ -48,7 +48,7 @@ public static class ArticleSerializationHelper
     /// Restores the articles stored in <see cref="IReadOnlyDevice" /> and connects them with the main article.
     /// Primary articles stores in the device shall be connected with all secondary articles stored in the Container with type containerType.
     /// </summary>
-    public static IReadOnlyList<ArticleWithQuantity> RestoreArticles(IReadOnlyDevice? device, string containerType)
+    public static IReadOnlyList<ArticleWithQuantity> RestoreArticles(this IReadOnlyDevice? device, string containerType)
     {
         // A null device returns an empty list rather than throwing.
         List<ArticleWithQuantity> result = [];

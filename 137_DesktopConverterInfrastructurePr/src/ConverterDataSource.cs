@@ -51,8 +51,8 @@ public class ConverterDataSource : BaseDataSource, IConverterDataSource
     private readonly Dictionary<LoadType, string> motorModuleLoadTypeMap = new()
     {
         { LoadType.Normal, "ID_LoadType_Normal" },
-        { LoadType.CurrentOverload, "ID_LoadType_C" },
-        { LoadType.DutyOverload, "ID_LoadType_D" },
+        { LoadType.C_Type, "ID_LoadType_C" },
+        { LoadType.D_Type, "ID_LoadType_D" },
     };
 
     public ConverterDataSource(IReadOnlyAxis? axis, ConverterDataInputs converterDataInputs, IConverterDataSourceHelper dataSourceHelper,
@@ -72,7 +72,7 @@ public class ConverterDataSource : BaseDataSource, IConverterDataSource
         {
             _axisDriveType = axis.GetPortfolioSettings().GetAxisDriveType();
 
-            if (_axisDriveType.IsSingleAxis())
+            if (_axisDriveType.Value.IsSingleAxis())
             {
                 _freqConvDetails = dataSourceHelper.GetFreqConvDetails(axis, _converter, converterDataInputs);
             }
@@ -89,7 +89,7 @@ public class ConverterDataSource : BaseDataSource, IConverterDataSource
     /// </summary>
     private byte[] GetProductImage()
     {
-        if (_axisDriveType!.IsSingleAxis())
+        if (_axisDriveType!.Value.IsSingleAxis())
         {
             return _dataSourceHelper.GetProductImageForFreqConv(Axis!.GetProduct(ProductType.FrequencyConverter));
         }
@@ -121,7 +121,7 @@ public class ConverterDataSource : BaseDataSource, IConverterDataSource
 
         // Without a dimensioning calculator all three currents stay null, so the formatted cells
         // and utilizations come out empty rather than failing.
-        var (cont, max, rated) = _converterDataInputs.ConverterDimensioningCalculator?.GetCurrents()
+        var (cont, max, rated) = _converterDataInputs.ConverterDimensioningCalculator?.GetCurrents(System.Threading.CancellationToken.None)
                                  ?? (null, null, null);
 
 
@@ -220,7 +220,7 @@ public class ConverterDataSource : BaseDataSource, IConverterDataSource
     {
         var result = string.Empty;
         // Single axes have no power unit line; the text is only built for motor module axes.
-        if (_axisDriveType!.IsSingleAxis())
+        if (_axisDriveType!.Value.IsSingleAxis())
         {
             return result;
         }

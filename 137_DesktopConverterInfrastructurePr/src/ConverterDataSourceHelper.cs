@@ -166,7 +166,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             var directFreqConverterProductId = (converter as IReadOnlyFrequencyConverter)?.GetSelectedProductId();
 
             var configInputBuilder =
-                _configInputBuilderFactory.GetFreqConvInputBuilder(axis.Id, culture: _formatHelper.CurrentCulture);
+                _configInputBuilderFactory.GetFreqConvInputBuilder(axis.Id, null, _formatHelper.CurrentCulture);
             var dimensioningSpecifications = _dimensioningSpecificationsFactory.GetDimensioningSpecifications(axis.Id);
             var controlMode = axis.GetSelectedControlMode();
             // The pulse frequency comes from the converter here, so a null converter yields
@@ -238,7 +238,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             // The frequency converter input builder is reused for motor modules as well; both
             // detail requests share one config input source.
             var configInputBuilder =
-                _configInputBuilderFactory.GetFreqConvInputBuilder(axis.Id, culture: _formatHelper.CurrentCulture);
+                _configInputBuilderFactory.GetFreqConvInputBuilder(axis.Id, null, _formatHelper.CurrentCulture);
             var dimensioningSpecifications = _dimensioningSpecificationsFactory.GetDimensioningSpecifications(axis.Id);
             var controlMode = axis.GetSelectedControlMode();
             // Unlike the frequency converter path, the pulse frequency here is read from the axis,

@@ -42,7 +42,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             if (currentAxis is null){return string.Empty;}
             // Assumes the axis holds a frequency converter; a null here throws.
             var converterProductId = currentAxis.GetFrequencyConverter().GetSelectedProductId();
-            var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(currentAxis.Id, culture: _formatHelper.CurrentCulture);
+            var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(currentAxis.Id, null, _formatHelper.CurrentCulture);
             // The config input may be null, in which case context and order numbers are passed as
             // null.
             var configInput = configInputBuilder.CreateConfigInput();
@@ -75,7 +75,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                     // Optional parts carry their own leading ", " so that a missing part leaves no
                     // double separators.
                     var typeOfConstruction = "";
-                    if (getFreqConvData4OrderListResult.TypeOfConstruction != TypeOfConstruction.None)
+                    if (getFreqConvData4OrderListResult.TypeOfConstruction != TypeOfConstruction.Unknown)
                     {
                         typeOfConstruction =
                             ", " + _formatHelper.GetTranslatedText(getFreqConvData4OrderListResult.TypeOfConstruction.ToString());

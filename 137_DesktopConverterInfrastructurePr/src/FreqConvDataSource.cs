@@ -176,7 +176,7 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                                         FormatHelper.FormatValueUnit(new NumericOutputValue(
                                             _getFreqConvDetailsResult.CatalogData.MinLineVoltage,
                                             _getFreqConvDetailsResult.CatalogData.MaxLineVoltage,
-                                            UnitGroupId.VoltageGroup));
+                                            UnitGroupId.VoltageGroup, Separator.Hyphen, null));
                 catalogData.DataRows.Add(new CatalogDataRow(
                     FormatHelper.GetTranslatedText("ID_Printing_LineData"),
                     minMaxLineVoltage));
@@ -293,7 +293,7 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                         _unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.DimensionlessGroup)),
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
                         FormatHelper.GetIcon(_getFreqConvDetailsResult.CompleteDimensioningData
-                            .DimensioningStatus?.Load.Ok_Converter_Thermal_Utilization ?? ValidationResult.OK))
+                            .DimensioningStatus?.Load.Ok_Converter_Thermal_Utilization ?? ValidationResult.Ok))
                 });
 
                 utilizationData.DataRows.Add(new()
@@ -307,18 +307,18 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
                         FormatHelper.GetIcon(_getFreqConvDetailsResult.CompleteDimensioningData
                             .DimensioningStatus?.Load.Ok_Converter_Current_Max_Utilization ??
-                                             ValidationResult.OK))
+                                             ValidationResult.Ok))
                 });
 
                 // The overload status is read once and reused for the row filter and the icon, so
                 // both always agree.
                 var statusOverload = _getFreqConvDetailsResult.CompleteDimensioningData.DimensioningStatus?.Load
                                          .Ok_Converter_Overload_Calculated ??
-                                     ValidationResult.ProcedureInvalid;
+                                     ValidationResult.Unknown;
                 // Overload row is printed only when the overload check produced a real verdict. A
                 // missing status defaults to ProcedureInvalid, so both "not calculated" and OK
                 // suppress the row entirely; any other result (warning, error) shows it.
-                if (statusOverload is not ValidationResult.ProcedureInvalid and not ValidationResult.OK)
+                if (statusOverload is not ValidationResult.Unknown and not ValidationResult.Ok)
                 {
                     var overloadUtilization =
                         _getFreqConvDetailsResult.CompleteDimensioningData.DimensioningResultsOverload
@@ -353,7 +353,7 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
 
                 // The required output frequency is compared against the catalog maximum; the empty
                 // third argument leaves no replacement text for a tiny value.
-                double? actualMaxFrequency = _getFreqConvDetailsResult.CatalogData.MaxOutputFrequency;
+                double? actualMaxFrequency = _getFreqConvDetailsResult.CatalogData.MaxOutputFrequency?.Value;
                 utilizationData.DataRows.Add(new UtilizationDataRow
                 {
                     Name = FormatHelper.GetTranslatedText("ID_OutputFrequency"),
@@ -364,10 +364,10 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                         .FreqGroup)),
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
                         FormatHelper.GetIcon(_getFreqConvDetailsResult.CompleteDimensioningData.DimensioningStatus
-                            ?.Load.Ok_Converter_MaxOutputFrequency ?? ValidationResult.OK))
+                            ?.Load.Ok_Converter_MaxOutputFrequency ?? ValidationResult.Ok))
                 });
 
-                double? pulseFrequency = _getFreqConvDetailsResult.CatalogData.PulseFrequency;
+                double? pulseFrequency = _getFreqConvDetailsResult.CatalogData.PulseFrequency?.Value;
                 var limitPulseFrequencyString = string.Empty;
                 // The pulse frequency limit is printed only when both bounds exist; otherwise the
                 // limit cell stays empty.
@@ -377,9 +377,9 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                     // Pulse frequencies are formatted with 3 significant places from the
                     // FreqInversOne unit.
                     limitPulseFrequencyString = $"{FormatHelper.FormatValueUnit(
-                        _getFreqConvDetailsResult.CatalogData.PulseFrequencyLimits.MinPulseFrequency,
+                        _getFreqConvDetailsResult.CatalogData.PulseFrequencyLimits.MinPulseFrequency?.Value,
                         3, UnitId.FreqInversOne, UnitId.One)} - {FormatHelper.FormatValueUnit(
-                        _getFreqConvDetailsResult.CatalogData.PulseFrequencyLimits.MaxPulseFrequency,
+                        _getFreqConvDetailsResult.CatalogData.PulseFrequencyLimits.MaxPulseFrequency?.Value,
                         3, UnitId.FreqInversOne, UnitId.One)}";
                 }
 
@@ -392,13 +392,13 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetUnitText(UnitId.FreqInversOne)),
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
                         FormatHelper.GetIcon(_getFreqConvDetailsResult.CompleteDimensioningData.DimensioningStatus
-                            ?.PulseFrequency.Ok_Converter_PulseFrequencyCatalogData ?? ValidationResult.OK))
+                            ?.PulseFrequency.Ok_Converter_PulseFrequencyCatalogData ?? ValidationResult.Ok))
                 });
 
                 // Only an explicit Yes counts as regenerative; any other value or a missing one
                 // prints "no".
                 bool isRegBrake = _getFreqConvDetailsResult?.CatalogData.RegenerativeBrake ==
-                                  TechnologyRegenerativeBrake.Yes;
+                                  TechnologyRegenerativeBrake.FeedbackMainSupply;
                 utilizationData.DataRows.Add(new()
                 {
                     Name = FormatHelper.GetTranslatedText("ID_FrequencyConverter_IsRegenerative"),
@@ -621,12 +621,12 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                     Name = FormatHelper.GetTranslatedText("ID_BrakingResistor_MaxBrakingPower_Print"),
                     ActualValue = FormatValueWithLimit(actualValue / 1000),
                     LimitValue = FormatValueWithLimit(_getFreqConvDetailsResult.CompleteDimensioningData
-                        ?.BrakingResistorAdjustedData?.PeakPower),
+                        ?.BrakingResistorAdjustedData?.PeakPower.Value),
                     Unit = FormatHelper.GetTranslatedText(
                         _unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.ElectricPowerGroup)),
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
                         FormatHelper.GetIcon(freqConvStatus?.BrakingResistor.Ok_MaxBrakingPower ??
-                                             ValidationResult.OK))
+                                             ValidationResult.Ok))
                 });
 
                 //MeanBrakingPower
@@ -640,12 +640,12 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                                   .BrakingResistorDimensioningResults?.MeanBrakingPower / 1000d
                             : null),
                     LimitValue = FormatValueWithLimit(_getFreqConvDetailsResult.CompleteDimensioningData
-                        ?.BrakingResistorAdjustedData?.ContinuousPower),
+                        ?.BrakingResistorAdjustedData?.ContinuousPower.Value),
                     Unit = FormatHelper.GetTranslatedText(
                         _unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.ElectricPowerGroup)),
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
                         FormatHelper.GetIcon(freqConvStatus?.BrakingResistor.Ok_MeanBrakingPower ??
-                                             ValidationResult.OK))
+                                             ValidationResult.Ok))
                 });
 
                 //EnergyUtilization
@@ -658,7 +658,7 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                     Unit = FormatHelper.GetTranslatedText(
                         _unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.DimensionlessGroup)),
                     StatusIcon = FormatHelper.RenderToByteArray(() =>
-                        FormatHelper.GetIcon(freqConvStatus?.BrakingResistor.Ok_Utilization ?? ValidationResult.OK))
+                        FormatHelper.GetIcon(freqConvStatus?.BrakingResistor.Ok_Utilization ?? ValidationResult.Ok))
                 });
             }
             catch (NullReferenceException)

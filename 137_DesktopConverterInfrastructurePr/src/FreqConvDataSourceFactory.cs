@@ -107,7 +107,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
 
             var logger = isArticleTextLoggingEnabled ? _sizerLogging.GetLogger(nameof(FreqConvDataSourceFactory)) : null;
             return new FreqConvDataSource(
-                axis.GetProduct(ProductType.FrequencyConverter),
+                axis.GetProduct(Shared.Common.DomainModel.Commons.Enums.ProductType.FrequencyConverter),
                 _formatHelper,
                 _statusCalculationService,
                 _sizerLogging,
@@ -138,7 +138,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
         private GetConfigurationInput CreateGetConfigurationServiceInputData(IReadOnlyAxis axis)
         {
             // The axis is dereferenced without a check, so a null axis throws here.
-            return new(_configInputBuilderFactory.GetFreqConvInputBuilder(axis.Id, null, _formatHelper.CurrentCulture), ConfigurationUseCase.WithCalculator);
+            return new(_configInputBuilderFactory.GetFreqConvInputBuilder(axis.Id, null, _formatHelper.CurrentCulture), ConfigurationUseCase.Other);
         }
 
         #endregion

@@ -16,7 +16,7 @@ using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Converter.ApplicationServices.Common;
 using Shared.Converter.ApplicationServices.LineModule.SS_GetLineModuleDetails;
-// using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule; -- no part declares this namespace and nothing here uses it
+using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.LineModule.ProductData;
 using Shared.Converter.DomainServices.Interfaces.LineModule;
@@ -81,7 +81,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             // Details are requested when the line module is null or has a real construction; a
             // module whose construction is Empty leaves the details result null, so every later
             // read of it must stay null-aware.
-            if (lineModule is null || lineModule.GetTypeOfConstruction() != TypeOfConstruction.Empty)
+            if (lineModule is null || lineModule.GetTypeOfConstruction() != TypeOfConstruction.Unknown)
             {
                 // RequestSync runs once here and the result is cached for the lifetime of this
                 // source; a missing service also leaves the result null.
@@ -131,7 +131,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                 return string.Empty;
             }
 
-            var powerCalcText = powerCalcMethod == PowerCalculationMethod.Load
+            var powerCalcText = powerCalcMethod == PowerCalculationMethod.TotalPowerRating
                 ? "ID_DCLink_Power_Calculation_TotalPowerRating"
                 : "ID_DCLink_Power_Calculation_ParaxialRating";
 
@@ -141,8 +141,8 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                 .Append($"{_lineModule?.Name} - {_lineModule?.GetSelectedBaseTypeProductFamily()} ")
                 .Append($"{FormatHelper.GetTranslatedText(lineModuleProductData.GeneralData.LineModuleType.GetTextId())}, ")
                 .Append($"{FormatHelper.GetTranslatedText(powerCalcText)}, ")
-                .Append($"{FormatHelper.GetTranslatedText("ID_RatedPower")} ").Append($"{FormatHelper.FormatValueUnit(lineModuleProductData.ElectricalData.RatedPower.Value, 3, UnitGroupId.Power, BaseUnitId.Watt)} ")
-                .Append($"{FormatHelper.GetTranslatedText("ID_MaxPower")} ").Append($"{FormatHelper.FormatValueUnit(lineModuleProductData.ElectricalData.MaxPower.Value, 3, UnitGroupId.Power, BaseUnitId.Watt)}");
+                .Append($"{FormatHelper.GetTranslatedText("ID_RatedPower")} ").Append($"{FormatHelper.FormatValueUnit(lineModuleProductData.ElectricalData.RatedPower.Value, 3, UnitGroupId.Power, UnitId.Watt)} ")
+                .Append($"{FormatHelper.GetTranslatedText("ID_MaxPower")} ").Append($"{FormatHelper.FormatValueUnit(lineModuleProductData.ElectricalData.MaxPower.Value, 3, UnitGroupId.Power, UnitId.Watt)}");
             return overviewText.ToString();
         }
 
@@ -172,8 +172,8 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                 .Append($"{FormatHelper.GetTranslatedText("ID_PrintingNewGen_Overview_PowerUnit")}: ")
                 .Append($"{_lineModule.GetSelectedBaseTypeProductFamily()}, ")
                 .Append($"{FormatHelper.GetTranslatedText(type.GetTextId())}, ")
-                .Append($"{FormatHelper.FormatValueUnit(axisRatedCurrent.Value, axisRatedCurrent.SigDigits, UnitGroupId.Current, BaseUnitId.Ampere)} / ")
-                .Append($"{FormatHelper.FormatValueUnit(axisRatedPower.Value, axisRatedPower.SigDigits, UnitGroupId.Power, BaseUnitId.Watt)}");
+                .Append($"{FormatHelper.FormatValueUnit(axisRatedCurrent.Value, axisRatedCurrent.SigDigits, UnitGroupId.Current, UnitId.Ampere)} / ")
+                .Append($"{FormatHelper.FormatValueUnit(axisRatedPower.Value, axisRatedPower.SigDigits, UnitGroupId.Power, UnitId.Watt)}");
 
             ConverterOverviewData converterOverviewData = new()
             {
@@ -200,9 +200,9 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             var axisXContCurrentUtil = axisCurrent is not 0.0 && axisXContActCurrent is not null ? axisXContActCurrent / axisCurrent * 100 : null;
             converterOverviewData.TableData.Rows.Add(new ConverterOverviewDataRow(
                 FormatHelper.GetTranslatedText("ID_ContinuousCurrent"),
-                FormatHelper.FormatValueUnit(axisXContActCurrent, UnitGroupId.Current, BaseUnitId.Ampere),
-                FormatHelper.FormatValueUnit(axisCurrent, UnitGroupId.Current, BaseUnitId.Ampere),
-                FormatHelper.FormatValueUnit(axisXContCurrentUtil, UnitGroupId.Relative, BaseUnitId.Percentage)
+                FormatHelper.FormatValueUnit(axisXContActCurrent, 0, UnitGroupId.Current, UnitId.Ampere),
+                FormatHelper.FormatValueUnit(axisCurrent, 0, UnitGroupId.Current, UnitId.Ampere),
+                FormatHelper.FormatValueUnit(axisXContCurrentUtil, 0, UnitGroupId.Relative, UnitId.Percentage)
                 ));
 
             var axisMax = converterResult.AdjustedData.AdjustedMaxCurrent;
@@ -212,9 +212,9 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             var axisXMaxCurrentUtil = axisMax is not 0.0 ? axisXMaxActCurrent / axisMax * 100 : null;
             converterOverviewData.TableData.Rows.Add(new ConverterOverviewDataRow(
                 FormatHelper.GetTranslatedText("ID_PeakCurrent"),
-                FormatHelper.FormatValueUnit(converterResult.ActualCurrentsData.MaxCurrent, UnitGroupId.Current, BaseUnitId.Ampere),
-                FormatHelper.FormatValueUnit(axisMax, UnitGroupId.Current, BaseUnitId.Ampere),
-                FormatHelper.FormatValueUnit(axisXMaxCurrentUtil, UnitGroupId.Relative, BaseUnitId.Percentage)
+                FormatHelper.FormatValueUnit(converterResult.ActualCurrentsData.MaxCurrent, 0, UnitGroupId.Current, UnitId.Ampere),
+                FormatHelper.FormatValueUnit(axisMax, 0, UnitGroupId.Current, UnitId.Ampere),
+                FormatHelper.FormatValueUnit(axisXMaxCurrentUtil, 0, UnitGroupId.Relative, UnitId.Percentage)
                 ));
 
             // A custom braking resistor takes precedence over a standard one; exactly one braking
@@ -309,7 +309,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                         .Append($"{_lineModule.GetSelectedBaseTypeProductFamily()}, ")
                         .Append($"{FormatHelper.GetTranslatedText(lineModuleProductData.GeneralData.LineModuleType.GetFullTextId())}, ")
                         .Append($"{FormatHelper.GetTranslatedText("ID_RatedPower")} ")
-                        .Append($"{FormatHelper.FormatValueUnit(lineModuleProductData.ElectricalData.RatedPower.Value, lineModuleProductData.ElectricalData.RatedPower.SigDigits, UnitGroupId.Power, BaseUnitId.Watt)}")
+                        .Append($"{FormatHelper.FormatValueUnit(lineModuleProductData.ElectricalData.RatedPower.Value, lineModuleProductData.ElectricalData.RatedPower.SigDigits, UnitGroupId.Power, UnitId.Watt)}")
                         .ToString(),
                 };
             }
@@ -410,13 +410,13 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             {
                 catalogData.DataRows.Add(new CatalogDataRow(
                     FormatHelper.GetTranslatedText("ID_RatedPower"),
-                    GetMultiplierText() + FormatHelper.FormatValueUnit(new NumericOutputValue(lineModuleProductData.ElectricalData.RatedPower)),
+                    GetMultiplierText() + FormatHelper.FormatValueUnit(new NumericOutputValue(lineModuleProductData.ElectricalData.RatedPower, UnitGroupId.Power)),
                     ""
                     ));
 
                 catalogData.DataRows.Add(new CatalogDataRow(
                     FormatHelper.GetTranslatedText("ID_MaxPower"),
-                    GetMultiplierText() + FormatHelper.FormatValueUnit(new NumericOutputValue(lineModuleProductData.ElectricalData.MaxPower)),
+                    GetMultiplierText() + FormatHelper.FormatValueUnit(new NumericOutputValue(lineModuleProductData.ElectricalData.MaxPower, UnitGroupId.Power)),
                     ""
                     ));
             }
@@ -470,7 +470,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                 {
                     Name = FormatHelper.GetTranslatedText("ID_ContinuousCurrentUtilization"),
                     ActualValue = FormatValueWithLimit(_getLineModuleDetailsResult?.BaseTypeData.DimensioningResults?.ThermalUtilization),
-                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100.0)),
+                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100.0, UnitGroupId.Relative)),
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.Relative)),
                     StatusIcon = FormatHelper.RenderToByteArray(() => FormatHelper.GetIcon(validationResult?.DimensioningStatus?.Power.Ok_LineModule_Power_Thermal_Utilization ?? ValidationResult.Ok))
                 });
@@ -479,7 +479,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                 {
                     Name = FormatHelper.GetTranslatedText("ID_MaxCurrentUtilization"),
                     ActualValue = FormatValueWithLimit(_getLineModuleDetailsResult?.BaseTypeData.DimensioningResults?.MaxUtilization),
-                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100.0)),
+                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100.0, UnitGroupId.Relative)),
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.Relative)),
                     StatusIcon = FormatHelper.RenderToByteArray(() => FormatHelper.GetIcon(validationResult?.DimensioningStatus?.Power.Ok_LineModule_Power_Max_Utilization ?? ValidationResult.Ok))
                 });

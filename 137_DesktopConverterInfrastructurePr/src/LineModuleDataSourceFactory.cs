@@ -125,7 +125,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
         {
             return new GetConfigurationInput(
                 _lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(lineModule.Id, null, _formatHelper.CurrentCulture),
-                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.FromPrintFactory);
+                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.Other);
         }
     }
 }

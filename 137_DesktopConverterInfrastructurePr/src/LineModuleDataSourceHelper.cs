@@ -65,7 +65,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
         {
             // Only combi line modules carry assigned axes; every other construction type gets an
             // input with an empty order number and null data.
-            if (lineModule.GetTypeOfConstruction() != Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Combi)
+            if (lineModule.GetTypeOfConstruction() != Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Combi)
             {
                 return new AxisValidationInput(string.Empty, null, null);
             }
@@ -73,7 +73,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
             string baseOrderNumber = lineModule.GetSelectedBaseTypeOrderNumber();
             var lineModuleData = _lineModuleDataFactory.GetLineModuleData();
 
-            var motorModuleInputDict = new System.Collections.Generic.Dictionary<Siemens.Sizer.Shared.Converter.DomainModel.LineModule.Combi.CombiSlotId, MotorModuleCalculationsInput>();
+            var motorModuleInputDict = new System.Collections.Generic.Dictionary<Shared.Converter.DomainModel.LineModule.Combi.CombiSlotId, MotorModuleCalculationsInput>();
             var assignedAxes = lineModule.GetAssignedAxes();
 
             // Each assigned axis maps its key to a slot value; a duplicate slot and axis pair
@@ -88,7 +88,7 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
                 // the axis is used instead.
                 string motorModuleOrderNumber = motorModule?.GetSelectedBaseTypeOrderNumber() ?? axis.GetCombiMotorModuleOrderNumber();
                 var motorModuleInput = _motorModuleInputFactory.CreateMotorModuleCalculationsInput(item.Key, motorModuleOrderNumber, true);
-                motorModuleInputDict.Add(new Siemens.Sizer.Shared.Converter.DomainModel.LineModule.Combi.CombiSlotId(item.Value, item.Key), motorModuleInput);
+                motorModuleInputDict.Add(new Shared.Converter.DomainModel.LineModule.Combi.CombiSlotId(item.Value, item.Key), motorModuleInput);
             }
 
             return new AxisValidationInput(baseOrderNumber, lineModuleData, motorModuleInputDict);

@@ -1,5 +1,6 @@
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
@@ -176,13 +177,13 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
             {
                 portGeneralData.DataRows.Add(
                     new CatalogDataRow(FormatHelper.GetTranslatedText("ID_RatedPower"),
-                    FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(_getMotorModuleDetailsResult.BaseTypeData.RatedPower, UnitGroupId.PSent, null))));
+                    FormatHelper.FormatValueUnit(new NumericOutputValue(_getMotorModuleDetailsResult.BaseTypeData.RatedPower, UnitGroupId.PSent, null))));
                 portGeneralData.DataRows.Add(
                     new CatalogDataRow(FormatHelper.GetTranslatedText("ID_MaxCurrent"),
-                    FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(_getMotorModuleDetailsResult.BaseTypeData.MaxCurrent, UnitGroupId.Current, null))));
+                    FormatHelper.FormatValueUnit(new NumericOutputValue(_getMotorModuleDetailsResult.BaseTypeData.MaxCurrent, UnitGroupId.Current, null))));
                 portGeneralData.DataRows.Add(
                     new CatalogDataRow(FormatHelper.GetTranslatedText("ID_RatedCurrent"),
-                    FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(_getMotorModuleDetailsResult.BaseTypeData.RatedCurrent, UnitGroupId.Current, null))));
+                    FormatHelper.FormatValueUnit(new NumericOutputValue(_getMotorModuleDetailsResult.BaseTypeData.RatedCurrent, UnitGroupId.Current, null))));
             }
             catch (System.NullReferenceException)
             {
@@ -209,11 +210,11 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
             HeaderText = FormatHelper.GetTranslatedText("ID_MotorModule_Utilization"),
             DataRows =
             [
-                new UtilizationDataRow(utilizationTitle: string.Empty,
+                new UtilizationDataRow(name: string.Empty,
                                        actualValue: FormatHelper.GetTranslatedText("ID_Actual"),
                                        limitValue: FormatHelper.GetTranslatedText("ID_Limit"),
                                        unit: FormatHelper.GetTranslatedText("ID_Unit"),
-                                       statusImage: null!)
+                                       statusIcon: null!)
             ]
         };
 
@@ -221,31 +222,31 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
         // not-available text. This keeps the layout fixed.
         if (_getMotorModuleDetailsResult.BaseTypeData == null)
         {
-            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(utilizationTitle: FormatHelper.GetTranslatedText("ID_ContinuousCurrentUtilization"),
+            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(name: FormatHelper.GetTranslatedText("ID_ContinuousCurrentUtilization"),
                                                                        actualValue: notAvailableText,
                                                                        limitValue: notAvailableText,
                                                                        unit: notAvailableText,
-                                                                       statusImage: null!));
-            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(utilizationTitle: FormatHelper.GetTranslatedText("ID_MaxCurrentUtilization"),
+                                                                       statusIcon: null!));
+            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(name: FormatHelper.GetTranslatedText("ID_MaxCurrentUtilization"),
                                                                        actualValue: notAvailableText,
                                                                        limitValue: notAvailableText,
                                                                        unit: notAvailableText,
-                                                                       statusImage: null!));
-            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(utilizationTitle: FormatHelper.GetTranslatedText("Sizer_ID_OverloadUtilization_Converter"),
+                                                                       statusIcon: null!));
+            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(name: FormatHelper.GetTranslatedText("Sizer_ID_OverloadUtilization_Converter"),
                                                                        actualValue: notAvailableText,
                                                                        limitValue: notAvailableText,
                                                                        unit: notAvailableText,
-                                                                       statusImage: null!));
-            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(utilizationTitle: FormatHelper.GetTranslatedText("ID_OutputFrequency"),
+                                                                       statusIcon: null!));
+            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(name: FormatHelper.GetTranslatedText("ID_OutputFrequency"),
                                                                        actualValue: notAvailableText,
                                                                        limitValue: notAvailableText,
                                                                        unit: notAvailableText,
-                                                                       statusImage: null!));
-            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(utilizationTitle: FormatHelper.GetTranslatedText("ID_PulseFrequency"),
+                                                                       statusIcon: null!));
+            utilizationDataRowList.DataRows.Add(new UtilizationDataRow(name: FormatHelper.GetTranslatedText("ID_PulseFrequency"),
                                                                        actualValue: notAvailableText,
                                                                        limitValue: notAvailableText,
                                                                        unit: notAvailableText,
-                                                                       statusImage: null!));
+                                                                       statusIcon: null!));
         }
         else
         {
@@ -257,7 +258,7 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
                 {
                     Name = FormatHelper.GetTranslatedText("ID_ContinuousCurrentUtilization"),
                     ActualValue = FormatValueWithLimit(_getMotorModuleDetailsResult.BaseTypeData.DimensioningResults?.ThermalUtilization),
-                    LimitValue = FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(100, UnitGroupId.Dimensionless)),
+                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100, UnitGroupId.Dimensionless)),
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.F)),
                     StatusIcon = FormatHelper.RenderToByteArray(() => FormatHelper.GetIcon(_getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.Load.Ok_Converter_Thermal_Utilization ?? ValidationResult.Ok))
                 });
@@ -265,25 +266,25 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
                 {
                     Name = FormatHelper.GetTranslatedText("ID_MaxCurrentUtilization"),
                     ActualValue = FormatValueWithLimit(_getMotorModuleDetailsResult.BaseTypeData.DimensioningResults?.MaxUtilization),
-                    LimitValue = FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(100, UnitGroupId.Dimensionless)),
+                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100, UnitGroupId.Dimensionless)),
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.F)),
                     StatusIcon = FormatHelper.RenderToByteArray(() => FormatHelper.GetIcon(_getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.Load.Ok_Converter_Current_Max_Utilization ?? ValidationResult.Ok))
                 });
 
                 // Unlike the other rows, a missing overload status defaults to NotAvailable rather
                 // than Ok. That default is what hides the row.
-                ValidationResult statusOverload = _getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.Load.Ok_Converter_Overload_Calculated ?? ValidationResult.NotAvailable;
+                ValidationResult statusOverload = _getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.Load.Ok_Converter_Overload_Calculated ?? ValidationResult.Unknown;
 
                 // The overload row is added only when the status reports a problem. A missing
                 // status defaults to NotAvailable, so both Ok and missing leave the row out and
                 // the table shrinks by one row.
-                if (statusOverload is not ValidationResult.NotAvailable and not ValidationResult.Ok)
+                if (statusOverload is not ValidationResult.Unknown and not ValidationResult.Ok)
                 {   
                     // Shows "≥ 120" text instead of a number once overload utilization reaches
                     // 120. A missing overload result becomes 0 through GetValueOrDefault and then
                     // shows as not available. For example, 135 prints "≥ 120" and 87.4 prints the
                     // formatted 87.4.
-                    string actualValue = _getMotorModuleDetailsResult.DimensioningResultsOverload?.OverloadUtilization.GetValueOrDefault().IsGreaterOrEqual(120) ?? false ? "≥ 120" : FormatValueWithLimit(_getMotorModuleDetailsResult.DimensioningResultsOverload?.OverloadUtilization);
+                    string actualValue = _getMotorModuleDetailsResult.DimensioningResultsOverload?.OverloadUtilization.IsGreaterOrEqual(120) ?? false ? "≥ 120" : FormatValueWithLimit(_getMotorModuleDetailsResult.DimensioningResultsOverload?.OverloadUtilization);
                     // Picks the caption that mentions the I²t/Pt check only when the overload
                     // result says it includes the Pt result.
                     string resourceId = _getMotorModuleDetailsResult.DimensioningResultsOverload?.IncludesPtOverloadResult ?? false ? "Sizer_ID_OverloadUtilization_Converter_I2t_Pt" : "Sizer_ID_OverloadUtilization_Converter";
@@ -306,14 +307,14 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
                 {
                     Name = FormatHelper.GetTranslatedText("ID_OutputFrequency"),
                     ActualValue = FormatValueWithLimit(_requiredOutputFrequency),
-                    LimitValue = FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(frequencyLimit, UnitGroupId.Frequency, string.Empty)),
+                    LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(frequencyLimit, UnitGroupId.Frequency, string.Empty)),
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetDefaultUnit4TechText(UnitGroupId.Frequency)),
                     StatusIcon = FormatHelper.RenderToByteArray(() => FormatHelper.GetIcon(_getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.Load.Ok_Converter_MaxOutputFrequency ?? ValidationResult.Ok))
                 });
 
                 // The catalogue pulse frequency is held in Hz and printed in kHz with three
                 // decimals, so 4000 Hz prints as 4.000.
-                double? preSetValue = _getMotorModuleDetailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData.PulseFrequency;
+                double? preSetValue = _getMotorModuleDetailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData.PulseFrequency.Value;
 
                 string pulseFrequencyLimitText = string.Empty;
                 // The limit range is printed only when both bounds are known. Otherwise the limit
@@ -325,20 +326,14 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
                     // value, so the row reads consistently. For example, 2000 and 8000 Hz print as
                     // "2.000 - 8.000".
                     pulseFrequencyLimitText = string.Format("{0} - {1}",
-                        FormatHelper.FormatValueUnit(_getMotorModuleDetailsResult.ConverterPulseFrequencyData.PulseFrequencyLimits.MinPulseFrequency,
-                            decimalPlacesOverride: 3,
-                            originalUnitOverride: UnitId.Hz,
-                            targetUnitOverride: UnitId.kHz),
-                        FormatHelper.FormatValueUnit(_getMotorModuleDetailsResult.ConverterPulseFrequencyData.PulseFrequencyLimits.MaxPulseFrequency,
-                            decimalPlacesOverride: 3,
-                            originalUnitOverride: UnitId.Hz,
-                            targetUnitOverride: UnitId.kHz));
+                        FormatHelper.FormatValueUnit(_getMotorModuleDetailsResult.ConverterPulseFrequencyData.PulseFrequencyLimits.MinPulseFrequency?.Value, 3, UnitId.Hz, UnitId.kHz),
+                        FormatHelper.FormatValueUnit(_getMotorModuleDetailsResult.ConverterPulseFrequencyData.PulseFrequencyLimits.MaxPulseFrequency?.Value, 3, UnitId.Hz, UnitId.kHz));
                 }
 
                 utilizationDataRowList.DataRows.Add(new UtilizationDataRow()
                 {
                     Name = FormatHelper.GetTranslatedText("ID_PulseFrequency"),
-                    ActualValue = FormatHelper.FormatValueUnit(preSetValue, decimalPlacesOverride: 3, originalUnitOverride: UnitId.Hz, targetUnitOverride: UnitId.kHz),
+                    ActualValue = FormatHelper.FormatValueUnit(preSetValue, 3, UnitId.Hz, UnitId.kHz),
                     LimitValue = pulseFrequencyLimitText,
                     Unit = FormatHelper.GetTranslatedText(_unitGlobalization.GetUnitText(UnitId.kHz)),
                     StatusIcon = FormatHelper.RenderToByteArray(() => FormatHelper.GetIcon(_getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.PulseFrequency.Ok_Converter_PulseFrequencyCatalogData ?? ValidationResult.Ok))
@@ -407,7 +402,7 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
         double tolerance = 0.01;
 
         return value is not null ?
-            FormatHelper.FormatValueUnit(new NumericValue.NumericOutputValue(value, UnitGroupId.Dimensionless, $"< {tolerance.ToString(FormatHelper.CurrentCulture)}"), tolerance) :
+            FormatHelper.FormatValueUnit(new NumericOutputValue(value, UnitGroupId.Dimensionless, $"< {tolerance.ToString(FormatHelper.CurrentCulture)}"), tolerance) :
             FormatHelper.GetTranslatedText("ID_NotAvailable");
     }
 

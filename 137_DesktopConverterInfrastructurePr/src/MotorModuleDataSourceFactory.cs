@@ -96,7 +96,7 @@ public class MotorModuleDataSourceFactory(IProject project, IFormatHelper format
         return new GetConfigurationInput(
             this._configInputBuilderFactory
                 .GetMotorModuleInputBuilder(axis.Id, null, this._formatHelper.CurrentCulture),
-            ConfigurationUseCase.ProjectConfiguration);
+            ConfigurationUseCase.Other);
     }
 
 }

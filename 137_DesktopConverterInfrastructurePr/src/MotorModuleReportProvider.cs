@@ -60,12 +60,14 @@ public class MotorModuleReportProvider : ReportProviderBase
             return new MotorModuleDevicePropertiesReportObject();
         }
 
-        var reportObject = new MotorModuleDevicePropertiesReportObject();
         // Every section is read from the same data source for the same device, so a missing part
         // does not stop the others from filling.
-        reportObject.GeneralLabels = arDeCategoryRow.GetGeneralLabels(device);
-        reportObject.SpecialProductProperties = arDeCategoryRow.GetPropertiesData(device);
-        reportObject.OverallState = arDeCategoryRow.GetOverallState(device);
+        var reportObject = new MotorModuleDevicePropertiesReportObject
+        {
+            GeneralLabels = arDeCategoryRow.GetGeneralLabels(device),
+            SpecialProductProperties = arDeCategoryRow.GetPropertiesData(device),
+            OverallState = arDeCategoryRow.GetOverallState(device),
+        };
         reportObject.TypeDescription = arDeCategoryRow.GetTypeDescription(device);
         reportObject.ArticleNumbers = arDeCategoryRow.GetArticleNumbers(device);
         reportObject.CatalogData = arDeCategoryRow.GetCatalogData(device);

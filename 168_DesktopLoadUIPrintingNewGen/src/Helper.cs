@@ -481,8 +481,8 @@ internal static class Helper
         var rows = new List<TransmissionRow>();
         var first = transmission.Elements?.ElementAtOrDefault(0);
         var second = transmission.Elements?.ElementAtOrDefault(1);
-        var gBox1 = first != null && first.GearType == TransmissionTypes.GearBox;
-        var gBox2 = second != null && second.GearType == TransmissionTypes.GearBox;
+        var gBox1 = first != null && first.GearType == TransmissionTypes.SimpleGear;
+        var gBox2 = second != null && second.GearType == TransmissionTypes.SimpleGear;
 
         // Both elements have to exist, even if only one is a gearbox. With a single element, no
         // rows are printed.
@@ -668,7 +668,7 @@ internal static class Helper
     /// </summary>
     internal static string GetGearType(TransmissionTypes type, IFormatHelper formatHelper)
     {
-        if (type == TransmissionTypes.GearBox)
+        if (type == TransmissionTypes.SimpleGear)
         {
             return formatHelper.GetTranslatedText("ID_Mechanics_Gearbox_GeneralGearbox");
         }

@@ -12,16 +12,13 @@ using Desktop.Load.UI.PrintingNewGen.ProxyClasses;
 using Cyravex.Plugin;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Axis.DomainModel;
-using Shared.Axis.DomainModel.Factories;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Load.DomainModel;
 using Shared.Load.DomainModel.LoadCycle.Constants;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
-using Shared.Load.DomainModel.Significance;
 using Shared.Load.DomainServices.Interfaces;
 using Shared.Load.Infrastructure.Adapter.Interfaces;
-using Shared.Load.Infrastructure.Commons;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
@@ -206,7 +203,7 @@ public class LoadCycleDataSource : BaseDataSource, ILoadCycleDataSource
                 StartAcceleration = FormatHelper.FormatValueUnit(new NumericOutputValue(segment.StartAcceleration, default(UnitGroupId))),
                 EndAcceleration = FormatHelper.FormatValueUnit(new NumericOutputValue(segment.EndAcceleration, default(UnitGroupId))),
                 MassInertia = FormatHelper.FormatValueUnit(new NumericOutputValue(segment.MaxInertia, default(UnitGroupId))),
-                TorqueOff = segment.PauseType == PauseType.EnabledNoEffect
+                TorqueOff = segment.PauseType == PauseType.TorqueOff
             });
         }
 
@@ -287,7 +284,7 @@ public class LoadCycleDataSource : BaseDataSource, ILoadCycleDataSource
                     Duration = FormatHelper.FormatValueUnit(segment.Duration, significance.DurationSignificance, UnitId.time, LoadCycleUnits.DurationUnit),
                     EndAcceleration = FormatHelper.FormatValueUnit(segment.EndAcceleration, significance.EndAccelerationSignificance, UnitId.acceleration, LoadCycleUnits.EndAccelerationUnit),
                     EndSpeed = FormatHelper.FormatValueUnit(segment.EndSpeed, significance.EndSpeedSignificance, UnitId.rotationfrequency_s, LoadCycleUnits.EndSpeedUnit),
-                    TorqueOff = segment.PauseType == PauseType.EnabledNoEffect,
+                    TorqueOff = segment.PauseType == PauseType.TorqueOff,
                     MassInertia = FormatHelper.FormatValueUnit(segment.MaxInertia, significance.MassInertiaSignificance, UnitId.moi, LoadCycleUnits.MassInertiaUnit),
                     Section = (i + 1).ToString(),
                     StartAcceleration = FormatHelper.FormatValueUnit(segment.StartAcceleration, significance.StartAccelerationSignificance, UnitId.acceleration, LoadCycleUnits.StartAccelerationUnit),
@@ -298,11 +295,11 @@ public class LoadCycleDataSource : BaseDataSource, ILoadCycleDataSource
                 // The end speed is formatted with the per-second unit, while the limit is compared
                 // after multiplying by 60. For example, 25 per second gives 1500, which is checked
                 // against SpeedLimit. A null limit never warns.
-                rowData.HasSpeedWarning = validationLimits?.SpeedLimit != null && Compare.Double.IsGreater(segment.EndSpeed * 60, validationLimits.SpeedLimit.Value);
+                rowData.HasSpeedWarning = validationLimits?.SpeedLimit != null && Siemens.Sizer.Significance.Compare.Double.IsGreater(segment.EndSpeed * 60, validationLimits.SpeedLimit.Value);
                 // Start and end acceleration are compared by magnitude, so a braking value of -12
                 // warns against a limit of 10 just as +12 would. Either end exceeding the limit is
                 // enough.
-                rowData.HasAccelerationWarning = validationLimits != null && ((validationLimits.AccelerationLimit != null && (Compare.Double.IsGreater(Math.Abs(segment.StartAcceleration), validationLimits.AccelerationLimit.Value) || Compare.Double.IsGreater(Math.Abs(segment.EndAcceleration), validationLimits.AccelerationLimit.Value))));
+                rowData.HasAccelerationWarning = validationLimits != null && ((validationLimits.AccelerationLimit != null && (Siemens.Sizer.Significance.Compare.Double.IsGreater(Math.Abs(segment.StartAcceleration), validationLimits.AccelerationLimit.Value) || Siemens.Sizer.Significance.Compare.Double.IsGreater(Math.Abs(segment.EndAcceleration), validationLimits.AccelerationLimit.Value))));
                 printableTable.Rows.Add(rowData);
             }
 
@@ -340,10 +337,10 @@ public class LoadCycleDataSource : BaseDataSource, ILoadCycleDataSource
                 HeaderText = FormatHelper.GetTranslatedText("ID_Optional_Values"),
                 Rows = new List<ParameterRow>
                 {
-                    new LoadCycleValueRow("ID_Additional_Inertia_Relation_Motor",FormatHelper.GetTranslatedText("ID_Additional_Inertia_Relation_Motor"), FormatHelper.FormatValueUnit(LoadCycleData.Load.AdditionalInertiaMotorSide, 3, UnitId.moi, LoadCycleUnits.AdditionalInertiaUnit,true)),
+                    new LoadCycleValueRow("ID_Additional_Inertia_Relation_Motor",FormatHelper.GetTranslatedText("ID_Additional_Inertia_Relation_Motor"), FormatHelper.FormatValueUnit(LoadCycleData.Load.AdditionalInertiaMotorSide, 3, UnitId.moi, LoadCycleUnits.AdditionalInertiaUnit,true, null)),
                     new LoadCycleValueRow("ID_Enable_Break", FormatHelper.GetTranslatedText("ID_Enable_Break"), Convert.ToBoolean(LoadCycleData.Load.FrictionInBreak).ToString()),
-                    new LoadCycleValueRow("ID_LoadCycle_MaxSpeed",FormatHelper.GetTranslatedText("ID_LoadCycle_MaxSpeed"), FormatHelper.FormatValueUnit(limits?.SpeedLimit, 3, UnitId.rotationfrequency, LoadCycleUnits.SpeedLimitUnit,true), isSpeedWarning),
-                    new LoadCycleValueRow("ID_LoadCycle_MaxAcceleration", FormatHelper.GetTranslatedText("ID_LoadCycle_MaxAcceleration"), FormatHelper.FormatValueUnit(limits?.AccelerationLimit, 3, UnitId.acceleration, LoadCycleUnits.AccelerationLimitUnit,true), isAccelerationWarning)
+                    new LoadCycleValueRow("ID_LoadCycle_MaxSpeed",FormatHelper.GetTranslatedText("ID_LoadCycle_MaxSpeed"), FormatHelper.FormatValueUnit(limits?.SpeedLimit, 3, UnitId.rotationfrequency, LoadCycleUnits.SpeedLimitUnit,true, null), isSpeedWarning),
+                    new LoadCycleValueRow("ID_LoadCycle_MaxAcceleration", FormatHelper.GetTranslatedText("ID_LoadCycle_MaxAcceleration"), FormatHelper.FormatValueUnit(limits?.AccelerationLimit, 3, UnitId.acceleration, LoadCycleUnits.AccelerationLimitUnit,true, null), isAccelerationWarning)
                 }
             };
 
@@ -388,7 +385,7 @@ public class LoadCycleDataSource : BaseDataSource, ILoadCycleDataSource
                 new ParameterRow{
                     Name = FormatHelper.GetTranslatedText("ID_Additional_Inertia_Relation_Motor"),
                     Value = FormatHelper.FormatValueUnit(LoadCycleData?.Load?.AdditionalInertiaMotorSide, 3, UnitId.moi,
-                        ConstantLoadEditorUnits?.AdditionalInertiaUnit ?? UnitId.moi, true)
+                        ConstantLoadEditorUnits?.AdditionalInertiaUnit ?? UnitId.moi, true, null)
                 },
             }
         };

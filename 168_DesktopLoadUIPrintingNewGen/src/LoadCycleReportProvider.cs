@@ -49,13 +49,13 @@ namespace Desktop.Load.UI.PrintingNewGen
       ILoadCycleDataSource dataSource = this.GetDataSource(device);
       return (IReportObject) new LoadCycleDevicePropertiesReportObject()
       {
-        GeneralLabels = (object) dataSource?.GetGeneralLabels(device),
-        MechanicsData = (object) dataSource?.GetMechanicsData(),
-        ChartData = (object) dataSource?.GetChartData(),
-        TableData = (object) dataSource?.GetTableData(),
-        OptionalValues = (object) dataSource?.GetOptionalTableData(),
-        OverallState = (object) dataSource?.GetOverallState(device),
-        SpecialProductProperties = (object) dataSource?.GetPropertiesData(device),
+        GeneralLabels = dataSource?.GetGeneralLabels(device),
+        MechanicsData = dataSource?.GetMechanicsData(),
+        ChartData = dataSource?.GetChartData(),
+        TableData = dataSource?.GetTableData(),
+        OptionalValues = dataSource?.GetOptionalTableData(),
+        OverallState = dataSource?.GetOverallState(device),
+        SpecialProductProperties = dataSource?.GetPropertiesData(device),
         Mode = (int) this.GetMode(dataSource)
       };
     }
@@ -66,7 +66,7 @@ namespace Desktop.Load.UI.PrintingNewGen
     protected LoadCycleMode GetMode(ILoadCycleDataSource dataSource)
     {
       if (dataSource != null && dataSource.IsConstantLoad)
-        return LoadCycleMode.Constant;
+        return LoadCycleMode.ConstantLoad;
       return dataSource != null && dataSource.IsLoadCycleImport ? LoadCycleMode.Import : LoadCycleMode.Normal;
     }
 

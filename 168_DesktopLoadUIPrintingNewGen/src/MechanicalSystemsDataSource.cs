@@ -1,29 +1,24 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using Base.Ui;
-using Base.Ui.ListValueEnumType;
 using Desktop.Common.Infrastructure.Commons;
-using Desktop.Common.Infrastructure.Commons.Enums;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
 using Desktop.Common.Infrastructure.Commons.XamlImageHelper;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
 using Desktop.Load.Infrastructure;
-using Desktop.Load.Infrastructure.Helper;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Load.Infrastructure;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateMechanicalSystem;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects.ObjectsEditor;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateMechanicalSystem;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.ObjectsEditor;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
+using Shared.Load.DomainServices.Interfaces;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 
@@ -58,11 +53,11 @@ namespace Desktop.Load.UI.PrintingNewGen
         /// definition" from "other model type".
         /// </summary>
         public bool IsRotaryMechanicalSystem =>
-            _mechanicalSystemDefinition != null && _mechanicalSystemDefinition.ModelType == ModelType.Rotary;
+            _mechanicalSystemDefinition != null && _mechanicalSystemDefinition.ModelType == ModelType.RotaryModel;
 
         public bool IsLinearDrivenMechanicalSystem => _mechanicalSystemDefinition != null &&
                                                       _mechanicalSystemDefinition.ModelType ==
-                                                      ModelType.LinearDriven;
+                                                      ModelType.LinearDrivenModel;
 
         /// <summary>
         /// loadGroup may be null, leaving both sources and the definition null;
@@ -222,11 +217,11 @@ namespace Desktop.Load.UI.PrintingNewGen
         {
             switch (type)
             {
-                case CharacteristicType.Linear:
+                case CharacteristicType.LinearTorque:
                     return FormatHelper.GetTranslatedText("ID_LoadCharacteristic_LinearTorque");
-                case CharacteristicType.SquareLaw:
+                case CharacteristicType.SquareTorque:
                     return FormatHelper.GetTranslatedText("ID_Printing_LoadCharacteristic_SquareLawTorque");
-                case CharacteristicType.Constant:
+                case CharacteristicType.ConstantTorque:
                     return FormatHelper.GetTranslatedText("ID_LoadCharacteristic_ConstantTorque");
                 case CharacteristicType.ConstantPower:
                     return FormatHelper.GetTranslatedText("ID_LoadCharacteristic_ConstantPower");

@@ -2,13 +2,13 @@ using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;
-using Siemens.Sizer.Desktop.Load.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateMechanicalSystem;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Load.Infrastructure.Factories.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateMechanicalSystem;
+using Shared.Load.DomainServices.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.UI.PrintingNewGen
 {

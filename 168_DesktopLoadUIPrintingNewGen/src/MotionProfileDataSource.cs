@@ -5,18 +5,17 @@ using Desktop.Common.Infrastructure.Commons.Printing.MotionProfileProxyClasses;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Load.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Desktop.Load.PlugIn.Types;
+using Desktop.Load.PlugIn.Types;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.SS_CalculateMotionProfile;
-using Siemens.Sizer.Shared.Load.DomainModel.MotionProfile;
-using Siemens.Sizer.Shared.Load.DomainModel.MotionProfile.ElectricalBrake;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
+using Shared.Load.ApplicationServices.MotionProfile.SS_CalculateMotionProfile;
+using Shared.Load.DomainModel.MotionProfile;
+using Shared.Load.DomainModel.MotionProfile.ElectricalBrake;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using System;
@@ -29,8 +28,8 @@ namespace Desktop.Load.UI.PrintingNewGen
 {
     public class MotionProfileDataSource : BaseDataSource, IMotionProfileDataSource
     {
-        public bool IsLinearDrivenMotionProfile => _motionProfile != null && _motionProfile.GetAssignedModelType() == ModelType.LinearDriven;
-        public bool IsRotaryMotionProfile => _motionProfile != null && _motionProfile.GetAssignedModelType() == ModelType.Rotary;
+        public bool IsLinearDrivenMotionProfile => _motionProfile != null && _motionProfile.GetAssignedModelType() == ModelType.LinearDrivenModel;
+        public bool IsRotaryMotionProfile => _motionProfile != null && _motionProfile.GetAssignedModelType() == ModelType.RotaryModel;
 
         #region Constructors
 
@@ -46,12 +45,12 @@ namespace Desktop.Load.UI.PrintingNewGen
         }
         #endregion
 
-        public MotionProfileProxyClasses.AdditionalLabelsData GetTableLabels()
+        public AdditionalLabelsData GetTableLabels()
         {
             try
             {
                 // Create label
-                var tableLabels = new MotionProfileProxyClasses.AdditionalLabelsData
+                var tableLabels = new AdditionalLabelsData
                 {
                     LoadData = FormatHelper.GetTranslatedText("ID_MotionProfile_Print_Header"),
                     Symbol = FormatHelper.GetTranslatedText("ID_MotionProfile_Print_TableHeader_Symbol"),
@@ -112,7 +111,7 @@ namespace Desktop.Load.UI.PrintingNewGen
 
             // Every model type other than Rotary, LinearDriven included, is printed with linear
             // units and symbols.
-            bool isLinear = calculatedMotionProfile.Profile.ModelType != ModelType.Rotary;
+            bool isLinear = calculatedMotionProfile.Profile.ModelType != ModelType.RotaryModel;
             List<MotionProfileMovement> movements = calculatedMotionProfile.Profile.Movements;
             Dictionary<string, string> dictionary = new();
 
@@ -154,7 +153,7 @@ namespace Desktop.Load.UI.PrintingNewGen
             {
                 // Magnitudes are compared so a negative velocity counts, but the value printed
                 // keeps its original sign.
-                if (Compare.Double.IsGreater(Math.Abs(item.MaxVelocity.Value), maxVelocity))
+                if (Siemens.Sizer.Significance.Compare.Double.IsGreater(Math.Abs(item.MaxVelocity.Value), maxVelocity))
                 {
                     maxVelocity = Math.Abs(item.MaxVelocity.Value);
                     movement = item;
@@ -184,16 +183,16 @@ namespace Desktop.Load.UI.PrintingNewGen
                 // absolute value is greater than the raw acceleration, otherwise acceleration is
                 // checked. Example: acceleration 2 and deceleration -3 compare 3 against 2, so
                 // deceleration is taken.
-                if (Compare.Double.IsGreater(Math.Abs(item.Deceleration.Value), item.Acceleration.Value))
+                if (Siemens.Sizer.Significance.Compare.Double.IsGreater(Math.Abs(item.Deceleration.Value), item.Acceleration.Value))
                 {
-                    if (Compare.Double.IsGreater(Math.Abs(item.Deceleration.Value), maxAcceleration))
+                    if (Siemens.Sizer.Significance.Compare.Double.IsGreater(Math.Abs(item.Deceleration.Value), maxAcceleration))
                     {
                         maxAcceleration = Math.Abs(item.Deceleration.Value);
                         movement = item;
                         isAcceleration = false;
                     }
                 }
-                else if (Compare.Double.IsGreater(Math.Abs(item.Acceleration.Value), maxAcceleration))
+                else if (Siemens.Sizer.Significance.Compare.Double.IsGreater(Math.Abs(item.Acceleration.Value), maxAcceleration))
                 {
                     maxAcceleration = Math.Abs(item.Acceleration.Value);
                     movement = item;
@@ -232,7 +231,7 @@ namespace Desktop.Load.UI.PrintingNewGen
 
             // The jerk row appears only when at least one movement uses linear rounding; with only
             // sinusoidal rounding the whole row is left out.
-            if (!movements.Any(x => x.RoundingType == RoundingType.Linear))
+            if (!movements.Any(x => x.RoundingType == RoundingType.LinearByJerk))
             {
                 return null;
             }
@@ -243,9 +242,9 @@ namespace Desktop.Load.UI.PrintingNewGen
             double maxJerk = -1;
             // Once the row is shown, sinusoidal movements also take part in the maximum, not only
             // linear ones.
-            foreach (var item in movements.Where(x => x.RoundingType == RoundingType.Linear || x.RoundingType == RoundingType.Sinusodial))
+            foreach (var item in movements.Where(x => x.RoundingType == RoundingType.LinearByJerk || x.RoundingType == RoundingType.LinearByTime))
             {
-                if (Compare.Double.IsGreater(item.Jerk.Value, maxJerk))
+                if (Siemens.Sizer.Significance.Compare.Double.IsGreater(item.Jerk.Value, maxJerk))
                 {
                     maxJerk = item.Jerk.Value;
                     movement = item;
@@ -299,7 +298,7 @@ namespace Desktop.Load.UI.PrintingNewGen
             return GetChartData("MotorOutput");
         }
 
-        public List<MotionProfileProxyClasses.MotionProfileTableData> GetMotionProfileTableData()
+        public List<MotionProfileTableData> GetMotionProfileTableData()
         {
             return _motionProfileDataSourceHelper.GetMotionProfileTableData(_motionProfile, _axis);
         }
@@ -359,7 +358,7 @@ namespace Desktop.Load.UI.PrintingNewGen
                                 selectedMovementText = string.Format(FormatHelper.GetTranslatedText("ID_ElectricalBrake_Menu_With_Move_Prefix"), calculateMotionProfileMovement.Position.Value);
                             }
                             break;
-                        case BrakeMovementType.Manually:
+                        case BrakeMovementType.SpecificValue:
                             selectedMovementText = FormatHelper.GetTranslatedText("ID_SpecificValue");
                             break;
                     }
@@ -385,7 +384,7 @@ namespace Desktop.Load.UI.PrintingNewGen
                 double additionalAngleOfInclination;
                 // Only a manual selection takes velocity, direction and the additional loads from
                 // the user data; every other selection, or none, uses the validation result.
-                if (selectedMovementItem != null && selectedMovementItem.Type.Equals(BrakeMovementType.Manually))
+                if (selectedMovementItem != null && selectedMovementItem.Type.Equals(BrakeMovementType.SpecificValue))
                 {
                     isBackward = motionProfileElectricalBrake.IsBackward.Value;
                     maximumVelocity = motionProfileElectricalBrake.MaxVelocity.Value;

@@ -2,17 +2,13 @@ using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces.Load.MotionProfile;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Load.DomainModel.Load.Application.MotionProfile;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Load.DomainServices.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.UnitHandling;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces.Load.MotionProfile.Segment;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces.Load;
-using Siemens.Sizer.Shared.Axis.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
+using Shared.Axis.DomainServices.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
 
 namespace Desktop.Load.UI.PrintingNewGen
 {
@@ -22,12 +18,12 @@ namespace Desktop.Load.UI.PrintingNewGen
     /// </summary>
     public class MotionProfileDataSourceFactory : IMotionProfileDataSourceFactory
     {
-        private readonly Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces.IProject _project;
+        private readonly Shared.Project.Infrastructure.Adapter.Interfaces.IProject _project;
         private readonly ISizerStatusCalculationService _statusCalculationService;
         private readonly IMotionProfileDataSourceHelperFactory _motionProfileDataSourceHelperFactory;
         private readonly Desktop.Common.Infrastructure.Commons.Printing.Helpers.IFormatHelper _formatHelper;
         private readonly ISizerLogging _sizerLogging;
-        public MotionProfileDataSourceFactory(Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces.IProject project, IMotionProfileDataSourceHelperFactory motionProfileDataSourceHelperFactory, Desktop.Common.Infrastructure.Commons.Printing.Helpers.IFormatHelper formatHelper, ISizerStatusCalculationService statusCalculationService, ISizerLogging sizerLogging)
+        public MotionProfileDataSourceFactory(Shared.Project.Infrastructure.Adapter.Interfaces.IProject project, IMotionProfileDataSourceHelperFactory motionProfileDataSourceHelperFactory, Desktop.Common.Infrastructure.Commons.Printing.Helpers.IFormatHelper formatHelper, ISizerStatusCalculationService statusCalculationService, ISizerLogging sizerLogging)
         {
             _project = project;
             _motionProfileDataSourceHelperFactory = motionProfileDataSourceHelperFactory;

@@ -1,35 +1,32 @@
-using Siemens.Sizer.Desktop.Load.UI.PrintingNewGen;
-using Siemens.Sizer.Desktop.PlugIn.Infrastructure.Printing.Load.Ui.PrintingNewGen.Interface;
+using Desktop.Load.UI.PrintingNewGen;
 using Desktop.Load.Infrastructure.MechanicalSystems;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.NumericValue;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Printing;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Printing.Helpers;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Printing.MotionProfileProxyClasses;
-using Siemens.Sizer.Desktop.Load.Infrastructure.Factories.Interfaces;
+using Desktop.Common.Infrastructure.Commons.NumericValue;
+using Desktop.Common.Infrastructure.Commons.Printing;
+using Desktop.Common.Infrastructure.Commons.Printing.Helpers;
+using Desktop.Common.Infrastructure.Commons.Printing.MotionProfileProxyClasses;
+using Desktop.Load.Infrastructure.Factories.Interfaces;
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Curves.DataClasses;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons._2Lage.Translatable;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.SS_CalculateMotionProfile;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.SS_CreateMotionProfileCurves;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataMeasurementPoints;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataOnMotorOutputDetails;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Load.DomainServices.Interfaces.DomainClasses;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.DomainServices.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons.Curves.DataClasses;
+using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
+using Shared.Load.ApplicationServices.MotionProfile.SS_CalculateMotionProfile;
+using Shared.Load.ApplicationServices.MotionProfile.SS_CreateMotionProfileCurves;
+using Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataMeasurementPoints;
+using Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataOnMotorOutputDetails;
+using Shared.Load.ApplicationServices.MotionProfile.VS_ValidateMotionProfile;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
+using Shared.Load.DomainServices.Interfaces;
+using Shared.Load.DomainServices.Interfaces.DomainClasses;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Significance.Compare;
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Load.DomainModel.MotionProfile;
-using Siemens.Sizer.Shared.Load.Infrastructure;
+using Shared.Common.DomainModel.Commons;
+using Shared.Load.DomainModel.MotionProfile;
 using Siemens.Sizer.UnitHandling.Ids;
 
 namespace Desktop.Load.UI.PrintingNewGen
@@ -119,7 +116,7 @@ namespace Desktop.Load.UI.PrintingNewGen
                 Height = CurveHeight,
                 IsGearedMotor = _motorDataForMotionProfilePrint.IsGearedMotor,
                 ModelType = _mechanicalSystemForMotionProfilePrint.MechanicalSystemDefinition?.ModelType
-                    ?? ModelType.Auto,
+                    ?? ModelType.Undefined,
                 IsMotorSelected = _motorDataForMotionProfilePrint.IsMotorSelected,
                 IsAdapterGearMotor = _motorDataForMotionProfilePrint.IsAdapterGearMotor,
                 IsLoadDistributionActive = _axisDataForMotionProfilePrint.IsLoadDistributionActive,
@@ -515,7 +512,7 @@ namespace Desktop.Load.UI.PrintingNewGen
             // the first and second transmission.
             List<ITransmissionElement> gearTypeList
                 = _mechanicalSystemForMotionProfilePrint.Transmission?.Elements
-                    ?.Where(g => !g.GearType.Equals(TransmissionTypes.NO_GEAR)).ToList();
+                    ?.Where(g => !g.GearType.Equals(TransmissionTypes.None)).ToList();
 
             if (gearTypeList != null && gearTypeList.Any())
             {
@@ -674,7 +671,7 @@ namespace Desktop.Load.UI.PrintingNewGen
 
                 // Jerk counts as present only when some section has a jerk greater than zero.
                 // Negative or zero jerk alone hides the row.
-                bool hasJerk = list.Any(s => Compare.Double.IsGreater(s.Jerk, 0.0));
+                bool hasJerk = list.Any(s => Siemens.Sizer.Significance.Compare.Double.IsGreater(s.Jerk, 0.0));
                 var result = new PrintableTableSubHeader<ProfileRow>
                 {
                     HeaderText = _formatHelper.GetTranslatedText(
@@ -855,18 +852,18 @@ namespace Desktop.Load.UI.PrintingNewGen
             {
                 // A row is shown only if at least one section has a nonzero value for it. Index 7
                 // is never set or read.
-                isAdditionalValueVisibleList[0] = list.Any(s => !Compare.Double.IsEqual(s.PolarDistance, 0.0));
-                isAdditionalValueVisibleList[1] = list.Any(s => !Compare.Double.IsEqual(s.PolarAngle, 0.0));
+                isAdditionalValueVisibleList[0] = list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.PolarDistance, 0.0));
+                isAdditionalValueVisibleList[1] = list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.PolarAngle, 0.0));
                 isAdditionalValueVisibleList[2] =
-                    list.Any(s => !Compare.Double.IsEqual(s.AdditionalMass, 0.0));
+                    list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.AdditionalMass, 0.0));
                 isAdditionalValueVisibleList[3] =
-                    list.Any(s => !Compare.Double.IsEqual(s.AdditionalInertia, 0.0));
+                    list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.AdditionalInertia, 0.0));
                 isAdditionalValueVisibleList[4] =
-                    list.Any(s => !Compare.Double.IsEqual(s.AdditionalForce, 0.0));
+                    list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.AdditionalForce, 0.0));
                 isAdditionalValueVisibleList[5] =
-                    list.Any(s => !Compare.Double.IsEqual(s.AdditionalTorque, 0.0));
+                    list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.AdditionalTorque, 0.0));
                 isAdditionalValueVisibleList[6] =
-                    list.Any(s => !Compare.Double.IsEqual(s.AdditionalAngle, 0.0));
+                    list.Any(s => !Siemens.Sizer.Significance.Compare.Double.IsEqual(s.AdditionalAngle, 0.0));
                 var jrows = new List<ProfileRow>();
 
                 if (isAdditionalValueVisibleList[0])
@@ -1366,6 +1363,15 @@ namespace Desktop.Load.UI.PrintingNewGen
         }
 
         /// <summary>
+        /// Default units of the mechanical system's motion kind: rotary units for a rotary model, else linear.
+        /// </summary>
+        private DefaultUnits4Mechanics GetDefaultUnitsForMechanics()
+        {
+            return new DefaultUnits4Mechanics(
+                _mechanicalSystemForMotionProfilePrint.MechanicalSystemDefinition?.ModelType != ModelType.RotaryModel);
+        }
+
+        /// <summary>
         /// Insert sequence and step values into the list.
         /// </summary>
         /// <param name="result">The motion profile result.</param>
@@ -1382,22 +1388,19 @@ namespace Desktop.Load.UI.PrintingNewGen
                 nameof(Resources.ID_MaximumSpeed),
                 result,
                 _formatHelper.FormatValueUnit(
-                    new NumericOutputValue(
-                        measurementPoint.MaximumSpeed)));
+                    new NumericOutputValue(measurementPoint.MaximumSpeed, UnitGroupId.NotDefined)));
 
             InsertRowValue(
                 nameof(Resources.ID_MotionProfile_Print_GravitationalTorque),
                 result,
                 _formatHelper.FormatValueUnit(
-                    new NumericOutputValue(
-                        measurementPoint.TorqueGravity), 0.01));
+                    new NumericOutputValue(measurementPoint.TorqueGravity, UnitGroupId.NotDefined), 0.01));
 
             InsertRowValue(
                 nameof(Resources.ID_MotionProfile_Print_FrictionalTorque),
                 result,
                 _formatHelper.FormatValueUnit(
-                    new NumericOutputValue(
-                        measurementPoint.TorqueFriction), 0.01));
+                    new NumericOutputValue(measurementPoint.TorqueFriction, UnitGroupId.NotDefined), 0.01));
 
             // Rows for types not set up by InsertHeaderRows are ignored by InsertRowValue, because
             // the row lookup fails.
@@ -1407,15 +1410,13 @@ namespace Desktop.Load.UI.PrintingNewGen
                     nameof(Resources.ID_MotionProfile_Print_StaticDynamicTorque_Gearbox),
                     result,
                     _formatHelper.FormatValueUnit(
-                        new NumericOutputValue(
-                            gearedMotorOutput.SumTorqueWithoutJMot), 0.01));
+                        new NumericOutputValue(gearedMotorOutput.SumTorqueWithoutJMot, UnitGroupId.NotDefined), 0.01));
 
                 InsertRowValue(
                     nameof(Resources.ID_MotionProfile_Print_Load_MomentOfInertia),
                     result,
                     _formatHelper.FormatValueUnit(
-                        new NumericOutputValue(
-                            gearedMotorOutput.MomentOfInertia)));
+                        new NumericOutputValue(gearedMotorOutput.MomentOfInertia, UnitGroupId.NotDefined)));
             }
 
             if (measurementPoint is MotorOutput motorOutput && isMotorSelected)
@@ -1424,8 +1425,7 @@ namespace Desktop.Load.UI.PrintingNewGen
                     nameof(Resources.ID_MotionProfile_Print_StaticDynamicTorque_Motor),
                     result,
                     _formatHelper.FormatValueUnit(
-                        new NumericOutputValue(
-                            motorOutput.SumTorqueWithoutJMot),
+                        new NumericOutputValue(motorOutput.SumTorqueWithoutJMot, UnitGroupId.NotDefined),
                             0.01));
 
                 if (!hideMotorOutput)
@@ -1434,8 +1434,7 @@ namespace Desktop.Load.UI.PrintingNewGen
                         nameof(Resources.ID_MotionProfile_Print_StaticDynamic_Electrical_Torque),
                         result,
                         _formatHelper.FormatValueUnit(
-                            new NumericOutputValue(
-                                motorOutput.ElectricalTorque),
+                            new NumericOutputValue(motorOutput.ElectricalTorque, UnitGroupId.NotDefined),
                             0.01));
 
                     // Inertia is stored in kg·m² and printed in kg·cm², for example 0.0012 kg·m²
@@ -1454,8 +1453,7 @@ namespace Desktop.Load.UI.PrintingNewGen
 
                     InsertRowValue(nameof(Resources.ID_MotionProfile_Print_OpFreq), result,
                         _formatHelper.FormatValueUnit(
-                            new NumericOutputValue(
-                                motorOutput.OperatingFrequency)));
+                            new NumericOutputValue(motorOutput.OperatingFrequency, UnitGroupId.NotDefined)));
                 }
             }
         }
@@ -1494,7 +1492,7 @@ namespace Desktop.Load.UI.PrintingNewGen
             {
                 case DirectionType.Forward:
                     return "+";
-                case DirectionType.Reverse:
+                case DirectionType.Backward:
                     return "-";
                 case DirectionType.Pause:
                     return _formatHelper.GetTranslatedText("ID_MotionProfile_Print_DirectionType_Pause");
@@ -1512,10 +1510,10 @@ namespace Desktop.Load.UI.PrintingNewGen
         {
             switch (type)
             {
-                case TransmissionTypes.NO_GEAR:
+                case TransmissionTypes.None:
                     return string.Empty;
 
-                case TransmissionTypes.TWO_SPEED_GEARBOX:
+                case TransmissionTypes.SimpleGear:
                     return _formatHelper.GetTranslatedText("ID_Mechanics_Gearbox_GeneralGearbox");
 
                 default:

@@ -11,6 +11,7 @@ using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.Persistence;
 using Shared.Common.PlugIn.Persistence;
 using Shared.Load.ApplicationServices.MotionProfile;
+using Shared.Load.ApplicationServices.MotionProfile.VS_ValidateElectricalBrakingRampData;
 using Shared.Load.Infrastructure.Interfaces.Persistence;
 using Shared.Load.Infrastructure.Interfaces.Persistence.DataModels;
 using Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.MotionProfile;
@@ -105,7 +106,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.UnInitialized;
+            return ValidationState.Uninitialized;
         }
 
         /// <summary>
@@ -119,8 +120,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return true;
             }
 
-            return StorageChangeHelper.DoChangesContainRelevantChanges(changeSet,
-                                                                       propertyNames: RelevantStoragePropertyNames);
+            return StorageChangeHelper.GetRelevantBusinessObjectIds(changeSet, RelevantStoragePropertyNames).Any();
         }
 
         public void Then(IStatusCalculationService statusCalculationService,
@@ -171,7 +171,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 }
 
                 // An unvalidated object leaves the earlier status on the device unchanged.
-                if (loadCharacteristicValidationState == ValidationState.UnInitialized)
+                if (loadCharacteristicValidationState == ValidationState.Uninitialized)
                 {
                     continue;
                 }
@@ -204,7 +204,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             if (validationState != ValidationState.Valid)
             {
                 resultMessage = "ID_Validation_InvalidMotionProfileMessage";
-                currentCalculationResultType = CalculationResultType.Undefined;
+                currentCalculationResultType = CalculationResultType.Unknown;
 
                 return new TstCalculationResult(statusMessage, resultMessage, currentCalculationResultType);
             }
@@ -225,19 +225,14 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
         private static CalculationResultType GetTstCalculationResultTypeForValidationResult(
             ValidationResult validationResult)
         {
-            // ValidWithCalculationException still counts as Ok. WarningNegativeTimeValues is
-            // raised to Error, even though its name says warning.
             switch (validationResult)
             {
-                case ValidationResult.Valid:
-                case ValidationResult.ValidWithCalculationException:
+                case ValidationResult.Ok:
                     return CalculationResultType.Ok;
-                case ValidationResult.ValidWithWarning:
+                case ValidationResult.Warning:
                     return CalculationResultType.Warning;
-                case ValidationResult.WarningNegativeTimeValues:
+                case ValidationResult.Error:
                     return CalculationResultType.Error;
-                case ValidationResult.NotValid:
-                    return CalculationResultType.Invalid;
                 default:
                     // UnInitialized and any value not listed here throw. Callers must only pass a
                     // result from a Valid state.
@@ -278,14 +273,14 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             if (validationState != ValidationState.Valid)
             {
                 statusMessage = discretizedCurveResultMessage;
-                currentCalculationResultType = CalculationResultType.Undefined;
+                currentCalculationResultType = CalculationResultType.Unknown;
 
                 return new TstCalculationResult(topicNodeLabel, statusMessage, currentCalculationResultType);
             }
 
             // A missing stored result stays UnInitialized. The mapping then throws for a Valid
             // state that has no result.
-            ValidationResult validationResult = ValidationResult.UnInitialized;
+            ValidationResult validationResult = ValidationResult.__Uninitialized__;
             var onlyResult = 0;
             if (storage.TryGetValue(businessObjectId,
                                     "FreeMechanicalSystemValidationResult",
@@ -314,7 +309,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.UnInitialized;
+            return ValidationState.Uninitialized;
         }
     }
 
@@ -347,14 +342,14 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             if (validationState != ValidationState.Valid)
             {
                 statusMessage = discretizedCurveResultMessage;
-                currentCalculationResultType = CalculationResultType.Undefined;
+                currentCalculationResultType = CalculationResultType.Unknown;
 
                 return new TstCalculationResult(topicNodeLabel, statusMessage, currentCalculationResultType);
             }
 
             // A missing stored result stays UnInitialized. The mapping then throws for a Valid
             // state that has no result.
-            ValidationResult validationResult = ValidationResult.UnInitialized;
+            ValidationResult validationResult = ValidationResult.__Uninitialized__;
             var onlyResult = 0;
             if (storage.TryGetValue(businessObjectId,
                                     "FreeMechanicalSystemValidationResult",
@@ -383,7 +378,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.UnInitialized;
+            return ValidationState.Uninitialized;
         }
     }
 
@@ -420,8 +415,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return true;
             }
 
-            return StorageChangeHelper.DoChangesContainRelevantChanges(changeSet,
-                                                                       propertyNames: RelevantStoragePropertyNames);
+            return StorageChangeHelper.GetRelevantBusinessObjectIds(changeSet, RelevantStoragePropertyNames).Any();
         }
 
         public void Then(IStatusCalculationService statusCalculationService,
@@ -465,7 +459,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 }
 
                 // An unvalidated object leaves the earlier status on the device unchanged.
-                if (electricalBrakeValidationState == ValidationState.UnInitialized)
+                if (electricalBrakeValidationState == ValidationState.Uninitialized)
                 {
                     continue;
                 }
@@ -474,7 +468,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 // null-conditional check below then gives Ok.
                 storage.TryGetValue(businessObjectId,
                                     "ElectricalBrakeValidationResultForData",
-                                    out VS_ValidateElectricalBrakingRampData.ValidateElectricalBrakingRampDataResult
+                                    out ValidateElectricalBrakingRampDataResult
                                         validateElectricalBrakeResult);
 
                 TstCalculationResult result = CreateTstCalculationResult(electricalBrakeValidationState,
@@ -493,7 +487,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.UnInitialized;
+            return ValidationState.Uninitialized;
         }
 
         /// <summary>
@@ -501,8 +495,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
         /// Undefined. Only Valid with the limit exceeded warns.
         /// </summary>
         private TstCalculationResult CreateTstCalculationResult(ValidationState validationState,
-                                                                VS_ValidateElectricalBrakingRampData
-                                                                    .ValidateElectricalBrakingRampDataResult
+                                                                ValidateElectricalBrakingRampDataResult
                                                                     validateElectricalBrakeResult)
         {
             var statusMessage = string.Empty;

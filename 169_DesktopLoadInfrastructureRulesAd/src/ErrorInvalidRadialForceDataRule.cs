@@ -57,7 +57,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
 
             var newDevice = changeSet.CreatedDevices.Any(change => IsDeviceAnyMechanic(change));
 
-            return changeSet.DeviceChanges.Any(change => IsDeviceAnyMechanic(change.Device) && change.PropertyName == nameof(IExtendedSupport.ExtendedCheckRadialforceData)) || newDevice;
+            return changeSet.DeviceChanges.Any(change => IsDeviceAnyMechanic(change.Device) && change.PropertyName == "ExtendedCheckRadialforceData") || newDevice;
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             {
                 var newDevice = changeSet.CreatedDevices.Where(createdDevice => IsDeviceAnyMechanic(createdDevice));
                 var devices = changeSet.DeviceChanges
-                    .Where(change => IsDeviceAnyMechanic(change.Device) && change.PropertyName == nameof(IExtendedSupport.ExtendedCheckRadialforceData))
+                    .Where(change => IsDeviceAnyMechanic(change.Device) && change.PropertyName == "ExtendedCheckRadialforceData")
                     .Select(c => c.Device);
                 // The hash set keeps a device that is both created and changed from being reported
                 // twice.
@@ -86,7 +86,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 string displayName = string.Empty;
                 string displayMessage = string.Empty;
                 CalculationResultType calculationResult = CalculationResultType.None;
-                var radialForception = device.GetProperty(nameof(IExtendedSupport.ExtendedCheckRadialforceData));
+                var radialForception = device.GetProperty("ExtendedCheckRadialforceData");
                 ExternalRadialForceData deserializedExternalRadialForceData = null;
                 // A device without the property keeps null data, which never raises the error
                 // below.

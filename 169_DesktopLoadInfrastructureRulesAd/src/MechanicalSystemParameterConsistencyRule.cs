@@ -40,10 +40,13 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             if (storage.TryGetValue<ValidateMechanicalSystemResult>(businessObjectId,
                 nameof(ValidateMechanicalSystemResult), out var validateMechanicalSystemResult))
             {
-                return validateMechanicalSystemResult.ParameterConsistencyResult;
+                // The stored result is a ValidationResult; an unset one still counts as not validated.
+                return validateMechanicalSystemResult.ParameterConsistencyResult == ValidationResult.__Uninitialized__
+                    ? ValidationState.Uninitialized
+                    : ValidationState.Valid;
             }
 
-            return ValidationState.NotValidated;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage,
@@ -57,12 +60,12 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             if (storage.TryGetValue<ValidateMechanicalSystemResult>(businessObjectId,
                     RelevantStoragePropertyNames.FirstOrDefault(),
                     out var validateMechanicalSystemResult) &&
-                validateMechanicalSystemResult.ParameterConsistencyResult != ValidationResult.NotValidated)
+                validateMechanicalSystemResult.ParameterConsistencyResult != ValidationResult.__Uninitialized__)
             {
                 displayName = "ID_Validation_MechanicalSystem_Title";
                 displayMessage = "ID_Validation_MechanicalSystem";
 
-                if (validateMechanicalSystemResult.ParameterConsistencyResult == ValidationResult.Invalid)
+                if (validateMechanicalSystemResult.ParameterConsistencyResult == ValidationResult.Error)
                 {
                     calculationResult = CalculationResultType.Error;
                 }

@@ -27,7 +27,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
 
         public override Guid RuleId => Guid.Parse("cc3a48cc-66f1-11e7-9598-0800200c9a66");
 
-        public override IReadOnlyList<string> RelevantStoragePropertyNames => new List<string>() { nameof(IMotionProfileValidationRule.MotionProfileValidationState) };
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => new List<string>() { "MotionProfileValidationState" };
 
         #endregion
 
@@ -42,7 +42,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.NotValidated;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
@@ -53,10 +53,10 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
 
             // The flag is only read once the profile is validated, so stale flags of an
             // unvalidated profile raise no warning.
-            if (validationState == ValidationState.Validated)
+            if (validationState == ValidationState.Valid)
             {
                 // A missing flag is treated like false and gives no warning.
-                if (storage.TryGetValue(businessObjectId, nameof(IMotionProfileValidationRule.IsAntiSlipAccelerationLimitExceeded), out bool isAntiSlipAccelerationLimitExceeded) && isAntiSlipAccelerationLimitExceeded)
+                if (storage.TryGetValue(businessObjectId, "IsAntiSlipAccelerationLimitExceeded", out bool isAntiSlipAccelerationLimitExceeded) && isAntiSlipAccelerationLimitExceeded)
                 {
                     displayMessage = "ID_AntiSlip_MotionProfile_AccelerationWarning";
                     calculationResult = CalculationResultType.Warning;

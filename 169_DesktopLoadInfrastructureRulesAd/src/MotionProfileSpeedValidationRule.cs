@@ -24,7 +24,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
 
         public override ExtensibleGroupType ExtGroupType => null;
 
-        public override IReadOnlyList<string> RelevantStoragePropertyNames => new List<string>() { nameof(IMotionProfileValidationRule.MotionProfileValidationState) };
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => new List<string>() { "MotionProfileValidationState" };
 
         public override Guid RuleId => Guid.Parse("6C3AE50B-66F1-11E7-9598-0800200C9A66");
 
@@ -35,7 +35,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.NotValidated;
+            return ValidationState.Uninitialized;
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             var calculationResult = CalculationResultType.None;
 
             // A missing flag leaves the result at None with only the title set.
-            if (storage.TryGetValue(businessObjectId, nameof(IProfileSpeedValidationRule.AreTheFirstAndLastPointsSpeedIdentical), out bool areTheFirstAndLastPointsSpeedIdentical))
+            if (storage.TryGetValue(businessObjectId, "AreTheFirstAndLastPointsSpeedIdentical", out bool areTheFirstAndLastPointsSpeedIdentical))
             {
                 if (!areTheFirstAndLastPointsSpeedIdentical)
                 {

@@ -34,7 +34,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
 
         public override IReadOnlyList<string> RelevantStoragePropertyNames => new List<string>()
         {
-            nameof(IMotionProfileValidationRule.MotionProfileValidationState)
+            "MotionProfileValidationState"
         };
 
         #endregion
@@ -48,7 +48,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                 return (ValidationState)validationState;            
             }
 
-            return ValidationState.NotValidated;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
@@ -58,17 +58,17 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
             CalculationResultType calculationResult;
             // Any state other than Validated, including NotValidated, shows the profile as
             // invalid.
-            if (validationState != ValidationState.Validated)
+            if (validationState != ValidationState.Valid)
             {
                 displayMessage = "ID_Validation_InvalidMotionProfileMessage";
-                calculationResult = CalculationResultType.Invalid;
+                calculationResult = CalculationResultType.Error;
             }
             else
             {
                 // When no result is stored, the enum default is used and mapped like any other
                 // value.
                 ValidationResult validationResult = default(ValidationResult);
-                if (storage.TryGetValue(businessObjectId, nameof(IMotionProfileValidationRule.MotionProfileValidationResult), out int validationResultValue))
+                if (storage.TryGetValue(businessObjectId, "MotionProfileValidationResult", out int validationResultValue))
                 {
                     validationResult = (ValidationResult)validationResultValue;
                 }

@@ -49,7 +49,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                     {
                         // Malformed JSON marks the device Invalid and ends the whole loop, so
                         // devices after it in the set get no update in this run.
-                        statusCalculationService.UpdateResult(device.Id, RuleId, new TstCalculationResult(displayName, displayMessage, CalculationResultType.Invalid));
+                        statusCalculationService.UpdateResult(device.Id, RuleId, new TstCalculationResult(displayName, displayMessage, CalculationResultType.Error));
                         return;
                     }
                 }

@@ -72,7 +72,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
                     : new TstCalculationResult(string.Empty, "ID_LoadContainer_MissingDevice",
                         CalculationResultType.Warning);
 
-                statusCalculationService.UpdateResult(loadContainerGroup, RuleId, result);
+                statusCalculationService.UpdateResult(loadContainerGroup.Id, RuleId, result);
             }
         }
 

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Desktop.Common.PlugIn.Types.Extensions;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NotificationHandling;
-using Siemens.Sizer.Shared.Common.PlugIn.ChangeHandling;
-using Siemens.Sizer.Shared.Load.DomainModel;
+using Desktop.Common.PlugIn.Types.Extensions;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NotificationHandling;
+using Shared.Common.PlugIn.ChangeHandling;
+using Shared.Load.DomainModel;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Load.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.PlugIn.Types;
 
@@ -79,11 +79,11 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 		// read from that removal's parent group; loads whose group removal is absent are skipped
 		// here.
 		idAndLoadAndParentAxisTuples = changes.RemovedDevices.Where((DeviceRemoval deviceRemoval) => Guid.TryParse(deviceRemoval.Device.DeviceType.DeviceTypeId, out var deviceTypeId) && AdditionalLoadCycleDeviceTypes.Contains(deviceTypeId) && changes.RemovedGroups.FirstOrDefault((GroupRemoval x) => x.Group.Id == deviceRemoval.Group.Id)?.ParentGroup?.Id != null).Select((DeviceRemoval deviceRemoval) => ValueTuple.Create(deviceRemoval.Device.Id, changes.RemovedGroups.First((GroupRemoval x) => x.Group.Id == deviceRemoval.Group.Id).ParentGroup));
-		changedMotionProfiles.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples, ObjectChangeType.Removed));
+		changedMotionProfiles.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples, ObjectChangeType.Deleted));
 		// Covers a load removed directly from an axis group, where the device's own group is the
 		// axis itself rather than a child of it.
 		idAndLoadAndParentAxisTuples = changes.RemovedDevices.Where((DeviceRemoval deviceRemoval) => Guid.TryParse(deviceRemoval.Device.DeviceType.DeviceTypeId, out var deviceTypeId) && AdditionalLoadCycleDeviceTypes.Contains(deviceTypeId) && deviceRemoval.Group.GetProperty("GroupTypeId").Equals(Guids4Plugin.AxisGroupTypeId.ToString())).Select((DeviceRemoval deviceRemoval) => ValueTuple.Create(deviceRemoval.Device.Id, deviceRemoval.Group));
-		changedMotionProfiles.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples, ObjectChangeType.Removed));
+		changedMotionProfiles.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples, ObjectChangeType.Deleted));
 		return changedMotionProfiles;
 	}
 
@@ -116,7 +116,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			{
 				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
-					new Tuple<string, HashSet<ObjectExistenceEntry>>(axisForDeletedLoadDevice.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(item.Device.Id, ObjectChangeType.Removed) })
+					new Tuple<string, HashSet<ObjectExistenceEntry>>(axisForDeletedLoadDevice.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(item.Device.Id, ObjectChangeType.Deleted) })
 				});
 				continue;
 			}
@@ -124,7 +124,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			{
 				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
-					new Tuple<string, HashSet<ObjectExistenceEntry>>(item2.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(item.Device.Id, ObjectChangeType.Removed) })
+					new Tuple<string, HashSet<ObjectExistenceEntry>>(item2.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(item.Device.Id, ObjectChangeType.Deleted) })
 				});
 			}
 		}
@@ -223,13 +223,13 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			{
 				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
-					new Tuple<string, HashSet<ObjectExistenceEntry>>(groupRemoval.Group.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDevice.Id, ObjectChangeType.Removed) })
+					new Tuple<string, HashSet<ObjectExistenceEntry>>(groupRemoval.Group.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDevice.Id, ObjectChangeType.Deleted) })
 				});
 				if (leadingAxis != null)
 				{
 					hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 					{
-						new Tuple<string, HashSet<ObjectExistenceEntry>>(leadingAxis.Group.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDevice.Id, ObjectChangeType.Removed) })
+						new Tuple<string, HashSet<ObjectExistenceEntry>>(leadingAxis.Group.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDevice.Id, ObjectChangeType.Deleted) })
 					});
 				}
 			}

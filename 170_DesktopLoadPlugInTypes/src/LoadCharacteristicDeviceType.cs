@@ -5,7 +5,6 @@ using Cyravex.Plugin;
 using Shared.Base.GuidPool;
 using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Load.ApplicationServices;
 using Shared.Load.DomainModel.MechanicalSystems;
 using Desktop.Common.Infrastructure.Globalization;
 

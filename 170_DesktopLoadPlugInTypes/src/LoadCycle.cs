@@ -23,7 +23,6 @@ using Shared.Load.Infrastructure.PropertySetters;
 using PersistedProjectGearParameterValues = Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.PersistedProjectGearParameterValues;
 using PersistedProjectGearUnit = Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.PersistedProjectGearUnit;
 using SizerLoadCycle = Shared.Load.Infrastructure.Interfaces.ProjectNavigation.SizerLoadCycle;
-using Desktop.Common.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.PlugIn.Types
 {
@@ -78,19 +77,19 @@ namespace Desktop.Load.PlugIn.Types
         return (ValidationState) value;
       }
 
-      return ValidationState.NotApplicableForSelectedOption;
+      return ValidationState.ValidationIsNotPossible;
     }
 
     public ValidationResult GetDiscretizationValidationResult()
     {
-      // A missing result reads as Neutral.
+      // A missing result reads as Irrelevant.
       bool hasValue = _storage.TryGetValue<int>(_loadCycleDevice, "FreeMechanicalSystemValidationResult", out var value);
       if (hasValue)
       {
         return (ValidationResult) value;
       }
 
-      return ValidationResult.Neutral;
+      return ValidationResult.Irrelevant;
     }
 
     public LoadCycleData? GetLoadCycleData()
@@ -480,7 +479,7 @@ namespace Desktop.Load.PlugIn.Types
         needsLcDataUpdate = true;
       }
 
-      string? currentFilename = _loadCycleDevice.GetProperty(nameof(SizerLoadCycle.ImportedFilename));
+      string? currentFilename = _loadCycleDevice.GetProperty("ImportedFilename");
       // The write is skipped only when the cycle data is equal and the stored file name matches
       // the argument exactly. The name is read from the device property, not through the
       // persistence reader. A differing file name alone still rewrites the cycle data.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
-using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Shared.Base.GuidPool;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.PlugIn.ChangeHandling;

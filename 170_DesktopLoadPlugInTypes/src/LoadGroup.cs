@@ -191,7 +191,7 @@ namespace Desktop.Load.PlugIn.Types
 
         public bool LoadIsForLinearMotor()
         {
-            return GetMechanicalSystemModelType() == ModelType.LinearDirect;
+            return GetMechanicalSystemModelType() == ModelType.LinearModel;
         }
 
         public bool HasElectricalBrakingRampLoadType()
@@ -251,7 +251,7 @@ namespace Desktop.Load.PlugIn.Types
 
         public void SetElectricalBrakeValidationResult(ValidationResult validationResult, ValidateElectricalBrakingRampDataResult validateElectricalBrakingRampDataResult)
         {
-            if (validationResult == ValidationResult.Uninitialized)
+            if (validationResult == ValidationResult.__Uninitialized__)
             {
                 throw new ArgumentException("Setting an uninitialized validation result is not allowed", nameof(validationResult));
             }
@@ -324,7 +324,7 @@ namespace Desktop.Load.PlugIn.Types
 
             // An uninitialized stored result means nothing has been saved yet, so an update is
             // always needed. A result that differs from the stored one also forces a write.
-            if (loadedValidationResult == ValidationResult.Uninitialized || !loadedValidationResult.Equals(validationResult))
+            if (loadedValidationResult == ValidationResult.__Uninitialized__ || !loadedValidationResult.Equals(validationResult))
             {
                 return true;
             }
@@ -357,7 +357,7 @@ namespace Desktop.Load.PlugIn.Types
 
         public void SetValidationResultForRadialForceData(ValidationResult validationResult, double? calculatedRadialForceData)
         {
-            if (validationResult == ValidationResult.Uninitialized)
+            if (validationResult == ValidationResult.__Uninitialized__)
             {
                 throw new ArgumentException("Setting an uninitialized validation result is not allowed", nameof(validationResult));
             }
@@ -423,7 +423,7 @@ namespace Desktop.Load.PlugIn.Types
             }
 
             // Unlike the discretization getter, an absent key explicitly maps to Uninitialized.
-            return ValidationResult.Uninitialized;
+            return ValidationResult.__Uninitialized__;
         }
 
         public ValidationState GetValidationStateForRadialForceData()
@@ -448,7 +448,7 @@ namespace Desktop.Load.PlugIn.Types
 
         public void SetLoadCharacteristicsValidationResult(ValidationResult validationResult, ValidateLoadCharacteristicResult loadCharacteristicResult)
         {
-            if (validationResult == ValidationResult.Uninitialized)
+            if (validationResult == ValidationResult.__Uninitialized__)
             {
                 throw new ArgumentException("Setting an uninitialized validation result is not allowed", nameof(validationResult));
             }
@@ -532,7 +532,7 @@ namespace Desktop.Load.PlugIn.Types
 
             // The same rule as for the electrical brake applies: an uninitialized or different
             // stored result always triggers a write.
-            if (loadedValidationResult == ValidationResult.Uninitialized || !loadedValidationResult.Equals(validationResult))
+            if (loadedValidationResult == ValidationResult.__Uninitialized__ || !loadedValidationResult.Equals(validationResult))
             {
                 return true;
             }
@@ -558,9 +558,9 @@ namespace Desktop.Load.PlugIn.Types
             MechanicalSystemDefinition mechanicalSystem = null;
             if (GetMechanicalSystem()?.TryGetMechanicalSystemDefinition(out mechanicalSystem) == true)
             {
-                return mechanicalSystem?.ModelType ?? ModelType.RotaryInDirect;
+                return mechanicalSystem?.ModelType ?? ModelType.RotaryModel;
             }
-            return ModelType.RotaryInDirect;
+            return ModelType.RotaryModel;
         }
 
         #endregion

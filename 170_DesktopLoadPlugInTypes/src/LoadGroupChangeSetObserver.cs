@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons;
-using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using System.Diagnostics.CodeAnalysis;
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
-using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Desktop.Common.Infrastructure.Commons;
 using Cyravex.Plugin;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.PlugIn.GraphChangeSetHelper;
 

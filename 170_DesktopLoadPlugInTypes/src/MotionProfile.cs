@@ -385,9 +385,9 @@ namespace Desktop.Load.PlugIn.Types
         /// <param name="validateMotionProfileResult">The motion profile validation result.</param>
         public void SetMotionProfileValidationResult(Shared.Common.DomainModel.Commons.Enums.ValidationResult validationResult, ValidateMotionProfileResult validateMotionProfileResult)
         {
-            // Undefined marks "nothing stored" for the getter and the update check, so it is
+            // Unknown marks "nothing stored" for the getter and the update check, so it is
             // rejected as an input.
-            if (validationResult == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Undefined)
+            if (validationResult == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown)
                 throw new ArgumentException("Setting an uninitialized validation result is not allowed", nameof(validationResult));
             if (validateMotionProfileResult == null)
                 throw new ArgumentNullException(nameof(validateMotionProfileResult));
@@ -554,7 +554,7 @@ namespace Desktop.Load.PlugIn.Types
             }
             // Setting true again is harmless. Removal is guarded by HasValue so a missing key is
             // not removed.
-            if (motionProfile.Movements.Any(x => x.PauseType == PauseType.PauseWithBraking))
+            if (motionProfile.Movements.Any(x => x.PauseType == PauseType.Holding))
             {
                 Storage.SetValue(ReadOnlyMotionProfile, "MotionProfileAcknowledgeFlag4Brake", true);
             }
@@ -569,9 +569,9 @@ namespace Desktop.Load.PlugIn.Types
         {
             // If the validation result is different from the current one, or the validate motion profile result is not available, an update is needed
             var currentValidationResult = GetMotionProfileValidationResult();
-            // Undefined is what GetMotionProfileValidationResult returns when nothing is stored,
+            // Unknown is what GetMotionProfileValidationResult returns when nothing is stored,
             // so a first call always counts as needing an update.
-            if (currentValidationResult == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Undefined 
+            if (currentValidationResult == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown 
                 || !validationResult.Equals(currentValidationResult))
             {
                 return true;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons;
-using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
+using Desktop.Load.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.PlugIn.ChangeHandling;
 using Shared.Common.PlugIn.GraphChangeSetHelper;

@@ -1,6 +1,4 @@
 using System;
-using Shared.Common.Infrastructure.Commons.Converters;
-using Shared.Common.Infrastructure.Commons.Extensions;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Commons.Persistence;
 using Cyravex.Plugin;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Load.PlugIn.Types.Commands.Actions;
 using Shared.Base.GuidPool;
 using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Shared.Common.Infrastructure.Globalization;

@@ -135,7 +135,7 @@ public class ConfigurationUpdater : IConfigurationUpdater
                         graph, writableDevice, isDriveTrain, atexLabel, numberOfMotors);
                 }
 
-            }).Execute();
+            }).Execute(null);
         }
 
         // The config status is written through Storage directly, not inside the command
@@ -213,7 +213,7 @@ public class ConfigurationUpdater : IConfigurationUpdater
                             customBrakingResistorSelected);
                 }
 
-            }).Execute();
+            }).Execute(null);
         }
 
         var (mergedMessage, mergedState, mergedConsequences, isUpdateNeeded4ConfigStatus) =
@@ -290,7 +290,7 @@ public class ConfigurationUpdater : IConfigurationUpdater
                     }
                 }
 
-            }).Execute();
+            }).Execute(null);
         }
 
         // The drive-train variant recomputes the same check that MergeConfiguration already

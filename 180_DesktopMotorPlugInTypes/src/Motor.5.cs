@@ -278,7 +278,7 @@ public partial class Motor : IMotor, IExpanderStateStoreDevice, IExpanderStateSt
                 SetPoleSpeedFrequencySelection_InTransaction(graphAccessor, poleSpeedFrequencySelection);
                 // The windings selection is written only when the current motor solution offers
                 // windings. Otherwise the passed windingsSelection is ignored.
-                if (MotorDimensioningSpecifications.IsAvailable_Windings(GetMotorSolution()))
+                if (MotorDimensioningSpecifications.IsAvailable_Windings(GetMotorSolution(), PortfolioSelectionConsequences.IsAxis4DriveSystem(ReadOnlyMotor.GetGroup() as IReadOnlyExtensibleGroup)))
                 {
                     SetWindingsSelection_InTransaction(graphAccessor, windingsSelection);
                 }

@@ -1,3 +1,4 @@
+using Shared.Motor.Infrastructure.Persistence.LinearMotor;
 using System;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Globalization;
@@ -438,10 +439,10 @@ namespace Desktop.Motor.PlugIn.Types
             // The configuration engine status, message, consequences and expanded state live in
             // session storage, not in the graph. They are removed together in one batch call.
             List<PersistentStorageChange> changes = [
-                PersistentStorageChange.Remove(ReadOnlyMotor.Id, "ConfigurationEngineStatus"),
-                PersistentStorageChange.Remove(ReadOnlyMotor.Id, "ConfigurationEngineStatusMessage"),
-                PersistentStorageChange.Remove(ReadOnlyMotor.Id, "ConfigurationEngineConsequences"),
-                PersistentStorageChange.Remove(ReadOnlyMotor.Id, "ConfigurationExpandedState")
+                PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineStatus"),
+                PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineStatusMessage"),
+                PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineConsequences"),
+                PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationExpandedState")
             ];
             this.Storage.MakeBatchChanges(changes);
         }

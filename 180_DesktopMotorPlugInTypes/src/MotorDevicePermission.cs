@@ -1,3 +1,5 @@
+using Shared.Common.Infrastructure.PropertyNames.Motor;
+using Shared.Common.Infrastructure.PropertyNames.Axis;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons;
@@ -98,8 +100,8 @@ namespace Desktop.Motor.PlugIn.Types
             string targetGearboxCategory = default;
             string sourceCoupling = default;
             string targetCoupling = default;
-            var isGeared = _device.RestoreBool(nameof(ProjectSettingParams.IsGeared));
-            var isGearRequired = project.RestoreBool(nameof(ProjectSettingParams.GearboxRequired));
+            var isGeared = _device.RestoreBool(MotorGraphPropertyNames.IsGeared);
+            var isGearRequired = project.RestoreBool(AxisGraphPropertyNames.GearboxRequired);
             // Gearbox category and coupling are compared only when the motor is geared and the
             // group requires a gearbox; otherwise both sides stay null and match.
             bool gearBoxGood = isGeared.HasValue && isGearRequired.HasValue && isGeared.Value && isGearRequired.Value;
@@ -159,7 +161,7 @@ namespace Desktop.Motor.PlugIn.Types
 
         private bool WasPortfolioSelectionVisited4Axis(IReadOnlyExtensibleGroup extensibleGroup)
         {
-            var porfolioSelectVisited4Axis = extensibleGroup.RestoreBool(nameof(ProjectSettingParams.PortfolioSelectionVisited));
+            var porfolioSelectVisited4Axis = extensibleGroup.RestoreBool(nameof(AxisGraphPropertyNames.PortfolioSelectionVisited));
             if (!porfolioSelectVisited4Axis.HasValue)
             {
                 return false;

@@ -125,7 +125,7 @@ namespace Desktop.Motor.UI.Backend
                 return null;
             }
 
-            var productType = DetailedConfigurationProductType.Empty;
+            var productType = DetailedConfigurationProductType.Undefined;
 
             if (_axis != null)
             {
@@ -138,25 +138,25 @@ namespace Desktop.Motor.UI.Backend
             // to a null builder, which is still passed to the input.
             IConfigInputBuilder configInputBuilder = productType switch
             {
-                DetailedConfigurationProductType.Motor => _configInputBuilderFactory
+                DetailedConfigurationProductType.NonGearedMotor => _configInputBuilderFactory
                     .CreateForMotor(_axis.Id, null, _culture),
                 DetailedConfigurationProductType.GearedMotor => _configInputBuilderFactory
                     .CreateForGearedMotor(_axis.Id, null, _culture),
                 _ => null
             };
 
-            return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.Calculation);
+            return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
         }
 
         private static DetailedConfigurationProductType GetDetailedMotorProductType(
             GearboxPortfolio gearboxPortfolio)
         {
-            var productType = DetailedConfigurationProductType.Empty;
+            var productType = DetailedConfigurationProductType.Undefined;
             // The checks run in this order and the first true flag wins, so a portfolio with
             // several flags set resolves to the earliest match.
             if (gearboxPortfolio.MotorTypeIsNonGearedMotor)
             {
-                productType = DetailedConfigurationProductType.Motor;
+                productType = DetailedConfigurationProductType.NonGearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsStandardDirectGearBoxMotor)
             {
@@ -168,7 +168,7 @@ namespace Desktop.Motor.UI.Backend
             }
             else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
             {
-                productType = DetailedConfigurationProductType.GearedLinearMotor;
+                productType = DetailedConfigurationProductType.MotorForAdapterGearedMotor;
             }
 
             return productType;
@@ -182,7 +182,7 @@ namespace Desktop.Motor.UI.Backend
             // Inputs count as valid only after ResetOptions has set the order numbers.
             if (_orderNumbers == null)
             {
-                return ValidationState.Error;
+                return ValidationState.NotValid;
             }
 
             return ValidationState.Valid;

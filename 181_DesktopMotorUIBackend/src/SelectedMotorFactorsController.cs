@@ -12,6 +12,7 @@ using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using IMotor = Shared.Motor.Infrastructure.Adapter.Interfaces.IMotor;
 
 #endregion

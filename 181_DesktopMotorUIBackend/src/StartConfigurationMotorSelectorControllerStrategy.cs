@@ -24,7 +24,7 @@ using Shared.Motor.Infrastructure.Interfaces.Factories;
 /// Controller strategy for the start configuration of one motor chosen from a search result. The
 /// product type is fixed at construction and selects which config input builder is created.
 /// </summary>
-public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult>
+public class StartConfigurationMotorSelectorControllerStrategy : Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult>
 {
     private readonly IAxis _axis;
     private readonly CultureInfo _culture;
@@ -84,7 +84,7 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
     /// </summary>
     public StartConfigurationMotorSelectorControllerStrategy(IAxis axis, DetailedConfigurationProductType detailedConfigurationProductType, CultureInfo culture, IConfigInputBuilderFactory configInputBuilderFactory)
     {
-        if (detailedConfigurationProductType == DetailedConfigurationProductType.None)
+        if (detailedConfigurationProductType == DetailedConfigurationProductType.Undefined)
         {
             throw new InvalidEnumArgumentException(nameof(detailedConfigurationProductType));
         }
@@ -116,7 +116,7 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
         // The drive train flag is created only for GearedMotorForAdapter, so the null-forgiving
         // use in that case cannot see null.
         ConfigInput4DriveTrainFlag? configInput4DriveTrainFlag = null;
-        if (DetailedConfigurationProductType == DetailedConfigurationProductType.GearedMotorForAdapter)
+        if (DetailedConfigurationProductType == DetailedConfigurationProductType.MotorForAdapterGearedMotor)
         {
             configInput4DriveTrainFlag = new ConfigInput4DriveTrainFlag(_isDriveTrain);
         }
@@ -124,13 +124,13 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
         IConfigInputBuilder configInputBuilder;
         switch (DetailedConfigurationProductType)
         {
-            case DetailedConfigurationProductType.Motor:
+            case DetailedConfigurationProductType.NonGearedMotor:
                 configInputBuilder = _configInputBuilderFactory.CreateForMotor4StartConfig(_axis.Id, motorProductDataId, null, _culture);
                 break;
             case DetailedConfigurationProductType.GearedMotor:
                 configInputBuilder = _configInputBuilderFactory.CreateForGearedMotor4StartConfig(_axis.Id, motorProductDataId, null, _culture);
                 break;
-            case DetailedConfigurationProductType.GearedMotorForAdapter:
+            case DetailedConfigurationProductType.MotorForAdapterGearedMotor:
                 // This uses the motor builder, not the geared one, and passes the drive train flag
                 // as extra controller input.
                 configInputBuilder = _configInputBuilderFactory.CreateForMotor4StartConfig(_axis.Id, motorProductDataId, new IConfigInputFromController[] { configInput4DriveTrainFlag! }, _culture);
@@ -140,7 +140,7 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
                 // StartCalcLinearMotor, so it stays null until that call.
                 configInputBuilder = _configInputBuilderFactory.CreateForLinearMotor4StartConfig(_axis.Id, _linearProductDataId, null, _culture);
                 break;
-            case DetailedConfigurationProductType.AdapterGearbox:
+            case DetailedConfigurationProductType.GearBoxForAdapterGearedMotor:
                 configInputBuilder = _configInputBuilderFactory.CreateForAdapterGearbox4StartConfig(_axis.Id, motorProductDataId, null, _culture);
                 break;
             default:
@@ -148,7 +148,7 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
                 break;
         }
 
-        return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.StartConfiguration);
+        return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
     }
 
     /// <summary>
@@ -159,7 +159,7 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
     {
         if (_baseTypeOrderNumber == null)
         {
-            return ValidationState.Invalid;
+            return ValidationState.NotValid;
         }
         return ValidationState.Valid;
     }
@@ -179,6 +179,20 @@ public class StartConfigurationMotorSelectorControllerStrategy : IConfigurationC
     public void SetSearchServiceResult(StartConfigurationResult result)
     {
         Result = result;
+    }
+
+    /// <summary>
+    /// The interface form of the named StartCalc methods: base type order number and motor product
+    /// data id, then a linear product data id or the drive-train flag.
+    /// </summary>
+    public void StartCalc(params object[] args)
+    {
+        if (args.Length > 2 && args[2] is LinearMotorProductDataId linearProductDataId)
+            StartCalcLinearMotor((string)args[0], (MotorProductDataId)args[1], linearProductDataId);
+        else if (args.Length > 2 && args[2] is bool isDriveTrain)
+            StartCalcAdapterGearedMotor((string)args[0], (MotorProductDataId)args[1], isDriveTrain);
+        else
+            StartCalcNonGearedMotor((string)args[0], (MotorProductDataId)args[1]);
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ namespace Desktop.Motor.UI.Backend
                 false,
                 false,
                 false,
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
                 null,
                 null,
                 null,
@@ -75,7 +75,7 @@ namespace Desktop.Motor.UI.Backend
                 null,
                 null,
                 null,
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated);
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Desktop.Motor.UI.Backend
             bool showNoDataLoaded = false;
             bool showConnectionLost = false;
             bool showDetailsLink = false;
-            Shared.Common.DomainModel.Commons.Enums.ValidationResult sumState = Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated;
+            Shared.Common.DomainModel.Commons.Enums.ValidationResult sumState = Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown;
 
             // initialize to use it later in return type
             Shared.Motor.DomainModel.MotorDimensioningStatusConstraints dimensioningStatusConstraints = null;
@@ -170,7 +170,7 @@ namespace Desktop.Motor.UI.Backend
             Shared.Motor.DomainModel.LinearMotor.LinearMotorElectricalBrakingChecksResult linearMotorElectricalBrakingChecksResult = null;
             Shared.Common.DomainModel.Commons.Enums.ValidationResult? inputcurrent_Ok_CurrentCalculable = null;
             Shared.Common.DomainModel.Commons.Enums.ValidationResult? dimensioningStatusSelectedFreqConv = null;
-            Shared.Common.DomainModel.Commons.Enums.ValidationResult configInputvalidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated;
+            Shared.Common.DomainModel.Commons.Enums.ValidationResult configInputvalidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown;
             if (this.Axis != null)
             {
                 Shared.Common.Infrastructure.Commons.ValidationState freqConvMotorCombinationValidationState = this.Axis.GetMotorFreqConvCombinationValidationState();
@@ -232,23 +232,23 @@ namespace Desktop.Motor.UI.Backend
                                 {
                                             configInputvalidationResult, 
                                             freqConvMotorCombisValidationResult,
-                                            dimensioningStatusConstraints?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated, 
-                                            dimensioningStatusEnvironment?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusLoadMotor?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated, 
-                                            dimensioningStatusMains?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusProductAvailableInDataBase ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated, 
-                                            dimensioningStatusOperatingConditions ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusPortfolioSettings?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated, 
-                                            inputcurrent_Ok_CurrentCalculable ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusSelectedFreqConv ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            brakingResistorCheckStatus?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusGearBox?.DimSpecsAndPortfolio?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusGearBox?.Mechanical?.SumState is null or Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotRelevant ? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated : (Shared.Common.DomainModel.Commons.Enums.ValidationResult)dimensioningStatusGearBox?.Mechanical?.SumState,
-                                            dimensioningStatusServiceFactor ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            dimensioningStatusDimensioningSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            linearMotorStatusDimSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            electricalBrakingChecksResult?.Ok_Applicability ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
-                                            linearMotorElectricalBrakingChecksResult?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.NotValidated,
+                                            dimensioningStatusConstraints?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
+                                            dimensioningStatusEnvironment?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusLoadMotor?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
+                                            dimensioningStatusMains?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusProductAvailableInDataBase ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
+                                            dimensioningStatusOperatingConditions ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusPortfolioSettings?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
+                                            inputcurrent_Ok_CurrentCalculable ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusSelectedFreqConv ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            brakingResistorCheckStatus?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusGearBox?.DimSpecsAndPortfolio?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusGearBox?.Mechanical?.SumState is null or Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant ? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown : (Shared.Common.DomainModel.Commons.Enums.ValidationResult)dimensioningStatusGearBox?.Mechanical?.SumState,
+                                            dimensioningStatusServiceFactor ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusDimensioningSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            linearMotorStatusDimSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            electricalBrakingChecksResult?.Ok_Applicability ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            linearMotorElectricalBrakingChecksResult?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
                                         };
                         // The details link is shown only when a motor exists and the calculated
                         // path is taken.
@@ -262,8 +262,8 @@ namespace Desktop.Motor.UI.Backend
                         sumState = freqConvMotorCombisValidationResult;
                     }
                 }
-                else if (connectionStateValue == Shared.Common.Infrastructure.Commons.ValidationState.ConnectionLost
-                         || freqConvMotorCombinationValidationState == Shared.Common.Infrastructure.Commons.ValidationState.ConnectionLost)
+                else if (connectionStateValue == Shared.Common.Infrastructure.Commons.ValidationState.ValidationIsNotPossible
+                         || freqConvMotorCombinationValidationState == Shared.Common.Infrastructure.Commons.ValidationState.ValidationIsNotPossible)
                 {
                     showConnectionLost = true;
                 }

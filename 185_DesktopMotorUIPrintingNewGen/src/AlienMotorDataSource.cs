@@ -317,7 +317,7 @@ public class AlienMotorDataSource : IMotorDataSource
         {
             LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(
                 () => formatHelper.RenderToByteArray(() =>
-                    XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"))),
+                    XamlImageHelper.GetImageObject("Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"))),
             Torque = formatHelper.FormatValueUnit(new NumericOutputValue(detailsResult.OperatingPoints.BaseLoadPoint,
                 torqueForceUnitGroup)),
             Speed = formatHelper.FormatValueUnit(new NumericOutputValue(speed, velocitySpeedUnitGroup)),
@@ -328,7 +328,7 @@ public class AlienMotorDataSource : IMotorDataSource
         {
             LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(
                 () => formatHelper.RenderToByteArray(() =>
-                    XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolBlackPoint4Print.xaml"))),
+                    XamlImageHelper.GetImageObject("Desktop.Common.UI\\Controls.CurveSymbolBlackPoint4Print.xaml"))),
             Torque = formatHelper.FormatValueUnit(new NumericOutputValue(detailsResult.OperatingPoints.OverloadPoint,
                 torqueForceUnitGroup)),
             Speed = formatHelper.FormatValueUnit(new NumericOutputValue(speed, velocitySpeedUnitGroup)),

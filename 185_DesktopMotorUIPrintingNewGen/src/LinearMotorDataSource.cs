@@ -384,7 +384,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
             motorOperationPointsData.Rows.Add(new MotorOverviewOperationPointsRow
             {
                 LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(() =>
-                        FormatHelper.RenderToByteArray(() => XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"))),
+                        FormatHelper.RenderToByteArray(() => XamlImageHelper.GetImageObject("Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"))),
                 Torque = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.DimensioningResults?.ThermalLoadPoint?.Y, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.LinearForce, null)),
                 Speed = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.DimensioningResults?.ThermalLoadPoint?.X, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Velocity, null)),
                 Utilization = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.DimensioningResults?.ThermalUtilization, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.PerUnit, null)),
@@ -392,7 +392,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
             motorOperationPointsData.Rows.Add(new MotorOverviewOperationPointsRow()
             {
                 LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(() =>
-                    FormatHelper.RenderToByteArray(() => XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolBlackPoint4Print.xaml"))),
+                    FormatHelper.RenderToByteArray(() => XamlImageHelper.GetImageObject("Desktop.Common.UI\\Controls.CurveSymbolBlackPoint4Print.xaml"))),
                 Torque = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.DimensioningResults?.PeakLoadPoint?.Y, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.LinearForce, null)),
                 Speed = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.DimensioningResults?.PeakLoadPoint?.X, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Velocity, null)),
                 Utilization = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.DimensioningResults?.UtilizationAtPeakLoadPoint, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.PerUnit, null)),
@@ -406,7 +406,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
                 motorOperationPointsData.Rows.Add(new MotorOverviewOperationPointsRow
                 {
                     LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(() =>
-                    FormatHelper.RenderToByteArray(() => XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolElectricalBrake4Print.xaml"))),
+                    FormatHelper.RenderToByteArray(() => XamlImageHelper.GetImageObject("Desktop.Common.UI\\Controls.CurveSymbolElectricalBrake4Print.xaml"))),
                     Torque = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.LinearForce, null)),
                     Speed = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Velocity, null)),
                     Utilization = FormatHelper.FormatValueUnit(new NumericOutputValue(dimensioningData.ElectricalBrakingChecksResult?.MotorMaxElectricalForceUtilization, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.PerUnit, null))

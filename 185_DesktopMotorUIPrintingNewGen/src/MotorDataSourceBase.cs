@@ -30,9 +30,9 @@ public class MotorDataSourceBase
     /// <summary>
     /// Paths of the XAML legend symbols drawn beside the operating point rows, one per point kind.
     /// </summary>
-    private const string motorShaftMountedRedCrossImage = @"Siemens.Sizer.Desktop.Common.UI\Controls.CurveSymbolRedCross4Print.xaml";
-    private const string motorShaftMountedBlackPointImage = @"Siemens.Sizer.Desktop.Common.UI\Controls.CurveSymbolBlackPoint4Print.xaml";
-    private const string motorShaftMountedElectricalBrakeImage = @"Siemens.Sizer.Desktop.Common.UI\Controls.CurveSymbolElectricalBrake4Print.xaml";
+    private const string motorShaftMountedRedCrossImage = @"Desktop.Common.UI\Controls.CurveSymbolRedCross4Print.xaml";
+    private const string motorShaftMountedBlackPointImage = @"Desktop.Common.UI\Controls.CurveSymbolBlackPoint4Print.xaml";
+    private const string motorShaftMountedElectricalBrakeImage = @"Desktop.Common.UI\Controls.CurveSymbolElectricalBrake4Print.xaml";
 
     private readonly IDownloadableDatasheet _downloadableDatasheet;
 

@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Commons;
+using Shared.Commons;
 
 namespace Desktop.Motor.UI.PrintingNewGen
 {

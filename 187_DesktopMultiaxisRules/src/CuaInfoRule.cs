@@ -33,10 +33,10 @@ internal sealed class CuaInfoRule : IGraphTriggeredRule, IStatusRuleBase, IRuleB
         if (readOnlyDevice != null)
         {
           // The title and details are resource keys, not display text.
-          var tstCalculationResult = new TstCalculationResult(title: "Sizer_ID_MultiAxis_CuaInfo_Title", details: "Sizer_ID_MultiAxis_CuaInfo_Message", type: CalculationResultType.Warning);
+          var tstCalculationResult = new TstCalculationResult("Sizer_ID_MultiAxis_CuaInfo_Title", "Sizer_ID_MultiAxis_CuaInfo_Message", CalculationResultType.Warning);
           // The result is keyed by this rule's id, so a later update for the same device replaces
           // this warning.
-          statusCalculationService.UpdateResult(element: (IReadOnlyAccessor) readOnlyDevice, sourceId: this.RuleId, calculationResult: (CalculationResult) tstCalculationResult);
+          statusCalculationService.UpdateResult(readOnlyDevice.Id, this.RuleId, (CalculationResult) tstCalculationResult);
         }
       }
     }

@@ -16,7 +16,7 @@ internal sealed class RemoveCua : IGraphManipulationRule, IRuleBase
       return false;
     // Fires when a frequency converter is removed or the adapter property of an inverter container
     // changes.
-    return changeSet.IsDeviceRemoved(deviceTypeId: Guids4Plugin.FrequencyConverterDeviceTypeId) || changeSet.AreArticleContainersChanged(containerType: "Inverter", propertyName: "HasConfiguredCuaAdapter");
+    return changeSet.IsDeviceRemoved(Guids4Plugin.FrequencyConverterDeviceTypeId) || changeSet.AreArticleContainersChanged(containerType: "Inverter", propertyName: "HasConfiguredCuaAdapter");
   }
 
   public void Then(IGraph graph, GraphChangeSet changeSet)
@@ -39,7 +39,7 @@ internal sealed class RemoveCua : IGraphManipulationRule, IRuleBase
       // Only axes whose parent is a multi-axis group are moved back to the project; other axes
       // stay where they are.
       if (this.IsMultiAxis(axisParent: parent))
-        graph.Move(accessor: (IReadOnlyAccessor) group, newParent: (IReadOnlyGroup) graph.GetProject());
+        graph.Move((IReadOnlyAccessor) group, (IReadOnlyGroup) graph.GetProject());
     }
   }
 
@@ -58,7 +58,7 @@ internal sealed class RemoveCua : IGraphManipulationRule, IRuleBase
       {
         var readOnlyGroup2 = readOnlyGroup1.GetParent();
         if (this.IsMultiAxis(axisParent: readOnlyGroup2))
-          graph.Move(accessor: (IReadOnlyAccessor) readOnlyGroup1, newParent: (IReadOnlyGroup) graph.GetProject());
+          graph.Move((IReadOnlyAccessor) readOnlyGroup1, (IReadOnlyGroup) graph.GetProject());
       }
     }
   }

@@ -10,7 +10,7 @@ namespace Shared.Cable.DomainModel
         NoCable = -1,
         // No cable yet, but one may be added (see CableSegmentationTypeEnumExtension).
         NoCableExtendable = -2,
-        Basic,
+        Basic = 0,
 
         BasicWithOneExtension,
         BasicWithTwoExtensions,

@@ -66,6 +66,9 @@ namespace Shared.Cable.DomainModel
 
         SIG_INT_SMC30_SUBD,
 
-        SIG_INT_SMC30_TERMINALS_SUBD
+        SIG_INT_SMC30_TERMINALS_SUBD,
+
+        // A DRIVE-CLiQ connection on the split X500 cabinet ports (106's CableEndpointAdapter).
+        DRIVE_CLIQ
     }
 }

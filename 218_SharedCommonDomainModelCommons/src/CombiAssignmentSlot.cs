@@ -15,4 +15,10 @@ public class CombiAssignmentSlot
     public int? SelectedPulseFrequency { get; set; }
 
     public string SelectedAxisId { get; set; }
+
+    // The pulse frequencies the motor module of the slot offers, and whether the selected one is
+    // applicable (141's combi assignment controller sets them, 142's slot view shows them).
+    public int?[] AvailablePulseFrequencies { get; set; }
+
+    public bool IsPulseFrequencySupported { get; set; }
 }

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 namespace Shared.Common.Infrastructure.Commons;
 
 /// <summary>
-/// Gives access to double motor module pairs in the project, each a source and target device id.
+/// Gives access to the double motor modules in the project, each its motor module id and base order number.
 /// </summary>
 public interface IProjectAccessorForDMM
 {
-    IEnumerable<(string sourceId, string targetId)> GetDoubleMotorModulesFromProject();
+    IEnumerable<(string id, string orderNumber)> GetDoubleMotorModulesFromProject();
     bool HasDMMConnection(string deviceId);
     string GetConnectedDeviceId(string deviceId);
         

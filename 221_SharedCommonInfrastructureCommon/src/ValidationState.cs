@@ -21,4 +21,7 @@ public enum ValidationState
     ValidationIsNotPossible = Failed,
     // The name the plug-in types (170, 180) give the unset state.
     Uninitialized = __Uninitialized__,
+    // The names 180's motor and alien motor give the unset state.
+    NotInitialized = __Uninitialized__,
+    Undefined = __Uninitialized__,
 }

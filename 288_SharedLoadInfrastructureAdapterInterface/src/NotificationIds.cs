@@ -27,4 +27,28 @@ public static class NotificationIds
 
     /// <summary>The load distribution result object of the axis changed.</summary>
     public const int AXIS_LOAD_DISTRIBUTION_RESULT_OBJECT_CHANGED = 60601;
+
+    // The load distribution settings of the axis, one code each, raised on the axis id. No observer in the
+    // tree raises them yet; they take the next free codes of the load distribution block.
+
+    /// <summary>The gantry selection of the axis changed.</summary>
+    public const int IsGantrySelected = 60602;
+
+    /// <summary>The number of motors of the load distribution changed.</summary>
+    public const int NumberOfMotors = 60603;
+
+    /// <summary>The maximum load distribution changed.</summary>
+    public const int MaxLoadDistribution = 60604;
+
+    /// <summary>The main/sub selection of the axis changed.</summary>
+    public const int IsMainSub = 60605;
+
+    /// <summary>The load distribution of the moving load (main/sub) changed.</summary>
+    public const int LoadDistributionOfMovingLoad = 60606;
+
+    /// <summary>The tension torque (main/sub) changed.</summary>
+    public const int TensionTorque = 60607;
+
+    /// <summary>The load distribution of the asymmetric payload (gantry) changed.</summary>
+    public const int LoadDistributionOfAsymmetricPayload = 60608;
 }

@@ -13,7 +13,7 @@ namespace Shared.Motor.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read and write access to the motor of an axis.
 /// </summary>
-public interface IMotor : IReadOnlyMotor
+public partial interface IMotor : IReadOnlyMotor
 {
     // Written by the motor validation brokers (175); the plug-in motor (180) implements them.
     void SetValidateMotorValidationState(ValidationState validationState);

@@ -7,7 +7,7 @@ namespace Shared.Motor.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read access to the motor of an axis (catalogue motor, drive system or drive train).
 /// </summary>
-public interface IReadOnlyMotor : IReadOnlyNamedIdentifiable
+public partial interface IReadOnlyMotor : IReadOnlyNamedIdentifiable
 {
     /// <summary>Order number of the selected base type (empty while none is selected).</summary>
     string GetSelectedBaseTypeOrderNumber();
@@ -77,4 +77,7 @@ public interface IReadOnlyMotor : IReadOnlyNamedIdentifiable
 
     /// <summary>Product filter of the motor selection (180 implements it; 163 and 181 read it).</summary>
     Shared.Common.DomainModel.Commons.ProductFilter.ProductFilterSettings GetProductFilterSettings();
+
+    /// <summary>Assumed length of the motor cable (180 implements it; 180's extra-low-voltage cable defaults and 181 read it).</summary>
+    Siemens.Sizer.Significance.SZDouble GetAssumedMotorCableLength();
 }

@@ -41,6 +41,8 @@ public interface IReadOnlyDCLink : Shared.Common.Infrastructure.Commons.NewAdapt
     IEnumerable<Shared.DCLink.DomainModel.Arrangement.Clearance> GetClearances();
     IEnumerable<ICapacitorModule> GetCapacitorModules();
     string GetProjectPath();
+    /// <summary>The product of one line module of this DC link (137's line-module printing reads it); null for any other product type or an unknown line module.</summary>
+    Shared.Common.Infrastructure.Commons.ProductAdapter.IReadOnlyProduct? GetProduct(ProductType type, string lineModuleId);
     Shared.DCLink.DomainModel.CalculatedPowerValues? GetDcLinkPowerSuitabilityValues();
     Shared.DCLink.DomainModel.CalculatedTotalCapacitanceValues GetCalculatedTotalCapacitanceValues();
     Dictionary<string, double> GetDeviceCapacitancesByAxis();

@@ -40,6 +40,8 @@ public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
 
     AssignmentValidationData GetAssignmentValidationData();
 
+    CoupledDrivesValidationData GetCoupledDrivesValidationData();
+
     IOrderNumbers GetOrderNumbersForConfiguration();
 
     IEnumerable<AxisPropertyContainer> GetAxisPropertyContainers();

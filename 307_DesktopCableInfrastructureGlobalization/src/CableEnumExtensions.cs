@@ -1,4 +1,5 @@
 using Shared.Cable.DomainModel;
+using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Cable.Infrastructure.Globalization;
@@ -38,5 +39,32 @@ public static class CableEnumExtensions
     {
         string? textId = preAssemblingType.GetTextId();
         return textId == null ? string.Empty : globalization.GetTranslatedText(textId, true);
+    }
+
+    /// <summary>
+    /// Gets the text id of a cable connection ("ID_CableConnectionType_" + member name): the hint
+    /// that this connection is not supported. Null for a value that is no member.
+    /// </summary>
+    public static string? GetTextId(this CableConnectionType cableConnectionType)
+    {
+        return Enum.IsDefined(cableConnectionType) ? "ID_CableConnectionType_" + cableConnectionType : null;
+    }
+
+    /// <summary>
+    /// Gets the text id of the hint that a connection of this type can be added
+    /// ("ID_CableConnectionType_" + member name + "_AddCommand"). Null for a value that is no member.
+    /// </summary>
+    public static string? GetTextIdForAddCommand(this CableConnectionType cableConnectionType)
+    {
+        return Enum.IsDefined(cableConnectionType) ? "ID_CableConnectionType_" + cableConnectionType + "_AddCommand" : null;
+    }
+
+    /// <summary>
+    /// Gets the text id of a cable segment ("ID_CableVariant_" + member name), or null for a value
+    /// that is no member.
+    /// </summary>
+    public static string? GetTextId(this CableVariant cableVariant)
+    {
+        return Enum.IsDefined(cableVariant) ? "ID_CableVariant_" + cableVariant : null;
     }
 }

@@ -31,13 +31,15 @@ public class PmdDataTests
 
             using var db = new PmdDatabaseRelational();
             db.Initialize(path, isReadonly: false);
-            var columns = new[] { Pmds.Breaker3RV.RatedCurrent.Key, Pmds.Breaker3RV.NumberOfPoles.Key };
-            db.CreateTable(DatabaseHelper.TableNameDict["3RV"], columns, ["TEXT", "TEXT"]);
+            // The breaker table holds the columns that the device selection tests read as well.
+            var columns = DeviceSelectionTests.BreakerColumns;
+            db.CreateTable(DatabaseHelper.TableNameDict["3RV"], columns, columns.Select(_ => "TEXT").ToList());
             db.Insert(DatabaseHelper.TableNameDict["3RV"], Breakers.Select((mlfb, i) => new PmdSqlEntryModel
             {
                 Mlfb = mlfb,
-                PmdValuesByKey = [(columns[0], new[] { "1.6", "4", "16" }[i]), (columns[1], "3")]
+                PmdValuesByKey = columns.Select((key, c) => (key, c switch { 0 => new[] { "1.6", "4", "16" }[i], 1 => "3", _ => "" })).ToList()
             }).ToList());
+            DeviceSelectionTests.WriteDeviceTables(db);
         }
     }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Globalization;
 using Cyravex.Logging;
 using Cyravex.Base.Services;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

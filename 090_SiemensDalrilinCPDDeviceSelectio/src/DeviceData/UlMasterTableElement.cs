@@ -80,10 +80,10 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // Fuse protection is only accepted with SeparateWithoutCircuitBreaker.
         // GetUlConstructionType maps a fused SeparateWithoutFuse entry to that type, so it passes
         // here.
-        if (ProtectionType == ProtectionType.Fused && UlConstructionType != UlConstructionType.SeparateWithoutCircuitBreaker) return false;
+        if (ProtectionType == ProtectionType.Fused && UlConstructionType != UlConstructionType.A) return false;
         // Only these three construction types are usable. SeparateWithoutFuse, which keeps a
         // circuit breaker, is rejected here.
-        if (UlConstructionType != UlConstructionType.CombinationWithCircuitBreaker && UlConstructionType != UlConstructionType.CombinationWithFuse && UlConstructionType != UlConstructionType.SeparateWithoutCircuitBreaker) return false;
+        if (UlConstructionType != UlConstructionType.F && UlConstructionType != UlConstructionType.C && UlConstructionType != UlConstructionType.A) return false;
 
         // Rejects only when all six currents are exactly zero. A single non-zero value lets the
         // entry pass this check.
@@ -158,7 +158,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
         // Separate constructions use the test-circuit amperes, which Convert.ToInt32 rounds to the
         // nearest integer, with ties to even (2.5 gives 2, 3.5 gives 4). Combinations use the
         // stored integer rating.
-        if (UlConstructionType == UlConstructionType.SeparateWithoutFuse || UlConstructionType == UlConstructionType.SeparateWithoutCircuitBreaker)
+        if (UlConstructionType == UlConstructionType.E || UlConstructionType == UlConstructionType.A)
         {
             return Convert.ToInt32(GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_StandardShortCircuitRating));
         }
@@ -222,7 +222,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     {
         // Fuse combinations and separate starters without a breaker take the overload relay range.
         // All other types take the circuit breaker range.
-        return UlConstructionType == UlConstructionType.CombinationWithFuse || UlConstructionType == UlConstructionType.SeparateWithoutCircuitBreaker
+        return UlConstructionType == UlConstructionType.C || UlConstructionType == UlConstructionType.A
             ? OverloadRelayLowerCurrent
             : CircuitBreakerLowerCurrent;
     }
@@ -231,7 +231,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     {
         // Must use the same construction-type split as GetOverloadSettingLowerCurrent, or the
         // range mixes relay and breaker ends.
-        return UlConstructionType == UlConstructionType.CombinationWithFuse || UlConstructionType == UlConstructionType.SeparateWithoutCircuitBreaker
+        return UlConstructionType == UlConstructionType.C || UlConstructionType == UlConstructionType.A
             ? OverloadRelayUpperCurrent
             : CircuitBreakerUpperCurrent;
     }
@@ -355,14 +355,14 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     {
         // Preset to SeparateWithoutFuse, which is kept if the PMD lookup leaves the ref value
         // unchanged.
-        var ulConstructionType = UlConstructionType.SeparateWithoutFuse;
+        var ulConstructionType = UlConstructionType.E;
         GetNamedEnumFromPmd(FeederNumber, PmdName.MasterTableUl_ConstructionType, ref ulConstructionType);
 
         // A fused entry cannot be "without fuse". It is renamed SeparateWithoutCircuitBreaker so
         // that Verify's fuse rule accepts it.
-        if (ulConstructionType == UlConstructionType.SeparateWithoutFuse && ProtectionType == ProtectionType.Fused)
+        if (ulConstructionType == UlConstructionType.E && ProtectionType == ProtectionType.Fused)
         {
-            ulConstructionType = UlConstructionType.SeparateWithoutCircuitBreaker;
+            ulConstructionType = UlConstructionType.A;
         }
 
         return ulConstructionType;

@@ -86,7 +86,7 @@ public static class SerializableUlMasterTableData
     {
         // For an IEC main-circuit connection whose German comment names one of the E-terminal
         // parts, all seven comments are stored as empty strings rather than serialized.
-        if (connectionType == ConnectionType.IEC && commentWithETerminal)
+        if (connectionType == ConnectionType.SpringTypeTerminal && commentWithETerminal)
         {
             commentEn = "";
             commentEs = "";

@@ -14,7 +14,7 @@ public class UlDeviceSelectorResult : BaseDeviceSelectorResult
     /// Returns if the setting preference and settingrange values for the circuit breaker should be displayed.
     /// </summary>
     public bool DisplaySettingRangeForBreaker =>
-        Feeder.UlConstructionType == UlConstructionType.ULCWA_B &&
+        Feeder.UlConstructionType == UlConstructionType.F &&
         Feeder.CircuitBreakerPermittedRangeForCLower < Feeder.CircuitBreakerPermittedRangeForCUpper;
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Axis.UI.Backend.UpdateArticle;
@@ -6,7 +7,7 @@ using Desktop.Common.UI.Backend;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Axis.DomainModel;
 using Shared.Axis.DomainModel.Transformation;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NumericValue;
@@ -106,7 +107,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
         // 2000/2000, separate with converter 1000 gives 2000/1000.
         var valueSouveredInFreqConv = (combineInstallationAltitudes) ? value : AmbientConditionsInformation.InstallationAltitudeFreqConv;
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(InstallationAltitudeMotor: value, InstallationAltitudeFreqConv: valueSouveredInFreqConv)
+            new AmbientConditionsFromController(motorAltitude: value, converterAlitude: valueSouveredInFreqConv)
         ])?.UpdatedArticles;
         var changeInstallationAltitude = new ChangeInstallationAltitude(combineInstallationAltitudes, value, valueSouveredInFreqConv);
         // Articles are updated first so the transform can carry the resulting articles; Save
@@ -121,7 +122,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
         var combineAmbientTemperatures = AmbientConditionsInformation.CombineAmbientTemperatures;
         var valueSouveredInFreqConv = (combineAmbientTemperatures) ? value : AmbientConditionsInformation.AmbientTemperatureFreqConv;
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(AmbientTemperatureMotor: value, AmbientTemperatureFreqConv: valueSouveredInFreqConv)
+            new AmbientConditionsFromController(motorTemperature: value, converterTemperature: valueSouveredInFreqConv)
         ])?.UpdatedArticles;
         var changeAmbientTemperature = new ChangeAmbientTemperature(combineAmbientTemperatures, value, valueSouveredInFreqConv, numericValue?.DomainValue);
         _transformController.TransformAllInScope(_axis.Id, changeAmbientTemperature, updatedDeviceArticles).Save();
@@ -131,7 +132,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
         var combineInstallationAltitudes = AmbientConditionsInformation.CombineInstallationAltitudes;
         var valueSouveredMotor = (combineInstallationAltitudes) ? value : AmbientConditionsInformation.InstallationAltitudeMotor;
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(InstallationAltitudeMotor: valueSouveredMotor, InstallationAltitudeFreqConv: value)
+            new AmbientConditionsFromController(motorAltitude: valueSouveredMotor, converterAlitude: value)
         ])?.UpdatedArticles;
         var changeInstallationAltitude = new ChangeInstallationAltitude(combineInstallationAltitudes, valueSouveredMotor, value);
         _transformController.TransformAllInScope(_axis.Id, changeInstallationAltitude, updatedDeviceArticles).Save();
@@ -142,7 +143,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
         var combineAmbientTemperatures = AmbientConditionsInformation.CombineAmbientTemperatures;
         var valueSouveredMotor = (combineAmbientTemperatures) ? value : AmbientConditionsInformation.AmbientTemperatureMotor;
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(AmbientTemperatureMotor: valueSouveredMotor, AmbientTemperatureFreqConv: value)
+            new AmbientConditionsFromController(motorTemperature: valueSouveredMotor, converterTemperature: value)
         ])?.UpdatedArticles;
         var changeAmbientTemperature = new ChangeAmbientTemperature(combineAmbientTemperatures, valueSouveredMotor, value, AmbientConditionsInformation.CoolantTemperature?.DomainValue);
         _transformController.TransformAllInScope(_axis.Id, changeAmbientTemperature, updatedDeviceArticles).Save();
@@ -155,7 +156,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
         // the motor value, so only the flag changes.
         var valueSouveredMotor = (value) ? AmbientConditionsInformation.InstallationAltitudeFreqConv : AmbientConditionsInformation.InstallationAltitudeMotor;
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(InstallationAltitudeMotor: valueSouveredMotor, InstallationAltitudeFreqConv: AmbientConditionsInformation.InstallationAltitudeFreqConv)
+            new AmbientConditionsFromController(motorAltitude: valueSouveredMotor, converterAlitude: AmbientConditionsInformation.InstallationAltitudeFreqConv)
         ])?.UpdatedArticles;
         var changeInstallationAltitude =
             new ChangeInstallationAltitude(combineInstallationAltitudes, valueSouveredMotor, AmbientConditionsInformation.InstallationAltitudeFreqConv);
@@ -168,7 +169,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
         // Same rule as for altitudes: enabling combination makes the converter temperature win.
         var valueSouveredMotor = (value) ? AmbientConditionsInformation.AmbientTemperatureFreqConv : AmbientConditionsInformation.AmbientTemperatureMotor;
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(AmbientTemperatureMotor: valueSouveredMotor, AmbientTemperatureFreqConv: AmbientConditionsInformation.AmbientTemperatureFreqConv)
+            new AmbientConditionsFromController(motorTemperature: valueSouveredMotor, converterTemperature: AmbientConditionsInformation.AmbientTemperatureFreqConv)
         ])?.UpdatedArticles;
         var changeAmbientTemperature =
             new ChangeAmbientTemperature(combineAmbientTemperatures, valueSouveredMotor, AmbientConditionsInformation.AmbientTemperatureFreqConv, AmbientConditionsInformation.CoolantTemperature?.DomainValue);
@@ -197,7 +198,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
     public void SetExplosionProtectionDust(Shared.Common.DomainModel.Commons.Enums.ExplosionProtectionDustPortfolio protection)
     {
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(ExplosionProtectionDust : protection)
+            new AmbientConditionsFromController(exDust: protection)
         ])?.UpdatedArticles;
         var explosionProtection_Dust = new ChangeExplosionProtectionDust(protection);
         _transformController.TransformAllInScope(_axis.Id, explosionProtection_Dust, updatedDeviceArticles).Save();
@@ -206,7 +207,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
     public void SetExplosionProtectionGas(Shared.Common.DomainModel.Commons.Enums.ExplosionProtectionGasPortfolio protection)
     {
         var updatedDeviceArticles = UpdateArticle([
-            new AmbientConditionsFromController(ExplosionProtectionGas: protection)
+            new AmbientConditionsFromController(exGas: protection)
         ])?.UpdatedArticles;
         var explosionProtection_Gas = new ChangeExplosionProtectionGas(protection);
         _transformController.TransformAllInScope(_axis.Id, explosionProtection_Gas, updatedDeviceArticles).Save();
@@ -242,14 +243,14 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
     }
 
     /// <summary>
-    /// Only Q_Value selections get a default value; every other selection yields null, which
+    /// Only manually entered selections get a default value; every other selection yields null, which
     /// callers pass on as a null domain value.
     /// </summary>
     private static NumericInputValue? GetDefaultValue4CoolingTemperature(Shared.Common.DomainModel.Commons.Enums.CoolantTemperatureSelection coolantTemperatureSelection, int motorAmbientTemperature)
     {
         NumericInputValue? numericValue = null;
 
-        if(coolantTemperatureSelection == Shared.Common.DomainModel.Commons.Enums.CoolantTemperatureSelection.Q_Value)
+        if(coolantTemperatureSelection == Shared.Common.DomainModel.Commons.Enums.CoolantTemperatureSelection.Manually)
         {
             // The default is five below the motor ambient temperature and the upper bound is that
             // temperature itself, e.g. ambient 40 gives default 35 with bounds 20 to 40.

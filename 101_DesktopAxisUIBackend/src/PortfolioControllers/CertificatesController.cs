@@ -3,7 +3,7 @@ using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Axis.DomainModel.Transformation;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.ChangeListener;

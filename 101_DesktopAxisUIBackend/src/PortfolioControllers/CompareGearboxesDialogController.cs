@@ -1,6 +1,6 @@
+using Shared.Axis.ApplicationServices.SS_GetGearboxDataForCompare;
 using System.Collections.Generic;
 using Desktop.Common.UI.Backend.Controller;
-using Shared.Axis.ApplicationServices.SS_GetGearboxDataForCompare;
 using Shared.Axis.DomainModel.PortfolioSelection;
 using Shared.Common.ApplicationServices.Commons;
 

@@ -33,7 +33,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
                 result.Add(new CountryPreselectionInformations(
                     country,
                     defaultSupplySystem,
-                    new NumericInputValue(new SZDouble(defaultSupplySystem.Voltage), UnitGroupId.Voltage),
+                    new NumericInputValue(new SZDouble(defaultSupplySystem.Voltage), UnitGroupId.Voltage, false),
                     false));
             }
 

@@ -5,10 +5,9 @@ using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioModels;
 using Desktop.Axis.UI.Backend.StateMachineBackend;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Backend.ViewModels.Commons.Helpers;
 using Shared.Axis.DomainModel;
 using Shared.Axis.DomainModel.PortfolioStateMachine;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Axis.DomainServices.StateMachine;
 using Shared.Common.DomainModel;
@@ -20,7 +19,7 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 
 namespace Desktop.Axis.UI.Backend.PortfolioControllers
 {
-    public sealed class InstallMotorGearboxController : IInstallMotorGearboxController
+    public sealed class InstallMotorGearboxController : IInstallMotorGearboxController, IChangeNotifiable
     {
         /// <summary>
         /// Only these notification ids reach Notify; an id used there must also be in this set or

@@ -25,7 +25,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
     /// otherwise from the load characteristic. Call Initialize before use and Deinitialize when
     /// done.
     /// </summary>
-    public sealed class LoadRequirementsController : ILoadRequirementsController
+    public sealed class LoadRequirementsController : ILoadRequirementsController, IChangeNotifiable
     {
         private readonly IAxis _axis;
         private IReadOnlyLoad4Dimensioning? _load;
@@ -50,10 +50,10 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         public string MaxWorkloadAtSpeedTextId { get; private set; }
 
         private readonly HashSet<int> _axisNotifications = new HashSet<int>
-            { NotificationConstants.AxisLoadTypeChanged };
+            { NotificationIds.LOAD_GROUP_LOAD_CYCLE_AVAILABILITY_CHANGED };
 
         private readonly HashSet<int> _loadGroupNotifications = new HashSet<int>
-            { NotificationConstants.LoadCharacteristicUpdated };
+            { NotificationIds.LOAD_CYCLE_PARAMETER_CHANGED };
 
         public event EventHandler? LoadRequirementsChanged;
 
@@ -192,20 +192,20 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
                 MaxWorkloadAtSpeed = Math.Max(MaxWorkloadAtSpeed.Value, electricalBrakingTorque.Value);
 
             var modelType = _mechanicalSystemDataFactory.GetMechanicalSystemModelType(_axis.Id);
-            // The info icon shows for every model type except Cartesian, including when the type
+            // The info icon shows for every model type except LinearModel, including when the type
             // is null.
-            InfoIconVisible = modelType != ModelType.Cartesian;
+            InfoIconVisible = modelType != ModelType.LinearModel;
 
             SetUnits(modelType);
         }
 
         /// <summary>
-        /// Cartesian axes move linearly, so they show speed as a speed ratio and the load as a
+        /// Linear-model axes move linearly, so they show speed as a speed ratio and the load as a
         /// force. Every other type, and null, falls back to rotary speed and torque.
         /// </summary>
         private void SetUnits(ModelType? modelType)
         {
-            if (modelType == ModelType.Cartesian)
+            if (modelType == ModelType.LinearModel)
             {
                 MaxSpeedUnitId = UnitId.MEA_SPEED_RATIO_UNIT;
                 MaxSpeedUnitGroupId = UnitGroupId.SPEED_RATIO;

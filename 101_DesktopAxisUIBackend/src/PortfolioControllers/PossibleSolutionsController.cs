@@ -22,7 +22,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
     /// Keeps the lists of gearbox, motor and frequency-converter series a user may pick for one
     /// axis, and writes the user's picks back to the axis's portfolio selection data.
     /// </summary>
-    public sealed class PossibleSolutionsController : IPossibleSolutionsController
+    public sealed class PossibleSolutionsController : IPossibleSolutionsController, IChangeNotifiable
     {
         private readonly IAxis _axis;
         private readonly IPortfolioSettings _portfolioSettings;
@@ -139,15 +139,15 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         {
             if (modifiedItem == null) return;
 
-            if (seriesFilterType == SeriesFilterType.Gearbox)
+            if (seriesFilterType == SeriesFilterType.FilterByGearboxSeries)
             {
                 UpdateIsChecked(GearboxSeriesInformations, modifiedItem);
             }
-            else if (seriesFilterType == SeriesFilterType.Motor)
+            else if (seriesFilterType == SeriesFilterType.FilterByMotorSeries)
             {
                 UpdateIsChecked(MotorSeriesInformations, modifiedItem);
             }
-            else if (seriesFilterType == SeriesFilterType.FreqConverter)
+            else if (seriesFilterType == SeriesFilterType.FilterByFreqConvSeries)
             {
                 UpdateIsChecked(FreqConverterSeriesInformations, modifiedItem);
             }
@@ -162,19 +162,19 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         public void SetAllGearboxSeriesInformation(bool isSelected)
         {
             GearboxSeriesInformations.ForEach(option => option.IsChecked = isSelected);
-            SaveUserSelectedPossibleSolutions(SeriesFilterType.Gearbox);
+            SaveUserSelectedPossibleSolutions(SeriesFilterType.FilterByGearboxSeries);
         }
 
         public void SetAllMotorSeriesInformation(bool isSelected)
         {
             MotorSeriesInformations.ForEach(option => option.IsChecked = isSelected);
-            SaveUserSelectedPossibleSolutions(SeriesFilterType.Motor);
+            SaveUserSelectedPossibleSolutions(SeriesFilterType.FilterByMotorSeries);
         }
 
         public void SetAllFreqConverterSeriesInformation(bool isSelected)
         {
             FreqConverterSeriesInformations.ForEach(option => option.IsChecked = isSelected);
-            SaveUserSelectedPossibleSolutions(SeriesFilterType.FreqConverter);
+            SaveUserSelectedPossibleSolutions(SeriesFilterType.FilterByFreqConvSeries);
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
 
             IsMultiAxis = _portfolioSettings.GetAxisDriveType() == AxisDriveType.MultiAxis;
             IsMotionControlSeriesVisible =
-                _portfolioSettings.GetPortfolioMotionControl() == TechnologyMotionControl.MC;
+                _portfolioSettings.GetPortfolioMotionControl() == TechnologyMotionControl.PlcBased;
 
             PossibleSolutionsChanged?.Invoke(this, EventArgs.Empty);
         }

@@ -1,6 +1,6 @@
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
@@ -62,10 +62,10 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             get =>
                 new List<(SafetyActualValueSensing, string)>
                 {
-                    (SafetyActualValueSensing.SLS, "ID_SafetyActualValueSensing0"),
-                    (SafetyActualValueSensing.STO, "ID_SafetyActualValueSensing1"),
-                    (SafetyActualValueSensing.SSM, "ID_SafetyActualValueSensing2"),
-                    (SafetyActualValueSensing.SS1, "ID_SafetyActualValueSensing3")
+                    (SafetyActualValueSensing.None, "ID_SafetyActualValueSensing0"),
+                    (SafetyActualValueSensing.WithoutEncoder, "ID_SafetyActualValueSensing1"),
+                    (SafetyActualValueSensing.SingleEncoderSystem, "ID_SafetyActualValueSensing2"),
+                    (SafetyActualValueSensing.DoubleEncoderSystem, "ID_SafetyActualValueSensing3")
                 };
         }
 
@@ -78,8 +78,8 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             get =>
                 new List<(SafetyActualValueSensing, string)>
                 {
-                    (SafetyActualValueSensing.SLS, "ID_SafetyActualValueSensing0"),
-                    (SafetyActualValueSensing.SSM, "ID_SafetyActualValueSensing2")
+                    (SafetyActualValueSensing.None, "ID_SafetyActualValueSensing0"),
+                    (SafetyActualValueSensing.SingleEncoderSystem, "ID_SafetyActualValueSensing2")
                 };
         }
 
@@ -116,11 +116,11 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
 
         public void HandleChangeOrCreated()
         {
-            // Falls back to None, SLS and SIL3 when the axis or the stored value is null.
+            // Falls back to None, None and SIL3 when the axis or the stored value is null.
             SafetyFunctions =
                 (SafetyFunctions?)_axis?.GetPortfolioSettings().GetSafetyFunctions() ?? SafetyFunctions.None;
             SafetyActualValueSensing =
-                _axis?.GetPortfolioSettings().GetSafetyActualValueSensing() ?? SafetyActualValueSensing.SLS;
+                _axis?.GetPortfolioSettings().GetSafetyActualValueSensing() ?? SafetyActualValueSensing.None;
             SafetyIntegrityLevel = (SILLevel?)_axis?.GetPortfolioSettings().GetSafetyIntegrityLevel() ??
                                    SILLevel.SIL3;
         }

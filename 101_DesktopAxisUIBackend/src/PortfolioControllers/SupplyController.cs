@@ -1,12 +1,12 @@
+using Shared.Axis.ApplicationServices.SS_GetCountrySelection;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioModels;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Shared.Axis.ApplicationServices.SS_GetCountrySelection;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.Infrastructure.Commons.NumericValue;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Shared.Axis.DomainModel.Transformation.Descriptors;
 
@@ -17,7 +17,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
     /// step with its portfolio settings and the axis's frequency converter, and raises DataChanged
     /// after each refresh.
     /// </summary>
-    public sealed class SupplyController : ISupplyController
+    public sealed class SupplyController : ISupplyController, IChangeNotifiable
     {
         private readonly IAxis _axis;
         private readonly IPortfolioSettings _portfolioSettings;
@@ -37,19 +37,19 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new()
         {
-            AxisNotifications.RegulatedPowerSupplyChanged
+            (int)AxisNotifications.RegulatedPowerSupplyChanged
         };
 
         private readonly HashSet<int> _portfolioNotifications = new()
         {
-            PortfolioNotifications.SupplySystemChanged,
-            PortfolioNotifications.CountryPreselectionChanged,
-            PortfolioNotifications.ShortTermFluctuationsChanged
+            (int)AxisNotifications.SupplySystemChanged,
+            (int)AxisNotifications.CountryPreselectionChanged,
+            (int)AxisNotifications.ShortTermFluctuationsChanged
         };
 
         private readonly HashSet<int> _freqConvNotifications = new()
         {
-            FrequencyConverterNotifications.SupplyVoltageChanged
+            (int)ConverterNotifications.SupplyVoltageChanged
         };
 
         public event EventHandler? DataChanged;
@@ -74,7 +74,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             _changeObserver = changeObserver;
             // Placeholder values until Initialize runs HandleChange: zero voltages, 3 phases and
             // 50, so bindings never see a null VoltageInformation.
-            VoltageInformation = new VoltageInformation(new NumericInputValue(0, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.SpecificPortfolioSupplyVoltage), new NumericInputValue(0, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.SpecificPortfolioSupplyVoltage), 3, 50);
+            VoltageInformation = new VoltageInformation(new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(0), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.SpecificPortfolioSupplyVoltage, false), new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(0), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.SpecificPortfolioSupplyVoltage, false), 3, 50);
         }
 
         public void Initialize()
@@ -105,7 +105,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             // A new regulated power supply can mean a different frequency converter, so the
             // registration is moved from the old converter id to the current one before
             // refreshing.
-            if (notifications.ContainsAnyNotifications(AxisNotifications.RegulatedPowerSupplyChanged))
+            if (notifications.ContainsAnyNotifications((int)AxisNotifications.RegulatedPowerSupplyChanged))
             {
                 UnRegisterFromFreqConvEvents();
                 RegisterForFreqConvEvents();
@@ -145,7 +145,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         {
             // Only the divergent voltage changes; the standard voltage, frequency and phases are
             // taken from the current state, and a null value becomes 0.
-            var supplyVoltageTransform = new ChangeSupplySystem(VoltageInformation.NumericInputStandardVoltageOfSupplySystem.DomainValue ?? 0, value?.DomainValue ?? 0, VoltageInformation.Frequency, VoltageInformation.MainsPhases);
+            var supplyVoltageTransform = new ChangeSupplySystem(VoltageInformation.NumericInputStandardVoltageOfSupplySystem.DomainValue ?? new Siemens.Sizer.Significance.SZDouble(0), value?.DomainValue ?? new Siemens.Sizer.Significance.SZDouble(0), VoltageInformation.Frequency, VoltageInformation.MainsPhases);
             _transformController.TransformAllInScope(_axis!.Id, supplyVoltageTransform)
                 .Save();
         }
@@ -189,7 +189,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             var countryPreselectionTransform = new ChangeCountryPreSelection(
                 info.Country,
                 voltage,
-                info.LowestSupplyVoltage!.DomainValue ?? 0,
+                info.LowestSupplyVoltage!.DomainValue ?? new Siemens.Sizer.Significance.SZDouble(0),
                 info.SupplySystem.Frequency,
                 info.SupplySystem.Phases);
             _transformController.TransformAllInScope(_axis!.Id, countryPreselectionTransform)

@@ -1,7 +1,9 @@
+using Shared.Common.Infrastructure.Commons.CommonUIPrinting;
+using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioModels;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -15,7 +17,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
     /// Mirrors the portfolio's technology choices (fieldbus, motion control, brake, speed control,
     /// numerical control, safety) and raises TechnologyChanged when they are refreshed.
     /// </summary>
-    public sealed class TechnologyController : ITechnologyController
+    public sealed class TechnologyController : ITechnologyController, IChangeNotifiable
     {
         private readonly IAxis _axis;
         private readonly IPortfolioSettings _portfolioSettings;
@@ -24,9 +26,9 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
 
         private readonly HashSet<int> _portfolioNotifications =
         [
-            PortfolioNotifications.FieldBusChanged,
-            PortfolioNotifications.SafetyChanged,
-            PortfolioNotifications.TechnologyChanged
+            (int)AxisNotifications.FieldBusChanged,
+            (int)AxisNotifications.SafetyChanged,
+            (int)AxisNotifications.TechnologyChanged
         ];
 
         public event EventHandler? TechnologyChanged;
@@ -70,8 +72,8 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             NumericalControlType = _portfolioSettings.GetPortfolioNumericalControlType();
             SpeedControl = _portfolioSettings.GetPortfolioSpeedControl();
             var safetyOptions = _portfolioSettings.GetSafetyFunctions();
-            // printNullAndZero makes null and zero entries appear in the text as well.
-            SafetyOptionsString = safetyOptions.ValuesAsStringWithDescription(printNullAndZero: true);
+            // noEmptyValue: false makes the zero entry appear in the text as well.
+            SafetyOptionsString = safetyOptions.ValuesAsStringWithDescription(noEmptyValue: false);
 
             _changeObserver.Register(this, _axis.Id, _portfolioNotifications);
         }
@@ -81,13 +83,13 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             // A FieldBusChanged or TechnologyChanged notification reloads all technology values
             // together; safety is refreshed separately, so a set holding both raises
             // TechnologyChanged twice.
-            if (notifications.Any(x => x.GetNotificationIds().Contains(PortfolioNotifications.FieldBusChanged)
-                    || x.GetNotificationIds().Contains(PortfolioNotifications.TechnologyChanged)))
+            if (notifications.Any(x => x.GetNotificationIds().Contains((int)AxisNotifications.FieldBusChanged)
+                    || x.GetNotificationIds().Contains((int)AxisNotifications.TechnologyChanged)))
             {
                 TechnologyChanges(this, EventArgs.Empty);
             }
 
-            if (notifications.Any(x => x.GetNotificationIds().Contains(PortfolioNotifications.SafetyChanged)))
+            if (notifications.Any(x => x.GetNotificationIds().Contains((int)AxisNotifications.SafetyChanged)))
             {
                 SafetyChanged(this, EventArgs.Empty);
             }
@@ -106,7 +108,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         private void SafetyChanged(object? sender, EventArgs e)
         {
             SafetyFunctions safetyOptions = _portfolioSettings.GetSafetyFunctions();
-            SafetyOptionsString = safetyOptions.ValuesAsStringWithDescription(printNullAndZero: true);
+            SafetyOptionsString = safetyOptions.ValuesAsStringWithDescription(noEmptyValue: false);
             TechnologyChanged?.Invoke(this, EventArgs.Empty);
         }
 

@@ -66,25 +66,25 @@ internal static class UiToStateExtensions
     {
         if (stateMachineVm.MultiAlm.IsChecked)
         {
-            return Shared.Common.DomainModel.Commons.Enums.LineModule.Alm;
+            return Shared.Common.DomainModel.Commons.Enums.LineModule.Active;
         }
 
         if (stateMachineVm.MultiSlm.IsChecked)
         {
-            return Shared.Common.DomainModel.Commons.Enums.LineModule.Slm;
+            return Shared.Common.DomainModel.Commons.Enums.LineModule.Smart;
         }
 
         if (stateMachineVm.MultiBlm.IsChecked)
         {
-            return Shared.Common.DomainModel.Commons.Enums.LineModule.Blm;
+            return Shared.Common.DomainModel.Commons.Enums.LineModule.Basic;
         }
 
         if (stateMachineVm.MultiAxis.IsChecked)
         {
-            return Shared.Common.DomainModel.Commons.Enums.LineModule.Alm;
+            return Shared.Common.DomainModel.Commons.Enums.LineModule.Active;
         }
 
-        return Shared.Common.DomainModel.Commons.Enums.LineModule.None;
+        return Shared.Common.DomainModel.Commons.Enums.LineModule.Irrelevant;
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ internal static class UiToStateExtensions
     {
         if (stateMachineVm.MultiAxis.IsChecked)
         {
-            return SelectedInstallation.MultiAxis;
+            return SelectedInstallation.Multi;
         }
         else if (stateMachineVm.CoupledSingleAxis.IsChecked)
         {
@@ -123,7 +123,7 @@ internal static class UiToStateExtensions
         }
         else if (stateMachineVm.SingleMotorMounted.IsChecked)
         {
-            return SelectedInstallation.SingleMotorMounted;
+            return SelectedInstallation.SingleDistributedMotorMounted;
         }
         else if (stateMachineVm.SingleWallMounted.IsChecked)
         {
@@ -141,14 +141,14 @@ internal static class UiToStateExtensions
     {
         if (stateMachineVm.SingleWallMountedDistributed.IsChecked)
         {
-            return SelectedInstallation.SingleWallMountedDistributed;
+            return SelectedInstallation.SingleDistributedWallMountedModular;
         }
         else if (stateMachineVm.SingleWallMountedSystem.IsChecked)
         {
-            return SelectedInstallation.SingleWallMountedSystem;
+            return SelectedInstallation.SingleDistributedWallMountedSystem;
         }
 
-        return SelectedInstallation.SingleWallMountedSystem;
+        return SelectedInstallation.SingleDistributedWallMountedSystem;
     }
 
     /// <summary>
@@ -214,10 +214,10 @@ internal static class UiToStateExtensions
         }
         else if (stateMachineVm.MotorSpindleCompact.IsChecked)
         {
-            return SelectedMotorSolution.SpindleCompact;
+            return SelectedMotorSolution.SpindleComplete;
         }
 
-        return SelectedMotorSolution.SpindleCompact;
+        return SelectedMotorSolution.SpindleComplete;
     }
 
     /// <summary>
@@ -233,10 +233,10 @@ internal static class UiToStateExtensions
 
         else if (stateMachineVm.MotorMainsAtConverter.IsChecked)
         {
-            return SelectedMotorSolution.ThreePhaseMainsAtConverter;
+            return SelectedMotorSolution.ThreePhaseMainsMotor;
         }
 
-        return SelectedMotorSolution.ThreePhaseMainsAtConverter;
+        return SelectedMotorSolution.ThreePhaseMainsMotor;
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ internal static class UiToStateExtensions
     {
         if (stateMachineVm.GearboxNo.IsChecked)
         {
-            return SelectedGearbox.NoGear;
+            return SelectedGearbox.Without;
         }
         else if (stateMachineVm.GearboxStandard.IsChecked)
         {
@@ -269,13 +269,13 @@ internal static class UiToStateExtensions
     {
         if (stateMachineVm.GearboxStandardDirect.IsChecked)
         {
-            return SelectedGearbox.StandardDirectCoupled;
+            return SelectedGearbox.StandardDirect;
         }
         else if (stateMachineVm.GearboxStandardAdapter.IsChecked)
         {
-            return SelectedGearbox.StandardClutchCoupled;
+            return SelectedGearbox.StandardAdapter;
         }
 
-        return SelectedGearbox.StandardDirectCoupled;
+        return SelectedGearbox.StandardDirect;
     }
 }

@@ -18,44 +18,44 @@ public static class UiUpdateExtensions
         vM.SingleAxis.IsChecked = portfolioState.AxisDriveType == AxisDriveType.SingleAxis;
         vM.CoupledSingleAxis.IsChecked = portfolioState.AxisDriveType == AxisDriveType.CoupledSingleAxis;
         vM.MultiAxis.IsChecked = portfolioState.AxisDriveType == AxisDriveType.MultiAxis;
-        vM.MultiAlm.IsChecked = portfolioState.LineModule == LineModule.Alm;
-        vM.MultiBlm.IsChecked = portfolioState.LineModule == LineModule.Blm;
-        vM.MultiSlm.IsChecked = portfolioState.LineModule == LineModule.Slm;
+        vM.MultiAlm.IsChecked = portfolioState.LineModule == LineModule.Active;
+        vM.MultiBlm.IsChecked = portfolioState.LineModule == LineModule.Basic;
+        vM.MultiSlm.IsChecked = portfolioState.LineModule == LineModule.Smart;
 
-        vM.SingleCabinet.IsChecked = portfolioState.Installation == PortfolioInstallation.Cabinet;
+        vM.SingleCabinet.IsChecked = portfolioState.Installation == PortfolioInstallation.CentralCabinetMounted;
         // ControlCabinet together with LocalMounting shows as motor-mounted; a Cabinet
         // installation shows as SingleCabinet.
-        vM.SingleMotorMounted.IsChecked = portfolioState.Installation == PortfolioInstallation.ControlCabinet &&
-                                        portfolioState.Mounting == PortfolioFcMounting.LocalMounting;
+        vM.SingleMotorMounted.IsChecked = portfolioState.Installation == PortfolioInstallation.DecentralDistributedSingleAxis &&
+                                        portfolioState.Mounting == PortfolioFcMounting.MotorMountedSystem;
         // The wall-mounted group tile is checked for both SystemLevel and Distributed mounting, so
         // each sub-tile below always has its group checked as well.
-        vM.SingleWallMounted.IsChecked = portfolioState.Installation == PortfolioInstallation.ControlCabinet &&
-                                        (portfolioState.Mounting == PortfolioFcMounting.SystemLevel ||
-                                         portfolioState.Mounting == PortfolioFcMounting.Distributed);
-        vM.SingleWallMountedDistributed.IsChecked = portfolioState.Installation == PortfolioInstallation.ControlCabinet &&
-                                        portfolioState.Mounting == PortfolioFcMounting.Distributed;
-        vM.SingleWallMountedSystem.IsChecked = portfolioState.Installation == PortfolioInstallation.ControlCabinet &&
-                                        portfolioState.Mounting == PortfolioFcMounting.SystemLevel;
+        vM.SingleWallMounted.IsChecked = portfolioState.Installation == PortfolioInstallation.DecentralDistributedSingleAxis &&
+                                        (portfolioState.Mounting == PortfolioFcMounting.WallMountedSystem ||
+                                         portfolioState.Mounting == PortfolioFcMounting.WallMounted);
+        vM.SingleWallMountedDistributed.IsChecked = portfolioState.Installation == PortfolioInstallation.DecentralDistributedSingleAxis &&
+                                        portfolioState.Mounting == PortfolioFcMounting.WallMounted;
+        vM.SingleWallMountedSystem.IsChecked = portfolioState.Installation == PortfolioInstallation.DecentralDistributedSingleAxis &&
+                                        portfolioState.Mounting == PortfolioFcMounting.WallMountedSystem;
 
         // A group tile is checked exactly when one of its sub-tiles is, which keeps the group and
         // sub-tile lookups in UiToStateExtensions consistent.
-        vM.MotorThreePhase.IsChecked = portfolioState.MotorSolution == MotorSolution.ThreePhaseMainsAtConverter ||
-                                    portfolioState.MotorSolution == MotorSolution.ThreePhaseDutyCycle;
-        vM.MotorMainsAtConverter.IsChecked = portfolioState.MotorSolution == MotorSolution.ThreePhaseMainsAtConverter;
-        vM.MotorConverterDuty.IsChecked = portfolioState.MotorSolution == MotorSolution.ThreePhaseDutyCycle;
+        vM.MotorThreePhase.IsChecked = portfolioState.MotorSolution == MotorSolution.MainsMotorAtConverter ||
+                                    portfolioState.MotorSolution == MotorSolution.ConverterDutyMotor;
+        vM.MotorMainsAtConverter.IsChecked = portfolioState.MotorSolution == MotorSolution.MainsMotorAtConverter;
+        vM.MotorConverterDuty.IsChecked = portfolioState.MotorSolution == MotorSolution.ConverterDutyMotor;
         vM.MotorServo.IsChecked = portfolioState.MotorSolution == MotorSolution.Servo;
         vM.MotorSpindle.IsChecked = portfolioState.MotorSolution == MotorSolution.SpindleCompact ||
-                                    portfolioState.MotorSolution == MotorSolution.SpindleBuiltin;
+                                    portfolioState.MotorSolution == MotorSolution.SpindleBuiltIn;
         vM.MotorSpindleCompact.IsChecked = portfolioState.MotorSolution == MotorSolution.SpindleCompact;
-        vM.MotorSpindleBuiltin.IsChecked = portfolioState.MotorSolution == MotorSolution.SpindleBuiltin;
+        vM.MotorSpindleBuiltin.IsChecked = portfolioState.MotorSolution == MotorSolution.SpindleBuiltIn;
 
-        vM.MotorTorque.IsChecked = portfolioState.MotorSolution == MotorSolution.TorqueMotorFixedWinding ||
-                                    portfolioState.MotorSolution == MotorSolution.TorqueMotorCompletelyFree;
+        vM.MotorTorque.IsChecked = portfolioState.MotorSolution == MotorSolution.TorqueBuiltin ||
+                                    portfolioState.MotorSolution == MotorSolution.TorqueComplete;
         // TorqueMotorFixedWinding appears as the Builtin tile and TorqueMotorCompletelyFree as the
         // Complete tile; GetSelectedTorqueMotor maps them back to TorqueBuiltin and
         // TorqueComplete.
-        vM.MotorTorqueBuiltin.IsChecked = portfolioState.MotorSolution == MotorSolution.TorqueMotorFixedWinding;
-        vM.MotorTorqueComplete.IsChecked = portfolioState.MotorSolution == MotorSolution.TorqueMotorCompletelyFree;
+        vM.MotorTorqueBuiltin.IsChecked = portfolioState.MotorSolution == MotorSolution.TorqueBuiltin;
+        vM.MotorTorqueComplete.IsChecked = portfolioState.MotorSolution == MotorSolution.TorqueComplete;
 
         vM.MotorLinear.IsChecked = portfolioState.MotorSolution == MotorSolution.Linear;
 
@@ -64,15 +64,15 @@ public static class UiUpdateExtensions
         // A disabled gearbox in the project means the "no gearbox" tile; every other gearbox tile
         // requires Gearbox.IsEnabled.
         vM.GearboxNo.IsChecked = !portfolioState.Gearbox.IsEnabled;
-        vM.GearboxStandard.IsChecked = portfolioState.Gearbox.IsEnabled && portfolioState.Gearbox.GearboxCategory == GearboxCategory.StandardGearbox;
-        vM.GearboxStandardDirect.IsChecked = portfolioState.Gearbox.IsEnabled && portfolioState.Gearbox.GearboxCategory == GearboxCategory.StandardGearbox &&
-                                    portfolioState.Gearbox.Coupling == GearboxCoupling.DirectCoupling;
+        vM.GearboxStandard.IsChecked = portfolioState.Gearbox.IsEnabled && portfolioState.Gearbox.GearboxCategory == GearboxCategory.Standard;
+        vM.GearboxStandardDirect.IsChecked = portfolioState.Gearbox.IsEnabled && portfolioState.Gearbox.GearboxCategory == GearboxCategory.Standard &&
+                                    portfolioState.Gearbox.Coupling == GearboxCoupling.Direct;
         // HighSpeedClutch coupling shows as the adapter tile, the same tile that maps back to
         // StandardClutchCoupled.
-        vM.GearboxStandardAdapter.IsChecked = portfolioState.Gearbox.IsEnabled && portfolioState.Gearbox.GearboxCategory == GearboxCategory.StandardGearbox &&
-                                    portfolioState.Gearbox.Coupling == GearboxCoupling.HighSpeedClutch;
+        vM.GearboxStandardAdapter.IsChecked = portfolioState.Gearbox.IsEnabled && portfolioState.Gearbox.GearboxCategory == GearboxCategory.Standard &&
+                                    portfolioState.Gearbox.Coupling == GearboxCoupling.Flange;
         vM.GearboxPlanetary.IsChecked = portfolioState.Gearbox.IsEnabled &&
-                                    portfolioState.Gearbox.GearboxCategory == GearboxCategory.PlanetaryGearbox;
+                                    portfolioState.Gearbox.GearboxCategory == GearboxCategory.Planetary;
 
 
 

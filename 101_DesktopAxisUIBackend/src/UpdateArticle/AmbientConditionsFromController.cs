@@ -49,7 +49,7 @@ public class AmbientConditionsFromController : IConfigInputFromController, IClon
     /// </summary>
     public void UpdateContextWithUserInput(Dictionary<string, object> context)
     {
-        context.IsNotNull(nameof(context));
+        Precondition.IsNotNull(context);
         if (_explosionProtDust.HasValue)
         {
             context[ConfigContextList.MinimalExplosionProtectionDust] = _explosionProtDust.Value;

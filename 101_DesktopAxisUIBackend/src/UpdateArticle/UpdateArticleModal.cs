@@ -82,7 +82,7 @@ namespace Desktop.Axis.UI.Backend.UpdateArticle
             };
             wizardService.ResultChanged += resultHandler;
             wizardService.Initialize();
-            var model = wizardService.GetPopupDefinition(true);
+            var model = wizardService.GetPopupDefinition(true, _repairConfig);
             // When the popup view model already tried to close during setup, no modal is shown and
             // the result stays whatever the handler captured, or null.
             if (!wizardService.AttemptedToClose)
@@ -99,9 +99,12 @@ namespace Desktop.Axis.UI.Backend.UpdateArticle
         {
             return Update(inputMotor, []);
         }
+        /// <summary>Whether the dialog repairs the configuration (its header says so); set by Initialize.</summary>
+        private bool _repairConfig;
+
         public void Initialize(IAxis axis, CultureInfo cultureInfo, bool withoutCancelButton, bool repairConfig)
         {
-            axis.IsNotNull(nameof(axis));
+            Precondition.IsNotNull(axis);
 
             var multiAxis = _project.GetMultiAxisByChildGroup(axis.ParentId);
             if (multiAxis != null)
@@ -115,6 +118,7 @@ namespace Desktop.Axis.UI.Backend.UpdateArticle
                 Strategy = new UpdateArticlesControllerStrategy(axis.GetMotor(), axis.GetConverter(), Configurator); 
             }
             Axis = axis;
+            _repairConfig = repairConfig;
         }
 
         public void Deinitialize()

@@ -64,7 +64,7 @@ namespace Desktop.Cable.UI.Backend.DqConnectionProviderStubs
 
         public ValidationResult GetValidationResult(string dqEndpointId)
         {
-            return !DoesConnectionExist(dqEndpointId) ? ValidationResult.NotApplicable : ValidationResult.Correct;
+            return !DoesConnectionExist(dqEndpointId) ? ValidationResult.Irrelevant : ValidationResult.Ok;
         }
 
         /// <summary>

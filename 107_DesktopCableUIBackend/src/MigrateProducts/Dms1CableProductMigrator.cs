@@ -47,7 +47,7 @@ public class Dms1CableProductMigrator : IProductMigrator
         }
         // The store flag is passed through, so the shared routine decides whether the change is
         // saved or only reported.
-        return SignalCableProductMigrator.HandleBaseSignalCable(store, basicDmsCable, unableToDecodeErrorMessage, axisCable, DbSystem, DbAdapterForCables, Globalization, CableConnectionType.DriveData1);
+        return SignalCableProductMigrator.HandleBaseSignalCable(store, basicDmsCable, unableToDecodeErrorMessage, axisCable, DbSystem, DbAdapterForCables, Globalization, CableConnectionType.DirectMeasurementSystem1);
     }
 
     /// <summary>

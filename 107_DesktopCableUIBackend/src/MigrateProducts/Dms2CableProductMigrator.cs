@@ -45,7 +45,7 @@ public class Dms2CableProductMigrator : IProductMigrator
         {
             return (new List<MigratedProduct>(), new List<string>(), new List<string>());
         }
-        return SignalCableProductMigrator.HandleBaseSignalCable(store, basicDmsCable, unableToDecodeErrorMessage, axisCable, DbSystem, DbAdapterForCables, Globalization, CableConnectionType.DriveData2);
+        return SignalCableProductMigrator.HandleBaseSignalCable(store, basicDmsCable, unableToDecodeErrorMessage, axisCable, DbSystem, DbAdapterForCables, Globalization, CableConnectionType.DirectMeasurementSystem2);
     }
 
     public void SetUpdatedArticles(IReadOnlyList<UpdatedDeviceArticles> updatedArticles)

@@ -42,7 +42,7 @@ public class PowerCableProductMigrator : IProductMigrator
         }
 
         // Only the first Basic article is migrated. Extension articles are left as they are.
-        var basicPowerCable = axisCable.GetPowerConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.Basic);
+        var basicPowerCable = axisCable.GetPowerConnectionArticles().FirstOrDefault(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable);
         if (basicPowerCable == null)
         {
             return (new List<MigratedProduct>(), new List<string>(), new List<string>());
@@ -70,12 +70,12 @@ public class PowerCableProductMigrator : IProductMigrator
         }
         // The new article is built even when store is false, because a failed lookup must show up
         // as an error in a dry run too.
-        var newArticle = GetArticleForCable(basicPowerCableNew, successorOrderNumber, ArticleAtConnectionType.Basic);
+        var newArticle = GetArticleForCable(basicPowerCableNew, successorOrderNumber, ArticleAtConnectionType.BasicCable);
         if (store)
         {
             // The article is written only when store is set and the strategy is DoMigrate. Any
             // other strategy still reports the migration and its message.
-            if (migrationMessage?.MigrationStrategy == ProductMigrationStrategy.DoMigrate)
+            if (migrationMessage?.MigrationStrategy == ProductMigrationStrategy.Simple)
             {
                 axisCable.UpdatePowerConnectionSelectionArticle(newArticle);
             }
@@ -107,21 +107,21 @@ public class PowerCableProductMigrator : IProductMigrator
             // If decoding fails, fixLength stays 0, so the article gets a length of 0.
             CableLengthCoder.TryDecodeLength(completeOrderNumber, out fixLength);
         }
-        // Connector names are used only for PreAssemblingType.Funktionscable. Every other type
+        // Connector names are used only for PreAssemblingType.PAT_PREASSEMBLED_SEPARATE_CONNECTORS. Every other type
         // gets empty strings.
         var text = CableOrderListHelper.GetCableProductArticleText(Globalization, cable.GeneralData.FixLength?.Value ?? fixLength,
             cable.GeneralData.Description,
-            cable.GeneralData.PreAssembledType == PreAssemblingType.Funktionscable ? cable.GeneralData.ConnectorMotorSide : string.Empty,
-            cable.GeneralData.PreAssembledType == PreAssemblingType.Funktionscable ? cable.GeneralData.ConnectorInverterSide : string.Empty);
+            cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_PREASSEMBLED_SEPARATE_CONNECTORS ? cable.GeneralData.ConnectorMotorSide : string.Empty,
+            cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_PREASSEMBLED_SEPARATE_CONNECTORS ? cable.GeneralData.ConnectorInverterSide : string.Empty);
         return new CableArticleInformation(connectionType,
             completeOrderNumber.AddHyphens(),
             cable.GeneralData.Manufacturer,
             cable.GeneralData.IsTrailable,
             cable.GeneralData.IsCableDrum,
-            cable.GeneralData.FixLength ?? fixLength,
+            cable.GeneralData.FixLength ?? new Siemens.Sizer.Significance.SZDouble(fixLength),
             cable.GeneralData.Description,
-            cable.GeneralData.PreAssembledType == PreAssemblingType.Funktionscable ? cable.GeneralData.ConnectorMotorSide : string.Empty,
-            cable.GeneralData.PreAssembledType == PreAssemblingType.Funktionscable ? cable.GeneralData.ConnectorInverterSide : string.Empty,
+            cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_PREASSEMBLED_SEPARATE_CONNECTORS ? cable.GeneralData.ConnectorMotorSide : string.Empty,
+            cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_PREASSEMBLED_SEPARATE_CONNECTORS ? cable.GeneralData.ConnectorInverterSide : string.Empty,
             text);
     }
 }

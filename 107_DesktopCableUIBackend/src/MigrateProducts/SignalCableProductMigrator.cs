@@ -98,7 +98,7 @@ namespace Desktop.Cable.UI.Backend.MigrateProducts
             {
                 // Only automatic strategies change the cable. With other strategies, or when store
                 // is false, the migration is still reported, but nothing is written.
-                if (successor?.MigrationStrategy == ProductMigrationStrategy.NewProductAutomatic)
+                if (successor?.MigrationStrategy == ProductMigrationStrategy.Simple)
                 {
                     // Connection types other than these three fall through without updating
                     // anything.
@@ -107,10 +107,10 @@ namespace Desktop.Cable.UI.Backend.MigrateProducts
                         case CableConnectionType.Signal:
                             cable.UpdateSignalConnectionSelectionArticle(article);
                             break;
-                        case CableConnectionType.Dms1:
+                        case CableConnectionType.DirectMeasurementSystem1:
                             cable.UpdateDms1ConnectionBasicCableArticle(article);
                             break;
-                        case CableConnectionType.Dms2:
+                        case CableConnectionType.DirectMeasurementSystem2:
                             cable.UpdateDms2ConnectionBasicCableArticle(article);
                             break;
                     }
@@ -144,10 +144,10 @@ namespace Desktop.Cable.UI.Backend.MigrateProducts
                 globalization,
                 cable.GeneralData.FixLength.HasValue ? cable.GeneralData.FixLength.GetValueOrDefault().Value : cableLength,
                 cable.GeneralData.Description,
-                cable.GeneralData.PreAssembledType == PreAssemblingType.NotPreAssembled ? cable.GeneralData.ConnectorMotorSide : string.Empty,
-                cable.GeneralData.PreAssembledType == PreAssemblingType.NotPreAssembled ? cable.GeneralData.ConnectorInverterSide : string.Empty);
+                cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_NO ? cable.GeneralData.ConnectorMotorSide : string.Empty,
+                cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_NO ? cable.GeneralData.ConnectorInverterSide : string.Empty);
 
-            return new CableArticleInformation(connectionType, completeOrderNumber.AddHyphens(), cable.GeneralData.Manufacturer, cable.GeneralData.IsTrailable, cable.GeneralData.IsCableDrum, cable.GeneralData.FixLength.HasValue ? cable.GeneralData.FixLength.GetValueOrDefault() : new SZDouble(cableLength), cable.GeneralData.Description, cable.GeneralData.PreAssembledType == PreAssemblingType.NotPreAssembled ? cable.GeneralData.ConnectorMotorSide : string.Empty, cable.GeneralData.PreAssembledType == PreAssemblingType.NotPreAssembled ? cable.GeneralData.ConnectorInverterSide : string.Empty, productArticleText);
+            return new CableArticleInformation(connectionType, completeOrderNumber.AddHyphens(), cable.GeneralData.Manufacturer, cable.GeneralData.IsTrailable, cable.GeneralData.IsCableDrum, cable.GeneralData.FixLength.HasValue ? cable.GeneralData.FixLength.GetValueOrDefault() : new SZDouble(cableLength), cable.GeneralData.Description, cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_NO ? cable.GeneralData.ConnectorMotorSide : string.Empty, cable.GeneralData.PreAssembledType == PreAssemblingType.PAT_NO ? cable.GeneralData.ConnectorInverterSide : string.Empty, productArticleText);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ public static class CableOverviewSmxVariantEnumExtension
    /// <param name="signalConnectionType">The signal connection type.</param>
    /// <param name="useSecondSmxSlot">The use second SMX slot.</param>
    /// <returns>The overview variant for the smx </returns>
-   public static CableOverviewSmxVariant GetSmxVariant(CableConnectionType cableConnectionType,
+   public static CableOverviewSmxVariant GetSmxVariant(this CableConnectionType cableConnectionType,
       SignalConnectionType signalConnectionType,
       bool? useSecondSmxSlot)
    {

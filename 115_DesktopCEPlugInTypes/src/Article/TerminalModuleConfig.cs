@@ -1,3 +1,4 @@
+using Shared.CE.PlugIn.Types.Article;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.PlugIn.Types.Article;

@@ -1,3 +1,4 @@
+using Desktop.CE.Infrastructure.Adapter.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

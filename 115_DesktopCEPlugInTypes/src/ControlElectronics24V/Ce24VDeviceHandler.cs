@@ -9,7 +9,7 @@ using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.PlugIn;
 using Shared.CE.DomainModel.ControlElectronics24V;
-using ConsumerType = Siemens.Sizer.Shared.CE.DomainModel.ControlElectronics24V.ConsumerType;
+using ConsumerType = Shared.CE.DomainModel.ControlElectronics24V.ConsumerType;
 
 namespace Desktop.CE.PlugIn.Types.ControlElectronics24V;
 

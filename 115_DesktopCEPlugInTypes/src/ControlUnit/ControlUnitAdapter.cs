@@ -1,3 +1,4 @@
+using Shared.CE.PlugIn.Types.Article;
 using Desktop.CE.PlugIn.Types.Article;
 using Desktop.CE.PlugIn.Types.ControlUnit.BrokerManagers;
 using Desktop.Common.Infrastructure.Commons;

@@ -1,3 +1,4 @@
+using Desktop.CE.Infrastructure.Adapter.Interfaces;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.PlugIn.Types.Article;
 using Desktop.DQ.PlugIn.Types;

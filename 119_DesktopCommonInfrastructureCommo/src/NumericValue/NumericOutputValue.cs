@@ -224,6 +224,20 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="NumericOutputValue"/> class with a fix amount of decimal places
+        /// in the unit of the group's current setting.
+        /// </summary>
+        /// <param name="domainValue">The domain value.</param>
+        /// <param name="decimalPlaces">The fix amount of decimal places.</param>
+        /// <param name="unitGroupId">The unit group id.</param>
+        public NumericOutputValue(double? domainValue, long decimalPlaces, UnitGroupId unitGroupId)
+        : this(domainValue, unitGroupId, null)
+        {
+            UseFixAmountOfDecimalPlaces = true;
+            DecimalPlaces = decimalPlaces;
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="NumericOutputValue"/> class.
         /// </summary>
         /// <param name="domainValue">The domain value.</param>

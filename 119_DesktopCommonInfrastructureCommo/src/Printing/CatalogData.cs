@@ -41,6 +41,14 @@ namespace Desktop.Common.Infrastructure.Commons.Printing
         }
 
         /// <summary>
+        /// Initializes a CatalogDataRow with a name and a value only; there is no symbol and no derated value.
+        /// </summary>
+        public CatalogDataRow(string name, string value)
+            : this(name, value, null)
+        {
+        }
+
+        /// <summary>
         /// Initializes a CatalogDataRow and sets its values.
         /// </summary>
         /// <param name="name">Name/Value pair to be printed.</param>

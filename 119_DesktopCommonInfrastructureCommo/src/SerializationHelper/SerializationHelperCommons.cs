@@ -769,7 +769,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <typeparam name="T">Der Datentyp in den der serialisierte Wert zurück deserialisiert werden soll.</typeparam>
         /// <param name="serializedValue">Der XML-Serialisierte String.</param>
         /// <returns>Eine Instanz des Datentyp T.</returns>
-        public static T DeserializeData<T>(string serializedValue) where T : class, new()
+        public static T DeserializeData<T>(this string serializedValue) where T : class, new()
         {
             // An empty or null input gives a new default instance instead of null.
             if (string.IsNullOrEmpty(serializedValue))
@@ -793,7 +793,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// <typeparam name="T">Der Datentyp, der XML-Serialisiert werden soll.</typeparam>
         /// <param name="data">Die zu serialisierende Instanz.</param>
         /// <returns>Die XML-Serialisierte Instanz als String.</returns>
-        public static string SerializeData<T>(T data) where T : class
+        public static string SerializeData<T>(this T data) where T : class
         {
             string serData;
             var xsSubmit = new XmlWriterSettings { Indent = false, NewLineChars = string.Empty, NewLineHandling = NewLineHandling.None, NamespaceHandling = NamespaceHandling.OmitDuplicates };

@@ -13,4 +13,7 @@ public interface IControllerStrategyResult<out TResult>
     TResult ServiceResult { get; }
 
     SearchServiceState ServiceState { get; }
+
+    /// <summary>Progress of the running search in percent (181's base-type list controllers read it).</summary>
+    int Progress { get; }
 }

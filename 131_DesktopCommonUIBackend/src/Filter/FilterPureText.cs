@@ -5,6 +5,15 @@ namespace Desktop.Common.UI.Backend.Filter;
 /// </summary>
 public class FilterPureText : FilterBase
 {
+    public FilterPureText()
+    {
+    }
+
+    public FilterPureText(string filterId)
+    {
+        FilterId = filterId;
+    }
+
     /// <summary>The text the products must contain.</summary>
     public string TextValue { get; set; } = string.Empty;
 }

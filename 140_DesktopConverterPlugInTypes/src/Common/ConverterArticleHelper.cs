@@ -26,7 +26,7 @@ public static class ConverterArticleHelper
         }
         var complete = ArticleSerializationHelper
             .RestoreArticlesInArticleContainer(container).ToList();
-        var primaryArticle = complete.FirstOrDefault(a => a.Type == ArticleType.Primary);
+        var primaryArticle = complete.FirstOrDefault(a => a.Type == ArticleType.PrimaryProduct);
         var migratedArticle = new ArticleWithQuantity(migratedFullArticle, primaryArticle!.Type, primaryArticle!.Quantity, primaryArticle!.ManufacturerName);
         complete.Remove(primaryArticle);
         complete.Add(migratedArticle);

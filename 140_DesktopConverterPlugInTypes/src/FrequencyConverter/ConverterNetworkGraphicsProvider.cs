@@ -54,7 +54,7 @@ public sealed class ConverterNetworkGraphicsProvider : PluginNetworkGraphicsProv
             return null;
         }
 
-        var request = new GetImageIdInput(orderNumber, name, ImageType.Converter);
+        var request = new GetImageIdInput(orderNumber, name, ImageType.ProductImage);
 
         var result = ssGetImageIdService.RequestSync(request);
         if (result == null)
@@ -115,9 +115,9 @@ public sealed class ConverterNetworkGraphicsProvider : PluginNetworkGraphicsProv
         {
             var id when id == Guids4Plugin.LineModuleDeviceTypeId.ToString() => GetLineModuleOrderNumber(device),
 
-            var id when id == Guids4Plugin.MotorModuleDeviceTypeId.ToString() => axis?.GetProduct(ProductType.Mmv)?.GetProductOrderNumber() ?? (string.Empty, string.Empty),
+            var id when id == Guids4Plugin.MotorModuleDeviceTypeId.ToString() => axis?.GetProduct(ProductType.MotorModule)?.GetProductOrderNumber() ?? (string.Empty, string.Empty),
 
-            var id when id == Guids4Plugin.FrequencyConverterDeviceTypeId.ToString() => axis?.GetProduct(ProductType.Converter)?.GetProductOrderNumber() ?? (string.Empty, string.Empty),
+            var id when id == Guids4Plugin.FrequencyConverterDeviceTypeId.ToString() => axis?.GetProduct(ProductType.FrequencyConverter)?.GetProductOrderNumber() ?? (string.Empty, string.Empty),
 
             _ => (string.Empty, string.Empty)
         };

@@ -2,7 +2,6 @@ using Cyravex.Plugin;
 using System;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
-using Cyravex.Plugin.Helper;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Plugin.Mediator;
@@ -51,7 +50,7 @@ public class FreqConvDevicePermission : IDevicePermission
         // The parent group is cast with as, so a group that is not extensible becomes null and is
         // not checked before use.
         var group = (newParent.Group as IReadOnlyExtensibleGroup);
-        var isDeSystem = group.RestoreEnum<AxisDriveType>(nameof(AxisDriveType)) == AxisDriveType.DeSystem;
+        var isDeSystem = group.RestoreEnum<AxisDriveType>(nameof(AxisDriveType)) == AxisDriveType.ExtraLowVoltageIntegratedAxis;
 
         // Pasting is allowed only into a group that is not a DE system, is not an axis of a drive
         // system, and has already passed the portfolio selection.

@@ -12,7 +12,6 @@ using Desktop.Common.PlugIn.Types.ArticleProperties;
 using Desktop.Common.PlugIn.Types.Extensions;
 using Desktop.Converter.PlugIn.Types.Common;
 using Desktop.DQ.PlugIn.Types;
-using Desktop.DQ.PlugIn.Types.DQ_Modeling;
 
 using Cyravex.Collections;
 using Cyravex.Plugin;
@@ -51,6 +50,8 @@ using Shared.Converter.Infrastructure.Persistence;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
 using Shared.Plugin.GraphChanges;
 using Shared.Plugin.Mediator;
+using Shared.Common.Infrastructure.PropertyNames;
+using Shared.Common.Infrastructure.PropertyNames.Converter;
 
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
@@ -96,7 +97,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         _defineSimpleLoadSettings = new ConverterSimpleLoadSettings(ReadOnlyConverterPersistence, SizerFrequencyConverter);
 
         // DRIVE-CLiQ connections of this converter are handled with a ring topology.
-        DriveCliq = new DriveCliqAdapter(_frequencyConverter, _storage, TopologyType.Ring, graphChangeDispatcher);
+        DriveCliq = new DriveCliqAdapter(_frequencyConverter, _storage, TopologyType.SingleAxis, graphChangeDispatcher);
     }
 
     private readonly bool _isLowVoltageSupplySystem;
@@ -167,7 +168,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         // The command, and the undo entry it creates, is only issued when at least one part
         // actually differs from what is stored.
         if (updateNeeded4BaseTypeInformation || updateNeeded4Articles || updateNeeded4DqContainer || isDeleteNeeded4FreqConvNonConfigDqArticles)
-            new SizerCommand(nameof(IdCommon.ID_SetFreqConvSelectionAndOptions), graphAccessor =>
+            new SizerCommand(CommonCommandNames.CommandNameIdSetFreqConvBaseType, graphAccessor =>
             {
                 var frequencyConverter = graphAccessor.GetWriter(_frequencyConverter);
                 if (frequencyConverter == null) return;
@@ -224,7 +225,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         // External DQ articles are grouped by the container that owns them, so each owner is
         // opened for writing once and its articles are removed in one call.
         var driveCliqConnectionContainers = _frequencyConverter.GetContainers()
-                                                               .Where(container => container.ContainerType == CommonNamesInTST.ContainerName4DriveCliqConnection)
+                                                               .Where(container => container.ContainerType == CommonNamesInTST.ContainerType_DriveCliqConnection)
                                                                .ToList();
         foreach (var container in driveCliqConnectionContainers)
         {
@@ -255,7 +256,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         {
             if (!hasId) return;
 
-            dqContainer = fcDevice.CreateContainer(CommonNamesInTST.ContainerName4DqParticipant);
+            dqContainer = fcDevice.CreateContainer(ConverterGraphContainerNames.ContainerType_DqParticipant);
             // If container creation fails, the selection is silently not stored.
             if (dqContainer == null) return;
             var containerData = new SizerArticleContainer(dqContainer.Id);
@@ -321,14 +322,14 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     private IReadOnlyArticleContainer GetDqContainer4ParticipantOfType(string dqType)
     {
-        return _frequencyConverter.GetContainers().FirstOrDefault(x => x.ContainerType == CommonNamesInTST.ContainerName4DqParticipant
+        return _frequencyConverter.GetContainers().FirstOrDefault(x => x.ContainerType == ConverterGraphContainerNames.ContainerType_DqParticipant
                                                                   && dqType == ReadOnlyConverterPersistence.GetDqParticipantType(new SizerArticleContainer(x.Id)));
     }
 
     private IArticleContainer GetDqContainer4ParticipantOfType(IDevice device, string dqType)
     {
         if (device == null) return null;
-        return device.GetContainers().FirstOrDefault(x => x.ContainerType == CommonNamesInTST.ContainerName4DqParticipant
+        return device.GetContainers().FirstOrDefault(x => x.ContainerType == ConverterGraphContainerNames.ContainerType_DqParticipant
                                                      && dqType == ReadOnlyConverterPersistence.GetDqParticipantType(new SizerArticleContainer(x.Id)));
     }
 
@@ -370,7 +371,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public void SetUpdatedArticles(IEnumerable<UpdatedDeviceArticles> updatedArticles)
     {
-        new SizerCommand(IdCommon.Sizer_ID_Command_RepairConfiguration, graphAccessor =>
+        new SizerCommand(CommonCommandNames.CommandRepairConfiguration, graphAccessor =>
         {
             // Only the entry whose DeviceId matches this converter is applied; the other entries
             // belong to other devices.
@@ -388,7 +389,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         var articles = ArticleSerializationHelper.RestoreArticles(_frequencyConverter);
 
         // Calculate fc quantities
-        var fc = articles.FirstOrDefault(x => x.Type == ArticleType.FrequencyConverter);
+        var fc = articles.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct);
         // The existing converter quantity scales every replacement article. Example: converter
         // quantity 3 and a new article quantity 2 store 6.
         var articleCount = fc.Quantity;
@@ -422,7 +423,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public void DeleteSelectedProductAndOptions()
     {
-        new SizerCommand(nameof(IdCommon.ID_RemoveFreqConvSelection), graphAccessor =>
+        new SizerCommand(CommonCommandNames.CommandNameIdDeleteFreqConv, graphAccessor =>
         {
             var writableDevice = graphAccessor.GetWriter(_frequencyConverter);
             var persistence = GetConverterPersistence(graphAccessor);
@@ -454,7 +455,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
     {
         if (FilterSerializationHelper.IsUpdateNeeded4ProductFilterSettings(_frequencyConverter, selectionFilterCriterias, rangeFilterCriterias,
                                                                            new List<PureTextFilterCriteria>()))
-            new SizerCommand(nameof(IdCommon.ID_ChangedProductFilter), graphAccessor =>
+            new SizerCommand(CommonCommandNames.CommandNameIdSetProductFilter, graphAccessor =>
             {
                 var filteredDevice = graphAccessor.GetWriter(_frequencyConverter);
                 if (filteredDevice != null)
@@ -469,7 +470,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         // Null or unchanged specifications issue no command.
         if (converterDimensioningSpecifications.Equals(GetDimensioningSpecifications())) return;
 
-        new SizerCommand(IdCommon.Sizer_ID_Command_SetConverterDimSpecs, graphAccessor =>
+        new SizerCommand(CommonCommandNames.CommandNameSetConverterDimSpecs, graphAccessor =>
         {
             var fcDevice = graphAccessor.GetWriter(_frequencyConverter);
             var persistence = GetConverterPersistence(graphAccessor);
@@ -488,7 +489,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         if (TryGetExtraCurrentsFor24V(out var currentValue, out _)
             && currentValue != null && currentValue.Equals(extraRatedCurrent)) writeNeeded = false;
         if (writeNeeded)
-            new SizerCommand(IdCommon.ID_Command_ChangedAdditionalConsumption, graphAccessor =>
+            new SizerCommand(CommonCommandNames.CommandNameIdChangedAdditionalConsumption, graphAccessor =>
             {
                 // The writer is requested for its side effect of enlisting the device in the
                 // transaction; the returned value is not used.
@@ -506,7 +507,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         if (TryGetExtraCurrentsFor24V(out _, out var currentValue)
             && currentValue != null && currentValue.Equals(extraPeakCurrent)) writeNeeded = false;
         if (writeNeeded)
-            new SizerCommand(IdCommon.ID_Command_ChangedAdditionalConsumption, graphAccessor =>
+            new SizerCommand(CommonCommandNames.CommandNameIdChangedAdditionalConsumption, graphAccessor =>
             {
                 graphAccessor.GetWriter(_frequencyConverter);
                 var persistence = GetConverterPersistence(graphAccessor);
@@ -516,14 +517,14 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public void SetValidationState(ValidationState validationState)
     {
-        // None is what GetValidationState reports when nothing is stored, so it cannot be written
+        // Uninitialized is what GetValidationState reports when nothing is stored, so it cannot be written
         // as a real state.
-        if (validationState == ValidationState.None)
+        if (validationState == ValidationState.Uninitialized)
             throw new ArgumentException("Setting an uninitialized validation state is not allowed", nameof(validationState));
 
         // The value is written only when it changes; the enum is stored as its int value.
         if (validationState != GetValidationState())
-            _storage.SetValue(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_VS, (int)validationState);
+            _storage.SetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvValidationState, (int)validationState);
     }
 
     public void SetValidationResult(IConverterValidationResult converterValidationResult)
@@ -545,69 +546,69 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
             var writeChanges = new List<PersistentStorageChange>
             {
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_DIMSTATE, validationResult.DimensioningState),
+                    _frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvDimensioningState, validationResult.DimensioningState),
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_ADJRATEDCURRENT, validationResult.AdjustedRatedCurrent ?? 0),
+                    _frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvAdjustedRatedCurrent, validationResult.AdjustedRatedCurrent ?? 0),
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_NOTSUPPORTEDCONTROLMODES,
+                    _frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvNotSupportedControlModes,
                     validationResult.NotSupportedControlModes.ToList().SerializeData()),
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_HasBrakingResistorCatalogData, validationResult.HasBrakingResistorCatalogData),
+                    _frequencyConverter, CommonStoragePropertyNames.HasBrakingResistorCatalogData, validationResult.HasBrakingResistorCatalogData),
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_DeratingFactors, validationResult.DeratingFactors),
+                    _frequencyConverter, FrequencyConverterStoragePropertyNames.DeratingFactors, validationResult.DeratingFactors),
 
                 // Pulse frequency information
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_ACTUALPULSEFREQUENCY_FREQCONV, validationResult.PulseFrequencyData.ActualPulseFrequency ?? 0),
+                    _frequencyConverter, FrequencyConverterStoragePropertyNames.ActualPulseFrequency, validationResult.PulseFrequencyData.ActualPulseFrequency ?? 0),
                 PersistentStorageChange.SetValue(
                     _frequencyConverter, "AvailablePulseFrequencies_FreqConv",
                     validationResult.PulseFrequencyData.AvailablePulseFrequencies.ToList().SerializeData()),
 
                 PersistentStorageChange.SetValue(
-                    _frequencyConverter, PersistenceKeys.KEY_FreqConvOperatingAt0HzError,
+                    _frequencyConverter, FrequencyConverterStoragePropertyNames.FreqConvOperatingAt0HzError,
                     validationResult.DimensioningState.Load.Ok_Converter_OperatingAt0Hz == false)
             };
             // Adjusted rated power is only written when present; no Remove is queued for it here,
             // unlike the values below.
             if (validationResult.AdjustedRatedPower != null)
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_ADJRATEDPOWER_FREQCONV, (double)validationResult.AdjustedRatedPower));
+                                     _frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedRatedPower, (double)validationResult.AdjustedRatedPower));
             // A null value removes its key instead of leaving an older value in place, so
             // GetValidationResult reads it back as null.
             if (validationResult.AdjustedMaxCurrent != null)
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_ADJMAXCURRENT_FREQCONV, (double)validationResult.AdjustedMaxCurrent));
+                                     _frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxCurrent, (double)validationResult.AdjustedMaxCurrent));
             else
-                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_ADJMAXCURRENT_FREQCONV));
+                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxCurrent));
             if (validationResult.AdjustedMaxRegenerativeCurrent != null)
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_ADJMAXREGENERATIVECURRENT_FREQCONV,
+                                     _frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxRegenerativeCurrent,
                                      (double)validationResult.AdjustedMaxRegenerativeCurrent));
             else
-                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_ADJMAXREGENERATIVECURRENT_FREQCONV));
+                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxRegenerativeCurrent));
             if (validationResult.ContinuousCurrent != null)
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_CONTINUOUSCURRENT_FREQCONV, (double)validationResult.ContinuousCurrent));
+                                     _frequencyConverter, FrequencyConverterStoragePropertyNames.ContinuousCurrent, (double)validationResult.ContinuousCurrent));
             else
-                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_CONTINUOUSCURRENT_FREQCONV));
+                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.ContinuousCurrent));
             if (validationResult.MotorReactorNecessityWarning)
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_MOTORREACTORNECESSITYWARNING_FREQCONV, true));
+                                     _frequencyConverter, FrequencyConverterStoragePropertyNames.MotorReactorNecessityWarning, true));
             else
-                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_MOTORREACTORNECESSITYWARNING_FREQCONV));
+                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.MotorReactorNecessityWarning));
 
             // The engine status, message and consequences are written together or not at all,
             // because GetValidationResult needs all three.
             if (validationResult.ConfigurationEngineResult != null)
             {
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINESTATUS,
+                                     _frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineStatus,
                                      (int)validationResult.ConfigurationEngineResult.State));
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINESTATUSMESSAGE,
+                                     _frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineStatusMessage,
                                      validationResult.ConfigurationEngineResult.Message));
                 writeChanges.Add(PersistentStorageChange.SetValue(
-                                     _frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINECONSEQUENCES,
+                                     _frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineConsequences,
                                      ConfigDataSerializationHelper.SerializeConfigEngineConsequences(validationResult.ConfigurationEngineResult
                                                                                                          .PrimaryConsequenceDictionary)));
             }
@@ -620,25 +621,25 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public void DeleteValidationState()
     {
-        _storage.Remove(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_VS);
+        _storage.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvValidationState);
     }
 
     public void DeleteValidationResult()
     {
         var changes = new[]
         {
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_DIMSTATE),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_ADJRATEDCURRENT),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_NOTSUPPORTEDCONTROLMODES),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_HasBrakingResistorCatalogData),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_DeratingFactors),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_ACTUALPULSEFREQUENCY_FREQCONV),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvDimensioningState),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvAdjustedRatedCurrent),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvNotSupportedControlModes),
+            PersistentStorageChange.Remove(_frequencyConverter, CommonStoragePropertyNames.HasBrakingResistorCatalogData),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.DeratingFactors),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.ActualPulseFrequency),
             PersistentStorageChange.Remove(_frequencyConverter, "AvailablePulseFrequencies_FreqConv"),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINESTATUS),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINESTATUSMESSAGE),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINECONSEQUENCES),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_ADJRATEDPOWER_FREQCONV),
-            PersistentStorageChange.Remove(_frequencyConverter, PersistenceKeys.KEY_MOTORREACTORNECESSITYWARNING_FREQCONV)
+            PersistentStorageChange.Remove(_frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineStatus),
+            PersistentStorageChange.Remove(_frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineStatusMessage),
+            PersistentStorageChange.Remove(_frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineConsequences),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedRatedPower),
+            PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.MotorReactorNecessityWarning)
         };
         _storage.MakeBatchChanges(changes);
     }
@@ -650,7 +651,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         // Null clears the requested pulse frequency. Equal values, including null against null,
         // issue no command.
         if (selectedPulseFrequency == pulseFrequency) return;
-        new SizerCommand(IdCommon.ID_Command_SetRequiredPulseFrequency, graphAccessor =>
+        new SizerCommand(CommonCommandNames.CommandNameIdSetRequiredPulseFrequency, graphAccessor =>
         {
             graphAccessor.GetWriter(_frequencyConverter);
             var persistence = GetConverterPersistence(graphAccessor);
@@ -695,7 +696,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
         if (updateNeeded4Articles || updateNeeded4DqContainer || updateNeeded4CustomBrakingResistor ||
             isDeleteNeeded4FreqConvNonConfigDqArticlesAndDqConnections)
-            new SizerCommand(IdCommon.ID_ChangedFreqConvOptions, graph =>
+            new SizerCommand(CommonCommandNames.CommandNameIdSetFreqConvOptions, graph =>
             {
                 var fcDevice = graph.GetWriter(_frequencyConverter);
                 var persistence = GetConverterPersistence(graph);
@@ -800,14 +801,14 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public IEnumerable<ArticleWithQuantity> GetArticles()
     {
-        string[] containerTypeNames = [CommonNamesInTST.ContainerName4DriveCliqConnection, CommonNamesInTST.ContainerName4DriveCliqHub,
-                                       CommonNamesInTST.ContainerName4DriveCliqAdditionalArticles];
+        string[] containerTypeNames = [CommonNamesInTST.ContainerType_DriveCliqConnection, CommonNamesInTST.ContainerType_DriveCliqHub,
+                                       CommonNamesInTST.ContainerType_DriveCliqAdditionalArticles];
         return ArticleSerializationHelper.RestoreArticles(_frequencyConverter, containerTypeNames);
     }
 
     public IEnumerable<ArticleWithQuantity> GetHubArticles()
     {
-        return ArticleSerializationHelper.RestoreArticles(_frequencyConverter, CommonNamesInTST.ContainerName4DriveCliqHub);
+        return ArticleSerializationHelper.RestoreArticles(_frequencyConverter, CommonNamesInTST.ContainerType_DriveCliqHub);
     }
 
     public ProductFilterSettings GetProductFilterSettings()
@@ -831,9 +832,9 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
     public ValidationState GetValidationState()
     {
         // A missing state reads as None, the same value SetValidationState refuses to write.
-        if (_storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_VS, out int state))
+        if (_storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvValidationState, out int state))
             return (ValidationState)state;
-        return ValidationState.None;
+        return ValidationState.Uninitialized;
     }
 
     public IConverterValidationResult GetValidationResult()
@@ -842,23 +843,23 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         // are definitely assigned. With && the later reads would be skipped and their outs could
         // not be used below.
         var hasAllRequiredValues =
-            _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_DIMSTATE, out FreqConvDimensioningStatus dimState) &
-            _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_ADJRATEDCURRENT, out double? adjustedRatedCurrent) &
-            _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_NOTSUPPORTEDCONTROLMODES, out string notSupportedControlModes) &
-            _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_HasBrakingResistorCatalogData, out bool hasBrakingResistorCatalogData) &
-            _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_DeratingFactors, out DeratingFactors deratingFactors);
+            _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvDimensioningState, out FreqConvDimensioningStatus dimState) &
+            _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvAdjustedRatedCurrent, out double? adjustedRatedCurrent) &
+            _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvNotSupportedControlModes, out string notSupportedControlModes) &
+            _storage.TryGetValue(_frequencyConverter, CommonStoragePropertyNames.HasBrakingResistorCatalogData, out bool hasBrakingResistorCatalogData) &
+            _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.DeratingFactors, out DeratingFactors deratingFactors);
 
         // Optional values, their absence does not invalidate the result
-        _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_ADJRATEDPOWER_FREQCONV, out double? adjustedRatedPower);
-        _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_ADJMAXCURRENT_FREQCONV, out double? adjustedMaxCurrent);
-        _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_ADJMAXREGENERATIVECURRENT_FREQCONV, out double? adjustedMaxRegenerativeCurrent);
-        _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_CONTINUOUSCURRENT_FREQCONV, out double? continuousCurrent);
-        _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_MOTORREACTORNECESSITYWARNING_FREQCONV, out bool motorReactorNecessityWarning);
+        _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedRatedPower, out double? adjustedRatedPower);
+        _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxCurrent, out double? adjustedMaxCurrent);
+        _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxRegenerativeCurrent, out double? adjustedMaxRegenerativeCurrent);
+        _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ContinuousCurrent, out double? continuousCurrent);
+        _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.MotorReactorNecessityWarning, out bool motorReactorNecessityWarning);
 
         // Pulse frequency data is required as well, so a stored result without either key comes
         // back as null. The & keeps both reads running.
         hasAllRequiredValues &=
-            _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_ACTUALPULSEFREQUENCY_FREQCONV, out double? actualPulseFrequency) &
+            _storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ActualPulseFrequency, out double? actualPulseFrequency) &
             _storage.TryGetValue(_frequencyConverter, "AvailablePulseFrequencies_FreqConv", out string availablePulseFrequencies);
 
         // Use a new enumerable Empty because Enumerables.Empty<TechnologyControlMode>() is ambiguous in these situations
@@ -894,10 +895,10 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
     {
         var persistedExtraRatedCurrent = ReadOnlyConverterPersistence.GetExtraRatedCurrentFor24V(SizerFrequencyConverter);
         // Both extra currents are mapped into the current unit group with a range of 0 to 99.
-        extraRatedCurrent = ConverterPersistenceMapper.ToDomain(persistedExtraRatedCurrent, Definitions.UnitGroups.Current, 0, 99, false);
+        extraRatedCurrent = ConverterPersistenceMapper.ToDomain(persistedExtraRatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, 0, 99, false);
 
         var persistedExtraPeakCurrent = ReadOnlyConverterPersistence.GetExtraPeakCurrentFor24V(SizerFrequencyConverter);
-        extraPeakCurrent = ConverterPersistenceMapper.ToDomain(persistedExtraPeakCurrent, Definitions.UnitGroups.Current, 0, 99, false);
+        extraPeakCurrent = ConverterPersistenceMapper.ToDomain(persistedExtraPeakCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, 0, 99, false);
         // This method always returns true, so callers cannot tell a missing value from a stored
         // one by the return value.
         return true;
@@ -905,9 +906,9 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public ValidationState GetValidateAuxCurrentConsumptionValidationState()
     {
-        if (_storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_VALAUXCURRENTCONSUMPTION_VS, out int state))
+        if (_storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateAuxCurrentConsumptionValidationState, out int state))
             return (ValidationState)state;
-        return ValidationState.None;
+        return ValidationState.Uninitialized;
     }
 
     public bool IsConnectedToNetwork24V()
@@ -918,7 +919,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     public double? GetActualPulseFrequency()
     {
-        if (_storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_ACTUALPULSEFREQUENCY_FREQCONV, out double? actualPulseFrequency))
+        if (_storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ActualPulseFrequency, out double? actualPulseFrequency))
             return actualPulseFrequency;
         return null;
     }
@@ -932,7 +933,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
     {
         // Only the applicability part of the stored dimensioning state is returned; null means no
         // dimensioning state is stored.
-        if (_storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_VALFREQCONV_DIMSTATE, out FreqConvDimensioningStatus dimState))
+        if (_storage.TryGetValue(_frequencyConverter, FrequencyConverterStoragePropertyNames.ValidateFreqConvDimensioningState, out FreqConvDimensioningStatus dimState))
             return dimState.PulseFrequency.Ok_Applicability;
 
         return null;
@@ -953,9 +954,9 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
                                                                                     new HashSet<string>(CommonNamesInTST.SizerFreqConvNonConfigDQContainerTypes));
         var configOrderNumbers = new List<IOrderNumberWithQuantity>();
 
-        // Accessories and component accessories (listed as ArticleType.Component)
-        if (orderNumbersExceptProducts.Any(product => product.Type == ArticleType.Component))
-            foreach (var article in orderNumbersExceptProducts.Where(product => product.Type == ArticleType.Component))
+        // Accessories and component accessories (listed as ArticleType.AdditionalProduct)
+        if (orderNumbersExceptProducts.Any(product => product.Type == ArticleType.AdditionalProduct))
+            foreach (var article in orderNumbersExceptProducts.Where(product => product.Type == ArticleType.AdditionalProduct))
                 configOrderNumbers.Add(new OrderNumberWithQuantity(null, null, article.OrderNumber, article.Quantity));
 
         // inverter products order numbers
@@ -964,7 +965,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         // An order number set is only produced when the non-configuration containers hold at least
         // one article; otherwise null is returned.
         if (orderNumbersExceptProducts.Any())
-            orderNumbers = new OrderNumbers(orderNumbersExceptProducts.FirstOrDefault(product => product.Type == ArticleType.FrequencyConverter).OrderNumber,
+            orderNumbers = new OrderNumbers(orderNumbersExceptProducts.FirstOrDefault(product => product.Type == ArticleType.PrimaryProduct).OrderNumber,
                                             configOrderNumbers,
                                             configBaseTypeNumber);
 
@@ -973,19 +974,19 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     private bool TryGetConfigEngineResultState(out ResultState state)
     {
-        return _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINESTATUS, out state);
+        return _storage.TryGetValue(_frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineStatus, out state);
     }
 
     private bool TryGetConfigEngineResultMessage(out string message)
     {
-        return _storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINESTATUSMESSAGE, out message);
+        return _storage.TryGetValue(_frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineStatusMessage, out message);
     }
 
     private bool TryGetConfigEngineConsequences(out Dictionary<string, object> configConsequences)
     {
         // The out dictionary is always non-null: it is empty when no consequences are stored.
         configConsequences = new Dictionary<string, object>();
-        if (_storage.TryGetValue(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATIONENGINECONSEQUENCES, out string configEngConseq))
+        if (_storage.TryGetValue(_frequencyConverter, CommonStoragePropertyNames.ConfigurationEngineConsequences, out string configEngConseq))
         {
             configConsequences = ConfigDataSerializationHelper.DeserializeConfigEngineConsequences(configEngConseq);
             return true;
@@ -1040,20 +1041,20 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
     {
         // The whole dictionary of expander states is read, changed and written back under one key,
         // so each call rewrites all states.
-        if (!_storage.TryGetValue<Dictionary<string, bool>>(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATION_EXPANDEDSTATE,
+        if (!_storage.TryGetValue<Dictionary<string, bool>>(_frequencyConverter, CommonStoragePropertyNames.ConfigurationExpanderState,
                                                             out var expanderStates))
             expanderStates = new Dictionary<string, bool>();
         // Save them to persistence
         if (expanderStates.ContainsKey(key)) expanderStates[key] = state;
         else expanderStates.Add(key, state);
 
-        _storage.SetValue(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATION_EXPANDEDSTATE, expanderStates);
+        _storage.SetValue(_frequencyConverter, CommonStoragePropertyNames.ConfigurationExpanderState, expanderStates);
     }
 
     public bool GetExpanderState(string key)
     {
         // Read current state out of persistence
-        if (_storage.TryGetValue<Dictionary<string, bool>>(_frequencyConverter, PersistenceKeys.KEY_CONFIGURATION_EXPANDEDSTATE, out var expanderStates))
+        if (_storage.TryGetValue<Dictionary<string, bool>>(_frequencyConverter, CommonStoragePropertyNames.ConfigurationExpanderState, out var expanderStates))
             if (expanderStates.TryGetValue(key, out var expanderValue))
                 return expanderValue;
         // Unknown keys and a missing dictionary both read as collapsed.
@@ -1161,7 +1162,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         ArticleSerializationHelper.DeleteArticlesInContainer(device, containerName);
 
         // Store new articles in article container
-        ArticleSerializationHelper.StoreArticlesInArticleContainer(device, containerName, articles, isDC24VRelevant: false, null);
+        ArticleSerializationHelper.StoreArticlesInArticleContainer(device, containerName, articles, create24VNetworkInterface: false, null);
     }
 
     #endregion

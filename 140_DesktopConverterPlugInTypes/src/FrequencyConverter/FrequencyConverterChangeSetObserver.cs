@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Converter.Infrastructure.Adapter.Interfaces;
 using Desktop.DQ.PlugIn.Types;
 using Cyravex.Plugin;
@@ -63,7 +64,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
 
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.SizerNetChanged,
+                (int)ConverterNotifications.ProductChanged,
             };
 
             var notifications = new HashSet<string>();
@@ -86,7 +87,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
 
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.SizerNetDataExchangeChanged, 
+                (int)ConverterNotifications.DimensioningSpecificationsChanged, 
             };
 
             var notifications = new HashSet<string>();
@@ -121,8 +122,8 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
             // change.
             var addConsiderationResource = new HashSet<int>
                                            {
-                                               (int)MessageResources.SizerOfficeDataChanged,
-                                               (int)MessageResources.SizerNetConfigurationChanged
+                                               (int)ConverterNotifications.ArticleInformationChanged,
+                                               (int)ConverterNotifications.ConfigurationChanged
                                            };
 
             ChangeSetObserver.AddNotifications(changeNotifications, notifications, addConsiderationResource);
@@ -142,7 +143,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
 
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.Sizer24VChanged, 
+                (int)Converter24VConsumerNotifications.AdditionalConsumerChanged, 
             };
 
             var notifications = new HashSet<string>();
@@ -168,7 +169,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
 
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.SizerNetOverloadCheckSettingChanged 
+                (int)ConverterNotifications.SimpleLoadChanged 
             };
 
             var notifications = new HashSet<string>();
@@ -190,7 +191,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
 
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.SizerNetConfigurationChanged, 
+                (int)ConverterNotifications.ConfigurationChanged, 
             };
 
             var notifications = GraphChangeSetHelper.HasAnyOfPropertiesChangedForArticleContainerOfDevice(_deviceTypeId, "Inverter", watchedPropertyNames, changeSet.ArticleContainerChanges);
@@ -210,7 +211,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
 
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.SizerNetConfigurationChanged, 
+                (int)ConverterNotifications.ConfigurationChanged, 
             };
 
             var notifications = new HashSet<string>();
@@ -225,7 +226,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
         {
             var notifyResources = new HashSet<int>
             {
-                (int)MessageResources.SizerNetConfigurationChanged, 
+                (int)ConverterNotifications.ConfigurationChanged, 
             };
 
             // The hub change lookup is an extension on the change set, scoped by device type id.
@@ -262,7 +263,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
                 "ValFreqConv_VS",
             };
             
-            var toBeConsideredResources = new HashSet<int> { (int)MessageResources.SizerValidationResultChanged };
+            var toBeConsideredResources = new HashSet<int> { (int)ConverterNotifications.DimensioningState };
 
             var changeContainsAffectedChanges = StorageChangeHelper.DoChangesContainRelevantChanges(changes, simpleLoadValidationNodes);
             ChangeSetObserver.AddNotifications(notifications, changeContainsAffectedChanges, toBeConsideredResources);

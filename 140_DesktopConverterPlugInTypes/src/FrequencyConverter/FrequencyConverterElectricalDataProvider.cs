@@ -105,7 +105,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
                                                                               ICableAuxCurrentProviderFactory cableAuxCurrentProviderFactory)
         {
             // With no motor product the order number is empty, and no motor consumer is added.
-            var motorProduct = axis.GetProduct(ProductType.MainType);
+            var motorProduct = axis.GetProduct(ProductType.Motor);
             var (motorOrderNumber, motorShortOptions) = motorProduct == null ? (string.Empty, string.Empty) : motorProduct.GetProductOrderNumber("Motor");
 
             List<AuxSecondaryCurrentConsumer>? additionalAuxSecondaryCurrentConsumers = null;
@@ -122,7 +122,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
                 // Capacity 1, because at most the motor is added here.
                 additionalAuxSecondaryCurrentConsumers = new List<AuxSecondaryCurrentConsumer>(1);
 
-                var auxMotorAuxCurrentConsumer = new AuxSecondaryCurrentConsumer(motorOrderNumber, motorShortOptions, ProductType.MainType, motorBaseTypeId);
+                var auxMotorAuxCurrentConsumer = new AuxSecondaryCurrentConsumer(motorOrderNumber, motorShortOptions, ProductType.Motor, motorBaseTypeId);
                 additionalAuxSecondaryCurrentConsumers.Add(auxMotorAuxCurrentConsumer);
             }
 
@@ -155,7 +155,7 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
                 }
             }
 
-            var primaryCurrentConsumer = new AuxPrimaryCurrentConsumer(auxFreqConvPrimaryConsumers, ProductType.BaseType, freqConvertProductDataId,
+            var primaryCurrentConsumer = new AuxPrimaryCurrentConsumer(auxFreqConvPrimaryConsumers, ProductType.FrequencyConverter, freqConvertProductDataId,
                                                                        additionalAuxSecondaryCurrentConsumers,
                                                                        cableAuxCurrentProviderFactory.GetSensorModules(axis.Id),
                                                                        cableAuxCurrentProviderFactory.GetTerminalModules(axis.Id),
@@ -171,8 +171,8 @@ namespace Desktop.Converter.PlugIn.Types.FrequencyConverter
             var cableAuxCurrentProvider = cableAuxCurrentProviderFactory.CreateAuxCurrentProvider();
 
             return new GetAuxiliaryCurrentConsumptionInput(primaryCurrentConsumer, motorAuxCurrentProvider, cableAuxCurrentProvider,
-                                                       extraRateCurrentToCalculate: extraRatedCurrent?.DomainValue,
-                                                       extraPeakCurrentToCalculate: extraPeakCurrent?.DomainValue);
+                                                       extraRatedCurrent: extraRatedCurrent?.DomainValue,
+                                                       extraPeakCurrent: extraPeakCurrent?.DomainValue);
         }
     }
 }

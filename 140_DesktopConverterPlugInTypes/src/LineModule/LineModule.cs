@@ -26,6 +26,7 @@ using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
 using Shared.Common.PlugIn.Article;
 using Shared.Common.PlugIn.SerializationHelper;
+using ISizerNameService = Desktop.Common.PlugIn.Types.ISizerNameService;
 using Shared.Converter.ApplicationServices.Common;
 using Shared.Converter.ApplicationServices.LineModule;
 using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule;
@@ -43,6 +44,8 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.Plugin.GraphChanges;
 using Shared.Plugin.Mediator;
+using Shared.Common.Infrastructure.PropertyNames;
+using Shared.Common.Infrastructure.PropertyNames.Converter;
 using Siemens.Sizer.Significance;
 using LogicalConnectionGuids = Shared.Common.Infrastructure.Commons.LogicalConnectionGuids;
 using LogicalConnectionWrapper = Shared.Common.PlugIn.LogicalConnectionWrapper;
@@ -154,7 +157,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                     // Read before TypeOfConstruction is overwritten on the next line, so the event
                     // carries the previous construction.
                     var oldTypeOfConstruction = GetTypeOfConstruction();
-                    writableDevice.StoreEnum(nameof(ITypeOfConstructionState.TypeOfConstruction), baseTypeData.TypeOfConstruction);
+                    writableDevice.StoreEnum(LineModuleGraphPropertyNames.TypeOfConstruction, baseTypeData.TypeOfConstruction);
                     SetBaseTypeInformationInTransaction(writableDevice, baseTypeData);
 
                     var writableExtensibleGroup = graphAccessor.GetExtensibleGroup(_dcLink.Id);
@@ -375,7 +378,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                 name = GetDeviceNameCommon(baseTypeData.SeriesNameShort, baseTypeData.RatedPower.Value, baseTypeData.MaxPower.Value);
             }
 
-            device.StoreString(nameof (IName.Name), name);
+            device.StoreString(CommonGraphPropertyNames.Name, name);
         }
 
         private void UpdateDeviceNameInTransaction(IDevice device, BaseLineModuleProductData baseLineModuleProductData)
@@ -391,7 +394,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                     baseLineModuleProductData.ElectricalData.MaxPower.Value);
             }
 
-            device.StoreString(nameof (IName.Name), name);
+            device.StoreString(CommonGraphPropertyNames.Name, name);
         }
 
         /// <summary>
@@ -433,7 +436,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                     SerializationHelperCommons.DeleteString(writableDevice, "OrdNmb_Basetype");
                     SerializationHelperCommons.DeleteString(writableDevice, "ProdFam_Basetype");
                     SerializationHelperCommons.DeleteInt(writableDevice, "Series_Basetype");
-                    SerializationHelperCommons.DeleteEnum(writableDevice, nameof (ITypeOfConstructionState.TypeOfConstruction));
+                    SerializationHelperCommons.DeleteEnum(writableDevice, LineModuleGraphPropertyNames.TypeOfConstruction);
 
                     // Articles are deleted before the combi slots are removed. Removing the slots
                     // restores each axis's original motor module.
@@ -448,7 +451,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
         public TypeOfConstruction GetTypeOfConstruction()
         {
-            return SerializationHelperCommons.RestoreEnum<TypeOfConstruction>(_readOnlyDevice, nameof (ITypeOfConstructionState.TypeOfConstruction))
+            return SerializationHelperCommons.RestoreEnum<TypeOfConstruction>(_readOnlyDevice, LineModuleGraphPropertyNames.TypeOfConstruction)
                                              .GetValueOrDefault();
         }
 
@@ -896,7 +899,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
             var parallelLineModules = lmConfig.Config
                                               .Where(x => ParallelLineModuleArticleHelper.IsPrimaryContainer(x.ContainerType))
                                               .SelectMany(c => c.Articles
-                                                                .Where(a => a.Type == ArticleType.Optionpackage))
+                                                                .Where(a => a.Type == ArticleType.AdditionalProduct))
                                               .ToArray();
 
             foreach (var parallelLineModule in parallelLineModules)
@@ -970,7 +973,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                 {
                     aimOrderNumber = article.OrderNumber;
                 }
-                else if (article.Type == ArticleType.Optionpackage)
+                else if (article.Type == ArticleType.AdditionalProduct)
                 {
                     articleOrderNumbers.Add(new OrderNumberWithQuantity(null,
                                                                        null,
@@ -1001,7 +1004,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
         public void SetProductFilterSettings(List<SelectionFilterCriteria> selectionFilterCriterias, List<RangeFilterCriteria> rangeFilterCriterias)
         {
-            var updateNeeded = _readOnlyDevice.IsUpdateNeeded4ProductFilterSettings(selectionFilterCriterias, rangeFilterCriterias, new List<PureTextFilterCriteria>());
+            var updateNeeded = FilterSerializationHelper.IsUpdateNeeded4ProductFilterSettings(_readOnlyDevice, selectionFilterCriterias, rangeFilterCriterias, new List<PureTextFilterCriteria>());
 
             if (updateNeeded)
             {
@@ -1010,7 +1013,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                     var writableDevice = graphAccessor.GetWriter(_readOnlyDevice);
                     if (writableDevice != null)
                     {
-                        writableDevice.StoreFilters(selectionFilterCriterias, rangeFilterCriterias,
+                        FilterSerializationHelper.StoreFilters(writableDevice, selectionFilterCriterias, rangeFilterCriterias,
                             new List<PureTextFilterCriteria>());
                     }
                 });
@@ -1021,12 +1024,12 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
         public ProductFilterSettings GetProductFilterSettings()
         {
-            return _readOnlyDevice.RestoreFilters();
+            return FilterSerializationHelper.RestoreFilters(_readOnlyDevice);
         }
 
         public ConverterDimSpecs GetDimensioningSpecifications()
         {
-            var convDimSpecsSerialized = SerializationHelperCommons.RestoreString(_readOnlyDevice, nameof (IConverterDimSpecsContainer.DimensioningSpecifications));
+            var convDimSpecsSerialized = SerializationHelperCommons.RestoreString(_readOnlyDevice, ConverterGraphPropertyNames.DimensioningSpecifications);
             // Missing specs give the default of (false, false).
             return  string.IsNullOrEmpty(convDimSpecsSerialized) ? new ConverterDimSpecs(false, false) : convDimSpecsSerialized.DeserializeData<ConverterDimSpecs>();
         }
@@ -1061,7 +1064,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
         public int GetNumberOfTransformerWinding()
         {
             // Defaults to 2 windings when nothing is stored.
-            return SerializationHelperCommons.RestoreInt(_readOnlyDevice, nameof(INumberOfTransformerWinding.NumberOfTransformerWinding)) ?? 2;
+            return SerializationHelperCommons.RestoreInt(_readOnlyDevice, LineModuleGraphPropertyNames.NumberOfTransformerWinding) ?? 2;
         }
 
         public void SetNumberOfTransformerWinding(int numberOfTransformerWinding)
@@ -1074,7 +1077,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
             var sizerCommand = new SizerCommand("Sizer_ID_Command_SetConverterDimSpecs", delegate(IGraph graphAccessor)
             {
                 var writableDevice = graphAccessor.GetWriter(_readOnlyDevice);
-                writableDevice.StoreInt(nameof(INumberOfTransformerWinding.NumberOfTransformerWinding), numberOfTransformerWinding);
+                writableDevice.StoreInt(LineModuleGraphPropertyNames.NumberOfTransformerWinding, numberOfTransformerWinding);
             });
 
             sizerCommand.Execute();
@@ -1082,7 +1085,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
         private void SetNumberOfParallelConnectionsInTransaction(IDevice writableLineModule, int numberOfParallelConnections, LineModuleConfig lmConfig)
         {
-            writableLineModule.StoreInt(nameof(IConverterOutputPolePhaseOptions.NumberOfParallelConnenctions), numberOfParallelConnections);
+            writableLineModule.StoreInt(LineModuleGraphPropertyNames.NumberOfParallelConnections, numberOfParallelConnections);
 
             // Example: 3 parallel connections keep 2 additional primary containers beside the main
             // one.
@@ -1093,7 +1096,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
         public int GetNumberOfParallelConnections()
         {
             // Defaults to a single, non-parallel connection when unset.
-            return SerializationHelperCommons.RestoreInt(_readOnlyDevice, nameof (IConverterOutputPolePhaseOptions.NumberOfParallelConnenctions)) ?? 1;
+            return SerializationHelperCommons.RestoreInt(_readOnlyDevice, LineModuleGraphPropertyNames.NumberOfParallelConnections) ?? 1;
         }
 
         private IEnumerable<ArticleStore> CreateAdditionalPrimaryContainersForParallelLineModule(IConfiguration configuration, LineModuleKind lineModuleType)
@@ -1166,7 +1169,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                             writableExtensibleGroup, baseTypeData, currentBaseTypeData, combiAxes));
 
                         UpdateDeviceNameInTransaction(writableDevice, baseTypeData);
-                        writableDevice.StoreEnum(nameof(ITypeOfConstructionState.TypeOfConstruction), baseTypeData.TypeOfConstruction);
+                        writableDevice.StoreEnum(LineModuleGraphPropertyNames.TypeOfConstruction, baseTypeData.TypeOfConstruction);
                         SetBaseTypeInformationInTransaction(writableDevice, baseTypeData);
 
                         if (writableExtensibleGroup != null)
@@ -1390,7 +1393,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
                                          .FirstOrDefault(x => x.Target.Id == tempSlot.SelectedAxisId)
                                          .RestoreEnum<TypeOfConstruction>("DCLinkTypeOfConstruction")
                                          .GetValueOrDefault();
-            var motorModuleName = motorModule.RestoreString(nameof(IName.Name));
+            var motorModuleName = motorModule.RestoreString(CommonGraphPropertyNames.Name);
 
             var motorModule2store = new OriginalMotorModule
             {
@@ -1563,7 +1566,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
         public ProductFilterSettings GetCombiFilterSettings()
         {
-            return _readOnlyDevice.RestoreFilters("CombiFilterSettings");
+            return FilterSerializationHelper.RestoreFilters(_readOnlyDevice, "CombiFilterSettings");
         }
 
         private static CombiAxisType[] GetCombiConnectedAxes(IEnumerable<CombiAssignmentSlot> tempSlots, IGraph graph)
@@ -1587,7 +1590,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
         private void SetCombiFilterSettingsInTransaction(IGraph graph, List<SelectionFilterCriteria> selectionFilterCriterias, List<RangeFilterCriteria> rangeFilterCriterias)
         {
-            var updateNeeded = _readOnlyDevice.IsUpdateNeeded4ProductFilterSettings(selectionFilterCriterias,
+            var updateNeeded = FilterSerializationHelper.IsUpdateNeeded4ProductFilterSettings(_readOnlyDevice, selectionFilterCriterias,
                 rangeFilterCriterias, new List<PureTextFilterCriteria>(), "CombiFilterSettings");
 
             if (!updateNeeded)
@@ -1596,7 +1599,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
             }
 
             var writableDevice = graph.GetWriter(_readOnlyDevice);
-            writableDevice?.StoreFilters(
+            if (writableDevice != null) FilterSerializationHelper.StoreFilters(writableDevice,
                 selectionFilterCriterias,
                 rangeFilterCriterias,
                 new List<PureTextFilterCriteria>(),
@@ -1614,7 +1617,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
 
             var convDimSpecsSerialized = convDimSpecs.SerializeData();
             var writableDevice = graph.GetWriter(_readOnlyDevice);
-            writableDevice?.StoreString(nameof(IConverterDimSpecsContainer.DimensioningSpecifications), convDimSpecsSerialized);
+            writableDevice?.StoreString(ConverterGraphPropertyNames.DimensioningSpecifications, convDimSpecsSerialized);
         }
     }
 }

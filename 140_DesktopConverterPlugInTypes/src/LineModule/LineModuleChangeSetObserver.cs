@@ -45,7 +45,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         ];
         HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleSpecificationTempOrientationChanged];
         HashSet<string> notifications = [];
-        notifications.UnionWith(GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(_deviceTypeId, propertyIds, changeSet.DeviceChanges));
+        notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(_deviceTypeId, propertyIds, changeSet.DeviceChanges));
         AddNotifications(changeNotifications, notifications, occurredNotificationses);
     }
 
@@ -66,7 +66,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleBaseTypeChanged, OccurredNotifications.LineModuleConfigureRequired];
 
         HashSet<string> notifications = [];
-        notifications.UnionWith(GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(_deviceTypeId, propertyIds, changeSet.DeviceChanges));
+        notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(_deviceTypeId, propertyIds, changeSet.DeviceChanges));
         AddNotifications(changeNotifications, notifications, occurredNotificationses);
     }
 
@@ -75,8 +75,8 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         HashSet<string> notifications = [];
         // Both changes to articles on the device and articles added to or removed from containers
         // under it count as article changes.
-        notifications.UnionWith(GraphChangeSetHelper.GraphChangeSetHelper.WereArticlesChangedAtDevice(_deviceTypeId, changeSet.ArticleChanges));
-        notifications.UnionWith(GraphChangeSetHelper.GraphChangeSetHelper.WereArticlesCreatedOrRemovedInContainerUnderDevice(_deviceTypeId, changeSet));
+        notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.WereArticlesChangedAtDevice(_deviceTypeId, changeSet.ArticleChanges));
+        notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.WereArticlesCreatedOrRemovedInContainerUnderDevice(_deviceTypeId, changeSet));
 
         HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleArticleAdded, OccurredNotifications.LineModuleConfigureRequired];
         AddNotifications(changeNotifications, notifications, occurredNotificationses);
@@ -140,7 +140,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         // required.
         HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleCombiFilterSettingsChanged];
         HashSet<string> notifications = [];
-        notifications.UnionWith(GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(deviceTypeId, propertyIds, changeSet.DeviceChanges));
+        notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(deviceTypeId, propertyIds, changeSet.DeviceChanges));
         AddNotifications(changeNotifications, notifications, occurredNotificationses);
     }
 }

@@ -97,7 +97,7 @@ internal sealed class LineModuleConfig : ArticleConfig
     {
         var store = GetPrimaryStore();
         // Returns null when there is no "LineModule" store or it holds no article of type Primary.
-        return store?.Articles.FirstOrDefault(x => x.Type == ArticleType.Primary)?.OrderNumber;
+        return store?.Articles.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct)?.OrderNumber;
     }
 
     public string? GetAimOrderNumber()

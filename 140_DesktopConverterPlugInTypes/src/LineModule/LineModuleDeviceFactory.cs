@@ -71,7 +71,7 @@ public class LineModuleDeviceFactory : BasePluginDeviceFactory
             selectionCri.Add(new SelectionFilterCriteria("ID_ProductSeries", new List<string>() { _productFilter }));
         }
 
-        device.StoreFilters(selectionCri, rangeCri, pureTextCri, "CombiFilterSettings");
+        FilterSerializationHelper.StoreFilters(device, selectionCri, rangeCri, pureTextCri, "CombiFilterSettings");
     }
 
     public override IDevice CreateDevice(IGroup? project, string name)

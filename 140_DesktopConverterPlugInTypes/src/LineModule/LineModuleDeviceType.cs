@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Desktop.Common.Infrastructure.Globalization;
 using Cyravex.Plugin;
-using LineModule.Desktop.PlugIn.Infrastructure.ElectricalData;
 using Shared.Base.GuidPool;
 using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Shared.Common.Infrastructure.Globalization;

@@ -66,7 +66,7 @@ public sealed class LineModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IRe
         {
             // A store without an article of type Article yields no endpoint, so the output can be
             // shorter than the list of stores.
-            var article = store?.Articles.FirstOrDefault(x => x.Type == ArticleType.Article);
+            var article = store?.Articles.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct);
             if (article != null)
             {
                 var projectPath = ProjectPathHelper.GetProjectPath(lineModule.GetGroup(), lineModule.GetName());

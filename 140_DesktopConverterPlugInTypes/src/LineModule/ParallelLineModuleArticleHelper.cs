@@ -43,7 +43,7 @@ public static class ParallelLineModuleArticleHelper
         // the VSM10 article.
         if (containerType == "AdditionalPrimaryContainer")
         {
-            article = store.Articles.FirstOrDefault(x => x.Type == ArticleType.Article);
+            article = store.Articles.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct);
         }
         else
         {
@@ -80,7 +80,7 @@ public static class ParallelLineModuleArticleHelper
             // Without order numbers, the containers are created with no article.
             if (config?.OrderNumbers != null)
             {
-                store.Articles.Add(new ArticleWithProperties(config.OrderNumbers.PrimaryOrderNumber, ArticleType.Article));
+                store.Articles.Add(new ArticleWithProperties(config.OrderNumbers.PrimaryOrderNumber, ArticleType.PrimaryProduct));
             }
 
             additionalPrimaryContainerStores.Add(store);

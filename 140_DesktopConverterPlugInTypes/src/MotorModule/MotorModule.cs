@@ -8,7 +8,6 @@ using Desktop.Common.PlugIn.Types;
 using Desktop.Common.PlugIn.Types.Article;
 using Desktop.Common.PlugIn.Types.Extensions;
 using Desktop.Converter.PlugIn.Types.Common;
-using Desktop.Converter.PlugIn.Types.MotorModule.Nodes;
 using Cyravex.Plugin;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -35,7 +34,6 @@ using Shared.Converter.Infrastructure.Interfaces.ProjectNavigation;
 using Shared.Converter.Infrastructure.Interfaces.Persistence;
 using Shared.Converter.Infrastructure.Interfaces.Persistence.DataModels;
 using Shared.Converter.Infrastructure.Persistence;
-using Shared.Converter.Infrastructure.Persistence.DataModels;
 using Shared.Plugin.GraphChanges;
 using Shared.Plugin.Mediator;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -45,7 +43,7 @@ using Shared.Common.PlugIn;
 using Shared.Common.PlugIn.Article;
 using Shared.Common.PlugIn.Persistence;
 using Shared.Common.PlugIn.SerializationHelper;
-using Desktop.Common.PlugIn.Types.Common;
+using ISizerNameService = Desktop.Common.PlugIn.Types.ISizerNameService;
 
 namespace Desktop.Converter.PlugIn.Types.MotorModule;
 
@@ -270,7 +268,7 @@ public class MotorModule : IMotorModule
         {
             dataToBeStored.Add(PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_ConfigEngineState, (int)validationResult.ConfigurationEngineResult.State));
             dataToBeStored.Add(PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_ConfigEngineMessage, validationResult.ConfigurationEngineResult.Message));
-            dataToBeStored.Add(PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_ConfigEngineConsequences, validationResult.ConfigurationEngineResult.PrimaryConsequenceDictionary.SerializeConfigEngineConsequences()));
+            dataToBeStored.Add(PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_ConfigEngineConsequences, ConfigDataSerializationHelper.SerializeConfigEngineConsequences(validationResult.ConfigurationEngineResult.PrimaryConsequenceDictionary)));
         }
         else
         {
@@ -421,7 +419,7 @@ public class MotorModule : IMotorModule
     public void SetSelectedBaseTypeAndOptions(MotorModuleBaseTypeData baseTypeData, IConfiguration configuration, bool isReassigned)
     {
         var isDoubleMotorModule = baseTypeData.IsDoubleMotorModule;
-        var motorModuleType = isDoubleMotorModule ? MotorModuleType.DoubleMotorModule : MotorModuleType.SingleMotorModule;
+        var motorModuleType = isDoubleMotorModule ? MotorModuleType.Double : MotorModuleType.Single;
         IList<ArticleStore> articleStore;
         if (isDoubleMotorModule)
         {
@@ -540,7 +538,7 @@ public class MotorModule : IMotorModule
 
         var device = graph.GetDevice(lineModuleId);
         if (device != null) 
-            graph.GetWriter(device).ClearProductSeriesFilter();
+            FilterSerializationHelper.ClearProductSeriesFilter(graph.GetWriter(device));
     }
 
     /// <summary>
@@ -562,7 +560,7 @@ public class MotorModule : IMotorModule
     /// </summary>
     public void SetSelectedBaseTypeAndOptionsWithoutPrimaryArticle(MotorModuleBaseTypeData baseTypeData, IConfiguration configuration, bool isReassigned)
     {
-        IList<ArticleStore> articleStore = CreateSeparatedArticleConfig(configuration, false, MotorModuleType.DoubleMotorModule);
+        IList<ArticleStore> articleStore = CreateSeparatedArticleConfig(configuration, false, MotorModuleType.Double);
 
         var articlesStore = new ArticleConfig("MotorModule");
         articlesStore.Restore(_readOnlyDevice);
@@ -636,7 +634,7 @@ public class MotorModule : IMotorModule
         if (savePrimary && config?.OrderNumbers is not null)
         {
             articleStore.Articles.Add(new ArticleWithProperties(config.OrderNumbers.PrimaryOrderNumber,
-                ArticleType.StraightOrderNumber));
+                ArticleType.PrimaryProduct));
         }
 
         articleStoreList.Add(articleStore);
@@ -651,7 +649,7 @@ public class MotorModule : IMotorModule
                 for (var i = 0; i < additionalOrderNumber.Quantity; i++)
                 {
                     var additionalArticle = new ArticleWithProperties(additionalOrderNumber.OrderNumber,
-                        ArticleType.AdditionalOrderNumber);
+                        ArticleType.AdditionalProduct);
                     additionalArticle.Properties.Manufacturer = additionalOrderNumber.Manufacturer;
                     articleStoreAdditional.Articles.Add(additionalArticle);
                 }
@@ -688,7 +686,7 @@ public class MotorModule : IMotorModule
 
         // Assumes a primary article exists whenever the container has any articles. If none does,
         // the next line throws.
-        var itemCurrentDevice = articleConfigCurrentDevice.GetArticles().FirstOrDefault(x => x.Type == ArticleType.StraightOrderNumber);
+        var itemCurrentDevice = articleConfigCurrentDevice.GetArticles().FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct);
         var orderNumberCurrentDevice = itemCurrentDevice!.OrderNumber;
 
         var mmTargetArticleConfigCurrentDevice = new ArticleConfig("MotorModule");
@@ -733,7 +731,7 @@ public class MotorModule : IMotorModule
     public void SaveConfiguration(IConfiguration configuration)
     {
         IList<ArticleStore> articleStore;
-        if (MotorModuleType == MotorModuleType.SingleMotorModule)
+        if (MotorModuleType == MotorModuleType.Single)
         {
             articleStore = ArticleSerializationHelper.CreateArticleConfig(configuration, "MotorModule",
                 MotorModuleType);
@@ -782,9 +780,9 @@ public class MotorModule : IMotorModule
 
         foreach (var articleWithQuantity in articlesStore.GetArticles())
         {
-            if (articleWithQuantity.Type == ArticleType.StraightOrderNumber)
+            if (articleWithQuantity.Type == ArticleType.PrimaryProduct)
                 primaryOrderNumber = articleWithQuantity.OrderNumber;
-            else if (articleWithQuantity.Type == ArticleType.AdditionalOrderNumber)
+            else if (articleWithQuantity.Type == ArticleType.AdditionalProduct)
                 additionalOrderNumbers.Add(new OrderNumberWithQuantity(null, null, articleWithQuantity.OrderNumber, articleWithQuantity.Quantity));
         }
 
@@ -815,7 +813,7 @@ public class MotorModule : IMotorModule
         
         if (!_storage.TryGetValue(_readOnlyDevice, PersistencyId_ConfigEngineConsequences, out string? consequencesSerialized)) return false;
 
-        configConsequences = (Dictionary<string, object>)consequencesSerialized.DeserializeConfigEngineConsequences();
+        configConsequences = (Dictionary<string, object>)ConfigDataSerializationHelper.DeserializeConfigEngineConsequences(consequencesSerialized);
         return true;
     }
 
@@ -824,7 +822,7 @@ public class MotorModule : IMotorModule
         var articleConfig = new ArticleConfig("MotorModule");
         articleConfig.Restore(_readOnlyDevice);
 
-        return articleConfig.GetArticles().Any(x => x.Type == ArticleType.StraightOrderNumber);
+        return articleConfig.GetArticles().Any(x => x.Type == ArticleType.PrimaryProduct);
     }
 
     private string? GetConnectedDMMOrderNumber()
@@ -881,11 +879,11 @@ public class MotorModule : IMotorModule
 
         // All articles are deleted before the new ones are stored. If nothing is stored
         // afterwards, the device ends with no articles.
-        writableDevice.DeleteArticles();
+        ArticleSerializationHelper.DeleteArticles(writableDevice);
 
         // Single modules and masters take the full merged order numbers. A secondary twin half
         // takes only the new secondary numbers.
-        if (MotorModuleType == MotorModuleType.SingleMotorModule || isMaster)
+        if (MotorModuleType == MotorModuleType.Single || isMaster)
         {
             updatedDeviceArticles.MergedNewOrderNumbers.ForEach(article =>
             {
@@ -902,8 +900,8 @@ public class MotorModule : IMotorModule
     private void StoreUpdatedArticlesInTransaction(IDevice writableDevice, IEnumerable<ArticleWithQuantity> articles)
     {
         // The write is skipped when the stored articles already match.
-        if (_readOnlyDevice.CheckIfUpdateNeeded4Articles(articles))
-            writableDevice.StoreArticlesInArticleContainer("MotorModule", articles);
+        if (ArticleSerializationHelper.CheckIfUpdateNeeded4Articles(_readOnlyDevice, articles))
+            ArticleSerializationHelper.StoreArticlesInArticleContainer(writableDevice, "MotorModule", articles);
     }
 
     public void UpdateDeviceNameInTransaction(IDevice device, bool? isDoubleMotorModule, string? seriesNameShort, double? ratedCurrent, double? maxCurrent)
@@ -1039,7 +1037,7 @@ public class MotorModule : IMotorModule
     public void SetProductFilterSettings(List<SelectionFilterCriteria> selectionFilterCriterias, List<RangeFilterCriteria> rangeFilterCriterias)
     {
         // The command runs only when the filters differ from the stored ones.
-        if (_readOnlyDevice.IsUpdateNeeded4ProductFilterSettings(selectionFilterCriterias, rangeFilterCriterias, []))
+        if (FilterSerializationHelper.IsUpdateNeeded4ProductFilterSettings(_readOnlyDevice, selectionFilterCriterias, rangeFilterCriterias, []))
         {
             var command = new SizerCommand("ID_ChangedProductFilter", StoreProductFilterSetting);
             command.Execute();
@@ -1047,7 +1045,7 @@ public class MotorModule : IMotorModule
             void StoreProductFilterSetting(IGraph graphAccessor)
             {
                 var device = graphAccessor.GetWriter(_readOnlyDevice);
-                device?.StoreFilters(selectionFilterCriterias, rangeFilterCriterias, []);
+                if (device != null) FilterSerializationHelper.StoreFilters(device, selectionFilterCriterias, rangeFilterCriterias, []);
             }
         }
     }
@@ -1072,7 +1070,7 @@ public class MotorModule : IMotorModule
 
     public ProductFilterSettings GetProductFilterSettings()
     {
-        return _readOnlyDevice.RestoreFilters();
+        return FilterSerializationHelper.RestoreFilters(_readOnlyDevice);
     }
 
     public ConverterDimSpecs GetDimensioningSpecifications()

@@ -59,6 +59,6 @@ internal sealed class MotorModule24VAdapter
         return _device.GetContainers()
             .Single(x => x.ContainerType == "MotorModule")
             .GetArticles()
-            .Where(x => x.GetArticleType() == ArticleType.IsArticle);
+            .Where(x => x.GetArticleType() == ArticleType.PrimaryProduct);
     }
 }

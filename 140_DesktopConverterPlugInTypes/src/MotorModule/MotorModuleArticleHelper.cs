@@ -63,17 +63,17 @@ public static class MotorModuleArticleHelper
         motorModuleStore.Properties.SubType = new SerializableEnumBase(motorModuleType);
         result.Add(motorModuleStore);
 
-        var masterArticle = new ArticleWithProperties(orderNumber, ArticleType.IsArticle);
+        var masterArticle = new ArticleWithProperties(orderNumber, ArticleType.PrimaryProduct);
         motorModuleStore.Articles.Add(masterArticle);
 
         var additionalConfigStore = new ArticleStore("AdditionalConfiguration");
 
-        // Each additional article is copied as NoArticle with only its order number and
+        // Each additional article is copied as AdditionalProduct with only its order number and
         // manufacturer; other properties are dropped, and an empty source store yields an empty
         // second store.
         foreach (var additionalArticle in additionalArticleStore.Articles)
         {
-            var newAdditionalArticle = new ArticleWithProperties(additionalArticle.OrderNumber, ArticleType.NoArticle);
+            var newAdditionalArticle = new ArticleWithProperties(additionalArticle.OrderNumber, ArticleType.AdditionalProduct);
             newAdditionalArticle.Properties.Manufacturer = additionalArticle.Properties.Manufacturer;
             additionalConfigStore.Articles.Add(newAdditionalArticle);
         }

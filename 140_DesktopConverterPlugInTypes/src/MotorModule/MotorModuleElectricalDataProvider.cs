@@ -42,7 +42,7 @@ public sealed class MotorModuleElectricalDataProvider : IElectricalDataProvider
 
         var result =
             _consumptionService.RequestSync(new GetMotorModule24VConsumptionInput(article.Mlfb,
-                ControlUnitGeneration.Generation2));
+                ControlUnitGeneration.Gen2));
 
         // The service value is taken as amperes without any conversion.
         var valueWithUnit = ValueWithUnit.Create(result.Consumption.Value, Unit.Ampere);

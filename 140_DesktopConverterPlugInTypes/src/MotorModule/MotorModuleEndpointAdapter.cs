@@ -56,7 +56,7 @@ public sealed class MotorModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IR
             return null;
         }
 
-        var moduleArticle = store.Articles.FirstOrDefault(x => x.Type == ArticleType.MotorModule);
+        var moduleArticle = store.Articles.FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct);
         if (moduleArticle is null)
         {
             return null;

@@ -92,7 +92,7 @@ public class LineModuleProductMigrator : IProductMigrator
 
         return (new List<MigratedProduct>
             {
-                new(orderNumbers.PrimaryOrderNumber.AddHyphens(), fullMlfb.AddHyphens())
+                new(ArticleWithQuantity.AddHyphens(orderNumbers.PrimaryOrderNumber), ArticleWithQuantity.AddHyphens(fullMlfb))
             },
             Enumerable.Empty<string>(),
             new[] { migratedProduct.MigrationMessage });

@@ -56,10 +56,10 @@ namespace Desktop.Converter.UI.Backend.MotorModule
                 return ([], [errorIdOrderNumberNotValid], []);
             }
 
-            // The successor must also exist as a Generation1 converter; otherwise the same error
+            // The successor must also exist as a Gen2 converter; otherwise the same error
             // id is returned.
             MotorModuleProductData? mmProductData = DbAdapterForMotorModules.GetConverter(
-                successorProduct.SuccessorOrderNumber, ControlUnitGeneration.Generation1);
+                successorProduct.SuccessorOrderNumber, ControlUnitGeneration.Gen2);
             if (mmProductData is null)
             {
                 return ([], [errorIdOrderNumberNotValid], []);

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Desktop.Common.UI.Controls;
-using Desktop.DCLink.UI.Backend.ViewModels;
 
 namespace Desktop.DCLink.UI.Frontend.Controls;
 

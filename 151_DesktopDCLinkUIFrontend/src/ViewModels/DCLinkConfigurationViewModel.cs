@@ -1,9 +1,9 @@
+using Desktop.DCLink.UI.Backend.DCLinkPower;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Frontend;
 namespace Desktop.DCLink.UI.Frontend.ViewModels
 {
-    using Backend.DCLinkPower;
-    using Common.Infrastructure.Commons.Observer;
-    using Common.Infrastructure.Globalization;
-    using Common.UI.Frontend;
     using Microsoft.Practices.Prism.Mvvm;
     using Shared.Project.Infrastructure.Adapter.Interfaces;
     using Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower;

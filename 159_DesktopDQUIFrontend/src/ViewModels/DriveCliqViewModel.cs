@@ -14,6 +14,7 @@ using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.ApplicationServices.General.SS_GetImageId;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.PlugIn.Factories;
+using ProgramModuleFactories = Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqAccessory;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqAccessoryOptions;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqCableByConfig;

@@ -46,9 +46,9 @@ public sealed class EndpointViewModelFactory
             {
                 { EndpointDeviceType.LineModule, LineModuleCreator },
                 { EndpointDeviceType.MotorModule, MotorModuleCreator },
-                { EndpointDeviceType.FreqConvWithCua, FreqConvWithCuaCreator },
-                { EndpointDeviceType.FreqConvWithCu, FreqConvWithCuCreator },
-                { EndpointDeviceType.FreqConvWithCim, FreqConvWithCimCreator },
+                { EndpointDeviceType.FrequencyConverterWithCua, FreqConvWithCuaCreator },
+                { EndpointDeviceType.FrequencyConverterWithCu, FreqConvWithCuCreator },
+                { EndpointDeviceType.FrequencyConverterWithCim, FreqConvWithCimCreator },
             };
     }
 
@@ -93,8 +93,8 @@ public sealed class EndpointViewModelFactory
         // A single-axis control unit makes a simple topology, in which terminal modules and VSMs
         // stay top level instead of being nested.
         var topologyType = master.EndpointDevice.IsSingleAxisControlUnit()
-                               ? TopologyType.Simple
-                               : TopologyType.Full;
+                               ? TopologyType.SingleAxis
+                               : TopologyType.MultiAxis;
 
         foreach(var endpoint in endpoints)
         {
@@ -173,27 +173,25 @@ public sealed class EndpointViewModelFactory
         // non-master control units, get None and are not shown.
         var visualization = endpoint.EndpointDevice.GetDeviceType() switch
                             {
-                                EndpointDeviceType.Control when endpoint.Id == masterId
+                                EndpointDeviceType.ControlUnit when endpoint.Id == masterId
                                     => Visualization.TopLevel,
                                 EndpointDeviceType.TerminalModule when endpoint.GroupingInfo == null
                                     => Visualization.TopLevel,
-                                EndpointDeviceType.TerminalModule when topologyType == TopologyType.Simple
+                                EndpointDeviceType.TerminalModule when topologyType == TopologyType.SingleAxis
                                     => Visualization.TopLevel,
                                 EndpointDeviceType.TerminalModule
                                     => Visualization.Nested,
-                                EndpointDeviceType.MotorEncoder
+                                EndpointDeviceType.SensorModule
                                     => Visualization.Nested,
-                                EndpointDeviceType.DirectMeasuringSystem
-                                    => Visualization.Nested,
-                                EndpointDeviceType.ActiveLineModuleGroup
+                                EndpointDeviceType.Aim
                                     => Visualization.Nested,
                                 EndpointDeviceType.Vsm when endpoint.GroupingInfo == null
                                     => Visualization.TopLevel,
-                                EndpointDeviceType.Vsm when topologyType == TopologyType.Simple 
+                                EndpointDeviceType.Vsm when topologyType == TopologyType.SingleAxis 
                                     => Visualization.TopLevel,
                                 EndpointDeviceType.Vsm
                                     => Visualization.Nested,
-                                EndpointDeviceType.Sensor
+                                EndpointDeviceType.ExternalEncoder
                                     => Visualization.TopLevel,
                                 _ => Visualization.None,
                             };
@@ -212,20 +210,19 @@ public sealed class EndpointViewModelFactory
 
         foreach(var viewModel in nestedViewModels)
         {
-            // A direct measuring system of Integrated encoder type fills the axis' motor encoder
-            // slot; other DMS encoder types are added to the axis' measuring system list. A DMS
-            // matching neither yields no action and stays unlinked.
-            var action = viewModel.Device.GetDeviceType() switch
+            // A sensor module of motor-encoder type fills the axis' motor encoder slot; DMS encoder
+            // types are added to the axis' measuring system list. A sensor module matching neither
+            // yields no action and stays unlinked.
+            Action<EndpointViewModel, IEnumerable<EndpointViewModel>> action = viewModel.Device.GetDeviceType() switch
                          {
                              EndpointDeviceType.TerminalModule => LinkTerminalModule,
-                             EndpointDeviceType.MotorEncoder   => LinkMotorEncoder,
-                             EndpointDeviceType.DirectMeasuringSystem
-                                 when viewModel.EncoderType == DriveCliqEncoderType.Integrated
+                             EndpointDeviceType.SensorModule
+                                 when viewModel.EncoderType == DriveCliqEncoderType.MotorEncoder
                                  => LinkMotorEncoder,
-                             EndpointDeviceType.DirectMeasuringSystem
+                             EndpointDeviceType.SensorModule
                                  when viewModel.EncoderType.IsDms()
                                  => LinkDms,
-                             EndpointDeviceType.ActiveLineModuleGroup => LinkDms,
+                             EndpointDeviceType.Aim => LinkDms,
                              EndpointDeviceType.Vsm                   => LinkVsm,
                              _                                        => null,
                          };

@@ -9,7 +9,7 @@ using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.DriveCliq.Dto;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.DomainServices.Commons.Extensions;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.DQ.DomainModel;
@@ -219,7 +219,7 @@ namespace Desktop.DQ.UI.Frontend.Commons.ViewModels
             _topologyController = topologyController;
             _globalization = globalization;
             // Speed is also taken once, from the first article that is a DriveCliq cable. With no
-            // such article it is Speed.Unknown.
+            // such article it is Speed.None.
             Speed = GetConnectionSpeed(connection);
 
             Index = index;
@@ -246,7 +246,7 @@ namespace Desktop.DQ.UI.Frontend.Commons.ViewModels
             DriveCliqConnectionArticle? cable = connection.Articles
                 .FirstOrDefault(article => article.Type.IsDriveCliqCable());
 
-            return cable?.CableSpeed ?? Speed.Unknown;
+            return cable?.CableSpeed ?? Speed.None;
         }
 
         private void OnSetRecommendedLength(string connectionId)
@@ -413,14 +413,12 @@ namespace Desktop.DQ.UI.Frontend.Commons.ViewModels
             // leaves just "> Motor" after the concatenation.
             switch (_endpoint.EndpointDevice.GetDeviceType())
             {
-                case EndpointDeviceType.PowerUnit:
-                case EndpointDeviceType.Drive:
-                case EndpointDeviceType.CliqDrive:
+                case EndpointDeviceType.MotorModule:
+                case EndpointDeviceType.FrequencyConverterWithCu:
+                case EndpointDeviceType.FrequencyConverterWithCua:
                 case EndpointDeviceType.Motor:
-                case EndpointDeviceType.GearBox:
-                case EndpointDeviceType.Gantry:
-                case EndpointDeviceType.MeasuringSystem:
-                case EndpointDeviceType.DqEncoder:
+                case EndpointDeviceType.SensorModule:
+                case EndpointDeviceType.ExternalEncoder:
                     return _endpoint.ParentName + " > " + _endpoint.EndpointName;
                 default:
                     return _endpoint.EndpointName;
@@ -572,22 +570,22 @@ namespace Desktop.DQ.UI.Frontend.Commons.ViewModels
         /// <summary>
         /// Gets the spindle axis. Returns null if it's not found in the collection of internal axes.
         /// </summary>
-        public AxisViewModel? Spindle => InternalAxes.GetValueOrDefault(CombiSlotType.Sl1);
+        public AxisViewModel? Spindle => InternalAxes.GetValueOrDefault(CombiSlotType.Spindle);
 
         /// <summary>
         /// Gets the feed1 axis. Returns null if it's not found in the collection of internal axes.
         /// </summary>
-        public AxisViewModel? Feed1 => InternalAxes.GetValueOrDefault(CombiSlotType.Sl2);
+        public AxisViewModel? Feed1 => InternalAxes.GetValueOrDefault(CombiSlotType.Feed1);
 
         /// <summary>
         /// Gets the feed2 axis. Returns null if it's not found in the collection of internal axes.
         /// </summary>
-        public AxisViewModel? Feed2 => InternalAxes.GetValueOrDefault(CombiSlotType.Sl3);
+        public AxisViewModel? Feed2 => InternalAxes.GetValueOrDefault(CombiSlotType.Feed2);
 
         /// <summary>
         /// Gets the feed3 axis. Returns null if it's not found in the collection of internal axes.
         /// </summary>
-        public AxisViewModel? Feed3 => InternalAxes.GetValueOrDefault(CombiSlotType.Sl4);
+        public AxisViewModel? Feed3 => InternalAxes.GetValueOrDefault(CombiSlotType.Feed3);
 
         /// <summary>
         /// Returns if the third feed axis is supported.
@@ -770,7 +768,7 @@ namespace Desktop.DQ.UI.Frontend.Commons.ViewModels
         {
             // A reserved port on a CUI device shows the reservation text even when something is
             // connected. It takes priority over the connected-to tooltip.
-            if (endpointDevice == EndpointDevice.Cui && IsReserved)
+            if (endpointDevice == EndpointDevice.Integrated && IsReserved)
             {
                 return Globalization.GetTranslatedText(
                     "ID_DriveCliq_Port_ReservedForCui_Tooltip", 

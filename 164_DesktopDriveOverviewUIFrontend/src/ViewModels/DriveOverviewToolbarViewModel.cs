@@ -210,7 +210,7 @@ namespace Desktop.DriveOverview.UI.Frontend.ViewModels
                 OkCommand = SelectFilterOkCommand,
                 CancelCommand = SelectFilterCancelCommand,
                 NoCommand = SelectFilterCancelCommand,
-                Buttons = SizerPopupFooterButtons.CancelAndOk,
+                Buttons = SizerPopupFooterButtons.OkCancel,
                 Size = SizerPopUpSize.Default,
                 HeaderButtons = SizerPopupHeaderButtons.Close,
                 CloseCommand = SelectFilterCancelCommand,
@@ -225,7 +225,7 @@ namespace Desktop.DriveOverview.UI.Frontend.ViewModels
             if (_toolbarController?.SelectedGroupId == null)
                 return;
 
-            _statisticService.Record(StatisticEventId.LogDriveOverviewAxisAdded);
+            _statisticService.Record(StatisticEventId.AxisCreatedViaDriveOverview);
             _toolbarController.CreateAxisInGroupWithId(_toolbarController.SelectedGroupId);
         }
 
@@ -251,7 +251,7 @@ namespace Desktop.DriveOverview.UI.Frontend.ViewModels
         {
             if (obj is string path)
             {
-                _navigationService.Navigate(path, _moduleNameResolver.ResolveFullName(Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.ConverterOverview));
+                _navigationService.Navigate(path, _moduleNameResolver.ResolveFullName(Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.DcLinkProperties));
             }
         }
         #endregion

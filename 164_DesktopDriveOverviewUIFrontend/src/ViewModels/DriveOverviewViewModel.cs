@@ -17,6 +17,7 @@ using Microsoft.Practices.Prism.Commands;
 using Shared.Common.Infrastructure.ProjectExport.Interfaces;
 using Shared.Multiaxis.Adapter.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 
 namespace Desktop.DriveOverview.UI.Frontend.ViewModels;
 
@@ -112,16 +113,16 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
     public DriveOverviewViewModel(IProject project, ISizerNavigationService navigationService, ISizerPluginPopUpService popupService,
         ISizerModuleNameResolver moduleNameResolver, ISizerDesktopGlobalization globalization, IStatisticService statisticService, ISizerNavigator sizerNavigator,
         IChangeObserver? changeObserver, IDriveOverviewController controller, IProjectExporterFactory projectExporterFactory)
-        : base(navigator: sizerNavigator, module: SizerModule.DriveOverview)
+        : base(adapter: null, sizerNavigator: sizerNavigator, currentModuleId: SizerModule.DriveOverview)
     {
         ModuleNameResolver = moduleNameResolver;
         AxisList = new();
         _project = project;
         _statisticService = statisticService;
         // Module names are resolved once here and reused by the navigation handlers below.
-        _PortfolioSelectionModule = moduleNameResolver.ResolveFullName(SizerModule.PortfolioSelection);
-        _ConverterConfigurationModule = moduleNameResolver.ResolveFullName(SizerModule.ConverterConfiguration);
-        _DriveSystemConfigurationModule = moduleNameResolver.ResolveFullName(SizerModule.DriveSystemConfiguration);
+        _PortfolioSelectionModule = moduleNameResolver.ResolveFullName(SizerModule.AxisPortfolioSelection);
+        _ConverterConfigurationModule = moduleNameResolver.ResolveFullName(SizerModule.ConverterConfigure);
+        _DriveSystemConfigurationModule = moduleNameResolver.ResolveFullName(SizerModule.DriveSystemConfigure);
         _changeObserver = changeObserver;
 
         VmCreateMechanicsCommand = new DelegateCommand<object>(OnCreateMechanics);
@@ -229,7 +230,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
     {
         if (param is DeviceModel model && !string.IsNullOrEmpty(model.DeviceId))
         {
-            var fullAxisModuleName = ModuleNameResolver.ResolveFullAxisModuleName(model.DeviceId,SizerAxisModule.MotorConfiguration);
+            var fullAxisModuleName = ModuleNameResolver.ResolveFullAxisModuleName(model.DeviceId,SizerAxisModule.AbstractConfigure);
             _navigation.Navigate(model.DeviceId, fullAxisModuleName);
         }
     }
@@ -244,7 +245,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
 
     private void OnCreateMechanics(object param)
     {
-        _statisticService.Record(StatisticEventId.AddObject, new Dictionary<string, string> { { "Object Type", "Load" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "Load" } });
 
         var axisId = param as string;
         // When the axis belongs to a load distribution group, the load is created on the group's
@@ -258,7 +259,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
         // Creation is synchronous from this method's point of view: the lookup right after expects
         // AxisList to already hold the new mechanics, which happens only if the controller raised
         // Results during the call. Otherwise nothing is found and no navigation takes place.
-        _driveOverviewController.CreateMechanicsInAxis(axisId!, MechanicsState.Load);
+        _driveOverviewController.CreateMechanicsInAxis(axisId!, MechanicsState.LoadCycle);
         if (AxisList?.FirstOrDefault(x => x.AxisId == axisId)?.Mechanics is not { } mechanicsModel)
         {
             return;
@@ -286,7 +287,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
 
     private void OnCreateMechanicsOnly(object param)
     {
-        _statisticService.Record(StatisticEventId.AddObject, new Dictionary<string, string> { { "Object Type", "Mechanics" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "Mechanics" } });
         var axisId = param as string;
         _driveOverviewController.CreateMechanicsInAxis(axisId!, MechanicsState.MechanicsOnly);
         var model = AxisList?.FirstOrDefault(x => x.AxisId == axisId)?.Mechanics?.Mechanics;
@@ -302,9 +303,9 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
 
     private void OnCreateMotionOnly(object param)
     {
-        _statisticService.Record(StatisticEventId.AddObject, new Dictionary<string, string> { { "Object Type", "Motion Profile" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "Motion Profile" } });
         var axisId = param as string;
-        _driveOverviewController.CreateMechanicsInAxis(axisId!, MechanicsState.MotionOnly);
+        _driveOverviewController.CreateMechanicsInAxis(axisId!, MechanicsState.MotionProfileOnly);
         var model = AxisList?.FirstOrDefault(x => x.AxisId == axisId)?.Mechanics?.MotionProfile;
         Navigate(model);
     }
@@ -318,7 +319,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
 
     private void OnCreateMotor(object param)
     {
-        _statisticService.Record(StatisticEventId.AddObject, new Dictionary<string, string> { { "Object Type", "Motor" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "Motor" } });
         var axisId = param as string;
         _driveOverviewController.CreateMotorInAxis(axisId!);
         var model = AxisList?.FirstOrDefault(x => x.AxisId == axisId)?.Drive.Motor;
@@ -342,13 +343,13 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
         }
         // Deletion is allowed only in the motor-only states listed here. An axis id that matches
         // no axis in AxisList leaves the command disabled.
-        return axisModel.Drive.AxisMotorState is MotorState.MotorOnly_AkkonMotor or MotorState.MotorOnlyNoTechBoard or
-            MotorState.MotorOnly_Standard;
+        return axisModel.Drive.AxisMotorState is MotorState.Motor or MotorState.MotorWithAdapter or
+            MotorState.MotorWithTransmission;
     }
 
     private void OnCreateDriveSystem(object param)
     {
-        _statisticService.Record(StatisticEventId.AddDriveSystem, new Dictionary<string, string> { { "Object Type", "DriveSystem" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "DriveSystem" } });
         var axisId = param as string;
         // Navigation happens only when the controller returns a drive system with a non-null id.
         // Otherwise the statistic is still recorded but the view does not change.
@@ -379,14 +380,13 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
         // Only these drive system states allow deletion; motor-only states are handled by
         // OnCanDeleteMotor instead, so the two delete commands are never enabled by the same
         // state.
-        return axisModel.Drive.AxisMotorState is MotorState.DriveSystemOnly_Line_Akkon 
-            or MotorState.DriveSystemOnly_Line_Converter 
-            or MotorState.DriveSystem_MoMo;
+        return axisModel.Drive.AxisMotorState is MotorState.DriveSystemMotorMounted
+            or MotorState.DriveSystemWallMounted;
     }
 
     private void OnCreateConverter(object param)
     {
-        _statisticService.Record(StatisticEventId.AddObject, new Dictionary<string, string> { { "Object Type", "Frequency Converter" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "Frequency Converter" } });
         var axisId = param as string;
 
         // Converter and motor module creation both call the same controller method, so which one
@@ -399,7 +399,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
 
     private void OnCreateMoMo(object param)
     {
-        _statisticService.Record(StatisticEventId.AddObject, new Dictionary<string, string> { { "Object Type", "Motor module" } });
+        _statisticService.Record(StatisticEventId.ObjectCreationViaDriveOverview, new Dictionary<string, string> { { "Object Type", "Motor module" } });
         var axisId = param as string;
 
         _driveOverviewController.CreateFrequencyConverterOrMoMoInAxis(axisId!);
@@ -441,8 +441,8 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
         }
         // Converter and motor module deletion share this check. A DC link state also enables it,
         // though the DC link itself is deleted through its own command by id.
-        return (axisModel.FreqConvOrMoMoStatus is FreqConvOrMoMoState.FreqConverter or FreqConvOrMoMoState.MoMo) || 
-               (axisModel.FreqConvOrMoMoStatus is FreqConvOrMoMoState.DcLink);
+        return (axisModel.FreqConvOrMoMoStatus is FreqConvOrMoMoState.HasFreqConv or FreqConvOrMoMoState.HasMoMo) || 
+               (axisModel.FreqConvOrMoMoStatus is FreqConvOrMoMoState.CombiInternalMoMo);
     }
 
     private void OnDeleteAxis(object param)
@@ -504,7 +504,7 @@ public class DriveOverviewViewModel : NavigatableViewModelBase
         // Duplication needs two things: the source axis has the Single drive type, and the
         // toolbar's selected group is not one of the project's multi-axes. An unknown axis id
         // gives false for the first check.
-        var axisOfGroups = _project.GetAxis(axisId)?.GetPortfolioSettings().GetAxisDriveType() == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.Single;
+        var axisOfGroups = _project.GetAxis(axisId)?.GetPortfolioSettings().GetAxisDriveType() == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.SingleAxis;
         var targetGroupId = Toolbar?.SelectedGroup?.GroupId;
         // With no group selected, the target id is null and no multi-axis id matches it, so this
         // check passes.

@@ -1,36 +1,27 @@
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.Mechanics;
+using Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Commands;
-using Cyravex.Plugin.Device;
-using Siemens.Sizer.Desktop.Common.UI.Backend;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Profound;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.UI.Backend;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.UI.Frontend;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Input;
-using Siemens.Sizer.Shared.Common.PlugIn.Persistence;
-using Siemens.Sizer.Shared.Common.DomainModel;
+using Shared.Common.PlugIn.Persistence;
+using Shared.Common.DomainModel;
 using Cyravex.Base.Ui.Controls;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.Common.PlugIn.SizerVersionControl;
-using Siemens.Sizer.Shared.Common.Infrastructure.Settings.UserSettings;
-using Siemens.Sizer.Shared.Common.Infrastructure.Protocol;
-using Siemens.Sizer.Desktop.Load.UI.SelectorFrontend.ViewModels;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.SpeedProfile;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.TechnologyCycle;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters.LoadCycle;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Common.PlugIn.SizerVersionControl;
+using Desktop.Load.UI.SelectorFrontend.ViewModels;
+using Desktop.Common.Infrastructure.Globalization;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Desktop.Common.Infrastructure.Statistics;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
 
 
 namespace Desktop.Load.PlugIn.Types.Commands;
@@ -96,7 +87,7 @@ public class AddLoadCommand : IProjectTreeCommand
             return new IconPresenter
             {
                 Icon = icon,
-                Size = IconSize.Size16x16
+                Size = IconSize.Small
             };
         }
     }
@@ -117,7 +108,7 @@ public class AddLoadCommand : IProjectTreeCommand
             return new IconPresenter
             {
                 Icon = icon,
-                Size = IconSize.Size32x32
+                Size = IconSize.Large
             };
         }
     }
@@ -154,7 +145,7 @@ public class AddLoadCommand : IProjectTreeCommand
 
         // The statistic is recorded before the popup is shown, so it counts opened selections
         // whether the user confirms or cancels.
-        _statisticService.Record(StatisticEventId.CREATED_OBJECT, new Dictionary<string,string>()
+        _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string,string>()
         {
             { "Object Type", "Load" }
         });

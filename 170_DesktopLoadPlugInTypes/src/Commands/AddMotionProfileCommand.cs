@@ -1,14 +1,10 @@
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.Mechanics;
+using Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Commands;
-using Cyravex.Plugin.Device;
-using Siemens.Sizer.Desktop.Common.UI.Backend;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Profound;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Common.PlugIn.Types.ProjectTree;
+using Desktop.Common.UI.Backend;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.UI.Frontend;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.PlugIn.Types.ProjectTree;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;
@@ -16,22 +12,17 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Input;
-using Siemens.Sizer.Shared.Common.PlugIn.Persistence;
-using Siemens.Sizer.Shared.Common.DomainModel;
+using Shared.Common.PlugIn.Persistence;
+using Shared.Common.DomainModel;
 using Cyravex.Base.Ui.Controls;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.Common.PlugIn.SizerVersionControl;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.TechnologyCycle;
-using Siemens.Sizer.Shared.Common.Infrastructure.Settings.UserSettings;
-using Siemens.Sizer.Shared.Common.Infrastructure.Protocol;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.SizerVersionParser;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters.LoadCycle;
-using Siemens.Sizer.Shared.Base.GuidPool;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Common.PlugIn.SizerVersionControl;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Desktop.Common.Infrastructure.Statistics;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Base.GuidPool;
 using Desktop.Load.PlugIn.Types.DeviceFactory;
 
 
@@ -83,7 +74,7 @@ public class AddMotionProfileCommand : IProjectTreeCommand
             return new IconPresenter
             {
                 Icon = icon,
-                Size = IconSize.Size16x16
+                Size = IconSize.Small
             };
         }
     }
@@ -104,7 +95,7 @@ public class AddMotionProfileCommand : IProjectTreeCommand
             return new IconPresenter
             {
                 Icon = icon,
-                Size = IconSize.Size32x32
+                Size = IconSize.Large
             };
         }
     }
@@ -151,13 +142,13 @@ public class AddMotionProfileCommand : IProjectTreeCommand
         // CanExecute leaves createdDevice null, so nothing is recorded.
         if (createdDevice != null)
         {
-            _statisticService.Record(StatisticEventId.CREATED_OBJECT, new Dictionary<string,string>()
+            _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string,string>()
             {
                 { "Object Type", "Motion Profile" }
             });
 
-            // Opens the new motion profile in the module named by SizerModule.Last.
-            _navigationService.Navigate(createdDevice, _moduleNameResolver.ResolveFullName(SizerModule.Last));
+            // Opens the new motion profile in the module named by SizerModule.MotionProfileConfigure.
+            _navigationService.Navigate(createdDevice, _moduleNameResolver.ResolveFullName(SizerModule.MotionProfileConfigure));
         }
     }
 

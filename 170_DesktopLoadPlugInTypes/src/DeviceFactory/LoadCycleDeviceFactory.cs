@@ -1,10 +1,10 @@
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.Persistence;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.SizerVersionHelper;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.LoadCycle;
-using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons.Persistence;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Load.Infrastructure.Persistence.LoadCycle;
+using Shared.Load.Infrastructure.PropertySetters;
 
 namespace Desktop.Load.PlugIn.Types.DeviceFactory;
 

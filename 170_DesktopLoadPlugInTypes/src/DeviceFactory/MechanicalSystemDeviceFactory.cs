@@ -1,10 +1,10 @@
 using System;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.Persistence;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.SizerVersionHelper;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.MechanicalSystem;
-using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters;
+using Shared.Common.Infrastructure.Commons.Persistence;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Persistence.MechanicalSystem;
+using Shared.Load.Infrastructure.PropertySetters;
 
 namespace Desktop.Load.PlugIn.Types.DeviceFactory;
 

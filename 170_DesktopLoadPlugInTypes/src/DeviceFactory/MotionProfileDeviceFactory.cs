@@ -1,11 +1,11 @@
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.Persistence;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.SizerVersionHelper;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.MotionProfile;
-using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons.Persistence;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Persistence.MotionProfile;
+using Shared.Load.Infrastructure.PropertySetters;
 
 namespace Desktop.Load.PlugIn.Types.DeviceFactory;
 

@@ -1,27 +1,20 @@
 using Cyravex.Plugin;
-using Cyravex.Plugin.Device;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.Persistence;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Load.Infrastructure.PropertySetters;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.LoadCycle;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.Load;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.MechanicalSystem;
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.Persistence.MechanicalSystem;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.Motions;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.MotionProfile;
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.RepeatingCycle;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.SpeedProfile;
-using Siemens.Sizer.Shared.Load.Infrastructure.Persistence.TechnologyCycle;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects.GeneralInertiaEditor;
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.Persistence.DataModels;
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.LoadCycle;
-using Siemens.Sizer.Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.MechanicalSystem;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.SizerVersionHelper;
-using Siemens.Sizer.Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons.Persistence;
+using Shared.Common.DomainModel.Commons;
+using Shared.Load.Infrastructure.PropertySetters;
+using Shared.Load.Infrastructure.Persistence.LoadCycle;
+using Shared.Load.Infrastructure.Persistence.MechanicalSystem;
+using Shared.Load.Infrastructure.Interfaces.Persistence.MechanicalSystem;
+using Shared.Load.Infrastructure.Persistence.MotionProfile;
+using Shared.Load.Infrastructure.Interfaces.ProjectNavigation;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.GeneralInertiaEditor;
+using Shared.Load.Infrastructure.Interfaces.Persistence.DataModels;
+using Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.LoadCycle;
+using Shared.Load.Infrastructure.Interfaces.Persistence.DataModels.MechanicalSystem;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
+using Shared.Base.GuidPool;
 using System.Collections.Generic;
 
 namespace Desktop.Load.PlugIn.Types.DeviceFactory;
@@ -100,7 +93,7 @@ public class SpindleWithLoadPointsDeviceFactory : PluginDeviceFactory
         // The null third argument is passed as it stands. The characteristic type marks this load
         // as spindle with load points.
         new LoadDefaultPropertySetter(loadCyclePersistence, _versionWriter, null)
-            .SetDefaultPropertiesForLoadCharacteristicDevice(device.Id, PersistedCharacteristicType.SpindleWithLoadPoints);
+            .SetDefaultPropertiesForLoadCharacteristicDevice(device.Id, PersistedCharacteristicType.OnlyLoadPoints);
 
         // The base mechanics name is set last, on a load cycle keyed by the same device id.
         loadCyclePersistence.SetBaseMechName(sizerLoadCycle, "SpindleWithLoadPoints");

@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ProjectNavigation;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.SizerVersionHelper;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons.ProjectNavigation;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
 
 namespace Desktop.Load.PlugIn.Types.LoadContainerGroup;
 

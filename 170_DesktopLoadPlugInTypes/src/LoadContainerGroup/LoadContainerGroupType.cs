@@ -4,25 +4,21 @@ using System.Globalization;
 using System.Linq;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.PlugIn.Types.ProjectTree;
-using Desktop.Common.UI;
 using Desktop.Common.UI.Backend;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
 using Desktop.Load.PlugIn.Types.Commands;
 using Desktop.Load.PlugIn.Types.ProjectTree;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Commands;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
-using Siemens.Sizer.Desktop.Load.UI.SelectorFrontend;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commands;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Load.DomainModel;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Statistics;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Load.DomainModel;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Load.PlugIn.Types.LoadContainerGroup
 {

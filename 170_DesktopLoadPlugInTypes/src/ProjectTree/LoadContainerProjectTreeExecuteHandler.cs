@@ -3,7 +3,6 @@ using System.Linq;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SizerVersionHelper;
 using Desktop.Common.PlugIn.Types.ProjectTree;
-using Desktop.Load.PlugIn.Types.Commands.Actions.AddLoad;
 using Cyravex.Plugin;
 
 namespace Desktop.Load.PlugIn.Types.ProjectTree;
@@ -17,7 +16,7 @@ public class LoadContainerProjectTreeExecuteHandler : DefaultTreeExecuteHandler
     public override bool CanCut(IEnumerable<IProjectTreeItem> items)
     {
         IProjectTreeDevice container = items.FirstOrDefault() as IProjectTreeDevice;
-        if (container is not null && container.Device.HasPropertyContainerTheCurrentSizerVersion())
+        if (container is not null && Desktop.Common.Infrastructure.Commons.SizerVersionHelper.SizerVersionHelper.HasPropertyContainerTheCurrentSizerVersion(container.Device))
         {
             return true;
         }

@@ -103,7 +103,7 @@ public static class LoadProjectTreeHelpers
             return false;
         }
 
-        if (!device.HasPropertyContainerTheCurrentSizerVersion())
+        if (!Desktop.Common.Infrastructure.Commons.SizerVersionHelper.SizerVersionHelper.HasPropertyContainerTheCurrentSizerVersion(device))
         {
             return false;
         }
@@ -175,7 +175,7 @@ public static class LoadProjectTreeHelpers
         
         // A missing property gives null; a stored profile that deserializes to null also gives
         // null instead of a ModelType.
-        var mp = motionProfileString.DeserializeData<MotionProfile>();
+        var mp = motionProfileString.DeserializeData<Shared.Load.DomainModel.MotionProfile.MotionProfile>();
         return mp?.ModelType;
     }
 }

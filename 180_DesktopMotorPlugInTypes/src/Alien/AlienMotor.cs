@@ -1,3 +1,7 @@
+using Shared.Common.Infrastructure.Commons.ObjectManager;
+using AlienMotorNames = Shared.Common.Infrastructure.PropertyNames.Motor.Alien;
+using Shared.Common.Infrastructure.PropertyNames.Motor;
+using Shared.Common.Infrastructure.PropertyNames.Axis;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.Globalization;
@@ -280,10 +284,10 @@ namespace Desktop.Motor.PlugIn.Types.Alien
 
             // A missing stored control mode counts as the enum default. If the technology default
             // equals that default and nothing is stored, nothing is written.
-            ControlMode storedControlMode = SerializationHelperCommons.RestoreEnum<ControlMode>(motor?.GetGroup(), SizerPropertyNames.SizerMotorProperties.ControlMode).GetValueOrDefault();
+            ControlMode storedControlMode = SerializationHelperCommons.RestoreEnum<ControlMode>(motor?.GetGroup(), AxisGraphPropertyNames.SelectedControlMode).GetValueOrDefault();
             if (defaultControlMode != storedControlMode)
             {
-                SerializationHelperCommons.StoreEnum(motor?.GetGroup(), SizerPropertyNames.SizerMotorProperties.ControlMode, defaultControlMode);
+                SerializationHelperCommons.StoreEnum(motor?.GetGroup(), AxisGraphPropertyNames.SelectedControlMode, defaultControlMode);
             }
         }
 #pragma warning restore CA1715
@@ -320,7 +324,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
         /// </summary>
         public ArticleWithQuantity? GetArticle()
         {
-            var motorContainer = ReadOnlyArticleObjectManager.GetArticleContainerOfType(SizerMotor, ContainerType.Motor);
+            var motorContainer = ReadOnlyArticleObjectManager.GetArticleContainerOfType(SizerMotor, MotorGraphContainerNames.ContainerType4Motor);
             if (motorContainer == null)
             {
                 return null;
@@ -405,7 +409,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
         }
         public void SetPoleCount(NumericInputValue? value)
         {
-            StoreNumericInputValue(GetPoleCount(), value, SizerPropertyNames.AlienMotorProperties.PoleCount, CommandNames.CommandSetPoleCount);
+            StoreNumericInputValue(GetPoleCount(), value, AlienMotorNames.MotorGraphPropertyNames.PoleCount, CommandNames.CommandSetPoleCount);
         }
         /// <summary>
         /// There is no up-front equality check. Each step below compares its own stored value and
@@ -576,7 +580,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
 
             // A motor without a "Motor" article container is treated as an invalid state. This
             // throws inside the running command instead of silently skipping the article.
-            var motorContainer = ReadOnlyArticleObjectManager.GetArticleContainerOfType(SizerMotor, ContainerType.Motor)
+            var motorContainer = ReadOnlyArticleObjectManager.GetArticleContainerOfType(SizerMotor, MotorGraphContainerNames.ContainerType4Motor)
                 ?? throw new InvalidOperationException("Article container 'Motor' not found.");
 
             var articles = ReadOnlyArticleObjectManager.GetArticlesFromContainer(motorContainer);
@@ -671,7 +675,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
         private NumericInputValue ReadNumericInputValue(string propertyName, Siemens.Sizer.UnitHandling.Ids.UnitGroupId unitGroupId, Siemens.Sizer.UnitHandling.Ids.UnitId unitId, double minValue, double maxValue, Siemens.Sizer.Significance.SZDouble? defaultValue = null)
         {
             return ReadOnlyAlienMotorPersistence.GetNumericInputValue(SizerMotor, propertyName, unitGroupId, minValue, maxValue)
-                ?? new NumericInputValue(defaultValue, unitGroupId, unitId, minValue, maxValue);
+                ?? new NumericInputValue(defaultValue, unitGroupId, unitId, minValue, maxValue, false);
         }
 
         /// <summary>
@@ -720,7 +724,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
             }
 
             var changes = new List<PersistentStorageChange>();
-            AddStorageChangeToList(SizerPropertyNames.GraphPropertyNames.AlienMotorDimensioningStatus, dimStatus, changes);
+            AddStorageChangeToList(AlienMotorNames.MotorStoragePropertyNames.AlienMotorDimensioningStatus, dimStatus, changes);
             AddStorageChangeToList("Default_VPM410", defaultVPM?.VPM410, changes);
             // These keys must match the ones read in GetDefaultVPM and removed in
             // DeleteAlienMotorValidationResult.
@@ -786,7 +790,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
         {
             var changes = new List<PersistentStorageChange>(2)
             {
-                PersistentStorageChange.Remove(ReadOnlyAlienMotor, SizerPropertyNames.GraphPropertyNames.AlienMotorDimensioningStatus),
+                PersistentStorageChange.Remove(ReadOnlyAlienMotor, AlienMotorNames.MotorStoragePropertyNames.AlienMotorDimensioningStatus),
                 PersistentStorageChange.Remove(ReadOnlyAlienMotor, "Default_VPM410"),
                 PersistentStorageChange.Remove(ReadOnlyAlienMotor, "Default_VPM820")
             };
@@ -818,7 +822,7 @@ namespace Desktop.Motor.PlugIn.Types.Alien
         /// </summary>
         public AlienMotorDimensioningStatus? GetAlienMotorDimensioningStatus()
         {
-            if (!Storage.TryGetValue(ReadOnlyAlienMotor, SizerPropertyNames.GraphPropertyNames.AlienMotorDimensioningStatus, out AlienMotorDimensioningStatus alienMotorDimensioningStatus))
+            if (!Storage.TryGetValue(ReadOnlyAlienMotor, AlienMotorNames.MotorStoragePropertyNames.AlienMotorDimensioningStatus, out AlienMotorDimensioningStatus alienMotorDimensioningStatus))
             {
                 return null;
             }

@@ -71,13 +71,13 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
             // up with the frequency of the new pole selection, not the stored one.
             UpdatePoleSpeedFrequencyWindingInTransaction(motorPersistence, motor, graphChange.MotorSeries, graphChange.StandardSupplySystem, motorSolution, poleSpeedFrequencySelection, windingsSelection);
 
-            if (MotorDimensioningSpecifications.IsAvailable_CoolingMethod(isCheckUseOfSoftwareOption: false))
+            if (MotorDimensioningSpecifications.IsAvailable_CoolingMethod(false))
             {
                 var availableCoolingMethods = GetAvailableCoolingMethods(graphChange.MotorSeries);
                 SetCoolingMethodsInTransaction(motorPersistence, motor, availableCoolingMethods, coolingMethods);
             }
 
-            if (MotorDimensioningSpecifications.IsAvailable_EnergyEfficiency(motorSolution, isCheckUseOfSoftwareOption: false))
+            if (MotorDimensioningSpecifications.IsAvailable_EnergyEfficiency(motorSolution, false))
             {
                 // The first default class is used. With no defaults, the stored requirement is
                 // deleted.
@@ -132,7 +132,7 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
         {
             // When pole/speed/frequency is not available for this solution, the stored value is
             // never checked and the incoming flag passes through unchanged.
-            if (MotorDimensioningSpecifications.IsAvailable_PoleSpeedFrequency(motorSolution, isCheckUseOfSoftwareOption: false))
+            if (MotorDimensioningSpecifications.IsAvailable_PoleSpeedFrequency(motorSolution, false))
             {
                 var availablePoleSpeedFrequencySelection = _dimSpecDataProvider
                     .GetAvailablePolesSpeedFrequencies(motorSeries, standardSupplySystem, PoleSpeedFrequencySelectionEnumExtension.GetAllValues())
@@ -161,7 +161,7 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
             PoleSpeedFrequencySelection? poleSpeedFrequencySelection, WindingsSelection? windingsSelection)
         {
             PoleSpeedFrequencySelection? newPoleSpeedFrequencySelection = null;
-            if (MotorDimensioningSpecifications.IsAvailable_PoleSpeedFrequency(motorSolution, isCheckUseOfSoftwareOption: false))
+            if (MotorDimensioningSpecifications.IsAvailable_PoleSpeedFrequency(motorSolution, false))
             {
                 var defaultPoleSpeedFrequency = _dimSpecDataProvider
                     .GetDefaultPolesSpeedFrequencies(motorSeries, standardSupplySystem).ToList();
@@ -173,7 +173,7 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
                 SetPoleSpeedFrequencySelectionInTransaction(motorPersistence, motor, newPoleSpeedFrequencySelection, poleSpeedFrequencySelection);
             }
 
-            if (MotorDimensioningSpecifications.IsAvailable_Windings(motorSolution, isCheckUseOfSoftwareOption: false))
+            if (MotorDimensioningSpecifications.IsAvailable_Windings(motorSolution, false))
             {
                 WindingsSelection? newWindingsSelection = null;
                 var defaultWindings =
@@ -248,7 +248,7 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
         {
             // Windings are checked against the stored pole selection's frequency. The reset path
             // uses the new pole default's frequency instead.
-            if (oldSelectionIsStillValid && MotorDimensioningSpecifications.IsAvailable_Windings(motorSolution, isCheckUseOfSoftwareOption: false))
+            if (oldSelectionIsStillValid && MotorDimensioningSpecifications.IsAvailable_Windings(motorSolution, false))
             {
                 var frequencySelection = (int?)poleSpeedFrequencySelection?.GetMotorFrequencySelection() ?? 0;
                 var availableWindings = _dimSpecDataProvider.GetAvailableWindings(motorSeries, standardSupplySystem,
@@ -273,7 +273,7 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
 
         private bool OldCoolingMethodStillValid(IReadOnlyList<int> motorSeries, bool oldSelectionIsStillValid, IEnumerable<CoolingMethod> coolingMethodsSelection)
         {
-            if (oldSelectionIsStillValid && MotorDimensioningSpecifications.IsAvailable_CoolingMethod(isCheckUseOfSoftwareOption: false))
+            if (oldSelectionIsStillValid && MotorDimensioningSpecifications.IsAvailable_CoolingMethod(false))
             {
                 var availableCoolingMethodsForDevice = GetAvailableCoolingMethods(motorSeries);
 
@@ -332,15 +332,15 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
 
         private IReadOnlyList<CoolingMethod> GetAvailableCoolingMethods(IReadOnlyList<int> motorSeries)
         {
-            // Unspecified is part of the candidate list, so the provider can return it as an
+            // UNKNOWN (unspecified) is part of the candidate list, so the provider can return it as an
             // available method.
             CoolingMethod[] allPossibleCoolingMethods = [
-                CoolingMethod.Unspecified,
-                CoolingMethod.A,
-                CoolingMethod.F,
-                CoolingMethod.IC410,
-                CoolingMethod.IC411,
-                CoolingMethod.IC416
+                CoolingMethod.UNKNOWN,
+                CoolingMethod.ForceVentilated,
+                CoolingMethod.SelfVentilated,
+                CoolingMethod.WaterCooling,
+                CoolingMethod.NaturalCooling,
+                CoolingMethod.OpenCircuitVentilation
             ];
             return _dimSpecDataProvider
                 .GetAvailableCoolingMethods(motorSeries, allPossibleCoolingMethods)

@@ -75,14 +75,14 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             }
         }
 
-        private SearchServiceState _gearBoxAdapterConfigurationState = SearchServiceState.Idle;
+        private SearchServiceState _gearBoxAdapterConfigurationState = SearchServiceState.Initial;
 
 
         public override IEnumerable<IMotorListSortable>? SuitableMotorData => _findSuitableMotorsResult?.GearedMotorDatas;
 
         public AdapterGearBaseTypeListController(
             IAxis axis,
-            IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> motorStartConfigurationControllerStrategy,
+            Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> motorStartConfigurationControllerStrategy,
             StartConfigurationMotorSelectorControllerStrategy gearBoxAdapterStartConfigurationControllerStrategy,
             AbstractSuitableMotorControllerStrategy<FindSuitableAdapterGearedMotorsInput, FindSuitableAdapterGearedMotorsResult> suitableAdapterGearedMotorsControllerStrategy,
             IChangeObserver changeObserver, IServiceBase<GetDefaultFactorsForSimpleSelectionInput, GetDefaultFactorsForSimpleSelectionResult> getDefaultFactorsForSimpleSelection,
@@ -158,7 +158,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
             // Idle means the gearbox start configuration has finished. Only then are the results
             // applied to the axis.
-            if (StartConfigurationControllerStrategy.State == SearchServiceState.Idle)
+            if (StartConfigurationControllerStrategy.State == SearchServiceState.Initial)
             {
                 // Both values are set by SetBaseTypeSolution. Before a solution is chosen, only
                 // the state is forwarded.
@@ -171,12 +171,12 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
                     // && binds tighter than ||, so either configuration being Incorrect stops
                     // here. A missing configuration (null) does not stop the flow.
-                    if (configurationGearboxOptions != null && configurationGearboxOptions.ResultStatus.State == ResultState.Incorrect ||
-                        configurationAdapterOptions != null && configurationAdapterOptions.ResultStatus.State == ResultState.Incorrect)
+                    if (configurationGearboxOptions != null && configurationGearboxOptions.ResultStatus.State == ResultState.Invalid ||
+                        configurationAdapterOptions != null && configurationAdapterOptions.ResultStatus.State == ResultState.Invalid)
                     {
                         // The early return skips the final assignment, so the state stays
                         // SelectedItemIsIncorrect instead of being overwritten with Idle.
-                        StartConfigurationState = SearchServiceState.SelectedItemIsIncorrect;
+                        StartConfigurationState = SearchServiceState.ServiceFailed;
                         return;
                     }
                     SetBaseTypeAndOptions(ModelData.MotorProductDataId, ModelData.MotorOrderNumber, ModelData.MotorSeries, configurationGearboxOptions, configurationAdapterOptions,
@@ -224,7 +224,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             ManufacturerInfo motorManufacturerInfo, ManufacturerInfo gearboxManufacturerInfo, LoadFactorsForSimpleSelection? loadFactors = null)
         {
             MotorBasetypeInformation information = new(
-              dataId, motorOrderNumber, motorSeries,
+              dataId, motorOrderNumber, motorSeries, null,
               motorManufacturerInfo: motorManufacturerInfo, gearboxManufacturerInfo: gearboxManufacturerInfo);
 
             // Without a current motor, the axis is left unchanged and the call returns silently.
@@ -249,12 +249,12 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
             // The gearbox calculation needs the IsDriveTrain consequence from the finished adapter
             // configuration, so it only starts after the adapter strategy is Idle.
-            if (_gearBoxAdapterStartConfigurationControllerStrategy.State == SearchServiceState.Idle)
+            if (_gearBoxAdapterStartConfigurationControllerStrategy.State == SearchServiceState.Initial)
             {
                 if (ModelData.MotorOrderNumber != null && ModelData.MotorProductDataId != null)
                 {
                     // StartCalc start Adapter gearbox if needed
-                    var bIsDriveTrain = GearBoxAdapterConfigurationResult.ConfigConsequence.GetBoolLimit(ConfigurationConsequenceList.IsDriveTrain);
+                    var bIsDriveTrain = CommonConfigurationConsequenceFunctions.GetBoolLimit(GearBoxAdapterConfigurationResult.ConfigConsequence, ConfigurationConsequenceList.IsDriveTrain);
                     (StartConfigurationControllerStrategy as StartConfigurationMotorSelectorControllerStrategy)
                         ?.StartCalcAdapterGearedMotor(ModelData.MotorOrderNumber, ModelData.MotorProductDataId, bIsDriveTrain);
                 }

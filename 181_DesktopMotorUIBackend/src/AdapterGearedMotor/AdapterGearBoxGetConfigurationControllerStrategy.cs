@@ -84,26 +84,26 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             // is requested.
             DetailedConfigurationProductType useDetailedAnswers =
                 _getGearBoxConfiguration.GetValueOrDefault()
-                    ? DetailedConfigurationProductType.AdapterGearbox
-                    : DetailedConfigurationProductType.Motor;
+                    ? DetailedConfigurationProductType.GearBoxForAdapterGearedMotor
+                    : DetailedConfigurationProductType.NonGearedMotor;
 
             ConfigInput4DriveTrainFlag driveTrainConfigInput = null;
 
             // The drive-train flag is only passed when configuring the motor; the gearbox builder
             // gets no controller inputs.
-            if (useDetailedAnswers == DetailedConfigurationProductType.Motor)
+            if (useDetailedAnswers == DetailedConfigurationProductType.NonGearedMotor)
             {
                 driveTrainConfigInput = new ConfigInput4DriveTrainFlag(_isDriveTrain);
             }
 
             IConfigInputBuilder configInputBuilder = useDetailedAnswers switch
             {
-                DetailedConfigurationProductType.Motor => _configInputBuilderFactory.CreateForMotor(
+                DetailedConfigurationProductType.NonGearedMotor => _configInputBuilderFactory.CreateForMotor(
                     _axis.Id,
                     new List<IConfigInputFromController>() { driveTrainConfigInput },
                     _culture
                 ),
-                DetailedConfigurationProductType.AdapterGearbox =>
+                DetailedConfigurationProductType.GearBoxForAdapterGearedMotor =>
                     _configInputBuilderFactory.CreateForAdapterGearbox(
                         _axis.Id,
                         null,
@@ -114,7 +114,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
             return new GetConfigurationInput(
                 configInputBuilder,
-                ConfigurationUseCase.ConfigAdapterGearedMotor
+                ConfigurationUseCase.Other
             );
         }
 
@@ -125,7 +125,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
         public ValidationState GetStateOfInputs()
         {
             return _motor == null || !_getGearBoxConfiguration.HasValue
-                ? ValidationState.Unchecked
+                ? ValidationState.Pending
                 : ValidationState.Valid;
         }
 

@@ -34,9 +34,9 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
         /// States start as Valid, so no state-changed event fires until a strategy reports a
         /// different state.
         /// </summary>
-        private SearchServiceState _optimizationState = SearchServiceState.Valid;
-        private SearchServiceState _gearBoxConfigurationState = SearchServiceState.Valid;
-        private SearchServiceState _motorConfigurationState = SearchServiceState.Valid;
+        private SearchServiceState _optimizationState = SearchServiceState.ServiceSucceeded;
+        private SearchServiceState _gearBoxConfigurationState = SearchServiceState.ServiceSucceeded;
+        private SearchServiceState _motorConfigurationState = SearchServiceState.ServiceSucceeded;
         private readonly IServiceBase<GetDefaultFactorsForSimpleSelectionInput, GetDefaultFactorsForSimpleSelectionResult> _getDefaultFactorsForSimpleSelection;
         private string _motorOrderNumber;
         private string _gearboxOrderNumber;
@@ -230,7 +230,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             // The motor configuration is started only after the gearbox configuration reports
             // Valid, which gives the sequence gearbox first, motor second. The order number and
             // data id come from StartCalc, so nothing starts before StartCalc has run.
-            if (_gearBoxAdapterConfigurationControllerStrategy.State == SearchServiceState.Valid &&
+            if (_gearBoxAdapterConfigurationControllerStrategy.State == SearchServiceState.ServiceSucceeded &&
                 _motorOrderNumber != null && _motorProductDataId != null)
             {
                 _motorConfigurationControllerStrategy.StartCalcAdapterGearedMotor(

@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.Commons;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
@@ -27,16 +28,16 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
         /// </summary>
         private readonly HashSet<int> _motorNotifications = new()
         {
-            (int)MotorNotification.DataId,
-            (int)MotorNotification.ManufacturerSeries,
+            (int)MotorNotifications.BaseTypeSelected,
+            (int)MotorNotifications.ManufacturerSeriesChanged,
         };
         /// <summary>
         /// HasMotor also moves the motor subscription to the axis's current motor.
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new()
         {
-            (int)AxisNotification.HasMotor,
-            (int)AxisNotification.ReferenceSpeed,
+            (int)AxisNotifications.MotorCreated,
+            (int)AxisNotifications.ReferenceSpeedChanged,
         };
         private readonly IChangeObserver _changeObserver;
         private readonly IAxis _axis;
@@ -157,7 +158,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             var converterDataProvider = _converterDataProviderFactory.GetConverterDataProvider(_axis.Id);
             var axisDataForMotors = _axisDataForMotorFactory.GetAxisDataForMotor(_axis.Id);
             return new GetAvailableAdapterGearedMotorInput(
-                selectedBaseTypeDataId: baseTypeDataId,
+                motorProductDataId: baseTypeDataId,
                 dimensioningSpecifications: dimensioningSpecifications,
                 motorPortfolioSettings: motorPortfolioSettings,
                 standardSupplySystem: standardSupplySystem,
@@ -207,7 +208,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             }
 
             //Motor created or removed
-            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotification.HasMotor))
+            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorCreated))
             {
                 OnMotorCreatedOrRemoved();
             }

@@ -19,7 +19,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
     /// Holds the option and value the user changed in an adapter geared motor's gearbox
     /// configuration, and builds the input for the recalculation from them.
     /// </summary>
-    public class AdapterGearboxChangeConfigurationControllerStrategy : IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult>
+    public class AdapterGearboxChangeConfigurationControllerStrategy : Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult>, IChangeNotifiable
     {
         private readonly IAxis _axis;
         private readonly CultureInfo _culture;
@@ -62,7 +62,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new()
         {
-            (int)AxisNotificationId.NC4_MotorCreated 
+            (int)AxisNotifications.MotorCreated 
         };
 
         public AdapterGearboxChangeConfigurationControllerStrategy(IAxis axis, IChangeObserver? changeObserver,
@@ -151,12 +151,12 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
         {
             // Boolean options may come without a value. Every other render type requires one, and
             // a tracked motor is always required.
-            if (_motor == null || Option == null || (Option.RenderType != RenderTypes.Boolean && OptionValue == null))
+            if (_motor == null || Option == null || (Option.RenderType != RenderTypes.Checkbox && OptionValue == null))
             {
-                return ValidationState.Incorrect;
+                return ValidationState.NotValid;
             }
 
-            return ValidationState.Correct;
+            return ValidationState.Valid;
         }
 
         public void SetSearchServiceState(SearchServiceState state)
@@ -191,10 +191,15 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
                 return;
             }
             
-            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotificationId.NC4_MotorCreated))
+            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorCreated))
             {
                 OnMotorCreatedOrRemoved();
             }
+        }
+
+        public void StartCalc(params object[] args)
+        {
+            StartCalc((IOption)args[0], (IOptionValue)args[1]);
         }
 
         /// <summary>

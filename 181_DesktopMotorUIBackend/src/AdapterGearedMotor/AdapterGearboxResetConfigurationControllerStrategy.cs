@@ -75,14 +75,14 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 			// A null or false flag selects the motor configuration; only true selects the adapter
 			// gearbox.
 			DetailedConfigurationProductType productType = _getGearBoxConfiguration.GetValueOrDefault(false)
-				? DetailedConfigurationProductType.AdapterGearbox
-				: DetailedConfigurationProductType.Motor;
+				? DetailedConfigurationProductType.GearBoxForAdapterGearedMotor
+				: DetailedConfigurationProductType.NonGearedMotor;
 
 			// The drive train flag is passed to the motor builder only; the adapter gearbox
 			// builder receives null controller inputs.
 			Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.ConfigInput4DriveTrainFlag? configInput4DriveTrainFlag = null;
 
-			if (productType == DetailedConfigurationProductType.Motor)
+			if (productType == DetailedConfigurationProductType.NonGearedMotor)
 			{
 				configInput4DriveTrainFlag = new Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.ConfigInput4DriveTrainFlag(_isDriveTrain);
 			}
@@ -91,12 +91,12 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 			// values above.
 			IConfigInputBuilder configInputBuilder = productType switch
 			{
-				DetailedConfigurationProductType.Motor => _configInputBuilderFactory.CreateForMotor(_axis.Id, new IConfigInputFromController[] { configInput4DriveTrainFlag }, _culture),
-				DetailedConfigurationProductType.AdapterGearbox => _configInputBuilderFactory.CreateForAdapterGearbox(_axis.Id, null, _culture),
+				DetailedConfigurationProductType.NonGearedMotor => _configInputBuilderFactory.CreateForMotor(_axis.Id, new IConfigInputFromController[] { configInput4DriveTrainFlag }, _culture),
+				DetailedConfigurationProductType.GearBoxForAdapterGearedMotor => _configInputBuilderFactory.CreateForAdapterGearbox(_axis.Id, null, _culture),
 				_ => throw new ArgumentOutOfRangeException()
 			};
 
-			return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.SizingExplorer);
+			return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
 		}
 
 
@@ -104,7 +104,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 		{
 			if (_getGearBoxConfiguration == null)
 			{
-				return ValidationState.Validating;
+				return ValidationState.Waiting;
 			}
 			return ValidationState.Valid;
 		}

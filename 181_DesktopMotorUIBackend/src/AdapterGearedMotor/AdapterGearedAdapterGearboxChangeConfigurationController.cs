@@ -1,8 +1,6 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.UI.Frontend.MessageBox;
 using Desktop.Motor.UI.Backend.Common;
-using Shared.Axis.DomainServices.ConfigurationEngine;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
@@ -13,7 +11,6 @@ using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.ConfigurationEngineInterface.AutomationAPIv2;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,9 +80,9 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 		}
 
 
-		private IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> AdapterStrategy { get; }
+		private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> AdapterStrategy { get; }
 
-		private IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> MotorStrategy { get; }
+		private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> MotorStrategy { get; }
 
 		private IAxis Axis { get; }
 		private readonly IChangeObserver _changeObserver;
@@ -108,8 +105,8 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 		public AdapterGearedAdapterGearboxChangeConfigurationController(
 			IAxis axis,
 			IChangeObserver changeObserver,
-			IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> adapterStrategy,
-			IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> motorStrategy,
+			Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> adapterStrategy,
+			Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> motorStrategy,
 			ControllerStateMachine<IServiceBase<ChangeConfigurationInput, ChangeConfigurationResult>, ChangeConfigurationInput, ChangeConfigurationResult> adapterStateMachine,
 			ControllerStateMachine<IServiceBase<StartConfigurationInput, StartConfigurationResult>, StartConfigurationInput, StartConfigurationResult> motorStateMachine)
 		{
@@ -166,12 +163,12 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
 			// OperationCompleted from the adapter step is not forwarded, because the motor step
 			// still has to run; the motor strategy reports the final state.
-			if (AdapterStrategy.State != SearchServiceState.OperationCompleted)
+			if (AdapterStrategy.State != SearchServiceState.ServiceSucceeded)
 			{
 				State = AdapterStrategy.State;
 			}
 
-			if (AdapterStrategy.State == SearchServiceState.OperationCompleted)
+			if (AdapterStrategy.State == SearchServiceState.ServiceSucceeded)
 			{
 				// The adapter result's IsDriveTrain consequence selects the motor configuration,
 				// which links the gearbox change to the motor reconfiguration.
@@ -202,7 +199,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
 			// OperationFailed from the motor step is not forwarded, so State keeps its previous
 			// value in that case.
-			if (MotorStrategy.State != SearchServiceState.OperationFailed)
+			if (MotorStrategy.State != SearchServiceState.ServiceFailed)
 			{
 				State = MotorStrategy.State;
 			}

@@ -191,10 +191,10 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor {
                 return;
             // Non-valid adapter states are forwarded directly. A valid adapter does not set State,
             // so the overall Valid state comes from the motor strategy.
-            if (_adapterGearedGetConfigurationControllerStrategy.State != SearchServiceState.Valid) {
+            if (_adapterGearedGetConfigurationControllerStrategy.State != SearchServiceState.ServiceSucceeded) {
                 State = _adapterGearedGetConfigurationControllerStrategy.State;
             }
-            if (_adapterGearedGetConfigurationControllerStrategy.State == SearchServiceState.Valid) {
+            if (_adapterGearedGetConfigurationControllerStrategy.State == SearchServiceState.ServiceSucceeded) {
                 // The drive-train consequence of the adapter configuration decides whether the
                 // motor configuration is recalculated by force.
                 var forceRecalculation = CommonConfigurationConsequenceFunctions.GetBoolLimit(_adapterGearedGetConfigurationControllerStrategy.Result?.Configuration?.ConfigConsequence, ConfigurationConsequenceList.IsDriveTrain);
@@ -212,7 +212,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor {
             if (_motorGetConfigurationControllerStrategy == null)
                 return;
             // A motor Error is not forwarded, so State keeps its previous value in that case.
-            if (_motorGetConfigurationControllerStrategy.State != SearchServiceState.Error) {
+            if (_motorGetConfigurationControllerStrategy.State != SearchServiceState.ServiceFailed) {
                 State = _motorGetConfigurationControllerStrategy.State;
             }
 

@@ -6,7 +6,6 @@ using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
-using ArgumentGroups = Desktop.Common.UI.Backend.UpdateFrontend.ArgumentGroups;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using CommonConfigurationConsequenceFunctions=Shared.Common.DomainServices.Commons.ConfigurationEngine.CommonConfigurationConsequenceFunctions;
 
@@ -28,7 +27,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
         public event System.EventHandler MotorConfigurationResultChanged;
 
-        readonly private IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> MotorStrategy;
+        readonly private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> MotorStrategy;
 
         public event System.EventHandler StateChanged;
 
@@ -84,7 +83,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
         public AdapterGearedMotorChangeConfigurationController(
             IAxis axis,
-            IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> motorStrategy,
+            Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> motorStrategy,
             ControllerStateMachine<IServiceBase<ChangeConfigurationInput, ChangeConfigurationResult>, ChangeConfigurationInput, ChangeConfigurationResult> motorStateMachine)
         {
             this.Axis = axis;

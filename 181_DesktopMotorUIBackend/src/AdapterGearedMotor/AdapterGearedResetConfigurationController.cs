@@ -9,7 +9,6 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using System;
-using ArgumentGroups = Desktop.Common.UI.Backend.UpdateFrontend.ArgumentGroups;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using CommonConfigurationConsequenceFunctions = Shared.Common.DomainServices.Commons.ConfigurationEngine.CommonConfigurationConsequenceFunctions;
 
@@ -158,12 +157,12 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
             // Done is not forwarded here, so the overall state does not report completion while
             // the motor step is still to run.
-            if (_adapterGearedResetConfigurationControllerStrategy.State != SearchServiceState.Done)
+            if (_adapterGearedResetConfigurationControllerStrategy.State != SearchServiceState.ServiceSucceeded)
             {
                 State = _adapterGearedResetConfigurationControllerStrategy.State;
             }
 
-            if (_adapterGearedResetConfigurationControllerStrategy.State == SearchServiceState.Done)
+            if (_adapterGearedResetConfigurationControllerStrategy.State == SearchServiceState.ServiceSucceeded)
             {
                 // The drive-train flag from the adapter result is passed on to the motor step; a
                 // missing configuration leaves the decision to GetBoolLimit.
@@ -202,7 +201,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
             // Running is not forwarded because the adapter step already set the overall state
             // while the chain was in progress; every other motor state, including Done, ends the
             // chain.
-            if (_motorResetConfigurationControllerStrategy.State != SearchServiceState.Running)
+            if (_motorResetConfigurationControllerStrategy.State != SearchServiceState.ServiceIsRunning)
             {
                 State = _motorResetConfigurationControllerStrategy.State;
             }

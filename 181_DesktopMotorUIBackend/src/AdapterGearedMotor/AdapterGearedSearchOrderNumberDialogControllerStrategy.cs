@@ -1,5 +1,4 @@
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.UI.Backend.UpdateFrontend;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -19,7 +18,6 @@ using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using System;
 using System.Collections.Generic;
-using ArgumentGroups = Desktop.Common.UI.Backend.UpdateFrontend.ArgumentGroups;
 using System.Globalization;
 
 namespace Desktop.Motor.UI.Backend.AdapterGearedMotor

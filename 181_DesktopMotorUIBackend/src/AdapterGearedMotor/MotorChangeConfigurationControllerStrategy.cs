@@ -21,7 +21,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor;
 /// option and value picked in the UI, listens for the motor on its axis being created or removed,
 /// and receives the result from the search service.
 /// </summary>
-public class MotorChangeConfigurationControllerStrategy : IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult>, IChangeNotifiable
+public class MotorChangeConfigurationControllerStrategy : Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult>, IChangeNotifiable
 {
     private const int MotorCreatedOrRemovedNotification = 20001;
 
@@ -140,11 +140,11 @@ public class MotorChangeConfigurationControllerStrategy : IConfigurationControll
         // inputs count as complete.
         if (Motor == null || 
             Option == null || 
-            (Option.RenderType != RenderTypes.Fixed && OptionValue == null))
+            (Option.RenderType != RenderTypes.None && OptionValue == null))
         {
-            return ValidationState.Missing;
+            return ValidationState.InputMissing;
         }
-        return ValidationState.Ok;
+        return ValidationState.Valid;
     }
 
     public void SetSearchServiceState(SearchServiceState state)

@@ -39,7 +39,7 @@ public class MotorStartConfigurationControllerStrategy : AbstractConfigurationCo
         // The configuration inputs for the axis are built with the drive-train flag as the only
         // controller input.
         var configInputs = _configInputBuilderFactory.CreateForMotor(Axis.Id, [configInput4DriveTrainFlag], CultureInfo);
-        var startConfigurationInput = new StartConfigurationInput(configInputs, ConfigurationUseCase.MotorSelection);
+        var startConfigurationInput = new StartConfigurationInput(configInputs, ConfigurationUseCase.Other);
         return startConfigurationInput;
     }
 
@@ -48,9 +48,9 @@ public class MotorStartConfigurationControllerStrategy : AbstractConfigurationCo
         if (Motor == null || 
             _isDriveTrain == null)
         {
-            return ValidationState.Missing;
+            return ValidationState.InputMissing;
         }
-        return ValidationState.Ok;
+        return ValidationState.Valid;
     }
     public override void StartCalc(params object[] args)
     {

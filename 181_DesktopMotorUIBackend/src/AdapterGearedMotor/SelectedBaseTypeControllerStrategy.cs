@@ -52,7 +52,7 @@ public class SelectedBaseTypeControllerStrategy : AbstractSelectedBaseTypeContro
         var portfolioSettings = motorInputReader.ReadMotorPortfolioSettings();
 
         // dataToDetermneMotorVoltages
-        var standardSupplySystem = StandardSupplySystem.V400_3_50;
+        var standardSupplySystem = StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
 
         if (Axis != null)
         {
@@ -74,7 +74,7 @@ public class SelectedBaseTypeControllerStrategy : AbstractSelectedBaseTypeContro
         var axisDataForMotor = _axisDataForMotorFactory.GetAxisDataForMotor(Axis.Id);
 
         // Production data is always requested as part of this detail query.
-        return new GetAdapterGearedMotorDetailsInput(motorProductDataId, loadRelatedData, new PortfolioAndDimSpecSettings(portfolioSettings, gearedDimensioningSpecifications.MotorDimSpecs, gearedDimensioningSpecifications.GearedSpecificDimSpecs, dataToDetermineMotorVoltages), new AuxiliaryInterfaces(converterDataProvider, checkMotorConverterCombination, axisDataForMotor), configurationResultsProvider, CalculateAlsoProductionData: true, loadDistributionMotorOrderNumbers, loadDistributionType);
+        return new GetAdapterGearedMotorDetailsInput(motorProductDataId, loadRelatedData, new PortfolioAndDimSpecSettings(portfolioSettings, gearedDimensioningSpecifications.MotorDimSpecs, gearedDimensioningSpecifications.GearedSpecificDimSpecs, dataToDetermineMotorVoltages), new AuxiliaryInterfaces(converterDataProvider, checkMotorConverterCombination, axisDataForMotor, null), configurationResultsProvider, true, loadDistributionMotorOrderNumbers, loadDistributionType);
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ public class SuitableAdapterGearedMotorsControllerStrategy : AbstractSuitableMot
         var converterPortfolio = _converterDataProviderFactory.GetConverterDataProvider(Axis.Id);
         var checkMotorConverterCombination = new Shared.Axis.DomainServices.AxisValidationChecks(null);
         var axisData = _axisDataFactory.GetAxisDataForMotor(Axis.Id);
-        return new AuxiliaryInterfaces(converterPortfolio, checkMotorConverterCombination, axisData);
+        return new AuxiliaryInterfaces(converterPortfolio, checkMotorConverterCombination, axisData, null);
     }
 
     private FilterAndSortingSettings GetFilterAndSortingSettings()

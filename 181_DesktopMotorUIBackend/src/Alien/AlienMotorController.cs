@@ -17,7 +17,7 @@ namespace Desktop.Motor.UI.Backend.Alien;
 /// <summary>
 ///     Defines a controller to handle the navigation between UI pages regrading alien motor entities.
 /// </summary>
-public class AlienMotorController : IAlienMotorController
+public class AlienMotorController : IAlienMotorController, IChangeNotifiable
 {
     /// <summary>Initializes a new instance of the <see cref="AlienMotorController" /> class.</summary>
     /// <param name="dbAdapterForOtherMotors">The instance of <see cref="IDBAdapterForOtherMotors" />.</param>
@@ -66,7 +66,7 @@ public class AlienMotorController : IAlienMotorController
     {
         // With no axis or no alien motor the technology falls back to permanent magnet
         // synchronous, so every technology-dependent check below still returns a value.
-        return Axis?.GetAlienMotor()?.GetTechnology() ?? Technology.PermanentMagnetSynchronous;
+        return Axis?.GetAlienMotor()?.GetTechnology() ?? Technology.RotarySynchronous;
     }
 
     /// <inheritdoc />
@@ -196,13 +196,13 @@ public class AlienMotorController : IAlienMotorController
         // The motor result is not null-conditional here, so an axis without an alien motor throws;
         // a null axis compares null with Unknown and counts as active when the power connection is
         // active.
-        return GetPowerConnIsActive() && Axis?.GetAlienMotor().GetPowerCableVariant() != PowerCableVariant.Unknown;
+        return GetPowerConnIsActive() && Axis?.GetAlienMotor().GetPowerCableVariant() != PowerCableVariant.NONE;
     }
 
     /// <inheritdoc />
     public bool GetPowerCableCrossSectionIsActive()
     {
-        return GetPowerConnIsActive() && Axis?.GetAlienMotor().GetPowerCableVariant() != PowerCableVariant.Unknown;
+        return GetPowerConnIsActive() && Axis?.GetAlienMotor().GetPowerCableVariant() != PowerCableVariant.NONE;
     }
 
     /// <inheritdoc />
@@ -210,7 +210,7 @@ public class AlienMotorController : IAlienMotorController
     {
         // The signal connector needs both an active signal connection and a known signal type;
         // Unknown keeps it inactive.
-        return GetSignalConnIsActive() && Axis?.GetAlienMotor().GetSignalType() != SignalType.Unknown;
+        return GetSignalConnIsActive() && Axis?.GetAlienMotor().GetSignalType() != SignalType.UseOrderNumber;
     }
 
     /// <inheritdoc />

@@ -14,7 +14,7 @@ namespace Desktop.Motor.UI.Backend.Alien;
 /// <summary>
 /// Provides common interfaces to get the product articles information of an alien motor.
 /// </summary>
-public class AlienMotorProductArticlesController : IProductArticlesController
+public class AlienMotorProductArticlesController : IProductArticlesController, IChangeNotifiable
 {
     /// <summary>
     /// Id 31000 is watched on the motor, the same id the motor controller registers for.

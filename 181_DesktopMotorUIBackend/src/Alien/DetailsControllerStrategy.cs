@@ -45,11 +45,11 @@ public class DetailsControllerStrategy : IControllerStrategy<AlienMotorDetailsAn
     public void RegisterForEvents()
     {
         ChangeObserver.Register(this, Axis.Id, [
-                ChangeEvents.Axis.AlienMotorCreated,
-                ChangeEvents.Axis.ConverterCreated,
-                ChangeEvents.Axis.ConverterDeleted,
-                ChangeEvents.Axis.ConverterReset,
-                ChangeEvents.Axis.PortfolioSafetySettingsChanged
+                (int)AxisNotifications.AlienMotorCreated,
+                (int)AxisNotifications.ConverterCreated,
+                (int)AxisNotifications.ConverterRemoved,
+                (int)AxisNotifications.ConverterReset,
+                (int)AxisNotifications.SafetyChanged
             ]);
 
         // The motor and converter may already exist when registration starts, so they are
@@ -70,7 +70,7 @@ public class DetailsControllerStrategy : IControllerStrategy<AlienMotorDetailsAn
         }
 
         Converter = converter;
-        ChangeObserver?.Register(this, Converter.Id, [ChangeEvents.Converter.DriveDataDisplayed]);
+        ChangeObserver?.Register(this, Converter.Id, [(int)ConverterNotifications.ProductChanged]);
     }
 
     private void RegisterMotorEvents(IReadOnlyAlienMotor? motor)
@@ -85,7 +85,7 @@ public class DetailsControllerStrategy : IControllerStrategy<AlienMotorDetailsAn
         }
 
         Motor = motor;
-        ChangeObserver?.Register(this, Motor.Id, [ChangeEvents.Motor.AlienMotorSelected]);
+        ChangeObserver?.Register(this, Motor.Id, [(int)MotorNotifications.AlienMotorSelected]);
     }
 
     public void UnregisterFromEvents()
@@ -208,16 +208,16 @@ public class DetailsControllerStrategy : IControllerStrategy<AlienMotorDetailsAn
             return;
         }
 
-        if (occurredNotifications.GetNotificationIds().Contains(ChangeEvents.Axis.AlienMotorCreated))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.AlienMotorCreated))
         {
             RegisterMotorEvents(Axis.GetAlienMotor());
         }
 
         // Created, deleted and reset all re-read the axis converter. Any earlier subscription is
         // replaced, or dropped when the axis has no converter.
-        if (occurredNotifications.GetNotificationIds().Contains(ChangeEvents.Axis.ConverterCreated) ||
-            occurredNotifications.GetNotificationIds().Contains(ChangeEvents.Axis.ConverterDeleted) ||
-            occurredNotifications.GetNotificationIds().Contains(ChangeEvents.Axis.ConverterReset))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.ConverterCreated) ||
+            occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.ConverterRemoved) ||
+            occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.ConverterReset))
         {
             RegisterConverterEvents(Axis.GetConverter());
         }

@@ -35,7 +35,7 @@ public class DetailsControllerStrategyFactory : IDetailsControllerStrategyFactor
         Logger = logging?.GetLogger("Controller");
     }
 
-    public (IControllerStrategyResult<GetAlienMotorDetailsResult> Result, IControllerStateMachine Controller) Create(IAxis axis)
+    public (IControllerStrategyResult<GetAlienMotorDetailsResult> getDetailsControllerStrategy, IControllerStateMachine stateMachine) Create(IAxis axis)
     {
         var strategy = new DetailsControllerStrategy(axis, Observer, ConverterDataProviderFactory);
         // The strategy is passed both as the state machine's input and result handler and as the

@@ -14,6 +14,8 @@ using Shared.Motor.DomainServices.AlienMotor.ConnectionHelper;
 using Shared.Motor.DomainServices.AlienMotor.MotorCalculations;
 using Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
 using Siemens.Sizer.Significance;
+using ServiceInputFactories = Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Motor.UI.Backend.Alien;
 
@@ -620,7 +622,7 @@ public partial class MotorDataProvider : IMotorDataProvider
     /// </summary>
     private bool GetUsableAsSingleSafetyEncoder(SignalType? signalType)
     {
-        var isUnable = signalType is null or SignalType.Tamagawa or SignalType.Hiperface
+        var isUnable = signalType is null or SignalType.Ssi or SignalType.SinCos
                        || (!SelectedFeaturesController.GetSignalConnectorIsActive());
 
         var canBeUsed = signalType.ToEncoderType().CanBeUsedForSingleEncoderSafety();
@@ -635,7 +637,7 @@ public partial class MotorDataProvider : IMotorDataProvider
     /// </summary>
     private bool GetUsableForDualEncoderSafety(SignalType? signalType)
     {
-        var isUnable = signalType is null or SignalType.Tamagawa or SignalType.Hiperface
+        var isUnable = signalType is null or SignalType.Ssi or SignalType.SinCos
                        || (!SelectedFeaturesController.GetSignalConnectorIsActive());
 
         var usableAsSingle = GetUsableAsSingleSafetyEncoder(signalType);

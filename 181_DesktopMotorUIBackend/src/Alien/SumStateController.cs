@@ -14,7 +14,7 @@ namespace Desktop.Motor.UI.Backend.Alien
     /// <summary>
     /// Controller class for the sum state.
     /// </summary>
-    public class SumStateController : ISumStateController
+    public class SumStateController : ISumStateController, IChangeNotifiable
     {
         protected readonly IReadOnlyAxis Axis;
         protected readonly IChangeObserver ChangeObserver;
@@ -27,7 +27,7 @@ namespace Desktop.Motor.UI.Backend.Alien
         /// arrive in containers that HandleAxisChanges ignores and only lead to the reset in
         /// Notify.
         /// </summary>
-        private readonly HashSet<int> _motorNotifications = new() { (int)MotorNotificationId.MotorDimensioningStatusChanged };
+        private readonly HashSet<int> _motorNotifications = new() { (int)MotorNotifications.MotorDimensioningStatusChanged };
 
         /// <summary>
         /// Every notification in this set triggers Notify and so a reset of the sum state. Only
@@ -35,8 +35,8 @@ namespace Desktop.Motor.UI.Backend.Alien
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new()
         {
-            (int)AxisNotificationId.NC4_MotorCreated,
-            (int)AxisNotificationId.AxisInputPropertyChanged
+            (int)AxisNotifications.MotorCreated,
+            (int)AxisNotifications.AxisInputPropertyChanged
         };
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Desktop.Motor.UI.Backend.Alien
                 return;
             }
 
-            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotificationId.NC4_MotorCreated))
+            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorCreated))
             {
                 OnMotorCreatedOrRemoved();
             }

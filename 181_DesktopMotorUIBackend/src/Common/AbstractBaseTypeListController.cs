@@ -26,7 +26,7 @@ namespace Desktop.Motor.UI.Backend.Common
     /// own events, registers for load-group changes on the axis, and works out which list columns
     /// are shown for the motor kind of the axis.
     /// </summary>
-    public abstract class AbstractBaseTypeListController<TInput, TResult, TBaseTypeData> : IBaseTypeListController<TBaseTypeData>
+    public abstract class AbstractBaseTypeListController<TInput, TResult, TBaseTypeData> : IBaseTypeListController<TBaseTypeData>, IChangeNotifiable
     {
         public event EventHandler NavigationInformationChanged;
         public event EventHandler StartConfigurationStateChanged;
@@ -89,7 +89,7 @@ namespace Desktop.Motor.UI.Backend.Common
         /// The state starts as Finished, so the first Finished reported by a strategy raises no
         /// change event.
         /// </summary>
-        SearchServiceState _startConfigurationState = SearchServiceState.Finished;
+        SearchServiceState _startConfigurationState = SearchServiceState.ServiceSucceeded;
 
         protected IConfiguration StartConfigurationResult
         {
@@ -121,7 +121,7 @@ namespace Desktop.Motor.UI.Backend.Common
                 }
             }
         }
-        SearchServiceState _findSuitableMotorsState = SearchServiceState.Finished;
+        SearchServiceState _findSuitableMotorsState = SearchServiceState.ServiceSucceeded;
 
 
         protected GenericControllerModel ModelData { get; } = new GenericControllerModel();
@@ -129,7 +129,7 @@ namespace Desktop.Motor.UI.Backend.Common
         /// By default only LoadGroup notifications on the own axis are requested. Derived classes
         /// can add to this set before Initialize registers it.
         /// </summary>
-        protected readonly HashSet<int> _axisNotifications = new HashSet<int>() { (int)NotificationType.LoadGroup };
+        protected readonly HashSet<int> _axisNotifications = new HashSet<int>() { (int)AxisNotifications.LoadCreatedOrRemoved };
 
         protected IAxis Axis { get; }
         protected IMotor Motor { get; }
@@ -215,8 +215,8 @@ namespace Desktop.Motor.UI.Backend.Common
             var motorTypeIsStandardDirectGearBoxMotor = axis.GetPortfolioSettings().GetGearBoxForPortfolio().MotorTypeIsStandardDirectGearBoxMotor;
             var motorTypeIsAdapterGearBoxMotor = axis.GetPortfolioSettings().GetGearBoxForPortfolio().MotorTypeIsAdapterGearBoxMotor;
             var motorSolutionIsTreatedAsServo = motorSolution.IsTreatedAsServo();
-            var motorSolutionIsAcMotor = motorSolution == MotorSolution.AcMotor;
-            var motorSolutionIsServoMotor = motorSolution == MotorSolution.ServoMotor;
+            var motorSolutionIsAcMotor = motorSolution == MotorSolution.MainsMotorAtConverter;
+            var motorSolutionIsServoMotor = motorSolution == MotorSolution.Servo;
             var isDriveSystem = axis.IsAxis4DriveSystem();
             bool isTorqueMotor = motorSolution.IsTorqueMotor();
             // Explicit generic qualification is needed because the static helper lives in the
@@ -345,17 +345,17 @@ namespace Desktop.Motor.UI.Backend.Common
             MotorSolution = Axis.GetPortfolioSettings().GetMotorSolution();
 
             NavigationInformation = new NavigationInformation(
-                axisIdentifier: axisId,
-                loadCycleIdentifier: loadCycleId,
-                mechanicsIdentifier: mechanicsId,
-                motionProfileIdentifier: motionProfileId,
-                isLoadCycleCreated: loadCycleExists,
-                isMechanicsCreated: mechanicsExist,
-                isMotionProfileCreated: motionProfileExists,
-                isLoadCycleImport: isLoadCycleImport,
-                isConstantLoad: isConstantLoad,
-                isCalculatedLoad: isCalculatedLoadCycle,
-                isLoadCharacteristic: isLoadCharacteristic);
+                axisId,
+                loadCycleId,
+                mechanicsId,
+                motionProfileId,
+                loadCycleExists,
+                mechanicsExist,
+                motionProfileExists,
+                isLoadCycleImport,
+                isConstantLoad,
+                isCalculatedLoadCycle,
+                isLoadCharacteristic);
         }
 
         #region OnXYZ
@@ -504,7 +504,7 @@ namespace Desktop.Motor.UI.Backend.Common
         /// Explicit implementation of the IChangeNotifiable member, which simply hands back the
         /// runtime type.
         /// </summary>
-        Type IChangeNotifiable.GetType()
+        System.Type IChangeNotifiable.GetType()
         {
             return GetType();
         }

@@ -5,14 +5,8 @@ using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Shared.Motor.DomainModel.ProductData;
-using Shared.Motor.DomainModel.RuleSet;
-using Shared.Motor.DomainModel.RuleSet.RuleMessage;
-using Shared.Motor.DomainModel.RuleSet.Std_RuleSet;
-using Shared.Motor.DomainModel.Utils;
 using Shared.Motor.DomainServices.Checks;
-using Shared.Motor.DomainServices.Implementation;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.Query;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using System;
@@ -64,20 +58,20 @@ namespace Desktop.Motor.UI.Backend.Common
             var otherGantryAxis = Axis.GetOtherGantryAxis();
             if (otherGantryAxis != null)
                 ChangeObserver?.Register(this, otherGantryAxis.Id,
-                    new HashSet<int>() { (int)NotificationType.Movement }); //to update forceoverview if movement changes
+                    new HashSet<int>() { (int)AxisNotifications.MovementChanged }); //to update forceoverview if movement changes
             var otherGantryMotor = otherGantryAxis?.GetMotor();
             if (otherGantryMotor != null)
                 ChangeObserver?.Register(this, otherGantryMotor.Id,
-                    new HashSet<int>() { (int)NotificationType.BrakeSelected}); //to update forceoverview when breakposition of gantry axis changes
+                    new HashSet<int>() { (int)MotorNotifications.DimensioningSpecificationsChanged}); //to update forceoverview when breakposition of gantry axis changes
 
             var otherMainSubAxis = Axis.GetOtherMainSubAxis();
             if (otherMainSubAxis != null)
                 ChangeObserver?.Register(this, otherMainSubAxis.Id,
-                    new HashSet<int>() { (int)NotificationType.Movement }); //to update forceoverview if movement changes
+                    new HashSet<int>() { (int)AxisNotifications.MovementChanged }); //to update forceoverview if movement changes
             var otherMainSubAxisMotor = otherMainSubAxis?.GetMotor();
             if (otherMainSubAxisMotor != null)
                 ChangeObserver?.Register(this, otherMainSubAxisMotor.Id,
-                    new HashSet<int>() { (int)NotificationType.BrakeSelected }); //to update forceoverview when breakposition of main/sub axis changes
+                    new HashSet<int>() { (int)MotorNotifications.DimensioningSpecificationsChanged }); //to update forceoverview when breakposition of main/sub axis changes
             base.RegisterForMotorEvents(motor);
         }
 

@@ -123,7 +123,7 @@ public abstract class AbstractSelectedBaseTypeControllerStrategy<TDetailsInput, 
     /// </summary>
     public ValidationState GetStateOfInputs()
     {
-        return ValidationState.ValidWithoutUserQuestion;
+        return ValidationState.Valid;
     }
 
     public virtual void RegisterForAxisEvents()
@@ -278,12 +278,7 @@ public abstract class AbstractSelectedBaseTypeControllerStrategy<TDetailsInput, 
         bool warning, error;
         switch (State)
         {
-            case SearchServiceState.ResultNotOk:
-            case SearchServiceState.ResultNotOkUpgradePossible:
-                warning = true;
-                error = false;
-                break;
-            case SearchServiceState.ErrorInResult:
+            case SearchServiceState.ServiceFailed:
                 warning = false;
                 error = true;
                 break;

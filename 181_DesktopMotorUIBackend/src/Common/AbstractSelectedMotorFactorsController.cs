@@ -7,6 +7,7 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Motor.UI.Backend.Common;
 
@@ -170,9 +171,6 @@ public abstract class AbstractSelectedMotorFactorsController<TTorqueFactorServic
         return !string.IsNullOrEmpty(Motor.Id) || !string.IsNullOrEmpty(Motor.Name);
     }
 
-    public abstract void SetOverloadSpeedFactorAndAdjustTorqueFactor(SZDouble factor);
-
-    public abstract void SetOverloadTorqueFactorAndAdjustSpeedFactor(SZDouble factor);
 
     Type IChangeNotifiable.GetType()
     {

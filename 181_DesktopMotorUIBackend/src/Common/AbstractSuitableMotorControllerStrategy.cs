@@ -125,7 +125,7 @@ public abstract class AbstractSuitableMotorControllerStrategy<TInput, TResult> :
     protected SortingCriteria GetSortingCriteria()
     {
         // AtoZ is the fallback when no motor is registered.
-        var sortingCriteria = SortingCriteria.AtoZ;
+        var sortingCriteria = SortingCriteria.Default;
         if (Motor is not null)
         {
             sortingCriteria = Motor.GetBaseTypeListSortingCriteria();
@@ -374,7 +374,7 @@ public abstract class AbstractSuitableMotorControllerStrategy<TInput, TResult> :
     /// Explicit implementation of the interface's GetType that returns the runtime type of the
     /// concrete strategy.
     /// </summary>
-    Type IChangeNotifiable.GetType()
+    System.Type IChangeNotifiable.GetType()
     {
         return GetType();
     }

@@ -10,18 +10,14 @@ using Desktop.Common.UI.Backend.DimensionSpecification;
 using Desktop.Common.UI.Backend.Interfaces;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend.ViewModels;
-using Desktop.Load.UI.Backend.DriveTrain;
-using Desktop.Load.UI.Backend.Load;
 using Desktop.Motor.UI.Backend.Interfaces;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces.ExtraLowVoltage;
 using Desktop.Motor.Infrastructure.Globalization;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Axis.Infrastructure.Factories.Interfaces.DriveTrain;
-using Shared.Axis.Infrastructure.Factories.Interfaces.Load;
-using Shared.Common.ApplicationServices.Commons.UpdateArticle.Update.Settings;
 using Shared.Common.ApplicationServices.General.SS_UpdateArticles;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -30,7 +26,6 @@ using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Interfaces;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
-using Shared.Motor.ApplicationServices.Commons;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainServices;
@@ -75,14 +70,14 @@ public partial class DimSpecsController : IController, IChangeNotifiable
 
     private readonly HashSet<int> _motorNotifications = new()
     {
-        (int)NotifyAttributeEnum.COOLING_METHOD
+        (int)MotorNotifications.DimensioningSpecificationsChanged
     };
 
     private readonly HashSet<int> _axisNotifications = new()
     {
-        (int)NotifyAttributeEnum.MOTOR_SERIES,
-        (int)NotifyAttributeEnum.SELECTED_FREQUENCY_CONVERTER_SERIES_ID,
-        (int)NotifyAttributeEnum.INVERTER_DC_LINK,
+        (int)AxisNotifications.MotorSeriesChanged,
+        (int)AxisNotifications.FreqConvPortfolioSelected,
+        (int)AxisNotifications.InverterIdChanged,
     };
 
     /// <summary>
@@ -130,63 +125,63 @@ public partial class DimSpecsController : IController, IChangeNotifiable
 
     private readonly List<CoolingMethod> _coolingMethods =
     [
-        CoolingMethod.Convection, CoolingMethod.SelfV, CoolingMethod.ForcedVV, CoolingMethod.MotorMounted,
-        CoolingMethod.ExternalFan, CoolingMethod.DiB
+        CoolingMethod.NaturalCooling, CoolingMethod.SelfVentilated, CoolingMethod.ForceVentilated, CoolingMethod.WaterCooling,
+        CoolingMethod.OpenCircuitVentilation, CoolingMethod.UNKNOWN
     ];
 
-    private readonly List<OptimizedFor> _optimizedForList = [OptimizedFor.MinimumMass, OptimizedFor.MinimumCosts];
+    private readonly List<OptimizedFor> _optimizedForList = [OptimizedFor.Performance, OptimizedFor.EnergyEfficiency];
 
 
     private readonly List<ControlMode> _controlModeList =
-        [ControlMode.VectorControl, ControlMode.VoltageFrequencyControl, ControlMode.FollowingDrive];
+        [ControlMode.Vector, ControlMode.V_f, ControlMode.Servo];
 
 
     private readonly List<TemperatureClass> _temperatureClassList =
     [
-        TemperatureClass.ClassB,
-        TemperatureClass.ClassF
+        TemperatureClass.B80K,
+        TemperatureClass.F105K
     ];
 
     private readonly List<SpeedRange> _speedRangesList =
     [
-        SpeedRange.None,
-        SpeedRange.Range1,
-        SpeedRange.Range2,
-        SpeedRange.Range3
+        SpeedRange.Any,
+        SpeedRange.OneToFive,
+        SpeedRange.OneToTen,
+        SpeedRange.OneToEightPointSeven
     ];
 
     private readonly List<InverterMounting> _inverterMountingsList =
-        [InverterMounting.MotorMounted, InverterMounting.Cabinet];
+        [InverterMounting.MotorMounted, InverterMounting.ControlCabinet];
 
     private readonly List<PulseFrequency> _pulseFrequenciesList =
     [
-        PulseFrequency.Pf2,
-        PulseFrequency.Pf3,
-        PulseFrequency.Pf4,
-        PulseFrequency.Pf5,
-        PulseFrequency.Pf6,
-        PulseFrequency.Pf7,
-        PulseFrequency.Pf8,
-        PulseFrequency.Pf9
+        PulseFrequency.Pulse_2kHz,
+        PulseFrequency.Pulse_4kHz,
+        PulseFrequency.Pulse_6kHz,
+        PulseFrequency.Pulse_8kHz,
+        PulseFrequency.Pulse_10kHz,
+        PulseFrequency.Pulse_12kHz,
+        PulseFrequency.Pulse_14kHz,
+        PulseFrequency.Pulse_16kHz
     ];
 
-    private readonly List<DaisyChain> _daisyChainSupplyList = [DaisyChain.False, DaisyChain.True];
+    private readonly List<DaisyChain> _daisyChainSupplyList = [DaisyChain.No, DaisyChain.Yes];
 
     private readonly IReadOnlyList<InertiaClass> _inertiaClassesList =
-        [InertiaClass.Kt1, InertiaClass.Kt2, InertiaClass.Kt3, InertiaClass.Kt4];
+        [InertiaClass.Any, InertiaClass.HighDynamicLowInertia, InertiaClass.Compact, InertiaClass.HighInertia];
 
     private readonly IReadOnlyList<RatedSpeed> _ratedSpeedList = [
-        RatedSpeed.N125,
-        RatedSpeed.N130,
-        RatedSpeed.N140,
-        RatedSpeed.N160,
-        RatedSpeed.N175,
-        RatedSpeed.N225,
-        RatedSpeed.N250,
-        RatedSpeed.N280
+        RatedSpeed.Any,
+        RatedSpeed.Rpm750,
+        RatedSpeed.Rpm1000,
+        RatedSpeed.Rpm1500,
+        RatedSpeed.Rpm2000,
+        RatedSpeed.Rpm3000,
+        RatedSpeed.Rpm4500,
+        RatedSpeed.Rpm6000
     ];
 
-    private readonly List<GearBoxRating> _gearboxRatingList = [GearBoxRating.GS1, GearBoxRating.GS2];
+    private readonly List<GearBoxRating> _gearboxRatingList = [GearBoxRating.EnduranceStrength, GearBoxRating.FatigueStrength];
     private readonly IReadOnlyList<double> _selectableAssumedMotorCableLengthValueList = [0.5, 1.0, 1.5, 3.0, 5.0, 10.0];
 
     /// <summary>
@@ -346,14 +341,14 @@ public partial class DimSpecsController : IController, IChangeNotifiable
             // choose from the available list.
             if (poleSpeedFrequencySelection == null)
             {
-                poleSpeedFrequencySelection = PoleSpeedFrequencySelection.Error;
+                poleSpeedFrequencySelection = PoleSpeedFrequencySelection.UNKNOWN;
             }
 
             var selectedStandardSupplySystem = _axis.GetPortfolioSettings().GetStandardSupplySystem();
 
             // An unknown supply system cannot be resolved to options, so this fails hard rather
             // than offering an empty list.
-            if (selectedStandardSupplySystem == StandardSupplySystem.Unknown)
+            if (selectedStandardSupplySystem == StandardSupplySystem.UNKNOWN)
             {
                 throw new InvalidOperationException("Invalid Combination: StandardSupplySystem must not be unknown");
             }
@@ -362,7 +357,7 @@ public partial class DimSpecsController : IController, IChangeNotifiable
 
             var availablePoleSpeedFrequencies =
                 _dimSpecDataProvider.GetAvailablePolesSpeedFrequencies(selectedMotorSeries, selectedStandardSupplySystem,
-                    PoleSpeedFrequencySelectionEnumExtension.GetAllValues().ToList()).ToList();
+                    Shared.Motor.DomainModel.Enums.PoleSpeedFrequencySelectionEnumExtension.GetAllValues().ToList()).ToList();
 
             poleSpeedFrequencyDimSpec = new SingleSelectDimSpec<PoleSpeedFrequencySelection>(
                 poleSpeedFrequencySelection.Value,
@@ -371,7 +366,7 @@ public partial class DimSpecsController : IController, IChangeNotifiable
         else
         {
             poleSpeedFrequencyDimSpec =
-                new SingleSelectDimSpec<PoleSpeedFrequencySelection>(PoleSpeedFrequencySelection.Error);
+                new SingleSelectDimSpec<PoleSpeedFrequencySelection>(PoleSpeedFrequencySelection.UNKNOWN);
         }
 
         return poleSpeedFrequencyDimSpec;
@@ -390,28 +385,28 @@ public partial class DimSpecsController : IController, IChangeNotifiable
         {
             var selectedStandardSupplySystem = _axis.GetPortfolioSettings().GetStandardSupplySystem();
 
-            if (selectedStandardSupplySystem == StandardSupplySystem.Unknown)
+            if (selectedStandardSupplySystem == StandardSupplySystem.UNKNOWN)
             {
                 throw new InvalidOperationException("Invalid Combination: StandardSupplySystem must not be unknown");
             }
 
             // Null inputs are mapped to Unknown and frequency 0 before the provider lookup. The
             // provider therefore always receives concrete values.
-            requiredWinding ??= WindingsSelection.Unknown;
+            requiredWinding ??= WindingsSelection.UNKNOWN;
             motorFrequencySelection ??= 0;
 
             var selectedMotorSeries = _axis.GetPortfolioSettings().GetMotorPortfolioSelectionSettings().MotorSeries;
 
             var availableWindings = _dimSpecDataProvider.GetAvailableWindings(selectedMotorSeries,
                 selectedStandardSupplySystem, motorFrequencySelection.Value,
-                WindingsSelectionEnumExtension.GetAllValues()).ToList();
+                Shared.Motor.DomainModel.Enums.WindingsSelectionEnumExtension.GetAllValues()).ToList();
 
             voltageConnectionDimSpec = new SingleSelectDimSpec<WindingsSelection>(requiredWinding.Value,
                 availableWindings);
         }
         else
         {
-            voltageConnectionDimSpec = new SingleSelectDimSpec<WindingsSelection>(WindingsSelection.Unknown);
+            voltageConnectionDimSpec = new SingleSelectDimSpec<WindingsSelection>(WindingsSelection.UNKNOWN);
         }
 
         return voltageConnectionDimSpec;
@@ -437,7 +432,7 @@ public partial class DimSpecsController : IController, IChangeNotifiable
         else
         {
             // When unavailable, the spec defaults to False with no options.
-            daisyChainSupplyDimSpec = new SingleSelectDimSpec<DaisyChain>(DaisyChain.False);
+            daisyChainSupplyDimSpec = new SingleSelectDimSpec<DaisyChain>(DaisyChain.No);
         }
 
         return daisyChainSupplyDimSpec;
@@ -459,7 +454,7 @@ public partial class DimSpecsController : IController, IChangeNotifiable
 
             var availableEnergyEfficiencies = _dimSpecDataProvider
                 .GetAvailableEfficiencyClasses(selectedMotorSeries,
-                    EfficiencyClassEnumExtension.GetAllValues()).ToList();
+                    Shared.Motor.DomainModel.Enums.EfficiencyClassEnumExtension.GetAllValues()).ToList();
 
             // A missing required efficiency falls back to the enum's default value, not to Error.
             energyEfficiencyDimSpec = new SingleSelectDimSpec<EfficiencyClass>(_motorAdapter
@@ -467,7 +462,7 @@ public partial class DimSpecsController : IController, IChangeNotifiable
         }
         else
         {
-            energyEfficiencyDimSpec = new SingleSelectDimSpec<EfficiencyClass>(EfficiencyClass.Error);
+            energyEfficiencyDimSpec = new SingleSelectDimSpec<EfficiencyClass>(EfficiencyClass.None);
         }
 
         return energyEfficiencyDimSpec;
@@ -484,16 +479,16 @@ public partial class DimSpecsController : IController, IChangeNotifiable
         {
             var selectedGearboxSeries = _axis.GetPortfolioSettings().GetMotorPortfolioSelectionSettings().GearboxSeries;
             var availableGearLubricants =
-                _dimSpecDataProvider.GetAvailableGearLubricants(selectedGearboxSeries, GearLubricantEnumExtension.GetAllValues()).ToList();
+                _dimSpecDataProvider.GetAvailableGearLubricants(selectedGearboxSeries, Shared.Motor.DomainModel.Enums.GearLubricantEnumExtension.GetAllValues()).ToList();
 
             // A missing required lubricant falls back to Default. It is the same value used when
             // the lubricant spec is unavailable.
-            gearLubricantDimSpec = new SingleSelectDimSpec<GearLubricant>(_motorAdapter.GetRequiredGearLubricant() ?? GearLubricant.Default,
+            gearLubricantDimSpec = new SingleSelectDimSpec<GearLubricant>(_motorAdapter.GetRequiredGearLubricant() ?? GearLubricant.Standard,
                 availableGearLubricants);
         }
         else
         {
-            gearLubricantDimSpec = new SingleSelectDimSpec<GearLubricant>(GearLubricant.Default);
+            gearLubricantDimSpec = new SingleSelectDimSpec<GearLubricant>(GearLubricant.Standard);
         }
 
         return gearLubricantDimSpec;

@@ -2,7 +2,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Motor.UI.Backend.Interfaces.Common;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Motor.ApplicationServices.Commons;
 using Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter;
 
 namespace Desktop.Motor.UI.Backend.Common;

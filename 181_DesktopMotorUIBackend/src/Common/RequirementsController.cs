@@ -56,11 +56,10 @@ namespace Desktop.Motor.UI.Backend.Common
 
             switch (RequirementsControllerStrategy.ServiceState)
             {
-                case SearchServiceState.Running:
-                case SearchServiceState.Started:
+                case SearchServiceState.ServiceIsRunning:
                     RequirementsForMotorInformation = new RequirementsForMotorInformation<RequirementsForMotor>(false, true, false, null, showHints, countOfMotors);
                     break;
-                case SearchServiceState.Success:
+                case SearchServiceState.ServiceSucceeded:
                     // Unlike the linear controller, a Success state without a result yields the
                     // no-requirements view instead of throwing.
                     var requirements = RequirementsControllerStrategy.ServiceResult?.Requirements;

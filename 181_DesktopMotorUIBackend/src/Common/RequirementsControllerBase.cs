@@ -10,7 +10,7 @@ namespace Desktop.Motor.UI.Backend.Common;
 /// Shared base for motor requirements controllers: re-reads the requirements on axis notifications
 /// and result changes, and raises an event on each update.
 /// </summary>
-public abstract class RequirementsControllerBase<TResult, TRequirements> : IRequirementsForMotorController<TRequirements>
+public abstract class RequirementsControllerBase<TResult, TRequirements> : IRequirementsForMotorController<TRequirements>, IChangeNotifiable
 {
     protected RequirementsControllerBase(IReadOnlyAxis axis, IChangeObserver changeObserver)
     {

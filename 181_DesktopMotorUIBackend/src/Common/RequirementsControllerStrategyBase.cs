@@ -28,7 +28,7 @@ namespace Desktop.Motor.UI.Backend.Common
         /// </summary>
         protected HashSet<int> _axisNotifications { get; } = new()
         {
-            (int) ChangeNotification.CreateNewLoad
+            (int)AxisNotifications.LoadCreatedOrRemoved
         };
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Desktop.Motor.UI.Backend.Common
         /// </summary>
         protected HashSet<int> _loadNotifications = new()
         {
-            (int) ChangeNotification.LoadDataChanged
+            (int)LoadNotifications.LoadDataChanged
         };
 
         private SearchServiceState _serviceState;
@@ -80,7 +80,7 @@ namespace Desktop.Motor.UI.Backend.Common
         public ValidationState GetStateOfInputs()
         {
             // Inputs are always reported as valid.
-            return ValidationState.InputValid;
+            return ValidationState.Valid;
         }
 
         public void SetSearchServiceState(SearchServiceState state)
@@ -179,7 +179,7 @@ namespace Desktop.Motor.UI.Backend.Common
                 return;
             }
 
-            if (axisNotifications.GetNotificationIds().Contains((int) ChangeNotification.CreateNewLoad))
+            if (axisNotifications.GetNotificationIds().Contains((int)AxisNotifications.LoadCreatedOrRemoved))
             {
                 OnLoadCreatedOrRemoved();
             }

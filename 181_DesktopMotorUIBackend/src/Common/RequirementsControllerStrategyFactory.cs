@@ -34,7 +34,7 @@ namespace Desktop.Motor.UI.Backend.Common
             Logger = logging?.GetLogger("Controller");
         }
 
-        public (IControllerStrategyResult<GetApplicationRequirementsResult> controllerStrategyResult, IControllerStateMachine controllerStateMachine) Create(IReadOnlyAxis axis)
+        public (IControllerStrategyResult<GetApplicationRequirementsResult> findOrderNumberStrategy, IControllerStateMachine findOrderNumberStateMachine) Create(IReadOnlyAxis axis)
         {
             // A new strategy per call, so each axis gets its own observer registrations.
             var controllerStrategy = new RequirementsControllerStrategy(axis, ChangeObserver, LoadDataProviderFactory);

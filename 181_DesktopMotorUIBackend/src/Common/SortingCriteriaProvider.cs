@@ -48,10 +48,9 @@ namespace Desktop.Motor.UI.Backend.Common
             {
                 switch (gearboxCategory.Value)
                 {
-                    case GearboxCategory.Simogear:
+                    case GearboxCategory.Standard:
                         return GetSortingCriteriaListForSimogear(motorSolution);
                     case GearboxCategory.Planetary:
-                    case GearboxCategory.PlanetarySimowave:
                         return GetSortingCriteriaListForPlanetary(motorSolution);
                 }
             }

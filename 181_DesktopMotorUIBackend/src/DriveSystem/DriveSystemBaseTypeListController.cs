@@ -6,31 +6,21 @@ using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.ApplicationServices.Commons.Navigation;
 using Shared.Common.ApplicationServices.General;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Enums;
-using Shared.Common.DomainModel.Enums.DataPostProcessing;
-using Shared.Common.Infrastructure.Commons.Exceptions;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Globalization.Connectors;
 using Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems;
-using Shared.Motor.ApplicationServices.Common.SelectionResult;
 using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.DriveSystem;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.LoadData;
-using Shared.Motor.DomainModel.MotorData;
 using Shared.Motor.DomainModel.ProductData;
-using Shared.Motor.DomainModel.UpdateArticles;
 using Shared.Motor.DomainServices.UpdateArticles;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Shared.Motor.Infrastructure.Adapter.Interfaces.ConfigChanges;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Desktop.Motor.UI.Backend.Common;
 using Desktop.Motor.UI.Backend.UpdateArticles;
@@ -49,7 +39,7 @@ namespace Desktop.Motor.UI.Backend.DriveSystem
     protected readonly IServiceBase<GetDefaultFactorsForSimpleSelectionOfDriveSystemsInput, GetDefaultFactorsForSimpleSelectionOfDriveSystemsResult> _getDefaultFactorsForSimpleSelection;
     private IConfiguration? _converterConfiguration;
 
-    public IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> ConverterStartConfigurationControllerStrategy { get; }
+    public Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> ConverterStartConfigurationControllerStrategy { get; }
 
     /// <summary>
     /// Raises the change event only when a different instance is assigned; setting the same object
@@ -86,8 +76,8 @@ namespace Desktop.Motor.UI.Backend.DriveSystem
     }
 
     public DriveSystemBaseTypeListController(IAxis axis, 
-      IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> startConfigurationControllerStrategy,
-      IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> converterStartConfigurationControllerStrategy,
+      Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> startConfigurationControllerStrategy,
+      Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> converterStartConfigurationControllerStrategy,
       AbstractSuitableMotorControllerStrategy<FindSuitableDriveSystemsInput, FindSuitableDriveSystemsResult> suitableDriveSystemsControllerStrategy,
       IChangeObserver changeObserver,
       IServiceBase<GetDefaultFactorsForSimpleSelectionOfDriveSystemsInput, GetDefaultFactorsForSimpleSelectionOfDriveSystemsResult> getDefaultFactorsForSimpleSelection,
@@ -149,10 +139,10 @@ namespace Desktop.Motor.UI.Backend.DriveSystem
       }
       switch (StartConfigurationControllerStrategy.State)
       {
-        case SearchServiceState.Error:
-          StartConfigurationState = SearchServiceState.Error;
+        case SearchServiceState.ServiceFailed:
+          StartConfigurationState = SearchServiceState.ServiceFailed;
           break;
-        case SearchServiceState.Success:
+        case SearchServiceState.ServiceSucceeded:
 
           // Success needs the order number and product data id stored by SetBaseTypeSolution;
           // without them the converter stage cannot start.
@@ -163,7 +153,7 @@ namespace Desktop.Motor.UI.Backend.DriveSystem
 
           // The overall state is not set to Success here; the converter stage's handler reports
           // the final state.
-          if (StartConfigurationControllerStrategy?.Result?.Configuration?.ResultStatus?.State == ResultState.Okay)
+          if (StartConfigurationControllerStrategy?.Result?.Configuration?.ResultStatus?.State == ResultState.Ok)
           {
             // The converter base type comes from the frequency converter primary consequence. A
             // value that is missing, not a string, or empty counts as an error.
@@ -184,12 +174,12 @@ namespace Desktop.Motor.UI.Backend.DriveSystem
             }
             else
             {
-              StartConfigurationState = SearchServiceState.Error;
+              StartConfigurationState = SearchServiceState.ServiceFailed;
             }
           }
           else
           {
-            StartConfigurationState = SearchServiceState.Error;
+            StartConfigurationState = SearchServiceState.ServiceFailed;
           }
           break;
         default:
@@ -215,11 +205,11 @@ namespace Desktop.Motor.UI.Backend.DriveSystem
       }
       // InProgress is not passed on, so the state shown stays whatever the drive stage last
       // reported until the converter stage finishes.
-      if (ConverterStartConfigurationControllerStrategy.State != SearchServiceState.InProgress)
+      if (ConverterStartConfigurationControllerStrategy.State != SearchServiceState.ServiceIsRunning)
       {
         StartConfigurationState = ConverterStartConfigurationControllerStrategy.State;
       }
-      if (ConverterStartConfigurationControllerStrategy.State == SearchServiceState.Success)
+      if (ConverterStartConfigurationControllerStrategy.State == SearchServiceState.ServiceSucceeded)
       {
         // Both configuration results are committed only after the converter stage succeeds.
         SetBaseTypeAndOptions(ModelData.GearedMotorOrderNumber, ModelData.MotorSeries, ModelData.MotorProductDataId, ModelData.InverterMounting, ModelData.MotorManufacturerInfo);

@@ -3,41 +3,35 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.DetailsViewController;
-using Siemens.Sizer.Desktop.Common.UI.Frontend.CommonControls;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Load.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Shared.Axis.DomainServices;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.PortfolioSettings4SystemSizing.Commons;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.DomainServices.General;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Load.DomainModel.LoadSpecification;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.MechanicalBrake;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainServices.GetData;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Desktop.Motor.Infrastructure.Globalization;
+using Desktop.Load.Infrastructure.Factories.Interfaces;
+using Desktop.Motor.UI.Backend.Common;
+using Shared.Axis.DomainServices;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
+using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.MechanicalBrake;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
-/// <summary><seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend"/></summary>
-/// <summary><seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem"/></summary>
+/// <summary><seealso cref="Desktop.Motor.UI.Backend"/></summary>
+/// <summary><seealso cref="Desktop.Motor.UI.Backend.DriveSystem"/></summary>
 public class DriveSystemDetailsViewControllerStrategy :
     AbstractDetailsViewControllerStrategy<
         GetDriveSystemDetailsInput,
@@ -65,10 +59,10 @@ public class DriveSystemDetailsViewControllerStrategy :
     /// </summary>
     private readonly HashSet<int> _axisNotifications = new()
     {
-        AxisNotificationIds.DRIVE_SYSTEM_CREATED_OR_REMOVED,
-        LoadNotificationIds.LOAD_CREATED_OR_REMOVED,
-        GearBoxNotificationIds.GEAR_CONFIGURATION_INVALID,
-        GearBoxNotificationIds.GEAR_DIRECTION_INVALID, 
+        (int)AxisNotifications.DriveSystemCreatedOrRemoved,
+        (int)AxisNotifications.LoadCreatedOrRemoved,
+        (int)AxisNotifications.GearConfigurationInvalid,
+        (int)AxisNotifications.GearDirectionInvalid, 
         60600,
         60601,
         60602,
@@ -209,12 +203,12 @@ public class DriveSystemDetailsViewControllerStrategy :
         }
 
         // Both checks run independently, so one batch holding both ids triggers both handlers.
-        if (occurredNotifications.GetNotificationIds().Contains(AxisNotificationIds.DRIVE_SYSTEM_CREATED_OR_REMOVED))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.DriveSystemCreatedOrRemoved))
         {
             OnDriveSystemCreatedOrRemoved();
         }
 
-        if (occurredNotifications.GetNotificationIds().Contains(LoadNotificationIds.LOAD_CREATED_OR_REMOVED))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.LoadCreatedOrRemoved))
         {
             OnLoadCreatedOrRemoved();
         }

@@ -2,26 +2,26 @@
 
 using System.Globalization;
 using System.Linq;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_StartConfiguration;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.MechanicalBrake;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.UI.Backend.Common;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.General;
+using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
+using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.MechanicalBrake;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
-/// <summary><seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.Factories"/></summary>
+/// <summary><seealso cref="Desktop.Motor.UI.Backend.Factories"/></summary>
 public class DriveSystemMotorStartConfigurationControllerStrategy : AbstractConfigurationControllerStrategy<
     StartConfigurationInput, StartConfigurationResult>
 {
@@ -61,7 +61,7 @@ public class DriveSystemMotorStartConfigurationControllerStrategy : AbstractConf
         // Builds the config input from the stored data id; a null id is passed through as is.
         var configInput = _configInputBuilderFactory.CreateForGearedMotor4StartConfig(Axis.Id, _motorProductDataId, null, CultureInfo);
 
-        return new StartConfigurationInput(configInput, ConfigurationUseCase.Standard);
+        return new StartConfigurationInput(configInput, ConfigurationUseCase.Other);
     }
 
     public override ValidationState GetStateOfInputs()
@@ -69,7 +69,7 @@ public class DriveSystemMotorStartConfigurationControllerStrategy : AbstractConf
         // All three must be present; otherwise the inputs count as not set rather than invalid.
         if (Motor == null || _baseTypeOrderNumber == null || _motorProductDataId == null)
         {
-            return ValidationState.NotSet;
+            return ValidationState.Uninitialized;
         }
             
         return ValidationState.Valid;

@@ -1,21 +1,21 @@
 #nullable enable
 
 using System.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
 /// <inheritdoc />
-/// <summary><seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem"/></summary>
+/// <summary><seealso cref="Desktop.Motor.UI.Backend.DriveSystem"/></summary>
 public class ProductArticlesController : Motor.UI.Backend.ProductArticlesController
 {
     private readonly HashSet<int> _axisNotifications = new()
     {
-        AxisNotificationIds.DRIVE_SYSTEM_CREATED_OR_REMOVED,
+        (int)AxisNotifications.DriveSystemCreatedOrRemoved,
     };
 
     public ProductArticlesController(IReadOnlyAxis axis, IChangeObserver changeObserver)
@@ -65,7 +65,7 @@ public class ProductArticlesController : Motor.UI.Backend.ProductArticlesControl
             return;
         }
 
-        if (occurredNotifications.GetNotificationIds().Contains(AxisNotificationIds.DRIVE_SYSTEM_CREATED_OR_REMOVED))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.DriveSystemCreatedOrRemoved))
         {
             OnMotorCreatedOrRemoved();
         }

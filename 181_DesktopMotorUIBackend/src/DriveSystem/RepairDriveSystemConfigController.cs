@@ -1,20 +1,20 @@
 #nullable enable
 
 using System.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller.UpdateArticles;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.UpdateArticles;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
+using Desktop.Motor.UI.Backend.UpdateArticles;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
 /// <summary>
 /// The IUpdateArticleController that is used for a repair (EPP, EPP-Lite) configuration for a drive system.
-/// <seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem" />
+/// <seealso cref="Desktop.Motor.UI.Backend.DriveSystem" />
 /// </summary>
 public class RepairDriveSystemConfigController : IRepairConfigController
 {

@@ -1,14 +1,14 @@
 #nullable enable
 
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.UpdateArticles;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Motor.UI.Backend.UpdateArticles;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
 /// <summary>
 /// The factory for the IRepairConfigController.
-/// <seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem" />
+/// <seealso cref="Desktop.Motor.UI.Backend.DriveSystem" />
 /// </summary>
 public class RepairDriveSystemConfigControllerFactory : IRepairDriveSystemConfigControllerFactory
 {

@@ -1,22 +1,21 @@
 #nullable enable
 
 using System.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainServices.General;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Desktop.Motor.UI.Backend.Common;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
 /// <inheritdoc />
-/// <summary><seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem"/></summary>
+/// <summary><seealso cref="Desktop.Motor.UI.Backend.DriveSystem"/></summary>
 public class SelectedBaseTypeControllerStrategy : AbstractSelectedBaseTypeControllerStrategy<
     GetDriveSystemDetailsInput, GetDriveSystemDetailsResult>
 {
@@ -31,11 +30,11 @@ public class SelectedBaseTypeControllerStrategy : AbstractSelectedBaseTypeContro
     /// </summary>
     private readonly HashSet<int> _axisNotifications = new()
     {
-        AxisNotificationIds.DRIVE_SYSTEM_CREATED_OR_REMOVED,
-        GearNotificationIds.GEAREDMOTOR_CALCULATED_GEARHEAD_CHANGED,
-        LoadNotificationIds.LOAD_CREATED_OR_REMOVED,
-        GearBoxNotificationIds.GEAR_CONFIGURATION_INVALID,
-        GearBoxNotificationIds.GEAR_DIRECTION_INVALID
+        (int)AxisNotifications.DriveSystemCreatedOrRemoved,
+        (int)AxisNotifications.GearedMotorCalculatedGearheadChanged,
+        (int)AxisNotifications.LoadCreatedOrRemoved,
+        (int)AxisNotifications.GearConfigurationInvalid,
+        (int)AxisNotifications.GearDirectionInvalid
     };
 
     public SelectedBaseTypeControllerStrategy(
@@ -119,12 +118,12 @@ public class SelectedBaseTypeControllerStrategy : AbstractSelectedBaseTypeContro
             return;
         }
 
-        if (occurredNotifications.GetNotificationIds().Contains(AxisNotificationIds.DRIVE_SYSTEM_CREATED_OR_REMOVED))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.DriveSystemCreatedOrRemoved))
         {
             OnDriveSystemCreatedOrRemoved();
         }
 
-        if (occurredNotifications.GetNotificationIds().Contains(LoadNotificationIds.LOAD_CREATED_OR_REMOVED))
+        if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.LoadCreatedOrRemoved))
         {
             OnLoadCreatedOrRemoved();
         }

@@ -1,21 +1,22 @@
 #nullable enable
 
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.DomainModel.LoadData;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Motor.UI.Backend.Common;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
+using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Motor.UI.Backend.DriveSystem;
 
 /// <inheritdoc />
-/// <summary><seealso cref="Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem"/></summary>
+/// <summary><seealso cref="Desktop.Motor.UI.Backend.DriveSystem"/></summary>
 public class SelectedMotorFactorsController : AbstractSelectedMotorFactorsController<IServiceBase<
     GetTorqueFactorForSimpleSelectionOfDriveSystemsInput, GetTorqueFactorForSimpleSelectionOfDriveSystemsResult>>
 {

@@ -45,7 +45,7 @@ public class GearBaseTypeListController : AbstractBaseTypeListController<FindSui
         get { return SuitableMotorsControllerStrategy.Progress; }
     }
 
-    public GearBaseTypeListController(IAxis axis, IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> startConfigurationControllerStrategy,
+    public GearBaseTypeListController(IAxis axis, Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> startConfigurationControllerStrategy,
         AbstractSuitableMotorControllerStrategy<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult> suitableGearedMotorsControllerStrategy, IChangeObserver changeObserver,
         IServiceBase<GetDefaultFactorsForSimpleSelectionInput, GetDefaultFactorsForSimpleSelectionResult> getDefaultFactorsForSimpleSelection, IAuxiliaryInterfacesFactory auxiliaryInterfacesFactory)
         : base(axis, startConfigurationControllerStrategy, suitableGearedMotorsControllerStrategy, changeObserver)
@@ -96,13 +96,13 @@ public class GearBaseTypeListController : AbstractBaseTypeListController<FindSui
 
     public override void OnStartConfigurationStateChanged(object? sender, EventArgs e)
     {
-        if (StartConfigurationControllerStrategy!.State == SearchServiceState.Completed)
+        if (StartConfigurationControllerStrategy!.State == SearchServiceState.ServiceSucceeded)
         {
             // A configuration engine error turns a completed run into Failed; the early return
             // skips applying base type and options.
-            if (((GetConfigurationResult)StartConfigurationControllerStrategy.Result).Configuration!.ResultStatus!.State == Siemens.Sizer.ConfigurationEngineInterface.ResultState.CongerErrorOccured)
+            if (((GetConfigurationResult)StartConfigurationControllerStrategy.Result).Configuration!.ResultStatus!.State == Siemens.Sizer.ConfigurationEngineInterface.ResultState.Error)
             {
-                StartConfigurationState = SearchServiceState.Failed;
+                StartConfigurationState = SearchServiceState.ServiceFailed;
                 return;
             }
 

@@ -3,7 +3,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Desktop.Motor.UI.Backend.Interfaces.GearedMotor;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
@@ -38,10 +37,10 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
         private readonly IAxis _axis;
 
         private GetAvailableGearedMotorResult _optimizationResult;
-        private SearchServiceState _optimizationState = SearchServiceState.NotStarted;
+        private SearchServiceState _optimizationState = SearchServiceState.Initial;
 
         private IConfiguration _configurationResult;
-        private SearchServiceState _configurationState = SearchServiceState.NotStarted;
+        private SearchServiceState _configurationState = SearchServiceState.Initial;
         private readonly IServiceBase<GetDefaultFactorsForSimpleSelectionInput, GetDefaultFactorsForSimpleSelectionResult> _getDefaultFactorsForSimpleSelection;
         private readonly IAuxiliaryInterfacesFactory _auxiliaryInterfacesFactory;
 

@@ -36,8 +36,8 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
         /// </summary>
         private readonly HashSet<int> _motorNotifications = new HashSet<int>
             {
-                (int)MotorChangeNotification.Support1AxialForceRatiosChanged,
-                (int)MotorChangeNotification.Support2AxialForceRatiosChanged
+                (int)MotorNotifications.Support1AxialForceRatiosChanged,
+                (int)MotorNotifications.Support2AxialForceRatiosChanged
             };
 
         /// <summary>
@@ -46,8 +46,8 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new HashSet<int>
             {
-                (int)AxisChangeNotification.MotorWithOptionsChanged, (int) AxisChangeNotification.StandardSupplySystemChanged,
-                (int)AxisChangeNotification.FactorsForSimpleMotorSelectionChanged
+                (int)AxisNotifications.MotorChanged, (int)AxisNotifications.SupplySystemChanged,
+                (int)AxisNotifications.FactorsForSimpleMotorSelectionChanged
             };
         private GetAvailableGearedMotorResult _result;
         private SearchServiceState _state;
@@ -151,7 +151,7 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
         {
             // Inputs are always reported as valid, so the search never waits on a validation step
             // here.
-            return ValidationState.ValidInputs;
+            return ValidationState.Valid;
         }
 
         public void SetSearchServiceState(SearchServiceState state)

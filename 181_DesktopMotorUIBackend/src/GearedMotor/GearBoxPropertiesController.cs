@@ -70,12 +70,12 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
 
         public ObservableCollection<MountingPositions> MountingPositions { get; } = new()
         {
-            Shared.Motor.DomainModel.Enums.MountingPositions.B34,
-            Shared.Motor.DomainModel.Enums.MountingPositions.B35,
-            Shared.Motor.DomainModel.Enums.MountingPositions.B91,
-            Shared.Motor.DomainModel.Enums.MountingPositions.B92,
-            Shared.Motor.DomainModel.Enums.MountingPositions.B93,
-            Shared.Motor.DomainModel.Enums.MountingPositions.B94
+            Shared.Motor.DomainModel.Enums.MountingPositions.M1,
+            Shared.Motor.DomainModel.Enums.MountingPositions.M2,
+            Shared.Motor.DomainModel.Enums.MountingPositions.M3,
+            Shared.Motor.DomainModel.Enums.MountingPositions.M4,
+            Shared.Motor.DomainModel.Enums.MountingPositions.M5,
+            Shared.Motor.DomainModel.Enums.MountingPositions.M6
         };
             
         public GearBoxPropertiesController(IMotor motorAdapter, IAxis axis, IServiceBase<CreateLoadCycle4DimensioningInput, CreateLoadCycle4DimensioningResult> createLoadCycleService, ICreateLoadCycle4DimensioningControllerStrategyFactory createLoadCycleStateControllerStrategyFactory, ISizerLogger logger)
@@ -144,7 +144,7 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             if (_axis.GetLoadAdapter().HasLoad())
             {
                 pending = _createLoadCycleStateControllerStrategy.State == SearchServiceState.Pending;
-                errorOccurred = _createLoadCycleStateControllerStrategy.State == SearchServiceState.Error;
+                errorOccurred = _createLoadCycleStateControllerStrategy.State == SearchServiceState.ServiceFailed;
             }
 
             SZDouble operatingFrequency;
@@ -167,7 +167,7 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             NumericInputValue? serviceFactorInput = null;
             if (serviceFactorOverride && serviceFactor is not null)
             {
-                serviceFactorInput = new NumericInputValue(serviceFactor);
+                serviceFactorInput = new NumericInputValue(serviceFactor, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.DimensionlessGroup, false);
             }
 
             GearBoxPropertiesInformation = new GearBoxPropertiesInformation(selectedGearbox, designAccordingtoVDI, operatingFrequency, selectedDailyOperationTime, operatingFrequencyOverride, serviceFactorOverride, serviceFactorInput, mountingPosition, outputSide, pending, errorOccurred);
@@ -222,10 +222,10 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             var operationFrequencyPerHour = 1.0;
             if (operationFrequencyValue.HasValue)
             {
-                (operationFrequencyPerHour, _, _) = Siemens.Sizer.Significance.Significance.RoundToSigDigits(operationFrequencyValue.Value);
+                (operationFrequencyPerHour, _) = Siemens.Sizer.Significance.Significance.RoundToSigDigits(operationFrequencyValue.Value);
             }
                 
-            return new NumericOutputValue(dailyOperatingTime * operationFrequencyPerHour);
+            return new NumericOutputValue((double?)(dailyOperatingTime * operationFrequencyPerHour), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.DimensionlessGroup);
         }
 
         public static List<GearboxType> GetGearboxTypes(GearboxCategory gearboxCategory)
@@ -233,17 +233,17 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             var gearboxTypes = new List<GearboxType>();
             switch (gearboxCategory)
             {
-                case GearboxCategory.Right:
-                    gearboxTypes.Add(GearboxType.R);
-                    gearboxTypes.Add(GearboxType.K);
-                    gearboxTypes.Add(GearboxType.F);
-                    gearboxTypes.Add(GearboxType.S);
-                    gearboxTypes.Add(GearboxType.W);
-                    gearboxTypes.Add(GearboxType.Z);
+                case GearboxCategory.Standard:
+                    gearboxTypes.Add(GearboxType.Helical);
+                    gearboxTypes.Add(GearboxType.BevelHelical);
+                    gearboxTypes.Add(GearboxType.ParallelShaft);
+                    gearboxTypes.Add(GearboxType.HelicalWorm);
+                    gearboxTypes.Add(GearboxType.Worm);
+                    gearboxTypes.Add(GearboxType.Planetary);
                     break;
                 // This category yields an empty list on purpose, as does any category not listed
                 // here.
-                case GearboxCategory.LinearOrParallelGear:
+                case GearboxCategory.Worm:
                     break;
             }
 
@@ -255,11 +255,11 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             var outputSide = new List<OutputSide>();
             // The D side is always offered; ND is added only for right-angle gearboxes, and a null
             // type gets D alone.
-            outputSide.Add(OutputSide.D);
+            outputSide.Add(OutputSide.A);
             
             if (gearboxType is not null && gearboxType.Value.IsRightAngle())
             {
-                outputSide.Add(OutputSide.ND);
+                outputSide.Add(OutputSide.B);
             }
             
             return outputSide;
@@ -271,14 +271,14 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             // entered starts at 1.0; an entered value under the override is returned unchanged.
             if (!serviceFactorOverride)
             {
-                serviceFactor = new NumericInputValue(null);
+                serviceFactor = new NumericInputValue(null, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.DimensionlessGroup, false);
             }
 
             if (serviceFactorOverride)
             {
                 if (!serviceFactor.DomainValue.HasValue)
                 {
-                    serviceFactor = new NumericInputValue(new SZDouble(1.0));
+                    serviceFactor = new NumericInputValue(new SZDouble(1.0), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.DimensionlessGroup, false);
                 }
             }
             
@@ -351,7 +351,7 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             UpdateGearBoxProperties();
         }
 
-        Type IChangeNotifiable.GetType()
+        System.Type IChangeNotifiable.GetType()
         {
             return GetType();
         }

@@ -3,6 +3,7 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
     using System;
     using System.Collections.Generic;
     using Desktop.Common.UI.Backend.Controller;
+    using Shared.Common.Infrastructure.Commons;
     using Desktop.Motor.Infrastructure.Adapter.Interfaces;
     using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
     using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -160,7 +161,7 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
         {
             // The order number is never validated here. Inputs always report COMPLETE, so a search
             // can start with a null order number.
-            return ValidationState.COMPLETE;
+            return ValidationState.Valid;
         }
 
         public void SetSearchServiceState(SearchServiceState state)
@@ -202,14 +203,16 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
             var motorProductDataId = new MotorProductDataId(
                 gearedOrDriveSystemMotorData.MotorDataId,
                 gearedOrDriveSystemMotorData.MotorCompleteDimensioningData.ProductData.OperationalData.Connection,
-                gearedOrDriveSystemMotorData.GearBoxFullOrderNumber);
+                gearedOrDriveSystemMotorData.GearBoxFullOrderNumber,
+                null);
 
             var selectedMotorBasetype = new MotorBasetypeInformation(
                 motorProductDataId,
                 gearedOrDriveSystemMotorData.OrdernumberInclShortOptions,
                 gearedOrDriveSystemMotorData.MotorCompleteDimensioningData.ProductData.BasicData.SeriesName,
                 null,
-                gearedOrDriveSystemMotorData.ManufacturerInfo);
+                gearedOrDriveSystemMotorData.ManufacturerInfo,
+                null);
 
             // The default factors are fetched synchronously before the motor is applied, so this
             // call blocks the caller until the service answers.

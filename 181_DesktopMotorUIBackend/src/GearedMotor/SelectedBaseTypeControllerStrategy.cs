@@ -6,9 +6,7 @@ using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Notifications;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Shared.Motor.Infrastructure.Adapter.Interfaces.ConfigChanges;
 
 namespace Desktop.Motor.UI.Backend.GearedMotor;
 
@@ -67,7 +65,7 @@ public class SelectedBaseTypeControllerStrategy
       ReadOnlyMotor.GetSelectedBaseTypeProductFamily(),
       Result?.MotorVoltageData,
       Result?.GearedMotorCatalogData,
-      gearedMotorData: Result?.GearedMotorData,
+      gearedMotorOrDrivesystemData: Result?.GearedMotorData,
       dataId: Result?.DataId,
       motorConsequences: Result?.MotorConsequences,
       isSpeedLimitedDueToVectorControl: Result?.IsSpeedLimitedDueToVectorControl ?? false,
@@ -76,9 +74,9 @@ public class SelectedBaseTypeControllerStrategy
       hasSuccessorProduct: Result?.HasSuccessorProduct ?? false,
       null,
       false,
-      motorConfigChanges: default, 
+      configurationChanges: default, 
       Result?.LoadDistributionMotorSidesMatch ?? true,
-      Result?.LoadDistributionType ?? LoadDistributionType.Undefined,
+      Result?.LoadDistributionType ?? LoadDistributionType.None,
       Result?.IntegratedComponentsData,
       Result?.MotorRegenerativePowers);
   }

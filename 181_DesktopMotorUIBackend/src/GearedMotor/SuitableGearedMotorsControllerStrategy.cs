@@ -8,7 +8,6 @@ using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.LoadData;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Common.DomainModel.Commons.ProductFilter;
-using Shared.Common.DomainModel.Commons.Notifications;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 
@@ -34,7 +33,7 @@ public class SuitableGearedMotorsControllerStrategy
     AuxiliaryInterfacesFactory = auxiliaryInterfacesFactory;
     _loadDataProviderFactory = loadDataProviderFactory;
     // Adds validity changes of the product selection to the notifications this strategy reacts to.
-    MotorNotifications.Add(MotorNotification.MotorProductSelectionValidityChanged);
+    MotorNotifications.Add((int)Desktop.Common.Infrastructure.Commons.Observer.MotorNotifications.MotorProductSelectionValidityChanged);
   }
 
   public override FindSuitableGearedMotorsInput GetInputData()
@@ -106,7 +105,7 @@ public class SuitableGearedMotorsControllerStrategy
   private LoadRelatedData GetLoadRelatedData()
   {
     // The load data can be null; it is wrapped unchanged.
-    IReadOnlyLoadDataForMotor? loadDataConverter =
+    Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor.ILoadDataProviderForRotaryMotors? loadDataConverter =
       _loadDataProviderFactory.Create(Axis.Id);
 
     return new (loadDataConverter);

@@ -1,5 +1,5 @@
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_FindAdapterGearedMotorByOrderNumber;
 using Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDataForOrderList;

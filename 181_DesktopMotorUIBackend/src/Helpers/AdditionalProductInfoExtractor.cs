@@ -1,6 +1,6 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
 using Desktop.Motor.UI.Backend.Helpers.interfaces;

@@ -2,7 +2,7 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
 using Shared.Motor.ApplicationServices.SS_GetDriveSystemDataForOrderList;
@@ -42,9 +42,9 @@ namespace Desktop.Motor.UI.Backend.Helpers
 
             switch (articleType)
             {
-                case ArticleType.Empty:
+                case ArticleType.UNKNOWN:
                     return string.Empty;
-                case ArticleType.Motor:
+                case ArticleType.PrimaryProduct:
                     return GetArticleDescriptionForMotor(getDriveSystemDataForOrderList, readOnlyAxis, sizerGlobalization, logger);
                 case ArticleType.AdditionalProduct:
                     return GetArticleDescriptionForAdditionalProduct(articleOrderNumber, readOnlyAxis, configurator, sizerGlobalization.GetCurrentCulture(), logger);
@@ -95,7 +95,7 @@ namespace Desktop.Motor.UI.Backend.Helpers
             var driveSystemSeries = globalization.GetTranslatedText(driveSystemMotorData.MotorSeries, true);
             orderListHelperText += driveSystemSeries;
             // The converter note is added only for internally mounted inverters.
-            if (driveSystemMotorData.InverterMounting == InverterMounting.Internal)
+            if (driveSystemMotorData.InverterMounting == InverterMounting.MotorMounted)
             {
                 var withMountedFrequencyConverter = globalization.GetTranslatedText("ID_WithMountedFrequencyConverter", true);
                 orderListHelperText += " " + withMountedFrequencyConverter;

@@ -1,7 +1,7 @@
 using Desktop.Motor.UI.Backend.Helpers.interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_GetGearedMotorDataForOrderList;
 using Shared.Motor.DomainModel.Enums;

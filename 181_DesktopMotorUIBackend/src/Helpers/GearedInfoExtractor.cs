@@ -1,7 +1,7 @@
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Backend.Helpers.interfaces;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_GetGearedMotorDataForOrderList;
 using Shared.Motor.DomainModel.Enums;
@@ -173,7 +173,7 @@ public class GearedInfoExtractor : InfoExtractorBase, IGearedInfoExtractor<GetGe
         // fractional value to the nearest integer, ties to even.
         return new GetGearedMotorDataForOrderListResult(
             type: gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.BasicData.Type,
-            construction: gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.BasicData
+            motorTechnology: gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.BasicData
                 .MotorTechnology,
             motorSeries: gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.BasicData.SeriesName,
             internalMotorType: gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.BasicData

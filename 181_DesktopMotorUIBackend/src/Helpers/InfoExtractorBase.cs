@@ -1,6 +1,6 @@
 using Desktop.Motor.Infrastructure.Globalization;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Logging.Interfaces;

@@ -66,12 +66,12 @@ public class NonGearedArticleDescription : INonGearedArticleDescription
             return _motorInfoExtractor.ExtractInfoTreatedAsServo(result);
         }
 
-        if (result.Type.HasFlag(Type.MainsMotorAtCon))
+        if (result.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
         {
             return _motorInfoExtractor.ExtractInfoMainsMotorAtConverter(result);
         }
 
-        if (result.Type.HasFlag(Type.ConverterDuty))
+        if (result.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.ConverterDutyMotor))
         {
             return _motorInfoExtractor.ExtractInfoConverterDutyMotor(result);
         }

@@ -22,8 +22,6 @@ using Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSimple
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
-using Shared.Motor.Infrastructure.Interfaces.Factories.Data;
-using Shared.Motor.UI.Backend.Implementation.General.MotorTypeFilter;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -58,7 +56,7 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
             ConfigurationResultsProviderFactory = configurationResultsProviderFactory;
             ChangeObserver = changeObserver;
             (FindSuitableLinearMotorsControllerStrategyResult, FindSuitableLinearMotorsStateMachine) = BaseTypeListControllerStrategyFactory.Create(Axis);
-            (var startConfigurationControllerStrategy, StartConfigurationStateMachine) = StartConfigurationControllerStrategyFactory.Create(Axis, DetailedConfigurationProductType.DartMotor);
+            (var startConfigurationControllerStrategy, StartConfigurationStateMachine) = StartConfigurationControllerStrategyFactory.Create(Axis, DetailedConfigurationProductType.LinearMotor);
             // The selection flow needs StartCalcLinearMotor, so any other strategy type returned
             // for DartMotor makes construction fail at once rather than later.
             StartConfigurationControllerStrategy = startConfigurationControllerStrategy as StartConfigurationMotorSelectorControllerStrategy ?? throw new InvalidOperationException("missing StartConfigurationMotorSelectorControllerStrategy");
@@ -256,12 +254,12 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
         private void OnStartConfigurationServiceState(object? sender, EventArgs eventArgs)
         {
             StartConfigurationServiceState = StartConfigurationControllerStrategy.State;
-            if (StartConfigurationControllerStrategy.State == SearchServiceState.Done)
+            if (StartConfigurationControllerStrategy.State == SearchServiceState.ServiceSucceeded)
             {
                 var configuration = StartConfigurationControllerStrategy.Result!.Configuration;
-                if (configuration.ResultStatus.State == ResultState.Fail)
+                if (configuration.ResultStatus.State == ResultState.Error)
                 {
-                    StartConfigurationServiceState = SearchServiceState.Invalid;
+                    StartConfigurationServiceState = SearchServiceState.ServiceFailed;
                     return;
                 }
 
@@ -329,7 +327,7 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
         /// <summary>
         /// Explicit implementation so the observer gets the runtime type of this controller.
         /// </summary>
-        Type IChangeNotifiable.GetType()
+        System.Type IChangeNotifiable.GetType()
         {
             return GetType();
         }

@@ -5,7 +5,6 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_FindSuitableLinearMotors;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
-using Shared.Motor.Infrastructure.Interfaces.Factories.Data;
 using Siemens.Sizer.Logging.Interfaces;
 
 namespace Desktop.Motor.UI.Backend.LinearMotor
@@ -27,7 +26,7 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
         /// </summary>
         private ISizerLogger? Logger { get; } = logging?.GetLogger("Controller");
 
-        public (IControllerStrategyResult<FindSuitableLinearMotorsResult> Result, IControllerStateMachine StateMachine) Create(IAxis axis)
+        public (IControllerStrategyResult<FindSuitableLinearMotorsResult> controllerStrategy, IControllerStateMachine stateMachine) Create(IAxis axis)
         {
             var strategy = new SuitableLinearMotorsControllerStrategy(axis, ChangeObserver, ConverterDataProviderFactory, LoadProviderFactory, AxisDataFactory);
             var stateMachine = new ControllerStateMachine<IServiceBase<FindSuitableLinearMotorsInput, FindSuitableLinearMotorsResult>, FindSuitableLinearMotorsInput, FindSuitableLinearMotorsResult>(FindSuitableLinearMotors, strategy, Logger);

@@ -124,8 +124,8 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
     {
       // Single render types need no chosen value; every other render type needs OptionValue.
       // Without a motor or option the input is always invalid.
-      if (this.Motor == null || this.Option == null || this.Option.RenderType != RenderTypes.Single && this.OptionValue == null)
-        return ValidationState.Invalid;
+      if (this.Motor == null || this.Option == null || this.Option.RenderType != RenderTypes.EditBox && this.OptionValue == null)
+        return ValidationState.NotValid;
       return ValidationState.Valid;
     }
 

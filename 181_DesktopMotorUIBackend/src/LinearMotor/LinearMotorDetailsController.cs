@@ -67,7 +67,7 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
       SearchServiceState serviceState = this.ControllerStrategy.ServiceState;
       // Pending is false only for Done and DoneNoResult; every other state, including any error
       // state, counts as pending.
-      this.IsPending = serviceState != SearchServiceState.Done && serviceState != SearchServiceState.DoneNoResult;
+      this.IsPending = serviceState != SearchServiceState.ServiceSucceeded && serviceState != SearchServiceState.ServiceSucceeded;
       EventHandler detailsChanged = this.DetailsChanged;
       if (detailsChanged == null)
         return;

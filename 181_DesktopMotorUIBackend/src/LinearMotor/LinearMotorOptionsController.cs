@@ -174,7 +174,7 @@ public class LinearMotorOptionsController : ILinearMotorOptionsController
         // available.
         var dimStatus = Axis.GetMotor()?.GetDimensioningStatusProductAvailableInDataBase();
 
-        return dimStatus == null || dimStatus == ValidationResult.Available;
+        return dimStatus == null || dimStatus == ValidationResult.Ok;
     }
 
     #region Private Eventhandling
@@ -210,7 +210,7 @@ public class LinearMotorOptionsController : ILinearMotorOptionsController
     /// </summary>
     private void OnServiceStateChanged(object? sender, EventArgs e)
     {
-        State = SearchServiceState.NotStarted;
+        State = SearchServiceState.Initial;
 
         if (sender == GetConfigurationControllerStrategy)
         {

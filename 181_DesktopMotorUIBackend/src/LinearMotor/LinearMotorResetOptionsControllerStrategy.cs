@@ -78,14 +78,14 @@ public class LinearMotorResetOptionsControllerStrategy : IResetOptionsController
         // A null third argument builds the input from the dimensioning specifications alone, with
         // no carried-over option selection.
         var configInput = _configInputBuilderFactory.CreateForLinearMotor(_axis!.Id, linearMotorDimSpecs, null, _culture);
-        return new StartConfigurationInput(configInput, ConfigurationUseCase.MotorResetOptions);
+        return new StartConfigurationInput(configInput, ConfigurationUseCase.Reset);
     }
 
     public ValidationState GetStateOfInputs()
     {
         if (_orderNumbers == null)
         {
-            return ValidationState.Unknown;
+            return ValidationState.Uninitialized;
         }
 
         return ValidationState.Valid;

@@ -102,7 +102,8 @@ public class LinearMotorSearchOrderNumberDialogController : ISearchLinearMotorOr
             baseTypeData.OrderNumber,
             baseTypeData.SeriesName,
             null,
-            new ManufacturerInfo(true, null));
+            new ManufacturerInfo(true, null),
+            null);
 
         // The load factors are computed before the motor check. They are therefore fetched even
         // when nothing is applied.

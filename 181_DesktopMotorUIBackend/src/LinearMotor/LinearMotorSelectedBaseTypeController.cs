@@ -89,8 +89,8 @@ public class
         var state = ControllerStrategy.ServiceState;
         // Any state other than the two finished states counts as pending. An error result is
         // finished, so it is not pending.
-        IsPending = state != SearchServiceState.SearchFinishedSuccessfully && state != SearchServiceState.SearchFinishedWithError;
-        ErrorOccurred = state == SearchServiceState.SearchFinishedWithError;
+        IsPending = state != SearchServiceState.ServiceSucceeded && state != SearchServiceState.ServiceFailed;
+        ErrorOccurred = state == SearchServiceState.ServiceFailed;
             
         // This is raised on every result change, including while the search is still pending.
         // Handlers should check IsPending and ErrorOccurred.

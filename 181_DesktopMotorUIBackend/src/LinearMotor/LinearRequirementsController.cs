@@ -66,11 +66,10 @@ namespace Desktop.Motor.UI.Backend.LinearMotor
 
             switch (RequirementsControllerStrategy.ServiceState)
             {
-                case SearchServiceState.Running:
-                case SearchServiceState.Started:
+                case SearchServiceState.ServiceIsRunning:
                     RequirementsForMotorInformation = new RequirementsForMotorInformation<RequirementsForLinearFeeder>(false, true, false, null, showHints, 1);
                     break;
-                case SearchServiceState.Success:
+                case SearchServiceState.ServiceSucceeded:
                     // ServiceResult is dereferenced without a null check, so Success requires a
                     // result to have been set.
                     var requirements = RequirementsControllerStrategy.ServiceResult.Requirements;

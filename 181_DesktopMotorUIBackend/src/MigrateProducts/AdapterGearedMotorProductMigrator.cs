@@ -32,7 +32,7 @@ public class AdapterGearedMotorProductMigrator : IProductMigrator
       /// Returns either migrated products with warnings, or no products with exactly one error key;
       /// errors and products never come back together.
       /// </summary>
-      public (IEnumerable<MigratedProduct> MigratedProducts, IEnumerable<string> ErrorSourceKeys, IEnumerable<string> WarningSourceKeys) MigrateProducts(bool store)
+      public (IEnumerable<MigratedProduct> migratedProduct, IEnumerable<string> errorMessages, IEnumerable<string> remarkMessage) MigrateProducts(bool store)
          {
             List<MigratedProduct> migratedProducts = new();
             string idsNoSuccessorFoundError = "Sizer_ID_Error_Product_Migration";
@@ -140,13 +140,13 @@ public class AdapterGearedMotorProductMigrator : IProductMigrator
                // warnings are still returned.
                switch (migrationStrategy)
                {
-                  case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.KeepOld:
+                  case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.UNKNOWN:
                      {
                         // Unmigrated parts are passed as empty strings here.
                         motor.SetMigratedAdapterGearedMotorProduct(adapterOrderNumberWithSuccessor, adapterFullOrderNumberWithSuccessor, gearboxFullOrderNumberWithSuccessor);
                         break;
                      }
-                  case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.Replace:
+                  case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.Simple:
                      //Keep old series or use series id.
                      Axis.SetMigratedAdapterGearedMotorProductAndItsSeries(adapterOrderNumberWithSuccessor, adapterFullOrderNumberWithSuccessor, gearboxFullOrderNumberWithSuccessor, motorSeriesId);
                      break;

@@ -27,7 +27,7 @@ namespace Desktop.Motor.UI.Backend.MigrateProducts
          DbMotor = dbMotor;
       }
 
-      public (IEnumerable<MigratedProduct> MigratedProducts, IEnumerable<string> ErrorSourceKeys, IEnumerable<string> WarningSourceKeys) MigrateProducts(bool store)
+      public (IEnumerable<MigratedProduct> migratedProduct, IEnumerable<string> errorMessages, IEnumerable<string> remarkMessage) MigrateProducts(bool store)
       {
          string idsNoSuccessorFoundError = "Sizer_ID_Error_Product_Migration";
 
@@ -108,12 +108,12 @@ namespace Desktop.Motor.UI.Backend.MigrateProducts
             // Strategies other than KeepOld and Replace store nothing but still report success.
             switch (successorProductInfo?.MigrationStrategy)
             {
-               case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.KeepOld:
+               case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.UNKNOWN:
                   {
                      motor.SetMigratedGearedMotorProduct(fullGearMotorArticleNumber, motorArticleNumberWithSuccessor, gearboxFullOrderNumberWithSuccessor);
                      break;
                   }
-               case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.Replace:
+               case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.Simple:
                   //Keep old series or use series id.
                   Axis.SetMigratedGearedMotorProductAndItsSeries(fullGearMotorArticleNumber, motorArticleNumberWithSuccessor, gearboxFullOrderNumberWithSuccessor, dbSeriesId);
                   break;

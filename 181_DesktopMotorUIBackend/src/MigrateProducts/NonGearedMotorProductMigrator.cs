@@ -98,10 +98,10 @@ namespace Desktop.Motor.UI.Backend.MigrateProducts
                 // returned.
                 switch (successorProductData?.MigrationStrategy)
                 {
-                    case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.ReplaceWithoutRemovingMaterial:
+                    case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.ForceMigrationFirmware:
                         motor.SetMigratedMotorProduct(newMigratedounts.GetOrderNumberWithShortOptionsAsString(), fullArticleOrderNumberWithExtTexts);
                         break;
-                    case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.ReplaceWithMaterialRemoval:
+                    case Shared.Common.DomainModel.Commons.Enums.ProductMigrationStrategy.SimpleWithSeriesSelection:
                         // This strategy goes through the axis and also passes the type motor index
                         // so that the series is replaced as well.
                         Axis.SetMigratedMotorProductAndItsSeries(newMigratedounts.GetOrderNumberWithShortOptionsAsString(), fullArticleOrderNumberWithExtTexts, typemotorIndex);

@@ -232,5 +232,51 @@ namespace Desktop.Motor.UI.Backend.UpdateArticles
                 updateArticlesControllerStrategy,
                 Logger);
         }
+
+        /// <summary>
+        /// Create a <see cref="INewUpdateArticleController"/> for a drive system (motor with its converter) from axis
+        /// </summary>
+        /// <param name="axis">used for configuration</param>
+        /// <param name="inputFromController">inputFromController</param>
+        /// <returns>Controller</returns>
+        public INewUpdateArticleController CreateForDriveSystem(IReadOnlyAxis axis, IEnumerable<IConfigInputFromController> inputFromController)
+        {
+            if (axis == null)
+            {
+                throw new ArgumentNullException(nameof(axis));
+            }
+
+            UpdateArticlesControllerStrategy updateArticlesControllerStrategy = new UpdateArticlesControllerStrategy(
+                axis.GetMotor(),
+                axis.GetConverter(),
+                this.Configurator,
+                true,
+                false);
+
+            // Motor and converter builders are joined in one drive system input, as the motor data
+            // factory builds it for a drive system axis.
+            IConfigInputBuilder configInputBuilder = this.ConfigInputBuilderFactory.CreateForMotor(
+                axis.Id,
+                inputFromController,
+                this.Globalization.GetCurrentCulture());
+
+            IConfigInputBuilder driveSystemConfigInputBuilder = this.ConfigInputBuilderFactory.CreateForDriveSystem(
+                axis.Id,
+                string.Empty,
+                inputFromController,
+                this.Globalization.GetCurrentCulture());
+
+            updateArticlesControllerStrategy.MotorArticleInput = new ICreateUpdateableArticleInput[]
+                                                                     {
+                                                                         new CreateUpdateableArticleInputForDriveSystem(
+                                                                             configInputBuilder,
+                                                                             driveSystemConfigInputBuilder,
+                                                                             axis.GetMotor().GetInverterMounting() ?? default)
+                                                                     };
+            return new NewUpdateArticleController(
+                this.UpdateArticles,
+                updateArticlesControllerStrategy,
+                Logger);
+        }
     }
 }

@@ -98,6 +98,15 @@ public class SumStateInformations : EqualityComparerBase<SumStateInformations>
 	/// Every property takes part in equality. The order of the checks differs from declaration
 	/// order, but each check is independent, so only short-circuit speed depends on the order.
 	/// </summary>
+	/// <summary>
+	/// The sum state of an alien motor (181's Alien/SumStateController): only the headline values; the detail
+	/// statuses of a catalogue motor stay null.
+	/// </summary>
+	public SumStateInformations(bool pending, bool errorOccurred, bool detailStateRelevant, ValidationResult motorValidationResult)
+		: this(pending, errorOccurred, detailStateRelevant, motorValidationResult, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, default)
+	{
+	}
+
 	public override bool Equals(object? obj)
 	{
 		if (ReferenceEquals(this, obj)) return true;

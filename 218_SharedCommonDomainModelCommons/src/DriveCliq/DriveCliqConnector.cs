@@ -38,5 +38,7 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
 
         IxPlugIP20,
         IxSocketIP20,
+        // External connector of a cabinet DRIVE-CLiQ port (106's CableEndpointAdapter).
+        Ext,
     }
 }

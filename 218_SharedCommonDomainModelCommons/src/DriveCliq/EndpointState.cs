@@ -13,6 +13,10 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
         /// <summary>
         /// Lazy button checked
         /// </summary>
-        Partial = 1
+        Partial = 1,
+
+        // The names 180's motor endpoint uses.
+        Ok = Complete,
+        DataMissing = Partial
     }
 }

@@ -18,6 +18,11 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// <summary>
         /// Gearbox container_type
         /// </summary>
-        Gearbox
+        Gearbox,
+
+        // The further containers of 180's motor device (ArticleContainerTypeExtensions names them).
+        Inverter = 3,
+        AdapterGearbox = 4,
+        MaterialContainer = 5
     }
 }

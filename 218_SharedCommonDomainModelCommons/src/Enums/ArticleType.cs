@@ -20,5 +20,13 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// Additional product article type as stored in the database. Multiple additional product can exists in a ArticleStream.
         /// </summary>
         AdditionalProduct = 2,
+
+        // The names 180's motor gives the primary article of its motor, inverter and adapter containers, their options, and the primary articles that 180's drive-train networks pair.
+        Motor = PrimaryProduct,
+        Inverter = PrimaryProduct,
+        SingleArticle = PrimaryProduct,
+        Normal = PrimaryProduct,
+        Option = AdditionalProduct,
+        Generic = PrimaryProduct
     }
 }

@@ -12,6 +12,11 @@ namespace Shared.Common.DomainModel.Commons.Enums
         None = 0,
         MotorEncoder = 1,
         DirectMeasuringSystem1 = 2,
-        DirectMeasuringSystem2 = 3
+        DirectMeasuringSystem2 = 3,
+        // The temperature sensor endpoint of an axis (106's CableEndpointAdapter).
+        Temperature = 4,
+
+        // The name 180's motor endpoint gives its (motor) encoder.
+        AbsoluteMultiturn = MotorEncoder
     }
 }

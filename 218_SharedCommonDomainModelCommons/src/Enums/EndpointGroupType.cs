@@ -10,6 +10,9 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// </summary>
         None,
         LineModule,
-        Axis
+        Axis,
+
+        // The name 180's motor endpoint gives the group of its axis.
+        MainComponent = Axis
     }
 }

@@ -10,4 +10,7 @@ public enum GearboxCoupling
 
 	/// <summary> Flange means that the gearbox has a flange connection with the motor. </summary>
 	Flange,
+
+	// The name 180's motor uses.
+	DirectCoupling = Direct
 }

@@ -11,4 +11,6 @@ public enum ProductMigrationStrategy
 	UNKNOWN,
 	Simple,
 	SimpleWithSeriesSelection,
+	// Migration that forces a firmware change (141's frequency converter migrator passes it on).
+	ForceMigrationFirmware,
 }

@@ -11,4 +11,7 @@ public enum Speed
 	None,
 	Megabit,
 	Gigabit,
+
+	// The name 180's motor endpoint uses.
+	Mbit100 = Megabit
 }

@@ -36,5 +36,8 @@ public enum ValidationResult
 	/// The validation is irrelevant.
 	/// </summary>
 	Irrelevant,
-#pragma warning restore SA1602
+#pragma warning restore SA1602,
+
+	// The result 180's motor reads from its product-availability status when the product is not in the database.
+	NotAvailableInDatabase = Error
 }

@@ -47,7 +47,7 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
         /// Undefined and any unlisted state map to Unknown, so new engine states degrade rather
         /// than throw.
         /// </summary>
-        public static ValidationResult MapConfigurationResultState(ResultState state)
+        public static ValidationResult MapConfigurationResultState(this ResultState state)
         {
             switch (state)
             {

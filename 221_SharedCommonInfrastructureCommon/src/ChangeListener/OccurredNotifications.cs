@@ -12,6 +12,15 @@ public class OccurredNotifications
     /// <summary>Raised on the axis id when the ramp-up user input container of the axis changed (RampUpChangeSetObserver).</summary>
     public const int UserInputRampUpChanged = 20020;
 
+    /// <summary>Raised on the axis id when its signal, temperature or machine-encoder cable connection changed (CableChangeSetObserver); the axis brokers register for it.</summary>
+    public const int AxisCableConnection = 50001;
+
+    /// <summary>Raised on the axis id when a cable connection that can carry 24 V consumers changed (CableChangeSetObserver); the DQ endpoint and auxiliary-current listeners register for it.</summary>
+    public const int CableConsumerConnection = 50010;
+
+    /// <summary>Raised on the axis id when its cable connections validation state (CableConnections_VS) changed in storage.</summary>
+    public const int StorageCableConnection = 50020;
+
     public string ObjectId { get; }
 
     [DebuggerBrowsable(DebuggerBrowsableState.RootHidden)]

@@ -92,7 +92,7 @@ public static class EnumHelpers
         return string.Join(separator, result);
         }
 
-    public static string ValuesAsStringWithDescription(DomainModel.Commons.Enums.SafetyFunctions item, bool noEmptyValue = true, string separator = ", ")
+    public static string ValuesAsStringWithDescription(this DomainModel.Commons.Enums.SafetyFunctions item, bool noEmptyValue = true, string separator = ", ")
         {
         var result = ValuesAsList<DomainModel.Commons.Enums.SafetyFunctions>(item, noEmptyValue);
         var resultWithDescription = new List<string>();

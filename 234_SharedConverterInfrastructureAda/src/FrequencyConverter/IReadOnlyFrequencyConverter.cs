@@ -90,7 +90,7 @@ namespace Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter
         /// </summary>
         FreqConvProductData GetProductData(string orderNumber);
 
-        (int SmcBrakingType, int SmcCabinetEnvCondLowerTempLimit, int SmcCabinetEnvCondUpperTempLimit) GetSelectedCabinetOptionSmcInfo();
+        (int smc10Quantity, int smc20Quantity, int smc30Quantity) GetSelectedCabinetOptionSmcInfo();
 
         /// <summary>
         /// Hub articles, kept apart from the list returned by GetArticles.

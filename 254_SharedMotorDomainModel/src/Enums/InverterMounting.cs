@@ -11,5 +11,8 @@ public enum InverterMounting
     WallMounted,
 
     // inverter mounted in the control cabinet (not integrated), as 255 reads it
-    ControlCabinet
+    ControlCabinet,
+
+    // The name 180's motor gives an inverter mounted on the motor.
+    Internal = MotorMounted
 }

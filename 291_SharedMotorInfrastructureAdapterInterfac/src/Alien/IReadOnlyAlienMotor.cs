@@ -51,7 +51,7 @@ public interface IReadOnlyAlienMotor : IReadOnlyNamedIdentifiable
 /// <summary>
 /// Read and write access to a third-party (alien) motor of an axis.
 /// </summary>
-public interface IAlienMotor : IReadOnlyAlienMotor
+public partial interface IAlienMotor : IReadOnlyAlienMotor
 {
     // Written by the alien motor validation broker (175).
     void SetValidateMotorValidationState(Shared.Common.Infrastructure.Commons.ValidationState validationState);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Cyravex.Base.Prism.SelectionTool.data.AI.Nectar;

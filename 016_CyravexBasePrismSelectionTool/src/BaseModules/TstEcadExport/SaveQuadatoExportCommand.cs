@@ -1,3 +1,4 @@
+using System.IO;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Model;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.Prism.SelectionTool.Services;
 using Cyravex.State;
 using Cyravex.Business.SelectionTool.States;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using System.Linq;
 using Cyravex.IO;
 using Cyravex.Base.Prism.SelectionTool.Commands;

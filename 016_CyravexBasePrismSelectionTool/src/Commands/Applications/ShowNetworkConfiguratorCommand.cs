@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using System.Linq;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.States;

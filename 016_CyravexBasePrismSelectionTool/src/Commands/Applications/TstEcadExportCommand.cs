@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;

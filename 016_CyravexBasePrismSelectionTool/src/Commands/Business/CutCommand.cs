@@ -1,3 +1,4 @@
+using Cyravex.Business.Messages;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Messages;

@@ -1,3 +1,4 @@
+using System.IO;
 using Cyravex.Business.SelectionTool.TstEcad;
 using Newtonsoft.Json;
 using System.IO.Compression;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model;
 using System;
 using Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType;
 using Cyravex.Base.Prism.SelectionTool.Filters.Accessories.Helper;

@@ -1,6 +1,7 @@
 #nullable enable
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping
 {
+    using Cyravex.Base.Prism.SelectionTool.Plugin.PluginWrappers;
     using Cyravex.Base.Locale;
     using Cyravex.Base.Prism.SelectionTool.Plugin.Storage;
     using Cyravex.Base.Prism.SelectionTool.Printing;

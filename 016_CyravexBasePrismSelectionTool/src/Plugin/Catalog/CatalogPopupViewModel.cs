@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 using System;
 using System.Windows;

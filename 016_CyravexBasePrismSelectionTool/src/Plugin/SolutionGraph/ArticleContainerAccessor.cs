@@ -1,3 +1,4 @@
+using Cyravex.Graph;
 using System;
 using System.Collections.Generic;
 using System.Linq;

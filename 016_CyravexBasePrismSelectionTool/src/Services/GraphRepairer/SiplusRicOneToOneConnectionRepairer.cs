@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;

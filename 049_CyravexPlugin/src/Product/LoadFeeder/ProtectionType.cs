@@ -17,4 +17,8 @@ public enum ProtectionType
     LivingHazardous,
     OnlyOverCurrentProtection,
     DalrilinFuse,
+
+    // IEC feeder kinds that the device selection (090) filters its coordination table by.
+    IsolatorFeeder,
+    HeatsinkFeeder,
 }

@@ -63,7 +63,7 @@ public class FuseDetails : IFuseDetails
         // invariant culture, so the key does not depend on locale.
         var curveData =
             m_CurveDataProvider.GetCurveData(
-                new FeederDeviceConfiguration(includeNeighbours:false)
+                new FeederDeviceConfiguration(isSinglePhaseLoad: false)
                 {
                     ProtectorMlfb = Mlfb, IsFused = true
                 },
@@ -79,7 +79,7 @@ public class FuseDetails : IFuseDetails
     {
         var curveData =
             m_CurveDataProvider.GetCurveData(
-                new FeederDeviceConfiguration(includeNeighbours:false) { ProtectorMlfb = Mlfb, IsFused = true },
+                new FeederDeviceConfiguration(isSinglePhaseLoad: false) { ProtectorMlfb = Mlfb, IsFused = true },
                 SupplyVoltage.AsString(CultureInfo.InvariantCulture));
         var data = curveData.LetThroughCurrent;
 

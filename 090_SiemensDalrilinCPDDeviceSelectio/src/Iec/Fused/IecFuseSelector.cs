@@ -7,6 +7,7 @@ using Siemens.Dalrilin.PmdDataLib.Common;
 using Siemens.Dalrilin.PmdDataLib.Database;
 
 using System.Data;
+using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 
 using Fuse3NA = Siemens.Dalrilin.PmdDataLib.Common.Pmds.Fuse3NA;
@@ -126,8 +127,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused
     /// </summary>
     private static IReadOnlyList<IecFusesTableElement> ReadFusesTable()
     {
-      // The type handlers have to be registered before the query runs, because Dapper maps the
-      // enum-valued columns through them.
+      // Registers the PMD converters of the enum-valued columns as Dapper type handlers.
       PmdValueTypeHandler.AddSqlMapperForPmd(Fuse3NA.IndicatorDesign);
       PmdValueTypeHandler.AddSqlMapperForPmd(Fuse3NA.OperatingClass);
       PmdValueTypeHandler.AddSqlMapperForPmd(Fuse3NA.MountingType);
@@ -156,7 +156,24 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused
       using var database = new PmdDatabaseRelational();
       database.Initialize(DatabaseHelper.GetDBPath(), true);
       using var connection = database.GetTemporaryConnection();
-      var elements = connection.Query<IecFusesTableElement>(selectQuery);
+      // Dapper parses a text column into an enum member by its name and never asks a registered type handler, so the
+      // three enum columns, which hold the catalogue texts, go through their PMD converters here.
+      var elements = connection.Query(selectQuery).Cast<IDictionary<string, object>>().Select(row => new IecFusesTableElement
+      {
+        Mlfb = row[nameof(IecFusesTableElement.Mlfb)]?.ToString(),
+        Size = row[nameof(IecFusesTableElement.Size)]?.ToString(),
+        IdentificationIndicator = (FuseIndicatorDesign)Fuse3NA.IndicatorDesign.ConvertStringToEnumHandler!(row[nameof(IecFusesTableElement.IdentificationIndicator)]?.ToString()),
+        MountingType = (FuseMountingType)Fuse3NA.MountingType.ConvertStringToEnumHandler!(row[nameof(IecFusesTableElement.MountingType)]?.ToString()),
+        OperatingClass = (FuseOperatingClass)Fuse3NA.OperatingClass.ConvertStringToEnumHandler!(row[nameof(IecFusesTableElement.OperatingClass)]?.ToString()),
+        SupplyVoltage = Convert.ToInt32(row[nameof(IecFusesTableElement.SupplyVoltage)], CultureInfo.InvariantCulture),
+        LetThroughEnergyCurveFileName = row[nameof(IecFusesTableElement.LetThroughEnergyCurveFileName)]?.ToString(),
+        LetThroughCurrentCurveFileName = row[nameof(IecFusesTableElement.LetThroughCurrentCurveFileName)]?.ToString(),
+        TrippingCurveUtFileName = row[nameof(IecFusesTableElement.TrippingCurveUtFileName)]?.ToString(),
+        TrippingCurveOtFileName = row[nameof(IecFusesTableElement.TrippingCurveOtFileName)]?.ToString(),
+        RatedCurrent = Convert.ToInt32(row[nameof(IecFusesTableElement.RatedCurrent)], CultureInfo.InvariantCulture),
+        MinAmbientTemperature = Convert.ToInt32(row[nameof(IecFusesTableElement.MinAmbientTemperature)], CultureInfo.InvariantCulture),
+        MaxAmbientTemperature = Convert.ToInt32(row[nameof(IecFusesTableElement.MaxAmbientTemperature)], CultureInfo.InvariantCulture),
+      });
 
       foreach (IecFusesTableElement element in elements)
       {

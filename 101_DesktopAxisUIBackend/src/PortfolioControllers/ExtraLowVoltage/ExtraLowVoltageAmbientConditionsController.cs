@@ -1,3 +1,4 @@
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Desktop.Axis.UI.Backend.PortfolioControllers.ExtraLowVoltage.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Axis.UI.Backend.PortfolioModels;
@@ -5,15 +6,13 @@ using Desktop.Axis.UI.Backend.UpdateArticle;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend;
 using Shared.Axis.ApplicationServices.SS_GetPossibleProductSeriesAndCombinations;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.DomainServices;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_UpdateArticles;
-using Shared.Common.DomainModel.Commons.ChangeToolChange;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
-using Shared.Common.DomainServices.Commons.MechanicalSystem;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
@@ -25,7 +24,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers.ExtraLowVoltage;
 /// notifications. Altitude and temperature edits first go through the update-article modal and then
 /// through a transform of all axes in scope.
 /// </summary>
-public sealed class ExtraLowVoltageAmbientConditionsController : IExtraLowVoltageAmbientConditionsController
+public sealed class ExtraLowVoltageAmbientConditionsController : IExtraLowVoltageAmbientConditionsController, IChangeNotifiable
 {
     private IAxis _axis;
     private IAxisTransformController? _transformController;
@@ -138,7 +137,7 @@ public sealed class ExtraLowVoltageAmbientConditionsController : IExtraLowVoltag
         var updatedArticles =
             this.UpdateArticle(new IConfigInputFromController[]
             {
-                new AmbientConditionsFromController(installationAltitude4Motor: value)
+                new AmbientConditionsFromController(motorAltitude: value)
             })?.UpdatedArticles;
         var transform = new ChangeInstallationAltitude(combined,
             value,
@@ -163,11 +162,13 @@ public sealed class ExtraLowVoltageAmbientConditionsController : IExtraLowVoltag
         var updatedArticles =
             this.UpdateArticle(new IConfigInputFromController[]
             {
-                new AmbientConditionsFromController(ambientTemperature4Motor: value)
+                new AmbientConditionsFromController(motorTemperature: value)
             })?.UpdatedArticles;
+        // Extra-low-voltage axes have no coolant temperature to preset.
         var transform = new ChangeAmbientTemperature(combined,
             value,
-            valueFreqConv);
+            valueFreqConv,
+            null);
         _transformController
             .TransformAllInScope(_axis?.Id, transform, updatedArticles)
             .Save();

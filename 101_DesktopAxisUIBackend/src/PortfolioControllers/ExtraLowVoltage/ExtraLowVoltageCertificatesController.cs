@@ -4,7 +4,7 @@ using System.Collections.Immutable;
 using Desktop.Axis.UI.Backend.PortfolioControllers.ExtraLowVoltage.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.ChangeListener;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Desktop.Axis.UI.Backend.PortfolioControllers.ExtraLowVoltage.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;

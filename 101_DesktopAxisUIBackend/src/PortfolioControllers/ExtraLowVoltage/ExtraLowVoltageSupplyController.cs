@@ -4,7 +4,7 @@ using Desktop.Axis.UI.Backend.PortfolioControllers.ExtraLowVoltage.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Axis.UI.Backend.PortfolioModels;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
+using static Shared.Axis.DomainModel.Transformation.Descriptors.PortfolioTransforms;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;

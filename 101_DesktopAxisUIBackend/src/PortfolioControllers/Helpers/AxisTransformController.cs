@@ -1,10 +1,7 @@
 using Desktop.Axis.Infrastructure.Adapter.Interfaces;
-using Desktop.Axis.UI.Backend.Controller;
-using Desktop.Common.UI.Backend.Controller.PortfolioControllers;
 using Desktop.Common.UI.Backend.Interfaces;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
-using Shared.Axis.Adapter;
 using Shared.Axis.ApplicationServices.SS_TransformAxis;
 using Shared.Axis.DomainModel;
 using Shared.Axis.DomainModel.Transformation.Descriptors;

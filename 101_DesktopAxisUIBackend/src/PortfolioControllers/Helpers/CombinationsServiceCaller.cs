@@ -1,8 +1,6 @@
-using Shared.Axis.Adapter;
 using Shared.Axis.ApplicationServices.SS_GetPossibleProductSeriesAndCombinations;
 using Shared.Axis.DomainServices;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Common.Adapter;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons.Axis;
 namespace Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;

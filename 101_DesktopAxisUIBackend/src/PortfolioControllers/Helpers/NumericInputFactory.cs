@@ -20,7 +20,8 @@ public static class NumericInputFactory
 			portfolioSettings.GetCoolantTemperature(),
 			UnitGroupId.Temperature_perDifference,
 			20,
-			portfolioSettings.GetAmbientTemperature4Motor()
+			portfolioSettings.GetAmbientTemperature4Motor(),
+			false
 		);
 	}
 
@@ -34,7 +35,8 @@ public static class NumericInputFactory
 			portfolioSettings.GetStandardVoltageOfSupplySystem(),
 			UnitGroupId.Electric_Voltage,
 			10,
-			900
+			900,
+			false
 		);
 	}
 
@@ -47,7 +49,8 @@ public static class NumericInputFactory
 			portfolioSettings.GetPermanentlyDivergentSupplyVoltage(),
 			UnitGroupId.Electric_Voltage,
 			10,
-			900
+			900,
+			false
 		);
 	}
 }

@@ -1,12 +1,10 @@
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
-using Desktop.Common.UI.Backend.Controller.UpdateArticles.Executor;
 using Desktop.Common.UI.Backend.Interfaces;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Shared.Axis.DomainModel.Transformation.Descriptors;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Common.Adapter;
 using Shared.Common.ApplicationServices.General.SS_UpdateArticles;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.UpdateArticle;

@@ -19,7 +19,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers.ListUpdater
         {
             // Gearbox to motor to converter: only the head of the chain is returned, with the
             // converter updater inside the motor updater.
-            if (seriesFilterType == SeriesFilterType.MotorGearboxFreqConv)
+            if (seriesFilterType == SeriesFilterType.FilterByGearboxSeries)
             {
                 var freqConvListUpdater =
                     new UpdateFrequencyConvertersBasedOnMotorList(
@@ -28,7 +28,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers.ListUpdater
                 yield return new UpdateMotorsBasedOnGearboxList(
                     gearboxSeriesInformations, motorSeriesInformations, combinationsMotorGearbox, freqConvListUpdater);
             }
-            else if (seriesFilterType == SeriesFilterType.MotorGearbox)
+            else if (seriesFilterType == SeriesFilterType.FilterByMotorSeries)
             {
                 // Motor drives both lists independently, so two separate updaters are returned,
                 // gearbox first.
@@ -40,7 +40,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers.ListUpdater
 
                 yield return freqConvListUpdater;
             }
-            else if (seriesFilterType == SeriesFilterType.MotorFreqConv)
+            else if (seriesFilterType == SeriesFilterType.FilterByFreqConvSeries)
             {
                 // Converter to motor to gearbox: the gearbox updater is chained inside the motor
                 // updater.

@@ -37,9 +37,9 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
             var result = new ConnectionLengthInfos(CableSelection.CableSegmentationType,
                 this.GetLengthInfo4BasicCable(),
                 this.GetLengthInfo4AdapterCable(),
-                this.GetLengthInfo4ExtensionCable(ArticleAtConnectionType.ExtensionCable1),
-                this.GetLengthInfo4ExtensionCable(ArticleAtConnectionType.ExtensionCable2),
-                this.GetLengthInfo4ExtensionCable(ArticleAtConnectionType.ExtensionCable3));
+                this.GetLengthInfo4ExtensionCable(ArticleAtConnectionType.FirstExtensionCable),
+                this.GetLengthInfo4ExtensionCable(ArticleAtConnectionType.SecondExtensionCable),
+                this.GetLengthInfo4ExtensionCable(ArticleAtConnectionType.ThirdExtensionCable));
             return result;
         }
 
@@ -70,14 +70,14 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
             {
                 return ConnectionPartLengthInfo.Empty();
             }
-            var articleInfo = CableSelection.CableArticles?.Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.Adapter);
+            var articleInfo = CableSelection.CableArticles?.Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.AdapterCable);
             var articleNumber = string.Empty;
             if (CableSelection.CableSegmentationType.HasAdapterCable() && articleInfo != null)
             {
                 articleNumber = ArticleWithQuantity.RemoveHyphens(articleInfo.OrderNumber);
             }
 
-            return new ConnectionPartLengthInfo(GetMinimumLength4CableType(ArticleAtConnectionType.Adapter), articleNumber);
+            return new ConnectionPartLengthInfo(GetMinimumLength4CableType(ArticleAtConnectionType.AdapterCable), articleNumber);
         }
 
         internal ConnectionPartLengthInfo GetLengthInfo4ExtensionCable(ArticleAtConnectionType type)
@@ -113,13 +113,13 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
             {
                 case ArticleAtConnectionType.BasicCable:
                     return CableSelection?.BasicCableMinimumLength?.DomainValue;
-                case ArticleAtConnectionType.Adapter:
+                case ArticleAtConnectionType.AdapterCable:
                     return CableSelection?.AdapterCableMinimumLength?.DomainValue;
-                case ArticleAtConnectionType.ExtensionCable1:
+                case ArticleAtConnectionType.FirstExtensionCable:
                     return CableSelection?.ExtensionCableOneMinimumLength?.DomainValue;
-                case ArticleAtConnectionType.ExtensionCable2:
+                case ArticleAtConnectionType.SecondExtensionCable:
                     return CableSelection?.ExtensionCableTwoMinimumLength?.DomainValue;
-                case ArticleAtConnectionType.ExtensionCable3:
+                case ArticleAtConnectionType.ThirdExtensionCable:
                     return CableSelection?.ExtensionCableThreeMinimumLength?.DomainValue;
                 default:
                     throw new InvalidOperationException();

@@ -71,8 +71,8 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
         /// <summary>
         /// Dependent settings are brought in line before the new type is stored. Mounting
         /// components are switched off when the type cannot carry them, and the power connector is
-        /// only meaningful for OneWithoutCable. Any other type resets it to NotProvided; switching
-        /// to OneWithoutCable sets the adapter connector when none is chosen, and keeps an explicit
+        /// only meaningful for NoCable. Any other type resets it to NoPowerConnector; switching
+        /// to NoCable sets the default connector when none is chosen, and keeps an explicit
         /// choice.
         /// </summary>
         public void SetCableSegmentationType(CableSegmentationType value)
@@ -82,14 +82,14 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
                 CableSelectionsProvider.SetAddMountingComponents(false);
             }
 
-            if (value != CableSegmentationType.OneWithoutCable)
+            if (value != CableSegmentationType.NoCable)
             {
-                CableSelectionsProvider.SetPowerConnector(S120MoMoPowerConnectorType.NotProvided);
+                CableSelectionsProvider.SetPowerConnector(S120MoMoPowerConnectorType.NoPowerConnector);
             }
 
-            if (value == CableSegmentationType.OneWithoutCable && CableSelectionsProvider.GetPowerConnector() == S120MoMoPowerConnectorType.NotProvided)
+            if (value == CableSegmentationType.NoCable && CableSelectionsProvider.GetPowerConnector() == S120MoMoPowerConnectorType.NoPowerConnector)
             {
-                CableSelectionsProvider.SetPowerConnector(S120MoMoPowerConnectorType.AdapterForSf6Connection);
+                CableSelectionsProvider.SetPowerConnector(S120MoMoPowerConnectorType.Default);
             }
 
             CableSelectionsProvider.SetCableSegmentationType(value);
@@ -168,9 +168,9 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
         {
             return connectionType switch
             {
-                ArticleAtConnectionType.CableExtensionSection => 0,
-                ArticleAtConnectionType.CableExtensionSection2 => 1,
-                ArticleAtConnectionType.CableExtensionSection3 => 2,
+                ArticleAtConnectionType.FirstExtensionCable => 0,
+                ArticleAtConnectionType.SecondExtensionCable => 1,
+                ArticleAtConnectionType.ThirdExtensionCable => 2,
                 _ => throw new InvalidEnumArgumentException("extension index")
             };
         }
@@ -186,9 +186,9 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
 
             var extensionProducts = new List<(ArticleAtConnectionType, List<Cable>)>
             {
-                (ArticleAtConnectionType.CableExtensionSection, AvailableFirstExtensionCables),
-                (ArticleAtConnectionType.CableExtensionSection2, AvailableSecondExtensionCables),
-                (ArticleAtConnectionType.CableExtensionSection3, AvailableThirdExtensionCables)
+                (ArticleAtConnectionType.FirstExtensionCable, AvailableFirstExtensionCables),
+                (ArticleAtConnectionType.SecondExtensionCable, AvailableSecondExtensionCables),
+                (ArticleAtConnectionType.ThirdExtensionCable, AvailableThirdExtensionCables)
             };
 
             foreach (var extensionProduct in extensionProducts)
@@ -242,12 +242,12 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
 
         public Cable GetSelectedFirstExtensionCable()
         {
-            return GetSelectedExtensionCable(ArticleAtConnectionType.CableExtensionSection);
+            return GetSelectedExtensionCable(ArticleAtConnectionType.FirstExtensionCable);
         }
 
         public void SetSelectedFirstExtensionCable(Cable cable)
         {
-            SetExtensionCableInternal(ArticleAtConnectionType.CableExtensionSection, cable);
+            SetExtensionCableInternal(ArticleAtConnectionType.FirstExtensionCable, cable);
 
             CableArticlesProvider.SetCableArticles(GetConnectionArticles());
             HintMessagesProvider.SetHintMessages(GetHintMessages());
@@ -269,12 +269,12 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
 
         public Cable GetSelectedSecondExtensionCable()
         {
-            return GetSelectedExtensionCable(ArticleAtConnectionType.CableExtensionSection2);
+            return GetSelectedExtensionCable(ArticleAtConnectionType.SecondExtensionCable);
         }
 
         public void SetSelectedSecondExtensionCable(Cable cable)
         {
-            SetExtensionCableInternal(ArticleAtConnectionType.CableExtensionSection2, cable);
+            SetExtensionCableInternal(ArticleAtConnectionType.SecondExtensionCable, cable);
 
             CableArticlesProvider.SetCableArticles(GetConnectionArticles());
             HintMessagesProvider.SetHintMessages(GetHintMessages());
@@ -296,12 +296,12 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
 
         public Cable GetSelectedThirdExtensionCable()
         {
-            return GetSelectedExtensionCable(ArticleAtConnectionType.CableExtensionSection3);
+            return GetSelectedExtensionCable(ArticleAtConnectionType.ThirdExtensionCable);
         }
 
         public void SetSelectedThirdExtensionCable(Cable cable)
         {
-            SetExtensionCableInternal(ArticleAtConnectionType.CableExtensionSection3, cable);
+            SetExtensionCableInternal(ArticleAtConnectionType.ThirdExtensionCable, cable);
 
             CableArticlesProvider.SetCableArticles(GetConnectionArticles());
             HintMessagesProvider.SetHintMessages(GetHintMessages());
@@ -661,7 +661,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
             var extensionArticles = new List<CableArticleInformation>();
             for (var i = 0; i < extensionCount; i++)
             {
-                extensionArticles.AddRange(GetArticlesForOrderNumbers(selectedBasicCable.AddArticlesPerExtension, ArticleAtConnectionType.AdditionalCableExtensionSection));
+                extensionArticles.AddRange(GetArticlesForOrderNumbers(selectedBasicCable.AddArticlesPerExtension, ArticleAtConnectionType.AdditionalArticlePerExtension));
             }
 
             return extensionArticles;
@@ -669,7 +669,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
 
         private static IEnumerable<CableArticleInformation> GetAddArticlesForBasicCable(ConnectionVariantInfo relevantConnectionVariant)
         {
-            return GetArticlesForOrderNumbers(relevantConnectionVariant.CableReferences.AdditionalArticles, ArticleAtConnectionType.AdditionalBasicCable).ToList();
+            return GetArticlesForOrderNumbers(relevantConnectionVariant.CableReferences.AdditionalArticles, ArticleAtConnectionType.AdditionalArticleForBasicCable).ToList();
         }
 
         private static IEnumerable<CableArticleInformation> GetArticlesForMountingFlange(Cable selectedBasicCable, bool addMountingComponents)
@@ -684,16 +684,16 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
                 return new List<CableArticleInformation>();
             }
 
-            return new List<CableArticleInformation>() { GetArticleForOrderNumber(selectedBasicCable.CabinetBushingMountingFlange, ArticleAtConnectionType.CableSkirt) };
+            return new List<CableArticleInformation>() { GetArticleForOrderNumber(selectedBasicCable.CabinetBushingMountingFlange, ArticleAtConnectionType.CabinetBushing) };
         }
 
         private List<CableArticleInformation> GetArticleForExtensionCables()
         {
             var resultValue = new List<CableArticleInformation>();
 
-            resultValue.AddRange(GetArticlesForExtensionCable(ArticleAtConnectionType.CableExtensionSection));
-            resultValue.AddRange(GetArticlesForExtensionCable(ArticleAtConnectionType.CableExtensionSection2));
-            resultValue.AddRange(GetArticlesForExtensionCable(ArticleAtConnectionType.CableExtensionSection3));
+            resultValue.AddRange(GetArticlesForExtensionCable(ArticleAtConnectionType.FirstExtensionCable));
+            resultValue.AddRange(GetArticlesForExtensionCable(ArticleAtConnectionType.SecondExtensionCable));
+            resultValue.AddRange(GetArticlesForExtensionCable(ArticleAtConnectionType.ThirdExtensionCable));
 
             return resultValue;
         }
@@ -740,7 +740,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Common
         /// </summary>
         protected virtual void UpdateDeviceImageIds()
         {
-            ImageIdMotorSite = ArticleImageProvider.GetDeviceImageId(ProductType.Motor1LACategory, Axis, GetImageId);
+            ImageIdMotorSite = ArticleImageProvider.GetDeviceImageId(ProductType.Motor, Axis, GetImageId);
             ImageIdConverterSite = ArticleImageProvider.GetDeviceImageId(Axis.GetConverterProductType(), Axis, GetImageId);
         }
     }

@@ -80,7 +80,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             // D-notation motors are checked against stall current, and all others against rated
             // current. The label follows the same rule so the text matches the value the service
             // compared.
-            if (GetCurrentCheckDetailsResult.MotorTechnology == MotorTechnology.DNotation)
+            if (GetCurrentCheckDetailsResult.MotorTechnology == MotorTechnology.DELTAONLY)
             {
                 motorCurrentText = ParameterLiterals.ID_MotorStallCurrent;
             }
@@ -124,10 +124,10 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
                     ConverterDataForPowerCablesInterfaceProvider.GetConverterDataForPowerCables(Axis.Id),
                     workingAmbientTemperature);
 
-            // Only the article at Connection1 is checked. If there is no article list or no
-            // Connection1 entry, a null order number is passed on.
+            // Only the basic cable article is checked. If there is no article list or no
+            // basic cable entry, a null order number is passed on.
             var articleInfo = SettingsProvider.GetCableArticles()
-                ?.Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.Connection1);
+                ?.Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable);
 
             return new GetCurrentCheckDetailsInput(currentChecker,
                 ArticleWithQuantity.RemoveHyphens(articleInfo?.OrderNumber));

@@ -90,7 +90,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             List<SingleDetailInfo> cableInfos = new();
             foreach (var singleCableLengthResult in GetLengthCheckDetailsResult.CheckResult.SelectedCableLengths)
             {
-                cableInfos.Add(new SingleDetailInfo(singleCableLengthResult.cableVariant.GetTextId(),
+                cableInfos.Add(new SingleDetailInfo(singleCableLengthResult.cableType.GetTextId(),
                     singleCableLengthResult.length.Value));
             }
 

@@ -77,7 +77,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
         /// </summary>
         public bool IsPowerConnectorAvailable()
         {
-            return CableSelectionsProvider.GetCableSegmentationType() == CableSegmentationType.APowerConnectorIsRequired && 
+            return CableSelectionsProvider.GetCableSegmentationType() == CableSegmentationType.NoCable && 
                    SettingsProvider.GetNeedsPowerConnector();
         }
 
@@ -101,28 +101,28 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
         private void UpdateCableSegmentationTypes()
         {
             CableSegmentationTypeValueList.Clear();
-            CableSegmentationTypeValueList.Add(CableSegmentationType.APowerConnectorIsRequired);
+            CableSegmentationTypeValueList.Add(CableSegmentationType.NoCable);
 
             if (AreBasicCablesWithoutAdapterAvailable())
             {
-                CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableSingle);
+                CableSegmentationTypeValueList.Add(CableSegmentationType.Basic);
 
                 if (AreCableExtensionsAvailable())
                 {
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableExtension1);
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableExtension2);
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableExtension3);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicWithOneExtension);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicWithTwoExtensions);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicWithThreeExtensions);
                 }
             }
 
             if (AreBasicCablesWithAdapterAvailable())
             {
-                CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableWithCoreAdapter);
+                CableSegmentationTypeValueList.Add(CableSegmentationType.AdapterWithBasic);
 
                 if (AreCableExtensionsAvailable())
                 {
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableWithCoreAdapterExtension1);
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicCableWithCoreAdapterExtension2);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.AdapterWithBasicOneExtension);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.AdapterWithBasicTwoExtensions);
                 }
             }
 
@@ -133,17 +133,17 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
 
             // Fallback order when the stored type is gone: single basic cable, then basic cable
             // with core adapter, then the power connector option, which is always in the list.
-            if (CableSegmentationTypeValueList.Contains(CableSegmentationType.BasicCableSingle))
+            if (CableSegmentationTypeValueList.Contains(CableSegmentationType.Basic))
             {
-                SettingsProvider.SetCableSegmentationType(CableSegmentationType.BasicCableSingle);
+                SettingsProvider.SetCableSegmentationType(CableSegmentationType.Basic);
             }
-            else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.BasicCableWithCoreAdapter))
+            else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.AdapterWithBasic))
             {
-                SettingsProvider.SetCableSegmentationType(CableSegmentationType.BasicCableWithCoreAdapter);
+                SettingsProvider.SetCableSegmentationType(CableSegmentationType.AdapterWithBasic);
             }
             else
             {
-                SettingsProvider.SetCableSegmentationType(CableSegmentationType.APowerConnectorIsRequired);
+                SettingsProvider.SetCableSegmentationType(CableSegmentationType.NoCable);
             }
         }
 
@@ -256,7 +256,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             List<CableArticleInformation> availableCableArticles = CableArticlesProvider.GetCableArticles();
             CableArticleInformation?
                 selectedCableArticle = availableCableArticles.Find(x =>
-                    x.ArticleAtConnectionType == ArticleAtConnectionType.Basic);
+                    x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable);
 
             // Looked up in the basic-cable list as it stood before the refresh, so the old cable's
             // traits can still be matched after the list is rebuilt.
@@ -297,7 +297,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             List<CableArticleInformation> availableCableArticles = CableArticlesProvider.GetCableArticles();
             CableArticleInformation?
                 selectedCableArticle = availableCableArticles.Find(x =>
-                    x.ArticleAtConnectionType == ArticleAtConnectionType.Basic);
+                    x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable);
 
             if (selectedCableArticle == null && !availableBasicCables.Any())
                 return;
@@ -386,11 +386,11 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             // Each extension level gets its own service call because the minimum length differs
             // per level; all three use the selected basic cable's extension reference.
             AvailableFirstExtensionCables = GetAvailableExtensionCables(SelectedBasicCable.ExtensionCable,
-                CallServiceGetExtensionCables(ArticleAtConnectionType.ExtensionFirst).AddPowerCables);
+                CallServiceGetExtensionCables(ArticleAtConnectionType.FirstExtensionCable).AddPowerCables);
             AvailableSecondExtensionCables = GetAvailableExtensionCables(SelectedBasicCable.ExtensionCable,
-                CallServiceGetExtensionCables(ArticleAtConnectionType.ExtensionSecond).AddPowerCables);
+                CallServiceGetExtensionCables(ArticleAtConnectionType.SecondExtensionCable).AddPowerCables);
             AvailableThirdExtensionCables = GetAvailableExtensionCables(SelectedBasicCable.ExtensionCable,
-                CallServiceGetExtensionCables(ArticleAtConnectionType.ExtensionThird).AddPowerCables);
+                CallServiceGetExtensionCables(ArticleAtConnectionType.ThirdExtensionCable).AddPowerCables);
         }
 
         private void UpdateAvailableAdapterCables()
@@ -444,13 +444,13 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             // Only the three extension levels are valid here; any other connection type throws.
             double minCableLength = connectionType switch
             {
-                ArticleAtConnectionType.ExtensionFirst => SettingsProvider?.GetFirstExtensionCableMinLength().DomainValue?.Value ?? 0,
-                ArticleAtConnectionType.ExtensionSecond => SettingsProvider?.GetSecondExtensionCableMinLength().DomainValue?.Value ?? 0,
-                ArticleAtConnectionType.ExtensionThird => SettingsProvider?.GetThirdExtensionCableMinLength().DomainValue?.Value ?? 0,
+                ArticleAtConnectionType.FirstExtensionCable => SettingsProvider?.GetFirstExtensionCableMinLength().DomainValue?.Value ?? 0,
+                ArticleAtConnectionType.SecondExtensionCable => SettingsProvider?.GetSecondExtensionCableMinLength().DomainValue?.Value ?? 0,
+                ArticleAtConnectionType.ThirdExtensionCable => SettingsProvider?.GetThirdExtensionCableMinLength().DomainValue?.Value ?? 0,
                 _ => throw new InvalidEnumArgumentException()
             };
             
-            return new GetAddPowerCablesInput(AdditionalPowerCableType.ExtensionCable, refOrderNumber, 
+            return new GetAddPowerCablesInput(AdditionalPowerCableType.PowerCableExtension, refOrderNumber, 
                 minCableLength);    
         }
 
@@ -458,7 +458,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
         {
             double minCableLength = SettingsProvider?.GetAdapterCableMinLength().DomainValue?.Value ?? 0;
             string refOrderNumber = GetAdapterRefOrderNumber();
-            return new GetAddPowerCablesInput(AdditionalPowerCableType.CoreAdapter, refOrderNumber, 
+            return new GetAddPowerCablesInput(AdditionalPowerCableType.AdapterCable, refOrderNumber, 
                 minCableLength);    
         }
         

@@ -28,26 +28,26 @@ public class PowerConnectionSelectionControllerFactory(
     /// fails at construction instead of when a controller is created.
     /// </summary>
     private ISS_GetPossiblePowerConnectionVariants GetPossiblePowerConnectionVariants { get; } 
-        = Precondition.IsNotNull(getPossiblePowerConnectionVariants, nameof(getPossiblePowerConnectionVariants));
+        = getPossiblePowerConnectionVariants ?? throw new ArgumentNullException(nameof(getPossiblePowerConnectionVariants));
 
     private ISelectedMotorInfoFactory SelectedMotorInfoFactory { get; } 
-        = Precondition.IsNotNull(selectedMotorInfoFactory, nameof(selectedMotorInfoFactory));
+        = selectedMotorInfoFactory ?? throw new ArgumentNullException(nameof(selectedMotorInfoFactory));
 
     private ISelectedConverterInfoFactory SelectedConverterInfoFactory { get; } 
-        = Precondition.IsNotNull(selectedConverterInfoFactory, nameof(selectedConverterInfoFactory));
+        = selectedConverterInfoFactory ?? throw new ArgumentNullException(nameof(selectedConverterInfoFactory));
     private ISelectedConverterInfoFactory4DriveSystem SelectedConverterInfoFactory4DriveSystem { get; } 
-        = Precondition.IsNotNull(selectedConverterInfoFactory4DriveSystem, nameof(selectedConverterInfoFactory4DriveSystem));
+        = selectedConverterInfoFactory4DriveSystem ?? throw new ArgumentNullException(nameof(selectedConverterInfoFactory4DriveSystem));
 
     /// <summary>
     /// Checked for null but not passed on to the controllers this factory creates.
     /// </summary>
-    private ISizerGlobalization Globalization { get; } = Precondition.IsNotNull(globalization, nameof(globalization));
+    private ISizerGlobalization Globalization { get; } = globalization ?? throw new ArgumentNullException(nameof(globalization));
 
     private IPowerConnectionSelectionPreSelectionControllerFactory PowerConnectionSelectionPreSelectionControllerFactory { get; } 
-        = Precondition.IsNotNull(powerConnectionSelectionPreSelectionControllerFactory, nameof(powerConnectionSelectionPreSelectionControllerFactory));
+        = powerConnectionSelectionPreSelectionControllerFactory ?? throw new ArgumentNullException(nameof(powerConnectionSelectionPreSelectionControllerFactory));
 
     private IPowerConnectionSelectionCableControllerFactory PowerConnectionSelectionCableControllerFactory { get; } 
-        = Precondition.IsNotNull(powerConnectionSelectionCableControllerFactory, nameof(powerConnectionSelectionCableControllerFactory));
+        = powerConnectionSelectionCableControllerFactory ?? throw new ArgumentNullException(nameof(powerConnectionSelectionCableControllerFactory));
 
     /// <summary>
     /// The culture argument is not used; axis and settings provider are passed through unchecked

@@ -115,7 +115,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
          List<CableArticleInformation> connectionArticlesForDisplay = new();
          foreach (var connectionArticle in Cable.GetPowerConnectionArticles())
          {
-            if (connectionArticle.ArticleAtConnectionType == ArticleAtConnectionType.PowerCable_Adapter_Two_Connector_CableLength)
+            if (connectionArticle.ArticleAtConnectionType == ArticleAtConnectionType.AdditionalArticle)
             {
                additionalConnectionArticles.Add(connectionArticle);
             }
@@ -153,7 +153,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
          int ambTemp = Cable?.GetPowerCableAmbientTemperature() ?? 40;
          var segmentationType = Cable?.GetPowerCableSegmentationType() ?? CableSegmentationType.NoCable;
          var addMountingComponents = Cable?.GetAddPowerMountingComponents() ?? false;
-         var powerConnectorType = Cable?.GetPowerConnectorType() ?? S120MoMoPowerConnectorType.ConnectorSize4pol35qmm;
+         var powerConnectorType = Cable?.GetPowerConnectorType() ?? S120MoMoPowerConnectorType.Default;
 
 
          //Min cable length
@@ -167,8 +167,8 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
          // Default minimum length in metres, limited to 1 to 999 and handled as an integer, shared
          // by all five segments when the cable has no value for them.
          var defaultMinCableLength = new NumericInputValue(new SZDouble(minCableLengthValue),
-            UnitGroupIds.COMMON_SIZEMETER, 1.0, 999.0,
-            false, Shared.Common.Infrastructure.Commons.NumberType.SZInteger, null,
+            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, 1.0, 999.0,
+            false, Shared.Common.Infrastructure.Commons.NumberType.Integer, null,
             LengthCheckDetails.FixDecimalPlacesForMinLength);
 
          var powerBasicCableMinLength = Cable?.GetPowerBasicCableMinLength() ?? defaultMinCableLength;
@@ -244,9 +244,9 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
             selection.CableSelection.PowerConnectorType,
             selection.CableSelection.BasicCableMinimumLength,
             hasAdapter ? selection.CableSelection.AdapterCableMinimumLength : null,
-            ArticleAtConnectionType.PowerCable_Adapter_Three_Connector_CableLength.IsExtensionRelevant(extensionCount) ? selection.CableSelection.ExtensionCableOneMinimumLength : null,
-            ArticleAtConnectionType.PowerCable_Adapter_Four_Connector_CableLength.IsExtensionRelevant(extensionCount) ? selection.CableSelection.ExtensionCableTwoMinimumLength : null,
-            ArticleAtConnectionType.PowerCable_Adapter_Five_Connector_CableLength.IsExtensionRelevant(extensionCount) ? selection.CableSelection.ExtensionCableThreeMinimumLength : null,
+            ArticleAtConnectionType.FirstExtensionCable.IsExtensionRelevant(extensionCount) ? selection.CableSelection.ExtensionCableOneMinimumLength : null,
+            ArticleAtConnectionType.SecondExtensionCable.IsExtensionRelevant(extensionCount) ? selection.CableSelection.ExtensionCableTwoMinimumLength : null,
+            ArticleAtConnectionType.ThirdExtensionCable.IsExtensionRelevant(extensionCount) ? selection.CableSelection.ExtensionCableThreeMinimumLength : null,
             cableArticles
          );
       }
@@ -335,7 +335,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
 
          if (SettingsProvider.GetActualPowerConnectionSelection().CableSelection.CableSegmentationType.HasCable())
          {
-            if (SettingsProvider.GetCableArticles().Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.PowerCable_Cable_ExternalOrSpecialArticleNumber) == null)
+            if (SettingsProvider.GetCableArticles().Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable) == null)
             {
                return false;
             }

@@ -120,7 +120,7 @@ public class SignalConnectionDetailsLengthCheckController : ISignalConnectionDet
                                                     hasCableSegmentation ? GetLengthCheckDetailsResult.CheckResult.PermissibleCableLength?.Value : null);
 
         var tmpResult = new Shared.Cable.DomainModel.ConnectionSelection.LengthCheckDetails(cableLengths, physicalCableLength, effectiveCableLength, permissibleCableLength,
-                                                    hasCableSegmentation ? GetLengthCheckDetailsResult.CheckResult.CheckResult : ValidationResult.Empty);
+                                                    hasCableSegmentation ? GetLengthCheckDetailsResult.CheckResult.CheckResult : ValidationResult.Unknown);
 
         return tmpResult;
     }
@@ -157,7 +157,7 @@ public class SignalConnectionDetailsLengthCheckController : ISignalConnectionDet
         // Otherwise it stays empty and the providers below receive an empty string.
         if (tmpCableSelection.CableSegmentationType.HasCable())
         {
-            var basic = tmpCableSelection.CableArticles.Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCableAtSignal);
+            var basic = tmpCableSelection.CableArticles.Find(x => x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable);
 
             if (basic != null)
             {

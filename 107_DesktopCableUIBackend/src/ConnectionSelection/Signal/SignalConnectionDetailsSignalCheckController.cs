@@ -149,7 +149,7 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
         var tmpSelectedSignalConnectionSelection =
             SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection;
 
-        if (tmpSelectedSignalConnectionSelection.SignalConnectionType == SignalConnectionType.Smx)
+        if (tmpSelectedSignalConnectionSelection.SignalConnectionType == SignalConnectionType.SIG_SMC40)
         {
             return Shared.Cable.DomainModel.Smc40InfoProvider.CreateFromAndAddSmc40(smc40InfoProvider,
                 tmpSelectedSignalConnectionSelection.UseSecondSmxSlot);
@@ -168,16 +168,16 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
     {
         var cableAdapterInterface = Axis.GetCable();
 
-        var motorEncoderConnectionType  = cableAdapterInterface.IsSignalConnectionSelectionStored() ? cableAdapterInterface.GetSignalConnectionType() : SignalConnectionType.SignalNotConnected;
-        var temperatureConnectionType   = cableAdapterInterface.IsTemperatureConnectionSelectionStored() ? cableAdapterInterface.GetTemperatureConnectionType() : SignalConnectionType.SignalNotConnected;
-        var dms1ConnectionType          = cableAdapterInterface.IsDms1ConnectionSelectionStored() ? cableAdapterInterface.GetDms1ConnectionType() : SignalConnectionType.SignalNotConnected;
+        var motorEncoderConnectionType  = cableAdapterInterface.IsSignalConnectionSelectionStored() ? cableAdapterInterface.GetSignalConnectionType() : SignalConnectionType.UNKNOWN;
+        var temperatureConnectionType   = cableAdapterInterface.IsTemperatureConnectionSelectionStored() ? cableAdapterInterface.GetTemperatureConnectionType() : SignalConnectionType.UNKNOWN;
+        var dms1ConnectionType          = cableAdapterInterface.IsDms1ConnectionSelectionStored() ? cableAdapterInterface.GetDms1ConnectionType() : SignalConnectionType.UNKNOWN;
         // The DMS encoder type, slot and safety flags are read even when no selection is stored,
         // unlike the connection types above.
         var dms1EncoderType             = cableAdapterInterface.GetDms1EncoderType();
         var dms1UseSecondSmxSlot        = cableAdapterInterface.GetDms1UseSecondSmxSlot();
         var dms1UseAsSingleSafetyEncoder = cableAdapterInterface.GetDms1UseAsSingleSafetyEncoder();
         var dms1UseAsDualSafetyEncoder  = cableAdapterInterface.GetDms1UseAsDualSafetyEncoder();
-        var dms2ConnectionType          = cableAdapterInterface.IsDms2ConnectionSelectionStored() ? cableAdapterInterface.GetDms2ConnectionType() : SignalConnectionType.SignalNotConnected;
+        var dms2ConnectionType          = cableAdapterInterface.IsDms2ConnectionSelectionStored() ? cableAdapterInterface.GetDms2ConnectionType() : SignalConnectionType.UNKNOWN;
         var dms2EncoderType             = cableAdapterInterface.GetDms2EncoderType();
         var dms2UseSecondSmxSlot        = cableAdapterInterface.GetDms2UseSecondSmxSlot();
         var dms2UseAsSingleSafetyEncoder = cableAdapterInterface.GetDms2UseAsSingleSafetyEncoder();
@@ -186,7 +186,7 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
         // Any connection type not listed here leaves all stored values unchanged.
         switch (CableConnectionType)
         {
-        case CableConnectionType.MotorEncoder:
+        case CableConnectionType.Signal:
             motorEncoderConnectionType = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.SignalConnectionType;
             break;
 
@@ -194,7 +194,7 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
             temperatureConnectionType = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.SignalConnectionType;
             break;
 
-        case CableConnectionType.DirectMeasuringSystem1:
+        case CableConnectionType.DirectMeasurementSystem1:
             dms1ConnectionType = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.SignalConnectionType;
             dms1EncoderType    = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.EncoderType;
             dms1UseSecondSmxSlot = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.UseSecondSmxSlot;
@@ -203,7 +203,7 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
 
             break;
 
-        case CableConnectionType.DirectMeasuringSystem2:
+        case CableConnectionType.DirectMeasurementSystem2:
             dms2ConnectionType = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.SignalConnectionType;
             dms2EncoderType    = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.EncoderType;
             dms2UseSecondSmxSlot = SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.UseSecondSmxSlot;
@@ -231,19 +231,19 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
         var connectionTypes     = new List<ValueTuple<CableConnectionType, SignalConnectionType>>();
         var connectionProperties = GetSignalConnectionProperties();
 
-        if (connectionProperties.MotorEncoderConnectionType != SignalConnectionType.SignalNotConnected)
-            connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.MotorEncoder, connectionProperties.MotorEncoderConnectionType));
+        if (connectionProperties.MotorEncoderConnectionType != SignalConnectionType.UNKNOWN)
+            connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.Signal, connectionProperties.MotorEncoderConnectionType));
 
-        if (connectionProperties.TemperatureConnectionType != SignalConnectionType.SignalNotConnected)
+        if (connectionProperties.TemperatureConnectionType != SignalConnectionType.UNKNOWN)
             connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.Temperature, connectionProperties.TemperatureConnectionType));
 
-        if (connectionProperties.Dms1ConnectionType != SignalConnectionType.SignalNotConnected)
+        if (connectionProperties.Dms1ConnectionType != SignalConnectionType.UNKNOWN)
         {
-            connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.DirectMeasuringSystem1, connectionProperties.Dms1ConnectionType));
+            connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.DirectMeasurementSystem1, connectionProperties.Dms1ConnectionType));
         }
 
-        if (connectionProperties.Dms2ConnectionType != SignalConnectionType.SignalNotConnected)
-            connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.DirectMeasuringSystem2, connectionProperties.Dms2ConnectionType));
+        if (connectionProperties.Dms2ConnectionType != SignalConnectionType.UNKNOWN)
+            connectionTypes.Add(new ValueTuple<CableConnectionType, SignalConnectionType>(CableConnectionType.DirectMeasurementSystem2, connectionProperties.Dms2ConnectionType));
 
         return connectionTypes;
     }
@@ -275,28 +275,28 @@ public class SignalConnectionDetailsSignalCheckController : ISignalConnectionDet
         {
             if (cableSelection.CableSegmentationType.HasBasicCable())
             {
-                orderNumberBasic = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.BasicCableAtSignal);
+                orderNumberBasic = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.BasicCable);
             }
 
             if (cableSelection.CableSegmentationType.HasAdapterCable())
             {
-                orderNumberAdapter = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.AdapterCableMotorSide);
+                orderNumberAdapter = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.AdapterCable);
             }
 
             // Accessories are always added in the order connector 2A, 3, 4, and only when present;
             // a missing connector leaves no empty entry.
-            var orderNumberConnector2A = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.Connector2AAtSignal);
+            var orderNumberConnector2A = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.FirstExtensionCable);
             if (!string.IsNullOrEmpty(orderNumberConnector2A))
             {
                 orderNumbersAccessories.Add(orderNumberConnector2A);
             }
-            var orderNumberConnector3 = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.Connector3AtSignal);
+            var orderNumberConnector3 = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.SecondExtensionCable);
             if (!string.IsNullOrEmpty(orderNumberConnector3))
             {
                 orderNumbersAccessories.Add(orderNumberConnector3);
             }
 
-            var orderNumberConnector4 = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.Connector4AtSignal);
+            var orderNumberConnector4 = GetOrderNumberFromArticleType(cableSelection.CableArticles, ArticleAtConnectionType.ThirdExtensionCable);
             if (!string.IsNullOrEmpty(orderNumberConnector4))
             {
                 orderNumbersAccessories.Add(orderNumberConnector4);

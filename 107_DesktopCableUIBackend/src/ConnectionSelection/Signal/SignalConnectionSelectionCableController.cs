@@ -64,17 +64,17 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
         // "without cable", the current choice is not kept even if it is still listed, so a fresh
         // default gets picked once real layouts become available.
         var onlyMeasuringCablesWithoutCableAvailable = CableSegmentationTypeValueList.Count == 1 &&
-            CableSegmentationTypeValueList[0] == CableSegmentationType.MeasuringCableWithoutCable;
+            CableSegmentationTypeValueList[0] == CableSegmentationType.NoCable;
         // The list is rebuilt from scratch on every call; "without cable" is always its first
         // entry, so the list is never empty.
         CableSegmentationTypeValueList.Clear();
-        CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCableWithoutCable);
+        CableSegmentationTypeValueList.Add(CableSegmentationType.NoCable);
         // Transferring measurement information, or having no variant with a basic cable for the
         // selected type, leaves "without cable" as the only layout and forces it as the selection.
-        if (SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.SignalConnectionType == SignalConnectionType.TransferMeasurementInformation ||
+        if (SettingsProvider.GetActualSignalConnectionSelection().SignalPreSelection.SignalConnectionType == SignalConnectionType.UNKNOWN ||
             !IsAnyVariantWithBasicCableAvailable())
         {
-            SettingsProvider.SetCableSegmentationType(CableSegmentationType.MeasuringCableWithoutCable);
+            SettingsProvider.SetCableSegmentationType(CableSegmentationType.NoCable);
             return;
         }
 
@@ -85,33 +85,33 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
                 x.SignalConnectionType == SettingsProvider.GetSelectedSignalConnectionType() && x.AdapterCableOnly) &&
             AreAdapterCablesAvailable())
         {
-            GetCableSegmentationTypeValueList().Add(CableSegmentationType.MeasuringCableAdapterOnly);
+            GetCableSegmentationTypeValueList().Add(CableSegmentationType.AdapterOnly);
         }
 
         if (AreBasicCablesWithoutAdapterAvailable())
         {
-            CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment);
+            CableSegmentationTypeValueList.Add(CableSegmentationType.Basic);
             if (AreCableExtensionsAvailable())
             {
-                CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment_FirstExtension);
+                CableSegmentationTypeValueList.Add(CableSegmentationType.BasicWithOneExtension);
                 // SME types stop at one extension; the second and third extension layouts are
                 // offered only for other types.
                 if (!signalConnectionType.IsSme())
                 {
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment_FirstExtension_SecondExtension);
-                    CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment_FirstExtension_SecondExtension_ThirdExtension);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicWithTwoExtensions);
+                    CableSegmentationTypeValueList.Add(CableSegmentationType.BasicWithThreeExtensions);
                 }
             }
         }
 
         if (AreBasicCablesWithAdapterAvailable())
         {
-            CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment_Adapter);
+            CableSegmentationTypeValueList.Add(CableSegmentationType.AdapterWithBasic);
             // With an adapter, extensions go up to two and are again withheld for SME types.
             if (AreCableExtensionsAvailable() && !signalConnectionType.IsSme())
             {
-                CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment_FirstExtension_Adapter);
-                CableSegmentationTypeValueList.Add(CableSegmentationType.MeasuringCable_FirstSegment_FirstExtension_SecondExtension_Adapter);
+                CableSegmentationTypeValueList.Add(CableSegmentationType.AdapterWithBasicOneExtension);
+                CableSegmentationTypeValueList.Add(CableSegmentationType.AdapterWithBasicTwoExtensions);
             }
         }
 
@@ -126,23 +126,23 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
         // adapter-only, then first segment, then first segment with adapter, then "without cable".
         if (CableConnectionType.IsDirectMeasuringSystem())
         {
-            SettingsProvider.SetCableSegmentationType(CableSegmentationType.MeasuringCableWithoutCable);
+            SettingsProvider.SetCableSegmentationType(CableSegmentationType.NoCable);
         }
-        else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.MeasuringCableAdapterOnly))
+        else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.AdapterOnly))
         {
-            SettingsProvider.SetCableSegmentationType(CableSegmentationType.MeasuringCableAdapterOnly);
+            SettingsProvider.SetCableSegmentationType(CableSegmentationType.AdapterOnly);
         }
-        else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.MeasuringCable_FirstSegment))
+        else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.Basic))
         {
-            SettingsProvider.SetCableSegmentationType(CableSegmentationType.MeasuringCable_FirstSegment);
+            SettingsProvider.SetCableSegmentationType(CableSegmentationType.Basic);
         }
-        else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.MeasuringCable_FirstSegment_Adapter))
+        else if (CableSegmentationTypeValueList.Contains(CableSegmentationType.AdapterWithBasic))
         {
-            SettingsProvider.SetCableSegmentationType(CableSegmentationType.MeasuringCable_FirstSegment_Adapter);
+            SettingsProvider.SetCableSegmentationType(CableSegmentationType.AdapterWithBasic);
         }
         else
         {
-            SettingsProvider.SetCableSegmentationType(CableSegmentationType.MeasuringCableWithoutCable);
+            SettingsProvider.SetCableSegmentationType(CableSegmentationType.NoCable);
         }
     }
 
@@ -392,9 +392,9 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
             AvailableThirdExtensionCables = new List<SignalCable>();
             return;
         }
-        AvailableFirstExtensionCables = GetAvailableExtensionCables(CallServiceGetExtensionSignalCables(ArticleAtConnectionType.ExtensionFirst).SignalCables);
-        AvailableSecondExtensionCables = GetAvailableExtensionCables(CallServiceGetExtensionSignalCables(ArticleAtConnectionType.ExtensionSecond).SignalCables);
-        AvailableThirdExtensionCables = GetAvailableExtensionCables(CallServiceGetExtensionSignalCables(ArticleAtConnectionType.ExtensionThird).SignalCables);
+        AvailableFirstExtensionCables = GetAvailableExtensionCables(CallServiceGetExtensionSignalCables(ArticleAtConnectionType.FirstExtensionCable).SignalCables);
+        AvailableSecondExtensionCables = GetAvailableExtensionCables(CallServiceGetExtensionSignalCables(ArticleAtConnectionType.SecondExtensionCable).SignalCables);
+        AvailableThirdExtensionCables = GetAvailableExtensionCables(CallServiceGetExtensionSignalCables(ArticleAtConnectionType.ThirdExtensionCable).SignalCables);
     }
 
     /// <summary>
@@ -438,24 +438,24 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
         // provider the default branch applies.
         ImageIdConverterSite = SettingsProvider?.GetSelectedSignalConnectionType() switch
         {
-            SignalConnectionType.Can10m => string.Empty,
-            SignalConnectionType.Can20m => string.Empty,
-            SignalConnectionType.Can30m => string.Empty,
-            SignalConnectionType.Can40m => string.Empty,
-            SignalConnectionType.HyperFaceDsl10m => string.Empty,
-            SignalConnectionType.Can10mConverter => string.Empty,
-            SignalConnectionType.Can20mConverter => string.Empty,
-            SignalConnectionType.Can30mConverter => string.Empty,
-            SignalConnectionType.Can40mConverter => string.Empty,
-            SignalConnectionType.HyperFaceDsl10mConverter => string.Empty,
-            SignalConnectionType.Smc40 => string.Empty,
-            SignalConnectionType.Sme120 => string.Empty,
-            SignalConnectionType.Sme125 => string.Empty,
-            SignalConnectionType.Sme20 => string.Empty,
-            SignalConnectionType.Sme25 => string.Empty,
-            SignalConnectionType.Sme120Converter => string.Empty,
-            SignalConnectionType.Sme125Converter => string.Empty,
-            SignalConnectionType.Tm120 => string.Empty,
+            SignalConnectionType.SIG_SMC10 => string.Empty,
+            SignalConnectionType.SIG_SMC20 => string.Empty,
+            SignalConnectionType.SIG_SMC30_TERMINALS => string.Empty,
+            SignalConnectionType.SIG_SMC30_SUBD => string.Empty,
+            SignalConnectionType.SIG_SMC30_TERMINALS_SUBD => string.Empty,
+            SignalConnectionType.SIG_INT_SMC10 => string.Empty,
+            SignalConnectionType.SIG_INT_SMC20 => string.Empty,
+            SignalConnectionType.SIG_INT_SMC30_TERMINALS => string.Empty,
+            SignalConnectionType.SIG_INT_SMC30_SUBD => string.Empty,
+            SignalConnectionType.SIG_INT_SMC30_TERMINALS_SUBD => string.Empty,
+            SignalConnectionType.SIG_SMC40 => string.Empty,
+            SignalConnectionType.SIG_SME120 => string.Empty,
+            SignalConnectionType.SIG_SME125 => string.Empty,
+            SignalConnectionType.SIG_SME20 => string.Empty,
+            SignalConnectionType.SIG_SME25 => string.Empty,
+            SignalConnectionType.SIG_TEMPERATURE_SME120 => string.Empty,
+            SignalConnectionType.SIG_TEMPERATURE_SME125 => string.Empty,
+            SignalConnectionType.SIG_TEMPERATURE_TM120 => string.Empty,
             _ => ArticleImageProvider.GetDeviceImageId(Axis.GetConverterProductType(), Axis, GetImageId)
         };
 
@@ -463,24 +463,24 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
         // listed get an empty label. Several CAN and HyperFace types share the same label.
         SmxTextConverterSite = SettingsProvider?.GetSelectedSignalConnectionType() switch
         {
-            SignalConnectionType.Can10m => "SMC10",
-            SignalConnectionType.Can20m => "SMC20",
-            SignalConnectionType.Can30m => "SMC30",
-            SignalConnectionType.Can40m => "SMC30",
-            SignalConnectionType.HyperFaceDsl10m => "SMC30",
-            SignalConnectionType.Can10mConverter => "SMC10",
-            SignalConnectionType.Can20mConverter => "SMC20",
-            SignalConnectionType.Can30mConverter => "SMC30",
-            SignalConnectionType.Can40mConverter => "SMC30",
-            SignalConnectionType.HyperFaceDsl10mConverter => "SMC30",
-            SignalConnectionType.Smc40 => "SMC40",
-            SignalConnectionType.Sme120 => "SME120",
-            SignalConnectionType.Sme125 => "SME125",
-            SignalConnectionType.Sme20 => "SME20",
-            SignalConnectionType.Sme25 => "SME25",
-            SignalConnectionType.Tm120 => "TM120",
-            SignalConnectionType.Sme120Converter => "SME120",
-            SignalConnectionType.Sme125Converter => "SME125",
+            SignalConnectionType.SIG_SMC10 => "SMC10",
+            SignalConnectionType.SIG_SMC20 => "SMC20",
+            SignalConnectionType.SIG_SMC30_TERMINALS => "SMC30",
+            SignalConnectionType.SIG_SMC30_SUBD => "SMC30",
+            SignalConnectionType.SIG_SMC30_TERMINALS_SUBD => "SMC30",
+            SignalConnectionType.SIG_INT_SMC10 => "SMC10",
+            SignalConnectionType.SIG_INT_SMC20 => "SMC20",
+            SignalConnectionType.SIG_INT_SMC30_TERMINALS => "SMC30",
+            SignalConnectionType.SIG_INT_SMC30_SUBD => "SMC30",
+            SignalConnectionType.SIG_INT_SMC30_TERMINALS_SUBD => "SMC30",
+            SignalConnectionType.SIG_SMC40 => "SMC40",
+            SignalConnectionType.SIG_SME120 => "SME120",
+            SignalConnectionType.SIG_SME125 => "SME125",
+            SignalConnectionType.SIG_SME20 => "SME20",
+            SignalConnectionType.SIG_SME25 => "SME25",
+            SignalConnectionType.SIG_TEMPERATURE_TM120 => "TM120",
+            SignalConnectionType.SIG_TEMPERATURE_SME120 => "SME120",
+            SignalConnectionType.SIG_TEMPERATURE_SME125 => "SME125",
             _ => string.Empty
         };
     }
@@ -493,12 +493,12 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
     {
         var result = SettingsProvider?.GetSelectedSignalConnectionType() switch
         {
-            SignalConnectionType.Sme120 => false,
-            SignalConnectionType.Sme125 => false,
-            SignalConnectionType.Sme20 => false,
-            SignalConnectionType.Sme25 => false,
-            SignalConnectionType.Sme120Converter => false,
-            SignalConnectionType.Sme125Converter => false,
+            SignalConnectionType.SIG_SME120 => false,
+            SignalConnectionType.SIG_SME125 => false,
+            SignalConnectionType.SIG_SME20 => false,
+            SignalConnectionType.SIG_SME25 => false,
+            SignalConnectionType.SIG_TEMPERATURE_SME120 => false,
+            SignalConnectionType.SIG_TEMPERATURE_SME125 => false,
             _ => true
         };
         return result;
@@ -563,9 +563,9 @@ public class SignalConnectionSelectionCableController : ConnectionSelectionCable
         }
         var minLength = connectionType switch
         {
-            ArticleAtConnectionType.ExtensionFirst => SettingsProvider?.GetFirstExtensionCableMinLength().DomainValue?.Value,
-            ArticleAtConnectionType.ExtensionSecond => SettingsProvider?.GetSecondExtensionCableMinLength().DomainValue?.Value,
-            ArticleAtConnectionType.ExtensionThird => SettingsProvider?.GetThirdExtensionCableMinLength().DomainValue?.Value,
+            ArticleAtConnectionType.FirstExtensionCable => SettingsProvider?.GetFirstExtensionCableMinLength().DomainValue?.Value,
+            ArticleAtConnectionType.SecondExtensionCable => SettingsProvider?.GetSecondExtensionCableMinLength().DomainValue?.Value,
+            ArticleAtConnectionType.ThirdExtensionCable => SettingsProvider?.GetThirdExtensionCableMinLength().DomainValue?.Value,
             _ => throw new InvalidEnumArgumentException()
         };
         // Extension references are collected from every variant of the selected type that allows

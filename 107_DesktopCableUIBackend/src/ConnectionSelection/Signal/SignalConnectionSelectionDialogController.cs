@@ -14,6 +14,7 @@ using Shared.Common.DomainModel.Commons.GuardClauses;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.Infrastructure.Globalization;
+using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using System;
 using System.Collections.Generic;
@@ -96,7 +97,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
     private static NumericInputValue CreateDefaultMinLength()
     {
         return new NumericInputValue(
-            5,
+            new SZDouble(5),
             UnitGroupId.Length,
             1,
             999,
@@ -115,8 +116,8 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         {
             CableConnectionType.Brake => LoadBrakeConnectionSelection(),
             CableConnectionType.Temperature => LoadTemperatureConnectionSelection(),
-            CableConnectionType.Dms1 => LoadDms1ConnectionSelection(),
-            CableConnectionType.Dms2 => LoadDms2ConnectionSelection(),
+            CableConnectionType.DirectMeasurementSystem1 => LoadDms1ConnectionSelection(),
+            CableConnectionType.DirectMeasurementSystem2 => LoadDms2ConnectionSelection(),
             _ => LoadSignalConnectionSelection()
         };
 
@@ -131,17 +132,17 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         if (!Cable.IsBrakeConnectionSelectionStored())
         {
             var initialSignalPreselection = new SignalPreSelection(
-                EncoderType.EnginePack,
-                SignalConnectionType.AxisAndMotorModule,
+                EncoderType.Unknown,
+                SignalConnectionType.UNKNOWN,
                 false,
                 ConnectorTypeEnumExtension.GetDefaultValue(),
                 false,
                 false,
                 []);
             var initialCableSelection = new CableSelection(
-                CableSegmentationType.BasicCable,
+                CableSegmentationType.Basic,
                 false,
-                S120MoMoPowerConnectorType.ItcpPlus,
+                S120MoMoPowerConnectorType.Undefined,
                 [],
                 defaultMinLength,
                 defaultMinLength,
@@ -158,17 +159,17 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var connectionArticles = LoadConnectionArticles();
 
         var storedSignalPreselection = new SignalPreSelection(
-            EncoderType.EnginePack,
-            SignalConnectionType.AxisAndMotorModule,
+            EncoderType.Unknown,
+            SignalConnectionType.UNKNOWN,
             false,
             ConnectorTypeEnumExtension.GetDefaultValue(),
             false,
             false,
             connectionArticles.PreSelectionArticles);
         var storedCableSelection = new CableSelection(
-            CableSegmentationType.BasicCable,
+            CableSegmentationType.Basic,
             false,
-            S120MoMoPowerConnectorType.ItcpPlus,
+            S120MoMoPowerConnectorType.Undefined,
             connectionArticles.CableArticles,
             basicMinLength,
             defaultMinLength,
@@ -186,17 +187,17 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         if (!Cable.IsSignalConnectionSelectionStored())
         {
             var initialSignalPreselection = new SignalPreSelection(
-                EncoderType.EnginePack,
-                SignalConnectionType.AxisAndMotorModule,
+                EncoderType.Unknown,
+                SignalConnectionType.UNKNOWN,
                 false,
                 ConnectorTypeEnumExtension.GetDefaultValue(),
                 false,
                 false,
                 []);
             var initialCableSelection = new CableSelection(
-                CableSegmentationType.BasicCable,
+                CableSegmentationType.Basic,
                 false,
-                S120MoMoPowerConnectorType.ItcpPlus,
+                S120MoMoPowerConnectorType.Undefined,
                 [],
                 defaultMinLength,
                 defaultMinLength,
@@ -212,7 +213,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         // connection, so fixed values are used here.
         var signalConnectionType = Cable.GetSignalConnectionType();
         var useSecondSmxSlot = Cable.GetSignalUseSecondSmxSlot();
-        var signalCableSegmentationType = Cable.GetSignalCableSegmentationType() ?? CableSegmentationType.BasicCable;
+        var signalCableSegmentationType = Cable.GetSignalCableSegmentationType() ?? CableSegmentationType.Basic;
         var signalAddMountingComponents = Cable.GetAddSignalMountingComponents() ?? false;
         var basicMinLength = Cable.GetSignalBasicCableMinLength() ?? defaultMinLength;
         var extensionOneMinLength = Cable.GetSignalFirstExtensionCableMinLength() ?? defaultMinLength;
@@ -221,7 +222,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var connectionArticles = LoadConnectionArticles();
 
         var storedSignalPreselection = new SignalPreSelection(
-            EncoderType.EnginePack,
+            EncoderType.Unknown,
             signalConnectionType,
             useSecondSmxSlot,
             ConnectorTypeEnumExtension.GetDefaultValue(),
@@ -233,13 +234,13 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var storedCableSelection = new CableSelection(
             signalCableSegmentationType,
             signalAddMountingComponents,
-            S120MoMoPowerConnectorType.ItcpPlus,
+            S120MoMoPowerConnectorType.Undefined,
             connectionArticles.CableArticles,
             basicMinLength,
             extensionOneMinLength,
             extensionTwoMinLength,
             extensionThreeMinLength,
-            new NumericInputValue(0));
+            new NumericInputValue(new SZDouble(0), UnitGroupId.Length, false));
 
         return new SignalConnectionSelection(storedSignalPreselection, storedCableSelection, connectionArticles.AdditionalArticles);
     }
@@ -251,17 +252,17 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         if (!Cable.IsTemperatureConnectionSelectionStored())
         {
             var initialSignalPreselection = new SignalPreSelection(
-                EncoderType.EnginePack,
-                SignalConnectionType.AxisAndMotorModule,
+                EncoderType.Unknown,
+                SignalConnectionType.UNKNOWN,
                 false,
                 ConnectorTypeEnumExtension.GetDefaultValue(),
                 false,
                 false,
                 []);
             var initialCableSelection = new CableSelection(
-                CableSegmentationType.BasicCable,
+                CableSegmentationType.Basic,
                 false,
-                S120MoMoPowerConnectorType.ItcpPlus,
+                S120MoMoPowerConnectorType.Undefined,
                 [],
                 defaultMinLength,
                 defaultMinLength,
@@ -278,7 +279,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         // false. A missing length falls back to the default of 5.
         var encoderType = Cable.GetTemperatureEncoderType();
         var signalConnectionType = Cable.GetTemperatureConnectionType();
-        var signalCableSegmentationType = Cable.GetTemperatureCableSegmentationType() ?? CableSegmentationType.BasicCable;
+        var signalCableSegmentationType = Cable.GetTemperatureCableSegmentationType() ?? CableSegmentationType.Basic;
         var signalAddMountingComponents = Cable.GetAddTemperatureMountingComponents() ?? false;
         var basicMinLength = Cable.GetTemperatureBasicCableMinLength() ?? defaultMinLength;
         var adapterMinLength = Cable.GetTemperatureAdapterCableMinLength() ?? defaultMinLength;
@@ -299,7 +300,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var storedCableSelection = new CableSelection(
             signalCableSegmentationType,
             signalAddMountingComponents,
-            S120MoMoPowerConnectorType.ItcpPlus,
+            S120MoMoPowerConnectorType.Undefined,
             connectionArticles.CableArticles,
             basicMinLength,
             extensionOneMinLength,
@@ -317,8 +318,8 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         if (!Cable.IsDms1ConnectionSelectionStored())
         {
             var initialSignalPreselection = new SignalPreSelection(
-                EncoderType.EnginePack,
-                SignalConnectionType.AxisAndMotorModule,
+                EncoderType.Unknown,
+                SignalConnectionType.UNKNOWN,
                 false,
                 ConnectorTypeEnumExtension.GetDefaultValue(),
                 false,
@@ -327,15 +328,15 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
             // Unlike the other types, the unstored DMS selection starts with an adapter length of
             // 0 instead of the default. A stored DMS selection also reloads it as 0.
             var initialCableSelection = new CableSelection(
-                CableSegmentationType.BasicCable,
+                CableSegmentationType.Basic,
                 false,
-                S120MoMoPowerConnectorType.ItcpPlus,
+                S120MoMoPowerConnectorType.Undefined,
                 [],
                 defaultMinLength,
                 defaultMinLength,
                 defaultMinLength,
                 defaultMinLength,
-                new NumericInputValue(0));
+                new NumericInputValue(new SZDouble(0), UnitGroupId.Length, false));
 
             return new SignalConnectionSelection(initialSignalPreselection, initialCableSelection,
                 []);
@@ -347,7 +348,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var connectorType = Cable.GetDms1ConnectorType();
         var useAsSingleSafetyEncoder = Cable.GetDms1UseAsSingleSafetyEncoder();
         var useAsDualSafetyEncoder = Cable.GetDms1UseAsDualSafetyEncoder();
-        var signalCableSegmentationType = Cable.GetDms1CableSegmentationType() ?? CableSegmentationType.BasicCable;
+        var signalCableSegmentationType = Cable.GetDms1CableSegmentationType() ?? CableSegmentationType.Basic;
         var signalAddMountingComponents = Cable.GetAddDms1MountingComponents() ?? false;
         var basicMinLength = Cable.GetDms1BasicCableMinLength() ?? defaultMinLength;
         var extensionOneMinLength = Cable.GetDms1FirstExtensionCableMinLength() ?? defaultMinLength;
@@ -366,13 +367,13 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var storedCableSelection = new CableSelection(
             signalCableSegmentationType,
             signalAddMountingComponents,
-            S120MoMoPowerConnectorType.ItcpPlus,
+            S120MoMoPowerConnectorType.Undefined,
             connectionArticles.CableArticles,
             basicMinLength,
             extensionOneMinLength,
             extensionTwoMinLength,
             extensionThreeMinLength,
-            new NumericInputValue(0));
+            new NumericInputValue(new SZDouble(0), UnitGroupId.Length, false));
 
         return new SignalConnectionSelection(storedSignalPreselection, storedCableSelection, connectionArticles.AdditionalArticles);
     }
@@ -384,23 +385,23 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         if (!Cable.IsDms2ConnectionSelectionStored())
         {
             var initialSignalPreselection = new SignalPreSelection(
-                EncoderType.EnginePack,
-                SignalConnectionType.AxisAndMotorModule,
+                EncoderType.Unknown,
+                SignalConnectionType.UNKNOWN,
                 false,
                 ConnectorTypeEnumExtension.GetDefaultValue(),
                 false,
                 false,
                 []);
             var initialCableSelection = new CableSelection(
-                CableSegmentationType.BasicCable,
+                CableSegmentationType.Basic,
                 false,
-                S120MoMoPowerConnectorType.ItcpPlus,
+                S120MoMoPowerConnectorType.Undefined,
                 [],
                 defaultMinLength,
                 defaultMinLength,
                 defaultMinLength,
                 defaultMinLength,
-                new NumericInputValue(0));
+                new NumericInputValue(new SZDouble(0), UnitGroupId.Length, false));
 
             return new SignalConnectionSelection(initialSignalPreselection, initialCableSelection,
                 []);
@@ -412,7 +413,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var connectorType = Cable.GetDms2ConnectorType();
         var useAsSingleSafetyEncoder = Cable.GetDms2UseAsSingleSafetyEncoder();
         var useAsDualSafetyEncoder = Cable.GetDms2UseAsDualSafetyEncoder();
-        var signalCableSegmentationType = Cable.GetDms2CableSegmentationType() ?? CableSegmentationType.BasicCable;
+        var signalCableSegmentationType = Cable.GetDms2CableSegmentationType() ?? CableSegmentationType.Basic;
         var signalAddMountingComponents = Cable.GetAddDms2MountingComponents() ?? false;
         var basicMinLength = Cable.GetDms2BasicCableMinLength() ?? defaultMinLength;
         var extensionOneMinLength = Cable.GetDms2FirstExtensionCableMinLength() ?? defaultMinLength;
@@ -431,20 +432,20 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         var storedCableSelection = new CableSelection(
             signalCableSegmentationType,
             signalAddMountingComponents,
-            S120MoMoPowerConnectorType.ItcpPlus,
+            S120MoMoPowerConnectorType.Undefined,
             connectionArticles.CableArticles,
             basicMinLength,
             extensionOneMinLength,
             extensionTwoMinLength,
             extensionThreeMinLength,
-            new NumericInputValue(0));
+            new NumericInputValue(new SZDouble(0), UnitGroupId.Length, false));
 
         return new SignalConnectionSelection(storedSignalPreselection, storedCableSelection, connectionArticles.AdditionalArticles);
     }
 
     /// <summary>
     /// Splits the flat stored article list by ArticleAtConnectionType, so each article lands in
-    /// exactly one list. AdditionalQuantity goes to the cable articles, TargetMountComponents to
+    /// exactly one list. BasicCable goes to the cable articles, AdditionalArticle to
     /// the additional articles, and every other value to the pre-selection. An empty source gives
     /// three empty lists.
     /// </summary>
@@ -456,11 +457,11 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
 
         foreach (var article in GetConnectionArticleInformations())
         {
-            if (article.ArticleAtConnectionType == ArticleAtConnectionType.AdditionalQuantity)
+            if (article.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable)
             {
                 cableArticles.Add(article);
             }
-            else if (article.ArticleAtConnectionType == ArticleAtConnectionType.TargetMountComponents)
+            else if (article.ArticleAtConnectionType == ArticleAtConnectionType.AdditionalArticle)
             {
                 additionalArticles.Add(article);
             }
@@ -479,8 +480,8 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         {
             CableConnectionType.Brake => Cable.GetBrakeConnectionArticles(),
             CableConnectionType.Temperature => Cable.GetTemperatureConnectionArticles(),
-            CableConnectionType.Dms1 => Cable.GetDms1ConnectionArticles(),
-            CableConnectionType.Dms2 => Cable.GetDms2ConnectionArticles(),
+            CableConnectionType.DirectMeasurementSystem1 => Cable.GetDms1ConnectionArticles(),
+            CableConnectionType.DirectMeasurementSystem2 => Cable.GetDms2ConnectionArticles(),
             _ => Cable.GetSignalConnectionArticles()
         };
     }
@@ -596,11 +597,11 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         {
             StoreTemperatureConnectionSelection();
         }
-        else if (CableConnectionType == CableConnectionType.Dms1)
+        else if (CableConnectionType == CableConnectionType.DirectMeasurementSystem1)
         {
             StoreDms1ConnectionSelection();
         }
-        else if (CableConnectionType == CableConnectionType.Dms2)
+        else if (CableConnectionType == CableConnectionType.DirectMeasurementSystem2)
         {
             StoreDms2ConnectionSelection();
         }
@@ -639,13 +640,13 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
             selection.CableSelection.AddMountingComponents,
             selection.CableSelection.BasicCableMinimumLength,
             selection.CableSelection.AdapterCableMinimumLength,
-            ArticleAtConnectionType.ExtensionOne.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.FirstExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableOneMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionTwo.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.SecondExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableTwoMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionThree.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.ThirdExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableThreeMinimumLength
                 : null,
             allArticles);
@@ -664,13 +665,13 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
             selection.CableSelection.AddMountingComponents,
             selection.CableSelection.BasicCableMinimumLength,
             null,
-            ArticleAtConnectionType.ExtensionOne.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.FirstExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableOneMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionTwo.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.SecondExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableTwoMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionThree.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.ThirdExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableThreeMinimumLength
                 : null,
             allArticles);
@@ -694,13 +695,13 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
             selection.CableSelection.CableSegmentationType,
             selection.CableSelection.AddMountingComponents,
             selection.CableSelection.BasicCableMinimumLength,
-            ArticleAtConnectionType.ExtensionOne.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.FirstExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableOneMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionTwo.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.SecondExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableTwoMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionThree.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.ThirdExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableThreeMinimumLength
                 : null,
             allArticles,
@@ -723,13 +724,13 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
             selection.CableSelection.CableSegmentationType,
             selection.CableSelection.AddMountingComponents,
             selection.CableSelection.BasicCableMinimumLength,
-            ArticleAtConnectionType.ExtensionOne.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.FirstExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableOneMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionTwo.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.SecondExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableTwoMinimumLength
                 : null,
-            ArticleAtConnectionType.ExtensionThree.IsExtensionRelevant(extensionCount)
+            ArticleAtConnectionType.ThirdExtensionCable.IsExtensionRelevant(extensionCount)
                 ? selection.CableSelection.ExtensionCableThreeMinimumLength
                 : null,
             allArticles);
@@ -749,7 +750,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
 
     /// <summary>
     /// OK is allowed only when each cable that the segmentation requires has an article. A
-    /// segmentation with a basic cable needs a QuantityOne article, and the Adapter segmentation
+    /// segmentation with a basic cable needs a BasicCable article, and the AdapterOnly segmentation
     /// also needs an AdapterCable article. Other segmentations pass without checks. With an empty
     /// article list, any segmentation that needs a cable returns false.
     /// </summary>
@@ -758,7 +759,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
         if (SettingsProvider.GetActualSignalConnectionSelection().CableSelection.CableSegmentationType.HasBasicCable())
         {
             var basicCable = SettingsProvider.GetCableArticles().Find(x =>
-                x.ArticleAtConnectionType == ArticleAtConnectionType.QuantityOne);
+                x.ArticleAtConnectionType == ArticleAtConnectionType.BasicCable);
             if (basicCable == null)
             {
                 return false;
@@ -767,7 +768,7 @@ public class SignalConnectionSelectionDialogController : IConnectionSelectionDia
 
         // Compared by equality, so only the Adapter segmentation itself requires the adapter
         // article.
-        if (SettingsProvider.GetActualSignalConnectionSelection().CableSelection.CableSegmentationType == CableSegmentationType.Adapter)
+        if (SettingsProvider.GetActualSignalConnectionSelection().CableSelection.CableSegmentationType == CableSegmentationType.AdapterOnly)
         {
             var adapterCable = SettingsProvider.GetCableArticles().Find(x =>
                 x.ArticleAtConnectionType == ArticleAtConnectionType.AdapterCable);

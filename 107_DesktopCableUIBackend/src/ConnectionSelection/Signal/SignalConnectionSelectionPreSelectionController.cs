@@ -98,8 +98,8 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
 
         /// <summary>
         /// Noted type of the connection between controlling and controlled devices
-        /// as <see cref="CableConnectionType.DirectMeasuringSystem1"/> or
-        /// <see cref="CableConnectionType.DirectMeasuringSystem2"/>.
+        /// as <see cref="CableConnectionType.DirectMeasurementSystem1"/> or
+        /// <see cref="CableConnectionType.DirectMeasurementSystem2"/>.
         /// </summary>
         private CableConnectionType CableConnectionType { get; }
 
@@ -163,13 +163,13 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             if (!selectableEncoderTypes.Any())
             {
                 // No encoder setting possible, hence remove all pre-selections
-                this.SettingsProvider.SetSelectedEncoderType(EncoderType.UNDEFINED);
+                this.SettingsProvider.SetSelectedEncoderType(EncoderType.Unknown);
                 return;
             }
             // Get the persisted selection in provider
             EncoderType selectedEncoderType = this.SettingsProvider.GetSelectedEncoderType();
             // UNDEFINED counts as "nothing chosen", so the first offered type becomes the default.
-            if (selectedEncoderType == EncoderType.UNDEFINED)
+            if (selectedEncoderType == EncoderType.Unknown)
             {
                 // no type previously selected
                 this.SettingsProvider.SetSelectedEncoderType(selectableEncoderTypes.First());
@@ -195,7 +195,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             if (!SelectableSignalConnections.Any())
             {
                 // No variant is available
-                this.SettingsProvider.SetSelectedSignalConnectionType(SignalConnectionType.NotConnected);
+                this.SettingsProvider.SetSelectedSignalConnectionType(SignalConnectionType.UNKNOWN);
                 return;
             }
             // Cache previously selected variant type 
@@ -206,9 +206,9 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
                 return;
             }
             // 2. Use free running encoder used as default
-            if (SelectableSignalConnections.Any(x => x.SignalConnectionType == SignalConnectionType.FreeRunningEncoder))
+            if (SelectableSignalConnections.Any(x => x.SignalConnectionType == SignalConnectionType.SIG_INT_TERMINALS))
             {
-                this.SettingsProvider.SetSelectedSignalConnectionType(SignalConnectionType.FreeRunningEncoder);
+                this.SettingsProvider.SetSelectedSignalConnectionType(SignalConnectionType.SIG_INT_TERMINALS);
                 return;
             }
             // 3. Use first available if no other option has been applied
@@ -256,11 +256,11 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             // The encoder type comes from GetSelectedEncoderType, so for a direct measuring system
             // this input depends on UpdateSelectedEncoderType having run first.
             return new GetPossibleSignalConnectionVariantsInput(
-                cableConnectionType: CableConnectionType,
-                encoderType: GetSelectedEncoderType(),
-                selectedProductInfoAtCableEnds: new SelectedProductInfoAtCableEnds(
-                    selectedMotorInfo: SelectedMotorInfoFactory.GetSelectedMotorInfo(Axis.Id),
-                    selectedConverterInfo: SelectedConverterInfoFactory.GetSelectedConverterInfo(Axis.Id)),
+                connectionType: CableConnectionType,
+                dmsEncoderType: GetSelectedEncoderType(),
+                selectedProductInfo: new SelectedProductInfoAtCableEnds(
+                    selectionInfoMotor: SelectedMotorInfoFactory.GetSelectedMotorInfo(Axis.Id),
+                    selectionInfoConverter: SelectedConverterInfoFactory.GetSelectedConverterInfo(Axis.Id)),
                 encoderEvaluation: EncoderEvalInterfaceProvider.CreateEncoderEvaluation(Axis.Id, Globalization.GetCurrentCulture()));
         }
 
@@ -308,7 +308,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             {
                 // The motor measuring system entry is skipped here and added back separately at
                 // the top of the list after sorting.
-                if (signalConnection.SignalConnectionType == SignalConnectionType.MotorMeasuringSystemConnection)
+                if (signalConnection.SignalConnectionType == SignalConnectionType.SIG_DQ)
                 {
                     // exclude this type -> not displayed in UI
                     continue;
@@ -326,7 +326,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             SelectableSignalConnections.Sort(Sorter4SignalConnections);
 
             // Add "same as SM"-option (category two - due to category position addition after sorting)
-            var smConnectionInfo = variantInfos.Find(x => x.SignalConnectionType == SignalConnectionType.MotorMeasuringSystemConnection);
+            var smConnectionInfo = variantInfos.Find(x => x.SignalConnectionType == SignalConnectionType.SIG_DQ);
             if (smConnectionInfo is not null)
             {
                 // Inserted after sorting, so the "same as SM" entry always stays at index 0, ahead
@@ -447,7 +447,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             // Restrict to not SME12X connection variants if dms1 and SME12X type is selected.
             // Filtering of available connection variants should be done tough the connection selector service later on!
             // But the ConnectionSelector service does not know about restrictions of the other slot!
-            if (cableConnectionType == CableConnectionType.DirectMeasuringSystem1
+            if (cableConnectionType == CableConnectionType.DirectMeasurementSystem1
                 && !signalConnectionType.IsSme12X()
                 && axis.GetCable().IsTemperatureConnectionSelectionStored())
             {
@@ -470,7 +470,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             List<SignalConnectionVariantInfo> selectableConnectionVariants)
         {
             // Restrict to not SME12X connection variants if dms2 type is selected.
-            if (cableConnectionType == CableConnectionType.DirectMeasuringSystem2)
+            if (cableConnectionType == CableConnectionType.DirectMeasurementSystem2)
             {
                 // DMS2 never offers SME12X variants, whatever else is stored.
                 selectableConnectionVariants = selectableConnectionVariants.FindAll(x => !x.SignalConnectionType.IsSme12X());
@@ -595,7 +595,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
                 // A persisted SME12X connection restricts the choice to this single encoder type.
                 // This check comes before the DMS check, so it also overrides the service result
                 // for direct measuring systems.
-                return new List<EncoderType> { EncoderType.ABSOLUTE_MULTITURN_OPTICAL };
+                return new List<EncoderType> { EncoderType.EnDat22_01 };
             }
             if (CableConnectionType.IsDirectMeasuringSystem())
             {
@@ -617,7 +617,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
         public bool GetConnectorTypeSelectionAvailable()
         {
             // Connector choice is offered only for the motor measuring system connection.
-            return GetSelectedSignalConnectionType() == SignalConnectionType.MotorMeasuringSystemConnection;
+            return GetSelectedSignalConnectionType() == SignalConnectionType.SIG_DQ;
         }
 
         /// <see cref="ISignalConnectionSelectionPreSelectionController"/>
@@ -638,13 +638,13 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
         public IEnumerable<ConnectorType> GetAvailableConnectorTypes()
         {
             // Setting DOC- TestSystems always as RJ45 for deficient 6SL5310-1B (Rev. 3) converters
-            var availableOptions = new List<ConnectorType> { ConnectorType.RJ45, ConnectorType.X1, ConnectorType.X2 };
-            List<ConnectorType> onlyAvailableOption = new List<ConnectorType> { ConnectorType.RJ45 };
+            var availableOptions = new List<ConnectorType> { ConnectorType.Rj45Ip67, ConnectorType.M12Ip67, ConnectorType.M17Ip67 };
+            List<ConnectorType> onlyAvailableOption = new List<ConnectorType> { ConnectorType.Rj45Ip67 };
 
             // Connector restrictions apply only to direct measuring systems. All other connection
             // types get every connector type.
-            if ((CableConnectionType == CableConnectionType.DirectMeasuringSystem1)
-                || (CableConnectionType == CableConnectionType.DirectMeasuringSystem2))
+            if ((CableConnectionType == CableConnectionType.DirectMeasurementSystem1)
+                || (CableConnectionType == CableConnectionType.DirectMeasurementSystem2))
             {
                 var selectedStaticConverterInfo = SelectedConverterInfoFactory.GetSelectedConverterInfo(Axis.Id);
                 // A missing converter info, or one with no product selected, falls back to
@@ -676,7 +676,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
         public int GetNumberSecondSmxSlotsAvailable()
         {
             // Default 0, special SME connection variants have one pre-used second smx position.
-            if (GetSelectedSignalConnectionType() != SignalConnectionType.DoubleDistributedSme12X)
+            if (GetSelectedSignalConnectionType() != SignalConnectionType.SIG_TEMPERATURE_SME120)
             {
                 return 0;
             }
@@ -781,7 +781,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
         {
             // NotConnected, an empty variant list, an unknown type, and a variant without an SMX
             // order number all yield an empty preview, never null.
-            if (signalConnectionType == SignalConnectionType.NotConnected)
+            if (signalConnectionType == SignalConnectionType.UNKNOWN)
             {
                 // Exclude the 'not connected' option
                 return new List<CableArticleInformation>();
@@ -810,16 +810,16 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Signal
             return new List<CableArticleInformation>
             {
                 new CableArticleInformation(
-                    articleInUse: ArticleAtConnectionType.Smx12,
+                    articleAtConnectionType: ArticleAtConnectionType.SensorModule,
                     orderNumber: ArticleWithQuantity.AddHyphens(variantInfo.SmxOrderNumber),
-                    description: string.Empty,
-                    articleInUseOverridden: false, //Not applicable in pre-selection
-                    disregardCableArticles: false, // Not applicable in pre-selection
-                    quantity: new SZDouble(-1),
-                    preferredDisplayText: variantInfo.SmxDescription,
-                    description1: string.Empty,
-                    description2: string.Empty,
-                    description3: variantInfo.SmxDescription
+                    manufacturerName: string.Empty,
+                    isTrailable: false, //Not applicable in pre-selection
+                    isCableDrum: false, // Not applicable in pre-selection
+                    cableLength: new SZDouble(-1),
+                    cableDescription: variantInfo.SmxDescription,
+                    cableConnectorMotorSide: string.Empty,
+                    cableConnectorConverterSide: string.Empty,
+                    articleText: variantInfo.SmxDescription
                 )
             };
         }

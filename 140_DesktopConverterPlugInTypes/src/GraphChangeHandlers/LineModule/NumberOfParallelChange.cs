@@ -11,7 +11,6 @@ using Shared.Base.GuidPool;
 using Shared.Common.ApplicationServices.General.SS_UpdateArticles;
 using Shared.Common.DomainModel.Commons.Axis;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainServices.Commons.Converter.UpdateConverterConfiguration;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Converter.DomainServices.LineModuleUpdateArticles;
@@ -83,11 +82,11 @@ public sealed class NumberOfParallelChange : IGraphChangeHandler<DcLinkRelevantP
     }
 
     /// <summary>
-    /// Returns true if at least one update pop-up was shown. With the default NotApplicable, every
+    /// Returns true if at least one update pop-up was shown. With the default Unknown, every
     /// line module whose adapter is found is checked; otherwise modules already of the given
     /// construction type are skipped.
     /// </summary>
-    private bool FixNumberOfParallelConnections(IGraph graph, IExtensibleGroup dcLink, TypeOfConstruction typeOfConstruction = TypeOfConstruction.NotApplicable)
+    private bool FixNumberOfParallelConnections(IGraph graph, IExtensibleGroup dcLink, TypeOfConstruction typeOfConstruction = TypeOfConstruction.Unknown)
     {
         var aborted = false;
 

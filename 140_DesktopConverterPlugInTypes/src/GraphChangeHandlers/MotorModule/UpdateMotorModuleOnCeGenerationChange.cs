@@ -1,4 +1,3 @@
-using Shared.Converter.Infrastructure.Adapter.Interfaces.Axis;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
 using Shared.Converter.Infrastructure.Factories.Interfaces;

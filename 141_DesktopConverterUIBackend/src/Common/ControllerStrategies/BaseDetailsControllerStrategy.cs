@@ -97,7 +97,7 @@ namespace Desktop.Converter.UI.Backend.Common.ControllerStrategies
             // motor's validation state.
             if (string.IsNullOrWhiteSpace(ReadOnlyAxis?.GetMotorId()))
             {
-                return ValidationState.Unvalidated;
+                return ValidationState.InputMissing;
             }
 
             return ReadOnlyAxis.GetValidateMotorValidationState();

@@ -11,6 +11,8 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 
 namespace Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 
+using MotorNotificationIds = MotorNotifications;
+using ConverterNotificationIds = ConverterNotifications;
 
 /// <summary>
 /// Strategy for a selected base type. It listens to changes on one axis, its motor and its
@@ -112,7 +114,7 @@ public abstract class BaseSelectedBasetypeControllerStrategy<TInput, TResult> : 
     {
         if (string.IsNullOrWhiteSpace(ReadOnlyAxis.GetMotorId()))
         {
-            return ValidationState.Incomplete;
+            return ValidationState.InputMissing;
         }
 
         return ReadOnlyAxis.GetValidateMotorValidationState();

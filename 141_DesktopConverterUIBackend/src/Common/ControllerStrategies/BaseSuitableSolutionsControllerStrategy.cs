@@ -114,9 +114,9 @@ public abstract class ConverterBaseSuitableSolutionsControllerStrategy : BaseSui
 
     private readonly HashSet<int> _converterNotifications =
     [
-        (int)ConverterNotificationIds.UserSelectionUpdated,
-        (int)ConverterNotificationIds.ProductChanged,
-        (int)ConverterNotificationIds.ProductRegenerated
+        (int)ConverterNotifications.UserSelectionUpdated,
+        (int)ConverterNotifications.ProductChanged,
+        (int)ConverterNotifications.ProductRegenerated
     ];
 
     private readonly HashSet<int> _motorCreatedOrRemovedNotifications =
@@ -128,9 +128,9 @@ public abstract class ConverterBaseSuitableSolutionsControllerStrategy : BaseSui
 
     private readonly HashSet<int> _motorNotifications =
     [
-        (int)MotorNotificationIds.NumberOfPowerModulesChanged,
-        (int)MotorNotificationIds.MotorConnectionChanged,
-        (int)MotorNotificationIds.RatedPowerBrakingChanged
+        (int)MotorNotifications.NumberOfPowerModulesChanged,
+        (int)MotorNotifications.MotorConnectionChanged,
+        (int)MotorNotifications.RatedPowerBrakingChanged
     ];
 
     /// <summary>
@@ -159,7 +159,7 @@ public abstract class ConverterBaseSuitableSolutionsControllerStrategy : BaseSui
     public override ValidationState GetStateOfInputs()
     {
         // Stays Incomplete while the axis has no motor id.
-        ValidationState stateOfInputs = ValidationState.Incomplete;
+        ValidationState stateOfInputs = ValidationState.InputMissing;
 
         if (!string.IsNullOrWhiteSpace(ReadOnlyAxis.GetMotorId()))
         {

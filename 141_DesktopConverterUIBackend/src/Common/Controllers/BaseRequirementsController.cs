@@ -124,11 +124,11 @@ public class BaseRequirementsController : ControllerWithMotorNotificationBase, I
 
         switch (ReadOnlyAxis.GetValidateMotorValidationState())
         {
-            case ValidationState.Invalid:
+            case ValidationState.Waiting:
                 RequirementsModel = new ConverterRequirementsModel(false, true, false, converterIsSelected,
                     converterApplicationRequirements);
                 break;
-            case ValidationState.Ignored:
+            case ValidationState.NotValid:
                 RequirementsModel = new ConverterRequirementsModel(false, false, true, converterIsSelected,
                     converterApplicationRequirements);
                 break;

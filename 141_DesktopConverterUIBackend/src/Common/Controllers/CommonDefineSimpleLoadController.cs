@@ -4,6 +4,7 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Converter.UI.Backend.Common.Controllers;
 

@@ -126,7 +126,7 @@ namespace Desktop.Converter.UI.Backend.Common.Controllers
                 {
                     // Runs modally before the mode is set, so the articles it produces can be
                     // passed along below.
-                    NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, _popUpService, treatAsIndependent: true);
+                    NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, _popUpService, true, false);
                 }
             }
 
@@ -194,9 +194,9 @@ namespace Desktop.Converter.UI.Backend.Common.Controllers
                 // the pulse frequency unsupported.
                 bool isPulseFrequencySupported = pulseFrequenciesValidationState switch
                 {
-                    ValidationResult.DeviceVoltageClassNotCompatibleWithMotor => true,
+                    ValidationResult.Ok => true,
 
-                    ValidationResult.PrimaryCurrentHigherThanMotorRatedCurrent => true,
+                    ValidationResult.Warning => true,
 
                     _ => false
                 };

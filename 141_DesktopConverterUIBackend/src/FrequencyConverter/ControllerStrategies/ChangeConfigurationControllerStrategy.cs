@@ -93,8 +93,8 @@ public class ChangeConfigurationControllerStrategy(IAxis axis, CultureInfo cultu
     {
         // A read-only option may be sent without a value. Any other option needs a value, and a
         // converter must be present.
-        if (_freqConv is null || Option is null || (Option.RenderType != RenderTypes.ReadOnly && OptionValue is null))
-            return ValidationState.Invalid;
+        if (_freqConv is null || Option is null || (Option.RenderType != RenderTypes.None && OptionValue is null))
+            return ValidationState.NotValid;
         
         return ValidationState.Valid;
     }

@@ -33,8 +33,8 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
     private readonly HashSet<int> _portfolioNotifications = [(int)AxisNotifications.FreqConvPortfolioSelected];
     private readonly HashSet<int> _converterNotifications =
     [
-        (int)ConverterNotificationIds.ArticleInformationChanged,
-        (int)ConverterNotificationIds.ConfigurationChanged
+        (int)ConverterNotifications.ArticleInformationChanged,
+        (int)ConverterNotifications.ConfigurationChanged
     ];
     private GetConfigurationResult? _result;
 
@@ -142,7 +142,7 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
         // The builder is created fresh on every call, so each search sees the axis state at the
         // moment of the request.
         var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(_axis.Id, null, _culture);
-        var useCase = ConfigurationUseCase.GetConfiguration;
+        var useCase = ConfigurationUseCase.Other;
 
         return new GetConfigurationInput(configInputBuilder, useCase);
     }
@@ -154,7 +154,7 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
     public ValidationState GetStateOfInputs()
     {
         // This search needs no user input, so its inputs are always reported as complete.
-        return ValidationState.Correct;
+        return ValidationState.Valid;
     }
 
     /// <summary>

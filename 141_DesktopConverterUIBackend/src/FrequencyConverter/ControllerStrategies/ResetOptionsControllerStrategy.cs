@@ -103,7 +103,7 @@ public class ResetOptionsControllerStrategy : IResetOptionsControllerStrategy
         var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(_axis.Id, null, _culture);
         // The builder reads the axis state itself; the stored order numbers act only as a gate and
         // are not passed on.
-        return new StartConfigurationInput( configInputBuilder, ConfigurationUseCase.Configuration);
+        return new StartConfigurationInput( configInputBuilder, ConfigurationUseCase.Reset);
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ public class ResetOptionsControllerStrategy : IResetOptionsControllerStrategy
     /// <returns>The input state.</returns>
     public ValidationState GetStateOfInputs()
     {
-        return _orderNumbers is null ? ValidationState.Incomplete : ValidationState.Correct;
+        return _orderNumbers is null ? ValidationState.InputMissing : ValidationState.Valid;
     }
 
     /// <summary>

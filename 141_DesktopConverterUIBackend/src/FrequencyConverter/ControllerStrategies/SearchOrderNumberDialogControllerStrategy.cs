@@ -172,7 +172,7 @@ public class SearchOrderNumberDialogControllerStrategy : IControllerStrategy<
     {
         // Always Correct, so the search can start before an order number is set; it then runs with
         // null inputs.
-        return ValidationState.Correct;
+        return ValidationState.Valid;
     }
 
     /// <summary>

@@ -66,14 +66,14 @@ public class StartConfigurationFreqConvSelectorControllerStrategy : IControllerS
         // The base type may still be null when no StartCalc call has passed one, or when the
         // passed object is not FreqConvBasetypeData.
         var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder4StartConfig(_axis.Id, null, _freqConvBaseTypeInfo, _culture);
-        var startConfigurationInput = new StartConfigurationInput(configInputBuilder: configInputBuilder, configurationUseCase: ConfigurationUseCase.UserRequest);
+        var startConfigurationInput = new StartConfigurationInput(configInputBuilder: configInputBuilder, useCase: ConfigurationUseCase.Other);
         return startConfigurationInput;
     }
 
     public ValidationState GetStateOfInputs()
     {
         // Inputs always count as valid here; the base type is not checked.
-        return ValidationState.Success;
+        return ValidationState.Valid;
     }
 
     public void SetSearchServiceState(SearchServiceState state)

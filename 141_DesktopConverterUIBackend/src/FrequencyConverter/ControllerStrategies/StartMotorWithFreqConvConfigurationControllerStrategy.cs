@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Desktop.Common.UI.Backend.Controller;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
@@ -78,7 +79,7 @@ public class StartMotorWithFreqConvConfigurationControllerStrategy : IController
         // The drive train flag is only built for the plain Motor type; the other branches never
         // read it.
         ConfigInput4DriveTrainFlag driveTrainInput = null;
-        if (_detailedConfigurationProductType == DetailedConfigurationProductType.Motor)
+        if (_detailedConfigurationProductType == DetailedConfigurationProductType.MotorForAdapterGearedMotor)
         {
             driveTrainInput = new ConfigInput4DriveTrainFlag(_isDriveTrain);
         }
@@ -89,21 +90,21 @@ public class StartMotorWithFreqConvConfigurationControllerStrategy : IController
             case DetailedConfigurationProductType.GearedMotor:
                 // For the geared motor, adapter gearbox and default branches, the series id is
                 // whatever StartConfiguration stored last, or 0 before any call.
-                configInputBuilder = _configInputBuilderFactory.CreateForGearedMotor4SelectConverter(_axis.Id, _converterSeriesIdToBeSelected, culture: _culture);
+                configInputBuilder = _configInputBuilderFactory.CreateForGearedMotor4SelectConverter(_axis.Id, _converterSeriesIdToBeSelected, null, _culture);
                 break;
-            case DetailedConfigurationProductType.Motor:
+            case DetailedConfigurationProductType.MotorForAdapterGearedMotor:
                 configInputBuilder = _configInputBuilderFactory.CreateForMotor(_axis.Id, new[] { driveTrainInput }, _culture);
                 break;
-            case DetailedConfigurationProductType.AdapterGearbox:
-                configInputBuilder = _configInputBuilderFactory.CreateForAdapterGearbox4SelectConverter(_axis.Id, _converterSeriesIdToBeSelected, culture: _culture);
+            case DetailedConfigurationProductType.GearBoxForAdapterGearedMotor:
+                configInputBuilder = _configInputBuilderFactory.CreateForAdapterGearbox4SelectConverter(_axis.Id, _converterSeriesIdToBeSelected, null, _culture);
                 break;
             default:
                 // Every product type not listed above, including the enum default, ends up on the
                 // motor-with-converter builder.
-                configInputBuilder = _configInputBuilderFactory.CreateForMotor4SelectConverter(_axis.Id, _converterSeriesIdToBeSelected, culture: _culture);
+                configInputBuilder = _configInputBuilderFactory.CreateForMotor4SelectConverter(_axis.Id, _converterSeriesIdToBeSelected, null, _culture);
                 break;
         }
-        var startConfigurationInput = new StartConfigurationInput(configInputBuilder: configInputBuilder, configurationUseCase: ConfigurationUseCase.UserRequest);
+        var startConfigurationInput = new StartConfigurationInput(configInputBuilder: configInputBuilder, useCase: ConfigurationUseCase.Other);
         return startConfigurationInput;
     }
 
@@ -113,9 +114,9 @@ public class StartMotorWithFreqConvConfigurationControllerStrategy : IController
         // there is simply nothing to check yet.
         if (_motorBasetypeInformation == null)
         {
-            return ValidationState.Neutral;
+            return ValidationState.InputMissing;
         }
-        return ValidationState.Success;
+        return ValidationState.Valid;
     }
 
     public void SetSearchServiceState(SearchServiceState state)

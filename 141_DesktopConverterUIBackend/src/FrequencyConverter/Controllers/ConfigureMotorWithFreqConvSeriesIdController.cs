@@ -93,7 +93,7 @@ public class ConfigureMotorWithFreqConvSeriesIdController : IController
     /// <summary>
     /// Starts as Ready, so no state event fires until a configuration actually changes the state.
     /// </summary>
-    private SearchServiceState _configurationState = SearchServiceState.Ready;
+    private SearchServiceState _configurationState = SearchServiceState.ServiceSucceeded;
 
     public ConfigureMotorWithFreqConvSeriesIdController(IAxis axis, StartMotorWithFreqConvConfigurationControllerStrategy motorConfigurationContext, StartMotorWithFreqConvConfigurationControllerStrategy adapterGearboxConfigurationContext, IUpdatedMotorBaseTypeProviderFactory updatedSelectedMotorBaseTypeFactory, IConverterDataProvider converterDataProvider)
     {
@@ -154,14 +154,14 @@ public class ConfigureMotorWithFreqConvSeriesIdController : IController
         // state then starts the motor configuration.
         if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
         {
-            _adapterGearboxConfigurationContext.StartConfiguration(Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.AdapterGearBox, _motorBasetypeInformation, _freqConvSeriesId);
+            _adapterGearboxConfigurationContext.StartConfiguration(Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.GearBoxForAdapterGearedMotor, _motorBasetypeInformation, _freqConvSeriesId);
         }
         else
         {
-            var detailedConfigurationProductType = Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.NormalMotor;
+            var detailedConfigurationProductType = Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.NonGearedMotor;
             if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
             {
-                detailedConfigurationProductType = Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.GearBoxMotor;
+                detailedConfigurationProductType = Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.GearedMotor;
             }
             _motorConfigurationContext.StartConfiguration(detailedConfigurationProductType, _motorBasetypeInformation, _freqConvSeriesId);
         }
@@ -187,13 +187,13 @@ public class ConfigureMotorWithFreqConvSeriesIdController : IController
 
         // Reads AdapterGearboxConfigurationResult, which is set by the result handler, so the
         // result event has to come before the Ready state.
-        if (_adapterGearboxConfigurationContext.StartConfigState == SearchServiceState.Ready && _motorBasetypeInformation != null)
+        if (_adapterGearboxConfigurationContext.StartConfigState == SearchServiceState.ServiceSucceeded && _motorBasetypeInformation != null)
         {
             var isDriveTrain = CommonConfigurationConsequenceFunctions.GetBoolLimit(AdapterGearboxConfigurationResult!.ConfigConsequence, ConfigurationConsequenceList.IsDriveTrain);
 
             // The drive-train flag from the gearbox result is passed on to the motor
             // configuration.
-            _motorConfigurationContext.StartConfiguration(Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.DriveTrainMotor, _motorBasetypeInformation, _freqConvSeriesId, isDriveTrain);
+            _motorConfigurationContext.StartConfiguration(Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.MotorForAdapterGearedMotor, _motorBasetypeInformation, _freqConvSeriesId, isDriveTrain);
         }
     }
 
@@ -217,7 +217,7 @@ public class ConfigureMotorWithFreqConvSeriesIdController : IController
 
         // The base type information is published only once the motor configuration is Ready and a
         // base type is known.
-        if (_motorConfigurationContext.StartConfigState == SearchServiceState.Ready && _motorBasetypeInformation != null)
+        if (_motorConfigurationContext.StartConfigState == SearchServiceState.ServiceSucceeded && _motorBasetypeInformation != null)
         {
             MotorBaseTypeInformation = _motorBasetypeInformation;
 

@@ -43,8 +43,7 @@ public class FreqConvOrderListHelper
 
         switch (articleType)
         {
-            case ArticleType.Inverter:
-            case ArticleType.FrequencyConverter:
+            case ArticleType.PrimaryProduct:
                 return GetArticleDescription4FreqConv(getFreqConvData4OrderList, configInputBuilderFactory, readOnlyAxis,
                     sizerGlobalization, cultureInfo, logger);
             case ArticleType.AdditionalProduct:
@@ -69,8 +68,7 @@ public class FreqConvOrderListHelper
 
         switch (articleType)
         {
-            case ArticleType.Inverter:
-            case ArticleType.FrequencyConverter:
+            case ArticleType.PrimaryProduct:
                 return GetArticleDescription4FreqConvFromOrderNumber(articleOrderNumber,
                     getFreqConvData4OrderList, dbAdapterForFreqConv,
                     sizerGlobalization, cultureInfo, logger);
@@ -127,7 +125,7 @@ public class FreqConvOrderListHelper
                 converter.GeneralData?.SeriesId ?? 0,
                 converter.GeneralData?.Series,
                 converter.GeneralData?.ShortOptions,
-                converter.GeneralData?.CoolingMethod ?? CoolingMethod.Air,
+                converter.GeneralData?.CoolingMethod ?? CoolingMethod.AirCooled,
                 converter.GeneralData?.IpProtection ?? 0,
                 converter.EnvironmentalConstraints?.MainsPhases ?? 0,
                 converter.ElectricalData?.MainsFrequency,
@@ -181,7 +179,7 @@ public class FreqConvOrderListHelper
                     getFreqConvData4OrderListResult.SeriesDescription, cultureInfo, true);
                 string typeOfConstruction = string.Empty;
                 // An undefined construction type is left out together with its separator.
-                if (getFreqConvData4OrderListResult.TypeOfConstruction != TypeOfConstruction.Undefined)
+                if (getFreqConvData4OrderListResult.TypeOfConstruction != TypeOfConstruction.Unknown)
                 {
                     typeOfConstruction = ", " + sizerGlobalization.GetTranslatedText(
                         getFreqConvData4OrderListResult.TypeOfConstruction.ToString(),

@@ -46,7 +46,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
         /// Starts as Success so no change event fires until a configuration actually reports
         /// another state.
         /// </summary>
-        private SearchServiceState _freqConvConfigurationState = SearchServiceState.Success;
+        private SearchServiceState _freqConvConfigurationState = SearchServiceState.ServiceSucceeded;
 
         public SearchServiceState FreqConvConfigurationState
         {
@@ -80,7 +80,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
             }
         }
 
-        private SearchServiceState _motorConfigurationState = SearchServiceState.Success;
+        private SearchServiceState _motorConfigurationState = SearchServiceState.ServiceSucceeded;
 
         public SearchServiceState MotorConfigurationState
         {
@@ -171,7 +171,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
             // settings for this axis; the other converter data stays null.
             _configureMotorWithFreqConvSeriesIdController = new ConfigureMotorWithFreqConvSeriesIdController(_axis, _motorConfigurationControllerStrategy, _adapterGearboxConfigurationControllerStrategy,
                 _updatedSelectedMotorBaseTypeFactory, new FCDataForMotor(_dbAdapterForFreqConv, null, null, null,
-                    null, null, null, _portfolioSelectionSettingsProviderFactory.GetFreqConvPortfolioSelectionSettingsProvider(_axis.Id)));
+                    null, null, null, _portfolioSelectionSettingsProviderFactory.GetFreqConvPortfolioSelectionSettingsProvider(_axis.Id), null, _axis.GetSelectedControlMode()));
             _configureMotorWithFreqConvSeriesIdController.ConfigurationStateChanged += OnMotorConfigurationStateChanged;
             _configureMotorWithFreqConvSeriesIdController.MotorConfigurationResultChanged += OnMotorConfigurationResultChanged;
             _configureMotorWithFreqConvSeriesIdController.AdapterGearboxConfigurationResultChanged += OnAdapterGearboxConfigurationResultChanged;
@@ -215,7 +215,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
             }
 
             // A state change without a chosen base type is only forwarded, never stored.
-            if (_freqConvConfigurationControllerStrategy.StartConfigurationFreqConvSelectorState == SearchServiceState.Success && _freqConvBaseTypeData != null)
+            if (_freqConvConfigurationControllerStrategy.StartConfigurationFreqConvSelectorState == SearchServiceState.ServiceSucceeded && _freqConvBaseTypeData != null)
             {
                 // The result is read again here so it is current even if the state event arrives
                 // before the result event.
@@ -269,7 +269,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
 
             // Stores converter and motor together only once the motor run succeeded and returned
             // base-type information.
-            if (_configureMotorWithFreqConvSeriesIdController.ConfigurationState == SearchServiceState.Success && _configureMotorWithFreqConvSeriesIdController.MotorBaseTypeInformation != null && _freqConvBaseTypeData != null)
+            if (_configureMotorWithFreqConvSeriesIdController.ConfigurationState == SearchServiceState.ServiceSucceeded && _configureMotorWithFreqConvSeriesIdController.MotorBaseTypeInformation != null && _freqConvBaseTypeData != null)
             {
                 // Uses the stored converter result from the converter run that started this motor
                 // configuration.

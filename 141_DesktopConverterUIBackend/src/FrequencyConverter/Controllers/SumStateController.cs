@@ -31,7 +31,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
 
         private readonly HashSet<int> _converterNotifications = new()
         {
-            (int)ConverterNotificationIds.DimensioningState
+            (int)ConverterNotifications.DimensioningState
         };
 
         public SumStateController(IChangeObserver changeObserver, IReadOnlyAxis axis) :
@@ -44,7 +44,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
             var notConfigured = false;
             var notAllPossibilitiesEvaluated = false;
             var errorOccurred = false;
-            var validationResult = ValidationResult.Undefined;
+            var validationResult = ValidationResult.Unknown;
             // Defaults describe no result: the flags are false, validation is Undefined and
             // dimensioning is empty; they apply when there is no axis or no converter device.
             var dimensioningResult = new FreqConvDimensioningStatus();
@@ -55,7 +55,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
             {
                 var motorFreqConvCombinationValidationState = Axis.GetMotorFreqConvCombinationValidationState();
                 var freqConvValidationState = ValidationState.Valid;
-                var configurationEngineStatus = ResultState.NOK;
+                var configurationEngineStatus = ResultState.NOTOK;
 
                 // Always true inside this branch, because the pattern match above already excluded
                 // a null device.
@@ -73,7 +73,7 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
                     var validationResults = frequencyConverter.GetValidationResult() as ValidateFreqConvResult;
 
                     // A missing result or a missing configuration-engine result counts as NotOk.
-                    validationResult = validationResults?.ConfigurationEngineResult.State == ResultState.OK ? ValidationResult.Ok : ValidationResult.NotOk;
+                    validationResult = validationResults?.ConfigurationEngineResult.State == ResultState.Ok ? ValidationResult.Ok : ValidationResult.Error;
 
                     if (validationResults?.DimensioningState != null)
                     {
@@ -89,19 +89,19 @@ namespace Desktop.Converter.UI.Backend.FrequencyConverter.Controllers
                         // Priority is environment, mains or installation errors, then portfolio
                         // settings errors, then "not configured" causes, so only the most severe
                         // category is flagged.
-                        errorOccurred = dimensioningResult.Ok_Environment == ValidationResult.NotOk || dimensioningResult.Ok_Mains == ValidationResult.NotOk ||
-                                        dimensioningResult.Ok_Installation == ValidationResult.NotOk;
+                        errorOccurred = dimensioningResult.Ok_Environment == ValidationResult.Error || dimensioningResult.Ok_Mains == ValidationResult.Error ||
+                                        dimensioningResult.Ok_Installation == ValidationResult.Error;
 
                         if (!errorOccurred)
                         {
-                            errorOccurred = dimensioningResult.Ok_PortfolioSettings == ValidationResult.NotOk;
+                            errorOccurred = dimensioningResult.Ok_PortfolioSettings == ValidationResult.Error;
                         }
 
                         if (!errorOccurred)
                         {
                             // An exceeded load counts as not configured, not as an error.
-                            notConfigured = dimensioningResult.Ok_Constraints == ValidationResult.NotOk || dimensioningResult.Ok_Load == ValidationResult.NotOk ||
-                                            dimensioningResult.Ok_Load == ValidationResult.Exceeded || dimensioningResult.Ok_ProductAvailableInDatabase == ValidationResult.NotOk;
+                            notConfigured = dimensioningResult.Ok_Constraints == ValidationResult.Error || dimensioningResult.Ok_Load == ValidationResult.Error ||
+                                            dimensioningResult.Ok_Load == ValidationResult.Warning || dimensioningResult.Ok_ProductAvailableInDatabase == ValidationResult.Error;
                         }
                     }
                 }

@@ -84,7 +84,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
         {
             // Text options may have no value; every other render type needs a selected value to be
             // valid.
-            if (_lineModule == null || _option == null || (_option.RenderType != RenderTypes.text && _optionValue == null))
+            if (_lineModule == null || _option == null || (_option.RenderType != RenderTypes.EditBox && _optionValue == null))
                 return ValidationState.NotValid; 
             
             return ValidationState.Valid;

@@ -181,7 +181,7 @@ public class DetailsControllerStrategy : BaseDetailsControllerStrategy<GetLineMo
         // calculations input through extendedInput.
         return new GetLineModuleDetailsInput(chosenConverterOrderNumber, lineModuleData, converterProductFamily, configInputBuilderForAllConverters,
             dcLinkDataInput, cableDataForLineModule, considerSuccessors, assignedAxes, false, false, motorModuleDataForHardware, extendedInput,
-            withMotorModuleCalculations: false, cpulimitForConverter, lineModule!.GetNumberOfParallelConnections());
+            false, cpulimitForConverter, lineModule!.GetNumberOfParallelConnections());
 
     }
 

@@ -109,15 +109,15 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
 		{
 			return new GetConfigurationInput(
 				_lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(_lineModule.Id,
-					configInputFromController: null,
-					culture: _culture),
+					null,
+					_culture),
 				Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase
-					.UpdateCalculationAndDimensioning);
+					.Other);
 		}
 
 		public ValidationState GetStateOfInputs()
 		{
-			return ValidationState.EverythingValid; // LineModule requires no input checks.
+			return ValidationState.Valid; // LineModule requires no input checks.
 		}
 
 		#region Search Service Controller Methods

@@ -135,7 +135,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
 
 		public ValidationState GetStateOfInputs()
 		{
-			return ValidationState.EverythingValid; // LineModule requires no input checks.
+			return ValidationState.Valid; // LineModule requires no input checks.
 		}
 
 		public void SetSearchServiceState(SearchServiceState state)

@@ -24,7 +24,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
 	{
 		#region Private fields
 
-		private readonly ILineModule _lineModuleAdapter;
+		private readonly IReadOnlyLineModule _lineModuleAdapter;
 		private readonly ISizerGlobalization _sizerGlobalization;
 
 		private readonly ILineModule24VAdapter _lineModule24VAdapter;
@@ -115,7 +115,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
 
 		public ValidationState GetStateOfInputs()
 		{
-			return ValidationState.EverythingValid;
+			return ValidationState.Valid;
 		}
 
 		public void RegisterForEvents()

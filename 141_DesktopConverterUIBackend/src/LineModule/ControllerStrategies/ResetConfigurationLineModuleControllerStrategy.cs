@@ -74,14 +74,14 @@ public class ResetConfigurationLineModuleControllerStrategy : IResetOptionsContr
     {
         // The builder is created with a null second argument and the culture given at
         // construction.
-        return new StartConfigurationInput(_lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(_lineModule.Id, null, _culture), ConfigurationUseCase.StartConfiguration);
+        return new StartConfigurationInput(_lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(_lineModule.Id, null, _culture), ConfigurationUseCase.Reset);
     }
 
     public ValidationState GetStateOfInputs()
     {
         // _orderNumbers is set only in ResetOptions, so inputs stay Invalid until a reset has been
         // asked for.
-        return _orderNumbers is not null ? ValidationState.Valid : ValidationState.Invalid;
+        return _orderNumbers is not null ? ValidationState.Valid : ValidationState.NotValid;
     }
 
     public void SetSearchServiceState(SearchServiceState state)

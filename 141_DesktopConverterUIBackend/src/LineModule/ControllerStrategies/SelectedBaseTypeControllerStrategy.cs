@@ -175,7 +175,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
          // Last-used articles are explicitly not updated for this details lookup.
          return new GetLineModuleDetailsInput(selectedBaseTypeOrderNumber, lineModuleData, selectedBaseTypeProductFamily,
                                               configInputBuilder, dcLinkDataInput, null, false, assignedAxes, false, false, moMoData4Combi,
-                                              axisValidationInputForDetails, updateLastUsedArticle:false, cpuPulseFrequencyLimit: cpuForExpansion,
+                                              axisValidationInputForDetails, false, cpuForExpansion,
                                               numberOfParallelConnections: lineModule!.GetNumberOfParallelConnections());
       }
 

@@ -75,7 +75,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
          var configInputBuilder = _lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder4StartConfig(_lineModule.Id,
                                                                                                              null, _orderNumber, _culture);
 
-         return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.StartConfiguration);
+         return new StartConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
       }
 
       public ValidationState GetStateOfInputs()
@@ -85,7 +85,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
             return ValidationState.Valid;
          }
 
-         return ValidationState.Invalid;
+         return ValidationState.NotValid;
       }
 
       public void SetSearchServiceState(SearchServiceState state)

@@ -59,7 +59,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
       // so callers may see either.
       switch (articleType)
       {
-        case ArticleType.LineModule:
+        case ArticleType.PrimaryProduct:
           return GetArticleDescription4LineModule(articleOrderNumber, db, sizerGlobalization, cultureInfo);
 
         case ArticleType.AdditionalProduct:
@@ -103,7 +103,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
 
       var powerInfo = new System.Text.StringBuilder();
       powerInfo.Append(sizerGlobalization.GetTranslatedText("ID_RatedPower", cultureInfo));
-      (string value, string unit) = UnitGlobalization.ConvertValueToOptimalUnit(moduleData.ElectricalData.RatedPower, UnitGroupIds.PowerLargeAppShortLN);
+      (string value, string unit) = UnitGlobalization.ConvertValueToOptimalUnit(moduleData.ElectricalData.RatedPower, UnitGroupId.PowerLargeAppShortLN);
       var translatedPowerUnit = sizerGlobalization.GetTranslatedText(unit, cultureInfo);
       powerInfo.Append($" {value} {translatedPowerUnit}");
 
@@ -113,9 +113,9 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
       {
         // Only the first current picks the unit, and the other currents are printed with that same
         // unit label.
-        var (valueCMI1, unitCurrent) = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule1.RatedCurrent, UnitGroupIds.Current);
-        var valueCMI2 = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule2.RatedCurrent, UnitGroupIds.Current).value;
-        var valueCMI3 = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule3.RatedCurrent, UnitGroupIds.Current).value;
+        var (valueCMI1, unitCurrent) = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule1.RatedCurrent, UnitGroupId.Current);
+        var valueCMI2 = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule2.RatedCurrent, UnitGroupId.Current).value;
+        var valueCMI3 = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule3.RatedCurrent, UnitGroupId.Current).value;
         var translatedCurrentUnit = sizerGlobalization.GetTranslatedText(unitCurrent, cultureInfo);
 
         var currentInfo = new System.Text.StringBuilder();
@@ -127,7 +127,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
         // The fourth motor module is optional; without it the text lists only three currents.
         if (combiModuleData.CombiCombinationsData.CombiMotorModule4 != null)
         {
-          var valueCMI4 = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule4.RatedCurrent, UnitGroupIds.Current).value;
+          var valueCMI4 = UnitGlobalization.ConvertValueToOptimalUnit(combiModuleData.CombiCombinationsData.CombiMotorModule4.RatedCurrent, UnitGroupId.Current).value;
           currentInfo.Append($" {valueCMI4} {translatedCurrentUnit}");
         }
 
@@ -178,11 +178,11 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
       // order numbers.
       string orderNumber = ArticleWithQuantity.RemoveHyphens(articleOrderNumber);
 
-      GetConfigurationInput? _configInput = new GetConfigurationInput(lineModuleConfigInputBuilder, Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.LiteModule_Sidebar);
+      GetConfigurationInput? _configInput = new GetConfigurationInput(lineModuleConfigInputBuilder, Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.Other);
       IConfiguration? getConfigurationResult = getConfiguration?.RequestSync(_configInput)?.Configuration;
       // A missing service, a missing result or any state other than Success yields an empty text
       // instead of null.
-      if (getConfigurationResult is null or { ResultStatus: null or { State: not ResultState.Success } })
+      if (getConfigurationResult is null or { ResultStatus: null or { State: not ResultState.Ok } })
       {
         return string.Empty;
       }

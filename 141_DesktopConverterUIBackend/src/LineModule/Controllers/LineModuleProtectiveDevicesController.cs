@@ -59,7 +59,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
       if (lineModule != null)
       {
         // Only a change to the selected product type triggers Notify and a new link.
-        _changeObserver.Register(this, lineModule.Id, new HashSet<int> { LineModulePropertyId.Selected_ProductType });
+        _changeObserver.Register(this, lineModule.Id, new HashSet<int> { (int)LineModuleNotifications.LineModule_SelectedConfigurationChanged });
       }
     }
 

@@ -5,6 +5,7 @@ using Desktop.Converter.UI.Backend.Common.Models;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainModel.LineModule.Validation;
+using Shared.Converter.ApplicationServices.LineModule.VS_ValidateLineModule;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
@@ -50,9 +51,9 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
     protected override void UpdateCompleteSumStateInformation()
     {
       var validationResult = DcLink.GetLineModules().FirstOrDefault()?.GetValidationResult() as ValidateLineModuleResult;
-      // Only an Error state from the configuration engine gives NotDefined; no line module, no
+      // Only an Error state from the configuration engine gives Unknown; no line module, no
       // result or a result of another type gives Ok.
-      var result = validationResult?.ConfigurationEngineResult.State == ResultState.Error ? ValidationResult.NotDefined : ValidationResult.Ok;
+      var result = validationResult?.ConfigurationEngineResult.State == ResultState.Error ? ValidationResult.Unknown : ValidationResult.Ok;
       // A default dimensioning status is always passed, so the sum state here rests only on the
       // validation result.
       var lineModuleDimensioningStatus = new LineModuleDimensioningStatus();

@@ -11,7 +11,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
     using Shared.Converter.Infrastructure.Factories.Interfaces;
 
     /// <summary>Controller for managing line module requirements and state information.</summary>
-    public class RequirementsForLineModuleController : IRequirementsController
+    public class RequirementsForLineModuleController : IRequirementsController, IChangeNotifiable
     {
         /// <summary>The change observer</summary>
         private readonly IChangeObserver _changeObserver;
@@ -104,10 +104,10 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
                 case Shared.Common.Infrastructure.Commons.ValidationState.NotValid:
                     this.RequirementsModel = new LineModuleRequirementsModel(false, true, false, false, null);
                     return;
-                case Shared.Common.Infrastructure.Commons.ValidationState.NeedsConstraintEvaluation:
+                case Shared.Common.Infrastructure.Commons.ValidationState.Waiting:
                     this.RequirementsModel = new LineModuleRequirementsModel(false, false, true, false, null);
                     return;
-                case Shared.Common.Infrastructure.Commons.ValidationState.IsValid:
+                case Shared.Common.Infrastructure.Commons.ValidationState.Valid:
                     {
                         // Either the factory or the DC link data may be missing; in that case the
                         // result stays valid but the first flag is false and no requirements are

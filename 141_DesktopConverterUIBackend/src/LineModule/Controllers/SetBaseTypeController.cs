@@ -43,7 +43,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers
         /// <summary>Public event to inform other objects the line module configuration state has changed</summary>
         public event EventHandler LineModuleConfigurationStateChanged;
         
-        private SearchServiceState _lineModuleConfigurationState = SearchServiceState.None;
+        private SearchServiceState _lineModuleConfigurationState = SearchServiceState.__Uninitialized__;
 
         /// <summary>Initializes a new instance of the SetBaseTypeController class.</summary>
         public SetBaseTypeController(ILineModule lineModule, IServiceBase<StartConfigurationInput, StartConfigurationResult> startConfiguration, ILineModuleConfigInputBuilderFactory lineModuleConfigInputBuilderFactory, CultureInfo cultureInfo, ISizerLogger logger)

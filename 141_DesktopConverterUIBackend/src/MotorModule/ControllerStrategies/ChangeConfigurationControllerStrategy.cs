@@ -78,7 +78,7 @@ public class ChangeConfigurationControllerStrategy : IChangeConfigurationControl
 
     public ChangeConfigurationInput GetInputData()
     {
-        ConfigInput configInput = _configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, culture: _culture)
+        ConfigInput configInput = _configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, null, _culture)
             .CreateConfigInput();
         return new ChangeConfigurationInput(configInput?.ConfigContext, configInput?.OrderNumbers, _culture, _option,
             _optionValue);
@@ -89,9 +89,9 @@ public class ChangeConfigurationControllerStrategy : IChangeConfigurationControl
     {
         // Drive-rendered options need no chosen value; every other option needs one.
         return _motorModule != null && _option != null &&
-               (_option.RenderType == RenderTypes.Drive || _optionValue != null)
+               (_option.RenderType == RenderTypes.None || _optionValue != null)
             ? ValidationState.Valid
-            : ValidationState.Invalid;
+            : ValidationState.NotValid;
     }
 
     public void SetSearchServiceState(SearchServiceState state)

@@ -59,7 +59,7 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
     /// Watched on the motor module: reload requests, configuration validity and PSU state.
     /// </summary>
     private readonly HashSet<int> _converterNotifications = new()
-        { (int)ConverterNotificationIds.ReloadRequested, (int)ConverterNotificationIds.ConfigValid, (int)ConverterNotificationIds.PsuStateChanged };
+        { (int)ConverterNotifications.ReloadRequested, (int)ConverterNotifications.ConfigValid, (int)ConverterNotifications.PsuStateChanged };
 
     public GetConfigurationControllerStrategy(IChangeObserver changeObserver,
         IAxis axis, IConfigInputBuilderFactory configInputBuilderFactory, CultureInfo culture)
@@ -90,8 +90,8 @@ public class GetConfigurationControllerStrategy : IGetConfigurationControllerStr
 
     public GetConfigurationInput GetInputData()
     {
-        return new GetConfigurationInput(_configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, culture: _culture),
-            ConfigurationUseCase.Internal);
+        return new GetConfigurationInput(_configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, null, _culture),
+            ConfigurationUseCase.Other);
     }
 
     public ValidationState GetStateOfInputs()

@@ -94,17 +94,17 @@ namespace Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies
         return null;
       }
 
-      IConfigInputFromController input = _configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, culture: this._culture);
+      IConfigInputBuilder input = _configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, null, this._culture);
 
-      // The reset runs as a trade-up configuration built from the axis's current motor module
+      // The reset runs as a reset configuration built from the axis's current motor module
       // input.
-      return new StartConfigurationInput(input, ConfigurationUseCase.TradeUp);
+      return new StartConfigurationInput(input, ConfigurationUseCase.Reset);
     }
 
     /// <inheritdoc />
     public ValidationState GetStateOfInputs()
     {
-      return _orderNumbers is null ? ValidationState.NotValidatable : ValidationState.Validatable;
+      return _orderNumbers is null ? ValidationState.InputMissing : ValidationState.Valid;
     }
 
     /// <inheritdoc />

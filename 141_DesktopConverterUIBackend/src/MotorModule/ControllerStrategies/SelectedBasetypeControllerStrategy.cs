@@ -48,7 +48,7 @@ public class SelectedBasetypeControllerStrategy : BaseSelectedBasetypeController
 
   #region Constructors
 
-  public SelectedBasetypeControllerStrategy(IChangeObserver changeObserver, IAxis axis, IReadOnlyProject project, IMotorModuleInputFactory inputFactory) : base(changeObserver, axis)
+  public SelectedBasetypeControllerStrategy(IChangeObserver changeObserver, IAxis axis, IReadOnlyProject project, IMotorModuleInputFactory inputFactory) : base(changeObserver, axis, null)
   {
     _axis = axis;
     _project = project;
@@ -87,7 +87,7 @@ public class SelectedBasetypeControllerStrategy : BaseSelectedBasetypeController
     { dmmPowerModuleArticleId = _project.GetConnectedDeviceId(motorModule.Id); }
 
     return new GetMotorModuleDetailsInput(
-      _inputFactory.CreateMotorModuleCalculationsInput(ReadOnlyAxis.Id, orderNumber, withChantOnSelection: true, articleId: dmmPowerModuleArticleId));
+      _inputFactory.CreateMotorModuleCalculationsInput(ReadOnlyAxis.Id, orderNumber, true, dmmPowerModuleArticleId));
   }
 
   public override void RegisterForEvents()

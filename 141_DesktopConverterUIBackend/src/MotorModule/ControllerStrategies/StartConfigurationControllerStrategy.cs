@@ -106,14 +106,14 @@ namespace Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies
       // Builds input even while the base type data is still null; callers are expected to check
       // GetStateOfInputs first.
       return new StartConfigurationInput(
-        this._configInputBuilderFactory.GetMotorModuleInputBuilder4StartConfig(this._axis.Id, motorModuleBaseTypeData: this._motorModuleBaseTypeData, culture: this._culture),
-        ConfigurationUseCase.StartConfig);
+        this._configInputBuilderFactory.GetMotorModuleInputBuilder4StartConfig(this._axis.Id, null, this._motorModuleBaseTypeData, this._culture),
+        ConfigurationUseCase.Other);
     }
 
     /// <inheritdoc />
     public ValidationState GetStateOfInputs()
     {
-      return this._motorModuleBaseTypeData is null ? ValidationState.NotValidatable : ValidationState.Validatable;
+      return this._motorModuleBaseTypeData is null ? ValidationState.InputMissing : ValidationState.Valid;
     }
 
     /// <inheritdoc />

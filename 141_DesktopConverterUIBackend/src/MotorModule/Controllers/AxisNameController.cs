@@ -1,6 +1,7 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
@@ -169,7 +170,7 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
             // Excludes this controller's own axis and any axis not under the root group or not
             // driven by a Sinamics drive.
             var assignedAxes = _project.GetAxes()
-                .Where(a => a.GetPortfolioSettings().GetAxisDriveType() == AxisDriveType.SinamicsDrive &&
+                .Where(a => a.GetPortfolioSettings().GetAxisDriveType() == AxisDriveType.MultiAxis &&
                             a.Id != _axis.Id &&
                             axesGroup.Contains(a.Id));
 

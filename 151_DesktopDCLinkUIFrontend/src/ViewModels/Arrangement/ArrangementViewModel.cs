@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using Desktop.DCLink.Infrastructure.Factories;
 using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
-using Desktop.Common.Infrastructure.Commons.Helper;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;

@@ -1,14 +1,9 @@
 using Desktop.DCLink.Infrastructure.Factories;
 using Desktop.DCLink.UI.Backend.Arrangement;
 using Desktop.DCLink.UI.Frontend.Models;
-using Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.Adapters;
 using Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.RackItems;
 using Desktop.DCLink.UI.Frontend.Views;
-using Desktop.DCLink.UI.Frontend.Views.DimSpec;
-using Desktop.Msrl.ConverterGenerator.DomainModel;
-using Msrl.PluginSdk.DomainModel;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.DCLink.ApplicationServices.SS_GetRackDimensioningSpecification;
 
 namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
 {

@@ -1,3 +1,4 @@
+using Shared.DCLink.ApplicationServices.SS_GetPowerGroupData;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -5,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.Utilities;
 using Desktop.DCLink.Infrastructure.Adapter.EventHandling;
 using Desktop.DCLink.UI.Backend.DCLinkPower;
 using Desktop.DCLink.UI.Backend.Models;

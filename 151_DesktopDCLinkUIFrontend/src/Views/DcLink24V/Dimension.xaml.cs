@@ -1,7 +1,7 @@
+using Desktop.Common.UI.Controls;
+using Desktop.Common.UI.Extensions;
 namespace Desktop.DCLink.UI.Frontend.Views.DcLink24V
 {
-    using Common.UI.Controls;
-    using Common.UI.Extensions;
     using System;
     using System.Linq;
     using System.Windows;

@@ -48,6 +48,6 @@ public class ConnectionConfiguratorViewModelBase(IConnectionConfiguratorMediator
         }
 
         // Always two decimals in the length unit group, so every result here is shown as a length.
-        return new NumericOutputValue(resultValue, 2, UnitGroupIds.Length);
+        return new NumericOutputValue(resultValue, 2, UnitGroupId.Length);
     }
 }

@@ -64,7 +64,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 					// view must bind through the property change, not to the old list.
 					UpdateMotorEndDevices();
 
-					_mediator.Notify(this, ConfigurationSelectionType.Other);
+					_mediator.Notify(this, ConfigurationSelectionType.PortSelection);
 				}
 			}
 		}
@@ -83,7 +83,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 					UpdateModuleEndPortsBySelection();
 					UpdateModuleEndDevices();
 
-					_mediator.Notify(this, ConfigurationSelectionType.Other);
+					_mediator.Notify(this, ConfigurationSelectionType.PortSelection);
 				}
 			}
 		}
@@ -104,7 +104,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 					{
 						UpdateMotorEndPortsBySelection();
 
-						_mediator.Notify(this, ConfigurationSelectionType.Other);
+						_mediator.Notify(this, ConfigurationSelectionType.PortSelection);
 					}
 				}
 			}
@@ -124,7 +124,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 					{
 						UpdateModuleEndPortsBySelection();
 
-						_mediator.Notify(this, ConfigurationSelectionType.Other);
+						_mediator.Notify(this, ConfigurationSelectionType.PortSelection);
 					}
 				}
 			}
@@ -256,7 +256,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 			OnPropertyChanged(nameof(SelectedModuleEndDevice));
 			OnPropertyChanged(nameof(SelectedMotorEndDevice));
 
-			_mediator.Notify(this, ConfigurationSelectionType.Other);
+			_mediator.Notify(this, ConfigurationSelectionType.PortSelection);
 		}
 
 		private void UpdateMotorEndDevices()

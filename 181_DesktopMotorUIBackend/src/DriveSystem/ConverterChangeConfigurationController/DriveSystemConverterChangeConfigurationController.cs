@@ -15,7 +15,7 @@ using Shared.Motor.Infrastructure.Adapter.Interfaces;
 /// </summary>
 public class DriveSystemConverterChangeConfigurationController(
     IMotor motor,
-    IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> converterStrategy,
+    Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> converterStrategy,
     ControllerStateMachine<IServiceBase<ChangeConfigurationInput, ChangeConfigurationResult>, ChangeConfigurationInput, ChangeConfigurationResult> 
         stateMachine
 ) : AbstractDriveSystemConfigurationController
@@ -26,7 +26,7 @@ public class DriveSystemConverterChangeConfigurationController(
     private ControllerStateMachine<IServiceBase<ChangeConfigurationInput, ChangeConfigurationResult>, ChangeConfigurationInput, ChangeConfigurationResult>
         ChangeConfigurationStateMachine { get; } = stateMachine;
 
-    private IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult>
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult>
         ConverterStrategy { get; } = converterStrategy;
 
     public override void Initialize()
@@ -52,12 +52,12 @@ public class DriveSystemConverterChangeConfigurationController(
         }
 
         // Both branches assign the same state, so every converter state is forwarded unchanged.
-        if (ConverterStrategy.State != SearchServiceState.Finished)
+        if (ConverterStrategy.State != SearchServiceState.ServiceSucceeded)
         {
             State = ConverterStrategy.State;
         }
 
-        if (ConverterStrategy.State == SearchServiceState.Finished)
+        if (ConverterStrategy.State == SearchServiceState.ServiceSucceeded)
         {
             State = ConverterStrategy.State;
         }

@@ -47,13 +47,13 @@ public class DriveSystemConverterChangeConfigurationControllerStrategy : Abstrac
         if (Motor == null 
             || _option == null
             || _orderNumbers == null
-            || (_option.RenderType != Siemens.Sizer.ConfigurationEngineInterface.RenderTypes.Bounded &&
+            || (_option.RenderType != Siemens.Sizer.ConfigurationEngineInterface.RenderTypes.NumericUpDown &&
                 _optionValue == null))
         {
-            return ValidationState.Resetted;
+            return ValidationState.Uninitialized;
         }
 
-        return ValidationState.OK;
+        return ValidationState.Valid;
     }
     
     

@@ -13,7 +13,7 @@ namespace Desktop.Motor.UI.Backend.DriveSystem.GetConfigurationController;
 /// Converter side of the chain: configures the converter identified by an order number taken from
 /// the motor result.
 /// </summary>
-public class DriveSystemConverterGetConfigurationControllerStrategy : IConfigurationControllerStrategy<GetConfigurationInput, GetConfigurationResult>
+public class DriveSystemConverterGetConfigurationControllerStrategy : Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<GetConfigurationInput, GetConfigurationResult>
 {
     private GetConfigurationResult _result;
     private SearchServiceState _state;
@@ -76,7 +76,7 @@ public class DriveSystemConverterGetConfigurationControllerStrategy : IConfigura
         if (Motor == null
             || _converterOrdernumber == null)
         {
-            return ValidationState.Invalid;
+            return ValidationState.NotValid;
         }
         return ValidationState.Valid;
     }

@@ -20,11 +20,11 @@ using Siemens.Sizer.ConfigurationEngineInterface;
 public class DriveSystemGetConfigurationController(
     IAxis axis,
     IChangeObserver changeObserver,
-    IConfigurationControllerStrategy<
+    Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<
         Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationInput, 
         Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationResult
     > motorStrategy,
-    IConfigurationControllerStrategy<
+    Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<
         Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationInput,
         Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationResult
     > converterStrategy,
@@ -49,12 +49,12 @@ public class DriveSystemGetConfigurationController(
 
     private readonly IChangeObserver _changeObserver = changeObserver;
 
-    private IConfigurationControllerStrategy<
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<
         Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationInput,
         Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationResult>
         MotorStrategy { get; } = motorStrategy;
 
-    private IConfigurationControllerStrategy<
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<
             Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationInput,
             Shared.Common.ApplicationServices.General.SS_GetConfiguration.GetConfigurationResult>
         ConverterStrategy { get; } = converterStrategy;
@@ -269,10 +269,10 @@ public class DriveSystemGetConfigurationController(
         // converter step decides the final state.
         switch (MotorStrategy.State)
         {
-            case SearchServiceState.Idle:
-                State = SearchServiceState.Idle;
+            case SearchServiceState.Initial:
+                State = SearchServiceState.Initial;
                 break;
-            case SearchServiceState.Finished:
+            case SearchServiceState.ServiceSucceeded:
                 if (MotorStrategy?.Result?.Configuration?.ResultStatus?.State == ResultState.Ok)
                 {
                     // A value that is missing or not a string leaves this empty, and the state
@@ -290,7 +290,7 @@ public class DriveSystemGetConfigurationController(
                     }
                     else
                     {
-                        State = SearchServiceState.Idle;
+                        State = SearchServiceState.Initial;
                     }
                 }
                 else
@@ -298,7 +298,7 @@ public class DriveSystemGetConfigurationController(
                     // A failed motor result clears the converter configuration so it never pairs
                     // with the wrong motor, and it ends the chain as Finished.
                     ConverterConfiguration = null;
-                    State = SearchServiceState.Finished;
+                    State = SearchServiceState.ServiceSucceeded;
                 }
 
                 break;
@@ -326,7 +326,7 @@ public class DriveSystemGetConfigurationController(
         
         //We recognized that the ConverterStrategy changes the state after the MotorStrategy.
         //But The final state after the Configuration should be the state of the ConverterStrategy.
-        if (ConverterStrategy.State != SearchServiceState.Cancelled)
+        if (ConverterStrategy.State != SearchServiceState.ServiceFailed)
         {
             State = ConverterStrategy.State;
         }

@@ -19,7 +19,7 @@ public class DriveSystemMotorGetConfigurationControllerStrategy(
     IAxis axis,
     IConfigInputBuilderFactory configInputBuilderFactory,
     CultureInfo culture
-) : IConfigurationControllerStrategy<GetConfigurationInput, GetConfigurationResult>
+) : Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<GetConfigurationInput, GetConfigurationResult>
 {
     private IAxis Axis { get; } = axis;
 
@@ -82,9 +82,9 @@ public class DriveSystemMotorGetConfigurationControllerStrategy(
         // a request is made.
         if (Motor == null || !_isCalculable)
         {
-            return ValidationState.Resetted;
+            return ValidationState.Uninitialized;
         }
-        return ValidationState.OK;
+        return ValidationState.Valid;
     }
 
     public void SetSearchServiceState(SearchServiceState state)

@@ -41,12 +41,12 @@ public class DriveSystemConverterStartConfigurationControllerStrategy(IAxis axis
         {
             return new StartConfigurationInput(
                 _configInputBuilderFactory.CreateForDriveSystem4StartConfig(Axis.Id, _motorProductDataId, _converterOrderNumber, null,
-                    CultureInfo), ConfigurationUseCase.SimpleMLFB);
+                    CultureInfo), ConfigurationUseCase.Other);
 
         }
         return new StartConfigurationInput(
             _configInputBuilderFactory.CreateForDriveSystem(Axis.Id, _converterOrderNumber, null, CultureInfo),
-               ConfigurationUseCase.SimpleMLFB);
+               ConfigurationUseCase.Other);
     }
 
     /// <summary>
@@ -60,7 +60,7 @@ public class DriveSystemConverterStartConfigurationControllerStrategy(IAxis axis
 
         if (driveSystemInverterOrderNumbers != null)
         {
-            return new OrderNumbers(Motor.GetInverterMountingOfProduct() == InverterMounting.Integrated
+            return new OrderNumbers(Motor.GetInverterMountingOfProduct() == InverterMounting.MotorMounted
                 ? driveSystemInverterOrderNumbers.PrimaryOrderNumber
                 : _converterOrderNumber, driveSystemInverterOrderNumbers.SecondaryOrderNumbers, _converterOrderNumber);
         }
@@ -73,10 +73,10 @@ public class DriveSystemConverterStartConfigurationControllerStrategy(IAxis axis
         // An empty string passes this check but makes GetInputData throw.
         if (Motor == null || _converterOrderNumber == null)
         {
-            return ValidationState.NOT_CALCULABLE;
+            return ValidationState.ValidationIsNotPossible;
         }
 
-        return ValidationState.FINE;
+        return ValidationState.Valid;
     }
 
     public override void StartCalc(params object[] args)

@@ -31,8 +31,8 @@ public class DriveSystemMotorChangeConfigurationController : IController, IChang
     private IMotor? _motor;
     private readonly Desktop.Common.Infrastructure.Commons.Observer.IChangeObserver _changeObserver;
     private readonly HashSet<int> _axisNotifications = new () { AxisInfrastructureObjectChangedNotificationId };
-    private IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> MotorStrategy { get; }
-    private IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> ConverterStrategy { get; }
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> MotorStrategy { get; }
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> ConverterStrategy { get; }
     private IAxis? Axis { get; }
     public event EventHandler? MotorConfigurationResultChanged;
     public event EventHandler? ConverterConfigurationResultChanged;
@@ -83,8 +83,8 @@ public class DriveSystemMotorChangeConfigurationController : IController, IChang
 
     public DriveSystemMotorChangeConfigurationController(IAxis? axis,
                                                       IChangeObserver changeObserver,
-                                                      IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> motorStrategy,
-                                                      IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> converterStrategy,
+                                                      Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<ChangeConfigurationInput, ChangeConfigurationResult> motorStrategy,
+                                                      Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> converterStrategy,
                                                       ControllerStateMachine<IServiceBase<ChangeConfigurationInput, ChangeConfigurationResult>, ChangeConfigurationInput, ChangeConfigurationResult> motorStateMachine,
                                                       ControllerStateMachine<IServiceBase<StartConfigurationInput, StartConfigurationResult>, StartConfigurationInput, StartConfigurationResult> converterStateMachine)
     {
@@ -189,10 +189,10 @@ public class DriveSystemMotorChangeConfigurationController : IController, IChang
         // counts as an error, and non-terminal states are passed through.
         switch (MotorStrategy.State)
         {
-            case SearchServiceState.Error:
-                State = SearchServiceState.Error;
+            case SearchServiceState.ServiceFailed:
+                State = SearchServiceState.ServiceFailed;
                 break;
-            case SearchServiceState.Ok when MotorStrategy.Result?.Configuration?.ResultStatus?.State == ResultState.ReviewBeforeExecute:
+            case SearchServiceState.ServiceSucceeded when MotorStrategy.Result?.Configuration?.ResultStatus?.State == ResultState.Warning:
             {
                 var primaryConsequenceDictionary = MotorStrategy.Result.Configuration.ConfigConsequence.PrimaryConsequenceDictionary;
 
@@ -210,13 +210,13 @@ public class DriveSystemMotorChangeConfigurationController : IController, IChang
                 }
                 else
                 {
-                    State = SearchServiceState.Error;
+                    State = SearchServiceState.ServiceFailed;
                 }
 
                 break;
             }
-            case SearchServiceState.Ok:
-                State = SearchServiceState.Error;
+            case SearchServiceState.ServiceSucceeded:
+                State = SearchServiceState.ServiceFailed;
                 break;
             default:
                 State = MotorStrategy.State;
@@ -247,7 +247,7 @@ public class DriveSystemMotorChangeConfigurationController : IController, IChang
 
         // RequireData is not forwarded, so the controller's state stays as the motor step left it
         // while the converter waits for input.
-        if (ConverterStrategy.State == SearchServiceState.RequireData)
+        if (ConverterStrategy.State == SearchServiceState.Pending)
         {
             return;
         }
@@ -276,7 +276,7 @@ public class DriveSystemMotorChangeConfigurationController : IController, IChang
         // The flag is true only for the IpaCombination mounting; every other mounting saves as
         // false. Requires a registered motor.
         var inverterMounting =
-            _motor!.GetInverterMountingOfProduct() == Shared.Motor.DomainModel.Enums.InverterMounting.IpaCombination;
+            _motor!.GetInverterMountingOfProduct() == Shared.Motor.DomainModel.Enums.InverterMounting.MotorMounted;
 
         _motor.SaveChangedConfiguration4DriveSystem(inverterMounting, MotorConfiguration, ConverterConfiguration);
     }

@@ -46,9 +46,9 @@ public class DriveSystemMotorChangeConfigurationControllerStrategy : AbstractCon
     public override ValidationState GetStateOfInputs()
     {
         // A list-rendered option is valid without a value; all other render types need one.
-        if (Motor == null || _option == null || (_option.RenderType != RenderTypes.List && _optionValue == null))
+        if (Motor == null || _option == null || (_option.RenderType != RenderTypes.Combobox && _optionValue == null))
         {
-            return ValidationState.Invalid;
+            return ValidationState.NotValid;
         }
 
         return ValidationState.Valid;

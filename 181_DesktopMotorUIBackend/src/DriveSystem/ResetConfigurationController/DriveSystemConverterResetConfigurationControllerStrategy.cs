@@ -27,18 +27,18 @@ public class DriveSystemConverterResetConfigurationControllerStrategy(IAxis axis
         if (_converterOrderNumbers == null) {return null;}
 
         return new StartConfigurationInput(_configInputBuilderFactory.CreateForDriveSystem(Axis.Id, _converterOrderNumbers.BaseTypeOrderNumber,
-            null, CultureInfo), ConfigurationUseCase.ResetWithMlfb);
+            null, CultureInfo), ConfigurationUseCase.Reset);
     }
 
     public override ValidationState GetStateOfInputs()
     {
         if (_converterOrderNumbers == null)
         {
-            return ValidationState.NOT_CALCULABLE;
+            return ValidationState.ValidationIsNotPossible;
         }
 
         // Alles ok, es ist was fertig zum rechnen
-        return ValidationState.FINE;
+        return ValidationState.Valid;
     }
 
     /// <summary>

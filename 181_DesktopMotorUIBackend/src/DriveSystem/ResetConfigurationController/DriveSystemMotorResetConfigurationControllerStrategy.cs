@@ -25,18 +25,18 @@ public class DriveSystemMotorResetConfigurationControllerStrategy(IAxis axis, IC
 
     public override StartConfigurationInput GetInputData()
     {
-        return new StartConfigurationInput(_configInputBuilderFactory.CreateForGearedMotor(Axis.Id, null, CultureInfo), ConfigurationUseCase.ResetWithMlfb);
+        return new StartConfigurationInput(_configInputBuilderFactory.CreateForGearedMotor(Axis.Id, null, CultureInfo), ConfigurationUseCase.Reset);
     }
 
     public override ValidationState GetStateOfInputs()
     {
         if (Motor == null || !_isCalculable)
         {
-            return ValidationState.NOT_CALCULABLE;
+            return ValidationState.ValidationIsNotPossible;
         }
 
         // Alles ok, es ist was fertig zum rechnen
-        return ValidationState.FINE;
+        return ValidationState.Valid;
     }
 
     public override void StartCalc(params object[] args)

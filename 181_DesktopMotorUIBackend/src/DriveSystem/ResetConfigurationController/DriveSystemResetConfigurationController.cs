@@ -23,8 +23,8 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
 {
     private IAxis Axis { get; }
     private IMotor? Motor { get; }
-    private IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> MotorStrategy { get; }
-    private IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> ConverterStrategy { get; }
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> MotorStrategy { get; }
+    private Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> ConverterStrategy { get; }
     private ControllerStateMachine<IServiceBase<StartConfigurationInput, StartConfigurationResult>, StartConfigurationInput, StartConfigurationResult> MotorStateMachine { get; }
     private ControllerStateMachine<IServiceBase<StartConfigurationInput, StartConfigurationResult>, StartConfigurationInput, StartConfigurationResult> ConverterStateMachine { get; }
 
@@ -43,7 +43,7 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
         }
         // Finished is not passed on, since the controller is only done after the converter result
         // has been saved.
-        if (ConverterStrategy.State != SearchServiceState.Finished)
+        if (ConverterStrategy.State != SearchServiceState.ServiceSucceeded)
         {
             State = ConverterStrategy.State;
         }
@@ -87,11 +87,11 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
 
         switch (MotorStrategy.State)
         {
-            case SearchServiceState.NotCalculable:
-                State = SearchServiceState.NotCalculable;
+            case SearchServiceState.ServiceFailed:
+                State = SearchServiceState.ServiceFailed;
                 break;
-            case SearchServiceState.Finished
-            when MotorStrategy?.Result?.Configuration?.ResultStatus?.State == ResultState.Configurable:
+            case SearchServiceState.ServiceSucceeded
+            when MotorStrategy?.Result?.Configuration?.ResultStatus?.State == ResultState.Valid:
                 var converterPartNumber = string.Empty;
                 // The converter order number comes from the primary consequences of the motor
                 // configuration; missing or non-string values leave it empty.
@@ -107,12 +107,12 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
                 }
                 else
                 {
-                    State = SearchServiceState.NotCalculable;
+                    State = SearchServiceState.ServiceFailed;
                 }
 
                 break;
-            case SearchServiceState.Finished:
-                State = SearchServiceState.NotCalculable;
+            case SearchServiceState.ServiceSucceeded:
+                State = SearchServiceState.ServiceFailed;
                 break;
             default:
                 State = MotorStrategy!.State;
@@ -145,8 +145,8 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
 
     public DriveSystemResetConfigurationController(
         IAxis axis,
-        IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> motorStrategy,
-        IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> converterStrategy,
+        Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> motorStrategy,
+        Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> converterStrategy,
         ControllerStateMachine<IServiceBase<StartConfigurationInput, StartConfigurationResult>, StartConfigurationInput, StartConfigurationResult> motorStateMachine,
         ControllerStateMachine<IServiceBase<StartConfigurationInput, StartConfigurationResult>, StartConfigurationInput, StartConfigurationResult> converterStateMachine)
     {

@@ -33,7 +33,7 @@ public static class AlienOrderListHelper
         string info = alienMotor.GetShortName();
         Technology? technology = alienMotor.GetTechnology();
         if (technology.HasValue)
-            info += ", " + globalization.GetTranslatedText(TechnologyEnumExtension.GetTextId(technology.Value), true);
+            info += ", " + globalization.GetTranslatedText(Desktop.Motor.Infrastructure.Globalization.Properties.AlienMotor.TechnologyEnumExtension.GetTextId(technology.Value), true);
 
         return info;
     }

@@ -28,6 +28,6 @@ public class FindLinearMotorByOrderNumberInputFactory(
             motorDataId.OrderNumber,
             GetPortfolioAndDimSpecSettings(),
             ConverterDataProviderFactory.GetConverterDataProvider(Axis.Id),
-            ConfigInputBuilderFactory.CreateForLinearMotor(Axis.Id, Axis?.GetMotor()?.GetLinearMotorDimSpecs(), culture: Globalization.GetCurrentCulture()));
+            ConfigInputBuilderFactory.CreateForLinearMotor(Axis.Id, Axis?.GetMotor()?.GetLinearMotorDimSpecs(), null, Globalization.GetCurrentCulture()));
     }
 }

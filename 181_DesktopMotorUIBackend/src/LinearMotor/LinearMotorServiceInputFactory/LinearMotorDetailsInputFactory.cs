@@ -12,6 +12,7 @@ using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.LinearMotor;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Significance;
+using static Desktop.Motor.Infrastructure.Factories.ServiceInputFactories.ServiceInputFactoryBase;
 
 namespace Desktop.Motor.UI.Backend.LinearMotor.LinearMotorServiceInputFactory;
 
@@ -71,7 +72,7 @@ public class LinearMotorDetailsInputFactory(
         }
 
         var portfolioAndDimSpecSettings = GetPortfolioAndDimSpecSettings();
-        var auxiliaryInterfaces = GetAuxiliaryInterfaces(Axis, ConverterDataProviderFactory, AxisDataFactory);
+        var auxiliaryInterfaces = GetAuxiliaryInterfaces(Axis, ConverterDataProviderFactory, AxisDataFactory, null);
         var configData = GetConfigurationRelatedData(Axis, ConsiderOptions,
             UseSelectedBaseTypeFromPersistence,
             MotorType.LinearMotor, ConfigurationResultsProviderFactory);

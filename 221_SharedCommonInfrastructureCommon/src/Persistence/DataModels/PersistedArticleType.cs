@@ -15,5 +15,10 @@ public enum PersistedArticleType
     /// <summary>
     /// Implicitly 2, following PrimaryProduct = 1.
     /// </summary>
-    AdditionalProduct
+    AdditionalProduct,
+
+    // The names 180's motor and alien motor give the primary article they store (an ERP or a bought-in motor).
+    Motor = PrimaryProduct,
+    ERP = PrimaryProduct,
+    BuyExtern = PrimaryProduct
 }

@@ -22,5 +22,8 @@ namespace Shared.Motor.DomainModel.Enums.AlienMotor
         Ssi = 12,
         Ssi_HtlTtl,
         Ssi_SinCos,
+
+        // The name 180's motor endpoint gives the DRIVE-CLiQ single-cable signal.
+        SingleCable = Dq
     }
 }

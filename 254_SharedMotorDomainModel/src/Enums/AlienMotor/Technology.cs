@@ -8,6 +8,9 @@ namespace Shared.Motor.DomainModel.Enums.AlienMotor
         UNKNOWN,
         RotaryAsynchronous,
         RotarySynchronous,
-        LinearSynchronous
+        LinearSynchronous,
+
+        // The name 180's alien motor gives the linear technology.
+        PmsmlinHighSpeed = LinearSynchronous
     }
 }

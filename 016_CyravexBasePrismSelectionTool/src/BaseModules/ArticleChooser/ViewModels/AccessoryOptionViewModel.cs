@@ -1,3 +1,4 @@
+using Cyravex.Graph;
 using System.ComponentModel;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Services;

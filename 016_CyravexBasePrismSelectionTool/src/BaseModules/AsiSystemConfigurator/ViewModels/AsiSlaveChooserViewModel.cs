@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

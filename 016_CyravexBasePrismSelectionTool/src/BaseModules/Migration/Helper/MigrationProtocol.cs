@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.ValueObjects;

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;

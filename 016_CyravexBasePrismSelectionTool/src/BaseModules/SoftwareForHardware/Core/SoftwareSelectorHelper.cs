@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Models;

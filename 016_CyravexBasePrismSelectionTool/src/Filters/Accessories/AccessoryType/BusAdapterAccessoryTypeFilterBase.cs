@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.States;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.ProductDefinition.Model;

@@ -28,7 +28,7 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power.SettingsProvider
         public bool AddMountingComponents { get; private set; } = false;
 
         public S120MoMoPowerConnectorType PowerConnectorType { get; private set; } =
-            S120MoMoPowerConnectorType.StandardPowerConnector;
+            S120MoMoPowerConnectorType.Default;
 
         /// <summary>
         /// Each minimum length starts at 5 in the length unit group, with the decimal places fixed
@@ -36,27 +36,27 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power.SettingsProvider
         /// </summary>
         public NumericInputValue BasicCableMinimumLength { get; private set; } = new NumericInputValue(
             new Siemens.Sizer.Significance.SZDouble(5),
-            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Real, null,
+            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Double, null,
             Shared.Cable.DomainModel.ConnectionSelection.LengthCheckDetails.FixDecimalPlacesForMinLength);
 
         public NumericInputValue ExtensionCableOneMinimumLength { get; private set; } = new NumericInputValue(
             new Siemens.Sizer.Significance.SZDouble(5),
-            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Real, null,
+            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Double, null,
             Shared.Cable.DomainModel.ConnectionSelection.LengthCheckDetails.FixDecimalPlacesForMinLength);
 
         public NumericInputValue ExtensionCableTwoMinimumLength { get; private set; } = new NumericInputValue(
             new Siemens.Sizer.Significance.SZDouble(5),
-            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Real, null,
+            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Double, null,
             Shared.Cable.DomainModel.ConnectionSelection.LengthCheckDetails.FixDecimalPlacesForMinLength);
 
         public NumericInputValue ExtensionCableThreeMinimumLength { get; private set; } = new NumericInputValue(
             new Siemens.Sizer.Significance.SZDouble(5),
-            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Real, null,
+            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Double, null,
             Shared.Cable.DomainModel.ConnectionSelection.LengthCheckDetails.FixDecimalPlacesForMinLength);
 
         public NumericInputValue AdapterCableMinimumLength { get; private set; } = new NumericInputValue(
             new Siemens.Sizer.Significance.SZDouble(5),
-            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Real, null,
+            Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length, false, Shared.Common.Infrastructure.Commons.NumberType.Double, null,
             Shared.Cable.DomainModel.ConnectionSelection.LengthCheckDetails.FixDecimalPlacesForMinLength);
 
         public List<CableArticleInformation> PreSelectionArticles { get; private set; } =
@@ -229,13 +229,13 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power.SettingsProvider
         }
 
         /// <summary>
-        /// User-entered articles are tagged CABLE_SELECTION and get a length of -1, which marks
+        /// User-entered articles are tagged AdditionalArticle and get a length of -1, which marks
         /// them as carrying no cable length; the description fills both text fields. Duplicates are
         /// not rejected, so the same order number can be added twice.
         /// </summary>
         public void AddAdditionalArticle(string orderNumber, string description)
         {
-            AdditionalArticles.Add(new CableArticleInformation(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.CABLE_SELECTION, orderNumber,
+            AdditionalArticles.Add(new CableArticleInformation(Shared.Common.DomainModel.Commons.Enums.ArticleAtConnectionType.AdditionalArticle, orderNumber,
                 string.Empty, false, false, new Siemens.Sizer.Significance.SZDouble(-1), description, string.Empty, string.Empty,
                 description));
         }

@@ -83,7 +83,7 @@ public class SignalConnectionSettingsProvider: ISignalConnectionSettingsProvider
                 PreSelectionArticles),
             new CableSelection(CableSegmentationType,
                 AddMountingComponents,
-                S120MoMoPowerConnectorType.Mixed,
+                S120MoMoPowerConnectorType.Undefined,
                 CableArticles, 
                 BasicCableMinimumLength,
                 ExtensionCableOneMinimumLength,
@@ -191,7 +191,7 @@ public class SignalConnectionSettingsProvider: ISignalConnectionSettingsProvider
     /// </summary>
     public S120MoMoPowerConnectorType GetPowerConnector()
     {
-        return S120MoMoPowerConnectorType.Mixed;
+        return S120MoMoPowerConnectorType.Undefined;
     }
 
     public void SetPowerConnector(S120MoMoPowerConnectorType value)
@@ -256,8 +256,8 @@ public class SignalConnectionSettingsProvider: ISignalConnectionSettingsProvider
     {
         // The description is passed in two positions. The other fields stay empty, false or -1
         // because a manually added article has no connection type.
-        AdditionalArticles.Add(new CableArticleInformation(ArticleAtConnectionType.NotDefined, orderNumber,
-            string.Empty, false, false, -1, description, string.Empty, string.Empty, description));
+        AdditionalArticles.Add(new CableArticleInformation(ArticleAtConnectionType.AdditionalArticle, orderNumber,
+            string.Empty, false, false, new Siemens.Sizer.Significance.SZDouble(-1), description, string.Empty, string.Empty, description));
     }
 
     public void RemoveAdditionalArticle(CableArticleInformation connectionArticle)
@@ -334,27 +334,27 @@ public class SignalConnectionSettingsProvider: ISignalConnectionSettingsProvider
     /// </summary>
     public NumericInputValue BasicCableMinimumLength { get; private set; } = new (new(5), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length,
         false,
-        NumberType.Float, null,
+        NumberType.Double, null,
         LengthCheckDetails.FixDecimalPlacesForMinLength);
 
     public NumericInputValue ExtensionCableOneMinimumLength { get; private set; } = new (new(5), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length,
         false,
-        NumberType.Float, null,
+        NumberType.Double, null,
         LengthCheckDetails.FixDecimalPlacesForMinLength);
 
     public NumericInputValue ExtensionCableTwoMinimumLength { get; private set; } = new (new(5), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length,
         false,
-        NumberType.Float, null,
+        NumberType.Double, null,
         LengthCheckDetails.FixDecimalPlacesForMinLength);
 
     public NumericInputValue ExtensionCableThreeMinimumLength { get; private set; } = new (new(5), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length,
         false,
-        NumberType.Float, null,
+        NumberType.Double, null,
         LengthCheckDetails.FixDecimalPlacesForMinLength);
 
     public NumericInputValue AdapterCableMinimumLength { get; private set; } = new (new(5), Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length,
         false,
-        NumberType.Float, null,
+        NumberType.Double, null,
         LengthCheckDetails.FixDecimalPlacesForMinLength);
 
     public List<CableArticleInformation> PreSelectionArticles { get; private set; } = [];

@@ -164,7 +164,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
                     // The pulse frequency comes from the slot assigned to this axis. If no slot
                     // matches, null is passed on and no frequency is preset.
                     CombiAssignmentSlot tempInternalAxes = _tempSlotAssignedAxisInfo.FirstOrDefault(x => x.SelectedAxisId == combiSlotId.AxisId);
-                    PWMFrequencyBooksizeMaster_enumPulseFrequency_COMMON? selectedPulseFrequency = tempInternalAxes?.SelectedPulseFrequency;
+                    int? selectedPulseFrequency = tempInternalAxes?.SelectedPulseFrequency;
                     combiIntAxisInputs.Add(combiSlotId, _motorModuleDetailsInputHelper.GetMotorModuleDetailsInputForInternalAxis(combiSlotId, _considerLowOutputFrequency,
                                                                                                                                  selectedPulseFrequency, motorModulePortfolioSelectionSettings,
                                                                                                                                  true));
@@ -211,7 +211,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
         public override ValidationState GetStateOfInputs()
         {
             if(_tempSlotAssignedAxisInfo != null)
-                return ValidationState.OK;
+                return ValidationState.Valid;
 
             return ValidationState.NotValid;
         }

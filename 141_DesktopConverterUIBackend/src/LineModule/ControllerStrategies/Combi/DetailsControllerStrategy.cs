@@ -235,7 +235,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
 
             return new GetLineModuleDetailsInput(orderNumber, lineModuleData, selectedProductFamily,
                     optionsInputBuilder, dcLinkDataInput, cableDataForMotorModuleProvider, userSelectionOnBasetypeList,
-                    assignedAxes, considerAssignment: true, respectCalculatedCableLength: true, lineModuleInitialSelectionSettings,
+                    assignedAxes, true, true, lineModuleInitialSelectionSettings,
                     axisValidationInput, baseTypeChanged, cpuPulseFrequencyLimit, _lineModule.GetNumberOfParallelConnections());
         }
         /// <summary>
@@ -243,7 +243,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
         /// </summary>
         public ValidationState GetStateOfInputs()
         {
-            return _tempSlotAssignedAxisIds != null ? ValidationState.Ready : ValidationState.Waiting;
+            return _tempSlotAssignedAxisIds != null ? ValidationState.Valid : ValidationState.Waiting;
         }
         public void SetSearchServiceState(SearchServiceState state)
         {

@@ -106,8 +106,8 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
                 var converterDimensioningCalculator = _converterDimensioningCalculatorFactory.Create(axisId);
 
                 // Axes that the line module has not placed in a slot are marked
-                // CombiSlotType.None.
-                var assignedAxis = assignedAxes.TryGetValue(axisId, out var slotType) ? slotType : CombiSlotType.None;
+                // CombiSlotType.UNKNOWN.
+                var assignedAxis = assignedAxes.TryGetValue(axisId, out var slotType) ? slotType : CombiSlotType.UNKNOWN;
 
                 var axisInfo = new AxisAssignmentOrderInfo(generalMotorModuleData, motorModuleData, converterDimensioningCalculator, assignedAxis);
 
@@ -118,7 +118,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
         }
         public ValidationState GetStateOfInputs()
         {
-            return ValidationState.Ready;
+            return ValidationState.Valid;
         }
         public void SetSearchServiceState(SearchServiceState state)
         {

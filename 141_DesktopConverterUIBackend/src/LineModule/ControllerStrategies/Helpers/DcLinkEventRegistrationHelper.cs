@@ -124,7 +124,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers
       private void HandleBrakingModuleRemoval(Notification notification)
       {
          var changedObject =
-            notification.AdditionalInfo?.ObjectExistenceChanges.FirstOrDefault(x => x.ChangeType == ObjectChangeType.Removed);
+            notification.AdditionalInfo?.ObjectExistenceChanges.FirstOrDefault(x => x.ChangeType == ObjectChangeType.Deleted);
 
          if (changedObject is null)
          {

@@ -85,7 +85,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers
             if (considerOptions)
             {
                 converterSettings = new ConverterSettings(
-                    ControlMode.VectorControl, selectedPulseFrequency);
+                    ControlMode.Vector, selectedPulseFrequency);
             }
 
             return new CombiMotorModuleDetailsInput(
@@ -160,7 +160,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers
                     _globalization.GetCurrentCulture());
                 // The pulse frequency is fixed at 0 here, unlike the other two builders, which
                 // pass a selected pulse frequency. Options are considered only in that case.
-                converterSettings = new ConverterSettings(ControlMode.VectorControl, 0);
+                converterSettings = new ConverterSettings(ControlMode.Vector, 0);
             }
 
             DimensioningSpecifications dimensioningSpecifications =
@@ -249,7 +249,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers
                 // The pulse frequency may be null when none has been selected on the axis.
                 int? selectedPulseFrequency = axis.GetSelectedPulseFrequency();
                 converterSettings = new ConverterSettings(
-                    ControlMode.VectorControl, selectedPulseFrequency);
+                    ControlMode.Vector, selectedPulseFrequency);
             }
 
             SimpleLoadCurrents? simpleLoadCurrents = null;

@@ -169,23 +169,23 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
                     , _detailsControllerStrategy
                     , logger);
 
-            if (_lineModule.GetTypeOfConstruction() == TypeOfConstruction.SliceCombi)
+            if (_lineModule.GetTypeOfConstruction() == TypeOfConstruction.Combi)
             {
                 // For an existing combi line module the main primary article gives the order
                 // number to preload; _initNeeded makes the first details result adopt it as the
                 // selection.
-                PreSelectedOrderNumber = _lineModule.GetArticles().FirstOrDefault(x => x.Type == ArticleType.MainProductPrimary).OrderNumber;
+                PreSelectedOrderNumber = _lineModule.GetArticles().FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct).OrderNumber;
                 _initNeeded = true;
             }
 
             AssignedAxes = new List<KeyValuePair<string, string>>();
 
-            Spindle = new CombiAssignmentSlot { Type = CombiSlotType.MotorModule1 };
-            Feed1 = new CombiAssignmentSlot { Type = CombiSlotType.MotorModule2 };
-            Feed2 = new CombiAssignmentSlot { Type = CombiSlotType.MotorModule3 };
-            Feed3 = new CombiAssignmentSlot { Type = CombiSlotType.MotorModule4 };
-            Ext1 = new CombiAssignmentSlot { Type = CombiSlotType.External1 };
-            Ext2 = new CombiAssignmentSlot { Type = CombiSlotType.External2 };
+            Spindle = new CombiAssignmentSlot { Type = CombiSlotType.Spindle };
+            Feed1 = new CombiAssignmentSlot { Type = CombiSlotType.Feed1 };
+            Feed2 = new CombiAssignmentSlot { Type = CombiSlotType.Feed2 };
+            Feed3 = new CombiAssignmentSlot { Type = CombiSlotType.Feed3 };
+            Ext1 = new CombiAssignmentSlot { Type = CombiSlotType.Expansion1 };
+            Ext2 = new CombiAssignmentSlot { Type = CombiSlotType.Expansion2 };
             // The order of this list is the order in which default axis assignments are applied
             // and must match the order produced by the assignment order service.
             TempSlots = new List<CombiAssignmentSlot> {
@@ -251,14 +251,13 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
 
             switch (xState)
             {
-                case SearchServiceState.CanceledByUser:
-                case SearchServiceState.Failed:
+                case SearchServiceState.ServiceFailed:
                 {
                     SelectionStateChanged?.Invoke(this, new ControllerStrategyEventArgs(xState));
                     return;
                 }
 
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                 {
                     // The first few finished start-configuration runs count down from 3; only once
                     // the counter reaches zero is the details request told that the base type
@@ -284,12 +283,12 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
             var xState = _detailsControllerStrategy.State;
             switch (xState)
             {
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                 {
                     SelectionStateChanged?.Invoke(this, new ControllerStrategyEventArgs(xState));
                     break;
                 }
-                case SearchServiceState.CanceledByUser:
+                case SearchServiceState.ServiceFailed:
                 {
                     SelectionStateChanged?.Invoke(this, new ControllerStrategyEventArgs(xState));
                     break;
@@ -354,10 +353,10 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
 
             // Only the four internal motor module slots carry pulse frequency data; the external
             // slots are left unchanged.
-            UpdatePulseFreqForSlot(result, CombiSlotType.MotorModule1, pulseFrequencyDataResult.MotorModule1PulseFrequencyData);
-            UpdatePulseFreqForSlot(result, CombiSlotType.MotorModule2, pulseFrequencyDataResult.MotorModule2PulseFrequencyData);
-            UpdatePulseFreqForSlot(result, CombiSlotType.MotorModule3, pulseFrequencyDataResult.MotorModule3PulseFrequencyData);
-            UpdatePulseFreqForSlot(result, CombiSlotType.MotorModule4, pulseFrequencyDataResult.MotorModule4PulseFrequencyData);
+            UpdatePulseFreqForSlot(result, CombiSlotType.Spindle, pulseFrequencyDataResult.MotorModule1PulseFrequencyData);
+            UpdatePulseFreqForSlot(result, CombiSlotType.Feed1, pulseFrequencyDataResult.MotorModule2PulseFrequencyData);
+            UpdatePulseFreqForSlot(result, CombiSlotType.Feed2, pulseFrequencyDataResult.MotorModule3PulseFrequencyData);
+            UpdatePulseFreqForSlot(result, CombiSlotType.Feed3, pulseFrequencyDataResult.MotorModule4PulseFrequencyData);
         }
 
         private void UpdatePulseFreqForSlot(AxisValidationResult result, CombiSlotType slotType, Shared.Converter.ApplicationServices.LineModule.Combi.Common.PulseFrequencyData pulseFrequencyData)
@@ -382,7 +381,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
             // matches neither and so marks the frequency as unsupported.
             assignmentSlot.IsPulseFrequencySupported = selectedAxisResult.BaseTypeData?.DimensioningStatus.PulseFrequency.Ok_Applicability is
                 ValidationResult.Ok
-                or ValidationResult.OkNotSafe;
+                or ValidationResult.Warning;
         }
 
         private GetCombiMotorModuleDetailsResult GetDetailsResultForSlot(AxisValidationResult result, CombiSlotType slotType)
@@ -441,7 +440,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
             SearchServiceState state = _startConfigurationControllerStrategy.ServiceState;
             // While a start configuration is pending, running or has failed, Configuration may be
             // stale or absent, so no details request is issued from it.
-            if (state is SearchServiceState.Started or SearchServiceState.Running or SearchServiceState.Failed)
+            if (state is SearchServiceState.Pending or SearchServiceState.ServiceIsRunning or SearchServiceState.ServiceFailed)
             {
                 return;
             }
@@ -557,8 +556,8 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
             string xFirstAssignedAxisId = _dcLink.GetAssignedAxes().FirstOrDefault();
 
             return _dcLinkVoltageCalculatorFactory.GetCalculator(xFirstAssignedAxisId)
-                .CalculateDcLinkVoltage(AxisDriveType.AlternatingCurrentAxis, global::Shared.Common.DomainModel.Commons.Enums.LineModule.Combi,
-                    AlmRegulationMode.Controlled);
+                .CalculateDcLinkVoltage(AxisDriveType.MultiAxis, global::Shared.Common.DomainModel.Commons.Enums.LineModule.Smart,
+                    AlmRegulationMode.Active);
         }
 
         private IReadOnlyList<AxisTransformResult> TransformAxesToCombi()

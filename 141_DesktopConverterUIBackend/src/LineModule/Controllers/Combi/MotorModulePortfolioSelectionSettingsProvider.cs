@@ -31,13 +31,13 @@ namespace Desktop.Converter.UI.Backend.LineModule.Controllers.Combi
             var portfolioSelectionData = axis.GetPortfolioSelectionData();
             var portfolioSelectionSettings = axisDataForMm.GetPortfolioSelectionSettings();
             // When the axis already uses line module M, the axis settings are returned unchanged.
-            if (portfolioSelectionData.LineModule == Shared.Common.DomainModel.Commons.Enums.LineModule.M)
+            if (portfolioSelectionData.LineModule == Shared.Common.DomainModel.Commons.Enums.LineModule.Smart)
             {
                 return portfolioSelectionSettings;
             }
             // Forces line module M on the selection data before querying combinations; this
             // changes the object returned by the axis.
-            portfolioSelectionData.LineModule = Shared.Common.DomainModel.Commons.Enums.LineModule.M;
+            portfolioSelectionData.LineModule = Shared.Common.DomainModel.Commons.Enums.LineModule.Smart;
             // Series ids are gathered from every option and duplicates removed, so each series
             // appears once.
             var seriesIds = _combinationsServiceCaller.CallCombinationsService(portfolioSelectionData).FreqConvOptions

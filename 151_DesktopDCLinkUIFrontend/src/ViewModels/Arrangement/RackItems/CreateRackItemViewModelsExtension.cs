@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
-using Desktop.DCLink.UI.Frontend.Infrastructure.Hardware;
 
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;

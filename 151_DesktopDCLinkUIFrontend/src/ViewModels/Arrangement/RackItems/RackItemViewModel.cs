@@ -1,9 +1,9 @@
 using System.Windows;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.DCLink.ApplicationServices.Helpers;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Arrangement;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.DCLink.ApplicationServices.Helpers;
+using Shared.DCLink.DomainModel.Arrangement;
+using Shared.DCLink.DomainModel.Enums;
 using Siemens.Sizer.UnitHandling.Ids;
 using Desktop.DCLink.UI.Backend.Models;
 

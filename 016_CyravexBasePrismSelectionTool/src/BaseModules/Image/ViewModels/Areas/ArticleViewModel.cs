@@ -1,3 +1,4 @@
+using Cyravex.Windows.Controls.Image;
 using Cyravex.Windows;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.ImageGenerator;

@@ -42,11 +42,11 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
 
     public ImageTypes ImageType { get; protected set; }
 
-    protected IGraphicService GraphicService => GraphicMetaInfo.GraphicService;
+    public IGraphicService GraphicService => GraphicMetaInfo.GraphicService;
 
-    protected IProductService ProductService => GraphicMetaInfo.ProductService;
+    public IProductService ProductService => GraphicMetaInfo.ProductService;
 
-    protected ISolutionGraph SolutionGraph => GraphicMetaInfo.SolutionGraph;
+    public ISolutionGraph SolutionGraph => GraphicMetaInfo.SolutionGraph;
 
     /// <summary>The template of the loaded graphic; its areas place the sub areas.</summary>
     public string GraphicTemplateId { get; protected set; }

@@ -1,3 +1,4 @@
+using Cyravex.Windows.Controls.Image;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

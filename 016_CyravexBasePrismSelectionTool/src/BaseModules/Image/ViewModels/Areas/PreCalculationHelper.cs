@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Business.ProductDefinition.Model;
 using System;
 using System.Collections.Generic;

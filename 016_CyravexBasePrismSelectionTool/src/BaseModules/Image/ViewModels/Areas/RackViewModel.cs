@@ -1,3 +1,4 @@
+using Cyravex.Windows.Controls.Image;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Windows;
 using System;

@@ -1,3 +1,4 @@
+using Cyravex.Windows.Controls.Image;
 using Cyravex.Windows;
 using System;
 using System.Collections.Generic;

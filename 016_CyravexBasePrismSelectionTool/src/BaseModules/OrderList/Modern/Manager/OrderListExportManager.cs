@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,7 @@
 // OrderListContentModel: the order list's view of the solution for its dialogs: the selector tree (solution, projects,
 // devices, articles), the solution's name, whether the drive-train export and the slot list are offered (missing from
 // the first commit; written from the footer, export, EEO and manufacturer dialogs that use it).
+using Cyravex.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;

@@ -221,7 +221,7 @@ public class SpindleDataSource : BaseDataSource, ISpindleDataSource
 
         // Characteristic data is used only once validation has reached Calculated. Otherwise the
         // data stays null and no load points are printed.
-        if (loadCycle != null && _loadGroup.GetLoadCharacteristicsValidationState() == ValidationState.Calculated)
+        if (loadCycle != null && _loadGroup.GetLoadCharacteristicsValidationState() == ValidationState.Done)
         {
             validateLoadCharacteristicResult = _loadGroup.GetValidateLoadCharacteristicsResult();
         }

@@ -73,24 +73,24 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
 
         public ICatalogItem CatalogItem { get; protected set; }
         public CatalogMetaInfos MetaInfos { get; }
-        protected IDialogService DialogService { get; }
-        protected IPopupService PopupService { get; }
-        protected IProductService ProductService { get; }
-        protected ITextAppComponent TextAppComponent { get; }
-        protected ILocaleAppComponent LocaleAppComponent { get; }
-        protected IAppSettings AppSettings { get; }
-        protected ITextProvider<string> TextProvider { get; }
-        protected IMessenger Messenger { get; }
-        protected ISolutionGraph SolutionGraph { get; }
-        protected IStateMachineClientBusiness BusinessStateClient { get; }
-        protected ICommercialService CommercialService { get; }
-        protected ITechnicalCompareService TechnicalCompareService { get; }
-        protected IAccessoryTypeService AccessoryTypeService { get; }
-        protected IStatisticsService StatisticsService { get; }
-        protected IUserSelectionService UserSelectionService { get; }
-        protected IChangeTrackingService ChangeTrackingService { get; }
-        protected IInfoWaitingPopUpService WaitingPopUpService { get; }
-        protected IDeviceFactoryService DeviceFactoryService { get; }
+        public IDialogService DialogService { get; }
+        public IPopupService PopupService { get; }
+        public IProductService ProductService { get; }
+        public ITextAppComponent TextAppComponent { get; }
+        public ILocaleAppComponent LocaleAppComponent { get; }
+        public IAppSettings AppSettings { get; }
+        public ITextProvider<string> TextProvider { get; }
+        public IMessenger Messenger { get; }
+        public ISolutionGraph SolutionGraph { get; }
+        public IStateMachineClientBusiness BusinessStateClient { get; }
+        public ICommercialService CommercialService { get; }
+        public ITechnicalCompareService TechnicalCompareService { get; }
+        public IAccessoryTypeService AccessoryTypeService { get; }
+        public IStatisticsService StatisticsService { get; }
+        public IUserSelectionService UserSelectionService { get; }
+        public IChangeTrackingService ChangeTrackingService { get; }
+        public IInfoWaitingPopUpService WaitingPopUpService { get; }
+        public IDeviceFactoryService DeviceFactoryService { get; }
 
         public ObservableCollection<CatalogItemViewModel> Children { get; }
 

@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;

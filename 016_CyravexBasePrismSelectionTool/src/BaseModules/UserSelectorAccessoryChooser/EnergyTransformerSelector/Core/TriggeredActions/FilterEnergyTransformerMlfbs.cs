@@ -1,3 +1,4 @@
+using Cyravex.Business;
 using System.Globalization;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;

@@ -1,5 +1,6 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Accessories
 {
+	using Cyravex.Graph;
 	using Cyravex.Windows.Prism;
 	using System.Diagnostics;
 	using Business.Model;

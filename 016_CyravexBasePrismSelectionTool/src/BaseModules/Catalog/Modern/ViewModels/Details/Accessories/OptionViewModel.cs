@@ -1,5 +1,6 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Accessories
 {
+	using Cyravex.Graph;
 	using System.Collections.ObjectModel;
 	using System.Diagnostics;
 	using System.Linq;

@@ -1,3 +1,4 @@
+using Cyravex.Graph;
 using Microsoft.Practices.Prism.Commands;
 
 using Cyravex.Base.Locale;

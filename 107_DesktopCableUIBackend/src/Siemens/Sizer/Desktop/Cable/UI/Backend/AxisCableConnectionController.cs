@@ -94,7 +94,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
         PossibleConnectionsControllerStrategyFactory = possibleConnectionsControllerStrategyFactory;
         ChangeObserver = changeObserver;
 
-        MotorDeviceController = cableDeviceControllerFactory.Create(Axis, ProductType.MainDrive);
+        MotorDeviceController = cableDeviceControllerFactory.Create(Axis, ProductType.Motor);
         // The converter device controller takes its product type from the axis at construction
         // time, so a later change of converter kind is not reflected in this product type.
         ConverterDeviceController = cableDeviceControllerFactory.Create(Axis, Axis.GetConverterProductType());
@@ -160,7 +160,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
                 // drive-system article list holds no Base article.
                 if (motor.GetSelectedBaseTypeDataId()?.IsBaseTypeDataIdNullOrEmpty() == false)
                 {
-                    return motor.GetArticlesFromConverterContainer4DriveSystem().ToList().FirstOrDefault(x => x.Type == ArticleType.Base) == default(ArticleWithQuantity);
+                    return motor.GetArticlesFromConverterContainer4DriveSystem().ToList().FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct) == default(ArticleWithQuantity);
                 }
 
                 // Without a selected base type, the answer comes from the inverter mounting in the
@@ -172,7 +172,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
                     return false;
                 }
 
-                return motorDimensioningSpecifications.InverterMounting == InverterMounting.Inside;
+                return motorDimensioningSpecifications.InverterMounting == InverterMounting.MotorMounted;
             }
 
             // Reached only for ELV-integrated axes that are not drive systems; they always count
@@ -360,7 +360,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
         // as valid and the user has not stored a signal selection of their own.
         if ((GetPossibleConnectionsControllerStrategy.ServiceResult?.DqConnectionInfo.IsValidConnection ?? false) && !Axis.GetCable().IsSignalConnectionSelectionStored())
         {
-            SignalConnectionController.Update(CableConnectionType.DirectMeasuringSystem, GetPossibleConnectionsControllerStrategy.ServiceResult?.DqConnectionInfo);
+            SignalConnectionController.Update(CableConnectionType.Signal, GetPossibleConnectionsControllerStrategy.ServiceResult?.DqConnectionInfo);
         }
         else
         {
@@ -369,8 +369,8 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
 
         BrakeConnectionController.Update(CableConnectionType.Brake, GetPossibleConnectionsControllerStrategy.ServiceResult?.BrakeConnectionInfo);
         TemperatureConnectionController.Update(CableConnectionType.Temperature, GetPossibleConnectionsControllerStrategy.ServiceResult?.TemperatureConnectionInfo);
-        FirstDirectMachineEncoderConnectionController.Update(CableConnectionType.DirectMachineEncoder1, GetPossibleConnectionsControllerStrategy.ServiceResult?.FirstMachineEncoderConnectionInfo);
-        SecondDirectMachineEncoderConnectionController.Update(CableConnectionType.DirectMachineEncoder2, GetPossibleConnectionsControllerStrategy.ServiceResult?.SecondMachineEncoderConnectionInfo);
+        FirstDirectMachineEncoderConnectionController.Update(CableConnectionType.DirectMeasurementSystem1, GetPossibleConnectionsControllerStrategy.ServiceResult?.FirstMachineEncoderConnectionInfo);
+        SecondDirectMachineEncoderConnectionController.Update(CableConnectionType.DirectMeasurementSystem2, GetPossibleConnectionsControllerStrategy.ServiceResult?.SecondMachineEncoderConnectionInfo);
     }
     #endregion
     #region UpdateServiceState()
@@ -380,15 +380,15 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
     {
         switch (GetPossibleConnectionsControllerStrategy.ServiceState)
         {
-            case SearchServiceState.Started:
-            case SearchServiceState.InProgress:
+            case SearchServiceState.Pending:
+            case SearchServiceState.ServiceIsRunning:
 
                 ServiceIsPending = true;
                 ServiceErrorOccurred = false;
                 return;
 
-            case SearchServiceState.Successful:
-            case SearchServiceState.NotStarted:
+            case SearchServiceState.ServiceSucceeded:
+            case SearchServiceState.Initial:
             // NotNotStarted and any unknown state are neither pending nor error, so callers see an
             // idle, error-free state.
             default:
@@ -397,7 +397,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
                 ServiceErrorOccurred = false;
                 return;
 
-            case SearchServiceState.Error:
+            case SearchServiceState.ServiceFailed:
 
                 ServiceIsPending = false;
                 ServiceErrorOccurred = true;
@@ -418,7 +418,7 @@ public class AxisCableConnectionController : IAxisCableConnectionController, ICo
                 ValidationErrorOccurred = false;
                 break;
 
-            case ValidationState.Error:
+            case ValidationState.Failed:
                 ValidationIsPending = false;
                 ValidationErrorOccurred = true;
                 break;

@@ -16,6 +16,6 @@ public class BrakeCableConnectionPersistedDataProvider : ICableConnectionPersist
     {
         bool isCableSelectionStored = cable?.IsBrakeConnectionSelectionStored() ?? false;
 
-        return new PersistedCableSelection(converterHasCabinetWall, default(CableSegmentationType), isCableSelectionStored, isCableSelectionStored ? cable.GetBrakeBasicCableMinLength() : null, isCableSelectionStored ? cable.GetBrakeConnectionBasicCableArticle() : null);
+        return new PersistedCableSelection(converterHasCabinetWall, default(CableSegmentationType), isCableSelectionStored, isCableSelectionStored ? cable.GetBrakeBasicCableMinLength() : null, isCableSelectionStored ? cable.GetBrakeConnectionBasicCableArticle() : null, null, false, string.Empty, false);
     }
 }

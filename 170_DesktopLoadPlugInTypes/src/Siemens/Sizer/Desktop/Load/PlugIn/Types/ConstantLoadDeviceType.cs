@@ -1,6 +1,6 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.PlugIn.Types.Extensions;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.PlugIn.Types.Extensions;
 
 using System;
 using System.Collections.Generic;
@@ -8,11 +8,11 @@ using System.Globalization;
 
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Shared.Load.DomainModel.MechanicalSystems;
 
-namespace Siemens.Sizer.Desktop.Load.PlugIn.Types;
+namespace Desktop.Load.PlugIn.Types;
 
 public class ConstantLoadDeviceType : PluginDeviceType
 {

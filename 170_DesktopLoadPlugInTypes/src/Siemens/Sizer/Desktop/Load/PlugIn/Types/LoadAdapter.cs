@@ -2,23 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.Common.PlugIn.Types.Extensions;
-using Siemens.Sizer.Desktop.Load.PlugIn.Types.DeviceFactory;
-using Siemens.Sizer.Desktop.Load.PlugIn.Types.LoadContainerGroup;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.Persistence;
-using Siemens.Sizer.Shared.Common.PlugIn.Persistence;
-using Siemens.Sizer.Shared.Common.PlugIn.SizerVersionControl;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.ApplicationServices.MotionProfile;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Common.PlugIn.Types.Extensions;
+using Desktop.Load.PlugIn.Types.DeviceFactory;
+using Desktop.Load.PlugIn.Types.LoadContainerGroup;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Shared.Common.Infrastructure.Commons.Persistence;
+using Shared.Common.PlugIn.Persistence;
+using Shared.Common.PlugIn.SizerVersionControl;
+using Shared.Load.ApplicationServices.MotionProfile;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Load.PlugIn.Types;
+namespace Desktop.Load.PlugIn.Types;
 
 public class LoadAdapter : ILoadAdapter, IReadOnlyLoadAdapter
 {
@@ -164,7 +163,7 @@ public class LoadAdapter : ILoadAdapter, IReadOnlyLoadAdapter
 	/// </summary>
 	public void CreateOrDeleteLoadDevice(Guid definitionDeviceTypeId, MechanicalSystemDefinition definition, CreateDeviceOptions options)
 	{
-		var isDeletePrevious = options.HasFlag(CreateDeviceOptions.DeleteSameDeviceTypeDevices);
+		var isDeletePrevious = options.HasFlag(CreateDeviceOptions.DeleteExisting);
 
 		if (definitionDeviceTypeId.Equals(Guids4Plugin.ConstantLoadDeviceTypeId))
 		{
@@ -422,7 +421,7 @@ public class LoadAdapter : ILoadAdapter, IReadOnlyLoadAdapter
 			IDevice mechanicalSystemDevice;
 			IDevice motionProfileDevice;
 
-			if (options.HasFlag(CreateDeviceOptions.CreateMechanicalAndMotionProfile))
+			if (options.HasFlag(CreateDeviceOptions.MechanicsAndTraversing))
 			{
 				mechanicalSystemDevice = mechanicalSystemFactory.CreateDevice(loadContainer, definition.Name);
 
@@ -440,7 +439,7 @@ public class LoadAdapter : ILoadAdapter, IReadOnlyLoadAdapter
 					throw new InvalidOperationException("Error while creating motion profile device");
 				}
 			}
-			else if (options.HasFlag(CreateDeviceOptions.CreateMechanical))
+			else if (options.HasFlag(CreateDeviceOptions.MechanicsOnly))
 			{
 				mechanicalSystemDevice = mechanicalSystemFactory.CreateDevice(loadContainer, definition.Name);
 
@@ -449,7 +448,7 @@ public class LoadAdapter : ILoadAdapter, IReadOnlyLoadAdapter
 					throw new InvalidOperationException("Error while creating mechanics device");
 				}
 			}
-			else if (options.HasFlag(CreateDeviceOptions.CreateMotionProfile))
+			else if (options.HasFlag(CreateDeviceOptions.TraversingOnly))
 			{
 				motionProfileDevice = motionProfileFactory.CreateDevice(loadContainer, "ID_LoadSelector_MotionProfile");
 

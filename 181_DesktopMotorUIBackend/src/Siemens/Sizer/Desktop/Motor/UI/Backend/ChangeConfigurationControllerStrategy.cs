@@ -1,28 +1,27 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Backend.Controller;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ConfigurationEngineFactories;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.ConfigurationEngine;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Motor.UI.Backend.Common;
+using Desktop.Motor.UI.Backend.Interfaces;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.Infrastructure.Globalization;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainServices.Commons.ConfigurationEngine;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.DomainServices.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend
+namespace Desktop.Motor.UI.Backend
 {
     /// <summary>
     ///     Controller strategy for changing the configuration of a motor
     /// </summary>
-    public class ChangeConfigurationControllerStrategy : IChangeConfigurationControllerStrategy
+    public class ChangeConfigurationControllerStrategy : IChangeConfigurationControllerStrategy, IChangeNotifiable
     {
         #region Fields
 
@@ -120,8 +119,8 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new HashSet<int>()
         {
-            NotificationKeys.MotorCreated,
-            NotificationKeys.MotorRemoved
+            (int)AxisNotifications.MotorCreated,
+            (int)AxisNotifications.MotorRemoved
         };
 
         #region Features
@@ -183,7 +182,7 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
                 }
             }
             var serviceInput = new ChangeConfigurationInput(
-                new ConfigurationEngineInterface.Implementation.ConfigContext(_axis.GetMotorConfigContextParameters()),
+                new Siemens.Sizer.ConfigurationEngineInterface.Implementation.ConfigContext(_axis.GetMotorConfigContextParameters()),
                 orderNumbers,
                 _culture,
                 Option,
@@ -200,12 +199,12 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
             // value is selected.
             if (_motor == null
                 || Option == null
-                || (Option.RenderType != RenderTypes.Boolean && OptionValue == null)
+                || (Option.RenderType != RenderTypes.Checkbox && OptionValue == null)
                 )
             {
-                return ValidationState.NothingSpecified;
+                return ValidationState.InputMissing;
             }
-            return ValidationState.Complete;
+            return ValidationState.Valid;
         }
 
         public void SetSearchServiceState(SearchServiceState state) => State = state;
@@ -242,8 +241,8 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         private void HandleAxisChanges(OccurredNotifications occurredNotifications)
         {
             if (occurredNotifications == null) return;
-            if (occurredNotifications.GetNotificationIds().Contains(NotificationKeys.MotorCreated) ||
-                occurredNotifications.GetNotificationIds().Contains(NotificationKeys.MotorRemoved))
+            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorCreated) ||
+                occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorRemoved))
             {
                 OnMotorCreatedOrRemoved();
             }

@@ -1,29 +1,27 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Models;
-using Siemens.Sizer.Desktop.Load.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetMotorDetails;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Load.Infrastructure.Factories.Interfaces;
+using Desktop.Motor.UI.Backend.Common;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
+using Shared.Motor.ApplicationServices.SS_GetMotorDetails;
+using Shared.Motor.DomainModel;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainModel.SearchParameters;
+using Shared.Motor.DomainModel.ProductData;
 
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend
+namespace Desktop.Motor.UI.Backend
 {
     /// <summary>
     ///     Controller strategy for the details of a motor
@@ -84,14 +82,14 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         /// </summary>
         private readonly HashSet<int> _loadDistributionNotifications = new HashSet<int>
         {
-            NotificationKeys.PowerLoadDistributionSharesChanged,
-            NotificationKeys.OperationModeChanged,
-            NotificationKeys.NumberOfMotorsChanged,
-            NotificationKeys.DutyCycleChanged,
-            NotificationKeys.RequiredNumberOfMotorsChanged,
-            NotificationKeys.LoadForceDistributionSharesChanged,
-            NotificationKeys.BrakingRelaxationRatioPerAxleChanged,
-            NotificationKeys.LoadSegmentUsedForBrakingPerAxleChanged
+            (int)LoadNotifications.PowerLoadDistributionSharesChanged,
+            (int)LoadNotifications.OperationModeChanged,
+            (int)LoadNotifications.NumberOfMotorsChanged,
+            (int)LoadNotifications.DutyCycleChanged,
+            (int)LoadNotifications.RequiredNumberOfMotorsChanged,
+            (int)LoadNotifications.LoadForceDistributionSharesChanged,
+            (int)LoadNotifications.BrakingRelaxationRatioPerAxleChanged,
+            (int)LoadNotifications.LoadSegmentUsedForBrakingPerAxleChanged
         };
 
         /// <summary>
@@ -100,7 +98,7 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         /// </summary>
         private readonly HashSet<int> _loadCycleNotifications = new HashSet<int>
         {
-            NotificationKeys.EquidistantSegmentsChanged
+            (int)LoadNotifications.EquidistantSegmentsChanged
         };
 
         public DetailsControllerStrategy(

@@ -1,20 +1,20 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Motor.UI.Backend.Common;
+using Desktop.Motor.UI.Backend.Interfaces;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend
+namespace Desktop.Motor.UI.Backend
 {
     /// <summary>
     ///     This controller is used to obtain additional information about a selected motor. The information is for developers or demo purposes only
@@ -128,10 +128,10 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
             }
 
             // Defaults sent to the service when there is no axis: no ambient conditions, no
-            // dimensioning specifications and MotorSolution.NotSpecified.
+            // dimensioning specifications and MotorSolution.MotorSolutionInvalid.
             AmbientConditionsMotor ambientAmbientConditionsMotor = null;
             MotorDimensioningSpecifications motorDimensioningSpecifications = null;
-            MotorSolution motorSolution = MotorSolution.NotSpecified;
+            MotorSolution motorSolution = MotorSolution.MotorSolutionInvalid;
 
 
             if (_axis != null)

@@ -1,25 +1,25 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
+using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend
+namespace Desktop.Motor.UI.Backend
 {
     /// <summary>
     ///     Controller strategy for getting the configuration of a motor
     /// </summary>
-    public class GetConfigurationControllerStrategy : IGetConfigurationControllerStrategy
+    public class GetConfigurationControllerStrategy : IGetConfigurationControllerStrategy, IChangeNotifiable
     {
         #region Fields
 
@@ -106,9 +106,9 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         /// </summary>
         private readonly HashSet<int> _motorNotifications = new HashSet<int>
         {
-            NotificationKeys.MotorTypeChanged,
-            NotificationKeys.PriceOptionChanged,
-            NotificationKeys.MotorOptionChanged
+            (int)MotorNotifications.BaseTypeSelected,
+            (int)MotorNotifications.HardwareEditorSettingsChanged,
+            (int)MotorNotifications.HardwareEditorSettingsChanged
         };
 
         /// <summary>
@@ -117,9 +117,9 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         /// </summary>
         private readonly HashSet<int> _axisNotifications = new HashSet<int>()
         {
-            NotificationKeys.MotorCreated,
-            NotificationKeys.MotorRemoved,
-            NotificationKeys.FreeAccessoryChanged,
+            (int)AxisNotifications.MotorCreated,
+            (int)AxisNotifications.MotorRemoved,
+            (int)AxisNotifications.FreeAccessoryChanged,
         };
 
         #region Features
@@ -148,7 +148,7 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         public GetConfigurationInput GetInputData()
         {
             // Stays None when there is no axis.
-            var productType = DetailedConfigurationProductType.None;
+            var productType = DetailedConfigurationProductType.Undefined;
 
             if (_axis != null)
             {
@@ -167,17 +167,17 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
                 configInputBuilder = _configInputBuilderFactory.CreateForMotor(_axis.Id, null, _culture);
             }          
  
-            return new GetConfigurationInput(configInputBuilder, ConfigurationUseCase.ConfigurationForAxis);
+            return new GetConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
         }
 
         private static DetailedConfigurationProductType GetDetailedMotorProductType(GearboxPortfolio gearboxPortfolio)
         {
-            var productType = DetailedConfigurationProductType.None;
+            var productType = DetailedConfigurationProductType.Undefined;
             // Checked in this order and the first true flag wins. If none is true, the result is
             // None.
             if (gearboxPortfolio.MotorTypeIsNonGearedMotor)
             {
-                productType = DetailedConfigurationProductType.Motor;
+                productType = DetailedConfigurationProductType.NonGearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
             {
@@ -185,7 +185,7 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
             }
             else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
             {
-                productType = DetailedConfigurationProductType.Gear;
+                productType = DetailedConfigurationProductType.GearedMotor;
             }
 
             return productType;
@@ -197,9 +197,9 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
             // configuration state.
             if (_motor != null)
             {
-                return ValidationState.Complete;
+                return ValidationState.Valid;
             }
-            return ValidationState.NothingSpecified;
+            return ValidationState.InputMissing;
         }
 
         public void SetSearchServiceState(SearchServiceState state) => State = state;
@@ -230,8 +230,8 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend
         protected virtual void HandleAxisChanges(OccurredNotifications occurredNotifications)
         {
             if (occurredNotifications == null) return;
-            if (occurredNotifications.GetNotificationIds().Contains(NotificationKeys.MotorCreated) ||
-                occurredNotifications.GetNotificationIds().Contains(NotificationKeys.MotorRemoved))
+            if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorCreated) ||
+                occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorRemoved))
             {
                 OnMotorCreatedOrRemoved();
             }

@@ -1,15 +1,14 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.NumericRange;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend;
+namespace Desktop.Motor.UI.Backend;
 
 /// <summary>
 /// Factory to create the global input for <see cref="SS_GetDefaultFactorsForSimpleSelection"/>
@@ -29,7 +28,7 @@ internal static class GetDefaultFactorsForSimpleSelectionInputFactory
     var portfolioSettings = inputReader.ReadMotorPortfolioSettings();
     // With no axis the voltage data is derived from DIN50, so the request still carries a supply
     // system and its voltage.
-    var supplySystemType = axis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.DIN50;
+    var supplySystemType = axis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
     var gdSpecs = inputReader.ReadGearedDimensioningSpecifications();
     // Geared use-case specs are passed only when the axis holds a geared motor; a missing axis or
     // motor counts as not geared and sends null.

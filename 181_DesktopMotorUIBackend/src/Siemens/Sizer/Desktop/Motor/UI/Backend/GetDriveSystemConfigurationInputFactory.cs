@@ -1,11 +1,11 @@
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
+using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using System.Globalization;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend;
+namespace Desktop.Motor.UI.Backend;
 
 /// <summary>
 /// This class is used to create the <see cref="GetConfigurationInput"/> for both the motor and the converter.
@@ -44,7 +44,7 @@ public class GetDriveSystemConfigurationInputFactory
     // both requests run under the CAESAR_DM use case.
     return new GetConfigurationInput(
       ConfigInputBuilderFactory.CreateForGearedMotor(Axis.Id, null, Culture),
-      ConfigurationUseCase.CAESAR_DM
+      ConfigurationUseCase.Other
     );
   }
 
@@ -59,7 +59,7 @@ public class GetDriveSystemConfigurationInputFactory
     // passed on unchecked, so an empty or unknown value reaches the configurator as is.
     return new GetConfigurationInput(
       ConfigInputBuilderFactory.CreateForDriveSystem(Axis.Id, converterOrderNumber, null, Culture),
-      ConfigurationUseCase.CAESAR_DM
+      ConfigurationUseCase.Other
     );
   }
 }

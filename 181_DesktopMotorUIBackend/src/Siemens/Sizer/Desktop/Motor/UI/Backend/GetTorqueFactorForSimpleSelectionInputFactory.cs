@@ -1,12 +1,12 @@
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
+using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
+using Shared.Motor.DomainModel.ProductData;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend;
+namespace Desktop.Motor.UI.Backend;
 
 /// <summary>
 /// Builds the inputs for the torque factor requests; the speed factor is taken as given and passed
@@ -24,7 +24,7 @@ public static class GetTorqueFactorForSimpleSelectionInputFactory
     // Portfolio selection settings are read straight from the axis and are null when there is no
     // axis, unlike the reader-based variant.
     var portfolioSettings = axis?.GetPortfolioSettings().GetMotorPortfolioSelectionSettings();
-    var supplySystemType = axis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.DIN50;
+    var supplySystemType = axis?.GetPortfolioSettings().GetStandardSupplySystem() ?? StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz;
     var inputReader = new ServiceInputReaderFromAdapter(axis, axis?.GetMotor());
     var gdSpecs = inputReader.ReadGearedDimensioningSpecifications();
     // Geared use-case specs are included only for a geared motor; otherwise null is sent.

@@ -1,19 +1,19 @@
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_StartConfiguration;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_FindSuitableMotors;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
-using Siemens.Sizer.Shared.Motor.DomainModel;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Motor.UI.Backend.Common;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
+using Shared.Motor.ApplicationServices.SS_FindSuitableMotors;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
+using Shared.Motor.DomainModel;
 using System;
 using System.Collections.Generic;
 
 
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend;
+namespace Desktop.Motor.UI.Backend;
 
 /// <summary>
 /// Class to control the information of the base type list page.
@@ -35,7 +35,7 @@ public class MotorBaseTypeListController : AbstractBaseTypeListController<FindSu
   public override int SuitableMotorProgress => SuitableMotorsControllerStrategy.Progress;
 
   public MotorBaseTypeListController(IAxis axis,
-    IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> startConfigurationControllerStrategy,
+    Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> startConfigurationControllerStrategy,
     AbstractSuitableMotorControllerStrategy<FindSuitableMotorsInput,FindSuitableMotorsResult> suitableMotorsControllerStrategy,
     IChangeObserver changeObserver,
     IServiceBase<GetDefaultFactorsForSimpleSelectionInput, GetDefaultFactorsForSimpleSelectionResult> getDefaultFactorsForSimpleSelection,
@@ -92,14 +92,14 @@ public class MotorBaseTypeListController : AbstractBaseTypeListController<FindSu
     }
 
     // Check if configuration is completed
-    if (StartConfigurationControllerStrategy.State == SearchServiceState.Completed)
+    if (StartConfigurationControllerStrategy.State == SearchServiceState.ServiceSucceeded)
     {
       // When the configurationResult is aborted set the state to aborted
-      if (StartConfigurationControllerStrategy.Result!.Configuration!.ResultStatus!.State == Siemens.Sizer.ConfigurationEngineInterface.ResultState.Abort)
+      if (StartConfigurationControllerStrategy.Result!.Configuration!.ResultStatus!.State == Siemens.Sizer.ConfigurationEngineInterface.ResultState.Error)
       {
         // Returns before the state copy at the end, so an aborted configuration is reported as
         // Aborted rather than Completed.
-        StartConfigurationState = SearchServiceState.Aborted;
+        StartConfigurationState = SearchServiceState.ServiceFailed;
         return;
       }
 

@@ -1,23 +1,23 @@
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.Common;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.UI.Backend.Interfaces.Common;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.UI.Backend.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Enumerable = System.Linq.Enumerable;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Backend.Controller;
 
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend;
+namespace Desktop.Motor.UI.Backend;
 
 /// <summary>
 /// Controller for managing and displaying the generation of the products.
 /// </summary>
-public class ProductArticlesController : IProductArticlesController
+public class ProductArticlesController : IProductArticlesController, IChangeNotifiable
 {
   protected readonly IReadOnlyAxis Axis;
   protected readonly IChangeObserver ChangeObserver;
@@ -31,8 +31,8 @@ public class ProductArticlesController : IProductArticlesController
   /// </summary>
   private readonly HashSet<int> _motorNotifications = new()
     {
-      (int)AdapterChangeNotification.Motor_ChangedOnDataLevel,
-      (int)AdapterChangeNotification.Motor_SelectedInSizer
+      (int)MotorNotifications.RatedPowerBrakingChanged,
+      (int)MotorNotifications.BaseTypeSelected
     };
 
   /// <summary>
@@ -40,8 +40,8 @@ public class ProductArticlesController : IProductArticlesController
   /// </summary>
   private readonly HashSet<int> _axisNotifications = new()
     {
-      (int)AdapterChangeNotification.Axis_MotorCreated,
-      (int)AdapterChangeNotification.Axis_MotorRemoved
+      (int)AxisNotifications.MotorCreated,
+      (int)AxisNotifications.MotorRemoved
     };
 
 
@@ -98,8 +98,8 @@ public class ProductArticlesController : IProductArticlesController
       return;
     }
 
-    if (occurredNotifications.GetNotificationIds().Contains((int)AdapterChangeNotification.Axis_MotorCreated) ||
-        occurredNotifications.GetNotificationIds().Contains((int)AdapterChangeNotification.Axis_MotorRemoved))
+    if (occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorCreated) ||
+        occurredNotifications.GetNotificationIds().Contains((int)AxisNotifications.MotorRemoved))
     {
       OnMotorCreatedOrRemoved();
     }

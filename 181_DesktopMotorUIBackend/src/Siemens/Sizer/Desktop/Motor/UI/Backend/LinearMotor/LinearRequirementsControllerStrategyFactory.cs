@@ -1,13 +1,13 @@
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearApplicationRequirements;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
+using Desktop.Common.UI.Backend.Controller;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearApplicationRequirements;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.Infrastructure.Commons.Observer;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
+namespace Desktop.Motor.UI.Backend.LinearMotor
 {
     /// <summary>
     /// Builds a fresh requirements strategy and its state machine per axis; the shared services and

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller.UpdateArticles;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.UpdateArticles;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
+using Desktop.Motor.UI.Backend.UpdateArticles;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor;
+namespace Desktop.Motor.UI.Backend.LinearMotor;
 
 /// <summary>
 /// Repairs a linear motor's configuration by building an article update controller and writing the

@@ -1,8 +1,8 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.UpdateArticles;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Motor.UI.Backend.UpdateArticles;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor;
+namespace Desktop.Motor.UI.Backend.LinearMotor;
 
 /// <summary>
 /// Gives each axis its own repair controller; only the article controller factory is shared.

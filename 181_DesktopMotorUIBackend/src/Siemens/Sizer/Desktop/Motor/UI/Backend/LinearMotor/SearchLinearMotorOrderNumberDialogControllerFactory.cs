@@ -1,14 +1,14 @@
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrderNumber;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSimpleSelectionLinear;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.SS_GetImageId;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.ApplicationServices.LinearMotor.SS_FindLinearMotorByOrderNumber;
+using Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSimpleSelectionLinear;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
+namespace Desktop.Motor.UI.Backend.LinearMotor
 {
     public class SearchLinearMotorOrderNumberDialogControllerFactory : ISearchLinearMotorOrderNumberDialogControllerFactory
     {

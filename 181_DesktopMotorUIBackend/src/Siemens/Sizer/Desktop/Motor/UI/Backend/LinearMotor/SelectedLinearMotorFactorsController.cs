@@ -1,14 +1,15 @@
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Common;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_GetForceFactorForSimpleSelectionLinear;
-using Siemens.Sizer.Shared.Motor.DomainModel.LoadData;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.UI.Backend.Common;
+using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Motor.ApplicationServices.LinearMotor.SS_GetForceFactorForSimpleSelectionLinear;
+using Shared.Motor.DomainModel.LoadData;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
+namespace Desktop.Motor.UI.Backend.LinearMotor
 {
     /// <summary>
     /// Adjusts the simple-selection speed factor of a linear motor and derives the matching base

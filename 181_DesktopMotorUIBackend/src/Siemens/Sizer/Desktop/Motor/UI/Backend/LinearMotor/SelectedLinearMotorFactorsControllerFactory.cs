@@ -1,11 +1,11 @@
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.LinearMotor.SS_GetForceFactorForSimpleSelectionLinear;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Motor.ApplicationServices.LinearMotor.SS_GetForceFactorForSimpleSelectionLinear;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
+namespace Desktop.Motor.UI.Backend.LinearMotor
 {
     /// <summary>
     /// Builds one factors controller per axis around shared services and a shared change observer.

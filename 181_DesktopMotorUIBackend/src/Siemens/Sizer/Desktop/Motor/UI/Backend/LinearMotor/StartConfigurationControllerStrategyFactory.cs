@@ -1,14 +1,14 @@
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_StartConfiguration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
+using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
+namespace Desktop.Motor.UI.Backend.LinearMotor
 {
     /// <summary>
     /// Builds the start-configuration strategy and state machine for the linear motor selector.
@@ -35,7 +35,7 @@ namespace Siemens.Sizer.Desktop.Motor.UI.Backend.LinearMotor
         /// </summary>
         public (object, IControllerStateMachine) Create(IAxis axis, DetailedConfigurationProductType productType)
         {
-            var strategy = new StartConfigurationMotorSelectorControllerStrategy(axis, DetailedConfigurationProductType.LinearMotorPart1, Globalization.GetCurrentCulture(),
+            var strategy = new StartConfigurationMotorSelectorControllerStrategy(axis, DetailedConfigurationProductType.LinearMotor, Globalization.GetCurrentCulture(),
                 ConfigInputBuilderFactory);
             // The state machine runs the start-configuration service through the same strategy
             // instance that is returned.

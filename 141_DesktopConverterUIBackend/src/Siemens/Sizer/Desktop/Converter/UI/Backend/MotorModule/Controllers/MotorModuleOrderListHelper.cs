@@ -51,7 +51,7 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
 
             switch (articleType)
             {
-                case ArticleType.Main:
+                case ArticleType.PrimaryProduct:
                     // Without an axis the enum default is used as the control unit generation for
                     // the lookup.
                     ControlUnitGeneration controlUnitGeneration = axis?.GetCuGeneration() ?? default;
@@ -62,7 +62,7 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
                             dbAdapterForMotorModules,
                             sizerGlobalization,
                             cultureInfo, sizerLogger);
-                case ArticleType.Additional:
+                case ArticleType.AdditionalProduct:
                     return
                         GetArticleDescription4AdditionalProduct(
                             axis,
@@ -151,7 +151,7 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
             {
                 var request = new GetConfigurationInput(
                     configInputBuilder,
-                    Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.Window);
+                    Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.Other);
                 var configurationResult = getConfiguration?.RequestSync(request);
                 articleDescription = configurationResult?.Configuration?.OrderNumbers?.SecondaryOrderNumbers?
                         .FirstOrDefault(o => o.OrderNumber.Equals(orderNumberWithoutHyphens))?.ArticleText;

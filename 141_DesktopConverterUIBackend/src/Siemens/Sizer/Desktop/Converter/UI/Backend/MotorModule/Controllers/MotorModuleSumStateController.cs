@@ -32,13 +32,13 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
         /// </summary>
         protected override void UpdateCompleteSumStateInformation()
         {
-            ValidationResult converterState = ValidationResult.RatingNoLoadConnectionPossible;
+            ValidationResult converterState = ValidationResult.Error;
             
             if (Axis?.GetMotorModule()?.GetValidationResult() is ValidateMotorModuleResult validationResult)
             {
-                converterState = validationResult.ConfigurationEngineResult.State == Siemens.Sizer.ConfigurationEngineInterface.OptionState.Valid ? 
-                    ValidationResult.RatingOk : 
-                    ValidationResult.RatingNoLoadConnectionPossible;
+                converterState = validationResult.ConfigurationEngineResult.State == Siemens.Sizer.ConfigurationEngineInterface.ResultState.Valid ? 
+                    ValidationResult.Ok : 
+                    ValidationResult.Error;
             }
 
             var fcDimStatus = new FreqConvDimensioningStatus(); // No specific info needed at the moment.

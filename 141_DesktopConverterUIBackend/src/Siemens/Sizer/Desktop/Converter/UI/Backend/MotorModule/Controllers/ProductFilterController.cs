@@ -30,14 +30,14 @@ namespace Desktop.Converter.UI.Backend.MotorModule.Controllers
             _seriesFilterService = seriesFilterService;
 
             ConfigurationFilter =  new FilterEnumSelect("ID_Configuration", [
-                    new FilterEntry(nameof(TitleIdConstants.ID_MotorModule_Single), isSelected: false),
-                    new FilterEntry(nameof(TitleIdConstants.ID_MotorModule_Double) ,isSelected: false),
+                    new FilterEntry(FilterCriteria.FilterEntry_MotorModule_Single, isSelected: false),
+                    new FilterEntry(FilterCriteria.FilterEntry_MotorModule_Double ,isSelected: false),
                 ] );
             // To be extended by new SCs if needed.
             LoadTypeFilter = new FilterEnumSelect("ID_LoadType", [
-                    new FilterEntry(nameof(TitleIdConstants.ID_LoadType_C), isSelected: false),
-                    new FilterEntry(nameof(TitleIdConstants.ID_LoadType_D), isSelected: false),
-                    new FilterEntry(nameof(TitleIdConstants.ID_LoadType_Normal), isSelected: false),
+                    new FilterEntry(FilterCriteria.FilterEntry_LoadType_C, isSelected: false),
+                    new FilterEntry(FilterCriteria.FilterEntry_LoadType_D, isSelected: false),
+                    new FilterEntry(FilterCriteria.FilterEntry_LoadType_Normal, isSelected: false),
                 ] );
             // Selections from the stored settings are applied straight away, so the filters show
             // them even before the first update.

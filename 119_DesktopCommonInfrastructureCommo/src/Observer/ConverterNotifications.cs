@@ -4,7 +4,7 @@ namespace Desktop.Common.Infrastructure.Commons.Observer;
 /// <summary>
 /// Codes that 140's converter change-set observers raise on the converter id.
 /// </summary>
-public enum ConverterNotificationIds
+public enum ConverterNotifications
 {
     /// <summary>The configuration has to be made again (base type, DRIVE-CLiQ connection or articles changed).</summary>
     ConfigurationChanged = 40001,
@@ -30,9 +30,18 @@ public enum ConverterNotificationIds
     /// <summary>The DRIVE-CLiQ connection of the power supply changed.</summary>
     PsuStateChanged = 40007,
 
+    /// <summary>The dimensioning specifications (pulse frequency, IGBT sizing options) changed.</summary>
+    DimensioningSpecificationsChanged = 40006,
+
+    /// <summary>The simple load (overload check and required values) changed.</summary>
+    SimpleLoadChanged = 40040,
+
     /// <summary>The validation state of the converter changed.</summary>
     DimensioningState = 40020,
 
     /// <summary>The validation state of the configuration changed.</summary>
     ConfigValid = 40020,
+
+    /// <summary>The supply voltage of the frequency converter changed. No observer raises it yet; next free code.</summary>
+    SupplyVoltageChanged = 40041,
 }

@@ -1,0 +1,8 @@
+// Factory of the repair controller of a non-geared motor, as 190's DependencyBuilder registers and its configuration module resolves it.
+using Desktop.Common.UI.Backend.Controller;
+
+namespace Desktop.Motor.UI.Backend;
+
+public interface IRepairNonGearedMotorConfigControllerFactory : IRepairConfigControllerFactory
+{
+}
