@@ -44,4 +44,18 @@ public enum ConverterNotifications
 
     /// <summary>The supply voltage of the frequency converter changed. No observer raises it yet; next free code.</summary>
     SupplyVoltageChanged = 40041,
+
+    // Raised by 140's ConverterChangeSetObserver for every converter kind; the tree gives no number, next free codes.
+
+    /// <summary>The device was renamed: the overview has to be updated.</summary>
+    UpdateOverview = 40042,
+
+    /// <summary>The device path changed: the graphics have to be updated.</summary>
+    UpdateGraphics = 40043,
+
+    /// <summary>The device path changed: the selection options changed.</summary>
+    SelectionOptionsChanged = 40044,
+
+    /// <summary>The product filter settings (select or range criteria) changed.</summary>
+    UpdateProductFilterselection = 40045,
 }

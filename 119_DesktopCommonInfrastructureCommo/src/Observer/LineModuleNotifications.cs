@@ -33,4 +33,13 @@ public enum LineModuleNotifications
 
     /// <summary>The latest calculated power consumption changed.</summary>
     LineModule_LatestPowerConsumptionChanged = 40052,
+
+    /// <summary>The validation state of the line module changed (the converter validation code, ConverterNotifications.DimensioningState).</summary>
+    LineModuleValidationStateChanged = 40020,
+
+    /// <summary>A combi axis assignment was created, removed or changed. The tree gives no number; next free code.</summary>
+    LineModuleCombiAssignmentChanged = 40053,
+
+    /// <summary>The combi filter settings changed. The tree gives no number; next free code.</summary>
+    LineModuleCombiFilterSettingsChanged = 40054,
 }

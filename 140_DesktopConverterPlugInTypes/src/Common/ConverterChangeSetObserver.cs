@@ -1,3 +1,4 @@
+using Desktop.Common.Infrastructure.Commons.Observer;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.PlugIn.GraphChangeSetHelper;
@@ -22,7 +23,7 @@ public abstract class ConverterChangeSetObserver : ChangeSetObserver
         };
         var notificationTypes = new HashSet<int>()
         {
-            (int)ChangeNotificationType.UpdateOverview,
+            (int)ConverterNotifications.UpdateOverview,
         };
 
         // Copying into a set drops duplicate entries from the helper's result.
@@ -40,8 +41,8 @@ public abstract class ConverterChangeSetObserver : ChangeSetObserver
     {
         var notificationTypes = new HashSet<int>()
         {
-            (int)ChangeNotificationType.UpdateGraphics,
-            (int)ChangeNotificationType.SelectionOptionsChanged
+            (int)ConverterNotifications.UpdateGraphics,
+            (int)ConverterNotifications.SelectionOptionsChanged
         };
 
         var pathChanges = GraphChangeSetHelper.WereDevicePathChanged(changeSet, deviceTypeId);
@@ -63,7 +64,7 @@ public abstract class ConverterChangeSetObserver : ChangeSetObserver
         };
         var notificationTypes = new HashSet<int>()
         {
-            (int)ChangeNotificationType.UpdateProductFilterselection
+            (int)ConverterNotifications.UpdateProductFilterselection
         };
 
         var filterSettingsChanges = new HashSet<string>();

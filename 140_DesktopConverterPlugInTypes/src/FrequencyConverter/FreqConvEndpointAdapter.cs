@@ -101,17 +101,17 @@ public sealed class FreqConvEndpointAdapter : DriveCliqEndpointAdapterBase<IRead
         // Emits one endpoint per DRIVE-CLiQ article in the inverter container. Every one of them
         // carries the container's Id and the device's own path as its name, so they differ only by
         // order number.
-        return primaryContainer.GetArticles().Where(article => article.GetArticleType() == ArticleType.DriveCliq)
+        return primaryContainer.GetArticles().Where(article => article.GetArticleType() == ArticleType.Option)
             .Select(article => new DriveCliqEndpoint
             {
                 Id = primaryContainer.Id,
                 EndpointName = path[^1],
                 ParentName = path[^2],
                 FullName = string.Join(" > ", path),
-                EndpointDevice = EndpointDevice.FrequencyConverter,
+                EndpointDevice = EndpointDevice.UnspecifiedSingleAxisParticipant,
                 OrderNumber = article.Mlfb,
-                GroupingInfo = new(freqConv.GetGroup().Id, EndpointGroupType.GroupWithConstellation),
-                State = EndpointState.NotPresent
+                GroupingInfo = new(freqConv.GetGroup().Id, EndpointGroupType.Axis),
+                State = EndpointState.Partial
             });
     }
 
@@ -143,27 +143,27 @@ public sealed class FreqConvEndpointAdapter : DriveCliqEndpointAdapterBase<IRead
             return endpoints;
         }
 
-        var dqParticipantContainer = freqConv.GetContainers().Where(x => x.ContainerType == ArticleContainers.DqParticipant);
-        var path = freqConv.GetProjectPath();
+        var dqParticipantContainer = freqConv.GetContainers().Where(x => x.ContainerType == "DqParticipant");
+        var path = ProjectPathHelper.GetProjectPath(freqConv.GetGroup(), [freqConv.GetName()]);
         foreach (IReadOnlyArticleContainer container in dqParticipantContainer)
         {
-            var id = container.RestoreString(ConstsSerialization.DqParticipantIdSerialization);
+            var id = container.RestoreString("DqParticipantId");
             // Containers without a stored participant id are skipped and produce no endpoint.
             if (!string.IsNullOrEmpty(id))
             {
                 var orderNumber = Project.GetAxisByDevice(freqConv.Id)?.GetConverter()?.GetSelectedBaseTypeOrderNumber() ?? string.Empty;
                 var converter = Project.GetAxisByDevice(freqConv.Id)?.GetConverter();
                 var seriesId = converter?.GetSelectedBaseTypeSeriesId();
-                var encoderType = DriveCliqEncoderType.Unrecognized;
+                var encoderType = DriveCliqEncoderType.None;
                 var endpointName = id;
                 bool isValid = true;
 
                 // Only the two cabinet-option encoder modules get usage-dependent names and
                 // encoder types. Every other participant keeps its id as its name and is reported
-                // with type Unrecognized.
+                // with type None.
                 if (id is "SMC30_1" or "SMC30_2")
                 {
-                    endpointName = ConstsDriveCliq.SmcOptionName;
+                    endpointName = id;
                     var cable = Project.GetAxisByDevice(freqConv.Id)?.GetCable();
 
                     bool signalUsesCabinetOptionSmc = cable?.SignalConnectionUsesCabinetOptionSmc() ?? false;
@@ -172,7 +172,7 @@ public sealed class FreqConvEndpointAdapter : DriveCliqEndpointAdapterBase<IRead
 
                     // The lookup key is the three cable flags, and all eight combinations are
                     // present, so this lookup always succeeds. It stays guarded so that a removed
-                    // entry leaves the encoder type Unrecognized and drops the endpoint.
+                    // entry leaves the encoder type None and drops the endpoint.
                     if (_signalConnection2ConverterOptionSmcMapping.TryGetValue(
                             (signalUsesCabinetOptionSmc, dms1UsesCabinetOptionSmc, dms2UsesCabinetOptionSmc),
                             out var canConfigureCabinetOptionSmcs))
@@ -186,8 +186,8 @@ public sealed class FreqConvEndpointAdapter : DriveCliqEndpointAdapterBase<IRead
                         endpointName = GetCabinetOptionSmcUsage(id,
                             id == "SMC30_1" ? canConfigureCabinetOptionSmcs.motorEncoderSmcUsage : canConfigureCabinetOptionSmcs.encoderDms1SmcUsage);
                         // An option SMC counts as valid only when it gets a recognized encoder
-                        // type. An Unrecognized type suppresses the endpoint entirely.
-                        isValid = encoderType != DriveCliqEncoderType.Unrecognized;
+                        // type. A None type suppresses the endpoint entirely.
+                        isValid = encoderType != DriveCliqEncoderType.None;
                     }
                 }
 
@@ -200,9 +200,9 @@ public sealed class FreqConvEndpointAdapter : DriveCliqEndpointAdapterBase<IRead
                         EndpointName = endpointName,
                         ParentName = otherEndpointPath[^2],
                         FullName = string.Join(" > ", otherEndpointPath),
-                        EndpointDevice = EndpointDevice.FrequencyConverter,
-                        GroupingInfo = new(freqConv.GroupAccessor.Id, EndpointGroupType.GroupWithConstellation),
-                        State = EndpointState.NotPresent,
+                        EndpointDevice = EndpointDevice.UnspecifiedSingleAxisParticipant,
+                        GroupingInfo = new(freqConv.GetGroup().Id, EndpointGroupType.Axis),
+                        State = EndpointState.Partial,
                         AdditionalProps = new PropertyStorage
                         {
                             { EndpointProperties.ConverterOrderNumber, orderNumber },

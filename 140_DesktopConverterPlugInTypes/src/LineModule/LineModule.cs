@@ -339,7 +339,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
             // quantities, and integrated ones come from the configuration-engine consequences for
             // VoltageSensingModule.
             var integratedArticlesCount = ParallelLineModuleArticleHelper.GetIntegratedContainerCount(
-                orderNumber, configConsequence, ConfigItemType.VoltageSensingModule);
+                orderNumber, configConsequence, ConfigItemType.VSM10);
             lmConfig.UpdateVsmIntegratedConfigurationContainerCount(writableDevice, integratedArticlesCount);
         }
 
@@ -969,7 +969,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
             {
                 // The article of type LineModule supplies the AIM order number. If several exist,
                 // the last one wins.
-                if (article.Type == ArticleType.LineModule)
+                if (article.Type == ArticleType.PrimaryProduct)
                 {
                     aimOrderNumber = article.OrderNumber;
                 }
@@ -1421,10 +1421,10 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
         {
             var result = combiSlotType switch
             {
-                CombiSlotType.Internal1 => combinationsData.CombiMotorModule1.OrderNumber,
-                CombiSlotType.Internal2 => combinationsData.CombiMotorModule2.OrderNumber,
-                CombiSlotType.Internal3 => combinationsData.CombiMotorModule3.OrderNumber,
-                CombiSlotType.Internal4 => combinationsData.CombiMotorModule4?.OrderNumber,
+                CombiSlotType.Spindle => combinationsData.CombiMotorModule1.OrderNumber,
+                CombiSlotType.Feed1 => combinationsData.CombiMotorModule2.OrderNumber,
+                CombiSlotType.Feed2 => combinationsData.CombiMotorModule3.OrderNumber,
+                CombiSlotType.Feed3 => combinationsData.CombiMotorModule4?.OrderNumber,
                 _ => null
             };
 

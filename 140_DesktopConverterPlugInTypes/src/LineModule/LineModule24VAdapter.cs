@@ -125,7 +125,7 @@ public sealed class LineModule24VAdapter : ILineModule24VAdapter
         // order number has a voltage-sensing module record with 24 V consumption.
         return (_graph!.GetDevice(deviceId) ?? throw new InvalidOperationException($"Could not find line module with id {deviceId}"))
                         .GetAllArticles()
-                        .Where(x => x.GetArticleType() == ArticleType.VoltageSensingModuleVsm
+                        .Where(x => x.GetArticleType() == ArticleType.AdditionalProduct
                                     || IsAimWith24VConsumption(x)
                                     || IsVsmWith24VConsumption(x));
     }
@@ -173,7 +173,7 @@ public sealed class LineModule24VAdapter : ILineModule24VAdapter
                 return false;
             }
 
-            return orderNumberInfo.ElectronicsCurrentConsumption24V.HasValue;
+            return orderNumberInfo.ElectronicsCurrentConsumption24V.Value != 0;
         });
     }
 }

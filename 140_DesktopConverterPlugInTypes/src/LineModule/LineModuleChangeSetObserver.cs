@@ -1,3 +1,4 @@
+using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Converter.PlugIn.Types.Common;
 using Desktop.Converter.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
@@ -43,7 +44,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
             "NumberOfTransformerWinding",
             "NumberOfParallelConnenctions"
         ];
-        HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleSpecificationTempOrientationChanged];
+        HashSet<int> occurredNotificationses = [(int)LineModuleNotifications.LineModuleTransformerWindingChanged];
         HashSet<string> notifications = [];
         notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(_deviceTypeId, propertyIds, changeSet.DeviceChanges));
         AddNotifications(changeNotifications, notifications, occurredNotificationses);
@@ -63,7 +64,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
 
         // Several handlers add configure required. The set keeps it once even when several of them
         // fire.
-        HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleBaseTypeChanged, OccurredNotifications.LineModuleConfigureRequired];
+        HashSet<int> occurredNotificationses = [(int)LineModuleNotifications.LineModule_SelectedConfigurationChanged, (int)LineModuleNotifications.LineModule_ModifiedChanged];
 
         HashSet<string> notifications = [];
         notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(_deviceTypeId, propertyIds, changeSet.DeviceChanges));
@@ -78,7 +79,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.WereArticlesChangedAtDevice(_deviceTypeId, changeSet.ArticleChanges));
         notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.WereArticlesCreatedOrRemovedInContainerUnderDevice(_deviceTypeId, changeSet));
 
-        HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleArticleAdded, OccurredNotifications.LineModuleConfigureRequired];
+        HashSet<int> occurredNotificationses = [(int)LineModuleNotifications.LineModuleAccessoriesChanged, (int)LineModuleNotifications.LineModule_ModifiedChanged];
         AddNotifications(changeNotifications, notifications, occurredNotificationses);
     }
 
@@ -104,7 +105,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
                                          .Where(IsSourceALineModule)
                                          .Where(x => x.ConnectionTypeId == LogicalConnectionGuids.LineModuleCombiAxisAssignmentConnection)
                                          .Select(x => x.Source.Id));
-        HashSet<OccurredNotifications> occurredNotifications = [OccurredNotifications.LineModuleCombiAssignmentChanged, OccurredNotifications.LineModuleConfigureRequired];
+        HashSet<int> occurredNotifications = [(int)LineModuleNotifications.LineModuleCombiAssignmentChanged, (int)LineModuleNotifications.LineModule_ModifiedChanged];
         AddNotifications(changeNotifications, notifications, occurredNotifications);
     }
 
@@ -126,7 +127,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         HashSet<string> foundChanges = Desktop.Common.Infrastructure.Commons.StorageChangeHelper.DoChangesContainRelevantChanges(changes, id);
         // A validation state change only reports the change itself and does not add configure
         // required.
-        AddNotifications(notifications, foundChanges, new HashSet<OccurredNotifications> { OccurredNotifications.LineModuleValidationStateChanged });
+        AddNotifications(notifications, foundChanges, new HashSet<int> { (int)LineModuleNotifications.LineModuleValidationStateChanged });
     }
 
     private void HandleCombiFilterSettingsChanges(GraphChangeSet changeSet, HashSet<OccurredNotifications> changeNotifications, string deviceTypeId)
@@ -138,7 +139,7 @@ internal class LineModuleChangeSetObserver : ConverterChangeSetObserver, ILineMo
         ];
         // Combi filter changes only raise their own notification and do not add configure
         // required.
-        HashSet<OccurredNotifications> occurredNotificationses = [OccurredNotifications.LineModuleCombiFilterSettingsChanged];
+        HashSet<int> occurredNotificationses = [(int)LineModuleNotifications.LineModuleCombiFilterSettingsChanged];
         HashSet<string> notifications = [];
         notifications.UnionWith(Shared.Common.PlugIn.GraphChangeSetHelper.GraphChangeSetHelper.HasAnyOfPropertiesChangedForDevice(deviceTypeId, propertyIds, changeSet.DeviceChanges));
         AddNotifications(changeNotifications, notifications, occurredNotificationses);

@@ -90,7 +90,7 @@ public class LineModuleDeviceFactory : BasePluginDeviceFactory
 
     private void SetDefaultProperties(IDevice lmDevice)
     {
-        VersionWriter.SetCurrentSizerVersion(new SizerDevice(lmDevice.Id));
+        _versionWriter.SetCurrentSizerVersion(new SizerDevice(lmDevice.Id));
     }
 
     private void SetDefaultDimSpecs(IPropertyContainer container)

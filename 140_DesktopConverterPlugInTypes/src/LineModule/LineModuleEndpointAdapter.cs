@@ -90,7 +90,7 @@ public sealed class LineModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IRe
                         GroupId = containerIdOfLmSeries,
                         GroupType = EndpointGroupType.LineModule
                     },
-                    State = EndpointState.Unconfigured
+                    State = EndpointState.Partial
                 };
             }
         }
@@ -131,7 +131,7 @@ public sealed class LineModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IRe
                         GroupId = lmId,
                         GroupType = EndpointGroupType.LineModule
                     },
-                    State = EndpointState.Unconfigured
+                    State = EndpointState.Partial
                 };
             }
         }

@@ -47,7 +47,7 @@ public static class ParallelLineModuleArticleHelper
         }
         else
         {
-            article = store.Articles.FirstOrDefault(x => x.Type == ArticleType.Vsm10);
+            article = store.Articles.FirstOrDefault(x => x.Type == ArticleType.AdditionalProduct);
         }
 
         // When the source has no matching article, the new container is returned empty.

@@ -612,7 +612,7 @@ public class MotorModule : IMotorModule
                 ((ILogicalConnectable)graphAccessor.GetDevice(baseTypeData.AssignedDeviceId)!).LogicalConnectTo(
                     _readOnlyDevice,
                     LogicalConnectionGuids.DoubleMotorModuleConnection,
-                    ConnectionType.ExternalLogical);
+                    ConnectionType.SoftConnect);
                 
                 _graphChangeDispatcher.Dispatch(new DmmConnectionCreatedOrRemoved(graphAccessor, _readOnlyDevice,
                     baseTypeData.AssignedDeviceId));
@@ -720,7 +720,7 @@ public class MotorModule : IMotorModule
                 .GetLogicalConnections().FirstOrDefault()?.Disconnect();
             _dmmConnections.DisconnectAll();
 
-            _graphChangeDispatcher.Dispatch(new DmmConnectionCreatedOrRemoved(graphAccessor, _readOnlyDevice));
+            _graphChangeDispatcher.Dispatch(new DmmConnectionCreatedOrRemoved(graphAccessor, _readOnlyDevice, null));
         }
     }
 

@@ -67,7 +67,7 @@ public class MotorModuleDeviceFactory : BasePluginDeviceFactory
             propertyAccessor.Set(_propertyPersistence);
 
             var converterPersistence = new ConverterPersistence(propertyAccessor);
-            new MotorModuleDefaultPropertySetter(converterPersistence, DefaultDegreeOfAssembly)
+            new MotorModuleDefaultPropertySetter(converterPersistence, _versionWriter)
                 .SetDefaultProperties(new SizerMotorModule(device.Id));
 
             SetDefaultProductFilter(device);

@@ -20,7 +20,7 @@ public class MotorModuleDevicePermission : BaseDevicePermission
         var parent = newParent.Group;
         var lineup = parent as IReadOnlyExtensibleGroup;
 
-        var axisIsVsd = SerializationHelperCommons.RestoreEnum<AxisDriveType>(lineup, "AxisDriveType") == AxisDriveType.VSD;
+        var axisIsVsd = SerializationHelperCommons.RestoreEnum<AxisDriveType>(lineup, "AxisDriveType") == AxisDriveType.SingleAxis;
 
         var isAxis = IsAxis(lineup);
 

@@ -76,8 +76,8 @@ public sealed class MotorModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IR
             FullName = string.Join(" > ", projectPath),
             EndpointDevice = moduleType.ToEndpointDevice(),
             OrderNumber = moduleArticle.OrderNumber,
-            GroupingInfo = new EndpointGroupingInfo(motorModule.GetGroup().Id, EndpointGroupType.MotorModule),
-            State = EndpointState.Used
+            GroupingInfo = new EndpointGroupingInfo(motorModule.GetGroup().Id, EndpointGroupType.Axis),
+            State = EndpointState.Complete
         };
     }
 

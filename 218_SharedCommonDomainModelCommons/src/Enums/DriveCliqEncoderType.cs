@@ -17,6 +17,10 @@ namespace Shared.Common.DomainModel.Commons.Enums
         Temperature = 4,
 
         // The name 180's motor endpoint gives its (motor) encoder.
-        AbsoluteMultiturn = MotorEncoder
+        AbsoluteMultiturn = MotorEncoder,
+
+        // The encoder modules a frequency converter's cabinet-option SMC reports (140's FreqConvEndpointAdapter).
+        SMC20 = 5,
+        SMC30 = 6
     }
 }

@@ -12,4 +12,8 @@ public enum LineModule
 	Active,
 	Smart,
 	Basic,
+
+	// The kinds 140's line module and portfolio code tell apart: a single line module or a combi (line module with internal motor modules).
+	Single,
+	Combi,
 }

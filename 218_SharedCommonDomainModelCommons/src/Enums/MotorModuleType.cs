@@ -15,4 +15,7 @@ public enum MotorModuleType
 	/// </summary>
 	Double,
 	DriveModuleMonitoring,
+
+	// An internal motor module of a combi line module (140's MotorModuleEndpointAdapter).
+	Combi,
 }

@@ -102,11 +102,11 @@ public sealed class NumberOfParallelChange : IGraphChangeHandler<DcLinkRelevantP
         {
             var idfLineModuleAdapter = _projectAdapter
                 .GetDCLinkById(dcLink.Id)
-                .GetLineModuleById(d.Id);
+                .GetLineModuleById(d.Id) as ILineModule; // the DC link hands out its writable line module
 
             if(idfLineModuleAdapter != null && idfLineModuleAdapter.GetTypeOfConstruction() != typeOfConstruction)
             {
-                var configInput4NumberOfParallel = new ConfigInputBuilder.ConfigInput4NumberOfParallel(parallelLineModules);
+                var configInput4NumberOfParallel = new Shared.Converter.DomainServices.LineModuleUpdateArticles.ConfigInputBuilder.ConfigInput4NumberOfParallel(parallelLineModules);
                 var controller = _repairLineModuleConfigControllerFactory.Create(idfLineModuleAdapter, configInput4NumberOfParallel);
                 var modalUpdateArticleController = controller.CreateUpdateArticleController();
                 // A null controller means no article change is needed, and the module is left
