@@ -140,7 +140,7 @@ public static class ArticleSerializationHelper
     /// </summary>
     /// <param name="articleContainer"></param>
     /// <returns></returns>
-    public static IEnumerable<ArticleWithQuantity> RestoreArticlesInArticleContainer(IReadOnlyArticleContainer? articleContainer)
+    public static IEnumerable<ArticleWithQuantity> RestoreArticlesInArticleContainer(this IReadOnlyArticleContainer? articleContainer)
     {
         // A null container yields an empty sequence.
         IReadOnlyList<ArticleWithQuantity> listOfArticles = Array.Empty<ArticleWithQuantity>();
@@ -233,7 +233,7 @@ public static class ArticleSerializationHelper
     /// <param name="orderNumber">The order number.</param>
     /// <param name="creationTime">The creation time.</param>
     /// <returns>IArticle.</returns>
-    public static IArticle Create24VPortArticle(IArticleContainer container, string orderNumber, DateTime creationTime)
+    public static IArticle Create24VPortArticle(this IArticleContainer container, string orderNumber, DateTime creationTime)
     {
         ArgumentNullException.ThrowIfNull(container);
         IArticle article = container.CreateForeignArticle(orderNumber);
@@ -473,7 +473,7 @@ public static class ArticleSerializationHelper
     /// <param name="articleContainerModifier">Can be used to modify the article container e.g. the UI list properties.</param>
     /// <exception cref="System.ArgumentNullException">articlesForProducts.</exception>
     public static void StoreArticlesInArticleContainer(
-        IArticleContainer container,
+        this IArticleContainer container,
         IEnumerable<ArticleWithQuantity> articlesForProducts,
         bool create24VNetworkInterface = false,
         IReadOnlyList<IReadOnlyNetwork>? connectedNetworks = null,

@@ -23,7 +23,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Validation;
 using Shared.Common.DomainServices.Commons.Helpers;
-using Shared.Common.DomainServices.Commons.NewtonsoftJsonSerializerStrategy;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Commons.ProductAdapter;
@@ -49,6 +48,7 @@ using Shared.DCLink.DomainServices.Interfaces.Database;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.DCLink.Infrastructure.Factories.Interfaces;
 using Shared.Plugin;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Shared.Plugin.GraphChanges;
 using Shared.Plugin.Mediator;
 
@@ -62,7 +62,7 @@ public partial class DCLink(
     IConfigurator configurator,
     IDcLinkArrangementAdapter dcLinkArrangementAdapter,
     IGraphChangeDispatcher graphChangeDispatcher,
-    ISizerNameService nameService,
+    Desktop.Common.PlugIn.Types.ISizerNameService nameService,
     IDbAdapterForCsm dbAdapterForCsm,
     ISizerLogger logger,
     IFeatureToggleState featureToggleState) : IDCLink
@@ -72,7 +72,7 @@ public partial class DCLink(
     private readonly IDBAdapterForFreqConv _dbAdapterForFreqConv = dbAdapterForFreqConv;
     private readonly ILineModule24VAdapter _lineModule24VAdapter = lineModule24VAdapter;
     private readonly IGraphChangeDispatcher _graphChangeDispatcher = graphChangeDispatcher;
-    private readonly ISizerNameService _nameService = nameService;
+    private readonly Desktop.Common.PlugIn.Types.ISizerNameService _nameService = nameService;
     private readonly ISizerLogger _logger = logger;
     /// <summary>
     /// Each wrapper manages one kind of logical connection from this group to axes. An axis is
@@ -540,9 +540,9 @@ public partial class DCLink(
         List<ValidationState> states = new List<ValidationState>()
             { GetValidationState(), GetValidationStateForPowerData(), GetValidationStateForDcLinkPowerSuitability() };
 
-        if (states.Any(s => s == ValidationState.Failure))
+        if (states.Any(s => s == ValidationState.Failed))
         {
-            return ValidationState.Failure;
+            return ValidationState.Failed;
         }
 
         if (states.Any(s => s == ValidationState.Warning))
@@ -555,7 +555,7 @@ public partial class DCLink(
             return ValidationState.Potential;
         }
 
-        return ValidationState.Success;
+        return ValidationState.Done;
     }
 
     public IEnumerable<ILineModule> GetLineModules()
@@ -584,9 +584,11 @@ public partial class DCLink(
         return _lineModules.Values;
     }
 
-    IEnumerable<IReadOnlyLineModule> IReadOnlyDCLink.GetLineModules()
+    /// <summary>The axes assigned to this DC link, read through the project that the group type resolves.</summary>
+    public IEnumerable<Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis> GetAxes()
     {
-        return this.GetLineModules();
+        var project = ((DcLinkGroupType)dcLinkGroup.Type).Resolver.Resolve<IProject>();
+        return GetAssignedAxes().Select(project.GetAxis).Where(axis => axis != null).ToList();
     }
 
     public void SetValidationStateForPowerData(ValidationState state)

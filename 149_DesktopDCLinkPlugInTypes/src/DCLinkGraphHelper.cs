@@ -1,4 +1,6 @@
 using Desktop.Common.Infrastructure.Commons.NewAdapterGeneration.EventHandler;
+using Compare = Siemens.Sizer.Significance.Compare;
+using GraphChangeReason = Desktop.Common.Infrastructure.Commons.NewAdapterGeneration.EventHandler.GraphChangeReason;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
@@ -199,7 +201,7 @@ public static class DCLinkGraphHelper
         {
             if (oldValue.Count() < newValue.Count())
             {
-                groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.Added, newValue.Except(oldValue, comparer).Select(x => x.GroupId).ToArray());
+                groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.Created, newValue.Except(oldValue, comparer).Select(x => x.GroupId).ToArray());
             }
             else if (oldValue.Count() > newValue.Count())
             {
@@ -208,7 +210,7 @@ public static class DCLinkGraphHelper
             else
             {
                 groupChanges =
-                    new PowerGroupChangedEventArgs(GroupChangeReason.ValueChanged, Enumerable.Range(0, newValue.Count()).ToArray());
+                    new PowerGroupChangedEventArgs(GroupChangeReason.Changed, Enumerable.Range(0, newValue.Count()).ToArray());
             }
         }
 
@@ -220,12 +222,12 @@ public static class DCLinkGraphHelper
             }
             else if (oldValue.Count() > newValue.Count())
             {
-                groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.Added, oldValue.Except(newValue, comparer).Select(x => x.GroupId).ToArray());
+                groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.Created, oldValue.Except(newValue, comparer).Select(x => x.GroupId).ToArray());
             }
             else
             {
                 groupChanges =
-                    new PowerGroupChangedEventArgs(GroupChangeReason.ValueChanged, Enumerable.Range(0, newValue.Count()).ToArray());
+                    new PowerGroupChangedEventArgs(GroupChangeReason.Changed, Enumerable.Range(0, newValue.Count()).ToArray());
             }
         }
 
@@ -259,7 +261,7 @@ public static class DCLinkGraphHelper
 
         if (groupChangeIds.Any())
         {
-            groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.ValueChanged,  groupChangeIds.ToArray());
+            groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.Changed,  groupChangeIds.ToArray());
         }
 
         return groupChanges is not null;
@@ -290,7 +292,7 @@ public static class DCLinkGraphHelper
 
         if (groupChangeIds.Any())
         {
-            groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.ValueChanged,  groupChangeIds.ToArray());
+            groupChanges = new PowerGroupChangedEventArgs(GroupChangeReason.Changed,  groupChangeIds.ToArray());
         }
 
         return groupChanges is not null;

@@ -49,10 +49,10 @@ namespace Desktop.DCLink.PlugIn.Types
             // multi-axis group, a coupled single-axis DC link only into a multi-axis sizing group.
             if (dcLinkGroup.IsMultiAxisDcLink())
             {
-                return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.SingleAxisMultiAxisGroup);
+                return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.CoupledSingleAxis);
             }
 
-            return dcLinkGroup.IsCoupledSingleAxisDcLink() && newParent.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxisSizing);
+            return dcLinkGroup.IsCoupledSingleAxisDcLink() && newParent.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxis);
         }
 
         /// <summary>
@@ -68,10 +68,10 @@ namespace Desktop.DCLink.PlugIn.Types
 
             if (dcLinkGroup.IsMultiAxisDcLink())
             {
-                return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.SingleAxisMultiAxisGroup);
+                return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.CoupledSingleAxis);
             }
 
-            return dcLinkGroup.IsCoupledSingleAxisDcLink() && newParent.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxisSizing);
+            return dcLinkGroup.IsCoupledSingleAxisDcLink() && newParent.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxis);
         }
     }
 }

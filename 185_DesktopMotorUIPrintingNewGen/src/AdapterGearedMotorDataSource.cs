@@ -67,7 +67,7 @@ public class AdapterGearedMotorDataSource : MotorDataSourceBase, IMotorDataSourc
         AdapterGearedMotorDetailsResult = GetAdapterGearedMotorDetailsResult();
     }
 
-    public (string narrowOrderNumber, string article, string type, string description, string pieceInformation, int quantity) GetMotorDataForCommonOverview()
+    public (string name, string euArticle, string ulArticle, string cccArticle, string euTechnicalData, int order) GetMotorDataForCommonOverview()
         => GetMotorDataForCommonOverview(Axis, AdapterGearedMotorDetailsResult?.MotorVoltageData?.MotorTerminalVoltage, AdapterGearedMotorDetailsResult?.MotorVoltageData?.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId, FormatHelper, DbAdapterForMotors);
 
     public MotorOverviewData? GetMotorDataForOverview()
@@ -108,7 +108,7 @@ public class AdapterGearedMotorDataSource : MotorDataSourceBase, IMotorDataSourc
         return motorOverviewData;
     }
 
-    public (double? loadTorqueOfInertiaOfGearedMotor, double? rotorMassMomentOfInertiaJ, double? motorOutputReducedToMotorShaft) GetMotorInertiaForOverview()
+    public (double? motorModuleInertia, double? totalInertiaWithMotor, double? totalInertiaWithoutMotor) GetMotorInertiaForOverview()
     {
         // An empty tuple here means all three inertia values are null, which is what the report
         // receives when there is no motor or no calculation result.

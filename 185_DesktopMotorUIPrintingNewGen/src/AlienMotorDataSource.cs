@@ -80,7 +80,7 @@ public class AlienMotorDataSource : IMotorDataSource
         // An order number and a defined technology are both needed before any value is shown.
         // Without them all five strings are empty, so the layout keeps its shape.
         if (string.IsNullOrEmpty(alienMotor.GetArticle()?.OrderNumber) ||
-            technology == Technology.Undefined)
+            technology == Technology.UNKNOWN)
         {
             return (string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 1);
         }
@@ -161,7 +161,7 @@ public class AlienMotorDataSource : IMotorDataSource
         var featureInfo = AlienServiceInputFactory.GetActiveFeatureInfo(alienMotor);
         var technology = featureInfo.Technology;
 
-        if (technology == Technology.Undefined)
+        if (technology == Technology.UNKNOWN)
         {
             return null;
         }
@@ -255,7 +255,7 @@ public class AlienMotorDataSource : IMotorDataSource
             // The provider returns power in watts, and each value is shown in kilowatts. For
             // example, 1500 W becomes 1.5 kW.
             var (motoringPower, generatingPower) =
-                motorDataForMotorPrint.GetMotoringAndGeneratingPower(0, 0);
+                motorDataForMotorPrint.GetMotoringAndGeneratingPower(0, 0, null);
 
             if (motoringPower.HasValue)
             {

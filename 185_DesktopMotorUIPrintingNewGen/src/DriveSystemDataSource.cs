@@ -15,10 +15,8 @@ using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfD
 using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.DomainServices.Interfaces.Database;
-using Shared.Motor.DomainModel.DimensionHelpers;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
-using Shared.Motor.ApplicationServices.SS_GetDriveSystemDimensioningBasedOnMaxLoad;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 
@@ -113,7 +111,7 @@ public class DriveSystemDataSource : MotorDataSourceBase, IMotorDataSource
     /// The drive system voltage comes from the cached service result and is null when there is no
     /// result, which the base helper receives unchanged.
     /// </summary>
-    public (string ArticleNumber, string OrderingText, string Manufacturer, string BusShafts,string WeightFrameSizeText,int ManufacturerNumber) GetMotorDataForCommonOverview()
+    public (string name, string euArticle, string ulArticle, string cccArticle, string euTechnicalData, int order) GetMotorDataForCommonOverview()
     {
         return GetMotorDataForCommonOverview(Axis,
             DriveSystemDetailsResult?.DriveSystemVoltageInformation?.DriveSystemVoltage, null,
@@ -161,7 +159,7 @@ public class DriveSystemDataSource : MotorDataSourceBase, IMotorDataSource
     /// GearedMotorOrDriveSystemData is checked for null here, unlike in
     /// GetPropertiesDataForOverview.
     /// </summary>
-    public (double? AxisInertia, double? MotorInertia, double? LoadInertia) GetMotorInertiaForOverview()
+    public (double? motorModuleInertia, double? totalInertiaWithMotor, double? totalInertiaWithoutMotor) GetMotorInertiaForOverview()
     {
         if (Axis.GetMotor() == null)
             return (null, null, null);

@@ -92,13 +92,7 @@ public class GearedMotorDataSource : MotorDataSourceBase, IMotorDataSource
     GearedMotorDetailsResult = this.GetGearedMotorDetailsResult();
   }
 
-  public (
-    string seriesName,
-    string article,
-    string polepairs,
-    string constructivestyle,
-    string frameSize,
-    int feedbackPos)
+  public (string name, string euArticle, string ulArticle, string cccArticle, string euTechnicalData, int order)
     GetMotorDataForCommonOverview()
   {
     // Voltage and converter series come from the cached details and may be null when no details
@@ -160,7 +154,7 @@ public class GearedMotorDataSource : MotorDataSourceBase, IMotorDataSource
     };
   }
 
-  public (double? opInertiaWithoutBrake, double? opInertiaBrake, double? opInertiaWithBrake)
+  public (double? motorModuleInertia, double? totalInertiaWithMotor, double? totalInertiaWithoutMotor)
     GetMotorInertiaForOverview()
   {
     if (Axis.GetMotor() == null)

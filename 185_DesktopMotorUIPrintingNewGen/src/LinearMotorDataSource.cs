@@ -151,12 +151,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
 
         #region IMotorDataSource Interface Implementation
 
-        public (string SeriesName,
-                string RatedPower,
-                string RatedVoltageRMS,
-                string ThermalForce,
-                string RatedForce,
-                int NumberOfMotorsMounted) GetMotorDataForCommonOverview()
+        public (string name, string euArticle, string ulArticle, string cccArticle, string euTechnicalData, int order) GetMotorDataForCommonOverview()
         {
             // When there is no motor or no product data, every text field is empty and the motor
             // count is 0.
@@ -205,7 +200,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
             };
         }
 
-        public (double? MotorRotorInertiaRatedSelected, double? MotorRotorInertiaMax, double? MotorRotorInertiaMin) GetMotorInertiaForOverview()
+        public (double? motorModuleInertia, double? totalInertiaWithMotor, double? totalInertiaWithoutMotor) GetMotorInertiaForOverview()
         {
             // Inertia is not relevant for linear motors since they don't rotate
             return (null, null, null);
@@ -264,9 +259,9 @@ namespace Desktop.Motor.UI.PrintingNewGen
                                 $" / I<sub>{FormatHelper.GetTranslatedText("ID_Rated")}</sub>";
             // The final true argument is passed on the same way for all three values, so they are
             // formatted consistently.
-            var ratedVelo = FormatHelper.FormatValueUnit(primaryOpData.V_at_FRated, 3, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.LinearVelocity, Siemens.Sizer.UnitHandling.Ids.UnitId.m_per_min, true);
-            var ratedForce = FormatHelper.FormatValueUnit(primaryOpData.F_Rated, 3, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Force, Siemens.Sizer.UnitHandling.Ids.UnitId.N, true);
-            var ratedCurrent = FormatHelper.FormatValueUnit(primaryOpData.I_Rated, 3, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, Siemens.Sizer.UnitHandling.Ids.UnitId.A, true);
+            var ratedVelo = FormatHelper.FormatValueUnit(primaryOpData.V_at_FRated, 3, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.LinearVelocity, Siemens.Sizer.UnitHandling.Ids.UnitId.m_per_min, true, null);
+            var ratedForce = FormatHelper.FormatValueUnit(primaryOpData.F_Rated, 3, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Force, Siemens.Sizer.UnitHandling.Ids.UnitId.N, true, null);
+            var ratedCurrent = FormatHelper.FormatValueUnit(primaryOpData.I_Rated, 3, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, Siemens.Sizer.UnitHandling.Ids.UnitId.A, true, null);
             var veloFormVal = $"{ratedVelo} / {ratedForce} / {ratedCurrent}";
             motorData.Add(new MotorOverviewDataRow(velocityHtml, veloFormVal));
 
@@ -429,7 +424,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
             var loadHandlingMode = true;
             var listMotors = true;
             var serviceInputFactory =
-                new LinearMotorServiceInputFactory.LinearMotorDetailsInputFactory(
+                new Desktop.Motor.UI.Backend.LinearMotor.LinearMotorServiceInputFactory.LinearMotorDetailsInputFactory(
                     Axis,
                     load4Dimensioning,
                     loadHandlingMode,

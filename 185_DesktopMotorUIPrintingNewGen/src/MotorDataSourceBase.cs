@@ -46,7 +46,7 @@ public class MotorDataSourceBase
     protected static byte[] GetProductImageForMotor(IReadOnlyAxis axis, IFormatHelper formatHelper, ISS_GetImageId getImageId)
     {
         // The form-fit product of the axis supplies the article image id.
-        var product = axis.GetProduct(ProductType.FormFit);
+        var product = axis.GetProduct(ProductType.Motor);
         var articleImageId = ArticleImageProvider.GetArticleImageIdForFrequencyConverter(product, getImageId);
         byte[] productImage = formatHelper.RenderToByteArray(() => formatHelper.GetImage(articleImageId));
         return productImage;
@@ -136,7 +136,7 @@ public class MotorDataSourceBase
         }
 
         // Continuous point
-        var color = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => formatHelper.RenderToByteArray(() => XamlImageHelper.XamlImageHelper.GetImageObject(motorShaftMountedRedCrossImage)));
+        var color = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => formatHelper.RenderToByteArray(() => Desktop.Common.Infrastructure.Commons.XamlImageHelper.XamlImageHelper.GetImageObject(motorShaftMountedRedCrossImage)));
         // The continuous row reads torque from Y and speed from X of the thermal load point; a
         // missing result or point leaves the value null, and the row is still added.
         motorOperationPointsTable.Rows.Add(new MotorOverviewOperationPointsRow
@@ -148,7 +148,7 @@ public class MotorDataSourceBase
         });
 
         // Peak point
-        color = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => formatHelper.RenderToByteArray(() => XamlImageHelper.XamlImageHelper.GetImageObject(motorShaftMountedBlackPointImage)));
+        color = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => formatHelper.RenderToByteArray(() => Desktop.Common.Infrastructure.Commons.XamlImageHelper.XamlImageHelper.GetImageObject(motorShaftMountedBlackPointImage)));
         // The peak row is always added after the continuous row, so the legend order is fixed: red
         // cross first, then black point.
         motorOperationPointsTable.Rows.Add(new MotorOverviewOperationPointsRow
@@ -162,7 +162,7 @@ public class MotorDataSourceBase
         //  Point is only present in case of braking
         if (dimensioningData.ElectricalBrakingChecksResult?.MotorBrakingLoadPoint != null)
         {
-            color = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => formatHelper.RenderToByteArray(() => XamlImageHelper.XamlImageHelper.GetImageObject(motorShaftMountedElectricalBrakeImage)));
+            color = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => formatHelper.RenderToByteArray(() => Desktop.Common.Infrastructure.Commons.XamlImageHelper.XamlImageHelper.GetImageObject(motorShaftMountedElectricalBrakeImage)));
             motorOperationPointsTable.Rows.Add(new MotorOverviewOperationPointsRow
             {
                 LegendSymbol = color,
@@ -288,11 +288,11 @@ public class MotorDataSourceBase
         // The trailing true flag is passed the same way for speed, torque and current, so all
         // three parts of the combined text are formatted alike.
         var ratedSpeedText = formatHelper.FormatValueUnit(operationalData?.RatedSpeed.Value, operationalData?.RatedSpeed.SigDigits ?? (byte)3,
-            UnitGroupId.Speed, UnitId.rpm_rotations_per_minute, true);
+            UnitGroupId.Speed, UnitId.rpm_rotations_per_minute, true, null);
         var ratedTorquetext = formatHelper.FormatValueUnit(operationalData?.RatedTorque.Value, operationalData?.RatedTorque.SigDigits ?? (byte)3,
-            UnitGroupId.Torque, UnitId.NewtonMeter, true);
+            UnitGroupId.Torque, UnitId.NewtonMeter, true, null);
         var ratedCurrentText = formatHelper.FormatValueUnit(operationalData?.RatedCurrent.Value, operationalData?.RatedCurrent.SigDigits ?? (byte)3,
-            UnitGroupId.Current, UnitId.Ampere, true);
+            UnitGroupId.Current, UnitId.Ampere, true, null);
         var text = $"{ratedSpeedText} / {ratedTorquetext} / {ratedCurrentText}";
         result.Add(new MotorOverviewDataRow(headerText, text));
 
@@ -393,8 +393,8 @@ public class MotorDataSourceBase
             {
                 HeaderText = formatHelper.GetTranslatedText("ID_PrintingNewGen_Overview_MotorGearbox"),
                 Ratio = formatHelper.FormatValueUnit(gearboxInfo.MechanicalData.Ratio, 3, UnitGroupId.Unknown, UnitId.Unknown),
-                Inertia = formatHelper.FormatValueUnit(gearboxInfo.MechanicalData.Inertia.Value, 3, UnitId.Kilogram, UnitId.KilogramMeterSquared, true),
-                Efficiency = formatHelper.FormatValueUnit(gearboxInfo.MechanicalData.Eta.Value, gearboxInfo.MechanicalData.Eta.SigDigits, UnitGroupId.Unknown, UnitId.Unknown, true),
+                Inertia = formatHelper.FormatValueUnit(gearboxInfo.MechanicalData.Inertia.Value, 3, UnitId.Kilogram, UnitId.KilogramMeterSquared, true, null),
+                Efficiency = formatHelper.FormatValueUnit(gearboxInfo.MechanicalData.Eta.Value, gearboxInfo.MechanicalData.Eta.SigDigits, UnitGroupId.Unknown, UnitId.Unknown, true, null),
                 FrictionTorque = string.Empty,// No friction torque for motor, hide the column  
             };
         }
@@ -442,7 +442,7 @@ public class MotorDataSourceBase
         string productOrderNumber = ArticleWithQuantity.AddHyphens(motor.GetOrderNumbersForConfiguration()?.PrimaryOrderNumber);
         // The manufacturer comes from the first motor base type article; if there is none,
         // FirstOrDefault returns null and reading ManufacturerName throws.
-        var motorManufacturerName = motor?.GetArticlesFromMotorContainer().FirstOrDefault(x => x.Type == ArticleType.MotorBaseType).ManufacturerName;
+        var motorManufacturerName = motor?.GetArticlesFromMotorContainer().FirstOrDefault(x => x.Type == ArticleType.Motor).ManufacturerName;
         // An empty manufacturer name counts as a Siemens motor; the name is lowercased with the
         // invariant culture before the substring check.
         bool isSiemensMotor = string.IsNullOrEmpty(motorManufacturerName) || !motorManufacturerName.ToLower(CultureInfo.InvariantCulture).Contains("innomotics");

@@ -7,7 +7,6 @@ using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_GetImageId;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.ApplicationServices.SS_GetMotorDetails;
-using Shared.Motor.ApplicationServices.SS_GetViewSelectionInputData;
 using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.UnitHandling.Interfaces;
@@ -15,7 +14,6 @@ using System.Windows.Threading;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Commons;
 
 namespace Desktop.Motor.UI.PrintingNewGen
 {
@@ -79,7 +77,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
         /// Unlike the other overview methods, this one does not return early for a missing motor or
         /// result. It forwards null voltage and series values to the shared helper instead.
         /// </summary>
-        public (string productVersion, string motorMaturity, string ratedSpeed, string quantity, string flangeType, int framesize) GetMotorDataForCommonOverview()
+        public (string name, string euArticle, string ulArticle, string cccArticle, string euTechnicalData, int order) GetMotorDataForCommonOverview()
         {
             return MotorDataSourceBase.GetMotorDataForCommonOverview(Axis, MotorDetailsResult?.MotorVoltageData?.MotorTerminalVoltage, MotorDetailsResult?.MotorVoltageData?.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId, FormatHelper, DbAdapterForMotors);
         }
@@ -135,7 +133,7 @@ namespace Desktop.Motor.UI.PrintingNewGen
         /// All three values are null when no motor or details result exists. The report treats this
         /// as an unknown inertia.
         /// </summary>
-        public (double? motorRotorInertia, double? brakeInertia, double? loadInertia) GetMotorInertiaForOverview()
+        public (double? motorModuleInertia, double? totalInertiaWithMotor, double? totalInertiaWithoutMotor) GetMotorInertiaForOverview()
         {
             var motor = Axis.GetMotor();
             if (motor == null) return (null, null, null);

@@ -22,6 +22,8 @@ namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
 public interface IDCLink : IReadOnlyDCLink
 {
     new IControlSupplyModuleGroup? GetControlSupplyModuleGroup();
+    void AssignAxesInTransaction(Cyravex.Plugin.IGraph graph, IEnumerable<Shared.DCLink.DomainModel.AxisPropertyContainer> axisPropertyContainerList, IReadOnlyDictionary<string, string> axisPairs);
+    void UnassignAxesInTransaction(Cyravex.Plugin.IGraph graph, IEnumerable<string> axes);
 
     // States and results of the DC-link checks, written by the DC-link brokers.
     void DeleteCalculatedTotalCapacitanceValues();

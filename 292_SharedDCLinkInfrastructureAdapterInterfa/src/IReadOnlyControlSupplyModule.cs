@@ -7,7 +7,7 @@ namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
 /// Read access to a control supply module (CSM) of a DC link: its 24 V consumption, its consumer group and
 /// the terminal adapters connected to it.
 /// </summary>
-public interface IReadOnlyControlSupplyModule
+public interface IReadOnlyControlSupplyModule : Shared.Common.Infrastructure.Commons.NewAdapterGeneration.IReadOnlyIdentifiable
 {
     string Id { get; }
     string Name { get; }

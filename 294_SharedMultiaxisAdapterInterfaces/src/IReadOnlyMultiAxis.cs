@@ -32,6 +32,9 @@ public interface IMultiAxis : IReadOnlyMultiAxis
     /// <summary>Creates a DC link in the group and returns its id.</summary>
     string CreateNewDcLink();
 
+    /// <summary>Creates an axis in the given DC link of the group and returns its id.</summary>
+    string CreateNewAxis(string dcLinkId);
+
     /// <summary>Creates control electronics in the group and returns their id.</summary>
     string CreateNewControlElectronics();
 }

@@ -79,7 +79,7 @@ public static class CommonProjectTreeHelpers
     /// <param name="items">The project tree items.</param>
     /// <param name="first">The first item.</param>
     /// <returns><c>false</c> if the <paramref name="items"/> are null or empty.</returns>
-    public static bool TryGetItem(IEnumerable<IProjectTreeItem>? items, out IProjectTreeItem? first)
+    public static bool TryGetItem(this IEnumerable<IProjectTreeItem>? items, out IProjectTreeItem? first)
     {
         // Only the first item is inspected; a null collection and an empty one both give a null
         // item and a false result.
@@ -118,7 +118,7 @@ public static class CommonProjectTreeHelpers
     /// <param name="treeGroup">The currently selected project tree group.</param>
     /// <param name="group">The paste target group.</param>
     /// <returns><c>true</c> if the groups are the same.</returns>
-    public static bool IsSameGroup(IProjectTreeGroup? treeGroup, IReadOnlyGroup? group)
+    public static bool IsSameGroup(this IProjectTreeGroup? treeGroup, IReadOnlyGroup? group)
     {
         // Two nulls compare equal here, so a tree group without a group and a null target count as
         // the same group.

@@ -61,7 +61,7 @@ public class AddLineModuleCommand : IProjectTreeCommand, ITreeCommand
             {
             }
                 
-            return new IconPresenter { Icon = iconResource, Size = IconSize.Normal };
+            return new IconPresenter { Icon = iconResource, Size = IconSize.Medium };
         }
     }
     public object LargeIcon
@@ -105,12 +105,12 @@ public class AddLineModuleCommand : IProjectTreeCommand, ITreeCommand
 
         if (createdDevice != null)
         {
-            _statisticService.Record(StatisticEventId.AddModuleFrom, new Dictionary<string, string>
+            _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string, string>
             {
                 {"Object Type", "Line module"}
             });
 
-            _navigationService.Navigate(createdDevice, _moduleNameResolver.ResolveFullName(SizerModule.LineModule));
+            _navigationService.Navigate(createdDevice, _moduleNameResolver.ResolveFullName(SizerModule.LineModuleProperties));
         }
     }
 
@@ -129,8 +129,8 @@ public class AddLineModuleCommand : IProjectTreeCommand, ITreeCommand
         var group = graphAccessor.GetExtensibleGroup(groupId);
         // The write version of the graph is passed to the factory so the new device matches the
         // project's format.
-        var versionInfo = SizerVersionControl.TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
-        var device = new LineModuleDeviceFactory(_nameService, versionInfo:versionInfo).CreateDevice(group, "ID_LineModule");
+        var versionInfo = Shared.Common.PlugIn.SizerVersionControl.TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
+        var device = new LineModuleDeviceFactory(_nameService, versionWriter:versionInfo).CreateDevice(group, "ID_LineModule");
         if (device is null)
         {
             throw new NullReferenceException("Error while creating LineModule device");

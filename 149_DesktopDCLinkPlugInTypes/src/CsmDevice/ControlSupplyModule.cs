@@ -7,7 +7,6 @@ using Cyravex.Plugin.UI;
 using Cyravex.Shared.Units;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.PlugIn.Types;

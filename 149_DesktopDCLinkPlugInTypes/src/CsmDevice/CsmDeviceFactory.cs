@@ -5,7 +5,6 @@ using Desktop.DCLink.PlugIn.Types.DcLink24V;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.ProjectNavigation;
-using Shared.Common.Infrastructure.Commons.SerializationHelper;
 using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
 using Shared.DCLink.DomainModel.DcLink24V;
 using Shared.DCLink.DomainServices.Interfaces.Database;

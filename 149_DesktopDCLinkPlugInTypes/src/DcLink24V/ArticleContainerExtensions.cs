@@ -1,6 +1,5 @@
 using Desktop.Common.PlugIn.Types.Extensions;
 using Cyravex.Plugin;
-using Shared.Common.Infrastructure.Commons.ArticleContainers;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

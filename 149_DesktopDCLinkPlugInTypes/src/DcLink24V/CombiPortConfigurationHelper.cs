@@ -1,7 +1,6 @@
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
-using Shared.Common.Infrastructure.Commons.ArticleContainers;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.PlugIn;
 using Shared.Plugin.GraphChanges;

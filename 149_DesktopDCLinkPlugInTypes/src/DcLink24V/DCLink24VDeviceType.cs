@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.DCLink.Infrastructure.Factories;
-using Desktop.DCLink.PlugIn.Types.Dc24VConfigurator;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
 using Shared.Common.ApplicationServices.Commons;

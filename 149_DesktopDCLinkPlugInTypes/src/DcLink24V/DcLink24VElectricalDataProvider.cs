@@ -8,6 +8,9 @@ namespace Desktop.DCLink.PlugIn.Types.DcLink24V;
 
 internal sealed partial class DcLink24VElectricalDataProvider : IElectricalDataProvider
 {
+    private readonly IServiceBase<Get24VConsumerGroupsInput, Get24VConsumerGroupsResult> _consumerGroupsService;
+    private readonly IDcLink24VConsumerGroupDataCollector _inputFactory;
+
     public DcLink24VElectricalDataProvider(IServiceBase<Get24VConsumerGroupsInput, Get24VConsumerGroupsResult> consumerGroupsService, IDcLink24VConsumerGroupDataCollector inputFactory)
     {
         _consumerGroupsService = consumerGroupsService;

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.DCLink.DomainModel.DcLink24V;
+using Shared.DCLink.DomainModel.DcLink24V;
 
 namespace Desktop.DCLink.PlugIn.Types.DcLink24V;
 

@@ -85,6 +85,6 @@ public sealed class UpdateAssignmentPropertiesOnPortfolioChange : IGraphChangeHa
             axisData.AmbientConditions,
             axisData.LineModule,
             null,
-            TypeOfConstruction.None);
+            TypeOfConstruction.Unknown);
     }
 }

@@ -1,19 +1,19 @@
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NotificationHandling;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Desktop.DCLink.Infrastructure.Adapter;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NotificationHandling;
+using Shared.Base.GuidPool;
+using Desktop.DCLink.Infrastructure.Adapter;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
 using System.Collections.Generic;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.PlugIn.GraphChangeSetHelper;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
+using Shared.Common.PlugIn.GraphChangeSetHelper;
+using Shared.Common.Infrastructure.Commons;
 using System.Linq;
-using Siemens.Sizer.Shared.Common.Infrastructure.PropertyNames.Cable;
-using Siemens.Sizer.Desktop.Common.PlugIn.Types.Extensions;
-using Siemens.Sizer.Desktop.DCLink.PlugIn.Types.DcLink24V;
+using Shared.Common.Infrastructure.PropertyNames.Cable;
+using Desktop.Common.PlugIn.Types.Extensions;
+using Desktop.DCLink.PlugIn.Types.DcLink24V;
 using System;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons;
-using Siemens.Sizer.Desktop.Converter.PlugIn.Types.LineModule;
-using Siemens.Sizer.Desktop.DCLink.PlugIn.Types.CsmDevice;
+using Desktop.Common.Infrastructure.Commons;
+using Desktop.Converter.PlugIn.Types.LineModule;
+using Desktop.DCLink.PlugIn.Types.CsmDevice;
 
 namespace Desktop.DCLink.PlugIn.Types.Observer
 {
@@ -87,10 +87,10 @@ namespace Desktop.DCLink.PlugIn.Types.Observer
       // Removed. Receivers can therefore tell which axis changed, and not only that the DC-link
       // changed.
       var newUnitAssignments = changeSet.CreatedLogicalConnections.Where(x => x.ConnectionTypeId == LogicalConnectionGuids.DcLinkAxisConnection)
-        .Select(x => new Tuple<string, HashSet<ObjectExistenceEntry>>(x.Source.Id, new HashSet<ObjectExistenceEntry> { new(x.Target.Id, ObjectChangeType.Added) }));
+        .Select(x => new Tuple<string, HashSet<ObjectExistenceEntry>>(x.Source.Id, new HashSet<ObjectExistenceEntry> { new(x.Target.Id, ObjectChangeType.Created) }));
 
       var removedUnitAssignments = changeSet.RemovedLogicalConnections.Where(x => x.ConnectionTypeId == LogicalConnectionGuids.DcLinkAxisConnection)
-        .Select(x => new Tuple<string, HashSet<ObjectExistenceEntry>>(x.Source.Id, new HashSet<ObjectExistenceEntry> { new(x.Target.Id, ObjectChangeType.Removed) }));
+        .Select(x => new Tuple<string, HashSet<ObjectExistenceEntry>>(x.Source.Id, new HashSet<ObjectExistenceEntry> { new(x.Target.Id, ObjectChangeType.Deleted) }));
 
       // Union de-duplicates by Tuple equality. The inner HashSet compares by reference, so
       // equal-looking entries from different connections stay separate.
@@ -252,7 +252,7 @@ namespace Desktop.DCLink.PlugIn.Types.Observer
                     .Select(articleContainerChange => new Tuple<string, HashSet<ObjectExistenceEntry>>(
 
                       articleContainerChange.GetGroup().Id,
-                      new HashSet<ObjectExistenceEntry> { new(articleContainerChange.Id, ObjectChangeType.Added) }));
+                      new HashSet<ObjectExistenceEntry> { new(articleContainerChange.Id, ObjectChangeType.Created) }));
 
       // For removed containers, the group comes from the removal entry, since the container is
       // detached from the graph by then.
@@ -260,7 +260,7 @@ namespace Desktop.DCLink.PlugIn.Types.Observer
               .Where(articleContainerRemoval => articleContainerRemoval.ArticleContainer.ContainerType == relevantContainerType)
               .Select(articleContainerRemoval => new Tuple<string, HashSet<ObjectExistenceEntry>>(
                       articleContainerRemoval.ExtensibleGroup.Id,
-                      new HashSet<ObjectExistenceEntry> { new(articleContainerRemoval.ArticleContainer.Id, ObjectChangeType.Removed) }));
+                      new HashSet<ObjectExistenceEntry> { new(articleContainerRemoval.ArticleContainer.Id, ObjectChangeType.Deleted) }));
 
       changedBrakingResistors.UnionWith(createdBrakingResistors);
       changedBrakingResistors.UnionWith(removedBrakingResistors);
@@ -533,7 +533,7 @@ namespace Desktop.DCLink.PlugIn.Types.Observer
           changes.CreatedDevices.Where(device => device?.DeviceType.DeviceTypeId == sizerDeviceType)
           .Select(device => new Tuple<string, HashSet<ObjectExistenceEntry>>(
               device?.GetGroup()?.GetParent()?.Id,
-              new HashSet<ObjectExistenceEntry>() { new(device?.Id, ObjectChangeType.Added) }))
+              new HashSet<ObjectExistenceEntry>() { new(device?.Id, ObjectChangeType.Created) }))
           .ToHashSet());
 
       return changedGroupIds;
@@ -548,7 +548,7 @@ namespace Desktop.DCLink.PlugIn.Types.Observer
           changes.RemovedDevices.Where(deviceRemoval => deviceRemoval?.Device?.DeviceType.DeviceTypeId == sizerDeviceType)
           .Select(deviceRemoval => new Tuple<string, HashSet<ObjectExistenceEntry>>(
               deviceRemoval?.Group?.GetParent()?.Id,
-              new HashSet<ObjectExistenceEntry>() { new(deviceRemoval?.Device?.Id ?? string.Empty, ObjectChangeType.Removed) }))
+              new HashSet<ObjectExistenceEntry>() { new(deviceRemoval?.Device?.Id ?? string.Empty, ObjectChangeType.Deleted) }))
           .ToHashSet());
 
       return changedGroupIds;

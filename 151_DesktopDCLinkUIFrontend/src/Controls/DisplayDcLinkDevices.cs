@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Desktop.DCLink.UI.Frontend.Converters;
 using Siemens.Sizer.UnitHandling.Ids;
 using Shared.DCLink.ApplicationServices.Helpers;
-using static Shared.DCLink.ApplicationServices.Helpers.DcLink24VHelper;
 
 namespace Desktop.DCLink.UI.Frontend.Controls;
 

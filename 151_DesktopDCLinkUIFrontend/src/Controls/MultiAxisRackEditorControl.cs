@@ -64,7 +64,7 @@ public class MultiAxisRackEditorControl : Control
             return;
         }
 
-        var zoomControl = this.FindVisualChild<Desktop.Common.UI.Controls.ZoomControl>();
+        var zoomControl = this.FindVisualChildren<Desktop.Common.UI.Controls.ZoomControl>().FirstOrDefault();
         if (zoomControl == null)
         {
             return;

@@ -23,11 +23,10 @@ public class RackRowToMaxHeightConverter : MarkupExtension, IValueConverter
     {
         if (value is BindingList<RackItemViewModel> racks && racks.Any())
         {
-            // If every item in the row is a terminal block or terminal adapter, the row shows
-            // "n/a" instead of a height.
+            // If every item in the row is a clearance (adapters and jumpers are clearance
+            // subtypes), the row shows "n/a" instead of a height.
             if (racks.All(x =>
-                    x.Item.TypeInfo.MainType is Shared.DCLink.DomainModel.Enums.ArrangementItemType.TerminalBlock or
-                        Shared.DCLink.DomainModel.Enums.ArrangementItemType.TerminalAdapters))
+                    x.Item.TypeInfo.MainType is Shared.DCLink.DomainModel.Enums.ArrangementItemType.Clearance))
             {
                 return "n/a";
             }

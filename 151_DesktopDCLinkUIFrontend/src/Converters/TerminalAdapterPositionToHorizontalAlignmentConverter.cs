@@ -28,7 +28,7 @@ public sealed class TerminalAdapterPositionToHorizontalAlignmentConverter : Mark
         {
             TerminalAdapterPosition.Left => HorizontalAlignment.Left,
             TerminalAdapterPosition.Right => HorizontalAlignment.Right,
-            TerminalAdapterPosition.Unknown => throw new InvalidOperationException(
+            TerminalAdapterPosition.UNKNOWN => throw new InvalidOperationException(
                 "Position of the Terminal Adapter is Unknown"),
             _ => throw new InvalidOperationException("Unsupported case"),
         };

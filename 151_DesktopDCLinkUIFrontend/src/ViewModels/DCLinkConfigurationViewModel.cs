@@ -44,7 +44,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels
             IPowerGroupingController powerGroupingController, 
             IAdditionalPowerController additionalPowerController,
             IPowerGroupServiceController powerGroupServiceController) :
-            base(project.GetDCLinkById(dcLinkId), sizerNavigator, SizerModule.Dclink)
+            base(project.GetDCLinkById(dcLinkId), sizerNavigator, SizerModule.DcLinkConfiguration)
         {
             this.DeviceId = dcLinkId;
             // Both child view models share the change observer and project, so their controllers

@@ -85,7 +85,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels
             IDCLinkController controller,
             ISizerNavigator sizerNavigator,
             ISizerGlobalization sizerGlobalization)
-            : base(dcLink, sizerNavigator, SizerModule.DCLink)
+            : base(dcLink, sizerNavigator, SizerModule.DcLinkProperties)
         {
             _controller = controller;
             _checkedItems = new BindingList<SelectableItemWithInfo>();
@@ -154,7 +154,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels
         {
             // A user-defined system has no standard phases or frequency to derive, so the field is
             // left blank.
-            if (supplySystem == StandardSupplySystem.UserDefined)
+            if (supplySystem == StandardSupplySystem.UNKNOWN)
             {
                 SupplySystem = string.Empty;
                 return;
@@ -185,7 +185,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels
         {
             var actualTextId = coolingMethod.GetTextId();
             // Unknown maps to an empty string rather than to a translated text.
-            CoolingMethod = coolingMethod == Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Unknown
+            CoolingMethod = coolingMethod == Shared.Converter.DomainModel.Common.Enums.CoolingMethod.UNKNOWN
                 ? string.Empty
                 : this._sizerGlobalization.GetTranslatedText(actualTextId);
         }
@@ -195,13 +195,13 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels
             switch (_controller.ValidationResult)
             {
                 case ValidationResult.Warning:
-                    DCLinkState = IconType.PriorityMediumCauseAndEffects;
+                    DCLinkState = IconType.Warning;
                     break;
                 case ValidationResult.Error:
-                    DCLinkState = IconType.ValidationError;
+                    DCLinkState = IconType.Error;
                     break;
-                case ValidationResult.Valid:
-                    DCLinkState = IconType.ActionCreateNew;
+                case ValidationResult.Ok:
+                    DCLinkState = IconType.Ok;
                     break;
                 // Any other result keeps the icon that was last set.
                 default:
@@ -229,10 +229,10 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels
                 Content = axes.FirstOrDefault()?.Content,
                 IsChecked = isAssigned,
                 IsSelectable = axes.FirstOrDefault()?.IsSelectable ?? false,
-                ContentGroup = connectedAxesUi.MotorModuleType == MotorModuleType.Integrated
+                ContentGroup = connectedAxesUi.MotorModuleType == MotorModuleType.Double
                     ? axes
                     : null,
-                IsGrouped = connectedAxesUi.MotorModuleType == MotorModuleType.Integrated,
+                IsGrouped = connectedAxesUi.MotorModuleType == MotorModuleType.Double,
                 DriveType = connectedAxesUi.DriveType,
                 MessageIds = axes.FirstOrDefault()?.MessageIds,
                 MotorModuleType = connectedAxesUi.MotorModuleType

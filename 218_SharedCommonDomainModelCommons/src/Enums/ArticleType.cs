@@ -27,6 +27,11 @@ namespace Shared.Common.DomainModel.Commons.Enums
         SingleArticle = PrimaryProduct,
         Normal = PrimaryProduct,
         Option = AdditionalProduct,
-        Generic = PrimaryProduct
+        Generic = PrimaryProduct,
+        // The names 149's DC link devices give their main (drive, contributing) and additional (consumable, accessory) articles.
+        Drive = PrimaryProduct,
+        Contributing = PrimaryProduct,
+        Consumable = AdditionalProduct,
+        AccessoryMaterial = AdditionalProduct
     }
 }

@@ -122,6 +122,22 @@ namespace Shared.Common.Infrastructure.Commons.NumericValue
         {
         }
 
+        /// <summary>
+        /// An editable value (not read-only) with a range; callers in 151 name no read-only flag.
+        /// </summary>
+        public NumericInputValue(SZDouble? domainValue, UnitId userUnitId, UnitGroupId unitGroupId, double? minValue, double? maxValue)
+            : this(domainValue, userUnitId, unitGroupId, minValue, maxValue, false)
+        {
+        }
+
+        /// <summary>
+        /// An editable value (not read-only) without a range; callers in 151 name no read-only flag.
+        /// </summary>
+        public NumericInputValue(SZDouble? domainValue, UnitGroupId unitGroupId)
+            : this(domainValue, unitGroupId, false)
+        {
+        }
+
         public NumericInputValue(SZDouble? domainValue, UnitGroupId unitGroupId, bool isReadOnly, NumberType numberType = NumberType.Double, byte? fixSigDigits = null, int? fixDecimalPlaces = null)
             : this(domainValue, UnitGroupInfo.GetDefaultUnit4Ui(unitGroupId), unitGroupId, null, null, isReadOnly, numberType, fixSigDigits, fixDecimalPlaces)
         {

@@ -21,6 +21,11 @@ namespace Microsoft.Practices.Prism.Mvvm
             return true;
         }
 
+        protected virtual bool SetProperty<T>(ref T storage, T value, Expression<Func<T>> propertyExpression)
+        {
+            return SetProperty(ref storage, value, PropertyName(propertyExpression));
+        }
+
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -97,7 +97,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
             IFeatureToggleState featureToggle,
             ICsmTemporaryIdProvider csmTemporaryIdProvider,
             IArrangementInputCollector inputCollector,
-            IDimSpecProviderFactory dimSpecProviderFactory) : base(project?.GetDCLinkById(dcLinkId), sizerNavigator, SizerModule.DCLinkSSGC)
+            IDimSpecProviderFactory dimSpecProviderFactory) : base(project?.GetDCLinkById(dcLinkId), sizerNavigator, SizerModule.DcLinkArrangement)
         {
             _changeObserver = changeObserver;
             _project = project;
@@ -139,8 +139,8 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
                 // A missing type is shown with the single-axis arrangement, the same as Single and
                 // SingleAxisBypass.
                 case null:
-                case AxisDriveType.Single:
-                case AxisDriveType.SingleAxisBypass:
+                case AxisDriveType.SingleAxis:
+                case AxisDriveType.CoupledSingleAxis:
                     SwitchToSingleAxisViewModel();
                     break;
                 case AxisDriveType.MultiAxis:

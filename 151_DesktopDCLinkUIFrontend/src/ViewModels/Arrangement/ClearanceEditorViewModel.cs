@@ -51,7 +51,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
         /// <param name="insertClearanceCallback">The method to call when clearance is saved.</param>
         /// <param name="globalization">Used for getting translated messages</param>
         public ClearanceEditorViewModel(Action<string, double, ClearanceType> insertClearanceCallback, ISizerGlobalization globalization)
-            : this(insertClearanceCallback, globalization, "Clearance", 0.05,  ClearanceType.Border)
+            : this(insertClearanceCallback, globalization, "Clearance", 0.05,  ClearanceType.Clearance)
         {
         }
 
@@ -131,7 +131,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
 
                 // Cut clearances skip range checking; the Type setter pins their width and keeps
                 // it valid.
-                if (Type != ClearanceType.Cut)
+                if (Type != ClearanceType.Jumper)
                     IsWidthValid = ValidateWidth();
             }
         }
@@ -182,7 +182,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
 
                 // Order matters: IsWidthValid is set first, then Width, whose setter skips
                 // validation for Cut, so the valid flag stays true.
-                if (value == ClearanceType.Cut)
+                if (value == ClearanceType.Jumper)
                 {
                     IsWidthValid = true;
                     Width = ClearanceMinWidthInM;
@@ -221,7 +221,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
         /// </summary>
         private bool ValidateWidth()
         {
-            if (Type == ClearanceType.Border)
+            if (Type == ClearanceType.Clearance)
                 return _width.HasValue
                        && Siemens.Sizer.Significance.Compare.Double.IsGreaterOrEqual(_width.Value, ClearanceMinWidthInM)
                        && Siemens.Sizer.Significance.Compare.Double.IsLowerOrEqual(_width.Value, MaxWidthInM);
@@ -238,7 +238,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
             var textTemplate = _globalization.GetTranslatedText("ID_MotionProfile_FieldLimitsTemplate", currentCulture);
             var maximumValues = _globalization.GetTranslatedText("ID_DcLink_Arrangement_MaxAvailableWidth", currentCulture);
 
-            var minWidth = DataHelper.FormatDoubleValue(Type == ClearanceType.Border
+            var minWidth = DataHelper.FormatDoubleValue(Type == ClearanceType.Clearance
                 ? ClearanceMinWidthInM
                 : AdapterMinWidthInM, UnitId.Meter, _lengthUnit);
             var maxWidth = DataHelper.FormatDoubleValue(MaxWidthInM, UnitId.Meter, _lengthUnit);

@@ -55,15 +55,15 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
             var requiredCapacitanceLimit = string.Empty;
             // Defaults show empty values with an invalid icon whenever the controller has no
             // values, limits or results yet.
-            var requiredCapacitanceResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Invalid);
+            var requiredCapacitanceResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Error);
 
             var dcLinkCapacitance = string.Empty;
             var dcLinkCapacitanceLimit = string.Empty;
-            var dcLinkCapacitanceResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Invalid);
+            var dcLinkCapacitanceResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Error);
 
             var capacitorModules = string.Empty;
             var capacitorModulesLimit = string.Empty;
-            var capacitorModulesResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Invalid);
+            var capacitorModulesResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Error);
 
             // While a calculation is pending, the existing rows are kept and only marked pending;
             // the busy indicator is not changed here.
@@ -85,19 +85,19 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
                 requiredCapacitance = GetValueOrNotAvailable(_suitabilityController.Values?.RequiredCapacitance ?? 0);
                 requiredCapacitanceLimit = GetValueOrNotAvailable(_suitabilityController.Limits?.RequiredCapacitanceLimit ?? 0);
                 requiredCapacitanceResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                    _suitabilityController.ValidationResults?.RequiredCapacitanceResult ?? ValidationResult.Invalid);
+                    _suitabilityController.ValidationResults?.RequiredCapacitanceResult ?? ValidationResult.Error);
 
                 dcLinkCapacitance = GetValueOrNotAvailable(_suitabilityController.Values?.DcLinkCapacitance ?? 0);
                 dcLinkCapacitanceLimit = GetValueOrNotAvailable(_suitabilityController.Limits?.DcLinkCapacitanceLimit ?? 0);
                 dcLinkCapacitanceResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                    _suitabilityController.ValidationResults?.DcLinkCapacitanceResult ?? ValidationResult.Invalid);
+                    _suitabilityController.ValidationResults?.DcLinkCapacitanceResult ?? ValidationResult.Error);
 
                 capacitorModules = GetValueOrNotAvailable(_suitabilityController.Values?.SelectedCapacitorModules ?? 0);
                 // This uses the int? overload, with no zero fallback: a null limit shows "not
                 // available", while zero shows as "0".
                 capacitorModulesLimit = GetValueOrNotAvailable(_suitabilityController.Limits?.SelectedCapacitorModulesLimit);
                 capacitorModulesResult = new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                    _suitabilityController.ValidationResults?.SelectedCapacitorModulesResult ?? ValidationResult.Invalid);
+                    _suitabilityController.ValidationResults?.SelectedCapacitorModulesResult ?? ValidationResult.Error);
             }
             
             BusyIndicatorIsVisible = false;

@@ -39,23 +39,23 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
                 _suitabiltyCollection.Add(new SuitabilityDetailModel(
                     "ID_Total_Width",
                     GetValue(balDimension?.Width),
-                    GetValue(arrangementDimensionValidationResult?.WidthValid == ValidationResult.Invalid ? default : maxWidth),
+                    GetValue(arrangementDimensionValidationResult?.WidthValid == ValidationResult.Error ? default : maxWidth),
                     "ID_Length_mm",
-                    new ImageProvider(Globalization).GetDimensioningIcon4Result(arrangementDimensionValidationResult?.WidthValid ?? ValidationResult.Invalid)));
+                    new ImageProvider(Globalization).GetDimensioningIcon4Result(arrangementDimensionValidationResult?.WidthValid ?? ValidationResult.Error)));
 
                 _suitabiltyCollection.Add(new SuitabilityDetailModel(
                     "ID_Max_Height",
                     GetValue(balDimension?.Height),
-                    GetValue(arrangementDimensionValidationResult?.HeightValid == ValidationResult.Invalid ? default : maxHeight),
+                    GetValue(arrangementDimensionValidationResult?.HeightValid == ValidationResult.Error ? default : maxHeight),
                     "ID_Length_mm",
-                    new ImageProvider(Globalization).GetDimensioningIcon4Result(arrangementDimensionValidationResult?.HeightValid ?? ValidationResult.Invalid)));
+                    new ImageProvider(Globalization).GetDimensioningIcon4Result(arrangementDimensionValidationResult?.HeightValid ?? ValidationResult.Error)));
 
                 _suitabiltyCollection.Add(new SuitabilityDetailModel(
                     "ID_Max_Depth",
                     GetValue(balDimension?.Depth),
-                    GetValue(arrangementDimensionValidationResult?.DepthValid == ValidationResult.Invalid ? default : maxDepth),
+                    GetValue(arrangementDimensionValidationResult?.DepthValid == ValidationResult.Error ? default : maxDepth),
                     "ID_Length_mm",
-                    new ImageProvider(Globalization).GetDimensioningIcon4Result(arrangementDimensionValidationResult?.DepthValid ?? ValidationResult.Invalid)));
+                    new ImageProvider(Globalization).GetDimensioningIcon4Result(arrangementDimensionValidationResult?.DepthValid ?? ValidationResult.Error)));
 
                 OnPropertyChanged(nameof(SuitabiltyCollection));
             }

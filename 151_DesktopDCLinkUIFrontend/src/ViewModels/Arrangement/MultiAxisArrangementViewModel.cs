@@ -427,7 +427,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement
         private void UpdateToolbar()
         {
             var currentToolbarItems = _controller.GetToolbarOperations()
-                .Select(op => _toolbarItemVmFactory.Create(op));
+                .Select(op => _toolbarItemVmFactory.Create(_controller.State, op, _controller.ApplyToolbarOperationResult));
 
             var newItems = new List<ToolbarItemViewModel>();
 

@@ -78,9 +78,9 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.ControlSupplyModule
             // instead of adding a second one.
             CsmViewModelData.Clear();
             CsmViewModelData.Add(new(
-                new NumericOutputValue(actual, UnitGroupIdNames.Current, "ID_NotAvailable", UnitIdNames.Amperes),
-                new NumericOutputValue(consumption, UnitGroupIdNames.Current, "ID_NotAvailable", UnitIdNames.Amperes),
-                new NumericOutputValue(actual - consumption, UnitGroupIdNames.Current, "ID_NotAvailable", UnitIdNames.Amperes)
+                new NumericOutputValue(actual, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, "ID_NotAvailable", Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere),
+                new NumericOutputValue(consumption, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, "ID_NotAvailable", Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere),
+                new NumericOutputValue(actual - consumption, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, "ID_NotAvailable", Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)
                 ));
 
             // Name is set after the values, so a name change is announced only once the new row is

@@ -36,7 +36,7 @@ public class CsmLimitsViewModel : NavigatableViewModelBase
     /// Creates a new instance of the <see cref="CsmLimitsViewModel"/> class.
     /// </summary>
     public CsmLimitsViewModel(IReadOnlyIdentifiable? adapter, ISizerNavigator sizerNavigator, ICsmLimitsController controller, ISizerGlobalization globalization)
-        : base(adapter, sizerNavigator, SizerModule.ControlSupplyModule)
+        : base(adapter, sizerNavigator, SizerModule.ControlSupplyModuleLimits)
     {
         ArgumentNullException.ThrowIfNull(globalization);
         _controller = controller;

@@ -48,7 +48,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.ControlSupplyModule
         {
             // A single null-valued instance is shared by all three properties; it displays as "not
             // available" until real values arrive.
-            Consumption = Reserve = Actual = new NumericOutputValue(null, UnitGroupIdNames.Current, "ID_NotAvailable", UnitIdNames.Amperes);
+            Consumption = Reserve = Actual = new NumericOutputValue((double?)null, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current, "ID_NotAvailable", Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere);
         }
 
         /// <summary>

@@ -268,19 +268,19 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
         private void BuildTooltip4AdditionalContinuousPower()
         {
 
-            var range = _sizerGlobalization.GetTranslatedText("ID_Tooltip_Range_Template", _sizerGlobalization.GetCurrentCulture(), inSubset: true);
+            var range = _sizerGlobalization.GetTranslatedText("ID_Tooltip_Range_Template", _sizerGlobalization.GetCurrentCulture(), true);
             // Invariant culture is used so the range bounds format the same way in every UI
             // language; the last argument fills the unit slot with an empty string.
             AdditionalContinuousPowerToolTip = string.Format(CultureInfo.InvariantCulture, range,
-                _sizerGlobalization.GetTranslatedText("ID_DcLink_Power_AdditionalMeanPower", _sizerGlobalization.GetCurrentCulture(), inSubset: true), -99999.99, 99999.99, string.Empty);
+                _sizerGlobalization.GetTranslatedText("ID_DcLink_Power_AdditionalMeanPower", _sizerGlobalization.GetCurrentCulture(), true), -99999.99, 99999.99, string.Empty);
         }
 
         private void BuildTooltip4AdditionalMaxPower()
         {
 
-            var range = _sizerGlobalization.GetTranslatedText("ID_Tooltip_Range_Template", _sizerGlobalization.GetCurrentCulture(), inSubset: true);
+            var range = _sizerGlobalization.GetTranslatedText("ID_Tooltip_Range_Template", _sizerGlobalization.GetCurrentCulture(), true);
             AdditionalMaxPowerToolTip = string.Format(CultureInfo.InvariantCulture, range,
-                _sizerGlobalization.GetTranslatedText("ID_DcLink_Power_AdditionalMaxPower", _sizerGlobalization.GetCurrentCulture(), inSubset: true), -99999.99, 99999.99, string.Empty);
+                _sizerGlobalization.GetTranslatedText("ID_DcLink_Power_AdditionalMaxPower", _sizerGlobalization.GetCurrentCulture(), true), -99999.99, 99999.99, string.Empty);
         }
 
         /// <summary>

@@ -129,14 +129,14 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
         public NumericOutputValue RegenerativeContinuousPower { get; set; }
         
         /// <summary>
-        /// Hidden when the value is missing or zero within the tolerance of Compare.Double.
+        /// Hidden when the value is missing or zero within the tolerance of Siemens.Sizer.Significance.Compare.Double.
         /// </summary>
         public bool ShowRegenerativeContinuousPower
         {
             get
             {
                 return RegenerativeContinuousPower?.DomainValue != null && 
-                       !Compare.Double.IsEqual(RegenerativeContinuousPower.DomainValue.Value, 0);
+                       !Siemens.Sizer.Significance.Compare.Double.IsEqual(RegenerativeContinuousPower.DomainValue.Value, 0);
             }
         }
 
@@ -151,8 +151,8 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             get
             {
                 return RegenerativeMaxPower?.DomainValue != null &&
-                       !Compare.Double.IsEqual(RegenerativeMaxPower.DomainValue.Value, 0) &&
-                       !Compare.Double.IsEqual(RegenerativeMaxPower.DomainValue.Value, MaxInfeedPowerRampDown?.DomainValue?.Value ?? 0);
+                       !Siemens.Sizer.Significance.Compare.Double.IsEqual(RegenerativeMaxPower.DomainValue.Value, 0) &&
+                       !Siemens.Sizer.Significance.Compare.Double.IsEqual(RegenerativeMaxPower.DomainValue.Value, MaxInfeedPowerRampDown?.DomainValue?.Value ?? 0);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             get
             {
                 return MaxInfeedPowerRampUp?.DomainValue != null &&
-                       !Compare.Double.IsEqual(MaxInfeedPowerRampUp.DomainValue.Value, 0);
+                       !Siemens.Sizer.Significance.Compare.Double.IsEqual(MaxInfeedPowerRampUp.DomainValue.Value, 0);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             get
             {
                 return MaxInfeedPowerRampDown?.DomainValue != null &&
-                       !Compare.Double.IsEqual(MaxInfeedPowerRampDown.DomainValue.Value, 0);
+                       !Siemens.Sizer.Significance.Compare.Double.IsEqual(MaxInfeedPowerRampDown.DomainValue.Value, 0);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             get
             {
                 return EmergencyMaxPower?.DomainValue != null &&
-                       !Compare.Double.IsEqual(EmergencyMaxPower.DomainValue.Value, 0);
+                       !Siemens.Sizer.Significance.Compare.Double.IsEqual(EmergencyMaxPower.DomainValue.Value, 0);
             }
         }
 

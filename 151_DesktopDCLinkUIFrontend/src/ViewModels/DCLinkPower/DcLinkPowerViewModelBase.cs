@@ -157,12 +157,12 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
 
             // Zero is excluded, so an exact 0 still shows as a number rather than as "below
             // threshold".
-            if (normalizedValue != null && Compare.Double.IsLower((double)normalizedValue, Threshold) && Compare.Double.IsGreater((double)normalizedValue, 0))
+            if (normalizedValue != null && Siemens.Sizer.Significance.Compare.Double.IsLower((double)normalizedValue, Threshold) && Siemens.Sizer.Significance.Compare.Double.IsGreater((double)normalizedValue, 0))
             {
                 // The "0.######" format keeps up to six decimals, which is just enough to print
                 // the threshold itself in the given culture's decimal separator.
                 string lowerThatThresholdString = $"< {Threshold.ToString("0.######", cultureInfo)}";
-                return new NumericOutputValue(null, UnitGroupId.None, lowerThatThresholdString);
+                return new NumericOutputValue((double?)null, UnitGroupId.None, lowerThatThresholdString);
             }
 
             // A null input keeps a null value, so the "not available" text is what appears.

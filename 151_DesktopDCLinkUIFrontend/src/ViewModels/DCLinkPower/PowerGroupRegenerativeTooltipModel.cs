@@ -16,8 +16,8 @@ public class PowerGroupRegenerativeTooltipModel : BindableBase
         this._showTooltip = false;
         this._showRegenerativeContinuousPower = false;
         this._showRegenerativeMaxPower = false;
-        this._regenerativeContinuousPower = new NumericOutputValue(null, UnitGroupId.None, "ID_NotAvailable");
-        this._regenerativeMaxPower = new NumericOutputValue(null, UnitGroupId.None, "ID_NotAvailable");
+        this._regenerativeContinuousPower = new NumericOutputValue((double?)null, UnitGroupId.None, "ID_NotAvailable");
+        this._regenerativeMaxPower = new NumericOutputValue((double?)null, UnitGroupId.None, "ID_NotAvailable");
     }
     private bool _showTooltip;
     public bool ShowTooltip
@@ -59,8 +59,8 @@ public class PowerGroupRegenerativeTooltipModel : BindableBase
     /// </summary>
     internal void Show(NumericOutputValue regenerativeContinuousPower, NumericOutputValue regenerativeMaxPower)
     {
-        this.ShowRegenerativeContinuousPower = regenerativeContinuousPower.DomainValue.HasValue && Compare.Double.IsGreater(regenerativeContinuousPower.DomainValue.Value,0);
-        this.ShowRegenerativeMaxPower = regenerativeMaxPower.DomainValue.HasValue && Compare.Double.IsGreater(regenerativeMaxPower.DomainValue.Value,0);
+        this.ShowRegenerativeContinuousPower = regenerativeContinuousPower.DomainValue.HasValue && Siemens.Sizer.Significance.Compare.Double.IsGreater(regenerativeContinuousPower.DomainValue.Value,0);
+        this.ShowRegenerativeMaxPower = regenerativeMaxPower.DomainValue.HasValue && Siemens.Sizer.Significance.Compare.Double.IsGreater(regenerativeMaxPower.DomainValue.Value,0);
         // This reads the backing fields just set above, so both flags must be assigned before this
         // line.
         this.ShowTooltip = this._showRegenerativeContinuousPower || this._showRegenerativeMaxPower;

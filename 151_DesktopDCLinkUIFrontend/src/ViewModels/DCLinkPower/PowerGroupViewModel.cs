@@ -332,7 +332,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                     new PowerCalculationMethodInformation("ID_DCLink_Power_Calculation_TotalPowerRating",
                         PowerCalculationMethod.TotalPowerRating),
                     new PowerCalculationMethodInformation(
-                        "ID_DCLink_Power_Calculation_ParaxialRating", PowerCalculationMethod.ParaxialPowerRating)
+                        "ID_DCLink_Power_Calculation_ParaxialRating", PowerCalculationMethod.ParaxialRating)
                 });
         }
 
@@ -358,7 +358,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             SelectedPowerCalculationIndex = (int) calculationMethod;
             // The selector stays enabled while paraxial rating is active even if it can no longer
             // be calculated, so the user can still switch back to total rating.
-            IsPowerCalculationSelectable = (calculationMethod == PowerCalculationMethod.ParaxialPowerRating)
+            IsPowerCalculationSelectable = (calculationMethod == PowerCalculationMethod.ParaxialRating)
                                            || IsParaxialCalculable;
             IsTotalRatingSelected = calculationMethod == PowerCalculationMethod.TotalPowerRating;
         }
@@ -403,24 +403,24 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
 
             switch (e.State)
             {
-                case SearchServiceState.Busy:
+                case SearchServiceState.Pending:
                     ProgressVisible = false;
                     BusyIndicatorIsVisible = true;
                     break;
-                case SearchServiceState.Progress:
+                case SearchServiceState.ServiceIsRunning:
                     ProgressVisible = true;
                     BusyIndicatorIsVisible = false;
                     // The warning icon appears during progress only when paraxial rating is
                     // selected.
                     IsWarningIconVisible = !IsTotalRatingSelected;
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     ProgressVisible = false;
                     BusyIndicatorIsVisible = false;
                     IsWarningIconVisible = false;
                     ClearWhenFailed(); //there is no interface that contains the view element with the error message 
                     break;
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                     ProgressVisible = false;
                     BusyIndicatorIsVisible = false;
                     IsWarningIconVisible = false;
@@ -449,7 +449,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             // Same enum-to-index mapping as in RefreshPowerCalculationMethod; both places must
             // change together with the order of PowerCalculationMethods.
             SelectedPowerCalculationIndex = (int) calculationMethod;
-            IsPowerCalculationSelectable = (calculationMethod == PowerCalculationMethod.ParaxialPowerRating)
+            IsPowerCalculationSelectable = (calculationMethod == PowerCalculationMethod.ParaxialRating)
                                            || IsParaxialCalculable;
             IsTotalRatingSelected = calculationMethod == PowerCalculationMethod.TotalPowerRating;
 
@@ -477,11 +477,11 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
         private Visibility DetermineGeneralErrorVisibility(IEnumerable<PowerData> powerData)
         {
             bool genericGroupErrorWithoutParaxialCase =
-                Controller.GetAssignmentValidationResult() == ValidationResult.NoInputValueAvailable;
+                Controller.GetAssignmentValidationResult() == ValidationResult.Unknown;
             // The paraxial-case error needs both a missing calculated-power input and every axis
             // being invalid; an empty axis list counts as all invalid.
             bool genericGroupErrorParaxialCase =
-                Controller.GetCalculatedPowerValidationResult() == ValidationResult.NoInputValueAvailable
+                Controller.GetCalculatedPowerValidationResult() == ValidationResult.Unknown
                 && powerData.All(x => !x.IsValid);
 
             if (genericGroupErrorWithoutParaxialCase || genericGroupErrorParaxialCase)
@@ -600,13 +600,13 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             // zero. Negative values change nothing, so a visible tooltip then keeps its old
             // values.
             if (TotalRegenerativeTooltipModel.ShowTooltip
-                      && Compare.Double.IsEqual(groupSum.RegenerativeContinuousPower, 0)
-                     && Compare.Double.IsEqual(groupSum.RegenerativeMaxPower, 0))
+                      && Siemens.Sizer.Significance.Compare.Double.IsEqual(groupSum.RegenerativeContinuousPower, 0)
+                     && Siemens.Sizer.Significance.Compare.Double.IsEqual(groupSum.RegenerativeMaxPower, 0))
             {
                 TotalRegenerativeTooltipModel.Hide();
             }
-            else if (Compare.Double.IsGreater(groupSum.RegenerativeContinuousPower, 0)
-                     || Compare.Double.IsGreater(groupSum.RegenerativeMaxPower, 0))
+            else if (Siemens.Sizer.Significance.Compare.Double.IsGreater(groupSum.RegenerativeContinuousPower, 0)
+                     || Siemens.Sizer.Significance.Compare.Double.IsGreater(groupSum.RegenerativeMaxPower, 0))
             {
                 CultureInfo currentCulture = SizerGlobalization.GetCurrentCulture();
 
@@ -645,7 +645,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                     // A flat set of curves would give a chart range of zero height. A positive
                     // value halves the minimum (5 kW gives 2.5 to 5); a zero or negative value
                     // doubles it (-4 kW gives -8 to -4).
-                    if (Compare.Double.IsEqual(maxCurveValueInKilowatt, minCurveValueInKilowatt))
+                    if (Siemens.Sizer.Significance.Compare.Double.IsEqual(maxCurveValueInKilowatt, minCurveValueInKilowatt))
                     {
                         minCurveValueInKilowatt = Math.Sign(minCurveValueInKilowatt) == 1
                             ? minCurveValueInKilowatt / 2
@@ -658,7 +658,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                 // The regenerative max power hint is shown on every axis once any selected axis
                 // has an emergency max power above zero.
                 showRegenerativeMaxPowerInfo =
-                    powerData.Any(x => allSelection.Contains(x.AxisId) && x.CalculatedPowerValues?.EmergencyMaxPower != null && Compare.Double.IsGreater(x.CalculatedPowerValues.EmergencyMaxPower.Value, 0));
+                    powerData.Any(x => allSelection.Contains(x.AxisId) && x.CalculatedPowerValues?.EmergencyMaxPower != null && Siemens.Sizer.Significance.Compare.Double.IsGreater(x.CalculatedPowerValues.EmergencyMaxPower.Value, 0));
             }
 
             foreach (PowerGroupAxisInfo axisInfo in axes)
@@ -713,10 +713,10 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             // digits, so 12345 W becomes 12.3. Sentinel extremes fall back to 1 and -1.
             result.ChartMaxY =
                 Significance.RoundToSigDigits(
-                    Compare.Double.IsEqual(chartMax, double.MaxValue) ? 1 : chartMax / 1000d, 3).Item1;
+                    Siemens.Sizer.Significance.Compare.Double.IsEqual(chartMax, double.MaxValue) ? 1 : chartMax / 1000d, 3).Item1;
             result.ChartMinY =
                 Significance.RoundToSigDigits(
-                    Compare.Double.IsEqual(chartMin, double.MinValue) ? -1 : chartMin / 1000d, 3).Item1;
+                    Siemens.Sizer.Significance.Compare.Double.IsEqual(chartMin, double.MinValue) ? -1 : chartMin / 1000d, 3).Item1;
 
             result.ContinuousPower = GetValueWithSignificance(axisInfo.PowerData.CalculatedPowerValues?.ContinuousPower,
                 culture);
@@ -753,7 +753,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             }
             else
             {
-                result.CycleTime = new NumericOutputValue(null, UnitGroupId.Time, "ID_NotAvailable");
+                result.CycleTime = new NumericOutputValue((double?)null, UnitGroupId.Time, "ID_NotAvailable");
             }
             
             return result;

@@ -86,7 +86,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                     null,
                     "ID_Power_kW",
                     new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                        _controller.DcLinkPowerSuitabilityValuesValidation?.ContinuousPowerValid ?? ValidationResult.NotValidated),
+                        _controller.DcLinkPowerSuitabilityValuesValidation?.ContinuousPowerValid ?? ValidationResult.__Uninitialized__),
                     false,
                     true));
 
@@ -96,7 +96,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                     null,
                     "ID_Power_kW",
                     new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                        _controller.DcLinkPowerSuitabilityValuesValidation?.MaxPowerValid ?? ValidationResult.NotValidated),
+                        _controller.DcLinkPowerSuitabilityValuesValidation?.MaxPowerValid ?? ValidationResult.__Uninitialized__),
                     false,
                     true));
 
@@ -106,7 +106,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                     null,
                     "ID_Power_kW",
                     new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                        _controller.DcLinkPowerSuitabilityValuesValidation?.RegenerativeContinuousPowerValid ?? ValidationResult.NotValidated),
+                        _controller.DcLinkPowerSuitabilityValuesValidation?.RegenerativeContinuousPowerValid ?? ValidationResult.__Uninitialized__),
                     false,
                     true));
 
@@ -116,7 +116,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
                     null,
                     "ID_Power_kW",
                     new ImageProvider(Globalization).GetDimensioningIcon4Result(
-                        _controller.DcLinkPowerSuitabilityValuesValidation?.RegenerativeMaxPowerValid ?? ValidationResult.NotValidated),
+                        _controller.DcLinkPowerSuitabilityValuesValidation?.RegenerativeMaxPowerValid ?? ValidationResult.__Uninitialized__),
                     false,
                     true));
 
@@ -153,7 +153,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             }
             else
             {
-                returnValue = new NumericOutputValue(valueInNoBaseUnit).ToString(((ISizerGlobalization)Globalization).GetCurrentCulture()).Item1;
+                returnValue = new NumericOutputValue((double?)valueInNoBaseUnit, UnitGroupId.None).ToString(((ISizerGlobalization)Globalization).GetCurrentCulture()).Item1;
             }
 
             return returnValue;

@@ -30,7 +30,7 @@ public static class DcLink24VConsumerExtensions
                 Name = consumer.Name,
                 Consumption = numeric,
                 Children = child,
-                IsExpanded = consumer.TypeInfo.MainType != ArrangementItemType.Text,
+                IsExpanded = consumer.TypeInfo.MainType != ArrangementItemType.Unknown,
             };
         }
 

@@ -64,7 +64,7 @@ public sealed class DcLink24VRackItemViewModelFactory : RackItemViewModelFactory
 
         // Only user-test clearances show the 24 V panel; clearances pass no terminal adapter
         // position.
-        var visibility = item.TypeInfo.SubType is ClearanceType.UserTest ? Visibility.Visible : Visibility.Collapsed;
+        var visibility = item.TypeInfo.SubType is ClearanceType.Adapter ? Visibility.Visible : Visibility.Collapsed;
         var block = base.CreateClearance(item, position);
 
         return block with

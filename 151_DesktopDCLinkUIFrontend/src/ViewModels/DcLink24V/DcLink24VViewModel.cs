@@ -11,7 +11,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DcLink24V
         public DimensionViewModel DimensionViewModel { get; }
      
         
-        public DcLink24VViewModel(IReadOnlyIdentifiable adapter, ISizerNavigator sizerNavigator, SidebarViewModel sidebarViewModel, DimensionViewModel dimensionViewModel) : base(adapter, sizerNavigator, ProgramModuleFactories.SizerModule.DCLink24V)
+        public DcLink24VViewModel(IReadOnlyIdentifiable adapter, ISizerNavigator sizerNavigator, SidebarViewModel sidebarViewModel, DimensionViewModel dimensionViewModel) : base(adapter, sizerNavigator, Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.DcLink24V)
         {
             SidebarViewModel = sidebarViewModel;
             DimensionViewModel = dimensionViewModel;

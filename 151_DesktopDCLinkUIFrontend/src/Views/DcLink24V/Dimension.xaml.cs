@@ -82,7 +82,7 @@ namespace Desktop.DCLink.UI.Frontend.Views.DcLink24V
                 return;
             }
 
-            var zoomControl = this.FindVisualChild<ZoomControl>();
+            var zoomControl = this.FindVisualChildren<ZoomControl>().FirstOrDefault();
             if (zoomControl == null)
             {
                 return;

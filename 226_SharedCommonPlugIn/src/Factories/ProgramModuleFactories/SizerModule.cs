@@ -66,5 +66,9 @@ public enum SizerModule
     FeedDriveConfigure,
     BallScrewConfigure,
     SizerDummiesView,
-    ExcelInterface
+    ExcelInterface,
+
+    // Screens that 151 opens and 190 registers (DC link arrangement and configuration).
+    DcLinkArrangement,
+    DcLinkConfiguration
 }

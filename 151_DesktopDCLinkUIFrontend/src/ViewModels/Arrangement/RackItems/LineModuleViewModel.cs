@@ -30,20 +30,20 @@ public sealed record LineModuleViewModel : RackItemViewModel
             // SubType is cast straight to LineModule, so for this item it must hold a LineModule
             // value or the mapper receives an unrelated enum value.
             var typeTextId = _lineModuleEnumMapper.GetUITextIdFromEnum((LineModule)Item.TypeInfo.SubType);
-            var typeText = _globalization.GetTranslatedText(typeTextId, _globalization.GetCurrentCulture(), replacePatterns: true);
+            var typeText = _globalization.GetTranslatedText(typeTextId, _globalization.GetCurrentCulture(), true);
             yield return new RackItemDetail("ID_Name", Item.Name);
             yield return new RackItemDetail("ID_Type", typeText);
             yield return new RackItemDetail("ID_ControlElectronics", Item.ElectricalData.ControlElectronics);
             // Both unit ids are kilowatt, so no conversion is asked for and the literal kW suffix
             // fits the value as stored.
-            yield return new RackItemDetail("ID_RatedPower", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, UnitHandling.Ids.UnitId.Kilowatt, UnitHandling.Ids.UnitId.Kilowatt)} kW");
-            yield return new RackItemDetail("ID_MaxPower", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxPower, UnitHandling.Ids.UnitId.Kilowatt, UnitHandling.Ids.UnitId.Kilowatt)} kW");
-            yield return new RackItemDetail("ID_DcLink_Rated_Current", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.DCLinkCurrent, UnitHandling.Ids.UnitId.Ampere, UnitHandling.Ids.UnitId.Ampere)} A");
+            yield return new RackItemDetail("ID_RatedPower", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
+            yield return new RackItemDetail("ID_MaxPower", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxPower, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
+            yield return new RackItemDetail("ID_DcLink_Rated_Current", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.DCLinkCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A");
             // Unlike power and current, the two unit ids differ here, so the helper gets a
             // millimeter/meter pair; the literal mm suffix must match the unit it formats to.
-            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
         }
     }
 
@@ -54,8 +54,8 @@ public sealed record LineModuleViewModel : RackItemViewModel
         {
             yield return new RackItemDetail(Item.Name);
             // Rated and maximum power share one header entry, joined as "rated kW / max kW".
-            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, UnitHandling.Ids.UnitId.Kilowatt, UnitHandling.Ids.UnitId.Kilowatt)} kW / {DataHelper.FormatDoubleValue(Item.ElectricalData.MaxPower, UnitHandling.Ids.UnitId.Kilowatt, UnitHandling.Ids.UnitId.Kilowatt)} kW");
-            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW / {DataHelper.FormatDoubleValue(Item.ElectricalData.MaxPower, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
+            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
         }
     }
 

@@ -28,7 +28,7 @@ public sealed record MotorModuleViewModel : RackItemViewModel
             // SubType is cast to MotorModuleType here and again in GetValuePrefix, so it must hold
             // a MotorModuleType value for this item.
             var typeTextId = _motorModuleEnumMapper.GetUITextIdFromEnum((MotorModuleType)Item.TypeInfo.SubType);
-            var typeText = _globalization.GetTranslatedText(typeTextId, _globalization.GetCurrentCulture(), replacePatterns: true);
+            var typeText = _globalization.GetTranslatedText(typeTextId, _globalization.GetCurrentCulture(), true);
             // Computed once per enumeration. For TwoWinding it is "2 x ", so a rated current reads
             // "2 x <value> A"; every other subtype gets no prefix.
             var valuePrefix = GetValuePrefix();
@@ -37,17 +37,17 @@ public sealed record MotorModuleViewModel : RackItemViewModel
             yield return new RackItemDetail("ID_ControlElectronics", Item.ElectricalData.ControlElectronics);
             // The prefix applies to power, rated current and maximum current only; dimensions are
             // per module and stay unprefixed.
-            yield return new RackItemDetail("ID_RatedPower", $"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, UnitHandling.Ids.UnitId.Kilowatt, UnitHandling.Ids.UnitId.Kilowatt)} kW");
-            yield return new RackItemDetail("ID_RatedCurrent", $"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.RatedCurrent, UnitHandling.Ids.UnitId.Ampere, UnitHandling.Ids.UnitId.Ampere)} A");
-            yield return new RackItemDetail("ID_MaxCurrent", $"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxCurrent, UnitHandling.Ids.UnitId.Ampere, UnitHandling.Ids.UnitId.Ampere)} A");
+            yield return new RackItemDetail("ID_RatedPower", $"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
+            yield return new RackItemDetail("ID_RatedCurrent", $"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A");
+            yield return new RackItemDetail("ID_MaxCurrent", $"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A");
             // Unlike the other currents, this one never gets the two-winding prefix, and its value
             // and unit go in as separate arguments after an empty text.
-            yield return new RackItemDetail("ID_DCLinkCurrentCarryingCapacity", string.Empty, DataHelper.FormatDoubleValue(Item.ElectricalData.DCLinkCurrentCarryingCapacity, UnitHandling.Ids.UnitId.Ampere, UnitHandling.Ids.UnitId.Ampere), "A");
+            yield return new RackItemDetail("ID_DCLinkCurrentCarryingCapacity", string.Empty, DataHelper.FormatDoubleValue(Item.ElectricalData.DCLinkCurrentCarryingCapacity, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere), "A");
             // The unit ids differ, so the helper gets a millimeter/meter pair; the literal mm
             // suffix must match the unit it formats to.
-            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
         }
     }
 
@@ -60,8 +60,8 @@ public sealed record MotorModuleViewModel : RackItemViewModel
             yield return new RackItemDetail(Item.Name);
             // The prefix is repeated before both values, giving "2 x <rated> A / 2 x <max> A" for
             // two-winding modules.
-            yield return new RackItemDetail($"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.RatedCurrent, UnitHandling.Ids.UnitId.Ampere, UnitHandling.Ids.UnitId.Ampere)} A / {valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxCurrent, UnitHandling.Ids.UnitId.Ampere, UnitHandling.Ids.UnitId.Ampere)} A");
-            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitHandling.Ids.UnitId.Millimeter, UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail($"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A / {valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A");
+            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
         }
     }
 
@@ -81,7 +81,7 @@ public sealed record MotorModuleViewModel : RackItemViewModel
     /// Returns the prefix for the current and max current value.
     /// </summary>
     /// <returns><c>2 x </c> for two-winding motors; otherwise an empty string.</returns>
-    private string GetValuePrefix() => (MotorModuleType)Item.TypeInfo.SubType == MotorModuleType.TwoWinding ? "2 x " : string.Empty;
+    private string GetValuePrefix() => (MotorModuleType)Item.TypeInfo.SubType == MotorModuleType.Double ? "2 x " : string.Empty;
 
     /// <inheritdoc/>
     public override string ToString()

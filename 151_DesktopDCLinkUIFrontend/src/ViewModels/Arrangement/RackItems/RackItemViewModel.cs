@@ -125,8 +125,8 @@ public record RackItemViewModel
         // The flag is stored as bool.ToString(), so it is "True" or "False", and always "False"
         // when needCombiDistinction is false, whatever the item is.
         IsIndependentAxis = (needCombiDistinction
-                             && Item.TypeInfo.MainType == ArrangementItemType.Power
-                             && Item.CombiSlotType == CombiSlotType.Independent)
+                             && Item.TypeInfo.MainType == ArrangementItemType.MotorModule
+                             && Item.CombiSlotType is CombiSlotType.Expansion1 or CombiSlotType.Expansion2)
                             .ToString();
         return this;
     }

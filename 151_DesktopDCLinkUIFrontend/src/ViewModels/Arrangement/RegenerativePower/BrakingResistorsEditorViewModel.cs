@@ -211,13 +211,13 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.RegenerativePower
                     return _sizerGlobalization.GetTranslatedText("ID_TypeOfConstruction_Booksize", _sizerGlobalization.GetCurrentCulture(), true);
                 case TypeOfConstruction.BooksizeCompact:
                     return _sizerGlobalization.GetTranslatedText("ID_TypeOfConstruction_BooksizeCompact", _sizerGlobalization.GetCurrentCulture(), true);
-                case TypeOfConstruction.Chassis3:
+                case TypeOfConstruction.Chassis:
                     return _sizerGlobalization.GetTranslatedText("ID_TypeOfConstruction_Chassis", _sizerGlobalization.GetCurrentCulture(), true) + " " + _sizerGlobalization.GetTranslatedText(moduleNameId, _sizerGlobalization.GetCurrentCulture(), true);
-                case TypeOfConstruction.Chassis4:
+                case TypeOfConstruction.Chassis_2:
                     return _sizerGlobalization.GetTranslatedText("ID_TypeOfConstruction_Chassis_2", _sizerGlobalization.GetCurrentCulture(), true);
                 case TypeOfConstruction.Combi:
                     return _sizerGlobalization.GetTranslatedText("ID_TypeOfConstruction_Combi", _sizerGlobalization.GetCurrentCulture(), true);
-                case TypeOfConstruction.Masterdrive:
+                case TypeOfConstruction.Masterdrives:
                     return _sizerGlobalization.GetTranslatedText("ID_TypeOfConstruction_Masterdrives", _sizerGlobalization.GetCurrentCulture(), true) + " " + _sizerGlobalization.GetTranslatedText(moduleNameId, _sizerGlobalization.GetCurrentCulture(), true);
                 default:
                     return string.Empty;
@@ -256,8 +256,8 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.RegenerativePower
         {
             var module = _controller.GetPossibleBrakingModules().FirstOrDefault(x => x.Id == moduleId);
             // An id that is not among the possible modules, including the empty "not selected" id,
-            // gives TypeOfConstruction.None.
-            return module?.TypeOfConstruction ?? TypeOfConstruction.None;
+            // gives TypeOfConstruction.Unknown.
+            return module?.TypeOfConstruction ?? TypeOfConstruction.Unknown;
         }
     }
 }

@@ -158,18 +158,18 @@ public class RegenerativePowerDetailsViewModel : SuitabilityViewModelBase
         var meanBrakingPowerUnit = "ID_Power_kW";
         // Every value starts empty with an Invalid icon, so if any of results, values or limits is
         // null the rows still appear, showing blanks and the Invalid status.
-        var meanBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Invalid);
+        var meanBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Error);
 
         var maximumBrakingPower = string.Empty;
         var maximumBrakingPowerLimit = string.Empty;
         var maximumBrakingPowerUnit = "ID_Power_kW";
-        var maximumBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Invalid);
+        var maximumBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Error);
 
         var utilizationValue = string.Empty;
         // Utilization is a percentage, so its limit defaults to 100 when no data is available.
         var utilizationLimitValue = new SZDouble(100).ToString();
         var utilizationUnit = "ID_Percentage_Percent";
-        ImageSource utilizationImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Invalid);
+        ImageSource utilizationImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(ValidationResult.Error);
 
         if (_suitabilityController.ValidationResults is not null
             && _suitabilityController.Values is not null
@@ -189,16 +189,16 @@ public class RegenerativePowerDetailsViewModel : SuitabilityViewModelBase
             maximumBrakingPower = GetValue(maxBrakingPower);
             maximumBrakingPowerLimit = GetValue(_suitabilityController.Limits?.MaximumBrakingPowerLimit ?? 0.0);
 
-            maximumBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(_suitabilityController.ValidationResults?.MaximumBrakingPowerResult ?? ValidationResult.Invalid);
+            maximumBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(_suitabilityController.ValidationResults?.MaximumBrakingPowerResult ?? ValidationResult.Error);
 
             // Passed without a default, so a null mean braking power gives an empty string from
             // GetValue rather than "0".
             meanBrakingPower = GetValue(_suitabilityController.Values?.MeanBrakingPower);
             meanBrakingPowerLimit = GetValue(_suitabilityController.Limits?.MeanBrakingPowerLimit ?? 0.0);
-            meanBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(_suitabilityController.ValidationResults?.MeanBrakingPowerResult ?? ValidationResult.Invalid);
+            meanBrakingPowerImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(_suitabilityController.ValidationResults?.MeanBrakingPowerResult ?? ValidationResult.Error);
 
             (utilizationValue, utilizationLimitValue, utilizationUnit) = _unitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(_suitabilityController.Values?.Utilization ?? 0.0), new SZDouble(100), UnitGroupId.Fraction);
-            utilizationImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(_suitabilityController.ValidationResults?.UtilizationResult ?? ValidationResult.Invalid);
+            utilizationImageSource = new ImageProvider(Globalization).GetDimensioningIcon4Result(_suitabilityController.ValidationResults?.UtilizationResult ?? ValidationResult.Error);
         }
 
         var loadCycleDurationText = Globalization.GetTranslatedText("ID_BrakingResistor_LoadCycleDuration");
@@ -354,7 +354,7 @@ public class RegenerativePowerDetailsViewModel : SuitabilityViewModelBase
         if (value.HasValue)
         {
             // get text for value below threshold
-            if (Compare.Double.IsLower(value.Value, Threshold) && Compare.Double.IsGreater(value.Value, 0.0))
+            if (Siemens.Sizer.Significance.Compare.Double.IsLower(value.Value, Threshold) && Siemens.Sizer.Significance.Compare.Double.IsGreater(value.Value, 0.0))
             {
                 stringValue = string.Format(Globalization.GetCurrentCulture(), "< {0:0.######}", Threshold);
             }

@@ -159,7 +159,7 @@ public class UiBrakingResistorData : BindableBase, IViewModel, IDisposable, ISiz
         // set, and no change is raised for IsSelectedModuleValid.
         _isSelectedModuleValid = true;
 
-        if (validationResult == ValidationResult.NotAvailable)
+        if (validationResult == ValidationResult.Unknown)
         {
             _isSelectedModuleValid = false;
         }

@@ -54,7 +54,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.Toolbar
             var viewModel = new ClearanceEditorViewModel((name, width, type) =>
             {
                 clearance = new Clearance(new Guid(selectedClearance.Id), name, width, type);
-            }, _globalization, selectedClearance.Name, selectedClearance.Dimensions.Width.GetValueOrDefault(0.05), ((ClearanceType?)selectedClearance.TypeInfo.SubType) ?? ClearanceType.CurrentCarryingMinusBySideClamping);
+            }, _globalization, selectedClearance.Name, selectedClearance.Dimensions.Width.GetValueOrDefault(0.05), ((ClearanceType?)selectedClearance.TypeInfo.SubType) ?? ClearanceType.Adapter);
             var popup = new SizerPopupDefinition()
                         {
                             Content = viewModel,
@@ -67,7 +67,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.Toolbar
                             CancelCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(() =>
                             {
                             }),
-                            Size = SizerPopUpSize.Regular,
+                            Size = SizerPopUpSize.Default,
                             TitleTextId = "ID_DCLink_Clearance_Editor_Title"
                         };
 

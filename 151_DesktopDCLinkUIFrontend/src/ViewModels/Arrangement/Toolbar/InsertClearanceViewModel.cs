@@ -57,7 +57,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.Toolbar
                             CancelCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(() =>
                             {
                             }),
-                            Size = SizerPopUpSize.Regular,
+                            Size = SizerPopUpSize.Default,
                             TitleTextId = "ID_DCLink_Clearance_Editor_Title"
                         };
 

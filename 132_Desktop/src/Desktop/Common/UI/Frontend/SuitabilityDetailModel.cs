@@ -95,6 +95,14 @@ namespace Desktop.Common.UI.Frontend
         }
 
         /// <summary>
+        /// A settled row without details (callers in 151's arrangement suitabilities).
+        /// </summary>
+        public SuitabilityDetailModel(string suitabilityName, string suitabilityValue, string limitValue, string unit, ImageSource imageSourcePath)
+            : this(suitabilityName, suitabilityValue, limitValue, unit, imageSourcePath, false, false)
+        {
+        }
+
+        /// <summary>
         /// With no tooltip argument, InfoTooltip is set to an empty string.
         /// </summary>
         public SuitabilityDetailModel(string suitabilityName, string suitabilityValue, string limitValue, string unit, ImageSource imageSourcePath, bool isPending, bool showDetails)
