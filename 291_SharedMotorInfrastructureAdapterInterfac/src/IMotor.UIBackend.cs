@@ -30,7 +30,6 @@ public partial interface IMotor
 {
     void DeleteSelectedDriveSystem();
     bool? GetIsBrakeRequired();
-    SZDouble GetAssumedMotorCableLength();
     SortingCriteria GetBaseTypeListSortingCriteria();
     DriveSystemBrakingResistorDimensioningStatus GetBrakingResistorCheckStatus();
     ResultState GetConfigurationEngineStatus();
