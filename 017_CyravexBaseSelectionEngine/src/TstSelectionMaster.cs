@@ -157,5 +157,10 @@ public abstract class TstSelectionMaster<TConfiguration, TPageReferrer> : IMaste
         public Guid OptionGuid => Option.Guid;
 
         public bool CanBePersisted { get; set; } = true;
+
+        /// <summary>A saved choice holds no subscription or resource: there is nothing to release.</summary>
+        public void Dispose()
+        {
+        }
     }
 }

@@ -675,7 +675,7 @@ public static class CalculationHelper
         return new CalculationResult(list.First(item => (object)item.Value == maxProperty).ValueWithUnit, isComplete ? CalculationStatus.Complete : CalculationStatus.Incomplete);
     }
 
-    public static CalculationResult CalculateDimensionModulesWidth(Device currentDevice, ISolutionGraph solutionGraph, IProductService productService)
+    public static CalculationResult CalculateDimensionModulesWidth(this Device currentDevice, ISolutionGraph solutionGraph, IProductService productService)
     {
         var modules = currentDevice.GetArticlesPluggedInRacks<Module>(solutionGraph).ToList();
         if (!modules.Any())

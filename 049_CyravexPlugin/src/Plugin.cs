@@ -128,7 +128,11 @@ public enum CalculationResultType {
     /// <summary>
     /// The name the desktop plug-ins' rules give to <see cref="Ok"/>.
     /// </summary>
-    Success = Ok
+    Success = Ok,
+    /// <summary>
+    /// An error that the status display shows without drawing attention to it (016 StatusProcessor).
+    /// </summary>
+    UnobtrusiveError = None + 1
 }
 
 [PublicAPI]

@@ -116,7 +116,7 @@ public static class AvailableInGui
 	/// that are supported based on the GUI features to be implemented.
 	/// </summary>
 	/// <param name="loadType">The cpd load type.</param>
-	public static IEnumerable<Poles> GetSupportedPhaseConnections(CpdElectricalLoadType loadType)
+	public static IEnumerable<Poles> GetSupportedPhaseConnections(this CpdElectricalLoadType loadType)
 	{
 		// if load type isn't available in dictionary return empty
 		return m_SupportedPhaseConnections.TryGetValue(loadType, out var supportedPhaseConnections)

@@ -12,6 +12,10 @@ namespace Siemens.Dalrilin.CPD.Common
         Ok = 0x00,
         NotSupported = 0x01,
         MissingCurveData = 0x02,
-        CalculationFailed = 0x04
+        CalculationFailed = 0x04,
+        /// <summary>
+        /// No calculation was run (not needed for the feeder, or not yet done).
+        /// </summary>
+        NotCalculated = 0x08
     }
 }

@@ -35,5 +35,10 @@ namespace Siemens.Dalrilin.CPD.Common
         /// Tells whether the warning for a user-defined rated current has to be shown.
         /// </summary>
         bool ShowUserDefinedRatedCurrentWarnMsg();
+
+        /// <summary>
+        /// Set when the feeder's extra hardware (the short circuit protection) is not configured by the designer.
+        /// </summary>
+        bool AdditionalHardwareCannotBeConfigured { get; set; }
     }
 }

@@ -168,7 +168,7 @@ namespace Siemens.Dalrilin.CPD.Common
                 graph.Remove(controlsGroup);
             }
         }
-        public static IEnumerable<IProjectTreeItem> GetProjectTreeItems(IReadOnlyGroup group, IReadOnlyGraph graph)
+        public static IEnumerable<IProjectTreeItem> GetProjectTreeItems(this IReadOnlyGroup group, IReadOnlyGraph graph)
         {
             var projectTreeItems = new List<IProjectTreeItem>();
             if (group != null)

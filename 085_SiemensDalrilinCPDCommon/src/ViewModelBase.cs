@@ -10,6 +10,14 @@ namespace Siemens.Dalrilin.CPD.Common
     {
         protected bool IsDisposed { get; private set; }
 
+        /// <summary>
+        /// Tells the bindings that every property may have changed (089's and 092's view models refresh their views so).
+        /// </summary>
+        public virtual void Refresh()
+        {
+            OnPropertyChanged(string.Empty);
+        }
+
         public virtual void Dispose()
         {
             Dispose(true);

@@ -11,7 +11,7 @@ public static class LoadGroupHelper
     /// Sum of maximum thermal currents of the eligible feeders, optionally raised by 12.5 percent,
     /// rounded up to two decimals. Example: 10 A and 14 A give 24 A, or 27 A with the margin.
     /// </summary>
-    public static double GetLoadGroupSumCurrent(LoadGroupIecModel loadGroup, bool useSafetyMargin)
+    public static double GetLoadGroupSumCurrent(this LoadGroupIecModel loadGroup, bool useSafetyMargin)
     {
         ArgumentValidator.AssertNotNull(() => loadGroup);
 

@@ -37,7 +37,7 @@ namespace Siemens.Dalrilin.CPD.Product
         /// </summary>
         internal override double? GetI2tFactorStartupCondition()
         {
-            if (m_Feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorStarter)
+            if (m_Feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
             {
                 return GetI2tStartupConditionForMotorStarter();
             }

@@ -20,7 +20,7 @@ namespace Siemens.Dalrilin.CPD.Product
         {
             // Fuse data is only looked up for ST switching technology; otherwise the I²t and trip
             // current getters throw.
-            if (m_Feeder != null && m_Feeder.SwitchingTechnology == FeederSwitchingTechnology.ST)
+            if (m_Feeder != null && m_Feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
             {
                 // Only the first switching device's order number is used.
                 var orderNumber = m_Feeder.SwitchingDevices.FirstOrDefault()?.OrderNumber;

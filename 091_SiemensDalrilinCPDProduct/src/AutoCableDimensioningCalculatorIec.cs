@@ -136,7 +136,7 @@ namespace Siemens.Dalrilin.CPD.Product
         private static CableDimensioningProjectTreeStatus DetermineStatusFromResult(CableDimensioningSavingResult cableDimensioningResult, bool success)
         {
             var cableDimensioningStatus = CableDimensioningProjectTreeStatus.Failed;
-            if (success || (cableDimensioningResult.OutsideCalculationStatus == CalculationStatus.OK && cableDimensioningResult.InsideCalculationStatus == CalculationStatus.OK))
+            if (success || (cableDimensioningResult.OutsideCalculationStatus == CalculationStatus.Ok && cableDimensioningResult.InsideCalculationStatus == CalculationStatus.Ok))
             {
                 cableDimensioningStatus = CableDimensioningProjectTreeStatus.Ok;
             }

@@ -8,6 +8,7 @@ using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.FeatureFlags;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Logger;
+using Siemens.Dalrilin.CableDimensioning.Common.Exceptions;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation;
 
@@ -37,8 +38,8 @@ namespace Siemens.Dalrilin.CPD.Product
 		public bool TryCalculate(IElectricalLoadIec load, IFeederIec feeder, IInfeedIec infeed, out CableDimensioningSavingResult results)
 		{
 			var calculationResult = CableDimensioningResults.Failed;
-			var outsideCalculationStatus = CalculationStatus.None;
-			var insideCalculationStatus = CalculationStatus.None;
+			var outsideCalculationStatus = CalculationStatus.Ok;
+			var insideCalculationStatus = CalculationStatus.Ok;
 			var isSoftStarter = false;
 
 			if (feeder != null && load != null)
@@ -49,24 +50,24 @@ namespace Siemens.Dalrilin.CPD.Product
 				{
 					if (HasMissingDevices(feeder))
 					{
-						outsideCalculationStatus = CalculationStatus.CalculationForFeederImpossible;
-						insideCalculationStatus = CalculationStatus.CalculationForFeederImpossible;
+						outsideCalculationStatus = CalculationStatus.NotSupported;
+						insideCalculationStatus = CalculationStatus.NotSupported;
 					}
 					else
 					{
-						outsideCalculationStatus = CalculationStatus.CalculationNotARequirementForFeeder;
-						insideCalculationStatus = CalculationStatus.CalculationNotARequirementForFeeder;
+						outsideCalculationStatus = CalculationStatus.NotCalculated;
+						insideCalculationStatus = CalculationStatus.NotCalculated;
 					}
 				}
-				else if (m_LoadIecValidator.Validate(load) == LoadStatus.Valid
+				else if (m_LoadIecValidator.Validate(load) == LoadStatus.Ok
 				         && !m_DataProvider.HasFeederMissingDevices(feeder))
 				{
 					calculationResult = DoCalculation(feeder, infeed, m_DataProvider, ref outsideCalculationStatus, ref insideCalculationStatus);
 				}
 				else
 				{
-					insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.CalculationForFeederImpossible);
-					outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.CalculationForFeederImpossible);
+					insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.NotSupported);
+					outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.NotSupported);
 				}
 
 				// The soft starter flag is set even when no calculation ran, because the saving
@@ -76,8 +77,8 @@ namespace Siemens.Dalrilin.CPD.Product
 			}
 			else
 			{
-				insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.CalculationForFeederImpossible);
-				outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.CalculationForFeederImpossible);
+				insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.NotSupported);
+				outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.NotSupported);
 			}
 
 			// Statuses are written after mapping, so they replace whatever the mapped result
@@ -100,8 +101,8 @@ namespace Siemens.Dalrilin.CPD.Product
 			// impossible flag.
 			if (argFactory.IsCurveDataMissing || !argFactory.CurveDataIsValid)
 			{
-				outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.CurveDataMissing);
-				insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.CurveDataMissing);
+				outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.MissingCurveData);
+				insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.MissingCurveData);
 			}
 			else
 			{
@@ -124,8 +125,8 @@ namespace Siemens.Dalrilin.CPD.Product
 
 				if (!calculationResult.Success)
 				{
-					outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.CalculationForFeederImpossible);
-					insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.CalculationForFeederImpossible);
+					outsideCalculationStatus = outsideCalculationStatus.SetFlag(CalculationStatus.NotSupported);
+					insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.NotSupported);
 				}
 				else
 				{
@@ -141,7 +142,7 @@ namespace Siemens.Dalrilin.CPD.Product
 			// The factory is chosen by type name at run time, so renaming either class breaks this
 			// lookup.
 			var argFactoryName = "Siemens.Dalrilin.CPD.Product.ArgFactoryDefault";
-			if (feeder.SwitchingTechnology == Common.FeederSwitchingTechnology.ET200SP)
+			if (feeder.SwitchingTechnology == CPD.Common.FeederSwitchingTechnology.Hybrid)
 			{
 				argFactoryName = "Siemens.Dalrilin.CPD.Product.ArgFactoryET200SP";
 			}
@@ -189,7 +190,7 @@ namespace Siemens.Dalrilin.CPD.Product
 				{
 					// Only a FeederIecModel with no overload class counts as unsupported here;
 					// other feeder types pass.
-					return feeder is FeederIecModel { OverloadClass: CpdOverloadClass.NoOverload };
+					return feeder is FeederIecModel { OverloadClass: CpdOverloadClass.None };
 				}
 			}
 
@@ -204,7 +205,7 @@ namespace Siemens.Dalrilin.CPD.Product
 			}
 			// SimocodePRO loads are unsupported unless the simulation marks them as current
 			// limiting.
-			if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.SimocodePRO
+			if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched
 				&& !feeder.AssociatedLoad.StsSimulationState.ApplicationParameters.IsCurrentLimiting)
 			{
 				return true;
@@ -220,7 +221,7 @@ namespace Siemens.Dalrilin.CPD.Product
 
 		private static bool IsHybridStarterWithoutTrippingClass(IFeederIec feeder)
 		{
-			if (feeder.SwitchingTechnology == FeederSwitchingTechnology.ET200SP && feeder.OverloadClass == CpdOverloadClass.NoOverload)
+			if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid && feeder.OverloadClass == CpdOverloadClass.None)
 			{
 				return true;
 			}

@@ -17,14 +17,14 @@ namespace Siemens.Dalrilin.CPD.Product
 		public static CableDimensioningProjectTreeStatus Ok { get; } = new CableDimensioningProjectTreeStatus(CalculationResultType.Ok);
 
 		public static CableDimensioningProjectTreeStatus Failed { get; } = new CableDimensioningProjectTreeStatus("CalculationFailedStatusTitle", "CalculationFailedStatusMessage",
-			"CalculationFailedStatusSuggestion", CalculationResultType.Nok);
+			"CalculationFailedStatusSuggestion", CalculationResultType.Error);
 
 		/// <summary>
 		/// Used when a saved result no longer matches, asking for a recalculation; name and
 		/// description use the same text id.
 		/// </summary>
 		public static CableDimensioningProjectTreeStatus SavedCalculationResultChanged { get; } =
-			new CableDimensioningProjectTreeStatus("RecalculationNecessary", "RecalculationNecessary", "RecalculateSuggestion", CalculationResultType.Nok);
+			new CableDimensioningProjectTreeStatus("RecalculationNecessary", "RecalculationNecessary", "RecalculateSuggestion", CalculationResultType.Error);
 
 		public override string DescriptionTextId { get; }
 

@@ -103,8 +103,8 @@ public static class CpdFeederDeviceSelectionResultComparer
 
         // If the feeder uses fuse protection but the result does not allow fuses, this check
         // reports no difference and leaves the decision to the other checks.
-        if (feeder.ProtectionType is Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuse or Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Both &&
-            resultFuseOperatingClass == FuseOperatingClass.NotAllowed)
+        if (feeder.ProtectionType is Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fused or Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuseless &&
+            resultFuseOperatingClass == FuseOperatingClass.None)
         {
             return false;
         }
@@ -195,8 +195,8 @@ public static class CpdFeederDeviceSelectionResultComparer
     {
         var hasDifferentSwitches = feeder.StartType switch
         {
-            Cyravex.Plugin.Product.LoadFeeder.StartType.DirectStarter => HasDifferentSwitchesDirectStarter(feeder, selectedResult),
-            Cyravex.Plugin.Product.LoadFeeder.StartType.ReversingStarter => HasDifferentSwitchesReversing(feeder, selectedResult),
+            Cyravex.Plugin.Product.LoadFeeder.StartType.Direct => HasDifferentSwitchesDirectStarter(feeder, selectedResult),
+            Cyravex.Plugin.Product.LoadFeeder.StartType.Reversing => HasDifferentSwitchesReversing(feeder, selectedResult),
             Cyravex.Plugin.Product.LoadFeeder.StartType.StarDelta => HasDifferentSwitchesStarDelta(feeder, selectedResult),
             _ => throw new NotSupportedException()
         };

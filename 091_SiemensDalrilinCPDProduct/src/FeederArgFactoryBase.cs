@@ -8,7 +8,6 @@ using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.Sts;
-using Siemens.Dalrilin.Sts.Product.CommonInterfaces.EngineeringParameters;
 
 namespace Siemens.Dalrilin.CPD.Product
 {
@@ -44,10 +43,10 @@ namespace Siemens.Dalrilin.CPD.Product
 
             // Single-phase loads use one pole for the fault case; every other load is treated as
             // three-pole.
-            PoleCount insideBeforeContactorPoleCount = PoleCount.pc3;
+            PoleCount insideBeforeContactorPoleCount = PoleCount.Three;
             if (load.IsSinglePhaseLoad())
             {
-                insideBeforeContactorPoleCount = PoleCount.pc1;
+                insideBeforeContactorPoleCount = PoleCount.One;
             }
 
             var outsideLength = load.CableOutside.Length.GetInt(Unit.Meter);
@@ -60,7 +59,7 @@ namespace Siemens.Dalrilin.CPD.Product
 
             // Inside loads get only the two cabinet sections; any other location adds the outside
             // section, so the list always has two or three entries.
-            var listArgs = (load.LoadLocation == LoadLocation.Inside)
+            var listArgs = (load.LoadLocation == LoadLocation.InsideCabinet)
                 ? new List<CableSectionSpecificArgsIec> { argsInsideBeforeContactor, argsInsideAfterContactor }
                 : new List<CableSectionSpecificArgsIec> { argsInsideBeforeContactor, argsInsideAfterContactor, GetOutsideArgs(m_Feeder, load, outsideLength) };
 
@@ -74,7 +73,7 @@ namespace Siemens.Dalrilin.CPD.Product
             var poleCountFault = insideBeforeContactorPoleCount;
             var deltaU = CableDataIec.DeltaU;
 
-            var isMotorprotective = m_Feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.MotorProtective;
+            var isMotorprotective = m_Feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuseless;
 
             return new CableDimensioningArgsIec(listArgs, minNominalCrossSectionArea, ekkShort3Pole,
                 freq, iUPosVoltageFault, poleCountFault, deltaU, GetShortCircuitTripCurrent(),

@@ -19,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.Product
 
             if (feeder.OverloadProtectionDevice == null && feeder.FuseDevice != null)
             {
-                timeFactor = BaseDeviceData.GetNamedDoubleFromPmd(PmdProductGroup.Fuses, feeder.FuseDevice.OrderNumber, PmdName.I_squared_t_pre_arc);
+                timeFactor = BaseDeviceData.GetNamedDoubleFromPmd(PmdProductGroup.Pmd3NA, feeder.FuseDevice.OrderNumber, PmdName.MaxI2t);
                 // A pre-arc I²t of zero from the product data is treated as missing, so the fuse
                 // default is used.
                 if (timeFactor.Equals(0.0))

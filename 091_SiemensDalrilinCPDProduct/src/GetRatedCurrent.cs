@@ -26,30 +26,30 @@ namespace Siemens.Dalrilin.CPD.Product
 
             switch (load.LoadType)
             {
-                case CpdElectricalLoadType.Sinamics:
-                case CpdElectricalLoadType.IEC1M:
+                case CpdElectricalLoadType.MotorSinamicsControlled:
+                case CpdElectricalLoadType.UserDefinedLoadVfd:
                     iI2 = GetRatedCurrentForSinamics(load);
                     break;
 
-                case CpdElectricalLoadType.Transformer:
-                case CpdElectricalLoadType.Custom_Option_1:
-                case CpdElectricalLoadType.Custom_Power:
-                case CpdElectricalLoadType.Custom_Current:
-                case CpdElectricalLoadType.Custom_Option_2:
-                case CpdElectricalLoadType.CompensatorGroup:
+                case CpdElectricalLoadType.UserDefinedLoad:
+                case CpdElectricalLoadType.UserDefinedLoadResistive:
+                case CpdElectricalLoadType.UserDefinedLoadMotor:
+                case CpdElectricalLoadType.UserDefinedLoadInductive:
+                case CpdElectricalLoadType.UserDefinedLoadCapacitive:
+                case CpdElectricalLoadType.UserDefinedLoadSoftstart:
                     iI2 = GetRatedCurrentForUserDefinedLoad(feeder, load);
                     break;
 
-                case CpdElectricalLoadType.CH350:
+                case CpdElectricalLoadType.PowerSupply:
                     iI2 = GetRatedCurrentForPowerSupply(feeder);
                     break;
 
-                case CpdElectricalLoadType.MicroDrives:
-                case CpdElectricalLoadType.Motor_Direct:
+                case CpdElectricalLoadType.PowerSocket:
+                case CpdElectricalLoadType.MotorDirectlySwitched:
                     iI2 = GetRatedCurrentForMotorDirect(feeder);
                     break;
 
-                case CpdElectricalLoadType.Motor_Soft:
+                case CpdElectricalLoadType.MotorSoftStarted:
                     iI2 = GetRatedCurrentForMotorSoftStarted(feeder);
                     break;
 
@@ -110,7 +110,7 @@ namespace Siemens.Dalrilin.CPD.Product
             {
                 var load = iecFeeder.AssociatedLoad;
                 //nominal current by user parameter
-                if (load.OperatingMode == MotorOperatingMode.dolNominalCurrentByUser)
+                if (load.OperatingMode == MotorOperatingMode.Continuous)
                 {
                     maxThermalNomCurrent = load.Current.GetDouble(Unit.Ampere);
                 }

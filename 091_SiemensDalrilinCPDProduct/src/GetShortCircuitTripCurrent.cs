@@ -28,7 +28,7 @@ namespace Siemens.Dalrilin.CPD.Product
                 {
                     return GetShortCircuitRipCurrent_3VA(feeder, mlfb);
                 }
-                if (feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuses)
+                if (feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fused)
                 {
                     return GetShortCircuitTripCurrent_Fuses(curve);
                 }
@@ -60,7 +60,7 @@ namespace Siemens.Dalrilin.CPD.Product
             int overloadPower = load.Power.AsInt();
             double overloadCurrent = load.Current.AsDouble();
             //2308
-            double tripCurrent = CircuitBreakerProvider.GetTripCurrentFor3VA(mlfb, overloadCurrent, pickup, overloadPower, efficiency, ambientTemp: 40);
+            double tripCurrent = CircuitBreakerProvider.GetTripCurrentFor3VA(mlfb, overloadCurrent, pickup, overloadPower, efficiency, temperature: 40);
             // The tolerance is a percentage added on top, e.g. a 20 % tolerance gives a factor of
             // 1.2.
             double tolerance = 1.0 + (IecConstants.SHORT_CIRCUIT_TRIP_CURRENT_TOLERANCE / 100.0);

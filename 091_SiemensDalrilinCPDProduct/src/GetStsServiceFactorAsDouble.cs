@@ -14,25 +14,25 @@ namespace Siemens.Dalrilin.CPD.Product
             double serviceFactor;
             switch (usedServiceFactor)
             {
-                case ServiceFactor.ServiceFactor_1_0:
+                case ServiceFactor.SERVICEFACTOR_1000:
                     serviceFactor = 1;
                     break;
-                case ServiceFactor.ServiceFactor_1_05:
+                case ServiceFactor.SERVICEFACTOR_1050:
                     serviceFactor = 1.05;
                     break;
-                case ServiceFactor.ServiceFactor_1_1:
+                case ServiceFactor.SERVICEFACTOR_1100:
                     serviceFactor = 1.1;
                     break;
-                case ServiceFactor.ServiceFactor_1_125:
+                case ServiceFactor.SERVICEFACTOR_1125:
                     serviceFactor = 1.125;
                     break;
-                case ServiceFactor.ServiceFactor_1_115:
+                case ServiceFactor.SERVICEFACTOR_1150:
                     serviceFactor = 1.115;
                     break;
-                case ServiceFactor.ServiceFactor_1_2:
+                case ServiceFactor.SERVICEFACTOR_1200:
                     serviceFactor = 1.2;
                     break;
-                case ServiceFactor.ServiceFactor_1_25:
+                case ServiceFactor.SERVICEFACTOR_1250:
                     serviceFactor = 1.25;
                     break;
                 default:

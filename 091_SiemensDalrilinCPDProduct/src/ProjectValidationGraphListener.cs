@@ -51,7 +51,7 @@ public class ProjectValidationGraphListener : IChangeTrackingListener
     public void OnChange(GraphChangeSet changes)
     {
         // Validation runs only for state changes; all other change reasons are ignored.
-        if (changes == null || changes.ChangeReason != GraphChangeReason.StateChanged)
+        if (changes == null || changes.ChangeReason != GraphChangeReason.Change)
         {
             return;
         }

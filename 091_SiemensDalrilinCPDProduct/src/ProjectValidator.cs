@@ -125,7 +125,7 @@ namespace Siemens.Dalrilin.CPD.Product
             // User-defined loads with a user-defined short-circuit protection device have nothing
             // to recalculate, so they are skipped completely: no change check, no migration-flag
             // reset and no failed status.
-            if (load.IsUserDefinedLoad && (feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.UserDefined))
+            if (load.IsUserDefinedLoad && (feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.None))
             {
                 return;
             }
@@ -242,10 +242,10 @@ namespace Siemens.Dalrilin.CPD.Product
         private static bool IsCalculationResultInvalid(CableDimensioningSavingResult result)
         {
             bool hasFailed = false;
-            if (result.InsideCalculationStatus.HasFlag(Common.CalculationStatus.Failed)
-                || result.InsideCalculationStatus.HasFlag(Common.CalculationStatus.Skipped)
-                || result.OutsideCalculationStatus.HasFlag(Common.CalculationStatus.Failed)
-                || result.OutsideCalculationStatus.HasFlag(Common.CalculationStatus.Skipped))
+            if (result.InsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.CalculationFailed)
+                || result.InsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.NotCalculated)
+                || result.OutsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.CalculationFailed)
+                || result.OutsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.NotCalculated))
             {
                 hasFailed = true;
             }
@@ -255,10 +255,10 @@ namespace Siemens.Dalrilin.CPD.Product
         private static bool IsCalculationResultInvalid(CableDimensioningSavingResultUl result)
         {
             bool hasFailed = false;
-            if (result.InsideCalculationStatus.HasFlag(Common.CalculationStatus.Failed)
-                || result.InsideCalculationStatus.HasFlag(Common.CalculationStatus.Skipped)
-                || result.OutsideCalculationStatus.HasFlag(Common.CalculationStatus.Failed)
-                || result.OutsideCalculationStatus.HasFlag(Common.CalculationStatus.Skipped))
+            if (result.InsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.CalculationFailed)
+                || result.InsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.NotCalculated)
+                || result.OutsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.CalculationFailed)
+                || result.OutsideCalculationStatus.HasFlag(CPD.Common.CalculationStatus.NotCalculated))
             {
                 hasFailed = true;
             }

@@ -28,10 +28,6 @@ using Newtonsoft.Json;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
 using Double = Siemens.Sizer.Significance.Compare.Double;
-using Shared.Axis.ApplicationServices.PR_ResetEverythingFromChanged;
-using Shared.Axis.ApplicationServices.SS_SetFreqConvSelectionAndOptions;
-using Shared.Axis.ApplicationServices.VAS_GetMotorConfigContextParameters;
-using Shared.Axis.ApplicationServices.VAS_GetMotorConfigContextParameters4StartConfig;
 using Shared.Axis.ApplicationServices.VS_ValidateControlModes;
 using Shared.Axis.ApplicationServices.VS_ValidateMotorConverterConfigCombination;
 using Shared.Axis.DomainModel;
@@ -40,7 +36,6 @@ using Shared.Axis.Infrastructure.Axis.Persistence;
 using Shared.Axis.Infrastructure.Interfaces.Axis.Persistence;
 using Shared.Axis.Infrastructure.Interfaces.Factories;
 using Shared.Axis.Infrastructure.Interfaces.Navigators;
-using Shared.Axis.Infrastructure.Interfaces.Persistence;
 using Shared.Axis.Infrastructure.Interfaces.Portfolio.Persistence;
 using Shared.Axis.Infrastructure.Portfolio.Persistence;
 using Shared.Cable.Infrastructure.Adapter.Interfaces;
@@ -59,20 +54,17 @@ using Shared.Common.Infrastructure.Commons.ObjectManager;
 using Shared.Common.Infrastructure.Commons.Persistence;
 using Shared.Common.Infrastructure.Commons.ProjectNavigation;
 using Shared.Common.Infrastructure.Commons.ProductAdapter;
-using Shared.Common.Infrastructure.Commons.SerializationHelper;
 using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Common.Infrastructure.Adapter.Interfaces.RampUp;
 using Shared.Common.PlugIn;
 using Shared.Common.PlugIn.Accessors;
 using Shared.Common.PlugIn.Accessors.Abstractions;
-using Shared.Common.PlugIn.ArticlesServices;
 using Shared.Common.PlugIn.Article;
 using Shared.Common.PlugIn.ObjectManager;
 using Shared.Common.PlugIn.Persistence;
 using Shared.Common.PlugIn.SizerVersionControl;
 using Shared.Common.PlugIn.TSTServices;
-using Shared.Converter.ApplicationServices.SS_UpdateControlUnitArticles;
 using Shared.Converter.DomainModel;
 using Shared.Converter.DomainModel.Common.Validation;
 using Shared.Converter.DomainModel.FrequencyConverter;
@@ -85,7 +77,6 @@ using Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule;
 using Shared.Load.ApplicationServices.Common.SS_CalculateTraversingDistance;
 using Shared.Load.DomainModel.LoadCharacteristic.DomainObjects;
 using Shared.Load.Infrastructure.Adapter.Interfaces;
-using Shared.Motor.ApplicationServices.SS_AddMotorToAxis;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.Enums.AlienMotor;
@@ -286,9 +277,9 @@ public class Axis: IAxis, IRampUpLoadInfo
 		return GetControlModesValidationResult()?.SupportedControlModes ?? Enum.GetValues<ControlMode>();
 	}
 
-	public (string[] FullPath, string ParentId) GetFullPathAndParentId()
+	public (string[] fullPath, string parentId) GetFullPathAndParentId()
 	{
-		var group = _axis;
+		IReadOnlyGroup group = _axis;
 		var stack = new Stack<string>();
 		var list = new List<string>();
 		var parentId = string.Empty;
@@ -340,9 +331,9 @@ public class Axis: IAxis, IRampUpLoadInfo
 
 	public void SetMotorFreqConvCombinationValidationState(ValidationState validationState)
 	{
-		// None means not computed yet, so it may only come from a missing key, never from an
+		// Uninitialized means not computed yet, so it may only come from a missing key, never from an
 		// explicit write.
-		if (validationState == ValidationState.None)
+		if (validationState == ValidationState.Uninitialized)
 		{
 			throw new ArgumentException("Setting an uninitialized validation state is not allowed", nameof(validationState));
 		}
@@ -720,8 +711,8 @@ public class Axis: IAxis, IRampUpLoadInfo
 			return (ValidationState)intValue;
 		}
 
-		// A missing key reads as None, which is how a deleted or never-computed state shows up.
-		return ValidationState.None;
+		// A missing key reads as Uninitialized, which is how a deleted or never-computed state shows up.
+		return ValidationState.Uninitialized;
 	}
 
 	public ValidationResult GetMotorFreqConvCombinationValidationResult()
@@ -731,8 +722,8 @@ public class Axis: IAxis, IRampUpLoadInfo
 			return (ValidationResult)intValue;
 		}
 
-		// A missing key reads as NotCalculated.
-		return ValidationResult.NotCalculated;
+		// A missing key reads as not calculated (uninitialized).
+		return ValidationResult.__Uninitialized__;
 	}
 
 	public AxisType? GetAxisType()
@@ -760,7 +751,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 	{
 		// The linear motor solution is checked first, because the gearbox flags below cover rotary
 		// motors only.
-		if (_portfolioSettings.GetMotorPortfolioSelectionSettings().MotorSolution == MotorSolution.LinearMotor_3f)
+		if (_portfolioSettings.GetMotorPortfolioSelectionSettings().MotorSolution == MotorSolution.Linear)
 		{
 			return GetLinearMotorConfigContextParametersInternal();
 		}
@@ -911,7 +902,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 	{
 		// Linear start configuration is rejected on every other motor solution instead of quietly
 		// returning an empty context.
-		if (_portfolioSettings.GetMotorSolution() != MotorSolution.LinearMotor_3f)
+		if (_portfolioSettings.GetMotorSolution() != MotorSolution.Linear)
 		{
 			throw new InvalidOperationException("Call only allowed for linear motors.");
 		}
@@ -931,7 +922,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 
 	public Dictionary<string, object> GetLinearMotorConfigContextParameters()
 	{
-		if (_portfolioSettings.GetMotorSolution() != MotorSolution.LinearMotor_3f)
+		if (_portfolioSettings.GetMotorSolution() != MotorSolution.Linear)
 		{
 			throw new InvalidOperationException("Call only allowed for linear motors.");
 		}
@@ -1024,7 +1015,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 			}
 		}
 		var motorTechnology = GetMotorTechnology();
-		var reluctanceMotorSupport = motorTechnology == MotorTechnology.SynchronousReluctance;
+		var reluctanceMotorSupport = motorTechnology == MotorTechnology.Reluctance;
 		var cert = _configContextMapper.GeneralInputsConfigContexts.Certificates(_portfolioSettings.GetProductCertificates());
 		var regenerativeMode = _configContextMapper.FreqConvConfigContexts.RegenerativeMode(regenerativeFunction);
 		var installation =
@@ -1101,7 +1092,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 	public bool IsAxis4DriveSystem()
 	{
 		// A Drive axis never counts as a drive system, whatever the graph reports.
-		if (_portfolioSettings.GetAxisDriveType() == AxisDriveType.Drive)
+		if (_portfolioSettings.GetAxisDriveType() == AxisDriveType.MultiAxis)
 		{
 			return false;
 		}
@@ -1111,7 +1102,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 
 	public bool IsAxis4LinearMotor()
 	{
-		return _portfolioSettings.GetMotorSolution() == MotorSolution.LinearMotor_3f;
+		return _portfolioSettings.GetMotorSolution() == MotorSolution.Linear;
 	}
 
 	public bool IsAxis4LowVoltageSupplySystem()
@@ -1126,14 +1117,14 @@ public class Axis: IAxis, IRampUpLoadInfo
 
 	public bool IsAxis4ElvIntegrated()
 	{
-		return IsAxis4ExtraLowVoltageSupplySystem() && _portfolioSettings.GetAxisDriveType() == AxisDriveType.Integrated;
+		return IsAxis4ExtraLowVoltageSupplySystem() && _portfolioSettings.GetAxisDriveType() == AxisDriveType.ExtraLowVoltageIntegratedAxis;
 	}
 
 	public bool IsAxisWithLinearTechnology()
 	{
 		return IsAxisWithAlienMotor()
 			? GetAlienMotor()?.GetIsLinearTechnology() ?? false
-			: _portfolioSettings.GetMotorSolution() == MotorSolution.LinearMotor_3f;
+			: _portfolioSettings.GetMotorSolution() == MotorSolution.Linear;
 	}
 
 	public IMotor? GetMotor()
@@ -1147,7 +1138,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 			return null;
 		}
 
-		return new Motor(motorDevice,
+		return new Desktop.Motor.PlugIn.Types.Motor(motorDevice,
 			ReadOnlyPropertyPersistence,
 			TstServices,
 			InstanceProvider);
@@ -1362,7 +1353,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 			var axis = graphAccessor.GetWriter(_axis);
 			var versionInfo = TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
 			IPropertyPersistence propertyPersistence = new TstPropertyPersistence(graphAccessor);
-			IDeviceFactory factory = new FrequencyConverterDeviceFactory(TstServices.NameService, versionInfo, propertyPersistence);
+			PluginDeviceFactory factory = new FrequencyConverterDeviceFactory(TstServices.NameService, versionInfo, propertyPersistence);
 			factory.CreateDevice(axis, "ID_FrequencyConverter");
 		}).Execute();
 		return GetFrequencyConverter();
@@ -1375,7 +1366,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 			var axis = graphAccessor.GetWriter(_axis);
 			var versionInfo = TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
 			IPropertyPersistence propertyPersistence = new TstPropertyPersistence(graphAccessor);
-			IDeviceFactory factory = new MotorModuleDeviceFactory(TstServices.NameService, versionInfo, propertyPersistence);
+			PluginDeviceFactory factory = new MotorModuleDeviceFactory(TstServices.NameService, versionInfo, propertyPersistence);
 			factory.CreateDevice(axis, "ID_MotorModule");
 		}).Execute();
 		return GetMotorModule();
@@ -1454,7 +1445,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 	public int GetSelectedFreqConvSeriesId()
 	{
 		// when motor module is internal, return the assigned series id
-		var isMotorModule = _portfolioSettings.GetAxisDriveType() == AxisDriveType.Drive;
+		var isMotorModule = _portfolioSettings.GetAxisDriveType() == AxisDriveType.MultiAxis;
 		// An internal combi motor module has no device of its own, so its series comes from the
 		// combi slot; -1 means none.
 		if (isMotorModule && IsMotorModuleInternal())
@@ -1481,22 +1472,22 @@ public class Axis: IAxis, IRampUpLoadInfo
 	{
 		var combiAssignement = GetCombiSlotType();
 		// A missing slot and the None slot type both mean the axis is not assigned to a combi.
-		return combiAssignement != null && combiAssignement != CombiSlotType.None;
+		return combiAssignement != null && combiAssignement != CombiSlotType.UNKNOWN;
 	}
 
 	public bool IsMotorSelected()
 	{
 		return IsAxisWithAlienMotor()
-			? GetAlienMotor()?.GetValidateMotorValidationState() == ValidationState.Calculated &&
-			  GetAlienMotor()?.GetAlienMotorDimensioningStatus().Ok_MotorDataComplete == ValidationResult.Applicable
+			? GetAlienMotor()?.GetValidateMotorValidationState() == ValidationState.Done &&
+			  GetAlienMotor()?.GetAlienMotorDimensioningStatus().Ok_MotorDataComplete == ValidationResult.Ok
 			: GetMotor()?.GetSelectedBaseTypeDataId() != null;
 	}
 
 	public ValidationState GetValidateMotorValidationState()
 	{
 		return IsAxisWithAlienMotor()
-			? GetAlienMotor()?.GetValidateMotorValidationState() ?? ValidationState.None
-			: GetMotor()?.GetValidateMotorValidationState() ?? ValidationState.None;
+			? GetAlienMotor()?.GetValidateMotorValidationState() ?? ValidationState.Uninitialized
+			: GetMotor()?.GetValidateMotorValidationState() ?? ValidationState.Uninitialized;
 	}
 
 	public string GetMotorId()
@@ -1517,20 +1508,15 @@ public class Axis: IAxis, IRampUpLoadInfo
 		if (IsAxisWithAlienMotor())
 		{
 			var alienTechnology = GetAlienMotor()?.GetTechnology();
-			if (alienTechnology == Technology.IM)
+			if (alienTechnology == Technology.RotaryAsynchronous)
 			{
-				return MotorTechnology.InductionMotor;
+				return MotorTechnology.Asynchronous;
 			}
 
-			if (alienTechnology == Technology.SynRM)
-			{
-				return MotorTechnology.SynchronousReluctance;
-			}
-
-			return MotorTechnology.PermanentMagnetSynchronousMotor;
+			return MotorTechnology.Synchron;
 		}
 
-		return GetMotor()?.GetMotorBasicData()?.MotorTechnology ?? MotorTechnology.PermanentMagnetSynchronousMotor;
+		return GetMotor()?.GetMotorBasicData()?.MotorTechnology ?? MotorTechnology.Synchron;
 	}
 
 	public string? GetAssignedLineModuleId()
@@ -1643,11 +1629,11 @@ public class Axis: IAxis, IRampUpLoadInfo
 		foreach (var articleWithProperties in articles)
 		{
 			// The last primary article wins; secondary articles are added with quantity 0.
-			if (articleWithProperties.Type == ArticleType.PrimaryArticle)
+			if (articleWithProperties.Type == ArticleType.PrimaryProduct)
 			{
 				primaryOrderNumber = articleWithProperties.OrderNumber;
 			}
-			else if (articleWithProperties.Type == ArticleType.SecondaryArticle)
+			else if (articleWithProperties.Type == ArticleType.AdditionalProduct)
 			{
 				orderNumberWithQuantity.Add(new OrderNumberWithQuantity(null, null, articleWithProperties.OrderNumber, 0));
 			}
@@ -2241,7 +2227,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 	public ProductType GetConverterProductType()
 	{
 		var axisDriveType = GetPortfolioSettings().GetAxisDriveType();
-		return axisDriveType == AxisDriveType.Drive
+		return axisDriveType == AxisDriveType.MultiAxis
 			? ProductType.MoMo
 			: ProductType.FreqConv;
 	}

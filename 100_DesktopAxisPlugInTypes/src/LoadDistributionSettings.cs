@@ -174,9 +174,9 @@ public class LoadDistributionSettings : ILoadDistributionSettings, IReadOnlyLoad
         };
     }
     
-    public LoadDistribution GetLoadDistribution()
+    public Shared.Load.DomainModel.LoadDistribution GetLoadDistribution()
     {
-        return new LoadDistribution
+        return new Shared.Load.DomainModel.LoadDistribution
         {
              GantrySettings =  GetGantrySettings(),
              MainSubSettings = GetMainSubSettings()

@@ -45,7 +45,7 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
     {
         // A CU320 without a configuration or an NX module has no configured primary order number,
         // so old articles are cleared before anything is written.
-        if (controlUnitData.ControlUnitType == ControlUnitType.CU320 && !controlUnitData.HasConfig || controlUnitData.ControlUnitType.IsNxModule())
+        if (controlUnitData.ControlUnitType == ControlUnitType.CU3x0 && !controlUnitData.HasConfig || controlUnitData.ControlUnitType.IsNxModule())
         {
             // Forcierte Konfiguration NX10/NX15 als Modul, es gibt darüber hinaus keine sog. "PrimaryOrderNumber"
             RemoveArticleInOrderList(device);
@@ -61,16 +61,16 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
             var axisPropertyContainers = relatedControlUnit?.GetAxisPropertyContainers();
 
             var parameters = _controlUnitConfigFactory.GetConfigContextParameters(
-                selectedControlUnit: controlUnitData.ControlUnitId,
+                controlUnitId: controlUnitData.ControlUnitId,
                 cpuOrderNumber: cpuOrderNumber,
-                cpuCncSoftware: cpuCncSoftware,
+                cncSoftware: cpuCncSoftware,
                 lineModulePropertyContainer: activeLineModPropContainer,
-                axisPropertyContainers: axisPropertyContainers);
+                axisPropertyContainer: axisPropertyContainers);
             
             var configuration = _configurator.StartConfiguration(
-                controlUnitOrderNumbers: firstOrderNumber,
-                contextParameters: parameters,
-                culture: _sizerGlobalization.GetCurrentCulture(),
+                orderNumbers: firstOrderNumber,
+                configContext: parameters,
+                cultureInfo: _sizerGlobalization.GetCurrentCulture(),
                 cancellationToken: CancellationToken.None);
             // No configuration or no primary order number means nothing is written, and any
             // existing articles stay as they were.
@@ -81,7 +81,7 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
             }
 
             var articles = ArticleSerializationHelper.CreateArticleConfig(configuration, "ControlUnit",
-                controlUnitData.ControlUnitType != ControlUnitType.CU320);
+                controlUnitData.ControlUnitType != ControlUnitType.CU3x0);
             ArticleConfigBase articleConfig = new ArticleConfig("ControlUnit");
             articleConfig.Restore(device);
             articleConfig.CreateChanges(articles);
@@ -91,7 +91,7 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
         // NX modules are stored as a single primary article holding their own order number.
         if (controlUnitData.ControlUnitType.IsNxModule())
         {
-            var nxArticleWithQuantity = new ArticleWithQuantity(controlUnitData.OrderNumber, ArticleType.PrimaryArticle);
+            var nxArticleWithQuantity = new ArticleWithQuantity(controlUnitData.OrderNumber, ArticleType.PrimaryProduct);
             ArticleSerializationHelper.StoreArticlesInArticleContainer(device, "ControlUnit", [nxArticleWithQuantity]);
         }
     }
@@ -119,11 +119,11 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
             var axisPropertyContainers = relatedControlUnit?.GetAxisPropertyContainers();
 
             var parameters = _controlUnitConfigFactory.GetConfigContextParameters(
-                selectedControlUnit: controlUnitData.ControlUnitId,
+                controlUnitId: controlUnitData.ControlUnitId,
                 cpuOrderNumber: cpuOrderNumber,
-                cpuCncSoftware: cpuCncSoftware,
+                cncSoftware: cpuCncSoftware,
                 lineModulePropertyContainer: activeLineModPropContainer,
-                axisPropertyContainers: axisPropertyContainers);
+                axisPropertyContainer: axisPropertyContainers);
 
             var firstOrderNumbers = CreateOrderNumbersFromUpdateArticleResult(updatedDeviceArticles);
             if (firstOrderNumbers is null)
@@ -132,9 +132,9 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
             }
 
             var configuration = _configurator.GetConfiguration(
-                controlUnitOrderNumbers: firstOrderNumbers,
-                contextParameters: parameters,
-                culture: _sizerGlobalization.GetCurrentCulture(),
+                orderNumbers: firstOrderNumbers,
+                configContext: parameters,
+                cultureInfo: _sizerGlobalization.GetCurrentCulture(),
                 cancellationToken: CancellationToken.None);
             if (configuration == null ||
                 configuration.OrderNumbers?.PrimaryOrderNumber == null)
@@ -143,7 +143,7 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
             }
 
             var articles = ArticleSerializationHelper.CreateArticleConfig(configuration, "ControlUnit",
-                controlUnitData.ControlUnitType != ControlUnitType.CU320);
+                controlUnitData.ControlUnitType != ControlUnitType.CU3x0);
             ArticleConfigBase articleConfig = new ArticleConfig("ControlUnit");
             articleConfig.Restore(device);
             articleConfig.CreateChanges(articles);
@@ -152,7 +152,7 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
 
         if (controlUnitData.ControlUnitType.IsNxModule())
         {
-            var nxArticleWithQuantity = new ArticleWithQuantity(controlUnitData.OrderNumber, ArticleType.PrimaryArticle);
+            var nxArticleWithQuantity = new ArticleWithQuantity(controlUnitData.OrderNumber, ArticleType.PrimaryProduct);
             ArticleSerializationHelper.StoreArticlesInArticleContainer(device, "ControlUnit", [nxArticleWithQuantity]);
         }
     }
@@ -168,12 +168,10 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
         {
             switch (resultWithQuantity.Type)
             {
-                case ArticleType.PrimaryArticle:
+                case ArticleType.PrimaryProduct:
                     break;
-                case ArticleType.SubArticle:
+                case ArticleType.AdditionalProduct:
                     subOrderNumbers.Add(new OrderNumberWithQuantity(null, resultWithQuantity.ManufacturerName, resultWithQuantity.OrderNumber, resultWithQuantity.Quantity));
-                    break;
-                case ArticleType.StatisticArticle:
                     break;
                 default:
                     break;
@@ -228,7 +226,7 @@ public class ControlUnitAssignmentHelper : IControlUnitAssignmentHelper
     {
         var addOrder = 0;
         // Exactly one CU320 counts as present; two or more do not increase the order here.
-        var hasCU3x0 = GetControlUnitCountFromType(group, ControlUnitType.CU320) == 1;
+        var hasCU3x0 = GetControlUnitCountFromType(group, ControlUnitType.CU3x0) == 1;
         var nx10ModuleCount = GetControlUnitCountFromType(group, ControlUnitType.NX10);
         var nx15ModuleCount = GetControlUnitCountFromType(group, ControlUnitType.NX15);
         var nxModulesCount = nx10ModuleCount + nx15ModuleCount;

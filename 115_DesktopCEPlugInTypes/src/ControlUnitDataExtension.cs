@@ -6,13 +6,13 @@ namespace Desktop.CE.PlugIn.Types;
 public static class ControlUnitDataExtension
 {
     /// <summary>
-    /// Maps only CU320, NX10 and NX15 through unchanged; every other value becomes None.
+    /// Maps only CU3x0, NX10 and NX15 through unchanged; every other value becomes Integrated.
     /// </summary>
     public static ControlUnitType GetControlUnitTypeEnum(this ControlUnitData controlUnitData)
     {
-        if (controlUnitData.ControlUnitType == ControlUnitType.CU320)
+        if (controlUnitData.ControlUnitType == ControlUnitType.CU3x0)
         {
-            return ControlUnitType.CU320;
+            return ControlUnitType.CU3x0;
         }
         
         if (controlUnitData.ControlUnitType == ControlUnitType.NX10)
@@ -25,6 +25,6 @@ public static class ControlUnitDataExtension
             return ControlUnitType.NX15;
         }
 
-        return ControlUnitType.None;
+        return ControlUnitType.Integrated;
     }
 }

@@ -30,7 +30,7 @@ public static class PortfolioSelectionConsequences
         return ArePortfolioData4DriveSystem(axisDriveType, installation, fcMounting);
     }
 
-    public static bool IsAxis4ElvIntegrated(IReadOnlyExtensibleGroup extensibleGroup)
+    public static bool IsAxis4ElvIntegrated(this IReadOnlyExtensibleGroup extensibleGroup)
     {
         if (extensibleGroup == null)
         {

@@ -4,9 +4,9 @@ using Common.Infrastructure.Commons.Printing;
 using Common.Infrastructure.Commons.Printing.DcLinkProxyClasses;
 using Common.Infrastructure.Commons.Printing.Helpers;
 using Common.Infrastructure.PrintingModule.Interfaces;
-using ConfigurationEngineInterface;
+using Siemens.Sizer.ConfigurationEngineInterface;
 using Cyravex.Plugin;
-using Logging.Interfaces;
+using Siemens.Sizer.Logging.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
@@ -14,6 +14,7 @@ using Shared.DCLink.DomainModel;
 using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 using System;
 using System.Collections.Generic;
@@ -109,7 +110,7 @@ public class DcLinkDataSource : BaseDataSource, IDcLinkDataSource
         var dcLink = this._dcLink;
         // A null DC link or a null method both map to 0. The cast to byte keeps only the low 8
         // bits of the enum's integer value.
-        return (byte)((int?)dcLink?.GetPowerCalculationMethodByGroupId() ?? 0);
+        return (byte)((int?)dcLink?.GetPowerCalculationMethodByGroupId(0) ?? 0);
     }
 
     /// <summary>
@@ -201,17 +202,17 @@ public class DcLinkDataSource : BaseDataSource, IDcLinkDataSource
 
         // A limit is shown only when it exists and that dimension's check was configured.
         // Otherwise Available stays null and prints as an empty cell.
-        if (arrangementMaxDepth.HasValue && dimensionValidationResult.DepthValid != ValidationResult.NotConfigured)
+        if (arrangementMaxDepth.HasValue && dimensionValidationResult.DepthValid != ValidationResult.Unknown)
         {
             arrangementTableData.AvailableDepth = arrangementMaxDepth.Value;
         }
 
-        if (arrangementMaxHeight.HasValue && dimensionValidationResult.HeightValid != ValidationResult.NotConfigured)
+        if (arrangementMaxHeight.HasValue && dimensionValidationResult.HeightValid != ValidationResult.Unknown)
         {
             arrangementTableData.AvailableHeight = arrangementMaxHeight.Value;
         }
 
-        if (arrangementMaxWidth.HasValue && dimensionValidationResult.WidthValid != ValidationResult.NotConfigured)
+        if (arrangementMaxWidth.HasValue && dimensionValidationResult.WidthValid != ValidationResult.Unknown)
         {
             arrangementTableData.AvailableWidth = arrangementMaxWidth.Value;
         }
@@ -220,17 +221,17 @@ public class DcLinkDataSource : BaseDataSource, IDcLinkDataSource
         // becomes 450 mm. A missing box or dimension leaves Required null.
         if (finalBoundingBox?.Depth.HasValue ?? false)
         {
-            arrangementTableData.RequiredDepth = this._unitConverter.Convert(finalBoundingBox.Depth.Value, SiBaseUnitId.Meter, UnitId.Millimeter);
+            arrangementTableData.RequiredDepth = this._unitConverter.Convert(finalBoundingBox.Depth.Value, UnitId.Meter, UnitId.Millimeter);
         }
 
         if (finalBoundingBox?.Height.HasValue ?? false)
         {
-            arrangementTableData.RequiredHeight = this._unitConverter.Convert(finalBoundingBox.Height.Value, SiBaseUnitId.Meter, UnitId.Millimeter);
+            arrangementTableData.RequiredHeight = this._unitConverter.Convert(finalBoundingBox.Height.Value, UnitId.Meter, UnitId.Millimeter);
         }
 
         if (finalBoundingBox?.Width.HasValue ?? false)
         {
-            arrangementTableData.RequiredWidth = this._unitConverter.Convert(finalBoundingBox.Width.Value, SiBaseUnitId.Meter, UnitId.Millimeter);
+            arrangementTableData.RequiredWidth = this._unitConverter.Convert(finalBoundingBox.Width.Value, UnitId.Meter, UnitId.Millimeter);
         }
 
         arrangementTableData.ClusterTitle = this.FormatHelper.GetTranslatedText("ID_DcLink_DcLinkArrangementTitle");
@@ -343,7 +344,7 @@ public class DcLinkDataSource : BaseDataSource, IDcLinkDataSource
 
         // Passing null for fixedUnit adds the translated kW text. Any non-null fixedUnit,
         // including an empty string, is used exactly as given.
-        return this.FormatHelper.FormatValueUnit(new Common.Infrastructure.Commons.NumericValue.NumericOutputValue(value)) + " " + (fixedUnit ?? this.GetUnitText());
+        return this.FormatHelper.FormatValueUnit(new Common.Infrastructure.Commons.NumericValue.NumericOutputValue(value, 2)) + " " + (fixedUnit ?? this.GetUnitText());
     }
 
     private string GetValueString(double? value, string? fixedUnit = null)

@@ -2,7 +2,7 @@ namespace Desktop.DCLink.UI.PrintingNewGen;
 using Common.Infrastructure.Commons;
 using Common.Infrastructure.Commons.Printing.Helpers;
 using Common.Infrastructure.PrintingModule.Interfaces.Factories;
-using Logging.Interfaces;
+using Siemens.Sizer.Logging.Interfaces;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;

@@ -11,8 +11,6 @@ using Desktop.Common.PlugIn.Types.Extensions;
 using Desktop.Converter.PlugIn.Types.LineModule;
 using Desktop.DCLink.PlugIn.Types;
 using Siemens.Sizer.Significance;
-using Siemens.Sizer.ConfigurationEngineInterface.DomainModel;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Types;
 
 namespace Desktop.DCLink.UI.PrintingNewGen;
 

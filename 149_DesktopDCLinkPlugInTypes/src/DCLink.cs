@@ -402,7 +402,7 @@ public partial class DCLink(
         // The new group's id is the current count, which keeps ids contiguous from 0 as long as
         // groups are only appended here and renumbered on removal.
         newGrouping.Add(new PowerGroupInfoStorage(newGrouping.Count, PowerFactorsStorage.DefaultFactors,
-            PowerCalculationMethod.Manual));
+            PowerCalculationMethod.TotalPowerRating));
 
         SizerCommand.CreateAndExecute("ID_Command_DcLink_AddNewTotalPowerGroup", graph =>
         {
@@ -472,9 +472,9 @@ public partial class DCLink(
 
     public PowerCalculationMethod GetPowerCalculationMethodByGroupId(int groupId)
     {
-        // Unknown group ids fall back to Manual instead of throwing.
+        // Unknown group ids fall back to the total power rating instead of throwing.
         return GetPowerGrouping().FirstOrDefault(x => x.GroupId == groupId)?.CalculationMethod ??
-               PowerCalculationMethod.Manual;
+               PowerCalculationMethod.TotalPowerRating;
     }
 
     public void SetValidationResult(ValidationResult validationResult, List<ConnectedAxes> axes)
@@ -534,8 +534,8 @@ public partial class DCLink(
 
     public ValidationState GetCommonValidationState()
     {
-        // The states are combined by severity: Failure wins over Warning, Warning over Potential,
-        // and Success results only when none of those is present. Arrangement, capacitance and
+        // The states are combined by severity: Failed wins over Pending, Pending over Uninitialized,
+        // and Done results only when none of those is present. Arrangement, capacitance and
         // braking resistor states are not part of this combination.
         List<ValidationState> states = new List<ValidationState>()
             { GetValidationState(), GetValidationStateForPowerData(), GetValidationStateForDcLinkPowerSuitability() };
@@ -545,14 +545,14 @@ public partial class DCLink(
             return ValidationState.Failed;
         }
 
-        if (states.Any(s => s == ValidationState.Warning))
+        if (states.Any(s => s == ValidationState.Pending))
         {
-            return ValidationState.Warning;
+            return ValidationState.Pending;
         }
 
-        if (states.Any(s => s == ValidationState.Potential))
+        if (states.Any(s => s == ValidationState.Uninitialized))
         {
-            return ValidationState.Potential;
+            return ValidationState.Uninitialized;
         }
 
         return ValidationState.Done;
@@ -1125,9 +1125,9 @@ public partial class DCLink(
             csmGroup.Remove(csmDevice);
 
             WriteOrderData(orderData, writable, graphAccessor, true);
-            // The splitter modifier adjusts the splitter clearance article count together with the
-            // removal.
-            this.AddClearanceAdapter(splitterProductCountModifier, writable, ClearanceType.Splitter);
+            // The splitter modifier adjusts the count of DC link adapters (one per splitter) together
+            // with the removal.
+            AddClearanceAdapter(splitterProductCountModifier, writable, ClearanceType.Adapter);
         });
     }
 
@@ -1520,8 +1520,8 @@ public partial class DCLink(
             if (orderData.Any())
             {
                 WriteOrderData(orderData, writable, graphAccessor, false);
-                // The splitter article count is adjusted only when order data is written.
-                this.AddClearanceAdapter(splitterProductCountModifier, writable, ClearanceType.Splitter);
+                // The DC link adapter count (one per splitter) is adjusted only when order data is written.
+                AddClearanceAdapter(splitterProductCountModifier, writable, ClearanceType.Adapter);
             }
             else
             {
@@ -1828,10 +1828,10 @@ public partial class DCLink(
             // Empty slots, splitters and consumer groups that already have terminal adapter
             // connections are skipped. Every other item has all connections on its container
             // removed.
-            foreach (var group in consumerGroups.SelectMany(x => x.Items).Where(x => x.TypeInfo.MainType != ArrangementItemType.EmptySlot && x.TypeInfo.SubType is not ClearanceType.Splitter &&
-            !(x is ConsumerGroup && consumerConnections.Values.Any(y => y.Source.Id == x.Id && y.GetLogicalConnections(LogicalConnectionGuids.DcLink24VTerminalAdapters).Any() == true))))
+            foreach (var group in consumerGroups.SelectMany(x => x.Items).Where(x => x.TypeInfo.MainType != ArrangementItemType.Splitter && x.TypeInfo.SubType is not ClearanceType.Placeholder &&
+            !(x is ConsumerGroup && consumerConnections.Values.Any(y => y.Source.Id == x.Id && y.Source?.GetLogicalConnections(LogicalConnectionGuids.DcLink24VTerminalAdapters).Any() == true))))
             {
-                var containerId = group.GetId();
+                var containerId = group.ConsumerGroupId;
                 if(!containers.TryGetValue(containerId, out var container))
                 {
                     // Items without a matching container are ignored.

@@ -103,10 +103,10 @@ public static class DCLinkGraphHelper
         {
             return;
         }
-        // Stores a single group with id 0, default power factors and internal calculation.
+        // Stores a single group with id 0, default power factors and the total power rating.
         var dcLinkGroup = new List<PowerGroupInfoStorage>()
         {
-            new (0, PowerFactorsStorage.DefaultFactors, PowerCalculationMethod.Internal)
+            new (0, PowerFactorsStorage.DefaultFactors, PowerCalculationMethod.TotalPowerRating)
         };
         dcLink.StoreListJson("DcLinkPowerGroups", dcLinkGroup);
     }

@@ -107,7 +107,7 @@ namespace Desktop.DQ.UI.Printing
         #region Private Methods
 
         /// <summary>
-        /// Precedence is Error, then Warning, then Valid. An invalid connection is reported as an
+        /// Precedence is Error, then Warning, then Ok. An invalid connection is reported as an
         /// error even when its cable length is also missing.
         /// </summary>
         private static Shared.Common.DomainModel.Commons.Enums.ValidationResult GetStatus(ConnectionViewModel obj)
@@ -120,7 +120,7 @@ namespace Desktop.DQ.UI.Printing
             {
                 return Shared.Common.DomainModel.Commons.Enums.ValidationResult.Warning;
             }
-            return Shared.Common.DomainModel.Commons.Enums.ValidationResult.Valid;
+            return Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok;
         }
 
         /// <summary>

@@ -46,12 +46,12 @@ namespace Desktop.Motor.Infrastructure.Rules
             var resultState = 0;
             var propertyName = RelevantStoragePropertyNames.FirstOrDefault();
             // The stored int is cast straight to ValidationState; a missing entry yields
-            // NotAvailable rather than the default of zero.
+            // Uninitialized rather than the default of zero.
             if (storage.TryGetValue(businessObjectId, propertyName, out resultState))
             {
                 return (ValidationState)resultState;
             }
-            return ValidationState.NotAvailable;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, 
@@ -60,20 +60,20 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             var tstCalcResultType = Cyravex.Plugin.CalculationResultType.Unknown;
             var messageId = string.Empty;
-            // Only PositiveWithWarning produces a populated result; every other state returns
+            // Only Done produces a populated result; every other state returns
             // Unknown with an empty message id.
-            if (validationState == ValidationState.PositiveWithWarning)
+            if (validationState == ValidationState.Done)
             {
                 ResultState state;
                 // When no configuration engine status is stored, the result falls back to
-                // Successful rather than Unknown.
+                // Ok rather than Unknown.
                 if (storage.TryGetValue(businessObjectId, "ConfigurationEngineStatus", out state))
                 {
                     tstCalcResultType = CommonFunctionsForConfigurationEngine.MapConfigurationResultState2CalculationResultType(state);
                 } 
                 else
                 {
-                    tstCalcResultType = CalculationResultType.Successful;
+                    tstCalcResultType = CalculationResultType.Ok;
                 }
                 // The return value is ignored; if no message is stored, messageId may be left
                 // empty or default, depending on what TryGetValue writes on failure.

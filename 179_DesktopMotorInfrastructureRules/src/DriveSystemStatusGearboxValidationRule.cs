@@ -28,17 +28,17 @@ namespace Desktop.Motor.Infrastructure.Rules
         protected override ValidationState GetValidationState(IPersistentStorage storage, 
                                                               string businessObjectId)
         {
-            // A null storage yields NotAvailable instead of throwing, and
+            // A null storage yields Uninitialized instead of throwing, and
             // CreateTstCalculationResult checks for null separately.
             if (storage == null)
             {
-                return ValidationState.NotAvailable;
+                return ValidationState.Uninitialized;
             }
             if (storage.TryGetValue(businessObjectId, "ValDriveSystem_VS", out int resultState))
             {
                 return (ValidationState)resultState;
             }
-            return ValidationState.NotAvailable;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, 
@@ -47,18 +47,18 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             var messageId = "";
             var message = "ID_ValidationMotor";
-            var tstCalcResultType = CalculationResultType.Successful;
+            var tstCalcResultType = CalculationResultType.Ok;
 
-            // With no storage, the result is Successful with an empty message id, whatever the
+            // With no storage, the result is Ok with an empty message id, whatever the
             // validation state is.
             if (storage == null) return new TstCalculationResult(message, messageId, tstCalcResultType);
 
-            // Any state other than PositiveWithWarning is reported as a gearbox-against-load error
+            // Any state other than Done is reported as a gearbox-against-load error
             // without reading the gearbox status.
-            if (validationState != ValidationState.PositiveWithWarning)
+            if (validationState != ValidationState.Done)
             {
                 messageId = "ID_MsgErrorValidationGearBoxAgainstLoad";
-                tstCalcResultType = CalculationResultType.PositiveWithError;
+                tstCalcResultType = CalculationResultType.CalculationError;
             }
             else
             {
@@ -85,18 +85,18 @@ namespace Desktop.Motor.Infrastructure.Rules
                 }
                 else
                 {
-                    // Successful and any unlisted result type leave messageId empty, so no message
+                    // Ok and any unlisted result type leave messageId empty, so no message
                     // is shown.
                     switch (tstCalcResultType)
                     {
-                        case CalculationResultType.PositiveWithUnknown:
+                        case CalculationResultType.Error:
                             messageId = "ID_MsgGearBoxNotSuitableToLoad";
                             break;
-                        case CalculationResultType.PositiveWithWarning:
+                        case CalculationResultType.Warning:
                             messageId = "ID_MsgGearBoxProbablyOverloaded";
                             break;
-                        case CalculationResultType.PositiveWithError:
-                        case CalculationResultType.FailedWithError:
+                        case CalculationResultType.CalculationError:
+                        case CalculationResultType.Inconclusive:
                         case CalculationResultType.Unknown:
                             messageId = "ID_MsgDriveSystemNotCalculatable";
                             break;

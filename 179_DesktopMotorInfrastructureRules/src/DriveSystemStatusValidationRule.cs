@@ -34,7 +34,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             {
                 return (ValidationState)resultState;
             }
-            return ValidationState.NotAvailable;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, 
@@ -43,65 +43,65 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             var messageId = string.Empty;
             var message = string.Empty;
-            var tstCalcResultType = CalculationResultType.Successful;
+            var tstCalcResultType = CalculationResultType.Ok;
 
             // The checks form a priority chain. Only the first failing check sets the result, so
             // changing their order changes which message the user sees.
-            if (validationState != ValidationState.PositiveWithWarning)
+            if (validationState != ValidationState.Done)
             {
                 message = "ID_MsgErrorValidationDriveSystem";
-                tstCalcResultType = CalculationResultType.PositiveWithError;
+                tstCalcResultType = CalculationResultType.CalculationError;
             }
             else if (!IsProductAvailableInDatabase(storage, businessObjectId))
             {
                 messageId = "ID_ValidationDriveSystem";
                 message = "ID_Product_Not_Available";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             //Suitable for the environment (Ignition protection)
             else if (!IsSuitableForOperatingConditions(storage, businessObjectId))
             {
                 messageId = "ID_ValidationDriveSystemAgainstOperatingConditions";
                 message = "ID_MsgErrorDriveSystemOperatingConditions";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             else if (!IsSuitableForPortfolioSelection(storage, businessObjectId, out var okEx, out var okSafety))
             {
                 messageId = "ID_ValidationDriveSystemVsPortfolioSettings";
                 message = "ID_MsgErrorDriveSystemPortfolioSelection";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             else if (!IsSuitableForEnvironment(storage, businessObjectId, okEx))
             {
                 messageId = "ID_ValidationDriveSystemVsPortfolioSettings";
                 message = "ID_MsgErrorDriveSystemEnvironment";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             else if (okSafety == ValidationResult.Error)
             {
                 messageId = "Sizer_ID_ValidationDriveSystemVsPortfolioSettingsSafety";
                 message = "Sizer_ID_MsgErrorDriveSystemSafety";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             //Not selected in Portfolio
             else if (!IsSuitableForProductSeries(storage, businessObjectId))
             {
                 messageId = "ID_ValidationDriveSystemVsPortfolioSettings";
                 message = "ID_MsgErrorDriveSystemNotSelectedInPortfolio";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             //Suitable for dimensioning(frame size, no. of poles, efficiency class, ...)
             else if (!IsSuitableForDimensioning(storage, businessObjectId, out var okEfficiencyClass))
             {
                 messageId = "ID_ValidationDriveSystemAgainstDimensioning";
                 message = "ID_MsgErrorDriveSystemDimensioning";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             else if (!IsSuitableBrakingResistor(storage, businessObjectId))
             {
                 messageId = "ID_BrakingResistor_Suitability";
                 message = "ID_MsgErrorBrakingResistorIsNotSuitable";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
             //Suitable for the load
             else if (!IsSuitableForTheLoad(storage, businessObjectId, out var resultLoad))
@@ -116,7 +116,7 @@ namespace Desktop.Motor.Infrastructure.Rules
                     case ValidationResult.Error:
                         messageId = "ID_ValidationDriveSytemAgainstLoad";
                         message = "ID_MsgErrorDriveSystemLoad";
-                        tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                        tstCalcResultType = CalculationResultType.Error;
                         break;
                 }
             }
@@ -124,13 +124,13 @@ namespace Desktop.Motor.Infrastructure.Rules
             {
                 messageId = "ID_ValidationDriveSytemAgainstLoad";
                 message = "ID_MsgDriveSystemProbablyOverloaded";
-                tstCalcResultType = CalculationResultType.PositiveWithWarning;
+                tstCalcResultType = CalculationResultType.Warning;
             }
             else if (ErrorBecauseEnergyDissipation(storage, businessObjectId))
             {
                 messageId = "ID_EnergyDissipation";
                 message = "ID_MsgWarningRegenerativeEnergy";
-                tstCalcResultType = CalculationResultType.PositiveWithUnknown;
+                tstCalcResultType = CalculationResultType.Error;
             }
 
             // The argument order here is (messageId, message), the reverse of the other rules.
@@ -167,11 +167,11 @@ namespace Desktop.Motor.Infrastructure.Rules
 
                 explosionProtection = selectionDimensioningStatus.OkExplosionProtection;
                 encoderSafety = selectionDimensioningStatus.OkMotorEncoder4Safety;
-                return okSelectedSolutions == ValidationResult.Success;
+                return okSelectedSolutions == ValidationResult.Ok;
             }
 
-            explosionProtection = ValidationResult.Success;
-            encoderSafety = ValidationResult.Success;
+            explosionProtection = ValidationResult.Ok;
+            encoderSafety = ValidationResult.Ok;
             return true;
         }
 
@@ -205,7 +205,7 @@ namespace Desktop.Motor.Infrastructure.Rules
 
             var state = SumStateCalculator.GetSumState(list);
             // Anything other than Success fails this check, including Warning.
-            return state == ValidationResult.Success;
+            return state == ValidationResult.Ok;
         }
 
         private bool IsSuitableForProductSeries(IPersistentStorage storage,string businessObjectId)
@@ -214,7 +214,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             // of the portfolio check but ignores certificates and gearbox category.
             return !storage.TryGetValue(businessObjectId, "DimensioningStatusPortfolioSettings",
                        out MotorDimensioningStatusPortfolioSettings selectionDimensioningStatus)
-                   || selectionDimensioningStatus.OkSelectedSolutions == ValidationResult.Success;
+                   || selectionDimensioningStatus.OkSelectedSolutions == ValidationResult.Ok;
         }
         
         private bool IsSuitableForDimensioning(IPersistentStorage storage,string businessObjectId,
@@ -223,7 +223,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             // This is only the initial list capacity; up to four entries can be added.
             const int size = 2;
             var dimensioningStatus = new List<ValidationResult>(size);
-            okEfficiencyClass = ValidationResult.NotApplicable;
+            okEfficiencyClass = ValidationResult.Irrelevant;
             //Constraints
             if (storage.TryGetValue(businessObjectId, "DimensioningStatusConstraints",
                     out MotorDimensioningStatusConstraints dimPhysLimitStatus))

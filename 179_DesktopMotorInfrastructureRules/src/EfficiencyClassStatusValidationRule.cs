@@ -42,7 +42,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             {
                 return (ValidationState)resultState;
             }
-            return ValidationState.NotAvailable;
+            return ValidationState.Uninitialized;
         }
         
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage,
@@ -51,13 +51,13 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             var message = string.Empty;
             var messageId = string.Empty;
-            var tstCalcResultType = CalculationResultType.Successful;
+            var tstCalcResultType = CalculationResultType.Ok;
 
-            // Any state other than PositiveWithWarning is reported as a motor validation error.
-            if (validationState != ValidationState.PositiveWithWarning)
+            // Any state other than Done is reported as a motor validation error.
+            if (validationState != ValidationState.Done)
             {
                 messageId = "ID_MsgErrorValidationMotor";
-                tstCalcResultType = CalculationResultType.PositiveWithError;
+                tstCalcResultType = CalculationResultType.CalculationError;
             }
             else 
             {
@@ -66,7 +66,7 @@ namespace Desktop.Motor.Infrastructure.Rules
                 {
                     message = "ID_ValidationMotorAgainstDimensioning";
                     messageId = "ID_MsgWarningValidationDimSpecsEffeciencyClass";
-                    tstCalcResultType = CalculationResultType.PositiveWithWarning;
+                    tstCalcResultType = CalculationResultType.Warning;
                 }
             }
             return new TstCalculationResult(message, messageId, tstCalcResultType);
@@ -76,7 +76,7 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             // Falls back to NotApplicable when no dimensioning specs are stored, so the rule then
             // reports success.
-            var okEfficiencyClass = ValidationResult.NotApplicable;
+            var okEfficiencyClass = ValidationResult.Irrelevant;
             if (storage.TryGetValue(businessObjectId, "DimensioningStatusDimensioningSpecs",
                     out MotorDimensioningStatusDimensioningSpecs dimSpecsStatus))
             {

@@ -135,7 +135,7 @@ namespace Desktop.Motor.Infrastructure.Rules
 
             var messages = "";
 
-            var status = CalculationResultType.NoResult;
+            var status = CalculationResultType.None;
 
             // All four conditions must hold for the error: a selected order number, explosion
             // protection, a drive-train setup and no network that points to this motor.
@@ -150,7 +150,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             else
             {
                 // Every checked motor gets a result under this RuleId, so an earlier error is
-                // overwritten with NoResult once the conditions stop holding.
+                // overwritten with None once the conditions stop holding.
                 statusCalculationService.UpdateResult(motor.Id, RuleId,
                     new TstCalculationResult(nameResource, string.Empty, status));
             }

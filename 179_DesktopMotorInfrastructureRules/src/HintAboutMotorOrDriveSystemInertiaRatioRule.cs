@@ -90,15 +90,15 @@ namespace Desktop.Motor.Infrastructure.Rules
 
                 foreach (var sizerDevice in deviceList)
                 {
-                    var status = CalculationResultType.NoResult;
-                    // A missing or null dimensioning status leaves NoResult, which clears any
+                    var status = CalculationResultType.None;
+                    // A missing or null dimensioning status leaves None, which clears any
                     // earlier hint for the device.
                     if (storage.TryGetValue(sizerDevice.Id, "DimensioningStatusLoadMotor", out MotorDimensioningStatusLoadMotor motorDimensioningStatusLoadMotor) && motorDimensioningStatusLoadMotor != null)
                     {
                         // Mass Inertia Ratio check.
                         status = motorDimensioningStatusLoadMotor.Ok_Mot_Mass_Inertia_Ratio == ValidationResult.Ok
                             ? CalculationResultType.Warning
-                            : CalculationResultType.NoResult;
+                            : CalculationResultType.None;
                     }
 
                     if (status == CalculationResultType.Warning)

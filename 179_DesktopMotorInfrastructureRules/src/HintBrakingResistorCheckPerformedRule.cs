@@ -39,7 +39,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             }
 
             // Initial state is missing motor.
-            return Shared.Common.Infrastructure.Commons.ValidationState.MissingMotor;
+            return Shared.Common.Infrastructure.Commons.ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(
@@ -47,21 +47,21 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             var description = string.Empty;
             var name = "ID_ValidationDriveSystem";
-            var calculationResultType = CalculationResultType.NoResult;
+            var calculationResultType = CalculationResultType.None;
 
-            // Any state other than Ok shows the validation error as FatalError, and the braking
+            // Any state other than Ok shows the validation error as CalculationError, and the braking
             // resistor check is then not looked at.
-            if (Shared.Common.Infrastructure.Commons.ValidationState.Ok != validationState)
+            if (Shared.Common.Infrastructure.Commons.ValidationState.Done != validationState)
             {
                 description = "ID_MsgErrorValidationDriveSystem";
-                calculationResultType = CalculationResultType.FatalError;
+                calculationResultType = CalculationResultType.CalculationError;
             }
             else
             {
                 if (storage.TryGetValue(businessObjectId, "BrakingResistorCheckStatus", out DriveSystemBrakingResistorDimensioningStatus dimensioningStatus))
                 {
                     // A stored null status or a performed check leaves the default name with
-                    // NoResult, which clears the hint.
+                    // None, which clears the hint.
                     if (dimensioningStatus != null && !dimensioningStatus.BrakingResistorSuitabilityPerformed)
                     {
                         description = "ID_MsgBrakingResistorSuitability";

@@ -30,7 +30,7 @@ namespace Desktop.Motor.Infrastructure.Rules
         };
 
         /// <summary>
-        /// A missing ValMotor_VS entry counts as MissingMotor, so the result stays InvalidState
+        /// A missing ValMotor_VS entry counts as Uninitialized, so no result is set
         /// until validation has stored a state.
         /// </summary>
         protected override ValidationState GetValidationState(IPersistentStorage storage, string businessObjectId)
@@ -41,26 +41,26 @@ namespace Desktop.Motor.Infrastructure.Rules
             }
 
             // Initial state is missing motor.
-            return ValidationState.MissingMotor;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(
           IPersistentStorage storage, string businessObjectId, ValidationState validationState)
         {
-            // Any state other than Ok reports InvalidState with an empty description.
-            var calculationResultType = CalculationResultType.InvalidState;
+            // Any state other than Ok reports CalculationError with an empty description.
+            var calculationResultType = CalculationResultType.CalculationError;
             var description = string.Empty;
-            if (validationState == ValidationState.Ok)
+            if (validationState == ValidationState.Done)
             {
                 if (storage.TryGetValue(businessObjectId, "ConfigurationEngineStatus", out ResultState configurationResultState))
                 {
                     // When validation is Ok, the stored engine result is mapped to a status; with
-                    // no stored result the status is NoResult.
+                    // no stored result the status is None.
                     calculationResultType = CommonFunctionsForConfigurationEngine.MapConfigurationResultState2CalculationResultType(configurationResultState);
                 }
                 else
                 {
-                    calculationResultType = CalculationResultType.NoResult;
+                    calculationResultType = CalculationResultType.None;
                 }
 
                 // A failed lookup is ignored; then description holds the default of the out

@@ -1,4 +1,5 @@
 using System;
+using Shared.Common.Infrastructure.PropertyNames.Motor;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Motor.PlugIn.Types;
@@ -38,55 +39,55 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             string message = "";
             string title = "ID_ValidationMotor";
-            CalculationResultType resultType = CalculationResultType.Undefined;
+            CalculationResultType resultType = CalculationResultType.None;
 
             // Any state other than Ok, including Undefined, skips all detailed checks and reports
             // the generic gearbox-against-load error with a link.
-            if (ValidationState.Ok != validationState)
+            if (ValidationState.Done != validationState)
             {
                 message = "ID_MsgErrorValidationGearBoxAgainstLoad";
-                resultType = CalculationResultType.ErrorWithLink;
+                resultType = CalculationResultType.CalculationError;
             }
             else
             {
                 var allValidationResults = new List<ValidationResult>();
 
                 // first collect all simple states
-                var ok_Lifetime = ValidationResult.Undefined;
-                var ok_LeverArm = ValidationResult.Undefined;
-                var ok_MaxRadialForce = ValidationResult.Undefined;
-                var ok_MaxTiltingTorque = ValidationResult.Undefined;
-                var ok_SlidingBearingStressGear = ValidationResult.Undefined;
-                var ok_SlidingBearingLubricationOutput = ValidationResult.Undefined;
-                var ok_CrownWheelStressGear = ValidationResult.Undefined;
+                var ok_Lifetime = ValidationResult.__Uninitialized__;
+                var ok_LeverArm = ValidationResult.__Uninitialized__;
+                var ok_MaxRadialForce = ValidationResult.__Uninitialized__;
+                var ok_MaxTiltingTorque = ValidationResult.__Uninitialized__;
+                var ok_SlidingBearingStressGear = ValidationResult.__Uninitialized__;
+                var ok_SlidingBearingLubricationOutput = ValidationResult.__Uninitialized__;
+                var ok_CrownWheelStressGear = ValidationResult.__Uninitialized__;
 
                 // get gearbox category
-                storage.TryGetValue(businessObjectId, nameof(PersistingModel.GearboxCategory), out Shared.Common.DomainModel.Commons.Enums.GearboxCategory gearboxCategory);
+                storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.GearboxCategory, out Shared.Common.DomainModel.Commons.Enums.GearboxCategory gearboxCategory);
 
                 // get result for the gearbox dimensioning result
-                storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusGearBox), out GearBoxDimensioningStatus resultGearBox);
+                storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusGearBox, out GearBoxDimensioningStatus resultGearBox);
 
                 // get result for the adapter
-                storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusAdapter), out Shared.Motor.DomainModel.GearedMotor.Adapter.GearBoxAdapterDimensioningStatus resultAdapter);
+                storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusAdapter, out Shared.Motor.DomainModel.GearedMotor.Adapter.GearBoxAdapterDimensioningStatus resultAdapter);
 
                 // Planetary gearboxes keep their results in PlanetaryGearboxDetailsResults. The
                 // gearbox and adapter statuses read above feed the sum state only for other
                 // categories.
-                if (gearboxCategory == Shared.Common.DomainModel.Commons.Enums.GearboxCategory.PlanetaryHighTorque || gearboxCategory == Shared.Common.DomainModel.Commons.Enums.GearboxCategory.PlanetaryHighSpeed)
+                if (gearboxCategory == Shared.Common.DomainModel.Commons.Enums.GearboxCategory.Planetary)
                 {
-                    if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.PlanetaryGearboxDetailsResults), out PlanetaryGearboxDetailsResults resultsPlanetaryGearBoxes))
+                    if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.PlanetaryGearboxDetailsResults, out PlanetaryGearboxDetailsResults resultsPlanetaryGearBoxes))
                     {
                         allValidationResults.Add(resultsPlanetaryGearBoxes.SumState);
 
                         // Each sub-result may be null. A missing part becomes Undefined, so its
                         // check below never fires.
-                        ok_Lifetime = resultsPlanetaryGearBoxes.LifetimeResults?.LifetimeStatus ?? ValidationResult.Undefined;
-                        ok_LeverArm = resultsPlanetaryGearBoxes.LeverArm?.Status ?? ValidationResult.Undefined;
-                        ok_MaxRadialForce = resultsPlanetaryGearBoxes.MaxRadialForce?.Status ?? ValidationResult.Undefined;
-                        ok_MaxTiltingTorque = resultsPlanetaryGearBoxes.MaxTiltingTorque?.Status ?? ValidationResult.Undefined;
-                        ok_SlidingBearingStressGear = resultsPlanetaryGearBoxes.LifetimeResults?.InnerSlidingBearingStatus ?? ValidationResult.Undefined;
-                        ok_SlidingBearingLubricationOutput = resultsPlanetaryGearBoxes.LifetimeResults?.OutputSlidingBearingStatus ?? ValidationResult.Undefined;
-                        ok_CrownWheelStressGear = resultsPlanetaryGearBoxes.LifetimeResults?.CrownWheelStatus ?? ValidationResult.Undefined;
+                        ok_Lifetime = resultsPlanetaryGearBoxes.LifetimeResults?.LifetimeStatus ?? ValidationResult.__Uninitialized__;
+                        ok_LeverArm = resultsPlanetaryGearBoxes.LeverArm?.Status ?? ValidationResult.__Uninitialized__;
+                        ok_MaxRadialForce = resultsPlanetaryGearBoxes.MaxRadialForce?.Status ?? ValidationResult.__Uninitialized__;
+                        ok_MaxTiltingTorque = resultsPlanetaryGearBoxes.MaxTiltingTorque?.Status ?? ValidationResult.__Uninitialized__;
+                        ok_SlidingBearingStressGear = resultsPlanetaryGearBoxes.LifetimeResults?.InnerSlidingBearingStatus ?? ValidationResult.__Uninitialized__;
+                        ok_SlidingBearingLubricationOutput = resultsPlanetaryGearBoxes.LifetimeResults?.OutputSlidingBearingStatus ?? ValidationResult.__Uninitialized__;
+                        ok_CrownWheelStressGear = resultsPlanetaryGearBoxes.LifetimeResults?.CrownWheelStatus ?? ValidationResult.__Uninitialized__;
                     }
                 }
                 else
@@ -109,7 +110,7 @@ namespace Desktop.Motor.Infrastructure.Rules
                 resultType = GetTstCalculationResultTypeForValidationResult(SumStateCalculator.GetSumState(allValidationResults));
 
                 // check the single statuses
-                if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusProductAvailableInDataBase), out int dimensioningStatusProductAvailableInDataBase) && dimensioningStatusProductAvailableInDataBase != (int)ValidationState.Ok)
+                if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusProductAvailableInDataBase, out int dimensioningStatusProductAvailableInDataBase) && dimensioningStatusProductAvailableInDataBase != (int)ValidationState.Done)
                 {
                     // Keeps the severity derived from the sum state rather than forcing Error.
                     message = "ID_Product_Not_Available";
@@ -165,9 +166,9 @@ namespace Desktop.Motor.Infrastructure.Rules
                         case CalculationResultType.Warning:
                             message = "ID_MsgGearBoxProbablyOverloaded";
                             break;
-                        case CalculationResultType.ErrorWithLink:
-                        case CalculationResultType.ValidatedSuccessfully:
-                        case CalculationResultType.NoValidationOrNotCalculated:
+                        case CalculationResultType.CalculationError:
+                        case CalculationResultType.Inconclusive:
+                        case CalculationResultType.Unknown:
                             message = "ID_MsgMotorNotCalculatable";
                             break;
                     }

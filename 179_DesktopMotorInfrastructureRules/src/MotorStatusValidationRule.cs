@@ -1,4 +1,5 @@
 using System;
+using Shared.Common.Infrastructure.PropertyNames.Motor;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Motor.PlugIn.Types;
@@ -35,7 +36,7 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             string title = string.Empty;
             string message = string.Empty;
-            CalculationResultType resultType = CalculationResultType.Undefined;
+            CalculationResultType resultType = CalculationResultType.None;
 
             // A null storage yields an entry with an empty title, an empty message and Undefined
             // severity.
@@ -48,10 +49,10 @@ namespace Desktop.Motor.Infrastructure.Rules
 
             // Any non-Ok state, Undefined included, gives the generic validation error with no
             // title.
-            if (ValidationState.Ok != validationState)
+            if (ValidationState.Done != validationState)
             {
                 message = "ID_MsgErrorValidationMotor";
-                resultType = CalculationResultType.ErrorWithLink;
+                resultType = CalculationResultType.CalculationError;
             }
             else
             {
@@ -146,11 +147,11 @@ namespace Desktop.Motor.Infrastructure.Rules
                 {
                     // An unsuitable load state that is neither NotCalculated nor Error matches no
                     // inner branch, so the empty or incoming strings are returned.
-                    if (ValidationResult.NotCalculated == loadSumState)
+                    if (ValidationResult.Unknown == loadSumState)
                     {
                         title = "ID_ValidationMotorAgainstLoad";
                         message = "ID_MsgMotorUnknown";
-                        resultType = CalculationResultType.NoValidationOrNotCalculated;
+                        resultType = CalculationResultType.Unknown;
                     }
                     else if (ValidationResult.Error == loadSumState)
                     {
@@ -200,14 +201,14 @@ namespace Desktop.Motor.Infrastructure.Rules
         private static void GetDimSpecStates(bool isLinearMotor, IPersistentStorage storage, string businessObjectId, out ValidationResult dimSpecSumState, out ValidationResult traversingDistanceStateIfLinear, out ValidationResult airGapStateIfLinear)
         {
             // init defaults
-            dimSpecSumState = ValidationResult.Undefined;
-            traversingDistanceStateIfLinear = ValidationResult.Undefined;
-            airGapStateIfLinear = ValidationResult.Undefined;
+            dimSpecSumState = ValidationResult.__Uninitialized__;
+            traversingDistanceStateIfLinear = ValidationResult.__Uninitialized__;
+            airGapStateIfLinear = ValidationResult.__Uninitialized__;
 
             if (isLinearMotor)
             {
                 // get result for the dimensioning of the linear motor specs
-                if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusLinearDimSpecs), out LinearMotorStatusDimSpecs linDimSpecStatus))
+                if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusLinearDimSpecs, out LinearMotorStatusDimSpecs linDimSpecStatus))
                 {
                     // for our sumstate we don't care if its the env, 
                     // motor specs or portfolio status
@@ -219,7 +220,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             else
             {
                 // get result for the dimensioning of the normal motor specs
-                if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusDimensioningSpecs), out MotorDimensioningStatusDimensioningSpecs dimensioningSpecsStatus))
+                if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusDimensioningSpecs, out MotorDimensioningStatusDimensioningSpecs dimensioningSpecsStatus))
                 {
                     // for our sumstate we don't care if its the env, 
                     // motor specs or portfolio status
@@ -232,13 +233,13 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             // A missing value counts as available. Any stored value other than Ok means
             // unavailable.
-            return !storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusProductAvailableInDataBase), out int dimensioningStatusProductAvailableInDataBase)
-                   || dimensioningStatusProductAvailableInDataBase == (int)ValidationState.Ok;
+            return !storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusProductAvailableInDataBase, out int dimensioningStatusProductAvailableInDataBase)
+                   || dimensioningStatusProductAvailableInDataBase == (int)ValidationState.Done;
         }
 
         private static bool IsSuitableForPortfolioSelection(IPersistentStorage storage, string businessObjectId, out ValidationResult explosionProtection, out ValidationResult serviceFactorSimogearAtex1And21, out ValidationResult motorEncoderSafety)
         {
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusPortfolioSettings), out MotorDimensioningStatusPortfolioSettings dimensioningStatusPortfolioSettings))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusPortfolioSettings, out MotorDimensioningStatusPortfolioSettings dimensioningStatusPortfolioSettings))
             {
                 // Explosion protection, the service factor and encoder safety are left out of this
                 // sum on purpose. Each is reported by its own branch with a distinct message.
@@ -265,12 +266,12 @@ namespace Desktop.Motor.Infrastructure.Rules
             // protection alone.
             var sumStates = new List<ValidationResult>(3) { explosionProtection };
 
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusEnvironment), out MotorOrGearboxDimensioningStatusEnvironment dimensioningStatusEnvironment))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusEnvironment, out MotorOrGearboxDimensioningStatusEnvironment dimensioningStatusEnvironment))
             {
                 sumStates.Add(dimensioningStatusEnvironment.SumState);
             }
 
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusMains), out MotorDimensioningStatusMains dimensioningStatusMains))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusMains, out MotorDimensioningStatusMains dimensioningStatusMains))
             {
                 sumStates.Add(dimensioningStatusMains.SumState);
             }
@@ -285,7 +286,7 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             // Missing portfolio settings pass. Otherwise only OkSelectedSolutions == Ok passes, so
             // Warning fails too.
-            return !(storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusPortfolioSettings), out MotorDimensioningStatusPortfolioSettings dimensioningStatusPortfolioSettings))
+            return !(storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusPortfolioSettings, out MotorDimensioningStatusPortfolioSettings dimensioningStatusPortfolioSettings))
                           || dimensioningStatusPortfolioSettings.OkSelectedSolutions == ValidationResult.Ok;
         }
 
@@ -294,19 +295,19 @@ namespace Desktop.Motor.Infrastructure.Rules
             var sumStates = new List<ValidationResult>(4);
             sumStates.Add(dimSpecSumState);
 
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusConstraints), out MotorDimensioningStatusConstraints dimensioningStatusConstraints))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusConstraints, out MotorDimensioningStatusConstraints dimensioningStatusConstraints))
             {
                 sumStates.Add(dimensioningStatusConstraints.SumState);
             }
 
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusGearBox), out GearBoxDimensioningStatus dimensioningStatusGearBox))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusGearBox, out GearBoxDimensioningStatus dimensioningStatusGearBox))
             {
                 // DimSpecsAndPortfolio and DimensioningStatusDimSpecs are dereferenced without
                 // null checks.
                 sumStates.Add(dimensioningStatusGearBox.DimSpecsAndPortfolio.DimensioningStatusDimSpecs.SumState);
             }
 
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensionStatusServiceFactor), out ValidationResult dimensioningStatusServiceFactor))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensionStatusServiceFactor, out ValidationResult dimensioningStatusServiceFactor))
             {
                 sumStates.Add(dimensioningStatusServiceFactor);
             }
@@ -323,7 +324,7 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             // A missing load status passes. The thermal static workload is judged separately from
             // the load sum, which excludes it.
-            return !(storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusLoadMotor), out MotorDimensioningStatusLoadMotor dimensioningMotorLoadStatus))
+            return !(storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusLoadMotor, out MotorDimensioningStatusLoadMotor dimensioningMotorLoadStatus))
                           || StateTranslator.IsResultStateSuitable(dimensioningMotorLoadStatus.Ok_Mot_Static_WorkLoad_Thermal);
         }
 
@@ -334,7 +335,7 @@ namespace Desktop.Motor.Infrastructure.Rules
             // them is added.
             var sumStates = new List<ValidationResult>(2);
 
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusLoadMotor), out MotorDimensioningStatusLoadMotor dimensioningMotorLoadStatus))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusLoadMotor, out MotorDimensioningStatusLoadMotor dimensioningMotorLoadStatus))
             {
                 sumStates.Add(dimensioningMotorLoadStatus.SumStateWithoutThermalStaticTorqueAndInertiaRatio);
             }
@@ -342,13 +343,13 @@ namespace Desktop.Motor.Infrastructure.Rules
             // for electrical braking add the check,
             // for linear electrical braking add the check
             if (!isLinearMotor
-                && storage.TryGetValue(businessObjectId, nameof(PersistingModel.ElectricalBrakingChecksResult), out ElectricalBrakingChecksResult dimensioningElecBrakingStatus))
+                && storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.ElectricalBrakingChecksResult, out ElectricalBrakingChecksResult dimensioningElecBrakingStatus))
             {
                 sumStates.Add(dimensioningElecBrakingStatus.Ok_Applicability);
             }
 
             if (isLinearMotor && storage.TryGetValue(businessObjectId,
-                                                     nameof(PersistingModel.LinearMotorElectricalBrakingChecksResult),
+                                                     MotorStoragePropertyNames.LinearMotorElectricalBrakingChecksResult,
                                                      out LinearMotorElectricalBrakingChecksResult linearMotorElectricalBrakingChecksResult))
             {
                 sumStates.Add(linearMotorElectricalBrakingChecksResult.SumState);
@@ -362,7 +363,7 @@ namespace Desktop.Motor.Infrastructure.Rules
 
         private static bool IsCurrentCalculable(IPersistentStorage storage, string businessObjectId)
         {
-            if (storage.TryGetValue(businessObjectId, nameof(PersistingModel.MotorCurrentsForLoads), out MotorCurrentsForLoads motorCurrentsForLoad))
+            if (storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.MotorCurrentsForLoads, out MotorCurrentsForLoads motorCurrentsForLoad))
             {
                 // A stored object or its CurrentsForLoad may be null. Either case counts as
                 // calculable, and only Error fails.
@@ -376,20 +377,20 @@ namespace Desktop.Motor.Infrastructure.Rules
         {
             // These int-coded checks fail only on an explicit Error. Missing values and Warning
             // pass, unlike the availability check, which needs Ok.
-            return !(storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusSelectedFreqConv), out int dimensioningStatusSelectedFreqConv))
-                          || (dimensioningStatusSelectedFreqConv != (int)ValidationState.Error);
+            return !(storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusSelectedFreqConv, out int dimensioningStatusSelectedFreqConv))
+                          || (dimensioningStatusSelectedFreqConv != (int)ValidationState.Failed);
         }
 
         private static bool IsSuitableForOperatingConditions(IPersistentStorage storage, string businessObjectId)
         {
-            return !(storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusOperatingConditions), out int dimensioningStatusOperatingConditions))
-                          || (dimensioningStatusOperatingConditions != (int)ValidationState.Error);
+            return !(storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusOperatingConditions, out int dimensioningStatusOperatingConditions))
+                          || (dimensioningStatusOperatingConditions != (int)ValidationState.Failed);
         }
 
         private static bool IsGearboxFitsMotor(IPersistentStorage storage, string businessObjectId)
         {
-            return !(storage.TryGetValue(businessObjectId, nameof(PersistingModel.DimensioningStatusGearBoxFitsMotor), out int dimensioningStatusGearBoxFitsMotor))
-                          || (dimensioningStatusGearBoxFitsMotor != (int)ValidationState.Error);
+            return !(storage.TryGetValue(businessObjectId, MotorStoragePropertyNames.DimensioningStatusGearBoxFitsMotor, out int dimensioningStatusGearBoxFitsMotor))
+                          || (dimensioningStatusGearBoxFitsMotor != (int)ValidationState.Failed);
         }
     }
 }

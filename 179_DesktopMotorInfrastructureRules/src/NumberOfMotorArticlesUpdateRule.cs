@@ -49,7 +49,7 @@ namespace Desktop.Motor.Infrastructure.Rules
         private void HandleAffectedAxis(IGraph graph, IReadOnlyGroup axis)
         {
             // Axes with no motor selected get no article or network update.
-            if (axis.RestoreEnum<MotorSolution>("MotorSolution") == MotorSolution.NoMotorSelected)
+            if (axis.RestoreEnum<MotorSolution>("MotorSolution") == MotorSolution.MotorSolutionInvalid)
                 return;
 
             // Only the first device whose type id matches the rotary motor device type is updated;

@@ -104,7 +104,7 @@ namespace Desktop.Motor.Infrastructure.Rules
                 var primaryCoolingMethod = LinearMotorPersistenceMapper.ToDomain(primaryCoolingMethodPersistence);
 
                 // get selected order number
-                if(primaryCoolingMethod == Shared.Motor.DomainModel.Enums.CoolingMethodLinearMotor.Water)
+                if(primaryCoolingMethod == Shared.Motor.DomainModel.Enums.CoolingMethodLinearMotor.WaterCooling)
                 {
                     var orderNumber = readPersistence.GetSelectedBaseTypeOrderNumberRaw(sizerMotor);
                     

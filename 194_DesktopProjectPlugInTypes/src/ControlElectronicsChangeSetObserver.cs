@@ -1,10 +1,12 @@
 using Desktop.CE.PlugIn.Types.ControlElectronics;
 using Desktop.CE.PlugIn.Types.ControlUnit;
+using Desktop.Project.Infrastructure.Adapter.Interfaces;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Common.PlugIn;
+using Shared.CE.Infrastructure.Interfaces.Notifications;
 using Shared.Common.PlugIn.GraphChangeSetHelper;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
@@ -51,7 +53,7 @@ public sealed class ControlElectronicsChangeSetObserver(
   {
     // Group creation and removal both raise this one id; which of the two happened is not carried
     // in the notification.
-    var occurredNotification = new HashSet<int> { (int)AllowedNotificationId.ControlElectronicsGroup };
+    var occurredNotification = new HashSet<int> { ControlElectronicsNotifications.ControlElectronicsGroupCreatedOrRemoved };
 
     var objectExistenceEntries = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
 
@@ -71,7 +73,7 @@ public sealed class ControlElectronicsChangeSetObserver(
   private void HandleControlUnitChanges(GraphChangeSet changeSet,
                                         HashSet<OccurredNotifications> changeNotifications)
   {
-    var occurredNotification = new HashSet<int> { (int)AllowedNotificationId.ControlElectronicsControlUnit };
+    var occurredNotification = new HashSet<int> { ControlElectronicsNotifications.ControlUnitCreatedOrRemoved };
 
     var objectExistenceEntries = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
 
@@ -100,7 +102,7 @@ public sealed class ControlElectronicsChangeSetObserver(
     {
       // Scoped to the whole project instead of a device, because the previously assigned control
       // unit is no longer reachable from the connection.
-      var occurredNotification = new HashSet<int> { (int)AllowedNotificationId.ControlElectronicsControlUnitAssignment };
+      var occurredNotification = new HashSet<int> { ControlElectronicsNotifications.ControlUnitAssignmentChanged };
       var applicableProjects = new HashSet<string> { ProjectGroupId };
 
       AddNotifications(changeNotifications, applicableProjects, occurredNotification);
@@ -110,8 +112,8 @@ public sealed class ControlElectronicsChangeSetObserver(
   private void HandleControlElectronicsGroupNameChanges(GraphChangeSet changeSet,
                                                         HashSet<OccurredNotifications> changeNotifications)
   {
-    var changedProperties = new HashSet<string> { nameof(IReadOnlyGroup.Name) };
-    var occurredNotification = new HashSet<int> { (int)AllowedNotificationId.ControlElectronicsGroupName };
+    var changedProperties = new HashSet<string> { "Name" };
+    var occurredNotification = new HashSet<int> { ControlElectronicsNotifications.ControlElectronicsGroupNameChanged };
 
     // Materialised once so Any does not run the helper's query a second time.
     var hasAnyOfPropertiesChanged = GraphChangeSetHelper
@@ -134,7 +136,7 @@ public sealed class ControlElectronicsChangeSetObserver(
                                         HashSet<OccurredNotifications> changeNotifications)
   {
     var occurredNotification =
-      new HashSet<int> { (int)AllowedNotificationId.ControlElectronicsControlUnitPathChange };
+      new HashSet<int> { ControlElectronicsNotifications.ControlUnitProjectRepresentationPathChanged };
     
     // Only control-unit device paths are checked; path changes on other device types are ignored.
     var hasAnyOfPropertiesChanged = GraphChangeSetHelper
@@ -159,7 +161,7 @@ public sealed class ControlElectronicsChangeSetObserver(
       || changeSet.ChangedLogicalConnections.Select(x => x.LogicalConnection).Any(IsCombiAssignmentRelated))
     {
       var occurredNotification =
-        new HashSet<int> { (int)AllowedNotificationId.ControlElectronicsControlUnitCombiAssignment };
+        new HashSet<int> { ControlElectronicsNotifications.ControlUnitCombiAssignmentChanged };
       var applicableProjects = new HashSet<string> { ProjectGroupId };
 
       AddNotifications(changeNotifications, applicableProjects, occurredNotification);

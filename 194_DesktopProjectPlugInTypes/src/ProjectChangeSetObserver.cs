@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons;
+using Desktop.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Project.Infrastructure.Interfaces.Notifications;
 using Cyravex.Plugin;
 using Shared.Base.GuidPool;
 using Shared.Common.Infrastructure.Commons;
@@ -67,7 +69,7 @@ public sealed class ProjectChangeSetObserver : ChangeSetObserver, IProjectChange
 		var (motionControlNwsCreated, motionControlNwsRemoved) = CollectCreatedOrRemovedGroups(changeSet);
 		if (motionControlNwsCreated.Any() || motionControlNwsRemoved.Any())
 		{
-			AddNotifications(notifications, _affectedProject, Types.Notifications.DateTimeChangeNotification);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.GroupCreatedOrRemoved);
 		}
 
 		// Axis, network, DC link and converter notifications carry the affected object ids per
@@ -75,37 +77,37 @@ public sealed class ProjectChangeSetObserver : ChangeSetObserver, IProjectChange
 		var axesCreatedOrRemoved = CollectCreatedOrRemovedExtensibleGroups(changeSet, _axisExtensibleGroupType!);
 		if (axesCreatedOrRemoved.Any())
 		{
-			AddNotifications(notifications, axesCreatedOrRemoved, Desktop.Project.PlugIn.Types.Notifications.DateTimeChangeForAxisObjectsNotification);
+			AddNotifications(notifications, axesCreatedOrRemoved, ProjectNotifications.AxisCreatedOrRemoved);
 		}
 
 		var networksCreatedOrRemoved = CollectCreatedOrRemovedNetworks(changeSet);
 		if (networksCreatedOrRemoved.Any())
 		{
-			AddNotifications(notifications, networksCreatedOrRemoved, Shared.GraphElementsConnectivity.PlugIn.Types.Notifications.DateTimeChangeForNetworkObjectsNotification);
+			AddNotifications(notifications, networksCreatedOrRemoved, ProjectNotifications.NetworkCreatedOrRemoved);
 		}
 
 		var dcLinksCreatedOrRemoved = CollectCreatedOrRemovedExtensibleGroups(changeSet, _dcLinkExtensibleGroupType!);
 		if (dcLinksCreatedOrRemoved.Any())
 		{
-			AddNotifications(notifications, dcLinksCreatedOrRemoved, Desktop.Project.PlugIn.Types.Notifications.DateTimeChangeForDcLinkObjectsNotification);
+			AddNotifications(notifications, dcLinksCreatedOrRemoved, ProjectNotifications.DcLinkCreatedOrRemoved);
 		}
 
 		var frequencyConverterDevicesCreatedOrRemoved = CollectCreatedOrRemovedDevices(changeSet, _frequencyConverterDeviceTypeId);
 		if (frequencyConverterDevicesCreatedOrRemoved.Any())
 		{
-			AddNotifications(notifications, frequencyConverterDevicesCreatedOrRemoved, Desktop.Project.PlugIn.Types.Notifications.DateTimeChangeForFrequencyConvertersNotification);
+			AddNotifications(notifications, frequencyConverterDevicesCreatedOrRemoved, ProjectNotifications.FrequencyConverterCreatedOrRemoved);
 		}
 
 		var motionControlNwsChanged = CollectChangedMotionControlNetworks(changeSet);
 		if (motionControlNwsChanged.Any())
 		{
-			AddNotifications(notifications, _affectedProject, Desktop.Project.PlugIn.Types.Notifications.DateTimeDeviceModulesSettingNotification);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.MotionControlNetworkChanged);
 		}
 
 		var dcLinksWithChangedName = CollectDcLinksWithChangedName(changeSet);
 		if (dcLinksWithChangedName.Any())
 		{
-			AddNotifications(notifications, _affectedProject, Desktop.Project.PlugIn.Types.Notifications.DateTimeLinkCablingNotification);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.DcLinkNameChanged);
 		}
 
 		// Any device change, creation or removal marks the project as modified, regardless of
@@ -113,13 +115,13 @@ public sealed class ProjectChangeSetObserver : ChangeSetObserver, IProjectChange
 		var (devicesWithLocalEngineeringChange, createdDevices, removedDevices) = CollectAllChangedDevices(changeSet);
 		if (devicesWithLocalEngineeringChange.Any() || createdDevices.Any() || removedDevices.Any())
 		{
-			AddNotifications(notifications, _affectedProject, Shared.Project.PlugIn.Types.Notifications.DateTimeProjectModifiedNotifiaction);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.AnyDeviceChanged);
 		}
 
 		var groupsWithSortingChanges = CollectGroupsWithSortingChanges(changeSet);
 		if (groupsWithSortingChanges.Any())
 		{
-			AddNotifications(notifications, _affectedProject, Desktop.Project.PlugIn.Types.Notifications.SortingChangedNotification);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.SortingChanged);
 		}
 
 		// The checks are independent; one change set can raise several notifications, for example
@@ -127,12 +129,12 @@ public sealed class ProjectChangeSetObserver : ChangeSetObserver, IProjectChange
 		// notification.
 		if (HasMotionControllerChanged(changeSet))
 		{
-			AddNotifications(notifications, _affectedProject, Desktop.Project.PlugIn.Types.Notifications.DateTimeMotionControllerChanged);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.MotionControllerChanged);
 		}
 
 		if (CollectDoubleMotorModuleSelectionChanges(changeSet))
 		{
-			AddNotifications(notifications, _affectedProject, Desktop.Project.PlugIn.Types.Notifications.DoubleMotorModuleSelectionChangedNotification);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.DoubleMotorModuleSelectionChanged);
 		}
 
 		return notifications;
@@ -347,7 +349,7 @@ public sealed class ProjectChangeSetObserver : ChangeSetObserver, IProjectChange
 		var relevantProperties = new HashSet<string> { "Axis_IsFilteredInOverview" };
 		if (StorageChangeHelper.DoChangesContainRelevantChanges(changes, relevantProperties).Count > 0)
 		{
-			AddNotifications(notifications, _affectedProject, Shared.Project.PlugIn.Types.Notifications.AxisFilteringChangedNotification);
+			AddNotifications(notifications, _affectedProject, ProjectNotifications.DriveOverviewFilterChanged);
 		}
 
 		return notifications;

@@ -165,7 +165,7 @@ namespace Shared.DCLink.DomainModel
         /// counts as 0. Example: 10 continuous with 2.5 additional and 15 max with no additional
         /// gives (12.5, 15).
         /// </summary>
-        public (double, double) GetTotalPowers()
+        public (double meanPower, double maxPower) GetTotalPowers()
         {
             var totalContinuousPower = ContinuousPower + (AdditionalContinuousPower ?? 0);
             var totalMaxPower = MaxPower + (AdditionalMaxPower ?? 0);

@@ -19,6 +19,9 @@ namespace Cyravex.Windows.Prism
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>True once Dispose has run.</summary>
+        protected bool IsDisposed => _isDisposed;
+
         public virtual void Refresh()
         {
             RefreshCommands();

@@ -27,6 +27,15 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
 
     /// <summary>The control units of the group counted by type.</summary>
     IDictionary<Shared.Common.DomainModel.Commons.Enums.ControlUnitType, int> CountControlUnitsByType();
+
+    /// <summary>Device id of the first control unit of the group (empty without one; 115 implements it).</summary>
+    string GetFirstControlUnitDeviceId();
+
+    /// <summary>The control units of the group counted by their stored internal id (115 implements it).</summary>
+    IDictionary<int, int> CountControlUnitsByInternalId();
+
+    /// <summary>CPU series of the assigned CPU for the given CNC software (null without one).</summary>
+    int? GetAssignedCPUSeriesId(string cncSoftware);
 }
 
 /// <summary>

@@ -14,7 +14,7 @@ namespace Shared.CE.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Read access to a control unit: its name, its DRIVE-CLiQ data and the stored cross control unit check.
 /// </summary>
-public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
+public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable, IHasArticles
 {
     string Name { get; }
 
@@ -57,6 +57,16 @@ public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable
 
     /// <summary>Stored state of the axis control mode check of the unit.</summary>
     ValidationState GetAxisControlModeValidationState();
+
+    /// <summary>Generation of the control unit (100's axis reads it for its assigned unit).</summary>
+    ControlUnitGeneration GetControlUnitGeneration();
+
+    // Read by 116's controllers; 115's adapter implements them.
+    double? GetUtilization();
+
+    AxisFrequencyLimitValidationResult GetAxisFrequencyLimitValidationResult();
+
+    IEnumerable<TerminalModule> GetSupportedTerminalModules(string cncSoftware);
 }
 
 /// <summary>
@@ -100,4 +110,24 @@ public interface IControlUnitAdapter : IReadonlyControlUnitAdapter
     void SaveAxisControlModeValidationResult(AxisControlModeValidationFlags controlModeValidationFlags);
 
     void DeleteAxisControlModeValidationResult();
+
+    // Written by 116's controllers; 115's adapter implements them.
+    void SetAxisType(string axisId, AxisType axisType, string cncSoftware);
+
+    void ReassignItems(IEnumerable<string> itemIds, string controlUnitId, AxisType[] supportedAxisTypes, string cncSoftware);
+
+    void SaveAxisProperties(Shared.Converter.DomainModel.FrequencyConverter.ControlUnitData controlUnitData, ControlMode controlMode, AxisPropertyContainer propertyContainer, string cncSoftware, IReadOnlyList<Shared.Common.DomainModel.Commons.UpdateArticle.UpdatedDeviceArticles> updatedDeviceArticles);
+
+    void SaveConfiguration(IConfiguration configuration);
+
+    void SaveConfigurationWithoutPrimary(IConfiguration configuration);
+
+    void SaveTerminalModules(IList<TerminalModuleContainer> terminalModules);
+
+    void ChangeControlUnitType(int targetControlUnitId, IEnumerable<AxisType> supportedAxisTypesByMotionControl, string cncSoftware);
+
+    void SetUpdatedArticles(IEnumerable<Shared.Common.DomainModel.Commons.UpdateArticle.UpdatedDeviceArticles> updatedArticles, Shared.Converter.DomainModel.FrequencyConverter.ControlUnitData cuData, string cncSoftware);
+
+    /// <summary>Rebuilds the function modules of an assigned axis inside the caller's graph transaction (115 implements it).</summary>
+    void UpdateFunctionModulesInTransaction(Cyravex.Plugin.IGraph graph, string axisId, string cncSoftware);
 }

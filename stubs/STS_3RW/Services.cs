@@ -60,6 +60,13 @@ namespace STS_3RW.ViewAbstraction
 
 namespace STS_3RW.Model
 {
+    /// <summary>IEC coordination type that the protection options are asked for.</summary>
+    public enum CoordinationType
+    {
+        Type1,
+        Type2
+    }
+
     public enum SCCRType
     {
         /// <summary>Standard short-circuit current rating.</summary>
@@ -92,12 +99,6 @@ namespace STS_3RW.Model.FeederComponents
 {
     using STS_3RW.Model.Enums;
 
-    public enum CoordinationType
-    {
-        Type1,
-        Type2
-    }
-
     public class ProtectionDevice
     {
         public string ArticleNumber { get; set; }
@@ -105,8 +106,18 @@ namespace STS_3RW.Model.FeederComponents
         public ProtectionDeviceType ProtectionDeviceType { get; set; }
     }
 
+    /// <summary>What every protection option gives: the device, how many of it, and the prospective current Iq.</summary>
+    public interface IProtectionOption
+    {
+        ProtectionDevice Device { get; }
+
+        int Count { get; }
+
+        double Iq { get; }
+    }
+
     /// <summary>One way to protect the soft starter: a device (times Count) up to the prospective current Iq.</summary>
-    public class ProtectionOption
+    public class ProtectionOption : IProtectionOption
     {
         public ProtectionDevice Device { get; set; }
 
@@ -125,10 +136,24 @@ namespace STS_3RW.Model.FeederComponents
         public List<ProtectionOption> Options { get; set; } = new();
     }
 
+    /// <summary>One UL protection of the soft starter: a device (times Count) rated up to MaxCurrent, for an SCCR type at Iq.</summary>
+    public class UlProtectionOption : IProtectionOption
+    {
+        public ProtectionDevice Device { get; set; }
+
+        public int Count { get; set; }
+
+        public double Iq { get; set; }
+
+        public double MaxCurrent { get; set; }
+
+        public STS_3RW.Model.SCCRType SccrType { get; set; }
+    }
+
     /// <summary>Protection options of the selected soft starter for one SCCR type.</summary>
     public class UlProtectionOptions
     {
-        public List<ProtectionOption> Options { get; set; } = new();
+        public List<UlProtectionOption> Options { get; set; } = new();
     }
 }
 

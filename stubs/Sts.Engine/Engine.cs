@@ -5,6 +5,7 @@
 using System.Globalization;
 using STS_3RW.Helpers;
 using System.Text.Json;
+using STS_3RW.Model;
 using STS_3RW.Model.Application;
 using STS_3RW.Model.Enums;
 using STS_3RW.Model.FeederComponents;
@@ -282,8 +283,15 @@ namespace Sts.Engine
                     [Option("BREAKER", 1.25, ProtectionDeviceType.CircuitBreaker, iq, type2), Option("FUSE", 1.6, ProtectionDeviceType.Fuse, iq * 2, type2)];
                 details.Add(new("AllProtectionOptionsToC1", JsonSerializer.Serialize(new IecProtectionOptions { Options = Options(false, 50) })));
                 details.Add(new("AllProtectionOptionsToC2", JsonSerializer.Serialize(new IecProtectionOptions { Options = Options(true, 50) })));
-                details.Add(new("AllProtectionOptionsStdSccr", JsonSerializer.Serialize(new UlProtectionOptions { Options = Options(false, 5) })));
-                details.Add(new("AllProtectionOptionsHighSccr", JsonSerializer.Serialize(new UlProtectionOptions { Options = Options(false, 65) })));
+                UlProtectionOption UlOption(string prefix, double factor, ProtectionDeviceType type, double iq, SCCRType sccrType)
+                {
+                    var option = Option(prefix, factor, type, iq, false);
+                    return new() { Device = option.Device, Count = option.Count, Iq = option.Iq, MaxCurrent = Math.Ceiling(ie * factor), SccrType = sccrType };
+                }
+                List<UlProtectionOption> UlOptions(SCCRType sccrType, double iq) =>
+                    [UlOption("BREAKER", 1.25, ProtectionDeviceType.CircuitBreaker, iq, sccrType), UlOption("FUSE", 1.6, ProtectionDeviceType.Fuse, iq * 2, sccrType)];
+                details.Add(new("AllProtectionOptionsStdSccr", JsonSerializer.Serialize(new UlProtectionOptions { Options = UlOptions(SCCRType.Standard, 5) })));
+                details.Add(new("AllProtectionOptionsHighSccr", JsonSerializer.Serialize(new UlProtectionOptions { Options = UlOptions(SCCRType.SCCR, 65) })));
             }
 
             ui.List("SelectionTab.ProtectionOptionsElement.Details").ItemsDetails = details;

@@ -195,7 +195,7 @@ namespace Cyravex.Base.Services
         /// <param name="ipcTypeStructure">IPC-Typen_Struktur</param>
         /// <param name="mlfb">MLFB</param>
         /// <param name="updateIpcStructure">Flag, ob die Struktur gelöscht und wieder aufgebaut werden soll.</param>
-        bool PreSelectIpcOptions(IXGraph ipcTypeStructure, string mlfb, bool updateIpcStructure);
+        bool PreSelectIpcOptions(IXGraph ipcTypeStructure, string mlfb, bool updateIpcStructure = false);
         
         /// <summary>
         /// Aktualisiert die IPC-Mlfb durch eine ausgewählte IPC-Option (optional mit Gruppe).

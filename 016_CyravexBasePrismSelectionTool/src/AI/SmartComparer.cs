@@ -143,7 +143,7 @@ public abstract class SmartComparer<T> : IComparer<T>
     }
 
     private static IEnumerable<string> GetTrunkMlfbs() =>
-        ServiceLocator.Current.GetInstance<IIpcService>().GetIpcFamilyStructure(null, initStructure: true)
+        ServiceLocator.Current.GetInstance<IIpcService>().GetIpcFamilyStructure(null, true)
         .GetAllTrunkMlfbs();
 
     private static List<List<double>> ParseDoubles(string path)

@@ -87,7 +87,7 @@ internal class SoftwareDeviceFactory : BasicDeviceFactory
         SelectListValue(graph, processableGraph, "PLCSIM Advanced", "SUS Lieferform", "kein SUS");
         // The chosen path values are stored on the device extension so the configuration can be
         // reproduced later.
-        var graphPathValues = processableGraph.GetGraphPathValues(GraphPathValuesSelectMode.CurrentValueBeginsWithMlfb);
+        var graphPathValues = processableGraph.GetGraphPathValues(GraphPathValuesSelectMode.UseHasUserValue);
         IdentifiableAssociationHelper.SetGraphPathProperties(GetDeviceExtension(), graphPathValues);
         var articles = configurationWizardService.GetArticles(graph);
         Article result = null;

@@ -134,11 +134,11 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
             // zero return below.
             if (physicalConnection.Source is NetworkInterface networkInterface)
             {
-                physicalConnections.Add(networkInterface.GetPhysicalConnection(graph));
+                physicalConnections.Add(graph.GetPhysicalConnection(networkInterface));
             }
             else if (physicalConnection.Source is IConnector connector)
             {
-                physicalConnections.AddRange(connector.GetPhysicalConnections(graph));
+                physicalConnections.AddRange(graph.GetPhysicalConnections(connector));
             }
 
             //Only consider connections with a transmission medium

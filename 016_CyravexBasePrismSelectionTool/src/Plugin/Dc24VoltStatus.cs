@@ -4,6 +4,7 @@ using Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.ValueObjects;
+using TextTypes = Cyravex.Business.ValueObjects.TextTypes;
 using Cyravex.Collections.Generic;
 using Cyravex.Graph;
 using Cyravex.Plugin;
@@ -34,7 +35,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
                 }
             }
 
-            return CalculationResultType.Correct;
+            return CalculationResultType.Ok;
         }
 
         /// <summary>

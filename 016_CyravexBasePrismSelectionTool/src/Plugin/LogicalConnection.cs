@@ -199,8 +199,8 @@ internal static class LogicalConnectionHelper
     {
         return type switch
         {
-            AggregationType.association => ConnectionType.Simple,
-            AggregationType.composite => ConnectionType.Aggregate,
+            AggregationType.association => ConnectionType.Shared,
+            AggregationType.composite => ConnectionType.Composite,
             _ => throw new ArgumentOutOfRangeException(nameof(type), type, null)
         };
     }
@@ -212,8 +212,8 @@ internal static class LogicalConnectionHelper
     {
         return type switch
         {
-            ConnectionType.Simple => AggregationType.association,
-            ConnectionType.Aggregate => AggregationType.composite,
+            ConnectionType.Shared => AggregationType.association,
+            ConnectionType.Composite => AggregationType.composite,
             _ => AggregationType.undefined
         };
     }

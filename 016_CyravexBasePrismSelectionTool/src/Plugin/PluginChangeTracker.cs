@@ -13,7 +13,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin;
 /// Forwards solution-graph change sets to registered plugin listeners; it attaches to the
 /// change-tracking manager when constructed and detaches in Dispose.
 /// </summary>
-internal sealed class PluginChangeTracker : IPluginChangeTracker
+internal sealed class PluginChangeTracker : IPluginChangeTracker, IChangeTracker, IObserver, IDisposable
 {
     private readonly List<IChangeTrackingListener> _listeners = [];
     private readonly IChangeTrackingService _changeTracking;

@@ -53,7 +53,7 @@ using SpinnerOption = Cyravex.Business.SelectionTool.Model.SpinnerOption;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxImage = System.Windows.MessageBoxImage;
 using MessageBoxResult = System.Windows.MessageBoxResult;
-using IdentifiableAssociation = Cyravex.Business.ProductDefinition.Model.Associations.IdentifiableAssociation;
+using IdentifiableAssociation = Cyravex.Business.SelectionTool.Model.IdentifiableAssociation;
 using NullableBoolValues = Cyravex.Base.Services.NullableBoolValues;
 using OptionTypes = Cyravex.Base.Services.OptionTypes;
 using TextTypes = Cyravex.Base.Services.TextTypes;
@@ -663,7 +663,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       // The level is raised to Product before the final pass. Mapping, count and device modes then
       // run with the template index, so template instances are resolved per device.
       productTypeDefinitionGraph.ProductLevel = ProductLevels.Product;
-      processor.Process(null, out _, MappingMode.ConditionedActions | MappingMode.Mapping | MappingMode.Count | MappingMode.Device, index);
+      processor.Process(null, out _, MappingMode.Family | MappingMode.MappingSource | MappingMode.MappingTarget | MappingMode.MappintItSelf, index);
 
       return GetGraphPathValues(productTypeDefinitionGraph, processor);
     }
@@ -679,7 +679,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
     {
       ArgumentNullException.ThrowIfNull(child);
       // Breadth-first over incoming nodes gives the nearest matching ancestor first.
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(graph, child, null).OfType<Group>().Where(predicate).FirstOrDefault();
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(graph, child, null).OfType<Group>().Where(predicate).FirstOrDefault();
     }
 
     /// <summary>
@@ -696,7 +696,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       predicate ??= (g) => true;
 
       // The result is lazy. Each enumeration searches the graph again.
-      return Search<IXGraph, IXNode, IXEdge>.BreadthFirst.IncomingNodes(graph, child, null).OfType<Group>().Where(predicate);
+      return Search<IXGraph, IXNode, IXEdge>.BreathFirst.IncomingNodes(graph, child, null).OfType<Group>().Where(predicate);
     }
 
     /// <summary>
@@ -1674,7 +1674,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       // default mapping mode.
       if (TryCleanProductDefinitionGraph(productDefinitionGraph, metaInfo))
       {
-        _conditionedActionProcessor.Process(metaInfo.ProcessorInputElement, out _, MappingMode.ConditionedActions);
+        _conditionedActionProcessor.Process(metaInfo.ProcessorInputElement, out _, MappingMode.Family);
       }
       else
       {

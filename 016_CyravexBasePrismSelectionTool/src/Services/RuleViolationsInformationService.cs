@@ -14,6 +14,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.ValueObjects;
+using TextTypes = Cyravex.Business.ValueObjects.TextTypes;
 using Cyravex.Graph;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;

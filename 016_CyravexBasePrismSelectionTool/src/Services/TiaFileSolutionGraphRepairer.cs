@@ -40,6 +40,9 @@ using Cyravex.SelectionTool.Business.Calculation.Dc24Volt;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services
 {
+    // Helper names the device family's helper class, not this program's Helper namespace.
+    using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.M.Helper;
+
     public class TiaFileSolutionGraphRepairer
     {
         private const string TwoSlotWithInput = "6ES7193-6BP60-0DA0";

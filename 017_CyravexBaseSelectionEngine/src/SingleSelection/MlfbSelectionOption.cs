@@ -1,15 +1,13 @@
 // MlfbSelectionOption: a drop-down of order numbers with the chosen one (missing from the first commit; the accessory
 // selection fills and narrows it).
-using System.Collections.ObjectModel;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Predefined;
 
 namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 
-public class MlfbSelectionOption : DisplayOption, IPersistableOption
+public class MlfbSelectionOption : PredefinedOption<ConflictingMlfbWrapper>, IPersistableOption
 {
-    private string _selectedMlfb;
-
     public MlfbSelectionOption(ITstServiceWrapper tstServiceWrapper, params string[] mlfbs)
         : this(tstServiceWrapper, (IEnumerable<string>)mlfbs)
     {
@@ -23,33 +21,63 @@ public class MlfbSelectionOption : DisplayOption, IPersistableOption
 
     public ITstServiceWrapper TstServiceWrapper { get; }
 
-    public ObservableCollection<string> AvailableValues { get; } = new();
+    /// <summary>The id under which UI automation finds the drop-down.</summary>
+    public string AutomationId { get; set; }
 
-    /// <summary>The chosen order number; only one of the available values (or null) can be chosen.</summary>
+    /// <summary>The chosen order number; null while none is chosen. Only an offered number can be chosen.</summary>
     public string SelectedMlfb
     {
-        get => _selectedMlfb;
+        get => Value?.Value?.Mlfb;
         set
         {
-            if (value != null && !AvailableValues.Contains(value)) return;
-            if (SetField(ref _selectedMlfb, value)) OnPropertyChanged(nameof(SelectedValue));
+            if (value == null)
+            {
+                Value = null;
+                return;
+            }
+
+            var entry = AvailableValues.FirstOrDefault(available => available.Value?.Mlfb == value);
+            if (entry != null) Value = entry;
         }
     }
 
-    public string SelectedValue
+    /// <summary>The chosen entry (the same as <see cref="PredefinedOption{T}.Value" />).</summary>
+    public PredefinedValue<ConflictingMlfbWrapper> SelectedValue
     {
-        get => SelectedMlfb;
-        set => SelectedMlfb = value;
+        get => Value;
+        set => Value = value;
     }
 
-    /// <summary>Replaces the offered order numbers; the choice is kept while it is still offered, else the first is chosen.</summary>
-    public void ChangeMlfbSelection(IEnumerable<string> mlfbs)
+    protected override void OnValueChanged()
     {
-        var offered = mlfbs.Where(mlfb => !string.IsNullOrEmpty(mlfb)).Distinct().ToList();
-        AvailableValues.Clear();
-        foreach (var mlfb in offered) AvailableValues.Add(mlfb);
+        OnPropertyChanged(nameof(SelectedMlfb));
+        OnPropertyChanged(nameof(SelectedValue));
+    }
 
-        SelectedMlfb = offered.Contains(_selectedMlfb) ? _selectedMlfb : offered.FirstOrDefault();
+    /// <summary>
+    /// Replaces the offered order numbers. With <paramref name="preserveIndex" /> the entry at the position of the former
+    /// choice is chosen (the last one if the list got shorter); else the former order number stays chosen while it is
+    /// still offered, and the first one is chosen otherwise.
+    /// </summary>
+    public void ChangeMlfbSelection(IEnumerable<string> mlfbs, bool preserveIndex = false)
+    {
+        var formerIndex = Value == null ? -1 : AvailableValues.IndexOf(Value);
+        var formerMlfb = SelectedMlfb;
+        var offered = mlfbs.Where(mlfb => mlfb != null).Distinct().ToList();
+
+        AvailableValues.Clear();
+        foreach (var mlfb in offered)
+        {
+            AvailableValues.Add(new PredefinedValue<ConflictingMlfbWrapper>(mlfb, new ConflictingMlfbWrapper(mlfb, false)));
+        }
+
+        if (preserveIndex && formerIndex >= 0 && AvailableValues.Count > 0)
+        {
+            Value = AvailableValues[Math.Min(formerIndex, AvailableValues.Count - 1)];
+            return;
+        }
+
+        Value = AvailableValues.FirstOrDefault(entry => entry.Value.Mlfb == formerMlfb) ?? AvailableValues.FirstOrDefault();
     }
 
     public string GetState() => SelectedMlfb;

@@ -6,6 +6,13 @@ namespace Cyravex.Base.SelectionTool.Message
     /// </summary>
     public class DialogModuleSelectedTechMessage : AppModuleSelectedTechMessage
     {
+        /// <summary>
+        /// A dialog module shown over the background module without a selected object.
+        /// </summary>
+        public DialogModuleSelectedTechMessage(object sender, string appModule, string backgroundAppModule, string view) : this(sender, appModule, backgroundAppModule, view, null)
+        {
+        }
+
         public DialogModuleSelectedTechMessage(object sender, string appModule, string backgroundAppModule, string view, IIdentifiable<string> identifiable, string subModule = null) : base(sender, appModule, subModule)
         {
             BackgroundAppModule = backgroundAppModule;

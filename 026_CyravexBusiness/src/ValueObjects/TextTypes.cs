@@ -10,6 +10,10 @@ namespace Cyravex.Business.ValueObjects
     Article, Mlfb, Url, HintText, Message, Feedback, Short, ProductDescription,
 
     // The text kind 016 asks for (another version of this enum).
-    ProductTypeElement
+    ProductTypeElement,
+
+    // The names the rule-violation texts use for the first two kinds (a text of the product definition, a program text).
+    ProductDefinition = ProductText,
+    Text = ApplicationText
 }
 }

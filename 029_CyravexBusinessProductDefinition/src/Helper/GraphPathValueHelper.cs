@@ -74,7 +74,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
         /// <param name="graph">The product definition graph holding all option elements.</param>
         /// <param name="selectMode">The <see cref="GraphPathValuesSelectMode"/>.</param>
         /// <returns>A dictionary containing graph paths as keys and the corresponding option elements with its values as values.</returns>
-        public static IEnumerable<KeyValuePair<string, IScalarTypeDictionary<string, object>>> GetGraphPathValues(IProcessableGraph graph, GraphPathValuesSelectMode selectMode)
+        public static IEnumerable<KeyValuePair<string, IScalarTypeDictionary<string, object>>> GetGraphPathValues(IProcessableGraph graph, GraphPathValuesSelectMode selectMode = GraphPathValuesSelectMode.UseUserValueAndDefaultValue)
         {
             // An empty map means no template copies exist, and each element is then addressed by
             // its own identity.
@@ -196,7 +196,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
         /// <param name="selectMode">Indicates which <see cref="GraphPathValuesSelectMode"/> elements should be selected.</param>
         /// <returns>An ICollection of selected values.</returns>
         public static IEnumerable<KeyValuePair<GraphElement, IEnumerable<GraphElement>>> GetSelectedObjects(
-            IProductDefinitionGraph graph, GraphPathValuesSelectMode selectMode)
+            IProductDefinitionGraph graph, GraphPathValuesSelectMode selectMode = GraphPathValuesSelectMode.UseUserValueAndDefaultValue)
         {
             // Bool and number options carry no child values, so the pair's value is null; callers
             // must not enumerate it for these kinds.

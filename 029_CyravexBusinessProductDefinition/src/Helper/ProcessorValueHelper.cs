@@ -311,7 +311,7 @@ public static class ProcessorValueHelper
         }
     }
 
-    public static void SetDefaultValues(IProductDefinitionGraph productDefinitionGraph, MappingMode mappingMode)
+    public static void SetDefaultValues(IProductDefinitionGraph productDefinitionGraph, MappingMode mappingMode = MappingMode.Family | MappingMode.MappingSource)
     {
         foreach (Option option in productDefinitionGraph.GetInputElements<Option>().ToList())
         {

@@ -391,7 +391,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
     }
 
     public static void UpdateGroupCompletionState(
-      IProductDefinitionGraph productDefinitionGraph,
+      this IProductDefinitionGraph productDefinitionGraph,
       Group startGroup)
     {
       if (startGroup == null)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
+using Cyravex.Shared.Units;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Extensions;
@@ -215,6 +217,61 @@ namespace Cyravex.Business.SelectionTool.DeviceCreation
         public virtual void SetProperty(IPropertyInfo propertyInfo)
         {
             throw new ArgumentException("Invalid PropertyInfo.");
+        }
+
+        /// <summary>
+        /// Stores the value as the device property of that key (invariant text); null removes it.
+        /// </summary>
+        public virtual void SetProperty(string propertyKey, ValueWithUnit propertyValue)
+        {
+            if (propertyValue == null)
+            {
+                FactoryHasDevice();
+                Device!.RemoveProperty(propertyKey);
+                return;
+            }
+
+            SetDeviceProperty(propertyKey, propertyValue.AsString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Stores the bounds as the device properties "&lt;id&gt;_min" and "&lt;id&gt;_max"; a bound given as null keeps
+        /// its stored value.
+        /// </summary>
+        public virtual void SetPropertyMinMax(string propertyInfoId, ValueWithUnit min, ValueWithUnit max)
+        {
+            if (min != null)
+            {
+                SetDeviceProperty(propertyInfoId + "_min", min.AsString(CultureInfo.InvariantCulture));
+            }
+
+            if (max != null)
+            {
+                SetDeviceProperty(propertyInfoId + "_max", max.AsString(CultureInfo.InvariantCulture));
+            }
+        }
+
+        /// <summary>
+        /// Stores the allowed values as the device property "&lt;id&gt;_values", a JSON array of their invariant texts;
+        /// null leaves it unchanged.
+        /// </summary>
+        public virtual void SetPropertyAvailableValues(string propertyInfoId, IEnumerable<ValueWithUnit> values)
+        {
+            if (values == null)
+            {
+                return;
+            }
+
+            var texts = values.Select(value => value?.AsString(CultureInfo.InvariantCulture) ?? string.Empty);
+            SetDeviceProperty(propertyInfoId + "_values", System.Text.Json.JsonSerializer.Serialize(texts));
+        }
+
+        /// <summary>
+        /// Stores the lock as the device property "&lt;key&gt;_locked" (bool.TrueString or bool.FalseString).
+        /// </summary>
+        public virtual void LockProperty(string propertyKey, bool locked)
+        {
+            SetDeviceProperty(propertyKey + "_locked", locked ? bool.TrueString : bool.FalseString);
         }
 
         public virtual void SetDevice(Device device)

@@ -4,6 +4,7 @@ namespace Cyravex.Business.SelectionTool.Helper
     using System.Linq;
 
     using Cyravex.Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Model.Extensions;
     using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
     using Cyravex.Business.SelectionTool.Services;
 
@@ -40,6 +41,8 @@ namespace Cyravex.Business.SelectionTool.Helper
                 "ET200SPModule"
             };
 
+
+        private const string SubLabelPrefix = "X";
 
         private readonly IProductService _productService;
 
@@ -137,6 +140,58 @@ namespace Cyravex.Business.SelectionTool.Helper
         {
             var prefix = GetEquipmentLabelPrefix(article);
             return TagFor(prefix);
+        }
+
+        /// <summary>
+        /// The equipment label (the "EquipmentLabel" property) of a device or article; null when it has none.
+        /// </summary>
+        public string GetEquipmentLabel(Cyravex.Business.Model.IBusinessObject businessObject)
+        {
+            return businessObject?.GetProperty("EquipmentLabel") as string;
+        }
+
+        /// <summary>
+        /// The location part of the device's equipment identifier; null when it has none.
+        /// </summary>
+        public string GetEquipmentLocation(Device device)
+        {
+            return device?.GetProperty("EquipmentLocation") as string;
+        }
+
+        /// <summary>
+        /// The unit part of the device's equipment identifier; null when it has none.
+        /// </summary>
+        public string GetEquipmentUnit(Device device)
+        {
+            return device?.GetProperty("EquipmentUnit") as string;
+        }
+
+        /// <summary>
+        /// A free label for a rack, with the label prefix that the rack's product defines; null when its product
+        /// defines none (the rack then keeps no label).
+        /// </summary>
+        public string GetTagForRack(Rack rack)
+        {
+            var prefix = _productService.GetPropertyValueById(rack.Mlfb, "EquipmentLabel")?.ToString();
+            return string.IsNullOrWhiteSpace(prefix) ? null : TagFor(prefix);
+        }
+
+        /// <summary>
+        /// A sub-label for a part plugged onto the module (a bus adapter): "X" with the lowest number that none of the
+        /// module's sub-articles carries yet, e.g. "X01", then "X02".
+        /// </summary>
+        public string GetSubLabelTagFor(Module module)
+        {
+            var usedSubLabels = new HashSet<string>(module.GetSubArticles<Article>(_solutionGraph)
+                .Select(article => article.GetProperty("EquipmentSubLabel") as string)
+                .Where(label => label != null));
+            var n = 1;
+            while (usedSubLabels.Contains(FormatLabel(SubLabelPrefix, n)))
+            {
+                n++;
+            }
+
+            return FormatLabel(SubLabelPrefix, n);
         }
 
         public bool IsTagAvailable(string tag)

@@ -256,7 +256,7 @@ namespace Cyravex.Business.SelectionTool.Helper
             return null;
         }
 
-        public static IEnumerable<Article> GetNetworkCompatibleArticles(ISolutionGraph graph, Device device, IProductService productService, IEnumerable<string> allowedNetworkTypes, bool includeModulesWithoutInterfaces = false)
+        public static IEnumerable<Article> GetNetworkCompatibleArticles(this ISolutionGraph graph, Device device, IProductService productService, IEnumerable<string> allowedNetworkTypes, bool includeModulesWithoutInterfaces = false)
         {
             // Missing inputs give an empty list instead of an exception.
             if (graph == null || null == device || productService == null || allowedNetworkTypes == null)
@@ -337,7 +337,7 @@ namespace Cyravex.Business.SelectionTool.Helper
             return article.GetSubArticlesDirect<Article>(solutionGraph).Any(subArticles => IsNetworkCompatible(subArticles, solutionGraph, networkTypes, true));
         }
 
-        public static void SetNetworkInterfacesAndPortsToArticle(Article article, ISolutionGraph solutionGraph, IProductService productService)
+        public static void SetNetworkInterfacesAndPortsToArticle(this Article article, ISolutionGraph solutionGraph, IProductService productService)
         {
             if (null == article) { throw new ArgumentNullException(nameof(article)); }
             if (solutionGraph == null) { throw new ArgumentNullException(nameof(solutionGraph)); }
@@ -377,7 +377,7 @@ namespace Cyravex.Business.SelectionTool.Helper
 
         #region resolving related handling
 
-        public static IEnumerable<Article> GetNetworkCompatibleArticles(ISolutionGraph graph, Device device, IEnumerable<string> allowedNetworkTypes)
+        public static IEnumerable<Article> GetNetworkCompatibleArticles(this ISolutionGraph graph, Device device, IEnumerable<string> allowedNetworkTypes)
         {
             // deliver no network compatible articles for null / unset values
             if (graph == null || null == device)

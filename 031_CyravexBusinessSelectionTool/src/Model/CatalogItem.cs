@@ -85,6 +85,14 @@ namespace Cyravex.Business.SelectionTool.Model
         /// <param name="parentCatalogItem">
         /// The parent item in the catalog for recursive traversal
         /// </param>
+        /// <summary>
+        /// A catalog item without a parent (a root, or an item that an information popup or print shows on its own).
+        /// </summary>
+        public CatalogItem(string catalogId, string text, string productType = null, string catalogItemType = null)
+            : this(catalogId, text, productType, catalogItemType, null)
+        {
+        }
+
         public CatalogItem(string catalogId, string text, string articleType, string catalogItemType, ICatalogItem parentCatalogItem)
             : this(catalogId, text, articleType, catalogItemType, parentCatalogItem, false)
         {

@@ -11,6 +11,10 @@ namespace Cyravex.Business.SelectionTool.Model
             public bool IsArticle => catalogItem.CatalogItemType == "Article";
 
             public bool IsDeviceType => catalogItem.CatalogItemType == "DeviceType";
+
+            public bool IsDeviceFamily => catalogItem.CatalogItemType == "DeviceFamily";
+
+            public bool IsGrouping => catalogItem.CatalogItemType == "Grouping";
         }
     }
 }

@@ -37,6 +37,11 @@ namespace Cyravex.Business.SelectionTool.Model
         /// <summary>False when the price service knows no price for the article (Price is then not meaningful).</summary>
         public bool PriceFound { get; set; } = true;
 
+        /// <summary>
+        /// False when the price may not be shown (price on request).
+        /// </summary>
+        public bool ShowPrice { get; set; } = true;
+
         /// <summary>Whether Price is the list price or the customer's price.</summary>
         public PriceMode PriceMode { get; set; }
 
@@ -54,14 +59,14 @@ namespace Cyravex.Business.SelectionTool.Model
                 throw new Exception("The article can not be used with the mlfb.");
             }
 
-            return new CommercialData(article, Currency, Description, Price, PriceQuantity) { PriceFound = PriceFound, PriceMode = PriceMode };
+            return new CommercialData(article, Currency, Description, Price, PriceQuantity) { PriceFound = PriceFound, PriceMode = PriceMode, ShowPrice = ShowPrice };
         }
 
         /// <summary>
         /// Total for exportQuantity units, rounded up to cents unless PriceQuantity is 1. Example:
         /// price 12.341 per 10 and quantity 3 gives 37.023 / 10 = 3.7023, rounded up to 3.71.
         /// </summary>
-        public double GetPrice(int exportQuantity)
+        public double GetPrice(int exportQuantity = 1)
         {
             var usePrice = Price * exportQuantity;
 

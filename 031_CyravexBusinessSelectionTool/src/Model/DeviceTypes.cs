@@ -374,6 +374,8 @@ namespace Cyravex.Business.SelectionTool.Model
         /// </summary>
         public struct Panel
         {
+            public static System.Collections.Generic.IEnumerable<string> All => GetAllPanels();
+
             public static System.Collections.Generic.IEnumerable<string> GetAllPanels()
             {
                 yield return KeyPanel;
@@ -413,6 +415,8 @@ namespace Cyravex.Business.SelectionTool.Model
         /// </summary>
         public struct Ipc
         {
+            public static System.Collections.Generic.IEnumerable<string> All => GetAll();
+
             public static System.Collections.Generic.IEnumerable<string> GetAll()
             {
                 yield return RackIpc347E;
@@ -650,6 +654,8 @@ namespace Cyravex.Business.SelectionTool.Model
 
         public struct PlantConfigurations
         {
+            public static System.Collections.Generic.IEnumerable<string> All => GetAll();
+
             public static System.Collections.Generic.IEnumerable<string> GetAll()
             {
                 yield return PlantConfiguration;
@@ -812,6 +818,8 @@ namespace Cyravex.Business.SelectionTool.Model
 
         public struct Software
         {
+            public static System.Collections.Generic.IEnumerable<string> All => GetAll();
+
             public static System.Collections.Generic.IEnumerable<string> GetAll()
             {
                 yield return Step7V13;

@@ -45,7 +45,7 @@ namespace Cyravex.Business.SelectionTool.Model
 			return returnPaths;
 		}
 
-        public static IdentifiableAssociation GetOrCreateSelectionExtension(ISolutionGraph solutionGraph, Device device)
+        public static IdentifiableAssociation GetOrCreateSelectionExtension(this ISolutionGraph solutionGraph, Device device)
 		{
             // An existing extension is reused, so each device has at most one self-association.
             var graphPath = device.GetDeviceExtension(solutionGraph);

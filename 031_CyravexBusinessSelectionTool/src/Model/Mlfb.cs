@@ -46,6 +46,11 @@ namespace Cyravex.Business.SelectionTool.Model
         public string OrderNumber { get; }
 
         /// <summary>
+        /// True for the order number of a drive train (set by the drive-train service when it creates it).
+        /// </summary>
+        public bool IsDriveTrain { get; set; }
+
+        /// <summary>
         /// Returns null when there are no rows. A requested row type with no entries can also give
         /// null.
         /// </summary>

@@ -129,7 +129,7 @@ namespace Cyravex.Business.SelectionTool.Model
         /// All devices are checked and added as nodes before any edge is made. A null or existing
         /// device throws mid-loop, and the devices added before it stay in the graph without edges.
         /// </summary>
-        public static void AddDevice(ISolutionGraph graph, Project project, params Device[] devices)
+        public static void AddDevice(this ISolutionGraph graph, Project project, params Device[] devices)
         {
             if (graph == null)
             {

@@ -51,6 +51,21 @@ namespace Cyravex.Business.SelectionTool.Model
             return graph.GetEdges(a, b).Cast<IdentifiableAssociation>();
         }
 
+        public static IEnumerable<Identifiable> GetChildren(this ISolutionGraph graph, Identifiable parent, bool excludeOrderOnly = false)
+        {
+            return graph.GetChildren<Identifiable>(parent, excludeOrderOnly);
+        }
+
+        public static IEnumerable<Identifiable> GetDirectChildren(this ISolutionGraph graph, Identifiable parent, bool excludeOrderOnly = false)
+        {
+            return graph.GetDirectChildren<Identifiable>(parent, excludeOrderOnly);
+        }
+
+        public static IEnumerable<Identifiable> GetParents(this ISolutionGraph graph, Identifiable child)
+        {
+            return graph.GetParents<Identifiable>(child);
+        }
+
         public static IEnumerable<T> GetChildren<T>(this ISolutionGraph graph, Identifiable parent,
             bool excludeOrderOnly = false)
             where T : Identifiable

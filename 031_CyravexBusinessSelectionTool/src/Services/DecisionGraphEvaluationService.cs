@@ -267,6 +267,18 @@ namespace Cyravex.Business.SelectionTool.Services
             return 0;
         }
 
+        /// <summary>
+        /// The count of <see cref="GetCountOfIdentifiablesForOption"/> over the ids of the catalog items; the caller's
+        /// product service is used when this service has not resolved one yet.
+        /// </summary>
+        public int GetPreviewCountForFilterOption(IEnumerable<ICatalogItem> catalogItems, SelectionOption selectionOption,
+            IDecisionGraph decisionGraph, CultureInfo currentCulture, IProductService productService)
+        {
+            _productService ??= productService;
+            var identifiables = catalogItems.Where(item => item != null).Select(item => item.Id).Distinct().ToList();
+            return GetCountOfIdentifiablesForOption(identifiables, selectionOption, decisionGraph, currentCulture);
+        }
+
         private int GetCountOfResultDeviceForAnd(IEnumerable<IdentifiableKeyValuePair<string, string, ValueWithUnit>> filteredProperties, SelectionOption selectionOption,
             SelectionCategory selectionCategory, IDecisionGraph decisionGraph, CultureInfo currentCulture)
         {

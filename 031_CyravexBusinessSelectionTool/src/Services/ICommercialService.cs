@@ -229,5 +229,31 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="mlfb">Article number for the given article.</param>
         /// <param name="price">Price of the article.</param>
         void SetCommercialData(string mlfb, double price);
+
+        /// <summary>
+        /// Raised when the selected company (SAP account) of the signed-in mall user changes.
+        /// </summary>
+        event Action CompanyChanged;
+
+        /// <summary>
+        /// The display name of the selected company, or null when none is selected.
+        /// </summary>
+        string GetDisplayCompanyName();
+
+        /// <summary>
+        /// The signed-in user's name for display (with the selected company); empty when not signed in.
+        /// </summary>
+        string GetDisplayUsername();
+
+        /// <summary>
+        /// Removes the cached commercial data of one order number, so that it is fetched again.
+        /// </summary>
+        void RemoveFromCommercialDataCache(string mlfb);
+
+        /// <summary>
+        /// Selects the company with the given SAP account id (or a valid one when that is not available)
+        /// and returns the id that is selected afterwards.
+        /// </summary>
+        string SetAndGetSelectedSapAccountId(string sapAccountId);
     }
 }

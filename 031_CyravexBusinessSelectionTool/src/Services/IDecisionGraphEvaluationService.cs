@@ -20,6 +20,12 @@ namespace Cyravex.Business.SelectionTool.Services
         IEnumerable<string> GetFilterProperties(IDecisionGraph decisionGraph);
 
         /// <summary>
+        /// How many of the catalog items would remain if the option were chosen (the count a filter option previews).
+        /// </summary>
+        int GetPreviewCountForFilterOption(IEnumerable<ICatalogItem> catalogItems, SelectionOption selectionOption,
+            IDecisionGraph decisionGraph, CultureInfo currentCulture, IProductService productService);
+
+        /// <summary>
         /// Applies the option copies and returns a graph.
         /// </summary>
         IDecisionGraph ExecuteSelectionOptionCopies(IDecisionGraph decisionGraph);

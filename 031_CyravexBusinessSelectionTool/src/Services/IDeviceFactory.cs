@@ -129,5 +129,10 @@ namespace Cyravex.Business.SelectionTool.Services
         Cyravex.Business.SelectionTool.DeviceCreation.IPropertyInfo GetProperty(string propertyInfoId);
 
         void SetProperty(Cyravex.Business.SelectionTool.DeviceCreation.IPropertyInfo propertyInfo);
+        // The device properties that a plug-in sets by id (016 plug-in DeviceFactory): value, range, allowed values and lock.
+        void SetProperty(string propertyKey, Cyravex.Shared.Units.ValueWithUnit propertyValue);
+        void SetPropertyMinMax(string propertyInfoId, Cyravex.Shared.Units.ValueWithUnit min, Cyravex.Shared.Units.ValueWithUnit max);
+        void SetPropertyAvailableValues(string propertyInfoId, IEnumerable<Cyravex.Shared.Units.ValueWithUnit> values);
+        void LockProperty(string propertyKey, bool locked);
     }
 }

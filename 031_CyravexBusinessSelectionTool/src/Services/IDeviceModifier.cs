@@ -47,6 +47,18 @@ namespace Cyravex.Business.SelectionTool.Services
 
         Article AddArticleWithAccessories(string mlfb, IEnumerable<string> accessoryMlfbs);
 
+        /// <summary>
+        /// Adds the article with its accessories <paramref name="count"/> times, from the starting slot on.
+        /// </summary>
+        IEnumerable<Article> AddArticleWithAccessoriesMultiple(string mlfb, IEnumerable<string> accessoryMlfbs, Slot startingSlot, int count);
+
+        /// <summary>
+        /// The device's property info with this id (null when the device has none).
+        /// </summary>
+        Cyravex.Business.SelectionTool.DeviceCreation.IPropertyInfo GetProperty(string propertyInfoId);
+
+        void SetProperty(Cyravex.Business.SelectionTool.DeviceCreation.IPropertyInfo propertyInfo);
+
         void ClearSlot(Slot slot);
 
         void Remove(Article article);

@@ -57,7 +57,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="mlfb"></param>
         /// <param name="editionsFilterMode"></param>
         /// <returns></returns>
-        bool CheckMlfbExists(string mlfb, EditionsFilterMode editionsFilterMode);
+        bool CheckMlfbExists(string mlfb, EditionsFilterMode editionsFilterMode = EditionsFilterMode.None);
 
         /// <summary>
         /// Creates the decision graph.
@@ -84,7 +84,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         /// <param name="editionsMode"></param>
         /// <returns></returns>
-        IEnumerable<string> GetAllDeviceTypeIds(EditionsFilterMode editionsMode);
+        IEnumerable<string> GetAllDeviceTypeIds(EditionsFilterMode editionsMode = EditionsFilterMode.None);
 
         /// <summary>
         /// Gets all mlfbs.
@@ -132,7 +132,7 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="grahpicType">The grahpic type.</param>
         /// <param name="deviceType">Type of the device.</param>
         /// <returns></returns>
-        Dictionary<string, string> GetArticleImageProperties(string mlfb, string grahpicType, string deviceType = null);
+        Dictionary<string, string> GetArticleImageProperties(string mlfb, string grahpicType = null, string deviceType = null);
 
         /// <summary>
         /// Gets the article pin assignment.

@@ -23,5 +23,19 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         /// <returns></returns>
         Slot GetSelectedSlot();
+
+        /// <summary>
+        /// Selects the given objects in structure view (the business state machine moves to the matching selected state).
+        /// </summary>
+        void SelectAccessory(Accessory accessory);
+        void SelectDevice(Device device);
+        void SelectDevices(IEnumerable<Device> devices);
+        void SelectModule(Module module);
+        void SelectModules(IEnumerable<Module> modules);
+        void SelectProject(Project project);
+        void SelectProjects(IEnumerable<Project> projects);
+        void SelectRack(Rack rack);
+        void SelectRacks(IEnumerable<Rack> racks);
+        void SelectSlot(Slot slot);
     }
 }

@@ -27,6 +27,31 @@ namespace Cyravex.IO
         {
             return Directory.Exists(path);
         }
+
+        /// <summary>
+        /// Whether a file can be written into the existing directory: a probe file is created there and removed again.
+        /// </summary>
+        public static bool HasWritePermission(string directory)
+        {
+            if (string.IsNullOrEmpty(directory) || !Directory.Exists(directory))
+            {
+                return false;
+            }
+
+            var probePath = Path.Combine(directory, Path.GetRandomFileName());
+            try
+            {
+                using (new FileStream(probePath, FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose))
+                {
+                }
+
+                return true;
+            }
+            catch (Exception exception) when (exception is UnauthorizedAccessException or IOException)
+            {
+                return false;
+            }
+        }
     }
 
     /// <summary>

@@ -51,6 +51,10 @@ namespace Cyravex.Logging
 
         public static void Error(Exception exception) => Write("Error", null, exception, null, null);
 
+        /// <summary>An exception with a text (a message or the name of where it happened); without it the call
+        /// <c>Error(exception, "text")</c> matches two overloads equally.</summary>
+        public static void Error(Exception exception, string message) => Write("Error", null, exception, message, null);
+
         private static void Write(string level, object sender, Exception exception, string message, object[] args)
         {
             var text = Format(message, args);

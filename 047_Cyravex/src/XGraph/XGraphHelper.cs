@@ -7,7 +7,7 @@ namespace Cyravex.XGraph
     {
         #region Static methods
 
-        public static void Replace(IXGraph source, IXGraph target)
+        public static void Replace(this IXGraph source, IXGraph target)
         {
             // The target is emptied first; the nodes of the source are added by reference, not
             // copied, so both graphs then hold the same node objects.

@@ -12,5 +12,8 @@ public enum IconSize
     Small,
     Middle,
     Large,
-    ExtraLarge
+    ExtraLarge,
+
+    // The regular size of a project tree icon (the size that the tree's icon converter and the group commands ask for).
+    Normal
 }

@@ -169,6 +169,7 @@ static class Lookup
         {IconSize.Small, IconSizes.Small32},
         {IconSize.Middle, IconSizes.Middle48},
         {IconSize.Large, IconSizes.Large64},
-        {IconSize.ExtraLarge, IconSizes.ExtraLarge256}
+        {IconSize.ExtraLarge, IconSizes.ExtraLarge256},
+        {IconSize.Normal, IconSizes.Mini16}
     };
 }

@@ -197,6 +197,12 @@ public abstract class ValueWithUnit : IComparable<ValueWithUnit>, IComparable
 
     public static ValueWithUnit operator /(ValueWithUnit lhs, ValueWithUnit rhs) => lhs.Divide(rhs);
 
+    /// <summary>Scales a value by a plain number (a factor without unit).</summary>
+    public static ValueWithUnit operator *(ValueWithUnit lhs, double factor) => lhs.Multiply(Create(factor, Unit.Number));
+
+    /// <summary>Divides a value by a plain number (a factor without unit).</summary>
+    public static ValueWithUnit operator /(ValueWithUnit lhs, double divisor) => lhs.Divide(Create(divisor, Unit.Number));
+
     public static ValueWithUnit operator %(ValueWithUnit lhs, ValueWithUnit rhs) => lhs.Modulo(rhs);
 
     /// <summary>
@@ -261,4 +267,9 @@ public abstract class ValueWithUnit : IComparable<ValueWithUnit>, IComparable
     /// The value as invariant text without its symbol, as Create(text, unit) reads it back.
     /// </summary>
     public override string ToString() => AsString(CultureInfo.InvariantCulture);
+
+    /// <summary>
+    /// The value as text in the given culture (invariant when none is given), without its symbol.
+    /// </summary>
+    public string ToString(IFormatProvider formatProvider) => AsString(formatProvider as CultureInfo ?? CultureInfo.InvariantCulture);
 }

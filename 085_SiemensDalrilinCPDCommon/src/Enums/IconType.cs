@@ -10,5 +10,11 @@ public enum IconType
     InfoIcon,
     InfoDarkIcon,
     SuccessIcon,
-    ErrorIcon
+    ErrorIcon,
+
+    // Names that the single-line diagram (092) gives its warning and information icons; added after the existing ones.
+    Warning,
+    Info,
+    InfoAndWarning,
+    Information = Info
 }

@@ -87,6 +87,9 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// </summary>
         public bool HasFailSafeSupport { get; set; }
 
+        /// <inheritdoc />
+        public bool AdditionalHardwareCannotBeConfigured { get; set; }
+
 
         /// <summary>
         /// Feeder cpd display config. CPD View Value

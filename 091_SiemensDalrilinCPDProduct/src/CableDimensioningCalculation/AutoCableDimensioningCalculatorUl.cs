@@ -100,7 +100,7 @@ namespace Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation
                     // The check also accepts a result whose inside and outside parts both
                     // succeeded, even when TryCalculate returns false.
                     if (m_CableDimensioningHelper.TryCalculate(electricalLoad, feeder, infeed, out tempSavingResult) ||
-                        (tempSavingResult.OutsideCalculationStatus == CalculationStatus.Success && tempSavingResult.InsideCalculationStatus == CalculationStatus.Success))
+                        (tempSavingResult.OutsideCalculationStatus == CalculationStatus.Ok && tempSavingResult.InsideCalculationStatus == CalculationStatus.Ok))
                     {
                         calculationState = CableDimensioningProjectTreeStatus.Ok;
                     }

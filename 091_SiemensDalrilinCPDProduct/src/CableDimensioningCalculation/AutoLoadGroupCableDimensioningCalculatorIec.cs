@@ -1,7 +1,6 @@
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CurveDataLib.Model;
 using Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation.CableDimArgsFactory;
@@ -80,7 +79,7 @@ namespace Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation
             // returns null.
             var tempSavingResult =
                 new CableDimensioningSavingResult(0, 0, 0, null, 0, 0, 0, 0, null, new CableDimensioning.Common.CableDimCalculationStepSkipInfo(), 0);
-            var insideCalculationStatus = CalculationStatus.Unknown;
+            var insideCalculationStatus = CalculationStatus.Ok;
             try
             {
                 var cableDimensioningResults = Calculate(loadgroupProtector, infeed, ref insideCalculationStatus);
@@ -89,7 +88,7 @@ namespace Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation
                 {
                     tempSavingResult = cableDimensioningResults.MapToSavingResult(false);
                     tempSavingResult.InsideCalculationStatus = insideCalculationStatus;
-                    tempSavingResult.OutsideCalculationStatus = CalculationStatus.Success;
+                    tempSavingResult.OutsideCalculationStatus = CalculationStatus.Ok;
                     if (cableDimensioningResults.Success)
                     {
                         calculationState = CableDimensioningProjectTreeStatus.Ok;
@@ -117,7 +116,7 @@ namespace Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation
             // InvalidCurveData flag is set on the returned Failed result.
             if (argsFactory.IsCurveDataMissing || !argsFactory.CurveDataIsValid)
             {
-                insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.InvalidCurveData, true);
+                insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.MissingCurveData, true);
             }
             else
             {
@@ -136,7 +135,7 @@ namespace Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation
                 // here with FailedCalculating set.
                 if (!resultCableDimensioning.Success)
                 {
-                    insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.FailedCalculating, true);
+                    insideCalculationStatus = insideCalculationStatus.SetFlag(CalculationStatus.CalculationFailed, true);
                 }
                 else
                 {

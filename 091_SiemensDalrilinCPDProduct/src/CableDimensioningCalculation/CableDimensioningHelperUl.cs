@@ -198,7 +198,7 @@ public class CableDimensioningHelperUl(ICpdDataProvider dataProvider, ILoadUlVal
             load.AirTemperatureOutsideCabinet.GetDouble(Unit.DegreeCentiGrade),
             load.CableOutside.NoOfLoadedConductorsInDuct,
             Section.Outside,
-            Standard.Iec, //Not used in CalculationUL, but UL must be Standard.Ul, Iec is no problem
+            Standard.NFPA79, //Not used in CalculationUL, but UL must be Standard.Ul, Iec is no problem
             load.CableOutside.MaximumTerminalTemperature,
             load.CableOutside.ConductorType);
     }

@@ -50,8 +50,8 @@ public partial class GraphHelper : IGraphHelper
     var changeReason = changes.ChangeReason;
     switch (changeReason)
     {
-      case GraphChangeReason.ProjectIsRootGroup:
-      case GraphChangeReason.ProjectCreated:
+      case GraphChangeReason.FileOpen:
+      case GraphChangeReason.FileNew:
         return true;
       default:
         // Any other reason still counts as an initial load when the project group itself appears

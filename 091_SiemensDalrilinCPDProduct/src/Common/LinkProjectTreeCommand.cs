@@ -9,9 +9,9 @@ namespace Siemens.Dalrilin.CPD.Product.Common
     {
         public CommandLocations Locations { get; } = CommandLocations.All;
 
-        public object Icon { get; } = IconType.BlackIconProject;
+        public object Icon { get; } = IconType.Project_Black;
 
-        public object LargeIcon { get; } = IconType.BlackIconProject;
+        public object LargeIcon { get; } = IconType.Project_Black;
 
         public ICommand Command { get; }
 

@@ -164,7 +164,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
         {
             var feeder = GetFeeder(loadFeederGroup);
 
-            if (feeder != null && feeder.SwitchingTechnology == FeederSwitchingTechnology.Electronic)
+            if (feeder != null && feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
             {
                 var hybridStarterArticleId = feeder.GetProperty(Constants.HybridStarterArticleId);
                 if (hybridStarterArticleId != null)
@@ -253,7 +253,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
         private bool IsHybridFeederAndToInvalidate(ICpdFeeder feeder, string sourceInfeedId, string targetInfeedId)
         {
             return feeder != null
-                && feeder.SwitchingTechnology == FeederSwitchingTechnology.Electronic
+                && feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid
                 && WasFeederMovedToDifferentInfeed(sourceInfeedId, targetInfeedId)
                 && AreLoadFeederConnectedToThisStationOnDifferentInfeed(feeder, targetInfeedId);
         }
@@ -297,7 +297,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 
                 if (feeder != null)
                 {
-                    if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Electronic)
+                    if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
                     {
                         var hybridStarterArticleId = feeder.GetProperty(Constants.HybridStarterArticleId);
                         if (hybridStarterArticleId != null)

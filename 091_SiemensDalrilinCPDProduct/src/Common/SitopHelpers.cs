@@ -7,9 +7,9 @@ using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.DataProvider;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds.Sitop;
 using System.Collections.ObjectModel;
 using System.Linq;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds.Sitop;
 
 /// <summary>
 /// Helpers that add a power-supply unit as a load feeder in an infeed and answer whether a chosen
@@ -53,7 +53,7 @@ public static class SitopHelpers
         ArgumentValidator.AssertNotNull(() => mainCircuitEnvironment);
         // The source is passed through unchecked, so a null source reaches the load-feeder
         // arguments as is.
-        var createLoadFeederArgs = new CreateLoadFeederArgs(infeedGroup, source, CpdElectricalLoadType.PowerSupplySitop, NavigationTarget.None);
+        var createLoadFeederArgs = new CreateLoadFeederArgs(infeedGroup, source, CpdElectricalLoadType.PowerSupply, NavigationTarget.None);
         LoadFeederIecModel? loadFeederIecModel =
             infeedIecHelper.GetCreateLoadFeederInInfeedCommand(createLoadFeederArgs, null).Execute(graph);
         var feederIec = loadFeederIecModel.Feeder;
@@ -70,11 +70,11 @@ public static class SitopHelpers
             // A single-pole unit goes on the least used phase of the parent infeed to spread load
             // across phases.
             loadModelIec.Phase = LoadHelpers.GetLeastUsedPhase(infeed, loadModelIec);
-            loadModelIec.Pole = Poles.N;
+            loadModelIec.Pole = Poles.OnePlusNeutral;
         }
         else
         {
-            loadModelIec.Pole = Poles.L1L2L3;
+            loadModelIec.Pole = Poles.Three;
         }
 
         var loadDevice = graph.GetDevice(loadModelIec.DeviceId);

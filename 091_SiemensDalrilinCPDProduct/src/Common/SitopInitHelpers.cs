@@ -9,7 +9,7 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds.Sitop;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds.Sitop;
 
 /// <summary>
 /// Fills the power-supply part of a load from a Sitop article.
@@ -54,14 +54,14 @@ public static class SitopInitHelpers
     {
         if (powerSupplyArticle.IsSitop())
         {
-            PowerSupplyType.GetValueFromCpd(powerSupplyArticle.Mlfb, out var type);
+            PowerSupplyType.GetValueFromCpd(powerSupplyArticle.Mlfb, out string? type);
 
             var deviceData = new DeviceDataSitop();
             var phaseConnections = deviceData.GetPhaseConnectionsForSitop(powerSupplyArticle.Mlfb);
 
             // Keeps a user-chosen pole only if the article supports it; otherwise takes the first
             // supported connection.
-            if (load.Pole == Poles.Default || !phaseConnections.Contains(load.Pole))
+            if (load.Pole == Poles.None || !phaseConnections.Contains(load.Pole))
             {
                 load.Pole = phaseConnections.FirstOrDefault();
             }

@@ -64,9 +64,9 @@ namespace Siemens.Dalrilin.CPD.Product.Common
                     // A group passes only when its status is NotCalculated or Ok and its load
                     // validates; any other status, a failed validation, or a null validator falls
                     // through and marks the feeder Failed.
-                    if (status == CalculationResultType.NotCalculated || status == CalculationResultType.Ok)
+                    if (status == CalculationResultType.None || status == CalculationResultType.Ok)
                     {
-                        if (m_LoadUlValidator?.Validate(load) == ValidationResult.Valid)
+                        if (m_LoadUlValidator?.Validate(load) == LoadStatus.Ok)
                         {
                             continue;
                         }
@@ -83,11 +83,11 @@ namespace Siemens.Dalrilin.CPD.Product.Common
             // load model; any other sender is ignored.
             if (sender is IFeederUl feeder)
             {
-                if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Fixed)
+                if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
                 {
                     HandleInfeedSettingsChangesForElectricalLoad(args.GraphAccessor, feeder, args);
                 }
-                else if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Sim)
+                else if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
                 {
                     HandleInfeedSettingsChangesForSoftStarterLoad(args.GraphAccessor, feeder, args);
                 }

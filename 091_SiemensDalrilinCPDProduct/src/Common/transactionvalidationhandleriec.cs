@@ -65,7 +65,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					// A group is marked failed if its status is neither Finished nor Success, or
 					// if the validator returns anything other than zero. Groups whose status is
 					// good and whose load validates get no result written here.
-					if ((status != CalculationResultType.Finished && status != CalculationResultType.Success) || m_LoadIecValidator.Validate(electricalLoadIec) != 0)
+					if ((status != CalculationResultType.Success && status != CalculationResultType.Success) || m_LoadIecValidator.Validate(electricalLoadIec) != 0)
 					{
 						m_MainCircuitEnvironment.UpdateResult(feederIec, CableDimensioningProjectTreeStatus.CalculationGuid, CableDimensioningProjectTreeStatus.Failed);
 					}
@@ -82,12 +82,12 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 			IFeederIec feederIec = sender as IFeederIec;
 			if (feederIec != null)
 			{
-				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorStarter)
+				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
 				{
 					HandleInfeedSettingsChangesForElectricalLoad(args.GraphAccessor, feederIec, args);
 					return;
 				}
-				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.SoftStarter)
+				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
 				{
 					HandleInfeedSettingsChangesForSoftStarterLoad(args.GraphAccessor, feederIec, args);
 					return;
@@ -97,7 +97,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					HandleInfeedSettingsChangesForUserDefinedLoad(args.GraphAccessor, (ElectricalLoadIecModel)(object)feederIec.AssociatedLoad, args);
 					return;
 				}
-				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.Other)
+				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.PowerSupply)
 				{
 					HandleInfeedSettingsChangesForPowerSupplyLoad(args.GraphAccessor, (ElectricalLoadIecModel)(object)feederIec.AssociatedLoad, args);
 					return;
@@ -107,7 +107,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					HandleInfeedSettingsChangesForPowerSocketLoad(args.GraphAccessor, feederIec, (ElectricalLoadIecModel)(object)feederIec.AssociatedLoad, args);
 					return;
 				}
-				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.Converter)
+				if (feederIec.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled)
 				{
 					HandleInfeedSettingsChangesForFrequencyConverterLoad(args.GraphAccessor, feederIec, args);
 					return;
@@ -119,7 +119,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 				// handler when its type is Other, and otherwise to the user-defined handler,
 				// whatever its type.
 				ElectricalLoadIecModel electricalLoadIecModel = sender as ElectricalLoadIecModel;
-				if (electricalLoadIecModel != null && electricalLoadIecModel.LoadType == CpdElectricalLoadType.Other)
+				if (electricalLoadIecModel != null && electricalLoadIecModel.LoadType == CpdElectricalLoadType.PowerSupply)
 				{
 					HandleInfeedSettingsChangesForPowerSupplyLoad(args.GraphAccessor, electricalLoadIecModel, args);
 					return;
@@ -152,7 +152,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					{
 						electricalLoadIecModel.Current = 0.As(Unit.Ampere);
 						m_LoadDataProvider.SaveElectricalLoad(device, electricalLoadIecModel);
-						DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Informative)
+						DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Info)
 						{
 							NavigationCallback = delegate(INavigationService navigationService)
 							{
@@ -195,7 +195,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					}
 					IDevice device = graph.GetDevice(electricalLoadIecModel.DeviceId);
 					m_LoadDataProvider.SaveElectricalLoad(device, electricalLoadIecModel);
-					DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Informative)
+					DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Info)
 					{
 						NavigationCallback = delegate(INavigationService navigationService)
 						{
@@ -227,7 +227,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					// The null-conditional means the save is silently skipped when no load data
 					// provider exists, but the warning is still raised.
 					m_LoadDataProvider?.SaveElectricalLoad(device, electricalLoadIecModel);
-					DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Informative)
+					DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Info)
 					{
 						NavigationCallback = delegate(INavigationService navigationService)
 						{
@@ -249,7 +249,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 					IDevice device = graph.GetDevice(electricalLoad.DeviceId);
 					electricalLoad.Current = 0.As(Unit.Ampere);
 					m_LoadDataProvider.SaveElectricalLoad(device, electricalLoad);
-					DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Informative)
+					DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Info)
 					{
 						NavigationCallback = delegate(INavigationService navigationService)
 						{
@@ -309,7 +309,7 @@ namespace Siemens.Dalrilin.CPD.Product.Common
 						electricalLoad.PowerSocket.SelectedPowerSocketProperties = null;
 						// This warning has no navigation callback, unlike the warnings raised by
 						// the other handlers.
-						DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Informative);
+						DeviceStatusResult status = new DeviceStatusResult("LoadGlobalSettingsChangedWarningTitle", "LoadGlobalSettingsChangedWarningMessage", CalculationResultType.Info);
 						m_Services.Backend.StatusCalculationService.UpdateResult(device, new Guid(Constants.InfeedSettingsVoltageChangedStatusId), status);
 					}
 					// This runs after the deletion above, so it sees SelectedPowerSocketProperties

@@ -4,19 +4,19 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.ExtensionMethods;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.DataProvider.LoadFeeder;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadGroup;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using ProtectionType = Cyravex.Plugin.Product.LoadFeeder.ProtectionType;
+using StartType = Cyravex.Plugin.Product.LoadFeeder.StartType;
 
 namespace Siemens.Dalrilin.CPD.Product.DataProvider;
 
@@ -271,10 +271,10 @@ public partial class CpdDataProvider(
     {
         if (feeder == null)
         {
-            return FeederStatus.FeederNotAvailable;
+            return FeederStatus.NotConfigured;
         }
 
-        return HasFeederMissingDevices(feeder) ? FeederStatus.DevicesMissing : FeederStatus.Ok;
+        return HasFeederMissingDevices(feeder) ? FeederStatus.NoDevicesFound : FeederStatus.Ok;
     }
 
     public LoadStatus GetStatusForLoad(ICpdElectricalLoad cpdElectricalLoad)
@@ -292,12 +292,12 @@ public partial class CpdDataProvider(
         var hasMissingDevices = false;
         // The |= chain evaluates every check rather than stopping at the first missing device.
         hasMissingDevices |= IsShortCircuitProtectionDeviceMissing(feeder);
-        hasMissingDevices |= AreSwitchingDevicesMissing(feeder);
+        hasMissingDevices |= AreSwitchingDevicesMissingForStartType(feeder);
 
         // Direct-starter loads are checked for a soft starter instead of an overload device. Every
         // other load type, including feeders with no associated load, is checked for an overload
         // device.
-        if (feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.DirectStarter)
+        if (feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
         {
             hasMissingDevices |= IsSoftStarterDeviceMissing(feeder);
         }
@@ -362,7 +362,7 @@ public partial class CpdDataProvider(
         }
 
         // Reversing feeders are never reported as lacking a short-circuit device here.
-        return feeder.SwitchingTechnology != FeederSwitchingTechnology.Reversing &&
+        return feeder.SwitchingTechnology != FeederSwitchingTechnology.ClassicControls &&
                IsShortCircuitDeviceMissingForProtectionType(feeder);
     }
 
@@ -370,9 +370,9 @@ public partial class CpdDataProvider(
     {
         switch (feeder.ProtectionType)
         {
-            case ProtectionType.Circuitbreaker:
+            case ProtectionType.Fuseless:
                 return feeder.ShortCircuitProtectionDevice == null;
-            case ProtectionType.Fuse:
+            case ProtectionType.Fused:
                 {
                     // A UL feeder counts as fused once its fuse carries a current rating, whatever
                     // FuseDevice holds.
@@ -383,10 +383,10 @@ public partial class CpdDataProvider(
 
                     // A group load fused feeder without a fuse device is judged by its switching
                     // devices instead of the missing fuse.
-                    if (feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.GroupLoad &&
+                    if (feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched &&
                         feeder.FuseDevice == null)
                     {
-                        return AreSwitchingDevicesMissing(feeder);
+                        return AreSwitchingDevicesMissingForStartType(feeder);
                     }
 
                     return feeder.FuseDevice == null;
@@ -400,7 +400,7 @@ public partial class CpdDataProvider(
     private static bool IsOverloadDeviceMissing(ICpdFeeder feeder)
     {
         // Undefined, None and Electronic overload protection need no separate overload device.
-        return !feeder.OverloadProtection.IsOneOf(CpdOverloadProtection.Undefined, CpdOverloadProtection.None, CpdOverloadProtection.Electronic) && feeder.OverloadProtectionDevice == null;
+        return !feeder.OverloadProtection.IsOneOf(CpdOverloadProtection.Unknown, CpdOverloadProtection.None, CpdOverloadProtection.ElectronicalOverloadRelay) && feeder.OverloadProtectionDevice == null;
     }
 
     private static bool IsSoftStarterDeviceMissing(ICpdFeeder feeder)
@@ -415,17 +415,17 @@ public partial class CpdDataProvider(
         // reversing. Wye always needs 3, and every other start type needs at least one.
         var missingDevicesForStartSequence = 2;
 
-        if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Reversing)
+        if (feeder.SwitchingTechnology == FeederSwitchingTechnology.ClassicControls)
         {
             missingDevicesForStartSequence = 1;
         }
 
         switch (feeder.StartType)
         {
-            case StartType.StarDelta:
+            case StartType.Reversing:
                 missingDevices |= feeder.SwitchingDevices.Count() < missingDevicesForStartSequence;
                 break;
-            case StartType.Wye:
+            case StartType.StarDelta:
                 missingDevices |= feeder.SwitchingDevices.Count() < 3;
                 break;
             default:
@@ -453,13 +453,13 @@ public partial class CpdDataProvider(
             // Every device gets the same fixed status Id, so a later update with that Id replaces
             // this result.
             m_StatusCalculationService.UpdateResult(device, new Guid(Constants.DevicesNotMatchingStatusId),
-                new DeviceStatusResult(caption, message, CalculationResultType.Invalid));
+                new DeviceStatusResult(caption, message, CalculationResultType.Error));
         }
     }
 
     private static bool DoesLoadParticipateInfeedSumCurrentCalculation(ICpdElectricalLoad load)
     {
-        return load.ConcurrencyGroup != CpdConcurrencyGroup.NotUsedInInfeedSumcurrent;
+        return load.ConcurrencyGroup != ConcurrencyGroup.None;
     }
 
     private static double GetSinglePhaseLoadCurrent(IEnumerable<ICpdElectricalLoad> electricalloads)

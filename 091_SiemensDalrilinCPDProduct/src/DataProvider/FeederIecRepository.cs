@@ -8,6 +8,8 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Models.SerializeModels;
 using Siemens.Dalrilin.CPD.Product.MainCircuit;
+using ProtectionType = Cyravex.Plugin.Product.LoadFeeder.ProtectionType;
+using StartType = Cyravex.Plugin.Product.LoadFeeder.StartType;
 
 namespace Siemens.Dalrilin.CPD.Product.DataProvider
 {
@@ -78,19 +80,19 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
                 // An ActiveFront start type from the defaults is checked against the protection
                 // and overload settings that were just copied, so the order of assignments above
                 // matters.
-                if (feeder.StartType == StartType.ActiveFront)
+                if (feeder.StartType == StartType.SoftStarter)
                 {
-                    if (feeder.ProtectionType == ProtectionType.ElectronicRelease)
+                    if (feeder.ProtectionType == ProtectionType.Fuseless)
                     {
                         // With an electronic release, ActiveFront start falls back to Direct.
                         feeder.StartType = StartType.Direct; // resetting StartType of Feeder if ActiveFront
                     }
 
-                    if (feeder.OverloadProtection == CpdOverloadProtection.TwoStep)
+                    if (feeder.OverloadProtection == CpdOverloadProtection.ElectronicalOverloadRelay)
                     {
                         // Two-step overload protection does not fit ActiveFront, so it drops to
                         // one step.
-                        feeder.OverloadProtection = CpdOverloadProtection.OneStep; // resetting Overload Protection otherwise it's inconsistent to Start Type
+                        feeder.OverloadProtection = CpdOverloadProtection.ThermalOverloadRelay; // resetting Overload Protection otherwise it's inconsistent to Start Type
                     }
                 }
 

@@ -58,14 +58,14 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             load.CableOutside.NoOfLoadsInDuct = defaultsHelper.NoOfLoadsInDuct;
             load.AirTemperatureOutsideCabinet = defaultsHelper.TemperatureOutside;
             load.MinimumCableCrossSectionOutside = defaultsHelper.MinimumCableCrossSectionOutside;
-            load.ConcurrencyGroup = ConcurrencyGroup.M;
-            load.MotorEfficiencyClass = MotorEfficiencyClass.IE3;
-            load.OperatingMode = MotorOperatingMode.DirectOnline;
+            load.ConcurrencyGroup = ConcurrencyGroup.Default;
+            load.MotorEfficiencyClass = MotorEfficiencyClass.Ie3;
+            load.OperatingMode = MotorOperatingMode.Continuous;
             // Load types missing from the default table fall back to Inside, which then gives the
             // fixed inside cable length.
             load.LoadLocation = m_DefaultLoadLocationsForLoadType.TryGetValue(electricalLoadType, out var loadLocation)
                                     ? loadLocation
-                                    : LoadLocation.Inside;
+                                    : LoadLocation.InsideCabinet;
 
             // The location must be set before this call, because the default length depends on it.
             var defaultCableLength = GetDefaultCableLength(load.LoadLocation);
@@ -85,7 +85,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
                 load.AirTemperatureOutsideCabinet = IecConstants.MaximumAmbientAirTemperatureOutside.As(Unit.DegreeCentiGrade);
             }
 
-            load.UserDefinedLoad.KindOfLoad = KindOfLoad.Unknown;
+            load.UserDefinedLoad.KindOfLoad = KindOfLoad.None;
             // The first supported phase connection for the load type becomes the default; if none
             // is listed the Pole keeps its type default.
             load.Pole = AvailableInGui.GetSupportedPhaseConnections(electricalLoadType).FirstOrDefault();
@@ -113,7 +113,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
         {
             var defaultsHelper = new LoadDefaultsIecHelper(m_MainCircuitEnvironment.LoadDefaultsIec);
 
-            if (loadLocation == LoadLocation.Inside)
+            if (loadLocation == LoadLocation.InsideCabinet)
             {
                 return CableData.CABLE_LENGTH_INSIDE.As(Unit.Meter);
             }
@@ -141,7 +141,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
         /// </summary>
         public IElectricalLoadIec CreateElectricalLoad(IReadOnlyDevice device)
         {
-            return CreateElectricalLoad(device, CpdElectricalLoadType.Motor);
+            return CreateElectricalLoad(device, CpdElectricalLoadType.MotorDirectlySwitched);
         }
 
         /// <summary>
@@ -257,8 +257,8 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             // This branch applies only to frequency converter loads and depends on the result of
             // the line-side device lookup. It requires SetSinamicsLoadHelper to have been called
             // first.
-            if (electricalLoad.LoadType == CpdElectricalLoadType.FrequencyConverter &&
-                !m_SinamicsLoadHelper.TryGetSizerLineSideDevice(device, out var lineSideDevice).isValid)
+            if (electricalLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled &&
+                !m_SinamicsLoadHelper.TryGetSizerLineSideDevice(device, out var lineSideDevice).found)
             {
                 m_SinamicsLoadHelper.UpdateLoadFromFrequencyConverter(electricalLoad, lineSideDevice);
             }
@@ -394,11 +394,11 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             {
                 load.LoadLocation = defaultLoadLocation;
 
-                if (defaultLoadLocation == LoadLocation.Inside)
+                if (defaultLoadLocation == LoadLocation.InsideCabinet)
                 {
                     LoadIecHelpers.SetCompleteCableLength(load, CableData.CABLE_LENGTH_INSIDE.As(Unit.Meter));
                 }
-                else if (defaultLoadLocation == LoadLocation.Outside)
+                else if (defaultLoadLocation == LoadLocation.OutsideCabinet)
                 {
                     LoadIecHelpers.SetCompleteCableLength(load, m_MainCircuitEnvironment.LoadDefaultsIec.CableLength);
                 }
@@ -462,11 +462,11 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
         private readonly Dictionary<CpdElectricalLoadType, LoadLocation> m_DefaultLoadLocationsForLoadType =
             new Dictionary<CpdElectricalLoadType, LoadLocation>
             {
-                [CpdElectricalLoadType.Motor] = LoadLocation.Outside,
-                [CpdElectricalLoadType.Heater] = LoadLocation.Outside,
-                [CpdElectricalLoadType.Armature] = LoadLocation.Inside,
-                [CpdElectricalLoadType.User] = LoadLocation.Inside,
-                [CpdElectricalLoadType.FrequencyConverter] = LoadLocation.Inside
+                [CpdElectricalLoadType.MotorDirectlySwitched] = LoadLocation.OutsideCabinet,
+                [CpdElectricalLoadType.MotorSoftStarted] = LoadLocation.OutsideCabinet,
+                [CpdElectricalLoadType.PowerSupply] = LoadLocation.InsideCabinet,
+                [CpdElectricalLoadType.UserDefinedLoad] = LoadLocation.InsideCabinet,
+                [CpdElectricalLoadType.MotorSinamicsControlled] = LoadLocation.InsideCabinet
             };
     }
 }

@@ -25,8 +25,8 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
 
         private readonly Dictionary<CpdElectricalLoadType, LoadLocation> m_DefaultLoadLocationsForLoadType = new Dictionary<CpdElectricalLoadType, LoadLocation>()
         {
-            [CpdElectricalLoadType.FreeLoad] = LoadLocation.OutsideCabinet,
-            [CpdElectricalLoadType.ICalcIterativ] = LoadLocation.OutsideCabinet,
+            [CpdElectricalLoadType.MotorDirectlySwitched] = LoadLocation.OutsideCabinet,
+            [CpdElectricalLoadType.MotorSoftStarted] = LoadLocation.OutsideCabinet,
         };
 
         public LoadDataProviderUl(ICpdMainCircuitEnvironmentUl mainCircuitEnvironmentUl)
@@ -74,17 +74,17 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             var loadDefaultsUlHelper = new LoadDefaultsUlHelper(m_MainCircuitEnvironmentUl.LoadDefaultsUl);
             load.LoadType = electricalLoadType;
             load.CableOutside.MaximumTerminalTemperature = loadDefaultsUlHelper.MaximumTerminalTemperature;
-            load.CableOutside.ConductorType = UlConductorType.Copper;
+            load.CableOutside.ConductorType = UlConductorType.UncoatedCopper;
             load.SetCompleteCableLength(loadDefaultsUlHelper.CableLength);
             load.CableOutside.NoOfLoadedConductorsInDuct = loadDefaultsUlHelper.NoOfLoadsInDuct;
             load.AirTemperatureOutsideCabinet = loadDefaultsUlHelper.TemperatureOutside;
             load.MinimumCableCrossSectionOutside = loadDefaultsUlHelper.MinimumCableCrossSectionOutside;
-            load.ConcurrencyGroup = ConcurrencyGroup.Parallel;
+            load.ConcurrencyGroup = ConcurrencyGroup.Default;
             load.PowerFactor = 0;
             load.EfficiencyFactor = 0;
             load.ServiceFactor = UlConstants.DefaultServiceFactor;
             // Load types missing from the default table are placed inside the cabinet.
-            load.LoadLocation = m_DefaultLoadLocationsForLoadType.TryGetValue(electricalLoadType, out LoadLocation loadLocation) ? loadLocation : LoadLocation.Inside;
+            load.LoadLocation = m_DefaultLoadLocationsForLoadType.TryGetValue(electricalLoadType, out LoadLocation loadLocation) ? loadLocation : LoadLocation.InsideCabinet;
 
             // The clamps run after the defaults are applied, so a default outside the limits is
             // corrected here. The comparison is on whole meters, so the fractional part of the
@@ -107,7 +107,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             {
                 load.AirTemperatureOutsideCabinet = UlConstants.MaximumAmbientAirTemperatureOutside.As(Unit.DegreeCentiGrade);
             }
-            load.UserDefinedLoad.KindOfLoad = KindOfLoad.OtherConsumers;
+            load.UserDefinedLoad.KindOfLoad = KindOfLoad.AC1;
             // The first supported phase connection becomes the pole. If the load type supports
             // none, the pole gets the enum's default value.
             load.Pole = electricalLoadType.GetSupportedPhaseConnections().FirstOrDefault();
@@ -129,7 +129,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
 
         public IElectricalLoadUl CreateElectricalLoad(IReadOnlyDevice device)
         {
-            return CreateElectricalLoad(device, CpdElectricalLoadType.FreeLoad);
+            return CreateElectricalLoad(device, CpdElectricalLoadType.MotorDirectlySwitched);
         }
 
         public void SaveElectricalLoad(IDevice device, IElectricalLoadUl load)
@@ -198,7 +198,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
                 load.LoadLocation = loadLocation;
                 switch (loadLocation)
                 {
-                    case LoadLocation.Inside:
+                    case LoadLocation.InsideCabinet:
                         load.SetCompleteCableLength(CableData.CABLE_LENGTH_INSIDE.As(Unit.Meter));
                         break;
                     case LoadLocation.OutsideCabinet:

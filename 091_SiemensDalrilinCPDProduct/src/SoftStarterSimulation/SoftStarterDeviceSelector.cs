@@ -11,11 +11,11 @@ using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Interfaces;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models;
-using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdAdapter;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.SoftStarterCollection;
 using DeviceType = Cyravex.Plugin.DeviceType;
 using VoltageType = Cyravex.Plugin.Product.LoadFeeder.VoltageType;
+using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;
 
 namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation;
 
@@ -60,7 +60,7 @@ public class SoftStarterDeviceSelector
 
         //Control Supply Voltage Check - Making sure if there is a valid match!
         if (!IsControlSupplyVoltageSupported(feeder, softStarterSelection))
-            return new List<SoftStarterDeviceSelectionResult> { new() { NoResultFailureReason = ReasonNoResult.NotSupportedControlSupplyVoltage } };
+            return new List<SoftStarterDeviceSelectionResult> { new() { NoResultFailureReason = ReasonNoResult.ControlSupplyVoltageNotSupported } };
 
         var softStarterComponent = new SoftStarterFeederComponent
         {
@@ -78,7 +78,7 @@ public class SoftStarterDeviceSelector
             // Materialised so the emptiness check and every result share one evaluated list.
             supportedContactors = GetContactors(softStarterSelection.Contactors, feeder, infeed).ToList();
             if (supportedContactors.IsEmpty())
-                return new List<SoftStarterDeviceSelectionResult> { new SoftStarterDeviceSelectionResult { NoResultFailureReason = ReasonNoResult.NotSupportedContactor } };
+                return new List<SoftStarterDeviceSelectionResult> { new SoftStarterDeviceSelectionResult { NoResultFailureReason = ReasonNoResult.ContactorsNotFound } };
         }
         var protectorsList = m_SoftStarterProtectionDeviceSelector.PrepareProtectionOptionsList(feeder, softStarterSelection, infeed).ToList();
         // Read after PrepareProtectionOptionsList because the protection selector sets the
@@ -87,7 +87,7 @@ public class SoftStarterDeviceSelector
         if (!protectorsList.Any())
             return new List<SoftStarterDeviceSelectionResult>
             {
-                new() { NoResultFailureReason = ReasonNoResult.NotSupportedProtectors }
+                new() { NoResultFailureReason = ReasonNoResult.ProtectorsNotAvailable }
             };
 
         // Lazy: each enumeration builds new result objects, and m_UsedConnectionType is read when
@@ -329,9 +329,9 @@ public class SoftStarterDeviceSelector
             ConnectionType = feeder.ConnectionType,
             CoordinationType = feeder.CoordinationType,
             ControlCircuitVoltage = feeder.ControlSupplyVoltage.Maximum.GetDouble(Unit.Volt),
-            ControlCircuitVoltageType = feeder.ControlSupplyVoltage.VoltageType == VoltageType.DC
-                ? ControlSupplyVoltageType.Dc
-                : ControlSupplyVoltageType.Ac,
+            ControlCircuitVoltageType = feeder.ControlSupplyVoltage.VoltageType == VoltageType.Dc
+                ? ControlSupplyVoltageType.DC
+                : ControlSupplyVoltageType.AC,
             Current = feeder.AssociatedLoad.Current.GetDouble(Unit.Ampere),
             Power = feeder.AssociatedLoad.Power.AsDouble(),
             Frequency = feeder.AssociatedLoad.ElectricalNet.Frequency.GetInt(Unit.Hertz),

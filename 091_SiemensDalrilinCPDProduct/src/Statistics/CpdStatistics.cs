@@ -135,7 +135,7 @@ public class CpdStatistics : ICpdStatistics
             // The frequency converter is looked up only for VARIABLE loads, and only when one is
             // connected; otherwise the key is absent.
             if (electricalLoad is not null &&
-                electricalLoad.LoadType == CpdElectricalLoadType.VARIABLE)
+                electricalLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled)
             {
                 var connectedFrequencyConverter = m_SinamicsLoadHelper.GetConnectedFrequencyConverter(electricalLoad.Device);
                 if (connectedFrequencyConverter is not null)

@@ -168,7 +168,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
         public static double GetSldHeightForUserDefinedLoad(LoadLocation loadLocation)
         {
             // Inside-cabinet loads use the shorter static height (358 instead of 665).
-            return loadLocation == LoadLocation.OnlyInsideCabinet
+            return loadLocation == LoadLocation.InsideCabinet
                     ? SldConstants.StaticInsideCabinetSldHeight
                     : SldConstants.StaticSldHeight;
         }
@@ -308,7 +308,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
         /// <returns>Load Top</returns>
         private static double GetLoadTopForLoadLocation(LoadLocation loadLocation)
         {
-            if (loadLocation == LoadLocation.OnlyInsideCabinet)
+            if (loadLocation == LoadLocation.InsideCabinet)
             {
                 // Height stacked above an inside-cabinet load: connection segments, two cables of
                 // 45 each, the extra line of 121, and fixed offsets.
@@ -334,7 +334,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
         /// </summary>
         /// <param name="load">load</param>
         /// <returns>Load Top</returns>
-        public static double GetLoadTopForUseDefinedLoad(ICpdElectricalLoad load)
+        public static double GetLoadTopForUseDefinedLoad(this ICpdElectricalLoad load)
         {
             // A null load gives a top of 0.
             double loadTop = 0;
@@ -351,7 +351,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
         /// </summary>
         /// <param name="load">load</param>
         /// <returns>Load Top</returns>
-        public static double GetLoadTopForPowerSupplyLoad(ICpdElectricalLoad load)
+        public static double GetLoadTopForPowerSupplyLoad(this ICpdElectricalLoad load)
         {
             // Power supply loads share the user-defined layout, so both change together.
             return GetLoadTopForUseDefinedLoad(load);

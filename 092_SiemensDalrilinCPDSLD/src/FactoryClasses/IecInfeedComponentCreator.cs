@@ -8,7 +8,6 @@ using Siemens.Dalrilin.CPD.SLD.MainCircuit.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;
 using Cyravex.Plugin;
 

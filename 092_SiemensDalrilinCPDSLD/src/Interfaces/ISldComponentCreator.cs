@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Shared.Models;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.Enums;

@@ -1,7 +1,6 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using Siemens.Dalrilin.CPD.SLD.Views.Common;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

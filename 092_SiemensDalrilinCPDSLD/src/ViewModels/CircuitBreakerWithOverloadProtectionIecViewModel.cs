@@ -1,11 +1,9 @@
 using System.Windows;
 using Cyravex.Plugin.Product;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Interfaces;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using Siemens.Dalrilin.CPD.SLD.Views.Common;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

@@ -6,7 +6,6 @@ using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using Siemens.Dalrilin.Sts.DeviceSelection.Dto.References;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

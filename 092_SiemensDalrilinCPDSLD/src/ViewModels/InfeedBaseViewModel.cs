@@ -13,8 +13,6 @@ using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ProjectTree;
-using Siemens.Dalrilin.CPD.Common.Ui.Controls;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.MainCircuit;

@@ -17,7 +17,7 @@ using static Siemens.Dalrilin.CPD.SLD.Common.SldConstants;
 using CpdConstants = Siemens.Dalrilin.CPD.Common.Constants;
 using IecInfeedComponentCreator = Siemens.Dalrilin.CPD.SLD.FactoryClasses.IecInfeedComponentCreator;
 using MainCircuitIec = Siemens.Dalrilin.CPD.SLD.MainCircuit.ViewModels;
-using SldIec = Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
+//TMP using SldIec = Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using UserDefinedLoadIec = Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;
 
 #endregion Using directives
@@ -436,7 +436,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             // Properties are shown only when the feeder has all its devices, its load has no
             // status issue and its control device group is OK. A missing data provider or feeder
             // hides them.
-            return !cpdService.CpdDataProvider.HasFeederMissingDevices(feeder) && cpdService.CpdDataProvider.GetStatusForLoad(feeder?.AssociatedLoad) == LoadStatus.None
+            return !cpdService.CpdDataProvider.HasFeederMissingDevices(feeder) && cpdService.CpdDataProvider.GetStatusForLoad(feeder?.AssociatedLoad) == LoadStatus.Ok
                 && ControlDeviceStatus.CheckIfControlsGroupIsOk(cpdService.StatusCalculationService, feeder.ControlDevicesGroup);
         }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.ExtensionMethods;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Cyravex.Shared.Units;

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using ILogger = Siemens.Dalrilin.CPD.Common.ILogger;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels

@@ -1,5 +1,4 @@
 using System.Windows.Documents;
-using Cyravex.Shared.CommonInterfaces;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CalculationReport.Merges;

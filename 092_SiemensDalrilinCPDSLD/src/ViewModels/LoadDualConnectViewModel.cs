@@ -8,7 +8,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
     /// <summary>
     /// The ViewModel for a load with two input connections.
     /// </summary>
-    internal class LoadDualConnectViewModel : SLD.SLD.ViewModels.Common.LoadViewModel
+    internal class LoadDualConnectViewModel : LoadViewModel
     {
         #region Properties
 

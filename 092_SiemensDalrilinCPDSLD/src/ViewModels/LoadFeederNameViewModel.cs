@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Ui.Controls;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

@@ -22,7 +22,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             AddDefaultProperties();
             // Electrical and short-circuit values are shown only for a complete load; otherwise a
             // warning is created instead.
-            if (LoadStatus == LoadStatus.Complete && m_ElectricalLoad != null)
+            if (LoadStatus == LoadStatus.Ok && m_ElectricalLoad != null)
             {
                 AddElectricalProperties();
                 AddShortCircuitValues();

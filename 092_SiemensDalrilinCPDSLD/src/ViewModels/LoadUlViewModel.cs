@@ -20,7 +20,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             m_ElectricalLoad = electricalLoad;
             AddDefaultProperties();
 
-            if (LoadStatus == LoadStatus.Calculated && m_ElectricalLoad != null)
+            if (LoadStatus == LoadStatus.Ok && m_ElectricalLoad != null)
             {
                 AddElectricalProperties(m_ElectricalLoad as IElectricalLoadUl);
             }

@@ -41,13 +41,13 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         {
             // Properties and the error view are mutually exclusive: exactly one of them is
             // visible, depending on whether the load is Created.
-            get { return LoadStatus == LoadStatus.Created ? Visibility.Visible : Visibility.Collapsed; }
+            get { return LoadStatus == LoadStatus.Ok ? Visibility.Visible : Visibility.Collapsed; }
         }
         public Visibility IsErrorVisible
         {
             get
             {
-                return LoadStatus != LoadStatus.Created ? Visibility.Visible : Visibility.Collapsed;
+                return LoadStatus != LoadStatus.Ok ? Visibility.Visible : Visibility.Collapsed;
             }
         }
         /// <summary>

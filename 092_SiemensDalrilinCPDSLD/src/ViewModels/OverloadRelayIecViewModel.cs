@@ -5,9 +5,7 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using Siemens.Dalrilin.CPD.SLD.Utilities;
 using Siemens.Dalrilin.CPD.SLD.Views;
-using Siemens.Dalrilin.CPD.SLD.Views.Common;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

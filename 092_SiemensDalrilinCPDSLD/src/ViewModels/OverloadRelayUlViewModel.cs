@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.ConvertUl;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.Common.Logger;
@@ -91,7 +89,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         /// <param name="standard"></param>
         public OverloadRelayUlViewModel(double left, double top, ICpdFeederDeviceProperties feederDeviceProperties,
             double overloadProtection = 0, ICpdService cpdService = null, bool showProperties = false, bool isStarDelta = false,
-            ElectricalStandard standard = ElectricalStandard.Umax)
+            ElectricalStandard standard = ElectricalStandard.None)
         {
             Left = left;
             Top = top;

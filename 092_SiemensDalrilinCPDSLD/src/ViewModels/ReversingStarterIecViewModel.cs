@@ -5,10 +5,9 @@ using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Logger;
-using Siemens.Dalrilin.CPD.Common.Utility;
+using static Siemens.Dalrilin.CPD.Common.Utility;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using Siemens.Dalrilin.Sts.DeviceSelection.Dto.References;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
-using Cyravex.Plugin.Collections;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;

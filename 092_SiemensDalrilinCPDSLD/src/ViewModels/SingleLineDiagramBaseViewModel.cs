@@ -1,5 +1,4 @@
 using Cyravex.Plugin;
-using Cyravex.Plugin.Electrical;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Microsoft.Win32;
 using Siemens.Dalrilin.CPD.Common;
@@ -157,7 +156,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             }
         }
 
-        public LoadStatus LoadStatus { get; protected set; } = LoadStatus.NotCalculated;
+        public LoadStatus LoadStatus { get; protected set; } = LoadStatus.NotConfigured;
 
         #region ExportCommands
 
@@ -232,7 +231,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             m_CpdService?.ChangeTracker?.RegisterListener(this);
         }
 
-        public SingleLineDiagramBaseViewModel(ICpdService cpdService, bool showProperties, bool showInsideOutsideText, string loadFeederName, bool isFromReport, ICpdAssistant cpdAssistant, ElectricalStandard electricalStandard = ElectricalStandard.Umax)
+        public SingleLineDiagramBaseViewModel(ICpdService cpdService, bool showProperties, bool showInsideOutsideText, string loadFeederName, bool isFromReport, ICpdAssistant cpdAssistant, ElectricalStandard electricalStandard = ElectricalStandard.None)
         {
             m_CpdService = cpdService;
             ElectricalStandard = electricalStandard;

@@ -1,7 +1,5 @@
 using Cyravex.Plugin.Product;
-using Cyravex.Plugin.Product.Infeed;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Shared.Models.Exceptions;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
@@ -9,13 +7,11 @@ using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
-using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Constants = Siemens.Dalrilin.CableDimensioning.Constants;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

@@ -3,22 +3,15 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Siemens.Dalrilin.CableDimensioning.Dto;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.Models.Sld;
-using Siemens.Dalrilin.CPD.Common.Selection;
-using Siemens.Dalrilin.CPD.Common.Utility;
+using static Siemens.Dalrilin.CPD.Common.Utility;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.Common.Helpers;
-using Siemens.Dalrilin.CPD.SLD.Common.SldComponentFactory;
 using Siemens.Dalrilin.CPD.SLD.SLD.Strategy;
-using Siemens.Dalrilin.Sts.DeviceSelection.Dto;
-using Siemens.Dalrilin.Sts.DeviceSelection.Dto.Results;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

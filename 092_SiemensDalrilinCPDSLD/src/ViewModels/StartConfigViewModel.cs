@@ -1,8 +1,6 @@
-using Cyravex.Shared.CommonInterfaces;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Common;
-using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Feeder;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 {

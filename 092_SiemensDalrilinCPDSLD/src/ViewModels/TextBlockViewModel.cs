@@ -1,7 +1,6 @@
 using System.Windows;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.Logger;
 
 namespace Siemens.Dalrilin.CPD.SLD.ViewModels

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.Dalrilin.CPD.ControlPanelDesigner.MainCircuit.Data.Utility;
 using Siemens.Dalrilin.CPD.SLD.MainCircuit.Views;
 
 namespace Siemens.Dalrilin.CPD.SLD.Views

@@ -8,8 +8,9 @@ using Shared.Axis.Infrastructure.Axis.Factories;
 using Shared.Axis.Infrastructure.Axis.ObjectManager;
 using Shared.Axis.Infrastructure.Axis.Persistence;
 using Shared.Axis.Infrastructure.Interfaces.Axis.Persistence;
-using Shared.Axis.Infrastructure.Interfaces.Axis.Factories;
 using Shared.Axis.Infrastructure.Interfaces.Axis.ObjectManager;
+using Shared.Axis.Infrastructure.Interfaces.Axis.Factories;
+using ISizerNameService = Shared.Common.Infrastructure.Commons.ISizerNameService;
 using Shared.Axis.Infrastructure.Interfaces.Navigators;
 using Shared.Axis.Infrastructure.Interfaces.Portfolio.Persistence;
 using Shared.Axis.Infrastructure.Interfaces.Portfolio;
@@ -20,7 +21,6 @@ using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Shared.Common.Infrastructure.Commons.ObjectManager;
 using Shared.Common.Infrastructure.Commons.Persistence;
 using Shared.Common.Infrastructure.Commons.ProjectNavigation;
-using Shared.Common.Infrastructure.Commons.InstanceProvider.Extensions;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Common.PlugIn.Accessors;
 using Shared.Common.PlugIn.Accessors.Abstractions;
@@ -148,7 +148,7 @@ namespace Desktop.Axis.PlugIn.Types.AxisGroup
                 axisGroup = graph.GetExtensibleGroup(sizerAxis.ObjectId);
 
                 // Recorded only after a successful creation, so failed attempts are not counted.
-                Resolver.Resolve<IStatisticService>().Record(StatisticEventId.AxisCreated);
+                Resolver.Resolve<IStatisticService>().Record(StatisticEventId.AxisCreatesViaTstCatalog);
             }).Execute();
 
             // Opens the portfolio selection for the new axis once creation has completed.

@@ -55,13 +55,13 @@ internal sealed class AddAlienMotorCommand(
         command.Execute(obj);
         if (createdDevice != null)
         {
-            _statisticService.Record(StatisticEventIds.NewObjectAdded, new Dictionary<string, string>
+            _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string, string>
             {
                 { "Object Type", "Motor" }
             });
             _navigationService.Navigate(
                 createdDevice,
-                _moduleNameResolver.ResolveFullName(SizerModule.AlienMotor));
+                _moduleNameResolver.ResolveFullName(SizerModule.AlienMotorProperties));
         }
     }
 

@@ -6,7 +6,6 @@ using Desktop.Common.PlugIn.Types;
 using Desktop.Common.PlugIn.Types.ProjectTree;
 using Desktop.Common.UI.Backend;
 using Desktop.Motor.PlugIn.Types;
-using Desktop.Motor.PlugIn.Types.Interfaces;
 using Cyravex.Plugin;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.PlugIn;
@@ -55,13 +54,13 @@ internal sealed class AddDriveSystemCommand(
         command.Execute(obj);
         if (createdDevice != null)
         {
-            _statisticService.Record(StatisticEventIds.NewObjectAdded, new Dictionary<string, string>
+            _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string, string>
             {
                 { "Object Type", "DriveSystem" }
             });
             _navigationService.Navigate(
                 createdDevice,
-                _moduleNameResolver.ResolveFullName(SizerModule.DriveSystem));
+                _moduleNameResolver.ResolveFullName(SizerModule.DriveSystemProperties));
         }
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Desktop.Axis.PlugIn.Types.Base;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Statistics;
 using Desktop.Common.PlugIn.Types;
@@ -50,13 +49,13 @@ internal sealed class AddFrequencyConverterCommand(
 
         if (createdDevice != null)
         {
-            _statisticService.Record(StatisticEventIds.NewObjectAdded, new Dictionary<string, string>
+            _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string, string>
             {
                 { "Object Type", "Frequency Converter" }
             });
             _navigationService.Navigate(
                 createdDevice,
-                _moduleNameResolver.ResolveFullName(SizerModule.FrequencyConverter));
+                _moduleNameResolver.ResolveFullName(SizerModule.ConverterProperties));
         }
     }
 
@@ -76,7 +75,7 @@ internal sealed class AddFrequencyConverterCommand(
         }
 
         var axis = graphAccessor.GetGroup(axisId);
-        var versionWriter = graphAccessor.GetWriteVersionInfo();
+        var versionWriter = TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
         // Version info and property persistence are bound to the graph so the factory writes the
         // new device into it.
         var propertyPersistence = new TstPropertyPersistence(graphAccessor);

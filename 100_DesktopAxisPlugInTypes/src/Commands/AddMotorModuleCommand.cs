@@ -75,13 +75,13 @@ internal sealed class AddMotorModuleCommand(
 
         if (createdDevice != null)
         {
-            _statisticService.Record(StatisticEventIds.NewObjectAdded, new Dictionary<string, string>
+            _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree, new Dictionary<string, string>
             {
                 { "Object Type", "Motor Module" }
             });
             _navigationService.Navigate(
                 createdDevice,
-                _moduleNameResolver.ResolveFullName(SizerModule.MotorModule));
+                _moduleNameResolver.ResolveFullName(SizerModule.MotorModuleProperties));
         }
     }
 
@@ -100,7 +100,7 @@ internal sealed class AddMotorModuleCommand(
             return null;
         }
 
-        var versionWriter = graphAccessor.GetWriteVersionInfo();
+        var versionWriter = TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
 
         var axis = graphAccessor.GetGroup(axisId);
 

@@ -86,14 +86,14 @@ namespace Desktop.Axis.PlugIn.Types.Commands
 
             if (createdDevice != null)
             {
-                _statisticService.Record(StatisticEventId.UsedConfiguratorFunctions,
+                _statisticService.Record(StatisticEventId.ObjectCreationViaProjectTree,
                     new Dictionary<string, string>
                     {
                         { "Object Type", "Motor" }
                     });
 
                 _navigationService.Navigate(createdDevice, _moduleNameResolver
-                    .ResolveFullName(SizerModule.MotorConfiguration_MotorRatedData));
+                    .ResolveFullName(SizerModule.MotorConfigure));
             }
         }
 
@@ -123,7 +123,7 @@ namespace Desktop.Axis.PlugIn.Types.Commands
             // The traversing distance, and the axis data fetched next, are computed before the
             // supply-system check, so they run even when creation is abandoned.
             CalculateTraversingDistanceResult calculateTraversingDistanceResult = _calculateTraversingDistanceJob.Execute(
-                calculateTraversingDistanceInput);
+                calculateTraversingDistanceInput, null, CancellationToken.None);
             
             IAxisDataForMotors axisDataForMotor = _axisDataForMotorFactory.GetAxisDataForMotor(axisId);
 

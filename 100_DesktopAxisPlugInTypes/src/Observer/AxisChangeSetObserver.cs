@@ -13,7 +13,6 @@ using Shared.Common.Infrastructure.Commons;
 using ChangeSetObserver = Shared.Common.Infrastructure.Commons.ChangeListener.ChangeSetObserver;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
-using PortfolioChangeSetHandlers = Shared.Common.PlugIn.ChangeHandling.PortfolioChangeSetHandlers;
 using Shared.Base.GuidPool;
 using Shared.Common.PlugIn.GraphChangeSetHelper;
 

@@ -149,13 +149,13 @@ public class PortfolioChangeSetHandlers : ChangeSetObserver
         // change set never carries them.
         if (changedObjectIds.Count > 0)
         {
-            // Navigation and a user edit add different ids, so listeners can tell the two causes
-            // apart; any other change reason adds neither.
-            if (changeSet.ChangeReason == GraphChangeReason.UserNavigation)
+            // A redo and an undo add different ids (20998, 20999), as the portfolio controllers (101)
+            // read them; any other change reason adds neither.
+            if (changeSet.ChangeReason == GraphChangeReason.Redo)
             {
                 relevantNotifications.Add(20998);
             }
-            if (changeSet.ChangeReason == GraphChangeReason.UserChange)
+            if (changeSet.ChangeReason == GraphChangeReason.Undo)
             {
                 relevantNotifications.Add(20999);
             }

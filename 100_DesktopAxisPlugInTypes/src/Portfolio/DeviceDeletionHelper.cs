@@ -74,8 +74,8 @@ namespace Desktop.Axis.PlugIn.Types.Portfolio
             // Switching between the ELV drive system with and without integrated converter counts
             // as a drive system change even when the check above gives the same result for both
             // sides.
-            return current == AxisDriveType.Elv_DrvSys_IntegratedFc && target == AxisDriveType.Elv_DrvSys
-                   || current == AxisDriveType.Elv_DrvSys && target == AxisDriveType.Elv_DrvSys_IntegratedFc;
+            return current == AxisDriveType.ExtraLowVoltageIntegratedAxis && target == AxisDriveType.ExtraLowVoltageExternalAxis
+                   || current == AxisDriveType.ExtraLowVoltageExternalAxis && target == AxisDriveType.ExtraLowVoltageIntegratedAxis;
         }
 
         private static void AddIfExists(
@@ -131,8 +131,8 @@ namespace Desktop.Axis.PlugIn.Types.Portfolio
                 AddIfExists(deviceDictionary, devices, Guids4Plugin.RotaryMotorDeviceTypeId);
                 AddIfExists(deviceDictionary, devices, Guids4Plugin.DriveSystemDeviceTypeId);
 
-                bool currentIsLinear = currentModelType == ModelType.LinearMotor;
-                bool targetIsLinear = targetPortfolioSettings.MotorSolution == MotorSolution.LinearMotor;
+                bool currentIsLinear = currentModelType == ModelType.LinearModel;
+                bool targetIsLinear = targetPortfolioSettings.MotorSolution == MotorSolution.Linear;
 
                 // The gearbox group is dropped only when the axis moves into or out of a linear
                 // motor, not on every motor or gearbox change. The current side comes from the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.Axis.PlugIn.Interfaces.ProjectNavigation;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Converter.PlugIn.Types.FrequencyConverter;
@@ -17,6 +16,7 @@ using Shared.Common.Infrastructure.Commons.ProjectNavigation;
 using Shared.Common.PlugIn.Persistence;
 using Shared.Motor.Infrastructure.Interfaces.Persistence;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Axis.PlugIn.Types.Portfolio;
 

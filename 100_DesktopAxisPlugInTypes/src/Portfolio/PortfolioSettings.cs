@@ -550,7 +550,7 @@ namespace Desktop.Axis.PlugIn.Types.Portfolio
             // A missing key reads as Uninitialized.
             return _storage.TryGetValue(_axis, "ValidationResult_CalculatedDcLinkVoltage", out Shared.Common.DomainModel.Commons.Enums.ValidationResult value)
                 ? value
-                : Shared.Common.DomainModel.Commons.Enums.ValidationResult.Uninitialized;
+                : Shared.Common.DomainModel.Commons.Enums.ValidationResult.__Uninitialized__;
         }
 
         public void SetValidationResultForCalculatedVoltages(Shared.Common.DomainModel.Commons.Enums.ValidationResult result)
@@ -644,37 +644,37 @@ namespace Desktop.Axis.PlugIn.Types.Portfolio
         public MotorPortfolioSelectionSettings GetMotorPortfolioSelectionSettings()
         {
             // Until the portfolio page has been visited, fixed defaults are returned and nothing
-            // stored is read. These are modular system, no gearbox preselection, vector control,
-            // 1000 altitude, 40 ambient and 20 coolant with water, no explosion protection, no
-            // certificates, no series filter, no safety function, external motor sensing and level
-            // 2.
+            // stored is read. These are the axis defaults: converter-duty motor, no gearbox, any
+            // speed control, 1000 altitude, 40 ambient and 20 coolant from the catalog, no explosion
+            // protection, no certificates, no series filter, no safety function, no encoder and
+            // SIL 2.
             if (!GetPortfolioSelectionVisited())
             {
                 return new MotorPortfolioSelectionSettings(
-                    MotorSolution.ModularSystem,            // Modular system
-                    new GearboxPortfolio(false, false, default(GearboxCoupling), GearboxCategory.NoPreselection,
+                    MotorSolution.ConverterDutyMotor,
+                    new GearboxPortfolio(false, false, default(GearboxCoupling), GearboxCategory.Standard,
                         default(GearboxOutputDirection), default(GearboxPlanetaryCategory)),    // No preselection
-                    TechnologySpeedControlMode.VectorControl,           // Vector control
+                    TechnologySpeedControlMode.Any,
                     new AmbientConditionsMotor(
                         new AmbientConditions(1000, 40, 20),
-                        CoolantTemperatureSelection.Water),
-                    ExplosionProtectionDustPortfolio.NoDust,
-                    ExplosionProtectionGasPortfolio.NoGas,
-                    ProductCertificates.NoCertificates,
+                        CoolantTemperatureSelection.CatalogValue),
+                    ExplosionProtectionDustPortfolio.None,
+                    ExplosionProtectionGasPortfolio.None,
+                    ProductCertificates.None,
                     false,
                     Array.Empty<int>(),
                     Array.Empty<int>(),
                     new SelectedSafetyPortfolioSettings(
-                        SafetyFunctions.WithoutSafetyFunction,
-                        SafetyActualValueSensing.MotorExternal,
-                        SILLevel.Level2)
+                        SafetyFunctions.None,
+                        SafetyActualValueSensing.WithoutEncoder,
+                        SILLevel.SIL2)
                 );
             }
 
             var axisDriveType = GetAxisDriveType();
-            // An embedded motor drive type always counts as an EMD drive. Otherwise the drive
+            // An extra-low-voltage integrated axis always counts as an EMD drive. Otherwise the drive
             // type, installation and mounting decide.
-            var isEmdDrive = axisDriveType == AxisDriveType.EmbeddedMotor ||
+            var isEmdDrive = axisDriveType == AxisDriveType.ExtraLowVoltageIntegratedAxis ||
                              PortfolioSelectionConsequences.ArePortfolioData4DriveSystem(axisDriveType, GetPortfolioInstallation(), GetPortfolioFcMounting());
 
             return new MotorPortfolioSelectionSettings(

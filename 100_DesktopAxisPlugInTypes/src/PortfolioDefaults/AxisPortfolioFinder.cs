@@ -56,12 +56,12 @@ public sealed class AxisPortfolioFinder : IAxisPortfolioFinder
 			.Where(g =>
 				SerializationHelperCommons.RestoreEnum<Shared.Common.DomainModel.Commons.Enums.AxisDriveType>(
 					g,"AxisDriveType") != Shared.Common.DomainModel.Commons.Enums
-						.AxisDriveType.MachineTool
+						.AxisDriveType.SingleAxis
 			)
 			.OrderByDescending(LastModified)
 			.FirstOrDefault();
 
-		// Null when the group holds no axis other than machine-tool ones.
+		// Null when the group holds no axis other than single-axis ones.
 		return axis == null ? null : new SizerAxis(axis.Id);
 	}
 

@@ -31,7 +31,7 @@ public class PortfolioManipulator : IPortfolioManipulator
 			"PortfolioSelectionVisited", false);
 		source.CopyEnum(target,
 			"MotCoolantTempSelection",
-			CoolantTemperatureSelection.SiemensDefaults);
+			CoolantTemperatureSelection.CatalogValue);
 		// The coolant temperature is copied only when the source selection is Manually; otherwise
 		// the target keeps whatever temperature it already had.
 		if (source.RestoreEnum<CoolantTemperatureSelection>(
@@ -45,23 +45,23 @@ public class PortfolioManipulator : IPortfolioManipulator
 		source.CopyEnum(target,
 			"ExplosionProtectionGas", ExplosionProtectionGasPortfolio.None);
 		source.CopyEnum(target,
-			"GearboxCoupling", Shared.Common.DomainModel.Commons.Enums.GearboxCoupling.Shaft);
+			"GearboxCoupling", Shared.Common.DomainModel.Commons.Enums.GearboxCoupling.Direct);
 		source.CopyEnum(target,
-			"GearboxCategory", GearboxCategory.PlanetaryOrMetalToothedHelicalGears);
+			"GearboxCategory", GearboxCategory.Standard);
 		source.CopyEnum(target,
-			"GearboxOutputDirection", GearboxOutputDirection.NotSpecified);
+			"GearboxOutputDirection", GearboxOutputDirection.Any);
 		source.CopyEnum(target,
-			"GearboxPlanetaryCategory", GearboxPlanetaryCategory.NotSpecified);
+			"GearboxPlanetaryCategory", GearboxPlanetaryCategory.Any);
 		source.CopyBool(target,
 			"GearboxPlanetaryRequired", false);
 		source.CopyEnum(target,
-			"MotorSolution", MotorSolution.PermanentMagnetMotor);
+			"MotorSolution", MotorSolution.ConverterDutyMotor);
 		source.CopyBool(target,
 			"GearboxRequired", false);
 		source.CopyEnum(target,
-			"ProductCertificates", ProductCertificates.Mandatory);
+			"ProductCertificates", ProductCertificates.CE);
 		source.CopyEnum(target,
-			"TechSpeedControl", TechnologySpeedControlMode.ServoSpeedControl);
+			"TechSpeedControl", TechnologySpeedControlMode.Any);
 		source.CopyEnum(target,
 			"SafetyFunctions", SafetyFunctions.None);
 		// Stored as an int through the persistence mapper rather than as an enum, so the default
@@ -71,13 +71,13 @@ public class PortfolioManipulator : IPortfolioManipulator
 				.ToPersisted(SafetyActualValueSensing.None));
 		source.CopyInt(target,
 			"SafetyIntegrityLevel", PortfolioPersistenceMapper
-				.ToPersisted(SILLevel.Two));
+				.ToPersisted(SILLevel.SIL2));
 		// The default control mode is derived from the same motor solution used as the
 		// MotorSolution default above, keeping the two defaults consistent.
 		source.CopyInt(target,
 			"ControlMode",
 			(int)Shared.Common.DomainModel.Commons.Enums.MotorSolutionExtensions.GetDefaultControlMode(
-				MotorSolution.PermanentMagnetMotor));
+				MotorSolution.ConverterDutyMotor));
 		// No default: a missing source string leaves the target value unchanged.
 		source.CopyString(target,
 			"GearboxOptions");
@@ -99,17 +99,17 @@ public class PortfolioManipulator : IPortfolioManipulator
 		Guards.EnsureThatItsAxis(source);
 		Guards.EnsureThatItsAxis(target);
 		source.CopyEnum(target,
-			"Installation", PortfolioInstallation.Motor);
+			"Installation", PortfolioInstallation.CentralCabinetMounted);
 		source.CopyEnum(target,
-			"FcMounting", PortfolioFcMounting.NotSpecified);
-		// Missing drive type defaults to MachineTool, which AxisPortfolioFinder excludes from its
+			"FcMounting", PortfolioFcMounting.Irrelevant);
+		// Missing drive type defaults to SingleAxis, which AxisPortfolioFinder excludes from its
 		// per-group search.
 		source.CopyEnum(target, "AxisDriveType",
-			AxisDriveType.MachineTool);
+			AxisDriveType.SingleAxis);
 		source.CopyEnum(target,
-			"PortfolioLineModule", LineModule.NotSpecified);
+			"PortfolioLineModule", LineModule.Irrelevant);
 		source.CopyEnum(target,
-			"AlmRegulationMode", AlmRegulationMode.UZk);
+			"AlmRegulationMode", AlmRegulationMode.Smart);
 		// Both voltages default to the same value of 400 with significance 3.
 		SZDouble stdDCVoltage = new SZDouble(400, 3);
 		SZDouble divergentDCVoltage = new SZDouble(400, 3);
@@ -128,13 +128,13 @@ public class PortfolioManipulator : IPortfolioManipulator
 		source.CopyInt(target,
 			"FluctionsPercent", 15);
 		source.CopyEnum(target,
-			"TechFieldbus", TechnologyFieldbus.NotSpecified);
+			"TechFieldbus", TechnologyFieldbus.Any);
 		source.CopyEnum(target,
-			"TechRegenerativeBrake", TechnologyRegenerativeBrake.None);
+			"TechRegenerativeBrake", TechnologyRegenerativeBrake.Any);
 		source.CopyEnum(target,
-			"TechMotionControl", TechnologyMotionControl.None);
+			"TechMotionControl", TechnologyMotionControl.Any);
 		source.CopyEnum(target,
-			"TechnologyNumericalControl", TechnologyNumericalControlType.Siemens);
+			"TechnologyNumericalControl", TechnologyNumericalControlType.CNCSolution);
 		source.CopyInt(target,
 			"MotInstAlt", 1000);
 		source.CopyInt(target,

@@ -51,15 +51,13 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
 
             switch (_axis.GetDriveType())
             {
-                //liner
-                case AxisDriveType.LinearMotor:
-                case AxisDriveType.TorqueMotor:
-                //rotatory
-                case AxisDriveType.Base:
+                case AxisDriveType.ExtraLowVoltageExternalAxis:
+                case AxisDriveType.ExtraLowVoltageIntegratedAxis:
+                case AxisDriveType.SingleAxis:
                     // A single axis with CUA may only move between regular groups; any other axis
                     // of these types may move into any regular group.
                     return _axis.IsSingleAxisWithCUA() ? _axis.IsInRegularGroup() && newParent.IsRegularGroup() : newParent.IsRegularGroup() ;
-                // Other drive types, such as NumDcLink and Link, can only be reordered in place,
+                // Other drive types, such as coupled single and multi axes, can only be reordered in place,
                 // never moved to another parent.
                 default:
                     return false;
@@ -82,20 +80,20 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
 
             switch (_axis.GetDriveType())
             {
-                case AxisDriveType.Base:
-                    // A single axis with CUA cannot be pasted into a DC link; other base axes can.
+                case AxisDriveType.SingleAxis:
+                    // A single axis with CUA cannot be pasted into a DC link; other single axes can.
                     return _axis.IsSingleAxisWithCUA()
                         ? newParent.IsRegularGroup()
                         : newParent.IsRegularGroup() || newParent.IsDcLink();
-                case AxisDriveType.TorqueMotor:
-                case AxisDriveType.LinearMotor:
+                case AxisDriveType.ExtraLowVoltageExternalAxis:
+                case AxisDriveType.ExtraLowVoltageIntegratedAxis:
                     return newParent.IsRegularGroup();
-                case AxisDriveType.NumDcLink:
-                    // A NumDcLink axis may only join a coupled single-axis DC link, besides a
+                case AxisDriveType.CoupledSingleAxis:
+                    // A coupled single axis may only join a coupled single-axis DC link, besides a
                     // regular group.
                     return newParent.IsRegularGroup() || newParent.IsCoupledSingleAxisDcLink();
-                case AxisDriveType.Link:
-                    // A Link axis may only join a multi-axis DC link, besides a regular group.
+                case AxisDriveType.MultiAxis:
+                    // A multi axis may only join a multi-axis DC link, besides a regular group.
                     return newParent.IsRegularGroup() || newParent.IsMultiAxisDcLink();
                 default:
                     return false;

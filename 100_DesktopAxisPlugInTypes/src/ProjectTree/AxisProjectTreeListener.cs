@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.Axis.UI.Backend.FrontendModels.Json;
 using Desktop.Common.Infrastructure.Commons.SizerVersionHelper;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Load.PlugIn.Types.ProjectTree;
@@ -49,7 +48,7 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
             // Only the first item is checked; state is produced only when it is an axis group, and
             // it carries that axis's id for the paste phase.
             if (items.FirstOrDefault() is ProjectTreeGroup projectTreeGroup &&
-                projectTreeGroup.Group.GetProperty(PropertyNames.GroupTypeId.ToString()) ==
+                projectTreeGroup.Group.GetProperty("GroupTypeId") ==
                 Guids4Plugin.AxisGroupTypeId.ToString())
             {
                 return JsonConvert.SerializeObject(new OriginalMotorModuleCopyInfo(projectTreeGroup.Group.Id));
@@ -114,10 +113,10 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
 
             // Pasting into anything other than an axis group: only a pasted axis group matters,
             // and its motor module is copied from the original axis.
-            if (target.Group.GetProperty(PropertyNames.GroupTypeId.ToString()) != Guids4Plugin.AxisGroupTypeId.ToString())
+            if (target.Group.GetProperty("GroupTypeId") != Guids4Plugin.AxisGroupTypeId.ToString())
             {
                 if (firstPastedElement is ProjectTreeGroup projectTreeGroup &&
-                    projectTreeGroup.Group.GetProperty(PropertyNames.GroupTypeId.ToString()) ==
+                    projectTreeGroup.Group.GetProperty("GroupTypeId") ==
                     Guids4Plugin.AxisGroupTypeId.ToString())
                 {
                     // This is the id of the pasted axis group, which receives the copy.
@@ -160,7 +159,7 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
             // A pasted load container replaces any existing container of the same group type in
             // the target axis.
             if (firstPastedElement is ProjectTreeGroup group &&
-                group.Group.GetProperty(PropertyNames.GroupTypeId.ToString()) == Guids4Plugin.LoadContainerGroupTypeId.ToString()) 
+                group.Group.GetProperty("GroupTypeId") == Guids4Plugin.LoadContainerGroupTypeId.ToString()) 
             {
                 RemoveReplacedGroups(graph, target, group);
             }
@@ -187,8 +186,8 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
             // collection could fail.
             foreach (var groupInsideGroup in groupsInsideGroup.ToList())
             {
-                if (groupInsideGroup.GetProperty(PropertyNames.GroupTypeId.ToString()) ==
-                    pastedGroup.Group.GetProperty(PropertyNames.GroupTypeId.ToString()) &&
+                if (groupInsideGroup.GetProperty("GroupTypeId") ==
+                    pastedGroup.Group.GetProperty("GroupTypeId") &&
                     groupInsideGroup.Id != pastedGroup.Group.Id)
                 {
                     graph.Remove(groupInsideGroup);
@@ -206,7 +205,7 @@ namespace Desktop.Axis.PlugIn.Types.ProjectTree
             IReadOnlyGroup pastedMotorDeviceGroup = pastedDevice.GetGroup();
             var motorSolution = pastedMotorDeviceGroup.RestoreEnum<Shared.Common.DomainModel.Commons.Enums.MotorSolution>("MotorSolution");
             // Linear customer-model motors have no articles or drive-train network to restore.
-            var isLinearMotor = motorSolution != null && motorSolution == Shared.Common.DomainModel.Commons.Enums.MotorSolution.LinearCustomerModel;
+            var isLinearMotor = motorSolution != null && motorSolution == Shared.Common.DomainModel.Commons.Enums.MotorSolution.Linear;
 
             if (isLinearMotor)
             {

@@ -135,14 +135,14 @@ public class RampUpAdapter: IRampUpAdapter
             SerializationHelperCommons.RestoreEnum<RampUpChartTransmissionChainPosition>(
                 Axis.GetContainers().FirstOrDefault(x => x.ContainerType == "RampUpUiSettings"),
                 "RampUp" + nameof(RampUpUiSettings.ChartTransmissionChainPosition)
-            ) ?? RampUpChartTransmissionChainPosition.Motor
+            ) ?? RampUpChartTransmissionChainPosition.AtMotorShaft
         );
     }
 
     private static RampUpUiSettings DefaultUiSettings()
     {
         return new RampUpUiSettings(
-            RampUpChartTransmissionChainPosition.Motor
+            RampUpChartTransmissionChainPosition.AtMotorShaft
         );
     }
 

@@ -43,12 +43,12 @@ namespace Desktop.CE.PlugIn.Types.ControlElectronics
             if (CommonProjectTreeHelpers.IsSameGroup(newParent, _controlElectronics.GetParent()))
                 return true;
 
-            // Otherwise the only allowed new parent is a multi-group of kind Multi2Axis.
-            return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.Multi2Axis);
+            // Otherwise the only allowed new parent is a multi-group of kind MultiAxis.
+            return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxis);
         }
 
         /// <summary>
-        /// Pasting does not look at the current parent, so it is allowed only into a Multi2Axis
+        /// Pasting does not look at the current parent, so it is allowed only into a MultiAxis
         /// multi-group.
         /// </summary>
         public bool CanPaste(IProjectTreeGroup newParent)
@@ -56,7 +56,7 @@ namespace Desktop.CE.PlugIn.Types.ControlElectronics
             if (newParent == null)
                 return false;
 
-            return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.Multi2Axis);
+            return newParent.IsMultiGroupWithKind(MultiAxisGroupKind.MultiAxis);
         }
     }
 }

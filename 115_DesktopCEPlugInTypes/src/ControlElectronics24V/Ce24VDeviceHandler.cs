@@ -502,7 +502,7 @@ public sealed class Ce24VDeviceHandler(IGraph graph)
     }
 
     /// <summary>
-    /// Control units are their own control unit; axes and power lines use the control-unit device
+    /// Control units are their own control unit; terminal modules and DRIVE-CLiQ hubs use the control-unit device
     /// owning their container; other types yield null.
     /// </summary>
     public static string? GetControlUnitId(IReadOnlyAccessor consumer, ConsumerType consumerType)
@@ -513,8 +513,8 @@ public sealed class Ce24VDeviceHandler(IGraph graph)
         {
             case ConsumerType.ControlUnit:
                 return consumer.Id;
-            case ConsumerType.Axis:
-            case ConsumerType.Powerline:
+            case ConsumerType.TerminalModule:
+            case ConsumerType.DriveCliqHub:
                 return GetControlUnitIdByArticleContainer(consumer as IReadOnlyArticleContainer);
             default:
                 return null;

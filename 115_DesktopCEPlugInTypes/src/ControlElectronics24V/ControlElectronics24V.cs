@@ -207,7 +207,7 @@ namespace Desktop.CE.PlugIn.Types.ControlElectronics24V
                         break;
                     // Terminal modules and DRIVE-CLiQ hubs keep the id of the control unit they
                     // belong to; control units and SMC consumers carry only their own id.
-                    case ConsumerType.Tm:
+                    case ConsumerType.TerminalModule:
                         terminalModules.Add(
                             new TerminalModule24V
                             {
@@ -225,7 +225,7 @@ namespace Desktop.CE.PlugIn.Types.ControlElectronics24V
                             }
                         );
                         break;
-                    case ConsumerType.SMC:
+                    case ConsumerType.Smc:
                         smx.Add(new Smx24V { Id = consumer.Id });
                         break;
                     // A consumer type without a case here throws, so adding a new ConsumerType

@@ -27,6 +27,8 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Common.DomainModel.Commons.Validation;
 using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.PropertyNames;
+using Shared.Common.Infrastructure.PropertyNames.ControlUnit;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Commons.ObjectManager;
 using Shared.Common.Infrastructure.Commons.Persistence;
@@ -124,12 +126,12 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			_lineModuleConnections = new SizerLogicalConnectionWrapper(logicalConnectionNavigation,
 				_sizerControlUnit, LogicalConnectionGuids.ControlUnitLineModuleConnection);
 
-			DriveCliq = new DriveCliqAdapter(_device, _storage, TopologyType.WhiteDaisyChain, _graphChangeDispatcher);
+			DriveCliq = new DriveCliqAdapter(_device, _storage, TopologyType.MultiAxis, _graphChangeDispatcher);
 			// The State and Result names select the storage keys this manager reads and writes for
 			// the cross control unit validation.
 			CrossControlUnitValidator = new ValidateCrossControlUnitBrokerStateManager(_storage, device) {
-				State = nameof(ControlUnitValidationProperties.CrossControlUnitValidationState),
-				Result = nameof(ControlUnitValidationProperties.CrossControlUnitValidationResult)
+				State = ControlUnitStoragePropertyNames.CrossControlUnitValidationState,
+				Result = ControlUnitStoragePropertyNames.CrossControlUnitValidationResult
 			};
 
 			_validationFlagsStorageNameProvider = new ControlUnitValidationFlagsStorageNameProvider();
@@ -251,7 +253,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			var newFms = _functionModuleContainerFactory.CreateFromCurrent(_device.Id, itemId, cncSoftware, apc.FunctionModules);
 			apc.FunctionModules = newFms;
 
-			var logicalConnectionNavigation = graph.ReadOnly().ToLogicalConnectionNavigation();
+			var logicalConnectionNavigation = graph.ToLogicalConnectionNavigation();
 
 			// A new wrapper bound to the target unit is needed because the fields only cover
 			// connections of this unit.
@@ -280,7 +282,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 				throw new InvalidOperationException($"Line module(id: {itemId}) is not attached to the control unit(id: {_device.Id})");
 			}
 
-			var logicalConnectionNavigation = graph.ReadOnly().ToLogicalConnectionNavigation();
+			var logicalConnectionNavigation = graph.ToLogicalConnectionNavigation();
 
 			var connections = new SizerLogicalConnectionWrapper(logicalConnectionNavigation, new SizerDevice(controlUnitId), LogicalConnectionGuids.ControlUnitLineModuleConnection);
 			connections.Connect(graph.ToObjectManager(), source, lc =>
@@ -379,24 +381,24 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		public ValidationState GetValidationState()
 		{
-			return GetValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.ControlUnitValidationState));
+			return GetValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.ValidationState);
 		}
 
 		public void SaveValidationState(ValidationState validationState)
 		{
-			SaveValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.ControlUnitValidationState), validationState);
+			SaveValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.ValidationState, validationState);
 		}
 
 		public double? GetUtilization()
 		{
-			if (_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.Utilization), out double utilization))
+			if (_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.Utilization, out double utilization))
 				return utilization;
 			return null;
 		}
 
 		public bool HasPerformanceLicence()
 		{
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.HasPerformanceLicence), out bool hasPerformanceLicence);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.HasPerformanceLicence, out bool hasPerformanceLicence);
 			return hasPerformanceLicence;
 		}
 
@@ -406,11 +408,11 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			// back by the Get...ValidationData methods.
 			var builder = new PersistentStorageChangeListBuilder(_device);
 
-			builder.Add(key: nameof(ControlUnitValidationProperties.Utilization), value: utilization);
+			builder.Add(key: ControlUnitStoragePropertyNames.Utilization, value: utilization);
 			if (hasConfig)
 			{
-				builder.Add(nameof(ControlUnitValidationProperties.ConfigurationEngineStatus), value: (int)configurationStatus.ResultStatus.State)
-					   .Add(nameof(ControlUnitValidationProperties.ConfigurationEngineStatusMessage), value: configurationStatus.ResultStatus.Message);
+				builder.Add(CommonStoragePropertyNames.ConfigurationEngineStatus, value: (int)configurationStatus.ResultStatus.State)
+					   .Add(CommonStoragePropertyNames.ConfigurationEngineStatusMessage, value: configurationStatus.ResultStatus.Message);
 			}
 
 			IReadOnlyList<PersistentStorageChange> changes;
@@ -418,19 +420,19 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			if (assignmentValidationData != null)
 			{
 				string assignmentValues = JsonConvert.SerializeObject(assignmentValidationData.Values);
-				builder.Add(key: nameof(ControlUnitValidationProperties.AssignmentValidationValues), value: assignmentValues);
+				builder.Add(key: ControlUnitStoragePropertyNames.AssignmentValidationValues, value: assignmentValues);
 			}
 
 			if (terminalModuleValidationData is not null)
 			{
 				string terminalModuleValues = JsonConvert.SerializeObject(terminalModuleValidationData.Values);
-				builder.Add(nameof(ControlUnitValidationProperties.TerminalModuleValidationValues), terminalModuleValues);
+				builder.Add(ControlUnitStoragePropertyNames.TerminalModuleValidationValues, terminalModuleValues);
 			}
 
 			if (coupledDrivesValidationData != null)
 			{
 				string coupledDrivesValidationValues = JsonConvert.SerializeObject(coupledDrivesValidationData.Values);
-				builder.Add(key: nameof(ControlUnitValidationProperties.CoupledDrivesValidationValues), value: coupledDrivesValidationValues);
+				builder.Add(key: ControlUnitStoragePropertyNames.CoupledDrivesValidationValues, value: coupledDrivesValidationValues);
 			}
 
 			changes = builder.Build();
@@ -450,22 +452,22 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			changes.AddRange(GetFlagBasedValidationResult(ValidationType.TerminalModule));
 			changes.AddRange(GetFlagBasedValidationResult(ValidationType.CoupledDrives));
 
-			changes.Add(PersistentStorageChange.Remove(_device, nameof(ControlUnitValidationProperties.Utilization)));
-			changes.Add(PersistentStorageChange.Remove(_device, nameof(ControlUnitValidationProperties.AssignmentValidationValues)));
-			changes.Add(PersistentStorageChange.Remove(_device, nameof(ControlUnitValidationProperties.TerminalModuleValidationValues)));
-			changes.Add(PersistentStorageChange.Remove(_device, nameof(ControlUnitValidationProperties.CoupledDrivesValidationValues)));
+			changes.Add(PersistentStorageChange.Remove(_device, ControlUnitStoragePropertyNames.Utilization));
+			changes.Add(PersistentStorageChange.Remove(_device, ControlUnitStoragePropertyNames.AssignmentValidationValues));
+			changes.Add(PersistentStorageChange.Remove(_device, ControlUnitStoragePropertyNames.TerminalModuleValidationValues));
+			changes.Add(PersistentStorageChange.Remove(_device, ControlUnitStoragePropertyNames.CoupledDrivesValidationValues));
 			_storage.MakeBatchChanges(changes);
 		}
 
 		public void DeleteValidationState()
 		{
-			DeleteValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.ControlUnitValidationState));
+			DeleteValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.ValidationState);
 		}
 
 		public TerminalModuleValidationData GetTerminalModuleValidationData()
 		{
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.InvalidTerminalModuleError), out bool invalidTerminalModuleError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.Unsupported828dCombiTerminalModuleError), out bool unsupported828dCombiTerminalModuleError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.InvalidTerminalModuleError, out bool invalidTerminalModuleError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.Unsupported828dCombiTerminalModuleError, out bool unsupported828dCombiTerminalModuleError);
 
 			var flags = new TerminalModuleValidationFlags {
 				InvalidTerminalModuleError = invalidTerminalModuleError,
@@ -475,7 +477,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			var values = new TerminalModuleValidationValues();
 			// With no stored JSON the values keep their defaults, so the returned data is never
 			// null even before any validation has run.
-			if (_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.TerminalModuleValidationValues), out string deviceCountJson))
+			if (_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.TerminalModuleValidationValues, out string deviceCountJson))
 				values = JsonConvert.DeserializeObject<TerminalModuleValidationValues>(deviceCountJson);
 
 			return new TerminalModuleValidationData {
@@ -489,7 +491,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			var flags = GetAssignmentValidationFlags();
 
 			var values = new AssignmentValidationValues();
-			if (_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.AssignmentValidationValues), out string deviceCountJson))
+			if (_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.AssignmentValidationValues, out string deviceCountJson))
 				values = JsonConvert.DeserializeObject<AssignmentValidationValues>(deviceCountJson);
 
 			return new AssignmentValidationData {
@@ -503,7 +505,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			var flags = GetCoupledDrivesValidationFlags();
 
 			var values = new CoupledDrivesValidationValues();
-			if (_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.CoupledDrivesValidationValues), out string coupledDrivesValuesJson))
+			if (_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.CoupledDrivesValidationValues, out string coupledDrivesValuesJson))
 				values = JsonConvert.DeserializeObject<CoupledDrivesValidationValues>(coupledDrivesValuesJson);
 
 			return new CoupledDrivesValidationData {
@@ -514,21 +516,21 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		private AssignmentValidationFlags GetAssignmentValidationFlags()
 		{
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.VectorXORServoError), out bool vectorXORServoError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.MixedModeWithXxlowError), out bool mixedModeWithXxlowError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.MaxLineModuleCountExceededError), out bool maxLineModuleCountExceededError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.MaxEncoderCountError), out bool maxEncoderCountError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.SingleAxisWithoutCUAError), out bool singleAxisWithoutCUAError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.DmmPerformanceCombinationError), out bool dmmPerformanceCombinationError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.NotDriveCliqCompatibleLineModuleError), out bool notDriveCliqCompatibleLineModuleError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.OutOfScopeError), out bool outOfScopeError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.CombiNotSupportedError), out bool combiNotSupportedError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.MaxCombiParticipantsExceededError), out bool maxCombiParticipantsExceededError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.CombiExpansionPulseFrequencyLimitError), out bool combiExpansionPulseFrequencyLimitError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.MaxHighPerformanceAxisPerCUExceededError), out bool maxHighPerformanceAxisPerCUExceededError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.Combi828DMaxDQHubCountExceededError), out bool combi828DMaxDQHubCountExceededError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.ParallelLineModuleSinumerikSupportError), out bool parallelLineModuleSinumerikSupportError);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.IncompatibleConverterError), out bool incompatibleConverterError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.VectorXORServoError, out bool vectorXORServoError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.MixedModeWithXxlowError, out bool mixedModeWithXxlowError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.MaxLineModuleCountExceededError, out bool maxLineModuleCountExceededError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.MaxEncoderCountError, out bool maxEncoderCountError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.SingleAxisWithoutCUAError, out bool singleAxisWithoutCUAError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.DmmPerformanceCombinationError, out bool dmmPerformanceCombinationError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.NotDriveCliqCompatibleLineModuleError, out bool notDriveCliqCompatibleLineModuleError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.OutOfScopeError, out bool outOfScopeError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.CombiNotSupportedError, out bool combiNotSupportedError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.MaxCombiParticipantsExceededError, out bool maxCombiParticipantsExceededError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.CombiExpansionPulseFrequencyLimitError, out bool combiExpansionPulseFrequencyLimitError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.MaxHighPerformanceAxisPerCUExceededError, out bool maxHighPerformanceAxisPerCUExceededError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.Combi828DMaxDQHubCountExceededError, out bool combi828DMaxDQHubCountExceededError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.ParallelLineModuleSinumerikSupportError, out bool parallelLineModuleSinumerikSupportError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.IncompatibleConverterError, out bool incompatibleConverterError);
 
 			return new AssignmentValidationFlags {
 				VectorXORServoError = vectorXORServoError,
@@ -551,8 +553,8 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		private CoupledDrivesValidationFlags GetCoupledDrivesValidationFlags()
 		{
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.CoupledDrivesCountLimitWarning), out bool coupledDrivesCountLimitWarning);
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.GantryUnsupportedAxisTypeError), out bool gantryUnsupportedAxisTypeError);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.CoupledDrivesCountLimitWarning, out bool coupledDrivesCountLimitWarning);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.GantryUnsupportedAxisTypeError, out bool gantryUnsupportedAxisTypeError);
 
 			var flags = new CoupledDrivesValidationFlags {
 				CoupledDrivesCountLimitWarning = coupledDrivesCountLimitWarning,
@@ -563,18 +565,18 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		public ValidationState GetAxisDriveTypeValidationState()
 		{
-			return GetValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.AxisDriveTypeValidationState));
+			return GetValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.AxisDriveTypeValidationState);
 		}
 
 		/// <summary>
-		/// A state that was never stored, or was deleted, reads as Validated.
+		/// A state that was never stored, or was deleted, reads as Done.
 		/// </summary>
 		private ValidationState GetValidationStateByStoragePropertyName(string storagePropertyName)
 		{
 			if (_storage.TryGetValue(_device, storagePropertyName, out ValidationState validationState))
 				return validationState;
 
-			return ValidationState.Validated;
+			return ValidationState.Done;
 		}
 
 		/// <summary>
@@ -630,11 +632,11 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			{
 				switch (article.Type)
 				{
-					case ArticleType.Primary:
+					case ArticleType.PrimaryProduct:
 						primaryOrderNumber = article.OrderNumber;
 						break;
 
-					case ArticleType.Consumer:
+					case ArticleType.AdditionalProduct:
 						articles.Add(new OrderNumberWithQuantity(null, null, article.OrderNumber, article.Quantity));
 						break;
 
@@ -709,9 +711,9 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			{
 				var changes = new List<PersistentStorageChange>
 				{
-					PersistentStorageChange.SetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationEngineStatusMessage), configuration.ResultStatus.Message),
-					PersistentStorageChange.SetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationEngineStatus), (int)configuration.ResultStatus.State),
-					PersistentStorageChange.SetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationEngineConsequences), ConfigDataSerializationHelper.SerializeConfigEngineConsequences(configuration.ConfigConsequence?.PrimaryConsequenceDictionary))
+					PersistentStorageChange.SetValue(_device, CommonStoragePropertyNames.ConfigurationEngineStatusMessage, configuration.ResultStatus.Message),
+					PersistentStorageChange.SetValue(_device, CommonStoragePropertyNames.ConfigurationEngineStatus, (int)configuration.ResultStatus.State),
+					PersistentStorageChange.SetValue(_device, CommonStoragePropertyNames.ConfigurationEngineConsequences, ConfigDataSerializationHelper.SerializeConfigEngineConsequences(configuration.ConfigConsequence?.PrimaryConsequenceDictionary))
 				};
 
 				_storage.MakeBatchChanges(changes);
@@ -720,18 +722,18 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		private bool TryGetConfigEngineResultState(out ResultState state)
 		{
-			return _storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationEngineStatus), out state);
+			return _storage.TryGetValue(_device, CommonStoragePropertyNames.ConfigurationEngineStatus, out state);
 		}
 
 		private bool TryGetConfigEngineResultMessage(out string message)
 		{
-			return _storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationEngineStatusMessage), out message);
+			return _storage.TryGetValue(_device, CommonStoragePropertyNames.ConfigurationEngineStatusMessage, out message);
 		}
 
 		private bool TryGetConfigEngineConsequences(out Dictionary<string, object> configConsequences)
 		{
 			configConsequences = new Dictionary<string, object>();
-			if (_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationEngineConsequences), out string consequencesJson))
+			if (_storage.TryGetValue(_device, CommonStoragePropertyNames.ConfigurationEngineConsequences, out string consequencesJson))
 			{
 				configConsequences = (Dictionary<string, object>)ConfigDataSerializationHelper.DeserializeConfigEngineConsequences(consequencesJson);
 				return true;
@@ -746,12 +748,12 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		public void SaveSafetyLicenceValidationState(ValidationState validationState)
 		{
-			SaveValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.SafetyLicenceValidationState), validationState);
+			SaveValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.SafetyLicenceValidationState, validationState);
 		}
 
 		public void DeleteSafetyLicenceValidationState()
 		{
-			DeleteValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.SafetyLicenceValidationState));
+			DeleteValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.SafetyLicenceValidationState);
 		}
 
 		public void SaveSafetyLicenceValidationResult(SafetyLicenceValidationFlags safetyLicenceValidationFlags)
@@ -767,7 +769,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		public void SaveAxisFrequencyLimitValidationState(ValidationState validationState)
 		{
-			SaveValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.AxisFrequencyLimitValidationState), validationState);
+			SaveValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.AxisFrequencyLimitValidationState, validationState);
 		}
 
 		public void SaveAxisFrequencyLimitValidationResult(AxisFrequencyLimitValidationResult result)
@@ -778,22 +780,22 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 			if (EqualityComparer<AxisFrequencyLimitValidationResult>.Default.Equals(current, result)) return;
 
-			_storage.SetValue(_device, nameof(ControlUnitValidationProperties.AxisFrequencyLimitValidationResult), result);
+			_storage.SetValue(_device, ControlUnitStoragePropertyNames.AxisFrequencyLimitValidationResult, result);
 		}
 
 		public void DeleteAxisFrequencyLimitValidationResult()
 		{
-			_storage.Remove(nameof(ControlUnitValidationProperties.AxisFrequencyLimitValidationResult));
+			_storage.Remove(ControlUnitStoragePropertyNames.AxisFrequencyLimitValidationResult);
 		}
 
 		public void DeleteAxisFrequencyLimitValidationState()
 		{
-			DeleteValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.AxisFrequencyLimitValidationState));
+			DeleteValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.AxisFrequencyLimitValidationState);
 		}
 
 		public AxisFrequencyLimitValidationResult GetAxisFrequencyLimitValidationResult()
 		{
-			_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.AxisFrequencyLimitValidationResult), out AxisFrequencyLimitValidationResult result);
+			_storage.TryGetValue(_device, ControlUnitStoragePropertyNames.AxisFrequencyLimitValidationResult, out AxisFrequencyLimitValidationResult result);
 			return result;
 		}
 
@@ -812,7 +814,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 				if (!string.IsNullOrEmpty(tm.OrderNumber))
 				{
-					var articleWithProps = new ArticleWithProperties(tm.OrderNumber, ArticleType.Consumer);
+					var articleWithProps = new ArticleWithProperties(tm.OrderNumber, ArticleType.AdditionalProduct);
 					store.Articles.Add(articleWithProps);
 				}
 
@@ -832,7 +834,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 					var device = graph.GetWriter(_device);
 					var terminalModuleConsumerIds = config.StoreChanges(device);
 
-					_graphChangeDispatcher.Dispatch(new Ce24VConsumerCreated(graph, device, terminalModuleConsumerIds, ConsumerType.TerminalModules));
+					_graphChangeDispatcher.Dispatch(new Ce24VConsumerCreated(graph, device, terminalModuleConsumerIds, ConsumerType.TerminalModule));
 				}
 			});
 		}
@@ -871,17 +873,17 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 		{
 			// The whole dictionary is read, updated and written back, so each call rewrites every
 			// expander state of the unit.
-			if (!_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationExpandedState), out Dictionary<string, bool> dict))
+			if (!_storage.TryGetValue(_device, CommonStoragePropertyNames.ConfigurationExpanderState, out Dictionary<string, bool> dict))
 				dict = new Dictionary<string, bool>();
 			if (!dict.TryAdd(key, state))
 				dict[key] = state;
 
-			_storage.SetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationExpandedState), dict);
+			_storage.SetValue(_device, CommonStoragePropertyNames.ConfigurationExpanderState, dict);
 		}
 
 		public bool GetExpanderState(string key)
 		{
-			if (_storage.TryGetValue(_device, nameof(ControlUnitValidationProperties.ConfigurationExpandedState), out Dictionary<string, bool> dict))
+			if (_storage.TryGetValue(_device, CommonStoragePropertyNames.ConfigurationExpanderState, out Dictionary<string, bool> dict))
 			{
 				if (dict.TryGetValue(key, out bool state))
 				{
@@ -914,9 +916,9 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 			if (axisType.HasValue)
 			{
-				// SL and HighPerformanceSL axes use the drive control function modules. Every
+				// Drive-controlled axes use the drive control function modules. Every
 				// other axis type, including none, uses the CPU control modules.
-				if (axisType.Value == AxisType.SL || axisType.Value == AxisType.HighPerformanceSL)
+				if (axisType.Value == AxisType.DriveControlledAxis)
 					return cuData?.DriveControlFunctionModules ?? defaultFm;
 			}
 
@@ -976,8 +978,8 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 			if (config is not null)
 			{
-				// The primary article is kept for every unit type except As3.
-				var csStore = ArticleSerializationHelper.CreateArticleConfig(config, "ControlUnit", cuData.ControlUnitType != ControlUnitType.As3, null);
+				// The primary article is kept for every unit type.
+				var csStore = ArticleSerializationHelper.CreateArticleConfig(config, "ControlUnit", true, null);
 				var controlUnitConfig = new ArticleConfig("ControlUnit");
 				controlUnitConfig.Restore(_device);
 				controlUnitConfig.CreateChanges(csStore);
@@ -1031,17 +1033,17 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 		public void SaveAxisControlModeValidationState(ValidationState validationState)
 		{
-			SaveValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.AxisControlModeValidationState), validationState);
+			SaveValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.AxisControlModeValidationState, validationState);
 		}
 
 		public void DeleteAxisControlModeValidationState()
 		{
-			_storage.Remove(_device, nameof(ControlUnitValidationProperties.AxisControlModeValidationState));
+			_storage.Remove(_device, ControlUnitStoragePropertyNames.AxisControlModeValidationState);
 		}
 
 		public ValidationState GetAxisControlModeValidationState()
 		{
-			return GetValidationStateByStoragePropertyName(nameof(ControlUnitValidationProperties.AxisControlModeValidationState));
+			return GetValidationStateByStoragePropertyName(ControlUnitStoragePropertyNames.AxisControlModeValidationState);
 		}
 
 		public void SaveAxisControlModeValidationResult(AxisControlModeValidationFlags controlModeValidationFlags)
@@ -1088,10 +1090,10 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 		public ControlUnitGeneration GetControlUnitGeneration()
 		{
 			// With the CU3203 toggle off, the stored generation is ignored and every unit reports
-			// V1.
+			// Gen2.
 			return _featureToggleState.EnableCU3203
 				? _controlUnitPersistence.GetControlUnitGeneration(_sizerControlUnit).ToDomain()
-				: ControlUnitGeneration.V1;
+				: ControlUnitGeneration.Gen2;
 		}
 
 		/// <summary>

@@ -81,7 +81,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
                 x.ConnectionTypeId == LogicalConnectionGuids.ControlUnitAxisConnection ||
                 x.ConnectionTypeId == LogicalConnectionGuids.ControlUnitLineModuleConnection)
             .Select(x => new Tuple<string, HashSet<ObjectExistenceEntry>>(x.Source.Id,
-                [new ObjectExistenceEntry(x.Target.Id, ObjectChangeType.Removed)]));
+                [new ObjectExistenceEntry(x.Target.Id, ObjectChangeType.Deleted)]));
 
         // A changed connection is listed once per changed property, so the same unit can appear
         // several times here.
@@ -91,7 +91,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
                         x.LogicalConnection.ConnectionTypeId ==
                         LogicalConnectionGuids.ControlUnitLineModuleConnection)
             .Select(x => new Tuple<string, HashSet<ObjectExistenceEntry>>(x.LogicalConnection.Source.Id,
-                [new ObjectExistenceEntry(x.LogicalConnection.Target.Id, ObjectChangeType.Changed)]));
+                [new ObjectExistenceEntry(x.LogicalConnection.Target.Id, ObjectChangeType.Change)]));
 
         parentChildren.UnionWith(createdChanges);
         parentChildren.UnionWith(removedChanges);
@@ -257,7 +257,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
         HashSet<int> hashCodes = new() { 90106 };
 
         HashSet<string> storageChanged =
-            changes.DoChangesContainRelevantChanges(validationFlagsStorageNames);
+            StorageChangeHelper.DoChangesContainRelevantChanges(changes, validationFlagsStorageNames);
 
         AddNotifications(notifications, storageChanged, hashCodes);
     }
@@ -268,7 +268,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
         HashSet<int> hashCodes = new() { 90111 };
         HashSet<string> storageNames =
             _validationFlagsStorageNameProvider.GetNames(ValidationType.CrossControlUnit).ToHashSet();
-        HashSet<string> storageChanged = changes.DoChangesContainRelevantChanges(storageNames);
+        HashSet<string> storageChanged = StorageChangeHelper.DoChangesContainRelevantChanges(changes, storageNames);
 
         AddNotifications(notifications, storageChanged, hashCodes);
     }
@@ -278,7 +278,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
     {
         HashSet<int> hashCodes = new() { 90107 };
         HashSet<string> storageNames = new() { "AxisControlModeValidationState" };
-        HashSet<string> storageChanged = changes.DoChangesContainRelevantChanges(storageNames);
+        HashSet<string> storageChanged = StorageChangeHelper.DoChangesContainRelevantChanges(changes, storageNames);
 
         AddNotifications(notifications, storageChanged, hashCodes);
     }
@@ -288,7 +288,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
     {
         HashSet<int> hashCodes = new() { 90108 };
         HashSet<string> storageNames = new() { "AxisFrequencyLimitValidationState" };
-        HashSet<string> storageChanged = changes.DoChangesContainRelevantChanges(storageNames);
+        HashSet<string> storageChanged = StorageChangeHelper.DoChangesContainRelevantChanges(changes, storageNames);
 
         AddNotifications(notifications, storageChanged, hashCodes);
     }
@@ -298,7 +298,7 @@ public sealed class ControlUnitChangeSetObserver : Shared.Common.Infrastructure.
     {
         HashSet<int> hashCodes = new() { 90109 };
         HashSet<string> storageNames = new() { "AxisFrequencyLimitValidationResult" };
-        HashSet<string> storageChanged = changes.DoChangesContainRelevantChanges(storageNames);
+        HashSet<string> storageChanged = StorageChangeHelper.DoChangesContainRelevantChanges(changes, storageNames);
 
         AddNotifications(notifications, storageChanged, hashCodes);
     }

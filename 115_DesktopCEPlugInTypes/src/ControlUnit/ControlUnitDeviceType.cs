@@ -9,6 +9,7 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
     using Shared.Base;
     using Shared.Common.Infrastructure.Commons.InstanceProvider;
     using Shared.Common.Infrastructure.Globalization;
+    using Desktop.Common.Infrastructure.Globalization;
     #endregion
 
 

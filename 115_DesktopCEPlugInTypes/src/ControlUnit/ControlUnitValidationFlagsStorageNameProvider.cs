@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.PropertyNames.ControlUnit;
 
 namespace Desktop.CE.PlugIn.Types.ControlUnit;
 
@@ -14,35 +15,35 @@ public class ControlUnitValidationFlagsStorageNameProvider : IValidationFlagsSto
 {
   public static readonly IEnumerable<string> AssignmentValidationNames =
     [
-      ValidationStorageConstants.VectorXORServoError,
-      ValidationStorageConstants.MixedModeWithXxlowError,
-      ValidationStorageConstants.MaxLineModuleCountExceededError,
-      ValidationStorageConstants.Utilization,
-      ValidationStorageConstants.HasPerformanceLicence,
-      ValidationStorageConstants.DmmPerformanceCombinationError,
-      ValidationStorageConstants.NotDriveCliqCompatibleLineModuleError,
-      ValidationStorageConstants.MaxEncoderCountError,
-      ValidationStorageConstants.SingleAxisWithoutCUAError,
-      ValidationStorageConstants.OutOfScopeError,
-      ValidationStorageConstants.CombiNotSupportedError,
-      ValidationStorageConstants.MaxCombiParticipantsExceededError,
-      ValidationStorageConstants.CombiExpansionPulseFrequencyLimitError,
-      ValidationStorageConstants.MaxHighPerformanceAxisPerCUExceededError,
-      ValidationStorageConstants.Combi828DMaxDQHubCountExceededError,
-      ValidationStorageConstants.ParallelLineModuleSinumerikSupportError,
-      ValidationStorageConstants.IncompatibleConverterError
+      ControlUnitStoragePropertyNames.VectorXORServoError,
+      ControlUnitStoragePropertyNames.MixedModeWithXxlowError,
+      ControlUnitStoragePropertyNames.MaxLineModuleCountExceededError,
+      ControlUnitStoragePropertyNames.Utilization,
+      ControlUnitStoragePropertyNames.HasPerformanceLicence,
+      ControlUnitStoragePropertyNames.DmmPerformanceCombinationError,
+      ControlUnitStoragePropertyNames.NotDriveCliqCompatibleLineModuleError,
+      ControlUnitStoragePropertyNames.MaxEncoderCountError,
+      ControlUnitStoragePropertyNames.SingleAxisWithoutCUAError,
+      ControlUnitStoragePropertyNames.OutOfScopeError,
+      ControlUnitStoragePropertyNames.CombiNotSupportedError,
+      ControlUnitStoragePropertyNames.MaxCombiParticipantsExceededError,
+      ControlUnitStoragePropertyNames.CombiExpansionPulseFrequencyLimitError,
+      ControlUnitStoragePropertyNames.MaxHighPerformanceAxisPerCUExceededError,
+      ControlUnitStoragePropertyNames.Combi828DMaxDQHubCountExceededError,
+      ControlUnitStoragePropertyNames.ParallelLineModuleSinumerikSupportError,
+      ControlUnitStoragePropertyNames.IncompatibleConverterError
     ];
 
   public static readonly IEnumerable<string> AxisControlModeValidationNames =
     [
-      ValidationStorageConstants.ControlModeValidationError
+      ControlUnitStoragePropertyNames.ControlModeValidationError
     ];
 
   public static readonly IEnumerable<string> SafetyLicenceValidationNames =
     [
-      ValidationStorageConstants.NoSufficientExtendedLicenceError,
-      ValidationStorageConstants.NoSufficientAdvancedLicenceError,
-      ValidationStorageConstants.MoreThanSufficientLicenceWarning
+      ControlUnitStoragePropertyNames.NoSufficientExtendedLicenceError,
+      ControlUnitStoragePropertyNames.NoSufficientAdvancedLicenceError,
+      ControlUnitStoragePropertyNames.MoreThanSufficientLicenceWarning
     ];
 
   /// <summary>
@@ -51,21 +52,21 @@ public class ControlUnitValidationFlagsStorageNameProvider : IValidationFlagsSto
   /// </summary>
   public static readonly IEnumerable<string> CrossControlUnitValidationNames =
     [
-      ValidationStorageConstants.CombiSeparatedError,
-      ValidationStorageConstants.Combi828DMomoSeparatedError,
-      ValidationStorageConstants.CombiMixedOtherAxesWith828DError
+      ControlUnitStoragePropertyNames.CombiSeparatedError,
+      ControlUnitStoragePropertyNames.Combi828DMomoSeparatedError,
+      ControlUnitStoragePropertyNames.CombiMixedOtherAxesWith828DError
     ];
 
   public static readonly IEnumerable<string> TerminalModuleValidationNames =
     [
-      ValidationStorageConstants.InvalidTerminalModuleError,
-      ValidationStorageConstants.Unsupported828dCombiTerminalModuleError
+      ControlUnitStoragePropertyNames.InvalidTerminalModuleError,
+      ControlUnitStoragePropertyNames.Unsupported828dCombiTerminalModuleError
     ];
 
   public static readonly IEnumerable<string> CoupledDrivesValidationNames =
     [
-      ValidationStorageConstants.CoupledDrivesCountLimitWarning,
-      ValidationStorageConstants.GantryUnsupportedAxisTypeError
+      ControlUnitStoragePropertyNames.CoupledDrivesCountLimitWarning,
+      ControlUnitStoragePropertyNames.GantryUnsupportedAxisTypeError
     ];
 
   /// <summary>

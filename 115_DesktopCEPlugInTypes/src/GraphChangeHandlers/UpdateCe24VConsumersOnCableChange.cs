@@ -70,8 +70,8 @@ public sealed class UpdateCe24VConsumersOnCableChange: IGraphChangeHandler<Cable
         {
             var consumerType = GetConsumerType(consumerId);
             // Only sensor modules in the cabinet and terminal modules stay consumers; every other
-            // changed id, Undefined ones included, is removed from its group.
-            var isModuleConsumer = consumerType is ConsumerType.SensorModuleCabinet or ConsumerType.TerminalModule;
+            // changed id, None ones included, is removed from its group.
+            var isModuleConsumer = consumerType is ConsumerType.Smc or ConsumerType.TerminalModule;
             if (isModuleConsumer)
             {
                 AddToConsumerGroupIfNeeded(graphChange.Graph, consumerId, consumerType, assignedCuId);
@@ -102,7 +102,7 @@ public sealed class UpdateCe24VConsumersOnCableChange: IGraphChangeHandler<Cable
         // sensor module.
         if (_cable24VForCuDataFactory.GetSensorModuleCabinetForCe(consumerId) != null)
         {
-            return ConsumerType.SensorModuleCabinet;
+            return ConsumerType.Smc;
         }
 
         if (_cable24VForCuDataFactory.GetTerminalModuleForCe(consumerId) != null)
@@ -110,6 +110,6 @@ public sealed class UpdateCe24VConsumersOnCableChange: IGraphChangeHandler<Cable
             return ConsumerType.TerminalModule;
         }
 
-        return ConsumerType.Undefined;
+        return ConsumerType.None;
     }
 }

@@ -28,7 +28,7 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers
     /// When the default control unit data for the chosen CPU has a config, the assignment goes
     /// through a configuration run and is applied only when that run returns a configuration.
     /// </summary>
-    public sealed class CePropertiesController : ICePropertiesController
+    public sealed class CePropertiesController : ICePropertiesController, IChangeNotifiable
     {
         /// <summary>
         /// Notification ids this controller listens for on the control-electronics group; any of

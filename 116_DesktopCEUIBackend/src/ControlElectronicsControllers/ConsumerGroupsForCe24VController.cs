@@ -15,7 +15,7 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers
     /// Controller for the 24 V consumer groups of one control electronics. Edits go straight to the
     /// domain adapter; Groups is refreshed only when the consumption service reports a new result.
     /// </summary>
-    public sealed class ConsumerGroupsForCe24VController : IConsumerGroupsForCe24VController
+    public sealed class ConsumerGroupsForCe24VController : IConsumerGroupsForCe24VController, IChangeNotifiable
     {
         private readonly IControllerStrategyWithResult<ConsumerGroupConsumptionsInput, ConsumerGroupConsumptionsResult>
             _controllerStrategy;

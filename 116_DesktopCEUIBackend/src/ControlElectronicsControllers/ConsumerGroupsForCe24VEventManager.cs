@@ -16,28 +16,28 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers;
 /// </summary>
 internal sealed class ConsumerGroupsForCe24VEventManager : IChangeNotifiable
 {
-    private readonly HashSet<ModelNotifications> _controlElectronicsNotifications =
+    private readonly HashSet<int> _controlElectronicsNotifications =
     [
-        ModelNotifications.ControlElectronicsConsumerGroupChanged
+        (int)ModelNotifications.ControlElectronicsConsumerGroupChanged
     ];
 
-    private readonly HashSet<ModelNotifications> _controlElectronics24VNotifications =
+    private readonly HashSet<int> _controlElectronics24VNotifications =
     [
-        ModelNotifications.ControlelectronicsConsumerChanged,
-        ModelNotifications.ControlelectronicsVariousCurrentConsumerChanged
+        (int)ModelNotifications.ControlelectronicsConsumerChanged,
+        (int)ModelNotifications.ControlelectronicsVariousCurrentConsumerChanged
     ];
 
-    private readonly HashSet<ModelNotifications> _controlUnitNotifications =
+    private readonly HashSet<int> _controlUnitNotifications =
     [
-        ModelNotifications.ControlElectronicsAssignmentsChanged
+        (int)ModelNotifications.ControlElectronicsAssignmentsChanged
     ];
 
-    private readonly HashSet<ModelNotifications> _driveCliqNotifications =
+    private readonly HashSet<int> _driveCliqNotifications =
     [
-        ModelNotifications.StatusChanged
+        (int)ModelNotifications.StatusChanged
     ];
 
-    private readonly HashSet<ModelNotifications> _axisNotifications = [ModelNotifications.ControlModeChanged];
+    private readonly HashSet<int> _axisNotifications = [(int)ModelNotifications.ControlModeChanged];
 
     private readonly string _ce24VDeviceId;
     private readonly string _ceGroupId;
@@ -84,8 +84,8 @@ internal sealed class ConsumerGroupsForCe24VEventManager : IChangeNotifiable
         // Group or assignment changes can alter which control units and axes belong to the group.
         // So the per-unit subscriptions are rebuilt from scratch before consumers are told.
         if (notifications.ContainsAnyNotifications(
-                ModelNotifications.ControlElectronicsConsumerGroupChanged,
-                ModelNotifications.ControlElectronicsAssignmentsChanged))
+                (int)ModelNotifications.ControlElectronicsConsumerGroupChanged,
+                (int)ModelNotifications.ControlElectronicsAssignmentsChanged))
         {
             // Unregistering must come first, because RegisterForControlUnits only appends to
             // _controlUnits. Without this step the list would keep stale entries and grow with

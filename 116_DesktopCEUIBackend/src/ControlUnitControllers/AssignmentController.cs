@@ -2,7 +2,6 @@ using Desktop.Common.UI.Backend.Controller;
 using Siemens.Sizer.Logging.Interfaces;
 using Desktop.CE.UI.Backend.Interfaces;
 using Desktop.CE.UI.Backend.ControlUnitControllers.ControllerInterfaces;
-using Desktop.CE.UI.Backend.PlugIn.Types.Communication;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
@@ -24,15 +23,12 @@ using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.CE.Infrastructure.Factories;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Desktop.CE.PlugIn.Types;
-using Desktop.CE.PlugIn.Types.Extensions;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.PlugInCommunication;
 using Shared.Converter.DomainModel;
 using Shared.CE.ApplicationServices.SS_GetReassignmentTargets;
 using System;
 using System.Collections.Immutable;
-using Desktop.CE.PlugIn.Types.Extensions.DomainModels;
 using Shared.Axis.Infrastructure.Factories;
 using Shared.Common.DomainModel.Commons.ControlElectronics;
 using Shared.Common.ApplicationServices.General.SS_UpdateArticles;
@@ -40,7 +36,6 @@ using Shared.CE.DomainModel.Performances;
 using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Project.Infrastructure.Adapter;
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
-using Shared.Common.DomainModel.Commons.NewAdapterGeneration;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers
 {

@@ -19,7 +19,7 @@ using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 /// <summary>
 /// Controller strategy that collects the assignment input and tracks the changes that affect it.
 /// </summary>
-public sealed class AssignmentControllerStrategy : IAssignmentControllerStrategy
+public sealed class AssignmentControllerStrategy : IAssignmentControllerStrategy, IChangeNotifiable
 {
     private readonly IAssignmentDataCollector _assignmentDataCollector;
     private readonly IReadonlyControlUnitAdapter _controlUnit;

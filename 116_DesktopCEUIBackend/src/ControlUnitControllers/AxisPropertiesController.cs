@@ -30,7 +30,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
     /// change notifications. Every public property reads and writes the shared
     /// ControlUnitAxisProperties instance, so the controller holds no copy of its own.
     /// </summary>
-    public sealed class AxisPropertiesController : IAxisPropertiesController
+    public sealed class AxisPropertiesController : IAxisPropertiesController, IChangeNotifiable
     {
         private readonly IChangeObserver _changeObserver;
         private readonly IControlUnitAdapter _controlUnitAdapter;

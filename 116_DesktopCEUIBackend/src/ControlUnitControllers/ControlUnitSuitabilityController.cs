@@ -19,7 +19,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
     /// <summary>
     /// Controller class for handling the control unit's suitability. 
     /// </summary>
-    public sealed class ControlUnitSuitabilityController : IControlUnitSuitabilityController
+    public sealed class ControlUnitSuitabilityController : IControlUnitSuitabilityController, IChangeNotifiable
     {
         /// <summary>
         /// Controller that lists the control unit's suitability details and raises

@@ -18,7 +18,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
     /// Builds the pulse frequency, controller cycle clock and output frequency rows for the
     /// selected axis, and raises SuitabilityUpdated when any observed value changes.
     /// </summary>
-    public class FrequencyLimitationsController : IFrequencyLimitationsController
+    public class FrequencyLimitationsController : IFrequencyLimitationsController, IChangeNotifiable
     {
         private readonly IChangeObserver _changeObserver;
         private readonly IControlUnitAdapter _controlUnit;

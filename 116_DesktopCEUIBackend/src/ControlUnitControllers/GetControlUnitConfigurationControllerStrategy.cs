@@ -16,7 +16,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
     /// Supplies the input for a search for a suitable control unit article number and passes
     /// results and search state back through events.
     /// </summary>
-    public class GetControlUnitConfigurationControllerStrategy : IGetConfigurationControllerStrategy
+    public class GetControlUnitConfigurationControllerStrategy : IGetConfigurationControllerStrategy, IChangeNotifiable
     {
         private readonly IControlElectronicsGroup _ceGroupAdapter;
         private readonly IControlElectronicsAdapter _ceAdapter;

@@ -21,7 +21,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
     /// <summary>
     /// Controller for a line module's properties
     /// </summary>
-    public sealed class LineModulePropertiesController : ILineModulePropertiesController
+    public sealed class LineModulePropertiesController : ILineModulePropertiesController, IChangeNotifiable
     {
         private readonly IReadonlyControlUnitAdapter _controlUnit;
         private readonly IReadOnlyDCLink _dcLink;

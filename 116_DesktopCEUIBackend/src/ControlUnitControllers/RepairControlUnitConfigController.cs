@@ -1,6 +1,5 @@
 namespace Desktop.CE.UI.Backend.ControlUnitControllers
 {
-    using Shared.CE.DomainModel.CE;
     using Shared.CE.DomainServices.Interfaces;
     using Shared.CE.DomainServices.Interfaces.Database;
     using Shared.CE.Infrastructure.Adapter.Interfaces;

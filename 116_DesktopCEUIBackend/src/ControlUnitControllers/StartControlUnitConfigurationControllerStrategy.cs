@@ -2,14 +2,14 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using Cyravex.Plugin;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.Shared.CE.DomainModel;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_GetConfiguration;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_StartConfiguration;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.UpdateArticle;
-using Siemens.Sizer.Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
+using Shared.CE.DomainModel;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
+using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
+using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
+using Shared.Common.Infrastructure.Commons;
 using Desktop.Common.UI.Backend.Controller;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers

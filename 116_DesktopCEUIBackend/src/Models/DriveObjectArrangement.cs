@@ -1,6 +1,6 @@
-using Siemens.Sizer.Shared.CE.DomainModel.Assignment;
-using Siemens.Sizer.Shared.CE.DomainServices.Assignment;
-using Siemens.Sizer.Shared.Common.DomainModel;
+using Shared.CE.DomainModel.Assignment;
+using Shared.CE.DomainServices.Assignment;
+using Shared.Common.DomainModel;
 
 namespace Desktop.CE.UI.Backend.Models;
 

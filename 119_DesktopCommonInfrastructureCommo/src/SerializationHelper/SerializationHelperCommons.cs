@@ -936,7 +936,7 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
         /// </summary>
         /// <typeparam name="T">Neuer Datentyp</typeparam>
         /// <returns>true: Jsondatei fehlerfrei deserialisieren</returns>
-        public static bool TryDeserializeJson<T>(string json, out T result)
+        public static bool TryDeserializeJson<T>(this string json, out T result)
         {
             result = default;
             if (string.IsNullOrWhiteSpace(json))

@@ -20,7 +20,7 @@ public static class CommonProjectTreeHelpers
     /// <param name="axisId">The axis id, containing the searched for device</param>
     /// <param name="deviceTypeId">The deviceTypeId of the searched for device</param>
     /// <returns>The found device, or null if either there is no axis, or <paramref name="deviceTypeId"/> in the given axis</returns>
-    public static IReadOnlyDevice? GetDeviceOfTypeInAxis(IReadOnlyGraph graphAccessor, string? axisId, Guid deviceTypeId)
+    public static IReadOnlyDevice? GetDeviceOfTypeInAxis(this IReadOnlyGraph graphAccessor, string? axisId, Guid deviceTypeId)
     {
         ArgumentNullException.ThrowIfNull(graphAccessor);
         if (string.IsNullOrEmpty(axisId))
@@ -51,7 +51,7 @@ public static class CommonProjectTreeHelpers
     /// <param name="axis">The axis, containing the searched for device</param>
     /// <param name="deviceTypeId">The deviceTypeId of the searched for device</param>
     /// <returns>The found device, or null if deviceTypeId in the given axis</returns>
-    public static IReadOnlyDevice? GetDeviceOfTypeInAxis(IReadOnlyExtensibleGroup? axis, Guid deviceTypeId)
+    public static IReadOnlyDevice? GetDeviceOfTypeInAxis(this IReadOnlyExtensibleGroup? axis, Guid deviceTypeId)
     {
         // Unlike the overload taking an id, a missing axis is tolerated here and simply yields no
         // device.

@@ -1,5 +1,4 @@
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
-using Desktop.Common.Infrastructure.Commons.GraphHelper;
 using Desktop.Common.PlugIn.Types.Extensions;
 using Desktop.DCLink.PlugIn.Types;
 using Cyravex.Plugin;

@@ -1,6 +1,5 @@
 using Desktop.Axis.PlugIn.Types.AxisGroup;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
-using Desktop.Common.Infrastructure.Commons.GraphHelper;
 using Desktop.DCLink.PlugIn.Types;
 using Desktop.DCLink.PlugIn.Types.DcLink24V;
 using Cyravex.Plugin;

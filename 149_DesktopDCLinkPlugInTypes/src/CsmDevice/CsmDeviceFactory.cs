@@ -70,6 +70,6 @@ public sealed class CsmDeviceFactory(
         //sizer version
         versionWriter.SetCurrentSizerVersion(new SizerDevice(device.Id));
         //terminaladapter position
-        device.StoreEnum("TerminalAdapterPosition", TerminalAdapterPosition.Behind);
+        device.StoreEnum("TerminalAdapterPosition", TerminalAdapterPosition.Left);
     }
 }

@@ -1,4 +1,4 @@
-// Project-tree permission of the DC link 24 V device (written from its one caller, DCLink24VDeviceType): the device belongs to its DC link and is never moved or pasted.
+// Project-tree permission of the DC link 24 V device (written from its one caller, DCLink24VDeviceType): like the first commit's Ce24VDevicePermission (115), a 24 V device is never moved or pasted.
 using Cyravex.Plugin;
 
 namespace Desktop.DCLink.PlugIn.Types.DcLink24V;

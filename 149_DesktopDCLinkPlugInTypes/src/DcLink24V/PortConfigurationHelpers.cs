@@ -37,13 +37,13 @@ public static class PortConfigurationHelpers
     public static Action<ILogicalConnection> CopyConnectionParameters(ILogicalConnection connection)
         => SetConnectionParameters(GetTerminalAdapter(connection));
 
-    public static (IArticleContainer, LogicalConnectionWrapper) CreateConsumerGroup(IDevice device)
+    public static (IArticleContainer, LogicalConnectionWrapper) CreateConsumerGroup(this IDevice device)
     {
         var consumerGroup = device.CreateContainer("DcLink24VConsumerGroup");
         return (consumerGroup, new LogicalConnectionWrapper(consumerGroup, LogicalConnectionGuids.DcLink24VTerminalAdapters));
     }
 
-    public static void CreatePort(IArticleContainer container)
+    public static void CreatePort(this IArticleContainer container)
     {
         // The port article is stamped with the current UTC time.
         container.Create24VPortArticle(TerminalAdapterMlfb, TimeProvider.System.GetUtcNow().UtcDateTime);
@@ -66,7 +66,7 @@ public static class PortConfigurationHelpers
         }
     }
 
-    public static void CreateOrderableArticle(IExtensibleGroup dcLink)
+    public static void CreateOrderableArticle(this IExtensibleGroup dcLink)
     {
         var orderableAdapterContainer = dcLink.GetContainers()
             .Single(x => x.ContainerType == "DcLink24VOrderableTerminalAdapter");
@@ -152,7 +152,7 @@ public static class PortConfigurationHelpers
         return numberOfAdditionalAdaptersAvailable == numberOfPossibleAdditionalAdapters;
     }
 
-    public static void RemoveTerminalAdapterConfiguration(ILogicalConnection connection, IGraph graph)
+    public static void RemoveTerminalAdapterConfiguration(this ILogicalConnection connection, IGraph graph)
     {
         var consumerGroup = graph.GetArticleContainer(connection.Source.Id);
         // This must run before the TerminalAdapter string is deleted below, because it reads the
@@ -253,7 +253,7 @@ public static class PortConfigurationHelpers
     /// The DC link side loses its consumer groups and all orderable articles. On the CSM side only
     /// the connections are disconnected, and their containers stay.
     /// </summary>
-    public static void RemoveAllTerminalAdapterConfigurations(IExtensibleGroup dcLink)
+    public static void RemoveAllTerminalAdapterConfigurations(this IExtensibleGroup dcLink)
     {
         RemoveTerminalAdapterConfigurationsFromDcLink(dcLink);
         RemoveTerminalAdapterConfigurationsFromCsm(dcLink);
@@ -287,7 +287,7 @@ public static class PortConfigurationHelpers
         }
     }
 
-    public static IEnumerable<ILogicalConnection> GetConnectionsOfTerminalAdapters(IReadOnlyExtensibleGroup dcLink)
+    public static IEnumerable<ILogicalConnection> GetConnectionsOfTerminalAdapters(this IReadOnlyExtensibleGroup dcLink)
     {
         // Every container of the DC link 24V device is included, whatever its type, while only the
         // 24V consumer groups are taken from CSMs.
@@ -306,7 +306,7 @@ public static class PortConfigurationHelpers
     /// <summary>
     /// Despite the method name, this returns adapters flagged BelongsToLineModule.
     /// </summary>
-    public static IEnumerable<ILogicalConnection> GetConnectionsOfLineModuleTerminalAdapters(IReadOnlyExtensibleGroup dcLink)
+    public static IEnumerable<ILogicalConnection> GetConnectionsOfLineModuleTerminalAdapters(this IReadOnlyExtensibleGroup dcLink)
         => GetConnectionsOfTerminalAdapters(dcLink).Where(IsAdditionalAdapter);
 
     /// <summary>
@@ -315,7 +315,7 @@ public static class PortConfigurationHelpers
     private static bool IsAdditionalAdapter(ILogicalConnection connection)
         => GetTerminalAdapter(connection)?.BelongsToLineModule == true;
 
-    public static TerminalAdapter? GetTerminalAdapter(ILogicalConnection connection)
+    public static TerminalAdapter? GetTerminalAdapter(this ILogicalConnection connection)
     {
         var serialized = connection.RestoreString("TerminalAdapter");
         // A missing or empty string means no adapter is configured on this connection.
@@ -339,6 +339,6 @@ public static class PortConfigurationHelpers
         connection.DeleteString("TerminalAdapter");
     }
 
-    public static bool HasTerminalAdapter(ILogicalConnection connection)
+    public static bool HasTerminalAdapter(this ILogicalConnection connection)
         => !string.IsNullOrEmpty(connection.RestoreString("TerminalAdapter"));
 }

@@ -46,8 +46,8 @@ public class DcLinkGroupFactory : IDcLinkGroupFactory
         // Create a group with a "pre-baked" DC link. Everything else can be done with the DC link group handler.
         // This factory is used when importing the group e.g. from the library plugins (like for the common table default groups).
         IExtensibleGroup extensibleGroup = group.CreateGroup(groupName, DcLinkGroupType.GetInstance());
-        // The line module type starts as Undefined until a line module is chosen.
-        extensibleGroup.StoreEnum("DCLinkLineModuleType", LineModule.Undefined);
+        // The line module type starts as Irrelevant (unset) until a line module is chosen.
+        extensibleGroup.StoreEnum("DCLinkLineModuleType", LineModule.Irrelevant);
         SetTotalPowerGroupDefaultValue(extensibleGroup);
         SetAdditionalPowersDefaultValue(extensibleGroup);
         SetShowPowerComponentsDefaultValue(extensibleGroup);
@@ -62,9 +62,8 @@ public class DcLinkGroupFactory : IDcLinkGroupFactory
 
     private void SetTotalPowerGroupDefaultValue(IPropertyContainer container)
     {
-        // One default power group with index 0, default power factors and the formula calculation
-        // method.
-        var defaultGroup = new PowerGroupInfoStorage(0, PowerFactorsStorage.DefaultFactors, PowerCalculationMethod.Formula);
+        // One default power group with index 0, default power factors and the total power rating.
+        var defaultGroup = new PowerGroupInfoStorage(0, PowerFactorsStorage.DefaultFactors, PowerCalculationMethod.TotalPowerRating);
         container.StoreListJson("DcLinkPowerGroups", new List<PowerGroupInfoStorage> { defaultGroup });
     }
 

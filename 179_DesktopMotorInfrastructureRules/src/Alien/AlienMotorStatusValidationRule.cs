@@ -42,7 +42,7 @@ namespace Desktop.Motor.Infrastructure.Rules.Alien
 
 		public override IReadOnlyList<string> RelevantStoragePropertyNames
 		{
-			get { return new List<string>() { nameof(AlienMotorDataClass.AlienValMotor_VS) }; }
+			get { return new List<string>() { Shared.Common.Infrastructure.PropertyNames.Motor.Alien.MotorStoragePropertyNames.AlienValidationState }; }
 		}
 
 		public AlienMotorStatusValidationRule(ISizerGlobalization globalization)
@@ -55,7 +55,7 @@ namespace Desktop.Motor.Infrastructure.Rules.Alien
 			// A null storage gives Undefined instead of throwing.
 			if (storage == null) return ValidationState.Undefined;
 
-			if (storage.TryGetValue(businessObjectId, nameof(AlienMotorDataClass.AlienValMotor_VS), out int selectorState))
+			if (storage.TryGetValue(businessObjectId, Shared.Common.Infrastructure.PropertyNames.Motor.Alien.MotorStoragePropertyNames.AlienValidationState, out int selectorState))
 			{
 				return (ValidationState)selectorState;
 			}
@@ -71,7 +71,7 @@ namespace Desktop.Motor.Infrastructure.Rules.Alien
 
 			// Any state other than Ok, including Undefined, gives a Warning with no title and
 			// skips the dimensioning details.
-			if (ValidationState.Ok != validationState)
+			if (ValidationState.Done != validationState)
 			{
 				message = "ID_MsgErrorValidationMotor";
 				type = CalculationResultType.Warning;
@@ -84,13 +84,13 @@ namespace Desktop.Motor.Infrastructure.Rules.Alien
 					// The message is built even when the type stays zero, so text can be present
 					// alongside a zero type, e.g. when all results are Ok and the text is empty.
 					message = this.CollectErrorMessages(alienDimStatus);
-					// SumState NotOk takes precedence; an Information voltage result only raises
-					// Error when the sum is not NotOk.
-					if (alienDimStatus.SumState == ValidationResult.NotOk)
+					// SumState Error takes precedence; an Warning voltage result only raises
+					// Error when the sum is not Error.
+					if (alienDimStatus.SumState == ValidationResult.Error)
 					{
-						type = CalculationResultType.Failure;
+						type = CalculationResultType.Error;
 					}
-					else if (alienDimStatus.Ok_VoltageLimit2k == ValidationResult.Information)
+					else if (alienDimStatus.Ok_VoltageLimit2k == ValidationResult.Warning)
 					{
 						type = CalculationResultType.Error;
 					}
@@ -107,34 +107,34 @@ namespace Desktop.Motor.Infrastructure.Rules.Alien
 		private string CollectErrorMessages(AlienMotorDimensioningStatus alienDimStatus)
 		{
 			var errorMessages = new StringBuilder();
-			if (alienDimStatus.Ok_MotorDataComplete == ValidationResult.NotOk)
+			if (alienDimStatus.Ok_MotorDataComplete == ValidationResult.Error)
 			{
 				var readMessage = _globalization.GetTranslatedText("Sizer_ID_MsgErrorAlienMotorDataComplete", true);
 				errorMessages.AppendLine($"{readMessage}");
 			}
-			if (alienDimStatus.Ok_LoadDataComplete == ValidationResult.NotOk)
+			if (alienDimStatus.Ok_LoadDataComplete == ValidationResult.Error)
 			{
 				var readMessage = _globalization.GetTranslatedText("Sizer_ID_MsgErrorAlienLoadDataComplete", true);
 				errorMessages.AppendLine($"{readMessage}");
 			}
-			if (alienDimStatus.Ok_MaxMotorWorkspeed == ValidationResult.NotOk)
+			if (alienDimStatus.Ok_MaxMotorWorkspeed == ValidationResult.Error)
 			{
 				var readMessage = _globalization.GetTranslatedText("Sizer_ID_MsgErrorAlienMaxSpeed", true);
 				errorMessages.AppendLine($"{readMessage}");
 			}
-			if (alienDimStatus.Ok_MaxMechWorkload == ValidationResult.NotOk)
+			if (alienDimStatus.Ok_MaxMechWorkload == ValidationResult.Error)
 			{
 				var readMessage = _globalization.GetTranslatedText("Sizer_ID_MsgErrorAlienMaxMechWorkload", true);
 				errorMessages.AppendLine($"{readMessage}");
 			}
-			// Both NotOk and Information on the voltage limit add the same warning line, so the
+			// Both Error and Warning on the voltage limit add the same warning line, so the
 			// text alone doesn't tell which one applied.
-			if (alienDimStatus.Ok_VoltageLimit2k == ValidationResult.NotOk || alienDimStatus.Ok_VoltageLimit2k == ValidationResult.Information)
+			if (alienDimStatus.Ok_VoltageLimit2k == ValidationResult.Error || alienDimStatus.Ok_VoltageLimit2k == ValidationResult.Warning)
 			{
 				var readMessage = _globalization.GetTranslatedText("Sizer_ID_MsgWarningAlien2kVoltage", true);
 				errorMessages.AppendLine($"{readMessage}");
 			}
-			if (alienDimStatus.Ok_SafetyEncoder == ValidationResult.NotOk)
+			if (alienDimStatus.Ok_SafetyEncoder == ValidationResult.Error)
 			{
 				var readMessage = _globalization.GetTranslatedText("Sizer_ID_MsgErrorMotorEncoderSafety", true);
 				errorMessages.AppendLine($"{readMessage}");

@@ -65,25 +65,25 @@ namespace Desktop.Motor.Infrastructure.Rules.MechanicalBrake
                 // reported, so reordering them changes which message the user sees when several
                 // fail. Here the test is for Invalid, not Error, and a match produces an error
                 // result.
-                if (status.Ok_GravitationalTorque == ValidationResult.Invalid)
+                if (status.Ok_GravitationalTorque == ValidationResult.Error)
                 {
                     resultMessage = "ID_ValidationMotorAgainstTheMechanicalBrake";
                     resultArguments = "ID_MsgErrorBrake_GravitationalTorque";
                     resultType = CalculationResultType.Error;
                 }
-                else if (status.Ok_BrakingEnergy == ValidationResult.Invalid)
+                else if (status.Ok_BrakingEnergy == ValidationResult.Error)
                 {
                     resultMessage = "ID_ValidationMotorAgainstTheMechanicalBrake";
                     resultArguments = "ID_MsgErrorBrakingEnergy";
                     resultType = CalculationResultType.Error;
                 }
-                else if (status.Ok_RotorSpeedAtBrakeDelay == ValidationResult.Invalid)
+                else if (status.Ok_RotorSpeedAtBrakeDelay == ValidationResult.Error)
                 {
                     resultMessage = "ID_ValidationMotorAgainstTheMechanicalBrake";
                     resultArguments = "ID_MsgErrorBrake_RotorSpeed_Exceeds_Limit_AtBrakeDelay";
                     resultType = CalculationResultType.Error;
                 }
-                else if (status.Ok_RotorSpeedAtBrakeActivation == ValidationResult.Invalid)
+                else if (status.Ok_RotorSpeedAtBrakeActivation == ValidationResult.Error)
                 {
                     resultMessage = "ID_ValidationMotorAgainstTheMechanicalBrake";
                     resultArguments = "ID_MsgErrorBrake_RotorSpeed_Exceeds_Limit_AtBrakeActivation";

@@ -61,9 +61,9 @@ namespace Desktop.Motor.Infrastructure.Rules.MechanicalBrake
 
 			if (storage.TryGetValue(businessObjectId, "MechanicalBrakeCheckStatus", out MechanicalBrakeCheckStatus mechanicalBrakeCheckStatus))
 			{
-				// An Information result on this check is deliberately raised to an Error result
-				// here; NotOk and Ok produce nothing from this rule.
-				if (mechanicalBrakeCheckStatus.Ok_BrakingTorqueAtGearboxOutput == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Information)
+				// An Warning result on this check is deliberately raised to an Error result
+				// here; Error and Ok produce nothing from this rule.
+				if (mechanicalBrakeCheckStatus.Ok_BrakingTorqueAtGearboxOutput == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Warning)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgErrorBrakingTorqueAtGearboxOutput";

@@ -67,19 +67,19 @@ namespace Desktop.Motor.Infrastructure.Rules.MechanicalBrake
 				{
 					title = "ID_BrakingSuitability";
 					message = "ID_MsgMotorBrakingSuitability";
-					type = CalculationResultType.Hint;
+					type = CalculationResultType.Info;
 				}
 				else if (mechanicalBrakeCheckStatus.Ok_Applicability == ValidationResult.Ok && mechanicalBrakeCheckStatus.IsTorqueSinusoidal)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgInfoBrake_TiltingNotSupported";
-					type = CalculationResultType.Hint;
+					type = CalculationResultType.Info;
 				}
 				else if (mechanicalBrakeCheckStatus.Ok_Applicability == ValidationResult.Ok)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgInfoBrake_NoMechanics";
-					type = CalculationResultType.Hint;
+					type = CalculationResultType.Info;
 				}
 			}
 

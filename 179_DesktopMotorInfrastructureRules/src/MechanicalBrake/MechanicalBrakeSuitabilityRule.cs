@@ -61,37 +61,37 @@ namespace Desktop.Motor.Infrastructure.Rules.MechanicalBrake
 			// several checks fail.
 			if (storage.TryGetValue(businessObjectId, "MechanicalBrakeCheckStatus", out MechanicalBrakeCheckStatus mechanicalBrakeCheckStatus))
 			{
-				// Only NotOk counts here; Information or Undefined results on these checks produce
+				// Only Error counts here; Warning or Undefined results on these checks produce
 				// no message.
-				if (mechanicalBrakeCheckStatus.Ok_GravitationalTorque == ValidationResult.NotOk)
+				if (mechanicalBrakeCheckStatus.Ok_GravitationalTorque == ValidationResult.Error)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgErrorBrake_GravitationalTorque";
-					type = CalculationResultType.Failure;
+					type = CalculationResultType.Error;
 				}
-				else if (mechanicalBrakeCheckStatus.Ok_DecelerationOfPayload == ValidationResult.NotOk)
+				else if (mechanicalBrakeCheckStatus.Ok_DecelerationOfPayload == ValidationResult.Error)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgErrorBrake_DecelerationOfPayload";
-					type = CalculationResultType.Failure;
+					type = CalculationResultType.Error;
 				}
-				else if (mechanicalBrakeCheckStatus.Ok_BrakingEnergy == ValidationResult.NotOk)
+				else if (mechanicalBrakeCheckStatus.Ok_BrakingEnergy == ValidationResult.Error)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgErrorBrakingEnergy";
-					type = CalculationResultType.Failure;
+					type = CalculationResultType.Error;
 				}
-				else if (mechanicalBrakeCheckStatus.Ok_RotorSpeedAtBrakeDelay == ValidationResult.NotOk)
+				else if (mechanicalBrakeCheckStatus.Ok_RotorSpeedAtBrakeDelay == ValidationResult.Error)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgErrorBrake_RotorSpeed_Exceeds_Limit_AtBrakeDelay";
-					type = CalculationResultType.Failure;
+					type = CalculationResultType.Error;
 				}
-				else if (mechanicalBrakeCheckStatus.Ok_RotorSpeedAtBrakeActivation == ValidationResult.NotOk)
+				else if (mechanicalBrakeCheckStatus.Ok_RotorSpeedAtBrakeActivation == ValidationResult.Error)
 				{
 					title = "ID_ValidationMotorAgainstTheMechanicalBrake";
 					message = "ID_MsgErrorBrake_RotorSpeed_Exceeds_Limit_AtBrakeActivation";
-					type = CalculationResultType.Failure;
+					type = CalculationResultType.Error;
 				}
 			}
 

@@ -6,6 +6,14 @@ namespace Cyravex.Base.ValueObjects.Search
     /// </summary>
     public class SearchResult
     {
+        /// <summary>
+        /// A found order number that is its own article (no base article).
+        /// </summary>
+        public SearchResult(string mlfb)
+            : this(mlfb, null)
+        {
+        }
+
         public SearchResult(string mlfb, string baseMlfb)
         {
             Mlfb = mlfb;

@@ -208,6 +208,6 @@ public abstract class SmartComparerNectar<T> : IComparer<T>
     private static IEnumerable<string> GetTrunkMlfbs() =>
         ServiceLocator.Current
             .GetInstance<IIpcService>()
-            .GetIpcFamilyStructure(null, initStructure: true)
+            .GetIpcFamilyStructure(null, true)
             .GetAllTrunkMlfbs();
 }

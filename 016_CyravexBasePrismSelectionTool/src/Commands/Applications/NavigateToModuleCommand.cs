@@ -33,7 +33,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
         /// </summary>
         private static bool IsPluginModule(string moduleName)
         {
-            return ServiceLocator.Current
+            return global::Cyravex.ServiceLocation.ServiceLocator.Current
                 .GetInstance<IPluginRepository>()
                 .GetAllModules()
                 .Any(x => x.GetType().FullName == moduleName);

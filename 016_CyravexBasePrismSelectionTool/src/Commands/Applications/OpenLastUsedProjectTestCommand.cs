@@ -35,7 +35,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
                 FilePath = lastProject.Path
             };
             openFileCommand.Execute(null);
-            var device = SolutionGraph.GetIdentifiables<Business.SelectionTool.Model.Device>().FirstOrDefault(x => x.DeviceTypeId == "IWLAN_DistanceCalculator");
+            var device = SolutionGraph.GetIdentifiables<Cyravex.Business.SelectionTool.Model.Device>().FirstOrDefault(x => x.DeviceTypeId == "IWLAN_DistanceCalculator");
             // Without such a device the project stays open but no module is selected.
             if (null == device)
             {

@@ -11,7 +11,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
         /// <summary>
         /// Resolved when the command is constructed, so the service must be registered before then.
         /// </summary>
-        private readonly ITstEcadExportService _tstEcadExportService = ServiceLocator.Current.GetInstance<ITstEcadExportService>();
+        private readonly ITstEcadExportService _tstEcadExportService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<ITstEcadExportService>();
         public override void Execute(object parameter)
         {
             var currentState = StateMachineClientApplication.GetCurrentState();

@@ -52,7 +52,7 @@ public abstract class TransferDesktopToCloudBaseCommand : ApplicationCommand, ID
 </html>";
 
 	private readonly string _htmlFilePath = FileExportHelper.CreateTempFilePath("DesktopToCloud", "html");
-	private readonly IUrlService _urlService = ServiceLocator.Current.GetInstance<IUrlService>();
+	private readonly IUrlService _urlService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IUrlService>();
 	private bool _disposed;
 
 	protected abstract string EditionName { get; }

@@ -26,13 +26,13 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 /// </summary>
 public class TstEcadExportCommand : ApplicationCommand
 {
-    private readonly ITstEcadExportService _exportService = ServiceLocator.Current.GetInstance<ITstEcadExportService>();
-    private readonly ICommercialService _commercialService = ServiceLocator.Current.GetInstance<ICommercialService>();
-    private readonly IPopupService _popupService = ServiceLocator.Current.GetInstance<IPopupService>();
-    private readonly IProductService _productService = ServiceLocator.Current.GetInstance<IProductService>();
-    private readonly IPluginGraphAccessorFactory _pluginGraphAccessorFactory = ServiceLocator.Current.GetInstance<IPluginGraphAccessorFactory>();
-    private readonly IPluginRepository _pluginRepository = ServiceLocator.Current.GetInstance<IPluginRepository>();
-    private readonly ITextProvider<string> _textProvider = ServiceLocator.Current.GetInstance<ITextProvider<string>>();
+    private readonly ITstEcadExportService _exportService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<ITstEcadExportService>();
+    private readonly ICommercialService _commercialService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<ICommercialService>();
+    private readonly IPopupService _popupService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IPopupService>();
+    private readonly IProductService _productService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IProductService>();
+    private readonly IPluginGraphAccessorFactory _pluginGraphAccessorFactory = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IPluginGraphAccessorFactory>();
+    private readonly IPluginRepository _pluginRepository = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IPluginRepository>();
+    private readonly ITextProvider<string> _textProvider = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<ITextProvider<string>>();
 
     public override bool CanExecute(object parameter)
     {
@@ -64,7 +64,7 @@ public class TstEcadExportCommand : ApplicationCommand
         if (!CheckLogin())
             return;
 
-        var waitingPopup = ServiceLocator.Current.GetInstance<IInfoWaitingPopUpService>();
+        var waitingPopup = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IInfoWaitingPopUpService>();
         waitingPopup.StartWaitingPopUp("Dt.WebClient.Waiting", _textProvider, null);
 
         var hasServiceAvailability = await _exportService.IsAvailableInCurrentLocation();

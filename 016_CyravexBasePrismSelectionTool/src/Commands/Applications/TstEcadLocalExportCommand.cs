@@ -27,9 +27,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 /// </summary>
 public class TstEcadLocalExportCommand : ApplicationCommand
 {
-    private readonly IProductService _productService = ServiceLocator.Current.GetInstance<IProductService>();
-    private readonly IPluginGraphAccessorFactory _pluginGraphAccessorFactory = ServiceLocator.Current.GetInstance<IPluginGraphAccessorFactory>();
-    private readonly IPluginRepository _pluginRepository = ServiceLocator.Current.GetInstance<IPluginRepository>();
+    private readonly IProductService _productService = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IProductService>();
+    private readonly IPluginGraphAccessorFactory _pluginGraphAccessorFactory = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IPluginGraphAccessorFactory>();
+    private readonly IPluginRepository _pluginRepository = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IPluginRepository>();
 
     public override bool CanExecute(object parameter)
     {

@@ -12,6 +12,7 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Plugin;
+using Cyravex.Validation;
 using NetworkInterface = Cyravex.Business.SelectionTool.Model.Network.NetworkInterface;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business;
@@ -80,8 +81,8 @@ public static class BusinessCommandHelper
         ISolutionGraph graph,
         Identifiable identifiable)
     {
-        graph.ArgumentNullException(nameof(graph));
-        identifiable.ArgumentNullException(nameof(identifiable));
+        graph.NotNull(nameof(graph));
+        identifiable.NotNull(nameof(identifiable));
 
         var project = graph.GetParent<Project>(identifiable);
 
@@ -289,7 +290,7 @@ public static class BusinessCommandHelper
         IEnumerable<string> accessories,
         bool overrideExistingArticle = false)
     {
-        device.ArgumentNullException(nameof(device));
+        device.NotNull(nameof(device));
 
         if (string.IsNullOrEmpty(articleMlfb))
         {
@@ -395,9 +396,9 @@ public static class BusinessCommandHelper
         Project project,
         string baseName)
     {
-        graph.ArgumentNullException(nameof(graph));
-        project.ArgumentNullException(nameof(project));
-        baseName.ArgumentNullException(nameof(baseName));
+        graph.NotNull(nameof(graph));
+        project.NotNull(nameof(project));
+        baseName.NotNull(nameof(baseName));
 
         var devices = graph.GetDirectDevices(project, false);
 
@@ -414,9 +415,9 @@ public static class BusinessCommandHelper
         string baseName,
         bool isDefaultName)
     {
-        graph.ArgumentNullException(nameof(graph));
-        parentIdentifiable.ArgumentNullException(nameof(parentIdentifiable));
-        baseName.ArgumentNullException(nameof(baseName));
+        graph.NotNull(nameof(graph));
+        parentIdentifiable.NotNull(nameof(parentIdentifiable));
+        baseName.NotNull(nameof(baseName));
 
         // Uniqueness is checked against direct children of the parent only, not the whole graph.
         var identifiables = graph.GetDirectChildren<Identifiable>(parentIdentifiable, false);
@@ -650,8 +651,8 @@ public static class BusinessCommandHelper
                                                  Identifiable identifiable,
                                                  out List<Device> devices)
     {
-        graph.ArgumentNullException(nameof(graph));
-        identifiable.ArgumentNullException(nameof(identifiable));
+        graph.NotNull(nameof(graph));
+        identifiable.NotNull(nameof(identifiable));
 
         devices = new List<Device>();
 
@@ -707,7 +708,7 @@ public static class BusinessCommandHelper
                                                         Article article,
                                                         bool searchChildArticles = true)
     {
-        article.ArgumentNullException(nameof(article));
+        article.NotNull(nameof(article));
 
         if (searchChildArticles)
         {
@@ -839,7 +840,7 @@ public static class BusinessCommandHelper
         Article article,
         bool searchChildArticles = true)
     {
-        article.ArgumentNullException(nameof(article));
+        article.NotNull(nameof(article));
 
         if (searchChildArticles)
         {
@@ -930,9 +931,9 @@ public static class BusinessCommandHelper
             solution.LastWriteTime = lastWriteTime;
         }
 
-        if (identifiable is Project)
+        if (identifiable is Project selectedProject)
         {
-            identifiable.LastWriteTime = lastWriteTime;
+            selectedProject.LastWriteTime = lastWriteTime;
 
             return;
         }

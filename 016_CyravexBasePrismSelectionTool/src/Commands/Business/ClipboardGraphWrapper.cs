@@ -39,6 +39,11 @@ public class ClipboardGraphWrapper : IBinarySerializable
     /// <summary>"Library" for a copy from the library, else null.</summary>
     public string SourceContextId { get; set; }
 
+    /// <summary>The root nodes of the copied graph (read once from the XML).</summary>
+    public IEnumerable<INode> RootNodes => (_rootNodes ??= DeserializeGraph().RootNodes.ToList());
+
+    private List<INode> _rootNodes;
+
     public IGraph DeserializeGraph()
     {
         return GraphXmlSerializer.Deserialize(XElement.Parse(GraphXml), new SolutionGraphFactory());

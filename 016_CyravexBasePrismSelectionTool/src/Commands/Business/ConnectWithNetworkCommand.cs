@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.Commands.Exceptions;
+using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;

@@ -58,7 +58,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 
             foreach (var selectedObject in currentState.SelectedObjects)
             {
-                var project = SolutionGraph.GetParentOfType<Project>(selectedObject);
+                var project = SolutionGraph.GetParent<Project>(selectedObject);
                 // Any selected object that its project's tree modifier refuses to cut disables the
                 // whole command.
                 if (project is ExtensibleGroup target && !GetTreeModifierForProject(target).CanCut(CommandHelper.ConvertProjectTreeItemsFromCommandParameter(selectedObject, ProjectTreeItemConverter)))

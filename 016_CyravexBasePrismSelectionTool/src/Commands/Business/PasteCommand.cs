@@ -162,7 +162,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
             }
 
             var parent = (IProjectTreeGroup)ProjectTreeItemConverter.Convert(targetIdentifiable);
-            var extensibleGroup = SolutionGraph.GetParentOfType<ExtensibleGroup>(targetIdentifiable);
+            var extensibleGroup = SolutionGraph.GetParent<ExtensibleGroup>(targetIdentifiable);
             if (!GetExtensibleGroupChildTreeExecuteHandler(extensibleGroup, parent).CanPaste(CommandHelper.ConvertProjectTreeItemsFromCommandParameter(identifiables, ProjectTreeItemConverter)))
             {
                 return false;

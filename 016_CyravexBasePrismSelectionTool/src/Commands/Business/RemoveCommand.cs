@@ -89,7 +89,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 
                 // This checks any extensible group further up as well, through its child execute
                 // handler. Either check can veto.
-                var extensibleGroupParent = SolutionGraph.GetParentOfType<ExtensibleGroup>(item);
+                var extensibleGroupParent = SolutionGraph.GetParent<ExtensibleGroup>(item);
                 if (extensibleGroupParent != null)
                 {
                     var synchronisationObject = ProjectTreeItemConverter.Convert(item as Identifiable);
@@ -140,7 +140,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
                     continue;
                 }
 
-                var project = SolutionGraph.GetParentOfType<Project>(item);
+                var project = SolutionGraph.GetParent<Project>(item);
 
                 // The out values are overwritten on each pass, so the transaction and group-state
                 // message come from the last item that was removed.

@@ -40,12 +40,12 @@ public class UpdatePropertyCommand : BusinessCommand
         // result with no facts.
         if (string.IsNullOrEmpty(PropertyName))
         {
-            throw new CommandException($"{nameof(Commands.Business.SolutionGraphCommands)}.{nameof(UpdateProperty)}.{nameof(PropertyName)}");
+            throw new CommandException($"SolutionGraphCommands.{nameof(UpdateProperty)}.{nameof(PropertyName)}");
         }
 
         if (Identifiables == null)
         {
-            throw new CommandException($"{nameof(Commands.Business.SolutionGraphCommands)}.{nameof(UpdateProperty)}.{nameof(Identifiables)}");
+            throw new CommandException($"SolutionGraphCommands.{nameof(UpdateProperty)}.{nameof(Identifiables)}");
         }
 
         return true;

@@ -2,26 +2,30 @@
 // command service can't create (missing from the first commit).
 using System;
 
-namespace Cyravex.Base.Prism.SelectionTool.Commands;
-
-public class CommandException : Exception
+namespace Cyravex.Base.Prism.SelectionTool.Commands.Exceptions
 {
-    public CommandException(string message) : base(message)
+    public class CommandException : Exception
     {
-    }
+        public CommandException(string message) : base(message)
+        {
+        }
 
-    public CommandException(string message, Exception innerException) : base(message, innerException)
-    {
+        public CommandException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
     }
 }
 
-public class CommandServiceException : Exception
+namespace Cyravex.Base.Prism.SelectionTool.Commands
 {
-    public CommandServiceException(string message) : base(message)
+    public class CommandServiceException : Exception
     {
-    }
+        public CommandServiceException(string message) : base(message)
+        {
+        }
 
-    public CommandServiceException(string message, Exception innerException) : base(message, innerException)
-    {
+        public CommandServiceException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
     }
 }

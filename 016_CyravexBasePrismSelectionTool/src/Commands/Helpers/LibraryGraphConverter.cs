@@ -406,8 +406,8 @@ public class LibraryGraphConverter
 
 			// Replaces the invalid MLFBs in the graph and then in the stored user selection
 			// configurations, using the same relation list.
-			Business.SelectionTool.Helper.MlfbHelper.ReplaceMlfbs(message.Graph, message.InvalidMlfbsRelations, productService);
-			Business.SelectionTool.Helper.UserSelectionPersistenceHelper.ReplaceAllMlfbsInUserSelectionConfigurations(message.Graph, message.InvalidMlfbsRelations);
+			Cyravex.Business.SelectionTool.Helper.MlfbHelper.ReplaceMlfbs(message.Graph, message.InvalidMlfbsRelations, productService);
+			Cyravex.Business.SelectionTool.Helper.UserSelectionPersistenceHelper.ReplaceAllMlfbsInUserSelectionConfigurations(message.Graph, message.InvalidMlfbsRelations);
 		}
 
 		public void TrackGraphChange(object sender, ObjectChangedEventArgs objectChangedEventArgs)

@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.Controller.S71200;
 using Cyravex.Shared;
 
+using ArticlePropertyNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Keys;
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
 
 internal class Cms1200DeviceFactory(

@@ -4,6 +4,9 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems.Clean;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
 
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.Clean.Helper;
+
 internal sealed class Et200CleanDeviceFactory(ITstServiceWrapper tstServiceWrapper, ISolutionGraph solutionGraph, bool modifyExistingDevice) : WithRackDeviceFactory(tstServiceWrapper, solutionGraph, modifyExistingDevice)
 {
     protected override string DeviceType => "ET200_CLEAN";

@@ -4,6 +4,9 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems.eco;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
 
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.eco.Helper;
+
 internal class Et200EcoPnDeviceFactory(
     ITstServiceWrapper tstServiceWrapper,
     ISolutionGraph solutionGraph,

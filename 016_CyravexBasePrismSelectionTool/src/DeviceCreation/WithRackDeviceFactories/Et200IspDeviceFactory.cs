@@ -5,7 +5,11 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Isp;
 
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
+
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.Isp.Helper;
 
 internal class Et200IspDeviceFactory(
     ITstServiceWrapper tstServiceWrapper,

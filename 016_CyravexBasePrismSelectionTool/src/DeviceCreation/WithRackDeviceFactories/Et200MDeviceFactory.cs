@@ -7,7 +7,14 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.M;
 
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
+using ArticlePropertyNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Keys;
+using PropertyNames = Cyravex.Business.SelectionTool.Model.DeviceProperties.Keys;
+using FrequentDataNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.NetworkInterfaceType;
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
+
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.M.Helper;
 
 internal class Et200MDeviceFactory(
     ITstServiceWrapper tstServiceWrapper,

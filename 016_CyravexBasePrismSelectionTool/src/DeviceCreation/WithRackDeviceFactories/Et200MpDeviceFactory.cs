@@ -5,7 +5,11 @@ using Cyravex.Business.SelectionTool.Specific;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Mp;
 using System.Linq;
 
+using ArticleGroupNames = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
+
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.Mp.Helper;
 
 internal class Et200MpDeviceFactory(
     ITstServiceWrapper tstServiceWrapper,
@@ -44,7 +48,7 @@ internal class Et200MpDeviceFactory(
 
             if (null != precedingSlot && !precedingSlot.HasModule(SolutionGraph))
             {
-                return !ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupNames.Cpu)
+                return !ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupNames.CPU)
                   && !ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupNames.Interfacemodule)
                   && !ProductService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupNames.Powermodule);
             }

@@ -9,6 +9,9 @@ using Cyravex.Shared.Units;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories
 {
+    // Helper names the device family's helper class, not this program's Helper namespace.
+    using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.S.Helper;
+
     /// <summary>
     /// Device factory for ET200_S stations. It builds the rack and slots, keeps motor starters out
     /// of the article list and sets the rail property for Siplus articles.

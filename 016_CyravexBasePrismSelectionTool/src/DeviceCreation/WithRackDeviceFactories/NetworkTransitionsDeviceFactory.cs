@@ -9,6 +9,9 @@ using System.Linq;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories
 {
+    // Helper names the device family's helper class, not this program's Helper namespace.
+    using Helper = Cyravex.Business.SelectionTool.Specific.IndustrialCommunication.Helper;
+
     /// <summary>
     /// Network-transition devices use one rack; each article goes into the first free slot, or onto
     /// the device when none is free.

@@ -44,7 +44,7 @@ internal class S71500DeviceFactory : SafeKinematicsWithRackDeviceFactory
     protected override void AddRackWithSlotsInternal(Device device)
     {
         var rack = S71500Helper.CreateRack(SolutionGraph, device);
-        _ = S71500Helper.CreateSlots(ProductService, SolutionGraph, rack);
+        S71500Helper.CreateSlots(ProductService, SolutionGraph, rack);
     }
 
     public override bool CanAddArticle(string articleMlfb)

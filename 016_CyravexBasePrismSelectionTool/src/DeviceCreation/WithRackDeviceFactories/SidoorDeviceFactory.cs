@@ -5,6 +5,9 @@ using Cyravex.Business.SelectionTool.Specific.DriveTechnology.Sidoor;
 
 namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactories;
 
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.DriveTechnology.Sidoor.Helper;
+
 /// <summary>
 /// SIDOOR factory with the default rack layout; circuit breakers cannot be added.
 /// </summary>

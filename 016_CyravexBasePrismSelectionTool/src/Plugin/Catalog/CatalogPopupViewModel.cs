@@ -153,7 +153,7 @@ internal class CatalogPopupViewModel : BasePopupViewModel
             _textProvider, _commercialService, _technicalCompareService, _messenger, _solutionGraph,
             _stateMachineClientBusiness, _groupService, _catalogInfosService, _accessoryTypeService,
             _statisticsService, _userSelectionService, _changeTrackingService, _waitingPopUpService,
-            _deviceFactoryService);
+            _deviceFactoryService, global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IConfigurationWizardService>());
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ internal class PluginCatalogConfiguratorItem : ICatalogItem
         Item = new CatalogItem(Id, Text, null, "ConfiguratorItem", parent, true)
             {Position = Position};
 
-        Graphic = new CatalogItemImage(_item.Graphic);
+        Graphic = new CatalogItemImage(_item.Graphic, Cyravex.Business.SelectionTool.Model.ImageTypes.BigIcon);
     }
 
     /// <summary>

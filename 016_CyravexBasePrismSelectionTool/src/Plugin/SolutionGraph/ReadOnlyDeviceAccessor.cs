@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Plugin;
 using Cyravex.Plugin.DeviceCreation;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
+using Model = Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Plugin;

@@ -5,6 +5,9 @@ using Cyravex.Business.SelectionTool.Specific.IoSystems.Isp;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services.GraphRepairer;
 
+// Helper names the device family's helper class, not this program's Helper namespace.
+using Helper = Cyravex.Business.SelectionTool.Specific.IoSystems.Isp.Helper;
+
 /// <summary>
 /// Brings each rack of ET200_ISP devices in line with its expected slot layout: power supply,
 /// interface module, then electronic module slots, in that order.

@@ -17,6 +17,18 @@ public class ArticleOption : DisplayOption
     /// <summary>The order number of the resulting article (empty for none).</summary>
     public StringOption Mlfb { get; } = new();
 
+    /// <summary>How many of the article are proposed for ordering.</summary>
+    public IntOption ProposedOrderQuantity { get; } = new(1);
+
+    /// <summary>The article's price as shown; the price service fills it.</summary>
+    public PriceOption ArticlePrice => _articlePrice ??= new PriceOption(this);
+
+    /// <summary>The command that shows the article with its sub-articles.</summary>
+    public InfoCommandOption InfoCommand => _infoCommand ??= new InfoCommandOption(this);
+
+    private PriceOption _articlePrice;
+    private InfoCommandOption _infoCommand;
+
     /// <summary>The resulting article; null while no order number is set.</summary>
     public Cyravex.Business.SelectionTool.Model.Article Article =>
         string.IsNullOrWhiteSpace(Mlfb.Value) ? null : new Cyravex.Business.SelectionTool.Model.Article(Mlfb.Value);
@@ -29,9 +41,41 @@ public class ArticleOption : DisplayOption
 
     protected override void Dispose(bool disposing)
     {
-        if (disposing) Mlfb.Dispose();
+        if (disposing)
+        {
+            Mlfb.Dispose();
+            ProposedOrderQuantity.Dispose();
+            _articlePrice?.Dispose();
+            _infoCommand?.Dispose();
+        }
+
         base.Dispose(disposing);
     }
+}
+
+/// <summary>The shown price of an article (a text, filled by the price service).</summary>
+public class PriceOption : StringOption
+{
+    private readonly ArticleOption _owner;
+
+    public PriceOption(ArticleOption owner)
+    {
+        _owner = owner;
+    }
+
+    /// <summary>The article priced; null while its order number is not set.</summary>
+    public Cyravex.Business.SelectionTool.Model.Article ForArticle => _owner.Article;
+}
+
+/// <summary>The command of an article that shows its information.</summary>
+public class InfoCommandOption : DisplayOption
+{
+    public InfoCommandOption(ArticleOption forArticle)
+    {
+        ForArticle = forArticle;
+    }
+
+    public ArticleOption ForArticle { get; }
 }
 
 public class ArticlePresentationOption : DisplayOption

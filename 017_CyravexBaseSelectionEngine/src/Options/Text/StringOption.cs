@@ -1,10 +1,11 @@
 // StringOption, InfoOption, SubHeaderOption: text options of a selection page (a value, an info text, a sub header);
 // missing from the first commit.
 using Cyravex.SelectionEngine.Core.Configuration.Options;
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
 
 namespace Cyravex.Base.SelectionEngine.Options.Text;
 
-public class StringOption : DisplayOption, IPersistableOption
+public class StringOption : DisplayOption, IPersistableOption, IValueOption<string>
 {
     private string _value;
 

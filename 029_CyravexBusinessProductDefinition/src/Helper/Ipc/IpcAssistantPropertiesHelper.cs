@@ -85,7 +85,7 @@ public static class IpcAssistantPropertiesHelper
         return productDefinitionGraph.GetGroupsFromParent(assistantGroup).OrderBy(group => group.Sorting);
     }
 
-    public static Option GetAssistantOption(IProductDefinitionGraph productDefinitionGraph, string key)
+    public static Option GetAssistantOption(this IProductDefinitionGraph productDefinitionGraph, string key)
     {
         // Needs at least four dot-separated parts; a shorter key throws when an index is read, and
         // a missing group or option makes First throw.
@@ -130,7 +130,7 @@ public static class IpcAssistantPropertiesHelper
             .Any(IsPerformanceOption);
     }
 
-    public static bool IsPerformanceOption(Option option)
+    public static bool IsPerformanceOption(this Option option)
     {
         // A property that is missing or not a string counts as not set.
         return !String.IsNullOrEmpty(option.GetProperty("PerformanceAssistantOption") as string);

@@ -160,6 +160,30 @@ namespace Cyravex.Business.SelectionTool.Model.Extensions
 			return GetArticlesAll<T>(device, graph, false, false);
 		}
 
+		public static IEnumerable<Article> GetArticlesAll(this Device device, ISolutionGraph graph)
+		{
+			return device.GetArticlesAll<Article>(graph);
+		}
+
+		/// <summary>
+		/// All articles of the device except its racks.
+		/// </summary>
+		public static IEnumerable<T> GetArticlesAllNonRacks<T>(this Device device, ISolutionGraph graph)
+			where T : Article
+		{
+			return device.GetArticlesAll<T>(graph).Where(article => !(article is Rack));
+		}
+
+		public static IEnumerable<Article> GetArticlesAllPluggedInRacks(this Device device, ISolutionGraph graph)
+		{
+			return device.GetArticlesAllPluggedInRacks<Article>(graph);
+		}
+
+		public static IEnumerable<Article> GetArticlesAllWithOrderOnly(this Device device, ISolutionGraph graph, bool withOrderDelta = false)
+		{
+			return device.GetArticlesAllWithOrderOnly<Article>(graph, withOrderDelta);
+		}
+
 		public static IEnumerable<T> GetArticlesAllPluggedInRacks<T>(this Device device, ISolutionGraph graph)
 			where T : Article
 		{
@@ -195,6 +219,16 @@ namespace Cyravex.Business.SelectionTool.Model.Extensions
 			if (!withOrderDelta)
 				children = children.Where(article => !(article is OrderDelta));
 			return children;
+		}
+
+		public static IEnumerable<Article> GetArticlesNonNetworkWithOrderOnly(this Device device, ISolutionGraph graph)
+		{
+			return device.GetArticlesNonNetworkWithOrderOnly<Article>(graph);
+		}
+
+		public static IEnumerable<Article> GetArticlesUnpluggedWithOrderOnly(this Device device, ISolutionGraph graph, bool withOrderDelta = true)
+		{
+			return device.GetArticlesUnpluggedWithOrderOnly<Article>(graph, withOrderDelta);
 		}
 
 		public static IEnumerable<T> GetArticlesNonNetworkWithOrderOnly<T>(this Device device, ISolutionGraph graph)

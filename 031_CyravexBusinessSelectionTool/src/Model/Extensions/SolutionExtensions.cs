@@ -11,6 +11,22 @@ namespace Cyravex.Business.SelectionTool.Model.Extensions
     public static class SolutionExtensions
     {
         /// <summary>
+        /// The solution's list of equipment locations, as the JSON text stored under this name.
+        /// </summary>
+        public static string EquipmentIdentifierLocations(this Solution solution)
+        {
+            return solution.GetProperty(nameof(EquipmentIdentifierLocations)) as string;
+        }
+
+        /// <summary>
+        /// The solution's list of equipment units, as the JSON text stored under this name.
+        /// </summary>
+        public static string EquipmentIdentifierUnits(this Solution solution)
+        {
+            return solution.GetProperty(nameof(EquipmentIdentifierUnits)) as string;
+        }
+
+        /// <summary>
         ///     Adds an <see cref="Identifiable" /> to the <see cref="Solution" />. The <see cref="Solution" /> must be part
         ///     of the
         ///     <paramref name="graph" />. The given <paramref name="identifiable" /> must not be part of the

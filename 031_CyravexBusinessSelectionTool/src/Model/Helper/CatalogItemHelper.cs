@@ -118,7 +118,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
         /// <summary>
         /// Unlike GetParent, a null parent simply ends the walk with null instead of throwing.
         /// </summary>
-        public static DeviceFamily TryGetDeviceFamily(CatalogItem catalogItem)
+        public static DeviceFamily TryGetDeviceFamily(this CatalogItem catalogItem)
         {
             while (true)
             {

@@ -48,7 +48,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
         }
 
         // returns outgoing and incoming connections of a certain connection type
-        public static IEnumerable<Connection> GetAllConnections(ISolutionGraph graph, Identifiable identifiable, string connectionType)
+        public static IEnumerable<Connection> GetAllConnections(this ISolutionGraph graph, Identifiable identifiable, string connectionType)
         {
             if (graph == null)
             {

@@ -19,7 +19,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
     /// Depth-first pre-order: each container comes before its descendants. The sequence is lazy, so
     /// the graph is walked only while the caller enumerates it.
     /// </summary>
-    public static System.Collections.Generic.IEnumerable<ArticleContainer> GetArticleContainersRecursive (ISolutionGraph graph,
+    public static System.Collections.Generic.IEnumerable<ArticleContainer> GetArticleContainersRecursive (this ISolutionGraph graph,
       Identifiable identifiable)
     {
       var children = graph.GetDirectChildren<ArticleContainer> (identifiable);

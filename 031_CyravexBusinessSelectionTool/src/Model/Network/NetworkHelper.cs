@@ -104,7 +104,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return result;
         }
 
-        public static void AddPorts(ISolutionGraph graph, [NotNull] NetworkInterface networkInterface,
+        public static void AddPorts(this ISolutionGraph graph, [NotNull] NetworkInterface networkInterface,
             IEnumerable<Port> ports)
         {
             if (graph == null)
@@ -519,7 +519,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                 .Select(networkInterface => GetDeviceForNetworkInterface(solutionGraph, networkInterface));
         }
 
-        public static IEnumerable<NetworkInterface> GetConnectedNetworkInterfaces(ISolutionGraph graph,
+        public static IEnumerable<NetworkInterface> GetConnectedNetworkInterfaces(this ISolutionGraph graph,
             Network network)
         {
             var logicalConnections = graph.GetIncomingEdges(network).OfType<LogicalConnection>();
@@ -527,7 +527,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return logicalConnections.Select(connection => connection.NetworkInterface);
         }
 
-        public static IEnumerable<Tuple<IConnector, PhysicalConnection>> GetConnectors(ISolutionGraph graph,
+        public static IEnumerable<Tuple<IConnector, PhysicalConnection>> GetConnectors(this ISolutionGraph graph,
             ITransmissionMedium transmissionMedium)
         {
             if (graph == null)
@@ -546,12 +546,12 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                     .Select(edge => new Tuple<IConnector, PhysicalConnection>(edge.Source as IConnector, edge));
         }
 
-        public static Device GetDeviceForNetworkInterface(ISolutionGraph graph, NetworkInterface networkInterface)
+        public static Device GetDeviceForNetworkInterface(this ISolutionGraph graph, NetworkInterface networkInterface)
         {
             return graph.GetParent<Device>(networkInterface);
         }
 
-        public static Device GetDeviceForPort(ISolutionGraph graph, Port port)
+        public static Device GetDeviceForPort(this ISolutionGraph graph, Port port)
         {
             return GetDeviceForNetworkInterface(graph, port.NetworkInterface);
         }
@@ -598,7 +598,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         /// Returns the smallest Sort value not yet used by the interface's ports. For example,
         /// sorts 0, 1, 3 give 2, and an interface with no ports gives 0.
         /// </summary>
-        public static int GetFirstMissingPortSort(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
+        public static int GetFirstMissingPortSort(this ISolutionGraph solutionGraph, NetworkInterface networkInterface)
         {
             var allPorts = GetPorts(solutionGraph, networkInterface).ToList();
             var result = 0;
@@ -823,14 +823,14 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return graph.GetIdentifiables<Network>().Where(n => n.NetworkType == networkType);
         }
 
-        public static PhysicalConnection GetPhysicalConnection(ISolutionGraph solutionGraph,
+        public static PhysicalConnection GetPhysicalConnection(this ISolutionGraph solutionGraph,
             NetworkInterface networkInterface)
         {
             return solutionGraph.GetOutgoingEdges(networkInterface).OfType<PhysicalConnection>()
                 .FirstOrDefault();
         }
 
-        public static IEnumerable<PhysicalConnection> GetPhysicalConnections(ISolutionGraph graph,
+        public static IEnumerable<PhysicalConnection> GetPhysicalConnections(this ISolutionGraph graph,
             IConnector connector)
         {
             if (graph == null)
@@ -845,7 +845,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return graph.GetOutgoingEdges(connector as Identifiable).OfType<PhysicalConnection>();
         }
 
-        public static IEnumerable<PhysicalConnection> GetPhysicalConnections(ISolutionGraph graph,
+        public static IEnumerable<PhysicalConnection> GetPhysicalConnections(this ISolutionGraph graph,
             ITransmissionMedium transmissionMedium)
         {
             if (graph == null)
@@ -862,7 +862,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                 graph.GetIncomingEdges(transmissionMedium).OfType<PhysicalConnection>();
         }
 
-        public static IEnumerable<PhysicalConnection> GetPhysicalConnections(ISolutionGraph graph, Port port)
+        public static IEnumerable<PhysicalConnection> GetPhysicalConnections(this ISolutionGraph graph, Port port)
         {
             if (graph == null)
             {
@@ -929,7 +929,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return ports.FirstOrDefault();
         }
 
-        public static IEnumerable<Port> GetPorts(ISolutionGraph graph, [NotNull] Port port)
+        public static IEnumerable<Port> GetPorts(this ISolutionGraph graph, [NotNull] Port port)
         {
             if (graph == null)
             {
@@ -956,7 +956,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return allPorts;
         }
 
-        public static IEnumerable<Port> GetPorts(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
+        public static IEnumerable<Port> GetPorts(this ISolutionGraph solutionGraph, NetworkInterface networkInterface)
         {
             // ReSharper disable once ReturnValueOfPureMethodIsNotUsed
             return
@@ -964,7 +964,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                     .OfType<Port>();
         }
 
-        public static IEnumerable<Port> GetPorts(ISolutionGraph solutionGraph,
+        public static IEnumerable<Port> GetPorts(this ISolutionGraph solutionGraph,
             ITransmissionMedium transmissionMedium)
         {
             return GetPhysicalConnections(solutionGraph, transmissionMedium)
@@ -985,7 +985,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                     .Where(port => port.RunningMode == runningMode);
         }
 
-        public static IEnumerable<ITransmissionMedium> GetTransmissionMediums(ISolutionGraph graph,
+        public static IEnumerable<ITransmissionMedium> GetTransmissionMediums(this ISolutionGraph graph,
             IConnector connector)
         {
             if (graph == null)
@@ -1078,7 +1078,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         /// the old connector reached are handed to the new connections. The old connector node is
         /// then removed, and the new one is added as a plain node or, for a plug, as an article.
         /// </summary>
-        public static void ReplaceConnector(ISolutionGraph graph, Port port, IConnector connector,
+        public static void ReplaceConnector(this ISolutionGraph graph, Port port, IConnector connector,
             List<PhysicalConnection> newConnectorConnection)
         {
             if (graph == null)
@@ -1171,7 +1171,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         /// Only the logical connection is removed. Unlike the logical reset, address, mask and
         /// running mode are kept.
         /// </summary>
-        public static void ResetDc24VoltNetworkingProperties(ISolutionGraph solutionGraph,
+        public static void ResetDc24VoltNetworkingProperties(this ISolutionGraph solutionGraph,
             NetworkInterface networkInterface)
         {
             if (null == networkInterface)
@@ -1187,7 +1187,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             solutionGraph.Remove(logicalConnection);
         }
 
-        public static void ResetLogicalNetworkingProperties(ISolutionGraph solutionGraph,
+        public static void ResetLogicalNetworkingProperties(this ISolutionGraph solutionGraph,
             NetworkInterface networkInterface)
         {
             if (null == networkInterface)
@@ -1214,7 +1214,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         /// itself. Devices whose connectors are touched are collected in devices, so the caller can
         /// refresh them. Entries may repeat, and they come from GetParent, which can return null.
         /// </summary>
-        public static void ResetPhysicalNetworkingProperties(ISolutionGraph graph,
+        public static void ResetPhysicalNetworkingProperties(this ISolutionGraph graph,
             ITransmissionMedium transmissionMedium,
             out List<Device> devices)
         {
@@ -1280,7 +1280,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         /// media are removed or detached depending on how many media they still reach. The port is
         /// then pointed back at its own source. Devices on both ends are returned in devices.
         /// </summary>
-        public static void ResetPhysicalNetworkingProperties(ISolutionGraph graph, Port port,
+        public static void ResetPhysicalNetworkingProperties(this ISolutionGraph graph, Port port,
             out List<Device> devices)
         {
             if (graph == null)

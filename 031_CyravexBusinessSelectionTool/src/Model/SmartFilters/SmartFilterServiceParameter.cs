@@ -18,6 +18,17 @@ namespace Cyravex.Business.SelectionTool.Model.SmartFilters
             CatalogPosition = catalogPosition;
         }
 
+        /// <summary>
+        /// A filter over the catalog folder's articles that may let the user pick more than one of them.
+        /// </summary>
+        public SmartFilterServiceParameter(IEnumerable<string> mlfbsToFilter, Dictionary<string, Dictionary<string, ValueWithUnit>> articleProperties, string deviceType, string catalogPosition, bool allowMultiSelection)
+            : this(mlfbsToFilter, articleProperties, deviceType, catalogPosition)
+        {
+            AllowMultiSelection = allowMultiSelection;
+        }
+
+        public bool AllowMultiSelection { get; private set; }
+
         public Dictionary<string, Dictionary<string, ValueWithUnit>> ArticleProperties { get; private set; }
         public string CatalogPosition { get; private set; }
 

@@ -29,6 +29,28 @@ namespace Cyravex.Business.SelectionTool.Model.ValueObjects
         private string HeightPropertyName => _prefix + nameof(Height);
 
         /// <summary>
+        /// The id of the level (row) that the device is placed on in the 24 V view; null when unassigned.
+        /// </summary>
+        public string LevelId
+        {
+            get => _container[LevelIdPropertyName]?.ToString();
+            set => _container[LevelIdPropertyName] = value;
+        }
+
+        private string LevelIdPropertyName => _prefix + nameof(LevelId);
+
+        /// <summary>
+        /// The device's position within its level.
+        /// </summary>
+        public int? LevelPosition
+        {
+            get => _container.GetKeyValueAsInt(LevelPositionPropertyName);
+            set => _container[LevelPositionPropertyName] = value;
+        }
+
+        private string LevelPositionPropertyName => _prefix + nameof(LevelPosition);
+
+        /// <summary>
         /// An unset Placement counts as not placed.
         /// </summary>
         public bool IsPlaced => Placement ?? false;

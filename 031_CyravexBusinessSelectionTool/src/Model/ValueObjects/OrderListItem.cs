@@ -24,6 +24,14 @@ namespace Cyravex.Business.SelectionTool.Model.ValueObjects
             FullMlfb = new Mlfb(mlfb, uid);
         }
 
+        /// <summary>
+        /// An item of a product that is not foreign and has no E/C rows (the packages that order optimization adds).
+        /// </summary>
+        public OrderListItem(string mlfb, string ean, int orderQuantity, int configuredQuantity, string uid)
+            : this(mlfb, ean, orderQuantity, configuredQuantity, uid, false, null)
+        {
+        }
+
         public OrderListItem(Mlfb mlfb, int orderQuantity, int configuredQuantity)
         {
             FullMlfb = mlfb;
@@ -63,6 +71,21 @@ namespace Cyravex.Business.SelectionTool.Model.ValueObjects
 
         public double SingleUnitPrice { get; set; }
 
+        /// <summary>
+        /// A unit price of zero: the price is on request (or not fetched yet).
+        /// </summary>
+        public bool IsSingleUnitPriceZero => Math.Abs(SingleUnitPrice) < double.Epsilon;
+
+        /// <summary>
+        /// False when the commercial service found no price for this item.
+        /// </summary>
+        public bool PriceFound { get; set; } = true;
+
+        /// <summary>
+        /// The cart entry that a registration answered with (a drive train), put in the mall cart instead of the order number.
+        /// </summary>
+        public UnknownCartItem UnknownCartItem { get; set; }
+
         public string Uid { get; set; }
 
         public Dictionary<string, string> CRow { get; set; } = new Dictionary<string, string>();
@@ -95,7 +118,9 @@ namespace Cyravex.Business.SelectionTool.Model.ValueObjects
                 EcRawString = this.EcRawString,
                 ERow = this.ERow?.ToDictionary(item => item.Key, item => item.Value),
                 CRow = this.CRow?.ToDictionary(item => item.Key, item => item.Value),
-                FullMlfb = FullMlfb
+                FullMlfb = FullMlfb,
+                PriceFound = PriceFound,
+                UnknownCartItem = UnknownCartItem
             };
 
             return clone;

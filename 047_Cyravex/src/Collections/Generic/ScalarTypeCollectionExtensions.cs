@@ -20,5 +20,13 @@ namespace Cyravex.Collections.Generic
         {
             return new ScalarTypeList<KeyValuePair<string, object>>(collection);
         }
+
+        /// <summary>
+        /// A new scalar list holding the items (a new instance, so that storing it as a property records a change).
+        /// </summary>
+        public static ScalarTypeList<T> ToScalarTypeList<T>(this IEnumerable<T> items)
+        {
+            return new ScalarTypeList<T>(items);
+        }
     }
 }

@@ -20,4 +20,8 @@ public enum OverloadProtection
 
     [Description("Simocode")]
     Simocode,
+
+    // The UL feeder default that 016 FeederDefaultsUl sets.
+    [Description("Early tripping")]
+    EarlyTripping,
 }

@@ -18,4 +18,12 @@ public enum ConnectionType
     // Values that the control-panel parts (085-092) use.
     ScrewAluminumConductor,
     ScrewCopperConductor,
+
+    // The feeder defaults of 016 (FeederDefaultsIec, IecLoadFeederDefaults, FeederDefaultsUl, FeederData).
+    [Description("Three-pole")]
+    ThreePole,
+    [Description("Ribbon cable")]
+    RibbonCable,
+    [Description("Star start")]
+    Star_Start,
 }

@@ -12,4 +12,8 @@ public enum Isolation
 
     // Values that the control-panel parts (085-092) use.
     Butyl,
+
+    // The cable defaults of 016 (ElectricalLoadData, IecLoadDefaults).
+    NYY,
+    PvcIsolatedHalfCurve,
 }

@@ -20,4 +20,8 @@ public enum OverloadProtection
 
     [Description("Simocode")]
     Simocode,
+
+    // The load-feeder default that 016 FeederData sets.
+    [Description("Cable protection")]
+    CableProtection,
 }

@@ -17,4 +17,7 @@ public enum SystemConfiguration
     EdgeConductor,
     NeutralEarthedStar,
     NonEarthedStar,
+
+    // The main-circuit default of 016 IecInfeed (FeederDefaults).
+    ThreePhase,
 }

@@ -46,7 +46,7 @@ internal class LoadgroupArgFactory : ArgFactoryBase
             Get3PoleMaxProspectiveShortCircuit(),
             m_Infeed.ElectricalNet.Frequency.GetInt(Unit.Hertz),
             minimumVoltage,
-            PoleCount.ThreePole,
+            PoleCount.Three,
             CableDataIec.DeltaU,
             GetShortCircuitTripCurrent(),
             false,

@@ -1,12 +1,9 @@
 using Cyravex.Plugin;
 using Cyravex.Shared.TstEcad;
-using Cyravex.Shared.TstEcad.Extensions;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Hardware;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
-using Siemens.Dalrilin.CPD.Product.Objects.Hardware;
 using System;
 using System.Linq;
 
@@ -118,7 +115,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
         {
             // Reports true only for a fuseless feeder without a fuse device; every other case
             // gives the null value, never false.
-            return feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.FuseLess && feeder.FuseDevice == null
+            return feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuseless && feeder.FuseDevice == null
                 ? ValueWithUnit.Create(true) : m_NullValue;
         }
 
@@ -128,9 +125,9 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
             // unlisted types give the null value.
             return constructionType switch
             {
-                UlConstructionType.TypeERxL => ValueWithUnit.Create("TypeC", Unit.String),
-                UlConstructionType.TypeERxLGxE => ValueWithUnit.Create("TypeF", Unit.String),
-                UlConstructionType.TypeGxD => ValueWithUnit.Create("TypeA", Unit.String),
+                UlConstructionType.E => ValueWithUnit.Create("TypeC", Unit.String),
+                UlConstructionType.F => ValueWithUnit.Create("TypeF", Unit.String),
+                UlConstructionType.C => ValueWithUnit.Create("TypeA", Unit.String),
                 _ => m_NullValue
             };
         }
@@ -146,10 +143,10 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
         {
             return iecInstallationMethod switch
             {
-                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B1Single => ValueWithUnit.Create("B1Single", Unit.String),
-                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B2Multi => ValueWithUnit.Create("B2Multi", Unit.String),
-                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.CMulti => ValueWithUnit.Create("CMulti", Unit.String),
-                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.EMulti => ValueWithUnit.Create("EMulti", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B1 => ValueWithUnit.Create("B1Single", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B2 => ValueWithUnit.Create("B2Multi", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.C => ValueWithUnit.Create("CMulti", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.E => ValueWithUnit.Create("EMulti", Unit.String),
                 _ => m_NullValue
             };
         }
@@ -160,9 +157,9 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
             // listed give the null value.
             return startType switch
             {
-                Cyravex.Plugin.Product.LoadFeeder.StartType.DirectStarterECO or Cyravex.Plugin.Product.LoadFeeder.StartType.DirectStarterHighFeature => ValueWithUnit.Create("Direct", Unit.String),
-                Cyravex.Plugin.Product.LoadFeeder.StartType.ReverseStarterECO or Cyravex.Plugin.Product.LoadFeeder.StartType.ReverseStarterHighFeature => ValueWithUnit.Create("Reversing", Unit.String),
-                Cyravex.Plugin.Product.LoadFeeder.StartType.StarDeltaStarter => ValueWithUnit.Create("StarDelta", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.StartType.Direct or Cyravex.Plugin.Product.LoadFeeder.StartType.DirectWithSemiconductor => ValueWithUnit.Create("Direct", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.StartType.Reversing or Cyravex.Plugin.Product.LoadFeeder.StartType.ReversingWithSemiconductor => ValueWithUnit.Create("Reversing", Unit.String),
+                Cyravex.Plugin.Product.LoadFeeder.StartType.StarDelta => ValueWithUnit.Create("StarDelta", Unit.String),
                 _ => m_NullValue
             };
         }
@@ -184,7 +181,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
             {
                 EcadExportProperty.CrossSectionOutside => res.CrossSectionOutside,
                 EcadExportProperty.CrossSectionInside => res.CrossSectionInside,
-                EcadExportProperty.CrossSectionInsideStarDelta => feeder.StartType == Cyravex.Plugin.Product.LoadFeeder.StartType.StarDeltaStarter
+                EcadExportProperty.CrossSectionInsideStarDelta => feeder.StartType == Cyravex.Plugin.Product.LoadFeeder.StartType.StarDelta
                     ? res.CrossSectionInsideStarDelta
                     : m_NullValue,
                 _ => m_NullValue

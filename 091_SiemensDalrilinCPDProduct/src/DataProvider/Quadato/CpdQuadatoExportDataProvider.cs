@@ -1,14 +1,10 @@
 using Cyravex.Plugin;
 using Cyravex.Plugin.TstEcad;
 using Cyravex.Shared.TstEcad;
-using Cyravex.Shared.TstEcad.Extensions;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Hardware;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder;
-using Siemens.Dalrilin.CPD.Product.Objects.Hardware;
-using Siemens.Dalrilin.CPD.Product.Objects.Hardware.Hybrid;
 using System.Collections.Generic;
 
 namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
@@ -37,7 +33,7 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
         /// </summary>
         public static IReadOnlyList<CpdElectricalLoadType> SupportedLoadTypes { get; } =
         [
-            CpdElectricalLoadType.Motor
+            CpdElectricalLoadType.MotorDirectlySwitched
         ];
 
         /// <summary>

@@ -59,16 +59,16 @@ public class DeviceInFeederQuadatoExportProvider(
 			return property switch
 			{
 				EcadExportProperty.ContactorOrder => GetContactorOrder(forDevice, feeder),
-				EcadExportProperty.ElectricalLoad => GetIsElectricalLoad(forDevice, feeder),
-				EcadExportProperty.MotorStarterProtector => GetIsMotorStarterProtector(forDevice, feeder),
-				EcadExportProperty.ShortCircuitProtector => GetIsShortCircuitProtector(forDevice, feeder),
-				EcadExportProperty.OverloadProtector => GetIsOverloadProtector(forDevice, feeder),
-				EcadExportProperty.StandardFuse => GetIsStandardFuse(forDevice, feeder),
-				EcadExportProperty.PowerRating => GetRatedPower(forDevice, feeder),
-				EcadExportProperty.NominalCurrent => GetRatedCurrent(forDevice, feeder),
-				EcadExportProperty.ShortCircuitBreakingCapacityMin => GetIkMin(forDevice, feeder),
-				EcadExportProperty.ShortCircuitBreakingCapacityMax => GetIkMax(forDevice, feeder),
-				EcadExportProperty.TrippingCurrentSettingValue => GetTrippingCurrent(forDevice, feeder),
+				EcadExportProperty.IsElectricalLoad => GetIsElectricalLoad(forDevice, feeder),
+				EcadExportProperty.IsMotorStarterProtector => GetIsMotorStarterProtector(forDevice, feeder),
+				EcadExportProperty.IsShortCircuitProtector => GetIsShortCircuitProtector(forDevice, feeder),
+				EcadExportProperty.IsOverloadProtector => GetIsOverloadProtector(forDevice, feeder),
+				EcadExportProperty.IsStandardFuse => GetIsStandardFuse(forDevice, feeder),
+				EcadExportProperty.RatedPower => GetRatedPower(forDevice, feeder),
+				EcadExportProperty.RatedCurrent => GetRatedCurrent(forDevice, feeder),
+				EcadExportProperty.IkMin => GetIkMin(forDevice, feeder),
+				EcadExportProperty.IkMax => GetIkMax(forDevice, feeder),
+				EcadExportProperty.TrippingCurrent => GetTrippingCurrent(forDevice, feeder),
 				EcadExportProperty.OverloadCurrentSetting => GetOverloadCurrentSetting(forDevice, feeder),
 				EcadExportProperty.OverloadProtection => GetOverloadProtection(forDevice, feeder),
 				EcadExportProperty.CableInstallationMethodOutside => MapCableInstallationMethodOutside(forDevice, feeder),
@@ -78,7 +78,7 @@ public class DeviceInFeederQuadatoExportProvider(
 
 		// Outside a supported feeder, a device inside a load group circuit-breaker configuration
 		// group always counts as a motor starter protector.
-		if ((property == EcadExportProperty.MotorStarterProtector) &&
+		if ((property == EcadExportProperty.IsMotorStarterProtector) &&
 			(forDevice.GetGroup().GetAncestorOfGroupType<LoadGroupCbConfigGroupType>() != null))
 			return ValueWithUnit.Create(true);
 
@@ -118,18 +118,18 @@ public class DeviceInFeederQuadatoExportProvider(
 			return property switch
 			{
 				EcadExportProperty.ContactorOrder => GetContactorOrder(forDevice, feeder),
-				EcadExportProperty.MotorStarterProtector => GetIsMotorStarterProtector(forDevice, feeder),
-				EcadExportProperty.ShortCircuitProtector => GetIsShortCircuitProtector(forDevice, feeder),
-				EcadExportProperty.OverloadProtector => GetIsOverloadProtector(forDevice, feeder),
-				EcadExportProperty.StandardFuse => GetIsStandardFuse(forDevice, feeder),
-				EcadExportProperty.Interlock => GetIsInterlock(forDevice, feeder),
+				EcadExportProperty.IsMotorStarterProtector => GetIsMotorStarterProtector(forDevice, feeder),
+				EcadExportProperty.IsShortCircuitProtector => GetIsShortCircuitProtector(forDevice, feeder),
+				EcadExportProperty.IsOverloadProtector => GetIsOverloadProtector(forDevice, feeder),
+				EcadExportProperty.IsStandardFuse => GetIsStandardFuse(forDevice, feeder),
+				EcadExportProperty.IsInterlock => GetIsInterlock(forDevice, feeder),
 				_ => m_NullValue
 			};
 		}
 
 		// The fallback finds the feeder through the load feeder id stored on the article, so it
 		// works even when the device's group has no feeder ancestor.
-		if (property == EcadExportProperty.MotorStarterProtector)
+		if (property == EcadExportProperty.IsMotorStarterProtector)
 			if (forDevice != null &&
 				forArticle.GetProperty(Constants.LoadFeederGroupIdKey) is { } loadFeederId &&
 				m_MainCircuitEnvironments.GetFeeder(loadFeederId) is { } loadFeeder)
@@ -151,7 +151,7 @@ public class DeviceInFeederQuadatoExportProvider(
 
 		// For UL feeders with specific-fuse protection, the first accessory device in the load
 		// feeder group is reported as the standard fuse.
-		if (feeder is IFeederUl && feeder.ProtectionType == ProtectionType.SpecificFuse)
+		if (feeder is IFeederUl && feeder.ProtectionType == ProtectionType.DalrilinFuse)
 		{
 			if (feeder.LoadFeederGroup.GetDevices().FirstOrDefault(AccessoriesDeviceType.IsAccessoriesDeviceType)?.Id ==
 				forDevice.Id)
@@ -169,8 +169,8 @@ public class DeviceInFeederQuadatoExportProvider(
 		// device and overload protection sits in that same device, or the feeder switches by motor
 		// starter protector and the device is the first switching device.
 		if ((feeder.ShortCircuitProtectionDevice?.Device?.Id == forDevice.Id &&
-				feeder.OverloadProtection == CpdOverloadProtection.InDevice) ||
-			(feeder.SwitchingTechnology == FeederSwitchingTechnology.MotorStarterProtector &&
+				feeder.OverloadProtection == CpdOverloadProtection.InMotorStarter) ||
+			(feeder.SwitchingTechnology == FeederSwitchingTechnology.ClassicControls &&
 				feeder.SwitchingDevices.FirstOrDefault()?.Device?.Id == forDevice.Id))
 			return ValueWithUnit.Create(true);
 
@@ -185,7 +185,7 @@ public class DeviceInFeederQuadatoExportProvider(
 		// device is not reported as a short-circuit protector.
 		var electronicProtections = new[]
 		{
-			CpdOverloadProtection.InDevice, CpdOverloadProtection.ExternalElectronicOl
+			CpdOverloadProtection.InMotorStarter, CpdOverloadProtection.Prewired
 		};
 		if (feeder.ShortCircuitProtectionDevice?.Device?.Id == forDevice.Id &&
 			!feeder.OverloadProtection.IsOneOf(electronicProtections))
@@ -323,9 +323,9 @@ public class DeviceInFeederQuadatoExportProvider(
 		if (forDevice.Id == feeder.OverloadProtectionDevice?.Device?.Id)
 			return feeder.OverloadProtection switch
 			{
-				CpdOverloadProtection.SimocodeThermal => ValueWithUnit.Create("Thermal", Unit.String),
-				CpdOverloadProtection.SimocodeElectronic => ValueWithUnit.Create("Electronic", Unit.String),
-				CpdOverloadProtection.SimocodeProC or
+				CpdOverloadProtection.SimocodeProV => ValueWithUnit.Create("Thermal", Unit.String),
+				CpdOverloadProtection.SimocodeProS => ValueWithUnit.Create("Electronic", Unit.String),
+				CpdOverloadProtection.SimocodePro or
 				CpdOverloadProtection.SimocodeProV or
 				CpdOverloadProtection.SimocodeProS => ValueWithUnit.Create("Simocode", Unit.String),
 				_ => m_NullValue
@@ -347,10 +347,10 @@ public class DeviceInFeederQuadatoExportProvider(
 				// value.
 				return iecFeeder.AssociatedLoad.CableOutside.IecInstallationMethod switch
 				{
-					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B1Single => ValueWithUnit.Create("B1Single", Unit.String),
-					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B2Multi => ValueWithUnit.Create("B2Multi", Unit.String),
-					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.CMulti => ValueWithUnit.Create("CMulti", Unit.String),
-					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.EMulti => ValueWithUnit.Create("EMulti", Unit.String),
+					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B1 => ValueWithUnit.Create("B1Single", Unit.String),
+					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.B2 => ValueWithUnit.Create("B2Multi", Unit.String),
+					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.C => ValueWithUnit.Create("CMulti", Unit.String),
+					Cyravex.Plugin.Product.LoadFeeder.IecInstallationMethod.E => ValueWithUnit.Create("EMulti", Unit.String),
 					_ => m_NullValue
 				};
 			}

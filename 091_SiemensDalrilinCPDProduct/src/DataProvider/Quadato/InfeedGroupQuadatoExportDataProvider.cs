@@ -1,13 +1,9 @@
 using System;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Product.Infeed;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Plugin.Product.MainCircuitEnvironments;
 using Cyravex.Shared.TstEcad;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Dsp.DeviceGroup;
-using Siemens.Dalrilin.CPD.Product.Objects.Dsp.LoadfeederGroup;
 using Siemens.Dalrilin.CPD.Product.Objects.Infeed;
 
 namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato;
@@ -20,7 +16,7 @@ public class InfeedGroupQuadatoExportDataProvider
 	/// <summary>
 	/// The infeed group answers only the Standard property.
 	/// </summary>
-	private readonly EcadExportProperty[] m_SupportedProperties = [EcadExportProperty.Standard];
+	private readonly EcadExportProperty[] m_SupportedProperties = [EcadExportProperty.LoadFeederStandard];
 
 	private static readonly ValueWithUnit m_NullValue = ValueWithUnit.CreateNull(Unit.Number);
 

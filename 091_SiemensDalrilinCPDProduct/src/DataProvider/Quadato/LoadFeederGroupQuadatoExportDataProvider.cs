@@ -4,8 +4,6 @@ using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.TstEcad;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Dsp.DeviceGroup;
-using Siemens.Dalrilin.CPD.Product.Objects.Dsp.LoadfeederGroup;
 using Siemens.Dalrilin.CPD.Product.Objects.FeederBase;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
 

@@ -1,7 +1,6 @@
 using Siemens.Dalrilin.CPD.Product.Objects.Fuse;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Cyravex.Plugin;
-using Siemens.Dalrilin.STS;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Enums;
 

@@ -81,11 +81,11 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             // - empty changeset
             // - open project without modifications
             // - close project without saving
-            if (changes != null && changes.ChangeReason != GraphChangeReason.Unspecified)
+            if (changes != null && changes.ChangeReason != GraphChangeReason.UserAction)
             {
                 // The null-conditional here is redundant because the outer condition already
                 // excludes null.
-                if ((changes?.ChangeReason == GraphChangeReason.CalculationFinished))
+                if ((changes?.ChangeReason == GraphChangeReason.Change))
                 {
                     var createdFeeders = m_GraphHelper.GetLoadFeedersCreatedThroughCalculate<TStandard>(changes);
                     foreach (var loadFeeder in createdFeeders)
@@ -126,7 +126,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             var feeder = GetFeederCommon(loadFeederGroup);
             AccessoryCreationResult[] createdAccessories;
-            if (feeder.LoadType == CpdElectricalLoadType.FuseOnly)
+            if (feeder.LoadType == CpdElectricalLoadType.PowerSocket)
             {
                 var fuseStandaloneCreation = m_FuseHolderCreator.CreateAccessories(feeder, graph);
                 createdAccessories = new[] { fuseStandaloneCreation };
@@ -164,13 +164,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             var newMountingKitCreationResult = m_MountingKitCreator.CreateAccessories(feeder, graph);
             // A wiring kit is only kept when a mounting kit was created; without one the wiring
             // kit is deleted and the link module is left untouched.
-            if (newMountingKitCreationResult.Status == AccessoryCreationStatus.Created)
+            if (newMountingKitCreationResult.Status == AccessoryCreationStatus.AccessoryCreated)
             {
                 wiringKitCreationResult = m_WiringKitCreator.CreateAccessories(feeder, graph);
                 // The link module needs either a freshly created wiring kit or a wiring kit that
                 // reports itself compatible with link modules; otherwise an existing link module
                 // is deleted.
-                if (wiringKitCreationResult.Status == AccessoryCreationStatus.Created 
+                if (wiringKitCreationResult.Status == AccessoryCreationStatus.AccessoryCreated 
                     || m_WiringKitCreator.AreAccessoriesCompatibleWith(feeder, AccessoryType.LinkModule))
                 {
                     newLinkModuleCreationResult = m_LinkModuleCreator.CreateAccessories(feeder, graph);
@@ -187,8 +187,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             // A standalone support is only needed when the mounting kit and link module pair is
             // incomplete; with both created it is deleted.
-            if (newLinkModuleCreationResult.Status != AccessoryCreationStatus.Created 
-                || newMountingKitCreationResult.Status != AccessoryCreationStatus.Created)
+            if (newLinkModuleCreationResult.Status != AccessoryCreationStatus.AccessoryCreated 
+                || newMountingKitCreationResult.Status != AccessoryCreationStatus.AccessoryCreated)
             {
                 newStandaloneSupportCreationResult = m_StandaloneSupportCreator.CreateAccessories(feeder, graph);
             }
@@ -326,7 +326,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
         private void ShowPossibleConflictWarning(IReadOnlyDevice accessoriesDevice)
         {
             var statusResult = new DeviceStatusResult(
-                "AccessoriesConflictInfoTitle", "AccessoriesConflictInfoMessage", "AccessoriesConflictInfoSuggestion")
+                "AccessoriesConflictInfoTitle", "AccessoriesConflictInfoMessage", "AccessoriesConflictInfoSuggestion", CalculationResultType.Info)
             {
                 NavigationCallback = navigationService => navigationService.Navigate(accessoriesDevice)
             };

@@ -41,8 +41,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             
             var feeder = m_MainCircuitEnvironment.GetFeeders(loadFeederGroup).FirstOrDefault();
             
-            if (loadIec.LoadType.IsOneOf(CpdElectricalLoadType.DirectOnline, CpdElectricalLoadType.FuseOnly)
-                && feeder.SwitchingTechnology != FeederSwitchingTechnology.Dalrilin
+            if (loadIec.LoadType.IsOneOf(CpdElectricalLoadType.MotorDirectlySwitched, CpdElectricalLoadType.PowerSocket)
+                && feeder.SwitchingTechnology != FeederSwitchingTechnology.Hybrid
                 || !string.IsNullOrEmpty(feeder.FuseDevice?.OrderNumber))
             {
                 return true;

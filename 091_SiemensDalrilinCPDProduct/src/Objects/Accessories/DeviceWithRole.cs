@@ -19,9 +19,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             ArgumentValidator.AssertNotNull(() => deviceWithRole);
 
             return deviceWithRole.Role == FeederRole.MainContactor ||
-                   deviceWithRole.Role == FeederRole.MainContactor1 ||
-                   deviceWithRole.Role == FeederRole.ReversingContactor1 ||
-                   deviceWithRole.Role == FeederRole.ReversingContactor2;
+                   deviceWithRole.Role == FeederRole.MainContactor ||
+                   deviceWithRole.Role == FeederRole.LineContactor ||
+                   deviceWithRole.Role == FeederRole.DeltaContactor;
         }
 
         /// <summary>

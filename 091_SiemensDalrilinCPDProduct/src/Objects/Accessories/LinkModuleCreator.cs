@@ -10,7 +10,6 @@ using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Product.Objects.Accessories.Partner;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories.Resources;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
@@ -54,7 +53,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             ArgumentValidator.AssertNotNull(() => graph);
 
             var deviceWithRole = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl);
-            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.CircuitBreaker).Select(d => d.Device).FirstOrDefault();
+            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
 
             if (circuitBreaker != null)
             {
@@ -120,7 +119,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             var loadFeederGroup = graph.GetWriter(feeder.LoadFeederGroup);
             var deviceWithRole = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl);
-            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.CircuitBreaker).Select(d => d.Device).FirstOrDefault();
+            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
 
             var contactors = deviceWithRole.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
             var nonCpdAccessories = GetNonCpdAccessories(feeder, circuitBreaker, contactors);
@@ -145,8 +144,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             var mainCircuitGroup = loadFeederGroup.GetGroups().First();
             // IEC devices come before UL devices, and only the first breaker found is used.
             var protectionSwitchingDevice =
-                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.CircuitBreaker)
-                    .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(mainCircuitGroup, FeederRole.CircuitBreaker))
+                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.MotorstarterProtector)
+                    .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(mainCircuitGroup, FeederRole.MotorstarterProtector))
                     .FirstOrDefault();
 
             if (protectionSwitchingDevice != null)
@@ -177,9 +176,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             var loadFeederGroup = graph.GetWriter(feeder.LoadFeederGroup);
             var mainCircuitGroup = loadFeederGroup.GetGroups().First();
             var protectionSwitchingDevice =
-                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.CircuitBreaker)
+                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.MotorstarterProtector)
                            .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(mainCircuitGroup,
-                               FeederRole.CircuitBreaker)).FirstOrDefault();
+                               FeederRole.MotorstarterProtector)).FirstOrDefault();
 
             if (protectionSwitchingDevice != null)
             {
@@ -228,7 +227,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             }
 
             var deviceWithRole = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl);
-            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.CircuitBreaker).Select(d => d.Device).FirstOrDefault();
+            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
             var contactors = deviceWithRole.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
             // Comparison is by Id, so a device counts as connected even when it is a different
             // object for the same element.
@@ -237,14 +236,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
         private static bool AreAccessoriesPossibleInternal(IFeederCommon feeder)
         {
-            if (feeder.ProtectionType != ProtectionType.CircuitBreaker
+            if (feeder.ProtectionType != ProtectionType.Fuseless
                 || feeder.ShortCircuitProtectionDevice == null)
             {
                 return false;
             }
             // Only direct, reversing and star-delta starting are supported.
             if (feeder.StartType != StartType.Direct
-                && feeder.StartType != StartType.Reverse
+                && feeder.StartType != StartType.Reversing
                 && feeder.StartType != StartType.StarDelta)
             {
                 return false;
@@ -379,7 +378,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
                 }
                 else if (string.Equals(startType, "reverse", StringComparison.OrdinalIgnoreCase))
                 {
-                    list.Add(StartType.Reverse);
+                    list.Add(StartType.Reversing);
                 }
                 else if (string.Equals(startType, "stardelta", StringComparison.OrdinalIgnoreCase))
                 {

@@ -40,7 +40,7 @@ public class MountingKitCreator : IAccessoryCreator
         IReadOnlyList<DeviceWithRole> devicesWithRoles =
             DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec!, m_MainCircuitEnvironmentUl!);
 
-        IDevice? circuitBreaker = devicesWithRoles.Where(d => d.Role == FeederRole.CircuitBreaker).Select(d => d.Device)
+        IDevice? circuitBreaker = devicesWithRoles.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device)
             .FirstOrDefault();
 
         if (circuitBreaker != null)
@@ -135,7 +135,7 @@ public class MountingKitCreator : IAccessoryCreator
         IReadOnlyList<DeviceWithRole> devicesWithRoles =
             DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec!, m_MainCircuitEnvironmentUl!);
 
-        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.CircuitBreaker).Select(d => d.Device)
+        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device)
             .FirstOrDefault();
         IEnumerable<IDevice> contactors = devicesWithRoles.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
 
@@ -204,9 +204,9 @@ public class MountingKitCreator : IAccessoryCreator
         // treated as compatible.
         switch (accessoryTypeToTest)
         {
-            case AccessoryType.Blocking:
+            case AccessoryType.MountingKit:
                 return true;
-            case AccessoryType.Busbar:
+            case AccessoryType.BusBarAdapter:
                 return false;
             default:
                 return true;
@@ -229,7 +229,7 @@ public class MountingKitCreator : IAccessoryCreator
         IReadOnlyList<DeviceWithRole> devicesWithRoles =
             DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec!, m_MainCircuitEnvironmentUl!);
 
-        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.CircuitBreaker).Select(d => d.Device)
+        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device)
             .FirstOrDefault();
         var contactors = devicesWithRoles.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
 
@@ -273,7 +273,7 @@ public class MountingKitCreator : IAccessoryCreator
     {
         // Kits apply only to reversing starts protected by a circuit breaker with no short-circuit
         // limiter in front.
-        if (feeder.StartType != StartType.Bidirectional)
+        if (feeder.StartType != StartType.Reversing)
         {
             return false;
         }
@@ -283,7 +283,7 @@ public class MountingKitCreator : IAccessoryCreator
             return false;
         }
 
-        if (feeder.ProtectionType != ProtectionType.CircuitBreaker)
+        if (feeder.ProtectionType != ProtectionType.Fuseless)
         {
             return false;
         }

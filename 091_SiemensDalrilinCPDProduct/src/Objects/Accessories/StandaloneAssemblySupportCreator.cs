@@ -9,7 +9,6 @@ using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories.Resources;
-using Siemens.Dalrilin.CPD.Product.Resources;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 {
@@ -60,7 +59,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             }
 
             IDevice overloadRelayDevice = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl)
-                .Where(d => d.Role == FeederRole.ThermalOverloadRelay)
+                .Where(d => d.Role == FeederRole.OverloadRelay)
                 .Select(d => d.Device)
                 .FirstOrDefault();
             if (overloadRelayDevice == null || !feeder.SwitchingDevices.Any())
@@ -78,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             // The automatic accessories container is always dropped before the lookup runs, so
             // every call rebuilds the accessories from scratch. An early return after this point
             // therefore leaves the relay with no automatic support.
-            overloadRelayDevice.RemoveArticleContainer(Common.Constants.CpdAccessoriesContainerKey);
+            overloadRelayDevice.RemoveArticleContainer(CPD.Common.Constants.CpdAccessoriesContainerKey);
 
             string standaloneSupportMlfb = FindStandaloneSupportMlfb(feeder);
 
@@ -90,12 +89,12 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
                 return new AccessoryCreationResult(AccessoryCreationStatus.NothingCreated);
             }
 
-            IArticleContainer accessoriesContainer = overloadRelayDevice.CreateContainer(Common.Constants.CpdAccessoriesContainerKey);
+            IArticleContainer accessoriesContainer = overloadRelayDevice.CreateContainer(CPD.Common.Constants.CpdAccessoriesContainerKey);
 
             List<IReadOnlyArticle> createdAccessories = new List<IReadOnlyArticle>();
 
             IArticle standaloneSupportArticle = accessoriesContainer.CreateArticle(standaloneSupportMlfb);
-            standaloneSupportArticle.SetProperty(Common.Constants.CpdAccessoriesContainerKey, "true");   // Just for filtering in menu.
+            standaloneSupportArticle.SetProperty(CPD.Common.Constants.CpdAccessoriesContainerKey, "true");   // Just for filtering in menu.
             standaloneSupportArticle.SetProperty(AccessorySlots.Slot, AccessorySlots.StandaloneSupportSlot);
             standaloneSupportArticle.SetProperty(AccessoryGroups.AccessoryGroup, AccessoryGroups.StandaloneSupport);
             createdAccessories.Add(standaloneSupportArticle);
@@ -113,7 +112,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             IGroup loadFeederGroup = graph.GetWriter(feeder.LoadFeederGroup);
 
-            IDevice overloadRelayDevice = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.ThermalOverloadRelay).Select(d => d.Device).FirstOrDefault();
+            IDevice overloadRelayDevice = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.OverloadRelay).Select(d => d.Device).FirstOrDefault();
 
             if (overloadRelayDevice == null)
             {
@@ -142,8 +141,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             // Get the thermal overload relay directly. it does not change related to the StandaloneSupport.
             IReadOnlyGroup lineGroup = loadFeederGroup.GetGroups().First();
-            IReadOnlyDevice overloadRelayDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(lineGroup, FeederRole.ThermalOverloadRelay)
-                .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(lineGroup, FeederRole.ThermalOverloadRelay))
+            IReadOnlyDevice overloadRelayDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(lineGroup, FeederRole.OverloadRelay)
+                .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(lineGroup, FeederRole.OverloadRelay))
                 .FirstOrDefault();
 
             if (overloadRelayDevice == null)
@@ -153,7 +152,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             // A relay without the automatic accessories container gives an empty sequence, not
             // null.
-            return overloadRelayDevice.GetArticleContainer(Common.Constants.CpdAccessoriesContainerKey)?.GetArticles() ?? Enumerable.Empty<IReadOnlyArticle>();
+            return overloadRelayDevice.GetArticleContainer(CPD.Common.Constants.CpdAccessoriesContainerKey)?.GetArticles() ?? Enumerable.Empty<IReadOnlyArticle>();
         }
 
         /// <summary>
@@ -177,8 +176,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             // Like GetArticles, this takes the first subgroup of the feeder group as the line
             // group and throws InvalidOperationException if there is none.
             IGroup loadFeederGroup = graph.GetWriter(feeder.LoadFeederGroup).GetGroups().First();
-            IReadOnlyDevice overloadRelayDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(loadFeederGroup, FeederRole.ThermalOverloadRelay)
-                .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(loadFeederGroup, FeederRole.ThermalOverloadRelay))
+            IReadOnlyDevice overloadRelayDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(loadFeederGroup, FeederRole.OverloadRelay)
+                .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(loadFeederGroup, FeederRole.OverloadRelay))
                 .FirstOrDefault();
 
             if (overloadRelayDevice == null)
@@ -241,7 +240,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             }
 
             IDevice overloadRelayDevice = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl)
-                .Where(d => d.Role == FeederRole.ThermalOverloadRelay).Select(d => d.Device).FirstOrDefault();
+                .Where(d => d.Role == FeederRole.OverloadRelay).Select(d => d.Device).FirstOrDefault();
 
             return overloadRelayDevice?.Id == device.Id;
         }
@@ -255,8 +254,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
         {
             // Both the overload protection type and a selected protection device are required,
             // because the table lookup needs the device's order number.
-            return (feeder.OverloadProtection == CpdOverloadProtection.ElectronicOverloadRelay ||
-                    feeder.OverloadProtection == CpdOverloadProtection.ThermalOverloadRelays) &&
+            return (feeder.OverloadProtection == CpdOverloadProtection.ElectronicalOverloadRelay ||
+                    feeder.OverloadProtection == CpdOverloadProtection.ThermalOverloadRelay) &&
                    feeder.OverloadProtectionDevice != null;
         }
 
@@ -317,14 +316,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             // have a lookup column. Any other kind leaves the result null.
             switch (feeder.OverloadProtection)
             {
-                case CpdOverloadProtection.ThermalOverloadRelays:
+                case CpdOverloadProtection.ThermalOverloadRelay:
                     // The relay order number and the main contactor order number must both match
                     // the patterns in one table row. The first matching row wins, so the order of
                     // the rows in the table decides the result when several rows overlap.
                     var thermalAssociation = m_StandaloneSupportAssociatons.Value.Where(association => MatchesMlfb(feeder.OverloadProtectionDevice.OrderNumber, association.ThermalOverloadRelay) && MatchesMlfb(mainContactor.OrderNumber, association.Contactor));
                     mlfb = thermalAssociation.Select(association => association.StandaloneAdapter).FirstOrDefault();
                     break;
-                case CpdOverloadProtection.ElectronicOverloadRelay:
+                case CpdOverloadProtection.ElectronicalOverloadRelay:
                     var electronicAssociation = m_StandaloneSupportAssociatons.Value.Where(association => MatchesMlfb(feeder.OverloadProtectionDevice.OrderNumber, association.ElectronicOverloadRelay) && MatchesMlfb(mainContactor.OrderNumber, association.Contactor));
                     mlfb = electronicAssociation.Select(association => association.StandaloneAdapter).FirstOrDefault();
                     break;

@@ -139,7 +139,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             // With no matching table row, standalone support is allowed; with a row, its
             // link-module column decides.
             return FindWiringKitAssociation(feeder)?.LinkModulePossible ?? true;
-        case AccessoryType.RatedValues:
+        case AccessoryType.LinkModule:
             return false;
         default:
             return true;

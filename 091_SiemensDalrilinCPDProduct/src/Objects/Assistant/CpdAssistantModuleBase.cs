@@ -1,7 +1,7 @@
 using System.Globalization;
-using Cyravex.Base.Ui.Controls;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
+using Cyravex.Base.Ui.Controls;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Assistant
 {

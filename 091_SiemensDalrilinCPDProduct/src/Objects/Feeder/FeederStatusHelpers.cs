@@ -36,7 +36,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder
         {
             ArgumentValidator.AssertNotNull(() => statusCalculationService);
 
-            if (deviceResult is not null && deviceResult.ResultType != CalculationResultType.OK)
+            if (deviceResult is not null && deviceResult.ResultType != CalculationResultType.Ok)
             {
                 deviceResult.NavigationCallback = navigationService => { navigationService.Navigate(device); };
             }
@@ -54,7 +54,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder
         {
             ArgumentValidator.AssertNotNull(() => statusCalculationService);
 
-            if (deviceResult is not null && deviceResult.ResultType != CalculationResultType.OK)
+            if (deviceResult is not null && deviceResult.ResultType != CalculationResultType.Ok)
             {
                 deviceResult.NavigationCallback = navigationService => { navigationService.Navigate(navigationTarge); };
             }
@@ -71,7 +71,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder
         {
             ArgumentValidator.AssertNotNull(() => statusCalculationService);
 
-            if (deviceResult is not null && deviceResult.ResultType != CalculationResultType.OK)
+            if (deviceResult is not null && deviceResult.ResultType != CalculationResultType.Ok)
             {
                 deviceResult.NavigationCallback = navigationService => { navigationService.Navigate(navigationTarget); };
             }

@@ -43,7 +43,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederBase
 
         public override object GetIcon(IReadOnlyExtensibleGroup group)
         {
-            return IconType.FrameBottomLeft;
+            return IconType.None;
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederBase
                 .Select(c => c.Device.Id)
                 .ToHashSet();
             return m_MainCircuitEnvironment.GetFeeders(graph)
-                .Where(feeder => feeder.SwitchingTechnology == FeederSwitchingTechnology.DALRILIN3RW &&
+                .Where(feeder => feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid &&
                                  changedEt200SpStationIdsUsedByCpd.Contains(
                                      feeder.GetProperty(Constants.ET200SPStationIdKey)))
                 .Select(f => f.LoadFeederGroup);

@@ -129,7 +129,7 @@ public class FeederDevicesCreatorUl : FeederDevicesCreatorBase, IFeederDevicesCr
 			// OrderCount copies of the same contactor are created; zero creates none.
 			for (var i = 0; i < contactor.OrderCount; i++)
 			{
-				CreateContactor(contactor, deviceGroup, FeederRole.MainSwitching, feederUl, infeed);
+				CreateContactor(contactor, deviceGroup, FeederRole.MainContactor, feederUl, infeed);
 			}
 		}
 
@@ -169,7 +169,7 @@ public class FeederDevicesCreatorUl : FeederDevicesCreatorBase, IFeederDevicesCr
 			device,
 			complementedMlfb,
 			FeederRole.ShortCircuitLimiter,
-			FeederDeviceType.ProtectionDevice
+			FeederDeviceType.ShortCircuitProtection
 		);
 
 		var propertyLocks = m_CircuitBreakerProperties.GetProperties(feeder, infeed, complementedMlfb.ArticleMlfb);
@@ -190,14 +190,14 @@ public class FeederDevicesCreatorUl : FeederDevicesCreatorBase, IFeederDevicesCr
 	{
 		var propertyLocks = m_ContactorProperties.GetProperties(feeder, infeed, complementedMlfb);
 
-		CreateContactor(complementedMlfb, writer, propertyLocks, FeederRole.MainSwitching);
+		CreateContactor(complementedMlfb, writer, propertyLocks, FeederRole.MainContactor);
 
 		if (feeder.StartType != StartType.StarDelta)
 		{
 			return;
 		}
 
-		CreateContactor(complementedMlfb, writer, propertyLocks, FeederRole.MainSwitching);
+		CreateContactor(complementedMlfb, writer, propertyLocks, FeederRole.MainContactor);
 	}
 
 	private void CreateContactor(ComplementedMlfb complementedMlfb, IGroup writer, System.Collections.Generic.IEnumerable<ConfiguratorProperty> propertyLocks, FeederRole feederRole)
@@ -213,7 +213,7 @@ public class FeederDevicesCreatorUl : FeederDevicesCreatorBase, IFeederDevicesCr
 			device,
 			complementedMlfb,
 			feederRole,
-			FeederDeviceType.PowerElectronics
+			FeederDeviceType.SemiconductorContactor
 		);
 
 		SetPropertyLocks(propertyLocks);
@@ -241,7 +241,7 @@ public class FeederDevicesCreatorUl : FeederDevicesCreatorBase, IFeederDevicesCr
 			device,
 			complementedMlfb,
 			FeederRole.OverloadRelay,
-			FeederDeviceType.MixedDevice
+			FeederDeviceType.Switching
 		);
 
 		var propertyLocks = m_OverloadRelayProperties.GetProperties(feeder, infeed, complementedMlfb);
@@ -277,7 +277,7 @@ public class FeederDevicesCreatorUl : FeederDevicesCreatorBase, IFeederDevicesCr
 			device,
 			deviceDetails.ArticleNumber,
 			feederRole.ToString(),
-			FeederDeviceType.PowerElectronics
+			FeederDeviceType.SemiconductorContactor
 		);
 
 		SetPropertyLocks(propertyLocks);

@@ -65,7 +65,7 @@ public class FeederUlValidator
 	private static void AdjustAmbientTemperatureInisdeBasedOnLoadType(IFeederUl feeder, ref bool feederModified)
 	{
 		// Direct-online loads cap the cabinet air temperature; lower values are left as they are.
-		if (feeder.AssociatedLoad.LoadType is CpdElectricalLoadType.DirectOnline &&
+		if (feeder.AssociatedLoad.LoadType is CpdElectricalLoadType.MotorDirectlySwitched &&
 		    feeder.AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade) >
 		    UlConstants.MaximumAmbientAirTemperatureInsideDirectOnline)
 		{
@@ -88,7 +88,7 @@ public class FeederUlValidator
 			else
 			{
 				feeder.ConstructionType = UlConstructionType.E;
-				feeder.OverloadProtection = CpdOverloadProtection.Electronic;
+				feeder.OverloadProtection = CpdOverloadProtection.ElectronicalOverloadRelay;
 			}
 
 			feederModified = true;
@@ -102,9 +102,9 @@ public class FeederUlValidator
 			var infeed = m_MainCircuitEnvironment.GetInfeed(feeder);
 			// && binds tighter than ||: F is unsupported for a single-phase net at a non-default
 			// voltage, or for any reversing load.
-			if (infeed.ElectricalNet.SystemConfiguration == UlSystemConfiguration.Single &&
-			    infeed.ElectricalNet.NominalVoltage != UlMainCircuitVoltage.Default ||
-			    feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Reversing)
+			if (infeed.ElectricalNet.SystemConfiguration == UlSystemConfiguration.None &&
+			    infeed.ElectricalNet.NominalVoltage != UlMainCircuitVoltage.None ||
+			    feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
 			{
 				return false;
 			}
@@ -124,13 +124,13 @@ public class FeederUlValidator
 	{
 		// Reversing loads always force the reversing start type; other loads drop reversing back
 		// to direct.
-		if (feeder.AssociatedLoad.LoadType is CpdElectricalLoadType.Reversing)
+		if (feeder.AssociatedLoad.LoadType is CpdElectricalLoadType.MotorDirectlySwitched)
 		{
 			feeder.StartType = StartType.Reversing;
 			feederModified = true;
 		}
 
-		if (feeder.AssociatedLoad.LoadType is not CpdElectricalLoadType.Reversing && feeder.StartType is StartType.Reversing)
+		if (feeder.AssociatedLoad.LoadType is not CpdElectricalLoadType.MotorDirectlySwitched && feeder.StartType is StartType.Reversing)
 		{
 			feeder.StartType = StartType.Direct;
 			feederModified = true;

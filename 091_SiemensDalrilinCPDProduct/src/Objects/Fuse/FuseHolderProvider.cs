@@ -2,11 +2,7 @@ using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Logging;
 using Siemens.Dalrilin.PmdDataLib.Database;
-using Siemens.Dalrilin.PmdDataLib.Database.Common;
-using Siemens.Dalrilin.PmdDataLib.Database.Definitions;
-using Siemens.Dalrilin.PmdDataLib.Database.Maps;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse;
 
@@ -253,17 +249,17 @@ public class FuseHolderProvider
 
             if (pmdValue != null)
             {
-                if (pmdValue.Type == PmdValueType.AlphaNumeric)
+                if (pmdValue.Type == PmdValueType.PmdString)
                 {
                     result = pmdValue.StringValue?.As(Units.Unit.String);
                 }
-                else if (pmdValue.Type == PmdValueType.Float)
+                else if (pmdValue.Type == PmdValueType.PmdDouble)
                 {
                     // Float values take their unit from the descriptor's unit symbol. Text and
                     // integer values get fixed units instead.
                     result = pmdValue.DoubleValue.As(Units.Unit.ParseSymbol(descr.Unit));
                 }
-                else if (pmdValue.Type == PmdValueType.Integer)
+                else if (pmdValue.Type == PmdValueType.PmdInt)
                 {
                     result = pmdValue.IntValue.As(Units.Unit.Number);
                 }

@@ -261,7 +261,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
                 return string.Empty;
             }
 
-            return DeviceSelection.LoadGroupHelper.GetStationInfo((GetLoadGroupModel(loadGroup) as LoadGroupBaseModel)!, dataModel, m_TextProvider);
+            return DeviceSelection.LoadGroupHelper.GetStationInfo(GetLoadGroupModel(loadGroup)!, dataModel, m_TextProvider);
         }
 
         public void RemoveFeedersFromInfeed(IEnumerable<IFeederIec> feeders)
@@ -408,7 +408,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
             m_PluginCommandFactory.CreateDelegateCommand((graph, _) =>
             {
                 plantConfigurationDevice = serviceContainer.Backend.DeviceFactory.CreateDevice(DeviceType.PlantConfiguration, plantConfiguratorName, graph.GetGroup(group.Id));
-            }, "PlantConfigurationDeviceCreated").Execute();
+            }, "PlantConfigurationDeviceCreated").Execute(null);
             return plantConfigurationDevice;
         }
         
@@ -453,7 +453,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
                 m_PluginCommandFactory.CreateDelegateCommand(
                     (graph,
                         _) => { graph.GetWriter(infeedGroup).SetProperty(Constants.InfeedSettingsPropertyId, serializedSettings); },
-                    "InfeedSettingsChanged").Execute();
+                    "InfeedSettingsChanged").Execute(null);
             }
 
             return new InfeedIecSettings(settings);

@@ -7,10 +7,10 @@ using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase;
-using Siemens.Dalrilin.CPD.Product.Objects.Infeed.InfeedBase;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeederUl;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch;
+using Siemens.Dalrilin.CPD.Product.Objects.Infeed.InfeedBase;
 
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
@@ -250,7 +250,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
 
             m_AddFeederDialogService.ShowAddUlFeederDialog(infeed, infeedGroup, selectedLoadType =>
             {
-                var createLoadFeederArgs = new CreateLoadFeederArgs(infeedGroup: infeedGroup, source: source, elecLoadType: selectedLoadType);
+                var createLoadFeederArgs = new CreateLoadFeederArgs(infeedGroup: infeedGroup, source: source, electricalLoadType: selectedLoadType);
                 // Runs on the caller's graph, so creation joins the surrounding transaction rather
                 // than starting a new one.
                 var createdFeeder = GetCreateLoadFeederInInfeedCommand(createLoadFeederArgs).Execute(accessor);

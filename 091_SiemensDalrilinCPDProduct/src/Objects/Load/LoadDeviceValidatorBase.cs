@@ -53,7 +53,7 @@ public abstract partial class LoadDeviceValidatorBase<TStandard>
 
     protected static DeviceStatusResult GetLoadNotLoadableResult()
     {
-        return new DeviceStatusResult("LoadNotLoadableErrorTitle", "LoadNotLoadableErrorMessage", CalculationResultType.Failure);
+        return new DeviceStatusResult("LoadNotLoadableErrorTitle", "LoadNotLoadableErrorMessage", CalculationResultType.Error);
     }
 
     /// <summary>
@@ -62,7 +62,7 @@ public abstract partial class LoadDeviceValidatorBase<TStandard>
     /// </summary>
     public static DeviceStatusResult GetLoadNotValidResult(IReadOnlyDevice electricalLoadDevice)
     {
-        return new DeviceStatusResult("LoadPropsNotValidWarningTitle", "LoadPropsNotValidWarningMessage", CalculationResultType.Information)
+        return new DeviceStatusResult("LoadPropsNotValidWarningTitle", "LoadPropsNotValidWarningMessage", CalculationResultType.Info)
         {
             NavigationCallback = (INavigationService navigationService) => { navigationService.Navigate(electricalLoadDevice); }
         };

@@ -45,7 +45,7 @@ public class LoadIecValidator : ILoadIecValidator
         // instead of Warning.
         if (load == null)
         {
-            return LoadStatus.Error;
+            return LoadStatus.UnexpectedError;
         }
 
         // Any load type not listed, including the direct-on-line motor, falls through to the
@@ -53,9 +53,9 @@ public class LoadIecValidator : ILoadIecValidator
         return load.LoadType switch
                {
                    CpdElectricalLoadType.UserDefinedLoad     => ValidateUserDefinedLoad(load),
-                   CpdElectricalLoadType.MotorSoftstarter    => ValidateMotorSoftStarterLoad(load),
-                   CpdElectricalLoadType.PowerSupplyLoad     => ValidatePowerSupplyLoad(load),
-                   CpdElectricalLoadType.SinamicsControlled  => ValidateSinamicsControlledLoad(load),
+                   CpdElectricalLoadType.MotorSoftStarted    => ValidateMotorSoftStarterLoad(load),
+                   CpdElectricalLoadType.PowerSupply     => ValidatePowerSupplyLoad(load),
+                   CpdElectricalLoadType.MotorSinamicsControlled  => ValidateSinamicsControlledLoad(load),
                    CpdElectricalLoadType.PowerSocket         => ValidatePowerSocketLoad(load),
                    _                                         => ValidateDirectOnLineLoad(load)
                };
@@ -110,9 +110,9 @@ public class LoadIecValidator : ILoadIecValidator
 
         // Any single failing check (current against power, cable length, or periodic duty)
         // downgrades the load to a Warning.
-        if (!DoesCurrentFitPower(current, powerW: powerW, voltage: voltage) || !load.IsCableLengthValid() || !IsPeriodicConfigurationValid(load))
+        if (!DoesCurrentFitPower(current, power: powerW, voltage: voltage) || !load.IsCableLengthValid() || !IsPeriodicConfigurationValid(load))
         {
-            return LoadStatus.Warning;
+            return LoadStatus.InvalidConfiguration;
         }
 
         return LoadStatus.Ok;
@@ -142,7 +142,7 @@ public class LoadIecValidator : ILoadIecValidator
     {
         if (!AreMandatoryPropertiesSet(load))
         {
-            return LoadStatus.Warning;
+            return LoadStatus.InvalidConfiguration;
         }
 
         return GetLoadStatus(load);
@@ -159,7 +159,7 @@ public class LoadIecValidator : ILoadIecValidator
             return LoadStatus.Ok;
         }
 
-        return LoadStatus.Warning;
+        return LoadStatus.InvalidConfiguration;
     }
 
     private static LoadStatus ValidatePowerSocketLoad(IElectricalLoadIec load)
@@ -172,7 +172,7 @@ public class LoadIecValidator : ILoadIecValidator
         {
             return LoadStatus.Ok;
         }
-        return LoadStatus.Warning;
+        return LoadStatus.InvalidConfiguration;
     }
 
 
@@ -210,7 +210,7 @@ public class LoadIecValidator : ILoadIecValidator
 
         var failureReasons = deviceDataATVHelper.CheckSinamicsForInfeed(load.SinamicsLoad.SinamicsType,
                 (int)(BaseNetVoltage)baseNetVoltage, lineFrequency, phases, maxInstallationAltitude,
-                voltageLow: (BaseNetVoltage)loadNominalVoltage, loadFrequency: loadFrequency, netStandard: NetStandard.IEC, maxElevation: loadMaxInstallationAltitude);
+                infeedVoltage: (BaseNetVoltage)loadNominalVoltage, infeedFrequency: loadFrequency, infeedStandard: NetStandard.IEC, infeedAltitude: loadMaxInstallationAltitude);
 
         return !failureReasons.HasFailureReason;
     }
@@ -224,7 +224,7 @@ public class LoadIecValidator : ILoadIecValidator
             return LoadStatus.Ok;
         }
 
-        return LoadStatus.Warning;
+        return LoadStatus.InvalidConfiguration;
     }
 
     private static LoadStatus ValidateMotorSoftStarterLoad(IElectricalLoadIec load)
@@ -238,7 +238,7 @@ public class LoadIecValidator : ILoadIecValidator
             return LoadStatus.Ok;
         }
 
-        return LoadStatus.Warning;
+        return LoadStatus.InvalidConfiguration;
     }
     
     /// <summary>
@@ -253,7 +253,7 @@ public class LoadIecValidator : ILoadIecValidator
             return LoadStatus.Ok;
         }
 
-        return LoadStatus.Warning;
+        return LoadStatus.InvalidConfiguration;
     }
 
     /// <summary>
@@ -269,7 +269,7 @@ public class LoadIecValidator : ILoadIecValidator
             electricalPowerSupplyProperties.ArticleNumber,
             baseNetVoltage,
             load.Pole,
-            currentRequired: 1000).HasFailureReason;
+            altitude: 1000).HasFailureReason;
 
         // The selected device needs a positive main-circuit current, passes the infeed check, and
         // must not have the pole value "None".

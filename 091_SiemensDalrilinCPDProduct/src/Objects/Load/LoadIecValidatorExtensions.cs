@@ -64,7 +64,7 @@ public static class LoadIecValidatorExtensions
 
         // Loads at the standard location must use exactly the fixed inside cable length. Other
         // locations must fall within the inclusive minimum and maximum bounds.
-        if (load.LoadLocation == LoadLocation.Standard)
+        if (load.LoadLocation == LoadLocation.InsideCabinet)
         {
             return cableLength == CableData.CABLE_LENGTH_INSIDE;
         }

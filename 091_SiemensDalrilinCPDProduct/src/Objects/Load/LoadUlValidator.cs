@@ -20,10 +20,10 @@ public class LoadUlValidator : ILoadUlValidator
     {
         // A null load yields LoadStatus.None rather than a failure status.
         return load == null ?
-            LoadStatus.None
+            LoadStatus.Ok
             : load.LoadType switch
             {
-                CpdElectricalLoadType.MotorSoftStarter => ValidateMotorSoftStarterLoad(load),
+                CpdElectricalLoadType.MotorSoftStarted => ValidateMotorSoftStarterLoad(load),
                 CpdElectricalLoadType.UserDefinedLoad => ValidateUserDefinedLoad(load),
                 _ => ValidateDirectOnLineLoad(load),
             };
@@ -60,7 +60,7 @@ public class LoadUlValidator : ILoadUlValidator
     {
         // Any failure, including missing values, is reported as MandatoryPropertiesNotSet.
         return !AreMandatoryPropertiesSet(load) ?
-            LoadStatus.MandatoryPropertiesNotSet
+            LoadStatus.NotConfigured
             : GetLoadStatus(load);
     }
 
@@ -71,8 +71,8 @@ public class LoadUlValidator : ILoadUlValidator
         return AreMandatoryPropertiesSet(load) &&
                load.Power?.GetDouble(Units.Unit.KiloWatt) <= 500 &&
                load.IsUserDefinedLoadCurrentInAllowedRange(out _, out _)
-                ? LoadStatus.Valid
-                : LoadStatus.MandatoryPropertiesNotSet;
+                ? LoadStatus.Ok
+                : LoadStatus.NotConfigured;
     }
 
     private bool IsValid(double current, double power, UlMainCircuitVoltage voltage, double efficiencyFactor)
@@ -104,10 +104,10 @@ public class LoadUlValidator : ILoadUlValidator
         // Cable length is checked only after the electrical values pass.
         if (!(IsValid(current, power, ratedVoltage, efficiencyFactor) && load.IsCableLengthValid()))
         {
-            return LoadStatus.MandatoryPropertiesNotSet;
+            return LoadStatus.NotConfigured;
         }
 
-        return LoadStatus.Valid;
+        return LoadStatus.Ok;
     }
 
     private static double GetCurrent(IElectricalLoadUl load)
@@ -122,7 +122,7 @@ public class LoadUlValidator : ILoadUlValidator
                StsConfigHelper.IsSoftStarterLoadValid(load.StsSimulationState, load.StsAppContainer) &&
                StsConfigHelper.IsSoftStarterApplicationParametersValid(load) &&
                StsConfigHelper.IsSoftStarterAdditionalFunctionsValid(load)
-            ? LoadStatus.Valid
-            : LoadStatus.MandatoryPropertiesNotSet;
+            ? LoadStatus.Ok
+            : LoadStatus.NotConfigured;
     }
 }

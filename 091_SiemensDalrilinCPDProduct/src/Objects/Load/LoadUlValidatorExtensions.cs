@@ -1,7 +1,6 @@
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 
@@ -21,7 +20,7 @@ public static class LoadUlValidatorExtensions
         var cableLength = load.GetCompleteCableLength()?.AsUnit(Units.Unit.Meter).AsInt() ?? 0;
         // Local loads have no cable limit; others need a length within the inclusive min/max
         // range.
-        return load.LoadLocation == LoadLocation.Local ||
+        return load.LoadLocation == LoadLocation.InsideCabinet ||
                (cableLength >= UlConstants.MinimumCableLength &&
                 cableLength <= UlConstants.MaximumCableLength);
     }

@@ -29,7 +29,7 @@ public class LoadValidator : ILoadValidator
         {
             IElectricalLoadIec loadIec => Iec.Validate(loadIec),
             IElectricalLoadUl loadUl => Ul.Validate(loadUl),
-            null => LoadStatus.None,
+            null => LoadStatus.Ok,
             _ => throw new NotSupportedException("load is not supported"),
         };
     }

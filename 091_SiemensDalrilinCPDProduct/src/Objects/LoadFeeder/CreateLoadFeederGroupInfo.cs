@@ -25,7 +25,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder
         /// </summary>
         public string Source { get; set; }
 
-        public CpdElectricalLoadType ElectricalLoadType { get; set; } = CpdElectricalLoadType.Motor;
+        public CpdElectricalLoadType ElectricalLoadType { get; set; } = CpdElectricalLoadType.MotorDirectlySwitched;
 
         public IReadOnlyGroup GroupToCreateIn { get; }
 

@@ -1,22 +1,13 @@
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Values;
 
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.CatalogAccessory;
-using Siemens.Dalrilin.CPD.Common.CatalogDevice;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ToleranceConfiguration;
-using Siemens.Dalrilin.CPD.Common.ToleranceConfiguration.Models;
-using Siemens.Dalrilin.CPD.Common.Units;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;
-using Siemens.Dalrilin.CPD.Product.Calculations;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl;
-using Siemens.Dalrilin.CPD.Product.Objects.Negotiations;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
@@ -35,4 +26,12 @@ public interface ILoadFeederGroupCreator
 	IReadOnlyGroup CreateNewInfeedWithLoadFeeder(CreateLoadFeederGroupInfo info, IGraph graph);
 
 	IReadOnlyGroup CreateNewLoadFeeder(CreateLoadFeederGroupInfo info, IGraph graph);
+}
+
+/// <summary>
+/// The group creator of one electrical standard (IEC or UL), as the infeed helpers and the plug-in resolve it.
+/// </summary>
+public interface ILoadFeederGroupCreator<TStandard> : ILoadFeederGroupCreator
+	where TStandard : IStandard
+{
 }

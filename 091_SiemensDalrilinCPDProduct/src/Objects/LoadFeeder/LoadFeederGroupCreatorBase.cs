@@ -106,13 +106,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder
             {
                 case NavigationTarget.None:
                     break;
-                case NavigationTarget.Device:
+                case NavigationTarget.ElectricalLoadConfigurator:
                     navigationService?.Navigate(loadDevice);
                     break;
-                case NavigationTarget.Group:
+                case NavigationTarget.LoadFeederGroup:
                     navigationService?.Navigate(group);
                     break;
-                case NavigationTarget.Infeed:
+                case NavigationTarget.InfeedGroup:
                     navigationService?.Navigate(infeedGroup);
                     break;
             }

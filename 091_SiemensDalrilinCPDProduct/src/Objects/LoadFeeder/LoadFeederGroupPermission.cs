@@ -105,7 +105,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder
             // Only the first feeder config child is checked. Any non-null HybridStarterArticleId
             // value counts as connected.
             var feedercCfgGroup = this.m_Group.GetChildrensOfType<FeederBase.FeederConfigExtensibleGroupType>().FirstOrDefault();
-            return feedercCfgGroup?.GetProperty(Common.Constants.HybridStarterArticleId) is not null;
+            return feedercCfgGroup?.GetProperty(CPD.Common.Constants.HybridStarterArticleId) is not null;
         }
     }
 }

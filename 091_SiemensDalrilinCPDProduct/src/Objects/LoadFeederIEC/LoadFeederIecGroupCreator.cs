@@ -6,7 +6,6 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
-using Siemens.Dalrilin.Sts.Engine;
 using Utility = Siemens.Dalrilin.CPD.Common.Utility;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC
@@ -51,7 +50,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC
             var loadDevice = loadFeederExtensibleGroup?.CreateDevice(m_ElectricalLoadDeviceType, m_NameService.CreateName(loadFeederExtensibleGroup, m_LoadDeviceName));
             loadDevice?.SetProperty(Constants.CpdPluginVersionNameKey, CpdPluginBase.VersionName);
             // A null info falls back to Motor, the same value the info class uses as its default.
-            var loadType = info?.ElectricalLoadType ?? CpdElectricalLoadType.Motor;
+            var loadType = info?.ElectricalLoadType ?? CpdElectricalLoadType.MotorDirectlySwitched;
             var electricalLoad = m_LoadDataProvider.CreateElectricalLoad(loadDevice, loadType);
             // The load is saved before the socket check so that the stored load and the nominal
             // voltage that is tested come from the same object.

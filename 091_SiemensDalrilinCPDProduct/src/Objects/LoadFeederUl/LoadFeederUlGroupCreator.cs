@@ -46,14 +46,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederUl
             var electricalLoadDevice = electricalLoadGroup?.CreateDevice(m_ElectricalLoadDeviceType, m_NameService.CreateName(electricalLoadGroup, m_LoadDeviceName));
             electricalLoadDevice?.SetProperty(Constants.CpdPluginVersionNameKey, CpdPluginBase.VersionName);
             // With no info, the load type defaults to ControlsDing.
-            var electricalLoadType = info?.ElectricalLoadType ?? CpdElectricalLoadType.ControlsDing;
+            var electricalLoadType = info?.ElectricalLoadType ?? CpdElectricalLoadType.MotorDirectlySwitched;
             var electricalLoad = m_LoadDataProvider.CreateElectricalLoad(electricalLoadDevice, electricalLoadType);
 
             m_LoadDataProvider.SaveElectricalLoad(electricalLoadDevice, electricalLoad);
 
             // Only the UlDeviceWithoutControlsDing load type skips creating the controls feeder
             // group.
-            if (electricalLoadType != CpdElectricalLoadType.UlDeviceWithoutControlsDing)
+            if (electricalLoadType != CpdElectricalLoadType.PowerSupply)
             {
                 m_MainCircuitEnvironmentUl.CreateFeeder(electricalLoadGroup, m_NameService.CreateName(electricalLoadGroup, m_ControlsGroupName));
             }

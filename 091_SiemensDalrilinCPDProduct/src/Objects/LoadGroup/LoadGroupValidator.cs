@@ -5,7 +5,6 @@ using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.DeviceSelection.Extensions;
 using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
 using Siemens.Dalrilin.CPD.Product.Objects.Infeed;
@@ -15,7 +14,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
-using UnitCalculation;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroup;
 
@@ -107,7 +105,7 @@ public class LoadGroupValidator
         SetStatusOnLoadGroups(forbiddenLoadgroupGroupsToDelete, loadGroupsToInvalidate, loadGroupsToValidate, graph);
 
         stopwatch.Stop();
-        CPDLogger.Debug($"{nameof(LoadGroupValidator)} took {stopwatch.Elapsed}", writeToUi: false);
+        CPDLogger.Debug($"{nameof(LoadGroupValidator)} took {stopwatch.Elapsed}", writeToTrace: false);
     }
 
     private void CheckForLoadgroupsWithDisconnectedLoadfeeders(IGraph graph, ISet<IReadOnlyExtensibleGroup> loadgroupGroupsWithRemovedFeeders, ISet<IReadOnlyGroup> checkedLoadFeederGroups, IEnumerable<IReadOnlyExtensibleGroup> changedLoadgroups)
@@ -230,7 +228,7 @@ public class LoadGroupValidator
             // The station's maximum temperature is read in degrees Celsius as an integer and
             // checked for a vertical mounting position.
             var temperatureMax = stationDevice.GetPropertyInfo("TemperatureMax").Value.GetInt(Unit.DegreeCentiGrade);
-            var isLoadGroupValid = LoadGroupHelper.CheckLoadGroup(loadGroupModel, temperatureMax, MountingPosition.MountingShaftVertical, out var reason);
+            var isLoadGroupValid = LoadGroupHelper.CheckLoadGroup(loadGroupModel, temperatureMax, MountingPosition.Vertical, out var reason);
             if (!isLoadGroupValid)
             {
                 var result = new DeviceStatusResult("InvalidConfigurationWarningTitle", reason.ToTranslatedUIString(m_TextProvider), CalculationResultType.Warning);

@@ -210,7 +210,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb
                 {
                     // A valid result is still written so that an earlier error or warning for this
                     // group is replaced.
-                    deviceStatus = new DeviceStatusResult(string.Empty, string.Empty, CalculationResultType.Valid);
+                    deviceStatus = new DeviceStatusResult(string.Empty, string.Empty, CalculationResultType.Ok);
                 }
             }
 

@@ -166,7 +166,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb
                     Isolation = feeder.Isolation, //Should be from ElectricalSettings > Isolation - Set from ElectricalSettings
                     IecInstallationMethod = feeder.InstallationMethod
                 };
-                breaker.IsInInfeedSumCurrent = LoadGroupInInfeedSumCurrent.ConsideredInSumCurrent;
+                breaker.IsInInfeedSumCurrent = LoadGroupInInfeedSumCurrent.Yes;
 			}
         }
     }

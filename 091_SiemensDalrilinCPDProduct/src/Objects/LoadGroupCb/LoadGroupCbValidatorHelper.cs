@@ -76,7 +76,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb
                     loadGroupCbModel.LoadGroupCbRatedCurrent,
                     LoadGroupHelper.GetLoadGroupSumCurrent(
                         loadGroupIecModel,
-                        useLoadGroupCbOriginalCurrent: false).As(Unit.Ampere)
+                        useSafetyMargin: false).As(Unit.Ampere)
             );
         }
 
@@ -96,12 +96,12 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb
         {
             switch (connectionType)
             {
-                case ConnectionType.ArrangementB:
-                    return ConnectionTypeMainCircuit3VA.Type2;
-                case ConnectionType.ArrangementC:
-                    return ConnectionTypeMainCircuit3VA.Type1;
+                case ConnectionType.ScrewTerminal:
+                    return ConnectionTypeMainCircuit3VA.LugTerminal;
+                case ConnectionType.SpringTypeTerminal:
+                    return ConnectionTypeMainCircuit3VA.BoxTerminal;
                 default:
-                    return ConnectionTypeMainCircuit3VA.Type0;
+                    return ConnectionTypeMainCircuit3VA.None;
             }
         }
 

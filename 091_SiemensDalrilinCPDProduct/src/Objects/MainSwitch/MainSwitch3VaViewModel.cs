@@ -3,7 +3,6 @@ using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.Product.Properties;
 using System;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 

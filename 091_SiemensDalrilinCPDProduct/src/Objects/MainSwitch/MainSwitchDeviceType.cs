@@ -3,7 +3,6 @@ using System.Globalization;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch.Modules;
-using Siemens.Dalrilin.CPD.Product.Properties;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.MainSwitch
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
-using Siemens.Dalrilin.CPD.Common.Regions;
 using Siemens.Dalrilin.CPD.Product.Common;
 
 namespace Siemens.Dalrilin.CPD.Product.Project.FromCloud;
@@ -35,11 +34,11 @@ public class CpdCloudProjectListener : IChangeTrackingListener
         ArgumentValidator.AssertNotNull(changes, nameof(changes));
         
         // If the project is opened and the project was created in the cloud, handle the cloud infeeds
-        if (changes.ChangeReason is GraphChangeReason.OpenFile)
+        if (changes.ChangeReason is GraphChangeReason.FileOpen)
         {
             HandleCloudInfeedsInOpenedProject();
         }
-        else if(changes.ChangeReason is GraphChangeReason.Paste)
+        else if(changes.ChangeReason is GraphChangeReason.UserAction)
         {
             // If Infeeds from cloud project are pasted into this project, they should display a warning
             HandleCloudInfeedsCreatedThroughPaste(changes);
@@ -97,10 +96,10 @@ public class CpdCloudProjectListener : IChangeTrackingListener
         {
             // One result per infeed, so each navigation callback goes to its own group.
             DeviceStatusResult statusResult = new DeviceStatusResult(
-                titleKey: "Cpd_CloudInfeedNotSupportedInDesktopWarningTitle",
-                descriptionKey: "Cpd_CloudInfeedNotSupportedInDesktopWarningMessage",
-                suggestionKey: "Cpd_CloudInfeedNotSupportedInDesktopWarningSuggestion",
-                calculationResultType: CalculationResultType.Warning)
+                name: "Cpd_CloudInfeedNotSupportedInDesktopWarningTitle",
+                message: "Cpd_CloudInfeedNotSupportedInDesktopWarningMessage",
+                suggestion: "Cpd_CloudInfeedNotSupportedInDesktopWarningSuggestion",
+                result: CalculationResultType.Warning)
             {
                 NavigationCallback = (navigationService) => navigationService.Navigate(cloudInfeed)
             };

@@ -3,8 +3,6 @@ using System.Linq;
 using Cyravex.Plugin;
 using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CableDimensioning.Objects.Load.ElectricalLoad;
-using Siemens.Dalrilin.CableDimensioning.Util;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;

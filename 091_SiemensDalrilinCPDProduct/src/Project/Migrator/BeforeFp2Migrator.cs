@@ -5,7 +5,6 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
-using Siemens.Dalrilin.CableDimensioning.Objects.Load.ElectricalLoad;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
@@ -115,8 +114,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
 
             if (electricalLoad != null)
             {
-                electricalLoad.ConcurrencyGroup = ConcurrencyGroup.ConcurrencyGroupNone;
-                electricalLoad.MotorEfficiencyClass = MotorEfficiencyClass.High;
+                electricalLoad.ConcurrencyGroup = ConcurrencyGroup.None;
+                electricalLoad.MotorEfficiencyClass = MotorEfficiencyClass.Ie2;
 
                 // The whole cable length is set from the outside cable length alone.
                 electricalLoad.SetCompleteCableLength(electricalLoad.CableOutside.Length);

@@ -90,8 +90,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                 return;
             }
 
-            electricalNet.ElectricalStandardInsideCabinet = Standard.Standard3;
-            electricalNet.ElectricalStandardOutsideCabinet = Standard.Standard3;
+            electricalNet.ElectricalStandardInsideCabinet = Standard.UL508;
+            electricalNet.ElectricalStandardOutsideCabinet = Standard.UL508;
             // The change is persisted only through the save command; editing the model alone does
             // not write it to the graph.
             m_InfeedUlHelper.GetSaveInfeedSettingsCommand(infeedModel).Execute(graph);

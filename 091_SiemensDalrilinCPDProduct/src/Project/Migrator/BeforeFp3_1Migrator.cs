@@ -10,6 +10,9 @@ using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch;
+using LoadFeederConfig = Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
+using OverloadClass = Cyravex.Plugin.Product.ElectricalSettings.OverloadClass;
+using OverloadProtection = Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection;
 
 namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
 {
@@ -93,17 +96,17 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     // The same coordination remap as MapCoordinationType. It runs on every UL
                     // feeder, whether or not its hash was valid, so a second run on the same graph
                     // would swap the types back.
-                    if (feeder.CoordinationType == CpdCoordinationType.NotSet)
+                    if (feeder.CoordinationType == CpdCoordinationType.None)
                     {
-                        feeder.CoordinationType = CpdCoordinationType.Type1;
+                        feeder.CoordinationType = CpdCoordinationType.CoordType1;
                     }
-                    else if (feeder.CoordinationType == CpdCoordinationType.Type1)
+                    else if (feeder.CoordinationType == CpdCoordinationType.CoordType1)
                     {
-                        feeder.CoordinationType = CpdCoordinationType.Type2;
+                        feeder.CoordinationType = CpdCoordinationType.CoordType2;
                     }
-                    else if (feeder.CoordinationType == CpdCoordinationType.Type2)
+                    else if (feeder.CoordinationType == CpdCoordinationType.CoordType2)
                     {
-                        feeder.CoordinationType = CpdCoordinationType.Type1;
+                        feeder.CoordinationType = CpdCoordinationType.CoordType1;
                     }
 
                     // The hash is rewritten only if it matched before the remap. Then the remapped
@@ -188,9 +191,9 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // as the selected properties.
             switch (mainSwitchModel.SwitchTypeMain)
             {
-                case MainSwitchType.MainSwitch3VA:
+                case MainSwitchType.Iec3VA:
                     return GetMainSwitchDeviceProperties3Va(mainSwitchModel, electricalNet, infeed);
-                case MainSwitchType.MainSwitch3LD:
+                case MainSwitchType.Iec3LD3:
                     return GetMainSwitchDeviceProperties3Ld(mainSwitchModel, electricalNet, infeed);
             }
 
@@ -265,9 +268,9 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     SetConfigHashKeys(oldControlDevicesGroup, feederIec, tstFeeder, controlDevices, graph);
                     // Every class other than OL is cleared to NotSet after the hashes are set, so
                     // the stored hash reflects the mapped class, not the cleared one.
-                    if (feederIec.OverloadClass != LoadFeederConfig.CpdOverloadClass.OL)
+                    if (feederIec.OverloadClass != LoadFeederConfig.CpdOverloadClass.Class10)
                     {
-                        feederIec.OverloadClass = LoadFeederConfig.CpdOverloadClass.NotSet;
+                        feederIec.OverloadClass = LoadFeederConfig.CpdOverloadClass.None;
                     }
 
                     // The feeder is saved before the control devices are moved into its group and
@@ -348,7 +351,7 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                 {
                     NameTextId = "FuseAccessoryRemovedInfoTitle",
                     DescriptionTextId = "FuseAccessoryRemovedInfoMessage",
-                    ResultType = CalculationResultType.Information,
+                    ResultType = CalculationResultType.Info,
                     RequestedNavigationTarget = fuseDevice.Id,
                     CanBeHidden = true
                 };
@@ -384,13 +387,13 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // the shared value for starter, bypass and fuse, and 3 is the overload relay. Missing
             // positions give null and those roles are skipped.
             var selectedStarterMlfbs = selectedStarterMlfbsString.Split(';');
-            SetInitalMlfbKey(controlDevicesGroup, FeederRole.Contactor1, selectedStarterMlfbs.ElementAtOrDefault(0),
+            SetInitalMlfbKey(controlDevicesGroup, FeederRole.MainContactor, selectedStarterMlfbs.ElementAtOrDefault(0),
                 graph);
-            SetInitalMlfbKey(controlDevicesGroup, FeederRole.Contactor2, selectedStarterMlfbs.ElementAtOrDefault(1),
+            SetInitalMlfbKey(controlDevicesGroup, FeederRole.LineContactor, selectedStarterMlfbs.ElementAtOrDefault(1),
                 graph);
-            SetInitalMlfbKey(controlDevicesGroup, FeederRole.Starter, selectedStarterMlfbs.ElementAtOrDefault(2), graph);
-            SetInitalMlfbKey(controlDevicesGroup, FeederRole.Bypass, selectedStarterMlfbs.ElementAtOrDefault(2), graph);
-            SetInitalMlfbKey(controlDevicesGroup, FeederRole.Fuse, selectedStarterMlfbs.ElementAtOrDefault(2), graph);
+            SetInitalMlfbKey(controlDevicesGroup, FeederRole.MotorContactOrSoftStarter, selectedStarterMlfbs.ElementAtOrDefault(2), graph);
+            SetInitalMlfbKey(controlDevicesGroup, FeederRole.OperatingSwitching, selectedStarterMlfbs.ElementAtOrDefault(2), graph);
+            SetInitalMlfbKey(controlDevicesGroup, FeederRole.ShortCircuitProtection, selectedStarterMlfbs.ElementAtOrDefault(2), graph);
             SetInitalMlfbKey(controlDevicesGroup, FeederRole.OverloadRelay, selectedStarterMlfbs.ElementAtOrDefault(3),
                 graph);
         }
@@ -456,7 +459,7 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             IDevice overloadRelayDevice = null;
             // A relay device is looked up only when overload protection exists. ManualOCPOnly maps
             // to Off without needing one.
-            if (oldFeeder.CurrentSettings.OverloadProtection != OverloadProtection.ManualOCPOnly)
+            if (oldFeeder.CurrentSettings.OverloadProtection != OverloadProtection.None)
             {
                 overloadRelayDevice = oldControlDevicesGroup.GetDevices().ToList().FirstOrDefault(d =>
                     d.GetProperty("FeederRole") == FeederRole.OverloadRelay.ToString());
@@ -494,12 +497,12 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
         {
             return overloadClass switch
             {
-                OverloadClass.OL5 => LoadFeederConfig.CpdOverloadClass.OL5,
-                OverloadClass.OL10 => LoadFeederConfig.CpdOverloadClass.OL,
-                OverloadClass.OL20 => LoadFeederConfig.CpdOverloadClass.OL20,
-                OverloadClass.OL30 => LoadFeederConfig.CpdOverloadClass.OL30,
-                OverloadClass.OL40 => LoadFeederConfig.CpdOverloadClass.OL40,
-                _ => LoadFeederConfig.CpdOverloadClass.NotSet
+                OverloadClass.Class5 => LoadFeederConfig.CpdOverloadClass.Class5,
+                OverloadClass.Class10 => LoadFeederConfig.CpdOverloadClass.Class10,
+                OverloadClass.Class20 => LoadFeederConfig.CpdOverloadClass.Class20,
+                OverloadClass.Class30 => LoadFeederConfig.CpdOverloadClass.Class30,
+                OverloadClass.Class40 => LoadFeederConfig.CpdOverloadClass.Class40,
+                _ => LoadFeederConfig.CpdOverloadClass.None
             };
         }
 
@@ -511,10 +514,10 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
         {
             return coordinationType switch
             {
-                CoordinationType.NotYetSet => CpdCoordinationType.Type1,
-                CoordinationType.Type1 => CpdCoordinationType.Type2,
-                CoordinationType.Type2 => CpdCoordinationType.Type1,
-                _ => CpdCoordinationType.NotSet
+                CoordinationType.CoordType1And2 => CpdCoordinationType.CoordType1,
+                CoordinationType.CoordType1 => CpdCoordinationType.CoordType2,
+                CoordinationType.CoordType2 => CpdCoordinationType.CoordType1,
+                _ => CpdCoordinationType.None
             };
         }
 
@@ -525,11 +528,11 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // migration, unlike the fuse migration, which catches its errors.
             return overloadProtection switch
             {
-                OverloadProtection.ElectronicRelay => CpdOverloadProtection.ElectronicRelay,
-                OverloadProtection.ManualOCPOnly => CpdOverloadProtection.Off,
-                OverloadProtection.SimocodeOption1 => GetSimocodeOption(overloadRelayDevice),
-                OverloadProtection.Thermal => CpdOverloadProtection.ThermalRelay,
-                OverloadProtection.ThermalFuseIsolator => CpdOverloadProtection.FuseBased,
+                OverloadProtection.ElectronicalOverloadRelay => CpdOverloadProtection.ElectronicalOverloadRelay,
+                OverloadProtection.None => CpdOverloadProtection.NoOverLoadProtection,
+                OverloadProtection.Simocode => GetSimocodeOption(overloadRelayDevice),
+                OverloadProtection.ThermalOverloadRelay => CpdOverloadProtection.ThermalOverloadRelay,
+                OverloadProtection.InMCB => CpdOverloadProtection.ThermalOverloadRelay,
                 _ => throw new System.InvalidOperationException("OverloadProtection could not be mapped.")
             };
         }

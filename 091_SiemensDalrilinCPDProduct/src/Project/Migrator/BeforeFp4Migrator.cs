@@ -1,14 +1,11 @@
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
-using Siemens.CPD.LineSideDevices.Contracts;
-using Siemens.CPD.LineSideDevices.Contracts.AssignedEquipments;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch;
 using Siemens.Dalrilin.CPD.Product.Project.Migrator.Models;
-using Siemens.Dalrilin.PmdDataLib.Models;
 
 namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
 {
@@ -226,11 +223,11 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     continue;
                 }
 
-                if (originalLoadModel.UserDefinedLoad.KindOfLoad == KindOfLoad.ResistiveLoad)
+                if (originalLoadModel.UserDefinedLoad.KindOfLoad == KindOfLoad.Resistive)
                 {
                     migrationMessages.Add(m_TextProvider.GetText("MigrationMessageCheckIfResistiveUserDefinedLoadIsHeater"));
                 }
-                else if (originalLoadModel.UserDefinedLoad.KindOfLoad == KindOfLoad.InductiveLoad)
+                else if (originalLoadModel.UserDefinedLoad.KindOfLoad == KindOfLoad.Inductive)
                 {
                     migrationMessages.Add(m_TextProvider.GetText("MigrationMessageCheckIfInductiveUserDefinedLoadIsVFD"));
                 }
@@ -262,16 +259,16 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     // kept unchanged.
                     udLoadIec.KindOfLoad = loadIec.UserDefinedLoad.KindOfLoad switch
                     {
-                        KindOfLoad.ResistiveLoad => KindOfLoad.Consumer,
-                        KindOfLoad.InductiveLoad => KindOfLoad.VFD,
-                        KindOfLoad.Transformer => KindOfLoad.Transformer_Standard,
+                        KindOfLoad.Resistive => KindOfLoad.AC1,
+                        KindOfLoad.Inductive => KindOfLoad.AC3_VFD,
+                        KindOfLoad.AC6a_Transformer => KindOfLoad.AC6a_Transformer,
                         _ => loadIec.UserDefinedLoad.KindOfLoad
                     };
                     string propertyContent = loadDeviceToMigrate.GetProperty(Constants.ElectricalLoadPropertyId);
                     // The raw property is read again through a migration model because the load
                     // location is not exposed on the current load model.
                     var udLoadWithLocation = Serializer.Instance.Deserialize<UserDefinedLoadLocationMigrationModel>(propertyContent);
-                    if (udLoadWithLocation.UserDefinedLoad?.LoadLocation == LoadLocation.InsideSwitchgear)
+                    if (udLoadWithLocation.UserDefinedLoad?.LoadLocation == LoadLocation.InsideCabinet)
                     {
                         // Loads that were located inside the switchgear get the fixed inside-cable
                         // length in meters.

@@ -53,7 +53,7 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
 
         private void MigrateSoftStartedLoadfeeders(IGraph graph, ICollection<IPropertyContainer> objectsToUpdateVersionInfo)
         {
-            IEnumerable<IReadOnlyExtensibleGroup> controlDevicesGroups = m_MainCircuitEnvironmentIec.GetFeeders(graph).Where(feeders => feeders.AssociatedLoad.LoadType == Common.CpdElectricalLoadType.SoftStarter)
+            IEnumerable<IReadOnlyExtensibleGroup> controlDevicesGroups = m_MainCircuitEnvironmentIec.GetFeeders(graph).Where(feeders => feeders.AssociatedLoad.LoadType == CPD.Common.CpdElectricalLoadType.MotorSoftStarted)
                 .Select(feeder => feeder.ControlDevicesGroup);
 
             foreach (IReadOnlyExtensibleGroup controlDevicesGroup in controlDevicesGroups)
@@ -78,7 +78,7 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     NameTextId = "DeviceNotFittingControlDevicesWarningTitle",
                     DescriptionTextId = "DeviceNotFittingControlDevicesWarningMessage",
                     SuggestionTextId = "RecalculateSuggestion",
-                    ResultType = CalculationResultType.Recommendation,
+                    ResultType = CalculationResultType.Info,
                     RequestedNavigationTarget = controlDevicesGroup.Id,
                     CanBeHidden = false,
                 };

@@ -6,15 +6,11 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Entities;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.CPD.Common.Ioc;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Ui;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Commands;
 using Siemens.Dalrilin.CPD.Product.Objects.Infeed;
-using Siemens.Dalrilin.CPD.Product.Objects.LoadDataProvider.Iec;
 using Siemens.Dalrilin.Sts;
 
 namespace Siemens.Dalrilin.CPD.Product.Project.Migrator;
@@ -123,15 +119,15 @@ public class BeforeFp4_1Migrator : IProjectMigrator
         {
             if (feeder.SwitchingTechnology == FeederSwitchingTechnology.None)
             {
-                feeder.SwitchingTechnology = FeederSwitchingTechnology.UsingContactor;
+                feeder.SwitchingTechnology = FeederSwitchingTechnology.ClassicControls;
                 m_MainCircuitEnvironmentIec.GetSaveFeederCommand(feeder).Execute(graph);
             }
 
             // The pattern matches only loads that are ElectricalLoadIecModel with an Unknown mode;
             // other load types and loads with a known mode are left unchanged.
-            if (feeder.AssociatedLoad is ElectricalLoadIecModel { OperatingMode: MotorOperatingMode.Unknown } loadModel)
+            if (feeder.AssociatedLoad is ElectricalLoadIecModel { OperatingMode: MotorOperatingMode.None } loadModel)
             {
-                loadModel.OperatingMode = MotorOperatingMode.Slip;
+                loadModel.OperatingMode = MotorOperatingMode.Periodic;
                 var device = graph.GetDevice(loadModel.DeviceId);
                 m_LoadDataProviderIec.SaveElectricalLoad(device, loadModel);
             }

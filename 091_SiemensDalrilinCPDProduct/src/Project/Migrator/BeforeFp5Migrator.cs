@@ -76,11 +76,11 @@ public class BeforeFp5Migrator : IProjectMigrator
     private void UpdateAllIecFeedersWithFuse(IGraph graph, ICollection<IPropertyContainer> objectsToUpdateVersionInfo)
     {
         // Only feeders with fuse plus contactor protection are refreshed.
-        var feederToUpdateFuseDetails = m_MainCircuitEnvironments.Iec.GetFeeders(graph).Where(feederIec => feederIec.ProtectionType == ProtectionType.FuseContactor).ToList();
+        var feederToUpdateFuseDetails = m_MainCircuitEnvironments.Iec.GetFeeders(graph).Where(feederIec => feederIec.ProtectionType == ProtectionType.Fused).ToList();
 
         foreach (var feeder in feederToUpdateFuseDetails)
         {
-            var deviceWithFuse = feeder?.ControlDevicesGroup.GetDevices().Where(d => d.GetProperty(Constants.FeederRoleKey) == FeederRole.Fuse.ToString() || Constants.FeederRoleKey == TypeOfFuse.None.ToString()).ToList();
+            var deviceWithFuse = feeder?.ControlDevicesGroup.GetDevices().Where(d => d.GetProperty(Constants.FeederRoleKey) == FeederRole.ShortCircuitProtection.ToString() || Constants.FeederRoleKey == TypeOfFuse.AllRangeFuse.ToString()).ToList();
             if (deviceWithFuse is not null && deviceWithFuse.Any())
             {
                 foreach (var device in deviceWithFuse)
@@ -140,7 +140,7 @@ public class BeforeFp5Migrator : IProjectMigrator
             // type, before it is set to three-phase.
             var oldHash = CalculateFP4_1HybridStarterFeederHash(feeder);
             var savedHash = feeder.GetProperty(Constants.FeederConfigHashKey);
-            feeder.ConnectionType = ConnectionType.ThreePhasedMotor;
+            feeder.ConnectionType = ConnectionType.ScrewTerminal;
             // The hash is renewed only when the feeder was up to date under the old scheme and its
             // base unit's fail-safe ability matches the feeder. Otherwise the saved hash is kept,
             // so the feeder stays marked for reselection.
@@ -270,7 +270,7 @@ public class BeforeFp5Migrator : IProjectMigrator
         result = (result * baseValue) ^ HashCalculatorForDeviceSelection.Calculate(((ICpdFeeder)feeder).AirTemperatureInsideCabinet);
 
         var switchingTechnology = ((ICpdFeeder)feeder).SwitchingTechnology;
-        if (switchingTechnology != FeederSwitchingTechnology.UsingContactor)
+        if (switchingTechnology != FeederSwitchingTechnology.ClassicControls)
         {
             result = (result * baseValue) ^ switchingTechnology.ToInt();
         }

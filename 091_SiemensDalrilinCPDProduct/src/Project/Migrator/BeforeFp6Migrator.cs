@@ -68,7 +68,7 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // A factor of exactly zero marks a value that was never set; motors with any other
             // stored factor keep it.
             var allStartingCurrentFactorZeroLoads = m_MainCircuitEnvironments.Iec.GetFeeders(graph).Select(f => f.AssociatedLoad)
-                .Where(l => l.LoadType == CpdElectricalLoadType.Motor)
+                .Where(l => l.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
                 .OfType<ElectricalLoadIecModel>()
                 .Where(load => load.StartingCurrentFactor.GetDouble(Unit.Ampere).Equals(0));
 
@@ -98,15 +98,15 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                 switch (load.LoadType)
                 {
                     // motor and DOLStarter --> Down stream, powerSupply --> Iec Upstream
-                    case CpdElectricalLoadType.Motor or CpdElectricalLoadType.DOLStarter:
+                    case CpdElectricalLoadType.MotorDirectlySwitched or CpdElectricalLoadType.MotorDirectlySwitched:
                         // Both motor and DOL starter loads are set to the UL downstream value even
                         // in this IEC pass.
-                        load.LoadLocation = LoadLocation.DownstreamForUl;
+                        load.LoadLocation = LoadLocation.OutsideCabinet;
                         break;
                     case CpdElectricalLoadType.PowerSupply:
-                        load.LoadLocation = LoadLocation.UpstreamForIec;
+                        load.LoadLocation = LoadLocation.InsideCabinet;
                         break;
-                    case CpdElectricalLoadType.UserDefined:
+                    case CpdElectricalLoadType.UserDefinedLoad:
                         // if in migration model UserDefinedLoad.LoadLocationForIec == null --> it was Downstream, else assign the same value
                         var model = Serializer.Instance.Deserialize<UserDefinedLoadLocationMigrationModel>(device.GetProperty(Constants.ElectricalLoadPropertyId));
                         var loadLocationForIec = model.UserDefinedLoad?.LoadLocation;
@@ -142,10 +142,10 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                 // location.
                 switch (load.LoadType)
                 {
-                    case CpdElectricalLoadType.Motor:
-                        load.LoadLocation = LoadLocation.DownstreamForUl;
+                    case CpdElectricalLoadType.MotorDirectlySwitched:
+                        load.LoadLocation = LoadLocation.OutsideCabinet;
                         break;
-                    case CpdElectricalLoadType.UserDefined:
+                    case CpdElectricalLoadType.UserDefinedLoad:
                         // if in migration model UserDefinedLoad.LoadLocationForIec == null --> it was Downstream, else assign the same value
                         var model = Serializer.Instance.Deserialize<UserDefinedLoadLocationMigrationModel>(loadDevice.GetProperty(Constants.ElectricalLoadPropertyId));
                         var loadLocationForIec = model.UserDefinedLoad?.LoadLocation;

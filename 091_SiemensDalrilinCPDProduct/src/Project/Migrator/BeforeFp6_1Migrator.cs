@@ -111,20 +111,20 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
         {
             switch (load.LoadType)
             {
-                case CpdElectricalLoadType.Motor:
-                case CpdElectricalLoadType.DOLStarter:
-                    load.Pole = Poles.Poles3;
+                case CpdElectricalLoadType.MotorDirectlySwitched:
+                case CpdElectricalLoadType.MotorSoftStarted:
+                    load.Pole = Poles.Three;
                     break;
-                case CpdElectricalLoadType.Socket:
+                case CpdElectricalLoadType.PowerSocket:
                     // Sockets get one pole only when old socket data exists; otherwise pole and
                     // phase keep their current values.
                     if (m_MigrationData.TryGetValue(loadDevice.Id, out var socketLoad) && socketLoad?.PowerSocket != null)
                     {
-                        load.Pole = Poles.Poles1;
+                        load.Pole = Poles.One;
                         load.Phase = socketLoad.PowerSocket.Phase;
                     }
                     break;
-                case CpdElectricalLoadType.UserDefined:
+                case CpdElectricalLoadType.UserDefinedLoad:
                     if (m_MigrationData.TryGetValue(loadDevice.Id, out var userDefinedLoad) && userDefinedLoad?.UserDefinedLoad != null)
                     {
                         load.Pole = userDefinedLoad.UserDefinedLoad.Pole;
@@ -142,8 +142,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     }
                     break;
 
-                case CpdElectricalLoadType.HeatingAndSocketOutlet:
-                case CpdElectricalLoadType.Luminaire:
+                case CpdElectricalLoadType.UserDefinedLoadResistive:
+                case CpdElectricalLoadType.UserDefinedLoadInductive:
                 // Heating, luminaire and unknown types are left unchanged but still saved and
                 // reported by the caller.
                 default:

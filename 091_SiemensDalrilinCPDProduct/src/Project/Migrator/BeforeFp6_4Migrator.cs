@@ -64,11 +64,11 @@ public class BeforeFp6_4Migrator: IProjectMigrator
             // protection and the feeder is not yet set to External; the feeder is then forced to
             // External.
             var isOverloadProtectionExternal = !FeederIecHelpers.GetLoadTypesSupportingExternalOverloadProtection().Contains(loadIec.LoadType) &&
-                                               feederIec.OverloadProtection != CpdOverloadProtection.External;
+                                               feederIec.OverloadProtection != CpdOverloadProtection.NoOverLoadProtection;
             // True when the load type does not support fuses but the feeder still uses one; it is
             // switched to a breaker.
             var isFuseUsed = !FeederIecHelpers.GetFuseSupportedLoadTypes().Contains(loadIec.LoadType)
-                             && feederIec.ProtectionType == ProtectionType.Fuse;
+                             && feederIec.ProtectionType == ProtectionType.Fused;
 
             if (!isOverloadProtectionExternal && !isFuseUsed)
             {
@@ -83,12 +83,12 @@ public class BeforeFp6_4Migrator: IProjectMigrator
 
             if (isOverloadProtectionExternal)
             {
-                feederIec.OverloadProtection = CpdOverloadProtection.External;
+                feederIec.OverloadProtection = CpdOverloadProtection.NoOverLoadProtection;
             }
 
             if (isFuseUsed)
             {
-                feederIec.ProtectionType = ProtectionType.Breaker;
+                feederIec.ProtectionType = ProtectionType.Fuseless;
             }
 
             var writer = graph.GetWriter(feederIec.ControlDevicesGroup);
@@ -110,7 +110,7 @@ public class BeforeFp6_4Migrator: IProjectMigrator
     {
         // Only drive loads with SinamicsLoad data and a line-side connection to a frequency
         // converter are updated; all others are skipped.
-        foreach (var feederIec in feeders.Where(f => f.AssociatedLoad.LoadType == CpdElectricalLoadType.Sinamics))
+        foreach (var feederIec in feeders.Where(f => f.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled))
         {
             var load = feederIec.AssociatedLoad;
             if (load.SinamicsLoad == null)

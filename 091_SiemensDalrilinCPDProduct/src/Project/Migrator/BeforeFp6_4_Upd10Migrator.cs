@@ -61,7 +61,7 @@ public class BeforeFp6_4_Upd10Migrator : IProjectMigrator
         // Feeders already stamped with the current plugin version are skipped, so a rerun does not
         // flag them again.
         var iecFeedersHybridStarter = m_FeederIecRepository.GetFeeders(graph)
-            .Where(f => f.SwitchingTechnology == FeederSwitchingTechnology.SoftStarter
+            .Where(f => f.SwitchingTechnology == FeederSwitchingTechnology.Hybrid
                         && f.LoadFeederGroup.GetProperty(Constants.VersionPropertyId) != CpdPluginBase.VersionName);
 
         foreach (var feederIec in iecFeedersHybridStarter.ToArray())
@@ -110,7 +110,7 @@ public class BeforeFp6_4_Upd10Migrator : IProjectMigrator
         var mainSwitch = infeed.MainSwitch;
         // Only fuse-type main switches with selected device properties are corrected; others keep
         // their values.
-        if (mainSwitch.SelectedMainSwitchDeviceProperties != null && mainSwitch.SwitchTypeMain == MainSwitchType.Fuse)
+        if (mainSwitch.SelectedMainSwitchDeviceProperties != null && mainSwitch.SwitchTypeMain == MainSwitchType.None)
         {
             var letThroughCurrent = mainSwitch.SelectedMainSwitchDeviceProperties.LetThroughCurrentWithFuse;
             var letThroughEnergy = mainSwitch.SelectedMainSwitchDeviceProperties.LetThroughEnergyWithFuse;

@@ -61,7 +61,7 @@ public class BeforeFp6_4_Upd11Migrator : IProjectMigrator
 
     private void CheckFuseholderForAllIecFeedersWithFuse(IGraph graph, ICollection<IPropertyContainer> objectsToUpdateVersionInfo)
     {
-        var feedersIec = m_MainCircuitEnvironments.Iec.GetFeeders(graph).Where(feederIec => feederIec.ProtectionType == ProtectionType.Fuse).ToList();
+        var feedersIec = m_MainCircuitEnvironments.Iec.GetFeeders(graph).Where(feederIec => feederIec.ProtectionType == ProtectionType.Fused).ToList();
         foreach (var feederIec in feedersIec)
         {
             var fuseDeviceProperties = feederIec?.FuseDevice;
@@ -82,7 +82,7 @@ public class BeforeFp6_4_Upd11Migrator : IProjectMigrator
             {
                 // The status is information only; the stored configuration is not changed. Its
                 // callback navigates to the fuse device.
-                var fuseHolderNotFittingStatus = new DeviceStatusResult("Attention", "FuseAccessoryRemovedInfoMessage", CalculationResultType.Information)
+                var fuseHolderNotFittingStatus = new DeviceStatusResult("Attention", "FuseAccessoryRemovedInfoMessage", CalculationResultType.Info)
                 {
                     NavigationCallback = delegate(INavigationService navigationService)
                     {

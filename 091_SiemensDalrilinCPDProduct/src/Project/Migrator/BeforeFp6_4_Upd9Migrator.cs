@@ -90,10 +90,10 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     // Only fuse-less user-defined configurations still on Class10 are raised to
                     // Class20; the feeder is saved at once so the recalculation below sees the
                     // corrected class.
-                    if (feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.FuseLessLoadDevice
-                        && feeder.UserDefinedConfig.TrippingClass == TrippingCharacteristicClass.Class10)
+                    if (feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.None
+                        && feeder.UserDefinedConfig.TrippingClass == TrippingCharacteristicClass.C)
                     {
-                        feeder.UserDefinedConfig.TrippingClass = TrippingCharacteristicClass.Class20;
+                        feeder.UserDefinedConfig.TrippingClass = TrippingCharacteristicClass.D;
                         m_MainCircuitEnvironmentIec.SaveFeeder(feeder, graph);
                     }
 
@@ -127,8 +127,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
         /// </summary>
         private static bool Has5SYor5SUor5SV(IFeederIec feeder)
         {
-            if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Transformer
-                || feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.FrequencyConverter)
+            if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.UserDefinedLoad
+                || feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled)
                 return false;
 
             // Power socket load type have dependent on new Backend ExportCurves another feeder config key, also changed in #I.EMT-238489 that the power socket retrived 5SY
@@ -136,8 +136,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                 ? feeder.PowerSocketConfig.ShortCircuitProtectionDeviceType
                 : feeder.UserDefinedConfig.ShortCircuitProtectionDeviceType;
 
-            return shortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.FuseLessLoadDevice
-                   || shortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.ResettableLoadAutofuse;
+            return shortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.None
+                   || shortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.MiniatureCircuitBreaker_5SY;
         }
 
         private void Recalculate5SY5SU5SVFeeder(IFeederIec feeder, IInfeedIec infeed, IGraph graph)

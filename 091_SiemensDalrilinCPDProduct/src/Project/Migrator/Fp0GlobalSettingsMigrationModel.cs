@@ -46,8 +46,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // read.
             InfeedSettings = new InfeedIecSettings(new SerializableInfeedIecSettings()
             {
-                ElectricalStandard = ElectricalStandard.IECBased,
-                SystemConfiguration = SystemConfiguration.ThreePhase,
+                ElectricalStandard = ElectricalStandard.IEC,
+                SystemConfiguration = SystemConfiguration.Ac,
                 Frequency = 50,
                 IsAc = true,
                 NominalVoltage = int.Parse(deserializationModel.ElectricalNet_NominalVoltage, CultureInfo.InvariantCulture),

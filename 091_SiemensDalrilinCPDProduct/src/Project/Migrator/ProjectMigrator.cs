@@ -80,7 +80,7 @@ public class ProjectMigrator : IProjectMigrationManager
         List<IPropertyContainer> additionalPropertyContainersToConsideredWhenUpdatingTheVersionNumber = new();
         // Only opening a file triggers load-time migration. Other change reasons leave the graph
         // untouched.
-        if (changes.ChangeReason is GraphChangeReason.OpenFile)
+        if (changes.ChangeReason is GraphChangeReason.FileOpen)
         {
             foreach (IProjectMigrator migrator in m_VersionMigratorsThatNeedMigration.Where(m => m.NeedsMigrationDuringProjectLoad))
             {
@@ -135,7 +135,7 @@ public class ProjectMigrator : IProjectMigrationManager
             
             MessageBoxSelection selection = m_PopupService.ShowMessageBox(messageBoxDefinition);
             // Closing the box with X counts as agreeing. Any other selection stops the migration.
-            continueMigration = selection is MessageBoxSelection.Yes or MessageBoxSelection.OK or MessageBoxSelection.X;
+            continueMigration = selection is MessageBoxSelection.Yes or MessageBoxSelection.Ok or MessageBoxSelection.Close;
         }
         
         return continueMigration;

@@ -12,10 +12,8 @@ using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.Sts.AppContainer;
-using Siemens.Dalrilin.Sts.AppContainer.API.Model.Device;
 using Siemens.Dalrilin.Sts.AppContainer.API.Model.Enums;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface;
-using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AdditionalFunctions;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdAdapter;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.SoftStarterCollection;
 using STS_3RW.Model;
@@ -75,7 +73,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
 
         public int[] TemperatureValues => new[] { 5, 10, 15, 20, 25, 30, 35, 40, 45, 50, 55, 60 };
 
-        public static IEnumerable<StartType> AvailableStartTypes => new List<StartType> { StartType.SoftStart };
+        public static IEnumerable<StartType> AvailableStartTypes => new List<StartType> { StartType.SoftStarter };
 
         public IEnumerable<string> RatedOperationalVoltages => SoftStarterSelection?.RatedOperationalVoltage.Items;
 
@@ -127,7 +125,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         {
             get
             {
-                return new[] { CpdCoordinationType.Coordination_1, CpdCoordinationType.Coordination_2 };
+                return new[] { CpdCoordinationType.CoordType1, CpdCoordinationType.CoordType2 };
             }
         }
 
@@ -161,7 +159,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
             // Above 40 °C inside the cabinet, a fuse-protected feeder yields no results at all,
             // and this check comes before the null check on selectedResult.
             if (m_CpdFeeder.AirTemperatureInsideCabinet.GetDouble(Unit.DegreeCentiGrade) > 40
-                && m_CpdFeeder.ProtectionType == ProtectionType.Fuses)
+                && m_CpdFeeder.ProtectionType == ProtectionType.Fused)
             {
                 return Enumerable.Empty<SoftStarterDeviceSelectionResult>();
             }
@@ -222,12 +220,12 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
                 if (m_IsElectricalLoadIec)
                 {
                     ((ElectricalLoadIecModel)m_ElectricalLoad).StsAppContainer =
-                        new StsAppContainer(curCulture.Name, MetricSystem.SI.ToString());
+                        new StsAppContainer(curCulture.Name, MetricSystem.Metric.ToString());
                 }
                 else
                 {
                     ((ElectricalLoadUlModel)m_ElectricalLoad).StsAppContainer =
-                        new StsAppContainer(curCulture.Name, MetricSystem.US.ToString());
+                        new StsAppContainer(curCulture.Name, MetricSystem.Nema.ToString());
                 }
             }
 
@@ -368,7 +366,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         {
             // Before UpdateControlSupplyVoltages is first called, the full list for the requested
             // type is returned.
-            return selectedTypeControlSupplyVoltage != VoltageType.AC ? m_DcControlSupplyVoltages?.Distinct().ToArray() ?? AllDcControlSupplyVoltages
+            return selectedTypeControlSupplyVoltage != VoltageType.Ac ? m_DcControlSupplyVoltages?.Distinct().ToArray() ?? AllDcControlSupplyVoltages
                 : m_AcControlSupplyVoltages?.Distinct().ToArray() ?? AllAcControlSupplyVoltages;
         }
 
@@ -476,7 +474,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         private Frequency GetFrequencyFromLoad()
         {
             // Any frequency other than exactly 60, including a missing net, is treated as 50 Hz.
-            return m_ElectricalLoad.ElectricalNet?.Frequency?.AsInt() == 60 ? Frequency.Hz60 : Frequency.Hz50;
+            return m_ElectricalLoad.ElectricalNet?.Frequency?.AsInt() == 60 ? Frequency.Frequency_60Hz : Frequency.Frequency_50Hz;
         }
 
         #endregion

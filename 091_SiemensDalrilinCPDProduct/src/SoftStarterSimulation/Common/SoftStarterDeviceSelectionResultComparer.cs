@@ -14,7 +14,7 @@ public abstract class SoftStarterDeviceSelectionResultComparer
     public bool Compare(SoftStarterDeviceSelectionResult result, ICpdFeeder feeder)
     {
         ArgumentValidator.AssertNotNull(feeder, nameof(feeder));
-        return feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuse
+        return feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fused
             ? IsFuseSame(result, feeder)
             : IsCircuitBreakerSame(result, feeder);
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Plugin.Units.Measurement;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
@@ -13,12 +12,12 @@ using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 using Siemens.Dalrilin.CPD.DeviceSelection.Ul;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Interfaces;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models;
-using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.SoftStarterCollection;
 using STS_3RW.Model;
 using STS_3RW.Model.Enums;
 using STS_3RW.Model.FeederComponents;
 using Siemens.Dalrilin.PmdDataLib.Common;
+using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;
 
 namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
 {
@@ -47,7 +46,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
             UsedConnectionType = feeder.ConnectionType;
 
             // Any coordination type other than Type1 is mapped to Type2.
-            var coordinationType = feeder.CoordinationType == CpdCoordinationType.Type1 ? STS_3RW.Model.CoordinationType.Type1 : STS_3RW.Model.CoordinationType.Type2;
+            var coordinationType = feeder.CoordinationType == CpdCoordinationType.CoordType1 ? STS_3RW.Model.CoordinationType.Type1 : STS_3RW.Model.CoordinationType.Type2;
 
             return feeder.Standard == ElectricalStandard.IEC
                 ? IecProtectionOptions(feeder, softStarterSelection.GetIecProtectionOptions(coordinationType), cpdInfeed)
@@ -60,7 +59,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         /// </summary>
         private IEnumerable<IecSoftStarterFeederProtection> IecProtectionOptions(ICpdFeeder feeder, IecProtectionOptions protectionOptions, ICpdInfeed cpdInfeed)
         {
-            return (feeder.ProtectionType == ProtectionType.Fuse
+            return (feeder.ProtectionType == ProtectionType.Fused
                 ? protectionOptions.Options.Where(IsValidFuseProtectionOption).ToList()
                 : protectionOptions.Options.Where(IsValidCircuitBreakerProtectionOption).ToList())
             .Select(protectionOption => new IecSoftStarterFeederProtection()
@@ -103,7 +102,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
 
             var circuitBreakerProvider = new CircuitBreakerProvider($"^{firstPartOfArticleNumber}.*", m_ServiceContainer.Backend);
 
-            var controlSupplyVoltageType = feeder.ControlSupplyVoltage.VoltageType == VoltageType.AC_V ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC;
+            var controlSupplyVoltageType = feeder.ControlSupplyVoltage.VoltageType == VoltageType.Ac ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC;
 
             // UL infeeds supply full-load amperes and nominal voltage; IEC infeeds supply only the
             // load current.
@@ -143,13 +142,13 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         private IEnumerable<UlSoftStarterFeederProtection> UlProtectionOptions(ICpdFeeder feeder, ISoftStarterSelection softStarterSelection, ICpdInfeed cpdInfeed)
         {
             var options = softStarterSelection.GetUlProtectionOptions(STS_3RW.Model.SCCRType.SCCR);
-            var filteredUlProtectionOptions = feeder.ProtectionType == ProtectionType.Fuse
+            var filteredUlProtectionOptions = feeder.ProtectionType == ProtectionType.Fused
                 ? options.Options.Where(IsValidFuseProtectionOption).ToList()
                 : options.Options.Where(IsValidCircuitBreakerProtectionOption).ToList();
 
             var fuses = new List<UlProtectionOption>();
 
-            if (feeder.ProtectionType == ProtectionType.Fuse)
+            if (feeder.ProtectionType == ProtectionType.Fused)
             {
                 // Skips the first six characters of the article number and splits the rest on
                 // commas; a fuse entry shorter than six characters throws.
@@ -195,7 +194,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         private static bool IsValidFuseProtectionOption(IProtectionOption arg)
         {
             return IsProtectionDeviceArticleNumberValid(arg) &&
-                   arg.Device.ProtectionDeviceType is ProtectionDeviceType.Af or ProtectionDeviceType.Gg;
+                   arg.Device.ProtectionDeviceType is ProtectionDeviceType.Fuse or ProtectionDeviceType.Fuse;
         }
 
         /// <summary>
@@ -236,7 +235,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
         {
             var deviceData = GetBaseDeviceData(articleNumber);
             // Every article number not starting with 3VA is treated as 3RV here.
-            var productGroup = articleNumber.StartsWith(CircuitBreaker3VaSeries) ? PmdProductGroup.Product_3VA : PmdProductGroup.Product_3RV;
+            var productGroup = articleNumber.StartsWith(CircuitBreaker3VaSeries) ? PmdProductGroup.Pmd3VA : PmdProductGroup.Pmd3RV;
             var temperature = cpdFeeder.AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade);
 
             return deviceData.GetRatedCurrent(productGroup, articleNumber, temperature, false);

@@ -2,39 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Base.Ui.ServiceProvider;
 using Cyravex.Plugin;
-using Cyravex.Plugin.ProjectTree;
-using Siemens.CPD.LineSideDevices.Common;
-using Siemens.Dalrilin.CableDimensioning.Data;
+using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.Product.CommonShortCircuitProtection;
-using Siemens.Dalrilin.CPD.Product.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Interfaces;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
-using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;
 using Siemens.Dalrilin.CurveDataLib.Model;
-using Siemens.Dalrilin.CPD.Product.LoadFeeder;
-using Siemens.Dalrilin.CPD.Product.Services;
-using Siemens.Dalrilin.CurveDataLib.Serialization.Model;
 using Siemens.Dalrilin.PmdDataLib;
-using STS_3RW.Model.Data;
 using STS_3RW.Model.Enums;
-using ILowVoltageMoldedCaseCircuitBreaker = Siemens.Dalrilin.CPD.Product.CommonShortCircuitProtection.ILowVoltageMoldedCaseCircuitBreaker;
-using LowVoltageMoldedCaseCircuitBreaker = Siemens.Dalrilin.CPD.Product.CommonShortCircuitProtection.LowVoltageMoldedCaseCircuitBreaker;
-using LowVoltageSinglePoleMiniatureCircuitBreaker = Siemens.Dalrilin.CPD.Product.CommonShortCircuitProtection.LowVoltageSinglePoleMiniatureCircuitBreaker;
-using SoftStarterFeederFuse = Siemens.Dalrilin.CPD.Product.CommonShortCircuitProtection.SoftStarterFeederFuse;
-using Cyravex.Plugin.Product.LoadFeeder.FeederInformation;
-using Siemens.Dalrilin.Sts.Business;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.SoftStarterCollection;
-using STS_3RW.Model.Constants;
 using Cyravex.Plugin.Product;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdAdapter;
-using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.ContractorsValidation;
+using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;
 
 namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models
 {
@@ -66,10 +49,10 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models
         {
             return key switch
             {
-                ProtectionDeviceType.MotorStarterProtector => "MotorStarterProtector",
-                ProtectionDeviceType.SemiconductorFuse => TypeOfFuse.SemiConductor.ToString(),
-                ProtectionDeviceType.LineSideFuse =>  TypeOfFuse.LineFuse.ToString(),
-                ProtectionDeviceType.ThreePhaseCircuitBreaker => TypeOfFuse.ThreePhaseMiniatureCircuitBreaker.ToString(),
+                ProtectionDeviceType.FullMotorProtector => "MotorStarterProtector",
+                ProtectionDeviceType.SemiConductorFuse => TypeOfFuse.SemiconductorFuse.ToString(),
+                ProtectionDeviceType.Fuse =>  TypeOfFuse.LineProtectionFuse.ToString(),
+                ProtectionDeviceType.CircuitBreaker => TypeOfFuse.LineProtectionFuse.ToString(),
                 _ => null
             };
         }
@@ -114,7 +97,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models
             var productLine = mlfb != null ? Utility.MaxSubString(mlfb, 0, 3) : null;
             // Only motor starter protector keys are refined by product line; every other
             // protection key maps to the fuse device type given to the constructor.
-            return key == ProtectionDeviceType.MotorStarterProtector ?
+            return key == ProtectionDeviceType.FullMotorProtector ?
                  productLine switch
                  {
                      "3RV" => DeviceType.DalrilinMotorStarterProtector,
@@ -140,7 +123,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models
 
             // UL article strings are kept whole, with commas turned into slashes, while other
             // standards are reduced to a single article number below.
-            if (electricalStandard == ElectricalStandard.Ul)
+            if (electricalStandard == ElectricalStandard.UL)
                 return fullArticleNumber.Replace(',', '/');
 
             // Only the first slash-separated configuration is used. If it has three or more

@@ -1,4 +1,3 @@
-using Siemens.Dalrilin.CPD.Common.Models.STS;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Interfaces;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Models;

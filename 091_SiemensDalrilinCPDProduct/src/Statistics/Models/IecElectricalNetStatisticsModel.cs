@@ -20,7 +20,7 @@ public class IecElectricalNetStatisticsModel
     // Only the lower bound of the nominal voltage range is recorded, in whole volts.
     NominalVoltage = netProperties.NominalVoltage.Minimum.GetInt(Unit.Volt);
     // Any voltage type other than AC is recorded as false.
-    IsAC = netProperties.NominalVoltage.VoltageType == VoltageType.AC;
+    IsAC = netProperties.NominalVoltage.VoltageType == VoltageType.Ac;
   }
 
   /// <summary> Gets the system configuration. </summary>

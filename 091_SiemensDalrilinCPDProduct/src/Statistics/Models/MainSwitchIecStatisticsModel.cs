@@ -1,7 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Cyravex.Shared.Json;
-using Cyravex.Shared.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 

@@ -56,7 +56,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common.Helpers
             }
 
             // A missing data provider yields Unknown instead of failing.
-            LoadStatus loadStatus = m_CpdService.CpdDataProvider?.GetStatusForLoad(loadFeederIecModel.ElectricalLoad) ?? LoadStatus.Unknown;
+            LoadStatus loadStatus = m_CpdService.CpdDataProvider?.GetStatusForLoad(loadFeederIecModel.ElectricalLoad) ?? LoadStatus.UnexpectedError;
             CableDimensioningSavingResult savedCalculationResult = null;
             // The saved result is looked up only when there is a feeder, but the infeed lookup
             // below still passes a feeder that may be null.
@@ -102,7 +102,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common.Helpers
                 return null;
             }
 
-            LoadStatus loadStatus = m_CpdService.CpdDataProvider?.GetStatusForLoad(loadFeederUlModel.ElectricalLoad) ?? LoadStatus.Unknown;
+            LoadStatus loadStatus = m_CpdService.CpdDataProvider?.GetStatusForLoad(loadFeederUlModel.ElectricalLoad) ?? LoadStatus.UnexpectedError;
             CableDimensioningSavingResultUl savedCalculationResult = null;
             if (loadFeederUlModel.Feeder != null)
             {

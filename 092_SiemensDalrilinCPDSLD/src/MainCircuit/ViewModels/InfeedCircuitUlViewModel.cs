@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Product.Objects.InfeedObject;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 

@@ -1,7 +1,6 @@
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Infeeds;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;

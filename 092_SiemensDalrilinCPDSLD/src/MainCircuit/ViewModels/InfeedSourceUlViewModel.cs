@@ -1,5 +1,4 @@
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Infeeds;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;

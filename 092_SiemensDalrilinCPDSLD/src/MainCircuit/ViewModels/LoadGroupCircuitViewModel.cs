@@ -1,15 +1,10 @@
 using Cyravex.Plugin;
-using Siemens.Dalrilin.CableDimensioning.Common.IkIec;
-using Siemens.Dalrilin.CableDimensioning.Common.LoadFeederGroup;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Infeeds;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 using System.Collections.Generic;
 using System.Globalization;
-using Siemens.Dalrilin.CableDimensioning.Common.Ul.ShortCircuit.MaximalProspectiveIscc;
 using Siemens.Dalrilin.CPD.SLD.Common;
-using LineConductor = Siemens.Dalrilin.CableDimensioning.Common.LineConductors.LineConductor;
 
 namespace Siemens.Dalrilin.CPD.SLD.MainCircuit.ViewModels;
 

@@ -8,14 +8,11 @@ using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.Product.Objects.Load;
+//TMP using Siemens.Dalrilin.CPD.Product.Objects.Load;
 using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Common;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.ViewModels.GraphicsObjects;
-using Siemens.Dalrilin.CPD.SLD.ViewModels.GraphicsObjects.Elements;
 using System;
 using System.Globalization;
-using Siemens.Dalrilin.CPD.ControlPanelDesigner.Interfaces;
 using Siemens.Dalrilin.CPD.Common.Models;
 
 namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
@@ -403,7 +400,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
                 m_PropertiesToDisplay.Add("P = " + electricalLoadIec?.Power?.AsUnit(Unit.KiloWatt)?.AsString(m_CurrentCulture));
 
             // In case of operational current available show it in the device properties
-            if (status == LoadStatus.OperationalCurrentAvailable && electricalLoadIec != null)
+            if (status == LoadStatus.Ok && electricalLoadIec != null)
                 m_PropertiesToDisplay.Add("Ir = " + electricalLoadIec?.Current?.AsString(m_CurrentCulture));
         }
 
@@ -419,7 +416,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             // The power line is skipped when power is zero, negative or missing.
             if (electricalLoadUl?.Power?.AsDouble() > 0)
                 m_PropertiesToDisplay.Add("P = " + electricalLoadUl?.Power?.AsString(m_CurrentCulture));
-            if (status == LoadStatus.OperationalCurrentAvailable && electricalLoadUl != null)
+            if (status == LoadStatus.Ok && electricalLoadUl != null)
             { 
                 // Only display FLC for motors (not for other load types => property value will be "0")
                 m_PropertiesToDisplay.Add(electricalLoadUl.CurrentFlc?.GetDouble(Unit.Ampere).IsZero() == false

@@ -1,17 +1,14 @@
 using System.Windows;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Exceptions;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.Resources.Enums;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.Interfaces;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.ViewModels.LoadViewModels.Base;
 
 namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
 {

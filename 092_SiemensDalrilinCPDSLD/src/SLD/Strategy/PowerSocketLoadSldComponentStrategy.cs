@@ -1,14 +1,11 @@
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.CountedUlong;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
-using Siemens.Dalrilin.CPD.SLD.Extensions;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.ViewModels.LoadViewModels.Base;
 using Cyravex.Shared.Units;
 
 
@@ -72,7 +69,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             var cpdDimensioningResult = m_CpdService.CpdDataProvider?.GetCalculationResult((IFeederIec)m_Feeder);
 
             if (cpdDimensioningResult != null &&
-                m_ShowProperties && m_LoadStatus == LoadStatus.Normal)
+                m_ShowProperties && m_LoadStatus == LoadStatus.Ok)
             {
                 var ikmin = TryGetValueOrNoValueText(cpdDimensioningResult.Ikmin, Unit.Ampere);
                 var ikmax = TryGetValueOrNoValueText(cpdDimensioningResult.Ikmax, Unit.Ampere);

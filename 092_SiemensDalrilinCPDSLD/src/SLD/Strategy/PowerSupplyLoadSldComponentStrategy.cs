@@ -1,17 +1,14 @@
 using System.Windows;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.CountedUlong;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.Resources.Enums;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.Interfaces;
 using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.PowerSupplyLoad.ViewModel;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.ViewModels.LoadViewModels.Base;
 
 namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
 {
@@ -22,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
     internal class PowerSupplyLoadSldComponentStrategy : SldComponentStrategy
     {
         private readonly PowerSupplyLoadBaseViewModel m_PowerSupplyLoadViewModel;
-        private readonly LoadLocation m_LoadLocation = LoadLocation.Inside;
+        private readonly LoadLocation m_LoadLocation = LoadLocation.InsideCabinet;
         private readonly ICpdElectricalLoad m_ElectricalLoad;
 
         public PowerSupplyLoadSldComponentStrategy(SldStrategyModel sldStrategyModel,
@@ -74,7 +71,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
                 var warningLeft = m_CbLeft + SldConstants.LengthIndicatorWidth * Constants.Const_Two;
                 // m_LoadLocation is always Inside here, so the warning always sits 35 units above
                 // the cable's output point.
-                var warningTop = m_LoadLocation == LoadLocation.MotorStarter ? cableInsideCabinet.ConnectionPointOutput.Y : cableInsideCabinet.ConnectionPointOutput.Y - 35;
+                var warningTop = m_LoadLocation == LoadLocation.OutsideCabinet ? cableInsideCabinet.ConnectionPointOutput.Y : cableInsideCabinet.ConnectionPointOutput.Y - 35;
                 var warning = GetWarningView(warningLeft, warningTop);
                 Components.Add(warning);
             }

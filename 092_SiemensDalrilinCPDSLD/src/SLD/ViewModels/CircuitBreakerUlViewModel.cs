@@ -2,7 +2,6 @@ using System;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
-using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons.Base;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 

@@ -1,14 +1,11 @@
 using Cyravex.Plugin;
-using Cyravex.Plugin.Enums;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.CPD.Common.IEC;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.UL;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 using System;
@@ -17,7 +14,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Input;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
-using Siemens.Dalrilin.CPD.Common.DTO;
 
 namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
 {
@@ -43,9 +39,9 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
         /// Exactly one of error and properties is visible, switched by whether the status is
         /// success.
         /// </summary>
-        public Visibility IsErrorVisible => m_LoadStatus != LoadStatus.Success ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility IsErrorVisible => m_LoadStatus != LoadStatus.Ok ? Visibility.Visible : Visibility.Collapsed;
 
-        public Visibility IsPropertyVisible => m_LoadStatus == LoadStatus.Success ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility IsPropertyVisible => m_LoadStatus == LoadStatus.Ok ? Visibility.Visible : Visibility.Collapsed;
 
         public WarningViewModel? WarningViewModel { get; set; }
         /// <summary>
@@ -60,7 +56,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
         /// <summary>
         /// Starts as a warning, so error view shows until a subclass sets the status to success.
         /// </summary>
-        protected LoadStatus m_LoadStatus = LoadStatus.WarningNoCompatibleDeviceFound;
+        protected LoadStatus m_LoadStatus = LoadStatus.InvalidConfiguration;
 
         public IList<string> PropertiesToDisplay { get; } = new List<string>();
 
@@ -93,7 +89,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
             }
 
             AddDefaultProperties(electricalLoadIec.DisplayName, ElectricalStandard.Iec);
-            if (m_LoadStatus == LoadStatus.Success)
+            if (m_LoadStatus == LoadStatus.Ok)
             {
                 PropertiesToDisplay.Add("P = " + electricalLoadIec.Power?.AsUnit(Cyravex.Shared.Units.Unit.KiloWatt)?.AsString(m_CurrentCulture));
                 PropertiesToDisplay.Add("I = " + electricalLoadIec.Current?.AsString(m_CurrentCulture));
@@ -125,7 +121,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
             }
 
             AddDefaultProperties(electricalLoadUl.DisplayName, ElectricalStandard.Ul);
-            if (m_LoadStatus == LoadStatus.Success)
+            if (m_LoadStatus == LoadStatus.Ok)
             {
                 PropertiesToDisplay.Add("P = " + electricalLoadUl.Power?.AsString(m_CurrentCulture));
                 PropertiesToDisplay.Add("I = " + electricalLoadUl.CurrentFla?.AsString(m_CurrentCulture));

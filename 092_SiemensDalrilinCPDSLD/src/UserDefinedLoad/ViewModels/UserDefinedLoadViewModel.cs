@@ -57,7 +57,7 @@ public class UserDefinedLoadIecViewModel : UserDefinedLoadBaseViewModel
     public void AddShortCircuitValues(ICpdElectricalLoad electricalLoadIec, CableDimensioningSavingResult cableDimensioningSavingResult, bool showProperties)
     {
 
-        if (cableDimensioningSavingResult != null && m_IsUserDefinedLoadVfd && showProperties && m_LoadStatus == LoadStatus.Configured)
+        if (cableDimensioningSavingResult != null && m_IsUserDefinedLoadVfd && showProperties && m_LoadStatus == LoadStatus.Ok)
         {
             var ikMinValue = TryGetValueOrNoValueText(cableDimensioningSavingResult.Ikmin, Cyravex.Shared.Units.Unit.Ampere, out bool hasIkMinValue);
             var ikMaxValue = TryGetValueOrNoValueText(cableDimensioningSavingResult.Ikmax, Cyravex.Shared.Units.Unit.Ampere, out bool hasIkMaxValue);

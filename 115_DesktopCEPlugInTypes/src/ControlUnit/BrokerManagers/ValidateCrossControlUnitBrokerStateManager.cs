@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 
 using Shared.CE.DomainModel.Validation;
 using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.PropertyNames.ControlUnit;
 
 
 namespace Desktop.CE.PlugIn.Types.ControlUnit.BrokerManagers;
@@ -29,9 +30,9 @@ internal sealed class ValidateCrossControlUnitBrokerStateManager(
   public override CrossControlUnitValidationData GetResult()
   {
     // A flag whose key is absent keeps the default false, so it reads as no error.
-    _storage.TryGetValue(_readOnlyAccessor, ValidationStorageConstants.CombiSeparatedError, out bool combiSeparatedError);
-    _storage.TryGetValue(_readOnlyAccessor, ValidationStorageConstants.Combi828DMomoSeparatedError, out bool combi828DMomoSeparatedError);
-    _storage.TryGetValue(_readOnlyAccessor, ValidationStorageConstants.CombiMixedOtherAxesWith828DError, out bool combiMixedOtherAxesWith828DError);
+    _storage.TryGetValue(_readOnlyAccessor, ControlUnitStoragePropertyNames.CombiSeparatedError, out bool combiSeparatedError);
+    _storage.TryGetValue(_readOnlyAccessor, ControlUnitStoragePropertyNames.Combi828DMomoSeparatedError, out bool combi828DMomoSeparatedError);
+    _storage.TryGetValue(_readOnlyAccessor, ControlUnitStoragePropertyNames.CombiMixedOtherAxesWith828DError, out bool combiMixedOtherAxesWith828DError);
 
     var flags = new CrossControlUnitValidationFlags
     {
@@ -43,7 +44,7 @@ internal sealed class ValidateCrossControlUnitBrokerStateManager(
     // If no values key is stored, an empty default object is returned rather than null.
     var values = new CrossControlUnitValidationValues();
     string jsonString;
-    if (_storage.TryGetValue(_readOnlyAccessor, ValidationStorageConstants.CrossControlUnitValidationValues, out jsonString))
+    if (_storage.TryGetValue(_readOnlyAccessor, ControlUnitStoragePropertyNames.CrossControlUnitValidationValues, out jsonString))
     {
       values = JsonConvert.DeserializeObject<CrossControlUnitValidationValues>(jsonString);
     }
@@ -67,7 +68,7 @@ internal sealed class ValidateCrossControlUnitBrokerStateManager(
 
     // The values JSON and the flag changes go into one list, so they are applied in a single
     // batch.
-    var persistentStorageChanges = new PersistentStorageChangeListBuilder(_readOnlyAccessor).Add(ValidationStorageConstants.CrossControlUnitValidationValues, valuesJson).Build();
+    var persistentStorageChanges = new PersistentStorageChangeListBuilder(_readOnlyAccessor).Add(ControlUnitStoragePropertyNames.CrossControlUnitValidationValues, valuesJson).Build();
 
     // The visitor turns each flag into a storage change, using the key names from the provider.
     var flagsVisitor = new StorageChangeVisitor(_readOnlyAccessor, _storageNameProvider);
@@ -85,7 +86,7 @@ internal sealed class ValidateCrossControlUnitBrokerStateManager(
       .Select(name => PersistentStorageChange.Remove(_readOnlyAccessor, name))
       .ToList();
 
-    persistentStorageChanges.Add(PersistentStorageChange.Remove(_readOnlyAccessor, ValidationStorageConstants.CrossControlUnitValidationValues));
+    persistentStorageChanges.Add(PersistentStorageChange.Remove(_readOnlyAccessor, ControlUnitStoragePropertyNames.CrossControlUnitValidationValues));
 
     _storage.MakeBatchChanges(persistentStorageChanges);
   }

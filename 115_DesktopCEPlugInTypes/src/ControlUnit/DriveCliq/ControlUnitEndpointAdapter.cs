@@ -58,7 +58,7 @@ public sealed class ControlUnitEndpointAdapter : DriveCliqEndpointAdapterBase<IR
       FullName       = string.Join(" > ", projectPath),
       EndpointDevice = controlUnitType.ToEndpointDevice(),
       CreationTime   = controlUnit.CreationTime,
-      State          = EndpointState.Visible,
+      State          = EndpointState.Complete,
       AdditionalProps = new PropertyStorage
       {
         { EndpointProperties.InternalId, internalId }

@@ -49,7 +49,7 @@ public sealed class TerminalModuleEndpointAdapter : DriveCliqEndpointAdapterBase
         EndpointDevice = tmType.ToEndpointDevice(),
         OrderNumber    = orderNumber,
         CreationTime   = creationTime,
-        State = EndpointState.Visible
+        State = EndpointState.Complete
       };
     }
   }

@@ -1,13 +1,13 @@
 using System.Diagnostics.CodeAnalysis;
 using Desktop.CE.UI.Backend.Interfaces;
-using Siemens.Sizer.Shared.CE.DomainModel.Assignment;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Interfaces;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.CE.DomainModel.Assignment;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.CE.Infrastructure.Interfaces;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment;
 

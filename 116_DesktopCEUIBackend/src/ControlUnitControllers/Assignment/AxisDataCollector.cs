@@ -1,25 +1,23 @@
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.Axis.DomainServices;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.CE.ApplicationServices.VS_AxisFrequencyLimitValidation;
-using Siemens.Sizer.Shared.CE.DomainModel;
-using Siemens.Sizer.Shared.CE.DomainModel.Assignment;
-using Siemens.Sizer.Shared.CE.DomainModel.Commons;
-using Siemens.Sizer.Shared.CE.DomainModel.Commons.SafetyIntegrated;
-using Siemens.Sizer.Shared.CE.DomainServices;
-using Siemens.Sizer.Shared.CE.DomainServices.AssignmentValidation;
-using Siemens.Sizer.Shared.CE.DomainServices.Assignment;
-using Siemens.Sizer.Shared.CE.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.ControlElectronics;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using AxisDataForCU = Siemens.Sizer.Shared.Axis.DomainServices.IAxisDomainServicesImplementation.AxisDataForCU;
+using Shared.Axis.DomainServices;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.CE.ApplicationServices.VS_AxisFrequencyLimitValidation;
+using Shared.CE.DomainModel;
+using Shared.CE.DomainModel.Assignment;
+using Shared.CE.DomainServices;
+using Shared.CE.DomainServices.AssignmentValidation;
+using Shared.CE.DomainServices.Assignment;
+using Shared.CE.DomainServices.Interfaces;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Factories;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.CE.Infrastructure.Interfaces;
+using Shared.Common.DomainModel.Commons.ControlElectronics;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using AxisDataForCU = Shared.Axis.DomainServices.IAxisDomainServicesImplementation.AxisDataForCU;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
 {

@@ -1,9 +1,8 @@
-using Siemens.Sizer.Shared.CE.DomainModel.Assignment;
-using Siemens.Sizer.Shared.CE.DomainModel.Commons;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.ControlElectronics;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.CE.DomainModel.Assignment;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.ControlElectronics;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
 {

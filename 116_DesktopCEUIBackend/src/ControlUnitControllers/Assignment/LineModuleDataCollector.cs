@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.CE.DomainModel.Assignment;
-using Siemens.Sizer.Shared.CE.DomainModel.Performances;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.ControlElectronics;
-using Siemens.Sizer.Shared.Converter.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.CE.DomainModel.Assignment;
+using Shared.CE.DomainModel.Performances;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.CE.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons.ControlElectronics;
+using Shared.Converter.Infrastructure.Factories.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
 {

@@ -1,20 +1,20 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Shared.CE.DomainModel;
-using Siemens.Sizer.Shared.CE.DomainModel.TerminalModules;
-using Siemens.Sizer.Shared.CE.DomainModel.Validation;
-using Siemens.Sizer.Shared.CE.DomainServices.Interfaces.Database;
-using Siemens.Sizer.Shared.CE.DomainServices.TerminalModules;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.DateTime;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using OccurredNotifications = System.Collections.Generic.IReadOnlySet<Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener.OccurredNotifications>;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.CE.DomainModel;
+using Shared.CE.DomainModel.TerminalModules;
+using Shared.CE.DomainModel.Validation;
+using Shared.CE.DomainServices.Interfaces.Database;
+using Shared.CE.DomainServices.TerminalModules;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.DateTime;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using OccurredNotifications = System.Collections.Generic.IReadOnlySet<Shared.Common.Infrastructure.Commons.ChangeListener.OccurredNotifications>;
 
 namespace Desktop.CE.UI.Backend.ControlUnitControllers.TerminalModules;
 

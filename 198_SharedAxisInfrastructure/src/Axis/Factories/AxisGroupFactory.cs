@@ -16,7 +16,7 @@ namespace Shared.Axis.Infrastructure.Axis.Factories;
 /// Creates axis groups, writes their defaults and copies the portfolio of the most recently
 /// modified matching axis.
 /// </summary>
-public class AxisGroupFactory
+public class AxisGroupFactory : Shared.Axis.Infrastructure.Interfaces.Axis.Factories.IAxisGroupFactory
 {
     private ISizerObjectManager SizerObjectManager { get; }
     private IAxisDefaultPropertySetter AxisDefaultPropertySetter { get; }

@@ -8,6 +8,15 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options
         protected ConfigurationPart(string textId)
         {
             TextId = textId ?? string.Empty;
+            Living[Guid] = new WeakReference<IConfigurationPart>(this);
+        }
+
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, WeakReference<IConfigurationPart>> Living = new();
+
+        /// <summary>The part with this id while it is alive and not disposed (a view model made from an id reads its option so).</summary>
+        public static IConfigurationPart FromGuid(Guid guid)
+        {
+            return Living.TryGetValue(guid, out var reference) && reference.TryGetTarget(out var part) ? part : null;
         }
 
         public Guid Guid { get; } = Guid.NewGuid();
@@ -25,6 +34,7 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options
 
             Dispose(true);
             IsDisposed = true;
+            Living.TryRemove(Guid, out _);
             GC.SuppressFinalize(this);
         }
 

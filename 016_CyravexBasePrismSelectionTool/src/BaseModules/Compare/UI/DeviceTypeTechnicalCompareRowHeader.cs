@@ -24,7 +24,7 @@ internal class DeviceTypeTechnicalCompareRowHeader
 
     public override string ToString()
     {
-        var localeAppComponent = ServiceLocator.Current.GetInstance<Locale.ILocaleAppComponent>();
+        var localeAppComponent = ServiceLocator.Current.GetInstance<Base.Locale.ILocaleAppComponent>();
         // Falls back to the key itself when no localised text is found.
         return ServiceLocator.Current.GetInstance<IProductService>().GetIdText(ComparePropertyKey, localeAppComponent.CurrentCulture) ?? ComparePropertyKey;
     }

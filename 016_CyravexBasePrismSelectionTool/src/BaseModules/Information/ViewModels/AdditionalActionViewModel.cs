@@ -20,5 +20,5 @@ public class AdditionalActionViewModel : ViewModelBase
     public ICommand Command => _customCommandDefinition.Command;
     public string? Text => ServiceLocator.Current.GetInstance<IPluginTextProvider>()
         .GetText(_customCommandDefinition.TextId,
-            ServiceLocator.Current.GetInstance<Locale.ILocaleAppComponent>().CurrentCulture);
+            ServiceLocator.Current.GetInstance<Base.Locale.ILocaleAppComponent>().CurrentCulture);
 }

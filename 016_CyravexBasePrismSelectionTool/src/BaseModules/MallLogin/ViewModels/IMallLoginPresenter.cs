@@ -25,7 +25,7 @@ using static Cyravex.Windows.Threading.AsynchronousPublisher;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 
-public interface IMallLoginPresenter
+public interface IMallLoginPresenter : IDisposable
 {
     bool IsLoggedIn { get; }
     bool IsLoginAllowed { get; set; }
@@ -34,4 +34,5 @@ public interface IMallLoginPresenter
     string LoginStatusText { get; }
     string Username { get; }
     void RefreshLoginState();
+    void Refresh();
 }

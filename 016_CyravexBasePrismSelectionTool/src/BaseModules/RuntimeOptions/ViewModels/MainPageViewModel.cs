@@ -60,7 +60,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ViewModels
         {
             var graphPathValues =
                 AccessoriesChooserViewModel.AccessoryTypeItem.AccessoryTypeReader.GetGraphPathValues(GraphPathValuesSelectMode
-                    .All);
+                    .UseUserValueAndDefaultValue);
             var graphPathValuesString = new GraphPathSerializer().Serialize(graphPathValues);
             GraphPathValuesOption.SelectedValue = graphPathValuesString;
         }
@@ -104,7 +104,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ViewModels
             }
             if(AccessoriesChooserViewModel?.AccessoryTypeItem != null)
             {
-                var graphPathValues = AccessoriesChooserViewModel.AccessoryTypeItem.AccessoryTypeReader.GetGraphPathValues(GraphPathValuesSelectMode.All);
+                var graphPathValues = AccessoriesChooserViewModel.AccessoryTypeItem.AccessoryTypeReader.GetGraphPathValues(GraphPathValuesSelectMode.UseUserValueAndDefaultValue);
                 var graphPathValuesString = new GraphPathSerializer().Serialize(graphPathValues);
                 if(GraphPathValuesOption.SelectedValue == graphPathValuesString && mlfbOption.SelectedValue == AccessoriesChooserViewModel.AccessoryTypeItem.Mlfb)
                     return false;

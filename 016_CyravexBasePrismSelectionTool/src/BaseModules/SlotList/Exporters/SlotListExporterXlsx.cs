@@ -97,7 +97,7 @@ public class SlotListExporterXlsx : ISlotListExporter {
     }
 
     private Stream CreateExcelStream(DataTable dataTable) {
-        var settings = new WriteExcelSettings(FileType.Xlsx, dataTable) { AsNewExcel = true };
+        var settings = new WriteExcelSettings(FileType.Excel, dataTable) { AsNewExcel = true };
         _slotList.ExcelService.Write(settings);
 
         return settings.ResultStream;

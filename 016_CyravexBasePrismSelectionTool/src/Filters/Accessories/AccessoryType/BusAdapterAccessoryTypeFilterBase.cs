@@ -1,4 +1,3 @@
-using Cyravex.Business.SelectionTool.States;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.ProductDefinition.Model;

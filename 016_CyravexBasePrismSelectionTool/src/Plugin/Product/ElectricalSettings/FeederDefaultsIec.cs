@@ -22,10 +22,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings
         /// </summary>
         public FeederDefaultsIec()
         {
-            StartType = StartType.DirectOnLine;
-            ProtectionType = ProtectionType.CircuitBreaker;
-            OverloadProtection = OverloadProtection.Thermal;
-            CoordinationType = CoordinationType.TYPE1;
+            StartType = StartType.Direct;
+            ProtectionType = ProtectionType.Fuseless;
+            OverloadProtection = OverloadProtection.ThermalOverloadRelay;
+            CoordinationType = CoordinationType.CoordType1;
             OverloadClass = OverloadClass.Class10;
             ControlCircuitVoltage = new Voltage(VoltageType.Dc, ValueWithUnit.Create(24.0, Unit.Volt), ValueWithUnit.Create(24.0, Unit.Volt));
             ConnectionType = ConnectionType.ThreePole;

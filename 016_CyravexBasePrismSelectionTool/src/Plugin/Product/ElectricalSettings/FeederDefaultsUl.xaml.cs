@@ -18,10 +18,10 @@ public class FeederDefaultsUl : IFeederDefaultsUl
 {
     public FeederDefaultsUl()
     {
-        StartType = StartType.Dol;
+        StartType = StartType.Direct;
         ConstructionType = ConstructionTypeUl.SiemensDalrilinSfBorder10A;
         OverloadProtection = OverloadProtection.EarlyTripping;
-        CoordinationType = CoordinationType.Type1;
+        CoordinationType = CoordinationType.CoordType1;
         ControlCircuitVoltage = new Voltage(VoltageType.Ac, ValueWithUnit.Create(24, Unit.Volt), ValueWithUnit.Create(24, Unit.Volt));
         ConnectionType = ConnectionType.RibbonCable;
         InstallationAltitude = InstallationAltitudeUl.LowerOrEqual2000m;

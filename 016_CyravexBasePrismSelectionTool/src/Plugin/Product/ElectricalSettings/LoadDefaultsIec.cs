@@ -31,7 +31,7 @@ public class LoadDefaultsIec : ILoadDefaultsIec
         NoOfLoadsInDuct = ValueWithUnit.Create(1, Unit.Number);
         InstallationMethod = InstallationMethodIec.Method1;
         ConductorMaterial = ConductorMaterial.Cu;
-        Isolation = Isolation.Pvc;
+        Isolation = Isolation.PVC;
     }
 
     /// <summary>

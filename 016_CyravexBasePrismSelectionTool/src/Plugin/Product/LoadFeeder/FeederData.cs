@@ -20,13 +20,13 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder
             // parsed here.
             ControlCircuitOperationVoltage     = "na;24;na";
             ControlCircuitOperationVoltageType = "DC";
-            CoordinationType                   = CoordinationType.TYPE1;
+            CoordinationType                   = CoordinationType.CoordType1;
             InstallationMethod                 = IecInstallationMethod.C;
             NoOfLoadsInDuct                    = 2;
             OverloadProtection                 = OverloadProtection.CableProtection;
             PreferredConnectionType            = ConnectionType.Star_Start;
-            ProtectionType                     = ProtectionType.Fuses;
-            StartType                          = StartType.DOL;
+            ProtectionType                     = ProtectionType.Fused;
+            StartType                          = StartType.Direct;
             TemperatureInCabinet               = ValueWithUnit.Create(40d, Unit.DegreeCentiGrade);
         }
 

@@ -1,4 +1,5 @@
 using Cyravex.Base.SelectionEngine.Options.Article;
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel.Specific.Predefined;
 
 namespace Cyravex.Base.SelectionEngine.Wpf.ViewModel.Tst.Article;

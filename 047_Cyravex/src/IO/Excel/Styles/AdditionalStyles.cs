@@ -39,6 +39,14 @@ namespace Cyravex.IO.Excel.Styles
     /// </summary>
     public class AdditionalCellStyle : AdditionalStyleBase
     {
+        public AdditionalCellStyle()
+        {
+        }
+
+        public AdditionalCellStyle(string styleName)
+        {
+            StyleName = styleName;
+        }
     }
 
     /// <summary>
@@ -46,6 +54,15 @@ namespace Cyravex.IO.Excel.Styles
     /// </summary>
     public class AdditionalColumnStyle : AdditionalStyleBase
     {
+        public AdditionalColumnStyle()
+        {
+        }
+
+        public AdditionalColumnStyle(string styleName)
+        {
+            StyleName = styleName;
+        }
+
         public double? ColumnWidth { get; set; }
     }
 
@@ -54,6 +71,16 @@ namespace Cyravex.IO.Excel.Styles
     /// </summary>
     public class ColumnStyleAssociation
     {
+        public ColumnStyleAssociation()
+        {
+        }
+
+        public ColumnStyleAssociation(int columnIndex, string styleName)
+        {
+            ColumnIndex = columnIndex;
+            StyleName = styleName;
+        }
+
         public string SheetName { get; set; } = string.Empty;
 
         public int ColumnIndex { get; set; }
@@ -66,6 +93,17 @@ namespace Cyravex.IO.Excel.Styles
     /// </summary>
     public class CellStyleAssociation
     {
+        public CellStyleAssociation()
+        {
+        }
+
+        public CellStyleAssociation(int columnIndex, int rowIndex, string styleName)
+        {
+            ColumnIndex = columnIndex;
+            RowIndex = rowIndex;
+            StyleName = styleName;
+        }
+
         public string SheetName { get; set; } = string.Empty;
 
         public int RowIndex { get; set; }

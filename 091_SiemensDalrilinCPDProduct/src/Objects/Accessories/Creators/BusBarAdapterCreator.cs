@@ -20,7 +20,7 @@ public class BusBarAdapterCreator(ICpdMainCircuitEnvironmentIec mainCircuitEnvir
     private readonly ICpdMainCircuitEnvironmentIec m_MainCircuitEnvironmentIec = mainCircuitEnvironmentIec;
 
     /// <inheritdoc/>
-    public Common.Enums.AccessoryType AccessoryType { get; } = Common.Enums.AccessoryType.BusBarAdapter;
+    public CPD.Common.Enums.AccessoryType AccessoryType { get; } = CPD.Common.Enums.AccessoryType.BusBarAdapter;
 
     /// <inheritdoc/>
     public AccessoryCreationResult CreateAccessories(IFeederCommon feeder, IGraph graph)
@@ -85,7 +85,7 @@ public class BusBarAdapterCreator(ICpdMainCircuitEnvironmentIec mainCircuitEnvir
     }
 
     /// <inheritdoc/>
-    public bool AreAccessoriesCompatibleWith(IFeederCommon feeder, Common.Enums.AccessoryType accessoryTypeToTest)
+    public bool AreAccessoriesCompatibleWith(IFeederCommon feeder, CPD.Common.Enums.AccessoryType accessoryTypeToTest)
     {
         return true;
     }
@@ -246,7 +246,7 @@ public class BusBarAdapterCreator(ICpdMainCircuitEnvironmentIec mainCircuitEnvir
     {
         return string.Equals(startTypeString, "direct", StringComparison.OrdinalIgnoreCase)
             ? StartType.Direct
-            : StartType.YDelta;
+            : StartType.StarDelta;
     }
 
     /// <summary>
@@ -365,11 +365,11 @@ public class BusBarAdapterCreator(ICpdMainCircuitEnvironmentIec mainCircuitEnvir
     private static bool AreAccessoriesPossibleInternal(IFeederCommon feeder)
     {
         // A start type other than Direct or YDelta disables bus bar adapters.
-        bool isNotStarConvertedToDeltaStartingFeeder = feeder.StartType == StartType.Direct || feeder.StartType == StartType.YDelta;
+        bool isNotStarConvertedToDeltaStartingFeeder = feeder.StartType == StartType.Direct || feeder.StartType == StartType.StarDelta;
 
         return feeder.Standard == ElectricalStandard.Iec && isNotStarConvertedToDeltaStartingFeeder &&
                feeder.ShortCircuitLimiterDevice == null &&
-               feeder.ProtectionType == ProtectionType.MotorProtectionCircuitBreaker;
+               feeder.ProtectionType == ProtectionType.Fuseless;
     }
 
     /// <summary>

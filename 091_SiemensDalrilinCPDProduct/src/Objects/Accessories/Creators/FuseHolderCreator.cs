@@ -114,8 +114,8 @@ public class FuseHolderCreator : IFuseHolderCreator
         ArgumentValidator.AssertNotNull(() => graph);
 
         // Fuse holder device, is the first device with the FeederRole.SwitchDevice role
-        var fuseHolderDevice = feeder.GetDevicesWithRoles(graph, m_MainCircuitEnvironmentIec, null)
-           .Where(d => d.Role == FeederRole.SwitchDevice)
+        var fuseHolderDevice = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, null)
+           .Where(d => d.Role == FeederRole.LoadSwitching)
            .Select(d => d.Device)
            .FirstOrDefault();
         // Checked before the container is removed, so a feeder that is not fused IEC keeps its
@@ -178,7 +178,7 @@ public class FuseHolderCreator : IFuseHolderCreator
 
         // Assumes the load feeder group has at least one sub-group; First throws otherwise.
         var loadFeederGroup = feeder.LoadFeederGroup.GetGroups().First();
-        var fuseSwitchDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(loadFeederGroup, FeederRole.SwitchDevice).FirstOrDefault();
+        var fuseSwitchDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(loadFeederGroup, FeederRole.LoadSwitching).FirstOrDefault();
         if (fuseSwitchDevice != null)
         {
             graph.GetWriter(fuseSwitchDevice).RemoveArticleContainer(Constants.FuseHolderAccessoryContainerKey);
@@ -192,7 +192,7 @@ public class FuseHolderCreator : IFuseHolderCreator
         ArgumentValidator.AssertNotNull(() => loadFeederGroup);
 
         var controlAndCommunicationDevicesGroup = loadFeederGroup.GetGroups().First();
-        var fuseSwitchDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(controlAndCommunicationDevicesGroup, FeederRole.SwitchDevice).FirstOrDefault();
+        var fuseSwitchDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(controlAndCommunicationDevicesGroup, FeederRole.LoadSwitching).FirstOrDefault();
         if (fuseSwitchDevice != null)
         {
             var container = fuseSwitchDevice?.GetArticleContainer(Constants.FuseHolderAccessoryContainerKey);
@@ -223,8 +223,8 @@ public class FuseHolderCreator : IFuseHolderCreator
             return false;
         }
 
-        var fuseSwitch = feeder.GetDevicesWithRoles(graph, m_MainCircuitEnvironmentIec, null)
-                                .Where(d => d.Role == FeederRole.SwitchDevice)
+        var fuseSwitch = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, null)
+                                .Where(d => d.Role == FeederRole.LoadSwitching)
                                 .Select(d => d.Device)
                                 .FirstOrDefault();
 

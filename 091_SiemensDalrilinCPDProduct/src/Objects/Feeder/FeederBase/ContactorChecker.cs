@@ -5,8 +5,7 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Standard;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
 {
@@ -58,7 +57,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
                         // triggers the warning.
                         if (feeder != null && feeder.StartType == StartType.StarDelta && size == DalrilinDeviceSize.S00 && !ContactorProvider.IsNcContactor(contactorMlfb))
                         {
-                            var result = new DeviceStatusResult("DeviceNotFittingControlDevicesWarningTitle", "ContactorWithNoNcAuxiliaryContacts", CalculationResultType.WARNING);
+                            var result = new DeviceStatusResult("DeviceNotFittingControlDevicesWarningTitle", "ContactorWithNoNcAuxiliaryContacts", CalculationResultType.Warning);
                             // The same status GUID is used for warning and Ok, so a later Ok
                             // overwrites an earlier warning on the same device.
                             m_StatusCalculationService.UpdateResult(device!, Constants.DevicesNotFittingFeederConfigurationStatusGuid, result);

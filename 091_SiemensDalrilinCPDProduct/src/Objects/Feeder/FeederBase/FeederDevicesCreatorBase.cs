@@ -248,7 +248,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
 			}
 
 			var device = CreateDevice(softStarter.DeviceType, "Cpd_SoftStarter", softStarter.ArticleNumber, controlDevicesGroup);
-			SetDeviceProperties(device, softStarter.ArticleNumber, CommonConstants.SoftStarterFeederRole, Cyravex.Plugin.Product.LoadFeeder.FeederDeviceType.SoftStarter);
+			SetDeviceProperties(device, softStarter.ArticleNumber, CommonConstants.SoftStarterFeederRole, Cyravex.Plugin.Product.LoadFeeder.FeederDeviceType.Softstarter);
 			// Each accessory becomes an article on the soft starter, flagged as an accessory.
 			foreach (string article in softStarterAccessories.EmptyIfNull())
 			{
@@ -287,9 +287,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
             var deviceType = complementedMlfb.DeviceType;
             // A motor protective circuit breaker also covers overload, so it is typed as a breaker
             // with overload relay.
-            var feederDeviceType = feeder.OverloadProtection == CpdOverloadProtection.MotorProtectiveCircuitBreaker
-                ? FeederDeviceType.CircuitBreakerWOverloadRelay
-                : FeederDeviceType.CircuitBreakerWODisconnector;
+            var feederDeviceType = feeder.OverloadProtection == CpdOverloadProtection.InMCB
+                ? FeederDeviceType.CircuitBreakerWithOverloadProtection
+                : FeederDeviceType.CircuitBreaker;
             // Collection-expression array; replaced by three copies for fuses.
             string[] mlfbsToAdd = [complementedMlfb.ArticleMlfb];
             IFuseDetails fuseDetails = null;
@@ -305,7 +305,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
                 || complementedMlfb.DeviceType.Equals((DeviceType)CpdDeviceTypes.FuseIec))
             {
                 houseNumberDifferentiaition = "NHFuseSystems";
-                feederDeviceType = FeederDeviceType.FuseWODisconnector;
+                feederDeviceType = FeederDeviceType.Fuse;
                 deviceType = CpdDeviceTypes.FuseIec;
                 configuratorProperties = [];
                 mlfbsToAdd = Enumerable.Repeat(complementedMlfb.ArticleMlfb, 3).ToArray();
@@ -313,7 +313,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
             }
 
             var device = CreateDevice(deviceType, houseNumberDifferentiaition, mlfbsToAdd, controlDevicesGroup);
-            SetDeviceProperties(device, complementedMlfb, FeederRole.Feeder, feederDeviceType, fuseDetails);
+            SetDeviceProperties(device, complementedMlfb, FeederRole.FeederSwitching, feederDeviceType, fuseDetails);
             SetPropertyLocks(configuratorProperties);
         }
 
@@ -341,7 +341,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
             var deviceName = string.Empty;
             var deviceMlfbForShortCircuitProtection = deviceDetails.ArticleNumber;
             var deviceType = deviceDetails.DeviceType;
-            var feederDeviceType = FeederDeviceType.CircuitBreakerWODisconnector;
+            var feederDeviceType = FeederDeviceType.CircuitBreaker;
             IEnumerable<FeederDevicesConfiguratorProperties.ConfiguratorProperty> configuratorProperties =
                 Enumerable.Empty<FeederDevicesConfiguratorProperties.ConfiguratorProperty>();
             IFuseDetails fuseDetails = null;
@@ -366,7 +366,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
             )
             {
                 deviceName = "NHFuseSystems";
-                feederDeviceType = FeederDeviceType.FuseWODisconnector;
+                feederDeviceType = FeederDeviceType.Fuse;
                 deviceType = CpdDeviceTypes.FuseIec;
 
                 // For non-IEC standards the article number holds a fuse class code, matched
@@ -403,9 +403,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
                 mlfbsToAdd,
                 controlDevicesGroup
             );
-            var feederRole = Cyravex.Plugin.Product.LoadFeeder.FeederRole.Feeder.ToString();
+            var feederRole = Cyravex.Plugin.Product.LoadFeeder.FeederRole.FeederSwitching.ToString();
             // HV HRC fuses keep their description as feeder role instead of the plain Feeder role.
-            if (deviceDetails.Description.Equals(TypeOfFuse.HV_HRC_Fuse.ToString(), StringComparison.InvariantCulture))
+            if (deviceDetails.Description.Equals(TypeOfFuse.AllRangeFuse.ToString(), StringComparison.InvariantCulture))
             {
                 feederRole = deviceDetails.Description;
             }

@@ -1,16 +1,10 @@
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.CommonInterfaces.Dalrilin_3RA5x;
-using Siemens.Dalrilin.CPD.Common.CommonInterfaces.Dalrilin_3RA6x;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Article_Base.ArticleTypeChecks;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Feeder_3RA6x.Feeder_3RA61.Feeder_3RA61Base;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadGroup;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
-using Siemens.Dalrilin.CPD.Common.CommonInterfaces.Dalrilin_3RK;
-using Siemens.Dalrilin.CPD.Common.CommonInterfaces.ManualAccessories;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
@@ -66,7 +60,7 @@ public class PotentialLossOfCertificateChecker : ITransactionValidator
 		CheckMainSwitchProtectionDevices(changes);
 
 		watch.Stop();
-		CPDLogger.Debug($"{nameof(PotentialLossOfCertificateChecker)} took {watch.Elapsed}", sendToBackend: true);
+		CPDLogger.Debug($"{nameof(PotentialLossOfCertificateChecker)} took {watch.Elapsed}", writeToTrace: true);
 	}
 	private void CheckMainSwitchProtectionDevices(GraphChangeSet changes)
 	{
@@ -435,7 +429,7 @@ public class PotentialLossOfCertificateChecker : ITransactionValidator
 		// A star contactor with no initial order number has nothing to compare against, so it is
 		// never invalidated on that basis. With an initial order number it goes through the normal
 		// 12-character rule.
-		if (initialMlfb == null && articleDevice.GetProperty("FeederRole") == nameof(Device3RTFeeder.StarContactor))
+		if (initialMlfb == null && articleDevice.GetProperty("FeederRole") == nameof(Cyravex.Plugin.Product.LoadFeeder.FeederRole.StarContactor))
 		{
 			isStarContactor = true;
 		}
@@ -526,7 +520,7 @@ public class PotentialLossOfCertificateChecker : ITransactionValidator
 			}
 			catch (Exception ex)
 			{
-				CPDLogger.Error(ex, $"Error matching mlfb to regex (mlfb: {mlfb}, regex: {regex}", sendToBackend: true);
+				CPDLogger.Error(ex, $"Error matching mlfb to regex (mlfb: {mlfb}, regex: {regex}", writeToTrace: true);
 			}
 		}
 

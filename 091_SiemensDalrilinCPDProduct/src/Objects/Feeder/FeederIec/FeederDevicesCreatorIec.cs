@@ -190,7 +190,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
                     Enumerable.First(articles)?.SetProperty(Constants.ArticleMainModuleKey, "True");
                 }
                 
-                SetDeviceProperties(device, formattedMlfb, FeederRole.UserDefinedLoad.ToString(), FeederDeviceType.ShortCircuitProtection, fuseDetails, null);
+                SetDeviceProperties(device, formattedMlfb, FeederRole.ShortCircuitProtection.ToString(), FeederDeviceType.ShortCircuitProtection, fuseDetails, null);
                 SetPropertyLocks(propertyLocks);
             }
 
@@ -220,7 +220,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
                 // two contactors.
                 for (int i = 0; i < feederComponent.OrderCount; i++)
                 {
-                    CreateContactor(feederComponent, writer, FeederRole.Main, feeder, infeed);
+                    CreateContactor(feederComponent, writer, FeederRole.MainContactor, feeder, infeed);
                 }
             }
 
@@ -244,7 +244,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
             // For hybrid feeders the navigation device is kept, so the hybrid starter data stays
             // reachable. For all other feeders the hybrid properties are stripped from the feeder
             // instead.
-            if (feeder.SwitchingTechnology == FeederSwitchingTechnology.HybridContactor)
+            if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
             {
                 devices = devices.Where(d => !Utility.GuidEqualsString(Constants.HybridStarterNavigationDeviceTypeId, d.DeviceType.DeviceTypeId));
             }
@@ -394,7 +394,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
         private void CreateLimiter(ComplementedMlfb complementedMlfb, IFeederIec feeder, IInfeedIec infeed, IGroup controlDevicesGroup)
         {
             SetDeviceProperties(CreateDevice(complementedMlfb.DeviceType, "ProjectDeviceName_CircuitBreakerLimiter", complementedMlfb.ArticleMlfb, controlDevicesGroup),
-                complementedMlfb, FeederRole.Limiter, FeederDeviceType.ShortCircuitLimiter);
+                complementedMlfb, FeederRole.Limiter, FeederDeviceType.ShortCircuitProtection);
 
             IEnumerable<ConfiguratorProperty> propertyLocks = m_CircuitBreakerProperties.GetProperties(feeder, infeed, complementedMlfb.ArticleMlfb);
             SetPropertyLocks(propertyLocks);
@@ -406,24 +406,24 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
 
             // Direct start creates one main contactor, reversing start two, and star-delta creates
             // delta, line and star contactors. Any other start type creates none.
-            if (feeder.StartType == StartType.DirectStart)
+            if (feeder.StartType == StartType.Direct)
             {
-                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.Main);
+                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.MainContactor);
             }
-            if (feeder.StartType == StartType.ReversingStart)
+            if (feeder.StartType == StartType.Reversing)
             {
-                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.Main);
-                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.Main);
+                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.MainContactor);
+                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.MainContactor);
             }
-            else if (feeder.StartType == StartType.StarDeltaStart)
+            else if (feeder.StartType == StartType.StarDelta)
             {
-                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.Delta);
-                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.Line);
+                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.DeltaContactor);
+                CreateContactor(mainContactorMlfb, writer, propertyLocks, FeederRole.LineContactor);
 
                 // The star contactor gets locks computed from its own article, because it can
                 // differ from the main contactor.
                 IEnumerable<ConfiguratorProperty> contactorLocksWye = m_ContactorProperties.GetProperties(feeder, infeed, starContactorMlfb);
-                CreateContactor(starContactorMlfb, writer, contactorLocksWye, FeederRole.Star);
+                CreateContactor(starContactorMlfb, writer, contactorLocksWye, FeederRole.StarContactor);
             }
         }
         

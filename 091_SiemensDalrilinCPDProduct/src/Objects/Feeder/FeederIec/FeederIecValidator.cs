@@ -9,7 +9,6 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.Models.DeviceProperties;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Common;
@@ -87,7 +86,7 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
         SwitchToHybridSwitchingTechnologyIfRequired(feeder, load, ref feederModified);
 
         // Every feeder that ends up on ET200SP is forced into the settings that technology allows.
-        if (feeder.SwitchingTechnology == FeederSwitchingTechnology.ET200SP)
+        if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
         {
             AdjustHybridPropterties(feeder, ref feederModified, graph);
         }
@@ -106,7 +105,7 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
 
             // The ET200SP overload protection is not valid for other technologies, so it is
             // replaced with the default for the current technology, protection and start type.
-            if (feeder.OverloadProtection == CpdOverloadProtection.ET200SP)
+            if (feeder.OverloadProtection == CpdOverloadProtection.InMotorStarter)
             {
                 feeder.OverloadProtection = FeederDefaultsIecHelper.GetDefaultOverloadProtection(feeder.SwitchingTechnology, feeder.ProtectionType, feeder.StartType);
                 feederModified = true;
@@ -148,21 +147,21 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
         // The drive check runs only when the feeder has control devices and a frequency converter
         // is connected. In every other case the result is reset to Ok, so no stale warning
         // remains.
-        if (load.LoadType == CpdElectricalLoadType.SinamicsInverter
+        if (load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled
             && feeder.ControlDevicesGroup.GetDevices().Any()
             && m_SinamicsLoadHelper.GetConnectedFrequencyConverter(load.Device) is { } lineSideDevice)
         {
             DeviceStatusResult result = lineSideDevice.HasProtectionDevices switch
             {
-                HasProtectionDeviceState.False => new DeviceStatusResult(
+                HasProtectionDeviceState.No => new DeviceStatusResult(
                     "ProtectedInSinamicsConfigurationWarningTitle",
                     "ProtectedInSinamicsConfigurationWarningMessage",
                     CalculationResultType.Warning),
-                HasProtectionDeviceState.PossiblyTrue => new DeviceStatusResult(
+                HasProtectionDeviceState.Unknown => new DeviceStatusResult(
                     "PossiblyProtectedInSinamicsConfigurationInfoTitle",
                     "PossiblyProtectedInSinamicsConfigurationInfoMessage",
                     CalculationResultType.Info,
-                    checkFailed: true),
+                    canBeHidden: true),
                 _ => DeviceStatusResult.Ok,
             };
 
@@ -178,28 +177,28 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
     {
         // ET200SP supports only the DOL and WyeDelta start types. Any other start type falls back
         // to DOL.
-        if (!feeder.StartType.IsOneOf(StartType.DOL, StartType.WyeDelta))
+        if (!feeder.StartType.IsOneOf(StartType.Direct, StartType.StarDelta))
         {
-            feeder.StartType = StartType.DOL;
+            feeder.StartType = StartType.Direct;
             feederModified = true;
         }
 
-        if (feeder.OverloadProtection != CpdOverloadProtection.ET200SP)
+        if (feeder.OverloadProtection != CpdOverloadProtection.InMotorStarter)
         {
-            feeder.OverloadProtection = CpdOverloadProtection.ET200SP;
+            feeder.OverloadProtection = CpdOverloadProtection.InMotorStarter;
             feederModified = true;
         }
 
         // ET200SP does not keep the Reduced coordination type, so it is raised to Standard.
-        if (feeder.CoordinationType == CpdCoordinationType.Reduced)
+        if (feeder.CoordinationType == CpdCoordinationType.CoordType1)
         {
-            feeder.CoordinationType = CpdCoordinationType.Standard;
+            feeder.CoordinationType = CpdCoordinationType.CoordType1;
             feederModified = true;
         }
 
-        if (feeder.ConnectionType != ConnectionType.Auto)
+        if (feeder.ConnectionType != ConnectionType.None)
         {
-            feeder.ConnectionType = ConnectionType.Auto;
+            feeder.ConnectionType = ConnectionType.None;
             feederModified = true;
         }
 
@@ -240,25 +239,25 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
     {
         // A soft starter load always gets the SoftStarter start type. This marks the feeder as
         // modified even when the start type was already SoftStarter.
-        if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.SoftStarter)
+        if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
         {
             feeder.StartType = StartType.SoftStarter;
             feederModified = true;
         }
 
         // The SoftStarter start type is kept only for soft starter loads.
-        if (feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.SoftStarter
+        if (feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.MotorSoftStarted
             && feeder.StartType == StartType.SoftStarter)
         {
-            feeder.StartType = StartType.DOL;
+            feeder.StartType = StartType.Direct;
             feederModified = true;
         }
 
         // Resistive loads are switched directly, so any other start type becomes DOL.
-        if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Resistive
-            && (feeder.StartType != StartType.DOL))
+        if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.PowerSocket
+            && (feeder.StartType != StartType.Direct))
         {
-            feeder.StartType = StartType.DOL;
+            feeder.StartType = StartType.Direct;
             feederModified = true;
         }
     }
@@ -270,7 +269,19 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
         if (feeder.ProtectionType == ProtectionType.Fuseless
             && !FeederIecHelpers.GetFuseSupportedLoadTypes().Contains(feeder.AssociatedLoad.LoadType))
         {
-            feeder.ProtectionType = ProtectionType.Circuitbreaker;
+            feeder.ProtectionType = ProtectionType.Fuseless;
+            feederModified = true;
+        }
+    }
+
+    private static void AdjustOverloadProtectionBasedOnLoadType(IFeederIec feeder, ref bool feederModified)
+    {
+        // An external overload protection is kept only for the load types that support it; any
+        // other load falls back to the default protection of its technology, protection and start type.
+        if (feeder.OverloadProtection == CpdOverloadProtection.NoOverLoadProtection
+            && !FeederIecHelpers.GetLoadTypesSupportingExternalOverloadProtection().Contains(feeder.AssociatedLoad.LoadType))
+        {
+            feeder.OverloadProtection = FeederDefaultsIecHelper.GetDefaultOverloadProtection(feeder.SwitchingTechnology, feeder.ProtectionType, feeder.StartType);
             feederModified = true;
         }
     }
@@ -281,17 +292,17 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
         // Loads above 5.5 kW, or loads that are not three-phase, cannot use ET200SP. Their
         // NotReversing mode is changed to OnePhase, so the hybrid check that runs next does not
         // switch them back.
-        if (load.Power > 5.5.As(Unit.KiloWatt) || load.LoadType != CpdElectricalLoadType.ThreePhase)
+        if (load.Power > 5.5.As(Unit.KiloWatt) || load.LoadType != CpdElectricalLoadType.MotorDirectlySwitched)
         {
-            if (load.OperatingMode == MotorOperatingMode.NotReversing)
+            if (load.OperatingMode == MotorOperatingMode.Continuous)
             {
-                load.OperatingMode = MotorOperatingMode.OnePhase;
+                load.OperatingMode = MotorOperatingMode.Continuous;
                 loadModified = true;
             }
 
-            if (feeder.SwitchingTechnology == FeederSwitchingTechnology.ET200SP)
+            if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
             {
-                feeder.SwitchingTechnology = FeederSwitchingTechnology.Standard;
+                feeder.SwitchingTechnology = FeederSwitchingTechnology.ClassicControls;
                 feederModified = true;
             }
         }
@@ -302,12 +313,12 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
     {
         // This mirrors the classic check. Only three-phase, NotReversing loads of at most 5.5 kW
         // on Standard technology move to ET200SP. A load of exactly 5.5 kW qualifies.
-        if (load.LoadType == CpdElectricalLoadType.ThreePhase
+        if (load.LoadType == CpdElectricalLoadType.MotorDirectlySwitched
             && load.Power <= 5.5.As(Unit.KiloWatt)
-            && load.OperatingMode == MotorOperatingMode.NotReversing
-            && feeder.SwitchingTechnology == FeederSwitchingTechnology.Standard)
+            && load.OperatingMode == MotorOperatingMode.Continuous
+            && feeder.SwitchingTechnology == FeederSwitchingTechnology.ClassicControls)
         {
-            feeder.SwitchingTechnology = FeederSwitchingTechnology.ET200SP;
+            feeder.SwitchingTechnology = FeederSwitchingTechnology.Hybrid;
             feederModified = true;
         }
     }
@@ -318,15 +329,15 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
         int maxAltitude;
         // The first matching branch wins. ET200SP switching overrides the limit that comes from
         // the load type.
-        if (feeder.SwitchingTechnology == FeederSwitchingTechnology.ET200SP)
+        if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
         {
             maxAltitude = IecConstants.MaximumInstallationAltitudeEt200SP;
         }
-        else if (load.LoadType == CpdElectricalLoadType.SinamicsInverter)
+        else if (load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled)
         {
             maxAltitude = DeviceDataSinamics.MaximumAltitude;
         }
-        else if (load.LoadType == CpdElectricalLoadType.SoftStarter)
+        else if (load.LoadType == CpdElectricalLoadType.MotorSoftStarted)
         {
             maxAltitude = IecConstants.MaximumInstallationAltitudeSoftStarter;
         }
@@ -393,7 +404,7 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
         // Only three-phase loads whose mode is not NotReversing are checked. Loads that can use
         // the ET200SP technology skip this check, because their temperature comes from the
         // station.
-        if (load.LoadType == CpdElectricalLoadType.ThreePhase && load.OperatingMode != MotorOperatingMode.NotReversing)
+        if (load.LoadType == CpdElectricalLoadType.MotorDirectlySwitched && load.OperatingMode != MotorOperatingMode.Continuous)
         {
             DeviceStatusResult? result = null;
 
@@ -412,7 +423,7 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
                 m_StatusCalculationService.UpdateResult(feeder.ControlDevicesGroup, Constants.InvalidConfigurationGuid, result);
             }
         }
-        else if (load.LoadType == CpdElectricalLoadType.SoftStarter)
+        else if (load.LoadType == CpdElectricalLoadType.MotorSoftStarted)
         {
             var temperature = feeder.AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade);
             // Soft starter feeders keep the cabinet temperature on a 5 °C grid. Values already on

@@ -10,7 +10,6 @@ using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared;
 using Cyravex.Shared.Units;
 
-using Method;
 
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Logger;
@@ -20,8 +19,6 @@ using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CurveDataLib;
 using Siemens.Dalrilin.PmdDataLib.Common;
-using Siemens.Dalrilin.PmdDataLib.IecTd;
-using Siemens.Dalrilin.STS;
 using Siemens.Dalrilin.CPD.Product.Objects.Infeed;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadGroup;
@@ -207,7 +204,7 @@ public class HybridStarterHelper : IHybridStarterHelper
         ArgumentValidator.AssertNotNull(() => graph);
 
         // 1. create a loadfeeder group
-        CreateLoadFeederArgs args = new(infeedGroup, source, CpdElectricalLoadType.MotorGeneral);
+        CreateLoadFeederArgs args = new(infeedGroup, source, CpdElectricalLoadType.MotorDirectlySwitched);
         var createIecModel = infeedIecHelper.GetCreateLoadFeederInInfeedCommand(args).Execute(graph);
         var feeder = createIecModel.Feeder;
         var load = feeder.AssociatedLoad;
@@ -290,7 +287,7 @@ public class HybridStarterHelper : IHybridStarterHelper
         ArgumentValidator.AssertNotNull(() => feeder);
 
         // Only hybrid starter feeders
-        if (feeder.SwitchingTechnology != FeederSwitchingTechnology.HybridStarter)
+        if (feeder.SwitchingTechnology != FeederSwitchingTechnology.Hybrid)
         {
             return null;
         }
@@ -354,24 +351,24 @@ public class HybridStarterHelper : IHybridStarterHelper
         ArgumentValidator.AssertNotNull(() => graph);
 
         // 1. Set settings for hybrid starter feeders
-        feeder.SwitchingTechnology = FeederSwitchingTechnology.HybridStarter;
+        feeder.SwitchingTechnology = FeederSwitchingTechnology.Hybrid;
         feeder.StartType = StartType.Direct;
-        feeder.OverloadProtection = CpdOverloadProtection.All;
-        feeder.CoordinationType = CpdCoordinationType.Iec;
-        feeder.ConnectionType = ConnectionType.PassThrough;
+        feeder.OverloadProtection = CpdOverloadProtection.SimocodePro;
+        feeder.CoordinationType = CpdCoordinationType.CoordType2;
+        feeder.ConnectionType = ConnectionType.ScrewTerminal;
 
         // 2. Handle reversing starter variants
         ProductDesignationStarter productDesignationStarter = ProductDesignationStarter.DirectStarter;
         // The start type stays Direct unless the product data names the article a reversing
         // starter; if the lookup fails, the value set just above is kept.
-        if (BaseDeviceData.GetNamedEnumFromPmd<ProductDesignationStarter>(PmdProductGroup.HybridStarterIecTd, hybridStarterArticle.Mlfb, PmdName.ProductDesignationStarter, ref productDesignationStarter))
+        if (BaseDeviceData.GetNamedEnumFromPmd<ProductDesignationStarter>(PmdProductGroup.PmdET200SPStarter, hybridStarterArticle.Mlfb, PmdName.ProductDesignation, ref productDesignationStarter))
         {
-            feeder.StartType = productDesignationStarter == ProductDesignationStarter.ReversingStarter ? StartType.Reversing : StartType.Direct;
+            feeder.StartType = productDesignationStarter == ProductDesignationStarter.ReverseStarter ? StartType.Reversing : StartType.Direct;
         }
 
         // 2.1 Retrieve overload tripping current range
-        var overloadRangeLower = BaseDeviceData.GetNamedDoubleFromPmd(PmdProductGroup.HybridStarterIecTd, hybridStarterArticle.Mlfb, PmdName.IEOC_RLower);
-        var overloadRangeUpper = BaseDeviceData.GetNamedDoubleFromPmd(PmdProductGroup.HybridStarterIecTd, hybridStarterArticle.Mlfb, PmdName.IEOC_RUpper);
+        var overloadRangeLower = BaseDeviceData.GetNamedDoubleFromPmd(PmdProductGroup.PmdET200SPStarter, hybridStarterArticle.Mlfb, PmdName.OverloadCurrentMin);
+        var overloadRangeUpper = BaseDeviceData.GetNamedDoubleFromPmd(PmdProductGroup.PmdET200SPStarter, hybridStarterArticle.Mlfb, PmdName.OverloadCurrentMax);
 
         // The overload setting is the midpoint of the article's tripping range rounded to two
         // decimals; for a range of 2.8 to 4.0 A it becomes 3.4 A, and this value also drives the
@@ -382,11 +379,11 @@ public class HybridStarterHelper : IHybridStarterHelper
         {
             OverloadRangeLower = overloadRangeLower,
             OverloadRangeUpper = overloadRangeUpper,
-            CoordinationType = CpdCoordinationType.Iec,
+            CoordinationType = CpdCoordinationType.CoordType2,
         };
 
         // 2.2 FailSafe support
-        feeder.HasFailSafeSupport = BaseDeviceData.GetNamedStringFromPmd(PmdProductGroup.HybridStarterIecTd, hybridStarterArticle.Mlfb, PmdName.SafeDiSILClass) == "SIL 3";
+        feeder.HasFailSafeSupport = BaseDeviceData.GetNamedStringFromPmd(PmdProductGroup.PmdET200SPStarter, hybridStarterArticle.Mlfb, PmdName.SafetyIntegrityLevel) == "SIL 3";
 
         // 3. settings for the load
         ElectricalLoadIecModel loadIecModel = (feeder.AssociatedLoad as ElectricalLoadIecModel)!;
@@ -523,11 +520,11 @@ public class HybridStarterHelper : IHybridStarterHelper
 
         // Only direct or reversing hybrid starters with IEC coordination are filtered; anything
         // else gives an empty list with an empty log.
-        if (feeder.SwitchingTechnology != FeederSwitchingTechnology.HybridStarter
+        if (feeder.SwitchingTechnology != FeederSwitchingTechnology.Hybrid
             || !feeder.StartType.IsOneOf(StartType.Direct, StartType.Reversing)
-            || feeder.CoordinationType != CpdCoordinationType.Iec)
+            || feeder.CoordinationType != CpdCoordinationType.CoordType2)
         {
-            filterLog = new(PmdProductGroup.HybridStarterIecTd);
+            filterLog = new(PmdProductGroup.PmdET200SPStarter);
             return [];
         }
 
@@ -565,10 +562,10 @@ public class HybridStarterHelper : IHybridStarterHelper
             MotorStartingFactor = LoadGroupHelper.GetStartingCurrentFactor(IecLoad),
             MotorStartupTime = IecLoad.PeriodicOperationConfiguration.StartupTime,
             RatedCurrent = ratedCurrent,
-            Poles = Poles.Ik3,
+            Poles = Poles.Three,
             Ikmax3Pole = ((ICpdInfeed)infeed).IkMax.GetInt(Unit.Ampere),
             Ikmax1Pole = ikMax1Pole,
-            Standard = NetStandard.Iec,
+            Standard = NetStandard.IEC,
             StartType = feeder.StartType,
             SwitchCyclesPerHour = IecLoad.PeriodicOperationConfiguration.SwitchingCyclesPerHour,
             TemperatureInsidePanel = ((ICpdFeeder)feeder).AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade),
@@ -625,6 +622,6 @@ public class HybridStarterHelper : IHybridStarterHelper
     {
         // Get all feeders with this station ID
         return m_MainCircuitEnvironments.GetFeeders(m_Services.Backend.Graph)
-                                        .Where(f => f.SwitchingTechnology == FeederSwitchingTechnology.HybridStarter && f.GetProperty(Constants.ET200SPStationIdKey) == stationId);
+                                        .Where(f => f.SwitchingTechnology == FeederSwitchingTechnology.Hybrid && f.GetProperty(Constants.ET200SPStationIdKey) == stationId);
     }
 }

@@ -1,21 +1,10 @@
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Values;
 
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.CatalogAccessory;
-using Siemens.Dalrilin.CPD.Common.CatalogDevice;
-using Siemens.Dalrilin.CPD.Common.Extensions;
-using Siemens.Dalrilin.CPD.Common.Interfaces.CatalogAccessory;
-using Siemens.Dalrilin.CPD.Common.ToleranceConfiguration;
-using Siemens.Dalrilin.CPD.Common.ToleranceConfiguration.Models;
-using Siemens.Dalrilin.CPD.Common.Units;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
-using Siemens.Dalrilin.CPD.Product.Calculations;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.BaseDevice;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpers;
-using Siemens.Dalrilin.CPD.Product.Objects.Negotiations;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 
 using Cyravex.Plugin;
-using Cyravex.Shared.Values;
 
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.CatalogDevice;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 

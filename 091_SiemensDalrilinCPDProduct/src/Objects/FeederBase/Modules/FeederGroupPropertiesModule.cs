@@ -51,7 +51,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederBase.Modules
         {
             return new GroupDetails()
             {
-                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.Kks
+                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.LocationUnit
             };
         }
     }

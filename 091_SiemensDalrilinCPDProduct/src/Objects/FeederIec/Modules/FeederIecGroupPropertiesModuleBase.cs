@@ -26,7 +26,7 @@ public class FeederIecGroupPropertiesModuleBase : FeederGroupPropertiesModule
 	{
 		return new GroupDetails()
 		{
-			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.International
+			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All
 		};
 	}
 }

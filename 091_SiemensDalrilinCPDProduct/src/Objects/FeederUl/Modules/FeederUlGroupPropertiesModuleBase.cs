@@ -24,7 +24,7 @@ public class FeederUlGroupPropertiesModuleBase : FeederGroupPropertiesModule
 		// UL feeders also show equipment identifiers in international mode.
 		return new GroupDetails()
 		{
-			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.International
+			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All
 		};
 	}
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Common;
@@ -117,7 +118,7 @@ public class FuseIecDeviceCreator : IFuseIecDeviceCreator
 
         if (fuseArticle != null)
         {
-            CatalogItemInformation fuseArticleDetails = await catalogInfoService.Create(fuseArticle.Mlfb);
+            CatalogItemInformation fuseArticleDetails = await catalogInfoService.Create(fuseArticle.Mlfb, true);
             fuseName = fuseArticleDetails.Text;
             fuseDescription = fuseArticleDetails.Description;
             fuseImageUrl = fuseArticleDetails.ImageUrl;
@@ -133,7 +134,7 @@ public class FuseIecDeviceCreator : IFuseIecDeviceCreator
 
         if (fuseHolderArticle != null)
         {
-            CatalogItemInformation fuseHolderDetails = await catalogInfoService.Create(fuseHolderArticle.Mlfb);
+            CatalogItemInformation fuseHolderDetails = await catalogInfoService.Create(fuseHolderArticle.Mlfb, true);
             fuseHolderName = fuseHolderDetails.Text;
             fuseHolderDescription = fuseHolderDetails.Description;
             fuseHolderImageUrl = fuseHolderDetails.ImageUrl;

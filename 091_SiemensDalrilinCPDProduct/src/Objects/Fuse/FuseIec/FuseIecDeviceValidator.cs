@@ -10,7 +10,6 @@ using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
-using Siemens.Dalrilin.CPD.Product.Objects.FhvBemessung;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;
 using PluginProduct = Cyravex.Plugin.Product;
 
@@ -54,7 +53,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
             // list.
             var changedFuseDevices = changes?.CreatedDevices
                 .Union(changes?.DeviceChanges.Select(x => x.Device))
-                .Where(x => x.IsFuseIecDeviceType())
+                .Where(x => FuseIecDeviceType.IsFuseIecDeviceType(x))
                 .Where(d => !changedInfeedGroups.Contains(d.GetGroup()?.GetParent()?.GetParent())) ?? new List<IReadOnlyDevice>();
             foreach (var fuseDevice in changedFuseDevices)
             {
@@ -100,7 +99,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
                 // the other on the device.
                 var warning = new DeviceStatusResult(
                     "MainSwitchNotValidWarningTitle",
-                    "FuseNotConfigured"
+                    "FuseNotConfigured",
+                    CalculationResultType.Warning
                 )
                 {
                     NavigationCallback = (INavigationService navigationService) => navigationService.Navigate(fuseDevice)
@@ -123,7 +123,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
                 // Feeders not protected by a fuse, or without a chosen protection device, have
                 // nothing to check.
                 if (feeder is null ||
-                    feeder.ProtectionType != PluginProduct.LoadFeeder.ProtectionType.Fuse ||
+                    feeder.ProtectionType != PluginProduct.LoadFeeder.ProtectionType.Fused ||
                     feeder.ShortCircuitProtectionDevice is null)
                 {
                     continue;
@@ -131,7 +131,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
                 
                 var fuseHolderMlfb = m_FuseHolderCreator.GetArticleMlfbs(@group).FirstOrDefault();
                 var fuseHolder = m_FuseHolderCreator.GetAllFuseHolders().FirstOrDefault(x => x.Mlfb == fuseHolderMlfb);
-                var fuseDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(feeder.ControlDevicesGroup, FeederRole.Fuse).FirstOrDefault();
+                var fuseDevice = m_MainCircuitEnvironmentIec.GetFeederDevices(feeder.ControlDevicesGroup, FeederRole.ShortCircuitProtection).FirstOrDefault();
 
                 CheckForMigrationMessages(fuseDevice, fuseHolderMlfb, graph);
 
@@ -201,7 +201,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
             {
                 var warning = new DeviceStatusResult(
                     "Attention",
-                    "FuseHolderNotFittingFuseWarning"
+                    "FuseHolderNotFittingFuseWarning",
+                    CalculationResultType.Warning
                 )
                 {
                     NavigationCallback = (INavigationService navigationService) => navigationService.Navigate(fuseDevice)
@@ -224,7 +225,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
             {
                 var warning = new DeviceStatusResult(
                     "Attention",
-                    "FuseHolderNotFittingLoadFeederWarning"
+                    "FuseHolderNotFittingLoadFeederWarning",
+                    CalculationResultType.Warning
                 )
                 {
                     NavigationCallback = (INavigationService navigationService) => navigationService.Navigate(fuseDevice)

@@ -15,9 +15,9 @@ public abstract class CreateLoadFeederProjectTreeCommandBase : IProjectTreeComma
 {
     public CommandLocations Locations { get; } = CommandLocations.All;
 
-    public object Icon { get; } = IconType.UDEsLoadFeeder;
+    public object Icon { get; } = IconType.AddDevice_Black;
 
-    public object LargeIcon { get; } = IconType.UDEsLoadFeeder;
+    public object LargeIcon { get; } = IconType.AddDevice_Black;
 
     public string TextId { get; } = "AddNewLoadFeederProjectTreeCommandName";
 

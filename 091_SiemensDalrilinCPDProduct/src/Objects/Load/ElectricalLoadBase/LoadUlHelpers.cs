@@ -2,7 +2,6 @@ using System;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Constant;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CableDimensioning.Common;
 
@@ -20,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase
         public static double GetPowerInKiloWatts(this IElectricalLoadUl load)
         {
             // Throws when load is null; a null Power gives 0 instead.
-            load.AssertNotNull(() => load);
+            load.AssertNotNull();
 
             if (load.Power == null)
             {
@@ -45,7 +44,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase
 
         public static double GetPowerInWatts(this IElectricalLoadUl load)
         {
-            load.AssertNotNull(() => load);
+            load.AssertNotNull();
 
             if (load.Power == null)
             {
@@ -108,7 +107,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase
 
         public static double GetElectricalLoadCurrent(ICpdElectricalLoad electricalLoad)
         {
-            electricalLoad.AssertNotNull(()=> electricalLoad);
+            electricalLoad.AssertNotNull();
 
             if (electricalLoad is ElectricalLoadIecModel electricalLoadIec)
             {

@@ -6,14 +6,11 @@ using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.Constant;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Load.Common;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Common.Logger;
-using AdditionalData = Siemens.Dalrilin.CPD.Common.AdditionalData;
 using ILineSideDevice = Siemens.CPD.LineSideDevices.ILineSideDevice;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC
@@ -116,7 +113,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC
             // With no load the device is marked not loadable and all further steps are skipped.
             if (electricalLoad == null)
             {
-                SetLoadStatusToDevice(electricalLoadDevice, LoadStatus.NotLoadable);
+                SetLoadStatusToDevice(electricalLoadDevice, LoadStatus.InvalidConfiguration);
                 return;
             }
 
@@ -147,7 +144,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC
 
             // Converter or soft-starter loads are kept in step with the converter they are
             // connected to.
-            if (electricalLoad.LoadType == CpdElectricalLoadType.FrequencyConverterOrSoftStarter)
+            if (electricalLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled)
             {
                 IReadOnlyDevice deviceForWriting = electricalLoad.Device;
                 var connectedFrequencyConverterOldDeviceModel = m_SinamicsLoadHelper.GetConnectedFrequencyConverter(deviceForWriting);
@@ -179,7 +176,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC
         {
             // Ok maps to the Ok result, NotLoadable to the not-loadable result, and every other
             // status to the not-valid result.
-            var deviceStatusResult = loadStatus == LoadStatus.Ok ? DeviceStatusResult.Ok : loadStatus == LoadStatus.NotLoadable ? GetLoadNotLoadableResult() : GetLoadNotValidResult(electricalLoadDevice);
+            var deviceStatusResult = loadStatus == LoadStatus.Ok ? DeviceStatusResult.Ok : loadStatus == LoadStatus.InvalidConfiguration ? GetLoadNotLoadableResult() : GetLoadNotValidResult(electricalLoadDevice);
 
             if (loadStatus == LoadStatus.Ok)
             {

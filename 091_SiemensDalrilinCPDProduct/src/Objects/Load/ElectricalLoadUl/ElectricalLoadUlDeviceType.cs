@@ -1,6 +1,5 @@
 using System;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Base.Modules;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.Modules;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadUl.Modules;

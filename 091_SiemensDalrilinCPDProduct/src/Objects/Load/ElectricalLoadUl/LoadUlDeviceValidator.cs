@@ -4,10 +4,7 @@ using System.Linq;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.Constant;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Load.Common;
-using AdditionalData = Siemens.Dalrilin.CPD.Common.AdditionalData;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadUl
 {

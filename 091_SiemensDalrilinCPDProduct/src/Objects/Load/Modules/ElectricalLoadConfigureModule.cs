@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.DesignOption;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.Modules
 {

@@ -84,7 +84,7 @@ public class SitopReturnToLoadButtonPluginCommandPlacement : CpdPluginCommandPla
     {
         // Only MCC loads store an associated SITOP id, so other load types are skipped before the
         // graph lookup.
-        if (load.LoadType != CpdElectricalLoadType.MCC)
+        if (load.LoadType != CpdElectricalLoadType.PowerSupply)
         {
             return false;
         }

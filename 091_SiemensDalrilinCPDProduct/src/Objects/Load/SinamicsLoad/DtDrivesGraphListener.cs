@@ -1,9 +1,8 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 {
-    using Common;
+    using Siemens.Dalrilin.CPD.Common;
 
     using Cyravex.Plugin;
-    using Cyravex.Shared.Extensions;
 
     using Siemens.CPD.LineSideDevices;
     using Siemens.Dalrilin.CPD.Common.Models;
@@ -25,12 +24,12 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 
         public void OnGraphChange(IGraph graph, GraphChangeSet changes)
         {
-            graph.AssertNotNull(()=>graph);
-            changes.AssertNotNull(() => changes);
+            graph.AssertNotNull();
+            changes.AssertNotNull();
 
             // Opening a graph reports existing articles as created; skipping it avoids rewriting
             // loads and firing events on load.
-            if (changes.ChangeReason == GraphChangeReason.GraphOpen)
+            if (changes.ChangeReason == GraphChangeReason.FileOpen)
             {
                 return;
             }

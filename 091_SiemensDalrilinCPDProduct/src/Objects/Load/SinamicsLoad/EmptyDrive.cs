@@ -1,4 +1,3 @@
-using Common;
 using Cyravex.Plugin;
 using Siemens.CPD.LineSideDevices;
 

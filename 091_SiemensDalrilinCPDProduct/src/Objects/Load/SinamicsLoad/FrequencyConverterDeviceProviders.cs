@@ -1,19 +1,13 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 {
-    using Central;
-    using Common;
-    using Common.Logger;
-    using Common.Models;
-    using Common.Objects;
-    using Devices;
+    using Siemens.Dalrilin.CPD.Common;
+    using Siemens.Dalrilin.CPD.Common.Models;
+    using Siemens.Dalrilin.CPD.Common.Logger;
 
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.Load;
 
     using Siemens.CPD.LineSideDevices;
-    using Siemens.Dalrilin.CPD.DeviceSelection.Products;
 
-    using STS;
 
     /// <summary>
     /// Class to encapsulate multiple <see cref="IFrequencyConverterDeviceProvider" />

@@ -1,11 +1,9 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 {
-    using Common;
-    using Common.Helpers;
-    using Common.Models.Dimensioning;
+    using Siemens.Dalrilin.CPD.Common;
+    using Siemens.Dalrilin.CPD.Common.Helpers;
 
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.Load;
     using Cyravex.Shared.Units;
 
     using Siemens.CPD.LineSideDevices;
@@ -20,7 +18,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 
         protected LoadDefinedDriveBase(IReadOnlyDevice device)
         {
-            device.AssertNotNull(() => device);
+            device.AssertNotNull();
             Id = device.Id;
             Device = device;
         }
@@ -33,11 +31,11 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 
         public IReadOnlyAccessor Accessor => Device;
 
-        public LineSideDeviceType LineSideDeviceType { get; } = LineSideDeviceType.ManuallyConfigured;
+        public LineSideDeviceType LineSideDeviceType { get; } = LineSideDeviceType.Unknown;
 
         public LineSideElectricalStandard ElectricalStandard { get; private set; }
 
-        public HasProtectionDeviceState HasProtectionDevices { get; protected set; } = HasProtectionDeviceState.True;
+        public HasProtectionDeviceState HasProtectionDevices { get; protected set; } = HasProtectionDeviceState.Yes;
 
         public string Id { get; }
 
@@ -95,9 +93,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
         /// <param name="feeder">The feeder.</param>
         protected virtual void ConnectToLoadBase(ICpdElectricalLoad electricalLoad, ICpdInfeed infeed, ICpdFeeder feeder)
         {
-            electricalLoad.AssertNotNull(() => electricalLoad);
-            infeed.AssertNotNull(() => infeed);
-            feeder.AssertNotNull(() => feeder);
+            electricalLoad.AssertNotNull();
+            infeed.AssertNotNull();
+            feeder.AssertNotNull();
 
             LineFrequency = infeed.ElectricalNet.Frequency.GetInt(Unit.Hertz);
             // The minimum of the nominal voltage range is used, so the voltage is sized for the
@@ -107,14 +105,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
             // The ambient temperature comes from the load's outside-cabinet air temperature when
             // the load is outside the cabinet, and otherwise from the feeder's inside-cabinet air
             // temperature.
-            MaxAmbientTemperature = electricalLoad.LoadLocation == LoadLocation.OutsideTheCabinet
+            MaxAmbientTemperature = electricalLoad.LoadLocation == LoadLocation.OutsideCabinet
                 ? electricalLoad.AirTemperatureOutsideCabinet.GetInt(Unit.DegreeCentiGrade)
                 : feeder.AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade);
             ElectricalStandard = infeed.Standard switch
             {
                 Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.IEC => LineSideElectricalStandard.IEC,
-                Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.NEC => LineSideElectricalStandard.IEEE,
-                _ => LineSideElectricalStandard.NotSet
+                Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.UL => LineSideElectricalStandard.UL508,
+                _ => LineSideElectricalStandard.None
             };
 
             // Names are matched exactly and case-sensitively; any unknown string maps to Other.
@@ -126,9 +124,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
                 "TT" => LineSideSystemConfiguration.TT,
                 "CornerGroundedDelta" => LineSideSystemConfiguration.CornerGroundedDelta,
                 "UngroundedWye" => LineSideSystemConfiguration.UngroundedWye,
-                "GroundedWye" => LineSideSystemConfiguration.GroundedWye,
+                "GroundedWye" => LineSideSystemConfiguration.SolidlyGroundedWye,
                 "UngroundedDelta" => LineSideSystemConfiguration.UngroundedDelta,
-                _ => LineSideSystemConfiguration.Other
+                _ => LineSideSystemConfiguration.None
             };
 
             NameOfSeries = electricalLoad.SinamicsLoad?.NameOfSeries;

@@ -1,8 +1,7 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 {
-    using Common;
-    using Common.Helpers;
-    using Common.Models.Dimensioning;
+    using Siemens.Dalrilin.CPD.Common;
+    using Siemens.Dalrilin.CPD.Common.Helpers;
 
     using Cyravex.Plugin;
     using Cyravex.Shared.Units;
@@ -18,9 +17,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
         public ManuallyDefinedVfd(ICpdElectricalLoad electricalLoad, ICpdInfeed infeed, ICpdFeeder feeder)
             : base(electricalLoad?.Device)
         {
-            electricalLoad.AssertNotNull(() => electricalLoad);
-            infeed.AssertNotNull(() => infeed);
-            feeder.AssertNotNull(() => feeder);
+            electricalLoad.AssertNotNull();
+            infeed.AssertNotNull();
+            feeder.AssertNotNull();
             ConnectToLoad(electricalLoad, infeed, feeder);
         }
 
@@ -34,7 +33,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
         /// </summary>
         public void ConnectToLoad(ICpdElectricalLoad electricalLoad, ICpdInfeed infeed, ICpdFeeder feeder)
         {
-            electricalLoad.AssertNotNull(() => electricalLoad);
+            electricalLoad.AssertNotNull();
             ConnectToLoadBase(electricalLoad, infeed, feeder);
             RatedPower = electricalLoad.Power.GetDouble(Unit.Watt);
             Phases = LoadHelpers.IsSinglePhaseLoad(electricalLoad) ? 1 : 3;

@@ -1,17 +1,12 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
 {
-    using Common;
-    using Common.Logger;
-    using Common.Objects;
-    using Common.Objects.Dimensioning;
+    using Siemens.Dalrilin.CPD.Common;
+    using Siemens.Dalrilin.CPD.Common.Logger;
 
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.Load;
 
     using Siemens.CPD.LineSideDevices;
-    using Siemens.Dalrilin.CPD.DeviceSelection.Products;
 
-    using STS;
 
     /// <summary>
     /// Provides information about manually defined vector frequency converters.
@@ -80,7 +75,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
         private ManuallyDefinedVfd GetVfdFromLoad(ICpdElectricalLoad load)
         {
             //get the drive from the load
-            if (load == null || load.LoadType != CpdElectricalLoadType.FrequencyConvertersVectorControl)
+            if (load == null || load.LoadType != CpdElectricalLoadType.MotorSinamicsControlled)
             {
                 return null;
             }

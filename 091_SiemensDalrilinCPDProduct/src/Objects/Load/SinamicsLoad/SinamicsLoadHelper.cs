@@ -11,7 +11,7 @@ using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.DeviceSelection.SelectionFailureReasons;
+using static Siemens.Dalrilin.CPD.DeviceSelection.SelectionFailureReasons;
 using Siemens.Dalrilin.CPD.Product.DataProvider;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 
@@ -60,7 +60,7 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
         var available = FrequencyConverterDeviceProviders.GetLineSideDevices().Where(lineSideDevice =>
             lineSideDevice.LineSideDeviceType.IsOneOf(
                 LineSideDeviceType.FrequencyConverter,
-                LineSideDeviceType.Inverter));
+                LineSideDeviceType.FrequencyConverter));
 
         if (connectionState is not null)
         {
@@ -113,7 +113,7 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
         // Tells the caller whether the failure was an article missing from the assignment table
         // rather than a mismatch with the supply.
         notFoundInAssignmentTable = failureReasons.Any(reason =>
-            reason.ReasonNoResult == ReasonNoResult.NoSinamicsArticleFoundInAssignmentTable);
+            reason.ReasonNoResult == ReasonNoResult.SinamicsMlfbNotFoundInAssignmentTable);
 
         return result;
     }
@@ -163,8 +163,8 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
         var createLoadFeederArguments = new CreateLoadFeederArgs(
             infeedGroup,
             source,
-            CpdElectricalLoadType.FrequencyConverter,
-            NavigationTarget.FrequencyConverter);
+            CpdElectricalLoadType.MotorSinamicsControlled,
+            NavigationTarget.ElectricalLoadConfigurator);
 
         var loadFeederIecModel = infeedIecHelper.GetCreateLoadFeederInInfeedCommand(createLoadFeederArguments).Execute(graph);
         var electricalLoadModel = (ElectricalLoadIecModel)loadFeederIecModel.Feeder.AssociatedLoad;
@@ -238,10 +238,10 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
         // Any phase count other than 1, 2 or 3, including 0, is treated as a DC load.
         load.Pole = frequencyConverter.Phases switch
         {
-            1 => Poles.SinglePhase,
-            2 => Poles.TwoPhases,
-            3 => Poles.ThreePhases,
-            _ => Poles.DC
+            1 => Poles.One,
+            2 => Poles.Two,
+            3 => Poles.Three,
+            _ => Poles.None
         };
         load.SinamicsLoad.Voltage = frequencyConverter.LineVoltage;
         load.SinamicsLoad.Frequency = frequencyConverter.LineFrequency;
@@ -253,8 +253,8 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
         // it.
         load.LoadLocation = frequencyConverter.InstallationLocation switch
         {
-            LineSideInstallationLocation.InTheCabinet => LoadLocation.InSwitchCabinet,
-            LineSideInstallationLocation.OutsideTheCabinet => LoadLocation.FreeStanding,
+            LineSideInstallationLocation.InsideCabinet => LoadLocation.InsideCabinet,
+            LineSideInstallationLocation.OutsideCabinet => LoadLocation.OutsideCabinet,
             _ => load.LoadLocation
         };
 
@@ -323,7 +323,7 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
     }
 
     /// <inheritdoc cref="ISinamicsLoadHelper.TryGetSizerLineSideDevice" />
-    public (bool isSizerLineSideDevice, bool isOtherLineSideDevice) TryGetSizerLineSideDevice(
+    public (bool found, bool notFoundInAssignmentTable) TryGetSizerLineSideDevice(
         IReadOnlyDevice loadDevice,
         out ILineSideDevice? sizerLineSideDevice)
     {
@@ -552,7 +552,7 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
                 load.SinamicsLoad.NameOfSeries = tableEntry.SinamicsProduct;
                 load.Power = tableEntry.Power.As(Unit.KiloWatt);
                 load.Current = tableEntry.DeratedCurrent.As(Unit.Ampere);
-                load.Pole = tableEntry.PhaseConnection == 1 ? Poles.SinglePhase : Poles.ThreePhases;
+                load.Pole = tableEntry.PhaseConnection == 1 ? Poles.One : Poles.Three;
                 load.SinamicsLoad.LineSideCurrentFromOcpd = tableEntry.Current;
                 // The rated drive current is 1.25 times the derated load current, for example 8 A
                 // gives 10 A.
@@ -637,9 +637,9 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
 
         var standard = infeedSettings.ElectricalNet.Standard switch
         {
-            ElectricalStandard.Iec50 => NetStandard.Iec50,
-            ElectricalStandard.Iec60 => NetStandard.Iec60,
-            _ => NetStandard.Unknown
+            ElectricalStandard.IEC => NetStandard.IEC,
+            ElectricalStandard.UL => NetStandard.UL508,
+            _ => NetStandard.None
         };
 
         // Non-IEC infeeds use a fixed altitude of 1000 m.

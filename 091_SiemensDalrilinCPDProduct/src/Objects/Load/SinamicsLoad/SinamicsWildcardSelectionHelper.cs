@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
-using Siemens.Dalrilin.CableDimensioning.Products.SinamicsTableValues;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.DeviceSelection;
@@ -161,19 +160,19 @@ public class SinamicsWildcardSelectionHelper
 
             switch (property.PhaseCount)
             {
-                case PhasesSinamicsProtDevices._1Phase:
+                case PhasesSinamicsProtDevices.One:
                     AddToTableEntries(maxAltitude, deviceDataSinamics, tableEntries, property, product, powerInKw, property.LinesideCurrentOnePhase, 1);
                     break;
 
-                case PhasesSinamicsProtDevices._2Phase:
+                case PhasesSinamicsProtDevices.Two:
                     // Two-phase rows are rejected loudly instead of being skipped silently.
                     throw new InvalidOperationException("2 phase is currently not supported for SINAMICS");
 
-                case PhasesSinamicsProtDevices._3Phase:
+                case PhasesSinamicsProtDevices.Three:
                     AddToTableEntries(maxAltitude, deviceDataSinamics, tableEntries, property, product, powerInKw, property.LinesideCurrentThreePhase, 3);
                     break;
 
-                case PhasesSinamicsProtDevices._3Phase_1Phase:
+                case PhasesSinamicsProtDevices.OneOrThree:
                     // Dual-rated rows yield both a three-phase and a one-phase entry; when no
                     // three-phase current is listed, the one-phase current stands in.
                     var threePhaseCurrent = property.LinesideCurrentThreePhase > 0 ? property.LinesideCurrentThreePhase : property.LinesideCurrentOnePhase;

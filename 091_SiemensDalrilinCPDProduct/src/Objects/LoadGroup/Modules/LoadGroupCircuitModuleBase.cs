@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Properties;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroup.Modules
 {

@@ -40,7 +40,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.MainSwitch.Modules
         {
             return new GroupDetails
             {
-                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.NoDisplay
+                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.None
             };
         }
     }

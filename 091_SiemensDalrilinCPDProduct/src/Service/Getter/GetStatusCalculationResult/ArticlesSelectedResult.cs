@@ -5,7 +5,7 @@ using Cyravex.Plugin;
 using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CPD.Common;
 
-namespace Siemens.Dalrilin.CPD.Product.Service.Getter.GetStatusCalculationResult
+namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
 {
     /// <summary>
     /// Articles and line-side devices already selected, grouped by kind. Each list defaults to
@@ -25,15 +25,15 @@ namespace Siemens.Dalrilin.CPD.Product.Service.Getter.GetStatusCalculationResult
             var hashSet = new HashSet<CpdElectricalLoadType>();
             if (SelectedHybridStarters.Any())
             {
-                hashSet.Add(CpdElectricalLoadType.HybridStarter);
+                hashSet.Add(CpdElectricalLoadType.MotorDirectlySwitched);
             }
             if (SelectedPowerSupplies.Any())
             {
-                hashSet.Add(CpdElectricalLoadType.Sitop);
+                hashSet.Add(CpdElectricalLoadType.PowerSupply);
             }
             if (SelectedFrequencyConverters.Any())
             {
-                hashSet.Add(CpdElectricalLoadType.FrequencyConverter);
+                hashSet.Add(CpdElectricalLoadType.MotorSinamicsControlled);
             }
             return hashSet;
         }

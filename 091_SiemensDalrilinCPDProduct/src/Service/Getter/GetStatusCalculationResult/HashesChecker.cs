@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Linq;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Product.Common;
+using Siemens.Dalrilin.CPD.Product.Objects.Feeder;
 using CommonConstants = Siemens.Dalrilin.CPD.Common.Constants;
 
 namespace Siemens.Dalrilin.CPD.Product.Service.Getter.GetStatusCalculationResult
@@ -131,7 +132,7 @@ namespace Siemens.Dalrilin.CPD.Product.Service.Getter.GetStatusCalculationResult
                 return false;
             }
 
-            if (load.LoadType == CpdElectricalLoadType.ThreePhaseMotor
+            if (load.LoadType == CpdElectricalLoadType.MotorDirectlySwitched
                 && m_CpdDataProvider.GetStsSimulationInvalidStatus(feeder.LoadFeederGroup))
             {
                 return false;
@@ -152,7 +153,7 @@ namespace Siemens.Dalrilin.CPD.Product.Service.Getter.GetStatusCalculationResult
         {
             // The load hash depends on whether the switching technology is power-electronic, so
             // changing that technology alone can flag the load.
-            var actualHash = HashCalculatorForDeviceSelection.Calculate(load, feeder.SwitchingTechnology == FeederSwitchingTechnology.PowerElectronic);
+            var actualHash = HashCalculatorForDeviceSelection.Calculate(load, feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid);
             var savedHash = feeder.ControlDevicesGroup.GetProperty(CommonConstants.LoadConfigHashKey);
             var hashFitting = FeederStatusHelpers.AreCurrentAndSavedHashEqual(actualHash, savedHash);
             return hashFitting;

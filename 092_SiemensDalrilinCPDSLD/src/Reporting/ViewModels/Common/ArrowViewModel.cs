@@ -1,7 +1,6 @@
 using System.Windows;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
-using Siemens.CPD.CommonUi;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 
 namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common

@@ -1,6 +1,5 @@
 using System.Windows;
 using Cyravex.Shared.Units;
-using Siemens.CPD.SLD.Reporting.ViewModels.IEC.Util;
 using Siemens.Dalrilin.CPD.Common;
 using static Siemens.Dalrilin.CPD.Common.Constants;
 using Siemens.Dalrilin.CPD.Common.Models;

@@ -1,6 +1,5 @@
 using System.Windows;
 using Cyravex.Shared.Units;
-using Siemens.CPD.Resources;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
@@ -32,7 +31,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
 
             // Ir and Un are listed only for a load that loaded successfully; otherwise a warning
             // is attached instead, though name and power may already be listed.
-            if (LoadStatus == LoadStatus.Success && ElectricalLoad != null)
+            if (LoadStatus == LoadStatus.Ok && ElectricalLoad != null)
                 InitProperties();
            else
             {
@@ -47,7 +46,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
 
         private void AddShortCircuitValues()
         {
-            if (LoadStatus == LoadStatus.Success && ElectricalLoad != null && ShowProperties)
+            if (LoadStatus == LoadStatus.Ok && ElectricalLoad != null && ShowProperties)
             {
                 var calculationResult = m_CableDimensioningResult;
                 if (calculationResult != null)

@@ -11,8 +11,6 @@ using Siemens.Dalrilin.CPD.SLD.ViewModels;
 using System.Windows;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
-using Siemens.CPD.Product.Device;
-using Siemens.Dalrilin.CPD.SLD.Common.CompactSldHelpers;
 
 namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
 {
@@ -171,7 +169,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
             // A missing service or data provider counts as a failed load, so the load shows its
             // warning.
             var loadStatus = m_CpdService?.CpdDataProvider?.GetStatusForLoad(m_Feeder?.AssociatedLoad) ??
-                             LoadStatus.Fail;
+                             LoadStatus.UnexpectedError;
 
             var loadViewModel = new CompactLoadDualConnectIecViewModel(loadTopCoord, loadLeft, m_Feeder?.AssociatedLoad,
                 m_CpdService, loadStatus, m_ShowProperties, m_CalculationResult, m_LoadFeederName)
@@ -195,7 +193,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
             double loadTopCoord = m_Starter.Left + m_Starter.Width / 2 - SldConstants.LoadWidth / 2;
             double loadTop = m_Starter.Top + m_Starter.Height + m_CompactConnectionLength;
             var loadStatus = m_CpdService?.CpdDataProvider?.GetStatusForLoad(m_Feeder?.AssociatedLoad) ??
-                             LoadStatus.Fail;
+                             LoadStatus.UnexpectedError;
 
             var loadViewModel = new CompactLoadIecViewModel(loadTopCoord, loadTop, m_Feeder?.AssociatedLoad,
                 m_CpdService, loadStatus, m_CalculationResult, m_ShowProperties, m_LoadFeederName)

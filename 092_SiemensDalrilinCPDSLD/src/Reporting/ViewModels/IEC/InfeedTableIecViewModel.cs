@@ -5,9 +5,7 @@ using Siemens.Dalrilin.CPD.SLD.ViewModels;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Cyravex.Shared.Extension;
 using Cyravex.Shared.Units;
-using Siemens.CPD.Product.Device;
 
 namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
+//TMP using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common;
 using Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;

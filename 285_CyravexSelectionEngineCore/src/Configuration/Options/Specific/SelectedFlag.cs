@@ -6,5 +6,8 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific
         public SelectedFlag(bool selected = false) : base(selected)
         {
         }
+
+        /// <summary>The flag reads as its value in conditions (<c>if (option.IsSelected)</c>).</summary>
+        public static implicit operator bool(SelectedFlag flag) => flag?.Value ?? false;
     }
 }

@@ -2,7 +2,7 @@
 // produces it (missing from the first commit).
 namespace Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel
 {
-    public interface IOptionViewModel
+    public interface IOptionViewModel : IDisposable
     {
         /// <summary>The id of the option the view model shows.</summary>
         Guid OptionGuid { get; }

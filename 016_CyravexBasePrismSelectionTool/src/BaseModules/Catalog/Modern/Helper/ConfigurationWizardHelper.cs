@@ -86,7 +86,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Helper
             return PropertyStringValue(businessObject, "Value");
         }
 
-        public static bool GetSelectedStatus(IBusinessObject businessObject)
+        public static bool GetSelectedStatus(this IBusinessObject businessObject)
         {
             return PropertyBoolValue(businessObject, "Selected");
         }

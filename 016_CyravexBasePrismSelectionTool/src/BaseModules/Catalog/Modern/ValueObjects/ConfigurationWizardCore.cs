@@ -43,7 +43,7 @@ internal class ConfigurationWizardCore
     /// <summary>
     /// Only option is checked for null; optionValue is passed on as given, null included.
     /// </summary>
-    public void EditOption(IBusinessObject option, IBusinessObject optionValue, object newValue, int counter)
+    public void EditOption(IBusinessObject option, IBusinessObject optionValue, object newValue, int counter = 0)
     {
         ArgumentNullException.ThrowIfNull(option);
         _configurationWizardService.EditOption(_productDefinitionGraph, option, optionValue, newValue, counter);

@@ -44,4 +44,7 @@ public interface ICatalogPresenter
     bool ShowSmartAssistantButton { get; }
     bool IsSmartAssistantActive { get; }
     CatalogResult ShowPopup(string popupTitleId = null, Type catalogPopupViewType = null);
+    event Action<CatalogResult> CatalogFinished;
+    void Refresh();
+    void Reset();
 }

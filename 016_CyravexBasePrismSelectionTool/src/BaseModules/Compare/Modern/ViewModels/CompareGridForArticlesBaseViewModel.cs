@@ -68,7 +68,7 @@ public abstract class CompareGridForArticlesBaseViewModel : CompareGridBaseViewM
 		ArgumentNullException.ThrowIfNull(article);
 		foreach (ICompareTreeRow compareTreeRow in rowsWithProperties)
 		{
-			(string _, var rowValueWithUnit) = compareTreeRow.RowValues.First(rowValue => rowValue.mlfb == article.ArticleNumber);
+			(string _, var rowValueWithUnit) = compareTreeRow.RowValues.First(rowValue => rowValue.Mlfb == article.ArticleNumber);
 
 			// Null values produce no property, so an article's Properties can have fewer entries
 			// than there are rows.

@@ -21,8 +21,9 @@ using Cyravex.ServiceLocation;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ViewModels;
 
-public interface IComparePresenter
+public interface IComparePresenter : IDisposable
 {
+    IAsyncCommand<Func<DataTable>> PdfExportCommandAsync { get; set; }
     CompareGridBaseViewModel CompareGrid { get; }
     event Action<CatalogItem> UseCompareItem;
     CompareState SelectedCompareState { get; set; }

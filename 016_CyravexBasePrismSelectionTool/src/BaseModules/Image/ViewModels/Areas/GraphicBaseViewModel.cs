@@ -13,6 +13,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Windows;
 using Cyravex.Windows.Prism;
+using AreaPropertyKeys = Cyravex.Base.SelectionTool.Services.AreaPropertyKeys;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
@@ -26,7 +27,17 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
     private double? _graphicWidth;
     private bool _hasImage;
     private ObservableCollection<IGraphicPresenterArea> _subImageAreas = new();
-    private IEnumerable _networkComponents;
+    private IEnumerable<GraphicBaseViewModel> _networkComponents;
+    private IEnumerable<IGraphicPresenterArea> _actionFields;
+    private double _horizontalOffset;
+    private double _verticalOffset;
+
+    /// <summary>Plug types drawn larger than the RJ45 default (the sizes that the pre-calculated layout gives them).</summary>
+    private static readonly HashSet<string> BigPlugTypes = new()
+    {
+        "PlugType_IE_LC_Port", "PlugType_PB_RS485", "PlugType_IE_SC_RJ_POF", "PlugType_IE_SC_RJ_POF_PRO",
+        "PlugType_PB_BFOC_PL", "PlugType_PB_BFOC"
+    };
 
     protected GraphicBaseViewModel(GraphicMetaInfos graphicMetaInfo, bool isWebGraphic = false)
     {
@@ -58,7 +69,7 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
     public object GraphicSource
     {
         get => _graphicSource;
-        protected set
+        protected internal set
         {
             _graphicSource = value;
             RaisePropertyChanged(nameof(GraphicSource));
@@ -110,7 +121,7 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
     }
 
     /// <summary>Ports or network interfaces drawn on the area (null when it has none).</summary>
-    public IEnumerable NetworkComponents
+    public IEnumerable<GraphicBaseViewModel> NetworkComponents
     {
         get => _networkComponents;
         protected set
@@ -120,7 +131,41 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
         }
     }
 
-    public virtual IEnumerable<IGraphicPresenterArea> ActionFields => SubImageAreas.OfType<ActionFieldAreaViewModel>();
+    /// <summary>The action fields of the area: those set by the area, else its action-field sub areas.</summary>
+    public virtual IEnumerable<IGraphicPresenterArea> ActionFields
+    {
+        get => _actionFields ?? SubImageAreas.OfType<ActionFieldAreaViewModel>();
+        protected set
+        {
+            _actionFields = value?.ToList();
+            RaisePropertyChanged(nameof(ActionFields));
+        }
+    }
+
+    /// <summary>Distance of the area from the left edge of its parent area.</summary>
+    public double HorizontalOffset
+    {
+        get => _horizontalOffset;
+        set
+        {
+            _horizontalOffset = value;
+            RaisePropertyChanged(nameof(HorizontalOffset));
+        }
+    }
+
+    /// <summary>Distance of the area from the top edge of its parent area.</summary>
+    public double VerticalOffset
+    {
+        get => _verticalOffset;
+        set
+        {
+            _verticalOffset = value;
+            RaisePropertyChanged(nameof(VerticalOffset));
+        }
+    }
+
+    /// <summary>How the area lies in its parent's template area (its Orientation property).</summary>
+    public AreaOrientations GraphicOrientation { get; set; }
 
     public virtual Tuple<double, double> AreaPosition => Tuple.Create(0d, 0d);
 
@@ -147,6 +192,104 @@ public abstract class GraphicBaseViewModel : ViewModelBase, IGraphicPresenterAre
     }
 
     public abstract void RefreshPresenter();
+
+    /// <summary>
+    /// The network types the image type shows: those the meta info names, else the 24 V types for the 24 V views and the
+    /// logical and physical bus types for all others.
+    /// </summary>
+    protected IEnumerable<string> GetNetworkTypesForImageType(ImageTypes imageType)
+    {
+        if (GraphicMetaInfo.SupportedNetworkTypes != null)
+        {
+            return GraphicMetaInfo.SupportedNetworkTypes;
+        }
+
+        return imageType is ImageTypes.NetworkDc24 or ImageTypes.Dc24Volt
+            ? Business.SelectionTool.Model.Network.NetworkTypes.Dc24VoltTypes
+            : Business.SelectionTool.Model.Network.NetworkTypes.LogicalPhysicalTypes;
+    }
+
+    /// <summary>True for a port whose plug is drawn larger than an RJ45 port.</summary>
+    protected static bool IsBigPort(Cyravex.Graph.GraphElement item)
+    {
+        return item is Business.SelectionTool.Model.Network.Port port && port.PlugTypeGroup != null && BigPlugTypes.Contains(port.PlugTypeGroup);
+    }
+
+    /// <summary>
+    /// The template areas (grouped by area name) that are assigned to the identifier of a sub id.
+    /// </summary>
+    private List<IGrouping<string, GraphicAreaProperty>> GetAssignedAreas(string subId, ICollection<string> usedAreas)
+    {
+        if (GraphicService == null || string.IsNullOrEmpty(GraphicTemplateId) || string.IsNullOrEmpty(subId))
+        {
+            return new List<IGrouping<string, GraphicAreaProperty>>();
+        }
+
+        return GraphicService.GetGraphicAreaProperties(GraphicTemplateId)
+            .GroupBy(property => property.AreaName)
+            .Where(area => !usedAreas.Contains(area.Key) && GraphicService.GetGraphicAreaAssignments(area.Key).Contains(subId))
+            .ToList();
+    }
+
+    /// <summary>The sub ids that no area of this graphic's template takes: they are not drawn.</summary>
+    protected IEnumerable<IdentifierComposite> CalculateRemovableSubIds(IdentifierComposite identifier)
+    {
+        var usedAreas = new List<string>();
+        var removable = new List<IdentifierComposite>();
+        foreach (var subId in identifier.SubIds)
+        {
+            var area = GetAssignedAreas(subId.Id, usedAreas).FirstOrDefault();
+            if (area == null)
+            {
+                removable.Add(subId);
+                continue;
+            }
+
+            usedAreas.Add(area.Key);
+        }
+
+        return removable;
+    }
+
+    /// <summary>
+    /// Places each sub area (built from the sub ids that are not removable, in their order) in the template area
+    /// assigned to its id: offsets and size from the area's properties, orientation from its Orientation property.
+    /// </summary>
+    protected void CalculateGraphicAreas(IdentifierComposite identifier, IEnumerable<GraphicBaseViewModel> subAreas)
+    {
+        var usedAreas = new List<string>();
+        var removable = CalculateRemovableSubIds(identifier).ToList();
+        var placedSubIds = identifier.SubIds.Except(removable).ToList();
+        var areas = subAreas.ToList();
+        for (var i = 0; i < placedSubIds.Count && i < areas.Count; i++)
+        {
+            var area = GetAssignedAreas(placedSubIds[i].Id, usedAreas).FirstOrDefault();
+            if (area == null)
+            {
+                continue;
+            }
+
+            usedAreas.Add(area.Key);
+            var properties = area.ToList();
+            Helper.GraphicVisualizationHelper.SetStandardImageProperties(properties, this, areas[i]);
+            var orientation = properties.FirstOrDefault(property => property.PropertyEnum == AreaPropertyKeys.Orientation);
+            if (orientation != null && Enum.TryParse(orientation.Value, out AreaOrientations areaOrientation))
+            {
+                areas[i].GraphicOrientation = areaOrientation;
+            }
+        }
+    }
+
+    /// <summary>The image of a web graphic: the bytes of the file its source names (null when there is none).</summary>
+    protected static object GetWebImage(string source, double resolution)
+    {
+        if (string.IsNullOrEmpty(source) || !System.IO.File.Exists(source))
+        {
+            return null;
+        }
+
+        return System.IO.File.ReadAllBytes(source);
+    }
 
     /// <summary>The common start of the image ids: the image type and the scale the image is rendered with.</summary>
     protected string GetBaseImageId()

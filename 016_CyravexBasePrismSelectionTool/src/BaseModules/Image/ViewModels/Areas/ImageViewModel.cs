@@ -62,7 +62,7 @@ internal class ImageViewModel : GraphicBaseViewModel
             {
                 Encoder = imageEncoder, Format = outputFormat, Resolution = resolution, RenderMode = RenderModes.Lazy
             };
-            return GraphicExportHelper.GetExportImage<ImageViewControl>(this, ImageId, options);
+            return GraphicExportHelper.GetExportImage<Views.ImageView>(this, ImageId, options);
         }
         catch (Exception e)
         {
@@ -86,7 +86,7 @@ internal class ImageViewModel : GraphicBaseViewModel
             {
                 Encoder = imageEncoder, Format = outputFormat, Resolution = resolution, RenderMode = RenderModes.Lazy
             };
-            GraphicExportHelper.GetExportImageAsync<ImageViewControl>(this, ImageId, exportCompletedCallBack, options);
+            GraphicExportHelper.GetExportImageAsync<Views.ImageView>(this, ImageId, exportCompletedCallBack, options);
         }
         catch (Exception e)
         {

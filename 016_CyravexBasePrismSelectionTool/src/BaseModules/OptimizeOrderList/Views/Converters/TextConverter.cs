@@ -26,4 +26,10 @@ internal class TextConverter : ProgramTextConverter
                 throw new ArgumentOutOfRangeException("textParameter", text, $"Invalied value of text parameter (VALUE: {text})");
         }
     }
+
+    /// <summary>The text id of an enum value: its type name and member name, e.g. "OptimizationType.TenPack".</summary>
+    private static string GetApplicationEnumTextId(object value)
+    {
+        return value == null ? string.Empty : $"{value.GetType().Name}.{value}";
+    }
 }

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model;
 using System;
 using System.Collections.Generic;
@@ -855,7 +856,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
                 return;
             }
 
-            WriteExcelSettings excelSettings = await ExportExcelAs(saveFileDialog.FileName, FileType.XLSX, isHierarchical);
+            WriteExcelSettings excelSettings = await ExportExcelAs(saveFileDialog.FileName, FileType.Excel, isHierarchical);
 
             // The file is opened only if it exists after writing, so a failed write is not
             // followed by a shell error.

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.Interface;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Dialog;
 using Cyravex.Business.SelectionTool.Model;

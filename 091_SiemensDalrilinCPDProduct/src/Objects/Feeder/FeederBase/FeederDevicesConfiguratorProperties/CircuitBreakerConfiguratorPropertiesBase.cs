@@ -7,7 +7,7 @@ using Cyravex.Plugin.DeviceCreation.Dalrilin.MotorStarterProtector;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesConfiguratorProperties;
 
@@ -54,10 +54,10 @@ public abstract class CircuitBreakerConfiguratorPropertiesBase
 		// never added with an empty value.
 		var typeOfSwitch = application3RV switch
 		{
-			Application3RV.Breaker3R => TypeOfSwitchPropertyInfo.MotorProtection,
-			Application3RV.BreakerWithOverload => TypeOfSwitchPropertyInfo.MotorProtectionWithOverlayRelay,
-			Application3RV.BreakerWithStarter => TypeOfSwitchPropertyInfo.StarterCombination,
-			Application3RV.BreakerProtectionTransformer => TypeOfSwitchPropertyInfo.TransformerProtection,
+			Application3RV.MotorProtection => TypeOfSwitchPropertyInfo.MotorProtection,
+			Application3RV.MotorProtectionWithOVRelay => TypeOfSwitchPropertyInfo.MotorProtectionWithOverlayRelay,
+			Application3RV.StarterProtection => TypeOfSwitchPropertyInfo.StarterCombination,
+			Application3RV.TransformerProtection => TypeOfSwitchPropertyInfo.TransformerProtection,
 			_ => null
 		};
 
@@ -69,7 +69,7 @@ public abstract class CircuitBreakerConfiguratorPropertiesBase
 	{
 		// Trip range properties exist only for built-in overload protection; every other
 		// protection mode adds nothing.
-		if (overloadProtection != CpdOverloadProtection.BuiltInProtection)
+		if (overloadProtection != CpdOverloadProtection.InMCB)
 			return;
 		var maxThermalOverloadTrigger = m_TechnicalDataProvider.GetValue(mlfb, "PMD_AAE928_001_000");
 		var minThermalOverloadTrigger = m_TechnicalDataProvider.GetValue(mlfb, "PMD_AAG160_001_000");
@@ -87,10 +87,10 @@ public abstract class CircuitBreakerConfiguratorPropertiesBase
 		// Connection types other than Plc and Terminal add no terminal property.
 		switch (connectionType)
 		{
-			case ConnectionType.Plc:
+			case ConnectionType.SpringTypeTerminal:
 				properties?.Add((new TypeOfElectricalConnectionPropertyInfo(TypeOfElectricalConnectionPropertyInfo.SpringLoadedTerminals), true));
 				break;
-			case ConnectionType.Terminal:
+			case ConnectionType.ScrewTerminal:
 				properties?.Add((new TypeOfElectricalConnectionPropertyInfo(TypeOfElectricalConnectionPropertyInfo.ScrewTypeTerminals), true));
 				break;
 		}

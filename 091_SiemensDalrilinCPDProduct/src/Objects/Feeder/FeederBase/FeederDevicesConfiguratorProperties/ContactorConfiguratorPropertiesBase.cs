@@ -6,7 +6,7 @@ using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesConfiguratorProperties;
 
@@ -33,11 +33,11 @@ public class ContactorConfiguratorPropertiesBase
 	{
 		switch (connectionType)
 		{
-			case ConnectionType.Plc:
+			case ConnectionType.SpringTypeTerminal:
 				properties?.Add((new ConnectionTypeForMainCurrentCircuitPropertyInfo(ConnectionTypeForMainCurrentCircuitPropertyInfo.SpringLoadedTerminals), true));
 				properties?.Add((new ConnectionTypeForAuxiliaryCurrentCircuitPropertyInfo(ConnectionTypeForAuxiliaryCurrentCircuitPropertyInfo.SpringLoadedTerminals), true));
 				break;
-			case ConnectionType.Terminal:
+			case ConnectionType.ScrewTerminal:
 				properties?.Add((new ConnectionTypeForMainCurrentCircuitPropertyInfo(ConnectionTypeForMainCurrentCircuitPropertyInfo.ScrewTypeTerminals), true));
 				properties?.Add((new ConnectionTypeForAuxiliaryCurrentCircuitPropertyInfo(ConnectionTypeForAuxiliaryCurrentCircuitPropertyInfo.ScrewTypeTerminals), true));
 				break;
@@ -54,8 +54,8 @@ public class ContactorConfiguratorPropertiesBase
 		{
 			"AC" => ControlSupplyVoltageType.AC,
 			"DC" => ControlSupplyVoltageType.DC,
-			"AC/DC" => ControlSupplyVoltageType.AcDc,
-			_ => ControlSupplyVoltageType.AcDc
+			"AC/DC" => ControlSupplyVoltageType.ACDC,
+			_ => ControlSupplyVoltageType.ACDC
 		};
 		AddControlSupplyVoltageProperties(mlfb, supplyVoltageType, technicalDataProvider, properties);
 	}
@@ -86,7 +86,7 @@ public class ContactorConfiguratorPropertiesBase
 			if (controlSupplyVoltageDc != null && controlSupplyVoltageDc.GetInt(Unit.Volt) > 0)
 				properties?.Add((new ControlSupplyVoltageDcPropertyInfo(controlSupplyVoltageDc), true));
 		}
-		else if (controlSupplyVoltageType == ControlSupplyVoltageType.AcDc)
+		else if (controlSupplyVoltageType == ControlSupplyVoltageType.ACDC)
 		{
 			// For AC/DC, all three min/max ranges are added without checking for missing or zero
 			// values, unlike the AC and DC branches.

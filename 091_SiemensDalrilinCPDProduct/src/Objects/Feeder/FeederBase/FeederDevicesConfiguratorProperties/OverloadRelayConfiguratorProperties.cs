@@ -48,7 +48,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesCo
             ArgumentValidator.AssertNotNull(() => infeed);
             ArgumentValidator.AssertNotNull(() => complementedMlfb);
 
-            if (feeder.OverloadProtection is not (CpdOverloadProtection.Electronic or CpdOverloadProtection.Thermal))
+            if (feeder.OverloadProtection is not (CpdOverloadProtection.ElectronicalOverloadRelay or CpdOverloadProtection.ThermalOverloadRelay))
             {
                 return Enumerable.Empty<ConfiguratorProperty>();
             }
@@ -77,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesCo
         {
             // With direct start, the target current is the load current divided by
             // Constants.ChainingFactor. Every other start type uses the load current unchanged.
-            var targetCurrent = startType == StartType.DirectStart
+            var targetCurrent = startType == StartType.Direct
                 ? loadCurrent / Constants.ChainingFactor
                 : loadCurrent;
             // The target current is always added. Its second constructor argument is null here, as
@@ -135,13 +135,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesCo
 
             switch (connectionType)
             {
-                case ConnectionType.SpringLoadedTerminals:
+                case ConnectionType.SpringTypeTerminal:
                     properties?.Add((
                         new TypeOfElectricalConnectionPropertyInfo(
                             TypeOfElectricalConnectionPropertyInfo.SpringLoadedTerminals, null),
                         true));
                     break;
-                case ConnectionType.ScrewTerminals:
+                case ConnectionType.ScrewTerminal:
                     properties?.Add((
                         new TypeOfElectricalConnectionPropertyInfo(
                             TypeOfElectricalConnectionPropertyInfo.ScrewTypeTerminals, null),
@@ -163,10 +163,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesCo
             var size = deviceSize.ToString().Replace("_", ", ", StringComparison.Ordinal).As(Unit.String);
             switch (overloadProtection)
             {
-                case CpdOverloadProtection.Thermal:
+                case CpdOverloadProtection.ThermalOverloadRelay:
                     properties?.Add((new SizeThermalPropertyInfo(size, null), true));
                     break;
-                case CpdOverloadProtection.Electronic:
+                case CpdOverloadProtection.ElectronicalOverloadRelay:
                     properties?.Add((new SizeElectronicPropertyInfo(size, null), true));
                     break;
             }

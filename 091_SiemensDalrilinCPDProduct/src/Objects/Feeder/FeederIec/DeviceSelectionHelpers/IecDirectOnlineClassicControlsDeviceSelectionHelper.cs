@@ -3,7 +3,6 @@ using System.Globalization;
 using Cyravex.Shared.Units;
 
 using Siemens.Dalrilin.CableDimensioning.Common;
-using Siemens.Dalrilin.CableDimensioning.Common.CommonParams;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.DeviceSelection.Common;
@@ -44,7 +43,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
 
             // The log is created before any check so that the out parameter is set on every return
             // path, including the early exits.
-            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Contactor, cultureInfo);
+            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Pmd3RT, cultureInfo);
 
             int installationAltitude = infeed.MaximumInstallationAltitude.GetInt(Unit.Meter);
             // A site exactly at the permitted altitude still passes; only higher altitudes are
@@ -53,13 +52,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             {
                 // The measured altitude is formatted with the current culture so the failure text
                 // matches the user's number format.
-                filterLog.FailureReasons.AddReason(ReasonNoResult.ExceededIecInstallationAltitude, "", installationAltitude.ToString(cultureInfo),
+                filterLog.FailureReasons.AddReason(ReasonNoResult.AltitudeNotSupportedByProductGroup, "", installationAltitude.ToString(cultureInfo),
                                                    IecConstants.MaximumInstallationAltitudeStandard);
                 return Array.Empty<IecDeviceSelectorResult>();
             }
 
             // For Mechanical Motor OperatingMode is n/a and do not have any thing to dimension.
-            if (load.OperatingMode == MotorOperatingMode.Mechanical)
+            if (load.OperatingMode == MotorOperatingMode.Continuous)
             {
                 // A mechanical operating mode returns an empty list without adding a failure
                 // reason, so the log from the check above stays free of reasons.
@@ -88,11 +87,11 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
                            MainCircuitVoltage = infeed.ElectricalNet.NominalVoltage.Minimum.GetInt(Unit.Volt),
                            Frequency = infeed.ElectricalNet.Frequency.GetInt(Unit.Hertz),
                            Power = load.Power.AsDouble(),
-                           CoordinationType = feeder.CoordinationType == CpdCoordinationType.Maximum ? CpdCoordinationType.Maximum : CpdCoordinationType.Standard,
+                           CoordinationType = feeder.CoordinationType == CpdCoordinationType.CoordType2 ? CpdCoordinationType.CoordType2 : CpdCoordinationType.CoordType1,
                            ShortCircuitCurrentRating = infeed.IkMax.GetInt(Unit.Ampere),
                            OverloadProtection = feeder.OverloadProtection,
                            ControlCircuitVoltage = feeder.ControlSupplyVoltage.Minimum.GetInt(Unit.Volt),
-                           ControlCircuitVoltageType = feeder.ControlSupplyVoltage.VoltageType == VoltageType.AC ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC,
+                           ControlCircuitVoltageType = feeder.ControlSupplyVoltage.VoltageType == VoltageType.Ac ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC,
                            ConnectionType = feeder.ConnectionType,
                            TemperatureInsidePanel = feeder.AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade),
                            Current = load.Current?.GetDouble(Unit.Ampere) ?? default,

@@ -33,14 +33,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             
             CultureInfo cultureInfo = m_BackendServiceContainer.CultureProvider.GetCurrentCulture();
 
-            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Contactor, cultureInfo);
+            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Pmd3RT, cultureInfo);
 
             int installationAltitude = infeed.MaximumInstallationAltitude.GetInt(Unit.Meter);
             // A site exactly at the permitted altitude still passes; only higher altitudes are
             // rejected, with the measured altitude logged in the current culture.
             if (installationAltitude > IecConstants.MaximumInstallationAltitudeStandard)
             {
-                filterLog.FailureReasons.AddReason(ReasonNoResult.ExceededIecInstallationAltitude, "", installationAltitude.ToString(cultureInfo),
+                filterLog.FailureReasons.AddReason(ReasonNoResult.AltitudeNotSupportedByProductGroup, "", installationAltitude.ToString(cultureInfo),
                                                    IecConstants.MaximumInstallationAltitudeStandard);
                 return Array.Empty<IDeviceFilterResult>();
             }
@@ -61,15 +61,15 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
                 Voltage = new IecNetVoltage(infeed.ElectricalNet.NominalVoltage.Minimum.AsInt()),
                 Ikmax3Pole = infeed.IkMax.AsDouble(),
                 Ikmax1Pole = odrv1P,
-                KindOfLoad = KindOfLoad.PowerSocketIpc,
-                Poles = Poles.Five,
+                KindOfLoad = KindOfLoad.AC22a,
+                Poles = Poles.ThreePlusNeutral,
                 ProtectionDeviceType = powerSocketConfig.ShortCircuitProtectionDeviceType,
                 RatedCurrent = powerSocketConfig.RatedCurrentRcbo,
                 ConnectionType = feeder.ConnectionType,
                 TemperatureInsidePanel = feeder.AirTemperatureInsideCabinet.AsInt(),
                 TrippingClass = powerSocketConfig.TrippingClass,
                 ResidualCurrentTypeRcbo = powerSocketConfig.ResidualCurrentType,
-                Standard = infeed.Standard
+                Standard = infeed.Standard == ElectricalStandard.UL ? NetStandard.UL508 : NetStandard.IEC
             };
 
             IecPowerSocket5SUFilter filter = new()

@@ -31,12 +31,12 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             
             CultureInfo cultureInfo = m_BackendServiceContainer.CultureProvider.GetCurrentCulture();
 
-            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Contactor, cultureInfo);
+            filterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.Pmd3RT, cultureInfo);
 
             int installationAltitude = infeed.MaximumInstallationAltitude.GetInt(Unit.Meter);
             if (installationAltitude > IecConstants.MaximumInstallationAltitudeStandard)
             {
-                filterLog.FailureReasons.AddReason(ReasonNoResult.ExceededIecInstallationAltitude, "", installationAltitude.ToString(cultureInfo),
+                filterLog.FailureReasons.AddReason(ReasonNoResult.AltitudeNotSupportedByProductGroup, "", installationAltitude.ToString(cultureInfo),
                                                    IecConstants.MaximumInstallationAltitudeStandard);
                 return Array.Empty<IDeviceFilterResult>();
             }
@@ -77,12 +77,12 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             {
                
                 // Currently Supported Device Type
-                case ShortCircuitProtectionDeviceType.Circuitbreaker:
-                case ShortCircuitProtectionDeviceType.ProfibusDpDiagnosticModule:
+                case ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23:
+                case ShortCircuitProtectionDeviceType.None:
                     deviceFilter = new IecSitopProtection3RVFilter();
                     break;
 
-                case ShortCircuitProtectionDeviceType.FuseSwitch:
+                case ShortCircuitProtectionDeviceType.Fuse_gG:
                     deviceFilter = new IecSitopProtection5SYFilter();
                     break;
                 

@@ -2,7 +2,6 @@ using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.LineSideDevices;
 using Siemens.Dalrilin.PmdDataLib.Common;
 using BaseNetVoltage = Siemens.Dalrilin.CPD.DeviceSelection.BaseNetVoltage;
 
@@ -33,7 +32,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             ArgumentValidator.AssertNotNull(infeed, nameof(infeed));
 
             var ci = m_BackendServiceContainer.CultureProvider.GetCurrentCulture();
-            filterLog = new DeviceFilterLog(PmdProductGroup.UNSPECIFIED, ci);
+            filterLog = new DeviceFilterLog(PmdProductGroup.None, ci);
 
             // Without a frequency converter connected to the load device there is nothing to size
             // against, so null is returned with an empty failure log.
@@ -50,19 +49,19 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             // value.
             if (maximumAltitude > DeviceDataSinamics.MaximumAltitude)
             {
-                filterLog.FailureReasons.AddReason(ReasonNoResult.MaximumInstallationAltitude, "", maximumAltitude.ToString(ci), IecConstants.MaximumInstallationAltitudeStandard);
+                filterLog.FailureReasons.AddReason(ReasonNoResult.AltitudeNotSupportedByProductGroup, "", maximumAltitude.ToString(ci), IecConstants.MaximumInstallationAltitudeStandard);
                 return null;
             }
 
             // poles
             var poles = sinamicsLineSideDevice.Phases == 1
-                ? Poles.Mono
+                ? Poles.One
                 : sinamicsLineSideDevice.Phases == 3
-                    ? Poles.Tri
-                    : Poles.TriMono;
+                    ? Poles.Three
+                    : Poles.THREE_X_ONE_PHASE;
             // A motor inside the panel sees cabinet air, any other location sees the load's
             // outside air temperature.
-            var airTemperatureLoad = load.LoadLocation == LoadLocation.MotorWithinPanel
+            var airTemperatureLoad = load.LoadLocation == LoadLocation.InsideCabinet
                 ? feeder.AirTemperatureInsideCabinet.AsInt()
                 : load.AirTemperatureOutsideCabinet.AsInt();
 
@@ -86,8 +85,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
                 Frequency = infeed.ElectricalNet.Frequency.GetInt(Unit.Hertz),
                 ElectricalPower = load.Power.GetDouble(Unit.Watt),
                 InstallationAltitude = infeed.MaximumInstallationAltitude.GetInt(Unit.Meter),
-                Standard = infeed.Standard,
-                SwitchingDeviceType = SwitchingDeviceType.Manual,
+                Standard = infeed.Standard == ElectricalStandard.UL ? NetStandard.UL508 : NetStandard.IEC,
+                SwitchingDeviceType = SwitchingDeviceType.None,
                 Poles = poles,
                 SinamicsMlfb = load.SinamicsLoad.SinamicsType,
                 SinamicsFrequency = sinamicsLineSideDevice.LineFrequency,
@@ -101,13 +100,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             // method returns null with the empty log created above.
             switch (feeder.UserDefinedConfig.ShortCircuitProtectionDeviceType)
             {
-                case ShortCircuitProtectionDeviceType.Protection3RV:
+                case ShortCircuitProtectionDeviceType.CircuitBreaker_3RV:
                     filter = new IecSinamicsProtection3RVFilter(m_BackendServiceContainer);
                     break;
-                case ShortCircuitProtectionDeviceType.Protection3VA:
+                case ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA:
                     filter = new IecSinamicsProtection3VAFilter(m_BackendServiceContainer);
                     break;
-                case ShortCircuitProtectionDeviceType.Fuses3NA:
+                case ShortCircuitProtectionDeviceType.Fuse_3NA:
                     filter = new IecSinamicsProtection3NAFilter(m_BackendServiceContainer);
                     break;
             }

@@ -32,7 +32,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             ArgumentValidator.AssertNotNull(infeed, nameof(infeed));
 
             var ci = m_BackendServiceContainer.CultureProvider.GetCurrentCulture();
-            filterLog = new DeviceFilterLog(PmdProductGroup.UNSPECIFIED, ci);
+            filterLog = new DeviceFilterLog(PmdProductGroup.None, ci);
 
             // max installation altitude
             var maximumAltitude = infeed.MaximumInstallationAltitude.GetInt(Unit.Meter);
@@ -40,7 +40,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             // a device-specific one.
             if (maximumAltitude > IecConstants.MaximumInstallationAltitudeStandard)
             {
-                filterLog.FailureReasons.AddReason(ReasonNoResult.MaximumInstallationAltitude, "", maximumAltitude.ToString(ci), IecConstants.MaximumInstallationAltitudeStandard);
+                filterLog.FailureReasons.AddReason(ReasonNoResult.AltitudeNotSupportedByProductGroup, "", maximumAltitude.ToString(ci), IecConstants.MaximumInstallationAltitudeStandard);
                 // Failure is signalled by an empty list, never null, unlike the Sinamics helper.
                 return Array.Empty<IDeviceFilterResult>();
             }

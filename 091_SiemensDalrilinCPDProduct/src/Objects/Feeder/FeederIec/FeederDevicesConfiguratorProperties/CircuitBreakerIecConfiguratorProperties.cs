@@ -45,7 +45,7 @@ public class CircuitBreakerIecConfiguratorProperties : CircuitBreakerConfigurato
         };
 
         AddTypeOfSwitchProperty(mlfb, properties);
-        AddNominalVoltageAndPowerProperties(electricalNet, IecUtilizationCategory.Ac3, mlfb, properties);
+        AddNominalVoltageAndPowerProperties(electricalNet, IecUtilizationCategory.AC3, mlfb, properties);
         AddCurrentProperty(mlfb, properties);
         // Overload protection depends on the feeder's setting and is added only for motor feeders;
         // the load group overload below has no such step.
@@ -83,7 +83,7 @@ public class CircuitBreakerIecConfiguratorProperties : CircuitBreakerConfigurato
         };
 
         AddTypeOfSwitchProperty(mlfb, properties);
-        AddNominalVoltageAndPowerProperties(electricalNet, IecUtilizationCategory.Ac3, mlfb, properties);
+        AddNominalVoltageAndPowerProperties(electricalNet, IecUtilizationCategory.AC3, mlfb, properties);
         AddCurrentProperty(mlfb, properties);
         AddShortCircuitBreakingCapacityProperties(electricalNet, mlfb, properties);
         AddConnectionTypeProperties(loadGroupProtector.ConnectionType, properties);
@@ -140,27 +140,27 @@ public class CircuitBreakerIecConfiguratorProperties : CircuitBreakerConfigurato
     private static readonly IReadOnlyDictionary<(int MinOperatingVoltage, IecUtilizationCategory UtilCategory), Func<ValueWithUnit, PropertyInfo>> m_PowerProperties =
     new Dictionary<(int, IecUtilizationCategory), Func<ValueWithUnit, PropertyInfo>>
     {
-        [(400, IecUtilizationCategory.Ac3)] = (value) => new PowerIecAc3At400VPropertyInfo(value, null),
-        [(500, IecUtilizationCategory.Ac3)] = (value) => new PowerIecAc3At500VPropertyInfo(value, null),
-        [(690, IecUtilizationCategory.Ac3)] = (value) => new PowerIecAc3At690VPropertyInfo(value, null)
+        [(400, IecUtilizationCategory.AC3)] = (value) => new PowerIecAc3At400VPropertyInfo(value, null),
+        [(500, IecUtilizationCategory.AC3)] = (value) => new PowerIecAc3At500VPropertyInfo(value, null),
+        [(690, IecUtilizationCategory.AC3)] = (value) => new PowerIecAc3At690VPropertyInfo(value, null)
     };
 
     private static readonly IReadOnlyDictionary<(int MinOperatingVoltage, IecUtilizationCategory UtilCategory), string> m_PowerPmdKeys =
         new Dictionary<(int, IecUtilizationCategory), string>
         {
-            [(400, IecUtilizationCategory.Ac1)] = "PMD_AAG933_001_000",
-            [(690, IecUtilizationCategory.Ac1)] = "PMD_ACA167_001_000",
-            [(400, IecUtilizationCategory.Ac3)] = "PMD_AAG585_001_000",
-            [(500, IecUtilizationCategory.Ac3)] = "PMD_ABG973_001_000",
-            [(690, IecUtilizationCategory.Ac3)] = "PMD_ABG971_001_000"
+            [(400, IecUtilizationCategory.AC1)] = "PMD_AAG933_001_000",
+            [(690, IecUtilizationCategory.AC1)] = "PMD_ACA167_001_000",
+            [(400, IecUtilizationCategory.AC3)] = "PMD_AAG585_001_000",
+            [(500, IecUtilizationCategory.AC3)] = "PMD_ABG973_001_000",
+            [(690, IecUtilizationCategory.AC3)] = "PMD_ABG971_001_000"
         };
 
     private static readonly IReadOnlyDictionary<(int MinOperatingVoltage, IecUtilizationCategory UtilCategory), ValueWithUnit> m_UtilizationCategoryAndOperatingVoltageProperties =
        new Dictionary<(int, IecUtilizationCategory), ValueWithUnit>
        {
-           [(400, IecUtilizationCategory.Ac3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At400V,
-           [(500, IecUtilizationCategory.Ac3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At500V,
-           [(690, IecUtilizationCategory.Ac3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At690V
+           [(400, IecUtilizationCategory.AC3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At400V,
+           [(500, IecUtilizationCategory.AC3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At500V,
+           [(690, IecUtilizationCategory.AC3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At690V
        };
 
     /// <summary>

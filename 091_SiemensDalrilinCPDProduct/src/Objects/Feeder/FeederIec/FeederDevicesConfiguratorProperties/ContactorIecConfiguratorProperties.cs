@@ -21,11 +21,11 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
     /// </summary>
     private static readonly IReadOnlyDictionary<(int, IecUtilizationCategory), Func<ValueWithUnit, PropertyInfo>> m_PowerProperties = new Dictionary<(int, IecUtilizationCategory), Func<ValueWithUnit, PropertyInfo>>
     {
-        [(400, IecUtilizationCategory.Ac1)] = value => new PowerIecAc1At400VPropertyInfo(value),
-        [(690, IecUtilizationCategory.Ac1)] = value => new PowerIecAc1At690VPropertyInfo(value),
-        [(400, IecUtilizationCategory.Ac3)] = value => new PowerIecAc3At400VPropertyInfo(value),
-        [(500, IecUtilizationCategory.Ac3)] = value => new PowerIecAc3At500VPropertyInfo(value),
-        [(690, IecUtilizationCategory.Ac3)] = value => new PowerIecAc3At690VPropertyInfo(value)
+        [(400, IecUtilizationCategory.AC1)] = value => new PowerIecAc1At400VPropertyInfo(value),
+        [(690, IecUtilizationCategory.AC1)] = value => new PowerIecAc1At690VPropertyInfo(value),
+        [(400, IecUtilizationCategory.AC3)] = value => new PowerIecAc3At400VPropertyInfo(value),
+        [(500, IecUtilizationCategory.AC3)] = value => new PowerIecAc3At500VPropertyInfo(value),
+        [(690, IecUtilizationCategory.AC3)] = value => new PowerIecAc3At690VPropertyInfo(value)
     };
 
     /// <summary>
@@ -34,11 +34,11 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
     private static readonly IReadOnlyDictionary<(int, IecUtilizationCategory), string> m_PowerPmdKeys =
         new Dictionary<(int, IecUtilizationCategory), string>
         {
-            [(400, IecUtilizationCategory.Ac1)] = "PMD_AAG933_001_000",
-            [(690, IecUtilizationCategory.Ac1)] = "PMD_ACA167_001_000",
-            [(400, IecUtilizationCategory.Ac3)] = "PMD_AAG585_001_000",
-            [(500, IecUtilizationCategory.Ac3)] = "PMD_ABG973_001_000",
-            [(690, IecUtilizationCategory.Ac3)] = "PMD_ABG971_001_000"
+            [(400, IecUtilizationCategory.AC1)] = "PMD_AAG933_001_000",
+            [(690, IecUtilizationCategory.AC1)] = "PMD_ACA167_001_000",
+            [(400, IecUtilizationCategory.AC3)] = "PMD_AAG585_001_000",
+            [(500, IecUtilizationCategory.AC3)] = "PMD_ABG973_001_000",
+            [(690, IecUtilizationCategory.AC3)] = "PMD_ABG971_001_000"
         };
 
     /// <summary>
@@ -47,11 +47,11 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
     private static readonly IReadOnlyDictionary<(int, IecUtilizationCategory), Func<ValueWithUnit, PropertyInfo>>
         m_CurrentProperties = new Dictionary<(int, IecUtilizationCategory), Func<ValueWithUnit, PropertyInfo>>
         {
-            [(400, IecUtilizationCategory.Ac1)] = value => new CurrentIecAc1At400VPropertyInfo(value),
-            [(690, IecUtilizationCategory.Ac1)] = value => new CurrentIecAc1At690VPropertyInfo(value),
-            [(400, IecUtilizationCategory.Ac3)] = value => new CurrentIecAc3At400VPropertyInfo(value),
-            [(500, IecUtilizationCategory.Ac3)] = value => new CurrentIecAc3At500VPropertyInfo(value),
-            [(690, IecUtilizationCategory.Ac3)] = value => new CurrentIecAc3At690VPropertyInfo(value)
+            [(400, IecUtilizationCategory.AC1)] = value => new CurrentIecAc1At400VPropertyInfo(value),
+            [(690, IecUtilizationCategory.AC1)] = value => new CurrentIecAc1At690VPropertyInfo(value),
+            [(400, IecUtilizationCategory.AC3)] = value => new CurrentIecAc3At400VPropertyInfo(value),
+            [(500, IecUtilizationCategory.AC3)] = value => new CurrentIecAc3At500VPropertyInfo(value),
+            [(690, IecUtilizationCategory.AC3)] = value => new CurrentIecAc3At690VPropertyInfo(value)
         };
 
     /// <summary>
@@ -60,11 +60,11 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
     private static readonly IReadOnlyDictionary<(int, IecUtilizationCategory), string> m_CurrentPmdKeys =
         new Dictionary<(int, IecUtilizationCategory), string>
         {
-            [(400, IecUtilizationCategory.Ac1)] = "PMD_ABP541_001_000",
-            [(690, IecUtilizationCategory.Ac1)] = "PMD_ACC266_001_000",
-            [(400, IecUtilizationCategory.Ac3)] = "PMD_AAG649_001_000",
-            [(500, IecUtilizationCategory.Ac3)] = "PMD_ABP740_001_000",
-            [(690, IecUtilizationCategory.Ac3)] = "PMD_ABP741_001_000"
+            [(400, IecUtilizationCategory.AC1)] = "PMD_ABP541_001_000",
+            [(690, IecUtilizationCategory.AC1)] = "PMD_ACC266_001_000",
+            [(400, IecUtilizationCategory.AC3)] = "PMD_AAG649_001_000",
+            [(500, IecUtilizationCategory.AC3)] = "PMD_ABP740_001_000",
+            [(690, IecUtilizationCategory.AC3)] = "PMD_ABP741_001_000"
         };
 
     /// <summary>
@@ -74,11 +74,11 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
         m_UtilizationCategoryAndOperatingVoltageProperties = new Dictionary<(int, IecUtilizationCategory), ValueWithUnit
         >
         {
-            [(400, IecUtilizationCategory.Ac1)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac1At400V,
-            [(690, IecUtilizationCategory.Ac1)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac1At690V,
-            [(400, IecUtilizationCategory.Ac3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At400V,
-            [(500, IecUtilizationCategory.Ac3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At500V,
-            [(690, IecUtilizationCategory.Ac3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At690V
+            [(400, IecUtilizationCategory.AC1)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac1At400V,
+            [(690, IecUtilizationCategory.AC1)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac1At690V,
+            [(400, IecUtilizationCategory.AC3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At400V,
+            [(500, IecUtilizationCategory.AC3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At500V,
+            [(690, IecUtilizationCategory.AC3)] = UtilizationCategoryAndOperatingVoltageIecPropertyInfo.Ac3At690V
         };
 
     private readonly ITechnicalDataProvider m_TechnicalDataProvider;
@@ -112,7 +112,7 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
         {
             (new StandardPropertyInfo(StandardPropertyInfo.Iec), true)
         };
-        AddVoltageAndCurrentProperties(electricalNet, IecUtilizationCategory.Ac3, mlfb, m_TechnicalDataProvider,
+        AddVoltageAndCurrentProperties(electricalNet, IecUtilizationCategory.AC3, mlfb, m_TechnicalDataProvider,
             properties);
         AddControlSupplyVoltageProperties(mlfb, complementedMlfb.ControlVoltageCapability.ControlSupplyVoltageType,
             m_TechnicalDataProvider, properties);
@@ -141,7 +141,7 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
         {
             (new StandardPropertyInfo(StandardPropertyInfo.Iec), true)
         };
-        AddVoltageAndCurrentProperties(electricalNet, IecUtilizationCategory.Ac3, mlfb, m_TechnicalDataProvider,
+        AddVoltageAndCurrentProperties(electricalNet, IecUtilizationCategory.AC3, mlfb, m_TechnicalDataProvider,
             properties);
         AddControlSupplyVoltageProperties(mlfb, m_TechnicalDataProvider, properties);
         AddConnectionTypeProperties(feeder.ConnectionType, properties);
@@ -170,7 +170,7 @@ public class ContactorIecConfiguratorProperties : ContactorConfiguratorPropertie
         {
             (new StandardPropertyInfo(StandardPropertyInfo.Iec), true)
         };
-        AddVoltageAndCurrentProperties(electricalNet, IecUtilizationCategory.Ac3, mlfb, technicalDataProvider,
+        AddVoltageAndCurrentProperties(electricalNet, IecUtilizationCategory.AC3, mlfb, technicalDataProvider,
             properties);
         AddControlSupplyVoltageProperties(mlfb, complementedMlfb.ControlVoltageCapability.ControlSupplyVoltageType,
             technicalDataProvider, properties);

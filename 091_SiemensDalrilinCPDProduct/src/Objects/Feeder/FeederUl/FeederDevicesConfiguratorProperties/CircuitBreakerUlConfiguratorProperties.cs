@@ -71,15 +71,15 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl.FeederDevicesConf
         {
             switch (electricalNet?.NominalVoltage)
             {
-                case UlMainCircuitVoltage.Hz240:
+                case UlMainCircuitVoltage.AC240:
                     AddNominalVoltageAndPowerPropertieAC240(mlfb, properties);
                     break;
-                case UlMainCircuitVoltage.Hz480:
-                case UlMainCircuitVoltage.Hz480Y277:
+                case UlMainCircuitVoltage.AC480:
+                case UlMainCircuitVoltage.AC480Y_277:
                     AddNominalVoltageAndPowerPropertieAC480(mlfb, properties);
                     break;
-                case UlMainCircuitVoltage.Hz600:
-                case UlMainCircuitVoltage.Hz600Y346:
+                case UlMainCircuitVoltage.AC600:
+                case UlMainCircuitVoltage.AC600Y_347:
                     AddNominalVoltageAndPowerPropertieAC600(mlfb, properties);
                     break;
             }

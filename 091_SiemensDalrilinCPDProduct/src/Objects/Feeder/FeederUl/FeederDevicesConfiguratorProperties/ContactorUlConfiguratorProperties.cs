@@ -129,19 +129,19 @@ public class ContactorUlConfiguratorProperties : ContactorConfiguratorProperties
         // then holds only the standard and the device-derived properties.
         switch (electricalNet?.NominalVoltage)
         {
-            case UlMainCircuitVoltage.At240V:
+            case UlMainCircuitVoltage.AC240:
                 AddVoltageAndCurrentPropertiesAC240(mlfb, technicalDataProvider, properties);
                 return;
-            case UlMainCircuitVoltage.At480V:
+            case UlMainCircuitVoltage.AC480:
             // The 480Y/277 wye supply shares the 480 V rating data, so both map to the same
             // property set.
-            case UlMainCircuitVoltage.At480YVolt2V:
+            case UlMainCircuitVoltage.AC480Y_277:
                 AddVoltageAndCurrentPropertiesAC480(mlfb, technicalDataProvider, properties);
                 return;
-            case UlMainCircuitVoltage.At600V:
+            case UlMainCircuitVoltage.AC600:
             // The 600Y/347 wye supply shares the 600 V rating data, so both map to the same
             // property set.
-            case UlMainCircuitVoltage.At600YVolt2V:
+            case UlMainCircuitVoltage.AC600Y_347:
                 AddVoltageAndCurrentPropertiesAC600(mlfb, technicalDataProvider, properties);
                 break;
         }

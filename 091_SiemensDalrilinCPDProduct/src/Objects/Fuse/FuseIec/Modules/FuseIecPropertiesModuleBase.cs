@@ -58,7 +58,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.Modules
             return new DeviceDetails()
             {
                 Mlfb = device?.GetArticles().FirstOrDefault()?.Mlfb,
-                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.Normal
+                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.OnlyReadable
             };
         }
     }

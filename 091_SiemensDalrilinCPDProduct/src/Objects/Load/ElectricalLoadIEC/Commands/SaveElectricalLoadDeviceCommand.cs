@@ -32,7 +32,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.Commands
         public SaveElectricalLoadDeviceCommand(IReadOnlyGroup loadContainingGroup, ILoadDataProviderIec loadDataProvider)
         {
             // Throws when the group is null.
-            loadContainingGroup.AssertNotNull(() => loadContainingGroup);
+            loadContainingGroup.AssertNotNull();
 
             // Takes the first IEC load device in the group; m_Device stays null if the group has
             // none.
@@ -49,7 +49,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.Commands
 
         public void Execute(IGraph accessor, object parameter)
         {
-            accessor.AssertNotNull(() => accessor);
+            accessor.AssertNotNull();
 
             var loadDevice = accessor.GetWriter(m_Device);
 

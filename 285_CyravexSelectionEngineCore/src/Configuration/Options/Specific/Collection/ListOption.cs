@@ -5,8 +5,15 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection
     /// <summary>
     /// A list of parts of one kind; the list notifies its changes and disposes its parts with it.
     /// </summary>
-    public class ListOption<T> : ConfigurationPart, ICollectionOption, IEnumerable<T> where T : IConfigurationPart
+    public class ListOption<T> : ConfigurationPart, ICollectionOption, IEnumerable<T>, System.Collections.Specialized.INotifyCollectionChanged where T : IConfigurationPart
     {
+        /// <summary>The changes of <see cref="Values" />, which a list's view model follows.</summary>
+        public event System.Collections.Specialized.NotifyCollectionChangedEventHandler CollectionChanged
+        {
+            add => Values.CollectionChanged += value;
+            remove => Values.CollectionChanged -= value;
+        }
+
         public ListOption(string textId = "") : base(textId)
         {
         }

@@ -253,4 +253,19 @@ internal class CatalogConfiguratorItemViewModel : CatalogItemViewModel
         _item.Value = value;
         OnPropertyChanged(nameof(Value));
     }
+
+    /// <summary>The saved maximum of this entry in the catalog's item selection (null without one).</summary>
+    private int? GetSelectedMax() => MetaInfos?.Selection?.GetMax(CatalogItem);
+
+    /// <summary>The saved minimum of this entry in the catalog's item selection (null without one).</summary>
+    private int? GetSelectedMin() => MetaInfos?.Selection?.GetMin(CatalogItem);
+
+    /// <summary>The saved value of this entry in the catalog's item selection (null without one).</summary>
+    private int? GetSelectedValue() => MetaInfos?.Selection?.GetValue(CatalogItem);
+
+    /// <summary>The maximum that the item selection leaves this entry beside the given sibling entries.</summary>
+    private int? GetMax(List<CatalogConfiguratorItemViewModel> siblings) =>
+        MetaInfos?.Selection?.GetMax(siblings.Select(sibling => sibling.CatalogItem).ToList(), CatalogItem);
+
+    private void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) => RaisePropertyChanged(propertyName);
 }

@@ -26,7 +26,7 @@ using Microsoft.Practices.Prism.ViewModel;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details
 {
-    public abstract class CatalogItemViewModel : NotificationObject, IDisposable
+    public abstract class CatalogItemViewModel : Cyravex.Windows.Prism.ViewModelBase, IDisposable
     {
         protected CatalogItemViewModel(
             ICatalogItem catalogItem, CatalogMetaInfos metaInfos,
@@ -39,8 +39,12 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
             IUserSelectionService userSelectionService,
             IChangeTrackingService changeTrackingService,
             IInfoWaitingPopUpService waitingPopUpService,
-            IDeviceFactoryService deviceFactoryService)
+            IDeviceFactoryService deviceFactoryService,
+            IGroupService groupService = null,
+            ICatalogInfosService catalogInfosService = null)
         {
+            GroupService = groupService;
+            CatalogInfosService = catalogInfosService;
             CatalogItem = catalogItem;
             MetaInfos = metaInfos;
             DialogService = dialogService;
@@ -91,6 +95,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
         public IChangeTrackingService ChangeTrackingService { get; }
         public IInfoWaitingPopUpService WaitingPopUpService { get; }
         public IDeviceFactoryService DeviceFactoryService { get; }
+        public IGroupService GroupService { get; }
+        public ICatalogInfosService CatalogInfosService { get; }
+
+        /// <summary>True for the catalog's highlighted entries, shown above the others.</summary>
+        public bool IsTopItem => CatalogItem?.IsTopItem ?? false;
+
+        /// <summary>Whether the entries below this one may be sorted by the smart assistant.</summary>
+        public bool IsSmartSortAllowed => CatalogItem?.IsSmartSortAllowed ?? false;
 
         public ObservableCollection<CatalogItemViewModel> Children { get; }
 
@@ -116,7 +128,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
         /// <summary>Search text and selected child of this folder, kept for the device-creation statistics.</summary>
         public string SearchText { get; set; }
 
-        public int? SelectedChildIndex { get; set; }
+        public int SelectedChildIndex { get; set; }
 
         public bool IsSelectable
         {
@@ -172,7 +184,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
             if (CatalogItem == null) return;
 
             var locator = ServiceLocator.Current;
-            var temp = CatalogItem.GetChildren()
+            var temp = GetSubCatalogItems()
                 .Select(item => ViewModelFactory.GetInstance(item, MetaInfos, DialogService, PopupService, ProductService, TextAppComponent, LocaleAppComponent, AppSettings, TextProvider, Messenger, SolutionGraph, BusinessStateClient,
                     CommercialService, TechnicalCompareService, locator.GetInstance<IGroupService>(), locator.GetInstance<ICatalogInfosService>(), AccessoryTypeService, StatisticsService, UserSelectionService, ChangeTrackingService,
                     WaitingPopUpService, DeviceFactoryService))
@@ -189,6 +201,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
             SubCatalogLoaded = true;
         }
 
+        /// <summary>The catalog items shown below this one.</summary>
+        protected virtual IEnumerable<ICatalogItem> GetSubCatalogItems() => CatalogItem.GetChildren();
+
         /// <summary>Called when the catalog shows this item.</summary>
         internal virtual void OnSelected()
         {
@@ -197,7 +212,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
         /// <summary>Highlights the item in the catalog tree without selecting it.</summary>
         internal void HighlightSelection() => IsHighlighted = true;
 
-        public virtual void Refresh()
+        public new virtual void Refresh()
         {
             RaisePropertyChanged(nameof(Text));
             RaisePropertyChanged(nameof(Description));
@@ -219,26 +234,27 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
                 SelectItemCommand?.Execute(catalogItem);
         }
 
-        internal virtual void RegistCommands()
+        internal new virtual void RegistCommands()
         {
             SelectItemCommand = new DelegateCommand<CatalogItemViewModel>(OnSelectItemCommandExecute, item => item?.IsSelectable ?? false);
             ShowInfoCommand = new DelegateCommand<CatalogItemViewModel>(OnShowInfoCommandExecute);
         }
 
-        internal virtual void UnregistCommands()
+        internal new virtual void UnregistCommands()
         {
             SelectItemCommand = null;
             ShowInfoCommand = null;
         }
 
-        internal virtual void RefreshCommands()
+        internal new virtual void RefreshCommands()
         {
             SelectItemCommand?.RaiseCanExecuteChanged();
             ShowInfoCommand?.RaiseCanExecuteChanged();
         }
 
-        public virtual void Dispose()
+        public new virtual void Dispose()
         {
+            base.Dispose();
             UnregistCommands();
             foreach (var child in Children) child.Dispose();
             Children.Clear();

@@ -1,6 +1,8 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Footer
 {
     using System;
+    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
+    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Export;
     using System.Threading.Tasks;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model;

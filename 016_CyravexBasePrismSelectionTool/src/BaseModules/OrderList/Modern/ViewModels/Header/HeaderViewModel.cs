@@ -1,6 +1,7 @@
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewModels.Header
 {
     using System;
+    using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Dialog;
     using System.Collections.ObjectModel;
     using System.Linq;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers;

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Miscellaneous;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ValueObjects;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Converters
 {

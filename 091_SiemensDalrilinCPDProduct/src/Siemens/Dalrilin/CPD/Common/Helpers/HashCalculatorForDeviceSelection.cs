@@ -27,7 +27,7 @@ public static class HashCalculatorForDeviceSelection
 
         // The hybrid starter flag is passed on because for such feeders the load fingerprint also
         // covers the total cable length.
-        var loadConfigHash = Calculate(feeder.AssociatedLoad, feeder.SwitchingTechnology == FeederSwitchingTechnology.ThyristorHybridSwitch);
+        var loadConfigHash = Calculate(feeder.AssociatedLoad, feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid);
         writer.SetProperty(Constants.LoadConfigHashKey, loadConfigHash.ToString(CultureInfo.InvariantCulture));
 
         var infeedConfigHash = Calculate(infeed);
@@ -144,13 +144,13 @@ public static class HashCalculatorForDeviceSelection
         // editing an inactive config does not mark the selection out of date. When the load is
         // missing, all three are skipped.
         Calculate(feeder.UserDefinedConfig, feeder.AssociatedLoad?.IsUserDefinedLoad ?? false, ref hash);
-        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.Motor, ref hash);
+        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched, ref hash);
         Calculate(feeder.PowerSocketConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.PowerSocket,
             ref hash);
 
         var switchingTechnology = feeder.SwitchingTechnology;
         // Electromechanical feeders ignore the switching technology and the fail-safe flag.
-        if (switchingTechnology != FeederSwitchingTechnology.Electromechanical)
+        if (switchingTechnology != FeederSwitchingTechnology.ClassicControls)
         {
             hash = (hash * 397) ^ switchingTechnology.ToInt();
             hash = (hash * 397) ^ feeder.HasFailSafeSupport.GetHashCode();
@@ -184,7 +184,7 @@ public static class HashCalculatorForDeviceSelection
         Calculate(feeder.UserDefinedConfig, feeder.AssociatedLoad?.IsUserDefinedLoad ?? false, ref hash);
         Calculate(feeder.PowerSocketConfig, feeder.AssociatedLoad?.IsPowerSocketLoad ?? false, ref hash);
 
-        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.Motor, ref hash);
+        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched, ref hash);
 
         return hash;
     }
@@ -232,7 +232,7 @@ public static class HashCalculatorForDeviceSelection
 
         var poles = load.Pole;
         // The pole count is left out for cable and motor loads.
-        if (!load.LoadType.IsOneOf(CpdElectricalLoadType.Cable, CpdElectricalLoadType.Motor))
+        if (!load.LoadType.IsOneOf(CpdElectricalLoadType.MotorSoftStarted, CpdElectricalLoadType.MotorDirectlySwitched))
         {
             hash = (hash * 397) ^ poles.ToInt();
         }
@@ -240,7 +240,7 @@ public static class HashCalculatorForDeviceSelection
         Calculate(load.PowerSupply, load.IsPowerSupplyLoad, ref hash);
         Calculate(load.PowerSocket, load.IsPowerSocketLoad, ref hash);
 
-        Calculate(load.SinamicsLoad, load.LoadType == CpdElectricalLoadType.Sinamics, ref hash);
+        Calculate(load.SinamicsLoad, load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled, ref hash);
 
         // Only hybrid starters depend on the complete cable length.
         if (isInHybridStarter)
@@ -272,12 +272,12 @@ public static class HashCalculatorForDeviceSelection
         Calculate(load.PowerSupply, load.IsPowerSupplyLoad, ref hash);
         Calculate(load.PowerSocket, load.IsPowerSocketLoad, ref hash);
 
-        if (!load.LoadType.IsOneOf(CpdElectricalLoadType.Cable, CpdElectricalLoadType.Motor))
+        if (!load.LoadType.IsOneOf(CpdElectricalLoadType.MotorSoftStarted, CpdElectricalLoadType.MotorDirectlySwitched))
         {
             hash = (hash * 397) ^ load.Pole.ToInt();
         }
 
-        Calculate(load.SinamicsLoad, load.LoadType == CpdElectricalLoadType.Sinamics, ref hash);
+        Calculate(load.SinamicsLoad, load.LoadType == CpdElectricalLoadType.MotorSinamicsControlled, ref hash);
 
         return hash;
     }
@@ -446,7 +446,7 @@ public static class HashCalculatorForDeviceSelection
     /// </summary>
     private static void Calculate(SimulationState stsSimulationState, CpdElectricalLoadType loadType, ref int hash)
     {
-        if (loadType == CpdElectricalLoadType.Motor && stsSimulationState != null)
+        if (loadType == CpdElectricalLoadType.MotorDirectlySwitched && stsSimulationState != null)
         {
             hash =
                 (hash * 397) ^
@@ -559,7 +559,7 @@ public static class HashCalculatorForDeviceSelection
     {
         // Only fixed switching cycles contribute. The operating mode is mixed in only inside this
         // branch.
-        if (operatingMode == MotorOperatingMode.FixedSwitchingCycles && periodicOperationConfiguration != null)
+        if (operatingMode == MotorOperatingMode.Periodic && periodicOperationConfiguration != null)
         {
             hash = (hash * 397) ^ operatingMode.ToInt();
             hash = (hash * 397) ^ periodicOperationConfiguration.ApplicationMotorCurrent.GetHashCode();

@@ -1,6 +1,5 @@
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Cyravex.Plugin.Product.Models;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Product.InfeedGroup;
 using Cyravex.Shared.Units;
 using Cyravex.Shared;
 using Siemens.Dalrilin.CPD.Common;
@@ -138,7 +137,7 @@ public class CpdAssistant : ICpdAssistant
         {
             // An empty circuit list is not an error: the tile stays Default until at least one
             // valid circuit exists.
-            ConfigureLoadFeederTile.Status = anyLoadFeederIsSet ? Status.Success : Status.Default;
+            ConfigureLoadFeederTile.Status = anyLoadFeederIsSet ? Status.Success : Status.None;
             ConfigureLoadFeederTile.Title = TextProvider.GetText("AddNewLoadFeederProjectTreeCommandName");
             ConfigureLoadFeederTile.Information = TextProvider.GetText("CpdAssistant_AddLoadFeederTile_Information");
             ConfigureLoadFeederTile.OnClickCommandAction = () => ExecuteSingleEntryAction(() =>
@@ -203,7 +202,7 @@ public class CpdAssistant : ICpdAssistant
         }
         else
         {
-            ConfigureLoadFeederTile.Status = anyLoadFeederIsSet ? Status.Success : Status.Default;
+            ConfigureLoadFeederTile.Status = anyLoadFeederIsSet ? Status.Success : Status.None;
             ConfigureLoadFeederTile.Title = TextProvider.GetText("AddNewLoadFeederProjectTreeCommandName");
             ConfigureLoadFeederTile.Information = TextProvider.GetText("CpdAssistant_AddLoadFeederTile_Information");
             ConfigureLoadFeederTile.OnClickCommandAction = () => ExecuteSingleEntryAction(() =>
@@ -342,11 +341,11 @@ public class CpdAssistant : ICpdAssistant
         ReloadText();
 
         // Infeed Tile
-        CreateInfeedTile.Status = Status.Default;
+        CreateInfeedTile.Status = Status.None;
         CreateInfeedTile.IsEnabled = true;
 
         // ConfigureLoadFeeder Tile
-        ConfigureLoadFeederTile.Status = Status.Default;
+        ConfigureLoadFeederTile.Status = Status.None;
         ConfigureLoadFeederTile.IsEnabled = false;
 
         // Plc Tile
@@ -355,15 +354,15 @@ public class CpdAssistant : ICpdAssistant
             m_PlantConfigurationDevice = null;
         }
 
-        ConfigurePlcTile.Status = Status.Default;
+        ConfigurePlcTile.Status = Status.None;
         ConfigurePlcTile.IsEnabled = false;
 
         // GenerateReport Tile
-        GenerateReportTile.Status = Status.Default;
+        GenerateReportTile.Status = Status.None;
         GenerateReportTile.IsEnabled = false;
 
         // MTS-OrderList Tile
-        CheckOrderListTile.Status = Status.Default;
+        CheckOrderListTile.Status = Status.None;
         CheckOrderListTile.IsEnabled = false;
     }
 

@@ -87,16 +87,16 @@ namespace Siemens.Dalrilin.CPD.CpdAssistant.Model
                 switch (m_Status)
                 {
                     case Status.Success:
-                        StatusIcon = IconType.Check;
+                        StatusIcon = IconType.SuccessIcon;
                         break;
                     case Status.Error:
-                        StatusIcon = IconType.Cross;
+                        StatusIcon = IconType.ErrorIcon;
                         break;
                     case Status.Warning:
-                        StatusIcon = IconType.Attention;
+                        StatusIcon = IconType.WarningIcon;
                         break;
                     default:
-                        StatusIcon = IconType.Nothing;
+                        StatusIcon = IconType.None;
                         break;
                 }
                 OnPropertyChanged();
@@ -122,7 +122,7 @@ namespace Siemens.Dalrilin.CPD.CpdAssistant.Model
         {
             // Goes through the property so the icon is derived as well; no handler can be attached
             // yet, so nothing is raised.
-            Status = Status.Nothing;
+            Status = Status.None;
         }
 
         public event PropertyChangedEventHandler? PropertyChanged;

@@ -1,4 +1,3 @@
-using Cyravex.Base.Ui.Controls;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Common;
@@ -22,8 +21,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using DataPoint = Cyravex.Base.Ui.Controls.DataPoint;
 using Voltage = Siemens.Dalrilin.Sts.AppContainer.API.Model.Enums.Voltage;
+using Cyravex.Base.Ui.Controls;
+using DataPoint = Cyravex.Base.Ui.Controls.DataPoint;
 
 namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
 {
@@ -262,16 +262,16 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
             {
                 switch (minimumVoltage)
                 {
-                    case (int)Voltage.Voltage_400V:
-                        return Voltage.Voltage_400V;
-                    case (int)Voltage.Voltage_500V:
-                        return Voltage.Voltage_500V;
-                    case (int)Voltage.Voltage_690V:
-                        return Voltage.Voltage_690V;
+                    case (int)Voltage.Voltage_400:
+                        return Voltage.Voltage_400;
+                    case (int)Voltage.Voltage_500:
+                        return Voltage.Voltage_500;
+                    case (int)Voltage.Voltage_690:
+                        return Voltage.Voltage_690;
                 }
             }
 
-            return Voltage.Voltage_400V;
+            return Voltage.Voltage_400;
         }
 
         /// <summary>
@@ -290,18 +290,18 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
             {
                 switch (minimumVoltage)
                 {
-                    case UlMainCircuitVoltage.Volt_240:
-                        return Voltage.Voltage_240V;
-                    case UlMainCircuitVoltage.Volt_480:
-                    case UlMainCircuitVoltage.Volt_480Y277:
-                        return Voltage.Voltage_480V;
-                    case UlMainCircuitVoltage.Volt_600:
-                    case UlMainCircuitVoltage.Volt_600Y346:
-                        return Voltage.Voltage_600V;
+                    case UlMainCircuitVoltage.AC240:
+                        return Voltage.Voltage_240;
+                    case UlMainCircuitVoltage.AC480:
+                    case UlMainCircuitVoltage.AC480Y_277:
+                        return Voltage.Voltage_480;
+                    case UlMainCircuitVoltage.AC600:
+                    case UlMainCircuitVoltage.AC600Y_347:
+                        return Voltage.Voltage_600;
                 }
             }
 
-            return Voltage.Voltage_480V;
+            return Voltage.Voltage_480;
         }
 
         /// <summary>

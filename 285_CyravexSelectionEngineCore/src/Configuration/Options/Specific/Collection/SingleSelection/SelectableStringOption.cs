@@ -1,10 +1,11 @@
 // SelectableStringOption: one text entry of a radio-button list; its IsSelected flag is what the list keeps single
 // (missing from the first commit).
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific;
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.Checklist;
 
 namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection
 {
-    public class SelectableStringOption : DisplayOption
+    public class SelectableStringOption : DisplayOption, IWrappingOption
     {
         public SelectableStringOption(string text, bool isSelected = false) : base(text)
         {
@@ -16,6 +17,9 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection
         public string Text { get; }
 
         public SelectedFlag IsSelected { get; }
+
+        /// <summary>The option that the entry stands for: a plain text entry stands for itself.</summary>
+        public IConfigurationPart Target => this;
 
         public bool IsChecked
         {

@@ -6,6 +6,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.Core;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
+using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool;
 using Cyravex.Base.SelectionTool.Settings;
@@ -164,6 +165,12 @@ internal partial class AsiSystemAssistantViewModel : FilterPresenterViewModel
         {
             command.Execute(null);
         }
+    }
+
+    /// <summary>One sub graph per root (with everything below it), to be added under the target.</summary>
+    private static IEnumerable<SubGraphMetaInfo> CreateMetaInfos(IEnumerable<Identifiable> roots, ISolutionGraph graph, Project target)
+    {
+        return roots.Select(root => new SubGraphMetaInfo { SubGraph = graph.CreateSubGraph(root), Target = target }).ToList();
     }
 
     public override void Dispose()

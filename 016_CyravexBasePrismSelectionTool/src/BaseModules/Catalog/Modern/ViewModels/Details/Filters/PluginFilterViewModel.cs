@@ -9,6 +9,7 @@ using Cyravex.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
 using Cyravex.ServiceLocation;
+using PluginCatalogArticle = Cyravex.Plugin.PluginCatalogArticle;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details.Filters;
 

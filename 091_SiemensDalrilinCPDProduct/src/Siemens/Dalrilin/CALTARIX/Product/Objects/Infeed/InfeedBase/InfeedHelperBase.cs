@@ -4,12 +4,12 @@ using System.Globalization;
 using System.Linq;
 using Cyravex.Plugin;
 using Cyravex.Shared;
-using Siemens.Dalrilin.CALTARIX.Common;
-using Siemens.Dalrilin.CALTARIX.Common.Models;
-using Siemens.Dalrilin.CALTARIX.Product.Common;
-using Siemens.Dalrilin.CALTARIX.Product.Objects.Accessories;
+using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.CPD.Common.Models;
+using Siemens.Dalrilin.CPD.Product.Common;
+using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
 
-namespace Siemens.Dalrilin.CALTARIX.Product.Objects.Infeed.InfeedBase;
+namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed.InfeedBase;
 
 #pragma warning disable S3925
 public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeederModel>
@@ -19,22 +19,22 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
 #pragma warning restore S3925
 {
     private readonly IStandard m_Standard;
-    private readonly ICaltarixCommonMainCircuitEnvironment m_MainCircuitEnvironment;
+    private readonly ICpdCommonMainCircuitEnvironment m_MainCircuitEnvironment;
     private readonly IPluginCommandFactory m_PluginCommandFactory;
     private readonly INameService m_NameService;
     private readonly IStatusCalculationService m_StatusCalculationService;
-    private readonly ICaltarixStatistics m_Statistics;
+    private readonly ICpdStatistics m_Statistics;
 
     protected readonly ICollection<IProjectTreeListener> m_ProjectTreeListeners = new List<IProjectTreeListener>();
 
 #pragma warning disable S107
     protected InfeedHelperBase(
         IStandard standard,
-        ICaltarixCommonMainCircuitEnvironment mainCircuitEnvironment,
+        ICpdCommonMainCircuitEnvironment mainCircuitEnvironment,
         IPluginCommandFactory pluginCommandFactory,
         INameService nameService,
         IStatusCalculationService statusCalculationService,
-        ICaltarixStatistics caltarixStatistics)
+        ICpdStatistics statistics)
 #pragma warning restore S107
     {
         m_Standard = standard;
@@ -42,7 +42,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
         m_PluginCommandFactory = pluginCommandFactory;
         m_NameService = nameService;
         m_StatusCalculationService = statusCalculationService;
-        m_Statistics = caltarixStatistics;
+        m_Statistics = statistics;
     }
 
     public void RegisterProjectTreeListener(IProjectTreeListener projectTreeListener)
@@ -50,9 +50,9 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
         m_ProjectTreeListeners.Add(projectTreeListener);
     }
 
-    protected abstract TLoadFeederModel GetLoadFeederModel(ICaltarixFeeder feeder, string name, bool isControlsGroupOk);
+    protected abstract TLoadFeederModel GetLoadFeederModel(ICpdFeeder feeder, string name, bool isControlsGroupOk);
 
-    protected abstract TLoadFeederModel GetLoadFeederModel(ICaltarixElectricalLoad load, IReadOnlyGroup loadFeederGroup);
+    protected abstract TLoadFeederModel GetLoadFeederModel(ICpdElectricalLoad load, IReadOnlyGroup loadFeederGroup);
 
     public abstract TInfeedModel GetInfeedFromInfeedGroup(IReadOnlyGroup infeedGroup);
 
@@ -94,13 +94,13 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
     public abstract TInfeedSettings GetInfeedSettings(IReadOnlyGroup group);
 
     protected abstract void RaiseInfeedSettingsChanged(
-        ICaltarixFeeder source,
+        ICpdFeeder source,
         TInfeedSettings oldInfeedSettings,
         TInfeedSettings infeedSettings,
         IGraph graph);
 
     protected abstract void RaiseInfeedSettingsChanged(
-        ICaltarixElectricalLoad source,
+        ICpdElectricalLoad source,
         TInfeedSettings oldInfeedSettings,
         TInfeedSettings infeedSettings,
         IGraph graph);
@@ -254,7 +254,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
 
                 // A group with a feeder is a switching load feeder; a group without one is treated
                 // as an electrical load feeder.
-                ICaltarixFeeder loadFeeder = m_MainCircuitEnvironment.GetFeeders(movedLoadFeederGroup).FirstOrDefault();
+                ICpdFeeder loadFeeder = m_MainCircuitEnvironment.GetFeeders(movedLoadFeederGroup).FirstOrDefault();
                 if (loadFeeder != null)
                 {
                     // The feeder stores the id of its own group, which must be rewritten after
@@ -268,7 +268,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
                 }
                 else // electrical load feeder
                 {
-                    ICaltarixElectricalLoad loadFeederElectricalLoad = m_MainCircuitEnvironment.GetElectricalLoads(
+                    ICpdElectricalLoad loadFeederElectricalLoad = m_MainCircuitEnvironment.GetElectricalLoads(
                         movedLoadFeederGroup
                     ).FirstOrDefault();
                     // The electrical load may be null when the group holds neither a feeder nor a
@@ -336,7 +336,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
             // a new control group needs to be created.
 
             IGroup loadFeederGroupWriter = graph.GetWriter(loadFeederGroup);
-            ICaltarixFeeder controlsGroupFeeder = m_MainCircuitEnvironment.CreateFeeder(
+            ICpdFeeder controlsGroupFeeder = m_MainCircuitEnvironment.CreateFeeder(
                 loadFeederGroupWriter,
                 m_NameService.CreateName(loadFeederGroupWriter, "ControlsGroupName")
             );
@@ -407,7 +407,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
                     ?.SetName(InfeedHelperUtility.GetNameForCopyLoadFeeder(groupsAfterMove, movedLoadFeederGroup));
             }
 
-            ICaltarixFeeder loadFeeder = m_MainCircuitEnvironment.GetFeeders(movedLoadFeederGroup).FirstOrDefault();
+            ICpdFeeder loadFeeder = m_MainCircuitEnvironment.GetFeeders(movedLoadFeederGroup).FirstOrDefault();
             if (loadFeeder != null)
             {
                 loadFeeder.SetProperty(
@@ -432,7 +432,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
 
                 // In case of HybridStarter the properties of the starter are stored where the information of the
                 // infeed would be stored. They are just removed so an empty infeed can be pasted.
-                if (loadFeeder.SwitchingTechnology == FeederSwitchingTechnology.HybridStarter)
+                if (loadFeeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
                 {
                     loadFeeder.RemoveProperty(Constants.HybridStarterArticleId, graph);
                 }
@@ -446,7 +446,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
             }
             else // electrical load feeder
             {
-                ICaltarixElectricalLoad loadFeederElectricalLoad = m_MainCircuitEnvironment.GetElectricalLoads(
+                ICpdElectricalLoad loadFeederElectricalLoad = m_MainCircuitEnvironment.GetElectricalLoads(
                     movedLoadFeederGroup
                 ).FirstOrDefault();
                 RaiseInfeedSettingsChanged(loadFeederElectricalLoad, oldInfeedSettings, infeed.InfeedSettings, graph);
@@ -475,7 +475,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
             {
                 // In case of HybridStarter the properties of the starter are stored where the information of the
                 // infeed would be stored. They are just removed so an empty infeed can be pasted.
-                if (caltarixFeeder.SwitchingTechnology == FeederSwitchingTechnology.HybridStarter)
+                if (caltarixFeeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
                 {
                     caltarixFeeder.RemoveProperty(Constants.HybridStarterArticleId, graph);
                 }
