@@ -44,6 +44,20 @@ namespace Cyravex.Base.Windows.Prism
 
         public string ModuleNameId { get; }
 
+        private string _moduleName;
+
+        /// <summary>The module's name as shown (in the program language); the module sets it, e.g. on a language change.</summary>
+        public string ModuleName
+        {
+            get => _moduleName;
+            protected set
+            {
+                if (_moduleName == value) return;
+                _moduleName = value;
+                RaisePropertyChanged();
+            }
+        }
+
         /// <summary>The module's texts, the program's text provider unless the module brought its own.</summary>
         protected ITextProvider<string> TextProvider => _textProvider ??= ServiceLocator.Current.GetInstance<ITextProvider<string>>();
 

@@ -997,7 +997,7 @@ public static class CalculationHelper
     /// must not be above the device minimum, and its maximum must not be below the device maximum.
     /// An unset device bound is not checked. Both bounds are parsed with the invariant culture.
     /// </summary>
-    public static bool CheckArticleTemperature(string mlfb, Device device, IProductService productService)
+    public static bool CheckArticleTemperature(this string mlfb, Device device, IProductService productService)
     {
         string? minTemperatureString = device[KeyStringConstants.TemperatureMin] as string;
         if (!string.IsNullOrEmpty(minTemperatureString))

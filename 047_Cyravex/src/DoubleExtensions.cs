@@ -16,5 +16,13 @@ namespace Cyravex
         {
             return Math.Abs(value) <= ZeroPrecision;
         }
+
+        /// <summary>
+        /// True when the two values lie within 1e-6 of each other.
+        /// </summary>
+        public static bool Equal(double value, double other)
+        {
+            return (value - other).IsZero();
+        }
     }
 }

@@ -26,6 +26,22 @@ namespace Cyravex
         public static bool? GetKeyValueAsBoolean(this IDictionary<string, object> dictionary, string key) =>
             AsBoolean(dictionary.TryGetValue(key, out var value) ? value : null);
 
+        /// <summary>The value under a key of any kind (e.g. an enum id) as int; null when missing or not a number.</summary>
+        public static int? GetKeyValueAsInt32<TKey>(this IDictionary<TKey, object> dictionary, TKey key) =>
+            AsInt(dictionary.TryGetValue(key, out var value) ? value : null);
+
+        /// <summary>The value under a key of any kind (e.g. an enum id) as bool; null when missing or not a truth value.</summary>
+        public static bool? GetKeyValueAsBoolean<TKey>(this IDictionary<TKey, object> dictionary, TKey key) =>
+            AsBoolean(dictionary.TryGetValue(key, out var value) ? value : null);
+
+        /// <summary>
+        /// Removes the entry of that key when there is one; false when there was none.
+        /// </summary>
+        public static bool TryRemove<TKey, TValue>(this IKeyValueContainer<TKey, TValue> container, TKey key)
+        {
+            return container.ContainsKey(key) && container.RemoveProperty(key);
+        }
+
         /// <summary>
         /// The value under the key, if the container holds the key.
         /// </summary>

@@ -58,7 +58,7 @@ namespace Cyravex
         /// <param name="existingNames">Determines the names which are already taken.</param>
         /// <param name="firstItemWithIndex">Determines whether a suffix is added even if the base name is not taken.</param>
         /// <returns>A unique name.</returns>
-        public static string CreateUniqueName(string baseName, string format, IEnumerable<string> existingNames, bool firstItemWithIndex)
+        public static string CreateUniqueName(string baseName, string format, IEnumerable<string> existingNames, bool firstItemWithIndex = false)
         {
             // This runs before the blank check, so with no existing names a blank baseName is
             // returned unchanged. A null existingNames throws from Any, and the sequence is

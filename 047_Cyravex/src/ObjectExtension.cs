@@ -158,6 +158,22 @@ namespace Cyravex
         /// </summary>
         /// <param name="value">The value to check.</param>
         /// <returns><see langword="true" /> if type is numeric; otherwise, <see langword="false" />.</returns>
+        /// <summary>The value as a truth value: a bool itself, a text read as "true"/"false", a number as non-zero; false otherwise.</summary>
+        public static Boolean ToBool(this Object value)
+        {
+            switch (value)
+            {
+                case Boolean b:
+                    return b;
+                case String s:
+                    return Boolean.TryParse(s, out var parsed) && parsed;
+                case IConvertible convertible when value.IsNumeric():
+                    return convertible.ToDouble(System.Globalization.CultureInfo.InvariantCulture) != 0;
+                default:
+                    return false;
+            }
+        }
+
         public static Boolean IsNumeric(this Object value)
         {
             // Throws NullReferenceException for null, unlike IsScalarType, which returns false.

@@ -108,7 +108,11 @@ public enum GraphChangeReason {
     // Members that 016 uses (another version of this enum); added after the existing ones.
     LoadSolution,
     NewSolution,
-    UserAction
+    UserAction,
+
+    // Members that the single-line diagram (092) uses; added after the existing ones.
+    None,
+    Restored
 }
 
 [PublicAPI]

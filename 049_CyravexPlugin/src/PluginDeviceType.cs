@@ -38,6 +38,9 @@ public abstract class PluginDeviceType : BasePluginDeviceType
     /// <summary>Null for a type whose devices are not built by a factory.</summary>
     public virtual PluginDeviceFactory CreateDeviceFactory() => null;
 
+    /// <summary>The id under which the support portal (SIOS) finds this device type; a plug-in without one gives null.</summary>
+    public virtual string GetSiosId() => null;
+
     /// <summary>Null for a type without electrical data.</summary>
     public virtual IElectricalDataProvider ElectricalDataProvider(IServiceContainer services) => null;
 

@@ -76,6 +76,11 @@ public interface IStatusCalculationService
     void UpdateResult(string objectId, Guid ruleId, CalculationResult result);
 
     /// <summary>
+    /// The same for the object itself, as the drive-sizing rules (099) hand it in.
+    /// </summary>
+    void UpdateResult(IReadOnlyAccessor accessor, Guid ruleId, CalculationResult result) => UpdateResult(accessor?.Id, ruleId, result);
+
+    /// <summary>
     /// Marks the rule's result for the object as pending (still being calculated).
     /// </summary>
     void SetPending(string objectId, Guid ruleId);

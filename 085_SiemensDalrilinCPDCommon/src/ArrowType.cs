@@ -13,6 +13,10 @@ namespace Siemens.Dalrilin.CPD.Common
         /// <summary>
         ///   Outward directed arrow
         /// </summary>
-        Outward
+        Outward,
+
+        // Names that the single-line diagram (092) uses; added after the existing ones.
+        ArrowToNextSheet,
+        ArrowToPreviousSheet
     }
 }

@@ -6,6 +6,9 @@ namespace Siemens.Dalrilin.CPD.Common
     public enum ConcurrencyGroup
     {
         None,
-        Default
+        Default,
+
+        // Names that the single-line diagram (092) uses; added after the existing ones.
+        HighestConcurrency
     }
 }

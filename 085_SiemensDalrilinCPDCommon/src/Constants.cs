@@ -162,6 +162,12 @@ namespace Siemens.Dalrilin.CPD.Common
         public static readonly int Const_Eight = 8;
         public static readonly int Const_Ten = 10;
 
+        // Values that the single-line diagram (092) uses.
+        public static readonly int Const_Seventeen = 17;
+        public static readonly int Index_Zero = 0;
+        public static readonly int Index_One = 1;
+        public static readonly int Index_Two = 2;
+
         /// <summary>
         /// Cloud
         /// </summary>
@@ -182,6 +188,11 @@ namespace Siemens.Dalrilin.CPD.Common
         /// StsFeederRole
         /// </summary>
         public static readonly string SoftStarterFeederRole = "SoftStarter";
+
+        /// <summary>
+        /// The device property that holds the feeder role of a control device.
+        /// </summary>
+        public static readonly string FeederRoleKey = "FeederRole";
         public static readonly string IsStsSimulationInvalid = "IsStsSimulationInvalid";
 
         /// <summary>

@@ -33,4 +33,7 @@ public enum CpdElectricalLoadType
     UserDefinedLoadVfd,
     [Description("Cpd_UserDefinedLoadSoftstart")]
     UserDefinedLoadSoftstart,
+
+    // Names that the single-line diagram (092) uses; added after the existing ones.
+    AutomaticTransferSwitch,
 }

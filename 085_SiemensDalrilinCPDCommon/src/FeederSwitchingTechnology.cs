@@ -24,4 +24,7 @@ public enum FeederSwitchingTechnology
     /// </summary>
     [Description("SwitchingTechnology_Hybrid")]
     Hybrid,
+
+    // Names that the single-line diagram (092) uses; added after the existing ones.
+    Semiconductor,
 }

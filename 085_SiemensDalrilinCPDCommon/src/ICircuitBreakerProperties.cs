@@ -35,5 +35,11 @@ namespace Siemens.Dalrilin.CPD.Common
         /// Gets the trip unit of the device.
         /// </summary>
         ValueWithUnit TripUnit { get; }
+
+        /// <summary>
+        /// The kind of protection device of the feeder (null when not known); the single-line diagram (092) picks the
+        /// breaker symbol by it.
+        /// </summary>
+        ShortCircuitProtectionDeviceType? ShortCircuitProtectionType { get; }
     }
 }

@@ -24,6 +24,21 @@ namespace Siemens.Dalrilin.CPD.Common
         AC3_VFD = 8,
         AC6a_Transformer = 9,
         AC6b_Capacitor = 10,
-        AC22a = 11
+        AC22a = 11,
+
+        // Kinds of load by application that the single-line diagram (092) draws; added after the existing ones.
+        Lighting,
+        Heating,
+        Pumping,
+        Conveying,
+        MixingOrStirring,
+        AgitatingOrAeration,
+        CompensationDevice,
+        VariableFrequencyDrive,
+        PassbandFanVfd,
+        ConstantTorqueVfd,
+        ConstantPowerVfd,
+        AutoTransformerUservariable,
+        StarDeltaStarterUservariable
     }
 }

@@ -8,6 +8,8 @@ namespace Siemens.Dalrilin.CPD.Common
     {
         public static explicit operator Mlfb(string value) => new Mlfb(value);
 
+        public static explicit operator string(Mlfb mlfb) => mlfb.Value;
+
         public override string ToString() => Value ?? string.Empty;
 
         /// <summary>

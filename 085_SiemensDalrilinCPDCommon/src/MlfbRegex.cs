@@ -44,5 +44,11 @@ namespace Siemens.Dalrilin.CPD.Common
         public override int GetHashCode() => DashedWithTerminals.GetHashCode(StringComparison.Ordinal);
 
         public override string ToString() => DashedWithTerminals;
+
+        /// <summary>
+        /// The pattern as a user reads an order number with placeholders: without anchors, each
+        /// wildcard ("." or ".*") shown as "*".
+        /// </summary>
+        public string ToUserFriendlyString() => Regex.Replace(DashedWithoutTerminals, @"\.\*|\.", "*");
     }
 }

@@ -34,15 +34,5 @@ namespace Siemens.Dalrilin.CPD.Common
         DELTA,
         [Description("Star-delta")]
         STAR_DELTA,
-
-        // Names that the single-line diagram (092) gives the conductors it draws: one line (L), one line for the
-        // single-phase pair (L+N), two lines, three lines, three lines and neutral.
-        OnePole = One,
-        SinglePole = One,
-        Single = One,
-        TwoPole = OnePlusNeutral,
-        TwoPoleDouble = Two,
-        ThreePole = Three,
-        ThreePoleNeutral = ThreePlusNeutral,
     }
 }

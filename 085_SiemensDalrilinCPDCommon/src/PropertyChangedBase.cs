@@ -20,5 +20,20 @@ namespace Siemens.Dalrilin.CPD.Common
         {
             OnPropertyChanged(propertyName);
         }
+
+        /// <summary>
+        /// Stores the value and notifies when it differs from the stored one; returns whether it changed.
+        /// </summary>
+        protected bool SetAndNotify<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            if (System.Collections.Generic.EqualityComparer<T>.Default.Equals(field, value))
+            {
+                return false;
+            }
+
+            field = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
     }
 }

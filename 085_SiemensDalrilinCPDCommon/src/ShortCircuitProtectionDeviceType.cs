@@ -42,5 +42,10 @@ namespace Siemens.Dalrilin.CPD.Common
         TransformerProtection_3RV = 301,
 
         RCBO_5SU1_5SV1 = 400,
+
+        // Names that the single-line diagram (092) uses; added after the existing ones.
+        VL3Without7Pole,
+        Infeed,
+        ExternalFuse,
     }
 }

@@ -1,4 +1,4 @@
-// The host's status service addressed by device or group (it keys its results by element id), and its persisted statuses.
+// The host's status service: pending state addressed by device or group (it keys results by element id), and persisted statuses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,12 +8,6 @@ namespace Siemens.Dalrilin.CPD.Common
 {
     public static class StatusCalculationServiceExtensions
     {
-        public static void UpdateResult(this IStatusCalculationService service, IReadOnlyDevice device, Guid ruleId, CalculationResult result)
-            => service.UpdateResult(device.Id, ruleId, result);
-
-        public static void UpdateResult(this IStatusCalculationService service, IReadOnlyGroup group, Guid ruleId, CalculationResult result)
-            => service.UpdateResult(group.Id, ruleId, result);
-
         public static void SetPending(this IStatusCalculationService service, IReadOnlyGroup group, Guid ruleId)
             => service.SetPending(group.Id, ruleId);
 

@@ -15,6 +15,10 @@ namespace Siemens.Dalrilin.CPD.Common
         None = 2,
         A,
         [NotRequiresTranslation]
-        E = 4
+        E = 4,
+
+        // Names that the single-line diagram (092) uses; added after the existing ones.
+        Starter,
+        Combination
     }
 }

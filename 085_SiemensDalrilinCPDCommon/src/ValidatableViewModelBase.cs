@@ -18,7 +18,7 @@ namespace Siemens.Dalrilin.CPD.Common
 
         public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
-        public bool HasErrors => m_Errors.Count > 0;
+        public virtual bool HasErrors => m_Errors.Count > 0;
 
         public IEnumerable GetErrors(string propertyName)
         {

@@ -119,7 +119,7 @@ public class AxisDataSource : BaseDataSource, IAxisDataSource, IBaseDataSource
 		{
 			// The output follows the order of ProductCertificatesShortList, not the order of the
 			// stored flags, and flags absent from that list are never printed.
-			List<ProductCertificates> certFlags = _axisAdapter.GetPortfolioSettings().GetProductCertificates().GetValues();
+			List<ProductCertificates> certFlags = EnumHelpers.GetValues(_axisAdapter.GetPortfolioSettings().GetProductCertificates());
 			List<string> list = (from x in CountryPreselectionConstants.ProductCertificatesShortList.Where((KeyValuePair<ProductCertificates, string> x) => certFlags.Contains(x.Key))
 				select base.FormatHelper.GetTranslatedText(x.Value)).ToList();
 			string value = string.Join(", ", list);

@@ -41,11 +41,10 @@ public static class AxisDataSourceHelper
 		Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyConverter converter = axis2.GetConverter();
 		list.AddRange(DataSourceHelper.GetStatusMessages(converter?.Id, statusCalculationService));
 		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)axis).GetGroups().FirstOrDefault((IReadOnlyGroup g) => ((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString()));
-		// The load container and the axis are queried with expandLoadPoints false, so only their
-		// own messages are collected and load points already covered by the devices are not
-		// collected again.
-		list.AddRange(DataSourceHelper.GetStatusMessages(readOnlyGroup?.Id, statusCalculationService, expandLoadPoints: false));
-		list.AddRange(DataSourceHelper.GetStatusMessages(((IReadOnlyAccessor)axis)?.Id, statusCalculationService, expandLoadPoints: false));
+		// The load container and the axis give only their own (direct) messages, so load points
+		// already covered by the devices are not collected again.
+		list.AddRange(DataSourceHelper.GetStatusMessages(readOnlyGroup?.Id, statusCalculationService));
+		list.AddRange(DataSourceHelper.GetStatusMessages(((IReadOnlyAccessor)axis)?.Id, statusCalculationService));
 		return list;
 	}
 
@@ -65,21 +64,21 @@ public static class AxisDataSourceHelper
 
 	/// <summary>
 	/// A missing axis type and any type not listed both map to the "value not available" text;
-	/// Spindle uses the NC auxiliary spindle text id.
+	/// the NC auxiliary spindle uses the NC auxiliary spindle text id.
 	/// </summary>
 	public static string GetAxisTypeText(IFormatHelper formatHelper, AxisType? axisType)
 	{
 		string text = ((!axisType.HasValue) ? "ID_DriveOverview_ValueNotAvailable" : (axisType.GetValueOrDefault() switch
 		{
-			AxisType.Speed => "ID_Speed_Axis", 
-			AxisType.Positioning => "ID_Positioning_Axis", 
-			AxisType.Synchronous => "ID_Synchronous_Axis", 
-			AxisType.Feed => "ID_Feed_Axis", 
-			AxisType.ExternalPlcAuxiliary => "ID_ExternalPlcAuxiliary_Axis", 
-			AxisType.Main => "ID_Main_Axis", 
-			AxisType.NcPosition => "ID_NcPosition_Axis", 
-			AxisType.Spindle => "ID_NcAuxiliary_Spindle_Axis", 
-			AxisType.DriveControlled => "ID_DriveControlledAxis", 
+			AxisType.PlcS71500SpeedAxis => "ID_Speed_Axis", 
+			AxisType.PlcS71500PositionAxis => "ID_Positioning_Axis", 
+			AxisType.PlcS71500SynchronousAxis => "ID_Synchronous_Axis", 
+			AxisType.NcInterpolationAxis => "ID_Feed_Axis", 
+			AxisType.ExternalPlcAuxiliaryAxis => "ID_ExternalPlcAuxiliary_Axis", 
+			AxisType.NcInterpolationSpindle => "ID_Main_Axis", 
+			AxisType.NcPositionAxis => "ID_NcPosition_Axis", 
+			AxisType.NcAuxiliarySpindle => "ID_NcAuxiliary_Spindle_Axis", 
+			AxisType.DriveControlledAxis => "ID_DriveControlledAxis", 
 			_ => "ID_DriveOverview_ValueNotAvailable", 
 		}));
 		return formatHelper.GetTranslatedText(text);

@@ -1,5 +1,4 @@
 using Desktop.Axis.PlugIn.Types.AxisGroup;
-using Desktop.Common.Infrastructure.PlugInCompomentManager;
 using Desktop.Common.Infrastructure.PrintingModule;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces;
 using Desktop.Common.Infrastructure.PrintingModule.Interfaces.Factories;

@@ -46,7 +46,7 @@ namespace Desktop.Axis.Infrastructure.Printing
             var dataSource = GetDataSource(device);
 
             // When no data source can be resolved, every section is null and the mode falls back
-            // to the numeric round motor layout.
+            // to the layout without mechanics.
             return new OverviewPropertiesReportObject
             {
                 GeneralLabels = dataSource?.GetGeneralLabels(device),
@@ -62,7 +62,7 @@ namespace Desktop.Axis.Infrastructure.Printing
                 MotionControl = dataSource?.GetMotionControlData(),
                 SafetyFeaturesData = dataSource?.GetSafetyFeaturesData(),
                 MotorOutputChart = dataSource?.GetMotorOuptutChart(),
-                Mode = (dataSource?.HasMechanicalSystem ?? false) ? PropertiesOverviewMode.StateOfMechanics : PropertiesOverviewMode.NumericRoundMotor
+                Mode = (int)((dataSource?.HasMechanicalSystem ?? false) ? OverviewMode.Mechanics : OverviewMode.NoMechanics)
             };
         }
 

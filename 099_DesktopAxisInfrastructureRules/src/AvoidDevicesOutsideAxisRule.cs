@@ -94,7 +94,7 @@ namespace Desktop.Axis.Infrastructure.Rules
                     {
                         // Only axis groups and load container groups may hold these devices; any
                         // other extensible group type leads to removal.
-                        if (readOnlyExtensibleGroup.Type != AxisGroupType.GetInstance() && readOnlyExtensibleGroup.Type != LoadContainerGroup.LoadContainerGroupType.GetInstance())
+                        if (readOnlyExtensibleGroup.Type != AxisGroupType.GetInstance() && readOnlyExtensibleGroup.Type != Desktop.Load.PlugIn.Types.LoadContainerGroup.LoadContainerGroupType.GetInstance())
                         {
                             list.Add(item);
                         }

@@ -132,7 +132,7 @@ namespace Desktop.Axis.Infrastructure.Rules
 		}
 
 		/// <summary>
-		/// Writes exactly one result per axis: Error, or NoMessage, which clears an earlier error.
+		/// Writes exactly one result per axis: Error, or None, which clears an earlier error.
 		/// It writes nothing if the axis is null or the mechanics definition cannot be loaded.
 		/// </summary>
 		private void CheckMechanicAndMotorSolutionCompatibility(IStatusCalculationService statusCalculationService, IReadOnlyGroup axisGroup, IReadOnlyDevice mechs)
@@ -142,9 +142,9 @@ namespace Desktop.Axis.Infrastructure.Rules
 				return;
 			}
 			MotorSolution? motorSolution = axisGroup.RestoreEnum<MotorSolution>("MotorSolution");
-			// With a motor module solution, any child group under the axis is an error before the
+			// With an invalid motor solution, any child group under the axis is an error before the
 			// mechanics are looked at at all.
-			if (motorSolution == MotorSolution.MotorModule)
+			if (motorSolution == MotorSolution.MotorSolutionInvalid)
 			{
 				IEnumerable<IReadOnlyGroup> groups = axisGroup.GetGroups();
 				if (groups != null && groups.Any())
@@ -162,10 +162,10 @@ namespace Desktop.Axis.Infrastructure.Rules
 				{
 					return;
 				}
-				// Linear motor mechanics and the direct drive solution must come together. A
-				// linear motor with any other solution, or direct drive with any other model, is
+				// Linear motor mechanics and the linear motor solution must come together. A
+				// linear motor with any other solution, or the linear solution with any other model, is
 				// an error.
-				if ((mechanicalSystemDefinition.ModelType == ModelType.LinearMotor && motorSolution != MotorSolution.DirectDrive) || (motorSolution == MotorSolution.DirectDrive && mechanicalSystemDefinition.ModelType != ModelType.LinearMotor))
+				if ((mechanicalSystemDefinition.ModelType == ModelType.LinearModel && motorSolution != MotorSolution.Linear) || (motorSolution == MotorSolution.Linear && mechanicalSystemDefinition.ModelType != ModelType.LinearModel))
 				{
 					statusCalculationService.UpdateResult(axisGroup, RuleId, CreateResult(CalculationResultType.Error));
 				}
@@ -175,13 +175,13 @@ namespace Desktop.Axis.Infrastructure.Rules
 				}
 				else
 				{
-					statusCalculationService.UpdateResult(axisGroup, RuleId, CreateResult(CalculationResultType.NoMessage));
+					statusCalculationService.UpdateResult(axisGroup, RuleId, CreateResult(CalculationResultType.None));
 				}
 			}
 			else
 			{
 				// An axis without mechanics is never flagged by the compatibility checks.
-				statusCalculationService.UpdateResult(axisGroup, RuleId, CreateResult(CalculationResultType.NoMessage));
+				statusCalculationService.UpdateResult(axisGroup, RuleId, CreateResult(CalculationResultType.None));
 			}
 		}
 	}

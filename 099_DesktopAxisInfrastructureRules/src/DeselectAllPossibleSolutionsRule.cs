@@ -37,7 +37,7 @@ namespace Desktop.Axis.Infrastructure.Rules
 				// on a nullable.
 				bool value = readOnlyExtensibleGroup.RestoreBool("GearboxRequired").Value;
 				string text = string.Empty;
-				CalculationResultType calculationResultType = CalculationResultType.NoMessage;
+				CalculationResultType calculationResultType = CalculationResultType.None;
 				// The mechanical options count only when a gearbox is required. For example, with
 				// motor options checked but no converter option checked, the result is a warning.
 				if (value2 && ((value && source.Count == 0) || source2.Count == 0 || source3.Count == 0))
@@ -45,7 +45,7 @@ namespace Desktop.Axis.Infrastructure.Rules
 					text = "ID_ToolTip_NoPossibleSolutionSelected";
 					calculationResultType = CalculationResultType.Warning;
 				}
-				// A NoMessage result with empty text is still written, so an earlier warning gets
+				// A None result with empty text is still written, so an earlier warning gets
 				// cleared.
 				TstCalculationResult result = new TstCalculationResult("ID_PortfolioValidation", text, calculationResultType);
 				statusCalculationService.UpdateResult(readOnlyExtensibleGroup, RuleId, result);

@@ -134,27 +134,27 @@ public class DriveSystemFcMountingSetterRule : IGraphManipulationRule
     }
 
     /// <summary>
-    /// Maps NoFreqConverter to LeftSide, SimotionD410_2_Integrated to Unknown and LeftSide to
-    /// RightSide; any other value leaves the axis untouched.
+    /// Maps MotorMounted to MotorMountedSystem, WallMounted to WallMountedSystem and ControlCabinet to
+    /// DINrail; any other value leaves the axis untouched.
     /// </summary>
     private static void SetPortfolioFcMounting(IPropertyContainer? axis, InverterMounting? motorEnum)
     {
         if (axis is null || motorEnum is null)
             return;
 
-        if (motorEnum == InverterMounting.NoFreqConverter)
+        if (motorEnum == InverterMounting.MotorMounted)
         {
-            axis.StoreEnum(PortfolioFcMounting, PortfolioFcMountingEnum.LeftSide);
+            axis.StoreEnum(PortfolioFcMounting, PortfolioFcMountingEnum.MotorMountedSystem);
             return;
         }
-        if (motorEnum == InverterMounting.SimotionD410_2_Integrated)
+        if (motorEnum == InverterMounting.WallMounted)
         {
-            axis.StoreEnum(PortfolioFcMounting, PortfolioFcMountingEnum.Unknown);
+            axis.StoreEnum(PortfolioFcMounting, PortfolioFcMountingEnum.WallMountedSystem);
             return;
         }
-        if (motorEnum == InverterMounting.LeftSide)
+        if (motorEnum == InverterMounting.ControlCabinet)
         {
-            axis.StoreEnum(PortfolioFcMounting, PortfolioFcMountingEnum.RightSide);
+            axis.StoreEnum(PortfolioFcMounting, PortfolioFcMountingEnum.DINrail);
         }
     }
 
@@ -169,19 +169,19 @@ public class DriveSystemFcMountingSetterRule : IGraphManipulationRule
         if (portfolioEnum is null || !TryGetMotorOfAxis(graph, axis, out var motor))
             return;
 
-        if (portfolioEnum == PortfolioFcMountingEnum.Unknown)
+        if (portfolioEnum == PortfolioFcMountingEnum.WallMountedSystem)
         {
-            motor!.StoreEnum(MotorFcMounting, InverterMounting.SimotionD410_2_Integrated);
+            motor!.StoreEnum(MotorFcMounting, InverterMounting.WallMounted);
             return;
         }
 
-        if (portfolioEnum == PortfolioFcMountingEnum.RightSide)
+        if (portfolioEnum == PortfolioFcMountingEnum.DINrail)
         {
-            motor!.StoreEnum(MotorFcMounting, InverterMounting.LeftSide);
+            motor!.StoreEnum(MotorFcMounting, InverterMounting.ControlCabinet);
             return;
         }
         
-        motor!.StoreEnum(MotorFcMounting, InverterMounting.NoFreqConverter);
+        motor!.StoreEnum(MotorFcMounting, InverterMounting.MotorMounted);
     }
 
     /// <summary>

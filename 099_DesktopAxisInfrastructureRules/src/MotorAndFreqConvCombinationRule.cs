@@ -91,7 +91,7 @@ public class MotorAndFreqConvCombinationRule : IStorageTriggeredRule
 
             var validationState = GetValidationState(storage, businessObjectId);
             // While validation is running, both devices are only marked pending.
-            if (validationState == ValidationState.Run)
+            if (validationState == ValidationState.Pending)
             {
                 if (!string.IsNullOrEmpty(rotaryMotorDeviceId))
                     statusCalculationService.SetPending(rotaryMotorDeviceId, this.RuleId);
@@ -99,10 +99,10 @@ public class MotorAndFreqConvCombinationRule : IStorageTriggeredRule
                 if (!string.IsNullOrEmpty(freqConverterDeviceId))
                     statusCalculationService.SetPending(freqConverterDeviceId, this.RuleId);
             }
-            else if (validationState != ValidationState.NotValidated)
+            else if (validationState != ValidationState.Uninitialized)
             {
-                // If no stored result exists the TryGetValue out value is default, not NoErrors.
-                var validationResult = ValidationResult.NoErrors;
+                // If no stored result exists the TryGetValue out value is default, not Ok.
+                var validationResult = ValidationResult.Ok;
                 storage.TryGetValue<ValidationResult>(businessObjectId, "MotorFreqConvCombi_VR", out validationResult);
 
                 if (!string.IsNullOrEmpty(rotaryMotorDeviceId))
@@ -124,7 +124,7 @@ public class MotorAndFreqConvCombinationRule : IStorageTriggeredRule
         if (storage.TryGetValue<int>(businessObjectId, "MotorFreqConvCombi_VS", out var valueVs))
             return (ValidationState) valueVs;
 
-        return ValidationState.NotValidated;
+        return ValidationState.Uninitialized;
     }
 
     private TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string deviceId, ValidationState validationState, ValidationResult validationResult)
@@ -133,8 +133,8 @@ public class MotorAndFreqConvCombinationRule : IStorageTriggeredRule
         string messagetxt = "";
 
         CalculationResultType calculationResultType;
-        // Any state besides CheckDone and the two handled above is reported as an internal error.
-        if (ValidationState.CheckDone == validationState)
+        // Any state besides Done and the two handled above is reported as an internal error.
+        if (ValidationState.Done == validationState)
         {
             calculationResultType = ValidationTriggeredRuleBase.GetTstCalculationResultTypeForValidationResult(validationResult);
             // Results that map to neither warning nor error keep an empty message.
@@ -146,7 +146,7 @@ public class MotorAndFreqConvCombinationRule : IStorageTriggeredRule
         else
         {
             messagetxt = "ID_ErrorValidationMotorFreqConvCombination";
-            calculationResultType = CalculationResultType.InternalError;
+            calculationResultType = CalculationResultType.CalculationError;
         }
 
         return new TstCalculationResult(txtid, messagetxt, calculationResultType);

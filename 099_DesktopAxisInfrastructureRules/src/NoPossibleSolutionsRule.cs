@@ -25,9 +25,9 @@ public class NoPossibleSolutionsRule : PossibleSolutionRuleBase
                 out var motors, out var frequencyConverters);
 
             var messageTextId = string.Empty;
-            var resultType = CalculationResultType.NoCheckPerformed;
+            var resultType = CalculationResultType.None;
             // Error only when all three option lists were stored and all are empty; otherwise a
-            // NoCheckPerformed result is still written, which clears an earlier error.
+            // None result is still written, which clears an earlier error.
             if (success && gearBoxes.Count == 0 && motors.Count == 0 && frequencyConverters.Count == 0)
             {
                 messageTextId = "ID_MsgNoSuitableProducts";

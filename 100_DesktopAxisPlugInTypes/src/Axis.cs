@@ -1091,7 +1091,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 
 	public bool IsAxis4DriveSystem()
 	{
-		// A Drive axis never counts as a drive system, whatever the graph reports.
+		// A multi axis (motor module) never counts as a drive system, whatever the graph reports.
 		if (_portfolioSettings.GetAxisDriveType() == AxisDriveType.MultiAxis)
 		{
 			return false;

@@ -40,12 +40,12 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         private readonly IReadOnlyDictionary<CableConnectionType, string> _connTypes2TextId = new Dictionary<CableConnectionType, string>()
         {
             { CableConnectionType.Power, "ID_CableConnectionType_Power" },
-            { CableConnectionType.DQ, "ID_CableConnectionType_DQ" },
+            { CableConnectionType.DriveCLiQ, "ID_CableConnectionType_DQ" },
             { CableConnectionType.Signal, "ID_CableConnectionType_Signal"},
             { CableConnectionType.Brake, "ID_CableConnectionType_Brake"},
-            { CableConnectionType.Temp,  "ID_CableConnectionType_Temp"},
-            { CableConnectionType.Dms1, "ID_CableConnectionType_Dms1"},
-            { CableConnectionType.Dms2, "ID_CableConnectionType_Dms2"},
+            { CableConnectionType.Temperature,  "ID_CableConnectionType_Temp"},
+            { CableConnectionType.DirectMeasurementSystem1, "ID_CableConnectionType_Dms1"},
+            { CableConnectionType.DirectMeasurementSystem2, "ID_CableConnectionType_Dms2"},
         };
 
         private readonly ISizerGlobalization _globalization;
@@ -55,14 +55,14 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
             _globalization = globalization;
         }
         /// <summary>
-        /// A missing value means the cable validation has not run for this object, so NotEvaluated
+        /// A missing value means the cable validation has not run for this object, so Uninitialized
         /// is reported.
         /// </summary>
         protected override ValidationState GetValidationState(IPersistentStorage storage, string businessObjectId)
         {
             if (storage.TryGetValue(businessObjectId, "CableConnections_VS", out int value))
                 return (ValidationState)value;
-            return ValidationState.NotEvaluated;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId,
@@ -77,17 +77,17 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
             if (storage == null)
                 return new TstCalculationResult(mainMsgId, detailedResultText, resultType);
 
-            // Any state other than Evaluated, including NotEvaluated, yields only the information
+            // Any state other than Done, including Uninitialized, yields only the information
             // text; stored results are not read.
-            if (validationState != ValidationState.Evaluated)
+            if (validationState != ValidationState.Done)
             {
                 detailedResultText = "ID_MsgErrorValidationCables";
-                resultType = CalculationResultType.Information;
+                resultType = CalculationResultType.Info;
             }
             else
             {
                 // The return value is ignored; if the value is absent, result stays null and the
-                // summary below treats it as Suitable.
+                // summary below treats it as Ok.
                 storage.TryGetValue(businessObjectId, "CableConnections_VR", out ConnValidationResult4AllConn result);
 
                 var (sumState, detailedResult) = GetDetailedMsgAndSumResult4AllConnTypes(result);
@@ -95,9 +95,9 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
 
                 // Only these three types get a main message; for the others the detailed text
                 // stays empty even if details were built.
-                if (resultType is CalculationResultType.Rejection or CalculationResultType.Warning or CalculationResultType.Plausibility)
+                if (resultType is CalculationResultType.Error or CalculationResultType.Warning or CalculationResultType.Inconclusive)
                 {
-                    if (resultType == CalculationResultType.Rejection)
+                    if (resultType == CalculationResultType.Error)
                     {
                         mainMsgId = "ID_ValidationCablesNotOk";
                         // The headline is inserted at index 0 so it comes before the
@@ -133,11 +133,11 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         internal (ValidationResult validationResult, StringBuilder detailedMsg) GetDetailedMsgAndSumResult4AllConnTypes(ConnValidationResult4AllConn result4AllConn)
         {
             var resultBuilder = new StringBuilder();
-            // No stored results count as Suitable with no message, so an unvalidated axis raises
+            // No stored results count as Ok with no message, so an unvalidated axis raises
             // no warning here.
             if (result4AllConn == null)
             {
-                return (ValidationResult.Suitable, resultBuilder);
+                return (ValidationResult.Ok, resultBuilder);
             }
 
             
@@ -159,12 +159,12 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
             allResults.Add(overallSignalResult);
             resultBuilder.Append(overallSignalMsg);
 
-            // Missing cables count as MaybeSuitable, so alone they can lower the sum state but
-            // never to NotSuitable.
+            // Missing cables count as Warning, so alone they can lower the sum state but
+            // never to Error.
             if (result4AllConn.MissingCableTypes.Count > 0)
             {
                 var missingMsg = GetDetailedMsg4AllMissingCables(result4AllConn.MissingCableTypes);
-                allResults.Add(ValidationResult.MaybeSuitable);
+                allResults.Add(ValidationResult.Warning);
                 resultBuilder.Append(missingMsg);
             }
 
@@ -172,7 +172,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         }
 
         /// <summary>
-        /// Only Power, Signal, Brake and Temp have missing-cable texts; other types are skipped
+        /// Only Power, Signal, Brake and Temperature have missing-cable texts; other types are skipped
         /// without a line.
         /// </summary>
         private string GetDetailedMsg4AllMissingCables(List<CableConnectionType> missingCableTypes)
@@ -185,7 +185,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
                     CableConnectionType.Power => "ID_CableError_Missing_PowerCable",
                     CableConnectionType.Signal => "ID_CableError_Missing_SignalCable",
                     CableConnectionType.Brake => "ID_CableError_Missing_BrakeCable",
-                    CableConnectionType.Temp => "ID_CableError_Missing_TemperatureCable",
+                    CableConnectionType.Temperature => "ID_CableError_Missing_TemperatureCable",
                     _ => ""
                 };
 
@@ -208,8 +208,8 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         {
             var relevantList = result4AllConn.ValidationResults.Where(x => 
                 x.Type == CableConnectionType.Signal 
-                || x.Type == CableConnectionType.Dms1
-                || x.Type == CableConnectionType.Dms2).ToList();
+                || x.Type == CableConnectionType.DirectMeasurementSystem1
+                || x.Type == CableConnectionType.DirectMeasurementSystem2).ToList();
 
             var maxEncoderSum = SumStateCalculator.GetSumState(relevantList.Select(x => x.ConnValidationResult.OverallSignalCheckResult.OkMaxEncoderCount).ToArray());
 
@@ -245,9 +245,9 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
             });
             
             var msgBuilder = new StringBuilder();
-            // Detailed reasons are only listed for NotSuitable; for MaybeSuitable only the cabinet
+            // Detailed reasons are only listed for Error; for Warning only the cabinet
             // option warning is shown, whichever check caused it.
-            if (sumState == ValidationResult.NotSuitable)
+            if (sumState == ValidationResult.Error)
             {
                 msgBuilder.AppendLine();
                 
@@ -261,7 +261,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
                     string.Empty,
                     msgBuilder);
 
-                if (maxDqSum == ValidationResult.NotSuitable)
+                if (maxDqSum == ValidationResult.Error)
                 {
                     // The DQ message is a format string whose placeholder takes the largest port
                     // count supported by any relevant connection.
@@ -287,7 +287,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
 
                 GetDetailedMsgForDmsSafetyEncoder(result4AllConn.DmsSafetyEncoderValidationResults, msgBuilder);
             }
-            else if (sumState == ValidationResult.MaybeSuitable)
+            else if (sumState == ValidationResult.Warning)
             {
                 msgBuilder.AppendLine();
 
@@ -310,7 +310,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         {
             var sumState = SumStateCalculator.GetSumState(resultOneConn.ConnValidationResult.GetSumStateWithoutOverallResults());
             var msgBuilder = new StringBuilder();
-            if (sumState is ValidationResult.NotSuitable or ValidationResult.ValidationUnknown)
+            if (sumState is ValidationResult.Error or ValidationResult.Unknown)
             {
                 msgBuilder.AppendLine();
 
@@ -384,17 +384,17 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
                 msgBuilder);
         }
         /// <summary>
-        /// Suitable and MaybeSuitable append nothing; each appended text ends in a space so
+        /// Ok and Warning append nothing; each appended text ends in a space so
         /// consecutive messages stay apart.
         /// </summary>
         private void AppendStatusMessage(ValidationResult validationResult, string msgIdForError, string msgIdForUnknown, StringBuilder msgBuilder)
         {
-            if (validationResult == ValidationResult.NotSuitable)
+            if (validationResult == ValidationResult.Error)
             {
                 var msg = _globalization.GetTranslatedText(msgIdForError, true);
                 msgBuilder.Append($"{msg} ");
             }
-            else if (validationResult == ValidationResult.ValidationUnknown)
+            else if (validationResult == ValidationResult.Unknown)
             {
                 var msg = _globalization.GetTranslatedText(msgIdForUnknown, true);
                 msgBuilder.Append($"{msg} ");

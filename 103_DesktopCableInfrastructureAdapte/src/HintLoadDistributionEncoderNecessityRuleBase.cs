@@ -43,16 +43,16 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         {
             // An unvalidated state or null storage gives an Error result rather than OK, so an
             // undone cable check stays visible.
-            if (validationState != ValidationState.Validated || storage == null)
+            if (validationState != ValidationState.Done || storage == null)
             {
                 return GetErrorResult();
             }
 
             // All three conditions must hold; a missing result, a passing count or another
             // distribution type yields OK.
-            if (storage.TryGetValue<ConnValidationResult4AllConn>(businessObjectId, "CableConnections_VR", out var value) && value.OkAxisEncoderCount == ValidationResult.NotOk && value.LoadDistributionType == LoadDistributionType)
+            if (storage.TryGetValue<ConnValidationResult4AllConn>(businessObjectId, "CableConnections_VR", out var value) && value.OkAxisEncoderCount == ValidationResult.Error && value.LoadDistributionType == LoadDistributionType)
             {
-                return new TstCalculationResult(Title, Message, CalculationResultType.Hint);
+                return new TstCalculationResult(Title, Message, CalculationResultType.Info);
             }
 
             return GetOkResult();
@@ -61,7 +61,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
 
         protected static TstCalculationResult GetOkResult()
         {
-            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.OK);
+            return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok);
         }
 
 
@@ -73,7 +73,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
 
         /// <summary>
         /// The state is stored as an int under CableConnections_VS; null storage or no value means
-        /// NotValidated.
+        /// Uninitialized.
         /// </summary>
         protected override ValidationState GetValidationState(IPersistentStorage storage, string businessObjectId)
         {
@@ -82,7 +82,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
                 return (ValidationState)value;
             }
 
-            return ValidationState.NotValidated;
+            return ValidationState.Uninitialized;
         }
     }
 }

@@ -16,9 +16,9 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
 
 
         /// <summary>
-        /// Main/sub groups are matched through the Multiple value, not a separate main/sub type.
+        /// Main/sub groups are matched through the MainSub value.
         /// </summary>
-        public override LoadDistributionType LoadDistributionType => LoadDistributionType.Multiple;
+        public override LoadDistributionType LoadDistributionType => LoadDistributionType.MainSub;
     }
 
 }

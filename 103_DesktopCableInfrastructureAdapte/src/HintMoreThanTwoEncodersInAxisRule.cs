@@ -41,7 +41,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
                 return (ValidationState)value;
             }
 
-            return ValidationState.NotValidated;
+            return ValidationState.Uninitialized;
         }
 
 
@@ -49,10 +49,10 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
         {
             string mainMsg = string.Empty;
             string title = string.Empty;
-            CalculationResultType resultType = CalculationResultType.OK;
-            // Any state other than Validated reports an Error asking for cable validation,
+            CalculationResultType resultType = CalculationResultType.Ok;
+            // Any state other than Done reports an Error asking for cable validation,
             // whatever result is stored.
-            if (ValidationState.Validated != validationState)
+            if (ValidationState.Done != validationState)
             {
                 mainMsg = "ID_MsgErrorValidationCables";
                 resultType = CalculationResultType.Error;
@@ -78,7 +78,7 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
                     {
                         mainMsg = "ID_CableHint_MaxEncoderPerAxis";
                         title = "ID_ValidationCableTitle";
-                        resultType = CalculationResultType.Hint;
+                        resultType = CalculationResultType.Info;
                     }
                 }
             }

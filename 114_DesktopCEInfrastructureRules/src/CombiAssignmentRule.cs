@@ -1,26 +1,21 @@
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
-using Desktop.CE.Infrastructure.Common;
 using Desktop.CE.PlugIn.Types.ControlUnit;
-using Desktop.CE.PlugIn.Types.Device.Rules;
-using Desktop.CE.PlugIn.Types.Device.SerializationHelper;
-using Desktop.Converter.PlugIn.Types.Axis.Rules;
-using Desktop.CE.PlugIn.Types.Device.Types;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Axis.PlugIn.Types;
+using Desktop.Axis.PlugIn.Types;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Newtonsoft.Json;
-using Siemens.Sizer.Shared.CE.Infrastructure.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn.GraphChangeSetHelper;
-using Siemens.Sizer.Shared.CE.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
+using Shared.CE.Infrastructure.Interfaces;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.PlugIn.GraphChangeSetHelper;
+using Shared.CE.DomainModel;
+using Shared.Common.DomainServices.Commons;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.PlugIn;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Factories;
 using System.Collections.Generic;
 using System;
 
@@ -152,7 +147,7 @@ namespace Desktop.CE.Infrastructure.Rules
             container.WriteInto(propertyContainer.ItemId, lc =>
             {
                 var serializedData = JsonConvert.SerializeObject(propertyContainer);
-                lc.StoreString(AxisPropertyContainerSerializationHelper.AxisPropertiesPropertyName, serializedData);
+                lc.StoreString(Shared.Common.Infrastructure.PropertyNames.ControlUnit.ControlUnitGraphPropertyNames.AxisProperties, serializedData);
             });
         }
     }

@@ -3,11 +3,11 @@ using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.CE.Infrastructure.Rules.ControlElectronicsGroup;
 using Desktop.CE.Infrastructure.Rules.LineModule;
 using Desktop.CE.Infrastructure.Rules.Validation;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Factories;
-using Siemens.Sizer.Shared.CE.Infrastructure.Interfaces;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Axis.Infrastructure.Factories;
+using Shared.CE.Infrastructure.Interfaces;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons;
 
 namespace Desktop.CE.Infrastructure.Rules
 {

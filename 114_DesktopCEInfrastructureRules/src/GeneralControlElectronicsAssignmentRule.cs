@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.CE.PlugIn.Types.ControlUnit;
-using Desktop.CE.PlugIn.Types.Device;
 using Cyravex.Plugin;
 using System.Linq;
-using Siemens.Sizer.Shared.Common.PlugIn.GraphChangeSetHelper;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn;
+using Shared.Common.PlugIn.GraphChangeSetHelper;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.PlugIn;
 
 namespace Desktop.CE.Infrastructure.Rules
 {
@@ -59,8 +58,8 @@ namespace Desktop.CE.Infrastructure.Rules
                 // line module is enough to clear it.
                 if (!cuWithAxisWrapper.HasConnections() && !cuWithLineModuleWrapper.HasConnections())
                 {
-                    result = new TstCalculationResult(nameof(Siemens.Sizer.Desktop.CE.PlugIn.Types.StringTableResource.ID_DimensioningCriteria),
-                        nameof(Siemens.Sizer.Desktop.CE.PlugIn.Types.StringTableResource.ID_ControlUnit_NoAssignedAxis_Warningg_Message),
+                    result = new TstCalculationResult(nameof(Shared.Common.UI.Resources.UITexts.ID_DimensioningCriteria),
+                        nameof(Shared.Common.UI.Resources.UITexts.ID_ControlUnit_NoAssignedAxis_Warningg_Message),
                         CalculationResultType.Warning);
                 }
 

@@ -1,5 +1,5 @@
-using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Common.Infrastructure.Commons.Attributes;
+using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.CE.PlugIn.Types;
 using Desktop.CE.PlugIn.Types.ControlUnit;
 using Cyravex.Plugin;
@@ -72,7 +72,7 @@ namespace Desktop.CE.Infrastructure.Rules
 
             // A re-sort of the navigation also counts, because moving an axis group can change
             // which double motor module pairs fall under it.
-            return changeSet.GroupChanges.Any(x => x.PropertyName == nameof(IGroup.NavigationSorting));
+            return changeSet.GroupChanges.Any(x => x.PropertyName == "NavigationSorting");
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Desktop.CE.Infrastructure.Rules
             var logicalConnectionsForAssignedAxes = new List<ILogicalConnection>();
             var lastSortedGroup = changeSet
                 .GroupChanges
-                .Where(x => x.PropertyName == nameof(IGroup.NavigationSorting))
+                .Where(x => x.PropertyName == "NavigationSorting")
                 .Select(x => x.Group)
                 .LastOrDefault();
                 

@@ -1,7 +1,7 @@
+using Desktop.Common.Infrastructure.Commons.Attributes;
 using Desktop.Axis.PlugIn.Types.AxisGroup;
 using Desktop.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
-using Desktop.Common.Infrastructure.Commons.Attributes;
 using Desktop.Converter.PlugIn.Types.MotorModule;
 using Desktop.CE.PlugIn.Types;
 using Desktop.CE.PlugIn.Types.ControlUnit;

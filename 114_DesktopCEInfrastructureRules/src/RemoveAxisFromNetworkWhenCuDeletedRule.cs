@@ -1,5 +1,5 @@
-using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Common.Infrastructure.Commons.Attributes;
+using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.CE.PlugIn.Types;
 using Desktop.CE.PlugIn.Types.ControlElectronics;
 using Desktop.CE.PlugIn.Types.ControlUnit;

@@ -56,7 +56,7 @@ namespace Desktop.CE.Infrastructure.Rules
             if (storage.TryGetValue<double?>(businessObjectId, RelevantStoragePropertyNames.FirstOrDefault(),
                 out var _))
             {
-                return Shared.Common.Infrastructure.Commons.ValidationState.Dirty;
+                return Shared.Common.Infrastructure.Commons.ValidationState.Done;
             }
 
             return Shared.Common.Infrastructure.Commons.ValidationState.Valid;

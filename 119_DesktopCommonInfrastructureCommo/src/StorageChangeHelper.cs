@@ -15,7 +15,7 @@ public static class StorageChangeHelper
     /// <param name="relevantBusinessObjectId">Relevant business object key.</param>
     /// <param name="relevantKeys">Relevant persistent storage keys.</param>
     /// <returns>Returns if the storage changes contain any of the relevant keys.</returns>
-    public static bool DoChangesContainRelevantChanges(IEnumerable<PersistentStorageChange> storageChanges, string relevantBusinessObjectId, IReadOnlyList<string> relevantKeys)
+    public static bool DoChangesContainRelevantChanges(this IEnumerable<PersistentStorageChange> storageChanges, string relevantBusinessObjectId, IReadOnlyList<string> relevantKeys)
     {
         // Returns at the first match, so a stream that is never materialised is only read as far
         // as needed.
@@ -114,7 +114,7 @@ public static class StorageChangeHelper
     /// <param name="storageChanges">The storage changes.</param>
     /// <param name="relevantKeys">Relevant persistent storage keys.</param>
     /// <returns>Returns the BusinessObjectIds of the relavant <see cref="PersistentStorageChange"/>s based on <paramref name="relevantKeys"/>.</returns>
-    public static IEnumerable<string> GetRelevantBusinessObjectIds(IEnumerable<PersistentStorageChange> storageChanges, IReadOnlyList<string> relevantKeys)
+    public static IEnumerable<string> GetRelevantBusinessObjectIds(this IEnumerable<PersistentStorageChange> storageChanges, IReadOnlyList<string> relevantKeys)
     {
         var relevantBusinessObjectIds = new HashSet<string>();
         foreach (var storageChange in storageChanges)

@@ -38,20 +38,20 @@ namespace Desktop.DCLink.Infrastructure.Rules
                 return (ValidationState)validationResult;
             }
 
-            return ValidationState.Unchecked;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
         {
             string title = string.Empty;
             string message = string.Empty;
-            CalculationResultType result = CalculationResultType.Undefined;
+            CalculationResultType result = CalculationResultType.None;
 
             // Any state other than Valid yields Passive, so the stored detailed results are only
             // inspected once validation has completed.
             if (validationState != ValidationState.Valid)
             {
-                result = CalculationResultType.Passive;
+                result = CalculationResultType.None;
             }
             else
             {

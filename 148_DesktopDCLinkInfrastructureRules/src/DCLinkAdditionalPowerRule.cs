@@ -88,7 +88,7 @@ public sealed class DCLinkAdditionalPowerRule : IGraphTriggeredRule
                     // Writes an explicit empty Undefined result so that an error raised earlier
                     // for this group is cleared.
                     statusCalculationService.UpdateResult(changedGroup.Id, RuleId,
-                        new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Undefined));
+                        new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.None));
                 }
             }
         }

@@ -50,20 +50,20 @@ public sealed class DCLinkBrakingModuleValidationRule : ValidationTriggeredRuleB
             return (ValidationState)validationResult;
         }
 
-        return ValidationState.Unchecked;
+        return ValidationState.Uninitialized;
     }
 
     protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
     {
         string title = string.Empty;
         string message = string.Empty;
-        CalculationResultType result = CalculationResultType.Undefined;
+        CalculationResultType result = CalculationResultType.None;
 
         // While validation is not Valid the result is Passive, and the serialized details are not
         // read.
         if (validationState != ValidationState.Valid)
         {
-            result = CalculationResultType.Passive;
+            result = CalculationResultType.None;
         }
         else
         {

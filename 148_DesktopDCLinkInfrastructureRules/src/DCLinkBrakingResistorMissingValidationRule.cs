@@ -50,20 +50,20 @@ public sealed class DCLinkBrakingResistorMissingValidationRule : ValidationTrigg
             return (ValidationState)validationResult;
         }
 
-        return ValidationState.Unchecked;
+        return ValidationState.Uninitialized;
     }
 
     protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
     {
         string title = string.Empty;
         string message = string.Empty;
-        CalculationResultType result = CalculationResultType.Undefined;
+        CalculationResultType result = CalculationResultType.None;
 
         // Detailed results are only evaluated once validation state is Valid; otherwise the rule
         // reports Passive.
         if (validationState != ValidationState.Valid)
         {
-            result = CalculationResultType.Passive;
+            result = CalculationResultType.None;
         }
         else
         {
@@ -72,8 +72,8 @@ public sealed class DCLinkBrakingResistorMissingValidationRule : ValidationTrigg
                 var deserializeData = SerializationHelperCommons.DeserializeData<ValidateDcLinkBrakingResistorResult>(validationResults);
                 // With a null deserialized result both comparisons are null-versus-value and
                 // therefore false, so no warning is raised.
-                if (deserializeData?.ValidationResults.MissingBrakingResistorResult == ValidationResult.NotSuitable
-                    || deserializeData?.ValidationResults.MissingBrakingResistorResult == ValidationResult.NotValidatedOnline)
+                if (deserializeData?.ValidationResults.MissingBrakingResistorResult == ValidationResult.Error
+                    || deserializeData?.ValidationResults.MissingBrakingResistorResult == ValidationResult.Warning)
                 {
                     title = "ID_DcLink_BrakingModule_Missing_Resistor_Message_Title";
                     message = "ID_DcLink_BrakingModule_Missing_Resistor_WarningMessage";

@@ -51,26 +51,26 @@ public sealed class DCLinkBrakingResistorValidationRule : ValidationTriggeredRul
             return (ValidationState)validationResult;
         }
 
-        return ValidationState.Unchecked;
+        return ValidationState.Uninitialized;
     }
 
     protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
     {
         string title = string.Empty;
         string message = string.Empty;
-        CalculationResultType result = CalculationResultType.Undefined;
+        CalculationResultType result = CalculationResultType.None;
 
         if (validationState != ValidationState.Valid)
         {
             // Passive is reported whenever validation has not reached Valid, including the
             // Unchecked fallback.
-            result = CalculationResultType.Passive;
+            result = CalculationResultType.None;
         }
         else
         {
             // Unlike the other braking rules this reads a typed ValidationResult directly rather
             // than deserializing the serialized result; a missing value gives no error.
-            if (storage.TryGetValue(businessObjectId, "DcLinkBrakingResistorValidationResult", out ValidationResult validationResult) && validationResult == ValidationResult.NotSuitable)
+            if (storage.TryGetValue(businessObjectId, "DcLinkBrakingResistorValidationResult", out ValidationResult validationResult) && validationResult == ValidationResult.Error)
             {
                 title = "ID_BrakingResistor_Suitability";
                 message = "ID_MsgErrorBrakingResistorIsNotSuitable";

@@ -38,7 +38,7 @@ namespace Desktop.DCLink.Infrastructure.Rules
             // or a group's navigation sorting changes; a null change set never triggers it.
             return !changeSet.IsProjectLoading() &&
                    (changeSet.IsLogicalConnectionCreated(LogicalConnectionGuids.DoubleMotorModuleConnection) ||
-                    changeSet.GroupChanges.Any(x => x.PropertyName == nameof(IReadOnlyGroup.NavigationSorting)));
+                    changeSet.GroupChanges.Any(x => x.PropertyName == "NavigationSorting"));
         }
 
         public override void Then(IGraph graph, GraphChangeSet changeSet)
@@ -122,7 +122,7 @@ namespace Desktop.DCLink.Infrastructure.Rules
                     // A new axis connection starts with power group 0 and infeed-module
                     // construction.
                     temporaryStorage.StoreInt("AxisAssignmentPowerGroupId", 0);
-                    temporaryStorage.StoreEnum("DCLinkTypeOfConstruction", TypeOfConstruction.InfeedModule);
+                    temporaryStorage.StoreEnum("DCLinkTypeOfConstruction", TypeOfConstruction.Unknown);
                 });
             }
             
@@ -180,7 +180,7 @@ namespace Desktop.DCLink.Infrastructure.Rules
             // Only the last re-sorted group counts; earlier sorting changes in the same set are
             // ignored.
             IReadOnlyGroup? lastTransferredGroup = changeSet.GroupChanges
-                .Where(x => x.PropertyName == nameof(IReadOnlyGroup.NavigationSorting))
+                .Where(x => x.PropertyName == "NavigationSorting")
                 .Select(x => x.Group)
                 .LastOrDefault();
 

@@ -34,20 +34,20 @@ namespace Desktop.DCLink.Infrastructure.Rules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.NONE;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage,
             string businessObjectId, ValidationState validationState)
         {
-            CalculationResultType calculationResultType = CalculationResultType.NoMessage;
+            CalculationResultType calculationResultType = CalculationResultType.None;
             string messageTitle = string.Empty;
             string messageText = string.Empty;
             
             // Any state other than VALID gives InvalidCalculation with no message.
-            if (ValidationState.VALID != validationState)
+            if (ValidationState.Valid != validationState)
             {
-                calculationResultType = CalculationResultType.InvalidCalculation;
+                calculationResultType = CalculationResultType.CalculationError;
             }
             else
             {

@@ -31,7 +31,7 @@ namespace Desktop.DCLink.Infrastructure.Rules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.NONE;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage,
@@ -39,11 +39,11 @@ namespace Desktop.DCLink.Infrastructure.Rules
         {
             string messageTitle = string.Empty;
             string messageText = string.Empty;
-            CalculationResultType calculationResultType = CalculationResultType.NoMessage;
+            CalculationResultType calculationResultType = CalculationResultType.None;
             
             // Anything but VALID, including NONE, gives InvalidCalculation.
-            if (ValidationState.VALID != validationState)
-                calculationResultType = CalculationResultType.InvalidCalculation;
+            if (ValidationState.Valid != validationState)
+                calculationResultType = CalculationResultType.CalculationError;
             else if (storage.TryGetValue(businessObjectId,
                          "DcLinkPowerSuitabilityValidationResult", out int validatinResult) &&
                      validatinResult == (int)ValidationResult.Warning)

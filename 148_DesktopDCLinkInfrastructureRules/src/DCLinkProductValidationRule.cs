@@ -39,17 +39,17 @@ namespace Desktop.DCLink.Infrastructure.Rules
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.NONE;
+            return ValidationState.Uninitialized;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
         {
             string messageTitle = string.Empty;
             string messageText = string.Empty;
-            CalculationResultType calculationResultType = CalculationResultType.NoMessage;
-            if (ValidationState.VALID != validationState)
+            CalculationResultType calculationResultType = CalculationResultType.None;
+            if (ValidationState.Valid != validationState)
             {
-                calculationResultType = CalculationResultType.InvalidCalculation;
+                calculationResultType = CalculationResultType.CalculationError;
             }
             else if (storage.TryGetValue(businessObjectId, "DCLinkValidationResult",
                          out int validationResult))
@@ -77,21 +77,14 @@ namespace Desktop.DCLink.Infrastructure.Rules
                         {
                             switch (validationVoilation.Key)
                             {
-                                case ProductRuleViolationForDcLink.NonRideThroughPossible:
-                                case ProductRuleViolationForDcLink.TooManyInfeedModules:
-                                case ProductRuleViolationForDcLink.NonRideThroughNotPossible:
-                                case ProductRuleViolationForDcLink.ImcompatibilityAmongInfeedAndAxes:
+                                // The violations that 239's ProductRuleValidationForDcLink reports.
+                                case ProductRuleViolationForDcLink.FreqConvNotSelected:
+                                case ProductRuleViolationForDcLink.FreqConvBaseTypeMismatch:
+                                case ProductRuleViolationForDcLink.DCLinkFrameSizeMismatch:
+                                case ProductRuleViolationForDcLink.AssignedProductLimitationMismatch:
+                                case ProductRuleViolationForDcLink.DCLinkLogicalGroupMismatch:
+                                case ProductRuleViolationForDcLink.DMMPairOutOfScope:
                                     messageText = "ID_DcLink_AssignmentValidationError_Message";
-                                    break;
-                                case ProductRuleViolationForDcLink.SPALowPowerNASNotSupported:
-                                    messageTitle = "Sizer_ID_ValidationOfDcLink_Rule_Title";
-                                    messageText = "ID_DcLink_AssignmentValidationError_Message";
-                                    // This violation forces Error whatever the stored overall
-                                    // result was.
-                                    dcLinkValidationResult = ValidationResult.Error;
-                                    break;
-                                case ProductRuleViolationForDcLink.MoreThanSixAxesAssigned:
-                                    messageText = "ID_DcLinkRule_MoreThanSixAxesAssigned";
                                     break;
                             }
                         }

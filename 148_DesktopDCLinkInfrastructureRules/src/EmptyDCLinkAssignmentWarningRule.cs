@@ -86,7 +86,7 @@ public class EmptyDCLinkAssignmentWarningRule :
             // same link.
             if (!hasEmptyDcLinkOrInvalidDcLinkLocation)
             {
-                statusCalculationService.UpdateResult(modifiedDcLinkId, RuleId, new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.OK));
+                statusCalculationService.UpdateResult(modifiedDcLinkId, RuleId, new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Ok));
             }
         }
     }

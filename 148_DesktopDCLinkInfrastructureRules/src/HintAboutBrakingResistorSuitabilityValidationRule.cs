@@ -36,9 +36,9 @@ public class HintAboutBrakingResistorSuitabilityValidationRule : ValidationTrigg
         CalculationResultType resultType = CalculationResultType.Error;
         // Anything other than a specific validation yields NoResult, so no hint shows before
         // validation.
-        if (ValidationState.SpecificallyValidated != validationState)
+        if (ValidationState.Valid != validationState)
         {
-            resultType = CalculationResultType.NoResult;
+            resultType = CalculationResultType.None;
             return new TstCalculationResult(localizedTitle, localizedMessage, resultType);
         }
 
@@ -52,7 +52,7 @@ public class HintAboutBrakingResistorSuitabilityValidationRule : ValidationTrigg
             AxisDriveType? axisType = connectedAxes?.FirstOrDefault()?.Axes?.FirstOrDefault()?.AxisType;
             // The axis type test runs first; it can only match when connectedAxes is non-null, so
             // Any() is not reached on null.
-            if ((axisType is AxisDriveType.Coupled or AxisDriveType.Single) && connectedAxes.Any())
+            if ((axisType is AxisDriveType.CoupledSingleAxis or AxisDriveType.SingleAxis) && connectedAxes.Any())
             {
                 localizedTitle = "ID_DcLink_AssignmentMessageTitle";
                 localizedMessage = "ID_DcLink_BrakingResistorHintMessage";
@@ -62,7 +62,7 @@ public class HintAboutBrakingResistorSuitabilityValidationRule : ValidationTrigg
             {
                 localizedTitle = string.Empty;
                 localizedMessage = string.Empty;
-                resultType = CalculationResultType.OK;
+                resultType = CalculationResultType.Ok;
             }
         }
 
@@ -78,6 +78,6 @@ public class HintAboutBrakingResistorSuitabilityValidationRule : ValidationTrigg
             return (ValidationState)validationState;
         }
 
-        return ValidationState.NotValidated;
+        return ValidationState.Uninitialized;
     }
 }

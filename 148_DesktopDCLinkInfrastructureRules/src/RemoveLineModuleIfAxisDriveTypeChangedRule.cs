@@ -90,6 +90,6 @@ public class RemoveLineModuleIfAxisDriveTypeChangedRule : IGraphManipulationRule
     private bool IsSingleOrCoupledAxis(IReadOnlyPropertyContainer axis)
     {
         AxisDriveType? currentAxisDriveType = SerializationHelperCommons.RestoreEnum<AxisDriveType>(axis, "AxisDriveType");
-        return currentAxisDriveType == AxisDriveType.Single || currentAxisDriveType == AxisDriveType.Coupled;
+        return currentAxisDriveType == AxisDriveType.SingleAxis || currentAxisDriveType == AxisDriveType.CoupledSingleAxis;
     }
 }

@@ -40,7 +40,7 @@ public class UpdateTypeOfConstructionOnMotorModuleDeletionRule : IGraphManipulat
             }
 
             // Only the first connection of the group is updated, even when there are several.
-            logicalConnections.First().StoreEnum("DCLinkTypeOfConstruction", TypeOfConstruction.SideBySide);
+            logicalConnections.First().StoreEnum("DCLinkTypeOfConstruction", TypeOfConstruction.Booksize);
         }
     }
 

@@ -507,7 +507,7 @@ namespace Desktop.DQ.UI.WiringEditor
             if (e.Item is EndpointViewModel endpointVM)
             {
                 // Items that are not EndpointViewModel keep the default Accepted value of true.
-                e.Accepted = endpointVM.Visualization == Desktop.DQ.UI.Frontend.Commons.Enums.Visualization.Schematic;
+                e.Accepted = endpointVM.Visualization == Desktop.DQ.UI.Frontend.Commons.Enums.Visualization.TopLevel;
             }
         }
     }

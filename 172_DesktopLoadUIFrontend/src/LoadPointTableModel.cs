@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Desktop.Common.UI.Controls;
-using Desktop.Common.UI.Controls.Common.DragDrop;
 using Desktop.Common.UI.Controls.SizerTable;
 using Desktop.Common.UI.Extensions;
 using Desktop.Common.UI.Frontend.ViewModels;
@@ -123,11 +122,11 @@ public class LoadPointTableModel : ToolTipViewModelBase, ISizerFocusableComposit
 
     protected override void InitToolTip()
     {
-        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.BaseLoadTorque), new ToolTipInfo(DefaultUnits.DefaultTorqueUnit, BaseLoadTorqueUnit, nameof(Resources.ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad)));
-        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.BaseLoadPower), new ToolTipInfo(DefaultUnits.DefaultPowerUnit, BaseLoadPowerUnit, nameof(Resources.ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad)));
-        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.OverloadPower), new ToolTipInfo(DefaultUnits.DefaultPowerUnit, OverloadPowerUnit, nameof(Resources.ID_LoadCharacteristic_FurtherLoadPoints_Overload)));
-        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.OverloadTorque), new ToolTipInfo(DefaultUnits.DefaultTorqueUnit, OverloadTorqueUnit, nameof(Resources.ID_LoadCharacteristic_FurtherLoadPoints_Overload)));
-        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.LoadSpeed), new ToolTipInfo(DefaultUnits.DefaultLoadSpeedUnit, LoadSpeedUnit, nameof(Resources.ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed)));
+        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.BaseLoadTorque), new ToolTipInfo(DefaultUnits.DefaultTorqueUnit, BaseLoadTorqueUnit, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad"));
+        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.BaseLoadPower), new ToolTipInfo(DefaultUnits.DefaultPowerUnit, BaseLoadPowerUnit, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad"));
+        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.OverloadPower), new ToolTipInfo(DefaultUnits.DefaultPowerUnit, OverloadPowerUnit, "ID_LoadCharacteristic_FurtherLoadPoints_Overload"));
+        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.OverloadTorque), new ToolTipInfo(DefaultUnits.DefaultTorqueUnit, OverloadTorqueUnit, "ID_LoadCharacteristic_FurtherLoadPoints_Overload"));
+        ToolTipInfos.Add(nameof(AdditionalLoadPointsModel.LoadSpeed), new ToolTipInfo(DefaultUnits.DefaultLoadSpeedUnit, LoadSpeedUnit, "ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed"));
     }
 
     protected override void UpdateToolTips()

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Multiaxis.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Multiaxis.Adapter.Interfaces;
 
 
 namespace Desktop.Project.Infrastructure.Adapter;

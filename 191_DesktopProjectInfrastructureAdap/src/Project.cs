@@ -1116,7 +1116,7 @@ namespace Desktop.Project.Infrastructure.Adapter
         /// control unit is missing, an empty control unit, or a modular control unit that already
         /// holds articles, and when the axis type is unknown.
         /// </summary>
-        public IEnumerable<(AxisType axisType, SafetyFunctions safetyFunctions)> GetConnectedAxes(string motionControlDevId)
+        public IEnumerable<(AxisType, SafetyFunctions)> GetConnectedAxes(string motionControlDevId)
         {
             var motionNet = _solutionGraph.GetNetworks().Where(x => x.Type is MotionControlNetworkType);
             var network = motionNet.FirstOrDefault(x => x.GetConnectedDevices().FirstOrDefault(y => y.Id.Equals(motionControlDevId)) != null);
@@ -1648,7 +1648,7 @@ namespace Desktop.Project.Infrastructure.Adapter
         /// together. Unknown axis or control electronics ids are skipped.
         /// </summary>
         public void SetCmcExportUserInput(string controlElectronicsId,
-            IReadOnlyList<(string axisAdapterId, string topoName)> topoNames, bool exportOrderNumbers)
+            IReadOnlyList<(string Id, string Name)> topoNames, bool exportOrderNumbers)
         {
             new SizerCommand("Sizer_ID_Command_SetCmcExportData", graphAccessor =>
             {
@@ -1669,7 +1669,7 @@ namespace Desktop.Project.Infrastructure.Adapter
         /// Keeps the input order, one entry per id. Unknown axes or axes without a name give an
         /// empty string, never null.
         /// </summary>
-        public IReadOnlyList<(string adapterId, string topoName)> GetCmcExportTopoNames(
+        public IReadOnlyList<(string, string)> GetCmcExportTopoNames(
             IReadOnlyList<string> axisIds)
         {
             List<(string adapterId, string topoName)> topoNames = [];

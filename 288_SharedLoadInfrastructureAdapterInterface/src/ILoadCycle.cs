@@ -1,5 +1,6 @@
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
+using Shared.Load.DomainModel.LoadCharacteristic.DomainObjects;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
 
@@ -30,4 +31,14 @@ public interface ILoadCycle : IReadOnlyLoadCycle, ITransmission
     void TriggerBrakeHintMessageInStorage(LoadCycleData loadCycle);
 
     void SetLastValidDiscretizedLoad(DiscretizedLoad discretized);
+
+    /// <summary>Stores the constant-load editor's data with the load cycle made from it (172's constant-load controller).</summary>
+    void SetConstantLoadEditorData(ConstantLoadData constantLoadData, LoadCycleData loadCycle, ConstantLoadEditorSignificance significance);
+
+    void SetConstantLoadEditorTableUnits(ConstantLoadEditorUnits units);
+
+    /// <summary>Stores the load characteristic that 172's editor changed.</summary>
+    void SetLoadCharacteristicEditorData(LoadCharacteristicData loadCharacteristicData);
+
+    void SetLoadCharacteristicTableUnits(LoadCharacteristicEditorUnits units);
 }

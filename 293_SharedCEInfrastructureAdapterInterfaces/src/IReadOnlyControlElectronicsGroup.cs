@@ -13,6 +13,9 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
     /// <summary>The stored control electronics check of the group (CPU limits for the assigned units).</summary>
     IReadOnlyBrokerStateManager<ControlElectronicsValidationResult> ValidateControlElectronics { get; }
 
+    /// <summary>Device id of the group's 24 V control-electronics device (empty without one; 115 implements it).</summary>
+    string Ce24VDeviceId { get; }
+
     /// <summary>Device ids of the control units in the group.</summary>
     IEnumerable<string> GetAllControlUnitDeviceId();
 

@@ -70,9 +70,10 @@ public interface IReadonlyControlUnitAdapter : IReadOnlyIdentifiable, IHasArticl
 }
 
 /// <summary>
-/// Read and write access to a control unit.
+/// Read and write access to a control unit; it also keeps the configuration page's expander states and names its equipment (115's
+/// ControlUnitAdapter has both, 117's configuration and properties pages use them).
 /// </summary>
-public interface IControlUnitAdapter : IReadonlyControlUnitAdapter
+public interface IControlUnitAdapter : IReadonlyControlUnitAdapter, IExpanderStateStoreDevice, IEquipmentInfoProvider
 {
     new IDriveCliqAdapter DriveCliq { get; }
 

@@ -177,7 +177,13 @@ namespace Sts.Engine
         public IList<double> X { get; set; } = new List<double>();
 
         public IList<double> Y { get; set; } = new List<double>();
+
+        /// <summary>The series as (x, y) points.</summary>
+        public IEnumerable<ChartPoint> Points => X.Zip(Y, (x, y) => new ChartPoint(x, y));
     }
+
+    /// <summary>One point of a chart series.</summary>
+    public readonly record struct ChartPoint(double XValue, double YValue);
 
     public class ChartElement : InputElement<IList<ChartSeriesElement>>
     {

@@ -295,6 +295,11 @@ namespace Sts.Engine
             }
 
             ui.List("SelectionTab.ProtectionOptionsElement.Details").ItemsDetails = details;
+            // A contactor is needed beside the starter when it runs with an external bypass or in fail-safe operation;
+            // otherwise the line contactor is optional.
+            var externalBypassOrFailsafe = ui.Bool("AdditionalFunctions.ExternalBypassOperation").Value || ui.Bool("AdditionalFunctions.SafetyFunctionality").Value;
+            ui.List("SelectionTab.ContactorsList.Details").ItemsDetails =
+                [new("ExternalBypassOrFailsafeOperation", externalBypassOrFailsafe.ToString()), new("ContactorOptional", (!externalBypassOrFailsafe).ToString())];
         }
 
         private static ChartSeriesElement Series(string name, IEnumerable<double> x, IEnumerable<double> y) =>

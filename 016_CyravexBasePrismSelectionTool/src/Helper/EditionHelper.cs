@@ -606,7 +606,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 					xelement14.SetAttributeValue("PlugInName", p.Name);
 					// Only the file name is stored; LoadEditionFromFile rebuilds the full path
 					// from the edition folder.
-					FileInfo fileInfo = new FileInfo(p.DllPath);
+					System.IO.FileInfo fileInfo = new System.IO.FileInfo(p.DllPath);
 					xelement14.SetAttributeValue("PlugInDll", fileInfo.Name);
 					xelement14.SetAttributeValue("PlugInType", p.Type);
 					xelement13.Add(xelement14);

@@ -156,9 +156,9 @@ public class NetworkViewHelper
         {
             foreach (var medium in TransmissionMediums)
             {
-                // The same list is passed by ref for every medium; its contents after each call
+                // Each call gives the devices of that medium; they
                 // are added to the result.
-                _graph.ResetPhysicalNetworkingProperties(medium, ref mediumDevices);
+                _graph.ResetPhysicalNetworkingProperties(medium, out mediumDevices);
                 allDevices.AddRange(mediumDevices);
             }
         }
@@ -168,7 +168,7 @@ public class NetworkViewHelper
         {
             foreach (var port in Ports)
             {
-                _graph.ResetPhysicalNetworkingProperties(port, ref portDevices);
+                _graph.ResetPhysicalNetworkingProperties(port, out portDevices);
                 allDevices.AddRange(portDevices);
             }
         }

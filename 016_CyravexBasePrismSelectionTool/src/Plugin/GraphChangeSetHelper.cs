@@ -572,7 +572,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
             // Matches by Id rather than by reference, so an association still points to the
             // removed element after the element itself has been detached.
             var parentChange = parentChanges.FirstOrDefault(c => (c.Item1 as IdentifiableAssociation)?.Target?.Id == changedItem.Id);
-            var parent = (parentChange?.Item1 as IdentifiableAssociation)?.Source;
+            var parent = (parentChange?.Item1 as IdentifiableAssociation)?.Source as GraphElement;
 
             // This checks parentChange, not parent. If a matching association has a null Source,
             // the fallback is skipped and the parent stays null.
@@ -706,7 +706,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
             //  Check source of association if possible (solution intern element)
             if (association?.Source != null)
             {
-                return solutionGraph.GetDevice(association.Source) == device;
+                return solutionGraph.GetDevice((Business.SelectionTool.Model.Identifiable)association.Source) == device;
             }
             //  Use identifiable for graph element
             var identifiable = element as Business.SelectionTool.Model.Identifiable;
@@ -727,7 +727,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
             //  Check source of association if possible (solution intern element)
             if (association?.Source != null)
             {
-                return solutionGraph.GetProject(association.Source) == group;
+                return solutionGraph.GetProject((Business.SelectionTool.Model.Identifiable)association.Source) == group;
             }
             //  Use identifiable for graph element
             var identifiable = element as Business.SelectionTool.Model.Identifiable;

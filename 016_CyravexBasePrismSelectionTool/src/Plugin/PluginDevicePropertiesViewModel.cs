@@ -156,7 +156,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
 
             // Without a decorator the grid gets an empty item list rather than a null function.
             // The presenter can always call GetFilteredPropertyItems.
-            var filterFunc = decorator != null ? new Func<IList<Cyravex.PropertyGrid.PropertyGridItem>>(() => decorator.GetFilteredItems()) : new Func<IList<Cyravex.PropertyGrid.PropertyGridItem>>(() => { return new List<Cyravex.PropertyGrid.PropertyGridItem>(); });
+            var filterFunc = decorator != null ? decorator.GetFilteredItems() : new Func<IList<Cyravex.PropertyGrid.PropertyGridItem>>(() => { return new List<Cyravex.PropertyGrid.PropertyGridItem>(); });
 
 
             // Navigation to the other configurators and the extra actions are switched off for

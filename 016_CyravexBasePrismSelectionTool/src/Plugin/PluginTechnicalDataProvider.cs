@@ -7,6 +7,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using DeviceType = Cyravex.Plugin.DeviceType;
+using NetworkInterfaceType = Cyravex.Plugin.NetworkInterfaceType;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin;
 

@@ -283,7 +283,7 @@ public class AccessoryTypeService : IAccessoryTypeService, IStateSerializable
 			return;
 		}
 
-		IAccessoriesFilter accessoriesFilter = _filterFactory.GetAccessoriesFilter(accessoryType, _productService,
+		IAccessoryTypeFilter accessoriesFilter = _filterFactory.GetAccessoriesFilter(accessoryType, _productService,
 			_groupService, _kinPlusFilter, _motionInterpreterFilter, _memoryCardFilter);
 
 		accessoriesFilter.FilterItems(graph, catalogMlfb, groups, device, targetSlot, solutionGraph);
@@ -492,7 +492,7 @@ public class AccessoryTypeService : IAccessoryTypeService, IStateSerializable
 			throw new ArgumentNullException(nameof(catalogMlfb));
 		}
 
-		IAccessoriesFilter accessoriesFilter = _filterFactory.GetAccessoriesFilter(accessoryType, _productService,
+		IAccessoryTypeFilter accessoriesFilter = _filterFactory.GetAccessoriesFilter(accessoryType, _productService,
 			_groupService, _kinPlusFilter, _motionInterpreterFilter, _memoryCardFilter);
 
 		return accessoriesFilter.MapAccessoryMlfbs(catalogMlfb, accessoryMlfbs, device, slot, solutionGraph);

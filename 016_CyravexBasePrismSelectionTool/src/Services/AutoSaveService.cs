@@ -66,7 +66,7 @@ public class AutoSaveService : IAutoSaveService
         {
             return new List<string>();
         }
-        var autoSaveDocuments = Directory.EnumerateFiles(AutoSaveDirectoryPath, "*.tia", SearchOption.TopDirectoryOnly);
+        var autoSaveDocuments = Directory.EnumerateFiles(AutoSaveDirectoryPath, "*.tia", System.IO.SearchOption.TopDirectoryOnly);
         var currentFile = GetCurrentFilePath();
 
         // Leaves out this instance's own autosave file, so only files left by other sessions are

@@ -65,6 +65,21 @@ internal partial class BaseUnitCalculatorService : IBaseUnitCalculatorService
         return GetAuxBaseUnitProperties(articleGroups, "AnalogInput", selection.AiPlugType);
     }
 
+    /// <summary>
+    /// An analog module whose selection asks for temperature compensation needs a base unit with temperature capture.
+    /// </summary>
+    private static IDictionary<string, string> GetAnalogModulesTemperatureCaptureBaseUnitsProperties(IEnumerable<string> articleGroups, BaseUnitSelection selection)
+    {
+        var properties = new Dictionary<string, string>();
+        var groups = articleGroups.ToList();
+        if (selection.TemperatureCompensation && (groups.Contains("AnalogInput") || groups.Contains("AnalogOutput")))
+        {
+            properties.SetKeyValue("TemperatureCapture", bool.TrueString);
+        }
+
+        return properties;
+    }
+
     private IDictionary<string, string> GetAnalogOutputAuxBaseUnitsProperties(IEnumerable<string> articleGroups, BaseUnitSelection selection)
     {
         return GetAuxBaseUnitProperties(articleGroups, "AnalogOutput", selection.AqPlugType);

@@ -171,7 +171,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
 
         private XElement LoadXml()
         {
-            XmlReader xmlReader = _xmlResourceService.GetXmlReader(_configuration.BreakingNewsFile, _configuration.MediaInformationsPath, readToRoot: false);
+            XmlReader xmlReader = _xmlResourceService.GetXmlReader(_configuration.BreakingNewsFile, _configuration.MediaInformationsPath);
             if (xmlReader == null)
             {
                 return null;

@@ -426,7 +426,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       }
 
       // Logging is suppressed for deserialization. Callers must handle a null graph themselves.
-      return _deliveryXmlSerializer.Deserialize(path, typeId, productLevel, suppressLogging: true);
+      return _deliveryXmlSerializer.Deserialize(path, typeId, productLevel);
     }
 
     /// <summary>
@@ -1068,7 +1068,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
 
       return graph.GetGroupsRecursive(startGroup)
         .Where(group => (group.Status == CompletionState.Incomplete) && group.Active && group.Visible)
-        .Any(incompleteGroup => incompleteGroup.IsParentVisible(graph));
+        .Any(incompleteGroup => ProductDefinitionGraphHelper.IsParentVisible(graph, incompleteGroup));
     }
 
     /// <summary>
@@ -1654,7 +1654,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
         throw new ArgumentNullException(nameof(option));
       }
 
-      if (!graph.ExistsNode(option))
+      if (!graph.ExistsNode((IXNode)option))
       {
         throw new ConfigurationWizardServiceException("option is not a part of graph");
       }
@@ -2265,7 +2265,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
     /// <returns>System.Object.</returns>
     public IProcessableGraph GetProductDefinitionGraph(string filePath, string rootElementId)
     {
-      var productDefinitionGraph = _deliveryXmlSerializer.Deserialize(filePath, rootElementId, ProductLevels.ProductType, suppressLogging: true);
+      var productDefinitionGraph = _deliveryXmlSerializer.Deserialize(filePath, rootElementId, ProductLevels.ProductType);
 
       if (null == productDefinitionGraph)
       {

@@ -160,7 +160,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
                 return;
             }
 
-            Command command = new SaveEquipmentIdentifierTagCommand { TagList = listToSave, EquipmentType = type};
+            BaseCommand command = new SaveEquipmentIdentifierTagCommand { TagList = listToSave, EquipmentType = type};
             // Saved through a command, not by writing the solution directly.
             command.Execute(null);
         }

@@ -7,6 +7,7 @@ using Cyravex.Business.SelectionTool.Services;
 using static Cyravex.ObjectExtension;
 using Cyravex.Plugin;
 using IProfinetService = Cyravex.Business.SelectionTool.Services.IProfinetService;
+using IGraph = Cyravex.Graph.IGraph;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services;
 

@@ -504,7 +504,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
         private void CheckAutoSubstitutes()
         {
             IEnumerable<Article> articles = this._solutionGraph.GetIdentifiables<Article>();
-            IEnumerable<IProductStatus> productStatuses = this._productService.GetProductStatus("replaceDirect");
+            // The direct replacements among the statuses of the solution's articles.
+            IEnumerable<IProductStatus> productStatuses = this._productService
+                .GetProductStatus(articles.Select(article => article.Mlfb).Distinct())
+                .Where(status => status.Flag == "replaceDirect");
             // ToDictionary throws if two statuses share an OriginalMlfb.
             Dictionary<string, string> substitutes = productStatuses.ToDictionary(status => status.OriginalMlfb, status => status.SubstituteMlfb);
             foreach (Article article in articles)

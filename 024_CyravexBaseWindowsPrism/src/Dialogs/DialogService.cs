@@ -147,8 +147,8 @@ namespace Cyravex.Base.Windows.Prism.Dialogs
         /// <inheritdoc />
         public FileDialog CreateOpenFileDialog(
             IEnumerable<FileDialogFilterTuple> filters,
-            string initialDirectory,
-            string fileName)
+            string initialDirectory = null,
+            string fileName = null)
         {
             var openFile = new OpenFileDialog { Filter = CreateFilterString(filters) };
 

@@ -54,7 +54,7 @@ namespace Cyravex.Base.Windows.Prism.Dialogs
         /// <summary>
         /// Filters as tuples, for more than one file type.
         /// </summary>
-        FileDialog CreateOpenFileDialog(IEnumerable<FileDialogFilterTuple> filters, string initialDirectory, string fileName);
+        FileDialog CreateOpenFileDialog(IEnumerable<FileDialogFilterTuple> filters, string initialDirectory = null, string fileName = null);
 
         FileDialog CreateSaveFileDialog(string defaultExt, string format);
         FileDialog CreateSaveFileDialog(string defaultExt, string format, string initialDirectory, string fileName);

@@ -209,7 +209,25 @@ namespace Cyravex.Business.SelectionTool.Helper
             }
 
             // Resolved once up front; it is only needed for empty replacements.
-            var productService = ServiceLocator.Current.GetInstance<IProductService>();
+            ReplaceMlfbs(graph, mlfbMappings, ServiceLocator.Current.GetInstance<IProductService>());
+        }
+
+        /// <summary>
+        /// As the overload without it, with the product service that decides, for an empty replacement, whether the
+        /// article or its whole device goes.
+        /// </summary>
+        public static void ReplaceMlfbs(ISolutionGraph graph, IEnumerable<KeyValuePair<string, object>> mlfbMappings, IProductService productService)
+        {
+            if (graph == null)
+            {
+                throw new ArgumentNullException(nameof(graph));
+            }
+
+            if (mlfbMappings == null)
+            {
+                throw new ArgumentNullException(nameof(mlfbMappings));
+            }
+
 
             // Walk through the mappings
             foreach (var mapping in mlfbMappings)
@@ -281,6 +299,17 @@ namespace Cyravex.Business.SelectionTool.Helper
             // Adapts the typed dictionary to the general overload.
             var valueMapping = mlfbMapping.Select(mapping => new KeyValuePair<string, object>(mapping.Key, mapping.Value)).ToList();
             ReplaceMlfbs(graph, valueMapping);
+        }
+
+        public static void ReplaceMlfbs(ISolutionGraph graph, Dictionary<string, string> mlfbMapping, IProductService productService)
+        {
+            if (mlfbMapping == null)
+            {
+                throw new ArgumentNullException(nameof(mlfbMapping));
+            }
+
+            var valueMapping = mlfbMapping.Select(mapping => new KeyValuePair<string, object>(mapping.Key, mapping.Value)).ToList();
+            ReplaceMlfbs(graph, valueMapping, productService);
         }
 
         public static void ReplaceMlfbs(XElement element, IEnumerable<KeyValuePair<string, object>> mlfbMappings, Func<string, object> invalidMlfbConverter)

@@ -15,6 +15,13 @@ namespace Cyravex.Business.SelectionTool.Messages
         }
 
         /// <summary>
+        /// The params overload lets callers pass devices one by one (as DevicesRemovedMessage).
+        /// </summary>
+        public DevicesCreatedMessage(object sender, params Device[] devices) : base(sender, devices)
+        {
+        }
+
+        /// <summary>
         /// Items that are not devices are skipped.
         /// </summary>
         public IEnumerable<Device> Devices => Identifiables.OfType<Device>();

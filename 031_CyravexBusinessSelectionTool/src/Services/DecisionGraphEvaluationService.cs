@@ -107,6 +107,15 @@ namespace Cyravex.Business.SelectionTool.Services
         /// Builds a one-project graph from the identifiables that pass the current filter. Returns
         /// null when the root is neither a device family nor a catalog item.
         /// </summary>
+        /// <summary>
+        /// The caller's product service is used when this service has not resolved one yet.
+        /// </summary>
+        public ISolutionGraph CreateSubGraph(IDecisionGraph decisionGraph, CultureInfo currentCulture, bool isSingleDeviceType, IProductService productService)
+        {
+            _productService ??= productService;
+            return CreateSubGraph(decisionGraph, currentCulture, isSingleDeviceType);
+        }
+
         public ISolutionGraph CreateSubGraph(IDecisionGraph decisionGraph, CultureInfo currentCulture, bool isSingleDeviceType)
         {
             var deviceFamily = ((DecisionGraph)decisionGraph).RootNodes.FirstOrDefault() as DeviceFamily;

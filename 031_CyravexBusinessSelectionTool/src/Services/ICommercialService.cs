@@ -48,6 +48,11 @@ namespace Cyravex.Business.SelectionTool.Services
         void ConnectWithMall(object cookies, CultureInfo currentCulture, string username);
 
         /// <summary>
+        /// Connects with the mall by the sign-in cookies of the user (web single-sign-on id); true when connected.
+        /// </summary>
+        Task<bool> ConnectWithMall(CookieCollection cookies, CultureInfo currentCulture, string username, string webSsoId);
+
+        /// <summary>
         /// Logs out through the given URL.
         /// </summary>
         void DisconnectWithMall(string logoutUrl);

@@ -41,5 +41,11 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         ISolutionGraph CreateSubGraph(IDecisionGraph decisionGraph, CultureInfo currentCulture,
             bool isSingleDeviceType);
+
+        /// <summary>
+        /// <see cref="CreateSubGraph(IDecisionGraph, CultureInfo, bool)"/> with the caller's product service.
+        /// </summary>
+        ISolutionGraph CreateSubGraph(IDecisionGraph decisionGraph, CultureInfo currentCulture,
+            bool isSingleDeviceType, IProductService productService);
     }
 }

@@ -740,6 +740,11 @@ namespace Cyravex.Business.SelectionTool.Services
         string GetTechnicalValueText(string valueId);
 
         /// <summary>
+        /// The text of a technical value in the given culture.
+        /// </summary>
+        string GetTechnicalValueText(string valueId, System.Globalization.CultureInfo culture);
+
+        /// <summary>
         /// Gets the text.
         /// </summary>
         /// <param name="id">The id.</param>

@@ -1,4 +1,4 @@
-// Sequence helpers that the order list and the MLFB converter call (missing from the first commit).
+// Sequence helpers that the order list, slot list, article catalog print and the MLFB converter call (missing from the first commit).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +60,25 @@ namespace Cyravex.Collections
             }
 
             return max;
+        }
+    
+        /// <summary>
+        /// Maps a tree: each item becomes a target, the items that <paramref name="children" /> gives for it are mapped the
+        /// same way, and <paramref name="setChildren" /> hands the mapped children to their mapped parent.
+        /// </summary>
+        public static IEnumerable<TTarget> MapTree<TSource, TTarget>(this IEnumerable<TSource> source, Func<TSource, TTarget> map,
+            Func<TSource, IEnumerable<TSource>> children, Action<TTarget, IEnumerable<TTarget>> setChildren)
+        {
+            var targets = new List<TTarget>();
+            foreach (var item in source ?? Enumerable.Empty<TSource>())
+            {
+                var target = map(item);
+                var mappedChildren = MapTree(children(item) ?? Enumerable.Empty<TSource>(), map, children, setChildren).ToList();
+                setChildren(target, mappedChildren);
+                targets.Add(target);
+            }
+
+            return targets;
         }
     }
 }

@@ -28,6 +28,10 @@ namespace Cyravex.Graph
         undefined = None,
         FullHierarchy = All,
         SuperAggregation = All,
-        NoElement = 0x00000002
+        NoElement = 0x00000002,
+
+        // A connection that runs against the ownership direction (an article container connected to a device, 016's
+        // plug-in accessors): a kind of its own, so that only the lookups that ask for it see these edges.
+        Inverse = 0x00000004
     }
 }

@@ -179,6 +179,10 @@ namespace Cyravex.Graph
 			if (AggregationType.Shared == aggregation && AggregationType.Shared == Aggregation)
 				return true;
 
+			// check if inverse
+			if (AggregationType.Inverse == aggregation && AggregationType.Inverse == Aggregation)
+				return true;
+
 			return false;
 		}
 

@@ -47,7 +47,7 @@ public class ApplicationTerminationService : AsynchronousPublisher<bool>, IAppli
 		CancelationPredicate += predicate;
 	}
 	
-	public void Subscribe( IApplicationTerminationObserver observer, int priority, AsynchronousPublisher.CallMode mode = AsynchronousPublisher.CallMode.Multiple )
+	public void Subscribe( IApplicationTerminationObserver observer, int priority = 0, AsynchronousPublisher.CallMode mode = AsynchronousPublisher.CallMode.Multiple )
 	{
 		ArgumentNullException.ThrowIfNull( observer, nameof( observer ) );
 		
@@ -66,7 +66,7 @@ public class ApplicationTerminationService : AsynchronousPublisher<bool>, IAppli
 		base.Unsubscribe( asyncSubscriber );
 	}
 
-	public void Close( CloseParameters closeParameters )
+	public void Close( CloseParameters closeParameters = null )
 	{
 		// Stored before the event fires so handlers can read the parameters.
 		CloseParameters = closeParameters;

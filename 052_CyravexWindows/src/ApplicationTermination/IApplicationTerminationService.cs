@@ -19,7 +19,7 @@ namespace Cyravex.Windows.ApplicationTermination
         /// <summary>
         /// Starts a close request, and the given parameters decide whether a new start follows.
         /// </summary>
-        void Close(CloseParameters closeParameters);
+        void Close(CloseParameters closeParameters = null);
 
         CloseParameters CloseParameters { get; set; }
 
@@ -45,7 +45,7 @@ namespace Cyravex.Windows.ApplicationTermination
         /// A lower or higher priority sets the order in which observers are asked; mode defaults to
         /// Multiple.
         /// </summary>
-        void Subscribe(IApplicationTerminationObserver observer, int priority,
+        void Subscribe(IApplicationTerminationObserver observer, int priority = 0,
             AsynchronousPublisher.CallMode mode=AsynchronousPublisher.CallMode.Multiple);
 
         void Unsubscribe(IApplicationTerminationObserver observer);

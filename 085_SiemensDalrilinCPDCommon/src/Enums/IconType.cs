@@ -12,9 +12,6 @@ public enum IconType
     SuccessIcon,
     ErrorIcon,
 
-    // Names that the single-line diagram (092) gives its warning and information icons; added after the existing ones.
-    Warning,
-    Info,
-    InfoAndWarning,
-    Information = Info
+    // The icon of a warning that is also an information (single-line diagram, 092); added after the existing ones.
+    InfoAndWarning
 }

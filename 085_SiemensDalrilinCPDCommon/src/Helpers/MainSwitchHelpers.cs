@@ -77,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
         }
 
         public static int GetDefaultOrHighestTemperatureForInfeed(
-            ICpdMainCircuitEnvironmentIec mainCircuitEnvironmentIec,
+            this ICpdMainCircuitEnvironmentIec mainCircuitEnvironmentIec,
             InfeedIecModel infeed)
         {
             // The fallback is the configured inside temperature, or 40 when the environment or its
@@ -107,7 +107,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
         /// This is the UL counterpart of the IEC overload and follows the same rules.
         /// </summary>
         public static int GetDefaultOrHighestTemperatureForInfeed(
-            ICpdMainCircuitEnvironmentUl mainCircuitEnvironmentUl,
+            this ICpdMainCircuitEnvironmentUl mainCircuitEnvironmentUl,
             InfeedUlModel infeed)
         {
             int ambientTemperatureOutsideInDegreeCelsius = mainCircuitEnvironmentUl?.FeederDefaultsUl?.TemperatureInside.AsInt() ?? 40;

@@ -46,6 +46,7 @@ public class CircuitBreakerProperties : ICircuitBreakerProperties
         IAdditionalFeederInfo tripUnit)
         : this(circuitBreakerProperties, electricalNetProperties, cpdDataProvider, shortCircuitLimiterDevice)
     {
+        ShortCircuitProtectionType = (feeder as FeederIecModel)?.ProtectionDeviceType;
         if (circuitBreakerProperties is not null &&
             circuitBreakerProperties.OrderNumber is not null &&
             cpdDataProvider is not null)
@@ -94,6 +95,8 @@ public class CircuitBreakerProperties : ICircuitBreakerProperties
     public ICpdFeederDeviceProperties ShortCircuitLimiterDevice { get; }
 
     public ValueWithUnit TripUnit { get; private set; }
+
+    public ShortCircuitProtectionDeviceType? ShortCircuitProtectionType { get; }
 
     /// <summary>
     /// Initializes 3VA specific devices.

@@ -1,7 +1,6 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Ui.Controls;
-using STS_3RW.CurveService;
 using System;
 using System.Collections.Generic;
 using System.Windows;

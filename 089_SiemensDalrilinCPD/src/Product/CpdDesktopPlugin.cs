@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Service.Getter.GetStatusCalculationResult;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -11,7 +12,6 @@ using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Disclaimer;
 using Siemens.Dalrilin.CPD.Common.FeatureFlags;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;

@@ -20,7 +20,7 @@ public class CpdStatistics : ICpdStatistics
     /// event is still written to the log.
     /// </summary>
     private readonly IStatistics                  m_Statistics;
-    private readonly ISerializer                  m_Serializer = Serializer.Instance;
+    private readonly Serializer                   m_Serializer = Serializer.Instance;
     private readonly ISinamicsLoadHelper          m_SinamicsLoadHelper;
     /// <summary>
     /// Shared by the Calculate and NoResult methods when building a statistics model throws.

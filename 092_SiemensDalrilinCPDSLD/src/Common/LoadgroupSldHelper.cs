@@ -77,14 +77,14 @@ internal static class LoadgroupSldHelper
             return false;
         }
 
-        return loadGroupIecModel.LoadGroupProtector.SelectedLoadGroupCbDeviceProperties?.OrderNumber is not null && statusCalculationService.GetStatus(loadGroupIecModel.LoadGroupProtector.Group) == CalculationResultType.OK;
+        return loadGroupIecModel.LoadGroupProtector.SelectedLoadGroupCbDeviceProperties?.OrderNumber is not null && statusCalculationService.GetStatus(loadGroupIecModel.LoadGroupProtector.Group) == CalculationResultType.Ok;
     }
 
     public static void AddLoadgroupWarning(IReadOnlyGroup loadgroup, double top, double left, ICpdService cpdService, ICollection<SldViewModelBase> componentCollection, bool showMessage = false)
     {
         ArgumentValidator.AssertNotNull(() => cpdService);
         // Only NotValid messages are collected; an empty or null list adds no warning.
-        var statusMessages = cpdService.StatusCalculationService.GetMessagesDirect(loadgroup)?.Where(status => status.ResultType == CalculationResultType.NotValid).ToArray();
+        var statusMessages = cpdService.StatusCalculationService.GetMessagesDirect(loadgroup)?.Where(status => status.ResultType == CalculationResultType.Error).ToArray();
 
         if (statusMessages is not null && statusMessages.Any())
         {

@@ -78,7 +78,7 @@ internal class MouseAttachedProperties : DependencyObject
         }
         catch (Exception ex)
         {
-            Logger.CPDLogger.Error(ex, ex.Message);
+            CPD.Common.Logger.CPDLogger.Error(ex, ex.Message);
         }
     }
 

@@ -198,7 +198,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
 
             // Soft starters are sized by their delta configuration. Every other load, and a null
             // feeder, is sized by start type.
-            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.SoftStarter)
+            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 return GetSoftStarterSldWidth(feeder.SoftStarterConfig);
             }
@@ -233,7 +233,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
             return startType switch
             {
                 Cyravex.Plugin.Product.LoadFeeder.StartType.StarDelta => SldConstants.StarDeltaStarterWidth,
-                Cyravex.Plugin.Product.LoadFeeder.StartType.Reverse => SldConstants.ReverseStarterWidth,
+                Cyravex.Plugin.Product.LoadFeeder.StartType.Reversing => SldConstants.ReverseStarterWidth,
                 _ => SldConstants.DirectStarterWidth,
             };
         }
@@ -251,11 +251,11 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
             string warningMessage = null;
             if (textProvider != null)
             {
-                if (calculationStatus == CalculationStatus.MissingData)
+                if (calculationStatus == CalculationStatus.MissingCurveData)
                 {
                     // User-defined loads get a two-part title and message separated by one blank
                     // line. Other loads get the missing-curve text.
-                    if ((feeder?.AssociatedLoad?.LoadType) == CpdElectricalLoadType.UserDefined)
+                    if ((feeder?.AssociatedLoad?.LoadType) == CpdElectricalLoadType.UserDefinedLoad)
                     {
                         string firstLine = textProvider.GetText("CalculationFailedStatusTitle");
                         string secondLine = textProvider.GetText("CalculationFailedStatusMessage");
@@ -295,10 +295,10 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
             // NotSupported is the only status shown as info; all others show the warning icon.
             if (calculationStatus != CalculationStatus.NotSupported)
             {
-                return IconType.Warning;
+                return IconType.WarningIcon;
             }
 
-            return IconType.Info;
+            return IconType.InfoIcon;
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
                 return textProvider.GetText("HybridStarterOverloadClassNoneInfoText");
             }
 
-            return feederIec.AssociatedLoad?.LoadType == CpdElectricalLoadType.SoftStarter ?
+            return feederIec.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted ?
                 textProvider.GetText("InfoMessageNoSoftStarterCableDim") : textProvider.GetText("CableDimensioningNotSupported");
         }
 
@@ -396,7 +396,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
         /// <returns>feeder</returns>
         public static bool CheckIfSoftStarterInsideDelta(ICpdFeeder feeder)
         {
-            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.SoftStarter)
+            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 // A missing config counts as not inside delta.
                 return feeder.SoftStarterConfig?.IsSoftStarterInsideDelta ?? false;
@@ -415,7 +415,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
             // Any other standard returns null, so callers must handle a missing icon.
             return electricalStandard switch
             {
-                Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.Ul => new ContactorUlIcon(),
+                Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.UL => new ContactorUlIcon(),
                 Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.Iec => new ContactorIcon(),
                 _ => null,
             };

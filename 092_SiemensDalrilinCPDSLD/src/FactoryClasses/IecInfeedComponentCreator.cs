@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.Models;
+using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using Siemens.Dalrilin.CPD.SLD.Interfaces;
 using Siemens.Dalrilin.CPD.SLD.MainCircuit.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common;

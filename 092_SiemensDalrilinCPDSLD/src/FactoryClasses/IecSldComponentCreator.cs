@@ -79,7 +79,7 @@ internal class IecSldComponentCreator : ISldComponentCreator
         return null;
     }
 
-    public SldViewModelBase GetCable(double left, double top, string crossSection = null, bool showProperties = false, Poles numberOfPoles = Poles.Single)
+    public SldViewModelBase GetCable(double left, double top, string crossSection = null, bool showProperties = false, Poles numberOfPoles = Poles.One)
     {
         return new CableViewModel(left, top, crossSection, showProperties, numberOfPoles);
     }
@@ -89,7 +89,7 @@ internal class IecSldComponentCreator : ISldComponentCreator
         return new LoadFeederNameViewModel(left, top, m_LoadFeederGroup, m_CpdService);
     }
 
-    public SldViewModelBase GetWarningView(double left, double top, string message, string title, IconType iconType = IconType.Warning)
+    public SldViewModelBase GetWarningView(double left, double top, string message, string title, IconType iconType = IconType.WarningIcon)
     {
         return new WarningViewModel(m_CpdService?.PopupService, message, title, m_ReportingActive, iconType)
         {
@@ -172,7 +172,7 @@ internal class IecSldComponentCreator : ISldComponentCreator
         }
 
         // Any protection type other than circuit breaker is drawn as a fuse.
-        if (m_FeederIec.ProtectionType != ProtectionType.CircuitBreaker)
+        if (m_FeederIec.ProtectionType != ProtectionType.Fuseless)
         {
             return new FuseIecViewModel(left, top, m_FeederIec, m_CpdService, showProperties);
         }
@@ -185,7 +185,7 @@ internal class IecSldComponentCreator : ISldComponentCreator
         // This assumes m_FeederIec is set; unlike the other getters it has no null check. The
         // relay also shows when properties are shown and a device exists, even with overload
         // protection off.
-        if (m_FeederIec.OverloadProtection != CpdOverloadProtection.No ||
+        if (m_FeederIec.OverloadProtection != CpdOverloadProtection.NoOverLoadProtection ||
         //Even though Overload protection is not set, we should display Electronic overload since it was added as naturally a submodule for starter.
         showProperties && m_FeederIec.OverloadProtectionDevice != null)
         {
@@ -219,13 +219,12 @@ internal class IecSldComponentCreator : ISldComponentCreator
         CircuitBreakerViewModelBase circuitBreakerVm;
         // Without separate overload protection the breaker covers overload, so the combined
         // breaker view is used.
-        if (m_FeederIec.OverloadProtection == CpdOverloadProtection.No)
+        if (m_FeederIec.OverloadProtection == CpdOverloadProtection.NoOverLoadProtection)
         {
             circuitBreakerVm = new CircuitBreakerWithOverloadProtectionIecViewModel(
                 cbLeft,
                 cbTop,
                 breakerProperties,
-                m_FeederIec,
                 m_CpdService.Navigator,
                 m_CpdService.TextProvider,
                 showProperties);

@@ -28,11 +28,11 @@ internal static class StarterFactory
                 // Bypass shares the direct starter drawing, and reversing bypass shares the
                 // reversing one.
                 case StartType.Direct:
-                case StartType.Bypass:
+                case StartType.DirectWithSemiconductor:
                     return new DirectStarterIecViewModel(starterLeft, starterTop, feeder, cpdService, showProperties);
                 case StartType.Reversing:
-                case StartType.ReversingBypass:
-                    return new ReversingStarterIecViewModel(starterLeft, starterTop, feeder, cpdService, showProperties, isFromMainCircuitConfig:false);
+                case StartType.ReversingWithSemiconductor:
+                    return new ReversingStarterIecViewModel(starterLeft, starterTop, feeder, cpdService, showProperties, isSoftStarterReversing: false);
                 case StartType.StarDelta:
                     return new StarDeltaStarterViewModel(starterLeft, starterTop, feeder, cpdService, showProperties);
             }
@@ -62,10 +62,10 @@ internal static class StarterFactory
             switch (startType.Value)
             {
                 case StartType.Direct:
-                case StartType.Bypass:
+                case StartType.DirectWithSemiconductor:
                     return new DirectStarterUlViewModel(starterLeft, starterTop, feeder, cpdService, showProperties);
                 case StartType.Reversing:
-                case StartType.ReversingBypass:
+                case StartType.ReversingWithSemiconductor:
                     return new ReversingStarterUlViewModel(starterLeft, starterTop, feeder, cpdService, showProperties);
                 case StartType.StarDelta:
                     return new StarDeltaStarterUlViewModel(starterLeft, starterTop, feeder, cpdService, showProperties);

@@ -7,8 +7,8 @@ using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
-//TMP using Siemens.Dalrilin.CPD.Product.Objects.Load;
-//TMP using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
+using Siemens.Dalrilin.CPD.Product.Objects.Load;
+using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.Enums;
 using Siemens.Dalrilin.CPD.SLD.Interfaces;
@@ -135,7 +135,7 @@ internal class UlSldComponentCreator : ISldComponentCreator
     /// <param name="iconType">Type of the icon.</param>
     /// <returns>Warning  SLD component view.</returns>
     public SldViewModelBase GetWarningView(double left, double top, string message, string title,
-        IconType iconType = IconType.Warning)
+        IconType iconType = IconType.WarningIcon)
     {
         // Position is set after construction because the warning view model takes no coordinates
         // in its constructor.
@@ -190,7 +190,7 @@ internal class UlSldComponentCreator : ISldComponentCreator
     {
         // The cpdService parameter is not used; the service given to the constructor is passed on
         // instead.
-        return new SeriesContactorViewModel(left, top, deviceProperties, m_CpdService, showProperties);
+        return new SeriesContactorViewModel(left, top, deviceProperties, m_CpdService, showProperties, Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.UL);
     }
 
     /// <summary>
@@ -246,7 +246,7 @@ internal class UlSldComponentCreator : ISldComponentCreator
         var current = GetOverloadProtectionCurrent();
         // The last flag tells the relay view whether the feeder is a duo direct-on-line starter.
         return new OverloadRelayUlViewModel(left, top, m_Feeder.OverloadProtectionDevice,
-            current, m_CpdService, showProperties, m_Feeder.StartType == Cyravex.Plugin.Product.LoadFeeder.StartType.DuoDirectOnLine,
+            current, m_CpdService, showProperties, m_Feeder.StartType == Cyravex.Plugin.Product.LoadFeeder.StartType.StarDelta,
             Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.UL)
         {
             OverloadProtection = current,

@@ -23,10 +23,10 @@ public interface ISldComponentCreator
     /// Without a value the cross-section is null and the cable is two-pole.
     /// </summary>
     SldViewModelBase GetCable(double left, double top, string? crossSection = null, bool showProperties = false,
-        Poles numberOfPoles = Poles.TwoPole);
+        Poles numberOfPoles = Poles.OnePlusNeutral);
 
     SldViewModelBase GetWarningView(double left, double top, string message, string title,
-        IconType iconType = IconType.Information);
+        IconType iconType = IconType.InfoIcon);
 
     SldViewModelBase GetLoadFeederShortCircuitCurrent(double left, double top, bool showProperties);
 

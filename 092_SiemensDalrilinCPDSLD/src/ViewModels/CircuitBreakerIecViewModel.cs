@@ -24,7 +24,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                 {
                     if (deviceProperties.FeederDeviceProperties.OrderNumber?.Contains("3VA", System.StringComparison.Ordinal) == true)
                     {
-                        PropertiesToDisplay.Add(textProvider?.GetText(nameof(TripUnitSetting)) + " = " + deviceProperties?.TripUnit?.Round(2).AsString(textProvider?.GetCurrentCulture()));
+                        PropertiesToDisplay.Add(textProvider?.GetText("TripUnitSetting") + " = " + deviceProperties?.TripUnit?.Round(2).AsString(textProvider?.GetCurrentCulture()));
                     }
                 }
             }

@@ -48,15 +48,15 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         public string NavigateToLimiterHeader { get; set; }
 
         public CircuitBreakerViewModelBase(double left, double top, ICircuitBreakerProperties deviceProperties, INavigator navigator = null, ITextProvider textProvider = null,
-            bool showProperties = false, double cbHeight = 1)
+            bool showProperties = false, double cbHeightFactor = 1)
         {
             Left = left;
             Top = top;
             CircuitBreakerProperties = deviceProperties;
             m_TextProvider = textProvider;
             ShowProperties = showProperties;
-            // cbHeight scales the standard height; the default of 1 keeps it unchanged.
-            Height = SldConstants.CircuitBreakerHeight * cbHeight;
+            // cbHeightFactor scales the standard height; the default of 1 keeps it unchanged.
+            Height = SldConstants.CircuitBreakerHeight * cbHeightFactor;
             Width = SldConstants.CircuitBreakerWidth;
             AutomationIdProperties = "CircuitBreakerProperties";
             AutomationIdSymbol = "CircuitBreakerSymbol";

@@ -52,7 +52,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                         return new CircuitBreakerFused3KfIcon();
                     case ShortCircuitProtectionDeviceType.Infeed:
                         return new InfeedCircuitBreakerIcon();
-                    case ShortCircuitProtectionDeviceType.RCBO:
+                    case ShortCircuitProtectionDeviceType.RCBO_5SU1_5SV1:
                         // The RCBO symbol extends 14 units below Height, so the output point moves
                         // down by the same amount.
                         ConnectionPointOutput = new Point(Width / 2 + left, top + Height + 14);

@@ -70,7 +70,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         /// </summary>
         private UIElement GetStarterIcon(ICpdFeeder feeder)
         {
-            if (feeder.SwitchingTechnology == FeederSwitchingTechnology.MotorStarter)
+            if (feeder.SwitchingTechnology == FeederSwitchingTechnology.Hybrid)
             {
                 Width = SldConstants.MotorStarterWidth;
                 return new MotorStarterCompact();
@@ -80,11 +80,11 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             {
                 case StartType.Direct:
                     return new DirectStarterCompact();
-                case StartType.Soft:
+                case StartType.SoftStarter:
                     return new SoftStarterIcon();
-                case StartType.ReversingWithoutVl:
+                case StartType.Reversing:
                     return new ReversingStarterCompact();
-                case StartType.ReversingSemiConductor:
+                case StartType.ReversingWithSemiconductor:
                     return new SemiConductorReversingStarterCompact();
                 case StartType.StarDelta:
                     return new StarDeltaStarterCompact();

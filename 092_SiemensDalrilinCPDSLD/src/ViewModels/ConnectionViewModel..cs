@@ -41,11 +41,11 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         {
         }
 
-        public ConnectionViewModel(Point a, Point b, double connectionThickNess)
+        public ConnectionViewModel(Point a, Point b, double strokeThickness)
         {
             A = a;
             B = b;
-            ConnectionThickNess = connectionThickNess;
+            ConnectionThickNess = strokeThickness;
         }
     }
 }

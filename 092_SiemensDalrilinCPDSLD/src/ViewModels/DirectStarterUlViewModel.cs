@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             {
                 // Only the process start type draws the plain contactor icon; every other start
                 // type falls through to the semiconductor icon.
-                if(FeederUl.StartType == StartType.LoadFeeder_Start_Process)
+                if(FeederUl.StartType == StartType.Direct)
                 {
                     UIElement elementIcon = new ContactorUlIcon();
                     // The contactor sits one ConnectionLength below the starter top, which leaves
@@ -98,7 +98,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 
             // Reversing semiconductor stops after the two stub lines, so it gets no extra
             // main-path and output segments.
-            if(FeederUl?.StartType == StartType.LoadFeeder_Start_Reversing_SemiConductor)
+            if(FeederUl?.StartType == StartType.ReversingWithSemiconductor)
             {
                 return;
             }

@@ -67,11 +67,11 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             // and current, fuse order number, then holder order number.
             if (m_FuseDevice == null)
             {
-                AddDisplayName(nameof(CpdTextResource.ProjectDeviceName_3NAFuse));
+                AddDisplayName("ProjectDeviceName_3NAFuse");
             }
             else
             {
-                SetPropertiesToDisplay(nameof(CpdTextResource.ProjectDeviceName_3NAFuse));
+                SetPropertiesToDisplay("ProjectDeviceName_3NAFuse");
                 AddFuseProperties();
                 AddFuseHolderProperties();
             }

@@ -62,7 +62,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         {
             Left = left;
             Top = top;
-            AutomationIdProperties = nameof(CircuitBreakerProperties);
+            AutomationIdProperties = "CircuitBreakerProperties";
 
             // The text provider and navigator stay null when no service is given; every later use
             // goes through a null-conditional.

@@ -17,7 +17,7 @@ using static Siemens.Dalrilin.CPD.SLD.Common.SldConstants;
 using CpdConstants = Siemens.Dalrilin.CPD.Common.Constants;
 using IecInfeedComponentCreator = Siemens.Dalrilin.CPD.SLD.FactoryClasses.IecInfeedComponentCreator;
 using MainCircuitIec = Siemens.Dalrilin.CPD.SLD.MainCircuit.ViewModels;
-//TMP using SldIec = Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
+using SldIec = Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using UserDefinedLoadIec = Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;
 
 #endregion Using directives

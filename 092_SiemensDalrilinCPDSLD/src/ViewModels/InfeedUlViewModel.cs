@@ -95,7 +95,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             // and 40 give an offset of 10.
             var cbLeft = m_InfeedSourceView.Left + (SldConstants.InfeedSourceWidth - SldConstants.CircuitBreakerWidth) / Constants.Const_Two;
             var cbTop = connectionSourceToCircuitBreaker.B.Y;
-            m_MainSwitchUlCircuitBreaker = UlInfeedComponentCreator.GetMainSwitchCircuitBreaker(cbLeft, cbTop, data: null, isPartOfInfeedView: true);
+            m_MainSwitchUlCircuitBreaker = UlInfeedComponentCreator.GetMainSwitchCircuitBreaker(cbLeft, cbTop, device: null, isFromMcv: true);
             ComponentCollection.Add(m_MainSwitchUlCircuitBreaker);
 
             var connectionCircuitBreakerToBusBar = new ConnectionViewModel(m_MainSwitchUlCircuitBreaker.ConnectionPointOutput,

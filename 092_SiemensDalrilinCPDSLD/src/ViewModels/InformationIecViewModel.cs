@@ -67,9 +67,9 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             // The result may be null without a service or data provider, and it is passed to every
             // report as given.
             m_Result = cpdService?.CpdDataProvider?.GetCalculationResult(m_FeederIec);
-            InfoTabTitle = m_TextProvider?.GetText(nameof(CpdTextResource.InfoTabTitle));
-            CalculationTabTitle = m_TextProvider?.GetText(nameof(CpdTextResource.CalculationTabTitle));
-            DetailTabTitle = m_TextProvider?.GetText(nameof(CpdTextResource.CertificatesHintTabTitle));
+            InfoTabTitle = m_TextProvider?.GetText("InfoTabTitle");
+            CalculationTabTitle = m_TextProvider?.GetText("CalculationTabTitle");
+            DetailTabTitle = m_TextProvider?.GetText("CertificatesHintTabTitle");
             // The detail tab is hidden only when the load is user-defined; a null feeder or load
             // keeps it visible.
             IsDetailTabVisible = feeder?.AssociatedLoad?.IsUserDefinedLoad != true;

@@ -26,7 +26,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             }
             else
             {
-                WarningViewModel = new WarningViewModel(cpdService?.PopupService, m_TextProvider.GetCurrentCultureText("LoadWarningMessage"), m_TextProvider.GetCurrentCultureText("Warning"), showWarningInfo, IconType.Warning);
+                WarningViewModel = new WarningViewModel(cpdService?.PopupService, m_TextProvider.GetCurrentCultureText("LoadWarningMessage"), m_TextProvider.GetCurrentCultureText("Warning"), showWarningInfo, IconType.WarningIcon);
             }
             CPDLogger.Debug("Load component creation successful");
         }

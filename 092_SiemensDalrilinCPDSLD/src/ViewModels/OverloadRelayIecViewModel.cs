@@ -84,7 +84,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             m_DeviceNavigator = cpdService?.Navigator;
             OverloadRelayIcon = new OverloadRelayIcon();
             m_ShowProperties = showProperties;
-            AutomationIdProperties = nameof(OverloadRelayProperties);
+            AutomationIdProperties = "OverloadRelayProperties";
             // Star-delta layouts move the relay symbol 50 units to the right.
             OverloadMargin = isStarDelta ? new Thickness(50, 0, 0, 0) : new Thickness(0, 0, 0, 0);
             PropertyMargin = new Thickness(20, -5, 0, 0);

@@ -76,7 +76,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             // A semiconductor reversing starter gets only one contactor; m_ReverseContactor stays
             // null, and InitComponents and SetStarterConnection never touch it for this start
             // type.
-            if (m_Feeder.StartType == StartType.SemiConductorReverse)
+            if (m_Feeder.StartType == StartType.ReversingWithSemiconductor)
             {
                 m_DirectContactor = new ContactorViewModel(
                     0,
@@ -117,7 +117,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             else
             {
                 m_DirectContactor = new ContactorViewModel(
-                    x: 0,
+                    left: 0,
                     SldConstants.ConnectionLength,
                     new ContactorForwardIcon(),
                     new ContactorForwardTypeIcon(),
@@ -166,7 +166,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 
                 // The reverse contactor is added only for these start types. This check must list
                 // the same types as SetStarterConnection, or a null contactor gets used.
-                if (m_Feeder.StartType == StartType.Reverse || m_Feeder.StartType == StartType.SoftStarter)
+                if (m_Feeder.StartType == StartType.Reversing || m_Feeder.StartType == StartType.SoftStarter)
                 {
                     ComponentCollection.Add(m_ReverseContactor);
                 }
@@ -201,7 +201,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 
             // The reverse contactor's ends are found by shifting the direct line ends right by its
             // Left offset.
-            if (m_Feeder.StartType == StartType.Reverse || m_Feeder.StartType == StartType.SoftStarter)
+            if (m_Feeder.StartType == StartType.Reversing || m_Feeder.StartType == StartType.SoftStarter)
             {
                 var dcEnd = new Point(inputStartConnectionPoint.X + m_ReverseContactor.Left, inputStartConnectionPoint.Y);
                 var dcoEnd = new Point(outputStartConnectionPoint.X + m_ReverseContactor.Left, outputStartConnectionPoint.Y);

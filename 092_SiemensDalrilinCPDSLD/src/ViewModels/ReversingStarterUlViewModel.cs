@@ -42,7 +42,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
 
             // The advanced semiconductor type gets one combined icon and no reverse contactor; the
             // code below checks m_ReverseContactor for null to tell this case apart.
-            if(m_Feeder.StartType == StartType.LoadFeeder_Start_Reversing_AdvancedTheSemiConductor)
+            if(m_Feeder.StartType == StartType.ReversingWithSemiconductor)
             {
                 m_DirectContactor = new ContactorViewModel(0, SldConstants.ConnectionLength,
                                                           new SemiConductorReversingContactorIcon(),
@@ -52,12 +52,12 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             else
             {
                 // second to last device for semiconductor reversing, else 1st
-                var reverseContactor = m_Feeder.StartType == StartType.LoadFeeder_Start_Reversing_SemiConductor
+                var reverseContactor = m_Feeder.StartType == StartType.ReversingWithSemiconductor
                     ? feeder.SwitchingDevices.ElementAtOrDefault(m_Feeder.SwitchingDevices.Count() - 2)
                     : feeder.SwitchingDevices.FirstOrDefault();
 
                 // for semiconductor take the last, else 2nd
-                var directContactor = m_Feeder.StartType != StartType.LoadFeeder_Start_Reversing_SemiConductor
+                var directContactor = m_Feeder.StartType != StartType.ReversingWithSemiconductor
                     ? feeder.SwitchingDevices.ElementAtOrDefault(1)
                     : feeder.SwitchingDevices?.LastOrDefault();
                                

@@ -81,7 +81,16 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         /// <summary>
         /// The initial electrical standard of diagram
         /// </summary>
-        public ElectricalStandard ElectricalStandard { get; }
+        public ElectricalStandard ElectricalStandard { get; init; }
+
+        /// <summary>
+        /// Whether the diagram is drawn in the main circuit view (set by the infeed creators).
+        /// </summary>
+        public bool FromCircuitView
+        {
+            get => m_IsFromMainCircuitView;
+            init => m_IsFromMainCircuitView = value;
+        }
 
         /// <summary>
         /// Determines whether sld is updated or just the properties.
@@ -387,7 +396,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                 HeaderButtons = PopupHeaderButtons.Close,
                 DefaultButton = PopupFooterButton.Close,
                 CloseCommand = new DelegateCommand((Action)null),
-                Position = PopupPosition.Default
+                Position = PopupPosition.Center
             };
 
             m_CpdService?.PopupService?.Show(popupDefinition);

@@ -27,6 +27,26 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         private readonly bool m_IsFromLoadGroup;
         #endregion
 
+        #region Constructors
+
+        /// <summary>
+        /// The diagram of one IEC load feeder: its status is read, then its parts are laid out by the feeder's strategy.
+        /// </summary>
+        public SingleLineDiagramIecViewModel(LoadFeederIecModel loadFeederIecModel, ICpdService cpdService,
+            Siemens.Dalrilin.CPD.Common.CommonInterfaces.ISldVisibilityInputs sldVisibilityInputs, ICpdAssistant cpdAssistant = null)
+            : base(cpdService, sldVisibilityInputs, cpdAssistant)
+        {
+            m_LoadFeederIecModel = loadFeederIecModel;
+            m_FeederIec = loadFeederIecModel?.Feeder;
+            m_ElectricalLoad = loadFeederIecModel?.ElectricalLoad;
+            m_IsFromLoadGroup = sldVisibilityInputs?.FromLoadGroup ?? false;
+            LoadFeederGroup = loadFeederIecModel?.Group;
+            InitLoadFeederStatus();
+            CreateSldComponents();
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>

@@ -5,6 +5,7 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Logger;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
+using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using System;

@@ -26,6 +26,21 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         private readonly IFeederUl m_FeederUl;
         private readonly LoadFeederUlModel m_LoadFeederUlModel;
 
+        /// <summary>
+        /// The diagram of one UL load feeder: its status is read, then its parts are laid out by the feeder's strategy.
+        /// </summary>
+        public SingleLineDiagramUlViewModel(LoadFeederUlModel loadFeederUlModel, ICpdService cpdService,
+            Siemens.Dalrilin.CPD.Common.CommonInterfaces.ISldVisibilityInputs sldVisibilityInputs, ICpdAssistant cpdAssistant = null)
+            : base(cpdService, sldVisibilityInputs, cpdAssistant)
+        {
+            m_LoadFeederUlModel = loadFeederUlModel;
+            m_FeederUl = loadFeederUlModel?.Feeder;
+            m_ElectricalLoadUl = loadFeederUlModel?.ElectricalLoad;
+            LoadFeederGroup = loadFeederUlModel?.Group;
+            InitLoadFeederStatus();
+            CreateSldComponents();
+        }
+
         /// <inheritdoc/>
         public override ICpdFeeder Feeder => m_FeederUl;
 
@@ -42,7 +57,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             {
                 Comments = GetComment(),
                 WarningMessage = GetWarningMessage(),
-                SldVisibilityInputs = GetSldVisibilityInputs(ElectricalStandard.ULinkCSA, false),
+                SldVisibilityInputs = GetSldVisibilityInputs(ElectricalStandard.UL, false),
             };
 
             m_SldComponentStrategy = sldComponentStrategyHelper.GetSldComponentStrategy(m_LoadFeederUlModel);

@@ -77,9 +77,9 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                 // Contactors sit side by side from left to right: direct at 0, delta after it, and
                 // star after delta, each one connection length down.
                 m_DirectContactor = new ContactorViewModel(
-                    x: 0,
-                    y: SldConstants.ConnectionLength,
-                    element: new ContactorIcon(),
+                    left: 0,
+                    top: SldConstants.ConnectionLength,
+                    contactorIcon: new ContactorIcon(),
                     null,
                     feeder.GetMainContactor(),
                     cpdService,
@@ -87,9 +87,9 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                     string.Empty);
 
                 m_DeltaContactor = new ContactorViewModel(
-                    x: m_DirectContactor.Width,
-                    y: SldConstants.ConnectionLength,
-                    element: new ContactorDeltaIcon(),
+                    left: m_DirectContactor.Width,
+                    top: SldConstants.ConnectionLength,
+                    contactorIcon: new ContactorDeltaIcon(),
                     new ContactorDeltaTypeIcon(),
                     feeder.GetDeltaContactor(),
                     cpdService,
@@ -97,9 +97,9 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                     string.Empty);
 
                 m_StarContactor = new ContactorViewModel(
-                    x: m_DeltaContactor.Left + m_DeltaContactor.Width,
-                    y: SldConstants.ConnectionLength,
-                    element: new ContactorStarIcon(),
+                    left: m_DeltaContactor.Left + m_DeltaContactor.Width,
+                    top: SldConstants.ConnectionLength,
+                    contactorIcon: new ContactorStarIcon(),
                     new ContactorStarTypeIcon(),
                     feeder.GetStarContactor(),
                     cpdService,

@@ -26,14 +26,14 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         /// Only the plain warning icon has a transparent background; info and combined icons get a
         /// white one.
         /// </summary>
-        public Brush IconBackground => Icon == IconType.Warning ? Brushes.Transparent : Brushes.White;
-        public string WarningButtonAutomationId => Icon is IconType.Info or IconType.InfoAndWarning ? "InfoButton" : "WarningButton";
-        public string WarningIconAutomationId => Icon is IconType.Info or IconType.InfoAndWarning ? "InfoIcon" : "WarningIcon";
+        public Brush IconBackground => Icon == IconType.WarningIcon ? Brushes.Transparent : Brushes.White;
+        public string WarningButtonAutomationId => Icon is IconType.InfoIcon or IconType.InfoAndWarning ? "InfoButton" : "WarningButton";
+        public string WarningIconAutomationId => Icon is IconType.InfoIcon or IconType.InfoAndWarning ? "InfoIcon" : "WarningIcon";
         public IconType Icon { get; }
         public string WarningInfo => m_WarningInfo;
         public Visibility MessageVisibility { get; set; }
 
-        public WarningViewModel(IPluginPopupService popupService, string message, string title, bool showMessage = false, IconType iconType = IconType.Warning)
+        public WarningViewModel(IPluginPopupService popupService, string message, string title, bool showMessage = false, IconType iconType = IconType.WarningIcon)
         {
             m_PopupService = popupService;
             m_Message = message;
@@ -68,7 +68,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             m_PopupService = popupService;
             m_WarningInfo = m_Message = message;
             m_Title = title;
-            Icon = IconType.Warning;
+            Icon = IconType.WarningIcon;
 
             MessageVisibility = showMessage ? Visibility.Visible : Visibility.Collapsed;
         }
@@ -82,7 +82,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             {
                 // Info and combined icons open an information message box; every other icon type
                 // opens a warning.
-                var icon = EnumUtility.IsOneOf(Icon, IconType.Info, IconType.InfoAndWarning) ? MessageBoxIcons.Information : MessageBoxIcons.Warning;
+                var icon = EnumUtility.IsOneOf(Icon, IconType.InfoIcon, IconType.InfoAndWarning) ? MessageBoxIcons.Information : MessageBoxIcons.Warning;
 
                 m_PopupService?.ShowMessageBox(new MessageBoxDefinition
                 {

@@ -35,7 +35,7 @@ namespace Desktop.Axis.Infrastructure.Rules.GroupDrive
         /// <summary>
         /// Portfolio violations are reported as errors, not warnings.
         /// </summary>
-        protected override CalculationResultType Status => CalculationResultType.ERROR;
+        protected override CalculationResultType Status => CalculationResultType.Error;
 
         protected override string Title =>
             "ID_Portfolio_group_drive_validation_against_portfolio_title";

@@ -28,7 +28,7 @@ namespace Desktop.Axis.Infrastructure.Rules.GroupDrive
         /// <summary>
         /// The severity is set here, independent of the flag name, so this reports an error.
         /// </summary>
-        protected override CalculationResultType Status => CalculationResultType.ERROR;
+        protected override CalculationResultType Status => CalculationResultType.Error;
 
         /// <summary>
         /// Shares its title text with the other parallel-motor rules, so they appear under one

@@ -31,7 +31,7 @@ namespace Desktop.Axis.Infrastructure.Rules.GroupDrive
         /// <summary>
         /// Reported as a warning, unlike the portfolio and warning-only-error rules.
         /// </summary>
-        protected override CalculationResultType Status => CalculationResultType.WARNING;
+        protected override CalculationResultType Status => CalculationResultType.Warning;
 
         protected override string Title =>
             "ID_Portfolio_group_drive_validation_against_numberofmotors_title";

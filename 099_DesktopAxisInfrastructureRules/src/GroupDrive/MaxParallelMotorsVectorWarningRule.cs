@@ -35,7 +35,7 @@ namespace Desktop.Axis.Infrastructure.Rules.GroupDrive
             "MaxParallelMotorsVectorWarning"
         };
 
-        protected override CalculationResultType Status => CalculationResultType.WARNING;
+        protected override CalculationResultType Status => CalculationResultType.Warning;
 
         protected override string Title =>
             "ID_Portfolio_group_drive_validation_against_numberofmotors_title";

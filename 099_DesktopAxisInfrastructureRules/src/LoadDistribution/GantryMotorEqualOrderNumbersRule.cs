@@ -16,7 +16,7 @@ public class GantryMotorEqualOrderNumbersRule : LoadDistributionMotorEqualOrderN
 
     public override string MessageTextId => "Sizer_ID_GantryMotorEqualOrderNumbers_Warning_Message";
 
-    protected override IEnumerable<(IReadOnlyDevice? Leading, IReadOnlyDevice? Following)> GetAffectedDevices(GraphChangeSet changeSet)
+    protected override IEnumerable<(IReadOnlyDevice? devOnAxis1, IReadOnlyDevice? devOnAxis2)> GetAffectedDevices(GraphChangeSet changeSet)
     {
         // Unlike the converter rule, a null changeSet is not checked here and throws on first
         // access.

@@ -13,9 +13,9 @@ public class GantryOtherMotorUnsupportedRule : LoadDistributionMotorSolutionUnsu
     public override Guid LoadDistributionGroupTypeId => Guids4Plugin.GantryGroupTypeId;
 
     /// <summary>
-    /// Only the OtherMotor solution is rejected for gantry groups; catalogue motor solutions pass.
+    /// Only the alien (other) motor solution is rejected for gantry groups; catalogue motor solutions pass.
     /// </summary>
-    public override MotorSolution UnsupportedMotorSolution => MotorSolution.OtherMotor;
+    public override MotorSolution UnsupportedMotorSolution => MotorSolution.Alien;
 
     public override string TitleTextId => "Sizer_ID_Gantry_OtherMotorError_Title";
 

@@ -68,9 +68,9 @@ public abstract class LoadDistributionLoadTypeUnsupportedRuleBase: IGraphTrigger
             // The Ok result is written too, so a group whose unsupported load was removed gets its
             // earlier error cleared.
             var res = new TstCalculationResult(
-                titleTextId: TitleTextId,
-                messageTextId: MessageTextId,
-                resultType: isError ? CalculationResultType.Error : CalculationResultType.Ok);
+                name: TitleTextId,
+                message: MessageTextId,
+                result: isError ? CalculationResultType.Error : CalculationResultType.Ok);
 
             statusCalculationService.UpdateResult(axGroup, RuleId, res);
         }

@@ -51,17 +51,17 @@ public abstract class LoadDistributionMotorEqualOrderNumberRule : IGraphTriggere
             var followingAxisOrderNumber = devOnAxis2?.GetAllArticles().Select(x => x.Mlfb) ?? [];
 
             var result = new TstCalculationResult(
-                titleTextId: string.Empty,
-                messageTextId: string.Empty,
-                resultType: CalculationResultType.Ok);
+                name: string.Empty,
+                message: string.Empty,
+                result: CalculationResultType.Ok);
 
             // Order is ignored: articles [A, B] and [B, A] compare equal.
             if (!firstAxisOrderNumbers.SequenceEqualsSafeOrderNoMatters(followingAxisOrderNumber))
             {
                 result = new TstCalculationResult(
-                    titleTextId: TitleTextId,
-                    messageTextId: MessageTextId,
-                    resultType: CalculationResultType.Warning);
+                    name: TitleTextId,
+                    message: MessageTextId,
+                    result: CalculationResultType.Warning);
             }
 
             // The comparison still runs without a service, but nothing is recorded.

@@ -48,9 +48,9 @@ public abstract class LoadDistributionMotorSolutionUnsupportedRuleBase : IGraphT
         foreach (var ldGroup in GetAffectedLoadDistributionGroups(changeSet))
         {
             var res = new TstCalculationResult(
-                    titleTextId: TitleTextId,
-                    messageTextId: MessageTextId,
-                    resultType: IsUnsupportedMotorOnLoadDistribution(ldGroup) ? CalculationResultType.Error : CalculationResultType.Ok);
+                    name: TitleTextId,
+                    message: MessageTextId,
+                    result: IsUnsupportedMotorOnLoadDistribution(ldGroup) ? CalculationResultType.Error : CalculationResultType.Ok);
 
             statusCalculationService.UpdateResult(ldGroup, RuleId, res);
         }

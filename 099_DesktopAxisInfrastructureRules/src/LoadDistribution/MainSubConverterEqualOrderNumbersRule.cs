@@ -17,7 +17,7 @@ namespace Desktop.Axis.Infrastructure.Rules.LoadDistribution
         public override string TitleTextId => "Sizer_ID_MainSubConverterEqualOrderNumbers_Warning_Title";
         public override string MessageTextId => "Sizer_ID_MainSubConverterEqualOrderNumbers_Warning_Message";
 
-        protected override IEnumerable<(IReadOnlyDevice? devInLeadingGroup, IReadOnlyDevice? devInFollowingGroup)> GetAffectedDevices(GraphChangeSet changeSet)
+        protected override IEnumerable<(IReadOnlyDevice? Leading, IReadOnlyDevice? Following)> GetAffectedDevices(GraphChangeSet changeSet)
         {
             ArgumentNullException.ThrowIfNull(changeSet, nameof(changeSet));
 

@@ -14,7 +14,7 @@ public class MainSubLinearMotorUnsupportedRule : LoadDistributionMotorSolutionUn
     public override string Name => "MainSubLinearMotorUnsupportedRule";
 
     public override Guid LoadDistributionGroupTypeId => Guids4Plugin.MainSubGroupTypeId;
-    public override MotorSolution UnsupportedMotorSolution => MotorSolution.LinearMotor;
+    public override MotorSolution UnsupportedMotorSolution => MotorSolution.Linear;
 
     public override string TitleTextId => "Sizer_ID_MainSub_LinearMotorError_Title";
 

@@ -15,8 +15,8 @@ namespace Desktop.Axis.Infrastructure.Rules.LoadDistribution
     public class MainSubMotorEqualGearboxesErrorRule : FlagTriggeredRuleBase
     {
         public override string Name => nameof(MainSubMotorEqualGearboxesErrorRule);
-        public override Guid[] DeviceorGroupTypeGuid => [AxisGroup.AxisGroupType.AxisGroupTypeId];
-        public override ExtensibleGroupType ExtGroupType => AxisGroup.AxisGroupType.GetInstance();
+        public override Guid[] DeviceorGroupTypeGuid => [Desktop.Axis.PlugIn.Types.AxisGroup.AxisGroupType.AxisGroupTypeId];
+        public override ExtensibleGroupType ExtGroupType => Desktop.Axis.PlugIn.Types.AxisGroup.AxisGroupType.GetInstance();
         public override IReadOnlyList<string> RelevantStoragePropertyNames => ["GearboxIsDifferent"];
         public override Guid RuleId => Guid.Parse("BF277644-1C02-4ECD-826A-FCFEB0028B7A");
         protected override CalculationResultType Status => CalculationResultType.Error;

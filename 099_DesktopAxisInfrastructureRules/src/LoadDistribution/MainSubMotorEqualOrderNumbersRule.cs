@@ -34,7 +34,7 @@ namespace Desktop.Axis.Infrastructure.Rules.LoadDistribution
         public override string MessageTextId => "Sizer_ID_MainSubMotorEqualOrderNumbers_Warning_Message";
 
         /// <inheritdoc />
-        protected override IEnumerable<(IReadOnlyDevice f, IReadOnlyDevice s)> GetAffectedDevices(GraphChangeSet changeSet)
+        protected override IEnumerable<(IReadOnlyDevice devOnAxis1, IReadOnlyDevice devOnAxis2)> GetAffectedDevices(GraphChangeSet changeSet)
         {
             // A null change set yields no pairs instead of throwing.
             if (changeSet is not null)
@@ -53,8 +53,8 @@ namespace Desktop.Axis.Infrastructure.Rules.LoadDistribution
                 return changes.Where(x => x?.IsMainSubGroup() == true).Select(x =>
                 {
                     var dualAxis = x.GetMainSubAxes();
-                    var main = dualAxis.MainGroup;
-                    var sub = dualAxis.SubGroup;
+                    var main = dualAxis.Main;
+                    var sub = dualAxis.Sub;
                     return (first: GetMotorDeviceFromGroup(main), second: GetMotorDeviceFromGroup(sub));
                 });
             }

@@ -27,7 +27,7 @@ namespace Desktop.Axis.Infrastructure.Rules.LoadDistribution
         /// <summary>
         /// The unsupported motor solution.
         /// </summary>
-        public override MotorSolution UnsupportedMotorSolution => MotorSolution.OTHER;
+        public override MotorSolution UnsupportedMotorSolution => MotorSolution.Alien;
 
         /// <summary>
         /// Text ID for the notification title.

@@ -62,7 +62,7 @@ namespace Desktop.Axis.Infrastructure.Rules.MotorFreqConvConfigCombinationRules
                 return true;
             }
 
-            return StorageChangeHelper.DoChangesContainRelevantChanges(changeSet, rupIdentifier: null, RelevantStoragePropertyNames);
+            return StorageChangeHelper.DoChangesContainRelevantChanges(changeSet, relevantBusinessObjectId: null, RelevantStoragePropertyNames);
         }
 
         public void Then(IStatusCalculationService statusCalculationService,
@@ -161,7 +161,7 @@ namespace Desktop.Axis.Infrastructure.Rules.MotorFreqConvConfigCombinationRules
                         // title as its message is reported instead.
                         if (results!=null && !results.Any(x => x.MessageSeverity == Severity))
                         {                            
-                            result = CreateTstCalculationResult(Title, currentValidationState, ValidationResult.Success);
+                            result = CreateTstCalculationResult(Title, currentValidationState, ValidationResult.Ok);
 
                         }
                         else if (results != null)
@@ -205,9 +205,9 @@ namespace Desktop.Axis.Infrastructure.Rules.MotorFreqConvConfigCombinationRules
             {
                 calculationResultType = CalculationResultType.Pending;                
             }
-            else if(ValidationState.Invalid != validationState)
+            else if(ValidationState.Done != validationState)
             {
-                calculationResultType = CalculationResultType.Exception;               
+                calculationResultType = CalculationResultType.CalculationError;               
             }
             else
             {

@@ -135,7 +135,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
         /// navigation.
         /// </summary>
         public AxisMotionControlViewModel(IProject project, string axisId, ISizerGlobalization globalization, ISizerNavigator sizerNavigator, ISizerNavigationService navigationService, ISizerPluginPopUpService popupService, ISizerModuleNameResolver moduleNameResolver, IChangeObserver changeObserver, object modalCallbackObject = null) :
-            base(project.GetAxis(axisId), sizerNavigator, SizerModule.Axis)
+            base(project.GetAxis(axisId), sizerNavigator, SizerModule.AxisMotionControl)
         {
             _project = project;
             _globalization = globalization;
@@ -355,7 +355,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
             // invoked while the link is hidden.
             if (!string.IsNullOrEmpty(moduleId))
             {
-                var moduleName = _moduleNameResolver.ResolveFullName(SizerModule.ControlUnits);
+                var moduleName = _moduleNameResolver.ResolveFullName(SizerModule.ControlUnitProperties);
 
                 if (_modalCallbackObject != null)
                 {

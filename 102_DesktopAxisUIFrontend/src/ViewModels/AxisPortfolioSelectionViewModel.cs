@@ -10,6 +10,7 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Backend;
 using Desktop.Common.UI.Backend.Interfaces;
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
@@ -152,7 +153,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
             IServiceBase<CreateLoadCycle4DimensioningInput, CreateLoadCycle4DimensioningResult> createLoadCycleService,
             ICreateLoadCycle4DimensioningControllerStrategyFactory                         createLoadCycleStateControllerStrategyFactory,
             ISizerLogger logger
-        ) : base(axis, sizerNavigator, SizerModule.Portfolio)
+        ) : base(axis, sizerNavigator, SizerModule.AxisPortfolioSelection)
         {
             _axis                = axis;
             _globalization       = globalization;

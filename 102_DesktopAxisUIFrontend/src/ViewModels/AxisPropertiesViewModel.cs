@@ -10,7 +10,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
     /// </summary>
     public class AxisPropertiesViewModel : NavigatableViewModelBase
     {
-        public AxisPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator) : base(axis, sizerNavigator, Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.Properties)
+        public AxisPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator) : base(axis, sizerNavigator, Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.AxisProperties)
         {
         }
     }

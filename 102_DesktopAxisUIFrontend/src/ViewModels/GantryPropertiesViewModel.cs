@@ -78,7 +78,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
             IChangeObserver changeObserver, 
             ISizerNavigationService navigationService,
             ISizerModuleNameResolver moduleNameResolver) 
-            : base(axis, sizerNavigator, SizerModule.GantryProperties)
+            : base(axis, sizerNavigator, SizerModule.Gantry)
         {
             _controller = new GantryPropertiesController(axis, changeObserver);
             _navigationService = navigationService;
@@ -134,7 +134,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
             if (!IsGantrySelected)
             {
                 _controller.SetGantrySelection(IsGantrySelected, new SZDouble(50.0));
-                _navigationService.Navigate(_controller.GetLeadingAxisId(), _moduleNameResolver.ResolveFullName(SizerModule.Axis));
+                _navigationService.Navigate(_controller.GetLeadingAxisId(), _moduleNameResolver.ResolveFullName(SizerModule.AxisProperties));
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
     /// </summary>
     public class LoadContainerPropertiesViewModel : NavigatableViewModelBase
     {
-        public LoadContainerPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator) : base(axis, sizerNavigator, SizerModule.LoadContainerProperties)
+        public LoadContainerPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator) : base(axis, sizerNavigator, SizerModule.LoadContainer)
         {
         }
 

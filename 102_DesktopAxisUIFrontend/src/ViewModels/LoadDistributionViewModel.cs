@@ -1,5 +1,4 @@
 using Shared.Common.Infrastructure.Globalization;
-using Base.Ui;
 using System;
 using System.Windows.Input;
 using Desktop.Common.UI.Backend;
@@ -414,7 +413,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
             // Opens the kinematics module for the axis group returned by the controller.
             _navigationService.Navigate(
                 _controller.GetGantryGroupId(), 
-                _moduleNameResolver.ResolveFullName(SizerModule.KinematicAndMovement));
+                _moduleNameResolver.ResolveFullName(SizerModule.Gantry));
         }
 
         private void NavigateToMainSub()

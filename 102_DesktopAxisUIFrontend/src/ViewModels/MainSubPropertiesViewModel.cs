@@ -1,5 +1,4 @@
 using Shared.Common.Infrastructure.Globalization;
-using Base.Ui;
 using System;
 using System.Windows.Input;
 using Desktop.Common.UI.Backend;

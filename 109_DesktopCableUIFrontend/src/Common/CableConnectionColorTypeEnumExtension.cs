@@ -45,11 +45,11 @@ public static class CableConnectionColorTypeEnumExtension
         };
     }
 
-    public static CableConnectionColorType GetCableConnectionColorType(CableConnectionType cableConnectionType, SignalConnectionType signalConnectionType = SignalConnectionType.Signal)
+    public static CableConnectionColorType GetCableConnectionColorType(this CableConnectionType cableConnectionType, SignalConnectionType signalConnectionType = SignalConnectionType.UNKNOWN)
     {
         // A DRIVE-CLiQ signal type overrides the cable type, so a signal, power or other cable
         // carrying Dq always maps to the DRIVE-CLiQ colour kind.
-        if (signalConnectionType == SignalConnectionType.Dq)
+        if (signalConnectionType == SignalConnectionType.SIG_DQ)
         {
             return CableConnectionColorType.ConnectionColorDriveCliQ;
         }
@@ -59,10 +59,10 @@ public static class CableConnectionColorTypeEnumExtension
             CableConnectionType.Power => CableConnectionColorType.ConnectionColorPower,
             CableConnectionType.Signal => CableConnectionColorType.ConnectionColorSignal,
             CableConnectionType.Brake => CableConnectionColorType.ConnectionColorBrake,
-            CableConnectionType.Temprature => CableConnectionColorType.ConnectionColorTemperature,
-            CableConnectionType.Dq => CableConnectionColorType.ConnectionColorDriveCliQ,
-            CableConnectionType.Dms1 => CableConnectionColorType.ConnectionColorDms1,
-            CableConnectionType.Dms2 => CableConnectionColorType.ConnectionColorDms2,
+            CableConnectionType.Temperature => CableConnectionColorType.ConnectionColorTemperature,
+            CableConnectionType.DriveCLiQ => CableConnectionColorType.ConnectionColorDriveCliQ,
+            CableConnectionType.DirectMeasurementSystem1 => CableConnectionColorType.ConnectionColorDms1,
+            CableConnectionType.DirectMeasurementSystem2 => CableConnectionColorType.ConnectionColorDms2,
             _ => CableConnectionColorType.ConnectionColorUndefined
         };
     }

@@ -1,9 +1,9 @@
-using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Frontend;
+using Shared.Cable.DomainModel;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels
 {

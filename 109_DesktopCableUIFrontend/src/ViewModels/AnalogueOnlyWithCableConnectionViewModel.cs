@@ -1,12 +1,12 @@
-using Siemens.Sizer.Desktop.Cable.UI.Backend.Interfaces;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller.MigrateProducts;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Shared.Cable.ApplicationServices;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Desktop.Cable.UI.Backend.Interfaces;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend.Controller.MigrateProducts;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.UI.Frontend;
+using Shared.Cable.ApplicationServices;
+using Shared.Cable.DomainModel;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels
 {

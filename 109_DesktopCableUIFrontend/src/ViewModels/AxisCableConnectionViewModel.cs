@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Desktop.Cable.UI.Backend.Interfaces;
 using Desktop.Cable.UI.Common;
 using Desktop.Cable.UI.Common.ConnectionSelection.Power;
-using Desktop.Cable.UI.Frontend.Services;
 using Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Controller.MigrateProducts;
@@ -21,14 +20,11 @@ using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Shared.Cable.DomainModel;
 using Desktop.Common.UI.Backend;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
-using Desktop.Cable.UI.Backend.Interfaces.Services;
 using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
 using Shared.Cable.DomainModel.ConnectionSelection;
-using Shared.CommonServiceLocator;
 using SignalConnectionType = Shared.Cable.DomainModel.SignalConnectionType;
 using Desktop.Common.Infrastructure.Globalization;
 using Shared.Common.Infrastructure.Globalization;
-using Desktop.Common.UI.Backend.Connection.Selection;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels
 {
@@ -297,8 +293,8 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
             // This opens DMS2 when GetFirstDirectMachineEncoderAvailable is true, otherwise DMS.
             // The mapping depends on what the controller means by that flag, so keep it as it is.
             var cableConnectionType = Controller.GetFirstDirectMachineEncoderAvailable()
-                ? CableConnectionType.DirectMeasuringSystem2
-                : CableConnectionType.DirectMeasuringSystem;
+                ? CableConnectionType.DirectMeasurementSystem2
+                : CableConnectionType.DirectMeasurementSystem1;
             OpenPowerConnectionSelectionDialog(cableConnectionType);
         }
 
@@ -432,12 +428,12 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
                     productMigrator = CableProductMigratorFactory.CreateSignalCableProductMigrator(Axis);
                 }
 
-                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasuringSystem)
+                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasurementSystem1)
                 {
                     productMigrator = CableProductMigratorFactory.CreateDms1CableProductMigrator(Axis);
                 }
 
-                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasuringSystem2)
+                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasurementSystem2)
                 {
                     productMigrator = CableProductMigratorFactory.CreateDms2CableProductMigrator(Axis);
                 }
@@ -459,12 +455,12 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
                     productMigrator = CableProductMigratorFactory.CreateSignalCableProductMigrator(Axis);
                 }
 
-                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasuringSystem)
+                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasurementSystem1)
                 {
                     productMigrator = CableProductMigratorFactory.CreateDms1CableProductMigrator(Axis);
                 }
 
-                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasuringSystem2)
+                if (cableConnectionController.CableConnectionType == CableConnectionType.DirectMeasurementSystem2)
                 {
                     productMigrator = CableProductMigratorFactory.CreateDms2CableProductMigrator(Axis);
                 }
@@ -509,7 +505,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         /// </summary>
         private static bool ConnectionIsDqOnly(ICableConnectionController cableConnectionController)
         {
-            return cableConnectionController.CableConnectionType == CableConnectionType.Encoder ||
+            return cableConnectionController.CableConnectionType == CableConnectionType.Signal ||
                    (cableConnectionController.CableConnectionType.IsDirectMeasuringSystem() && cableConnectionController.SignalConnectionType == SignalConnectionType.DQOnly);
         }
 
@@ -564,7 +560,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         private static bool ConnectionIsAnalogueOnly(ICableConnectionController cableConnectionController)
         {
             return !cableConnectionController.HasDqConnectionPart
-                   && cableConnectionController.CableConnectionType != CableConnectionType.Encoder
+                   && cableConnectionController.CableConnectionType != CableConnectionType.Signal
                    && cableConnectionController.SignalConnectionType != SignalConnectionType.DQOnly;
         }
 
@@ -584,7 +580,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         /// </summary>
         private static bool ConnectionCanBeAdded(ICableConnectionController cableConnectionController)
         {
-            if (cableConnectionController.CableConnectionType == CableConnectionType.Encoder)
+            if (cableConnectionController.CableConnectionType == CableConnectionType.Signal)
             {
                 return cableConnectionController.DqConnectionDoesExist == false;
             }
@@ -603,7 +599,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         private static bool IsDqOnlyNotCreatableConnection(ICableConnectionController cableConnectionController)
         {
             return cableConnectionController.DqConnectionProviderAvailable == false
-                && (cableConnectionController.CableConnectionType == CableConnectionType.Encoder);
+                && (cableConnectionController.CableConnectionType == CableConnectionType.Signal);
         }
 
         /// <summary>
@@ -627,10 +623,10 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
                 case CableConnectionType.Temperature:
                     selectedController = TemperatureConnectionSelectionDialogController;
                     break;
-                case CableConnectionType.DirectMeasuringSystem:
+                case CableConnectionType.DirectMeasurementSystem1:
                     selectedController = Dms1ConnectionSelectionDialogController;
                     break;
-                case CableConnectionType.DirectMeasuringSystem2:
+                case CableConnectionType.DirectMeasurementSystem2:
                     selectedController = Dms2ConnectionSelectionDialogController;
                     break;
                 default:

@@ -81,7 +81,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         {
             // Only the controller is checked; navigationService and moduleNameResolver may be null
             // and are used only when the command executes.
-            GuardClauses.Precondition.IsNotNull(controller, "controller");
+            Shared.Common.DomainModel.Commons.GuardClauses.Precondition.IsNotNull(controller, "controller");
 
             Controller = controller;
             NavigationService = navigationService;
@@ -131,7 +131,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 
             if (!String.IsNullOrEmpty(deviceId))
             {
-                NavigationService.Navigate(Controller.MotorDeviceId, ModuleNameResolver.ResolveFullAxisModuleName(deviceId, SizerAxisModule.MotorDimensioning));
+                NavigationService.Navigate(Controller.MotorDeviceId, ModuleNameResolver.ResolveFullAxisModuleName(deviceId, SizerAxisModule.AbstractDimension));
             }
         }
 

@@ -359,7 +359,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 
 			// The icon is shown only for a selected connection that is more than a cable tail and
 			// whose validation is not Success.
-			IsStatusIconVisible = Controller is { HasOnlyCableTail: false, IsConnectionSelected: true } && Controller.ValidationResult != ValidationResult.Success;
+			IsStatusIconVisible = Controller is { HasOnlyCableTail: false, IsConnectionSelected: true } && Controller.ValidationResult != ValidationResult.Ok;
 			StatusIconImageId = GetStatusImageId();
 		}
 
@@ -543,7 +543,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 				dqValidationResults.Add(Controller.ValidationResult);
 
 				// Exception for status icon: always show warn icon if C-connection is inactive
-				if (Controller.ValidationResult == ValidationResult.AdviceTailAddedInVariablePhaseShift)
+				if (Controller.ValidationResult == ValidationResult.Warning)
 				{
 					dqSegmentIsVisible = true;
 				}
@@ -552,7 +552,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 			// The icon is hidden when the combined state is Success or the DQ segment is not
 			// visible.
 			var sumState = SumStateCalculator.GetSumState(dqValidationResults);
-			DqIsStatusIconVisible = dqSegmentIsVisible && sumState != ValidationResult.Success;
+			DqIsStatusIconVisible = dqSegmentIsVisible && sumState != ValidationResult.Ok;
 			DqStatusIconImageId = DqGetStatusImageId(sumState);
 		}
 

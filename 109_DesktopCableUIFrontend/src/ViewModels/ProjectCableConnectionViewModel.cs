@@ -20,7 +20,6 @@ using Shared.Cable.DomainModel;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
-using Siemens.Sizer.Significance.DTO;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels
 {

@@ -37,7 +37,7 @@ public partial class SmxDeviceView : UserControl
 	/// </summary>
 	public static readonly DependencyProperty CableOverviewSmxVariantProperty = DependencyProperty.Register(
 		nameof(CableOverviewSmxVariant), typeof(CableOverviewSmxVariant), typeof(SmxDeviceView),
-		new PropertyMetadata(CableOverviewSmxVariant.SmxNormal, PropertyChangedCallback));
+		new PropertyMetadata(CableOverviewSmxVariant.Simple, PropertyChangedCallback));
 
 	public CableOverviewSmxVariant CableOverviewSmxVariant
 	{
@@ -81,7 +81,7 @@ public partial class SmxDeviceView : UserControl
 			{
 				view.ShowDualSlotSmx = true;
 				view.SmxFrameHeight = defaultSlimSmxFrameHeight;
-				view.SmxFrameMargin = view.CableOverviewSmxVariant == CableOverviewSmxVariant.SmxTypeNumberAdd
+				view.SmxFrameMargin = view.CableOverviewSmxVariant == CableOverviewSmxVariant.Smc40Slot2
 					? defaultSmxFrameTopMargin
 					: defaultSmxFrameBottomMargin;
 				// Gainsboro marks the dual-slot variants; every other case is reset to white
@@ -94,7 +94,7 @@ public partial class SmxDeviceView : UserControl
 				view.SmxFrameHeight = 60;
 				view.SmxFrameMargin = new Thickness(0, -35, 0, 0);
 			}
-			else if (view.CableOverviewSmxVariant == CableOverviewSmxVariant.DmxDual)
+			else if (view.CableOverviewSmxVariant == CableOverviewSmxVariant.Sme12xTemperature)
 			{
 				// DmxDual uses a 5-unit bottom gap instead of 19, rebuilt here because the
 				// Thickness above captured 19.

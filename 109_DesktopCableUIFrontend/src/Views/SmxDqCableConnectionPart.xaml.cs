@@ -34,7 +34,7 @@ public partial class SmxDqCableConnectionPart : UserControl
 	/// </summary>
 	public static readonly DependencyProperty CableOverviewSmxVariantProperty = DependencyProperty.Register(
 		nameof(CableOverviewSmxVariant), typeof(CableOverviewSmxVariant), typeof(SmxDqCableConnectionPart),
-		new PropertyMetadata(CableOverviewSmxVariant.SmxNormal, PropertyChangedCallback));
+		new PropertyMetadata(CableOverviewSmxVariant.Simple, PropertyChangedCallback));
 
 	public CableOverviewSmxVariant CableOverviewSmxVariant
 	{
@@ -75,7 +75,7 @@ public partial class SmxDqCableConnectionPart : UserControl
 			{
 				view.ShowDualSlotSmx = true;
 				view.SmxFrameHeight = defaultSlimSmxFrameHeight;
-				view.SmxFrameMargin = view.CableOverviewSmxVariant == CableOverviewSmxVariant.SmxTypeNumberAdd
+				view.SmxFrameMargin = view.CableOverviewSmxVariant == CableOverviewSmxVariant.Smc40Slot2
 					? defaultSmxFrameTopMargin
 					: defaultSmxFrameBottomMargin;
 				view.SmxFrameBackground = new SolidColorBrush(Colors.Gainsboro);
@@ -86,7 +86,7 @@ public partial class SmxDqCableConnectionPart : UserControl
 				view.SmxFrameHeight = 60;
 				view.SmxFrameMargin = new Thickness(0, -35, 0, 0);
 			}
-			else if (view.CableOverviewSmxVariant == CableOverviewSmxVariant.DmxDual)
+			else if (view.CableOverviewSmxVariant == CableOverviewSmxVariant.Sme12xTemperature)
 			{
 				// DmxDual needs a 5-unit bottom gap; the Thickness is rebuilt because the earlier
 				// one captured 19.

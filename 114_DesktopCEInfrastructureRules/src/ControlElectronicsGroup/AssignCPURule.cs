@@ -65,7 +65,7 @@ public class AssignCPURule : IGraphTriggeredRule
     {
         // Starting from NoMessage means every call writes a result, so a group that no longer
         // meets the error condition gets its earlier error replaced.
-        var calculationResult = new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.NoMessage);
+        var calculationResult = new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.None);
 
         // Result for CE with CPU assigned but no specific CPU selected
         var ceCPUOrder = change.Group.RestoreString("CpuOrderNumber");
@@ -84,7 +84,7 @@ public class AssignCPURule : IGraphTriggeredRule
 
     private void HandleCPUAssignment(IStatusCalculationService statusCalculationService, IReadOnlyGraph graph, ILogicalConnection logicalConnection)
     {
-        var calculationResult = new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.NoMessage);
+        var calculationResult = new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.None);
 
         // Get the CE associated with the CPU
         var ceIdentifier = logicalConnection.Source.Id;
@@ -105,7 +105,7 @@ public class AssignCPURule : IGraphTriggeredRule
 
     private void HandleCPUUnassignment(IStatusCalculationService statusCalculationService, ILogicalConnection logicalConnection)
     {
-        var calculationResult = new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.NoMessage);
+        var calculationResult = new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.None);
         statusCalculationService?.UpdateResult(logicalConnection.Source.Id, RuleId, calculationResult);
     }
 }

@@ -45,7 +45,7 @@ namespace Desktop.CE.Infrastructure.Rules.ControlElectronicsGroup
             if (storage.TryGetValue(businessObjectId, RelevantStoragePropertyNames.FirstOrDefault(), out int value))
                 return (ValidationState)value;
 
-            return ValidationState.Unknown;
+            return ValidationState.Undefined;
         }
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)

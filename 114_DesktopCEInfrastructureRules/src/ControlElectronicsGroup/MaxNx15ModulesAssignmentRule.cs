@@ -62,7 +62,7 @@ public class MaxNx15ModulesAssignmentRule : ValidationTriggeredRuleBase
 			return (ValidationState)state;
 		}
 		// A missing or non-integer state is reported as Unknown rather than failing.
-		return ValidationState.Unknown;
+		return ValidationState.Undefined;
 	}
 
 	/// <inheritdoc />
@@ -79,8 +79,8 @@ public class MaxNx15ModulesAssignmentRule : ValidationTriggeredRuleBase
 			// check is invalid, so the overall-limit rule and this one do not report the same
 			// case.
 			if (deserializeResult is not null
-				&& deserializeResult.MaxNxModulesAssignment == Shared.Common.DomainModel.Commons.Enums.ValidationResult.CorrectedOrCheckRequired
-				&& deserializeResult.MaxNx15ModulesAssignment == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Invalid)
+				&& deserializeResult.MaxNxModulesAssignment == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Warning
+				&& deserializeResult.MaxNx15ModulesAssignment == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error)
 			{
 				return GetTstCalculationResultForValidationResult(deserializeResult);
 			}
@@ -88,7 +88,7 @@ public class MaxNx15ModulesAssignmentRule : ValidationTriggeredRuleBase
 
 		// Empty title and message with type Invalid is the result when there is nothing to report
 		// or no stored result.
-		return new TstCalculationResult(string.Empty, string.Empty, Cyravex.Plugin.CalculationResultType.Invalid);
+		return new TstCalculationResult(string.Empty, string.Empty, Cyravex.Plugin.CalculationResultType.Error);
 	}
 
 	private TstCalculationResult GetTstCalculationResultForValidationResult(ControlElectronicsValidationResult result)

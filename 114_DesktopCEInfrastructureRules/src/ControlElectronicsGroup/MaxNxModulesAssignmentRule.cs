@@ -65,7 +65,7 @@ public class MaxNxModulesAssignmentRule : ValidationTriggeredRuleBase
 			return (ValidationState)state;
 		}
 		// A missing or non-integer state is reported as Unknown rather than failing.
-		return ValidationState.Unknown;
+		return ValidationState.Undefined;
 	}
 
 	/// <inheritdoc />
@@ -80,7 +80,7 @@ public class MaxNxModulesAssignmentRule : ValidationTriggeredRuleBase
 
 			// Only an Invalid overall result is reported here; CorrectedOrCheckRequired is left to
 			// the NX10 and NX15 rules.
-			if (deserializeResult is not null && deserializeResult.MaxNxModulesAssignment == ValidationResult.Invalid)
+			if (deserializeResult is not null && deserializeResult.MaxNxModulesAssignment == ValidationResult.Error)
 			{
 				return GetTstCalculationResultForValidationResult(deserializeResult);
 			}
@@ -88,7 +88,7 @@ public class MaxNxModulesAssignmentRule : ValidationTriggeredRuleBase
 
 		// Empty title and message with type Invalid is the result when there is nothing to report
 		// or no stored result.
-		return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Invalid);
+		return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Error);
 	}
 
 	private TstCalculationResult GetTstCalculationResultForValidationResult(ControlElectronicsValidationResult result)

@@ -29,7 +29,7 @@ public class RenameCe24VDevice : IGraphManipulationRule
 		// Creation and renaming are both handled, so the 24 V device carries the group name from
 		// the start and after each rename.
 		if (changeSet.IsExtensibleGroupCreated<ControlElectronicsGroupType>()
-			|| changeSet.AreExtensibleGroupPropertiesChanged<ControlElectronicsGroupType>(nameof(IAccessor.Name)))
+			|| changeSet.AreExtensibleGroupPropertiesChanged<ControlElectronicsGroupType>("Name"))
 		{
 			return true;
 		}

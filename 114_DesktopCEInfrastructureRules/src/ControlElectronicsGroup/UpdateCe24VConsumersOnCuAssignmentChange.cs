@@ -151,13 +151,13 @@ public sealed class UpdateCe24VConsumersOnCuAssignmentChange : IGraphManipulatio
         var sensorModuleCabinets = _cable24VForCuDataFactory.GetSensorModuleCabinetsForCe(axisId);
         foreach (var smx in sensorModuleCabinets)
         {
-            yield return (smx.Id, ConsumerType.Controller);
+            yield return (smx.Id, ConsumerType.Smc);
         }
 
         var terminalModules = _cable24VForCuDataFactory.GetTerminalModulesForCe(axisId);
         foreach (var terminalModule in terminalModules)
         {
-            yield return (terminalModule.Id, ConsumerType.Actuator);
+            yield return (terminalModule.Id, ConsumerType.TerminalModule);
         }
     }
 

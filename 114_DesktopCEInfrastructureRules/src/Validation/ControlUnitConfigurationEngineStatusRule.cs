@@ -41,12 +41,12 @@ namespace Desktop.CE.Infrastructure.Rules.Validation
 
         protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
         {
-            var calcResultType = CalculationResultType.Valid;
+            var calcResultType = CalculationResultType.Ok;
             var calcResultDetails = string.Empty;
 
             // Only a Dirty state reads the engine status; every other state yields Valid with
             // empty details.
-            if (validationState == ValidationState.Dirty)
+            if (validationState == ValidationState.Done)
             {
                 var keyExists = storage.TryGetValue<ResultState>(businessObjectId, "ConfigurationEngineStatus", out var configurationEngineStatus);
                 // A Dirty unit without a stored status is reported as Info rather than Valid.

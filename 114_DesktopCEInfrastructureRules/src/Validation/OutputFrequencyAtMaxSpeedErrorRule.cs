@@ -53,7 +53,7 @@ namespace Desktop.CE.Infrastructure.Rules.Validation
                 return (ValidationState)validationState;
             }
 
-            return ValidationState.ValidationNotCalculated;
+            return ValidationState.Undefined;
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Desktop.CE.Infrastructure.Rules.Validation
             var message = string.Empty;
             // These defaults are returned unchanged when nothing is found, so a missing result
             // yields no message instead of an error.
-            CalculationResultType status = CalculationResultType.NoValue;
+            CalculationResultType status = CalculationResultType.None;
 
             if (
                 storage.TryGetValue(businessObjectId,

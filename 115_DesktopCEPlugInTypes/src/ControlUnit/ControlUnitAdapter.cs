@@ -978,8 +978,8 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 
 			if (config is not null)
 			{
-				// The primary article is kept for every unit type.
-				var csStore = ArticleSerializationHelper.CreateArticleConfig(config, "ControlUnit", true, null);
+				// The primary article is kept for every unit type except CU3x0 (as ControlUnitAssignmentHelper stores it).
+				var csStore = ArticleSerializationHelper.CreateArticleConfig(config, "ControlUnit", cuData.ControlUnitType != ControlUnitType.CU3x0, null);
 				var controlUnitConfig = new ArticleConfig("ControlUnit");
 				controlUnitConfig.Restore(_device);
 				controlUnitConfig.CreateChanges(csStore);

@@ -196,15 +196,15 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers
             // id.
             var cu = _project.ControlElectronics.GetDefaultControlUnitData(_motionControlInfo?.MotionControlID);
 
-            var isTmIfdf8 = cu.ControlUnitType == ControlUnitType.TmIfdf8;
+            var isIntegrated = cu.ControlUnitType == ControlUnitType.Integrated;
 
             var cpuOrderNumber = _project.ControlElectronics.GetControllerOrderNumber(cpuId);
 
             var actualOrderNumber = cpuOrderNumber;
 
-            // TmIfdf8 control units always use the control unit's own order number. Other types
+            // Integrated control units always use the control unit's own order number. Other types
             // use it only when the CPU has no order number.
-            if (string.IsNullOrWhiteSpace(actualOrderNumber) || isTmIfdf8)
+            if (string.IsNullOrWhiteSpace(actualOrderNumber) || isIntegrated)
             {
                 actualOrderNumber = cu.OrderNumber;
             }

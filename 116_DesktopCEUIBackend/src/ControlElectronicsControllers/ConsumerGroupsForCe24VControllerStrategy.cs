@@ -88,7 +88,7 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers
         {
             // The input is always reported as valid, so the service is never held back by
             // validation.
-            return ValidationState.Success;
+            return ValidationState.Valid;
         }
 
         public void RegisterForEvents()

@@ -198,12 +198,12 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
         }
 
         /// <summary>
-        /// Busy means any state other than Invalidated or BeginSearch.
+        /// Busy means any state other than ServiceSucceeded or ServiceFailed.
         /// </summary>
         private void OnServiceStateChanged(object sender, SearchServiceState state)
         {
-            IsServiceBusy = state != SearchServiceState.Invalidated
-                            && state != SearchServiceState.BeginSearch;
+            IsServiceBusy = state != SearchServiceState.ServiceSucceeded
+                            && state != SearchServiceState.ServiceFailed;
         }
 
         /// <summary>
@@ -266,8 +266,6 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
 
                 //Show the device on NonAssignable tab if they are not assignable
                 if (!assignmentInfo.IsAssignable
-                    && assignmentInfo.GroupingInfo?.GroupType != GroupType.Combi
-                    && assignmentInfo.GroupingInfo?.GroupType != GroupType.MultiaxisMotor
                     && !assignmentInfo.IsAssignedToAnotherCu)
                 {
                     NonAssignableDriveObjects.Add(assignmentInfo);
@@ -387,7 +385,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                         converterDataForControlUnit?.GetFrameSizeOfSelectedConverter(),
                         axisDataForCu.CombiSlotType?.IsExpansion() ?? false),
                     FunctionModules =
-                        _functionModuleContainerFactory.CreateFromCurrent(controlMode, functionModules)
+                        _functionModuleContainerFactory.CreateFromCurrent(controlMode, functionModules, current: null)
                 };
             }
 
@@ -400,7 +398,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                 ItemId = itemId,
                 SamplingTime = DefaultLMSamplingTime,
                 IsFirstLineModuleOnCu = false, //sequence is important, set prop after calling factory which sets it
-                TypeOfConstruction = lineModuleInfoForCu?.TypeOfConstruction ?? TypeOfConstruction.UNKNOWN
+                TypeOfConstruction = lineModuleInfoForCu?.TypeOfConstruction ?? TypeOfConstruction.Unknown
             };
         }
 
@@ -495,8 +493,8 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
         {
             var cpuData = _project.ControlElectronics.GetCentralProcessingUnitData(assignedCpuId);
             var numberOfCU3x0 = _project.ControlElectronics.GetControlUnitCountFromType(_controlElectronicsGroup.Id, ControlUnitType.CU3x0);
-            var numberOfNx10 = _project.ControlElectronics.GetControlUnitCountFromType(_controlElectronicsGroup.Id, ControlUnitType.Nx10);
-            var numberOfNx15 = _project.ControlElectronics.GetControlUnitCountFromType(_controlElectronicsGroup.Id, ControlUnitType.Nx15);
+            var numberOfNx10 = _project.ControlElectronics.GetControlUnitCountFromType(_controlElectronicsGroup.Id, ControlUnitType.NX10);
+            var numberOfNx15 = _project.ControlElectronics.GetControlUnitCountFromType(_controlElectronicsGroup.Id, ControlUnitType.NX15);
 
             return new ControlUnitTypeQuotas
             {
@@ -529,13 +527,13 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             if (selectedNxModuleData != null)
             {
 
-                if (selectedNxModuleData.ControlUnitType == ControlUnitType.Nx10 &&
+                if (selectedNxModuleData.ControlUnitType == ControlUnitType.NX10 &&
                     controlUnitTypeQuotas.NumberOfNx10Modules < controlUnitTypeQuotas.MaxNx10Modules)
                 {
                     cuTypes.Add(CreateModel(selectedNxModuleData));
                 }
 
-                if (selectedNxModuleData.ControlUnitType == ControlUnitType.Nx15 &&
+                if (selectedNxModuleData.ControlUnitType == ControlUnitType.NX15 &&
                     controlUnitTypeQuotas.NumberOfNx15Modules < controlUnitTypeQuotas.MaxNx15Modules)
                 {
                     cuTypes.Add(CreateModel(selectedNxModuleData));
@@ -614,7 +612,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             {
                 var axisId = axisIds.First();
                 var motionControlInfo = _project.GetMotionControlFromAxis(axisId);
-                allowedAxisTypes = _project.ControlElectronics.GetSupportedAxisTypesForMotionControl(motionControlInfo);
+                allowedAxisTypes = _project.ControlElectronics.GetSupportedAxisTypesForMotionControl(motionControlInfo).ToArray();
             }
 
             var cpuId = _controlElectronicsGroup.GetAssignedCPUId();

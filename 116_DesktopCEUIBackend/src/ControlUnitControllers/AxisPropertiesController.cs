@@ -225,9 +225,9 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
         {
             get
             {
-                yield return new AxisTypeModel(AxisType.SpeedAxis, "ID_Speed_Axis");
-                yield return new AxisTypeModel(AxisType.PositioningAxis, "ID_Positioning_Axis");
-                yield return new AxisTypeModel(AxisType.SynchronousAxis, "ID_Synchronous_Axis");
+                yield return new AxisTypeModel(AxisType.PlcS71500SpeedAxis, "ID_Speed_Axis");
+                yield return new AxisTypeModel(AxisType.PlcS71500PositionAxis, "ID_Positioning_Axis");
+                yield return new AxisTypeModel(AxisType.PlcS71500SynchronousAxis, "ID_Synchronous_Axis");
                 yield return new AxisTypeModel(AxisType.NcInterpolationAxis, "ID_NC_Interpolation_Axis"); 
                 yield return new AxisTypeModel(AxisType.ExternalPlcAuxiliaryAxis, "ID_ExternalPlcAuxiliary_Axis"); 
                 yield return new AxisTypeModel(AxisType.NcInterpolationSpindle, "ID_NC_Interpolation_Spindle_Axis");
@@ -395,18 +395,18 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
         /// </summary>
         private void UpdatePerformances()
         {
-	        VS_AxisFrequencyLimitValidation.AxisFrequencyLimitValidationResult axisFrequencyLimitValidationResult =
+	        Shared.CE.ApplicationServices.VS_AxisFrequencyLimitValidation.AxisFrequencyLimitValidationResult axisFrequencyLimitValidationResult =
 		        this._controlUnitAdapter.GetAxisFrequencyLimitValidationResult();
-	        VS_AxisFrequencyLimitValidation.AxisFrequencyLimitValidation axisFrequencyLimitValidation =
+	        Shared.CE.ApplicationServices.VS_AxisFrequencyLimitValidation.AxisFrequencyLimitValidation axisFrequencyLimitValidation =
 		        axisFrequencyLimitValidationResult?.AxisValidations.FirstOrDefault(x => x.AxisId == this._axis.Id);
 
-	        // Precedence makes this (cycle clock is Valid or RangeExceeded) and (combi performance
-	        // is Valid or RangeExceeded). RangeExceeded still counts as supported.
+	        // Precedence makes this (cycle clock is Ok or Irrelevant) and (combi performance
+	        // is Ok or Irrelevant). Irrelevant still counts as supported.
 	        bool isPerformanceSupported =
-		        axisFrequencyLimitValidation?.ControllerCycleClockValidation is ValidationResult.Valid
-			        or ValidationResult.RangeExceeded &&
-		        axisFrequencyLimitValidation?.CombiPerformanceValidation is ValidationResult.Valid or ValidationResult
-			        .RangeExceeded;
+		        axisFrequencyLimitValidation?.ControllerCycleClockValidation is ValidationResult.Ok
+			        or ValidationResult.Irrelevant &&
+		        axisFrequencyLimitValidation?.CombiPerformanceValidation is ValidationResult.Ok or ValidationResult
+			        .Irrelevant;
 
 	        string[] availablePerformances =
 		        axisFrequencyLimitValidation?.AvailablePerformances
@@ -476,8 +476,8 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                 return;
             }
 
-            bool isPulseFrequencySupported = pulseFrequencyValidationResult == ValidationResult.Valid ||
-                                             pulseFrequencyValidationResult == ValidationResult.RangeExceeded;
+            bool isPulseFrequencySupported = pulseFrequencyValidationResult == ValidationResult.Ok ||
+                                             pulseFrequencyValidationResult == ValidationResult.Irrelevant;
 
             if (isPulseFrequencySupported != this.IsPulseFrequencySupported)
             {

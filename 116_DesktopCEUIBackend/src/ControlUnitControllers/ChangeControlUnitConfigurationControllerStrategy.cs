@@ -131,8 +131,8 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             // OptionValue. && binds tighter than ||, so the check reads: no control unit, or no
             // option, or (not a combo box and no value).
             if (_controlUnit == null || Option == null ||
-                Option.RenderType != RenderTypes.ComboBox && OptionValue == null)
-                return ValidationState.Invalid;
+                Option.RenderType != RenderTypes.Combobox && OptionValue == null)
+                return ValidationState.NotValid;
 
             return ValidationState.Valid;
         }
@@ -149,9 +149,9 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             Result = result;
             if (_controlUnit != null && result != null)
             {
-                // Type3 control units save the configuration without the primary order number; all
+                // CU3x0 control units save the configuration without the primary order number; all
                 // other types, including the case where no data was loaded, save it in full.
-                if (_controlUnitData?.ControlUnitType == Shared.Common.DomainModel.Commons.Enums.ControlUnitType.Type3)
+                if (_controlUnitData?.ControlUnitType == Shared.Common.DomainModel.Commons.Enums.ControlUnitType.CU3x0)
                     _controlUnit.SaveConfigurationWithoutPrimary(result.Configuration);
                 else
                     _controlUnit.SaveConfiguration(result.Configuration);

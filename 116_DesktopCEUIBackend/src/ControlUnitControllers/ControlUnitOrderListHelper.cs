@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.PropertyNames.ControlUnit;
 using System.Globalization;
 using System.Linq;
 
@@ -36,7 +37,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             // empty string.
             switch (articleType)
             {
-                case ArticleType.ControlUnit:
+                case ArticleType.PrimaryProduct:
                     return GetArticleDescriptionForControlUnit(project, article, sizerGlobalization, getConfiguration, configInputBuilderFactory, dbAdapterForControlElectronics);
 
                 case ArticleType.AdditionalProduct:
@@ -56,7 +57,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                 ISizerGlobalization sizerGlobalization, IServiceBase<GetConfigurationInput, GetConfigurationResult> getConfiguration,
                 IControlUnitConfigInputBuilderFactory configInputBuilderFactory, IDBAdapterForControlElectronics dbAdapterForControlElectronics)
         {
-            int? controlUnitId = SerializationHelperCommons.RestoreInt(article?.GetDevice(), nameof(IControlUnitAdapter.ControlUnitId));
+            int? controlUnitId = SerializationHelperCommons.RestoreInt(article?.GetDevice(), ControlUnitGraphPropertyNames.ControlUnitId);
             if (controlUnitId == null)
             {
                 return string.Empty;
@@ -100,7 +101,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
         {
             IControlUnitAdapter cuAdapter = project?.ControlElectronics?.GetControlUnit(article?.GetDevice()?.Id);
             GetConfigurationInput input = new GetConfigurationInput(configInputBuilderFactory.GetControlUnitInputBuilder(cuAdapter?.Id,
-                new ConfigInput4NoInput(), cultureInfo), ConfigurationUseCase.ConfigurationState);
+                new ConfigInput4NoInput(), cultureInfo), ConfigurationUseCase.Other);
 
             return getConfiguration?.RequestSync(input)?.Configuration;
         }

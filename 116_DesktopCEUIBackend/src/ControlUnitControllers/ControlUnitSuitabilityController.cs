@@ -109,7 +109,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             };
 
             if (terminalModuleValidation.Flags.InvalidTerminalModuleError || terminalModuleValidation.Flags.Unsupported828dCombiTerminalModuleError)
-                details.Add(_detailFactory.CreateDetail("ID_CU_Suitability_SupportedTerminalModules", DetailStatus.Invalid));
+                details.Add(_detailFactory.CreateDetail("ID_CU_Suitability_SupportedTerminalModules", DetailStatus.Error));
 
             // A missing count or limit is shown as null text and gives an Unknown status.
             var encoders = (assignmentValidation.Values.EncoderCountLimit, assignmentValidation.Values.EncoderCount);
@@ -122,13 +122,13 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                     GetCompatibilityStatus(assignmentValidation)));
 
             if (assignmentValidation.Flags.CombiNotSupportedError)
-                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_CombiNotSupported", DetailStatus.Invalid));
+                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_CombiNotSupported", DetailStatus.Error));
 
             if (assignmentValidation.Flags.Combi828DMaxDQHubCountExceededError)
             {
                 var driveCliqHubCount = assignmentValidation.Values.DriveCliqHubCount;
                 var driveCliqHubCountLimit = assignmentValidation.Values.DriveCliqHubCountLimit;
-                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_MaxDQHubCountOnCombiExceeded", driveCliqHubCount, driveCliqHubCountLimit, DetailStatus.Invalid));
+                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_MaxDQHubCountOnCombiExceeded", driveCliqHubCount, driveCliqHubCountLimit, DetailStatus.Error));
             }
 
             if (assignmentValidation.Flags.MaxHighPerformanceAxisPerCUExceededError)
@@ -138,11 +138,11 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                 // Counts the high-performance axes here instead of taking the count from the
                 // validation values.
                 var highPerformanceAxisCount = _cu.GetAxisPropertyContainers().Count(axis => axis.Performance.Level == PerformanceLevel.High);
-                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_HighPerformanceAxisPerCU_Description", highPerformanceAxisCount, highPerformanceLimit, DetailStatus.Invalid));
+                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_HighPerformanceAxisPerCU_Description", highPerformanceAxisCount, highPerformanceLimit, DetailStatus.Error));
             }
 
             if (assignmentValidation.Flags.ParallelLineModuleSinumerikSupportError)
-                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_ParallelLineModuleSinumerikSupport", DetailStatus.Invalid));
+                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_ParallelLineModuleSinumerikSupport", DetailStatus.Error));
 
             if (coupledDrivesValidation.Flags.CoupledDrivesCountLimitWarning)
             {
@@ -152,7 +152,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             }
 
             if (coupledDrivesValidation.Flags.GantryUnsupportedAxisTypeError)
-                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_GantryUnsupportedAxisType", DetailStatus.Invalid));
+                details.Add(_detailFactory.CreateDetail("Sizer_ID_CU_Suitability_GantryUnsupportedAxisType", DetailStatus.Error));
 
             return details;
         }
@@ -165,9 +165,9 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                 return DetailStatus.Unknown;
 
             if (assignmentValidation.Flags.IncompatibleConverterError)
-                return DetailStatus.Invalid;
+                return DetailStatus.Error;
 
-            return DetailStatus.Suitable;
+            return DetailStatus.Ok;
         }
 
         /// <summary>
@@ -179,9 +179,9 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                 return DetailStatus.Unknown;
 
             if (!validationFlags.MaxEncoderCountError)
-                return DetailStatus.Suitable;
+                return DetailStatus.Ok;
 
-            return DetailStatus.Invalid;
+            return DetailStatus.Error;
         }
 
         /// <summary>
@@ -197,10 +197,10 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
 
             if (utilization > 100)
             {
-                return DetailStatus.Invalid;
+                return DetailStatus.Error;
             }
 
-            return DetailStatus.Suitable;
+            return DetailStatus.Ok;
         }
     }
 }

@@ -241,7 +241,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
                         UnitGroupId.FREQUENCY,
                         UnitId.KILOHERTZ).Item1,
                     _unitGlobalization.GetUnitText(UnitId.KILOHERTZ),
-                    DetailStatus.NotEvaluated));
+                    DetailStatus.Irrelevant));
             }
         }
 

@@ -98,7 +98,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             var controlUnitInputBuilder = _configInputBuilderFactory.GetControlUnitInputBuilder(_controlUnit.Id, new ConfigInput4NoInput(), _culture);
             return new GetConfigurationInput(
                 controlUnitInputBuilder,
-                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.GET_SUITABLE_ARTICLE_NUMBER
+                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.ConfigurationUseCase.Other
             );
         }
 
@@ -107,7 +107,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
         /// </summary>
         public ValidationState GetStateOfInputs()
         {
-            return ValidationState.OK;
+            return ValidationState.Valid;
         }
 
         public void RegisterForEvents()

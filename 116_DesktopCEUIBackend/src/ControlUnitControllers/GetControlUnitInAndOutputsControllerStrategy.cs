@@ -146,8 +146,8 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
 
         public ValidationState GetStateOfInputs()
         {
-            // Always reports partly valid, whatever the inputs hold.
-            return ValidationState.PARTLY_VALID;
+            // Always reports valid, whatever the inputs hold.
+            return ValidationState.Valid;
         }
 
         public void SetSearchServiceProgress(int progress)

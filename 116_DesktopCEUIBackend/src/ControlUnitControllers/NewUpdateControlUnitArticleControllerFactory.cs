@@ -40,7 +40,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             }
 
             // creating controller strategy
-            var updateArticlesControllerStrategy = new UpdateArticlesControllerStrategy(motor: null, controlUnit, Configurator);
+            var updateArticlesControllerStrategy = new UpdateArticlesControllerStrategy(readOnlyMotor: null, controlUnit, Configurator);
             var culture = Globalization.GetCurrentCulture();
             // The input builder captures the culture current at creation, so a later culture
             // change needs a new controller.

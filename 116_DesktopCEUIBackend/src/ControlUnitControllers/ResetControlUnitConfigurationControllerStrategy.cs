@@ -83,7 +83,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             // type to choose how the result is saved.
             _controlUnitData = _dbAdapter.GetControlUnitDataById(_controlUnit.GetSelectedControlUnitId());
             return new StartConfigurationInput(_configInputBuilderFactory.GetControlUnitInputBuilder(_controlUnit.Id,
-                new ConfigInput4NoInput(), _culture), ConfigurationUseCase.CreateNew);
+                new ConfigInput4NoInput(), _culture), ConfigurationUseCase.Reset);
         }
 
         [ExcludeFromCodeCoverage]
@@ -103,7 +103,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             {
                 // If GetInputData has not run yet, the cached data is null and the ordinary save
                 // path is taken.
-                if (_controlUnitData?.ControlUnitType == ControlUnitType.CU611D)
+                if (_controlUnitData?.ControlUnitType == ControlUnitType.CU3x0)
                 {
                     _controlUnit.SaveConfigurationWithoutPrimary(result.Configuration);
                 }

@@ -89,7 +89,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             // Uses the device id, CPU id and consequences from the latest RaiseStartConfiguration
             // call; before that call they are null.
             return new StartConfigurationInput(
-                _configInputBuilderFactory.GetControlUnitInputBuilder4StartConfig(_controlUnitDeviceId, new ConfigInput4NoInput(), _cpuId, _configConsequences, _culture), ConfigurationUseCase.StartConfiguration);
+                _configInputBuilderFactory.GetControlUnitInputBuilder4StartConfig(_controlUnitDeviceId, new ConfigInput4NoInput(), _cpuId, _configConsequences, _culture), ConfigurationUseCase.Other);
         }
 
         [ExcludeFromCodeCoverage]

@@ -13,7 +13,7 @@ namespace Desktop.CE.UI.Backend.Models;
 internal sealed class CombiItemComparer : IComparer<ControlUnitAssignmentInfo>
 {
     // Defined priority list for slots.
-    private readonly CombiSlotType[] _slotPriorityList = [CombiSlotType.Sx1, CombiSlotType.Mx1, CombiSlotType.Mx2, CombiSlotType.Sx2, CombiSlotType.Sx3];
+    private readonly CombiSlotType[] _slotPriorityList = [CombiSlotType.Spindle, CombiSlotType.Feed1, CombiSlotType.Feed2, CombiSlotType.Feed3, CombiSlotType.Expansion1, CombiSlotType.Expansion2];
 
     public int Compare(ControlUnitAssignmentInfo? x, ControlUnitAssignmentInfo? y)
     {
@@ -30,8 +30,8 @@ internal sealed class CombiItemComparer : IComparer<ControlUnitAssignmentInfo>
 
         // Anything that is not an axis assignment, or has a slot missing from the list, gets index
         // -1 and so sorts ahead of every listed slot.
-        var slotX = (x as ControlUnitAxisAssignmentInfo)?.CombiSlotType ?? CombiSlotType.Unknown;
-        var slotY = (y as ControlUnitAxisAssignmentInfo)?.CombiSlotType ?? CombiSlotType.Unknown;
+        var slotX = (x as ControlUnitAxisAssignmentInfo)?.CombiSlotType ?? CombiSlotType.UNKNOWN;
+        var slotY = (y as ControlUnitAxisAssignmentInfo)?.CombiSlotType ?? CombiSlotType.UNKNOWN;
 
         // Get priority index of the slot by priority list of slots.
         int indexX = Array.IndexOf(_slotPriorityList, slotX);

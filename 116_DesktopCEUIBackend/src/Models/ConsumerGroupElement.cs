@@ -24,6 +24,6 @@ public sealed class ConsumerGroupElement
     {
         Id = id;
         Name = name;
-        Consumption = new NumericOutputValue(value, UnitGroupId.Current24V, unitId: UnitId.A);
+        Consumption = new NumericOutputValue(value, UnitGroupId.Current24V, fallbackText: null, unitId: UnitId.A);
     }
 }

@@ -25,10 +25,10 @@ namespace Desktop.CE.UI.Backend.Models
 
         public DriveObjectArrangement Arrange(IEnumerable<ControlUnitAssignmentInfo> infos)
         {
-            // Null or empty input yields an arrangement with every group left unset.
+            // Null or empty input yields an arrangement with every group empty.
             if (infos == null || !infos.Any())
             {
-                return new DriveObjectArrangement();
+                return new DriveObjectArrangement { LineModules = [], Axes = [], DmmGroups = [], CombiInternal = [], CombiExpansion = [] };
             }
 
             // CU

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Siemens.Sizer.Shared.CE.DomainModel;
+using Shared.CE.DomainModel;
 
 namespace Desktop.CE.UI.Frontend.Controls;
 

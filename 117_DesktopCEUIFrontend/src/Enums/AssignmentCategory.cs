@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.CE.UI.Frontend.Enums;
 
 /// <summary>
 /// Represents all categories a DriveObject can potentially be assigned to.
 /// </summary>
-internal enum AssignmentCategory
+public enum AssignmentCategory
 {
     /// <summary>
     /// This CU is assigned to this DriveObject.

@@ -128,15 +128,15 @@ namespace Desktop.CE.UI.Frontend.ViewModels
                 return;
             }
 
-            // Error is flagged only when the result state is ERROR. A missing ResultStatus counts
+            // Error is flagged only when the result state is Error. A missing ResultStatus counts
             // as not in error.
-            DimensioningStateIsError = configuration?.ResultStatus?.State == ResultState.ERROR;
-            if (configuration?.ResultStatus?.State == ResultState.ERROR)
+            DimensioningStateIsError = configuration?.ResultStatus?.State == ResultState.Error;
+            if (configuration?.ResultStatus?.State == ResultState.Error)
             {
                 StatusIconIsVisible = true;
                 // The status icon is replaced only on error. Otherwise the previous image stays
                 // but is hidden.
-                StatusIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error_InfeasibleConfiguration);
+                StatusIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error);
             }
 
             if (hasConfig == false)

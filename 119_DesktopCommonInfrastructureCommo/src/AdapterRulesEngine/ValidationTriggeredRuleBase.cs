@@ -187,7 +187,7 @@ public abstract class ValidationTriggeredRuleBase : IStorageTriggeredRule
     }
 
     /// <summary>
-    /// Irrelevant counts as Ok. Any value not listed here, such as an uninitialized result, throws.
+    /// Irrelevant counts as Ok, Unknown as inconclusive. Any value not listed here, such as an uninitialized result, throws.
     /// </summary>
     public static CalculationResultType GetTstCalculationResultTypeForValidationResult(ValidationResult validationResult)
     {
@@ -202,6 +202,10 @@ public abstract class ValidationTriggeredRuleBase : IStorageTriggeredRule
 
             case ValidationResult.Error:
                 return CalculationResultType.Error;
+
+            // A check that could not decide (103's cable rules print it as inconclusive).
+            case ValidationResult.Unknown:
+                return CalculationResultType.Inconclusive;
 
             // ValidationResult has no Info member (and no Conflict: Error stands for it).
 

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -23,6 +25,30 @@ namespace Desktop.Common.UI.Extensions
             }
 
             return parent as T;
+        }
+
+        /// <summary>
+        /// Returns the nearest parent of type T that matches the predicate (not the element itself), or null
+        /// (162's wiring editor looks for the enclosing top-level device or shared-size scope).
+        /// </summary>
+        public static T FindVisualParent<T>(this DependencyObject child, Func<T, bool> predicate) where T : DependencyObject
+        {
+            var parent = child.FindVisualParent<T>();
+            while (parent != null && !predicate(parent))
+            {
+                parent = parent.FindVisualParent<T>();
+            }
+
+            return parent;
+        }
+
+        /// <summary>
+        /// Returns the first descendant of type T, depth first in child order, that matches the predicate (any,
+        /// without one); null when none does.
+        /// </summary>
+        public static T FindVisualChild<T>(this DependencyObject parent, Func<T, bool> predicate = null) where T : DependencyObject
+        {
+            return parent.FindVisualChildren<T>().FirstOrDefault(predicate ?? (_ => true));
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ internal static class CommonMotorModuleRuleHelper
         var messageId = string.Empty;
         var result = CalculationResultType.Info;
 
-        if (dimensioningStatus.PulseFrequency.Ok_Applicability == ValidationResult.Nok)
+        if (dimensioningStatus.PulseFrequency.Ok_Applicability == ValidationResult.Error)
         {
             messageId = "ID_PulseFrequencyLimit_ErrorMessage";
             result = CalculationResultType.Error;
@@ -56,38 +56,38 @@ internal static class CommonMotorModuleRuleHelper
             messageId = "ID_Product_Not_Available";
             calculationResult = CalculationResultType.Error;
         }
-        else if (dimensioningStatus.PortfolioSettings.OkSelectedSolutions == ValidationResult.Nok)
+        else if (dimensioningStatus.PortfolioSettings.OkSelectedSolutions == ValidationResult.Error)
         {
             titleId = "ID_ValidationMoMoAgainstPortfolioSettings";
             messageId = "ID_MsgErrorMoMoNotSelectedInPortfolio";
             calculationResult = CalculationResultType.Error;
         }
-        else if (dimensioningStatus.Environment.Ok_Altitude == ValidationResult.Nok ||
-                 dimensioningStatus.Environment.Ok_AmbientTemperature == ValidationResult.Nok)
+        else if (dimensioningStatus.Environment.Ok_Altitude == ValidationResult.Error ||
+                 dimensioningStatus.Environment.Ok_AmbientTemperature == ValidationResult.Error)
         {
             titleId = "ID_ValidationTitleMomoAgainstAmbientConditions";
             messageId = "ID_ValidationMessageMomoAgainstAmbientConditions";
             calculationResult = CalculationResultType.Error;
         }
-        else if (dimensioningStatus.Load.Ok_Converter_Overload_Calculated == ValidationResult.Nok_Overload)
+        else if (dimensioningStatus.Load.Ok_Converter_Overload_Calculated == ValidationResult.Error)
         {
             titleId = "ID_ValidationMoMoAgainstMotor";
             messageId = "Sizer_ID_Msg_OverloadWarning_MoMo";
             calculationResult = CalculationResultType.Warning;
         }
-        else if (dimensioningStatus.Ok_Load == ValidationResult.Nok_Overload)
+        else if (dimensioningStatus.Ok_Load == ValidationResult.Error)
         {
             titleId = "ID_ValidationMoMoAgainstMotor";
             messageId = "ID_MsgWarnMoMoOverloaded";
             calculationResult = CalculationResultType.Warning;
         }
-        else if (dimensioningStatus.Ok_Load == ValidationResult.Nok_InternalError)
+        else if (dimensioningStatus.Ok_Load == ValidationResult.Error)
         {
             titleId = "ID_ValidationMoMoAgainstMotor";
             messageId = "ID_MsgUnknownMoMoMotorCurrentCalculationError";
             calculationResult = CalculationResultType.Error;
         }
-        else if (dimensioningStatus.Ok_Load == ValidationResult.Nok)
+        else if (dimensioningStatus.Ok_Load == ValidationResult.Error)
         {
             titleId = "ID_ValidationMoMoAgainstMotor";
             messageId = "ID_MsgErrorMoMoMotor";
@@ -109,7 +109,7 @@ internal static class CommonMotorModuleRuleHelper
         var result = CalculationResultType.Info;
 
         // The null-conditional makes a status without a Vpm part report Info instead of throwing.
-        if (dimensioningStatus.DimensioningStatusVpm?.Ok_MaxMotorSpeed == ValidationResult.Nok)
+        if (dimensioningStatus.DimensioningStatusVpm?.Ok_MaxMotorSpeed == ValidationResult.Error)
         {
             messageId = "ID_MsgErrorMotorVPMMaxSpeedExceeded";
             result = CalculationResultType.Error;

@@ -39,6 +39,6 @@ public abstract class DeratingFactorZeroRuleBase : ValidationTriggeredRuleBase
             return (ValidationState)validationStateInt;
         }
 
-        return ValidationState.None;
+        return ValidationState.Undefined;
     }
 }

@@ -57,7 +57,7 @@ public abstract class HintLowOutputFrequencyRuleBase : IGraphTriggeredRule
         var affectedDeviceIds = GetAffectedDeviceIds(changeSet);
         foreach (var affectedDeviceId in affectedDeviceIds)
         {
-            var tstCalculationResult = new TstCalculationResult(TitleId, MessageId, CalculationResultType.Hint);
+            var tstCalculationResult = new TstCalculationResult(TitleId, MessageId, CalculationResultType.Info);
             statusCalculationService.UpdateResult(affectedDeviceId, RuleId, tstCalculationResult);
         }
     }

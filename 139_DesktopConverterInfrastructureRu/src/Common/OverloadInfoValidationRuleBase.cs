@@ -25,16 +25,16 @@ public abstract class OverloadInfoValidationRuleBase : ValidationTriggeredRuleBa
         if (ValidationState.Valid != validationState)
         {
             message = "ID_MsgErrorValidationFreqConv";
-            result = CalculationResultType.Fatal;
+            result = CalculationResultType.Error;
         }
         else if (storage.TryGetValue(businessObjectId, StorageProperty, out DimensioningStatus dimensioningStatus) && dimensioningStatus?.Load is { Ok_Converter_Overload: false })
         {
-            if (dimensioningStatus.Load.Ok_Converter_Overload_Calculated == ValidationResult.Nok_SufficientForTaskButMomoNotSelected ||
-                dimensioningStatus.Load.Ok_Converter_Overload_Calculated == ValidationResult.Nok_InternalError)
+            if (dimensioningStatus.Load.Ok_Converter_Overload_Calculated == ValidationResult.Warning ||
+                dimensioningStatus.Load.Ok_Converter_Overload_Calculated == ValidationResult.Error)
             {
                 message = "ID_Msg_OverloadInfo_Converter";
                 title = "ID_LoadCharacteristic_Overload";
-                result = CalculationResultType.Hint;
+                result = CalculationResultType.Info;
             }
         }
 
@@ -48,6 +48,6 @@ public abstract class OverloadInfoValidationRuleBase : ValidationTriggeredRuleBa
             return (ValidationState)validationStateInt;
         }
 
-        return ValidationState.None;
+        return ValidationState.Undefined;
     }
 }

@@ -25,7 +25,7 @@ public abstract class PulseFrequencyLimitRuleBase : ValidationTriggeredRuleBase
         if (ValidationState.Valid != validationState)
         {
             message = "ID_PulseFrequencyLimit_ErrorMessage";
-            result = CalculationResultType.Fatal;
+            result = CalculationResultType.Error;
         }
         else
         {
@@ -37,7 +37,7 @@ public abstract class PulseFrequencyLimitRuleBase : ValidationTriggeredRuleBase
             // PulseFrequency is dereferenced without a null check, so a stored status must carry
             // it.
             if (storage.TryGetValue(businessObjectId, StorageProperty, out DimensioningStatus storedDimensioningState) &&
-                storedDimensioningState.PulseFrequency.Ok_Applicability == ValidationResult.Nok)
+                storedDimensioningState.PulseFrequency.Ok_Applicability == ValidationResult.Error)
             {
                 // Reuses the shared helper only for the title; the message is chosen locally so a
                 // missing limit gets its own text.
@@ -63,14 +63,14 @@ public abstract class PulseFrequencyLimitRuleBase : ValidationTriggeredRuleBase
             return (ValidationState)validationStateInt;
         }
 
-        return ValidationState.None;
+        return ValidationState.Undefined;
     }
 
     private string GetErrorMessage(DimensioningStatus storedDimensioningState)
     {
         // A missing pulse frequency limit takes precedence over the generic limit-exceeded
         // message.
-        if (storedDimensioningState.PulseFrequency.Ok_Converter_PulseFrequencyLimitExists == ValidationResult.Nok)
+        if (storedDimensioningState.PulseFrequency.Ok_Converter_PulseFrequencyLimitExists == ValidationResult.Error)
         {
             return "Sizer_ID_PulseFrequencyLimit_NotValid";
         }

@@ -76,7 +76,7 @@ public abstract class SupportedControlModeErrorRuleBase : IStorageTriggeredRule
                 continue;
             }
 
-            if (validationState == ValidationState.None)
+            if (validationState == ValidationState.Undefined)
             {
                 continue;
             }
@@ -99,7 +99,7 @@ public abstract class SupportedControlModeErrorRuleBase : IStorageTriggeredRule
             return (ValidationState)validationStateInt;
         }
 
-        return ValidationState.None;
+        return ValidationState.Undefined;
     }
 
     private TstCalculationResult CreateTstCalculationResult(ValidationState validationState, ControlModeValidationInfo validateControlModesResult)

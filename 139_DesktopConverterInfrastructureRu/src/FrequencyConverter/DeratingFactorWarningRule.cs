@@ -32,7 +32,7 @@ public sealed class DeratingFactorWarningRule : ValidationTriggeredRuleBase
         // This runs for any validation state; only the derating status is checked.
         var message = string.Empty;
         var title = "ID_ValidationFreqConv";
-        var resultState = CalculationResultType.Undefined;
+        var resultState = CalculationResultType.None;
         
         // Only a Warning status is reported; an Error derating status gives no message from this
         // rule.

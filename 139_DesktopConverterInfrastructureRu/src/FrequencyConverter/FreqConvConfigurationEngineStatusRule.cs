@@ -45,7 +45,7 @@ public class FreqConvConfigurationEngineStatusRule : ValidationTriggeredRuleBase
             }
             else
             {
-                state = CalculationResultType.Undefined;
+                state = CalculationResultType.None;
             }
 
             // The message is read even if the status is missing; if it is absent, message is left

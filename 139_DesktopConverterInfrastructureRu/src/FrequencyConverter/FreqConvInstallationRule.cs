@@ -34,7 +34,7 @@ public class FreqConvInstallationRule : ValidationTriggeredRuleBase
     {
         var message = string.Empty;
         var title = "Sizer_ID_FreqConv_Validation_Installation_Title";
-        var resultState = CalculationResultType.Undefined;
+        var resultState = CalculationResultType.None;
 
         // A missing dimensioning state or any result other than Error leaves the result Undefined.
         if (storage.TryGetValue<FreqConvDimensioningStatus>(businessObjectId, "ValFreqConv_DimState", out var dimState)

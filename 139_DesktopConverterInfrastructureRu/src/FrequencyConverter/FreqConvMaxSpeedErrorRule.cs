@@ -30,7 +30,7 @@ public class FreqConvMaxSpeedErrorRule : ValidationTriggeredRuleBase
     {
         var message = string.Empty;
         var title = "ID_ValidationFreqConv";
-        var resultState = CalculationResultType.Undefined;
+        var resultState = CalculationResultType.None;
         
         // The return value is ignored; on failure dimState stays null and is handled by the
         // null-conditional access below.

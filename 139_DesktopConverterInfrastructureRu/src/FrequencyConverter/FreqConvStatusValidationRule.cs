@@ -86,7 +86,7 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
 
             // Any state other than Ok, including Undefined and Warning, short-circuits to the
             // generic error and skips the dimensioning details.
-            if (ValidationState.Ok != validationState)
+            if (ValidationState.Valid != validationState)
             {
                 message = "ID_MsgErrorValidationFreqConv";
                 resultType = CalculationResultType.Error;
@@ -139,7 +139,7 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
                     message = "ID_MsgErrorFcDimensioning";
                     resultType = CalculationResultType.Info;
                 }
-                else if (ValidationResult.Error == ok_BrakingResistor && brakingResistorState.BrakingResistorValidationType == BrakingResistorValidationType.Resistor)
+                else if (ValidationResult.Error == ok_BrakingResistor && brakingResistorState.BrakingResistorValidationType == BrakingResistorValidationType.BrakingResistor)
                 {
                     title = "ID_BrakingResistor_Suitability";
                     message = "ID_MsgErrorBrakingResistorIsNotSuitable";
@@ -163,7 +163,7 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
                     message = "ID_MsgWarnFcOverloaded";
                     resultType = CalculationResultType.Warning;
                 }
-                else if (ValidationResult.Skipped == freqConvOk_Load)
+                else if (ValidationResult.Irrelevant == freqConvOk_Load)
                 {
                     title = "ID_ValidationFcAgainstMotor";
                     message = "ID_MsgUnknownFcMotorCurrentCalculationError";

@@ -29,7 +29,7 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
         /// <summary>
         /// Emphasized marks this as a hint rather than a warning or error.
         /// </summary>
-        protected override CalculationResultType Status => CalculationResultType.Emphasized;
+        protected override CalculationResultType Status => CalculationResultType.Info;
 
         protected override string Title => "ID_NewDefaultFreqConvOptions";
 

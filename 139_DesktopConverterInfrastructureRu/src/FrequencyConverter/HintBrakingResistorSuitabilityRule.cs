@@ -55,7 +55,7 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
             var resultType = CalculationResultType.Ok;
 
             // A non-Ok state reports the generic error and hides the suitability hint.
-            if (ValidationState.Ok != validationState)
+            if (ValidationState.Valid != validationState)
             {
                 message = "ID_MsgErrorValidationFreqConv";
                 resultType = CalculationResultType.Error;
@@ -76,16 +76,16 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
                         case BrakingResistorValidationType.None:
                             title = "ID_BrakingResistor_Suitability";
                             message = "ID_MsgBrakingResistorSuitability";
-                            resultType = CalculationResultType.Emphasized;
+                            resultType = CalculationResultType.Info;
                             break;
 
                         case BrakingResistorValidationType.BrakingChopper:
                             title = "ID_BrakingResistor_Suitability";
                             message = "Sizer_ID_BrakingResistorSuitability_BrakingChopper_Message";
-                            resultType = CalculationResultType.Emphasized;
+                            resultType = CalculationResultType.Info;
                             break;
 
-                        case BrakingResistorValidationType.Resistor:
+                        case BrakingResistorValidationType.BrakingResistor:
                         default:
                             break;
                     }

@@ -72,12 +72,12 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
 
             // Warning is excluded from the error branch yet gets no hint either, so it yields an
             // Ok result with no message.
-            if (ValidationState.Ok != validationState && ValidationState.Warning != validationState)
+            if (ValidationState.Valid != validationState && ValidationState.Valid != validationState)
             {
                 message = "ID_MsgErrorValidationFreqConv";
                 resultType = CalculationResultType.Error;
             }
-            else if (ValidationState.Ok == validationState)
+            else if (ValidationState.Valid == validationState)
             {
                 // The unsupported modes are stored as serialized text and read only when the state
                 // is Ok.
@@ -96,7 +96,7 @@ namespace Desktop.Converter.Infrastructure.Rules.FrequencyConverter
                         // joined mode list; this message is final text, not a text id.
                         message = string.Format(_globalization.GetTranslatedText("ID_MsgFreqConvOutputFrequencySuitability", _globalization.GetCurrentCulture(), true), unsupportedModesText);
                         title = "ID_FrequencyConverter_OutputFrequency_Suitability";
-                        resultType = CalculationResultType.Emphasized;
+                        resultType = CalculationResultType.Info;
                     }
                 }
             }

@@ -60,7 +60,7 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
             }
             else
             {
-                return ValidationState.Invalid; // default
+                return ValidationState.NotValid; // default
             }
         }
 

@@ -4,6 +4,7 @@ using Desktop.Converter.PlugIn.Types.LineModule;
 using Cyravex.Plugin;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.PropertyNames;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using System;
@@ -36,7 +37,7 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
                 return (ValidationState)st;
             }
             else {
-                return ValidationState.Invalid; // default
+                return ValidationState.NotValid; // default
             }
         }
 
@@ -47,20 +48,20 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
         {
             // The result stays NotAvailable unless validation is Valid, so configuration engine
             // output is ignored for invalid modules.
-            CalculationResultType resultType = CalculationResultType.NotAvailable;
+            CalculationResultType resultType = CalculationResultType.None;
             string detailedMessage = string.Empty;
 
             if (validationState == ValidationState.Valid)
             {
                 // With no stored engine status, the result defaults to Success, even if a message
                 // is stored.
-                if (storage.TryGetValue<ResultState>(businessObjectId, RelevantCeStatusKeys.ConfigurationEngineStatus, out ResultState configStatus))
+                if (storage.TryGetValue<ResultState>(businessObjectId, CommonStoragePropertyNames.ConfigurationEngineStatus, out ResultState configStatus))
                     resultType = CommonFunctionsForConfigurationEngine.MapConfigurationResultState2CalculationResultType(configStatus);
                 else
                     resultType = CalculationResultType.Success;// default
                 // The return value is ignored; if the key is missing, detailedMessage becomes the
                 // default for string (null), not an empty string.
-                storage.TryGetValue<string>(businessObjectId, RelevantCeStatusKeys.ConfigurationEngineStatusMessage, out detailedMessage);
+                storage.TryGetValue<string>(businessObjectId, CommonStoragePropertyNames.ConfigurationEngineStatusMessage, out detailedMessage);
             }
 
             // The title is empty, so only the engine message identifies this result.

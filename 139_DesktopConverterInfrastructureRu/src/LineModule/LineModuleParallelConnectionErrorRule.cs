@@ -38,7 +38,7 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
             // Success.
             return storage.TryGetValue(businessObjectId, RelevantStoragePropertyNames.FirstOrDefault(), out int state)
                 ? (ValidationState) state
-                : ValidationState.Invalid;
+                : ValidationState.NotValid;
         }
 
         // Creates error result entry in Result Manager based on parallel connection error status.

@@ -58,7 +58,7 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
             {
                 return (TypeOfConstruction)typeOfConstruction;
             }
-            return TypeOfConstruction.None;
+            return TypeOfConstruction.Unknown;
         }
 
         private Shared.Common.DomainModel.Commons.Enums.LineModule GetLineModuleType(IReadOnlyGroup dcLinkGroup)
@@ -69,7 +69,7 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
             {
                 return (Shared.Common.DomainModel.Commons.Enums.LineModule)lineModuleType;
             }
-            return Shared.Common.DomainModel.Commons.Enums.LineModule.BLM;
+            return Shared.Common.DomainModel.Commons.Enums.LineModule.Basic;
         }
 
         public void Then(IStatusCalculationService statusCalculationService, IReadOnlyGraph graph, GraphChangeSet changeSet)
@@ -90,16 +90,16 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
                     // empty and so produce Success.
                     switch (lineModuleType)
                     {
-                        case Shared.Common.DomainModel.Commons.Enums.LineModule.SLM when typeOfConstruction == TypeOfConstruction.Chassis:
+                        case Shared.Common.DomainModel.Commons.Enums.LineModule.Smart when typeOfConstruction == TypeOfConstruction.Chassis:
                             message = "Sizer_ID_LineModule_Parallel_Info_Msg_Ch_SLM";
                             break;
-                        case Shared.Common.DomainModel.Commons.Enums.LineModule.ALM when typeOfConstruction == TypeOfConstruction.Chassis:
+                        case Shared.Common.DomainModel.Commons.Enums.LineModule.Active when typeOfConstruction == TypeOfConstruction.Chassis:
                             message = "Sizer_ID_LineModule_Parallel_Info_Msg_Ch_ALM";
                             break;
-                        case Shared.Common.DomainModel.Commons.Enums.LineModule.ALM when typeOfConstruction == TypeOfConstruction.Booksize:
+                        case Shared.Common.DomainModel.Commons.Enums.LineModule.Active when typeOfConstruction == TypeOfConstruction.Booksize:
                             message = "Sizer_ID_LineModule_Parallel_Info_Msg_BS_ALM";
                             break;
-                        case Shared.Common.DomainModel.Commons.Enums.LineModule.ALM when typeOfConstruction == TypeOfConstruction.Chassis2:
+                        case Shared.Common.DomainModel.Commons.Enums.LineModule.Active when typeOfConstruction == TypeOfConstruction.Chassis_2:
                             message = "Sizer_ID_LineModule_Parallel_Info_Msg_Ch2_ALM";
                             break;
                     }
@@ -112,7 +112,7 @@ namespace Desktop.Converter.Infrastructure.Rules.LineModule
                     // service skips both updates.
                     statusCalculationService?.UpdateResult(lineModuleDevice.Id, RuleId,
                         new TstCalculationResult("Sizer_ID_LineModule_Parallel_Info_Title", message,
-                            CalculationResultType.Hint));
+                            CalculationResultType.Info));
                 }
                 else
                 {

@@ -49,7 +49,7 @@ public sealed class LineModuleStatusValidationRule(ISizerGlobalization globaliza
             return (ValidationState)validationState;
         }
 
-        return ValidationState.NotOk;
+        return ValidationState.NotValid;
     }
 
     protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
@@ -62,7 +62,7 @@ public sealed class LineModuleStatusValidationRule(ISizerGlobalization globaliza
 
         // Any state other than Ok reports a generic error and skips the dimensioning checks
         // entirely.
-        if (ValidationState.Ok != validationState)
+        if (ValidationState.Valid != validationState)
         {
             message = "ID_MsgErrorValidationLineModule";
             resultType = CalculationResultType.Error;
@@ -171,7 +171,7 @@ public sealed class LineModuleStatusValidationRule(ISizerGlobalization globaliza
         {
             title = "Sizer_ID_Validation_LineModulePowerOverload_Title";
             message = "Sizer_ID_Validation_LineModulePowerOverload_Msg";
-            resultType = CalculationResultType.UserDecisionRequired;
+            resultType = CalculationResultType.Warning;
         }
 
         return new TstCalculationResult(title, message, resultType);
@@ -186,53 +186,53 @@ public sealed class LineModuleStatusValidationRule(ISizerGlobalization globaliza
 
     private static bool IsPowerError(LineModuleDimensioningStatus state)
     {
-        return state.Ok_Power == ValidationResult.MetaError;
+        return state.Ok_Power == ValidationResult.Error;
     }
 
     private static bool IsAmbientConditionError(LineModuleDimensioningStatus state)
     {
-        return state.Environment.Ok_Altitude == ValidationResult.MetaError ||
-               state.Environment.Ok_AmbientTemperature == ValidationResult.MetaError;
+        return state.Environment.Ok_Altitude == ValidationResult.Error ||
+               state.Environment.Ok_AmbientTemperature == ValidationResult.Error;
     }
 
     private static bool IsDcLinkCapacitanceError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.TotalCapacitanceOnDcLink == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.TotalCapacitanceOnDcLink == ValidationResult.Error;
     }
 
     private static bool IsEffectivePowerCableLengthError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.EffectivePowerCableLength == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.EffectivePowerCableLength == ValidationResult.Error;
     }
 
     private static bool IsLineVoltageError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.LineVoltage == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.LineVoltage == ValidationResult.Error;
     }
 
     private static bool IsVoltageCompatibilityError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.VoltageCompatibility == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.VoltageCompatibility == ValidationResult.Error;
     }
 
     private static bool IsLineModuleTypeError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.LineModuleType == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.LineModuleType == ValidationResult.Error;
     }
 
     private static bool IsCoolingMethodError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.CoolingMethodStatus == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.CoolingMethodStatus == ValidationResult.Error;
     }
 
     private static bool IsConstructionTypeError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.LinemoduleConstructionStatus == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.LinemoduleConstructionStatus == ValidationResult.Error;
     }
 
     private static bool IsMaxParallelError(LineModuleDimensioningStatus state)
     {
-        return state.DimensioningStatusMisc.LineModuleMaxParallelStatus == ValidationResult.MetaError;
+        return state.DimensioningStatusMisc.LineModuleMaxParallelStatus == ValidationResult.Error;
     }
 
     private static bool IsEffectivePowerCableLengthWarning(LineModuleDimensioningStatus state)
@@ -242,7 +242,7 @@ public sealed class LineModuleStatusValidationRule(ISizerGlobalization globaliza
 
     private static bool IsPowerOverloadError(LineModuleDimensioningStatus state)
     {
-        return state.Power.Ok_LineModule_Power_Overload == ValidationResult.MetaError;
+        return state.Power.Ok_LineModule_Power_Overload == ValidationResult.Error;
     }
 
     private string GetLineModuleMaxParallelErrorMessage(string businessObjectId, IPersistentStorage storage)

@@ -78,9 +78,9 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
         {
             // With any state other than Error, the result stays NotSet with an empty message,
             // which leaves nothing to show.
-            CalculationResultType resultState = CalculationResultType.NotSet;
+            CalculationResultType resultState = CalculationResultType.None;
             string resultMessage = string.Empty;
-            if (validationState == ValidationState.Error)
+            if (validationState == ValidationState.Failed)
             {
                 ResultState state;
                 if (storage.TryGetValue(businessObjectId, "ConfigurationEngineStatus", out state))

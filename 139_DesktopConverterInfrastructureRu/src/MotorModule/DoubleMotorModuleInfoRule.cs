@@ -144,7 +144,7 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
                 return false;
 
             // A full-size module is reported as double even when it has no connection.
-            return readOnlyDevice.GetMotorModuleType() == MotorModuleType.FullSizeMotorModule;
+            return MotorModuleArticleHelper.GetMotorModuleType(readOnlyDevice) == MotorModuleType.Double;
         }
 
         /// <summary>

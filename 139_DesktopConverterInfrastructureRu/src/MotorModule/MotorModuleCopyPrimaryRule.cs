@@ -87,7 +87,7 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 					// The stored base order number is plain; hyphens are added before it becomes
 					// the primary article, with quantity 1.
 					var ordNoBaseType = ArticleWithQuantity.AddHyphens(ordNoBaseTypeWithHypheens);
-					var mlfb = new ArticleWithQuantity(ordNoBaseType, ArticleType.Mlfb, 1);
+					var mlfb = new ArticleWithQuantity(ordNoBaseType, ArticleType.PrimaryProduct, 1);
 
 					ArticleSerializationHelper.StoreOneArticleInArticleContainer(momoArtCont, mlfb, false);
 				}

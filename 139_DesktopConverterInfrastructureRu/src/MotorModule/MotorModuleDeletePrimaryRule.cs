@@ -106,7 +106,7 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 							artConf.Restore(targetDevice);
 							var additionalContent = artConf.Config.FirstOrDefault(s => s.ContainerType == "AdditionalConfiguration");
 
-							var additionalCont = MotorModuleArticleHelper.CreateSeparatedArticleConfig(selectedMlfb.Mlfb, MotorModuleType.Standard, additionalContent);
+							var additionalCont = MotorModuleArticleHelper.CreateSeparatedArticleConfig(selectedMlfb.Mlfb, MotorModuleType.Single, additionalContent);
 							artConf.CreateChanges(additionalCont);
 							artConf.StoreChanges(targetDevice);
 						}

@@ -36,7 +36,7 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 			{
 				return (ValidationState)stateAsInt;
 			}
-			return ValidationState.NotEvaluated;
+			return ValidationState.Undefined;
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 		{
 			var message = string.Empty;
 			var title = "ID_ValidationMotorModule";
-			var calculationResultType = CalculationResultType.Valid;
+			var calculationResultType = CalculationResultType.Ok;
 
 			// The max-speed check depends only on the stored dimensioning status; validationState
 			// is not used here.

@@ -37,21 +37,21 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 			{
 				return (ValidationState)stateAsInt;
 			}
-			return ValidationState.NotEvaluated;
+			return ValidationState.Undefined;
 		}
 
 		protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
 		{
 			var message = string.Empty;
 			var title = "ID_ValidationMotorModule";
-			var calculationResultType = CalculationResultType.Valid;
+			var calculationResultType = CalculationResultType.Ok;
 
 			// Any state other than ErrorsFound, including Valid and NotEvaluated, gives the
 			// general motor module error; only ErrorsFound goes on to the detailed status check.
-			if (ValidationState.ErrorsFound != validationState)
+			if (ValidationState.Failed != validationState)
 			{
 				message = "ID_MsgErrorValidationMotorModule";
-				calculationResultType = CalculationResultType.InvalidError;
+				calculationResultType = CalculationResultType.Error;
 			}
 			else if (storage.TryGetValue(businessObjectId, "ValidationDimensioningState_MoMo", out DimensioningStatus dimensioningStatus))
 			{

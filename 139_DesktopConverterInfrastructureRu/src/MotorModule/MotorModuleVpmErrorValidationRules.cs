@@ -37,14 +37,14 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 			{
 				return (ValidationState)stateAsInt;
 			}
-			return ValidationState.NotEvaluated;
+			return ValidationState.Undefined;
 		}
 
 		protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage, string businessObjectId, ValidationState validationState)
 		{
 			var message = string.Empty;
 			var title = "ID_ValidationMotorModule";
-			var calculationResultType = CalculationResultType.Valid;
+			var calculationResultType = CalculationResultType.Ok;
 
 			// A stored status that is null, or a missing one, leaves the result Valid.
 			if (storage.TryGetValue(businessObjectId, "ValidationDimensioningState_MoMo", out DimensioningStatus dimensioningStatus) && dimensioningStatus is not null)

@@ -94,7 +94,7 @@ public static class ParallelLineModuleArticleHelper
     /// </summary>
     /// <param name="containerType">The container type specified to be checked.</param>
     /// <returns><see langword="true"/> if the container type is primary, otherwise <see langword="false"/>.</returns>
-    public static bool IsPrimaryContainer(string containerType) => containerType == "LineModule" || containerType == "AdditionalPrimaryContainer";
+    public static bool IsPrimaryContainer(this string containerType) => containerType == "LineModule" || containerType == "AdditionalPrimaryContainer";
 
     /// <summary>
     /// Gets all primary containers of the line module.

@@ -69,14 +69,14 @@ namespace Desktop.Converter.UI.Frontend.Common
             }
             // NotCheckable is tested before NotChecked and Ok, so one not-checkable module
             // overrides an Ok line module.
-            if (lineModuleDimensioningStatus.Ok_Applicability == ValidationResult.NotCheckable ||
-                modules.Any(x => x?.Ok_Applicability == ValidationResult.NotCheckable))
+            if (lineModuleDimensioningStatus.Ok_Applicability == ValidationResult.Irrelevant ||
+                modules.Any(x => x?.Ok_Applicability == ValidationResult.Irrelevant))
             {
                 return ImageProvider.StatusIrrelevant20Image;
             }
 
-            if (lineModuleDimensioningStatus.Ok_Applicability == ValidationResult.NotChecked ||
-                modules.Any(x => x?.Ok_Applicability == ValidationResult.NotChecked))
+            if (lineModuleDimensioningStatus.Ok_Applicability == ValidationResult.Unknown ||
+                modules.Any(x => x?.Ok_Applicability == ValidationResult.Unknown))
             {
                 return ImageProvider.StatusUnknown20Image;
             }

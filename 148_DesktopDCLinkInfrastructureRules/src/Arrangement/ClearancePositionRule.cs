@@ -18,7 +18,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.Arrangement
 
         public override IReadOnlyList<string> RelevantStoragePropertyNames => ["ClearancePositionError"];
 
-        protected override CalculationResultType Status => CalculationResultType.Recommendation;
+        protected override CalculationResultType Status => CalculationResultType.Info;
 
         protected override string Title => "ID_DCLink_Arrangement_Criteria";
 

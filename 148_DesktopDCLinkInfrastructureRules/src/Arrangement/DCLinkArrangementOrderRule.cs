@@ -177,7 +177,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.Arrangement
             // them.
             int adaptersDeviceCount = (arrangementContainer?.GetArticles().Count(IsArticleAdapter)) ?? 0;
 
-            int clearanceOrderCount = dclink.RestoreListJson<Clearance>("DcLinkClearances").Count(c => c.Type == ClearanceType.Distance);
+            int clearanceOrderCount = dclink.RestoreListJson<Clearance>("DcLinkClearances").Count(c => c.Type == ClearanceType.Adapter);
 
             // Exactly two adapters beyond the clearance pairs means a lone splitter pair; with 3
             // distance clearances and 8 adapters, 8 - 6 = 2.
@@ -206,7 +206,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.Arrangement
 
         private bool IsArticleAdapter(IReadOnlyArticle article)
         {
-            return article.Mlfb == ClearanceType.Distance.GetMlfb();
+            return article.Mlfb == ClearanceType.Adapter.GetMlfb();
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.Arrangement
             var typeOfConstruction = changedLineModule.RestoreEnum<Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction>("TypeOfConstruction");
 
             // Only a change to mixed construction counts as a new combi module.
-            return typeOfConstruction == Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Mixed;
+            return typeOfConstruction == Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Combi;
         }
     }
 }

@@ -42,7 +42,7 @@ public class DCLinkArrangementValidationRule : ValidationTriggeredRuleBase
             return (ValidationState)validationState;
         }
 
-        return ValidationState.Unknown;
+        return ValidationState.Uninitialized;
     }
 
     protected override TstCalculationResult CreateTstCalculationResult(
@@ -51,7 +51,7 @@ public class DCLinkArrangementValidationRule : ValidationTriggeredRuleBase
         ValidationState validationState)
     {
         // Stays NotCalculated when the state is Valid but no dimension result is stored.
-        CalculationResultType result = CalculationResultType.NotCalculated;
+        CalculationResultType result = CalculationResultType.Unknown;
 
         string title = string.Empty;
         string errorMessage = string.Empty;
@@ -82,7 +82,7 @@ public class DCLinkArrangementValidationRule : ValidationTriggeredRuleBase
 
                 // Only an Invalid result carries a message. Every other result returns empty
                 // strings.
-                if (result == CalculationResultType.Invalid)
+                if (result == CalculationResultType.Error)
                 {
                     title = "ID_MsgAboutDCLinkArrangementValidationTitle";
                     errorMessage = "ID_MsgAboutDCLinkArrangementValidationError";

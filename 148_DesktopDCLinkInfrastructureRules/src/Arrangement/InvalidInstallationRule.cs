@@ -24,7 +24,7 @@ public class InvalidInstallationRule : FlagTriggeredRuleBase
     public override ExtensibleGroupType? ExtGroupType => null;
     public override Guid RuleId => Guid.Parse("145D7B42-99BA-4F36-A709-4174FFFD9208");
     public override IReadOnlyList<string> RelevantStoragePropertyNames => ["InvalidInstallationError"];
-    protected override CalculationResultType Status => CalculationResultType.Invalid;
+    protected override CalculationResultType Status => CalculationResultType.Error;
     protected override string Title => "ID_DCLink_Arrangement_Criteria";
     protected override string Description => "ID_DCLink_InvalidInstallation";
 }

@@ -29,6 +29,6 @@ public sealed class DcLink24VCurrentLimitExceeded : ValidateDcLink24VGroupsBase
         
         // A DC link 24V object can be suitable, questionable, or not suitable
         // this rule triggers an error when there is at least one that is not suitable
-        return suitabilities.GroupCurrents.Any(x => x.ValidationResult == ValidationResult.NotSuitable);
+        return suitabilities.GroupCurrents.Any(x => x.ValidationResult == ValidationResult.Error);
     }
 }

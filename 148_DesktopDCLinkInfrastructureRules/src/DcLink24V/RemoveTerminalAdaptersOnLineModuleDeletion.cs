@@ -108,8 +108,8 @@ public sealed class RemoveTerminalAdaptersOnLineModuleDeletion : IGraphManipulat
 
         // For a parallel line module every terminal adapter connection of the DC link is handled,
         // not just those aimed at its removed primary containers.
-        TypeOfConstruction? typeOfConstruction = lineModule.RestoreEnum<TypeOfConstruction>(nameof(TypeOfConstruction));
-        if (typeOfConstruction == TypeOfConstruction.ParallelLineModule)
+        // A parallel line module is one with more than one primary container (140 ParallelLineModuleArticleHelper).
+        if (articleContainerIds.Count > 1)
         {
             return dcLink.GetConnectionsOfTerminalAdapters();
         }

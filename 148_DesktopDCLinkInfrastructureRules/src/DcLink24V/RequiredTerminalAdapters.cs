@@ -28,14 +28,14 @@ public sealed class RequiredTerminalAdapters : ValidateDcLink24VGroupsBase
     protected override CalculationResultType ResultType => CalculationResultType.Error;
 
     /// <summary>
-    /// Pass means the required adapters are there. The base class decides whether true clears the
-    /// Error result or raises it.
+    /// True when fewer terminal adapters than consumer groups are there (240 TerminalAdapterSuitability gives Error);
+    /// the base class then raises the Error result.
     /// </summary>
     protected override bool Predicate(ValidateDcLink24VGroupsResult suitabilities)
     {
         // A null result throws instead of counting as a pass or a fail.
         ArgumentNullException.ThrowIfNull(suitabilities, nameof(suitabilities));
 
-        return suitabilities.TerminalAdapterSuitability.Result == ValidationResult.Pass;
+        return suitabilities.TerminalAdapterSuitability.Result == ValidationResult.Error;
     }
 }

@@ -39,7 +39,7 @@ public sealed class ResetConfigurationNeeded : IGraphTriggeredRule
         //🔍 Check whether the reset is necessary
         if (group.RestoreBool("Is24VResetNecessary") == true)
         {
-            statusCalculationService.UpdateResult(group.Id, RuleId, new TstCalculationResult("Sizer_ID_DcLink24V_ResetMessage_Title", "Sizer_ID_DcLink24V_ResetMessage"));
+            statusCalculationService.UpdateResult(group.Id, RuleId, new TstCalculationResult("Sizer_ID_DcLink24V_ResetMessage_Title", "Sizer_ID_DcLink24V_ResetMessage", CalculationResultType.Warning));
         }
         else
         {

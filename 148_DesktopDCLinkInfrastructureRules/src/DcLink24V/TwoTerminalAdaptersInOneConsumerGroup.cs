@@ -14,14 +14,14 @@ namespace Desktop.DCLink.Infrastructure.Rules.DcLink24V
         public override string Name => nameof(TwoTerminalAdaptersInOneConsumerGroup);
         protected override string Title => "Sizer_ID_DcLink24VTerminalAdapters_ValidationTitle";
         protected override string Message => "Sizer_ID_DcLink24VTerminalAdapters_MultipleAdaptersInConsumerGroupMessage";
-        protected override CalculationResultType ResultType => CalculationResultType.Recommendation;
+        protected override CalculationResultType ResultType => CalculationResultType.Info;
 
         protected override bool Predicate(ValidateDcLink24VGroupsResult suitabilities)
         {
             ArgumentNullException.ThrowIfNull(suitabilities);
 
             // Any other count result leaves the group valid; the base class resets it to Valid.
-            return suitabilities.TerminalAdaptersCountResult == ValidationResult.MultipleAdapters;
+            return suitabilities.TerminalAdaptersCountResult == ValidationResult.Error;
         }
     }
 }

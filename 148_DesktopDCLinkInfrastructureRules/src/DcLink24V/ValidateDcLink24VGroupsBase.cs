@@ -60,7 +60,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.DcLink24V
             {
                 // Starts as Valid so a missing, null or non-matching stored result clears any
                 // earlier status for this rule.
-                CalculationResultType calculationResultType = CalculationResultType.Valid;
+                CalculationResultType calculationResultType = CalculationResultType.Ok;
 
                 if (storage.TryGetValue(boId, RelevantStoragePropertyNames[0], out string jsonStr))
                 {

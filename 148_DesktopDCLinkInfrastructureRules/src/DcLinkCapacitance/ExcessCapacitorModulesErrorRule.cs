@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.PropertyNames.DcLink;
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
@@ -23,7 +24,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.DcLinkCapacitance
         /// </summary>
         public override Guid RuleId => Guid.Parse("F042186C-3240-474A-AC1B-4DCD4346D471");
         
-        public override IReadOnlyList<string> RelevantStoragePropertyNames => [nameof(DcLinkStorage.ExcessCapacitorModulesError)];
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => [DcLinkStoragePropertyNames.ExcessCapacitorModulesError];
         protected override CalculationResultType Status => CalculationResultType.Error;
         protected override string Title => "Sizer_ID_DcLinkCapacitance_ExcessCapacitorModules_ErrorTitle";
         protected override string Description => "Sizer_ID_DcLinkCapacitance_ExcessCapacitorModules_ErrorMsg";

@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.PropertyNames.DcLink;
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
@@ -24,7 +25,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.DcLinkCapacitance
         /// </summary>
         public override Guid RuleId => Guid.Parse("1AB048ED-4D2C-4D53-AB0B-C6AB5A3A26DD");
         
-        public override IReadOnlyList<string> RelevantStoragePropertyNames => [nameof(DcLinkStorage.IncompatibleLineModuleErrorRule)];
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => [DcLinkStoragePropertyNames.IncompatibleLineModuleError];
         protected override CalculationResultType Status => CalculationResultType.Error;
         protected override string Title => "Sizer_ID_DcLinkCapacitance_IncompatibleLineModule_ErrorTitle";
         protected override string Description => "Sizer_ID_DcLinkCapacitance_IncompatibleLineModule_ErrorMsg";

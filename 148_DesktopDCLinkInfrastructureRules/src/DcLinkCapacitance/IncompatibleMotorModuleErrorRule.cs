@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.PropertyNames.DcLink;
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
@@ -23,7 +24,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.DcLinkCapacitance
         /// </summary>
         public override Guid RuleId => Guid.Parse("F44BBEB3-4786-498D-8D69-E0FC6FADC1B1");
         
-        public override IReadOnlyList<string> RelevantStoragePropertyNames => [nameof(DcLinkStorage.IncompatibleMotorModuleError)];
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => [DcLinkStoragePropertyNames.IncompatibleMotorModuleError];
         protected override CalculationResultType Status => CalculationResultType.Error;
         protected override string Title => "Sizer_ID_DcLinkCapacitance_IncompatibleMotorModule_ErrorTitle";
         protected override string Description => "Sizer_ID_DcLinkCapacitance_IncompatibleMotorModule_ErrorMsg";

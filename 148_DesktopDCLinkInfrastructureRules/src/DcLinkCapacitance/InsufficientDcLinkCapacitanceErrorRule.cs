@@ -1,3 +1,4 @@
+using Shared.Common.Infrastructure.PropertyNames.DcLink;
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
@@ -23,7 +24,7 @@ namespace Desktop.DCLink.Infrastructure.Rules.DcLinkCapacitance
         /// </summary>
         public override Guid RuleId => Guid.Parse("7346D325-074D-4503-9F20-1C8FDC944221");
         
-        public override IReadOnlyList<string> RelevantStoragePropertyNames => [nameof(DcLinkStorage.InsufficientDcLinkCapacitanceError)];
+        public override IReadOnlyList<string> RelevantStoragePropertyNames => [DcLinkStoragePropertyNames.InsufficientDcLinkCapacitanceError];
         protected override CalculationResultType Status => CalculationResultType.Error;
         protected override string Title => "Sizer_ID_InsufficientDcLinkCapacitance_ErrorTitle";
         protected override string Description => "Sizer_ID_InsufficientDcLinkCapacitance_ErrorMsg";

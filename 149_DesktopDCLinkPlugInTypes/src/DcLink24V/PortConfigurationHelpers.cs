@@ -327,7 +327,7 @@ public static class PortConfigurationHelpers
         return JsonConvert.DeserializeObject<TerminalAdapter>(serialized);
     }
 
-    public static void SetTerminalAdapter(ILogicalConnection connection, TerminalAdapter terminalAdapter)
+    public static void SetTerminalAdapter(this ILogicalConnection connection, TerminalAdapter terminalAdapter)
     {
         // This overwrites any adapter already stored on the connection.
         var serialized = JsonConvert.SerializeObject(terminalAdapter);

@@ -129,7 +129,7 @@ public static class UIEndpointHelper
         if (uiEndpoint.IsNested)
         {
             var topLevelDevice = uiEndpoint.GetTopLevelDevice();
-            if (topLevelDevice is not null && topLevelDevice.EndpointType == EndpointDevice.SinAngle)
+            if (topLevelDevice is not null && topLevelDevice.EndpointType == EndpointDevice.DMM)
             {
                 var midCosLayer = topLevelDevice.FindVisualChild<System.Windows.FrameworkElement>(x => x.Name == "AxisSeparatorArea");
                 var startPoint = topLevelDevice.Left + midCosLayer.TranslatePoint(new System.Windows.Point(0, 0), topLevelDevice).X;

@@ -54,9 +54,9 @@ public sealed class BaseLineContainerControl : WiringEditorControlBase
 
     public BaseLineSegment CreateBaseLineSegment(double x1, double x2)
     {
-        // Left-to-right growth takes the first free line from the top. Otherwise the search starts
+        // Top-to-bottom growth takes the first free line from the top. Otherwise the search starts
         // from the bottom.
-        BaseLine? baseLine = GrowingDirection == Direction.LEFT_TO_RIGHT
+        BaseLine? baseLine = GrowingDirection == Direction.TopToBottom
             ? BaseLines.FirstOrDefault(baseLine => !baseLine.ContainsOverlappingSegment(x1, x2))
             : BaseLines.LastOrDefault(baseLine => !baseLine.ContainsOverlappingSegment(x1, x2));
 

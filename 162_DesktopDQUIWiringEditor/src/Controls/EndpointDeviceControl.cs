@@ -63,9 +63,9 @@ public class EndpointDeviceControl : WiringEditorControlBase
             Visualization = endpoint.Visualization;
             SetValue(HasSafetyProperty, endpoint.HasSafety);
 
-            // Only devices in AC/DC diagram visualization set CollectionItemBehavior.ItemProperty
+            // Only top-level devices set CollectionItemBehavior.ItemProperty
             // here; for any other visualization it is not set by this control.
-            if (Visualization == Visualization.AC_DC_DIAGRAM)
+            if (Visualization == Visualization.TopLevel)
             {
                 SetValue(CollectionItemBehavior.ItemProperty, DataContext);
             }

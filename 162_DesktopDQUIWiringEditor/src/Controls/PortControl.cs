@@ -72,7 +72,7 @@ public sealed class PortControl : WiringEditorControlBase
         // InteractivityStatus defaults to Default and Speed to NotRelevant. The boolean flags
         // default to false.
         InteractivityStatusProperty= DependencyProperty.Register(nameof(InteractivityStatus), typeof(PortInteractivityStatus), typeof(PortControl), new PropertyMetadata(PortInteractivityStatus.Default));
-        SpeedProperty              = DependencyProperty.Register(nameof(Speed), typeof(Speed), typeof(PortControl), new PropertyMetadata(Speed.NotRelevant));
+        SpeedProperty              = DependencyProperty.Register(nameof(Speed), typeof(Speed), typeof(PortControl), new PropertyMetadata(Speed.None));
         DefaultStyleKeyProperty.OverrideMetadata(typeof(PortControl), new FrameworkPropertyMetadata(typeof(PortControl)));
     }
 

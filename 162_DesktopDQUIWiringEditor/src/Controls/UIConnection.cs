@@ -72,7 +72,7 @@ public sealed class UIConnection : FrameworkElement
         ToleranceLinePenProperty = DependencyProperty.Register(nameof(ToleranceLinePen), typeof(Pen), typeof(UIConnection), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
         IsSelectedProperty       = DependencyProperty.Register(nameof(IsSelected), typeof(bool), typeof(UIConnection), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
         // Speed has no AffectsRender flag, so changing it does not trigger a redraw by itself.
-        SpeedProperty            = DependencyProperty.Register(nameof(Speed), typeof(Speed), typeof(UIConnection), new PropertyMetadata(Speed.NotRelevant));
+        SpeedProperty            = DependencyProperty.Register(nameof(Speed), typeof(Speed), typeof(UIConnection), new PropertyMetadata(Speed.None));
         IsPredefinedProperty     = DependencyProperty.Register(nameof(IsPredefined), typeof(bool), typeof(UIConnection), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
 
         DefaultStyleKeyProperty.OverrideMetadata(typeof(UIConnection), new FrameworkPropertyMetadata(typeof(UIConnection)));

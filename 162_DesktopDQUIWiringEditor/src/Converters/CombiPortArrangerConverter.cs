@@ -21,7 +21,7 @@ namespace Desktop.DQ.UI.WiringEditor.Converters
             {
                 var combiPorts = ports.Reverse().ToList();
 
-                var cu = combiPorts.Any(x => x.Port == Port.Port_204);
+                var cu = combiPorts.Any(x => x.Port == Port.X204);
 
                 if (!cu)
                 {

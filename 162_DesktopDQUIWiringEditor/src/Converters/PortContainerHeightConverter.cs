@@ -37,9 +37,9 @@ public sealed class PortContainerHeightConverter : MarkupExtension, IMultiValueC
 
         return visualization switch
         {
-            Visualization.TOP_LEVEL => ConvertForTopLevel(portViewModels.Count),
+            Visualization.TopLevel => ConvertForTopLevel(portViewModels.Count),
 
-            Visualization.NESTED => ConvertForNested(portViewModels.Count),
+            Visualization.Nested => ConvertForNested(portViewModels.Count),
 
             _ => throw new NotSupportedException($"Visualization type {visualization} is not supported.")
         };

@@ -98,8 +98,8 @@ namespace Desktop.DQ.UI.WiringEditor.Diagnostics
 
         private void AddDiagnosticLinesNextToEndpointDevices(IEnumerable<EndpointDeviceControl> endpointControls)
         {
-            // Only top/bottom devices get the side lines and header colours.
-            foreach (var endpointControl in endpointControls.Where(x => x.Visualization == Visualization.TopBottom))
+            // Only top-level devices get the side lines and header colours.
+            foreach (var endpointControl in endpointControls.Where(x => x.Visualization == Visualization.TopLevel))
             {
                 // Eight vertical lines to the left of the device, 4 apart: a device at Left 100
                 // gets lines at X 96, 92, ... 68.
@@ -249,7 +249,7 @@ namespace Desktop.DQ.UI.WiringEditor.Diagnostics
 
         private void SetEndpointColors(IEnumerable<EndpointDeviceControl> endpointControls)
         {
-            foreach (var endpointControl in endpointControls.Where(x => x.Visualization == Visualization.TopBottom))
+            foreach (var endpointControl in endpointControls.Where(x => x.Visualization == Visualization.TopLevel))
             {
                 // Devices whose template has no panel named PART_Header are skipped.
                 if (endpointControl.Template.FindName("PART_Header", endpointControl) is not Panel header)

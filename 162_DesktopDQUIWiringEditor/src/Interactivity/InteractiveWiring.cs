@@ -1,5 +1,4 @@
 using Desktop.Common.UI.Extensions;
-using Desktop.Common.UI.Utilities;
 using Desktop.DQ.UI.Backend.Models;
 using Desktop.DQ.UI.Frontend.Commons.Enums;
 using Desktop.DQ.UI.WiringEditor.Connections;

@@ -15,39 +15,39 @@ namespace Desktop.Load.UI.Frontend.Common
         {
             if (isRotary)
             {
-                return isBackward ? MotionDirectionCellDirection.CounterClockwiseRotary : MotionDirectionCellDirection.ClockwiseRotary;
+                return isBackward ? MotionDirectionCellDirection.RotaryCCW : MotionDirectionCellDirection.RotaryCW;
             }
             else
             {
                 // Exact comparisons are used, so 89.9999 reads ForwardAndUp and not Up; 0 and 360
                 // both mean Forward.
                 if (resultingAngle.Equals(0.0) || resultingAngle.Equals(360.0))
-                    return MotionDirectionCellDirection.Forward;
+                    return MotionDirectionCellDirection.LinearRight;
 
                 if (resultingAngle > 0.0 && resultingAngle < 90)
-                    return MotionDirectionCellDirection.ForwardAndUp;
+                    return MotionDirectionCellDirection.LinearUpRight;
 
                 if (resultingAngle.Equals(90.0))
-                    return MotionDirectionCellDirection.Up;
+                    return MotionDirectionCellDirection.LinearUp;
 
                 if (resultingAngle > 90.0 && resultingAngle < 180.0)
-                    return MotionDirectionCellDirection.BackAndUp;
+                    return MotionDirectionCellDirection.LinearUpLeft;
 
                 if (resultingAngle.Equals(180.0))
-                    return MotionDirectionCellDirection.Backward;
+                    return MotionDirectionCellDirection.LinearLeft;
 
                 if (resultingAngle > 180.0 && resultingAngle < 270.0)
-                    return MotionDirectionCellDirection.BackAndDown;
+                    return MotionDirectionCellDirection.LinearDownLeft;
 
                 if (resultingAngle.Equals(270.0))
-                    return MotionDirectionCellDirection.Down;
+                    return MotionDirectionCellDirection.LinearDown;
 
                 if (resultingAngle > 270.0 && resultingAngle < 360.0)
-                    return MotionDirectionCellDirection.ForwardAndDown;
+                    return MotionDirectionCellDirection.LinearDownRight;
 
                 // Angles outside 0 to 360, such as -10 or 400, and NaN all reach this line and
                 // show as Up.
-                return MotionDirectionCellDirection.Up;
+                return MotionDirectionCellDirection.LinearUp;
             }
         }
     }

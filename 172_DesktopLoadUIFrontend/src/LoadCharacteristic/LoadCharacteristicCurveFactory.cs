@@ -31,8 +31,8 @@ namespace Desktop.Load.UI.Frontend.LoadCharacteristic
             {
                 // Each key is mapped to its UI id before comparing, so keys outside the four known
                 // curve types map to the empty string.
-                var isBaseLoad = GetUITextForCharacteristicCurveType(curveDataSeries.Key).Equals(GetUITextForCharacteristicCurveType(nameof(CharacteristicCurve.BaseLoad)));
-                var isOverLoad = GetUITextForCharacteristicCurveType(curveDataSeries.Key).Equals(GetUITextForCharacteristicCurveType(nameof(CharacteristicCurve.Overload)));
+                var isBaseLoad = GetUITextForCharacteristicCurveType(curveDataSeries.Key).Equals(GetUITextForCharacteristicCurveType(nameof(CharacteristicCurve.BaseLoadCharacteristic)));
+                var isOverLoad = GetUITextForCharacteristicCurveType(curveDataSeries.Key).Equals(GetUITextForCharacteristicCurveType(nameof(CharacteristicCurve.OverloadCharacteristic)));
                 var isBaseLoadPoint = GetUITextForCharacteristicCurveType(curveDataSeries.Key).Equals(GetUITextForCharacteristicCurveType(nameof(CharacteristicCurve.BaseLoadPoints)));
                 var isOverloadPoint = GetUITextForCharacteristicCurveType(curveDataSeries.Key).Equals(GetUITextForCharacteristicCurveType(nameof(CharacteristicCurve.OverloadPoints)));
                 
@@ -88,11 +88,11 @@ namespace Desktop.Load.UI.Frontend.LoadCharacteristic
             // case-sensitive against the enum names.
             string retVal = string.Empty;
 
-            if (CharacteristicCurve.BaseLoad.ToString().Equals(curveType))
+            if (CharacteristicCurve.BaseLoadCharacteristic.ToString().Equals(curveType))
             {
                 retVal = "ID_Curve_BaseLoad";
             }
-            if (CharacteristicCurve.Overload.ToString().Equals(curveType))
+            if (CharacteristicCurve.OverloadCharacteristic.ToString().Equals(curveType))
             {
                 retVal = "ID_Curve_OverLoad";
             }

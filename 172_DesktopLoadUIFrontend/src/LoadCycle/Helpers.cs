@@ -121,14 +121,14 @@ namespace Desktop.Load.UI.Frontend.LoadCycle
             switch (localized)
             {
                 case "ID_LoadCycle_AccelerationType_Constant":
-                    return AccelerateProgressType.Constant;
+                    return AccelerateProgressType.constant;
                 case "ID_LoadCycle_AccelerationType_Linear":
-                    return AccelerateProgressType.Linear;
+                    return AccelerateProgressType.linear;
                 case "ID_LoadCycle_AccelerationType_Square":
-                    return AccelerateProgressType.Square;
+                    return AccelerateProgressType.square;
                 case "ID_LoadCycle_AccelerationType_Unknown":
                 default:
-                    return AccelerateProgressType.Unknown;
+                    return AccelerateProgressType.unknown;
             }
         }
 

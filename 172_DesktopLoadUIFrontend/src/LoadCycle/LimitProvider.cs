@@ -1,3 +1,4 @@
+using static Shared.Common.DomainModel.Commons.Formatting;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
@@ -8,7 +9,6 @@ using Siemens.Sizer.Significance;
 using Desktop.Load.UI.Frontend.LoadCycle.ViewModels;
 using Shared.Common.Infrastructure.Globalization;
 using Desktop.Common.Infrastructure.Globalization;
-using Shared.Common.DomainModel.Commons.Formatting;
 using Siemens.Sizer.UnitHandling.Ids;
 using Double = Siemens.Sizer.Significance.Compare.Double;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Desktop.Common.UI.Frontend.ChartControl;
+using Cyravex.Base.Ui.Controls;
 
 namespace Desktop.Load.UI.Frontend.LoadCycle
 {

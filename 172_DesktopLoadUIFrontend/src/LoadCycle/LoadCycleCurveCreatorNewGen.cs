@@ -84,7 +84,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle
 
             // The legend goes on the right with a border so it stays readable in the printed
             // image.
-            chart.LegendPlacement = LegendPlacement.RightCenter;
+            chart.LegendPlacement = LegendPlacement.Right;
             chart.LegendBorderBrush = Brushes.Black;
             chart.LegendBorderThickness = new Thickness(1);
 

@@ -42,10 +42,10 @@ public class GearViewModel : BindableBase, ISizerIndexableComposition
     private void SelectedGearTypeChanged(TransmissionTypes newValue)
     {
         // Set control enabled state based on selected type
-        IsEnabled = newValue != TransmissionTypes.NONE;
+        IsEnabled = newValue != TransmissionTypes.None;
 
         // Choosing NONE clears the inputs; the pinable values become null rather than zero.
-        if (newValue == TransmissionTypes.NONE)
+        if (newValue == TransmissionTypes.None)
         {
             // Clear all inputs if selected NONE type
             Name = string.Empty;
@@ -174,10 +174,10 @@ public class GearViewModel : BindableBase, ISizerIndexableComposition
     {
         Name = string.Empty;
         // All four inputs start empty and not required, so an unused gear slot carries no values.
-        InputOutputRatio = new(null!, isSuppressable: true, isRequired: false);
-        Efficiency = new(null!, isSuppressable: true, isRequired: false);
-        Inertia = new(null!, isSuppressable: true, isRequired: false);
-        FrictionTorque = new(null!, isSuppressable: true, isRequired: false);
+        InputOutputRatio = new(null, true, false);
+        Efficiency = new(null, true, false);
+        Inertia = new(null, true, false);
+        FrictionTorque = new(null, true, false);
 
         // Limits must be set after the view models exist; replacing one of the four properties
         // later drops its limits until this is called again.

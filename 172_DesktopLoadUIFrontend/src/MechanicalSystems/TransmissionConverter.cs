@@ -35,26 +35,26 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems
                     // A parameter missing from the stored entries loads as a null value with three
                     // significant digits and marked invalid.
                     var inputOutputRatio = transmission.Elements[i].ParameterEntries.FirstOrDefault(a => a.Name == "GearRatio");
-                    gearViewModel.InputOutputRatio = new NullablePinableDoubleViewModel(inputOutputRatio?.Value) {
+                    gearViewModel.InputOutputRatio = new NullablePinableDoubleViewModel(inputOutputRatio?.Value, true, false) {
                         Significance = inputOutputRatio?.SigDigit ?? (byte)3,
                         IsValid = inputOutputRatio?.IsValid ?? false    
                     };
 
 
                     var efficiency = transmission.Elements[i].ParameterEntries.FirstOrDefault(a => a.Name == "Eta_F");
-                    gearViewModel.Efficiency = new NullablePinableDoubleViewModel(efficiency?.Value) {
+                    gearViewModel.Efficiency = new NullablePinableDoubleViewModel(efficiency?.Value, true, false) {
                         Significance = efficiency?.SigDigit ?? (byte)3,
                         IsValid = efficiency?.IsValid ?? false
                     };
 
                     var frictionTorque = transmission.Elements[i].ParameterEntries.FirstOrDefault(a => a.Name == "FrictionTorque");
-                    gearViewModel.FrictionTorque = new NullablePinableDoubleViewModel(frictionTorque?.Value) {
+                    gearViewModel.FrictionTorque = new NullablePinableDoubleViewModel(frictionTorque?.Value, true, false) {
                         Significance = frictionTorque?.SigDigit ?? (byte)3,
                         IsValid = frictionTorque?.IsValid ?? false
                     };
 
                     var inertia = transmission.Elements[i].ParameterEntries.FirstOrDefault(a => a.Name == "Inertia");
-                    gearViewModel.Inertia = new NullablePinableDoubleViewModel(inertia?.Value) {
+                    gearViewModel.Inertia = new NullablePinableDoubleViewModel(inertia?.Value, true, false) {
                         Significance = inertia?.SigDigit ?? (byte)3,
                         IsValid = inertia?.IsValid ?? false                    
                     };

@@ -1,5 +1,4 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Controls.CellValidators.NullablePinnableDoubleValidators;
 using Desktop.Common.UI.Controls.SizerTable;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
@@ -55,7 +54,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems
             GearTypeList = new List<SerializableKeyValuePair<object, string>>
             {
                 new SerializableKeyValuePair<object, string>(TransmissionTypes.None.ToString(), "ID_Mechanics_Gearbox_None"),
-                new SerializableKeyValuePair<object, string>(TransmissionTypes.GeneralGearbox.ToString(), "ID_Mechanics_Gearbox_GeneralGearbox")
+                new SerializableKeyValuePair<object, string>(TransmissionTypes.SimpleGear.ToString(), "ID_Mechanics_Gearbox_GeneralGearbox")
             };
             OnPropertyChanged(() => GearTypeList);
 

@@ -6,6 +6,7 @@ using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ChartControl;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Cyravex.Base.Ui.Controls;
+using DataPoint = Cyravex.Base.Ui.Controls.DataPoint;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
@@ -387,10 +388,10 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
         /// Creates one Y axis per series, in series order. An empty or null min/max map yields no
         /// axes at all.
         /// </summary>
-        protected override List<Axis> CreateAxisY(IList<PointSeries> pointSeries,
+        protected override List<Cyravex.Base.Ui.Controls.Axis> CreateAxisY(IList<PointSeries> pointSeries,
             Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
         {
-            var axisList = new List<Axis>();
+            var axisList = new List<Cyravex.Base.Ui.Controls.Axis>();
             if (yMinMaxPoints == null || yMinMaxPoints.Count == 0)
             {
                 return axisList;
@@ -404,7 +405,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
                 AxisLabel labelData = AxisYLabels[currentSeries.Id];
                 AxisMinMaxPoints minMaxPoints = yMinMaxPoints[labelData.AssociatedAxis];
 
-                Axis currentAxis = CreateAxisYElement(
+                Cyravex.Base.Ui.Controls.Axis currentAxis = CreateAxisYElement(
                     currentSeries,
                     labelData.AssociatedAxis,
                     labelData.LabelId,

@@ -3,6 +3,7 @@ using Desktop.Common.UI;
 using Desktop.Common.UI.Frontend.ChartControl;
 using Desktop.Load.UI.PrintingNewGen;
 using Cyravex.Base.Ui.Controls;
+using DataPoint = Cyravex.Base.Ui.Controls.DataPoint;
 using Shared.Common.DomainModel.Commons.Curves.DataClasses;
 using Shared.Common.DomainModel.Commons.Printing;
 using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
@@ -299,7 +300,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             if (chart != null)
             {
                 chart.LegendOrientation = Orientation.Horizontal;
-                chart.LegendPlacement = LegendPlacement.AlignCenter;
+                chart.LegendPlacement = LegendPlacement.TopCenter;
                 chart.LegendBorderBrush = Brushes.Black;
                 chart.LegendBorderThickness = new Thickness(1);
             }

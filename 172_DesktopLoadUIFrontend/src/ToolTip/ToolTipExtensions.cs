@@ -21,7 +21,7 @@ namespace Desktop.Load.UI.Frontend.ToolTip
 
         public static void BuildToolTip(this NullablePinnableDouble property, ISizerGlobalization sizerGlobalization, CultureInfo currentCulture, string resourceId)
         {
-			property.Description = sizerGlobalization?.GetTranslatedText(resourceId, currentCulture, suppressResourceIdentifiers: true);
+			property.Description = sizerGlobalization?.GetTranslatedText(resourceId, currentCulture, returnIdIfNotFound: false);
         }
 
 		/// <summary>
@@ -39,10 +39,10 @@ namespace Desktop.Load.UI.Frontend.ToolTip
 			var sourceUnit = info.SourceUnit;
 			var targetUnit = info.TargetUnit;
 
-			var propertyName = sizerGlobalization.GetTranslatedText(info.PropertyText, currentCulture, suppressResourceIdentifiers: true);
+			var propertyName = sizerGlobalization.GetTranslatedText(info.PropertyText, currentCulture, returnIdIfNotFound: false);
 			var hasValidationRange = !property.ValidationProperty.IsEmpty;
-			var targetUnitText = sizerGlobalization.GetTranslatedText(UnitGlobalization.GetUnitText(targetUnit), currentCulture, suppressResourceIdentifiers: true);
-            string templateKey = sizerGlobalization.GetTranslatedText("ID_MotionProfile_FieldLimitsTemplate", currentCulture, suppressResourceIdentifiers: true);
+			var targetUnitText = sizerGlobalization.GetTranslatedText(UnitGlobalization.GetUnitText(targetUnit), currentCulture, returnIdIfNotFound: false);
+            string templateKey = sizerGlobalization.GetTranslatedText("ID_MotionProfile_FieldLimitsTemplate", currentCulture, returnIdIfNotFound: false);
 
             string tooltipText = string.Empty;
 
@@ -59,7 +59,7 @@ namespace Desktop.Load.UI.Frontend.ToolTip
                     var validationMaxExceedsProperty = Siemens.Sizer.Significance.Compare.Double.IsLower(property.ValidationProperty.MaxValue, property.MaxValue.Value);
                     if (validationMinExceedsProperty || validationMaxExceedsProperty)
                     {
-                        templateKey = sizerGlobalization.GetTranslatedText("ID_MotionProfile_ValidationErrorTemplate", currentCulture, suppressResourceIdentifiers: true);
+                        templateKey = sizerGlobalization.GetTranslatedText("ID_MotionProfile_ValidationErrorTemplate", currentCulture, returnIdIfNotFound: false);
                     }
 
                     double minValue = validationMinExceedsProperty ? property.ValidationProperty.MinValue : property.MinValue.Value;
@@ -81,7 +81,7 @@ namespace Desktop.Load.UI.Frontend.ToolTip
                     // satisfy both ranges, so an invalid-range message is shown instead of
                     // numbers.
                     tooltipText = Siemens.Sizer.Significance.Compare.Double.IsGreater(minValue, maxValue)
-                        ? sizerGlobalization.GetTranslatedText("ID_MotionProfileInvalidRange", currentCulture, suppressResourceIdentifiers: true)
+                        ? sizerGlobalization.GetTranslatedText("ID_MotionProfileInvalidRange", currentCulture, returnIdIfNotFound: false)
                         : string.Format(CultureInfo.InvariantCulture, templateKey, propertyName, roundedTargetMinValue, roundedTargetMaxValue, targetUnitText);
                 }
             }

@@ -16,4 +16,6 @@ public enum TerminalModule
 	TM150,
 	TM15_DIDO,
 	TM41_3,
+	// The feature module that 116's terminal module controller offers as the sixteenth module.
+	FeatureModule,
 }

@@ -131,6 +131,15 @@ namespace Shared.Common.Infrastructure.Commons.NumericValue
         }
 
         /// <summary>
+        /// An editable value (not read-only) with a range in the unit group's default unit; 102's axis view models
+        /// name no read-only flag and give the decimal places to show.
+        /// </summary>
+        public NumericInputValue(SZDouble? domainValue, UnitGroupId unitGroupId, double? minValue, double? maxValue, NumberType numberType = NumberType.Double, int? decimalPlaces = null)
+            : this(domainValue, unitGroupId, minValue, maxValue, false, numberType, null, decimalPlaces)
+        {
+        }
+
+        /// <summary>
         /// An editable value (not read-only) without a range; callers in 151 name no read-only flag.
         /// </summary>
         public NumericInputValue(SZDouble? domainValue, UnitGroupId unitGroupId)

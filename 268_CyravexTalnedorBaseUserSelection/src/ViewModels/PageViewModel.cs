@@ -20,6 +20,14 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
         private bool _isSelected;
         private bool _showDescription;
 
+        /// <summary>
+        /// A page without an icon.
+        /// </summary>
+        protected PageViewModel(IUserSelectionConfiguratorCore core, UserSelectionConfiguratorComposition compositionModel, string textIdPrefix)
+            : this(core, compositionModel, textIdPrefix, null)
+        {
+        }
+
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
         protected PageViewModel(IUserSelectionConfiguratorCore core, UserSelectionConfiguratorComposition compositionModel, string textIdPrefix, string iconPath, ITextProvider<string> textProvider = null)
             : base(core, compositionModel)

@@ -6,6 +6,7 @@ namespace Cyravex.Windows.Prism.Popup
     public abstract class BasePopupViewModel : ViewModelBase
     {
         private bool _isClosed;
+        private DelegateCommand<object> _closePopupCommand;
 
         protected BasePopupViewModel()
         {
@@ -17,6 +18,21 @@ namespace Cyravex.Windows.Prism.Popup
             NoCommand = new DelegateCommand<object>(o => OnNoCommandExecute(), o => OnNoCommandCanExecute());
             CreateCommand = new DelegateCommand<object>(o => OnCreateCommandExecute(), o => OnCreateCommandCanExecute());
         }
+
+        /// <summary>A popup that shows the text of the given id as its name.</summary>
+        protected BasePopupViewModel(string popupNameId)
+            : this()
+        {
+            PopupNameId = popupNameId;
+        }
+
+        public string PopupNameId { get; }
+
+        /// <summary>The state the popup closes with when ClosePopupCommand runs.</summary>
+        public PopupCloseStates PopupCloseState { get; set; }
+
+        /// <summary>Closes the popup with PopupCloseState.</summary>
+        public DelegateCommand<object> ClosePopupCommand => _closePopupCommand ??= new DelegateCommand<object>(o => ClosePopup(PopupCloseState));
 
         public event PopupClosedEventHandler Closed;
 

@@ -55,7 +55,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PropertyGridItems
         /// <param name="sender">The object that raised the event.</param>
         /// <param name="e">The event arguments.</param>
         /// <param name="targetDevice">The Device object on which the property should be set.</param>
-        private void OnPropertyGridItemChangedInternal(object? sender, PropertyChangedEventArgs e, Device targetDevice)
+        private void OnPropertyGridItemChangedInternal(object? sender, System.ComponentModel.PropertyChangedEventArgs e, Device targetDevice)
         {
             if (sender is not PropertyGridItemNotificationObject propertyGridItemNotifcationObject)
             {

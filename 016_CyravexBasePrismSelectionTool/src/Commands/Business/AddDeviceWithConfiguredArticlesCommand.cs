@@ -64,7 +64,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 			edge.Target = _rootDevice;
 			// Articles are processed only after attachment, since the interface and port setup
 			// looks them up in the solution graph.
-			SolutionGraph.AddSubGraph(subGraph, edge);
+			SolutionGraph.AddSubGraph(subGraph, (IEdge)edge);
 			// The sub-graph is cast to ISolutionGraph; a SubGraph of any other IGraph type fails
 			// here at runtime.
 			foreach (Article item in ((ISolutionGraph)SubGraph).GetIdentifiables<Article>())

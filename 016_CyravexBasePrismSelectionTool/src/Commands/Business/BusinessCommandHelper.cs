@@ -814,7 +814,7 @@ public static class BusinessCommandHelper
         {
             // targetDevice is filled by each call and appended, so devices collects the devices
             // affected through every port.
-            NetworkHelper.ResetPhysicalNetworkingProperties(graph, port, ref targetDevice);
+            NetworkHelper.ResetPhysicalNetworkingProperties(graph, port, out targetDevice);
             devices.AddRange(targetDevice);
         }
     }

@@ -192,7 +192,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
         {
             // Copies the module's properties into a new dictionary so they can be passed into the
             // slot article creation.
-            IDictionary<string, object> properties = module.GetPropertyDictionary().ToDictionary(property => property.Key, property => property.Value);
+            Dictionary<string, object> properties = module.GetPropertyDictionary().ToDictionary(property => property.Key, property => property.Value);
 
             return BusinessCommandHelper
                 .CreateArticlesToSlot(plugableSlot, ProductService, SolutionGraph, module.Mlfb, properties, accessoryMlfbs, 1)

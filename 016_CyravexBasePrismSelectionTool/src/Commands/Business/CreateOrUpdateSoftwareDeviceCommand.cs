@@ -72,7 +72,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
         /// <exception cref="CommandException">wird geworfen wenn kein Project als Parameter übergeben wird!</exception>
         protected override bool CheckExecuteParameter(object parameter)
         {
-            if (!CanExecute())
+            if (!CanExecute(parameter))
             {
                 return false;
             }

@@ -104,7 +104,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
         {
             // The clipboard copy is taken before anything is removed, while the selected objects
             // still exist in the graph.
-            new CopyCommand(isCutCommand: true).Execute();
+            new CopyCommand(isCut: true).Execute(null);
             // The parent is read from the current state before removal changes that state.
             _parent = GetParentIdentifiableFromCurrentState();
             _removedAny = false;

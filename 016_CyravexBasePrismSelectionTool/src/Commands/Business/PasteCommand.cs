@@ -174,7 +174,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
             {
                 if (identifiable is Device or ExtensibleGroup)
                 {
-                    var permissions = identifiable is Device device ? GetDevicePermission(device) : identifiable is ExtensibleGroup extensibleGroup1 ? GetExtensibleGroupPermission(extensibleGroup1) : null;
+                    var permissions = identifiable is Device device ? (IIdentifiablePermission)GetDevicePermission(device) : identifiable is ExtensibleGroup extensibleGroup1 ? GetExtensibleGroupPermission(extensibleGroup1) : null;
                     if (permissions?.CanPaste(parent) == false)
                     {
                         return false;

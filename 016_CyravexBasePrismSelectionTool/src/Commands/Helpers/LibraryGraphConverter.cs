@@ -218,7 +218,9 @@ public class LibraryGraphConverter
 				var messages = repairer.InvestigateSolutionGraph(_graphVersion, _currentVersion, true);
 				foreach (var message in messages.PopupsToShow)
 				{
-					_popupService.ShowMessage(message.Title, message.Description, message.PopupButtons, message.PopupIcon);
+					_popupService.ShowMessage(message.Title, message.Description,
+						Enum.Parse<Cyravex.Windows.Prism.Popup.Controls.PopupButtons>(message.PopupButtons.ToString()),
+						Enum.Parse<Cyravex.Windows.Prism.Popup.Controls.PopupIcon>(message.PopupIcon.ToString()));
 				}
 			}
 

@@ -48,12 +48,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.IO
             // new interface.
             var commandResult = new CommandResult
             {
-                Facts = new List<object>(oldNetworkInterfaces),
+                Facts = new List<object>(oldNetworkInterfaces) { device, Article, networkInterface },
                 TransactionContext = new Transaction.TransactionContext(GsdImport)
             };
-            commandResult.Facts.Add(device);
-            commandResult.Facts.Add(Article);
-            commandResult.Facts.Add(networkInterface);
             return commandResult;
         }
 

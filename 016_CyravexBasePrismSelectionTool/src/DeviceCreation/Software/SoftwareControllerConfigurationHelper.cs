@@ -108,9 +108,9 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.Software
 			// An article matches only if its delivery type, its failsafe flag and its CPU all
 			// agree. AsString(failSilently: false) is used on the delivery type and CPU
 			// properties, and only the CPU comparison ignores case.
-			List<string> versionsFound = softwareVersions.Where(c => productService.GetArticlePropertyValue(c, DeliveryTypeKey).AsString(failSilently: false) == selectedDeliveryType && 
+			List<string> versionsFound = softwareVersions.Where(c => productService.GetArticlePropertyValue(c, DeliveryTypeKey).AsString() == selectedDeliveryType && 
 																		IsFailsafe(c, productService) == InvalidIpcMlfbsForSoftwareControllerHelper.Failsafes.Contains(type) &&
-                                                                        productService.GetArticlePropertyValue(c, "SoftwareControllerCpu").AsString(failSilently: false).Equals(selectedCpuType, System.StringComparison.InvariantCultureIgnoreCase)).ToList();
+                                                                        productService.GetArticlePropertyValue(c, "SoftwareControllerCpu").AsString().Equals(selectedCpuType, System.StringComparison.InvariantCultureIgnoreCase)).ToList();
             
             // Prefers an article whose "WithIpcPackage" presence equals withIpcPackage and
             // otherwise takes any match. The result is null when nothing matches, which callers

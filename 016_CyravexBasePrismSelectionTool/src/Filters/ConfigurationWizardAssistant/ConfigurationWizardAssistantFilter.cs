@@ -8,6 +8,7 @@ using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Structure;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.XGraph;
+using OptionTypes = Cyravex.Business.ProductDefinition.Model.OptionTypes;
 
 namespace Cyravex.Base.Prism.SelectionTool.Filters.ConfigurationWizardAssistant;
 

@@ -117,7 +117,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper.PlacementService
             var x1 = xPositions.Min();
             var x2 = xPositions.Max();
             // A single X position is widened to 40 so it still forms a band.
-            if (DoubleExtension.Equal(x1, x2))
+            if (DoubleExtensions.Equal(x1, x2))
             {
                 x1 -= 20;
                 x2 += 20;

@@ -63,6 +63,23 @@ internal class PositionCalculator
         return num + num2 - 20.0;
     }
 
+    /// <summary>
+    /// The horizontal middle of the device that the element (a device, a network interface or a port) belongs to; 0
+    /// when it has none.
+    /// </summary>
+    public double GetXPosition(GraphElement graphElement)
+    {
+        var device = graphElement switch
+        {
+            Device d => d,
+            NetworkInterface networkInterface => _solutionGraph.GetDevice(networkInterface),
+            Port port => _solutionGraph.GetDeviceForPort(port),
+            _ => null
+        };
+        var placement = device != null ? _placementSelector(device) : null;
+        return placement == null ? 0.0 : placement.X.GetValueOrDefault() + placement.Width.GetValueOrDefault() / 2;
+    }
+
     public double GetYPosition(GraphElement graphElement)
     {
         // A graph element that is not a Device is passed to the selector as null.

@@ -22,9 +22,9 @@ internal class PluginMotionControl : IMotionControl
 
     public IEnumerable<IReadOnlyDevice> GetControllers()
     {
-        // The sequence is lazy: the repository is read on each enumeration, not when this method
+        // The sequence is lazy: the solution graph is read on each enumeration, not when this method
         // is called.
-        foreach (Device device in _graphAccessorServices.StorageServices.DeviceRepository.GetAll())
+        foreach (Device device in _graphAccessorServices.SolutionGraph.GetIdentifiables<Device>())
         {
             if (!_deviceAnalyzer.IsMotionEnabled(device))
             {

@@ -62,7 +62,7 @@ internal class BusyPopupWrapper
 
         _popupInstance = new BusyPopupViewModel(content);
 
-        // The returned task is discarded so Show does not wait for the popup to close.
-        _ = _popupService.Show<BusyPopupView>(_popupInstance);
+        // Show does not wait for the popup to close.
+        _popupService.Show<BusyPopupView>(_popupInstance);
     }
 }

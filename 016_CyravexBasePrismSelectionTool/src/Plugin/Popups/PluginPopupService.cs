@@ -405,7 +405,7 @@ internal class PluginPopupService : IPluginPopupService
                     pluginCatalogInfo.AddRange(children.Select(c => new CatalogResult(c._item, c.Value ?? 0)));
                 }
                 // An article is always returned with quantity 1.
-                if (item is PluginCatalogArticle pluginCatalogArticle)
+                if (item is global::Cyravex.Base.Prism.SelectionTool.Plugin.Catalog.PluginCatalogArticle pluginCatalogArticle)
                 {
                     pluginCatalogInfo.Add(new CatalogResult(pluginCatalogArticle._item, 1));
                 }

@@ -128,7 +128,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
         /// </summary>
         public IProfinetConnection ProfinetConnection()
         {
-            if (NetworkInterfaceType != NetworkInterfaceType.Profinet)
+            if (NetworkInterfaceType != global::Cyravex.Plugin.NetworkInterfaceType.Profinet)
             {
                 throw new InvalidOperationException("Can not modify profinet connection for non-profinet interfaces.");
             }

@@ -120,7 +120,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Storage
 
         private static IEnumerable<IReadOnlyAccessor> GetRemoves(GraphChangeSet changes)
         {
-            return YieldMany(
+            return YieldMany<IReadOnlyAccessor>(
                 changes.RemovedArticleContainers.Select(x => x.ArticleContainer),
                 changes.RemovedArticles.Select(x => x.Article),
                 changes.RemovedDevices.Select(x => x.Device),

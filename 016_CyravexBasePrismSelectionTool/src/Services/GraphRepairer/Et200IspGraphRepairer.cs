@@ -87,7 +87,7 @@ internal class Et200IspGraphRepairer
             slot.Name = name;
             if (kind != null)
             {
-                slot.SetProperty("Kind", kind, forceSet: true);
+                slot.SetProperty("Kind", kind);
             }
         }
         else
@@ -98,7 +98,7 @@ internal class Et200IspGraphRepairer
             };
             if (kind != null)
             {
-                slot.SetProperty("Kind", kind, forceSet: true);
+                slot.SetProperty("Kind", kind);
             }
             rack.Add(slot, _graph);
         }

@@ -371,6 +371,19 @@ public static class IpcHelper
         return graph.GetAllProductTypes().Select(ipcGroup => GetTrunkMlfb(graph, ipcGroup));
     }
 
+    /// <summary>
+    /// The trunk order numbers of the IPC family structure (the product definition graph that the IPC service loads).
+    /// </summary>
+    public static IEnumerable<string> GetAllTrunkMlfbs(this IXGraph ipcFamilyStructure)
+    {
+        if (ipcFamilyStructure is not IProductDefinitionGraph productDefinitionGraph)
+        {
+            throw new ArgumentException("The IPC family structure is not a product definition graph.", nameof(ipcFamilyStructure));
+        }
+
+        return GetAllTrunkMlfbs(productDefinitionGraph);
+    }
+
     public static string GetBaseMlfb(IProductDefinitionGraph graph, Group ipcTypeGroup)
     {
         var ipcTypeBaseArticle = IpcArticleHelper.GetBaseArticle(graph, ipcTypeGroup);

@@ -1280,6 +1280,31 @@ namespace Cyravex.Business.SelectionTool.Model.Network
         /// media are removed or detached depending on how many media they still reach. The port is
         /// then pointed back at its own source. Devices on both ends are returned in devices.
         /// </summary>
+        /// <summary>
+        /// Resets the physical wiring of every port of the device's network interfaces (as for a single port) and
+        /// gives the devices that this touched, each once.
+        /// </summary>
+        public static void ResetPhysicalNetworkingProperties(this ISolutionGraph graph, Device device,
+            out List<Device> devices)
+        {
+            if (graph == null)
+            {
+                throw new ArgumentNullException(nameof(graph));
+            }
+            if (null == device)
+            {
+                throw new ArgumentNullException(nameof(device));
+            }
+            var touchedDevices = new List<Device>();
+            var ports = device.GetNetworkInterfaces(graph).SelectMany(networkInterface => GetPorts(graph, networkInterface)).ToList();
+            foreach (var port in ports)
+            {
+                ResetPhysicalNetworkingProperties(graph, port, out var portDevices);
+                touchedDevices.AddRange(portDevices.Where(portDevice => portDevice != null && !touchedDevices.Contains(portDevice)));
+            }
+            devices = touchedDevices;
+        }
+
         public static void ResetPhysicalNetworkingProperties(this ISolutionGraph graph, Port port,
             out List<Device> devices)
         {

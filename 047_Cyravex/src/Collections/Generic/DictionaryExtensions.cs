@@ -14,6 +14,16 @@ namespace Cyravex.Collections.Generic
         }
 
         /// <summary>
+        /// A new dictionary with the entries of both; where both have a key, the value of <paramref name="other" /> wins.
+        /// </summary>
+        public static IDictionary<TKey, TValue> Aggregate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IDictionary<TKey, TValue> other)
+        {
+            var result = new Dictionary<TKey, TValue>(dictionary);
+            result.AddRange(other, true);
+            return result;
+        }
+
+        /// <summary>
         /// Adds the key or replaces its value.
         /// </summary>
         public static void SetKeyValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)

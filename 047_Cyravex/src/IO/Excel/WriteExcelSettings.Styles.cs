@@ -8,12 +8,12 @@ namespace Cyravex.IO.Excel
     /// </summary>
     public partial class WriteExcelSettings
     {
-        public List<AdditionalCellStyle> AdditionalCellStyles { get; } = new List<AdditionalCellStyle>();
+        public List<AdditionalCellStyle> AdditionalCellStyles { get; set; } = new List<AdditionalCellStyle>();
 
-        public List<AdditionalColumnStyle> AdditionalColumnStyles { get; } = new List<AdditionalColumnStyle>();
+        public List<AdditionalColumnStyle> AdditionalColumnStyles { get; set; } = new List<AdditionalColumnStyle>();
 
-        public List<CellStyleAssociation> CellStyleAssociations { get; } = new List<CellStyleAssociation>();
+        public List<CellStyleAssociation> CellStyleAssociations { get; set; } = new List<CellStyleAssociation>();
 
-        public List<ColumnStyleAssociation> ColumnStyleAssociations { get; } = new List<ColumnStyleAssociation>();
+        public List<ColumnStyleAssociation> ColumnStyleAssociations { get; set; } = new List<ColumnStyleAssociation>();
     }
 }

@@ -30,6 +30,9 @@ namespace Cyravex.Windows.Controls.Image
         public double Resolution { get; set; } = 96;
 
         public RenderModes RenderMode { get; set; } = RenderModes.Lazy;
+
+        /// <summary>Zoom of the rendered control (1 renders it at its own size).</summary>
+        public double Scale { get; set; } = 1;
     }
 
     public static class GraphicExportHelper
@@ -83,7 +86,7 @@ namespace Cyravex.Windows.Controls.Image
                 return export();
             }
 
-            var key = $"{imageId}|{options.Encoder}|{options.Format}|{options.Resolution}";
+            var key = $"{imageId}|{options.Encoder}|{options.Format}|{options.Resolution}|{options.Scale}";
             return Exported.GetOrAdd(key, _ => export());
         }
 
@@ -94,11 +97,13 @@ namespace Cyravex.Windows.Controls.Image
             control.Arrange(new Rect(size));
             control.UpdateLayout();
 
-            var scale = options.Resolution / 96d;
+            // A zoomed render is a render at a resolution raised by the zoom.
+            var dpi = options.Resolution * (options.Scale > 0 ? options.Scale : 1);
+            var scale = dpi / 96d;
             var bitmap = new RenderTargetBitmap(
                 Math.Max(1, (int)Math.Ceiling(size.Width * scale)),
                 Math.Max(1, (int)Math.Ceiling(size.Height * scale)),
-                options.Resolution, options.Resolution, PixelFormats.Pbgra32);
+                dpi, dpi, PixelFormats.Pbgra32);
             bitmap.Render(control);
             bitmap.Freeze();
             return bitmap;

@@ -22,5 +22,27 @@ namespace Siemens.Dalrilin.CPD.Common.Resources.Localization
         public static string ET200SP_Station => ResourceManager.GetString(nameof(ET200SP_Station), Culture);
 
         public static string PowerSocket => ResourceManager.GetString(nameof(PowerSocket), Culture);
+    
+
+        // Texts of the single-line diagram (092).
+        public static string Ik1min => ResourceManager.GetString(nameof(Ik1min), Culture);
+
+        public static string Ik1max => ResourceManager.GetString(nameof(Ik1max), Culture);
+
+        public static string Ik3max => ResourceManager.GetString(nameof(Ik3max), Culture);
+
+        public static string Ikmin => ResourceManager.GetString(nameof(Ikmin), Culture);
+
+        public static string Ikmax => ResourceManager.GetString(nameof(Ikmax), Culture);
+
+        public static string Un => ResourceManager.GetString(nameof(Un), Culture);
+
+        public static string InfeedCopied => ResourceManager.GetString(nameof(InfeedCopied), Culture);
+
+        public static string Warning => ResourceManager.GetString(nameof(Warning), Culture);
+
+        public static string Information => ResourceManager.GetString(nameof(Information), Culture);
+
+        public static string FeederReconfigurationWarningMessage => ResourceManager.GetString(nameof(FeederReconfigurationWarningMessage), Culture);
     }
 }

@@ -2,7 +2,6 @@ using Cyravex.Plugin;
 
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CalculationReport;
-using Siemens.Dalrilin.CPD.Common.Selections.DeviceClasses;
 using Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator.Interfaces;
 using Siemens.Dalrilin.CPD.Product.Reporting.Objects.Devices;
 using Siemens.Dalrilin.CPD.Product.Reporting.Objects.Disclaimer;

@@ -15,8 +15,6 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Load;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
-using Siemens.Dalrilin.CPD.SoftStarterSimulation.Services;
-using Siemens.Dalrilin.DataExchange.Electro;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.ApplicationParametersConfiguration;
 using Sts.Engine;
 

@@ -4,7 +4,6 @@ using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.SoftStarterLoad.ViewModels;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels;
-using Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels.PartialViewModels;
 using Siemens.Dalrilin.Sts.AppContainer.API.Model.Interfaces;
 using System;
 using System.Collections.Generic;

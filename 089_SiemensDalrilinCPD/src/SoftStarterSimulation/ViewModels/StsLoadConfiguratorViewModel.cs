@@ -20,7 +20,6 @@ using Siemens.Dalrilin.Sts.AppContainer.API.Model.Enums;
 using Siemens.Dalrilin.Sts.AppContainer.API.Model.Interfaces;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.LoadConfiguration;
 
-using Sts.Engine;
 
 /// <summary>
 /// Represents the view model for <see cref="StsLoadConfiguratorControl"/>.

@@ -45,13 +45,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederUl
 
             var electricalLoadDevice = electricalLoadGroup?.CreateDevice(m_ElectricalLoadDeviceType, m_NameService.CreateName(electricalLoadGroup, m_LoadDeviceName));
             electricalLoadDevice?.SetProperty(Constants.CpdPluginVersionNameKey, CpdPluginBase.VersionName);
-            // With no info, the load type defaults to ControlsDing.
+            // With no info, the load type defaults to a directly switched motor.
             var electricalLoadType = info?.ElectricalLoadType ?? CpdElectricalLoadType.MotorDirectlySwitched;
             var electricalLoad = m_LoadDataProvider.CreateElectricalLoad(electricalLoadDevice, electricalLoadType);
 
             m_LoadDataProvider.SaveElectricalLoad(electricalLoadDevice, electricalLoad);
 
-            // Only the UlDeviceWithoutControlsDing load type skips creating the controls feeder
+            // Only a power supply load (none exists under UL) skips creating the controls feeder
             // group.
             if (electricalLoadType != CpdElectricalLoadType.PowerSupply)
             {

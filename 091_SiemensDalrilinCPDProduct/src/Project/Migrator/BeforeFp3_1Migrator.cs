@@ -11,8 +11,8 @@ using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch;
 using LoadFeederConfig = Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
-using OverloadClass = Cyravex.Plugin.Product.ElectricalSettings.OverloadClass;
-using OverloadProtection = Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection;
+using OverloadClass = Cyravex.Plugin.Product.LoadFeeder.OverloadClass;
+using OverloadProtection = Cyravex.Plugin.Product.LoadFeeder.OverloadProtection;
 
 namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
 {

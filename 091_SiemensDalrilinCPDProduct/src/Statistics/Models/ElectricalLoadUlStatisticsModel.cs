@@ -27,7 +27,7 @@ public class ElectricalLoadUlStatisticsModel
     Efficiency = (double)electricalLoad.EfficiencyFactor * 100;
     // Power is kept as invariant-culture text with its unit, so it is null when the load has no
     // power value and does not depend on the machine's locale.
-    Power = electricalLoad.Power?.AsString(CultureInfo.InvariantCulture, withUnit: true);
+    Power = electricalLoad.Power?.AsString(CultureInfo.InvariantCulture, showSymbol: true);
     AmbienAirTemperature = electricalLoad.AirTemperatureOutsideCabinet.GetInt(Unit.DegreeCentiGrade);
 
     // The cable model is only built when the load has an outside cable, so "Cbl" stays null

@@ -87,7 +87,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common.Helpers
                 SldVisibilityInputs.FromReport);
             // A missing feeder is treated as Direct switching technology, which never selects a
             // hybrid strategy.
-            return GetSldComponentStrategy(sldStrategyModel, sldComponentCreator, (sldStrategyModel.CpdFeeder?.SwitchingTechnology) ?? FeederSwitchingTechnology.Direct, SldVisibilityInputs.FromLoadGroup);
+            return GetSldComponentStrategy(sldStrategyModel, sldComponentCreator, (sldStrategyModel.CpdFeeder?.SwitchingTechnology) ?? FeederSwitchingTechnology.ClassicControls, SldVisibilityInputs.FromLoadGroup);
         }
 
         /// <summary>
@@ -137,13 +137,13 @@ namespace Siemens.Dalrilin.CPD.SLD.Common.Helpers
             // switching-technology check.
             switch (sldStrategyModel?.ElectricalLoad?.LoadType)
             {
-                case CpdElectricalLoadType.SoftStarter:
+                case CpdElectricalLoadType.MotorSoftStarted:
                     return new SoftStarterSldComponentStrategy(sldStrategyModel, sldComponentCreator, m_CpdService);
-                case CpdElectricalLoadType.UserDefined:
+                case CpdElectricalLoadType.UserDefinedLoad:
                     return new UserDefinedLoadSldComponentStrategy(sldStrategyModel, sldComponentCreator, m_CpdService, sldStrategyModel.ElectricalLoad.UserDefinedLoad, sldStrategyModel.ElectricalLoad);
                 case CpdElectricalLoadType.PowerSupply:
                     return new PowerSupplyLoadSldComponentStrategy(sldStrategyModel, sldComponentCreator, m_CpdService, sldStrategyModel.ElectricalLoad.PowerSupply, sldStrategyModel.ElectricalLoad);
-                case CpdElectricalLoadType.Vfd:
+                case CpdElectricalLoadType.MotorSinamicsControlled:
                     return new MotionControlledLoadSldComponentStrategy(sldStrategyModel, sldComponentCreator, m_CpdService, sldStrategyModel.ElectricalLoad);
                 case CpdElectricalLoadType.PowerSocket:
                     return new PowerSocketLoadSldComponentStrategy(sldStrategyModel, sldComponentCreator, m_CpdService, sldStrategyModel.ElectricalLoad);
@@ -158,7 +158,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Common.Helpers
         private ISldComponentStrategy GetSldComponentStrategy(SldStrategyModel sldStrategyModel, ISldComponentCreator sldComponentCreator)
         {
             // A null model or load falls through to direct online.
-            if (sldStrategyModel?.ElectricalLoad?.LoadType == CpdElectricalLoadType.SoftStarter)
+            if (sldStrategyModel?.ElectricalLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 return new SoftStarterSldComponentStrategy(sldStrategyModel, sldComponentCreator, m_CpdService);
             }

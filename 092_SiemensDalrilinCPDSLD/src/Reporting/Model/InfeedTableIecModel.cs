@@ -39,10 +39,10 @@ internal class InfeedTableIecModel : InfeedTableBaseModel
             // direct-on-line motor.
             switch (m_LoadFeederIecModel?.ElectricalLoad?.LoadType)
             {
-                case CpdElectricalLoadType.UserDefined:
+                case CpdElectricalLoadType.UserDefinedLoad:
                     AddUserDefinedLoad();
                     break;
-                case CpdElectricalLoadType.SoftStarter:
+                case CpdElectricalLoadType.MotorSoftStarted:
                     AddSoftStarterLoad();
                     break;
                 case CpdElectricalLoadType.PowerSupply:
@@ -101,7 +101,7 @@ internal class InfeedTableIecModel : InfeedTableBaseModel
         // The type text is the starter word joined with the localized starter label, separated by
         // a space; with both present the result reads like "Starter Starter" in whatever language
         // applies.
-        var loadFeederType = m_TextProvider.GetCurrentCultureText(StartType.Starter.ToString());
+        var loadFeederType = m_TextProvider.GetCurrentCultureText(StartType.Direct.ToString());
         var starter = m_TextProvider?.GetTstText("DalrilinPlantConfigurator.GlobalSettingsIecPage.Starter");
         AddLoadFeederType(string.Join(" ", loadFeederType, starter));
         var protection = loadGroupIec.LoadGroupProtector?.SelectedLoadGroupCbDeviceProperties?.OrderNumber;
@@ -207,7 +207,7 @@ internal class InfeedTableIecModel : InfeedTableBaseModel
 
             // Integrated overload protection lives in the breaker, so a fixed text replaces an
             // order number; a null result leaves the column untouched.
-            var overloadProtection = m_Feeder.OverloadProtection == CpdOverloadProtection.Integrated ? m_CpdService.TextProvider.GetTstText("GlobalSettings.OverloadProtection.InMcb") : m_Feeder.OverloadProtectionDevice?.OrderNumber;
+            var overloadProtection = m_Feeder.OverloadProtection == CpdOverloadProtection.InMCB ? m_CpdService.TextProvider.GetTstText("GlobalSettings.OverloadProtection.InMcb") : m_Feeder.OverloadProtectionDevice?.OrderNumber;
             if (overloadProtection != null)
             {
                 AddOverloadProtection(overloadProtection);

@@ -39,7 +39,7 @@ internal class InfeedTableUlModel : InfeedTableBaseModel
             {
                 AddUserDefinedLoad();
             }
-            else if (loadFeederIUl.ElectricalLoad?.LoadType == CpdElectricalLoadType.SoftStarter)
+            else if (loadFeederIUl.ElectricalLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 AddMotorSoftStartedLoad();
             }
@@ -70,7 +70,7 @@ internal class InfeedTableUlModel : InfeedTableBaseModel
             AddPowerCurrentRating(GetPowerCurrentRating());
             if (ShowProperties())
             {
-                var overloadProtection = m_Feeder.OverloadProtection == CpdOverloadProtection.Integrated ? m_CpdService.TextProvider.GetCurrentCultureText("InMCB") : m_Feeder.OverloadProtectionDevice?.OrderNumber;
+                var overloadProtection = m_Feeder.OverloadProtection == CpdOverloadProtection.InMCB ? m_CpdService.TextProvider.GetCurrentCultureText("InMCB") : m_Feeder.OverloadProtectionDevice?.OrderNumber;
                 // Here overload protection is written even when null, unlike the IEC path, which
                 // skips null values.
                 AddOverloadProtection(overloadProtection);
@@ -96,7 +96,7 @@ internal class InfeedTableUlModel : InfeedTableBaseModel
             if (ShowProperties())
             {
                 // Here the fixed text belongs to the relay option rather than the integrated one.
-                var overloadProtection = m_Feeder.OverloadProtection == CpdOverloadProtection.Relay ? m_CpdService.TextProvider.GetCurrentCultureText("Cpd_ThermalOverloadRelay") : m_Feeder.OverloadProtectionDevice?.OrderNumber;
+                var overloadProtection = m_Feeder.OverloadProtection == CpdOverloadProtection.ThermalOverloadRelay ? m_CpdService.TextProvider.GetCurrentCultureText("Cpd_ThermalOverloadRelay") : m_Feeder.OverloadProtectionDevice?.OrderNumber;
                 AddOverloadProtection(overloadProtection);
                 AddProtection(m_Feeder.ShortCircuitProtectionDevice?.OrderNumber);
 

@@ -85,7 +85,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
         {
             // Poles above ThreePole use PowerSupplyLoadIcon; ThreePole and below use the
             // three-phase icon.
-            return poles > Poles.ThreePole ? new PowerSupplyLoadIcon() : new PowerSupplyThreePhaseLoadIcon();
+            return poles > Poles.Three ? new PowerSupplyLoadIcon() : new PowerSupplyThreePhaseLoadIcon();
         }
         internal static UIElement GetPowerSocketLoadIcon()
         {
@@ -101,22 +101,22 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
         {
             // Only TwoPole selects the single-phase variant; every other pole count uses the
             // three-phase one.
-            return poles == Poles.TwoPole ? new CapacitiveLoadSinglePhase() : new CapacitiveLoadThreePhase();
+            return poles == Poles.OnePlusNeutral ? new CapacitiveLoadSinglePhase() : new CapacitiveLoadThreePhase();
         }
 
         private static UIElement GetInductiveLoadIcon(Poles poles)
         {
-            return poles == Poles.TwoPole ? new InductiveLoadSinglePhase() : new InductiveLoadThreePhase();
+            return poles == Poles.OnePlusNeutral ? new InductiveLoadSinglePhase() : new InductiveLoadThreePhase();
         }
 
         private static UIElement GetResistiveLoadIecIcon(Poles poles)
         {
-            return poles == Poles.TwoPole ? new ResistiveLoadIecSinglePhase() : new ResistiveLoadIecThreePhase();
+            return poles == Poles.OnePlusNeutral ? new ResistiveLoadIecSinglePhase() : new ResistiveLoadIecThreePhase();
         }
 
         private static UIElement GetResistiveLoadUlIcon(Poles poles)
         {
-            return poles == Poles.TwoPole ? new ResistiveLoadUlSinglePhase() : new ResistiveLoadUlThreePhase();
+            return poles == Poles.OnePlusNeutral ? new ResistiveLoadUlSinglePhase() : new ResistiveLoadUlThreePhase();
         }
 
         internal static UIElement GetCableIcon(Poles poles)
@@ -126,14 +126,14 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             {
                 // TwoPole is drawn as a one-pole cable, so it matches the single-phase load icons;
                 // TwoPoleDouble has its own two-pole cable.
-                case Poles.TwoPole:
-                case Poles.OnePole:
+                case Poles.OnePlusNeutral:
+                case Poles.One:
                     control = new CableOnePole();
                     break;
-                case Poles.TwoPoleDouble:
+                case Poles.Two:
                     control = new CableTwoPole();
                     break;
-                case Poles.ThreePoleNeutral:
+                case Poles.ThreePlusNeutral:
                     control = new CableThreeNPole();
                     break;
                 // Any other pole value, including ThreePole, falls back to the three-pole cable.

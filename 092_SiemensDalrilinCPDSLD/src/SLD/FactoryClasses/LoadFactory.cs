@@ -8,7 +8,8 @@ using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-//TMP using Siemens.Dalrilin.CPD.Product.Objects.Load;
+using Siemens.Dalrilin.CPD.Product.Objects.Load;
+using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Common;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 using System;
@@ -49,9 +50,9 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
                     return GetUserDefinedLoadSymbol(electricalLoad);
                 case CpdElectricalLoadType.PowerSupply:
                     return GetPowerSupplyLoadSymbol(electricalLoad);
-                case CpdElectricalLoadType.Powersocket:
+                case CpdElectricalLoadType.PowerSocket:
                     return GetPowerSocketLoadSymbol(electricalLoad);
-                case CpdElectricalLoadType.MotionController:
+                case CpdElectricalLoadType.MotorSinamicsControlled:
                     return GetMotionControlledLoadSymbol(electricalLoad);
                 default:
                     return GetElectricalLoadSymbol(electricalLoad);
@@ -282,10 +283,10 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
         {
             // Power sockets and drive-controlled loads get their own view models. All other loads,
             // including a null load, fall through to the direct-online motor symbol.
-            if (electricalLoadIec != null && electricalLoadIec.LoadType == CpdElectricalLoadType.Powersocket)
+            if (electricalLoadIec != null && electricalLoadIec.LoadType == CpdElectricalLoadType.PowerSocket)
                 return GetPowerSocketLoad(electricalLoadIec, addShortCircuitValuesToLoadProperty?.ToList());
 
-            if (electricalLoadIec != null && electricalLoadIec.LoadType == CpdElectricalLoadType.MotionController)
+            if (electricalLoadIec != null && electricalLoadIec.LoadType == CpdElectricalLoadType.MotorSinamicsControlled)
                 return GetMotionControlledLoad(electricalLoadIec);
 
             // The caller's list is copied, so appending short-circuit values never changes the
@@ -366,7 +367,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             m_PropertiesToDisplay = new List<string>();
 
             // Only create information for interchangeable power socket
-            if (electricalLoadIec.ElectricalNet.NominalVoltage.IsPowerSocketSupported())
+            if (LoadIecHelpers.IsPowerSocketSupported(electricalLoadIec.ElectricalNet.NominalVoltage))
             {
                 m_PropertiesToDisplay.Add(electricalLoadIec.DisplayName);
 

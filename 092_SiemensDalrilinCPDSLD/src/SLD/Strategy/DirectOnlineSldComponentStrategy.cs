@@ -137,10 +137,10 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
                 {
                     cibWarningMessage =
                         m_TextProvider.GetCurrentCultureText(nameof(Strings.FeederReconfigurationWarningMessage));
-                    cibIconType = IconType.Information;
+                    cibIconType = IconType.InfoIcon;
                 }
                 // Any icon other than Warning gets the Information caption.
-                var cibWarningStatus = cibIconType == IconType.Warning ? nameof(Strings.Warning) : nameof(Strings.Information);
+                var cibWarningStatus = cibIconType == IconType.WarningIcon ? nameof(Strings.Warning) : nameof(Strings.Information);
                 double cibWarningViewLeftPosition =
                     cibLeftPosition + SldConstants.LengthIndicatorWidth * Constants.Const_OneAndHalf;
                 double cibWarningViewTopPosition = cibTopPosition + SldConstants.ConnectionLength / Constants.Const_Three;
@@ -153,7 +153,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
                 // With properties hidden, the real cross section is used even when it is zero or
                 // null; null gives a null label.
                 cibText = m_SldStrategyModel.CrossSectionInsideBeforeContactor
-                    ?.AsString(m_TextProvider?.GetCurrentCulture(), asLineCrossSection: true);
+                    ?.AsString(m_TextProvider?.GetCurrentCulture(), true);
             }
             cableInsideBeforeContactor = m_SldComponentCreator.GetCable(cibLeftPosition - SldConstants.CableWidth / 2, cibTopPosition,
                 cibText, m_ShowCableProperties, Poles.Three);

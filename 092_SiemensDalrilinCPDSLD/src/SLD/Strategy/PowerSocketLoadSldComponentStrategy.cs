@@ -78,7 +78,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
                 {
                     // A two-pole socket is labelled with the single-phase maximum; otherwise the
                     // three-phase label is used. The minimum is always labelled single-phase.
-                    var label = m_Feeder.AssociatedLoad?.Pole == Poles.TwoPole ? Strings.Ik1max : Strings.Ik3max;
+                    var label = m_Feeder.AssociatedLoad?.Pole == Poles.OnePlusNeutral ? Strings.Ik1max : Strings.Ik3max;
                     propertyStrings.Add(Strings.Ik1min + " = " + ikmin);
                     propertyStrings.Add(label + " = " + ikmax);
                 }

@@ -196,8 +196,8 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             AddHorizontalSeparationLine(cableInsideCabinet);
 
             double cableOutsideTop = cableInsideCabinet.ConnectionPointOutput.Y + SldConstants.ConnectionLength * Constants.Const_Two;
-            Poles poles = m_Feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.SoftStarter
-                ? Poles.SinglePole
+            Poles poles = m_Feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted
+                ? Poles.One
                 : m_SldStrategyModel?.ElectricalLoad?.Pole ?? Poles.Three;
             SldViewModelBase cableOutsideCabinet = m_SldComponentCreator.GetCable(cableInsideCabinet.Left, cableOutsideTop,
                 m_SldStrategyModel?.CrossSectionOutside, m_ShowCableProperties, poles);
@@ -365,7 +365,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
         {
             CalculationStatus status = m_SldStrategyModel?.OutsideCalculationStatus ?? CalculationStatus.CalculationFailed;
             IconType iconType = SldUtility.GetIconType(status);
-            string title = m_CpdService?.TextProvider?.GetCurrentCultureText(iconType == IconType.Warning ? "Warning" : "Information");
+            string title = m_CpdService?.TextProvider?.GetCurrentCultureText(iconType == IconType.WarningIcon ? "Warning" : "Information");
             return m_SldComponentCreator.GetWarningView(left, top, m_SldStrategyModel?.WarningMessage, title, iconType);
         }
 

@@ -221,7 +221,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             // contactors, then a single contactor.
             if (m_Feeder.AssociatedLoad.StsSimulationState.AdditionalFunctions.FullSpeedReverseMode)
             {
-                m_Contactor = m_SldComponentCreator.GetStarter(left, top, StartType.ReverseStarter, m_ShowProperties);
+                m_Contactor = m_SldComponentCreator.GetStarter(left, top, StartType.Reversing, m_ShowProperties);
                 AddFailsafeContactorForVoltageAbove480();
             }
             else if (m_Feeder.SoftStarterConfig.CountOfBypassOrFailsafeContactors == 2)
@@ -460,9 +460,9 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             // Inside delta, this cable carries no cross-section text. The inside cross-section is
             // shown on the zigzag cable instead.
             cableInsideCabinet = m_SldStrategyModel.CpdFeeder.SoftStarterConfig.IsSoftStarterInsideDelta
-                ? m_SldComponentCreator.GetCable(left, top, null, m_ShowCableProperties, Poles.SinglePole)
+                ? m_SldComponentCreator.GetCable(left, top, null, m_ShowCableProperties, Poles.One)
                 : m_SldComponentCreator.GetCable(left, top, m_SldStrategyModel.CrossSectionInside,
-                    m_ShowCableProperties, Poles.SinglePole);
+                    m_ShowCableProperties, Poles.One);
 
             cableInsideCabinet.AutomationIdProperties = SldConstants.AutoNameCableInsideProp;
             cableInsideCabinet.AutomationIdSymbol = SldConstants.AutoNameCableInsideSymbol;
@@ -586,7 +586,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             {
                 // A two-pole load is labelled Ik1max, any other is labelled Ik3max. The minimum is
                 // always labelled Ik1min.
-                var motorType = m_Feeder.AssociatedLoad?.Pole == Poles.TwoPole
+                var motorType = m_Feeder.AssociatedLoad?.Pole == Poles.OnePlusNeutral
                     ? Strings.Ik1max
                     : Strings.Ik3max;
                 loadProperties.Add(Strings.Ik1min + " = " + iKmin);
@@ -638,7 +638,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             //draw zigzag cable above soft starter inside cabinet,belongs to cross-section inside cabinet,if it has a deltaStarter
             //o already exist inside delta
             var zigZagCableInsideCabinet = m_SldComponentCreator.GetCable(left, cableInsideCabinet.Top, zigZagCable,
-                m_ShowCableProperties, Poles.SinglePole);
+                m_ShowCableProperties, Poles.One);
             zigZagCableInsideCabinet.AutomationIdProperties = SldConstants.AutoNameCableInsideProp;
             zigZagCableInsideCabinet.AutomationIdSymbol = SldConstants.AutoNameCableInsideSymbol;
 
@@ -648,7 +648,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             m_Cable = m_SldComponentCreator.GetCable(m_ShortCircuitProtectionDevice.ConnectionPointOutput.X -
                                                      SldConstants.CableWidth / Constants.Const_Two,
                 m_ShortCircuitProtectionDevice.ConnectionPointOutput.Y, insideBeforeContactor, m_ShowCableProperties,
-                Poles.SinglePole);
+                Poles.One);
             Components.Add(m_Cable);
 
             // The tap is taken after the contactor for reverse mode, or for a line contactor
@@ -673,7 +673,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             //draw zigzag cable below softStarter outside cabinet ,belongs to cross-section outside cabinet,if it has a deltaStarter
             //o already exist outSide delta
             var zigZagCableOutsideCabinet = m_SldComponentCreator.GetCable(left, cableOutsideCabinet.Top, outsideCable,
-                m_ShowCableProperties, Poles.SinglePole);
+                m_ShowCableProperties, Poles.One);
             zigZagCableOutsideCabinet.AutomationIdProperties = SldConstants.AutoNameCableOutsideProp;
             zigZagCableOutsideCabinet.AutomationIdSymbol = SldConstants.AutoNameCableOutsideSymbol;
             // Limits the outside-cabinet label width to the space right of the zigzag cable.
@@ -706,7 +706,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
         {
             // && binds tighter than ||. The fuse shows only for system-protection coordination,
             // and then only when a device is set or when properties are hidden.
-            return m_Feeder.CoordinationType == CpdCoordinationType.SystemProtection &&
+            return m_Feeder.CoordinationType == CpdCoordinationType.CoordType2 &&
                    (m_Feeder.SemiConductorFuseDevice == null && !m_ShowProperties ||
                     m_Feeder.SemiConductorFuseDevice != null);
         }

@@ -145,7 +145,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
             {
                 ShowProperties = m_ShowProperties, ShowInsideOutsideText = m_ShowInsideOutsideText, FromCircuitView = m_IsFromMainCircuitView
             };
-            SldStrategyModel? sldStrategyModel = new(m_LoadFeederIecModel, m_CpdService?.TextProvider, loadStatus, m_CpdService?.CpdDataProvider!.GetCalculationResult(m_FeederIec), sldVisible);
+            SldStrategyModel? sldStrategyModel = new(m_LoadFeederIecModel, m_CpdService?.TextProvider, loadStatus, m_CpdService?.CpdDataProvider!.GetCalculationResult(m_FeederIec), sldVisible, null, null);
             IecSldComponentCreator sldCreator = new(m_CpdService, m_LoadFeederIecModel, m_CpdService?.CpdDataProvider!.InfeedHelperIec.GetInfeedSettings(m_FeederIec), LoadFeederGroup, Width, m_IsFromReport);
             return new UserDefinedLoadSldComponentStrategy(sldStrategyModel, sldCreator, m_CpdService, m_UserDefinedLoadIec!, m_ElectricalLoadIec);
         }

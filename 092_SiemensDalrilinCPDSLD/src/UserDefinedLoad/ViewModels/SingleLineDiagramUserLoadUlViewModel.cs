@@ -25,7 +25,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
             ICpdService? cpdService,
             bool showProperties,
             bool showInsideOutsideText)
-            : base(cpdService, showProperties, showInsideOutsideText, loadFeederModel?.LoadFeederName, false, null, ElectricalStandard.Ul)
+            : base(cpdService, showProperties, showInsideOutsideText, loadFeederModel?.LoadFeederName, false, null, ElectricalStandard.UL)
         {
             m_LoadFeederUlModel = loadFeederModel;
             LoadFeederGroup     = m_LoadFeederUlModel?.Group;

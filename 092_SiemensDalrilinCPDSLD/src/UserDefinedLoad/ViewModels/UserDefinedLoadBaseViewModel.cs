@@ -120,7 +120,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
                 return;
             }
 
-            AddDefaultProperties(electricalLoadUl.DisplayName, ElectricalStandard.Ul);
+            AddDefaultProperties(electricalLoadUl.DisplayName, ElectricalStandard.UL);
             if (m_LoadStatus == LoadStatus.Ok)
             {
                 PropertiesToDisplay.Add("P = " + electricalLoadUl.Power?.AsString(m_CurrentCulture));
@@ -151,7 +151,7 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
             {
                 PropertiesToDisplay.Add(m_TextProvider?.GetCurrentCultureText(UserDefinedLoad.KindOfLoad.GetIecTranslationId())!);
             }
-            else if (electricalStandard == ElectricalStandard.Ul)
+            else if (electricalStandard == ElectricalStandard.UL)
             {
                 PropertiesToDisplay.Add(m_TextProvider?.GetCurrentCultureText(UserDefinedLoad.KindOfLoad.GetUlTranslationId())!);
             }

@@ -87,7 +87,7 @@ public class UserDefinedLoadIecViewModel : UserDefinedLoadBaseViewModel
         hasValue = !Siemens.Dalrilin.CableDimensioning.Helpers.ValueExtensions.IsZero(ikMinValueDouble);
         if (hasValue)
         {
-            return value.GetRoundString(Unit.Ampere, m_CurrentCulture, 0, useThousandSeparator: true);
+            return value.AsUnit(Unit.Ampere).Round(0, MidpointRounding.AwayFromZero)?.AsString(m_CurrentCulture, true, "N0");
         }
 
         return m_CpdService?.TextProvider.GetCurrentCultureText("NoValue");

@@ -2,14 +2,10 @@ using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Axis.UI.Frontend.Views.PortfolioSelectionSubViews;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.RegionNavigation;
-using Desktop.Multiaxis.UI.Interfaces.MessageInteraction.DependenCorrection;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.Infrastructure.Commons.Logging;
 using Shared.Common.Infrastructure.Commons.NumericValue;
-using Shared.Common.Infrastructure.Commons.Windows;
 using Shared.Common.Infrastructure.Globalization;
 using System;
 using System.Collections.Generic;
@@ -416,8 +412,8 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             // Assigned before the tooltip is built, because BuildTooltip4CoolantTemperature reads
             // this property's range and unit.
             CoolantTemperature = _controller.AmbientConditionsInformation.CoolantTemperature;
-            // The numeric coolant input is shown only for the FormNumberOfAxes selection.
-            IsCoolantTemperatureVisible = _controller.AmbientConditionsInformation.CoolantTemperatureSelection == CoolantTemperatureSelection.FormNumberOfAxes;
+            // The numeric coolant input is shown only for the manual selection.
+            IsCoolantTemperatureVisible = _controller.AmbientConditionsInformation.CoolantTemperatureSelection == CoolantTemperatureSelection.Manually;
             BuildTooltip4CoolantTemperature();
 
             RefreshIsSplitterVisibleState();

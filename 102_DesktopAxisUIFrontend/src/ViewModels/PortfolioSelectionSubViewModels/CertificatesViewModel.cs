@@ -1,6 +1,5 @@
 using Desktop.Axis.UI.Backend.PortfolioControllers.Interfaces;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.RegionNavigation;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.DomainModel.Commons.Enums;

@@ -16,7 +16,6 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
 
     using Shared.Axis.Infrastructure.Adapter.Interfaces;
     using Shared.Common.DomainModel.Commons;
-    using Shared.Common.DomainModel.Commons.EnumExtension;
     using Shared.Common.Infrastructure.Globalization;
 
     using System.Windows.Input;
@@ -284,7 +283,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             var unitText = _unitGlobalization.GetUnitText(resultUnitId);
             var translatedUnit = _sizerGlobalization.GetTranslatedText(unitText, true);
 
-            var szStr = new Siemens.Sizer.Significance.SZDouble(convertedValue, Siemens.Sizer.Significance.SignificanceKind.Significance3);
+            var szStr = new Siemens.Sizer.Significance.SZDouble(convertedValue, 3);
 
             return $"{szStr} {translatedUnit}";
         }

@@ -8,7 +8,6 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
     using Desktop.Common.Infrastructure.Commons.NumericValue;
     using Desktop.Common.UI.Frontend;
 
-    using Shared.Common.DomainModel.Commons.StringExtension;
     using Siemens.Sizer.UnitHandling.Ids;
 
     /// <summary>

@@ -75,7 +75,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             {
                 TitleTextId = "ID_PortfolioSelection_Gearboxcompare_Title",
                 Content = viewModel,
-                HeaderButtons = SizerPopupHeaderButtons.LabelAndDefaultCloseButton,
+                HeaderButtons = SizerPopupHeaderButtons.Close,
                 Size = SizerPopUpSize.Large,
                 CloseCommand = new DelegateCommand(() =>
                 {
@@ -107,7 +107,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
                 }
                 // Records which list was acted on. SetRecommendation and the selection save read
                 // it later.
-                _seriesFilterType = SeriesFilterType.LeftSeries;
+                _seriesFilterType = SeriesFilterType.FilterByGearboxSeries;
                 _possibleSolutionsController.SetAllGearboxSeriesInformation(value);
                 OnPropertyChanged(nameof(ShowWarningIcon));
             }
@@ -123,7 +123,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
                     return;
                 }
                 // Marks the motor list as the last one acted on.
-                _seriesFilterType = SeriesFilterType.RightSeries;
+                _seriesFilterType = SeriesFilterType.FilterByMotorSeries;
                 _possibleSolutionsController.SetAllMotorSeriesInformation(value);
                 OnPropertyChanged(nameof(ShowWarningIcon));
             }
@@ -139,7 +139,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
                     return;
                 }
                 // Marks the converter list as the last one acted on.
-                _seriesFilterType = SeriesFilterType.Frequenzconvrter;
+                _seriesFilterType = SeriesFilterType.FilterByFreqConvSeries;
                 _possibleSolutionsController.SetAllFreqConverterSeriesInformation(value);
                 OnPropertyChanged(nameof(ShowWarningIcon));
             }
@@ -254,15 +254,15 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             {
                 if (sender == GearboxSeries)
                 {
-                    _seriesFilterType = SeriesFilterType.LeftSeries;
+                    _seriesFilterType = SeriesFilterType.FilterByGearboxSeries;
                 }
                 else if (sender == MotorSeries)
                 {
-                    _seriesFilterType = SeriesFilterType.RightSeries;
+                    _seriesFilterType = SeriesFilterType.FilterByMotorSeries;
                 }
                 else if (sender == FrequencyConverterSeries)
                 {
-                    _seriesFilterType = SeriesFilterType.Frequenzconvrter;
+                    _seriesFilterType = SeriesFilterType.FilterByFreqConvSeries;
                 }
 
                 SetRecommendation(solutionsItems[e.NewIndex]);
@@ -283,7 +283,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (_seriesFilterType)
             {
-                case SeriesFilterType.RightSeries:
+                case SeriesFilterType.FilterByMotorSeries:
                     var recommendedFreqConvs =
                         _possibleSolutionsController.CombinationsMotorFreqConv.Where(comb => comb.MotorSeriesName == highLightedElement.Name);
                     Highliter(highLightedElement, FrequencyConverterSeries, item => recommendedFreqConvs.Any(fc => fc.FreqConvSeriesName == item.Name));
@@ -293,7 +293,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
                     Highliter(highLightedElement, GearboxSeries, item => recommendedGearBoxes.Any(gb => gb.GearboxSeriesName == item.Name));
                     break;
 
-                case SeriesFilterType.Frequenzconvrter:
+                case SeriesFilterType.FilterByFreqConvSeries:
                     var recommendedMotorsFC =
                         _possibleSolutionsController.CombinationsMotorFreqConv.Where(comb => comb.FreqConvSeriesName == highLightedElement.Name);
                     Highliter(highLightedElement, MotorSeries, item => recommendedMotorsFC.Any(m => m.MotorSeriesName == item.Name));
@@ -334,17 +334,17 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             // handlers hang on the old BindingList instances. The old items also get
             // IsRecommendable reset. EnableSubscriptions afterwards attaches to the new lists.
             GearboxSeries = new BindingList<PossibleSolutionItemViewModel>(_possibleSolutionsController.GearboxSeriesInformations
-                .Select(gb => new PossibleSolutionItemViewModel(gb, UnitGroupKeys.GearReductionRatio, UnitKeys.Dimensionless, true, true)).OrderBy(gb => gb.ProductOrder).ToList());
+                .Select(gb => new PossibleSolutionItemViewModel(gb, UnitGroupId.Ratio, UnitId.PlainDimensionLess, true, true)).OrderBy(gb => gb.ProductOrder).ToList());
 
             // LINQ OrderBy is stable, so ProductOrder decides the order and the first series id
             // only breaks ties. For example, two motors with equal ProductOrder and first ids 7
             // and 3 end up as 3, then 7. A motor without ids sorts as 0.
             MotorSeries = new BindingList<PossibleSolutionItemViewModel>(_possibleSolutionsController.MotorSeriesInformations.OrderBy(motor => motor.SeriesIds.Count > 0 ? motor.SeriesIds[0] : 0)
-                .Select(m => new PossibleSolutionItemViewModel(m, UnitGroupKeys.Current, UnitKeys.PerA, false, false)).OrderBy(m => m.ProductOrder).ToList());
+                .Select(m => new PossibleSolutionItemViewModel(m, UnitGroupId.Current, UnitId.A, false, false)).OrderBy(m => m.ProductOrder).ToList());
 
             // Ties in ProductOrder keep name order, for the same reason as the motor list.
             FrequencyConverterSeries = new BindingList<PossibleSolutionItemViewModel>(_possibleSolutionsController.FreqConverterSeriesInformations.OrderBy(freqConv => freqConv.Name)
-                .Select(fc => new PossibleSolutionItemViewModel(fc, UnitGroupKeys.Current, UnitKeys.PerA, false, true)).OrderBy(fc => fc.ProductOrder).ToList());
+                .Select(fc => new PossibleSolutionItemViewModel(fc, UnitGroupId.Current, UnitId.A, false, true)).OrderBy(fc => fc.ProductOrder).ToList());
 
             OnPropertyChanged(nameof(ShowWarningIcon));
             OnPropertyChanged(nameof(ModuleTitle));

@@ -47,8 +47,8 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
     /// </summary>
     private readonly List<(SILLevel, string)> _safetyIntegrityLevelIdValueList =
     [
-        (SILLevel.SafetyIntegrityLevel2, "SafetyIntegrityLevel2"),
-        (SILLevel.SafetyIntegrityLevel3, "SafetyIntegrityLevel3")
+        (SILLevel.SIL2, "SafetyIntegrityLevel2"),
+        (SILLevel.SIL3, "SafetyIntegrityLevel3")
     ];
 
     public SafetyViewModel(Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis axis, IAxisTransformController transformController, IChangeObserver changeObserver)
@@ -114,7 +114,7 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
     {
         // The current sensing must be read before the list is replaced, because the old index only
         // means something in the old list.
-        var safetyActualValueSensing = SafetyActualValueSensing.NotUsed;
+        var safetyActualValueSensing = SafetyActualValueSensing.None;
         if (useStoredSafetyActualValueSensing)
         {
             safetyActualValueSensing = _safetyController.SafetyActualValueSensing;
@@ -133,7 +133,7 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
 
         // SIL3 replaces the whole list with its own set of sensings, so the same sensing may sit
         // at a different index after a level change.
-        if (_safetyIntegrityLevelIdValueList[SelectedSafetyIntegrityLevelIndex].Item1 == SILLevel.SafetyIntegrityLevel3)
+        if (_safetyIntegrityLevelIdValueList[SelectedSafetyIntegrityLevelIndex].Item1 == SILLevel.SIL3)
         {
             SafetyActualValueSensingsIdAndText = _safetyController.PossibleSafetyActualValueSensingsSil3;
         }
@@ -217,7 +217,7 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
     /// </summary>
     private void UpdateSafetyFunctions()
     {
-        var sil3 = _safetyIntegrityLevelIdValueList[SelectedSafetyIntegrityLevelIndex].Item1 == SILLevel.SafetyIntegrityLevel3;
+        var sil3 = _safetyIntegrityLevelIdValueList[SelectedSafetyIntegrityLevelIndex].Item1 == SILLevel.SIL3;
 
         // SP is never kept selected together with SIL3.
         if (SP && sil3)
@@ -229,7 +229,7 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
         // setter guards against negative values before calling here.
         switch (SafetyActualValueSensingsIdAndText[_selectedSafetyActualValueSensingIndex].Item1)
         {
-            case SafetyActualValueSensing.NotUsed:
+            case SafetyActualValueSensing.None:
                 SafetyActualValueSensing1Enabled = false;
                 SafetyActualValueSensing2Enabled = false;
                 SafetyActualValueSensing2EnabledAndNotSil3 = false;
@@ -438,7 +438,7 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
     /// </summary>
     private SafetyFunctions GetSafetyFunction()
     {
-        var safetyFunction = SafetyFunctions.NotUsed;
+        var safetyFunction = SafetyFunctions.None;
 
         if (STO)
         {

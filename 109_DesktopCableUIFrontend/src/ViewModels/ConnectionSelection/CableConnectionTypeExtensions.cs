@@ -21,11 +21,11 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection
                     return "ID_DialgHeader_SignalConnection";
                 case CableConnectionType.Temperature:
                     return "ID_DialgHeader_TemperatureConnection";
-                case CableConnectionType.DqIncremental:
+                case CableConnectionType.DriveCLiQ:
                     return "ID_DialgHeader_DqConnection";
-                case CableConnectionType.Dms1Measuring:
+                case CableConnectionType.DirectMeasurementSystem1:
                     return "ID_DialgHeader_Dms1Connection";
-                case CableConnectionType.Dms2ExternalEncoder:
+                case CableConnectionType.DirectMeasurementSystem2:
                     return "ID_DialgHeader_Dms2Connection";
                 default:
                     // Any connection type without a case here throws, so new enum values need a

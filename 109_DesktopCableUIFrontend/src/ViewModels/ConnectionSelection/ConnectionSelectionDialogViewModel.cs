@@ -16,8 +16,8 @@ using Desktop.Common.UI.Frontend;
 using Desktop.Cable.Infrastructure.Globalization;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Cable.DomainModel;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection;
 
@@ -220,7 +220,7 @@ public class ConnectionSelectionDialogViewModel : BindableBase, IViewModel
             CancelCommand = DialogCancelCommand,
             CloseCommand = DialogCancelCommand,
             Buttons = SizerPopupFooterButtons.OkCancel,
-            Size = SizerPopUpSize.S,
+            Size = SizerPopUpSize.Small,
             DefaultButton = SizerPopupFooterButton.Cancel,
             HeaderButtons = SizerPopupHeaderButtons.Close
         };

@@ -10,8 +10,8 @@ using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.WpfDesignerHelper;
 using Microsoft.Practices.Prism.Mvvm;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Shared.Common.UI.Resources;
 using System.Linq;
 using Shared.Axis.DomainServices;
 using Shared.Axis.Infrastructure.Factories;
@@ -128,15 +129,14 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
                 IsReassignable = assignedCu?.ParentId == _controlUnit.ParentId,
                 ConnectedAxisId = axis.ConnectedAxisId,
                 IsPerformanceCombinationCorrect = IsDmmPerformanceCombinationCorrect(axisProperties, assignedCu),
-                CurrentControllerCycleClockValid = frequencyValidation is null || frequencyValidation.ControllerCycleClockValidation != ValidationResult.InvalidCombination,
-                OutputFrequencyAtMaxSpeedValid = frequencyValidation is null || frequencyValidation.OutputFrequencyValidation != ValidationResult.InvalidCombination,
+                CurrentControllerCycleClockValid = frequencyValidation is null || frequencyValidation.ControllerCycleClockValidation != ValidationResult.Error,
+                OutputFrequencyAtMaxSpeedValid = frequencyValidation is null || frequencyValidation.OutputFrequencyValidation != ValidationResult.Error,
                 AssignedLineModuleId = axis.AssignedLineModuleId,
                 CombiSlotType = axis.CombiSlotType,
                 IsOutOfControlUnitScope = isInScope is false,
                 IsSeparatedCombi = IsSeparatedCombi(axis, assignedCu),
                 ConverterData = converterData,
-                OrderNumber = axis.MotorModuleOrderNumber,
-                SizeInfo = axis.SizeInfo
+                OrderNumber = axis.MotorModuleOrderNumber
             };
         }
 
@@ -174,12 +174,12 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
             // its own group.
             if (axis.HasCua)
             {
-                return new GroupingInfo(noDcLinkText, axis.Id, GroupType.NotAssignedToDcLink);
+                return new GroupingInfo(noDcLinkText, axis.Id, GroupType.SingleAxis);
             }
 
             // All remaining unlinked axes share the fixed NoDCLinkGroupId key and end up in one
             // common group.
-            return new GroupingInfo(noDcLinkText, NoDCLinkGroupId, GroupType.Uncompressible);
+            return new GroupingInfo(noDcLinkText, NoDCLinkGroupId, GroupType.WithoutDCLink);
         }
 
         /// <summary>
@@ -195,27 +195,27 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
 
             if (functionModules.SetpointChanel?.IsEnabled == true)
             {
-                yield return nameof(SizerTextId.ID_CU_FunctionModule_SetpointChannel);
+                yield return nameof(UITexts.ID_CU_FunctionModule_SetpointChannel);
             }
 
             if (functionModules.ExtendedBrakeControl?.IsEnabled == true)
             {
-                yield return nameof(SizerTextId.ID_CU_FunctionModule_ExtendedBrake);
+                yield return nameof(UITexts.ID_CU_FunctionModule_ExtendedBrake);
             }
 
             if (functionModules.TechnologyController?.IsEnabled == true)
             {
-                yield return nameof(SizerTextId.ID_CU_FunctionModule_TechnologyController);
+                yield return nameof(UITexts.ID_CU_FunctionModule_TechnologyController);
             }
 
             if (functionModules.ExtendedMessages?.IsEnabled == true)
             {
-                yield return nameof(SizerTextId.ID_CU_FunctionModule_ExtendedMessages);
+                yield return nameof(UITexts.ID_CU_FunctionModule_ExtendedMessages);
             }
 
             if (functionModules.BasicPositioner?.IsEnabled == true)
             {
-                yield return nameof(SizerTextId.ID_CU_FunctionModule_BasicPositioner);
+                yield return nameof(UITexts.ID_CU_FunctionModule_BasicPositioner);
             }
         }
 

@@ -73,8 +73,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers.Assignment
                 IsOutOfControlUnitScope = isInScope is false,
                 IsSeparatedCombi = IsSeparatedCombi(lineModule, assignedCu),
                 NumberOfParallel = lineModule.NumberOfParallelConnections,
-                OrderNumber = lineModule.OrderNumber,
-                SizeInfo = lineModule.SizeInfo
+                OrderNumber = lineModule.OrderNumber
             };
         }
 

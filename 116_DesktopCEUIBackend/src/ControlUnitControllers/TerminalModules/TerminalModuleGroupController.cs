@@ -105,7 +105,7 @@ public class TerminalModuleGroupController : IController, IChangeNotifiable
         // reload after the save fills it in.
         TerminalModules.Add(new TerminalModuleContainer
         {
-            PerformanceLevel = PerformanceLevel.V3,
+            PerformanceLevel = PerformanceLevel.High,
             Name = name,
             TerminalModuleType = terminalModuleType,
             OrderNumber = GetOrderNumberFromType(terminalModuleType),
@@ -161,7 +161,7 @@ public class TerminalModuleGroupController : IController, IChangeNotifiable
             Name = name,
             PerformanceLevel = terminalModule.TerminalModuleType == selectedType
                 ? performanceLevel
-                : PerformanceLevel.V3,
+                : PerformanceLevel.High,
             OrderNumber = GetOrderNumberFromType(selectedType),
             CreationTime = terminalModule.CreationTime,
         };

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using Desktop.Axis.UI.Backend.PortfolioModels;
-using Desktop.CE.UI.Backend.Controller;
 using Desktop.CE.UI.Backend.ControlElectronicsControllers;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
@@ -10,16 +9,16 @@ using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.Models;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Siemens.Sizer.ConfigurationEngineInterface;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.CE.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.CE.Infrastructure.Factories.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_StartConfiguration;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Base.GuidPool;
+using Shared.CE.Infrastructure.Adapter.Interfaces;
+using Shared.CE.Infrastructure.Factories.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 using SizerLogger = Siemens.Sizer.Logging.Interfaces.ISizerLogger;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlElectronics;
@@ -87,7 +86,7 @@ public sealed class CePropertiesViewModel : NavigatableViewModelBase, IRefreshab
     public PropertiesItemsViewModel PropertiesItemsViewModel { get; }
 
     public CePropertiesViewModel(IProject project, IChangeObserver changeObserver, IControlElectronicsGroup controlElectronics, ISizerGlobalization sizerGlobalization, ISizerNavigator sizerNavigator, IConfigurator configurator, IServiceBase<StartConfigurationInput, StartConfigurationResult> startConfigurationService, ISizerPluginPopUpService popUpService, IControlUnitConfigFactory controlUnitConfigFactory, IControlUnitConfigInputBuilderFactory configInputBuilderFactory, SizerLogger logger, IPropertiesItemProvider propertiesItemProvider, ISizerNavigationService sizerNavigationService)
-        : base(controlElectronics, sizerNavigator, SizerModule.ControlElectronics)
+        : base(controlElectronics, sizerNavigator, SizerModule.ControlElectronicsProperties)
     {
         _popUpService = popUpService;
         _propertiesController = new CePropertiesController(changeObserver, project, controlElectronics, sizerGlobalization, configurator, startConfigurationService, controlUnitConfigFactory, configInputBuilderFactory, logger);
@@ -158,12 +157,12 @@ public sealed class CePropertiesViewModel : NavigatableViewModelBase, IRefreshab
         // A sender that is not a CePropertiesController yields null and matches no case.
         switch ((sender as CePropertiesController)?.StartConfigState)
         {
-            case var state when state == SearchServiceState.Search:
-                // User input stays blocked until the search reports Error or Completed; both paths
+            case var state when state == SearchServiceState.ServiceIsRunning:
+                // User input stays blocked until the search reports failure or success; both paths
                 // release it.
                 _popUpService?.BlockUserInput();
                 break;
-            case var state when state == SearchServiceState.Error:
+            case var state when state == SearchServiceState.ServiceFailed:
                 _popUpService?.ShowMessageBox(new SizerMessageBoxDefinition
                 {
                     FooterButtons = SizerMessageBoxFooterButtons.Ok,
@@ -174,7 +173,7 @@ public sealed class CePropertiesViewModel : NavigatableViewModelBase, IRefreshab
                 // The message box is shown before input is released.
                 _popUpService?.ReleaseUserInput();
                 break;
-            case var state when state == SearchServiceState.Completed:
+            case var state when state == SearchServiceState.ServiceSucceeded:
                 _popUpService?.ReleaseUserInput();
                 break;
 

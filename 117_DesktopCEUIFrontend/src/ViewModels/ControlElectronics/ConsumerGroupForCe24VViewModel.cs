@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 
-using Desktop.CE.UI.Backend.Controller;
 using Desktop.CE.UI.Backend.ControlElectronicsControllers;
 using Desktop.CE.UI.Backend.Models;
 using Desktop.Common.UI.Frontend;

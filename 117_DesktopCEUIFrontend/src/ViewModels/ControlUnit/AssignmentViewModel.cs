@@ -117,7 +117,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
 
         #region constructor
         public AssignmentViewModel(IAssignmentController controller, IControlUnitAdapter controlUnitAdapter, ISizerGlobalization globalization, ISizerNavigator sizerNavigator) 
-            : base(controlUnitAdapter, sizerNavigator, SizerModule.ControlUnit)
+            : base(controlUnitAdapter, sizerNavigator, SizerModule.ControlUnitDimensioning)
         {
             _controller = controller;
             _treeNodeFactory = new TreeNodeFactory(globalization);

@@ -20,6 +20,7 @@ using Shared.CE.Infrastructure.Globalization;
 using Shared.CE.DomainModel;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Microsoft.Practices.Prism.Mvvm;
+using FunctionModule = Shared.CE.DomainModel.Enums.FunctionModule;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit;
 
@@ -392,7 +393,7 @@ public partial class AxisPropertiesViewModel : BindableBase, IViewModel
 
     private void OnNavigateToPortfolioSelection(object obj)
     {
-        _navigationService.Navigate(_axisId, _moduleNameResolver.ResolveFullName(SizerModule.Portfolio));
+        _navigationService.Navigate(_axisId, _moduleNameResolver.ResolveFullName(SizerModule.AxisPortfolioSelection));
     }
 
     void UpdateFunctionModules()

@@ -3,7 +3,6 @@ using Desktop.CE.Infrastructure.Globalization;
 using Desktop.CE.UI.Backend.ControlUnitControllers;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Common.Infrastructure.Globalization.Extension;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend.ViewModels;
@@ -19,8 +18,6 @@ using Shared.Common.Infrastructure.Commons.Help;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using Shared.Common.Infrastructure.Globalization.Extension;
-using Shared.CE.Infrastructure.Globalization.Extension;
 using Siemens.Sizer.Logging.Interfaces;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
@@ -158,12 +155,12 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
 
         protected override string GetNotAvailableMessage()
         {
-            return _globalization.GetTranslatedText("ID_ControlUnit_ConfigurationNotAvailable", _cultureInfo, isFormatAllowed: true);
+            return _globalization.GetTranslatedText("ID_ControlUnit_ConfigurationNotAvailable", _cultureInfo);
         }
 
         protected override string GetNoItemSelectedMessage()
         {
-            return _globalization.GetTranslatedText("ID_NoControlUnitSelected", _cultureInfo, isFormatAllowed: true);
+            return _globalization.GetTranslatedText("ID_NoControlUnitSelected", _cultureInfo);
         }
 
         /// <summary>

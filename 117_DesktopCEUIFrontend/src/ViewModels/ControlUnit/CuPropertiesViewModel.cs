@@ -10,7 +10,6 @@ using Shared.CE.DomainServices.Interfaces.Database;
 using Shared.CE.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using ProgramModuleFactories = Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Shared.CE.Infrastructure.Globalization.Extension;
 using Desktop.Common.UI.Backend.Controller;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
@@ -34,7 +33,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
             IDownloadableDatasheet downloadableDatasheetLink,
             ISizerDesktopGlobalization globalization,
             IDBAdapterForControlElectronics dBAdapterForControlElectronics)
-            : base(controlUnit, sizerNavigator, ProgramModuleFactories.SizerModule.CEControlUnit)
+            : base(controlUnit, sizerNavigator, ProgramModuleFactories.SizerModule.ControlUnitProperties)
         {
             _articlesController = new ArticlesController(changeObserver, controlUnit);
             _propertiesControler = new CuPropertiesController(controlUnit, dBAdapterForControlElectronics, changeObserver);

@@ -33,7 +33,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
     {
         #region Fields
 
-        private const SizerModule SizerModuleType = SizerModule.CeApplication;
+        private const SizerModule SizerModuleType = SizerModule.ControlUnitDimensioning;
         private IViewModel _propertiesView;
 
         private int _numberOfAssignedAxes;
@@ -222,23 +222,22 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
 
             switch (pc.StartConfigState)
             {
-                // A cancelled start only blocks input and leaves it blocked. Only Error and
-                // Completed release it.
-                case SearchServiceState.Cancelled:
+                // A running start blocks input; only failure and success release it.
+                case SearchServiceState.ServiceIsRunning:
                     _popupService.BlockUserInput();
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     // The error box is shown before input is released.
                     _popupService.ShowMessageBox(new SizerMessageBoxDefinition
                     {
-                        FooterButtons = SizerMessageBoxFooterButtons.OK,
+                        FooterButtons = SizerMessageBoxFooterButtons.Ok,
                         Icon = SizerMessageBoxIcons.Error,
                         Message = "ID_ConfigurationErrorCpuStartMassage",
                         Title = "ID_ConfigurationErrorMessageBoxTitle"
                     });
                     _popupService.ReleaseUserInput();
                     break;
-                case SearchServiceState.Completed:
+                case SearchServiceState.ServiceSucceeded:
                     _popupService.ReleaseUserInput();
                     break;
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Commands;
@@ -25,6 +26,30 @@ namespace Desktop.Common.UI.DataTypes.TreeNodes
         public ICommand OnExpandCommand { get; set; }
 
         public IList<NodeViewModel> Children { get; set; }
+
+        /// <summary>
+        /// Finds the first node below this group (children first, then their groups' children, depth first) that
+        /// matches the predicate.
+        /// </summary>
+        public bool TryFindChild(Func<NodeViewModel, bool> predicate, out NodeViewModel node)
+        {
+            foreach (var child in Children ?? new List<NodeViewModel>())
+            {
+                if (predicate(child))
+                {
+                    node = child;
+                    return true;
+                }
+
+                if (child is GroupNodeViewModel group && group.TryFindChild(predicate, out node))
+                {
+                    return true;
+                }
+            }
+
+            node = null;
+            return false;
+        }
 
 
         public GroupNodeViewModel(ICommand selectCommand = null, ICommand checkCommand = null) : base(selectCommand, checkCommand)

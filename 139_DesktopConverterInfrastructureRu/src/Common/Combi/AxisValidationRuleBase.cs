@@ -29,7 +29,7 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
     /// Turns one slot's stored validation item into the value, property name and severity shown for
     /// that slot.
     /// </summary>
-    public abstract (string value, string propertyName, CalculationResultType calculationType) CheckValue(AxisValidationStatusItem statusItem);
+    public abstract (string Title, string Message, CalculationResultType Type) CheckValue(AxisValidationStatusItem statusItem);
 
 
     public override Guid[] DeviceorGroupTypeGuid => [ LineModuleDeviceType.SizerDeviceTypeId ];
@@ -46,7 +46,7 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
     /// <summary>
     /// Always a neutral placeholder; the per-slot results come from CreateTstCalculationResults.
     /// </summary>
-    protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage,  string businessObjectId, ValidationState validationState) => new(string.Empty, string.Empty, CalculationResultType.Neutral);
+    protected override TstCalculationResult CreateTstCalculationResult(IPersistentStorage storage,  string businessObjectId, ValidationState validationState) => new(string.Empty, string.Empty, CalculationResultType.None);
 
     protected override ValidationState GetValidationState(IPersistentStorage storage, string businessObjectId)
     {
@@ -55,7 +55,7 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
         if (!storage.TryGetValue(businessObjectId, RelevantStoragePropertyNames.FirstOrDefault(), out int validationState))
         {
             // no validation result has been stored => probably not a LineModule device or no rules have been executed yet
-            return ValidationState.NotRelevant;
+            return ValidationState.Undefined;
         }
 
         return(ValidationState)validationState;
@@ -108,7 +108,7 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
                         }
                         break;
 
-                    case ValidationState.NotRelevant:
+                    case ValidationState.Undefined:
                         break;
 
                     // device has some relevance for TST => proceed and update rules
@@ -152,13 +152,13 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
                 if(axisValidationStatusItem != null)
                 {
                     var value = CheckValue(axisValidationStatusItem);
-                    result_entries.Add(new(ruleId.Value, new TstCalculationResult(value.value, value.propertyName, value.calculationType)));
+                    result_entries.Add(new(ruleId.Value, new TstCalculationResult(value.Title, value.Message, value.Type)));
                 }
                 else // validation with Id not found
                 {
                     // A rule whose slot has no stored item still gets a neutral empty entry,
                     // replacing any earlier result for that rule id.
-                    result_entries.Add(new(ruleId.Value, new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Neutral)));
+                    result_entries.Add(new(ruleId.Value, new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.None)));
                 }
             }
         }
@@ -167,7 +167,7 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
         {
             foreach (var ruleId in RelevantRuleIds)
             {
-                result_entries.Add(new(ruleId.Value, new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Neutral)));
+                result_entries.Add(new(ruleId.Value, new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.None)));
             }
         }
 

@@ -1,4 +1,5 @@
 using Desktop.Converter.Infrastructure.Globalization;
+using Desktop.Converter.Infrastructure.Rules.Common;
 using Desktop.Converter.Infrastructure.Rules.Common.Combi;
 
 using Cyravex.Plugin;
@@ -25,19 +26,19 @@ public class AxisValidationMaxSpeedErrorRule(
     /// Slot 1's id stands as the rule id; the base class can reach the other slots through the map
     /// below.
     /// </summary>
-    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Slot1];
+    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Spindle];
 
     /// <summary>
     /// A new dictionary is built on every read; each slot needs its own distinct id.
     /// </summary>
     protected internal override IDictionary<CombiSlotType, Guid> RelevantRuleIds => new Dictionary<CombiSlotType, Guid>
     {
-        { CombiSlotType.Slot1, new("BED5D28D-5447-4AEF-AC18-1742625101FE") },
-        { CombiSlotType.Slot2, new("C2BB4B1E-2804-4295-BE74-E753D831CD1C") },
-        { CombiSlotType.Slot3, new("B95D48DD-520C-46BE-90F6-C0AFCCB5ECEB") },
-        { CombiSlotType.Slot4, new("F29FA1E6-97CF-4E3E-8925-6108DD214C0B") },
-        { CombiSlotType.Slot5, new("175B6C9E-9570-4938-8CD7-C19BD316A5E0") },
-        { CombiSlotType.Slot6, new("9F5493FC-05C4-476D-B431-69823177467A") }
+        { CombiSlotType.Spindle, new("BED5D28D-5447-4AEF-AC18-1742625101FE") },
+        { CombiSlotType.Feed1, new("C2BB4B1E-2804-4295-BE74-E753D831CD1C") },
+        { CombiSlotType.Feed2, new("B95D48DD-520C-46BE-90F6-C0AFCCB5ECEB") },
+        { CombiSlotType.Feed3, new("F29FA1E6-97CF-4E3E-8925-6108DD214C0B") },
+        { CombiSlotType.Expansion1, new("175B6C9E-9570-4938-8CD7-C19BD316A5E0") },
+        { CombiSlotType.Expansion2, new("9F5493FC-05C4-476D-B431-69823177467A") }
     };
 
     public override (string Title, string Message, CalculationResultType Type) CheckValue(AxisValidationStatusItem statusItem)

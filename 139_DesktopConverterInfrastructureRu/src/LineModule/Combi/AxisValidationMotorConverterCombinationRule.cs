@@ -21,16 +21,16 @@ public class AxisValidationMotorConverterCombinationRule(
     private readonly ISizerGlobalization _globalization = globalization;
     private readonly IReadOnlyProject _project = project;
 
-    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Slot1];
+    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Spindle];
 
     protected internal override IDictionary<CombiSlotType, Guid> RelevantRuleIds => new Dictionary<CombiSlotType, Guid>
     {
-        { CombiSlotType.Slot1, new("CAE8F5C0-EA5E-4CBB-A8CB-3EB245F2CF99") },
-        { CombiSlotType.Slot2, new("107D13A8-9868-4513-9770-F25C8A15170E") },
-        { CombiSlotType.Slot3, new("5141163C-6153-4F65-A42D-7E4DFA0000C0") },
-        { CombiSlotType.Slot4, new("3D007CD2-A543-4425-BDC4-352AECFA1C09") },
-        { CombiSlotType.Slot5, new("B3D7CC20-1341-45CF-A34B-78E486787AC8") },
-        { CombiSlotType.Slot6, new("76DF341D-56C2-46F0-9027-1C57AE8F2C60") }
+        { CombiSlotType.Spindle, new("CAE8F5C0-EA5E-4CBB-A8CB-3EB245F2CF99") },
+        { CombiSlotType.Feed1, new("107D13A8-9868-4513-9770-F25C8A15170E") },
+        { CombiSlotType.Feed2, new("5141163C-6153-4F65-A42D-7E4DFA0000C0") },
+        { CombiSlotType.Feed3, new("3D007CD2-A543-4425-BDC4-352AECFA1C09") },
+        { CombiSlotType.Expansion1, new("B3D7CC20-1341-45CF-A34B-78E486787AC8") },
+        { CombiSlotType.Expansion2, new("76DF341D-56C2-46F0-9027-1C57AE8F2C60") }
     };
 
     public override (string Title, string Message, CalculationResultType Type) CheckValue(AxisValidationStatusItem statusItem)
@@ -49,7 +49,7 @@ public class AxisValidationMotorConverterCombinationRule(
             message = "ID_MsgWarningValidationMotorFreqConvCombination";
             type = CalculationResultType.Info;
         }
-        else if (statusItem.MotorConverterCombinationValidation == ValidationResult.MetaError)
+        else if (statusItem.MotorConverterCombinationValidation == ValidationResult.Error)
         {
             message = "ID_MsgErrorValidationMotorFreqConvCombination";
             type = CalculationResultType.Warning;

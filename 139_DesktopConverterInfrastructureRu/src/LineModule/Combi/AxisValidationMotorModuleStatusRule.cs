@@ -1,4 +1,5 @@
 using Desktop.Converter.Infrastructure.Globalization;
+using Desktop.Converter.Infrastructure.Rules.Common;
 using Desktop.Converter.Infrastructure.Rules.Common.Combi;
 
 using Cyravex.Plugin;
@@ -24,16 +25,16 @@ public class AxisValidationMotorModuleStatusRule(
     /// <summary>
     /// Slot 1's id is the public rule id; each slot's own id comes from the map below.
     /// </summary>
-    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Slot1];
+    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Spindle];
 
     protected internal override IDictionary<CombiSlotType, Guid> RelevantRuleIds => new Dictionary<CombiSlotType, Guid>
     {
-        { CombiSlotType.Slot1, new("B62EF89B-ADE8-4631-848A-A15295FF7FB6") },
-        { CombiSlotType.Slot2, new("D5E09B6E-896D-48D3-9314-E04CA24D0A19") },
-        { CombiSlotType.Slot3, new("5EE86387-B8CE-47F9-A5ED-954BDC3B189D") },
-        { CombiSlotType.Slot4, new("5536C9B5-81F4-4FAF-A94D-7A5265D49085") },
-        { CombiSlotType.Slot5, new("738E4A10-B648-466B-9FFD-9E1DED5DB4DD") },
-        { CombiSlotType.Slot6, new("7D5720AA-1E77-491B-8D06-29EDC3930FF5") }
+        { CombiSlotType.Spindle, new("B62EF89B-ADE8-4631-848A-A15295FF7FB6") },
+        { CombiSlotType.Feed1, new("D5E09B6E-896D-48D3-9314-E04CA24D0A19") },
+        { CombiSlotType.Feed2, new("5EE86387-B8CE-47F9-A5ED-954BDC3B189D") },
+        { CombiSlotType.Feed3, new("5536C9B5-81F4-4FAF-A94D-7A5265D49085") },
+        { CombiSlotType.Expansion1, new("738E4A10-B648-466B-9FFD-9E1DED5DB4DD") },
+        { CombiSlotType.Expansion2, new("7D5720AA-1E77-491B-8D06-29EDC3930FF5") }
     };
 
     public override (string Title, string Message, CalculationResultType Type) CheckValue(AxisValidationStatusItem statusItem)

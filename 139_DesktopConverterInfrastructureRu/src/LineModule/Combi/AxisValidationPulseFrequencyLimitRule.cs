@@ -1,4 +1,5 @@
 using Desktop.Converter.Infrastructure.Globalization;
+using Desktop.Converter.Infrastructure.Rules.Common;
 using Desktop.Converter.Infrastructure.Rules.Common.Combi;
 
 using Cyravex.Plugin;
@@ -24,16 +25,16 @@ public class AxisValidationPulseFrequencyLimitRule(
     /// <summary>
     /// Slot 1's id is the public rule id; ids for slots 2 to 6 exist only in the map.
     /// </summary>
-    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Slot1];
+    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Spindle];
 
     protected internal override IDictionary<CombiSlotType, Guid> RelevantRuleIds => new Dictionary<CombiSlotType, Guid>
     {
-        { CombiSlotType.Slot1, new("1CF7E4BA-8229-4533-83FA-4A019069CEA3") },
-        { CombiSlotType.Slot2, new("5AC9ADF4-61F1-46D1-8723-EB382A4202CE") },
-        { CombiSlotType.Slot3, new("B5232572-CBE9-449D-A588-001E4468C5AB") },
-        { CombiSlotType.Slot4, new("52C7D0D4-BC53-4615-A08F-F3785DE7FFF6") },
-        { CombiSlotType.Slot5, new("38335C78-6FCE-4EC0-B873-5E7BAE71E910") },
-        { CombiSlotType.Slot6, new("E9559F0F-CA20-4096-8B39-8201E22CA81D") }
+        { CombiSlotType.Spindle, new("1CF7E4BA-8229-4533-83FA-4A019069CEA3") },
+        { CombiSlotType.Feed1, new("5AC9ADF4-61F1-46D1-8723-EB382A4202CE") },
+        { CombiSlotType.Feed2, new("B5232572-CBE9-449D-A588-001E4468C5AB") },
+        { CombiSlotType.Feed3, new("52C7D0D4-BC53-4615-A08F-F3785DE7FFF6") },
+        { CombiSlotType.Expansion1, new("38335C78-6FCE-4EC0-B873-5E7BAE71E910") },
+        { CombiSlotType.Expansion2, new("E9559F0F-CA20-4096-8B39-8201E22CA81D") }
     };
 
     public override (string Title, string Message, CalculationResultType Type) CheckValue(AxisValidationStatusItem statusItem)

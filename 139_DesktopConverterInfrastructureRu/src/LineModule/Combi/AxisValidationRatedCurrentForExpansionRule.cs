@@ -29,7 +29,7 @@ public class AxisValidationRatedCurrentForExpansionRule : AxisValidationRuleBase
     /// RuleId reports the slot 1 id; the slot 2 id is only reachable through RelevantRuleIds, so
     /// both entries must stay keyed by slot type.
     /// </summary>
-    public override Guid RuleId => RelevantRuleIds[CombiSlotType.CombiDcmSlot1];
+    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Expansion1];
 
     /// <summary>
     /// A new dictionary is built on every access, so callers should not rely on reference identity
@@ -38,17 +38,17 @@ public class AxisValidationRatedCurrentForExpansionRule : AxisValidationRuleBase
     protected internal override IDictionary<CombiSlotType, Guid> RelevantRuleIds =>
         new Dictionary<CombiSlotType, Guid>
         {
-            { CombiSlotType.CombiDcmSlot1, Guid.Parse("B9536D2F-D05C-4D0B-B175-D9564D1929E5") },
-            { CombiSlotType.CombiDcmSlot2, Guid.Parse("E6799E01-412A-47E4-B26F-EB92F6B41D24") }
+            { CombiSlotType.Expansion1, Guid.Parse("B9536D2F-D05C-4D0B-B175-D9564D1929E5") },
+            { CombiSlotType.Expansion2, Guid.Parse("E6799E01-412A-47E4-B26F-EB92F6B41D24") }
         };
 
     /// <inheritdoc />
-    public override (string title, string message, CalculationResultType tstCalculationResultType) CheckValue(
+    public override (string Title, string Message, CalculationResultType Type) CheckValue(
         AxisValidationStatusItem statusItem)
     {
         var title = string.Empty;
         var message = string.Empty;
-        var calculationResult = CalculationResultType.Undefined;
+        var calculationResult = CalculationResultType.None;
         // A null item yields empty title and message with Undefined, which reads as no finding
         // rather than a failure.
         if (statusItem is null) return (title, message, calculationResult);

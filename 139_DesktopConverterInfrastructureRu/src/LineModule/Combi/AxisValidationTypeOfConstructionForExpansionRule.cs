@@ -29,22 +29,22 @@ public class AxisValidationTypeOfConstructionForExpansionRule : AxisValidationRu
     /// Same pattern as the rated current rule: RuleId is the slot 1 entry, and slot 2 is resolved
     /// through the dictionary by slot type.
     /// </summary>
-    public override Guid RuleId => RelevantRuleIds[CombiSlotType.CombiDcmSlot1];
+    public override Guid RuleId => RelevantRuleIds[CombiSlotType.Expansion1];
 
     protected internal override IDictionary<CombiSlotType, Guid> RelevantRuleIds =>
         new Dictionary<CombiSlotType, Guid>
         {
-            { CombiSlotType.CombiDcmSlot1, Guid.Parse("A1D28F4C-86BF-4E40-81E9-5F398076D99F") },
-            { CombiSlotType.CombiDcmSlot2, Guid.Parse("A7E7C61D-A515-47FE-97CF-EF3B39537A97") }
+            { CombiSlotType.Expansion1, Guid.Parse("A1D28F4C-86BF-4E40-81E9-5F398076D99F") },
+            { CombiSlotType.Expansion2, Guid.Parse("A7E7C61D-A515-47FE-97CF-EF3B39537A97") }
         };
 
     /// <inheritdoc />
-    public override (string title, string message, CalculationResultType tstCalculationResultType) CheckValue(
+    public override (string Title, string Message, CalculationResultType Type) CheckValue(
         AxisValidationStatusItem statusItem)
     {
         var title = string.Empty;
         var message = string.Empty;
-        var calculationResult = CalculationResultType.Undefined;
+        var calculationResult = CalculationResultType.None;
         // Null input returns empty strings and Undefined so the caller sees no finding.
         if (statusItem is null) return (title, message, calculationResult);
 

@@ -52,7 +52,7 @@ public sealed class CombiAssignmentRule : ValidationTriggeredRuleBase
     {
         var message = string.Empty;
         var title = "Sizer_ID_ValidationLineModuleAgainstAssignedAxes";
-        var resultState = CalculationResultType.Undefined;
+        var resultState = CalculationResultType.None;
 
         // Any state other than Valid produces a Warning with the generic message, and the
         // assignment check is skipped.

@@ -45,7 +45,7 @@ public sealed class CombiDmmRule : ValidationTriggeredRuleBase
     {
         var message = string.Empty;
         var title = "Sizer_ID_ValidationLineModuleValidateAgainstCombiDmm";
-        var resultState = CalculationResultType.Undefined;
+        var resultState = CalculationResultType.None;
 
         // Non-Valid states give a generic Warning, and the DMM count check is skipped.
         if (ValidationState.Valid != validationState)

@@ -243,8 +243,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
 
                     // Overloaded rows cannot be hidden and always show their details, so the user
                     // cannot hide or overlook an overload.
-                    bool canHide = validationResult != ValidationResult.Overloaded;
-                    bool showDetailsCommandTrigger = validationResult == ValidationResult.Overloaded;
+                    bool canHide = validationResult != ValidationResult.Error;
+                    bool showDetailsCommandTrigger = validationResult == ValidationResult.Error;
 
                     return new SuitabilityDetailModel(
                         textId,
@@ -270,7 +270,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 unitValue,
                 string.Empty,
                 "ID_NotAvailable",
-                ImageProvider.GetDimensioningIcon4Result(ValidationResult.NotAvailable),
+                ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error),
                 IsPending,
                 showDetails);
         }
@@ -317,7 +317,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 unitValue,
                 string.Empty,
                 "ID_NotAvailable",
-                ImageProvider.GetDimensioningIcon4Result(ValidationResult.NotAvailable),
+                ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error),
                 IsPending,
                 true);
         }
@@ -342,7 +342,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                     string.Empty,
                     string.Empty,
                     "ID_NotAvailable",
-                    ImageProvider.GetDimensioningIcon4Result(ValidationResult.NotAvailable),
+                    ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error),
                     IsPending,
                     true);
             }
@@ -375,7 +375,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         public SuitabilityDetailModel GetModelForStatusData(string textId, ValidationResult validationResult,
             bool showDetails)
         {
-            bool showDetailsCommandTrigger = validationResult == ValidationResult.Overloaded;
+            bool showDetailsCommandTrigger = validationResult == ValidationResult.Error;
 
             return new SuitabilityDetailModel(
                 textId,
@@ -408,7 +408,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             var ambientConditionsValueUnit = UnitGlobalization.ConvertValuesToOptimalUnit(
                 new SZDouble(actual.Value), new SZDouble(limit), unitGroup);
             ImageSource validationResultIconsource = ImageProvider.GetDimensioningIcon4Result(result);
-            bool showDetailsCommandTrigger = result == ValidationResult.Overloaded;
+            bool showDetailsCommandTrigger = result == ValidationResult.Error;
             // The static tooltip comes first, and the derating tooltip goes on a new line only
             // when text already exists. This avoids a leading blank line.
             var stringBuilder = new StringBuilder(Globalization.GetTranslatedText(staticTooltip, Globalization.GetCurrentCulture()));
@@ -477,8 +477,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 unitValue = speedValueUnit.OptimalValue;
                 ratingValue = speedValueUnit.Unit1;
                 unit = speedValueUnit.Unit2;
-                bool showDetailsCommandTrigger = validationResult == ValidationResult.Overloaded;
-                bool canHide = validationResult != ValidationResult.Overloaded;
+                bool showDetailsCommandTrigger = validationResult == ValidationResult.Error;
+                bool canHide = validationResult != ValidationResult.Error;
 
                 // The tooltip needs a converted limit text to quote; an empty limit text skips it.
                 if (!string.IsNullOrEmpty(ratingValue))
@@ -520,7 +520,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 unitValue,
                 string.Empty,
                 string.IsNullOrEmpty(ratingValue) ? "ID_NotAvailable" : ratingValue,
-                ImageProvider.GetDimensioningIcon4Result(ValidationResult.NotAvailable),
+                ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error),
                 IsPending,
                 showDetails);
         }
@@ -645,7 +645,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
 
             // The icon is hidden only when both the caller asks for it and the result is
             // NotAvailable. Any real result still shows its icon.
-            ImageSource iconSource = hideStatusIcon && validationResult == ValidationResult.NotAvailable
+            ImageSource iconSource = hideStatusIcon && validationResult == ValidationResult.Error
                 ? null
                 : ImageProvider.GetDimensioningIcon4Result(validationResult);
 
@@ -680,7 +680,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 actualUnit = string.Empty;
             }
 
-            ImageSource iconSource = hideStatusIcon && validationResult == ValidationResult.NotAvailable ? null : ImageProvider.GetDimensioningIcon4Result(validationResult);
+            ImageSource iconSource = hideStatusIcon && validationResult == ValidationResult.Error ? null : ImageProvider.GetDimensioningIcon4Result(validationResult);
 
             return new SuitabilityDetailModel(
                 textId,
@@ -900,7 +900,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
 
 
             // Do only handover data if also a result is available.
-            if (overloadStatus is ValidationResult.NotAvailable or ValidationResult.Restricted)
+            if (overloadStatus is ValidationResult.Error or ValidationResult.Error)
             {
                 return result;
             }
@@ -954,7 +954,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                     true));
             }
 
-            if (overloadStatus == ValidationResult.Overloaded)
+            if (overloadStatus == ValidationResult.Error)
             {
                 // A missing TimeUntilOverload is shown as zero time, since this row is only added
                 // when the result is Overloaded.

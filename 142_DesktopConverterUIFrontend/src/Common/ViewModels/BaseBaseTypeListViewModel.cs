@@ -275,20 +275,20 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
             // or after it fails.
             switch (SuitableSolutionsControllerStrategy.State)
             {
-                case SearchServiceState.Busy:
+                case SearchServiceState.Pending:
                     BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                     BaseTypeListIsBusy = true;
                     break;
-                case SearchServiceState.Progress:
+                case SearchServiceState.ServiceIsRunning:
                     BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                     ProgressIsVisible = true;
                     Progress = SuitableSolutionsControllerStrategy.Progress;
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                     ErrorMessageIsVisible = true;
                     break;
-                case SearchServiceState.Success:
+                case SearchServiceState.ServiceSucceeded:
                 {
                     // A Success state with no result or an empty BaseTypeSolutions list is still
                     // shown as an error. Success with at least one solution leaves the error

@@ -238,7 +238,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 			// Completed, clears both the pending and the error flag.
 			switch (eventArgs.SearchServiceState)
 			{
-				case SearchServiceState.InitializeRequest:
+				case SearchServiceState.Initial:
 				case SearchServiceState.Pending:
 					IsPending = true;
 					// ErrorOccurred is changed through its field in every branch, so no
@@ -246,7 +246,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 					// when something else raises the notification.
 					_errorOccurred = false;
 					break;
-				case SearchServiceState.Error:
+				case SearchServiceState.ServiceFailed:
 					IsPending = false;
 					_errorOccurred = true;
 					break;
@@ -258,7 +258,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 
 			// Content is rebuilt only for Completed and Error. Pending and any other state only
 			// change the flags.
-			if (eventArgs.SearchServiceState == SearchServiceState.Completed || eventArgs.SearchServiceState == SearchServiceState.Error)
+			if (eventArgs.SearchServiceState == SearchServiceState.ServiceSucceeded || eventArgs.SearchServiceState == SearchServiceState.ServiceFailed)
 			{
 				UpdateContent();
 			}

@@ -337,7 +337,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 			// UpdateContent.
 			switch (eventArgs.SearchServiceState)
 			{
-				case SearchServiceState.InitializeRequest:
+				case SearchServiceState.Initial:
 				case SearchServiceState.Pending:
 					BaseTypeListIsBusy = true;
 					IsPending = true;
@@ -345,7 +345,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 					// ErrorOccured are not notified by this handler.
 					_errorOccurred = false;
 					break;
-				case SearchServiceState.Error:
+				case SearchServiceState.ServiceFailed:
 					BaseTypeListIsBusy = false;
 					IsPending = false;
 					_errorOccurred = true;

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Common.UI.Backend.Extensions;
 using Desktop.Common.UI.Frontend;
 using Desktop.Converter.UI.Backend.Common.Controllers;
 using Microsoft.Practices.Prism.Mvvm;

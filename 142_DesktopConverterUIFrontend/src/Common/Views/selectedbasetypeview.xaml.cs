@@ -14,7 +14,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Views
         /// from the XAML stay until another type is assigned.
         /// </summary>
         public static readonly DependencyProperty DeviceTypeProperty = DependencyProperty.Register(
-            "DeviceType", typeof(ProductType), typeof(SelectedBaseTypeView), new PropertyMetadata(ProductType.NotSet, ProductTypeChanged));
+            "DeviceType", typeof(ProductType), typeof(SelectedBaseTypeView), new PropertyMetadata(ProductType.__Unknown__, ProductTypeChanged));
 
         /// <summary>
         /// Must run before any DeviceType change, because the callback writes to the HeaderText and
@@ -43,7 +43,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Views
             // than cleared.
             switch (productType)
             {
-                case ProductType.Converter:
+                case ProductType.FrequencyConverter:
                     view.HeaderText.TextId = "ID_SelectedFreqConv";
                     view.NoItemSelected.TextId = "ID_NoFreqConvSelected";
                     break;

@@ -5,27 +5,20 @@ using System.Linq;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.UI.Frontend;
 using Desktop.Converter.Infrastructure.Globalization;
-using Desktop.Converter.UI.Backend.Models;
-using Desktop.Converter.UI.Backend.Models.FrequencyConverter;
 using Desktop.Converter.UI.Frontend.Common.Models;
 using Cyravex.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics.Extensions;
-using Siemens.Sizer.Desktop.Converter.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Motors;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Motors.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Converter.ApplicationServices;
-using Siemens.Sizer.Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConvDetails;
-using Siemens.Sizer.Shared.Converter.DomainModel.Common;
-using Siemens.Sizer.Shared.Converter.DomainModel.Common.ProductData;
-using Siemens.Sizer.Shared.Converter.DomainModel.Common.Validation;
-using Siemens.Sizer.Shared.Converter.DomainModel.FrequencyConverter;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Enums;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Enums.Extensions;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Statistics;
+using Desktop.Converter.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Converter.ApplicationServices;
+using Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConvDetails;
+using Shared.Converter.DomainModel.Common;
+using Shared.Converter.DomainModel.Common.ProductData;
+using Shared.Converter.DomainModel.Common.Validation;
+using Shared.Converter.DomainModel.FrequencyConverter;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 using Compare = Siemens.Sizer.Significance.Compare;
@@ -64,7 +57,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
 
         var isConverterOverload = false;
 
-        var validationImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var validationImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
         // Only a FreqConvDimensioningStatus carries the constraint groups used below. For any
         // other status type, the utilization rows are left out and the combination icon stays
         // Skipped.
@@ -72,7 +65,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
         if (statusData != null)
         {
             validationImage = ImageProvider.GetDimensioningIcon4Result(statusData.Constraints.Ok_Motor);
-            isConverterOverload = statusData.Constraints.Ok_Motor == ValidationResult.Fail;
+            isConverterOverload = statusData.Constraints.Ok_Motor == ValidationResult.Error;
                 
             // GetCurrentUtilizationModels dereferences statusData without a null check, so it must
             // only be called inside this block.
@@ -85,15 +78,15 @@ public class FreqConvDetailFactory : BaseDetailFactory
         // why the limits were reduced.
         var tooltipName = "ID_AmbientConditionsTooltip";
         var tooltipContent = GetDeratingTooltip(_detailsResult.CompleteDimensioningData.DeratingFactors);
-        details.Add(GetModelForAmbientCondition("ID_InstallationAltitude", ConverterAmbientConditions?.InstallationAltitude, _detailsResult.AmbientConditionLimits.InstallationAltitudeLimit, UnitGroupId.Distance, statusData?.Environment.Ok_Altitude ?? ValidationResult.Skipped, tooltipName, tooltipContent, showDetails));
-        details.Add(GetModelForAmbientCondition("ID_Temperature", ConverterAmbientConditions?.AmbientTemperature, _detailsResult.AmbientConditionLimits.AmbientTemperatureLimit, UnitGroupId.Temperature, statusData?.Environment.Ok_AmbientTemperature ?? ValidationResult.Skipped, tooltipName, tooltipContent, showDetails));
+        details.Add(GetModelForAmbientCondition("ID_InstallationAltitude", ConverterAmbientConditions?.InstallationAltitude, _detailsResult.AmbientConditionLimits.InstallationAltitudeLimit, UnitGroupId.Distance, statusData?.Environment.Ok_Altitude ?? ValidationResult.Irrelevant, tooltipName, tooltipContent, showDetails));
+        details.Add(GetModelForAmbientCondition("ID_Temperature", ConverterAmbientConditions?.AmbientTemperature, _detailsResult.AmbientConditionLimits.AmbientTemperatureLimit, UnitGroupId.Temperature, statusData?.Environment.Ok_AmbientTemperature ?? ValidationResult.Irrelevant, tooltipName, tooltipContent, showDetails));
 
         // A failed motor check forces this row open even when details are collapsed.
         details.Add(new SuitabilityDetailModel("ID_MotorConverterCombination", validationImage, IsPending, showDetails || isConverterOverload));
-        details.Add(GetModelForStatusData("ID_Axis_PortfolioSelection", _detailsResult?.CompleteDimensioningData?.DimensioningStatus?.PortfolioSettings?.SumState ?? ValidationResult.Skipped, showDetails));
+        details.Add(GetModelForStatusData("ID_Axis_PortfolioSelection", _detailsResult?.CompleteDimensioningData?.DimensioningStatus?.PortfolioSettings?.SumState ?? ValidationResult.Irrelevant, showDetails));
         // The reluctance row appears only when a real result exists. A Skipped result means the
         // check does not apply to this combination.
-        if (statusData?.Ok_ReluctanceSupport is { } reluctance and not ValidationResult.Skipped)
+        if (statusData?.Ok_ReluctanceSupport is { } reluctance and not ValidationResult.Irrelevant)
         {
             details.Add(GetModelForStatusData("ID_ReluctanceSupport", reluctance, showDetails));
         }
@@ -124,18 +117,18 @@ public class FreqConvDetailFactory : BaseDetailFactory
 
         var installationText = string.Empty;
         var isInstallationOverload = false;
-        var installationStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var installationStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
         var fromPermanentlyDivergentSupplyVoltageToStandardSupplySystem = string.Empty;
         var lineVoltageRangeString = string.Empty;
         var voltageUnit = "ID_NotAvailable";
         var voltageOverload = false;
-        var voltageStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var voltageStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
         var phaseText = string.Empty;
         var phaseOverload = false;
-        var phaseStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var phaseStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
         var frequencyText = string.Empty;
         var frequencyOverload = false;
-        var frequencyStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var frequencyStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
 
 
         var statusData = _detailsResult.CompleteDimensioningData.DimensioningStatus as FreqConvDimensioningStatus;
@@ -145,23 +138,23 @@ public class FreqConvDetailFactory : BaseDetailFactory
         {
             // Installation has no success icon. It shows only when the check fails, and then
             // always with the Fail icon.
-            isInstallationOverload = statusData.Ok_Installation == ValidationResult.Fail;
+            isInstallationOverload = statusData.Ok_Installation == ValidationResult.Error;
             if (isInstallationOverload)
             {
-                installationStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Fail);
+                installationStateImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error);
             }
 
             // The minimum and maximum voltage checks are merged into one state, so a single icon
             // and a single overload flag cover the whole range row.
             var largestVoltageSumState = SumStateCalculator.GetSumState([statusData.Mains.Ok_Voltage_Min, statusData.Mains.Ok_Voltage_Max]);
             voltageStateImage = ImageProvider.GetDimensioningIcon4Result(largestVoltageSumState);
-            voltageOverload = largestVoltageSumState == ValidationResult.Fail;
+            voltageOverload = largestVoltageSumState == ValidationResult.Error;
 
             phaseStateImage = ImageProvider.GetDimensioningIcon4Result(statusData.Mains.Ok_Mains_Phases);
-            phaseOverload = statusData.Mains.Ok_Mains_Phases == ValidationResult.Fail;
+            phaseOverload = statusData.Mains.Ok_Mains_Phases == ValidationResult.Error;
 
             frequencyStateImage = ImageProvider.GetDimensioningIcon4Result(statusData.Mains.Ok_Mains_Frequency);
-            frequencyOverload = statusData.Mains.Ok_Mains_Frequency == ValidationResult.Fail;
+            frequencyOverload = statusData.Mains.Ok_Mains_Frequency == ValidationResult.Error;
         }
 
         // The installation row is added only on failure. It is always expanded, and its text names
@@ -198,7 +191,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
                     _detailsResult.AdjustedData.MaxMotorSpeedData.MaxMotorSpeed,
                     _detailsResult.AdjustedData.MaxMotorSpeedData.MaxMotorSpeedLimit,
                     _detailsResult.AdjustedData.MaxMotorSpeedData.MaxMotorSpeedLimitWithoutVpm,
-                    statusData?.DimensioningStatusVpm?.Ok_MaxMotorSpeed ?? ValidationResult.Skipped,
+                    statusData?.DimensioningStatusVpm?.Ok_MaxMotorSpeed ?? ValidationResult.Irrelevant,
                     showDetails));
         }
 
@@ -215,7 +208,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
 
         // A Skipped frequency check means the mains frequency does not apply, so the row is left
         // out entirely rather than shown empty.
-        if (statusData != null && statusData.Mains.Ok_Mains_Frequency != ValidationResult.Skipped)
+        if (statusData != null && statusData.Mains.Ok_Mains_Frequency != ValidationResult.Irrelevant)
         {
             // The unit stays empty because the Hz hint comes through the tooltip id instead.
             var frequencyUnit = string.Empty;
@@ -309,13 +302,13 @@ public class FreqConvDetailFactory : BaseDetailFactory
         if (limit != null)
         {
             var (limitValue, unit) = UnitGlobalization.ConvertValueToUnit(new SZDouble(limit.Value), UnitGroupId.Current, UnitId.Ampere1dp);
-            var isOverload = validationResult == ValidationResult.Fail;
+            var isOverload = validationResult == ValidationResult.Error;
             // A failing result opens the row regardless of showDetails.
             return new SuitabilityDetailModel(textId, actualString, limitValue, unit, ImageProvider.GetDimensioningIcon4Result(validationResult), IsPending, showDetails || isOverload, isDerated);
         }
         // Without a limit, the row ignores validationResult and shows a Skipped icon with empty
         // values.
-        return new SuitabilityDetailModel(textId, string.Empty, string.Empty, "ID_NotAvailable", ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped), IsPending, showDetails);
+        return new SuitabilityDetailModel(textId, string.Empty, string.Empty, "ID_NotAvailable", ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant), IsPending, showDetails);
     }
 
     public SuitabilityDetailModel GetModelForFreqConvUtilizationData(string textId, double? actual, ValidationResult validationResult, bool isAvailable)
@@ -411,16 +404,16 @@ public class FreqConvDetailFactory : BaseDetailFactory
         var meanBrakingPower = string.Empty;
         var meanBrakingPowerLimit = string.Empty;
         var meanBrakingPowerUnit = "ID_NotAvailable";
-        var meanBrakingPowerImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var meanBrakingPowerImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
         var maxBrakingPower = string.Empty;
         var maxBrakingPowerLimit = string.Empty;
         var maxBrakingPowerUnit = "ID_NotAvailable";
-        var maxBrakingPowerImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var maxBrakingPowerImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
         var maxBrakingPowerTooltip = string.Empty;
         var constraint = string.Empty;
         var constraintLimit = string.Empty;
         var constraintUnit = "ID_NotAvailable";
-        var constraintImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var constraintImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
 
         bool isMeanPowerDerated = false;
         bool isPowerDerated = false;
@@ -582,7 +575,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
         var cycleText = string.Empty;
         var cycleTextValue = string.Empty;
         var cycleUnit = "ID_NotAvailable";
-        var validationImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var validationImage = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
 
         if (!IsPending && !ErrorOccurred)
         {
@@ -621,15 +614,15 @@ public class FreqConvDetailFactory : BaseDetailFactory
     {
         var resistance = string.Empty;
         var resistanceUnit = "ID_NotAvailable";
-        var validationImageResistance = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var validationImageResistance = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
 
         var strainPeriod = string.Empty;
         var strainPeriodUnit = "ID_NotAvailable";
-        var validationImageStrainPeriod = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var validationImageStrainPeriod = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
 
         var cycleTime = string.Empty;
         var cycleTimeUnit = "ID_NotAvailable";
-        var validationImageCycleTime = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Skipped);
+        var validationImageCycleTime = ImageProvider.GetDimensioningIcon4Result(ValidationResult.Irrelevant);
 
         if (!IsPending && !ErrorOccurred)
         {
@@ -742,18 +735,18 @@ public class FreqConvDetailFactory : BaseDetailFactory
 
                 // The motor-side and minimum required pulse frequencies are informational only, so
                 // they get no validation state.
-                details.Add(GetModelForFrequencyData("ID_PermissiblePulseFrequencyFromMotorSide", _detailsResult.Frequencies.MinimumPermissiblePulseFrequency, null, UnitId.Hertz3dp, ValidationResult.Skipped, _isMotorSelected, true));
-                details.Add(GetModelForFrequencyData("ID_FrequencyConverter_MinimumRequiredPulseFrequency", _detailsResult.Frequencies.MinimumRequiredPulseFrequency,null, UnitId.Hertz3dp, ValidationResult.Skipped, _isMotorSelected, true));
+                details.Add(GetModelForFrequencyData("ID_PermissiblePulseFrequencyFromMotorSide", _detailsResult.Frequencies.MinimumPermissiblePulseFrequency, null, UnitId.Hertz3dp, ValidationResult.Irrelevant, _isMotorSelected, true));
+                details.Add(GetModelForFrequencyData("ID_FrequencyConverter_MinimumRequiredPulseFrequency", _detailsResult.Frequencies.MinimumRequiredPulseFrequency,null, UnitId.Hertz3dp, ValidationResult.Irrelevant, _isMotorSelected, true));
 
                 // A null or zero selected pulse frequency means the user set no requirement, and
                 // "any" is shown instead of a number.
                 if (_detailsResult.Frequencies.SelectedPulseFrequency is null || Compare.Double.IsEqual((double)_detailsResult.Frequencies.SelectedPulseFrequency, 0.0))
                 {
-                    details.Add(GetModelForFrequencyData("ID_UserRequirements", Globalization.GetTranslatedText("ID_Any", Globalization.GetCurrentCulture(), true), ValidationResult.Skipped, true));
+                    details.Add(GetModelForFrequencyData("ID_UserRequirements", Globalization.GetTranslatedText("ID_Any", Globalization.GetCurrentCulture(), true), ValidationResult.Irrelevant, true));
                 }
                 else
                 {
-                    details.Add(GetModelForFrequencyData("ID_UserRequirements", _detailsResult.Frequencies.SelectedPulseFrequency, null, UnitId.Hertz3dp, ValidationResult.Skipped, null, true));
+                    details.Add(GetModelForFrequencyData("ID_UserRequirements", _detailsResult.Frequencies.SelectedPulseFrequency, null, UnitId.Hertz3dp, ValidationResult.Irrelevant, null, true));
                 }
 
                 details.Add(GetModelForPulseFrequency(_detailsResult.CatalogData.PulseFrequency,

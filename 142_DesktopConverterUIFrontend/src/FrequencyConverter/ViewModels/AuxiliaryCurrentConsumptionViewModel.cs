@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Base.Ui;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
@@ -139,7 +138,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                                                     IAxis axis, 
                                                     ISizerNavigator sizerNavigator,
                                                     ISizerLogger logger)
-            : base(axis, sizerNavigator, SizerModule.Converter)
+            : base(axis, sizerNavigator, SizerModule.ConverterAuxiliaryCurrent)
         {
             _changeObserver = changeObserver;
             _axis = axis;
@@ -200,7 +199,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
         {
             // Only a successful calculation with a result refreshes the figures. Other states keep
             // the last shown values instead of clearing them.
-            if (_auxCurrentConsumptionControllerStrategy.Result != null && (_auxCurrentConsumptionControllerStrategy.State == SearchServiceState.Success))
+            if (_auxCurrentConsumptionControllerStrategy.Result != null && (_auxCurrentConsumptionControllerStrategy.State == SearchServiceState.ServiceSucceeded))
             {
                 GetAuxiliaryCurrentConsumptionResult searchResult = _auxCurrentConsumptionControllerStrategy.Result;
                 DeviceName = searchResult.ConsumerNeeds.Series;

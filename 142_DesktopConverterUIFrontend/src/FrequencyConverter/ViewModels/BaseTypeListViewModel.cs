@@ -374,13 +374,13 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
     {
         switch (_setBaseTypeController.FreqConvConfigurationState)
         {
-            case SearchServiceState.Running:
+            case SearchServiceState.ServiceIsRunning:
                 if (_selectedBaseType != null)
                 {
                     PluginPopupService.BlockUserInput();
                 }
                 break;
-            case SearchServiceState.Error:
+            case SearchServiceState.ServiceFailed:
                 // On error, input is released here only when the motor handler will not release
                 // it: with no motor selected, a linear motor or an axis with an alien motor.
                 // Otherwise the motor state change is left to release it, so a single failure does
@@ -403,14 +403,14 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
     {
         switch (_setBaseTypeController.MotorConfigurationState)
         {
-            case SearchServiceState.Running:
+            case SearchServiceState.ServiceIsRunning:
                 if (_selectedBaseType != null)
                 {
                     PluginPopupService.BlockUserInput();
                 }
 
                 break;
-            case SearchServiceState.Error:
+            case SearchServiceState.ServiceFailed:
                 // Mirrors the frequency converter error rule: a selected motor means this handler
                 // owns releasing input and re-enabling the Select button after a failure.
                 if (_setBaseTypeController.IsMotorSelected)

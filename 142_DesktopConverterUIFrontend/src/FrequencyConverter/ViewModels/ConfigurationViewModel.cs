@@ -8,7 +8,6 @@ using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Converter.UI.Backend.FrequencyConverter.Controllers;
-using Desktop.Converter.UI.Frontend.Commons;
 using Desktop.Multiaxis.UI.Interfaces;
 using Cyravex.Base.Ui.Controls;
 using Microsoft.Practices.Prism.Commands;
@@ -88,7 +87,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                                       Shared.Common.DomainModel.Commons.IFeatureToggleState featureToggleState,
                                       IMultiAxisDialogs multiAxisDialogs,
                                       ISizerLogger logger)
-            : base(axis, sizerNavigator, SizerModule.Converter)
+            : base(axis, sizerNavigator, SizerModule.ConverterConfigure)
         {
             _changeObserver = changeObserver;
             _axis = axis;

@@ -104,7 +104,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                                bool isArticleTextLogginEnabled, ISizerLogging sizerLogging, IConfigInputBuilderFactory configInputBuilderFactory4Converter, Shared.Motor.Infrastructure.Interfaces.Factories.IConfigInputBuilderFactory configInputBuilderFactory4Motor, IDimensioningSpecificationsFactory dimensioningSpecificationsFactory,
                                IRampUpController rampUpController, IFeatureToggleState featureToggleState, ICuNewUpdateArticleControllerFactory cuNewUpdateArticleControllerFactory,
                                IProductMigrator productMigrator, IRepairConfigController repairConfigController, IPortfolioSelectionSettingsProviderFactory portfolioSelectionSettingsProviderFactory)
-                               : base(axis, sizerNavigator, SizerModule.MenuDim_FC)
+                               : base(axis, sizerNavigator, SizerModule.ConverterDimension)
         {
             _axis = axis;
             _popupService = popupService;

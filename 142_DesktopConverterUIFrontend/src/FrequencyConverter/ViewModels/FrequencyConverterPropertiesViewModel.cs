@@ -25,7 +25,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
         public EquipmentInfoViewModel EquipmentInfoViewModel { get; }
 
         public FrequencyConverterPropertiesViewModel(IChangeObserver changeObserver, IAxis axis, ISizerDesktopGlobalization globalization, ISizerNavigator sizerNavigator, IDownloadableDatasheet downloadableDatasheetLink)
-        :base(axis, sizerNavigator, globalization, SizerModule.MenuDev_FC)
+        :base(axis, sizerNavigator, globalization, SizerModule.ConverterProperties)
         {
             // The cast assumes the frequency converter implements IEquipmentInfoProvider; an
             // object that does not will throw InvalidCastException during construction.

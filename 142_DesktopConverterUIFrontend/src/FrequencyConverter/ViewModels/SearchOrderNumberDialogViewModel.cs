@@ -223,7 +223,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
         /// </summary>
         private void OnMotorConfigurationStateChanged(object sender, EventArgs e)
         {
-            if (_configureMotorWithFreqConvSeriesIdController.ConfigurationState == SearchServiceState.Finished &&
+            if (_configureMotorWithFreqConvSeriesIdController.ConfigurationState == SearchServiceState.ServiceSucceeded &&
                  _configureMotorWithFreqConvSeriesIdController.MotorBaseTypeInformation != null)
             {
                 SearchFinished();
@@ -239,7 +239,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             IsProductAvailable = false;
             switch (_searchOrderNumberDialogControllerStrategy.State)
             {
-                case SearchServiceState.NotInitialized:
+                case SearchServiceState.Initial:
                     {
                         // Every non-finished state replaces the shown product with empty details
                         // and drops the cached solution, so OK can never confirm a stale product.
@@ -248,7 +248,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                         _freqConvConfiguration = null;
                         break;
                     }
-                case SearchServiceState.Initialized:
+                case SearchServiceState.Initial:
                     {
                         FoundProduct = new ArticleDetailsForUI();
                         _freqConvBaseTypeData = null;
@@ -256,7 +256,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                         IsSearching = true;
                         break;
                     }
-                case SearchServiceState.Failed:
+                case SearchServiceState.ServiceFailed:
                     {
                         FoundProduct = new ArticleDetailsForUI();
                         _freqConvBaseTypeData = null;
@@ -266,7 +266,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                         ErrorTextId = "ID_Search_NotAvailable";
                         break;
                     }
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                     {
                         // Invalid input is reported first. Valid input that yields no base type
                         // solution or no configuration is reported as not available and stops

@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
-using Acme.Sizer.UnitHandling.Ids;
+using Siemens.Sizer.UnitHandling.Ids;
 
 namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels;
 

@@ -45,7 +45,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
                     baseTypeListView.HeaderText.TextId = "ID_AvailableFreqConvs";
                     baseTypeListView.SelectButton.TextId = "ID_SelectFrequencyConverter";
                     break;
-                case ProductType.MOMO:
+                case ProductType.MotorModule:
                     baseTypeListView.HeaderText.TextId = "ID_AvailableMomos";
                     baseTypeListView.SelectButton.TextId = "ID_SelectMotorModule";
                     break;
@@ -182,7 +182,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
         /// </summary>
         private void ListView_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            (DataContext as BaseBaseTypeListViewModel)?.StatisticService.Record(StatisticEventId.MC_BasetypeView_ItemDoubleClicked);
+            (DataContext as BaseBaseTypeListViewModel)?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaDoubleClick);
             ((DelegateCommand)(DataContext as BaseBaseTypeListViewModel)?.SelectCommand)?.Execute();
         }
 
@@ -192,7 +192,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
         /// </summary>
         private void SelectButton_OnClick(object sender, RoutedEventArgs e)
         {
-            (DataContext as BaseBaseTypeListViewModel)?.StatisticService.Record(StatisticEventId.MC_BasetypeView_SelectButtonClicked);
+            (DataContext as BaseBaseTypeListViewModel)?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
         }
     }
 }

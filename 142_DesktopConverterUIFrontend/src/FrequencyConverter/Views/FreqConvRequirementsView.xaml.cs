@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModel;
 
 namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
 {

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Base.Ui.ServiceLocator;
 using Desktop.Converter.Infrastructure.Globalization;
 using Desktop.Converter.UI.Frontend.Common.Models;
 using Desktop.Converter.UI.Frontend.LineModule.ViewModels.Combi;
-using Desktop.Converter.UI.Frontend.Properties;
 using Desktop.Common.UI.Frontend;
-using Cyravex.Common.Extensions;
-using Cyravex.LinqExtensions;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
@@ -22,7 +18,6 @@ using Siemens.Sizer.Significance;
 using Enum = System.Enum;
 using System.Windows;
 using Siemens.Sizer.UnitHandling.Ids;
-using Shared.Axis.Infrastructure.Adapter.Interfaces.Load;
 
 namespace Desktop.Converter.UI.Frontend.LineModule.Models;
 
@@ -143,8 +138,8 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
                 detailsResult.AdjustedData?.IsOutputFrequencyAdjusted == true, isMotorSelected);
             // A suitable row can't be hidden and opens with details shown; an unsuitable row is
             // hideable and collapsed.
-            model.CanHide = dimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous != ValidationResult.IsSuitable;
-            model.ShowDetails = dimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous == ValidationResult.IsSuitable;
+            model.CanHide = dimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous != ValidationResult.Ok;
+            model.ShowDetails = dimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous == ValidationResult.Ok;
             outputFrequencies.Add(model);
         }
 
@@ -155,8 +150,8 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
             detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.MaxOutputFrequency, UnitId.Hz_OC,
             dimensioningStatus.Load.Ok_Converter_MaxOutputFrequency, false,
             detailsResult.AdjustedData?.IsOutputFrequencyAdjusted == true, isMotorSelected);
-        model2.CanHide = dimensioningStatus.Load.Ok_Converter_MaxOutputFrequency != ValidationResult.IsSuitable;
-        model2.ShowDetails = dimensioningStatus.Load.Ok_Converter_MaxOutputFrequency == ValidationResult.IsSuitable;
+        model2.CanHide = dimensioningStatus.Load.Ok_Converter_MaxOutputFrequency != ValidationResult.Ok;
+        model2.ShowDetails = dimensioningStatus.Load.Ok_Converter_MaxOutputFrequency == ValidationResult.Ok;
         outputFrequencies.Add(model2);
 
         return outputFrequencies;
@@ -176,8 +171,8 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
 
         // Same rule as the output frequency rows: suitable means shown with details, otherwise
         // hideable.
-        pulseFrequencyModel.CanHide = dimensioningStatus.PulseFrequency.Ok_Applicability != ValidationResult.IsSuitable;
-        pulseFrequencyModel.ShowDetails = dimensioningStatus.PulseFrequency.Ok_Applicability == ValidationResult.IsSuitable;
+        pulseFrequencyModel.CanHide = dimensioningStatus.PulseFrequency.Ok_Applicability != ValidationResult.Ok;
+        pulseFrequencyModel.ShowDetails = dimensioningStatus.PulseFrequency.Ok_Applicability == ValidationResult.Ok;
 
         pulseFrequencyModels.Add(pulseFrequencyModel);
 
@@ -197,9 +192,9 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
         var limitText = string.Join("|", limit.Select(x => Globalization.GetTranslatedText(x.GetTextId())));
         // The unit text is empty because construction type has no unit. Details open when asked
         // for or when the check passes.
-        return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId, Globalization.GetCurrentCulture()), Globalization.GetTranslatedText(actual.GetTextId(), Globalization.GetCurrentCulture()), limitText, string.Empty, ImageProvider.GetDimensioningIcon4Result(validationResult), false, showDetails || validationResult == ValidationResult.IsSuitable)
+        return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId, Globalization.GetCurrentCulture()), Globalization.GetTranslatedText(actual.GetTextId(), Globalization.GetCurrentCulture()), limitText, string.Empty, ImageProvider.GetDimensioningIcon4Result(validationResult), false, showDetails || validationResult == ValidationResult.Ok)
         {
-            CanHide = validationResult != ValidationResult.IsSuitable,
+            CanHide = validationResult != ValidationResult.Ok,
         };
     }
 }

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using Siemens.Sizer.Significance.Compare;
-using Siemens.Sizer.UnitHandling.Converting;
 using Siemens.Sizer.UnitHandling.Ids;
 using Shared.Converter.DomainModel.LineModule;
 using Desktop.Converter.UI.Frontend.Common;
@@ -102,7 +101,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
                 SumStateCalculator.GetSumState(dimMoMoStati!.Select(x => x.SumState).ToArray()));
 
             DimensioningStateIcon = new LineModuleImageProvider().GetDimensioningIcon(baseTypeData?.DimensioningStatus, dimMoMoStati);
-            DimensioningStateIconVisibility = dimSumState == ValidationResult.OK ? Visibility.Collapsed : Visibility.Visible;
+            DimensioningStateIconVisibility = dimSumState == ValidationResult.Ok ? Visibility.Collapsed : Visibility.Visible;
         }
 
         private bool IsDeratingIconVisible(DeratingFactors? factors, IEnumerable<CombiMotorModuleDimensioningStatus> combiAxisValidationResult)

@@ -77,7 +77,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
             // The requested parallel count is used only when the max-parallel status is OK_NOTE;
             // in every other case a single connection is assumed.
             bool numberOfParallelConnectionsSpecified = converterDetails != null
-                && converterDetails.DimensioningData?.DimensioningStatus.DimensioningStatusMisc.LineModuleMaxParallelStatus == Shared.Common.DomainModel.Commons.Enums.ValidationResult.OK_NOTE;
+                && converterDetails.DimensioningData?.DimensioningStatus.DimensioningStatusMisc.LineModuleMaxParallelStatus == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Warning;
 
             // The order number passed in takes precedence over the one in the details result.
             return new LineModuleBaseType4UI(lineModuleBaseTypeDataModel, orderNumber ?? converterDetails?.OrderNumber, numberOfParallelConnectionsSpecified ? converterDetails!.NumberOfParallelConnections : 1, globalization);

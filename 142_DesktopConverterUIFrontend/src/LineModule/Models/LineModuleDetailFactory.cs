@@ -176,14 +176,14 @@ public class LineModuleDetailFactory : BaseDetailFactory
         }
 
         // The DMM row is added only on NOK and is always expanded, with no values.
-        if (dimensioningStatus.DimensioningStatusMisc.CombiDmmStatus == ValidationResult.NOK)
+        if (dimensioningStatus.DimensioningStatusMisc.CombiDmmStatus == ValidationResult.Error)
         {
             result.Add(GetModelForDmmStatus("Sizer_ID_LineModuleDmmStatus"));
         }
 
         if (isCombiLineModule)
         {
-            if (dimensioningStatus.DimensioningStatusMisc.ExtensionCableStatus == ValidationResult.NOK)
+            if (dimensioningStatus.DimensioningStatusMisc.ExtensionCableStatus == ValidationResult.Error)
             {
                 result.Add(GetExtensionCable("Sizer_ID_Combi_ExtensionCableNecessary"));
             }
@@ -209,14 +209,14 @@ public class LineModuleDetailFactory : BaseDetailFactory
             actual.ToString(CultureInfo.InvariantCulture), limit.ToString(CultureInfo.InvariantCulture),
             string.Empty,
             ImageProvider.GetDimensioningIcon4Result(lineModuleMaxParallelStatus), false,
-            showDetails || lineModuleMaxParallelStatus == ValidationResult.NOK);
+            showDetails || lineModuleMaxParallelStatus == ValidationResult.Error);
     }
 
     private SuitabilityDetailModel GetModelForDmmStatus(string textId)
     {
         return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId),
             string.Empty, string.Empty,
-            string.Empty, ImageProvider.GetDimensioningIcon4Result(ValidationResult.NOK), false, true);
+            string.Empty, ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error), false, true);
     }
 
     private SuitabilityDetailModel GetModelForCoolingMethod(string textId, Shared.Converter.DomainModel.Common.Enums.CoolingMethod actual, ValidationResult validationResult, bool showDetails)
@@ -226,7 +226,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
         return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId),
             currentCoolingMethod, string.Empty,
             string.Empty, ImageProvider.GetDimensioningIcon4Result(validationResult), false,
-            showDetails || validationResult == ValidationResult.NOK);
+            showDetails || validationResult == ValidationResult.Error);
     }
 
     private SuitabilityDetailModel GetModelForConstruction(string textId, ValidationResult validationResult, bool showDetails)
@@ -234,7 +234,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
         return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId),
             string.Empty, string.Empty,
             string.Empty, ImageProvider.GetDimensioningIcon4Result(validationResult), false,
-            showDetails || validationResult == ValidationResult.NOK);
+            showDetails || validationResult == ValidationResult.Error);
     }
 
     /// <summary>
@@ -260,7 +260,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
         return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId, textCulture),
             lineModuleText, string.Empty, string.Empty, ImageProvider.GetDimensioningIcon4Result(validationResult),
             false,
-            showDetails || validationResult == ValidationResult.NOK);
+            showDetails || validationResult == ValidationResult.Error);
     }
 
     /// <inheritdoc />
@@ -294,7 +294,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
             actualValue = actual.Value.ToString(CultureInfo.InvariantCulture);
             if (actual.Value == 0)
             {
-                validationResult = ValidationResult.NA;
+                validationResult = ValidationResult.Irrelevant;
                 actualValue = Globalization.GetTranslatedText("ID_NotAvailable");
             }
         }
@@ -307,7 +307,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
         return new SuitabilityDetailModel(textId, actualValue, limitValue, _unitGlobalization.GetUnitText(UnitId.Meter),
             ImageProvider.GetDimensioningIcon4Result(validationResult),
             limit.HasValue ? GetTooltipForEffectivePowerCableLength(cat2CableLimit, cat3CableLimit) : string.Empty, IsPending,
-            validationResult == ValidationResult.NOK | showDetails);
+            validationResult == ValidationResult.Error | showDetails);
     }
 
     /// <summary>
@@ -364,7 +364,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
 
         return new SuitabilityDetailModel(textId, actualValue, limitValue, _unitGlobalization.GetUnitText(UnitId.Volt),
             ImageProvider.GetDimensioningIcon4Result(validationResult), toolTip, false,
-            showDetails || validationResult == ValidationResult.NOK, false);
+            showDetails || validationResult == ValidationResult.Error, false);
     }
 
     private SuitabilityDetailModel GetModelForVoltageCompatibility(string textId, ValidationResult validationResult, bool showDetails)
@@ -374,7 +374,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
         return new SuitabilityDetailModel(Globalization.GetTranslatedText(textId),
             string.Empty, string.Empty, string.Empty, ImageProvider.GetDimensioningIcon4Result(validationResult),
             voltageCompatibilityIconToolTip, false,
-            showDetails || validationResult == ValidationResult.NOK);
+            showDetails || validationResult == ValidationResult.Error);
     }
 
     /// <summary>
@@ -448,13 +448,13 @@ public class LineModuleDetailFactory : BaseDetailFactory
 
         return new SuitabilityDetailModel(textId, string.Empty, string.Empty, string.Empty, icon,
             builder.ToString(), IsPending,
-            validationResult == ValidationResult.NOK);
+            validationResult == ValidationResult.Error);
     }
 
     private SuitabilityDetailModel GetExtensionCable(string textId)
     {
         return new SuitabilityDetailModel(textId, string.Empty,
-            string.Empty, string.Empty, ImageProvider.GetDimensioningIcon4Result(ValidationResult.NOK), false, true);
+            string.Empty, string.Empty, ImageProvider.GetDimensioningIcon4Result(ValidationResult.Error), false, true);
     }
 
     private SuitabilityDetailModel GetInternalInterfaceControllerMotorBrakes(string textId, int numberOfMotorsWithBrake)
@@ -473,6 +473,6 @@ public class LineModuleDetailFactory : BaseDetailFactory
 
         return new SuitabilityDetailModel(textId, expAxDisplay.ExpansionMotorModuleCurrentsSum
             , totalDCCurrentDisplay.LineModuleDcLinkCurrent, totalDCCurrentDisplay.Item2,
-            ImageProvider.GetDimensioningIcon4Result(validationResult), false, showDetails || validationResult == ValidationResult.NOK);
+            ImageProvider.GetDimensioningIcon4Result(validationResult), false, showDetails || validationResult == ValidationResult.Error);
     }  
 }

@@ -164,7 +164,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                     // The parallel connection count is applied only when the max-parallel status
                     // is MaxOneAllowed; every other status shows a count of 1. This cast throws if
                     // a solution's status is not LineModuleDimensioningStatus.
-                    var parallel = (item.DimensioningStatus as LineModuleDimensioningStatus).DimensioningStatusMisc.LineModuleMaxParallelStatus == ValidationResult.MaxOneAllowed;
+                    var parallel = (item.DimensioningStatus as LineModuleDimensioningStatus).DimensioningStatusMisc.LineModuleMaxParallelStatus == ValidationResult.Error;
                     newBaseTypes.Add(new LineModuleBaseType4UI(item, item.OrderNumber, parallel ? numberOfParallelConnections : 1, Globalization));
                 }
             }
@@ -231,14 +231,14 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             // Navigation is skipped when the DC link id is null or empty; the navigation service
             // and module name resolver may be null.
             if (!string.IsNullOrEmpty(_dcLinkId))
-                NavigationService?.Navigate(_dcLinkId, ModuleNameResolver?.ResolveFullName(SizerModule.Converter));
+                NavigationService?.Navigate(_dcLinkId, ModuleNameResolver?.ResolveFullName(SizerModule.DcLinkProperties));
         }
 
         private void OnLineModuleConfigurationStateChanged(object sender, EventArgs e)
         {
             switch (_setBaseTypeController.LineModuleConfigurationState)
             {
-                case SearchServiceState.Busy:
+                case SearchServiceState.ServiceIsRunning:
                     // Input is blocked only when something is selected, but Error and Finished
                     // always release it.
                     if (_selectedBaseType != null)
@@ -246,7 +246,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                         PluginPopupService.BlockUserInput();
                     }
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     // The message and title are resource keys.
                     PluginPopupService.ShowMessageBox(new SizerMessageBoxDefinition()
                     {
@@ -257,7 +257,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                     });
                     PluginPopupService.ReleaseUserInput();
                     break;
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                     PluginPopupService.ReleaseUserInput();
                     break;
             }
@@ -280,24 +280,24 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
 
             switch (SuitableSolutionsControllerStrategy.State)
             {
-                case SearchServiceState.Idle:
+                case SearchServiceState.Pending:
                     // Idle, Busy and Error each replace the list with an empty collection, so
                     // results from an earlier search never show during a new one.
                     BaseTypes = new();
                     BaseTypeListIsBusy = true;
                     break;
-                case SearchServiceState.Busy:
+                case SearchServiceState.ServiceIsRunning:
                     BaseTypes = new();
                     ProgressIsVisible = true;
                     Progress = SuitableSolutionsControllerStrategy.Progress;
 
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     BaseTypes = new();
                     ErrorMessageIsVisible = true;
 
                     break;
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                     // A finished search with no result or no solutions is shown as an error, and
                     // the filter and motor links are hidden.
                     if (BaseTypeListController?.FindSuitableSolutionsResult == null || !BaseTypeListController.FindSuitableSolutionsResult.BaseTypeSolutions.Any())

@@ -6,7 +6,6 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels;
 
 using System.Windows;
 using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
-using Siemens.Sizer.Shared.Converter.DomainModel.ProductArticleComponents;
 
 
 /// <summary>

@@ -22,7 +22,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
         public EquipmentInfoViewModel EquipmentInfoViewModel { get; }
 
         public LineModulePropertiesViewModel(IChangeObserver changeObserver, IDCLink dcLink, ISizerNavigator sizerNavigator, ISizerDesktopGlobalization globalization, IDownloadableDatasheet downloadableDatasheetLink)
-            : base(dcLink, sizerNavigator, globalization, SizerModule.LineModule)
+            : base(dcLink, sizerNavigator, globalization, SizerModule.LineModuleProperties)
         {
             // Only the first line module is shown; with none, null is passed on to the child view
             // models and the controller.

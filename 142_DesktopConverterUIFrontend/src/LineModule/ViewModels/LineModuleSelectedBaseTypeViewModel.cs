@@ -5,7 +5,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Controller.MigrateProducts;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Desktop.Common.UI.Frontend.Interfaces;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 using Desktop.Converter.UI.Backend.LineModule.ControllerStrategies;

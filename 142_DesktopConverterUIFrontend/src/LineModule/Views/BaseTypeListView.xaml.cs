@@ -166,7 +166,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
             // Records the double click statistic, then runs the select command directly; Execute
             // is only reached when SelectCommand is a DelegateCommand.
             var model = DataContext as BaseBaseTypeListViewModel;
-            model?.StatisticService.Record(StatisticEventId.ChoseBaseTypeViaDoubleClick);
+            model?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaDoubleClick);
 
             (model?.SelectCommand as DelegateCommand)?.Execute();
         }
@@ -176,7 +176,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
             // Only records the statistic; selection itself runs through the button's bound
             // SelectCommand.
             var model = DataContext as BaseBaseTypeListViewModel;
-            model?.StatisticService.Record(StatisticEventId.ChoseBaseTypeViaButtonClick);
+            model?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
         }
     }
 }

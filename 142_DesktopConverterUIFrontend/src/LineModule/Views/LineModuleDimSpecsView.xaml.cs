@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.Sizer.Desktop.Converter.UI.Backend.ViewModel.LineModule.Specifications;
 
 namespace Desktop.Converter.UI.Frontend.LineModule.Views
 {

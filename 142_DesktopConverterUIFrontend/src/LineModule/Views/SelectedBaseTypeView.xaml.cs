@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.Enums;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -13,7 +13,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
         /// The callback runs only when the value actually changes, so leaving the UNDEFINED default
         /// never sets the texts and the XAML defaults stay.
         /// </summary>
-        public static readonly DependencyProperty DeviceTypeProperty = DependencyProperty.Register("DeviceType", typeof(ProductType), typeof(SelectedBaseTypeView), new PropertyMetadata(ProductType.UNDEFINED, new PropertyChangedCallback(ProductTypeChanged)));
+        public static readonly DependencyProperty DeviceTypeProperty = DependencyProperty.Register("DeviceType", typeof(ProductType), typeof(SelectedBaseTypeView), new PropertyMetadata(ProductType.__Unknown__, new PropertyChangedCallback(ProductTypeChanged)));
         /// <summary>
         /// No metadata is given, so the default is 0.0 until a parent binds a width.
         /// </summary>
@@ -42,24 +42,24 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
 
             switch (productType)
             {
-                case ProductType.MOTOR:
+                case ProductType.Motor:
                     // Header and empty-state ids are set together so the two texts always name the
                     // same kind of device.
                     view.HeaderText.TextId = "ID_SelectedMotor";
                     view.NoItemSelected.TextId = "ID_NoMotorSelected";
                     break;
 
-                case ProductType.FREQUENCY_CONVERTER:
+                case ProductType.FrequencyConverter:
                     view.HeaderText.TextId = "ID_SelectedFreqConv";
                     view.NoItemSelected.TextId = "ID_NoFreqConvSelected";
                     break;
 
-                case ProductType.MOTOR_MODULE:
+                case ProductType.MotorModule:
                     view.HeaderText.TextId = "ID_SelectedMotorModule";
                     view.NoItemSelected.TextId = "ID_NoMotorModuleSelected";
                     break;
 
-                case ProductType.LINE_MODULE:
+                case ProductType.LineModule:
                     view.HeaderText.TextId = "ID_SelectedLineModule";
                     view.NoItemSelected.TextId = "ID_NoLineModuleSelected";
                     break;

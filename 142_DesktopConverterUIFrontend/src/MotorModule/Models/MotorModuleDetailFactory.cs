@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Desktop.Common.UI.Frontend;
-using Desktop.Converter.UI.Frontend.Common.Helpers;
 using Desktop.Converter.UI.Frontend.Common.Models;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -119,7 +118,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
 
                 // Reluctance support is listed only when its result is more than an advisory
                 // message.
-                if (dimensioningStatus.Ok_ReluctanceSupport != ValidationResult.AdvisoryMessage)
+                if (dimensioningStatus.Ok_ReluctanceSupport != ValidationResult.Warning)
                 {
                     var reluctanceSupportValidation = GetModelForStatusData("ID_ReluctanceSupport", dimensioningStatus.Ok_ReluctanceSupport, showDetails);
                     list.Add(reluctanceSupportValidation);
@@ -204,7 +203,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                     _detailsResult.Frequencies.MinimumPermissiblePulseFrequency,
                     null,
                     UnitId.Frequency_kHz,
-                    ValidationResult.AdvisoryMessage,
+                    ValidationResult.Warning,
                     _isMotorSelected,
                     true));
 
@@ -212,7 +211,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                     _detailsResult.Frequencies.MinimumRequiredPulseFrequency,
                     null,
                     UnitId.Frequency_kHz,
-                    ValidationResult.AdvisoryMessage,
+                    ValidationResult.Warning,
                     _isMotorSelected,
                     true));
 
@@ -223,7 +222,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                 {
                     list.Add(GetModelForFrequencyData("ID_UserRequirements",
                         Globalization.GetTranslatedText("ID_Any", Globalization.GetCurrentCulture()),
-                        ValidationResult.AdvisoryMessage,
+                        ValidationResult.Warning,
                         true));
                 }
                 else
@@ -232,7 +231,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                         _detailsResult.Frequencies.SelectedPulseFrequency,
                         null,
                         UnitId.Frequency_kHz,
-                        ValidationResult.AdvisoryMessage,
+                        ValidationResult.Warning,
                         null,
                         true));
                 }

@@ -342,7 +342,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
             {
                 if (!String.IsNullOrEmpty(deviceId))
                 {
-                    this.NavigationService.Navigate(deviceId, this.ModuleNameResolver.ResolveFullName(SizerModule.Converter));
+                    this.NavigationService.Navigate(deviceId, this.ModuleNameResolver.ResolveFullName(SizerModule.MotorModuleDimension));
                 }
             }
         }

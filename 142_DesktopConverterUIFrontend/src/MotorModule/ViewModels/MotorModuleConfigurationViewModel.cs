@@ -81,7 +81,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
                                                  IRepairConfigController repairConfigController,
                                                  IRampUpController rampUpController,
                                                  IFeatureToggleState featureToggleState,
-                                                 ISizerLogger logger) : base(axis, sizerNavigator, SizerModule.MotorModule)
+                                                 ISizerLogger logger) : base(axis, sizerNavigator, SizerModule.MotorModuleConfiguration)
         {
             this._changeObserver = changeObserver;
             this._popupService = popupService;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Frontend.Singleton;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Controller.RampUp;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.AxisRampUpOverview;
 using Desktop.Common.UI.Frontend.ViewModels.RampUp;
 using Desktop.Converter.UI.Backend.Common.ControllerStrategies;
 using Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies;

@@ -11,7 +11,6 @@ using Desktop.Common.UI.Backend.Controller.RampUp;
 using Desktop.Common.UI.Backend.Interfaces;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.Singleton;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;
 using Desktop.Converter.UI.Frontend.Common.Models;
 using Desktop.Converter.UI.Frontend.Common.ViewModels;
@@ -67,7 +66,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
             IProductMigrator productMigrator,
             IRepairConfigController repairConfigController,
             ISizerLogger logger)
-            : base(axis, sizerNavigator, SizerModule.Converter)
+            : base(axis, sizerNavigator, SizerModule.MotorModuleDimension)
         {
             _axis = axis;
             _statisticService = statisticService;

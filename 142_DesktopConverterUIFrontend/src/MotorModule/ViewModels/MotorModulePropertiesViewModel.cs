@@ -26,7 +26,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
             [NotNull] ISizerDesktopGlobalization globalization,
             [NotNull] ISizerNavigator sizerNavigator,
             [NotNull] IDownloadableDatasheet downloadableDatasheetLink)
-            : base(axis, sizerNavigator, globalization, SizerModule.MotorModule)
+            : base(axis, sizerNavigator, globalization, SizerModule.MotorModuleProperties)
         {
             // The base class also receives the axis, but this class keeps its own copy for the
             // controllers built below.

@@ -1,5 +1,4 @@
 using Desktop.Common.UI.Backend;
-using Desktop.Common.UI.Frontend.Interfaces;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Converter.Infrastructure.Globalization;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;
@@ -10,7 +9,6 @@ using Desktop.Common.UI.Backend.Controller;
 using Microsoft.Practices.Prism.Commands;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.Infrastructure.Globalization.StaticResources;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.Converter.DomainServices.Interfaces.Common;
 using Shared.Project.Infrastructure.Adapter.Interfaces;

@@ -1,6 +1,5 @@
 using System;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Converter.UI.Backend.Common.Controllers.Commons;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;
 using Desktop.Converter.UI.Frontend.Common.ViewModels;
 

@@ -16,7 +16,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
     /// <summary>
     ///     Interaction logic for BaseTypeListView.xaml
     /// </summary>
-    public partial class BaseTypeListView
+    public partial class BaseTypeListView : UserControl
     {
         #region Construction
 
@@ -168,7 +168,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
                     motorSelectionView.SelectButton.TextId = "ID_SelectMotorModule";
                     break;
                 // LinearMotor shows the line module texts.
-                case ProductType.LinearMotor:
+                case ProductType.LineModule:
                     motorSelectionView.HeaderText.TextId = "ID_AvailableLineModules";
                     motorSelectionView.SelectButton.TextId = "ID_SelectLineModule";
                     break;
@@ -196,7 +196,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
         private void ListView_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var baseViewModel = DataContext as BaseBaseTypeListViewModel;
-            baseViewModel?.StatisticService.Record(StatisticEventId.Mdm_BaseTypeSelector_Mouse_Select);
+            baseViewModel?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaDoubleClick);
             (baseViewModel?.SelectCommand as Microsoft.Practices.Prism.Commands.DelegateCommand)?.Execute();
         }
 
@@ -207,7 +207,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
         private void SelectButton_OnClick(object sender, RoutedEventArgs e)
         {
             var baseViewModel = DataContext as BaseBaseTypeListViewModel;
-            baseViewModel?.StatisticService.Record(StatisticEventId.Mdm_BaseTypeSelector_Button_Select);
+            baseViewModel?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
         }
     }
 }

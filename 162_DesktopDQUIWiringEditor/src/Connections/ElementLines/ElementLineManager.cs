@@ -15,7 +15,7 @@ public static class ElementLineManager
         var deviceType = uiEndpoint.EndpointType.GetDeviceType();
         return deviceType switch
         {
-            EndpointDeviceType.TermMod => GetForTerminalModule(uiEndpoint, mode),
+            EndpointDeviceType.TerminalModule => GetForTerminalModule(uiEndpoint, mode),
             EndpointDeviceType.Hub => GetForHub(uiEndpoint, mode),
             _ => GetDefault(uiEndpoint, mode)
         };

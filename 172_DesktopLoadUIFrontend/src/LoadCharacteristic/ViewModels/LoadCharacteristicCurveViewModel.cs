@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.UI.DataClasses;
 using Desktop.Common.UI.Mvvm;
 using Desktop.Load.UI.Backend.LoadCharacteristic;
 using Cyravex.Base.Ui.Controls;
@@ -178,11 +177,11 @@ namespace Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels
             // state count as idle.
             switch (_loadCharacteristicCurvesControllerStrategy.State)
             {
-                case SearchServiceState.CalculationCondition:
-                case SearchServiceState.CalculationConditionWaitForResult:
+                case SearchServiceState.ServiceIsRunning:
+                case SearchServiceState.Pending:
                     IsBusy = true;
                     break;
-                case SearchServiceState.ReadData:
+                case SearchServiceState.ServiceSucceeded:
                     IsBusy = false;
                     break;
                 default:

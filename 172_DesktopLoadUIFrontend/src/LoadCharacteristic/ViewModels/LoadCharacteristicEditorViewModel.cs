@@ -4,7 +4,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Backend.Commons.Exceptions;
 using Desktop.Common.UI.Controls.SizerTable;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;

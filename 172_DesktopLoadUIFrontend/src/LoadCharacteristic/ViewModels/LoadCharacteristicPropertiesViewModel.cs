@@ -1,23 +1,14 @@
 using System.Windows;
 using Desktop.Common.Infrastructure.Commons;
-using Desktop.Common.UI.Backend.Framework;
-using Desktop.Common.UI.Backend.FrameworkServices;
-using Desktop.Common.UI.Controls.Buttons;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.Converter;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Common.UI.Mvvm;
-using Desktop.Load.UI.Backend.LoadCharacteristics.ViewModels;
 using Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels.Models;
-using Desktop.Load.UI.Utils;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.PlugIn.Enums;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Shared.Common.PlugIn.UI;
-using Shared.Common.PlugIn.UI.Significances;
 using Shared.Load.DomainServices;
 using Shared.Load.Infrastructure.Adapter.Interfaces;
 
@@ -31,9 +22,9 @@ namespace Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels
     {
         /// <summary>
         /// The axis is cast to IReadOnlyIdentifiable for the base call; the module tag passed is
-        /// SizerModule.Load, not LoadCharacteristic as on the sibling screen.
+        /// SizerModule.LoadCharacteristicProperties, not LoadCharacteristicConfigure as on the sibling screen.
         /// </summary>
-        public LoadCharacteristicPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator) : base((IReadOnlyIdentifiable)axis, sizerNavigator, SizerModule.Load)
+        public LoadCharacteristicPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator) : base((IReadOnlyIdentifiable)axis, sizerNavigator, SizerModule.LoadCharacteristicProperties)
         {
         }
     }

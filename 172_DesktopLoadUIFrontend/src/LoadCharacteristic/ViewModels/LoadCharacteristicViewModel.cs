@@ -1,9 +1,6 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Backend.Framework;
-using Desktop.Common.UI.Backend.FrameworkServices;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Mvvm;
-using Desktop.Load.UI.Backend.LoadCharacteristics.ViewModels;
 using Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels.Models;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
@@ -12,7 +9,6 @@ using Shared.Common.Infrastructure.Globalization;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.Load.ApplicationServices.LoadCharacteristic.SS_CreateLoadCharacteristicCurves;
 using Shared.Load.DomainServices;
-using Shared.Load.DomainServices.Interfaces.LoadCharacteristic;
 using Siemens.Sizer.Logging.Interfaces;
 
 namespace Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels
@@ -41,7 +37,7 @@ namespace Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels
 
     public LoadCharacteristicViewModel(IAxis axis, ISS_CreateLoadCharacteristicCurves createLoadCharacteristicCurves,
             ISizerGlobalization globalization, ISizerNavigator sizerNavigator,
-            IChangeObserver changeObserver, ISizerLogger logger) : base(axis, sizerNavigator, SizerModule.LoadCharacteristic)
+            IChangeObserver changeObserver, ISizerLogger logger) : base(axis, sizerNavigator, SizerModule.LoadCharacteristicConfigure)
     {
         // Both children are built in the constructor, so Initialize and Deinitialize can call them
         // without null checks.

@@ -9,8 +9,6 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
 {
     using System.Windows;
 
-    using Desktop.Common.UI.Enums;
-    using Desktop.Common.UI.Factories.Resources;
     using Desktop.Common.UI.Mvvm;
 
     using Shared.Common.DomainModel.Commons.Enums;
@@ -200,7 +198,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             {
                 // When torque is not the active input, this reports a fixed significance of 3 and
                 // ignores the stored value. That fixed 3 is what PackSignificances saves.
-                if (InputType.Equals(InputType.Speed_and_Torque))
+                if (InputType.Equals(InputType.Torque))
                 {
                     return this._torqueSignificance;
                 }
@@ -235,7 +233,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             {
                 // When power is not the active input, this reports a fixed significance of 3 and
                 // ignores the stored value. That fixed 3 is what PackSignificances saves.
-                if (InputType.Equals(InputType.Speed_and_Power))
+                if (InputType.Equals(InputType.Power))
                 {
                     return this._powerSignificance;
                 }
@@ -321,14 +319,14 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             {
                 switch (InputType)
                 {
-                    case InputType.Speed_and_Power:
+                    case InputType.Power:
                         if (!Speed.HasValue || !Power.HasValue)
                         {
                             _controller.SaveMechanicalSystem();
                             return;
                         }
                         break;
-                    case InputType.Speed_and_Torque:
+                    case InputType.Torque:
                         if (!Speed.HasValue || !Torque.HasValue)
                         {
                             _controller.SaveMechanicalSystem();
@@ -422,7 +420,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             System.ComponentModel.DataAnnotations.ValidationContext context)
         {
             var instance = (ConstantLoadEditorViewModel)context.ObjectInstance;
-            if (instance.InputType.Equals(InputType.Speed_and_Torque))
+            if (instance.InputType.Equals(InputType.Torque))
             {
                 return System.ComponentModel.DataAnnotations.ValidationResult.Success;
             }
@@ -487,7 +485,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             System.ComponentModel.DataAnnotations.ValidationContext context)
         {
             var instance = (ConstantLoadEditorViewModel)context.ObjectInstance;
-            if (instance.InputType.Equals(InputType.Speed_and_Power))
+            if (instance.InputType.Equals(InputType.Power))
             {
                 return System.ComponentModel.DataAnnotations.ValidationResult.Success;
             }

@@ -6,13 +6,13 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
     using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 
     /// <summary>
-    /// Passes the axis and navigator to its base, tied to SizerModule.Load_Presents. It adds no
+    /// Passes the axis and navigator to its base, tied to SizerModule.ConstantLoadProperties. It adds no
     /// members of its own.
     /// </summary>
     public class ConstantLoadPropertiesViewModel : NavigatableViewModelBase
     {
         public ConstantLoadPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator)
-            : base(axis, sizerNavigator, SizerModule.Load_Presents)
+            : base(axis, sizerNavigator, SizerModule.ConstantLoadProperties)
         {
         }
     }

@@ -37,7 +37,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             ISizerLogger logger,
             ILoadDiscretizerFactory loadDiscretizerFactory) :
 
-            base(axis, new ConstantLoadController(calculateDiscretizedLoad, calculateLoad, recalculateConstantLoad, axis, changeObserver, logger, loadDiscretizerFactory), sizerNavigator, SizerModule.LoadConstantLoad)
+            base(axis, new ConstantLoadController(calculateDiscretizedLoad, calculateLoad, recalculateConstantLoad, axis, changeObserver, logger, loadDiscretizerFactory), sizerNavigator, SizerModule.ConstantLoadConfigure)
         {
             // The base stores the controller only as ILoadCycleBaseController, so the concrete
             // type is recovered here for TableUnits and the editor.

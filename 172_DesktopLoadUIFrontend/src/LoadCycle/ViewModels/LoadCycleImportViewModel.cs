@@ -51,7 +51,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             ISizerNavigator navigator,
             IChangeObserver changeObserver,
             ILoadDiscretizerFactory loadDiscretizerFactory) :
-            base(axis, new LoadCycleImportController(calculateDiscretizedLoad, calculateLoad, axis, changeObserver, sizerLogging.GetLogger("Controller"), loadDiscretizerFactory), navigator, SizerModule.LoadLoadCycleImport)
+            base(axis, new LoadCycleImportController(calculateDiscretizedLoad, calculateLoad, axis, changeObserver, sizerLogging.GetLogger("Controller"), loadDiscretizerFactory), navigator, SizerModule.LoadCycleImportConfigure)
         {
             _castedController = _controller as LoadCycleImportController;
             _logger = sizerLogging.GetLogger("LoadCycleImport");
@@ -167,7 +167,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
                 _controller.SaveMechanicalSystem();
             }
 
-            SetProgressState(SearchServiceState.Successful);
+            SetProgressState(SearchServiceState.ServiceSucceeded);
 
             // Forces a LoadCycle refresh even if the controller raised none, so name, table and
             // curves reflect the new data.
@@ -183,7 +183,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             if (filePath == null)
             {
                 // Clears the busy display before the modal dialog opens.
-                SetProgressState(SearchServiceState.Cancelled);
+                SetProgressState(SearchServiceState.ServiceFailed);
                 filePath = FileSelection();
                 // The selection is stored even when empty, which disables a later reload.
                 _castedController.FileName = filePath;
@@ -296,7 +296,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
         {
             var sizerMessageBoxDefintion = new SizerMessageBoxDefinition
             {
-                FooterButtons = SizerMessageBoxFooterButtons.OK,
+                FooterButtons = SizerMessageBoxFooterButtons.Ok,
                 Icon = SizerMessageBoxIcons.Error,
                 Message = message,
                 Title = "ID_LoadCycleImportErrorTitle"
@@ -337,7 +337,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
                     _logger.Warning(ex.Message);
                     var sizerMessageBoxDefintion = new SizerMessageBoxDefinition
                     {
-                        FooterButtons = SizerMessageBoxFooterButtons.OK,
+                        FooterButtons = SizerMessageBoxFooterButtons.Ok,
                         Icon = SizerMessageBoxIcons.Error,
                         Message = "ID_LoadCycleImport_CreateCSVError",
                         Title = "ID_LoadCycleImportErrorTitle"

@@ -14,7 +14,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
         public LoadCyclePropertiesViewModel(
             IAxis axis,
             ISizerNavigator sizerNavigator) :
-            base(axis, sizerNavigator, SizerModule.LoadLoadCycleProperties)
+            base(axis, sizerNavigator, SizerModule.LoadCycleProperties)
         {
         }
         #endregion

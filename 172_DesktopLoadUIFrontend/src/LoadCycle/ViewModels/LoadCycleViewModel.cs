@@ -38,7 +38,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             ISizerLogger logger,
             ILoadDiscretizerFactory loadDiscretizerFactory) :
 
-            base(axis, new LoadCycleController(calculateDiscretizedLoad, calculateLoad, axis, changeObserver, logger, loadDiscretizerFactory), sizerNavigator, SizerModule.LoadLoadCycle)
+            base(axis, new LoadCycleController(calculateDiscretizedLoad, calculateLoad, axis, changeObserver, logger, loadDiscretizerFactory), sizerNavigator, SizerModule.LoadCycleConfigure)
         {
             // The concrete controller is needed for EditorMaxLimits and TableUnits and for the
             // table editor.

@@ -64,7 +64,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
         /// </summary>
         protected virtual void SetProgressState(SearchServiceState state)
         {
-            var isInProgress = state == SearchServiceState.InProgress;
+            var isInProgress = state == SearchServiceState.ServiceIsRunning;
             // Dispatcher.CurrentDispatcher belongs to the calling thread, so this runs
             // synchronously on that thread rather than marshalling to the UI thread.
             Dispatcher.CurrentDispatcher.Invoke(() =>
@@ -121,7 +121,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
                 if (_discretizedPoints != null && _discretizedPoints.Count > 0 && _discretizedPoints[0].Points.Any())
                 {
                     CreateCurves(_loadCyclePoints, _discretizedPoints);
-                    SetProgressState(SearchServiceState.Successful);
+                    SetProgressState(SearchServiceState.ServiceSucceeded);
                 }
             }
             else

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using Desktop.Common.UI.Mvvm;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.Load;
@@ -365,13 +366,13 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
 		{
 			switch (type)
 			{
-				case AccelerateProgressType.ConstantTorque:
+				case AccelerateProgressType.constant:
 					return "ID_LoadCycle_AccelerationType_Constant";
-				case AccelerateProgressType.LinearTorqueChange:
+				case AccelerateProgressType.linear:
 					return "ID_LoadCycle_AccelerationType_Linear";
-				case AccelerateProgressType.SquareTorqueChange:
+				case AccelerateProgressType.square:
 					return "ID_LoadCycle_AccelerationType_Square";
-				case AccelerateProgressType.Undefined:
+				case AccelerateProgressType.unknown:
 				default:
 					return "ID_LoadCycle_AccelerationType_Unknown";
 			}
@@ -391,17 +392,17 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
 			// null, unlike the helper, which maps unknown values to the Unknown text.
 			switch (segment.AccelRun)
 			{
-				case (long)AccelerateProgressType.ConstantTorque:
-					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.ConstantTorque);
+				case (long)AccelerateProgressType.constant:
+					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.constant);
 					break;
-				case (long)AccelerateProgressType.LinearTorqueChange:
-					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.LinearTorqueChange);
+				case (long)AccelerateProgressType.linear:
+					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.linear);
 					break;
-				case (long)AccelerateProgressType.SquareTorqueChange:
-					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.SquareTorqueChange);
+				case (long)AccelerateProgressType.square:
+					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.square);
 					break;
-				case (long)AccelerateProgressType.Undefined:
-					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.Undefined);
+				case (long)AccelerateProgressType.unknown:
+					AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.unknown);
 					break;
 			}
 
@@ -437,7 +438,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
 		public SectionViewModel(int sectionNumber)
 		{
 			SectionNumber = sectionNumber;
-			AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.ConstantTorque);
+			AccelerateProgress = GetAccelerateProgressTypeTextId(AccelerateProgressType.constant);
 			_durationSignificance = 3;
 			_endSpeedSignificance = 3;
 			_startTorqueSignificance = 3;

@@ -76,7 +76,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         }
 
         [XmlIgnore]
-        public bool IsReadOnly => _gearboxType == TransmissionTypes.FIXED_GEAR;
+        public bool IsReadOnly => _gearboxType == TransmissionTypes.SimpleGear;
 
         [XmlIgnore]
         public bool IsInternalTriggered

@@ -60,7 +60,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             {
                 SetProperty(ref _currentGeometry, value);
                 // The preview image always follows the geometry of the focused or last edited row.
-                CurrentImageResource = ObjectImageXamlResourceFinder.FindResource(CurrentGeometry, InertiaCalculationMethod.CalculateRequired);
+                CurrentImageResource = ObjectImageXamlResourceFinder.FindResource(CurrentGeometry, InertiaCalculationMethod.ByMass);
             }
         }
 
@@ -171,7 +171,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 
             GeneralInertiaDataCollection = new ObservableCollection<GeneralInertiaDataViewModel>();
 
-            CurrentImageResource = ObjectImageXamlResourceFinder.FindResource(CurrentGeometry, InertiaCalculationMethod.CalculateRequired);
+            CurrentImageResource = ObjectImageXamlResourceFinder.FindResource(CurrentGeometry, InertiaCalculationMethod.ByMass);
 
             // Init list for combo box.
             InertiaObjectTypeList = Enum.GetValues(typeof(InertiaObjectType))
@@ -380,7 +380,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             if (data != null && e.PropertyName == "Geometry")
             {
                 CurrentGeometry = data.Geometry;
-                CurrentImageResource = ObjectImageXamlResourceFinder.FindResource(CurrentGeometry, InertiaCalculationMethod.CalculateRequired);
+                CurrentImageResource = ObjectImageXamlResourceFinder.FindResource(CurrentGeometry, InertiaCalculationMethod.ByMass);
 
                 TriggerServiceCall();
             }

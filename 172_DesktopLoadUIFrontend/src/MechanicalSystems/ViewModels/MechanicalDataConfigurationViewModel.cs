@@ -82,19 +82,19 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         public MechanicalDataConfigurationViewModel(
             IAxis axis,
             ISizerGlobalization globalization,
-            Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
+            Desktop.Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
             ISS_ValidateRadialForce validateRadialForce,
             ISizerNavigator sizerNavigator,
             ISS_CalculateObjectData calculateObjectData,
             ISS_CalculateGeneralInertia calculateGeneralInertia,
-            Common.Infrastructure.Commons.Observer.IChangeObserver changeObserver,
+            Desktop.Common.Infrastructure.Commons.Observer.IChangeObserver changeObserver,
             Siemens.Sizer.Logging.Interfaces.ISizerLogger logger,
             ILoadDiscretizerFactory loadDiscretizerFactory,
             IMechanicalSystemCalculatorFactory mechanicalSystemCalculatorFactory,
             IServiceBase<Shared.Load.ApplicationServices.Common.SS_CalculateDiscretizedLoad.CalculateDiscretizedLoadInput, Shared.Load.ApplicationServices.Common.SS_CalculateDiscretizedLoad.CalculateDiscretizedLoadResult> calculateDiscretizedLoad,
-            IServiceBase<SS_CalculateMechanicalSystem.CalculateMechanicalSystemInput, SS_CalculateMechanicalSystem.CalculateMechanicalSystemResult> calculateMechanicalSystem
+            IServiceBase<Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateMechanicalSystem.CalculateMechanicalSystemInput, Shared.Load.ApplicationServices.MechanicalSystems.SS_CalculateMechanicalSystem.CalculateMechanicalSystemResult> calculateMechanicalSystem
         )
-            : base(axis, sizerNavigator, SizerModule.Load)
+            : base(axis, sizerNavigator, SizerModule.MechanicsConfigure)
         {
             // The same mechanical system instance is shared by the controller and all child view
             // models, so edits made in one are seen by the others.
@@ -145,7 +145,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 
             // Only the Optimal_RA model hides the transmission table and extended checks; every
             // other model type leaves both visibilities at their current values.
-            if (_mechanicalSystemDefinition.ModelType == Shared.Common.DomainModel.Commons.ModelType.Optimal_RA)
+            if (_mechanicalSystemDefinition.ModelType == Shared.Common.DomainModel.Commons.ModelType.Undefined)
             {
                 TransmissionTableVisibility = Visibility.Collapsed;
                 ExtendedChecksVisibility = Visibility.Collapsed;

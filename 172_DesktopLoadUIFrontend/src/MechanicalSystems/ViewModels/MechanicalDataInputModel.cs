@@ -36,7 +36,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         private readonly IUnitGlobalization _unitGlobalization = UnitGlobalizationFactory.MakeUnitGlobalization();
         private readonly ISS_CalculateGeneralInertia _calculateGeneralInertiaService;
         private ParameterDefinition _definition;
-        private Common.UI.Frontend.ViewModels.NullablePinableDoubleViewModel _parameter;
+        private Desktop.Common.UI.Frontend.ViewModels.NullablePinableDoubleViewModel _parameter;
         private string _toolTipDescription;
         private UnitId _userUnitId;
         private bool _isCalculatorActive = false;
@@ -80,7 +80,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             }
         }
 
-        public Common.UI.Frontend.ViewModels.NullablePinableDoubleViewModel Parameter
+        public Desktop.Common.UI.Frontend.ViewModels.NullablePinableDoubleViewModel Parameter
         {
             get
             {
@@ -169,13 +169,14 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         private void InitModel(ParameterValue initValue, UnitId unitId)
         {
             UserUnitId = unitId;
-            Parameter = new Common.UI.Frontend.ViewModels.NullablePinableDoubleViewModel(
+            Parameter = new Desktop.Common.UI.Frontend.ViewModels.NullablePinableDoubleViewModel(
                 initValue.Value,
                 !initValue.IsReadOnly,
                 false,
                 initValue.IsValid,
                 false,
-                initValue.SigDigit);
+                initValue.SigDigit,
+                Shared.Common.DomainModel.Commons.CalculationValidationProperty.Empty);
             // Subscribed after construction, so the initial value is not saved back to the
             // controller.
             Parameter.PropertyChanged += Parameter_PropertyChanged;

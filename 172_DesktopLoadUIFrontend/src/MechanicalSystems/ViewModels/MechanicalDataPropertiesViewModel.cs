@@ -10,7 +10,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
     public class MechanicalDataPropertiesViewModel : NavigatableViewModelBase
     {
         public MechanicalDataPropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator)
-            : base(axis, sizerNavigator, SizerModule.Load)
+            : base(axis, sizerNavigator, SizerModule.MechanicsProperties)
         {
         }
     }

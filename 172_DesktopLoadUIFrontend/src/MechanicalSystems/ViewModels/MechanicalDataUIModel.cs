@@ -27,7 +27,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             string key,
             List<MechanicalDataInputModel> inputs,
             ConfigurationController configurationController,
-            Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
+            Desktop.Common.UI.Controls.SizerPluginPopUpService.ISizerPluginPopUpService popupService,
             IMechanicalSystem mechanicalSystemAdapter,
             ISizerGlobalization globalization,
             ISS_CalculateObjectData calculateObjectDataService)

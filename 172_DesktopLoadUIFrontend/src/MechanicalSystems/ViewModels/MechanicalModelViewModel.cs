@@ -141,7 +141,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         {
             // Hidden and Output parameters are filtered out; a missing definition or hidden value
             // counts as displayable.
-            return !(model.Definition?.HiddenValue?.Type == HiddenReadOnlyType.Hidden) && !(model.Definition?.HiddenValue?.Type == HiddenReadOnlyType.Output);
+            return !(model.Definition?.HiddenValue?.Type == HiddenReadOnlyType.True) && !(model.Definition?.HiddenValue?.Type == HiddenReadOnlyType.ReadOnlyNecessary);
         }
 
         private List<MechanicalDataInputModel> CreateInputs(MechanicalSystemDefinition definition,

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows.Input;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.Controls.OutputFields;
-using Desktop.Common.UI.Frontend.ValueFormatter;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Load.UI.Backend.MechanicalSystems;
 using Desktop.Load.UI.Frontend.ToolTip;
@@ -18,7 +16,8 @@ using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.ObjectsEditor;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Siemens.Sizer.UnitHandling.Ids;
-using ValueType = Desktop.Common.UI.Frontend.ValueFormatter.ValueType;
+using Siemens.Sizer.UnitHandling;
+using Siemens.Sizer.UnitHandling.Interfaces;
 
 namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 {
@@ -33,6 +32,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         private readonly IMechanicalSystem _mechanicalSystem;
         private readonly ISizerPluginPopUpService _popupService;
         private readonly ObjectsSummaryController _controller;
+        private readonly IUnitGroupInfo _unitGroupInfo = UnitGroupInfoFactory.MakeUnitGroupInfo();
         private readonly ISizerGlobalization _sizerGlobalization;
         private readonly ISS_CalculateObjectData _calculateObjectDataService;
         private readonly ConfigurationController _configurationController;
@@ -268,7 +268,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             _popupService.Show(new SizerPopupDefinition
             {
                 Buttons = SizerPopupFooterButtons.Ok| SizerPopupFooterButtons.Cancel,
-                HeaderButtons = SizerPopupHeaderButtons.CancelClose,
+                HeaderButtons = SizerPopupHeaderButtons.Close,
                 Content = objectEditorViewModel,
                 Size = SizerPopUpSize.Small,
                 TitleTextId = "ID_ObjectsEditor",
@@ -540,13 +540,13 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
         
         protected override void InitToolTip()
         {
-            ToolTipInfos.Add("CenterOfMassPolarDistance", new ToolTipInfo(ValueType.MechanicalRotaryDistance,
+            ToolTipInfos.Add("CenterOfMassPolarDistance", new ToolTipInfo(_unitGroupInfo.GetDefaultUnit4Tech(UnitGroupId.Distance),
                 CenterOfMassPolarDistanceUnit, "ID_MechanicsRotary_CenterMassPolarDistance"));
-            ToolTipInfos.Add("CenterOfMassPolarAngle", new ToolTipInfo(ValueType.Angle,
+            ToolTipInfos.Add("CenterOfMassPolarAngle", new ToolTipInfo(_unitGroupInfo.GetDefaultUnit4Tech(UnitGroupId.Angle),
                 CenterOfMassPolarAngleUnit, "ID_MechanicsRotary_CenterMassPolarAngle"));
-            ToolTipInfos.Add("TotalMass", new ToolTipInfo(ValueType.MechanicalMass,
+            ToolTipInfos.Add("TotalMass", new ToolTipInfo(_unitGroupInfo.GetDefaultUnit4Tech(UnitGroupId.Mass),
                 TotalMassUnit, "ID_MechanicsRotary_TotalMass"));
-            ToolTipInfos.Add("TotalInertia", new ToolTipInfo(ValueType.MomentOfInertia,
+            ToolTipInfos.Add("TotalInertia", new ToolTipInfo(_unitGroupInfo.GetDefaultUnit4Tech(UnitGroupId.Inertia),
                 TotalInertiaUnit, "ID_MechanicsRotary_TotalMomentInertia"));
         }
         

@@ -15,7 +15,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Views
         /// </summary>
         public static string FindResource(
             object value,
-            InertiaCalculationMethod calculationMethod = InertiaCalculationMethod.ByLength)
+            InertiaCalculationMethod calculationMethod = InertiaCalculationMethod.ByMass)
         {
             // Type patterns pick the enum family first, so equal numeric values from the two enums
             // never get mixed up.
@@ -26,7 +26,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Views
 
                     switch (objectType)
                     {
-                        case ObjectType.SpecialObject:
+                        case ObjectType.SpecificMomentOfInertia:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfSpecific.xaml";
 
                         case ObjectType.MassPoint:
@@ -45,7 +45,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Views
                                 ? "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfHollowCuboid_H.xaml"
                                 : "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfHollowCuboid.xaml";
 
-                        case ObjectType.FullCylinder:
+                        case ObjectType.SolidCylinder:
                             return UseHeight(calculationMethod)
                                 ? "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfFullCylinder_H.xaml"
                                 : "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfFullCylinder.xaml";
@@ -55,10 +55,10 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Views
                                 ? "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfHollowCylinder_H.xaml"
                                 : "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfHollowCylinder.xaml";
 
-                        case ObjectType.Bar:
+                        case ObjectType.ThinBar:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfThinBar.xaml";
 
-                        case ObjectType.TransversalFullCylinder:
+                        case ObjectType.TransversalSolidCylinder:
                             return UseHeight(calculationMethod)
                                 ? "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfTransversalFullCylinder_H.xaml"
                                 : "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.ObjectsEditor.InertiaOfTransversalFullCylinder.xaml";
@@ -81,18 +81,17 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Views
                         case InertiaObjectType.HollowCuboid:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.InertiaCalculator.InertiaOfHollowCuboid.xaml";
 
-                        case InertiaObjectType.Cylinder:
+                        case InertiaObjectType.SolidCylinder:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.InertiaCalculator.InertiaOfCylinder.xaml";
 
                         case InertiaObjectType.HollowCylinder:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.InertiaCalculator.InertiaOfHollowCylinder.xaml";
 
-                        // The thin-walled hollow cylinder reuses the thin bar image, so renaming
-                        // either resource affects both.
-                        case InertiaObjectType.ThinWalledHollowCylinder:
+                        // The thin-walled hollow cylinder (now the thin bar) shows the thin bar image.
+                        case InertiaObjectType.ThinBar:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.InertiaCalculator.InertiaOfThinBar.xaml";
 
-                        case InertiaObjectType.TransversalCylinder:
+                        case InertiaObjectType.TransversalSolidCylinder:
                             return "Siemens.Sizer.Desktop.Common.Infrastructure.UIResources\\XamlImages.InertiaCalculator.InertiaOfTransversalFullCylinder.xaml";
                     }
 
@@ -104,6 +103,6 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Views
         }
 
         private static bool UseHeight(InertiaCalculationMethod calculationMethod) =>
-            calculationMethod == InertiaCalculationMethod.ByHeight;
+            calculationMethod == InertiaCalculationMethod.ByDensity;
     }
 }

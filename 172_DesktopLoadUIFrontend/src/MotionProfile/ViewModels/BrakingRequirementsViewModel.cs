@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Inputformats.Validation.Data.Fields;
 using Desktop.Common.UI.Controls.SizerTable;
 using Desktop.Common.UI.Frontend;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
@@ -55,7 +54,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
         private UnitId _peakPowerDissipatedUnit;
         private bool _brakeCanBeEnabled;
         private bool _canSave;
-        private const SizerModule _currentModuleId = SizerModule.LOAD_MODULE;
+        private const SizerModule _currentModuleId = SizerModule.MotionProfileBrakeRequirements;
 
         public UnitId MaximumDecelerationUnit
         {

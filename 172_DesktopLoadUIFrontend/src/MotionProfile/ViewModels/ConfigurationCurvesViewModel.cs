@@ -178,12 +178,12 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             // leaves the screen stuck in the busy view.
             switch (_motionProfileCurvesControllerStrategy.State)
             {
-                case SearchServiceState.WaitingForResult:
-                case SearchServiceState.ResultCalculationStarted:
+                case SearchServiceState.Pending:
+                case SearchServiceState.ServiceIsRunning:
                     IsBusy = true;
                     break;
 
-                case SearchServiceState.ResultCalculationFinished:
+                case SearchServiceState.ServiceSucceeded:
                     IsBusy = false;
                     break;
 

@@ -32,7 +32,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
              ISizerPluginPopUpService pluginPopupService,
              IServiceBase<CalculateMotionProfileInput, CalculateMotionProfileResult> calculateMotionProfileService,
              IMotionProfileCalculatorFactory motionProfileCalculatorFactory)
-            : base(axis, sizerNavigator, SizerModule.Axis)
+            : base(axis, sizerNavigator, SizerModule.MotionProfileConfigure)
         {
             // One controller instance is shared by the editor and the curve view below, so both
             // work on the same motion profile of this axis's load group.

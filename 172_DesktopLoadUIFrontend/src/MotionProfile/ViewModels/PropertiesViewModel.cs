@@ -10,7 +10,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
     public class PropertiesViewModel : NavigatableViewModelBase
     {
         public PropertiesViewModel(IAxis axis, ISizerNavigator sizerNavigator)
-            : base(axis, sizerNavigator, SizerModule.Load)
+            : base(axis, sizerNavigator, SizerModule.MotionProfileProperties)
         {
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Base.Ui;
 using Desktop.Common.UI.Controls.SizerTable;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Common.UI.Mvvm;

@@ -1,8 +1,6 @@
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.UI.Controls.SizerHierarchy.ViewModels;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.SizerPluginContextService;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Load.UI.Backend.MechanicalSystems;
 using Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels;
@@ -53,7 +51,7 @@ namespace Desktop.Load.UI.Frontend.SpindleWithLoadPoints.ViewModels
             , ISizerLogger logger
             , IMechanicalSystemCalculatorFactory mechanicalSystemCalculatorFactory
             , IServiceBase<CalculateMechanicalSystemInput, CalculateMechanicalSystemResult> calculateMechanicalSystem)
-            : base(axis, sizerNavigator, SizerModule.SpindleWithLoadPoints)
+            : base(axis, sizerNavigator, SizerModule.SpindleWithLoadPointsConfigure)
         {
             // The mechanical system is taken from the spindle with load points in the load group
             // of this axis, so the configuration controller and the model view model edit the same

@@ -1,4 +1,3 @@
-using Desktop.Common.UI.Frontend.SizerPluginContextService;
 using Desktop.Common.UI.Frontend;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;

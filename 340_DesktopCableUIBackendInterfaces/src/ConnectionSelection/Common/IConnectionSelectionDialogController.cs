@@ -16,11 +16,13 @@ using System;
 
 namespace Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Common;
 
-public interface IConnectionSelectionDialogController<TConnectionSelection> : IController
+/// <summary>
+/// The members of a connection selection dialog's controller that do not depend on the connection kind
+/// (109's dialog view model drives the power or the signal controller through them).
+/// </summary>
+public interface IConnectionSelectionDialogController : IController
 {
     bool CanOpenDialog();
-    IConnectionSelectionController<TConnectionSelection> GetConnectionSelectionController();
-    IConnectionDetailsController<TConnectionSelection> GetConnectionDetailsController();
     IConnectionArticlesController GetConnectionArticlesController();
     void StoreConnectionSelection();
     event EventHandler DialogContentChanged;
@@ -29,4 +31,10 @@ public interface IConnectionSelectionDialogController<TConnectionSelection> : IC
     void UpdateContent();
     bool CanExecuteOk();
     bool CanExecuteCancel();
+}
+
+public interface IConnectionSelectionDialogController<TConnectionSelection> : IConnectionSelectionDialogController
+{
+    IConnectionSelectionController<TConnectionSelection> GetConnectionSelectionController();
+    IConnectionDetailsController<TConnectionSelection> GetConnectionDetailsController();
 }

@@ -12,7 +12,7 @@ using Accessory = Cyravex.SelectionTool.Business.Rules.RulesPrototype.General.Ac
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.Rules;
 
-public interface IArticleSelectorDevice
+public interface IArticleSelectorDevice : Cyravex.Business.SelectionTool.RulePrototype.IBusinessObject
 {
     IEnumerable<Accessory> Accessories { get; }
     IEnumerable<string> GetAvailableMlfbs();

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator;
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;

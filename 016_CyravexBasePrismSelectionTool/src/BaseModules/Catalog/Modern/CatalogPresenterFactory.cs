@@ -1,3 +1,4 @@
+using Cyravex.ServiceLocation;
 using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
@@ -55,7 +56,7 @@ public static class CatalogPresenterFactory
         IProductService productService, ITextAppComponent textAppComponent,
         ILocaleAppComponent localeAppComponent, IAppSettings appSettings, ITextProvider<string> textProvider, ICommercialService commercialService,
         ITechnicalCompareService technicalCompareService, IMessenger messenger, ISolutionGraph solutionGraph, IStateMachineClientBusiness stateMachineClientBusiness, IGroupService groupService, ICatalogInfosService catalogInfosService, IAccessoryTypeService accessoryTypeService, IStatisticsService statisticsService,
-        IUserSelectionService userSelectionService, IChangeTrackingService changeTrackingService, IInfoWaitingPopUpService waitingPopUpService, IDeviceFactoryService deviceFactoryService, IConfigurationWizardService configurationWizardService)
+        IUserSelectionService userSelectionService, IChangeTrackingService changeTrackingService, IInfoWaitingPopUpService waitingPopUpService, IDeviceFactoryService deviceFactoryService, IConfigurationWizardService configurationWizardService = null)
     {
         // Only metaInfos is checked for null; the services are handed on unchecked.
         ArgumentNullException.ThrowIfNull(metaInfos);
@@ -78,6 +79,7 @@ public static class CatalogPresenterFactory
         // Always returns a MasterViewModel; the arguments are passed on in the same order as
         // declared, so adding a service means changing both lists.
         return new MasterViewModel(metaInfos, dialogService, popupService, productService, textAppComponent,
-            localeAppComponent, appSettings, textProvider, commercialService, technicalCompareService, messenger, solutionGraph, stateMachineClientBusiness, groupService, catalogInfosService, accessoryTypeService, statisticsService, userSelectionService, changeTrackingService, waitingPopUpService, deviceFactoryService, configurationWizardService);
+            localeAppComponent, appSettings, textProvider, commercialService, technicalCompareService, messenger, solutionGraph, stateMachineClientBusiness, groupService, catalogInfosService, accessoryTypeService, statisticsService, userSelectionService, changeTrackingService, waitingPopUpService, deviceFactoryService,
+            configurationWizardService ?? ServiceLocator.Current.GetInstance<IConfigurationWizardService>());
     }
 }

@@ -5,6 +5,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ValueObj
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Collections;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ViewModels

@@ -408,7 +408,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper
         {
             ArgumentNullException.ThrowIfNull(catalogItem, nameof(catalogItem));
 
-            using (var viewModel = new InformationViewModel(catalogItem, showSelectionBar: false, dialogService, popupService))
+            using (var viewModel = new InformationViewModel(catalogItem, allowSelection: false, dialogService, popupService))
             {
                 // Without a popup service nothing is shown, but the view model is still created
                 // and disposed.
@@ -645,7 +645,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper
             // "PdfTitleImage_" followed by the id.
             printOptions.TitleImageId = CreateTitleImageIdString(catalogItem);
 
-            await printManager.PrintAsync(printOptions, providers).ConfigureAwait(false);
+            await printManager.PrintAsync(printOptions, providers, System.Threading.CancellationToken.None).ConfigureAwait(false);
         }
 
         private static IIpcOverviewCollector IpcOverviewCollector(

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Cyravex.Base.Printing;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Base.Services.Resources;
 using Cyravex.Business.Configuration;
 using Cyravex.Shared.Units;

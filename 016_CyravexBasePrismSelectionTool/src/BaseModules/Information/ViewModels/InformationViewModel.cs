@@ -474,7 +474,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.ViewModels
                 return;
             }
 
-            var printOption = new PrintOptions(false, autoSave: true)
+            var printOption = new PrintOptions(false, true)
             {
                 TargetPath = fileDialog.FileName,
                 TargetFormat = PrintFormats.Pdf,

@@ -1,6 +1,7 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ValueObjects;
 using Cyravex.Annotations;
 using Cyravex.Base.Settings;
+using Cyravex.Base.Web;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
@@ -82,7 +83,7 @@ public class LoginMaskViewModel : BasePopupViewModel
 		_textProvider = ServiceLocator.Current.GetInstance<ITextProvider<string>>();
 		_commercialService = ServiceLocator.Current.GetInstance<ICommercialService>();
 		// The same URL is the login return URL and the final redirect that marks success.
-		string returnUrl = ServiceLocator.Current.GetInstance<IConfiguration>().MallBaseUrl + "/mall/servertest/";
+		string returnUrl = ServiceLocator.Current.GetInstance<IUrlService>().GetMallBaseUrl() + "/mall/servertest/";
 		string userAgent = _commercialService.GetUserAgent();
 		Uri loginUri = GetFullLoginUrl(returnUrl);
 		LoginLogoutData = new MallLoginLogoutData(loginUri, new Uri(WebConnectionConstants.GetLogoutUrl()), new Uri(returnUrl), userAgent);

@@ -678,7 +678,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper
 
                   if (null == article)
                   {
-                     GLog.Info("Article could not be created during migration", mlfb);
+                     GLog.Info("Article could not be created during migration", (object)mlfb);
                      break;
                   }
 
@@ -718,10 +718,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper
                       ?? throw new Exception("article property filter is not set.");
 
          PropertyGridKeyValueContainer propertyGridKeyValueContainer = filter.GetFilteredPropertyItems(
-            value: article,
+            article: article,
             solutionGraph: metaData.MigratedGraph,
             productService: metaData.ProductService,
-            equipmentIdentifierService: ServiceLocator.Current.GetInstance<IEquipmentIdentifierService>());
+            identifierService: ServiceLocator.Current.GetInstance<IEquipmentIdentifierService>());
 
          if (propertyGridKeyValueContainer.PropertyGridItems is null)
          {

@@ -9,7 +9,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 /// <summary>
 /// Searches option trees depth-first for an option with a given id.
 /// </summary>
-public class ModelQueryHelper
+public static class ModelQueryHelper
 {
     public static bool GetBoolValue(IEnumerable<OptionGroup> option, Ids optionId)
     {
@@ -50,7 +50,7 @@ public class ModelQueryHelper
         return ddOption.Values.Cast<TextIdentifiable>().FirstOrDefault(i => i.Id == id);
     }
 
-    public static TextIdentifiable GetIdentifiable(IEnumerable<TextIdentifiable> identifiables, Ids id)
+    public static TextIdentifiable GetIdentifiable(this IEnumerable<TextIdentifiable> identifiables, Ids id)
     {
         // Select is lazy, so the search stops at the first collection element that matches.
         return identifiables.Select(identifiable => GetIdentifiable(identifiable, id)).Where(i => i != null).FirstOrDefault();

@@ -44,7 +44,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model
         public static IntegerOption CreateIntegerOption(
                 Ids id,
                 string textId,
-                int? value,
+                int? value = null,
                 int minValue = int.MinValue,
                 int maxValue = int.MaxValue)
         {

@@ -11,6 +11,7 @@ using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
+using Cyravex.Base.Windows.Prism.Views;
 using Cyravex.Business;
 using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
@@ -95,7 +96,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.NetworkComponentConfigura
             // When no popup service is available, the result is null and the method returns null,
             // the same as a cancelled popup.
             PopupResult result = serviceWrapper.PopupService?.ShowModal<PopupServiceWrapperView>(popupServiceWrapperViewModel);
-            if (result == null || result.ResultState != PopupResultState.OK)
+            if (result == null || result.ResultState != PopupCloseStates.OK)
             {
                 return null;
             }

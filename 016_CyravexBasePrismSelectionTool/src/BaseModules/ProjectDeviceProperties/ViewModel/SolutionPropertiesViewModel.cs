@@ -18,7 +18,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.V
 /// Edits the project title, contacts and revision history of the solution held in the model's
 /// SummaryItem; every property writes straight through to that solution.
 /// </summary>
-internal class SolutionPropertiesViewModel : ViewModelBase, IPropertiesPresenter
+internal class SolutionPropertiesViewModel : ViewModelBase, IPropertiesPresenter, IObserver
 {
     private readonly ProjectDevicePropertiesModel _projectDevicePropertiesModel;
     private readonly Solution _solution;

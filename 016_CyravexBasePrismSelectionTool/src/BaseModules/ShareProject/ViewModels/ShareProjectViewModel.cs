@@ -580,7 +580,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject.ViewModels
 
             openCommand.FilePath = targetPath;
             openCommand.AddInRecentFiles = true;
-            openCommand.Execute();
+            openCommand.Execute(null);
 
             #endregion DOWNLOAD FILE
 

@@ -22,7 +22,7 @@ public class SmartFilterPopupViewModel : BasePopupViewModel
         _smartFilterContentArea.RegisterCommands();
         _smartFilterContentArea.Refresh();
         // Assigned after Refresh, so this command is only set once the content has loaded.
-        _smartFilterContentArea.SelectionFinishedCommand = new DelegateCommand(OnSelectionFinishedCommandExecute);
+        _smartFilterContentArea.SelectionFinishedCommand = new DelegateCommand<object>(_ => OnSelectionFinishedCommandExecute());
     }
 
     /// <summary>

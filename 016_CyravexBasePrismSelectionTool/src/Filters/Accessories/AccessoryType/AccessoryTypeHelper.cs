@@ -30,22 +30,22 @@ internal static class AccessoryTypeHelper
     }
 
     /// <summary>Sets how many of an article value are chosen; a count of 0 deselects it.</summary>
-    public static void SelectArticleOptionValue(IProductDefinitionGraph graph, ArticleOption option, ArticleOptionValue value, int count)
+    public static void SelectArticleOptionValue(IProductDefinitionGraph graph, ArticleOption option, OptionValue value, int count = 1)
     {
-        value.Count = count;
+        if (value is ArticleOptionValue articleValue) articleValue.Count = count;
         value.Selected = count > 0;
         value.UserSelected = count > 0;
     }
 
     /// <summary>Selects one article value (once, unless it already has a count) and deselects the option's others.</summary>
-    public static void SelectArticleOptionValue(IProductDefinitionGraph graph, ArticleOption option, ArticleOptionValue value, SelectionState others)
+    public static void SelectArticleOptionValue(IProductDefinitionGraph graph, ArticleOption option, OptionValue value, SelectionState others)
     {
         foreach (var other in graph.GetOptionValues(option).OfType<ArticleOptionValue>().Where(other => !ReferenceEquals(other, value)))
         {
             SelectArticleOptionValue(graph, option, other, 0);
         }
 
-        SelectArticleOptionValue(graph, option, value, Math.Max(1, value.Count));
+        SelectArticleOptionValue(graph, option, value, value is ArticleOptionValue { Count: > 1 } chosen ? chosen.Count : 1);
     }
 
     /// <summary>

@@ -53,14 +53,18 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping.Web
         public bool HasPluginsLoaded => _pluginInstancesCloud.Any();
 
         /// <summary>
-        /// Only cloud plugins are loaded on the web host; the non-cloud list is always empty.
+        /// Only cloud plugins are loaded on the web host; the non-cloud list holds only instances the host injected.
         /// </summary>
-        public IEnumerable<TstPlugin> LoadedPlugins => Enumerable.Empty<TstPlugin>();
+        public IEnumerable<TstPlugin> LoadedPlugins => _injectedPlugins;
+
+        /// <summary>Desktop plug-in instances that the host handed in (InjectPluginInstance); none are loaded from disk.</summary>
+        private readonly List<TstPlugin> _injectedPlugins = new List<TstPlugin>();
 
         public IEnumerable<TstPluginCloud> LoadedPluginsCloud => _pluginInstancesCloud;
         
         public void ClearInjectedPlugins()
         {
+            _injectedPlugins.Clear();
         }
 
         public IEnumerable<PluginModule> GetAllModules()
@@ -293,12 +297,25 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping.Web
             }
         }
         
-        // The web host loads cloud plug-ins only (LoadedPlugins stays empty): the desktop plug-ins' disclaimers, texts,
-        // commands and product conversions don't exist here, and no desktop plug-in can be injected.
-        public IEnumerable<ThirdPartyInfo> GetDisclaimers(System.Globalization.CultureInfo culture, DisclaimerInfoType disclaimerInfoType) => Enumerable.Empty<ThirdPartyInfo>();
+        /// <summary>The disclaimers of the injected plug-ins of this type, by priority, with their texts (the text id when a plug-in has no text).</summary>
+        public IEnumerable<ThirdPartyInfo> GetDisclaimers(System.Globalization.CultureInfo culture, DisclaimerInfoType disclaimerInfoType)
+        {
+            return _injectedPlugins.SelectMany(plugin => plugin.GetDisclaimers()
+                .Where(disclaimer => disclaimer.DisclaimerInfoType == disclaimerInfoType)
+                .OrderBy(disclaimer => disclaimer.Priority)
+                .Select(disclaimer => new ThirdPartyInfo(plugin.GetText(disclaimer.TitleTextId, culture) ?? disclaimer.TitleTextId,
+                    plugin.GetText(disclaimer.TextId, culture) ?? disclaimer.TextId, disclaimer.AcceptDate)))
+                .ToList();
+        }
 
-        public string GetText(string textId, System.Globalization.CultureInfo culture) => null;
+        /// <summary>The text of the first injected plug-in that has one; null if none has.</summary>
+        public string GetText(string textId, System.Globalization.CultureInfo culture)
+        {
+            return _injectedPlugins.Select(plugin => plugin.GetText(textId, culture)).FirstOrDefault(text => text != null);
+        }
 
+        // Commands and product conversions are placed by the desktop bootstrapper, which the web host does not run: the
+        // web host has none to offer.
         public IEnumerable<PluginCommandPlacement> GetCommandsFor(Guid location) => Enumerable.Empty<PluginCommandPlacement>();
 
         public IEnumerable<ProductStatus> GetInvalidMlfbs(ISolutionGraph solutionGraph, IEnumerable<Article> articles) => Enumerable.Empty<ProductStatus>();
@@ -309,7 +326,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping.Web
 
         public void InjectPluginInstance(TstPlugin instance)
         {
-            throw new NotSupportedException("The web host loads cloud plug-ins only.");
+            _injectedPlugins.Add(instance);
         }
 
         private static void Log(Exception innerException, string message)

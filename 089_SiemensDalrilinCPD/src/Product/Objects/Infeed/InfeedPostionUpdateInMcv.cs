@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.CommonUl.Infeeds;
 using Siemens.Dalrilin.CPD.SLD.Common;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed;

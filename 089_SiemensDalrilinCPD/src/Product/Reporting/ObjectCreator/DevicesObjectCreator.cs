@@ -1,16 +1,14 @@
 namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
 {
     using System.Collections.Generic;
+    using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
     using System.Globalization;
     using System.Linq;
     using Product.Reporting.ResourcesHelper;
     using Siemens.Dalrilin.CPD.Common;
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Backend.Article;
-    using Cyravex.Plugin.Product.DeviceSelection.LoadFeederDevices;
     using Cyravex.Plugin.Product.LoadFeeder;
     using ObjectCreator.Interfaces;
-    using Objects.Accessories;
     using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
     using Product.Common;
 

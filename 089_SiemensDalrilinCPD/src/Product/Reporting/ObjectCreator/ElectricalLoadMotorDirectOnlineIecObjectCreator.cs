@@ -1,10 +1,8 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ReportingObjects;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
 using System.Windows.Controls;
-using Siemens.Dalrilin.CPD.SLD.Models;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.Views;
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
-using Siemens.Dalrilin.CPD.SLD.Models;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.Views;

@@ -1,7 +1,6 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ReportingObjects;
 using System.Collections.Generic;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
 

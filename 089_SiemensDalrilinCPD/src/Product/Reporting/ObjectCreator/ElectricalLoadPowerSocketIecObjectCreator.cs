@@ -1,6 +1,5 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ReportingObjects;
 using System.Collections.Generic;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
 

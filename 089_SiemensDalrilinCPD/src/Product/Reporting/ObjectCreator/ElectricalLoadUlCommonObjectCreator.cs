@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
          return new TableReportingObject();
       }
 
-      public TableReportingObject CreateCableCharacteristicsOutsideTableUl(Common.Models.ElectricalLoadUlModel load)
+      public TableReportingObject CreateCableCharacteristicsOutsideTableUl(CPD.Common.Models.ElectricalLoadUlModel load)
       {
          // A null load gives an empty table, the same as a null infeed.
          if (load != null)

@@ -5,7 +5,6 @@ using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Ui;
-using Siemens.Dalrilin.CPD.Common.Ui.Render;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator.ElectricalLoad.Ul.MotorSoftStarter;
 using Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator.Interfaces;
 

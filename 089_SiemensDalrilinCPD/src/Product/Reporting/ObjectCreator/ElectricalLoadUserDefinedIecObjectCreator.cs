@@ -1,10 +1,8 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.ReportingObjects;
 using System.Windows.Controls;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.CPD.SLD.Models;
 using Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.Views;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;

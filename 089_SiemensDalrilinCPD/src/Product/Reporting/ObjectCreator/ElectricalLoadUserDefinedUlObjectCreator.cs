@@ -4,7 +4,6 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
-using Siemens.Dalrilin.CPD.SLD.Models;
 using Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.Views;
 

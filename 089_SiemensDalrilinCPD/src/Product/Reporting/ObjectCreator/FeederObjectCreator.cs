@@ -4,7 +4,6 @@ using Cyravex.Plugin;
 
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Ui;
-using Siemens.Dalrilin.CPD.Common.Ui.Render;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator.Feeder;
 using Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator.Interfaces;

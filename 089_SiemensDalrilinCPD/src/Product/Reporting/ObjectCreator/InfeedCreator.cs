@@ -8,7 +8,6 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator.Interfaces;
 using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
-using Siemens.Dalrilin.CPD.Product.Reporting.Resources;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.UL;
 using Siemens.Dalrilin.CPD.SLD.Reporting.Views;

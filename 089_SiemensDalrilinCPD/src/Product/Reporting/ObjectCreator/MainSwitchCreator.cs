@@ -20,19 +20,19 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator;
 internal class MainSwitchCreator(
     ICpdServiceContainer service,
     ICpdService cpdService,
-    Objects.MainSwitch.IMainSwitchIecRepository mainSwitchIecRepository,
-    Objects.MainSwitch.IMainSwitchUlRepository mainSwitchUlRepository)
+    Product.Objects.MainSwitch.IMainSwitchIecRepository mainSwitchIecRepository,
+    Product.Objects.MainSwitch.IMainSwitchUlRepository mainSwitchUlRepository)
     : ObjectCreatorBase(service, cpdService), Interfaces.IMainSwitchCreator
 {
     private readonly ICpdServiceContainer m_Service = service;
-    private readonly Objects.MainSwitch.IMainSwitchIecRepository? m_MainSwitchRepoIec = mainSwitchIecRepository;
-    private readonly Objects.MainSwitch.IMainSwitchUlRepository? m_MainSwitchRepoUl = mainSwitchUlRepository;
+    private readonly Product.Objects.MainSwitch.IMainSwitchIecRepository? m_MainSwitchRepoIec = mainSwitchIecRepository;
+    private readonly Product.Objects.MainSwitch.IMainSwitchUlRepository? m_MainSwitchRepoUl = mainSwitchUlRepository;
     /// <summary>
     /// Shared repository for group lookup: the UL repository wins when both are supplied, and the
     /// IEC one is used only when the UL one is null.
     /// </summary>
-    private readonly Objects.MainSwitch.IMainSwitchRepository? m_MainSwitchRepo =
-        (Objects.MainSwitch.IMainSwitchRepository?)mainSwitchUlRepository ?? mainSwitchIecRepository;
+    private readonly Product.Objects.MainSwitch.IMainSwitchRepository? m_MainSwitchRepo =
+        (Product.Objects.MainSwitch.IMainSwitchRepository?)mainSwitchUlRepository ?? mainSwitchIecRepository;
 
     public TableReportingObject CreateMainSwitchSettingsTable(IReadOnlyExtensibleGroup infeed)
     {
@@ -229,7 +229,7 @@ internal class MainSwitchCreator(
     /// <summary>
     /// Any infeed that is not IEC is treated as UL; a null UL repository then throws here.
     /// </summary>
-    private Common.IMainSwitch GetMainSwitchFromInfeed(IReadOnlyExtensibleGroup infeed)
+    private CPD.Common.IMainSwitch GetMainSwitchFromInfeed(IReadOnlyExtensibleGroup infeed)
     {
         return IsIecInfeed(infeed)
             ? m_MainSwitchRepoIec!.GetMainSwitch(infeed)

@@ -4,7 +4,6 @@ using System.Threading;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Product.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.Sts.AppContainer;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.Sts.AppContainer;

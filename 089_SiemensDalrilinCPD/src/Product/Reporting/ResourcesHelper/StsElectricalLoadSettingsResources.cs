@@ -5,7 +5,6 @@ using Cyravex.Base.Ui.Controls;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Product.Reporting.Helpers;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AdditionalFunctionsConfiguration;
 using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.ApplicationParametersConfiguration;

@@ -400,7 +400,7 @@ public class HybridStarterHelper : IHybridStarterHelper
 
         // 4. Hash Calculation
         var result = SelectDevices(feeder, infeed, out var filterLog)
-                     .FirstOrDefault(x => string.Equals(hybridStarterArticle.Mlfb, x.Mlfb.Format(), StringComparison.OrdinalIgnoreCase));
+                     .FirstOrDefault(x => string.Equals(hybridStarterArticle.Mlfb, Mlfb.Format(x.Mlfb.ToString()), StringComparison.OrdinalIgnoreCase));
 
         // With no match the hash is set to "invalid" and the breaking capacity is left unchanged,
         // so the feeder still receives its starter properties below.

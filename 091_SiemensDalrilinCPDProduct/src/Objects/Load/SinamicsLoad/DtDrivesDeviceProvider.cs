@@ -180,7 +180,7 @@ public class DtDrivesDeviceProvider : IFrequencyConverterDeviceProvider
         // New drives are created at project level under a generated name.
         var group = graph.GetProject();
         var name = m_NameService.CreateName(group, "Cpd_SpcDriveProjectTreeName");
-        const DeviceType deviceType = DeviceType.FrequencyConverter;
+        DeviceType deviceType = DeviceType.FrequencyConverter;
 
         return m_DeviceFactory.CreateDevice(deviceType, name, group);
     }

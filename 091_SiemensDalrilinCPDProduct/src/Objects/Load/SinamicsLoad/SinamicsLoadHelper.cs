@@ -199,7 +199,7 @@ public class SinamicsLoadHelper : ISinamicsLoadHelper
             connection.Disconnect());
         loadDevice.LogicalConnectTo(
             lineSideDevice.Accessor,
-            LineSideDeviceConstants.LineSideConnectionId).Name = "CPD_LineSideDevice";
+            LineSideDeviceConstants.LineSideConnectionId, Cyravex.Plugin.ConnectionType.User).Name = "CPD_LineSideDevice";
 
         // Dt drives and manually defined drives fill the load themselves; any other drive goes
         // through the table-based path.

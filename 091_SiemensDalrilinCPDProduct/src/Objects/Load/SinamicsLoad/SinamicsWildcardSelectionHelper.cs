@@ -187,7 +187,7 @@ public class SinamicsWildcardSelectionHelper
         // group the order is power, then phase, then current, which the first-match lookup relies
         // on.
         var entries = tableEntries
-                      .GroupBy(entry => entry.Wildcard.Dashed)
+                      .GroupBy(entry => entry.Wildcard.DashedWithTerminals)
                       .Select(g => new GroupedSinamicsTableEntry((MlfbRegex)g.Key, culture, g.OrderBy(x => x.Power)
                                                                                    .ThenBy(x => x.PhaseConnection)
                                                                                    .ThenBy(x => x.Current)

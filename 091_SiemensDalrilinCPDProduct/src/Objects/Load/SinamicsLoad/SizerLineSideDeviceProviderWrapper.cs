@@ -181,7 +181,7 @@ public class SizerLineSideDeviceProviderWrapper : IFrequencyConverterDeviceProvi
                     // The existing connection is replaced by one from the drive device straight to
                     // the line side device, then a change is raised so listeners update.
                     lineSideClonedFromArticle.Disconnect();
-                    driveDevice.LogicalConnectTo(lineSideDevice.Accessor, LineSideDeviceConstants.LineSideConnectionId).Name = "CPD_LineSideDevice";
+                    driveDevice.LogicalConnectTo(lineSideDevice.Accessor, LineSideDeviceConstants.LineSideConnectionId, Cyravex.Plugin.ConnectionType.User).Name = "CPD_LineSideDevice";
                     RaiseLineSideDeviceChanged(new TransactionalLineSideEventArgs(lineSideDevice, graph, true));
                 }
             }

@@ -17,10 +17,10 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common
 
             switch (arrowType)
             {
-                case ArrowType.In:
+                case ArrowType.Inward:
                     ArrowIcon = new InwardArrow();
                     break;
-                case ArrowType.Out:
+                case ArrowType.Outward:
                     ArrowIcon = new OutwardArrow();
                     break;
             }

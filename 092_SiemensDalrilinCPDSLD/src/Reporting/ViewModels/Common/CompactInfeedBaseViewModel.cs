@@ -59,7 +59,7 @@ public abstract class CompactInfeedBaseViewModel : SldConfigViewModel
         var cbX = infeedSourceViewModel.Left + (SldConstants.InfeedSourceWidth - SldConstants.CircuitBreakerWidth) / Constants.Const_Two;
         var cbY = connectionSourceToCb.B.Y;
 
-        var cbViewModel = InfeedComponentCreator.GetMainSwitchCircuitBreaker(cbX, cbY);
+        var cbViewModel = InfeedComponentCreator.GetMainSwitchCircuitBreaker(cbX, cbY, null);
 
         CbToInfeedLine = new ConnectionViewModel(
             cbViewModel.ConnectionPointOutput,

@@ -1,5 +1,6 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
+using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.IEC;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common;
 using Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.Common;

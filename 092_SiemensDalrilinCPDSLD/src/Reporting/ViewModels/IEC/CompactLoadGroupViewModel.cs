@@ -89,7 +89,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
             {
                 InfeedLineLeft = Const_Ten;
                 double inArrowTop = CbToInfeedLine.B.Y - Const_Ten;
-                var inArrowViewModel = new ArrowViewModel(ArrowType.In) { Top = inArrowTop };
+                var inArrowViewModel = new ArrowViewModel(ArrowType.Inward) { Top = inArrowTop };
                 ComponentCollection.Add(inArrowViewModel);                
             }
             // The page height ends where the drop line ends, so whatever is drawn below starts

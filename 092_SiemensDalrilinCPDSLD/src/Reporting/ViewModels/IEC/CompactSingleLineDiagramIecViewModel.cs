@@ -106,7 +106,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
             ComponentCollection.Add(new CableLengthIndicatorViewModel(-Const_Ten,
                 m_CompactConnectionLength, m_ElectricalLoad?.GetCompleteCableLength()));
 
-            if (m_Feeder?.StartType == StartType.Stardelta)
+            if (m_Feeder?.StartType == StartType.StarDelta)
             {
                 AddLoadStardelta();
                 return;

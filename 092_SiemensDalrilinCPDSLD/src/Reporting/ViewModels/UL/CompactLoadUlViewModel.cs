@@ -44,13 +44,13 @@ internal class CompactLoadUlViewModel : LoadViewModelBase
 		ElectricalLoad = electricalLoad;
 		// The display name is always the first entry. It is added as null when the load is not an
 		// ICpdElectricalLoad.
-		_ = PropertiesToDisplay.Add(
+		PropertiesToDisplay.Add(
 			(ElectricalLoad as ICpdElectricalLoad)?.DisplayName);
 		// The power line is added only for a positive value. A null or zero power adds nothing.
 		var powerPValue = (ElectricalLoad as ICpdElectricalLoad)?.Power?.AsDouble();
 		if (powerPValue > 0.0 && powerPValue.HasValue)
 		{
-			_ = PropertiesToDisplay.Add(
+			PropertiesToDisplay.Add(
 									   "P = " +
 									   (ElectricalLoad as ICpdElectricalLoad)?.Power?.AsString(
 										   CurrentCulture, true));
@@ -79,8 +79,8 @@ internal class CompactLoadUlViewModel : LoadViewModelBase
 	/// </summary>
 	private void InitProperties()
 	{
-		_ = PropertiesToDisplay.Add("FLA = " + ElectricalLoad!.CurrentFla?.AsString(CurrentCulture, true));
-		_ = PropertiesToDisplay.Add("FLC = " + ElectricalLoad.CurrentFlc?.AsString(CurrentCulture, true));
+		PropertiesToDisplay.Add("FLA = " + ElectricalLoad!.CurrentFla?.AsString(CurrentCulture, true));
+		PropertiesToDisplay.Add("FLC = " + ElectricalLoad.CurrentFlc?.AsString(CurrentCulture, true));
 
 		// The nominal voltage is shown only when the feeder has no name.
 		if (string.IsNullOrWhiteSpace(LoadFeederName))
@@ -88,7 +88,7 @@ internal class CompactLoadUlViewModel : LoadViewModelBase
 			// The nominal voltage is mapped through the UL cable data before being shown in volts.
 			var voltage = CableDataUl.GetVoltage(ElectricalLoad.ElectricalNet.NominalVoltage);
 			var volts = ValueWithUnit.Create((double)voltage, Cyravex.Shared.Units.Unit.Volt);
-			_ = PropertiesToDisplay.Add("Un = " + volts?.AsString(CurrentCulture, true));
+			PropertiesToDisplay.Add("Un = " + volts?.AsString(CurrentCulture, true));
 		}
 	}
 }

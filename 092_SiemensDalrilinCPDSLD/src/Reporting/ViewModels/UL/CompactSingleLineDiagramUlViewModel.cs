@@ -1,7 +1,7 @@
 using System.Windows;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
-//TMP using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
+using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.SLD.Common;
 using Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common;
 using Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels;
@@ -98,7 +98,7 @@ public class CompactSingleLineDiagramUlViewModel : CompactSldBaseViewModel
 			SetConnectionToLoad();
 			AddUserDefinedLoad();
 		}
-		else if (Feeder != null && Feeder.StartType != StartType.NoStarter)
+		else if (Feeder != null && Feeder.StartType != StartType.None)
 		{
 			// The calculation result must be fetched before AddLoad or AddLoadStarDelta, which
 			// pass it to the load view model.
@@ -114,7 +114,7 @@ public class CompactSingleLineDiagramUlViewModel : CompactSldBaseViewModel
 										SldConstants.InfeedLineHeight + (m_CompactConnectionLength / 3.0),
 										m_ElectricalLoad?.GetCompleteCableLength(), null));
 			// Star-delta loads need the dual-input load so the second starter output can be wired.
-			if (Feeder.StartType == StartType.StartStarDelta)
+			if (Feeder.StartType == StartType.StarDelta)
 			{
 				AddLoadStarDelta();
 			}

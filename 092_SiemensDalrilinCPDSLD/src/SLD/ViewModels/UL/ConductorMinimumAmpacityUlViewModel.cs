@@ -12,7 +12,9 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.UL
     /// </summary>
     public class ConductorMinimumAmpacityUlViewModel : SldComponentViewModel
     {
-        public string ConductorMinimumAmpacity { get; }
+        private readonly ICpdService m_CpdService;
+
+        public string ConductorMinimumAmpacity { get; private set; }
 
         public ConductorMinimumAmpacityUlViewModel(double left, double top, InfeedUlModel infeed, ICpdService cpdService)
         {
@@ -20,11 +22,27 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.UL
             Top = top;
             AutomationIdProperties = "ConductorMinimumAmpacityProperties";
             AutomationIdSymbol = "ConductorMinimumAmpacity";
-            if (infeed != null && cpdService?.CpdDataProvider != null)
+            m_CpdService = cpdService;
+            SetConductorMinimumAmpacity(infeed);
+        }
+
+        /// <summary>
+        /// Computes the text again for the (changed) infeed and tells the view.
+        /// </summary>
+        internal void RaisePropertiesToDisplayChanged(InfeedUlModel infeed)
+        {
+            SetConductorMinimumAmpacity(infeed);
+            OnPropertyChanged(nameof(ConductorMinimumAmpacity));
+        }
+
+        private void SetConductorMinimumAmpacity(InfeedUlModel infeed)
+        {
+            ConductorMinimumAmpacity = null;
+            if (infeed != null && m_CpdService?.CpdDataProvider != null)
             {
-                double ampacity = cpdService.CpdDataProvider.GetConductorMinimumAmpacityUl(infeed);
+                double ampacity = m_CpdService.CpdDataProvider.GetConductorMinimumAmpacityUl(infeed);
                 ConductorMinimumAmpacity = ValueWithUnit.Create(ampacity, Unit.Ampere)
-                    .AsString(cpdService.TextProvider?.GetCurrentCulture());
+                    .AsString(m_CpdService.TextProvider?.GetCurrentCulture(), true);
             }
         }
     }

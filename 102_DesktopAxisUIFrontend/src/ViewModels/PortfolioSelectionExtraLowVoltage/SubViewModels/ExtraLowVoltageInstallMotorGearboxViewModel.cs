@@ -23,7 +23,7 @@ public class ExtraLowVoltageInstallMotorGearboxViewModel : BindableBase, IViewMo
             {
                 // Only the external-axis radio button writes the drive type. When it is cleared,
                 // the integrated axis is saved.
-                _controller.SetAxisDriveType(value ? AxisDriveType.ExternalAxis : AxisDriveType.IntegratedAxis);
+                _controller.SetAxisDriveType(value ? AxisDriveType.ExtraLowVoltageExternalAxis : AxisDriveType.ExtraLowVoltageIntegratedAxis);
             }
         }
     }
@@ -59,7 +59,7 @@ public class ExtraLowVoltageInstallMotorGearboxViewModel : BindableBase, IViewMo
                 GearboxPortfolio gearboxPortfolio = new()
                 {
                     IsEnabled = !value,
-                    GearboxCategory = value ? GearboxCategory.NoGearbox : GearboxCategory.Servo,
+                    GearboxCategory = value ? GearboxCategory.NoGearbox : GearboxCategory.ExtraLowVoltageServo,
                     GearboxOutputDirection = GearboxOutputDirection.Standard,
                     GearboxPlanetaryCategory = GearboxPlanetaryCategory.Null
                 };
@@ -178,15 +178,15 @@ public class ExtraLowVoltageInstallMotorGearboxViewModel : BindableBase, IViewMo
     /// </summary>
     private void HandleChange(object sender, EventArgs e)
     {
-        _isAxisDriveTypeExternalAxis = _controller.GetAxisDriveType() == AxisDriveType.ExternalAxis;
-        _isAxisDriveTypeIntegratedAxis = _controller.GetAxisDriveType() == AxisDriveType.IntegratedAxis;
+        _isAxisDriveTypeExternalAxis = _controller.GetAxisDriveType() == AxisDriveType.ExtraLowVoltageExternalAxis;
+        _isAxisDriveTypeIntegratedAxis = _controller.GetAxisDriveType() == AxisDriveType.ExtraLowVoltageIntegratedAxis;
         _isAxisDriveTypeIntegratedAvailable = _controller.IntegratedConverterIsAvailable();
         _isBrushlessMotor = !false;
 
         GearboxPortfolio gearboxPortfolio = _controller.GetGearboxPortfolio();
         _isGearboxNone = !gearboxPortfolio.IsEnabled;
         _isGearboxExtraLowVoltageServo = gearboxPortfolio.IsEnabled &&
-                                         gearboxPortfolio.GearboxCategory == GearboxCategory.Servo;
+                                         gearboxPortfolio.GearboxCategory == GearboxCategory.ExtraLowVoltageServo;
 
         // The index becomes -1 when the controller holds a value that is not in the list, and the
         // setter skips saving in that case.

@@ -1,4 +1,3 @@
-using Base.Ui;
 using Desktop.Axis.UI.Backend.PortfolioControllers.ExtraLowVoltage.Interfaces;
 using Desktop.Axis.UI.Backend.PortfolioControllers.Helpers;
 using Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels;

@@ -3,7 +3,6 @@ using Desktop.Common.UI.Mvvm;
 using Desktop.Multiaxis.UI.Interfaces;
 using Microsoft.Practices.Prism.Commands;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Enums.Extensions;
 using System;
 using System.Windows.Input;
 
@@ -64,7 +63,7 @@ public sealed class VoltageLevelViewModel : Microsoft.Practices.Prism.Mvvm.Binda
         // Tiles switch before the level is set; any DataChanged raised by the set applies the same
         // tile state again.
         SwitchTile(ExtraLowVoltage, LowVoltage);
-        _controller.SetSupplySystemVoltageLevel(SupplySystemVoltageLevel.AC_400V);
+        _controller.SetSupplySystemVoltageLevel(SupplySystemVoltageLevel.LowVoltage);
     }
 
     private void OnExtraLowVoltageChecked()
@@ -73,18 +72,18 @@ public sealed class VoltageLevelViewModel : Microsoft.Practices.Prism.Mvvm.Binda
         bool acceptedSetExtraLowVoltageDeviceSize = true;
         switch (_controller.GetAxisDriveType())
         {
-            case AxisDriveType.MultiAxisDrive:
+            case AxisDriveType.MultiAxis:
                 // For multi-axis and coupled drives this method only asks via the dialog and sets
                 // no level itself; the dialog result decides the tile state.
                 acceptedSetExtraLowVoltageDeviceSize = _multiAxisDialogs.MultiAxisToExtraLowVoltageSingleAxisDialog(_controller.AxisId);
                 break;
 
-            case AxisDriveType.CoupledSingleAxisDrive:
+            case AxisDriveType.CoupledSingleAxis:
                 acceptedSetExtraLowVoltageDeviceSize = _multiAxisDialogs.CoupledSingleAxisToExtraLowVoltageSingleAxisDialog(_controller.AxisId);
                 break;
 
             default:
-                _controller.SetSupplySystemVoltageLevel(SupplySystemVoltageLevel.AC_24V);
+                _controller.SetSupplySystemVoltageLevel(SupplySystemVoltageLevel.ExtraLowVoltage);
                 break;
         }
 

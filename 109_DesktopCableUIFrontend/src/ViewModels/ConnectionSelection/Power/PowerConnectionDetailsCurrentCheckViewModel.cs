@@ -1,9 +1,7 @@
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Power;
-using Desktop.Cable.UI.Frontend.ViewModels.Commons;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.UI.WpfDesignerHelper;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.Contracts;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Cable.DomainModel.ConnectionSelection;
 using Shared.Cable.DomainModel.ConnectionSelection.Power;

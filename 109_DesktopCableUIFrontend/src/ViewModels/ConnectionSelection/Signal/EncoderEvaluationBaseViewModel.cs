@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Cable.DomainModel;
+using Shared.Cable.DomainModel;
 using Desktop.Cable.Infrastructure.Globalization;
 using Microsoft.Practices.Prism.Mvvm;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using Siemens.Sizer.Shared.Cable.DomainModel;
+using Shared.Cable.DomainModel;
 using Desktop.Cable.UI.Frontend.Common;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.WpfDesignerHelper;

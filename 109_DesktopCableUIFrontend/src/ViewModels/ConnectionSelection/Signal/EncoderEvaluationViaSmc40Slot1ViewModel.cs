@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using Siemens.Sizer.Shared.Cable.DomainModel;
+using Shared.Cable.DomainModel;
 using Desktop.Common.UI.WpfDesignerHelper;
 
 namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal;

@@ -34,7 +34,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
         /// Only incremental encoder, direct measuring system and motor protection connections show
         /// the signal check details.
         /// </summary>
-        public bool ConnectionHasDetailSignalCheck => Controller.GetCableConnectionType() == CableConnectionType.IncrementalEncoder ||
+        public bool ConnectionHasDetailSignalCheck => Controller.GetCableConnectionType() == CableConnectionType.Signal ||
                                                       Controller.GetCableConnectionType().IsDirectMeasuringSystem() ||
                                                       Controller.GetCableConnectionType() == CableConnectionType.MotorProtection;
         

@@ -170,7 +170,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
         [System.Obsolete("use only for design mode", true)]
         public SignalConnectionSelectionCableViewModel()
             : base(
-                CableConnectionType.IncrementalEncoder,
+                CableConnectionType.Signal,
                 CableConnectionColorType.ConnectionColorSignal,
                 null)
         {

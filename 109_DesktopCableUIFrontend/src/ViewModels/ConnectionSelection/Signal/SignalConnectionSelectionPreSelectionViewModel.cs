@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Base.Ui.DialogService;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
 using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
 using Desktop.Common.Infrastructure.Globalization.EnumTexts;
@@ -167,17 +166,17 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
                 : new EncoderEvaluationViaSmc40Slot1ViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
             SignalConnectionType.TerminalMotorEncoderSme70 => new EncoderEvaluationViaSmeViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
             SignalConnectionType.TerminalMotorEncoderSme80 => new EncoderEvaluationViaSmeViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme120 => CableConnectionType == CableConnectionType.TemperatureSensorCable
+            SignalConnectionType.TerminalMotorEncoderSme120 => CableConnectionType == CableConnectionType.Temperature
                 ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
                 : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TempSensorTermianlSme120Sme125 => CableConnectionType == CableConnectionType.TemperatureSensorCable
+            SignalConnectionType.TempSensorTermianlSme120Sme125 => CableConnectionType == CableConnectionType.Temperature
                 ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
                 : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
             SignalConnectionType.DQIncremental => new EncoderEvaluationIntegratedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.TempSensorTerminalSme120Sme125BuiltIn => CableConnectionType == CableConnectionType.TemperatureSensorCable
+            SignalConnectionType.TempSensorTerminalSme120Sme125BuiltIn => CableConnectionType == CableConnectionType.Temperature
                 ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
                 : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TempSensorTerminalSme120Sme125D23 => CableConnectionType == CableConnectionType.TemperatureSensorCable
+            SignalConnectionType.TempSensorTerminalSme120Sme125D23 => CableConnectionType == CableConnectionType.Temperature
                 ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
                 : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
             _ => throw new System.ComponentModel.InvalidEnumArgumentException($"signalConnectionType: {signalConnectionType}")
@@ -200,9 +199,9 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
     {
         // Temperature sensor cables have no encoder type, so the selection is hidden and the
         // header text ID is switched.
-        ShowEncoderTypeSelection = CableConnectionType != CableConnectionType.TemperatureSensorCable;
+        ShowEncoderTypeSelection = CableConnectionType != CableConnectionType.Temperature;
 
-        HeaderText4Evaluation = CableConnectionType == CableConnectionType.TemperatureSensorCable ? "ID_TempSensorEvaluation" : "ID_EncoderEvaluation";
+        HeaderText4Evaluation = CableConnectionType == CableConnectionType.Temperature ? "ID_TempSensorEvaluation" : "ID_EncoderEvaluation";
 
         if (CableConnectionType.IsDirectMeasuringSystem())
         {

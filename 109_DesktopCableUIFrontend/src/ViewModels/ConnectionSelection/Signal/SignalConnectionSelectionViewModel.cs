@@ -1,5 +1,4 @@
 using System;
-using Base.Ui.DialogService;
 using Desktop.Cable.UI.Backend.Interfaces.ConnectionSelection.Signal;
 using Desktop.Cable.UI.Common.ConnectionSelection.Signal;
 using Desktop.Common.UI.WpfDesignerHelper;
@@ -44,8 +43,8 @@ public sealed class SignalConnectionSelectionViewModel : ConnectionSelectionBase
     /// True for power cables, temperature sensor cables and direct measuring systems.
     /// </summary>
     public bool ConnectionHasDetailSignalCheck =>
-        Controller.GetCableConnectionType() == CableConnectionType.PowerCable ||
-        Controller.GetCableConnectionType() == CableConnectionType.TemperatureSensorCable ||
+        Controller.GetCableConnectionType() == CableConnectionType.Power ||
+        Controller.GetCableConnectionType() == CableConnectionType.Temperature ||
         Controller.GetCableConnectionType().IsDirectMeasuringSystem();
 
     public SignalConnectionSelectionPreSelectionViewModel SignalConnectionSelectionPreSelectionViewModel

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Desktop.CE.UI.Backend.ControlUnitControllers.ControllerInterfaces;
-using Siemens.Sizer.Shared.CE.DomainModel.FunctionModules;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.CE.DomainModel.FunctionModules;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.ModuleModels;
 

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using Desktop.CE.UI.Backend.ControlUnitControllers.ControllerInterfaces;
-using Siemens.Sizer.Shared.CE.DomainModel.Enums;
-using Siemens.Sizer.Shared.CE.DomainModel.FunctionModules;
-using Siemens.Sizer.Shared.CE.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.CE.DomainModel.Enums;
+using Shared.CE.DomainModel.FunctionModules;
+using Shared.CE.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
+using FunctionModule = Shared.CE.DomainModel.Enums.FunctionModule;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.ModuleModels;
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
 using Desktop.CE.UI.Backend.ControlUnitControllers.ControllerInterfaces;
-using Siemens.Sizer.Shared.CE.DomainModel.Enums;
-using Siemens.Sizer.Shared.CE.DomainModel.FunctionModules;
-using Siemens.Sizer.Shared.CE.Infrastructure.Globalization;
+using Shared.CE.DomainModel.Enums;
+using Shared.CE.DomainModel.FunctionModules;
+using Shared.CE.Infrastructure.Globalization;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.ModuleModels;
 

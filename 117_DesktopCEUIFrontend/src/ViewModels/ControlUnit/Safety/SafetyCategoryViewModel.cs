@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.CE.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Globalization;
 
 namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.Safety;
 

@@ -101,7 +101,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TerminalModules
                 Id = this.Id,
                 Name = this.Name,
                 OrderNumber = _orderNumber,
-                PerformanceLevel = this.SelectedPerformance == null ? PerformanceLevel.P1 : _performanceEnumMapper.GetEnumFromUITextId(this.SelectedPerformance),
+                PerformanceLevel = this.SelectedPerformance == null ? PerformanceLevel.High : _performanceEnumMapper.GetEnumFromUITextId(this.SelectedPerformance),
                 TerminalModuleType = _terminalModuleEnumMapper.GetEnumFromUITextId(this.SelectedType)
             };
             this.ModuleChanged?.Invoke(this, changedModule);
@@ -138,9 +138,9 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TerminalModules
 
         private void InitializePerformancesList(TerminalModule selectedType, PerformanceLevel selectedPerformance)
         {
-            // TM17, TM54C and TM54F have no performance levels, so the list and selection stay
+            // TM54F has no performance levels, so the list and selection stay
             // null and the UI has nothing to choose from.
-            if (selectedType == TerminalModule.TM17 || selectedType == TerminalModule.TM54C || selectedType == TerminalModule.TM54F)
+            if (selectedType == TerminalModule.TM54F)
             {
                 this.AvailablePerformances = null;
                 _selectedPerformance = null;

@@ -307,22 +307,22 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
         // types from an earlier search show while a new one runs or after it fails.
         switch (SuitableSolutionsControllerStrategy.State)
         {
-            case SearchServiceState.Idle:
+            case SearchServiceState.Pending:
                 break;
-            case SearchServiceState.Working:
+            case SearchServiceState.ServiceIsRunning:
                 BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                 BaseTypeListIsBusy = true;
                 break;
-            case SearchServiceState.Progress:
+            case SearchServiceState.ServiceIsRunning:
                 BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                 ProgressIsVisible = true;
                 Progress = SuitableSolutionsControllerStrategy.Progress;
                 break;
-            case SearchServiceState.Error:
+            case SearchServiceState.ServiceFailed:
                 BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                 ErrorMessageIsVisible = true;
                 break;
-            case SearchServiceState.Completion:
+            case SearchServiceState.ServiceSucceeded:
                 // An empty result is shown as an error with the no-converter text. The filter and
                 // motor links are hidden in that case and are not turned back on anywhere in this
                 // class.

@@ -1,5 +1,4 @@
 using System;
-using Desktop.Common.Infrastructure.Commons.Filter;
 using Desktop.Common.Infrastructure.Commons.NewAdapterGeneration.EventHandler;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Filter;

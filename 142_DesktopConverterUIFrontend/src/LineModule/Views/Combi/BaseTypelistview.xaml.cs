@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Base.UI.Wpf.Resources.Extensions;
 using Desktop.Common.Infrastructure.Statistics;
 using Desktop.Common.UI.Controls;
 using Desktop.Converter.UI.Frontend.Common.ViewModels;
@@ -137,14 +136,14 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views.Combi
             // The statistic is recorded before the command runs. With no matching data context,
             // neither happens.
             var viewModel = DataContext as BaseBaseTypeListViewModel;
-            viewModel?.StatisticService.Record(StatisticEventId.BaseTypeSelect);
+            viewModel?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaDoubleClick);
 
             ((DelegateCommand)viewModel?.SelectCommand)?.Execute();
         }
 
         private void SelectButton_OnClick(object sender, RoutedEventArgs e)
         {
-            (DataContext as BaseBaseTypeListViewModel)?.StatisticService.Record(StatisticEventId.BaseTypeFavorites);
+            (DataContext as BaseBaseTypeListViewModel)?.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
         }
 
         #endregion Methods

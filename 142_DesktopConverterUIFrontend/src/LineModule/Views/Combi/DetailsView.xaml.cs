@@ -1,8 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Siemens.Sizer.Desktop.Common.UI.Frontend.CommandManagement;
-using Siemens.Sizer.Shared.Converter.DomainModel;
+using Shared.Converter.DomainModel;
 
 namespace Desktop.Converter.UI.Frontend.LineModule.Views.Combi
 {

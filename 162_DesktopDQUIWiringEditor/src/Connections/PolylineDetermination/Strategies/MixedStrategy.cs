@@ -105,7 +105,7 @@ public sealed class MixedStrategy : IPolylineStrategy
 
     private bool IsMotorEncoderOfMasterAxis()
     {
-        return _nested.EncoderType == DriveCliqEncoderType.Encoder 
+        return _nested.EncoderType == DriveCliqEncoderType.MotorEncoder 
             && _topLevel.EndpointDevice.EndpointType.IsMotorModuleOrFrequencyConverter()
             && _nested.IsOnSlaveAxis() == false;
     }
@@ -119,7 +119,7 @@ public sealed class MixedStrategy : IPolylineStrategy
 
     private bool IsMotorEncoderOfSpindleAxis()
     {
-        return _nested.EncoderType == DriveCliqEncoderType.Encoder
+        return _nested.EncoderType == DriveCliqEncoderType.MotorEncoder
             && _topLevel.EndpointDevice.TypeOfConstruction.IsCombi()
             && _nested.IsOnCombiInternalAxis(CombiSlotType.Spindle);
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Shared.Common.DomainModel.Commons.Enums;
 using System.Windows;
 using System.Windows.Controls;
 using Desktop.DQ.UI.WiringEditor.Connections.BaseLines;

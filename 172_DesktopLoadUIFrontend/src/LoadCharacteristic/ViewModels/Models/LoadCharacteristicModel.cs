@@ -3,14 +3,10 @@ using Desktop.Common.UI.Controls.SizerTable;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Common.UI.Mvvm;
-using Desktop.Load.UI.Backend.LoadCharacteristics.ViewModels;
 using Desktop.Load.UI.Frontend.Common;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
-using Shared.Common.PlugIn.Enums;
-using Shared.Common.PlugIn.String;
-using Shared.Common.PlugIn.UI.Significances;
 
 namespace Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels.Models
 {

@@ -7,7 +7,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjec
 /// </summary>
 internal class CreationByFilterMessage: CatalogMessage
 {
-    public CreationByFilterMessage(object sender, CatalogMetaInfos token, Action creationByFilterFunc) : base(sender, token)
+    public CreationByFilterMessage(object sender, CatalogMetaInfos token, Action creationByFilterFunc = null) : base(sender, token)
     {
         CreationByFilterFunc = creationByFilterFunc;
     }

@@ -86,10 +86,10 @@ public class PmdCompareDataProvider : ICompareDataProvider
         foreach (var mlfb in mlfbs)
         {
             var extId = _productService.GetArticlePropertyValue(mlfb, "ExternalId");
-            var exId = extId.AsString(compatibilityResolution: false);
+            var exId = extId.AsString();
 
             // Both a null value and an empty string count as missing.
-            if (extId.IsNull || string.IsNullOrEmpty(extId.AsString(compatibilityResolution: false)))
+            if (extId.IsNull || string.IsNullOrEmpty(extId.AsString()))
             {
                 // TryAdd keeps the first status, so a repeated mlfb does not overwrite it.
                 ComparisonStatusByMlfb.TryAdd(mlfb, ComparisonStatus.ExternalIdIsMissing);

@@ -78,7 +78,7 @@ internal sealed class ArticlesViewModel : CompareGridForArticlesBaseViewModel
 	private void OnMallConnectionChanged()
 	{
 		CompareItems.Cast<ArticleViewModel>().ForEach(item => item.UpdateSinglePrice(null));
-		_ = _commercialService.GetCommercialDataAsync(CompareItems.Cast<ArticleViewModel>().Select(item => item.ArticleNumber),
+		_commercialService.GetCommercialDataAsync(CompareItems.Cast<ArticleViewModel>().Select(item => item.ArticleNumber),
 			OnCommercialCallBack);
 	}
 

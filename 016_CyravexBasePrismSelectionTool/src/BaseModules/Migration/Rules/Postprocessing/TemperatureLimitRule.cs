@@ -69,7 +69,7 @@ public class TemperatureLimitRule : BaseCreateMigrationRule
 
             if (modules.All(module => module.Mlfb.CheckArticleTemperature(migratedDevice, ProductService)))
             {
-                GLog.Info(new(), "All temperature limits satisfied.");
+                GLog.Info(new object(), "All temperature limits satisfied.");
             }
             else
             {
@@ -81,7 +81,7 @@ public class TemperatureLimitRule : BaseCreateMigrationRule
         }
         else
         {
-            GLog.Info(new(), "No temperature limit specified for migrated device");
+            GLog.Info(new object(), "No temperature limit specified for migrated device");
         }
     }
 }

@@ -82,7 +82,7 @@ public class WidthLimitRule : BaseCreateMigrationRule
         }
         else
         {
-            GLog.Info(new(), "No max. width specified for migrated device");
+            GLog.Info(new object(), "No max. width specified for migrated device");
         }
     }
 

@@ -4,7 +4,6 @@ using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories.ViewModels;
 using IAccessoriesCreators = Siemens.Dalrilin.CPD.Product.Objects.Accessories.IAccessoriesCreators;
-using Siemens.Dalrilin.CPD.SLD.Properties;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories.Modules
 {

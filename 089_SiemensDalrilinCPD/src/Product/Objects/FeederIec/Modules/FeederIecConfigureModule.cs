@@ -5,16 +5,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederIec.Modules
 {
     using System.ComponentModel;
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.ProductProxies;
     using Siemens.Dalrilin.CPD.Common;
     using Siemens.Dalrilin.CPD.Common.Attributes;
     using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
     using Siemens.Dalrilin.CPD.Common.FeatureFlags;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels;
-    using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels.Common;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels;
-    using Siemens.Dalrilin.CPD.Product.Objects.Feeder.GroupProperties;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
     using Siemens.Dalrilin.CPD.Product.Objects.FeederIec;
     using Siemens.Dalrilin.CPD.Product.Objects.FeederUl;

@@ -5,7 +5,6 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederIec.Modules
 {
     using System.ComponentModel;
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.ProductProxies;
     using Siemens.Dalrilin.CPD.Common;
     using Siemens.Dalrilin.CPD.Common.Models;
 

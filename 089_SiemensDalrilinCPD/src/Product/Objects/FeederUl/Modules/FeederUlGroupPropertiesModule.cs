@@ -4,7 +4,6 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.Modules
 {
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.ProductProxies;
     using Siemens.Dalrilin.CPD.Common;
     using Siemens.Dalrilin.CPD.Common.Models;
 

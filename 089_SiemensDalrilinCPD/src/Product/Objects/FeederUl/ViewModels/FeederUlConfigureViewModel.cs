@@ -5,7 +5,6 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
     using System.Collections.Generic;
     using System.Linq;
     using Cyravex.Plugin;
-    using Cyravex.Plugin.Product.BaseManageableComponent;
     using Cyravex.Plugin.Product.LoadFeeder;
     using Cyravex.Shared.Units;
     using Siemens.Dalrilin.CableDimensioning.Common;
@@ -19,9 +18,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
     using Siemens.Dalrilin.CPD.DeviceSelection.Interfaces;
     using Siemens.Dalrilin.CPD.DeviceSelection.SerializeModels;
     using Siemens.Dalrilin.CPD.DeviceSelection.Ul;
-    using Siemens.Dalrilin.CPD.Product.CableDimensioning.ViewModels.Results;
     using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
-    using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Common;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl.Common;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;

@@ -9,7 +9,6 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
     using Siemens.Dalrilin.CPD.Common;
     using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederUl.ViewModels;
     using Siemens.Dalrilin.CPD.DeviceSelection;
-    using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Common;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl.Common;
     using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;

@@ -97,6 +97,19 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.ViewModels
 
         #endregion
 
+        /// <summary>
+        /// An element matches while nothing is selected, else when the custom filter accepts it or its value equals the selected one.
+        /// </summary>
+        public virtual bool Matches(U value)
+        {
+            if (EqualityComparer<T>.Default.Equals(SelectedValue, m_UnselectedValue))
+                return true;
+
+            return m_CustomFilterFunc != null
+                ? m_CustomFilterFunc(value, SelectedValue)
+                : EqualityComparer<T>.Default.Equals(m_ElementSelector(value), SelectedValue);
+        }
+
         public void Clear()
         {
             // Resets to the value given at construction, default(T) unless one was passed.

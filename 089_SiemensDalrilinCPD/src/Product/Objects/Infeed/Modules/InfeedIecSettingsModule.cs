@@ -2,7 +2,6 @@ using System.ComponentModel;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Infeed.ViewModels;
-using Siemens.Dalrilin.CPD.Common.State;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed.Modules;
 

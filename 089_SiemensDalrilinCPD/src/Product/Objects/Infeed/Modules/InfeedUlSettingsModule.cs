@@ -3,7 +3,6 @@ using System.Globalization;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Infeed.ViewModels;
-using Siemens.Dalrilin.CPD.Resources;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed.Modules;
 

@@ -5,9 +5,7 @@ using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
-using Siemens.Dalrilin.CPD.Shared;
 using Cyravex.Shared.Units;
-using Siemens.Dalrilin.CPD.Common.PublicApi.DataServices;
 using System.Collections.Generic;
 using System.Windows.Input;
 

@@ -6,9 +6,7 @@ using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Shared;
 using Cyravex.Shared.Units;
-using Siemens.Dalrilin.CPD.Common.PublicApi.DataServices;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed.ViewModels;
 

@@ -1,7 +1,4 @@
-using Cyravex.Shared.Environment.CableProperties;
-using Cyravex.Shared.Extensions;
-using Cyravex.Shared.Helpers.EnumDataSources;
-using Cyravex.Shared.Resources;
+using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;

@@ -1,3 +1,4 @@
+using Helpers = Siemens.Dalrilin.CPD.Common.Helpers;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;

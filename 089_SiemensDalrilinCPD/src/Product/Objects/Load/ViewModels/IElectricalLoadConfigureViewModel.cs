@@ -2,7 +2,6 @@ using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using System;
 using System.ComponentModel;
-using LoadTypeChangedEventArgs = Siemens.Dalrilin.CPD.Common.LoadTypeChangedEventArgs;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ViewModels
 {

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeederUl.ViewModels;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.CommonUl.ProjectCopy;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC.Modules;
 

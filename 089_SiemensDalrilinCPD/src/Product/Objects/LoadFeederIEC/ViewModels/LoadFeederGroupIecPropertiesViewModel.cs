@@ -3,7 +3,6 @@ using System.Windows.Input;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Validations;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC.ViewModels;
 

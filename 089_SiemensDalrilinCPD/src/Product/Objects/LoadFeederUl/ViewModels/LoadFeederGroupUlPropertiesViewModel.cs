@@ -3,8 +3,6 @@ using System.Windows.Input;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CableDimensioning;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Validations;
-using Siemens.Dalrilin.CPD.Product.Objects.CommonUl.ProjectCopy;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.LoadFeederUl.ViewModels;
 

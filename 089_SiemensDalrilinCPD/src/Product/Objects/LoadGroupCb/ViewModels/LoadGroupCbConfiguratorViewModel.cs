@@ -9,7 +9,6 @@ using Siemens.Dalrilin.CableDimensioning.Logger;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.CommonInterfaces.PropertyAccessorExtension.FeederIec.LoadGroupCb;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Models;

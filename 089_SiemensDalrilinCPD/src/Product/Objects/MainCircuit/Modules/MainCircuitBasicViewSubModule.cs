@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Common.Attributes;
 using Cyravex.Plugin;
 
 using Siemens.Dalrilin.CPD.Common;

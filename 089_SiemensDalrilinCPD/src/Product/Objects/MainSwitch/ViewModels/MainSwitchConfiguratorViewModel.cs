@@ -3,18 +3,15 @@ using System.ComponentModel.DataAnnotations;
 using System.Globalization;
 using System.Windows.Input;
 using Cyravex.Plugin;
-using Cyravex.Shared.Logger;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Validation;
 using Siemens.Dalrilin.CPD.DeviceSelection;
-using Siemens.Dalrilin.CPD.DeviceSelection.SelectionFailureReasons;
 using Siemens.Dalrilin.CPD.Product.Objects.Common.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 
@@ -418,7 +415,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
     /// <summary>
     /// Type of main switch model
     /// </summary>
-    [OneOf(nameof(TypesOfTripUnit3VA), nameof(Resources.SelectValueRequest), AvailableValuesMemberPath = "TripUnit3VA")]
+    [OneOf(nameof(TypesOfTripUnit3VA), "SelectValueRequest", AvailableValuesMemberPath = "TripUnit3VA")]
     public TripUnit3VA SelectedTypeOfTripUnit3VA
     {
         get => m_SelectedTypeOfTripUnit3Va;

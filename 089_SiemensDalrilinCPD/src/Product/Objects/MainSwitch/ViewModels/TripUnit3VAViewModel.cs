@@ -12,7 +12,7 @@ public record TripUnit3VAViewModel
 {
     #region constructors
 
-    public TripUnit3VAViewModel(Common.TripUnit3VA tripUnit3VA)
+    public TripUnit3VAViewModel(CPD.Common.TripUnit3VA tripUnit3VA)
     {
         m_TripUnit3VA = tripUnit3VA;
     }
@@ -21,7 +21,7 @@ public record TripUnit3VAViewModel
 
     #region properties
 
-    public Common.TripUnit3VA TripUnit3VA => m_TripUnit3VA;
+    public CPD.Common.TripUnit3VA TripUnit3VA => m_TripUnit3VA;
 
     /// <summary>
     /// A trip unit missing from the map yields null, and ToString then shows empty parentheses.
@@ -32,28 +32,28 @@ public record TripUnit3VAViewModel
 
     #region members
 
-    readonly Common.TripUnit3VA m_TripUnit3VA;
+    readonly CPD.Common.TripUnit3VA m_TripUnit3VA;
 
     /// <summary>
     /// Several trip units share one short name, such as LSI and LSI2, so the name alone cannot
     /// identify a unit.
     /// </summary>
-    static readonly Dictionary<Common.TripUnit3VA, string> m_ProtectiveFunctions = new()
+    static readonly Dictionary<CPD.Common.TripUnit3VA, string> m_ProtectiveFunctions = new()
     {
-        { Common.TripUnit3VA.EM, "FTFM" },
-        { Common.TripUnit3VA.IM, "ATFM" },
-        { Common.TripUnit3VA.EMAM, "FTAM" },
-        { Common.TripUnit3VA.IMAM, "ATAM" },
-        { Common.TripUnit3VA.LI, "LI" },
-        { Common.TripUnit3VA.LIG, "LIG" },
-        { Common.TripUnit3VA.ELISA, "ELISA®" },
-        { Common.TripUnit3VA.LSI, "LSI" },
-        { Common.TripUnit3VA.LSI2, "LSI" },
-        { Common.TripUnit3VA.LSIG, "LSIG" },
-        { Common.TripUnit3VA.LIUW, "LI" },
-        { Common.TripUnit3VA.LIGUW, "LIG" },
-        { Common.TripUnit3VA.LSIUW, "LSI" },
-        { Common.TripUnit3VA.LSIGUW, "LSIG" },
+        { CPD.Common.TripUnit3VA.EM, "FTFM" },
+        { CPD.Common.TripUnit3VA.IM, "ATFM" },
+        { CPD.Common.TripUnit3VA.EMAM, "FTAM" },
+        { CPD.Common.TripUnit3VA.IMAM, "ATAM" },
+        { CPD.Common.TripUnit3VA.LI, "LI" },
+        { CPD.Common.TripUnit3VA.LIG, "LIG" },
+        { CPD.Common.TripUnit3VA.ELISA, "ELISA®" },
+        { CPD.Common.TripUnit3VA.LSI, "LSI" },
+        { CPD.Common.TripUnit3VA.LSI2, "LSI" },
+        { CPD.Common.TripUnit3VA.LSIG, "LSIG" },
+        { CPD.Common.TripUnit3VA.LIUW, "LI" },
+        { CPD.Common.TripUnit3VA.LIGUW, "LIG" },
+        { CPD.Common.TripUnit3VA.LSIUW, "LSI" },
+        { CPD.Common.TripUnit3VA.LSIGUW, "LSIG" },
     };
 
     #endregion

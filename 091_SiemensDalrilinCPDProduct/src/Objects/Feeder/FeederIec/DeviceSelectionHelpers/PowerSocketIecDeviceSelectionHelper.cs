@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using System.Globalization;
 
 using Cyravex.Shared.Units;

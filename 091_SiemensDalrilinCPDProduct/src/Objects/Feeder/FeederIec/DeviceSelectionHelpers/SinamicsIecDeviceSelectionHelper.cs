@@ -85,7 +85,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
                 Frequency = infeed.ElectricalNet.Frequency.GetInt(Unit.Hertz),
                 ElectricalPower = load.Power.GetDouble(Unit.Watt),
                 InstallationAltitude = infeed.MaximumInstallationAltitude.GetInt(Unit.Meter),
-                Standard = infeed.Standard == ElectricalStandard.UL ? NetStandard.UL508 : NetStandard.IEC,
+                Standard = infeed.Standard == Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.UL ? NetStandard.UL508 : NetStandard.IEC,
                 SwitchingDeviceType = SwitchingDeviceType.None,
                 Poles = poles,
                 SinamicsMlfb = load.SinamicsLoad.SinamicsType,

@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Helpers;

@@ -3,7 +3,10 @@
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.CPD.Common.Helpers;
+using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Resources.Localization;
+using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 
 namespace Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.PowerSupplyLoad.ViewModel

@@ -28,7 +28,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.SoftStarterLoad.ViewModels
             UIElement contactorIcon = !isLoadIec ? new ContactorUlIcon() : new ContactorIcon();
             // The contactor sits one connection length below the top so that room is left for the
             // incoming line.
-            m_Contactor = new ContactorViewModel(0, SldConstants.ConnectionLength, contactorIcon, null, contactorProperties, cpdService, showProperties, automationIdPropertiesPostFix:"ExternalByPassOrFailsafeContactor");
+            m_Contactor = new ContactorViewModel(0, SldConstants.ConnectionLength, contactorIcon, null, contactorProperties, cpdService, showProperties, automationId:"ExternalByPassOrFailsafeContactor");
             InitComponents();
             InitView();
             SetStarterConnection(isLoadIec);

@@ -41,11 +41,11 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.ViewModels.SoftStarterLoad.ViewModels
             double top = SldConstants.ConnectionLength;
             // Missing devices give null properties via ElementAtOrDefault, so fewer than two
             // devices still produces two contactor symbols.
-            var firstContactorViewModel = new ContactorViewModel(left, top, SldUtility.GetContactorIcon(m_ElectricalStandard), null, m_Devices?.ElementAtOrDefault(0), m_CpdService, m_ShowProperties, automationIdPropertiesPostFix:"ContactorForNonfailsafeSoftStarter");
+            var firstContactorViewModel = new ContactorViewModel(left, top, SldUtility.GetContactorIcon(m_ElectricalStandard), null, m_Devices?.ElementAtOrDefault(0), m_CpdService, m_ShowProperties, automationId:"ContactorForNonfailsafeSoftStarter");
             // The second contactor starts two connection lengths below the end of the first one.
             double secondTop = firstContactorViewModel.Height + (SldConstants.ConnectionLength * Constants.Const_Two);
             double secondLeft = 0;
-            var secondContactorViewModel = new ContactorViewModel(secondLeft, secondTop, SldUtility.GetContactorIcon(m_ElectricalStandard), null, m_Devices?.ElementAtOrDefault(1), m_CpdService, m_ShowProperties, automationIdPropertiesPostFix:"ContactorForNonfailsafeSoftStarter2");
+            var secondContactorViewModel = new ContactorViewModel(secondLeft, secondTop, SldUtility.GetContactorIcon(m_ElectricalStandard), null, m_Devices?.ElementAtOrDefault(1), m_CpdService, m_ShowProperties, automationId:"ContactorForNonfailsafeSoftStarter2");
             // A null ComponentCollection skips the symbols, but ConnectionCollection is used
             // without a null check.
             ComponentCollection?.Add(firstContactorViewModel);

@@ -68,7 +68,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
                 name.Append($" / {GetPerformanceName(info)} - {GetPerformanceNumber(info)}");
             }
 
-            if (info.SafetyFunctions != SafetyFunctions.SafetyNone)
+            if (info.SafetyFunctions != SafetyFunctions.None)
             {
                 name.Append($" / {GetSafetyCategory(info.SafetyFunctions)}");
             }
@@ -144,8 +144,8 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
             }
 
             // Any safety function turns the icon yellow; with none it stays white.
-            bool isYellow = info.SafetyFunctions != SafetyFunctions.SafetyNone;
-            if (info.DriveType == AxisDriveType.SingleDrive)
+            bool isYellow = info.SafetyFunctions != SafetyFunctions.None;
+            if (info.DriveType == AxisDriveType.SingleAxis)
             {
                 if (!info.HasCua)
                 {
@@ -177,7 +177,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
 
         private string GetInfoText(AssignmentCategory category, ControlUnitAxisAssignmentInfo info)
         {
-            var ids = info.DriveType == AxisDriveType.MultiDrive 
+            var ids = info.DriveType == AxisDriveType.MultiAxis 
                         ? GetMultiAxisInfoTextIds(info) 
                         : GetSingleAxisInfoTextIds(category, info);
             // Each id becomes one line of the info text, so no findings give an empty string.

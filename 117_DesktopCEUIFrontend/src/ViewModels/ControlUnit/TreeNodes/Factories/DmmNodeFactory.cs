@@ -53,7 +53,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
                     return "ID_icon_MM_unknown";
                 }
 
-                if (axisInfo.SafetyFunctions != Shared.Common.DomainModel.Commons.Enums.SafetyFunctions.SafetyNone)
+                if (axisInfo.SafetyFunctions != Shared.Common.DomainModel.Commons.Enums.SafetyFunctions.None)
                 {
                     safeAxis = safeAxis + 1;
                 }

@@ -23,11 +23,11 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
         public LineModuleNodeFactory(ISizerGlobalization globalization)
         {
             _globalization = globalization;
-            // Only Standard and Smart have icons, so GetImageId must filter out None (and combi
+            // Only Active and Smart have icons, so GetImageId must filter out Irrelevant (and combi
             // units) before indexing or the lookup throws KeyNotFoundException.
             _lineModuleImageIds = new Dictionary<LineModule, string>
             {
-                { LineModule.Standard, "ID_icon_ALM" },
+                { LineModule.Active, "ID_icon_ALM" },
                 { LineModule.Smart, "ID_icon_SLM" }
             };
         }
@@ -128,10 +128,10 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
 
         private string GetImageId(AssignmentCategory category, LineModuleAssignmentInfo info)
         {
-            // NonAssignable entries, combi units and the None type get no icon; this check also
-            // keeps None away from the dictionary lookup below.
+            // NonAssignable entries, combi units and the Irrelevant type get no icon; this check also
+            // keeps Irrelevant away from the dictionary lookup below.
             if (category == AssignmentCategory.NonAssignable || info.TypeOfConstruction.IsCombi() ||
-                info.Type == LineModule.None)
+                info.Type == LineModule.Irrelevant)
             {
                 return null;
             }
@@ -143,11 +143,11 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
         {
             switch (info.Type)
             {
-                case LineModule.None:
+                case LineModule.Irrelevant:
                     return "ID_NotAvailable_Tooltip";
                 case LineModule.Smart:
                     return "ID_CU_SLM_Abbreviation_Meaning";
-                case LineModule.Standard:
+                case LineModule.Active:
                     return "ID_CU_ALM_Abbreviation_Meaning";
                 default:
                     // Any line module type added later must get a tooltip here, otherwise building

@@ -48,7 +48,7 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit.TreeNodes.Factories
         /// Only the Assigned and NotAssigned categories are expanded and get a bulk button;
         /// Assigned unassigns all, every other category gets the assign-all texts.
         /// </summary>
-        public AssignmentCategoryNodeViewModel CreateAssignmentCategoryNode(AssignmentCategory category, ICommand assignOrUnassignAll)
+        public AssignmentCategoryNodeViewModel CreateAssignmentCategoryNode(AssignmentCategory category, ICommand assignOrUnassignAll = null)
         {
             return new AssignmentCategoryNodeViewModel(assignOrUnassignAll)
             {

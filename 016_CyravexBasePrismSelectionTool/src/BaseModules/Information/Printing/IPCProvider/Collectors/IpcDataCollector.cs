@@ -104,7 +104,7 @@ public class IpcDataCollector : IIpcDataCollector
         string ipcVariantMlfb = IpcHelper.GetCurrentIpcConfigurationAsMlfb(_graphService, graph, null);
 
         List<string> modules = _productApplicationService.GetModules(deviceType).ToList();
-        List<Plugin.ProgramModule> moduleExclusions = _productApplicationService.GetModuleExclusions(ipcVariantMlfb).ToList();
+        List<global::Cyravex.Plugin.ProgramModule> moduleExclusions = _productApplicationService.GetModuleExclusions(ipcVariantMlfb).ToList();
 
         if (modules.Contains("PanelControlConfigurator"))
         {

@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Collections;
 using Cyravex.Rule;
+using BooleanOption = Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model.BooleanOption;
 using System;
 using System.Collections.Generic;
 using System.Linq;

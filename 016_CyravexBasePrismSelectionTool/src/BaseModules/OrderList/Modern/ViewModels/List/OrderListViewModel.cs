@@ -214,7 +214,7 @@ public class OrderListViewModel : ViewModelBase
         if (hierarchicalOrderItemViewModel.IsDriveTrain && !_model.CommercialService.IsSignedInToMall())
         {
             // First Try to Login in mall
-            ((DelegateCommand<object>)GetMallLoginPresenter(_popupService).MallLoginCommand).Execute();
+            GetMallLoginPresenter(_popupService).MallLoginCommand.Execute();
             if (!_model.CommercialService.IsSignedInToMall())
                 return;
         }

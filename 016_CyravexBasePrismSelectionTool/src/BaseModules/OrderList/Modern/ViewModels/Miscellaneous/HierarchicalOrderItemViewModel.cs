@@ -186,7 +186,7 @@ public class HierarchicalOrderItemViewModel : INotifyPropertyChanged
             // sum of the known prices is shown, and IsMixedPriceWithPrizeOnRequest flags the case.
             return IsAnyPriceOnRequestInContainer() && !IsAnyPriceInContainer()
                 ? _prizeOnRequestText
-                : CurrencyHelper.GetDisplayedPrize(Currency, Price, withSuffix: true, pleaseOrder: false, pleaseReNegotiate: false);
+                : CurrencyHelper.GetDisplayedPrize(Currency, Price);
         }
     }
 

@@ -31,6 +31,14 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
         }
 
         /// <summary>
+        /// Gets the connection representing the sizer between the given sub graphs.
+        /// </summary>
+        public static Connection GetConnection(ISolutionGraph solutionGraph, params ISolutionGraph[] subGraphs)
+        {
+            return GetConnection(solutionGraph, (IEnumerable<ISolutionGraph>)subGraphs);
+        }
+
+        /// <summary>
         /// Adds custom properties to the source and target to identify the channels as sizer channels.
         /// </summary>
         public static void AddSizerIdentifier(IGraphElement target, IGraphElement source)

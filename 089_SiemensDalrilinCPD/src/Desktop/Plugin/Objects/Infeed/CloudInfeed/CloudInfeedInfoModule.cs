@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Generic;
 
 namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Infeed.CloudInfeed
 {

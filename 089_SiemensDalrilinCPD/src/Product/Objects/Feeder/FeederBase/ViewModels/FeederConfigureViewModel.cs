@@ -1,6 +1,5 @@
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.CPD.Common.InfeedDevice;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederBase.ViewModels;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Common;

@@ -1,8 +1,6 @@
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.ModelStatistics;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Common.UI;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
 using Cyravex.Plugin;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
 using Cyravex.Plugin.UI;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using LoadFeederConfig = Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Views

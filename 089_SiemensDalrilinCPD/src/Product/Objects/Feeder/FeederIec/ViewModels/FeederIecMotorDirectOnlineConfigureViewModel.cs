@@ -7,7 +7,6 @@ using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
-using Siemens.Dalrilin.CPD.Common.LoadFeederConfig.Iec;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Validation;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec;

@@ -1,3 +1,4 @@
+using Validation = Siemens.Dalrilin.CPD.Common.Validation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,12 +10,9 @@ using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Commands;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Enums;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpers;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
-using Siemens.Dalrilin.CPD.Product.Objects.Graph;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
 {
@@ -47,7 +45,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         /// </summary>
         public static IEnumerable<ShortCircuitProtectionDeviceType> AvailableProtectionTypes => GetAvailableProtectionTypes();
 
-        [Validation.OneOf(nameof(AvailableProtectionTypes))]
+        [Validation.OneOf(nameof(AvailableProtectionTypes), "SelectValueRequest")]
         public ShortCircuitProtectionDeviceType SelectedProtectionType
         {
             get => FeederIec.UserDefinedConfig.ShortCircuitProtectionDeviceType;

@@ -1,3 +1,4 @@
+using Validation = Siemens.Dalrilin.CPD.Common.Validation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,10 +12,7 @@ using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpers;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
-using Siemens.Dalrilin.CPD.Product.Objects.Graph;
-using Siemens.Dalrilin.CPD.Product.Utilities.Conventions;
 
-using Cyravex.Plugin.Validation;
 using Cyravex.Shared.Units;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
@@ -40,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         /// </summary>
         public IEnumerable<ShortCircuitProtectionDeviceType> AvailableProtectionTypes { get; }
 
-        [Validation.OneOf(nameof(AvailableProtectionTypes))]
+        [Validation.OneOf(nameof(AvailableProtectionTypes), "SelectValueRequest")]
         public ShortCircuitProtectionDeviceType SelectedProtectionType
         {
             get => FeederIec.UserDefinedConfig.ShortCircuitProtectionDeviceType;

@@ -3,7 +3,6 @@ using Cyravex.Shared;
 using Cyravex.Shared.Units;
 using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
-using Siemens.Dalrilin.CheckCPD;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Validation;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common;
@@ -13,7 +12,6 @@ using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpe
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
 using Siemens.Dalrilin.CPD.SLD;
 using STS_3RW;
-using Sts.Core.DeviceSelection;
 using System;
 using System.Linq;
 using System.Windows.Input;
@@ -66,7 +64,7 @@ public class FeederIecUserDefinedConfigureViewModel : FeederIecConfigureBaseView
 
     public bool HasShortCircuitProtection => SelectedProtectionType != ShortCircuitProtectionDeviceType.NoProtectionDevice;
 
-    [OneOf(nameof(AvailableProtectionTypes), nameof(ValidationErrorMessages.SelectValueRequest))]
+    [OneOf(nameof(AvailableProtectionTypes), "SelectValueRequest")]
     public ShortCircuitProtectionDeviceType SelectedProtectionType
     {
         get

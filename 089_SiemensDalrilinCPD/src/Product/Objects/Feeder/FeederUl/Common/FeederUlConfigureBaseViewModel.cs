@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Common.Attributes;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
@@ -7,16 +8,13 @@ using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.Constants;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Ul;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Utils;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Views;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl.ViewModels;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl.Views.LoadFeeders;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 

@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.ComponentModel;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.ReadOnlyModels;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels;

@@ -1,5 +1,4 @@
 using Cyravex.Shared.Units;
-using Siemens.Dalrilin.CPD.Common.Utils._Units;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;
 using Siemens.Dalrilin.CPD.Product.Objects.Fuse.ViewModels;
 

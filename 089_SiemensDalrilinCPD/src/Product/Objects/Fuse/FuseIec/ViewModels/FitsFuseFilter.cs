@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Common.Attributes;
 using System;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;

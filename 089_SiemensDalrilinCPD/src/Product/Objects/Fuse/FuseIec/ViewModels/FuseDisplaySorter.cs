@@ -3,7 +3,6 @@ using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Track = Siemens.Dalrilin.CPD.Common.Verbose.Tracing;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
 {

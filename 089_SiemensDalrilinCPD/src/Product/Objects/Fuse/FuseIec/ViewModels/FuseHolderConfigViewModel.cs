@@ -1,7 +1,6 @@
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Dialog;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec.Fused;
 using Siemens.Dalrilin.CPD.Product.Objects.Accessories;
 using Siemens.Dalrilin.CPD.Product.Objects.Fuse.ViewModels;
@@ -208,6 +207,30 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
                 FuseSizeFilter.IsEnabled = true;
             }
 
+            Refresh();
+        }
+
+        /// <summary>
+        /// Restores the filter choices saved with the device; the view refreshes once, after all of them are set.
+        /// </summary>
+        public void SetFilters(IReadOnlyDictionary<string, string> savedFilters, ICpdFeeder feeder, ValueWithUnit infeedIkmax)
+        {
+            if (savedFilters == null)
+            {
+                return;
+            }
+
+            m_DisableRefresh = true;
+            SetFilterFromSaved("Type", savedFilters, v => TypeFilter.SelectedValue = v);
+            SetFilterFromSaved("PolesCount", savedFilters, v => NumberOfPolesFilter.SelectedValue = int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var poles) ? poles : null);
+            SetFilterFromSaved("Connection", savedFilters, v => ConnectionTypeFilter.SelectedValue = Enum.TryParse(v, out FuseHolderConnectionType connection) ? connection : null);
+            SetFilterFromSaved("Mounting", savedFilters, v => MountingTypeFilter.SelectedValue = Enum.TryParse(v, out FuseHolderMounting mounting) ? mounting : null);
+            if (FuseSizeFilter.IsEnabled)
+            {
+                SetFilterFromSaved("FuseSize", savedFilters, v => FuseSizeFilter.SelectedValue = v);
+            }
+
+            m_DisableRefresh = false;
             Refresh();
         }
 

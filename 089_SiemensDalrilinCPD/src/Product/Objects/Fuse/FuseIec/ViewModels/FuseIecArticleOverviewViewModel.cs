@@ -1,10 +1,7 @@
 using System.Linq;
 using Cyravex.Plugin;
-using Cyravex.Plugin.Cultures;
-using Cyravex.Plugin.Sessions;
 using Siemens.Dalrilin.CPD;
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.ControlPanelDesignerIcons.Icons;
 using Constants = Siemens.Dalrilin.CPD.Common.Constants;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels

@@ -141,6 +141,32 @@ public class FuseBaseUnitConfigViewModel : ViewModelBase, IFuseConfigurator
         }
     }
 
+    /// <summary>
+    /// Restores the filter choices saved with the device; without saved choices the filters start from the feeder's fuse
+    /// current and operating class. The view refreshes once, after all of them are set.
+    /// </summary>
+    public void SetFilters(IReadOnlyDictionary<string, string> savedFilters, ICpdFeeder feeder, string initialMlfb, string[]? savedMlfbResults = null)
+    {
+        m_DisableRefresh = true;
+        if (savedFilters != null)
+        {
+            SetFilterFromSaved("Current", savedFilters, v => CurrentFilter.SelectedValue = int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var current) ? current : null);
+            SetFilterFromSaved("OperatingClass", savedFilters, v => OperatingClassFilter.SelectedValue = Enum.TryParse(v, out FuseOperatingClass operatingClass) ? operatingClass : null);
+            SetFilterFromSaved("Voltage", savedFilters, v => VoltageFilter.SelectedValue = int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var voltage) ? voltage : null);
+            SetFilterFromSaved("Indicator", savedFilters, v => IndicatorFilter.SelectedValue = Enum.TryParse(v, out FuseIndicatorDesign indicator) ? indicator : null);
+            SetFilterFromSaved("Mounting", savedFilters, v => MountingTypeFilter.SelectedValue = Enum.TryParse(v, out FuseMountingType mounting) ? mounting : null);
+            SetFilterFromSaved("Size", savedFilters, v => SizeFilter.SelectedValue = v);
+        }
+        else
+        {
+            CurrentFilter.SelectedValue = GetFuseCurrent(feeder) is int current and not 0 ? current : null;
+            OperatingClassFilter.SelectedValue = GetOperatingClass(feeder);
+        }
+
+        m_DisableRefresh = false;
+        Refresh();
+    }
+
     private bool FilterBySameType(IecFusesTableElement? fuse)
     {
         if (!string.IsNullOrEmpty(m_ExpectedFuseType))

@@ -32,7 +32,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
         /// <summary>
         /// Occurs when the fusesize changed.
         /// </summary>
-        event EventHandler<ElementSelectedEventArgs<(IecFusesTableElement, int)>> FuseSelected;
+        event EventHandler<ElementSelectedEventArgs<(IecFusesTableElement Fuse, int Count)>> FuseSelected;
 
         /// <summary>
         /// Returns filters keyed by name, in the same dictionary shape that SetFilters accepts as

@@ -1,9 +1,7 @@
-using Cyravex.IO.Interfaces;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CommonInterfaces;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.Common.FeatureFlags;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Logger;

@@ -4,17 +4,12 @@ using System.Runtime.CompilerServices;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
-using Cyravex.Shared.Units.Temperature;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
-using Siemens.Dalrilin.CPD.Common.Fac;
-using Siemens.Dalrilin.CPD.Common.Iec;
-using Siemens.Dalrilin.CPD.Common.Iec.LoadFeeder;
 using Siemens.Dalrilin.CPD.Common.LoadFeederConfig;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Common.Validation;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.ElectricalLoadBase;
-using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels.Harmonics;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ViewModels;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels;

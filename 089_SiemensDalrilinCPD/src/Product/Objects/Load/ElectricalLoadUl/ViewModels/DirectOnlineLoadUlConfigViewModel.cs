@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Common.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -5,7 +5,6 @@ using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.DataLib.Enums;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 

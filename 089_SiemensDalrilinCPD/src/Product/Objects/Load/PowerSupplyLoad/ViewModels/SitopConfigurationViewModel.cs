@@ -9,7 +9,6 @@ using Cyravex.Plugin.Product;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CableDimensioning;
-using Siemens.Dalrilin.CPD.CpdAssistant.Product;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
@@ -17,7 +16,6 @@ using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.ElectricalLoadBase;
 using Strings = Siemens.Dalrilin.CPD.Common.Resources.Localization.Strings;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product.Common;
-using Siemens.Dalrilin.CPD.Product.Circuit.Infeed.ViewModels;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.PowerSupplyLoad.ViewModels
 {

@@ -8,16 +8,12 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.DataLib.Enums;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.SoftStarterSimulation.Models;
-using Siemens.Dalrilin.CPD.Explorer;
-using Siemens.Dalrilin.CPD.Explorer.Viewmodels;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ViewModels;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
-using Siemens.Dalrilin.CPD.SoftStarterSimulation.Sts;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SoftStarterLoad.ViewModels;

@@ -62,7 +62,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
 
         public IParamterizedCpdPluginCommand SaveCommand { get; }
 
-        [OneOf(nameof(AvailableKindOfLoad), nameof(SelectValueRequest))]
+        [OneOf(nameof(AvailableKindOfLoad), "SelectValueRequest")]
         public KindOfLoad SelectedKindOfLoad
         {
             get => m_UserDefinedLoad.KindOfLoad;

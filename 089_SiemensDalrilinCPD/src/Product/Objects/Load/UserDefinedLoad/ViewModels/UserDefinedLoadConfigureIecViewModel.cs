@@ -11,7 +11,6 @@ using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
 

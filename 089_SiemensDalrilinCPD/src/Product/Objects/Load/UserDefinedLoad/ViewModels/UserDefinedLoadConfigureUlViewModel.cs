@@ -1,24 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Dalrilin.Base.Ui.Controls;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CableDimensioning.Helpers;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Common.Ui.CommandManager;
-using Siemens.Dalrilin.CPD.Common.Ui.CommandManager.PluginCommandHandling;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase;
-using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
-using Siemens.Dalrilin.CPD.SLD.Symbols.Symbols;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.ViewModels.Symbols;
-using Siemens.Dalrilin.Sts.Resources;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
 {

@@ -142,7 +142,7 @@ public class CpdAssistant : ICpdAssistant
             ConfigureLoadFeederTile.Information = TextProvider.GetText("CpdAssistant_AddLoadFeederTile_Information");
             ConfigureLoadFeederTile.OnClickCommandAction = () => ExecuteSingleEntryAction(() =>
             {
-                InfeedIecHelper.ShowAddFeederDialog(Infeed.Group, m_StrCpdAssistant);
+                InfeedIecHelper.ShowAddFeederDialog(Infeed.Group, m_StrCpdAssistant, null);
                 // Refreshes right after the dialog closes, so a circuit added there updates the
                 // tile without waiting for an event.
                 UpdateIecLoadFeederStatus(null, EventArgs.Empty);
@@ -207,7 +207,7 @@ public class CpdAssistant : ICpdAssistant
             ConfigureLoadFeederTile.Information = TextProvider.GetText("CpdAssistant_AddLoadFeederTile_Information");
             ConfigureLoadFeederTile.OnClickCommandAction = () => ExecuteSingleEntryAction(() =>
             {
-                InfeedUlHelper.ShowAddFeederDialog(Infeed.Group, m_StrCpdAssistant);
+                InfeedUlHelper.ShowAddFeederDialog(Infeed.Group, m_StrCpdAssistant, null);
                 UpdateUlLoadFeederStatus(null, EventArgs.Empty);
                 m_Statistics.RecordCpdAssistantAction(nameof(ConfigureLoadFeederTile), Infeed.Standard.ToString());
             });

@@ -916,7 +916,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
             // counts as not entered and raises no error.
             return !motor.IsAutoSelectionWrtRatedCurrent.Value &&
                    ((!motor.RatedPower.Value.IsZero() && !IsSoftStarterPowerValid(motor.RatedPower.Value)) ||
-                   (!motor.RatedPower.Value.IsZero() && !motor.RatedPower.Value.IsSoftStarterPowerValid()));
+                   (!motor.RatedPower.Value.IsZero() && !IsSoftStarterPowerValid(motor.RatedPower.Value)));
         }
 
         /// <summary>
@@ -930,7 +930,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
             ArgumentValidator.AssertNotNull(() => motor);
             // The mirror check for current-driven selection; a zero current raises no error.
             return motor.IsAutoSelectionWrtRatedCurrent.Value && ((!motor.RatedCurrent.Value.IsZero() && !IsSoftStarterCurrentValid(motor.RatedCurrent.Value)) ||
-                   (!motor.RatedCurrent.Value.IsZero() && !motor.RatedCurrent.Value.IsSoftStarterCurrentValid()));
+                   (!motor.RatedCurrent.Value.IsZero() && !IsSoftStarterCurrentValid(motor.RatedCurrent.Value)));
         }
 
         /// <summary>
@@ -1095,7 +1095,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
             // Lower bound in amperes: the minimum of the relative starting current element times
             // the load current, rounded to two decimals. Example: a minimum of 1.3 and 20 A give
             // 26 A.
-            return Math.Round(electricalLoad.StsAppContainer.GetMinimumValue(RelativeStartingCurrentLimitId) * electricalLoad.GetElectricalLoadCurrent(), 2, MidpointRounding.AwayFromZero);
+            return Math.Round(electricalLoad.StsAppContainer.GetMinimumValue(RelativeStartingCurrentLimitId) * Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase.LoadUlHelpers.GetElectricalLoadCurrent(electricalLoad), 2, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -1107,7 +1107,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         {
             // Upper bound in amperes, built the same way from the maximum of the relative starting
             // current element. Example: a maximum of 5 and 20 A give 100 A.
-            return Math.Round(electricalLoad.StsAppContainer.GetMaximumValue(RelativeStartingCurrentLimitId) * electricalLoad.GetElectricalLoadCurrent(), 2, MidpointRounding.AwayFromZero);
+            return Math.Round(electricalLoad.StsAppContainer.GetMaximumValue(RelativeStartingCurrentLimitId) * Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadBase.LoadUlHelpers.GetElectricalLoadCurrent(electricalLoad), 2, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.DeviceSelection.Base;
-using Siemens.Dalrilin.CPD.Product.Objects.Feeder.Composite;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels;
 using System.Collections.ObjectModel;
 using System.Windows.Input;

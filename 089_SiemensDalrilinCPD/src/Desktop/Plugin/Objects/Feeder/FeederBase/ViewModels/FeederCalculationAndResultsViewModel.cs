@@ -1,5 +1,4 @@
 using Cyravex.Plugin;
-using Cyravex.Plugin.Enumeration;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
 

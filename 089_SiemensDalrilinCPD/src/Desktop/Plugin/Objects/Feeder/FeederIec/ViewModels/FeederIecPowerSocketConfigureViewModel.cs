@@ -15,7 +15,6 @@ using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
 using Cyravex.Plugin;
 using Cyravex.Shared.Units;
-using Siemens.Dalrilin.STS_3RW;
 
 namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModels;
 

@@ -2,7 +2,6 @@ using System.Linq;
 
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product;
-using Cyravex.Plugin.Product.LineSide;
 using Cyravex.Shared.Units;
 
 using Siemens.Dalrilin.CPD.Common;

@@ -1,7 +1,6 @@
 using Cyravex.Plugin;
 
 using Siemens.Dalrilin.CPD.Common;
-using Siemens.Dalrilin.CPD.Common.Extensions;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
@@ -13,7 +12,6 @@ using System.Linq;
 
 using Cyravex.Plugin.Product.LoadFeeder;
 
-using Siemens.Dalrilin.CPD.SLD.CommonSLD.Connections;
 
 namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
 {

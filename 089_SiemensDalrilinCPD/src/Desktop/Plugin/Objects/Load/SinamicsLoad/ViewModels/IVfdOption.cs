@@ -3,7 +3,6 @@ using Siemens.CPD.LineSideDevices;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using System.ComponentModel;
 using Siemens.Dalrilin.CPD.Product;
-using Siemens.Dalrilin.CPD.Product.CostZones;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad;
 using Phase = Siemens.Dalrilin.CPD.Common.Phase;
 

@@ -5,14 +5,11 @@ using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
-using Siemens.Dalrilin.CPD.Desktop.Plugin.SoftStarterSimulation.Extensions;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.SoftStarterSimulation.Models;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadUl.ViewModels;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ViewModels;
-using Siemens.Dalrilin.CPD.SLD.Models.Devices;
 using Siemens.Dalrilin.CPD.SoftStarterSimulation.Common;
 using Siemens.Dalrilin.Sts.AppContainer;
-using Siemens.Dalrilin.Sts.Service.Builder;
 
 namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.SoftStarterLoad.ViewModels
 {

@@ -5,9 +5,6 @@ using Siemens.CPD.LineSideDevices;
 
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.CPD.Common.Interfaces.Iec;
-using Siemens.Dalrilin.CPD.Common.Interfaces.Iec.Motor;
-using Siemens.Dalrilin.CPD.Common.Interfaces.SymbolInfo;
 using Siemens.Dalrilin.CPD.Common.Models;
 
 using Siemens.Dalrilin.CPD.Product.Objects.Load;

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 
-using Sts.Engine.Common.Enums;
-using Siemens.Dalrilin.STS;
 
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
-using Siemens.Dalrilin.CPD.Common.Interfaces.Ul;
 using Siemens.Dalrilin.CPD.Common.Models;
 
 using Siemens.Dalrilin.CPD.CpdAssistant;
@@ -17,7 +14,6 @@ using Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper;
 
 using Siemens.Dalrilin.CPD.Product.Objects.Load;
 
-using Siemens.Dalrilin.CPD.Product.Objects.Load.MotorSoftStarter.Ul;
 
 using Siemens.Dalrilin.CPD.SLD;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;

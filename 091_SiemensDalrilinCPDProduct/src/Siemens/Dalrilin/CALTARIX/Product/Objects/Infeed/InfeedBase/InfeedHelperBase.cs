@@ -440,7 +440,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
                 // For power supply load the added sitop id must be removed from the load
                 if (loadFeeder.AssociatedLoad.IsPowerSupplyLoad)
                 {
-                    IWriteOnlyDevice sitopDevice = graph.GetDevice(loadFeeder.AssociatedLoad.DeviceId);
+                    IDevice sitopDevice = graph.GetDevice(loadFeeder.AssociatedLoad.DeviceId);
                     sitopDevice.RemoveProperty(Constants.AssociatedSitopIdKey);
                 }
             }
@@ -483,7 +483,7 @@ public abstract class InfeedHelperBase<TInfeedModel, TInfeedSettings, TLoadFeede
                 // For power supply load the added sitop id must be removed from the load
                 if (caltarixFeeder.AssociatedLoad.IsPowerSupplyLoad)
                 {
-                    IWriteOnlyDevice sitopDevice = graph.GetDevice(caltarixFeeder.AssociatedLoad.DeviceId);
+                    IDevice sitopDevice = graph.GetDevice(caltarixFeeder.AssociatedLoad.DeviceId);
                     sitopDevice.RemoveProperty(Constants.AssociatedSitopIdKey);
                 }
             }

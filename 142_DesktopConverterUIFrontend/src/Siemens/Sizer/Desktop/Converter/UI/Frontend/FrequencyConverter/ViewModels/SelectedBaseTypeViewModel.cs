@@ -1,4 +1,4 @@
-namespace Siemens.Sizer.Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels;
+namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels;
 
 using System;
 using System.Collections.Generic;
@@ -56,7 +56,7 @@ public class SelectedBaseTypeViewModel : BaseSelectedBaseTypeViewModel, IDisposa
         IProductMigrator productMigrator,
         IDimensioningSpecificationsFactory dimensioningSpecificationsFactory,
         IRepairConfigController repairConfigController,
-        Logging.Interfaces.ISizerLogger logger)
+        Siemens.Sizer.Logging.Interfaces.ISizerLogger logger)
         : base(axis, motorData4ConverterDimensioningFactory, globalization)
     {
         _productMigrator = productMigrator;

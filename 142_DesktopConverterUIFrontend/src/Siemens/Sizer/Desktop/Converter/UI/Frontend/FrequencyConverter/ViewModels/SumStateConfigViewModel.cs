@@ -1,4 +1,4 @@
-namespace Siemens.Sizer.Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels;
+namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels;
 
 using System;
 using System.Windows.Input;

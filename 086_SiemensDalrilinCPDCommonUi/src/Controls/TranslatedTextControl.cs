@@ -1,0 +1,18 @@
+// A text block that shows the translation of a text id (used for the configurators' error messages).
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Siemens.Dalrilin.CPD.Common.Ui.Controls;
+
+public class TranslatedTextControl : TextBlock
+{
+    public static readonly DependencyProperty TextIdProperty = DependencyProperty.Register(
+        nameof(TextId), typeof(string), typeof(TranslatedTextControl),
+        new PropertyMetadata(null, (d, e) => ((TranslatedTextControl)d).Text = e.NewValue is string id ? TranslationSource.Instance[id] : string.Empty));
+
+    public string TextId
+    {
+        get => (string)GetValue(TextIdProperty);
+        set => SetValue(TextIdProperty, value);
+    }
+}

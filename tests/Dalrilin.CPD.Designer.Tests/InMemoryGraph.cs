@@ -1,0 +1,135 @@
+// The host's project graph for tests: groups, devices and their properties in memory (the host program, 016, holds the real one).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Cyravex.Plugin;
+
+namespace Dalrilin.CPD.Designer.Tests;
+
+public class GraphNode : DispatchProxy
+{
+    private static int s_NextId;
+    private readonly Dictionary<string, string> m_Properties = new();
+    private readonly List<object> m_Groups = new();
+    private readonly List<object> m_Devices = new();
+    private object m_Self;
+    private object m_Parent;
+    private string m_Id;
+    private string m_Name;
+    private ExtensibleGroupType m_Type;
+    private PluginDeviceType m_DeviceType;
+    private InMemoryGraph m_Graph;
+
+    internal static T Create<T>(InMemoryGraph graph, object parent, string name) where T : class
+    {
+        var proxy = Create<T, GraphNode>();
+        var node = (GraphNode)(object)proxy;
+        node.m_Self = proxy;
+        node.m_Graph = graph;
+        node.m_Parent = parent;
+        node.m_Name = name;
+        node.m_Id = "id-" + ++s_NextId;
+        return proxy;
+    }
+
+    internal IEnumerable<object> AllBelow() => m_Groups.Concat(m_Devices)
+        .Concat(m_Groups.SelectMany(g => ((GraphNode)g).AllBelow()));
+
+    protected override object Invoke(MethodInfo method, object[] args)
+    {
+        switch (method.Name)
+        {
+            case "get_Id": return m_Id;
+            case "GetName": return m_Name;
+            case "GetProperty": return m_Properties.TryGetValue((string)args[0], out var value) ? value : null;
+            case "SetProperty": m_Properties[(string)args[0]] = (string)args[1]; return null;
+            case "RemoveProperty": m_Properties.Remove((string)args[0]); return null;
+            case "get_Type": return m_Type;
+            case "get_DeviceType": return m_DeviceType;
+            case "GetParent":
+            case "GetGroup" when args.Length == 0: return m_Parent;
+            case "GetGroups": return InMemoryGraph.Typed(method, m_Groups);
+            case "GetDevices": return InMemoryGraph.Typed(method, m_Devices);
+            case "GetOrderedGroups": return InMemoryGraph.Typed(method, m_Groups);
+            case "CreateGroup":
+            {
+                var group = Create<IExtensibleGroup>(m_Graph, m_Self, (string)args[0]);
+                ((GraphNode)(object)group).m_Type = args.Length > 1 ? args[1] as ExtensibleGroupType : null;
+                m_Groups.Add(group);
+                return group;
+            }
+            case "CreateDevice":
+            {
+                var device = Create<IDevice>(m_Graph, m_Self, (string)args[1]);
+                ((GraphNode)(object)device).m_DeviceType = args[0] as PluginDeviceType;
+                m_Devices.Add(device);
+                return device;
+            }
+            case "Remove":
+                foreach (var item in ((IEnumerable)args[0]).Cast<object>())
+                {
+                    m_Groups.Remove(item);
+                    m_Devices.Remove(item);
+                }
+
+                return null;
+        }
+
+        if (typeof(IEnumerable).IsAssignableFrom(method.ReturnType) && method.ReturnType != typeof(string))
+        {
+            return InMemoryGraph.Typed(method, Array.Empty<object>());
+        }
+
+        return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+    }
+}
+
+public class InMemoryGraph : DispatchProxy
+{
+    public IExtensibleGroup Project { get; private set; }
+
+    public static (IGraph Graph, InMemoryGraph Store) Create()
+    {
+        var proxy = Create<IGraph, InMemoryGraph>();
+        var store = (InMemoryGraph)(object)proxy;
+        store.Project = GraphNode.Create<IExtensibleGroup>(store, null, "Project");
+        return (proxy, store);
+    }
+
+    internal static object Typed(MethodInfo method, IEnumerable<object> items)
+    {
+        var element = method.ReturnType.IsGenericType ? method.ReturnType.GetGenericArguments()[0] : typeof(object);
+        var cast = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast))!.MakeGenericMethod(element);
+        var toList = typeof(Enumerable).GetMethod(nameof(Enumerable.ToList))!.MakeGenericMethod(element);
+        return toList.Invoke(null, [cast.Invoke(null, [items])]);
+    }
+
+    private IEnumerable<object> All() => ((GraphNode)(object)Project).AllBelow();
+
+    protected override object Invoke(MethodInfo method, object[] args)
+    {
+        switch (method.Name)
+        {
+            case "GetWriter": return args[0];
+            case "GetProject": return Project;
+            case "GetGroups": return Typed(method, All().Where(x => x is IReadOnlyGroup));
+            case "GetDevices": return Typed(method, All().Where(x => x is IReadOnlyDevice));
+            case "GetExtensibleGroups":
+                return Typed(method, All().OfType<IReadOnlyExtensibleGroup>()
+                    .Where(g => args.Length == 0 || args[0] is not ExtensibleGroupType type || ReferenceEquals(g.Type, type)));
+            case "GetGroup":
+            case "GetExtensibleGroup":
+            case "GetDevice":
+                return All().FirstOrDefault(x => ((IReadOnlyAccessor)x).Id == (string)args[0] && method.ReturnType.IsInstanceOfType(x));
+        }
+
+        if (typeof(IEnumerable).IsAssignableFrom(method.ReturnType) && method.ReturnType != typeof(string))
+        {
+            return Typed(method, Array.Empty<object>());
+        }
+
+        return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+    }
+}
