@@ -8,7 +8,7 @@ namespace Siemens.Dalrilin.CPD.Common
     /// </summary>
     public abstract class ViewModelBase : PropertyChangedBase, IDisposable
     {
-        protected bool IsDisposed { get; private set; }
+        public bool IsDisposed { get; private set; }
 
         /// <summary>
         /// Tells the bindings that every property may have changed (089's and 092's view models refresh their views so).

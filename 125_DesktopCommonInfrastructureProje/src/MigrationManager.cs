@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyravex.Plugin;
-using SizerVersionHelper = Siemens.Sizer.Shared.Common.Infrastructure.Commons.SizerVersionHelper;
+using SizerVersionHelper = Shared.Common.Infrastructure.Commons.SizerVersionHelper;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration
 {

@@ -1,12 +1,12 @@
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.PlugIn;
+using Shared.Motor.DomainModel.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.DCLink.PlugIn.Types;
 using Desktop.CE.PlugIn.Types.ControlUnit;

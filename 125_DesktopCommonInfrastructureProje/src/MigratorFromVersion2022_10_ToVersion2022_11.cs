@@ -5,11 +5,11 @@ using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.DCLink.PlugIn.Types;
 using Desktop.Motor.PlugIn.Types;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.PlugIn;
+using Shared.Motor.DomainModel.Enums;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration
 {

@@ -2,11 +2,9 @@ using Desktop.Axis.PlugIn.Types;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects;
 using Desktop.DCLink.PlugIn.Types;
-using Desktop.Multiaxis.Plugin.Types.Infrastructure;
 using Newtonsoft.Json;
 using Shared.CE.DomainModel;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Exceptions;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.PlugIn;
 using Shared.DCLink.DomainModel;
@@ -14,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ControlUnitDeviceType = Desktop.CE.PlugIn.Types.ControlUnit.ControlUnitDeviceType;
+using AxisPropertyContainer = Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects.AxisPropertyContainer;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration
 {

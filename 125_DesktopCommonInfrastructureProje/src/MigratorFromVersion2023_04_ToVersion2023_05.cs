@@ -3,7 +3,6 @@ using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Converter.PlugIn.Types;
 using Desktop.DCLink.PlugIn.Types;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Exceptions;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.PlugIn;
 using Shared.DCLink.DomainModel;

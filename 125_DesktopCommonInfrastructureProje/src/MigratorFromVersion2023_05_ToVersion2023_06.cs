@@ -3,7 +3,6 @@ using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.ProjectMigration.V2023_05VersionObjects;
 using Desktop.Motor.PlugIn.Types;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Exceptions;
 using Shared.Common.Infrastructure.Commons;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Plugin;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.SerializationHelper;
-using Siemens.Sizer.Desktop.Common.Infrastructure.ProjectMigration;
-using Siemens.Sizer.Desktop.Motor.PlugIn.Types;
-using Siemens.Sizer.Desktop.Axis.PlugIn.Types;
-using Siemens.Sizer.Shared.Cable.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Desktop.Common.Infrastructure.Commons.SerializationHelper;
+using Desktop.Common.Infrastructure.ProjectMigration;
+using Desktop.Motor.PlugIn.Types;
+using Desktop.Axis.PlugIn.Types;
+using Shared.Cable.DomainModel;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration
@@ -21,7 +21,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
         public void DoMigration (IGraph graph)
         {
-            Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses.Precondition.IsNotNull((object)graph, nameof(graph));
+            Shared.Common.DomainModel.Commons.GuardClauses.Precondition.IsNotNull((object)graph, nameof(graph));
             foreach (IExtensibleGroup axis in graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance()))
             {
                 MigrateSurplusCableConnectionArticles(axis);

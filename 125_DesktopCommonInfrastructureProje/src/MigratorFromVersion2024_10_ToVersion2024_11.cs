@@ -8,13 +8,13 @@ using Desktop.Common.Infrastructure.ProjectMigration.V2024_10VersionObjects;
 using Desktop.Load.PlugIn.Types;
 using Desktop.Motor.PlugIn.Types;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.Load.DomainModel.MotionProfile;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.PlugIn;
+using Shared.Load.DomainModel.MotionProfile;
+using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration

@@ -6,9 +6,9 @@ using Desktop.Axis.PlugIn.Types.AxisGroup;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Motor.PlugIn.Types;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Motor.DomainModel.Enums;
 
 /// <summary>
 /// Behandelt alle Datenmigrationen für den Schritt von Version 2024.11 zu 2024.12.

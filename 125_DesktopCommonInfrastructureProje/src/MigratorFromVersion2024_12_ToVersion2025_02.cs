@@ -9,12 +9,12 @@ using Desktop.Common.Infrastructure.ProjectMigration.V2024_12VersionObjects;
 using Desktop.Load.PlugIn.Types;
 using Desktop.Motor.PlugIn.Types;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.PlugIn;
+using Shared.Motor.DomainModel.Enums;
 
 /// <summary>
 /// Behandelt alle Datenmigrationen für den Schritt von Version 2024.12 zu 2025.02.
@@ -106,12 +106,12 @@ public sealed class MigratorFromVersion2024_12_ToVersion2025_02 : IMigrationStep
 
                 if (profile2024 != null)
                 {
-                    List<Siemens.Sizer.Shared.Load.DomainModel.MotionProfile.MotionProfileMovement> movements = new List<Siemens.Sizer.Shared.Load.DomainModel.MotionProfile.MotionProfileMovement>();
+                    List<Shared.Load.DomainModel.MotionProfile.MotionProfileMovement> movements = new List<Shared.Load.DomainModel.MotionProfile.MotionProfileMovement>();
 
                     foreach (MotionProfileMovement movement in profile2024.Movements)
                     {
                         movements.Add(
-                            new Siemens.Sizer.Shared.Load.DomainModel.MotionProfile.MotionProfileMovement
+                            new Shared.Load.DomainModel.MotionProfile.MotionProfileMovement
                             {
                                 Key = movement.Key,
                                 Index = movement.Index,
@@ -153,7 +153,7 @@ public sealed class MigratorFromVersion2024_12_ToVersion2025_02 : IMigrationStep
                     }
 
                     string updated = SerializationHelperCommons.SerializeData(
-                        new Siemens.Sizer.Shared.Load.DomainModel.MotionProfile.MotionProfile
+                        new Shared.Load.DomainModel.MotionProfile.MotionProfile
                         {
                             Movements = movements,
                             IsDecelerationVisible = profile2024.IsDecelerationVisible,

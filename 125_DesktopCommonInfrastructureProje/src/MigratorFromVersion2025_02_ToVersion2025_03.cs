@@ -6,9 +6,9 @@ using Desktop.Axis.PlugIn.Types.AxisGroup;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Converter.PlugIn.Types.LineModule;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using Siemens.Sizer.Significance;
 
 /// <summary>

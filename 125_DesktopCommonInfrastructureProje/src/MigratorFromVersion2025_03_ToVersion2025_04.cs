@@ -1,8 +1,8 @@
 namespace Desktop.Common.Infrastructure.ProjectMigration;
 
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 
 /// <summary>
 /// Behandelt alle Datenmigrationen für den Schritt von Version 2025.03 zu 2025.04.

@@ -47,7 +47,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
         protected readonly IReadOnlyProject _projectAdapter;
 
         public LoadCharacteristicDataCollector(IStatusCalculationService statusCalculationService, ISS_CreateLoadCharacteristicCurves createLoadCharacteristicCurvesService, IReadOnlyProject projectAdapter, IFormatHelper formatHelper, Func<Func<object>, double, byte[]> renderToByteArrayFunc, ISizerLogging sizerLogging)
-            : base(statusCalculationService, formatHelper, renderToByteArrayFunc, sizerLogging, removeEmptyValues: false)
+            : base(statusCalculationService, formatHelper, renderToByteArrayFunc, sizerLogging, isArticleTextLoggingEnabled: false)
         {
             _projectAdapter = projectAdapter;
             _createLoadCharacteristicCurvesService = createLoadCharacteristicCurvesService;
@@ -301,7 +301,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     ParameterRow parameterRow = new ParameterRow
                     {
                         Name = FormatHelper.GetTranslatedText(name, culture),
-                        Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, isExtraValuePrintingMode: true)
+                        Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, showUnitText: true)
                     };
                     data.Rows.Add(parameterRow);
                 }
@@ -327,7 +327,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     ParameterRow parameterRow = new ParameterRow
                     {
                         Name = text + FormatHelper.GetTranslatedText(name, culture),
-                        Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, isExtraValuePrintingMode: true)
+                        Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, showUnitText: true)
                     };
                     data.Rows.Add(parameterRow);
                     return true;
@@ -435,7 +435,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     ParameterRow item2 = new ParameterRow
                     {
                         Name = FormatHelper.GetTranslatedText(name, culture),
-                        Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, isExtraValuePrintingMode: true)
+                        Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, showUnitText: true)
                     };
                     list.Add(item2);
                 }
@@ -458,7 +458,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
             { (int)CharacteristicType.ConstantTorque, "ID_LoadCharacteristic_ConstantTorque" },
             { (int)CharacteristicType.ConstantPower, "ID_LoadCharacteristic_ConstantPower" },
             { (int)CharacteristicType.LinearTorque, "ID_LoadCharacteristic_LinearTorque" },
-            { (int)CharacteristicType.SquareLawTorque, "ID_LoadCharacteristic_SquareLawTorque" },
+            { (int)CharacteristicType.SquareTorque, "ID_LoadCharacteristic_SquareLawTorque" },
             { (int)CharacteristicType.OnlyLoadPoints, "Sizer_ID_LoadCharacteristic_OnlyLoadPoints" }
         };
 
@@ -469,7 +469,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
         /// </summary>
         private static readonly Dictionary<string, List<CharacteristicType>> _visibilityLevels = new Dictionary<string, List<CharacteristicType>>
         {
-            { "L0", new List<CharacteristicType> { CharacteristicType.ConstantPower, CharacteristicType.ConstantTorque, CharacteristicType.LinearTorque, CharacteristicType.SquareLawTorque } },
+            { "L0", new List<CharacteristicType> { CharacteristicType.ConstantPower, CharacteristicType.ConstantTorque, CharacteristicType.LinearTorque, CharacteristicType.SquareTorque } },
             { "L1", new List<CharacteristicType> { CharacteristicType.ConstantPower, CharacteristicType.ConstantTorque } },
             { "L2", new List<CharacteristicType> { CharacteristicType.ConstantPower } },
             { "L3", new List<CharacteristicType> { CharacteristicType.OnlyLoadPoints } }

@@ -26,13 +26,15 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
             // section is read from the same initialized state.
             dataCollector.Initialize(accessor, culture);
 
-            var reportObject = new LoadCharacteristicDevicePropertiesReportObject();
-            reportObject.GeneralLabels = dataCollector.GetGeneralLabels(accessor, culture);
-            reportObject.ChartData = dataCollector.GetChartData(accessor, culture);
-            reportObject.SpecialProductProperties = dataCollector.GetPropertiesData(accessor, culture);
-            reportObject.OverallState = dataCollector.GetOverallState(accessor, culture);
-            reportObject.InputParametersTable = dataCollector.GetInputParameterTableData(accessor, culture);
-            reportObject.FurtherLoadPointsTable = dataCollector.GetFurtherLoadPointsTableData(accessor, culture);
+            var reportObject = new LoadCharacteristicDevicePropertiesReportObject
+            {
+                GeneralLabels = dataCollector.GetGeneralLabels(accessor, culture),
+                ChartData = dataCollector.GetChartData(accessor, culture),
+                SpecialProductProperties = dataCollector.GetPropertiesData(accessor, culture),
+                OverallState = dataCollector.GetOverallState(accessor, culture),
+                InputParametersTable = dataCollector.GetInputParameterTableData(accessor, culture),
+                FurtherLoadPointsTable = dataCollector.GetFurtherLoadPointsTableData(accessor, culture)
+            };
 
             // This is not reached if a getter throws, so the collector is then left initialized.
             dataCollector.Deinitialize();

@@ -15,7 +15,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Annotations;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Statistics;
 using Shared.Motor.ApplicationServices.SS_GetMotorDetails;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
@@ -23,6 +22,7 @@ using Shared.Motor.DomainModel.MechanicalBrake;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 
+using JetBrains.Annotations;
 namespace Desktop.Motor.UI.Frontend
 {
     public class RotaryMotorDetailFactory : DetailFactory

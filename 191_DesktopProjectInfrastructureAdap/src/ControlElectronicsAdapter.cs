@@ -453,7 +453,7 @@ namespace Desktop.Project.Infrastructure.Adapter
 
             if (_featureToggleState.EnableCU3203)
             {
-                ControlUnitData? cu3x03controlUnit = _controlElectronicsDbAdapter.GetControlUnitDataByGeneration(ControlUnitGeneration.CU3x03);
+                ControlUnitData? cu3x03controlUnit = _controlElectronicsDbAdapter.GetControlUnitDataByGeneration(ControlUnitGeneration.Gen3);
                 if (cu3x03controlUnit is not null)
                 {
                     yield return cu3x03controlUnit;
@@ -806,7 +806,7 @@ namespace Desktop.Project.Infrastructure.Adapter
 
             var controlElectronicsGroup = GetControlElectronics(controlElectronicsId);
 
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlElectronicsAssignedCPU", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlElectronicsAssignedCPU", graph =>
             {
                 AssignCpuToMotionControlInTransaction(graph, controlElectronicsGroup, motionControl, shouldUpdateControlUnits: true, config: config);
                 // The empty network id forces any network that already holds this controller to be
@@ -826,7 +826,7 @@ namespace Desktop.Project.Infrastructure.Adapter
            MotionControlInfo? motionControl,
            IEnumerable<PropertyContainer> properties)
         {
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
             {
                 ConnectPropertyContainersInTransaction(graph, controlUnitId, motionControl, properties);
                 UpdateControlUnitArticlesInTransaction(graph, controlUnitId, updatedArticles, cuData, motionControl);
@@ -846,7 +846,7 @@ namespace Desktop.Project.Infrastructure.Adapter
         //-------------------------------------------------------------------------------------------------------------------
         public void UpdateArticles(string controlUnitId, IEnumerable<UpdatedDeviceArticles> updatedArticles, ControlUnitData cuData, MotionControlInfo motionControl)
         {
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
             {
                 UpdateControlUnitArticlesInTransaction(graph, controlUnitId, updatedArticles, cuData, motionControl);
             });
@@ -861,7 +861,7 @@ namespace Desktop.Project.Infrastructure.Adapter
        IEnumerable<string> itemIds,
        IEnumerable<AxisType> supportedAxisTypes)
         {
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
             {
                 // Both units reassign the same items to the target. Articles are then split by
                 // device id, so each unit receives only its own.
@@ -880,7 +880,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             MotionControlInfo motionControl,
             IEnumerable<string> itemIds)
         {
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
             {
                 UnassignPropertyContainerInTransaction(graph, controlUnitId, itemIds);
                 UpdateControlUnitArticlesInTransaction(graph, controlUnitId, updatedArticles, cuData, motionControl);
@@ -922,7 +922,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             ArgumentNullException.ThrowIfNull(motionControl);
             ArgumentNullException.ThrowIfNull(properties);
 
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
             {
                 ConnectPropertyContainersInTransaction(graph, controlUnitId, motionControl, properties);
 
@@ -1168,7 +1168,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             // dropped before the lookup.
             var controlElectronicsGroup = GetControlElectronicsGroups().FirstOrDefault(x => x.Id == controlElectronicsId);
 
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlElectronicsAssignedCPU", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlElectronicsAssignedCPU", graph =>
             {
                 // The controller's network is removed after the group is reset, and it is found as
                 // the one connected to the given CPU device. Its axes lose their network with it.
@@ -1195,7 +1195,7 @@ namespace Desktop.Project.Infrastructure.Adapter
                 throw new ArgumentNullException("controlUnitId");
             }
 
-            SizerCommand command = SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
+            SizerCommand.CreateAndExecute("ID_Command_SetControlUnitAssignedAxes", graph =>
             {
                 List<string> itemIdsToDispatch = new();
 
@@ -1533,10 +1533,10 @@ namespace Desktop.Project.Infrastructure.Adapter
                 // GetExistingNetworkIdByMotionControl, able to find it.
                 network = graph.CreateNetwork(motionControl.Name, networkType);
                 var motionControlInNetwork = _solutionGraph.GetDevice(motionControl.MotionControlID);
-                network.Connect(motionControlInNetwork, ConnectionType.Logic);
+                network.Connect(motionControlInNetwork, ConnectionType.User);
             }
 
-            network.Connect(axis2Add, ConnectionType.Logic);
+            network.Connect(axis2Add, ConnectionType.User);
 
             // Supported types are computed after the connect. A multi-axis group resolves them
             // through its assigned control unit, other axes through the controller.

@@ -57,7 +57,7 @@ public static class ISizerGroupExtensions
 
         if(sizerGroup.TypeId == CsmGroupType.GroupTypeId)
         {
-            return GroupType.Csmgroup;
+            return GroupType.Csm;
         }
 
         // A TypeId not listed above is treated as an error rather than a default kind, so every

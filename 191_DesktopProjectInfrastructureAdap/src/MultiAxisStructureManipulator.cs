@@ -299,7 +299,7 @@ internal sealed class MultiAxisStructureManipulator : IMultiAxisStructureManipul
         var device24v = factory24V.CreateDevice(ceGroup, "ID_ControlUnit");
 
         var ce24VDeviceHandler = new Ce24VDeviceHandler(graph);
-        ce24VDeviceHandler.AddConsumerToNewConsumerGroup(device24v, ceDevice.Id, ConsumerType.Local);
+        ce24VDeviceHandler.AddConsumerToNewConsumerGroup(device24v, ceDevice.Id, ConsumerType.ControlUnit);
 
         return ceDevice.Id;
     }

@@ -85,7 +85,7 @@ namespace Desktop.Project.Infrastructure.Adapter
     /// All members except the constructor need Initialize to have run; DeInitialize drops every
     /// service reference and clears the cache.
     /// </summary>
-    public sealed class Project : IProject, IReadOnlyProject, ITstListener, IProjectAccessorForDMM
+    public sealed class Project : IProject, IReadOnlyProject, ITstListener, IProjectAccessorForDMM, IChangeTrackingListener, IPersistentStorageChangeListener
     {
         private string _tstVersion;
         private IInstanceProvider _resolver;
@@ -581,17 +581,17 @@ namespace Desktop.Project.Infrastructure.Adapter
             SizerCommand.CreateAndExecute("ID_CreateAxis", graph =>
             {
                 IGroup group = graph.GetGroup(groupId) ?? throw new InvalidOperationException("Group could not be found with id " + groupId);
-                IWriteVersionInfo versionInfo = graph.GetWriteVersionInfo();
+                IWriteVersionInfo versionInfo = TstVersionInfoProvider.GetWriteVersionInfo(graph);
                 IMultiAxisGroupFactory groupFactory = new MultiAxisGroupFactory(_backendServicesContainer, versionInfo);
                 newMultiAxis = groupFactory.CreateGroup(group, name, multiAxisGroupKind);
 
                 switch (multiAxisGroupKind)
                 {
-                    case MultiAxisGroupKind.MultiMoleAxis:
+                    case MultiAxisGroupKind.CoupledSingleAxis:
                         _multiAxisStructureManipulator.CreateCoupledSingleAxisGroupStructure(graph, newMultiAxis,
                             axisIds);
                         break;
-                    case MultiAxisGroupKind.CoupledMultiAxis:
+                    case MultiAxisGroupKind.MultiAxis:
                         _multiAxisStructureManipulator.CreateMultiAxisGroupStructure(graph, newMultiAxis, axisIds,
                             cuAssignmentHelper);
                         break;
@@ -779,7 +779,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             }
 
             IEnumerable<string> dcLinkIds =
-                BreadthFirstSearch(groupInfo, gi => gi.Type == GroupType.DCLinkGroup).Select(gi => gi.GroupID);
+                BreadthFirstSearch(groupInfo, gi => gi.Type == GroupType.DcLink).Select(gi => gi.GroupID);
 
             // Builds adapters for every DC link in the project to filter them, so they are all
             // cached as a side effect.
@@ -935,7 +935,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             IReadOnlyGroup project = _solutionGraph?.GetProject();
             if (project != null)
             {
-                var rootGroupInfo = new GroupInfo(project.Id, GetGroupsInGroup(project), project.GetName(), GroupType.ProjectGroup);
+                var rootGroupInfo = new GroupInfo(project.Id, GetGroupsInGroup(project), project.GetName(), GroupType.Group);
                 groupInfos.Add(rootGroupInfo);
             }
             return groupInfos;
@@ -997,7 +997,7 @@ namespace Desktop.Project.Infrastructure.Adapter
                     GroupInfo newGropInfo = new GroupInfo(readOnlyGroup.Group.Id,
                         GetGroupsInGroup(readOnlyGroup.Group),
                         readOnlyGroup.Group.GetName(),
-                        GroupType.ProjectGroup);
+                        GroupType.Group);
                     groupInfos.Add(newGropInfo);
                 }
             }
@@ -1030,20 +1030,16 @@ namespace Desktop.Project.Infrastructure.Adapter
         public string GetParentId(DriveCliqEndpoint endpoint)
         {
             if (endpoint?.EndpointDevice.GetDeviceType() is not { } endpointDeviceType ||
-                endpointDeviceType == EndpointDeviceType.NotCompatibleDevice)
+                endpointDeviceType == EndpointDeviceType.None)
                 return null;
 
             return endpointDeviceType switch
             {
                 EndpointDeviceType.MotorModule or
-                    EndpointDeviceType.ActiveLineModule or
-                    EndpointDeviceType.SafetyActiveLineModule or
-                    EndpointDeviceType.ControlSupplyModule or
-                    EndpointDeviceType.SmartLineModule => GetAxisIdByDevice(
+                    EndpointDeviceType.LineModule => GetAxisIdByDevice(
                         GetDeviceIdByArticleContainer(endpoint.Id)),
 
-                EndpointDeviceType.ClippedMotor or
-                    EndpointDeviceType.HmiDevice => GetAxisIdByArticleContainer(endpoint.Id).FirstOrDefault(),
+                EndpointDeviceType.Motor => GetAxisIdByArticleContainer(endpoint.Id).FirstOrDefault(),
 
                 _ => GetDeviceIdByArticleContainer(endpoint.Id)
             };
@@ -1136,12 +1132,6 @@ namespace Desktop.Project.Infrastructure.Adapter
                             if (cu != null)
                             {
                                 var cuType = cu.GetControlUnitType();
-                                if (cuType == ControlUnitType.ModularLibreDriveControlUnit && cu.GetArticles().Any())
-                                    continue;
-
-                                if (cuType == ControlUnitType.EmptyControlUnit)
-                                    continue;
-
                                 var axisType = axis.GetAxisType();
                                 var safetyFunctions = axis.GetPortfolioSelectionData().SafetyFunctions;
                                 if (axisType.HasValue)
@@ -1247,7 +1237,7 @@ namespace Desktop.Project.Infrastructure.Adapter
                 throw new ArgumentNullException(nameof(changes));
             }
 
-            if (changes.ChangeReason == GraphChangeReason.ProjectLoaded)
+            if (changes.ChangeReason == GraphChangeReason.FileOpen)
             {
                 return;
             }
@@ -1256,13 +1246,13 @@ namespace Desktop.Project.Infrastructure.Adapter
             OnMotionControllerChanged(changes);
 
             ObjectExistenceEventArgs eventArgs =
-                changes.WereExtensibleGroupsCreatedOrRemoved(_dcLinkExtensibleGroupType);
+                GraphChangeSetHelper.WereExtensibleGroupsCreatedOrRemoved(changes, _dcLinkExtensibleGroupType);
             if (eventArgs != null)
             {
                 DCLinkCreatedOrRemoved?.Invoke(this, eventArgs);
                 // Cache eviction for removed DC links runs regardless of subscribers, since it
                 // follows the eviction data, not the event.
-                if (eventArgs.Changes.Any(x => x.ChangeType == ObjectChangeType.Removed))
+                if (eventArgs.Changes.Any(x => x.ChangeType == ObjectChangeType.Deleted))
                 {
                     HandleRemovedDcLinks();
                 }
@@ -1270,14 +1260,14 @@ namespace Desktop.Project.Infrastructure.Adapter
 
             if (NetworkCreatedOrRemoved != null)
             {
-                ObjectExistenceEventArgs networkEventArgs = changes.WereNetworkCreatedOrRemoved();
+                ObjectExistenceEventArgs networkEventArgs = GraphChangeSetHelper.WereNetworkCreatedOrRemoved(changes);
                 if (networkEventArgs != null)
                 {
                     NetworkCreatedOrRemoved?.Invoke(this, networkEventArgs);
                 }
             }
 
-            if (NetworkChanged != null && changes.WereMotionControlNetworkChanged())
+            if (NetworkChanged != null && GraphChangeSetHelper.WereMotionControlNetworkChanged(changes))
             {
                 NetworkChanged?.Invoke(this, EventArgs.Empty);
             }
@@ -1297,7 +1287,7 @@ namespace Desktop.Project.Infrastructure.Adapter
                 if (changes.CreatedGroups.Any() || changes.RemovedGroups.Any())
                 {
 
-                    ObjectExistenceEventArgs args = changes.WereGroupCreatedOrRemoved();
+                    ObjectExistenceEventArgs args = GraphChangeSetHelper.WereGroupCreatedOrRemoved(changes);
                     if (args is not null)
                     {
                         GroupCreatedOrRemoved?.Invoke(this, args);
@@ -1316,7 +1306,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             if (AxisCreatedOrRemoved != null)
             {
                 ObjectExistenceEventArgs axisEventArgs =
-                    changes.WereExtensibleGroupsCreatedOrRemoved(_axisExtensibleGroupType);
+                    GraphChangeSetHelper.WereExtensibleGroupsCreatedOrRemoved(changes, _axisExtensibleGroupType);
                 if (axisEventArgs != null)
                 {
                     AxisCreatedOrRemoved?.Invoke(this, axisEventArgs);
@@ -1336,7 +1326,7 @@ namespace Desktop.Project.Infrastructure.Adapter
         {
             if (AnyDeviceChanged is not null)
             {
-                ObjectExistenceEventArgs deviceChanges = changes.WereDevicesCreatedOrRemoved();
+                ObjectExistenceEventArgs deviceChanges = GraphChangeSetHelper.WereDevicesCreatedOrRemoved(changes, Guid.Empty, null);
                 if (changes.DeviceChanges.Count > 0 || deviceChanges is not null)
                 {
                     AnyDeviceChanged.Invoke(this, EventArgs.Empty);
@@ -1458,7 +1448,7 @@ namespace Desktop.Project.Infrastructure.Adapter
                 Shared.Common.Infrastructure.Commons.ISizerNameService sizerNameService = new TstSizerNameService(_backendServicesContainer.NameService, graphAccessor);
                 IPortfolioPersistence portfolioPersistence = new PortfolioPersistence(persistenceAccessor);
                 IAxisPersistence axisPersistence = new AxisPersistence(persistenceAccessor);
-                IWriteVersionInfo writeVersionInfo = graph.GetWriteVersionInfo();
+                IWriteVersionInfo writeVersionInfo = TstVersionInfoProvider.GetWriteVersionInfo(graph);
                 IAxisDefaultPropertySetter axisDefaultPropertySetter = new AxisDefaultPropertySetter(axisPersistence, portfolioPersistence, writeVersionInfo);
                 IAxisPortfolioFinder portfolioFinder = new AxisPortfolioFinder(_backendServicesContainer);
                 IReadOnlyAxisObjectManager readOnlyAxisObjectManager = new ReadOnlyAxisObjectManager(new ReadOnlyObjectManager(graph));
@@ -1585,7 +1575,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             if (rootGroupInfo.TryGetAxisInfosUnderGroup(out IList<string> axisGroups))
             {
                 var axesInDoubleMotorModuleMode = GetAxes()
-                    .Where(a => a.GetPortfolioSettings().GetAxisDriveType() == AxisDriveType.DoubleMotorModule &&
+                    .Where(a => a.GetPortfolioSettings().GetAxisDriveType() == AxisDriveType.CoupledSingleAxis &&
                                 axisGroups.Contains(a.Id))
                     .Select(a => a.GetMotorModule()).Where(m => m is not null);
                 foreach (IReadOnlyMotorModule item in axesInDoubleMotorModuleMode)

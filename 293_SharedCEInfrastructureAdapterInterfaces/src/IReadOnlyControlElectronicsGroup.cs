@@ -47,4 +47,13 @@ public interface IReadOnlyControlElectronicsGroup : IReadOnlyIdentifiable
 public interface IControlElectronicsGroup : IReadOnlyControlElectronicsGroup
 {
     new IBrokerStateManager<ControlElectronicsValidationResult> ValidateControlElectronics { get; }
+
+    // Writes inside a running graph transaction (115 implements them, 191's control electronics adapter calls them).
+    void AssignCPUInTransaction(Cyravex.Plugin.IGraph graph, string cpuID, string cpuOrderNumber);
+
+    void SetCpuOrderNumberInTransaction(Cyravex.Plugin.IGraph graph, string cpuOrderNumber);
+
+    void UnassignCPUInTransaction(Cyravex.Plugin.IGraph graph);
+
+    void SetCmcExportIncludeOrderNumbersInTransaction(Cyravex.Plugin.IGraph graph, bool includeOrderNumbers);
 }

@@ -79,6 +79,20 @@ public interface IControlUnitAdapter : IReadonlyControlUnitAdapter, IExpanderSta
 
     new IBrokerStateManager<CrossControlUnitValidationData> CrossControlUnitValidator { get; }
 
+    // Writes inside a running graph transaction and the axis types the unit supports (115 implements them, 191's control
+    // electronics adapter calls them).
+    IEnumerable<AxisType> GetSupportedAxisTypes(IEnumerable<AxisType> supportedAxisTypesByMotionControl, string cncSoftware);
+
+    void AssignPropertyContainerInTransaction(Cyravex.Plugin.IGraph graph, IEnumerable<Shared.Common.DomainModel.Commons.PropertyContainer> containers);
+
+    void UnAssignPropertyContainerInTransaction(Cyravex.Plugin.IGraph graph, IEnumerable<string> itemIds);
+
+    void ReassignItemsInTransaction(Cyravex.Plugin.IGraph graph, IEnumerable<string> itemIds, string controlUnitId, AxisType[] supportedAxisTypes, string cncSoftware);
+
+    void UpdateDeviceInTransaction(Cyravex.Plugin.IGraph graph, Shared.Converter.DomainModel.FrequencyConverter.ControlUnitData cuData, IConfiguration config, string cncSoftware);
+
+    void SetUpdatedArticlesInTransaction(Cyravex.Plugin.IGraph graph, Shared.Converter.DomainModel.FrequencyConverter.ControlUnitData cuData, IEnumerable<Shared.Common.DomainModel.Commons.UpdateArticle.UpdatedDeviceArticles> updatedArticles, string cncSoftware);
+
     // State and results of the control unit's own checks, written by the CE brokers.
     void SaveValidationState(ValidationState validationState);
 

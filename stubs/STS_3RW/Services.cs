@@ -75,6 +75,11 @@ namespace STS_3RW.Model
         /// <summary>High short-circuit current rating.</summary>
         SCCR
     }
+    /// <summary>A load of the soft-starter tool (the designer names this type to find the tool's assembly for its DLL check).</summary>
+    public class Load
+    {
+    }
+
     /// <summary>System of units that the soft-starter tool is started with (its name is handed to the boot loader).</summary>
     public enum MetricSystem
     {

@@ -3,7 +3,7 @@ namespace Cyravex.Business.SelectionTool.Model
     /// <summary>
     /// Lifecycle state of one article number and its optional substitute, keyed by a string flag.
     /// </summary>
-    public class ProductStatus
+    public class ProductStatus : IProductStatus
     {
         public ProductStatus(string originalMlfb, string substituteMlfb, string flag)
         {

@@ -54,3 +54,37 @@ public sealed class EnableSizerIntegrationFeatureFlag : ICpdFeatureFlag
         public override Guid Id { get; } = new Guid("c3a9e6b7-1f24-4d6a-8b5e-0e7d4f9a2b31");
     }
 }
+
+/// <summary>Power-socket loads (h089, for 089's load type options). On when the host's feature service reports the enabled mode.</summary>
+public sealed class PowerSocketFeatureFlag : ICpdFeatureFlag
+{
+    public bool IsEnabled(IFeatureService featureService) => featureService?.GetMode(SwitchFeature.Instance) == SwitchFeature.EnabledMode;
+
+    private sealed class SwitchFeature : Feature
+    {
+        public static FeatureMode DefaultMode { get; } = Create(new Guid("2c6a9e14-5f3b-4d7a-8e21-9b0d4c7f1a32"));
+
+        public static FeatureMode EnabledMode { get; } = Create(new Guid("2c6a9e14-5f3b-4d7a-8e21-9b0d4c7f1a33"));
+
+        public static SwitchFeature Instance { get; } = new();
+
+        public override Guid Id { get; } = new Guid("2c6a9e14-5f3b-4d7a-8e21-9b0d4c7f1a31");
+    }
+}
+
+/// <summary>Soft-started motor loads under UL (h089, for 089's load type options). On when the host's feature service reports the enabled mode.</summary>
+public sealed class SoftStarterUlFeatureFlag : ICpdFeatureFlag
+{
+    public bool IsEnabled(IFeatureService featureService) => featureService?.GetMode(SwitchFeature.Instance) == SwitchFeature.EnabledMode;
+
+    private sealed class SwitchFeature : Feature
+    {
+        public static FeatureMode DefaultMode { get; } = Create(new Guid("7d1f3b58-2a6e-4c90-b4d5-e83a1f6c2b42"));
+
+        public static FeatureMode EnabledMode { get; } = Create(new Guid("7d1f3b58-2a6e-4c90-b4d5-e83a1f6c2b43"));
+
+        public static SwitchFeature Instance { get; } = new();
+
+        public override Guid Id { get; } = new Guid("7d1f3b58-2a6e-4c90-b4d5-e83a1f6c2b41");
+    }
+}

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.DomainModel;
+using Shared.Common.DomainModel;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using System;

@@ -3,11 +3,11 @@ using Cyravex.Plugin;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.DCLink.DomainModel.Arrangement;
-using Siemens.Sizer.Shared.Plugin.Mediator;
+using Shared.Base.GuidPool;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.PlugIn;
+using Shared.DCLink.DomainModel.Arrangement;
+using Shared.Plugin.Mediator;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMigration;
 

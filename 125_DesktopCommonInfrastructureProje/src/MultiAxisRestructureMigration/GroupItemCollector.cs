@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.Axis.PlugIn.Types.Multiaxis;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.DCLink.PlugIn.Types;
-using Desktop.Load.Infrastructure.DriveCalculation;
 using Cyravex.Plugin;
-using Shared.Axis.DomainServices.Interfaces.Multiaxis;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Desktop.Converter.PlugIn.Types.FrequencyConverter;
 using Desktop.Converter.PlugIn.Types.MotorModule;
-using PlugIn.Types.DcLinkGroup;
 using Commons.SerializationHelper;
 using DCLink.PlugIn.Types.DcLinkGroup;
 using Cyravex.Plugin;
@@ -21,7 +20,6 @@ using Shared.Converter.DomainModel.MotorModule.ProductData;
 using Shared.Converter.DomainServices.Common.VoltageCalculation;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.DCLink.DomainModel;
-using Shared.DCLink.DomainModel.SopProductData;
 using Shared.DCLink.DomainServices.Interfaces.Database;
 using Siemens.Sizer.Significance;
 

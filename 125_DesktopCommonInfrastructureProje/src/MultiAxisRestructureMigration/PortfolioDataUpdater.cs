@@ -1,7 +1,6 @@
 using Desktop.Axis.PlugIn.Types.PortfolioDefaults;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.PlugIn.PropertyNames;
 using AmbientConditions = Shared.Common.DomainModel.Commons.AmbientConditions;
 using Siemens.Sizer.Significance;
 using Cyravex.Plugin;

@@ -10,6 +10,7 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
 using Shared.Common.PlugIn;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Shared.Converter.DomainModel.MotorModule.ProductData;
@@ -27,7 +28,7 @@ public sealed class UnassignedAxisHandler
 {
     private IGraph _graph;
     private INameService _nameService;
-    private SizerVersionHelper.IWriteVersionInfo _writeVersionInfo;
+    private IWriteVersionInfo _writeVersionInfo;
     private IDBAdapterForMotorModules _momoDbAdapter;
     private IDBAdapterForDcLink _dcLinkDbAdapter;
     private IDBAdapterForFreqConv _dbAdapterForFreqConv;
@@ -35,7 +36,7 @@ public sealed class UnassignedAxisHandler
     private readonly IList<IExtensibleGroup> _axesWithoutMomo;
     private Dictionary<MultiAxisRelevantExtensibleGroup, IList<IExtensibleGroup>> _axesWithoutMomoDictionary;
 
-    public UnassignedAxisHandler(IGraph graph, INameService nameService, SizerVersionHelper.IWriteVersionInfo writeVersionInfo, IDBAdapterForMotorModules momoDbAdapter, IDBAdapterForDcLink dcLinkDbAdapter, IDBAdapterForFreqConv dbAdapterForFreqConv)
+    public UnassignedAxisHandler(IGraph graph, INameService nameService, IWriteVersionInfo writeVersionInfo, IDBAdapterForMotorModules momoDbAdapter, IDBAdapterForDcLink dcLinkDbAdapter, IDBAdapterForFreqConv dbAdapterForFreqConv)
     {
         _graph = graph;
         _nameService = nameService;

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_05VersionObjects
 {

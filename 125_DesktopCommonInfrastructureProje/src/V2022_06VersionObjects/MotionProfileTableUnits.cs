@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.UnitHandling.Interfaces;

@@ -1,9 +1,8 @@
 using System;
 using System.Runtime.Serialization;
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Axis;
+using Shared.Common.DomainModel;
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_08VersionObjects
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.CE.DomainModel;
+using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.CE.DomainModel;
 using Siemens.Sizer.Significance;
 
 //Version.Added: 2025.02.

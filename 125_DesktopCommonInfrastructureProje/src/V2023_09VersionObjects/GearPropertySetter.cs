@@ -2,8 +2,8 @@ using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_09VersionObjects
 {

@@ -1,12 +1,12 @@
 using System.Linq;
 
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.DriveCliq;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn;
-using Siemens.Sizer.Shared.DQ.DomainModel.Enums;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.DriveCliq;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.PlugIn;
+using Shared.DQ.DomainModel.Enums;
 
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.PlugIn.Types;

@@ -1,6 +1,5 @@
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.DomainModel.Values;
+using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,10 +4,10 @@ using System.Linq;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.PlugIn.Types.Extensions;
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons;
-using Siemens.Sizer.Shared.Common.Infrastructure.PropertyNames;
-using Siemens.Sizer.Shared.Common.PlugIn;
+using Shared.Common.DomainModel;
+using Shared.Common.Infrastructure.Commons;
+using Shared.Common.Infrastructure.PropertyNames;
+using Shared.Common.PlugIn;
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_10VersionObjects;
 
 /// <summary>

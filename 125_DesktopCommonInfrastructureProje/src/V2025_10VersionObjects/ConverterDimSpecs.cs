@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel;
+using Shared.Common.DomainModel.Commons;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_10VersionObjects;
 

@@ -50,4 +50,7 @@ public interface IRepairConfigController
     INewUpdateArticleController CreateUpdateArticleController();
 
     void SetUpdatedArticles(IReadOnlyList<UpdatedDeviceArticles> updatedArticles);
+
+    /// <summary>When set, the repair takes the successor product's articles (every implementation holds it; 142's views set it).</summary>
+    bool UseSuccessorProductInfo { get; set; }
 }

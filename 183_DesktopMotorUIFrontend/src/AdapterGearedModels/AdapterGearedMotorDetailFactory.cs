@@ -8,7 +8,6 @@ using Cyravex;
 using Cyravex.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.Common;
 using Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails;

@@ -13,7 +13,6 @@ using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.UI.Backend.AdapterGearedMotor;
 using Desktop.Motor.UI.Backend.Common;
-using Desktop.Motor.UI.Frontend.AccessoryViewModels;
 using Desktop.Motor.UI.Frontend.AdapterGearedModels;
 using Desktop.Motor.UI.Frontend.Common.Models;
 using Desktop.Motor.UI.Frontend.Common.Models.Factory.Product;
@@ -34,7 +33,6 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
-using Desktop.Common.UI.Frontend.Extensions;
 
 namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
 {

@@ -32,16 +32,12 @@ using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
 using Shared.Motor.ApplicationServices.SS_GetGearboxSeriesFilter;
 using Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.MotorManufacturer;
-using Shared.Motor.DomainModel.ProductLibraries;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.PlugIn.Types;
-using Shared.Motor.Infrastructure.Interfaces.Preconditions;
-using Shared.Motor.DomainModel.Products;
 
 namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
 {

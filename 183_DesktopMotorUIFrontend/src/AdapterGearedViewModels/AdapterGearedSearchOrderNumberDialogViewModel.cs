@@ -1,10 +1,7 @@
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Motor.ApplicationServices.SS_ExtractCep;
 using Shared.Motor.ApplicationServices.SS_FindAdapterGearedMotorByOrderNumber;
 using Shared.Motor.DomainModel.Enums;
-using Shared.Motor.DomainModel.Interfaces;
-using Base.Ui.Dialogs;
 using System;
 using System.Windows;
 using Desktop.Motor.UI.Backend.AdapterGearedMotor;

@@ -12,7 +12,6 @@ using Microsoft.Practices.Prism.Commands;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Common.ApplicationServices.General.SS_ConfigureBase;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainModel.Commons;

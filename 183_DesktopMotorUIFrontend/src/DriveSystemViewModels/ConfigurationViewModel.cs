@@ -1,4 +1,3 @@
-using Base.Ui.Services;
 using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller;
@@ -13,7 +12,6 @@ using Desktop.Motor.UI.Backend.DriveSystem.ConverterChangeConfigurationControlle
 using Desktop.Motor.UI.Backend.DriveSystem.GetConfigurationController;
 using Desktop.Motor.UI.Backend.DriveSystem.MotorChangeConfigurationController;
 using Desktop.Motor.UI.Backend.DriveSystem.ResetConfigurationController;
-using Desktop.Motor.UI.Backend.DriveSystem.SetConfigurationController;
 using Desktop.Motor.UI.Frontend.ViewModels;
 using Microsoft.Practices.Prism.Commands;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -31,6 +29,7 @@ using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
+using JetBrains.Annotations;
 using SizerModule = Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule;
 
 namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels

@@ -15,7 +15,6 @@ using Desktop.Motor.UI.Backend;
 using Desktop.Motor.UI.Backend.Interfaces.Common;
 using Desktop.Motor.UI.Frontend.Common;
 using Desktop.Motor.UI.Frontend.Common.ViewModels;
-using Desktop.Motor.UI.Frontend.Common.ViewModels.DriveSystemSpecificationGrid;
 using Desktop.Motor.UI.Frontend.ViewModels;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;

@@ -32,6 +32,7 @@ using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 
+using JetBrains.Annotations;
 namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using Desktop.Common.UI.Commands;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Motor.UI.Frontend.Common.ViewModels;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems;

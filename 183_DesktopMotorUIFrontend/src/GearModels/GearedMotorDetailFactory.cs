@@ -15,7 +15,6 @@ using Desktop.Motor.UI.Frontend.Common.Models;
 using Cyravex.Collections.Generic;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.Common;
 using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;

@@ -46,7 +46,6 @@ using Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.Infrastructure.Interfaces;
-using Shared.Motor.Infrastructure.Interfaces.DimSpecTypes;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.Logging.Interfaces;

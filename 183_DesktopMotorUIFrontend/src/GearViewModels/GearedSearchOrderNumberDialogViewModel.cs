@@ -23,7 +23,6 @@ using Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber;
 using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
-using Shared.Motor.DomainModel.ProductData.ProductCategory.Catalogs;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.Logging.Interfaces;

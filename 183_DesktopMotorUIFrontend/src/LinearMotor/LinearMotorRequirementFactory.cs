@@ -6,7 +6,6 @@ using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.LinearMotor;
-using Shared.Common.Infrastructure.Globalization.Strings;
 using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.Significance;
 

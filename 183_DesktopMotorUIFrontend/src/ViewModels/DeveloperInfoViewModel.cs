@@ -27,11 +27,9 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 	using System.Collections.ObjectModel;
 
 	using Shared.Axis.Infrastructure.Adapter.Interfaces;
-	using Shared.Motor.DomainModel.MotorDataForCalculations;
 	using Shared.Common.DomainModel.Commons;
 	using Shared.Common.DomainModel.Commons.Curves;
 	using Shared.Motor.ApplicationServices.SS_DEV_GetDetails4Developer;
-	using Shared.Common.DomainModel.Commons.Units;
 
 	#endregion
 

@@ -1,5 +1,4 @@
 using System;
-using Base.Ui.Unit;
 using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;

@@ -2,7 +2,6 @@ using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
 using Desktop.Common.UI.Backend;
 using Desktop.Common.UI.Backend.Interfaces;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.Common.ViewModels;
 using Desktop.Motor.UI.Backend.Interfaces.Common;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.Infrastructure.Globalization;

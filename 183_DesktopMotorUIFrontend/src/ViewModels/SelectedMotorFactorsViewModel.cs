@@ -1,11 +1,11 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.UI.Backend;
-using Siemens.Sizer.Desktop.Motor.UI.Frontend.Common.ViewModels;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.UI.Backend;
+using Desktop.Motor.UI.Frontend.Common.ViewModels;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Motor.UI.Frontend.ViewModels
 {

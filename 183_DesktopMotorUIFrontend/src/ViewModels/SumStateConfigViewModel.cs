@@ -1,6 +1,6 @@
 using System.Windows.Input;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.Interfaces.Common;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
+using Desktop.Motor.UI.Backend.Interfaces.Common;
+using Shared.Common.Infrastructure.Globalization;
 using Microsoft.Practices.Prism.Commands;
 
 namespace Desktop.Motor.UI.Frontend.ViewModels

@@ -1,7 +1,6 @@
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Motor.UI.Backend.Interfaces.Common;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Globalization.Strings;
 using Cyravex.Plugin.UI;
 using Desktop.Motor.UI.Frontend.Common;
 using System;

@@ -1,6 +1,6 @@
+using System.Windows;
+using System.Windows.Controls;
 namespace Desktop.Motor.UI.Frontend.Views;
-
-using Common.UI.Controls.TranslatedText;
 
 /// <summary>
 ///     Defines the view for the product articles configuration

@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace Desktop.Motor.UI.Frontend.Views;

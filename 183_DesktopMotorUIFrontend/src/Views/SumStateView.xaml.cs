@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Controls;
 namespace Desktop.Motor.UI.Frontend.Views;
 
 /// <summary>

@@ -15,6 +15,12 @@ public interface IDBAdapterForControlElectronics
 
     ControlUnitData GetDefaultControlUnit();
 
+    /// <summary>The control unit of a generation (null without one; 191's control electronics adapter asks for it).</summary>
+    ControlUnitData GetControlUnitDataByGeneration(ControlUnitGeneration generation);
+
+    /// <summary>The control units that a CPU series takes (191's control electronics adapter lists them).</summary>
+    IEnumerable<ControlUnitData> GetAvailableControlUnits(int seriesId);
+
     ControlUnitData GetControlUnitDataById(int controlUnitId);
 
     ControlUnitData[] GetControlUnitDataById(IEnumerable<int> controlUnitIds);

@@ -454,9 +454,9 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting
         /// </summary>
         private bool CheckUserDefinedKindOfLoadType(IReadOnlyDevice load)
         {
-            return m_ReportObjectCreator.ElectricalLoad.UserDefinedLoadType(load) == KindOfLoad.AdvancedSoftStarter3RW47
-                || m_ReportObjectCreator.ElectricalLoad.UserDefinedLoadType(load) == KindOfLoad.StandardSoftStarter3RW44
-                || m_ReportObjectCreator.ElectricalLoad.UserDefinedLoadType(load) == KindOfLoad.ElectricLoad3RU29;
+            return m_ReportObjectCreator.ElectricalLoad.UserDefinedLoadType(load) == KindOfLoad.AC3_Motors
+                || m_ReportObjectCreator.ElectricalLoad.UserDefinedLoadType(load) == KindOfLoad.AC3_Motors
+                || m_ReportObjectCreator.ElectricalLoad.UserDefinedLoadType(load) == KindOfLoad.AC1;
         }
 
 

@@ -787,21 +787,21 @@ public class StsLoadConfiguratorViewModel : StsConfigurationViewModel
         // fall back to OnePointFive rather than failing.
         StsSimulationState.LoadState.LoadClassInputs.RelativeStartingCurrentLimit = LoadConfigurator.RelStartingCurrentLimit.Value switch
         {
-            "1.5" => RelativeStartingCurrentLimit.OnePointFive,
-            "2" => RelativeStartingCurrentLimit.Two,
-            "2.5" => RelativeStartingCurrentLimit.TwoPointFive,
-            "3" => RelativeStartingCurrentLimit.Three,
-            "3.5" => RelativeStartingCurrentLimit.ThreePointFive,
-            "4" => RelativeStartingCurrentLimit.Four,
-            "4.5" => RelativeStartingCurrentLimit.FourPointFive,
-            "5" => RelativeStartingCurrentLimit.Five,
-            "5.5" => RelativeStartingCurrentLimit.FivePointFive,
-            "6" => RelativeStartingCurrentLimit.Six,
-            "6.5" => RelativeStartingCurrentLimit.SixPointFive,
-            "7" => RelativeStartingCurrentLimit.Seven,
-            "7.5" => RelativeStartingCurrentLimit.SevenPointFive,
-            "8" => RelativeStartingCurrentLimit.Eight,
-            _ => RelativeStartingCurrentLimit.OnePointFive,
+            "1.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_150,
+            "2" => RelativeStartingCurrentLimit.RelativeStartingCurrent_200,
+            "2.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_250,
+            "3" => RelativeStartingCurrentLimit.RelativeStartingCurrent_300,
+            "3.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_350,
+            "4" => RelativeStartingCurrentLimit.RelativeStartingCurrent_400,
+            "4.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_450,
+            "5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_500,
+            "5.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_550,
+            "6" => RelativeStartingCurrentLimit.RelativeStartingCurrent_600,
+            "6.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_650,
+            "7" => RelativeStartingCurrentLimit.RelativeStartingCurrent_700,
+            "7.5" => RelativeStartingCurrentLimit.RelativeStartingCurrent_750,
+            "8" => RelativeStartingCurrentLimit.RelativeStartingCurrent_800,
+            _ => RelativeStartingCurrentLimit.RelativeStartingCurrent_150,
         };
         // NaN becomes 0 here as well.
         StsSimulationState.LoadState.LoadClassInputs.EstimatedStartingTime = double.IsNaN(LoadConfigurator.RealStartingTime.Value) ? 0 : LoadConfigurator.RealStartingTime.Value;

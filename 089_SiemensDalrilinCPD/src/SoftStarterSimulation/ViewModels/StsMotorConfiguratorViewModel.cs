@@ -112,14 +112,14 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
 					// state, while MotorConfigurator keeps the raw string.
 					StsSimulationState.MotorState.NumberOfPoles = value switch
 					{
-						"2" => NumberOfPolesEnum.TWO,
-						"4" => NumberOfPolesEnum.FOUR,
-						"6" => NumberOfPolesEnum.SIX,
-						"8" => NumberOfPolesEnum.EIGHT,
-						"10" => NumberOfPolesEnum.TEN,
-						"12" => NumberOfPolesEnum.TWELVE,
-						"14" => NumberOfPolesEnum.FOURTEEN,
-						_ => NumberOfPolesEnum.FOUR,
+						"2" => NumberOfPolesEnum.Two,
+						"4" => NumberOfPolesEnum.Four,
+						"6" => NumberOfPolesEnum.Six,
+						"8" => NumberOfPolesEnum.Eight,
+						"10" => NumberOfPolesEnum.Ten,
+						"12" => NumberOfPolesEnum.Twelve,
+						"14" => NumberOfPolesEnum.Fourteen,
+						_ => NumberOfPolesEnum.Four,
 					};
 					UpdateSimulationState();
 					OnPropertyChanged(nameof(NumberOfPoles));
@@ -141,14 +141,14 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
 					// factor 1.00 even though MotorConfigurator stores them unchanged.
 					StsSimulationState.MotorState.UsedServiceFactor = value switch
 					{
-						"1" => ServiceFactorEnum.FACTOR_1_00,
-						"1.05" => ServiceFactorEnum.FACTOR_1_05,
-						"1.1" => ServiceFactorEnum.FACTOR_1_10,
-						"1.125" => ServiceFactorEnum.FACTOR_1_125,
-						"1.15" => ServiceFactorEnum.FACTOR_1_15,
-						"1.2" => ServiceFactorEnum.FACTOR_1_20,
-						"1.25" => ServiceFactorEnum.FACTOR_1_25,
-						_ => ServiceFactorEnum.FACTOR_1_00,
+						"1" => ServiceFactorEnum.SERVICEFACTOR_1000,
+						"1.05" => ServiceFactorEnum.SERVICEFACTOR_1050,
+						"1.1" => ServiceFactorEnum.SERVICEFACTOR_1100,
+						"1.125" => ServiceFactorEnum.SERVICEFACTOR_1125,
+						"1.15" => ServiceFactorEnum.SERVICEFACTOR_1150,
+						"1.2" => ServiceFactorEnum.SERVICEFACTOR_1200,
+						"1.25" => ServiceFactorEnum.SERVICEFACTOR_1250,
+						_ => ServiceFactorEnum.SERVICEFACTOR_1000,
 					};
 					OnPropertyChanged(nameof(ServiceFactor));
 				}

@@ -18,11 +18,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (index)
             {
                 case 0:
-                    return ExplosionProtectionGasPortfolio.Ex_n;
+                    return ExplosionProtectionGasPortfolio.None;
                 case 1:
-                    return ExplosionProtectionGasPortfolio.ExPi;
+                    return ExplosionProtectionGasPortfolio.Ex_ec_Zone2;
                 case 2:
-                    return ExplosionProtectionGasPortfolio.ExLine;
+                    return ExplosionProtectionGasPortfolio.Ex_db_Zone1;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -36,11 +36,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (explosionProtectionGas)
             {
-                case ExplosionProtectionGasPortfolio.Ex_n:
+                case ExplosionProtectionGasPortfolio.None:
                     return 0;
-                case ExplosionProtectionGasPortfolio.ExPi:
+                case ExplosionProtectionGasPortfolio.Ex_ec_Zone2:
                     return 1;
-                case ExplosionProtectionGasPortfolio.ExLine:
+                case ExplosionProtectionGasPortfolio.Ex_db_Zone1:
                     return 2;
                 default:
                     throw new ArgumentException("not valid ExplosionProtectionGasPortfolio value");
@@ -57,11 +57,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (index)
             {
                 case 0:
-                    return ExplosionProtectionDustPortfolio.tD;
+                    return ExplosionProtectionDustPortfolio.None;
                 case 1:
-                    return ExplosionProtectionDustPortfolio.ExDust;
+                    return ExplosionProtectionDustPortfolio.Ex_tc_Zone22;
                 case 2:
-                    return ExplosionProtectionDustPortfolio.DustLine;
+                    return ExplosionProtectionDustPortfolio.Ex_tb_Zone21;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -71,11 +71,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (explosionProtectionDust)
             {
-                case ExplosionProtectionDustPortfolio.tD:
+                case ExplosionProtectionDustPortfolio.None:
                     return 0;
-                case ExplosionProtectionDustPortfolio.ExDust:
+                case ExplosionProtectionDustPortfolio.Ex_tc_Zone22:
                     return 1;
-                case ExplosionProtectionDustPortfolio.DustLine:
+                case ExplosionProtectionDustPortfolio.Ex_tb_Zone21:
                     return 2;
                 default:
                     throw new ArgumentException("not valid ExplosionProtectionDustPortfolio value");
@@ -83,71 +83,71 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         }
 
         /// <summary>
-        /// Standard fieldbus list with five positions, where 3 is CC_Link and 4 is ECT. The extra
-        /// low voltage list shares positions 0 to 2 but differs from 3 on, so the two mappings must
-        /// not be mixed.
+        /// Standard fieldbus list with five positions, where 3 is AS_i and 4 is USS_Modbus_RTU. The
+        /// extra low voltage list shares positions 0 to 2 but differs from 3 on, so the two mappings
+        /// must not be mixed.
         /// </summary>
         public static TechnologyFieldbus IndexToTechnologyFieldbus(int index)
         {
             switch (index)
             {
                 case 0:
-                    return TechnologyFieldbus.Profibus;
+                    return TechnologyFieldbus.Any;
                 case 1:
                     return TechnologyFieldbus.Profinet;
                 case 2:
-                    return TechnologyFieldbus.CanOpen;
+                    return TechnologyFieldbus.Profibus_dp;
                 case 3:
-                    return TechnologyFieldbus.CC_Link;
+                    return TechnologyFieldbus.AS_i;
                 case 4:
-                    return TechnologyFieldbus.ECT;
+                    return TechnologyFieldbus.USS_Modbus_RTU;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
         }
 
         /// <summary>
-        /// Extra low voltage fieldbus list with six positions. Position 3 here is IO_Link, not
-        /// CC_Link, so an index is only meaningful together with the list it came from.
+        /// Extra low voltage fieldbus list with six positions. Position 3 here is IoControlled, not
+        /// AS_i, so an index is only meaningful together with the list it came from.
         /// </summary>
         public static TechnologyFieldbus IndexToTechnologyExtraLowVoltageFieldBus(int index)
         {
             switch (index)
             {
                 case 0:
-                    return TechnologyFieldbus.Profibus;
+                    return TechnologyFieldbus.Any;
                 case 1:
                     return TechnologyFieldbus.Profinet;
                 case 2:
-                    return TechnologyFieldbus.CanOpen;
+                    return TechnologyFieldbus.Profibus_dp;
                 case 3:
-                    return TechnologyFieldbus.IO_Link;
+                    return TechnologyFieldbus.IoControlled;
                 case 4:
-                    return TechnologyFieldbus.IO_CDB_1;
+                    return TechnologyFieldbus.CanOpen;
                 case 5:
-                    return TechnologyFieldbus.IO_CDB_2;
+                    return TechnologyFieldbus.EtherCat;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
         }
 
         /// <summary>
-        /// Only accepts the five standard fieldbus values. IO_Link and the IO_CDB values throw
+        /// Only accepts the five standard fieldbus values. IoControlled, CanOpen and EtherCat throw
         /// here, so use TechnologyExtraLowVoltageFieldBusToIndex for those.
         /// </summary>
         public static int TechnologyFieldbusToIndex(TechnologyFieldbus technologyFieldbus)
         {
             switch (technologyFieldbus)
             {
-                case TechnologyFieldbus.Profibus:
+                case TechnologyFieldbus.Any:
                     return 0;
                 case TechnologyFieldbus.Profinet:
                     return 1;
-                case TechnologyFieldbus.CanOpen:
+                case TechnologyFieldbus.Profibus_dp:
                     return 2;
-                case TechnologyFieldbus.CC_Link:
+                case TechnologyFieldbus.AS_i:
                     return 3;
-                case TechnologyFieldbus.ECT:
+                case TechnologyFieldbus.USS_Modbus_RTU:
                     return 4;
                 default:
                     throw new ArgumentException("not valid TechnologyFieldbus value");
@@ -155,24 +155,24 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         }
 
         /// <summary>
-        /// Only accepts the six extra low voltage values. CC_Link and ECT throw here even though
-        /// they are valid TechnologyFieldbus members.
+        /// Only accepts the six extra low voltage values. AS_i and USS_Modbus_RTU throw here even
+        /// though they are valid TechnologyFieldbus members.
         /// </summary>
         public static int TechnologyExtraLowVoltageFieldBusToIndex(TechnologyFieldbus technologyFieldBus)
         {
             switch (technologyFieldBus)
             {
-                case TechnologyFieldbus.Profibus:
+                case TechnologyFieldbus.Any:
                     return 0;
                 case TechnologyFieldbus.Profinet:
                     return 1;
-                case TechnologyFieldbus.CanOpen:
+                case TechnologyFieldbus.Profibus_dp:
                     return 2;
-                case TechnologyFieldbus.IO_Link:
+                case TechnologyFieldbus.IoControlled:
                     return 3;
-                case TechnologyFieldbus.IO_CDB_1:
+                case TechnologyFieldbus.CanOpen:
                     return 4;
-                case TechnologyFieldbus.IO_CDB_2:
+                case TechnologyFieldbus.EtherCat:
                     return 5;
                 default:
                     throw new ArgumentException("not valid TechnologyFieldbus value");
@@ -188,11 +188,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (index)
             {
                 case 0:
-                    return TechnologyRegenerativeBrake.BGEA;
+                    return TechnologyRegenerativeBrake.Any;
                 case 1:
-                    return TechnologyRegenerativeBrake.BLE;
+                    return TechnologyRegenerativeBrake.FeedbackMainSupply;
                 case 2:
-                    return TechnologyRegenerativeBrake.BLE_with_external_braking_resistor;
+                    return TechnologyRegenerativeBrake.DissipateBrakeResistor;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -202,11 +202,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (technologyRegenerativeBrake)
             {
-                case TechnologyRegenerativeBrake.BGEA:
+                case TechnologyRegenerativeBrake.Any:
                     return 0;
-                case TechnologyRegenerativeBrake.BLE:
+                case TechnologyRegenerativeBrake.FeedbackMainSupply:
                     return 1;
-                case TechnologyRegenerativeBrake.BLE_with_external_braking_resistor:
+                case TechnologyRegenerativeBrake.DissipateBrakeResistor:
                     return 2;
                 default:
                     throw new ArgumentException("Not valid TechnologyRegenerativeBrake value");
@@ -222,13 +222,13 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (index)
             {
                 case 0:
-                    return TechnologyMotionControl.Sensorless_Motion_Control__SINAMICS_IntelliMOTION_;
+                    return TechnologyMotionControl.Any;
                 case 1:
-                    return TechnologyMotionControl.VC;
+                    return TechnologyMotionControl.DriveControllerEpos;
                 case 2:
-                    return TechnologyMotionControl.SERVO;
+                    return TechnologyMotionControl.PlcBased;
                 case 3:
-                    return TechnologyMotionControl.FOC;
+                    return TechnologyMotionControl.NumericalControl;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -238,13 +238,13 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (technologyMotionControl)
             {
-                case TechnologyMotionControl.Sensorless_Motion_Control__SINAMICS_IntelliMOTION_:
+                case TechnologyMotionControl.Any:
                     return 0;
-                case TechnologyMotionControl.VC:
+                case TechnologyMotionControl.DriveControllerEpos:
                     return 1;
-                case TechnologyMotionControl.SERVO:
+                case TechnologyMotionControl.PlcBased:
                     return 2;
-                case TechnologyMotionControl.FOC:
+                case TechnologyMotionControl.NumericalControl:
                     return 3;
                 default:
                     throw new ArgumentException("Not valid TechnologyMotionControl value");
@@ -252,7 +252,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         }
 
         /// <summary>
-        /// NONE takes position 0, so an unselected numerical control still has a valid index.
+        /// CNCSolution takes position 0, so an unselected numerical control still has a valid index.
         /// Positions above 2 or below 0 throw.
         /// </summary>
         public static TechnologyNumericalControlType IndexToNumericalControlType(int value)
@@ -260,11 +260,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (value)
             {
                 case 0:
-                    return TechnologyNumericalControlType.NONE;
+                    return TechnologyNumericalControlType.CNCSolution;
                 case 1:
-                    return TechnologyNumericalControlType.VC;
+                    return TechnologyNumericalControlType.MachineSolutuionCustomizedUserInterface;
                 case 2:
-                    return TechnologyNumericalControlType.SERVO;
+                    return TechnologyNumericalControlType.HighlyProductiveMachineTools;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -274,11 +274,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (value)
             {
-                case TechnologyNumericalControlType.NONE:
+                case TechnologyNumericalControlType.CNCSolution:
                     return 0;
-                case TechnologyNumericalControlType.VC:
+                case TechnologyNumericalControlType.MachineSolutuionCustomizedUserInterface:
                     return 1;
-                case TechnologyNumericalControlType.SERVO:
+                case TechnologyNumericalControlType.HighlyProductiveMachineTools:
                     return 2;
                 default:
                     throw new ArgumentException("Not valid TechnologyNumericalControlType value");
@@ -294,17 +294,17 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (index)
             {
                 case 0:
-                    return TechnologySpeedControlMode.Characteristic;
+                    return TechnologySpeedControlMode.Any;
                 case 1:
-                    return TechnologySpeedControlMode.Speed;
+                    return TechnologySpeedControlMode.FrequencyControlled;
                 case 2:
-                    return TechnologySpeedControlMode.FOC_GFC;
+                    return TechnologySpeedControlMode.SensorlessSpeedControl;
                 case 3:
-                    return TechnologySpeedControlMode.FOC_SLVC;
+                    return TechnologySpeedControlMode.SpeedControlWithEncoder;
                 case 4:
-                    return TechnologySpeedControlMode.FOC_SERVO;
+                    return TechnologySpeedControlMode.SpeedControlWithEncoderVector;
                 case 5:
-                    return TechnologySpeedControlMode.ASM_SMC;
+                    return TechnologySpeedControlMode.SpeedControlWithEncoderServo;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -314,17 +314,17 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (technologySpeedControlMode)
             {
-                case TechnologySpeedControlMode.Characteristic:
+                case TechnologySpeedControlMode.Any:
                     return 0;
-                case TechnologySpeedControlMode.Speed:
+                case TechnologySpeedControlMode.FrequencyControlled:
                     return 1;
-                case TechnologySpeedControlMode.FOC_GFC:
+                case TechnologySpeedControlMode.SensorlessSpeedControl:
                     return 2;
-                case TechnologySpeedControlMode.FOC_SLVC:
+                case TechnologySpeedControlMode.SpeedControlWithEncoder:
                     return 3;
-                case TechnologySpeedControlMode.FOC_SERVO:
+                case TechnologySpeedControlMode.SpeedControlWithEncoderVector:
                     return 4;
-                case TechnologySpeedControlMode.ASM_SMC:
+                case TechnologySpeedControlMode.SpeedControlWithEncoderServo:
                     return 5;
                 default:
                     throw new ArgumentException("Not valid TechnologySpeedControlMode value");
@@ -332,41 +332,41 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         }
 
         /// <summary>
-        /// Index -1 stands for LineModule.No, matching the usual "no selection" index of a list
-        /// control. Positions 0 to 2 map to X1 to X3. Any other index throws.
+        /// Index -1 stands for LineModule.Irrelevant, matching the usual "no selection" index of a
+        /// list control. Positions 0 to 2 map to Active, Smart and Basic. Any other index throws.
         /// </summary>
         public static LineModule IndexToToLineModule(int index)
         {
             switch (index)
             {
                 case -1:
-                    return LineModule.No;
+                    return LineModule.Irrelevant;
                 case 0:
-                    return LineModule.X1;
+                    return LineModule.Active;
                 case 1:
-                    return LineModule.X2;
+                    return LineModule.Smart;
                 case 2:
-                    return LineModule.X3;
+                    return LineModule.Basic;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
         }
 
         /// <summary>
-        /// LineModule.No maps back to -1 so that no list entry appears selected. Every real module
+        /// LineModule.Irrelevant maps back to -1 so that no list entry appears selected. Every real module
         /// keeps a non-negative position.
         /// </summary>
         public static int LineModuleToIndex(LineModule lineModule)
         {
             switch (lineModule)
             {
-                case LineModule.X1:
+                case LineModule.Active:
                     return 0;
-                case LineModule.X2:
+                case LineModule.Smart:
                     return 1;
-                case LineModule.X3:
+                case LineModule.Basic:
                     return 2;
-                case LineModule.No:
+                case LineModule.Irrelevant:
                     return -1;
                 default:
                     throw new ArgumentException("Not valid LineModule value");
@@ -382,11 +382,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
             switch (index)
             {
                 case 0:
-                    return AlmRegulationMode.V_U_Control;
+                    return AlmRegulationMode.Active;
                 case 1:
-                    return AlmRegulationMode.Vector_control;
+                    return AlmRegulationMode.Smart;
                 case 2:
-                    return AlmRegulationMode.Servo;
+                    return AlmRegulationMode.Maximum;
                 default:
                     throw new ArgumentException("Not valid index value");
             }
@@ -396,11 +396,11 @@ namespace Desktop.Axis.UI.Frontend.ViewModels.PortfolioSelectionSubViewModels
         {
             switch (almRegulationMode)
             {
-                case AlmRegulationMode.V_U_Control:
+                case AlmRegulationMode.Active:
                     return 0;
-                case AlmRegulationMode.Vector_control:
+                case AlmRegulationMode.Smart:
                     return 1;
-                case AlmRegulationMode.Servo:
+                case AlmRegulationMode.Maximum:
                     return 2;
                 default:
                     throw new ArgumentException("Not valid AlmRegulationMode value");

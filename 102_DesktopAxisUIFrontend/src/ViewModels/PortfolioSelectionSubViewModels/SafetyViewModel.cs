@@ -238,27 +238,27 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
                 // needs sensing is cleared.
                 UncheckAll();
                 break;
-            case SafetyActualValueSensing.L1:
+            case SafetyActualValueSensing.WithoutEncoder:
                 SafetyActualValueSensing1Enabled = true;
                 SafetyActualValueSensing2Enabled = false;
                 SafetyActualValueSensing2EnabledAndNotSil3 = false;
                 SafetyActualValueSensing2EnabledAnd3Disabled = false;
-                // L1 alone keeps SS1ar, SLS, SDI and SSM and clears the rest.
+                // Without encoder (L1 alone) keeps SS1ar, SLS, SDI and SSM and clears the rest.
                 UncheckL1L2();
                 break;
-            case SafetyActualValueSensing.L1AndL2:
+            case SafetyActualValueSensing.SingleEncoderSystem:
                 SafetyActualValueSensing1Enabled = true;
                 SafetyActualValueSensing2Enabled = true;
                 SafetyActualValueSensing2EnabledAndNotSil3 = !sil3;
-                // L1AndL2 unchecks nothing; every option stays available.
+                // A single encoder system (L1 and L2) unchecks nothing; every option stays available.
                 SafetyActualValueSensing2EnabledAnd3Disabled = true;
                 break;
-            case SafetyActualValueSensing.L1AndL3:
+            case SafetyActualValueSensing.DoubleEncoderSystem:
                 SafetyActualValueSensing1Enabled = true;
                 SafetyActualValueSensing2Enabled = true;
                 SafetyActualValueSensing2EnabledAndNotSil3 = !sil3;
                 SafetyActualValueSensing2EnabledAnd3Disabled = false;
-                // L1AndL3 allows everything except SLA.
+                // A double encoder system (L1 and L3) allows everything except SLA.
                 UncheckL1L3();
                 break;
             default:

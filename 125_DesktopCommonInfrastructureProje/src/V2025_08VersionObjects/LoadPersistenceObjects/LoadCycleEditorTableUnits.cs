@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 
-using Cyravex.Framework.Plugin.Contracts.Units;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects;
 

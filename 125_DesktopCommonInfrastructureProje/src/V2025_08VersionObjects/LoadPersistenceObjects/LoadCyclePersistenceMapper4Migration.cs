@@ -1,7 +1,7 @@
 using System.Diagnostics;
 
-using Siemens.Sizer.Shared.Common.DomainModel;
-using Siemens.Sizer.Shared.Load.DomainModel;
+using Shared.Common.DomainModel;
+using Shared.Load.DomainModel;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-using Cyravex.Framework.Plugin.Contracts.Units;
 
-using OBMERA.Common.Infrastructure.Commons;
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects;
 [Serializable]
 public class MotionProfileBrakingRequirementsUnits : ISerializable

@@ -1,5 +1,5 @@
 using Siemens.Sizer.Significance;
-using Siemens.Sizer.Shared.Common.Infrastructure.PropertyNames;
+using Shared.Common.Infrastructure.PropertyNames;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects
 {

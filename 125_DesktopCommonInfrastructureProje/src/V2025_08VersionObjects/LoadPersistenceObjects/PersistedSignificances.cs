@@ -1,6 +1,5 @@
 using System;
 
-using Siemens.Sizer.Shared.Common.DomainModel.Load;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects
 {

@@ -1,4 +1,3 @@
-using Siemens.Sizer.Shared.Load.DomainModel.Unit;
 
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.LoadPersistenceObjects

@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using Siemens.Sizer.Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel;
 
 namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.MotorPersistenceObjects;
 

@@ -130,7 +130,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
 
             tooltip.Append(globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_Startline", cultureInfo));
 
-            if (deratingFactors.Reason.HasFlag(DeratingReason.AmbientConditions))
+            if (deratingFactors.Reason.HasFlag(DeratingReason.AmbientCondition))
             {
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_AmbientConditions", cultureInfo)}");
             }
@@ -145,11 +145,11 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_PulseFrequency", cultureInfo)}");
             }
 
-            if (deratingFactors.Reason.HasFlag(DeratingReason.LowOutputFrequencies))
+            if (deratingFactors.Reason.HasFlag(DeratingReason.OutputFrequency))
             {
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_LowOutputFrequencies", cultureInfo)}");
             }
-            if (deratingFactors.Reason.HasFlag(DeratingReason.IGBT))
+            if (deratingFactors.Reason.HasFlag(DeratingReason.Igbt))
             {
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_IGBT", cultureInfo)}");
             }
@@ -179,13 +179,13 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_Power_Uprated", cultureInfo)}");
             }
 
-            if (deratingFactors.Reason.HasFlag(DeratingReason.AmbientConditions))
+            if (deratingFactors.Reason.HasFlag(DeratingReason.AmbientCondition))
             {
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Combi_Derating_Tooltip_AmbientConditions", cultureInfo)}");
             }
             // Only the ambient and parallel-connection reasons are listed here; other flags on a
             // line module add no line.
-            if (deratingFactors.Reason.HasFlag(DeratingReason.Parallelconnection))
+            if (deratingFactors.Reason.HasFlag(DeratingReason.ParallelConnection))
             {
                 tooltip.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_ParallelConnection", cultureInfo)}");
             }

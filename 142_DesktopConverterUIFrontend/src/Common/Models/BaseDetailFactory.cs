@@ -172,7 +172,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 var unitId = _unitGlobalization.GetOptimalUnitForValues(actual.Value, limit.Value, unitGroupId);
                 return GetModelForAdjustedData(textId, actual, limit, unitGroupId, unitId, validationResult, showDetails, deratingFactor, true);
             }
-            return new SuitabilityDetailModel(string.Empty);
+            return new SuitabilityDetailModel(string.Empty, string.Empty, string.Empty, string.Empty, null, string.Empty, false, false);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         /// <param name="isDerated">value derated when true</param>
         /// <param name="isAvailable">if the values are available</param>
         /// <returns>Returns the model with the localization text id, adjusted unit value and the status icon.</returns>
-        private SuitabilityDetailModel GetModelForAdjustedData(string textId, double? actual, double? limit,
+        protected SuitabilityDetailModel GetModelForAdjustedData(string textId, double? actual, double? limit,
             UnitGroupId unitGroupId, UnitId unitId, ValidationResult validationResult,
             bool showDetails, bool isDerated, bool isAvailable)
         {
@@ -231,15 +231,15 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             {
                 var actualValueAndUnit = _unitGlobalization.ConvertValueToUnit(new SZDouble(actual.Value), unitGroupId, unitId);
 
-                unitValue = actualValueAndUnit.OptimalValue;
-                string actualUnit = actualValueAndUnit.OptimalUnit;
+                unitValue = actualValueAndUnit.Item1;
+                string actualUnit = actualValueAndUnit.Item2;
                 // When an actual value exists but the limit does not, the converted actual value
                 // is still shown, but with the NotAvailable icon and unit text from the fallback
                 // below.
                 if (limit != null)
                 {
                     var ratingValue = _unitGlobalization.ConvertValueToUnit(new SZDouble(limit.Value), unitGroupId, unitId)
-                        .OptimalValue;
+                        .Item1;
 
                     // Overloaded rows cannot be hidden and always show their details, so the user
                     // cannot hide or overlook an overload.
@@ -295,9 +295,9 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 var actualValueUnit = _unitGlobalization.ConvertValuesToOptimalUnit(
                     new SZDouble(actual.Value), UtilizationLimit, UnitGroupId.Part);
 
-                unitValue = actualValueUnit.OptimalValue;
-                var unitLimit = actualValueUnit.Unit1;
-                var unit = actualValueUnit.Unit2;
+                unitValue = actualValueUnit.Item1;
+                var unitLimit = actualValueUnit.Item2;
+                var unit = actualValueUnit.Item3;
 
                 return new SuitabilityDetailModel(
                     textId,
@@ -350,9 +350,9 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             var actualValueUnit = _unitGlobalization.ConvertValuesToOptimalUnit(
                 new SZDouble(actual.Value), UtilizationLimit, UnitGroupId.Part);
 
-            string unitValue = actualValueUnit.OptimalValue;
-            string unitLimit = actualValueUnit.Unit1;
-            string unit = actualValueUnit.Unit2;
+            string unitValue = actualValueUnit.Item1;
+            string unitLimit = actualValueUnit.Item2;
+            string unit = actualValueUnit.Item3;
 
             return new SuitabilityDetailModel(
                 textId,
@@ -402,7 +402,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         {
             if (actual == null)
             {
-                return new SuitabilityDetailModel(string.Empty);
+                return new SuitabilityDetailModel(string.Empty, string.Empty, string.Empty, string.Empty, null, string.Empty, false, false);
             }
 
             var ambientConditionsValueUnit = UnitGlobalization.ConvertValuesToOptimalUnit(
@@ -422,9 +422,9 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             }
             return new SuitabilityDetailModel(
                 textId,
-                ambientConditionsValueUnit.OptimalValue,
-                ambientConditionsValueUnit.Unit1,
-                ambientConditionsValueUnit.Unit2,
+                ambientConditionsValueUnit.Item1,
+                ambientConditionsValueUnit.Item2,
+                ambientConditionsValueUnit.Item3,
                 validationResultIconsource,
                 stringBuilder.ToString(),
                 IsPending,
@@ -440,7 +440,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         {
             // Only temperature-based derating gives a tooltip here; other derating reasons give an
             // empty string.
-            if (deratingFactors != null && deratingFactors.Reason.HasFlag(DeratingReason.Temperature))
+            if (deratingFactors != null && deratingFactors.Reason.HasFlag(DeratingReason.AmbientCondition))
             {
                 return string.Format(
                     Globalization.GetTranslatedText("ID_DeratingIconTooltip", Globalization.GetCurrentCulture()),
@@ -474,9 +474,9 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 var speedValueUnit = UnitGlobalization.ConvertValuesToOptimalUnit(
                     new SZDouble(actual.Value), new SZDouble(limit.Value), unitGroupId);
 
-                unitValue = speedValueUnit.OptimalValue;
-                ratingValue = speedValueUnit.Unit1;
-                unit = speedValueUnit.Unit2;
+                unitValue = speedValueUnit.Item1;
+                ratingValue = speedValueUnit.Item2;
+                unit = speedValueUnit.Item3;
                 bool showDetailsCommandTrigger = validationResult == ValidationResult.Error;
                 bool canHide = validationResult != ValidationResult.Error;
 
@@ -488,7 +488,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                     // model.
                     if (limitWithoutVpm != null && !Siemens.Sizer.Significance.Compare.Double.IsEqual(limit, limitWithoutVpm))
                     {
-                        string mSpeedWithoutVpm = _unitGlobalization.ConvertValueToOptimalUnit(new SZDouble(limitWithoutVpm.Value), unitGroupId).OptimalValue;
+                        string mSpeedWithoutVpm = _unitGlobalization.ConvertValueToOptimalUnit(new SZDouble(limitWithoutVpm.Value), unitGroupId).Item1;
                         mspeedConditionValue = string.Format(Globalization.GetTranslatedText("ID_DeratedIconTooltip", Globalization.GetCurrentCulture()), mSpeedWithoutVpm, ratingValue, Globalization.GetTranslatedText(unit, Globalization.GetCurrentCulture()));
                     }
                 }
@@ -511,8 +511,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             {
                 var speedValueUnit = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(actual.Value), unitGroupId);
 
-                unitValue = speedValueUnit.OptimalValue;
-                ratingValue = speedValueUnit.OptimalUnit;
+                unitValue = speedValueUnit.Item1;
+                ratingValue = speedValueUnit.Item2;
             }
 
             return new SuitabilityDetailModel(
@@ -577,7 +577,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             // without either, only the derating note below can appear.
             if (isDerated && notDeratedLimit != null && !string.IsNullOrEmpty(ratedValue))
             {
-                var notDeratedValue = _unitGlobalization.ConvertValueToUnit(notDeratedLimit.Value, UnitGroupId.Frequency, unitId).OptimalValue;
+                var notDeratedValue = _unitGlobalization.ConvertValueToUnit(notDeratedLimit.Value, UnitGroupId.Frequency, unitId).Item1;
                 tooltip.Append(string.Format(Globalization.GetTranslatedText("ID_DeratedIconTooltip", Globalization.GetCurrentCulture()), notDeratedValue, ratedValue, Globalization.GetTranslatedText(ratedUnit, Globalization.GetCurrentCulture())));
             }
 
@@ -592,16 +592,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                     Globalization.GetTranslatedText("ID_OutputFrequency", Globalization.GetCurrentCulture())));
             }
 
-            return new SuitabilityDetailModel(
-            textId: textId,
-            unitValue: actualValue,
-            ratingValue: ratedValue,
-            unit: actualUnit,
-            statusIconSource: ImageProvider.GetDimensioningIcon4Result(validationResult),
-            conditionText: tooltip.ToString(),
-            isPending: IsPending,
-            showDetails: true,
-            isDerated: isDerated);
+            return new SuitabilityDetailModel(textId, string.Empty, string.Empty, actualValue, ratedValue, actualUnit, ImageProvider.GetDimensioningIcon4Result(validationResult), IsPending, true, tooltip.ToString(), isDerated);
         }
 
         /// <summary>
@@ -649,15 +640,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 ? null
                 : ImageProvider.GetDimensioningIcon4Result(validationResult);
 
-            return new SuitabilityDetailModel(
-            textId: textId,
-            unitValue: actualValue,
-            ratingValue: ratedValue,
-            unit: actualUnit,
-            statusIconSource: iconSource,
-            isPending: IsPending,
-            showDetails: true,
-            isDerated: false);
+            return new SuitabilityDetailModel(textId, string.Empty, string.Empty, actualValue, ratedValue, actualUnit, iconSource, IsPending, true, string.Empty, false);
         }
 
         /// <summary>
@@ -727,7 +710,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 {
                     string maxValue;
                     (maxValue, pulseFrequencyUnit) = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequency.Value, UnitGroupId.Frequency, unitId);
-                    var minValue = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MinPulseFrequency.Value, UnitGroupId.Frequency, unitId).OptimalValue;
+                    var minValue = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MinPulseFrequency.Value, UnitGroupId.Frequency, unitId).Item1;
                     pulseFrequencyLimitRange = $"{minValue}-{maxValue}";
                     // The limit counts as derated only when config or CPU narrowed it; derating by
                     // ambient conditions goes into the tooltip only, through isDerating.
@@ -778,7 +761,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 availablePulseFrequencies = availablePulseFrequencies.OrderBy(x => x);
 
                 IEnumerable<string> listOfPulseFrequencyStrings = availablePulseFrequencies.Select(x =>
-                    UnitGlobalization.ConvertValueToUnit(new SZDouble(x), UnitGroupId.Frequency, unitId).OptimalValue);
+                    UnitGlobalization.ConvertValueToUnit(new SZDouble(x), UnitGroupId.Frequency, unitId).Item1);
 
                 availablePulseFrequenciesString = string.Join('/', listOfPulseFrequencyStrings);
             }
@@ -849,8 +832,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         /// <param name="unitId">Unit type</param>
         private string BuildPulseFreqLimitRangeWithoutConfig(PulseFrequencyRequirements pulseFrequencyLimits, UnitId unitId)
         {
-            var minPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MinPulseFrequencyWithoutConfig.Value, UnitGroupId.Frequency, unitId).OptimalValue;
-            var maxPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequencyWithoutConfig.Value, UnitGroupId.Frequency, unitId).OptimalValue;
+            var minPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MinPulseFrequencyWithoutConfig.Value, UnitGroupId.Frequency, unitId).Item1;
+            var maxPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequencyWithoutConfig.Value, UnitGroupId.Frequency, unitId).Item1;
             return $"{minPulseFrequency}-{maxPulseFrequency}"; 
         }
 
@@ -861,8 +844,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         /// <param name="unitId">Unit type</param>
         private string BuildPulseFreqLimitRangeByConfig(PulseFrequencyRequirements pulseFrequencyLimits, UnitId unitId)
         {
-            var minPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MinPulseFrequencyByConfig.Value, UnitGroupId.Frequency, unitId).OptimalValue;
-            var maxPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequencyByConfig.Value, UnitGroupId.Frequency, unitId).OptimalValue;
+            var minPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MinPulseFrequencyByConfig.Value, UnitGroupId.Frequency, unitId).Item1;
+            var maxPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequencyByConfig.Value, UnitGroupId.Frequency, unitId).Item1;
             return $"{minPulseFrequency}-{maxPulseFrequency}";
         }
 
@@ -873,7 +856,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         /// <param name="unitId">Unit type</param>
         private string BuildPulseFreqLimitRangeByCpu(PulseFrequencyRequirements pulseFrequencyLimits, UnitId unitId)
         {
-            var maxPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequencyByCpu.Value, UnitGroupId.Frequency, unitId).OptimalValue;
+            var maxPulseFrequency = UnitGlobalization.ConvertValueToUnit(pulseFrequencyLimits.MaxPulseFrequencyByCpu.Value, UnitGroupId.Frequency, unitId).Item1;
             // The CPU limit has only a maximum, so it is shown with the same value at both ends,
             // e.g. a 4 kHz maximum reads as "4-4".
             return $"{maxPulseFrequency}-{maxPulseFrequency}";
@@ -923,8 +906,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             {
                 var szDouble = new SZDouble((double)overloadDetails.AccumulationPerCycle);
                 var loadValueAndUnit = UnitGlobalization.ConvertValueToOptimalUnit(szDouble, UnitGroupId.Part);
-                string loadValue = loadValueAndUnit.OptimalValue;
-                string loadUnit = loadValueAndUnit.OptimalUnit;
+                string loadValue = loadValueAndUnit.Item1;
+                string loadUnit = loadValueAndUnit.Item2;
 
                 result.Add(new SuitabilityDetailModel(
                     "Sizer_ID_OverloadPerAddLoadCycle",
@@ -960,8 +943,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 // when the result is Overloaded.
                 var timeUntilOverload = new SZDouble(overloadDetails.TimeUntilOverload ?? 0);
                 var timeValueAndUnit = UnitGlobalization.ConvertValueToOptimalUnit(timeUntilOverload, UnitGroupId.Time);
-                string timeValue = timeValueAndUnit.OptimalValue;
-                string timeUnit = timeValueAndUnit.OptimalUnit;
+                string timeValue = timeValueAndUnit.Item1;
+                string timeUnit = timeValueAndUnit.Item2;
 
                 result.Add(new SuitabilityDetailModel(
                     "Sizer_ID_TimeUntilOverload",
@@ -996,8 +979,8 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             // is then also used for the displayed actual value below.
             var maxLimitValueAndUnit = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(0), new SZDouble(limit), unitGroupId);
 
-            ratingValue = maxLimitValueAndUnit.Unit1;
-            unit = maxLimitValueAndUnit.Unit2;
+            ratingValue = maxLimitValueAndUnit.Item2;
+            unit = maxLimitValueAndUnit.Item3;
             // Utilization at or above 120 is shown as "≥ 120" and not as its exact value. For
             // example, 250 is shown as "≥ 120" while 119.5 is converted normally.
             if (actual >= UtilizationOverloadShowValueLimit)
@@ -1009,7 +992,7 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
                 // Converting against the fixed limit of 100 picks the unit. This unit may differ
                 // from the one chosen for the limit above, but only that limit's unit is returned.
                 unitValue = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(actual), UtilizationLimit,
-                unitGroupId).OptimalValue;
+                unitGroupId).Item1;
             }
 
             return new SuitabilityDetailModel(

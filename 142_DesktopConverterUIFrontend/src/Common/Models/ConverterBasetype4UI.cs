@@ -1,6 +1,7 @@
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Converter.DomainModel.Common;
+using Shared.Converter.DomainModel.Common.ProductData;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 using System.Globalization;
@@ -29,6 +30,17 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
             SetCurrentValues(baseTypeData, globalization, cultureInfo);
             SetDeratingIconVisibility(baseTypeData);
             SetDeratingIconTooltip4Converters(baseTypeData?.DeratingFactors, globalization, cultureInfo);
+        }
+
+        /// <summary>
+        /// Shows the derating icon when the base type is derated for any reason (missing from the first commit; the
+        /// line module does the same in LineModuleBaseType4UI).
+        /// </summary>
+        private void SetDeratingIconVisibility(ConverterBaseTypeData baseTypeData)
+        {
+            DeratingIconVisibility = baseTypeData?.DeratingFactors is { } factors && factors.Reason != DeratingReason.None
+                ? Visibility.Visible
+                : Visibility.Collapsed;
         }
 
         internal void SetCurrentValues(ConverterBaseTypeData baseTypeData, ISizerGlobalization globalization, CultureInfo currentCulture)

@@ -241,7 +241,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
                     NotSelectedConverterPortfolio = "ID_MsgNoSelectionOnPortfolio_MotorModule";
                     ErrorMessage = "ID_MsgErrorMoMoCalculation";
                     break;
-                case ProductType.LineConv:
+                case ProductType.LineModule:
                     NoConverterAvailable = "ID_MsgNoLineModuleAvailable";
                     NotSelectedConverterPortfolio = "ID_MsgNoSelectionOnPortfolio_LineModule";
                     ErrorMessage = "ID_MsgErrorNoSuitableLineModules";
@@ -353,7 +353,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
         protected virtual void OnGotoPortfolioSelectionCommandExecute()
         {
             var axisId = BaseTypeListController.NavigationInformation.AxisId;
-            NavigationService.Navigate(axisId, ModuleNameResolver.ResolveFullName(SizerModule.AxisView));
+            NavigationService.Navigate(axisId, ModuleNameResolver.ResolveFullName(SizerModule.AxisProperties));
         }
 
         protected virtual bool OnGotoMotorCommandCanExecute()
@@ -368,7 +368,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
             var motorId = BaseTypeListController?.NavigationInformation?.MotorId;
             if (!string.IsNullOrEmpty(motorId))
             {
-                NavigationService?.Navigate(motorId, ModuleNameResolver?.ResolveFullName(SizerModule.ComponentMotor));
+                NavigationService?.Navigate(motorId, ModuleNameResolver?.ResolveFullName(SizerModule.MotorProperties));
             }
         }
         

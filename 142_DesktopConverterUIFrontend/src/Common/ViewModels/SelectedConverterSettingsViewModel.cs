@@ -177,9 +177,9 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
         private void UpdatePulseFrequency()
         {
             var availablePulseFrequencies = new List<KeyValuePair<int?, string>>();
-            foreach (var pulseFreq in Controller.AvailablePulseFrequencies)
+            foreach (var availablePulseFreq in Controller.AvailablePulseFrequencies)
             {
-                availablePulseFrequencies.Add(new KeyValuePair<int?, string>(pulseFreq, ConverterFrequencyList.GetValue(pulseFreq)));
+                availablePulseFrequencies.Add(new KeyValuePair<int?, string>(availablePulseFreq, ConverterFrequencyList.GetValue(availablePulseFreq)));
             }
 
             // Weird cases:

@@ -685,7 +685,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
         var isRegenerative = Globalization.GetTranslatedText(regenerativeValue ? "ID_yes" : "ID_no", Globalization.GetCurrentCulture(), false);
         var isRegenerativeText = Globalization.GetTranslatedText( "ID_EnergyDissipation", Globalization.GetCurrentCulture(), false);
 
-        var isRegenerativeValue = _detailsResult?.CatalogData?.RegenerativeBrake is TechnologyRegenerativeBrake.WithBrakingChopper;
+        var isRegenerativeValue = _detailsResult?.CatalogData?.RegenerativeBrake is TechnologyRegenerativeBrake.DissipateBrakeResistor;
         string isRegenerativeAsEquationSign = Globalization.GetTranslatedText(isRegenerativeValue ? "ID_yes" : "ID_no", Globalization.GetCurrentCulture(), false);
         var isRegenerativeAsEquationSignText = Globalization.GetTranslatedText( "ID_FrequencyConverter_IsRegenerative", Globalization.GetCurrentCulture(), false);
 
@@ -718,7 +718,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
                        _detailsResult.CompleteDimensioningData.ConverterPulseFrequencyData?.PulseFrequencyCatalogData?.MaxOutputFrequency,
                        UnitId.Hertz0dp,
                        _detailsResult.CompleteDimensioningData.DimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous,
-                       _detailsResult.CompleteDimensioningData.DeratingFactors.Reason.HasFlag(DeratingReason.AdjustedRatedVoltage),
+                       _detailsResult.CompleteDimensioningData.DeratingFactors.Reason.HasFlag(DeratingReason.OutputFrequency),
                        _detailsResult.CompleteDimensioningData.AdjustedData?.IsOutputFrequencyAdjusted ?? false,
                        _isMotorSelected));
                 }
@@ -749,11 +749,11 @@ public class FreqConvDetailFactory : BaseDetailFactory
                     details.Add(GetModelForFrequencyData("ID_UserRequirements", _detailsResult.Frequencies.SelectedPulseFrequency, null, UnitId.Hertz3dp, ValidationResult.Irrelevant, null, true));
                 }
 
-                details.Add(GetModelForPulseFrequency(_detailsResult.CatalogData.PulseFrequency,
+                details.Add(GetModelForPulseFrequency(_detailsResult.CatalogData.PulseFrequency?.Value,
                        _detailsResult.CatalogData.PulseFrequencyLimits,
                        _detailsResult.CompleteDimensioningData.ConverterPulseFrequencyData,
                        (_detailsResult.CompleteDimensioningData.DimensioningStatus as FreqConvDimensioningStatus)!.Ok_PulseFrequency,
-                       _detailsResult.CompleteDimensioningData.DeratingFactors.Reason.HasFlag(DeratingReason.FixedFrequency)));
+                       _detailsResult.CompleteDimensioningData.DeratingFactors.Reason.HasFlag(DeratingReason.PulseFrequency)));
             }
         }
 

@@ -41,7 +41,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Models
                 var maxCurrent = GetCurrentValue(converterRequirements.ConverterApplicationRequirements.MaxCurrent, available);
                 var maxRegenerativeCurrent = GetCurrentValue(converterRequirements.ConverterApplicationRequirements.MaxRegenerativeCurrent, available);
                 var motorRatedCurrent = GetCurrentValue(converterRequirements.ConverterApplicationRequirements.MotorRatedCurrent, available);
-                var motorStallCurrent = GetCurrentValue(converterRequirements.ConverterApplicationRequirements.MotorStallCurrent, available);
+                var motorStallCurrent = GetCurrentValue(converterRequirements.ConverterApplicationRequirements.MotorStallCurrent?.Value, available);
                 // The supply voltage bypasses GetCurrentValue, so it is shown whether or not the
                 // requirements are available.
                 var lowestSupplyVoltage = new NumericOutputValue(converterRequirements.ConverterApplicationRequirements.LowestSupplyVoltage, UnitGroup.Voltage);

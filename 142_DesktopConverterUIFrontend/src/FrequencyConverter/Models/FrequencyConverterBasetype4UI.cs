@@ -9,6 +9,7 @@ using Shared.Converter.DomainModel.Common.Enums;
 using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using UnitGroup = Siemens.Sizer.UnitHandling.Ids.UnitGroupId;
 
 namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Models
@@ -129,9 +130,9 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Models
             return new FrequencyConverterBasetype4UI(new FreqConvBasetypeData(
                     freqConvDetails.DataId, freqConvDetails.Series, freqConvDetails.ProductId.SeriesId,
                     freqConvDetails.CatalogData?.Configuration.GetTextId(), freqConvDetails.ProductId.OrderNumber,
-                    freqConvDetails.CatalogData?.TypeOfConstruction ?? Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.UNDEFINED,
-                    freqConvDetails.CatalogData?.Configuration ?? Shared.Converter.DomainModel.Common.Enums.Configuration.Undefined,
-                    freqConvDetails.CatalogData?.CoolingMethod ?? CoolingMethod.Undefined,
+                    freqConvDetails.CatalogData?.TypeOfConstruction ?? Shared.Common.DomainModel.Commons.Enums.TypeOfConstruction.Unknown,
+                    freqConvDetails.CatalogData?.Configuration ?? Shared.Converter.DomainModel.Common.Enums.Configuration.UNKNOWN,
+                    freqConvDetails.CatalogData?.CoolingMethod ?? Shared.Converter.DomainModel.Common.Enums.CoolingMethod.UNKNOWN,
                     freqConvDetails.CatalogData?.MaxCurrent ?? default(SZDouble),
                     freqConvDetails.CatalogData?.RatedCurrent ?? default(SZDouble),
                     freqConvDetails.CatalogData?.RatedPower ?? default(SZDouble),

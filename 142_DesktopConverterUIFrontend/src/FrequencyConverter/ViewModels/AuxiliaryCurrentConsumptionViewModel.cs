@@ -17,6 +17,7 @@ using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.Significance;
+using Siemens.Sizer.UnitHandling.Ids;
 
 namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
 {
@@ -165,12 +166,12 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             // Fields are set directly, without raising PropertyChanged, so bindings see these
             // zeros only once they read the properties. The extra fields must be non-null before
             // the first result arrives, because the setters call Equals on them.
-            _overallConsumptionRated = new NumericOutputValue(0);
-            _overallConsumptionPeak = new NumericOutputValue(0);
-            _intrinsicConsumptionRated = new NumericOutputValue(0);
-            _intrinsicConsumptionPeak = new NumericOutputValue(0);
-            _extraConsumptionRated = new NumericInputValue(new SZDouble(0));
-            _extraConsumptionPeak = new NumericInputValue(new SZDouble(0));
+            _overallConsumptionRated = new NumericOutputValue(0, UnitGroupId.Current);
+            _overallConsumptionPeak = new NumericOutputValue(0, UnitGroupId.Current);
+            _intrinsicConsumptionRated = new NumericOutputValue(0, UnitGroupId.Current);
+            _intrinsicConsumptionPeak = new NumericOutputValue(0, UnitGroupId.Current);
+            _extraConsumptionRated = new NumericInputValue(new SZDouble(0), UnitGroupId.Current);
+            _extraConsumptionPeak = new NumericInputValue(new SZDouble(0), UnitGroupId.Current);
             // Runs last so any result event raised during start-up finds the value fields already
             // set.
             _controllerStateMachine.Initialize();
@@ -203,10 +204,10 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             {
                 GetAuxiliaryCurrentConsumptionResult searchResult = _auxCurrentConsumptionControllerStrategy.Result;
                 DeviceName = searchResult.ConsumerNeeds.Series;
-                OverallConsumptionRated = new NumericOutputValue(searchResult.TotalRatedCurrentNeeds);
-                OverallConsumptionPeak = new NumericOutputValue(searchResult.TotalPeakCurrentNeeds);
-                IntrinsicConsumptionRated = new NumericOutputValue(searchResult.ConsumerNeeds.IntrinsicCurrentNeeds?.RatedCurrent);
-                IntrinsicConsumptionPeak = new NumericOutputValue(searchResult.ConsumerNeeds.IntrinsicCurrentNeeds?.MaxCurrent);
+                OverallConsumptionRated = new NumericOutputValue(searchResult.TotalRatedCurrentNeeds, UnitGroupId.Current);
+                OverallConsumptionPeak = new NumericOutputValue(searchResult.TotalPeakCurrentNeeds, UnitGroupId.Current);
+                IntrinsicConsumptionRated = new NumericOutputValue(searchResult.ConsumerNeeds.IntrinsicCurrentNeeds?.RatedCurrent, UnitGroupId.Current);
+                IntrinsicConsumptionPeak = new NumericOutputValue(searchResult.ConsumerNeeds.IntrinsicCurrentNeeds?.MaxCurrent, UnitGroupId.Current);
                 // Goes through the property setter, which sends the value back to the strategy
                 // only when it differs from the current one. This keeps an echoed value from
                 // triggering another round.
@@ -223,13 +224,13 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                     double secondaryRated;
                     double secondaryPeak;
                     model.ChildConsumers = GetSecondaryConsumerModels4ConsumerNeeds(searchResult.ConsumerNeeds.SecondaryConsumerNeeds, out secondaryRated, out secondaryPeak);
-                    model.SecondaryConsumptionRated = new NumericOutputValue(new SZDouble(secondaryRated));
-                    model.SecondaryConsumptionPeak = new NumericOutputValue(new SZDouble(secondaryPeak));
+                    model.SecondaryConsumptionRated = new NumericOutputValue(new SZDouble(secondaryRated), UnitGroupId.Current);
+                    model.SecondaryConsumptionPeak = new NumericOutputValue(new SZDouble(secondaryPeak), UnitGroupId.Current);
                 }
                 else
                 {
-                    model.SecondaryConsumptionRated = new NumericOutputValue((SZDouble?)null);
-                    model.SecondaryConsumptionPeak = new NumericOutputValue((SZDouble?)null);
+                    model.SecondaryConsumptionRated = new NumericOutputValue((SZDouble?)null, UnitGroupId.Current);
+                    model.SecondaryConsumptionPeak = new NumericOutputValue((SZDouble?)null, UnitGroupId.Current);
                 }
                 // The collection is replaced, not mutated, so the binding is notified through
                 // SetProperty.
@@ -258,13 +259,13 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                 // The displayed node value comes from GetTotalCurrents, while the totals returned
                 // to the caller are added up separately below, so the two can differ if that
                 // calculation counts anything else.
-                parentModel.SecondaryConsumptionRated = new NumericOutputValue(Shared.Converter.DomainServices.FrequencyConverter.FreqConvCalculations.AuxiliaryConsumerCurrentCalculation.GetTotalCurrents(consumerNeed).Item1);
-                parentModel.SecondaryConsumptionPeak = new NumericOutputValue(Shared.Converter.DomainServices.FrequencyConverter.FreqConvCalculations.AuxiliaryConsumerCurrentCalculation.GetTotalCurrents(consumerNeed).Item2);
+                parentModel.SecondaryConsumptionRated = new NumericOutputValue(Shared.Converter.DomainServices.FrequencyConverter.FreqConvCalculations.AuxiliaryConsumerCurrentCalculation.GetTotalCurrents(consumerNeed).Item1, UnitGroupId.Current);
+                parentModel.SecondaryConsumptionPeak = new NumericOutputValue(Shared.Converter.DomainServices.FrequencyConverter.FreqConvCalculations.AuxiliaryConsumerCurrentCalculation.GetTotalCurrents(consumerNeed).Item2, UnitGroupId.Current);
                 
                 // A consumer with no intrinsic needs contributes 0 instead of null, so the running
                 // sum stays a plain double.
-                double parentRated = consumerNeed.IntrinsicCurrentNeeds?.RatedCurrent ?? 0 ;
-                double parentPeak = consumerNeed.IntrinsicCurrentNeeds?.MaxCurrent ?? 0;
+                double parentRated = consumerNeed.IntrinsicCurrentNeeds?.RatedCurrent.Value ?? 0 ;
+                double parentPeak = consumerNeed.IntrinsicCurrentNeeds?.MaxCurrent.Value ?? 0;
                 parentModel.ChildConsumers = new ObservableCollection<SecondaryConsumerModel>();
 
                 // Add sub consumer
@@ -287,8 +288,8 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                         childModel.Name = subConsumption.Type;
                         // Value is read without a null check, so a sub-consumption without a rated
                         // or max current throws here.
-                        childModel.SecondaryConsumptionRated = new NumericOutputValue(subConsumption.RatedCurrent.Value);
-                        childModel.SecondaryConsumptionPeak = new NumericOutputValue(subConsumption.MaxCurrent.Value);
+                        childModel.SecondaryConsumptionRated = new NumericOutputValue(subConsumption.RatedCurrent.Value, UnitGroupId.Current);
+                        childModel.SecondaryConsumptionPeak = new NumericOutputValue(subConsumption.MaxCurrent.Value, UnitGroupId.Current);
                         // Sub-consumption currents go straight into the level total rather than
                         // into parentRated, but the end result is the same sum.
                         secondaryRated = secondaryRated + subConsumption.RatedCurrent.Value;

@@ -108,7 +108,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             // once, at construction.
             IsFrequenciesVisible = _axis.IsAxis4LowVoltageSupplySystem();
             _rampUpController = rampUpController;
-            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.Details, _popupService, _rampUpController, _globalization, featureToggleState);
+            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, _popupService, _rampUpController, _globalization, featureToggleState);
         }
         #endregion
 

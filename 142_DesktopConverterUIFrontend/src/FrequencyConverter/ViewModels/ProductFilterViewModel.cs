@@ -183,15 +183,15 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             // notification then passes null to copy all four filters to the controller and store
             // them in one pass.
             _cuc4AllFilters.HandleViewModelCommand(
-                viewModelAction: () =>
+                viewModelUpdate: () =>
                 {
                     SuitabilityFilterVM.DeactivateAllFilterItems();
                     PowerFilterVM.DeactivateAllFilterItems();
                     RatedCurrentFilterVM.DeactivateAllFilterItems();
                     ProductSeriesFilterVM.DeactivateAllFilterItems();
                 },
-                controllerNotificationAction: () => FilterChangedCommandHandler(null, null),
-                commandName: nameof(DeleteAllProductFiltersAndSetToAdapter));
+                controllerUpdate: () => FilterChangedCommandHandler(null, null),
+                command: nameof(DeleteAllProductFiltersAndSetToAdapter));
         }
 
 

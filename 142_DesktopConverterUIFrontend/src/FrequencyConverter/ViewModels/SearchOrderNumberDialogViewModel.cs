@@ -248,7 +248,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                         _freqConvConfiguration = null;
                         break;
                     }
-                case SearchServiceState.Initial:
+                case SearchServiceState.Pending:
                     {
                         FoundProduct = new ArticleDetailsForUI();
                         _freqConvBaseTypeData = null;
@@ -338,7 +338,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             }
 
             var orderNumberAndShortOptions = ArticleWithQuantity.SplitOrderNumberAndShortOptions(fullOrderNumber);
-            string primaryOrderNumber = orderNumberAndShortOptions.PrimaryOrderNumber;
+            string primaryOrderNumber = orderNumberAndShortOptions.OrderNumber;
             string shortOptions = orderNumberAndShortOptions.ShortOptions;
 
             // Two forms of the number are needed: the image lookup uses the primary number without

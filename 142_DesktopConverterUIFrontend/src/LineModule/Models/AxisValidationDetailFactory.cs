@@ -25,7 +25,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models;
 /// Builds the suitability rows for each axis slot of a combined unit from one validation result.
 /// While pending or after an error it yields no rows rather than partial ones.
 /// </summary>
-public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurred, AxisValidationResult? axisValidationResult, IReadOnlyProject project, ISizerGlobalization globalization) : BaseDetailFactory(isPending, errorOccurred, null, globalization)
+public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurred, AxisValidationResult? axisValidationResult, IReadOnlyProject project, ISizerGlobalization globalization) : BaseDetailFactory(isPending, errorOccurred, null, globalization, null)
 {
     private readonly IReadOnlyProject _project = project;
 
@@ -134,7 +134,7 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
                 detailsResult.Frequencies.OutputFrequencyContinuous, detailsResult.AdjustedData?.MaxOutputFrequency == null ? null : new SZDouble(detailsResult.AdjustedData.MaxOutputFrequency.Value),
                 detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.MaxOutputFrequency, UnitId.Hz_OC,
                 dimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous,
-                (deratingFactors.Reason & DeratingReason.DeratingReasonFlags10) == DeratingReason.DeratingReasonFlags10,
+                (deratingFactors.Reason & DeratingReason.OutputFrequency) == DeratingReason.OutputFrequency,
                 detailsResult.AdjustedData?.IsOutputFrequencyAdjusted == true, isMotorSelected);
             // A suitable row can't be hidden and opens with details shown; an unsuitable row is
             // hideable and collapsed.
@@ -167,7 +167,7 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
             (double?)detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.PulseFrequency,
             detailsResult.ConverterPulseFrequencyData.PulseFrequencyLimits,
             detailsResult.ConverterPulseFrequencyData,
-            dimensioningStatus.PulseFrequency.Ok_Applicability, (deratingFactors.Reason & DeratingReason.DeratingReasonFlags2) == DeratingReason.DeratingReasonFlags2);
+            dimensioningStatus.PulseFrequency.Ok_Applicability, (deratingFactors.Reason & DeratingReason.PulseFrequency) == DeratingReason.PulseFrequency);
 
         // Same rule as the output frequency rows: suitable means shown with details, otherwise
         // hideable.
@@ -182,7 +182,7 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
     private SuitabilityDetailModel GetModelForRatedCurrentOfCombi(string textId, double? actual, double limit, ValidationResult validationResult, bool showDetails)
     {
         // The combined rated-current limit always shows as derated, in amperes.
-        return GetModelForAdjustedData(textId, actual, limit, UnitGroupId.Current, UnitId.A, validationResult, showDetails, isDerated: true);
+        return GetModelForAdjustedData(textId, actual, limit, UnitGroupId.Current, UnitId.A, validationResult, showDetails, isDerated: true, isAvailable: true);
     }
 
     private SuitabilityDetailModel GetModelForConstruction(string textId, TypeOfConstruction actual, IEnumerable<TypeOfConstruction> limit, ValidationResult validationResult, bool showDetails)

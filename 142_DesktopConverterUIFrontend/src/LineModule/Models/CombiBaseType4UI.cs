@@ -52,24 +52,24 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
 
             Axes = $"{motorModuleCount} + {combiBasetype.CombinationsData?.ExpansionMotorModuleMaxAxesCount}";
             FrameType = combiBasetype.FrameType;
-            Width = new NumericOutputValue(combiBasetype.Width, Siemens.Sizer.UnitHandling.Ids.Measure.Length);
-            MaxPower = new NumericOutputValue(combiBasetype.MaxPower, Siemens.Sizer.UnitHandling.Ids.Measure.Power);
+            Width = new NumericOutputValue(combiBasetype.Width, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length);
+            MaxPower = new NumericOutputValue(combiBasetype.MaxPower, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Power);
 
             CombiMotorModule1 = new CombiMotorModule4UI(
-                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule1?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent)
-                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule1?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent));
+                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule1?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current)
+                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule1?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current));
 
             CombiMotorModule2 = new CombiMotorModule4UI(
-                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule2?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent)
-                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule2?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent));
+                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule2?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current)
+                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule2?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current));
 
             CombiMotorModule3 = new CombiMotorModule4UI(
-                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule3?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent)
-                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule3?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent));
+                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule3?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current)
+                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule3?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current));
 
             CombiMotorModule4 = new CombiMotorModule4UI(
-                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule4?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent)
-                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule4?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent));
+                new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule4?.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current)
+                , new NumericOutputValue(combiBasetype.CombinationsData?.CombiMotorModule4?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current));
 
             // The expansion rated current is the lower of the combination's expansion limit and
             // the module's own rating.
@@ -77,12 +77,12 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
             var expansion2RatedCurrent = CalculateExpansionRatedCurrent(combiBasetype.CombinationsData?.ExpansionMotorModuleMaxCurrent, combiBasetype.ExpansionCombiMotorModule2?.RatedCurrent);
 
             ExpansionCombiMotorModule1 = new CombiMotorModule4UI(
-                new NumericOutputValue(expansion1RatedCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent)
-                , new NumericOutputValue(combiBasetype.ExpansionCombiMotorModule1?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent));
+                new NumericOutputValue(expansion1RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current)
+                , new NumericOutputValue(combiBasetype.ExpansionCombiMotorModule1?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current));
 
             ExpansionCombiMotorModule2 = new CombiMotorModule4UI(
-                new NumericOutputValue(expansion2RatedCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent)
-                , new NumericOutputValue(combiBasetype.ExpansionCombiMotorModule2?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.Measure.ElectricCurrent));
+                new NumericOutputValue(expansion2RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current)
+                , new NumericOutputValue(combiBasetype.ExpansionCombiMotorModule2?.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Current));
 
             var deratingFactors = (combiBasetype.DimensioningStatus as LineModuleDimensioningStatus)?.DeratingFactors;
             // The icon shows when either the line module or any axis has a derating reason other
@@ -172,7 +172,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
 
             // Each reason is added once when any axis carries that flag, in a fixed order. Entries
             // with null factors are not skipped in these checks.
-            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.LowFrequenciesStalling)))
+            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.OutputFrequency)))
             {
                 sb.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_LowOutputFrequencies", globalization.GetCurrentCulture())}");
             }
@@ -182,7 +182,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
                 sb.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_PulseFrequency", globalization.GetCurrentCulture())}");
             }
 
-            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.EnvironmentalConditions)))
+            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.AmbientCondition)))
             {
                 sb.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_AmbientConditions", globalization.GetCurrentCulture())}");
             }

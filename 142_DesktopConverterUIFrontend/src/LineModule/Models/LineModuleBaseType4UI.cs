@@ -1,3 +1,4 @@
+using Siemens.Sizer.Significance;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Converter.Infrastructure.Globalization;
 using Desktop.Converter.UI.Frontend.Common;
@@ -35,11 +36,11 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
 
             NumberOfParallelConnections = numberOfParallelConnections;
 
-            MaxPower = new NumericOutputValue(lineModuleBaseTypeData?.MaxPower, Measure.Power);
+            MaxPower = new NumericOutputValue(lineModuleBaseTypeData?.MaxPower, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Power);
             Regulation = baseTypeData?.SeriesDescription;
             TypeOfConstruction = globalization.GetTranslatedText(lineModuleBaseTypeData?.TypeOfConstruction.GetTextId(), globalization.GetCurrentCulture());
-            DcLinkCapacity = new NumericOutputValue(lineModuleBaseTypeData?.DcLinkCapacity, Measure.Power2);
-            MaxDriveLineUp = new NumericOutputValue(lineModuleBaseTypeData?.MaxDriveLineUp, Measure.Power2);
+            DcLinkCapacity = new NumericOutputValue(lineModuleBaseTypeData?.DcLinkCapacity, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Power2);
+            MaxDriveLineUp = new NumericOutputValue(lineModuleBaseTypeData?.MaxDriveLineUp, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Power2);
             var deratingFactors = (baseTypeData?.DimensioningStatus as LineModuleDimensioningStatus)?.DeratingFactors;
             // A null derating value shows the icon; it is collapsed only for a known reason of
             // None.
@@ -62,11 +63,11 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
                 lineModuleBaseTypeData?.TypeOfConstruction ?? default,
                 converterDetails?.BaseTypeData?.FrameSize,
                 converterDetails?.BaseTypeData?.CoolingMethod ?? default,
-                converterDetails?.BaseTypeData?.RatedPower ?? 0,
-                lineModuleBaseTypeData?.MaxPower ?? 0,
-                lineModuleBaseTypeData?.DcLinkCapacity ?? 0,
-                lineModuleBaseTypeData?.MaxDriveLineUp ?? 0,
-                lineModuleBaseTypeData?.MaxCableLengthShielded ?? 0,
+                converterDetails?.BaseTypeData?.RatedPower ?? new SZDouble(0),
+                lineModuleBaseTypeData?.MaxPower ?? new SZDouble(0),
+                lineModuleBaseTypeData?.DcLinkCapacity ?? new SZDouble(0),
+                lineModuleBaseTypeData?.MaxDriveLineUp ?? new SZDouble(0),
+                lineModuleBaseTypeData?.MaxCableLengthShielded ?? new SZDouble(0),
                 converterDetails?.ProductAvailableInDatabase ?? false,
                 converterDetails?.BaseTypeData?.DimensioningStatus as LineModuleDimensioningStatus,
                 converterDetails?.BaseTypeData?.DimensioningResults,

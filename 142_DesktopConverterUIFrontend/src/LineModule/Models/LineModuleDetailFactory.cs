@@ -246,13 +246,13 @@ public class LineModuleDetailFactory : BaseDetailFactory
         string lineModuleText = "";
         switch (actual)
         {
-            case Shared.Common.DomainModel.Commons.Enums.LineModule.ALM:
+            case Shared.Common.DomainModel.Commons.Enums.LineModule.Active:
                 lineModuleText = Globalization.GetTranslatedText("ID_LineModule_ALM", textCulture);
                 break;
-            case Shared.Common.DomainModel.Commons.Enums.LineModule.SLM:
+            case Shared.Common.DomainModel.Commons.Enums.LineModule.Smart:
                 lineModuleText = Globalization.GetTranslatedText("ID_LineModule_SLM", textCulture);
                 break;
-            case Shared.Common.DomainModel.Commons.Enums.LineModule.BLM:
+            case Shared.Common.DomainModel.Commons.Enums.LineModule.Basic:
                 lineModuleText = Globalization.GetTranslatedText("ID_LineModule_BLM", textCulture);
                 break;
         }
@@ -268,7 +268,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
     {
         // The tooltip is given only when temperature is among the derating reasons; the text is
         // formatted with the translated "ambient conditions" label as its argument.
-        if (deratingFactors != null && deratingFactors.Reason.HasFlag(DeratingReason.Temperature))
+        if (deratingFactors != null && deratingFactors.Reason.HasFlag(DeratingReason.AmbientCondition))
         {
             return string.Format(Globalization.GetTranslatedText("ID_LineModule_Reduces_Power_Tooltip"), Globalization.GetTranslatedText("ID_AmbientConditions"));
         }
@@ -358,7 +358,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
         }
 
         // The info tooltip appears only when voltage is one of the derating reasons.
-        var toolTip = deratingReason.HasFlag(DeratingReason.Voltage)
+        var toolTip = deratingReason.HasFlag(DeratingReason.LineVoltage)
             ? Globalization.GetTranslatedText("ID_LineModuleLineVoltageInfoTooltip")
             : string.Empty;
 

@@ -60,7 +60,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
         internal void UpdateContent(bool isPending, bool isErrorOccurred, AxisValidationResult axisValidationResult)
         {
             var model = new AxisValidationDetailFactory(isPending, isErrorOccurred, axisValidationResult, _project, _globalization);
-            var suitabilityModels = model.GetSuitabilityData().ToList();
+            var suitabilityModels = model.GetSuitabilityData(showDetails: true).ToList();
             // Expanded flags are read by position before the list is cleared, so an entry keeps
             // its expanded state only if it lands at the same index; extra new entries get false
             // from ElementAtOrDefault.

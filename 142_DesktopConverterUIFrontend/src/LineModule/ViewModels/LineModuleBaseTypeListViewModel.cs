@@ -1,3 +1,4 @@
+using Microsoft.Practices.Prism.Commands;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Statistics;
 using Desktop.Common.UI.Backend;
@@ -51,7 +52,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                 // item again raises no selection event.
                 if (SetProperty(ref _selectedBaseType, value))
                 {
-                    SelectCommand.RaiseCanExecuteChanged();
+                    ((DelegateCommand)SelectCommand).RaiseCanExecuteChanged();
                     // Receives null when the selection is cleared or is not a
                     // LineModuleBaseType4UI.
                     LineModuleSelectionChanged?.Invoke(this, new BasetypeSelectionChangedEventArgs(_selectedBaseType as LineModuleBaseType4UI));
@@ -106,7 +107,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             // The culture is read once here, so later culture changes do not reach this
             // controller.
             this._setBaseTypeController = new SetBaseTypeController(lineModule, startConfiguration, lineModuleConfigInputBuilderFactory, globalization.GetCurrentCulture(), logger);
-            _suitableSolutionsControllerStateMachine = new ControllerStateMachine<ISS_FindSuitableLineModules, FindSuitableLineModulesInput, FindSuitableLineModulesResult>(findSuitableLineModules, SuitableSolutionsControllerStrategy, logger);
+            _suitableSolutionsControllerStateMachine = new ControllerStateMachine<ISS_FindSuitableLineModules, FindSuitableLineModulesInput, FindSuitableLineModulesResult>(findSuitableLineModules, (LineModuleSuitableSolutionsControllerStrategy)SuitableSolutionsControllerStrategy, logger);
 
             IsFilterLinkVisible = true;
             FilterViewModel = new LineModuleFilterViewModel(changeObserver, lineModule, dcLink, dcLinkForLineModuleFactory, seriesFilterService);
@@ -128,7 +129,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             // Subscriptions are made before the controllers initialize, so the first state and
             // filter-count changes are not missed.
             _setBaseTypeController.LineModuleConfigurationStateChanged += OnLineModuleConfigurationStateChanged;
-            BaseTypeListController.ActiveFilterCount += OnActiveFilterCountChanged;
+            ((LineModuleBaseTypeListController)BaseTypeListController).ActiveFilterCount += OnActiveFilterCountChanged;
 
             _setBaseTypeController.Initialize();
             _suitableSolutionsControllerStateMachine.Initialize();
@@ -139,7 +140,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
         {
             // Unsubscribes the same handlers added in InitializeVM to keep the controllers from
             // holding this view model.
-            BaseTypeListController.ActiveFilterCount -= OnActiveFilterCountChanged;
+            ((LineModuleBaseTypeListController)BaseTypeListController).ActiveFilterCount -= OnActiveFilterCountChanged;
             _setBaseTypeController.LineModuleConfigurationStateChanged -= OnLineModuleConfigurationStateChanged;
             _setBaseTypeController.Deinitialize();
             _suitableSolutionsControllerStateMachine.Deinitialize();
@@ -155,7 +156,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
 
             var newBaseTypes = new List<LineModuleBaseType4UI>();
             var lineModel = BaseTypeListController.FindSuitableSolutionsResult as FindSuitableLineModulesResult;
-            var numberOfParallelConnections = BaseTypeListController.NumberOfParallelConnections;
+            var numberOfParallelConnections = ((LineModuleBaseTypeListController)BaseTypeListController).NumberOfParallelConnections;
 
             if (lineModel != null && lineModel.BaseTypeSolutions.Any())
             {
@@ -250,8 +251,8 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                     // The message and title are resource keys.
                     PluginPopupService.ShowMessageBox(new SizerMessageBoxDefinition()
                     {
-                        FooterButtons = SizerMessageBoxFooterButtons.Close,
-                        Icon = SizerMessageBoxIcons.Exclamation,
+                        FooterButtons = SizerMessageBoxFooterButtons.Ok,
+                        Icon = SizerMessageBoxIcons.Warning,
                         Message = "ID_ConfigurationErrorLineModuleSelectBaseTypeMessage",
                         Title = "ID_ConfigurationErrorMessageBoxTitle"
                     });

@@ -190,8 +190,8 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             var popup = new SizerPopupDefinition
             {
                 Content = popUpContent,
-                Size = SizerPopUpSize.Normal,
-                Position = SizerPopUpPosition.MiddleOfPage,
+                Size = SizerPopUpSize.Default,
+                Position = SizerPopUpPosition.Center,
                 TitleTextId = "Sizer_ID_LineModule_Combi_Selection",
                 Buttons = SizerPopupFooterButtons.Ok | SizerPopupFooterButtons.Cancel,
                 HeaderButtons = SizerPopupHeaderButtons.Close,

@@ -78,7 +78,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
 		IProductMigrator productMigrator,
 		IServiceBase<GetDimensioningSpecificationsInput, GetDimensioningSpecificationsResult> getDimensioningSpecifications,
 		ISizerLogger logger)
-			: base(dcLink, sizerNavigator, ProgramModuleFactories.SizerModule.DimensioningLineModule)
+			: base(dcLink, sizerNavigator, Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.LineModuleDimension)
 		{
 			// All child models share the change observer from the strategy parameters, so a change
 			// in one reaches the others through it.
@@ -143,17 +143,17 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
 				changeObserver: detailsControllerStrategyParameters.ChangeObserver,
 				dcLink: dcLink,
 				lineModule: lineModule,
-				pluginPopupService: pluginPopupService,
+				pluginPopUpService: pluginPopupService,
 				repairLineModuleConfigControllerFactory: repairLineModuleConfigControllerFactory,
-				dimSpecsService: getDimensioningSpecifications,
+				getDimensioningSpecifications: getDimensioningSpecifications,
 				dcLinkForLineModuleFactory: detailsControllerStrategyParameters.DcLinkForLineModuleFactory,
 				logger: logger);
 
 			LineModuleDimSpecsViewModel = new LineModuleDimSpecsViewModel(
-				dimSpecsController: lineModuleDimSpecsController,
-				strategyParameters: detailsControllerStrategyParameters,
+				controller: lineModuleDimSpecsController,
+				detailsControllerStrategyParameters: detailsControllerStrategyParameters,
 				dcLink: dcLink,
-				combiServiceContainer: serviceContainer,
+				services: serviceContainer,
 				logger: logger
 				);
 

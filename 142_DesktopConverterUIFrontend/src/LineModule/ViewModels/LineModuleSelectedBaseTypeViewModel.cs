@@ -173,7 +173,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                 var orderNumber = _dcLink.GetLineModules()
                     .FirstOrDefault()
                     ?.GetArticles()
-                    .FirstOrDefault(x => x.Type == ArticleType.MLFB)
+                    .FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct)
                     .OrderNumber;
                 // The combi view is used when either the current or the successor base type is a
                 // combi.

@@ -7,6 +7,7 @@ using Shared.Converter.ApplicationServices.Common;
 using Shared.Converter.DomainModel.Common;
 using Shared.Converter.DomainModel.Common.ProductData;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using Siemens.Sizer.UnitHandling.Ids;
 
 namespace Desktop.Converter.UI.Frontend.MotorModule.Models
@@ -184,7 +185,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                         _detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.MaxOutputFrequency,
                         UnitId.Frequency_Hz,
                         dimensioningStatus.Load.Ok_Converter_OutputFrequencyContinuous,
-                        deratingFactors.Reason.HasFlag(DeratingReason.MotorFrequencyOnlyPartlyVpmSupported),
+                        deratingFactors.Reason.HasFlag(DeratingReason.OutputFrequency),
                         _detailsResult.AdjustedData?.IsOutputFrequencyAdjusted ?? false,
                         _isMotorSelected));
                 }
@@ -239,11 +240,11 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                 // The pulse frequency row is flagged when derating was caused by a 4 kHz pulse
                 // frequency input.
                 list.Add(GetModelForPulseFrequency(
-                    _detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.PulseFrequency,
+                    _detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.PulseFrequency.Value,
                     _detailsResult.ConverterPulseFrequencyData.PulseFrequencyLimits,
                     _detailsResult.ConverterPulseFrequencyData,
                     dimensioningStatus.PulseFrequency.Ok_Applicability,
-                    deratingFactors.Reason.HasFlag(DeratingReason.PulseFrequency4kHzInput)));
+                    deratingFactors.Reason.HasFlag(DeratingReason.PulseFrequency)));
             }
 
             return list;

@@ -166,7 +166,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
                                        StartConfigurationResult
                                       >(startConfiguration, startconfigurationStrategy, logger);
 
-            this.DeviceType = ProductType.MOTORMODULE;
+            this.DeviceType = ProductType.MotorModule;
             this.IsFilterLinkVisible = true;
             this.FilterViewModel = new MotorModuleFilterViewModel(changeObserver,
                                                                   axis,

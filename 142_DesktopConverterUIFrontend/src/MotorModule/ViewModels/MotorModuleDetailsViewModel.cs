@@ -84,7 +84,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
 
             IsFrequenciesVisible = true;
             _rampUpController = rampUpController;
-            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.Converter, popupService, _rampUpController, _globalization, featureToggleState);
+            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, popupService, _rampUpController, _globalization, featureToggleState);
         }
 
         protected override void InitializeVM()

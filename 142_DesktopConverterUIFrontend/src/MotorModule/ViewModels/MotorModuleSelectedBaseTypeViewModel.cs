@@ -160,7 +160,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
             // raised while the state machine starts are not missed.
             _controllerStateMachine.Initialize();
 
-            DeviceType = ProductType.ConverterSingle;
+            DeviceType = ProductType.MotorModule;
         }
 
         protected override void DeinitializeVM()
@@ -249,7 +249,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
             // Throws if the converter has no IDMLO article, since FirstOrDefault then returns null
             // before OrderNumber is read.
             var orderNumber = Axis.GetConverter().GetArticles()
-                .FirstOrDefault(x => x.Type == ArticleType.IDMLO)
+                .FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct)
                 .OrderNumber;
 
             MotorModuleBaseType4UI mmSelectedBaseTypem;
@@ -290,7 +290,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
             var axisName = parameter as string;
             if (axisName != null && !String.IsNullOrEmpty(axisName))
             {
-                _navigationService.Navigate(axisName, _moduleNameResolver.ResolveFullName(SizerModule.Axis));
+                _navigationService.Navigate(axisName, _moduleNameResolver.ResolveFullName(SizerModule.AxisProperties));
             }
         }
 

@@ -28,8 +28,8 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Converters
                 // it gets an arm here.
                 return objType switch
                 {
-                    ObjectType.OwnSpecific => GetSpecificMomentOfInertiaEnabled(fieldName),
-                    ObjectType.Mass => fieldName == "Mass",
+                    ObjectType.SpecificMomentOfInertia => GetSpecificMomentOfInertiaEnabled(fieldName),
+                    ObjectType.MassPoint => fieldName == "Mass",
                     ObjectType.SolidCylinder => GetSolidCylinderEnabled(fieldName, calculationMethod),
                     ObjectType.TransversalSolidCylinder => GetTransversalSolidCylinderEnabled(fieldName, calculationMethod),
                     ObjectType.Cuboid => CuboidEnabled(fieldName, calculationMethod),
@@ -67,14 +67,14 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Converters
         {
             // With the Mass method the user enters the mass directly; otherwise density and height
             // are enabled instead of mass.
-            return calculationMethod == InertiaCalculationMethod.Mass ?
+            return calculationMethod == InertiaCalculationMethod.ByMass ?
                 fieldName is "OuterRadius" or "Mass" :
                 fieldName is "OuterRadius" or "Density" or "Height";
         }
 
         private static bool CuboidEnabled(string fieldName, InertiaCalculationMethod calculationMethod)
         {
-            return calculationMethod == InertiaCalculationMethod.Mass ?
+            return calculationMethod == InertiaCalculationMethod.ByMass ?
                 fieldName is "Width" or "Length" or "Mass" : fieldName is "Density" or "Width" or "Length" or "Height";
         }
 
@@ -85,7 +85,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Converters
 
         private static bool HollowCylinderEnabled(string fieldName, InertiaCalculationMethod calculationMethod)
         {
-            return calculationMethod == InertiaCalculationMethod.Mass ?
+            return calculationMethod == InertiaCalculationMethod.ByMass ?
                 fieldName is "OuterRadius" or "InnerRadius" or "Mass" :
                 fieldName is "OuterRadius" or "InnerRadius" or "Density" or "Height";
         }
@@ -94,7 +94,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Converters
         {
             // Both methods keep MassOfMissing and OuterRadius enabled; only Mass versus Height and
             // Density switches.
-            return calculationMethod == InertiaCalculationMethod.Mass ?
+            return calculationMethod == InertiaCalculationMethod.ByMass ?
                 fieldName is "Width" or "Length" or "MassOfMissing" or "OuterRadius" or "Mass" :
                 fieldName is "Width" or "Length" or "MassOfMissing" or "OuterRadius" or "Height" or "Density";
         }
@@ -102,7 +102,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.Converters
         private static bool GetTransversalSolidCylinderEnabled(string fieldName, InertiaCalculationMethod calculationMethod)
         {
             // Unlike the other solids, the density branch enables no Height field here.
-            return calculationMethod == InertiaCalculationMethod.Mass ?
+            return calculationMethod == InertiaCalculationMethod.ByMass ?
                 fieldName is "OuterRadius" or "Length" or "Mass" :
                 fieldName is "OuterRadius" or "Length" or "Density";
         }

@@ -71,7 +71,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _ownInertiaUnitId, value))
-                    OnUnitChanged(nameof(OwnInertia), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.OwnInertia), value);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _massUnitId, value))
-                    OnUnitChanged(nameof(Mass), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.Mass), value);
             }
         }
 
@@ -93,7 +93,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _outerRadiusUnitId, value))
-                    OnUnitChanged(nameof(OuterRadius), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.OuterRadius), value);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _innerRadiusUnitId, value))
-                    OnUnitChanged(nameof(InnerRadius), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.InnerRadius), value);
             }
         }
 
@@ -113,7 +113,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _lengthUnitId, value))
-                    OnUnitChanged(nameof(Length), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.Length), value);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _widthUnitId, value))
-                    OnUnitChanged(nameof(Width), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.Width), value);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             set
             {
                 if (SetProperty(ref _massMissingUnitId, value))
-                    OnUnitChanged(nameof(MassOfMissing), value);
+                    OnUnitChanged(nameof(GeneralInertiaDataViewModel.MassOfMissing), value);
             }
         }
 
@@ -292,13 +292,13 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 
         protected override void InitToolTip()
         {
-            ToolTipInfos.Add(nameof(Mass), new ToolTipInfo(DefaultUnits.MassUnitId, MassUnitId, "ID_ObjectsEditor_Mass"));
-            ToolTipInfos.Add(nameof(Length), new ToolTipInfo(DefaultUnits.LengthUnitId, LengthUnitId, "ID_ObjectsEditor_Length"));
-            ToolTipInfos.Add(nameof(Width), new ToolTipInfo(DefaultUnits.LengthUnitId, LengthUnitId, "ID_ObjectsEditor_Width"));
-            ToolTipInfos.Add(nameof(InnerRadius), new ToolTipInfo(DefaultUnits.InnerRadiusUnitId, InnerRadiusUnitId, "ID_ObjectsEditor_Innerradius"));
-            ToolTipInfos.Add(nameof(OuterRadius), new ToolTipInfo(DefaultUnits.OuterRadiusUnitId, OuterRadiusUnitId, "ID_ObjectsEditor_Outerradius"));
-            ToolTipInfos.Add(nameof(MassOfMissing), new ToolTipInfo(DefaultUnits.MassMissingUnitId, MassMissingUnitId, "ID_ObjectsEditor_mhole"));
-            ToolTipInfos.Add(nameof(OwnInertia), new ToolTipInfo(DefaultUnits.OwnInertiaUnitId, OwnInertiaUnitId, "ID_ObjectsEditor_InertiaOwn"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.Mass), new ToolTipInfo(DefaultUnits.MassUnitId, MassUnitId, "ID_ObjectsEditor_Mass"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.Length), new ToolTipInfo(DefaultUnits.LengthUnitId, LengthUnitId, "ID_ObjectsEditor_Length"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.Width), new ToolTipInfo(DefaultUnits.LengthUnitId, LengthUnitId, "ID_ObjectsEditor_Width"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.InnerRadius), new ToolTipInfo(DefaultUnits.InnerRadiusUnitId, InnerRadiusUnitId, "ID_ObjectsEditor_Innerradius"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.OuterRadius), new ToolTipInfo(DefaultUnits.OuterRadiusUnitId, OuterRadiusUnitId, "ID_ObjectsEditor_Outerradius"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.MassOfMissing), new ToolTipInfo(DefaultUnits.MassMissingUnitId, MassMissingUnitId, "ID_ObjectsEditor_mhole"));
+            ToolTipInfos.Add(nameof(GeneralInertiaDataViewModel.OwnInertia), new ToolTipInfo(DefaultUnits.OwnInertiaUnitId, OwnInertiaUnitId, "ID_ObjectsEditor_InertiaOwn"));
         }
 
         protected override void UpdateToolTips()
@@ -307,13 +307,13 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 
             foreach (var item in GeneralInertiaDataCollection)
             {
-                item.Mass.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(Mass)));
-                item.Length.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(Length)));
-                item.Width.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(Width)));
-                item.OuterRadius.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(OuterRadius)));
-                item.InnerRadius.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(InnerRadius)));
-                item.MassOfMissing.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(MassOfMissing)));
-                item.OwnInertia.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(OwnInertia)));
+                item.Mass.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.Mass)));
+                item.Length.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.Length)));
+                item.Width.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.Width)));
+                item.OuterRadius.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.OuterRadius)));
+                item.InnerRadius.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.InnerRadius)));
+                item.MassOfMissing.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.MassOfMissing)));
+                item.OwnInertia.BuildToolTip(_sizerGlobalization, currentCulture, GetToolTipInfo(nameof(GeneralInertiaDataViewModel.OwnInertia)));
             }
         }
 
@@ -510,7 +510,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             return new GeneralInertiaData
             {
                 Mass = new NullablePinnableDouble(null, true, false),
-                Geometry = InertiaObjectType.Cylinder,
+                Geometry = InertiaObjectType.SolidCylinder,
                 OuterRadius = new NullablePinnableDouble(null, true, false),
                 InnerRadius = new NullablePinnableDouble(null, true, false),
                 Length = new NullablePinnableDouble(null, true, false),

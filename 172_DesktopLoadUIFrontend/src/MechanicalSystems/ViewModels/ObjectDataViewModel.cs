@@ -168,10 +168,10 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
                     Name = _objectTypesWithName[value];
                 }
 
-                ((NullablePinnableDouble)OwnInertia).IsEditable = _geometry == ObjectType.Cylinder;
+                ((NullablePinnableDouble)OwnInertia).IsEditable = _geometry == ObjectType.SolidCylinder;
                 // Only Cylinder keeps OwnInertia editable. SumInertia is locked when the shape
                 // leaves Cylinder, but moving back to Cylinder does not unlock it again.
-                if (((NullablePinnableDouble)SumInertia).IsEditable && _geometry != ObjectType.Cylinder)
+                if (((NullablePinnableDouble)SumInertia).IsEditable && _geometry != ObjectType.SolidCylinder)
                 {
                     ((NullablePinnableDouble)SumInertia).IsEditable = false;
                 }
@@ -339,7 +339,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 
         private bool SetCalculationMethodState (ObjectType geometry)
         {
-            if (geometry == ObjectType.PointMass || geometry == ObjectType.Cylinder || geometry == ObjectType.Ellipse)
+            if (geometry == ObjectType.MassPoint || geometry == ObjectType.SolidCylinder || geometry == ObjectType.HollowCylinder)
             {
                 return false;
             }

@@ -563,19 +563,19 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
                 Name = _sizerGlobalization.GetTranslatedText("ID_ObjectsEditor_Table", _sizerGlobalization.GetCurrentCulture()),
                 Angle = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(0, true),
                 Radius = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(0, true),
-                Density = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(isPinned:false),
+                Density = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
                 Mass = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
-                OwnInertia = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(isPinned:false),
+                OwnInertia = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
                 ParalellInertia = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
-                Geometry = ObjectType.Ring,
-                CalculationMethod = InertiaCalculationMethod.MASSCONCENTRATED,
+                Geometry = ObjectType.MassPoint,
+                CalculationMethod = InertiaCalculationMethod.ByMass,
                 OuterRadius = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
                 InnerRadius = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
                 Length = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
                 Width = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
-                Height = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(isPinned:false),
+                Height = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
                 MassOfMissing = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(),
-                SumInertia = new Shared.Common.DomainModel.Commons.NullablePinnableDouble(isPinned:false)
+                SumInertia = new Shared.Common.DomainModel.Commons.NullablePinnableDouble()
             };
         }
 

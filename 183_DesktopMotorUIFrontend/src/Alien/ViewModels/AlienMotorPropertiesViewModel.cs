@@ -1,15 +1,11 @@
-using Base.Utilities.Extensions;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Frontend;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Backend.Interfaces.Alien;
-using Cyravex.Application.Resource;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Common.Infrastructure;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Shared.Motor.ApplicationServices.FunctionResults;
-using Shared.Motor.DomainModel.Alien.MotorDependend.Properties;
 using Siemens.Sizer.UnitHandling.Ids;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 

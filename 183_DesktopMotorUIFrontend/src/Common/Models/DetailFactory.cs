@@ -3,9 +3,7 @@ using Desktop.Common.UI.Frontend;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Annotations;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Globalization.Extensions;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Shared.Motor.DomainModel.ProductData;
@@ -18,15 +16,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows.Media;
-using Desktop.Motor.UI.Frontend.Common.Annotations;
-using Desktop.Motor.UI.Frontend.Common.Constants;
 using Desktop.Motor.UI.Frontend.Common.Controls;
-using Siemens.Sizer.Significance.Converters;
-using Shared.Common.ApplicationServices.Validation.Commons;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
-using Desktop.Motor.UI.Frontend.Common.Helpers;
-using Desktop.Motor.UI.Frontend.Controls.InertiaUtilization.Models;
 
+using JetBrains.Annotations;
 namespace Desktop.Motor.UI.Frontend.Common.Models
 {
     /// <summary>

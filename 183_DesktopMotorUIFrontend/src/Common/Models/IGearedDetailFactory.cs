@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel;
 
 namespace Desktop.Motor.UI.Frontend.Common.Models;
 public interface IGearedDetailFactory

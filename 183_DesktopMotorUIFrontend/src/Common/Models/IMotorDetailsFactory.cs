@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Annotations;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.Models;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.MechanicalBrake;
+using Shared.Common.DomainModel.Commons.Annotations;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.MechanicalBrake;
 
+using JetBrains.Annotations;
 namespace Desktop.Motor.UI.Frontend.Common.Models;
 
 public interface IMotorDetailsFactory

@@ -1,4 +1,3 @@
-using Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Motor.DomainModel;
 using Shared.Common.Infrastructure.Globalization;
 using Siemens.Sizer.Significance;

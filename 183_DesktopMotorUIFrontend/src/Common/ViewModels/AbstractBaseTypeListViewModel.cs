@@ -19,6 +19,7 @@ using Desktop.Motor.UI.Backend.Common;
 using Desktop.Motor.UI.Backend.Interfaces.Common;
 using Siemens.Sizer.Logging.Interfaces;
 
+using JetBrains.Annotations;
 namespace Desktop.Motor.UI.Frontend.Common.ViewModels
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Filter;
-using Desktop.Common.UI.Backend.Graph;
 using Desktop.Common.UI.Frontend.ViewModels.Filter;
 using Desktop.Motor.Infrastructure.Globalization;
 using Microsoft.Practices.Prism.Mvvm;

@@ -23,6 +23,7 @@ using Shared.Motor.DomainModel.Enums;
 
 using Siemens.Sizer.Logging.Interfaces;
 
+using JetBrains.Annotations;
 /// <summary>
 /// The base type list view model is responsible for displaying and handling a list of found
 /// motor base types based on the configuration selected in the dimensioning header area.

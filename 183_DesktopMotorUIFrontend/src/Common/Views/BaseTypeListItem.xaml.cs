@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using Shared.Common.DomainModel.Commons.Annotations;
 
+using JetBrains.Annotations;
 namespace Desktop.Motor.UI.Frontend.Common.Views
 {
     /// <summary>

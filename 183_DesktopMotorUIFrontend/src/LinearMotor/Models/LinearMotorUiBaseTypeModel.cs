@@ -1,11 +1,8 @@
 using Desktop.Common.Infrastructure.Commons.NumericValue;
-using Desktop.Common.Infrastructure.Extensions;
-using Desktop.Motor.Infrastructure.Globalization.LinearMotor;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Frontend.Common;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Enums;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearMotorDetails;
 using Shared.Motor.DomainModel.LinearMotor;

@@ -3,7 +3,6 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
     using System;
     using Desktop.Common.Infrastructure.Commons.DownloadableDatasheet;
     using Desktop.Common.UI.Backend.Controller;
-    using Desktop.Common.UI.Controls.AttributeControls;
     using Desktop.Common.UI.Controls.SizerPluginPopUpService;
     using Desktop.Common.UI.Frontend;
     using Desktop.Common.UI.Frontend.ViewModels;

@@ -21,7 +21,6 @@ using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.Infrastructure.Optional.SerializationServices;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter;
 using Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;

@@ -10,8 +10,6 @@ using Desktop.Motor.UI.Backend.Interfaces;
 using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
 using Desktop.Motor.UI.Frontend.Common.ViewModels;
 using Desktop.Motor.UI.Frontend.LinearMotor.Models;
-using Desktop.Motor.UI.Frontend.LinearMotor.Utility;
-using Desktop.Motor.UI.Frontend.Properties;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainModel.Commons;
@@ -20,7 +18,6 @@ using Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearMotorDetails;
 using Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using System.Collections.ObjectModel;
-using Desktop.Motor.UI.Frontend.Common.ViewModels.UpdateSelectedBaseType;
 using Siemens.Sizer.Logging.Interfaces;
 
 namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels

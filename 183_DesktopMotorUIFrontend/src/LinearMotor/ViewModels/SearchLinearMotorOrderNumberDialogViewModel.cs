@@ -1,10 +1,8 @@
 using Shared.Motor.DomainModel.LinearMotor;
-using Desktop.Common.Infrastructure.Commons.NativeEnumRepresentations;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Motor.UI.Backend.Helpers.interfaces;
 using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
-using Desktop.Motor.UI.Frontend.Common.MotorTypeSelectionWizard;
 using Desktop.Motor.UI.Frontend.Common.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -1,19 +1,13 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using Desktop.Common.UI.Backend.Attributes;
-using Desktop.Common.UI.Backend.MessageBus.ValidationMessageBus.Messages;
-using Desktop.Common.UI.Controls.Controls.NumericUpDown;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Motor.UI.Backend.Interfaces.LinearMotor;
 using Desktop.Motor.UI.Frontend.Common.ViewModels;
-using Desktop.Motor.UI.Frontend.Common.ViewModels.UpdateSelectedFactors;
 using Desktop.Motor.UI.Frontend.LinearMotor.Models;
-using Desktop.Motor.UI.Frontend.LinearMotor.Views.LinearMotor;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_GetForceFactorForSimpleSelectionLinear;
-using Siemens.Sizer.UnitHandling.UnitSystem;
-using Desktop.Motor.UI.Frontend.Properties;
 
 namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Desktop.Motor.UI.Backend.LinearMotor.ViewModels;
 
 namespace Desktop.Motor.UI.Frontend.LinearMotor.Views;
 

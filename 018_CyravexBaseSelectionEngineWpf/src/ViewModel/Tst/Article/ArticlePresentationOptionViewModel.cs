@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.SelectionEngine.Options.Article;
 using Cyravex.SelectionEngine.Core.Configuration.Options.ViewModel;
 

@@ -78,7 +78,7 @@ public class InfoCommandOptionViewModel :
     private IEnumerable<ICatalogItem> CreateAccessoriesCatalogItems(ISolutionGraph solutionGraph,
         Cyravex.Business.SelectionTool.Model.Article article)
     {
-        IEnumerable<Cyravex.Business.SelectionTool.Model.Article> subArticles = article.GetSubArticles(solutionGraph);
+        IEnumerable<Cyravex.Business.SelectionTool.Model.Article> subArticles = article.GetSubArticles<Cyravex.Business.SelectionTool.Model.Article>(solutionGraph);
         // The culture is read once, and the same one is used for every accessory.
         System.Globalization.CultureInfo culture = LocaleAppComponent.CurrentCulture;
         foreach (Cyravex.Business.SelectionTool.Model.Article subArticle in subArticles)

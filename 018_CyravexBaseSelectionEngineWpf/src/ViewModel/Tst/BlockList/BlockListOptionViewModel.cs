@@ -39,9 +39,9 @@ public class BlockListOptionViewModel :
         _desktopSpecificServiceWrapper = desktopSpecificServiceWrapper;
         _master = master;
         
-        AddNewItemCommand = new DelegateCommand(CreateNewItem);
-        EditItemCommand = new DelegateCommand<IOptionViewModel>(EditItem);
-        DeleteItemCommand = new DelegateCommand<IOptionViewModel>(DeleteItem);
+        AddNewItemCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(CreateNewItem);
+        EditItemCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<IOptionViewModel>(EditItem);
+        DeleteItemCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<IOptionViewModel>(DeleteItem);
     }
     
     //Needed for decoration

@@ -137,7 +137,7 @@ public class LoadGroupCb3RvViewModel : PropertyChangedBase
             // A new command is created on every read of the property.
             return new DelegateCommand(() =>
             {
-                m_PopupService.ShowArticleDetails(OrderNumber, ArticleDetailsFooterButton.OK);
+                m_PopupService.ShowArticleDetails(OrderNumber, ArticleDetailsFooterButton.Select);
             });
         }
     }

@@ -112,12 +112,12 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
 
             // The soft starter row is written only for an MVS load; IEC and UL feeders expose the
             // device through separate interfaces, so each is checked on its own.
-            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MVS && feeder is IFeederIec feederIec)
+            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.PowerSupply && feeder is IFeederIec feederIec)
             {
                 table.Rows.Add(CreateRow(feederIec.SoftStarterDevice));
             }
             
-            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MVS && feeder is IFeederUl feederUl)
+            if (feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.PowerSupply && feeder is IFeederUl feederUl)
             {
                 table.Rows.Add(CreateRow(feederUl.SoftStarterDevice));
             }
@@ -160,7 +160,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
             {
                 table.Rows.Add(CreateRow(device));
 
-                var shortCircuitLimiterDevice = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ShortCircuitLimiterDevice)?.FirstOrDefault();
+                var shortCircuitLimiterDevice = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ShortCircuitLimiter)?.FirstOrDefault();
                 AddAccessories(device.OrderNumber, shortCircuitLimiterDevice, table);
             }
         }
@@ -174,7 +174,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
             {
                 table.Rows.Add(CreateRow(device));
 
-                var shortCircuitProtectionDevice = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ShortCircuitProtectionDevice)?.FirstOrDefault();
+                var shortCircuitProtectionDevice = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ShortCircuitProtection)?.FirstOrDefault();
 
 
                 // Terminal blocks and link modules are listed only when a short-circuit protection
@@ -208,7 +208,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
         private void AddSingleContactor(ICpdFeeder feeder, TableReportingObject table)
         {
             var device = feeder.GetMainContactor();
-            var mainContactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup,FeederRole.ContactorOn)?.FirstOrDefault();
+            var mainContactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup,FeederRole.MainContactor)?.FirstOrDefault();
 
             string manufacturer = null;
             // For a motor starter article the type column shows the localized short name instead
@@ -226,7 +226,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
         {
             var device = feeder.GetMainContactor();
             var auxDevice = feeder.GetReversingContactor();
-            var devices = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ContactorOn);
+            var devices = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.MainContactor);
             var mainContactor = devices?.FirstOrDefault();
             // The reversing contactor's accessories come from the second ContactorOn device; with
             // fewer than two such devices it is null and the fallback lookup by order number is
@@ -251,9 +251,9 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
             var auxDevice2 = feeder.GetStarContactor();
             // These lookups use a plain call after the null-conditional chain, so an empty role
             // result gives null through FirstOrDefault but a null collection would throw.
-            var mainContactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ContactorMain).FirstOrDefault();
-            var deltaContactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ContactorDelta).FirstOrDefault();
-            var starConactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.ContactorStar).FirstOrDefault();
+            var mainContactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.MainContactor).FirstOrDefault();
+            var deltaContactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.DeltaContactor).FirstOrDefault();
+            var starConactor = CpdService?.CpdDataProvider?.MainCircuitEnvironmentIec.GetFeederDevices(m_ControlDevicesGroup, FeederRole.StarContactor).FirstOrDefault();
 
             // Add first row
             table.Rows.Add(CreateRow(device));

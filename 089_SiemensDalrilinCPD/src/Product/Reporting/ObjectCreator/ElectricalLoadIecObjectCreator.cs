@@ -59,16 +59,16 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
         {
             switch (ecModel.LoadType)
             {
-                case CpdElectricalLoadType.UserDefined:
+                case CpdElectricalLoadType.UserDefinedLoad:
                     return m_IecUserDefined.CreateAdvancedSettings(ecModel);
                 case CpdElectricalLoadType.PowerSupply:
                     return m_IecPowerSupply.CreateAdvancedSettings(ecModel);
                 case CpdElectricalLoadType.PowerSocket:
                     return m_IecPowerSocket.CreateAdvancedSettings(ecModel);
                 // StarJoin loads take their advanced settings from the soft started motor creator.
-                case CpdElectricalLoadType.StarJoin:
+                case CpdElectricalLoadType.MotorDirectlySwitched:
                     return m_IecMotorSoftStarted.CreateAdvancedSettings(ecModel);
-                case CpdElectricalLoadType.Sinamics:
+                case CpdElectricalLoadType.MotorSinamicsControlled:
                     return m_IecSinamics.CreateAdvancedSettings(ecModel);
                 // Any load type not listed, including ones added later, is treated as a direct
                 // online motor.
@@ -156,17 +156,17 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
         {
             switch (ecModel.LoadType)
             {
-                case CpdElectricalLoadType.UserDefined:
+                case CpdElectricalLoadType.UserDefinedLoad:
                     return m_IecUserDefined.CreateSettingsTable(ecModel);
                 case CpdElectricalLoadType.PowerSupply:
                     return m_IecPowerSupply.CreateSettingsTable(ecModel);
                 case CpdElectricalLoadType.PowerSocket:
                     return m_IecPowerSocket.CreateSettingsTable(ecModel);
-                case CpdElectricalLoadType.StarJoin:
+                case CpdElectricalLoadType.MotorDirectlySwitched:
                     // StarJoin has no settings table of its own; its data is reported through the
                     // soft starter tables.
                     return new TableReportingObject();
-                case CpdElectricalLoadType.Sinamics:
+                case CpdElectricalLoadType.MotorSinamicsControlled:
                     return m_IecSinamics.CreateSettingsTable(ecModel);
                 default:
                     return m_IecMotorDirect.CreateSettingsTable(ecModel);
@@ -298,7 +298,7 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
             return new TableReportingObject();
         }
 
-        if (GetElectricalLoad(load) is ElectricalLoadIecModel { LoadType:CpdElectricalLoadType.Sinamics} ecModel)
+        if (GetElectricalLoad(load) is ElectricalLoadIecModel { LoadType:CpdElectricalLoadType.MotorSinamicsControlled} ecModel)
             {
                 return m_IecSinamics.CreateDriveSelectionPropertiesTable(ecModel);
             }
@@ -352,19 +352,19 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
             return false;
         }
 
-        if (iecLoad.LoadType == CpdElectricalLoadType.StarJoin)
+        if (iecLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
         {
             return false;
         }
 
         // Drive loads follow only their location: in the field they show cable data, in the
         // cabinet they don't. Any other location falls through to the checks below.
-        if (iecLoad is { LoadType: CpdElectricalLoadType.Sinamics, LoadLocation: LoadLocation.Field})
+        if (iecLoad is { LoadType: CpdElectricalLoadType.MotorSinamicsControlled, LoadLocation: LoadLocation.OutsideCabinet})
         {
             return true;
         }
 
-        if (iecLoad is { LoadType: CpdElectricalLoadType.Sinamics, LoadLocation: LoadLocation.ControlCabinet })
+        if (iecLoad is { LoadType: CpdElectricalLoadType.MotorSinamicsControlled, LoadLocation: LoadLocation.InsideCabinet })
         {
             return false;
         }
@@ -378,8 +378,8 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
         // User-defined loads show it only in the field and not as a cable trailer or chain feed. A
         // null UserDefinedLoad passes both "is not" tests, so a field load without that data still
         // shows the table.
-        if (iecLoad.LoadLocation is LoadLocation.Field && iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.CableTrailer &&
-            iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.ChainFeed)
+        if (iecLoad.LoadLocation is LoadLocation.Field && iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.Conveying &&
+            iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.Conveying)
         {
             return true;
         }

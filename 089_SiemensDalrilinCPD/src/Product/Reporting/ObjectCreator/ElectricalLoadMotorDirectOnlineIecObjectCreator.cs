@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
@@ -74,7 +75,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
             // Only periodic intermittent operation has these parameters, so any other operating
             // mode gives an empty table. The starting current factor is also in the advanced
             // settings table, so for such a load it appears in both tables.
-            if (load.OperatingMode == MotorOperatingMode.PeriodicIntermittentOperation)
+            if (load.OperatingMode == MotorOperatingMode.Periodic)
             {
                 var resources = new ElectricalLoadSettingsResources(Service, load);
                 var pio = new System.Collections.Generic.List<TableRowReportingObject>();

@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using Siemens.Dalrilin.CPD.Common;

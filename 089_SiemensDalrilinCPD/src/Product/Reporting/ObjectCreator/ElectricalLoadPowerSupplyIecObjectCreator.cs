@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;

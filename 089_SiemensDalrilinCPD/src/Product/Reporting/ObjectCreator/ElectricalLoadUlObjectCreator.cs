@@ -54,7 +54,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
                     return m_UlUserDefined.CreateAdvancedSettings(load);
                 }
 
-                if (load.LoadType == CpdElectricalLoadType.MotorSoftStarter)
+                if (load.LoadType == CpdElectricalLoadType.MotorSoftStarted)
                 {
                     return m_UlMotorSoftStarter.CreateAdvancedSettings(load);
                 }
@@ -78,7 +78,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
             {
                 // Only direct-online motors get this table; user-defined and soft-started loads
                 // fall through to an empty table.
-                if (!load.IsUserDefinedLoad && load.LoadType != CpdElectricalLoadType.MotorSoftStarter)
+                if (!load.IsUserDefinedLoad && load.LoadType != CpdElectricalLoadType.MotorSoftStarted)
                 {
                     return m_UlCommon.CreateCableCharacteristicsOutsideTableUl(load);
                 }
@@ -156,7 +156,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
                     return m_UlUserDefined.CreateSettingsTable(load);
                 }
 
-                if (load.LoadType == CpdElectricalLoadType.MotorSoftStarter)
+                if (load.LoadType == CpdElectricalLoadType.MotorSoftStarted)
                 {
                     return m_UlMotorSoftStarter.CreateSettingsTable(load);
                 }
@@ -273,7 +273,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
 
                 // Same precedence as the tables: a user-defined load uses the user-defined symbol
                 // even when its LoadType is MotorSoftStarter.
-                if (loadModel.LoadType == CpdElectricalLoadType.MotorSoftStarter)
+                if (loadModel.LoadType == CpdElectricalLoadType.MotorSoftStarted)
                 {
                     return m_UlMotorSoftStarter.GetUlLoadSymbol(ul);
                 }

@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Enums;
 using Siemens.Dalrilin.CPD.Common.Models;
@@ -68,7 +69,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
                 settings.Add(new TableRowReportingObject(resources.Text_RatedCurrent, resources.Value_RatedCurrent));
                 // With no UserDefinedLoad the null-conditional yields null, which is not equal to
                 // IEC_Motor. The operating mode row is then skipped.
-                if (load.UserDefinedLoad?.KindOfLoad == KindOfLoad.IEC_Motor)
+                if (load.UserDefinedLoad?.KindOfLoad == KindOfLoad.AC3_Motors)
                 {
                     settings.Add(new TableRowReportingObject(resources.Text_MotorOperatingMode, resources.Value_MotorOperatingMode));
                 }

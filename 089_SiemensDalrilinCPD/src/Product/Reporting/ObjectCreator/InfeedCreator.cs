@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -91,7 +91,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
 			if (electricalLoad is not null)
 			{
 				// True only for the InverseType load type; every other type gives false.
-				return electricalLoad.LoadType == CpdElectricalLoadType.InverseType ? true : false;
+				return electricalLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled ? true : false;
 			}
 			else
 			{

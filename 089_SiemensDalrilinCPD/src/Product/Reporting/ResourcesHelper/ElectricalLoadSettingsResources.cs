@@ -16,41 +16,41 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     private readonly IReadOnlyDevice m_LoadDevice;
     private readonly ICpdService m_CpdService;
 
-    public string Text_ElectricalLoadSettings => TextProvider.GetText(nameof(ResID.LoadConfigHeadLine));
-    public string Text_ElectricalLoadAdvancedSettings => TextProvider.GetText(nameof(ResID.AdvancedConfiguration));
-    public string Text_TypeOfLoad => TextProvider.GetText(nameof(ResID.Cpd_TypeOfLoad));
-    public string Text_RatedPowerLineSide => TextProvider.GetText(nameof(ResID.ElectricalPowerLineSide_kW));
-    public string Text_RatedPowerMechanical => TextProvider.GetText(nameof(ResID.MechanicalPowerKW));
+    public string Text_ElectricalLoadSettings => TextProvider.GetText("LoadConfigHeadLine");
+    public string Text_ElectricalLoadAdvancedSettings => TextProvider.GetText("AdvancedConfiguration");
+    public string Text_TypeOfLoad => TextProvider.GetText("Cpd_TypeOfLoad");
+    public string Text_RatedPowerLineSide => TextProvider.GetText("ElectricalPowerLineSide_kW");
+    public string Text_RatedPowerMechanical => TextProvider.GetText("MechanicalPowerKW");
     /// <summary>
     /// A user-defined load is labelled by its line-side current, any other load by its rated
     /// current.
     /// </summary>
-    public string Text_RatedCurrent => m_Load.IsUserDefinedLoad ? TextProvider.GetText(nameof(ResID.CurrentLineSide)) : TextProvider.GetText(nameof(ResID.RatedCurrent_A));
-    public string Text_UtilCategory => TextProvider.GetText(nameof(ResID.UtilizationCategory));
-    public string Text_LoadIecEfficiencyClass => TextProvider.GetText(nameof(ResID.LoadIecEfficiencyClass));
-    public string Text_CableLength => TextProvider.GetText(nameof(ResID.CableLength_m));
-    public string Text_CableLengthVFD => TextProvider.GetText(nameof(ResID.CableLengthVFD_m));
-    public string Text_Manufacturer => TextProvider.GetText(nameof(ResID.Manufacturer));
-    public string Text_ArticleNumber => TextProvider.GetText(nameof(ResID.ArticleNumber));
-    public string Text_SinamicsSelection => TextProvider.GetText(nameof(ResID.SinamicsSelection));
-    public string Text_RatedPowerVFD_kW => TextProvider.GetText(nameof(ResID.RatedPowerVFD_kW));
-    public string Text_RatedCurrentVFD_A => TextProvider.GetText(nameof(ResID.RatedCurrentVFD_A));
-    public string Text_LineSideCurrentVFD_A => TextProvider.GetText(nameof(ResID.LineSideCurrentVFD_A));
-    public string Text_SelectedVfdOption => TextProvider.GetText(nameof(ResID.AssignAxis));
-    public string Text_ReferenceDesignation => TextProvider.GetText(nameof(ResID.ReferenceDesignation));
-    public string Text_MinCableCrossSection_mm2 => TextProvider.GetText(nameof(ResID.MinimumCrossSection_mm2));
-    public string Text_PartOfResultingCurrent => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.IntegrateInConcurrencyGroup)));
-    public string Text_ParameterPeriodecIntermittentOperationSettings => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PeriodicOperation_ExpanderHeader)));
-    public string Text_StartingCurrentFactor => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PeriodicOperation_StartingCurrentFactor)));
-    public string Text_ApplicationMotorCurrent => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.Cpd_ApplicationMotorCurrent)));
-    public string Text_SwitchingCyclesPerHour => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PeriodicOperation_SwitchingCyclesPerHour)));
-    public string Text_StartupTime => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PeriodicOperation_StartupTime)));
-    public string Text_OnTimePercentage => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PeriodicOperation_OnTimePercentage)));
+    public string Text_RatedCurrent => m_Load.IsUserDefinedLoad ? TextProvider.GetText("CurrentLineSide") : TextProvider.GetText("RatedCurrent_A");
+    public string Text_UtilCategory => TextProvider.GetText("UtilizationCategory");
+    public string Text_LoadIecEfficiencyClass => TextProvider.GetText("LoadIecEfficiencyClass");
+    public string Text_CableLength => TextProvider.GetText("CableLength_m");
+    public string Text_CableLengthVFD => TextProvider.GetText("CableLengthVFD_m");
+    public string Text_Manufacturer => TextProvider.GetText("Manufacturer");
+    public string Text_ArticleNumber => TextProvider.GetText("ArticleNumber");
+    public string Text_SinamicsSelection => TextProvider.GetText("SinamicsSelection");
+    public string Text_RatedPowerVFD_kW => TextProvider.GetText("RatedPowerVFD_kW");
+    public string Text_RatedCurrentVFD_A => TextProvider.GetText("RatedCurrentVFD_A");
+    public string Text_LineSideCurrentVFD_A => TextProvider.GetText("LineSideCurrentVFD_A");
+    public string Text_SelectedVfdOption => TextProvider.GetText("AssignAxis");
+    public string Text_ReferenceDesignation => TextProvider.GetText("ReferenceDesignation");
+    public string Text_MinCableCrossSection_mm2 => TextProvider.GetText("MinimumCrossSection_mm2");
+    public string Text_PartOfResultingCurrent => PlaceholderIfNullOrEmpty(TextProvider.GetText("IntegrateInConcurrencyGroup"));
+    public string Text_ParameterPeriodecIntermittentOperationSettings => PlaceholderIfNullOrEmpty(TextProvider.GetText("PeriodicOperation_ExpanderHeader"));
+    public string Text_StartingCurrentFactor => PlaceholderIfNullOrEmpty(TextProvider.GetText("PeriodicOperation_StartingCurrentFactor"));
+    public string Text_ApplicationMotorCurrent => PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_ApplicationMotorCurrent"));
+    public string Text_SwitchingCyclesPerHour => PlaceholderIfNullOrEmpty(TextProvider.GetText("PeriodicOperation_SwitchingCyclesPerHour"));
+    public string Text_StartupTime => PlaceholderIfNullOrEmpty(TextProvider.GetText("PeriodicOperation_StartupTime"));
+    public string Text_OnTimePercentage => PlaceholderIfNullOrEmpty(TextProvider.GetText("PeriodicOperation_OnTimePercentage"));
     /// <summary>
     /// A user-defined load shows a fixed caption; otherwise the load type's description text is
     /// used as the lookup key for the localized name.
     /// </summary>
-    public string Value_TypeOfLoad => m_Load.IsUserDefinedLoad ? PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.UserDefinedLoad))) : PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Load.LoadType.GetDescription()));
+    public string Value_TypeOfLoad => m_Load.IsUserDefinedLoad ? PlaceholderIfNullOrEmpty(TextProvider.GetText("UserDefinedLoad")) : PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Load.LoadType.GetDescription()));
     /// <summary>
     /// The power is converted to kilowatts before formatting, so the text matches the kW label
     /// regardless of the stored unit.
@@ -88,7 +88,7 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     /// A concurrency group of 0 or 1 both count as part of the resulting current and show "Yes";
     /// any other value, or a null load, shows "No".
     /// </summary>
-    public string Value_PartOfResultingCurrent => m_Load?.ConcurrencyGroup == 1 || m_Load?.ConcurrencyGroup == 0 ? TextProvider.GetText(nameof(ResID.Cpd_Yes)) : TextProvider.GetText(nameof(ResID.Cpd_No));
+    public string Value_PartOfResultingCurrent => m_Load?.ConcurrencyGroup == 1 || m_Load?.ConcurrencyGroup == 0 ? TextProvider.GetText("Cpd_Yes") : TextProvider.GetText("Cpd_No");
     public string Value_MotorOperatingMode => PlaceholderIfNullOrEmpty(TextProvider.GetText(EnumUtility.GetDescription(m_Load?.OperatingMode)));
     /// <summary>
     /// Formatted with the current culture, so the decimal separator follows the report language.
@@ -98,36 +98,36 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     public string Value_SwitchingCyclesPerHour => PlaceholderIfNullOrEmpty(m_Load?.PeriodicOperationConfiguration?.SwitchingCyclesPerHour.ToString(CurrentCulture));
     public string Value_StartupTime => PlaceholderIfNullOrEmpty(m_Load?.PeriodicOperationConfiguration?.StartupTime.ToString(CurrentCulture));
     public string Value_OnTimePercentage => PlaceholderIfNullOrEmpty(m_Load?.PeriodicOperationConfiguration?.OnTimePercentage.ToString(CurrentCulture));
-    public string Text_KindOfLoad => TextProvider.GetText(nameof(ResID.KindOfLoad));
+    public string Text_KindOfLoad => TextProvider.GetText("KindOfLoad");
     public string Value_KindOfLoad => PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Load?.UserDefinedLoad?.KindOfLoad.GetIecTranslationId()));
-    public string Text_PhaseToLine => TextProvider.GetText(nameof(ResID.NumberOfPoles));
+    public string Text_PhaseToLine => TextProvider.GetText("NumberOfPoles");
     /// <summary>
     /// The pole value's name is used as a text key, so each pole value needs a matching localized
     /// entry.
     /// </summary>
     public string Value_PhaseToLine => PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Load?.Pole.ToString()));
-    public string Text_Phase => TextProvider.GetText(nameof(ResID.Phase));
-    public string Text_PhaseConnection => TextProvider.GetText(nameof(ResID.PhaseConnection));
-    public string Text_MotorOperatingMode => TextProvider.GetText(nameof(ResID.MotorOperatingMode));
+    public string Text_Phase => TextProvider.GetText("Phase");
+    public string Text_PhaseConnection => TextProvider.GetText("PhaseConnection");
+    public string Text_MotorOperatingMode => TextProvider.GetText("MotorOperatingMode");
     public string Value_Phase => PlaceholderIfNullOrEmpty(m_Load?.Phase.ToString());
-    public string Text_LocationOfLoad => TextProvider.GetText(nameof(ResID.LocationOfLoad));
+    public string Text_LocationOfLoad => TextProvider.GetText("LocationOfLoad");
     /// <summary>
     /// The location's name is used as a text key in the same way as the pole.
     /// </summary>
     public string Value_LocationOfLoad => PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Load?.LoadLocation.ToString()));
-    public string Text_IntegrateInConcurrencyGroup => TextProvider.GetText(nameof(ResID.IntegrateInConcurrencyGroup));
+    public string Text_IntegrateInConcurrencyGroup => TextProvider.GetText("IntegrateInConcurrencyGroup");
     /// <summary>
     /// Same rule as Value_PartOfResultingCurrent, with the placeholder applied to the localized
     /// Yes/No text as well.
     /// </summary>
-    public string Value_IntegrateInConcurrencyGroup => m_Load?.ConcurrencyGroup == 1 || m_Load?.ConcurrencyGroup == 0 ? PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.Cpd_Yes))) : PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.Cpd_No)));
-    public string Text_SitopConfiguration => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.SitopConfiguration)));
-    public string Text_PowerSocketSelection => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PowerSocket)));
-    public string Text_SelectedPowerSocket => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.SelectedPowerSocket)));
-    public string Text_SitopSelection => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.SitopSelection)));
-    public string Text_PowerSupply_MainCircuit => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PowerSupplyProperties_MainCircuitCurrent)));
-    public string Text_PowerSupply_Phases => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PowerSupplyProperties_Phases)));
-    public string Text_PowerSupply_TypeOf => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.PowerSupplyProperties_TypeOfPowerSupply)));
+    public string Value_IntegrateInConcurrencyGroup => m_Load?.ConcurrencyGroup == 1 || m_Load?.ConcurrencyGroup == 0 ? PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_Yes")) : PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_No"));
+    public string Text_SitopConfiguration => PlaceholderIfNullOrEmpty(TextProvider.GetText("SitopConfiguration"));
+    public string Text_PowerSocketSelection => PlaceholderIfNullOrEmpty(TextProvider.GetText("PowerSocket"));
+    public string Text_SelectedPowerSocket => PlaceholderIfNullOrEmpty(TextProvider.GetText("SelectedPowerSocket"));
+    public string Text_SitopSelection => PlaceholderIfNullOrEmpty(TextProvider.GetText("SitopSelection"));
+    public string Text_PowerSupply_MainCircuit => PlaceholderIfNullOrEmpty(TextProvider.GetText("PowerSupplyProperties_MainCircuitCurrent"));
+    public string Text_PowerSupply_Phases => PlaceholderIfNullOrEmpty(TextProvider.GetText("PowerSupplyProperties_Phases"));
+    public string Text_PowerSupply_TypeOf => PlaceholderIfNullOrEmpty(TextProvider.GetText("PowerSupplyProperties_TypeOfPowerSupply"));
     /// <summary>
     /// Reads from m_LoadDevice without a null check, so this getter throws whenever the constructor
     /// could not resolve the device.
@@ -145,8 +145,8 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     public string Value_PowerSupply_Phases => PlaceholderIfNullOrEmpty(SitopGetHelpers.GetPhasesForPropertiesInUI(m_Load?.PowerSupply.SelectedSitopDevice, CurrentCulture));
     public string Value_PowerSupply_TypeOf => PlaceholderIfNullOrEmpty(m_Load?.PowerSupply.SelectedSitopDevice?.PowerSupplyDeviceType);
     public string Value_ArticleNumber_PowerSupply => PlaceholderIfNullOrEmpty(m_Load?.PowerSupply.SelectedSitopDevice?.ArticleNumber);
-    public string Value_InfoOperatingModeContinuousIE1IE2 => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.InfoOperatingModeContinuousIE1IE2)));
-    public string Value_InfoOperatingModeContinuousIE3 => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.InfoOperatingModeContinuousIE3)));
+    public string Value_InfoOperatingModeContinuousIE1IE2 => PlaceholderIfNullOrEmpty(TextProvider.GetText("InfoOperatingModeContinuousIE1IE2"));
+    public string Value_InfoOperatingModeContinuousIE3 => PlaceholderIfNullOrEmpty(TextProvider.GetText("InfoOperatingModeContinuousIE3"));
     /// <summary>
     /// The load and its PowerSocket are read without null checks, so both must be set when this
     /// value is shown.
@@ -154,7 +154,7 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     public string Value_SelectedPowerSocket => PlaceholderIfNullOrEmpty(ResultListPowerSocketHelper.Convert(m_Load.PowerSocket.SelectedPowerSocketProperties, CurrentCulture));
     public string Value_SinamicsArticleNumber => PlaceholderIfNullOrEmpty(m_CpdService?.SinamicsLoadHelper.GetConnectedFrequencyConverter(m_Load.Device)?.FormatArticleInfo());
     public string Text_SinamicsDisplayName => PlaceholderIfNullOrEmpty(m_CpdService?.SinamicsLoadHelper.GetConnectedFrequencyConverter(m_Load.Device)?.GetDisplayName(TextProvider));
-    public string Text_SupportedVfdType => PlaceholderIfNullOrEmpty(TextProvider.GetText(nameof(ResID.SupportedVfdType)));
+    public string Text_SupportedVfdType => PlaceholderIfNullOrEmpty(TextProvider.GetText("SupportedVfdType"));
     public string Value_SupportedVfdType
     {
         get

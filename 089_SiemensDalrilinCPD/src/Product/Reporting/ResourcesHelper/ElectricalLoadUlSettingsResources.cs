@@ -38,9 +38,9 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
     /// kW (VFD input or line side), other loads show mechanical power in hp.
     /// </summary>
     public string Text_MechanicalPower =>
-        m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad == KindOfLoad.Vfd
+        m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad == KindOfLoad.AC3_VFD
             ? TextProvider.GetText("ElectricalPowerOfVFD_kW")
-            : m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad != KindOfLoad.Vfd
+            : m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad != KindOfLoad.AC3_VFD
                 ? TextProvider.GetText("ElectricalPowerLineSide_kW")
                 : TextProvider.GetText("MechanicalPowerHp");
 
@@ -49,9 +49,9 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
     /// Text_MechanicalPower.
     /// </summary>
     public string Text_MechanicalPowerConverted =>
-        m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad == KindOfLoad.Vfd
+        m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad == KindOfLoad.AC3_VFD
             ? TextProvider.GetText("ElectricalPowerOfVFD_Hp")
-            : m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad != KindOfLoad.Vfd
+            : m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad != KindOfLoad.AC3_VFD
                 ? TextProvider.GetText("ElectricalPowerLineSide_Hp")
                 : TextProvider.GetText("MechanicalPowerKW");
 
@@ -81,9 +81,9 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
     }
 
     public string Text_RatedCurrent =>
-        m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad == KindOfLoad.Vfd
+        m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad == KindOfLoad.AC3_VFD
             ? TextProvider.GetText("InputCurrentVFD_A")
-            : m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad != KindOfLoad.Vfd
+            : m_Load.IsUserDefinedLoad && m_Load.UserDefinedLoad?.KindOfLoad != KindOfLoad.AC3_VFD
                 ? TextProvider.GetText("CurrentLineSide")
                 : TextProvider.GetText("RatedCurrent_A");
 
@@ -131,7 +131,7 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
     /// kW, user-defined loads show hp rounded to 2 decimals, for example 3.7285 hp becomes 3.73.
     /// </summary>
     public string Value_RatedPowerConverted =>
-        !m_Load.IsUserDefinedLoad && m_Load.LoadType != CpdElectricalLoadType.User
+        !m_Load.IsUserDefinedLoad && m_Load.LoadType != CpdElectricalLoadType.UserDefinedLoad
             ? PlaceholderIfNullOrEmpty(UlConstants.ConvertHorsePowerTokW(m_Load.Power.AsDouble()).ToString(
                 CurrentCulture))
             : PlaceholderIfNullOrEmpty(Math.Round(m_Load.GetPowerInHorsePower(), 2).ToString(CurrentCulture));
@@ -199,10 +199,10 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
             var value = string.Empty;
             switch (m_Load.ConcurrencyGroup)
             {
-                case ConcurrencyGroup.No:
+                case ConcurrencyGroup.None:
                     value = TextProvider.GetText("Cpd_No");
                     break;
-                case ConcurrencyGroup.Yes:
+                case ConcurrencyGroup.Default:
                     value = TextProvider.GetText("Cpd_Yes");
                     break;
                 default:
@@ -331,7 +331,7 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
         // Phase is shown in the table only for single-phase loads.
         ShowPhaseInTable = m_Load.IsSinglePhaseLoad();
         // Power factor is shown only when the user-defined kind is Frequency or EnergyMeter.
-        ShowPowerFactorInTable = m_Load.UserDefinedLoad.KindOfLoad is KindOfLoad.Frequency or KindOfLoad.EnergyMeter;
+        ShowPowerFactorInTable = m_Load.UserDefinedLoad.KindOfLoad is KindOfLoad.VariableFrequencyDrive or KindOfLoad.AC1;
     }
 
 }

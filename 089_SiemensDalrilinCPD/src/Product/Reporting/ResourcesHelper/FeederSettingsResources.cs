@@ -358,7 +358,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
             // The container must exist before GetSoftStarterSelection runs, because the selection
             // is read through it. With a null container the ?. chain returns no selection and no
             // starter is picked.
-            if (m_FeederIec?.AssociatedLoad?.LoadType == CpdElectricalLoadType.SoftStarter)
+            if (m_FeederIec?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 InitStsAppContainerIfNull(service);
                 m_SoftStarterSelection = GetSoftStarterSelection(cpdService);

@@ -117,7 +117,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         /// <summary>
         /// A missing control supply voltage is reported as AC.
         /// </summary>
-        public string Value_TypeOfControlSupplyVoltage => PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_" + (m_Feeder.ControlSupplyVoltage?.VoltageType.ToString() ?? VoltageType.AC.ToString())));
+        public string Value_TypeOfControlSupplyVoltage => PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_" + (m_Feeder.ControlSupplyVoltage?.VoltageType.ToString() ?? VoltageType.Ac.ToString())));
         public string Value_ControlSupplyVoltage => PlaceholderIfNullOrEmpty(m_Feeder.ControlSupplyVoltage.Maximum.ToString(CurrentCulture));
         public string Value_ConnectionType => PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Feeder?.ConnectionType.ToString()));
 
@@ -137,7 +137,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
             m_Feeder = feeder;
             m_Service = service;
 
-            if (m_Feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.Motor)
+            if (m_Feeder?.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
             {
                 // The app container must exist before the selection is read from it.
                 InitStsAppContainerIfNull(service);

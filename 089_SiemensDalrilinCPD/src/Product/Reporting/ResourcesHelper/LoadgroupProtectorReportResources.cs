@@ -21,7 +21,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         /// Any state other than PartOfInfeedSumCurrent reports "No", so new enum members fall on
         /// the "No" side.
         /// </summary>
-        public string Value_IsLoadGroupPartOfSumCurrent => m_LoadgroupProtector.IsInInfeedSumCurrent != LoadGroupInInfeedSumCurrent.PartOfInfeedSumCurrent ?
+        public string Value_IsLoadGroupPartOfSumCurrent => m_LoadgroupProtector.IsInInfeedSumCurrent != LoadGroupInInfeedSumCurrent.Yes ?
             TextProvider.GetText("Cpd_No") : TextProvider.GetText("Cpd_Yes");
 
         public string Text_ProtectorConfigurationTableName =>

@@ -18,10 +18,10 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         /// Both flags are false for a null switch or for MainSwitchType.None. Other members below
         /// dereference the switch without a null check.
         /// </summary>
-        public bool Is3VA => m_MainSwitch?.SwitchTypeMain == MainSwitchType.Dalrilin3VA
-            || m_MainSwitch?.SwitchTypeMain == MainSwitchType.Dalrilin3VALoadFeeder;
-        public bool Is3LD => m_MainSwitch?.SwitchTypeMain == MainSwitchType.Dalrilin3LD
-            || m_MainSwitch?.SwitchTypeMain == MainSwitchType.Dalrilin3LDLoadFeeder;
+        public bool Is3VA => m_MainSwitch?.SwitchTypeMain == MainSwitchType.Iec3VA
+            || m_MainSwitch?.SwitchTypeMain == MainSwitchType.Iec3VA;
+        public bool Is3LD => m_MainSwitch?.SwitchTypeMain == MainSwitchType.Iec3LD3
+            || m_MainSwitch?.SwitchTypeMain == MainSwitchType.Iec3LD3;
 
         public string Text_CPD_MainSwitchSettings =>
             TextProvider.GetText("MainSwitchConfiguratorTitle");
@@ -118,11 +118,11 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         {
             switch (m_MainSwitch.SwitchTypeMain)
             {
-                case MainSwitchType.Dalrilin3VA:
-                case MainSwitchType.Dalrilin3VALoadFeeder:
+                case MainSwitchType.Iec3VA:
+                case MainSwitchType.Iec3VA:
                     return TextProvider.GetText("3VaConfiguration");
-                case MainSwitchType.Dalrilin3LD:
-                case MainSwitchType.Dalrilin3LDLoadFeeder:
+                case MainSwitchType.Iec3LD3:
+                case MainSwitchType.Iec3LD3:
                     return TextProvider.GetText("3ld2Configuration");
                 case MainSwitchType.None:
                     return string.Empty;

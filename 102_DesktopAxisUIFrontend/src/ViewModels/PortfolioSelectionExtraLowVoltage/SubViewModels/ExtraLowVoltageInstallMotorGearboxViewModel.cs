@@ -54,14 +54,15 @@ public class ExtraLowVoltageInstallMotorGearboxViewModel : BindableBase, IViewMo
         {
             if (SetProperty(ref _isGearboxNone, value))
             {
-                // Choosing between no gearbox and a gearbox resets the output direction to
-                // Standard and the planetary category to Null.
+                // Choosing between no gearbox and a gearbox resets the output direction and the
+                // planetary category to the extra low voltage defaults. No gearbox is a disabled
+                // portfolio with the default category, as GearboxPortfolio's own defaults hold it.
                 GearboxPortfolio gearboxPortfolio = new()
                 {
                     IsEnabled = !value,
-                    GearboxCategory = value ? GearboxCategory.NoGearbox : GearboxCategory.ExtraLowVoltageServo,
-                    GearboxOutputDirection = GearboxOutputDirection.Standard,
-                    GearboxPlanetaryCategory = GearboxPlanetaryCategory.Null
+                    GearboxCategory = value ? GearboxCategory.Standard : GearboxCategory.ExtraLowVoltageServo,
+                    GearboxOutputDirection = CommonConstants.DefaultGearboxOutputDirectionExtraLowVoltage,
+                    GearboxPlanetaryCategory = CommonConstants.DefaultGearboxPlanetaryCategoryExtraLowVoltage
                 };
                 _controller.SetGearboxPortfolio(gearboxPortfolio);
             }
@@ -81,9 +82,9 @@ public class ExtraLowVoltageInstallMotorGearboxViewModel : BindableBase, IViewMo
     private static List<GearboxOutputDirection> GearboxOutputDirectionList =>
         new List<GearboxOutputDirection>
         {
-            GearboxOutputDirection.Standard,
-            GearboxOutputDirection.Opposite,
-            GearboxOutputDirection.Custom
+            GearboxOutputDirection.Any,
+            GearboxOutputDirection.Axial,
+            GearboxOutputDirection.Angled
         };
 
     public int SelectedGearboxOutputDirectionIndex
@@ -114,7 +115,8 @@ public class ExtraLowVoltageInstallMotorGearboxViewModel : BindableBase, IViewMo
     private static List<GearboxPlanetaryCategory> GearboxPlanetaryCategoryList =>
         new List<GearboxPlanetaryCategory>
         {
-            GearboxPlanetaryCategory.Null, GearboxPlanetaryCategory.Axis, GearboxPlanetaryCategory.Axial
+            GearboxPlanetaryCategory.Any, GearboxPlanetaryCategory.Eco, GearboxPlanetaryCategory.Precision,
+            GearboxPlanetaryCategory.BalancedLine
         };
 
     public int SelectedGearboxPlanetaryCategoryIndex

@@ -1,3 +1,4 @@
+using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -44,7 +45,7 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
         {
             if (SetProperty(ref _selectedBaseType, value))
             {
-                SelectCommand.RaiseCanExecuteChanged();
+                ((DelegateCommand)SelectCommand).RaiseCanExecuteChanged();
                 // The cast to the combi UI type relies on BaseTypes only ever holding
                 // CombiBaseType4UI, which OnBaseTypesChanged ensures. Clearing the selection sends
                 // null in the event args.
@@ -93,7 +94,7 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
 
         IsFilterLinkVisible = true;
         FilterViewModel = new CombiFilterViewModel(productFilterController);
-        DeviceType = ProductType.Line;
+        DeviceType = ProductType.LineModule;
         // The id is stored so that the go-to command still works with the value the view was built
         // with.
         _dcLinkId = dcLink.Id;
@@ -286,7 +287,7 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
         // then the command does nothing.
         if (!string.IsNullOrEmpty(_dcLinkId))
         {
-            NavigationService?.Navigate(_dcLinkId, ModuleNameResolver?.ResolveFullName(Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.DcLink));
+            NavigationService?.Navigate(_dcLinkId, ModuleNameResolver?.ResolveFullName(Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.DcLinkProperties));
         }
     }
 
@@ -307,9 +308,9 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
         // types from an earlier search show while a new one runs or after it fails.
         switch (SuitableSolutionsControllerStrategy.State)
         {
-            case SearchServiceState.Pending:
+            case SearchServiceState.Initial:
                 break;
-            case SearchServiceState.ServiceIsRunning:
+            case SearchServiceState.Pending:
                 BaseTypes = new ObservableCollection<BaseBasetype4UI>();
                 BaseTypeListIsBusy = true;
                 break;

@@ -69,7 +69,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels.Combi
             SuitabilityFilterVM = new FilterEnumSelectViewModel(FilterBaseViewModel.FilterTextIDs[_productFilterController.SuitabilityFilter.FilterId], string.Empty, _cuc4AllFilters);
             // The power range limits and unit group are read once at construction.
             PowerFilterVM = new FilterRangeViewModel(FilterBaseViewModel.FilterTextIDs["ID_RatedPower"], string.Empty, _cuc4AllFilters,
-                _productFilterController.PowerFilter.MinLimit, _productFilterController.PowerFilter.MaxLimit, _productFilterController.PowerFilter.UnitGroup, NumberType.Float);
+                _productFilterController.PowerFilter.MinLimit, _productFilterController.PowerFilter.MaxLimit, _productFilterController.PowerFilter.UnitGroup, NumberType.Double);
             ProductSeriesFilterVM = new FilterEnumSelectViewModel(FilterBaseViewModel.FilterTextIDs[_productFilterController.ProductSeriesFilter.FilterId],
                 string.Empty, _cuc4AllFilters);
         }

@@ -14,7 +14,6 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.ProductData;
-using Siemens.Sizer.UnitHandling.Conversion;
 using Siemens.Sizer.UnitHandling.Ids;
 
 namespace Desktop.Motor.UI.Frontend.Common.Models.Factory;

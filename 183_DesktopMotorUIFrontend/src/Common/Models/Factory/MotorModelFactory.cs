@@ -1,5 +1,4 @@
 using Desktop.Common.Infrastructure.Commons.NumericValue;
-using Desktop.Common.UI.Common;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Backend.Common;
 using Desktop.Motor.UI.Frontend.Common.Models.Factory.Product;

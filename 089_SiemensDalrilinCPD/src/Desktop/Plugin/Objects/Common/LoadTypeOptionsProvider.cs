@@ -38,7 +38,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Common
                 AddOptionIfFeatureEnabled<EnablePowerSupplyFeatureFlag>(options, "Cpd_PowerSupply", CpdElectricalLoadType.PowerSupply);
                 AddOptionIfFeatureEnabled<PowerSocketFeatureFlag>(options, "PowerSocket", CpdElectricalLoadType.PowerSocket);
             }
-            else if (standard == Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.NEMA)
+            else if (standard == Cyravex.Plugin.Product.LoadFeeder.ElectricalStandard.UL)
             {
                 AddOption(options, "MotorDirectlySwitched", CpdElectricalLoadType.MotorDirectlySwitched);
                 // Under NEMA, soft starting depends on a feature flag, while under IEC it is

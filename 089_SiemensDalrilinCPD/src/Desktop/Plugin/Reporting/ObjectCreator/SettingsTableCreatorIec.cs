@@ -31,7 +31,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             {
                 return this.CreateFeederPowerSupply_And_Sinamics_SettingsTable(feeder);
             }
-            else if (feeder.AssociatedLoad.IsUserDefinedLoad && (feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.FeederGeneral || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.Sinamics || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.ThrTrm))
+            else if (feeder.AssociatedLoad.IsUserDefinedLoad && (feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC1 || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.VariableFrequencyDrive || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC21_Heater))
             {
                 return this.CreateFeederUserDefinedSettingsTable(feeder);
             }
@@ -39,15 +39,15 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             {
                 return this.CreatePowerSocketFeederSettingsTable(feeder);
             }
-            else if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.PowerDistribution)
+            else if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.PowerSocket)
             {
                 return this.CreateFeederPowerSupply_And_Sinamics_SettingsTable(feeder);
             }
-            else if (!feeder.AssociatedLoad.IsUserDefinedLoad && feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.Sts)
+            else if (!feeder.AssociatedLoad.IsUserDefinedLoad && feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.MotorSoftStarted)
             {
                 return this.CreateFeederSettingsTableIec(feeder);
             }
-            else if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Sts)
+            else if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 return this.CreateStsFeederSettingsTableIec(feeder);
             }
@@ -73,7 +73,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
 
             // With no UserDefinedConfig the lifted comparison is false, so the connection-type row
             // is left out and nothing throws.
-            if (feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.Protectionswitch)
+            if (feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20)
             {
                 stringTableRows.Add(new TableRowReportingObject(resources.Text_ConnectionType, resources.Value_ConnectionType));
             }
@@ -84,8 +84,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             GetCableCharacteristicsInsideProperties(resources, stringTableRows);
 
             return TableReportingObjectCreator.CreateTable(
-                this.StrSettings,
-                this.StrValue,
+                StrSettings,
+                StrValue,
                 resources.Text_FeederSettings,
                 stringTableRows);
         }
@@ -116,7 +116,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
 
             // UserDefinedConfig is dereferenced directly here, so it must be set for every feeder
             // routed to this table.
-            if (feeder.UserDefinedConfig.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.SimoProtectionCircuitBreaker)
+            if (feeder.UserDefinedConfig.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV)
             {
                 stringTableRows.Add(new TableRowReportingObject(resources.Text_TrippingCharacteristics, resources.Value_TrippingCharacteristics));
             }
@@ -134,8 +134,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
 
             GetCableCharacteristicsInsideProperties(resources, stringTableRows);
             return TableReportingObjectCreator.CreateTable(
-                this.StrSettings,
-                this.StrValue,
+                StrSettings,
+                StrValue,
                 resources.Text_FeederSettings,
                 stringTableRows);
         }
@@ -159,8 +159,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             GetCableCharacteristicsInsideProperties(resources, stringTableRows);
 
             return TableReportingObjectCreator.CreateTable(
-                this.StrSettings,
-                this.StrValue,
+                StrSettings,
+                StrValue,
                 resources.Text_RCBOConfiguration,
                 stringTableRows);
         }
@@ -200,8 +200,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
 
             GetCableCharacteristicsInsideProperties(resources, stringTableRows);
             return TableReportingObjectCreator.CreateTable(
-                this.StrSettings,
-                this.StrValue,
+                StrSettings,
+                StrValue,
                 resources.Text_FeederSettings,
                 stringTableRows);
         }
@@ -233,8 +233,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             stringTableRows.Add(new TableRowReportingObject(resources.Text_OptionalLineContactor, resources.Value_OptionalLineContactor));
             stringTableRows.Add(new TableRowReportingObject(resources.Text_RatedOperationalVoltage, resources.Value_RatedOperationalVoltage));
             return TableReportingObjectCreator.CreateTable(
-                this.StrSettings,
-                this.StrValue,
+                StrSettings,
+                StrValue,
                 resources.Text_FeederSettings,
                 stringTableRows);
         }

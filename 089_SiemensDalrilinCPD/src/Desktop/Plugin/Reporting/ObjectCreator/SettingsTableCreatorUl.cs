@@ -25,7 +25,7 @@ internal class SettingsTableCreatorUl : SettingsTableCreatorBase
 
         // With no associated load, neither block runs, and the table holds at most the infeed
         // rows.
-        if (feeder.AssociatedLoad != null && feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.Sts)
+        if (feeder.AssociatedLoad != null && feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.MotorSoftStarted)
         {
             stringTableRows.Add(new TableRowReportingObject(resources.Text_StarterType, resources.Value_StarterType));
             stringTableRows.Add(new TableRowReportingObject(resources.Text_ConstructionType, resources.Value_ConstructionType));
@@ -36,7 +36,7 @@ internal class SettingsTableCreatorUl : SettingsTableCreatorBase
             stringTableRows.Add(new TableRowReportingObject(resources.Text_ConnectionType, resources.Value_ConnectionType));
         }
 
-        if (feeder.AssociatedLoad != null && feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.Sts)
+        if (feeder.AssociatedLoad != null && feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
         {
             stringTableRows.Add(new TableRowReportingObject(resources.Text_TemperatureInsideCabinet, resources.Value_TemperatureInsideCabinet));
             // The article number is read directly from SoftStarterConfig, so it must be non-null
@@ -59,7 +59,7 @@ internal class SettingsTableCreatorUl : SettingsTableCreatorBase
         var infeedSettings = this.CpdService?.CpdDataProvider?.InfeedHelperUl?.GetInfeedSettings(feeder);
         // These three rows are left out only when the standard inside the cabinet is exactly
         // CanUl. A missing ElectricalNet compares unequal and keeps them.
-        if (infeedSettings is null || infeedSettings.ElectricalNet?.ElectricalStandardInsideCabinet != Siemens.Dalrilin.CableDimensioning.Common.Ul.Standard.CanUl)
+        if (infeedSettings is null || infeedSettings.ElectricalNet?.ElectricalStandardInsideCabinet != Siemens.Dalrilin.CableDimensioning.Common.Ul.Standard.UL508)
         {
             stringTableRows.Add(new TableRowReportingObject(resources.Text_TemperatureInsideCabinet, resources.Value_TemperatureInsideCabinet));
             stringTableRows.Add(new TableRowReportingObject(resources.Text_NumberOfLoadedCircuits, resources.Value_NumberOfLoadedCircuits));
@@ -67,8 +67,8 @@ internal class SettingsTableCreatorUl : SettingsTableCreatorBase
         }
 
         return TableReportingObjectCreator.CreateTable(
-            this.StrSettings,
-            this.StrValue,
+            StrSettings,
+            StrValue,
             resources.Text_FeederSettings,
             stringTableRows);
     }

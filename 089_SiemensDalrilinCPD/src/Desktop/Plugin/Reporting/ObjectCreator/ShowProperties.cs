@@ -27,7 +27,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             var feederLoad = m_Cpdservice.CpdDataProvider.MainCircuitEnvironmentUl.GetElectricalLoads(feederGroup).FirstOrDefault();
             var controlGroupStatus = ControlDeviceStatus.CheckIfControlsGroupIsOk(m_StatusCalculationService, feederGroup);
 
-            return controlGroupStatus && m_Cpdservice.LoadValidator.Validate(feederLoad) == LoadStatus.IsValid;
+            return controlGroupStatus && m_Cpdservice.LoadValidator.Validate(feederLoad) == LoadStatus.Ok;
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
 
             return groupAvailable
                 && ControlDeviceStatus.CheckIfControlsGroupIsOk(m_StatusCalculationService, feederGroup)
-                && m_Cpdservice.LoadValidator.Validate(feeder.AssociatedLoad) == LoadStatus.IsValid;
+                && m_Cpdservice.LoadValidator.Validate(feeder.AssociatedLoad) == LoadStatus.Ok;
         }
     }
 }

@@ -638,7 +638,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
     {
         try
         {
-            m_PopupService.ShowArticleDetails(mlfb, ArticleDetailsFooterButton.AddToPartsList);
+            m_PopupService.ShowArticleDetails(mlfb, ArticleDetailsFooterButton.AddToBasket);
         }
         catch (SystemException ex)
         {
@@ -729,7 +729,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
     {
         // Fuse holders apply only to fuse protection. For any other protection type the view is
         // cleared.
-        if (m_Feeder.ProtectionType == ProtectionType.Fuse)
+        if (m_Feeder.ProtectionType == ProtectionType.Fused)
         {
             List<string> list = m_FuseHolderCreator.GetArticleMlfbs(m_LoadFeederGroup).ToList();
             if (list.Any())
@@ -944,7 +944,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
         ICpdFeederDeviceProperties overloadRelay;
         // An overload relay row is shown when the group's first subgroup has a main-switch device
         // under either standard. The device itself is taken from the feeder.
-        if (m_MainCircuitEnvironmentIec.GetFeederDevices(m_LoadFeederGroup.GetGroups().FirstOrDefault(), FeederRole.MainSwitch).Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(m_LoadFeederGroup.GetGroups().FirstOrDefault(), FeederRole.MainSwitch)).FirstOrDefault() != null)
+        if (m_MainCircuitEnvironmentIec.GetFeederDevices(m_LoadFeederGroup.GetGroups().FirstOrDefault(), FeederRole.FeederSwitching).Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(m_LoadFeederGroup.GetGroups().FirstOrDefault(), FeederRole.FeederSwitching)).FirstOrDefault() != null)
         {
             HasOverloadRelay = true;
             overloadRelay = m_Feeder.OverloadProtectionDevice;
@@ -1029,7 +1029,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
             IElectricalLoadIec electricalLoad = m_MainCircuitEnvironmentIec.GetElectricalLoads(m_LoadFeederGroup).FirstOrDefault();
             m_NavigationService.Navigate(electricalLoad);
         }
-        else if (m_Feeder.Standard == ElectricalStandard.Ul)
+        else if (m_Feeder.Standard == ElectricalStandard.UL)
         {
             IElectricalLoadUl electricalLoad2 = m_MainCircuitEnvironmentUl.GetElectricalLoads(m_LoadFeederGroup).FirstOrDefault();
             m_NavigationService.Navigate(electricalLoad2);

@@ -28,7 +28,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederIec.Modules
             // Created fresh on every call, just like the feeder variant.
             IGroupDetails groupDetails = new GroupDetails
             {
-                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.Editable,
+                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.ManualInsertion,
             };
 
             return groupDetails;

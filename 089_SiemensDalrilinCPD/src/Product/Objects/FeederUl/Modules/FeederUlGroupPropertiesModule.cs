@@ -20,7 +20,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.Modules
             // side effects.
             IGroupDetails groupDetails = new GroupDetails
             {
-                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.Editable,
+                EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.ManualInsertion,
             };
 
             return groupDetails;

@@ -212,18 +212,18 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
                 CurrentFlc = ElectricalLoad.CurrentFlc.AsDouble(),
                 CurrentFla = ElectricalLoad.CurrentFla.AsDouble(),
                 ServiceFactor = ElectricalLoad.ServiceFactor,
-                CoordinationType = FeederUl.CoordinationType == CpdCoordinationType.Type1 ? CpdCoordinationType.Type1 : CpdCoordinationType.Type2,
+                CoordinationType = FeederUl.CoordinationType == CpdCoordinationType.CoordType1 ? CpdCoordinationType.CoordType1 : CpdCoordinationType.CoordType2,
                 ShortCircuitCurrentRating = Infeed.IkMax.GetInt(Unit.Ampere),
                 OverloadProtection = FeederUl.OverloadProtection,
                 ControlCircuitVoltage = SelectedControlSupplyVoltage,
-                ControlCircuitVoltageType = FeederUl.ControlSupplyVoltage.VoltageType == VoltageType.AC ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC,
+                ControlCircuitVoltageType = FeederUl.ControlSupplyVoltage.VoltageType == VoltageType.Ac ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC,
                 ConnectionType = FeederUl.ConnectionType,
                 TemperatureInsidePanel = FeederUl.AirTemperatureInsideCabinet.GetInt(Unit.DegreeCentiGrade),
             };
 
             // The selector's out parameter overwrites this log, so the one created here serves
             // only as the initial value.
-            m_FilterLog = new DeviceFilterLog(PmdProductGroup.ULBDFeeder, CurrentCulture);
+            m_FilterLog = new DeviceFilterLog(PmdProductGroup.PmdMasterTableUl, CurrentCulture);
 
             List<UlDeviceSelectorResult> result = m_UlDeviceSelector.SelectBestFeeder(ulDeviceSelectorInputArgs, out m_FilterLog, out var usedParameters).ToList();
 

@@ -43,7 +43,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
 
             IElectricalLoadUl electricalLoadUl = GetFeeder()?.AssociatedLoad;
             // A missing feeder or load falls through to the direct online configurator.
-            if (electricalLoadUl?.LoadType == CpdElectricalLoadType.ElectricalLoadMotorSoftStarter)
+            if (electricalLoadUl?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 viewModel = GetViewModelMotorSoftStarter();
             }

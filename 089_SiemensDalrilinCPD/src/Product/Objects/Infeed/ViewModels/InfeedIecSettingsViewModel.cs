@@ -103,7 +103,7 @@ public class InfeedIecSettingsViewModel : InfeedViewModelBase
         infeedSettings.ElectricalNet = new IecElectricalNetPropertiesModel()
         {
             Frequency = Frequency.As(Unit.Hertz),
-            NominalVoltage = new Voltage(VoltageType.AC, NominalVoltage.As(Unit.Volt)),
+            NominalVoltage = new Voltage(VoltageType.Ac, NominalVoltage.As(Unit.Volt)),
             SystemConfiguration = SystemConfiguration
         };
         infeedSettings.MaximumInstallationAltitude = MaximumInstallationAltitude.As(Unit.Meter);

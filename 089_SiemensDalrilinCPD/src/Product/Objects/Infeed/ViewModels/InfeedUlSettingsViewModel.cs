@@ -81,17 +81,17 @@ public class InfeedUlSettingsViewModel : InfeedViewModelBase
 
     public IEnumerable<UlSystemConfiguration> SystemConfigurationOptions { get; } = new[]
     {
-        UlSystemConfiguration.IecDesignationTns,
-        UlSystemConfiguration.IecDesignationTncs
+        UlSystemConfiguration.SolidlyGroundedWye,
+        UlSystemConfiguration.SolidlyGroundedWye
     };
 
     public IEnumerable<Standard> ElectricStandardInsideCabinetOptions { get; } = new[]
     {
-        Standard.Iec,
-        Standard.Nec
+        Standard.NFPA79,
+        Standard.NEC70
     };
 
-    public IEnumerable<Standard> ElectricStandardOutsideCabinetOptions { get; } = new[] { Standard.Nec };
+    public IEnumerable<Standard> ElectricStandardOutsideCabinetOptions { get; } = new[] { Standard.NEC70 };
 
     private readonly IInfeedUlHelper m_InfeedHelper;
     private UlMainCircuitVoltage m_NominalVoltage;
@@ -135,7 +135,7 @@ public class InfeedUlSettingsViewModel : InfeedViewModelBase
 
             // Configurations without a case in DetermineVoltageOptions keep the old list; for this
             // one the list holds only the stored voltage.
-            if (SystemConfiguration == UlSystemConfiguration.IecDesignationTncsn)
+            if (SystemConfiguration == UlSystemConfiguration.SolidlyGroundedWye)
             {
                 VoltageOptions = new[] { NominalVoltage };
             }
@@ -152,22 +152,20 @@ public class InfeedUlSettingsViewModel : InfeedViewModelBase
     {
         switch (SystemConfiguration)
         {
-            case UlSystemConfiguration.IecDesignationTns:
-                VoltageOptions = new[] { UlMainCircuitVoltage.Ul480V, UlMainCircuitVoltage.Ul208V };
+            case UlSystemConfiguration.SolidlyGroundedWye:
+                VoltageOptions = new[] { UlMainCircuitVoltage.AC480, UlMainCircuitVoltage.AC240 };
 
                 if (!VoltageOptions.Contains(NominalVoltage))
                 {
-                    NominalVoltage = UlMainCircuitVoltage.Ul480V;
+                    NominalVoltage = UlMainCircuitVoltage.AC480;
                 }
                 break;
-            case UlSystemConfiguration.IecDesignationTncs:
-            case UlSystemConfiguration.IecDesignationTnc:
-            case UlSystemConfiguration.NotConfigurableIc:
-                VoltageOptions = new[] { UlMainCircuitVoltage.Ul690V, UlMainCircuitVoltage.Ul600V, UlMainCircuitVoltage.Ul400V };
+            case UlSystemConfiguration.None:
+                VoltageOptions = new[] { UlMainCircuitVoltage.AC690, UlMainCircuitVoltage.AC600, UlMainCircuitVoltage.AC480 };
 
                 if (!VoltageOptions.Contains(NominalVoltage))
                 {
-                    NominalVoltage = UlMainCircuitVoltage.Ul600V;
+                    NominalVoltage = UlMainCircuitVoltage.AC600;
                 }
                 break;
         }

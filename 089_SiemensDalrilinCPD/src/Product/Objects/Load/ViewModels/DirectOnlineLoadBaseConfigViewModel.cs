@@ -45,7 +45,7 @@ public abstract class DirectOnlineLoadBaseConfigViewModel<TElectricalLoad> : Loa
     /// <summary>
     /// Only the internal location is offered.
     /// </summary>
-    public IEnumerable<LoadLocation> AvailableLocation => new[] { LoadLocation.Internal };
+    public IEnumerable<LoadLocation> AvailableLocation => new[] { LoadLocation.InsideCabinet };
 
     public LoadLocation SelectedLocation => ElectricalLoad.LoadLocation;
 

@@ -128,7 +128,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ViewModels
 
             var loadTypeOptionsProvider = new LoadTypeOptionsProvider(featureService, disclaimerService);
             // Only IEC loads get IEC options; every other load is treated as NEMA.
-            var electricalStandard = ElectricalLoad is IElectricalLoadIec ? ElectricalStandard.Iec : ElectricalStandard.Nema;
+            var electricalStandard = ElectricalLoad is IElectricalLoadIec ? ElectricalStandard.Iec : ElectricalStandard.UL;
             AvailableLoadTypeViewModels = new ObservableCollection<LoadTypeOptionViewModel>(loadTypeOptionsProvider.GetOptions(electricalStandard));
 
             // This is fixed at construction from the initial load type and is not recomputed when

@@ -152,7 +152,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroup.ViewModels
             {
                 m_PopupService.ShowMessageBox(new MessageBoxDefinition()
                 {
-                    Icon = MessageBoxIcons.Hint,
+                    Icon = MessageBoxIcons.Information,
                     FooterButtons = MessageBoxFooterButtons.Ok,
                     Message = m_TextProvider.GetText("CreateFeederFromExistingDevicesAfterCreationHint"),
                     Title = m_TextProvider.GetText("Hint")

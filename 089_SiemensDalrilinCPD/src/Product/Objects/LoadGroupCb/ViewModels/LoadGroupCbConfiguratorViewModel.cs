@@ -136,7 +136,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             ClearResults();
 
             var status = m_LoadGroupCbDevice != null? m_Services?.Backend.StatusCalculationService?.GetStatus(m_LoadGroupCbDevice) ?? CalculationResultType.Unknown : CalculationResultType.Unknown;
-            if (!ArticleExists() || status == CalculationResultType.Invalid)
+            if (!ArticleExists() || status == CalculationResultType.Error)
             {
                 return;
             }
@@ -579,7 +579,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             // A valid existing article is kept: the result with the same order number is selected,
             // or none if the new list lacks it. Otherwise the first result is selected, which
             // creates its article unless the article disabler is active.
-            if (ArticleExists() && status != CalculationResultType.Invalid)
+            if (ArticleExists() && status != CalculationResultType.Error)
             {
                 SelectedLoadGroupCb = Results.FirstOrDefault(m => m.OrderNumber == m_LoadGroupCbDevice.GetArticles().FirstOrDefault()?.Mlfb);
                 return;
@@ -618,17 +618,17 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
                 Voltage = new IecNetVoltage(Voltage),
                 Ikmax3Pole = Ikmax3PoleInAmpere,
                 Ikmax1Pole = ikMin1Pole,
-                KindOfLoad = KindOfLoad.DisconnetingSwitch,
-                ProtectionDeviceType = ShortCircuitProtectionDeviceType.MCCB,
+                KindOfLoad = KindOfLoad.AC22a,
+                ProtectionDeviceType = ShortCircuitProtectionDeviceType.SystemProtector_3VA,
                 RatedCurrent = RatedCurrentOfLoadGroupCb,
                 Poles = Siemens.Dalrilin.CPD.Common.Poles.Three,
                 ConnectionType = SelectedConnectionType,
                 TemperatureInsidePanel = SelectedTemperature,
-                Standard = NetStandard.Iec,
+                Standard = NetStandard.IEC,
                 LoadGroupModel = m_LoadGroupCbDataIec.LoadGroup,
                 Altitude = m_LoadGroupCbDataIec.Infeed.InfeedSettings.MaximumInstallationAltitude.AsInt(),
                 StationTemperature =  temperature,
-                MountingPosition = MountingPosition.LyingPositionA,
+                MountingPosition = MountingPosition.Horizontal,
             };
             
             var result = deviceFilter.SelectDevice(args, m_Services.Backend.CultureProvider.GetCurrentCulture(), out var log);

@@ -26,7 +26,7 @@ public class LoadGroupCbGroupPropertiesModule : LoadGroupCbGroupPropertiesModule
 
     public override string GetTitle(CultureInfo culture)
     {
-        return TextProvider.GetText(TextIds.SpecialProductProperties, culture);
+        return TextProvider.GetText("SpecialProductProperties", culture);
     }
 
     /// <summary>
@@ -41,6 +41,6 @@ public class LoadGroupCbGroupPropertiesModule : LoadGroupCbGroupPropertiesModule
     public override IGroupDetails GetGroupDetails(IReadOnlyExtensibleGroup? group)
     {
         // Equipment is identified by its description in this page.
-        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.EquipmentDescription };
+        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All };
     }
 }

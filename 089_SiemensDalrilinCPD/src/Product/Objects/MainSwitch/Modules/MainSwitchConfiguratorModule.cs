@@ -72,7 +72,7 @@ public class MainSwitchConfiguratorModule : MainSwitchConfiguratorModuleBase
 
     public override string GetTitle(CultureInfo culture)
     {
-        return TextProvider.GetText(TextIds.Configure, culture);
+        return TextProvider.GetText("Configure", culture);
     }
 
     public override bool IsVisible(IReadOnlyExtensibleGroup? group)

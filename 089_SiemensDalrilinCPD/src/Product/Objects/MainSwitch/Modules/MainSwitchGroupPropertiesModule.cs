@@ -29,7 +29,7 @@ public class MainSwitchGroupPropertiesModule : MainSwitchGroupPropertiesModuleBa
 
     public override string GetTitle(CultureInfo culture)
     {
-        return TextProvider.GetText(TextIds.SpecialProductProperties, culture);
+        return TextProvider.GetText("SpecialProductProperties", culture);
     }
 
     public override INotifyPropertyChanged? OnShow(IReadOnlyExtensibleGroup? group)
@@ -39,6 +39,6 @@ public class MainSwitchGroupPropertiesModule : MainSwitchGroupPropertiesModuleBa
 
     public override IGroupDetails GetGroupDetails(IReadOnlyExtensibleGroup? group)
     {
-        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.EquipmentDescription };
+        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All };
     }
 }

@@ -17,8 +17,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.MainSwitch.ViewModels
         public static double GetMaxResultCurrentOfAllFeeders(MainSwitchType type) =>
             type switch
             {
-                MainSwitchType.ThreeVaIec200 or MainSwitchType.ThreeVaIec250 => Constants.MaxResultCurrentOfAllIecFeeders,
-                MainSwitchType.ThreeVaUl200 or MainSwitchType.ThreeVaUl250 or MainSwitchType.ThreeVaUl300 => Constants.MaxResultCurrentOfAllUlFeeders,
+                MainSwitchType.Iec3VA or MainSwitchType.Iec3VA => Constants.MaxResultCurrentOfAllIecFeeders,
+                MainSwitchType.Ul3VA_ITCB or MainSwitchType.Ul3VA_ITCB or MainSwitchType.Ul3VA_MCS => Constants.MaxResultCurrentOfAllUlFeeders,
                 _ => Constants.MaxResultCurrentOfAllIecFeeders
             };
 
@@ -109,7 +109,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.MainSwitch.ViewModels
         {
             return tripClass3Va switch
             {
-                TripUnitClass3VA.ThermalMagnetic => service.TextProvider.GetText("TripUnitTypeLegendThermalMagnetic"),
+                TripUnitClass3VA.Thermal => service.TextProvider.GetText("TripUnitTypeLegendThermalMagnetic"),
                 TripUnitClass3VA.Electronic => service.TextProvider.GetText("TripUnitTypeLegendElectronic"),
                 _ => null,
             };

@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.PmdDataLib.Common;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
@@ -239,8 +240,8 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
                 // if the list is empty.
                 if (TypeOfMainSwitchWarningTextVisibility)
                 {
-                    if (SelectedTypeOfMainSwitch == MainSwitchType.ThreeLowDutyDirectCurrentMotor1
-                        || SelectedTypeOfMainSwitch == MainSwitchType.ThreeLowDutyDirectCurrentMotor2)
+                    if (SelectedTypeOfMainSwitch == MainSwitchType.Iec3LD3
+                        || SelectedTypeOfMainSwitch == MainSwitchType.Ul3LD5_MCS)
                     {
                         SelectedTypeOfMainSwitch = TypesOfMainSwitch.FirstOrDefault();
                     }
@@ -713,8 +714,8 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             // 3LD results are always discarded on a breaking capacity change. For 3VA, the value
             // here is in kA while BreakingCapacity3Va is compared against value * 1000, e.g. 25 kA
             // becomes 25000.
-            if (SelectedTypeOfMainSwitch == MainSwitchType.ThreeLowDutyDirectCurrentMotor1
-                || SelectedTypeOfMainSwitch == MainSwitchType.ThreeLowDutyDirectCurrentMotor2)
+            if (SelectedTypeOfMainSwitch == MainSwitchType.Iec3LD3
+                || SelectedTypeOfMainSwitch == MainSwitchType.Ul3LD5_MCS)
             {
                 ClearResults();
             }
@@ -913,7 +914,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         m_PluginCommandFactory = pluginCommandFactory;
         m_MainSwitchGroup = mainSwitchGroup;
 
-        m_FilterLog = new DeviceFilterLog(PmdProductGroup.Undefined, CurrentCulture);
+        m_FilterLog = new DeviceFilterLog(PmdProductGroup.None, CurrentCulture);
     }
 
     /// <summary>
@@ -937,7 +938,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
 
         // No automatic calculation without an article, or when the stored article is flagged for
         // recalculation. The results then stay cleared.
-        if (!ArticleExists() || status == CalculationResultType.NeedsRecalculation)
+        if (!ArticleExists() || status == CalculationResultType.Pending)
         {
             return;
         }
@@ -1121,18 +1122,18 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
     {
         switch (mainSwitchType)
         {
-            case MainSwitchType.Customer:
-            case MainSwitchType.TypesTested:
-            case MainSwitchType.LowDutyAlternatingCurrentMotor:
+            case MainSwitchType.Iec3VA:
+            case MainSwitchType.Ul3VA_ITCB:
+            case MainSwitchType.Ul3VA_MCS:
                 GroupBox3VaConfigurationVisibility = true;
                 GroupBox3LDConfigurationVisibility = false;
                 break;
-            case MainSwitchType.ThreeLowDutyDirectCurrentMotor1:
-            case MainSwitchType.ThreeLowDutyDirectCurrentMotor2:
+            case MainSwitchType.Iec3LD3:
+            case MainSwitchType.Ul3LD5_MCS:
                 GroupBox3VaConfigurationVisibility = false;
                 GroupBox3LDConfigurationVisibility = true;
                 break;
-            case MainSwitchType.NotSet:
+            case MainSwitchType.None:
                 GroupBox3VaConfigurationVisibility = false;
                 GroupBox3LDConfigurationVisibility = false;
                 break;
@@ -1146,7 +1147,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         // With a current stored article, the result whose order number matches that article's Mlfb
         // is reselected, or null if none matches. Otherwise the first result is taken and a
         // no-result statistic may be recorded.
-        if (ArticleExists() && status != CalculationResultType.NeedsRecalculation)
+        if (ArticleExists() && status != CalculationResultType.Pending)
         {
             SelectedMainSwitch =
             Results.FirstOrDefault(m =>
@@ -1207,8 +1208,8 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         // Only specific reasons are shown. A missing reason, the generic NoResult and
         // NoCalculation leave the panel hidden.
         if (noResultAdditionalInfo is null ||
-            noResultAdditionalInfo.ReasonNoResult == ReasonNoResult.NoResult ||
-            noResultAdditionalInfo.ReasonNoResult == ReasonNoResult.NoCalculation)
+            noResultAdditionalInfo.ReasonNoResult == ReasonNoResult.None ||
+            noResultAdditionalInfo.ReasonNoResult == ReasonNoResult.None)
         {
             NoResultAvailable = false;
             return;
@@ -1272,16 +1273,16 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         switch (SelectedNumberOfPoles)
         {
             case 1:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.OnePole;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.One;
                 break;
             case 3:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.ThreePoles;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.Three;
                 break;
             case 4:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.FourPoles;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.Four;
                 break;
             default:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.Undefined;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.None;
                 break;
         }
 
@@ -1301,7 +1302,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         {
             filterArgs.Standard = NetStandard.UL;
             // UL nets whose cabinet standard is not UL are filtered as CSA.
-            if (m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.ElectricalStandardInsideCabinet != Standard.UL)
+            if (m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.ElectricalStandardInsideCabinet != Standard.UL508)
             {
                 filterArgs.Standard = NetStandard.CSA;
             }
@@ -1312,7 +1313,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             };
         }
 
-        m_FilterLog = new DeviceFilterLog(PmdProductGroup.Undefined, CurrentCulture);
+        m_FilterLog = new DeviceFilterLog(PmdProductGroup.None, CurrentCulture);
         var results = filter.SelectDevice(filterArgs, m_Services.Backend.CultureProvider.GetCurrentCulture(),
             out m_FilterLog);
 
@@ -1340,7 +1341,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             };
 
             filterArgs.Standard = NetStandard.UL;
-            if (m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.ElectricalStandardInsideCabinet != Standard.UL)
+            if (m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.ElectricalStandardInsideCabinet != Standard.UL508)
             {
                 filterArgs.Standard = NetStandard.CSA;
             }
@@ -1357,16 +1358,16 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         switch (SelectedNumberOfPoles)
         {
             case 1:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.OnePole;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.One;
                 break;
             case 3:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.ThreePoles;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.Three;
                 break;
             case 4:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.FourPoles;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.Four;
                 break;
             default:
-                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.Undefined;
+                filterArgs.Poles = Siemens.Dalrilin.CPD.Common.Poles.None;
                 break;
         }
 
@@ -1388,7 +1389,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             };
         }
 
-        m_FilterLog = new DeviceFilterLog(PmdProductGroup.Undefined, CurrentCulture);
+        m_FilterLog = new DeviceFilterLog(PmdProductGroup.None, CurrentCulture);
         var results = filter.SelectDevice(filterArgs, m_Services.Backend.CultureProvider.GetCurrentCulture(),
             out m_FilterLog);
 
@@ -1518,7 +1519,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             // For IEC above 160 A, EmsFixed is left out of the offered trip units.
             if (this.MainSwitch is IMainSwitchIec && ResultCurrentOfAllFeedersIres > 160)
             {
-                exceptedTripUnits = tripUnit.ExceptItem(TripUnit3VA.EmsFixed).ToArray();
+                exceptedTripUnits = tripUnit.ExceptItem(TripUnit3VA.ETU345).ToArray();
             }
 
             TypesOfTripUnit3VA = exceptedTripUnits
@@ -1642,7 +1643,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         // When the 3LD limits are exceeded, IEC drops Motor1 and UL drops Motor2 from the offered
         // types.
         return AvailableInGui.MainSwitchTypeIecInGui.Except(
-            new[] { MainSwitchType.ThreeLowDutyDirectCurrentMotor1 });
+            new[] { MainSwitchType.Iec3LD3 });
     }
 
     private IEnumerable<MainSwitchType> GetTypeOfMainSwitchUl()
@@ -1653,7 +1654,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         }
 
         return AvailableInGui.MainSwitchTypeUlInGui.Except(
-            new[] { MainSwitchType.ThreeLowDutyDirectCurrentMotor2 });
+            new[] { MainSwitchType.Ul3LD5_MCS });
     }
 
     private void RecordCalculatedMainSwitchNoResultStatistic(bool noResultAvailable)

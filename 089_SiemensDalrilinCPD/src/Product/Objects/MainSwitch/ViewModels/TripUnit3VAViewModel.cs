@@ -40,20 +40,20 @@ public record TripUnit3VAViewModel
     /// </summary>
     static readonly Dictionary<CPD.Common.TripUnit3VA, string> m_ProtectiveFunctions = new()
     {
-        { CPD.Common.TripUnit3VA.EM, "FTFM" },
-        { CPD.Common.TripUnit3VA.IM, "ATFM" },
-        { CPD.Common.TripUnit3VA.EMAM, "FTAM" },
-        { CPD.Common.TripUnit3VA.IMAM, "ATAM" },
-        { CPD.Common.TripUnit3VA.LI, "LI" },
-        { CPD.Common.TripUnit3VA.LIG, "LIG" },
-        { CPD.Common.TripUnit3VA.ELISA, "ELISA®" },
-        { CPD.Common.TripUnit3VA.LSI, "LSI" },
-        { CPD.Common.TripUnit3VA.LSI2, "LSI" },
-        { CPD.Common.TripUnit3VA.LSIG, "LSIG" },
-        { CPD.Common.TripUnit3VA.LIUW, "LI" },
-        { CPD.Common.TripUnit3VA.LIGUW, "LIG" },
-        { CPD.Common.TripUnit3VA.LSIUW, "LSI" },
-        { CPD.Common.TripUnit3VA.LSIGUW, "LSIG" },
+        { CPD.Common.TripUnit3VA.TM210, "FTFM" },
+        { CPD.Common.TripUnit3VA.TM220, "ATFM" },
+        { CPD.Common.TripUnit3VA.TM230, "FTAM" },
+        { CPD.Common.TripUnit3VA.TM240, "ATAM" },
+        { CPD.Common.TripUnit3VA.ETU320, "LI" },
+        { CPD.Common.TripUnit3VA.ETU330, "LIG" },
+        { CPD.Common.TripUnit3VA.ETU340, "ELISA®" },
+        { CPD.Common.TripUnit3VA.ETU350, "LSI" },
+        { CPD.Common.TripUnit3VA.ETU550, "LSI" },
+        { CPD.Common.TripUnit3VA.ETU360, "LSIG" },
+        { CPD.Common.TripUnit3VA.ETU820, "LI" },
+        { CPD.Common.TripUnit3VA.ETU830, "LIG" },
+        { CPD.Common.TripUnit3VA.ETU850, "LSI" },
+        { CPD.Common.TripUnit3VA.ETU860, "LSIG" },
     };
 
     #endregion

@@ -6,7 +6,6 @@ using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Siemens.Sizer.Significance;
 using Shared.Motor.DomainModel.ProductData;
 using Desktop.Motor.UI.Backend.Common;
-using Shared.Motor.Infrastructure.Interfaces.SVG;
 
 namespace Desktop.Motor.UI.Frontend.Common.Models.Factory.Product
 {

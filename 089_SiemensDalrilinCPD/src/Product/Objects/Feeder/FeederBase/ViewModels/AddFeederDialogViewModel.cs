@@ -1,5 +1,6 @@
 namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
 {
+    using Siemens.Dalrilin.CPD.Common.Resources.Localization;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -148,7 +149,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
         {
             // Assigns the field directly, not the property, so no change notification fires during
             // construction. Motor is the initial choice.
-            this.m_SelectedLoadType = CpdElectricalLoadType.Motor;
+            this.m_SelectedLoadType = CpdElectricalLoadType.MotorDirectlySwitched;
 
             LoadTypeOptionsProvider optionsProvider = new LoadTypeOptionsProvider(this.m_FeatureService, this.m_DisclaimerService);
             this.LoadTypeOptions = optionsProvider.GetOptions(this.Standard);

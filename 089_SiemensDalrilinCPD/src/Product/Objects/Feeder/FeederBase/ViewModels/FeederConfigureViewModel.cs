@@ -180,7 +180,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
       m_PluginCommandFactory = args.Cpd.Common.PluginCommandFactory;
       m_TextProvider = args.Cpd.Common.Service?.TextProvider;
       m_CpdDataProvider = args.Cpd.Common.Service?.CpdDataProvider;
-      m_FilterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.LPD, CurrentCulture);
+      m_FilterLog = new DeviceFilterLog(PmdDataLib.Common.PmdProductGroup.PmdMasterTable, CurrentCulture);
 
       // The results view model calls back into CalculateResult and OnDifferentStarterSelected, so
       // it must be built before any listener can fire.
@@ -234,7 +234,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
     {
       // Only dropped devices, patch-ups and resume-on-load are handled; a null change set also
       // returns here because every comparison is then unequal.
-      if (changes?.ChangeReason != GraphChangeReason.DroppedDevice && changes?.ChangeReason != GraphChangeReason.PatchUp && changes?.ChangeReason != GraphChangeReason.ResumeOnLoad)
+      if (changes?.ChangeReason != GraphChangeReason.UserAction && changes?.ChangeReason != GraphChangeReason.Change && changes?.ChangeReason != GraphChangeReason.FileOpen)
       {
         return;
       }

@@ -48,7 +48,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
       Articles = articleList;
 
       // Each article is shown with count 1; duplicates stay as separate entries.
-      ArticlesDetails = Articles.Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Format(), 1, ContextMenuActions.SaveAsImage)).ToList();
+      ArticlesDetails = Articles.Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Format(), 1, ContextMenuActions.None)).ToList();
     }
 
     public MultipleArticlesResultDetailsViewModel(ICpdFeeder feeder)
@@ -78,7 +78,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
 
       Articles = articleList;
 
-      ArticlesDetails = Articles.Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Format(), 1, ContextMenuActions.SaveAsImage)).ToList();
+      ArticlesDetails = Articles.Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Format(), 1, ContextMenuActions.None)).ToList();
     }
 
     public MultipleArticlesResultDetailsViewModel(IEnumerable<string> mlfbs)
@@ -88,7 +88,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
       // Empty or null entries are dropped; the rest keep their order and duplicates.
       Articles = mlfbs.Where(mlfb => !string.IsNullOrEmpty(mlfb)).ToList();
 
-      ArticlesDetails = Articles.Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Format(), 1, ContextMenuActions.SaveAsImage)).ToList();
+      ArticlesDetails = Articles.Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Format(), 1, ContextMenuActions.None)).ToList();
     }
 
     public MultipleArticlesResultDetailsViewModel(IEnumerable<KeyValuePair<string, int>> mlfbsWithCounts)
@@ -99,7 +99,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
 
       // Filtered the same way as Articles so both lists stay aligned; each entry uses its own
       // count, e.g. a pair with key "A" and value 3 gives one entry with count 3.
-      ArticlesDetails = mlfbsWithCounts.Where(mlfb => !string.IsNullOrEmpty(mlfb.Key)).Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Key.Format(), mlfb.Value, ContextMenuActions.SaveAsImage)).ToList();
+      ArticlesDetails = mlfbsWithCounts.Where(mlfb => !string.IsNullOrEmpty(mlfb.Key)).Select(mlfb => ArticleDetailsInfo.ForMlfb(mlfb.Key.Format(), mlfb.Value, ContextMenuActions.None)).ToList();
     }
   }
 }

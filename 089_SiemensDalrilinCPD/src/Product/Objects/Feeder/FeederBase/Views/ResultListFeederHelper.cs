@@ -43,7 +43,7 @@ internal static class ResultListFeederHelper
         {
             // An IEC fuse class is shown only for fuse protection, and an empty value or "none" in
             // any letter case is ignored.
-            if (listEntry.ProtectionType == ProtectionType.Fuse && !string.IsNullOrEmpty(listEntry.FuseDevice?.FuseOperatingClass) && !string.Equals(listEntry.FuseDevice.FuseOperatingClass, "none", StringComparison.OrdinalIgnoreCase))
+            if (listEntry.ProtectionType == ProtectionType.Fused && !string.IsNullOrEmpty(listEntry.FuseDevice?.FuseOperatingClass) && !string.Equals(listEntry.FuseDevice.FuseOperatingClass, "none", StringComparison.OrdinalIgnoreCase))
             {
                 fuseOperatingClass = listEntry.FuseDevice.FuseOperatingClass;
             }
@@ -74,7 +74,7 @@ internal static class ResultListFeederHelper
         
         // Only used for SCPD-L
         if (listEntry is IFeederUl feederUl && 
-            feederUl.ProtectionType == ProtectionType.Fuse &&
+            feederUl.ProtectionType == ProtectionType.Fused &&
             feederUl.Fuse != null)
         {
             loadFeederParameters.FuseOperatingClass = feederUl.Fuse.FuseOperatingClass;
@@ -98,12 +98,11 @@ internal static class ResultListFeederHelper
         switch (listEntry.StartType)
         {
             case StartType.Direct:
-            case StartType.Softstart:
-            case StartType.Overload:
+            case StartType.SoftStarter:
                 switchingMlfbStr = FormatDeviceProperties(listEntry.GetMainContactor());
                 break;
 
-            case StartType.Reverse:
+            case StartType.Reversing:
                 switchingMlfbStr = FormatDeviceProperties(listEntry.GetMainContactor());
                 switchingMlfbStr2 = FormatDeviceProperties(listEntry.GetReversingContactor());
                 break;

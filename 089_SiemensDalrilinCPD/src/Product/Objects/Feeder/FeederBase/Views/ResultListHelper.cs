@@ -169,7 +169,7 @@ internal static class ResultListHelper
         var coordinationTypeStr = string.Empty;
         if (args.CoordinationType != CpdCoordinationType.None)
             coordinationTypeStr = TextProvider.GetText("CoordinationType", culture) + " " +
-                                  (args.CoordinationType == CpdCoordinationType.Type1
+                                  (args.CoordinationType == CpdCoordinationType.CoordType1
                                       ? TextProvider.GetText("CoordType1", culture)
                                       : TextProvider.GetText("CoordType2", culture));
 

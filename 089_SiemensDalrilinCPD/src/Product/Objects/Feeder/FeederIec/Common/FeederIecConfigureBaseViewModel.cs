@@ -81,7 +81,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Common
         }
 
         public IEnumerable<VoltageType> AvailableTypeControlSupplyVoltages =>
-            new[] { VoltageType.AC, VoltageType.DC };
+            new[] { VoltageType.Ac, VoltageType.Dc };
 
         [ShouldTriggerSave]
         public VoltageType SelectedTypeControlSupplyVoltage
@@ -98,13 +98,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Common
                 // it. For example, 24 V exists in both lists and is kept. If the new list lacks
                 // the voltage, the first entry of that list is used instead, such as 380 V AC
                 // changing to 12 V DC. Picking the same type again changes only the type tag.
-                if ((value == VoltageType.AC) && (oldValue == VoltageType.DC))
+                if ((value == VoltageType.Ac) && (oldValue == VoltageType.Dc))
                 {
                     selectedVoltage = AcControlSupplyVoltages.Contains(SelectedControlSupplyVoltage)
                         ? SelectedControlSupplyVoltage
                         : AcControlSupplyVoltages.FirstOrDefault();
                 }
-                else if ((value == VoltageType.DC) && (oldValue == VoltageType.AC))
+                else if ((value == VoltageType.Dc) && (oldValue == VoltageType.Ac))
                 {
                     selectedVoltage = DcControlSupplyVoltages.Contains(SelectedControlSupplyVoltage)
                         ? SelectedControlSupplyVoltage
@@ -134,7 +134,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Common
         /// Any type other than AC is given the DC list.
         /// </summary>
         public IEnumerable<int> AvailableControlSupplyVoltages =>
-            SelectedTypeControlSupplyVoltage == VoltageType.AC
+            SelectedTypeControlSupplyVoltage == VoltageType.Ac
                 ? AcControlSupplyVoltages
                 : DcControlSupplyVoltages;
 
@@ -159,7 +159,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.Common
             {
                 // A feeder using MSP switching technology offers only the Fixed connection type. A
                 // stored DIL value is not reset here when the technology changes.
-                if (FeederIec.SwitchingTechnology != FeederSwitchingTechnology.MSP)
+                if (FeederIec.SwitchingTechnology != FeederSwitchingTechnology.ClassicControls)
                 {
                     yield return ConnectionType.DIL;
                 }

@@ -35,13 +35,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             // leaving the configurator null.
             switch (GetFeeder()?.AssociatedLoad?.LoadType)
             {
-                case CpdElectricalLoadType.MotorDol:
+                case CpdElectricalLoadType.MotorDirectlySwitched:
                         newConfigurator = GetViewModelMotorDirectOnline();
                         break;
-                case CpdElectricalLoadType.ElectricalLoad:
+                case CpdElectricalLoadType.UserDefinedLoad:
                         newConfigurator = new FeederIecUserDefinedConfigureViewModel(m_Args);
                         break;
-                    case CpdElectricalLoadType.MotorSoftStarter:
+                    case CpdElectricalLoadType.MotorSoftStarted:
                         newConfigurator = new FeederIecSoftStarterConfigureViewModel(m_Args);
                         break;
                     case CpdElectricalLoadType.PowerSupply:
@@ -50,7 +50,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                     case CpdElectricalLoadType.PowerSocket:
                         newConfigurator = new FeederIecPowerSocketConfigureViewModel(m_Args);
                         break;
-                    case CpdElectricalLoadType.MotorFu:
+                    case CpdElectricalLoadType.MotorSinamicsControlled:
                         newConfigurator = new FeederIecSinamicsConfigureViewModel(m_Args);
                         break;
                 

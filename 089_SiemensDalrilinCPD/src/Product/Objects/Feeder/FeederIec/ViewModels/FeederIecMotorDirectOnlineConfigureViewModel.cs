@@ -46,9 +46,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         /// True only when a hybrid starter is used and no overload protection is chosen; classic
         /// controls never offer that class.
         /// </summary>
-        public bool IsOverloadClassNone => SelectedOverloadClass == CpdOverloadClass.NoOverloadProtection && IsHybridStarted;
+        public bool IsOverloadClassNone => SelectedOverloadClass == CpdOverloadClass.None && IsHybridStarted;
 
-        public bool IsHybridStarted => SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybridstarter;
+        public bool IsHybridStarted => SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybrid;
 
         public ET200SPSelectionViewModel ET200SPSelectionViewModel => m_ET200SPSelectionViewModel ??= GetEt200SPSelectionViewModel();
         
@@ -61,19 +61,19 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             get
             {
                 var switchingTechnologies = new List<FeederSwitchingTechnology>();
-                if (ElectricalLoad.OperatingMode == MotorOperatingMode.Dol)
+                if (ElectricalLoad.OperatingMode == MotorOperatingMode.Continuous)
                 {
                     switchingTechnologies.Add(FeederSwitchingTechnology.ClassicControls);
                 }
                 // The 5.5 kW limit is inclusive: exactly 5.5 kW still offers the hybrid starter.
                 if (ElectricalLoad.Power <= 5.5.As(Unit.KiloWatt))
                 {
-                    switchingTechnologies.Add(FeederSwitchingTechnology.Hybridstarter);
+                    switchingTechnologies.Add(FeederSwitchingTechnology.Hybrid);
                 }
 
                 if (!switchingTechnologies.Any())
                 {
-                    switchingTechnologies.Add(FeederSwitchingTechnology.No);
+                    switchingTechnologies.Add(FeederSwitchingTechnology.None);
                 }
 
                 return switchingTechnologies;
@@ -123,15 +123,15 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             {
                 List<StartType> startTypes = new List<StartType>
                 {
-                    StartType.DOL,
+                    StartType.Direct,
                     StartType.StarDelta
                 };
 
                 // FullVoltage is offered only when there is neither a motor protective circuit
                 // breaker nor a hybrid starter; SetStartType applies the same rule.
-                if (SelectedProtectionType != ProtectionType.MotorProtectiveCircuitBreaker && SelectedSwitchingTechnology != FeederSwitchingTechnology.Hybridstarter)
+                if (SelectedProtectionType != ProtectionType.MotorProtectiveCircuitBreaker && SelectedSwitchingTechnology != FeederSwitchingTechnology.Hybrid)
                 {
-                    startTypes.Add(StartType.FullVoltage);
+                    startTypes.Add(StartType.Direct);
                 }
 
                 return startTypes;
@@ -198,9 +198,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             OnPropertyChanged(nameof(AvailableStartTypes));
             // Example: switching to a hybrid starter while FullVoltage is selected moves the start
             // type to DOL.
-            if ((SelectedProtectionType == ProtectionType.MotorProtectiveCircuitBreaker || SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybridstarter) && SelectedStartType == StartType.FullVoltage)
+            if ((SelectedProtectionType == ProtectionType.MotorProtectiveCircuitBreaker || SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybrid) && SelectedStartType == StartType.Direct)
             {
-                SelectedStartType = StartType.DOL;
+                SelectedStartType = StartType.Direct;
             }
         }
 
@@ -234,10 +234,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             {
                 // Type one coordination is always available; type two is offered only for
                 // technologies other than the hybrid starter.
-                yield return CpdCoordinationType.TypeOne;
+                yield return CpdCoordinationType.CoordType1;
 
-                if (SelectedSwitchingTechnology != FeederSwitchingTechnology.Hybridstarter)
-                    yield return CpdCoordinationType.TypeTwo;
+                if (SelectedSwitchingTechnology != FeederSwitchingTechnology.Hybrid)
+                    yield return CpdCoordinationType.CoordType2;
             }
         }
 
@@ -279,9 +279,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         {
             get
             {
-                if (SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybridstarter)
+                if (SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybrid)
                 {
-                    yield return CpdOverloadClass.NoOverloadProtection;
+                    yield return CpdOverloadClass.None;
                     yield return CpdOverloadClass.Class5;
                     yield return CpdOverloadClass.Class10;
                 }
@@ -344,7 +344,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         {
             // Returns null for anything but a hybrid starter. Because the property caches its
             // first result, a null built before switching to a hybrid starter stays cached.
-            return FeederIec.SwitchingTechnology != FeederSwitchingTechnology.Hybridstarter
+            return FeederIec.SwitchingTechnology != FeederSwitchingTechnology.Hybrid
                 ? null
                 : new ET200SPSelectionViewModel(FeederIec, m_Services, m_PluginCommandFactory, m_TextProvider, m_InfeedIecHelper, m_HybridStarterHelper);
         }
@@ -422,7 +422,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case FeederSwitchingTechnology.ClassicControls:
                     return QueryClassicControlsDeviceSelector();
 
-                case FeederSwitchingTechnology.Hybridstarter:
+                case FeederSwitchingTechnology.Hybrid:
                     return QueryHybridStarterFilter();
 
                 default:
@@ -489,7 +489,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             catch (TranslatableException translatableException)
             {
                 StringBuilder message = new StringBuilder();
-                message.AppendLine(m_TextProvider.GetText(nameof(PluginTextResources.DeviceCreationErrorGenericMessage)));
+                message.AppendLine(m_TextProvider.GetText("DeviceCreationErrorGenericMessage"));
                 var errorMessage = translatableException.GetTranslatedErrorMessage(m_TextProvider);
                 message.AppendLine(errorMessage);
                 
@@ -497,7 +497,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 {
                     Icon = MessageBoxIcons.Error,
                     FooterButtons = MessageBoxFooterButtons.Ok,
-                    Title = nameof(PluginTextResources.DeviceCreationErrorTitle),
+                    Title = "DeviceCreationErrorTitle",
                     Message = message.ToString()
                 });
             }

@@ -126,7 +126,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             // Starts empty so an invalid load still flows through CreateDevices and ShowResults,
             // which clears the old devices and shows an empty result.
             IReadOnlyList<IDeviceFilterResult> deviceResults = Array.Empty<IDeviceFilterResult>();
-            if (m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Valid)
+            if (m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Ok)
             {
                 deviceResults = SelectDevices();
             }
@@ -199,8 +199,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         private static IEnumerable<ShortCircuitProtectionDeviceType> GetAvailableProtectionTypes()
             => new List<ShortCircuitProtectionDeviceType>()
             {
-                ShortCircuitProtectionDeviceType.CircuitBreaker,
-                ShortCircuitProtectionDeviceType.DF2
+                ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23,
+                ShortCircuitProtectionDeviceType.Fuse_gG
             };
 
         #endregion
@@ -226,7 +226,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
 
         private bool IsConnectionTypePropertyVisible()
         {
-            if (SelectedProtectionType == ShortCircuitProtectionDeviceType.CircuitBreaker)
+            if (SelectedProtectionType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23)
             {
                 return true;
             }

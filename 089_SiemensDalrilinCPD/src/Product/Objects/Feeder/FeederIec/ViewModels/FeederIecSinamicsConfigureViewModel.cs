@@ -77,7 +77,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         public string Phases => SitopGetHelpers.GetPhasesForPropertiesInUI(ElectricalLoad?.PowerSupply?.SelectedSitopDevice, CurrentCulture);
         public double MainCircuitCurrent => ElectricalLoad?.PowerSupply?.SelectedSitopDevice?.MainCircuitCurrent ?? 0;
         public bool IsMainCircuitCurrentValid => MainCircuitCurrent > 0;
-        public bool ConnectionTypeIsVisible => SelectedProtectionType == ShortCircuitProtectionDeviceType.CircuitBreaker;
+        public bool ConnectionTypeIsVisible => SelectedProtectionType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23;
         /// <summary>
         /// The rating is stored in amperes and shown in kiloamperes; for example 50000 A reads as
         /// 50.
@@ -93,7 +93,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             IReadOnlyList<IDeviceFilterResult> deviceResults = Array.Empty<IDeviceFilterResult>();
             // Unlike the power-supply screen, validation errors also block selection; the empty
             // list still goes on to clear devices and show no result.
-            if (m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Valid && !HasErrors)
+            if (m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Ok && !HasErrors)
             {
                 deviceResults = SelectDevices();
             }

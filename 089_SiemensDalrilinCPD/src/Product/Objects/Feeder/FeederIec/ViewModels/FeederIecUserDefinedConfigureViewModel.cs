@@ -62,7 +62,7 @@ public class FeederIecUserDefinedConfigureViewModel : FeederIecConfigureBaseView
 
     #region Protection
 
-    public bool HasShortCircuitProtection => SelectedProtectionType != ShortCircuitProtectionDeviceType.NoProtectionDevice;
+    public bool HasShortCircuitProtection => SelectedProtectionType != ShortCircuitProtectionDeviceType.None;
 
     [OneOf(nameof(AvailableProtectionTypes), "SelectValueRequest")]
     public ShortCircuitProtectionDeviceType SelectedProtectionType
@@ -73,7 +73,7 @@ public class FeederIecUserDefinedConfigureViewModel : FeederIecConfigureBaseView
             // The getter first replaces a type not allowed for the load kind and poles with the
             // default, so a binding read can change the stored config; T3RV is returned only while
             // FeederIec is null.
-            return FeederIec?.UserDefinedConfig.ShortCircuitProtectionDeviceType ?? ShortCircuitProtectionDeviceType.T3RV;
+            return FeederIec?.UserDefinedConfig.ShortCircuitProtectionDeviceType ?? ShortCircuitProtectionDeviceType.CircuitBreaker_3RV;
         }
         set
         {
@@ -152,7 +152,7 @@ public class FeederIecUserDefinedConfigureViewModel : FeederIecConfigureBaseView
 
     public bool ShowWarnMsgMaxRatedCurrentOfProtectionDeviceIsToLow => HasShortCircuitProtection && FeederIec.ShowUserDefinedRatedCurrentWarnMsg();
 
-    public bool ShowTrippingClass => FeederIec?.UserDefinedConfig.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.T5SY;
+    public bool ShowTrippingClass => FeederIec?.UserDefinedConfig.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.MiniatureCircuitBreaker_5SY;
 
     public double MaxRatedCurrentOfProtectionDevice
     {

@@ -14,17 +14,17 @@ public static class FeederIecUserDefinedHelper
 
     public static bool ShowHintFor5SY(ShortCircuitProtectionDeviceType type)
     {
-        return type == ShortCircuitProtectionDeviceType.T5SY;
+        return type == ShortCircuitProtectionDeviceType.MiniatureCircuitBreaker_5SY;
     }
 
     public static bool ShowHintFor3NA(ShortCircuitProtectionDeviceType type)
     {
-        return type == ShortCircuitProtectionDeviceType.Z3NA;
+        return type == ShortCircuitProtectionDeviceType.Fuse_3NA;
     }
 
     public static bool ShowHintFor5SU(ShortCircuitProtectionDeviceType type)
     {
-        return type == ShortCircuitProtectionDeviceType.T5SU;
+        return type == ShortCircuitProtectionDeviceType.RCBO_5SU1_5SV1;
     }
 
     public static string GetProtectionTypeHintText(ITextProvider textProvider, ICpdFeeder feeder)

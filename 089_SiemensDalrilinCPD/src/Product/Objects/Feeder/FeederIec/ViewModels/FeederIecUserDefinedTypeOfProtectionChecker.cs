@@ -17,42 +17,42 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         /// </summary>
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC1_AND_One_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.Contactor,
-            ShortCircuitProtectionDeviceType.ProtectionRelay_SeparateEnclosure,
-            ShortCircuitProtectionDeviceType.Switch
+            ShortCircuitProtectionDeviceType.None,
+            ShortCircuitProtectionDeviceType.TransformerProtection_3RV,
+            ShortCircuitProtectionDeviceType.None
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC1_AND_Three_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.MPCB,
-            ShortCircuitProtectionDeviceType.MSP,
-            ShortCircuitProtectionDeviceType.MCCB_70kA,
-            ShortCircuitProtectionDeviceType.Contactor,
-            ShortCircuitProtectionDeviceType.ProtectionRelay_SeparateEnclosure,
-            ShortCircuitProtectionDeviceType.Switch
+            ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
+            ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
+            ShortCircuitProtectionDeviceType.SystemProtector_3VA,
+            ShortCircuitProtectionDeviceType.None,
+            ShortCircuitProtectionDeviceType.TransformerProtection_3RV,
+            ShortCircuitProtectionDeviceType.None
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC1_AND_ThreePlusN_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.Contactor,
-            ShortCircuitProtectionDeviceType.Switch
+            ShortCircuitProtectionDeviceType.None,
+            ShortCircuitProtectionDeviceType.None
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC3_AND_One_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.Switch
+            ShortCircuitProtectionDeviceType.None
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC3_AND_Three_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.MPCB,
-            ShortCircuitProtectionDeviceType.MCCB_70kA,
-            ShortCircuitProtectionDeviceType.Switch
+            ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
+            ShortCircuitProtectionDeviceType.SystemProtector_3VA,
+            ShortCircuitProtectionDeviceType.None
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC3_AND_ThreePlusN_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.Switch
+            ShortCircuitProtectionDeviceType.None
         };
 
         /// <summary>
@@ -67,8 +67,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case KindOfLoad.AC1:
                     category = IsTypeOfProtectionAllowed_For_AC1(type, poles);
                     break;
-                case KindOfLoad.AC3:
-                case KindOfLoad.AC3e:
+                case KindOfLoad.AC3_Motors:
                     category = IsTypeOfProtectionAllowed_For_AC3(type, poles);
                     break;
             }
@@ -88,8 +87,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case KindOfLoad.AC1:
                     type = GetDefaultShortCircuitProtectionType_For_AC1(poles);
                     break;
-                case KindOfLoad.AC3:
-                case KindOfLoad.AC3e:
+                case KindOfLoad.AC3_Motors:
                     type = GetDefaultShortCircuitProtectionType_For_AC3(poles);
                     break;
             }
@@ -114,8 +112,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                     case KindOfLoad.AC1:
                         list = GetAvailableProtectionTypesList_For_AC1(poles);
                         break;
-                    case KindOfLoad.AC3:
-                    case KindOfLoad.AC3e:
+                    case KindOfLoad.AC3_Motors:
                         list = GetAvailableProtectionTypesList_For_AC3(poles);
                         break;
                 }
@@ -136,7 +133,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case Poles.Three:
                     allowed = m_Allowed_Types_For_AC1_AND_Three_Pole.Contains(type);
                     break;
-                case Poles.ThreePlusN:
+                case Poles.ThreePlusNeutral:
                     allowed = m_Allowed_Types_For_AC1_AND_ThreePlusN_Pole.Contains(type);
                     break;
                 default:
@@ -159,7 +156,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case Poles.Three:
                     allowed = m_Allowed_Types_For_AC3_AND_Three_Pole.Contains(type);
                     break;
-                case Poles.ThreePlusN:
+                case Poles.ThreePlusNeutral:
                     allowed = m_Allowed_Types_For_AC3_AND_ThreePlusN_Pole.Contains(type);
                     break;
                 default:
@@ -178,18 +175,18 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         {
             // Switch is also what an unknown pole count gets, because the default branch leaves
             // this value unchanged.
-            var type = ShortCircuitProtectionDeviceType.Switch;
+            var type = ShortCircuitProtectionDeviceType.None;
 
             switch (poles)
             {
                 case Poles.One:
-                    type = ShortCircuitProtectionDeviceType.Switch;
+                    type = ShortCircuitProtectionDeviceType.None;
                     break;
                 case Poles.Three:
-                    type = ShortCircuitProtectionDeviceType.MCCB_70kA;
+                    type = ShortCircuitProtectionDeviceType.SystemProtector_3VA;
                     break;
-                case Poles.ThreePlusN:
-                    type = ShortCircuitProtectionDeviceType.Switch;
+                case Poles.ThreePlusNeutral:
+                    type = ShortCircuitProtectionDeviceType.None;
                     break;
                 default:
                     DebugAssertPole();
@@ -205,18 +202,18 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         /// </summary>
         private static ShortCircuitProtectionDeviceType GetDefaultShortCircuitProtectionType_For_AC1(Poles poles)
         {
-            var type = ShortCircuitProtectionDeviceType.Switch;
+            var type = ShortCircuitProtectionDeviceType.None;
 
             switch (poles)
             {
                 case Poles.One:
-                    type = ShortCircuitProtectionDeviceType.Contactor;
+                    type = ShortCircuitProtectionDeviceType.None;
                     break;
                 case Poles.Three:
-                    type = ShortCircuitProtectionDeviceType.MCCB_70kA;
+                    type = ShortCircuitProtectionDeviceType.SystemProtector_3VA;
                     break;
-                case Poles.ThreePlusN:
-                    type = ShortCircuitProtectionDeviceType.Contactor;
+                case Poles.ThreePlusNeutral:
+                    type = ShortCircuitProtectionDeviceType.None;
                     break;
                 default:
                     DebugAssertPole();
@@ -242,7 +239,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case Poles.Three:
                     list = m_Allowed_Types_For_AC1_AND_Three_Pole;
                     break;
-                case Poles.ThreePlusN:
+                case Poles.ThreePlusNeutral:
                     list = m_Allowed_Types_For_AC1_AND_ThreePlusN_Pole;
                     break;
                 default:
@@ -265,7 +262,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 case Poles.Three:
                     list = m_Allowed_Types_For_AC3_AND_Three_Pole;
                     break;
-                case Poles.ThreePlusN:
+                case Poles.ThreePlusNeutral:
                     list = m_Allowed_Types_For_AC3_AND_ThreePlusN_Pole;
                     break;
                 default:

@@ -476,7 +476,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             var vm = (FeederIecMotorDirectOnlineConfigureViewModel)context.ObjectInstance;
             // Besides validating, this also switches the calculate button on or off as a side
             // effect.
-            if (vm.AvailableStartTypes.Contains(vm.SelectedStartType) && vm.SelectedStartType != StartType.Undefined)
+            if (vm.AvailableStartTypes.Contains(vm.SelectedStartType) && vm.SelectedStartType != StartType.None)
             {
                 vm.CalculationAndResultsViewModel.IsCalculateEnabled = true;
                 return ValidationResult.Success;

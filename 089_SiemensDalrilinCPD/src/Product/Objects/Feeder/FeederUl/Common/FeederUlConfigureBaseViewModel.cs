@@ -66,7 +66,7 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
     {
         // The result is true when the infeed or net is missing, and false only when the
         // inside-cabinet standard is CAN.
-        get => Infeed?.ElectricalNet?.ElectricalStandardInsideCabinet != Standard.CAN;
+        get => Infeed?.ElectricalNet?.ElectricalStandardInsideCabinet != Standard.UL508;
     }
 
     /// <summary>
@@ -84,7 +84,7 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
 
     public static IEnumerable<CpdCoordinationType> AvailableCoordinationTypes => new[]
     {
-        CpdCoordinationType.Type1, CpdCoordinationType.Type2
+        CpdCoordinationType.CoordType1, CpdCoordinationType.CoordType2
     };
 
     [ShouldTriggerSave]
@@ -131,7 +131,7 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
 
     public string ConstructionTypeANoteText => m_TextProvider?.GetText("ConstructionTypeAHint");
 
-    public bool ConstructionTypeANoteTextVisibility => SelectedConstructionType == UlConstructionType.TypeA;
+    public bool ConstructionTypeANoteTextVisibility => SelectedConstructionType == UlConstructionType.A;
 
     public static IEnumerable<ConnectionType> AvailableConnectionTypes => new[]
     {
@@ -152,7 +152,7 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
 
     public IEnumerable<UlTerminalTemperature> MaxTerminalTemperatures { get; } = new[]
     {
-        UlTerminalTemperature.C75
+        UlTerminalTemperature.Celsius75
     };
 
     [ShouldTriggerSave]
@@ -240,11 +240,11 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
             }
 
             // For resistive loads the list is always TypeE and TypeA, whatever the net.
-            if (ElectricalLoad.LoadType == CpdElectricalLoadType.Resistive)
+            if (ElectricalLoad.LoadType == CpdElectricalLoadType.PowerSocket)
             {
                 m_AvailableConstructionTypes = new[]
                 {
-                    UlConstructionType.TypeE, UlConstructionType.TypeA
+                    UlConstructionType.E, UlConstructionType.A
                 };
             }
             else
@@ -252,22 +252,22 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
                 // On a monitored net that is not 200 V, TypeD is offered only while TypeD or TypeF
                 // is the current selection, and TypeF is then no longer offered. Every other net
                 // offers E, F and A.
-                if (Infeed.ElectricalNet.SystemConfiguration == UlSystemConfiguration.Monitored
-                    && Infeed.ElectricalNet.NominalVoltage != UlMainCircuitVoltage.V200)
+                if (Infeed.ElectricalNet.SystemConfiguration == UlSystemConfiguration.UngroundedWye
+                    && Infeed.ElectricalNet.NominalVoltage != UlMainCircuitVoltage.AC240)
                 {
                     switch (SelectedConstructionType)
                     {
-                        case UlConstructionType.TypeF:
-                        case UlConstructionType.TypeD:
+                        case UlConstructionType.F:
+                        case UlConstructionType.C:
                             m_AvailableConstructionTypes = new[]
                             {
-                                UlConstructionType.TypeD, UlConstructionType.TypeE, UlConstructionType.TypeA
+                                UlConstructionType.C, UlConstructionType.E, UlConstructionType.A
                             };
                             break;
                         default:
                             m_AvailableConstructionTypes = new[]
                             {
-                                UlConstructionType.TypeE, UlConstructionType.TypeA
+                                UlConstructionType.E, UlConstructionType.A
                             };
                             break;
                     }
@@ -276,7 +276,7 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
                 {
                     m_AvailableConstructionTypes = new[]
                     {
-                        UlConstructionType.TypeE, UlConstructionType.TypeF, UlConstructionType.TypeA
+                        UlConstructionType.E, UlConstructionType.F, UlConstructionType.A
                     };
                 }
             }
@@ -437,13 +437,13 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
     {
         switch (FeederUl.ConstructionType)
         {
-            case UlConstructionType.TypeE:
+            case UlConstructionType.E:
                 SelectedOverloadProtection = CpdOverloadProtection.Present;
                 break;
-            case UlConstructionType.TypeF:
+            case UlConstructionType.F:
                 SelectedOverloadProtection = CpdOverloadProtection.Optioned;
                 break;
-            case UlConstructionType.TypeA:
+            case UlConstructionType.A:
                 SelectedOverloadProtection = CpdOverloadProtection.Present;
                 break;
             default:
@@ -461,11 +461,11 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
         // This is written directly to the feeder, bypassing a view model setter.
         FeederUl.ProtectionType = SelectedConstructionType switch
         {
-            UlConstructionType.TypeA => ProtectionType.Redundant,
-            UlConstructionType.TypeE => ProtectionType.SCCR,
-            UlConstructionType.TypeF => ProtectionType.SCCR,
-            UlConstructionType.TypeB => ProtectionType.SCCR,
-            UlConstructionType.TypeD => ProtectionType.None,
+            UlConstructionType.A => ProtectionType.Redundant,
+            UlConstructionType.E => ProtectionType.SCCR,
+            UlConstructionType.F => ProtectionType.SCCR,
+            UlConstructionType.A => ProtectionType.SCCR,
+            UlConstructionType.C => ProtectionType.None,
             _ => ProtectionType.None
         };
     }

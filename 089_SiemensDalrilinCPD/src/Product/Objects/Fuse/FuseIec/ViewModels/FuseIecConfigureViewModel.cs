@@ -102,7 +102,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
                     m_Services.Backend.StatusCalculationService.GetMessagesDirect(m_FuseDevice);
                 var warnings =
                     messages.Where(m =>
-                        m.ResultType == CalculationResultType.Check &&
+                        m.ResultType == CalculationResultType.Warning &&
                         (Utility.GuidEqualsString(Constants.FuseHolderNotFittingFuseStatusGuid, m.CalculationId) ||
                         Utility.GuidEqualsString(Constants.FuseHolderNotFittingLoadFeederStatusGuid, m.CalculationId))).Select(m => m.Message);
 
@@ -146,7 +146,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
             FuseBaseUnitConfigurator.SelectedFuse != null &&
             (Feeder == null ||
              (Feeder.AssociatedLoad != null &&
-              Feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.MotorStarter));
+              Feeder.AssociatedLoad.LoadType != CpdElectricalLoadType.MotorDirectlySwitched));
 
         public bool ShowFuseHolderButton => SelectedFuseHolderArticle != null || AreFuseHoldersPossible;
         /// <summary>

@@ -175,7 +175,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels
         {
           // When switching to periodic, the application current is filled with the rated current
           // only if it is still zero, so a value the user entered is kept.
-          if (value == MotorOperatingMode.OnOffPeriodic && PeriodicConfiguration.SelectedApplicationMotorCurrent.IsZero())
+          if (value == MotorOperatingMode.Periodic && PeriodicConfiguration.SelectedApplicationMotorCurrent.IsZero())
             PeriodicConfiguration.SelectedApplicationMotorCurrent = SelectedRatedCurrent;
         }
         OnPropertyChanged(nameof(this.SelectedOperationMode));
@@ -204,11 +204,11 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels
         // Periodic on/off operation is only offered up to 5.5 kW. If Power is null, the lifted
         // comparison is false, so only Continuous is offered.
         if (ElectricalLoad.Power <= (5.5).As(Unit.KiloWatt))
-          yield return MotorOperatingMode.OnOffPeriodic;
+          yield return MotorOperatingMode.Periodic;
       }
     }
 
-    public bool ShowPeriodicConfiguration => SelectedOperationMode == MotorOperatingMode.OnOffPeriodic;
+    public bool ShowPeriodicConfiguration => SelectedOperationMode == MotorOperatingMode.Periodic;
 
     public bool IsOperatingModeContinuous => !ShowPeriodicConfiguration;
 
@@ -218,7 +218,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels
       get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None;
       set
       {
-        ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.One : ConcurrencyGroup.None;
+        ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Default : ConcurrencyGroup.None;
         OnPropertyChanged(nameof(this.IntegrateInConcurrencyGroup));
       }
     }
@@ -271,8 +271,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels
     public Dictionary<MotorEfficiencyClass, string> EfficiencyClasses { get; } =
       new Dictionary<MotorEfficiencyClass, string>
       {
-        { MotorEfficiencyClass.IE3, MotorEfficiencyExtensions.GetEfficiencyText(MotorEfficiencyClass.IE3) },
-        { MotorEfficiencyClass.IE4, MotorEfficiencyExtensions.GetEfficiencyText(MotorEfficiencyClass.IE4) },
+        { MotorEfficiencyClass.Ie3, MotorEfficiencyExtensions.GetEfficiencyText(MotorEfficiencyClass.Ie3) },
+        { MotorEfficiencyClass.Ie4, MotorEfficiencyExtensions.GetEfficiencyText(MotorEfficiencyClass.Ie4) },
       };
 
     public IEnumerable<double> MinimumCrossSectionSelections { get; } = IecConstants.MinimumCrossSectionOptions;

@@ -202,11 +202,11 @@ public class ElectricalLoadIecConfigureViewModel : ElectricalLoadConfigureViewMo
 
         ILoadConfigViewModel configViewModel = electricalLoadType switch
         {
-            CpdElectricalLoadType.DirectOnline => new DirectOnlineLoadIecConfigViewModel(iecContext),
-            CpdElectricalLoadType.UserDefined => new UserDefinedLoadConfigureIecViewModel(iecContext),
-            CpdElectricalLoadType.SoftStarter => new SoftStarterLoadIecConfigureViewModel(iecContext),
+            CpdElectricalLoadType.MotorDirectlySwitched => new DirectOnlineLoadIecConfigViewModel(iecContext),
+            CpdElectricalLoadType.UserDefinedLoad => new UserDefinedLoadConfigureIecViewModel(iecContext),
+            CpdElectricalLoadType.MotorSoftStarted => new SoftStarterLoadIecConfigureViewModel(iecContext),
             CpdElectricalLoadType.PowerSupply => new PowerSupplyLoadIecConfigViewModel(iecContext),
-            CpdElectricalLoadType.Sinamics => new SinamicsLoadIecConfigureViewModel(iecContext),
+            CpdElectricalLoadType.MotorSinamicsControlled => new SinamicsLoadIecConfigureViewModel(iecContext),
             CpdElectricalLoadType.PowerSocket => new PowerSocketLoadIecConfigureViewModel(iecContext),
             _ => null,
         };

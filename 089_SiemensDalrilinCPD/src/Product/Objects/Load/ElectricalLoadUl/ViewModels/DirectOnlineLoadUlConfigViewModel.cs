@@ -248,10 +248,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadUl.ViewModels
         [ShouldTriggerSave]
         public bool IntegrateInConcurrencyGroup
         {
-            get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.NotAssigned;
+            get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None;
             set
             {
-                ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.One : ConcurrencyGroup.NotAssigned;
+                ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Default : ConcurrencyGroup.None;
                 OnPropertyChanged();
             }
         }

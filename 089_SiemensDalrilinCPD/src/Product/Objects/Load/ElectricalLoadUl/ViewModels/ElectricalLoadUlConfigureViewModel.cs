@@ -93,9 +93,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadUl.ViewModels
 
             ILoadConfigViewModel config = electricalLoadType switch
             {
-                CpdElectricalLoadType.DirectOnlineStarter => new DirectOnlineLoadUlConfigViewModel(ElectricalLoadUl, Device, m_Services, m_CpdService, SaveCommand, m_LoadDataProvider, m_CpdService.DisclaimerService, m_CpdService.FeatureService),
+                CpdElectricalLoadType.MotorDirectlySwitched => new DirectOnlineLoadUlConfigViewModel(ElectricalLoadUl, Device, m_Services, m_CpdService, SaveCommand, m_LoadDataProvider, m_CpdService.DisclaimerService, m_CpdService.FeatureService),
                 CpdElectricalLoadType.UserDefinedLoad => new UserDefinedLoadConfigureUlViewModel(m_Services, Infeed, ElectricalLoadUl, SaveCommand, Device, m_InfeedHelper, m_LoadDataProvider, m_CpdService),
-                CpdElectricalLoadType.SoftStarterLoad => new SoftStarterLoadUlConfigureViewModel(m_Services, ElectricalLoadUl, SaveCommand, Device, m_InfeedHelper, m_LoadDataProvider, m_CpdService,NavigateToAssociatedFeederCommand),
+                CpdElectricalLoadType.MotorSoftStarted => new SoftStarterLoadUlConfigureViewModel(m_Services, ElectricalLoadUl, SaveCommand, Device, m_InfeedHelper, m_LoadDataProvider, m_CpdService,NavigateToAssociatedFeederCommand),
                 _ => null,
             };
             if (config != null)

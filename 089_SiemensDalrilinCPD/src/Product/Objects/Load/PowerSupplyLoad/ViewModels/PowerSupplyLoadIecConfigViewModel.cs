@@ -62,10 +62,10 @@ public class PowerSupplyLoadIecConfigViewModel : PowerSupplyLoadBaseConfigViewMo
     {
         // ShouldTriggerSave is relied on for saving here, since unlike the soft starter page the
         // setter does not call Save.
-        get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.NotUsed;
+        get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None;
         set
         {
-            ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Used : ConcurrencyGroup.NotUsed;
+            ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Default : ConcurrencyGroup.None;
             OnPropertyChanged(nameof(IntegrateInConcurrencyGroup));
         }
     }

@@ -341,7 +341,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.PowerSupplyLoad.ViewModels
         {
             // Set the backing fields directly so no setter saves while loading.
             m_SelectedSitop = null;
-            m_SelectedPhaseConnection = Poles.Undefined;
+            m_SelectedPhaseConnection = Poles.None;
             GetAllAvailableValidSitops();
             SetInitialSelectedSitop();
 
@@ -398,7 +398,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.PowerSupplyLoad.ViewModels
         {
             // Undefined is the only option when nothing is selected or the device type has no
             // known connection set.
-            IList<Poles> availablePhaseConnectionForSelectedSitop = new List<Poles> { Poles.Undefined };
+            IList<Poles> availablePhaseConnectionForSelectedSitop = new List<Poles> { Poles.None };
             if (SelectedSitop == null)
             {
                 return availablePhaseConnectionForSelectedSitop;
@@ -436,7 +436,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.PowerSupplyLoad.ViewModels
         {
             // Reset the pole when nothing is selected and Undefined is allowed, or when the stored
             // pole is not supported by the unit.
-            if ((AvailablePhaseConnectionForSelectedSitop.Contains(Poles.Undefined) && SelectedSitop == null) ||
+            if ((AvailablePhaseConnectionForSelectedSitop.Contains(Poles.None) && SelectedSitop == null) ||
                 !AvailablePhaseConnectionForSelectedSitop.Contains(ElectricalLoad.Pole))
             {
                 ElectricalLoad.Pole = AvailablePhaseConnectionForSelectedSitop.FirstOrDefault();

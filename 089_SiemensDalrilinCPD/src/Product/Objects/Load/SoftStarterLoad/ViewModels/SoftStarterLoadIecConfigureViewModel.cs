@@ -153,7 +153,7 @@ public class SoftStarterLoadIecConfigureViewModel : LoadConfigViewModelBase<Elec
     /// <summary>
     /// Get available load location options.
     /// </summary>
-    public IEnumerable<LoadLocation> AvailableLocation => [LoadLocation.Outside];
+    public IEnumerable<LoadLocation> AvailableLocation => [LoadLocation.OutsideCabinet];
 
     /// <summary>
     /// Get the selected load location.
@@ -166,12 +166,12 @@ public class SoftStarterLoadIecConfigureViewModel : LoadConfigViewModelBase<Elec
     public bool IntegrateInConcurrencyGroup
     {
         // Any group value other than NotUsed counts as integrated.
-        get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.NotUsed;
+        get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None;
         set
         {
             // Setting the value saves at once through Save, which does nothing while saving is
             // disabled.
-            ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Used : ConcurrencyGroup.NotUsed;
+            ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Default : ConcurrencyGroup.None;
             OnPropertyChanged(nameof(IntegrateInConcurrencyGroup));
             Save();
         }

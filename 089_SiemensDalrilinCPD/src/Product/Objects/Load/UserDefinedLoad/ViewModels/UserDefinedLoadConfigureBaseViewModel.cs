@@ -138,7 +138,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
 
         public IEnumerable<LoadLocation> AvailableLocation => new[]
         {
-            LoadLocation.ControlCabinet, LoadLocation.Outside
+            LoadLocation.InsideCabinet, LoadLocation.OutsideCabinet
         };
 
         [ShouldTriggerSave]
@@ -180,7 +180,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
 
         public bool IsUl => ElectricalLoad is IElectricalLoadUl;
 
-        public bool IsLocatedOutside => SelectedLocation == LoadLocation.Outside;
+        public bool IsLocatedOutside => SelectedLocation == LoadLocation.OutsideCabinet;
 
         public Visibility LineVisibility => LoadHelpers.IsSinglePhaseLoad(ElectricalLoad)
             ? Visibility.Visible

@@ -143,7 +143,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
             get => m_ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None;
             set
             {
-                m_ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.GroupA : ConcurrencyGroup.None;
+                m_ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Default : ConcurrencyGroup.None;
                 OnPropertyChanged(nameof(IntegrateInConcurrencyGroup));
             }
         }
@@ -171,7 +171,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
             get
             {
                 // Only motors get a hint, and every other kind yields null.
-                if (SelectedKindOfLoad != KindOfLoad.Motor)
+                if (SelectedKindOfLoad != KindOfLoad.AC3_Motors)
                 {
                     return null;
                 }
@@ -217,7 +217,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
         {
             get
             {
-                yield return MotorOperatingMode.S1;
+                yield return MotorOperatingMode.Continuous;
             }
         }
 
@@ -231,7 +231,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
             }
         }
 
-        public bool ShowModeOfOperation => SelectedKindOfLoad == KindOfLoad.Motor;
+        public bool ShowModeOfOperation => SelectedKindOfLoad == KindOfLoad.AC3_Motors;
 
         public override void Save()
         {

@@ -29,19 +29,19 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
         /// The VFD kind of load uses titles for the drive's own power and input current; every
         /// other kind uses line-side titles. The values are resource names, not display text.
         /// </summary>
-        public string ElectricalPowerTitle => SelectedKindOfLoad == KindOfLoad.VFD
-            ? nameof(ULProducts.ElectricalPowerOfVFD_kW)
-            : nameof(ULProducts.ElectricalPowerLineSide_kW);
+        public string ElectricalPowerTitle => SelectedKindOfLoad == KindOfLoad.AC3_VFD
+            ? "ElectricalPowerOfVFD_kW"
+            : "ElectricalPowerLineSide_kW";
 
-        public string ElectricalPowerTitleHorsePower => SelectedKindOfLoad == KindOfLoad.VFD
-            ? nameof(ULProducts.ElectricalPowerOfVFD_Hp)
-            : nameof(ULProducts.ElectricalPowerLineSide_Hp);
+        public string ElectricalPowerTitleHorsePower => SelectedKindOfLoad == KindOfLoad.AC3_VFD
+            ? "ElectricalPowerOfVFD_Hp"
+            : "ElectricalPowerLineSide_Hp";
 
-        public string CurrentTitle => SelectedKindOfLoad == KindOfLoad.VFD
-            ? nameof(ULProducts.InputCurrentVFD_A)
-            : nameof(ULProducts.CurrentLineSide);
+        public string CurrentTitle => SelectedKindOfLoad == KindOfLoad.AC3_VFD
+            ? "InputCurrentVFD_A"
+            : "CurrentLineSide";
 
-        public override bool ShowCurrentVfdHint => SelectedKindOfLoad == KindOfLoad.VFD;
+        public override bool ShowCurrentVfdHint => SelectedKindOfLoad == KindOfLoad.AC3_VFD;
 
         public override SldConfigViewModel LoadTypeSymbol => new LoadFactory(m_CpdService).GetLoadTypeSymbol(ElectricalLoad);
 
@@ -173,7 +173,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
             set
             {
                 ElectricalLoad.ConcurrencyGroup = value
-                    ? ConcurrencyGroup.Group1
+                    ? ConcurrencyGroup.Default
                     : ConcurrencyGroup.None;
                 OnPropertyChanged(nameof(IntegrateInConcurrencyGroup));
             }

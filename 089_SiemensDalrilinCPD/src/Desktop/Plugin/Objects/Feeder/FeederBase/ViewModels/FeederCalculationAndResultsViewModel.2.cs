@@ -293,8 +293,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederBase.ViewMode
 
             // NoReason and TooManyCausalParameter give no single reason worth showing, so the info
             // message is hidden for them.
-            if (failReason is null || failReason.ReasonNoResult == ReasonNoResult.NoReason ||
-                failReason.ReasonNoResult == ReasonNoResult.TooManyCausalParameter)
+            if (failReason is null || failReason.ReasonNoResult == ReasonNoResult.None ||
+                failReason.ReasonNoResult == ReasonNoResult.InternalErr)
             {
                 this.ShowNoResultsInfoMessage = false;
             }
@@ -315,10 +315,10 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederBase.ViewMode
                     m_PopupService?.ShowArticleDetails(Mlfb.Format(filterResult.Mlfb), ArticleDetailsFooterButton.None);
                     break;
                 case IDeviceSelectorResult selectorResult:
-                    m_PopupService?.Show(new PopupDefinition() { Content = new Product.Objects.Feeder.FeederBase.ViewModels.MultipleArticlesResultDetailsViewModel(selectorResult), Buttons = PopupFooterButtons.None, HeaderButtons = PopupHeaderButtons.HideBackMenu, CloseCommand = DelegateCommand<object>.Empty });
+                    m_PopupService?.Show(new PopupDefinition() { Content = new Product.Objects.Feeder.FeederBase.ViewModels.MultipleArticlesResultDetailsViewModel(selectorResult), Buttons = PopupFooterButtons.None, HeaderButtons = PopupHeaderButtons.None, CloseCommand = DelegateCommand<object>.Empty });
                     break;
                 case ICpdFeeder feeder: //for simulation results of hybrid starter and soft starter
-                    m_PopupService?.Show(new PopupDefinition() { Content = new Product.Objects.Feeder.FeederBase.ViewModels.MultipleArticlesResultDetailsViewModel(feeder), Buttons = PopupFooterButtons.None, HeaderButtons = PopupHeaderButtons.HideBackMenu, CloseCommand = DelegateCommand<object>.Empty });
+                    m_PopupService?.Show(new PopupDefinition() { Content = new Product.Objects.Feeder.FeederBase.ViewModels.MultipleArticlesResultDetailsViewModel(feeder), Buttons = PopupFooterButtons.None, HeaderButtons = PopupHeaderButtons.None, CloseCommand = DelegateCommand<object>.Empty });
                     break;
             }
         }

@@ -128,12 +128,12 @@ public class FeederIecPowerSocketConfigureViewModel : FeederIecConfigureBaseView
     /// </summary>
     private static IEnumerable<ShortCircuitProtectionDeviceType> GetAvailableProtectionTypes()
     {
-        return [ShortCircuitProtectionDeviceType.MCB3rw];
+        return [ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23];
     }
 
     private static IEnumerable<ResidualCurrentTypeRcbo> GetAvailableResidualCurrentTypeRcbo()
     {
-        return [ResidualCurrentTypeRcbo.AC, ResidualCurrentTypeRcbo.AC_Supplemented];
+        return [ResidualCurrentTypeRcbo.AC, ResidualCurrentTypeRcbo.AC];
     }
 
     private static IEnumerable<TrippingCharacteristicClass> GetAvailableTrippingClass()

@@ -112,8 +112,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
             // Until narrowed by UpdateProtectionTypes, both protection types are offered.
             get => m_AvailableProtectionTypes ?? new[]
                        {
-                           ProtectionType.Fuse,
-                           ProtectionType.CircuitBreaker
+                           ProtectionType.Fused,
+                           ProtectionType.Fuseless
                        };
             set
             {
@@ -125,7 +125,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
         [ShouldTriggerSave]
         public ProtectionType SelectedProtectionType
         {
-            get => FeederIec?.ProtectionType ?? ProtectionType.CircuitBreaker;
+            get => FeederIec?.ProtectionType ?? ProtectionType.Fuseless;
             set
             {
                 FeederIec.ProtectionType = value;
@@ -228,7 +228,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
             }
         }
 
-        public bool ResultListVisibility => m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Valid;
+        public bool ResultListVisibility => m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Ok;
 
         public bool IsLoadSoftStarterType => SelectedResult != null;
 
@@ -334,7 +334,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
         {
             m_PluginCommandFactory.Execute(graph =>
             {
-                if (m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Valid && IsValidResultAvailable(result))
+                if (m_LoadIecValidator.Validate(ElectricalLoad) == LoadStatus.Ok && IsValidResultAvailable(result))
                 {
                     UpdateFeeder(result, graph);
                     CreateDevices(result, graph);
@@ -431,7 +431,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
                 case ReasonNoResult.ControlSupplyVoltageNotSupported:
                     failureReason = m_TextProvider.GetText("ControlSupplyVoltageNotSupported");
                     break;
-                case ReasonNoResult.ContactorNotFound:
+                case ReasonNoResult.ContactorsNotFound:
                     failureReason = m_TextProvider.GetText("ContactorsNotFound");
                     break;
                 case ReasonNoResult.SemiconductorFuseNotAvailable:
@@ -439,10 +439,10 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
                     break;
                 default:
                 {
-                    if (result.NoResultFailureReason == ReasonNoResult.ProtectionNotFound)
+                    if (result.NoResultFailureReason == ReasonNoResult.ProtectorsNotAvailable)
                     {
                         failureReason =
-                            m_TextProvider.GetText(FeederIec.ProtectionType == ProtectionType.Fuse
+                            m_TextProvider.GetText(FeederIec.ProtectionType == ProtectionType.Fused
                                                        ? "Cpd_FusesNotFound"
                                                        : "Cpd_CircuitBreakersNotFound");
                     }
@@ -724,7 +724,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
                 return;
             }
 
-            var isCoordinationType1 = SelectedCoordinationType == CpdCoordinationType.Type1;
+            var isCoordinationType1 = SelectedCoordinationType == CpdCoordinationType.CoordType1;
             // Components are read from the coordination-type-specific list, so switching between
             // Type 1 and Type 2 can change which protection types are offered.
             var motorStarterProtectorType = (isCoordinationType1
@@ -751,25 +751,25 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
             {
                 AvailableProtectionTypes = new[]
                 {
-                    ProtectionType.Fuse
+                    ProtectionType.Fused
                 };
-                SelectedProtectionType = ProtectionType.Fuse;
+                SelectedProtectionType = ProtectionType.Fused;
             }
             else if (string.IsNullOrEmpty(lineProtectionMlfb)
                          || lineProtectionMlfb.Equals("Report_ContactTechnical_Notice", StringComparison.OrdinalIgnoreCase))
             {
                 AvailableProtectionTypes = new[]
                 {
-                    ProtectionType.CircuitBreaker
+                    ProtectionType.Fuseless
                 };
-                SelectedProtectionType = ProtectionType.CircuitBreaker;
+                SelectedProtectionType = ProtectionType.Fuseless;
             }
             else
             {
                 AvailableProtectionTypes = new[]
                 {
-                    ProtectionType.Fuse,
-                    ProtectionType.CircuitBreaker
+                    ProtectionType.Fused,
+                    ProtectionType.Fuseless
                 };
                 SelectedProtectionType = FeederIec.ProtectionType;
             }

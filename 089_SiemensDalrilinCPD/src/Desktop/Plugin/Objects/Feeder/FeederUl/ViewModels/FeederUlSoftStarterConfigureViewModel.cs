@@ -298,23 +298,23 @@ public class FeederUlSoftStarterConfigureViewModel : FeederUlConfigureBaseViewMo
         // kept and anything other than Coordination becomes Type E.
         if (IsArticleNumberNotValid(bypassArticleNumber))
         {
-            AvailableConstructionTypes = new[] { UlConstructionType.Coordination };
-            SelectedConstructionType = UlConstructionType.Coordination;
+            AvailableConstructionTypes = new[] { UlConstructionType.Combination };
+            SelectedConstructionType = UlConstructionType.Combination;
             return;
         }
 
         if (IsArticleNumberNotValid(circuitBreakerArticleNumberNumber))
         {
-            AvailableConstructionTypes = new[] { UlConstructionType.TypeE };
-            SelectedConstructionType = UlConstructionType.TypeE;
+            AvailableConstructionTypes = new[] { UlConstructionType.E };
+            SelectedConstructionType = UlConstructionType.E;
             return;
         }
 
-        AvailableConstructionTypes = new[] { UlConstructionType.TypeE, UlConstructionType.Coordination };
+        AvailableConstructionTypes = new[] { UlConstructionType.E, UlConstructionType.Combination };
 
-        SelectedConstructionType = FeederUl.ConstructionType == UlConstructionType.Coordination
-                                       ? UlConstructionType.Coordination
-                                       : UlConstructionType.TypeE;
+        SelectedConstructionType = FeederUl.ConstructionType == UlConstructionType.Combination
+                                       ? UlConstructionType.Combination
+                                       : UlConstructionType.E;
 
     }
 
@@ -322,8 +322,8 @@ public class FeederUlSoftStarterConfigureViewModel : FeederUlConfigureBaseViewMo
     {
         // UL 508 options are searched first; the no-neutral set is used only if the first gives no
         // usable article number. An empty string means neither had one.
-        var ul508ProtectionOptions = m_SoftStarterSelection.GetUlProtectionOptions(SCCRType.Ul508Values);
-        var ul508NoNeutralProtectionOptions = m_SoftStarterSelection.GetUlProtectionOptions(SCCRType.Ul508NoNeutralValues);
+        var ul508ProtectionOptions = m_SoftStarterSelection.GetUlProtectionOptions(SCCRType.Standard);
+        var ul508NoNeutralProtectionOptions = m_SoftStarterSelection.GetUlProtectionOptions(SCCRType.Standard);
         var protectionArticleNumber = ul508ProtectionOptions?.Options?.FirstOrDefault(p => p.Device.ProtectionDeviceType == protectionDeviceType)
                                               ?.Device.ArticleNumber;
 
@@ -569,15 +569,15 @@ public class FeederUlSoftStarterConfigureViewModel : FeederUlConfigureBaseViewMo
         {
             failureReason = m_TextProvider.GetText("ControlSupplyVoltageNotSupported");
         }
-        else if (result.NoResultFailureReason == ReasonNoResult.ContactorNotFound)
+        else if (result.NoResultFailureReason == ReasonNoResult.ContactorsNotFound)
         {
             failureReason = m_TextProvider.GetText("ContactorsNotFound");
         }
-        else if (result.NoResultFailureReason == ReasonNoResult.SemiconductorFuseNotFound)
+        else if (result.NoResultFailureReason == ReasonNoResult.SemiconductorFuseNotAvailable)
         {
             failureReason = m_TextProvider.GetText("SemiconductorFuseNotAvailable");
         }
-        else if (result.NoResultFailureReason == ReasonNoResult.ProtectorNotFound)
+        else if (result.NoResultFailureReason == ReasonNoResult.ProtectorsNotAvailable)
         {
             failureReason = m_TextProvider.GetText("ProtectorsNotAvailable");
         }

@@ -133,7 +133,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
 
             // A feeder whose switching technology is Undefined keeps its calculation status; any
             // other feeder is marked Failed here until a later step sets a new status.
-            if (feeder.SwitchingTechnology != FeederSwitchingTechnology.Undefined)
+            if (feeder.SwitchingTechnology != FeederSwitchingTechnology.None)
             {
                 m_Services.Backend.StatusCalculationService.UpdateResult(feeder.ControlDevicesGroup, CableDimensioningProjectTreeStatus.CalculationGuid, CableDimensioningProjectTreeStatus.Failed);
             }
@@ -175,7 +175,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
 
             feeder.InitialFeederConfiguration = new InitialFeederConfiguration()
             {
-                CoordinationType = CpdCoordinationType.Standard,
+                CoordinationType = CpdCoordinationType.CoordType1,
                 OverloadRangeUpper = filterResult.OverloadCurrentMax,
                 OverloadRangeLower = filterResult.OverloadCurrentMin,
                 LoadFeederShortCircuitCurrentRating = filterResult.BreakingCapacity,

@@ -110,7 +110,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
             feeder.UserDefinedConfig.ShortCircuitProtectionDeviceMlfb = result.Mlfb;
             // Only the SirisProtRe product group gives Reparametered3VA; every other group,
             // including an unknown one, gives Defined3VA.
-            if (result.ProductGroup == PmdProductGroup.SirisProtRe)
+            if (result.ProductGroup == PmdProductGroup.Pmd3VA)
             {
                 feeder.ProtectionType = ProtectionType.Reparametered3VA;
             }

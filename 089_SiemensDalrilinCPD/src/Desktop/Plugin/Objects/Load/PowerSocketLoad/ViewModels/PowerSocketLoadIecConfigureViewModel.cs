@@ -78,7 +78,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.PowerSocketLoad.ViewM
         }
 
         public static IEnumerable<LoadLocation> AvailableLocation =>
-            new LoadLocation[] { LoadLocation.Panel };
+            new LoadLocation[] { LoadLocation.InsideCabinet };
 
 
 
@@ -254,7 +254,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.PowerSocketLoad.ViewM
             get => ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None;
             set
             {
-                ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Group2 : ConcurrencyGroup.None;
+                ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.HighestConcurrency : ConcurrencyGroup.None;
                 OnPropertyChanged();
             }
         }

@@ -170,7 +170,7 @@ public abstract class DriveSelectionViewModelBase : ValidatableViewModelBase
 		{
 			// The phase connection is derived from the poles: 3 for multi-pole, 1 for single
 			// phase, 0 when undefined.
-			if (ElectricalLoad.Pole != Poles.Undefined)
+			if (ElectricalLoad.Pole != Poles.None)
 			{
 				if (!ElectricalLoad.Pole.IsSinglePhaseLoad())
 				{
@@ -195,10 +195,10 @@ public abstract class DriveSelectionViewModelBase : ValidatableViewModelBase
 			// Any value other than 1, 2 or 3 clears the poles, so the getter then returns 0.
 			ElectricalLoad.Pole = value switch
 			{
-				1 => Poles.SinglePhase, 
-				2 => Poles.TwoPole, 
-				3 => Poles.ThreePole, 
-				_ => Poles.Undefined, 
+				1 => Poles.One, 
+				2 => Poles.Two, 
+				3 => Poles.Three, 
+				_ => Poles.None, 
 			};
 			// A new pole count can change which infeed phase is least loaded, so the phase is
 			// reassigned.

@@ -58,7 +58,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.SinamicsLoad.ViewMode
         public Poles SelectedPhaseConnection =>
             !IsSinglePhase
                 ? Poles.Three
-                : Poles.Single;
+                : Poles.One;
 
         /// <summary>
         /// False when no converter is selected, because null never equals 1.

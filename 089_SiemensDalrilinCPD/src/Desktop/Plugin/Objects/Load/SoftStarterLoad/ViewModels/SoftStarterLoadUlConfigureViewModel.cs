@@ -71,18 +71,18 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.SoftStarterLoad.ViewM
       /// <summary>
       /// Outside is the only location offered.
       /// </summary>
-      public static IEnumerable<LoadLocation> AvailableLocation => new[] { LoadLocation.Outside };
+      public static IEnumerable<LoadLocation> AvailableLocation => new[] { LoadLocation.OutsideCabinet };
 
       public LoadLocation SelectedLocation => ElectricalLoad.LoadLocation;
 
       public bool IntegrateInConcurrencyGroup
       {
-         get { return ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.Undefined; }
+         get { return ElectricalLoad.ConcurrencyGroup != ConcurrencyGroup.None; }
          set
          {
             // Setting true always stores Permitted, and setting false stores Undefined. The getter
             // treats any value other than Undefined as integrated.
-            ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Permitted : ConcurrencyGroup.Undefined;
+            ElectricalLoad.ConcurrencyGroup = value ? ConcurrencyGroup.Default : ConcurrencyGroup.None;
             OnPropertyChanged();
             // Saves at once on every toggle. This is skipped while the saving disabler scope is
             // open.

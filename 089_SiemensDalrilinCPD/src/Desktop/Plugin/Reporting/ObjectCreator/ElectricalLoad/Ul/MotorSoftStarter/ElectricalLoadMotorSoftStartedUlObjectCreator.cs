@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Common;
 using System.Collections.Generic;
 using System.Windows.Controls;
 
@@ -356,7 +357,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator.Electrical
                 tableRows.Add(new TableRowReportingObject(electricalLoadUlSettingsResources.Text_PhaseToLine, electricalLoadUlSettingsResources.Value_PhaseToLine));
 
                 //// if there is selected phase, show it
-                if (load.LoadType == CpdElectricalLoadType.SinglePhase)
+                if (load.LoadType == CpdElectricalLoadType.UserDefinedLoad)
                 {
                     tableRows.Add(new TableRowReportingObject(electricalLoadUlSettingsResources.Text_Phase, electricalLoadUlSettingsResources.Value_Phase));
                 }

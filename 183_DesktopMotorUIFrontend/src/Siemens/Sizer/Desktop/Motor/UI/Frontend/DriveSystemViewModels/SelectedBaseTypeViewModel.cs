@@ -1,25 +1,25 @@
 using Siemens.Sizer.Desktop.Motor.UI.Frontend.DriveSystemViewModels;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
-using Siemens.Sizer.Desktop.Common.UI.Backend.Controller;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem;
-using Siemens.Sizer.Desktop.Motor.UI.Frontend.Common.ViewModels;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Common.Infrastructure.Statistics;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.UI.Frontend;
+using Desktop.Motor.Infrastructure.Adapter.Interfaces;
+using Desktop.Motor.UI.Backend.DriveSystem;
+using Desktop.Motor.UI.Frontend.Common.ViewModels;
 using Siemens.Sizer.Logging.Interfaces;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General;
-using Siemens.Sizer.Shared.Common.ApplicationServices.General.SS_StartConfiguration;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.ApplicationServices;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.General;
+using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.ApplicationServices;
+using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfDriveSystems;
+using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
+using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Frontend.DriveSystemViewModels
+namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
 {
     /// <summary>
     /// View model for the selected drive system base type; it wires a controller strategy and a

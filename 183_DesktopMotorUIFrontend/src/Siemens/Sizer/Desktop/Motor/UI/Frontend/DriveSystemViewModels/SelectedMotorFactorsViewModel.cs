@@ -1,12 +1,12 @@
-using Siemens.Sizer.Desktop.Common.Infrastructure.Commons.Observer;
-using Siemens.Sizer.Desktop.Motor.UI.Backend.DriveSystem;
-using Siemens.Sizer.Desktop.Motor.UI.Frontend.Common.ViewModels;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.ApplicationServices.Commons;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
+using Desktop.Common.Infrastructure.Commons.Observer;
+using Desktop.Motor.UI.Backend.DriveSystem;
+using Desktop.Motor.UI.Frontend.Common.ViewModels;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Frontend.DriveSystemViewModels
+namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
 {
     /// <summary>
     /// Motor derating factors view model for the drive system base type; all logic lives in the

@@ -110,7 +110,7 @@ public class SelectedBaseTypeViewModel : BaseSelectedBaseTypeViewModel, IDisposa
 
         _controllerStrategy.StateChanged += OnStateChanged;
         RemoveSelectedBaseTypeCommand = new DelegateCommand(OnRemoveSelectedBaseTypeCommandExecute, OnRemoveSelectedBaseTypeCommandCanExecute);
-        DeviceType = Shared.Common.DomainModel.Commons.Enums.ProductType.CU3x0CompactOperate;
+        DeviceType = Shared.Common.DomainModel.Commons.Enums.ProductType.FrequencyConverter;
         MigrateProductDialogCommand = new DelegateCommand(OnMigrateProductDialog, OnMigrateProductDialogCanExecute);
         _controllerStateMachine.Initialize();
     }
@@ -162,7 +162,7 @@ public class SelectedBaseTypeViewModel : BaseSelectedBaseTypeViewModel, IDisposa
             // FirstOrDefault yields null when the converter has no article of type Product, and
             // reading OrderNumber then throws; a converter with a product id is assumed to carry
             // such an article.
-            var articleNumber = Axis.GetConverter().GetArticles().FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.Product).OrderNumber;
+            var articleNumber = Axis.GetConverter().GetArticles().FirstOrDefault(x => x.Type == Shared.Common.DomainModel.Commons.Enums.ArticleType.PrimaryProduct).OrderNumber;
 
             var selectedBasetype4UI = FrequencyConverterBasetype4UI.GetSelectedBasetype4UI(_controllerStrategy.Result, articleNumber, Globalization, Globalization.GetCurrentCulture());
 
