@@ -89,6 +89,21 @@ public interface IStatusCalculationService
     /// Registers a listener that is told each time the status of objects changed.
     /// </summary>
     void RegisterListener(IStatusUpdateListener listener);
+
+    /// <summary>
+    /// Removes a listener registered with <see cref="RegisterListener" />; it is told no more.
+    /// </summary>
+    void UnregisterListener(IStatusUpdateListener listener);
+
+    /// <summary>
+    /// Registers a handler, held weakly (the registration does not keep its target alive), that is called each time the status of objects changed.
+    /// </summary>
+    void RegisterWeak<TEventArgs>(EventHandler<TEventArgs> handler) where TEventArgs : EventArgs;
+
+    /// <summary>
+    /// Removes a handler registered with <see cref="RegisterWeak{TEventArgs}" />.
+    /// </summary>
+    void UnregisterWeak<TEventArgs>(EventHandler<TEventArgs> handler) where TEventArgs : EventArgs;
 }
 
 /// <summary>

@@ -41,4 +41,8 @@ public enum CpdOverloadProtection
     Unknown,
     Prewired,
     NoOverLoadProtection,
+
+    // UL construction types E/A (present) and F (optioned) of the feeder view model (089).
+    Present,
+    Optioned,
 }

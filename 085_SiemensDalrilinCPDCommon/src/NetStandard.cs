@@ -8,6 +8,9 @@ namespace Siemens.Dalrilin.CPD.Common
         None,
         IEC,
         NFPA79,
-        UL508
+        UL508,
+
+        // UL net whose cabinet standard is not UL (089 main-switch filter).
+        CSA
     }
 }

@@ -7,6 +7,11 @@ namespace Siemens.Dalrilin.CPD.Common
     {
         L1,
         L2,
-        L3
+        L3,
+
+        // Phase choices of a power-socket or drive load (089).
+        Automatic,
+        Single,
+        Three
     }
 }

@@ -87,6 +87,8 @@ namespace Siemens.Dalrilin.CPD.Product
     {
         public static bool IsInfeedGroup(this IReadOnlyGroup group) => InfeedExtensibleGroupTypeBase.IsInfeedGroup(group);
 
+        public static bool IsMainSwitchGroup(this IReadOnlyGroup group) => Objects.MainSwitch.MainSwitchConfigGroupType.IsMainSwitchGroup(group);
+
         public static bool IsInfeedAnyStandardGroup(this IReadOnlyGroup group) => new AllStandards().IsInfeedGroup(group);
 
         public static bool IsFeederIecGroup(this IReadOnlyGroup group) => new IEC().IsFeederGroup(group);

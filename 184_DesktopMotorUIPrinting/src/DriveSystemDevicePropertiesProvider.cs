@@ -31,6 +31,15 @@ public class DriveSystemDevicePropertiesProvider : DevicePropertiesReportProvide
 
     public override Guid TypeId => DriveSystemDeviceType.SizerDeviceTypeId;
 
+    /// <summary>
+    /// Runs after the print provider has handed in the resolver, the status service and the logging flag.
+    /// </summary>
+    public override void Initialize()
+    {
+        Collector = new MotorOrDriveSystemDataCollectorStrategy(
+            MotorOrDriveSystemDataCollectorFactory.FromResolver(Resolver, StatusCalculationService, IsArticleTextLoggingEnabled));
+    }
+
     public override bool IsDefaultSelected(IEnumerable<IReadOnlyAccessor> sources) => true;
 
     /// <summary>

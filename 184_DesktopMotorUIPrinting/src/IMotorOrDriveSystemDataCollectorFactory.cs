@@ -14,6 +14,6 @@ namespace Desktop.Motor.UI.Printing
         /// </summary>
         /// <param name="device">The device.</param>
         /// <returns>Data Collector and if a differnt template is needed</returns>
-        (IBaseDataCollector, bool) CreateDataCollector(IReadOnlyDevice device);
+        (IBaseDataCollector dataCollector, bool loggingEnabled) CreateDataCollector(IReadOnlyDevice device);
     }
 }

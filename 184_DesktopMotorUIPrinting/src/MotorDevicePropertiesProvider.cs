@@ -76,6 +76,17 @@ public class MotorDevicePropertiesProvider : DevicePropertiesReportProvider
         return result;
     }
 
+    /// <summary>
+    /// Runs after the print provider has handed in the resolver, the status service and the logging flag.
+    /// </summary>
+    public override void Initialize()
+    {
+        Project = Resolver.Resolve<IReadOnlyProject>();
+        PrintTemplateSelectorForNewDataCollector = Resolver.Resolve<IPrintTemplateSelectorForNewDataCollector>();
+        Collector = new MotorOrDriveSystemDataCollectorStrategy(
+            MotorOrDriveSystemDataCollectorFactory.FromResolver(Resolver, StatusCalculationService, IsArticleTextLoggingEnabled));
+    }
+
     public override bool IsDefaultSelected(IEnumerable<IReadOnlyAccessor> sources)
     {
         return true;

@@ -1,5 +1,4 @@
 using Desktop.Common.Infrastructure.PrintingModule.ReportObjects;
-using Desktop.Common.UI.Printing.Controls;
 using Desktop;
 using Desktop.Common.Infrastructure.Commons.Printing;
 

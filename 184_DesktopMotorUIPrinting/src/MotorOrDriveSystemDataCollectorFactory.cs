@@ -32,6 +32,7 @@ using Shared.Motor.DomainServices.Interfaces.Database;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System;
 
 namespace Desktop.Motor.UI.Printing
@@ -127,6 +128,44 @@ namespace Desktop.Motor.UI.Printing
         }
 
 
+        /// <summary>
+        /// Builds the factory from the services of the container that the print provider hands to the motor and
+        /// drive-system report providers; the render function is the printing format helper's.
+        /// </summary>
+        public static MotorOrDriveSystemDataCollectorFactory FromResolver(IInstanceProvider resolver, IStatusCalculationService statusCalculationService, bool isArticleTextLoggingEnabled)
+        {
+            var renderHelper = resolver.Resolve<Desktop.Common.Infrastructure.Commons.Printing.Helpers.IFormatHelper>();
+            return new MotorOrDriveSystemDataCollectorFactory(
+                resolver.Resolve<IServiceBase<GetMotorDetailsInput, GetMotorDetailsResult>>(),
+                resolver.Resolve<IServiceBase<GetGearedMotorDetailsInput, GetGearedMotorDetailsResult>>(),
+                resolver.Resolve<IServiceBase<GetAdapterGearedMotorDetailsInput, GetAdapterGearedMotorDetailsResult>>(),
+                resolver.Resolve<IServiceBase<GetDriveSystemDetailsInput, GetDriveSystemDetailsResult>>(),
+                resolver.Resolve<IServiceBase<GetDriveSystemDataForOrderListInput, GetDriveSystemDataForOrderListResult>>(),
+                resolver.Resolve<ISS_GetFreqConvData4OrderList>(),
+                resolver.Resolve<IServiceBase<GetConfigurationInput, GetConfigurationResult>>(),
+                resolver.Resolve<IReadOnlyProject>(),
+                resolver.Resolve<IFormatHelper>(),
+                resolver.Resolve<ISS_GetImageId>(),
+                (content, resolution) => renderHelper.RenderToByteArray(content, resolution),
+                statusCalculationService,
+                resolver.Resolve<ISizerGlobalization>(),
+                resolver.Resolve<ISizerLogging>(),
+                resolver.Resolve<IConverterDataProviderForDriveSystemFactory>(),
+                resolver.Resolve<IDriveSystemBrakingResistorFactory>(),
+                resolver.Resolve<IDBAdapterForMotors>(),
+                resolver.Resolve<IDBAdapterForFreqConv>(),
+                resolver.Resolve<IPrintDataCollectorSelectorForNewDataCollector>(),
+                resolver.Resolve<ICatalogDataRowBuilder>(),
+                resolver.Resolve<INonGearedArticleDescription>(),
+                resolver.Resolve<IGearedArticleDescription>(),
+                resolver.Resolve<IAdapterAndGearBoxArticleDescription>(),
+                resolver.Resolve<IConfigurationResultsProviderFactory>(),
+                resolver.Resolve<ILoadDataProviderForRotaryMotorsFactory>(),
+                resolver.Resolve<IConfigInputBuilderFactory>(),
+                resolver.Resolve<IAuxiliaryInterfacesFactory>(),
+                isArticleTextLoggingEnabled);
+        }
+
         #endregion
 
         #region Public Methods
@@ -143,7 +182,7 @@ namespace Desktop.Motor.UI.Printing
             var serviceInput = new ServiceInputReaderFromAdapter(axisAdapter,motorAdapter);
             // A missing BrakeRequired value falls back to the enum default, so it only counts as
             // required when it is exactly PresentBrake.
-            var hasBrakeRequired = serviceInput.ReadDimensioningSpecifications().BrakeRequired.GetValueOrDefault() == BrakeRequired.PresentBrake;
+            var hasBrakeRequired = serviceInput.ReadDimensioningSpecifications().BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
             // This check must come before the old composite is built, because those axes are
             // handled completely by the new selector and its result always carries true as the
@@ -194,7 +233,7 @@ namespace Desktop.Motor.UI.Printing
             IReadOnlyMotor motorAdapter, IReadOnlyProject projectAdapter, IReadOnlyAxis axisAdapter, IBaseDataCollector baseDataCollector)
         {
             var isGeared = motorAdapter?.IsGearedMotor() == true;
-            var brakeRequired = new ServiceInputReaderFromAdapter(axisAdapter, motorAdapter).ReadDimensioningSpecifications().BrakeRequired.GetValueOrDefault() == BrakeRequired.PresentBrake;
+            var brakeRequired = new ServiceInputReaderFromAdapter(axisAdapter, motorAdapter).ReadDimensioningSpecifications().BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
             // Counts as servo only when the database reports true for the selected base type id. A
             // missing base type or a null result counts as not servo.
             var isServo = motorAdapter!=null && DbAdapterForMotors.GetMotorIsTreatedAsServo(motorAdapter.GetSelectedBaseTypeDataId()?.MotorBaseTypeId) == true;
@@ -224,15 +263,15 @@ namespace Desktop.Motor.UI.Printing
                 // motor is also geared.
                 if (isGeared && isAdapterMotor)
                 {
-                    return new AdapterGearedMotorDataCollector(_statusCalculationService, _projectAdapter, _getAdapterGearedMotorDetails, _formatHelper, _getConfiguration, _getImageId, _sizerGlobalization, _renderToByteArrayFunc, _sizerLogging, _converterDataProviderForDriveSystemFactory, _adapterAndGearBoxArticleDescription, _nonGearedArticleDescription, _configResultsProviderFactory,_loadDataProviderFactory,_configInputBuilderFactory,_auxiliaryInterfacesFactory,brakeRequired, enableArticleTextLogging: _isArticleTextLoggingEnabled);
+                    return new AdapterGearedMotorDataCollector(_statusCalculationService, _projectAdapter, _getAdapterGearedMotorDetails, _formatHelper, _getConfiguration, _getImageId, _sizerGlobalization, _renderToByteArrayFunc, _sizerLogging, _converterDataProviderForDriveSystemFactory, _adapterAndGearBoxArticleDescription, _nonGearedArticleDescription, _configResultsProviderFactory,_loadDataProviderFactory,_configInputBuilderFactory,_auxiliaryInterfacesFactory,brakeRequired, isArticleTextLoggingEnabled: _isArticleTextLoggingEnabled);
                 }
 
                 if (isGeared)
                 {
-                    return new GearMotorDataCollector(_statusCalculationService, _projectAdapter, _getGearedMotorDetails, _formatHelper, _getConfiguration, _getImageId, _sizerGlobalization, _renderToByteArrayFunc, _sizerLogging, _converterDataProviderForDriveSystemFactory, _GearedArticleDescription, _configResultsProviderFactory,_loadDataProviderFactory,_configInputBuilderFactory,_auxiliaryInterfacesFactory,brakeRequired, enableArticleTextLogging: _isArticleTextLoggingEnabled);
+                    return new GearMotorDataCollector(_statusCalculationService, _projectAdapter, _getGearedMotorDetails, _formatHelper, _getConfiguration, _getImageId, _sizerGlobalization, _renderToByteArrayFunc, _sizerLogging, _converterDataProviderForDriveSystemFactory, _GearedArticleDescription, _configResultsProviderFactory,_loadDataProviderFactory,_configInputBuilderFactory,_auxiliaryInterfacesFactory,brakeRequired, isArticleTextLoggingEnabled: _isArticleTextLoggingEnabled);
                 }
                 else
-                    systemDataCollector = new MotorDataCollector(_statusCalculationService, _projectAdapter, _getMotorDetails, _formatHelper, _getConfiguration, _getImageId, _sizerGlobalization, _renderToByteArrayFunc, _sizerLogging, _converterDataProviderForDriveSystemFactory, _nonGearedArticleDescription, _configResultsProviderFactory, _loadDataProviderFactory, _configInputBuilderFactory, _auxiliaryInterfacesFactory, brakeRequired, enableArticleTextLogging: _isArticleTextLoggingEnabled);
+                    systemDataCollector = new MotorDataCollector(_statusCalculationService, _projectAdapter, _getMotorDetails, _formatHelper, _getConfiguration, _getImageId, _sizerGlobalization, _renderToByteArrayFunc, _sizerLogging, _converterDataProviderForDriveSystemFactory, _nonGearedArticleDescription, _configResultsProviderFactory, _loadDataProviderFactory, _configInputBuilderFactory, _auxiliaryInterfacesFactory, brakeRequired, isArticleTextLoggingEnabled: _isArticleTextLoggingEnabled);
             }
 
             return systemDataCollector;

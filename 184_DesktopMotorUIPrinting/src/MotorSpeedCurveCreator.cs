@@ -290,9 +290,9 @@ namespace Desktop.Motor.UI.Printing
         /// <param name="pointSeries">The point series.</param>
         /// <param name="yMinMaxPoints">The yMinMaxPoints.</param>
         /// <returns></returns>
-        public override List<Axis> CreateAxisY(IList<PointSeries> pointSeries, Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
+        public override List<Cyravex.Base.Ui.Controls.Axis> CreateAxisY(IList<PointSeries> pointSeries, Dictionary<string, AxisMinMaxPoints> yMinMaxPoints)
         {
-            var list = new List<Axis>();
+            var list = new List<Cyravex.Base.Ui.Controls.Axis>();
             if (yMinMaxPoints == null || yMinMaxPoints.Count == 0)
             {
                 return list;
@@ -349,7 +349,7 @@ namespace Desktop.Motor.UI.Printing
         /// <param name="chart">the motor chart</param>
         private void SetLegend(Chart chart)
         {
-            chart.LegendPlacement = LegendPlacement.SeparatePanelBottom;
+            chart.LegendPlacement = LegendPlacement.Bottom;
             chart.LegendOrientation = Orientation.Horizontal;
             chart.LegendBorderThickness = new Thickness(1);
             chart.LegendBorderBrush = Brushes.Black;
@@ -1478,6 +1478,15 @@ namespace Desktop.Motor.UI.Printing
         /// <param name="pointSeriesId">the register id for the curve</param>
         /// <param name="seriesKind">the kind of curve</param>
         /// <param name="associatedAxis"></param>
+        /// <summary>
+        /// Point lists of the detail results (load envelope, base and overload points) go the same way as the
+        /// points of a curve accessor.
+        /// </summary>
+        public static void InsertPointSeries(List<PointSeries> list, IReadOnlyList<CurvePoint2D> points, List<PointSeries> oldCurves, string pointSeriesId, string seriesKind, string associatedAxis)
+        {
+            InsertPointSeries(list, points as List<CurvePoint2D> ?? points?.ToList(), oldCurves, pointSeriesId, seriesKind, associatedAxis);
+        }
+
         public static void InsertPointSeries(List<PointSeries> list, ICurve2DAccessor curve, List<PointSeries> oldCurves, string pointSeriesId, string seriesKind, string associatedAxis)
         {
             // A null or empty accessor adds nothing, so callers do not need to check for that

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Desktop.Axis.UI.Printing;
 using Shared.Motor.DomainModel;
 using Cyravex.Base.Ui.Controls;
 using Shared.Common.DomainModel.Commons.Curves;

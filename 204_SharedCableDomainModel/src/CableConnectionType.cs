@@ -26,6 +26,9 @@ namespace Shared.Cable.DomainModel
         DirectMeasurementSystem2,
 
         /// <summary>SMX sensor module outside the cabinet, reached over a twisted-pair cable (counts as an external 24 V consumer).</summary>
-        TwistedPairExternalSmx
+        TwistedPairExternalSmx,
+
+        /// <summary>Supply connection of an encoder: no standard connection part of its own, its add and edit clicks go to the DQ connection (109's cable screens).</summary>
+        EncoderSupply
     }
 }

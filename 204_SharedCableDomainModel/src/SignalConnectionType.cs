@@ -69,6 +69,10 @@ namespace Shared.Cable.DomainModel
         SIG_INT_SMC30_TERMINALS_SUBD,
 
         // A DRIVE-CLiQ connection on the split X500 cabinet ports (106's CableEndpointAdapter).
-        DRIVE_CLIQ
+        DRIVE_CLIQ,
+
+        // A torque sensor measured as a direct measuring system: an analogue connection whose DQ
+        // commands act on the analogue part (109's cable screens).
+        SIG_TORQUE_SENSOR
     }
 }

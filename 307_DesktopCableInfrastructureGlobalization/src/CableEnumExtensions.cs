@@ -67,4 +67,50 @@ public static class CableEnumExtensions
     {
         return Enum.IsDefined(cableVariant) ? "ID_CableVariant_" + cableVariant : null;
     }
+
+    /// <summary>
+    /// Gets the text id of a signal connection variant ("ID_SignalConnectionType" + its kind); the
+    /// cabinet-option SMC variants get the "CabinetOption" ids. Null for a value that is no member.
+    /// </summary>
+    public static string? GetTextId(this SignalConnectionType signalConnectionType)
+    {
+        return signalConnectionType switch
+        {
+            SignalConnectionType.UNKNOWN => "ID_SignalConnectionTypeUnknown",
+            SignalConnectionType.SIG_INT_M12HTL => "ID_SignalConnectionTypeIntegratedViaM12_HTL",
+            SignalConnectionType.SIG_INT_M12SSI => "ID_SignalConnectionTypeIntegratedViaM12_SSI",
+            SignalConnectionType.SIG_INT_M12HTL_M12SSI => "ID_SignalConnectionTypeIntegratedViaM12_HTL_SSI",
+            SignalConnectionType.SIG_INT_TERMINALS => "ID_SignalConnectionTypeIntegratedViaTerminals",
+            SignalConnectionType.SIG_INT_SUBD => "ID_SignalConnectionTypeIntegratedViaSubD",
+            SignalConnectionType.SIG_INT_TERMINALS_SUBD => "ID_SignalConnectionTypeIntegratedViaTerminalsSubD",
+            SignalConnectionType.SIG_SMC10 or SignalConnectionType.SIG_SMC20 or SignalConnectionType.SIG_SMC30_SUBD => "ID_SignalConnectionTypeSmcViaSubD",
+            SignalConnectionType.SIG_SMC30_TERMINALS => "ID_SignalConnectionTypeSmcViaTerminals",
+            SignalConnectionType.SIG_SMC30_TERMINALS_SUBD => "ID_SignalConnectionTypeSmsViaTerminalsSubD",
+            SignalConnectionType.SIG_INT_SMC10 or SignalConnectionType.SIG_INT_SMC20 or SignalConnectionType.SIG_INT_SMC30_SUBD => "ID_SignalConnectionTypeSmcViaSubDCabinetOption",
+            SignalConnectionType.SIG_INT_SMC30_TERMINALS => "ID_SignalConnectionTypeSmcViaTerminalsCabinetOption",
+            SignalConnectionType.SIG_INT_SMC30_TERMINALS_SUBD => "ID_SignalConnectionTypeSmsViaTerminalsSubDCabinetOption",
+            SignalConnectionType.SIG_SMC40 or SignalConnectionType.SIG_SME20 or SignalConnectionType.SIG_SME25 or SignalConnectionType.SIG_SME120 or SignalConnectionType.SIG_SME125
+                or SignalConnectionType.SIG_TEMPERATURE_SME120 or SignalConnectionType.SIG_TEMPERATURE_SME125 => "ID_SignalConnectionTypeSME",
+            SignalConnectionType.SIG_BRAKE => "ID_SignalConnectionTypeBrake",
+            SignalConnectionType.SIG_TEMPERATURE => "ID_SignalConnectionTypeTemperature",
+            SignalConnectionType.SIG_TEMPERATURE_TM120 => "ID_SignalConnectionTypeTM120",
+            SignalConnectionType.SIG_DQ or SignalConnectionType.DRIVE_CLIQ => "ID_SignalConnectionTypeDq",
+            _ => null
+        };
+    }
+
+    /// <summary>
+    /// Gets the text id of a motor module power connector, or null for Undefined and for a value
+    /// that is no member.
+    /// </summary>
+    public static string? GetTextId(this S120MoMoPowerConnectorType powerConnectorType)
+    {
+        return powerConnectorType switch
+        {
+            S120MoMoPowerConnectorType.NoPowerConnector => "Sizer_ID_PowerConnector_No",
+            S120MoMoPowerConnectorType.ScrewTerminals => "Sizer_ID_PowerConnector_ScrewTerminal",
+            S120MoMoPowerConnectorType.SpringLoadedTerminals => "Sizer_ID_PowerConnector_SpringLoadfedTerminals",
+            _ => null
+        };
+    }
 }

@@ -1208,6 +1208,15 @@ namespace Cyravex.SelectionTool.Platform.Product
         }
 
         /// <summary>
+        /// Gets the device family of the device type whose catalog holds the catalog item; null when none does.
+        /// </summary>
+        public DeviceFamily GetDeviceFamilyByCatalogItemId(string id)
+        {
+            var deviceTypeId = this.databaseService.GetDeviceTypeIdOfCatalogItem(id);
+            return string.IsNullOrEmpty(deviceTypeId) ? null : this.GetDeviceFamily(deviceTypeId);
+        }
+
+        /// <summary>
         /// Gets the device family.
         /// </summary>
         /// <param name="deviceTypeId">The device identifier.</param>

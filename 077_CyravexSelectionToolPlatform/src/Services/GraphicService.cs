@@ -29,7 +29,7 @@ namespace Cyravex.SelectionTool.Platform.Services
 
         private readonly Dictionary<string, IReadOnlyCollection<MediaProperty>> _externalMediaCache = new Dictionary<string, IReadOnlyCollection<MediaProperty>>();
 
-        private readonly Business.Configuration.IConfiguration _configuration;
+        private readonly Cyravex.Business.Configuration.IConfiguration _configuration;
         private readonly IProductDatabaseService _databaseService;
         private readonly IDataSourceExtension _dataSourceExtension;
         private readonly IEditionsService _editionsService;
@@ -37,7 +37,7 @@ namespace Cyravex.SelectionTool.Platform.Services
         private readonly IStartPageService _startPageService;
 
         public GraphicService(IImageResourceService imageResourceService, IProductDatabaseService databaseService, IEditionsService editionsService,
-            IStartPageService startPageService, IDataSourceExtension dataSourceExtension, Business.Configuration.IConfiguration configuration)
+            IStartPageService startPageService, IDataSourceExtension dataSourceExtension, Cyravex.Business.Configuration.IConfiguration configuration)
         {
             _imageResourceService = imageResourceService;
             _databaseService = databaseService;
@@ -434,6 +434,12 @@ namespace Cyravex.SelectionTool.Platform.Services
             var properties = _databaseService.GetGraphicAreaProperties(templateId);
 
             return FilterGraphicAreaPropertiesInheritances(properties).ToList();
+        }
+
+        public IEnumerable<string> GetGraphicAreaNames(AreaTypes areaType)
+        {
+            // Area types are stored by their enum name, as GetGraphicAreaType parses them.
+            return _databaseService.GetGraphicAreaNames(areaType.ToString()).ToList();
         }
 
         public AreaTypes? GetGraphicAreaType(string areaName)

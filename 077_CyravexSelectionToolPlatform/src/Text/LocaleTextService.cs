@@ -61,7 +61,7 @@ internal class LocaleTextService : ILocaleTextService
     /// Sources in priority order: start-page media, application database, plugins, and finally the
     /// id itself. Empty results fall through to the next source.
     /// </summary>
-    public string GetText(string textId, CultureInfo cultureInfo, EditionsFilterMode editionsFilterMode = EditionsFilterMode.Visible)
+    public string GetText(string textId, CultureInfo cultureInfo, EditionsFilterMode editionsFilterMode = EditionsFilterMode.Use)
     {
         var externalMediaText = GetExternalMediaText(textId, cultureInfo);
         if (!string.IsNullOrEmpty(externalMediaText))

@@ -87,7 +87,7 @@ public class PatchFactory {
         if ("Attribute" != element.Name.LocalName)
             throw new ArgumentException("element is not an attribute element");
 
-        var name = element.GetAttributeValue<string>("Name");
+        var name = element.GetAttributeValue("Name");
 
         if (string.IsNullOrEmpty(name))
             throw new PatchFactoryException("attribute element without name attribute");
@@ -101,7 +101,7 @@ public class PatchFactory {
 
         // The group starts with no patches; only the Version attribute is read here, and it must
         // be non-empty.
-        var version = patchGroupElement.GetAttributeValue<string>("Version");
+        var version = patchGroupElement.GetAttributeValue("Version");
 
         if (string.IsNullOrEmpty(version))
             throw new ArgumentException("patchGroupElement has no version attribute");
@@ -125,7 +125,7 @@ public class PatchFactory {
         if (xAttribute == null)
             throw new PatchFactoryException("missing attribute element");
 
-        var name = xAttribute.GetAttributeValue<string>("Name");
+        var name = xAttribute.GetAttributeValue("Name");
 
         // The attribute to remove is encoded as "Name=Value", e.g. Name "Color" with text "Red"
         // gives "Color=Red". No undo action is supplied.
@@ -153,7 +153,7 @@ public class PatchFactory {
             throw new ArgumentException("invalid patch type");
 
         var oldKey = patchElement.GetChildElementValue("Current");
-        var parentType = patchElement.GetAttributeValue<string>("ParentType");
+        var parentType = patchElement.GetAttributeValue("ParentType");
 
         return new ReplacePatch<XElement, string, string>(parent, parentType, null, oldKey, new ReplacePropertyKeyAction());
     }
@@ -167,7 +167,7 @@ public class PatchFactory {
         var newKey = patchElement.GetChildElementValue("New");
         // ParentType restricts the change to nodes whose Type attribute matches it; when it is
         // missing, every node is affected.
-        var parentType = patchElement.GetAttributeValue<string>("ParentType");
+        var parentType = patchElement.GetAttributeValue("ParentType");
 
         return new ReplacePatch<XElement, string, string>(parent, parentType, newKey, oldKey, new ReplacePropertyKeyAction());
     }
@@ -178,7 +178,7 @@ public class PatchFactory {
 
         var oldValue = patchElement.GetChildElementValue("Current");
         var newValue = patchElement.GetChildElementValue("New");
-        var parentType = patchElement.GetAttributeValue<string>("ParentType");
+        var parentType = patchElement.GetAttributeValue("ParentType");
 
         return new ReplacePatch<XElement, string, string>(parent, parentType, newValue, oldValue, new ReplacePropertyValueAction());
     }

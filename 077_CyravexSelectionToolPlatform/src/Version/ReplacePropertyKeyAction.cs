@@ -23,7 +23,7 @@ public class ReplacePropertyKeyAction : IPatchReplaceAction<XElement, string, st
         // With an empty location every "node" descendant is searched; otherwise only those with a
         // matching Type attribute are.
         var nodes = string.IsNullOrEmpty(location) ? patch.Value.Descendants("node") : patch.Value.Descendants("node")
-                                                                                            .Where(e => null != e.GetAttributeFromElement("Type", location));
+                                                                                            .Where(e => null != XmlHelper.GetAttributeFromElement(e, "Type", location));
 
         // ToList takes a snapshot of the matches, so removing properties does not disturb the
         // enumeration.

@@ -23,7 +23,7 @@ public class ReplacePropertyValueAction : IPatchReplaceAction<XElement, string, 
 
         // An empty location means all "node" descendants; otherwise only those whose Type matches.
         var nodes = string.IsNullOrEmpty(location) ? patch.Value.Descendants("node") : patch.Value.Descendants("node")
-                                                                                            .Where(e => null != e.GetAttributeFromElement("Type", location));
+                                                                                            .Where(e => null != XmlHelper.GetAttributeFromElement(e, "Type", location));
 
         foreach (var node in nodes)
             foreach (var property in node.GetProperties()

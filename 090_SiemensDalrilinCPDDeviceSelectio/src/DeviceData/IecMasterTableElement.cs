@@ -20,6 +20,17 @@ public sealed class IecMasterTableElement : BaseMasterTableElement
 
     public StartClass StartClass => GetStartClass(PmdName.MasterTableStart);
 
+    // Columns of the master-table row that the feeder's additional info (089) shows.
+    public string NoCertificate => GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableCertificateNumber);
+
+    public string FootNote => GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableFootNote);
+
+    public string Pickup3VA => GetNamedStringFromPmd(FeederNumber, PmdName.MasterTablePickup3VA);
+
+    public string SiosLink => GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableSIOSLink);
+
+    public int SequenceNumber => GetNamedIntFromPmd(FeederNumber, PmdName.MasterTableCurrentNumber);
+
     public override CpdOverloadClass GetOverlodClass() => MapOverloadClassValue(GetNamedIntFromPmd(FeederNumber, PmdName.MasterTableClass));
 
     public override string GetCircuitBreakerRegex() => CheckWildcardRegex(GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableCircuitBreakerMLFB));

@@ -506,7 +506,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         private static bool ConnectionIsDqOnly(ICableConnectionController cableConnectionController)
         {
             return cableConnectionController.CableConnectionType == CableConnectionType.Signal ||
-                   (cableConnectionController.CableConnectionType.IsDirectMeasuringSystem() && cableConnectionController.SignalConnectionType == SignalConnectionType.DQOnly);
+                   (cableConnectionController.CableConnectionType.IsDirectMeasuringSystem() && cableConnectionController.SignalConnectionType == SignalConnectionType.SIG_DQ);
         }
 
         private static bool ConnectionIsDqOnlyWithCable(ICableConnectionController cableConnectionController)
@@ -561,7 +561,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         {
             return !cableConnectionController.HasDqConnectionPart
                    && cableConnectionController.CableConnectionType != CableConnectionType.Signal
-                   && cableConnectionController.SignalConnectionType != SignalConnectionType.DQOnly;
+                   && cableConnectionController.SignalConnectionType != SignalConnectionType.SIG_DQ;
         }
 
         private static bool ConnectionIsAnalogueOnlyWithCable(ICableConnectionController cableConnectionController)

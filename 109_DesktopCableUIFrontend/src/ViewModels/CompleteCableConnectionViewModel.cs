@@ -698,7 +698,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 			// handle remove-button click for combi connection (analogue)
 			if (CableConnectionType != CableConnectionType.Power &&
 				!CableConnectionType.IsDirectMeasuringSystem() &&
-				Controller.SignalConnectionType == SignalConnectionType.TorqueSensor)
+				Controller.SignalConnectionType == SignalConnectionType.SIG_TORQUE_SENSOR)
 			{
 				return;
 			}
@@ -757,13 +757,13 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 		private bool DqCommandIsForAnalogueConnection()
 		{
 			return Controller.CableConnectionType.IsDirectMeasuringSystem() && 
-				Controller.SignalConnectionType == SignalConnectionType.TorqueSensor;
+				Controller.SignalConnectionType == SignalConnectionType.SIG_TORQUE_SENSOR;
 		}
 
 		private bool AnalogueCommandIsForDqConnection()
 		{
 			return Controller.CableConnectionType == CableConnectionType.EncoderSupply ||
-				(Controller.CableConnectionType.IsDirectMeasuringSystem() && Controller.SignalConnectionType == SignalConnectionType.TorqueSensor);
+				(Controller.CableConnectionType.IsDirectMeasuringSystem() && Controller.SignalConnectionType == SignalConnectionType.SIG_TORQUE_SENSOR);
 		}
 
 		private bool OnDqRemoveCommandCanExecute(object obj)

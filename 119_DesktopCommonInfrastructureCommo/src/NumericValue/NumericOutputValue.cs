@@ -148,6 +148,22 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
         }
 
         /// <summary>
+        /// A plain number without a unit (ratios, factors, safety factors: the motor printing's form).
+        /// </summary>
+        public NumericOutputValue(double? domainValue)
+            : this(domainValue, UnitGroupId.NotDefined)
+        {
+        }
+
+        /// <summary>
+        /// A plain number without a unit (ratios, factors, safety factors: the motor printing's form).
+        /// </summary>
+        public NumericOutputValue(SZDouble? domainValue)
+            : this(domainValue, UnitGroupId.NotDefined)
+        {
+        }
+
+        /// <summary>
         /// A value of the unit group without a fallback text (the printing and UI callers' form).
         /// </summary>
         public NumericOutputValue(double? domainValue, UnitGroupId unitGroupId)

@@ -520,10 +520,10 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
                 CurveCalculator.GetCurve(completeMechanicalTorqueFunction, Physical.Torque, time);
 
             var electricalTorqueCurve =
-                CurveCalculator.GetCurve(completeElectricalTorqueFunction, Physical.Force, time);
+                CurveCalculator.GetCurve(completeElectricalTorqueFunction, Physical.ElectricalTorque, time);
 
             var rotarySpeedCurve =
-                CurveCalculator.GetCurve(completeRotarySpeedFunction, Physical.Speed, time);
+                CurveCalculator.GetCurve(completeRotarySpeedFunction, Physical.SpeedRotative, time);
 
             // These keys must match the names CreateSeries switches on. Any other name would be
             // left out of the chart or given no label.
@@ -886,13 +886,13 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             string speedLabelId;
             switch (modelType)
             {
-                // Drive, Conveyor and any other type share the at-load speed label. Only
-                // LinearFeeder differs.
-                case ModelType.Drive:
-                case ModelType.Conveyor:
+                // Linear-driven, rotary and any other type share the at-load speed label. Only
+                // the linear motor differs.
+                case ModelType.LinearDrivenModel:
+                case ModelType.RotaryModel:
                     speedLabelId = "Sizer_ID_Chart_Speed_At_Load";
                     break;
-                case ModelType.LinearFeeder:
+                case ModelType.LinearModel:
                     speedLabelId = "ID_Chart_LinearFeeder_Speed";
                     break;
                 default:
@@ -915,11 +915,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             {
                 // The linear feeder plots force in place of torque. All other types fall back to
                 // torque.
-                case ModelType.Drive:
-                case ModelType.Conveyor:
+                case ModelType.LinearDrivenModel:
+                case ModelType.RotaryModel:
                     effectLabelId = "Sizer_ID_Chart_Torque_At_Load";
                     break;
-                case ModelType.LinearFeeder:
+                case ModelType.LinearModel:
                     effectLabelId = "ID_Chart_Force";
                     break;
                 default:
@@ -940,13 +940,13 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             string accelerationLabelId;
             switch (modelType)
             {
-                case ModelType.Drive:
-                case ModelType.LinearFeeder:
+                case ModelType.LinearDrivenModel:
+                case ModelType.LinearModel:
                     accelerationLabelId = "ID_Chart_Acceleration";
                     break;
-                // Conveyor uses angular labels. Every other type, the default included, uses the
+                // Rotary uses angular labels. Every other type, the default included, uses the
                 // linear label.
-                case ModelType.Conveyor:
+                case ModelType.RotaryModel:
                     accelerationLabelId = "ID_Chart_Angular_Acceleration";
                     break;
                 default:
@@ -967,11 +967,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             string velocityLabelId;
             switch (modelType)
             {
-                case ModelType.Drive:
-                case ModelType.LinearFeeder:
+                case ModelType.LinearDrivenModel:
+                case ModelType.LinearModel:
                     velocityLabelId = "ID_Chart_Velocity";
                     break;
-                case ModelType.Conveyor:
+                case ModelType.RotaryModel:
                     velocityLabelId = "ID_Chart_Angular_Velocity";
                     break;
                 default:
@@ -992,11 +992,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             string distanceLabelId;
             switch (modelType)
             {
-                case ModelType.Drive:
-                case ModelType.LinearFeeder:
+                case ModelType.LinearDrivenModel:
+                case ModelType.LinearModel:
                     distanceLabelId = "ID_Chart_Distance";
                     break;
-                case ModelType.Conveyor:
+                case ModelType.RotaryModel:
                     distanceLabelId = "ID_Chart_Angle";
                     break;
                 default:
@@ -1017,11 +1017,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             string jerkLabelId;
             switch (modelType)
             {
-                case ModelType.Drive:
-                case ModelType.LinearFeeder:
+                case ModelType.LinearDrivenModel:
+                case ModelType.LinearModel:
                     jerkLabelId = "ID_Chart_Jerk";
                     break;
-                case ModelType.Conveyor:
+                case ModelType.RotaryModel:
                     jerkLabelId = "ID_Chart_Angular_Jerk";
                     break;
                 default:

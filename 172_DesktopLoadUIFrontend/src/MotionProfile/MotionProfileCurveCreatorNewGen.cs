@@ -277,7 +277,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             // speed and both torques on a common time axis.
             Collection<CurvePoint2D> torqueCurve = CurveCalculator.GetCurve(completeMechanicalTorqueFunction, Physical.Torque, time);
             Collection<CurvePoint2D> electricalTorqueCurve = CurveCalculator.GetCurve(completeElectricalTorqueFunction, Physical.ElectricalTorque, time);
-            Collection<CurvePoint2D> rotarySpeedCurve = CurveCalculator.GetCurve(completeRotarySpeedFunction, Physical.RotarySpeed, time);
+            Collection<CurvePoint2D> rotarySpeedCurve = CurveCalculator.GetCurve(completeRotarySpeedFunction, Physical.SpeedRotative, time);
 
             return new Dictionary<string, ICollection<CurvePoint2D>>
             {
@@ -540,40 +540,28 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
         private static string GetAccelerationLabelId(ModelType modelType) =>
             modelType switch
             {
-                ModelType.XYZ => "ID_Chart_Acceleration",
-                ModelType.Turntable => "ID_Chart_Angular_Acceleration",
-                ModelType.SingleAxis => "ID_Chart_Acceleration",
-                ModelType.XYTheta => "ID_Chart_Acceleration",
+                ModelType.RotaryModel => "ID_Chart_Angular_Acceleration",
                 _ => "ID_Chart_Acceleration"
             };
 
         private static string GetVelocityLabelId(ModelType modelType) =>
             modelType switch
             {
-                ModelType.XYZ => "ID_Chart_Velocity",
-                ModelType.Turntable => "ID_Chart_Angular_Velocity",
-                ModelType.SingleAxis => "ID_Chart_Velocity",
-                ModelType.XYTheta => "ID_Chart_Velocity",
+                ModelType.RotaryModel => "ID_Chart_Angular_Velocity",
                 _ => "ID_Chart_Velocity"
             };
 
         private static string GetDistanceLabelId(ModelType modelType) =>
             modelType switch
             {
-                ModelType.XYZ => "ID_Chart_Distance",
-                ModelType.Turntable => "ID_Chart_Angle",
-                ModelType.SingleAxis => "ID_Chart_Distance",
-                ModelType.XYTheta => "ID_Chart_Distance",
+                ModelType.RotaryModel => "ID_Chart_Angle",
                 _ => "ID_Chart_Distance",
             };
 
         private static string GetJerkLabelId(ModelType modelType) =>
             modelType switch
             {
-                ModelType.XYZ => "ID_Chart_Jerk",
-                ModelType.Turntable => "ID_Chart_Angular_Jerk",
-                ModelType.SingleAxis => "ID_Chart_Jerk",
-                ModelType.XYTheta => "ID_Chart_Jerk",
+                ModelType.RotaryModel => "ID_Chart_Angular_Jerk",
                 _ => "ID_Chart_Jerk"
             };
     }

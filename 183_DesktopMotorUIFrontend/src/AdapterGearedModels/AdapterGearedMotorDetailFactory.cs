@@ -77,7 +77,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         /// This has the same precondition as MotorTechnology: it dereferences the motor data
         /// directly.
         /// </summary>
-        private Type Type
+        private Shared.Motor.DomainModel.Enums.Type Type
         {
             get { return MotorDimResults.ProductData.BasicData.Type; }
         }
@@ -780,6 +780,21 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                 minConstantFrequency,
                 _isPending);
         }
+
+        /// <summary>
+        /// The operating points on the motor shaft are this factory's motor operating points.
+        /// </summary>
+        public override IEnumerable<DetailModel> GetMotorOperationsPoints() => GetOperationsPointsMotorShaft();
+
+        /// <summary>
+        /// An adapter geared motor result holds no integrated components and no regenerative powers, so these lists
+        /// stay empty, as the helpers give them for missing data.
+        /// </summary>
+        public override IEnumerable<SuitabilityDetailModel> GetIntegratedMotorData() => Helper.GetIntegratedMotorDataModels(null);
+
+        public override IEnumerable<SuitabilityDetailModel> GetIntegratedConverterData() => Helper.GetIntegratedConverterDataModels(null);
+
+        public IEnumerable<SuitabilityDetailModel> GetRegenerativePowersData() => GetRegenerativePowersData(null);
 
         public IEnumerable<DetailModel> GetOperationsPointsMotorShaft()
         {

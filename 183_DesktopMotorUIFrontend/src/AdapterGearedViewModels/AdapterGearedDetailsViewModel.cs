@@ -431,6 +431,11 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             }
         }
 
+        protected override void DetermineMechBrakeSuitabilityHeader()
+        {
+            MechanicalBrakeSuitabilityHeaderText = Globalization?.GetTranslatedText("ID_MechanicalBrakeSuitability", true) ?? string.Empty;
+        }
+
         /// <summary>
         /// Creates the DetailFactory.
         /// </summary>

@@ -66,6 +66,14 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             IsEnableBearingLifetime = isEnableBearingLifetime;
         }
 
+        /// <summary>
+        /// A drive system result holds no integrated components data, so these lists stay empty, as the helper gives
+        /// them for missing data.
+        /// </summary>
+        public override IEnumerable<SuitabilityDetailModel> GetIntegratedMotorData() => Helper.GetIntegratedMotorDataModels(null);
+
+        public override IEnumerable<SuitabilityDetailModel> GetIntegratedConverterData() => Helper.GetIntegratedConverterDataModels(null);
+
         public override IEnumerable<DetailModel> GetMotorOperationsPoints()
         {
             var maxEffectiveTorquePercentage = new NumericOutputValue();

@@ -9,7 +9,6 @@ using Desktop.Common.UI.Backend;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
-using Desktop.Load.UI.Frontend;
 using Desktop.Motor.Infrastructure;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.UI.Backend.Common;

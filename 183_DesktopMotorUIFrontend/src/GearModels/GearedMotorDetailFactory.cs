@@ -575,6 +575,11 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		return new DetailModel("ID_MinConstantFrequency", minimumConstantFrequency, _isPending);
 	}
 
+	/// <summary>
+	/// The operating points on the motor shaft are this factory's motor operating points.
+	/// </summary>
+	public override IEnumerable<DetailModel> GetMotorOperationsPoints() => GetOperationsPointsMotorShaft();
+
 	public IEnumerable<DetailModel> GetOperationsPointsMotorShaft()
 	{
 		var thermalLoadTorque = new NumericOutputValue();

@@ -25,6 +25,7 @@ using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 
+using Desktop.Common.UI.Backend.Controller.UpdateArticles;
 namespace Desktop.Motor.UI.Frontend.GearViewModels;
 
 public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {

@@ -627,6 +627,11 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             }
         }
 
+        protected override void DetermineMechBrakeSuitabilityHeader()
+        {
+            MechanicalBrakeSuitabilityHeaderText = Globalization?.GetTranslatedText("ID_MechanicalBrakeSuitability", true) ?? string.Empty;
+        }
+
         /// <summary>
         /// Built from the strategy's current state on every call, so each caller gets a factory
         /// matching the latest result.

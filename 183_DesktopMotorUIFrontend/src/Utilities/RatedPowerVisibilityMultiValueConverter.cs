@@ -14,7 +14,7 @@ namespace Desktop.Motor.UI.Frontend.Utilities
         /// Shows rated power only when values[0] is false and the selected frequency is 50 or 60;
         /// any other, missing or mistyped binding value collapses it.
         /// </summary>
-        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        public object Convert(object[] values, System.Type targetType, object parameter, CultureInfo culture)
         {
             var baseTypeIsFrequency = values[0] as bool?;
             // A null here covers both an unset binding and a value that is not a bool, so neither
@@ -37,7 +37,7 @@ namespace Desktop.Motor.UI.Frontend.Utilities
                 : Visibility.Collapsed;
         }
 
-        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        public object[] ConvertBack(object value, System.Type[] targetTypes, object parameter, CultureInfo culture)
         {
             // One-way only: returning UnsetValue leaves the source properties unchanged.
             return new object[] { DependencyProperty.UnsetValue };

@@ -40,7 +40,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             IServiceBase<GetConfigurationInput, GetConfigurationResult> getConfigurationService,
             IServiceBase<ChangeConfigurationInput, ChangeConfigurationResult> changeConfigurationService,
             ISizerPluginPopUpService popupService,
-            Desktop.Motor.UI.Backend.IChangeConfigurationControllerStrategy changeConfigurationControllerStrategy,
+            Desktop.Common.UI.Backend.Controller.IChangeConfigurationControllerStrategy changeConfigurationControllerStrategy,
             IResetOptionsControllerStrategy resetOptionsControllerStrategy,
             IOpDataAvailabilityCheckerFactory opDataAvailabilityCheckerFactory,
             IConfigHelpDataFactory configurationHelpFactory,

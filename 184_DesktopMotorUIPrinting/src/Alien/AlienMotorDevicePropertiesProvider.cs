@@ -6,6 +6,12 @@ using Cyravex.Plugin;
 using Desktop.Common.UI.Printing.OverrideProviders;
 using Desktop.Common.Infrastructure.PrintingModule;
 using Desktop.Motor.PlugIn.Types.Alien;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.ApplicationServices.Alien;
+using Shared.Motor.ApplicationServices.Alien.SS_GetAlienMotorDetails;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Siemens.Sizer.Logging.Interfaces;
 
 namespace Desktop.Motor.UI.Printing.Alien
 {
@@ -47,6 +53,24 @@ namespace Desktop.Motor.UI.Printing.Alien
         /// <summary>
         /// This section is always preselected, whatever the sources are.
         /// </summary>
+        /// <summary>
+        /// Runs after the print provider has handed in the resolver and the status service.
+        /// </summary>
+        public override void Initialize()
+        {
+            Project = Resolver.Resolve<IReadOnlyProject>();
+            var renderHelper = Resolver.Resolve<Desktop.Common.Infrastructure.Commons.Printing.Helpers.IFormatHelper>();
+            Collector = new AlienMotorDataCollectorStrategyFactory(
+                Project,
+                Resolver.Resolve<IServiceBase<AlienMotorDetailsAndValidateInput, GetAlienMotorDetailsResult>>(),
+                Resolver.Resolve<IConverterDataProviderFactory>(),
+                StatusCalculationService,
+                Resolver.Resolve<Desktop.Common.UI.Printing.Helpers.IFormatHelper>(),
+                (content, resolution) => renderHelper.RenderToByteArray(content, resolution),
+                Resolver.Resolve<ISizerLogging>(),
+                Resolver.Resolve<ISizerGlobalization>()).Create();
+        }
+
         public override bool IsDefaultSelected(IEnumerable<IReadOnlyAccessor> sources)
         {
             return true;

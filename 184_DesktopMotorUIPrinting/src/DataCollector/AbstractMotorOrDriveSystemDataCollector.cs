@@ -50,6 +50,7 @@ using System.Dynamic;
 using System.Globalization;
 using System.Linq;
 
+using CatalogData = Desktop.Common.Infrastructure.Commons.Printing.CatalogData;
 namespace Desktop.Motor.UI.Printing.DataCollector
 {
     public abstract class AbstractMotorOrDriveSystemDataCollector : DeviceDataCollector, IDrivesDataCollector
@@ -69,7 +70,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             IReadOnlyProject projectAdapter,
             IFormatHelper formatHelper,
             IServiceBase<GetConfigurationInput, GetConfigurationResult> getConfiguration,
-            SS_GetImageId.ISS_GetImageId getImageId,
+            Shared.Common.ApplicationServices.General.SS_GetImageId.ISS_GetImageId getImageId,
             ISizerGlobalization sizerGlobalization,
             Func<Func<object>, double, byte[]> renderToByteArrayFunc,
             ISizerLogging sizerLogging,
@@ -99,7 +100,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
         protected IReadOnlyProject ProjectAdapter { get; }
 
-        protected SS_GetImageId.ISS_GetImageId GetImageId { get; }
+        protected Shared.Common.ApplicationServices.General.SS_GetImageId.ISS_GetImageId GetImageId { get; }
 
         protected ISizerGlobalization SizerGlobalization { get; }
 
@@ -896,14 +897,14 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                     Name = formatHelper.GetTranslatedText("ID_Printing_MechBrake_BrakingTorqueAtGearboxOutput"),
                     ActualValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingResult?.BrakingTorqueAtGearbox, UnitGroupId.Torque)),
                     LimitValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingLimits?.BrakingTorqueAtGearboxLimit, UnitGroupId.Torque)),
-                    StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_BrakingTorqueAtGearboxOutput ?? ValidationResult.NoExecution), 96d),
+                    StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_BrakingTorqueAtGearboxOutput ?? ValidationResult.Irrelevant), 96d),
                 });
             }
 
             // Model D is treated as torque-controlled, and the gravitational torque row is skipped
             // for it.
             var isTorqueControlled =
-                brakingDetails is { MechanicalSystemModelType: ModelType.ModelD };
+                brakingDetails is { MechanicalSystemModelType: ModelType.Undefined };
 
             if (areMotionProfileAndMechanicsAvailable && !isTorqueControlled)
             {
@@ -912,7 +913,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                     Name = formatHelper.GetTranslatedText("ID_Printing_MechBrake_TorqueAtRotorDue"),
                     ActualValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingResult?.GravitationalTorque, UnitGroupId.Torque)),
                     LimitValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingLimits?.GravitationalTorqueLimit, UnitGroupId.Torque)),
-                    StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_GravitationalTorque ?? ValidationResult.NoExecution), 96d),
+                    StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_GravitationalTorque ?? ValidationResult.Irrelevant), 96d),
                 });
             }
 
@@ -977,7 +978,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                         Name = formatHelper.GetTranslatedText("ID_Printing_MechBrake_RotorSpeedAtBrakeDelay"),
                         ActualValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingDetails?.RotorSpeedAtStartOfBrakeDelay, UnitGroupId.AngularFrequency)),
                         LimitValue = rotorSpeedLimitDefined ? formatHelper.FormatValueUnit(new NumericOutputValue(brakingLimits.MaximumRotorSpeedLimit, UnitGroupId.AngularFrequency)) : string.Empty,
-                        StatusIcon = rotorSpeedLimitDefined ? RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.NoExecution), 96d) : null,
+                        StatusIcon = rotorSpeedLimitDefined ? RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.Irrelevant), 96d) : null,
                     });
                 }
 
@@ -1001,7 +1002,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                         Name = formatHelper.GetTranslatedText("ID_Printing_MechBrake_RotorSpeedAtBrakeActivation"),
                         ActualValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingDetails?.RotorSpeedAtActivation, UnitGroupId.AngularFrequency)),
                         LimitValue = rotorSpeedLimitDefined ? formatHelper.FormatValueUnit(new NumericOutputValue(brakingLimits.MaximumRotorSpeedLimit, UnitGroupId.AngularFrequency)) : string.Empty,
-                        StatusIcon = rotorSpeedLimitDefined ? RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.NoExecution), 96d) : null,
+                        StatusIcon = rotorSpeedLimitDefined ? RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.Irrelevant), 96d) : null,
                     });
                 }
 
@@ -1014,7 +1015,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                     Name = formatHelper.GetTranslatedText("ID_Printing_MechBrake_DecelerationOfPayload"),
                     ActualValue = formatHelper.FormatValueUnit(new NumericOutputValue(brakingDetails?.PayloadDeceleration, decelerationUnit)),
                     LimitValue = isDecelerationLimitDefined ? formatHelper.FormatValueUnit(new NumericOutputValue(brakingLimits?.DecelerationLimit, decelerationUnit)) : string.Empty,
-                    StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_DecelerationOfPayload ?? ValidationResult.NoExecution), 96d),
+                    StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_DecelerationOfPayload ?? ValidationResult.Irrelevant), 96d),
                 });
 
                 var stoppingDuration  = StoppingDuration(formatHelper, brakingDetails, brakingStatus);
@@ -1138,7 +1139,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             var axis = ProjectAdapter?.GetAxisByDevice(device.Id);
             var motor = axis?.GetMotor();
             
-            var preciseProductType = DetailedConfigurationProductType.None;
+            var preciseProductType = DetailedConfigurationProductType.Undefined;
 
             if (axis is not null) {
                 preciseProductType = GetDetailedConfigurationProductType(axis
@@ -1149,7 +1150,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             ConfigInput4DriveTrainFlag configInput4DriveTrainFlag = null;
             // The drive-train flag is built only for adapter-gearbox motors and passed only to
             // that builder.
-            if (DetailedConfigurationProductType.AdapterGearboxMotor == preciseProductType)
+            if (DetailedConfigurationProductType.MotorForAdapterGearedMotor == preciseProductType)
             {
                 configInput4DriveTrainFlag = new ConfigInput4DriveTrainFlag(motor != null && motor.IsDriveTrain());
             }
@@ -1160,10 +1161,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             // other types use the motor builder.
             switch (preciseProductType)
             {
-                case DetailedConfigurationProductType.DirectGearboxMotor:
+                case DetailedConfigurationProductType.GearedMotor:
                     configInputBuilder = ConfigInputBuilderFactory.CreateForGearedMotor(axis!.Id, null, culture);
                     break;
-                case DetailedConfigurationProductType.AdapterGearboxMotor:
+                case DetailedConfigurationProductType.MotorForAdapterGearedMotor:
                     configInputBuilder = ConfigInputBuilderFactory.CreateForMotor(axis!.Id, new[] { configInput4DriveTrainFlag }, culture);
                     break;
                 default:
@@ -1172,7 +1173,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             }
 
             // The configuration is always requested for the complete motor configuration use case.
-            return new GetConfigurationInput(configInputBuilder, ConfigurationUseCase.ConfigureMotorCompletely);
+            return new GetConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
         }
 
         private string GetMechanicalBrakeSuitabilityHeaderText(
@@ -1250,7 +1251,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
         {
             // Model A prints payload deceleration in the Acceleration unit group; every other
             // model, including a null details object, uses Deceleration.
-            var decelerationUnit = brakingDetails != null && brakingDetails.MechanicalSystemModelType == ModelType.ModelA ?
+            var decelerationUnit = brakingDetails != null && brakingDetails.MechanicalSystemModelType == ModelType.Undefined ?
                 UnitGroupId.Acceleration :
                 UnitGroupId.Deceleration;
 
@@ -1269,7 +1270,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             {
                 // An infinite duration, or a gravitational check that reports the hardware cannot
                 // be braked, prints as "not available".
-                if(double.IsInfinity(brakingDetails.StoppingDuration.Value) || brakingStatus.Ok_GravitationalTorque == ValidationResult.HardwareCannotBeBraked)
+                if(double.IsInfinity(brakingDetails.StoppingDuration.Value) || brakingStatus.Ok_GravitationalTorque == ValidationResult.Error)
                 {
                     result = formatHelper.GetTranslatedText("ID_NotAvailable");
                 }
@@ -1302,7 +1303,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             var result = string.Empty;
 
             // Model A uses linear length; all other models, and null details, use angle.
-            var distanceUnit = brakingDetails != null && brakingDetails.MechanicalSystemModelType == ModelType.ModelA ?
+            var distanceUnit = brakingDetails != null && brakingDetails.MechanicalSystemModelType == ModelType.Undefined ?
                                 UnitGroupId.Length :
                                 UnitGroupId.Angle;
 
@@ -1410,21 +1411,21 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
         private static DetailedConfigurationProductType GetDetailedConfigurationProductType(GearboxPortfolio gearboxPortfolio)
         {
-            var result = DetailedConfigurationProductType.None;
+            var result = DetailedConfigurationProductType.Undefined;
 
             // The checks run in this order, and the first flag that is set wins. If none is set,
             // the result stays None.
             if (gearboxPortfolio.MotorTypeIsNonGearedMotor)
             {
-                result = DetailedConfigurationProductType.Motor;
+                result = DetailedConfigurationProductType.NonGearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
             {
-                result = DetailedConfigurationProductType.DirectGearboxMotor;
+                result = DetailedConfigurationProductType.GearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
             {
-                result = DetailedConfigurationProductType.AdapterGearboxMotor;
+                result = DetailedConfigurationProductType.MotorForAdapterGearedMotor;
             }
 
             return result;

@@ -11,16 +11,12 @@ using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Configuration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails;
-using Shared.Motor.ApplicationServices.SS_GetCatalogData;
-using Shared.Motor.ApplicationServices.SS_GetMotorData;
-using Shared.Motor.DomainModel.Configuration;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.GearedMotor.Adapter;
 using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using Desktop.Motor.UI.Printing.Charts;
 using Desktop.Motor.UI.Printing.ProxyClasses;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Printing;
@@ -229,12 +225,12 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
             ReferenceVoltage = OperationalData?.ReferenceVoltage,
             WindingVoltage = OperationalData?.WindingVoltage,
             AdjustedData = _getAdapterGearedMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.AdjustedData,
-            MotorTechnology = GearedMotorCatalogData?.MotorTechnology ?? MotorTechnology.RotaryMotorSquirrelCageInduction,
+            MotorTechnology = GearedMotorCatalogData?.MotorTechnology ?? MotorTechnology.Asynchronous,
             OperatingFrequency = GearedMotorCatalogData?.MotorFrequency,
             OutputTorque = GearBoxData?.OutputTorque is not null ? GearBoxData.OutputTorque : null,
             RatedOutputTorque = GearBoxData?.RatedOutputTorque,
             GearboxRatio = GearBoxData?.Ratio is not null ? new SZDouble(GearBoxData.Ratio) : null,
-            GearboxType = GearBoxData?.ShortType ?? GearboxType.HelicalGearbox.ToString(),
+            GearboxType = GearBoxData?.ShortType ?? GearboxType.Helical.ToString(),
             GearboxServiceFactor = GearBoxData?.ServiceFactor is not null ? GearBoxData.ServiceFactor : null
         };
     }
@@ -497,7 +493,7 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
         };
 
         // Inserting at index 0 lists the gearbox options before any options from the base.
-        detailsAndOptionsData.OptionWMlfbs.InsertRange(0, ConfigurationHelper.GetOptionMlfbsFromOptionCollection(result.Configuration, FormatHelper));
+        detailsAndOptionsData.OptionWMlfbs.InsertRange(0, Desktop.Common.UI.Printing.Helpers.ConfigurationHelper.GetOptionMlfbsFromOptionCollection(result.Configuration, FormatHelper));
 
         return detailsAndOptionsData;
     }

@@ -181,14 +181,14 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             _catalogData.WindingVoltage = MotorOpData?.WindingVoltage;
             _catalogData.AdjustedData = CompleteDimensioningData?.AdjustedData;
 
-            _catalogData.MotorTechnology = MotorCatalogData?.MotorTechnology ?? MotorTechnology.Unknown;
+            _catalogData.MotorTechnology = MotorCatalogData?.MotorTechnology ?? MotorTechnology.UNKNOWN;
             _catalogData.OperatingFrequency = MotorCatalogData?.MotorFrequency;
             _catalogData.OutputTorque = GearBoxData?.OutputTorque;
             _catalogData.RatedOutputTorque = GearBoxData?.RatedOutputTorque;
             _catalogData.GearboxRatio = GearBoxData?.Ratio;
             // With no gearbox data the type defaults to the spur geared motor name, so the report
             // never shows an empty gearbox type.
-            _catalogData.GearboxType = GearBoxData?.ShortType ?? GearboxType.SpurGearedMotor.ToString();
+            _catalogData.GearboxType = GearBoxData?.ShortType ?? GearboxType.Helical.ToString();
             _catalogData.GearboxServiceFactor = GearBoxData?.ServiceFactor;
         }
 
@@ -341,9 +341,9 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
             // A missing LoadMotor is treated as NotAvailable, and both NotAvailable and NotChecked
             // drop the overload row entirely rather than printing "not available".
-            ValidationResult statusOverloadUtilization = MotorDimStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.NotAvailable;
+            ValidationResult statusOverloadUtilization = MotorDimStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Error;
 
-            if (statusOverloadUtilization != ValidationResult.NotAvailable && statusOverloadUtilization != ValidationResult.NotChecked)
+            if (statusOverloadUtilization != ValidationResult.Error && statusOverloadUtilization != ValidationResult.Unknown)
             {
                 // The actual value is shown capped at 120 percent, while the limit is the error
                 // limit from the overload results, so a value above 120 prints as the cap and not
@@ -464,7 +464,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
                 // Planetary gearboxes have no oil temperature, torque utilization or radial force
                 // rows; only output torque and input speed rows are printed for them.
-                if (MotorData?.GearboxCategory != GearboxCategory.PlanetaryGearbox)
+                if (MotorData?.GearboxCategory != GearboxCategory.Planetary)
                 {
                     InsertOilTemperature(culture, result);
                     InsertMechanicalUtilizationTorque(culture, result);
@@ -494,13 +494,13 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             // Only SpurGearbox reads the spur dimensioning status; every other category, including
             // an unknown one, falls through to the planetary results and may yield null, which
             // prints a NotChecked icon.
-            var status = MotorData?.GearboxCategory == GearboxCategory.SpurGearbox
+            var status = MotorData?.GearboxCategory == GearboxCategory.Standard
                 ? MotorData?.GearBoxDimensioningStatus?.Mechanical.Ok_Gear_Speed_Max
                 : MotorData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeed?.Status;
 
             // The limit comes from the same branch as the status so that the printed limit always
             // matches the check that produced the icon.
-            var limit = MotorData?.GearboxCategory == GearboxCategory.SpurGearbox
+            var limit = MotorData?.GearboxCategory == GearboxCategory.Standard
                 ? GearBoxData?.MaxInputSpeed.Value
                 : MotorData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeed?.RangeMaxLimit?.Value;
 
@@ -535,14 +535,14 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
         private void InsertOutputTorqueAndEmergencyOffTorque(CultureInfo culture, DataRowList<UtilizationDataRow> result)
         {
-            var actualOutputTorque = MotorData?.GearboxCategory == GearboxCategory.SpurGearbox
+            var actualOutputTorque = MotorData?.GearboxCategory == GearboxCategory.Standard
                 ? MotorData?.GearBoxDimensioningDetailResults?.PeakLoadPoint?.Y
                 : MotorData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Actual?.Value;
 
             // Unlike the planetary branch, GearBoxDimensioningStatus is dereferenced without "?."
             // here, so a spur gearbox without a dimensioning status throws NullReferenceException,
             // which the caller catches and turns into a missing gearbox section.
-            var status = MotorData?.GearboxCategory == GearboxCategory.SpurGearbox
+            var status = MotorData?.GearboxCategory == GearboxCategory.Standard
                 ? MotorData?.GearBoxDimensioningStatus.Mechanical.Ok_Gear_Torque_Max_Mechanic
                 : MotorData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status;
 
@@ -699,7 +699,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                 ActualValue = FormatHelper.FormatValueUnit(new Common.Infrastructure.Commons.NumericValue.NumericOutputValue(valueToShow, UnitGroupId.NO_UNIT)),
                 LimitValue = FormatHelper.FormatValueUnit(new Common.Infrastructure.Commons.NumericValue.NumericOutputValue(limitValue, UnitGroupId.NO_UNIT)),
                 Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(unitGroup)),
-                StatusIcon = RenderToByteArray(() => StatusIconGenerate(statusIconToShow ?? ValidationResult.NotChecked), 96)
+                StatusIcon = RenderToByteArray(() => StatusIconGenerate(statusIconToShow ?? ValidationResult.Unknown), 96)
             });
         }
 

@@ -172,7 +172,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
             ReferenceVoltage = _motorDetailsResult.CatalogData?.ReferenceVoltageMotor,
             WindingVoltage = _motorDetailsResult.CatalogData?.WindingVoltageMotor,
             AdjustedData = _motorDetailsResult.CompleteDimensioningData?.AdjustedData,
-            MotorTechnology = _motorDetailsResult.CatalogData?.MotorTechnology ?? MotorTechnology.Undefined,
+            MotorTechnology = _motorDetailsResult.CatalogData?.MotorTechnology ?? MotorTechnology.UNKNOWN,
             Type = _motorDetailsResult.CatalogData?.Type ?? Shared.Motor.DomainModel.Enums.Type.Undefined,
             OperatingFrequency = _motorDetailsResult.CatalogData?.MotorFrequency
 
@@ -422,7 +422,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         var loadValidationData = _motorDetailsResult?.DimensioningStatus?.LoadMotor;
         // With no validation data, the status icon shows NotRelevant.
         var validationResult = loadValidationData?.Ok_Mot_Mass_Inertia_Ratio
-                               ?? ValidationResult.NotRelevant;
+                               ?? ValidationResult.Irrelevant;
 
         // The inertia ratio row is left out entirely when no ratio exists, instead of showing not
         // available. The limit printed is InertiaRatioLimit and has no unit.
@@ -486,7 +486,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         // data shows Ok. Example: a current of 12.5 against a maximum of 10 gives Violated; a null
         // current gives Ok.
         var validationResult = currentRMS > maxCurrentFromMD
-            ? ValidationResult.Violated
+            ? ValidationResult.Error
             : ValidationResult.Ok;
 
         result.DataRows.Add(new UtilizationDataRow
@@ -514,7 +514,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         // The effective load current is compared against the catalog maximum current, not a
         // separate RMS limit. A null on either side yields Ok.
         var validationResult = currentRmsValue > maxCurrentFromMd
-            ? ValidationResult.Violated
+            ? ValidationResult.Error
             : ValidationResult.Ok;
 
         result.DataRows.Add(new UtilizationDataRow
@@ -569,7 +569,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         {
             // A missing dimensioning status shows as NoLoadAvailable.
             var validationResult = _motorDetailsResult.CompleteDimensioningData?.DimensioningStatus.LoadMotor
-                                       .Ok_Mot_Static_WorkLoad_Thermal ?? ValidationResult.NoLoadAvailable;
+                                       .Ok_Mot_Static_WorkLoad_Thermal ?? ValidationResult.Irrelevant;
 
             result.DataRows.Add(new UtilizationDataRow
             {
@@ -622,7 +622,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         // The overload row is left out when there is no status, when the status is NotRelevant or
         // NoLoadAvailable, or when no overload results exist. This guard makes status.Value below
         // safe.
-        if (status == null || status == ValidationResult.NotRelevant || status == ValidationResult.NoLoadAvailable ||
+        if (status == null || status == ValidationResult.Irrelevant || status == ValidationResult.Irrelevant ||
             overloadResult == null)
         {
             return;

@@ -30,10 +30,10 @@ public static class MotorDataCollectorHelper
 		// An infinite braking energy is shown as zero instead of being formatted.
 		SZDouble? value = (double.IsInfinity(brakingResistorData.MechanicalBrakeCheckResult.BrakingEnergy.Value) ? new SZDouble(0.0) : new SZDouble(outputValue));
 		ModelType? isLinear = brakingResistorData?.MechanicalBrakeCheckResult?.BrakingDetails?.MechanicalSystemModelType;
-		bool isIntegrated = isLinear == ModelType.Proximity;
+		bool isIntegrated = isLinear == ModelType.Undefined;
 		// An invalid motion profile or a Proximity model type always shows the inactive icon,
 		// independent of the check status.
-		Func<object> func = (!isMotionProfileValid || isIntegrated) ? (() => formatHelper.GetIcon(CalculationResultType.Inactive)) : (() => formatHelper.GetIcon(formatHelper.ValidResult2CalcResType(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_BrakingEnergy ?? ValidationResult.None)));
+		Func<object> func = (!isMotionProfileValid || isIntegrated) ? (() => formatHelper.GetIcon(CalculationResultType.Inactive)) : (() => formatHelper.GetIcon(formatHelper.ValidResult2CalcResType(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_BrakingEnergy ?? ValidationResult.Unknown)));
 		byte[] icon = renderToByteArray(func, defaultResolution);
 
 		_ = new NumericOutputValue(value, UnitGroupId.BrakingEnergy);

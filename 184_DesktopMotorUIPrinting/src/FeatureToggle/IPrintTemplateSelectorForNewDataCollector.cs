@@ -5,6 +5,6 @@ namespace Desktop.Motor.UI.Printing.FeatureToggle
     /// </summary>
     public interface IPrintTemplateSelectorForNewDataCollector
     {
-        (string TemplatePath, string ContentName) GetTemplateToUseForNewDataCollector();
+        (string templatePath, string contentName) GetTemplateToUseForNewDataCollector();
     }
 }

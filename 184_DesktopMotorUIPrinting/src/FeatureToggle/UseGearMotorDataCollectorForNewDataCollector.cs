@@ -16,6 +16,8 @@ using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 using System;
 
+using IConfigurationResultsProviderFactory = Shared.Motor.Infrastructure.Interfaces.Factories.IConfigurationResultsProviderFactory;
+using IConfigInputBuilderFactory = Shared.Motor.Infrastructure.Interfaces.Factories.IConfigInputBuilderFactory;
 namespace Desktop.Motor.UI.Printing.FeatureToggle
 {
     /// <summary>

@@ -3,7 +3,6 @@ using Cyravex.Plugin;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Desktop.Common.UI.Printing.Helpers;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Common.Infrastructure.Adapter.Interfaces.SizingProcedure;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Motor.UI.Printing.RampUp

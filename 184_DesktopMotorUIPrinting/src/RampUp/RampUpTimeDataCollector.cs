@@ -192,40 +192,40 @@ namespace Desktop.Motor.UI.Printing.RampUp
             // chart is skipped.
             if (CalculateRampUpResult?.RampUpResult?.RampUpResultErrorInfo?.RampUpDownTimeExceedsLimit ?? false)
             {
-                var (_, rampUpDownHint,_) = RampUpCurveCreator.HandleErrorHints(RampUpViewModel.Context.RampUpDown, CalculateRampUpResult?.RampUpResult?.RampUpResultErrorInfo, FeatureToggleState.ShowConverterLimitAtMotor);
+                var (_, rampUpDownHint,_) = RampUpCurveCreator.HandleErrorHints(RampUpViewModel.Context.DialogTimeOverSpeed, CalculateRampUpResult?.RampUpResult?.RampUpResultErrorInfo, FeatureToggleState.ShowConverterLimitAtMotor);
 
-                data.ChartList.DataRows.Add(new RampUpTimeChart(FormatHelper.GetTranslatedText(rampUpDownHint)));
+                data.ChartList.DataRows.Add(new RampUpTimeChart(FormatHelper.GetTranslatedText(rampUpDownHint), null));
                 return data;
             }
 
             // The speed/time and power charts come before the torque check, so they still print
             // even when the torque curves are hidden.
-            var chartMnLimit = GetChart(RampUpViewModel.Context.RampUpDown, "Sizer_ID_tn");
+            var chartMnLimit = GetChart(RampUpViewModel.Context.DialogTimeOverSpeed, "Sizer_ID_tn");
             data.ChartList.DataRows.Add(chartMnLimit);
 
-            var chartPeak = GetChart(RampUpViewModel.Context.PeakCurrentCurve, "Sizer_ID_Pt");
+            var chartPeak = GetChart(RampUpViewModel.Context.DialogPowerOverTime, "Sizer_ID_Pt");
             data.ChartList.DataRows.Add(chartPeak);
 
             // When torque curves are hidden and HandleErrorHints says not to show them, a single
             // title row with the hint replaces both torque charts.
             if (CalculateRampUpResult?.RampUpResult?.RampUpResultErrorInfo?.HideTorqueCurves ?? false)
             {
-                var (show,hint,_) = RampUpCurveCreator.HandleErrorHints(RampUpViewModel.Context.MnRampUp, CalculateRampUpResult?.RampUpResult?.RampUpResultErrorInfo, FeatureToggleState.ShowConverterLimitAtMotor);
+                var (show,hint,_) = RampUpCurveCreator.HandleErrorHints(RampUpViewModel.Context.DialogTorqueOverSpeedRampUp, CalculateRampUpResult?.RampUpResult?.RampUpResultErrorInfo, FeatureToggleState.ShowConverterLimitAtMotor);
 
                 if (!show)
                 {
                     var chartTitle = FormatHelper.GetTranslatedText("Sizer_ID_MnRampUpDown");
                     chartTitle = chartTitle + " - " + FormatHelper.GetTranslatedText(hint);
 
-                    data.ChartList.DataRows.Add(new RampUpTimeChart(chartTitle));
+                    data.ChartList.DataRows.Add(new RampUpTimeChart(chartTitle, null));
                     return data;
                 }
             }
 
-            var chartMnRampUp = GetChart(RampUpViewModel.Context.MnRampUp, "Sizer_ID_MnRampUp");
+            var chartMnRampUp = GetChart(RampUpViewModel.Context.DialogTorqueOverSpeedRampUp, "Sizer_ID_MnRampUp");
             data.ChartList.DataRows.Add(chartMnRampUp);
 
-            var chartMnRampDown = GetChart(RampUpViewModel.Context.MnRampDown, "Sizer_ID_MnRampDown");
+            var chartMnRampDown = GetChart(RampUpViewModel.Context.DialogTorqueOverSpeedRampDown, "Sizer_ID_MnRampDown");
             data.ChartList.DataRows.Add(chartMnRampDown);
 
             return data;
@@ -236,7 +236,7 @@ namespace Desktop.Motor.UI.Printing.RampUp
             // With no result, the row gets an empty title and no chart.
             if (CalculateRampUpResult?.RampUpResult is not { } rampUpResult)
             {
-                return new RampUpTimeChart(string.Empty);
+                return new RampUpTimeChart(string.Empty, null);
             }
 
             var (show, hint, showHint) = RampUpCurveCreator.HandleErrorHints(context, rampUpResult.RampUpResultErrorInfo, FeatureToggleState.ShowConverterLimitAtMotor);

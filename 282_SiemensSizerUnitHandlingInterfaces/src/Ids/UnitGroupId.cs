@@ -137,5 +137,8 @@ public enum UnitGroupId
     AngularJerk_U_n3 = AngularJerk, RevolutionsPerMinuteJerk = AngularJerk,
     RotaryMoment_Id101 = MomentOfInertia4Motor,
     Power2 = Capacity4Products,
-    AirGap = AirGap4Linear, Gap = AirGap4Linear, SmallDistance = AirGap4Linear, l = AirGap4Linear
+    AirGap = AirGap4Linear, Gap = AirGap4Linear, SmallDistance = AirGap4Linear, l = AirGap4Linear,
+    // Names the motor printing (184) uses for these groups.
+    TorqueGroup = Torque, RotationSpeedGroup = RotationalSpeed, LengthGroup = Length, TimeSpanGroup = Period,
+    TemperatureIntervalGroup = TemperatureCelsius, Factor = NotRelevant, DoubleFrequency = Frequency
 }

@@ -17,6 +17,9 @@ public interface IReadOnlyAlienMotor : IReadOnlyNamedIdentifiable
 
     bool GetIsSiemens();
 
+    // Read by the motor printing (184); the plug-in alien motor (180) implements it.
+    bool IsMotorSelected();
+
     string GetManufacturer();
 
     string GetOrderNumber();

@@ -21,4 +21,12 @@ public enum ProtectionType
     // IEC feeder kinds that the device selection (090) filters its coordination table by.
     IsolatorFeeder,
     HeatsinkFeeder,
+
+    // Protection kinds that the control-panel designer's feeder view models (089) set.
+    MotorProtectiveCircuitBreaker,
+    CircuitBreakerAndOverloadRelay,
+    Reparametered3VA,
+    Defined3VA,
+    Redundant,
+    SCCR,
 }

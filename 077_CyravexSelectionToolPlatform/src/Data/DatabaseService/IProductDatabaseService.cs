@@ -91,6 +91,10 @@ public interface IProductDatabaseService
 	/// <returns>The device family.</returns>
 	DeviceFamily GetDeviceFamily(string deviceTypeId);
 	/// <summary>
+	/// Gets the id of the device type whose catalog holds the catalog item; null when none does.
+	/// </summary>
+	string GetDeviceTypeIdOfCatalogItem(string catalogItemId);
+	/// <summary>
 	/// Gets the device types of the given device family.
 	/// </summary>
 	/// <param name="deviceFamily">The device family.</param>
@@ -129,6 +133,10 @@ public interface IProductDatabaseService
 	/// <param name="areaName">Name of the area.</param>
 	/// <returns>The area type.</returns>
 	string GetGraphicAreaType(string areaName);
+	/// <summary>
+	/// Gets the names of the graphic areas of the given type.
+	/// </summary>
+	IEnumerable<string> GetGraphicAreaNames(string areaType);
 	/// <summary>
 	/// Gets the graphic properties for the given source id and image type.
 	/// </summary>

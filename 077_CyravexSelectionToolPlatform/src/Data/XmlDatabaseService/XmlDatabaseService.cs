@@ -793,6 +793,16 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService
         }
 
         /// <summary>
+        /// Returns the id of the device type whose catalog holds the catalog item, or null when none does.
+        /// </summary>
+        public string GetDeviceTypeIdOfCatalogItem(string catalogItemId)
+        {
+            return _generalCacheGroup.CatalogCache.Cache
+                .FirstOrDefault(deviceCatalog => deviceCatalog.Value.Any(item => item.CatalogItemID == catalogItemId))
+                .Key;
+        }
+
+        /// <summary>
         /// Get the catalog position for the catalog item.
         /// </summary>
         /// <param name="catalogItemId">The catalog item ID.</param>
@@ -1120,6 +1130,17 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService
                 .FirstOrDefault(graphicAreaType => graphicAreaType.AreaName == areaName);
 
             return areaType?.AreaType;
+        }
+
+        /// <summary>
+        /// Returns the names of the graphic areas of the given type.
+        /// </summary>
+        public IEnumerable<string> GetGraphicAreaNames(string areaType)
+        {
+            return _generalCacheGroup.GraphicAreasTypes.Cache.GraphicAreasType
+                .Where(graphicAreaType => graphicAreaType.AreaType == areaType)
+                .Select(graphicAreaType => graphicAreaType.AreaName)
+                .ToList();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text;
 using Cyravex.Base.Prism.SelectionTool.Models;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.Json;
 using Cyravex.Annotations;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping;

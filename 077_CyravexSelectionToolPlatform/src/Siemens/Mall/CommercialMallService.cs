@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System.IO;
 using static Cyravex.Windows.Threading.AsynchronousPublisher;
 using Cyravex.Base;
@@ -1384,6 +1385,64 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
     public bool IsMember()
     {
         return _isMember;
+    }
+
+    // The older connection members of ICommercialService (no caller in the tree uses them; kept working for the interface).
+    private bool _connectionBroken;
+
+    /// <summary>
+    /// The untyped form: the cookies come as a CookieCollection and the user name stands for the sign-in id, as the
+    /// shell's login passes them to the typed form.
+    /// </summary>
+    public void ConnectWithMall(object cookies, CultureInfo currentCulture, string username)
+    {
+        ConnectWithMall(cookies as CookieCollection, currentCulture, username, username)
+            .ContinueWith(task => GLog.Error(this, task.Exception), TaskContinuationOptions.OnlyOnFaulted);
+    }
+
+    public bool IsConnected()
+    {
+        KeepAlive();
+        return IsSignedInToMall() && !_connectionBroken;
+    }
+
+    public bool IsConnectionBroken() => _connectionBroken;
+
+    /// <summary>
+    /// Requests the mall while signed in; a failed request marks the connection as broken.
+    /// </summary>
+    public void KeepAlive()
+    {
+        if (_commercialCookieService.MallSsoCookies is null)
+        {
+            _connectionBroken = false;
+            return;
+        }
+
+        try
+        {
+            using var response = HttpService.Get(GetCartBaseUrl());
+            _connectionBroken = !response.IsSuccessStatusCode;
+        }
+        catch (Exception ex)
+        {
+            GLog.Warning("The mall keep-alive request failed.", ex);
+            _connectionBroken = true;
+        }
+    }
+
+    public void KeepAliveAsync() => Task.Run(KeepAlive);
+
+    /// <summary>
+    /// Replaces the cached commercial data of the order number by the given price, so it wins over cached and online data.
+    /// </summary>
+    public void SetCommercialData(string mlfb, double price)
+    {
+        lock (PriceRequestLock)
+        {
+            _cacheAppComponent.CommercialDataCache.RemoveValue(mlfb);
+            _cacheAppComponent.CommercialDataCache.Add(mlfb, new CommercialData(mlfb, GetCurrency(), string.Empty, price, 1));
+        }
     }
 
     public void OpenAdditionalInfoUrl(string url, CultureInfo currentCulture)

@@ -1,3 +1,5 @@
+using System.Net.Http;
+using System.IO;
 using static Cyravex.TstCloud.Business.Web.Models.Enums;
 using static Cyravex.Business.GlobalConstants;
 using System.Diagnostics.CodeAnalysis;

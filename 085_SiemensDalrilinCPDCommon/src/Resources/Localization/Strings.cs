@@ -44,5 +44,22 @@ namespace Siemens.Dalrilin.CPD.Common.Resources.Localization
         public static string Information => ResourceManager.GetString(nameof(Information), Culture);
 
         public static string FeederReconfigurationWarningMessage => ResourceManager.GetString(nameof(FeederReconfigurationWarningMessage), Culture);
+
+        // Texts of the add-feeder dialog and the power-supply selection (089).
+        public static string AvailableET200SPStarters => ResourceManager.GetString(nameof(AvailableET200SPStarters), Culture);
+
+        public static string AvailableSitops => ResourceManager.GetString(nameof(AvailableSitops), Culture);
+
+        public static string AvailableFrequencyConverters => ResourceManager.GetString(nameof(AvailableFrequencyConverters), Culture);
+
+        public static string Slot => ResourceManager.GetString(nameof(Slot), Culture);
+
+        public static string ET200Selection_LoadGroupName => ResourceManager.GetString(nameof(ET200Selection_LoadGroupName), Culture);
+
+        public static string PowerSupplySelection_CreateNewPowerSupply => ResourceManager.GetString(nameof(PowerSupplySelection_CreateNewPowerSupply), Culture);
+
+        public static string PowerSupplyDeviceType => ResourceManager.GetString(nameof(PowerSupplyDeviceType), Culture);
+
+        public static string SelectSitopToConfigureRequest => ResourceManager.GetString(nameof(SelectSitopToConfigureRequest), Culture);
     }
 }

@@ -706,12 +706,12 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
             // The status is written only when the load itself validates, or when the limit is
             // invalid. If the load is invalid but the limit is valid, the status is left alone, so
             // a load error is not overwritten with Ok.
-            if (CpdService.LoadValidator.Validate(ElectricalLoadModel) == LoadValidationResult.Ok
+            if (CpdService.LoadValidator.Validate(ElectricalLoadModel) == LoadStatus.Ok
                 || !isValid)
             {
                 var statusResult = isValid
                     ? DeviceStatusResult.Ok
-                    : LoadDeviceValidatorBase<IEC>.GetLoadNotValidResult(Device);
+                    : LoadDeviceValidatorBase<global::Siemens.Dalrilin.CPD.Product.IEC>.GetLoadNotValidResult(Device);
 
                 Service.Backend.StatusCalculationService.UpdateResult(Device, statusResult.Guid, statusResult);
             }

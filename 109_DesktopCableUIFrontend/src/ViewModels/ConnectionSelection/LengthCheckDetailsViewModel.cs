@@ -49,9 +49,9 @@ public sealed class LengthCheckDetailsViewModel : BindableBase, IDialogUpdateVie
 
         var imageId = ImageProvider.GetDimensioningImageId4Result(lengthCheckDetails.ValidationResult);
         var actualLengthInfo = lengthCheckDetails.PhysicalCableLength;
-        // Of all the length values, the physical length and the effective total show their unit;
-        // cable parts and the permissible length do not.
-        var actualLengthValue = NumericOutputValueWithName.CreateInstanceForCableLength(actualLengthInfo.Description, actualLengthInfo.Value, showUnit: true);
+        // Of all the length values, the physical length and the effective total are bold;
+        // cable parts and the permissible length are not.
+        var actualLengthValue = NumericOutputValueWithName.CreateInstanceForCableLength(actualLengthInfo.Description, actualLengthInfo.Value, isBold: true);
 
         var imageWithNumericOutputAndText = new ImageWithNumericOutputAndText(imageId, new NumericOutputValueWithName("ID_LengthCheck", true));
 
@@ -59,12 +59,12 @@ public sealed class LengthCheckDetailsViewModel : BindableBase, IDialogUpdateVie
         // An empty CableParts list yields an empty list of length rows rather than an error.
         foreach (var cablePart in lengthCheckDetails.CableParts)
         {
-            cableLengthValues.Add(NumericOutputValueWithName.CreateInstanceForCableLength(cablePart.Description, cablePart.Value, showUnit: false));
+            cableLengthValues.Add(NumericOutputValueWithName.CreateInstanceForCableLength(cablePart.Description, cablePart.Value, isBold: false));
         }
         var totalLengthValues = new List<NumericOutputValueWithName>()
         {
-            NumericOutputValueWithName.CreateInstanceForCableLength(totalLengthInfo.Description, totalLengthInfo.Value, showUnit: true),
-            NumericOutputValueWithName.CreateInstanceForCableLength(maxLengthInfo.Description, maxLengthInfo.Value, showUnit: false)
+            NumericOutputValueWithName.CreateInstanceForCableLength(totalLengthInfo.Description, totalLengthInfo.Value, isBold: true),
+            NumericOutputValueWithName.CreateInstanceForCableLength(maxLengthInfo.Description, maxLengthInfo.Value, isBold: false)
         };
 
         ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(false, false, "ID_ErrorOccurred", actualLengthValue, imageWithNumericOutputAndText, cableLengthValues, totalLengthValues);
@@ -93,7 +93,7 @@ public sealed class LengthCheckDetailsViewModel : BindableBase, IDialogUpdateVie
     public LengthCheckDetailsViewModel()
     {
         BindableBaseThatMakeWpfDesignerHappy.AddAssemblyResolverOnlyForDesignMode("ConnectionCheckDetailsViewModel");
-        ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(true, true, "error text from designer mode", NumericOutputValueWithName.CreateInstanceForCableLength("Row above the status", 1.23, showUnit: true), new ImageWithNumericOutputAndText(string.Empty, new NumericOutputValueWithName(string.Empty, false)), new List<NumericOutputValueWithName>(), new List<NumericOutputValueWithName>());
+        ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(true, true, "error text from designer mode", NumericOutputValueWithName.CreateInstanceForCableLength("Row above the status", 1.23, isBold: true), new ImageWithNumericOutputAndText(string.Empty, new NumericOutputValueWithName(string.Empty, false)), new List<NumericOutputValueWithName>(), new List<NumericOutputValueWithName>());
     }
 
     #endregion

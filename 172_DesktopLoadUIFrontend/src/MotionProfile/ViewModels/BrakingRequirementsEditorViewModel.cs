@@ -226,7 +226,7 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         }
         switch (_selectedMovementItem.Type)
         {
-            case BrakeMovementType.BrakingRampData:
+            case BrakeMovementType.SpecificValue:
                 MaximumVelocity.IsEditable = true;
                 AdditionalMass.IsEditable = true;
                 AdditionalMomentOfInertia.IsEditable = true;
@@ -235,7 +235,7 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
                 AdditionalAngleOfInclination.IsEditable = true;
                 DirectionIsBackward.IsEditable = true;
                 break;
-            case BrakeMovementType.CriticalSpeed:
+            case BrakeMovementType.CriticalMovement:
             case BrakeMovementType.Movement:
                 MaximumVelocity.IsEditable = false;
                 AdditionalMass.IsEditable = false;
@@ -253,7 +253,7 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         List<SerializableKeyValuePair<object, string>> moveSelectorValues =
         [
             new SerializableKeyValuePair<object, string>(
-                new BrakeMovementItem(BrakeMovementType.BrakingRampData), _globalizationContext?.GetTranslatedText("ID_ElectricalBrake_Menu_Other", _globalizationContext?.GetCurrentCulture()))
+                new BrakeMovementItem(BrakeMovementType.SpecificValue), _globalizationContext?.GetTranslatedText("ID_ElectricalBrake_Menu_Other", _globalizationContext?.GetCurrentCulture()))
         ];
         // The "other" entry (braking ramp data) is always first and is the default. The
         // critical-speed entry, when present, is always at index 1, and the loop below relies on
@@ -272,7 +272,7 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         if (countValidMovements > 0)
         {
             moveSelectorValues.Add(new SerializableKeyValuePair<object, string>(
-                new BrakeMovementItem(BrakeMovementType.CriticalSpeed), _globalizationContext?.GetTranslatedText("ID_ElectricalBrake_Menu_CriticalMovement", _globalizationContext?.GetCurrentCulture())
+                new BrakeMovementItem(BrakeMovementType.CriticalMovement), _globalizationContext?.GetTranslatedText("ID_ElectricalBrake_Menu_CriticalMovement", _globalizationContext?.GetCurrentCulture())
                 ));
             if (moveSelectorValues[1].Key is BrakeMovementItem criticalItem)
             {
@@ -340,17 +340,17 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         // last block to run wins.
         if (storedData.MaximumDeceleration.IsEditable)
         {
-            MaximumDeceleration = new NullablePinableDoubleViewModel(storedData.MaximumDeceleration);
+            MaximumDeceleration = new NullablePinableDoubleViewModel(ToNullable(storedData.MaximumDeceleration));
             // The linear and angular cells wrap the same stored value. Only the unit shown differs
             // between linear and rotary profiles.
-            MaximumAngularDeceleration = new NullablePinableDoubleViewModel(storedData.MaximumDeceleration);
+            MaximumAngularDeceleration = new NullablePinableDoubleViewModel(ToNullable(storedData.MaximumDeceleration));
             DurationOfDeceleration = new NullablePinableDoubleViewModel(currentDurationOfDeceleration, false, true);
             DistanceOfDeceleration = new NullablePinableDoubleViewModel(currentDistanceOfDeceleration, false, true);
             AngularDistanceOfDeceleration = new NullablePinableDoubleViewModel(currentDistanceOfDeceleration, false, true);
         }
         if (storedData.DurationOfDeceleration.IsEditable)
         {
-            DurationOfDeceleration = new NullablePinableDoubleViewModel(storedData.DurationOfDeceleration);
+            DurationOfDeceleration = new NullablePinableDoubleViewModel(ToNullable(storedData.DurationOfDeceleration));
             MaximumDeceleration = new NullablePinableDoubleViewModel(currentMaximumDeceleration, false, true);
             MaximumAngularDeceleration = new NullablePinableDoubleViewModel(currentMaximumDeceleration, false, true);
             DistanceOfDeceleration = new NullablePinableDoubleViewModel(currentDistanceOfDeceleration, false, true);
@@ -358,8 +358,8 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         }
         if (storedData.DistanceOfDeceleration.IsEditable)
         {
-            DistanceOfDeceleration = new NullablePinableDoubleViewModel(storedData.DistanceOfDeceleration);
-            AngularDistanceOfDeceleration = new NullablePinableDoubleViewModel(storedData.DistanceOfDeceleration);
+            DistanceOfDeceleration = new NullablePinableDoubleViewModel(ToNullable(storedData.DistanceOfDeceleration));
+            AngularDistanceOfDeceleration = new NullablePinableDoubleViewModel(ToNullable(storedData.DistanceOfDeceleration));
             MaximumDeceleration = new NullablePinableDoubleViewModel(currentMaximumDeceleration, false, true);
             MaximumAngularDeceleration = new NullablePinableDoubleViewModel(currentMaximumDeceleration, false, true);
             DurationOfDeceleration = new NullablePinableDoubleViewModel(currentDurationOfDeceleration, false, true);
@@ -367,9 +367,9 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         #endregion Deceleration parameters
 
         #region Results
-        KineticAndPotentialEnergyDissipated = new NullablePinableDoubleViewModel(new NullablePinnableDouble(double.IsNaN(result.Energy) ? (double?)null : result.Energy, false, false, true));
-        PeakPowerDissipated = new NullablePinableDoubleViewModel(new NullablePinnableDouble(double.IsNaN(result.Power) ? (double?)null : result.Power, false, false, true));
-        var valueTorqueRequiredForBraking = new NullablePinableDoubleViewModel(new NullablePinnableDouble((double?)null, false, false, true));
+        KineticAndPotentialEnergyDissipated = new NullablePinableDoubleViewModel(new NullablePinnableDouble(double.IsNaN(result.Energy) ? (double?)null : result.Energy, false, false, true, false));
+        PeakPowerDissipated = new NullablePinableDoubleViewModel(new NullablePinnableDouble(double.IsNaN(result.Power) ? (double?)null : result.Power, false, false, true, false));
+        var valueTorqueRequiredForBraking = new NullablePinableDoubleViewModel(new NullablePinnableDouble((double?)null, false, false, true, false));
         double? valueForceRequiredForBraking = null;
         if (!double.IsNaN(result.BrakingEffect))
         {
@@ -378,7 +378,7 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
             // value null.
             valueForceRequiredForBraking = result.BrakingEffect < 0 ? 0 : result.BrakingEffect;
         }
-        var valueForceRequiredForBrakingNP = new NullablePinableDoubleViewModel(new NullablePinnableDouble(valueForceRequiredForBraking, false, false, true));
+        var valueForceRequiredForBrakingNP = new NullablePinableDoubleViewModel(new NullablePinnableDouble(valueForceRequiredForBraking, false, false, true, false));
         // The result carries a single braking effect value. It goes to the force cell for
         // linear-driven profiles and to the torque cell otherwise, and the cell left over gets an
         // empty read-only value.
@@ -407,8 +407,8 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         // OnSelectedMovementChanged while the cells are still being rebuilt, and the change is
         // announced once at the end.
         if (validItems.Count == 1 && validItems.First().Key is BrakeMovementItem validItem
-            && (validItem.Type.Equals(BrakeMovementType.BrakingRampData)
-            || validItem.Type.Equals(BrakeMovementType.CriticalSpeed)))
+            && (validItem.Type.Equals(BrakeMovementType.SpecificValue)
+            || validItem.Type.Equals(BrakeMovementType.CriticalMovement)))
         {
             _selectedMovementItem = (BrakeMovementItem)validItems.First().Key;
             changed = true;
@@ -431,27 +431,27 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         // For ramp data the extra load, velocity and direction come from the user's stored input.
         // For critical speed or a movement they come from the validation result, with empty
         // non-editable cells where the result has none.
-        if (storedData.SelectedMovement.Type.Equals(BrakeMovementType.BrakingRampData))
+        if (storedData.SelectedMovement.Type.Equals(BrakeMovementType.SpecificValue))
         {
-            AdditionalMass = new NullablePinableDoubleViewModel(storedData.AdditionalMass);
-            AdditionalMomentOfInertia = new NullablePinableDoubleViewModel(storedData.AdditionalMomentOfInertia);
-            AdditionalForce = new NullablePinableDoubleViewModel(storedData.AdditionalForce);
-            AdditionalTorque = new NullablePinableDoubleViewModel(storedData.AdditionalTorque);
-            AdditionalAngleOfInclination = new NullablePinableDoubleViewModel(storedData.AdditionalAngleOfInclination);
-            MaximumVelocity = new NullablePinableDoubleViewModel(storedData.MaxVelocity);
-            MaximumAngularVelocity = new NullablePinableDoubleViewModel(storedData.MaxVelocity);
+            AdditionalMass = new NullablePinableDoubleViewModel(ToNullable(storedData.AdditionalMass));
+            AdditionalMomentOfInertia = new NullablePinableDoubleViewModel(ToNullable(storedData.AdditionalMomentOfInertia));
+            AdditionalForce = new NullablePinableDoubleViewModel(ToNullable(storedData.AdditionalForce));
+            AdditionalTorque = new NullablePinableDoubleViewModel(ToNullable(storedData.AdditionalTorque));
+            AdditionalAngleOfInclination = new NullablePinableDoubleViewModel(ToNullable(storedData.AdditionalAngleOfInclination));
+            MaximumVelocity = new NullablePinableDoubleViewModel(ToNullable(storedData.MaxVelocity));
+            MaximumAngularVelocity = new NullablePinableDoubleViewModel(ToNullable(storedData.MaxVelocity));
             DirectionIsBackward = new PinableBoolViewModel(storedData.IsBackward);
             Direction = UiHelper.ConvertAngleToDirection(IsRotaryMotionProfile, storedData.IsBackward?.Value ?? false, result.ResultingAngle);
         }
         else
         {
-            AdditionalMass = new NullablePinableDoubleViewModel(result.AdditionalMass != null ? result.AdditionalMass : new NullablePinableDoubleViewModel(null, false, false));
-            AdditionalMomentOfInertia = new NullablePinableDoubleViewModel(result.AdditionalMomentOfInertia != null ? result.AdditionalMomentOfInertia : new NullablePinableDoubleViewModel(null, false, false));
-            AdditionalForce = new NullablePinableDoubleViewModel(result.AdditionalForce != null ? result.AdditionalForce : new NullablePinableDoubleViewModel(null, false, false));
-            AdditionalTorque = new NullablePinableDoubleViewModel(result.AdditionalTorque != null ? result.AdditionalTorque : new NullablePinableDoubleViewModel(null, false, false));
-            AdditionalAngleOfInclination = new NullablePinableDoubleViewModel(result.AdditionalAngleOfInclination != null ? result.AdditionalAngleOfInclination : new NullablePinableDoubleViewModel(null, false, false));
-            MaximumVelocity = new NullablePinableDoubleViewModel(result.LinearVelocity != null ? result.LinearVelocity : new NullablePinableDoubleViewModel(null, false, false));
-            MaximumAngularVelocity = new NullablePinableDoubleViewModel(result.LinearVelocity != null ? result.LinearVelocity : new NullablePinableDoubleViewModel(null, false, false));
+            AdditionalMass = new NullablePinableDoubleViewModel(result.AdditionalMass != null ? ToNullable(result.AdditionalMass) : new NullablePinableDoubleViewModel(null, false, false));
+            AdditionalMomentOfInertia = new NullablePinableDoubleViewModel(result.AdditionalMomentOfInertia != null ? ToNullable(result.AdditionalMomentOfInertia) : new NullablePinableDoubleViewModel(null, false, false));
+            AdditionalForce = new NullablePinableDoubleViewModel(result.AdditionalForce != null ? ToNullable(result.AdditionalForce) : new NullablePinableDoubleViewModel(null, false, false));
+            AdditionalTorque = new NullablePinableDoubleViewModel(result.AdditionalTorque != null ? ToNullable(result.AdditionalTorque) : new NullablePinableDoubleViewModel(null, false, false));
+            AdditionalAngleOfInclination = new NullablePinableDoubleViewModel(result.AdditionalAngleOfInclination != null ? ToNullable(result.AdditionalAngleOfInclination) : new NullablePinableDoubleViewModel(null, false, false));
+            MaximumVelocity = new NullablePinableDoubleViewModel(result.LinearVelocity != null ? ToNullable(result.LinearVelocity) : new NullablePinableDoubleViewModel(null, false, false));
+            MaximumAngularVelocity = new NullablePinableDoubleViewModel(result.LinearVelocity != null ? ToNullable(result.LinearVelocity) : new NullablePinableDoubleViewModel(null, false, false));
             DirectionIsBackward = new PinableBoolViewModel(result.IsBackward ?? new PinableBool(false, false));
             Direction = UiHelper.ConvertAngleToDirection(IsRotaryMotionProfile, result.IsBackward?.Value ?? false, result.ResultingAngle);
         }
@@ -488,4 +488,12 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
               TorqueRequiredForBraking.Equals(other.TorqueRequiredForBraking) &&
               ForceRequiredForBraking.Equals(other.ForceRequiredForBraking) &&
               PeakPowerDissipated.Equals(other.PeakPowerDissipated));
+
+    /// <summary>
+    /// Wraps a stored or validated value for the nullable cells: NaN becomes an empty value, the flags are kept.
+    /// </summary>
+    private static NullablePinnableDouble ToNullable(PinableDouble value) =>
+        new NullablePinnableDouble(double.IsNaN(value.Value) ? null : value.Value, value.IsEditable, value.IsPinVisible,
+            value.IsValid, value.IsEdited, value.Significance, value.ValidationProperty, value.AttainedValue,
+            value.IsAttainedValueAccepted);
 }

@@ -451,12 +451,12 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                 }
 
                 var movementItem = currentBrakingRequirementsViewModel.SelectedMovementItem;
-                // This runs only on the toggle, and only when the selector offers no Unknown
-                // movement. In that case the movement becomes Uncertain and the fields the user
+                // This runs only on the toggle, and only when the selector offers no entry for
+                // user-given values. In that case the movement becomes one and the fields the user
                 // must now supply are made editable.
-                if (enablingBrake && !currentBrakingRequirementsViewModel.MoveSelectorValues.Any((x => ((BrakeMovementItem)x.Key).Type.Equals(BrakeMovementType.Unknown))))
+                if (enablingBrake && !currentBrakingRequirementsViewModel.MoveSelectorValues.Any((x => ((BrakeMovementItem)x.Key).Type.Equals(BrakeMovementType.SpecificValue))))
                 {
-                    movementItem = new BrakeMovementItem(BrakeMovementType.Uncertain);
+                    movementItem = new BrakeMovementItem(BrakeMovementType.SpecificValue);
 
                     currentBrakingRequirementsViewModel.MaximumVelocity.IsEditable = true;
 
@@ -487,7 +487,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                         IsEdited = currentBrakingRequirementsViewModel.MaximumDeceleration?.IsEdited ?? false,
                         IsPinVisible = currentBrakingRequirementsViewModel.MaximumDeceleration?.IsPinVisible ?? true,
                         IsValid = currentBrakingRequirementsViewModel.MaximumDeceleration?.IsValid ?? true,
-                        Significance = currentBrakingRequirementsViewModel.MaximumDeceleration?.Significance ?? (byte)NumericFieldSignificance.CreateDefaultCommonSignificance(),
+                        Significance = currentBrakingRequirementsViewModel.MaximumDeceleration?.Significance ?? new PinableDouble(double.NaN, true, true).Significance,
                         ValidationProperty = currentBrakingRequirementsViewModel.MaximumDeceleration?.ValidationProperty?.Clone()
                     },
 
@@ -525,7 +525,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                 IsEdited = value?.IsEdited ?? false,
                 IsPinVisible = value?.IsPinVisible ?? true,
                 IsValid = value?.IsValid ?? true,
-                Significance = value?.Significance ?? (byte)NumericFieldSignificance.CreateDefaultCommonSignificance(),
+                Significance = value?.Significance ?? new PinableDouble(double.NaN, true, true).Significance,
                 ValidationProperty = value?.ValidationProperty?.Clone()
             };
         }

@@ -142,9 +142,9 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
         public void Initialize()
         {
             var modelType = _axis.GetLoadAdapter().GetLoadGroup().GetMotionProfile().GetAssignedModelType();
-            // Linear and Loads model types both get the linear default units, while SetCurveTexts
-            // switches only on Linear, so a Loads profile keeps torque captions with these units.
-            DefaultUnits = new DefaultUnits4Mechanics(modelType == Shared.Common.DomainModel.Commons.ModelType.Linear || modelType == Shared.Common.DomainModel.Commons.ModelType.Loads);
+            // Linear and linear-driven model types both get the linear default units, while SetCurveTexts
+            // switches only on Linear, so a linear-driven profile keeps torque captions with these units.
+            DefaultUnits = new DefaultUnits4Mechanics(modelType == Shared.Common.DomainModel.Commons.ModelType.LinearModel || modelType == Shared.Common.DomainModel.Commons.ModelType.LinearDrivenModel);
             SetCurveTexts(modelType);
 
             EditorController.MotionProfileChanged += OnMotionProfileChanged;
@@ -289,7 +289,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
         {
             // The linear branch never sets MotorElectricalTorqueText, so its caption stays at its
             // current value while the unit switches to newtons.
-            if (modelType == Shared.Common.DomainModel.Commons.ModelType.Linear)
+            if (modelType == Shared.Common.DomainModel.Commons.ModelType.LinearModel)
             {
                 EffectText = "ID_Force_F";
                 EffectUnitText = "ID_Force_N";

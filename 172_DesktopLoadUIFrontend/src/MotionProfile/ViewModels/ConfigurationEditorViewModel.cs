@@ -433,7 +433,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
         /// <inheritdoc />
         public void Initialize()
         {
-            State = ViewModelState.Uninitialized;
+            State = ViewModelState.Loading;
 
             // The controller is initialized before the handlers are attached and the first
             // refresh, because the refreshes read its units, profile and options.
@@ -446,11 +446,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             EditorController.AdditionalOptionsChanged += OnMotionProfileAdditionalOptionsChanged;
             EditorController.UnitsChanged += OnMotionProfileUnitsChanged;
 
-            IsRotary = EditorController.MechanicsModelType == ModelType.Rotary;
+            IsRotary = EditorController.MechanicsModelType == ModelType.RotaryModel;
             // The flag passed is whether the mechanics are not rotary.
             DefaultUnits = new DefaultUnits4Mechanics(!IsRotary);
 
-            AdditionalInputsVisibility = EditorController.MechanicsModelType != ModelType.Translatory;
+            AdditionalInputsVisibility = EditorController.MechanicsModelType != ModelType.LinearModel;
 
             DecelerationVisibility = false;
 
@@ -462,10 +462,10 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             OtherTypesVisibility = true;
 
             //表中如果有跳动或者过渡圆弧才需要显示对应列，如无均不显示
-            JerkVisible = Movements.Any(x => x.RoundingType == RoundingType.Jerk);
-            TRoundingVisible = Movements.Any(x => x.RoundingType == RoundingType.Time);
+            JerkVisible = Movements.Any(x => x.RoundingType == RoundingType.LinearByJerk);
+            TRoundingVisible = Movements.Any(x => x.RoundingType == RoundingType.LinearByTime);
 
-            IsLinearDrivenModelType = _motionProfile?.ModelType == ModelType.LinearDriven;
+            IsLinearDrivenModelType = _motionProfile?.ModelType == ModelType.LinearDrivenModel;
 
             State = ViewModelState.Initialized;
             InitToolTip(); // 初始化ToolTip
@@ -487,8 +487,8 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                     SizerPopupDefinition popupDef = new SizerPopupDefinition
                     {
                         Content = popupViewModel,
-                        Size = SizerPopUpSize.Automatic,
-                        Position = SizerPopUpPosition.CenteredOnScreen,
+                        Size = SizerPopUpSize.Default,
+                        Position = SizerPopUpPosition.Center,
                         TitleTextId = "Sizer_ID_QuickEdit_PopupTitle",
                         Buttons = SizerPopupFooterButtons.Yes | SizerPopupFooterButtons.No,
                         HeaderButtons = SizerPopupHeaderButtons.Close,
@@ -552,11 +552,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             // and the other value is cleared so a stale number is not stored.
             if (property == "RoundingType")
             {
-                JerkVisible = Movements.Any(x => x.RoundingType == RoundingType.Jerk);
+                JerkVisible = Movements.Any(x => x.RoundingType == RoundingType.LinearByJerk);
                 if (JerkVisible)
                 {
                     // 激活跳动列，不激活过渡圆弧
-                    if (Movements[i].RoundingType == RoundingType.Jerk)
+                    if (Movements[i].RoundingType == RoundingType.LinearByJerk)
                     {
                         Movements[i].Jerk.IsEditable = true;
                         Movements[i].RoundingTime.IsEditable = false;
@@ -564,11 +564,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                     }
                 }
 
-                TRoundingVisible = Movements.Any(x => x.RoundingType == RoundingType.Time);
+                TRoundingVisible = Movements.Any(x => x.RoundingType == RoundingType.LinearByTime);
                 if (TRoundingVisible)
                 {
                     // 激活过渡圆弧，不激活跳动列
-                    if (Movements[i].RoundingType == RoundingType.Time)
+                    if (Movements[i].RoundingType == RoundingType.LinearByTime)
                     {
                         Movements[i].RoundingTime.IsEditable = true; // 设置过渡时间为激活状态
                         Movements[i].Jerk.IsEditable = false;
@@ -780,8 +780,8 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                 // restores Index == position.
                 ReIndexMovements(index);
 
-                JerkVisible = Movements.Any(x => x.RoundingType == RoundingType.Jerk);
-                TRoundingVisible = Movements.Any(x => x.RoundingType == RoundingType.Time);
+                JerkVisible = Movements.Any(x => x.RoundingType == RoundingType.LinearByJerk);
+                TRoundingVisible = Movements.Any(x => x.RoundingType == RoundingType.LinearByTime);
 
                 SaveProfile(-1);
             }
@@ -926,11 +926,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
 
         internal void RefreshProfileUnits()
         {
-            // State is Uninitialized while loading, so unit setters and profile saves are
+            // State is Loading while loading, so unit setters and profile saves are
             // suppressed until loading ends.
-            if (State != ViewModelState.Uninitialized)
+            if (State != ViewModelState.Loading)
             {
-                State = ViewModelState.Uninitialized;
+                State = ViewModelState.Loading;
             }
 
             LoadUnits(EditorController.TableUnits);
@@ -939,9 +939,9 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
 
         internal void RefreshProfileAdditionalInputs()
         {
-            if (State != ViewModelState.Uninitialized)
+            if (State != ViewModelState.Loading)
             {
-                State = ViewModelState.Uninitialized;
+                State = ViewModelState.Loading;
             }
 
             foreach (var item in EditorController.AdditionalOptions)
@@ -978,9 +978,9 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
         {
             // Marks the view model as loading so setters like DecelerationVisibility, fired from
             // LoadMovementData, do not trigger SaveProfile and a store/notify loop.
-            if (State != ViewModelState.Uninitialized)
+            if (State != ViewModelState.Loading)
             {
-                State = ViewModelState.Uninitialized;
+                State = ViewModelState.Loading;
             }
 
             _motionProfile = EditorController.Profile;
@@ -1051,11 +1051,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             // mass, force and angle; every other model type enables all options.
             return EditorController.MechanicsModelType switch
             {
-                ModelType.Rotary when
+                ModelType.RotaryModel when
                     additionalOptionId != "AdditionalTorque" &&
                     additionalOptionId != "AdditionalInertia" &&
                     additionalOptionId != "AdditionalMass" => true,
-                ModelType.LinearDriven when
+                ModelType.LinearDrivenModel when
                     additionalOptionId != "AdditionalMass" &&
                     additionalOptionId != "AdditionalForce" &&
                     additionalOptionId != "AdditionalAngle" => true,
@@ -1166,7 +1166,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
         {
             List<UiMovement> movement = new List<UiMovement>();
             // Goes through the property setter, but SaveProfile is suppressed here because the
-            // caller holds State at Uninitialized.
+            // caller holds State at Loading.
             DecelerationVisibility = motionProfile.IsDecelerationVisible;
 
             foreach (var uiMovement in motionProfile.Movements)
@@ -1249,10 +1249,10 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                 return;
             }
 
-            // Refresh methods set State to Uninitialized while they load, so property setters that
+            // Refresh methods set State to Loading while they load, so property setters that
             // call SaveProfile during a refresh do not echo the loaded data back to the
             // controller.
-            if (State == ViewModelState.Uninitialized)
+            if (State == ViewModelState.Loading)
             {
                 return;
             }

@@ -10,6 +10,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Load.DomainModel.MotionProfile;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
 {
@@ -84,7 +85,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             IsDirty = false;
             // Starts at 3, the cap that SetPin enforces.
             SumOfPins = 3;
-            RoundingType = RoundingType.AfterMove;
+            RoundingType = RoundingType.None;
             Jerk = new NullablePinableDoubleViewModel(null, false, false);
             RoundingTime = new NullablePinableDoubleViewModel(null, false, false);
             MaxVelocity = new NullablePinableDoubleViewModel(null, maxVelocityIsEditable, true);
@@ -97,7 +98,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             ConstantTime = new NullablePinableDoubleViewModel(null, false, false);
             Duration = new NullablePinableDoubleViewModel(null, durationIsEditable, true);
             PauseTime = new NullablePinableDoubleViewModel(null, true, false);
-            PauseType = lastMovement?.PauseType ?? PauseType.Constant;
+            PauseType = lastMovement?.PauseType ?? PauseType.Holding;
             CumulatedTime = new NullablePinableDoubleViewModel(null, false, false);
             AccelerationTime = new NullablePinableDoubleViewModel(null, false, false);
             DecelerationTime = new NullablePinableDoubleViewModel(null, false, false);
@@ -116,7 +117,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             IsBackward = new PinableBool(false, true);
             IsRotary = lastMovement?.IsRotary ?? false;
             ResultingAngle = lastMovement?.ResultingAngle ?? 0.0;
-            Direction = lastMovement?.Direction ?? MotionDirectionCellDirection.NotAvailable;
+            Direction = lastMovement?.Direction ?? UiHelper.ConvertAngleToDirection(IsRotary, false, ResultingAngle);
             // Must run after all the values above exist, because it writes their limits.
             SetMinMax();
             // Holds the same instances as MaxVelocity, Acceleration and Distance at this point, in
@@ -1050,6 +1051,11 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
 
             return !Compare.Double.IsEqual(first.Value, second.Value);
         }
+
+        /// <summary>
+        /// Reads the value of the property named <paramref name="propertyName"/>, as the editor does for the cell that changed.
+        /// </summary>
+        public T GetPropertyValue<T>(string propertyName) => (T)GetType().GetProperty(propertyName)?.GetValue(this);
 
         #endregion
     }

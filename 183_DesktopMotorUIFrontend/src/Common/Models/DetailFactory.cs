@@ -1,7 +1,6 @@
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Frontend;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Annotations;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.DomainModel;

@@ -44,7 +44,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
         /// Strategy paired with StartConfigurationControllerStateMachine for starting configuration
         /// of the chosen motor.
         /// </summary>
-        protected IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> StartConfigurationControllerStrategy;
+        protected Desktop.Motor.UI.Backend.Common.IConfigurationControllerStrategy<StartConfigurationInput, StartConfigurationResult> StartConfigurationControllerStrategy;
 
         #endregion StartConfigurationControllerStateMachine
 

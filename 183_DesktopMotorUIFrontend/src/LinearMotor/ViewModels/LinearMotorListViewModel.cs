@@ -124,7 +124,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 		 BaseTypeListErrorViewModel.Initialize();
 		 FilterViewModel.Initialize();
 
-		 Controller.MotorBaseTypeListChanged += OnMotorBaseTypeListChanged;
+		 Controller.MotorBaseTypeListChanged += OnBaseTypesChanged;
 		 Controller.StartConfigurationServiceStateChanged += OnStartConfigurationServiceStateChanged;
 		 Controller.Initialize();
 
@@ -140,7 +140,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 		 // The controller is deinitialized before handlers are detached, so its events during
 		 // teardown still reach this view model.
 		 Controller.Deinitialize();
-		 Controller.MotorBaseTypeListChanged -= OnMotorBaseTypeListChanged;
+		 Controller.MotorBaseTypeListChanged -= OnBaseTypesChanged;
 		 Controller.StartConfigurationServiceStateChanged -= OnStartConfigurationServiceStateChanged;
 
 		 BaseTypeListErrorViewModel.Deinitialize();
@@ -152,7 +152,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 		 return Controller.NavigationInformation;
 	 }
 
-	 private void OnMotorBaseTypeListChanged(object sender, EventArgs e)
+	 protected override void OnBaseTypesChanged(object sender, EventArgs e)
 	 {
 		 Update();
 	 }

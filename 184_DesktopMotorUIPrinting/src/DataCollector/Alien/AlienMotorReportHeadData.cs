@@ -6,11 +6,6 @@ using Desktop.Motor.UI.Backend.Helpers.Alien;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using System;
 using System.Collections.Generic;
-using Desktop.Common.Infrastructure.Commons.Printing;
-using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
-using Desktop.Common.UI.Printing.Helpers;
-using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Desktop.Motor.UI.Backend.Helpers.Alien;
 
 
 namespace Desktop.Motor.UI.Printing.DataCollector.Alien;

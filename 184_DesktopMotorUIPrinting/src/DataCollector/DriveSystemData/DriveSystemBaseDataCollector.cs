@@ -3,7 +3,6 @@ using System.Globalization;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.UI.Printing.DataCollectors;
 using Desktop.Common.UI.Printing.Helpers;
-using Desktop.Common.UI.Printing.Utility;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Printing.DataCollector.Interfaces;
 using Cyravex.Plugin;

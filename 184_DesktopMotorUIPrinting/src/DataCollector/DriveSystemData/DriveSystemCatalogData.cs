@@ -1,13 +1,12 @@
+using Shared.Motor.Infrastructure.Globalization.TextIds;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Printing;
-using Desktop.Common.UI.Printing.DataCollectors.Helpers;
 using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Desktop.Common.UI.Printing.Helpers;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Desktop.Motor.Infrastructure.Globalization;
-using Desktop.Motor.UI.Printing.DataCollector.Helpers;
 using Desktop.Motor.UI.Printing.DataCollector.Interfaces;
 using Desktop.Motor.UI.Printing.ProxyClasses;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -16,10 +15,10 @@ using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
 using Shared.Motor.DomainServices.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
-using Shared.Motor.Infrastructure.Globalization.TextIds;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 
+using GeneralGroupIds = Siemens.Sizer.UnitHandling.Ids.UnitGroupId;
 namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData;
 
 /// <summary>

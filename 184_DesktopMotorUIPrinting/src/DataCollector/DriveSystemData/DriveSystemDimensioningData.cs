@@ -6,15 +6,12 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 
-using Base.Ui.Common;
 
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.Infrastructure.Commons.XamlImageHelper;
-using Desktop.Common.Infrastructure.Commons.XamlImageHelper.Renderer;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Printing;
-using Desktop.Common.UI.Printing.Adapters.Interfaces;
 using Desktop.Common.UI.Printing.Helpers;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using Desktop.Motor.UI.Backend.Common;
@@ -23,33 +20,31 @@ using Desktop.Motor.UI.Printing.ProxyClasses;
 
 using Siemens.Sizer.Significance;
 
-using UBaseHelper = Base.Ui.UiHelpers;
 
 using Cyravex.Plugin;
 
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.Logging;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.Factories;
-using Siemens.Sizer.Shared.Motor.Infrastructure.Interfaces.InputBuilders;
-using Siemens.Sizer.Shared.Motor.DomainModel;
-using Siemens.Sizer.Shared.Motor.DomainModel.Enums;
-using Siemens.Sizer.Shared.Motor.DomainModel.GearedMotor;
-using Siemens.Sizer.Shared.Motor.DomainModel.MechanicalBrake;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces;
-using Siemens.Sizer.Shared.Motor.DomainServices.Interfaces.DomainClasses;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.Infrastructure.Globalization;
+using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
+using Shared.Motor.Infrastructure.Interfaces.Factories;
+using Shared.Motor.DomainModel;
+using Shared.Motor.DomainModel.Enums;
+using Shared.Motor.DomainModel.GearedMotor;
+using Shared.Motor.DomainModel.MechanicalBrake;
+using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.Interfaces.DomainClasses;
 using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 
-using RangeLimitResult = Siemens.Sizer.Shared.Common.DomainModel.Commons.RangeLimitResult;
-using ValidationResult = Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.ValidationResult;
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
 using ValueExaminationHelper = Desktop.Common.UI.Helpers.ValueExaminationHelper;
-using ModelType = Siemens.Sizer.Shared.Common.DomainModel.Commons.ModelType;
-using GearboxCategory = Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums.GearboxCategory;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
+using ModelType = Shared.Common.DomainModel.Commons.ModelType;
+using GearboxCategory = Shared.Common.DomainModel.Commons.Enums.GearboxCategory;
+using Shared.Common.DomainModel.Commons;
 
+using OperationPoint = Desktop.Common.Infrastructure.Commons.Printing.OperationPoint;
 namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
 {
     public class DriveSystemDimensioningData : DriveSystemDataInitializer, IDimensioningData
@@ -94,7 +89,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
         private Func<Func<object>, double, byte[]> RenderToByteArray { get; }
 
         private IReadOnlyDevice Device { get; }
-        public DriveSystemDimensioningData(Siemens.Sizer.Shared.Common.ApplicationServices.Commons.IServiceBase<GetDriveSystemDetailsInput, GetDriveSystemDetailsResult> detailsService,
+        public DriveSystemDimensioningData(Shared.Common.ApplicationServices.Commons.IServiceBase<GetDriveSystemDetailsInput, GetDriveSystemDetailsResult> detailsService,
             IConverterDataProviderForDriveSystemFactory converterDataProviderForDriveSystemFactory,
             IDriveSystemBrakingResistorFactory brakingResistorFactory,
             IConfigurationResultsProviderFactory configResultsProviderFactory,
@@ -150,8 +145,8 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                 requiredTorqueMaxPoint = new(this.ElectricalBrakingChecksResult.MotorBrakingLoadPoint.Y, UnitGroupId.TorqueRound0, string.Empty);
             }
 
-            (_, _, _, var okMaxMechTorqueValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(dimensioningResults?.UtilizationOfMaxPossibleTorque, this.DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Undefined,
-                this.ElectricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization, this.ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Undefined, 100.0, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Dimensionless);
+            (_, _, _, var okMaxMechTorqueValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(dimensioningResults?.UtilizationOfMaxPossibleTorque, this.DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Unknown,
+                this.ElectricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization, this.ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Unknown, 100.0, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Dimensionless);
 
             result.DataRows.AddRange(new List<OperationPoint>()
             {
@@ -237,10 +232,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                 StatusIcon = null
             });
 
-            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Undefined;
+            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown;
             // The overload row is printed only when a real verdict exists; Undefined and
             // Degression statuses suppress the row entirely.
-            if (statusOverloadUtilization != ValidationResult.Undefined && statusOverloadUtilization != ValidationResult.Degression)
+            if (statusOverloadUtilization != ValidationResult.Unknown && statusOverloadUtilization != ValidationResult.Warning)
             {
                 // The actual overload utilization is formatted against a cap of 120 in the
                 // dimensionless unit group.
@@ -257,7 +252,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             }
 
             var maxLoadTorque = this.ConnectedMotorDimResults?.MaxLoadTorque;
-            var okMaxMechTorque = this.DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Undefined;
+            var okMaxMechTorque = this.DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Unknown;
             var maxMechTorqueBraking = this.ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y;
             var okbrakingMotorMaxMechanicalTorque = this.ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque;
             var maxMechTorqueLimit = this.MotorCompleteDimensioningData?.AdjustedData?.MaxTorque?.Value;
@@ -281,7 +276,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             });
 
             var maxLoadSpeed = this.ConnectedMotorDimResults?.MaxLoadSpeed;
-            var okMaxMechSpeed = this.DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Undefined;
+            var okMaxMechSpeed = this.DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unknown;
             var maxMechSpeedBraking = this.ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X;
             var okbrakingMotorMaxMechanicalSpeed = this.ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed;
             // Unlike the torque limit, MaxSpeedWithVpm is dereferenced with a plain dot after a
@@ -346,11 +341,11 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             // results; every other category, including non-planetary ones, reads the planetary
             // detail results, which may be null and then give an empty value and a Degression
             // icon.
-            var okOutputTorque = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.CycloidalDrive
+            var okOutputTorque = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard
                     ? GearedMotorOrDriveSystemData?.GearBoxDimensioningStatus.Mechanical.Ok_Gear_Torque_Max_Mechanic
                     : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status;
 
-            var limitOutputTorque = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.CycloidalDrive
+            var limitOutputTorque = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard
                     ? GearedMotorOrDriveSystemData?.GearBoxDimensioningDetailResults?.PeakLoadPoint?.Y
                     : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Actual?.Value;
 
@@ -364,7 +359,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             // load point.
             if (gearBoxBrakingLoadY == null) return;
 
-            var limitOutputTorque = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.CycloidalDrive
+            var limitOutputTorque = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard
                     ? GearedMotorOrDriveSystemData?.GearBoxDimensioningDetailResults?.PeakLoadPoint?.Y
                     : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Actual?.Value;
 
@@ -456,7 +451,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             // the dimensioning specifications before the energy data is built.
             var mechanicalLoadIsEmergencyStop = new ServiceInputReaderFromAdapter(this.Axis, this.Motor)
                 .ReadDimensioningSpecifications()
-                .BrakeRequired.GetValueOrDefault() == BrakeRequired.EmergencyStop;
+                .BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
 
             var areMotionProfileAndMechanicsSpecified = this.Axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
             var motionProfileIdentifiers = this.GetMotionProfileMovementIdentifiers();
@@ -513,7 +508,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                 var brakeDelay = new NumericOutputValue(this.BrakingDetails.DelayUntilBrakeApplication, UnitGroupId.TimeRound3);
                 var rotorSpeedAtBrakeActivation = new NumericOutputValue(this.BrakingDetails.RotorSpeedAtActivation, UnitGroupId.FrequencyRound0);
                 var rotorSpeedAtBrakeActivationMaximum = new NumericOutputValue(brakingResistorData.MechanicalBrakeCheckLimits.MaximumRotorSpeedLimit, UnitGroupId.FrequencyRound0);
-                var isLinearAxis = this.BrakingDetails.MechanicalSystemModelType == ModelType.Linear;
+                var isLinearAxis = this.BrakingDetails.MechanicalSystemModelType == ModelType.LinearModel;
                 // Linear axes report payload deceleration as a linear acceleration, all others as
                 // an angular one.
                 var payloadDecelerationUnit = !isLinearAxis
@@ -532,7 +527,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         ActualValue = this.FormatHelper.FormatValueUnit(gravitationalTorque, null),
                         LimitValue = this.FormatHelper.FormatValueUnit(gravitationalTorqueLimit, null),
                         Unit = string.Empty,
-                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistorData?.MechanicalBrakeCheckStatus?.Ok_GravitationalTorque ?? ValidationResult.Degression), 96.0)
+                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistorData?.MechanicalBrakeCheckStatus?.Ok_GravitationalTorque ?? ValidationResult.Warning), 96.0)
                     });
                 }
 
@@ -571,7 +566,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         ActualValue = this.FormatHelper.FormatValueUnit(rotorSpeedAtBrakeDelay, null),
                         LimitValue = hasMaximumSpeedLimit ? this.FormatHelper.FormatValueUnit(rotorSpeedAtBrakeDelayMaximum, null) : string.Empty,
                         Unit = string.Empty,
-                        StatusIcon = hasMaximumSpeedLimit ? RenderToByteArray(() => this.StatusIconGenerate(brakingResistorData?.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.Degression), 96.0) : null
+                        StatusIcon = hasMaximumSpeedLimit ? RenderToByteArray(() => this.StatusIconGenerate(brakingResistorData?.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.Warning), 96.0) : null
                     });
 
                     result.DataRows.Add(new UtilizationDataRow
@@ -589,7 +584,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         ActualValue = this.FormatHelper.FormatValueUnit(rotorSpeedAtBrakeActivation, null),
                         LimitValue = hasMaximumSpeedLimit ? this.FormatHelper.FormatValueUnit(rotorSpeedAtBrakeActivationMaximum, null) : string.Empty,
                         Unit = string.Empty,
-                        StatusIcon = hasMaximumSpeedLimit ? RenderToByteArray(() => this.StatusIconGenerate(brakingResistorData?.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.Degression), 96.0) : null
+                        StatusIcon = hasMaximumSpeedLimit ? RenderToByteArray(() => this.StatusIconGenerate(brakingResistorData?.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.Warning), 96.0) : null
                     });
 
                     result.DataRows.Add(new UtilizationDataRow
@@ -775,7 +770,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         ActualValue = this.FormatHelper.FormatValueUnit(maxBrakingPowerActual, null),
                         LimitValue = this.FormatHelper.FormatValueUnit(maxBrakingPowerLimit, null),
                         Unit = string.Empty,
-                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistordata.BrakingResistorDimensioningStatus?.Ok_MaxBrakingPower ?? ValidationResult.Degression), 96.0)
+                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistordata.BrakingResistorDimensioningStatus?.Ok_MaxBrakingPower ?? ValidationResult.Warning), 96.0)
                     },
                     new()
                     {
@@ -783,7 +778,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         ActualValue = this.FormatHelper.FormatValueUnit(meanBrakingPowerActual, null),
                         LimitValue = this.FormatHelper.FormatValueUnit(meanBrakingPowerLimit, null),
                         Unit = string.Empty,
-                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistordata.BrakingResistorDimensioningStatus?.Ok_MeanBrakingPower ?? ValidationResult.Degression), 96.0)
+                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistordata.BrakingResistorDimensioningStatus?.Ok_MeanBrakingPower ?? ValidationResult.Warning), 96.0)
                     },
                     new()
                     {
@@ -791,7 +786,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         ActualValue = this.FormatHelper.FormatValueUnit(relativeDurationRegenActual, null),
                         LimitValue = this.FormatHelper.FormatValueUnit(relativeDurationRegenLimit, null),
                         Unit = string.Empty,
-                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistordata.BrakingResistorDimensioningStatus?.Ok_Utilization ?? ValidationResult.Degression), 96.0)
+                        StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(brakingResistordata.BrakingResistorDimensioningStatus?.Ok_Utilization ?? ValidationResult.Warning), 96.0)
                     }
                 });
 
@@ -919,7 +914,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                 ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(valueToShow, unitGroup), null),
                 LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(limitValue, unitGroup), null),
                 Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(unitGroup)),
-                StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(statusIconToShow ?? ValidationResult.Degression), 96.0)
+                StatusIcon = RenderToByteArray(() => this.StatusIconGenerate(statusIconToShow ?? ValidationResult.Warning), 96.0)
             });
         }
 

@@ -4,12 +4,10 @@ using System.Globalization;
 using System.Linq;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Backend.Converter;
 using Desktop.Common.UI.Backend.Helpers;
 using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Desktop.Common.UI.Printing.Helpers;
 using Desktop.Converter.UI.Backend.FrequencyConverter.Controllers;
-using Desktop.Motor.PlugIn.Types.Motor;
 using Desktop.Motor.UI.Backend.Helpers;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.Logging.Interfaces;
@@ -161,7 +159,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             {
                 // The image id is looked up on the drive-system product by the "Motor" key. The
                 // converter row uses the "Inverter" key, matching the container types.
-                var motorImageId = ArticleImageProvider.GetArticleImageId(Axis?.GetProduct(ProductType.DriveSystem), GetImageId, "Motor");
+                var motorImageId = ArticleImageProvider.GetArticleImageId(Axis?.GetProduct(ProductType.RotaryMotor), GetImageId, "Motor");
                 var driveSystemMotorArticleData = CreateDriveSystemMotorArticleData(driveSystemMotorArticle, Axis, motorImageId);
                 dataRows.Add(driveSystemMotorArticleData);
             }
@@ -169,7 +167,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             var driveSystemConverterArticle = GetDriveSystemConverterArticle();
             if (driveSystemConverterArticle != null)
             {
-                var converterImageId = ArticleImageProvider.GetArticleImageId(Axis?.GetProduct(ProductType.DriveSystem), GetImageId, "Inverter");
+                var converterImageId = ArticleImageProvider.GetArticleImageId(Axis?.GetProduct(ProductType.RotaryMotor), GetImageId, "Inverter");
                 var driveSystemConverterArticleData = CreateDriveSystemConverterArticleData(driveSystemConverterArticle, converterImageId, FormatHelper.GetCurrentCulture());
                 dataRows.Add(driveSystemConverterArticleData);
             }

@@ -7,7 +7,6 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
 using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
-using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails.DomainLogicModels;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Shared.Common.DomainModel.Commons.Annotations;

@@ -85,7 +85,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.LinearMotor
             // axis's linear dimensioning specifications.
             var configInput = ConfigInputBuilderFactory.CreateForLinearMotor(Axis.Id, dimSpecs, null, culture);
             // The motor selection use case is fixed here, whatever the calling context is.
-            var getConfigInput = new GetConfigurationInput(configInput, ConfigurationUseCase.MotorSelection);
+            var getConfigInput = new GetConfigurationInput(configInput, ConfigurationUseCase.Other);
             return getConfigInput;
         }
     }

@@ -6,7 +6,6 @@ using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.UI.Backend.LinearMotor;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
-using Shared.Converter.ApplicationServices.ConverterService;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSimpleSelectionLinear;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearMotorDetails;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;

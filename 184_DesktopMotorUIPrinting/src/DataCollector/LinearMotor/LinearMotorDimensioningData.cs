@@ -9,36 +9,32 @@ using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.Infrastructure.Commons.XamlImageHelper;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Common.UI.Backend.Commons.Property;
 using Desktop.Common.UI.Backend.Helpers;
 using Desktop.Common.UI.Helpers;
 using Desktop.Common.UI.Printing.Helpers;
-using Desktop.Common.UI.Printing.ViewModels;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Printing.DataCollector.Interfaces;
 using Desktop.Motor.UI.Printing.ProxyClasses;
-using Desktop.Motor.UI.Printing.Utilizations.ViewModels.Items;
-using Desktop.Motor.UI.Printing.XamlToImage.Helpers;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.Infrastructure.Commons.CaseParameters;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_GetDefaultFactorsForSimpleSelectionLinear;
 using Shared.Motor.ApplicationServices.LinearMotor.SS_GetLinearMotorDetails;
-using Shared.Motor.DomainModel.Commons.ConfigInput;
 using Shared.Motor.DomainModel.LinearMotor;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 using Cyravex.Plugin;
-using Desktop.Common.UI.Printing.DataCollector;
 using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Siemens.Sizer.Significance.Compare;
 using Image = System.Windows.Controls.Image;
 
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
+using OperationPoint = Desktop.Common.Infrastructure.Commons.Printing.OperationPoint;
+using UnitGroupIdLib = Siemens.Sizer.UnitHandling.Ids.UnitGroupId;
 namespace Desktop.Motor.UI.Printing.DataCollector.LinearMotor;
 
 /// <summary>
@@ -140,10 +136,10 @@ public class LinearMotorDimensioningData : LinearMotorDataInitializer, IDimensio
         // force values
         var (valueSolutionMaxForceAvailable, _, _, okMaxMechForceValue) =
              ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(DimensioningResults?.UtilizationOfMaxPossibleForce,
-                 DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.NotCalculated,
+                 DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Unknown,
                  ElectricalBrakingChecksResult?.MotorMaxElectricalForceUtilization,
                  ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalForceAtVelocity ??
-                 ValidationResult.NotCalculated,
+                 ValidationResult.Unknown,
                  100, UnitGroupIdLib.Factor);
 
 
@@ -177,7 +173,7 @@ public class LinearMotorDimensioningData : LinearMotorDataInitializer, IDimensio
         // maximum, the braking load point replaces the velocity, utilization and required force of
         // the max-force row. The available force stays the mechanical value. A tie keeps the
         // mechanical values because the comparison is strictly greater.
-        if (pUtilMaxForce.HasValue && utilElectrical.HasValue && Compare.Double.IsGreater(utilElectrical.Value, pUtilMaxForce.Value))
+        if (pUtilMaxForce.HasValue && utilElectrical.HasValue && Siemens.Sizer.Significance.Compare.Double.IsGreater(utilElectrical.Value, pUtilMaxForce.Value))
         {
             numeric_MaxPossibleForce_Velocity =
                 new NumericOutputValue(ElectricalBrakingChecksResult.MotorBrakingLoadPoint.X, UnitGroupIdLib.Velocity, "");
@@ -264,7 +260,7 @@ public class LinearMotorDimensioningData : LinearMotorDataInitializer, IDimensio
         // velocities
         var (valueForDisplayVelocity_Motor, valueForDisplayVelocity_Adjusted, _, okMaxVelocityValue) =
             ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(DimensioningResults?.MaxLoadVelocity,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.NotCalculated,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unknown,
                 ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalVelocity,
                 MotorDataAdjusted?.MaxVelocityAdjusted, UnitGroupIdLib.Velocity);
@@ -303,7 +299,7 @@ public class LinearMotorDimensioningData : LinearMotorDataInitializer, IDimensio
                 Name = FormatHelper.GetTranslatedText("ID_ThermalStaticForceF0"),
                 StatusIcon = RenderToByteArray.Invoke(
                     () => StatusIconGenerate(DimensioningStatus.LoadMotor?.Ok_Mot_Static_WorkLoad_Thermal ??
-                                             ValidationResult.NotCalculated), 96),
+                                             ValidationResult.Unknown), 96),
                 ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(motorStaticForce,
                      UnitGroupIdLib.Force, null)),
                 LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(AdjMotorStaticForce,

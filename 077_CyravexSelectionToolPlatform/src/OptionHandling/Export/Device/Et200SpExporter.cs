@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Platform.OptionHandling.Model;
 using System.Collections.Generic;
 using System.Text;
-using static Cyravex.SelectionTool.Platform.OptionHandling.Export.OptionHandlingExportConstants;
 
 namespace Cyravex.SelectionTool.Platform.OptionHandling.Export.Device;
 

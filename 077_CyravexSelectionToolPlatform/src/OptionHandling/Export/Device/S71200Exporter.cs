@@ -1,6 +1,5 @@
 using Cyravex.SelectionTool.Platform.OptionHandling.Model;
 using System.Text;
-using static Cyravex.SelectionTool.Platform.OptionHandling.Export.OptionHandlingExportConstants;
 
 namespace Cyravex.SelectionTool.Platform.OptionHandling.Export.Device;
 

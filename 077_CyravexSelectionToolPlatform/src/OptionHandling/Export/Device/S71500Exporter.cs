@@ -1,5 +1,4 @@
 using Cyravex.SelectionTool.Platform.OptionHandling.Model;
-using static Cyravex.SelectionTool.Platform.OptionHandling.Export.OptionHandlingExportConstants;
 
 namespace Cyravex.SelectionTool.Platform.OptionHandling.Export.Device;
 

@@ -137,7 +137,7 @@ public class LoadGroupCb3RvViewModel : PropertyChangedBase
             // A new command is created on every read of the property.
             return new DelegateCommand(() =>
             {
-                m_PopupService.ShowArticleDetails(OrderNumber, ArticleDetailsFooterButton.Select);
+                m_PopupService.ShowArticleDetails((string)OrderNumber, ArticleDetailsFooterButton.Select);
             });
         }
     }
@@ -152,7 +152,7 @@ public class LoadGroupCb3RvViewModel : PropertyChangedBase
         // are passed on.
         return new LoadGroupCbDeviceProperties()
         {
-            OrderNumber = OrderNumber,
+            OrderNumber = (string)OrderNumber,
             RatedCurrent = RatedCurrent,
             Voltage = Voltage,
             ShortCircuitOrBreakingCapacity = BreakingCapacity,

@@ -378,7 +378,7 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
         // User-defined loads show it only in the field and not as a cable trailer or chain feed. A
         // null UserDefinedLoad passes both "is not" tests, so a field load without that data still
         // shows the table.
-        if (iecLoad.LoadLocation is LoadLocation.Field && iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.Conveying &&
+        if (iecLoad.LoadLocation is LoadLocation.OutsideCabinet && iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.Conveying &&
             iecLoad.UserDefinedLoad?.KindOfLoad is not KindOfLoad.Conveying)
         {
             return true;

@@ -88,7 +88,7 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     /// A concurrency group of 0 or 1 both count as part of the resulting current and show "Yes";
     /// any other value, or a null load, shows "No".
     /// </summary>
-    public string Value_PartOfResultingCurrent => m_Load?.ConcurrencyGroup == 1 || m_Load?.ConcurrencyGroup == 0 ? TextProvider.GetText("Cpd_Yes") : TextProvider.GetText("Cpd_No");
+    public string Value_PartOfResultingCurrent => (int?)m_Load?.ConcurrencyGroup is 1 or 0 ? TextProvider.GetText("Cpd_Yes") : TextProvider.GetText("Cpd_No");
     public string Value_MotorOperatingMode => PlaceholderIfNullOrEmpty(TextProvider.GetText(EnumUtility.GetDescription(m_Load?.OperatingMode)));
     /// <summary>
     /// Formatted with the current culture, so the decimal separator follows the report language.
@@ -120,7 +120,7 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     /// Same rule as Value_PartOfResultingCurrent, with the placeholder applied to the localized
     /// Yes/No text as well.
     /// </summary>
-    public string Value_IntegrateInConcurrencyGroup => m_Load?.ConcurrencyGroup == 1 || m_Load?.ConcurrencyGroup == 0 ? PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_Yes")) : PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_No"));
+    public string Value_IntegrateInConcurrencyGroup => (int?)m_Load?.ConcurrencyGroup is 1 or 0 ? PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_Yes")) : PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_No"));
     public string Text_SitopConfiguration => PlaceholderIfNullOrEmpty(TextProvider.GetText("SitopConfiguration"));
     public string Text_PowerSocketSelection => PlaceholderIfNullOrEmpty(TextProvider.GetText("PowerSocket"));
     public string Text_SelectedPowerSocket => PlaceholderIfNullOrEmpty(TextProvider.GetText("SelectedPowerSocket"));
@@ -141,7 +141,7 @@ internal class ElectricalLoadSettingsResources : ReportResourceHelper
     /// Only the selected device is null-checked; a null PowerSupply on the load throws here and in
     /// the other power-supply values.
     /// </summary>
-    public string Value_PowerSupply_MainCircuit => PlaceholderIfNullOrEmpty(m_Load?.PowerSupply.SelectedSitopDevice?.MainCircuitCurrent.ToString(CurrentCulture));
+    public string Value_PowerSupply_MainCircuit => PlaceholderIfNullOrEmpty(m_Load?.PowerSupply.SelectedSitopDevice?.MainCircuitCurrent?.ToString(CurrentCulture));
     public string Value_PowerSupply_Phases => PlaceholderIfNullOrEmpty(SitopGetHelpers.GetPhasesForPropertiesInUI(m_Load?.PowerSupply.SelectedSitopDevice, CurrentCulture));
     public string Value_PowerSupply_TypeOf => PlaceholderIfNullOrEmpty(m_Load?.PowerSupply.SelectedSitopDevice?.PowerSupplyDeviceType);
     public string Value_ArticleNumber_PowerSupply => PlaceholderIfNullOrEmpty(m_Load?.PowerSupply.SelectedSitopDevice?.ArticleNumber);

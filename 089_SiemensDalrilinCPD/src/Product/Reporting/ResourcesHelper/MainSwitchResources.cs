@@ -119,9 +119,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
             switch (m_MainSwitch.SwitchTypeMain)
             {
                 case MainSwitchType.Iec3VA:
-                case MainSwitchType.Iec3VA:
                     return TextProvider.GetText("3VaConfiguration");
-                case MainSwitchType.Iec3LD3:
                 case MainSwitchType.Iec3LD3:
                     return TextProvider.GetText("3ld2Configuration");
                 case MainSwitchType.None:

@@ -19,7 +19,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         public ReportResourceHelper(ICpdServiceContainer service)
         {
             Service = service;
-            TextProvider = new Common.TextProvider(service.Backend.CultureProvider, service.Backend.TranslatorFactory);
+            TextProvider = new global::Siemens.Dalrilin.CPD.Common.TextProvider(service.Backend.CultureProvider, service.Backend.TranslatorFactory);
         }
 
         internal static string PlaceholderIfNullOrEmpty(string s)

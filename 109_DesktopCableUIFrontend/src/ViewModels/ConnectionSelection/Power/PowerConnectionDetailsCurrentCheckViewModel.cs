@@ -74,7 +74,8 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Power
                     descTempEnv,
                     currentCheckDetails.EnvironmentTemperature == null ? null : currentCheckDetails.EnvironmentTemperature.GetValueOrDefault().Value,
                     UnitGroupId.Temperature,
-                    UnitId.DegreeCelsius);
+                    UnitId.DegreeCelsius,
+                    false);
             // Ambient temperature is the only value in the main list; the three currents go into
             // the separate detail list.
             var numericOutputValueWithNames = new List<NumericOutputValueWithName> { ambientTemperature };
@@ -89,8 +90,8 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Power
                     cableMaxCurrent.Value,
                     UnitGroupId.Current,
                     UnitId.A,
-                    onlyShowValueOnLabel: true,
-                    tooltip: Globalization.GetTranslatedText("Sizer_ID_CurrentCarryingCapacity_Tooltip"));
+                    false,
+                     Globalization.GetTranslatedText("Sizer_ID_CurrentCarryingCapacity_Tooltip"));
 
             SingleDetailInfo motorCurrent = currentCheckDetails.RelevantMotorCurrent;
             var relevantMotorCurrent = new NumericOutputValueWithName(
@@ -98,7 +99,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Power
                                                  motorCurrent.Value,
                                                  UnitGroupId.Current,
                                                  UnitId.A,
-                                                 onlyShowValueOnLabel: false);
+                                                 false);
 
             SingleDetailInfo converterCurrent = currentCheckDetails.RelevantConverterCurrent;
             var relevantConverterCurrent = new NumericOutputValueWithName(
@@ -106,19 +107,19 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Power
                                                      converterCurrent.Value,
                                                      UnitGroupId.Current,
                                                      UnitId.A,
-                                                     onlyShowValueOnLabel: false);
+                                                     false);
             // The status image follows the validation result, so a passed or failed check changes
             // the icon without any further logic here.
             var imageSetting = ImageProvider.GetDimensioningImageId4Result(currentCheckDetails.ValidationResult);
-            var imageTextConnectionCheckStatus = new ImageWithNumericOutputAndText(imageSetting, nameText: new NumericOutputValueWithName("ID_MaxContinuousCurrentCheck", mandatory: true));
+            var imageTextConnectionCheckStatus = new ImageWithNumericOutputAndText(imageSetting, new NumericOutputValueWithName("ID_MaxContinuousCurrentCheck", true));
 
             // Assigning through the property raises a change notification, so the bound view picks
             // up the new instance on every refresh.
-            this.ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(is8DigitIntegerPart: false, is2DigitFractionalPart: false, "ID_ErrorOccurred",
-                  cableLength: NumericOutputValueWithName.CreateInstanceForCableLength(),
-                  imageWithNumericOutputAndText: imageTextConnectionCheckStatus,
-                  numericOutputValueWithNames: numericOutputValueWithNames,
-                  detailNumericOutputValueWithNames: new List<NumericOutputValueWithName> { cableCurrentCarryingCapacity, relevantMotorCurrent, relevantConverterCurrent });
+            this.ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(false, false, "ID_ErrorOccurred",
+                  NumericOutputValueWithName.CreateInstanceForCableLength(string.Empty, null, false),
+                  imageTextConnectionCheckStatus,
+                  numericOutputValueWithNames,
+                  new List<NumericOutputValueWithName> { cableCurrentCarryingCapacity, relevantMotorCurrent, relevantConverterCurrent });
         }
 
         #endregion
@@ -169,9 +170,9 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Power
             // Lets the designer resolve assemblies; the sample data below exists only for
             // design-time rendering.
             BindableBaseThatMakeWpfDesignerHappy.AddAssemblyResolverOnlyForDesignMode(nameof(PowerConnectionDetailsCurrentCheckViewModel));
-            var item = new NumericOutputValueWithName("item from designer mode", 123, UnitGroupId.Size, UnitId.mm, onlyShowValueOnLabel: true);
-            this.ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(is8DigitIntegerPart: true, is2DigitFractionalPart: true, "error text from designer mode", NumericOutputValueWithName.CreateInstanceForCableLength(),
-                new ImageWithNumericOutputAndText(string.Empty, new NumericOutputValueWithName(string.Empty)),
+            var item = new NumericOutputValueWithName("item from designer mode", 123, UnitGroupId.Size, UnitId.mm, false);
+            this.ConnectionCheckDetailsViewModel = new ConnectionCheckDetailsViewModel(true, true, "error text from designer mode", NumericOutputValueWithName.CreateInstanceForCableLength(string.Empty, null, false),
+                new ImageWithNumericOutputAndText(string.Empty, new NumericOutputValueWithName(string.Empty, false)),
                 new List<NumericOutputValueWithName>(),
                 new List<NumericOutputValueWithName>());
         }

@@ -174,9 +174,9 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Power
             // Order here defines the meaning of SelectedPowerConnectorIndex; reordering entries
             // changes which connector an index selects.
             return new ObservableCollection<KeyValuePair<S120MoMoPowerConnectorType, string>>
-                                             {               new(S120MoMoPowerConnectorType.SPC, S120MoMoPowerConnectorType.SPC.GetTextId()),
-                                                             new(S120MoMoPowerConnectorType.SPCint, S120MoMoPowerConnectorType.SPCint.GetTextId()),
-                                                             new(S120MoMoPowerConnectorType.SharedConnector, S120MoMoPowerConnectorType.SharedConnector.GetTextId())};
+                                             {               new(S120MoMoPowerConnectorType.NoPowerConnector, S120MoMoPowerConnectorType.NoPowerConnector.GetTextId()),
+                                                             new(S120MoMoPowerConnectorType.ScrewTerminals, S120MoMoPowerConnectorType.ScrewTerminals.GetTextId()),
+                                                             new(S120MoMoPowerConnectorType.SpringLoadedTerminals, S120MoMoPowerConnectorType.SpringLoadedTerminals.GetTextId())};
         }
 
         /// <summary>

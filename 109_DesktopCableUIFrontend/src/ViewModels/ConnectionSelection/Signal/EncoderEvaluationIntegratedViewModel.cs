@@ -12,10 +12,10 @@ public class EncoderEvaluationIntegratedViewModel : EncoderEvaluationBaseViewMod
     public EncoderEvaluationIntegratedViewModel(SignalConnectionType signalConnectionType, bool hasEncoderOnMotorSite, string motorDeviceImageId, string converterDeviceImageId) : base(signalConnectionType, hasEncoderOnMotorSite, converterDeviceImageId)
     {
         MotorDeviceImageId = motorDeviceImageId;
-        // Any type other than Encoder gets the temperature-monitoring colour and a solid cable;
-        // Encoder gets the encoder colour and a cable that is not solid.
-        CableConnectionColorType = signalConnectionType == SignalConnectionType.Encoder ? CableConnectionColorType.IntegratedEncoder : CableConnectionColorType.IntegratedTemperatureMonitoring;
-        CableIsSolid = signalConnectionType != SignalConnectionType.Encoder;
+        // The plain temperature type gets the temperature colour and a solid cable; every integrated
+        // encoder type gets the signal colour and a cable that is not solid.
+        CableConnectionColorType = signalConnectionType != SignalConnectionType.SIG_TEMPERATURE ? CableConnectionColorType.ConnectionColorSignal : CableConnectionColorType.ConnectionColorTemperature;
+        CableIsSolid = signalConnectionType == SignalConnectionType.SIG_TEMPERATURE;
     }
 
     public string MotorDeviceImageId { get; }
@@ -37,7 +37,7 @@ public class EncoderEvaluationIntegratedViewModel : EncoderEvaluationBaseViewMod
     #region Design mode support
 
     [Obsolete("use only for design mode", true)]
-    public EncoderEvaluationIntegratedViewModel() : base(SignalConnectionType.TemperatureMonitoring, false, null)
+    public EncoderEvaluationIntegratedViewModel() : base(SignalConnectionType.SIG_TEMPERATURE, false, null)
     {
         BindableBaseThatMakeWpfDesignerHappy.AddAssemblyResolverOnlyForDesignMode("ConnectionArticlesViewModel");
     }

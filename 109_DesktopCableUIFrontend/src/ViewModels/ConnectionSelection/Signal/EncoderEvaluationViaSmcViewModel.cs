@@ -37,7 +37,7 @@ public class EncoderEvaluationViaSmcViewModel : EncoderEvaluationBaseViewModel, 
     #region Design mode support
 
     [Obsolete("use only for design mode", true)]
-    public EncoderEvaluationViaSmcViewModel() : base(SignalConnectionType.TemperatureMonitoringThermalContact, false, null)
+    public EncoderEvaluationViaSmcViewModel() : base(SignalConnectionType.SIG_TEMPERATURE, false, null)
     {
         BindableBaseThatMakeWpfDesignerHappy.AddAssemblyResolverOnlyForDesignMode("ConnectionArticlesViewModel");
     }

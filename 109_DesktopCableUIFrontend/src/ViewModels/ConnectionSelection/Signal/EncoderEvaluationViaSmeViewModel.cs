@@ -36,7 +36,7 @@ public class EncoderEvaluationViaSmeViewModel : EncoderEvaluationBaseViewModel, 
     #region Design mode support
 
     [Obsolete("use only for design mode", true)]
-    public EncoderEvaluationViaSmeViewModel() : base(SignalConnectionType.TemperatureMonitoringThermalContact, false, null)
+    public EncoderEvaluationViaSmeViewModel() : base(SignalConnectionType.SIG_TEMPERATURE, false, null)
     {
         BindableBaseThatMakeWpfDesignerHappy.AddAssemblyResolverOnlyForDesignMode("ConnectionArticlesViewModel");
     }

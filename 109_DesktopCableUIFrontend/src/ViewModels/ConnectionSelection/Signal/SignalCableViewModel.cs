@@ -15,7 +15,7 @@ public class SignalCableViewModel : SignalCable
             signalCable?.Length, signalCable?.Installation, 
             signalCable?.Cores, signalCable?.ConnectorMotor, signalCable?.ConnectorConverter,
             signalCable?.IsTrailable ?? false, signalCable?.IsCableDrum ?? false,
-            signalCable?.RelatedConnectionVariantBasicCable, signalCable?.AddArticlesPerExtension, signalCable?.CabinetBushingMountingFlange, signalCable?.PreAssemblingType ?? Shared.Cable.DomainModel.PreAssemblingType.NotPreAssembled, signalCable?.Globalization)
+            signalCable?.RelatedConnectionVariantBasicCable, signalCable?.AddArticlesPerExtension, signalCable?.CabinetBushingMountingFlange, signalCable?.PreAssemblingType ?? Shared.Cable.DomainModel.PreAssemblingType.PAT_NO, signalCable?.Globalization)
     {
     }
 

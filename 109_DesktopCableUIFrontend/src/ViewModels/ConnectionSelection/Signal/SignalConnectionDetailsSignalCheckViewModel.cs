@@ -48,7 +48,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
             // headline and error entries below use true.
             foreach (var connectionTypePair in Controller.GetConnectionTypes())
             {
-                var text4CableConnection = GetText4CableConnection(connectionTypePair.cableConnectionType, connectionTypePair.signalConnectionType);
+                var text4CableConnection = GetText4CableConnection(connectionTypePair.Item1, connectionTypePair.Item2);
                 var numberConnectedSignals = new NumericOutputValueWithName(text4CableConnection, false);
                 numberConnectedSignalsList.Add(numberConnectedSignals);
             }
@@ -138,7 +138,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
                     false,
                     false,
                     "ID_ErrorOccurred",
-                    NumericOutputValueWithName.CreateInstanceForCableLength(string.Empty),
+                    NumericOutputValueWithName.CreateInstanceForCableLength(string.Empty, null, false),
                     result4OverallNumberConnections,
                     numberConnectedSignalsList,
                     errorList);
@@ -155,15 +155,15 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
 
             switch (cableConnType)
             {
-                case IndeDeMachineEncoder1:
+                case CableConnectionType.DirectMeasurementSystem1:
                     motorText = "ID_DirectMachineEncoder1";
                     break;
                     
-                case IndeDeMachineEncoder2:
+                case CableConnectionType.DirectMeasurementSystem2:
                     motorText = "ID_DirectMachineEncoder2";
                     break;
                 
-                case MotorProtection:
+                case CableConnectionType.Temperature:
                     motorText = "ID_MotorProtection";
                     break;
                 
@@ -248,7 +248,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
                 true,
                 true,
                 "error text from designer mode",
-                NumericOutputValueWithName.CreateInstanceForCableLength(string.Empty),
+                NumericOutputValueWithName.CreateInstanceForCableLength(string.Empty, null, false),
                 new ImageWithNumericOutputAndText(string.Empty, new NumericOutputValueWithName(string.Empty, false)),
                 new List<NumericOutputValueWithName>(), 
                 new List<NumericOutputValueWithName>());

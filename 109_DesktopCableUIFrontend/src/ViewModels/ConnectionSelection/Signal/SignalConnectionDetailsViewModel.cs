@@ -36,7 +36,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels.ConnectionSelection.Signal
         /// </summary>
         public bool ConnectionHasDetailSignalCheck => Controller.GetCableConnectionType() == CableConnectionType.Signal ||
                                                       Controller.GetCableConnectionType().IsDirectMeasuringSystem() ||
-                                                      Controller.GetCableConnectionType() == CableConnectionType.MotorProtection;
+                                                      Controller.GetCableConnectionType() == CableConnectionType.Temperature;
         
         public LengthCheckDetailsViewModel LengthCheckDetailsViewModel { get; }
         public SignalConnectionDetailsSignalCheckViewModel SignalConnectionDetailsSignalCheckViewModel { get; }

@@ -133,7 +133,7 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
     /// </summary>
     private EncoderEvaluationBaseViewModel CreateEncoderEvaluationBaseViewModel(SignalConnectionType signalConnectionType)
     {
-        if (SignalConnectionType.UndefinedSignalConnection == signalConnectionType)
+        if (SignalConnectionType.UNKNOWN == signalConnectionType)
         {
             return null;
         }
@@ -144,39 +144,20 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
 
         return signalConnectionType switch
         {
-            SignalConnectionType.DriveCliqDistributedBinector => new EncoderEvaluationIntegratedDistributedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqBinector1Smc30AtX1X2 => new EncoderEvaluationIntegratedDistributedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqBinector2Smc30AtX1X2 => new EncoderEvaluationIntegratedDistributedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.Hall30IdentSc2XXIntegrated => new EncoderEvaluationIntegratedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.Hall30IdentSc6XXIntegrated => new EncoderEvaluationIntegratedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.HypperFaceIdentSc2XXIntegrated => new EncoderEvaluationIntegratedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqDistributedTtl => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqDistributedSin => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqTtlSmc30At1X1 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqTtlSmc30At1X2 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqSinusSmc30At1X1 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqSinusSmc30At1X2 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.SmartlineTemperatureSensorSmc10 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DriveCliqTemperatureSensorSmc20 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme20 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TempSensorFunctionsOfSmc40 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme25 => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme120WithD23CableToSmc40 => UseSecondSmxSlot
+            SignalConnectionType.SIG_INT_M12HTL or SignalConnectionType.SIG_INT_M12SSI or SignalConnectionType.SIG_INT_M12HTL_M12SSI
+                => new EncoderEvaluationIntegratedDistributedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
+            SignalConnectionType.SIG_INT_TERMINALS or SignalConnectionType.SIG_INT_SUBD or SignalConnectionType.SIG_INT_TERMINALS_SUBD or SignalConnectionType.SIG_TEMPERATURE
+                or SignalConnectionType.SIG_DQ or SignalConnectionType.DRIVE_CLIQ
+                => new EncoderEvaluationIntegratedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
+            SignalConnectionType.SIG_SMC10 or SignalConnectionType.SIG_SMC20 or SignalConnectionType.SIG_SMC30_TERMINALS or SignalConnectionType.SIG_SMC30_SUBD or SignalConnectionType.SIG_SMC30_TERMINALS_SUBD
+                or SignalConnectionType.SIG_INT_SMC10 or SignalConnectionType.SIG_INT_SMC20 or SignalConnectionType.SIG_INT_SMC30_TERMINALS or SignalConnectionType.SIG_INT_SMC30_SUBD or SignalConnectionType.SIG_INT_SMC30_TERMINALS_SUBD
+                or SignalConnectionType.SIG_SME20 or SignalConnectionType.SIG_SME25 or SignalConnectionType.SIG_TEMPERATURE_TM120
+                => new EncoderEvaluationViaSmcViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
+            SignalConnectionType.SIG_SMC40 => UseSecondSmxSlot
                 ? new EncoderEvaluationViaSmc40Slot2ViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
                 : new EncoderEvaluationViaSmc40Slot1ViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme70 => new EncoderEvaluationViaSmeViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme80 => new EncoderEvaluationViaSmeViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TerminalMotorEncoderSme120 => CableConnectionType == CableConnectionType.Temperature
-                ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
-                : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TempSensorTermianlSme120Sme125 => CableConnectionType == CableConnectionType.Temperature
-                ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
-                : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.DQIncremental => new EncoderEvaluationIntegratedViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, ConverterDeviceImageId),
-            SignalConnectionType.TempSensorTerminalSme120Sme125BuiltIn => CableConnectionType == CableConnectionType.Temperature
-                ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
-                : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
-            SignalConnectionType.TempSensorTerminalSme120Sme125D23 => CableConnectionType == CableConnectionType.Temperature
+            SignalConnectionType.SIG_SME120 or SignalConnectionType.SIG_SME125 or SignalConnectionType.SIG_TEMPERATURE_SME120 or SignalConnectionType.SIG_TEMPERATURE_SME125
+                => CableConnectionType == CableConnectionType.Temperature
                 ? new EncoderEvaluationViaSme12xSlotTemperatureViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId)
                 : new EncoderEvaluationViaSme12xSlotEncoderViewModel(signalConnectionType, directMeasuringSystemIsAvailable, MotorDeviceImageId, signalConnectionType.GetSmxName(), ConverterDeviceImageId),
             _ => throw new System.ComponentModel.InvalidEnumArgumentException($"signalConnectionType: {signalConnectionType}")
@@ -299,7 +280,7 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
 
     /// <summary>
     /// Both safety checks are shown only for a direct measuring system. They are unavailable for
-    /// AbsoluteWithIncremental encoders and for variants that do not allow them.
+    /// absolute encoders with incremental tracks (SSI with HTL/TTL or sin/cos) and for variants that do not allow them.
     /// </summary>
     protected void UpdateSafetyEncoderChecks()
     {
@@ -308,13 +289,13 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
         var selectedConnectionType = Controller.GetSelectedSignalConnectionType();
 
         SingleEncoderSafetyCheckVisible = CableConnectionType.IsDirectMeasuringSystem();
-        SingleEncoderSafetyCheckEnabled = selectedEncoderType != EncoderType.AbsoluteWithIncremental && selectedConnectionType.CanBeUsedForSingleEncoderSafety();
+        SingleEncoderSafetyCheckEnabled = selectedEncoderType is not (EncoderType.SSI_with_HTL_TTL or EncoderType.SSI_with_SinCos_1Vpp) && selectedConnectionType.CanBeUsedForSingleEncoderSafety();
         // Ticked only when the check can be seen and used. Setting this also writes the value to
         // the controller, even during a refresh.
         UsableAsSingleEncoderSafety = SingleEncoderSafetyCheckVisible && SingleEncoderSafetyCheckEnabled && Controller.GetUsableAsSingleSafetyEncoder();
 
         DualEncoderSafetyCheckVisible = CableConnectionType.IsDirectMeasuringSystem();
-        DualEncoderSafetyCheckEnabled = selectedEncoderType != EncoderType.AbsoluteWithIncremental && selectedConnectionType.CanBeUsedForDualEncoderSafety();
+        DualEncoderSafetyCheckEnabled = selectedEncoderType is not (EncoderType.SSI_with_HTL_TTL or EncoderType.SSI_with_SinCos_1Vpp) && selectedConnectionType.CanBeUsedForDualEncoderSafety();
         // Choosing single-encoder safety also forces dual-encoder safety on.
         UsableForDualEncoderSafety = DualEncoderSafetyCheckVisible && DualEncoderSafetyCheckEnabled && (UsableAsSingleEncoderSafety || Controller.GetUsableForDualEncoderSafety());
         // This step must come after the line above. Otherwise, once single-encoder safety is on,
@@ -439,7 +420,7 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
         get => _availableEncoderEvaluationViewModels;
         private set
         {
-            if (SetProperty(ref _availableEncoderEvaluationViewModels, value) && value.Any() && SelectedSignalConnectionType != SignalConnectionType.UndefinedSignalConnection)
+            if (SetProperty(ref _availableEncoderEvaluationViewModels, value) && value.Any() && SelectedSignalConnectionType != SignalConnectionType.UNKNOWN)
             {
                 for (var index = 0; index < value.Count; index++)
                 {

@@ -78,10 +78,10 @@ public sealed class SignalConnectionSelectionViewModel : ConnectionSelectionBase
         SignalConnectionSelectionCableViewModel?.RefreshContent();
         SignalConnectionSelectionPreSelectionViewModel?.RefreshContent();
 
-        // DQIncremental needs no separate cable, so the cable list is hidden and a hint is shown
+        // SIG_DQ needs no separate cable, so the cable list is hidden and a hint is shown
         // instead. The two flags are always opposite.
         ShowCableSelection = Controller.GetSignalConnectionSelectionPreSelectionController().GetSelectedSignalConnectionType() !=
-                             SignalConnectionType.DQIncremental;
+                             SignalConnectionType.SIG_DQ;
 
         ShowDqHint = !ShowCableSelection;
     }

@@ -266,9 +266,9 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
         /// technology. All others, and a null connection, give an empty string, so no connection is
         /// shown.
         /// </summary>
-        private string GetMotorConnectionTextId(MotorTechnology motorTechnology, Type motorType, Connection? motorConnection)
+        private string GetMotorConnectionTextId(MotorTechnology motorTechnology, Shared.Motor.DomainModel.Enums.Type motorType, Connection? motorConnection)
         {
-            if ((!motorType.HasFlag(Type.PFC)) && (motorTechnology != MotorTechnology.ByCatalogSM))
+            if ((!motorType.HasFlag(Shared.Motor.DomainModel.Enums.Type.PFC)) && (motorTechnology != MotorTechnology.ByCatalogSM))
             {
                 return string.Empty;
             }

@@ -10,7 +10,6 @@ using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.DomainServices.Commons;
-using Shared.Common.DomainServices.Commons.ConfigurationCommons;
 using Shared.Motor.ApplicationServices.SS_GetMotorDetails;
 using System.Collections.Generic;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
@@ -101,7 +100,7 @@ public class NonGearedMotorConfigurationData : NonGearedMotorDataInitializer, IC
         IConfigInputBuilder builder;
         // Only a motor with a directly mounted gearbox uses the geared builder. Non-geared,
         // adapter-gearbox and undetermined types all use the plain motor builder.
-        if (GetDetailedConfigurationProductType(Axis.GetPortfolioSettings().GetGearBoxForPortfolio()) == DetailedConfigurationProductType.DirectGearboxMotor)
+        if (GetDetailedConfigurationProductType(Axis.GetPortfolioSettings().GetGearBoxForPortfolio()) == DetailedConfigurationProductType.GearedMotor)
         {
             // The controller inputs are passed as null on purpose. The cast picks the builder
             // overload that takes a sequence of controller inputs.
@@ -112,7 +111,7 @@ public class NonGearedMotorConfigurationData : NonGearedMotorDataInitializer, IC
             builder = ConfigInputBuilderFactory.CreateForMotor(Axis.Id, (IEnumerable<IConfigInputFromController>)null, formatCulture);
         }
 
-        return new GetConfigurationInput(builder, ConfigurationUseCase.Configuration);
+        return new GetConfigurationInput(builder, ConfigurationUseCase.Other);
     }
 
     /// <summary>
@@ -121,13 +120,13 @@ public class NonGearedMotorConfigurationData : NonGearedMotorDataInitializer, IC
     /// </summary>
     private static DetailedConfigurationProductType GetDetailedConfigurationProductType(GearboxPortfolio gearboxPortfolio)
     {
-        DetailedConfigurationProductType result = DetailedConfigurationProductType.Initial;
+        DetailedConfigurationProductType result = DetailedConfigurationProductType.Undefined;
         if (gearboxPortfolio.MotorTypeIsNonGearedMotor)
             result = DetailedConfigurationProductType.NonGearedMotor;
         else if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
-            result = DetailedConfigurationProductType.DirectGearboxMotor;
+            result = DetailedConfigurationProductType.GearedMotor;
         else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
-            result = DetailedConfigurationProductType.AdapterGearboxMotor;
+            result = DetailedConfigurationProductType.MotorForAdapterGearedMotor;
 
         return result;
     }

@@ -28,6 +28,8 @@ using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.Logging.Interfaces;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
+using OperationPoint = Desktop.Common.Infrastructure.Commons.Printing.OperationPoint;
 namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
 {
     public class NonGearedMotorDimensioningData : NonGearedMotorDataInitializer, IDimensioningData
@@ -90,9 +92,9 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             // the limit of the examination.
             var maxMechTorqueUtilization = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
                 ConnectedMotorDimResults.UtilizationOfMaxPossibleTorque,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Default,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Unknown,
                 ElectricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization,
-                ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Default,
+                ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Unknown,
                 100,
                 UnitGroupId.CatPercentage);
             var okMaxMechTorqueValue = maxMechTorqueUtilization.Result;
@@ -191,10 +193,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             motorUtil.DataRows.Add(new UtilizationDataRow { Name = string.Empty, ActualValue = FormatHelper.GetTranslatedText("ID_Printing_Header_Required"), LimitValue = FormatHelper.GetTranslatedText("ID_Printing_Header_Available"), Unit = string.Empty });
 
             // Show 'OverloadUtilization' value only when there is a meaningful value
-            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Default;
+            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown;
             // Default and Undefined both mean the overload check produced nothing to show, so the
             // overload row is left out.
-            if (statusOverloadUtilization != ValidationResult.Default && statusOverloadUtilization != ValidationResult.Undefined)
+            if (statusOverloadUtilization != ValidationResult.Unknown && statusOverloadUtilization != ValidationResult.Unknown)
             {
                 // The actual value is formatted with a cap of 120 in percent, so very large
                 // overload utilizations print as the capped value.
@@ -205,7 +207,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             // the braking load point). The available value is the adjusted maximum motor torque.
             var maxMechTorqueUtilization = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
                 ConnectedMotorDimResults.MaxLoadTorque,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Default,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Unknown,
                 ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque,
                 CompleteDimensioningData.AdjustedData?.MaxTorque?.Value,
@@ -224,7 +226,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             // coordinate used for torque above.
             var maxMechSpeedUtilization = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
                 ConnectedMotorDimResults.MaxLoadSpeed,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Default,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unknown,
                 ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed,
                 CompleteDimensioningData.AdjustedData?.MaxSpeedWithVpm.Value,
@@ -259,7 +261,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
 
             if (CompleteDimensioningData == null) { return motorMechBrakeUtilization; }
 
-            if (this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.ClosedLoop)?.BrakeRequired != BrakeRequired.Required) { return motorMechBrakeUtilization; }
+            if (this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.Servo)?.BrakeRequired != BrakeRequired.Yes) { return motorMechBrakeUtilization; }
 
             var brakingResistorData = CompleteDimensioningData.MechanicalBrakeDimensioningData;
             if (brakingResistorData?.MechanicalBrakeCatalogData == null) { return motorMechBrakeUtilization; }
@@ -269,7 +271,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             // The brake requirement is read a second time through the service-input reader and
             // handed to the braking energy helper.
             var readOnlyAxis = new ServiceInputReaderFromAdapter(this.Axis, this.Motor);
-            var isBrakeRequired = readOnlyAxis.ReadDimensioningSpecifications().BrakeRequired == BrakeRequired.Required;
+            var isBrakeRequired = readOnlyAxis.ReadDimensioningSpecifications().BrakeRequired == BrakeRequired.Yes;
             var motionProfileAndMechanicsSpecified = this.Axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
             var motionProfileMovementIdentifiers = GetMotionProfileMovementIdentifiers();
 
@@ -313,7 +315,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
 
                 // Hydraulic brakes switch the deceleration unit group and also suppress the
                 // gravitational torque row.
-                var isHydraulicBrake = brakingResistorData.MechanicalBrakeCheckResult?.BrakingDetails?.MechanicalSystemModelType == ModelType.HYDRAULIC;
+                var isHydraulicBrake = brakingResistorData.MechanicalBrakeCheckResult?.BrakingDetails?.MechanicalSystemModelType == ModelType.Undefined;
                 var decelerationUnit = isHydraulicBrake ? UnitGroupId.CatMotionAccelMetric : UnitGroupId.CatMotionAccelStandard;
                 var decelerationOfPayloadActual = new NumericOutputValue(brakingResistorData.MechanicalBrakeCheckResult.BrakingDetails.PayloadDeceleration, decelerationUnit);
                 var brakingStatus = brakingResistorData.MechanicalBrakeCheckStatus;
@@ -323,7 +325,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
                 // it is not shown for hydraulic brakes.
                 if (motionProfileAndMechanicsSpecified && !isHydraulicBrake)
                 {
-                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechanicalBrakeUtilization_TorqueAtRotorGravPull"), ActualValue = FormatHelper.FormatValueUnit(torqueAtRotorGravPullActual), LimitValue = FormatHelper.FormatValueUnit(torqueAtRotorGravPullLimit), Unit = string.Empty, StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_GravitationalTorque ?? ValidationResult.Undefined), 96) });
+                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechanicalBrakeUtilization_TorqueAtRotorGravPull"), ActualValue = FormatHelper.FormatValueUnit(torqueAtRotorGravPullActual), LimitValue = FormatHelper.FormatValueUnit(torqueAtRotorGravPullLimit), Unit = string.Empty, StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_GravitationalTorque ?? ValidationResult.Unknown), 96) });
                 }
 
                 motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_BrakingEnergy"), ActualValue = brakingEnergyActualText, LimitValue = brakingEnergyLimitText, Unit = string.Empty, StatusIcon = stateBrakingEnergy });
@@ -334,10 +336,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
                 if (motionProfileAndMechanicsSpecified)
                 {
                     motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_SafetyFactorMaxStatic"), ActualValue = FormatHelper.FormatValueUnit(safetyFactorMaxStaticActual), LimitValue = string.Empty, Unit = string.Empty, StatusIcon = null });
-                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_RotorSpeedAtBrakeDelay"), ActualValue = FormatHelper.FormatValueUnit(rotorSpeedAtBrakeDelayActual), LimitValue = checkMaximumRotorSpeed ? FormatHelper.FormatValueUnit(rotorSpeedAtBrakeDelayLimit) : string.Empty, Unit = string.Empty, StatusIcon = checkMaximumRotorSpeed ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.Undefined), 96) : null });
+                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_RotorSpeedAtBrakeDelay"), ActualValue = FormatHelper.FormatValueUnit(rotorSpeedAtBrakeDelayActual), LimitValue = checkMaximumRotorSpeed ? FormatHelper.FormatValueUnit(rotorSpeedAtBrakeDelayLimit) : string.Empty, Unit = string.Empty, StatusIcon = checkMaximumRotorSpeed ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.Unknown), 96) : null });
                     motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_BrakeDelay"), ActualValue = FormatHelper.FormatValueUnit(brakeDelayActual), LimitValue = string.Empty, Unit = string.Empty, StatusIcon = null });
-                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_RotorSpeedAtBrakeActivation"), ActualValue = FormatHelper.FormatValueUnit(rotorSpeedAtBrakeActivationActual), LimitValue = checkMaximumRotorSpeed ? FormatHelper.FormatValueUnit(rotorSpeedAtBrakeActivationLimit) : string.Empty, Unit = string.Empty, StatusIcon = checkMaximumRotorSpeed ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.Undefined), 96) : null });
-                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_DecelerationOfPayload"), ActualValue = FormatHelper.FormatValueUnit(decelerationOfPayloadActual), LimitValue = string.Empty, Unit = string.Empty, StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_DecelerationOfPayload ?? ValidationResult.Undefined), 96) });
+                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_RotorSpeedAtBrakeActivation"), ActualValue = FormatHelper.FormatValueUnit(rotorSpeedAtBrakeActivationActual), LimitValue = checkMaximumRotorSpeed ? FormatHelper.FormatValueUnit(rotorSpeedAtBrakeActivationLimit) : string.Empty, Unit = string.Empty, StatusIcon = checkMaximumRotorSpeed ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.Unknown), 96) : null });
+                    motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_DecelerationOfPayload"), ActualValue = FormatHelper.FormatValueUnit(decelerationOfPayloadActual), LimitValue = string.Empty, Unit = string.Empty, StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_DecelerationOfPayload ?? ValidationResult.Unknown), 96) });
                     motorMechBrakeUtilization.DataRows.Add(new UtilizationDataRow { Name = FormatHelper.GetTranslatedText("ID_Printing_MechBrake_StoppingDuration"), ActualValue = FormatHelper.FormatValueUnit(stoppingDurationActual), LimitValue = string.Empty, Unit = string.Empty, StatusIcon = null });
                 }
             }

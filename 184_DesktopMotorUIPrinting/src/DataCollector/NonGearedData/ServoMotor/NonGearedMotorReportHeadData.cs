@@ -14,7 +14,6 @@ using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.SS_GetImageId;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_GetMotorDetails;
-using Shared.Motor.Infrastructure.Interfaces.Adapter;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;

@@ -13,7 +13,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;
 /// Handles GSD devices, which carry no rack of their own; it records their GSD identifiers and
 /// names on the device and builds a dummy rack for the head module's interfaces.
 /// </summary>
-[DeviceConverter(DeviceTypeIdConstants.OtherDevice)]
+[DeviceConverter(DeviceTypes.OtherDevices.OtherDevice)]
 [PartCreationPolicy(CreationPolicy.NonShared)]
 internal class OtherDeviceImportConverter : DeviceImportConverterBase
 {

@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;
 /// <summary>
 /// Converts a S7-1200 device from AutomationML to a SELTOOL object.
 /// </summary>
-[DeviceConverter(DeviceTypeIdConstants.S71200)]
+[DeviceConverter(DeviceTypes.Controller.S1200)]
 [PartCreationPolicy(CreationPolicy.NonShared)]
 internal class S71200DeviceImportConverter : DeviceImportConverterBase
 {

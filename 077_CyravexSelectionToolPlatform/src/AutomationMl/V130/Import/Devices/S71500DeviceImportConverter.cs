@@ -17,7 +17,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;
 /// <summary>
 /// Converts a S7-1500 device from AutomationML to a SELTOOL object.
 /// </summary>
-[DeviceConverter(DeviceTypeIdConstants.S71500)]
+[DeviceConverter(DeviceTypes.Controller.S1500)]
 [PartCreationPolicy(CreationPolicy.NonShared)]
 internal class S71500DeviceImportConverter : DefaultDeviceImportConverter
 {

@@ -1,4 +1,3 @@
-using static Cyravex.Business.SelectionTool.Model.Accessories;
 using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Base;

@@ -41,8 +41,8 @@ public class InfeedIecSettingsViewModel : InfeedViewModelBase
 
     public IEnumerable<SystemConfiguration> SystemConfigurationOptions { get; } = new[]
     {
-        SystemConfiguration.Grounded,
-        SystemConfiguration.Isolated
+        SystemConfiguration.NeutralEarthedStar,
+        SystemConfiguration.NonEarthedStar
     };
 
     private int m_NominalVoltage;

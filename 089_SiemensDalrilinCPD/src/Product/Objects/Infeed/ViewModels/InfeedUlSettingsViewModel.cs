@@ -104,7 +104,7 @@ public class InfeedUlSettingsViewModel : InfeedViewModelBase
     {
         m_InfeedHelper = infeedHelper;
 
-        ElectricalStandardOptions = new[] { ElectricalStandard.Nec };
+        ElectricalStandardOptions = new[] { ElectricalStandard.UL };
         FrequencyOptions = new[] { 60 };
 
         Initialize();

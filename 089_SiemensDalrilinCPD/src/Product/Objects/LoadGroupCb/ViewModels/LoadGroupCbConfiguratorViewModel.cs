@@ -278,7 +278,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             }
         }
 
-        public double SumCurrentOfLoadGroup => LoadGroupHelper.GetLoadGroupSumCurrent(m_LoadGroupCbDataIec.LoadGroup);
+        public double SumCurrentOfLoadGroup => LoadGroupHelper.GetLoadGroupSumCurrent(m_LoadGroupCbDataIec.LoadGroup, false);
         public LoadGroupCbType TypeOfLoadGroupCb => LoadGroupCb.SwitchTypeLoadGroup;
 
         public ICommand CalculateCommand =>
@@ -293,7 +293,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
                     m_LoadGroupCbDataIec.Infeed)
                 : -1;
 
-        public double CalculatedIres => LoadGroupHelper.GetLoadGroupSumCurrent(m_LoadGroupCbDataIec.LoadGroup);
+        public double CalculatedIres => LoadGroupHelper.GetLoadGroupSumCurrent(m_LoadGroupCbDataIec.LoadGroup, false);
 
         public SldConfigViewModel LoadGroupCbSld
         {
@@ -397,7 +397,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             m_LoadGroupCbDataIec?.Infeed?.InfeedSettings?.ElectricalNet?.SystemConfiguration.GetDescription();
 
         public static IEnumerable<int> AvailableNumbersOfCableInDucts =>
-            EnumUtility.GetIntValuesFromEnum<NumbersOfLoadedCircuitsInCableDuct>(ExcludeElementsOptions.MinimumOfOneElement);
+            EnumUtility.GetIntValuesFromEnum<NumbersOfLoadedCircuitsInCableDuct>(ExcludeElementsOptions.ElementsWithValueZero);
 
         [ShouldTriggerSave]
         public int SelectedNumbersOfCableInDucts
@@ -581,7 +581,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             // creates its article unless the article disabler is active.
             if (ArticleExists() && status != CalculationResultType.Error)
             {
-                SelectedLoadGroupCb = Results.FirstOrDefault(m => m.OrderNumber == m_LoadGroupCbDevice.GetArticles().FirstOrDefault()?.Mlfb);
+                SelectedLoadGroupCb = Results.FirstOrDefault(m => m.OrderNumber == (Mlfb)m_LoadGroupCbDevice.GetArticles().FirstOrDefault()?.Mlfb);
                 return;
             }
 
@@ -703,9 +703,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             // stored on the device joined by ';', e.g. "A;B;C".
             var newLoadGroupCb = m_LoadGroupCbDataIec
                 .LoadGroupCbRepository
-                .CreateloadGroupCbArticleDevice(LoadGroupCb, selectedResult.OrderNumber, graph);
+                .CreateloadGroupCbArticleDevice(LoadGroupCb, (string)selectedResult.OrderNumber, graph);
             SaveInternal(graph);
-            var props = m_CircuitBreakerPropertyLocker.GetProperties(LoadGroupCb, m_LoadGroupCbDataIec?.Infeed?.InfeedSettings, selectedResult.OrderNumber);
+            var props = m_CircuitBreakerPropertyLocker.GetProperties(LoadGroupCb, m_LoadGroupCbDataIec?.Infeed?.InfeedSettings, (string)selectedResult.OrderNumber);
             m_Services.Backend.DeviceFactory.SetProperties(props.Select(x => x.PropertyInfo));
             m_Services.Backend.DeviceFactory.LockProperties(props.Where(x => x.Locked).Select(x => x.PropertyInfo), true);
             newLoadGroupCb.SetProperty(Constants.MlfbResults, string.Join(';', Results.Select(r => r.OrderNumber)));

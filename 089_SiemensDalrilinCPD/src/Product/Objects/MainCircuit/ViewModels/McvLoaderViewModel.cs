@@ -172,6 +172,20 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.MainCircuit.ViewModels
 			return (previousCount != newCount);
 		}
 
+		/// <summary>
+		/// Hands the infeeds of the changed groups to the main circuit view, which redraws only those.
+		/// </summary>
+		public void ReloadInfeedsInMainCircuitView(IEnumerable<IReadOnlyExtensibleGroup> infeedChanges)
+		{
+			var changedGroups = new HashSet<IReadOnlyGroup>(infeedChanges);
+			IEnumerable<InfeedBaseModel> infeeds = m_InfeedHelper.GetInfeedList(m_Graph).Cast<InfeedBaseModel>()
+				.Concat(m_InfeedUlHelper?.GetInfeedList(m_Graph) ?? Enumerable.Empty<InfeedBaseModel>())
+				.Where(infeed => changedGroups.Contains(infeed.Group))
+				.ToList();
+
+			McvVm?.ReloadInfeeds(infeeds);
+		}
+
 		#endregion Public methods
 
 

@@ -857,7 +857,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
 
             if (this.MainSwitch is IMainSwitchUl)
             {
-                return NetStandard.UL;
+                return NetStandard.UL508;
             }
 
             return NetStandard.None;
@@ -1161,6 +1161,32 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         }
     }
 
+    /// <summary>
+    /// Calculates the main switches of the selected type (3LD or 3VA) for the infeed's net and selects one of them.
+    /// </summary>
+    private void CalculateCommandAction()
+    {
+        ClearResults();
+
+        ICpdElectricalNetProperties netProperties = MainSwitch is IMainSwitchIec
+            ? m_MainSwitchDataIec?.Infeed?.InfeedSettings?.ElectricalNet
+            : m_MainSwitchDataUl?.Infeed?.InfeedSettings?.ElectricalNet;
+
+        if (SelectedTypeOfMainSwitch is MainSwitchType.Iec3LD3 or MainSwitchType.Ul3LD5_MCS)
+        {
+            Calculate3LdResults(netProperties, NetStandard);
+        }
+        else
+        {
+            Calculate3VaResults(netProperties, NetStandard);
+        }
+
+        var status = m_MainSwitchDevice != null
+            ? m_Services?.Backend.StatusCalculationService?.GetStatus(m_MainSwitchDevice) ?? CalculationResultType.None
+            : CalculationResultType.None;
+        SelectMainSwichtFromResults(status, Results.Count == 0);
+    }
+
     private void Calculate3LdResults(ICpdElectricalNetProperties netproperties, NetStandard standard)
     {
         // Materialised once because the results are both iterated and tested for emptiness.
@@ -1300,7 +1326,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
         }
         else
         {
-            filterArgs.Standard = NetStandard.UL;
+            filterArgs.Standard = NetStandard.UL508;
             // UL nets whose cabinet standard is not UL are filtered as CSA.
             if (m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.ElectricalStandardInsideCabinet != Standard.UL508)
             {
@@ -1340,7 +1366,7 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
                 Voltage = new UlNetVoltage(m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.NominalVoltage),
             };
 
-            filterArgs.Standard = NetStandard.UL;
+            filterArgs.Standard = NetStandard.UL508;
             if (m_MainSwitchDataUl!.Infeed!.InfeedSettings.ElectricalNet.ElectricalStandardInsideCabinet != Standard.UL508)
             {
                 filterArgs.Standard = NetStandard.CSA;
@@ -1484,14 +1510,14 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             // The new device also stores every offered order number joined by ';', e.g. "A;B;C"
             // for three results.
             m_MainSwitchDataIec!.MainSwitchRepository.CreateMainSwitchArticleDevice(
-                    mswitchs, selectedResult.OrderNumber!, graph)
+                    mswitchs, (string)selectedResult.OrderNumber, graph)
                 .SetProperty(Constants.MlfbResults,
                     string.Join(';', Results.Select(r => r.OrderNumber)));
         }
         else if (this.MainSwitch is IMainSwitchUl mainSwitchUl)
         {
             m_MainSwitchDataUl!.MainSwitchRepository.CreateMainSwitchArticleDevice(
-                    mainSwitchUl, selectedResult.OrderNumber!, graph)
+                    mainSwitchUl, (string)selectedResult.OrderNumber, graph)
                 .SetProperty(Constants.MlfbResults,
                     string.Join(';', Results.Select(r => r.OrderNumber)));
         }

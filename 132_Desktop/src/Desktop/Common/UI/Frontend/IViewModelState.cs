@@ -12,7 +12,11 @@ public enum ViewModelState
     /// <summary>
     /// The <see cref="IViewModel"/> is currently saving.
     /// </summary>
-    Saving
+    Saving,
+    /// <summary>
+    /// The <see cref="IViewModel"/> has finished loading and takes user input.
+    /// </summary>
+    Initialized
 }
 
 /// <summary>

@@ -6,7 +6,6 @@ using Desktop.Common.UI.Printing.Helpers;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Printing.DataCollector.Interfaces;
-using Desktop.Motor.UI.Printing.Helpers;
 using Desktop.Motor.UI.Printing.ProxyClasses;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;

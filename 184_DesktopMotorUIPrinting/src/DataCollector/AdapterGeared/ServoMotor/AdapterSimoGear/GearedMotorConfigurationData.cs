@@ -3,7 +3,6 @@ using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Desktop.Common.UI.Printing.Helpers;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
-using Desktop.Motor.UI.Printing.Helpers;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
@@ -116,7 +115,7 @@ public class GearedMotorConfigurationData : GearedMotorDataInitializer, IConfigu
         }
 
         var configInput = ConfigInputBuilderFactory.CreateForMotor(Axis.Id, null, FormatHelper.GetCurrentCulture());
-        var input = new GetConfigurationInput(configInput,ConfigurationUseCase.GetPartialConfiguration);
+        var input = new GetConfigurationInput(configInput,ConfigurationUseCase.Other);
         return input;
     }
 
@@ -143,7 +142,7 @@ public class GearedMotorConfigurationData : GearedMotorDataInitializer, IConfigu
         }
 
         var configInput = ConfigInputBuilderFactory.CreateForAdapterGearbox(Axis.Id, null, FormatHelper.GetCurrentCulture());
-        var input = new GetConfigurationInput(configInput,ConfigurationUseCase.GetPartialConfiguration);
+        var input = new GetConfigurationInput(configInput,ConfigurationUseCase.Other);
         return input;
     }
 
@@ -160,11 +159,11 @@ public class GearedMotorConfigurationData : GearedMotorDataInitializer, IConfigu
         }
         else if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
         {
-            type = DetailedConfigurationProductType.DirectGearBoxMotor;
+            type = DetailedConfigurationProductType.GearedMotor;
         }
         else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
         {
-            type = DetailedConfigurationProductType.AdapterGearBoxMotor;
+            type = DetailedConfigurationProductType.MotorForAdapterGearedMotor;
         }
 
         return type;

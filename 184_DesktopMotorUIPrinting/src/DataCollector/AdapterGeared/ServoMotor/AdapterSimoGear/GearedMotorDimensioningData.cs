@@ -31,6 +31,7 @@ using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Desktop.Motor.UI.Printing.DataCollector.Interfaces;
 using Siemens.Sizer.Significance;
 
+using OperationPoint = Desktop.Common.Infrastructure.Commons.Printing.OperationPoint;
 namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.AdapterSimoGear
 {
     public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensioningData, IDataInitialize
@@ -111,9 +112,9 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
 
             // Get valid available torque
             var (_, _, _, okMaxMechTorqueValue) = ExamineAvailableMaxOfTwoValues2ShowAsString(motorDimResults?.UtilizationOfMaxPossibleTorque,
-                motorDimStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.HardLimit,
+                motorDimStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Error,
                 ElectricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization,
-                ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.HardLimit,
+                ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Error,
                 100.0,
                 UnitGroupId.CalculatedPercentage);
 
@@ -202,10 +203,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
             });
 
             // Motor overload
-            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.HardLimit;
+            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Error;
             // The overload row is printed only for intermediate states (neither HardLimit nor Ok).
             // A missing status defaults to HardLimit, which hides the row.
-            if (statusOverloadUtilization != ValidationResult.HardLimit && statusOverloadUtilization != ValidationResult.Ok)
+            if (statusOverloadUtilization != ValidationResult.Error && statusOverloadUtilization != ValidationResult.Ok)
             {
                 // The displayed overload utilization is capped at 120 percent by the format
                 // helper.
@@ -223,7 +224,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
             // Getting valid torque values
             var (maxMechTorqueAvail, maxMechTorqueAvailable, _, okMaxMechTorqueValue) = ExamineAvailableMaxOfTwoValues2ShowAsString(
                 ConnectedMotorDimResults.MaxLoadTorque,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.HardLimit,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Error,
                 ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque,
                 MotorCompleteDimensioningData.AdjustedData?.MaxTorque?.Value,
@@ -247,7 +248,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
             // Getting valid speed values
             var (maxMechSpeedAvail, maxMechSpeedAvailable, _, okMaxSpeedValue) = ExamineAvailableMaxOfTwoValues2ShowAsString(
                 ConnectedMotorDimResults.MaxLoadSpeed,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.HardLimit,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Error,
                 ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed,
                 MotorCompleteDimensioningData.AdjustedData?.MaxSpeedWithVpm.Value,
@@ -361,7 +362,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
             // The whole brake section stays empty unless the block-wise dimensioning specification
             // marks the brake as required. A null anywhere in the chain also counts as not
             // required.
-            if (this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.BlockWise)?.BrakeRequired != BrakeRequired.Required)
+            if (this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.None)?.BrakeRequired != BrakeRequired.Yes)
                 return result;
 
             var brakeDimData = MotorCompleteDimensioningData?.MechanicalBrakeDimensioningData;
@@ -375,7 +376,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
             var inputReaderFromAdapter = new ServiceInputReaderFromAdapter(this.Axis, this.Motor);
             // Brake requirement is read again through the input reader and passed to the
             // braking-energy helper.
-            var brakeRequired = inputReaderFromAdapter.ReadDimensioningSpecifications().BrakeRequired == BrakeRequired.Required;
+            var brakeRequired = inputReaderFromAdapter.ReadDimensioningSpecifications().BrakeRequired == BrakeRequired.Yes;
             var motionProfileAndMechanicsSpecified = this.Axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
             var motionProfileMovementIdentifier = GetMotionProfileMovementIdentifiers();
             result.HeaderText = FormatHelper.GetTranslatedText("ID_MechanicalBrakeSuitability");
@@ -425,7 +426,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                 var brakingBreakDelayActual = new NumericOutputValue(brakeCheckRes.BrakingDetails.DelayUntilBrakeApplication, UnitGroupId.Time);
                 var brakingRotorSpeedAtActiveActual = new NumericOutputValue(brakeCheckRes.BrakingDetails.RotorSpeedAtActivation, UnitGroupId.MechanicalRotationalSpeed);
                 var brakingRotorSpeedAtActiveLimit = new NumericOutputValue(brakeDimData.MechanicalBrakeCheckLimits.MaximumRotorSpeedLimit, UnitGroupId.MechanicalRotationalSpeed);
-                var isMechanicalSystemOfTypeForceModel = brakeCheckRes.BrakingDetails?.MechanicalSystemModelType == ModelType.ForceModel;
+                var isMechanicalSystemOfTypeForceModel = brakeCheckRes.BrakingDetails?.MechanicalSystemModelType == ModelType.LinearModel;
                 // Force models report payload deceleration as linear acceleration; all other
                 // models report rotational acceleration.
                 var loadDecelerationUnit = isMechanicalSystemOfTypeForceModel ? UnitGroupId.LinearAcceleration : UnitGroupId.RotationalAcceleration;

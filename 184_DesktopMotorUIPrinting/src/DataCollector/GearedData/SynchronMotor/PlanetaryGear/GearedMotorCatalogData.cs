@@ -169,7 +169,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                     UnitGroupId.UNIT_GROUP_TORQUE, FormatHelper.GetCurrentCulture()),
                 CatalogDataRowBuilder.BuildCatalogDataRow("ID_StallCurrent", SystemicData.StallCurrent,
                     CatalogDataRowBuilder.BuildSymbol("I", "0"),
-                    Compare.Double.IsEqual(SystemicDataAvailable.StallCurrentAvailable.Value, -1) ? null : SystemicDataAvailable.StallCurrentAvailable,
+                    Siemens.Sizer.Significance.Compare.Double.IsEqual(SystemicDataAvailable.StallCurrentAvailable.Value, -1) ? null : SystemicDataAvailable.StallCurrentAvailable,
                     UnitGroupId.UNIT_GROUP_CURRENT, FormatHelper.GetCurrentCulture()),
                 CatalogDataRowBuilder.BuildCatalogDataRow("ID_Power", SystemicData.RatedPower,
                     CatalogDataRowBuilder.BuildSymbol("P", "rated"), SystemicDataAvailable.RatedPowerAvailable,
@@ -181,7 +181,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                     UnitGroupId.UNIT_GROUP_TORQUE, FormatHelper.GetCurrentCulture()),
                 CatalogDataRowBuilder.BuildCatalogDataRow("ID_RatedCurrent", SystemicData.RatedCurrent,
                     CatalogDataRowBuilder.BuildSymbol("I", "rated"),
-                    Compare.Double.IsEqual(SystemicDataAvailable.RatedCurrentAvailable.Value, -1) ? null : SystemicDataAvailable.RatedCurrentAvailable,
+                    Siemens.Sizer.Significance.Compare.Double.IsEqual(SystemicDataAvailable.RatedCurrentAvailable.Value, -1) ? null : SystemicDataAvailable.RatedCurrentAvailable,
                     UnitGroupId.UNIT_GROUP_CURRENT, FormatHelper.GetCurrentCulture()),
                 CatalogDataRowBuilder.BuildCatalogDataRow("ID_MaxAvailable_Torque", new SZDouble(GearBoxData.MaxDynamicOutputTorque),
                     CatalogDataRowBuilder.BuildSymbol("M", "2dyn,max"), null, UnitGroupId.UNIT_GROUP_TORQUE, FormatHelper.GetCurrentCulture()),
@@ -231,7 +231,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
             // A flange output has no shaft, so length and diameter print as "not available"
             // instead of numeric values; the row count stays the same for both output types.
-            if (GearBoxData?.OutputType == GearboxOutputType.GEAROUTPUTTYPE_FLANGE)
+            if (GearBoxData?.OutputType == GearboxOutputType.Flange)
             {
                 result.DataRows.AddRange(new List<CatalogDataRow>()
                 {

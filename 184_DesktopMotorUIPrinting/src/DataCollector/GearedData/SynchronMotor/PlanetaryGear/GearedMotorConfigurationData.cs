@@ -4,15 +4,12 @@ using Desktop.Common.UI.Printing.DataCollectors.Interfaces;
 using Desktop.Common.UI.Printing.Helpers;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums;
-using Shared.Common.ApplicationServices.General.ConfigurationCommons.OptionGuidance;
 using Shared.Common.ApplicationServices.General.SS_GetConfiguration;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
-using Shared.Motor.DomainModel.SS_GetGearedMotorDetails;
-using Shared.Motor.DomainModel.SynchronousMotors;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
@@ -82,7 +79,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             // no contacts for motors, as geared motors hidden as well
             IEnumerable<IConfigInputFromController> contacts = null;
 
-            DetailedConfigurationProductType detailedConfigurationProductType = DetailedConfigurationProductType.Unknown;
+            DetailedConfigurationProductType detailedConfigurationProductType = DetailedConfigurationProductType.Undefined;
             // Axis was already checked for null above, so this branch is always taken here.
             if (Axis != null)
             {
@@ -95,7 +92,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             IConfigInputBuilder configInputBuilder;
             // The geared-motor builder is used only for direct gearbox motors; non-geared and
             // adapter gearbox motors share the plain motor builder.
-            if (detailedConfigurationProductType == DetailedConfigurationProductType.DirectGearedMotor1LE1)
+            if (detailedConfigurationProductType == DetailedConfigurationProductType.GearedMotor)
             {
                 configInputBuilder =
                     ConfigInputBuilderFactory.CreateForGearedMotor(Axis.Id, contacts, culture);
@@ -106,7 +103,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             }
 
             GetConfigurationInput getConfigurationInput =
-                new GetConfigurationInput(configInputBuilder, ConfigurationUseCase.Selection);
+                new GetConfigurationInput(configInputBuilder, ConfigurationUseCase.Other);
             return getConfigurationInput;
         }
 
@@ -114,18 +111,18 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             GetDetailedConfigurationProductType(GearboxPortfolio gearboxPortfolio)
         {
             DetailedConfigurationProductType detailedConfigurationProductType =
-                DetailedConfigurationProductType.Unknown;
+                DetailedConfigurationProductType.Undefined;
             if (gearboxPortfolio.MotorTypeIsNonGearedMotor)
             {
-                detailedConfigurationProductType = DetailedConfigurationProductType.ConventionalNonGearedMotor1PH7;
+                detailedConfigurationProductType = DetailedConfigurationProductType.NonGearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
             {
-                detailedConfigurationProductType = DetailedConfigurationProductType.DirectGearedMotor1LE1;
+                detailedConfigurationProductType = DetailedConfigurationProductType.GearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
             {
-                detailedConfigurationProductType = DetailedConfigurationProductType.ConventionalGearedMotor1LA9;
+                detailedConfigurationProductType = DetailedConfigurationProductType.GearedMotor;
             }
 
             return detailedConfigurationProductType;

@@ -32,12 +32,9 @@ using Desktop.Common.Infrastructure.Commons.XamlImageHelper;
 using System.Windows.Controls;
 using Desktop.Motor.Infrastructure.Factories.ServiceInputFactories;
 using System.Collections.Generic;
-using Shared.Motor.DomainServices.Interfaces.Services;
-using Shared.Motor.DomainModel.Details.AxisDetails;
-using Shared.Motor.DomainServices.DomainLogic.Common;
-using Shared.Motor.Infrastructure.Interfaces.DataTableProvider;
-using Shared.Common.Infrastructure.Commons.Curves.Generics;
 
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
+using OperationPoint = Desktop.Common.Infrastructure.Commons.Printing.OperationPoint;
 namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.PlanetaryGear
 {
    /// <summary>
@@ -106,9 +103,9 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
          (string actualUtilizationValue, _, _, ValidationResult okMaxMechTorqueValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
             ConnectedMotorDimResults.UtilizationOfMaxPossibleTorque,
-            DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Unchecked,
+            DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Unknown,
             ElectricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization,
-            ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Unchecked,
+            ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Unknown,
             100.0,
             UnitGroupId.PercentageDouble0100);
 
@@ -135,7 +132,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
          // possible torque utilization, the max torque row shows the braking load point's speed,
          // torque and utilization instead. The available torque stays the normal one. Example: 85
          // % normal and 92 % braking gives the braking values; equal values keep the normal ones.
-         if (ut is not null && utEOff is not null && Compare.Double.IsGreater(utEOff.Value, ut.Value))
+         if (ut is not null && utEOff is not null && Siemens.Sizer.Significance.Compare.Double.IsGreater(utEOff.Value, ut.Value))
          {
             // The null-forgiving operator holds because utEOff came from
             // ElectricalBrakingChecksResult and was checked for null above.
@@ -227,10 +224,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
          });
 
          /* Create result list for motor utilization.*/
-         ValidationResult statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unchecked;
+         ValidationResult statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown;
          // The firmware overload row appears only when the overload check actually ran; both
          // Unchecked and NotChecked (and a missing LoadMotor) leave the row out.
-         if (statusOverloadUtilization is not ValidationResult.Unchecked and not ValidationResult.NotChecked)
+         if (statusOverloadUtilization is not ValidationResult.Unknown and not ValidationResult.Unknown)
          {
             // The shown overload utilization is capped at 120 % so that very large values are not
             // printed in full.
@@ -251,7 +248,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
          (string rawValue, string rawLimitValue, string? _, ValidationResult okMaxMechTorqueValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
                      ConnectedMotorDimResults.MaxLoadTorque,
-                     DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Unchecked,
+                     DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Unknown,
                      ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
                      ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque,
                      MotorCompleteDimensioningData.AdjustedData?.MaxTorque?.Value,
@@ -284,7 +281,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
          /*Calculate Max Speed, Actual & Limit*/
          (string rawValue1Original, string rawValue2Original, string? _, ValidationResult okMaxSpeedValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
                      ConnectedMotorDimResults.MaxLoadSpeed,
-                     DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unchecked,
+                     DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unknown,
                      ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X,
                      ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed,
                      MotorCompleteDimensioningData.AdjustedData?.MaxSpeedWithVpm.Value,
@@ -372,7 +369,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
          // The brake table is filled only when the motor's dimensioning specifications require a
          // brake; a missing axis, motor or specification also leaves it empty.
-         if (Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.NumberOfControlMode)?.BrakeRequired != BrakeRequired.Required)
+         if (Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.NumberOfControlMode)?.BrakeRequired != BrakeRequired.Yes)
             return result;
 
          if (MotorCompleteDimensioningData is null)
@@ -385,7 +382,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             return result;
          }
          var serviceInputReader = new ServiceInputReaderFromAdapter(Axis, Motor);
-         bool isBrakeRequired = serviceInputReader.ReadDimensioningSpecifications().BrakeRequired == BrakeRequired.Required;
+         bool isBrakeRequired = serviceInputReader.ReadDimensioningSpecifications().BrakeRequired == BrakeRequired.Yes;
          bool isMotionProfileAndMechanicsSpecified = Axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
 
          var motionProfileMovementIdentifiers = GetMotionProfileMovementIdentifiers();
@@ -433,7 +430,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             var speedAtBrakeDelay = new NumericOutputValue(brakingResistorData.MechanicalBrakeCheckResult.BrakingDetails.DelayUntilBrakeApplication, UnitGroupId.DurationSingle0);
             var speedAtBrakeActivation = new NumericOutputValue(brakingResistorData.MechanicalBrakeCheckResult.BrakingDetails.RotorSpeedAtActivation, UnitGroupId.TorqueSpeedCurvePointX_Id33);
             var speedAtBrakeActivationLimit = new NumericOutputValue(brakingResistorData.MechanicalBrakeCheckLimits.MaximumRotorSpeedLimit, UnitGroupId.TorqueSpeedCurvePointX_Id33);
-            var isLinearMechanik = brakingResistorData.MechanicalBrakeCheckResult?.BrakingDetails?.MechanicalSystemModelType == ModelType.Linear;
+            var isLinearMechanik = brakingResistorData.MechanicalBrakeCheckResult?.BrakingDetails?.MechanicalSystemModelType == ModelType.LinearModel;
             var accelerationPayload = new NumericOutputValue(brakingResistorData.MechanicalBrakeCheckResult.BrakingDetails.PayloadDeceleration,
                                                                       isLinearMechanik ? UnitGroupId.LinearAcceleration_Id35 : UnitGroupId.AngularDeceleration_Id31);
             MechanicalBrakeCheckStatus? brakingStatus = brakingResistorData.MechanicalBrakeCheckStatus;
@@ -449,7 +446,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                   ActualValue = FormatHelper.FormatValueUnit(gravitationalTorque),
                   LimitValue = FormatHelper.FormatValueUnit(gravitationalLimit),
                   Unit = string.Empty,
-                  StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_GravitationalTorque ?? ValidationResult.NotChecked), 96),
+                  StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_GravitationalTorque ?? ValidationResult.Unknown), 96),
                });
             }
 
@@ -488,7 +485,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                   ActualValue = FormatHelper.FormatValueUnit(brakeDelay),
                   LimitValue = maxStaticShowLimits ? FormatHelper.FormatValueUnit(brakeDelayLimit) : string.Empty,
                   Unit = string.Empty,
-                  StatusIcon = maxStaticShowLimits ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.NotChecked), 96) : null,
+                  StatusIcon = maxStaticShowLimits ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeDelay ?? ValidationResult.Unknown), 96) : null,
                });
                result.DataRows.Add(new UtilizationDataRow
                {
@@ -504,7 +501,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                   ActualValue = FormatHelper.FormatValueUnit(speedAtBrakeActivation),
                   LimitValue = maxStaticShowLimits ? FormatHelper.FormatValueUnit(speedAtBrakeActivationLimit) : string.Empty,
                   Unit = string.Empty,
-                  StatusIcon = maxStaticShowLimits ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.NotChecked), 96) : null,
+                  StatusIcon = maxStaticShowLimits ? RenderToByteArray(() => StatusIconGenerate(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_RotorSpeedAtBrakeActivation ?? ValidationResult.Unknown), 96) : null,
                });
                result.DataRows.Add(new UtilizationDataRow
                {
@@ -512,7 +509,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                   ActualValue = FormatHelper.FormatValueUnit(accelerationPayload),
                   LimitValue = string.Empty,
                   Unit = string.Empty,
-                  StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_DecelerationOfPayload ?? ValidationResult.NotChecked), 96),
+                  StatusIcon = RenderToByteArray(() => StatusIconGenerate(brakingStatus?.Ok_DecelerationOfPayload ?? ValidationResult.Unknown), 96),
                });
                result.DataRows.Add(new UtilizationDataRow
                {
@@ -682,13 +679,13 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
          // A thread spindle takes its torque status from the mechanical gearbox dimensioning
          // status; other gearboxes take it from the planetary details results. The three helpers
          // below use the same switch and must stay in line.
-         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.ThreadSpindle;
+         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard;
          return isLinear ? GearBoxDimensioningStatus?.Mechanical.Ok_Gear_Torque_Max_Mechanic : PlanetaryDetailsResults?.OutputTorque?.Status;
       }
 
       private double? GetMaxLoadTorqueGearbox()
       {
-         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.ThreadSpindle;
+         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard;
          // Despite the name, this returns the actual (required) output torque; it is passed as the
          // value shown in the row.
          return isLinear ? GearedMotorOrDriveSystemData?.GearBoxDimensioningDetailResults?.PeakLoadPoint?.Y : PlanetaryDetailsResults?.OutputTorque?.Actual?.Value;
@@ -696,7 +693,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
       private double? GetOutputTorqueGearbox()
       {
-         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.ThreadSpindle;
+         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard;
          // Despite the name, this returns the torque limit (rated or range maximum); it is passed
          // as the limit of the row.
          return isLinear ? GearBoxData?.RatedOutputTorque.Value : PlanetaryDetailsResults?.OutputTorque?.RangeMaxLimit?.Value;
@@ -714,7 +711,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             // torque compares false with ">" so the braking torque is used. This status is passed
             // as the first value's status, while the braking point carries its own
             // Ok_GearboxMaxMechanicalOutputTorque.
-            ValidationResult? statusGearbox = actualYGB2show < GearBoxData!.EmergencyOutputTorque.Value ? ValidationResult.CheckFailed : ValidationResult.Ok;
+            ValidationResult? statusGearbox = actualYGB2show < GearBoxData!.EmergencyOutputTorque.Value ? ValidationResult.Error : ValidationResult.Ok;
 
             InsertUtilizationDataRowWithCheck(result, "ID_OutputTorqueEmergencyOff",
                maxLoadTorqueGearbox,
@@ -729,7 +726,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
       private void AddGearBoxUtilizationRowForInputSpeed(DataRowList<UtilizationDataRow> result)
       {
-         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.ThreadSpindle;
+         var isLinear = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard;
          // The input speed row always shows the motor's max load speed as the actual value. Only
          // the status and limit depend on the gearbox category.
          ValidationResult? statusGB = isLinear ? GearBoxDimensioningStatus?.Mechanical.Ok_Gear_Speed_Max : PlanetaryDetailsResults?.InputSpeed?.Status;
@@ -771,7 +768,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
       private ValidationResult? GetGearboxLifetimeStatus()
       {
-         const ValidationResult statusNotOkLifeTime = ValidationResult.NotOk;
+         const ValidationResult statusNotOkLifeTime = ValidationResult.Error;
          ValidationResult? lifetimeStatus = PlanetaryDetailsResults?.LifetimeResults?.LifetimeStatus;
          // Only a NotOk lifetime status produces an icon; every other status returns null so the
          // service life row is printed without an icon.
@@ -868,7 +865,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(valueToShow, unitGroup)),
             LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(limitValue, unitGroup)),
             Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(unitGroup)),
-            StatusIcon = RenderToByteArray(() => StatusIconGenerate(statusIconToShow ?? ValidationResult.NotChecked), 96),
+            StatusIcon = RenderToByteArray(() => StatusIconGenerate(statusIconToShow ?? ValidationResult.Unknown), 96),
          });
       }
 

@@ -10,7 +10,6 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
-using Shared.Motor.Infrastructure.Interfaces.Adapter;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
@@ -106,7 +105,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.SimoG
             IConfigInputBuilder configInput;
             // Only a direct-gearbox motor gets the geared-motor builder; non-geared,
             // adapter-gearbox and undefined types all fall through to the plain motor builder.
-            if (detailedConfigurationProductType == DetailedConfigurationProductType.SimogearMotor)
+            if (detailedConfigurationProductType == DetailedConfigurationProductType.GearedMotor)
             {
                 configInput = this.ConfigInputBuilderFactory.CreateForGearedMotor(
                     axisId: this.Axis!.Id,
@@ -126,7 +125,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.SimoG
             // in the normal use case and the current format culture.
             return new GetConfigurationInput(
                 configInput: configInput,
-                configurationUseCase: ConfigurationUseCase.Normal
+                configurationUseCase: ConfigurationUseCase.Other
             );
         }
 
@@ -139,15 +138,15 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.SimoG
             var result = DetailedConfigurationProductType.Undefined;
             if (gearboxPortfolio.MotorTypeIsNonGearedMotor)
             {
-                result = DetailedConfigurationProductType.Motor;
+                result = DetailedConfigurationProductType.NonGearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsDirectGearBoxMotor)
             {
-                result = DetailedConfigurationProductType.SimogearMotor;
+                result = DetailedConfigurationProductType.GearedMotor;
             }
             else if (gearboxPortfolio.MotorTypeIsAdapterGearBoxMotor)
             {
-                result = DetailedConfigurationProductType.AdapterGearMotor;
+                result = DetailedConfigurationProductType.MotorForAdapterGearedMotor;
             }
             return result;
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Base.Ui.ServiceProxy.Controls;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.Infrastructure.Commons.XamlImageHelper;
@@ -31,6 +30,8 @@ using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using Desktop.Common.Infrastructure.Globalization;
 
+using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResult;
+using OperationPoint = Desktop.Common.Infrastructure.Commons.Printing.OperationPoint;
 namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.SimoGear;
 
 public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensioningData
@@ -120,7 +121,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 
         (_, _, _, var okMaxMechTorqueValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
 				ConnectedMotorDimResults.UtilizationOfMaxPossibleTorque,
-				DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.NotApplicable,
+				DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Irrelevant,
 				ElectricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization,
 				ElectricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed,
 				100.0,
@@ -253,10 +254,10 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 			LimitValue = FormatHelper.GetTranslatedText("ID_Printing_Header_Available"),
 			Unit = string.Empty,
 		});
-		var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.NotApplicable;
+		var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Irrelevant;
 		// The overload row is shown only when the overload check actually failed or warned;
 		// NotApplicable and Ok both leave it out.
-		if (statusOverloadUtilization != ValidationResult.NotApplicable && statusOverloadUtilization != ValidationResult.Ok)
+		if (statusOverloadUtilization != ValidationResult.Irrelevant && statusOverloadUtilization != ValidationResult.Ok)
 		{
 			// The actual overload utilization is capped for display at 120 of the general unit, so
 			// very high values do not dominate the row.
@@ -276,7 +277,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 		// combined status are used below.
 		var (torqueText, torqueLimitText, _, okMaxMechTorqueValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(
 				ConnectedMotorDimResults.MaxLoadTorque,
-				DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.NotApplicable,
+				DimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Irrelevant,
 				ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
 				ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque,
 				MotorCompleteDimensioningData.AdjustedData?.MaxTorque?.Value,
@@ -300,7 +301,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
         // adjusted maximum speed as the limit.
         var (speedText, speedLimitText, _, okMaxSpeedValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString (
                 ConnectedMotorDimResults.MaxLoadSpeed,
-                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.NotApplicable,
+                DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Irrelevant,
                 ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed,
                 MotorCompleteDimensioningData.AdjustedData?.MaxSpeedWithVpm.Value,
@@ -410,7 +411,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 		// For a mechanical gearbox the status comes from the planetary details; every other
 		// category uses the general gearbox mechanical status. Null is returned when the data is
 		// missing.
-		if (GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.MechanicalGearbox)
+		if (GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard)
 		{
 			return GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeed?.Status;
 		}
@@ -421,7 +422,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 	}
 	private ValidationResult? GetMaxTorqueGearBoxStatus()
 	{
-		if (GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.MechanicalGearbox)
+		if (GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard)
 		{
 			return GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status;
 		}
@@ -436,7 +437,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 	/// </summary>
 	private double? GetMaxLoadTorqueGearbox()
 	{
-		if (GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.MechanicalGearbox)
+		if (GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard)
 		{
 			return GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Actual?.Value;
 		}
@@ -483,7 +484,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 		var result = EmptyData.CollectMechanicalBrakeUtilization();
 		// Brake rows are produced only when a brake is required for speed control; in every other
 		// case the empty template is returned.
-		if (this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.SpeedControl)?.BrakeRequired != BrakeRequired.Yes)
+		if (this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.Vector)?.BrakeRequired != BrakeRequired.Yes)
 		{
 			return result;
 		}
@@ -564,7 +565,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 			var rotorSpeedAtBrakingOutputLimit    = new NumericOutputValue(brakingLimits.MaximumRotorSpeedLimit               , UnitGroupId.RotationalFrequency);
 			// For a length-related model the deceleration uses a length-based unit, and the
 			// gravitational torque row is left out.
-			var isDecelerationInOfDimensionLength = BrakingDetails.MechanicalSystemModelType == ModelType.LengthRelated;
+			var isDecelerationInOfDimensionLength = BrakingDetails.MechanicalSystemModelType == ModelType.LinearModel;
 			var unitDecelerationOfPayload         = isDecelerationInOfDimensionLength ? UnitGroupId.DecelerationOfDimensionLength : UnitGroupId.Acceleration;
 			var decelerationOfPayload             = new NumericOutputValue(BrakingDetails.PayloadDeceleration                 , unitDecelerationOfPayload);
 			var brakingStatus                     = brakeDimData.MechanicalBrakeCheckStatus;

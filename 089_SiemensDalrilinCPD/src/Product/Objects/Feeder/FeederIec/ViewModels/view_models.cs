@@ -516,7 +516,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             string errorKey = null;
             if (vm.SelectedTemperature > 40)
             {
-                errorKey = Localization.Strings.CPD_FeederTemperatureWarningDOLText;
+                errorKey = "CPD_FeederTemperatureWarningDOLText";
             }
             if (errorKey != null)
             {

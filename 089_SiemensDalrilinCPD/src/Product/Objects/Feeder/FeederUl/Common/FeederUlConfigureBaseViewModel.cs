@@ -457,14 +457,13 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
 
     private void SelectProtectionTypeFromConstructionType()
     {
-        // TypeA gives Redundant protection; E, F and B give SCCR; D and any other type give None.
+        // TypeA gives Redundant protection; E and F give SCCR; C and any other type give None.
         // This is written directly to the feeder, bypassing a view model setter.
         FeederUl.ProtectionType = SelectedConstructionType switch
         {
             UlConstructionType.A => ProtectionType.Redundant,
             UlConstructionType.E => ProtectionType.SCCR,
             UlConstructionType.F => ProtectionType.SCCR,
-            UlConstructionType.A => ProtectionType.SCCR,
             UlConstructionType.C => ProtectionType.None,
             _ => ProtectionType.None
         };

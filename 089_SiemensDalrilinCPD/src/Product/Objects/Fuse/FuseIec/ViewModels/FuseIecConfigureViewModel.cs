@@ -426,7 +426,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
         {
             if (article != null && article.Mlfb != null)
             {
-                m_Services.Platform.PopupService.ShowArticleDetails(article.Mlfb);
+                m_Services.Platform.PopupService.ShowArticleDetails(article.Mlfb, ArticleDetailsFooterButton.None);
             }
         }
 

@@ -40,8 +40,8 @@ public class ElectricalLoadIecConfigureViewModel : ElectricalLoadConfigureViewMo
     /// Only the minimum of the nominal-voltage range is shown, prefixed with "AC". NetProperties
     /// must be set before binding, or this throws.
     /// </summary>
-    public string NominalVoltage => $"AC {NetProperties.NominalVoltage.Minimum.AsDisplayValue(m_Services.Backend.CultureProvider.GetCurrentCulture(), appendUnit: false)}";
-    public string Frequency => NetProperties.Frequency.AsDisplayValue(m_Services.Backend.CultureProvider.GetCurrentCulture(), appendUnit: false);
+    public string NominalVoltage => $"AC {NetProperties.NominalVoltage.Minimum.AsDisplayValue(m_Services.Backend.CultureProvider.GetCurrentCulture(), showSymbol: false)}";
+    public string Frequency => NetProperties.Frequency.AsDisplayValue(m_Services.Backend.CultureProvider.GetCurrentCulture(), showSymbol: false);
     public ElectricalLoadIecModel ElectricalLoad { get; set; }
     public IFeederIec Feeder { get; private set; }
 
@@ -153,8 +153,8 @@ public class ElectricalLoadIecConfigureViewModel : ElectricalLoadConfigureViewMo
         // Unlike the two lines below it, this access is not null-conditional, so a missing infeed
         // throws here.
         NetProperties = m_Infeed.InfeedSettings.ElectricalNet;
-        ShortCircuitCurrent = m_Infeed?.InfeedSettings.IkMax.AsUnit(Unit.KiloAmpere).AsDisplayValue(CurrentCulture, appendUnit: false);
-        MaximumInstallationAltitude = m_Infeed?.InfeedSettings.MaximumInstallationAltitude?.AsUnit(Unit.Meter).AsDisplayValue(CurrentCulture, appendUnit: false);
+        ShortCircuitCurrent = m_Infeed?.InfeedSettings.IkMax.AsUnit(Unit.KiloAmpere).AsDisplayValue(CurrentCulture, showSymbol: false);
+        MaximumInstallationAltitude = m_Infeed?.InfeedSettings.MaximumInstallationAltitude?.AsUnit(Unit.Meter).AsDisplayValue(CurrentCulture, showSymbol: false);
     }
 
     private void ReadFeeder()
@@ -215,7 +215,7 @@ public class ElectricalLoadIecConfigureViewModel : ElectricalLoadConfigureViewMo
         // logged without a message box.
         if (configViewModel == null)
         {
-            CPDLogger.Warn($"The load type {electricalLoadType} is not supported.", displayMsgBox: false);
+            CPDLogger.Warn($"The load type {electricalLoadType} is not supported.");
             ActiveConfigurator = null;
             return;
         }

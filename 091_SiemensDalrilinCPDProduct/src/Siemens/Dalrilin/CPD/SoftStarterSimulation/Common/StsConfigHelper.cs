@@ -510,7 +510,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// </summary>
         /// <param name="simulationState">The simulation state</param>
         /// <returns> True/False if the soft starter load parameters are valid</returns>
-        public static bool IsSoftStarterLoadParametersValid(SimulationState simulationState)
+        public static bool IsSoftStarterLoadParametersValid(this SimulationState simulationState)
         {
             if (simulationState == null)
             {
@@ -542,7 +542,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// <returns>
         /// True/False if Ex certifications are valid
         /// </returns>
-        public static bool IsSoftStarterExCertificationValid(StsAppContainer stsAppContainer)
+        public static bool IsSoftStarterExCertificationValid(this StsAppContainer stsAppContainer)
         {
             var isMOW = GetBooleanElementValue(stsAppContainer, "AdditionalFunctions.MotorOverloadProtection");
             var isTMP = GetBooleanElementValue(stsAppContainer, "AdditionalFunctions.ThermistorMotorProtection");
@@ -559,7 +559,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// </summary>
         /// <param name="simulationState"> The simulation state </param>
         /// <returns> True/False if moment of inertia is valid </returns>
-        public static bool IsMomentOfInertiaValid(SimulationState simulationState)
+        public static bool IsMomentOfInertiaValid(this SimulationState simulationState)
         {
             ArgumentValidator.AssertNotNull(() => simulationState);
             // The moment of inertia must be entered by hand only in load-type mode when no
@@ -580,7 +580,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// </summary>
         /// <param name="loadTypeInputs"> The load type inputs </param>
         /// <returns> True/False if starting time is valid </returns>
-        public static bool IsStartingTimeValid(ILoadTypeInputs loadTypeInputs)
+        public static bool IsStartingTimeValid(this ILoadTypeInputs loadTypeInputs)
         {
             bool isCorrectMethod = loadTypeInputs?.MomentOfInertiaCalculationMethod?.Equals(
                 "MomentOfInertiaEstimatorWithKnownStartingTime",
@@ -949,7 +949,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// </summary>
         /// <param name="ratedPower">The rated power</param>
         /// <returns>True if the rated power value lies within the IEC rated power minimum and maximum</returns>
-        public static bool IsSoftStarterPowerValid(double ratedPower)
+        public static bool IsSoftStarterPowerValid(this double ratedPower)
         {
             // Always checks against the IEC power limits, whatever the load type; the UL limits
             // are used only in the error text.
@@ -961,7 +961,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// </summary>
         /// <param name="ratedCurrent">The rated current</param>
         /// <returns>True if the rated current value lies within the IEC rated current minimum and the rated current maximum</returns>
-        public static bool IsSoftStarterCurrentValid(double ratedCurrent)
+        public static bool IsSoftStarterCurrentValid(this double ratedCurrent)
         {
             // Uses the IEC minimum together with the shared current maximum.
             return ratedCurrent >= Constants.RatedCurrentMinIec && ratedCurrent <= Constants.RatedCurrentMax;
@@ -1067,7 +1067,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// </summary>
         /// <param name="electricalLoad">the simulation configurator application parameters </param>
         /// <returns>returns true if the absolute starting current limit is valid, false otherwise </returns>
-        public static bool IsAbsoluteStartingCurrentLimitValid(ICpdElectricalLoad electricalLoad)
+        public static bool IsAbsoluteStartingCurrentLimitValid(this ICpdElectricalLoad electricalLoad)
         {
             ArgumentValidator.AssertNotNull(() => electricalLoad);
             // The raw field value is first clamped into the allowed band, so a finite entry always
@@ -1132,7 +1132,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// <returns>
         /// True if startingTime is valid
         /// </returns>
-        public static bool IsSoftStarterVoltageRampValid(double startingTime)
+        public static bool IsSoftStarterVoltageRampValid(this double startingTime)
         {
             return StsConfigHelper.IsTimeValid(startingTime);
         }
@@ -1166,7 +1166,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// <returns>
         /// True if number of starts per hour is valid
         /// </returns>
-        public static bool IsNumberOfStartsValid(ICpdElectricalLoad electricalLoad)
+        public static bool IsNumberOfStartsValid(this ICpdElectricalLoad electricalLoad)
         {
             ArgumentValidator.AssertNotNull(() => electricalLoad);
             // Without a container there are no range limits, so the value is treated as invalid.
@@ -1190,7 +1190,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.Common
         /// <returns>
         /// True if on period is valid
         /// </returns>
-        public static bool IsOnPeriodValid(ICpdElectricalLoad electricalLoad)
+        public static bool IsOnPeriodValid(this ICpdElectricalLoad electricalLoad)
         {
             ArgumentValidator.AssertNotNull(() => electricalLoad);
 

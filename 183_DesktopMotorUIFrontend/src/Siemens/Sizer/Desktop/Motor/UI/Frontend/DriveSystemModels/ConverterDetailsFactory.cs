@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 using Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Motor.UI.Frontend.Common.Models;
+using Desktop.Motor.UI.Frontend.Common.Models;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.ApplicationServices.SS_GetDriveSystemDetails;
@@ -12,7 +12,7 @@ using Siemens.Sizer.UnitHandling;
 using Siemens.Sizer.UnitHandling.Ids;
 using Siemens.Sizer.UnitHandling.Interfaces;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Frontend.DriveSystemModels
+namespace Desktop.Motor.UI.Frontend.DriveSystemModels
 {
     /// <summary>
     /// Builds the rows of the braking resistor sections in the converter details view from one

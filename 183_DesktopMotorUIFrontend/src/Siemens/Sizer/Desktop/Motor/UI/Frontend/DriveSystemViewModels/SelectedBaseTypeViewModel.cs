@@ -1,4 +1,4 @@
-using Siemens.Sizer.Desktop.Motor.UI.Frontend.DriveSystemViewModels;
+using Desktop.Motor.UI.Frontend.DriveSystemViewModels;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Statistics;
 using Desktop.Common.UI.Backend.Controller;

@@ -17,7 +17,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 
-namespace Siemens.Sizer.Desktop.Motor.UI.Frontend.Common.Models.Factory;
+namespace Desktop.Motor.UI.Frontend.Common.Models.Factory;
 
 public class AdapterGearedModelFactory : UIModelFactory
 {
