@@ -47,6 +47,11 @@ namespace Siemens.Dalrilin.CPD.Common
             }
         }
 
+        /// <summary>
+        /// Tells the bindings that the errors of the property (an empty name: of the whole object) changed.
+        /// </summary>
+        protected void OnErrorsChanged(string propertyName) => ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+
         private void SetErrors(string propertyName, List<string> errors)
         {
             bool hadErrors = HasErrors;
