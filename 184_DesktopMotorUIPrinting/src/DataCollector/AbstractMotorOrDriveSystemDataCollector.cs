@@ -259,19 +259,19 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                     // This writes the derated torque back into the shared catalog data before the
                     // rated torque row reads it. Moving it below that call would leave the derated
                     // cell stale.
-                    _catalogData.DeratedTorque = _catalogData.AdjustedData?.MotorCurvesAdjusted?.RatedTorqueFromContinuousCharacteristicCurveDerated;
+                    _catalogData.DeratedTorque = (SZDouble?)_catalogData.AdjustedData?.MotorCurvesAdjusted?.RatedTorqueFromContinuousCharacteristicCurveDerated;
 
-                    InsertCatalogDataRow(result, "ID_RatedSpeed", _catalogData.RatedSpeed, _catalogData.AdjustedData?.RatedSpeedAdjusted, culture, UnitGroupId.AngularFrequency);
+                    InsertCatalogDataRow(result, "ID_RatedSpeed", _catalogData.RatedSpeed, (SZDouble?)_catalogData.AdjustedData?.RatedSpeedAdjusted, culture, UnitGroupId.AngularFrequency);
                     InsertCatalogDataRow(result, "ID_RatedTorque", _catalogData.RatedTorque, _catalogData.DeratedTorque, culture, UnitGroupId.Torque);
                     if (isGearMotor)
                     {
                         InsertCatalogDataRow(result, "ID_GearRatio_RatedOutputTorque", (_catalogData as GearMotorCatalogData)?.RatedOutputTorque, null, culture, UnitGroupId.Torque);
                     }
 
-                    InsertCatalogDataRow(result, "ID_RatedCurrent", _catalogData.RatedCurrent, _catalogData.AdjustedData?.RatedCurrentAdjusted, culture, UnitGroupId.ElectricCurrent);
+                    InsertCatalogDataRow(result, "ID_RatedCurrent", _catalogData.RatedCurrent, (SZDouble?)_catalogData.AdjustedData?.RatedCurrentAdjusted, culture, UnitGroupId.ElectricCurrent);
                     InsertCatalogDataRow(result, "ID_LoadCycle_MaxSpeed", _catalogData.MaxRotationSpeed, null, culture, UnitGroupId.AngularFrequency);
                     InsertCatalogDataRow(result, "ID_MaxTorque", _catalogData.MaxTorque, null, culture, UnitGroupId.Torque);
-                    InsertCatalogDataRow(result, "ID_MaxCurrent", _catalogData.MaxCurrent, _catalogData.AdjustedData?.MaxCurrentAdjusted, culture, UnitGroupId.ElectricCurrent);
+                    InsertCatalogDataRow(result, "ID_MaxCurrent", _catalogData.MaxCurrent, (SZDouble?)_catalogData.AdjustedData?.MaxCurrentAdjusted, culture, UnitGroupId.ElectricCurrent);
                     InsertCatalogDataRow(result, "ID_StaticTorque", _catalogData.StandStillTorque, null, culture, UnitGroupId.Torque);
                     if (isGearMotor)
                     {
@@ -462,14 +462,14 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             // The combined "catalog / rated" power label is used only when a catalog rated power
             // exists and the operating frequency equals 87 or 104. Otherwise only the rated power
             // is printed.
-            return _catalogData.RatedPowerCatalog == null || !(Siemens.Sizer.Significance.Compare.Double.IsEqual(_catalogData.OperatingFrequency, 87) 
-                || Siemens.Sizer.Significance.Compare.Double.IsEqual(_catalogData.OperatingFrequency, 104))
+            return _catalogData.RatedPowerCatalog == null || !(Siemens.Sizer.Significance.Compare.Double.IsEqual((double?)_catalogData.OperatingFrequency, 87) 
+                || Siemens.Sizer.Significance.Compare.Double.IsEqual((double?)_catalogData.OperatingFrequency, 104))
                 ? new CatalogDataRow(FormatHelper.GetTranslatedText("ID_RatedPower"), FormatHelper.FormatValueUnit(
                     new NumericOutputValue(_catalogData.RatedPower, UnitGroupId.ActivePower)), string.Empty)
                 : new CatalogDataRow(FormatHelper.GetTranslatedText("ID_CatalogRatedPower") + " / " +
                                      FormatHelper.GetTranslatedText("ID_RatedPower"),
                     FormatHelper.FormatValueUnit(
-                        new NumericOutputValue(_catalogData.RatedPowerCatalog, _catalogData.RatedPower, UnitGroupId.ActivePower, Separator.Comma)),
+                        new NumericOutputValue(_catalogData.RatedPowerCatalog, _catalogData.RatedPower, UnitGroupId.ActivePower, Separator.Comma, null)),
                     string.Empty);
         }
 
@@ -1442,12 +1442,12 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                 return new ServiceInputFactory(
                         axis: axis,
                         motor: motor,
-                        isMotorLoadSummaryAvailable: true,
-                        isRequiredLoadsCheckPossible: true,
+                        considerOptions: true,
+                        useSelectedBaseTypeFromPersistence: true,
                         configurationResultsProviderFactory: ConfigurationResultsProviderFactory,
                         loadDataProviderFactory: LoadDataProviderFactory,
                         auxiliaryInterfacesFactory: AuxiliaryInterfacesFactory,
-                        ss_GetDefaultFactorsForSimpleSelection: null)
+                        getDefaultFactorsForSimpleSelection: null)
                     .CreateGetMotorDetailsInput();
             }
             catch (Exception ex)
@@ -1468,12 +1468,12 @@ namespace Desktop.Motor.UI.Printing.DataCollector
                 return new ServiceInputFactory(
                                 axis: axis,
                                 motor: motor,
-                                isMotorLoadSummaryAvailable: true,
-                                isRequiredLoadsCheckPossible: true,
+                                considerOptions: true,
+                                useSelectedBaseTypeFromPersistence: true,
                                 configurationResultsProviderFactory: ConfigurationResultsProviderFactory,
                                 loadDataProviderFactory: LoadDataProviderFactory,
                                 auxiliaryInterfacesFactory: AuxiliaryInterfacesFactory,
-                                ss_GetDefaultFactorsForSimpleSelection: null)
+                                getDefaultFactorsForSimpleSelection: null)
                     .CreateGetGearedMotorDetailsInput();
             }
             catch (Exception ex)

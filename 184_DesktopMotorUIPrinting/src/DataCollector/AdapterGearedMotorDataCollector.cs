@@ -227,11 +227,11 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
             AdjustedData = _getAdapterGearedMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.AdjustedData,
             MotorTechnology = GearedMotorCatalogData?.MotorTechnology ?? MotorTechnology.Asynchronous,
             OperatingFrequency = GearedMotorCatalogData?.MotorFrequency,
-            OutputTorque = GearBoxData?.OutputTorque is not null ? GearBoxData.OutputTorque : null,
+            OutputTorque = GearBoxData?.OutputTorque is not null ? (SZDouble?)GearBoxData.OutputTorque : null,
             RatedOutputTorque = GearBoxData?.RatedOutputTorque,
             GearboxRatio = GearBoxData?.Ratio is not null ? new SZDouble(GearBoxData.Ratio) : null,
             GearboxType = GearBoxData?.ShortType ?? GearboxType.Helical.ToString(),
-            GearboxServiceFactor = GearBoxData?.ServiceFactor is not null ? GearBoxData.ServiceFactor : null
+            GearboxServiceFactor = GearBoxData?.ServiceFactor is not null ? (SZDouble?)GearBoxData.ServiceFactor : null
         };
     }
 

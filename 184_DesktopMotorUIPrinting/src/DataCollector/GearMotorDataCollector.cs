@@ -183,13 +183,13 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
             _catalogData.MotorTechnology = MotorCatalogData?.MotorTechnology ?? MotorTechnology.UNKNOWN;
             _catalogData.OperatingFrequency = MotorCatalogData?.MotorFrequency;
-            _catalogData.OutputTorque = GearBoxData?.OutputTorque;
-            _catalogData.RatedOutputTorque = GearBoxData?.RatedOutputTorque;
-            _catalogData.GearboxRatio = GearBoxData?.Ratio;
+            ((GearMotorCatalogData)_catalogData).OutputTorque = (SZDouble?)GearBoxData?.OutputTorque;
+            ((GearMotorCatalogData)_catalogData).RatedOutputTorque = GearBoxData?.RatedOutputTorque;
+            ((GearMotorCatalogData)_catalogData).GearboxRatio = (SZDouble?)GearBoxData?.Ratio;
             // With no gearbox data the type defaults to the spur geared motor name, so the report
             // never shows an empty gearbox type.
-            _catalogData.GearboxType = GearBoxData?.ShortType ?? GearboxType.Helical.ToString();
-            _catalogData.GearboxServiceFactor = GearBoxData?.ServiceFactor;
+            ((GearMotorCatalogData)_catalogData).GearboxType = GearBoxData?.ShortType ?? GearboxType.Helical.ToString();
+            ((GearMotorCatalogData)_catalogData).GearboxServiceFactor = (SZDouble?)GearBoxData?.ServiceFactor;
         }
 
         public override void Deinitialize()

@@ -173,7 +173,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
             WindingVoltage = _motorDetailsResult.CatalogData?.WindingVoltageMotor,
             AdjustedData = _motorDetailsResult.CompleteDimensioningData?.AdjustedData,
             MotorTechnology = _motorDetailsResult.CatalogData?.MotorTechnology ?? MotorTechnology.UNKNOWN,
-            Type = _motorDetailsResult.CatalogData?.Type ?? Shared.Motor.DomainModel.Enums.Type.Undefined,
+            Type = _motorDetailsResult.CatalogData?.Type ?? Shared.Motor.DomainModel.Enums.Type.None,
             OperatingFrequency = _motorDetailsResult.CatalogData?.MotorFrequency
 
         };
@@ -480,7 +480,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         var maxCurrentFromExcel = _motorDetailsResult?.CatalogData?.MaxCurrent;
 
         var maxCurrentFromMD =
-            _motorDetailsResult?.CatalogData?.MaxCurrent?.Value;
+            _motorDetailsResult?.CatalogData?.MaxCurrent.Value;
 
         // A lifted comparison on nullable values is false when either side is null, so missing
         // data shows Ok. Example: a current of 12.5 against a maximum of 10 gives Violated; a null
@@ -509,7 +509,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
 
         var currentRmsValue = _motorDetailsResult?.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad
             ?.EffectiveCurrentForLoad;
-        var maxCurrentFromMd = _motorDetailsResult?.CatalogData?.MaxCurrent?.Value;
+        var maxCurrentFromMd = _motorDetailsResult?.CatalogData?.MaxCurrent.Value;
 
         // The effective load current is compared against the catalog maximum current, not a
         // separate RMS limit. A null on either side yields Ok.
@@ -632,7 +632,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         // the error limit from the overload results.
         var overloadUtilization = FormatHelper.FormatValueUpToMaxLimit(
             overloadResult.OverloadUtilization,
-            120);
+            120, null);
 
         result.DataRows.Add(new UtilizationDataRow
         {

@@ -33,7 +33,7 @@ public static class MotorDataCollectorHelper
 		bool isIntegrated = isLinear == ModelType.Undefined;
 		// An invalid motion profile or a Proximity model type always shows the inactive icon,
 		// independent of the check status.
-		Func<object> func = (!isMotionProfileValid || isIntegrated) ? (() => formatHelper.GetIcon(CalculationResultType.Inactive)) : (() => formatHelper.GetIcon(formatHelper.ValidResult2CalcResType(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_BrakingEnergy ?? ValidationResult.Unknown)));
+		Func<object> func = (!isMotionProfileValid || isIntegrated) ? (() => formatHelper.GetIcon(CalculationResultType.None)) : (() => formatHelper.GetIcon(formatHelper.ValidResult2CalcResType(brakingResistorData.MechanicalBrakeCheckStatus?.Ok_BrakingEnergy ?? ValidationResult.Unknown)));
 		byte[] icon = renderToByteArray(func, defaultResolution);
 
 		_ = new NumericOutputValue(value, UnitGroupId.BrakingEnergy);

@@ -89,7 +89,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
                         CatalogDataRowBuilder.BuildSymbol("M", "rated"), null, UnitGroupId.Torque, FormatHelper.GetCurrentCulture()));
             }
 
-            if (ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.VelocityAtFrated))
+            if (ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.VelocityAtRatedForce))
             {
                 dataRows.Add(
                     CatalogDataRowBuilder.BuildCatalogDataRow("ID_RatedVelocityAtRatedForce",
@@ -133,7 +133,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
                         UnitGroupId.Torque, FormatHelper.GetCurrentCulture()));
             }
 
-            if (ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.VelocityAtFmax))
+            if (ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.VelocityAtMaxForce))
             {
                 dataRows.Add(
                     CatalogDataRowBuilder.BuildCatalogDataRow("ID_RatedVelocityAtMaxForce",
@@ -159,7 +159,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
                         CatalogDataRowBuilder.BuildSymbol("M", "0"), null, UnitGroupId.Default, FormatHelper.GetCurrentCulture()));
             }
 
-            if (ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.ThermalStaticForce))
+            if (ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.StaticForce))
             {
                 dataRows.Add(
                     CatalogDataRowBuilder.BuildCatalogDataRow("ID_StaticForce",

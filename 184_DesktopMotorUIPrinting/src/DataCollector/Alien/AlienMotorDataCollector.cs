@@ -178,12 +178,14 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
 
             aMotorDimensioningData.Initialize();
 
-            var report = new DevicePropertiesReportObject.MotorOrDriveSystemDevicePropertiesReportObject();
-            report.GeneralLabels = GetGeneralLabels(accessor, culture);
-            report.SpecialProductProperties = GetPropertiesData(accessor, culture);
-            report.OverallState = GetOverallState(accessor, culture);
-            // Status messages and the 87 Hz block are always left empty for this motor type.
-            report.DeviceStatusMessages = new DeviceStatusMessagesData();
+            var report = new DevicePropertiesReportObject.MotorOrDriveSystemDevicePropertiesReportObject
+            {
+                GeneralLabels = GetGeneralLabels(accessor, culture),
+                SpecialProductProperties = GetPropertiesData(accessor, culture),
+                OverallState = GetOverallState(accessor, culture),
+                // Status messages and the 87 Hz block are always left empty for this motor type.
+                DeviceStatusMessages = new DeviceStatusMessagesData()
+            };
             report.TypeDescription = aMotorReportHeadData.CollectTypeDescription(); // report header data
             report.ArticleNumbers = aMotorReportHeadData.CollectArticleNumbers();
             report.ArticleData = aMotorReportHeadData.CollectArticleData();

@@ -191,7 +191,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
             // Unlike the other sections, this guard checks the input rather than the result, and
             // it also hides the section when operating frequency is not relevant for this motor.
             if (!IsMotorSelected || AlienMotorDetailsInput == null ||
-                !ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.MaxOperatingFrequency))
+                !ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.FrequencyAtMaxSpeed))
             {
                 data.HeaderText = null;
                 return data;

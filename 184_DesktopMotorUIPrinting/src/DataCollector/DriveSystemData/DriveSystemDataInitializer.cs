@@ -27,7 +27,7 @@ public abstract class DriveSystemDataInitializer : IDataInitialize
     /// </summary>
     protected IFormatHelper FormatHelper { get; }
 
-    private ISizerLogging Logging { get; }
+    protected ISizerLogging Logging { get; }
 
     /// <summary>
     /// A logger is looked up on every access; it is null when no logging service was supplied.

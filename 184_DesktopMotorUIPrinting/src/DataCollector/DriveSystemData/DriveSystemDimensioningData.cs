@@ -490,8 +490,8 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             var energyData = MotorDataCollectorHelper.BrakingEnergyData(FormatHelper, UnitGlobalization, 96.0,
                 RenderToByteArray, brakingResistorData, areMotionProfileAndMechanicsSpecified, mechanicalLoadIsEmergencyStop);
             var brakingStateIcon = energyData.Icon;
-            var mechanicalBrakeEnergyLoadActual = energyData.Actual;
-            var mechanicalBrakeEnergyLimit = energyData.Limit;
+            var mechanicalBrakeEnergyLoadActual = energyData.UsageRateBrakingEnergy;
+            var mechanicalBrakeEnergyLimit = energyData.NominalBrakingCapacity;
 
             try
             {

@@ -113,7 +113,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
 
             // The motor entry is always added, even when its article number is empty. The
             // converter entry is added only when its number is non-empty.
-            result.DataDictionary.Add("<motor>", GetMotorArticleNumber(Device, FormatHelper, FormatHelper.GetCurrentCulture()));
+            result.DataDictionary.Add("<motor>", AbstractMotorOrDriveSystemDataCollector.GetMotorArticleNumber(Device, FormatHelper, FormatHelper.GetCurrentCulture()));
 
             var driveSystemConverterArticleNumber = GetDriveSystemConverterArticleNumber(Device, ArticleType.Motor);
             if (!string.IsNullOrEmpty(driveSystemConverterArticleNumber))
@@ -203,7 +203,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             // The null check leaves the order number empty, which is then still passed on for the
             // description lookup.
             var motorOrderNumber = article != null ? article.Mlfb : string.Empty;
-            var motorOrderListArticleDescription = DriveSystemMotorOrderListHelper.GetArticleDescription(axisAdapter, ArticleType.Motor, GetDriveSystemDataForOrderList, motorOrderNumber, null, SizerGlobalization);
+            var motorOrderListArticleDescription = DriveSystemMotorOrderListHelper.GetArticleDescription(axisAdapter, ArticleType.Motor, GetDriveSystemDataForOrderList, motorOrderNumber, null, SizerGlobalization, Logging, false);
             // Rendering is deferred through a lambda, so the image is fetched only inside
             // RenderToByteArray.
             var motorIcon = RenderToByteArray(() => FormatHelper.GetImage(imageId), 96);

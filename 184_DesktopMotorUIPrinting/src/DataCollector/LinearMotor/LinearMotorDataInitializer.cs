@@ -232,7 +232,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.LinearMotor
 
                 // The factory reads the load used for dimensioning from the axis's load adapter;
                 // the two true flags are passed through unchanged to the factory.
-                var serviceInputFactory = new LinearMotorServiceInputFactory.LinearMotorDetailsInputFactory(axis, axis.GetLoadAdapter().Load4Dimensioning, true, true, AuxiliaryInterfacesFactory.ConverterDataProviderFactory, ConfigResultsProviderFactory, LoadProviderFactory, AuxiliaryInterfacesFactory.AxisDataForMotorFactory, GetDefaultFactorsForSimpleSelection);
+                var serviceInputFactory = new Desktop.Motor.UI.Backend.LinearMotor.LinearMotorServiceInputFactory.LinearMotorDetailsInputFactory(axis, axis.GetLoadAdapter().Load4Dimensioning, true, true, AuxiliaryInterfacesFactory.ConverterDataProviderFactory, ConfigResultsProviderFactory, LoadProviderFactory, AuxiliaryInterfacesFactory.AxisDataForMotorFactory, GetDefaultFactorsForSimpleSelection);
 
                 // The request is keyed by the motor's selected linear base type data id.
                 return serviceInputFactory.CreateGetLinearMotorDetailsInput(motor.GetSelectedLinearBaseTypeDataId());

@@ -239,14 +239,14 @@ public class NonGearedMotorCatalogData : NonGearedMotorDataInitializer, ICatalog
             DataRows = new List<CatalogDataRow>{
                 CatalogDataRowBuilder.BuildCatalogDataRow(
                     "ID_AmbientTemperature",
-                    CommonDouble2SZDouble(data.AmbientTemperature),
+                    new SZDouble(data.AmbientTemperature),
                     null,
                     UnitGroupId.GG_Temperature,
                     FormatHelper.GetCurrentCulture()),
 
                 CatalogDataRowBuilder.BuildCatalogDataRow(
                     "ID_InstallationAltitude",
-                    CommonDouble2SZDouble(data.InstallationAltitude),
+                    new SZDouble(data.InstallationAltitude),
                     null,
                     UnitGroupId.GG_Length,
                     FormatHelper.GetCurrentCulture()),

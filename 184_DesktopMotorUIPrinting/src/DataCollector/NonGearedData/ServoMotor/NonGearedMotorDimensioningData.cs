@@ -365,8 +365,8 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             motorInertiaData.DataRows.AddRange(
                 new List<ParameterRow>
                 {
-                    new ParameterRow { Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_External_Symbol"), Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_External"), Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.LoadInertia, UnitGroupId.CatMomentOfInertia, unitId: UnitId.PhysicalQuantMassMomentOfInertiaStandard)) },
-                    new ParameterRow { Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_Internal_Symbol"), Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_Internal"), Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.SumOfMotorInertia, UnitGroupId.CatMomentOfInertia, unitId: UnitId.PhysicalQuantMassMomentOfInertiaStandard)) },
+                    new ParameterRow { Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_External_Symbol"), Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_External"), Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.LoadInertia, UnitGroupId.CatMomentOfInertia, fallbackText: null, unitId: UnitId.PhysicalQuantMassMomentOfInertiaStandard)) },
+                    new ParameterRow { Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_Internal_Symbol"), Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_Internal"), Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.SumOfMotorInertia, UnitGroupId.CatMomentOfInertia, fallbackText: null, unitId: UnitId.PhysicalQuantMassMomentOfInertiaStandard)) },
                     new ParameterRow { Symbol = FormatHelper.GetTranslatedText("ID_Printing_InertiaRatio_Symbol"), Name = FormatHelper.GetTranslatedText("ID_Printing_InertiaRatio"), Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.InertiaRatio, UnitGroupId.CatFactor)) }
                 });
 

@@ -295,10 +295,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                 {
                     Name = FormatHelper.GetTranslatedText("ID_OilTemperature"),
                     ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(
-                        value: GearboxDimensioningData.OilSumpTemperature,
+                        domainValue: GearboxDimensioningData.OilSumpTemperature,
                         unitGroupId: UnitGroupId.Temperature)),
                     LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(
-                        value: GearBoxDimensioningResults?.OilSumpTemperatureLimit,
+                        domainValue: GearBoxDimensioningResults?.OilSumpTemperatureLimit,
                         unitGroupId: UnitGroupId.Temperature)),
                     Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(UnitGroupId.Temperature)),
                     StatusIcon = RenderToByteArray(() => StatusIconGenerate(GearBoxDimensioningStatus?.Mechanical.Ok_Gear_ThermalUtilization ?? ValidationResult.Ok),96),
@@ -308,10 +308,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                 {
                     Name = FormatHelper.GetTranslatedText("ID_PRINTING_MechanicalUtilization_Torque"),
                     ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(
-                        value: GearboxDimensioningData.MechanicalUtilization,
+                        domainValue: GearboxDimensioningData.MechanicalUtilization,
                         unitGroupId: UnitGroupId.CalculatedPercentage)),
                     LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(
-                        value: 100d,
+                        domainValue: 100d,
                         unitGroupId: UnitGroupId.CalculatedPercentage)),
                     Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(UnitGroupId.CalculatedPercentage)),
                     StatusIcon = RenderToByteArray(() => StatusIconGenerate(GearBoxDimensioningStatus?.Mechanical.Ok_Gear_MechanicalUtilization ?? ValidationResult.Ok), 96)
@@ -320,7 +320,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                 // The radial-force utilization on the output shaft is shown against the same fixed
                 // 100 percent limit.
                 var weightedActualObjective = new NumericOutputValue(
-                    value: GearboxDimensioningData.MechanicalUtilizationOutputShaft,
+                    domainValue: GearboxDimensioningData.MechanicalUtilizationOutputShaft,
                     unitGroupId: UnitGroupId.CalculatedPercentage);
 
                 result.DataRows.Add(new UtilizationDataRow
@@ -328,7 +328,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                     Name = FormatHelper.GetTranslatedText("ID_MechanicalUtilization_RadialForce"),
                     ActualValue = FormatHelper.FormatValueUnit(weightedActualObjective),
                     LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(
-                        value: 100d,
+                        domainValue: 100d,
                         unitGroupId: UnitGroupId.CalculatedPercentage)),
                     Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(UnitGroupId.CalculatedPercentage)),
                     StatusIcon = RenderToByteArray(() => StatusIconGenerate(GearBoxDimensioningStatus?.Mechanical.Ok_Gear_MechanicalUtilizationOutputShaft ?? ValidationResult.Ok), 96)
@@ -552,13 +552,13 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                 {
                     Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_External_Symbol"),
                     Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_External"),
-                    Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.LoadInertia, UnitGroupId.RotationalMomentOfInertia, unitId: UnitId.CentiMeter_Squared))
+                    Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.LoadInertia, UnitGroupId.RotationalMomentOfInertia, fallbackText: null, unitId: UnitId.CentiMeter_Squared))
                 },
                 new ParameterRow
                 {
                     Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_Internal_Symbol"),
                     Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_Internal"),
-                    Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.SumOfMotorInertia, UnitGroupId.RotationalMomentOfInertia, unitId: UnitId.CentiMeter_Squared))
+                    Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertia.SumOfMotorInertia, UnitGroupId.RotationalMomentOfInertia, fallbackText: null, unitId: UnitId.CentiMeter_Squared))
                 },
                 new ParameterRow
                 {

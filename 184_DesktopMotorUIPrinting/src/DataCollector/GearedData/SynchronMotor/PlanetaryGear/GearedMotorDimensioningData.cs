@@ -369,7 +369,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
 
          // The brake table is filled only when the motor's dimensioning specifications require a
          // brake; a missing axis, motor or specification also leaves it empty.
-         if (Axis?.GetMotor()?.GetMotorDimensioningSpecifications(ControlMode.NumberOfControlMode)?.BrakeRequired != BrakeRequired.Yes)
+         if (Axis?.GetMotor()?.GetMotorDimensioningSpecifications(Axis.GetSelectedControlMode())?.BrakeRequired != BrakeRequired.Yes)
             return result;
 
          if (MotorCompleteDimensioningData is null)
@@ -543,13 +543,13 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
                                           {
                                              Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_External_Symbol"),
                                              Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_External"),
-                                             Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertiaData.LoadInertia, UnitGroupId.RotaryMoment_Id101, Unit_Id: UnitId.KilogramSquareMillimeter1000000)),
+                                             Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertiaData.LoadInertia, UnitGroupId.RotaryMoment_Id101, fallbackText: null, unitId: UnitId.KilogramSquareMillimeter1000000)),
                                           },
                                        new()
                                           {
                                              Symbol = FormatHelper.GetTranslatedText("ID_Printing_MomentOfInertia_Internal_Symbol"),
                                              Name = FormatHelper.GetTranslatedText("ID_MomentOfInertia_Internal"),
-                                             Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertiaData.SumOfMotorInertia, UnitGroupId.RotaryMoment_Id101, Unit_Id: UnitId.KilogramSquareMillimeter1000000)),
+                                             Value = FormatHelper.FormatValueUnit(new NumericOutputValue(motorInertiaData.SumOfMotorInertia, UnitGroupId.RotaryMoment_Id101, fallbackText: null, unitId: UnitId.KilogramSquareMillimeter1000000)),
                                           },
                                        new()
                                           {
@@ -787,7 +787,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             Name = FormatHelper.GetTranslatedText("Sizer_ID_ServiceLifeGearbox"),
             ActualValue = string.Empty,
             LimitValue = FormatHelper.FormatValueUnit(limitValue?.Value,
-                                                      3, UnitGroupId.DurationSingle0, Unit_Id: UnitId.Hour42, IsHoursSymbolHighPrecedence: true),
+                                                      3, UnitGroupId.DurationSingle0, UnitId.Hour42),
             Unit = string.Empty,
             StatusIcon = statusIconToShow is not null ? RenderToByteArray(() => StatusIconGenerate(statusIconToShow.Value), 96) : null,
 
@@ -804,7 +804,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             Name = FormatHelper.GetTranslatedText("Sizer_ID_ServiceLifeOutputBearing"),
             ActualValue = string.Empty,
             LimitValue = FormatHelper.FormatValueUnit(limitValue?.Value,
-                                                      3, UnitGroupId.DurationSingle0, Unit_Id: UnitId.Hour42, IsHoursSymbolHighPrecedence: true),
+                                                      3, UnitGroupId.DurationSingle0, UnitId.Hour42),
             Unit = string.Empty,
             StatusIcon = null,
          });

@@ -40,8 +40,8 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.SimoG
             IAuxiliaryInterfacesFactory auxiliaryInterfacesFactory
         )
             : base(
-                  getGearedMotorDetails: detailsService,
-                  configurationResultsProviderFactory: configResultsProviderFactory,
+                  detailsService: detailsService,
+                  configResultsProviderFactory: configResultsProviderFactory,
                   loadDataProviderFactory: loadDataProviderFactory,
                   formatHelper: formatHelper,
                   logger: logger,
@@ -109,23 +109,23 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.SimoG
             {
                 configInput = this.ConfigInputBuilderFactory.CreateForGearedMotor(
                     axisId: this.Axis!.Id,
-                    configInputFromControllers: null,
-                    culture: culture
+                    input: null,
+                    cultureInfo: culture
                 );
             }
             else
             {
                 configInput = this.ConfigInputBuilderFactory.CreateForMotor(
                     axisId: this.Axis!.Id,
-                    configInputFromControllers: null,
-                    culture: culture
+                    input: null,
+                    cultureInfo: culture
                 );
             }
             // Controller input is always null, so the configuration is built from the axis alone,
             // in the normal use case and the current format culture.
             return new GetConfigurationInput(
-                configInput: configInput,
-                configurationUseCase: ConfigurationUseCase.Other
+                configInputBuilder: configInput,
+                useCase: ConfigurationUseCase.Other
             );
         }
 

@@ -810,7 +810,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 			}
 
 			// The chart is created with a fixed size of 700 by 350.
-			IServiceControl chartControl = creator.CreateMotorChart(GearedMotorDetailsResult, 700.0, 350.0);
+			var chartControl = creator.CreateMotorChart(GearedMotorDetailsResult, 700.0, 350.0);
 			return chartControl;
 		} catch (NullReferenceException ex) {
 			Logger?.Warning(ex, "NullReferenceException occured in printing");
