@@ -96,7 +96,10 @@ namespace STS_3RW.Model.Enums
         CircuitBreaker,
         FullMotorProtector,
         Fuse,
-        SemiConductorFuse
+        SemiConductorFuse,
+        // UL soft-starter feeder components that 089's FeederUlSoftStarterConfigureViewModel looks up in the protection options.
+        BypassUnit,
+        CircuitBreakerProtectionRelay
     }
 }
 

@@ -178,12 +178,19 @@ namespace Sts.Engine
 
         public IList<double> Y { get; set; } = new List<double>();
 
+        /// <summary>Index of the point that the chart marks (the motor's rated operating point), if any.</summary>
+        public int? MarkerIndex { get; set; }
+
         /// <summary>The series as (x, y) points.</summary>
-        public IEnumerable<ChartPoint> Points => X.Zip(Y, (x, y) => new ChartPoint(x, y));
+        public IEnumerable<ChartPoint> Points => X.Zip(Y, (x, y) => (x, y)).Select((p, i) => new ChartPoint(p.x, p.y) { ShowMarker = i == MarkerIndex });
     }
 
     /// <summary>One point of a chart series.</summary>
-    public readonly record struct ChartPoint(double XValue, double YValue);
+    public readonly record struct ChartPoint(double XValue, double YValue)
+    {
+        /// <summary>Whether the chart draws a marker at this point.</summary>
+        public bool ShowMarker { get; init; }
+    }
 
     public class ChartElement : InputElement<IList<ChartSeriesElement>>
     {

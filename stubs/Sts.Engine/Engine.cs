@@ -205,6 +205,11 @@ namespace Sts.Engine
                     Series("DirectOnLine", speeds, speeds.Select(n => Dol(n) * ratedCurrent)),
                     Series("SoftStarter", speeds, speeds.Select(n => Soft(n) * ratedCurrent))
                 };
+                // The point at full speed is the rated operating point; the current chart marks it.
+                foreach (var series in ui.Chart("GraphTab.CurrentChart").Value)
+                {
+                    series.MarkerIndex = speeds.Count - 1;
+                }
                 ui.Chart("GraphTab.TorqueChart").Value = new List<ChartSeriesElement>
                 {
                     Series("DirectOnLine", speeds, speeds.Select(n => relLockedTorque * Math.Pow(Dol(n) / relLockedCurrent, 2) * ratedTorque)),

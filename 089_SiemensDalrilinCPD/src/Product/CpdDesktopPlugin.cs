@@ -231,13 +231,13 @@ namespace Siemens.Dalrilin.CPD.Product
             // One dialog service is shared by the UL and IEC infeed helpers.
             var addFeederDialogService = new AddFeederDialogService(
                 hybridStarterHelper: m_HybridStarterHelper,
-                sinamicsHelper: m_SinamicsLoadHelper,
+                sinamicsLoadHelper: m_SinamicsLoadHelper,
                 textProvider: m_TextProvider,
                 graph: m_Services.Backend.Graph,
                 featureService: m_CpdFeatureService,
                 disclaimerService: m_DisclaimerService,
-                services: m_Services,
-                calculationObject: m_MainCircuitEnvironments.Iec,
+                serviceContainer: m_Services,
+                mainCircuitEnvironmentIec: m_MainCircuitEnvironments.Iec,
                 popupService: m_Services.Platform.PopupService);
 
             m_MainSwitchUlRepository = new MainSwitchUlRepository(m_Services);
@@ -447,11 +447,11 @@ namespace Siemens.Dalrilin.CPD.Product
         /// </summary>
         public override IEnumerable<PluginCatalogEntry> GetCatalogEntries()
         {
-            yield return new LoadFeederIecCatalogEntry(CatalogEntry.IndustrialControls, sortIndex: 11, m_InfeedHelperIec, m_Services.Platform.NavigationService, m_PluginCommandFactory);
-            yield return new LoadFeederUlCatalogEntry(CatalogEntry.IndustrialControls, sortIndex: 12, m_InfeedHelperUl, m_Services.Platform.NavigationService, m_PluginCommandFactory);
+            yield return new LoadFeederIecCatalogEntry(CatalogEntry.IndustrialControls, position: 11, m_InfeedHelperIec, m_Services.Platform.NavigationService, m_PluginCommandFactory);
+            yield return new LoadFeederUlCatalogEntry(CatalogEntry.IndustrialControls, position: 12, m_InfeedHelperUl, m_Services.Platform.NavigationService, m_PluginCommandFactory);
             yield return new CpdAssistantCatalogEntry(m_Services, m_CpdModules?.CpdAssistantModule);
             yield return new FuseIecCatalogEntry(CatalogEntry.IndustrialControls,
-                                                 sortIndex: 13,
+                                                 position: 13,
                                                  new FuseIecDeviceCreator(m_Services.Backend.NameService, m_Services.Backend.StatusCalculationService, m_PluginCommandFactory),
                                                  m_Services.Platform.NavigationService);
         }
@@ -898,6 +898,39 @@ namespace Siemens.Dalrilin.CPD.Product
                 m_TextProvider,
                 m_Services.Backend.SessionStorage,
                 createMessageViewFunc);
+        }
+
+        /// <summary>
+        /// Creates the project migration manager with every version migrator of the product, oldest first, so
+        /// CanGraphBeLoaded and the project load can check and migrate a project from an earlier version.
+        /// </summary>
+        private void InitProjectMigrators()
+        {
+            ArgumentValidator.AssertNotNull(() => m_Services);
+            ArgumentValidator.AssertNotNull(() => m_MainCircuitEnvironments);
+
+            var migrators = new List<IProjectMigrator>
+            {
+                new BeforeFp1Migrator(m_Services, m_LoadDataProviderIec, m_TextProvider),
+                new BeforeFp2Migrator(m_Services, m_LoadDataProviderIec, m_TextProvider),
+                new BeforeFp3Migrator(m_Services, m_InfeedHelperUl, m_MainSwitchIecRepository),
+                new BeforeFp3_1Migrator(m_Services.Backend.MainCircuitEnvironment3, m_InfeedHelperIec, m_MainCircuitEnvironments.Iec, m_LoadDataProviderIec, m_FeederIecRepository, m_FeederUlRepository),
+                new BeforeFp4Migrator(m_MainSwitchIecRepository, m_MainSwitchUlRepository, m_LoadDataProviderIec, m_LoadDataProviderUl, m_InfeedHelperIec, m_FeederIecRepository, m_TextProvider),
+                new BeforeFp4Upd1Migrator(m_MainCircuitEnvironments.Iec),
+                new BeforeFp4_1Migrator(m_InfeedHelperIec, m_MainCircuitEnvironments.Iec, m_LoadDataProviderIec),
+                new BeforeFp5Migrator(m_HybridStarterHelper, m_MainCircuitEnvironments, m_TextProvider),
+                new BeforeFp5_1Migrator(m_MainCircuitEnvironments, m_LoadDataProviderIec),
+                new BeforeFp6Migrator(m_MainCircuitEnvironments, m_LoadDataProviderIec, m_LoadDataProviderUl),
+                new BeforeFp6_1Migrator(m_MainCircuitEnvironments, m_LoadDataProviderIec, m_LoadDataProviderUl),
+                new BeforeFp6_3_Upd1Migrator(m_MainSwitchIecRepository, m_MainSwitchUlRepository, m_MainCircuitEnvironments, m_InfeedHelperIec, m_InfeedHelperUl),
+                new BeforeFp6_4Migrator(m_MainCircuitEnvironments.Iec, m_LoadDataProviderIec),
+                new BeforeFp6_4_Upd5Migrator(m_MainCircuitEnvironments.Iec),
+                new BeforeFp6_4_Upd8ProjectLoadMigrator(m_LoadDataProviderIec, m_FrequencyConverterDeviceProviders?.Sizer),
+                new BeforeFp6_4_Upd9Migrator(m_MainCircuitEnvironments.Iec, m_Services.Backend),
+                new BeforeFp6_4_Upd10Migrator(m_FeederIecRepository, m_Services.Backend.SessionStorage, m_MainSwitchIecRepository, m_InfeedHelperIec),
+                new BeforeFp6_4_Upd11Migrator(m_MainCircuitEnvironments, m_AccessoriesCreators?.FuseHolderCreator, m_IecFuseSelector, m_Services.Backend.StatusCalculationService),
+            };
+            m_ProjectMigrator = new ProjectMigrator(m_Services.Platform.PopupService, migrators);
         }
 
         /// <summary>

@@ -26,4 +26,12 @@ public enum ConnectionType
     RibbonCable,
     [Description("Star start")]
     Star_Start,
+    // Connection kinds that 089's configurators offer: IEC feeder (DIL plug-in or fixed), UL feeder (direct online or
+    // reversing) and load group circuit breaker (cable or busbar).
+    DIL,
+    Fixed,
+    DOL,
+    Reversing,
+    Cable,
+    Busbar,
 }

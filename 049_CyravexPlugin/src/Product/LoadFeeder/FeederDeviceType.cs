@@ -18,4 +18,6 @@ public enum FeederDeviceType
     Switching,
     ShortCircuitProtection,
     OverloadProtection,
+    // Device type whose text 089's report looks up under "Cpd_Cpd" (DevicesObjectCreator).
+    Cpd,
 }

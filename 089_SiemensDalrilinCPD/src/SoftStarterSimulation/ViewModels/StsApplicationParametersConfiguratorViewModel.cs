@@ -513,7 +513,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
             // The rated current is the Y value of the first marked point in the motor series. If
             // there is no marker, no points or no series, it is NaN, and that sets the factor to
             // 0.
-            var ratedCurrent = currentOverSpeedChartValues.Any() ? currentOverSpeedChartValues[1].Points?.FirstOrDefault(p => p.ShowMarker)?.YValue ?? double.NaN : double.NaN;
+            var ratedCurrent = currentOverSpeedChartValues.Any() ? currentOverSpeedChartValues[1].Points?.Where(p => p.ShowMarker).Select(p => (double?)p.YValue).FirstOrDefault() ?? double.NaN : double.NaN;
 
             FindStartingCurrentFactor(currentPoints, ratedCurrent);
 

@@ -79,7 +79,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
                 ElectricalLoadModel.StsSimulationState = StsSimulationState;
                 // Without a save command nothing is written and the feeder is not marked outdated,
                 // but the notification below still fires.
-                SaveCommand?.ExecuteAsNewPluginCommand(ElectricalLoadModel, nameof(SoftStarterLoadIec.SoftStarterChanged), graph =>
+                SaveCommand?.ExecuteAsNewPluginCommand(ElectricalLoadModel, "SoftStarterChanged", graph =>
                 {
                     // The feeder group is marked as having an outdated simulation inside the same
                     // command graph as the load change.

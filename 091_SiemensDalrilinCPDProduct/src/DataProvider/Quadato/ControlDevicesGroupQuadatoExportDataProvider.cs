@@ -24,6 +24,16 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider.Quadato
 
         private readonly static ValueWithUnit m_NullValue = ValueWithUnit.CreateNull(Unit.Number);
 
+        public ControlDevicesGroupQuadatoExportDataProvider(ICpdDataProvider cpdDataProvider, ICpdMainCircuitEnvironments mainCircuitEnvironments,
+            IAccessoriesCreators accessoriesCreators, IHybridStarterHelper hybridStarterHelper, IReadOnlyGraph graph)
+        {
+            m_CpdDataProvider = cpdDataProvider;
+            m_MainCircuitEnvironments = mainCircuitEnvironments;
+            m_AccessoriesCreators = accessoriesCreators;
+            m_HybridStarterHelper = hybridStarterHelper;
+            m_Graph = graph;
+        }
+
         /// <summary>
         /// Properties outside this list are rejected before any feeder lookup, so a new mapping
         /// needs an entry here as well as a switch case.

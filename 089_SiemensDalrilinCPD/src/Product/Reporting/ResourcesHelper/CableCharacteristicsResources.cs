@@ -36,7 +36,7 @@ internal class CableCharacteristicsResources : ReportResourceHelper
         {
             // The material and isolation pair is turned into a string that serves as the resource
             // key for the cable type text.
-            var cableTypeText = new LoadFeederConfig.CableTypeSelectionIec(m_Load.CableOutside.ConductorMaterial, m_Load.CableOutside.Isolation).ToString();
+            var cableTypeText = new Siemens.Dalrilin.CPD.Common.LoadFeederConfig.CableTypeSelectionIec(m_Load.CableOutside.ConductorMaterial, m_Load.CableOutside.Isolation).ToString();
             return TextProvider.GetText(cableTypeText);
         }
     }

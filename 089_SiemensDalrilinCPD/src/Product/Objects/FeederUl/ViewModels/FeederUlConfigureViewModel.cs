@@ -6,6 +6,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
     using System.Linq;
     using Cyravex.Plugin;
     using Cyravex.Plugin.Product.LoadFeeder;
+    using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
     using Cyravex.Shared.Units;
     using Siemens.Dalrilin.CableDimensioning.Common;
     using Siemens.Dalrilin.CPD.Common;

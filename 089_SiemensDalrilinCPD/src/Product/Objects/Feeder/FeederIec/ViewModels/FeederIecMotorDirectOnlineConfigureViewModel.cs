@@ -204,6 +204,17 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             }
         }
 
+        /// <summary>
+        /// The overload protections for the start type (SupportedValuesIecFeeder); a hybrid starter has its own in the
+        /// motor starter, and a fuse-only feeder has no circuit breaker to hold one. Each default of
+        /// FeederDefaultsIecHelper.GetDefaultOverloadProtection is in this list.
+        /// </summary>
+        public IEnumerable<CpdOverloadProtection> AvailableOverloadProtections =>
+            SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybrid
+                ? new[] { CpdOverloadProtection.InMotorStarter }
+                : SupportedValuesIecFeeder.GetOverloadProtections(SelectedStartType)
+                    .Where(p => SelectedProtectionType != ProtectionType.FuseOnly || p != CpdOverloadProtection.InMCB).ToList();
+
         void SetOverloadProtection()
         {
             OnPropertyChanged(nameof(AvailableOverloadProtections));

@@ -59,7 +59,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
 
                 // Changing the protection type deletes the devices already created and saves in a
                 // new plugin command, so the design never keeps devices picked for the old type.
-                FeederIec.GetSaveFeederCommand().ExecuteAsNewPluginCommand(DeleteDevices);
+                MainCircuitEnvironmentIec.GetSaveFeederCommand(FeederIec).ExecuteAsNewPluginCommand(DeleteDevices);
             }
         }
 

@@ -50,7 +50,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                 
                 // Changing the protection type deletes the created devices and saves in a new
                 // plugin command, so devices for the old type never remain.
-                FeederIec.GetSaveFeederCommand().ExecuteAsNewPluginCommand(DeleteDevices);
+                MainCircuitEnvironmentIec.GetSaveFeederCommand(FeederIec).ExecuteAsNewPluginCommand(DeleteDevices);
             }
         }
 
@@ -61,6 +61,23 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         private readonly ISinamicsLoadHelper m_SinamicsLoadHelper;
         private readonly SinamicsIecDeviceSelectionHelper m_DeviceSelectionHelper;
         private readonly IecSingleDeviceCreationHelper m_DeviceCreationHelper;
+
+        public FeederIecSinamicsConfigureViewModel(FeederViewModelArgs args) : base(args)
+        {
+            m_IecFeederDevicesCreator = args?.Cpd.Iec.FeederDevicesCreator;
+            m_SinamicsLoadHelper = args?.Cpd.Common.SinamicsLoadHelper;
+            m_DeviceSelectionHelper = new SinamicsIecDeviceSelectionHelper(m_Services.Backend, m_SinamicsLoadHelper);
+            m_DeviceCreationHelper = new IecSingleDeviceCreationHelper(m_Services, m_IecFeederDevicesCreator);
+            // The protection types that the drive's device selection has a filter for.
+            AvailableProtectionTypes = new[]
+            {
+                ShortCircuitProtectionDeviceType.CircuitBreaker_3RV,
+                ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA,
+                ShortCircuitProtectionDeviceType.Fuse_3NA
+            };
+            IsTechPreview = args?.Cpd.Common.Service?.DisclaimerService?.IsLoadTypeTechPreview(ElectricalLoad.LoadType) ?? false;
+            Update();
+        }
 
         public int SelectedTemperature
         {
@@ -138,7 +155,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
 
                             // A single-pole result is looked up as two poles, anything else as
                             // three; the net voltage is cut to an int for the table lookup.
-                            int requiredBreakingCapacity = new Common.DeviceData().GetBreakingCapacityIec(
+                            int requiredBreakingCapacity = new DeviceDataSinamics().GetBreakingCapacityIec(
                                 result.AssignmentTableEntryId, 
                                 (int)sinamicsResult.NetVoltage, 
                                 sinamicsResult.NumberOfPoles == 1 ? Poles.Two : Poles.Three);

@@ -431,6 +431,16 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
     }
 
     /// <summary>
+    /// The overload protection that the construction type allows (the one SelectOverloadProtectionFromConstructionType sets).
+    /// </summary>
+    public IEnumerable<CpdOverloadProtection> AvailableOverloadProtections => FeederUl.ConstructionType switch
+    {
+        UlConstructionType.E or UlConstructionType.A => new[] { CpdOverloadProtection.Present },
+        UlConstructionType.F => new[] { CpdOverloadProtection.Optioned },
+        _ => new[] { CpdOverloadProtection.None },
+    };
+
+    /// <summary>
     /// TypeE and TypeA give Present, TypeF gives Optioned, and any other type gives None.
     /// </summary>
     private void SelectOverloadProtectionFromConstructionType()

@@ -73,13 +73,13 @@ public class FuseBaseUnitConfigViewModel : ViewModelBase, IFuseConfigurator
 
         // Each filter registers itself in m_FilterList and receives Refresh, so changing any
         // selected value re-evaluates FilteredFuses.
-        CurrentFilter = AddFilter((IecFusesTableElement e) => e.RatedCurrent);
-        OperatingClassFilter = AddFilter((IecFusesTableElement e) => e.OperatingClass);
+        CurrentFilter = AddFilter((IecFusesTableElement e) => (int?)e.RatedCurrent);
+        OperatingClassFilter = AddFilter((IecFusesTableElement e) => (FuseOperatingClass?)e.OperatingClass);
         // Voltage is matched as a minimum rather than equality: a fuse rated 690 passes a selected
         // 400.
-        VoltageFilter = AddFilter((IecFusesTableElement e) => e.SupplyVoltage, FilterByVoltage);
-        IndicatorFilter = AddFilter((IecFusesTableElement e) => e.IdentificationIndicator);
-        MountingTypeFilter = AddFilter((IecFusesTableElement e) => e.MountingType);
+        VoltageFilter = AddFilter((IecFusesTableElement e) => (int?)e.SupplyVoltage, FilterByVoltage);
+        IndicatorFilter = AddFilter((IecFusesTableElement e) => (FuseIndicatorDesign?)e.IdentificationIndicator);
+        MountingTypeFilter = AddFilter((IecFusesTableElement e) => (FuseMountingType?)e.MountingType);
         SizeFilter = AddFilter((IecFusesTableElement e) => e.Size, null, new FuseSizeComparer());
 
         SearchFilter = AddFilter(new FuseSearchFilter(Refresh));

@@ -67,11 +67,9 @@ public class CableCharacteristicsOutsideIecViewModel : ConfigPageViewModel
 		{
 			return ElectricalLoad.AirTemperatureOutsideCabinet.GetInt(Unit.DegreeCentiGrade);
 		}
-		// The setter assumes the stored temperature is a ControlPanelDesignerTemperature; another
-		// implementation makes the cast throw.
 		set
 		{
-			((ControlPanelDesignerTemperature)ElectricalLoad.AirTemperatureOutsideCabinet).SetCelsius(value);
+			ElectricalLoad.AirTemperatureOutsideCabinet = ValueWithUnit.Create(value, Unit.DegreeCentiGrade);
 			OnPropertyChanged("SelectedTemperature");
 		}
 	}

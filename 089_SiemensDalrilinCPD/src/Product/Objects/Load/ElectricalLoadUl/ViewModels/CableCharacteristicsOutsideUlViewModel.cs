@@ -106,6 +106,19 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadUl.ViewModels
             }
         }
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CableCharacteristicsOutsideUlViewModel"/> class on the parent's load model and save path.
+        /// </summary>
+        public CableCharacteristicsOutsideUlViewModel(ElectricalLoadUlModel electricalLoad, Action saveAction, IReadOnlyDevice loadDevice, ICpdServiceContainer services)
+            : base(services?.Backend.CultureProvider.GetCurrentCulture(), services?.Backend.SessionStorage)
+        {
+            ElectricalLoad = electricalLoad;
+            CableProperties = electricalLoad?.CableOutside as UlCablePropertiesModel;
+            m_SaveAction = saveAction;
+            m_LoadDevice = loadDevice;
+            Initialize();
+        }
+
         /// <inheritdoc />
         public override void Save()
         {

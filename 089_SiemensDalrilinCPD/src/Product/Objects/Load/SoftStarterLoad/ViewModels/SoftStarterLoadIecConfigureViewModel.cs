@@ -52,36 +52,34 @@ public class SoftStarterLoadIecConfigureViewModel : LoadConfigViewModelBase<Elec
     {
         // These checks run after the base constructor has already received the possibly null
         // values, so a missing argument is reported here rather than as a later null dereference.
-        ArgumentValidator.AssertNotNull(() => (args?.Services));
-        ArgumentValidator.AssertNotNull(() => (args?.ElectricalLoad));
-        ArgumentValidator.AssertNotNull(() => (args?.SaveCommand));
-        ArgumentValidator.AssertNotNull(() => (args?.CpdService));
+        ArgumentValidator.AssertNotNull(() => args);
+        ArgumentValidator.AssertNotNull(() => args.Services);
+        ArgumentValidator.AssertNotNull(() => args.ElectricalLoad);
+        ArgumentValidator.AssertNotNull(() => args.SaveCommand);
+        ArgumentValidator.AssertNotNull(() => args.CpdService);
         // LoadDevice comes from the base class, so it can only be checked once the base
         // constructor has run.
         ArgumentValidator.AssertNotNull(() => (this.LoadDevice));
-        ArgumentValidator.AssertNotNull(() => (args?.InfeedHelper));
-        ArgumentValidator.AssertNotNull(() => (args?.LoadDataProvider));
+        ArgumentValidator.AssertNotNull(() => args.InfeedHelper);
+        ArgumentValidator.AssertNotNull(() => args.LoadDataProvider);
 
         m_SavingDisabler = new Disabler();
         m_CpdService = args!.CpdService;
         m_InfeedHelper = args.InfeedHelper;
         m_LoadDataProvider = args.LoadDataProvider;
         m_SaveCommand = args.SaveCommand;
-        m_TextProvider = m_CpdService.TextProvider;
         m_Service = args.Services;
         // The command's can-execute state depends on the load feeder group, so
         // OnPagePropertyChanged raises CanExecuteChanged whenever a configuration page changes.
-        m_NavigateToAssociatedFeederCommand = new DelegateCommand(() => m_CpdService.Navigator.NavigateTo(this.LoadFeederGroup), NavigateToAssociatedFeederCommandCanExecute);
+        m_NavigateToAssociatedFeederCommand = args.NavigateToAssociatedFeederCommand as DelegateCommand;
 
         // Both child view models need LoadDevice and ElectricalLoad, which are valid only after
         // the asserts above.
-        CableCharacteristics = new CableCharacteristicsOutsideIecViewModel(this.LoadDevice, m_Service, m_SaveCommand, this.ElectricalLoad.ElectricalNet);
+        CableCharacteristics = new CableCharacteristicsOutsideIecViewModel(args, Save);
         // The save callback creates a new plugin command for ElectricalLoad each time the
         // simulation asks for a save.
         SoftStarterLoadSimulation =
-            new SoftStarterLoadSimulation(
-                this.LoadDevice,
-                StsHelper.GetIecViewModelArguments(m_CpdService, this.Node, this.LoadFeederGroup, this.LoadDevice, this.ElectricalLoad, () => args?.SaveCommand.ExecuteAsNewPluginCommand(ElectricalLoad)));
+            new SoftStarterLoadSimulation(ElectricalLoad, m_SaveCommand, m_CpdService, m_InfeedHelper);
 
         // SoftStarterLoadSimulation must exist before this call because its configuration pages
         // are subscribed here.

@@ -96,7 +96,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
 
         public virtual string KindOfLoadHint { get; }
 
-        public IEnumerable<Poles> AvailablePoles => UserDefinedLoadHelpers.GetAvailablePolesList(ElectricalLoad);
+        public IEnumerable<Poles> AvailablePoles => ElectricalLoad.LoadType.GetSupportedPhaseConnections();
 
         [ShouldTriggerSave]
         public Poles SelectedPoles

@@ -10,6 +10,7 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Attributes;
 using Siemens.Dalrilin.CPD.Common.Helpers;
 using Siemens.Dalrilin.CPD.Common.Models;
+using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.ElectricalLoadBase;
 using Siemens.Dalrilin.CPD.Product.Objects.Load.ElectricalLoadIEC.ViewModels;
 using Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses;
 using Siemens.Dalrilin.CPD.SLD.ViewModels;
@@ -161,6 +162,26 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
         }
 
         public override IEnumerable<KindOfLoad> AvailableKindOfLoad { get; }
+
+        /// <summary>
+        /// Initializes a new instance on the load page's shared arguments; power and current derive each other from the start.
+        /// </summary>
+        public UserDefinedLoadConfigureIecViewModel(ElectricalLoadIecViewModelArgs args)
+            : base(args?.ElectricalLoad, args?.LoadDevice, args?.Services, args?.SaveCommand, args?.CpdService?.DisclaimerService, args?.FeatureService)
+        {
+            m_ElectricalLoad = args?.ElectricalLoad;
+            m_InfeedHelper = args?.InfeedHelper;
+            m_LoadDataProvider = args?.LoadDataProvider;
+            m_CpdService = args?.CpdService;
+            m_Infeed = args?.Infeed;
+            m_TextProvider = m_CpdService?.TextProvider;
+            m_SetPower = true;
+            m_SetCurrent = true;
+            ElectricalPowerTitle = "ElectricalPowerLineSide_kW";
+            AvailableKindOfLoad = System.Enum.GetValues<KindOfLoad>().Where(k => k.GetIecTranslationId() != "Unknown").ToList();
+            MinimumCrossSectionSelections = IecConstants.MinimumCrossSectionOptions;
+            CableCharacteristics = new CableCharacteristicsOutsideIecViewModel(args, Save);
+        }
 
         public IEnumerable<KeyValuePair<string, KindOfLoad>> AvailableKindOfLoadsWithTranslation =>
             AvailableKindOfLoad

@@ -182,6 +182,23 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.UserDefinedLoad.ViewModels
         /// <inheritdoc cref="ILoadPropertiesGenericUl{TElectricalLoadType}.AvailableKindOfLoad" />
         public override IEnumerable<KindOfLoad> AvailableKindOfLoad { get; }
 
+        /// <summary>
+        /// Initializes a new instance on the load page's services; power and current derive each other from the start.
+        /// </summary>
+        public UserDefinedLoadConfigureUlViewModel(ICpdServiceContainer services, InfeedUlModel infeed, ElectricalLoadUlModel electricalLoad, IParamterizedCpdPluginCommand saveCommand,
+            IReadOnlyDevice loadDevice, IInfeedUlHelper infeedHelper, ILoadDataProviderUl loadDataProvider, ICpdService cpdService)
+            : base(electricalLoad, loadDevice, services, saveCommand, cpdService?.DisclaimerService, cpdService?.FeatureService)
+        {
+            m_Infeed = infeed;
+            m_InfeedHelper = infeedHelper;
+            m_LoadDataProvider = loadDataProvider;
+            m_CpdService = cpdService;
+            m_TextProvider = cpdService?.TextProvider;
+            m_SetPower = true;
+            m_SetCurrent = true;
+            AvailableKindOfLoad = Enum.GetValues<KindOfLoad>().Where(k => k.GetUlTranslationId() != "Unknown").ToList();
+        }
+
         /// <inheritdoc cref="ILoadPropertiesGenericUl{TElectricalLoadType}.AvailableKindOfLoadsWithTranslation" />
         public IEnumerable<KeyValuePair<string, KindOfLoad>> AvailableKindOfLoadsWithTranslation
         {

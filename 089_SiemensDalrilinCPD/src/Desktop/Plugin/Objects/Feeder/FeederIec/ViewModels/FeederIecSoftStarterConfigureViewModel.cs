@@ -1,3 +1,4 @@
+using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -39,6 +40,13 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
         private bool m_IsCalucateButtonClicked;
 
         #endregion
+
+        public FeederIecSoftStarterConfigureViewModel(FeederViewModelArgs args)
+            : base(args)
+        {
+            m_IecFeederDevicesCreator = args?.Cpd.Iec.FeederDevicesCreator;
+            Update();
+        }
 
         #region Properties
 
@@ -321,7 +329,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
             // valid result exists.
             if (DevicesAreExisting(m_ControlDevicesGroup) && softStartersResults?.Any() == true)
             {
-                CalculationAndResultsViewModel.ShowResults(softStartersResults, SelectedProtectionOption, FeederIec);
+                CalculationAndResultsViewModel.ShowResults(softStartersResults, SelectedProtectionOption, FeederIec, filterLog: null);
             }
         }
 
@@ -599,7 +607,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
             {
                 // With no stored starter id, the first available result is used and an empty
                 // config is created so the writes further down have a target.
-                FeederIec.SoftStarterConfig ??= new Common.Models.SoftStarterConfig();
+                FeederIec.SoftStarterConfig ??= new Siemens.Dalrilin.CPD.Common.Models.SoftStarterConfig();
                 var firstSoftStarter = SoftStartedLoadFeederConfiguratorHelper.AvailableResults.FirstOrDefault();
                 selectedSoftStarterId = firstSoftStarter?.Id.Value;
                 SelectedResult = firstSoftStarter;
@@ -683,7 +691,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
                     m_CpdDataProvider.SetStsSimulationInvalidStatus(FeederIec.LoadFeederGroup, false, graph);
                     FeederIec.RemoveProperty(Constants.DifferentContactorConnectionTypeMainCircuitKey, graph);
                     ShowWarningsOnFilters();
-                });
+                }, "FeederChanged");
                 
                 // The selection id must be set before reading IsSelectedSoftStarterInsideDelta and
                 // FinalArticleNumber, which are read from the selection for the newly chosen

@@ -12,6 +12,7 @@ using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederUl.Common;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.ViewModelArgs;
 using Siemens.Dalrilin.CPD.Product.Objects.FeederUl;
 using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common;
+using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Models;
 using STS_3RW.Model;
 using STS_3RW.Model.Enums;
 using STS_3RW.Model.FeederComponents;
@@ -258,7 +259,7 @@ public class FeederUlSoftStarterConfigureViewModel : FeederUlConfigureBaseViewMo
                 m_CpdDataProvider.SetStsSimulationInvalidStatus(Feeder.LoadFeederGroup, false, graph);
                 Feeder.RemoveProperty(Constants.DifferentContactorConnectionTypeMainCircuitKey, graph);
                 ShowWarningsOnFilters();
-            });
+            }, "FeederChanged");
 
             m_SoftStarterSelection.SoftStarters.SelectionId = selectedSoftStarter.Id.Value;
             Feeder.SoftStarterConfig.IsSoftStarterInsideDelta =
@@ -546,7 +547,7 @@ public class FeederUlSoftStarterConfigureViewModel : FeederUlConfigureBaseViewMo
         {
             // Results are shown only when control devices exist and at least one valid result
             // remains.
-            CalculationAndResultsViewModel.ShowResults(supportedResults, SelectedProtectionOption, FeederUl);
+            CalculationAndResultsViewModel.ShowResults(supportedResults, SelectedProtectionOption, FeederUl, filterLog: null);
         }
     }
 

@@ -67,8 +67,8 @@ public abstract class DriveSelectionViewModelBase : ValidatableViewModelBase
 		}
 		set
 		{
-			SetAndNotify(ref m_IsLoadingTableEntries, value, raisePropertyChangedEvent: false, "IsLoadingTableEntries");
-			OnPropertyChanged(raisePropertyChangedEvent: false, "FittingEntryFound");
+			SetAndNotify(ref m_IsLoadingTableEntries, value, "IsLoadingTableEntries");
+			OnPropertyChanged("FittingEntryFound");
 		}
 	}
 

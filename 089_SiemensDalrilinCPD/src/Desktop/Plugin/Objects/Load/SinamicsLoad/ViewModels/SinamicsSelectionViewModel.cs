@@ -178,7 +178,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.SinamicsLoad.ViewMode
                     .Select(frequencyConverter =>
                     {
                         var displayName = frequencyConverter.GetDisplayName(m_TextProvider);
-                        return new ConcreteVfdOption(frequencyConverter, displayName);
+                        return (IVfdOption)new ConcreteVfdOption(frequencyConverter, displayName);
                     })
                     .Prepend(new NewSpcVfdOption($"+ {m_TextProvider.GetText("Cpd_FrequencyConverterCreateNewSpcOption")}"))
                     .Prepend(new NewSizerAxisOption($"+ {m_TextProvider.GetText("FrequencyConverterCreateNewSizerOption")}"))
