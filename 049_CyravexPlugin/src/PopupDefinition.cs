@@ -59,7 +59,17 @@ public enum PopupFooterButtons
     Close = 4,
     No = 8,
     Yes = 16,
-    OkCancel = Ok | Cancel
+    OkCancel = Ok | Cancel,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    NONE = None,
+    OK = Ok,
+    CANCEL = Cancel,
+    CLOSE = Close,
+    NO = No,
+    YES = Yes,
+    OK_CANCEL = OkCancel,
+    YES_NO = Yes | No,
+    ABORT = 32
 }
 
 /// <summary>
@@ -73,7 +83,13 @@ public enum PopupFooterButton
     Cancel,
     Close,
     No,
-    Yes
+    Yes,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    OKBUTTON = Ok,
+    CANCELBUTTON = Cancel,
+    CLOSEBUTTON = Close,
+    NOBUTTON = No,
+    ABORTBUTTON = 6
 }
 
 /// <summary>
@@ -85,7 +101,10 @@ public enum PopupHeaderButtons
     None = 0,
     Close = 1,
     CloseButton = Close,
-    CancelButton = 2
+    CancelButton = 2,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    NONE = None,
+    EXPANDER = 3
 }
 
 [PublicAPI]
@@ -95,7 +114,10 @@ public enum PopupSize
     Small,
     Standard,
     Large,
-    Full
+    Full,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    AUTO = Default,
+    INITIAL_SIZE_RELATIVE_PARENT = 5
 }
 
 /// <summary>
@@ -111,7 +133,17 @@ public enum PopupPosition
     BottomLeft,
     BottomCenter,
     BottomRight,
-    Fullscreen
+    Fullscreen,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    TOP_LEFT = TopLeft,
+    TOP_CENTER = TopCenter,
+    TOP_RIGHT = TopRight,
+    MIDDLE_CENTER = Center,
+    BOTTOM_LEFT = BottomLeft,
+    BOTTOM_CENTER = BottomCenter,
+    BOTTOM_RIGHT = BottomRight,
+    MIDDLE_LEFT = 8,
+    MIDDLE_RIGHT = 9
 }
 
 /// <summary>
@@ -135,7 +167,12 @@ public enum MessageBoxFooterButtons
     Ok,
     OkCancel,
     YesNo,
-    YesNoCancel
+    YesNoCancel,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    OK = Ok,
+    OK_CANCEL = OkCancel,
+    YES_NO = YesNo,
+    NONE = 4
 }
 
 [PublicAPI]
@@ -146,7 +183,14 @@ public enum MessageBoxIcons
     Error,
     Warning,
     Question,
-    Success
+    Success,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    NONE = None,
+    INFO = Information,
+    ERROR = Error,
+    WARN = Warning,
+    WARN_QUESTION = Question,
+    WARN_INFO = 6
 }
 
 /// <summary>
@@ -160,5 +204,11 @@ public enum MessageBoxSelection
     Yes,
     No,
     Cancel,
-    Close
+    Close,
+    // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+    OK = Ok,
+    YES = Yes,
+    NO = No,
+    CANCEL = Cancel,
+    CLOSED = Close
 }

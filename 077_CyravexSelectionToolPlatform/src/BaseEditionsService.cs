@@ -1,3 +1,4 @@
+using Cyravex.Business;
 using Cyravex.Base.Authentication;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Helper;
@@ -83,7 +84,7 @@ namespace Cyravex.SelectionTool.Platform
                 // Edition.Default, so the next start does not try to load it again.
                 if (_actualEdition.IsLoadError)
                 {
-                    SetActualEdition(string.Empty, ChangeEditionReason.EditionLoadError);
+                    SetActualEdition(string.Empty, ChangeEditionReason.ActualEditionLoadError);
                     _actualEdition = Edition.Default;
                 }
                 // Logging runs only on the first load, because later reads return the cached
@@ -255,9 +256,9 @@ namespace Cyravex.SelectionTool.Platform
         protected static Edition AddMissingDeviceTypes(Edition edition)
         {
             var productService = ServiceLocation.ServiceLocator.Current.GetInstance<IProductService>();
-            // Uses EditionsFilterMode.All so families and types that are currently hidden are
+            // Uses EditionsFilterMode.None so families and types that are currently hidden are
             // still added to the edition's list.
-            foreach (var deviceFamily in productService.GetDeviceFamilies(EditionsFilterMode.All))
+            foreach (var deviceFamily in productService.GetDeviceFamilies(EditionsFilterMode.None))
             {
                 // is the device family itself missing?
                 if (edition.DeviceTypes.FirstOrDefault(
@@ -265,16 +266,16 @@ namespace Cyravex.SelectionTool.Platform
                 {
                     // New entries are created without an explicit hidden state, so EditionsCache
                     // treats them according to IsDeviceTypeHiddenDefault.
-                    edition.DeviceTypes.Add(new HideableBusinessObject(deviceFamily.Name));
+                    edition.DeviceTypes.Add(new HideableBusinessObject(deviceFamily.Name, null));
                 }
 
                 // are any device types missing for this device family?
-                foreach (var deviceType in productService.GetDeviceTypeIds(deviceFamily, EditionsFilterMode.All))
+                foreach (var deviceType in productService.GetDeviceTypeIds(deviceFamily, EditionsFilterMode.None))
                 {
                     if (edition.DeviceTypes.FirstOrDefault(
                             editionDeviceType => (editionDeviceType.Object == deviceType)) == null)
                     {
-                        edition.DeviceTypes.Add(new HideableBusinessObject(deviceType));
+                        edition.DeviceTypes.Add(new HideableBusinessObject(deviceType, null));
                     }
                 }
             }
@@ -295,7 +296,7 @@ namespace Cyravex.SelectionTool.Platform
                 if (!edition.Mlfbs.Contains(new HideableBusinessObject(mlfb, true))
                     && !edition.Mlfbs.Contains(new HideableBusinessObject(mlfb, false)))
                 {
-                    edition.Mlfbs.Add(new HideableBusinessObject(mlfb));
+                    edition.Mlfbs.Add(new HideableBusinessObject(mlfb, null));
                 }
             }
 
@@ -633,7 +634,7 @@ namespace Cyravex.SelectionTool.Platform
             if (!IsSomeEditionEnable)
                 return;
             // Every authentication plug-in must succeed in order; the first that cannot be created
-            // or does not report LoggedIn closes the application and no later plug-in runs.
+            // or does not report Continue closes the application and no later plug-in runs.
             foreach (var plugIn in ActualEdition.PlugIns.Where(plugIn=> plugIn.Type == "Authentication"))
             {
                 IAuthenticator auth = AssemblyHelper.CreateInstanse<IAuthenticator>(plugIn.DllPath);
@@ -645,7 +646,7 @@ namespace Cyravex.SelectionTool.Platform
 
                 AuthenticationResult authenticationResult =
                     auth.StartAuthentication(new EditionSettingsProvider());
-                if (authenticationResult != AuthenticationResult.LoggedIn)
+                if (authenticationResult != AuthenticationResult.Continue)
                 {
                     Shutdown();
                     return;

@@ -1,5 +1,6 @@
 using System.Collections.Concurrent;
 
+using Cyravex.Business;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Services.Editions;
@@ -73,7 +74,7 @@ public class EditionsCache : IEditionsCache
                 // An article explicitly marked visible is still hidden if none of its device types
                 // is visible, e.g. when its only device type is hidden.
                 var deviceTypeIds = productService.GetDeviceTypeIdsForArticle(hiddenEditionObject.Object,
-                                                                              EditionsFilterMode.Visible);
+                                                                              EditionsFilterMode.Use);
                 if (!deviceTypeIds.Any())
                 {
                     hidden.Add(hiddenEditionObject.Object);

@@ -81,7 +81,7 @@ namespace Cyravex.SelectionTool.Platform
             // Test if actual edition is deleted
             if (ask && !string.IsNullOrEmpty(editionName) && _appSettings.ActualEdition == editionName)
             {
-                SetActualEdition("", ChangeEditionReason.Deleted);
+                SetActualEdition("", ChangeEditionReason.ActualEditionDeleted);
             }
         }
 
@@ -200,7 +200,7 @@ namespace Cyravex.SelectionTool.Platform
         }
 
         /// <summary>
-        /// Every reason except LoadError, and New when answered No, ends in a restart with the
+        /// Every reason except ActualEditionLoadError, and EditionSwitched when answered No, ends in a restart with the
         /// edition passed as a start argument.
         /// </summary>
         public override void SetActualEdition(string editionName, ChangeEditionReason changeEditionReason)
@@ -210,26 +210,26 @@ namespace Cyravex.SelectionTool.Platform
             var restart = true;
             switch (changeEditionReason)
             {
-                case ChangeEditionReason.Changed:
+                case ChangeEditionReason.ActualEditionChanged:
                     message = _textProvider.GetText("Editions.NewStart.Message.Info.Changed");
                     _dialogService.ShowMessageBox(message, caption, MessageBoxButton.OK, MessageBoxImage.Information);
                     break;
                 
-                case ChangeEditionReason.Deleted:
+                case ChangeEditionReason.ActualEditionDeleted:
                     message = _textProvider.GetText("Editions.NewStart.Message.Info.Deleted");
                     _dialogService.ShowMessageBox(message, caption, MessageBoxButton.OK, MessageBoxImage.Information);
                     break;
 
-                // LoadError clears the active edition and does not restart, so the app carries on
+                // ActualEditionLoadError clears the active edition and does not restart, so the app carries on
                 // with no edition.
-                case ChangeEditionReason.LoadError:
+                case ChangeEditionReason.ActualEditionLoadError:
                     message = _textProvider.GetText("Editions.NewStart.Message.Info.LoadError");
                     _dialogService.ShowMessageBox(message, caption, MessageBoxButton.OK, MessageBoxImage.Information);
                     _appSettings.ActualEdition = "";
                     restart = false;
                     break;
 
-                case ChangeEditionReason.New:
+                case ChangeEditionReason.EditionSwitched:
                     // An empty name means starting without an edition, and this uses a different
                     // question text.
                     message = editionName == "" ? _textProvider.GetText("Editions.NewStart.Message.Question.WithoutEdition") : string.Format(_textProvider.GetText("Editions.NewStart.Message.Question"), editionName);

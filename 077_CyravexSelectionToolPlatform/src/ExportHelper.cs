@@ -12,7 +12,7 @@ namespace Cyravex.SelectionTool.Platform
         /// </summary>
         public static string GetExportFilePath(IAppComponent appComponent)
         {
-            var tiaProjectDirectoryPath = Path.GetDirectoryName(appComponent.GetTiaFilePath());
+            var tiaProjectDirectoryPath = Path.GetDirectoryName(appComponent.FileProperties?.ActivTiaFilePath);
             return !string.IsNullOrEmpty(tiaProjectDirectoryPath) ? tiaProjectDirectoryPath : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
         }
     }

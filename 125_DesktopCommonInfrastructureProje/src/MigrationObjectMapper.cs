@@ -24,7 +24,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // type that declares them.
             var ignoreTable = new Dictionary<Type, string>
             {
-                { typeof(V2023_07VersionObjects.ObjectEditorUnits), nameof(V2023_07VersionObjects.ObjectEditorUnits.Item) }
+                { typeof(V2023_07VersionObjects.ObjectEditorUnits), "Item" } // the indexer of EditorUnitsBase, which reflection lists as "Item"
             };
 
             var oldPropertyTable = typeof(TOld)

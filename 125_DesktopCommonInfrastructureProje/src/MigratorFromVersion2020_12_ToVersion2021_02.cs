@@ -1,3 +1,4 @@
+using Siemens.Sizer.Significance;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.ProjectMigration.V2021_02VersionObjects;
 using Desktop.DCLink.PlugIn.Types;
@@ -246,26 +247,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             if (dcLinkType == null)
             {
                 dcLinkNetworkWithConnectedAxes.StoreEnum<AxisDriveType>("DCLinkType",
-                    AxisDriveType.ASIC);
+                    AxisDriveType.MultiAxis);
             }
         }
 
         private IEnumerable<StandardSupplySystem> GetSuitableStandardSupplySystemsForS210()
         {
-            return new List<StandardSupplySystem>
-            {
-                StandardSupplySystem.IEC_3PH_200V_60HZ_GROUNDED,
-                StandardSupplySystem.IEC_3PH_200V_60HZ_UNGROUNDED,
-                StandardSupplySystem.IEC_3PH_220V_60HZ_GROUNDED,
-                StandardSupplySystem.IEC_3PH_220V_60HZ_UNGROUNDED,
-                StandardSupplySystem.IEC_3PH_230V_60HZ_GROUNDED,
-                StandardSupplySystem.IEC_3PH_230V_60HZ_UNGROUNDED,
-                StandardSupplySystem.IEC_3PH_240V_60HZ_GROUNDED,
-                StandardSupplySystem.IEC_3PH_240V_60HZ_UNGROUNDED,
-                StandardSupplySystem.IEC_3PH_400V_50HZ_455V_60HZ_UNGROUNDED,
-                StandardSupplySystem.IEC_3PH_480V_60HZ_UNGROUNDED,
-                StandardSupplySystem.IEC_3PH_400V_50HZ_455V_60HZ_GROUNDED,
-            };
+            return StandardSupplySystemExtensions.GetSuitableStandardSupplySystemsForS210();
         }
 
         private IEnumerable<IDevice> GetDcLinks(IGraph graph)
@@ -333,7 +321,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // device is disconnected. If the device has no such network, the group stays
             // unconnected.
             var dcLinkNework = device.GetConnectedNetworks(false).FirstOrDefault(n => n.Type is DCLinkNetworkType);
-            dcLinkNework?.Connect(dcLinkContainer, ConnectionType.Quantity);
+            dcLinkNework?.Connect(dcLinkContainer, ConnectionType.Composite);
             dcLinkNework?.Disconnect(device);
         }
     }

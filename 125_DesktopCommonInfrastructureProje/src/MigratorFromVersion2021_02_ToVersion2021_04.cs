@@ -115,7 +115,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             var motorSolution = motor.RestoreEnum<MotorSolution>("MotorSolution");
             // A missing MotorSolution counts as neither asynchronous nor servo, so such motors get
             // no defaults.
-            return motorSolution.HasValue && motorSolution.Equals(MotorSolution.Asynchronous);
+            return motorSolution.HasValue && motorSolution.Equals(MotorSolution.MainsMotorAtConverter);
         }
 
         private bool MotorSolutionIsServo(IDevice motor)
@@ -141,7 +141,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         {
             Precondition.IsNotNull(motor, nameof(motor));
 
-            var defaultInertiaClasses = new[] {InertiaClass.Normal};
+            var defaultInertiaClasses = new[] {InertiaClass.Any};
             motor.StoreList("InertiaClasses", defaultInertiaClasses);
         }
 
@@ -160,7 +160,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         {
             Precondition.IsNotNull(motor, nameof(motor));
 
-            var ratedSpeeds = new[] { RatedSpeed.Normal };
+            var ratedSpeeds = new[] { RatedSpeed.Any };
             motor.StoreList("RatedSpeeds", ratedSpeeds);
         }
     }

@@ -40,7 +40,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         {
             // This is stored unconditionally, so any existing regulation mode on the axis is
             // overwritten with Balanced.
-            axis.StoreEnum("AlmRegulationMode", AlmRegulationMode.Balanced);
+            axis.StoreEnum("AlmRegulationMode", AlmRegulationMode.Active);
         }
 
         private void UpdateMechanicalSystem(IDevice device)

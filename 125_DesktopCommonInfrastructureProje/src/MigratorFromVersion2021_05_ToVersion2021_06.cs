@@ -39,7 +39,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         /// </summary>
         public void UpdatePortfolioSelection(IExtensibleGroup axis)
         {
-            SerializationHelperCommons.StoreEnum(axis, "AlmRegulationMode", AlmRegulationMode.UnDefined);
+            SerializationHelperCommons.StoreEnum(axis, "AlmRegulationMode", AlmRegulationMode.Active);
         }
         #endregion
     }

@@ -39,7 +39,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         /// </summary>
         public void UpdatePortfolioSelection(IExtensibleGroup axis)
         {
-            SerializationHelperCommons.StoreEnum(axis, "MotCoolantTempSelection", CoolantTemperatureSelection.Standard);
+            SerializationHelperCommons.StoreEnum(axis, "MotCoolantTempSelection", CoolantTemperatureSelection.CatalogValue);
         }
         #endregion
     }

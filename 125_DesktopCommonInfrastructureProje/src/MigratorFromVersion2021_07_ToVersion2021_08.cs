@@ -31,7 +31,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 // still classified.
                 var gearboxRequired = SerializationHelperCommons.RestoreBool(axis, "GearboxRequired") ?? default;
                 var gearboxCoupling = SerializationHelperCommons.RestoreEnum<GearboxCoupling>(axis, "GearboxCoupling") ?? default;
-                var gearboxCategory = SerializationHelperCommons.RestoreEnum<GearboxCategory>(axis, "GearboxCategory") ?? GearboxCategory.IntegratedGearbox;
+                var gearboxCategory = SerializationHelperCommons.RestoreEnum<GearboxCategory>(axis, "GearboxCategory") ?? GearboxCategory.Komplett;
 
                 // This portfolio is only built to ask whether the axis uses an adapter-gearbox
                 // motor; it is not stored.

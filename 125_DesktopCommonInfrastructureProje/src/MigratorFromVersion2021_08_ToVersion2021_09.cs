@@ -106,7 +106,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
             foreach (var connection in connections)
             {
-                writer.LogicalConnectTo(connection, DcLinkAxisConnection, ConnectionType.TypeA);
+                writer.LogicalConnectTo(connection, DcLinkAxisConnection, ConnectionType.User);
             }
         }
 
@@ -122,8 +122,8 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             foreach (var connectionAxisId in connectionAxes)
             {
                 var axis = graph.GetExtensibleGroup(connectionAxisId);
-                writer.LogicalConnectTo(axis, DcLinkContPowerSelection, ConnectionType.TypeA);
-                writer.LogicalConnectTo(axis, DcLinkMaxPowerSelection, ConnectionType.TypeA);
+                writer.LogicalConnectTo(axis, DcLinkContPowerSelection, ConnectionType.User);
+                writer.LogicalConnectTo(axis, DcLinkMaxPowerSelection, ConnectionType.User);
             }
         }
 

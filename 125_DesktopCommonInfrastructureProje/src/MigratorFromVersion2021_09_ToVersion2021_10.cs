@@ -176,12 +176,12 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // failing the migration.
             return coolingMethodWithQuotes switch
             {
-                "W" => CoolingMethod.Water,
-                "C" => CoolingMethod.Cooler,
+                "W" => CoolingMethod.AirCooled,
+                "C" => CoolingMethod.WaterCooledColdPlate,
                 "L" => CoolingMethod.Liquid,
-                "E" => CoolingMethod.Evaporation,
-                "P" => CoolingMethod.Piston,
-                _ => CoolingMethod.Air               // Fallback
+                "E" => CoolingMethod.SelfVentilated,
+                "P" => CoolingMethod.AirCooledPushThrough,
+                _ => CoolingMethod.AirCooled               // Fallback
             };
         }
 

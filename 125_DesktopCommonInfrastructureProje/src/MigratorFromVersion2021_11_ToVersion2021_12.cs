@@ -295,7 +295,7 @@ public class MigratorFromVersion2021_11_ToVersion2021_12 : IMigrationStep
                                       IsDecelerationVisible = motionProfileFrom.IsDecelerationVisible,
                                       IsValid = motionProfileFrom.IsValid,
                                       IsValidated = motionProfileFrom.IsValidated,
-                                      ModelType = modelType ?? ModelType.Motor
+                                      ModelType = modelType ?? ModelType.RotaryModel
                                   };
 
             var serializedMotionProfile2022 = SerializationHelperCommons.SerializeData(motionProfileTo);
@@ -332,7 +332,7 @@ public class MigratorFromVersion2021_11_ToVersion2021_12 : IMigrationStep
                 // here.
                 var motionProfileUnits2021 = SerializationHelperCommons.DeserializeData<V2021_11VersionObjects.MotionProfileTableUnits>(serializedMotionProfileUnits);
                 // Copies every old unit and sets the new AdditionalForceByMotor unit to Newton.
-                var motionProfileUnits2022 = new V2022_06VersionObjects.MotionProfileTableUnits(modelType ?? ModelType.Motor)
+                var motionProfileUnits2022 = new V2022_06VersionObjects.MotionProfileTableUnits(modelType ?? ModelType.RotaryModel)
                                              {
                                                  DistanceUnit = motionProfileUnits2021.DistanceUnit,
                                                  DurationUnit = motionProfileUnits2021.DurationUnit,

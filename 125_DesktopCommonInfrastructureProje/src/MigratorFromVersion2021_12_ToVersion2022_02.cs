@@ -1,3 +1,4 @@
+using LineModule = Shared.Common.DomainModel.Commons.Enums.LineModule;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,9 +79,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 // Restores the supply voltage with the limits 10 and 900 in the Voltage unit
                 // group.
                 var voltage = SerializationHelperCommons.RestoreNumericInputValue(axis, "PermanentlyDivergentSupplyVoltage", UnitGroupId.Voltage, 10, 900);
-                if (lineModule == LineModule.ActiveLineModule
+                if (lineModule == LineModule.Active
                     && regulationMode.HasValue
-                    && regulationMode.Value == AlmRegulationMode.VoltageRegulationMode
+                    && regulationMode.Value == AlmRegulationMode.Smart
                     && voltage.DomainValue.HasValue)
                 {
                     // The DC-link voltage is set only for an active line module in voltage
@@ -106,7 +107,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // rotary motor's inverter mounting, and with no rotary motor it becomes MotorMounted.
             // Any other or missing value becomes MotorOrWallMounted.
             var stored = SerializationHelperCommons.RestoreEnum<V2021_12VersionObjects.PortfolioFcMounting>(axis, "FcMounting");
-            var newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorOrWallMounted;
+            var newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMountedSystem;
             if (stored == V2021_12VersionObjects.PortfolioFcMounting.WallMounted)
             {
                 newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMounted;
@@ -122,28 +123,28 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     {
                         switch (inverterMounting)
                         {
-                            case InverterMounting.Motor:
-                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorOrWallMounted;
+                            case InverterMounting.MotorMounted:
+                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMountedSystem;
                                 break;
-                            case InverterMounting.Wall:
-                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorMounted;
+                            case InverterMounting.WallMounted:
+                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorMountedSystem;
                                 break;
-                            case InverterMounting.Control_Cabinet:
-                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.CabinetMounted;
+                            case InverterMounting.ControlCabinet:
+                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.Irrelevant;
                                 break;
                             default:
-                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorOrWallMounted;
+                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMountedSystem;
                                 break;
                         }
                     }
                     else
                     {
-                        newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorOrWallMounted;
+                        newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMountedSystem;
                     }
                 }
                 else
                 {
-                    newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorMounted;
+                    newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorMountedSystem;
                 }
             }
 

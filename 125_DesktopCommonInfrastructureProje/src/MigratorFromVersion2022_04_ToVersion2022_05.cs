@@ -60,7 +60,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 }
                 else // else select only 1PH1
                 {
-                    SerializationHelperCommons.StoreEnum(axis, "MotorSolution", MotorSolution.MotorModuleMbox24);
+                    SerializationHelperCommons.StoreEnum(axis, "MotorSolution", MotorSolution.ConverterDutyMotor);
                     motorOptions.RemoveAll(option => !option.SeriesIds.Contains(Motor1Ph1Id));
                     // Converter options are narrowed only in this branch, so the other axes keep
                     // their frequency converter list.

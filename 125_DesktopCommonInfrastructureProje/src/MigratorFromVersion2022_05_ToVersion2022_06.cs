@@ -198,11 +198,11 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     // > Brake type (new) - NotUsed
                     // > Mass Monent of Inertia class (new) - Standard
                     // > Rated Speed (new) - 4500 rpm
-                    motorDevice.StoreEnum(PropNameMotorBrakeRequired, BrakeRequired.Unknown);
+                    motorDevice.StoreEnum(PropNameMotorBrakeRequired, BrakeRequired.No);
                     // The existing comment names "Standard" and "NotUsed", but the code stores
-                    // SIMOTICS_S100 and BrakeRequired.Unknown.
-                    motorDevice.StoreList(PropNameMotorInertiaClasses, new List<InertiaClass> {InertiaClass.SIMOTICS_S100});
-                    motorDevice.StoreList(PropNameMotorRatedSpeeds, new List<RatedSpeed> {RatedSpeed.SPEED_4500RPM});
+                    // SIMOTICS_S100 and BrakeRequired.No.
+                    motorDevice.StoreList(PropNameMotorInertiaClasses, new List<InertiaClass> {InertiaClass.Any});
+                    motorDevice.StoreList(PropNameMotorRatedSpeeds, new List<RatedSpeed> {RatedSpeed.Rpm4500});
                 }
             }
         }
@@ -240,8 +240,8 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // migrate default PossibleCoolingMethods from DeviceOptions
             List<CoolingMethod> defaultMethods = new()
             {
-                CoolingMethod.Naturally, CoolingMethod.ForcedVentilated,
-                CoolingMethod.LiquidCooled, CoolingMethod.WaterCooled, CoolingMethod.AirCooled
+                CoolingMethod.NaturalCooling, CoolingMethod.ForceVentilated,
+                CoolingMethod.OpenCircuitVentilation, CoolingMethod.WaterCooling, CoolingMethod.SelfVentilated
             };
             container.StoreList(PropNameMotorCoolingMethods, defaultMethods);
         }

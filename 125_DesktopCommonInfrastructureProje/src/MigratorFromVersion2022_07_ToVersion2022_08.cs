@@ -95,10 +95,10 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 if (motorOrDriveSystemTableNumber.StartsWith("1PH3"))
                 {
                     //First Store MotorSolution in Group
-                    groupContainer.StoreEnum<MotorSolution>(PropertyName_MotorSolution, MotorSolution.RigidFlange);
+                    groupContainer.StoreEnum<MotorSolution>(PropertyName_MotorSolution, MotorSolution.ConverterDutyMotor);
 
                     //and then MotorSolution in Motor
-                    motorContainer.StoreEnum<MotorSolution>(PropertyName_MotorSolution, MotorSolution.RigidFlange);
+                    motorContainer.StoreEnum<MotorSolution>(PropertyName_MotorSolution, MotorSolution.ConverterDutyMotor);
                 }
             }
         }
@@ -138,9 +138,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     return;
                 }
 
-                if (portfolioFcMounting.Value == PortfolioFcMounting.FlangeMounting || portfolioFcMounting.Value == PortfolioFcMounting.FootMounting)
+                if (portfolioFcMounting.Value == PortfolioFcMounting.MotorMountedSystem || portfolioFcMounting.Value == PortfolioFcMounting.WallMountedSystem)
                 {
-                    container.StoreEnum<MotorSolution>(PropertyName_MotorSolution, MotorSolution.Plugin);
+                    container.StoreEnum<MotorSolution>(PropertyName_MotorSolution, MotorSolution.DriveSystem);
                 }
             }
         }

@@ -1,3 +1,4 @@
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using Cyravex.Plugin;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -23,7 +24,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
         public void DoMigration(IGraph graph)
         {
-            GuardClauses.Precondition.IsNotNull(graph, nameof(graph));
+            Precondition.IsNotNull(graph, nameof(graph));
 
             // Control unit migration runs before the DC link loop because it only touches control
             // unit devices and has no dependency on DC link data.
@@ -73,7 +74,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             foreach (var rotarymotor in rotaryMotors)
             {
                 // The pole count filter is dropped from every rotary motor, whatever its value.
-                rotarymotor.DeleteFilter("ID_NumberOfPoles");
+                FilterSerializationHelper.DeleteFilter(rotarymotor, "ID_NumberOfPoles");
             }
         }
 
@@ -84,7 +85,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             {
                 // Every control unit is set to Simotion with id 1, overwriting any stored type or
                 // id.
-                controlUnit.StoreEnum("ControlUnitType", ControlUnitType.Simotion);
+                controlUnit.StoreEnum("ControlUnitType", ControlUnitType.CU3x0);
                 controlUnit.StoreInt("ControlUnitId", 1);
             }
         }
@@ -118,7 +119,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             var regulationMode = axis.RestoreEnum<AlmRegulationMode>("AlmRegulationMode");
             // Only the low line module, or the standard line module in Vdc regulation mode, gets a
             // recalculated voltage.
-            if (lineModule == LineModule.LowRe || (lineModule == LineModule.StandardRe && regulationMode.Value == AlmRegulationMode.Vdc))
+            if (lineModule == LineModule.Smart || (lineModule == LineModule.Active && regulationMode.Value == AlmRegulationMode.Smart))
             {
                 // Example: a 400 V supply gives 400 × 1.35 = 540 V DC link voltage.
                 const double voltageFactor = 1.35;
@@ -134,13 +135,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 var articleToBrakingModuleType = new Dictionary<string, TypeOfConstruction>
                 {
                     {
-                        "6SE70316EB872DA1", TypeOfConstruction.Baseline
+                        "6SE70316EB872DA1", TypeOfConstruction.Masterdrives
                     },
                     {
-                        "6SE70327EB872DA1", TypeOfConstruction.Baseline
+                        "6SE70327EB872DA1", TypeOfConstruction.Masterdrives
                     },
                     {
-                        "6SL31001AE310AB1", TypeOfConstruction.Integrated
+                        "6SL31001AE310AB1", TypeOfConstruction.Chassis
                     },
                     {
                         "6SL34001AE310AA1", TypeOfConstruction.Booksize
@@ -167,7 +168,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     {
                         // The target device's first container marked as converter endpoint becomes
                         // the new connection target; devices without one keep the old connection.
-                        var converter = device.GetContainers().FirstOrDefault(x => x.GetProperty("EndpointDevice") == EndpointDevice.Converter.ToString());
+                        var converter = device.GetContainers().FirstOrDefault(x => x.GetProperty("EndpointDevice") == EndpointDevice.ALM.ToString());
                         if (converter != null)
                         {
                             // Consumer groups are read before disconnecting so they can be copied
@@ -177,7 +178,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                             // sequence being iterated.
                             connection.Disconnect();
                             powerSupply24V
-                                .LogicalConnectTo(converter, LogicalConnectionGuids.PowerSupply24VActiveInterfaceModule, ConnectionType.Plugin)
+                                .LogicalConnectTo(converter, LogicalConnectionGuids.PowerSupply24VActiveInterfaceModule, ConnectionType.User)
                                 .StoreString(ConsumerGroups, consumerGroups);
                         }
                     }

@@ -1,3 +1,5 @@
+using Desktop.Axis.PlugIn.Types.AxisGroup;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using System;
 using System.Linq;
 using Desktop.Axis.PlugIn.Types;
@@ -19,7 +21,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
         public void DoMigration(IGraph graph)
         {
-            GuardClauses.Precondition.IsNotNull(graph, nameof(graph));
+            Precondition.IsNotNull(graph, nameof(graph));
             // This relies on the previous step having removed adapters whose supply device is
             // missing, since every adapter here is connected by its stored id.
             MigratePowerSupplyTerminalAdapters(graph);
@@ -65,7 +67,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
         private static void MigrateAxisTypes(IGraph graph)
         {
-            var axisGroups = graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance());
+            var axisGroups = graph.GetExtensibleGroups(AxisGroupType.GetInstance());
 
             foreach (var axisGroup in axisGroups.ToArray())
             {
@@ -89,15 +91,15 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // Old values absent from this switch fall back to Rotation.
             return axisType switch
             {
-                OldAxisType.Rotation => AxisType.Rotation,
-                OldAxisType.Position => AxisType.Translation,
-                OldAxisType.Synchronization => AxisType.Synchronisation,
-                OldAxisType.FeedAxis => AxisType.SinamicsNcP,
-                OldAxisType.ExternalPlcAuxiliaryAxis => AxisType.SimaticNc,
-                OldAxisType.MainAxis => AxisType.SinamicsV,
-                OldAxisType.NcPositionAxis => AxisType.SimotionNcC,
-                OldAxisType.NcAuxiliarySpindle => AxisType.SimotionNcSpindleS,
-                _ => AxisType.Rotation
+                OldAxisType.Rotation => AxisType.PlcS71500SpeedAxis,
+                OldAxisType.Position => AxisType.PlcS71500PositionAxis,
+                OldAxisType.Synchronization => AxisType.PlcS71500SynchronousAxis,
+                OldAxisType.FeedAxis => AxisType.NcInterpolationAxis,
+                OldAxisType.ExternalPlcAuxiliaryAxis => AxisType.ExternalPlcAuxiliaryAxis,
+                OldAxisType.MainAxis => AxisType.NcInterpolationSpindle,
+                OldAxisType.NcPositionAxis => AxisType.NcPositionAxis,
+                OldAxisType.NcAuxiliarySpindle => AxisType.NcAuxiliarySpindle,
+                _ => AxisType.PlcS71500SpeedAxis
             };
         }
 

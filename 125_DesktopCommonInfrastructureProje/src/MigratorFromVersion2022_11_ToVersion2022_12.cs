@@ -1,3 +1,4 @@
+using ObjectData = Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects.ObjectData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,7 +117,7 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 				// The sum is null if either own or parallel inertia is null. For example, 2.0 and
 				// 0.5 give 2.5.
 				double? sum = value.HasValue && value2.HasValue ? new double?(value.GetValueOrDefault() + value2.GetValueOrDefault()) : ((double?)null);
-				if (obj.Geometry != ObjectType.Sphere_12)
+				if (obj.Geometry != ObjectType.MassPoint)
 				{
 					// Non-sphere objects keep a possibly null sum with both flags false.
 					return new NullablePinnableDouble(sum, false, false);
@@ -165,7 +166,7 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 		{
 			// Every DC link is switched back to showing power components, whatever the previous
 			// setting.
-			SerializationHelperCommons.StoreBool(graph.GetWriter(dcLink), "DcLinkShowPowerComponents", newValue: true);
+			SerializationHelperCommons.StoreBool(graph.GetWriter(dcLink), "DcLinkShowPowerComponents", value: true);
 		}
 	}
 

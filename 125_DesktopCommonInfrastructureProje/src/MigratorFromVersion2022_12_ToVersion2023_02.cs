@@ -193,7 +193,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
                 if (!string.IsNullOrEmpty(tm.OrderNumber))
                 {
-                    articleStore.Articles.Add(new ArticleWithProperties(tm.OrderNumber, ArticleType.Accessory, null));
+                    articleStore.Articles.Add(new ArticleWithProperties(tm.OrderNumber, ArticleType.AdditionalProduct, null));
                 }
 
                 return articleStore;
@@ -222,12 +222,12 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 var writablePorperties = graph.GetExtensibleGroup(axis.Id);
                 writablePorperties.StoreEnum("TechMotionControl", motionControl);
                 // Every axis is set to Numeric_high regardless of its previous value.
-                writablePorperties.StoreEnum("TechnologyNumericalControl", TechnologyNumericalControlType.Numeric_high);
+                writablePorperties.StoreEnum("TechnologyNumericalControl", TechnologyNumericalControlType.HighlyProductiveMachineTools);
                 // The 55C coolant selection is the only value written back explicitly. Other
                 // selections are not stored by this step.
-                if (axis.RestoreEnum<CoolantTemperatureSelection>("MotCoolantTempSelection") == CoolantTemperatureSelection.CoolantTempSelection_55C)
+                if (axis.RestoreEnum<CoolantTemperatureSelection>("MotCoolantTempSelection") == CoolantTemperatureSelection.Manually)
                 {
-                    writablePorperties.StoreEnum("MotCoolantTempSelection", CoolantTemperatureSelection.CoolantTempSelection_55C);
+                    writablePorperties.StoreEnum("MotCoolantTempSelection", CoolantTemperatureSelection.Manually);
                 }
             }
         }
@@ -239,12 +239,12 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         /// </summary>
         private static TechnologyMotionControl ConvertMotionControl(TechnologyMotionControlOld? oldValue) => oldValue switch
         {
-            null => TechnologyMotionControl.SinamicsSpeed,
-            var x when x == TechnologyMotionControlOld.Any || x == TechnologyMotionControlOld.SpeedControl || x == TechnologyMotionControlOld.Drive_Sinamics => TechnologyMotionControl.SinamicsSpeed,
-            var x when x == TechnologyMotionControlOld.Drive_EPOS => TechnologyMotionControl.SinamicsEpos,
-            var x when x == TechnologyMotionControlOld.PLC_Position_Simatic || x == TechnologyMotionControlOld.PLC_Motion_Simatic => TechnologyMotionControl.ExternalPositioning,
-            var x when x == TechnologyMotionControlOld.NC_Sinumerik => TechnologyMotionControl.Sinumerik,
-            _ => TechnologyMotionControl.SinamicsSpeed,
+            null => TechnologyMotionControl.Any,
+            var x when x == TechnologyMotionControlOld.Any || x == TechnologyMotionControlOld.SpeedControl || x == TechnologyMotionControlOld.Drive_Sinamics => TechnologyMotionControl.Any,
+            var x when x == TechnologyMotionControlOld.Drive_EPOS => TechnologyMotionControl.DriveControllerEpos,
+            var x when x == TechnologyMotionControlOld.PLC_Position_Simatic || x == TechnologyMotionControlOld.PLC_Motion_Simatic => TechnologyMotionControl.PlcBased,
+            var x when x == TechnologyMotionControlOld.NC_Sinumerik => TechnologyMotionControl.NumericalControl,
+            _ => TechnologyMotionControl.Any,
         };
 
         /// <summary>

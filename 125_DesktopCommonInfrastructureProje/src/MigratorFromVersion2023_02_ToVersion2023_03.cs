@@ -1,3 +1,5 @@
+using PowerFactorsStorage = Desktop.Common.Infrastructure.ProjectMigration.V2023_02VersionObjects.PowerFactorsStorage;
+using PowerGroupInfoStorage = Desktop.Common.Infrastructure.ProjectMigration.V2023_02VersionObjects.PowerGroupInfoStorage;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,16 +66,16 @@ public sealed class MigratorFromVersion2023_02_ToVersion2023_03 :
             {
                 false when addExtensionCables == true => extensionCablesCount switch
                 {
-                    null => CableSegmentationType.NoSegmentation,
-                    0 => CableSegmentationType.NoSegmentation,
-                    1 => CableSegmentationType.Segment2,
-                    2 => CableSegmentationType.Segment3,
-                    3 => CableSegmentationType.Segment4,
-                    > 3 => CableSegmentationType.SegmentMoreThan4,
-                    _ => CableSegmentationType.Custom,
+                    null => CableSegmentationType.Basic,
+                    0 => CableSegmentationType.Basic,
+                    1 => CableSegmentationType.BasicWithOneExtension,
+                    2 => CableSegmentationType.BasicWithTwoExtensions,
+                    3 => CableSegmentationType.BasicWithThreeExtensions,
+                    > 3 => CableSegmentationType.BasicWithFourExtensions_deprecated,
+                    _ => CableSegmentationType.Undefined,
                 },
-                false when addExtensionCables == false => CableSegmentationType.NoSegmentation,
-                _ => CableSegmentationType.Custom
+                false when addExtensionCables == false => CableSegmentationType.Basic,
+                _ => CableSegmentationType.Undefined
             };
 
             // Only power connections fold extension lengths into the base length; signal
@@ -115,16 +117,16 @@ public sealed class MigratorFromVersion2023_02_ToVersion2023_03 :
             {
                 false when addExtensionCables == true => extensionCablesCount switch
                 {
-                    null => CableSegmentationType.NoSegmentation,
-                    0 => CableSegmentationType.NoSegmentation,
-                    1 => CableSegmentationType.Segment2,
-                    2 => CableSegmentationType.Segment3,
-                    3 => CableSegmentationType.Segment4,
-                    > 3 => CableSegmentationType.SegmentMoreThan4,
-                    _ => CableSegmentationType.Custom,
+                    null => CableSegmentationType.Basic,
+                    0 => CableSegmentationType.Basic,
+                    1 => CableSegmentationType.BasicWithOneExtension,
+                    2 => CableSegmentationType.BasicWithTwoExtensions,
+                    3 => CableSegmentationType.BasicWithThreeExtensions,
+                    > 3 => CableSegmentationType.BasicWithFourExtensions_deprecated,
+                    _ => CableSegmentationType.Undefined,
                 },
-                false when addExtensionCables == false => CableSegmentationType.NoSegmentation,
-                _ => CableSegmentationType.Custom
+                false when addExtensionCables == false => CableSegmentationType.Basic,
+                _ => CableSegmentationType.Undefined
             };
 
             SerializationHelperCommons.StoreEnum(container, "CableSegmentationType", cableSegmentationType);

@@ -1,3 +1,5 @@
+using Shared.Common.Infrastructure.PropertyNames.DcLink;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using Desktop.Axis.PlugIn.Types;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects;
@@ -24,7 +26,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
     {
         public void DoMigration(Cyravex.Plugin.IGraph graph)
         {
-            GuardClauses.Precondition.IsNotNull(graph);
+            Precondition.IsNotNull(graph);
 
             // Runs first, so the later steps never see the duplicate licence articles.
             ReduceNumberOfDCBAndVIBXLicenses(graph);
@@ -184,9 +186,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             foreach (Cyravex.Plugin.IExtensibleGroup dcLink in dCLinkGroups)
         {
                 PowerGroupInfoStorage? powerInfo = dcLink
-            .RestoreListJson<PowerGroupInfoStorage>(SerializationHelperCommons.DcLinkPowerGroups).FirstOrDefault();
+            .RestoreListJson<PowerGroupInfoStorage>(DcLinkGraphPropertyNames.DcLinkPowerGroups).FirstOrDefault();
 
-                int? PowerCalculationValue = dcLink.RestoreInt(SerializationHelperCommons.DCLinkPowerCalculationValue);
+                int? PowerCalculationValue = dcLink.RestoreInt("DCLinkPowerCalculationValue");
 
                 // Nothing is written unless both a power group and an old calculation value exist.
                 if (powerInfo is not null && PowerCalculationValue.HasValue)
@@ -195,7 +197,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
                     // The stored list is replaced by a list holding only the first group. Any
                     // further groups are dropped at this point.
-                    dcLink.StoreListJson(SerializationHelperCommons.DcLinkPowerGroups, new List<PowerGroupInfoStorage> { powerInfo });
+                    dcLink.StoreListJson(DcLinkGraphPropertyNames.DcLinkPowerGroups, new List<PowerGroupInfoStorage> { powerInfo });
                 }
             }
         }
@@ -210,7 +212,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             foreach (Cyravex.Plugin.IExtensibleGroup dcLink in dCLinkGroups)
             {
                 // Runs in the finalize phase, after every DoMigration has read this value.
-                dcLink.DeleteInt(SerializationHelperCommons.DCLinkPowerCalculationValue);
+                dcLink.DeleteInt("DCLinkPowerCalculationValue");
             }
         }
     }

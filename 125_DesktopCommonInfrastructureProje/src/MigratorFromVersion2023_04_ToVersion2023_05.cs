@@ -1,3 +1,7 @@
+using Shared.Common.Infrastructure.PropertyNames.Axis;
+using Shared.Common.Infrastructure.PropertyNames.DcLink;
+using Desktop.Axis.PlugIn.Types.AxisGroup;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using Desktop.Axis.PlugIn.Types;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Converter.PlugIn.Types;
@@ -22,7 +26,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         /// </summary>
         public void DoMigration(Cyravex.Plugin.IGraph graph)
         {
-            GuardClauses.Precondition.IsNotNull(graph);
+            Precondition.IsNotNull(graph);
 
             MigrateLoadDistribution(graph);
 
@@ -39,25 +43,25 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
     #region Load distribution
         private static void MigrateLoadDistribution(Cyravex.Plugin.IGraph graph)
         {
-            foreach (var axis in graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance()).ToArray())
+            foreach (var axis in graph.GetExtensibleGroups(AxisGroupType.GetInstance()).ToArray())
             {
-                string groupDriveValue = axis.GetProperty(SerializationHelperCommons.GroupDriveSelection);
+                string groupDriveValue = axis.GetProperty(AxisGraphPropertyNames.GroupDriveSelection);
 
                 // A missing selection means a single-motor drive: no group drive, one motor, and a
                 // maximum load distribution of 100.
                 if (string.IsNullOrEmpty(groupDriveValue))
                 {
-                    axis.StoreBool(SerializationHelperCommons.GroupDriveSelection, false);
-                    axis.StoreInt(SerializationHelperCommons.NumberOfMotors, 1);
-                    axis.StoreSZDouble(SerializationHelperCommons.MaxLoadDistribution, new SZDouble(100.0));
+                    axis.StoreBool(AxisGraphPropertyNames.GroupDriveSelection, false);
+                    axis.StoreInt(AxisGraphPropertyNames.NumberOfMotors, 1);
+                    axis.StoreSZDouble(AxisGraphPropertyNames.MaxLoadDistribution, new SZDouble(100.0));
                 }
                 else
                 {
                     //If group drive is already selected, then the number of motors was read using SZDouble.
-                    SZDouble numberOfMotors = axis.RestoreSZDouble(SerializationHelperCommons.NumberOfMotors) ?? new SZDouble(1);
+                    SZDouble numberOfMotors = axis.RestoreSZDouble(AxisGraphPropertyNames.NumberOfMotors) ?? new SZDouble(1);
                     // The fraction is cut off: a stored 2.0 becomes 2, and 2.7 would also become
                     // 2.
-                    axis.StoreInt(SerializationHelperCommons.NumberOfMotors, (int)numberOfMotors.Value);
+                    axis.StoreInt(AxisGraphPropertyNames.NumberOfMotors, (int)numberOfMotors.Value);
                     
                 }
             }
@@ -76,11 +80,11 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             {
                 // fix wrong migration: There are fewer PowerGroupInfo objects than Powergroups assigned
                 var powerGroups = dcLink
-                    .RestoreListJson<PowerGroupInfoStorage>(SerializationHelperCommons.DcLinkPowerGroups);
+                    .RestoreListJson<PowerGroupInfoStorage>(DcLinkGraphPropertyNames.DcLinkPowerGroups);
                 var connectionWrapper = new LogicalConnectionWrapper(dcLink, LogicalConnectionGuids.DcLinkAxisConnection);
                 // Max() of the nullable ids is null when there are no connections or every id is
                 // null, and such DC links are skipped.
-                var maxPowerGroup = connectionWrapper.GetConnections().Select(x => x.RestoreInt(SerializationHelperCommons.AxisAssignmentPowerGroupId)).Max();
+                var maxPowerGroup = connectionWrapper.GetConnections().Select(x => x.RestoreInt(DcLinkGraphPropertyNames.AxisAssignmentPowerGroupId)).Max();
 
                 // The list counts as consistent when it holds ids 0 through max, for example 3
                 // entries for max id 2.
@@ -90,10 +94,10 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 // list that is already longer than needed is stored again unchanged.
                 for (int i = powerGroups.Count; i <= maxPowerGroup; i++)
                 {
-                    powerGroups.Add(new PowerGroupInfoStorage(i, PowerFactorsStorage.DefaultFactors, PowerCalculationMethod.Simultaneous));
+                    powerGroups.Add(new PowerGroupInfoStorage(i, PowerFactorsStorage.DefaultFactors, PowerCalculationMethod.TotalPowerRating));
                 }
 
-                dcLink.StoreListJson(SerializationHelperCommons.DcLinkPowerGroups, powerGroups);
+                dcLink.StoreListJson(DcLinkGraphPropertyNames.DcLinkPowerGroups, powerGroups);
             }
         }
         #endregion Power distribution

@@ -1,3 +1,5 @@
+using Desktop.Axis.PlugIn.Types.AxisGroup;
+using Shared.Common.DomainModel.Commons.GuardClauses;
 using Desktop.Axis.PlugIn.Types;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.ProjectMigration.V2023_05VersionObjects;
@@ -27,12 +29,12 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
         public void DoMigration(Cyravex.Plugin.IGraph graph)
         {
-            GuardClauses.Precondition.IsNotNull(graph);
+            Precondition.IsNotNull(graph);
 
             MigrateMotorBaseTypes1MB51LE5(graph);
             MigrateMotors(graph);
 
-            foreach (var axis in graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance()))
+            foreach (var axis in graph.GetExtensibleGroups(AxisGroupType.GetInstance()))
             {
                 RemoveDirectMachineEncoder(axis);
             }
@@ -147,11 +149,11 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         private void MigrateHallSensorBox(Cyravex.Plugin.IPropertyContainer device)
         {
             // The hall effect sensor box setting is deleted only when it has a value.
-            var hallSensorBox = device.RestoreEnum<HallEffectSensorBox>(SerializationHelperCommons.HallEffectSensorBox);
+            var hallSensorBox = device.RestoreEnum<HallEffectSensorBox>(MotorGraphPropertyNames.HallEffectSensorBox);
 
             if (hallSensorBox.HasValue)
             {
-                device.DeleteEnum(SerializationHelperCommons.HallEffectSensorBox);
+                device.DeleteEnum(MotorGraphPropertyNames.HallEffectSensorBox);
             }
         }
 

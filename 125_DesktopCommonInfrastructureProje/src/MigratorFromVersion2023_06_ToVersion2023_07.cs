@@ -22,7 +22,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         public void DoMigration (IGraph graph)
         {
             Shared.Common.DomainModel.Commons.GuardClauses.Precondition.IsNotNull((object)graph, nameof(graph));
-            foreach (IExtensibleGroup axis in graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance()))
+            foreach (IExtensibleGroup axis in graph.GetExtensibleGroups(Desktop.Axis.PlugIn.Types.AxisGroup.AxisGroupType.GetInstance()))
             {
                 MigrateSurplusCableConnectionArticles(axis);
                 MigrateLinearAirGap(axis);
@@ -72,10 +72,10 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             }
 
             bool isPowerConnection = container.ContainerType == "PowerConnection";
-            // A power connection has no stored SignalConnectionType, so it is treated as None and
+            // A power connection has no stored SignalConnectionType, so it is treated as UNKNOWN and
             // runs through the non-SME mapping.
             SignalConnectionType? signalConnectionType = isPowerConnection ?
-                SignalConnectionType.None :
+                SignalConnectionType.UNKNOWN :
                 SerializationHelperCommons.RestoreEnum<SignalConnectionType>(container, "SignalConnectionType");
 
             // Containers without a readable signal or segmentation enum are skipped completely
@@ -141,7 +141,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 ArticleAtConnectionType.FirstExtensionCable => "FirstExtensionCableMinLength",
                 ArticleAtConnectionType.SecondExtensionCable => "SecondExtensionCableMinLength",
                 ArticleAtConnectionType.ThirdExtensionCable => "ThirdExtensionCableMinLength",
-                ArticleAtConnectionType.FourthExtensionCable => "FourthExtensionCableMinLength",
+                ArticleAtConnectionType.FourthExtensionCable_deprecated => "FourthExtensionCableMinLength",
                 _ => string.Empty
             };
         }
@@ -163,50 +163,50 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 // new Signals Cable Segmentation
                 newCableSegmentationType = cableSegmentationType switch
                 {
-                    CableSegmentationType.BF_SF_SME => CableSegmentationType.OnlyOneArticle,
-                    CableSegmentationType.BF_SF_SME_SF => CableSegmentationType.OnlyOneArticle,
-                    CableSegmentationType.BF_SF_SME_SF_EF => CableSegmentationType.OnlyOneArticle,
-                    CableSegmentationType.BF_SF_EF => CableSegmentationType.BoardingSignal,
-                    CableSegmentationType.BF_SF_EF_EF => CableSegmentationType.BoardingSignal,
-                    CableSegmentationType.BF_SF_EF_EF_EF => CableSegmentationType.BoardingSignal,
+                    CableSegmentationType.AdapterWithBasicOneExtension => CableSegmentationType.Basic,
+                    CableSegmentationType.AdapterWithBasicTwoExtensions => CableSegmentationType.Basic,
+                    CableSegmentationType.AdapterWithBasicThreeExtensions_deprecated => CableSegmentationType.Basic,
+                    CableSegmentationType.BasicWithTwoExtensions => CableSegmentationType.BasicWithOneExtension,
+                    CableSegmentationType.BasicWithThreeExtensions => CableSegmentationType.BasicWithOneExtension,
+                    CableSegmentationType.BasicWithFourExtensions_deprecated => CableSegmentationType.BasicWithOneExtension,
                     _ => cableSegmentationType
                 };
 
                 // The surplus list must match the segmentation mapping above it. Each collapse to
-                // OnlyOneArticle drops the first extension cables, and each collapse to
-                // BoardingSignal drops the extension cables from the second one onward.
+                // Basic drops the first extension cables, and each collapse to
+                // BasicWithOneExtension drops the extension cables from the second one onward.
                 // Segmentations not listed get an empty list and keep their type.
                 surplusTypes = cableSegmentationType switch
                 {
-                    CableSegmentationType.BF_SF_SME => new List<ArticleAtConnectionType>()
+                    CableSegmentationType.AdapterWithBasicOneExtension => new List<ArticleAtConnectionType>()
                     {
                         ArticleAtConnectionType.FirstExtensionCable
                     },
-                    CableSegmentationType.BF_SF_SME_SF => new List<ArticleAtConnectionType>()
+                    CableSegmentationType.AdapterWithBasicTwoExtensions => new List<ArticleAtConnectionType>()
                     {
                         ArticleAtConnectionType.FirstExtensionCable,
                         ArticleAtConnectionType.SecondExtensionCable
                     },
-                    CableSegmentationType.BF_SF_SME_SF_EF => new List<ArticleAtConnectionType>()
+                    CableSegmentationType.AdapterWithBasicThreeExtensions_deprecated => new List<ArticleAtConnectionType>()
                     {
                         ArticleAtConnectionType.FirstExtensionCable,
                         ArticleAtConnectionType.SecondExtensionCable,
                         ArticleAtConnectionType.ThirdExtensionCable
                     },
-                    CableSegmentationType.BF_SF_EF => new List<ArticleAtConnectionType>()
+                    CableSegmentationType.BasicWithTwoExtensions => new List<ArticleAtConnectionType>()
                     {
                         ArticleAtConnectionType.SecondExtensionCable
                     },
-                    CableSegmentationType.BF_SF_EF_EF => new List<ArticleAtConnectionType>()
+                    CableSegmentationType.BasicWithThreeExtensions => new List<ArticleAtConnectionType>()
                     {
                         ArticleAtConnectionType.SecondExtensionCable,
                         ArticleAtConnectionType.ThirdExtensionCable
                     },
-                    CableSegmentationType.BF_SF_EF_EF_EF => new List<ArticleAtConnectionType>()
+                    CableSegmentationType.BasicWithFourExtensions_deprecated => new List<ArticleAtConnectionType>()
                     {
                         ArticleAtConnectionType.SecondExtensionCable,
                         ArticleAtConnectionType.ThirdExtensionCable,
-                        ArticleAtConnectionType.FourthExtensionCable
+                        ArticleAtConnectionType.FourthExtensionCable_deprecated
                     },
                     _ => new List<ArticleAtConnectionType>()
                 };
@@ -217,16 +217,16 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // new SME-Cable Segmentation
             newCableSegmentationType = cableSegmentationType switch
             {
-                CableSegmentationType.BF_SF_EF_EF_EF => CableSegmentationType.BF_SF_EF_EF,
-                CableSegmentationType.BF_SF_SME_SF_EF => CableSegmentationType.BF_SF_SME_SF,
+                CableSegmentationType.BasicWithFourExtensions_deprecated => CableSegmentationType.BasicWithThreeExtensions,
+                CableSegmentationType.AdapterWithBasicThreeExtensions_deprecated => CableSegmentationType.AdapterWithBasicTwoExtensions,
                 _ => cableSegmentationType,
             };
 
             // surplus cable types to remove
             surplusTypes = cableSegmentationType switch
             {
-                CableSegmentationType.BF_SF_EF_EF_EF => new List<ArticleAtConnectionType>() { ArticleAtConnectionType.FourthExtensionCable },
-                CableSegmentationType.BF_SF_SME_SF_EF => new List<ArticleAtConnectionType>() { ArticleAtConnectionType.ThirdExtensionCable },
+                CableSegmentationType.BasicWithFourExtensions_deprecated => new List<ArticleAtConnectionType>() { ArticleAtConnectionType.FourthExtensionCable_deprecated },
+                CableSegmentationType.AdapterWithBasicThreeExtensions_deprecated => new List<ArticleAtConnectionType>() { ArticleAtConnectionType.ThirdExtensionCable },
                 _ => new List<ArticleAtConnectionType>()
             };
 
@@ -307,12 +307,12 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 if (gearboxCategory.HasValue && gearboxCategory.Value == GearboxCategory.Planetary &&
                     isGeared.HasValue && isGeared.Value)
                 {
-                    // OGD is the default. FBG replaces it only under the order-number rule checked
+                    // Standard is the default. FoodQuality (FBG) replaces it only under the order-number rule checked
                     // in IsFbLubricantNeeded.
-                    GearLubricant gearLubricant = GearLubricant.OGD;
+                    GearLubricant gearLubricant = GearLubricant.Standard;
                     if (IsFbLubricantNeeded(motorDevice))
                     {
-                        gearLubricant = GearLubricant.FBG;
+                        gearLubricant = GearLubricant.FoodQuality;
                     }
 
                     SerializationHelperCommons.StoreEnum(motorDevice, "GearLubricant", gearLubricant);

@@ -66,22 +66,22 @@ public sealed class MigratorFromVersion2023_08_ToVersion2023_09 : IMigrationStep
                     // carries PauseType; ResultingAngle is not present in the old data and starts
                     // at 0.
                     List<V2024_12VersionObjects.MotionProfileMovement> newMovements = new();
-                    PauseType nextPauseType = PauseType.NoPause;
+                    PauseType nextPauseType = PauseType.None;
 
                     foreach (V2023_08VersionObjects.MotionProfileMovement movement in deserializedMotionProfile.Movements)
                     {
                         PauseType pauseType;
                         // Pause type per movement: a positive pause without brake gives
-                        // PauseWithoutBrake, a brake flag gives PauseWithBrake whatever the pause
+                        // Holding, a brake flag gives TorqueOff whatever the pause
                         // time, and otherwise the previous movement's type is carried forward
-                        // (NoPause before the first one).
+                        // (None before the first one).
                         if (Siemens.Sizer.Significance.Compare.Double.IsGreater(movement.PauseTime.Value, 0) && (movement.BrakeInPause?.Value != true))
                         {
-                            pauseType = PauseType.PauseWithoutBrake;
+                            pauseType = PauseType.Holding;
                         }
                         else if (movement.BrakeInPause?.Value == true)
                         {
-                            pauseType = PauseType.PauseWithBrake;
+                            pauseType = PauseType.TorqueOff;
                         }
                         else
                         {
@@ -178,7 +178,7 @@ public sealed class MigratorFromVersion2023_08_ToVersion2023_09 : IMigrationStep
                     JsonConvert.DeserializeObject<V2023_08VersionObjects.AxisPropertyContainer>(axisPropertiesSerialized);
                 // Unknown is not recorded, so such axes fall through to the motor, converter and
                 // module checks.
-                if (axisPropertyContainer.ControlMethod != ControlMethod.Unknown)
+                if (axisPropertyContainer.ControlMethod != ControlMethod.UNKNOWN)
                 {
                     // Add throws on a duplicate key, so each axis may be the target of only one
                     // control unit connection carrying a known control method.
@@ -259,7 +259,7 @@ public sealed class MigratorFromVersion2023_08_ToVersion2023_09 : IMigrationStep
         // Deleted before the value is checked, so the motor loses the property whether or not it
         // yields a usable mode.
         motor.DeleteEnum(MotorControlMethod);
-        if (controlMethod.HasValue && controlMethod != ControlMethod.Unknown)
+        if (controlMethod.HasValue && controlMethod != ControlMethod.UNKNOWN)
         {
             axis.StoreInt(AxisSelectedControlMode, (int)controlMethod.Value.ToControlMode());
             return true;
@@ -370,8 +370,8 @@ public sealed class MigratorFromVersion2023_08_ToVersion2023_09 : IMigrationStep
     
     private void SetDefaultControlMode(IExtensibleGroup axis)
     {
-        // A missing motor solution is treated as Unknown before asking for its default mode.
-        MotorSolution motorSolution = axis.RestoreEnum<MotorSolution>(AxisMotorSolution) ?? MotorSolution.Unknown;
+        // A missing motor solution is treated as MotorSolutionInvalid before asking for its default mode.
+        MotorSolution motorSolution = axis.RestoreEnum<MotorSolution>(AxisMotorSolution) ?? MotorSolution.MotorSolutionInvalid;
         axis.StoreInt(AxisSelectedControlMode, (int)motorSolution.GetDefaultControlMode());
     }
 
@@ -381,7 +381,7 @@ public sealed class MigratorFromVersion2023_08_ToVersion2023_09 : IMigrationStep
         foreach (IExtensibleGroup axis in axes)
         {
             // Only drive-based axes are examined, and only their first rotary motor device.
-            if (axis.RestoreEnum<MotorSolution>(AxisMotorSolution) == MotorSolution.DriveBased)
+            if (axis.RestoreEnum<MotorSolution>(AxisMotorSolution) == MotorSolution.Linear)
             {
                 IDevice? motor = axis.GetDevices().FirstOrDefault(x => x.DeviceType.Equals(RotaryMotorDeviceType.GetInstance()));
                 if (motor != null)
@@ -396,7 +396,7 @@ public sealed class MigratorFromVersion2023_08_ToVersion2023_09 : IMigrationStep
     {
         // Only water-cooled linear motors get their order numbers corrected; any other or missing
         // cooling method leaves them unchanged.
-        if (motor.RestoreEnum<CoolingMethodLinearMotor>("CoolingMethodLinear") != CoolingMethodLinearMotor.Water)
+        if (motor.RestoreEnum<CoolingMethodLinearMotor>("CoolingMethodLinear") != CoolingMethodLinearMotor.WaterCooling)
         {
             return;
         }

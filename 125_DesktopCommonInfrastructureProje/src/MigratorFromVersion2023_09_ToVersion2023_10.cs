@@ -1,3 +1,4 @@
+using ControlMode = Desktop.Common.Infrastructure.ProjectMigration.V2023_09VersionObjects.ControlMode;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.Infrastructure.ProjectMigration.V2023_09VersionObjects;
 using Desktop.CE.PlugIn.Types.ControlUnit;
@@ -102,7 +103,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             {
                 ControlMode.Servo => GetServoPerformance(performanceLevel),
                 ControlMode.Vector => GetVectorPerformance(performanceLevel),
-                ControlMode.VoltageFrequency => GetVfPerformance(performanceLevel),
+                ControlMode.V_f => GetVfPerformance(performanceLevel),
                 _ => null
             };
         }
@@ -117,7 +118,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // Servo keeps only XLow, Medium and High. Every other level becomes Undefined.
             return level switch
             {
-                PerformanceLevel.XLow => PerformanceConstants.XLow_250_250,
+                PerformanceLevel.Xlow => PerformanceConstants.XLow_250_250,
                 PerformanceLevel.Medium => PerformanceConstants.Medium_125_125,
                 PerformanceLevel.High => PerformanceConstants.High_62_5_62_5,
                 _ => PerformanceConstants.Undefined,
@@ -135,8 +136,8 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // Undefined.
             return level switch
             {
-                PerformanceLevel.XxLow => PerformanceConstants.XxLow_500_4000,
-                PerformanceLevel.XLow => PerformanceConstants.XLow_500_2000,
+                PerformanceLevel.Xxlow => PerformanceConstants.XxLow_500_4000,
+                PerformanceLevel.Xlow => PerformanceConstants.XLow_500_2000,
                 PerformanceLevel.Medium => PerformanceConstants.Medium_250_1000,
                 _ => PerformanceConstants.Undefined
             };
@@ -153,7 +154,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // here.
             return level switch
             {
-                PerformanceLevel.XLow => PerformanceConstants.XLow_500_2000,
+                PerformanceLevel.Xlow => PerformanceConstants.XLow_500_2000,
                 PerformanceLevel.Medium => PerformanceConstants.Medium_250_1000,
                 _ => PerformanceConstants.Undefined
             };
@@ -165,9 +166,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             MechanicalSystemsLoader loader = new MechanicalSystemsLoader();
             foreach (IDevice mechanic in mechanics)
             {
-                // Only width-type systems are recomputed. Other model types keep their stored
+                // Only rotary systems (the rotary table holds the objects editor) are recomputed. Other model types keep their stored
                 // object data as it is.
-                if (mechanic.GetMechanicalSystemDefinition(loader).ModelType == ModelType.Width)
+                if (GearPropertySetter.GetMechanicalSystemDefinition(mechanic, loader)?.ModelType == ModelType.RotaryModel)
                 {
                     var jsonObject = mechanic.RestoreString(KeyObjectData);
                     List<ObjectData> objects = JsonConvert.DeserializeObject<List<ObjectData>>(jsonObject);

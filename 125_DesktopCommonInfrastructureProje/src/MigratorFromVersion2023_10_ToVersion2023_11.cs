@@ -177,7 +177,7 @@ public sealed class MigratorFromVersion2023_10_ToVersion2023_11 : IMigrationStep
         //Since CableSegmentationType is new we take it as flag for migration already done.
         //Otherwise we will move every power cable that was added to the container directly into the container.
         if (SerializationHelperCommons.RestoreEnum<CableSegmentationType>(powerConnArticleContainer, LegacyGraphPropNames.CableSegmentationType)
-            != CableSegmentationType.NotSet)
+            != CableSegmentationType.Undefined)
         {
             return;
         }
@@ -212,7 +212,7 @@ public sealed class MigratorFromVersion2023_10_ToVersion2023_11 : IMigrationStep
 
     /// <summary>
     /// A new PowerConnection container gets full defaults: 40 for ambient temperature, no mounting
-    /// components, NotSet segmentation, screw terminals, and a basic length of 5 in the distance
+    /// components, Undefined segmentation, screw terminals, and a basic length of 5 in the distance
     /// unit group.
     /// </summary>
     private static IArticleContainer GetOrCreatePowerConnArticleContainer(IExtensibleGroup axis)
@@ -227,12 +227,12 @@ public sealed class MigratorFromVersion2023_10_ToVersion2023_11 : IMigrationStep
                 40);
             SerializationHelperCommons.StoreBool(connContainer, LegacyGraphPropNames.AddMountingComponents, false);
             SerializationHelperCommons.StoreEnum(connContainer, LegacyGraphPropNames.CableSegmentationType,
-                CableSegmentationType.NotSet);
+                CableSegmentationType.Undefined);
             SerializationHelperCommons.StoreEnum(connContainer, LegacyGraphPropNames.PowerConnectorType,
                 S120MoMoPowerConnectorType.ScrewTerminals);
             SerializationHelperCommons.StoreNumericInputValue(connContainer, LegacyGraphPropNames.BasicCableLength,
                 new NumericInputValue(new SZDouble(5d),
-                    UnitGroupIds.Distance));
+                    UnitGroupId.Distance));
         }
 
         return connContainer;
@@ -272,7 +272,7 @@ public sealed class MigratorFromVersion2023_10_ToVersion2023_11 : IMigrationStep
     {
         if (articles.Any(x => x.Mlfb == _powerConnector_ScrewTerminals))
         {
-            return (S120MoMoPowerConnectorType.ConnectorWithScrewTerminals, _powerConnector_ScrewTerminals);
+            return (S120MoMoPowerConnectorType.ScrewTerminals, _powerConnector_ScrewTerminals);
         }
 
         if (articles.Any(x => x.Mlfb == _powerConnector_SpringLoadedTerminals))
@@ -381,11 +381,11 @@ public sealed class MigratorFromVersion2023_10_ToVersion2023_11 : IMigrationStep
         var motorBrakeRequired = SerializationHelperCommons
             .RestoreEnum<BrakeRequired>(motor, MotorBrakeRequired);
 
-        // Examples: Deactivated gives brake=false, and dynamic brake=true unless the solution is
-        // treated as servo. Internal gives brake=true and dynamic brake=false. Any other value
+        // Examples: No gives brake=false, and dynamic brake=true unless the solution is
+        // treated as servo. YesWithoutEmergency gives brake=true and dynamic brake=false. Any other value
         // gives brake=true, and dynamic brake=true unless servo.
-        var brakeRequired = motorBrakeRequired != BrakeRequired.Deactivated;
-        var dynamicBrake = motorBrakeRequired != BrakeRequired.Internal && !solution.IsTreatedAsServo();
+        var brakeRequired = motorBrakeRequired != BrakeRequired.No;
+        var dynamicBrake = motorBrakeRequired != BrakeRequired.YesWithoutEmergency && !solution.IsTreatedAsServo();
 
         SerializationHelperCommons.StoreBool(motor, "BrakeRequiredFlag", brakeRequired);
         SerializationHelperCommons.StoreBool(motor, "DynamicBrakeCheck", dynamicBrake);

@@ -77,7 +77,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             foreach (var driveDevice in driveDevices)
             {
                 var motorArticleContainer = driveDevice.GetContainers()
-                                .FirstOrDefault(x => x.ContainerType == ArticleContainerTypeExtensions.ContainerName(SharedCommons.Enums.ArticleContainerType.MotorArticleContainer));
+                                .FirstOrDefault(x => x.ContainerType == ArticleContainerTypeExtensions.ContainerName(SharedCommons.Enums.ArticleContainerType.Motor));
                 if (motorArticleContainer is null)
                 {
                     continue;

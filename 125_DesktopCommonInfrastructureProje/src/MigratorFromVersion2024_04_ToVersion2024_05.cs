@@ -303,13 +303,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             //Simotics xyz  -> Innomotics
             foreach (var device in graph.GetDevices().Where(x => x.DeviceType.Equals(RotaryMotorDeviceType.GetInstance()) || x.DeviceType.Equals(DriveSystemDeviceType.GetInstance())))
             {
-                var deviceName = device.GetReadOnlyAccessor().GetName();
+                var deviceName = device.GetName();
                 // The first branch is tested first, so a name matching both branches gets only
                 // that replacement. Matching and replacing ignore case and change every
                 // occurrence.
                 if (deviceName.Contains(DeviceNameSimogear, StringComparison.OrdinalIgnoreCase))
                 {
-                    device.GetAccessor().SetName(deviceName.Replace(DeviceNameSimogear, "Innomotics", StringComparison.OrdinalIgnoreCase));
+                    device.SetName(deviceName.Replace(DeviceNameSimogear, "Innomotics", StringComparison.OrdinalIgnoreCase));
                 }
                 else if (deviceName.Contains(DeviceNameSimoticsGP, StringComparison.OrdinalIgnoreCase) ||
                          deviceName.Contains(DeviceNameSimoticsSD, StringComparison.OrdinalIgnoreCase) ||
@@ -319,7 +319,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     // Only "SIMOTICS" is replaced, so the series letters stay. For example,
                     // "Simotics SD 1LE1" becomes "Innomotics SD 1LE1". Names containing that word
                     // with any other series letters are left unchanged.
-                    device.GetAccessor().SetName(deviceName.Replace("SIMOTICS", "Innomotics", StringComparison.OrdinalIgnoreCase));
+                    device.SetName(deviceName.Replace("SIMOTICS", "Innomotics", StringComparison.OrdinalIgnoreCase));
                 }
 
                 // The legacy product-family setting follows the same renaming rules as the device

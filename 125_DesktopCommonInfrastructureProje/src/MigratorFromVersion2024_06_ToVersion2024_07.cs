@@ -220,13 +220,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     // limited to the two S210 options.
                     var axisGroup = graph.GetExtensibleGroup(connection.Target.Id);
 
-                    axisGroup.StoreEnum("AxisDriveType", AxisDriveType.Converter);
+                    axisGroup.StoreEnum("AxisDriveType", AxisDriveType.SingleAxis);
                     axisGroup.StoreString("FrequencyConverterOptions", s210Selection);
                 }
 
                 // Written last, after all axes are switched, so the DC-link type and its axes
                 // match once the loop ends.
-                dcLinkWriter.StoreEnum("DCLinkType", AxisDriveType.Converter);
+                dcLinkWriter.StoreEnum("DCLinkType", AxisDriveType.SingleAxis);
             }
         }
 
@@ -294,28 +294,28 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 // pattern.
                 if (IsCuG220(cuOrderNumber, conventionalOrderNumber.GetShortOptions()))
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.CU), DqParticipantType_CU_G220));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_CU), DqParticipantType_CU_G220));
                     return freqConvDqContainersConfig;
                 }
                 else if (IsG120AndHasCu250S2(cuOrderNumber))
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.CU), DqParticipantType_CU_G250S_2));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_CU), DqParticipantType_CU_G250S_2));
                     return freqConvDqContainersConfig;
                 }
                 else if (IsS110AndHasCu305(cuOrderNumber))
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.CU), DqParticipantType_CU305));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_CU), DqParticipantType_CU305));
                     return freqConvDqContainersConfig;
                 }
                 else if (IsCu3102(cuOrderNumber))
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.CU), DqParticipantType_CU310_2));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_CU), DqParticipantType_CU310_2));
                     return freqConvDqContainersConfig;
                 }
                 else if (IsG130(cuOrderNumber))
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.CU), DqParticipantType_CU_G130));
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.PMCIM), DqParticipantType_PM_CIM1));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_CU), DqParticipantType_CU_G130));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_PM_1), DqParticipantType_PM_CIM1));
                     // No return here: the loop continues, and another G130 article would add the
                     // CU and CIM entries a second time.
                     hasPM = true;
@@ -330,29 +330,29 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 int tm150Raedings = articles.Count(a => a.Mlfb.RemoveHyphens().StartsWith(OrderNumber_TM150));
                 if (tm150Raedings >= 1)
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.TM150_1), DqParticipantType_TM150_1));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM150_1), DqParticipantType_TM150_1));
                 }
 
                 if (tm150Raedings >= 2)
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.TM150_2), DqParticipantType_TM150_2));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM150_2), DqParticipantType_TM150_2));
                 }
 
                 int tm31Raedings = articles.Count(a => a.Mlfb.RemoveHyphens().StartsWith(OrderNumber_TM31));
                 if (tm31Raedings >= 1)
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.TM31_1), DqParticipantType_TM31_1));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM31_1), DqParticipantType_TM31_1));
                 }
 
                 if (tm31Raedings >= 2)
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.TM31_2), DqParticipantType_TM31_2));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM31_2), DqParticipantType_TM31_2));
                 }
 
                 // VSM10 needs an exact order number match, not just a matching prefix.
                 if (articles.Any(a => a.Mlfb.RemoveHyphens() == OrderNumber_Vsm10))
                 {
-                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.VSM10), DqParticipantType_VSM10));
+                    freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_VSM10), DqParticipantType_VSM10));
                 }
             }
 

@@ -47,7 +47,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     onlyContinuousOperation = true;
                 }
                 var dimensioningSpecification =
-                    new ConverterDimSpecs(overCurrent: onlyContinuousOperation, overTemperature: false);
+                    new ConverterDimSpecs(considerIgbtLowOutputFrequency: onlyContinuousOperation, considerIgbtServiceLife: false);
                 var dimensioningSpecificationString =
                     SerializationHelperCommons.SerializeData(dimensioningSpecification);
 

@@ -104,7 +104,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     // unchanged.
                     if (isGeared is true && gearboxCategory is GearboxCategory.Planetary)
                     {
-                        SerializationHelperCommons.StoreEnum(motor, MotorGraphPropertyName_GearBoxRating, GearBoxRating.OnlyRatedSize);
+                        SerializationHelperCommons.StoreEnum(motor, MotorGraphPropertyName_GearBoxRating, GearBoxRating.EnduranceStrength);
                     }
                 }
             }

@@ -36,11 +36,11 @@ public sealed class MigratorFromVersion2024_11_ToVersion2024_12 : IMigrationStep
             {
                 EfficiencyClass? energyEfficiency = SerializationHelperCommons.RestoreEnum<EfficiencyClass>(motor, MotorGraphPropertyName_RequiredEnergyEfficiency);
 
-                // Only NotApplicable is remapped to Unknown. Any other stored value, and a missing
+                // Only None (not applicable) is remapped to Any. Any other stored value, and a missing
                 // value, stays as it is.
-                if (energyEfficiency == EfficiencyClass.NotApplicable)
+                if (energyEfficiency == EfficiencyClass.None)
                 {
-                    SerializationHelperCommons.StoreEnum(motor, MotorGraphPropertyName_RequiredEnergyEfficiency, EfficiencyClass.Unknown);
+                    SerializationHelperCommons.StoreEnum(motor, MotorGraphPropertyName_RequiredEnergyEfficiency, EfficiencyClass.Any);
                 }
             }
         }

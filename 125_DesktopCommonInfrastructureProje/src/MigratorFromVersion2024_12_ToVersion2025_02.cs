@@ -1,5 +1,6 @@
 namespace Desktop.Common.Infrastructure.ProjectMigration;
 
+using MotionProfile = Desktop.Common.Infrastructure.ProjectMigration.V2024_12VersionObjects.MotionProfile;
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.Axis.PlugIn.Types;
@@ -48,9 +49,9 @@ public sealed class MigratorFromVersion2024_12_ToVersion2025_02 : IMigrationStep
         {
             var portfolioMountingType = axis.RestoreEnum<V2021_12VersionObjects.PortfolioFcMounting>("FcMounting");
 
-            // Unmatched or missing inverter mountings, as well as GeneralInverter, end up as
-            // FcMounting_Unknown.
-            PortfolioFcMounting newPortfolioFcMounting = PortfolioFcMounting.FcMounting_Unknown;
+            // Unmatched or missing inverter mountings, as well as Unknown, end up as
+            // Undefined.
+            PortfolioFcMounting newPortfolioFcMounting = PortfolioFcMounting.Undefined;
             IDevice driveSystem = axis.GetDevices().FirstOrDefault(d => d.DeviceType.DeviceTypeId == Guids4Plugin.DriveSystemDeviceTypeId.ToString())!;
             if (driveSystem != null)
             {
@@ -60,10 +61,10 @@ public sealed class MigratorFromVersion2024_12_ToVersion2025_02 : IMigrationStep
                 {
                     switch (mounting.Value)
                     {
-                        case InverterMounting.GeneralInverter:
-                            newPortfolioFcMounting = PortfolioFcMounting.FcMounting_Unknown;
+                        case InverterMounting.Unknown:
+                            newPortfolioFcMounting = PortfolioFcMounting.Undefined;
                             break;
-                        case InverterMounting.CabinetInverter: // cabinet
+                        case InverterMounting.ControlCabinet: // cabinet
                             newPortfolioFcMounting = PortfolioFcMounting.FcMounting_CabinetMounting;
                             break;
                         case InverterMounting.HybridInverter: // extended enclosure

@@ -49,8 +49,8 @@ public sealed class MigratorFromVersion2025_02_ToVersion2025_03 : IMigrationStep
     {
         foreach (IExtensibleGroup axis in graph.GetExtensibleGroups(AxisGroupType.GetInstance()))
         {
-            axis.StoreEnum(Legacy_GearboxOutputDirection, GearboxOutputDirection.Unspecified);
-            axis.StoreEnum(Legacy_GearboxPlanetaryCategory, GearboxPlanetaryCategory.Unspecified);
+            axis.StoreEnum(Legacy_GearboxOutputDirection, GearboxOutputDirection.Any);
+            axis.StoreEnum(Legacy_GearboxPlanetaryCategory, GearboxPlanetaryCategory.Any);
             axis.StoreBool(GantrySelectionProperty, value: false);
             axis.StoreSZDouble(LoadDistributionOfAsymmetricPayloadProperty, new SZDouble(50));
         }

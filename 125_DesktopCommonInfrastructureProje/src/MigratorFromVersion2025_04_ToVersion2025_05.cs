@@ -67,7 +67,7 @@ public sealed class MigratorFromVersion2025_04_ToVersion2025_05 : IMigrationStep
         // property name.
         var voltageValue = axis.RestoreNumericInputValue(
             StandardVoltageOfSupplySystemProperty,
-            UnitGroupId.Voltage400V460);
+            UnitGroupId.Voltage400V460, null, null);
         // The old entry is deleted even when no value was restored, so no numeric input value
         // remains under this name after migration.
         axis.DeleteNumericInputValue(StandardVoltageOfSupplySystemProperty);
@@ -85,7 +85,7 @@ public sealed class MigratorFromVersion2025_04_ToVersion2025_05 : IMigrationStep
     {
         var voltageValue = axis.RestoreNumericInputValue(
             PermanentlyDivergentSupplyVoltageProperty,
-            UnitGroupId.Voltage400V460);
+            UnitGroupId.Voltage400V460, null, null);
         axis.DeleteNumericInputValue(PermanentlyDivergentSupplyVoltageProperty);
 
         var permanentlyDivergentSupplyVoltage = voltageValue?.DomainValue;
@@ -100,7 +100,7 @@ public sealed class MigratorFromVersion2025_04_ToVersion2025_05 : IMigrationStep
         // Restored with the temperature unit group, unlike the two voltage properties above.
         var voltageValue = axis.RestoreNumericInputValue(
             MotorCoolantTemperatureProperty,
-            UnitGroupId.Temperature);
+            UnitGroupId.Temperature, null, null);
         axis.DeleteNumericInputValue(MotorCoolantTemperatureProperty);
 
         var motCoolantTemp = voltageValue?.DomainValue;
@@ -120,13 +120,13 @@ public sealed class MigratorFromVersion2025_04_ToVersion2025_05 : IMigrationStep
         foreach (var dcLink in dcLinks)
         {
             var mode = dcLink.RestoreEnum<CoolingMethod>(DCLinkCoolingMethodProperty);
-            // Only LiquidChannel is rewritten to Fan; every other cooling method is left
+            // Only Liquid is rewritten to AirCooled; every other cooling method is left
             // unchanged.
-            if (mode == CoolingMethod.LiquidChannel)
+            if (mode == CoolingMethod.Liquid)
             {
                 // The change is written through the graph's writer for the DC link, not through
                 // the group directly.
-                graph.GetWriter(dcLink).StoreEnum(DCLinkCoolingMethodProperty, CoolingMethod.Fan);
+                graph.GetWriter(dcLink).StoreEnum(DCLinkCoolingMethodProperty, CoolingMethod.AirCooled);
             }
         }
     }

@@ -95,7 +95,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
                 var containers = lineModule.GetContainers();
                 string[] aimOrderNumbers = GetConfigItemOrderNumbers(containers, ConfigItemType.AIM);
-                string[] vsmOrderNumbers = GetConfigItemOrderNumbers(containers, ConfigItemType.VSM);
+                string[] vsmOrderNumbers = GetConfigItemOrderNumbers(containers, ConfigItemType.VSM10);
 
                 // SingleOrDefault throws if a DC link holds more than one 24 V device. A DC link
                 // without one is skipped, even when AIM or VSM order numbers exist.
@@ -198,9 +198,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // to both the motor and the following axis.
             var (inverterMounting, followingAxisMounting) = mounting switch
             {
-                PortfolioFcMounting.MotorMounted => (InverterMounting.MotorMounted, PortfolioFcMounting.MotorMounted),
+                PortfolioFcMounting.MotorMountedSystem => (InverterMounting.MotorMounted, PortfolioFcMounting.MotorMountedSystem),
                 PortfolioFcMounting.WallMounted => (InverterMounting.WallMounted, PortfolioFcMounting.WallMounted),
-                _ => (InverterMounting.Unknown, PortfolioFcMounting.Unknown)
+                _ => (InverterMounting.Unknown, PortfolioFcMounting.Undefined)
             };
 
             motor.StoreEnum(MotorFcMountingKey, inverterMounting);
@@ -326,11 +326,11 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 if (IsG220Axis(axis))
                 {
                     var controlMode = axis.RestoreEnum<ControlMode>("ControlMode");
-                    // Only Speed is remapped. Other control modes and axes without a stored mode
+                    // Only Servo (slvc) is remapped, to Vector (vc). Other control modes and axes without a stored mode
                     // are left as they are.
-                    if (controlMode == ControlMode.Speed)
+                    if (controlMode == ControlMode.Servo)
                     {
-                        axis.StoreEnum("ControlMode", ControlMode.SpeedWithLimitBySensor);
+                        axis.StoreEnum("ControlMode", ControlMode.Vector);
                     }
                 }
             }

@@ -50,7 +50,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         {
             // The filter is materialized before any disconnect, because removing axes and networks
             // while still enumerating the graph's groups would change the sequence being read.
-            var multiAxes = graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance())
+            var multiAxes = graph.GetExtensibleGroups(Desktop.Axis.PlugIn.Types.AxisGroup.AxisGroupType.GetInstance())
                 .Where(x => IsUnderMultiAxis(x) && !IsAssignedToCu(x) && !IsCoupledSingleAxis(x))
                 .ToArray();
             foreach (var axis in multiAxes)
@@ -108,7 +108,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // A missing drive type is treated as not coupled, so such an axis may still be
             // detached.
             var driveType = axis.RestoreEnum<Shared.Common.DomainModel.Commons.Enums.AxisDriveType>(AxisDriveType);
-            return driveType != null && driveType == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxisDrive;
+            return driveType != null && driveType == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis;
         }
 
         [SuppressMessage("SonarAnalyzer.CSharp", "S3218:Inner class members should not shadow outer class \"static\" or type members", Justification = "")]

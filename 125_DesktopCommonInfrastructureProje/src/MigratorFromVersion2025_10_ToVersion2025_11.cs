@@ -64,7 +64,7 @@ public sealed class MigratorFromVersion2025_10_ToVersion2025_11 : IMigrationStep
          }
 
          var slav = PortfolioPersistenceMapper.ToSafetyActualValueSensing(slavSetting.Value);
-         if (slav != SafetyActualValueSensing.FromSensorOrEncoderFromDosPlus)
+         if (slav != SafetyActualValueSensing.DoubleEncoderSystem)
          {
             continue;
          }
@@ -75,7 +75,7 @@ public sealed class MigratorFromVersion2025_10_ToVersion2025_11 : IMigrationStep
             continue;
          }
 
-         var hasEncoderSafety = safetyFunctions.Value.HasFlag(PersistedSafetyFunctions.EncoderMonitoring);
+         var hasEncoderSafety = safetyFunctions.Value.HasFlag(PersistedSafetyFunctions.SLA);
          if (hasEncoderSafety)
          {
             var newNoneSLav = PortfolioPersistenceMapper.ToPersisted(SafetyActualValueSensing.None);
@@ -192,7 +192,7 @@ public sealed class MigratorFromVersion2025_10_ToVersion2025_11 : IMigrationStep
    private static bool IsCoupledSingleAxisGroup(IExtensibleGroup group)
    {
       var kind = SerializationHelperCommons.RestoreEnum<MultiAxisGroupKind>(group, MultiAxisGroupKind);
-      var x = kind.HasValue && kind == Shared.Common.DomainModel.Commons.MultiAxisGroupKind.SingleAxis;
+      var x = kind.HasValue && kind == Shared.Common.DomainModel.Commons.MultiAxisGroupKind.CoupledSingleAxis;
       return x;
    }
 

@@ -23,6 +23,7 @@ using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 
 using JetBrains.Annotations;
+using Compare = Siemens.Sizer.Significance.Compare;
 namespace Desktop.Motor.UI.Frontend
 {
     public class RotaryMotorDetailFactory : DetailFactory
@@ -75,27 +76,27 @@ namespace Desktop.Motor.UI.Frontend
             // defined icon rather than none.
             return new SuitabilityVars
             {
-                IconPath4ThermalUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4SpeedUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4MaxUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4MaxLoadTorque = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4MaxLoadSpeed = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4MaxLoadSpeedWithoutVpm = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4TerminalVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4DcLinkVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4InstallationAltitude = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4AmbientTemperature = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4EnergyEfficiency = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4MotorFrequency = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4OptimizedFor = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4Combination = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4DimensioningSpecs = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4PortfolioSelection = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4SafetyChecks = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4OperatingConditions = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4SelectedFreqConv = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4CurrentComputable = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
-                IconPath4LoadDistributionMotorOrderNumberWarning = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable),
+                IconPath4ThermalUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4SpeedUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4MaxUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4MaxLoadTorque = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4MaxLoadSpeed = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4MaxLoadSpeedWithoutVpm = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4TerminalVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4DcLinkVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4InstallationAltitude = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4AmbientTemperature = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4EnergyEfficiency = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4MotorFrequency = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4OptimizedFor = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4Combination = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4DimensioningSpecs = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4PortfolioSelection = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4SafetyChecks = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4OperatingConditions = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4SelectedFreqConv = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4CurrentComputable = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
+                IconPath4LoadDistributionMotorOrderNumberWarning = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown),
             };
         }
 
@@ -135,7 +136,7 @@ namespace Desktop.Motor.UI.Frontend
 
             // Only asynchronous servo motors get a "without VPM" speed evaluation. For other
             // technologies the row keeps its initial values and a NotComputable icon.
-            if (MotorTechnology.AsynchronousServo == catalogData.MotorTechnology)
+            if (MotorTechnology.Asynchronous == catalogData.MotorTechnology)
             {
                 vars.IconPath4MaxLoadSpeedWithoutVpm = SetMaxLoadSpeedWithoutVpm(dimensioningResults.MaxLoadSpeed, dimensioningStatus, electricalBrakingChecksResult,
                     out vars.ShowMaxLoadSpeedWithoutVpm, ref vars.MaxLoadSpeedWithoutVpm, ref vars.MaxLoadSpeedWithoutVpmLimit, ref vars.MaxLoadSpeedWithoutVpmUnit);
@@ -152,11 +153,11 @@ namespace Desktop.Motor.UI.Frontend
             }
             var changedByConfigInformation = ModifiedByConfigTooltipHelper.GetChangedByConfigInformation(_getMotorDetailsResult?.ConfigurationChanges?.MaxSpeedChangeByConfigInfo,
                 UnitId.AngularVelocity, _globalization, UnitGlobalization);
-            vars.IsMaxSpeedChanged = changedByConfigInformation.isModifiedByConfig;
+            vars.IsMaxSpeedChanged = changedByConfigInformation.changedByConfig;
             // Only when no translated info text was set for an asynchronous servo does the
             // config-change tooltip text fill the info slot, so the servo message takes
             // precedence.
-            vars.MaxLoadSpeedInfoText = vars.MaxLoadSpeedInfoText ?? changedByConfigInformation.infoText;
+            vars.MaxLoadSpeedInfoText = vars.MaxLoadSpeedInfoText ?? changedByConfigInformation.tooltip;
 
             var terminalVoltageLimitRange = UnitGlobalization.ConvertValuesToOptimalUnit(catalogData.MinTerminalVoltage, catalogData.MaxTerminalVoltage, UnitGroupId.Voltage);
             // The limit is shown as a "min-max" text range. For example, a catalog minimum of 380
@@ -168,7 +169,7 @@ namespace Desktop.Motor.UI.Frontend
             vars.TerminalVoltage = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(motorVoltageData.MotorTerminalVoltage, 3), UnitGroupId.Voltage).Item1;
             // The limit range is shown expanded only when the voltage check fails; Item2 is the
             // voltage result, distinct from Item1, which is the thermal icon.
-            vars.ShowTerminalVoltageRange = validationResult.Item2 == ValidationResult.NotOk;
+            vars.ShowTerminalVoltageRange = validationResult.Item2 == ValidationResult.Error;
             // Integrated-converter drives label this row as supply voltage rather than motor
             // terminal voltage; only the label key changes, the value shown is the same.
             vars.TerminalVoltageLabel = _isConverterIntegrated ? "Sizer_ID_SupplyVoltage" : "ID_MotorTerminalVoltage";
@@ -177,57 +178,57 @@ namespace Desktop.Motor.UI.Frontend
             vars.DcLinkVoltageUnit = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(motorVoltageData.DcLinkVoltage), catalogData.MaxDCLinkVoltage, UnitGroupId.Voltage).Item3;
             vars.IconPath4DcLinkVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.Mains.Ok_Voltage_DC_Link);
             vars.DcLinkVoltage = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(motorVoltageData.DcLinkVoltage, 3), UnitGroupId.Voltage).Item1;
-            vars.ShowDcLinkVoltage = dimensioningStatus.Mains.Ok_Voltage_DC_Link == ValidationResult.NotOk;
+            vars.ShowDcLinkVoltage = dimensioningStatus.Mains.Ok_Voltage_DC_Link == ValidationResult.Error;
 
             vars.InstallationAltitudeLimit = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble((double)_motorAmbientConditions.CommonConditions.InstallationAltitude), catalogData.MaxInstallationAltitude, UnitGroupId.Height).Item2;
             vars.InstallationAltitude = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble((double)_motorAmbientConditions.CommonConditions.InstallationAltitude), catalogData.MaxInstallationAltitude, UnitGroupId.Height).Item1;
             vars.InstallationAltitudeUnit = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble((double)_motorAmbientConditions.CommonConditions.InstallationAltitude), catalogData.MaxInstallationAltitude, UnitGroupId.Height).Item3;
             vars.IconPath4InstallationAltitude = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.Environment.Ok_Altitude);
-            vars.ShowInstallationAltitude = dimensioningStatus.Environment.Ok_Altitude == ValidationResult.NotOk;
+            vars.ShowInstallationAltitude = dimensioningStatus.Environment.Ok_Altitude == ValidationResult.Error;
 
             vars.AmbientTemperatureLimit = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble((double)_motorAmbientConditions.CommonConditions.AmbientTemperature), catalogData.MaxAmbientTemperature, UnitGroupId.Temperature).Item2;
             vars.AmbientTemperature = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble((double)_motorAmbientConditions.CommonConditions.AmbientTemperature), catalogData.MaxAmbientTemperature, UnitGroupId.Temperature).Item1;
             vars.AmbientTemperatureUnit = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble((double)_motorAmbientConditions.CommonConditions.AmbientTemperature), catalogData.MaxAmbientTemperature, UnitGroupId.Temperature).Item3;
             vars.IconPath4AmbientTemperature = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.Environment.Ok_AmbientTemperature);
-            vars.ShowAmbientTemperature = dimensioningStatus.Environment.Ok_AmbientTemperature == ValidationResult.NotOk;
+            vars.ShowAmbientTemperature = dimensioningStatus.Environment.Ok_AmbientTemperature == ValidationResult.Error;
 
             // Energy efficiency and motor frequency are evaluated only for catalog types flagged
             // Standard. The Add methods check the same flag, so rows are not added with
             // unpopulated values.
-            if (catalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.Standard))
+            if (catalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
             {
                 vars.IconPath4EnergyEfficiency = SetIconPath4EnergyEfficiency(dimensioningStatus, out vars.EnergyEfficiency, out vars.EnergyEfficiencyLimit, out vars.ShowEnergyEfficiency);
                 vars.IconPath4MotorFrequency = SetMotorFrequency(catalogData, dimensioningStatus, out vars.MotorFrequency, out vars.MotorFrequencyLimit, out vars.MotorFrequencyUnit, out vars.ShowMotorFrequency);
             }
 
             // The same gating applies to "optimized for", using the OptimizedFor type flag.
-            if (catalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.OptimizedFor))
+            if (catalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
             {
                 vars.IconPath4OptimizedFor = SetOptimizedFor(dimensioningStatus, out vars.OptimizedFor, out vars.OptimizedForLimit, out vars.ShowOptimizedFor);
             }
 
             vars.IconPath4Combination = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.Constraints.Ok_DriveSystem);
-            vars.ShowCombination = dimensioningStatus.Constraints.Ok_DriveSystem == ValidationResult.NotOk;
+            vars.ShowCombination = dimensioningStatus.Constraints.Ok_DriveSystem == ValidationResult.Error;
 
             vars.IconPath4DimensioningSpecs = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.Ok_DimensioningSpecs);
-            vars.ShowDimensioningSpecs = dimensioningStatus.Ok_DimensioningSpecs == ValidationResult.NotOk;
+            vars.ShowDimensioningSpecs = dimensioningStatus.Ok_DimensioningSpecs == ValidationResult.Error;
 
             vars.IconPath4PortfolioSelection = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.PortfolioSettings.SumStateWithoutSafety);
-            vars.PortfolioSettingsHasError = dimensioningStatus.PortfolioSettings.SumStateWithoutSafety == ValidationResult.NotOk;
+            vars.PortfolioSettingsHasError = dimensioningStatus.PortfolioSettings.SumStateWithoutSafety == ValidationResult.Error;
 
             vars.IconPath4SafetyChecks = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.PortfolioSettings.OkMotorEncoder4Safety);
-            vars.SafetyChecksHaveError = dimensioningStatus.PortfolioSettings.OkMotorEncoder4Safety == ValidationResult.NotOk;
+            vars.SafetyChecksHaveError = dimensioningStatus.PortfolioSettings.OkMotorEncoder4Safety == ValidationResult.Error;
 
             vars.IconPath4OperatingConditions = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.OkOperatingConditions);
-            vars.OperatingConditionsHasError = dimensioningStatus.OkOperatingConditions == ValidationResult.NotOk;
+            vars.OperatingConditionsHasError = dimensioningStatus.OkOperatingConditions == ValidationResult.Error;
 
             vars.IconPath4SelectedFreqConv = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.OkSelectedFreqConv);
-            vars.SelectedFreqConvHasError = dimensioningStatus.OkSelectedFreqConv == ValidationResult.NotOk;
+            vars.SelectedFreqConvHasError = dimensioningStatus.OkSelectedFreqConv == ValidationResult.Error;
 
             // A missing currents result anywhere along the chain counts as NotComputable and
             // therefore does not show the row.
-            vars.IconPath4CurrentComputable = new ImageProvider(_globalization).GetDimensioningIcon4Result(_getMotorDetailsResult?.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.NotComputable);
-            vars.ShowCurrentComputable = _getMotorDetailsResult?.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable == ValidationResult.NotOk;
+            vars.IconPath4CurrentComputable = new ImageProvider(_globalization).GetDimensioningIcon4Result(_getMotorDetailsResult?.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Unknown);
+            vars.ShowCurrentComputable = _getMotorDetailsResult?.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable == ValidationResult.Error;
 
             if (_getMotorDetailsResult != null)
             {
@@ -239,7 +240,7 @@ namespace Desktop.Motor.UI.Frontend
                 HandleLoadDistributionType(loadDistributionType, loadDistributionMotorSidesEqual, ref vars.LoadDistributionMotorOrderNumberWarningTitle, ref vars.IconPath4LoadDistributionMotorOrderNumberWarning, ref vars.ShowLoadDistributionMotorOrderNumberWarning);
                 // Matching motor sides give a NotComputable icon; differing sides give Ok. The row
                 // is shown only when the sides differ.
-                vars.IconPath4LoadDistributionMotorOrderNumberWarning = new ImageProvider(_globalization).GetDimensioningIcon4Result(loadDistributionMotorSidesEqual ? ValidationResult.NotComputable : ValidationResult.Ok);
+                vars.IconPath4LoadDistributionMotorOrderNumberWarning = new ImageProvider(_globalization).GetDimensioningIcon4Result(loadDistributionMotorSidesEqual ? ValidationResult.Unknown : ValidationResult.Ok);
                 vars.ShowLoadDistributionMotorOrderNumberWarning = !loadDistributionMotorSidesEqual;
             }
         }
@@ -271,7 +272,7 @@ namespace Desktop.Motor.UI.Frontend
 
             // Speed utilization is listed only for motion-control solutions with a separate
             // converter.
-            if (_motorSolution == MotorSolution.MotionControl && !_isConverterIntegrated)
+            if (_motorSolution == MotorSolution.Servo && !_isConverterIntegrated)
             {
                 suitabilityDetailModel.Add(new SuitabilityDetailModel(
                     "Sizer_ID_SpeedUtilization",
@@ -518,7 +519,7 @@ namespace Desktop.Motor.UI.Frontend
             var limitGravitational = string.Empty;
 
             string torqueGravitationalTooltip = string.Empty;
-            ImageSource torqueGravitationalImageSource = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.NotComputable);
+            ImageSource torqueGravitationalImageSource = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             string brakeTorqueToMaxMotorBrakingTorque = string.Empty;
             string brakeTorqueToMaxMotorBrakingTorqueLimit = string.Empty;
@@ -716,7 +717,7 @@ namespace Desktop.Motor.UI.Frontend
 
         private void AddCatalogDataDetailEnergyEfficiencyClass(ObservableCollection<SuitabilityDetailModel> suitabilityDetailModel, bool showDetails, string energyEfficiency, string energyEfficiencyLimit, ImageSource iconPath4EnergyEfficiency, bool showEnergyEfficiency)
         {
-            if (_getMotorDetailsResult.CatalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.Standard))
+            if (_getMotorDetailsResult.CatalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
             {
                 suitabilityDetailModel.Add(new SuitabilityDetailModel(
                     "ID_EnergyEfficiencyClass",
@@ -731,7 +732,7 @@ namespace Desktop.Motor.UI.Frontend
 
         private void AddCatalogDataDetailMotorFrequency(ObservableCollection<SuitabilityDetailModel> suitabilityDetailModel, bool showDetails, string motorFrequency, string motorFrequencyLimit, string motorFrequencyUnit, ImageSource iconPath4MotorFrequency, bool showMotorFrequency)
         {
-            if (_getMotorDetailsResult.CatalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.Standard))
+            if (_getMotorDetailsResult.CatalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
             {
                 suitabilityDetailModel.Add(new SuitabilityDetailModel(
                     "ID_Motor_Frequency",
@@ -746,7 +747,7 @@ namespace Desktop.Motor.UI.Frontend
 
         private void AddCatalogDataDetailOptimizedFor(ObservableCollection<SuitabilityDetailModel> suitabilityDetailModel, bool showDetails, string optimizedFor, string optimizedForLimit, ImageSource iconPath4OptimizedFor, bool showOptimizedFor)
         {
-            if (_getMotorDetailsResult.CatalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.OptimizedFor))
+            if (_getMotorDetailsResult.CatalogData.Type.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
             {
                 suitabilityDetailModel.Add(new SuitabilityDetailModel(
                    "ID_OptimizedFor",
@@ -764,7 +765,7 @@ namespace Desktop.Motor.UI.Frontend
             var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimensioningStatus.DimensioningSpecs.Ok_OptimizedFor);
             optimizedFor = _globalization.GetTranslatedText(_dimensioningSpecifications?.OptimizedFor?.GetTextId());
             optimizedForLimit = _globalization.GetTranslatedText(_getMotorDetailsResult?.CatalogData?.OptimizedFor?.GetTextId());
-            showOptimizedFor = dimensioningStatus.DimensioningSpecs.Ok_OptimizedFor == ValidationResult.NotOk;
+            showOptimizedFor = dimensioningStatus.DimensioningSpecs.Ok_OptimizedFor == ValidationResult.Error;
             return iconPath;
         }
 
@@ -792,7 +793,7 @@ namespace Desktop.Motor.UI.Frontend
                 motorFrequencyLimit = _globalization.GetTranslatedText("ID_60P50");
             }
 
-            showMotorFrequency = dimensioningStatus.DimensioningSpecs.Ok_Frequency == ValidationResult.NotOk;
+            showMotorFrequency = dimensioningStatus.DimensioningSpecs.Ok_Frequency == ValidationResult.Error;
             return iconPathMotorFrequency;
         }
 
@@ -807,7 +808,7 @@ namespace Desktop.Motor.UI.Frontend
                 _globalization);
             // Unlike the other checks, this row is also forced visible when the check is Ok; it
             // stays hidden only for NotApplicable and NotComputable.
-            showEnergyEfficiency = dimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass is not ValidationResult.NotApplicable and not ValidationResult.NotComputable;
+            showEnergyEfficiency = dimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass is not ValidationResult.Irrelevant and not ValidationResult.Unknown;
             return iconPath;
         }
 
@@ -858,7 +859,7 @@ namespace Desktop.Motor.UI.Frontend
             var valueResult = result.Item4;
 
             var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(valueResult);
-            showMaxLoadSpeed = valueResult == ValidationResult.NotOk;
+            showMaxLoadSpeed = valueResult == ValidationResult.Error;
 
             return iconPath;
         }
@@ -880,7 +881,7 @@ namespace Desktop.Motor.UI.Frontend
             var valueResult = result.Item4;
 
             var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(valueResult);
-            showMaxLoadTorque = valueResult == ValidationResult.NotOk;
+            showMaxLoadTorque = valueResult == ValidationResult.Error;
 
             return iconPath;
         }
@@ -915,7 +916,7 @@ namespace Desktop.Motor.UI.Frontend
             }
 
             ImageSource iconPath4SpeedUtilization = new ImageProvider(_globalization).GetDimensioningIcon4Result(speedUtilizationStatus);
-            showSpeedUtilization = speedUtilizationStatus == ValidationResult.NotOk;
+            showSpeedUtilization = speedUtilizationStatus == ValidationResult.Error;
             return iconPath4SpeedUtilization;
         }
 
@@ -938,7 +939,7 @@ namespace Desktop.Motor.UI.Frontend
                 loadDistributionMotorOrderNumberWarningTitle = "Sizer_ID_MainSubMotorEqualOrderNumbers_Warning_Title";
             }
 
-            iconPath4LoadDistributionMotorOrderNumberWarning = new ImageProvider(_globalization).GetDimensioningIcon4Result(loadDistributionMotorSidesMatch ? ValidationResult.NotComputable : ValidationResult.Ok);
+            iconPath4LoadDistributionMotorOrderNumberWarning = new ImageProvider(_globalization).GetDimensioningIcon4Result(loadDistributionMotorSidesMatch ? ValidationResult.Unknown : ValidationResult.Ok);
             showLoadDistributionMotorOrderNumberWarning = !loadDistributionMotorSidesMatch;
         }
 

@@ -72,7 +72,7 @@ namespace Desktop.Motor.UI.Frontend
                         requiredInertia = new NumericOutputValue(_requirementsInformation.RequirementsForMotor.MaximumInertiaOfLoad, UnitHandling.Ids.UnitGroupId.Inertia, null, UnitHandling.Ids.UnitId.Kgcm2);
                         // The brake row carries a text key instead of a number, so the unit group
                         // is None.
-                        mechBrakeInUse = new NumericOutputValue(null, UnitHandling.Ids.UnitGroupId.None, MechanicalBrakeUsed(_requirementsInformation.RequirementsForMotor.MechanicalHoldingBrakeUsed));
+                        mechBrakeInUse = new NumericOutputValue((Siemens.Sizer.Significance.SZDouble?)null, UnitHandling.Ids.UnitGroupId.None, MechanicalBrakeUsed(_requirementsInformation.RequirementsForMotor.MechanicalHoldingBrakeUsed));
                         requiredTensionTorqueAtMotor = new NumericOutputValue(_requirementsInformation.RequirementsForMotor.TensionTorqueAtMotor, UnitHandling.Ids.UnitGroupId.Torque);
                     }
                     else
@@ -85,7 +85,7 @@ namespace Desktop.Motor.UI.Frontend
                         // In this layout the power row shows operation point power, not effective
                         // power.
                         reqEffectivePower = new NumericOutputValue(_requirementsInformation.RequirementsForMotor.OperationPointPower, UnitHandling.Ids.UnitGroupId.Power);
-                        mechBrakeInUse = new NumericOutputValue(null, UnitHandling.Ids.UnitGroupId.None, MechanicalBrakeUsed(_requirementsInformation.RequirementsForMotor.MechanicalHoldingBrakeUsed));
+                        mechBrakeInUse = new NumericOutputValue((Siemens.Sizer.Significance.SZDouble?)null, UnitHandling.Ids.UnitGroupId.None, MechanicalBrakeUsed(_requirementsInformation.RequirementsForMotor.MechanicalHoldingBrakeUsed));
                     }
                 }
             }

@@ -1,7 +1,7 @@
 namespace Desktop.Plugin;
 
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Common.UI.Frontend.Models;
+using Desktop.Common.UI.Frontend;
+using Desktop.Common.UI.Frontend.Models;
 using Cyravex.Plugin;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections.Generic;

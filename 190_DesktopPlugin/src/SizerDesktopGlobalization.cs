@@ -1,4 +1,3 @@
-using Desktop.Common.Infrastructure.DataResources;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.Infrastructure.UIResources;
 using Cyravex.Plugin;

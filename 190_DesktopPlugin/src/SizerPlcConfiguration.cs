@@ -10,7 +10,7 @@ namespace Desktop.Plugin
     /// </summary>
     public class SizerPlcConfiguration : IPlcConfiguration, ISizerPlcConfiguration
     {
-        public IPlcConfiguration PlcConfiguration { get; set; }
+        public Cyravex.Plugin.MotionControl.IPlcConfiguration PlcConfiguration { get; set; }
 
         /// <summary>
         /// T and key go through unchanged, so any type conversion rules are the host's.

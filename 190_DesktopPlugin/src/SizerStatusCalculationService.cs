@@ -61,5 +61,35 @@ namespace Desktop.Plugin
         {
             return StatusCalculationService.GetStatus(group);
         }
+
+        public void UpdateResult(string objectId, System.Guid ruleId, Cyravex.Plugin.CalculationResult result)
+        {
+            StatusCalculationService.UpdateResult(objectId, ruleId, result);
+        }
+
+        public void SetPending(string objectId, System.Guid ruleId)
+        {
+            StatusCalculationService.SetPending(objectId, ruleId);
+        }
+
+        public void RegisterListener(Cyravex.Plugin.IStatusUpdateListener listener)
+        {
+            StatusCalculationService.RegisterListener(listener);
+        }
+
+        public void UnregisterListener(Cyravex.Plugin.IStatusUpdateListener listener)
+        {
+            StatusCalculationService.UnregisterListener(listener);
+        }
+
+        public void RegisterWeak<TEventArgs>(System.EventHandler<TEventArgs> handler) where TEventArgs : System.EventArgs
+        {
+            StatusCalculationService.RegisterWeak(handler);
+        }
+
+        public void UnregisterWeak<TEventArgs>(System.EventHandler<TEventArgs> handler) where TEventArgs : System.EventArgs
+        {
+            StatusCalculationService.UnregisterWeak(handler);
+        }
     }
 }

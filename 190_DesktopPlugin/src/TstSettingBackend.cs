@@ -9,10 +9,8 @@ using Desktop.Common.UI;
 using Desktop.Common.UI.Backend.Helpers;
 using Desktop.Common.UI.SettingBinding;
 using Cyravex.Plugin;
-using Shared.Common.DomainModel.Commons.Constants;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tools;
-using Shared.Frameworks.DomainModel.Commons.Attributes;
 
 namespace Desktop.Plugin;   
 

@@ -14,6 +14,9 @@ namespace Shared.Common.DomainModel.Commons
         // The names 186 gives the kinds: a coupled group, and a multi-axis group, whose axes share one DC link.
         COUPLED = CoupledSingleAxis,
         MULTI_AXIS = MultiAxis,
-        DcGroup = MultiAxis
+        DcGroup = MultiAxis,
+
+        // A group of vector axes: 125's multi-axis migration moves only its DC links and axes into it, no control electronics or 24 V devices.
+        VectorGroup = 2
     }
 }

@@ -19,7 +19,12 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         Ok,
         OkCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        OK = Ok,
+        OK_CANCEL = OkCancel,
+        YES_NO = YesNo,
+        NONE = 4
     }
 
     public enum SizerMessageBoxIcons
@@ -29,7 +34,14 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         Error,
         Warning,
         Question,
-        Success
+        Success,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        NONE = None,
+        INFO = Information,
+        ERROR = Error,
+        WARN = Warning,
+        WARN_QUESTION = Question,
+        WARN_INFO = 6
     }
 
     /// <summary>The button the user closed a message box with.</summary>
@@ -40,6 +52,12 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         Yes,
         No,
         Cancel,
-        Close
+        Close,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        OK = Ok,
+        YES = Yes,
+        NO = No,
+        CANCEL = Cancel,
+        CLOSED = Close
     }
 }

@@ -51,7 +51,17 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         No = 8,
         Yes = 16,
         OkCancel = Ok | Cancel,
-        YesNo = Yes | No
+        YesNo = Yes | No,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        NONE = None,
+        OK = Ok,
+        CANCEL = Cancel,
+        CLOSE = Close,
+        NO = No,
+        YES = Yes,
+        OK_CANCEL = OkCancel,
+        YES_NO = Yes | No,
+        ABORT = 32
     }
 
     /// <summary>One footer button of a popup.</summary>
@@ -62,14 +72,23 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         Cancel,
         Close,
         No,
-        Yes
+        Yes,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        OKBUTTON = Ok,
+        CANCELBUTTON = Cancel,
+        CLOSEBUTTON = Close,
+        NOBUTTON = No,
+        ABORTBUTTON = 6
     }
 
     /// <summary>The buttons in the header of a popup: none, or the button that closes it.</summary>
     public enum SizerPopupHeaderButtons
     {
         None,
-        Close
+        Close,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        NONE = None,
+        EXPANDER = 3
     }
 
     public enum SizerPopUpSize
@@ -78,7 +97,10 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         Small,
         Medium,
         Large,
-        Full
+        Full,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        AUTO = Default,
+        INITIAL_SIZE_RELATIVE_PARENT = 5
     }
 
     public enum SizerPopUpPosition
@@ -90,6 +112,16 @@ namespace Desktop.Common.UI.Controls.SizerPluginPopUpService
         BottomLeft,
         BottomCenter,
         BottomRight,
-        Fullscreen
+        Fullscreen,
+        // The names that the drive-sizing plug-in (190 SizerPluginPopupService) maps.
+        TOP_LEFT = TopLeft,
+        TOP_CENTER = TopCenter,
+        TOP_RIGHT = TopRight,
+        MIDDLE_CENTER = Center,
+        BOTTOM_LEFT = BottomLeft,
+        BOTTOM_CENTER = BottomCenter,
+        BOTTOM_RIGHT = BottomRight,
+        MIDDLE_LEFT = 8,
+        MIDDLE_RIGHT = 9
     }
 }

@@ -51,4 +51,13 @@ public static class OrderQuantityHelper
         var pieces = OrderHelper.CalculatePieces(productService, orderItem.ArticleMlfb, exportQuantity);
         return (pieces ?? exportQuantity).ToString(CultureInfo.InvariantCulture);
     }
+
+    /// <summary>
+    ///   The number of pieces that the article's price is given for (its "PriceQuantity" property); 1 when it has none.
+    /// </summary>
+    public static int GetPriceQuantity(IProductService productService, string mlfb)
+    {
+        var priceQuantity = productService.GetArticlePropertyValue(mlfb, ArticleProperties.Keys.PriceQuantity);
+        return priceQuantity is null || priceQuantity.IsNull ? 1 : priceQuantity.AsInt();
+    }
 }

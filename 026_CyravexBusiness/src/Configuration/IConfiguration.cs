@@ -52,5 +52,15 @@ namespace Cyravex.Business.Configuration
     string QuadatoExportApiProductionDomain { get; }
 
     string QuadatoExportApiProductionPath { get; }
+
+    /// <summary>
+    /// Whether the setting of that name is set.
+    /// </summary>
+    bool ContainsKey(string settingsName) => this[settingsName] != null;
+
+    /// <summary>
+    /// The largest file (in MB) that the malware-scan API of the cloud accepts; the setting of this name.
+    /// </summary>
+    double MalwareScanApiMaxFileSizeInMB => double.Parse(this[nameof(MalwareScanApiMaxFileSizeInMB)], System.Globalization.CultureInfo.InvariantCulture);
   }
 }

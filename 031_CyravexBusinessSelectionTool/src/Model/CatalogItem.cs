@@ -331,6 +331,11 @@ namespace Cyravex.Business.SelectionTool.Model
         public bool IsTopItem { get; set; }
 
         /// <summary>
+        /// Gets or sets the milestone of the item (type and date, from the catalog's properties).
+        /// </summary>
+        public CatalogItemMilestone Milestone { get; set; }
+
+        /// <summary>
         /// The item.
         /// </summary>
         public CatalogItem Item

@@ -15,6 +15,28 @@ namespace Cyravex.Business.SelectionTool.Model
             Mlfb = mlfb;
             Price = price;
             PriceQuantity = priceQuantity;
+            ListPrice = price;
+            CustomerPrice = price;
+            ShowListPrice = true;
+            ShowCustomerPrice = true;
+        }
+
+        /// <summary>
+        /// The mall's answer with both prices; <see cref="Price"/> and <see cref="ShowPrice"/> follow the price mode.
+        /// </summary>
+        public CommercialData(string mlfb, string currency, string description, double listPrice, double customerPrice,
+            PriceMode priceMode, int quantity, string unitUiValue, decimal units, bool showListPrice, bool showCustomerPrice, bool found)
+            : this(mlfb, currency, description, priceMode == PriceMode.CustomerPrice ? customerPrice : listPrice, quantity)
+        {
+            ListPrice = listPrice;
+            CustomerPrice = customerPrice;
+            UnitUiValue = unitUiValue;
+            Units = units;
+            ShowListPrice = showListPrice;
+            ShowCustomerPrice = showCustomerPrice;
+            PriceMode = priceMode;
+            PriceFound = found;
+            ShowPrice = priceMode == PriceMode.CustomerPrice ? showCustomerPrice : showListPrice;
         }
 
         /// <summary>
@@ -44,6 +66,27 @@ namespace Cyravex.Business.SelectionTool.Model
 
         /// <summary>Whether Price is the list price or the customer's price.</summary>
         public PriceMode PriceMode { get; set; }
+
+        public double ListPrice { get; private set; }
+
+        public double CustomerPrice { get; private set; }
+
+        public bool ShowListPrice { get; private set; }
+
+        public bool ShowCustomerPrice { get; private set; }
+
+        public string UnitUiValue { get; private set; }
+
+        public decimal Units { get; private set; }
+
+        /// <summary>
+        /// A copy whose price is the one of the given price mode.
+        /// </summary>
+        public CommercialData WithPriceMode(PriceMode priceMode)
+        {
+            return new CommercialData(Mlfb, Currency, Description, ListPrice, CustomerPrice, priceMode, PriceQuantity, UnitUiValue, Units,
+                ShowListPrice, ShowCustomerPrice, PriceFound) { Article = Article };
+        }
 
 
         public CommercialData Clone(IArticle article)

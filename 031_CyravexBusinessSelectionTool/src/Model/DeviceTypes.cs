@@ -773,6 +773,19 @@ namespace Cyravex.Business.SelectionTool.Model
                 }
             }
 
+            /// <summary>
+            /// The 3RW5x soft starters (077's AutomationML export converts them alike).
+            /// </summary>
+            public static System.Collections.Generic.IEnumerable<string> SoftStarters3RW5
+            {
+                get
+                {
+                    yield return SoftStarter3RW50;
+                    yield return SoftStarter3RW52;
+                    yield return SoftStarter3RW55;
+                }
+            }
+
             public const string Contactor = "Contactor";
             public const string InfeedSystem3RV29 = nameof(InfeedSystem3RV29);
             public const string SolidStateContactor = nameof(SolidStateContactor);

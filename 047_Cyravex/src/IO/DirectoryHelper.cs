@@ -23,6 +23,30 @@ namespace Cyravex.IO
             return Directory.EnumerateFiles(path, string.IsNullOrEmpty(searchPattern) ? "*" : searchPattern, SearchOption.AllDirectories);
         }
 
+        /// <summary>
+        /// Deletes the folder with all its files and subfolders, file by file, reporting the share done (0 to 1). A missing
+        /// folder counts as deleted.
+        /// </summary>
+        public static void DeleteAll(string path, Action<double> progress)
+        {
+            if (string.IsNullOrEmpty(path) || !Directory.Exists(path))
+            {
+                progress?.Invoke(1);
+                return;
+            }
+
+            var files = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
+            for (var i = 0; i < files.Length; i++)
+            {
+                File.SetAttributes(files[i], FileAttributes.Normal);
+                File.Delete(files[i]);
+                progress?.Invoke((double)(i + 1) / (files.Length + 1));
+            }
+
+            Directory.Delete(path, true);
+            progress?.Invoke(1);
+        }
+
         public static bool IsDirectory(string path)
         {
             return Directory.Exists(path);

@@ -179,21 +179,21 @@ class AutomationMlProvider : IProjectImportExportProvider
             throw new Exception("Current version is not supported.");
         }
 
-        // Each version uses its own importer. Standard files are read with the V140 importer, the
+        // Each version uses its own importer. Files without a known version are read with the V140 importer, the
         // same as V19.
         var version = ModelInitializerFactory.GetApcVersion(_caexWrapper.CaexFile);
         ISolutionGraph solutionGraph;
         switch (version)
         {
-            case ApcVersion.Mindsphere10:
+            case ApcVersion.V100:
                 solutionGraph = new V100.Import.AutomationMlImport(_productService, _failsafeService, _accessoryTypeService,
                     _deviceFactoryService, automationProject).GetImportGraph();
                 break;
-            case ApcVersion.Mindsphere11:
+            case ApcVersion.V110:
                 solutionGraph = new V110.Import.AutomationMlImport(_productService, _failsafeService, _accessoryTypeService,
                     _deviceFactoryService, automationProject).GetImportGraph();
                 break;
-            case ApcVersion.Mindsphere12:
+            case ApcVersion.V120:
                 solutionGraph = new V120.Import.AutomationMlImport(_productService, _failsafeService, _accessoryTypeService,
                     _deviceFactoryService, automationProject).GetImportGraph();
                 break;
@@ -202,7 +202,7 @@ class AutomationMlProvider : IProjectImportExportProvider
                     _deviceFactoryService, automationProject).GetImportGraph();
                 break;
             case ApcVersion.TiaPortalV19:
-            case ApcVersion.Standard:
+            case ApcVersion.Unknown:
                 solutionGraph = new V140.Import.AutomationMlImport(_productService, _failsafeService, _accessoryTypeService,
                     _deviceFactoryService, automationProject).GetImportGraph();
                 break;

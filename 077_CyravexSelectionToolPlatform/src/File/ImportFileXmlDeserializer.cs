@@ -1,6 +1,7 @@
 using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
@@ -9,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Module = Cyravex.Business.SelectionTool.Model.Module;
 using System.Xml.Linq;
 
 namespace Cyravex.SelectionTool.Platform.File

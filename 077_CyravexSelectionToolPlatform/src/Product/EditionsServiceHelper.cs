@@ -10,7 +10,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 {
     /// <summary>
     /// Edition filters for catalog data; each one returns its input unchanged in None mode and
-    /// removes hidden entries in Hide mode.
+    /// removes hidden entries in Use mode.
     /// </summary>
     public static class EditionsServiceHelper
     {
@@ -24,7 +24,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             {
                 case EditionsFilterMode.None:
                     return businessObjects;
-                case EditionsFilterMode.Hide:
+                case EditionsFilterMode.Use:
                     {
                         // The hidden lists are fetched once per call, but the Where is lazy, so
                         // the input is only filtered when the result is enumerated.
@@ -32,7 +32,7 @@ namespace Cyravex.SelectionTool.Platform.Product
                         return businessObjects.Where(businessObject => !hiddenDeviceTypes.Contains(businessObject.Name));
                     }
                 default:
-                    // Any mode other than None or Hide throws, so a new mode needs a case in every
+                    // Any mode other than None or Use throws, so a new mode needs a case in every
                     // method here.
                     throw new NotImplementedException();
             }
@@ -45,7 +45,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             {
                 case EditionsFilterMode.None:
                     return catalogItems;
-                case EditionsFilterMode.Hide:
+                case EditionsFilterMode.Use:
                     {
                         var hiddenMlfbs = editionsService.GetHiddenMlfbs();
                         var hiddenDeviceTypes = editionsService.GetHiddenDeviceTypes();
@@ -65,7 +65,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             {
                 case EditionsFilterMode.None:
                     return deviceFamilys;
-                case EditionsFilterMode.Hide:
+                case EditionsFilterMode.Use:
                     {
                         var hiddenDeviceTypes = editionsService.GetHiddenDeviceTypes();
                         // Families are compared by Name, the same way as groups.
@@ -82,7 +82,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             {
                 case EditionsFilterMode.None:
                     return deviceTypeIds;
-                case EditionsFilterMode.Hide:
+                case EditionsFilterMode.Use:
                     {
                         var hiddenDeviceTypes = editionsService.GetHiddenDeviceTypes();
                         return deviceTypeIds.Where(deviceType => !hiddenDeviceTypes.Contains(deviceType));
@@ -98,7 +98,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             {
                 case EditionsFilterMode.None:
                     return mlfbs;
-                case EditionsFilterMode.Hide:
+                case EditionsFilterMode.Use:
                     {
                         var hiddenMlfbs = editionsService.GetHiddenMlfbs();
                         // Only the hidden article list is used here; hidden device types do not

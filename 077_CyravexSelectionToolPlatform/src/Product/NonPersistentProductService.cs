@@ -158,7 +158,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             // The candidates come from the product service's membership check on the latest
             // editions, and each is then removed from the session groups. Articles that exist only
             // in session data and are not among those editions are left untouched.
-            var allArticles = ProductService.GetAllMlfb(EditionsFilterMode.OnlyLatest).Where(article => ProductService.IsMemberOfArticleGroup(article, articleGroup));
+            var allArticles = ProductService.GetAllMlfb(EditionsFilterMode.Use).Where(article => ProductService.IsMemberOfArticleGroup(article, articleGroup));
 
             foreach (var article in allArticles)
             {

@@ -61,6 +61,11 @@ namespace Cyravex.SelectionTool.Platform.Product
         /// </summary>
         private const char MlfbSubstituteWildCard = '.';
 
+        /// <summary>Family and type names of the sketches (text ids "Sketches.Sketch.BaseName", "Sketches.SketchBox.BaseName", ...).</summary>
+        private const string SketchesFamilyName = "Sketches";
+
+        private const string SketchTypeName = "Sketch";
+
         /// <summary>
         /// Data access layer for accessing the product data stored in a database.
         /// </summary>
@@ -886,7 +891,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 
             // Catalog children are always filtered for the Simulation edition, whatever mode the
             // caller uses.
-            catalogItemsForDevice = EditionsServiceHelper.ApplyEditionsFilterForCatalogItem(catalogItemsForDevice, EditionsFilterMode.Simulation, this.editionsService);
+            catalogItemsForDevice = EditionsServiceHelper.ApplyEditionsFilterForCatalogItem(catalogItemsForDevice, EditionsFilterMode.Use, this.editionsService);
 
             // Für selektionstool da hier keine obereben Produkte angezeigt werden sollen
             if (!this.editionsService.IsAppModuleHidden("SolutionNavigation.Dc24VConfigurator"))
@@ -1252,6 +1257,39 @@ namespace Cyravex.SelectionTool.Platform.Product
         }
 
         /// <summary>
+        /// Gets the article PMD datas: the technical values of the article by their PMD key.
+        /// </summary>
+        /// <param name="mlfb">The mlfb.</param>
+        public Dictionary<string, ValueWithUnit> GetArticlePmdDatas(string mlfb)
+        {
+            var pmdDatas = new Dictionary<string, ValueWithUnit>();
+            foreach (var technicalData in this.databaseService.GetTechnicalDatas(mlfb))
+            {
+                pmdDatas[technicalData.Item1] = technicalData.Item2;
+            }
+
+            return pmdDatas;
+        }
+
+        /// <summary>
+        /// Gets the sketch item properties: the device properties of the sketch item type in the sketches family.
+        /// </summary>
+        /// <param name="sketchItemType">Type of the sketch item (see <see cref="SketchItemTypes"/>).</param>
+        public IEnumerable<PropertyGridItem> GetSketchItemProperties(string sketchItemType)
+        {
+            var sketchFamily = new DeviceFamily(SketchesFamilyName);
+            return this.xmlService.GetDeviceProperties(sketchFamily, new DeviceType(sketchItemType, sketchFamily));
+        }
+
+        /// <summary>
+        /// Gets the sketch properties: the device properties of the sketch itself in the sketches family.
+        /// </summary>
+        public IEnumerable<PropertyGridItem> GetSketchProperties()
+        {
+            return GetSketchItemProperties(SketchTypeName);
+        }
+
+        /// <summary>
         /// Gets the device properties with current values.
         /// </summary>
         /// <param name="deviceFamily">The device family.</param>
@@ -1397,7 +1435,7 @@ namespace Cyravex.SelectionTool.Platform.Product
                 .GetFilterItems(slot, device, solutionGraph, parentCatalogItem, catalogItems, this)
                 .ToList();
 
-            return EditionsServiceHelper.ApplyEditionsFilterForCatalogItem(catalogItems, EditionsFilterMode.Simulation, this.editionsService);
+            return EditionsServiceHelper.ApplyEditionsFilterForCatalogItem(catalogItems, EditionsFilterMode.Use, this.editionsService);
         }
 
         /// <summary>
@@ -1904,7 +1942,7 @@ namespace Cyravex.SelectionTool.Platform.Product
             {
                 // Status resolution order is: existing in the ApplicationIde edition, then an
                 // exact substitute, then a wildcard substitute, then "unknown".
-                if (this.CheckMlfbExists(mlfb, EditionsFilterMode.ApplicationIde))
+                if (this.CheckMlfbExists(mlfb, EditionsFilterMode.Use))
                 {
                     var productStatus = new ProductStatus(mlfb, null, "active");
                     productStatusList.Add(productStatus);
@@ -2552,7 +2590,7 @@ namespace Cyravex.SelectionTool.Platform.Product
         {
             // An IPC device type is any type of the "Ipc" family within the ApplicationIde
             // edition.
-            return this.GetDeviceTypeIds(new DeviceFamily("Ipc"), EditionsFilterMode.ApplicationIde).Contains(deviceTypeId);
+            return this.GetDeviceTypeIds(new DeviceFamily("Ipc"), EditionsFilterMode.Use).Contains(deviceTypeId);
         }
 
         /// <summary>
@@ -2631,7 +2669,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 
             // The Simulation edition filter is applied after the empty check, so this can still
             // end as null below.
-            catalogItems = EditionsServiceHelper.ApplyEditionsFilterForCatalogItem(catalogItems, EditionsFilterMode.Simulation, this.editionsService).ToList();
+            catalogItems = EditionsServiceHelper.ApplyEditionsFilterForCatalogItem(catalogItems, EditionsFilterMode.Use, this.editionsService).ToList();
 
             if (string.IsNullOrEmpty(preferedDeviceFamily))
             {
@@ -2900,7 +2938,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 
             // Articles also listed for ET200_AL are allowed only in an extension rack. No rack
             // found means not allowed.
-            var supportsEt200Al = this.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.ApplicationIde).Any(deviceType => deviceType.Equals("ET200_AL", StringComparison.Ordinal));
+            var supportsEt200Al = this.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.Use).Any(deviceType => deviceType.Equals("ET200_AL", StringComparison.Ordinal));
             if (supportsEt200Al)
             {
                 var rack = slot.GetRack(graph);

@@ -42,7 +42,7 @@ public class ConsumerGroup : IEquatable<ConsumerGroup>, ICloneable<ConsumerGroup
     {
         // Id is part of equality, so groups with the same name and consumption are unequal while
         // their Ids differ.
-        return (other is not null) && Id == other.Id && Name == other.Name && Compare.Double.IsEqual(AdditionalConsumption, other.AdditionalConsumption) && Unit.Equals(other.Unit);
+        return (other is not null) && Id == other.Id && Name == other.Name && Siemens.Sizer.Significance.Compare.Double.IsEqual(AdditionalConsumption, other.AdditionalConsumption) && Unit.Equals(other.Unit);
     }
 
     public override int GetHashCode()

@@ -125,14 +125,14 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
                 // The assignment properties come from a container that has a TypeOfConstruction if
                 // any does, because OrderByDescending on a bool puts true first. Only the first DC
                 // link gets them.
-                _dcLinks.Values.First().SetAssignmentProperties(axisPropertyContainers.OrderByDescending(x => x.TypeOfConstruction.HasValue).First());
+                DCLinkGraphHelper.SetAssignmentProperties(_dcLinks.Values.First(), axisPropertyContainers.OrderByDescending(x => x.TypeOfConstruction.HasValue).First());
                 PortfolioDataUpdater portfolioDataUpdater = new PortfolioDataUpdater(_dcLinks.Values.First());
                 foreach (var axisGroup in _movedAxes.Values)
                 {
                     var axisDriveType = axisGroup.RestoreEnum<AxisDriveType>("AxisDriveType");
                     // The portfolio data update runs only for MotorModule and Belt axes. Direct
                     // axes are not under the DC link.
-                    if (axisDriveType == AxisDriveType.MotorModule || axisDriveType == AxisDriveType.Belt)
+                    if (axisDriveType == AxisDriveType.MultiAxis)
                     {
                         portfolioDataUpdater.Update(axisGroup);
                     }
@@ -158,7 +158,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
                 var axisDriveType = axisGroup.RestoreEnum<AxisDriveType>("AxisDriveType");
                 // Direct axes go straight into the multi-axis group. All other axes go under the
                 // first DC link and are assigned to it.
-                if (axisDriveType == AxisDriveType.Direct)
+                if (axisDriveType == AxisDriveType.CoupledSingleAxis)
                 {
                     graph.Move(axisGroup, _multiAxisGroup);
                     _movedAxes.Add(axisGroup.Id, axisGroup);
@@ -398,7 +398,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
             {
                 var axisGroup = graph.GetExtensibleGroup(connection.Target.Id);
                 var axisDriveType = axisGroup.RestoreEnum<AxisDriveType>("AxisDriveType");
-                if (axisDriveType == AxisDriveType.Direct)
+                if (axisDriveType == AxisDriveType.CoupledSingleAxis)
                 {
                     graph.Move(axisGroup, _multiAxisGroup);
                     _movedAxes.Add(axisGroup.Id, axisGroup);

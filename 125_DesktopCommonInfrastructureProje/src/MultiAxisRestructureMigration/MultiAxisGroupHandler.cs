@@ -28,7 +28,7 @@ public static class MultiAxisGroupHandler
     public static IExtensibleGroup CreateMultiAxisGroup(IWriteVersionInfo versionWriter, IGroup parentGroup, MultiAxisGroupKind multiAxisGroupKind)
     {
         // The multi-axis group takes the parent's name.
-        var multiAxisGroup = parentGroup.CreateGroup(parentGroup.GetName(), MultiAxisGroup.MultiAxisGroupType.GetInstance());
+        var multiAxisGroup = parentGroup.CreateGroup(parentGroup.GetName(), Desktop.Multiaxis.Plugin.Types.MultiAxisGroup.MultiAxisGroupType.GetInstance());
         multiAxisGroup.StoreEnum("MultiAxisGroupKind", multiAxisGroupKind);
 
         // The version is stamped on the new group so it is recorded as created by the current
@@ -64,7 +64,7 @@ public static class MultiAxisGroupHandler
     /// </summary>
     private static AxisPropertyContainer CreateAxisPropertyContainer(IExtensibleGroup axis, IDBAdapterForMotorModules momoDbAdapter, IDBAdapterForDcLink dcLinkDbAdapter, IDBAdapterForFreqConv dbAdapterForFreqConv)
     {
-        var supplySystem = StandardSupplySystem.NONE;
+        var supplySystem = StandardSupplySystem.UNKNOWN;
         var standardVoltageOfSupplySystem = axis.RestoreSZDouble("StandardVoltageOfSupplySystem");
         var mainsPhases = axis.RestoreInt("MainsPhases");
         var mainsFrequency = axis.RestoreInt("MainsFrequency");
@@ -82,7 +82,7 @@ public static class MultiAxisGroupHandler
 
         string frameSize = null;
         var logicalGroup = 0;
-        CoolingMethod? coolingMethod = CoolingMethod.None;
+        CoolingMethod? coolingMethod = CoolingMethod.UNKNOWN;
         TypeOfConstruction? typeOfConstruction = null;
         // Both the outer and inner Value are read without checks, so an axis lacking this property
         // throws here rather than migrating with a default.
@@ -95,7 +95,7 @@ public static class MultiAxisGroupHandler
         // converter overwrites it below.
         var dcLinkVoltage = new DcLinkVoltageCalculator(standardVoltageOfSupplySystem!.Value.Value, permanentlyDivergentSupplyVoltage).CalculateDcLinkVoltage(axisDriveType, lineModule, almRegulationMode);
 
-        if (axisDriveType == AxisDriveType.RECTIFIER_INVERTER)
+        if (axisDriveType == AxisDriveType.SingleAxis)
         {
             var frequencyConverter = axis.GetDevices().FirstOrDefault(ex => ex.DeviceType.DeviceTypeId == FrequencyConverterDeviceType.SizerDeviceTypeId.ToString());
             if (frequencyConverter != null)
@@ -109,7 +109,7 @@ public static class MultiAxisGroupHandler
 
                 // A rectifier-inverter axis with its own frequency converter is stored with no
                 // line module, regardless of the value restored above.
-                lineModule = LineModule.line_module_none;
+                lineModule = LineModule.Irrelevant;
             }
         }
         else
@@ -186,7 +186,7 @@ public static class MultiAxisGroupHandler
     {
         if (string.IsNullOrEmpty(dataId))
         {
-            return CoolingMethod.None;
+            return CoolingMethod.UNKNOWN;
         }
 
         // The data id must hold at least 38 characters; a shorter non-empty id makes Substring
@@ -195,12 +195,12 @@ public static class MultiAxisGroupHandler
         var coolingMethodAbbreviation = dataId.Substring(position, 1);
         var coolingMethod = coolingMethodAbbreviation switch
         {
-            "W" => CoolingMethod.Blowered,
-            "C" => CoolingMethod.Direct,
+            "W" => CoolingMethod.AirCooled,
+            "C" => CoolingMethod.WaterCooledColdPlate,
             "L" => CoolingMethod.Liquid,
-            "P" => CoolingMethod.PipeCooling,
-            "E" => CoolingMethod.NonEffectiveCooling,
-            _ => CoolingMethod.None
+            "P" => CoolingMethod.AirCooledPushThrough,
+            "E" => CoolingMethod.SelfVentilated,
+            _ => CoolingMethod.UNKNOWN
         };
         return coolingMethod;
     }

@@ -69,8 +69,8 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
                 var AxisDriveType = axis.RestoreEnum<Shared.Common.DomainModel.Commons.Enums.AxisDriveType>("AxisDriveType");
                 // Only the two multi-axis drive types get the combined ambient-temperature and
                 // altitude flags cleared. Other axes keep their stored values.
-                if (AxisDriveType == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis_CU_SL ||
-                    AxisDriveType == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis_CU_DC)
+                if (AxisDriveType == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis ||
+                    AxisDriveType == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis)
                 {
                     var axisWriter = _graph.GetWriter(axis);
                     axisWriter.StoreBool("CombInstAlt", false);
@@ -85,7 +85,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
             // list inside it.
             foreach (var ceGroup in _controlElectronicsGroups.ToArray())
             {
-                var groupItemCollector = new GroupItemCollector(_graph, _nameService, _versionWriter, ceGroup.GetParent(), Shared.Common.DomainModel.Commons.MultiAxisGroupKind.ControlElectronics_Only);
+                var groupItemCollector = new GroupItemCollector(_graph, _nameService, _versionWriter, ceGroup.GetParent(), Shared.Common.DomainModel.Commons.MultiAxisGroupKind.CoupledSingleAxis);
                 groupItemCollector.AddControlElectronicsGroup(ceGroup);
                 // If no group can be built from this CE group, it stays in the list and is picked
                 // up by MoveRemainingCuDevicesToNewGroup.
@@ -94,7 +94,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
                     var newGroupId = Guid.NewGuid().ToString();
                     // A fresh GUID makes the key unique, so Add cannot collide. The CU_SL prefix
                     // is what makes Collect24vDevicesAndAxesByCeCu include this collector.
-                    var key = Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis_CU_SL + "_" + newGroupId;
+                    var key = Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis + "_" + newGroupId;
                     _groupItemCollectors.Add(key, groupItemCollector);
                     _controlElectronicsGroups.Remove(ceGroup);
                 }
@@ -122,7 +122,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
                 var key = dcLinkMode + "_" + newGroupId;
                 if (!_groupItemCollectors.TryGetValue(key, out var groupItemCollector))
                 {
-                    groupItemCollector = new GroupItemCollector(_graph, _nameService, _versionWriter, rootGroup, dcLinkMode == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis_CU_SL ? Shared.Common.DomainModel.Commons.MultiAxisGroupKind.ControlElectronics_Only : Shared.Common.DomainModel.Commons.MultiAxisGroupKind.DCLink_Only);
+                    groupItemCollector = new GroupItemCollector(_graph, _nameService, _versionWriter, rootGroup, dcLinkMode == Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis ? Shared.Common.DomainModel.Commons.MultiAxisGroupKind.CoupledSingleAxis : Shared.Common.DomainModel.Commons.MultiAxisGroupKind.MultiAxis);
                     _groupItemCollectors.Add(key, groupItemCollector);
                 }
                 groupItemCollector.AddDcLink(dcLinkOnId);
@@ -149,7 +149,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
             // Only collectors keyed with the MultiAxis_CU_SL prefix get 24 V devices and CU axes
             // assigned. That covers the CE-only collectors created later, which are deliberately
             // keyed with that prefix, plus DC link collectors whose DC link type is CU_SL.
-            var groupItemCollectorsWithCu = _groupItemCollectors.Where(x => x.Key.StartsWith(Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis_CU_SL.ToString())).Select(item => item.Value);
+            var groupItemCollectorsWithCu = _groupItemCollectors.Where(x => x.Key.StartsWith(Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis.ToString())).Select(item => item.Value);
             foreach (var gic in groupItemCollectorsWithCu)
             {
                 gic.Collect24vDevicesAndCuaAxesByCeCu(_24Vdevices);
@@ -179,14 +179,14 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
             // With no CE groups left, no collector is created. Otherwise all remaining CE groups
             // are placed in one group under the parent of the first one.
             if (_controlElectronicsGroups.Count <= 0) return;
-            var groupItemCollector = new GroupItemCollector(_graph, _nameService, _versionWriter, _controlElectronicsGroups[0].GetParent(), Shared.Common.DomainModel.Commons.MultiAxisGroupKind.ControlElectronics_Only);
+            var groupItemCollector = new GroupItemCollector(_graph, _nameService, _versionWriter, _controlElectronicsGroups[0].GetParent(), Shared.Common.DomainModel.Commons.MultiAxisGroupKind.CoupledSingleAxis);
             foreach (var ceGroup in _controlElectronicsGroups)
             {
                 groupItemCollector.AddControlElectronicsGroup(ceGroup);
             }
             groupItemCollector.CreateMultiAxisGroupWithDevices(_controlElectronicsGroups, _24Vdevices);
             var newGroupId = System.Guid.NewGuid().ToString();
-            var key = Shared.Common.DomainModel.Commons.Enums.AxisDriveType.MultiAxis_CU_SL + "_" + newGroupId;
+            var key = Shared.Common.DomainModel.Commons.Enums.AxisDriveType.CoupledSingleAxis + "_" + newGroupId;
             _groupItemCollectors.Add(key, groupItemCollector);
         }
     }

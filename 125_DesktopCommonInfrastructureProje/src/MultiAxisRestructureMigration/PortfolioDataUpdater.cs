@@ -61,10 +61,10 @@ internal sealed class PortfolioDataUpdater
 			MinSupplyVoltage = SerializationHelperCommons.RestoreDouble(dcLink, "DCLinkLineVoltage"),            
             CalculatedMinUndervoltage = SerializationHelperCommons.RestoreDouble(dcLink, "DCLinkCalculatedMinUndervoltage"),
 			ShortTermFluctoationEnabled = SerializationHelperCommons.RestoreBool(dcLink, "DCLinkFluctuationEnabled") ?? false,
-			AxisDriveType = SerializationHelperCommons.RestoreEnum<AxisDriveType>(dcLink, "DCLinkType") ?? AxisDriveType.AIM,
+			AxisDriveType = SerializationHelperCommons.RestoreEnum<AxisDriveType>(dcLink, "DCLinkType") ?? AxisDriveType.MultiAxis,
             ProductCertificates = SerializationHelperCommons.RestoreEnum<ProductCertificates>(dcLink, "DCLinkCertificates") ?? default,
 			AmbientConditions = GetAmbientConditions(dcLink),
-			LineModule = SerializationHelperCommons.RestoreEnum<LineModule>(dcLink, "DCLinkLineModuleType") ?? LineModule.Internal
+			LineModule = SerializationHelperCommons.RestoreEnum<LineModule>(dcLink, "DCLinkLineModuleType") ?? LineModule.Irrelevant
 		};
 		return data;
 	}
@@ -76,7 +76,7 @@ internal sealed class PortfolioDataUpdater
     {
 		return new AmbientConditions(installationAltitude: SerializationHelperCommons.RestoreInt(dcLink, "DCLinkInstalllationAltitude") ?? 0, 
 			                         ambientTemperature: SerializationHelperCommons.RestoreInt(dcLink, "DCLinkAmbientTemperature") ?? 0, 
-			                         shortCircuitLevel: 0.0);
+			                         coolantTemperature: 0.0);
     }
 
 	private void UpdateDcLinkRelevantData(IPropertyContainer axis)
@@ -116,11 +116,11 @@ internal sealed class PortfolioDataUpdater
 	{
 		// Each Copy call takes the property from the first axis and falls back to the given
 		// default when the first axis lacks it.
-		_firstAxis!.CopyEnum<PortfolioInstallation>(target, "Installation", PortfolioInstallation.Loose);
-		_firstAxis!.CopyEnum<PortfolioFcMounting>(target, "FcMounting", PortfolioFcMounting.StandAlone);
-		_firstAxis!.CopyEnum<AxisDriveType>(target, "AxisDriveType", AxisDriveType.AIM);
-		_firstAxis!.CopyEnum<LineModule>(target, "PortfolioLineModule", LineModule.Internal);
-		_firstAxis!.CopyEnum<AlmRegulationMode>(target, "AlmRegulationMode", AlmRegulationMode.Normal);
+		_firstAxis!.CopyEnum<PortfolioInstallation>(target, "Installation", PortfolioInstallation.AnyForMigration);
+		_firstAxis!.CopyEnum<PortfolioFcMounting>(target, "FcMounting", PortfolioFcMounting.Irrelevant);
+		_firstAxis!.CopyEnum<AxisDriveType>(target, "AxisDriveType", AxisDriveType.MultiAxis);
+		_firstAxis!.CopyEnum<LineModule>(target, "PortfolioLineModule", LineModule.Irrelevant);
+		_firstAxis!.CopyEnum<AlmRegulationMode>(target, "AlmRegulationMode", AlmRegulationMode.Active);
 
 		SZDouble standardVoltageDefaultValue = new SZDouble(400, 3);
 		_firstAxis!.CopySZDouble(target, "StandardVoltageOfSupplySystem", standardVoltageDefaultValue);
@@ -142,10 +142,10 @@ internal sealed class PortfolioDataUpdater
 		int fluctionsPercentDefaultValue = 15;
 		_firstAxis!.CopyInt(target, "FluctionsPercent", fluctionsPercentDefaultValue);
 
-		_firstAxis!.CopyEnum(target, "TechFieldbus", TechnologyFieldbus.ProfinetDrive);
-		_firstAxis!.CopyEnum(target, "TechRegenerativeBrake", TechnologyRegenerativeBrake.NoBrake);
-		_firstAxis!.CopyEnum(target, "TechMotionControl", TechnologyMotionControl.Off);
-		_firstAxis!.CopyEnum<TechnologyNumericalControlType>(target, "TechnologyNumericalControl", TechnologyNumericalControlType.NoNC);
+		_firstAxis!.CopyEnum(target, "TechFieldbus", TechnologyFieldbus.Profinet);
+		_firstAxis!.CopyEnum(target, "TechRegenerativeBrake", TechnologyRegenerativeBrake.Any);
+		_firstAxis!.CopyEnum(target, "TechMotionControl", TechnologyMotionControl.Any);
+		_firstAxis!.CopyEnum<TechnologyNumericalControlType>(target, "TechnologyNumericalControl", TechnologyNumericalControlType.CNCSolution);
 
 		int freqConAmbTempDefaultValue = 40;
 		_firstAxis!.CopyInt(target, "FreqConvAmbTemp", freqConAmbTempDefaultValue);

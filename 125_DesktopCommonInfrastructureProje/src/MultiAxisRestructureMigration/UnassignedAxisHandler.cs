@@ -60,7 +60,7 @@ public sealed class UnassignedAxisHandler
         {
             AxisDriveType? axisDriveType = SerializationHelperCommons.RestoreEnum<AxisDriveType>(item, "AxisDriveType");
             // Axes already under a DC link group stay where they are.
-            if ((axisDriveType == AxisDriveType.DriveFourQuadrants || axisDriveType == AxisDriveType.DriveTwoQuadrants) && !(((IGroup)item).GetParent() is IExtensibleGroup { Type: DcLinkGroupType }))
+            if ((axisDriveType == AxisDriveType.MultiAxis) && !(((IGroup)item).GetParent() is IExtensibleGroup { Type: DcLinkGroupType }))
             {
                 axes.Add(item);
             }
@@ -116,7 +116,7 @@ public sealed class UnassignedAxisHandler
                 _axesWithoutMomo.Add(axis);
                 continue;
             }
-            MotorModuleProductData motorModuleProductData = _momoDbAdapter.GetConverter(str);
+            MotorModuleProductData motorModuleProductData = _momoDbAdapter.GetConverter(str, ControlUnitGeneration.None);
             // Axes are bucketed by the DC link logical group of their motor module, so only
             // compatible modules share a link.
             int dcLinkDataForConverter = _dcLinkDbAdapter.GetDcLinkDataForConverter(((BaseProductData<MotorModuleGeneralData, MotorModuleElectricalData>)motorModuleProductData).GeneralData.OrderNumber, ((BaseProductData<MotorModuleGeneralData, MotorModuleElectricalData>)motorModuleProductData).GeneralData.ShortOptions, ((BaseProductData<MotorModuleGeneralData, MotorModuleElectricalData>)motorModuleProductData).GeneralData.SeriesId).DcLinkLogicalGroup;
@@ -154,7 +154,7 @@ public sealed class UnassignedAxisHandler
         {
             AxisDriveType? value = SerializationHelperCommons.RestoreEnum<AxisDriveType>(axis, "AxisDriveType");
             // Other drive types are dropped silently and get no group.
-            if (value != AxisDriveType.DriveFourQuadrants && value != AxisDriveType.DriveTwoQuadrants)
+            if (value != AxisDriveType.MultiAxis)
             {
                 continue;
             }
@@ -169,7 +169,7 @@ public sealed class UnassignedAxisHandler
             var keyValuePair = _axesWithoutMomoDictionary.FirstOrDefault((KeyValuePair<MultiAxisRelevantExtensibleGroup, IList<IExtensibleGroup>> x) => x.Key.Equals(key));
             if (keyValuePair.Value != null)
             {
-                Cyravex.Collections.Generic.ListExtensions.Add<IExtensibleGroup>(value2, (IEnumerable<IExtensibleGroup>)keyValuePair.Value);
+                Cyravex.Collections.Generic.DictionaryExtensions.AddRange<IExtensibleGroup>(value2, (IEnumerable<IExtensibleGroup>)keyValuePair.Value);
                 _axesWithoutMomoDictionary.Remove(keyValuePair.Key);
             }
             dictionary[key] = value2;
@@ -185,7 +185,7 @@ public sealed class UnassignedAxisHandler
             // added. The new multi-axis group goes under the first axis's parent.
             IGroup parent = ((IGroup)item.Value[0]).GetParent();
             // Only the Infeed kind gets a 24 V supply below.
-            MultiAxisGroupKind multiAxisGroupKind = (item.Key.AxisDriveType == AxisDriveType.DriveFourQuadrants) ? MultiAxisGroupKind.Infeed : MultiAxisGroupKind.Infeed_if_drive_quadrants_2And4;
+            MultiAxisGroupKind multiAxisGroupKind = MultiAxisGroupKind.MultiAxis;
             IList<AxisPropertyContainer> axisPropertyContainers = MultiAxisGroupHandler.CreateDcLinkAxisPropertyContainers(item.Value, _momoDbAdapter, _dcLinkDbAdapter, _dbAdapterForFreqConv);
             CreateMultiAxisGroupForUnassignedAxes(axisPropertyContainers, parent, multiAxisGroupKind);
         }
@@ -199,7 +199,7 @@ public sealed class UnassignedAxisHandler
         // The stable sort on HasValue picks the first container with a type of construction, or
         // else the first container.
         DCLinkGraphHelper.SetAssignmentProperties(dcLink, axisPropertyContainers.OrderByDescending((AxisPropertyContainer x) => x.TypeOfConstruction.HasValue).First());
-        if (multiAxisGroupKind == MultiAxisGroupKind.Infeed)
+        if (multiAxisGroupKind == MultiAxisGroupKind.MultiAxis)
         {
             MultiAxisGroupHandler.CreatePowerSupply24VDevice(_nameService, _writeVersionInfo, multiAxisGroup);
         }

@@ -129,7 +129,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_07VersionObjects
 				orderNumber += " ";
 				foreach (var keyValuePair in article.ExtensionTexts)
 				{
-					orderNumber = orderNumber.AppendYOption(keyValuePair.Key, keyValuePair.Value);
+					orderNumber = ArticleYOptionHelper.AppendYOption(orderNumber, keyValuePair.Key, keyValuePair.Value);
 				}
 			}
 
@@ -140,7 +140,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_07VersionObjects
 		{
 			var orderNumberWithoutYOptions = string.Empty;
 			var yOptions = new Dictionary<string, string>();
-			var canBeParsed = articleWithQuantity.OrderNumberWithSeparators.TryParseYOption(out yOptions, out orderNumberWithoutYOptions);
+			var canBeParsed = ArticleYOptionHelper.TryParseYOption(articleWithQuantity.OrderNumberWithSeparators, out yOptions, out orderNumberWithoutYOptions);
 
 			var article = container.CreateArticle(orderNumberWithoutYOptions);
 			

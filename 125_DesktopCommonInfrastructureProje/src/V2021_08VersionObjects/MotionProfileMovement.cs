@@ -225,31 +225,31 @@ public class MotionProfileMovement : ICloneable<MotionProfileMovement>, ISeriali
         SumOfPins = 3;
         // MaxVelocity, Acceleration and Distance are the only values created both pinned and
         // pinnable.
-        MaxVelocity = new PinableDouble(double.NaN, isPinned: true, isPinnable: true);
-        Acceleration = new PinableDouble(double.NaN, isPinned: true, isPinnable: true);
-        Jerk = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        RoundingTime = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        Distance = new PinableDouble(double.NaN, isPinned: true, isPinnable: true);
-        Position = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        ConstantTime = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        Duration = new PinableDouble(double.NaN, isPinned: false, isPinnable: true);
+        MaxVelocity = new PinableDouble(double.NaN, true, true);
+        Acceleration = new PinableDouble(double.NaN, true, true);
+        Jerk = new PinableDouble(double.NaN, false, false);
+        RoundingTime = new PinableDouble(double.NaN, false, false);
+        Distance = new PinableDouble(double.NaN, true, true);
+        Position = new PinableDouble(double.NaN, false, false);
+        ConstantTime = new PinableDouble(double.NaN, false, false);
+        Duration = new PinableDouble(double.NaN, false, true);
         // PauseTime and the Additional values start pinned but not pinnable.
-        PauseTime = new PinableDouble(double.NaN, isPinned: true, isPinnable: false);
-        CumulatedTime = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        BrakeInPause = new PinableBool(false, isPinnable: false);
-        Deceleration = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        AccelerationTime = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        DecelerationTime = new PinableDouble(double.NaN, isPinned: false, isPinnable: false);
-        AdditionalMass = new PinableDouble(double.NaN, isPinned: true, isPinnable: false);
-        AdditionalForce = new PinableDouble(double.NaN, isPinned: true, isPinnable: false);
-        AdditionalInertia = new PinableDouble(double.NaN, isPinned: true, isPinnable: false);
-        AdditionalTorque = new PinableDouble(double.NaN, isPinned: true, isPinnable: false);
-        AdditionalAngle = new PinableDouble(double.NaN, isPinned: true, isPinnable: false);
+        PauseTime = new PinableDouble(double.NaN, true, false);
+        CumulatedTime = new PinableDouble(double.NaN, false, false);
+        BrakeInPause = new PinableBool(false, false);
+        Deceleration = new PinableDouble(double.NaN, false, false);
+        AccelerationTime = new PinableDouble(double.NaN, false, false);
+        DecelerationTime = new PinableDouble(double.NaN, false, false);
+        AdditionalMass = new PinableDouble(double.NaN, true, false);
+        AdditionalForce = new PinableDouble(double.NaN, true, false);
+        AdditionalInertia = new PinableDouble(double.NaN, true, false);
+        AdditionalTorque = new PinableDouble(double.NaN, true, false);
+        AdditionalAngle = new PinableDouble(double.NaN, true, false);
         // Trapezoid and Triangle both start false, so no calculation method is selected yet.
-        Trapezoid = new PinableBool(false, isPinnable: true);
-        Triangle = new PinableBool(false, isPinnable: true);
+        Trapezoid = new PinableBool(false, true);
+        Triangle = new PinableBool(false, true);
         IsValid = true;
-        IsBackWard = new PinableBool(false, isPinnable: true);
+        IsBackWard = new PinableBool(false, true);
         RoundingType = RoundingType.None;
         RecalculationNeedsInCaseOfJerk = false;
     }

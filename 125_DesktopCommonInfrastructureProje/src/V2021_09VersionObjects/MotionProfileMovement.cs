@@ -119,32 +119,32 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_09VersionObjects
             // comparison in MotionProfile relies on this, so don't replace it with 0.
             MaxVelocity = new PinableDouble(double.NaN, true, true);
             Acceleration = new PinableDouble(double.NaN, true, true);
-            Jerk = new PinableDouble(double.NaN, false);
-            RoundingTime = new PinableDouble(double.NaN, false);
+            Jerk = new PinableDouble(double.NaN, false, false);
+            RoundingTime = new PinableDouble(double.NaN, false, false);
 
             Distance = new PinableDouble(double.NaN, true, true);
-            Position = new PinableDouble(double.NaN, false);
+            Position = new PinableDouble(double.NaN, false, false);
 
-            ConstantTime = new PinableDouble(double.NaN, false);
+            ConstantTime = new PinableDouble(double.NaN, false, false);
             Duration = new PinableDouble(double.NaN, false, true);
-            PauseTime = new PinableDouble(double.NaN, true);
-            CumulatedTime = new PinableDouble(double.NaN, false);
+            PauseTime = new PinableDouble(double.NaN, true, false);
+            CumulatedTime = new PinableDouble(double.NaN, false, false);
 
             BrakeInPause = new PinableBool(false, false);
-            Deceleration = new PinableDouble(double.NaN, false);
-            AccelerationTime = new PinableDouble(double.NaN, false);
-            DecelerationTime = new PinableDouble(double.NaN, false);
-            AdditionalMass = new PinableDouble(double.NaN, true);
-            AdditionalForce = new PinableDouble(double.NaN, true);
-            AdditionalInertia = new PinableDouble(double.NaN, true);
-            AdditionalTorque = new PinableDouble(double.NaN, true);
-            AdditionalAngle = new PinableDouble(double.NaN, true);
+            Deceleration = new PinableDouble(double.NaN, false, false);
+            AccelerationTime = new PinableDouble(double.NaN, false, false);
+            DecelerationTime = new PinableDouble(double.NaN, false, false);
+            AdditionalMass = new PinableDouble(double.NaN, true, false);
+            AdditionalForce = new PinableDouble(double.NaN, true, false);
+            AdditionalInertia = new PinableDouble(double.NaN, true, false);
+            AdditionalTorque = new PinableDouble(double.NaN, true, false);
+            AdditionalAngle = new PinableDouble(double.NaN, true, false);
             Trapezoid = new PinableBool(false, true);
             Triangle = new PinableBool(false, true);
             Stepwise = new PinableBool(false, true);
             IsValid = true;
             IsBackWard = new PinableBool(false, true);
-            RoundingType = RoundingType.Sinusoidal;
+            RoundingType = RoundingType.None;
             RecalculationNeedsInCaseOfJerk = false;
             IsProfileSelectorValid = true;
             IsMotionDirectionValid = true;

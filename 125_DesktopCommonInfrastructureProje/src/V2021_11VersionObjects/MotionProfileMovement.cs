@@ -273,7 +273,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_11VersionObjects 
             this.IsBackWard = new PinableBool(false, true);
             // Set explicitly so that a fresh movement has a defined rounding type. Equals,
             // ValueEquals and serialization all include it.
-            this.RoundingType = RoundingType.RoundingBeforeMovement;
+            this.RoundingType = RoundingType.None;
             this.RecalculationNeedsInCaseOfJerk = false;
             this.IsProfileSelectorValid = true;
             this.IsMotionDirectionValid = true;

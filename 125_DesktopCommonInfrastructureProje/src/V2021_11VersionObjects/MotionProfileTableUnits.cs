@@ -117,7 +117,7 @@ public class MotionProfileTableUnits : ISerializable, IEquatable<MotionProfileTa
     /// <summary>
     /// A parameterless instance gets the linear defaults.
     /// </summary>
-    public MotionProfileTableUnits() : this(ModelType.Linear)
+    public MotionProfileTableUnits() : this(ModelType.LinearModel)
     {
     }
 
@@ -129,13 +129,13 @@ public class MotionProfileTableUnits : ISerializable, IEquatable<MotionProfileTa
     {
         switch (modelType)
         {
-            case ModelType.Linear:
+            case ModelType.LinearModel:
                 // FillCommon and the axis-specific fill set disjoint properties and together cover
                 // all eighteen, so their call order does not matter.
                 FillCommon();
                 FillLinear();
                 break;
-            case ModelType.Rotary:
+            case ModelType.RotaryModel:
                 FillCommon();
                 FillRotary();
                 break;

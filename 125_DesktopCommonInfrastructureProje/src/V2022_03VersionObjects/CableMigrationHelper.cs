@@ -150,7 +150,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_03VersionObjects
         {
             var length = oldContainer.RestoreSZDouble("Length");
             // A missing length becomes 5 in the length unit group, with the input range 1 to 999.
-            newContainer.StoreNumericInputValue("BasicCableLength", new NumericInputValue(length ?? new SZDouble(5), UnitGroupIdConstants.Length, 1, 999));
+            newContainer.StoreNumericInputValue("BasicCableLength", new NumericInputValue(length ?? new SZDouble(5), UnitGroupId.Length, 1, 999));
         }
 
         private static void MigrateArticle(IArticleContainer oldContainer, IArticleContainer newContainer)

@@ -34,7 +34,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_06VersionObjects
             this.IsValid = true;
             this.IsValidated = false;
             this.IsDecelerationVisible = false;
-            this.ModelType = ModelType.Linear;
+            this.ModelType = ModelType.LinearModel;
         }
 
         /// <summary>

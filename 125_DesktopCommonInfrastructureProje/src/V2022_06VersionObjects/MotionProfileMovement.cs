@@ -270,7 +270,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_06VersionObjects
             // is set directly here and is not derived from the values.
             IsValid = true;
             IsBackWard = new PinableBool(false, true);
-            RoundingType = RoundingType.NoRounding;
+            RoundingType = RoundingType.None;
             RecalculationNeedsInCaseOfJerk = false;
             IsProfileSelectorValid = true;
             IsMotionDirectionValid = true;

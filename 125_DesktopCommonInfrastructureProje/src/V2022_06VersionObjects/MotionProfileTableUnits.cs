@@ -46,7 +46,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_06VersionObjects
         /// <summary>
         /// A parameterless instance gets the linear default units.
         /// </summary>
-        public MotionProfileTableUnits() : this(ModelType.Linear)
+        public MotionProfileTableUnits() : this(ModelType.LinearModel)
         {
         }
 
@@ -58,13 +58,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_06VersionObjects
         {
             switch (modelType)
             {
-                case ModelType.Rotary:
+                case ModelType.RotaryModel:
                     FillCommon();
                     FillRotary();
                     break;
-                case ModelType.Linear:
+                case ModelType.LinearModel:
                 // Complete drives take the same units as linear ones.
-                case ModelType.Complete:
+                case ModelType.LinearDrivenModel:
                     FillCommon();
                     FillLinear();
                     break;

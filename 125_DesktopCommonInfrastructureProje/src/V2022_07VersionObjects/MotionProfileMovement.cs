@@ -186,7 +186,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_07VersionObjects
             IsBackWard = new PinableBool(false, true);
             // A fresh movement is marked valid in all three validity flags even though its numeric
             // values are still NaN.
-            RoundingType = RoundingType.StartToEnd;
+            RoundingType = RoundingType.None;
             RecalculationNeedsInCaseOfJerk = false;
             IsProfileSelectorValid = true;
             IsMotionDirectionValid = true;

@@ -121,7 +121,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_07VersionObjects
         /// <summary>
         /// Without an argument the units default to the linear set.
         /// </summary>
-        public MotionProfileTableUnits() : this(Shared.Common.DomainModel.Commons.ModelType.Linear)
+        public MotionProfileTableUnits() : this(Shared.Common.DomainModel.Commons.ModelType.LinearModel)
         {
         }
 
@@ -133,13 +133,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_07VersionObjects
         {
             switch (modelType)
             {
-                case Shared.Common.DomainModel.Commons.ModelType.Rotary:
+                case Shared.Common.DomainModel.Commons.ModelType.RotaryModel:
                     FillCommon();
                     FillRotary();
                     break;
-                case Shared.Common.DomainModel.Commons.ModelType.Linear:
+                case Shared.Common.DomainModel.Commons.ModelType.LinearModel:
                 // Gantry shares the linear units.
-                case Shared.Common.DomainModel.Commons.ModelType.Gantry:
+                case Shared.Common.DomainModel.Commons.ModelType.LinearDrivenModel:
                     FillCommon();
                     FillLinear();
                     break;

@@ -1,3 +1,4 @@
+using Desktop.Axis.PlugIn.Types.AxisGroup;
 using Desktop.Axis.PlugIn.Types;
 using Desktop.DCLink.PlugIn.Types;
 using Desktop.Motor.PlugIn.Types;
@@ -37,7 +38,7 @@ public static class DriveCliqMigrationHelper
                         x.DeviceType.DeviceTypeId == Guids4Plugin.ControlUnitDeviceTypeId.ToString())
             .SelectMany(x => x.GetContainers());
 
-        var axisGroups = graph.GetExtensibleGroups(AxisGroup.AxisGroupType.GetInstance())
+        var axisGroups = graph.GetExtensibleGroups(AxisGroupType.GetInstance())
             .SelectMany(x => x.GetContainers());
 
         var dcLinkGroups = graph.GetExtensibleGroups(DcLinkGroupType.GetInstance())
@@ -78,7 +79,7 @@ public static class DriveCliqMigrationHelper
     private static bool TryConvertEndpointDeviceToNewEnum(string? endpointDeviceStr, out Enum? convertedEnum)
     {
         // A null, empty or unknown string fails parsing and yields no conversion.
-        if (!Enum.TryParse(endpointDeviceStr, out EndpointDevice endpointDevice))
+        if (!Enum.TryParse(endpointDeviceStr, out EndpointDeviceOld endpointDevice))
         {
             convertedEnum = null;
             return false;
@@ -86,61 +87,61 @@ public static class DriveCliqMigrationHelper
 
         switch (endpointDevice)
         {
-            case EndpointDevice.ShieldOnly:
-                convertedEnum = MotorModuleType.SinglePin2;
+            case EndpointDeviceOld.ShieldOnly:
+                convertedEnum = MotorModuleType.Single;
                 break;
-            case EndpointDevice.Internal:
-                convertedEnum = MotorModuleType.BuiltIn;
+            case EndpointDeviceOld.Internal:
+                convertedEnum = MotorModuleType.Combi;
                 break;
-            case EndpointDevice.ThinLineModule:
-                convertedEnum = LineModule.THF;
+            case EndpointDeviceOld.ThinLineModule:
+                convertedEnum = LineModule.Basic;
                 break;
-            case EndpointDevice.LineModuleCompactWo:
-                convertedEnum = LineModule.GTW;
+            case EndpointDeviceOld.LineModuleCompactWo:
+                convertedEnum = LineModule.Smart;
                 break;
-            case EndpointDevice.LineModuleCompactWp:
-                convertedEnum = LineModule.GTWE;
+            case EndpointDeviceOld.LineModuleCompactWp:
+                convertedEnum = LineModule.Active;
                 break;
-            case EndpointDevice.TM15_VDCLink:
-                convertedEnum = TerminalModule.TM15_VDCLink;
+            case EndpointDeviceOld.TM15_VDCLink:
+                convertedEnum = TerminalModule.TM15;
                 break;
-            case EndpointDevice.SMC30_IncrMeaSys:
-                convertedEnum = TerminalModule.SMC30_IncrMeaSys;
+            case EndpointDeviceOld.SMC30_IncrMeaSys:
+                convertedEnum = EndpointDevice.SMC30;
                 break;
-            case EndpointDevice.SMC30_AbsMeaSys:
-                convertedEnum = TerminalModule.SMC30_AbsMeasSys;
+            case EndpointDeviceOld.SMC30_AbsMeaSys:
+                convertedEnum = EndpointDevice.SMC30;
                 break;
-            case EndpointDevice.SMC30_AbsMeaSysHighRes:
-                convertedEnum = TerminalModule.SMC30_AbsMeasSysHighRes;
+            case EndpointDeviceOld.SMC30_AbsMeaSysHighRes:
+                convertedEnum = EndpointDevice.SMC30;
                 break;
-            case EndpointDevice.TM31_DI_DO:
-                convertedEnum = TerminalModule.TM31_DI_DO;
+            case EndpointDeviceOld.TM31_DI_DO:
+                convertedEnum = TerminalModule.TM31;
                 break;
-            case EndpointDevice.UP_Controller:
-                convertedEnum = TerminalModule.UP_Controller;
+            case EndpointDeviceOld.UP_Controller:
+                convertedEnum = TerminalModule.FeatureModule;
                 break;
-            case EndpointDevice.TM54F:
+            case EndpointDeviceOld.TM54F:
                 convertedEnum = TerminalModule.TM54F;
                 break;
-            case EndpointDevice.BusAdapter:
-                convertedEnum = DriveCliqHubType.Single50Pol;
+            case EndpointDeviceOld.BusAdapter:
+                convertedEnum = DriveCliqHubType.DMC20;
                 break;
-            case EndpointDevice.DriveCliqHub:
-                convertedEnum = DriveCliqHubType.Double50Pol;
+            case EndpointDeviceOld.DriveCliqHub:
+                convertedEnum = DriveCliqHubType.DME20;
                 break;
-            case EndpointDevice.AdditionalDriveCliqNode:
-                convertedEnum = ConfigItemType.Motor;
+            case EndpointDeviceOld.AdditionalDriveCliqNode:
+                convertedEnum = ConfigItemType.VSM10;
                 break;
-            case EndpointDevice.CompactFencePieceBase:
-                convertedEnum = ConfigItemType.Baseelement;
+            case EndpointDeviceOld.CompactFencePieceBase:
+                convertedEnum = ConfigItemType.AIM;
                 break;
-            case EndpointDevice.SingleMotorModule:
+            case EndpointDeviceOld.SingleMotorModule:
             // These device types need the asset tags of the actual devices to resolve, so no
             // SubType is set for them.
-            case EndpointDevice.DoubleMotorModule:
-            case EndpointDevice.SingleMotorModuleInsel:
-            case EndpointDevice.CuBlankRighthanded:
-            case EndpointDevice.CuBlankLefthanded:
+            case EndpointDeviceOld.DoubleMotorModule:
+            case EndpointDeviceOld.SingleMotorModuleInsel:
+            case EndpointDeviceOld.CuBlankRighthanded:
+            case EndpointDeviceOld.CuBlankLefthanded:
                 convertedEnum = null; // these types must be handled by hand since we need asset tags of the devices to be specific
                 return false;
             default:

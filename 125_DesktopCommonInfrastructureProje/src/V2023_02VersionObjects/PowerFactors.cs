@@ -53,9 +53,9 @@ public sealed class PowerFactors : EqualityComparerBase<PowerFactors>, ICloneabl
             return false;
         }
 
-        // Compares through Compare.Double.IsEqual instead of ==, so equality and the exact-value
+        // Compares through Siemens.Sizer.Significance.Compare.Double.IsEqual instead of ==, so equality and the exact-value
         // hash are not guaranteed to agree for values that are nearly but not bit-for-bit equal.
-        return Compare.Double.IsEqual(ContinuousPowerFactor, powerFactors.ContinuousPowerFactor) &&
-               Compare.Double.IsEqual(MaxPowerFactor, powerFactors.MaxPowerFactor);
+        return Siemens.Sizer.Significance.Compare.Double.IsEqual(ContinuousPowerFactor, powerFactors.ContinuousPowerFactor) &&
+               Siemens.Sizer.Significance.Compare.Double.IsEqual(MaxPowerFactor, powerFactors.MaxPowerFactor);
     }
 }

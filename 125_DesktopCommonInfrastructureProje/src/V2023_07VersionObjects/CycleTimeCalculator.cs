@@ -10,7 +10,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects
         {
             // Unknown is rejected before the switch, even for levels whose result ignores the
             // control method.
-            if (controlMethod == CTVersionObjects.ControlMethod.Unknown)
+            if (controlMethod == CTVersionObjects.ControlMethod.UNKNOWN)
             {
                 throw new ArgumentException("Unknown is not a valid option here for performance");
             }
@@ -19,11 +19,11 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects
             // 500 otherwise.
             return performance switch
             {
-                Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.XHigh => 62.5,
+                Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Expert => 62.5,
                 Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.High => GetMediumValue(controlMethod),
                 Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Medium => 250,
                 Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Low => GetXLowValue(controlMethod),
-                Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.XLow => 500,
+                Shared.Common.DomainModel.Commons.Enums.PerformanceLevel.Xlow => 500,
                 _ => throw new ArgumentException("Unknown value for performance"),
             };
         }

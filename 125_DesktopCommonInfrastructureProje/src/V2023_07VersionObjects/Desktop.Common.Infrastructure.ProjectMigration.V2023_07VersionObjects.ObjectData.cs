@@ -66,9 +66,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects
             Length = new NullablePinnableDouble(null);
             Width = new NullablePinnableDouble(null);
             MassOfMissing = new NullablePinnableDouble(null);
-            // SumInertia alone is built with both editing-prohibited flags passed explicitly as
+            // SumInertia alone is built with both flags (isEditable, isPinVisible) passed explicitly as
             // false. The other values use the single-argument constructor.
-            SumInertia = new NullablePinnableDouble(null, hasValueEditingProhibited: false, isSetAsUserValueEditingProhibited: false);
+            SumInertia = new NullablePinnableDouble(null, isEditable: false, isPinVisible: false);
         }
         /// <summary>
         /// Deserialization constructor. Every key must be present in the stream, since

@@ -47,28 +47,28 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_08VersionObjects
         {
             // Checked before the switch, so an Unknown control method throws even for levels whose
             // time does not depend on it.
-            if (this.ControlMethod == CTVersionObjects.ControlMethod.Unknown)
+            if (this.ControlMethod == CTVersionObjects.ControlMethod.UNKNOWN)
             {
                 throw new ArgumentException("Unknown is not a valid option here for ControlMethod");
             }
             double samplingTime;
-            // Times in microseconds: XSmall 62.5, Medium 125 with SC else 250, Large 250, XLarge
-            // 250 with SC else 500, Small 500.
+            // Times in microseconds: Expert 62.5, Medium 125 with SC else 250, High 250, Low
+            // 250 with SC else 500, Xlow 500.
             switch (this.Performance)
             {
-                case PerformanceLevel.XSmall:
+                case PerformanceLevel.Expert:
                     samplingTime = 62.5;
                     break;
                 case PerformanceLevel.Medium:
                     samplingTime = AxisPropertyContainer.GetMediumValue(this.ControlMethod);
                     break;
-                case PerformanceLevel.Large:
+                case PerformanceLevel.High:
                     samplingTime = 250;
                     break;
-                case PerformanceLevel.XLarge:
+                case PerformanceLevel.Low:
                     samplingTime = AxisPropertyContainer.GetXLowValue(this.ControlMethod);
                     break;
-                case PerformanceLevel.Small:
+                case PerformanceLevel.Xlow:
                     samplingTime = 500;
                     break;
                 default:

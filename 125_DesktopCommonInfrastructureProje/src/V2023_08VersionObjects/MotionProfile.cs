@@ -27,11 +27,11 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_08VersionObjects
 			//Version.Added: 2025.02.
 			this.Movements = new List<MotionProfileMovement>();
 			// A new profile starts valid but not yet validated, with deceleration hidden and the
-			// Duration model.
+			// Undefined model.
 			this.IsValid = true;
 			this.IsValidated = false;
 			this.IsDecelerationVisible = false;
-			this.ModelType = ModelType.Duration;
+			this.ModelType = ModelType.Undefined;
 		}
 
 		/// <summary>

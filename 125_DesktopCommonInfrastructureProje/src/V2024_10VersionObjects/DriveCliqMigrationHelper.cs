@@ -121,7 +121,7 @@ internal static class DriveCliqMigrationHelper
     // the property is deleted on the copy.
     var articleAtConnectionType = SerializationHelperCommons.RestoreEnum<ArticleAtConnectionType>(article, "ArticleAtConnectionType");
     var stringValue = SerializationHelperCommons.RestoreSZDouble(article, "DQLength");
-    var targetArticle = ArticleSerializationHelper.StoreOneArticleInArticleContainer(target, articleWithQuantity.Value, false, null, null);
+    var targetArticle = ArticleSerializationHelper.StoreOneArticleInArticleContainer(target, articleWithQuantity, false, null, null);
     SerializationHelperCommons.StoreOrDeleteNullableEnum(targetArticle, "ArticleAtConnectionType", articleAtConnectionType);
     SerializationHelperCommons.StoreOrDeleteNullableSZDouble(targetArticle, "DQLength", stringValue);
     return targetArticle;

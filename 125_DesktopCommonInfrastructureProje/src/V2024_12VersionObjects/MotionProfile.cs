@@ -31,7 +31,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2024_12VersionObjects
             IsValid = true;
             IsValidated = false;
             IsDecelerationVisible = false;
-            ModelType = ModelType.WithoutIntegration;
+            ModelType = ModelType.Undefined;
         }
 
         //serialization constructor

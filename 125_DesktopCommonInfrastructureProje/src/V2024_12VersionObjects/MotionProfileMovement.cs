@@ -158,7 +158,7 @@ public class MotionProfileMovement : ICloneable<MotionProfileMovement>, ISeriali
         Duration = new PinableDouble(double.NaN, false, true);
         PauseTime = new PinableDouble(double.NaN, true, false);
         CumulatedTime = new PinableDouble(double.NaN, false, false);
-        PauseType = PauseType.Waiting;
+        PauseType = PauseType.Holding;
         Deceleration = new PinableDouble(double.NaN, false, false);
         AccelerationTime = new PinableDouble(double.NaN, false, false);
         DecelerationTime = new PinableDouble(double.NaN, false, false);

@@ -33,6 +33,11 @@ public class SingleInputItem<T>
     public bool IsValid { get; private set; }
 
     /// <summary>
+    /// Text that a view shows with the item (183's alien motor data copies it into the order number's tooltip).
+    /// </summary>
+    public string? Description { get; init; }
+
+    /// <summary>
     /// Writes a value entered by the user to the controller's data; the item shows it after the
     /// controller's next <see cref="Update"/>.
     /// </summary>

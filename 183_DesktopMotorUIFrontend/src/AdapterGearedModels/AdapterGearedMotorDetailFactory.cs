@@ -22,6 +22,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Media;
+using Type = Shared.Motor.DomainModel.Enums.Type;
 
 namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 {
@@ -101,7 +102,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var ts3 = GetMotorDetailsResult?.UseThermalModel == true
                 ? CreateSuitabilityDetailModel4MaxLoadTorque(true)
                 : CreateSuitabilityDetailModel4MaxLoadTorque(showDetails);
-            var overloadModels = Helper.GetOverloadModels(DimStatusMotor?.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Neutral, ConnectedMotorDimResults?.OverloadResults);
+            var overloadModels = Helper.GetOverloadModels(DimStatusMotor?.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown, ConnectedMotorDimResults?.OverloadResults);
             var ts11 = CreateSuitabilityDetailModel4MaxLoadSpeed(showDetails);
             var ts12 = CreateSuitabilityDetailModel4MaxLoadSpeedWithoutVpm(showDetails);
             var ts13 = CreateSuitabilityDetailModel4TerminalVoltage(showDetails);
@@ -131,13 +132,13 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                 suitabilityDetailModels.Add(ts26);
             }
 
-            if (GetMotorDetailsResult?.GearedMotorData != null && (Type.HasFlag(Type.Induction) || Type.HasFlag(Type.Linear)))
+            if (GetMotorDetailsResult?.GearedMotorData != null && (Type.HasFlag(Type.MainsMotorAtConverter) || Type.HasFlag(Type.Linear)))
             {
                 var ts25 = CreateSuitabilityDetailModel4MotorFrequency(showDetails);
                 suitabilityDetailModels.Add(ts25);
             }
 
-            if (GetMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.Induction))
+            if (GetMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.MainsMotorAtConverter))
             {
                 var ts24 = CreateSuitabilityDetailModel4OptimizedFor(showDetails);
                 suitabilityDetailModels.Add(ts24);
@@ -235,7 +236,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             }
 
             // The placeholder is always expanded.
-            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             return new SuitabilityDetailModel("ID_OilTemperature", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, true);
         }
 
@@ -253,7 +254,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                     showDetails);
             }
 
-            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             return new SuitabilityDetailModel("ID_OutputTorqueGearbox", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails);
         }
 
@@ -273,7 +274,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                     showDetails);
             }
 
-            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             return new SuitabilityDetailModel("ID_InputTorqueAdapter", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails);
         }
 
@@ -407,7 +408,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             {
                 if (IsEnableBearingLifetime)
                 {
-                    var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+                    var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
                     suitabilityDetailModels.Add(new SuitabilityDetailModel("ID_RadialForce_Bearing_Lifetime_Torque", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails));
                     suitabilityDetailModels.Add(new SuitabilityDetailModel("ID_RadialForce_Bearing_Lifetime_Radial_Force", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails));
 
@@ -447,7 +448,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             // The row appears only when the check is not Neutral. The limit is shown as "> 1" with
             // the prefix, and a missing service factor is shown as 0.
-            if (DimStatusMotor?.PortfolioSettings?.OkServiceFactorSimogearAtex1And21 != ValidationResult.Neutral)
+            if (DimStatusMotor?.PortfolioSettings?.OkServiceFactorSimogearAtex1And21 != ValidationResult.Unknown)
             {
                 return GetSuitabilityDetailModelWithLimit(
                     "ID_ServiceFactorSimogearAtex1And21",
@@ -470,7 +471,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             if (!IsSuitabilityDataAvailable)
             {
-                var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+                var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
                 suitabilityDetailModels.Add(new SuitabilityDetailModel("ID_MechanicalUtilization_Torque", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, true));
                 // Even with no data, a radial-force placeholder is added when output-shaft
                 // utilization exists. This keeps the row count the same as in the available case.
@@ -530,7 +531,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             else
             {
                 // The placeholders keep the three rows and their order while the data is missing.
-                var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+                var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
                 yield return new SuitabilityDetailModel("ID_MechanicalUtilization_LeverArm", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, true);
                 yield return new SuitabilityDetailModel("ID_MechanicalUtilization_ShaftLength", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, true);
                 yield return new SuitabilityDetailModel("ID_MechanicalUtilization_ShaftDiameter", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, true);
@@ -545,7 +546,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             string gravitationalTorqueLimit = string.Empty;
             string gravitationalTorqueOptimalUnit = "ID_NotAvailable";
             string gravitationalTorqueTooltip = string.Empty;
-            ImageSource gravitationalTorqueIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource gravitationalTorqueIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             string safetyFactorMotor = string.Empty;
             string safetyFactorMotorLimit = string.Empty;
             string safetyFactorMotorPrefix = string.Empty;
@@ -628,7 +629,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         safetyFactorMotor,
                         string.Empty,
                         safetyFactorMotorLimit,
-                        Icon: null,
+                        null,
                         safetyFactorMotorTooltip,
                         _isPending,
                         true)
@@ -655,7 +656,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         safetyFactorMotor,
                         string.Empty,
                         safetyFactorMotorLimit,
-                        Icon: null,
+                        null,
                         safetyFactorMotorTooltip,
                         _isPending,
                         true),
@@ -665,7 +666,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         safetyFactorLoad,
                         string.Empty,
                         safetyFactorLoadLimit,
-                        Icon: null,
+                        null,
                         safetyFactorLoadTooltip,
                         _isPending,
                         true)
@@ -690,7 +691,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
         public override IEnumerable<SuitabilityDetailModel> GetMechanicalBrakingDetailsData(bool showWithoutMechanics, bool showDetails, MechanicalBrakeDimensioningData dimensioningData, bool isMotorDataAvailable, bool withEmergencyCheck, string criticalMoveText)
         {
-            return GetMechanicalBrakingDetailsDataInternal(showWithoutMechanics, showDetails, dimensioningData, isMotorDataAvailable, withEmergencyCheck, criticalMoveText);
+            return GetMechanicalBrakingDetailsDataInternal(showWithoutMechanics, showDetails, dimensioningData, isMotorDataAvailable, withEmergencyCheck, criticalMoveText, false);
         }
 
         public IEnumerable<SuitabilityDetailModel> GetMechanicalBrakeProductDetailsData(bool showDetails)
@@ -875,10 +876,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             {
                 return new SuitabilityDetailModel(
                     suitabilityName,
-                    value: inputValue.Value.Value2String(3, CultureInfo.InvariantCulture),
-                    limit: null,
-                    unit: unit,
-                    Icon: null,
+                    Shared.Common.DomainModel.Commons.Formatting.GuiRelevant.Value2String(inputValue.Value, 3, CultureInfo.InvariantCulture),
+                    null,
+                    unit,
+                    null,
                     tooltip,
                     _isPending,
                     showDetails,
@@ -888,10 +889,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             {
                 return new SuitabilityDetailModel(
                     suitabilityName,
-                    value: "n/a",
-                    limit: null,
-                    unit: "ID_NotAvailable",
-                    Icon: null,
+                    "n/a",
+                    null,
+                    "ID_NotAvailable",
+                    null,
                     tooltip,
                     _isPending,
                     showDetails,
@@ -925,9 +926,9 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                 return new SuitabilityDetailModel(
                     suitabilityName,
                     string.Empty,
-                    limit: string.Empty,
-                    unit: optimalUnit,
-                    Icon: null,
+                    string.Empty,
+                    optimalUnit,
+                    null,
                     _isPending,
                     showDetails);
             }
@@ -935,7 +936,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             // A null validation result is shown with the Unknown icon, not the Neutral one.
             var icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(validationResult ?? ValidationResult.Unknown);
             // A failed check always expands its row, whatever the caller requested.
-            showDetails = validationResult == ValidationResult.Not_Ok || showDetails;
+            showDetails = validationResult == ValidationResult.Error || showDetails;
 
             return new SuitabilityDetailModel(
                 suitabilityName,
@@ -974,10 +975,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             return new SuitabilityDetailModel(
                     suitabilityName,
-                    value: optimalValue,
-                    limit: optimalLimit,
-                    unit: optimalUnit,
-                    Icon: icon,
+                    optimalValue,
+                    optimalLimit,
+                    optimalUnit,
+                    icon,
                     tooltip,
                     _isPending,
                     true);
@@ -988,7 +989,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var optimalValue = string.Empty;
             var optimalLimit = string.Empty;
             var optimalUnit = "ID_NotAvailable";
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1008,10 +1009,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             return new SuitabilityDetailModel(
                 "ID_ThermalUtilization",
-                value: optimalValue,
-                limit: optimalLimit,
-                unit: optimalUnit,
-                Icon: icon,
+                optimalValue,
+                optimalLimit,
+                optimalUnit,
+                icon,
                 _isPending,
                 true);
         }
@@ -1021,7 +1022,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var value = string.Empty;
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1039,10 +1040,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             return new SuitabilityDetailModel(
                 "ID_MaxTorqueUtilization",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 true);
         }
@@ -1053,7 +1054,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1067,15 +1068,15 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Torque);
 
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimStat);
-                warning = dimStat == ValidationResult.Not_Ok;
+                warning = dimStat == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_MaxMechanicalTorque",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1086,7 +1087,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             string tooltip = null;
             bool isChanged = false;
 
@@ -1102,7 +1103,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Speed);
 
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(dimStat);
-                warning = dimStat == ValidationResult.Not_Ok;
+                warning = dimStat == ValidationResult.Error;
 
                 // This applies only to linear motors whose operational data forbids VPM. If the
                 // catalog max speed differs from the adjusted speed without VPM, an info tooltip
@@ -1135,11 +1136,11 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             return new SuitabilityDetailModel(
                 "ID_MaxMotorSpeed",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
-                tooltip: tooltip,
+                value,
+                limit,
+                unit,
+                icon,
+                tooltip,
                 _isPending,
                 showDetails || warning,
                 isChanged);
@@ -1151,7 +1152,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             // This reads the motor technology before the availability check, so the motor data
             // must already exist here.
             bool isLinear = MotorTechnology.LinearMotor == MotorTechnology;
@@ -1169,10 +1170,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
 
             return new SuitabilityDetailModel(
                 "ID_MaxSpeedWithoutVPM",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails && warning);
         }
@@ -1183,7 +1184,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1212,15 +1213,15 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         new Siemens.Sizer.Significance.SZDouble(MotorVoltageData.MotorTerminalVoltage, 3),
                         Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Voltage).Item1;
 
-                warning = dimStat == ValidationResult.Not_Ok;
+                warning = dimStat == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_MotorTerminalVoltage",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1231,7 +1232,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1247,15 +1248,15 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                 value = UnitGlobalization.ConvertValueToOptimalUnit(
                         new Siemens.Sizer.Significance.SZDouble(MotorVoltageData.DcLinkVoltage, 3),
                         Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Voltage).Item1;
-                warning = DimStatusMotor.Mains.Ok_Voltage_DC_Link == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.Mains.Ok_Voltage_DC_Link == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_InsulationStrength",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1266,7 +1267,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1277,15 +1278,15 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Length);
 
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.Environment.Ok_Altitude);
-                warning = DimStatusMotor.Environment.Ok_Altitude == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.Environment.Ok_Altitude == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_InstallationAltitude",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1296,7 +1297,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
@@ -1307,15 +1308,15 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Temperature);
 
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.Environment.Ok_AmbientTemperature);
-                warning = DimStatusMotor.Environment.Ok_AmbientTemperature == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.Environment.Ok_AmbientTemperature == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_AmbientTemperature",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1325,7 +1326,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var value = string.Empty;
             var limit = string.Empty;
             bool warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable && Type.HasFlag(Type.Linear))
             {
@@ -1345,15 +1346,15 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                 // Only a result other than Ok and Neutral expands the row, so Intermediate counts
                 // as a warning here.
                 warning = DimStatusMotor.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Ok
-                          && DimStatusMotor.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Neutral;
+                          && DimStatusMotor.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Unknown;
             }
 
             return new SuitabilityDetailModel(
                 "ID_EnergyEfficiencyClass",
-                value: value,
-                limit: limit,
+                value,
+                limit,
                 string.Empty,
-                Icon: icon,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1364,11 +1365,11 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = "ID_NotAvailable";
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
-                if (Type.HasFlag(Type.Induction) || Type.HasFlag(Type.Linear))
+                if (Type.HasFlag(Type.MainsMotorAtConverter) || Type.HasFlag(Type.Linear))
                 {
                     // A null selection leaves the value empty and the icon neutral, but the
                     // catalog limit is still filled below.
@@ -1410,16 +1411,16 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
                         limit = _globalization.GetTranslatedText("ID_104P87");
                     }
 
-                    warning = DimStatusMotor.DimensioningSpecs.Ok_Frequency == ValidationResult.Not_Ok;
+                    warning = DimStatusMotor.DimensioningSpecs.Ok_Frequency == ValidationResult.Error;
                 }
             }
 
             return new SuitabilityDetailModel(
                 "ID_Motor_Frequency",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1430,24 +1431,24 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var value = string.Empty;
             var limit = string.Empty;
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
-            if (IsSuitabilityDataAvailable && Type.HasFlag(Type.Induction))
+            if (IsSuitabilityDataAvailable && Type.HasFlag(Type.MainsMotorAtConverter))
             {
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.DimensioningSpecs.Ok_OptimizedFor);
                 // Both OptimizedFor values are read with .Value, so they must be set for induction
                 // motors with available data.
                 value = _globalization.GetTranslatedText(DimensioningSpecifications.MotorDimSpecs.OptimizedFor.Value.GetTextId());
                 limit = _globalization.GetTranslatedText(MotorCatalogData.OptimizedFor.Value.GetTextId());
-                warning = DimStatusMotor.DimensioningSpecs.Ok_OptimizedFor == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.DimensioningSpecs.Ok_OptimizedFor == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                "ID_OptimizedFor",
-               value: value,
-               limit: limit,
-               unit: null,
-               Icon: icon,
+               value,
+               limit,
+               null,
+               icon,
                _isPending,
                showDetails || warning);
         }
@@ -1458,20 +1459,20 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = string.Empty;
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.Constraints.Ok_DriveSystem);
-                warning = DimStatusMotor.Constraints.Ok_DriveSystem == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.Constraints.Ok_DriveSystem == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_MotorConverterCombination",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1482,22 +1483,22 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var limit = string.Empty;
             var unit = string.Empty;
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 // The geared motor data carries this overall specification status, not the motor
                 // status.
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(MotorData.Ok_DimensioningSpecifications);
-                warning = MotorData.Ok_DimensioningSpecifications == ValidationResult.Not_Ok;
+                warning = MotorData.Ok_DimensioningSpecifications == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_Dimensioning_Specifications",
-                value: value,
-                limit: limit,
-                unit: unit,
-                Icon: icon,
+                value,
+                limit,
+                unit,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1505,20 +1506,20 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         private SuitabilityDetailModel CreateSuitabilityDetailModel4PortfolioSelection(bool showDetails)
         {
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.PortfolioSettings.SumStateWithoutSafety);
-                warning = DimStatusMotor.PortfolioSettings.SumStateWithoutSafety == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.PortfolioSettings.SumStateWithoutSafety == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_Axis_PortfolioSelection",
-                value: string.Empty,
-                limit: string.Empty,
-                unit: string.Empty,
-                Icon: icon,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1526,20 +1527,20 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         private SuitabilityDetailModel CreateSuitabilityDetailModel4MotorEncoderSafety(bool showDetails)
         {
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.PortfolioSettings.SumStateWithoutSafety);
-                warning = DimStatusMotor.PortfolioSettings.SumStateWithoutSafety == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.PortfolioSettings.SumStateWithoutSafety == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_Axis_PortfolioSelection",
-                value: string.Empty,
-                limit: string.Empty,
-                unit: string.Empty,
-                Icon: icon,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1547,21 +1548,21 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         private SuitabilityDetailModel CreateSuitabilityDetailModel4CurrentComputable(bool showDetails)
         {
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 // A missing current check shows a neutral icon, and no warning is raised.
-                icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(GetMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Neutral);
-                warning = GetMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable == ValidationResult.Not_Ok;
+                icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(GetMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Unknown);
+                warning = GetMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_ValidationOfCurrentCalculability",
-                value: string.Empty,
-                limit: string.Empty,
-                unit: string.Empty,
-                Icon: icon,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1569,23 +1570,23 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         private SuitabilityDetailModel CreateSuitabilityDetailModel4LoadDistributionMotorOrderNumberWarning()
         {
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             string iconTooltip = null;
 
             if (IsSuitabilityDataAvailable)
             {
                 // A null distribution type counts as Single, which sets no name. Mismatched motor
                 // sides give the Intermediate icon. Matching or unknown sides stay Neutral.
-                var loadDistributionType = GetMotorDetailsResult?.LoadDistributionType ?? LoadDistributionType.Single;
+                var loadDistributionType = GetMotorDetailsResult?.LoadDistributionType ?? LoadDistributionType.None;
 
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(
                     (GetMotorDetailsResult?.LoadDistributionMotorSidesMatch ?? true)
-                        ? ValidationResult.Neutral
-                        : ValidationResult.Intermediate);
+                        ? ValidationResult.Unknown
+                        : ValidationResult.Warning);
 
                 warning = GetMotorDetailsResult?.LoadDistributionMotorSidesMatch == false;
 
-                if (loadDistributionType.Equals(LoadDistributionType.Duo))
+                if (loadDistributionType.Equals(LoadDistributionType.Gantry))
                 {
                     iconTooltip = "Sizer_ID_GantryMotorEqualOrderNumbers_Warning_Title";
                 }
@@ -1599,10 +1600,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             // Only a mismatch expands this row; the showDetails flag is not used here.
             return new SuitabilityDetailModel(
                 suitabilityName: iconTooltip,
-                value: string.Empty,
-                limit: string.Empty,
-                unit: string.Empty,
-                Icon: icon,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                icon,
                 _isPending,
                 warning);
         }
@@ -1610,20 +1611,20 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         private SuitabilityDetailModel CreateSuitabilityDetailModel4OperationConditions(bool showDetails)
         {
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.OkOperatingConditions);
-                warning = DimStatusMotor.OkOperatingConditions == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.OkOperatingConditions == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_Operating_Conditions",
-                value: string.Empty,
-                limit: string.Empty,
-                unit: string.Empty,
-                Icon: icon,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                icon,
                 _isPending,
                 showDetails || warning);
         }
@@ -1631,20 +1632,20 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
         private SuitabilityDetailModel CreateSuitabilityDetailModel4SelectedFreqConv(bool showDetails)
         {
             var warning = false;
-            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+            ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
             if (IsSuitabilityDataAvailable)
             {
                 icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimStatusMotor.OkSelectedFreqConv);
-                warning = DimStatusMotor.OkSelectedFreqConv == ValidationResult.Not_Ok;
+                warning = DimStatusMotor.OkSelectedFreqConv == ValidationResult.Error;
             }
 
             return new SuitabilityDetailModel(
                 "ID_SelectedFreqConverter",
-                value: string.Empty,
-                limit: string.Empty,
-                unit: string.Empty,
-                Icon: icon,
+                string.Empty,
+                string.Empty,
+                string.Empty,
+                icon,
                 _isPending,
                 showDetails || warning);
         }

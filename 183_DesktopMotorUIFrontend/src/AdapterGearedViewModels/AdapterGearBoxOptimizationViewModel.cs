@@ -4,12 +4,12 @@ using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Icons;
+using ImageProvider = Desktop.Common.UI.Icons.ImageProvider;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.Infrastructure.Globalization;
 using Desktop.Motor.UI.Backend;
 using Desktop.Motor.UI.Backend.AdapterGearedMotor;
-using Desktop.Motor.UI.Printing.ReportTypes.Adapter;
 using Cyravex.Base.Ui.Controls;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
@@ -232,13 +232,13 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             // picked up by these strategies.
             _gearBoxConfigurationStrategy = new StartConfigurationMotorSelectorControllerStrategy(
                 _axis,
-                DetailedConfigurationProductType.GearBox,
+                DetailedConfigurationProductType.GearBoxForAdapterGearedMotor,
                 _globalization.GetCurrentCulture(),
                 _configInputBuilderFactory);
 
             _motorConfigurationStrategy = new StartConfigurationMotorSelectorControllerStrategy(
                 _axis,
-                DetailedConfigurationProductType.Motor,
+                DetailedConfigurationProductType.MotorForAdapterGearedMotor,
                 _globalization.GetCurrentCulture(),
                 _configInputBuilderFactory);
 
@@ -335,19 +335,19 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             // state leaves IsPending as it was.
             switch (_optimizationController.GearedMotorOptimizationState)
             {
-                case SearchServiceState.CalculationPending:
+                case SearchServiceState.Pending:
                     IsPending = true;
                     break;
 
-                case SearchServiceState.CalculationRunning:
+                case SearchServiceState.ServiceIsRunning:
                     IsPending = true;
                     break;
 
-                case SearchServiceState.CalculationFinishWithFoundResult:
+                case SearchServiceState.ServiceSucceeded:
                     IsPending = false;
                     break;
 
-                case SearchServiceState.CalculationFinishWithoutResult:
+                case SearchServiceState.ServiceFailed:
                     IsPending = false;
                     break;
             }
@@ -359,7 +359,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
         /// </summary>
         private void OnGearBoxConfigurationStateChanged(object sender, EventArgs e)
         {
-            if (_optimizationController.GearBoxConfigurationState == SearchServiceState.CalculationRunning)
+            if (_optimizationController.GearBoxConfigurationState == SearchServiceState.ServiceIsRunning)
             {
                 _popupService.BlockUserInput();
             }
@@ -369,13 +369,13 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
         {
             switch (_optimizationController.MotorConfigurationState)
             {
-                case SearchServiceState.CalculationRunning:
+                case SearchServiceState.ServiceIsRunning:
                     _popupService.BlockUserInput();
                     break;
-                case SearchServiceState.CalculationPending:
-                case SearchServiceState.CalculationFinishWithoutResult:
+                case SearchServiceState.Pending:
+                case SearchServiceState.ServiceFailed:
                     break;
-                case SearchServiceState.CalculationFinishWithFoundResult:
+                case SearchServiceState.ServiceSucceeded:
                     // The chosen alternative is applied only once the motor configuration run
                     // finishes with a result. It is passed together with the gearbox and motor
                     // configuration results of that same run. The field stays null until one of

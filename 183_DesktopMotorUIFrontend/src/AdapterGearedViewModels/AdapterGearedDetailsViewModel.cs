@@ -135,7 +135,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             _rampUpController = rampUpController;
             // The ramp-up view model is created here but initialized only in Initialize and
             // deinitialized in Deinitialize, matching the lifetime of the other child view models.
-            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.View, popupService, _rampUpController, globalization, featureToggleState);
+            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, popupService, _rampUpController, globalization, featureToggleState);
         }
 
         #endregion
@@ -321,7 +321,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             // These brake flags are read from the strategy after it has been initialized. They are
             // set on the backing fields, so no change notification is raised here; UpdateContent
             // sets them again on every result.
-            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Emergency;
+            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Yes;
             _showMechanicalBrakeSuitabilityWithoutMechanics = !DetailsControllerStrategy.IsMechanicsSpecifiedForMechanicalBrake;
             // The details button is shown only when mechanics are specified for the mechanical
             // brake.
@@ -365,7 +365,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             this.GearBoxSuitabilityCollection = new ObservableCollection<SuitabilityDetailModel>(detailFactory.GetGearBoxSuitabilityData(_showGearBoxDetails));
             this.FillGearBoxProductDetailsCollection(detailFactory);
 
-            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Emergency;
+            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Yes;
             _showMechanicalBrakeSuitabilityWithoutMechanics = !DetailsControllerStrategy.IsMechanicsSpecifiedForMechanicalBrake;
             ShowMechanicalBrakeShowDetailsButton = !_showMechanicalBrakeSuitabilityWithoutMechanics;
             
@@ -582,8 +582,8 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
                 TitleTextId = "Motor - Developer Infos",
                 OkCommand = this._developerInfoViewModel.OkCommand,
                 CancelCommand = this._developerInfoViewModel.CancelCommand,
-                Buttons = SizerPopupFooterButtons.OK,
-                Size = SizerPopUpSize.Normal,
+                Buttons = SizerPopupFooterButtons.Ok,
+                Size = SizerPopUpSize.Default,
                 HeaderButtons = SizerPopupHeaderButtons.Close,
                 CloseCommand = this._developerInfoViewModel.CancelCommand
             };

@@ -17,7 +17,6 @@ using Desktop.Motor.UI.Frontend.Common.Models.Factory;
 using Desktop.Motor.UI.Frontend.Common.ViewModels;
 using Desktop.Motor.UI.Frontend.GearViewModels;
 using Desktop.Motor.UI.Printing;
-using Desktop.Motor.UI.Printing.Configurators;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -281,13 +280,13 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             // initialize controller strategy
             StartConfigurationControllerStrategy = new StartConfigurationMotorSelectorControllerStrategy(
                 Axis,
-                DetailedConfigurationProductType.ClassXotorAdapter,
+                DetailedConfigurationProductType.MotorForAdapterGearedMotor,
                 CultureInfo,
                 _configInputBuilderFactory);
 
             _gearBoxAdapterStartConfigurationControllerStrategy = new StartConfigurationMotorSelectorControllerStrategy(
                 Axis,
-                DetailedConfigurationProductType.ClassXotorAdapterGearBox,
+                DetailedConfigurationProductType.GearBoxForAdapterGearedMotor,
                 CultureInfo,
                 _configInputBuilderFactory);
 

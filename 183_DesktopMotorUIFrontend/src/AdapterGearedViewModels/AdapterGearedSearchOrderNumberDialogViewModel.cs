@@ -211,17 +211,16 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
 
             switch (_adapterGearedSearchOrderNumberDialogControllerStrategy.State)
             {
-                case SearchServiceState.NotStarted:
-                case SearchServiceState.Stopped:
+                case SearchServiceState.__Uninitialized__:
                     break;
-                case SearchServiceState.UnInitialized:
+                case SearchServiceState.Initial:
                     FoundMotorProduct = new ArticleDetailsForUI();
                     _motorInfo = null;
                     _gearboxAndAdapterInfo = null;
                     _configurationMotor = null;
                     _configurationGearBox = null;
                     break;
-                case SearchServiceState.ServiceNotYetExecuted:
+                case SearchServiceState.ServiceIsRunning:
                     FoundMotorProduct = new ArticleDetailsForUI();
                     _motorInfo = null;
                     _gearboxAndAdapterInfo = null;
@@ -229,7 +228,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
                     _configurationGearBox = null;
                     IsSearching = true;
                     break;
-                case SearchServiceState.HaveNoResult:
+                case SearchServiceState.ServiceFailed:
                     // Unlike the cases above, this one keeps the configurations. OK stays disabled
                     // anyway, because it also needs both infos.
                     FoundMotorProduct = new ArticleDetailsForUI();
@@ -239,7 +238,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
                     IsError = true;
                     ErrorTextId = "ID_Search_NotAvailable";
                     break;
-                case SearchServiceState.HaveEstimation:
+                case SearchServiceState.ServiceSucceeded:
                     IsSearching = false;
 
                     // With a null Result, all three checks below are false, so HaveEstimation then
@@ -376,7 +375,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             {
                 return _nonGearedArticleInfoExtractor.ExtractInfoTreatedAsServo(motorInfo);
             }
-            else if (type.HasFlag(Type.ConverterFedMainsMotor))
+            else if (type.HasFlag(Type.MainsMotorAtConverter))
             {
                 return _nonGearedArticleInfoExtractor.ExtractInfoMainsMotorAtConverter(motorInfo);
             }
@@ -486,7 +485,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
         public bool OnOkCanExecute()
         {
             // OK requires a finished estimation and all four cached parts of the combination.
-            return _adapterGearedSearchOrderNumberDialogControllerStrategy.State == SearchServiceState.HaveEstimation
+            return _adapterGearedSearchOrderNumberDialogControllerStrategy.State == SearchServiceState.ServiceSucceeded
                 && _motorInfo != null && _gearboxAndAdapterInfo != null && _configurationMotor != null && _configurationGearBox != null;
         }
 

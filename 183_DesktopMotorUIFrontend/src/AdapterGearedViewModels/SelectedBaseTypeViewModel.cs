@@ -127,7 +127,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
         {
             // The strategy is created anew on each Initialize, so a later Deinitialize detaches
             // its handlers from this instance only.
-            SelectedBaseTypeControllerStrategy = new SelectedBaseTypeControllerStrategy(Axis,
+            SelectedBaseTypeControllerStrategy = new Desktop.Motor.UI.Backend.AdapterGearedMotor.SelectedBaseTypeControllerStrategy(Axis,
                 ChangeObserver,
                 AuxiliaryInterfacesFactory
                     .ConverterDataProviderFactory,

@@ -80,7 +80,7 @@ public partial class BaseTypeListView
         // Workaround for recalculation of the popup position, we need to trigger this manually.
         //  For some reason the calculation is currently not done, but the horizontal offset is set to 0
         //  The below lines of code force a recalculation.
-        int horizontalOffsetCopy = FilterPopup.HorizontalOffset;
+        double horizontalOffsetCopy = FilterPopup.HorizontalOffset;
         // Setting a different value and then the original one makes the popup place itself again
         // next to the canvas; setting the same value alone would raise no change.
         FilterPopup.HorizontalOffset = horizontalOffsetCopy + 1;
@@ -160,7 +160,7 @@ public partial class BaseTypeListView
                 FindSuitableAdapterGearedMotorsInput,
                 FindSuitableAdapterGearedMotorsResult, MotorBaseTypeData>)!
             .StatisticService.Record(
-                StatisticEventId.SelectionSelectedSingleAdapterGearedMotor);
+                StatisticEventId.BasetypeSelectedViaDoubleClick);
 
         TheImproveViewSpaceButton.ExpandViews();
     }

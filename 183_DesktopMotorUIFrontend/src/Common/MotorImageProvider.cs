@@ -31,41 +31,41 @@ namespace Desktop.Motor.UI.Frontend.Common
 		public (ImageSource, string) GetDimensioningIcon4MotorAndGearBoxStateError(MotorDimensioningStatus motorStatus, GearBoxDimensioningStatus gearBoxState,
 			ValidationResult statusBrakingRampChecks, ValidationResult statusCurrentCalculation, ValidationResult radialForceStatus, ValidationResult serviceFactorStatus)
 		{
-			if (motorStatus?.Ok_Environment == ValidationResult.Fail || motorStatus?.Ok_Mains == ValidationResult.Fail)
+			if (motorStatus?.Ok_Environment == ValidationResult.Error || motorStatus?.Ok_Mains == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorEnvironmentImage, "ID_MsgErrorMotorEnvironment");
 			}
 
 			// A gearbox spec failure or a service factor failure is reported as the motor
 			// dimensioning message, not as a gearbox message.
-			if (motorStatus?.Ok_DimensioningSpecs == ValidationResult.Fail || gearBoxState?.DimSpecsAndPortfolio?.Ok_DimensioningSpecs == ValidationResult.Fail || serviceFactorStatus == ValidationResult.Fail)
+			if (motorStatus?.Ok_DimensioningSpecs == ValidationResult.Error || gearBoxState?.DimSpecsAndPortfolio?.Ok_DimensioningSpecs == ValidationResult.Error || serviceFactorStatus == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorCompatibilityImage, "ID_MsgErrorMotorDimensioning");
 			}
 
-			if (motorStatus?.Ok_Constraints == ValidationResult.Fail)
+			if (motorStatus?.Ok_Constraints == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorCompatibilityImage, "ID_MsgErrorValidationMotorFreqConvCombination");
 			}
 
 			// A braking ramp failure counts as a motor load failure and shares its message.
-			if (motorStatus?.Ok_LoadMotor == ValidationResult.Fail ||
-				statusBrakingRampChecks == ValidationResult.Fail)
+			if (motorStatus?.Ok_LoadMotor == ValidationResult.Error ||
+				statusBrakingRampChecks == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorLoadImage, "ID_MsgErrorMotorLoad");
 			}
-			else if (statusCurrentCalculation == ValidationResult.Fail)
+			else if (statusCurrentCalculation == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorLoadImage, "ID_MsgErrorMotorCurrentNotCalculable");
 			}
 
-			if (gearBoxState?.Mechanical?.Ok_LoadGearBox == ValidationResult.Fail)
+			if (gearBoxState?.Mechanical?.Ok_LoadGearBox == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorGearboxImage, "ID_MsgGearBoxNotSuitableToLoad");
 			}
 
 			// Radial force has its own image but reuses the gearbox message key.
-			if (radialForceStatus == ValidationResult.Fail)
+			if (radialForceStatus == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorRadialForceImage, "ID_MsgGearBoxNotSuitableToLoad");
 			}
@@ -81,7 +81,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 		public (ImageSource, string) GetDimensioningIcon4MotorAndGearBoxState(ValidationResult sumStatus, MotorDimensioningStatus motorStatus,
 			GearBoxDimensioningStatus gearBoxState, ValidationResult statusBrakingRampChecks, ValidationResult statusCurrentCalculation, ValidationResult radialForceStatus, ValidationResult serviceFactorStatus)
 		{
-			if (sumStatus == ValidationResult.Fail || gearBoxState?.Mechanical?.Ok_LoadGearBox == ValidationResult.Fail)
+			if (sumStatus == ValidationResult.Error || gearBoxState?.Mechanical?.Ok_LoadGearBox == ValidationResult.Error)
 			{
 				return GetDimensioningIcon4MotorAndGearBoxStateError(motorStatus, gearBoxState, statusBrakingRampChecks, statusCurrentCalculation, radialForceStatus, serviceFactorStatus);
 			}
@@ -108,7 +108,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 					return (ImageProvider.StatusWarning20Image, "ID_MsgStatusWarning");
 				}
 			}
-			else if (sumStatus == ValidationResult.DontKnow && gearBoxState?.Mechanical?.Ok_LoadGearBox == ValidationResult.DontKnow)
+			else if (sumStatus == ValidationResult.Unknown && gearBoxState?.Mechanical?.Ok_LoadGearBox == ValidationResult.Unknown)
 			{
 				return (ImageProvider.StatusIrrelevant20Image, "ID_MsgStatusIrrelevant");
 			}
@@ -116,11 +116,11 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return (ImageProvider.StatusUnknown20Image, "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Suppressed)
+			else if (sumStatus == ValidationResult.Irrelevant)
 			{
 				// A suppressed sum hides the icon only when the gearbox is also suppressed or
 				// DontKnow. Otherwise it drops through, so a radial force issue can still show.
-				if (gearBoxState?.SumState == ValidationResult.Suppressed || gearBoxState?.SumState == ValidationResult.DontKnow)
+				if (gearBoxState?.SumState == ValidationResult.Irrelevant || gearBoxState?.SumState == ValidationResult.Unknown)
 				{
 					return (null, null);
 				}
@@ -128,7 +128,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 
 			// Reached for suppressed states with a relevant gearbox, and for states not matched
 			// above. A radial force warning is shown with the error image.
-			if (radialForceStatus == ValidationResult.Warning || radialForceStatus == ValidationResult.Fail)
+			if (radialForceStatus == ValidationResult.Warning || radialForceStatus == ValidationResult.Error)
 			{
 				return (ImageProvider.StatusErrorRadialForceImage, "ID_MsgGearBoxNotSuitableToLoad");
 			}
@@ -145,28 +145,28 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return (ImageProvider.StatusUnknown20Image, "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Fail)
+			else if (sumStatus == ValidationResult.Error)
 			{
 				// Same priority as the motor version, but without the gearbox checks, because this
 				// overload gets no gearbox status.
-				if (baseTypeStatus?.Ok_Environment == ValidationResult.Fail || baseTypeStatus?.Ok_Mains == ValidationResult.Fail)
+				if (baseTypeStatus?.Ok_Environment == ValidationResult.Error || baseTypeStatus?.Ok_Mains == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorEnvironmentImage, "ID_MsgErrorMotorEnvironment");
 				}
-				else if (baseTypeStatus?.Ok_DimensioningSpecs == ValidationResult.Fail)
+				else if (baseTypeStatus?.Ok_DimensioningSpecs == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorCompatibilityImage, "ID_MsgErrorMotorDimensioning");
 				}
-				else if (baseTypeStatus?.Ok_Constraints == ValidationResult.Fail)
+				else if (baseTypeStatus?.Ok_Constraints == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorCompatibilityImage, "ID_MsgErrorValidationMotorFreqConvCombination");
 				}
-				else if (baseTypeStatus?.Ok_LoadMotor == ValidationResult.Fail ||
-					statusBrakingRampChecks == ValidationResult.Fail)
+				else if (baseTypeStatus?.Ok_LoadMotor == ValidationResult.Error ||
+					statusBrakingRampChecks == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorLoadImage, "ID_MsgErrorMotorLoad");
 				}
-				else if (statusCurrentCalculation == ValidationResult.Fail)
+				else if (statusCurrentCalculation == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorLoadImage, "ID_MsgErrorMotorCurrentNotCalculable");
 				}
@@ -186,7 +186,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 
 				return (ImageProvider.StatusWarning20Image, "ID_MsgStatusWarning");
 			}
-			else if (sumStatus == ValidationResult.DontKnow)
+			else if (sumStatus == ValidationResult.Unknown)
 			{
 				return (ImageProvider.StatusIrrelevant20Image, "ID_MsgStatusIrrelevant");
 			}
@@ -195,7 +195,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 
 				return (ImageProvider.StatusUnknown20Image, "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Suppressed)
+			else if (sumStatus == ValidationResult.Irrelevant)
 			{
 				// Null image and null key mean the caller shows no status at all.
 				return (null, null);
@@ -214,26 +214,26 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return (ImageProvider.StatusUnknown20Image, "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Fail)
+			else if (sumStatus == ValidationResult.Error)
 			{
-				if (baseTypeStatus.Ok_Environment == ValidationResult.Fail || baseTypeStatus.Ok_Mains == ValidationResult.Fail)
+				if (baseTypeStatus.Ok_Environment == ValidationResult.Error || baseTypeStatus.Ok_Mains == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorEnvironmentImage, "ID_MsgErrorMotorEnvironment");
 				}
-				else if (baseTypeStatus.Ok_DimensioningSpecs == ValidationResult.Fail)
+				else if (baseTypeStatus.Ok_DimensioningSpecs == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorCompatibilityImage, "ID_MsgErrorMotorDimensioning");
 				}
-				else if (baseTypeStatus.Ok_Constraints == ValidationResult.Fail)
+				else if (baseTypeStatus.Ok_Constraints == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorCompatibilityImage, "ID_MsgErrorValidationMotorFreqConvCombination");
 				}
-				else if (baseTypeStatus.Ok_LoadMotor == ValidationResult.Fail ||
-					statusBrakingRampChecks == ValidationResult.Fail)
+				else if (baseTypeStatus.Ok_LoadMotor == ValidationResult.Error ||
+					statusBrakingRampChecks == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorLoadImage, "ID_MsgErrorMotorLoad");
 				}
-				else if (statusCurrentCalculation == ValidationResult.Fail)
+				else if (statusCurrentCalculation == ValidationResult.Error)
 				{
 					return (ImageProvider.StatusErrorLoadImage, "ID_MsgErrorMotorCurrentNotCalculable");
 				}
@@ -253,7 +253,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 
 				return (ImageProvider.StatusWarning20Image, "ID_MsgStatusWarning");
 			}
-			else if (sumStatus == ValidationResult.DontKnow)
+			else if (sumStatus == ValidationResult.Unknown)
 			{
 				return (ImageProvider.StatusIrrelevant20Image, "ID_MsgStatusIrrelevant");
 			}
@@ -261,7 +261,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return (ImageProvider.StatusUnknown20Image, "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Suppressed)
+			else if (sumStatus == ValidationResult.Irrelevant)
 			{
 				return (null, null);
 			}
@@ -279,7 +279,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return ("ID_StatusUnknown_20x20", "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Fail)
+			else if (sumStatus == ValidationResult.Error)
 			{
 				// The gearbox and service factor are only looked at when the sum has already
 				// failed. A gearbox-only failure with a passing sum gives no gearbox error here.
@@ -289,7 +289,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return GetDimensioningIconId4MotorStateWarning(baseTypeStatus);
 			}
-			else if (sumStatus == ValidationResult.DontKnow)
+			else if (sumStatus == ValidationResult.Unknown)
 			{
 				return ("ID_StatusIrrelevant_20x20", "ID_MsgStatusIrrelevant");
 			}
@@ -297,7 +297,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return ("ID_StatusUnknown_20x20", "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Suppressed)
+			else if (sumStatus == ValidationResult.Irrelevant)
 			{
 				return (null, null);
 			}
@@ -330,28 +330,28 @@ namespace Desktop.Motor.UI.Frontend.Common
 				// Uses the error icon but the Unknown message, so callers still see the failure.
 				return ("ID_StatusError_20x20", "ID_MsgStatusUnknown");
 			}
-			else if (baseTypeStatus.Ok_Environment == ValidationResult.Fail || baseTypeStatus.Ok_Mains == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_Environment == ValidationResult.Error || baseTypeStatus.Ok_Mains == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorEnvironment", "ID_MsgErrorMotorEnvironment");
 			}
-			else if (baseTypeStatus.Ok_DimensioningSpecs == ValidationResult.Fail || gearBoxStatus?.DimSpecsAndPortfolio?.Ok_DimensioningSpecs == ValidationResult.Fail || statusServiceFactor == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_DimensioningSpecs == ValidationResult.Error || gearBoxStatus?.DimSpecsAndPortfolio?.Ok_DimensioningSpecs == ValidationResult.Error || statusServiceFactor == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorCompatibility", "ID_MsgErrorMotorDimensioning");
 			}
-			else if (baseTypeStatus.Ok_Constraints == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_Constraints == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorCompatibility", "ID_MsgErrorValidationMotorFreqConvCombination");
 			}
-			else if (baseTypeStatus.Ok_LoadMotor == ValidationResult.Fail ||
-				statusBrakingRampChecks == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_LoadMotor == ValidationResult.Error ||
+				statusBrakingRampChecks == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorLoad", "ID_MsgErrorMotorLoad");
 			}
-			else if (gearBoxStatus?.Mechanical?.Ok_LoadGearBox == ValidationResult.Fail)
+			else if (gearBoxStatus?.Mechanical?.Ok_LoadGearBox == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorGearbox", "ID_MsgGearBoxNotSuitableToLoad");
 			}
-			else if (statusCurrentCalculation == ValidationResult.Fail)
+			else if (statusCurrentCalculation == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorLoad", "ID_MsgErrorMotorCurrentNotCalculable");
 			}
@@ -367,7 +367,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				GearboxType.Helical => "ID_GearboxMountingPositionHelical",
 				GearboxType.ParallelShaft => "ID_GearboxMountingPositionParallelShaft",
-				GearboxType.Bevel => "ID_GearboxMountingPositionBevel",
+				GearboxType.BevelHelical => "ID_GearboxMountingPositionBevel",
 				GearboxType.HelicalWorm => "ID_GearboxMountingPositionHelicalWorm",
 				GearboxType.Worm => "ID_GearboxMountingPositionWorm",
 				GearboxType.CoolingTower => "ID_GearboxMountingPositionCoolingTower",
@@ -385,7 +385,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 				GearboxType.Helical => "ID_GearboxHelical",
 				GearboxType.ParallelShaft => "ID_GearboxParallelShaft",
 				GearboxType.CoolingTower => "ID_GearboxCoolingTower",
-				GearboxType.Bevel => "ID_GearboxBevel",
+				GearboxType.BevelHelical => "ID_GearboxBevel",
 				GearboxType.HelicalWorm => "ID_GearboxHelicalWorm",
 				GearboxType.Worm => "ID_GearboxWorm",
 				GearboxType.ElectrifiedMonorail => "ID_GearboxElectrifiedMonorailSystem",
@@ -398,7 +398,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 				GearboxType.Helical => "ID_GearboxAdapterHelical",
 				GearboxType.ParallelShaft => "ID_GearboxAdapterParallelShaft",
 				GearboxType.CoolingTower => "ID_GearboxAdapterCoolingTower",
-				GearboxType.Bevel => "ID_GearboxAdapterBevel",
+				GearboxType.BevelHelical => "ID_GearboxAdapterBevel",
 				GearboxType.HelicalWorm => "ID_GearboxAdapterHelicalWorm",
 				GearboxType.Worm => "ID_GearboxAdapterWorm",
 				GearboxType.ElectrifiedMonorail => "ID_GearboxAdapterElectricMonorailSystem",
@@ -412,7 +412,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 		public static (string, string) GetDimensioningIconId4LinearMotor(ValidationResult sumStatus, LinearMotorDimensioningStatus baseTypeStatus, ValidationResult statusBrakingRampChecks, ValidationResult statusCurrentCalculation,
 			GearBoxDimensioningStatus gearBoxStatus, ValidationResult statusServiceFactor)
 		{
-			if (sumStatus == ValidationResult.Fail)
+			if (sumStatus == ValidationResult.Error)
 			{
 				return GetDimensioningIconId4LinearMotorStateError(baseTypeStatus, statusBrakingRampChecks, statusCurrentCalculation, gearBoxStatus, statusServiceFactor);
 			}
@@ -420,7 +420,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return GetDimensioningIconId4LinearMotorStateWarning(baseTypeStatus);
 			}
-			else if (sumStatus == ValidationResult.DontKnow)
+			else if (sumStatus == ValidationResult.Unknown)
 			{
 				return ("ID_StatusIrrelevant_20x20", "ID_MsgStatusIrrelevant");
 			}
@@ -428,7 +428,7 @@ namespace Desktop.Motor.UI.Frontend.Common
 			{
 				return ("ID_StatusUnknown_20x20", "ID_MsgStatusUnknown");
 			}
-			else if (sumStatus == ValidationResult.Suppressed)
+			else if (sumStatus == ValidationResult.Irrelevant)
 			{
 				return (null, null);
 			}
@@ -451,28 +451,28 @@ namespace Desktop.Motor.UI.Frontend.Common
 		private static (string, string) GetDimensioningIconId4LinearMotorStateError(LinearMotorDimensioningStatus baseTypeStatus, ValidationResult statusBrakingRampChecks, ValidationResult statusCurrentCalculation,
 			GearBoxDimensioningStatus gearBoxStatus, ValidationResult statusServiceFactor)
 		{
-			if (baseTypeStatus.Ok_Environment == ValidationResult.Fail || baseTypeStatus.Ok_Mains == ValidationResult.Fail)
+			if (baseTypeStatus.Ok_Environment == ValidationResult.Error || baseTypeStatus.Ok_Mains == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorEnvironment", "ID_MsgErrorMotorEnvironment");
 			}
-			else if (baseTypeStatus.Ok_DimensioningSpecs == ValidationResult.Fail || gearBoxStatus?.DimSpecsAndPortfolio?.Ok_DimensioningSpecs == ValidationResult.Fail || statusServiceFactor == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_DimensioningSpecs == ValidationResult.Error || gearBoxStatus?.DimSpecsAndPortfolio?.Ok_DimensioningSpecs == ValidationResult.Error || statusServiceFactor == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorCompatibility", "ID_MsgErrorMotorDimensioning");
 			}
-			else if (baseTypeStatus.Ok_Constraints == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_Constraints == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorCompatibility", "ID_MsgErrorValidationMotorFreqConvCombination");
 			}
-			else if (baseTypeStatus.Ok_LoadMotor == ValidationResult.Fail ||
-				statusBrakingRampChecks == ValidationResult.Fail)
+			else if (baseTypeStatus.Ok_LoadMotor == ValidationResult.Error ||
+				statusBrakingRampChecks == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorLoad", "ID_MsgErrorMotorLoad");
 			}
-			else if (gearBoxStatus?.Mechanical?.Ok_LoadGearBox == ValidationResult.Fail)
+			else if (gearBoxStatus?.Mechanical?.Ok_LoadGearBox == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorGearbox", "ID_MsgGearBoxNotSuitableToLoad");
 			}
-			else if (statusCurrentCalculation == ValidationResult.Fail)
+			else if (statusCurrentCalculation == ValidationResult.Error)
 			{
 				return ("ID_StatusErrorLoad", "ID_MsgErrorMotorCurrentNotCalculable");
 			}

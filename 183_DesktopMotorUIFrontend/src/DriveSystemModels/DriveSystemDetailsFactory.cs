@@ -22,6 +22,7 @@ using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
+using static Shared.Common.DomainModel.Commons.Formatting;
 
 namespace Desktop.Motor.UI.Frontend.DriveSystemModels
 {
@@ -131,27 +132,27 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                 {
                     MotorDimensioningStatus dimensioningStatus = MotorDimData?.DimensioningStatus;
                     var showInstallationAltitudeHasError = dimensioningStatus?.Environment?.Ok_Altitude ==
-                                                           ValidationResult.ValueInvalid;
+                                                           ValidationResult.Error;
                     var showAmbientTemperatureHasError =
                         dimensioningStatus?.Environment?.Ok_AmbientTemperature ==
-                        ValidationResult.ValueInvalid;
+                        ValidationResult.Error;
                     bool showOperatingConditionHasError =
-                        (dimensioningStatus?.OkOperatingConditions ?? ValidationResult.ValueNotYetAvailable) ==
-                        ValidationResult.ValueInvalid;
+                        (dimensioningStatus?.OkOperatingConditions ?? ValidationResult.Unknown) ==
+                        ValidationResult.Error;
                     bool showPortFolioSettingsHasError =
-                        (dimensioningStatus?.Ok_PortfolioSettings ?? ValidationResult.ValueNotYetAvailable) ==
-                        ValidationResult.ValueInvalid;
+                        (dimensioningStatus?.Ok_PortfolioSettings ?? ValidationResult.Unknown) ==
+                        ValidationResult.Error;
                     bool
                         showDimSpecsHasError = (DriveSystemData?.Ok_DimensioningSpecifications ??
-                                                ValidationResult.ValueNotYetAvailable) ==
-                                               ValidationResult.ValueInvalid;
+                                                ValidationResult.Unknown) ==
+                                               ValidationResult.Error;
 
                     ValidationResult resultOperatingCondition = dimensioningStatus?.OkOperatingConditions ??
-                                                                ValidationResult.ValueNotYetAvailable;
+                                                                ValidationResult.Unknown;
                     ValidationResult resultPortFolioSettings = dimensioningStatus?.Ok_PortfolioSettings ??
-                                                               ValidationResult.ValueNotYetAvailable;
+                                                               ValidationResult.Unknown;
                     ValidationResult resultDimSpecs =
-                        DriveSystemData?.Ok_DimensioningSpecifications ?? ValidationResult.ValueNotYetAvailable;
+                        DriveSystemData?.Ok_DimensioningSpecifications ?? ValidationResult.Unknown;
 
                     // This runs before any row is built and throws if MotorDimData is null, even
                     // though the product exists.
@@ -162,7 +163,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                         dimensioningStatus, ElectricalBrakingChecksResult);
                     // A missing overload status is passed as not-yet-available rather than null.
                     suitabilityMotorUtilizationsDataTmp = Helper.GetOverloadModels(
-                        dimensioningStatus?.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.ValueNotYetAvailable,
+                        dimensioningStatus?.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown,
                         MotorDimResults?.OverloadResults);
 
                     maxElectricalTorqueUtilisationDetailModel = Helper.GetDetailThermalStaticTorque(
@@ -236,7 +237,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             string gravitationalTorqueConverterValue = string.Empty;
             string tooltipGravitationalCheck = string.Empty;
             ImageSource gravitationalTorqueOk =
-                new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.ValueNotYetAvailable);
+                new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
             string outputLoadSafetyFactorAsync = string.Empty;
             string outputLoadSafetyFactorAsyncLimit = string.Empty;
             string safetyFactorMotorTooltip = string.Empty;
@@ -282,7 +283,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                     }
                     else
                     {
-                        (outputLoadSafetyFactorAsync, _, _) = UnitGlobalization.ConvertValueToOptimalUnit(
+                        (outputLoadSafetyFactorAsync, _) = UnitGlobalization.ConvertValueToOptimalUnit(
                             checkResultCataService.SafetyFactorMotor,
                             UnitGroupId.IdUnitGroupNone);
                     }
@@ -303,7 +304,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                     }
                     else
                     {
-                        (outputLoadSafetyFactorAsyncEms, _, _) = UnitGlobalization.ConvertValueToOptimalUnit(
+                        (outputLoadSafetyFactorAsyncEms, _) = UnitGlobalization.ConvertValueToOptimalUnit(
                             checkResultCataService.SafetyFactorLoad,
                             UnitGroupId.IdUnitGroupNone);
                     }
@@ -443,7 +444,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                 // is shorter than the full list because utilization, oil temperature and emergency
                 // speed rows are left out.
                 var image = new ImageProvider(_globalization)
-                    .GetDimensioningIcon4Result(ValidationResult.ValueNotYetAvailable);
+                    .GetDimensioningIcon4Result(ValidationResult.Unknown);
 
                 yield return new SuitabilityDetailModel("ID_OutputTorque", string.Empty, string.Empty, "ID_NotAvailable",
                     image, _isPending, showDetails);
@@ -488,8 +489,8 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             // torque, so a value equal to the limit is invalid. GbData is dereferenced here
             // without a null check, while the next call guards it.
             var okValue = valueNm < GbData.EmergencyOutputTorque.Value
-                ? ValidationResult.ValueValid
-                : ValidationResult.ValueInvalid;
+                ? ValidationResult.Ok
+                : ValidationResult.Error;
 
             return GetSuitabilityDetailModelWithLimit("ID_OutputTorqueEmergencyOff", new SZDouble(valueNm),
                 GbData?.EmergencyOutputTorque,
@@ -559,7 +560,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
         {
             return GetSuitabilityDetailModelWithOptimal("ID_MechanicalUtilization_RadialForce",
                 GbDimResults?.MechanicalUtilizationOutputShaft, 100, UnitGroupId.IdUnitGroupPercent100,
-                GbDimStatus?.Mechanical.Ok_Gear_MechanicalUtilizationOutputShaft ?? ValidationResult.ValueNoDimResult,
+                GbDimStatus?.Mechanical.Ok_Gear_MechanicalUtilizationOutputShaft ?? ValidationResult.Unknown,
                 DriveSystemData?.GearboxCategory, showDetails, "ID_Mechanical_Utilization_OutputShaft_Tooltip");
         }
 
@@ -573,7 +574,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
 
             return GetSuitabilityDetailModelWithOptimal("ID_MechanicalUtilization_Torque",
                 GbDimResults?.MechanicalUtilization, 100, UnitGroupId.IdUnitGroupPercent100,
-                GbDimStatus?.Mechanical.Ok_Gear_MechanicalUtilization ?? ValidationResult.ValueNoDimResult,
+                GbDimStatus?.Mechanical.Ok_Gear_MechanicalUtilization ?? ValidationResult.Unknown,
                 DriveSystemData?.GearboxCategory, true, tooltip);
         }
 
@@ -582,7 +583,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             return GetSuitabilityDetailModelWithOptimal("ID_OilTemperature",
                 GbDimResults?.OilSumpTemperature, GbDimResults?.OilSumpTemperatureLimit,
                 UnitGroupId.IdUnitGroupTemperatureC, GbDimStatus?.Mechanical.Ok_Gear_ThermalUtilization ??
-                                                     ValidationResult.ValueNoDimResult,
+                                                     ValidationResult.Unknown,
                 DriveSystemData?.GearboxCategory, true);
         }
 
@@ -597,7 +598,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             else
             {
                 ImageSource iconPath = new ImageProvider(_globalization)
-                    .GetDimensioningIcon4Result(ValidationResult.ValueNotYetAvailable);
+                    .GetDimensioningIcon4Result(ValidationResult.Unknown);
 
                 yield return new SuitabilityDetailModel("ID_MechanicalUtilization_LeverArm", string.Empty, string.Empty,
                     "ID_NotAvailable", iconPath, _isPending, showDetails);
@@ -669,7 +670,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             // The warning is expanded only on a mismatch; matching sides give the neutral status.
             return DetailHelper.GetDetailModel(
                 loadDistributionOrderMismatchWarningText,
-                loadDistributionSidesMatch ? ValidationResult.ValueNotYetAvailable : ValidationResult.ValueWarning,
+                loadDistributionSidesMatch ? ValidationResult.Unknown : ValidationResult.Warning,
                 !loadDistributionSidesMatch,
                 _isPending);
         }
@@ -716,9 +717,9 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
         {
             var detailModel = DetailHelper.GetDetailModel("ID_MaxMotorSpeed", UnitGroupId.IdUnitGroupCentralRPM,
                 connectedMotorDimResults?.MaxLoadSpeed,
-                dimensioningStatus?.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.ValueNotYetAvailable,
+                dimensioningStatus?.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unknown,
                 electricalBrakingChecksResult?.MotorBrakingLoadPoint?.X,
-                electricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed ?? ValidationResult.ValueNotYetAvailable,
+                electricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed ?? ValidationResult.Unknown,
                 MotorDimData?.AdjustedData?.MaxSpeedWithVpm.Value, showDetails, _isPending);
 
             var (isDerated, tooltip) =
@@ -742,9 +743,9 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             // dimensioning status.
             return DetailHelper.GetDetailModel("ID_MaxTorqueUtilization", UnitGroupId.IdUnitGroupPercent100,
                 connectedMotorDimResults?.UtilizationOfMaxPossibleTorque,
-                dimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.ValueNotYetAvailable,
+                dimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Utilization ?? ValidationResult.Unknown,
                 electricalBrakingChecksResult?.MotorMaxElectricalTorqueUtilization,
-                electricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.ValueNotYetAvailable,
+                electricalBrakingChecksResult?.Ok_MotorMaxElectricalTorqueAtSpeed ?? ValidationResult.Unknown,
                 100,
                 true,
                 _isPending);
@@ -760,9 +761,9 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                 "ID_MaxMechanicalTorque",
                 UnitGroupId.IdUnitGroupTorqueNm,
                 connectedMotorDimResults?.MaxLoadTorque,
-                dimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.ValueNotYetAvailable,
+                dimensioningStatus.LoadMotor?.Ok_Mot_WorkLoad_Max_Mechanic ?? ValidationResult.Unknown,
                 electricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
-                electricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque ?? ValidationResult.ValueNotYetAvailable,
+                electricalBrakingChecksResult?.Ok_MotorMaxMechanicalTorque ?? ValidationResult.Unknown,
                 motorDimensioningDetailResults?.AdjustedData?.MaxTorque?.Value,
                 showDetails,
                 _isPending);
@@ -774,7 +775,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                 MotorDimResults?.ThermalUtilization,
                 100,
                 UnitGroupId.IdUnitGroupPercent100,
-                dimensioningStatus?.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.ValueNotYetAvailable,
+                dimensioningStatus?.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown,
                 true,
                 _isPending);
         }
@@ -849,7 +850,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(optimalUnit);
             return new SuitabilityDetailModel(suitablityName, currentValue,
                 converterCompatibleValueAsString, limitValueString,
-                icon, _isPending, showDetails || optimalUnit == ValidationResult.ValueInvalid);
+                icon, _isPending, showDetails || optimalUnit == ValidationResult.Error);
         }
 
         private SuitabilityDetailModel GetSuitabilityDetailModelWithOptimal(string suitablityName,
@@ -860,7 +861,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
             string converterCompatibleValueAsString = string.Empty;
             string limitValueString = "ID_NotAvailable";
             ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult
-                .ValueNotYetAvailable);
+                .Unknown);
 
             // The value and limit are converted together, so both share one unit. If either is
             // null, the value is left empty and the limit reads "not available".
@@ -880,7 +881,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
 
             return new SuitabilityDetailModel(suitablityName, currentValue,
                 converterCompatibleValueAsString, limitValueString,
-                icon, tooltip, _isPending, showDetails || validationResult == ValidationResult.ValueInvalid);
+                icon, tooltip, _isPending, showDetails || validationResult == ValidationResult.Error);
         }
 
         private SuitabilityDetailModel GetSuitabilityDetailModel(string suitabilityName, double? inputValue,
@@ -913,11 +914,11 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
 
             // A null result shows the icon for "no dimensioning result".
             var image = new ImageProvider(_globalization)
-                .GetDimensioningIcon4Result(validationResult.GetValueOrDefault(ValidationResult.ValueNoDimResult));
+                .GetDimensioningIcon4Result(validationResult.GetValueOrDefault(ValidationResult.Unknown));
 
             // An invalid result always expands the row, even when details are hidden; a null
             // result is not treated as invalid.
-            showDetails = validationResult.GetValueOrDefault() == ValidationResult.ValueInvalid || showDetails;
+            showDetails = validationResult.GetValueOrDefault() == ValidationResult.Error || showDetails;
 
             return new SuitabilityDetailModel(suitabilityName, currentValue,
                 converterCompatibleValueAsString, limitValueString, image, _isPending, showDetails);

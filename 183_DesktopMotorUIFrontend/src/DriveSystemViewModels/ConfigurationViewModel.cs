@@ -290,7 +290,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
             // ProductArticlesController and SumStateController are created new on every Initialize
             // and are owned only by their child view models, so nothing here keeps them alive
             // between screen openings.
-            ProductArticlesViewModel = new ProductArticlesViewModel(Globalization, new ProductArticlesController(Axis, ChangeObserver), _downLoadableDataSheetLink);
+            ProductArticlesViewModel = new ProductArticlesViewModel(Globalization, new Desktop.Motor.UI.Backend.DriveSystem.ProductArticlesController(Axis, ChangeObserver), _downLoadableDataSheetLink);
 
             // The reset and repair commands are wrapped rather than passed directly so that each
             // invocation reads OptionsViewModel at call time and forwards OptionsViewModel itself
@@ -298,7 +298,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
             // these commands can run; if it is null, Execute or CanExecute throws.
             SumStateConfigViewModel = new SumStateConfigViewModel(
                 Globalization,
-                new SumStateController(Axis, ChangeObserver),
+                new Desktop.Motor.UI.Backend.DriveSystem.SumStateController(Axis, ChangeObserver),
                 new DelegateCommand(
                     () =>
                         OptionsViewModel.ResetCommand.Execute(OptionsViewModel),

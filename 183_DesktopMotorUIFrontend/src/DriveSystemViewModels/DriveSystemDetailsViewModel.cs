@@ -233,7 +233,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
             FeatureToggleState = featureToggleState;
             // The ramp-up view model is created here so it exists before Initialize, which only
             // initializes it. It is deinitialized together with the charts.
-            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.DriveOrMotor, popupService, _rampUpController, globalization, FeatureToggleState);
+            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, popupService, _rampUpController, globalization, FeatureToggleState);
         }
 
         public override void Initialize()
@@ -297,7 +297,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
                 new ObservableCollection<SuitabilityDetailModel>(
                     detailFactory.GetBrakingResistorProductDetailsSuitabilityData(_showBrakingResistorDetails));
 
-            BrakingResistorSuitabilityTitleText = Globalization.GetTranslatedText("ID_BrakingResistor_Suitability", throwIfNotFound: true);
+            BrakingResistorSuitabilityTitleText = Globalization.GetTranslatedText("ID_BrakingResistor_Suitability");
 
             ControllerStateMachine.Initialize();
 
@@ -306,7 +306,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
             // dimensioning specs that are not yet available. With a null strategy or missing
             // specs, the emergency flag ends up false.
             _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy?.DimSpecs?.MotorDimSpecs?.BrakeRequired ==
-                                                           BrakeRequired.WithBrakeAndEmergencyStop;
+                                                           BrakeRequired.Yes;
             // Only an explicit false hides the details button. A null result from the strategy
             // leaves the button shown.
             _showMechanicalBrakeSuitabilityWithoutMechanics =

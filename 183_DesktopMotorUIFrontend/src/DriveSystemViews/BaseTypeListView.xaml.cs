@@ -80,7 +80,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViews
 			// Popup only recomputes its screen position when an offset changes, so nudging by one
 			// and restoring forces a re-layout without a net move when the host window moves or
 			// resizes.
-			int horizontalOffset = FilterPopup.HorizontalOffset;
+			double horizontalOffset = FilterPopup.HorizontalOffset;
 			FilterPopup.HorizontalOffset = horizontalOffset + 1;
 			FilterPopup.HorizontalOffset = horizontalOffset;
 		}
@@ -144,7 +144,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViews
             // The statistic is recorded only when the data context matches this exact generic view
             // model; otherwise the views still expand.
             if(DataContext is AbstractBaseTypeListViewModel<IServiceBase<FindSuitableDriveSystemsInput,FindSuitableDriveSystemsResult>, FindSuitableDriveSystemsInput, FindSuitableDriveSystemsResult,MotorBaseTypeData> viewModel) {
-                viewModel.StatisticService.Record(ReferenceCounts.Count_NS_Suggestion);
+                viewModel.StatisticService.Record(Desktop.Common.Infrastructure.Statistics.StatisticEventId.BasetypeSelectedViaSelectButton);
             }
 
             TheImproveViewSpaceButton.ExpandViews();

@@ -24,6 +24,7 @@ using Shared.Motor.DomainModel.GearedMotor;
 using Shared.Motor.DomainModel.MechanicalBrake;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Type = Shared.Motor.DomainModel.Enums.Type;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Motor.UI.Frontend.GearModels;
 
@@ -114,7 +115,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var speedUtilization = CreateSpeedUtilization(showDetails);
 
 		// Without a status, overload models are built from the Neutral result.
-		var overload = Helper.GetOverloadModels(DimensioningStatus?.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Neutral, ConnectedMotorDimResults?.OverloadResults);
+		var overload = Helper.GetOverloadModels(DimensioningStatus?.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown, ConnectedMotorDimResults?.OverloadResults);
 		var staticLoadTorque = Helper.GetDetailThermalStaticTorque(
 			MotorDimensioningDetailResults?.AdjustedData?.ThermalStaticTorqueDerated,
 			DimensioningStatus?.LoadMotor?.Ok_Mot_Static_WorkLoad_Thermal,
@@ -163,17 +164,17 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 		// GearedMotorData is checked first because Type dereferences the dimensioning data without
 		// null checks.
-		if (_getMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.Asynchronous))
+		if (_getMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.MainsMotorAtConverter))
 		{
 			models.Add(energyEfficiency);
 		}
 
-		if (_getMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.Asynchronous))
+		if (_getMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.MainsMotorAtConverter))
 		{
 			models.Add(motorFrequency);
 		}
 
-		if (_getMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.PermanentMagnet) && optimizedFor != null)
+		if (_getMotorDetailsResult?.GearedMotorData != null && Type.HasFlag(Type.Servo) && optimizedFor != null)
 		{
 			models.Add(optimizedFor);
 		}
@@ -317,7 +318,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 	private IEnumerable<SuitabilityDetailModel> GetEmptyGearboxSuitability(bool showDetails)
 	{
-		var iconPath4UnknownModel = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4UnknownModel = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		if (!_isPlanetaryGearbox)
 		{
@@ -384,7 +385,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		}
 		else
 		{
-			var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+			var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 			yield return new SuitabilityDetailModel("ID_MechanicalUtilization_LeverArm", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails);
 			yield return new SuitabilityDetailModel("ID_MechanicalUtilization_ShaftLength", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails);
 			yield return new SuitabilityDetailModel("ID_MechanicalUtilization_ShaftDiameter", string.Empty, string.Empty, "ID_NotAvailable", iconPath, _isPending, showDetails);
@@ -397,7 +398,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		string gravitationalTorqueUnit = "ID_NotAvailable";
 		string gravitationalTorqueTooltip = string.Empty;
 		string safetyFactorMotorText2 = string.Empty;
-		ImageSource gravitationalTorqueIconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		ImageSource gravitationalTorqueIconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 		string gravitationalTorqueText = string.Empty;
 		string safetyFactorMotorUnit = string.Empty;
 		string safetyFactorMotorText = string.Empty;
@@ -424,7 +425,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			{
 				var isServo = Type.IsTreatedAsServo();
 
-				var gravitationalTorqueValues = UnitGlobalization.ConvertValuesToOptimalUnit(mechBrakeChkResult.GravitationalTorque, mechBrakeChkLimits.GravitationalTorqueLimit, ModifiedUnitGroupId.SolutionTechBrakeinertiaAsyncsyncserv);
+				var gravitationalTorqueValues = UnitGlobalization.ConvertValuesToOptimalUnit(mechBrakeChkResult.GravitationalTorque, mechBrakeChkLimits.GravitationalTorqueLimit, UnitGroupId.SolutionTechBrakeinertiaAsyncsyncserv);
 
 				gravitationalTorqueText = gravitationalTorqueValues.Item1;
 				gravitationalTorque2 = gravitationalTorqueValues.Item2;
@@ -441,7 +442,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 				}
 				else
 				{
-                    safetyFactorMotorText2 = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeChkResult.SafetyFactorMotor, ModifiedUnitGroupId.SolutionTechAsyncSyncServo).Item1;
+                    safetyFactorMotorText2 = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeChkResult.SafetyFactorMotor, UnitGroupId.SolutionTechAsyncSyncServo).Item1;
                 }
 
                 // Servo motors use a different row title and get no motor tooltip.
@@ -464,7 +465,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 				}
 				else
 				{
-					brakeTorqueDividedByText = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeChkResult.SafetyFactorLoad, ModifiedUnitGroupId.SolutionTechAsyncSyncServo).Item1;
+					brakeTorqueDividedByText = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeChkResult.SafetyFactorLoad, UnitGroupId.SolutionTechAsyncSyncServo).Item1;
 				}
 				
 				if (!isServo)
@@ -539,7 +540,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			// otherwise an empty value is shown.
 			if (_getMotorDetailsResult?.OrderNumber != null && _getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData.RequiredOutputFrequency != null)
 			{
-				operatingFrequency = new NumericOutputValue(_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData.RequiredOutputFrequency, ModifiedUnitGroupId.MotorMaxOperatingFrequency);
+				operatingFrequency = new NumericOutputValue(_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData.RequiredOutputFrequency, UnitGroupId.MotorMaxOperatingFrequency);
 			}
 		}
 
@@ -553,7 +554,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		{
 			if (_getMotorDetailsResult?.OrderNumber != null && _getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.FieldWeakeningFactor != null)
 			{
-				fieldWeakeningFactor = new NumericOutputValue(_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.FieldWeakeningFactor, ModifiedUnitGroupId.GridFieldWeakeningFactorPercentage);
+				fieldWeakeningFactor = new NumericOutputValue(_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.FieldWeakeningFactor, UnitGroupId.GridFieldWeakeningFactorPercentage);
 			}
 		}
 
@@ -568,7 +569,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			if (_getMotorDetailsResult?.OrderNumber != null && _getMotorDetailsResult.GearedMotorData?.MotorCompleteDimensioningData?.MinimumConstantOutputFrequency != null)
 			{
 				minimumConstantFrequency =
-					new NumericOutputValue(_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MinimumConstantOutputFrequency, ModifiedUnitGroupId.MotorMaxOperatingFrequency);
+					new NumericOutputValue(_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MinimumConstantOutputFrequency, UnitGroupId.MotorMaxOperatingFrequency);
 			}
 		}
 
@@ -593,9 +594,9 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			// both values null.
 			if (_getMotorDetailsResult?.OrderNumber != null && _getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.DimensioningResults != null)
 			{
-				thermalLoadTorque = new NumericOutputValue(_getMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults.ThermalLoadPoint?.Y, ModifiedUnitGroupId.SolutionTechLoadCharacAsyncSync);
+				thermalLoadTorque = new NumericOutputValue(_getMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults.ThermalLoadPoint?.Y, UnitGroupId.SolutionTechLoadCharacAsyncSync);
 				thermalLoadTorqueSpeed = new NumericOutputValue(_getMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults.ThermalLoadPoint?.X, UnitGroupId.MotorSpeed);
-				maxLoadTorque = new NumericOutputValue(_getMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults.MaxLoadTorque, ModifiedUnitGroupId.SolutionTechLoadCharacAsyncSync);
+				maxLoadTorque = new NumericOutputValue(_getMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults.MaxLoadTorque, UnitGroupId.SolutionTechLoadCharacAsyncSync);
 				maxLoadTorqueSpeed = new NumericOutputValue(_getMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults.SpeedAtMaxTorque, UnitGroupId.MotorSpeed);
 			}
 		}
@@ -680,7 +681,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 	private SuitabilityDetailModel CreateSlidingBearingSuitability(bool showDetails)
 	{
-		return GetSuitabilityDetailModelWithLimitInUnit("Sizer_ID_SlidingBearingStressGear", GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.InnerSlidingBearingStress, new SZDouble(100),
+		return GetSuitabilityDetailModelWithLimitInUnit("Sizer_ID_SlidingBearingStressGear", (SZDouble?)GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.InnerSlidingBearingStress, new SZDouble(100),
 			GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.InnerSlidingBearingStatus,
 			UnitId.percent,
 			showDetails);
@@ -688,7 +689,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 	private SuitabilityDetailModel CreateCrownWheelSuitability(bool showDetails)
 	{
-		return GetSuitabilityDetailModelWithLimitInUnit("Sizer_ID_CrownWheelStress", GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.CrownWheelStress, new SZDouble(100),
+		return GetSuitabilityDetailModelWithLimitInUnit("Sizer_ID_CrownWheelStress", (SZDouble?)GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.CrownWheelStress, new SZDouble(100),
 			GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.CrownWheelStatus,
 			UnitId.percent,
 			showDetails);
@@ -696,7 +697,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 	private SuitabilityDetailModel CreateSecondOutputBearingSuitability(bool showDetails)
 	{
-		return GetSuitabilityDetailModelWithLimitInUnit("Sizer_ID_SlidingBearingLubricationOutput", GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.OutputSlidingBearingStress, new SZDouble(100),
+		return GetSuitabilityDetailModelWithLimitInUnit("Sizer_ID_SlidingBearingLubricationOutput", (SZDouble?)GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.OutputSlidingBearingStress, new SZDouble(100),
 			GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.OutputSlidingBearingStatus,
 			UnitId.percent,
 			showDetails);
@@ -718,7 +719,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 	{
 		// On an inverted solid shaft the output shaft has no length or diameter to show, so the
 		// row reads "ID_NotAvailable" with no icon.
-		if (GearBoxData.OutputType == GearboxOutputType.InvertedSolidShaft)
+		if (GearBoxData.OutputType == GearboxOutputType.Shaft)
 		{
 			return new SuitabilityDetailModel("ID_MechanicalUtilization_ShaftLength", _globalization.GetTranslatedText("ID_NotAvailable"), null, _isPending, showDetails);
 		}
@@ -737,7 +738,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 	private SuitabilityDetailModel CreateShaftDiameter(bool showDetails)
 	{
-		if (GearBoxData.OutputType == GearboxOutputType.InvertedSolidShaft)
+		if (GearBoxData.OutputType == GearboxOutputType.Shaft)
 		{
 			return new SuitabilityDetailModel("ID_MechanicalUtilization_ShaftDiameter", _globalization.GetTranslatedText("ID_NotAvailable"), null, _isPending, showDetails);
 		}
@@ -811,8 +812,8 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 	/// </summary>
 	private SuitabilityDetailModel GetSuitabilityDetailModelOnlyLimit(string suitablityName, SZDouble? limitValue, UnitGroupId unitGroup, bool showDetails)
 	{
-		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
-		var (convertLimit, unitLimit) = UnitGlobalization.ConvertValueToOptimalUnit(limitValue ?? 0, unitGroup);
+		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
+		var (convertLimit, unitLimit) = UnitGlobalization.ConvertValueToOptimalUnit(limitValue ?? new SZDouble(0), unitGroup);
 
 		if (limitValue.HasValue)
 		{
@@ -864,7 +865,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var current = string.Empty;
 		var limit = string.Empty;
 		var unit = "ID_NotAvailable";
-		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		// Values are converted only as a pair, so both share one unit. If either is null, both
 		// columns stay empty and the unit reads "ID_NotAvailable".
@@ -918,17 +919,17 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 	{
 		// A1 gearboxes use the peak load point against the rated output torque. Every other
 		// category reads the planetary results; a missing actual value is shown as 0.
-		var detailedRangeValue = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.A1 ? GearedMotorOrDriveSystemData?.GearBoxDimensioningDetailResults?.PeakLoadPoint?.Y : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Actual?.Value;
-		var value = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.A1 ? GearedMotorOrDriveSystemData?.GearBoxData?.RatedOutputTorque : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.RangeMaxLimit;
+		var detailedRangeValue = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard ? GearedMotorOrDriveSystemData?.GearBoxDimensioningDetailResults?.PeakLoadPoint?.Y : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Actual?.Value;
+		var value = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard ? GearedMotorOrDriveSystemData?.GearBoxData?.RatedOutputTorque : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.RangeMaxLimit;
 		// For A1 this reads GearBoxDimensioningStatus.Mechanical without null checks, so that
 		// status must be present for A1 gearboxes.
-		var validationResult = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.A1 ? GearBoxDimensioningStatus.Mechanical.Ok_Gear_Torque_Max_Mechanic : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status;
+		var validationResult = GearedMotorOrDriveSystemData?.GearboxCategory == GearboxCategory.Standard ? GearBoxDimensioningStatus.Mechanical.Ok_Gear_Torque_Max_Mechanic : GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status;
 
 		return GetSuitabilityDetailModelWithLimit("ID_OutputTorque",
 			new(detailedRangeValue ?? 0.0),
 			value,
 			validationResult,
-			ModifiedUnitGroupId.SolutionTechTorqueNm,
+			UnitGroupId.SolutionTechTorqueNm,
 			showDetails || _isPlanetaryGearbox);
 	}
 
@@ -970,7 +971,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			validationResult = peakLoadPointOrEBTorqueAtMotorSpeed < GearBoxData.EmergencyOutputTorque.Value ? ValidationResult.Ok : ValidationResult.Error;
 		}
 
-		return GetSuitabilityDetailModelWithLimit("ID_OutputTorqueEmergencyOff", new(peakLoadPointOrEBTorqueAtMotorSpeed), GearBoxData?.EmergencyOutputTorque, validationResult, ModifiedUnitGroupId.SolutionTechTorqueNm, showDetails || _isPlanetaryGearbox);
+		return GetSuitabilityDetailModelWithLimit("ID_OutputTorqueEmergencyOff", new(peakLoadPointOrEBTorqueAtMotorSpeed), GearBoxData?.EmergencyOutputTorque, validationResult, UnitGroupId.SolutionTechTorqueNm, showDetails || _isPlanetaryGearbox);
 	}
 
 	private SuitabilityDetailModel CreateInputSpeed(bool showDetails)
@@ -991,7 +992,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
         // come from the planetary results or the standard gearbox data.
         var maxInputSpeed = GearedMotorOrDriveSystemData?.MotorCompleteDimensioningData?.DimensioningResults?.MaxLoadSpeed != null ? new SZDouble(GearedMotorOrDriveSystemData.MotorCompleteDimensioningData.DimensioningResults.MaxLoadSpeed.Value) : (SZDouble?)null;
         
-        return GetSuitabilityDetailModelWithLimit("ID_InputSpeed", maxInputSpeed, gearboxMaxInputSpeed, overSpeedResult, ModifiedUnitGroupId.SolutionTechSpeedRpm, showDetails || _isPlanetaryGearbox);
+        return GetSuitabilityDetailModelWithLimit("ID_InputSpeed", maxInputSpeed, gearboxMaxInputSpeed, overSpeedResult, UnitGroupId.SolutionTechSpeedRpm, showDetails || _isPlanetaryGearbox);
 	}
 
 	private SuitabilityDetailModel CreateInputSpeed4ElectricalBraking(bool showDetails)
@@ -1009,7 +1010,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			new SZDouble(ElectricalBrakingChecksResult.MotorBrakingLoadPoint.X),
 			GearBoxData?.MaxInputSpeed,
 			result,
-			ModifiedUnitGroupId.SolutionTechSpeedRpm,
+			UnitGroupId.SolutionTechSpeedRpm,
 			showDetails || _isPlanetaryGearbox);
 	}
 
@@ -1019,7 +1020,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		new SZDouble(_motorAmbientConditions.CommonConditions.InstallationAltitude),
 		GearBoxData.MaxAltitude,
 		GearBoxDimensioningStatus.DimSpecsAndPortfolio.DimensioningStatusEnvironment.Ok_Altitude,
-		ModifiedUnitGroupId.SolutionTechAltitude,
+		UnitGroupId.SolutionTechAltitude,
 		showDetails);
 	}
 
@@ -1029,7 +1030,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		new SZDouble(_motorAmbientConditions.CommonConditions.AmbientTemperature),
 		GearBoxData.MaxAmbientTemperature,
 		GearBoxDimensioningStatus.DimSpecsAndPortfolio.DimensioningStatusEnvironment.Ok_AmbientTemperature,
-		ModifiedUnitGroupId.SolutionTechTemperature,
+		UnitGroupId.SolutionTechTemperature,
 		showDetails);
 	}
 
@@ -1051,7 +1052,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		// otherwise the tooltip stays null.
 		if (GearBoxData.MaxThermalInputSpeedTimeConstant != null)
 		{
-			var (timeConstantValue, timeConstantUnit) = UnitGlobalization.ConvertValueToOptimalUnit(GearBoxData.MaxThermalInputSpeedTimeConstant.Value, ModifiedUnitGroupId.SolutionTechThermalTimeConstant);
+			var (timeConstantValue, timeConstantUnit) = UnitGlobalization.ConvertValueToOptimalUnit(GearBoxData.MaxThermalInputSpeedTimeConstant.Value, UnitGroupId.SolutionTechThermalTimeConstant);
 			tooltip = string.Format(_globalization.GetTranslatedText("Sizer_ID_Tooltip_Thermal_Time_Constant"), timeConstantValue, _globalization.GetTranslatedText(timeConstantUnit));
 		}
 
@@ -1059,14 +1060,14 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeedThermal?.Actual,
 			GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeedThermal?.RangeMaxLimit,
 			GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeedThermal?.Status,
-			ModifiedUnitGroupId.SolutionTechSpeedRpm, tooltip, showDetails);
+			UnitGroupId.SolutionTechSpeedRpm, tooltip, showDetails);
 	}
 
     private SuitabilityDetailModel CreateServiceLifeOfGearbox(bool showDetails)
     {
         // The gearbox lifetime row is always shown with details on. Without details it is shown
         // only when the gearbox is rated by time.
-        bool showGearboxLifetime = !showDetails && _dimensioningSpecifications.GearedSpecificDimSpecs.GearBoxRating is GearBoxRating.TimeRating ||
+        bool showGearboxLifetime = !showDetails && _dimensioningSpecifications.GearedSpecificDimSpecs.GearBoxRating is GearBoxRating.FatigueStrength ||
                                    showDetails;
         return CreateModel(showGearboxLifetime, "Sizer_ID_ServiceLifeGearbox", () =>
         {
@@ -1076,8 +1077,8 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
                 ? new ImageProvider(_globalization).GetDimensioningIcon4Result(e)
                 : null;
             var (gearboxLifetimeValue, gearboxLifetimeUnit) = UnitGlobalization.ConvertValueToUnit(
-                GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.GearboxLifetime ?? 0,
-                ModifiedUnitGroupId.SolutionTechLifetime, UnitId.kh);
+                GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.GearboxLifetime ?? new SZDouble(0),
+                UnitGroupId.SolutionTechLifetime, UnitId.kh);
 
             // The value is printed as a lower bound. For example, a lifetime of 50 kh reads ">
             // 50".
@@ -1089,8 +1090,8 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 	{
 		return CreateModel(true, "Sizer_ID_ServiceLifeOutputBearing", () =>
 		{
-			var (outputBearingLifetimeValue, outputBearingLifetimeUnit) = UnitGlobalization.ConvertValueToUnit(GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.OutputBearingLifetime ?? 0,
-				ModifiedUnitGroupId.SolutionTechLifetime, UnitId.kh);
+			var (outputBearingLifetimeValue, outputBearingLifetimeUnit) = UnitGlobalization.ConvertValueToUnit(GearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.LifetimeResults?.OutputBearingLifetime ?? new SZDouble(0),
+				UnitGroupId.SolutionTechLifetime, UnitId.kh);
 
 			return ("> " + outputBearingLifetimeValue, null, outputBearingLifetimeUnit, null, true, "Sizer_ID_Tooltip_ServiceLifeOutputBearing");
 		});
@@ -1107,7 +1108,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var limit = string.Empty;
 		var unit = "ID_NotAvailable";
 		var show = false;
-		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		// The builder must only run here, because it dereferences status and catalogue data that
 		// may be absent while results are pending or on error.
@@ -1127,7 +1128,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var unit = "ID_NotAvailable";
 		var tooltip = string.Empty;
 		var show = false;
-		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		if (IsSuitabilityDataAvailable)
 		{
@@ -1145,7 +1146,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var tooltip = string.Empty;
 		var show = false;
 		var changedByConfig = false;
-		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		if (IsSuitabilityDataAvailable)
 		{
@@ -1168,7 +1169,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var tooltip = string.Empty;
 		var show = false;
 		var withIcon = false;
-		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		if (IsSuitabilityDataAvailable)
 		{
@@ -1225,7 +1226,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 	{
 		// The speed utilization row exists only for frequency-converter solutions without an
 		// integrated converter; otherwise it returns null and the row is filtered out.
-		if (_motorSolution != MotorSolution.Frequency)
+		if (_motorSolution != MotorSolution.ConverterDutyMotor)
 		{
 			return null;
 		}
@@ -1319,11 +1320,11 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			// The voltage row combines the minimum and maximum voltage checks into one sum state
 			// for its icon and visibility.
 			var validationResult = Shared.Common.DomainModel.Commons.Enums.SumStateCalculator.GetSumState(new List<ValidationResult> { DimensioningStatus.Mains.Ok_Voltage_Min, DimensioningStatus.Mains.Ok_Voltage_Max });
-			var (minTerminalVoltageValue, maxTerminalVoltageValue, unit) = UnitGlobalization.ConvertValuesToOptimalUnit(MotorCatalogData.MinTerminalVoltage, MotorCatalogData.MaxTerminalVoltage, ModifiedUnitGroupId.Motorspecvoltage);
+			var (minTerminalVoltageValue, maxTerminalVoltageValue, unit) = UnitGlobalization.ConvertValuesToOptimalUnit(MotorCatalogData.MinTerminalVoltage, MotorCatalogData.MaxTerminalVoltage, UnitGroupId.Motorspecvoltage);
 			// The limit is shown as a range, for example "380-420", in the shared unit of both
 			// bounds.
 			var terminalVoltageRange = minTerminalVoltageValue + "-" + maxTerminalVoltageValue;
-			var terminalVoltage = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(MotorVoltageData.MotorTerminalVoltage, 3), ModifiedUnitGroupId.Motorspecvoltage).Item1;
+			var terminalVoltage = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(MotorVoltageData.MotorTerminalVoltage, 3), UnitGroupId.Motorspecvoltage).Item1;
 
 			return (terminalVoltage, terminalVoltageRange, unit, new ImageProvider(_globalization).GetDimensioningIcon4Result(validationResult), validationResult == ValidationResult.Error);
 		});
@@ -1337,7 +1338,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var dcLinkVoltageLimit = string.Empty;
 		var dcLinkVoltageUnit = "ID_NotAvailable";
 		var error = false;
-		var iconPath4DcLinkVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4DcLinkVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		// The DC-link value is converted twice: first with the limit, to get a shared unit, and
 		// then alone with three digits. The second result replaces the displayed value but keeps
@@ -1349,7 +1350,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 				UnitGlobalization.ConvertValuesToOptimalUnit(
 					new SZDouble(MotorVoltageData.DcLinkVoltage),
 					MotorCatalogData.MaxDcLinkVoltage,
-					ModifiedUnitGroupId.Motorspecvoltage);
+					UnitGroupId.Motorspecvoltage);
 
 			iconPath4DcLinkVoltage = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.Mains.Ok_Voltage_DC_Link);
 
@@ -1357,7 +1358,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			(dcLinkVoltage, _) =
 					UnitGlobalization.ConvertValueToOptimalUnit(
 						new SZDouble(MotorVoltageData.DcLinkVoltage, 3), // 3 digits only
-						ModifiedUnitGroupId.Motorspecvoltage);
+						UnitGroupId.Motorspecvoltage);
 
 			error = DimensioningStatus.Mains.Ok_Voltage_DC_Link == ValidationResult.Error;
 
@@ -1371,7 +1372,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var installationAltitudeLimit = string.Empty;
 		var installationAltitudeUnit = "ID_NotAvailable";
 		var error = false;
-		var iconPath4InstallationAltitude = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4InstallationAltitude = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		return CreateModel(showDetails, "ID_InstallationAltitude", () =>
 		{
@@ -1379,7 +1380,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 				UnitGlobalization.ConvertValuesToOptimalUnit(
 					new SZDouble(_motorAmbientConditions.CommonConditions.InstallationAltitude),
 					MotorCatalogData.MaxInstallationAltitude,
-					ModifiedUnitGroupId.Installationaltitude);
+					UnitGroupId.Installationaltitude);
 
 			iconPath4InstallationAltitude = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.Environment.Ok_Altitude);
 
@@ -1395,7 +1396,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var ambientTemperatureLimit = string.Empty;
 		var ambientTemperatureUnit = "ID_NotAvailable";
 		var error = false;
-		var iconPath4AmbientTemperature = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4AmbientTemperature = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		return CreateModel(showDetails, "ID_AmbientTemperature", () =>
 		{
@@ -1403,7 +1404,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 				UnitGlobalization.ConvertValuesToOptimalUnit(
 					new SZDouble(_motorAmbientConditions.CommonConditions.AmbientTemperature),
 					MotorCatalogData.MaxAmbientTemperature,
-					ModifiedUnitGroupId.Temperature);
+					UnitGroupId.Temperature);
 
 			iconPath4AmbientTemperature = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.Environment.Ok_AmbientTemperature);
 
@@ -1418,11 +1419,11 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var energyEfficiency = string.Empty;
 		var energyEfficiencyLimit = string.Empty;
 		var error = false;
-		var iconPath4EnergyEfficience = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4EnergyEfficience = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		return CreateModel(showDetails, "ID_EnergyEfficiencyClass", () =>
 		{
-			if (Type.HasFlag(Type.Asynchronous))
+			if (Type.HasFlag(Type.MainsMotorAtConverter))
 			{
 				iconPath4EnergyEfficience = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass);
 				energyEfficiencyLimit = _globalization.GetTranslatedText(_dimensioningSpecifications.MotorDimSpecs.EfficiencyClass?.GetShortTextId() ?? string.Empty);
@@ -1430,7 +1431,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
 				// Any efficiency-class result other than Ok or Neutral, including a warning,
 				// forces the row visible.
-				error = DimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Ok && DimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Neutral;
+				error = DimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Ok && DimensioningStatus.DimensioningSpecs.Ok_EfficiencyClass != ValidationResult.Unknown;
 			}
 
 			return (energyEfficiency, energyEfficiencyLimit, string.Empty, iconPath4EnergyEfficience, error);
@@ -1443,11 +1444,11 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		var motorFrequencyLimit = string.Empty;
 		var motorFrequencyUnit = "ID_NotAvailable";
 		var error = false;
-		var iconPath4MotorFrequency = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4MotorFrequency = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		return CreateModel(showDetails, "ID_Motor_Frequency", () =>
 		{
-			if (Type.HasFlag(Type.Asynchronous))
+			if (Type.HasFlag(Type.MainsMotorAtConverter))
 			{
 				var motorFrequencyFromSelection = _dimensioningSpecifications.MotorDimSpecs.PoleSpeedFrequency?.GetMotorFrequencySelection() ?? null;
 				var motorFrequencySelection = motorFrequencyFromSelection is null ? (long?)null : motorFrequencyFromSelection.Value;
@@ -1457,7 +1458,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 						UnitGlobalization.ConvertValuesToOptimalUnit(
 							new SZDouble(motorFrequencySelection.Value),
 							MotorCatalogData.MotorFrequency,
-							ModifiedUnitGroupId.MotorSpeedCharacteristics);
+							UnitGroupId.MotorSpeedCharacteristics);
 
 					iconPath4MotorFrequency = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.DimensioningSpecs.Ok_Frequency);
 
@@ -1502,11 +1503,11 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		string optimizedFor = string.Empty;
 		string optimizedForLimit = string.Empty;
 		var error = false;
-		var iconPath4OptimizedFor = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Neutral);
+		var iconPath4OptimizedFor = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
 
 		return CreateModel(showDetails, "ID_OptimizedFor", () =>
 		{
-			if (Type.HasFlag(Type.PermanentMagnet))
+			if (Type.HasFlag(Type.Servo))
 			{
 				iconPath4OptimizedFor = new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.DimensioningSpecs.Ok_OptimizedFor);
 				// The specification's OptimizedFor must have a value for permanent-magnet motors,
@@ -1586,7 +1587,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 		return CreateModel(showDetails, "ID_ValidationOfCurrentCalculability", () =>
 		{
 			var result = new ImageProvider(_globalization).GetDimensioningIcon4Result(
-				_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Neutral);
+				_getMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Unknown);
 
 			return
 				(
@@ -1626,7 +1627,7 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 			// A missing match flag counts as matching, which gives a neutral icon. Only an
 			// explicit false gives a warning and forces the row visible.
 			ImageSource iconPath4Result = new ImageProvider(_globalization).GetDimensioningIcon4Result(_getMotorDetailsResult?.LoadDistributionMotorSidesMatch ?? true
-				? ValidationResult.Neutral 
+				? ValidationResult.Unknown 
 				: ValidationResult.Warning);
 			
 			return

@@ -175,7 +175,7 @@ public class ConfigurationViewModel : NavigatableViewModelBase
         // ResetCommand and RepairCommand, so OptionsViewModel must be assigned before this line;
         // the lambdas read the property at call time, so a later replacement of OptionsViewModel
         // is picked up without rewiring.
-        SumStateConfigViewModel = new SumStateConfigViewModel(_globalization, new SumStateController(_axis, _changeObserver), updateCommand: new DelegateCommand(() => OptionsViewModel.ResetCommand.Execute(OptionsViewModel), () => OptionsViewModel.ResetCommand.CanExecute(OptionsViewModel)), repairCommand: new DelegateCommand(() => OptionsViewModel.RepairCommand.Execute(OptionsViewModel), () => OptionsViewModel.RepairCommand.CanExecute(OptionsViewModel)));
+        SumStateConfigViewModel = new SumStateConfigViewModel(_globalization, new SumStateController(_axis, _changeObserver), resetCommand: new DelegateCommand(() => OptionsViewModel.ResetCommand.Execute(OptionsViewModel), () => OptionsViewModel.ResetCommand.CanExecute(OptionsViewModel)), repairCommand: new DelegateCommand(() => OptionsViewModel.RepairCommand.Execute(OptionsViewModel), () => OptionsViewModel.RepairCommand.CanExecute(OptionsViewModel)));
 
         // Child panels are started only after all four are built and assigned, so no child's
         // Initialize can run while the command wiring above still points at an unset

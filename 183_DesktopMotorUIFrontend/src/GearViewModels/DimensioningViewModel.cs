@@ -353,7 +353,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             {
                 Content = _gearedSearchOrderNumberDialogViewModel,
                 Size = SizerPopUpSize.Default,
-                Position = SizerPopUpPosition.CenterScreen,
+                Position = SizerPopUpPosition.Center,
                 TitleTextId = "ID_Search_Title",
                 Buttons = SizerPopupFooterButtons.Ok | SizerPopupFooterButtons.Cancel,
                 HeaderButtons = SizerPopupHeaderButtons.Close,

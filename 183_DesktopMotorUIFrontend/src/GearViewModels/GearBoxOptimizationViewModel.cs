@@ -7,6 +7,7 @@ using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Icons;
+using ImageProvider = Desktop.Common.UI.Icons.ImageProvider;
 using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.UI.Backend.GearedMotor;
 using Desktop.Common.Infrastructure.Commons.Observer;
@@ -204,7 +205,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // read once here, so a later culture change reaches it only through a new Initialize
             // call.
             _configurationStrategy = new StartConfigurationMotorSelectorControllerStrategy( _axis, 
-                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.AGITATOR, 
+                Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.DetailedConfigurationProductType.GearedMotor, 
                 _globalization.GetCurrentCulture(),
                 _configInputBuilderFactory);
 
@@ -292,22 +293,22 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // has a result or an error. Other states leave it unchanged.
             switch( _optimizationController.GearedMotorOptimizationState )
             {
-                case SearchServiceState.CALCULATION_STARTED:
+                case SearchServiceState.Pending:
                     {
                         IsPending = true;
                     }
                     break;
-                case SearchServiceState.RESULT_CALCULATING:
+                case SearchServiceState.ServiceIsRunning:
                     {
                         IsPending = true;
                     }
                     break;
-                case SearchServiceState.RESULT_GENERATED:
+                case SearchServiceState.ServiceSucceeded:
                     {
                         IsPending = false;
                     }
                     break;
-                case SearchServiceState.ERROR_OCCURED:
+                case SearchServiceState.ServiceFailed:
                     {
                         IsPending = false;
                     }
@@ -328,16 +329,16 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
         {
             switch( _optimizationController.ConfigurationState )
             {
-                case SearchServiceState.CALCULATION_STARTED:
+                case SearchServiceState.Pending:
                     {
                         _popupService.BlockUserInput();
                     }
                     break;
-                case SearchServiceState.RESULT_CALCULATING:
+                case SearchServiceState.ServiceIsRunning:
                     {
                     }
                     break;
-                case SearchServiceState.RESULT_GENERATED:
+                case SearchServiceState.ServiceSucceeded:
                     {
                         // The alternative is applied only when a step command chose one. It is
                         // applied together with the configuration result that was just generated.
@@ -351,7 +352,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
                     }
                     break;
                 // On an error, input is not released here. Deinitialize releases it.
-                case SearchServiceState.ERROR_OCCURED:
+                case SearchServiceState.ServiceFailed:
                     {
                         // Do nothing
                     }

@@ -26,6 +26,8 @@ using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 
 using Desktop.Common.UI.Backend.Controller.UpdateArticles;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
+using Siemens.Sizer.UnitHandling.Ids;
 namespace Desktop.Motor.UI.Frontend.GearViewModels;
 
 public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
@@ -229,7 +231,7 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
         _gearBoxPropertiesController.GearBoxPropertiesInformationChanged += OnGearBoxPropertiesInformationChanged;
         _gearBoxPropertiesController.Initialize();
         Modal.CancelEventHandler += ModalContentOnCancelChange;
-        Modal.Initialize(_axis, _globalization.GetCurrentCulture());
+        Modal.Initialize(_axis, _globalization.GetCurrentCulture(), false, false);
     }
 
     private void OnGearBoxPropertiesInformationChanged(object? sender, EventArgs e) {
@@ -244,7 +246,7 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
         _operatingFrequencyOverride = _gearBoxPropertiesController.GearBoxPropertiesInformation.CheckOverridenOperationFrequency;
         // The restored frequency is wrapped without its setter for the same reason. The lower
         // bound of 1 matches the value built in UpdateOperatingFrequency.
-        _operationFrequency = new NumericInputValue(_gearBoxPropertiesController.GearBoxPropertiesInformation.OperatingFrequency, minValue: 1, maxValue: double.MaxValue);
+        _operationFrequency = new NumericInputValue(_gearBoxPropertiesController.GearBoxPropertiesInformation.OperatingFrequency, UnitGroupId.Unspecified, minValue: 1, maxValue: double.MaxValue);
         // Setting this index triggers UpdateSwitchingOperationsPerDay through its setter. The
         // result is then replaced by the controller's own switching count on the next line.
         SelectedDailyOperationTimeIndex = DailyOperatingTime.IndexOf(DailyOperatingTime.FirstOrDefault(a =>
@@ -294,6 +296,24 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
     public ICommand OkCommand { get; }
     public ICommand CancelCommand { get; }
 
+    /// <summary>
+    /// OK stores the dialog's gearbox properties on the motor through the controller, with the articles
+    /// of the update-article result (none when no update was needed).
+    /// </summary>
+    private void OnOkExecute() {
+        _gearBoxPropertiesController!.SetGearboxProperties(
+            _gearboxTypeList[SelectedGearboxTypeIndex].Key,
+            DesignAccordingtoVDI,
+            GetSelectedDailyOperationTime(DailyOperatingTime),
+            OperationFrequency?.DomainValue,
+            ServiceFactor?.DomainValue,
+            OperatingFrequencyOverride,
+            ServiceFactorOverride,
+            MountingPositionsList[SelectedMountingPosition],
+            OutputSidesList[SelectedOutputSide].Key,
+            (IEnumerable<UpdatedDeviceArticles>?)Result?.UpdatedArticles ?? new List<UpdatedDeviceArticles>());
+    }
+
     private static bool OnOkCanExecute() {
         return true;
     }
@@ -319,7 +339,7 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
 
     private void UpdateOperatingFrequency() {
         var operatingFrequency = _gearBoxPropertiesController!.UpdateOperatingFrequencyPerHour();
-        OperationFrequency = new NumericInputValue(operatingFrequency, minValue: 1, maxValue: double.MaxValue);
+        OperationFrequency = new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(operatingFrequency), UnitGroupId.Unspecified, minValue: 1, maxValue: double.MaxValue);
     }
 
     private void UpdateServiceFactor(bool serviceFactorOverride) {
@@ -334,7 +354,7 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
 
     private void UpdateGearboxIcon(GearboxType selectedGearboxType)
     {
-        if (_gearBoxPropertiesController!.GetGearboxCoupling() == GearboxCoupling.SingleMotorGearbox)
+        if (_gearBoxPropertiesController!.GetGearboxCoupling() == GearboxCoupling.Direct)
         {
             GearboxTypeIconId = MotorImageProvider.GetGearboxTypeIconId(selectedGearboxType);
         }
@@ -352,7 +372,7 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
         // This expects SelectedGearboxTypeIndex to be within the current type list. An empty list
         // or a stale index throws here.
         var selectedGearboxType = _gearboxTypeList[SelectedGearboxTypeIndex].Key;
-        if (selectedGearboxType is GearboxType.BottomMountedGearboxWithElectrifiedMonorail) {
+        if (selectedGearboxType is GearboxType.ElectrifiedMonorail) {
             IsElectrifiedMonorail = true;
         } else {
             DesignAccordingtoVDI = false;

@@ -108,7 +108,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             FeatureToggleState = featureToggleState;
             // Created in the constructor, not in Initialize, so RampUpViewModel is already
             // non-null for bindings. Initialize and Deinitialize only start and stop it.
-            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.MotorSizingResult, popupService, _rampUpController, globalization: globalization, FeatureToggleState);
+            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, popupService, _rampUpController, globalization: globalization, FeatureToggleState);
         }
 
         private bool _showHydraInfo;
@@ -331,7 +331,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // The brake flags below read DimSpecs and IsMechanicsSpecifiedForMechanicalBrake, so
             // they are taken only after the state machine has initialized the strategy.
             ControllerStateMachine.Initialize();
-            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.ForReasonsAssociatedWithSafetyTechnology;
+            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
             _showMechanicalBrakeSuitabilityWithoutMechanics = !DetailsControllerStrategy.IsMechanicsSpecifiedForMechanicalBrake;
             // The details button is offered only when mechanics are specified for the brake.
             // Without mechanics there is nothing to expand.
@@ -377,7 +377,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
 
             // Recomputed on each update because the brake requirement and mechanics can change
             // after Initialize.
-            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.ForReasonsAssociatedWithSafetyTechnology;
+            _showMechanicalBrakeSuitabilityWithEmergecy = DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
             _showMechanicalBrakeSuitabilityWithoutMechanics = !DetailsControllerStrategy.IsMechanicsSpecifiedForMechanicalBrake;
 
             ShowMechanicalBrakeShowDetailsButton = !_showMechanicalBrakeSuitabilityWithoutMechanics;
@@ -527,7 +527,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             _rampUpController.SetMotorInputData(new RampUpMotorInputData(useSelectedBaseTypeFromPersistence,
                                                 motor?.UiMotorProductId.DataId.GetBaseTypeOrderNumber() ?? string.Empty, motor?.UiMotorProductId.DataId.GetBaseTypeShortOptions() ?? string.Empty,
                                                 motor?.UiMotorProductId.DataId.GearboxFullOrderNo ?? string.Empty, motor?.UiMotorProductId.DataId.AdapterFullOrderNo ?? string.Empty,
-                                                motor != null ? motor.UiMotorProductId.DataId.MotorConnection == Connection.Direct_6 : false, motor?.UiMotorProductId.DimensionedWithFrequencyConverter?.SeriesId ?? -1));
+                                                motor != null ? motor.UiMotorProductId.DataId.MotorConnection == Connection.Delta : false, motor?.UiMotorProductId.DimensionedWithFrequencyConverter?.SeriesId ?? -1));
         }
 
         /// <summary>
@@ -570,7 +570,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
                 OkCommand = _developerInfoViewModel.OkCommand,
                 CancelCommand = _developerInfoViewModel.CancelCommand,
                 Buttons = SizerPopupFooterButtons.Ok,
-                Size = SizerPopUpSize.Large_Big,
+                Size = SizerPopUpSize.Large,
                 HeaderButtons = SizerPopupHeaderButtons.Close,
                 CloseCommand = _developerInfoViewModel.CancelCommand,
             };

@@ -11,7 +11,6 @@ using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.UI.Backend.GearedMotor;
 using Desktop.Motor.UI.Backend.Helpers;
 using Desktop.Motor.UI.Backend.Helpers.interfaces;
-using Desktop.Motor.UI.Printing.Helper;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
@@ -206,17 +205,16 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             IsProductAvailable = false;
             switch (_gearedSearchOrderNumberDialogControllerStrategy.State)
             {
-                case SearchServiceState.Uninitialized:
-                case SearchServiceState.Initialized:
+                case SearchServiceState.__Uninitialized__:
                     break;
-                case SearchServiceState.Finished:
+                case SearchServiceState.Initial:
                     // A finished search drops any stored result. After this, OK stays disabled
                     // until a new result arrives.
                     FoundProduct = new ArticleDetailsForUI();
                     _gearedMotorBaseTypeData = null;
                     _configuration = null;
                     break;
-                case SearchServiceState.Searching:
+                case SearchServiceState.ServiceIsRunning:
                     FoundProduct = new ArticleDetailsForUI();
                     _gearedMotorBaseTypeData = null;
                     _configuration = null;
@@ -224,14 +222,14 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
                     break;
                 // The configuration is not cleared here, but the base type is. That is enough to
                 // keep OK disabled, because OnOkCanExecute needs both.
-                case SearchServiceState.EmptyResult:
+                case SearchServiceState.ServiceFailed:
                     FoundProduct = new ArticleDetailsForUI();
                     _gearedMotorBaseTypeData = null;
                     this.IsSearching = false;
                     this.IsError = true;
                     this.ErrorTextId = "ID_Search_NotAvailable";
                     break;
-                case SearchServiceState.ResultAvailable:
+                case SearchServiceState.ServiceSucceeded:
                     this.IsSearching = false;
                     // A null Result fails both comparisons, so neither branch runs. It then falls
                     // through to the availability check, which also fails, and nothing is shown.
@@ -333,12 +331,12 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
                 return _gearedInfoExtractor.ExtractInfoTreatedAsServo(gearedMotorBaseTypeData, shortDescription);
             }
 
-            if (motorType.HasFlag(Type.Converter))
+            if (motorType.HasFlag(Type.ConverterDutyMotor))
             {
                 return _gearedInfoExtractor.ExtractInfoMainsMotorAtConverter(gearedMotorBaseTypeData, shortDescription);
             }
 
-            if (motorType.HasFlag(Type.ConverterDuty))
+            if (motorType.HasFlag(Type.ConverterDutyMotor))
             {
                 return _gearedInfoExtractor.ExtractInfoConverterDutyMotor(gearedMotorBaseTypeData, shortDescription);
             }
@@ -421,7 +419,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
         {
             // OK requires the ResultAvailable state and both stored values. A valid search that
             // returned no product therefore cannot be accepted.
-            return this._gearedSearchOrderNumberDialogControllerStrategy.State == SearchServiceState.ResultAvailable &&
+            return this._gearedSearchOrderNumberDialogControllerStrategy.State == SearchServiceState.ServiceSucceeded &&
                    this._gearedMotorBaseTypeData != null && _configuration != null;
         }
 

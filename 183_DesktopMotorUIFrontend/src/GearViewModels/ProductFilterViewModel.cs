@@ -323,7 +323,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             {
                 // The label is chosen only when the view model is created. If the gearbox category
                 // or the motor changes later, the label stays as it was.
-                var isSizerGyDirect = Axis.GetPortfolioSettings().GetGearboxCategory() is GearboxCategory.GearSimple or GearboxCategory.GearSimpleNeo;
+                var isSizerGyDirect = Axis.GetPortfolioSettings().GetGearboxCategory() is GearboxCategory.Standard or GearboxCategory.Standard;
                 var isValidFilterForGySimpleWithStandardMotor = isSizerGyDirect && (Axis.IsAxis4DriveSystem() || Axis.GetMotor().IsGearedMotor()); // no support in SIZER geared for 4axis
 
                 var filterName = FilterTextIDs[_productFilterController.ProductSeriesFilter.FilterId];
@@ -357,7 +357,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
 
             // Unlike the product series label, this visibility is re-evaluated on every update. It
             // uses the same category and motor conditions as the product series label choice.
-            var isSizerGyDirect = Axis.GetPortfolioSettings().GetGearboxCategory() is GearboxCategory.GearSimple or GearboxCategory.GearSimpleNeo;
+            var isSizerGyDirect = Axis.GetPortfolioSettings().GetGearboxCategory() is GearboxCategory.Standard or GearboxCategory.Standard;
             GearboxSeriesFilterVisible = isSizerGyDirect && (Axis.IsAxis4DriveSystem() || Axis.GetMotor().IsGearedMotor()); // no support in SIZER geared for 4 axis
         }
 
@@ -374,7 +374,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
                 // The range limits and the unit group are taken from the controller filter at
                 // creation. Later changes reach the view model only through
                 // UpdateFilterViewModelFromFilter.
-                GearboxInertiaRatioFilter = new FilterRangeViewModel(FilterTextIDs["ID_InertiaRatio"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Decimal);
+                GearboxInertiaRatioFilter = new FilterRangeViewModel(FilterTextIDs["ID_InertiaRatio"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Double);
                 GearboxInertiaRatioFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 
@@ -391,7 +391,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // Initialize if null
             if (null == MotorDesiredSpeedFilter)
             {
-                MotorDesiredSpeedFilter = new FilterRangeViewModel(FilterTextIDs["ID_MotorDesiredSpeed"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Decimal);
+                MotorDesiredSpeedFilter = new FilterRangeViewModel(FilterTextIDs["ID_MotorDesiredSpeed"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Double);
                 MotorDesiredSpeedFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 
@@ -408,7 +408,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // Initialize if null
             if (null == RatedOutputTorqueFilter)
             {
-                RatedOutputTorqueFilter = new FilterRangeViewModel(FilterTextIDs["ID_RatedOutputTorque"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Decimal);
+                RatedOutputTorqueFilter = new FilterRangeViewModel(FilterTextIDs["ID_RatedOutputTorque"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Double);
                 RatedOutputTorqueFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 
@@ -425,7 +425,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // Initialize if null
             if (null == GearboxTransmissionRatioFilter)
             {
-                GearboxTransmissionRatioFilter = new FilterRangeViewModel(FilterTextIDs["ID_GearboxTransmissionRatio"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Decimal);
+                GearboxTransmissionRatioFilter = new FilterRangeViewModel(FilterTextIDs["ID_GearboxTransmissionRatio"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Double);
                 GearboxTransmissionRatioFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 
@@ -507,7 +507,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             // Initialize if null
             if (null == PowerFilter)
             {
-                PowerFilter = new FilterRangeViewModel(FilterTextIDs["ID_Power"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Decimal);
+                PowerFilter = new FilterRangeViewModel(FilterTextIDs["ID_Power"], string.Empty, _cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Double);
                 PowerFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 

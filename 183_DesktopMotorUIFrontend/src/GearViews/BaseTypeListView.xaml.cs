@@ -172,7 +172,7 @@ public partial class BaseTypeListView : UserControl
     {
         (DataContext as AbstractBaseTypeListViewModel<IServiceBase<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult>,
             FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult, MotorBaseTypeData>)
-            .StatisticService.Record(StatisticEventId.GearedAdvisor_BaseTypeSelected);
+            .StatisticService.Record(StatisticEventId.BasetypeSelectedViaDoubleClick);
         // Recording the statistic comes first, then the related panels are enlarged.
         TheImproveViewSpaceButton.ExpandViews();
     }

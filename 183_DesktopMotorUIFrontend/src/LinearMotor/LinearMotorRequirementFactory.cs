@@ -34,7 +34,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor
         {
             // Shared blank cell for rows that carry only one value; all such rows reference this
             // same instance.
-            var emptyNuOutputValues = new NumericOutputValue(null, default, string.Empty);
+            var emptyNuOutputValues = new NumericOutputValue((Siemens.Sizer.Significance.SZDouble?)null, default, string.Empty);
 
             // Defaults stay in place whenever the requirements are pending, failed or unavailable,
             // so the table always has the same seven rows.
@@ -104,7 +104,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor
                 // This row holds no number, only a yes or no text id taken from the holding brake
                 // flag.
                 mechanicalHoldingBrakesUsed = new NumericOutputValue(
-                    null, default,
+                    (Siemens.Sizer.Significance.SZDouble?)null, default,
                     _requirementsInformation.RequirementsForMotor.MechanicalHoldingBrakeUsed ? "ID_yes" : "ID_no");
 
                 staticLoadForceOutputValue = new NumericOutputValue(

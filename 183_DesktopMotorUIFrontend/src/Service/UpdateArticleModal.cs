@@ -214,6 +214,23 @@ namespace Desktop.Motor.UI.Frontend.Service
             return true;
         }
 
+        /// <summary>
+        /// The fallback: a drive-system axis updates motor and converter together, joined as 181's
+        /// update-article controller factory joins them.
+        /// </summary>
+        private void SetDrivesystemInput(IEnumerable<IConfigInputFromController> input)
+        {
+            var motorInput = this.ConfigInputBuilderFactory.CreateForMotor(this.Axis.Id, input, this.CultureInfo);
+            var driveSystemInput = this.ConfigInputBuilderFactory.CreateForDriveSystem(this.Axis.Id, string.Empty, input, this.CultureInfo);
+            this.UpdateArticleStrategy.MotorArticleInput = new ICreateUpdateableArticleInput[]
+                                                             {
+                                                                 new CreateUpdateableArticleInputForDriveSystem(
+                                                                     motorInput,
+                                                                     driveSystemInput,
+                                                                     this.Axis.GetMotor().GetInverterMounting() ?? default)
+                                                             };
+        }
+
         private bool SetLinearMotorInput(IEnumerable<IConfigInputFromController> input)
         {
             if (!this.Axis.IsAxis4LinearMotor())

@@ -181,7 +181,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 
             // The ramp-up view model is created once here and initialized later in Initialize. It
             // shows the motor details context.
-            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.MotorDetailsView, _popupService, _rampUpController, _globalization, featureToggleState);
+            _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, _popupService, _rampUpController, _globalization, featureToggleState);
         }
 
         #endregion
@@ -338,7 +338,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             _motorSuitabilityDetailsButton = "ID_Show_Details";
             _mechanicalBrakeShowDetailsButtonText = "ID_Show_Details";
 
-            MotorChartsViewModel = new MotorChartsViewModel(_considerOptions);
+            MotorChartsViewModel = new MotorChartsViewModel(_considerOptions, false);
             MotorChartsViewModel.Initialize();
 
             _rampUpViewModel.Initialize();
@@ -360,7 +360,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             // These brake flags are derived once after the state machine has initialized, so the
             // strategy's specifications are already available. UpdateContent derives them again on
             // every refresh, because the specifications can change between searches.
-            _showMechanicalBrakeSuitabilityWithEmergecy = _detailsControllerStrategy.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Emergency;
+            _showMechanicalBrakeSuitabilityWithEmergecy = _detailsControllerStrategy.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
             _showMechanicalBrakeSuitabilityWithoutMechanics = !_detailsControllerStrategy.IsMechanicsSpecifiedForMechanicalBrake;
             // The brake show/hide details button is offered only when mechanics are specified for
             // the brake. Without mechanics there are no braking details to expand.
@@ -413,7 +413,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                                                    _globalization);
             IsConfig = _detailsControllerStrategy.ConsiderOptions;
             SuitabilityCollection = new ObservableCollection<SuitabilityDetailModel>(factory.GetSuitabilityData(_showDetails));
-            _showMechanicalBrakeSuitabilityWithEmergecy = _detailsControllerStrategy.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Emergency;
+            _showMechanicalBrakeSuitabilityWithEmergecy = _detailsControllerStrategy.MotorDimensioningSpecifications.BrakeRequired.GetValueOrDefault() == BrakeRequired.Yes;
             _showMechanicalBrakeSuitabilityWithoutMechanics = !_detailsControllerStrategy.IsMechanicsSpecifiedForMechanicalBrake;
             ShowMechanicalBrakeShowDetailsButton = !_showMechanicalBrakeSuitabilityWithoutMechanics;
             if (_showMechanicalBrakeSuitabilityWithoutMechanics)
@@ -526,12 +526,12 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             // never survives a later successful state.
             switch (_detailsControllerStrategy.State)
             {
-                case SearchServiceState.SearchStarted:
-                case SearchServiceState.SearchTriggered:
+                case SearchServiceState.ServiceIsRunning:
+                case SearchServiceState.Pending:
                     IsPending = true;
                     _errorOccurred = false;
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     IsPending = false;
                     _errorOccurred = true;
                     break;
@@ -564,7 +564,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             var powerSpeedMechanicalSystemLines = MotorChartsViewModel.PowerOverSpeedCurvesChartViewModel.SpeedCurves.ToList();
             // The true argument selects the power-over-speed variant of the curve creator. The
             // call above it builds torque over speed.
-            var powerOverSpeedCurves = new MotorSpeedCurveCreator(true).CreateSeries(motorDetails, powerSpeedMechanicalSystemLines);
+            var powerOverSpeedCurves = new MotorSpeedCurveCreator(true, false).CreateSeries(motorDetails, powerSpeedMechanicalSystemLines);
 
             // Time curves may be null when no complete dimensioning data exists.
             // MotorChartsViewModel receives that null as is.
@@ -590,7 +590,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                     motor?.UiMotorProductId.DataId.GetBaseTypeShortOptions() ?? string.Empty,
                     motor?.UiMotorProductId.DataId.GearboxFullOrderNo ?? string.Empty,
                     motor?.UiMotorProductId.DataId.AdapterFullOrderNo ?? string.Empty,
-                    motor?.UiMotorProductId.DataId.MotorConnection == Connection.WirelessConnection,
+                    motor?.UiMotorProductId.DataId.MotorConnection == Connection.Delta,
                     motor?.UiMotorProductId.DimensionedWithFrequencyConverter?.SeriesId ?? -1));
         }
 
@@ -661,9 +661,9 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 TitleTextId = "Motor - Developer Infos",
                 OkCommand = _developerInfoViewModel.OkCommand,
                 CancelCommand = _developerInfoViewModel.CancelCommand,
-                Buttons = SizerPluginPopUpService.SizerPopupFooterButtons.OkButton,
-                Size = SizerPluginPopUpService.SizerPopUpSize.Maximized,
-                HeaderButtons = SizerPluginPopUpService.SizerPopupHeaderButtons.CloseButton,
+                Buttons = SizerPluginPopUpService.SizerPopupFooterButtons.Ok,
+                Size = SizerPluginPopUpService.SizerPopUpSize.Full,
+                HeaderButtons = SizerPluginPopUpService.SizerPopupHeaderButtons.Close,
                 CloseCommand = _developerInfoViewModel.CancelCommand,
             };
 

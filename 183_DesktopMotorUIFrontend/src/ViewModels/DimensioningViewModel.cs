@@ -326,9 +326,9 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             DetailsViewModel = new DetailsViewModel(
                 _popupService, _getMotorDetails, _getDetails4Developer, _getDefaultFactorsForSimpleSelection,
                 _axis, _changeObserver,
-                isHintPanelOpened: false, isMotorCatalogWindow: false, testDoubleItemVisibilityEnabled: false, 
+                false, false, false, 
                 _globalization,
-                isManualSelection: false,  
+                false,  
                 _configResultsProviderFactory, _loadDataProviderFactory, _mechanicalSystemDataFactory, _rampUpController, FeatureToggleState, _sizerLogger, _auxiliaryInterfacesFactory);
             
             MotorRequirementsViewModel = new MotorRequirementsViewModel(RequirementsForMotorController, _globalization);
@@ -390,8 +390,8 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 Size = SizerPopUpSize.Small,
                 Position = SizerPopUpPosition.Center,
                 TitleTextId = "ID_Search_Title",
-                Buttons = SizerPopupFooterButtons.Ok_Cancel,
-                HeaderButtons = SizerPopupHeaderButtons.X,
+                Buttons = SizerPopupFooterButtons.OkCancel,
+                HeaderButtons = SizerPopupHeaderButtons.Close,
                 OkCommand = _searchOrderNumberDialogViewModel.OkCommand,
                 CancelCommand = _searchOrderNumberDialogViewModel.CancelCommand,
                 CloseCommand = _searchOrderNumberDialogViewModel.CancelCommand,

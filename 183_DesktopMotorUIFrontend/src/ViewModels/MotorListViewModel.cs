@@ -191,7 +191,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 new StartConfigurationMotorSelectorControllerStrategy(
                     Axis,
                     Shared.Common.ApplicationServices.General.ConfigurationCommons.Enums.
-                        DetailedConfigurationProductType.MotorProduct, CultureInfo, _configInputBuilderFactory);
+                        DetailedConfigurationProductType.NonGearedMotor, CultureInfo, _configInputBuilderFactory);
 
             SuitableMotorsControllerStrategy = new SuitableMotorsControllerStrategy(Axis, ChangeObserver, _loadDataProviderFactory, _auxiliaryInterfacesFactory);
 
@@ -227,7 +227,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 
             // Show sorting only if it's servo or if it's dim spec solution
             SortingVisible = _baseTypeListController.MotorSolution.IsTreatedAsServo() ||
-                             _baseTypeListController.MotorSolution == MotorSolution.DimSpec;
+                             _baseTypeListController.MotorSolution == MotorSolution.ConverterDutyMotor;
 
             FilterViewModel = new ProductFilterViewModel(Axis, ChangeObserver, GetProductSeriesFilter);
 

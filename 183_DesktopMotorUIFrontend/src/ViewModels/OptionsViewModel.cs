@@ -81,8 +81,8 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
         /// </summary>
         protected override bool IsAvailableInDatabase()
         {
-            return (_axis.GetMotor()?.GetDimensioningStatusProductAvailableInDataBase() ?? ValidationResult.ProductAvailableInDatabase) ==
-                   ValidationResult.ProductAvailableInDatabase;
+            return (_axis.GetMotor()?.GetDimensioningStatusProductAvailableInDataBase() ?? ValidationResult.Ok) ==
+                   ValidationResult.Ok;
         }
 
         /// <summary>

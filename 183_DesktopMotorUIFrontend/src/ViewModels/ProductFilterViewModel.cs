@@ -178,7 +178,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                     // the controller later reports different limits, they do not reach an existing
                     // view model.
                     PowerFilter = new FilterRangeViewModel(FilterBaseViewModel.FilterTextIDs["ID_Power"], "" //
-                        , _cuc4AllFilters, powerFilterSource.MinLimit, powerFilterSource.MaxLimit, powerFilterSource.UnitGroup, NumberType.Real);
+                        , _cuc4AllFilters, powerFilterSource.MinLimit, powerFilterSource.MaxLimit, powerFilterSource.UnitGroup, NumberType.Double);
                     PowerFilter.FilterChangedEvent += FilterChangedCommandHandler;
                 }
                 PowerFilter.UpdateFilterViewModelFromFilter(powerFilterSource);
@@ -222,7 +222,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 {
                     MotorInertiaRatioFilter = new FilterRangeViewModel(FilterBaseViewModel.FilterTextIDs["ID_InertiaRatio"], "" //
                         , _cuc4AllFilters, motorInertiaRatioFilterSource.MinLimit, motorInertiaRatioFilterSource.MaxLimit //
-                        , motorInertiaRatioFilterSource.UnitGroup, NumberType.Real);
+                        , motorInertiaRatioFilterSource.UnitGroup, NumberType.Double);
                     MotorInertiaRatioFilter.FilterChangedEvent += FilterChangedCommandHandler;
                 }
                 MotorInertiaRatioFilter.UpdateFilterViewModelFromFilter(motorInertiaRatioFilterSource);

@@ -269,21 +269,20 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 
             switch (_searchOrderNumberDialogControllerStrategy.State)
             {
-                case SearchServiceState.Undefined:
-                case SearchServiceState.Deinitialized:
+                case SearchServiceState.__Uninitialized__:
                     break;
-                case SearchServiceState.Initialized:
+                case SearchServiceState.Initial:
                     FoundProduct = new ArticleDetailsForUI();
                     _motorBaseTypeData = null;
                     _configuration = null;
                     break;
-                case SearchServiceState.Searching:
+                case SearchServiceState.ServiceIsRunning:
                     FoundProduct = new ArticleDetailsForUI();
                     _motorBaseTypeData = null;
                     _configuration = null;
                     IsSearching = true;
                     break;
-                case SearchServiceState.SearchingFailed:
+                case SearchServiceState.ServiceFailed:
                     FoundProduct = new ArticleDetailsForUI();
                     _motorBaseTypeData = null;
                     _configuration = null;
@@ -294,7 +293,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 // This relies on ResultChanged having filled the cached data before the state
                 // becomes SearchingSucceeded. Otherwise a valid result shows neither an error nor
                 // a product. A null Result matches none of the three checks.
-                case SearchServiceState.SearchingSucceeded:
+                case SearchServiceState.ServiceSucceeded:
                     IsSearching = false;
 
                     // A result that is false or null differs here: only an explicit false counts
@@ -382,7 +381,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             {
                 return _infoExtractor.ExtractInfoTreatedAsServo(motorBaseTypeData);
              }
-             if (motorType.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorConverterOperation))
+             if (motorType.HasFlag(Shared.Motor.DomainModel.Enums.Type.MainsMotorAtConverter))
              {
                  return _infoExtractor.ExtractInfoMainsMotorAtConverter(motorBaseTypeData);
              }
@@ -485,7 +484,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
         {
             // Needs both a successful search and a complete cached result. An earlier success
             // alone does not enable OK.
-            return _searchOrderNumberDialogControllerStrategy.State == SearchServiceState.SearchingSucceeded
+            return _searchOrderNumberDialogControllerStrategy.State == SearchServiceState.ServiceSucceeded
                    && _motorBaseTypeData != null && _configuration!= null;
         }
 

@@ -98,7 +98,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             // The error flag comes from the option validation result, not from the motor
             // validation result shown as text on the line above.
             DimensioningStateIsError = _controller.SumStateInformation.OptionValidationResult ==
-                                       Shared.Common.DomainModel.Commons.Enums.ValidationResult.Yes;
+                                       Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error;
         }
 
         /// <summary>
@@ -117,22 +117,22 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 _controller.SumStateInformation.DimensioningStatusDimensioningSpecs,
                 _controller.SumStateInformation
                     .DimensioningStatusProductAvailableInDataBase ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.DimensioningStatusOperatingConditions ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.DimensioningStatusSelectedFreqConv ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void);
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant);
 
             var (detailDimensioningStateIconId, _) = MotorImageProvider.GetDimensioningIconId4MotorAndGearboxState(
                 _controller.SumStateInformation.MotorValidationResult,
                 motorDimensioningStatus,
                 _controller.SumStateInformation.ElectricalBrakingChecksResult?.Ok_Applicability ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.StatusCurrentCalculation ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.DimensioningStatusGearbox,
                 _controller.SumStateInformation.DimensioningStatusServiceFactor ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void);
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant);
             return detailDimensioningStateIconId;
         }
 
@@ -152,22 +152,22 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
                 _controller.SumStateInformation.DimensioningStatusDimensioningSpecsLinear,
                 _controller.SumStateInformation
                     .DimensioningStatusProductAvailableInDataBase ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.DimensioningStatusOperatingConditions ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.DimensioningStatusSelectedFreqConv ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void);
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant);
 
             var (detailDimensioningStateIconId, _) = MotorImageProvider.GetDimensioningIconId4LinearMotor(
                 _controller.SumStateInformation.MotorValidationResult,
                 motorDimensioningStatus,
                 _controller.SumStateInformation.ElectricalBrakingChecksResult?.Ok_Applicability ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.StatusCurrentCalculation ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void,
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                 _controller.SumStateInformation.DimensioningStatusGearbox,
                 _controller.SumStateInformation.DimensioningStatusServiceFactor ??
-                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Void);
+                Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant);
 
             return detailDimensioningStateIconId;
         }

@@ -137,7 +137,7 @@ namespace Desktop.Motor.UI.Frontend.Views
         /// </summary>
         private void SelectButton_OnClick(object sender, RoutedEventArgs e)
         {
-            (DataContext as MotorListViewModel).StatisticService.Record(StatisticEventId.AddMotorFromMotorListSelectionView);
+            (DataContext as MotorListViewModel).StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
 
             this.TheImproveViewSpaceButton.ExpandViews();
         }

@@ -1,14 +1,14 @@
 using Cyravex.Plugin;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainServices.Commons.Extensions;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.NotificationHandling;
-using Siemens.Sizer.Shared.Common.PlugIn.ChangeHandling;
-using Siemens.Sizer.Shared.Project.Infrastructure.Adapter.Interfaces;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainServices.Commons.Extensions;
+using Shared.Common.Infrastructure.Commons.ChangeListener;
+using Shared.Common.Infrastructure.Commons.NotificationHandling;
+using Shared.Common.PlugIn.ChangeHandling;
+using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Plugin.Cpd;
 
-/// <inheritdoc cref="Siemens.Sizer.Shared.Common.Infrastructure.Commons.ChangeListener.ChangeSetObserver" />
+/// <inheritdoc cref="Shared.Common.Infrastructure.Commons.ChangeListener.ChangeSetObserver" />
 internal sealed class CpdChangeSetObserver : ChangeSetObserver, ICpdChangeSetObserver
 {
     /// <summary>

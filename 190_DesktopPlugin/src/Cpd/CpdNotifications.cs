@@ -1,7 +1,5 @@
 using System.Transactions;
-using Shared.Common.Infrastructure.Commons.Events;
 using Shared.Common.PlugIn.ChangeHandling;
-using Shared.Common.PlugIn.ChangeHandling.ChangeEvents;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.CPD.LineSideDevices;
 

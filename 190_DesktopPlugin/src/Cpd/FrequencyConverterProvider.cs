@@ -1,5 +1,4 @@
 using Cyravex.Plugin;
-using Shared.Axis.Infrastructure.Adapter.Interfaces.PortfolioSelection;
 using Shared.Base.GuidPool;
 using Shared.Common.DomainModel.Commons.Axis;
 using Shared.Common.DomainModel.Commons.Enums;
@@ -9,7 +8,6 @@ using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 using Shared.Common.Infrastructure.Globalization;
-using Shared.Converter.DomainModel.Common.ModularConfig;
 using Shared.Converter.DomainModel.FrequencyConverter.ProductData;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.Common;

@@ -1,6 +1,5 @@
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.PlugIn.ChangeHandling;
-using Shared.Common.PlugIn.ChangeHandling.ChangeEvents;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 
 namespace Desktop.Plugin.Cpd

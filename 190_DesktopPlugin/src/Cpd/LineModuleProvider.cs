@@ -3,7 +3,6 @@ using Cyravex.Plugin;
 using Shared.Base;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.NotificationHandling;
 using Shared.Common.Infrastructure.Commons.ChangeListener;
 using Shared.Common.Infrastructure.Commons.NotificationHandling;
 using Shared.Converter.DomainServices.Interfaces.Database;

@@ -33,7 +33,7 @@ internal sealed record LineSideDevice : ILineSideDevice, INavigable
     /// <summary>
     /// Navigates to the parent device if the accessor is an article contained in a device
     /// </summary>
-    public void NavigateTo(INavigationService navigationService)
+    public void NavigateTo(Cyravex.Plugin.INavigationService navigationService)
     {
         if (Accessor is IReadOnlyArticle article)
         {

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using Desktop.Common.UI.Frontend;
 
-namespace Desktop.Plugin.Modules;
+namespace Desktop.Plugin;
 
 internal static class SizerModuleHelper
 {

@@ -1,4 +1,3 @@
-using Automation.BasicCommons.DependencyInjection;
 using Desktop.Axis.Infrastructure.Adapter.Interfaces;
 using Desktop.Axis.Infrastructure.Broker.CalculateAxisVoltageBroker;
 using Desktop.Axis.Infrastructure.Broker.ValidateControlModesBroker;
@@ -115,7 +114,6 @@ using Desktop.Motor.UI.Printing.FeatureToggle;
 using Desktop.Multiaxis.Adapter.Interfaces;
 using Desktop.Project.Infrastructure.Adapter.Interfaces;
 using Desktop.Project.Infrastructure.Printing;
-using CyravexSoftwareSizer.Common;
 using Microsoft.Extensions.DependencyInjection;
 using Shared.Axis.ApplicationServices.SS_GetGearboxDataForCompare;
 using Shared.Axis.ApplicationServices.SS_GetPossibleProductSeriesAndCombinations;
@@ -304,6 +302,9 @@ using Shared.Motor.Infrastructure.UpdateArticles;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using System;
+using Desktop.DQ.UI.Backend.Controllers;
+using Desktop.DQ.UI.Backend.CreateMyConfig;
+using Shared.CE.Infrastructure.Factories;
 
 namespace Desktop.Plugin.SizerCore
 {

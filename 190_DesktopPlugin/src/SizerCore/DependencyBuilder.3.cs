@@ -14,10 +14,7 @@ namespace Desktop.Plugin.SizerCore
     // ReSharper disable HeapView.DelegateAllocation
     internal partial class DependencyBuilder
     {
-        /// <summary>
-        /// Partial class; ServiceProvider and UpdateServiceProvider are declared in its other part.
-        /// </summary>
-        private readonly IServiceCollection _netContainer;
+        // Partial class; _netContainer, ServiceProvider and UpdateServiceProvider are declared in its other part.
         public DependencyBuilder BuildFeatureToggleDependencies(IFeatureService featureService)
         {
             IFeatureToggleState featureToggleState = new FeatureToggleState(featureService);

@@ -66,38 +66,38 @@ namespace Desktop.Plugin.SizerCore
             { SizerModule.AxisMotionControl, typeof(AxisMotionControlModule) },
 
             { SizerModule.LoadCycleProperties, typeof(LoadCyclePropertiesModule) },
-            { SizerModule.LoadCycle, typeof(LoadCycleModule) },
+            { SizerModule.LoadCycleConfigure, typeof(LoadCycleModule) },
 
             { SizerModule.SpindleWithLoadPointsProperties, typeof(SpindleWithLoadPointsPropertiesModule) },
-            { SizerModule.SpindleWithLoadPointsConfiguration, typeof(SpindleWithLoadPointsConfigurationModule) },
+            { SizerModule.SpindleWithLoadPointsConfigure, typeof(SpindleWithLoadPointsConfigurationModule) },
 
             { SizerModule.LoadCycleImportProperties, typeof(LoadCycleImportPropertiesModule) },
-            { SizerModule.LoadCycleImport, typeof(LoadCycleImportModule) },
+            { SizerModule.LoadCycleImportConfigure, typeof(LoadCycleImportModule) },
 
             { SizerModule.ConstantLoadProperties, typeof(ConstantLoadPropertiesModule) },
-            { SizerModule.ConstantLoad, typeof(Desktop.Plugin.Modules.ConstantLoad.ConstantLoadModule) },
+            { SizerModule.ConstantLoadConfigure, typeof(Desktop.Plugin.Modules.ConstantLoad.ConstantLoadModule) },
 
             { SizerModule.LoadCharacteristicProperties, typeof(LoadCharacteristicPropertiesModule) },
-            { SizerModule.LoadCharacteristic, typeof(LoadCharacteristicModule) },
+            { SizerModule.LoadCharacteristicConfigure, typeof(LoadCharacteristicModule) },
 
-            { SizerModule.MechanicalDataProperties, typeof(MechanicalDataPropertiesModule) },
-            { SizerModule.MechanicalDataConfiguration, typeof(MechanicalDataConfigurationModule) },
+            { SizerModule.MechanicsProperties, typeof(MechanicalDataPropertiesModule) },
+            { SizerModule.MechanicsConfigure, typeof(MechanicalDataConfigurationModule) },
 
             { SizerModule.MotionProfileProperties, typeof(MotionProfilePropertiesModule) },
-            { SizerModule.MotionProfileConfiguration, typeof(MotionProfileConfigurationModule) },
-            { SizerModule.MotionProfileBreakingRequirements, typeof(MotionProfileBrakingRequirementsModule) },
+            { SizerModule.MotionProfileConfigure, typeof(MotionProfileConfigurationModule) },
+            { SizerModule.MotionProfileBrakeRequirements, typeof(MotionProfileBrakingRequirementsModule) },
 
-            { SizerModule.RotaryMotorProperties, typeof(RotaryMotorPropertiesModule) },
-            { SizerModule.RotaryMotorDimensioning, typeof(RotaryMotorDimensioningModule) },
-            { SizerModule.RotaryMotorConfiguration, typeof(RotaryMotorConfigurationModule) },
+            { SizerModule.MotorProperties, typeof(RotaryMotorPropertiesModule) },
+            { SizerModule.MotorDimension, typeof(RotaryMotorDimensioningModule) },
+            { SizerModule.MotorConfigure, typeof(RotaryMotorConfigurationModule) },
 
             { SizerModule.AlienMotorProperties, typeof(AlienMotorPropertiesModule) },
-            { SizerModule.AlienMotorDimensioning, typeof(AlienMotorDimensioningModule) },
+            { SizerModule.AlienMotorDimension, typeof(AlienMotorDimensioningModule) },
 
-            { SizerModule.FrequencyConverterProperties, typeof(FrequencyConverterPropertiesModule) },
-            { SizerModule.FrequencyConverterDimensioning, typeof(FrequencyConverterDimensioningModule) },
-            { SizerModule.FrequencyConverterConfiguration, typeof(FrequencyConverterConfigurationModule) },
-            { SizerModule.FrequencyConverterAuxiliaryCurrentConsumption, typeof(FrequencyConverterAuxiliaryCurrentConsumptionModule) },
+            { SizerModule.ConverterProperties, typeof(FrequencyConverterPropertiesModule) },
+            { SizerModule.ConverterDimension, typeof(FrequencyConverterDimensioningModule) },
+            { SizerModule.ConverterConfigure, typeof(FrequencyConverterConfigurationModule) },
+            { SizerModule.ConverterAuxiliaryCurrent, typeof(FrequencyConverterAuxiliaryCurrentConsumptionModule) },
 
             { SizerModule.DcLinkProperties, typeof(DcLinkPropertiesModule) },
             { SizerModule.DcLinkArrangement, typeof(DcLinkArrangementModule) },
@@ -105,35 +105,35 @@ namespace Desktop.Plugin.SizerCore
             { SizerModule.DcLinkConfiguration, typeof(DcLinkConfigurationModule) },
 
             { SizerModule.LineModuleProperties, typeof(LineModulePropertiesModule) },
-            { SizerModule.LineModuleDimensioning, typeof(LineModuleDimensioningModule) },
-            { SizerModule.LineModuleConfiguration, typeof(LineModuleConfigurationModule) },
+            { SizerModule.LineModuleDimension, typeof(LineModuleDimensioningModule) },
+            { SizerModule.LineModuleConfigure, typeof(LineModuleConfigurationModule) },
 
-            { SizerModule.LoadContainerProperties, typeof(LoadContainerPropertiesModule) },
+            { SizerModule.LoadContainer, typeof(LoadContainerPropertiesModule) },
 
             { SizerModule.MotorModuleProperties, typeof(MotorModulePropertiesModule) },
-            { SizerModule.MotorModuleDimensioning, typeof(MotorModuleDimensioningModule) },
+            { SizerModule.MotorModuleDimension, typeof(MotorModuleDimensioningModule) },
             { SizerModule.MotorModuleConfiguration, typeof(MotorModuleConfigurationModule) },
 
             { SizerModule.DriveSystemProperties, typeof(DriveSystemPropertiesModule) },
-            { SizerModule.DriveSystemDimensioning, typeof(DriveSystemDimensioningModule) },
-            { SizerModule.DriveSystemConfiguration, typeof(DriveSystemConfigurationModule) },
+            { SizerModule.DriveSystemDimension, typeof(DriveSystemDimensioningModule) },
+            { SizerModule.DriveSystemConfigure, typeof(DriveSystemConfigurationModule) },
 
             { SizerModule.ControlUnitProperties, typeof(ControlUnitPropertiesModule) },
             { SizerModule.ControlUnitDimensioning, typeof(DimensioningModule) },
-            { SizerModule.ControlUnitDriveCliqAtCu, typeof(DriveCliqAtCuModule) },
+            { SizerModule.ControlUnitDriveCliq, typeof(DriveCliqAtCuModule) },
 
-            { SizerModule.DriveCliqTopology, typeof(DriveCliqTopologyModule) },
+            { SizerModule.DriveCliqAtDriveViews, typeof(DriveCliqTopologyModule) },
             { SizerModule.AxisCableConnection, typeof(AxisCableConnectionModule) },
 
             { SizerModule.MultiAxisProperties, typeof(MultiAxisPropertiesModule) },
 
-            { SizerModule.GantryProperties, typeof(GantryPropertiesModule) },
+            { SizerModule.Gantry, typeof(GantryPropertiesModule) },
 
-            { SizerModule.CsmGroupProperties, typeof(CsmGroupPropertiesModule) },
-            { SizerModule.CsmProperties, typeof(CsmPropertiesModule) },
-            { SizerModule.CsmLimits, typeof(CsmLimitsModule) },
+            { SizerModule.ControlSupplyModuleGroupProperties, typeof(CsmGroupPropertiesModule) },
+            { SizerModule.ControlSupplyModuleProperties, typeof(CsmPropertiesModule) },
+            { SizerModule.ControlSupplyModuleLimits, typeof(CsmLimitsModule) },
 
-            { SizerModule.MainSubProperties, typeof(MainSubPropertiesModule) },
+            { SizerModule.MainSub, typeof(MainSubPropertiesModule) },
         };
 
         public string ResolveFullName(SizerModule module)
@@ -156,10 +156,10 @@ namespace Desktop.Plugin.SizerCore
             {
                 return module switch
                 {
-                    SizerAxisModule.Characteristic => ResolveFullName(SizerModule.RotaryMotorProperties),
-                    SizerAxisModule.Dimensioning => ResolveFullName(SizerModule.RotaryMotorDimensioning),
-                    SizerAxisModule.Configuration => ResolveFullName(SizerModule.RotaryMotorConfiguration),
-                    _ => ResolveFullName(SizerModule.RotaryMotorProperties)
+                    SizerAxisModule.AbstractProperties => ResolveFullName(SizerModule.MotorProperties),
+                    SizerAxisModule.AbstractDimension => ResolveFullName(SizerModule.MotorDimension),
+                    SizerAxisModule.AbstractConfigure => ResolveFullName(SizerModule.MotorConfigure),
+                    _ => ResolveFullName(SizerModule.MotorProperties)
                 };
             }
 
@@ -169,8 +169,8 @@ namespace Desktop.Plugin.SizerCore
             {
                 return module switch
                 {
-                    SizerAxisModule.Characteristic => ResolveFullName(SizerModule.AlienMotorProperties),
-                    SizerAxisModule.Dimensioning => ResolveFullName(SizerModule.AlienMotorDimensioning),
+                    SizerAxisModule.AbstractProperties => ResolveFullName(SizerModule.AlienMotorProperties),
+                    SizerAxisModule.AbstractDimension => ResolveFullName(SizerModule.AlienMotorDimension),
                     _ => ResolveFullName(SizerModule.AlienMotorProperties),
                 };
             }
@@ -181,10 +181,10 @@ namespace Desktop.Plugin.SizerCore
             {
                 return module switch
                 {
-                    SizerAxisModule.Characteristic => ResolveFullName(SizerModule.MotorModuleProperties),
-                    SizerAxisModule.Dimensioning => ResolveFullName(SizerModule.MotorModuleDimensioning),
-                    SizerAxisModule.Configuration => ResolveFullName(SizerModule.MotorModuleConfiguration),
-                    _ => ResolveFullName(SizerModule.MotorModuleDimensioning)
+                    SizerAxisModule.AbstractProperties => ResolveFullName(SizerModule.MotorModuleProperties),
+                    SizerAxisModule.AbstractDimension => ResolveFullName(SizerModule.MotorModuleDimension),
+                    SizerAxisModule.AbstractConfigure => ResolveFullName(SizerModule.MotorModuleConfiguration),
+                    _ => ResolveFullName(SizerModule.MotorModuleDimension)
                 };
             }
 
@@ -194,10 +194,10 @@ namespace Desktop.Plugin.SizerCore
             {
                 return module switch
                 {
-                    SizerAxisModule.Characteristic => ResolveFullName(SizerModule.FrequencyConverterProperties),
-                    SizerAxisModule.Dimensioning => ResolveFullName(SizerModule.FrequencyConverterDimensioning),
-                    SizerAxisModule.Configuration => ResolveFullName(SizerModule.FrequencyConverterConfiguration),
-                    _ => ResolveFullName(SizerModule.FrequencyConverterDimensioning)
+                    SizerAxisModule.AbstractProperties => ResolveFullName(SizerModule.ConverterProperties),
+                    SizerAxisModule.AbstractDimension => ResolveFullName(SizerModule.ConverterDimension),
+                    SizerAxisModule.AbstractConfigure => ResolveFullName(SizerModule.ConverterConfigure),
+                    _ => ResolveFullName(SizerModule.ConverterDimension)
                 };
             }
 
@@ -248,7 +248,7 @@ namespace Desktop.Plugin.SizerCore
 
         /// <summary>
         /// This resolves DriveCliqTopologyModule as a submodule of DriveViewsModule.
-        /// SizerModule.DriveCliqTopology in the table maps to that same type and is looked up only
+        /// SizerModule.DriveCliqAtDriveViews in the table maps to that same type and is looked up only
         /// among the top-level SizerModules, so the two lookups can give different results.
         /// </summary>
         public PluginSubModule ResolveDriveCliqTopologyModule()

@@ -10,12 +10,10 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.CE.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
-using Shared.Common.Infrastructure.Globalization.Extensions;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.Converter.Infrastructure.Adapter.Interfaces.FrequencyConverter;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
-using Shared.Load.DomainModel.Extensions;
 using Shared.Load.DomainModel.MechanicalSystems;
 using Shared.Load.Infrastructure.Adapter.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
@@ -157,9 +155,9 @@ public class SizerNavigator : ISizerNavigator
         ILoadCycle loadCycle = axis.GetLoadAdapter().GetLoadGroup()?.GetLoadCycle();
         if (loadCycle != null)
         {
-            SizerModule module = loadCycle.IsLoadCycleImport() ? SizerModule.LoadCycle :
-                loadCycle.IsConstantLoad() ? SizerModule.ConstantLoad :
-                loadCycle.IsLoadCharacteristic() ? SizerModule.LoadCharacteristic :
+            SizerModule module = loadCycle.IsLoadCycleImport() ? SizerModule.LoadCycleConfigure :
+                loadCycle.IsConstantLoad() ? SizerModule.ConstantLoadConfigure :
+                loadCycle.IsLoadCharacteristic() ? SizerModule.LoadCharacteristicConfigure :
                 SizerModule.Mechanics;
             NavigateTo(loadCycle.Id, module);
             return;
@@ -249,7 +247,7 @@ public class SizerNavigator : ISizerNavigator
         {
             // Recorded before navigating, so the statistic is written even if the device creation
             // that follows fails.
-            _statistics.Record(StatisticEventId.NavigateToNextModule, CreateStatParams(currentModuleId, nextPage.Value));
+            _statistics.Record(StatisticEventId.NavigateByNextButton, CreateStatParams(currentModuleId, nextPage.Value));
             if (nextPage == SizerModule.DriveOverview)
             {
                 _navigationService.Navigate(_moduleResolver.ResolveDriveOverviewModule());
@@ -303,7 +301,7 @@ public class SizerNavigator : ISizerNavigator
                 id = controlUnit.Id;
             }
 
-            _statistics.Record(StatisticEventId.NavigateToNextModule, CreateStatParams(currentModuleId, nextPage.Value));
+            _statistics.Record(StatisticEventId.NavigateByNextButton, CreateStatParams(currentModuleId, nextPage.Value));
             NavigateTo(id, nextPage.Value);
         }
         else
@@ -352,7 +350,7 @@ public class SizerNavigator : ISizerNavigator
                 }
             }
 
-            _statistics.Record(StatisticEventId.NavigateToNextModule, CreateStatParams(currentModuleId, nextPage.Value));
+            _statistics.Record(StatisticEventId.NavigateByNextButton, CreateStatParams(currentModuleId, nextPage.Value));
             NavigateTo(deviceId, nextPage.Value);
         }
         else

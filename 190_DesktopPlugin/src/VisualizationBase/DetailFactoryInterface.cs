@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Shared.Converter.DomainModel.Components.Axis;
 using Shared.Motor.DomainModel;
 
 namespace Desktop.Plugin.VisualizationBase;

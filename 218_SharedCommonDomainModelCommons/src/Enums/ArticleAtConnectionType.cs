@@ -121,5 +121,17 @@ namespace Shared.Common.DomainModel.Commons.Enums
         DriveCliQ14Pin12Pin = 25,
         // No article type: a DRIVE-CLiQ cable query without input (SS_GetDriveCliqCableByConfig).
         NotPresent = 26,
+
+        // An article left at no connection: 125's migration from 2023_06 re-tags surplus extension cables with it.
+        NoConnection = 27,
+
+        // DRIVE-CLiQ articles of the central DriveCliqConnection container in older projects (125's V2024_10 DriveCliqMigrationHelper moves them).
+        NipFirstExtensionConnector = 28,
+        NipSecondExtensionConnector = 29,
+        NipFirstMachineEncoder = 30,
+        NipSecondMachineEncoder = 31,
+        NipFirstMachineEncoderExtensionModule = 32,
+        NipTemperaturSensorConnectionKty84 = 33,
+        NipIncrementalEncoderConnectionTTL = 34,
     }
 }

@@ -32,6 +32,12 @@ namespace Shared.Common.DomainModel.Commons.Enums
 
         // The names 186 gives the axes driven through a DC link of a multi-axis or coupled group.
         DriveControlLink = MultiAxis,
-        DriveControlSingleLink = CoupledSingleAxis
+        DriveControlSingleLink = CoupledSingleAxis,
+
+        // An axis stored with no drive type (125's migration from 2022_11 skips such axes); explicit, as the aliases above reset the count.
+        None = 5,
+
+        // The S210 DC link of older projects (125's migration from 2024_06 turns it into single axes).
+        Siemens = 6
     }
 }

@@ -17,5 +17,9 @@ namespace Shared.Common.DomainModel.Commons.Enums
         NcPositionAxis = 17,
         NcAuxiliarySpindle = 18,
         DriveControlledAxis = 19,
+
+        // Axis types of older projects on a SINUMERIK ONE network: 125's migration from 2023_11 turns DriveCLiQ into PowerNetwork.
+        DriveCLiQ = 20,
+        PowerNetwork = 21,
     }
 }

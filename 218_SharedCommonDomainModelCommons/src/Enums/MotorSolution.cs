@@ -64,4 +64,12 @@ public enum MotorSolution
 	DriveSystem,
 
 	MotorSolutionInvalid,
+
+	// Axes without a real motor (125's migration from 2023_10 keeps their brake value as it is).
+	NoMotor,
+	IdleMotor,
+
+	// The standalone solutions that 125's migration from 2025_10 aligns between axis and motor.
+	Standalone2021One,
+	Standalone2025Two,
 }

@@ -37,4 +37,7 @@ public enum MotorTechnology
 	RepairLoop,
 
 	HighPoleNumber,
+
+	// linear motor technology that 183's adapter-geared detail rows compare against
+	LinearMotor,
 }

@@ -18,4 +18,7 @@ public enum PortfolioFcMounting
 	// Overload-class mountings the group drive limits are not checked for (197 ValidateMaxParallelMotors*).
 	Common,
 	HighOverload,
+	// Cabinet and extended-enclosure mountings that 125's migration from 2024_12 derives from a drive system's inverter mounting.
+	FcMounting_CabinetMounting,
+	FcMounting_ExtendedEnclosure,
 }

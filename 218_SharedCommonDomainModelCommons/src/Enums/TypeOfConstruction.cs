@@ -22,4 +22,8 @@ public enum TypeOfConstruction
 	MultiMotor,
 	MultiAxis,
 	VariablePole,
+
+	// Line-module constructions of older projects: 125's migration from 2023_10 marks catalogue line modules with the first, the one from 2025_08 reads the second.
+	Connection380To480Vac,
+	External,
 }

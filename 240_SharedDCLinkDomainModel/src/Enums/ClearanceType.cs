@@ -11,6 +11,9 @@ namespace Shared.DCLink.DomainModel.Enums
         Clearance,
 
         /// <summary>A placeholder position that holds no device.</summary>
-        Placeholder
+        Placeholder,
+
+        // A clearance whose 24 V DC supply needs a reset (125's migration from 2024_02 marks the supplies of such DC links).
+        Clearance24VDcSupplyReset
     }
 }

@@ -14,5 +14,8 @@ public enum InverterMounting
     ControlCabinet,
 
     // The name 180's motor gives an inverter mounted on the motor.
-    Internal = MotorMounted
+    Internal = MotorMounted,
+
+    // An inverter in an extended enclosure (125's migration from 2024_12 maps it to that FC mounting); explicit, as the alias above resets the count.
+    HybridInverter = 4
 }

@@ -38,5 +38,7 @@ public enum Type
     // motor types the dimensioning specification checks of 255 test
     FormWound = 8192,
     SynchronFormWound = 16384,
-    SynchronReluctance = 32768
+    SynchronReluctance = 32768,
+    // linear motor type that 183's adapter-geared detail rows test
+    Linear = 65536
 }

@@ -6,7 +6,7 @@ namespace Shared.Motor.Infrastructure.Adapter.Interfaces.Alien;
 /// <summary>
 /// Read access to a third-party (alien) motor of an axis.
 /// </summary>
-public interface IReadOnlyAlienMotor : IReadOnlyNamedIdentifiable
+public partial interface IReadOnlyAlienMotor : IReadOnlyNamedIdentifiable
 {
     // Read by the desktop motor factories (176); the plug-in alien motor (180) implements them.
     Shared.Common.DomainModel.Commons.ArticleWithQuantity? GetArticle();

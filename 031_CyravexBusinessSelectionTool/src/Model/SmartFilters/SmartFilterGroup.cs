@@ -19,6 +19,11 @@ namespace Cyravex.Business.SelectionTool.Model.SmartFilters
         /// </summary>
         public System.Collections.Generic.List<SmartFilterCategory> FilterCategories { get; set; }
 
+        /// <summary>
+        /// The categories in their groups; <see cref="FilterCategories"/> holds them flat. Null until a caller assigns it.
+        /// </summary>
+        public System.Collections.Generic.List<SmartFilterCategoryGroup> FilterCategoryGroups { get; set; }
+
         public string FilterType { get; set; }
 
         public string Name { get; set; }

@@ -9,6 +9,12 @@ namespace Cyravex.Business.SelectionTool.Services.Editions
 	/// </summary>
 	public class Edition
 	{
+		/// <summary>
+		/// The state without an edition (no name, nothing replaced); a new instance each time, so no caller changes
+		/// another's.
+		/// </summary>
+		public static Edition Default => new Edition { Name = string.Empty };
+
 		public string Name { get; set; }
 		public string Author { get; set; }
 		public string Description { get; set; }

@@ -1,3 +1,4 @@
+using Cyravex.Aml.Common.IO;
 using Cyravex.Aml.Common.Serialization;
 using System;
 using System.Collections.Generic;

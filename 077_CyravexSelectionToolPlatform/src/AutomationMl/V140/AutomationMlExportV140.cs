@@ -1,5 +1,6 @@
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140;
 
+using Cyravex.Aml.Common.IO;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,12 +17,11 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Collections;
 using Export;
-using Export.Exceptions;
 using Export.Network;
 using Helpers;
 using JetBrains.Annotations;
 using Cyravex.Aml.Common.Serialization;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Model;
+using Cyravex.SelectionTool.Platform.AutomationMl.Model;
 using ValueObjects;
 
 /// <summary>

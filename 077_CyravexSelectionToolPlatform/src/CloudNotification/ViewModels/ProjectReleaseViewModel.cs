@@ -78,7 +78,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification.ViewModels
 			string projectName = _push.BusinessObject?.Name ?? unknownUserText;
 
 			//This is only required if the user is asked if he wants to release the project
-			if (ViewState == CloudProjectActionType.ReleaseRequested)
+			if (ViewState == CloudProjectActionType.RequestProjectToRelease)
 			{
 				// Placeholder {0} is the user and {1} is the project. Any action type other than
 				// ReleaseRequested leaves RequestText null.

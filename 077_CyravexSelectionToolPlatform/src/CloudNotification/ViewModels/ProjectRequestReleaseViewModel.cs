@@ -69,7 +69,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification.ViewModels
 			string projectName = _push.BusinessObject?.Name ?? unknownUserText;
 
 			//if the user requests the release of the project
-			if (ViewState == CloudProjectActionType.ReleaseRequested)
+			if (ViewState == CloudProjectActionType.RequestProjectToRelease)
 			{
 				// The lock holder is looked up by project id. A null id is passed on when the push
 				// has no business object.
@@ -82,7 +82,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification.ViewModels
 			}
 
 			//if the project has been released. 
-			if (ViewState == CloudProjectActionType.ProjectReleased)
+			if (ViewState == CloudProjectActionType.ReleaseProject)
 			{
 				string username = _push.Username ?? unknownUserText;
 				// Placeholder {0} is the project and {1} is the releasing user.
@@ -136,7 +136,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification.ViewModels
 		protected override void OnOkCommandExecute()
 		{
 			//case: releaserequested -> Publish a request to the lockinguser to release.
-			if (ViewState == CloudProjectActionType.ReleaseRequested)
+			if (ViewState == CloudProjectActionType.RequestProjectToRelease)
 			{
 				// The button text becomes a stamp of when the request was sent, in local time
 				// formatted as dd.MM.yyyy - HH:mm.
@@ -150,7 +150,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification.ViewModels
 				CloudProjectPush projectPush = new()
 				{
 					BusinessObject = _push.BusinessObject,
-					ActionType = CloudProjectActionType.ReleaseRequested
+					ActionType = CloudProjectActionType.RequestProjectToRelease
 				};
 				// Publish swallows failures, so the button shows the request as sent even if it
 				// was not delivered.
@@ -159,7 +159,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification.ViewModels
 				return;
 			}
 			//case: projectreleased -> opens the project
-			if (ViewState == CloudProjectActionType.ProjectReleased)
+			if (ViewState == CloudProjectActionType.ReleaseProject)
 			{
 				// Only ProjectReleased reaches the base OK handling; any other state does nothing
 				// here.

@@ -246,7 +246,7 @@ internal static class XmlFactory
             AddAdditionalProperties(elemSelGroup, groupGraphNode);
 
             //add node
-            graph.Add(deviceFamilyLayerNode, groupGraphNode as SelectionGroup);
+            graph.Add((CatalogItem)deviceFamilyLayerNode, groupGraphNode as SelectionGroup);
             // The group is added to the graph first so its categories can be attached to it.
             CreateSelectionCategoryNodes(graph, elemSelGroup, groupGraphNode as SelectionGroup, factory);
          }

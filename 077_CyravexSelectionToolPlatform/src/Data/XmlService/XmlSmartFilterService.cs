@@ -237,7 +237,7 @@ public class XmlSmartFilterService : IXmlSmartFilterService
 
         if (distinctTechnicalValues == null)
         {
-            GLog.Warning(nameof(XmlSmartFilterService), $"No technical data found for TAK {pmdTak}");
+            GLog.Warning((object)nameof(XmlSmartFilterService), $"No technical data found for TAK {pmdTak}");
             // A missing TAK is not an error. The criterion simply offers no options and a warning
             // is logged.
             return Enumerable.Empty<ISmartFilterCriterion>();
@@ -248,10 +248,10 @@ public class XmlSmartFilterService : IXmlSmartFilterService
         // come out in that order.
         return distinctTechnicalValues.Select(kvp => kvp.Value)
                                       .Distinct()
-                                      .Where(val => !string.IsNullOrEmpty(val.AsDisplayValue(includeUnit: false)))
-                                      .OrderBy(val => val.AsDisplayValue(includeUnit: false)
+                                      .Where(val => !string.IsNullOrEmpty(val.AsDisplayValue(showSymbol: false)))
+                                      .OrderBy(val => val.AsDisplayValue(showSymbol: false)
                                                          .Length)
-                                      .ThenBy(val => val.AsDisplayValue(includeUnit: false))
+                                      .ThenBy(val => val.AsDisplayValue(showSymbol: false))
                                       .Select(value =>
                                            value.Unit == Unit.String
                                                // Map all (translatable) String values to their values for the current locale when

@@ -1,3 +1,4 @@
+using Cyravex.Business;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder;
 using Cyravex.Base.Prism.SelectionTool.Services;
@@ -327,7 +328,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
                 if (hwConfigImportDeviceType is null)
                 {
                     var mlfbPossibleMatches = MlfbHelper.GetPossibleMlfbs(formattedMlfbFromRedundantDevice,
-                        productService.GetAllMlfb(EditionsFilterMode.FilterEser));
+                        productService.GetAllMlfb(EditionsFilterMode.Use));
                     if (mlfbPossibleMatches.Any())
                     {
                         hwConfigImportDeviceType = GetDeviceTypeForMlfb(GetMlfbToRead(null, mlfbPossibleMatches.FirstOrDefault().SubstituteMlfb, productService),
@@ -382,7 +383,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
             }
 
             // Only the first device type assigned to the article is used.
-            return productService.GetDeviceTypeIdsForArticle(mlfbToRead, EditionsFilterMode.FilterTe).Select(dt => dt).FirstOrDefault();
+            return productService.GetDeviceTypeIdsForArticle(mlfbToRead, EditionsFilterMode.Use).Select(dt => dt).FirstOrDefault();
         }
 
         public static string GetMlfbByCatalogItem(IProductService productService, string connectionTechnology, string deviceType, Module currentModule,
@@ -406,7 +407,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
                 // the device type's group for that technology. Without one, picks the first
                 // additional accessory. Either way the result is null when nothing matches.
                 mlfb = articleTypeReader.GetArticles().FirstOrDefault(p => productService
-                    .GetArticleGroupMembers(deviceType, EditionsFilterMode.FilterTe, connectionTechnology)
+                    .GetArticleGroupMembers(deviceType, EditionsFilterMode.Use, connectionTechnology)
                     .Contains(p.Mlfb))?.Mlfb;
             }
             else
@@ -650,7 +651,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
             string substitutedMlfb;
             if (!MlfbIsInSelectionTool(mlfb, productService))
             {
-                var allMlfbList = productService.GetAllMlfb(EditionsFilterMode.FilterEser);
+                var allMlfbList = productService.GetAllMlfb(EditionsFilterMode.Use);
                 var mlfbPossibleMatches = MlfbHelper.GetPossibleMlfbs(mlfb, allMlfbList);
                 // An article missing from the catalogue is replaced by the first possible
                 // substitute. With no match, the result is an empty string, not null.

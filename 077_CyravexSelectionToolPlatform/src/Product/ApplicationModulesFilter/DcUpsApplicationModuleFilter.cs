@@ -48,7 +48,7 @@ namespace Cyravex.SelectionTool.Platform.Product.ApplicationModulesFilter
         {
             // Matches when any device type of the article is DC UPS, including edition-dependent
             // types.
-            return _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.WithEditionsAndCondition).Any(IsDcUps) ||
+            return _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.Use).Any(IsDcUps) ||
                    IsPseudoArticle(mlfb);
         }
 

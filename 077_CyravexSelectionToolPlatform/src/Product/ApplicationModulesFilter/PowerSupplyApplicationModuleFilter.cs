@@ -50,7 +50,7 @@ namespace Cyravex.SelectionTool.Platform.Product.ApplicationModulesFilter
 
         private bool IsPowerSupplyModule(string mlfb)
         {
-            return _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.WithEditionsAndCondition).Any(IsPowerSupply);
+            return _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.Use).Any(IsPowerSupply);
         }
 
         private bool IsPowerSupply(string deviceType)

@@ -59,7 +59,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Mail
             }
             else
             {
-                _emailStates[emailId] = EmailState.Sent;
+                _emailStates[emailId] = EmailState.Success;
                 _logger.Info($"message with emailId:'{emailId}' sent.");
             }
         }

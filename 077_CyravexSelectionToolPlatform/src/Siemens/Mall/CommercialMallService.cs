@@ -232,12 +232,12 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
     {
         _ca01Data = ca01StartupData;
 
-        // Only the CA01 constructor subscribes to application termination; the observer is
-        // notified on a new thread.
+        // Only the CA01 constructor subscribes to application termination; the publisher notifies the
+        // observer asynchronously.
         _terminationService = ServiceLocator.Current.GetInstance<IApplicationTerminationService>();
         _terminationObserver = _terminationService.CreateObserver();
         _terminationObserver.PublisherNotification += OnApplicationTermination;
-        _terminationService.Subscribe(_terminationObserver, callMode: CallMode.NewThread);
+        _terminationService.Subscribe(_terminationObserver, mode: CallMode.Multiple);
     }
 
     public CommercialMallService(
@@ -353,11 +353,11 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
 
             AddToCache(commercialData);
 
-            // The same drive-train price is cached a second time under its CabId and a third time
-            // under its context, so a lookup by any of these keys hits the cache.
+            // The same drive-train price is cached a second time under its context MLFB and a third time
+            // under its context token, so a lookup by any of these keys hits the cache.
             if (isDriveTrain)
             {
-                var cabId = DriveTrainService.GetContextContainerValue(priceData.Mlfb, DriveTrainContextContainerKey.CabId);
+                var cabId = DriveTrainService.GetContextContainerValue(priceData.Mlfb, DriveTrainContextContainerKey.Mlfb);
 
                 if (!string.IsNullOrEmpty(cabId))
                 {
@@ -379,7 +379,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
                     AddToCache(commercialData);
                 }
 
-                var context = DriveTrainService.GetContextContainerValue(priceData.Mlfb, DriveTrainContextContainerKey.Context);
+                var context = DriveTrainService.GetContextContainerValue(priceData.Mlfb, DriveTrainContextContainerKey.Token);
                 if (!string.IsNullOrEmpty(context))
                 {
                     commercialData = new CommercialData(
@@ -415,7 +415,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
         };
 
         // The statistics call is fire-and-forget; its result and any exception are discarded.
-        _ = StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.ListPriceNotFound, dict);
+        StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.ListPriceNotFound, dict);
     }
 
     private IStatisticsService StatisticService => _statisticService ??
@@ -595,12 +595,12 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
         if (!started) return;
 
         var data = new KeyValuePair<string, string>("Url", url);
-        _ = StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.OpenUrl, data);
+        StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.OpenUrl, data);
     }
 
     private void UpdateStatistics()
     {
-        _ = StatisticService.RecordOrderListExportAsync(GlobalConstants.StatisticsEventIds.AddToCart);
+        StatisticService.RecordOrderListExportAsync(GlobalConstants.StatisticsEventIds.AddToCart);
     }
 
     #endregion
@@ -757,7 +757,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
         ClearCommercialDataCache();
     }
 
-    private static void ClearFeatureCache() => FeatureFlags.Service?.Clear();
+    private static void ClearFeatureCache() => Cyravex.Shared.FeatureFlag.FeatureFlags.Service?.Clear();
 
 
     public string GetCartFilePath()
@@ -787,7 +787,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
             if (content is null) throw new Exception("function 'CommercialHelper.GenerateCaxExportContent(mlfbs, url)' provide no CAx export content");
 
             var data = new KeyValuePair<string, string>("Mlfbs", string.Join(";", mlfbList.Distinct()));
-            _ = StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.CaxPartslistExport, data, culture.Name);
+            StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.CaxPartslistExport, data, culture.Name);
 
             return content;
         }
@@ -836,7 +836,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
             // Log a missing internet connection on our side for statistics.
             if (netException.Status == WebExceptionStatus.Timeout)
             {
-                _ = StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.TimeoutOccured);
+                StatisticService.RecordAsync(GlobalConstants.StatisticsEventIds.TimeoutOccured);
             }
 
             OnConnectionLost();
@@ -984,7 +984,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
 
     private string GetCartBaseUrl()
     {
-        var mallCartUrl = _environmentService.GetEnvironment() == CyravexEnvironment.Stage
+        var mallCartUrl = _environmentService.GetEnvironment() == WebConstants.Environments.SiemensStage
             ? "https://mallstage.industry.siemens.com/goos/catalog/Pages/ca01/intreceivepartslist.ashx"
             : "https://mall.industry.siemens.com/goos/catalog/Pages/ca01/intreceivepartslist.ashx";
 
@@ -995,7 +995,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
     {
         var mallUrl = GetCartBaseUrl();
 
-        using var client = HttpService.CreateClient(HttpClientName.CxOffice);
+        using var client = HttpService.CreateClient(HttpClientName.SiemensMall);
         var request = new HttpRequestMessage(HttpMethod.Post, mallUrl);
 
         // Prepare the request
@@ -1603,12 +1603,28 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
     }
 
     /// <summary>
+    /// Splits the MLFBs into standard and drive-train MLFBs (by <see cref="IDriveTrainService.IsDriveTrainMlfb"/>), each in
+    /// the given order.
+    /// </summary>
+    private (IList<string> StandardMlfbs, IList<string> DriveTrainMlfbs) SplitMlfbs(string[] mlfbs)
+    {
+        var standardMlfbs = new List<string>();
+        var driveTrainMlfbs = new List<string>();
+        foreach (var mlfb in mlfbs)
+        {
+            (DriveTrainService.IsDriveTrainMlfb(mlfb) ? driveTrainMlfbs : standardMlfbs).Add(mlfb);
+        }
+
+        return (standardMlfbs, driveTrainMlfbs);
+    }
+
+    /// <summary>
     /// Creates a collection of drive-train contexts based on the given MLFBs.
     /// </summary>
     /// <param name="driveTrainMlfbs">The drive-train MLFBs.</param>
     /// <returns>All drive-train contexts.</returns>
     private IEnumerable<string> GetDriveTrainTokens(IList<string> driveTrainMlfbs)
-        => driveTrainMlfbs.Select(mlfb => DriveTrainService.GetContextContainerValue(mlfb, DriveTrainContextContainerKey.Context)).FilterNull();
+        => driveTrainMlfbs.Select(mlfb => DriveTrainService.GetContextContainerValue(mlfb, DriveTrainContextContainerKey.Token)).FilterNull();
 
     /// <summary>
     /// Creates a collection of drive-train contexts and associated number of MLFBs based on the given MLFBs.

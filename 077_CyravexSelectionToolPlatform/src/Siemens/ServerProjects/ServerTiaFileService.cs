@@ -129,10 +129,10 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 			// Only the two release action types react here. Any other action type is ignored.
 			switch (push.ActionType)
 			{
-				case CloudProjectActionType.GiveMeProjectRelease:
+				case CloudProjectActionType.RequestProjectToRelease:
 					this.ShowRequestToReleasePopup(push);
 					break;
-				case CloudProjectActionType.CheckinProject:
+				case CloudProjectActionType.ReleaseProject:
 					this.ShowProjectHasBeenReleasedPopup(push);
 					break;
 			}
@@ -161,7 +161,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 
 			// A missing popup service leaves popupResult null. That counts as a decline, so
 			// nothing is opened without a confirmed popup.
-			var decline = popupResult?.ResultState != ResultState.ConfirmOrOk;
+			var decline = popupResult?.ResultState != PopupCloseStates.Ok;
 			if (decline)
 				return;
 
@@ -179,7 +179,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 				// the project is locked, too
 				// so we give this guy the project
 				// and the user that had to wait can open the project
-				push.ActionType = CloudProjectActionType.GiveMeProjectRelease;
+				push.ActionType = CloudProjectActionType.RequestProjectToRelease;
 				(push.ReceiverId, push.SenderId) = (push.SenderId, push.ReceiverId);
 				// With the sender and receiver ids swapped, the push now addresses the original
 				// sender, and this popup is shown again with that push.
@@ -222,13 +222,13 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 			
 			// A missing popup service leaves popupResult null, which counts as a decline, so the
 			// project is never closed and no push is sent.
-			var decline = popupResult?.ResultState != ResultState.ConfirmOrOk;
+			var decline = popupResult?.ResultState != PopupCloseStates.Ok;
 			if (decline)
 				return;
 
 			var cloudProjectPush = new CloudProjectPush
 			{
-				ActionType = CloudProjectActionType.CheckinProject,
+				ActionType = CloudProjectActionType.ReleaseProject,
 				SenderId = this._cloudNotificationService.GetConnectionId(),
 				ReceiverId = push.SenderId,
 				BusinessObject = push.BusinessObject
@@ -292,7 +292,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 					throw new Exception($"server send status code '{result.StatusCode}'");
 				}
 
-				files.ForEach(file => file.Status = FileStatus.Available);
+				files.ForEach(file => file.Status = FileStatus.Standard);
 
 				return files.ToList();
 			}
@@ -308,7 +308,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 					// In both cases the files are returned with the matching status instead of an
 					// empty list.
 					case System.Net.HttpStatusCode.NotFound:
-						files.ForEach(file => file.Status = FileStatus.DoesNotExist);
+						files.ForEach(file => file.Status = FileStatus.NotFound);
 						return files.ToList();
 					case System.Net.HttpStatusCode.RequestedRangeNotSatisfiable:
 						files.ForEach(file => file.Status = FileStatus.Locked);
@@ -529,7 +529,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 				switch (webResponse.StatusCode)
 				{
 					case System.Net.HttpStatusCode.NotFound:
-						file.Status = FileStatus.DoesNotExist;
+						file.Status = FileStatus.NotFound;
 						return file;
 					// A 400 answer from the server is reported to the caller as FileStatus.Error,
 					// not logged.
@@ -568,7 +568,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 			var postModel = new CloudProjectPush()
 			{
 				BusinessObject = new WebBusinessObject {Id = projectId},
-				ActionType = CloudProjectActionType.GetLockingUser
+				ActionType = CloudProjectActionType.FindUser
 			};
 
 			try
@@ -596,7 +596,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 				
 				foreach (var file in files)
 				{
-					// Files without content are skipped, but they are still marked Available
+					// Files without content are skipped, but they are still marked Standard (available)
 					// below.
 					if (file.Content == null)
 						continue;
@@ -622,7 +622,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 
 				// Status is set only after every upload has succeeded. A failure part-way leaves
 				// all statuses unchanged unless the server answers 416.
-				files.ForEach(file => file.Status = FileStatus.Available);
+				files.ForEach(file => file.Status = FileStatus.Standard);
 				
 				this._statisticsService.RecordAsync(StatisticsEventIds.CloudSaveSelection);
 
@@ -738,12 +738,12 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 								new Exception(webExc.GetResponseMessage(), webExc)));
 						// On 403 and 404 the returned ServerFile has no id or content. Only its
 						// status tells the caller what happened.
-						return new ServerFile {Status = FileStatus.NotAuthorized};
+						return new ServerFile {Status = FileStatus.Unauthorized};
 					case System.Net.HttpStatusCode.NotFound:
 						GLog.Error(this,
 							new ServerFileException("Project not found with SharingInformation",
 								new Exception(webExc.GetResponseMessage(), webExc)));
-						return new ServerFile {Status = FileStatus.DoesNotExist};
+						return new ServerFile {Status = FileStatus.NotFound};
 					}
 
 				// A 416 answer from the server means the shared project is locked.

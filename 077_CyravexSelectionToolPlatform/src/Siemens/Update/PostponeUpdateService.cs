@@ -92,8 +92,8 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Update
             // The budget is reset to 5 when either version fails to parse or the stored version is
             // lower than the offered one. If the offered version fails to parse, oldStoredVersion
             // is null at the reset.
-            if (!Version.TryParse(updateInformation.Version, out var oldStoredVersion) ||
-                !Version.TryParse(_appSettings.VersionNumberWhenLastTimePostponed, out var newUpdateVersion) ||
+            if (!System.Version.TryParse(updateInformation.Version, out var oldStoredVersion) ||
+                !System.Version.TryParse(_appSettings.VersionNumberWhenLastTimePostponed, out var newUpdateVersion) ||
                 newUpdateVersion < oldStoredVersion)
             {
                 _appSettings.VersionNumberWhenLastTimePostponed = oldStoredVersion.ToString();

@@ -131,8 +131,8 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Update
 
 					// Both versions must be parseable; a malformed or null string throws here and
 					// ends in the catch as a Failed step.
-					var newVersion = new Version(updateInformation.NewVersion!);
-                    var oldVersion = new Version(updateInformation.Version!);
+					var newVersion = new System.Version(updateInformation.NewVersion!);
+                    var oldVersion = new System.Version(updateInformation.Version!);
 
                     var statEvent = new Dictionary<string, string> { { "OldVersion", updateInformation.Version! } };
                     // Not awaited, so recording runs in the background and its failures do not

@@ -159,7 +159,7 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
             try
             {
                 var content = JsonContent.Create(task);
-                using HttpClient httpClient = _httpService.CreateClient(HttpClientName.CUSTOM_TIMEOUT_HTTP_CLIENT);
+                using HttpClient httpClient = _httpService.CreateClient(HttpClientName.TstCloud);
                 var httpResponseMessage = await httpClient.PostAsync(targetUri, content);
                 return httpResponseMessage.StatusCode == HttpStatusCode.OK;
             }

@@ -118,8 +118,8 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
         }
 
         /// <summary>
-        /// The quota is booked as Upload before the task exists. If anything here throws, a local
-        /// Error-state task with a random id and empty content is returned instead of null, and the
+        /// The quota is booked (Increase) before the task exists. If anything here throws, a local
+        /// Failed-state task with a random id and empty content is returned instead of null, and the
         /// booked quota is not returned by this path.
         /// </summary>
         public virtual async Task<IQuadatoExportTask?> CreateExportTask(string projectName, bool disclaimerAccepted,
@@ -127,7 +127,7 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
         {
             try
             {
-                await UpdateContingent(ContingentNumberChangingMode.Upload);
+                await UpdateContingent(ContingentNumberChangingMode.Increase);
                 // The statistics call is not awaited.
                 _statisticsService.RecordAsync(GlobalConstants.StatisticsEventIds.CreateEcadExportTask);
                 var id = await _tstEcadExportCloudCommunicationService.GetNewGuid();
@@ -155,7 +155,7 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
             {
                 GLog.Error(this, e);
                 return new QuadatoExportTask(Guid.NewGuid(), projectName, DateTime.Now, DateTime.Now,
-                    QuadatoExportState.Error,
+                    QuadatoExportState.Failed,
                     true,
                     DateTime.Now,
                     "", "");
@@ -235,7 +235,7 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
         /// Visible only when the feature mode is anything other than EnabledMode.
         /// </summary>
         private bool IsContingentVisible =>
-            FeatureFlags.Service.GetMode(TstEcadContingentFeature.Instance) != TstEcadContingentFeature.EnabledMode;
+            Cyravex.Shared.FeatureFlag.FeatureFlags.Service.GetMode(TstEcadContingentFeature.Instance) != TstEcadContingentFeature.EnabledMode;
 
         private void CommercialServiceOnMallConnectionChanged()
         {
@@ -270,11 +270,11 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
         private void ExportTaskCollectionOnItemChange(object? sender, QuadatoExportTaskChangedEventArgs e)
         {
             var task = e.ChangedTask;
-            if (task.State == QuadatoExportState.Error)
+            if (task.State == QuadatoExportState.Failed)
             {
-                // A task entering Error gives its quota back with the Download mode. This is
+                // A task entering Failed gives its quota back with the Decrease mode. This is
                 // fire-and-forget, so failures are only logged inside the communication service.
-                _ = Task.Run(() => UpdateContingent(ContingentNumberChangingMode.Download));
+                _ = Task.Run(() => UpdateContingent(ContingentNumberChangingMode.Decrease));
             }
 
             if (e.HasNotification)
@@ -290,19 +290,18 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
             var upload = e.Upload;
             switch (upload.State)
             {
-                case UploadState.Started:
+                case UploadState.InProgress:
                     upload.ExportTask.UpdateState(QuadatoExportState.Uploading);
                     break;
-                case UploadState.Canceled:
-                    upload.ExportTask.UpdateState(QuadatoExportState.Canceled);
+                // A cancelled or failed upload fails the task, which gives its quota back in
+                // ExportTaskCollectionOnItemChange.
+                case UploadState.Cancelled:
+                case UploadState.Failed:
+                    upload.ExportTask.UpdateState(QuadatoExportState.Failed);
                     break;
-                case UploadState.Failure:
-                    upload.ExportTask.UpdateState(QuadatoExportState.Error);
-                    break;
-                // A finished upload also maps to QuadatoExportState.Error, which triggers the quota
-                // return in ExportTaskCollectionOnItemChange.
-                case UploadState.Finished:
-                    upload.ExportTask.UpdateState(QuadatoExportState.Error);
+                // An uploaded task is converted by the cloud, which pushes the following states.
+                case UploadState.Succeeded:
+                    upload.ExportTask.UpdateState(QuadatoExportState.Converting);
                     break;
             }
 

@@ -46,12 +46,12 @@ public class Upload : IUpload
     /// </summary>
     private async Task StartUpload()
     {
-        UpdateState(UploadState.Running);
+        UpdateState(UploadState.InProgress);
         UpdateProgress(20);
         if (await _tstEcadExportCloudCommunicationService.UploadFileAndCreateTask(ExportTask))
         {
             UpdateProgress(80);
-            UpdateState(UploadState.Finished);
+            UpdateState(UploadState.Succeeded);
         }
         else
         {

@@ -69,15 +69,15 @@ public class LoadCharacteristicData : ISerializable
     {
         // The range passed here uses 0.0 as its lower bound, while SetMinMax below gives
         // CornerLoadSpeed 0.012; the later call decides MinValue and MaxValue.
-        MinLoadSpeed = new NullablePinnableDouble(null, pinned: true, readOnly: false, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 60000.0));
-        MaxLoadSpeed = new NullablePinnableDouble(null, pinned: true, readOnly: false, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.012, 60000.0));
-        CornerLoadSpeed = new NullablePinnableDouble(null, pinned: true, readOnly: false, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 60000.0));
-        BaseLoadTorque = new NullablePinnableDouble(null, pinned: true, readOnly: true, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 999999.9));
-        BaseLoadPower = new NullablePinnableDouble(null, pinned: true, readOnly: true, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 9999.0));
-        OverloadTorqueAtMaxLoadSpeed = new NullablePinnableDouble(null, pinned: false, readOnly: true, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 999999.9));
-        OverloadTorqueAtCornerLoadSpeed = new NullablePinnableDouble(null, pinned: false, readOnly: true, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 999999.9));
-        OverloadPowerAtMaxLoadSpeed = new NullablePinnableDouble(null, pinned: true, readOnly: true, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 9999.0));
-        OverloadPowerAtCornerLoadSpeed = new NullablePinnableDouble(null, pinned: true, readOnly: true, isEditable: true, isOverridable: false, 3, new CalculationValidationProperty(0.0, 9999.0));
+        MinLoadSpeed = new NullablePinnableDouble(null, isEditable: true, isPinVisible: false, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 60000.0));
+        MaxLoadSpeed = new NullablePinnableDouble(null, isEditable: true, isPinVisible: false, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.012, 60000.0));
+        CornerLoadSpeed = new NullablePinnableDouble(null, isEditable: true, isPinVisible: false, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 60000.0));
+        BaseLoadTorque = new NullablePinnableDouble(null, isEditable: true, isPinVisible: true, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 999999.9));
+        BaseLoadPower = new NullablePinnableDouble(null, isEditable: true, isPinVisible: true, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 9999.0));
+        OverloadTorqueAtMaxLoadSpeed = new NullablePinnableDouble(null, isEditable: false, isPinVisible: true, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 999999.9));
+        OverloadTorqueAtCornerLoadSpeed = new NullablePinnableDouble(null, isEditable: false, isPinVisible: true, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 999999.9));
+        OverloadPowerAtMaxLoadSpeed = new NullablePinnableDouble(null, isEditable: true, isPinVisible: true, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 9999.0));
+        OverloadPowerAtCornerLoadSpeed = new NullablePinnableDouble(null, isEditable: true, isPinVisible: true, isValid: true, isEdited: false, 3, new CalculationValidationProperty(0.0, 9999.0));
         IsValid = true;
         AdditionalLoadPoints = new AdditionalLoadPointList();
         LoadCharacteristicInputType = InputType.Power;

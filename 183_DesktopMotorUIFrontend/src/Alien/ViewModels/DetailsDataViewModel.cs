@@ -94,8 +94,8 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
             var state = _alienMotorController.GetDetailsControllerStrategy.ServiceState;
             // Any state other than SearchResults or Error counts as pending, including states
             // where no search has started yet.
-            IsPending = state is not SearchServiceState.SearchResults && state is not SearchServiceState.Error;
-            ErrorOccurred = state is SearchServiceState.Error;
+            IsPending = state is not SearchServiceState.ServiceSucceeded && state is not SearchServiceState.ServiceFailed;
+            ErrorOccurred = state is SearchServiceState.ServiceFailed;
 
             // The result is read even while pending or after an error and may then be null or
             // stale; the Update* methods below only dereference it behind the pending/error checks
@@ -122,7 +122,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
                 // Rotary motors show torque; linear motors switch the same rows to force.
                 var unit = UnitGroupId.absoluteTorqueCmmaParameter;
 
-                if (DetailsResult.ActiveFeatureInfo.Technology is Technology.Linear)
+                if (DetailsResult.ActiveFeatureInfo.Technology is Technology.LinearSynchronous)
                 {
                     unit = UnitGroupId.forceCmmaParameter;
                 }
@@ -172,7 +172,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
             // empty, not showing placeholder rows.
             if (DetailsResult is not null)
             {
-                if (DetailsResult.ActiveFeatureInfo.Technology is Technology.Linear)
+                if (DetailsResult.ActiveFeatureInfo.Technology is Technology.LinearSynchronous)
                 {
                     suitability = HandleSuitabilityDataLinear();
                 }
@@ -211,7 +211,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
             if (IsPending || ErrorOccurred)
             {
                 ImageProvider imageProvider = new ImageProvider(_globalization);
-                var warning = imageProvider.GetDimensioningIcon4Result(ValidationResult.Info);
+                var warning = imageProvider.GetDimensioningIcon4Result(ValidationResult.Warning);
 
                 suitability.Add(new SuitabilityDetailModel("ID_MaxMechanicalTorque", string.Empty, string.Empty, "ID_NotAvailable", warning, IsPending, true));
                 // DetailsResult can be null here, so an unknown feature state leaves the
@@ -238,7 +238,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
             if (IsPending || ErrorOccurred)
             {
                 ImageProvider imageProvider = new ImageProvider(_globalization);
-                var warning = imageProvider.GetDimensioningIcon4Result(ValidationResult.Info);
+                var warning = imageProvider.GetDimensioningIcon4Result(ValidationResult.Warning);
 
                 suitability.Add(new SuitabilityDetailModel("ID_MaxMechanicalForce", string.Empty, string.Empty, "ID_NotAvailable", warning, IsPending, true));
                 if ((DetailsResult.ActiveFeatureInfo.IsSpeedLimitFeatureActive()))
@@ -352,7 +352,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
                 maxCurrent = new NumericOutputValue(DetailsResult.Currents.MaxCurrent, UnitGroupId.electricCurrentRmsCmmaParameter);
                 maxRegCurrent = new NumericOutputValue(DetailsResult.Currents.MaxRegenCurrent, UnitGroupId.electricCurrentRmsCmmaParameter);
 
-                if (DetailsResult.ActiveFeatureInfo.Technology is Technology.Linear)
+                if (DetailsResult.ActiveFeatureInfo.Technology is Technology.LinearSynchronous)
                 {
                     stallCurrent = new NumericOutputValue(DetailsResult.Currents.StallCurrent, UnitGroupId.electricCurrentRmsCmmaParameter);
                 }
@@ -367,7 +367,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
 
             // The null-conditional chain lets the stall row be decided even when no result exists
             // yet; in that case only the three common rows appear.
-            if (DetailsResult?.ActiveFeatureInfo?.Technology is Technology.Linear)
+            if (DetailsResult?.ActiveFeatureInfo?.Technology is Technology.LinearSynchronous)
             {
                 electricalData.Add(new DetailModel("ID_MotorStallCurrent", stallCurrent, _isPending));
             }

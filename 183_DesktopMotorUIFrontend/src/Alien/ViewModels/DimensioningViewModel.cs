@@ -24,7 +24,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
 
 
         public DimensioningViewModel(IAlienMotorController alienMotorController, IAxis axis, ISizerGlobalization globalization, ISizerNavigator sizerNavigator)
-            : base(axis, sizerNavigator, SizerModule.Dimensioning)
+            : base(axis, sizerNavigator, SizerModule.AlienMotorDimension)
         {
             _globalization = globalization;
             AlienMotorController = alienMotorController;
@@ -47,7 +47,7 @@ namespace Desktop.Motor.UI.Frontend.Alien.ViewModels
             DetailsData = new DetailsDataViewModel(AlienMotorController, _globalization);
             DetailsData.Initialize();
 
-            ProductArticlesViewModel = new ProductArticlesViewModel(_globalization, AlienMotorController.ProductArticlesController);
+            ProductArticlesViewModel = new ProductArticlesViewModel(_globalization, AlienMotorController.ProductArticlesController, null);
             ProductArticlesViewModel.Initialize();
         }
 

@@ -31,9 +31,9 @@ public class InputDataViewModel : BindableBase, IViewModel
     /// </summary>
     private List<Shared.Motor.DomainModel.Enums.AlienMotor.Technology> TechnologyList = new List<Shared.Motor.DomainModel.Enums.AlienMotor.Technology>
     {
-        Shared.Motor.DomainModel.Enums.AlienMotor.Technology.BLDC,
-        Shared.Motor.DomainModel.Enums.AlienMotor.Technology.PMSM,
-        Shared.Motor.DomainModel.Enums.AlienMotor.Technology.LinP,
+        Shared.Motor.DomainModel.Enums.AlienMotor.Technology.RotaryAsynchronous,
+        Shared.Motor.DomainModel.Enums.AlienMotor.Technology.RotarySynchronous,
+        Shared.Motor.DomainModel.Enums.AlienMotor.Technology.LinearSynchronous,
     };
 
     public ObservableCollection<string> TechnologyTextList { get; } = new();
@@ -228,7 +228,7 @@ public class InputDataViewModel : BindableBase, IViewModel
         IsVisibleSpeedLimitMaxInducedVoltage = SelectedFeaturesController.GetSpeedLimitMaxInducedVoltageIsAvailable();
         // Linear motors get the velocity text ID instead of the speed one; any other technology
         // gets the speed text ID.
-        SpeedLimitMaxInducedVoltageName = SelectedFeaturesController.GetTechnology() == Shared.Motor.DomainModel.Enums.AlienMotor.Technology.LinP ? "Sizer_ID_VelocityLimitMaxInducedVoltage" : "Sizer_ID_SpeedLimitMaxInducedVoltage";
+        SpeedLimitMaxInducedVoltageName = SelectedFeaturesController.GetTechnology() == Shared.Motor.DomainModel.Enums.AlienMotor.Technology.LinearSynchronous ? "Sizer_ID_VelocityLimitMaxInducedVoltage" : "Sizer_ID_SpeedLimitMaxInducedVoltage";
         IsSelectedPowerConn = SelectedFeaturesController.GetPowerConnIsSelected();
         IsVisiblePowerConn = SelectedFeaturesController.GetPowerConnIsAvailable();
         IsSelectedSignalConn = SelectedFeaturesController.GetSignalConnIsSelected();

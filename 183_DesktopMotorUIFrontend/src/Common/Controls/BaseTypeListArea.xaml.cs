@@ -187,7 +187,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Controls
                 // runs, so the usage count is taken even when the selection later fails.
                 case AbstractBaseTypeListViewModel<IServiceBase<FindSuitableMotorsInput, FindSuitableMotorsResult>, FindSuitableMotorsInput,
                     FindSuitableMotorsResult, MotorBaseTypeData> motorListViewModel:
-                    motorListViewModel.StatisticService.Record(StatisticEventId.TriggerSelectBaseTypeIcon);
+                    motorListViewModel.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
                     // The clicked ListViewItem is passed as the command parameter rather than the
                     // selected item of the list.
                     motorListViewModel.SelectMotorCommand.Execute(sender);
@@ -196,20 +196,20 @@ namespace Desktop.Motor.UI.Frontend.Common.Controls
                 case AbstractBaseTypeListViewModel<IServiceBase<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult>,
                 FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult, MotorBaseTypeData>
                     gearedMotorListViewModel:
-                    gearedMotorListViewModel.StatisticService.Record(StatisticEventId.TriggerSelectBaseTypeIcon);
+                    gearedMotorListViewModel.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
                     gearedMotorListViewModel.SelectMotorCommand.Execute(sender);
                     break;
 
                 case AbstractBaseTypeListViewModel<IServiceBase<FindSuitableAdapterGearedMotorsInput, FindSuitableAdapterGearedMotorsResult>,
                 FindSuitableAdapterGearedMotorsInput, FindSuitableAdapterGearedMotorsResult, MotorBaseTypeData>
                     adapterGearedMotorListViewModel:
-                    adapterGearedMotorListViewModel.StatisticService.Record(StatisticEventId.TriggerSelectBaseTypeIcon);
+                    adapterGearedMotorListViewModel.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
                     adapterGearedMotorListViewModel.SelectMotorCommand.Execute(sender);
                     break;
 
                 case AbstractBaseTypeListViewModel<IServiceBase<FindSuitableDriveSystemsInput, FindSuitableDriveSystemsResult>, FindSuitableDriveSystemsInput,
                     FindSuitableDriveSystemsResult, MotorBaseTypeData> driveSystemListViewModel:
-                    driveSystemListViewModel.StatisticService.Record(StatisticEventId.TriggerSelectBaseTypeIcon);
+                    driveSystemListViewModel.StatisticService.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
                     driveSystemListViewModel.SelectMotorCommand.Execute(sender);
                     break;
 
@@ -217,7 +217,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Controls
                     // Only the linear-motor view model is called with a null-conditional here, so
                     // a missing StatisticService skips the statistic while the selection still
                     // runs; the other branches assume a service is present.
-                    linearMotorListViewModel.StatisticService?.Record(StatisticEventId.TriggerSelectBaseTypeIcon);
+                    linearMotorListViewModel.StatisticService?.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
                     linearMotorListViewModel.SelectMotorCommand.Execute(sender);
                     break;
             }

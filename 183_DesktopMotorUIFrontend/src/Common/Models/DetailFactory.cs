@@ -19,6 +19,7 @@ using Desktop.Motor.UI.Frontend.Common.Controls;
 using Desktop.Common.Infrastructure.Commons.NumericValue;
 
 using JetBrains.Annotations;
+using Compare = Siemens.Sizer.Significance.Compare;
 namespace Desktop.Motor.UI.Frontend.Common.Models
 {
     /// <summary>
@@ -66,20 +67,20 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             [CanBeNull]BrakingDetails brakingDetails, bool isMotorDataAvailable, bool isServo)
         {
             var holdingTorque = string.Empty;
-            var holdingTorqueUnit = TextKeys.NotAvailable;
+            var holdingTorqueUnit = "ID_NotAvailable";
             var brakingTorqueOptimal = string.Empty;
-            var brakingTorqueOptimalUnit = TextKeys.NotAvailable;
+            var brakingTorqueOptimalUnit = "ID_NotAvailable";
             var speedReducedBrakingTorque = string.Empty;
             var speedReducedBrakingTorqueOptimal = string.Empty;
-            var speedReducedBrakingTorqueOptimalUnit = TextKeys.NotAvailable;
+            var speedReducedBrakingTorqueOptimalUnit = "ID_NotAvailable";
             var workingCapacityTillReplacement = string.Empty;
-            var workingCapacityTillReplacementUnit = TextKeys.NotAvailable;
+            var workingCapacityTillReplacementUnit = "ID_NotAvailable";
             var supplyVoltage = string.Empty;
             var brakeReleaseTime = string.Empty;
-            var brakeReleaseTimeUnit = TextKeys.NotAvailable;
+            var brakeReleaseTimeUnit = "ID_NotAvailable";
             var breakingDelay = string.Empty;
             var breakingDelayPlusBrakingTime = string.Empty;
-            var breakingTimeOptimalUnit = TextKeys.NotAvailable;
+            var breakingTimeOptimalUnit = "ID_NotAvailable";
             var brakingTimeKey = string.Empty;
             var brakingTimeTooltip = string.Empty;
             var brakingTimeTranslationsKey = string.Empty;
@@ -91,7 +92,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 if (mechBrakeCatalogData.HoldingTorque != null)
                 {
                     var holdingTorqueOptimalUnitConversion =
-                        UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeCatalogData.HoldingTorque.Value, UnitGroupIds.Torque);
+                        UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeCatalogData.HoldingTorque.Value, UnitGroupId.Torque);
                     holdingTorque = holdingTorqueOptimalUnitConversion.Item1;
                     holdingTorqueUnit = holdingTorqueOptimalUnitConversion.Item2;
                 }
@@ -104,19 +105,19 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     brakingTorqueFinal = mechBrakeCatalogData.BrakingTorqueMax.Value;
                 }
                 var brakingTorqueOptimalUnitConversion =
-                        UnitGlobalization.ConvertValueToOptimalUnit(brakingTorqueFinal, UnitGroupIds.Torque);
+                        UnitGlobalization.ConvertValueToOptimalUnit(brakingTorqueFinal, UnitGroupId.Torque);
                     brakingTorqueOptimal = brakingTorqueOptimalUnitConversion.Item1;
                     brakingTorqueOptimalUnit = brakingTorqueOptimalUnitConversion.Item2;
 
                 // The speed-derated torque is shown against the nominal catalog BrakingTorque, not
                 // against the maximum chosen above.
                 var brakingTorqueOptimalUnitDetailedConversion =
-                    UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.SpeedDeratedBrakingTorque, mechBrakeCatalogData.BrakingTorque, UnitGroupIds.Torque);
+                    UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.SpeedDeratedBrakingTorque, mechBrakeCatalogData.BrakingTorque, UnitGroupId.Torque);
                 speedReducedBrakingTorque = brakingTorqueOptimalUnitDetailedConversion.Item1;
                 speedReducedBrakingTorqueOptimal = brakingTorqueOptimalUnitDetailedConversion.Item2;
                 speedReducedBrakingTorqueOptimalUnit = brakingTorqueOptimalUnitDetailedConversion.Item3;
 
-                var optimalWorkingCapacityTillReplacementConversion = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeCatalogData.WorkingCapacityTillReplacement, UnitGroupIds.Energy);
+                var optimalWorkingCapacityTillReplacementConversion = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeCatalogData.WorkingCapacityTillReplacement, UnitGroupId.Energy);
                 workingCapacityTillReplacement = optimalWorkingCapacityTillReplacementConversion.Item1;
                 workingCapacityTillReplacementUnit = optimalWorkingCapacityTillReplacementConversion.Item2;
                 supplyVoltage = mechBrakeCatalogData.SupplyVoltageSetup;
@@ -124,14 +125,14 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 // data at this point. Their sum is the braking time that the delay is shown
                 // against.
                 var brakingTimeSZDouble = mechBrakeCatalogData.BrakeApplicationTime1.Value + mechBrakeCatalogData.BrakeApplicationTime2.Value;
-                var optimalBrakingTimeConversion = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeCatalogData.BrakeReleaseTime, UnitGroupIds.Time);
+                var optimalBrakingTimeConversion = UnitGlobalization.ConvertValueToOptimalUnit(mechBrakeCatalogData.BrakeReleaseTime, UnitGroupId.Time);
                 brakeReleaseTime = optimalBrakingTimeConversion.Item1;
                 brakeReleaseTimeUnit = optimalBrakingTimeConversion.Item2;
                 // Servo motors label the release time as opening time and other motors as
                 // disconnection time.
-                brakingTimeKey = isServo ? "Sizer_ID_Brake_OpeningTime" : TextKeys.Brake_DisconnectionTime;
+                brakingTimeKey = isServo ? "Sizer_ID_Brake_OpeningTime" : "ID_Brake_DisconnectionTime";
                 var optimalBrakingDelayPlusBrakingTimeConversion =
-                    UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.DelayUntilBrakeApplication, brakingTimeSZDouble, UnitGroupIds.Time);
+                    UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.DelayUntilBrakeApplication, new SZDouble(brakingTimeSZDouble), UnitGroupId.Time);
                 breakingDelay = optimalBrakingDelayPlusBrakingTimeConversion.Item1;
                 breakingDelayPlusBrakingTime = optimalBrakingDelayPlusBrakingTimeConversion.Item2;
                 breakingTimeOptimalUnit = optimalBrakingDelayPlusBrakingTimeConversion.Item3;
@@ -143,7 +144,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 else
                 {
                     brakingTimeTranslationsKey = "ID_Brake_ApplicationTime";
-                    brakingTimeTooltip = _globalization.GetTranslatedText(TextKeys.Brake_ApplicationTime_Tooltip);
+                    brakingTimeTooltip = _globalization.GetTranslatedText("ID_Brake_ApplicationTime_Tooltip");
                 }
             }
             // Always seven rows in this fixed order. While pending or with missing data, the
@@ -179,47 +180,47 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
         {
             var rotorSpeedAtStartOfBrakeDelay = string.Empty;
             var rspSpeedUnit = string.Empty;
-            var rspSpeedUnitRotJ = TextKeys.NotAvailable;
+            var rspSpeedUnitRotJ = "ID_NotAvailable";
             // Icons start as Info and are replaced by real check results only when complete check
             // data is available.
-            var rspSpeedIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Info);
+            var rspSpeedIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Warning);
             var isRspSpeedCheckNotErrorOrWarning = false;
-            var rspSpeedTooltip = _globalization.GetTranslatedText(TextKeys.Brake_RotorSpeedAtStartOfBrakeDelay_Tooltip);
+            var rspSpeedTooltip = _globalization.GetTranslatedText("ID_Brake_RotorSpeedAtStartOfBrakeDelay_Tooltip");
 
             var rotorSpeedAtBrakeActivation = string.Empty;
             var rraSpeedUnit = string.Empty;
-            var rraSpeedUnitRotJ = TextKeys.NotAvailable;
-            var rraSpeedIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Info);
+            var rraSpeedUnitRotJ = "ID_NotAvailable";
+            var rraSpeedIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Warning);
             var isRraSpeedCheckNotErrorOrWarning = false;
-            var rraSpeedTooltip = _globalization.GetTranslatedText(TextKeys.Brake_RotorSpeedAtBrakeActivation_Tooltip);
+            var rraSpeedTooltip = _globalization.GetTranslatedText("ID_Brake_RotorSpeedAtBrakeActivation_Tooltip");
 
             var payloadDeceleration = string.Empty;
             var payloadDecelerationUnit = string.Empty;
-            var payloadDecelerationUnitRotJ = TextKeys.NotAvailable;
+            var payloadDecelerationUnitRotJ = "ID_NotAvailable";
             ImageSource? payloadDecelerationIcon = null;
             var isDopCheckNotErrorOrWarning = false;
-            var payloadDecelerationTooltip = _globalization.GetTranslatedText(TextKeys.Brake_DecelerationOfPayload_Tooltip);
+            var payloadDecelerationTooltip = _globalization.GetTranslatedText("ID_Brake_DecelerationOfPayload_Tooltip");
 
             var torqueAtGearbox = string.Empty;
             var torqueAtGearboxOptimal = string.Empty;
-            var torqueAtGearboxOptimalUnit = TextKeys.NotAvailable;
-            var torqueAtGearboxIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Info);
+            var torqueAtGearboxOptimalUnit = "ID_NotAvailable";
+            var torqueAtGearboxIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Warning);
 
             var brakingEnergy = string.Empty;
             var brakingEnergyOptimal = string.Empty;
-            var brakingEnergyOptimalUnit = TextKeys.NotAvailable;
-            var brakingEnergyIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Info);
+            var brakingEnergyOptimalUnit = "ID_NotAvailable";
+            var brakingEnergyIcon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Warning);
             var brakingEnergyTooltip = string.Empty;
 
             var gravTorqueDuration = string.Empty;
-            var gravTorqueDurationUnit = TextKeys.NotAvailable;
+            var gravTorqueDurationUnit = "ID_NotAvailable";
 
             var stoppingDistance = string.Empty;
-            var stoppingDistanceUnit = TextKeys.NotAvailable;
+            var stoppingDistanceUnit = "ID_NotAvailable";
             var stoppingDistanceTooltip = string.Empty;
 
             var reversalDistance = string.Empty;
-            var reversalDistanceUnit = TextKeys.NotAvailable;
+            var reversalDistanceUnit = "ID_NotAvailable";
             var reversalDistanceTooltip = string.Empty;
             var reversalDistanceVisible = false;
 
@@ -241,7 +242,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 // Load data will be filled, if there are no errors and a motor specified
                 if (isMotorDataAvailable && catalogData != null && brakingDetails != null && limits != null && status != null)
                 {
-                    var optimalUnitSpeedConversions = UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.RotorSpeedAtStartOfBrakeDelay, limits.MaximumRotorSpeedLimit, UnitGroupIds.RotationalFrequency);
+                    var optimalUnitSpeedConversions = UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.RotorSpeedAtStartOfBrakeDelay, limits.MaximumRotorSpeedLimit, UnitGroupId.RotationalFrequency);
                     rotorSpeedAtStartOfBrakeDelay = optimalUnitSpeedConversions.Item1;
                     rspSpeedUnit = optimalUnitSpeedConversions.Item2;
                     rspSpeedUnitRotJ = optimalUnitSpeedConversions.Item3;
@@ -258,7 +259,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     // collapsed unless showDetails is set.
                     isRspSpeedCheckNotErrorOrWarning = status.Ok_RotorSpeedAtBrakeDelay == ValidationResult.Error;
 
-                    optimalUnitSpeedConversions = UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.RotorSpeedAtActivation, limits.MaximumRotorSpeedLimit, UnitGroupIds.RotationalFrequency);
+                    optimalUnitSpeedConversions = UnitGlobalization.ConvertValuesToOptimalUnit(brakingDetails.RotorSpeedAtActivation, limits.MaximumRotorSpeedLimit, UnitGroupId.RotationalFrequency);
                     rotorSpeedAtBrakeActivation = optimalUnitSpeedConversions.Item1;
                     rraSpeedUnit = optimalUnitSpeedConversions.Item2;
                     rraSpeedUnitRotJ = optimalUnitSpeedConversions.Item3;
@@ -273,14 +274,14 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     }
                     // Linear systems report deceleration and rotary systems report angular
                     // acceleration, so the unit group follows the model type.
-                    var unitGroup = brakingDetails.MechanicalSystemModelType == ModelType.Linear
-                        ? UnitGroupIds.Deceleration
-                        : UnitGroupIds.Acceleration;
+                    var unitGroup = brakingDetails.MechanicalSystemModelType == ModelType.LinearModel
+                        ? UnitGroupId.Deceleration
+                        : UnitGroupId.Acceleration;
                     // Only these three results come with a meaningful limit. Any other result
                     // shows the bare value with no limit and no icon.
                     if (status.Ok_DecelerationOfPayload == ValidationResult.Warning ||
                         status.Ok_DecelerationOfPayload == ValidationResult.Error ||
-                        status.Ok_DecelerationOfPayload == ValidationResult.ResultOk)
+                        status.Ok_DecelerationOfPayload == ValidationResult.Ok)
                     {
                         // Unlike the rotor speed rows, a Warning here also forces the row open.
                         isDopCheckNotErrorOrWarning = status.Ok_DecelerationOfPayload == ValidationResult.Warning ||
@@ -313,7 +314,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     if (isGeared)
                     {
                         var torqueAtGearboxOptimalUnitDetailedConversion =
-                            UnitGlobalization.ConvertValuesToOptimalUnit(checkResult.BrakingTorqueAtGearbox, limits.BrakingTorqueAtGearboxLimit, UnitGroupIds.Torque);
+                            UnitGlobalization.ConvertValuesToOptimalUnit(checkResult.BrakingTorqueAtGearbox, limits.BrakingTorqueAtGearboxLimit, UnitGroupId.Torque);
                         torqueAtGearbox = torqueAtGearboxOptimalUnitDetailedConversion.Item1;
                         torqueAtGearboxOptimal = torqueAtGearboxOptimalUnitDetailedConversion.Item2;
                         torqueAtGearboxOptimalUnit = torqueAtGearboxOptimalUnitDetailedConversion.Item3;
@@ -326,14 +327,14 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     var optimalBrakingEnergyConversion = UnitGlobalization.ConvertValuesToOptimalUnit(
                         brakingEnergyToUse,
                         catalogData.WorkingCapacityPerBrakingOperation,
-                        UnitGroupIds.Energy);
+                        UnitGroupId.Energy);
 
                     brakingEnergy = optimalBrakingEnergyConversion.Item1;
                     brakingEnergyOptimal = optimalBrakingEnergyConversion.Item2;
                     brakingEnergyOptimalUnit = optimalBrakingEnergyConversion.Item3;
                     brakingEnergyIcon =
                         new ImageProvider(_globalization).GetDimensioningIcon4Result(status.Ok_BrakingEnergy);
-                    brakingEnergyTooltip = _globalization.GetTranslatedText(TextKeys.BrakingEnergy_Tooltip);
+                    brakingEnergyTooltip = _globalization.GetTranslatedText("ID_BrakingEnergy_Tooltip");
                     // When shown without mechanics, the energy value is blanked but the limit
                     // stays, and the icon becomes a plain info image.
                     if (showWithoutMechanics)
@@ -343,7 +344,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     }
                     else if (double.IsInfinity(checkResult.BrakingEnergy.Value))
                     {
-                        brakingEnergy = _globalization.GetTranslatedText(TextKeys.NotAvailable);
+                        brakingEnergy = _globalization.GetTranslatedText("ID_NotAvailable");
                         brakingEnergyIcon = null;
                     }
 
@@ -352,26 +353,26 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     if (double.IsInfinity(brakingDetails.StoppingDuration.Value) ||
                         status.Ok_GravitationalTorque == ValidationResult.Error)
                     {
-                        gravTorqueDuration = _globalization.GetTranslatedText(TextKeys.NotAvailable);
+                        gravTorqueDuration = _globalization.GetTranslatedText("ID_NotAvailable");
                     }
                     else
                     {
                         var optimalConversionStoppingTime = UnitGlobalization.ConvertValueToOptimalUnit(
                         brakingDetails.StoppingDuration,
-                        UnitGroupIds.Time);
+                        UnitGroupId.Time);
                         gravTorqueDuration = optimalConversionStoppingTime.Item1;
                         gravTorqueDurationUnit = optimalConversionStoppingTime.Item2;
                     }
 
                     // Distances use length for linear systems and angle for rotary ones, matching
                     // the unit choice for deceleration.
-                    var unitGroupForDistances = brakingDetails.MechanicalSystemModelType == ModelType.Linear
-                        ? UnitGroupIds.GeometricalLength
-                        : UnitGroupIds.RotationalAngle;
+                    var unitGroupForDistances = brakingDetails.MechanicalSystemModelType == ModelType.LinearModel
+                        ? UnitGroupId.GeometricalLength
+                        : UnitGroupId.RotationalAngle;
 
                     if (double.IsInfinity(brakingDetails.StoppingDistance.Value))
                     {
-                        stoppingDistance = _globalization.GetTranslatedText(TextKeys.NotAvailable);
+                        stoppingDistance = _globalization.GetTranslatedText("ID_NotAvailable");
                     }
                     else
                     {
@@ -383,7 +384,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                         stoppingDistanceUnit = optimalStoppingDistance.Item2;
                     }
 
-                    stoppingDistanceTooltip = _globalization.GetTranslatedText(TextKeys.Brake_StoppingDistance_Tooltip);
+                    stoppingDistanceTooltip = _globalization.GetTranslatedText("ID_Brake_StoppingDistance_Tooltip");
 
                     // A reversal distance row is produced only for a positive, finite value. Zero,
                     // negative and NaN values all fail this test and the row is left out.
@@ -398,7 +399,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                             reversalDistance = optimalReversalDistance.Item1;
                             reversalDistanceUnit = optimalReversalDistance.Item2;
                             reversalDistanceVisible = true;
-                            reversalDistanceTooltip = _globalization.GetTranslatedText(TextKeys.Brake_ReversalDistance_Tooltip);
+                            reversalDistanceTooltip = _globalization.GetTranslatedText("ID_Brake_ReversalDistance_Tooltip");
                         }
                     }
                 }
@@ -409,23 +410,23 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             var result = new ObservableCollection<SuitabilityDetailModel>
             {
                 new("Sizer_ID_Brake_CriticalMove", criticalMoveText, string.Empty, null, null, _isPending, true), // Critical movement
-                new(TextKeys.Brake_RotorSpeedAtStartOfBrakeSignal, rotorSpeedAtStartOfBrakeDelay, rspSpeedUnit, rspSpeedUnitRotJ,
+                new("ID_Brake_RotorSpeedAtStartOfBrakeSignal", rotorSpeedAtStartOfBrakeDelay, rspSpeedUnit, rspSpeedUnitRotJ,
                     string.IsNullOrEmpty(rspSpeedUnit)?null:rspSpeedIcon,  rspSpeedTooltip, _isPending,  showDetails | isRspSpeedCheckNotErrorOrWarning), // Rotor speed at start of signal
-                new(TextKeys.Brake_RotorSpeedAtBrakeActivation, rotorSpeedAtBrakeActivation, rraSpeedUnit, rraSpeedUnitRotJ,
+                new("ID_Brake_RotorSpeedAtBrakeActivation", rotorSpeedAtBrakeActivation, rraSpeedUnit, rraSpeedUnitRotJ,
                     string.IsNullOrEmpty(rraSpeedUnit)?null:rraSpeedIcon, rraSpeedTooltip, _isPending, showDetails | isRraSpeedCheckNotErrorOrWarning), // Rotor speed at brake activation
-                new(TextKeys.Brake_DecelerationOfPayload, payloadDeceleration, payloadDecelerationUnit, payloadDecelerationUnitRotJ,
+                new("ID_Brake_DecelerationOfPayload", payloadDeceleration, payloadDecelerationUnit, payloadDecelerationUnitRotJ,
                     payloadDecelerationIcon, payloadDecelerationTooltip, _isPending,  showDetails | isDopCheckNotErrorOrWarning), //Deceleration of payload part at brake activation
                 new("ID_BrakingTorqueAtGearbox", torqueAtGearbox, torqueAtGearboxOptimal, torqueAtGearboxOptimalUnit,
                     torqueAtGearboxIcon, _isPending,  isGeared), // Braking torque at gearbox
                 new("ID_BrakingEnergy", brakingEnergy, brakingEnergyOptimal, brakingEnergyOptimalUnit, brakingEnergyIcon, brakingEnergyTooltip, _isPending, true), //Braking energy
-                new(TextKeys.Brake_StoppingDuration, gravTorqueDuration, string.Empty, gravTorqueDurationUnit, null, _isPending, showDetails), //Stopping time
-                new(TextKeys.Brake_StoppingDistance, stoppingDistance, string.Empty , stoppingDistanceUnit, null, stoppingDistanceTooltip, _isPending, showDetails) // Distance to stop
+                new("ID_Brake_StoppingDuration", gravTorqueDuration, string.Empty, gravTorqueDurationUnit, null, _isPending, showDetails), //Stopping time
+                new("ID_Brake_StoppingDistance", stoppingDistance, string.Empty , stoppingDistanceUnit, null, stoppingDistanceTooltip, _isPending, showDetails) // Distance to stop
             };
 
             // Appended last, so it is the only row whose presence varies.
             if (reversalDistanceVisible)
             {
-                result.Add(new(TextKeys.Brake_ReversalDistance, reversalDistance, string.Empty, reversalDistanceUnit, null, reversalDistanceTooltip, _isPending, showDetails)); //Reversal distance
+                result.Add(new("ID_Brake_ReversalDistance", reversalDistance, string.Empty, reversalDistanceUnit, null, reversalDistanceTooltip, _isPending, showDetails)); //Reversal distance
             }
 
             return result;
@@ -440,11 +441,11 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
         protected IEnumerable<SuitabilityDetailModel> GetInertiaData([CanBeNull]MotorCompleteDimensioningData completeDimensioningData, [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]MotorConfigChanges configChanges)
         {
             var inertiaRatio = string.Empty;
-            var inertiaRatioUnit = TextKeys.NotAvailable;
+            var inertiaRatioUnit = "ID_NotAvailable";
             var inertiaOfLoad = string.Empty;
-            var inertiaOfLoadUnit = TextKeys.NotAvailable;
+            var inertiaOfLoadUnit = "ID_NotAvailable";
             var internalInertia = string.Empty;
-            var internalInertiaUnit = TextKeys.NotAvailable;
+            var internalInertiaUnit = "ID_NotAvailable";
             var internalInertiaChanged = false;
             string? internalInertiaTooltip = null;
 
@@ -461,7 +462,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     // shown as 2.35.
                     var inertiaConversionOut = UnitGlobalization.ConvertValueToOptimalUnit(
                         new SZDouble(inertiaConversion.Value, 3),
-                        UnitGroupIds.Ratio);
+                        UnitGroupId.Ratio);
                     inertiaRatio = inertiaConversionOut.Item1;
                     inertiaRatioUnit = inertiaConversionOut.Item2;
                 }
@@ -473,8 +474,8 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     var conversionOut =
                         UnitGlobalization.ConvertValueToUnit(
                             new SZDouble(outputSum.Value, 3),
-                            UnitGroupIds.MomentOfInertialAreaAndSecondMomentOfArea,
-                            UnitIds.MomentOfInertia);
+                            UnitGroupId.MomentOfInertialAreaAndSecondMomentOfArea,
+                            UnitId.MomentOfInertia);
                     inertiaOfLoad = conversionOut.Item1;
                     inertiaOfLoadUnit = conversionOut.Item2;
                 }
@@ -484,8 +485,8 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     var conversionIn =
                         UnitGlobalization.ConvertValueToUnit(
                             new SZDouble(inputSum.Value, 3),
-                            UnitGroupIds.MomentOfInertialAreaAndSecondMomentOfArea,
-                            UnitIds.MomentOfInertia);
+                            UnitGroupId.MomentOfInertialAreaAndSecondMomentOfArea,
+                            UnitId.MomentOfInertia);
                     internalInertia = conversionIn.Item1;
                     internalInertiaUnit = conversionIn.Item2;
                 }
@@ -494,19 +495,19 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 // depends only on configChanges.
                 var inertiaChangesTooltip =
                     ModifiedByConfigTooltipHelper.GetChangedByConfigInformationWithUnitConversion(
-                        configChanges?.InertiaChangeByConfigInfo, UnitIds.MomentOfInertia,
-                        UnitGroupIds.MomentOfInertialAreaAndSecondMomentOfArea, _globalization, UnitGlobalization);
+                        configChanges?.InertiaChangeByConfigInfo, UnitId.MomentOfInertia,
+                        UnitGroupId.MomentOfInertialAreaAndSecondMomentOfArea, _globalization, UnitGlobalization);
                 internalInertiaChanged = inertiaChangesTooltip.changedByConfig;
                 internalInertiaTooltip = inertiaChangesTooltip.tooltip;
             }
 
             // This method is an iterator, so everything above runs only when the caller enumerates
             // the result. It always yields these three rows.
-            yield return new SuitabilityDetailModel(TextKeys.MotorDetails_InertiaRatio, inertiaRatio, null, inertiaRatioUnit,
+            yield return new SuitabilityDetailModel("ID_MotorDetails_InertiaRatio", inertiaRatio, null, inertiaRatioUnit,
                 null, _isPending, false);
-            yield return new SuitabilityDetailModel(TextKeys.MomentOfInertia_External, inertiaOfLoad, null, inertiaOfLoadUnit,
+            yield return new SuitabilityDetailModel("ID_MomentOfInertia_External", inertiaOfLoad, null, inertiaOfLoadUnit,
                 null, _isPending, false);
-            yield return new SuitabilityDetailModel(TextKeys.MomentOfInertia_Internal, internalInertia, null, internalInertiaUnit,
+            yield return new SuitabilityDetailModel("ID_MomentOfInertia_Internal", internalInertia, null, internalInertiaUnit,
                 null, internalInertiaTooltip, _isPending, false, internalInertiaChanged);
         }
 
@@ -527,14 +528,14 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             }
 
             result.Add(
-                GetSuitabilityDetailModelWithLimit(_globalization.GetTranslatedText(TextKeys.BrakingResistor_LoadCycleDuration, false),
-                    new SZDouble(regenerativePowers.LoadCycleDuration), null, null, UnitGroupIds.Time, true));
+                GetSuitabilityDetailModelWithLimit(_globalization.GetTranslatedText("ID_BrakingResistor_LoadCycleDuration", false),
+                    new SZDouble(regenerativePowers.LoadCycleDuration), null, null, UnitGroupId.Time, true));
             result.Add(
                 GetSuitabilityDetailModelWithLimitAndTooltip(_globalization.GetTranslatedText("Sizer_ID_RegenerativeDutyCycleLoad", false),
-                    new SZDouble(regenerativePowers.RegenerativeDutyCycle), null, null, UnitGroupIds.Dimensionless, _globalization.GetTranslatedText(TextKeys.BrakingResistor_LoadRegenerativeDutyCycle_Tooltip, false), true));
+                    new SZDouble(regenerativePowers.RegenerativeDutyCycle), null, null, UnitGroupId.Dimensionless, _globalization.GetTranslatedText("ID_BrakingResistor_LoadRegenerativeDutyCycle_Tooltip", false), true));
             result.Add(
-                GetSuitabilityDetailModelWithLimitAndTooltip(_globalization.GetTranslatedText(TextKeys.BrakingResistor_LoadMeanRegenerativePower, false),
-                    new SZDouble(UnitConverter.Convert(regenerativePowers.MeanRegenerativePower, UnitId.PowerkW, UnitId.Power)), null, null, UnitGroupIds.Power, _globalization.GetTranslatedText(TextKeys.BrakingResistor_LoadMeanRegenerativePower_Tooltip, false),
+                GetSuitabilityDetailModelWithLimitAndTooltip(_globalization.GetTranslatedText("ID_BrakingResistor_LoadMeanRegenerativePower", false),
+                    new SZDouble(UnitConverter.Convert(regenerativePowers.MeanRegenerativePower, UnitId.PowerkW, UnitId.Power)), null, null, UnitGroupId.Power, _globalization.GetTranslatedText("ID_BrakingResistor_LoadMeanRegenerativePower_Tooltip", false),
                     true));
 
             var maxRegenerativePowerSuitabilityDetailModel = CreateMaxRegenerativePower(regenerativePowers);
@@ -550,19 +551,19 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             // gives 2.5 kW, and with a ramp of 4 kW gives 4 kW.
             var maxRegenerativePower = double.Max(regenerativePowers.MaxRegenerativePowerLoad, regenerativePowers.MaxRegenerativePowerBrakingRamp.GetValueOrDefault());
 
-            (var maxRegPowerNameText, var maxRegPowerNameSubscript, var maxRegPowerNameSuffix) = SplitSubScriptedText(_globalization.GetTranslatedText(TextKeys.BrakingResistor_MaxBrakingPower, false));
+            (var maxRegPowerNameText, var maxRegPowerNameSubscript, var maxRegPowerNameSuffix) = SplitSubScriptedText(_globalization.GetTranslatedText("ID_BrakingResistor_MaxBrakingPower", false));
             string? maxRegPowerTooltip = null;
             // The tooltip listing both contributing powers exists only when a braking-ramp value
             // is present.
             if (isBrakingRampAvailable)
             {
-                maxRegPowerTooltip = new InfoTooltip(true, TextKeys.BrakingResistor_MaxBrakingPower_Tooltip,
+                maxRegPowerTooltip = new InfoTooltip(true, "ID_BrakingResistor_MaxBrakingPower_Tooltip",
                     _globalization,
                     new KeyValuePair<SZDouble, UnitGroupId>(
                         new SZDouble(UnitConverter.Convert(regenerativePowers.MaxRegenerativePowerLoad, UnitId.PowerkW, UnitId.Power)),
-                        UnitGroupIds.Power),
+                        UnitGroupId.Power),
                     new KeyValuePair<SZDouble, UnitGroupId>(new SZDouble(UnitConverter.Convert(regenerativePowers.MaxRegenerativePowerBrakingRamp!.Value, UnitId.PowerkW, UnitId.Power)),
-                        UnitGroupIds.Power)
+                        UnitGroupId.Power)
                 ).TooltipText;
             }
 
@@ -570,8 +571,8 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             var maxRegenerativePowerSuitabilityDetailModel = GetSuitabilityDetailModelWithLimitAndTooltip(
                 maxRegPowerNameText,
                 new SZDouble(UnitConverter.Convert(maxRegenerativePower, UnitId.PowerkW, UnitId.Power)),
-                null, ValidationResult.Info,
-                UnitGroupIds.Power,
+                null, ValidationResult.Warning,
+                UnitGroupId.Power,
                 maxRegPowerTooltip,
                 true);
             // The translated name may carry a subscript tag, so its three parts are set separately
@@ -593,7 +594,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             {
                 return new SuitabilityDetailModel(
                     suitabilityName,
-                    inputValue.Value.Value.Value2String(inputValue.Value.SigDigits, CultureInfo.InvariantCulture),
+                    Shared.Common.DomainModel.Commons.Formatting.GuiRelevant.Value2String(inputValue.Value.Value, inputValue.Value.SigDigits, CultureInfo.InvariantCulture),
                     string.Empty,
                     unit,
                     null,
@@ -605,7 +606,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
 
             // A null value gives an empty row with the NotAvailable unit key, keeping the row in
             // place.
-            return new SuitabilityDetailModel(suitabilityName, string.Empty, string.Empty, TextKeys.NotAvailable, null, tooltip, _isPending, showDetails, changedByConfig);
+            return new SuitabilityDetailModel(suitabilityName, string.Empty, string.Empty, "ID_NotAvailable", null, tooltip, _isPending, showDetails, changedByConfig);
         }
 
         protected SuitabilityDetailModel GetSuitabilityDetailModelWithLimit(string suitablityName, SZDouble? value, SZDouble? limitValue, ValidationResult? validationResult, UnitGroupId unit, bool showDetails)
@@ -622,7 +623,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 return new SuitabilityDetailModel(suitablityName, normalizedValue, "n/a", outputUnit, null, _isPending, showDetails);
             }
 
-            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(validationResult ?? ValidationResult.None);
+            var iconPath = new ImageProvider(_globalization).GetDimensioningIcon4Result(validationResult ?? ValidationResult.Unknown);
             // An Error result always opens the row, whatever the caller asked for.
             showDetails = validationResult == ValidationResult.Error || showDetails;
 

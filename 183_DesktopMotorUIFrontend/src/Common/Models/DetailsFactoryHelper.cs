@@ -151,12 +151,12 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
         {
             // Only liquid cooling adds a row; for any other or null cooling method the collection
             // is left unchanged.
-            if (coolingMethod == CoolingMethod.LiquidCooling)
+            if (coolingMethod == CoolingMethod.WaterCooling)
             {
                 // An empty string is passed as the limit image so the row counts as having no
                 // result.
                 var imageGood = string.Empty; // The format is seen as no result. Otherwise identifier is needed
-                var image = new ImageProvider(globalization).GetDimensioningIcon4Result(ValidationResult.Info);
+                var image = new ImageProvider(globalization).GetDimensioningIcon4Result(ValidationResult.Warning);
                 // The row is shown when details are on or the coolant temperature is explicitly
                 // requested.
                 var coolantTemperatureProvider = new CoolantTemperatureProvider(true, conditions, coolantTempRated);
@@ -190,7 +190,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
 
             // Undefined and Info mean no overload check applies, so no utilization row is shown at
             // all.
-            if (overloadStatus == ValidationResult.Undefined || overloadStatus == ValidationResult.Info)
+            if (overloadStatus == ValidationResult.Unknown || overloadStatus == ValidationResult.Warning)
             {
                 return models;
             }
@@ -203,7 +203,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 overloadDetails.OverloadUtilizationErrorLimit,
                 overloadStatus));
 
-            if (overloadStatus == ValidationResult.ErrorConfirmable)
+            if (overloadStatus == ValidationResult.Error)
             {
                 if (overloadDetails.AccumulationPerCycle != null)
                 {
@@ -368,7 +368,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                     null,
                     _sizerGlobalization.GetTranslatedText("Sizer_ID_Tooltip_ThermalStaticTorque", true),
                     _isPending,
-                    showDetails || statusThermalStaticTorque == ValidationResult.ErrorConfirmable);
+                    showDetails || statusThermalStaticTorque == ValidationResult.Error);
             }
 
             return new SuitabilityDetailModel(
@@ -378,7 +378,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 unit,
                 image,
                 _isPending,
-                showDetails || statusThermalStaticTorque == ValidationResult.ErrorConfirmable);
+                showDetails || statusThermalStaticTorque == ValidationResult.Error);
         }
 
         #region Motor results
@@ -413,21 +413,21 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 return models;
             }
 
-            var inputRated = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedPower, UnitGroupId.Power);
-            models.Add(new SuitabilityDetailModel("ID_RatedPower", inputRated.valueString, null, inputRated.unitString, null, _isPending, false));
+            var inputRated = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedPower.GetValueOrDefault(), UnitGroupId.Power);
+            models.Add(new SuitabilityDetailModel("ID_RatedPower", inputRated.value, null, inputRated.unit, null, _isPending, false));
 
             // Rated and maximum share one row in "rated / max" form; the unit comes from the rated
             // value only, so both are assumed to convert to the same unit.
-            var (inputRatedTorque, unitRatedTorque) = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedTorque, UnitGroupId.Torque);
-            var inputMaxTorque = _unitGlobalization.ConvertValueToOptimalUnit(motorData.MaxTorque, UnitGroupId.Torque).valueString;
+            var (inputRatedTorque, unitRatedTorque) = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedTorque.GetValueOrDefault(), UnitGroupId.Torque);
+            var inputMaxTorque = _unitGlobalization.ConvertValueToOptimalUnit(motorData.MaxTorque.GetValueOrDefault(), UnitGroupId.Torque).value;
             models.Add(new SuitabilityDetailModel("Sizer_ID_RatedMaxTorque", inputRatedTorque + " / " + inputMaxTorque, null, unitRatedTorque, null, _isPending, false));
 
-            var (inputRatedSpeed, unitRatedSpeed) = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedSpeed, UnitGroupId.Speed);
-            var inputMaxSpeed = _unitGlobalization.ConvertValueToOptimalUnit(motorData.MaxSpeed, UnitGroupId.Speed).valueString;
+            var (inputRatedSpeed, unitRatedSpeed) = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedSpeed.GetValueOrDefault(), UnitGroupId.Speed);
+            var inputMaxSpeed = _unitGlobalization.ConvertValueToOptimalUnit(motorData.MaxSpeed.GetValueOrDefault(), UnitGroupId.Speed).value;
             models.Add(new SuitabilityDetailModel("Sizer_ID_RatedMaxSpeed", inputRatedSpeed + " / " + inputMaxSpeed, null, unitRatedSpeed, null, _isPending, false));
 
-            var (inputRatedCurrent, unitCurrent) = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedCurrent, UnitGroupId.Current);
-            var inputMaxCurrent = _unitGlobalization.ConvertValueToOptimalUnit(motorData.MaxCurrent, UnitGroupId.Current).valueString;
+            var (inputRatedCurrent, unitCurrent) = _unitGlobalization.ConvertValueToOptimalUnit(motorData.RatedCurrent.GetValueOrDefault(), UnitGroupId.Current);
+            var inputMaxCurrent = _unitGlobalization.ConvertValueToOptimalUnit(motorData.MaxCurrent.GetValueOrDefault(), UnitGroupId.Current).value;
             models.Add(new SuitabilityDetailModel("Sizer_ID_RatedMaxCurrent", inputRatedCurrent + " / " + inputMaxCurrent, null, unitCurrent, null, _isPending, false));
 
             return models;
@@ -462,10 +462,10 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             }
 
             var inputRated = _unitGlobalization.ConvertValueToOptimalUnit(converterData.RatedPower, UnitGroupId.Power);
-            models.Add(new SuitabilityDetailModel("ID_RatedPower", inputRated.valueString, null, inputRated.unitString, null, _isPending, false));
+            models.Add(new SuitabilityDetailModel("ID_RatedPower", inputRated.value, null, inputRated.unit, null, _isPending, false));
 
             var (inputRatedCurrent, unitCurrent) = _unitGlobalization.ConvertValueToOptimalUnit(converterData.RatedCurrent, UnitGroupId.Current);
-            var inputMaxCurrent = _unitGlobalization.ConvertValueToOptimalUnit(converterData.MaxCurrent, UnitGroupId.Current).valueString;
+            var inputMaxCurrent = _unitGlobalization.ConvertValueToOptimalUnit(converterData.MaxCurrent, UnitGroupId.Current).value;
             models.Add(new SuitabilityDetailModel("Sizer_ID_RatedMaxCurrent", inputRatedCurrent + " / " + inputMaxCurrent, null, unitCurrent, null, _isPending, false));
 
             return models;

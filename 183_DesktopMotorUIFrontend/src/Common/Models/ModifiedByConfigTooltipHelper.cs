@@ -3,6 +3,8 @@ using Shared.Common.Infrastructure.Globalization;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 
+using Shared.Common.DomainModel.Commons;
+using static Shared.Common.DomainModel.Commons.Formatting;
 namespace Desktop.Motor.UI.Frontend.Common.Models
 {
     /// <summary>
@@ -71,7 +73,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 // Both values are converted from the configuration's unit group into unitId; the
                 // unit text comes from the base conversion and is used for both.
                 var (baseVal, baseUnit) = unitGlobalization.ConvertValueToUnit(new SZDouble(configChange.BaseValue.Value), unitGroupId, unitId);
-                var changedVal = unitGlobalization.ConvertValueToUnit(new SZDouble(configChange.ChangedValue.Value), unitGroupId, unitId).valueString;
+                var changedVal = unitGlobalization.ConvertValueToUnit(new SZDouble(configChange.ChangedValue.Value), unitGroupId, unitId).value;
 
                 string unit = globalization.GetTranslatedText(baseUnit, true);
                 tooltip = string.Format(globalization.GetTranslatedText("ID_MotorDetail_ModifiedByConfigTooltipFormat", true), baseVal, changedVal, unit);

@@ -8,6 +8,7 @@ using Desktop.Common.UI.Helpers;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Frontend;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Motor.UI.Frontend.Common.Models
 {
@@ -36,7 +37,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             // status. The tooltip is still kept.
             if (isPending.HasValue && isPending.Value || (!value.HasValue && !valueLimit.HasValue))
             {
-                var suitabilityDetail = GetDetailModel(detailName, String.Empty, string.Empty, "ID_NotAvailable", ValidationResult.Undefined, showDetails, isPending);
+                var suitabilityDetail = GetDetailModel(detailName, String.Empty, string.Empty, "ID_NotAvailable", ValidationResult.Unknown, showDetails, isPending);
                 suitabilityDetail.InfoTooltip = tooltip;
                 return suitabilityDetail;
             }
@@ -48,9 +49,9 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 valueLimit.HasValue ? new SZDouble(valueLimit.Value) : new SZDouble(0),
                 valueUnit);
 
-            var suitabilityValue = values.Value;
-            var valueLimitValue = values.ValueLimit;
-            var unitText = values.UnitText;
+            var suitabilityValue = values.Item1;
+            var valueLimitValue = values.Item2;
+            var unitText = values.Item3;
 
             if (!valueLimit.HasValue)
                 valueLimitValue = string.Empty;
@@ -62,14 +63,14 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             {
                 // With a limit and no explicit result, the limit is a maximum: a value of 5
                 // against a limit of 5 is Ok, and 5.1 is Violated. A missing value counts as 0.
-                result = Compare.Double.IsLowerOrEqual(value.GetValueOrDefault(), valueLimit.Value) ? ValidationResult.Ok : ValidationResult.Violated;
+                result = Compare.Double.IsLowerOrEqual(value.GetValueOrDefault(), valueLimit.Value) ? ValidationResult.Ok : ValidationResult.Error;
             }
             else if (!validationResult.HasValue && !valueLimit.HasValue)
             {
                 // Reached only when there is no limit, so the value is present here (both-missing
                 // returned earlier). It counts as Ok when it is at least 0 and Violated when
                 // negative.
-                result = Compare.Double.IsGreaterOrEqual(value.Value, valueLimit.GetValueOrDefault()) ? ValidationResult.Ok : ValidationResult.Violated;
+                result = Compare.Double.IsGreaterOrEqual(value.Value, valueLimit.GetValueOrDefault()) ? ValidationResult.Ok : ValidationResult.Error;
             }
             else
             {
@@ -88,17 +89,17 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             // to the examination.
             if (isPending.HasValue && isPending.Value || (!valueOne.HasValue || !valueLimit.HasValue))
             {
-                return GetDetailModel(detailName, String.Empty, string.Empty, "ID_NotAvailable", ValidationResult.Undefined, showDetails, isPending);
+                return GetDetailModel(detailName, String.Empty, string.Empty, "ID_NotAvailable", ValidationResult.Unknown, showDetails, isPending);
             }
 
             var examine = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(valueOne, okValueOne, valueTwo, okValueTwo, valueLimit, valueUnit);
-            var suitabilityValue = examine.suitabilityValue;
-            var valueLimitValue = examine.valueLimit;
-            var unitText = examine.unitText;
-            var result = examine.result;
+            var suitabilityValue = examine.ActualValue;
+            var valueLimitValue = examine.LimitValue;
+            var unitText = examine.Unit;
+            var result = examine.Result;
 
             // A violated row always shows its details and overrides the caller's showDetails.
-            return GetDetailModel(detailName, suitabilityValue, valueLimitValue, unitText, result, result == ValidationResult.Violated ? true : showDetails, isPending);
+            return GetDetailModel(detailName, suitabilityValue, valueLimitValue, unitText, result, result == ValidationResult.Error ? true : showDetails, isPending);
         }
 
         /// <summary>
@@ -112,26 +113,26 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             {
                 // Unlike the other overloads, this unavailable row is always marked pending,
                 // whatever isPending was.
-                return GetDetailModel(detailName, String.Empty, string.Empty, "ID_NotAvailable", ValidationResult.Undefined, showDetails, true);
+                return GetDetailModel(detailName, String.Empty, string.Empty, "ID_NotAvailable", ValidationResult.Unknown, showDetails, true);
             }
 
             var values = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(value.Value),
                 new SZDouble(valueLimitMin.Value), valueUnit);
-            var suitabilityValue = values.Value;
-            var valueLimitMinValue = values.ValueLimit;
-            var unitText = values.UnitText;
+            var suitabilityValue = values.Item1;
+            var valueLimitMinValue = values.Item2;
+            var unitText = values.Item3;
 
             // Converted together with the value so the maximum uses the same optimal unit as the
             // minimum. A missing maximum shows as converted 0.
             var valueLimitMaxValue = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(value.Value),
-                valueLimitMax.HasValue ? new SZDouble(valueLimitMax.Value) : new SZDouble(0), valueUnit).ValueLimit;
+                valueLimitMax.HasValue ? new SZDouble(valueLimitMax.Value) : new SZDouble(0), valueUnit).Item2;
 
             ValidationResult result;
             if (!validationResult.HasValue)
             {
                 // Only the upper bound is checked; the minimum appears in the text only. A missing
                 // maximum never fails.
-                result = Compare.Double.IsLowerOrEqual(value.Value, valueLimitMax ?? double.MaxValue) ? ValidationResult.Ok : ValidationResult.Violated;
+                result = Compare.Double.IsLowerOrEqual(value.Value, valueLimitMax ?? double.MaxValue) ? ValidationResult.Ok : ValidationResult.Error;
             }
             else
             {
@@ -150,10 +151,10 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             bool? showDetails = null, bool? isPending = null)
         {
             // Status None gets no icon at all; every other status gets its dimensioning icon.
-            ImageSource resultImage = (validationResult == ValidationResult.None) ? null : new ImageProvider(_sizerGlobalization).GetDimensioningIcon4Result(validationResult);
+            ImageSource resultImage = (validationResult == ValidationResult.Unknown) ? null : new ImageProvider(_sizerGlobalization).GetDimensioningIcon4Result(validationResult);
             // Without an explicit flag, details are shown for any status other than Ok or
             // Undefined.
-            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Undefined;
+            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Unknown;
             bool isValidationPending = false;
             if (isPending.HasValue)
             {
@@ -168,7 +169,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
         {
             // This overload requests an icon even for None.
             ImageSource resultImage = new ImageProvider(_sizerGlobalization).GetDimensioningIcon4Result(validationResult);
-            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Undefined;
+            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Unknown;
             bool isValidationPending = false;
             if (isPending.HasValue)
             {

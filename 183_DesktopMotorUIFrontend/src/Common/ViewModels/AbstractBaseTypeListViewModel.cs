@@ -155,18 +155,18 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
         {
             switch (GetStartConfigurationState())
             {
-                case SearchServiceState.Finished:
+                case SearchServiceState.ServiceSucceeded:
                     // Input stays blocked after success only when a base type is actually
                     // selected.
                     if (_selectedMotorBaseType != null)
                         this.PluginPopupService.BlockUserInput();
 
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     // The title and message are resource IDs, not display text.
                     this.PluginPopupService.ShowMessageBox(new SizerMessageBoxDefinition
                     {
-                        FooterButtons = SizerMessageBoxFooterButtons.OK,
+                        FooterButtons = SizerMessageBoxFooterButtons.Ok,
                         Icon = SizerMessageBoxIcons.Warning,
                         Title = "ID_ConfigurationErrorMessageBoxTitle",
                         Message = "ID_ConfigurationErrorSelectBaseTypeMessage"
@@ -177,7 +177,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
                     this.SelectMotorButtonIsEnabled = true;
 
                     break;
-                case SearchServiceState.None:
+                case SearchServiceState.Initial:
                     this.PluginPopupService.ReleaseUserInput();
                     this.SelectMotorButtonIsEnabled = true;
 

@@ -261,12 +261,12 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // case.
             switch (this.DetailsControllerStrategy.State)
             {
-                case SearchServiceState.Initialized:
-                case SearchServiceState.PerformSearchStarted:
+                case SearchServiceState.Initial:
+                case SearchServiceState.ServiceIsRunning:
                     this.IsPending = true;
                     this._errorOccurred = false;
                     break;
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     this.IsPending = false;
                     this._errorOccurred = true;
                     break;
@@ -290,7 +290,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // DetermineMechBrakeSuitabilityHeader and InitializeMechanicalBrakeCollections,
             // because all three read them. Moving these lines later would build the brake data
             // from the previous update's flags.
-            this._showMechanicalBrakeSuitabilityWithEmergecy = this.DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.EmergencyStopNotSimultaneousWithFullPower;
+            this._showMechanicalBrakeSuitabilityWithEmergecy = this.DetailsControllerStrategy.DimSpecs.MotorDimSpecs.BrakeRequired == BrakeRequired.Yes;
             this._showMechanicalBrakeSuitabilityWithoutMechanics = !this.DetailsControllerStrategy.IsMotionProfileAndMechanicsSpecified;
             // The brake details toggle is offered only when a motion profile and mechanics are
             // specified.

@@ -40,7 +40,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             ArgumentNullException.ThrowIfNull(filter);
 
             return new FilterRangeViewModel(SpecialUiTexts.GetTextIdForMotorSize(Axis.GetPortfolioSettings().GetMotorPortfolioSelectionSettings().MotorSolution), string.Empty,
-                cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.IntegerNumber);
+                cuc4AllFilters, filter.MinLimit, filter.MaxLimit, filter.UnitGroup, NumberType.Integer);
         }
     }
 }

@@ -174,15 +174,15 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // suppressed until the state leaves them.
             switch (SelectedBaseTypeControllerStrategy.State)
             {
-                case SearchServiceState.Initialized:
-                case SearchServiceState.Running:
+                case SearchServiceState.Initial:
+                case SearchServiceState.ServiceIsRunning:
                     BaseTypeListIsBusy = true;
                     IsPending = true;
                     ErrorOccurred = false;
                     break;
                 // Error clears busy and pending but keeps the error flag; every other state clears
                 // all three.
-                case SearchServiceState.Error:
+                case SearchServiceState.ServiceFailed:
                     BaseTypeListIsBusy = false;
                     IsPending = false;
                     ErrorOccurred = true;

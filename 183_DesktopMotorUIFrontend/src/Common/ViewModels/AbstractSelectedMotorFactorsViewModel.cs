@@ -135,19 +135,19 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             BaseLoadSpeedFactor = new NumericInputValue(
                 FactorsController.SelectedMotorFactorsInformation.BaseloadSpeedFactor,
                 UnitGroupInfo.GetDefaultUnit4Ui(default(UnitGroupId)), default(UnitGroupId),
-                0.0, 50.0, numberType: default(NumberType), maximumFractionDigits: 3);
+                0.0, 50.0, isReadOnly: false, numberType: default(NumberType), fixDecimalPlaces: 3);
             BaseLoadTorqueFactor = new NumericInputValue(
                 FactorsController.SelectedMotorFactorsInformation.BaseloadTorqueFactor,
                 UnitGroupInfo.GetDefaultUnit4Ui(default(UnitGroupId)), default(UnitGroupId),
-                0.0, 50.0, numberType: default(NumberType), maximumFractionDigits: 3);
+                0.0, 50.0, isReadOnly: false, numberType: default(NumberType), fixDecimalPlaces: 3);
             OverloadSpeedFactor = new NumericInputValue(
                 FactorsController.SelectedMotorFactorsInformation.OverloadSpeedFactor,
                 UnitGroupInfo.GetDefaultUnit4Ui(default(UnitGroupId)), default(UnitGroupId),
-                0.0, 50.0, numberType: default(NumberType), maximumFractionDigits: 3);
+                0.0, 50.0, isReadOnly: false, numberType: default(NumberType), fixDecimalPlaces: 3);
             OverloadTorqueFactor = new NumericInputValue(
                 FactorsController.SelectedMotorFactorsInformation.OverloadTorqueFactor,
                 UnitGroupInfo.GetDefaultUnit4Ui(default(UnitGroupId)), default(UnitGroupId),
-                0.0, 50.0, numberType: default(NumberType), maximumFractionDigits: 3);
+                0.0, 50.0, isReadOnly: false, numberType: default(NumberType), fixDecimalPlaces: 3);
         }
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
         {
             // The portfolio selection module is opened for the axis, while the other links open
             // the module of their own item id.
-            _navigationService.Navigate(AxisId, _moduleNameResolver.ResolveFullName(SizerModule.PfSelection));
+            _navigationService.Navigate(AxisId, _moduleNameResolver.ResolveFullName(SizerModule.AxisPortfolioSelection));
         }
 
         /// <summary>
@@ -183,19 +183,19 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
                 string moduleName = null;
                 if (IsLoadCycleImport)
                 {
-                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleImport);
+                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleImportConfigure);
                 }
                 else if (IsConstantLoad)
                 {
-                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.ConstantLoad);
+                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.ConstantLoadConfigure);
                 }
                 else if (IsLoadCharacteristic)
                 {
-                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCharacteristic);
+                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCharacteristicConfigure);
                 }
                 else if (IsLoadCycle)
                 {
-                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycle);
+                    moduleName = _moduleNameResolver.ResolveFullName(SizerModule.LoadCycleConfigure);
                 }
 
                 if (!string.IsNullOrEmpty(moduleName))
@@ -221,7 +221,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // returns true.
             if (!string.IsNullOrEmpty(MechanicalSystemId))
             {
-                _navigationService.Navigate(MechanicalSystemId, _moduleNameResolver.ResolveFullName(SizerModule.Mechanic));
+                _navigationService.Navigate(MechanicalSystemId, _moduleNameResolver.ResolveFullName(SizerModule.MechanicsConfigure));
             }
         }
         /// <summary>
@@ -241,7 +241,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // returns true.
             if (!string.IsNullOrEmpty(MotionProfileId))
             {
-                _navigationService.Navigate(MotionProfileId, _moduleNameResolver.ResolveFullName(SizerModule.MotionProfile));
+                _navigationService.Navigate(MotionProfileId, _moduleNameResolver.ResolveFullName(SizerModule.MotionProfileConfigure));
             }
         }
 

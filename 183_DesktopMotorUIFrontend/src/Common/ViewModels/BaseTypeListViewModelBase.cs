@@ -212,7 +212,7 @@ public abstract class BaseTypeListViewModelBase<TBaseTypeListItemViewModel> : Bi
     {
         // Falls back to EfficiencyClass.undefined when there is no axis or no motor, but the
         // lookup of specifications for the selected control mode must not return null.
-        return this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(this.Axis.GetSelectedControlMode()).EfficiencyClass ?? EfficiencyClass.undefined;
+        return this.Axis?.GetMotor()?.GetMotorDimensioningSpecifications(this.Axis.GetSelectedControlMode()).EfficiencyClass ?? EfficiencyClass.Any;
     }
 
     protected abstract bool IsAnyMotorBaseTypeSelected();
@@ -274,20 +274,20 @@ public abstract class BaseTypeListViewModelBase<TBaseTypeListItemViewModel> : Bi
 
         switch (GetFindSuitableMotorsState())
         {
-            case SearchServiceState.InProgress:
+            case SearchServiceState.Pending:
                 // While searching or calculating, or after a failure, the list is replaced by a
                 // new empty one so results from an earlier run never stay on screen.
                 MotorBaseTypes = new List<TBaseTypeListItemViewModel>();
                 BaseTypeListIsBusy = true;
                 break;
 
-            case SearchServiceState.Calculating:
+            case SearchServiceState.ServiceIsRunning:
                 MotorBaseTypes = new List<TBaseTypeListItemViewModel>();
                 ProgressIsVisible = true;
                 Progress = GetSuitableMotorProgress();
                 break;
 
-            case SearchServiceState.Failed:
+            case SearchServiceState.ServiceFailed:
                 MotorBaseTypes = new List<TBaseTypeListItemViewModel>();
                 ErrorMessageIsVisible = true;
                 // The message is a text ID for localisation, not display text;
@@ -295,7 +295,7 @@ public abstract class BaseTypeListViewModelBase<TBaseTypeListItemViewModel> : Bi
                 this.BaseTypeListErrorViewModel.ErrorMessage = "ID_MsgErrorMotorCalculation";
                 break;
 
-            case SearchServiceState.SucceedWithResult:
+            case SearchServiceState.ServiceSucceeded:
                 // A successful result is the one case where the list and its flags are left
                 // entirely to the derived class.
                 OnStateChanged_ServiceSucceeded();

@@ -122,7 +122,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
 
             _axis = axis;
             _changeObserver = changeObserver;
-            _updateArticleModal = new UpdateArticleModal(popupService, configInputBuilderFactory, updateArticles, strategy, logger);
+            _updateArticleModal = new Service.UpdateArticleModal(popupService, configInputBuilderFactory, updateArticles, strategy, logger);
             _popupService = popupService;
             _globalization = globalization;
             _cuNewUpdateArticleControllerFactory = cuNewUpdateArticleControllerFactory;
@@ -479,7 +479,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // forwards the value to the controller.
             var inertiaRatioLimit = _dimSpecsController.GetInertiaRatioLimit();
             InertiaRatioLimit = new NumericInputValue(inertiaRatioLimit, default(UnitGroupId), 0.01, 10000, false);
-            _updateArticleModal.Initialize(_axis, _globalization.GetCurrentCulture());
+            _updateArticleModal.Initialize(_axis, _globalization.GetCurrentCulture(), false, false);
         }
         #endregion
 
@@ -516,8 +516,8 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
                 OptimizedForDimSpecProvider = SingleSelectWithPersistenceProviderFactory.CreateOrUpdateSingleSelectDimSpecProvider<OptimizedFor>(dimSpecsInformation.OptimizedForDimSpec, e => e.GetTextId(), OptimizedForDimSpecProvider);
                 InverterMountingDimSpecProvider = SingleSelectWithPersistenceProviderFactory.CreateOrUpdateSingleSelectDimSpecProvider<InverterMounting>(dimSpecsInformation.InverterMountingDimSpec, e => e.GetTextId(), InverterMountingDimSpecProvider);
                 PulseFrequencyDimSpecProvider = SingleSelectWithPersistenceProviderFactory.CreateOrUpdateSingleSelectDimSpecProvider<PulseFrequency>(dimSpecsInformation.PulseFrequencyDimSpec, e => e.GetTextId(), PulseFrequencyDimSpecProvider);
-                InertiaClassDimSpecProvider = MultiSelectWithPersistenceProviderFactory.CreateOrUpdateMultiSelectDimSpecProvider(dimSpecsInformation.InertiaClassDimSpec, e => e.GetTextId(), InertiaClass.Standard.GetTextId(), SeparatorForMultiSelect, InertiaClassDimSpecProvider);
-                RatedSpeedDimSpecProvider = MultiSelectWithPersistenceProviderFactory.CreateOrUpdateMultiSelectDimSpecProvider(dimSpecsInformation.RatedSpeedDimSpec, e => e.GetTextId(), RatedSpeed.HighSpeed.GetTextId(), SeparatorForMultiSelect, RatedSpeedDimSpecProvider);
+                InertiaClassDimSpecProvider = MultiSelectWithPersistenceProviderFactory.CreateOrUpdateMultiSelectDimSpecProvider(dimSpecsInformation.InertiaClassDimSpec, e => e.GetTextId(), InertiaClass.Any.GetTextId(), SeparatorForMultiSelect, InertiaClassDimSpecProvider);
+                RatedSpeedDimSpecProvider = MultiSelectWithPersistenceProviderFactory.CreateOrUpdateMultiSelectDimSpecProvider(dimSpecsInformation.RatedSpeedDimSpec, e => e.GetTextId(), RatedSpeed.Any.GetTextId(), SeparatorForMultiSelect, RatedSpeedDimSpecProvider);
                 CoolingMethodDimSpecProvider = MultiSelectWithPersistenceProviderFactory.CreateOrUpdateMultiSelectDimSpecProvider(dimSpecsInformation.CoolingMethodDimSpec, e => e.GetTextId(), "<Any is not available>", SeparatorForMultiSelect, CoolingMethodDimSpecProvider);
                 ShowInfoIconForRatedSpeed = _dimSpecsController.ShowInfoIconForRatedSpeed;
                 ControlModeDimSpecProvider = SingleSelectWithPersistenceProviderFactory.CreateOrUpdateSingleSelectDimSpecProvider<ControlMode>(dimSpecsInformation.ControlModeDimSpec, e => e.GetTextId(), ControlModeDimSpecProvider);
@@ -742,7 +742,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
                 TitleTextId = "ID_GearboxProperties",
                 OkCommand = _gearBoxPropertiesViewModel.OkCommand,
                 CancelCommand = _gearBoxPropertiesViewModel.CancelCommand,
-                Buttons = SizerPopupFooterButtons.OkAndCancel,
+                Buttons = SizerPopupFooterButtons.OkCancel,
                 Size = SizerPopUpSize.Small,
                 HeaderButtons = SizerPopupHeaderButtons.Close,
                 CloseCommand = _gearBoxPropertiesViewModel.CancelCommand
@@ -845,7 +845,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
                 return;
             }
             var flags = IsBrakeRequired;
-            var brakeRequired = flags.GetBrakeRequiredEnumFromFlags(DynamicBrakeCheckSelected);
+            var brakeRequired = Shared.Motor.DomainModel.Enums.BrakeRequiredExtensionMethods.GetBrakeRequiredEnumFromFlags(flags, DynamicBrakeCheckSelected);
             _dimSpecsController.SetBrakeRequired(_isBrakeRequired, _dynamicBrakeCheckSelected);
         }
         private bool UpdateIsRunning { get; set; }

@@ -125,8 +125,7 @@ public abstract class SearchOrderNumberDialogViewModelBase<TMotorBaseTypeData> :
 
         switch (state)
         {
-            case SearchServiceState.None:
-            case SearchServiceState.Ready:
+            case SearchServiceState.__Uninitialized__:
                 break;
             case SearchServiceState.Initial:
                 FoundProduct = new ArticleDetailsForUI();
@@ -139,7 +138,7 @@ public abstract class SearchOrderNumberDialogViewModelBase<TMotorBaseTypeData> :
                 _configuration = null;
                 IsSearching = true;
                 break;
-            case SearchServiceState.Aborted:
+            case SearchServiceState.ServiceFailed:
                 FoundProduct = new ArticleDetailsForUI();
                 _motorBaseTypeData = null;
                 _configuration = null;
@@ -147,7 +146,7 @@ public abstract class SearchOrderNumberDialogViewModelBase<TMotorBaseTypeData> :
                 IsError = true;
                 ErrorTextId = "ID_Search_NotAvailable";
                 break;
-            case SearchServiceState.Completed:
+            case SearchServiceState.ServiceSucceeded:
                 IsSearching = false;
 
                 // Input validity is checked first, so invalid input is reported even when the
@@ -287,7 +286,7 @@ public abstract class SearchOrderNumberDialogViewModelBase<TMotorBaseTypeData> :
     /// </summary>
     public bool OnOkCanExecute()
     {
-        return GetServiceState() == SearchServiceState.Completed && _motorBaseTypeData != null && _configuration != null;
+        return GetServiceState() == SearchServiceState.ServiceSucceeded && _motorBaseTypeData != null && _configuration != null;
     }
 
     public void OnCancelExecute()

@@ -64,8 +64,8 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.Models
             (ImageSource image, string tooltipTextId) = new MotorImageProvider(globalization).GetDimensioningIcon4LinearMotorState(
                 linearMotorBaseTypeData.Ok_SumStatus, 
                 linearMotorBaseTypeData.DimensioningStatus, 
-                ValidationResult.NotExecuted,
-                ValidationResult.NotExecuted);
+                ValidationResult.Unknown,
+                ValidationResult.Unknown);
 
             DimensioningStateIcon = image;
             DimensioningStateIconTooltipTextId = tooltipTextId;
@@ -121,8 +121,8 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.Models
 
             // Missing braking or current check results count as NotExecuted, the same state the
             // search data constructor uses for both.
-            ValidationResult brakingSumState = detailsResult.CompleteDimensioningData?.ElectricalBrakingChecksResult?.SumState ?? ValidationResult.NotExecuted;
-            ValidationResult currentCalculableState = detailsResult.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.NotExecuted;
+            ValidationResult brakingSumState = detailsResult.CompleteDimensioningData?.ElectricalBrakingChecksResult?.SumState ?? ValidationResult.Unknown;
+            ValidationResult currentCalculableState = detailsResult.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Unknown;
 
             (ImageSource image, string tooltipTextId) = new MotorImageProvider(globalization).GetDimensioningIcon4LinearMotorState(
                 detailsResult.Ok_SumStatus,

@@ -57,7 +57,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
             IAxis axis,
             IRepairConfigController repairConfigController,
             ISizerLogger logger)
-            : base(axis, sizerNavigator, SizerMotorModule.MotorConfiguration)
+            : base(axis, sizerNavigator, Shared.Common.PlugIn.Factories.ProgramModuleFactories.SizerModule.MotorConfigure)
         {
             // The controller is dereferenced right away to build the child view models, so a null
             // fails here with a clear exception. The other arguments are passed on unchecked.
@@ -76,7 +76,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
                 controller.GetLinearMotorOptionsController(), popUpService, configHelpDataFactory, 
                 axis,  globalization, repairConfigController);
             _detailsViewModel = new LinearMotorDetailsViewModel(
-                controller.GetLinearMotorDetailsController(), isExpanded: true, Globalization);
+                controller.GetLinearMotorDetailsController(), true, Globalization);
             // The reset and repair commands read LinearMotorOptionsViewModel each time they
             // execute or query CanExecute. If that property is replaced, they follow the new
             // instance.

@@ -259,7 +259,7 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
     {
         double? result = getMotorDetailsResult.DimensioningResults?.ThermalUtilization;
         var imageProvider = new ImageProvider(Globalization);
-        var icon = imageProvider.GetDimensioningIcon4Result(getMotorDetailsResult.DimensioningStatus?.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.NotChecked);
+        var icon = imageProvider.GetDimensioningIcon4Result(getMotorDetailsResult.DimensioningStatus?.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown);
         string value = string.Empty;
         string unitId = string.Empty;
         string unitString = string.Empty;
@@ -376,8 +376,8 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
     /// </summary>
     private void HandleTerminalVoltage(GetLinearMotorDetailsResult getMotorDetailsResult, ObservableCollection<SuitabilityDetailModel> detailModels, bool showDetails)
     {
-        var sumResult = SumStateCalculator.GetSumState(new List<ValidationResult> { getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Min ?? ValidationResult.NotChecked,
-                getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Max ?? ValidationResult.NotChecked });
+        var sumResult = SumStateCalculator.GetSumState(new List<ValidationResult> { getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Min ?? ValidationResult.Unknown,
+                getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Max ?? ValidationResult.Unknown });
         var result = UnitGlobalization.ConvertValuesToOptimalUnit(
             new SZDouble(getMotorDetailsResult.CompleteDimensioningData.ProductData.OpData.VoltageMin),
             new SZDouble(getMotorDetailsResult.CompleteDimensioningData.ProductData.OpData.VoltageMax),
@@ -409,7 +409,7 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
         string value = result.Item1;
         string maximum = result.Item2;
         string unit = result.Item3;
-        var status = getMotorDetailsResult.DimensioningStatus?.Mains?.Ok_Voltage_DC_Link ?? ValidationResult.NotChecked;
+        var status = getMotorDetailsResult.DimensioningStatus?.Mains?.Ok_Voltage_DC_Link ?? ValidationResult.Unknown;
         var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(status);
         if (showDetails || status == ValidationResult.Error)
         {
@@ -431,7 +431,7 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
         var value = result.Item1;
         var maximum = result.Item2;
         var unit = result.Item3;
-        var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(getMotorDetailsResult.DimensioningStatus?.Environment?.Ok_Altitude ?? ValidationResult.NotChecked);
+        var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(getMotorDetailsResult.DimensioningStatus?.Environment?.Ok_Altitude ?? ValidationResult.Unknown);
         // Visibility uses the raw status, so a missing status hides the row unless details are on.
         // The icon shows it as NotChecked.
         var es = getMotorDetailsResult.DimensioningStatus?.Environment?.Ok_Altitude;
@@ -451,7 +451,7 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
         var value = result.Item1;
         var maximum = result.Item2;
         var unit = result.Item3;
-        var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(getMotorDetailsResult.DimensioningStatus?.Environment?.Ok_AmbientTemperature ?? ValidationResult.NotChecked);
+        var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(getMotorDetailsResult.DimensioningStatus?.Environment?.Ok_AmbientTemperature ?? ValidationResult.Unknown);
         var en = getMotorDetailsResult.DimensioningStatus?.Environment?.Ok_AmbientTemperature;
         if (showDetails || en == ValidationResult.Error)
         {
@@ -499,11 +499,11 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
             airGapCalculated, UnitGroupId.Gap);
         (value, maximum, unit) = (res.Item1, res.Item2, res.Item3);
 
-        var status = getMotorDetailsResult.DimensioningStatus?.DimensioningSpecs?.Ok_AirGap ?? ValidationResult.NotChecked;
+        var status = getMotorDetailsResult.DimensioningStatus?.DimensioningSpecs?.Ok_AirGap ?? ValidationResult.Unknown;
         var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(status);
         // Any status other than Ok or Severe_Overdimensioning forces the row visible, including
         // NotChecked and warnings.
-        var iconError = status != ValidationResult.Severe_Overdimensioning && status != ValidationResult.Ok;
+        var iconError = status != ValidationResult.Warning && status != ValidationResult.Ok;
         detailModels.Add(new SuitabilityDetailModel("ID_AirGap", value, maximum, unit, icon, false, showDetails || iconError));
     }
 

@@ -15,6 +15,7 @@ using Shared.Common.DomainModel.Commons;
 using Shared.Common.Infrastructure.Commons.NumericValue;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Motor.DomainModel.Enums;
+using Siemens.Sizer.UnitHandling.Ids;
 using UnitIds = Siemens.Sizer.UnitHandling.Ids;
 
 namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
@@ -83,7 +84,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 				 // this setter only stores the value.
 				 if (updateArticleDialogNeeded)
 				 {
-					 var result = NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, PopupService, true);
+					 var result = NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, PopupService, true, false);
 					 // A cancelled dialog yields a null result, which is passed on as null updated
 					 // articles rather than skipping the call.
 					 Controller.SetMaxTraversingDistance(value.DomainValue, result?.UpdatedArticles);
@@ -113,7 +114,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 				 var(updateArticleDialogNeeded, updateArticleController) = Controller.GetUpdateArticleController4PrecisionCooler(value);
 				 if (updateArticleDialogNeeded)
 				 {
-					 var result = NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, PopupService, true);
+					 var result = NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, PopupService, true, false);
 					 Controller.SetPrecisionCoolerNeeded(value, result?.UpdatedArticles);
 				 }
 			 }
@@ -164,7 +165,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 				 var(updateArticleDialogNeeded, updateArticleController) = Controller.GetUpdateArticleController4HeatSinkProfiles(value);
 				 if (updateArticleDialogNeeded)
 				 {
-					 var result = NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, PopupService, true);
+					 var result = NewUpdateArticlePopUpViewModel.UpdateArticleModal(updateArticleController, PopupService, true, false);
 					 Controller.SetHeatSinkProfilesNeeded(value, result?.UpdatedArticles);
 				 }
 			 }
@@ -280,7 +281,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 		 var maxTraversingDistanceBackupValue = linearMotorDimSpecsInformation.MaxTraversingDistance;
 		 // The input range 0.1 to 200 must match the constants in
 		 // UpdateTooltipForMaxTraversingDistance and OnRefreshTraversingDistanceCommandExecute.
-		 MaxTraversingDistance = new NumericInputValue(maxTraversingDistanceBackupValue, UnitIds.UnitGroupId.up_L, minRangeValue: 0.1, maxRangeValue: 200);
+		 MaxTraversingDistance = new NumericInputValue(maxTraversingDistanceBackupValue, UnitGroupId.up_L, minValue: 0.1, maxValue: 200);
 		 CalculatedTraversingDistanceAvailable = Controller.TraversingDistanceFromLinearFeeder.HasValue;
 		 // A missing value is highlighted; a value below the feeder distance is highlighted
 		 // further down.
@@ -307,7 +308,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 		 var airGapBackupValue = linearMotorDimSpecsInformation.AirGap;
 		 // The range 0.0006 to 0.00106 is in the length group's base unit, with millimeters as
 		 // display unit; the tooltip converts the same pair.
-		 AirGap = new NumericInputValue(linearMotorDimSpecsInformation.AirGap, UnitIds.UnitId.Millimeter, UnitIds.UnitGroupId.l,
+		 AirGap = new NumericInputValue(linearMotorDimSpecsInformation.AirGap, UnitId.Millimeter, UnitGroupId.l,
 		     0.0006, 0.00106);
 		 HighlightAirGap = airGapBackupValue is null;
 	 }
@@ -350,7 +351,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 			 // Copies the feeder distance into the input with the same 0.1 to 200 range; the
 			 // setter then runs the article check.
 			 MaxTraversingDistance = new NumericInputValue(new Siemens.Sizer.Significance.SZDouble(Controller.TraversingDistanceFromLinearFeeder.Value),
-			     UnitIds.UnitGroupId.up_L, minRangeValue: 0.1, maxRangeValue: 200);
+			     UnitGroupId.up_L, minValue: 0.1, maxValue: 200);
 		 }
 	 }
 
@@ -377,7 +378,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 		 }
 
 		 var unitGlobalization = UnitGlobalizationFactory.MakeUnitGlobalization();
-		 var unitId = UnitIds.UnitId.Meter;
+		 var unitId = UnitId.Meter;
 		 var unitString = Globalization.GetTranslatedText(unitGlobalization.GetUnitText(unitId));
 
 		 var text = Globalization.GetTranslatedText("ID_Tooltip_Range_Template");

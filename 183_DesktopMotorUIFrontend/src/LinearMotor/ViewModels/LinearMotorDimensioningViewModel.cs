@@ -65,7 +65,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
             IDownloadableDatasheet downloadableDatasheet,
             IConfigInputBuilderFactory configInputBuilderFactory,
             ISizerLogger logger)
-            : base(axis, sizerNavigator, SizerModule.LvLinearMotorLineInstallation)
+            : base(axis, sizerNavigator, SizerModule.MotorDimension)
         {
             #region PARAMETER-HANDLING
 

@@ -182,7 +182,8 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 
 			 var uiModel = new LinearMotorUiBaseTypeModel(baseTypeData, Globalization);
 			 var viewModel = new LinearMotorBaseTypeListItemViewModel(uiModel, false, false, Axis, ChangeObserver, null, 
-				 culture: System.Globalization.CultureInfo.CurrentCulture,
+				 cultureInfo: System.Globalization.CultureInfo.CurrentCulture,
+				 startConfiguration: null, getUpdatedSelectedMotorBaseType: null, auxiliaryInterfacesFactory: null, configInputBuilderFactory: null,
 				 logger: Logger,
 				 statisticService: StatisticService);
 			 viewModel.Initialize();
@@ -235,14 +236,14 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 
 		 switch (Controller.StartConfigurationServiceState)
 		 {
-			 case SearchServiceState.Initialized:
-			 case SearchServiceState.Searching:
+			 case SearchServiceState.Pending:
+			 case SearchServiceState.ServiceIsRunning:
 				 // Input stays blocked until an error or a cancel state arrives; no case here
 				 // handles a successful finish.
 				 PluginPopupService?.BlockUserInput();
 				 break;
 			 
-			 case SearchServiceState.Finished_Error:
+			 case SearchServiceState.ServiceFailed:
 				 var errorMessageBoxDefinition = new SizerMessageBoxDefinition
 				 {
 					 FooterButtons = SizerMessageBoxFooterButtons.Ok,
@@ -256,7 +257,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 				 SelectMotorButtonIsEnabled = true;
 				 break;
 
-			 case SearchServiceState.Finished_Cancelled:
+			 case SearchServiceState.Initial:
 				 PluginPopupService?.ReleaseUserInput();
 				 SelectMotorButtonIsEnabled = true;
 				 break;

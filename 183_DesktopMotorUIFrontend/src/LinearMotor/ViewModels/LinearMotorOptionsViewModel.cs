@@ -96,7 +96,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
 			var availableInDatabase = _axis.GetMotor()?.GetDimensioningStatusProductAvailableInDataBase();
 			// A motor without a status, or no motor at all, counts as available; only an explicit
 			// non-valid status marks it as missing from the database.
-			return availableInDatabase == null || availableInDatabase == ValidationResult.Valid;
+			return availableInDatabase == null || availableInDatabase == ValidationResult.Ok;
 		}
 
 		protected override void ResetOptions()
@@ -106,7 +106,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
 
 		protected override void RepairConfig()
 		{
-			var popupResult = NewUpdateArticlePopUpViewModel.UpdateArticleModal(RepairConfigController.CreateUpdateArticleController(), _pluginPopupService, false);
+			var popupResult = NewUpdateArticlePopUpViewModel.UpdateArticleModal(RepairConfigController.CreateUpdateArticleController(), _pluginPopupService, false, true);
 			// The articles are written back only when the popup returned at least one; a cancelled
 			// or empty result leaves the configuration untouched.
 			if (popupResult?.UpdatedArticles != null && popupResult.UpdatedArticles.Any())
@@ -130,7 +130,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
 		{
 			// Runs before the null checks, so the reset command is re-evaluated even when no
 			// configuration arrives.
-			ResetCommand.RaiseCanExecuteChanged();
+			((Microsoft.Practices.Prism.Commands.DelegateCommand)ResetCommand).RaiseCanExecuteChanged();
 
 			// A null controller configuration keeps the previous one, so the options shown do not
 			// disappear on an intermediate empty result.

@@ -126,7 +126,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
                 // The range limits and unit group are taken from the controller filter when the
                 // view model is first created; later refreshes do not pass new limits to the
                 // constructor.
-                WidthFilter = new FilterRangeViewModel(FilterTextIDs[FilterTextIDs["ID_Width"]], "", _cuc4AllFilters, filterRangeWidth.MinLimit, filterRangeWidth.MaxLimit, filterRangeWidth.UnitGroup, NumberType.Float);
+                WidthFilter = new FilterRangeViewModel(FilterTextIDs[FilterTextIDs["ID_Width"]], "", _cuc4AllFilters, filterRangeWidth.MinLimit, filterRangeWidth.MaxLimit, filterRangeWidth.UnitGroup, NumberType.Double);
                 WidthFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 
@@ -135,7 +135,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
             var filterRangePower = _productFilterController.PowerFilter;
             if (PowerFilter == null)
             {
-                PowerFilter = new FilterRangeViewModel(FilterTextIDs[FilterTextIDs["ID_Power"]], "", _cuc4AllFilters, filterRangePower.MinLimit, filterRangePower.MaxLimit, filterRangePower.UnitGroup, NumberType.Float);
+                PowerFilter = new FilterRangeViewModel(FilterTextIDs[FilterTextIDs["ID_Power"]], "", _cuc4AllFilters, filterRangePower.MinLimit, filterRangePower.MaxLimit, filterRangePower.UnitGroup, NumberType.Double);
                 PowerFilter.FilterChangedEvent += FilterChangedCommandHandler;
             }
 

@@ -142,7 +142,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.Views
                 AbstractBaseTypeListViewModel<IServiceBase<FindSuitableMotorsInput, FindSuitableMotorsResult>,
                     FindSuitableMotorsInput,
                     FindSuitableMotorsResult,
-                    MotorBaseTypeData>)?.StatisticService?.Record(StatisticEventId.BaseTypeListViewOptimalSelectionButtonWasPressed);
+                    MotorBaseTypeData>)?.StatisticService?.Record(StatisticEventId.BasetypeSelectedViaSelectButton);
 
             TheImproveViewSpaceButton.ExpandViews();
         }

@@ -101,7 +101,7 @@ namespace Desktop.Plugin.Modules.Axis
                 Resolver.Resolve<IProject>(),
                 axis,
                 cableProductMigratorFactory), CableLayoutSettings.OverviewBackground), axis,
-                Resolver.Resolve<ISizerNavigator>(), SizerModule.AxisCableConnectionModule);
+                Resolver.Resolve<ISizerNavigator>(), SizerModule.AxisCableConnection);
 
             viewModel.Initialize();
             return viewModel;

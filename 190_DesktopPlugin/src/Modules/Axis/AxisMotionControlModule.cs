@@ -11,10 +11,7 @@ using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
 using Cyravex.Plugin;
 using Shared.Common.DomainModel.Commons;
-using Shared.DQ.DomainServices.Commons.Statistics;
-using Shared.LineReuse.DomainServices.Interfaces.Database;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using Shared.Significance.Commons.Products;
 
 namespace Desktop.Plugin.Modules.Axis
 {

@@ -5,7 +5,6 @@ using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Backend.Controller.MigrateProducts.ProductsMigrator;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Load.UI.Frontend.LoadCycle.ViewModels;
 using Cyravex.Plugin;

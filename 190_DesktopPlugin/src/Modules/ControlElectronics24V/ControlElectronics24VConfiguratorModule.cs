@@ -3,11 +3,9 @@ using System.Globalization;
 using Desktop.CE.UI.Backend.ControlElectronicsControllers;
 using Desktop.CE.UI.Frontend.ViewModels.ControlElectronics;
 using Desktop.Common.Infrastructure.Commons.Observer;
-using Desktop.Common.Infrastructure.Commons.SnapshotsSupport.Commons;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI.Backend.Controller;
-using Desktop.Common.UI.Backend.Controller.MigrateProducts.ProductsMigrator;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Shared.CE.ApplicationServices.SS_ConsumerGroupConsumptions;
@@ -16,7 +14,6 @@ using Cyravex.Plugin;
 using Shared.CE.Infrastructure.Interfaces;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using Shared.Significance.Commons.Products;
 using PlugInModuleTypes = Desktop.Common.PlugIn.Types.DeviceModuleTypes;
 
 namespace Desktop.Plugin.Modules.ControlElectronics24V

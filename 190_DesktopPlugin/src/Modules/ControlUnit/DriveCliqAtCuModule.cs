@@ -1,12 +1,9 @@
 using System.Globalization;
 using System.ComponentModel;
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Backend.Controller.MigrateProducts.ProductsMigrator;
 using Desktop.Common.UI.Frontend;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Cyravex.Plugin;
-using Shared.CU.DomainModel;
-using Shared.Common.DomainModel.ProductList;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqAccessory;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqAccessoryOptions;
 using Shared.DQ.ApplicationServices.SS_GetDriveCliqCableByConfig;
@@ -20,6 +17,7 @@ using Shared.DQ.DomainServices.Interfaces.Database;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Desktop.DQ.UI.Backend.ControllerContext.Factories;
+using Desktop.DQ.UI.Frontend.ViewModels;
 
 namespace Desktop.Plugin.Modules.ControlUnit
 {

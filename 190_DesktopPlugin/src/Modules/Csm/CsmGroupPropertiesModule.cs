@@ -47,7 +47,7 @@ namespace Desktop.Plugin.Modules.Csm
             var viewModel = new CsmGroupPropertiesViewModel
                 (csmGroup,
                  Resolver.Resolve<ISizerNavigator>(),
-                 SizerModule.CsmGroupProperties);
+                 SizerModule.ControlSupplyModuleGroupProperties);
 
             // Initialize runs before the view model is returned, so the panel never receives an
             // uninitialized model.

@@ -45,7 +45,7 @@ namespace Desktop.Plugin.Modules.Csm
                 (csm,
                  Resolver.Resolve<IChangeObserver>(),
                  Resolver.Resolve<ISizerNavigator>(),
-                 SizerModule.CsmProperties);
+                 SizerModule.ControlSupplyModuleProperties);
 
             // Initialize runs before the return, so callers always receive an initialized model.
             viewModel.Initialize();

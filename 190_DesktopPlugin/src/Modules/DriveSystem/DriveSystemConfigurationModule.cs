@@ -13,7 +13,6 @@ using Desktop.Motor.Infrastructure.Adapter.Interfaces;
 using Desktop.Motor.UI.Backend;
 using Desktop.Motor.UI.Backend.DriveSystem;
 using Desktop.Motor.UI.Backend.GearedMotor;
-using Desktop.Motor.UI.Backend.NonGearedMotor;
 using Desktop.Motor.UI.Frontend.DriveSystemViewModels;
 using Desktop.Motor.UI.Frontend.GearViewModels;
 using Desktop.Motor.UI.Frontend.ViewModels;

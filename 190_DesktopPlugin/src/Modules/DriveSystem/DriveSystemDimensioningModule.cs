@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Desktop.Common.Infrastructure.DefaultSettings;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI;
 using Desktop.Common.UI.Backend.Interfaces;
@@ -42,28 +41,16 @@ using ISizerGlobalization = Shared.Common.Infrastructure.Globalization.ISizerGlo
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Load.Infrastructure;
 using Desktop.Load.UI.Backend;
-using Desktop.Motor.UI.Backend.Interfaces.GearedDesign;
-using Desktop.Plugin.Properties;
-using Shared.Axis.Infrastructure.Adapter.Mappers;
-using Shared.Common.ApplicationServices.General.SS_MigrateProduct;
 using Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.Motor.ApplicationServices.SS_FindSuitableMotors;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainModel.AlgorithmFactors;
-using Shared.Motor.DomainModel.BaseMotors;
 using Shared.Motor.DomainModel.GearedMotor;
-using Shared.Motor.DomainModel.MotorOverview;
-using Shared.Motor.DomainModel.Power;
-using Shared.Motor.DomainServices.Balluff25kRpmConfig;
-using Shared.Motor.Infrastructure.Mappers;
 using Desktop.Common.UI.Backend;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.UI.Backend.Controller.MigrateProducts;
-using Shared.Motor.UI.Frontend.ViewModels;
-using Shared.Common.PlugIn.Helpers;
 using Desktop.Common.Infrastructure.Statistics;
 using Desktop.Common.UI.Backend.Controller.RampUp;
 using Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors;
@@ -86,7 +73,7 @@ namespace Desktop.Plugin.Modules.DriveSystem
         /// Passed to every view model this module builds, so they all report the same module type,
         /// whichever branch builds them.
         /// </summary>
-        private const SizerModule MODULE_TYPE = SizerModule.DimensioningForDriveSystem;
+        private const SizerModule MODULE_TYPE = SizerModule.DriveSystemDimension;
 
         /// <summary>
         /// These public properties are set from outside the class; PopupService, NavigationService

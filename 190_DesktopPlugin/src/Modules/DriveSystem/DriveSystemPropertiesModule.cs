@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI.Frontend;
-using Desktop.Common.UI.Frontend.Blueprint;
 using Desktop.Motor.UI.Backend.DriveSystem;
 using Desktop.Motor.UI.Frontend.ViewModels;
 using Cyravex.Plugin;
@@ -11,7 +10,6 @@ using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Plugin.Properties;
 
 
 namespace Desktop.Plugin.Modules.DriveSystem

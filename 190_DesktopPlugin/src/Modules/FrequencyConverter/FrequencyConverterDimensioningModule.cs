@@ -34,8 +34,6 @@ using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.ApplicationServices.General.SS_GetImageId;
-using Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFePumpSolutions;
-using Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqConvsOptSearch;
 using Shared.Plugin.Features;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;

@@ -1,6 +1,5 @@
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Globalization;
@@ -24,7 +23,7 @@ public class LoadCharacteristicModule : DeviceModuleBase
 
   protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
   {
-    Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+    SizerModuleHelper.HandleOnHide(viewModel);
   }
 
   /// <summary>

@@ -1,7 +1,5 @@
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels;
-using Desktop.Project.Infrastructure.Adapter.Helper;
 using Cyravex.Plugin;
 using System.ComponentModel;
 
@@ -14,7 +12,7 @@ public class LoadCharacteristicPropertiesModule : DevicePropertiesModuleBase
 {
   protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
   {
-    Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+    SizerModuleHelper.HandleOnHide(viewModel);
   }
 
   /// <summary>

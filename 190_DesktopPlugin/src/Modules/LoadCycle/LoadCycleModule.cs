@@ -1,6 +1,5 @@
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Frontend.Helper;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Globalization;
 using System.ComponentModel;
@@ -20,7 +19,7 @@ internal class LoadCycleModule : DeviceModuleBase
 
     protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Load.UI.Frontend.LoadCycle.ViewModels;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Globalization;
@@ -23,7 +22,7 @@ internal class LoadCycleImportModule : DeviceModuleBase
 
     protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
     }
 
     /// <summary>

@@ -1,7 +1,5 @@
 using Desktop.Axis.UI.Frontend.ViewModels;
 using Desktop.Common.Infrastructure.Globalization;
-using Desktop.Common.UI.Frontend.Helper;
-using Desktop.Project.Infrastructure.Adapter.Helper;
 using Cyravex.Plugin;
 using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Shared.Common.Infrastructure.Globalization;
@@ -43,12 +41,12 @@ internal class MainSubPropertiesModule : CustomGroupPropertiesModule
     /// </summary>
     public override void OnChange(INotifyPropertyChanged viewModel, GraphChangeSet changes)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnChange(viewModel);
+        SizerModuleHelper.HandleOnChange(viewModel);
     }
 
     public override void OnHide(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels;
 using Cyravex.Plugin;
 using System.ComponentModel;
@@ -13,7 +12,7 @@ internal class MechanicalDataPropertiesModule : DevicePropertiesModuleBase
 {
     protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
     }
 
     /// <summary>

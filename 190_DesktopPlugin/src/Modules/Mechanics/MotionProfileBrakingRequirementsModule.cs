@@ -1,7 +1,6 @@
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Load.Infrastructure.Factories;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Load.UI.Frontend.MotionProfile.ViewModels;
@@ -65,7 +64,7 @@ internal class MotionProfileBrakingRequirementsModule : DeviceModuleBase
 
     protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
     }
 
 }

@@ -1,7 +1,6 @@
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Common.UI.Frontend.ViewModels;
 using Desktop.Load.Infrastructure.Factories.Interfaces;
 using Desktop.Load.UI.Frontend.MotionProfile.ViewModels;
@@ -39,7 +38,7 @@ internal class MotionProfileConfigurationModule : DeviceModuleBase
     /// </summary>
     protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
         _axis = null;
     }
 

@@ -1,5 +1,4 @@
 using Desktop.Common.PlugIn.Types;
-using Desktop.Common.UI.Frontend.Helper;
 using Desktop.Load.UI.Frontend.MotionProfile.ViewModels;
 using Cyravex.Plugin;
 using System.ComponentModel;
@@ -12,7 +11,7 @@ internal class MotionProfilePropertiesModule : DevicePropertiesModuleBase
 {
     protected override void OnHideViewModel(INotifyPropertyChanged viewModel)
     {
-        Common.Axis.UI.Frontend.Helpers.SizerModuleHelper.HandleOnHide(viewModel);
+        SizerModuleHelper.HandleOnHide(viewModel);
     }
 
     /// <summary>

@@ -20,7 +20,6 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;
 using Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies;
 using Desktop.Converter.UI.Frontend.MotorModule.ViewModels;
-using Desktop.Converter.UI.Frontend.ViewModels;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;

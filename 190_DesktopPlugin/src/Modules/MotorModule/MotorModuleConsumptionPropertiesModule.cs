@@ -5,7 +5,6 @@ using Desktop.Common.UI.Backend.Controller;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;
 using Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies;
 using Desktop.Converter.UI.Frontend.MotorModule.ViewModels;
-using Desktop.Converter.UI.Frontend.ViewModels;
 using Cyravex.Plugin;
 using Shared.Common.ApplicationServices.Commons;
 using Shared.Converter.ApplicationServices.MotorModule.SS_GetMotorModuleConsumers;

@@ -12,7 +12,6 @@ using Shared.Common.Infrastructure.Globalization;
 using Desktop.Common.UI.Frontend;
 using Desktop.Converter.UI.Backend.MotorModule;
 using Desktop.Converter.UI.Frontend.MotorModule.ViewModels;
-using Desktop.Converter.UI.Frontend.ViewModels;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Backend.Interfaces;
 using Desktop.Converter.UI.Backend.MotorModule.Controllers;

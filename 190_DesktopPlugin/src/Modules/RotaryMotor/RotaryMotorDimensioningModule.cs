@@ -37,6 +37,26 @@ namespace Desktop.Plugin.Modules.RotaryMotor
     using Shared.Project.Infrastructure.Adapter.Interfaces;
     using Siemens.Sizer.ConfigurationEngineInterface;
     using Siemens.Sizer.Logging.Interfaces;
+    using Desktop.Motor.UI.Backend.MigrateProducts;
+    using Features = Shared.Plugin.Features;
+    using SS_DEV_GetDetails4Developer = Shared.Motor.ApplicationServices.SS_DEV_GetDetails4Developer;
+    using SS_FindAdapterGearedMotorByOrderNumber = Shared.Motor.ApplicationServices.SS_FindAdapterGearedMotorByOrderNumber;
+    using SS_FindGearedMotorByOrderNumber = Shared.Motor.ApplicationServices.SS_FindGearedMotorByOrderNumber;
+    using SS_FindMotorByOrderNumber = Shared.Motor.ApplicationServices.SS_FindMotorByOrderNumber;
+    using SS_FindSuitableAdapterGearedMotors = Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors;
+    using SS_FindSuitableGearedMotors = Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors;
+    using SS_FindSuitableMotors = Shared.Motor.ApplicationServices.SS_FindSuitableMotors;
+    using SS_GetAdapterGearedMotorDetails = Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails;
+    using SS_GetAvailableAdapterGearedMotor = Shared.Motor.ApplicationServices.SS_GetAvailableAdapterGearedMotor;
+    using SS_GetAvailableGearedMotor = Shared.Motor.ApplicationServices.SS_GetAvailableGearedMotor;
+    using SS_GetDefaultFactorsForSimpleSelection = Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelection;
+    using SS_GetGearboxSeriesFilter = Shared.Motor.ApplicationServices.SS_GetGearboxSeriesFilter;
+    using SS_GetGearedMotorDetails = Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails;
+    using SS_GetMotorDetails = Shared.Motor.ApplicationServices.SS_GetMotorDetails;
+    using SS_GetProductSeriesFilter = Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter;
+    using SS_GetTorqueFactorForSimpleSelection = Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
+    using SS_GetUpdatedSelectedMotorBaseType = Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;
+    using SS_StartConfiguration = Shared.Common.ApplicationServices.General.SS_StartConfiguration;
 
     /// <summary>The rotary motor dimensioning module.</summary>
     /// <seealso cref="DeviceModuleBase"/>

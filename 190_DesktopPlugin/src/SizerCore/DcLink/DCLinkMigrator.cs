@@ -6,8 +6,6 @@ using Desktop.Converter.PlugIn.Types.FrequencyConverter;
 using Desktop.Converter.PlugIn.Types.MotorModule;
 using Desktop.DCLink.PlugIn.Types;
 using Cyravex.Plugin;
-using Cyravex.Plugin.ExtensionMethods;
-using Cyravex.Plugin.Types;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons;

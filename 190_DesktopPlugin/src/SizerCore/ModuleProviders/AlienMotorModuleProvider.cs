@@ -1,12 +1,12 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.Motor.PlugIn.Types.Alien;
-using Siemens.Sizer.Desktop.Plugin.Modules.AlienMotor;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.UI.Frontend;
+using Desktop.Motor.PlugIn.Types.Alien;
+using Desktop.Plugin.Modules.AlienMotor;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System;
 using System.Collections.Generic;
 

@@ -1,9 +1,9 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.CE.PlugIn.Types.ControlElectronics24V;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Plugin.Modules.ControlElectronics24V;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Desktop.CE.PlugIn.Types.ControlElectronics24V;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Plugin.Modules.ControlElectronics24V;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System;
 using System.Collections.Generic;
 

@@ -1,11 +1,11 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.CE.PlugIn.Types.ControlElectronics;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Statistics;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Plugin.Modules.ControlUnit;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Desktop.CE.PlugIn.Types.ControlElectronics;
+using Desktop.Common.Infrastructure.Statistics;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Plugin.Modules.ControlUnit;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System.Collections.Generic;
 
 namespace Desktop.Plugin.SizerCore.ModuleProviders

@@ -1,9 +1,9 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.CE.PlugIn.Types.ControlUnit;
-using Siemens.Sizer.Desktop.Plugin.Modules.ControlUnit;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.GuardClauses;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Desktop.CE.PlugIn.Types.ControlUnit;
+using Desktop.Plugin.Modules.ControlUnit;
+using Shared.Common.DomainModel.Commons.GuardClauses;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System.Collections.Generic;
 
 namespace Desktop.Plugin.SizerCore.ModuleProviders

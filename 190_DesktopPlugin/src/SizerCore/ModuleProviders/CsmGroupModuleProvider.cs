@@ -1,8 +1,8 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.DCLink.PlugIn.Types.CsmGroup;
-using Siemens.Sizer.Desktop.Plugin.Modules.Csm;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Desktop.DCLink.PlugIn.Types.CsmGroup;
+using Desktop.Plugin.Modules.Csm;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System;
 using System.Collections.Generic;
 

@@ -1,10 +1,10 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.DCLink.PlugIn.Types.DcLink24V;
-using Siemens.Sizer.Desktop.Plugin.Modules.DcLink24V;
-using Siemens.Sizer.Shared.Common.Infrastructure.Commons.InstanceProvider;
+using Desktop.DCLink.PlugIn.Types.DcLink24V;
+using Desktop.Plugin.Modules.DcLink24V;
+using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using System.Collections.Generic;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.Globalization;
 
 namespace Desktop.Plugin.SizerCore.ModuleProviders
 {

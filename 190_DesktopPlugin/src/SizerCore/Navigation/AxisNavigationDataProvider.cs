@@ -1,6 +1,6 @@
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 
 namespace Desktop.Plugin.SizerCore.Navigation;
 

@@ -1,6 +1,6 @@
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using System.Linq;
 
 namespace Desktop.Plugin.SizerCore.Navigation;

@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Enums;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 
 namespace Desktop.Plugin.SizerCore.Navigation;
 

@@ -1,4 +1,4 @@
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 
 namespace Desktop.Plugin.SizerCore.Navigation;
 

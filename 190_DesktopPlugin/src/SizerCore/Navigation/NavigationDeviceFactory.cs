@@ -1,23 +1,23 @@
 using Cyravex.Plugin;
 
-using Siemens.Sizer.Desktop.Common.UI.Backend;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
-using Siemens.Sizer.Desktop.CE.PlugIn.Types;
-using Siemens.Sizer.Desktop.Converter.PlugIn.Types;
-using Siemens.Sizer.Desktop.DCLink.PlugIn.Types;
-using Siemens.Sizer.Desktop.Motor.PlugIn.Types;
-using Siemens.Sizer.Desktop.Load.UI.SelectorFrontend.ViewModels;
-using Siemens.Sizer.Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Base.GuidPool;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
-using Siemens.Sizer.Shared.DCLink.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems;
-using Siemens.Sizer.Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Siemens.Sizer.Shared.Load.Infrastructure.Adapter.Interfaces;
-using Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService;
-using Siemens.Sizer.Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.UI.Backend;
+using Desktop.Common.UI.Frontend;
+using Desktop.CE.PlugIn.Types;
+using Desktop.Converter.PlugIn.Types;
+using Desktop.DCLink.PlugIn.Types;
+using Desktop.Motor.PlugIn.Types;
+using Desktop.Load.UI.SelectorFrontend.ViewModels;
+using Shared.Axis.Infrastructure.Adapter.Interfaces;
+using Shared.Base.GuidPool;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.PlugIn.Factories;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.DCLink.Infrastructure.Adapter.Interfaces;
+using Shared.Load.DomainModel.MechanicalSystems;
+using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
+using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Desktop.Common.UI.Controls.SizerPluginPopUpService;
+using Desktop.Common.Infrastructure.Globalization;
 using System.Linq;
 
 namespace Desktop.Plugin.SizerCore.Navigation
@@ -70,7 +70,7 @@ namespace Desktop.Plugin.SizerCore.Navigation
                 TitleTextId = "ID_SelectMechanicalSystem",
                 OkCommand = selectLoadViewModel.OkCommand,
                 CancelCommand = selectLoadViewModel.CancelCommand,
-                Buttons = Siemens.Sizer.Desktop.Common.UI.Controls.SizerPluginPopUpService.SizerPopupFooterButtons.Ok_Cancel,
+                Buttons = Desktop.Common.UI.Controls.SizerPluginPopUpService.SizerPopupFooterButtons.OK_CANCEL,
                 HeaderButtons = SizerPopupHeaderButtons.Close,
                 CloseCommand = selectLoadViewModel.CancelCommand
             };

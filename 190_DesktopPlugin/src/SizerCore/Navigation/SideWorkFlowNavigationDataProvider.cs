@@ -1,8 +1,7 @@
-using Siemens.Sizer.Desktop.Common.PlugIn.Types.ProgramModules;
-using Siemens.Sizer.Desktop.Common.UI.Frontend;
+using Desktop.Common.UI.Frontend;
 using System.Collections.Generic;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories;
-using Siemens.Sizer.Shared.Common.PlugIn.Factories.ProgramModuleFactories;
+using Shared.Common.PlugIn.Factories;
+using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 
 namespace Desktop.Plugin.SizerCore.Navigation
 {

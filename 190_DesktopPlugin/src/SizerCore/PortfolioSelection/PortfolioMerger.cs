@@ -1,5 +1,5 @@
-using Siemens.Sizer.Shared.Axis.ApplicationServices.SS_GetPossibleProductSeriesAndCombinations;
-using Siemens.Sizer.Shared.Common.DomainModel.Commons.Axis;
+using Shared.Axis.ApplicationServices.SS_GetPossibleProductSeriesAndCombinations;
+using Shared.Common.DomainModel.Commons.Axis;
 
 namespace Desktop.Plugin.SizerCore.PortfolioSelection;
 
@@ -46,7 +46,7 @@ internal sealed class PortfolioMerger
 		=> Merge(_serviceResult.FreqConvOptions, converterOptionsFromGraph);
 
 	private static IReadOnlyList<PossibleOptionBase> Merge(
-		IReadOnlyList<Siemens.Sizer.Shared.Axis.DomainModel.PossibleOption> serviceResults,
+		IReadOnlyList<Shared.Axis.DomainModel.PossibleOption> serviceResults,
 		IReadOnlyList<PossibleOptionBase> graphResults)
 	{
 		// Creating a hashset to get the possible product series to the options and start with the merge.

@@ -4,12 +4,9 @@ using System.Linq;
 using Desktop.Common.Infrastructure.Commons.SerializationHelper;
 using Desktop.Common.PlugIn.Types.Extensions;
 using Cyravex.Plugin;
-using Cyravex.Shared.DataStructures;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Common.Infrastructure.Commons.ProjectNavigation;
-using Shared.Common.Infrastructure.Commons.SerializationHelper;
 using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
-using Shared.Common.Infrastructure.Commons.SizerVersionHelper.DataStructures;
 using Shared.Common.PlugIn;
 using Shared.Common.PlugIn.SizerVersionControl;
 

@@ -32,7 +32,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
 
                 // Filters out order numbers that the product service does not know, across all
                 // editions. The walk still goes down into the children of items that were skipped.
-                if (article is not null && productService.CheckMlfbExists(article.Mlfb, EditionsFilterMode.All))
+                if (article is not null && productService.CheckMlfbExists(article.Mlfb, EditionsFilterMode.None))
                 {
                     articles.Add(article);
                 }
@@ -68,7 +68,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
             // The equipment labels below are optional and are skipped when blank.
             SetAutomationMlIdProperty(article, deviceItem.ID);
             SetEquipmentIdentifierProperty(article, deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
-            SetEquipmentIdentifierProperty(article, deviceItem.PlantDesignationIec, EquipmentTypeEnum.PlantDesignation);
+            SetEquipmentIdentifierProperty(article, deviceItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
 
             return article;
         }
@@ -414,7 +414,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
             {
                 // Takes the first device type of the first matching CPU or interface module. This
                 // throws when that article has no device types.
-                return productService.GetDeviceTypeIdsForArticle(first.Mlfb, EditionsFilterMode.All).First();
+                return productService.GetDeviceTypeIdsForArticle(first.Mlfb, EditionsFilterMode.None).First();
             }
 
             return null;
@@ -437,7 +437,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
 
         private static string GetFirstDeviceTypeForArticle(IProductService productService, Article article, IEnumerable<string> expectedDeviceTypes)
         {
-            var deviceTypeIds = productService.GetDeviceTypeIdsForArticle(article.Mlfb, EditionsFilterMode.All).ToList();
+            var deviceTypeIds = productService.GetDeviceTypeIdsForArticle(article.Mlfb, EditionsFilterMode.None).ToList();
 
             // Prefers a device type from the expected list, in the order the product service
             // returns them. Otherwise it falls back to the first type. First throws when the
@@ -636,7 +636,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
             return isImModule || isCpuModule;
         }
 
-        public static bool IsHrDevice(IDevice automationDevice)
+        public static bool IsHrDevice(this IDevice automationDevice)
         {
             if (automationDevice is null)
             {
@@ -710,7 +710,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
             port.SetProperty("AutomationMlPortId", guid, true);
         }
 
-        public static void SetEquipmentIdentifierProperty(Cyravex.Graph.INode node, string value, EquipmentTypeEnum type)
+        public static void SetEquipmentIdentifierProperty(this Cyravex.Graph.INode node, string value, EquipmentTypeEnum type)
         {
             // A missing node or a blank value is ignored, not treated as an error. Other enum
             // values throw.
@@ -724,7 +724,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers
                 case EquipmentTypeEnum.Location:
                     node["EquipmentLocation"] = value;
                     break;
-                case EquipmentTypeEnum.PlantDesignation:
+                case EquipmentTypeEnum.Unit:
                     // PlantDesignation is stored under the key "EquipmentUnit".
                     node["EquipmentUnit"] = value;
                     break;

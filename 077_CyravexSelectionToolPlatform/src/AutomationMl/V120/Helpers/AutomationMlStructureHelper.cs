@@ -9,6 +9,7 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Collections;
 using Graph;
 
 internal static class AutomationMlStructureHelper
@@ -310,13 +311,13 @@ internal static class AutomationMlStructureHelper
         return GetFirstDeviceTypeForArticle(productService, article, expectedDeviceTypes);
     }
 
-    public static IEnumerable<Article> GetDeviceItemArticles(IProductService productService, IDevice automationDevice)
+    public static IEnumerable<Article> GetDeviceItemArticles(this IProductService productService, IDevice automationDevice)
     {
         var deviceItems = automationDevice.Elements.OfType<IDeviceItem>();
         return GetDeviceItemArticles(productService, deviceItems);
     }
 
-    public static IEnumerable<Article> GetDeviceItemArticles(IProductService productService, IEnumerable<IDeviceItem> deviceItems)
+    public static IEnumerable<Article> GetDeviceItemArticles(this IProductService productService, IEnumerable<IDeviceItem> deviceItems)
     {
         var articles = new List<Article>();
 
@@ -343,7 +344,7 @@ internal static class AutomationMlStructureHelper
         return articles;
     }
 
-    public static IEnumerable<IDeviceItem> GetDeviceItems(IDevice automationDevice)
+    public static IEnumerable<IDeviceItem> GetDeviceItems(this IDevice automationDevice)
     {
         var returnList = new List<IDeviceItem>();
 
@@ -536,12 +537,12 @@ internal static class AutomationMlStructureHelper
         return deviceUserFolder.Elements.OfType<IDeviceUserFolder>();
     }
 
-    public static IEnumerable<ISubnet> GetSubnets(IAutomationProject automationProject)
+    public static IEnumerable<ISubnet> GetSubnets(this IAutomationProject automationProject)
     {
         return automationProject.Elements.OfType<ISubnet>();
     }
 
-    public static string GetSubnetTypeFromNodeAttributes(Cyravex.Aml.Apc.Common.Interface.INode node)
+    public static string GetSubnetTypeFromNodeAttributes(this Cyravex.Aml.Apc.Common.Interface.INode node)
     {
         var attributes = node.Attributes;
 
@@ -584,7 +585,7 @@ internal static class AutomationMlStructureHelper
     /// Removes the order number prefix and all blanks from the string.
     /// This function does not use the <see cref="SolutionProductHelper.GetMlfbByOrderNumberFormat"/> method because it sometimes gives us invalid data in this area.
     /// </summary>
-    public static string GetTstFormattedMlfb(string orderNumber)
+    public static string GetTstFormattedMlfb(this string orderNumber)
     {
         if (string.IsNullOrEmpty(orderNumber))
         {
@@ -616,7 +617,7 @@ internal static class AutomationMlStructureHelper
         return SolutionProductHelper.GetArticlesByArticleGroup(productService, article.Yield(), "Cpu").Any();
     }
 
-    public static bool IsGsdDevice(IDevice automationDevice)
+    public static bool IsGsdDevice(this IDevice automationDevice)
     {
         var typeIdentifier = automationDevice.TypeIdentifier;
 
@@ -634,7 +635,7 @@ internal static class AutomationMlStructureHelper
         return IsImModule(productService, article) || IsCpuModule(productService, article);
     }
 
-    public static bool IsHrDevice(IDevice automationDevice)
+    public static bool IsHrDevice(this IDevice automationDevice)
     {
         if (null == automationDevice)
         {
@@ -663,22 +664,22 @@ internal static class AutomationMlStructureHelper
         return new[] { "DigitalInput", "AnalogInput", "DigitalInputOutput", "AnalogInputOutput" }.Any(group => productService.IsMemberOfArticleGroup(article.Mlfb, group));
     }
 
-    public static void SetAutomationMlCommunicationInterfaceIdProperty(NetworkInterface networkInterface, string guid)
+    public static void SetAutomationMlCommunicationInterfaceIdProperty(this NetworkInterface networkInterface, string guid)
     {
         networkInterface.SetProperty("AutomationMlCommunicationInterfaceId", guid);
     }
 
-    public static void SetAutomationMlGsdDeviceTypeIdentifierProperty(Device device, string guid)
+    public static void SetAutomationMlGsdDeviceTypeIdentifierProperty(this Device device, string guid)
     {
         device.SetProperty("AutomationMlGsdDeviceTypeIdentifier", guid);
     }
 
-    public static void SetAutomationMlGsdHeadModuleIdentifierProperty(Identifiable identifiable, string guid)
+    public static void SetAutomationMlGsdHeadModuleIdentifierProperty(this Identifiable identifiable, string guid)
     {
         identifiable.SetProperty("AutomationMlGsdHeadModuleIdentifier", guid);
     }
 
-    public static void SetAutomationMlGsdRackTypeIdentifierProperty(Identifiable identifiable, string guid)
+    public static void SetAutomationMlGsdRackTypeIdentifierProperty(this Identifiable identifiable, string guid)
     {
         identifiable.SetProperty("AutomationMlGsdRackTypeIdentifier", guid);
     }
@@ -686,7 +687,7 @@ internal static class AutomationMlStructureHelper
     /// <summary>
     /// Set the AutomationMlId property of given INode.
     /// </summary>
-    public static void SetAutomationMlIdProperty(Cyravex.Graph.INode node, string guid)
+    public static void SetAutomationMlIdProperty(this Cyravex.Graph.INode node, string guid)
     {
         ArgumentNullException.ThrowIfNull(node, nameof(node));
 
@@ -708,7 +709,7 @@ internal static class AutomationMlStructureHelper
     /// <summary>
     /// Sets a property with a given name for an INode.
     /// </summary>
-    public static void SetEquipmentIdentifierProperty(Cyravex.Graph.INode node, string value, EquipmentTypeEnum type)
+    public static void SetEquipmentIdentifierProperty(this Cyravex.Graph.INode node, string value, EquipmentTypeEnum type)
     {
         // A missing node or a blank value is silently ignored. This lets the import pass through
         // optional designation attributes without checking them first.

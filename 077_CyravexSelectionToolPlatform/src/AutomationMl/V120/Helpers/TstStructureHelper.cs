@@ -15,7 +15,7 @@ internal static class TstStructureHelper
     /// Mpi nodes are treated as Profibus, and both Ethernet and Profinet map to "Ethernet". An
     /// unknown or missing type gives null.
     /// </summary>
-    public static string? GetNetworkTypeFromNodeAttributes(INode? node)
+    public static string? GetNetworkTypeFromNodeAttributes(this INode? node)
     {
         var nodeType = node?.Type;
         if (string.IsNullOrEmpty(nodeType))
@@ -98,7 +98,7 @@ internal static class TstStructureHelper
     /// <param name="availableMlfbs">List of alternatives</param>
     /// <returns>Matching alternatives</returns>
     /// <remarks>Recursive implementation. Also cuts may are removed from the given mlfb.</remarks>
-    public static IEnumerable<string> FilterMlfbs(string mlfb, IEnumerable<string> availableMlfbs)
+    public static IEnumerable<string> FilterMlfbs(this string mlfb, IEnumerable<string> availableMlfbs)
     {
         if (string.IsNullOrEmpty(mlfb))
         {
@@ -125,7 +125,7 @@ internal static class TstStructureHelper
         return matches;
     }
 
-    public static string GetArticleMlfb(IDeviceItem deviceItem)
+    public static string GetArticleMlfb(this IDeviceItem deviceItem)
     {
         if (string.IsNullOrEmpty(deviceItem.TypeIdentifier))
         {
@@ -146,7 +146,7 @@ internal static class TstStructureHelper
         return solutionGraph.GetIdentifiableAssociations<Connection>();
     }
 
-    public static Article? GetDeviceItemArticle(IDeviceItem deviceItem)
+    public static Article? GetDeviceItemArticle(this IDeviceItem deviceItem)
     {
         var mlfb = GetDeviceItemMlfb(deviceItem);
         if (!string.IsNullOrEmpty(mlfb))
@@ -194,18 +194,18 @@ internal static class TstStructureHelper
         if (!string.IsNullOrWhiteSpace(plantDesignation))
         {
             identifiable["PlantDesignation IEC"] = plantDesignation;
-            AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, plantDesignation, EquipmentTypeEnum.Function);
+            AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, plantDesignation, EquipmentTypeEnum.Unit);
         }
 
         var productDesignation = attributes.FirstOrDefault(x => x.Name.Equals("ProductDesignation IEC"))?.Value as string;
         if (!string.IsNullOrWhiteSpace(productDesignation))
         {
             identifiable["ProductDesignation IEC"] = productDesignation;
-            AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, productDesignation, EquipmentTypeEnum.Product);
+            AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, productDesignation, EquipmentTypeEnum.Label);
         }
     }
 
-    public static IEnumerable<ICommunicationInterface> GetDeviceItemInterfaces(IDeviceItem deviceItem)
+    public static IEnumerable<ICommunicationInterface> GetDeviceItemInterfaces(this IDeviceItem deviceItem)
     {
         var deviceItemInterfaces = deviceItem.Elements.OfType<ICommunicationInterface>();
         // Recurses depth first. The item's own interfaces come first, then those of nested device
@@ -214,7 +214,7 @@ internal static class TstStructureHelper
         return deviceItemInterfaces.Concat(subDevicesInterfaces);
     }
 
-    public static IEnumerable<INode> GetDeviceItemNodes(IDeviceItem deviceItem)
+    public static IEnumerable<INode> GetDeviceItemNodes(this IDeviceItem deviceItem)
     {
         return deviceItem.Elements.OfType<INode>();
     }
@@ -234,7 +234,7 @@ internal static class TstStructureHelper
     /// AS-Interface addresses need an A or B suffix, so one without either gets "A": "5" becomes
     /// "5A" and "5B" stays the same. Other types pass through.
     /// </summary>
-    public static string GetNetworkAddress(string networkAddress, string type)
+    public static string GetNetworkAddress(this string networkAddress, string type)
     {
         if (string.IsNullOrEmpty(networkAddress))
         {
@@ -258,7 +258,7 @@ internal static class TstStructureHelper
     /// Pads single-digit positions to two characters: 3 becomes "03", and 12 stays "12". Negative
     /// single digits such as -1 already have two characters and are left as they are.
     /// </summary>
-    public static string GetPreZeroFilledSlotName(int postion)
+    public static string GetPreZeroFilledSlotName(this int postion)
     {
         var name = postion.ToString();
         if (name.Length == 1)
@@ -307,7 +307,7 @@ internal static class TstStructureHelper
         return device.GetArticlesUnplugged<Rack>(solutionGraph).Any();
     }
 
-    public static bool IsHeadModule(IDeviceItem deviceItem)
+    public static bool IsHeadModule(this IDeviceItem deviceItem)
     {
         // Only the first DeviceItemType attribute decides the result.
         foreach (var attribute in deviceItem.Attributes)

@@ -91,10 +91,10 @@ internal class AutomationMlImport
         var serializedTags = JsonSerializer.Serialize(tags);
         switch (equipmentType)
         {
-            case EquipmentTypeEnum.EquipmentIdentifierLocations:
+            case EquipmentTypeEnum.Location:
                 solution.SetProperty("EquipmentIdentifierLocations", serializedTags, true);
                 break;
-            case EquipmentTypeEnum.EquipmentIdentifierUnits:
+            case EquipmentTypeEnum.Unit:
                 solution.SetProperty("EquipmentIdentifierUnits", serializedTags, true);
                 break;
             default:
@@ -500,8 +500,8 @@ internal class AutomationMlImport
         CreateProfinets(localSolutionGraph);
         CleanUnnecessaryGuid(localSolutionGraph);
 
-        AddEquipmentIdentifierToGraph(localSolutionGraph, _locationTags, EquipmentTypeEnum.EquipmentIdentifierLocations);
-        AddEquipmentIdentifierToGraph(localSolutionGraph, _unitTags, EquipmentTypeEnum.EquipmentIdentifierUnits);
+        AddEquipmentIdentifierToGraph(localSolutionGraph, _locationTags, EquipmentTypeEnum.Location);
+        AddEquipmentIdentifierToGraph(localSolutionGraph, _unitTags, EquipmentTypeEnum.Unit);
         // Has to follow tag collection; a lookup against a tag that is not yet collected yields a
         // null guid.
         ReplaceIdentifierWithGuids(localSolutionGraph);

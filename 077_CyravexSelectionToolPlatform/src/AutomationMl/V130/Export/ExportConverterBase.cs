@@ -8,7 +8,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Shared;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Extensions;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.Common.Export;
 

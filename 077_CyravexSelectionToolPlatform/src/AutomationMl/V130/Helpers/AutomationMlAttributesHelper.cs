@@ -9,7 +9,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.Interface;
 using Cyravex.SelectionTool.Platform.AutomationMl.Model;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
@@ -20,7 +19,7 @@ internal static class AutomationMlAttributesHelper
     private const string HeadModuleTypeNamePattern = @"\[(.*)\]";
     private static readonly Regex RestrictedEquipmentIdentifiersRegex = new("[=+-]");
 
-    public static void AddAccessoryPropertyValues(IProductService productService, IDeviceItem accessoryItem, Article article, int? position)
+    public static void AddAccessoryPropertyValues(IProductService productService, IDeviceItem accessoryItem, Article article, int? position = null)
     {
         accessoryItem.Name = GetEncodingModuleName(productService, article.Mlfb);
         var amlArticleTypeIdentifier = AutomationMlStructureHelper.GetAmlArticleTypeIdentifier(article, productService);
@@ -79,13 +78,13 @@ internal static class AutomationMlAttributesHelper
                !string.IsNullOrEmpty(equipmentSubLabel);
     }
 
-    public static void AddCommunicationPropertyValues(ICommunicationInterface communicationInterface, NetworkInterface networkInterface, Article module)
+    public static void AddCommunicationPropertyValues(this ICommunicationInterface communicationInterface, NetworkInterface networkInterface, Article module)
     {
         communicationInterface.BuiltIn = true;
         communicationInterface.Label = networkInterface.Name ?? "";
     }
 
-    public static void AddDevicePropertyValues(IDevice device, string deviceType)
+    public static void AddDevicePropertyValues(this IDevice device, string deviceType)
     {
         // Devices whose type is a key of the IPC import mapping take the IPC export value as it
         // stands; all others get the "System:Device." prefix.
@@ -254,7 +253,7 @@ internal static class AutomationMlAttributesHelper
         subnet.Name = GetEncodingModuleName(productService, subnet.Name) ?? "";
     }
 
-    public static void CopyTypeIdentifier(IDeviceItem targetItem, IDeviceItem sourceItem, bool builtIn)
+    public static void CopyTypeIdentifier(this IDeviceItem targetItem, IDeviceItem sourceItem, bool builtIn)
     {
         var typeIdentifier = sourceItem.TypeIdentifier;
         if (builtIn)
@@ -293,7 +292,7 @@ internal static class AutomationMlAttributesHelper
         return RestrictedEquipmentIdentifiersRegex.Replace(input, "");
     }
 
-    public static void SetEquipmentIdentifierAttributes(IDeviceItem moduleItem, IEquipmentIdentifierService equipmentIdentifierService, Identifiable article)
+    public static void SetEquipmentIdentifierAttributes(this IDeviceItem moduleItem, IEquipmentIdentifierService equipmentIdentifierService, Identifiable article)
     {
         var location = article.GetProperty("EquipmentLocation") as string;
         var unit = article.GetProperty("EquipmentUnit") as string;
@@ -341,7 +340,7 @@ internal static class AutomationMlAttributesHelper
         }
     }
 
-    public static void SetTypeIdentifier(IDeviceItem moduleItem, Article article, IProductService productService)
+    public static void SetTypeIdentifier(this IDeviceItem moduleItem, Article article, IProductService productService)
     {
         var amlArticleTypeIdentifier = AutomationMlStructureHelper.GetAmlArticleTypeIdentifier(article, productService);
         var orderNumber = !string.IsNullOrEmpty(amlArticleTypeIdentifier)

@@ -63,7 +63,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
                 var article = CreateArticleFromDeviceItem(deviceItem);
                 // An article is kept only if its order number exists in the allowed editions.
                 // Child items are still searched either way.
-                if (null != article && productService.CheckMlfbExists(article.Mlfb, EditionsFilterMode.Allowed))
+                if (null != article && productService.CheckMlfbExists(article.Mlfb, EditionsFilterMode.Use))
                 {
                     articles.Add(article);
                 }
@@ -326,7 +326,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="element">The <see cref="IGraphElement"/> to get the AutomationMlId for.</param>
         /// <returns>The value of the AutomationMlId property from the given <see cref="IGraphElement"/>.</returns>
-        public static string GetAutomationMlIdProperty(IGraphElement element)
+        public static string GetAutomationMlIdProperty(this IGraphElement element)
         {
             ArgumentNullException.ThrowIfNull(element);
 
@@ -339,7 +339,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="element">The <see cref="IGraphElement"/> to get the AutomationMlIoSystemId for.</param>
         /// <returns>The value of the AutomationMlIoSystemId property from the given <see cref="IGraphElement"/>.</returns>
-        public static string GetAutomationMlIoSystemIdProperty(IGraphElement element)
+        public static string GetAutomationMlIoSystemIdProperty(this IGraphElement element)
         {
             ArgumentNullException.ThrowIfNull(element);
 
@@ -511,7 +511,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="automationDevice">The automation device.</param>
         /// <returns>All device items.</returns>
-        public static IEnumerable<IDeviceItem> GetDeviceItems(IDevice automationDevice)
+        public static IEnumerable<IDeviceItem> GetDeviceItems(this IDevice automationDevice)
         {
             var deviceItems = new List<IDeviceItem>();
             // Only the top level is copied before the walk. Each item is listed before its
@@ -796,7 +796,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="automationProject">The <see cref="IAutomationProject"/> object.</param>
         /// <returns>The subnets.</returns>
-        public static IEnumerable<ISubnet> GetSubnets(IAutomationProject automationProject)
+        public static IEnumerable<ISubnet> GetSubnets(this IAutomationProject automationProject)
         {
             return automationProject.Elements.OfType<ISubnet>();
         }
@@ -806,7 +806,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="node">The node to check.</param>
         /// <returns>The Subnet Type.</returns>
-        public static string GetSubnetTypeFromNodeAttributes(AmlInterface.INode node)
+        public static string GetSubnetTypeFromNodeAttributes(this AmlInterface.INode node)
         {
             // Returns null if there is no Type attribute or its value is not a string.
             return node.Attributes.FirstOrDefault(attr => attr.Name == "Type")?.Value as string;
@@ -939,7 +939,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// <returns>
         /// <c>true</c> if the given article is a head module; otherwise, <c>false</c>.
         /// </returns>
-        public static bool IsHeadModule(IProductService productService, Article article)
+        public static bool IsHeadModule(this IProductService productService, Article article)
         {
             // This flag is true for any interface module. The PROFIBUS exclusion happens only in
             // ShouldHaveBusAdapters.
@@ -957,7 +957,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// <exception cref="AutomationMlException">
         /// Device is not set for getting device type.
         /// </exception>
-        public static bool IsHrDevice(IDevice automationDevice)
+        public static bool IsHrDevice(this IDevice automationDevice)
         {
             if (null == automationDevice)
             {
@@ -1007,7 +1007,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="networkInterface">NetworkInterface to set the AutomationMlCommunicationInterfaceId for.</param>
         /// <param name="guid">GUID to set.</param>
-        public static void SetAutomationMlCommunicationInterfaceIdProperty(NetworkInterface networkInterface, string guid)
+        public static void SetAutomationMlCommunicationInterfaceIdProperty(this NetworkInterface networkInterface, string guid)
         {
             networkInterface.SetProperty("AutomationMlCommunicationInterfaceId", guid);
         }
@@ -1047,7 +1047,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="node">Node to set the AutomationMlId for.</param>
         /// <param name="guid">GUID to set.</param>
-        public static void SetAutomationMlIdProperty(INode node, string guid)
+        public static void SetAutomationMlIdProperty(this INode node, string guid)
         {
             ArgumentNullException.ThrowIfNull(node);
 
@@ -1066,7 +1066,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// </summary>
         /// <param name="port">Port to set the AutomationMlPortId for.</param>
         /// <param name="guid">GUID to set.</param>
-        public static void SetAutomationMlPortIdProperty(Port port, string guid)
+        public static void SetAutomationMlPortIdProperty(this Port port, string guid)
         {
             port.SetProperty("AutomationMlPortId", guid);
         }
@@ -1077,7 +1077,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers
         /// <param name="node">The node.</param>
         /// <param name="value">The value.</param>
         /// <param name="type">The equipment type.</param>
-        public static void SetEquipmentIdentifierProperty(INode node, string value, EquipmentTypeEnum type)
+        public static void SetEquipmentIdentifierProperty(this INode node, string value, EquipmentTypeEnum type)
         {
             // A null node or a blank value leaves the node unchanged instead of throwing.
             if (null == node || string.IsNullOrWhiteSpace(value))

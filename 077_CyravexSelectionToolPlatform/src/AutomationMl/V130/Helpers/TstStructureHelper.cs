@@ -77,7 +77,7 @@ internal static class TstStructureHelper
     /// Finds available order numbers starting with mlfb, dropping one trailing character per step
     /// until a match occurs or mlfb is empty.
     /// </summary>
-    public static IEnumerable<string> FilterMlfbs(string mlfb, IEnumerable<string> availableMlfbs)
+    public static IEnumerable<string> FilterMlfbs(this string mlfb, IEnumerable<string> availableMlfbs)
     {
         if (string.IsNullOrEmpty(mlfb))
         {
@@ -102,7 +102,7 @@ internal static class TstStructureHelper
         return resultList;
     }
 
-    public static string GetArticleMlfb(IDeviceItem deviceItem)
+    public static string GetArticleMlfb(this IDeviceItem deviceItem)
     {
         // An empty identifier returns empty rather than reaching the throw in GetTstFormattedMlfb.
         if (string.IsNullOrEmpty(deviceItem.TypeIdentifier))
@@ -131,7 +131,7 @@ internal static class TstStructureHelper
         return solutionGraph.GetIdentifiableAssociations<Connection>();
     }
 
-    public static Article? GetDeviceItemArticle(IDeviceItem deviceItem)
+    public static Article? GetDeviceItemArticle(this IDeviceItem deviceItem)
     {
         var mlfb = GetDeviceItemMlfb(deviceItem);
         if (!string.IsNullOrEmpty(mlfb))
@@ -145,7 +145,7 @@ internal static class TstStructureHelper
     /// <summary>Get Accessory for a given deviceItem</summary>
     /// <param name="deviceItem"></param>
     /// <returns>The accessory</returns>
-    public static Accessory? GetDeviceItemAccessory(IDeviceItem deviceItem)
+    public static Accessory? GetDeviceItemAccessory(this IDeviceItem deviceItem)
     {
         var mlfb = GetDeviceItemMlfb(deviceItem);
         if (!string.IsNullOrEmpty(mlfb))
@@ -177,7 +177,7 @@ internal static class TstStructureHelper
         {
             identifiable["LocationIdentifier IEC"] = designation;
             AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, designation,
-                EquipmentTypeEnum.FunctionalEquipmentDesignation);
+                EquipmentTypeEnum.Location);
         }
 
         designation = attributes.FirstOrDefault(x => x.Name.Equals("PlantDesignation IEC"))?.Value as string;
@@ -185,7 +185,7 @@ internal static class TstStructureHelper
         {
             identifiable["PlantDesignation IEC"] = designation;
             AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, designation,
-                EquipmentTypeEnum.PlantDesignation);
+                EquipmentTypeEnum.Unit);
         }
 
         designation = attributes.FirstOrDefault(x => x.Name.Equals("ProductDesignation IEC"))?.Value as string;
@@ -193,14 +193,14 @@ internal static class TstStructureHelper
         {
             identifiable["ProductDesignation IEC"] = designation;
             AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, designation,
-                EquipmentTypeEnum.ProductDesignation);
+                EquipmentTypeEnum.Label);
         }
     }
 
     /// <summary>Get all interfaces for a given deviceItem</summary>
     /// <param name="deviceItem"></param>
     /// <returns>All nested interfaces of the given deviceItem</returns>
-    public static IEnumerable<ICommunicationInterface> GetDeviceItemInterfaces(IDeviceItem deviceItem)
+    public static IEnumerable<ICommunicationInterface> GetDeviceItemInterfaces(this IDeviceItem deviceItem)
     {
         var networkInterfaces = deviceItem.Elements.OfType<ICommunicationInterface>();
         var networkInterfacesOfNestedModules = deviceItem.Elements.OfType<IDeviceItem>()
@@ -212,7 +212,7 @@ internal static class TstStructureHelper
     /// Returns direct child nodes only, unlike GetDeviceItemInterfaces, which recurses into nested
     /// modules.
     /// </summary>
-    public static IEnumerable<INode> GetDeviceItemNodes(IDeviceItem deviceItem)
+    public static IEnumerable<INode> GetDeviceItemNodes(this IDeviceItem deviceItem)
     {
         return deviceItem.Elements.OfType<INode>();
     }
@@ -225,7 +225,7 @@ internal static class TstStructureHelper
                                                          productService.IsMemberOfArticleGroup(article.Mlfb, "Interfacemodule"));
 
         return article == null ? null : 
-                productService.GetDeviceTypeIdsForArticle(article.Mlfb, EditionsFilterMode.AllEditions).First();
+                productService.GetDeviceTypeIdsForArticle(article.Mlfb, EditionsFilterMode.None).First();
     }
 
     /// <summary>Search a given SolutionGraph identifiable for ethernet connections</summary>
@@ -266,7 +266,7 @@ internal static class TstStructureHelper
         return networkAddress + "A";
     }
 
-    public static string? GetNetworkTypeFromNodeAttributes(INode node)
+    public static string? GetNetworkTypeFromNodeAttributes(this INode node)
     {
         var networkType = node?.Type;
 
@@ -290,7 +290,7 @@ internal static class TstStructureHelper
     /// <summary>
     /// Pads single digits only: 3 gives "03", 12 stays "12", and -1 stays "-1".
     /// </summary>
-    public static string GetPreZeroFilledSlotName(int postion)
+    public static string GetPreZeroFilledSlotName(this int postion)
     {
         var posString = postion.ToString();
         return posString.Length == 1 ? "0" + posString : posString;
@@ -335,7 +335,7 @@ internal static class TstStructureHelper
         return device.GetArticlesUnplugged<Rack>(solutionGraph).Any();
     }
 
-    public static bool IsHeadModule(IDeviceItem deviceItem)
+    public static bool IsHeadModule(this IDeviceItem deviceItem)
     {
         foreach (var item in deviceItem.Attributes)
         {

@@ -21,7 +21,7 @@ internal static class AutomationMlAttributesHelper
     private static readonly Regex RestrictedEquipmentIdentifiersRegex = new("[=+-]");
 
     public static void AddAccessoryPropertyValues(IProductService? productService, IDeviceItem? accessoryItem,
-        Article? article, int? position)
+        Article? article, int? position = null)
     {
         accessoryItem.Name = GetEncodingModuleName(productService, article.Mlfb);
 
@@ -83,14 +83,14 @@ internal static class AutomationMlAttributesHelper
                !string.IsNullOrEmpty(equipmentSubLabel);
     }
 
-    public static void AddCommunicationPropertyValues(ICommunicationInterface communicationInterface,
+    public static void AddCommunicationPropertyValues(this ICommunicationInterface communicationInterface,
         NetworkInterface? networkInterface, Article module)
     {
         communicationInterface.BuiltIn = true;
         communicationInterface.Label = networkInterface.Name ?? "";
     }
 
-    public static void AddDevicePropertyValues(IDevice? device, string? deviceType)
+    public static void AddDevicePropertyValues(this IDevice? device, string? deviceType)
     {
         var isIpc = AutomationMlMappings.IpcImportTypes.Select(p => p.Key).Any(p => p.Equals(deviceType));
         var deviceTypeIdentifierValue = GetDeviceTypeIdentifierValue(deviceType, isIpc);
@@ -251,7 +251,7 @@ internal static class AutomationMlAttributesHelper
         subnet.Name = GetEncodingModuleName(productService, subnet.Name) ?? "";
     }
 
-    public static void CopyTypeIdentifier(IDeviceItem? targetItem, IDeviceItem? sourceItem, bool builtIn)
+    public static void CopyTypeIdentifier(this IDeviceItem? targetItem, IDeviceItem? sourceItem, bool builtIn)
     {
         var typeIdentifier = sourceItem.TypeIdentifier;
 
@@ -341,7 +341,7 @@ internal static class AutomationMlAttributesHelper
         return RestrictedEquipmentIdentifiersRegex.Replace(input, "");
     }
 
-    public static void SetEquipmentIdentifierAttributes(IDeviceItem? moduleItem,
+    public static void SetEquipmentIdentifierAttributes(this IDeviceItem? moduleItem,
         IEquipmentIdentifierService? equipmentIdentifierService, Identifiable? article)
     {
         var location = article.GetProperty("EquipmentLocation") as string;
@@ -389,7 +389,7 @@ internal static class AutomationMlAttributesHelper
         }
     }
 
-    public static void SetTypeIdentifier(IDeviceItem? moduleItem, Article? article, IProductService? productService)
+    public static void SetTypeIdentifier(this IDeviceItem? moduleItem, Article? article, IProductService? productService)
     {
         var amlArticleTypeIdentifier = AutomationMlStructureHelper.GetAmlArticleTypeIdentifier(article, productService);
         var orderNumber = string.IsNullOrEmpty(amlArticleTypeIdentifier)

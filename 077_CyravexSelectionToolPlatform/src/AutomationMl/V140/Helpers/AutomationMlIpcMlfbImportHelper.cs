@@ -16,12 +16,12 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
         {
             return deviceTypeId switch
             {
-                Business.Benefit.Components.Classes.IpcClassId.RackIpc547J => ReplaceWildcardsForIpc547J(wildcardMlfb),
-                Business.Benefit.Components.Classes.IpcClassId.PanelIpc277E => ReplaceWildcardsForIpc277E(wildcardMlfb, typeIdentifier),
-                Business.Benefit.Components.Classes.IpcClassId.PanelIpc477E => ReplaceWildcardsForIpc477E(wildcardMlfb, typeIdentifier),
-                Business.Benefit.Components.Classes.IpcClassId.PanelIpc477EPro => ReplaceWildcardsForIpc477EPro(wildcardMlfb, typeIdentifier),
-                Business.Benefit.Components.Classes.IpcClassId.PanelIpc677E => ReplaceWildcardsForIpc677E(wildcardMlfb, typeIdentifier),
-                Business.Benefit.Components.Classes.IpcClassId.PanelIpc277G => ReplaceWildcardsForIpc277G(wildcardMlfb),
+                IpcClassId.RackIpc547J => ReplaceWildcardsForIpc547J(wildcardMlfb),
+                IpcClassId.PanelIpc277E => ReplaceWildcardsForIpc277E(wildcardMlfb, typeIdentifier),
+                IpcClassId.PanelIpc477E => ReplaceWildcardsForIpc477E(wildcardMlfb, typeIdentifier),
+                IpcClassId.PanelIpc477EPro => ReplaceWildcardsForIpc477EPro(wildcardMlfb, typeIdentifier),
+                IpcClassId.PanelIpc677E => ReplaceWildcardsForIpc677E(wildcardMlfb, typeIdentifier),
+                IpcClassId.PanelIpc277G => ReplaceWildcardsForIpc277G(wildcardMlfb),
                 _ => wildcardMlfb
             };
         }

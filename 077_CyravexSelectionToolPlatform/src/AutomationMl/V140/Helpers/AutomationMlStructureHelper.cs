@@ -215,13 +215,13 @@ internal static class AutomationMlStructureHelper
         return element.GetProperty("AutomationMlGsdRackTypeIdentifier") as string;
     }
 
-    public static string? GetAutomationMlIdProperty(IGraphElement element)
+    public static string? GetAutomationMlIdProperty(this IGraphElement element)
     {
         ArgumentNullException.ThrowIfNull(element);
         return element.GetProperty("AutomationMlId") as string;
     }
 
-    public static string? GetAutomationMlIoSystemIdProperty(IGraphElement element)
+    public static string? GetAutomationMlIoSystemIdProperty(this IGraphElement element)
     {
         ArgumentNullException.ThrowIfNull(element);
         return element.GetProperty("AutomationMlIoSystemId") as string;
@@ -337,7 +337,7 @@ internal static class AutomationMlStructureHelper
         return articles;
     }
 
-    public static IEnumerable<IDeviceItem> GetDeviceItems(IDevice automationDevice)
+    public static IEnumerable<IDeviceItem> GetDeviceItems(this IDevice automationDevice)
     {
         var deviceItems = new List<IDeviceItem>();
 
@@ -533,12 +533,12 @@ internal static class AutomationMlStructureHelper
         return deviceUserFolder.Elements.OfType<IDeviceUserFolder>();
     }
 
-    public static IEnumerable<ISubnet> GetSubnets(IAutomationProject automationProject)
+    public static IEnumerable<ISubnet> GetSubnets(this IAutomationProject automationProject)
     {
         return automationProject.Elements.OfType<ISubnet>();
     }
 
-    public static string? GetSubnetTypeFromNodeAttributes(Cyravex.Aml.Apc.Common.Interface.INode node)
+    public static string? GetSubnetTypeFromNodeAttributes(this Cyravex.Aml.Apc.Common.Interface.INode node)
     {
         return node.Attributes.FirstOrDefault(attr => attr.Name == "Type")?.Value as string;
     }
@@ -632,12 +632,12 @@ internal static class AutomationMlStructureHelper
         return typeIdentifier.StartsWith(GsdDeviceTypeIdentifier);
     }
 
-    public static bool IsHeadModule(IProductService productService, Article article)
+    public static bool IsHeadModule(this IProductService productService, Article article)
     {
         return IsImModule(productService, article) || IsCpuModule(productService, article);
     }
 
-    public static bool IsHrDevice(IDevice automationDevice)
+    public static bool IsHrDevice(this IDevice automationDevice)
     {
         if (automationDevice == null)
         {
@@ -671,7 +671,7 @@ internal static class AutomationMlStructureHelper
         return value;
     }
 
-    public static void SetAutomationMlCommunicationInterfaceIdProperty(NetworkInterface networkInterface, string guid)
+    public static void SetAutomationMlCommunicationInterfaceIdProperty(this NetworkInterface networkInterface, string guid)
     {
         networkInterface.SetProperty("AutomationMlCommunicationInterfaceId", guid);
     }
@@ -691,7 +691,7 @@ internal static class AutomationMlStructureHelper
         identifiable.SetProperty("AutomationMlGsdRackTypeIdentifier", guid);
     }
 
-    public static void SetAutomationMlIdProperty(Cyravex.Graph.INode node, string guid)
+    public static void SetAutomationMlIdProperty(this Cyravex.Graph.INode node, string guid)
     {
         ArgumentNullException.ThrowIfNull(node);
 
@@ -704,12 +704,12 @@ internal static class AutomationMlStructureHelper
         node["AutomationMlId"] = guid;
     }
 
-    public static void SetAutomationMlPortIdProperty(Port port, string guid)
+    public static void SetAutomationMlPortIdProperty(this Port port, string guid)
     {
         port.SetProperty("AutomationMlPortId", guid);
     }
 
-    public static void SetEquipmentIdentifierProperty(Cyravex.Graph.INode? node, string? value, EquipmentTypeEnum type)
+    public static void SetEquipmentIdentifierProperty(this Cyravex.Graph.INode? node, string? value, EquipmentTypeEnum type)
     {
         // A missing node or a blank value is ignored silently, so an existing identifier is never
         // overwritten with a blank.

@@ -20,7 +20,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
         public static IEnumerable<string> SupportedNetworkTypes = new List<string> { "Ethernet", "Profinet", "Profibus", "AsInterface" };
         private const string BlankString = " ";
 
-        public static IEnumerable<string> FilterMlfbs(string mlfb, IEnumerable<string> availableMlfbs)
+        public static IEnumerable<string> FilterMlfbs(this string mlfb, IEnumerable<string> availableMlfbs)
         {
             // A null or empty order number matches nothing.
             if (string.IsNullOrEmpty(mlfb))
@@ -49,7 +49,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return filteredMlfbs;
         }
 
-        public static string GetArticleMlfb(IDeviceItem deviceItem)
+        public static string GetArticleMlfb(this IDeviceItem deviceItem)
         {
             // An item without a type identifier gives an empty string instead of letting
             // GetTstFormattedMlfb throw.
@@ -71,7 +71,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return solutionGraph.GetIdentifiableAssociations<Connection>();
         }
 
-        public static Article GetDeviceItemArticle(IDeviceItem deviceItem)
+        public static Article GetDeviceItemArticle(this IDeviceItem deviceItem)
         {
             var mlfb = GetDeviceItemMlfb(deviceItem);
             if (!string.IsNullOrEmpty(mlfb))
@@ -84,7 +84,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return null;
         }
 
-        public static Accessory GetDeviceItemAccessory(IDeviceItem deviceItem)
+        public static Accessory GetDeviceItemAccessory(this IDeviceItem deviceItem)
         {
             var mlfb = GetDeviceItemMlfb(deviceItem);
             if (!string.IsNullOrEmpty(mlfb))
@@ -95,7 +95,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return null;
         }
 
-        public static string GetDeviceItemMlfb(IDeviceItem deviceItem)
+        public static string GetDeviceItemMlfb(this IDeviceItem deviceItem)
         {
             // Built-in items have no order number of their own, so they produce no article or
             // accessory.
@@ -115,25 +115,25 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             if (!string.IsNullOrWhiteSpace(identifier))
             {
                 identifiable["LocationIdentifier IEC"] = identifier;
-                AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, identifier, EquipmentTypeEnum.LocationIdentifier);
+                AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, identifier, EquipmentTypeEnum.Location);
             }
 
             identifier = attributes.FirstOrDefault(x => x.Name.Equals("PlantDesignation IEC"))?.Value as string;
             if (!string.IsNullOrWhiteSpace(identifier))
             {
                 identifiable["PlantDesignation IEC"] = identifier;
-                AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, identifier, EquipmentTypeEnum.PlantDesignation);
+                AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, identifier, EquipmentTypeEnum.Unit);
             }
 
             identifier = attributes.FirstOrDefault(x => x.Name.Equals("ProductDesignation IEC"))?.Value as string;
             if (!string.IsNullOrWhiteSpace(identifier))
             {
                 identifiable["ProductDesignation IEC"] = identifier;
-                AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, identifier, EquipmentTypeEnum.ProductDesignation);
+                AutomationMlStructureHelper.SetEquipmentIdentifierProperty(identifiable, identifier, EquipmentTypeEnum.Label);
             }
         }
 
-        public static IEnumerable<ICommunicationInterface> GetDeviceItemInterfaces(IDeviceItem deviceItem)
+        public static IEnumerable<ICommunicationInterface> GetDeviceItemInterfaces(this IDeviceItem deviceItem)
         {
             // Collects interfaces at every depth of nested device items, with this item's own
             // interfaces first.
@@ -144,7 +144,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return interfaces.Concat(subInterfaces);
         }
 
-        public static IEnumerable<INode> GetDeviceItemNodes(IDeviceItem deviceItem)
+        public static IEnumerable<INode> GetDeviceItemNodes(this IDeviceItem deviceItem)
         {
             return deviceItem.Elements.OfType<INode>();
         }
@@ -197,7 +197,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return networkAddress + "A";
         }
 
-        public static string GetNetworkTypeFromNodeAttributes(INode node)
+        public static string GetNetworkTypeFromNodeAttributes(this INode node)
         {
             var netType = node?.Type;
             if (string.IsNullOrEmpty(netType))
@@ -217,7 +217,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             };
         }
 
-        public static string GetPreZeroFilledSlotName(int postion)
+        public static string GetPreZeroFilledSlotName(this int postion)
         {
             // Pads only one-digit positions, so 7 gives "07" and 12 stays "12"; a negative
             // one-digit value such as -1 stays "-1" because it has two characters.
@@ -268,7 +268,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
             return result.Any();
         }
 
-        public static bool IsHeadModule(IDeviceItem deviceItem)
+        public static bool IsHeadModule(this IDeviceItem deviceItem)
         {
             foreach (var attribute in deviceItem.Attributes)
             {

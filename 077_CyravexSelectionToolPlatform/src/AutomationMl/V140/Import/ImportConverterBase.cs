@@ -2,7 +2,6 @@ using Cyravex.Aml.Apc.Common.Interface;
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.Import.Factories;
 using System;
 using System.Collections.Generic;
 using System.Linq;

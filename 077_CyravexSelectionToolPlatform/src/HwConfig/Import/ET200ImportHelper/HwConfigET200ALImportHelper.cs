@@ -58,7 +58,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
             // The import uses the same order-sensitive rules as the controller imports. A coupler
             // must come before the modules at slots 2 and 19 so that those modules can be
             // connected to it.
-            var currentDevice = new Device(string.Empty, DeviceTypes.ET200_AL);
+            var currentDevice = new Device(string.Empty, DeviceTypes.IoSystems.Al);
             unknownGsdFiles = new List<string>();
             wrongConfiguredDevice = new Dictionary<Device, HashSet<string>>();
             // Set once a Profibus interface module is seen. After that, GSD IDs are resolved

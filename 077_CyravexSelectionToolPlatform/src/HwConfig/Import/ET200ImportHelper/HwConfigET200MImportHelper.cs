@@ -95,7 +95,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
                     var mlfb = HwConfigImportHelper.GetMlfbOrSubstitute(mlfbToRead, productService);
                     if (mlfbToRead == null)
                     {
-                        GLog.Info($"{nameof(HwConfigEt200MImportHelper)}",
+                        GLog.Info((object)$"{nameof(HwConfigEt200MImportHelper)}",
                             "MLFB == null!" + mlfbProperty + ", ET200M");
                         continue;
                     }

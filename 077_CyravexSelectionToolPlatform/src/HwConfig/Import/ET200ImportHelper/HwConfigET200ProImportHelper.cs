@@ -77,7 +77,7 @@ public static class HwConfigEt200ProImportHelper
         // checked, not the parsed value.
         if (bool.TryParse(powerSupply, out var isPowerSupplyUsed))
         {
-            var powerSupplyArticle = productService.GetArticleGroupMembers("ET200_PRO", EditionsFilterMode.Editable, [PowerSupply]).FirstOrDefault();
+            var powerSupplyArticle = productService.GetArticleGroupMembers("ET200_PRO", EditionsFilterMode.Use, [PowerSupply]).FirstOrDefault();
             if (powerSupplyArticle != null)
             {
                 var powerSupplySlot = solutionGraph.GetSlots(rack).FirstOrDefault(slot => slot.Name == "PS");
@@ -115,7 +115,7 @@ public static class HwConfigEt200ProImportHelper
 
                 if (readMlfb == null)
                 {
-                    GLog.Info(nameof(HwConfigEt200ProImportHelper), "MLFB == null! HwConfigMlfb=" + mlfb + ", ET200Pro");
+                    GLog.Info((object)nameof(HwConfigEt200ProImportHelper), "MLFB == null! HwConfigMlfb=" + mlfb + ", ET200Pro");
                     continue;
                 }
 
@@ -240,18 +240,18 @@ public static class HwConfigEt200ProImportHelper
             return productService
                 .GetArticleGroupMembers(
                     "ET200_PRO",
-                    EditionsFilterMode.Editable,
+                    EditionsFilterMode.Use,
                     ["TerminalModuleInterface"])
                 .Intersect(
                     productService
                         .GetArticleGroupMembers(
                             "ET200_PRO",
-                            EditionsFilterMode.Editable,
+                            EditionsFilterMode.Use,
                             [imConnectionTechnology]))
                 .Intersect(productService
                     .GetArticleGroupMembers(
                         "ET200_PRO",
-                        EditionsFilterMode.Editable,
+                        EditionsFilterMode.Use,
                         [networkInterfaceType.AsString()]))
                 .FirstOrDefault();
 
@@ -267,13 +267,13 @@ public static class HwConfigEt200ProImportHelper
             return productService
                 .GetArticleGroupMembers(
                     "ET200_PRO",
-                    EditionsFilterMode.Editable,
+                    EditionsFilterMode.Use,
                     ["TerminalModulePowerModule"])
                 .Intersect(
                     productService
                         .GetArticleGroupMembers(
                             "ET200_PRO",
-                            EditionsFilterMode.Editable,
+                            EditionsFilterMode.Use,
                             [pmConnectionTechnology]))
                 .FirstOrDefault();
         }
@@ -300,12 +300,12 @@ public static class HwConfigEt200ProImportHelper
                 return productService
                     .GetArticleGroupMembers(
                         "ET200_PRO",
-                        EditionsFilterMode.Editable,
+                        EditionsFilterMode.Use,
                         [ "SupplyPlug" ])
                     .Intersect(
                         productService.GetArticleGroupMembers(
                             "ET200_PRO",
-                            EditionsFilterMode.Editable,
+                            EditionsFilterMode.Use,
                             [plugSet]))
                     .FirstOrDefault();
             }
@@ -313,7 +313,7 @@ public static class HwConfigEt200ProImportHelper
             return productService
                 .GetArticleGroupMembers(
                     "ET200_PRO",
-                    EditionsFilterMode.Editable,
+                    EditionsFilterMode.Use,
                     [ "BridgePlug" ])
                 .FirstOrDefault();
         }

@@ -103,7 +103,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
                 // null MLFB.
                 if (mlfbToRead == null)
                 {
-                    GLog.Info($"{nameof(HwConfigEt200EcoPnImportHelper)}",
+                    GLog.Info((object)$"{nameof(HwConfigEt200EcoPnImportHelper)}",
                         $"MLFB == null! HwConfigMlfb={mlfbProperty}, ET200EcoPn");
                     return selectionToolDevice;
                 }

@@ -62,7 +62,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
                     var mlfb = HwConfigImportHelper.GetMlfbOrSubstitute(mlfbToRead, productService);
                     if (mlfbToRead == null)
                     {
-                        GLog.Info($"{nameof(HwConfigEt200IspImportHelper)}",
+                        GLog.Info((object)$"{nameof(HwConfigEt200IspImportHelper)}",
                             $"MLFB == null! HwConfigMlfb={mlfbProperty}, ET200Isp");
                         continue;
                     }
@@ -107,10 +107,10 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
                         if (!groups.Contains("Interfacemodule"))
                         {
                             var terminalModuleMlfb = productService
-                                .GetArticleGroupMembers("ET200_ISP", EditionsFilterMode.ArticleAndSubGroups,
+                                .GetArticleGroupMembers("ET200_ISP", EditionsFilterMode.Use,
                                     new[] { "TerminalModuleInterfaceElectronic" })
                                 .Intersect(productService.GetArticleGroupMembers("ET200_ISP",
-                                    EditionsFilterMode.ArticleAndSubGroups,
+                                    EditionsFilterMode.Use,
                                     new[] { GetConnectionTechnolgyTerminalModuleGroup(connectionTechnology) })).FirstOrDefault();
                             if (terminalModuleMlfb != null)
                             {

@@ -146,7 +146,7 @@ public static class HwConfigEt200MpImportHelper
                         // and only a miss reaches the log.
                         continue;
                     }
-                    GLog.Info("HwConfigEt200MImportHelper", "MLFB == null! GSID=" + gsdId + ", ET200Mp");
+                    GLog.Info((object)"HwConfigEt200MImportHelper", "MLFB == null! GSID=" + gsdId + ", ET200Mp");
                 }
                 else
                 {
@@ -217,7 +217,7 @@ public static class HwConfigEt200MpImportHelper
                             {
                                 var frontConnectorMlfb = productService.GetArticleGroupMembers(
                                         "ET200_MP",
-                                        EditionsFilterMode.Editable,
+                                        EditionsFilterMode.Use,
                                         [GetConnectionTechnolgyTerminalModuleGroup(terminalConnectionTechnolgy)])
                                     .FirstOrDefault();
 

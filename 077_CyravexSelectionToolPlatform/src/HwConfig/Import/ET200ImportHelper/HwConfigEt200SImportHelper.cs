@@ -114,7 +114,7 @@ public static class
                 // value.
                 if (mlfbToRead == null)
                 {
-                    GLog.Info(nameof(HwConfigEt200SImportHelper), "MLFB == null! HwConfigMlfb=" + mlfb + ", ET200S");
+                    GLog.Info((object)nameof(HwConfigEt200SImportHelper), "MLFB == null! HwConfigMlfb=" + mlfb + ", ET200S");
                     continue;
                 }
 

@@ -111,7 +111,7 @@ public static partial class HwConfigEt200SpImportHelper
 
                 if (slotName == null)
                 {
-                    GLog.Info(nameof(HwConfigEt200SpImportHelper), "MLFB == null! GSID=" + slotName + ", ET200Sp");
+                    GLog.Info((object)nameof(HwConfigEt200SpImportHelper), "MLFB == null! GSID=" + slotName + ", ET200Sp");
 
                     continue;
                 }

@@ -71,7 +71,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
         {
             // Imports one S7-300 device. Modules are read in export order, so a rack-selecting
             // entry changes the rack that later modules are placed into.
-            var currentDevice = new Device(string.Empty, DeviceTypes.S7_300);
+            var currentDevice = new Device(string.Empty, DeviceTypes.Controller.S300);
             unknownGsdFiles = new List<string>();
             wrongConfiguredDevice = new Dictionary<Device, HashSet<string>>();
             currentDevice.Name = device.DeviceName.Trim();
@@ -210,7 +210,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
 
                             if (val)
                             {
-                                var cableMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService, "", DeviceTypes.S7_300,
+                                var cableMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService, "", DeviceTypes.Controller.S300,
                                     currentModule, solutionGraph, currentDevice, moduleslot);
                                 solutionGraph.CreateAccessory(currentModule,
                                     cableMlfb.ToString(CultureInfo.InvariantCulture));
@@ -262,7 +262,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
         {
             var frontConnectorMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService,
                 GetConnectionTechnologyFrontConnectorGroup(connectionTechnology),
-                DeviceTypes.S7_300,
+                DeviceTypes.Controller.S300,
                 currentModule, solutionGraph, currentDevice, slot);
             // No accessory is created when the catalog lookup returns null or empty, and null is
             // returned.

@@ -58,7 +58,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
         {
             // Imports one S7-400 device. The rack-selecting entries in the module list create the
             // racks; modules are placed in whichever rack was created most recently.
-            var currentDevice = new Device(string.Empty, DeviceTypes.S7_400);
+            var currentDevice = new Device(string.Empty, DeviceTypes.Controller.S400);
             unknownGsdFiles = new List<string>();
             wrongConfiguredDevice = new Dictionary<Device, HashSet<string>>();
             currentDevice.Name = device.DeviceName.Trim();
@@ -151,7 +151,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
                             {
                                 var powerSupplyMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService,
                                     string.Empty,
-                                    DeviceTypes.S7_400,
+                                    DeviceTypes.Controller.S400,
                                     currentModule, solutionGraph, currentDevice, moduleslot);
                                 if (powerSupplyMlfb == null)
                                 {
@@ -161,7 +161,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
                                 solutionGraph.CreateAccessory(currentModule,
                                     powerSupplyMlfb.ToString(CultureInfo.InvariantCulture));
                                 var syncModuleMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService, string.Empty,
-                                    DeviceTypes.S7_400, currentModule, solutionGraph, currentDevice, moduleslot);
+                                    DeviceTypes.Controller.S400, currentModule, solutionGraph, currentDevice, moduleslot);
                                 if (syncModuleMlfb == null)
                                 {
                                     continue;
@@ -180,7 +180,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
                             {
                                 var busConnectionModuleMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService,
                                     string.Empty,
-                                    DeviceTypes.S7_400,
+                                    DeviceTypes.Controller.S400,
                                     currentModule, solutionGraph, currentDevice, moduleslot);
                                 solutionGraph.CreateAccessory(currentModule,
                                     busConnectionModuleMlfb.ToString(CultureInfo.InvariantCulture));
@@ -244,7 +244,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
         {
             var frontConnectorMlfb = HwConfigImportHelper.GetMlfbByCatalogItem(productService,
                 GetConnectionTechnologyFrontConnectorGroup(connectionTechnology),
-                DeviceTypes.S7_400,
+                DeviceTypes.Controller.S400,
                 currentModule, solutionGraph, currentDevice, slot);
             return solutionGraph.CreateAccessory(currentModule, frontConnectorMlfb.ToString(CultureInfo.InvariantCulture));
         }

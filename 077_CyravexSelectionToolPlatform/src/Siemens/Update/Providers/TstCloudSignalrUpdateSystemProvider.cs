@@ -159,7 +159,7 @@ internal class TstCloudSignalrUpdateSystemProvider : UpdateSystemProvider
                 throw new Exception($"Downloading and local storage of the package and signature failed.(Package Path:{targetPath}, Signature Path:{targetPath}.tstsig)");
             }
 
-            if (!ZipService.ValidateArchive(new ZipProperties(source: targetPath, target: ""), attachedSelectionToolSignature, requiredSignatures))
+            if (!ZipService.ValidateArchive(new ZipProperties(archivePath: targetPath, targetPath: ""), attachedSelectionToolSignature, requiredSignatures))
             {
                 throw new Exception($"The downloaded package is corrupt and/or does not match signature.(Package Path:{targetPath}, Signature Path:{targetPath}.tstsig)");
             }
@@ -168,7 +168,7 @@ internal class TstCloudSignalrUpdateSystemProvider : UpdateSystemProvider
         {
             throw new Exception("Downloading and local storage of the package failed.(Package Path:" + targetPath + ")");
         }
-        else if (!ZipService.ValidateArchive(new ZipProperties(source: targetPath, target: "")))
+        else if (!ZipService.ValidateArchive(new ZipProperties(archivePath: targetPath, targetPath: "")))
         {
             throw new Exception("The downloaded package is corrupt.(Package Path:" + targetPath + ")");
         }
@@ -269,13 +269,13 @@ internal class TstCloudSignalrUpdateSystemProvider : UpdateSystemProvider
             GLog.Info(this, updateUrls);
 
             var sourcePackagePath = Path.Combine(TargetUpdateFolder, UpdateConstants.DownloadSources);
-            DownloadPackage(push.SourcePackageUrl, sourcePackagePath, push.SourcePackageSignatureUrl, HttpClientName.Flex);
+            DownloadPackage(push.SourcePackageUrl, sourcePackagePath, push.SourcePackageSignatureUrl, HttpClientName.TstUpdateDownload);
 
             _updateProgress?.Invoke(UpdateSteps.Download, 90, 0);
             GLog.Info(this, "Update => source package: Download completed");
 
             var updaterPackage = Path.Combine(TargetUpdateFolder, UpdateConstants.DownloadUpdater);
-            DownloadPackage(push.UpdaterPackageUrl, updaterPackage, null, HttpClientName.Flex);
+            DownloadPackage(push.UpdaterPackageUrl, updaterPackage, null, HttpClientName.TstUpdateDownload);
 
             _updateProgress?.Invoke(UpdateSteps.Download, 100, 0);
             GLog.Info(this, "Update => updater package: Download completed");

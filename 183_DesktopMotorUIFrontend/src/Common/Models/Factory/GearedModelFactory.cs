@@ -94,7 +94,7 @@ public class GearedModelFactory : UIModelFactory
         if (_detailsResultA != null && _detailsResultA.ProductAvailableInDatabase != true)
         {
             res.ProductAvailableInDatabase = false;
-            res.UiMotorProductId = new UIMotorProductId(_detailsResultA.DataId);
+            res.UiMotorProductId = new UIMotorProductId(_detailsResultA.DataId, null);
             res.OrderNumber = ArticleWithQuantity.AddHyphens(_detailsResultA.OrderNumber);
             res.Series = _detailsResultA.Series;
             return res;
@@ -105,7 +105,7 @@ public class GearedModelFactory : UIModelFactory
         if (_detailsResultB != null && _detailsResultB.IsProductAvailableInDatabase == false)
         {
             res.ProductAvailableInDatabase = false;
-            res.UiMotorProductId = new UIMotorProductId(_detailsResultB.MotorProductDataId);
+            res.UiMotorProductId = new UIMotorProductId(_detailsResultB.MotorProductDataId, null);
             // The order number is rebuilt from the product id because the drive-system result has
             // no separate order number field.
             res.OrderNumber =
@@ -129,11 +129,11 @@ public class GearedModelFactory : UIModelFactory
             // be flagged as unavailable.
             res.ProductAvailableInDatabase = _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData
                                                  .DimensioningStatus.OkProductAvailableInDatabase ==
-                                             ValidationResult.OK;
+                                             ValidationResult.Ok;
             res.UiMotorProductId = new UIMotorProductId(new MotorProductDataId(
                     _gearedMotorOrDriveSystemData.MotorDataId,
                     _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.OperationalData
-                        ?.Connection ?? Connection.NotSpecified,
+                        ?.Connection ?? Connection.Star,
                     _gearedMotorOrDriveSystemData.GearBoxFullOrderNumber,
                     "")
                 , _gearedMotorOrDriveSystemData.AssumedFcSeriesInfo);
@@ -163,7 +163,7 @@ public class GearedModelFactory : UIModelFactory
             // The displayed order number includes short options. It replaces the series and order
             // number already set from the product id.
             res.OrderNumber = ArticleWithQuantity.AddHyphens(_gearedMotorOrDriveSystemData.OrdernumberInclShortOptions);
-            res.ShaftHeight = new NumericOutputValue(basicData.ShaftHeight, UnitGroups.Length);
+            res.ShaftHeight = new NumericOutputValue(basicData.ShaftHeight, UnitGroupId.Length);
             res.NumberOfPoles = basicData.NumberOfPoles.ToString();
             res.DeviceVersion = basicData.DeviceVersion;
             res.InternalMotorType = basicData.InternalMotorType;
@@ -193,7 +193,7 @@ public class GearedModelFactory : UIModelFactory
         double? ratedCurrentAdj = null;
         double? maxCurrentAdj = null;
         SZDouble? stallCurrent = null;
-        var efficiencyClass = EfficiencyClass.NotSpecified.GetTextId();
+        var efficiencyClass = EfficiencyClass.None.GetTextId();
         string inverterMounting = null;
         string speedRange = null;
         if (res.IsOperationalDataAvailable)
@@ -201,7 +201,7 @@ public class GearedModelFactory : UIModelFactory
             // Spic gearboxes take the rated values and the stall values from the systemic data at
             // the gearbox input instead of from the motor catalog data. Frequency, connection,
             // maximum values and currents still come from the motor data.
-            if (_gearedMotorOrDriveSystemData.GearboxCategory == GearboxCategory.Spic)
+            if (_gearedMotorOrDriveSystemData.GearboxCategory == GearboxCategory.Worm)
             {
                 ratedPower = _gearedMotorOrDriveSystemData.SystemicData.SystemicDataAtGearboxInput.RatedPower;
                 ratedTorque = _gearedMotorOrDriveSystemData.SystemicData.SystemicDataAtGearboxInput.RatedTorqueM1;
@@ -252,7 +252,7 @@ public class GearedModelFactory : UIModelFactory
         }
 
 
-        res.RatedPowerCatalog = new NumericOutputValue(ratedPowerCatalog, UnitGroups.Power);
+        res.RatedPowerCatalog = new NumericOutputValue(ratedPowerCatalog, UnitGroupId.Power);
         // Both the catalog rated power and the actual rated power are shown only at 87 Hz or 104
         // Hz, when a catalog value exists and the product is not a drive system. For example, at
         // 87 Hz a catalog value of 4 kW is shown next to the actual rated power, separated by a
@@ -262,22 +262,22 @@ public class GearedModelFactory : UIModelFactory
             (!CompareDouble.IsEqual(res.MotorFrequency?.Value, 87) &&
              !CompareDouble.IsEqual(res.MotorFrequency?.Value, 104)) || res.Flags.IsDriveSystem)
         {
-            res.DisplayRatedPower = new NumericOutputValue(ratedPower, UnitGroups.Power);
+            res.DisplayRatedPower = new NumericOutputValue(ratedPower, UnitGroupId.Power);
         }
         else
         {
-            res.DisplayRatedPower = new NumericOutputValue(ratedPowerCatalog, ratedPower, UnitGroups.Power,
-                Separator.WithBlank);
+            res.DisplayRatedPower = new NumericOutputValue(ratedPowerCatalog, ratedPower, UnitGroupId.Power,
+                Separator.Comma, null);
         }
 
-        res.RatedTorque = new NumericOutputValue(ratedTorque, UnitGroups.Torque);
-        res.MaxTorque = new NumericOutputValue(maxTorque, UnitGroups.Torque);
-        res.StallTorque = new NumericOutputValue(stallTorque, UnitGroups.Torque);
-        res.RatedSpeed = new NumericOutputValue(ratedSpeed, UnitGroups.Speed);
-        res.MaxSpeed = new NumericOutputValue(maxSpeed, UnitGroups.Speed);
-        res.RatedCurrent = new NumericOutputValue(ratedCurrentAdj, UnitGroups.Current);
-        res.MaxCurrent = new NumericOutputValue(maxCurrentAdj, UnitGroups.Current);
-        res.StallCurrent = new NumericOutputValue(stallCurrent, UnitGroups.Current);
+        res.RatedTorque = new NumericOutputValue(ratedTorque, UnitGroupId.Torque);
+        res.MaxTorque = new NumericOutputValue(maxTorque, UnitGroupId.Torque);
+        res.StallTorque = new NumericOutputValue(stallTorque, UnitGroupId.Torque);
+        res.RatedSpeed = new NumericOutputValue(ratedSpeed, UnitGroupId.Speed);
+        res.MaxSpeed = new NumericOutputValue(maxSpeed, UnitGroupId.Speed);
+        res.RatedCurrent = new NumericOutputValue(ratedCurrentAdj, UnitGroupId.Current);
+        res.MaxCurrent = new NumericOutputValue(maxCurrentAdj, UnitGroupId.Current);
+        res.StallCurrent = new NumericOutputValue(stallCurrent, UnitGroupId.Current);
 
         res.EfficiencyClass = efficiencyClass;
         res.InverterMounting = inverterMounting;
@@ -293,42 +293,42 @@ public class GearedModelFactory : UIModelFactory
 
             // The ratio is shown with 2 decimal places and no unit.
             res.GearBoxRatio = new NumericOutputValue(gearBoxData.Ratio, 2L);
-            if (_gearedMotorOrDriveSystemData.GearboxCategory == GearboxCategory.Spic)
+            if (_gearedMotorOrDriveSystemData.GearboxCategory == GearboxCategory.Worm)
             {
                 // For Spic gearboxes the stall output torque is the systemic torque at output
                 // speed 0. Any missing link in that chain gives an empty value.
                 res.GearBoxStallOutputTorque = new NumericOutputValue(_gearedMotorOrDriveSystemData?.SystemicData
-                    ?.SystemicDataAtGearboxOutput?.TorqueM2AtSpeed0, UnitGroups.Torque);
+                    ?.SystemicDataAtGearboxOutput?.TorqueM2AtSpeed0, UnitGroupId.Torque);
             }
             else
             {
                 res.GearBoxStallOutputTorque =
-                    new NumericOutputValue(gearBoxData.StallOutputTorque, UnitGroups.Torque);
+                    new NumericOutputValue(gearBoxData.StallOutputTorque, UnitGroupId.Torque);
             }
 
             res.GearBoxDynamicMaxOutputTorque =
-                new NumericOutputValue(gearBoxData.MaxDynamicOutputTorque, UnitGroups.Torque);
+                new NumericOutputValue(gearBoxData.MaxDynamicOutputTorque, UnitGroupId.Torque);
             res.MaxRequiredSpeed = new NumericOutputValue(
                 _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.DimensioningResults.MaxLoadSpeed,
-                UnitGroups.Speed);
+                UnitGroupId.Speed);
             res.GearBoxEmergencyStopOutputTorque =
-                new NumericOutputValue(gearBoxData.EmergencyOutputTorque, UnitGroups.Torque);
-            res.GearBoxOutputTorque = new NumericOutputValue(gearBoxData.OutputTorque, UnitGroups.Torque);
+                new NumericOutputValue(gearBoxData.EmergencyOutputTorque, UnitGroupId.Torque);
+            res.GearBoxOutputTorque = new NumericOutputValue(gearBoxData.OutputTorque, UnitGroupId.Torque);
             res.RatedGearBoxOutputTorque =
-                new NumericOutputValue(gearBoxData.RatedOutputTorque, UnitGroups.Torque);
-            res.MaxGearBoxOutputTorque = new NumericOutputValue(gearBoxData.MaxOutputTorque, UnitGroups.Torque);
-            res.ServiceFactor = new NumericOutputValue(gearBoxData.ServiceFactor, UnitGroups.Unspecified);
-            res.GearBoxOutputSpeed = new NumericOutputValue(gearBoxData.OutputSpeed, UnitGroups.Speed);
-            res.MaxGearBoxOutputSpeed = new NumericOutputValue(gearBoxData.MaxOutputSpeed, UnitGroups.Speed);
+                new NumericOutputValue(gearBoxData.RatedOutputTorque, UnitGroupId.Torque);
+            res.MaxGearBoxOutputTorque = new NumericOutputValue(gearBoxData.MaxOutputTorque, UnitGroupId.Torque);
+            res.ServiceFactor = new NumericOutputValue(gearBoxData.ServiceFactor, UnitGroupId.Unspecified);
+            res.GearBoxOutputSpeed = new NumericOutputValue(gearBoxData.OutputSpeed, UnitGroupId.Speed);
+            res.MaxGearBoxOutputSpeed = new NumericOutputValue(gearBoxData.MaxOutputSpeed, UnitGroupId.Speed);
             // Inertia uses the same catalog unit as the inertia tooltip in
             // SetChangedByConfigInfos, so the displayed value and the tooltip agree.
             res.Inertia = new NumericOutputValue(
                 _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.SumOfInternalInertia,
-                UnitGroups.Inertia,
+                UnitGroupId.Inertia, null,
                 unitId: UnitId.Catalog_MassMomentOfInertia5_ROUND_hPower);
             res.InertiaRatio = new NumericOutputValue(
                 _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.DimensioningResults.InertiaRatio,
-                UnitGroups.Unspecified);
+                UnitGroupId.Unspecified);
             res.GearboxStages = gearBoxData.Stages;
         }
     }
@@ -348,17 +348,17 @@ public class GearedModelFactory : UIModelFactory
                 _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData.DimensioningStatus,
                 gearboxDimensioningState,
                 _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData?.ElectricalBrakingChecksResult
-                    ?.Ok_Applicability ?? ValidationResult.NotChecked,
+                    ?.Ok_Applicability ?? ValidationResult.Unknown,
                 _gearedMotorOrDriveSystemData.MotorCompleteDimensioningData?.MotorCurrents?.CurrentsForLoad
-                    ?.Ok_CurrentCalculable ?? ValidationResult.NotChecked,
-                ValidationResult.NotChecked,
+                    ?.Ok_CurrentCalculable ?? ValidationResult.Unknown,
+                ValidationResult.Unknown,
                 _gearedMotorOrDriveSystemData.OkServiceFactor);
     }
 
     private GearBoxDimensioningStatus CreateGearBoxDimensioningStatus()
     {
         GearBoxDimensioningStatus gearBoxDimensioningStatus;
-        if (_gearedMotorOrDriveSystemData.GearboxCategory == GearboxCategory.Gsx)
+        if (_gearedMotorOrDriveSystemData.GearboxCategory == GearboxCategory.Komplett)
         {
             gearBoxDimensioningStatus = _gearedMotorOrDriveSystemData.GearBoxDimensioningStatus;
             // Reads the mechanical status and discards it. This dereferences the Mechanical part,
@@ -374,14 +374,14 @@ public class GearedModelFactory : UIModelFactory
             gearBoxDimensioningStatus = new GearBoxDimensioningStatus(
                 new GearBoxMechDimensioningStatus(
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status ??
-                    ValidationResult.NotYetChecked,
+                    ValidationResult.Unknown,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorqueEmergencyOff
-                        ?.Status ?? ValidationResult.NotYetChecked,
+                        ?.Status ?? ValidationResult.Unknown,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeed?.Status ??
-                    ValidationResult.NotYetChecked,
+                    ValidationResult.Unknown,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.PlanetarySpecialState ??
-                    ValidationResult.NotChecked,
-                    ValidationResult.NotChecked),
+                    ValidationResult.Unknown,
+                    ValidationResult.Unknown),
                 new GearboxDimSpecsAndPortfolioStatus(
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DimensioningStatusDimSpecs,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DimensioningStatusPortfolioSettings,
@@ -424,7 +424,7 @@ public class GearedModelFactory : UIModelFactory
             ModifiedByConfigTooltipHelper.GetChangedByConfigInformationWithUnitConversion(
                 configurationChanges.InertiaChangeByConfigInfo,
                 UnitId.Catalog_MassMomentOfInertia5_ROUND_hPower,
-                UnitGroups.Inertia,
+                UnitGroupId.Inertia,
                 _globalization,
                 unitGlobalization);
     }

@@ -10,6 +10,7 @@ using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
+using Compare = Siemens.Sizer.Significance.Compare;
 
 namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
 {
@@ -106,7 +107,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
             double? maxCurrent = null;
             SZDouble? stallCurrent = null;
             // This default is shown whenever operational data is missing.
-            var efficiencyClass = EfficiencyClass.ERR.GetTextId();
+            var efficiencyClass = EfficiencyClass.None.GetTextId();
 
             if (res.IsOperationalDataAvailable)
             {
@@ -141,7 +142,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
                 res.DisplayRatedPower = new NumericOutputValue(
                     ratedPowerCatalog, 
                     ratedPowerInt, 
-                    UnitGroupId.Power, Separator.AndOr,
+                    UnitGroupId.Power, Separator.ForwardSlash,
                     null);
             }
             else
@@ -171,8 +172,8 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
             (res.DimensioningStateIcon, res.StateIconTooltipTextId) = new MotorImageProvider(_globalization).GetDimensioningIcon4MotorState(
                 _motorDetails.Ok_SumStatus, 
                 _motorDetails.DimensioningStatus, 
-                _motorDetails.CompleteDimensioningData?.ElectricalBrakingChecksResult?.Ok_Applicability ?? ValidationResult.NotChecked,
-                _motorDetails.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.NotChecked);
+                _motorDetails.CompleteDimensioningData?.ElectricalBrakingChecksResult?.Ok_Applicability ?? ValidationResult.Unknown,
+                _motorDetails.CompleteDimensioningData?.MotorCurrents?.CurrentsForLoad?.Ok_CurrentCalculable ?? ValidationResult.Unknown);
 
             // Runs after all values are set. It resets the changed-by-config flags first, so no
             // stale hint stays on the model when there are no configuration changes.
@@ -225,7 +226,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
                 res.DisplayRatedPower = new NumericOutputValue(
                     _baseTypeData.RatedPowerCatalog,
                     _baseTypeData.RatedPower,
-                    UnitGroupId.Power, Separator.AndOr,
+                    UnitGroupId.Power, Separator.ForwardSlash,
                     null);
             }
             else
@@ -251,8 +252,8 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
                 new MotorImageProvider(res.Globalization).GetDimensioningIcon4MotorState(
                     _baseTypeData.Ok_SumStatus, 
                     _baseTypeData.DimensioningStatus, 
-                    _baseTypeData.BrakingCheckResults?.Ok_Applicability ?? ValidationResult.NotChecked,
-                    ValidationResult.NotChecked);
+                    _baseTypeData.BrakingCheckResults?.Ok_Applicability ?? ValidationResult.Unknown,
+                    ValidationResult.Unknown);
     
             // On this path the motor details are null, so the successor flag always falls back to
             // false.
@@ -268,7 +269,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
         /// </summary>
         private string GetMotorConnectionTextId(MotorTechnology motorTechnology, Shared.Motor.DomainModel.Enums.Type motorType, Connection? motorConnection)
         {
-            if ((!motorType.HasFlag(Shared.Motor.DomainModel.Enums.Type.PFC)) && (motorTechnology != MotorTechnology.ByCatalogSM))
+            if ((!motorType.HasFlag(Shared.Motor.DomainModel.Enums.Type.ConverterDutyMotor)) && (motorTechnology != MotorTechnology.Synchron))
             {
                 return string.Empty;
             }

@@ -9,4 +9,13 @@ public static class DocumentFactory
     {
         return new CAEXFile { FileName = fileName, InstanceHierarchy = [] };
     }
+
+    /// <summary>
+    /// The instance hierarchy named after the project that holds the exported automation project as
+    /// its one internal element.
+    /// </summary>
+    public static CAEXFileInstanceHierarchy CreateInstanceHierarchy(string name, Cyravex.Aml.Apc.Common.Interface.IModelBase project)
+    {
+        return new CAEXFileInstanceHierarchy { Name = name, InternalElement = [(InternalElementType)project] };
+    }
 }

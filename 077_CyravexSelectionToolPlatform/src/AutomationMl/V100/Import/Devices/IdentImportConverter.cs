@@ -85,7 +85,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Devices
         {
             // Only order numbers of the current edition are candidates, so an order number that is
             // no longer offered is never picked even if it matches.
-            IEnumerable<string> allMlfb = ProductService.GetAllMlfb(EditionsFilterMode.CurrentEdition);
+            IEnumerable<string> allMlfb = ProductService.GetAllMlfb(EditionsFilterMode.Use);
 
             // The order number read from the module is the pattern, and the first match in the
             // list returned by the product service wins, so the result depends on that service's

@@ -226,7 +226,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Devices
         {
             // The helper maps each character index of the order number to the character this
             // option sets there.
-            var indices = Cyravex.Business.ProductDefinition.Helper.Ipc.IpcHelper.CharactersAtIndexSetByConfigurableIpcOption(structure as Business.ProductDefinition.Model.IProductDefinitionGraph, optionToTake);
+            var indices = Cyravex.Business.ProductDefinition.Helper.Ipc.IpcHelper.CharactersAtIndexSetByConfigurableIpcOption(structure as Cyravex.Business.ProductDefinition.Model.IProductDefinitionGraph, optionToTake);
 
             foreach (var index in indices)
             {

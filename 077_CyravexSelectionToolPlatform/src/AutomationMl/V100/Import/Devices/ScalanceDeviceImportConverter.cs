@@ -54,7 +54,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Devices
 			AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, deviceItem.LocationIdentifierIec,
 				EquipmentTypeEnum.Location);
 			AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, deviceItem.PlantDesignationIec,
-				EquipmentTypeEnum.PlantDesignation);
+				EquipmentTypeEnum.Unit);
 
 			CreateAndPlugSingleDeviceItem(deviceItem, device);
 		}

@@ -44,7 +44,7 @@ internal class ProfinetImportConverter : ImportConverterBase
             if (null == ioDevice) continue;
 
             // The device is flagged as an IO device first, then attached to its controller device.
-            IoControllerHelper.SetIoDevice(LocalSolutionGraph, ProductService, ioDevice, isIoDevice: true);
+            IoControllerHelper.SetIoDevice(LocalSolutionGraph, ProductService, ioDevice, true);
             IoControllerHelper.SetIoController(LocalSolutionGraph, ProductService, ioDevice, ioControllerDevice);
         }
 

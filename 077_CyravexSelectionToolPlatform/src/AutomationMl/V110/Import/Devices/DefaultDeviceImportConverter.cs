@@ -81,11 +81,11 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Import.Devices
                 BuildNetworkInterfacesAndPorts(device, networkInterfaces, tstArticle);
                 // Nested items are attached as accessories of the plugged article rather than
                 // plugged into slots.
-                var deviceItems = deviceItem.Elements.OfType<IDeviceItem>().ToList();
+                var subDeviceItems = deviceItem.Elements.OfType<IDeviceItem>().ToList();
 
-                if (deviceItems.Any())
+                if (subDeviceItems.Any())
                 {
-                    CreateAndPlugAccessoryItems(deviceItems, tstArticle);
+                    CreateAndPlugAccessoryItems(subDeviceItems, tstArticle);
                 }
             }
         }

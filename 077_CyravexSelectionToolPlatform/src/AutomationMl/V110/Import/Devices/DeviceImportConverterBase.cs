@@ -6,6 +6,7 @@ using Cyravex.Aml.Apc.V110.Interface;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Pro;
@@ -306,7 +307,7 @@ internal abstract class DeviceImportConverterBase : ImportConverterBase
 
         // The label property is written as the sequence part of the equipment identifier.
         article.TryGetValue("EquipmentLabel", out var equipmentSequence);
-        AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, equipmentSequence?.ToString(), EquipmentTypeEnum.Sequence);
+        AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, equipmentSequence?.ToString(), EquipmentTypeEnum.Label);
     }
 
     protected void SetEquipmentIdentifierFromDeviceItem(Article article, IDeviceItem deviceItem)

@@ -51,7 +51,7 @@ internal class Et200SDeviceImportConverter : DeviceImportConverterBase
 
     private bool CheckArticlesForCpu(IEnumerable<Article> articles)
     {
-        return articles.Any(art => S.Helper.IsCpuModule(ProductService, art.Mlfb));
+        return articles.Any(art => Helper.IsCpuModule(ProductService, art.Mlfb));
     }
 
     private void CreateAndPlugDeviceItems(IEnumerable<IDeviceItem> deviceItems, Device device, Rack rack)

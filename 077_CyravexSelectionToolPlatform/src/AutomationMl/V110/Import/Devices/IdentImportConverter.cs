@@ -73,7 +73,7 @@ internal class IdentImportConverter : DeviceImportConverterBase
     {
         // License editions are ignored while searching, and the first product number passing the
         // filter is taken; with no match, nothing is created.
-        var mlfbs = ProductService.GetAllMlfb(EditionsFilterMode.IgnoreLicenseEditions);
+        var mlfbs = ProductService.GetAllMlfb(EditionsFilterMode.None);
         var filteredMlfbs = TstStructureHelper.FilterMlfbs(article.Mlfb, mlfbs).ToList();
         return filteredMlfbs.Any() ? new Article(filteredMlfbs.First()) : null;
     }

@@ -204,7 +204,7 @@ internal class IpcDeviceImportConverter : DefaultDeviceImportConverter
     {
         // Each returned pair gives a character index and the text to put there, overriding the
         // template at that position.
-        var keyValuePairs = Business.ProductDefinition.Helper.Ipc.IpcHelper.CharactersAtIndexSetByConfigurableIpcOption(structure as IProductDefinitionGraph, optionToTake);
+        var keyValuePairs = Cyravex.Business.ProductDefinition.Helper.Ipc.IpcHelper.CharactersAtIndexSetByConfigurableIpcOption(structure as IProductDefinitionGraph, optionToTake);
 
         foreach (var characterIndex in keyValuePairs)
         {

@@ -74,7 +74,7 @@ internal class KeyPanelImportConverter : DeviceImportConverterBase
     /// </summary>
     private Article? SearchFirstPossibleMlfb(Cyravex.Business.Model.IArticle article)
     {
-        var mlfbs = ProductService.GetAllMlfb(Business.EditionsFilterMode.DevelopmentOnly);
+        var mlfbs = ProductService.GetAllMlfb(Cyravex.Business.EditionsFilterMode.Use);
         var filteredMlfbs = TstStructureHelper.FilterMlfbs(article.Mlfb, mlfbs).ToList();
 
         if (filteredMlfbs.Any())

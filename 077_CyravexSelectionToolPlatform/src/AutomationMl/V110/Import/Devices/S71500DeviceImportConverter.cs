@@ -10,6 +10,7 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V110.Helpers;
+using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V110.Import.Devices;
 

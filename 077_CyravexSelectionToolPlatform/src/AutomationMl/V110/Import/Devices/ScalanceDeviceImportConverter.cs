@@ -54,8 +54,8 @@ internal class ScalanceDeviceImportConverter : DeviceImportConverterBase
 
         if (null == deviceItem) return;
 
-        device.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Main);
-        device.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.SubSystem);
+        device.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
+        device.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
 
         CreateAndPlugSingleDeviceItem(deviceItem, device);
     }

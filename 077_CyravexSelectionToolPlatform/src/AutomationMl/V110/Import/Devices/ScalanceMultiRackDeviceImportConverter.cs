@@ -65,7 +65,7 @@ internal class ScalanceMultiRackDeviceImportConverter : DeviceImportConverterBas
             var position = rack == null ? deviceItem.PositionNumber.ToString() : MapSlotPosition(deviceItem.PositionNumber, rack);
 
             var article = rack == null ? CreateArticle(deviceItem: deviceItem, mlfb: deviceItemArticle.Mlfb)
-                                         : CreateArticle(rack: rack, position ,deviceItem, deviceItemArticle.Mlfb);
+                                         : CreateArticle(rack, position, deviceItem, deviceItemArticle.Mlfb);
 
             var networkInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
             BuildNetworkInterfacesAndPorts(device, networkInterfaces, article);

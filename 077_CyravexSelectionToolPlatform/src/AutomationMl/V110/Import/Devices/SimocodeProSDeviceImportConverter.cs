@@ -100,7 +100,7 @@ internal class SimocodeProSDeviceImportConverter : DeviceImportConverterBase
             else 
             {
                 var slot = orderedSlots[slotPosition];
-                var article = CreateArticle(rack: rack, position: slot.Name, deviceItem, deviceItemArticle.Mlfb);
+                var article = CreateArticle(rack, slot.Name, deviceItem, deviceItemArticle.Mlfb);
 
                 var networkInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
                 BuildNetworkInterfacesAndPorts(device, networkInterfaces, article);

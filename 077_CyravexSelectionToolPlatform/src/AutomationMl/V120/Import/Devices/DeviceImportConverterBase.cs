@@ -14,6 +14,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Pro;
 using Cyravex.SelectionTool.Platform.AutomationMl.V120.Helpers;
 using EquipmentTypeEnum = Cyravex.Business.SelectionTool.Services.EquipmentTypeEnum;
+using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 {
@@ -220,16 +221,16 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
             switch (networkType)
             {
                 case "Ethernet":
-                    networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string> { "Ethernet" }, true));
-                    networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string> { "Profinet" }, true));
+                    networkInterfaces.AddRange(NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string> { "Ethernet" }, true));
+                    networkInterfaces.AddRange(NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string> { "Profinet" }, true));
                     break;
 
                 case "Profibus":
-                    networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string> { "Profibus" }, true));
+                    networkInterfaces.AddRange(NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string> { "Profibus" }, true));
                     break;
 
                 case "AsInterface":
-                    networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string> { "AsInterface" }, true));
+                    networkInterfaces.AddRange(NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string> { "AsInterface" }, true));
                     break;
             }
 
@@ -320,18 +321,18 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 
             // A missing key leaves the value null, and null is passed on to the device as is.
             article.TryGetValue("EquipmentLocation", out var equipmentLocation);
-            device.SetEquipmentIdentifierProperty(equipmentLocation?.ToString(), EquipmentTypeEnum.EquipmentLocation);
+            device.SetEquipmentIdentifierProperty(equipmentLocation?.ToString(), EquipmentTypeEnum.Location);
             article.TryGetValue("EquipmentUnit", out var equipmentUnit);
-            device.SetEquipmentIdentifierProperty(equipmentUnit?.ToString(), EquipmentTypeEnum.EquipmentUnit);
+            device.SetEquipmentIdentifierProperty(equipmentUnit?.ToString(), EquipmentTypeEnum.Unit);
             article.TryGetValue("EquipmentLabel", out var equipmentLabel);
-            device.SetEquipmentIdentifierProperty(equipmentLabel?.ToString(), EquipmentTypeEnum.EquipmentLabel);
+            device.SetEquipmentIdentifierProperty(equipmentLabel?.ToString(), EquipmentTypeEnum.Label);
         }
 
         protected void SetEquipmentIdentifierFromDeviceItem(Article article, IDeviceItem deviceItem)
         {
-            article.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.EquipmentLocation);
-            article.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.EquipmentUnit);
-            article.SetEquipmentIdentifierProperty(deviceItem.ProductDesignationIec, EquipmentTypeEnum.EquipmentLabel);
+            article.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
+            article.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
+            article.SetEquipmentIdentifierProperty(deviceItem.ProductDesignationIec, EquipmentTypeEnum.Label);
         }
 
         #endregion Equipment Identifier

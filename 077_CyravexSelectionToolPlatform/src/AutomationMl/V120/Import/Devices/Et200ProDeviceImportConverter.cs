@@ -62,7 +62,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
                 {
                     // Articles unknown in every edition get no cable medium, no accessories and no
                     // interfaces, but the article created above stays in the rack.
-                    if (!ProductService.CheckMlfbExists(newArticle.Mlfb, Cyravex.Business.EditionsFilterMode.All))
+                    if (!ProductService.CheckMlfbExists(newArticle.Mlfb, Cyravex.Business.EditionsFilterMode.None))
                         continue;
 
                     // The last part of the version string has the Cable Medium infos

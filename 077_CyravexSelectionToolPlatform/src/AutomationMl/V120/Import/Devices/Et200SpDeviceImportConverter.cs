@@ -48,7 +48,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 			{
 				// Known module numbers get bus adapters through the device factory; unknown ones
 				// get a plain accessory.
-				if (ProductService.CheckMlfbExists(imModule.Mlfb, EditionsFilterMode.EvenNotPurchasable))
+				if (ProductService.CheckMlfbExists(imModule.Mlfb, EditionsFilterMode.None))
 				{
 					DeviceFactory.AddAccessories(imModule, busAdapter.Mlfb.Yield());
 				}
@@ -174,7 +174,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 			}
 
 			var baseUnitAccessory = TstStructureHelper.GetDeviceItemAccessory(baseUnitDeviceItem);
-			if (ProductService.CheckMlfbExists(baseUnitAccessory.Mlfb, EditionsFilterMode.EvenNotReleased) && ProductService.IsMemberOfArticleGroup(baseUnitAccessory.Mlfb, "BaseUnit"))
+			if (ProductService.CheckMlfbExists(baseUnitAccessory.Mlfb, EditionsFilterMode.None) && ProductService.IsMemberOfArticleGroup(baseUnitAccessory.Mlfb, "BaseUnit"))
 			{
 				LocalSolutionGraph.AddAccessory(module, baseUnitAccessory);
 			}

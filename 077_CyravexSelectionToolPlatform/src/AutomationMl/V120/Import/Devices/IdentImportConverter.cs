@@ -82,7 +82,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 
 		private Article SearchFirstPossibleMlfb(IArticle article)
 		{
-			var allMlfbs = ProductService.GetAllMlfb(EditionsFilterMode.EvenNotReleased);
+			var allMlfbs = ProductService.GetAllMlfb(EditionsFilterMode.None);
 			var filteredMlfbs = TstStructureHelper.FilterMlfbs(article.Mlfb, allMlfbs).ToList();
 
 			return filteredMlfbs.Any() ? new Article(filteredMlfbs.First()) : null;

@@ -85,7 +85,7 @@ internal class IpcDeviceImportConverter : DefaultDeviceImportConverter
         var deviceTypeId = tstDevice.DeviceTypeId;
         var typeIdentifier = FormatTypeIdentifier(automationDevice.TypeIdentifier);
         var baseMlfb = GetBaseMlfb(deviceTypeId);
-        var networkType = IpcHelper.GetNetworkType(typeIdentifier);
+        var networkType = AutomationMl.Helpers.IpcHelper.GetNetworkType(typeIdentifier);
 
         // The third argument is the formatted type identifier, which CalculateNewMlfb receives as
         // its starting newMlfb. So the identifier text itself is the template that gets patched.
@@ -320,8 +320,8 @@ internal class IpcDeviceImportConverter : DefaultDeviceImportConverter
 
     private void SetUserSelectionValues(IEnumerable<KeyValuePair<string, string>> userSelections, Device device)
     {
-        var formattedUserSelections = userSelections.GetFormattedUserSelections();
-        device.SetUserSelectionsProperty(formattedUserSelections);
+        var formattedUserSelections = UserSelectionPersistenceHelper.GetFormattedUserSelections(userSelections);
+        UserSelectionPersistenceHelper.SetUserSelectionsProperty(device, formattedUserSelections);
     }
 
     /// <summary>

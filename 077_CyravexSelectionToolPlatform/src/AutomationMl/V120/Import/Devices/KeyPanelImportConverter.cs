@@ -85,7 +85,7 @@ internal class KeyPanelImportConverter : DeviceImportConverterBase
     {
         // All editions are searched, so the match does not depend on the edition filter currently
         // active.
-        var availableMlfbs = ProductService.GetAllMlfb(EditionsFilterMode.All);
+        var availableMlfbs = ProductService.GetAllMlfb(EditionsFilterMode.None);
         var possibleMlfbs = article.Mlfb.FilterMlfbs(availableMlfbs).ToList();
         if (possibleMlfbs.Any())
         {

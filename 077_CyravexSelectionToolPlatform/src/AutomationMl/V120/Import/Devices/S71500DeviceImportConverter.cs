@@ -13,6 +13,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
     using Base.Services;
     using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
     using Helpers;
+    using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 
     /// <summary>
     /// S7-1500 converter that extends the default rack handling with free accessories and the H/R

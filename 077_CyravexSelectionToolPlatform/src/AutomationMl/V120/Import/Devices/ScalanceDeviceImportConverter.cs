@@ -78,7 +78,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
             }
 
             AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationRackItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
-            AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationRackItem.PlantDesignationIec, EquipmentTypeEnum.Plant);
+            AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationRackItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
             CreateAndPlugSingleDeviceItem(automationRackItem, device);
         }
 

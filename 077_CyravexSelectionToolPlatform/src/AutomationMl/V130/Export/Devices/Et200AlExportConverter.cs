@@ -6,9 +6,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.GraphExtensions;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Services;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.State.Export;
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.V130.Extensions;
 using Cyravex.Aml.Apc.Common.Interface;
@@ -164,7 +163,7 @@ internal class Et200SpExportConverter : ExportConverterBase
         => accessories.Where(x => !IsBusAdapter(x));
 
     private IEnumerable<Article> GetSourceBusAdapters(Article article) 
-        => article.GetSubArticlesDirect(SolutionGraph).Where(IsBusAdapter).ToList();
+        => article.GetSubArticlesDirect<Article>(SolutionGraph).Where(IsBusAdapter).ToList();
 
     private bool IsBusAdapter(Article article) 
         => ProductService.IsMemberOfArticleGroup(article.Mlfb, "BusAdapter");

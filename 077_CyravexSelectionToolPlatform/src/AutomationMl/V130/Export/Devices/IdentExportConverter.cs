@@ -3,7 +3,6 @@ using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.State.Export;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Extensions;

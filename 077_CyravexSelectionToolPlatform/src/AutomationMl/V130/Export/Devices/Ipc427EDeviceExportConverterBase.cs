@@ -1,3 +1,4 @@
+using Cyravex.Aml.Apc.Common.Extensions;
 using static Cyravex.Business.SelectionTool.Model.Module;
 using System.Text.RegularExpressions;
 using Cyravex.Aml.Apc.V130.Interface;
@@ -76,7 +77,7 @@ abstract class Ipc427EDeviceExportConverterBase : DefaultDeviceExportConverter
       communicationInterface.Label = communicationInterface.Label.Replace("Profinet_", "X");
       // Enumerating renames ports and stores their IDs, so it runs once here and the same list
       // feeds both AddNode and the interface.
-      var ports = CreateIpcPorts(networkInterface).ToList();
+      var ports = CreateIpcPorts(networkInterface).ToList<Cyravex.Aml.Apc.Common.Interface.IModelBase>();
 
       AddNode(interfaceDeviceItem, ports, networkInterface);
       if (networkInterface.NetworkType != NetworkTypes.Profibus)

@@ -12,11 +12,6 @@ using Cyravex.Collections;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.Model;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Model;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Model.Network;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Model.Hardware;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Model.Technology;
-using AttributesHelper = Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers.AttributesHelper;
 using AutomationMlAttributesHelper = Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers.AutomationMlAttributesHelper;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
@@ -166,7 +161,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
                 return type;
             }
 
-            IpcHelper.GetIpcNetworkFlag(networkInterfaces);
+            AutomationMl.Helpers.IpcHelper.GetIpcNetworkFlag(networkInterfaces);
 
             return type;
         }

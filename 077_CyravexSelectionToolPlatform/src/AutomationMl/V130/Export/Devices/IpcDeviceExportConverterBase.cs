@@ -1,3 +1,4 @@
+using Cyravex.Aml.Apc.Common.Extensions;
 using static Cyravex.Business.SelectionTool.Model.Module;
 using System.Linq;
 using Cyravex.Aml.Apc.V130.Interface;
@@ -73,7 +74,7 @@ abstract class IpcDeviceExportConverterBase : DefaultDeviceExportConverter
 
       // Enumerating stores port IDs on the model, so it runs once here and the same list feeds
       // both AddNode and the interface.
-      var ports = CreateIpcPorts(networkInterface).ToList();
+      var ports = CreateIpcPorts(networkInterface).ToList<Cyravex.Aml.Apc.Common.Interface.IModelBase>();
 
       AddNode(interfaceDeviceItem, ports, networkInterface);
       if (networkInterface.NetworkType != NetworkTypes.Profibus)

@@ -1,3 +1,4 @@
+using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Aml.Apc.V100.Extensions;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Business.SelectionTool.Model;

@@ -56,7 +56,7 @@ internal class ProfibusExportConverter : NetworkExportConverterBase
     /// </summary>
     private LogicalConnection? GetMasterConnection(LogicalConnection connection)
     {
-        Network network = connection.Network;
+        var network = connection.Network;
 
         return SolutionGraph.GetIdentifiableAssociations<LogicalConnection>()
             .Where(conn => conn.Network.Id == network.Id)
@@ -65,7 +65,7 @@ internal class ProfibusExportConverter : NetworkExportConverterBase
 
     private IInternalLink? GetSlaveDpMasterLink(LogicalConnection profibusConnection)
     {
-        Network network = profibusConnection.Network;
+        var network = profibusConnection.Network;
         NetworkInterface slave = profibusConnection.NetworkInterface;
         LogicalConnection masterConnection = GetMasterConnection(profibusConnection);
         if (null == masterConnection)
@@ -79,7 +79,7 @@ internal class ProfibusExportConverter : NetworkExportConverterBase
             $"{profibusConnection.Source.Name}_{profibusConnection.Target.Name}");
 
         string slaveInterfaceId = slave.GetAutomationMlIdProperty();
-        string masterIoSystem = ((GraphElement)masterConnection.NetworkInterface).GetProperty("AutomationMlIoSystemId") as string;
+        string masterIoSystem = ((Cyravex.Graph.GraphElement)masterConnection.NetworkInterface).GetProperty("AutomationMlIoSystemId") as string;
         // If either id is missing, the slave keeps only its node link.
         if (string.IsNullOrEmpty(slaveInterfaceId) || string.IsNullOrEmpty(masterIoSystem))
         {

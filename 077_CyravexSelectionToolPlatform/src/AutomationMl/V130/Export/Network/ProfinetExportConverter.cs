@@ -49,8 +49,8 @@ internal class ProfinetExportConverter : NetworkExportConverterBase
     /// </summary>
     private IInternalLink CreateIoSytemLink(Connection connection)
     {
-        INode sender = connection.Source;
-        INode receiver = connection.Target;
+        Cyravex.Graph.INode sender = connection.Source;
+        Cyravex.Graph.INode receiver = connection.Target;
 
         //Get network interface from solutionGraph with the sender ID
         NetworkInterface plcNetworkInterface = SolutionGraph.GetIdentifiable<NetworkInterface>(sender.Id);

@@ -10,7 +10,6 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 {
     #region Using
 
-    using Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices.Interface;
 
     using Helpers;
     using System.Collections.Generic;

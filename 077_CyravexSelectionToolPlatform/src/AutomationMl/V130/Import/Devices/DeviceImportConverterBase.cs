@@ -1,3 +1,4 @@
+using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -219,14 +220,14 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 					// An Ethernet node matches both Ethernet and Profinet interfaces, with
 					// Ethernet ones listed first. This order decides which one FirstOrDefault
 					// picks when no label is given.
-					networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string>() { "Ethernet" }));
-					networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string>() { "Profinet" }));
+					networkInterfaces.AddRange(Cyravex.Business.SelectionTool.Model.Network.NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string>() { "Ethernet" }));
+					networkInterfaces.AddRange(Cyravex.Business.SelectionTool.Model.Network.NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string>() { "Profinet" }));
 					break;
 				case "Profibus":
-					networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string>() { "Profibus" }));
+					networkInterfaces.AddRange(Cyravex.Business.SelectionTool.Model.Network.NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string>() { "Profibus" }));
 					break;
 				case "AsInterface":
-					networkInterfaces.AddRange(LocalSolutionGraph.GetNetworkInterfaces(article, new List<string>() { "AsInterface" }));
+					networkInterfaces.AddRange(Cyravex.Business.SelectionTool.Model.Network.NetworkHelper.GetNetworkInterfaces(LocalSolutionGraph, article, new List<string>() { "AsInterface" }));
 					break;
 			}
 			return networkInterfaces;

@@ -93,7 +93,7 @@ internal class Et200IspDeviceImportConverter : DeviceImportConverterBase
             var article = CreateArticle(rack, slot.Name, deviceItem, tstArticle.Mlfb);
             // For an interface module the device item itself is its communication interface; other
             // modules list their interfaces as children.
-            var deviceInterfaces = ProductService.IsInterfaceModule(article.Mlfb)
+            var deviceInterfaces = Helper.IsInterfaceModule(ProductService, article.Mlfb)
                 ? ((ICommunicationInterface)deviceItem).Yield()
                 : deviceItem.GetDeviceItemInterfaces();
             BuildNetworkInterfacesAndPorts(device, deviceInterfaces, article);

@@ -84,7 +84,7 @@ internal class Et200ProDeviceImportConverter : DeviceImportConverterBase
             {
                 // The firmware version holds the cable profile here; an unknown order number skips
                 // the item, including its interfaces and ports.
-                if (!ProductService.CheckMlfbExists(article.Mlfb, Business.EditionsFilterMode.None)) continue;
+                if (!ProductService.CheckMlfbExists(article.Mlfb, Cyravex.Business.EditionsFilterMode.None)) continue;
                 // Only the last "/"-separated part is kept, e.g. "a/b/M12" gives "M12".
                 article["CableMedium"] = item.FirmwareVersion.Split('/').Last();
                 DeviceFactory.AddDefaultAccessories(article);

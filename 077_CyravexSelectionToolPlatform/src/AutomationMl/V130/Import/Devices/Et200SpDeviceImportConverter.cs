@@ -52,7 +52,7 @@ internal class Et200SpDeviceImportConverter : DeviceImportConverterBase
         {
             // Catalogue products get bus adapters through the device factory's accessory handling.
             // For unknown MLFBs, a plain accessory is created and added directly.
-            if (ProductService.CheckMlfbExists(imModule.Mlfb, EditionsFilterMode.NonTechProducts))
+            if (ProductService.CheckMlfbExists(imModule.Mlfb, EditionsFilterMode.Use))
             {
                 DeviceFactory.AddAccessories(imModule, busAdapter.Mlfb.Yield());
             }
@@ -215,7 +215,7 @@ internal class Et200SpDeviceImportConverter : DeviceImportConverterBase
 
         // The base unit is only attached if its MLFB is an orderable article in the "BaseUnit"
         // group. Otherwise it is dropped without any message.
-        if (ProductService.CheckMlfbExists(tstAccessory.Mlfb, EditionsFilterMode.ArticlesOnly)
+        if (ProductService.CheckMlfbExists(tstAccessory.Mlfb, EditionsFilterMode.Use)
             && ProductService.IsMemberOfArticleGroup(tstAccessory.Mlfb, "BaseUnit"))
         {
             LocalSolutionGraph.AddAccessory(module, tstAccessory);

@@ -82,7 +82,7 @@ internal class IdentImportConverter : DeviceImportConverterBase
     {
         // This loads the full article MLFB list on every call, once for each imported
         // identification device.
-        var availableMlfbList = ProductService.GetAllMlfb(EditionsFilterMode.ArticlesOnly);
+        var availableMlfbList = ProductService.GetAllMlfb(EditionsFilterMode.Use);
         var result = TstStructureHelper.FilterMlfbs(article.Mlfb, availableMlfbList).ToList();
 
         if (result.Any())

@@ -153,7 +153,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 
         private string GetBaseMlfb(string deviceTypeId)
         {
-            IValue baseMlfbValue = ProductService.GetArticlePropertyValue(deviceTypeId, "BasicMlfb");
+            var baseMlfbValue = ProductService.GetArticlePropertyValue(deviceTypeId, "BasicMlfb");
 
             return baseMlfbValue.AsString();
         }

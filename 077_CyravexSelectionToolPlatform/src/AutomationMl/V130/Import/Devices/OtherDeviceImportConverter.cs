@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices.Interface;
 using System.ComponentModel.Composition;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;

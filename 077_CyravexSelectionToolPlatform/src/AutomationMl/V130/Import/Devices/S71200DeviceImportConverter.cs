@@ -6,7 +6,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices.Interface;
+using Cyravex.Aml.Apc.Common.Interface;
 using System.ComponentModel.Composition;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;

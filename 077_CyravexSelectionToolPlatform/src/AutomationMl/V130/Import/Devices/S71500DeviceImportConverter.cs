@@ -1,3 +1,4 @@
+using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 using Cyravex.Aml.Apc.V130.Interface;
 using Cyravex.Aml.Apc.Common.Extensions;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
@@ -9,7 +10,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V130.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices.Interface;
 using System.ComponentModel.Composition;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices;

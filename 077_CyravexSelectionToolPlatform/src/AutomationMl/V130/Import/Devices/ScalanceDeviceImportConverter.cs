@@ -86,7 +86,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 
             // The tag and location identifiers come from the first device item of the first
             // structure, and both are set before any article is created.
-            device.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Tag);
+            device.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Label);
             device.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.Location);
 
             this.CreateAndPlugSingleDeviceItem(deviceItem, device);

@@ -3,7 +3,6 @@ using Cyravex.Aml.Common;
 using Cyravex.Aml.Common.Schema;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Rack;
 using NetworkInterface = Cyravex.Business.SelectionTool.Model.Network.NetworkInterface;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices;

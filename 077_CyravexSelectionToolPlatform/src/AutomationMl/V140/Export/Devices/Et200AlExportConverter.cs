@@ -7,7 +7,7 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Model;
+using Cyravex.SelectionTool.Platform.AutomationMl.Model;
 using System.Collections;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices

@@ -11,9 +11,8 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.Export.Devices;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Extensions;
+using Cyravex.Aml.Apc.V140.Extensions;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
 
 #endregion

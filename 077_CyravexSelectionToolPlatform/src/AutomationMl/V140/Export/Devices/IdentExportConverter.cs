@@ -10,7 +10,6 @@ using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
-using Cyravex.SelectionTool.Platform.AutomationMl.Export.Devices;
 using Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
 

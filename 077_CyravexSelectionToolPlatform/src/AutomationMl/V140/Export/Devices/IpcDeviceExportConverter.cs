@@ -10,9 +10,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices.Base;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Model;
 using Cyravex.SelectionTool.Platform.AutomationMl.Model;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices;

@@ -68,7 +68,7 @@ internal abstract class IpcDeviceExportConverterBase : DefaultDeviceExportConver
 
             // Materialised once because the iterator creates ports and writes their ids on each
             // run, and the list is used twice below.
-            var ports = CreateIpcPorts(networkInterface).ToList();
+            var ports = CreateIpcPorts(networkInterface).ToList<Cyravex.Aml.Apc.Common.Interface.IModelBase>();
 
             AddNode(interfaceItem, ports, networkInterface);
 

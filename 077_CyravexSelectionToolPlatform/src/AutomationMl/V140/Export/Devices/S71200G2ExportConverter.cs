@@ -1,7 +1,6 @@
 using Cyravex.Aml.Apc.V140.Interface;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.FromPreparations;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
 {

@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.FromPreparations;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
 {

@@ -9,7 +9,6 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers.Attributes;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices;
 

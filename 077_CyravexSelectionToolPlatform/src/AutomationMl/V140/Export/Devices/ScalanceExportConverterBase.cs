@@ -7,7 +7,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers.Attributes;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices;
 

@@ -101,7 +101,7 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
     /// <returns>First possible mlfb</returns>
     private Article? SearchFirstPossibleMlfb(IArticle article)
     {
-        var allMlfb = ProductService.GetAllMlfb(EditionsFilterMode.All);
+        var allMlfb = ProductService.GetAllMlfb(EditionsFilterMode.None);
         var mlfb = TstStructureHelper.FilterMlfbs(article.Mlfb, allMlfb).ToList();
 
         if (!mlfb.Any())

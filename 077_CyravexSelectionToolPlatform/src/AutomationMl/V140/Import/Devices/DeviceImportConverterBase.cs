@@ -1,3 +1,4 @@
+using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Interface;
@@ -12,7 +13,6 @@ using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.IoSystems.Pro;
 using Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers;
-using Cyravex.SelectionTool.Platform.AutomationMl.V140.Import.Infrastructure;
 
 namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Import.Devices
 {
@@ -339,20 +339,20 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Import.Devices
                 return;
             }
             article.TryGetValue("EquipmentLocation", out var locationIdentifier);
-            device.SetEquipmentIdentifierProperty(locationIdentifier?.ToString(), EquipmentTypeEnum.LocationIdentifier);
+            device.SetEquipmentIdentifierProperty(locationIdentifier?.ToString(), EquipmentTypeEnum.Location);
 
             article.TryGetValue("EquipmentUnit", out var plantDesignation);
-            device.SetEquipmentIdentifierProperty(plantDesignation?.ToString(), EquipmentTypeEnum.PlantDesignation);
+            device.SetEquipmentIdentifierProperty(plantDesignation?.ToString(), EquipmentTypeEnum.Unit);
 
             article.TryGetValue("EquipmentLabel", out var productDesignation);
-            device.SetEquipmentIdentifierProperty(productDesignation?.ToString(), EquipmentTypeEnum.ProductDesignation);
+            device.SetEquipmentIdentifierProperty(productDesignation?.ToString(), EquipmentTypeEnum.Label);
         }
 
         protected void SetEquipmentIdentifierFromDeviceItem(Article article, IDeviceItem deviceItem)
         {
-            article.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.LocationIdentifier);
-            article.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.PlantDesignation);
-            article.SetEquipmentIdentifierProperty(deviceItem.ProductDesignationIec, EquipmentTypeEnum.ProductDesignation);
+            article.SetEquipmentIdentifierProperty(deviceItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
+            article.SetEquipmentIdentifierProperty(deviceItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
+            article.SetEquipmentIdentifierProperty(deviceItem.ProductDesignationIec, EquipmentTypeEnum.Label);
         }
 
         private void SetNetworkInterfaceConnection(NetworkInterface networkInterface, string subnet, string networkType)

@@ -1,3 +1,4 @@
+using S = Cyravex.Business.SelectionTool.Specific.IoSystems.S;
 using System;
 using System.Collections.Generic;
 using System.Linq;

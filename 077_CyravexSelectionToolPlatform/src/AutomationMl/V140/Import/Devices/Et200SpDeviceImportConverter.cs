@@ -245,7 +245,7 @@ internal class Et200SpDeviceImportConverter : DeviceImportConverterBase
 
         // Only base units in a current edition and in the "BaseUnit" group are attached; others
         // are dropped without notice.
-        if (ProductService.CheckMlfbExists(baseUnitArticle.Mlfb, EditionsFilterMode.New) &&
+        if (ProductService.CheckMlfbExists(baseUnitArticle.Mlfb, EditionsFilterMode.Use) &&
             ProductService.IsMemberOfArticleGroup(baseUnitArticle.Mlfb, "BaseUnit"))
         {
             LocalSolutionGraph.AddAccessory(module, baseUnitArticle);

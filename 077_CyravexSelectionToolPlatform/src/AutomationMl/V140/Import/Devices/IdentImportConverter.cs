@@ -94,7 +94,7 @@ internal class IdentImportConverter : DeviceImportConverterBase
     {
         // Only new-edition MLFBs are candidates, so devices that exist only in older editions are
         // not imported.
-        var allArticles = ProductService.GetAllMlfb(EditionsFilterMode.New);
+        var allArticles = ProductService.GetAllMlfb(EditionsFilterMode.Use);
         var possibleMlfb = TstStructureHelper.FilterMlfbs(article.Mlfb, allArticles).ToList();
 
         if (possibleMlfb.Any())

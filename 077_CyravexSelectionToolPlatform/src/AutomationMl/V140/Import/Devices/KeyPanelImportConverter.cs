@@ -92,7 +92,7 @@ internal class KeyPanelImportConverter : DeviceImportConverterBase
     {
         // Only active editions count, so an order number found only in inactive editions yields no
         // article.
-        var viableArticle = ProductService.GetAllMlfb(EditionsFilterMode.ActiveOnly);
+        var viableArticle = ProductService.GetAllMlfb(EditionsFilterMode.Use);
         var allowedArticles = TstStructureHelper.FilterMlfbs(article.Mlfb, viableArticle).ToList();
 
         // The first match in catalogue order is used when several numbers fit; with no match, the

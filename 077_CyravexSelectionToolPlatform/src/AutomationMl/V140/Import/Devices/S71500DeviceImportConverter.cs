@@ -1,3 +1,4 @@
+using DevicePropertiesHelper = Cyravex.Base.Prism.SelectionTool.Commands.Helpers.DevicePropertiesHelper;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Aml.Apc.Common.Extensions;

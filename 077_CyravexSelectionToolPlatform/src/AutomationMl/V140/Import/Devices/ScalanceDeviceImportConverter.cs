@@ -61,7 +61,7 @@ internal class ScalanceDeviceImportConverter : DeviceImportConverterBase
 			if (!ProductService.IsMemberOfArticleGroup(tstArticle.Mlfb, "BusAdapter"))
 			{
 				AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationDeviceItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
-				AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationDeviceItem.PlantDesignationIec, EquipmentTypeEnum.PlantDesignation);
+				AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationDeviceItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
 				CreateAndPlugSingleDeviceItem(automationDeviceItem, device);
 			}
 		}

@@ -84,7 +84,7 @@ internal class ThinClientDeviceImportConverter : DeviceImportConverterBase
     /// </summary>
     private Article? SearchFirstPossibleMlfb(IArticle article)
     {
-        var allMlfbs = ProductService.GetAllMlfb(EditionsFilterMode.All);
+        var allMlfbs = ProductService.GetAllMlfb(EditionsFilterMode.None);
         var readMlfbs = article.Mlfb.FilterMlfbs(allMlfbs).ToList();
         return readMlfbs.Any() ? new Article(readMlfbs.First()) : null;
     }

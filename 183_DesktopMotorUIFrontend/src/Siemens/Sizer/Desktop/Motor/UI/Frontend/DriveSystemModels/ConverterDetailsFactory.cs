@@ -85,13 +85,13 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                     }
                     // A missing peak power becomes 0 before conversion, so the row shows 0 kW,
                     // e.g. 1200 W shows as 1.2 kW.
-                    maxPeakPower = UnitConverter.Convert(maxPeakPower ?? 0d, PowerUnit.W, PowerUnit.kW);
+                    maxPeakPower = UnitConverter.Convert(maxPeakPower ?? 0d, UnitId.W, UnitId.kW);
 
                     // Mean powers keep null instead of 0 until the rows are built, where they then
                     // fall back to 0.
-                    double? meanBrakingPower = Data.BrakingResistorResults.MeanBrakingPower == null ? (double?)null : UnitConverter.Convert(Data.BrakingResistorResults.MeanBrakingPower.Value, PowerUnit.W, PowerUnit.kW);
+                    double? meanBrakingPower = Data.BrakingResistorResults.MeanBrakingPower == null ? (double?)null : UnitConverter.Convert(Data.BrakingResistorResults.MeanBrakingPower.Value, UnitId.W, UnitId.kW);
                     double? utilization = Data.BrakingResistorResults.Utilization;
-                    double? loadMeanRegenerativePower = Data.BrakingResistorResults.LoadMeanRegenerativePower == null ? (double?)null : UnitConverter.Convert(Data.BrakingResistorResults.LoadMeanRegenerativePower.Value, PowerUnit.W, PowerUnit.kW);
+                    double? loadMeanRegenerativePower = Data.BrakingResistorResults.LoadMeanRegenerativePower == null ? (double?)null : UnitConverter.Convert(Data.BrakingResistorResults.LoadMeanRegenerativePower.Value, UnitId.W, UnitId.kW);
                     double? loadRegenerativeDutyCycle = Data.BrakingResistorResults.LoadRegenerativeDutyCycle;
                     double? loadCycleDuration = Data.BrakingResistorResults.LoadCycleDuration;
                     ValidationResult maxBrakingPowerValidationResult = Data.BrakingResistorResults.BrakingResistorDimensioningStatus.Ok_MaxBrakingPower;
@@ -122,8 +122,8 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                             Globalization,
                             new[]
                             {
-                                new KeyValuePair<SZDouble, UnitGroupId>(new SZDouble(UnitConverter.Convert(Data.BrakingResistorResults.MaximumBrakingPowerFromLoad ?? 0, PowerUnit.W, PowerUnit.kW)), PowerUnit.kW.GetUnitGroupID()),
-                                new KeyValuePair<SZDouble, UnitGroupId>(new SZDouble(UnitConverter.Convert(Data.BrakingResistorResults.MaximumBrakingPowerFromElectricalBrake ?? 0, PowerUnit.W, PowerUnit.kW)), PowerUnit.kW.GetUnitGroupID())
+                                new KeyValuePair<SZDouble, UnitGroupId>(new SZDouble(UnitConverter.Convert(Data.BrakingResistorResults.MaximumBrakingPowerFromLoad ?? 0, UnitId.W, UnitId.kW)), UnitGroupId.Power),
+                                new KeyValuePair<SZDouble, UnitGroupId>(new SZDouble(UnitConverter.Convert(Data.BrakingResistorResults.MaximumBrakingPowerFromElectricalBrake ?? 0, UnitId.W, UnitId.kW)), UnitGroupId.Power)
                             });
                         maxBrakingTooltip = tooltip.TooltipText;
                     }
@@ -137,12 +137,12 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                     // power, then max, mean and utilization against their limits.
                     ret = new List<SuitabilityDetailModel>()
                     {
-                        Helper.GetDetailModel(loadCycleDurationTranslation, loadCycleDuration ?? 0, null, TimeUnit.s.GetUnitGroupID(), ValidationResult.NotSet, true, _isPending),
-                        Helper.GetDetailModel(loadRegenerativeDutyCycleTranslation, loadRegenerativeDutyCycle ?? 0, null, PercentageUnit.percentage.GetUnitGroupID(), ValidationResult.NotSet, true, _isPending, loadRegenerativeDutyCycleTooltipTranslation),
-                        Helper.GetDetailModel(loadMeanRegenerativePowerTranslation, loadMeanRegenerativePower ?? 0, null, PowerUnit.kW.GetUnitGroupID(), ValidationResult.NotSet, true, _isPending, loadMeanRegenerativePowerTooltipTranslation),
-                        Helper.GetDetailModel(maxBrakingPowerSubNameParts.Item1, maxBrakingPowerSubNameParts.Item2, maxBrakingPowerSubNameParts.Item3, maxPeakPower ?? 0, maxPeakPowerNoUnitsInternal?.Value ?? 0, PowerUnit.kW.GetUnitGroupID(), maxBrakingPowerValidationResult, true, _isPending, maxBrakingTooltip),
-                        Helper.GetDetailModel(meanBrakingPowerSubNameParts.Item1, meanBrakingPowerSubNameParts.Item2, meanBrakingPowerSubNameParts.Item3, meanBrakingPower ?? 0, continuousPowerNoUnitsInternal?.Value ?? 0, PowerUnit.kW.GetUnitGroupID(), meanBrakingPowerValidationResult, energyUtilizationIsAvailable, _isPending),
-                        Helper.GetDetailModel(energyUtilizationTranslation, utilization ?? 0, 100d, PercentageUnit.percentage.GetUnitGroupID(), energyUtilizationValidationResult, energyUtilizationIsAvailable, _isPending)
+                        Helper.GetDetailModel(loadCycleDurationTranslation, loadCycleDuration ?? 0, null, UnitGroupId.Time, ValidationResult.Unknown, true, _isPending),
+                        Helper.GetDetailModel(loadRegenerativeDutyCycleTranslation, loadRegenerativeDutyCycle ?? 0, null, UnitGroupId.Percentage, ValidationResult.Unknown, true, _isPending, loadRegenerativeDutyCycleTooltipTranslation),
+                        Helper.GetDetailModel(loadMeanRegenerativePowerTranslation, loadMeanRegenerativePower ?? 0, null, UnitGroupId.Power, ValidationResult.Unknown, true, _isPending, loadMeanRegenerativePowerTooltipTranslation),
+                        Helper.GetDetailModel(maxBrakingPowerSubNameParts.Item1, maxBrakingPowerSubNameParts.Item2, maxBrakingPowerSubNameParts.Item3, maxPeakPower ?? 0, maxPeakPowerNoUnitsInternal?.Value ?? 0, UnitGroupId.Power, maxBrakingPowerValidationResult, true, _isPending, maxBrakingTooltip),
+                        Helper.GetDetailModel(meanBrakingPowerSubNameParts.Item1, meanBrakingPowerSubNameParts.Item2, meanBrakingPowerSubNameParts.Item3, meanBrakingPower ?? 0, continuousPowerNoUnitsInternal?.Value ?? 0, UnitGroupId.Power, meanBrakingPowerValidationResult, energyUtilizationIsAvailable, _isPending),
+                        Helper.GetDetailModel(energyUtilizationTranslation, utilization ?? 0, 100d, UnitGroupId.Percentage, energyUtilizationValidationResult, energyUtilizationIsAvailable, _isPending)
                     };
                 }
             }
@@ -172,9 +172,9 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemModels
                     // Without catalogue data, every limit falls back to 0.
                     ret = new List<SuitabilityDetailModel>()
                     {
-                        Helper.GetDetailModel(ohmicResistanceTranslation, 0d, Data.BrakingResistorResults.BrakingResistorCatalogData?.Resistance.Value ?? 0d, ResistanceUnit.Ohms.GetUnitGroupID(), ValidationResult.NotSet, showBrakingResistorDetails, _isPending),
-                        Helper.GetDetailModel(loadDurationSubNameParts.Item1, loadDurationSubNameParts.Item2, loadDurationSubNameParts.Item3, 0d, Data.BrakingResistorResults.BrakingResistorCatalogData?.StrainPeriod.Value ?? 0d, TimeUnit.s.GetUnitGroupID(), ValidationResult.NotSet, showBrakingResistorDetails, _isPending),
-                        Helper.GetDetailModel(cycleTimeTranslation, 0d, Data.BrakingResistorResults.BrakingResistorCatalogData?.CycleTime.Value ?? 0d, TimeUnit.s.GetUnitGroupID(), ValidationResult.NotSet, showBrakingResistorDetails, _isPending),
+                        Helper.GetDetailModel(ohmicResistanceTranslation, 0d, Data.BrakingResistorResults.BrakingResistorCatalogData?.Resistance.Value ?? 0d, UnitGroupId.Resistance, ValidationResult.Unknown, showBrakingResistorDetails, _isPending),
+                        Helper.GetDetailModel(loadDurationSubNameParts.Item1, loadDurationSubNameParts.Item2, loadDurationSubNameParts.Item3, 0d, Data.BrakingResistorResults.BrakingResistorCatalogData?.StrainPeriod.Value ?? 0d, UnitGroupId.Time, ValidationResult.Unknown, showBrakingResistorDetails, _isPending),
+                        Helper.GetDetailModel(cycleTimeTranslation, 0d, Data.BrakingResistorResults.BrakingResistorCatalogData?.CycleTime.Value ?? 0d, UnitGroupId.Time, ValidationResult.Unknown, showBrakingResistorDetails, _isPending),
                     };
                 }
             }

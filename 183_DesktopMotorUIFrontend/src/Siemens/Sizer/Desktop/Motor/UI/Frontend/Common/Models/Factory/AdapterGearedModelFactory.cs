@@ -105,7 +105,7 @@ public class AdapterGearedModelFactory : UIModelFactory
          return res;
 
       res.ProductAvailableInDatabase = this._detailsResult.ProductAvailableInDatabase;
-      res.UiMotorProductId = new UIMotorProductId(this._detailsResult.DataId);
+      res.UiMotorProductId = new UIMotorProductId(this._detailsResult.DataId, null);
       res.OrderNumber = ArticleWithQuantity.AddHyphens(this._detailsResult.MotorOrderNumber);
       res.Series = this._detailsResult.Series;
 
@@ -133,8 +133,8 @@ public class AdapterGearedModelFactory : UIModelFactory
       // At 87 Hz and 104 Hz the displayed power shows the catalog rating together with the actual
       // rating in brackets, and only when a catalog rating exists; any other frequency, or a
       // missing frequency, shows the actual rated power alone.
-      if (res.RatedPowerCatalog.DomainValue != null && (res.MotorFrequency.Compare().IsEqual(87.0) || res.MotorFrequency.Compare().IsEqual(104.0)))
-         res.DisplayRatedPower = new NumericOutputValue(this._gearedMotorBaseData.RatedPowerCatalog, this._gearedMotorBaseData.RatedPower, UnitGroupId.PowerMech, Separator.BRACKETS);
+      if (res.RatedPowerCatalog.DomainValue != null && (res.MotorFrequency.IsEqual(new SZDouble(87.0)) || res.MotorFrequency.IsEqual(new SZDouble(104.0))))
+         res.DisplayRatedPower = new NumericOutputValue(this._gearedMotorBaseData.RatedPowerCatalog, this._gearedMotorBaseData.RatedPower, UnitGroupId.PowerMech, Separator.Comma, null);
       else
          res.DisplayRatedPower = new NumericOutputValue(this._gearedMotorBaseData.RatedPower, UnitGroupId.PowerMech);
       res.ShaftHeight = new NumericOutputValue(this._gearedMotorBaseData.ShaftHeight, UnitGroupId.Length);
@@ -283,8 +283,8 @@ public class AdapterGearedModelFactory : UIModelFactory
       res.RatedPowerCatalog = new NumericOutputValue(ratedPowerCatalog, UnitGroupId.PowerMech);
       // Same display rule as for the base type: 87 Hz or 104 Hz with a catalog rating gives both
       // values with brackets, otherwise only the rated power.
-      if (res.RatedPowerCatalog.DomainValue != null && (res.MotorFrequency.Compare().IsEqual(87.0) || res.MotorFrequency.Compare().IsEqual(104.0)))
-         res.DisplayRatedPower = new NumericOutputValue(ratedPowerCatalog, ratedPower, UnitGroupId.PowerMech, Separator.BRACKETS);
+      if (res.RatedPowerCatalog.DomainValue != null && (res.MotorFrequency.IsEqual(new SZDouble(87.0)) || res.MotorFrequency.IsEqual(new SZDouble(104.0))))
+         res.DisplayRatedPower = new NumericOutputValue(ratedPowerCatalog, ratedPower, UnitGroupId.PowerMech, Separator.Comma, null);
       else
          res.DisplayRatedPower = new NumericOutputValue(ratedPower, UnitGroupId.PowerMech);
       res.RatedTorque = new NumericOutputValue(ratedTorque, UnitGroupId.Torque);
