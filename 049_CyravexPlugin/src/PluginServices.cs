@@ -81,6 +81,11 @@ public interface IStatusCalculationService
     void UpdateResult(IReadOnlyAccessor accessor, Guid ruleId, CalculationResult result) => UpdateResult(accessor?.Id, ruleId, result);
 
     /// <summary>
+    /// The same for a plug-in module (its id names it), as the safety evaluation (275) reports its automatic changes.
+    /// </summary>
+    void UpdateResult(string moduleId, ProgramModule module, Guid ruleId, CalculationResult result) => UpdateResult(moduleId, ruleId, result);
+
+    /// <summary>
     /// Marks the rule's result for the object as pending (still being calculated).
     /// </summary>
     void SetPending(string objectId, Guid ruleId);

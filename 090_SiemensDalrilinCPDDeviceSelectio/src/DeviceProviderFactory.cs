@@ -55,9 +55,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     break;
                 case "3NA":
                 case "3NE":
-                    // The fuse provider gets no IEC fuse selector here, so any call of its
-                    // ComplementMlfb that reaches an article dereferences a null selector.
-                    deviceProvider = new FuseProvider((string)mlfbRegex, services, null);
+                    deviceProvider = new FuseProvider((string)mlfbRegex, services, new Iec.Fused.IecFuseSelector(new DalrilinSqlCurveDataProvider()));
                     break;
                 case "3RB":
                 case "3RU":

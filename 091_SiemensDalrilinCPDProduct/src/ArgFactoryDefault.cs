@@ -32,12 +32,12 @@ namespace Siemens.Dalrilin.CPD.Product
         }
 
         /// <summary>
-        /// Motor starters use the soft starter's real starting time; other loads only add a
+        /// Soft-started motors use the soft starter's real starting time; other loads only add a
         /// start-up value when the overload class exceeds 10.
         /// </summary>
         internal override double? GetI2tFactorStartupCondition()
         {
-            if (m_Feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
+            if (m_Feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
             {
                 return GetI2tStartupConditionForMotorStarter();
             }

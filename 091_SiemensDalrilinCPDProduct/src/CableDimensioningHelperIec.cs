@@ -203,9 +203,9 @@ namespace Siemens.Dalrilin.CPD.Product
 			{
 				return false;
 			}
-			// SimocodePRO loads are unsupported unless the simulation marks them as current
+			// Soft-started motor loads are unsupported unless the simulation marks them as current
 			// limiting.
-			if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched
+			if (feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted
 				&& !feeder.AssociatedLoad.StsSimulationState.ApplicationParameters.IsCurrentLimiting)
 			{
 				return true;

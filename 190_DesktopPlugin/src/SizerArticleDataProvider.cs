@@ -459,7 +459,7 @@ namespace Desktop.Plugin
             // Only Product and AdditionalProduct select a description strategy. Any other type
             // passes both strategies as null to the builder.
             ArticleType articleType = article.GetArticleType();
-            if (articleType.Equals(ArticleType.Product))
+            if (articleType.Equals(ArticleType.PrimaryProduct))
             {
                 // The linear-motor check comes first. A linear axis never uses the gearbox
                 // strategies.
@@ -506,7 +506,7 @@ namespace Desktop.Plugin
             string articleDescription = string.Empty;
 
             ArticleType articleType = article.GetArticleType();
-            if (ArticleType.Product == articleType)
+            if (ArticleType.PrimaryProduct == articleType)
             {
                 // Assumes every drive system product has a parent container. A missing container
                 // raises an exception that the entry point catches.
@@ -725,7 +725,7 @@ namespace Desktop.Plugin
         {
             // Only the braking module itself is a product. Resistors and other articles are
             // described through the braking module that owns them.
-            if (ArticleType.Product == article.GetArticleType())
+            if (ArticleType.PrimaryProduct == article.GetArticleType())
             {
                 return BrakingModuleOrderListHelper.GetOrderListDescriptionForBrakingModule(article.Mlfb, Resolver!.
                     Resolve<IDBAdapterForFreqConv>(), Resolver.Resolve<ISizerDesktopGlobalization>(), culture);

@@ -9,6 +9,8 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+// The images are the bitmaps of 128, not the key strings of 120.
+using UIImages = Desktop.Common.Infrastructure.UIResources.UIImages;
 
 namespace Desktop.Plugin
 {
@@ -16,7 +18,7 @@ namespace Desktop.Plugin
     /// Resolves texts and pictures by culture, looking in the UI resources first and the data
     /// resources second.
     /// </summary>
-    public class SizerDesktopGlobalization : ISizerDesktopGlobalization
+    public class SizerDesktopGlobalization : ISizerDesktopGlobalization, ICultureProvider
     {
         private readonly ISizerLogging _logger;
         public SizerDesktopGlobalization(ISizerLogging logger)
@@ -24,7 +26,7 @@ namespace Desktop.Plugin
             _logger = logger;
         }
 
-        public ICultureProvider CultureProvider { get; set; }
+        public Cyravex.Plugin.ICultureProvider CultureProvider { get; set; }
 
         /// <summary>
         /// A null culture yields an empty string even when returnIdIfNotFound is true.

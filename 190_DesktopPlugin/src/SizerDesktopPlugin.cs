@@ -71,7 +71,7 @@ public sealed class SizerDesktopPlugin : TstPlugin
             new LoadCharacteristicModuleProvider(), new MechanicalDataModuleProvider(), new MotionProfileModuleProvider(),
             new SpindleWithLoadPointsModuleProvider(), new RotaryMotorModuleProvider(), new AlienMotorModuleProvider(),
             new DriveSystemModuleProvider(), new FrequencyConverterModuleProvider(), new MotorModuleProvider(),
-            new LineModuleProvider(), new DcLink24VModuleProvider(), new CsmDeviceModuleProvider(), new ControlUnitModuleProvider(),
+            new SizerCore.LineModuleProvider(), new DcLink24VModuleProvider(), new CsmDeviceModuleProvider(), new ControlUnitModuleProvider(),
             new ControlElectronics24VModuleProvider()
         };
     }
@@ -99,6 +99,7 @@ public sealed class SizerDesktopPlugin : TstPlugin
         _instances.Resolve<INameService>().NameService = backendServices.NameService;
         _instances.Resolve<IStatusCalculationService>().StatusCalculationService = backendServices.StatusCalculationService;
         _instances.Resolve<ICultureProvider>().CultureProvider = backendServices.CultureProvider;
+        _instances.Resolve<IPlcConfiguration>().PlcConfiguration = backendServices.PlcConfiguration;
         _instances.Resolve<INavigationService>().NavigationService = platformServices.NavigationService;
         _instances.Resolve<IPluginPopupService>().PluginPopupService = platformServices.PopupService;
 

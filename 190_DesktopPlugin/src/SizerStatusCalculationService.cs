@@ -6,7 +6,7 @@ namespace Desktop.Plugin
     /// Passes status and message queries to StatusCalculationService, which must be assigned before
     /// use. The overloads for object id, device and group each call the matching host overload.
     /// </summary>
-    public class SizerStatusCalculationService : Cyravex.Plugin.IStatusCalculationService, ISizerStatusCalculationService
+    public class SizerStatusCalculationService : Cyravex.Plugin.IStatusCalculationService, ISizerStatusCalculationService, IStatusCalculationService
     {
         public Cyravex.Plugin.IStatusCalculationService StatusCalculationService { get; set; }
 

@@ -59,7 +59,7 @@ namespace Desktop.Plugin;
         public object GetSettingsBindingValue(SettingsBindingKeys settingsBindingKey)
         {
             var name = GetPrefixedName(settingsBindingKey.ToString());
-            return ((object)_tstUserSettings).GetValue(name);
+            return _tstUserSettings.GetValue<object>(name);
         }
 
         public T GetSettingsBindingValue<T>(SettingsBindingKeys settingsBindingKey)

@@ -5,7 +5,8 @@ using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.Plugin;
-using Cyravex.Plugin.SolutionGraph;
+// Cyravex.Plugin.SolutionGraph is spelled Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph (above); the factory is the business one.
+using IDeviceFactory = Cyravex.Business.SelectionTool.Services.IDeviceFactory;
 
 namespace Cyravex.Talnedor.Product.Braumat.Adapter;
 

@@ -32,7 +32,8 @@ public class IpcProduct
 
     private void LoadCache(IProductService productService)
     {
-        var deviceTypeIds = productService.GetDeviceTypeIds(new DeviceFamily("Ipc"), EditionsFilterMode.DefaultFilter);
+        // The default editions filter of another version of the enum: the filtering member, Use.
+        var deviceTypeIds = productService.GetDeviceTypeIds(new DeviceFamily("Ipc"), EditionsFilterMode.Use);
         var newCache = new Dictionary<string, string>();
 
         foreach (var deviceTypeId in deviceTypeIds)

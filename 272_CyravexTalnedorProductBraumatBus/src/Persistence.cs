@@ -39,6 +39,19 @@ public class Persistence
       new PluginDelegateCommand(Save).Execute(json);
    }
 
+   /// <summary>
+   /// The same for a writer that is already inside a transaction (the graph that a transaction notification hands
+   /// over), where no command of its own may open one.
+   /// </summary>
+   public void Save(IGraph graph, BraumatModel model)
+   {
+      var json = JsonConvert.SerializeObject(model);
+      if (json != _device.GetProperty(DataKey))
+      {
+         Save(graph, (object)json);
+      }
+   }
+
    private void Save(IGraph graph, object json)
    {
       graph.GetWriter(_device).SetProperty(DataKey, (string)json);

@@ -4,6 +4,8 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.Base.Prism.SelectionTool.Plugin.OtherDeviceConfigurator;
+using IDeviceFactory = Cyravex.Plugin.IDeviceFactory;
+using DeviceType = Cyravex.Plugin.DeviceType;
 
 using System.ComponentModel;
 

@@ -28,7 +28,7 @@ public class AutoRemovedGroupResult : CalculationResult
         _root = root;
         _pluginSaver.Register(_root);
 
-        // Overwritten below; the result ends as a violation.
+        // Overwritten below; the result ends as an error.
         ResultType = CalculationResultType.Ok;
         DescriptionTextId = "SafetyEvaluation.AutoRemovedGroup.Message.Description";
         // The function list becomes one line per name, e.g. "- F1\n- F2".
@@ -36,7 +36,7 @@ public class AutoRemovedGroupResult : CalculationResult
         NameTextId = "SafetyEvaluation.AutoRemovedGroup.Message.Title";
         NameFormatStringParameters = [articleName, orderNumber];
         SuggestionTextId = "SafetyEvaluation.AutoRemovedGroup.Message.Suggestion";
-        ResultType = CalculationResultType.Violation;
+        ResultType = CalculationResultType.Error;
         CanBeDeleted = true;
     }
 

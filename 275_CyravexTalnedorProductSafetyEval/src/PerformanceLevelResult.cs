@@ -24,7 +24,7 @@ public class PerformanceLevelResult : CalculationResult
 
         NameFormatStringParameters = [new ProgramText($"SafetyEvaluation.PerformanceLevel.{performanceLevel}").Text];
 
-        ResultType = CalculationResultType.Violation;
+        ResultType = CalculationResultType.Error;
     }
 
     public override string DescriptionTextId { get; }

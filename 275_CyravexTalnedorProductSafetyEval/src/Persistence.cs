@@ -48,7 +48,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business
 			return new Dictionary<string, SafetyValues>();
 		}
 
-		public Root? LoadRoot(IReadOnlyGraph graph, ISafetyValuesService safetyValuesService, Root? current)
+		public Root? LoadRoot(IReadOnlyGraph graph, ISafetyValuesService safetyValuesService, Root? current = null)
 		{
 			string? safetyEvaluationSettings = graph.GetProject().GetProperty(DataKey);
 
@@ -297,7 +297,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business
 		}
 
 		public void ReplaceSafetyValues(IReadOnlyDevice device, IReadOnlyArticle? article, UseCase useCase,
-			SafetyValues values, IGraph graph, Root root, Group group)
+			SafetyValues values, IGraph graph, Root root, Group group = null)
 		{
 			var writableDevice = graph.GetWriter(device);
 			// An "other" device is first turned into a safety device using the new order number,

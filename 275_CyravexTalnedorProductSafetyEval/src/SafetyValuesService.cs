@@ -92,7 +92,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business
 
 				// Only when the channel has no usable T2 of its own is one taken from its groups,
 				// and the result is written back onto the channel itself.
-				if (IsZeroOrNaN(channel.T2) || channel.T2Frequency == FrequencyTimeSpan.Never)
+				if (IsZeroOrNaN(channel.T2) || channel.T2Frequency == FrequencyTimeSpan.None)
 				{
 					var frequencyData = ExtractSafetyValuesFromChannelGroups(channel)
 						.Select(x => new Frequency(x.T2, x.T2Frequency.ConvertToTimeSpan()));
@@ -234,7 +234,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business
 					safetyValues.Mttfd,
 					safetyValues.CcfPoints,
 					safetyValues.Subsystem,
-					Calculation.Fields.TestingChannelMttfd.AtLeastOneIsOutdated
+					Calculation.Fields.TestingChannelMttfd.Smaller50
 				);
 				safetyValues.Pfhd = pfhd.ValueOr(Pfhd.None);
 

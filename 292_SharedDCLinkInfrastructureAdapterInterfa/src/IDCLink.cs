@@ -93,4 +93,7 @@ public interface IDCLink : IReadOnlyDCLink
     void SetPowerFactorsForGroup(int groupId, PowerFactors powerFactors);
     void SetShouldConsiderAdditionalPowersCheckStatus(bool shouldConsiderAdditionalPowers);
     void SetShowPowerComponents(bool showPowerComponents);
+
+    // Adds a line module to the DC link and hands it out (149's DCLink; 190's navigator creates one before opening its page).
+    Shared.Converter.Infrastructure.Adapter.Interfaces.LineModule.ILineModule CreateLineModule();
 }

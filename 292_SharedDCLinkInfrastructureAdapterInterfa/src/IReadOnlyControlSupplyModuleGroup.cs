@@ -1,13 +1,14 @@
 using System.Collections.Generic;
+using Shared.Common.Infrastructure.Commons.NewAdapterGeneration;
 
 namespace Shared.DCLink.Infrastructure.Adapter.Interfaces;
 
 /// <summary>
-/// Read access to the group of control supply modules of a DC link.
+/// Read access to the group of control supply modules of a DC link (identifiable, as 151's properties view takes it).
 /// </summary>
-public interface IReadOnlyControlSupplyModuleGroup
+public interface IReadOnlyControlSupplyModuleGroup : IReadOnlyIdentifiable
 {
-    string Id { get; }
+    new string Id { get; }
     string Name { get; }
     IEnumerable<IReadOnlyControlSupplyModule> GetControlSupplyModules();
     IReadOnlyControlSupplyModule? GetControlSupplyModuleById(string deviceId);

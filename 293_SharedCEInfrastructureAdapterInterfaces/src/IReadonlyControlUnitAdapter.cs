@@ -96,6 +96,9 @@ public interface IControlUnitAdapter : IReadonlyControlUnitAdapter, IExpanderSta
     // State and results of the control unit's own checks, written by the CE brokers.
     void SaveValidationState(ValidationState validationState);
 
+    // The unit's product (115's ControlUnitAdapter; 190's article data provider asks it for the article image).
+    Shared.Common.Infrastructure.Commons.ProductAdapter.IReadOnlyProduct GetProduct();
+
     void SaveValidationResult(AssignmentValidationData assignmentValidationData, TerminalModuleValidationData terminalModuleValidationData, CoupledDrivesValidationData coupledDrivesValidationData, double? utilization, bool hasConfig, IConfigurationStatus configurationStatus);
 
     void DeleteValidationResults();

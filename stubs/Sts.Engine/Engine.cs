@@ -180,6 +180,9 @@ namespace Sts.Engine
                 ui.Numeric("SelectedMotor.RatedTorqueElement").SetNumber(ratedTorque);
                 ui.Numeric("SelectedMotor.RelPullupTorqueElement").SetNumber(1.8);
                 ui.Numeric("SelectedMotor.RelBreakDownTorqueElement").SetNumber(2.8);
+                // The selected motor's label: article number, manufacturer and efficiency class (η 0.9: IE2).
+                ui.Text("DataTab.Motor.MotorLabelElement").Value =
+                    $"GM{ratedPower.ToString("0.##", CultureInfo.InvariantCulture)}-{poles}P Generic IE2";
 
                 const double relLockedCurrent = 7.0, relLockedTorque = 2.0;
                 bool currentLimiting = ui.Bool("GraphTab.IsCurrentLimiting").Value;

@@ -13,6 +13,7 @@ using Moq;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator;
+using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC;
 using Unity;
 using Unity.Lifetime;
@@ -42,6 +43,8 @@ public sealed class DesignerPlugin : CpdDesktopPlugin
     public ICpdDataProvider DataProvider => m_CpdDataProvider;
     public UserSettings UserSettings => m_UserSettings;
     public ICpdService CpdService => m_CpdService;
+    public ILoadDataProviderIec LoadDataProviderIec => m_LoadDataProviderIec;
+    public IHybridStarterHelper HybridStarterHelper => m_HybridStarterHelper;
 
     /// <summary>The report's object creators, joined as RegisterReportingListners joins them.</summary>
     internal ReportObjectCreator CreateReportObjectCreator() => new(m_Services, m_CpdService, m_AccessoriesCreators,

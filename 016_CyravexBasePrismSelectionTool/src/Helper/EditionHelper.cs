@@ -165,8 +165,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 		/// </summary>
 		public static IEnumerable<string> GetAllMlfbWithoutPseudoArticle()
 		{
-			IEnumerable<string> allMlfb = ProductService.GetAllMlfb(EditionsFilterMode.Exclude);
-			IEnumerable<string> articleGroupMembers = ProductService.GetArticleGroupMembers(null, EditionsFilterMode.Exclude, new string[]
+			IEnumerable<string> allMlfb = ProductService.GetAllMlfb(EditionsFilterMode.None);
+			IEnumerable<string> articleGroupMembers = ProductService.GetArticleGroupMembers(null, EditionsFilterMode.None, new string[]
 			{
 				"PseudoArticle"
 			});

@@ -47,7 +47,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
         {
             return searchResults.Where(
                 searchResult =>
-                    productService.GetDeviceTypeIdsForArticle(searchResult.Mlfb, EditionsFilterMode.All).Any()
+                    productService.GetDeviceTypeIdsForArticle(searchResult.Mlfb, EditionsFilterMode.None).Any()
             );
         }
 
@@ -281,7 +281,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
         {
             // Ignoring the edition widens the lookup to all editions; otherwise only the edition
             // part is searched.
-            var editionFilter = ignoresEdition ? EditionsFilterMode.All : EditionsFilterMode.EditionPart;
+            var editionFilter = ignoresEdition ? EditionsFilterMode.None : EditionsFilterMode.Use;
             var familyFilterApplies = !string.IsNullOrEmpty(familyFilter);
             var deviceTypeFilterApplies = !string.IsNullOrEmpty(deviceTypeFilter);
             // Whenever a device type filter is set, it takes precedence and the family filter is

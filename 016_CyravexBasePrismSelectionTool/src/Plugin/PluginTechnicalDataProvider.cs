@@ -71,14 +71,14 @@ internal class PluginTechnicalDataProvider : ITechnicalDataProvider
     {
         ArgumentNullException.ThrowIfNull(searchPattern);
 
-        return _productService.GetAllMlfb(EditionsFilterMode.ReleasedItems)
+        return _productService.GetAllMlfb(EditionsFilterMode.Use)
                               .Where(mlfb => searchPattern.IsMatch(mlfb))
                               .Select(mlfb => new ArticleNumber(mlfb));
     }
 
     public IEnumerable<DeviceType> GetDeviceTypesForMlfb(string mlfb)
     {
-        return _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.ReleasedItems)
+        return _productService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.Use)
                               .Select(id => new DeviceType(id));
     }
 

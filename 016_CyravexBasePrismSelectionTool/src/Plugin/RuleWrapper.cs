@@ -37,7 +37,7 @@ internal class RuleWrapper : Rule.Rule, IConformityRule
     /// </summary>
     private string Format(string textId, object[] parameters)
     {
-        var text = _localeTextService.GetText(textId, _locale.CurrentCulture, EditionsFilterMode.Simple);
+        var text = _localeTextService.GetText(textId, _locale.CurrentCulture, EditionsFilterMode.Use);
 
         if (text == null)
         {

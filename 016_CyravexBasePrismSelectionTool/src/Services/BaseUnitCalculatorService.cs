@@ -232,7 +232,7 @@ internal partial class BaseUnitCalculatorService : IBaseUnitCalculatorService
     {
         // ForceMaster restricts the search to master editions; every property in the dictionary
         // must match.
-        return _productService.GetArticlesByProperties("ET200_SP", "BaseUnit", EditionsFilterMode.ForceMaster, buProperties);
+        return _productService.GetArticlesByProperties("ET200_SP", "BaseUnit", EditionsFilterMode.None, buProperties);
     }
 
     private string TryGetSpecialModuleBaseUnit(ISolutionGraph solutionGraph, IList<string> articleGroups, Device device, Module module)

@@ -57,6 +57,19 @@ namespace Cyravex.Business.SelectionTool.Helper
         }
 
         /// <summary>
+        /// Converts an mlfb to the HW Config form with a blank after the first four characters
+        /// ("6ES7155-6AU01-0BN0" becomes "6ES7 155-6AU01-0BN0"); shorter or already blanked numbers stay.
+        /// </summary>
+        public static string ConvertMlfbToMlfbWithSpace(string mlfb)
+        {
+            if (mlfb == null || mlfb.Length <= 4 || mlfb[4] == ' ')
+            {
+                return mlfb;
+            }
+            return mlfb.Insert(4, " ");
+        }
+
+        /// <summary>
         /// Converts a simple mlfb to a seperated mlfb
         /// </summary>
         public static string ConvertSimpleMlfbToSeperatedMlfb(string mlfb)

@@ -357,6 +357,23 @@ namespace Cyravex.Business.SelectionTool.Helper
             }
         }
 
+        /// <summary>
+        /// Gives the article the network interfaces and ports of the given order number (the HW Config import
+        /// creates a module under its imported number and takes the interfaces of its substitute).
+        /// </summary>
+        public static void SetNetworkInterfacesAndPortsToArticle(this Article article, ISolutionGraph solutionGraph, IProductService productService, string mlfb)
+        {
+            if (null == article) { throw new ArgumentNullException(nameof(article)); }
+            if (solutionGraph == null) { throw new ArgumentNullException(nameof(solutionGraph)); }
+            if (productService == null) { throw new ArgumentNullException(nameof(productService)); }
+
+            foreach (var networkInterfaceWithPorts in productService.GetNetworkInterfacesWithNetworkPorts(mlfb))
+            {
+                article.Add(networkInterfaceWithPorts.Key, solutionGraph);
+                NetworkHelper.AddPorts(solutionGraph, networkInterfaceWithPorts.Key, networkInterfaceWithPorts.Value);
+            }
+        }
+
         #endregion resolving related handling
     }
 

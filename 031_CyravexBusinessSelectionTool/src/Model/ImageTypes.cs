@@ -160,6 +160,9 @@ namespace Cyravex.Business.SelectionTool.Model
         Web,
         WebNetworkView,
         WebSwitchingNetworkView,
-        Package
+        Package,
+
+        // The fallback images for items the user may not see (077's graphic service: NoAccess.zip).
+        NoAccess
 }
 }

@@ -8,6 +8,8 @@ namespace Cyravex.Business.SelectionTool.Services
     {
         string GetArticleText(string mlfb);
 
+        string GetArticleCustomMaker(string mlfb);
+
         bool IsMemberOfArticleGoup(string mlfb, string articleGroup);
 
         bool IsProductAvailable(string mlfb);

@@ -13,6 +13,19 @@ namespace Cyravex.Collections
             yield return item;
         }
 
+        /// <summary>
+        /// The sequence followed by one more item (275's safety channels append a group, or an empty slot, this way).
+        /// </summary>
+        public static IEnumerable<T> Concat<T>(this IEnumerable<T> source, T item)
+        {
+            foreach (var element in source)
+            {
+                yield return element;
+            }
+
+            yield return item;
+        }
+
         public static Queue<T> ToQueue<T>(this IEnumerable<T> source)
         {
             return new Queue<T>(source);

@@ -23,6 +23,19 @@ namespace Cyravex.Net {
             return sb.ToString();
         }
 
+        /// <summary>
+        /// Reads an address written as hex bytes without separators ("C0A80001" gives 192.168.0.1), the form that
+        /// ToString(address, StringFormats.Hex, null) writes.
+        /// </summary>
+        public static IPAddress ParseHex(this string hex) {
+            var text = hex.Trim();
+            var bytes = new byte[text.Length / 2];
+            for ( var i = 0; i < bytes.Length; i++ ) {
+                bytes[i] = Convert.ToByte(text.Substring(2 * i, 2), 16);
+            }
+            return new IPAddress(bytes);
+        }
+
         public static int Compare(
             this IPAddress a,
             IPAddress b) {

@@ -22,7 +22,7 @@ internal class Catalog : SubCatalog
     {
         var text = productService.GetIdText(source, cultureInfo);
 
-        return new CatalogItem(id: source, text: text, itemtype: "DeviceType", parent: null)
+        return new CatalogItem(catalogId: source, text: text, articleType: null, catalogItemType: "DeviceType", parentCatalogItem: null)
         {
             Source = source,
             Position = "0"

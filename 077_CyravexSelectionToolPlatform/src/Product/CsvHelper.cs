@@ -113,10 +113,10 @@ public static class CsvHelper
 	/// </summary>
 	private static string? GetIWlanFileIdByMlfb(IProductService productService, string mlfb)
 	{
-		if (productService.IsMemberOfArticleGroup(articleId: mlfb, articleGroup: "SCALANCE_W780"))
+		if (productService.IsMemberOfArticleGroup(mlfb: mlfb, groupName: "SCALANCE_W780"))
 			return "780740";
 
-		if (productService.IsMemberOfArticleGroup(articleId: mlfb, articleGroup: "SCALANCE_W1788"))
+		if (productService.IsMemberOfArticleGroup(mlfb: mlfb, groupName: "SCALANCE_W1788"))
 			return "1788";
 
 		return string.Empty;
@@ -186,7 +186,7 @@ public static class CsvHelper
 	{
 		return row.Field<string>(columnName: "COUNTRY") == country &&
 		       row.Field<string>(columnName: "MODE") == ieeeStandard &&
-		       row.Field<string>(columnName: "CH") == channel.IntToString();
+		       row.Field<string>(columnName: "CH") == Cyravex.Base.Globalization.InvariantCultureConverter.IntToString(channel);
 	}
 
 	/// <summary>

@@ -48,7 +48,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 
         public CatalogItemImage Graphic
         {
-            get { return new CatalogItemImage(_device.DeviceTypeId, ImageTypes.Device); }
+            get { return new CatalogItemImage(_device.DeviceTypeId, ImageTypes.Catalog); }
         }
 
         public string Id
@@ -91,7 +91,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 
         public CatalogItemImage Thumbnail
         {
-            get { return new CatalogItemImage(_device.DeviceTypeId, ImageTypes.Device); }
+            get { return new CatalogItemImage(_device.DeviceTypeId, ImageTypes.Catalog); }
         }
 
         public bool IsArticle { get { return false; } }

@@ -51,7 +51,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 		public string CatalogItemType => "Other";
 		public string Description { get; }
 
-		public CatalogItemImage Graphic => new CatalogItemImage(Id, ImageTypes.Projects);
+		public CatalogItemImage Graphic => new CatalogItemImage(Id, ImageTypes.Catalog);
 
 		public string Id { get; }
 
@@ -83,7 +83,7 @@ namespace Cyravex.SelectionTool.Platform.Product
 		public string Position { get; }
 		public string SiosId { get; }
 		public string Text { get; }
-		public CatalogItemImage Thumbnail => new CatalogItemImage(Id, ImageTypes.Projects);
+		public CatalogItemImage Thumbnail => new CatalogItemImage(Id, ImageTypes.Catalog);
 
         /// <summary>
         /// Is "article" type (for product and information)

@@ -205,7 +205,7 @@ internal class ProductApplicationService : IProductApplicationService
 
         applicationModules = applicationModules.Concat(@global).ToList();
 
-        var readonlyDevice = _graphAccessorFactory.ReadOnly(_graphAccessorServices, device);
+        var readonlyDevice = (IReadOnlyDevice)_graphAccessorFactory.ReadOnly(_graphAccessorServices, device);
         var nativeModuleCategoryNames = applicationModules.Select(GetCategoryForNativeModule).ToList();
         var pluginProgramModules = GetPluginProgramModules(readonlyDevice).ToList();
         var pluginProgramModuleCategories = pluginProgramModules.Select(m => m.Category).Where(c => c != null);

@@ -2117,7 +2117,7 @@ namespace Cyravex.SelectionTool.Platform.Product
         /// <returns>A list of catalog item postions that matching the given text.</returns>
         public List<string> GetSearchCatalogItemResult(string deviceTypeId, string text, CultureInfo culture)
         {
-            return this.databaseService.SearchInCatalog(deviceTypeId, text, culture);
+            return this.databaseService.SearchInCatalog(deviceTypeId, text, culture, false);
         }
 
         /// <summary>
@@ -3159,13 +3159,13 @@ namespace Cyravex.SelectionTool.Platform.Product
             ArgumentNullException.ThrowIfNull(cultureInfo);
 
             var cache = this.cacheAppComponent.IpcTextCache;
-            var key = new TextKey(mlfb, cultureInfo.TwoLetterISOLanguageName, TextTypes.Short.ToString());
+            var key = new TextKey(mlfb, cultureInfo.TwoLetterISOLanguageName, Cyravex.Base.Services.TextTypes.Name.ToString());
 
             // IPC texts are cached per MLFB and two-letter language, so "de-DE" and "de-AT" share
             // an entry.
             return cache.GetOrAdd(key, () =>
             {
-                var name = ServiceLocator.Current.GetInstance<IIpcService>()?.GetLocaleText(mlfb, TextTypes.Short);
+                var name = ServiceLocator.Current.GetInstance<IIpcService>()?.GetLocaleText(mlfb, Cyravex.Base.Services.TextTypes.Name);
                 if (!string.IsNullOrEmpty(name))
                 {
                     return name;
@@ -3186,7 +3186,7 @@ namespace Cyravex.SelectionTool.Platform.Product
         /// </returns>
         private IEnumerable<string> GetDirectAndNestedDeviceTypes(DeviceFamily deviceFamily)
         {
-            return this.databaseService.GetDeviceTypes(deviceFamily).Select(dt => dt.Name);
+            return this.databaseService.GetDeviceTypes(deviceFamily, false).Select(dt => dt.Name);
         }
 
         /// <summary>

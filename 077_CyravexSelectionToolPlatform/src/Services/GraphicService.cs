@@ -293,7 +293,7 @@ namespace Cyravex.SelectionTool.Platform.Services
 
                 if (mediaTypes.Count == 1)
                 {
-                    properties.Add(new MediaProperty(ImageTypes.StartPage, mediaTypes.First().Key.Source));
+                    properties.Add(new MediaProperty(ImageTypes.Normal, mediaTypes.First().Key.Source));
                 }
                 else
                 {

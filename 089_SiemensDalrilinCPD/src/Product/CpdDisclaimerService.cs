@@ -94,7 +94,6 @@ namespace Siemens.Dalrilin.CPD.Product
                 Buttons = PopupFooterButtons.Yes | PopupFooterButtons.No,
                 DefaultButton = PopupFooterButton.No,
                 YesCommand = new DelegateCommand(() => accepted = true),
-                NoCommand = new DelegateCommand(() => accepted = false),
             });
 
             if (accepted)

@@ -294,10 +294,10 @@ public partial class CpdDataProvider(
         hasMissingDevices |= IsShortCircuitProtectionDeviceMissing(feeder);
         hasMissingDevices |= AreSwitchingDevicesMissingForStartType(feeder);
 
-        // Direct-starter loads are checked for a soft starter instead of an overload device. Every
+        // Soft-started motor loads are checked for a soft starter instead of an overload device. Every
         // other load type, including feeders with no associated load, is checked for an overload
         // device.
-        if (feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
+        if (feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted)
         {
             hasMissingDevices |= IsSoftStarterDeviceMissing(feeder);
         }

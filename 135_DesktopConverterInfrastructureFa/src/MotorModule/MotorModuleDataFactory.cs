@@ -17,7 +17,7 @@ namespace Desktop.Converter.Infrastructure.Factories.MotorModule;
 /// Supplies motor module data for an axis or an order number, and also serves combined line module
 /// callers.
 /// </summary>
-public class MotorModuleDataFactory : ConverterDataFactory, IMotorModuleDataFactory, IMotorModuleDataForCombiFactory
+public class MotorModuleDataFactory : ConverterDataFactory, IMotorModuleDataFactory, IMotorModuleDataForCombiFactory, Shared.Converter.DomainServices.Interfaces.LineModule.Combi.IInternalMotorModuleDataForCombiFactory
 {
     public MotorModuleDataFactory(IDBAdapterForMotorModules dbAdapterForMotorModules, IDBAdapterForPortfolioSelection portfolioSelectionQueries, IDBAdapterForDcLink dbAdapterForDcLink, IConfigurator configurator, IConfigInputBuilderFactory configInputBuilderFactory, ISizerGlobalization globalization, IPortfolioSelectionSettingsProviderFactory portfolioSelectionSettingsProviderFactory, IReadOnlyProject project) : base(null, dbAdapterForMotorModules, portfolioSelectionQueries, dbAdapterForDcLink, configurator, configInputBuilderFactory, globalization, portfolioSelectionSettingsProviderFactory, project)
     {

@@ -51,10 +51,10 @@ internal sealed class CpdChangeSetObserver : ChangeSetObserver, ICpdChangeSetObs
     {
         var createdDeviceIds = changeSet.CreatedLogicalConnections
             .GetAffectedDeviceIds(provider.DeviceTypeId.ToString())
-            .Select(id => new ObjectExistenceEntry(id, ObjectChangeType.New));
+            .Select(id => new ObjectExistenceEntry(id, ObjectChangeType.Created));
         var removedDeviceIds = changeSet.RemovedLogicalConnections
             .GetAffectedDeviceIds(provider.DeviceTypeId.ToString())
-            .Select(id => new ObjectExistenceEntry(id, ObjectChangeType.Remove));
+            .Select(id => new ObjectExistenceEntry(id, ObjectChangeType.Deleted));
 
         // Created and removed entries are merged into one set, so listeners must inspect each
         // entry's change type.

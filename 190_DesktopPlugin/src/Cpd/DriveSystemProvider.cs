@@ -111,12 +111,12 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
         // batch also gets its portfolio and device changes handled.
         foreach (var objectEntry in notifications.CollectObjectExistenceEntries(5001))
         {
-            if (objectEntry.ChangeType is ObjectChangeType.New)
+            if (objectEntry.ChangeType is ObjectChangeType.Created)
             {
                 SubscribeToDriveSystem(objectEntry.ChangedObjectId);
             }
 
-            if (objectEntry.ChangeType is ObjectChangeType.Remove)
+            if (objectEntry.ChangeType is ObjectChangeType.Deleted)
             {
                 UnsubscribeFromDriveSystem(objectEntry.ChangedObjectId);
             }
@@ -200,12 +200,12 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
 
         // The motor's converter order number selects which article in the device containers
         // becomes the accessor; First throws if none matches.
-        var motorMlfb = motor.GetArticlesFromMotorContainer().First(x => x.Type == ArticleType.FrequencyConverter).OrderNumberWithSeparators;
+        var motorMlfb = motor.GetArticlesFromMotorContainer().First(x => x.Type == ArticleType.PrimaryProduct).OrderNumberWithSeparators;
         var driveSystemAccessor = device.GetContainers().SelectMany(x => x.GetArticles()).First(x => x.Mlfb == motorMlfb);
         var deviceBuilder = new LineSideDevice
         {
             Accessor = driveSystemAccessor,
-            LineSideDeviceType = LineSideDeviceType.DriveInputSystem,
+            LineSideDeviceType = LineSideDeviceType.FrequencyConverter,
         };
 
         // A converter with no order number is reported with only its accessor and type set.
@@ -223,15 +223,15 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
         // are taken, with power multiplied by 1000 (e.g. 7.5 becomes 7500).
         if (freqConvs.Any())
         {
-            currentRating = freqConvs.Max(x => x.ElectricalData.RatedCurrent);
-            powerRating = freqConvs.Max(x => x.ElectricalData.RatedPower * 1000);
+            currentRating = freqConvs.Max(x => x.ElectricalData.RatedCurrent.Value);
+            powerRating = freqConvs.Max(x => x.ElectricalData.RatedPower.Value * 1000);
         }
 
         return deviceBuilder with
         {
             NameOfSeries = freqConvs.First().GeneralData.Series,
             Mlfb = mlfb,
-            InstallationLocation = LineSideInstallationLocation.Undefined,
+            InstallationLocation = LineSideInstallationLocation.Unknown,
             Phases = portfolioSelectionData.Phases,
             LineFrequency = portfolioSelectionData.Frequency,
             LineVoltage = (double)portfolioSelectionData.StandardVoltageOfSupplySystem!,
@@ -247,7 +247,7 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
     {
         // FirstOrDefault returns a default article whose type is compared to UNKNOWN, so a missing
         // converter falls through to the configurator.
-        var fc = motor.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(item => item.Type is ArticleType.FrequencyConverter);
+        var fc = motor.GetArticlesFromConverterContainer4DriveSystem().FirstOrDefault(item => item.Type is ArticleType.PrimaryProduct);
         if (fc.Type == ArticleType.UNKNOWN)
         {
             var orderNumbers = motor.GetOrderNumbersForConfiguration();
@@ -262,7 +262,7 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
             {
                 // An order number from the configurator becomes a single-quantity converter
                 // article.
-                fc = new ArticleWithQuantity(mlfb, ArticleType.FrequencyConverter, 1);
+                fc = new ArticleWithQuantity(mlfb, ArticleType.PrimaryProduct, 1);
             }
         }
 

@@ -21,6 +21,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Desktop.Common.Infrastructure.Commons.Observer;
+using Shared.Project.Infrastructure.Interfaces.Notifications;
+using Desktop.Common.Infrastructure.Commons;
 
 namespace Desktop.Plugin.Cpd
 {
@@ -83,7 +85,7 @@ namespace Desktop.Plugin.Cpd
 
             // Project-level existence changes tell the provider about converters being added or
             // removed after this point.
-            _changeObserver.Register(this, _project.GetProjectGroupId(), [(int)ChangeNotificationType.Existence]);
+            _changeObserver.Register(this, _project.GetProjectGroupId(), [ProjectNotifications.FrequencyConverterCreatedOrRemoved]);
         }
 
         public void Unsubscribe()
@@ -99,7 +101,7 @@ namespace Desktop.Plugin.Cpd
             var freqConvInfo = new FreqConvInfo(_project.GetAxisIdByDevice(freqConvId), freqConvId);
             // A portfolio change on the axis alters voltage, frequency and the other supply data,
             // so the axis is watched as well as the device.
-            _changeObserver.Register(this, freqConvInfo.AxisId, [(int)AxisChangesType.PortfolioChanged]);
+            _changeObserver.Register(this, freqConvInfo.AxisId, [CommonNotificationId.AxisPortfolioPreSelectionChanged.NumericValue]);
             _changeObserver.Register(this, freqConvInfo.FreqConvId, [(int)DeviceChangeType.ObjectAre_CopiedInSameParents]);
             _subscriptions.Add(freqConvInfo);
         }
@@ -119,13 +121,13 @@ namespace Desktop.Plugin.Cpd
         {
             // Subscriptions are updated before the change handlers run, so a converter added in
             // this same batch is already tracked.
-            foreach (var entry in notifications.CollectObjectExistenceEntries(ProjectChangesType.ChildObjectChanged))
+            foreach (var entry in notifications.CollectObjectExistenceEntries(ProjectNotifications.FrequencyConverterCreatedOrRemoved))
             {
-                if (entry.ChangeType == ObjectChangeType.Added)
+                if (entry.ChangeType == ObjectChangeType.Created)
                 {
                     SubscribeToFrequencyConverter(entry.ChangedObjectId);
                 }
-                if(entry.ChangeType == ObjectChangeType.Removed)
+                if(entry.ChangeType == ObjectChangeType.Deleted)
                 {
                     UnsubscribeFromFrequencyConverter(entry.ChangedObjectId);
                 }
@@ -137,7 +139,7 @@ namespace Desktop.Plugin.Cpd
 
         private void HandlePortfolioChanges(IEnumerable<OccurredNotifications> notifications)
         {
-            var axisIds = notifications.CollectObjectIds(AxisChangesType.PortfolioChanged);
+            var axisIds = notifications.CollectObjectIds(CommonNotificationId.AxisPortfolioPreSelectionChanged.NumericValue);
             foreach (var axisId in axisIds)
             {
                 OnPortfolioChanged(axisId);
@@ -202,10 +204,10 @@ namespace Desktop.Plugin.Cpd
             var axis = _project.GetAxis(axisId);
             var freqConv = axis.GetFrequencyConverter();
 
-            var primaryArticle = freqConv.GetArticles().FirstOrDefault(item => item.Type == ArticleType.Base);
+            var primaryArticle = freqConv.GetArticles().FirstOrDefault(item => item.Type == ArticleType.PrimaryProduct);
             // FirstOrDefault gives the default value when no base article exists, and that default
             // is expected to have type NotSet.
-            if (primaryArticle.Type == ArticleType.NotSet)
+            if (primaryArticle.Type == ArticleType.UNKNOWN)
                 return null;
 
             // Throws when no article in the device containers matches the order number with
@@ -214,7 +216,7 @@ namespace Desktop.Plugin.Cpd
             var freqConvCableDevice = new LineSideDevice
             {
                 Accessor = primaryAccessor,
-                LineSideDeviceType = LineSideDeviceType.Converter
+                LineSideDeviceType = LineSideDeviceType.FrequencyConverter
             };
 
             if (string.IsNullOrEmpty(primaryArticle.OrderNumber))
@@ -233,9 +235,9 @@ namespace Desktop.Plugin.Cpd
             {
                 // When several database rows share the order number, the largest rating is used.
                 // For example, rows of 10 A and 12 A give 12 A.
-                ratedCurrent = fcData.Max(x => x.ElectricalData.RatedCurrent);
+                ratedCurrent = fcData.Max(x => x.ElectricalData.RatedCurrent.Value);
                 // The stored value is converted by a factor of 1000, so 0.0075 becomes 7.5.
-                ratedPower = fcData.Max(x => x.ElectricalData.RatedPower) * 1000; //MW to kW
+                ratedPower = fcData.Max(x => x.ElectricalData.RatedPower.Value) * 1000; //MW to kW
             }
 
             // Starts from the bare entry so the accessor and device type are kept.
@@ -271,11 +273,11 @@ namespace Desktop.Plugin.Cpd
             // dictionary.
             if (getConsequenceState != true)
             {
-                return HasProtectionDeviceState.Error;
+                return HasProtectionDeviceState.Unknown;
             }
 
             // Assumes the consequence value is a boolean whenever the key is present.
-            return (bool)state! ? HasProtectionDeviceState.Available : HasProtectionDeviceState.NotAvailable;
+            return (bool)state! ? HasProtectionDeviceState.Yes : HasProtectionDeviceState.No;
 
         }
 

@@ -11,6 +11,8 @@ using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.DCLink.Infrastructure.Adapter.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.CPD.LineSideDevices;
+using Shared.Project.Infrastructure.Interfaces.Notifications;
+using GuidPool = Shared.Base.GuidPool;
 
 namespace Desktop.Plugin.Cpd;
 
@@ -67,7 +69,7 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
         // unsubscribe from DC links created or deleted later.
         _changeObserver.Register(this,
                                  _project.GetProjectGroupId(),
-                                 new HashSet<int> { (int)ObjectType.DC_LINK });
+                                 new HashSet<int> { ProjectNotifications.DcLinkCreatedOrRemoved });
     }
 
     public void Unsubscribe()
@@ -106,14 +108,14 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
     {
         // The DC link id is passed on as the id to watch for line module and supplementary system
         // changes.
-        foreach (var objectExistenceEntry in notifications.CollectObjectExistenceEntries((int)ObjectType.DC_LINK))
+        foreach (var objectExistenceEntry in notifications.CollectObjectExistenceEntries(ProjectNotifications.DcLinkCreatedOrRemoved))
         {
-            if (objectExistenceEntry.ChangeType == ObjectChangeType.CREATED)
+            if (objectExistenceEntry.ChangeType == ObjectChangeType.Created)
             {
                 SubscribeToLineModule(objectExistenceEntry.ChangedObjectId);
             }
 
-            if (objectExistenceEntry.ChangeType == ObjectChangeType.DELETED)
+            if (objectExistenceEntry.ChangeType == ObjectChangeType.Deleted)
             {
                 UnsubscribeFromLineModule(objectExistenceEntry.ChangedObjectId);
             }
@@ -164,11 +166,11 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
         // First throws when the DC link has no line modules; ToLineSideDevices skips that case
         // instead.
         var lineModule = dcLink.GetLineModules().First();
-        var primaryArticle = lineModule.GetArticles().FirstOrDefault(item => item.Type == ArticleType.MAIN);
+        var primaryArticle = lineModule.GetArticles().FirstOrDefault(item => item.Type == ArticleType.PrimaryProduct);
         var lineSideDevice = new LineSideDevice
         {
             Accessor = device,
-            LineSideDeviceType = LineSideDeviceType.BRAKING_SUPPLY_MODULE
+            LineSideDeviceType = LineSideDeviceType.LineModule
         };
         return FillDetails(lineSideDevice, dcLink.Id, lineModule, primaryArticle);
     }
@@ -212,8 +214,8 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
         {
             // The adapter's rated power is multiplied by 1000, e.g. 55 becomes 55000.0; without a
             // matching adapter entry both power and current stay 0.
-            ratedPower = verifyCandidate.ElectricalData.RatedPower * 1000.0;
-            ratedCurrent = verifyCandidate.ElectricalData.DcLinkCurrent;
+            ratedPower = verifyCandidate.ElectricalData.RatedPower.Value * 1000.0;
+            ratedCurrent = verifyCandidate.ElectricalData.DcLinkCurrent.Value;
         }
 
         var ambientConditions = dimSpecProvider.AmbientConditions;
@@ -221,7 +223,7 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
         {
             NameOfSeries = lineModule.GetSelectedBaseTypeProductFamily(),
             Mlfb = primaryArticle.OrderNumberWithSeparators,
-            InstallationLocation = LineSideInstallationLocation.INDOORS,
+            InstallationLocation = LineSideInstallationLocation.InsideCabinet,
             RatedPower = ratedPower,
             RatedCurrent = ratedCurrent,
             MaxInstallationAltitude = ambientConditions.InstallationAltitude,
@@ -229,7 +231,7 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
             LineVoltage = supplySystem.GetVoltageFromStandardSupplySystemEnum(),
             LineFrequency = supplySystem.GetFrequencyFromStandardSupplySystemEnum(),
             Phases = supplySystem.GetPhasesFromStandardSupplySystemEnum(),
-            HasProtectionDevices = HasProtectionDeviceState.NO
+            HasProtectionDevices = HasProtectionDeviceState.No
         };
     }
 
@@ -254,7 +256,7 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
             }
 
             var graphDevice = _graph.GetDevice(lineModule.Id);
-            var primaryArticle = lineModule.GetArticles().FirstOrDefault(item => item.Type == ArticleType.MAIN);
+            var primaryArticle = lineModule.GetArticles().FirstOrDefault(item => item.Type == ArticleType.PrimaryProduct);
             // Only container articles whose Mlfb equals the main article's separated order number
             // are reported, one line-side device per match, so a module with two such articles
             // yields two devices.
@@ -264,7 +266,7 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
                 var lineSideDevice = new LineSideDevice
                 {
                     Accessor = article,
-                    LineSideDeviceType = LineSideDeviceType.BRAKING_SUPPLY_MODULE,
+                    LineSideDeviceType = LineSideDeviceType.LineModule,
                     Position = lmIndex++,
                 };
                 yield return FillDetails(lineSideDevice, dcLink.Id, lineModule, primaryArticle);

@@ -22,9 +22,9 @@ internal sealed record LineSideDevice : ILineSideDevice, INavigable
     public int MaxAmbientTemperature { get; init; }
     public LineSideInstallationLocation InstallationLocation { get; init; }
     /// <summary>
-    /// Always IEC; no initializer can change it.
+    /// Always None: the drive sizing sets no grid configuration; no initializer can change it.
     /// </summary>
-    public LineSideSystemConfiguration SystemConfiguration => LineSideSystemConfiguration.IEC;
+    public LineSideSystemConfiguration SystemConfiguration => LineSideSystemConfiguration.None;
     public string Mlfb { get; init; } = string.Empty;
     public HasProtectionDeviceState HasProtectionDevices { get; init; }
     public string Source => "Sizer";

@@ -175,12 +175,12 @@ internal static class PortfolioSelectionDataExtensions
         {
             if (portfolioData.Installation != PortfolioInstallation.Standard)
             {
-                return LineSideInstallationLocation.Cabinet;
+                return LineSideInstallationLocation.InsideCabinet;
             }
 
-            return LineSideInstallationLocation.Workbench;
+            return LineSideInstallationLocation.OutsideCabinet;
         }
 
-        return LineSideInstallationLocation.Workbench;
+        return LineSideInstallationLocation.OutsideCabinet;
     }
 }

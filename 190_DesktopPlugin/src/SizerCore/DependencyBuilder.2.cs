@@ -525,7 +525,7 @@ namespace Desktop.Plugin.SizerCore
 			RegisterInstance<ISizerPluginPopUpService>(pluginPopupService);
 			var nameService = new SizerNameService();
 			RegisterInstance<INameService>(nameService);
-			RegisterInstance<ISizerNameService>(nameService);
+			RegisterInstance<Desktop.Common.PlugIn.Types.ISizerNameService>(nameService);
 			var statusCalculationService = new SizerStatusCalculationService();
 			RegisterInstance<IStatusCalculationService>(statusCalculationService);
 			RegisterInstance<ISizerStatusCalculationService>(statusCalculationService);

@@ -43,9 +43,9 @@ namespace Desktop.Plugin.SizerCore
             // provider, so each engine must be registered above before this dictionary is built.
             Dictionary<string, IConfigurator> availableConfigurationEngines = new()
             {
-                { ConfigurationEngines.Fortis.ToString(), ServiceProvider.GetService<MitaNia.SizerAdapter.Configurator>() },
-                { ConfigurationEngines.ECS.ToString(), ServiceProvider.GetService<Bravaza.ECS.SizerAdapter.Configurator>() },
-                { ConfigurationEngines.Sinamics.ToString(), ServiceProvider.GetService<Shared.Common.Infrastructure.ConfigurationEngine.SizerConfigurationEngine>() }
+                { ConfigurationEngines.MLFW.ToString(), ServiceProvider.GetService<MitaNia.SizerAdapter.Configurator>() },
+                { ConfigurationEngines.Bravaza.ToString(), ServiceProvider.GetService<Bravaza.ECS.SizerAdapter.Configurator>() },
+                { ConfigurationEngines.Sizer.ToString(), ServiceProvider.GetService<Shared.Common.Infrastructure.ConfigurationEngine.SizerConfigurationEngine>() }
             };
 
             // The resolver picks among the engines in the dictionary and also receives the

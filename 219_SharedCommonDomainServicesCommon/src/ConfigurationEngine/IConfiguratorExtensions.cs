@@ -10,7 +10,7 @@ public static class IConfiguratorExtensions
     /// handle a null status.
     /// </summary>
     public static IConfigurationStatus GetStatus(this IConfigurator configurator, ConfigurationEngineServiceInput input,
-        CancellationToken cancellationToken)
+        CancellationToken cancellationToken = default)
     {
         if (configurator is null || input is null)
         {

@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Plugin;
 using Cyravex.Plugin.DeviceCreation;
+using DeviceType = Cyravex.Plugin.DeviceType;
 
 /// <summary>
 /// Device view that shows only failsafe articles, and every other member is passed through

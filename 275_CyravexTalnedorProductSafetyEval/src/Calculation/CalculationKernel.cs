@@ -1,6 +1,5 @@
 using System.Linq;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Fields;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.ValueFields;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Values;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 

@@ -69,9 +69,9 @@ internal class CalculationKernelWithoutChecks
 
         switch (architecturalConstraints.Value)
         {
-            case ArchitecturalConstraints.ContactWithPositiveDriveOperation:
+            case ArchitecturalConstraints.EmergencyStop:
             case ArchitecturalConstraints.PositionSwitch:
-                // Contacts with positive drive and position switches are capped at SIL 2. Lower
+                // Emergency stops (contacts with positive drive) and position switches are capped at SIL 2. Lower
                 // SILs pass through unchanged. The comparison relies on the enum order.
                 if (sil > SafetyIntegrityLevel.Sil2)
                 {

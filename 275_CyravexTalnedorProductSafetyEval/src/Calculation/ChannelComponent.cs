@@ -39,7 +39,7 @@ public class ChannelComponent : IChannelComponent
     /// </summary>
     private T GetSafetyValueElement<T>(Func<SafetyValues,T> func, T defaultValue)
     {
-        if (_channel?.GetSafetyValues() is not { } safetyValues)
+        if (_channel?.GetSafetyValues() is not SafetyValues safetyValues)
         {
             return defaultValue;
         }

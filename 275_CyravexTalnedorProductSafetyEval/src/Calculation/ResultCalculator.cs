@@ -446,10 +446,10 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation
         public bool CanCreate() =>
             _values.Norm != SafetyStandard.None &&
             _values.Calculation != CalculationFaultrate.None &&
-            _values.Subsystem != Subsystem.None &&
+            _values.Subsystem != SubsystemType.None &&
             !((IsRelevantIec(CalculationField.TestIntervallT2Channel1) ||
                IsRelevantIso(CalculationField.TestIntervallT2Channel1)) &&
-              _values.T2Frequency == T2Frequency.None) &&
+              _values.T2Frequency == FrequencyTimeSpan.None) &&
             IsPfhDAndSilOrPlCalculated() &&
             AllBaseOptionsFilled();
 
@@ -477,7 +477,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation
         {
             if (_values.Norm == SafetyStandard.None ||
                 _values.Calculation == CalculationFaultrate.None ||
-                _values.Subsystem == Subsystem.None)
+                _values.Subsystem == SubsystemType.None)
                 return false;
 
             // An ISO architecture may be missing only when the PL is entered directly; the same

@@ -3,7 +3,6 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Values;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Extensions;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Configurator;
 

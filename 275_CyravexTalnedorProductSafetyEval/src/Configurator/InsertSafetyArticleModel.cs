@@ -4,7 +4,6 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Plugin;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Extensions;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Adapter;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Configurator;

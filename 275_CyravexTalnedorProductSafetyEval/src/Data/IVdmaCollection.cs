@@ -9,7 +9,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
 /// <summary>
 /// Access to the vendor reliability databases: the built-in one plus any selected by file name.
 /// </summary>
-public interface IVdmaCollection
+public interface IVdmaCollection : IEnumerable<IVdma>
 {
     /// <summary>
     /// Retrieves the database instance shipped with the calculation program.

@@ -1,10 +1,8 @@
 using System.Diagnostics;
 using System.Globalization;
 using System.Xml.Linq;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Helper;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Newtonsoft.Json;
-using static Cyravex.Talnedor.Product.SafetyEvaluation.Business.Helper.IniKeys;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
 

@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Helper;
+using Group = Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model.Group;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 

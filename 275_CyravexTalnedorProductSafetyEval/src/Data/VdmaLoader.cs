@@ -3,7 +3,6 @@ using System.Xml.Schema;
 using System.Xml.Linq;
 using System.Globalization;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Helper;
 using System.IO;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;

@@ -35,7 +35,7 @@ public static class FrequencyTimeSpanHelper
     /// <summary>
     /// Month is fixed at 30 days and Year at 365, with no leap years.
     /// </summary>
-    public static TimeSpan ConvertToTimeSpan(FrequencyTimeSpan frequencyTimeSpan)
+    public static TimeSpan ConvertToTimeSpan(this FrequencyTimeSpan frequencyTimeSpan)
     {
         return frequencyTimeSpan switch
         {
@@ -52,7 +52,7 @@ public static class FrequencyTimeSpanHelper
     /// Only exact matches map back, so 31 days or 366 days gives None. TimeSpan.MaxValue from None
     /// also maps back to None.
     /// </summary>
-    public static FrequencyTimeSpan ConvertToFrequencyTimeSpan(TimeSpan timeSpan)
+    public static FrequencyTimeSpan ConvertToFrequencyTimeSpan(this TimeSpan timeSpan)
     {
         if (timeSpan == TimeSpan.FromHours(1))
             return FrequencyTimeSpan.Hour;

@@ -339,8 +339,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model
             group.SetContext(_root, _service);
             // Both channels get an initial null entry, so channel group lists can hold nulls and
             // readers must skip them.
-            group.TopChannel.AddToGroups(null);
-            group.BottomChannel.AddToGroups(null);
+            group.TopChannel.AddToGroups((Group)null);
+            group.BottomChannel.AddToGroups((Group)null);
 
             return group;
         }

@@ -1,6 +1,5 @@
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Cyravex.Collections.Generic;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Plugin;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Visitors;
 using Newtonsoft.Json;
 

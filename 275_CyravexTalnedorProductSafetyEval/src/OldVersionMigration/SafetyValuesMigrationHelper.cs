@@ -10,6 +10,7 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Visitors;
 using Newtonsoft.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using Group = Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model.Group;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.OldVersionMigration;
 

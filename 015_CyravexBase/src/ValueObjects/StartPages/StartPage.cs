@@ -17,6 +17,11 @@ public class StartPage
     [DataMember(Name = "content")]
     public StartPageContent Content { get; set; }
 
+    /// <summary>Path of the page's thumbnail image (the graphic service caches it beside the content).</summary>
+    [JsonPropertyName("thumbnail")]
+    [DataMember(Name = "thumbnail")]
+    public string Thumbnail { get; set; }
+
     [JsonPropertyName("popup")]
     [DataMember(Name = "popup")]
     public StartPagePopup Popup { get; set; }

@@ -47,7 +47,7 @@ internal class SitopPsu8600DeviceFactory : WithRackDeviceFactory
     {
         // The main module is taken from the articles of the current edition; if none qualify,
         // nothing is added.
-        var articles = ProductService.GetArticlesForDeviceType(DeviceType, false, EditionsFilterMode.CurrentEdition, false);
+        var articles = ProductService.GetArticlesForDeviceType(DeviceType, false, EditionsFilterMode.Use, false);
         var availableMainModule = articles.Where(IsMainModule).FirstOrDefault();
 
         if (availableMainModule == null)

@@ -35,7 +35,7 @@ internal class FrequencyConverterModuleService : IFrequencyConverterModuleServic
     public IEnumerable<IReadOnlyDevice> GetDevicesWithFreeSlotsForMlfb(IReadOnlyGraph graph, string mlfbToSearch)
     {
         var devices = graph.GetDevices().ToList();
-        var deviceTypeList = _productService.GetDeviceTypeIdsForArticle(mlfbToSearch, Business.EditionsFilterMode.All).ToList();
+        var deviceTypeList = _productService.GetDeviceTypeIdsForArticle(mlfbToSearch, Business.EditionsFilterMode.None).ToList();
         var allowedDevices = devices.Where(device => deviceTypeList.Contains(device.DeviceType.DeviceTypeId));
 
         return FilteredByRules(allowedDevices, graph, mlfbToSearch);

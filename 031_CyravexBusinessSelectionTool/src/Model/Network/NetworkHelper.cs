@@ -663,6 +663,23 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             return masterAsList.Select(ni => GetDeviceForNetworkInterface(graph, ni)).ToList();
         }
 
+        /// <summary>
+        /// The masters of a network when no device is selected: on Ethernet the IO controllers of its connected
+        /// devices, on other network types the devices of its master running-mode interfaces.
+        /// </summary>
+        public static IEnumerable<Device> GetMasterDevices(ISolutionGraph graph, IProductService productService, Network network)
+        {
+            if (network.NetworkType == "Ethernet")
+            {
+                return GetConnectedDevices(graph, network)
+                    .Select(device => IoControllerHelper.GetCurrentIoController(graph, productService, device))
+                    .Where(ioController => null != ioController)
+                    .Distinct()
+                    .ToList();
+            }
+            return GetMasterNetworkInterfaces(graph, network).Select(ni => GetDeviceForNetworkInterface(graph, ni)).ToList();
+        }
+
         public static IEnumerable<NetworkInterface> GetMasterNetworkInterfaces(ISolutionGraph graph, Network network)
         {
             var runningMode = RunningModes.GetMaster(network.NetworkType);

@@ -17,6 +17,14 @@ namespace Cyravex.Collections.Generic
         }
 
         /// <summary>
+        /// Adds the key and value of the pair.
+        /// </summary>
+        public static void Add<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, KeyValuePair<TKey, TValue> pair)
+        {
+            dictionary.Add(pair.Key, pair.Value);
+        }
+
+        /// <summary>
         /// Removes each of the items (one occurrence each).
         /// </summary>
         public static void Remove<T>(this ICollection<T> collection, IEnumerable<T> items)

@@ -7,14 +7,12 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.Helpers;
 
 /// <summary>
 /// Pairs (selection-tool order number, engineering-tool order number). An order number without a
-/// pair maps to itself, which the callers take as "no bundle". The pairs themselves are product data
-/// that this source tree does not hold; Add registers them.
+/// pair maps to itself, which the callers take as "no bundle". The pairs are product data that this
+/// source tree does not hold, so the table is empty until they are entered here.
 /// </summary>
 public static class BundleDefinition
 {
-    private static readonly List<(string Tst, string TiaPortal)> Bundles = new();
-
-    public static void Add(string tstMlfb, string tiaPortalMlfb) => Bundles.Add((tstMlfb, tiaPortalMlfb));
+    private static readonly (string Tst, string TiaPortal)[] Bundles = [];
 
     public static string MapTstToTiaPortal(string mlfb) =>
         Bundles.FirstOrDefault(b => string.Equals(b.Tst, mlfb, StringComparison.InvariantCultureIgnoreCase)).TiaPortal ?? mlfb;

@@ -8,10 +8,11 @@ public static class IntelligentLinkModules
 {
     private const char Wildcard = '*';
 
-    private static readonly List<string> KnownMlfbs = new();
-
-    /// <summary>Registers an order number that a masked one can be resolved to.</summary>
-    public static void Add(string mlfb) => KnownMlfbs.Add(mlfb);
+    /// <summary>
+    /// The link-module order numbers that a masked one can be resolved to: product data that this
+    /// source tree does not hold, so the list is empty until they are entered here.
+    /// </summary>
+    private static readonly string[] KnownMlfbs = [];
 
     /// <summary>
     /// An order number with '*' becomes the known link-module order number that agrees with it in

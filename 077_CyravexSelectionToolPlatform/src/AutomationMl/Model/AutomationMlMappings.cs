@@ -53,14 +53,12 @@ public static class AutomationMlMappings
 
 /// <summary>
 /// Identifier and firmware version of each thin-client type name; a type without an entry gives
-/// (null, null), which the export treats as "not set".
+/// (null, null), which the export treats as "not set". The entries are product data that this
+/// source tree does not hold, so the table is empty until they are entered here.
 /// </summary>
 public class ThinClientMapping
 {
     private readonly Dictionary<string, (string? Identifier, string? FirmwareVersion)> _entries = new();
-
-    public void Add(string typeName, string identifier, string firmwareVersion) =>
-        _entries[typeName] = (identifier, firmwareVersion);
 
     public (string? Item1, string? Item2) GetKeyValue(string? typeName) =>
         typeName != null && _entries.TryGetValue(typeName, out var entry) ? entry : (null, null);

@@ -7,7 +7,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlService;
 /// </summary>
 public class MigrationXmlService : MigrationXmlServiceBase, IDeviceMigrationService
 {
-    public const string MigrationXmlFilePath = @"Other\Migration.xml";
+    public const string MigrationXmlFilePath = "Other/Migration.xml";
 
     protected override string GetPathToMappingXml()
     {

@@ -95,7 +95,7 @@ public abstract class MigrationXmlServiceBase : IMigrationService
         return mapping.Descendants(Xml.Elements.Context).FirstOrDefault(c => c.Attribute(Xml.Attributes.Name)?.Value == articleMlfb);
     }
 
-    protected virtual string GetDataDirectory() => Path.Combine(AssemblyHelper.GetEntryAssemblyFolder(), "data\\");
+    protected virtual string GetDataDirectory() => Path.Combine(AssemblyHelper.GetEntryAssemblyFolder(), "data");
 
     /// <summary>
     /// Builds the migration result for one context. SourceMlfb is always set, but

@@ -7,7 +7,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlService;
 /// </summary>
 public class StandardTo25MmMigrationXmlService : MigrationXmlServiceBase, IStandardTo25MmMigrationService
 {
-    public const string MigrationXmlFilePath =  @"Other\StandardTo25MM.xml";
+    public const string MigrationXmlFilePath =  "Other/StandardTo25MM.xml";
 
     protected override string GetPathToMappingXml()
     {

@@ -118,7 +118,7 @@ public static class HwConfigExportHelper
 				continue;
 			}
 			string slot = article.GetSlotIncoming(solutionGraph).Name;
-			HwConfigWriter.WriteArticleInRack(stringBuilder, article, slot, device, productService);
+			HwConfigWriter.WriteArticleInRack(stringBuilder, article, slot, device, productService, 0);
 		}
 	}
 

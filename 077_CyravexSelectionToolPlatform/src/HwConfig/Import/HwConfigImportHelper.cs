@@ -49,7 +49,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
     {
         #region Network
 
-        public static void AddErrorToDictionaryWithErrors(Dictionary<Device, HashSet<string>> dictionaryWithErrors,
+        public static void AddErrorToDictionaryWithErrors(this Dictionary<Device, HashSet<string>> dictionaryWithErrors,
             Device key,
             string value,
             HwConfigImportErrorType errorType)
@@ -73,7 +73,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
             }
         }
 
-        public static void ConnectNetwork(HwConfigImportDevice device, Module currentModule, ISolutionGraph solutionGraph)
+        public static void ConnectNetwork(this HwConfigImportDevice device, Module currentModule, ISolutionGraph solutionGraph)
         {
             // A device counts as Ethernet-connected when any property value mentions IOSUBSYSTEM,
             // any property key contains IPADDRESS, or a master network carries an IPADDRESS key.
@@ -299,7 +299,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
             return null;
         }
 
-        public static string GetDeviceTypeForHwConfigImportDevice(HwConfigImportDevice device, IProductService productService)
+        public static string GetDeviceTypeForHwConfigImportDevice(this HwConfigImportDevice device, IProductService productService)
         {
             var hwConfigImportDeviceType = string.Empty;
             var firstControllerMlfb = GetModulesMlfbList(device, productService)
@@ -731,7 +731,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
             return importPropertyDataList;
         }
 
-        public static string GetSlotPosition(HwConfigImportModule module, string defaultValue)
+        public static string GetSlotPosition(HwConfigImportModule module, string defaultValue = null)
         {
             module.Properties.TryGetValue("SLOT", out var moduleSlotPosition);
             return (moduleSlotPosition as string) ?? defaultValue;

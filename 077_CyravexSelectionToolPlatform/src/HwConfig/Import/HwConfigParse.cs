@@ -506,7 +506,7 @@ public static class HwConfigParse
 		foreach (var originalString in array)
 		{
 			var value = originalString.Replace("LATEST", "");
-			if (Mlfbs.Check(value.Replace("\"", ""), isTyping: true) || Mlfbs.Check(value.Replace("\"", ""))
+			if (Mlfbs.Check(value.Replace("\"", ""), true) || Mlfbs.Check(value.Replace("\"", ""))
 			)
 			{
 				// Takes the quoted part and splits it into order number and version. If there is

@@ -83,7 +83,7 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
             // caller's loop, not in this catch.
             return PluginPaths
                 .GetAllPluginDirectories(_appAssemblyService, _configuration)
-                .SelectMany(d => Directory.EnumerateFiles(directoryName: d, searchPattern: "features.json", searchOption: SearchOption.AllDirectories));
+                .SelectMany(d => Directory.EnumerateFiles(path: d, searchPattern: "features.json", searchOption: SearchOption.AllDirectories));
         }
         catch (Exception)
         {

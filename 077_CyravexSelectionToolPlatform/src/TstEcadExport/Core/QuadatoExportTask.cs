@@ -1,13 +1,11 @@
 // Written for this build: one ECAD export task on the desktop side (TstEcadExportService creates it, the cloud list reads it).
 using System;
-using System.Text.Json.Serialization;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 
 namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core;
 
 /// <summary>
-/// An export task: the project sent to the ECAD export of the cloud and its state. Its JSON form is the cloud's
-/// export task (the project file as base64 "Content").
+/// An export task: the project sent to the ECAD export of the cloud (as base64) and its state.
 /// </summary>
 public class QuadatoExportTask : IQuadatoExportTask
 {
@@ -45,7 +43,6 @@ public class QuadatoExportTask : IQuadatoExportTask
 
     public string SolutionId { get; set; }
 
-    [JsonPropertyName("Content")]
     public string TiaFileContent { get; set; }
 
     public event EventHandler<QuadatoExportTaskChangedEventArgs> TaskChanged;

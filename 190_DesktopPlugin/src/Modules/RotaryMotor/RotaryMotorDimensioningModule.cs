@@ -256,7 +256,7 @@ namespace Desktop.Plugin.Modules.RotaryMotor
                         Resolver.Resolve<ICreateLoadCycle4DimensioningControllerStrategyFactory>());
                 }
             }
-            else if (motorSolution == MotorSolution.LinearAxis)
+            else if (motorSolution == MotorSolution.Linear)
             {
                 // The linear view is built from per-axis controllers created here. Unlike the
                 // rotary views, it gets no ramp-up controller and no product migrator.

@@ -21,7 +21,7 @@ namespace Desktop.Plugin.SizerCore.ModuleProviders
         /// </summary>
         public IEnumerable<PluginModule> GetProgramModules()
         {
-            return new ProgramModule[] { _configure };
+            return new PluginModule[] { _configure };
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 		}
 
 		var driveType = axis.GetPortfolioSettings().GetAxisDriveType();
-		var isMultiaxis = driveType == AxisDriveType.DriveSystem;
+		var isMultiaxis = driveType == AxisDriveType.MultiAxis;
 		var isDriveSystem = axis.IsAxis4DriveSystem();
 		var isElvIntegrated = axis.IsAxis4ElvIntegrated();
 		var isAlienMotor = axis.IsAxisWithAlienMotor();

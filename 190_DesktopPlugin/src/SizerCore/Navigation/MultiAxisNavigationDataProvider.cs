@@ -31,7 +31,7 @@ internal sealed class MultiAxisNavigationDataProvider : NavigationDataProviderBa
 
 		// The cooling wizard and CU selection pages are inserted between the settings page and the
 		// current pages only for drive systems.
-		if (axisDriveType == AxisDriveType.DriveSystem)
+		if (axisDriveType == AxisDriveType.MultiAxis)
 		{
 			table.Add(SizerModule.CombiSubObjectCoolingFunctionWizard);
 			table.Add(SizerModule.ModuleCUListAndSelection);
@@ -61,6 +61,6 @@ internal sealed class MultiAxisNavigationDataProvider : NavigationDataProviderBa
 	public override bool IsNavigatable(SizerModule module)
 	{
 		// Avoid the long method by combining lists.
-		return CreateCuWorkflow().Contains(module) || CreateDclinkWorkflow(AxisDriveType.DriveSystem).Contains(module);
+		return CreateCuWorkflow().Contains(module) || CreateDclinkWorkflow(AxisDriveType.MultiAxis).Contains(module);
 	}
 }

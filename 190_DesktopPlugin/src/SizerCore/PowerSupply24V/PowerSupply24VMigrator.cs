@@ -25,7 +25,7 @@ namespace Desktop.Plugin.SizerCore.PowerSupply24V
         public PowerSupply24VMigrator(IGraph graph, 
                                       IProject projectAdapterForMigration, 
                                       ISS_GetDcLinkArrangement arrangementService,
-                                      INameService nameService,
+                                      Cyravex.Plugin.INameService nameService,
                                       IDBAdapterForLineModules dbAdapterForLineModule,
                                       ArrangementInputCollector arrangementInputCollector)
         {

@@ -60,7 +60,7 @@ internal sealed class PowerSupply24VToDcLink24VMigrator
     private readonly IGraph _graph;
     private readonly Shared.Project.Infrastructure.Adapter.Interfaces.IProject _project;
     private readonly Shared.DCLink.ApplicationServices.SS_GetDcLinkArrangement.ISS_GetDcLinkArrangement _arrangementService;
-    private readonly INameService _nameService;
+    private readonly Cyravex.Plugin.INameService _nameService;
     private readonly IDBAdapterForLineModules _dbAdapterForLineModule;
     private readonly ArrangementInputCollector _arrangementInputCollector;
     private readonly Action<ConnectionInfo> _addConnectionInfo;
@@ -140,7 +140,7 @@ internal sealed class PowerSupply24VToDcLink24VMigrator
         IGraph graph,
         Shared.Project.Infrastructure.Adapter.Interfaces.IProject project,
         Shared.DCLink.ApplicationServices.SS_GetDcLinkArrangement.ISS_GetDcLinkArrangement arrangementService,
-        INameService nameService,
+        Cyravex.Plugin.INameService nameService,
         IDBAdapterForLineModules dbAdapterForLineModule,
         ArrangementInputCollector arrangementInputCollector,
         Action<ConnectionInfo> addConnectionInfo)

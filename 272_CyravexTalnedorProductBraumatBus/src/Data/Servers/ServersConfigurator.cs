@@ -25,7 +25,7 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Data.Servers
     private readonly ServerKind _serverKind;
     private readonly IEnumerable< string > _mlfbs;
     private const string AllInOneBundlesFilePath =
-      "Cyravex.Tst.Product.Braumat.Business.Data.AllInOneBundles.json";
+      "Cyravex.Talnedor.Product.Braumat.Business.Data.AllInOneBundles.json";
 
     /// <inheritdoc />
     public ServersConfigurator( ILocalizationService localizationService, IpcProduct product,

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cyravex.Plugin;
-using Cyravex.Talnedor.Product.Braumat.Adapter.Devices;
 using Cyravex.Talnedor.Product.Braumat.Business.Localization;
 using Cyravex.Talnedor.Product.Braumat.Business.Model.Software;
 

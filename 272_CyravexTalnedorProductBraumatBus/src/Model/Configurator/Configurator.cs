@@ -9,6 +9,10 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Model.Configurator
         Undefined,
         Dvd,
         Download,
+        // Names that the files of another version use (AreaPage, the corrections): Unknown is Undefined; an order
+        // without hardware is a mode of its own, which the delivery-mode option does not offer.
+        NoHardware,
+        Unknown = Undefined,
     }
     public enum HardwareMode
     {
@@ -19,6 +23,11 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Model.Configurator
     {
         Redundant,
         Single,
-        Lean
+        Lean,
+        // Names that the files of another version use for the same three kinds (one text key each: Redundant, Single,
+        // Lean): the standard server is the single one.
+        Standard = Single,
+        StandardServer = Single,
+        RedundantServer = Redundant
     }
 }

@@ -25,6 +25,21 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Common.ViewModels
     }
 
     /// <summary>
+    /// A value of the enum <typeparamref name="T"/>, whose text is looked up under its member name.
+    /// </summary>
+    [System.Diagnostics.DebuggerDisplay("{Value}")]
+    internal class EnumOptionValueViewModel<T> : EnumOptionValueViewModel where T : struct
+    {
+        public EnumOptionValueViewModel(string optionId, T value, ITranslatorFactory translator)
+            : base(optionId, value.ToString(), translator)
+        {
+            Value = value;
+        }
+
+        public T Value { get; }
+    }
+
+    /// <summary>
     /// Allows selecting only a single <see cref="EnumOptionValueViewModel"/> from a collection of
     /// <see cref="Values"/>.
     /// </summary>

@@ -49,7 +49,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.Tri
                 return Enumerable.Empty<string>();
             }
 
-            IEnumerable<string> masters = _productService.GetArticleGroupMembers(deviceType, EditionsFilterMode.OnlyNewest, ["AsiMaster"]);
+            IEnumerable<string> masters = _productService.GetArticleGroupMembers(deviceType, EditionsFilterMode.Use, ["AsiMaster"]);
             IEnumerable<string> filteredByFailsafe = GetMasterMlfbByFailsafe(model, masters);
 
             string? networkType = Host.GetNetworkType(model);

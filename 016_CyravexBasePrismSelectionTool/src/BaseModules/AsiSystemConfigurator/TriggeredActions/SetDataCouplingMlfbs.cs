@@ -49,7 +49,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.Tri
             // Combined power supply and decoupling modules are left out here; they are offered by
             // the power supply article list instead.
             IEnumerable<string> options = _productService
-                .GetArticleGroupMembers("AsInterface", EditionsFilterMode.OnlyNewest, ["DataDecouplingModule"])
+                .GetArticleGroupMembers("AsInterface", EditionsFilterMode.Use, ["DataDecouplingModule"])
                 .ToList()
                 .Where(mlfb => !_productService.IsMemberOfArticleGroup(mlfb, "PowerSupply"));
 

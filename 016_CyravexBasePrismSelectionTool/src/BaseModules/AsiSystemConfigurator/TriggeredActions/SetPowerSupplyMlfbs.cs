@@ -41,7 +41,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.Tri
             }
 
             // Materialised once so both filters below work from the same catalogue query.
-            List<string> powerSupplies = _productService.GetArticleGroupMembers("AsInterface", EditionsFilterMode.OnlyNewest, ["PowerSupply"]).ToList();
+            List<string> powerSupplies = _productService.GetArticleGroupMembers("AsInterface", EditionsFilterMode.Use, ["PowerSupply"]).ToList();
 
             UserSelectionConfiguratorOptionalString powerSupplyType = AsiStructureHelper.GetPowerSupplyTypeOption(model, composition);
 

@@ -157,7 +157,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.NetworkComponentConfigura
             // The candidates are accessory articles of the remote network device type that are
             // KPlug or CPlug members and not Siplus. The list is built before the device checks
             // below, so it is built even when the CPlug check returns an empty result.
-            var cnetAccessoriesList = productService.GetArticlesForDeviceType("RemoteNetworksDevice", false, EditionsFilterMode.Unset)
+            var cnetAccessoriesList = productService.GetArticlesForDeviceType("RemoteNetworksDevice", false, EditionsFilterMode.None)
                                                     .Where(mlfb => productService.IsMemberOfArticleGroup(mlfb, "Accessory"))
                                                     .Where(mlfb => productService.IsMemberOfArticleGroup(mlfb, "KPlug")
                                                                    || productService.IsMemberOfArticleGroup(mlfb, "CPlug"))
@@ -280,11 +280,11 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.NetworkComponentConfigura
                 return Enumerable.Empty<string>();
             }
 
-            IEnumerable<string> cnetDeviceList = productService.GetArticlesForDeviceType("RemoteNetworksDevice", false, EditionsFilterMode.Unset);
+            IEnumerable<string> cnetDeviceList = productService.GetArticlesForDeviceType("RemoteNetworksDevice", false, EditionsFilterMode.None);
             // Devices of the remote network device type are joined with the ScalanceS600 network
             // security articles. Union drops MLFBs that appear in both.
             IEnumerable<string> networkSecurityFamilies =
-                productService.GetArticlesForDeviceType("NetworkSecurity", false, EditionsFilterMode.Unset).Where(mlfb => productService.IsMemberOfArticleGroup(mlfb, "ScalanceS600"));
+                productService.GetArticlesForDeviceType("NetworkSecurity", false, EditionsFilterMode.None).Where(mlfb => productService.IsMemberOfArticleGroup(mlfb, "ScalanceS600"));
             IEnumerable<string> allMlfbs = cnetDeviceList.Union(networkSecurityFamilies);
 
             // A transmission value that is not in the mapping gives an empty list instead of an

@@ -9,6 +9,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.ViewModels
         RuleViolation,
 
         // Members that 016 uses (another version of this enum); added after the existing ones.
-        SolutionOpen
+        SolutionOpen,
+
+        // 274's safety-module adapter opens the popup for a deletion that a rule forbids.
+        DeleteNotAllowed
     }
 }

@@ -351,7 +351,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core
         {
             // Only SIPLUS RIC articles that have an AssociatedDeviceType value become entries; the
             // article number is kept as Mlfb so each entry stays distinct.
-            var productIdsForDeviceType = productService.GetArticlesForDeviceType("SiplusRic", false, EditionsFilterMode.ActiveOnlyIfActiveArticleExists);
+            var productIdsForDeviceType = productService.GetArticlesForDeviceType("SiplusRic", false, EditionsFilterMode.Use);
             foreach (var productId in productIdsForDeviceType)
             {
                 var mappedDeviceTypes = productService.GetArticlePropertyValue(productId, "AssociatedDeviceType");

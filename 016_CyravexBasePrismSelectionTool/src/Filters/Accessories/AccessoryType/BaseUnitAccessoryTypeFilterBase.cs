@@ -481,7 +481,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType
             // the given article number, or null when there is none.
             string? SiplusBuForNormalBu(string normalBuMlfb, string ofDeviceType)
             {
-                return _productService.GetArticleGroupMembers(ofDeviceType, EditionsFilterMode.CurrentOnly, BaseUnitAccessoryGroup).FirstOrDefault(bu => IsBasedOn(normalBuMlfb, bu));
+                return _productService.GetArticleGroupMembers(ofDeviceType, EditionsFilterMode.Use, BaseUnitAccessoryGroup).FirstOrDefault(bu => IsBasedOn(normalBuMlfb, bu));
             }
             string NormalBuForSiplusBu(string siplusBuMlfb)
             {
@@ -492,7 +492,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType
             string? RailForSiplusBu(string siplusBuMlfb, string ofDeviceType)
             {
                 var compare = BasedOnMlfb(siplusBuMlfb);
-                var result = _productService.GetArticleGroupMembers(ofDeviceType, EditionsFilterMode.CurrentOnly, BaseUnitAccessoryGroup).Where(bu => _productService.GetArticlePropertyValue(bu, "SiplusExtremeRail").IsTruthy()).ToList();
+                var result = _productService.GetArticleGroupMembers(ofDeviceType, EditionsFilterMode.Use, BaseUnitAccessoryGroup).Where(bu => _productService.GetArticlePropertyValue(bu, "SiplusExtremeRail").IsTruthy()).ToList();
                 // With no BasedOnMlfb, the first rail base unit of the device type is taken. If
                 // the device type has none, the input is returned.
                 if (compare.IsNull) return result.FirstOrDefault() ?? siplusBuMlfb;

@@ -167,7 +167,7 @@ internal class TerminalblockEt200SpHa : IAccessoryTypeFilter
     /// </summary>
     private string? GetClosestTerminalblock(string mlfb, Func<string, bool> predicate)
     {
-        var terminalblockCandidates = _productService.GetArticleGroupMembers("ET200_SP_HA", EditionsFilterMode.OnlyActive, GroupName).Where(predicate);
+        var terminalblockCandidates = _productService.GetArticleGroupMembers("ET200_SP_HA", EditionsFilterMode.Use, GroupName).Where(predicate);
         return terminalblockCandidates.MinBy(t => t.HammingDistance(mlfb));
     }
 

@@ -22,12 +22,12 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Export.S7Helper
 
             if (networks != null)
             {
-                List<Network.Network> hwConfigNetworks = networks.Select(net => net.Network).ToList();
+                List<Network> hwConfigNetworks = networks.Select(net => net.Network).ToList();
 
                 // Keeps only interfaces attached to one of the exported networks; interfaces with
                 // no network or a network outside the export are dropped.
                 networkInterfaces = device.GetNetworkInterfaces(solutionGraph)
-                    .Select(networkInterface => new { networkInterface, findingNetwork = networkInterface.GetNetwork(solutionGraph) })
+                    .Select(networkInterface => new { networkInterface, findingNetwork = solutionGraph.GetNetwork(networkInterface) })
                     .Where(a => a.findingNetwork != null && hwConfigNetworks.Contains(a.findingNetwork))
                     .Select(a => a.networkInterface)
                     .ToList();

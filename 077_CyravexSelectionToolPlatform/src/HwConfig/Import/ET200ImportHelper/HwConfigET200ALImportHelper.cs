@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Logging;
+using RackTypes = Cyravex.Business.SelectionTool.Model.GraphProperties.Rack.RackType;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
 {
@@ -23,7 +24,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
             var currentRack = SolutionFactory.CreateRack("TST_0000014-ET-200-AL");
             currentRack.ProposedOrderQuantity = 0;
             currentRack.IsOrder = currentDevice.IsOrder;
-            currentDevice.Add(currentRack, solutionGraph, indexOfRack: isExtension ? 1 : 0);
+            currentDevice.Add(currentRack, solutionGraph, rackPositionInDevice: isExtension ? 1 : 0);
 
             var currentSlots = new List<Slot>();
             var i = 0;

@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
 using Cyravex.Logging;
+using RackTypes = Cyravex.Business.SelectionTool.Model.GraphProperties.Rack.RackType;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
 {

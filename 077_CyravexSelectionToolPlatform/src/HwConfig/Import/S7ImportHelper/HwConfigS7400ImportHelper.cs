@@ -4,6 +4,8 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Logging;
+using RackTypes = Cyravex.Business.SelectionTool.Model.GraphProperties.Rack.RackType;
+using ArticleGroup = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 
 namespace Cyravex.SelectionTool.Platform.HwConfig.Import.S7ImportHelper
 {

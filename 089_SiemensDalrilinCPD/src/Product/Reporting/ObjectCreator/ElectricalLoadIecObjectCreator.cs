@@ -65,8 +65,8 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
                     return m_IecPowerSupply.CreateAdvancedSettings(ecModel);
                 case CpdElectricalLoadType.PowerSocket:
                     return m_IecPowerSocket.CreateAdvancedSettings(ecModel);
-                // StarJoin loads take their advanced settings from the soft started motor creator.
-                case CpdElectricalLoadType.MotorDirectlySwitched:
+                // Soft-started motor loads take their advanced settings from the soft started motor creator.
+                case CpdElectricalLoadType.MotorSoftStarted:
                     return m_IecMotorSoftStarted.CreateAdvancedSettings(ecModel);
                 case CpdElectricalLoadType.MotorSinamicsControlled:
                     return m_IecSinamics.CreateAdvancedSettings(ecModel);
@@ -162,8 +162,8 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
                     return m_IecPowerSupply.CreateSettingsTable(ecModel);
                 case CpdElectricalLoadType.PowerSocket:
                     return m_IecPowerSocket.CreateSettingsTable(ecModel);
-                case CpdElectricalLoadType.MotorDirectlySwitched:
-                    // StarJoin has no settings table of its own; its data is reported through the
+                case CpdElectricalLoadType.MotorSoftStarted:
+                    // A soft-started motor has no settings table of its own; its data is reported through the
                     // soft starter tables.
                     return new TableReportingObject();
                 case CpdElectricalLoadType.MotorSinamicsControlled:
@@ -352,7 +352,7 @@ internal class ElectricalLoadIecObjectCreator : ObjectCreatorBase, IElectricalLo
             return false;
         }
 
-        if (iecLoad.LoadType == CpdElectricalLoadType.MotorDirectlySwitched)
+        if (iecLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted)
         {
             return false;
         }

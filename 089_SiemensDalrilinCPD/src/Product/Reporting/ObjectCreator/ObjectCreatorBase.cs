@@ -90,8 +90,8 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator
 
 			if (electricalLoad is not null)
 			{
-				// True only for the InverseType load type; every other type gives false.
-				return electricalLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled ? true : false;
+				// True only for the soft-started motor load type; every other type gives false.
+				return electricalLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted ? true : false;
 			}
 			else
 			{

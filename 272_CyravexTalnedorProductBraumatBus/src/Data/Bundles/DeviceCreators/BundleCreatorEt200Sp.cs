@@ -1,7 +1,6 @@
 using Cyravex.Plugin;
 using Cyravex.Talnedor.Product.Braumat.Adapter;
 using System.Linq;
-using CategoryList = Cyravex.Talnedor.Product.Braumat.Adapter.Model.CategoryList;
 
 namespace Cyravex.Talnedor.Product.Braumat.Business.Data.Bundles.DeviceCreators
 {

@@ -21,8 +21,9 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Data.Bundles.DeviceCreators
             return ipcCreator.Create(
                 graph,
                 targetGroup,
-                articleMlfb: DeviceDefinition.ArticleDefinitions.First().Mlfb,
-                accessoryMlfbs: accessoryMlfbs);
+                mlfb: DeviceDefinition.ArticleDefinitions.First().Mlfb,
+                accessories: accessoryMlfbs,
+                ipcKindText: string.Empty);
         }
     }
 }

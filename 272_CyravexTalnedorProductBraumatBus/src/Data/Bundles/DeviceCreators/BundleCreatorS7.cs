@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Plugin;
 using Cyravex.Talnedor.Product.Braumat.Adapter;
-using Cyravex.Talnedor.Product.Braumat.Adapter.Model;
 using System.Collections.Generic;
 using System.Linq;
 

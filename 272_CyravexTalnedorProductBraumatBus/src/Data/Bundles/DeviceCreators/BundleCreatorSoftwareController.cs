@@ -19,7 +19,7 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Data.Bundles.DeviceCreators
             return creator.Create(
                 graph,
                 targetGroup,
-                articleMlfb: DeviceDefinition.ArticleDefinitions.First().Mlfb);
+                mlfb: DeviceDefinition.ArticleDefinitions.First().Mlfb);
         }
     }
 }

@@ -405,7 +405,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
         private string DetermineIdentifier(Article article)
         {
             var isModuleOfTypeIpc = ProductService.GetArticleGroupNames(article.Mlfb).Contains("Ipc");
-            var mlfdExists = ProductService.CheckMlfbExists(article.Mlfb, EditionsFilterMode.AllEditions);
+            var mlfdExists = ProductService.CheckMlfbExists(article.Mlfb, EditionsFilterMode.None);
 
             // IPC articles and article numbers that are unknown in all editions use the fallback
             // identifier from the meta infos.

@@ -77,7 +77,7 @@ public class HyperlinkBuilder
 
     private bool HasDeviceTypeId(ICatalogItem catalogItem, string deviceFamily)
     {
-        return _productService.GetDeviceTypeIds(new DeviceFamily(deviceFamily), EditionsFilterMode.WithoutObsolete).Any(x => catalogItem.Id == x);
+        return _productService.GetDeviceTypeIds(new DeviceFamily(deviceFamily), EditionsFilterMode.Use).Any(x => catalogItem.Id == x);
     }
 
     private string GenerateTechnicalCompareHyperlinkWithDeviceFamily(string deviceFamily)

@@ -131,7 +131,7 @@ public class WithoutCPURule : BaseCreateMigrationRule
 
     private string GetEt200MpInterfaceModule()
     {
-        IEnumerable<string> interfaceModules = ProductService.GetArticleGroupMembers("ET200_MP", EditionsFilterMode.NoFilter, "Interfacemodule");
+        IEnumerable<string> interfaceModules = ProductService.GetArticleGroupMembers("ET200_MP", EditionsFilterMode.None, "Interfacemodule");
         if (null == interfaceModules)
         {
             throw new MigrationException("No IM available for ET200_MP");

@@ -112,7 +112,7 @@ public class EnergyTransformerSelectorFactory : ModelInitializer, IUserSelection
   {
     var productService = ServiceLocator.Current.GetInstance<IProductService>();
     var allTransformerMlfbsForMaxPrimaryCurrent = productService
-      .GetArticleGroupMembers("ET200_SP", EditionsFilterMode.Default, "EnergyTransformer")
+      .GetArticleGroupMembers("ET200_SP", EditionsFilterMode.Use, "EnergyTransformer")
       .Select(mlfb => EnergyTransformerCalculator.GetDoubleProperty(productService, mlfb,
         "EnergyTransformerPrimaryCurrent"))
       .Where(value => value is not null).ToList();

@@ -484,7 +484,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Model.In
 
 		private bool IsDeprecatedArticle(OrderListItem item)
 		{
-			var deviceTypes = ProductService.GetDeviceTypeIdsForArticle(item.Mlfb, EditionsFilterMode.IncludeDeprecated).ToList();
+			var deviceTypes = ProductService.GetDeviceTypeIdsForArticle(item.Mlfb, EditionsFilterMode.None).ToList();
 
 			// Any() is required because All() on an empty list is true. Without it, articles with
 			// no device types would be dropped as deprecated.

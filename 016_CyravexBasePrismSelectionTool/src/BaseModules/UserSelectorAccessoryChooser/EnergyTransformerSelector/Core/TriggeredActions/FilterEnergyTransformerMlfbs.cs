@@ -51,7 +51,7 @@ internal class FilterEnergyTransformerMlfbs : TriggeredActionBase
     {
       var productService = ServiceLocator.Current.GetInstance<IProductService>();
 
-      var allTransformerMlfbs = productService.GetArticleGroupMembers("ET200_SP", EditionsFilterMode.Default, "EnergyTransformer");
+      var allTransformerMlfbs = productService.GetArticleGroupMembers("ET200_SP", EditionsFilterMode.Use, "EnergyTransformer");
 
       foreach(var mlfb in allTransformerMlfbs)
       {

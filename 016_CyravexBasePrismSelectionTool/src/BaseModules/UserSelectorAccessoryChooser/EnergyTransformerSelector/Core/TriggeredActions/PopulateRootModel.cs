@@ -36,7 +36,7 @@ internal class PopulateRootModel : TriggeredActionBase
         var productService = ServiceLocator.Current.GetInstance<IProductService>();
         // Cable diameters and accuracy classes come from all ET200_SP energy transformer articles
         // in every edition, so the lists follow catalog data rather than constants.
-        var energyMeterMlfbs = productService.GetArticleGroupMembers("ET200_SP", EditionsFilterMode.AllEditions, "EnergyTransformer").ToList();
+        var energyMeterMlfbs = productService.GetArticleGroupMembers("ET200_SP", EditionsFilterMode.None, "EnergyTransformer").ToList();
         var primaryCableDiameterValues = GetDistinctPropertyValues(productService, energyMeterMlfbs, "EnergyTransformerPrimaryCableDiameter");
         var accuracyClassValues = GetDistinctPropertyValues(productService, energyMeterMlfbs, "EnergyTransformerMeasurementAccuracy");
 
@@ -72,7 +72,7 @@ internal class PopulateRootModel : TriggeredActionBase
         return accessoryTypeReader.HasAccessoryStructure
             ? accessoryTypeReader.GetArticles().Where(item => productService.IsMemberOfArticleGroup(item.Mlfb, "BaseUnit")).Select(item => item.Mlfb)
             : productService
-                .GetArticleGroupMembers("ET200_SP", EditionsFilterMode.AllEditions, "BaseUnitForEnergyMeter")
+                .GetArticleGroupMembers("ET200_SP", EditionsFilterMode.None, "BaseUnitForEnergyMeter")
                 .Where(mlfb => !productService.IsMemberOfArticleGroup(mlfb, "Siplus"));
     }
 

@@ -144,7 +144,7 @@ public static class HashCalculatorForDeviceSelection
         // editing an inactive config does not mark the selection out of date. When the load is
         // missing, all three are skipped.
         Calculate(feeder.UserDefinedConfig, feeder.AssociatedLoad?.IsUserDefinedLoad ?? false, ref hash);
-        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched, ref hash);
+        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted, ref hash);
         Calculate(feeder.PowerSocketConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.PowerSocket,
             ref hash);
 
@@ -184,7 +184,7 @@ public static class HashCalculatorForDeviceSelection
         Calculate(feeder.UserDefinedConfig, feeder.AssociatedLoad?.IsUserDefinedLoad ?? false, ref hash);
         Calculate(feeder.PowerSocketConfig, feeder.AssociatedLoad?.IsPowerSocketLoad ?? false, ref hash);
 
-        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorDirectlySwitched, ref hash);
+        Calculate(feeder.SoftStarterConfig, feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted, ref hash);
 
         return hash;
     }

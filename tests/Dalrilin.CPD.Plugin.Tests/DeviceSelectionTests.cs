@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Cyravex.Plugin;
+using Cyravex.Plugin.Product.LoadFeeder;
+using Cyravex.Shared.Units;
+using Siemens.Dalrilin.CableDimensioning.Common;
+using Siemens.Dalrilin.CableDimensioning.Common.Ul;
+using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.CPD.DeviceSelection;
+using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
+using Siemens.Dalrilin.CPD.DeviceSelection.Ul;
+using Siemens.Dalrilin.PmdDataLib.Common;
+using Siemens.Dalrilin.PmdDataLib.Database;
+using Xunit;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
+using static Siemens.Dalrilin.PmdDataLib.Common.Pmds;
+
+namespace Dalrilin.CPD.Plugin.Tests;
+
+/// <summary>
+/// The device providers of 090's DeviceProviderFactory and the UL feeder selection (UlBaseDOlFilter), on the backend
+/// services that the configured plug-in built from the host's (CpdBackendServiceContainer). They read the articles
+/// and their data from the host's catalogue (its technical data provider) and device data from PmdData.db. The test
+/// writes both from the same rows: the host's catalogue is played by <see cref="Catalogue" />, PmdData.db is written
+/// with 094's own tables. The integrity check of the shipped database (a fixed file hash) can't pass on a database
+/// the test writes: the tests start behind it through the library's switch PmdDatabaseRelational.IsHashCheckedDisabled.
+/// </summary>
+public class DeviceSelectionTests
+{
+    private const string Breaker = "3RV2021-4EA10";      // 2.8-4 A, screw terminals, up to 60 °C
+    private const string Contactor = "3RT2015-1BB41";    // S00, 24 V DC coil, 1 NO
+    private const string Fuse = "3NA3820";                // 50 A gG, NH00, up to 55 °C
+
+    private static readonly Dictionary<string, (string Table, Dictionary<string, string> Values)> Rows = new()
+    {
+        [Breaker] = ("3RV", new()
+        {
+            [Breaker3RV.RatedCurrent.Key] = "4", [Breaker3RV.OverloadCurrentMin.Key] = "2.8", [Breaker3RV.OverloadCurrentMax.Key] = "4",
+            [Breaker3RV.ConnectionTypeMainCircuit.Key] = "Schraubanschluss", [Breaker3RV.Size.Key] = "S0", [Breaker3RV.AmbientTemperatureMax.Key] = "60",
+        }),
+        ["3RV2021-4FA10"] = ("3RV", new()
+        {
+            [Breaker3RV.RatedCurrent.Key] = "5", [Breaker3RV.OverloadCurrentMin.Key] = "3.5", [Breaker3RV.OverloadCurrentMax.Key] = "5",
+            [Breaker3RV.ConnectionTypeMainCircuit.Key] = "Schraubanschluss", [Breaker3RV.Size.Key] = "S0", [Breaker3RV.AmbientTemperatureMax.Key] = "50",
+        }),
+        [Contactor] = ("3RT2", new()
+        {
+            [Contactor3RT.ConnectionTypeMainCircuit.Key] = "Schraubanschluss", [Contactor3RT.ConnectionTypeControlCircuit.Key] = "Schraubanschluss",
+            [Contactor3RT.ControlSupplyVoltageType.Key] = "DC", [Contactor3RT.ControlSupplyVoltageAtDC.Key] = "24", [Contactor3RT.Size.Key] = "S00",
+            [Contactor3RT.AmbientTemperatureMax.Key] = "60",
+        }),
+        [Fuse] = ("3NA", new()
+        {
+            [Fuse3NA.RatedCurrent.Key] = "50", [Fuse3NA.OperatingClass.Key] = "gG", [Fuse3NA.VoltageAC.Key] = "500", [Fuse3NA.AmbientTemperatureMin.Key] = "-5",
+            [Fuse3NA.AmbientTemperatureMax.Key] = "55", [Fuse3NA.Size.Key] = "NH00", [Fuse3NA.IndicatorDesign.Key] = "Kombikennmelder",
+            [Fuse3NA.MountingType.Key] = "isolierte Grifflaschen", [Fuse3NA.LetThroughEnergyCurveFileName.Key] = "3NA3820_I2t.txt",
+            [Fuse3NA.LetThroughCurrentCurveFileName.Key] = "3NA3820_Ic.txt", [Fuse3NA.TrippingCurveLowerToleranceCurveFileName.Key] = "3NA3820_ut.txt",
+            [Fuse3NA.TrippingCurveUpperToleranceCurveFileName.Key] = "3NA3820_ot.txt",
+        }),
+        // One UL combination: a 2 hp motor at 480 V (FLC 3.4 A) behind the 3RV breaker (construction type F, setting
+        // range 2.8-4 A, no separate overload relay), switched by the 3RT contactor; coordination type 1, 65 kA.
+        ["UL0001"] = ("Export_UL", new()
+        {
+            [MasterTableUl.MasterTableUl_UlMainCircuitVoltage.Key] = "480V", [MasterTableUl.MasterTableUl_Voltage.Key] = "480",
+            [MasterTableUl.MasterTableUl_Power.Key] = "2", [MasterTableUl.MasterTableUl_CurrentFlc.Key] = "3.4", [MasterTableUl.MasterTableUl_CurrentFla.Key] = "3.4",
+            [MasterTableUl.MasterTableUl_ConstructionType.Key] = "F", [MasterTableUl.MasterTableUl_CoordinationType.Key] = "1",
+            [MasterTableUl.MasterTableUl_ShortCircuitRating.Key] = "65",
+            [MasterTableUl.MasterTableUl_OverloadLowerCurrentMCB.Key] = "2.8", [MasterTableUl.MasterTableUl_OverloadUpperCurrentMCB.Key] = "4",
+            [MasterTableUl.MasterTableUl_CircuitBreakerRegex.Key] = "^3RV2021-4EA10$", [MasterTableUl.MasterTableUl_ContactorRegex.Key] = "^3RT2015-1BB4.$",
+            [MasterTableUl.MasterTableUl_OverloadRelayRegex.Key] = "",
+        }),
+    };
+
+    private static readonly object DbLock = new();
+    private static bool written;
+
+    private static void WritePmdDatabase()
+    {
+        lock (DbLock)
+        {
+            if (written) return;
+            written = true;
+            PmdDatabaseRelational.IsHashCheckedDisabled = true;
+            var path = DatabaseHelper.GetDBPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+            File.Delete(path);
+
+            using var db = new PmdDatabaseRelational();
+            db.Initialize(path, isReadonly: false);
+            foreach (var table in Rows.GroupBy(row => row.Value.Table))
+            {
+                var columns = table.SelectMany(row => row.Value.Values.Keys).Distinct().ToList();
+                var name = DatabaseHelper.TableNameDict[table.Key];
+                db.CreateTable(name, columns, columns.Select(_ => "TEXT").ToList());
+                db.Insert(name, table.Select(row => new PmdSqlEntryModel
+                {
+                    Mlfb = row.Key.Replace("-", ""),
+                    PmdValuesByKey = columns.Select(key => (key, row.Value.Values.GetValueOrDefault(key, ""))).ToList()
+                }).ToList());
+            }
+        }
+    }
+
+    /// <summary>The host's product catalogue (its technical data provider), holding the articles of <see cref="Rows" />.</summary>
+    private sealed class Catalogue : ITechnicalDataProvider
+    {
+        public IEnumerable<ArticleNumber> FindArticles(Regex searchPattern)
+            => Rows.Where(row => row.Value.Table != "Export_UL" && searchPattern.IsMatch(row.Key)).Select(row => NewArticleNumber(row.Key));
+
+        /// <summary>The host's article number of an MLFB (its constructor is the host's).</summary>
+        private static ArticleNumber NewArticleNumber(string mlfb)
+            => (ArticleNumber)Activator.CreateInstance(typeof(ArticleNumber), BindingFlags.NonPublic | BindingFlags.Instance, null, [mlfb], null)!;
+
+        public ValueWithUnit GetValue(string mlfb, string pmdKey)
+        {
+            var row = Rows.FirstOrDefault(r => r.Key.Replace("-", "") == mlfb.Replace("-", "")).Value;
+            return row.Values?.TryGetValue(pmdKey, out var value) == true && value != ""
+                ? double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? ValueWithUnit.Create(number) : ValueWithUnit.Create(value)
+                : ValueWithUnit.CreateNull(Unit.String);
+        }
+
+        public ValueWithUnit GetValue(ArticleNumber mlfb, string pmdKey) => GetValue(mlfb.Full, pmdKey);
+
+        public ValueWithUnit GetCurrentConsumption(IReadOnlyNetworkInterface networkInterface) => ValueWithUnit.CreateNull(Unit.Ampere);
+
+        public ValueWithUnit GetCurrentConsumptionMax(IReadOnlyNetworkInterface networkInterface) => ValueWithUnit.CreateNull(Unit.Ampere);
+    }
+
+    private static ICpdBackendServiceContainer ConfiguredBackend()
+    {
+        WritePmdDatabase();
+        var host = new DesignerHost();
+        host.Backend.SetupGet(b => b.TechnicalDataProvider).Returns(new Catalogue());
+        return host.Plugin.Services.Backend;
+    }
+
+    [Fact]
+    public void Device_providers_select_a_circuit_breaker_and_a_fuse_from_the_catalogue_and_none_where_the_panel_is_too_hot()
+    {
+        var services = ConfiguredBackend();
+        IecDeviceSelectorInputArgs Load(int temperature) => new()
+        {
+            MainCircuitVoltage = 400, Current = 3.4, ConnectionType = ConnectionType.ScrewTerminal, TemperatureInsidePanel = temperature,
+            ControlCircuitVoltageType = ControlSupplyVoltageType.DC, ControlCircuitVoltage = 24, Frequency = 50,
+        };
+
+        var breakers = DeviceProviderFactory.CreateDeviceProvider("^3RV2021-4.A10", services);
+        var fuses = DeviceProviderFactory.CreateDeviceProvider("^3NA38..", services);
+
+        Assert.IsType<CircuitBreakerProvider>(breakers);
+        // Both protectors of the family fit a 40 °C panel, with their size and main connection type from the catalogue.
+        var breaker = breakers.ComplementMlfb(Load(40)).First(a => a.ArticleMlfb == Breaker);
+        Assert.Equal(2, breakers.Articles.Count);
+        Assert.Equal(DalrilinDeviceSize.S0, breaker.DalrilinDeviceSize);
+        Assert.Equal(ConnectionType.ScrewTerminal, breaker.ConnectionTypeMainCircuit);
+        Assert.Equal(DeviceType.DalrilinMotorStarterProtector, breaker.DeviceType);
+        var fuse = Assert.Single(fuses.ComplementMlfb(Load(40)));
+        Assert.Equal(Fuse, fuse.ArticleMlfb);
+        Assert.Equal("NH00", fuse.DeviceSize!.ToString());
+        // At 55 °C only the protector rated up to 60 °C fits; at 65 °C no protector and no fuse does.
+        Assert.Equal([Breaker], breakers.ComplementMlfb(Load(55)).Select(a => a.ArticleMlfb));
+        Assert.Empty(breakers.ComplementMlfb(Load(65)));
+        Assert.Empty(fuses.ComplementMlfb(Load(65)));
+    }
+
+    [Fact]
+    public void Ul_feeder_selection_combines_breaker_and_contactor_of_the_master_table_and_reports_why_none_fits()
+    {
+        var services = ConfiguredBackend();
+        UlDeviceSelectorInputArgs Motor(double fla) => new()
+        {
+            UlMainCircuitVoltage = UlMainCircuitVoltage.AC480, Power = 2, CurrentFlc = 3.4, CurrentFla = fla, ServiceFactor = 1.15,
+            UlConstructionType = UlConstructionType.F, StartType = StartType.Direct, OverloadProtection = CpdOverloadProtection.InMCB,
+            CoordinationType = CpdCoordinationType.CoordType1, ShortCircuitCurrentRating = 65, ConnectionType = ConnectionType.ScrewTerminal,
+            ControlCircuitVoltageType = ControlSupplyVoltageType.DC, ControlCircuitVoltage = 24, Frequency = 60, TemperatureInsidePanel = 40,
+        };
+        // As the UL feeder page creates it (FeederUlContainerViewModel).
+        var filter = new UlBaseDOlFilter(services);
+
+        var feeder = Assert.Single(filter.SelectBestFeeder(Motor(3.4), out _, out _));
+
+        Assert.Equal(Breaker, feeder.ShortCircuitProtectionMlfb.ArticleMlfb);
+        Assert.Equal(Contactor, feeder.SwitchingMlfb.ArticleMlfb);
+        Assert.Null(feeder.OverloadProtectionMlfb);
+        Assert.Equal(2.8, feeder.OverloadSettingLowerCurrent);
+        Assert.Equal(4, feeder.OverloadSettingUpperCurrent);
+        // 4.5 A is beyond the breaker's setting range: no feeder, and the log names the master-table column that left
+        // none, with the current (master-table columns have no user-facing reason of their own).
+        Assert.Empty(filter.SelectBestFeeder(Motor(4.5), out var log, out _));
+        var reason = Assert.Single(log.FailureReasons.Reasons);
+        Assert.Equal(PmdName.MasterTableUl_OverloadUpperCurrentMCB, reason.MessageInfo1);
+        Assert.Equal(4.5, Assert.IsType<PmdValue>(reason.MessageInfo2).DoubleValue);
+    }
+}
