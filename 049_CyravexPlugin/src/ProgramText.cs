@@ -57,6 +57,11 @@ public class ProgramText : IProgramText
         }
     }
 
+    /// <summary>
+    ///   A text that shows nothing (the safety evaluation (276) gives it for levels that have no text).
+    /// </summary>
+    public static ProgramText Empty { get; } = new(null, null, null, string.Empty, ProgramTextEffect.None, null);
+
     public ProgramTextEffect Effect { get; }
 
     public string Id { get; }

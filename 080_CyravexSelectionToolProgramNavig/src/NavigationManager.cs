@@ -24,9 +24,9 @@ using Cyravex.Logging;
 using Cyravex.Messaging;
 using Cyravex.Plugin;
 using Cyravex.SelectionTool.Program.Navigation.Helpers;
+using Cyravex.SelectionTool.Program.Navigation.SideBars.ViewModels;
 using Cyravex.SelectionTool.Program.Navigation.ModuleNavigation.ViewModel;
 using Cyravex.SelectionTool.Program.Navigation.PortalView.ViewModels;
-using Cyravex.SelectionTool.Program.Navigation.SideBars.ViewModels;
 using Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model;
 using Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel;
 using Cyravex.State;
@@ -784,7 +784,7 @@ public class NavigationManager : INavigationManager, IObserver
 
     private void OnSelectSideBarMessage(SelectSideBarModuleMessage message)
     {
-        if (message.Location == SideBarLocation.PortalView)
+        if (message.Location == SideBarLocation.Left)
         {
             _portalAppsView!.SelectSideBarModule(message.ModuleId!);
             if (!_portalActive)
@@ -803,7 +803,7 @@ public class NavigationManager : INavigationManager, IObserver
                 }
             }
         }
-        else if (message.Location == SideBarLocation.RightSideBar)
+        else if (message.Location == SideBarLocation.Right)
         {
             // The right sidebar lives in project view, so portal mode is left first.
             if (_portalActive)
@@ -882,7 +882,7 @@ public class NavigationManager : INavigationManager, IObserver
             // the solution is selected, and the module choice is left to that selection.
             if (projectAppModule == "ProjectDeviceProperties" && _businessStateClient.GetSelectedProject() is null)
             {
-                _messenger.Publish(new SelectSideBarModuleMessage(this, "SolutionNavigationTree", SideBarLocation.PortalView));
+                _messenger.Publish(new SelectSideBarModuleMessage(this, "SolutionNavigationTree", SideBarLocation.Left));
                 _businessStateClient.SelectProject(_solutionGraph.GetSolution()!);
                 return;
             }
@@ -927,7 +927,7 @@ public class NavigationManager : INavigationManager, IObserver
     {
         if (!_portalActive)
         {
-            _messenger.Publish(new SelectSideBarModuleMessage(this, "SolutionNavigationTree", SideBarLocation.PortalView));
+            _messenger.Publish(new SelectSideBarModuleMessage(this, "SolutionNavigationTree", SideBarLocation.Left));
         }
     }
 
@@ -939,7 +939,7 @@ public class NavigationManager : INavigationManager, IObserver
     {
         if (!_portalActive)
         {
-            _messenger.Publish(new SelectSideBarModuleMessage(this, "SolutionNavigationTree", SideBarLocation.PortalView));
+            _messenger.Publish(new SelectSideBarModuleMessage(this, "SolutionNavigationTree", SideBarLocation.Left));
         } 
         else
         {

@@ -118,12 +118,9 @@ namespace Desktop.DCLink.Infrastructure.Factories
             var converters = dcLink.GetAxes();
 
             var terminalAdapters = dcLink.GetTerminalAdapters();
-            // A single Combistick adapter anywhere on the link flags every converter as having a
-            // combi adapter, not just the one it belongs to.
-            var hasCombifixAdapters =
-                terminalAdapters?.Any(x => x.Value.AdapterType == TerminalAdapterType.Combistick) == true;
 
-            // Copied to an array so the index can mark the first axis as the current drive object.
+            // The frequency converter item is built from the converter data of its id (241's
+            // ArrangementItemFactory); the terminal adapters hold positions only.
             Shared.Axis.Infrastructure.Adapter.Interfaces.IAxis[] axes = [.. converters];
             for (var i = 0; i < axes.Length; i++)
             {
@@ -134,10 +131,7 @@ namespace Desktop.DCLink.Infrastructure.Factories
                             .WithMainType(ArrangementItemType.FrequencyConverter)
                             .WithId(axis.Id)
                             .WithName(axis.Name)
-                            .WithCombiAdapter(hasCombifixAdapters)
-                            .WithCurrentDriveObject((0 == i))
                             .WithTerminalAdapterPosition(terminalAdapters[axis.Id])
-                            .WithType(axis.GetTypeForArrangement())
                             .Build();
             }
         }

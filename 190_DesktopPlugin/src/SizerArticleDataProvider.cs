@@ -340,9 +340,10 @@ namespace Desktop.Plugin
             // The connection type comes from the article's stored properties. Types that are not
             // listed below give an empty text.
             var cableType = SerializationHelperCommons.RestoreEnum<ArticleAtConnectionType>(article, "ArticleAtConnectionType");
-            if (cableType == ArticleAtConnectionType.Motor_Cable || cableType == ArticleAtConnectionType.Generator_Cable
-                || cableType == ArticleAtConnectionType.DriveObject_Cable || cableType == ArticleAtConnectionType.Generator_Main_Cable
-                || cableType == ArticleAtConnectionType.DffePrecabled_Motor_Cable)
+            // The cable products of a connection (106's Cable stores length and description on
+            // them): the basic cable and its extension cables.
+            if (cableType == ArticleAtConnectionType.BasicCable || cableType == ArticleAtConnectionType.FirstExtensionCable
+                || cableType == ArticleAtConnectionType.SecondExtensionCable || cableType == ArticleAtConnectionType.ThirdExtensionCable)
             {
                 articleText = GetArticleTextForCableProduct(article, culture);
             }

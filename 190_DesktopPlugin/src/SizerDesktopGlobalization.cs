@@ -1,3 +1,4 @@
+using Desktop.Common.Infrastructure.DataResources;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.Infrastructure.UIResources;
 using Cyravex.Plugin;

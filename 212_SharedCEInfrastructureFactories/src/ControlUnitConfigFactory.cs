@@ -1,5 +1,5 @@
 using Shared.CE.DomainServices;
-using Shared.Common.Infrastructure.Commons.ConfigContextMapper;
+using Desktop.Common.Infrastructure.Commons.ConfigContextMapper;
 using Shared.CE.DomainModel;
 using Shared.CE.DomainServices.Interfaces.Database;
 using Shared.CE.Infrastructure.Adapter.Interfaces;

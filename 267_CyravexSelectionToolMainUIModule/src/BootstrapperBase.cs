@@ -762,6 +762,7 @@ namespace Cyravex.SelectionTool.MainUIModule
             // The base catalog is set up first. The modules below are added in this order, and
             // plugin modules are appended later in ConfigureServiceLocator.
             base.ConfigureModuleCatalog();
+            ModuleNavigationModuleCatalog.AddModules(ModuleCatalog);
             AddAppModule(typeof(Cyravex.Talnedor.Product.IpcConfigurator.AppModuleStart));
             AddAppModule(typeof(Cyravex.Talnedor.Product.ArticleSelector.ArticleSelectorModule));
             AddAppModule(typeof(Cyravex.SelectionTool.Program.Modules.ExistingDeviceSelector.ExistingDeviceSelectorModule));

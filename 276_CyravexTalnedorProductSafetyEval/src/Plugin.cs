@@ -94,7 +94,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin
     {
       string disclaimerText = _localization.GetText("SafetyEvaluation.Disclaimer.Text");
       string disclaimerTitle = _localization.GetText("SafetyEvaluation.Disclaimer.Text.Title");
-      yield return new DisclaimerInfo(disclaimerTitle, disclaimerText);
+      yield return new DisclaimerInfo(disclaimerTitle, disclaimerText, null, DisclaimerInfoType.License, int.MaxValue);
     }
 
     public override IEnumerable<Cyravex.Plugin.MenuItem> GetMainMenuImportItems()

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Globalization;
 using Cyravex.Plugin;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Data;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation;

@@ -34,7 +34,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin
       _navigationService = navigationService;
     }
 
-    public override object Icon => ImageLoader.EmbeddedSvg("se_navigation_b24.svg", IconSize.B24);
+    public override object Icon => ImageLoader.EmbeddedSvg("se_navigation_b24.svg", IconSize.Medium);
 
     /// <summary>
     /// Each read yields a new SafetyMainModule instance, not a cached one.

@@ -103,5 +103,12 @@ public partial interface IMotor
     void SetInertiaClasses(System.Collections.Generic.IReadOnlyList<InertiaClass> inertiaClasses);
     void SetRatedSpeeds(System.Collections.Generic.IReadOnlyList<RatedSpeed> ratedSpeeds);
     void SetCoolingMethods(System.Collections.Generic.IReadOnlyList<CoolingMethod> coolingMethods);
+    // The linear motor's dimensioning specifications (181's LinearMotorDimSpecsController writes them).
+    void SetCoolingMethodLinearMotor(CoolingMethodLinearMotor coolingMethod, bool precisionCoolerNeeded, double airGap, IReadOnlyList<UpdatedDeviceArticles> updatedArticles);
+    void SetPrecisionCoolerNeeded(bool precisionCoolerNeeded, IReadOnlyList<UpdatedDeviceArticles> updatedArticles);
+    void SetMaxTraversingDistance(SZDouble? maxTraversingDistance, IReadOnlyList<UpdatedDeviceArticles> updatedArticles);
+    void SetSecondarySectionConfiguration(SecondarySectionConfiguration secondarySectionConfiguration, IReadOnlyList<UpdatedDeviceArticles> updatedArticles);
+    void SetHeatSinkProfilesNeeded(bool heatSinkProfilesNeeded, IReadOnlyList<UpdatedDeviceArticles> updatedArticles);
+    void SetAirGap(SZDouble? airGap);
     void SetProductFilterSettings(List<Shared.Common.DomainModel.Commons.ProductFilter.SelectionFilterCriteria> selectionFilterCriterion, List<Shared.Common.DomainModel.Commons.ProductFilter.RangeFilterCriteria> rangeFilterCriterion, List<Shared.Common.DomainModel.Commons.ProductFilter.PureTextFilterCriteria> pureTextFilter);
 }

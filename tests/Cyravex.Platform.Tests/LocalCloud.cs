@@ -50,7 +50,19 @@ internal sealed class LocalCloud : IDisposable
 
     public HttpService HttpService { get; }
 
-    public List<Request> Requests { get; } = new();
+    /// <summary>The requests received so far (a copy; the listener adds to it from its own thread).</summary>
+    public List<Request> Requests
+    {
+        get
+        {
+            lock (_requests)
+            {
+                return _requests.ToList();
+            }
+        }
+    }
+
+    private readonly List<Request> _requests = new();
 
     /// <summary>A JSON answer wrapped as the cloud API wraps it (WebResponseBase.DataContent).</summary>
     public static (int, string, byte[]) Json(object dataContent) =>
@@ -75,9 +87,9 @@ internal sealed class LocalCloud : IDisposable
             using var body = new MemoryStream();
             await context.Request.InputStream.CopyToAsync(body);
             var request = new Request(context.Request.HttpMethod, context.Request.Url!.AbsolutePath, body.ToArray());
-            lock (Requests)
+            lock (_requests)
             {
-                Requests.Add(request);
+                _requests.Add(request);
             }
 
             var (status, contentType, bytes) = _answer(request);

@@ -23,8 +23,8 @@ namespace Dalrilin.CPD.Plugin.Tests;
 
 /// <summary>
 /// The designer's report pages (033-036) get their data from the project: the page objects that CpdReportProvider builds
-/// for an infeed's main switch and for a load, registered with their templates (036, 034) under the content name that the
-/// provider hands to the printing code. The symbols on the pages are WPF drawings: the pages here get no images.
+/// for an infeed's main switch, a load group's protector and a load, registered with their templates (036, 033, 034, 035)
+/// under the content name that the provider hands to the printing code. The symbols on the pages are WPF drawings: the pages here get no images.
 /// </summary>
 public class ReportTests
 {
@@ -99,6 +99,10 @@ public class ReportTests
             new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorSoftStarted }, host.Graph);
         var creator = host.Plugin.CreateReportObjectCreator();
         var loadDevice = host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice);
+        // The user enters the motor's rated power on the soft-starter page, which saves its simulation state to the load.
+        var motor = Assert.IsType<ElectricalLoadIecModel>(host.Plugin.Environments.Iec.GetElectricalLoads(loadDevice.GetGroup()).Single());
+        motor.StsSimulationState.MotorState.RatedPower = 7.5;
+        host.Plugin.LoadDataProviderIec.SaveElectricalLoad((IDevice)loadDevice, motor);
 
         // CpdReportProvider prints a soft-started motor with the soft-starter template (035).
         Assert.True(creator.ElectricalLoad.IsSoftstarterLoad(loadDevice));
@@ -107,10 +111,9 @@ public class ReportTests
             new LoadFeederPropertiesObject { ElectricalLoadProperties = load, Name = load.Name, IsSoftStarter = true });
 
         Assert.Equal(loadDevice.GetName(), page.ElectricalLoadProperties.Name);
-        System.Console.WriteLine(string.Join("|", Values(page.ElectricalLoadProperties.SoftStarterBasicConfigTable.Rows, r => r.Value1 + "=" + r.Value2)));
-        System.Console.WriteLine(string.Join("|", Values(page.ElectricalLoadProperties.SoftStarterMotorTable.Rows, r => r.Value1 + "=" + r.Value2)));
-        System.Console.WriteLine(string.Join("|", Values(page.ElectricalLoadProperties.SoftStarterLoadTypeTable.Rows, r => r.Value1 + "=" + r.Value2)));
-        System.Console.WriteLine(string.Join("|", Values(page.ElectricalLoadProperties.InfeedSettingsTable.Rows, r => r.Value1 + "=" + r.Value2)));
+        // The motor's rated power as entered, then its poles; the infeed's 400 V AC, 50 Hz, 50 kA.
+        Assert.Equal(["7.5", "4"], Values(page.ElectricalLoadProperties.SoftStarterMotorTable.Rows, r => r.Value2).Skip(1).Take(2));
+        Assert.Equal(["AC 400", "50", "50"], Values(page.ElectricalLoadProperties.InfeedSettingsTable.Rows, r => r.Value2).Skip(1).Take(3));
     }
 
     /// <summary>As the printing code does: the template's business object, the page under the provider's content name.</summary>

@@ -15,6 +15,17 @@ using Shared.Common.ApplicationServices.Commons;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainServices.Interfaces.Database;
+using Shared.Common.DomainModel.Commons.ProductFilter;
+using Shared.Axis.Infrastructure.Factories;
+using Desktop.Common.UI.Backend.Controller;
+using Desktop.Motor.UI.Backend;
+using Shared.Motor.ApplicationServices.SS_FindSuitableMotors;
+using Shared.Common.DomainServices.Commons.ConfigurationEngine;
+using Shared.Database.Infrastructure.Adapters.Motor;
+using Shared.Database.Infrastructure.Adapters.PortfolioSelection;
+using Shared.Database.Infrastructure.Adapters.System;
+using Shared.Motor.DomainServices.Checks;
+using Shared.Motor.DomainServices.Curves;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Load.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.ApplicationServices.Common.ConfigurationResultsProviders;
@@ -58,6 +69,11 @@ public class MotorJobTests
     private static MotorDimensioningSpecifications Spec() =>
         new(BrakeRequired.No, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
 
+    /// <summary>A servo without brake, naturally cooled, of any inertia class and rated speed.</summary>
+    private static MotorDimensioningSpecifications ServoSpec() =>
+        new(BrakeRequired.No, new[] { CoolingMethod.NaturalCooling }, null, null, null, null, null, null, null, null, null, null, null,
+            new[] { InertiaClass.Any }, new[] { RatedSpeed.Any }, null, null);
+
     private static MotorPortfolioSelectionSettings Portfolio() =>
         new(default, null, default, new AmbientConditionsMotor(new AmbientConditions(1000, 40, 25), default), default, default, default,
             false, null, null, null);
@@ -80,10 +96,12 @@ public class MotorJobTests
         _ => null
     });
 
-    private static AuxiliaryInterfacesFactory Auxiliaries(IConverterDataProvider converterData) => new(
+    private static AuxiliaryInterfacesFactory Auxiliaries(IConverterDataProvider converterData, IAxisDataForMotorFactory axisData = null) => new(
         Fake<IConverterDataProviderFactory>.Of((name, args) => name == "GetConverterDataProvider" && (string)args[0] == "ax1" ? converterData : null),
-        Fake<IConverterDataProviderForDriveSystemFactory>.Of(), Fake<IAxisDataForMotorFactory>.Of(),
-        Fake<IPowerCableInfoProviderFactory>.Of(), Fake<ISelectedPowerCableInfoProviderFactory>.Of());
+        Fake<IConverterDataProviderForDriveSystemFactory>.Of(), axisData ?? Fake<IAxisDataForMotorFactory>.Of(),
+        // No power cable is dimensioned on the axis yet: the speed utilization takes the cable from the specifications.
+        Fake<IPowerCableInfoProviderFactory>.Of((name, _) => name == "Create" ? Fake<Shared.Motor.DomainServices.Interfaces.ExtraLowVoltage.IPowerCableInfoProvider>.Of() : null),
+        Fake<ISelectedPowerCableInfoProviderFactory>.Of());
 
     [Fact]
     public void ValidateMotorBroker_RunsTheValidationService_AndStoresThatTheMotorIsNotInTheDatabase()
@@ -138,6 +156,149 @@ public class MotorJobTests
         var results = Assert.Single(stored);
         // The product-in-database status (10th argument) marks the motor as unknown.
         Assert.Equal(ValidationResult.Error, (ValidationResult?)results[9]);
+    }
+
+    [Fact]
+    public void ValidateMotorBroker_FindsTheMotorInTheCatalogue_AndStoresItsValidation()
+    {
+        using var catalogue = new MotorCatalogue();
+        var baseType = new MotorProductDataId(new MotorBaseTypeId(new ProductId(MotorCatalogue.OrderNumber)), Connection.Star, null, null);
+        var stored = new List<object[]>();
+        var states = new List<ValidationState>();
+        var motor = Fake<IMotor>.Of((name, args) =>
+        {
+            switch (name)
+            {
+                case "get_Id": return "m1";
+                case "GetSelectedBaseTypeDataId": return baseType;
+                case "GetMotorDimensioningSpecifications": return ServoSpec();
+                case "SetValidationResults": lock (stored) stored.Add(args); return null;
+                case "SetValidateMotorValidationState": lock (states) states.Add((ValidationState)args[0]); return null;
+                default: return null;
+            }
+        });
+        var settings = new MotorPortfolioSelectionSettings(MotorSolution.TorqueComplete, default, default,
+            new AmbientConditionsMotor(new AmbientConditions(1000, 40, 25), default), default, default, default, false,
+            new[] { MotorCatalogue.MotorSeriesId }, null, new SelectedSafetyPortfolioSettings(default, default, default));
+        var axis = Axis(motor, PortfolioSettings(settings));
+        var project = Fake<IProject>.Of((name, _) => name switch
+        {
+            "GetAxes" => new[] { axis },
+            "GetProjectGroupId" => "project",
+            _ => null
+        });
+        // The catalogue side as 190 registers it: the database adapters on the product database and the motor domain services.
+        var provider = catalogue.Provider();
+        var motorDb = new MotorDbAdapter(provider, null);
+        var sysConstr = new SystemDbAdapter(provider);
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var service = new VS_ValidateMotor(new ValidateMotorServiceJob(infrastructure, motorDb, new MotorSeriesDbAdapter(provider), sysConstr,
+            new MotorCurveDataProvider(new ThermalMotorCurveData(), new StandardMotorCurveData(), new LinearMotorCurveData()),
+            new DeraterFactoryProvider(new ThermalModelDeraterFactory(), new StandardDeraterFactory(), new LinearDeraterFactory()),
+            new DimensioningSpecificationChecks(new MotorDimSpecCheckFunctions()),
+            new MotorVoltageDeterminator(motorDb, sysConstr), new SpeedUtilizationCalculatorFactory()), infrastructure);
+        var loads = Fake<ILoadDataProviderForRotaryMotorsFactory>.Of((name, _) => name == "Create" ? Fake<ILoadDataProviderForRotaryMotors>.Of() : null);
+        var configuration = Fake<IConfigurationResultsProviderFactory>.Of((name, _) => name == "CreateForMotor"
+            ? Fake<IMotorConfigurationResultsProvider>.Of((n, _) => n == "GetConfigurationResult" ? ConfigurationEngineServiceResult.Empty : null)
+            : null);
+        var notifications = Fake<ILoad4DimensioningNotificationHandlerFactory>.Of((name, _) => name == "Create" ? Fake<ILoad4DimensioningNotificationHandler>.Of() : null);
+
+        var context = new PumpContext();
+        SynchronizationContext.SetSynchronizationContext(context);
+        var broker = new ValidateMotorBroker(service, project, Fake<ISizerObserver>.Of(), Logging, configuration, loads,
+            null, Fake<IMechanicalSystemDataFactory>.Of(), notifications, Auxiliaries(Converter()));
+        broker.Initialize();
+
+        context.PumpUntil(() => Finished(states));
+        Assert.True(Finished(states), string.Join("\n", Log));
+        Assert.True(ValidationState.Done == states.Last(), string.Join("\n", Log));
+        var results = Assert.Single(stored);
+        // The product-in-database status (10th argument): the motor is known, with its operational data (11th).
+        Assert.Equal(ValidationResult.Ok, (ValidationResult?)results[9]);
+        Assert.Equal(ValidationResult.Ok, (ValidationResult?)results[10]);
+        // The motor's own inertia from the catalogue is the inertia sum without a load.
+        Assert.Equal(0.000028, (double?)results[1]);
+    }
+
+    [Fact]
+    public void SuitableMotorsSearch_ListsTheCatalogueMotorForTheAxisLoad()
+    {
+        using var catalogue = new MotorCatalogue();
+        // The axis has no load type: the load is the simple selection's, 80 % of the rated torque at the rated speed
+        // with 150 % torque peaks, as the motor stores it.
+        var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1), new SZDouble(1.5));
+        var motor = Fake<IMotor>.Of((name, _) => name switch
+        {
+            "get_Id" => "m1",
+            "GetGearedDimensioningSpecifications" => new GearedDimensioningSpecifications(ServoSpec(), null),
+            "GetLoadFactorsForSimpleSelection" => factors,
+            "GetProductFilterSettings" => new ProductFilterSettings(new(), new(), new()),
+            _ => null
+        });
+        var settings = new MotorPortfolioSelectionSettings(MotorSolution.TorqueComplete, default, default,
+            new AmbientConditionsMotor(new AmbientConditions(1000, 40, 25), default), default, default, default, false,
+            new[] { MotorCatalogue.MotorSeriesId }, null, new SelectedSafetyPortfolioSettings(default, default, default));
+        var noLoad = Fake<ILoadAdapter>.Of((name, _) => name == "HasNoneLoadType" ? true : null);
+        var distribution = Fake<ILoadDistributionSettings>.Of((name, _) => name == "GetNumberOfMotors" ? 1 : null);
+        var axis = Fake<IAxis>.Of((name, _) => name switch
+        {
+            "get_Id" => "ax1",
+            "GetMotor" => motor,
+            "GetPortfolioSettings" => Fake<IPortfolioSettings>.Of((n, _) => n switch
+            {
+                "GetMotorPortfolioSelectionSettings" => settings,
+                "GetSelectedMotorSeriesFromPortfolioSelection" => settings.MotorSeries,
+                "GetStandardSupplySystem" => StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz,
+                "GetPermanentlyDivergentSupplyVoltage" => new SZDouble(380),
+                _ => null
+            }),
+            "GetLoadAdapter" => noLoad,
+            "GetLoadDistributionSettings" => distribution,
+            _ => null
+        });
+        var project = Fake<IProject>.Of((name, args) => name == "GetAxis" && (string)args[0] == "ax1" ? axis : null);
+        var provider = catalogue.Provider();
+        var motorDb = new MotorDbAdapter(provider, null);
+        var sysConstr = new SystemDbAdapter(provider);
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var service = new SS_FindSuitableMotors(new FindSuitableMotorsServiceJob(infrastructure, motorDb, sysConstr, new MotorSeriesDbAdapter(provider),
+            new MotorCurveDataProvider(new ThermalMotorCurveData(), new StandardMotorCurveData(), new LinearMotorCurveData()),
+            new DeraterFactoryProvider(new ThermalModelDeraterFactory(), new StandardDeraterFactory(), new LinearDeraterFactory()),
+            new DimSpecChecker4FindSuitables(new MotorDimSpecCheckFunctions()),
+            new MotorVoltageDeterminator(motorDb, sysConstr), new SpeedUtilizationCalculatorFactory()), infrastructure);
+        var loads = new LoadDataProviderForRotaryMotorsFactory(project, null, new SimpleSelectionLoadDataProviderForRotaryMotorsFactory(project));
+        // The axis data for motors (control modes, manufacturers of the selected series) come from the portfolio tables.
+        var axisData = new AxisDataFactory(project, new PortfolioSelectionDbAdapter(provider, Fake<IProductSeriesFeatureFilter>.Of((_, _) => true)), null, null);
+        var strategy = new SuitableMotorsControllerStrategy(axis, Fake<IChangeObserver>.Of(), loads, Auxiliaries(Converter(), axisData));
+        var states = new List<SearchServiceState>();
+        strategy.StateChanged += (_, _) => { lock (states) states.Add(strategy.State); };
+
+        var context = new PumpContext();
+        SynchronizationContext.SetSynchronizationContext(context);
+        var machine = new ControllerStateMachine<IServiceBase<FindSuitableMotorsInput, FindSuitableMotorsResult>, FindSuitableMotorsInput, FindSuitableMotorsResult>(
+            service, strategy, Logging.GetLogger("Controller"));
+        machine.Initialize();
+
+        context.PumpUntil(() => { lock (states) return states.Contains(SearchServiceState.ServiceSucceeded) || states.Contains(SearchServiceState.ServiceFailed); });
+        Assert.True(SearchServiceState.ServiceSucceeded == strategy.State, string.Join("\n", Log));
+        var found = Assert.Single(strategy.Result.RotaryMotorBaseTypeSolutions);
+        Assert.Equal(MotorCatalogue.OrderNumber, found.DataId.MotorBaseTypeId.ProductId.OrderNumber);
+        Assert.Equal(1.3, found.RatedTorque.Value);
+    }
+
+    /// <summary>The axis's converter: one selected series whose motor terminal voltage is 380 V at a 540 V DC link.</summary>
+    private static IConverterDataProvider Converter()
+    {
+        var series = new ConverterSeriesInfo(MotorCatalogue.ConverterSeriesId, "S120");
+        return Fake<IConverterDataProvider>.Of((name, _) => name switch
+        {
+            "IsConverterSelected" or "IsConverterSeriesAvailable" => true,
+            "GetSelectedConverterSeriesId" or "GetConverterSeriesIdForCombination" => (int?)MotorCatalogue.ConverterSeriesId,
+            "GetVoltagesForConverterSeriesId" => new CalculatedVoltages(380, null, 540, series),
+            "GetRelevantConverterSeriesInfos" => new List<ConverterSeriesInfo> { series },
+            "GetMaxDCLinkVoltage" => 720.0,
+            _ => null
+        });
     }
 
     /// <summary>

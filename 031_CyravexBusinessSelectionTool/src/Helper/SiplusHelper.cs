@@ -3,7 +3,7 @@ using Cyravex.Business.SelectionTool.Services;
 
 namespace Cyravex.Business.SelectionTool.Helper
 {
-    public static class SiplusHelper
+    public static partial class SiplusHelper
     {
         /// <summary>
         /// Both arguments are required; an empty article number is rejected the same as null.

@@ -260,5 +260,27 @@ namespace Cyravex.Business.SelectionTool.Services
         /// and returns the id that is selected afterwards.
         /// </summary>
         string SetAndGetSelectedSapAccountId(string sapAccountId);
+
+        // Members that the options dialog (079) calls and 077's CommercialMallService holds.
+
+        /// <summary>
+        /// The companies (by SAP account id) that the signed-in user may buy for.
+        /// </summary>
+        IReadOnlyDictionary<string, UserCompanyData> AvailableUserCompanies { get; }
+
+        /// <summary>
+        /// Empties the cache of commercial data, so that it is fetched again.
+        /// </summary>
+        void ClearCommercialDataCache();
+
+        /// <summary>
+        /// Empties the price caches, so that prices are fetched again (after a change of price mode or company).
+        /// </summary>
+        void ClearPriceCaches();
+
+        /// <summary>
+        /// The language in which commercial data is asked for from now on.
+        /// </summary>
+        void SetLanguage(CultureInfo cultureInfo);
     }
 }

@@ -37,5 +37,10 @@ namespace Cyravex.Business.SelectionTool.Services
         void SelectRack(Rack rack);
         void SelectRacks(IEnumerable<Rack> racks);
         void SelectSlot(Slot slot);
+
+        /// <summary>
+        /// Leaves every selection (the state machine goes back to waiting for input); 080's NavigationManager calls it.
+        /// </summary>
+        void ClearSelection();
     }
 }

@@ -20,7 +20,7 @@ public class ApplicationMode : IApplicationMode
         return _appMode;
     }
 
-    public bool IsAspNetApplication => _appMode == AppMode.AspNetApplication;
+    public bool IsAspNetApplication => _appMode == AppMode.AspNet;
     
-    public bool IsWpfApplication => _appMode == AppMode.WpfApplication;
+    public bool IsWpfApplication => _appMode == AppMode.Wpf;
 }

@@ -43,7 +43,7 @@ public class ImportDeviceService : IImportDevicesService
             return;
         }
 
-        var loadTiaSolutionResult = _appComponent.ReadTiaFile(dlg.FileName, false, false);
+        var loadTiaSolutionResult = ((ICommandContext)_appComponent).ReadTiaFile(dlg.FileName, false, false);
         // A null read result means the file could not be loaded; nothing is sent to the state
         // machine in that case.
         if(loadTiaSolutionResult == null)

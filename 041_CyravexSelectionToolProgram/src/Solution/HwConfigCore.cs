@@ -488,7 +488,7 @@ namespace Cyravex.SelectionTool.Program.Solution
                     .GroupBy(device => device.DeviceTypeId)
                     .ToDictionary(grouping => grouping.Key, grouping => grouping.Count().ToString());
 
-                _statisticsService.RecordAsync(GlobalConstants.StatisticsEventIds.AccessoryPlanning, results);
+                _statisticsService.RecordAsync(Cyravex.Business.GlobalConstants.StatisticsEventIds.AccessoryPlanning, results);
             }
             else
             {
@@ -506,7 +506,7 @@ namespace Cyravex.SelectionTool.Program.Solution
             var connections = subgraph.GetIdentifiables<Network>();
             foreach (var connection in connections)
             {
-                NetworkHelper.Connect(_graph, connection);
+                _graph.GetSolution().Add(connection, _graph);
             }
         }
 
@@ -767,7 +767,7 @@ namespace Cyravex.SelectionTool.Program.Solution
             };
             _stateMachineClientApplication.Process(message);
 
-            return new HwConfigExportResult(true, exportedFiles);
+            return new HwConfigExportResult(true, exportedFiles, null);
         }
 
         /// <summary>

@@ -15,6 +15,12 @@ namespace Cyravex.ComponentModel
 
         public Transaction<TContext, TRec> Transaction { get; set; }
 
+        /// <summary>
+        /// True once a registered subject has changed; the program clears it when the solution is saved or replaced and
+        /// sets it when a loaded solution must be saved again.
+        /// </summary>
+        public bool HasSubjectChanged { get; set; }
+
         public void RegisterSubject(INotifyObjectChanged subject)
         {
             if (subject == null)
@@ -88,8 +94,17 @@ namespace Cyravex.ComponentModel
             }
         }
 
+        /// <summary>
+        /// Completes the running transaction without a context.
+        /// </summary>
+        public void Commit()
+        {
+            Commit(default(TContext));
+        }
+
         private void OnSubjectChanged(object sender, ObjectChangedEventArgs e)
         {
+            HasSubjectChanged = true;
             if (Transaction?.RecordingStrategy != null && Transaction.State == TransactionState.Started)
             {
                 Transaction.RecordingStrategy.AddObject(sender, e);

@@ -90,5 +90,72 @@ namespace Cyravex.IO
         public string Path { get; set; }
 
         public FilePlatforms Platform { get; set; }
+
+        /// <summary>
+        /// The cloud project's id (cloud entries of the recent-project list are matched by it).
+        /// </summary>
+        public string Id { get; set; }
+
+        /// <summary>
+        /// Whether the local file is there now.
+        /// </summary>
+        public bool Exists => !string.IsNullOrEmpty(Path) && File.Exists(Path);
+
+        /// <summary>
+        /// Whether the local file can be read now: UnauthorizedAccess when opening it is refused.
+        /// </summary>
+        public FileStates State
+        {
+            get
+            {
+                if (!Exists)
+                {
+                    return FileStates.Ok;
+                }
+
+                try
+                {
+                    using (new FileStream(Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                    }
+
+                    return FileStates.Ok;
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    return FileStates.UnauthorizedAccess;
+                }
+                catch (IOException)
+                {
+                    return FileStates.Unknown;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the local file's time of last change again.
+        /// </summary>
+        public void Refresh()
+        {
+            if (Platform == FilePlatforms.Local && Exists)
+            {
+                LastWriteTime = File.GetLastWriteTime(Path);
+            }
+        }
+
+        /// <summary>
+        /// Points this entry at the file at <paramref name="path" /> (a file on disk is a local file) and reads its data.
+        /// </summary>
+        public void Refresh(string path)
+        {
+            Path = path;
+            Name = System.IO.Path.GetFileName(path);
+            if (Platform == FilePlatforms.Unknown)
+            {
+                Platform = FilePlatforms.Local;
+            }
+
+            Refresh();
+        }
     }
 }

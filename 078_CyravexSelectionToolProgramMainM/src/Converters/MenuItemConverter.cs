@@ -10,6 +10,7 @@ using System.Windows.Media;
 using Cyravex.Plugin;
 using Cyravex.SelectionTool.Program.MainMenuBar.ViewModel;
 using Cyravex.Windows.Controls.Icons;
+using MenuItem = System.Windows.Controls.MenuItem;
 
 namespace Cyravex.SelectionTool.Program.MainMenuBar.Converters
 {
@@ -36,7 +37,7 @@ namespace Cyravex.SelectionTool.Program.MainMenuBar.Converters
         return new SvgIcon
         {
           IconSource = iconTypeConverter.ToIconSource(iconType),
-          IconSize = IconSizes.Small,
+          IconSize = IconSizes.Mini16,
         };
       }
 

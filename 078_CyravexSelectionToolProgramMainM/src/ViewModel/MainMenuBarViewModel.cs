@@ -2,8 +2,6 @@ using System.Linq;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.AppComponent;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
-using Cyravex.Base.Prism.SelectionTool.Commands.Dialogs;
-using Cyravex.Base.Prism.SelectionTool.ViewModels.Dialogs.ProductNews;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.ValueObjects;

@@ -2,6 +2,7 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.AppComponent;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject.Models;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
@@ -253,7 +254,7 @@ namespace Cyravex.SelectionTool.Program.MainMenuBar.ViewModel
                         AutomationId = item.AutomationId,
                         Command = new ImportCommand(item.Command),
                         Header = item.GetTitle(_textAppComponent.CurrentCulture),
-                        Icon = IconType.Import
+                        Icon = IconType.Import_Black
                     };
 
                     yield return newItem;
@@ -272,7 +273,7 @@ namespace Cyravex.SelectionTool.Program.MainMenuBar.ViewModel
                         AutomationId = item.AutomationId,
                         Command = new ImportCommand(item.Command),
                         Header = item.GetTitle(_textAppComponent.CurrentCulture),
-                        Icon = IconType.Export
+                        Icon = IconType.Export_Black
                     };
 
                     yield return newItem;
@@ -298,7 +299,7 @@ namespace Cyravex.SelectionTool.Program.MainMenuBar.ViewModel
                     return _shareProjectPresenter;
                 }
 
-                var shareProjectMetaInfos = new ShareProjectMetaInfos(ShareProjectConstants.VisualizationMode.ProjectOverview);
+                var shareProjectMetaInfos = new ShareProjectMetaInfos(ShareProjectConstants.VisualizationMode.MenuItem);
                 _shareProjectPresenter = ShareProjectFactory.GetShareProjectPresenter(shareProjectMetaInfos, _popupService);
 
                 return _shareProjectPresenter;

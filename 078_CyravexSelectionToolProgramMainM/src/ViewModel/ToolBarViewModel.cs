@@ -9,6 +9,7 @@ using Cyravex.Base.Prism.SelectionTool.AppComponent;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Downloads;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Downloads.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.Core;

@@ -2,6 +2,7 @@ using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
 using Cyravex.SelectionTool.Program.Modules.AboutLicense.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.AboutLicense
 {

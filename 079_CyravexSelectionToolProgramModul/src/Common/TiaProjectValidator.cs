@@ -48,7 +48,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Common
 
 			// Access is checked before existence so an unreadable file gets the access message
 			// rather than the not-found one.
-			if(FileStates.Unauthorized == project.State)
+			if(FileStates.UnauthorizedAccess == project.State)
 			{
 				// Pass false to validate silently, with no popup and no change to the recent list.
 				if(manageRecentFiles)

@@ -9,6 +9,7 @@ using Cyravex.SelectionTool.Program.Modules.ContainerModule.ViewModels;
 using Cyravex.Messaging;
 using Microsoft.Practices.Prism.Modularity;
 using Cyravex.Base.SelectionTool.States;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.ContainerModule
 {

@@ -5,6 +5,7 @@ using Cyravex.SelectionTool.Program.Modules.DefaultModule.ViewModels;
 using Cyravex.Messaging;
 using Microsoft.Practices.Prism.Modularity;
 using Cyravex.Base.SelectionTool.States;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.DefaultModule
 {

@@ -93,7 +93,7 @@ namespace Cyravex.SelectionTool.Program.Modules.EnvironmentDebugger
             _masterViewModel.CloseSignal += OnEnvironmentDebuggerClosed;
             _masterViewModel.CancelSignal += OnEnvironmentDebuggerClosed;
 
-            _dialogService.ShowModalDialog<MasterWindow>(null, _masterViewModel, DialogResizeModus.NoResize);
+            _dialogService.ShowModalDialog<MasterWindow>(null, _masterViewModel, DialogResizeModus.No);
         }
 
         /// <summary>

@@ -21,6 +21,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Feedback
     using Cyravex.SelectionTool.Program.Modules.Feedback.View;
     using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback;
     using Cyravex.Windows.Prism;
+    using Cyravex.Base.Prism.SelectionTool.Services;
 
     #endregion
 

@@ -143,7 +143,7 @@ namespace Cyravex.SelectionTool.Program.Modules.HwConfigAccessoryImport
                 _ddsViewModel.PropertyChanged += OnDdModelPropertyChanged;
 
                 _dialogService.ShowModalDialog<HwConfigAccessoryImportWindow>(null, _ddsViewModel,
-                    DialogResizeModus.CanResize);
+                    DialogResizeModus.Resize);
             }
             else
             {

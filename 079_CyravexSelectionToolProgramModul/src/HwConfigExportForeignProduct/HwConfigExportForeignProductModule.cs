@@ -80,7 +80,7 @@ namespace Cyravex.SelectionTool.Program.Modules.HwConfigExportForeignProduct
                 _ddsViewModel.PropertyChanged += OnDdModelPropertyChanged;
                 // Modal call, so this returns only after the dialog window closes.
                 _dialogService.ShowModalDialog<HwConfigExportForeignProductWindow>(null, _ddsViewModel,
-                        DialogResizeModus.ResizeHeightAndWidthByViewContent);
+                        DialogResizeModus.Resize);
             }
             else
             {

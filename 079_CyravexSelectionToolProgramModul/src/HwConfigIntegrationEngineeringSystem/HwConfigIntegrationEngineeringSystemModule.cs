@@ -92,7 +92,7 @@ namespace Cyravex.SelectionTool.Program.Modules.HwConfigIntegrationEngineeringSy
                 _ddsViewModel.PropertyChanged += OnDdModelPropertyChanged;
                 // Modal call, so this returns only after the dialog window closes.
                 _dialogService.ShowModalDialog<HwConfigIntegrationEngineeringSystemWindow>(null, _ddsViewModel,
-                        DialogResizeModus.ResizeHeightAndWidthByViewContent);
+                        DialogResizeModus.Resize);
             }
             else
             {

@@ -10,7 +10,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.DesignPatterns;
 using Cyravex.Messaging;
-using Cyravex.Messaging.Subscriptions;
 using Cyravex.SelectionTool.Program.Modules.MlfbConverter.ViewModels;
 using Cyravex.SelectionTool.Program.Modules.MlfbConverter.Views;
 using Cyravex.State;

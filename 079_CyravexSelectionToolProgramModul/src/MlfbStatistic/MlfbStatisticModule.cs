@@ -5,6 +5,7 @@ using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.SelectionTool.Admin.Tools.TSTAdmin.Module.Miscellaneous.Views.Dialogs;
 using Cyravex.SelectionTool.Program.Modules.MlfbStatistic.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.MlfbStatistic
 {
@@ -73,7 +74,7 @@ namespace Cyravex.SelectionTool.Program.Modules.MlfbStatistic
                 _mlfbStatisticMasterViewModel = new MasterViewModel(_dialogService);
                 _mlfbStatisticMasterViewModel.CloseSignal += OnStatisticFinish;
                 _mlfbStatisticMasterViewModel.CancelSignal += OnStatisticCancel;
-                _dialogService.ShowModalDialog<MlfbStatistcDialog>(null, _mlfbStatisticMasterViewModel, DialogResizeModus.CanResize);
+                _dialogService.ShowModalDialog<MlfbStatistcDialog>(null, _mlfbStatisticMasterViewModel, DialogResizeModus.Resize);
             }
         }
 

@@ -14,6 +14,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Options
     using Base.SelectionTool.Services;
     using Cyravex.Base.SelectionTool.Message;
     using Cyravex.Base.SelectionTool.States;
+    using Cyravex.Base.Prism.SelectionTool.Services;
 
     /// <summary>
     /// Wires the options tabs into navigation and the application state machine, and ends the

@@ -8,6 +8,7 @@ using Cyravex.Windows.Prism.Popup;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.Message;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 
 namespace Cyravex.SelectionTool.Program.Modules.PortalStart

@@ -10,6 +10,7 @@ using Cyravex.SelectionTool.Program.Modules.ProjectRestorer.ViewModels;
 using Cyravex.SelectionTool.Program.Modules.ProjectRestorer.Views;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.ProjectRestorer;
 

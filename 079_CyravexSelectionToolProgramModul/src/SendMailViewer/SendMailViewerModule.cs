@@ -1,7 +1,5 @@
 using System;
 
-using Cyravex.Base.Prism.Modularity;
-using Cyravex.Base.Prism.SelectionTool.Events;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.Services;

@@ -1,7 +1,5 @@
 using System;
 using Cyravex.Base.Prism.SelectionTool.LoadSave;
-using Cyravex.Base.Prism.SelectionTool.Tool.Helpers;
-using Cyravex.Base.SelectionTool.Helpers;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.SelectionTool.Program.Modules.SolutionLoadSave.ValueObjects;
@@ -62,7 +60,7 @@ namespace Cyravex.SelectionTool.Program.Modules.SolutionLoadSave
             {
                 // None returns null, so InitLoadSaveDialog receives no platform choice rather than
                 // a default one.
-                case TargetPlatform.None: return null;
+                case TargetPlatform.UserSelection: return null;
                 case TargetPlatform.Cloud: return FileTypes.Cloud;
                 case TargetPlatform.Local: return FileTypes.Local;
             }
@@ -94,7 +92,7 @@ namespace Cyravex.SelectionTool.Program.Modules.SolutionLoadSave
             _loadSaveViewModel.Refresh();
             // Stays Executed unless the popup is shown and then cancelled, including when no popup
             // is shown at all.
-            var loadSaveResult = LoadSaveResult.Executed;
+            var loadSaveResult = LoadSaveResult.Success;
             var action = GetProjectAction(projectAction);
             var platformChoice = GetTargetPlatform(targetPlatform);
 

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool;

@@ -19,7 +19,7 @@ namespace Desktop.DCLink.UI.Backend.DcLink24V;
 /// Exposes the 24 V consumer groups of one DC link, with display names numbered per non-empty
 /// group, and reports when the parent multi-axis group is renamed.
 /// </summary>
-public sealed class Tst24VController : ITst24VController
+public sealed class Tst24VController : ITst24VController, IChangeNotifiable
 {
     private readonly IControllerStrategyWithResult<Get24VConsumerGroupsInput, Get24VConsumerGroupsResult> _controllerStrategy;
     private readonly IChangeObserver _changeObserver;

@@ -17,7 +17,7 @@ namespace Desktop.DCLink.UI.Backend.DcLink24V;
 /// Collects the input for the 24 V consumer-group calculation of one DC link and decides which
 /// project changes should trigger a recalculation or a fresh set of registrations.
 /// </summary>
-public sealed class Tst24VControllerStrategy : IControllerStrategyWithResult<Get24VConsumerGroupsInput, Get24VConsumerGroupsResult>
+public sealed class Tst24VControllerStrategy : IControllerStrategyWithResult<Get24VConsumerGroupsInput, Get24VConsumerGroupsResult> , IChangeNotifiable
 {
     private readonly IDcLink24VConsumerGroupDataCollector _inputFactory;
     private readonly IDCLink _dcLink;

@@ -90,11 +90,11 @@ namespace Desktop.DQ.UI.Backend.Controllers
                 return;
             }
 
-            // Only structural data changes reload the hub list; other notification kinds are
-            // ignored.
+            // Only hub changes (91002, raised by 157's DriveCliqChangeSetObserver on the adapter) reload the hub
+            // list; other notification kinds are ignored.
             HashSet<int> watchedGuiNotifications = new HashSet<int>()
             {
-                (int)OccurredNotifications.DataStructureChanged,
+                91002,
             };
 
             this._changeObserver.Register(this, this._adapter.Id, watchedGuiNotifications);
@@ -160,10 +160,10 @@ namespace Desktop.DQ.UI.Backend.Controllers
             // not reuse an existing default name.
             string defaultHubName = this._hubPropertyProvider.GetConsecutiveHubName(this.Hubs.Select(x => x.Name).ToList());
 
-            var hubControlElectronicsData = this._controlElectronicsDbAdapter.GetDriveCliqHubData(DriveCliqHubType.Standard.ToString());
+            var hubControlElectronicsData = this._controlElectronicsDbAdapter.GetDriveCliqHubData(DriveCliqHubType.DMC20.ToString());
             // The id is empty here; it is set by whatever handles SaveHubs. The order number
             // always comes from the Standard type entry.
-            DriveCliqHub driveCliqHub = new DriveCliqHub(string.Empty, defaultHubName, hubControlElectronicsData.OrderNumber, DriveCliqHubType.Standard, string.Empty)
+            DriveCliqHub driveCliqHub = new DriveCliqHub(string.Empty, defaultHubName, hubControlElectronicsData.OrderNumber, DriveCliqHubType.DMC20, string.Empty)
             {
                 CreationTime = this._dateTimeProvider.UtcNow,
             };

@@ -61,7 +61,7 @@ public static class DriveCliqOrderListHelper
 
         // Fixed-length cables take their length from the database. A missing fixed length prints
         // as 0 rather than being skipped.
-        if (cable.LengthStep == Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.NotConfigurable) // Fixed length cable
+        if (cable.LengthStep == Shared.DQ.DomainModel.Enums.DriveCliqLengthStep.Fixed) // Fixed length cable
         {
             desc += ", " + ((decimal)(cable.FixedLength?.Value ?? 0.0)).ToString(culture) +
                     globalization.GetTranslatedText(unitGlobalization.GetUnitText(Siemens.Sizer.UnitHandling.Ids.UnitId.Meter), culture, true);

@@ -102,7 +102,7 @@ namespace Desktop.Plugin.Cpd
             // A portfolio change on the axis alters voltage, frequency and the other supply data,
             // so the axis is watched as well as the device.
             _changeObserver.Register(this, freqConvInfo.AxisId, [CommonNotificationId.AxisPortfolioPreSelectionChanged.NumericValue]);
-            _changeObserver.Register(this, freqConvInfo.FreqConvId, [(int)DeviceChangeType.ObjectAre_CopiedInSameParents]);
+            _changeObserver.Register(this, freqConvInfo.FreqConvId, [(int)ConverterNotifications.ProductChanged]);
             _subscriptions.Add(freqConvInfo);
         }
 
@@ -148,7 +148,7 @@ namespace Desktop.Plugin.Cpd
 
         private void HandleDeviceChanges(IEnumerable<OccurredNotifications> notifications)
         {
-            var freqConvIds = notifications.CollectObjectIds(DeviceChangeType.ObjectAre_CopiedInSameParents);
+            var freqConvIds = notifications.CollectObjectIds((int)ConverterNotifications.ProductChanged);
             foreach (var freqConvId in freqConvIds)
             {
                 OnDeviceChanged(freqConvId);

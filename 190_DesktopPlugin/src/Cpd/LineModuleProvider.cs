@@ -86,8 +86,8 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
                                  lineModuleId,
                                  new HashSet<int>
                                  {
-                                     (int)ObjectType.LINE_MODULE,
-                                     (int)ObjectType.SUPPLEMENTARY_SYSTEM
+                                     (int)LineModuleNotifications.LineModule_ModifiedChanged,
+                                     (int)LineModuleNotifications.LineModuleAccessoriesChanged
                                  });
 
         _subscriptions.Add(lineModuleId);
@@ -128,7 +128,7 @@ internal sealed class LineModuleProvider : IDeviceProvider, IChangeNotifiable
 
     private void HandleDeviceChanges(IEnumerable<OccurredNotifications> notifications)
     {
-        foreach (var lineModuleId in notifications.CollectObjectIds((int)ObjectType.LINE_MODULE))
+        foreach (var lineModuleId in notifications.CollectObjectIds((int)LineModuleNotifications.LineModule_ModifiedChanged))
         {
             OnDeviceChanged(lineModuleId);
         }

@@ -173,7 +173,7 @@ internal static class PortfolioSelectionDataExtensions
 
         if (portfolioData.AxisDriveType.IsSingleAxis())
         {
-            if (portfolioData.Installation != PortfolioInstallation.Standard)
+            if (portfolioData.Installation != PortfolioInstallation.CentralCabinetMounted)
             {
                 return LineSideInstallationLocation.InsideCabinet;
             }

@@ -83,7 +83,7 @@ public class SizerNavigator : ISizerNavigator
     {
         if (adapter is IAxis)
         {
-            NavigateTo(adapter.Id, SizerModule.Cable);
+            NavigateTo(adapter.Id, SizerModule.AxisCableConnection);
         }
     }
 
@@ -126,7 +126,7 @@ public class SizerNavigator : ISizerNavigator
 
         // A DRIVE-CLiQ adapter moves on only from the Motor page, and then as the control unit
         // found under its own id.
-        if (adapter is IDriveCliqAdapter driveCliqAdapter && currentModuleId == SizerModule.Motor)
+        if (adapter is IDriveCliqAdapter driveCliqAdapter && currentModuleId == SizerModule.MotorConfigure)
         {
             IControlUnitAdapter cu = _project.ControlElectronics.GetControlUnit(driveCliqAdapter.Id);
             HandleControlUnitNavigation(cu, currentModuleId);
@@ -166,7 +166,7 @@ public class SizerNavigator : ISizerNavigator
         string ms = axis.GetLoadAdapter().GetLoadGroup()?.GetMechanicalSystem()?.Id;
         if (!string.IsNullOrEmpty(ms))
         {
-            NavigateTo(ms, SizerModule.MechanicalSystem);
+            NavigateTo(ms, SizerModule.MechanicsConfigure);
         }
         else
         {
@@ -228,7 +228,7 @@ public class SizerNavigator : ISizerNavigator
 
         // From Cable, an axis on a frequency converter whose DRIVE-CLiQ has a topology goes to the
         // topology editor; otherwise it falls through to the normal next page.
-        if (currentModuleId == SizerModule.Cable && TryNavigateToDriveCliqTopology(axis))
+        if (currentModuleId == SizerModule.AxisCableConnection && TryNavigateToDriveCliqTopology(axis))
         {
             return;
         }
@@ -252,14 +252,10 @@ public class SizerNavigator : ISizerNavigator
             {
                 _navigationService.Navigate(_moduleResolver.ResolveDriveOverviewModule());
             }
-            else if (nextPage == SizerModule.Converter)
-            {
-                // The converter page is opened with the axis's parent id, the second item of
-                // GetFullPathAndParentId.
-                NavigateTo(axis.GetFullPathAndParentId().Item2, SizerModule.Converter);
-            }
             else
             {
+                // The converter dimensioning page shows the converter device (its module reads the
+                // device's group as the axis), so it takes the device id like the other pages.
                 string deviceid = _deviceIdProvider.GetDeviceIDUnderAxis(axis, nextPage.Value);
                 // The next page under an axis may have no device yet, so an empty id leads to
                 // creating one before navigating.
@@ -289,7 +285,7 @@ public class SizerNavigator : ISizerNavigator
         if (nextPage.HasValue)
         {
             string id;
-            if (nextPage == SizerModule.Converter)
+            if (nextPage == SizerModule.ConverterDimension)
             {
                 // For the converter page the id is two levels up: the control unit's parent is the
                 // control electronics, whose parent is used; this is null when the control
@@ -334,7 +330,7 @@ public class SizerNavigator : ISizerNavigator
         if (nextPage.HasValue)
         {
             string deviceId;
-            if (nextPage.Value == SizerModule.Converter)
+            if (nextPage.Value == SizerModule.ConverterDimension)
             {
                 // The converter page is opened with the DC link's parent id.
                 deviceId = dCLink.ParentId;

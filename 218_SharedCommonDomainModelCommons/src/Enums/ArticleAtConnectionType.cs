@@ -133,5 +133,10 @@ namespace Shared.Common.DomainModel.Commons.Enums
         NipFirstMachineEncoderExtensionModule = 32,
         NipTemperaturSensorConnectionKty84 = 33,
         NipIncrementalEncoderConnectionTTL = 34,
+
+        // Accessory cables that carry only their stored description (190's SizerArticleDataProvider names them); this
+        // release's connections create no such article.
+        ExternalPowerCable_Accessory = 35,
+        DffePrecabled_Accessory_Cable = 36,
     }
 }

@@ -23,6 +23,12 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// <summary>
         /// NX15
         /// </summary>
-        NX15
+        NX15,
+
+        /// <summary>
+        /// A default control unit that stands for no real one: its controller order number is ignored (212's
+        /// ControlUnitConfigInputBuilderFactory). The product database (237 CuTypeDb) holds no such type.
+        /// </summary>
+        Abstract
     }
 }

@@ -15,6 +15,14 @@ public class UserSelectionIntegerOptionAttribute : UserSelectionOptionAttribute
         DisplayType = displayType;
     }
 
+    /// <summary>
+    /// Without a display type the option shows as Short, the default of the double option attribute.
+    /// </summary>
+    public UserSelectionIntegerOptionAttribute(string optionName)
+        : this(optionName, NumberOptionDisplayTypes.Short)
+    {
+    }
+
     public NumberOptionDisplayTypes DisplayType { get; set; }
 
     public override CompositionViewModel CreateOption(IUserSelectionConfiguratorCore core,

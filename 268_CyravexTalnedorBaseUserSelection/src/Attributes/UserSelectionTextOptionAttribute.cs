@@ -14,6 +14,12 @@ public class UserSelectionTextOptionAttribute : UserSelectionOptionAttribute
     /// The display type and translation sorting are fixed at construction, unlike the settable
     /// MaxLength and default value.
     /// </summary>
+    /// <summary>An order-number combo box (the display type's default), as 277's accessory options name it.</summary>
+    public UserSelectionTextOptionAttribute(string optionName)
+        : this(optionName, OptionStringDisplayTypes.MlfbComboBox)
+    {
+    }
+
     public UserSelectionTextOptionAttribute(string optionName, OptionStringDisplayTypes displayType,
         bool sortByTranslations = false, bool isEditable = true, bool multiline = false)
         : base(optionName)

@@ -14,5 +14,18 @@ public enum DoubleOptionDisplayTypes
 
     // The names 016's option view models use.
     DoubleWithUnitInBrackets,
-    DoubleBox
+    DoubleBox,
+
+    // The names 269's configurator pages give their options (other versions of these display types);
+    // a case variant of a name stands for that name.
+    All = DoubleBox + 1,
+    DecimalRange,
+    Generic,
+    Graphic,
+    MillimetersWithUnit,
+    Normal,
+    SlimRange,
+    TextBox,
+    Value,
+    ValueOnly
 }

@@ -19,5 +19,27 @@ public enum NumberOptionDisplayTypes
     Buttons,
     IntegerWithUnitInBracket,
     IntegerBox,
-    Default = Short
+    Default = Short,
+
+    // The names 269's configurator pages give their options (other versions of these display types);
+    // a case variant of a name stands for that name.
+    Anzahl = IntegerBox + 1,
+    BytesWithUnit,
+    Entfernung,
+    Infinite,
+    IntegerRange,
+    MillimetersWithUnit,
+    NotEditable,
+    NumberUpDown,
+    NumerUpDown,
+    RelativeWidth,
+    SliderNumericUpDown,
+    Spinner,
+    Standard,
+    StepNumberOption,
+    TextBox,
+    TextWithUpAndDown,
+    UpDown,
+    Upbound,
+    ValueOnly
 }

@@ -4,9 +4,12 @@ using System.Linq;
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 
 /// <summary>
-/// Input rules of the calculation kernel: a value passes when the formulas can use it. Counts,
-/// times and rates must be finite numbers, percentages lie between 0 % and 100 %; an array
-/// passes when it exists and each of its values passes.
+/// Input rules of the calculation kernel: a value passes when the formulas can use it. Counts and
+/// times must be positive, rates must not be negative, percentages lie between 0 % and 100 %; an
+/// array passes when it exists and each of its values passes. A value that is not given (NaN, as
+/// the results and the calculator use it) passes too: the formulas carry it through to a missing
+/// result (NaN, Pfhd.None), which is how an input that the architecture does not use, such as the
+/// CCF factor of one channel, stays without effect.
 /// </summary>
 internal static class Validate
 {
@@ -18,9 +21,9 @@ internal static class Validate
     public static bool B10D(B10D b10d) => b10d != null && IsPositive(b10d.Value);
 
     /// <summary>
-    /// Ratio of dangerous failures: more than 0 % and at most 100 %.
+    /// Ratio of dangerous failures: 0 % up to 100 % (the B10D formula has its own rule for 0 %).
     /// </summary>
-    public static bool RDF(Percent rdf) => rdf != null && rdf.AsFactor() > 0 && rdf.AsFactor() <= 1;
+    public static bool RDF(Percent rdf) => rdf != null && IsFactor(rdf.AsFactor());
 
     /// <summary>
     /// Diagnostic coverage: 0 % (no diagnosis) up to 100 %.
@@ -37,7 +40,7 @@ internal static class Validate
     /// <summary>
     /// A failure rate per hour may be zero (no failures of that kind) but not negative.
     /// </summary>
-    public static bool LambdaD(double lambdaD) => IsFinite(lambdaD) && lambdaD >= 0;
+    public static bool LambdaD(double lambdaD) => double.IsNaN(lambdaD) || IsFinite(lambdaD) && lambdaD >= 0;
 
     public static bool LambdaD(double[] lambdaDs) => lambdaDs != null && lambdaDs.All(LambdaD);
 
@@ -66,7 +69,7 @@ internal static class Validate
 
     private static bool IsFinite(double value) => !double.IsNaN(value) && !double.IsInfinity(value);
 
-    private static bool IsPositive(double value) => IsFinite(value) && value > 0;
+    private static bool IsPositive(double value) => double.IsNaN(value) || IsFinite(value) && value > 0;
 
-    private static bool IsFactor(double factor) => IsFinite(factor) && factor >= 0 && factor <= 1;
+    private static bool IsFactor(double factor) => double.IsNaN(factor) || factor >= 0 && factor <= 1;
 }

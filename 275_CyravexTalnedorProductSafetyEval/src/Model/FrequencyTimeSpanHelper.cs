@@ -18,7 +18,7 @@ public static class FrequencyTimeSpanHelper
     /// <summary>
     /// Any value outside the listed cases falls back to the Year key, not the None key.
     /// </summary>
-    public static string GetTextId(FrequencyTimeSpan frequencyTimeSpan)
+    public static string GetTextId(this FrequencyTimeSpan frequencyTimeSpan)
     {
         return frequencyTimeSpan switch
         {

@@ -41,7 +41,7 @@ internal class SafetyEvaluationCatalogEntry : PluginCatalogEntry
             var viewBox = new Viewbox();
             viewBox.Child = ImageLoader.EmbeddedSvg(
                 "se_navigation_b24.svg",
-                Cyravex.Base.Ui.Controls.IconSize.IconSizeBig);
+                Cyravex.Base.Ui.Controls.IconSize.Large);
             return viewBox;
         }
     }
@@ -56,7 +56,7 @@ internal class SafetyEvaluationCatalogEntry : PluginCatalogEntry
             var viewBox = new Viewbox();
             viewBox.Child = ImageLoader.EmbeddedSvg(
                 "se_navigation_b24.svg",
-                Cyravex.Base.Ui.Controls.IconSize.IconSizeBig);
+                Cyravex.Base.Ui.Controls.IconSize.Large);
             return viewBox;
         }
     }

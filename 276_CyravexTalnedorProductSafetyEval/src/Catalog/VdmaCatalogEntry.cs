@@ -126,7 +126,7 @@ internal class VdmaCatalogEntry : PluginCatalogFolder
         var selection = _popupService.ShowMessageBox(definition);
         // The right button of the Yes/No box is treated as the confirming choice; only then are
         // the files removed and the catalog refreshed.
-        if (selection == MessageBoxSelection.RightButton)
+        if (selection == MessageBoxSelection.Yes)
         {
             _model.RemoveVdma();
             catalogController.Refresh();

@@ -69,7 +69,7 @@ public class LevelIndicator : Control
     /// <summary>
     /// Defaults to Unknown until the standard is set.
     /// </summary>
-    public static readonly DependencyProperty StandardProperty = DependencyProperty.Register(nameof(Standard), typeof(SafetyStandard), typeof(LevelIndicator), new PropertyMetadata(SafetyStandard.Unknown));
+    public static readonly DependencyProperty StandardProperty = DependencyProperty.Register(nameof(Standard), typeof(SafetyStandard), typeof(LevelIndicator), new PropertyMetadata(SafetyStandard.None));
 
     public SafetyStandard Standard
     {

@@ -291,7 +291,7 @@ public class SafetyLayout : Control
         for (; source != null; source = VisualTreeHelper.GetParent(source))
         {
             // Clicks on either Button type keep their own action and never change the selection.
-            if (source is System.Windows.Controls.Button or Base.Ui.Controls.Button)
+            if (source is System.Windows.Controls.Button or global::Cyravex.Base.Ui.Controls.Button)
             {
                 return;
             }

@@ -68,7 +68,7 @@ internal class VdmaCatalogSelector(
                 HeaderButtons = PopupHeaderButtons.Close,
                 HeaderId = "SafetyEvaluation.Variants.Title",
                 CloseCommand = new DelegateCommand((() => { }), null),
-                Position = PopupPosition.Left,
+                Position = PopupPosition.TopLeft,
                 Size = PopupSize.Small,
                 Root = folder,
                 Selection = null,

@@ -1,14 +1,8 @@
 using Cyravex.Business.Model;
-using Cyravex.Business.SelectionTool.Enumerations.Identifiables.SubGraphIdentifiable;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.SubGraphIdentifiables.SubGraphMgmt.SubGraphIdentifiables;
-using Cyravex.Business.Service;
-using Cyravex.Business.Service.Helper;
 using Cyravex.Business.ValueObjects;
-using Cyravex.Kit.Wrapper;
-using Cyravex.Talnedor.Program.TiaPortalOpenness.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

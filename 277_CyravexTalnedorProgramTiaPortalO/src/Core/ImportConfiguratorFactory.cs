@@ -35,21 +35,21 @@ public class ImportConfiguratorFactory : ModelInitializer, IUserSelectionConfigu
         get
         {
             yield return new ConflictRepairValues(_serviceWrapper);
-            yield return new AccessoryValues(_serviceWrapper, new AccessoryDisplayInspectors.ConnectionFactory(_serviceWrapper));
-            yield return new AccessoryVisibility(_serviceWrapper, new AccessoryDisplayInspectors.ConnectionFactory(_serviceWrapper));
+            yield return new AccessoryValues(_serviceWrapper, new TriggeredActions.AccessoryDisplayInspectors.ConnectionFactory(_serviceWrapper));
+            yield return new AccessoryVisibility(_serviceWrapper, new TriggeredActions.AccessoryDisplayInspectors.ConnectionFactory(_serviceWrapper));
             yield return new BaseUnitValues(_serviceWrapper);
             yield return new MlfbConverterPageVisibility(_serviceWrapper);
             yield return new UnknownDevicesVisibility(_serviceWrapper);
             yield return new ConflictPageVisibility(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.S71500OptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.S7300OptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.S7400OptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.Et200SpOptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.Et200SpBaseUnitOptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.Et200SOptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.Et200MOptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.Et200MpOptionChanged(_serviceWrapper);
-            yield return new AccessoryChangeAdapter.Et200IspOptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.S71500OptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.S7300OptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.S7400OptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.Et200SpOptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.Et200SpBaseUnitOptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.Et200SOptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.Et200MOptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.Et200MpOptionChanged(_serviceWrapper);
+            yield return new TriggeredActions.AccessoryChangeAdapter.Et200IspOptionChanged(_serviceWrapper);
         }
     }
 

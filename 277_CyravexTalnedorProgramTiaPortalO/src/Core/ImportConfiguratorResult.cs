@@ -108,13 +108,13 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.Core
             switch (conflictRepairValue)
             {
                 case "TiaPortal.ImportConfigurator.ConflictPage.ImportInNewGroup":
-                    ImportMode = ProjectImportMode.NewImportGroup;
+                    ImportMode = ProjectImportMode.NewGroup;
                     break;
                 case "TiaPortal.ImportConfigurator.ConflictPage.NoImport":
-                    ImportMode = ProjectImportMode.DoNotImport;
+                    ImportMode = ProjectImportMode.NoImport;
                     break;
                 case "TiaPortal.ImportConfigurator.ConflictPage.ImportWithReplace":
-                    ImportMode = ProjectImportMode.ReplaceConflictingElements;
+                    ImportMode = ProjectImportMode.ReplaceItems;
                     break;
                 default:
                     throw new TiaPortalOpennessException("No mode exists for import " +

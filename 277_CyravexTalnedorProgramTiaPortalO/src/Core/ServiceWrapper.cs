@@ -19,6 +19,7 @@ using Cyravex.ComponentModel;
 using Cyravex.Collections;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Platform.Services;
+using Cyravex.SelectionTool.Platform.OptionHandling;
 using Cyravex.Shared.FeatureFlag;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism.Popup;
@@ -161,16 +162,16 @@ public class ServiceWrapper : ServiceWrapperBase
         DevicesCreated?.Invoke();
     }
 
-    public IEnumerable<Article> FilterBusAdapter(IEnumerable<Article> busAdapterArticles) => ProductService.GetArticlesByArticleGroup(busAdapterArticles, "BusAdapter");
+    public IEnumerable<Article> FilterBusAdapter(IEnumerable<Article> busAdapterArticles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, busAdapterArticles, "BusAdapter");
 
     /// <summary>
     /// Uses the same article group as FilterTerminalModules.
     /// </summary>
-    public IEnumerable<Article> FilterConnectionModules(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "Terminalmodule");
+    public IEnumerable<Article> FilterConnectionModules(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "Terminalmodule");
 
-    public IEnumerable<Article> FilterCpus(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "Cpu");
+    public IEnumerable<Article> FilterCpus(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "Cpu");
 
-    public IEnumerable<Article> FilterElectronicalModules(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "ElectronicModule");
+    public IEnumerable<Article> FilterElectronicalModules(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "ElectronicModule");
 
     /// <summary>
     /// Checks each article against three front-connector groups in turn. The given productService
@@ -181,15 +182,15 @@ public class ServiceWrapper : ServiceWrapperBase
         productService.IsMemberOfArticleGroup(art.Mlfb, "FrontConnectorWithCable") ||
         productService.IsMemberOfArticleGroup(art.Mlfb, "FrontplugModule"));
 
-    public IEnumerable<Article> FilterIms(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "Interfacemodule");
+    public IEnumerable<Article> FilterIms(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "Interfacemodule");
 
-    public IEnumerable<Article> FilterMemoryCards(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "MemoryCard");
+    public IEnumerable<Article> FilterMemoryCards(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "MemoryCard");
 
-    public IEnumerable<Article> FilterPlugSet(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "SupplyPlug");
+    public IEnumerable<Article> FilterPlugSet(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "SupplyPlug");
 
-    public IEnumerable<Article> FilterPowerSupply(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "PowerSupply");
+    public IEnumerable<Article> FilterPowerSupply(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "PowerSupply");
 
-    public IEnumerable<Article> FilterTerminalModules(IEnumerable<Article> articles) => ProductService.GetArticlesByArticleGroup(articles, "Terminalmodule");
+    public IEnumerable<Article> FilterTerminalModules(IEnumerable<Article> articles) => SolutionProductHelper.GetArticlesByArticleGroup(ProductService, articles, "Terminalmodule");
 
     /// <summary>
     /// Only articles that have an order are returned, taken from devices whose type id matches
@@ -258,7 +259,7 @@ public class ServiceWrapper : ServiceWrapperBase
     {
         foreach (var port in existingPorts.Where(port => dbExistingPorts.All(p => p.Name != port.Name)))
         {
-            LocalSolutionGraph.DisconnectAndRemovePort(port, existingInterface);
+            NetworkHelper.DisconnectAndRemovePort(LocalSolutionGraph, port, existingInterface);
         }
     }
 

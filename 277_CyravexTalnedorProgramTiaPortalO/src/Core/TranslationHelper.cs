@@ -45,28 +45,28 @@ internal static class TranslationHelper
     /// <summary>
     /// The digital input and output options, and the analog input and output options, share one
     /// result per group. For example, the digital "one conductor" and the analog "without
-    /// conductor" options both give PlugIn.
+    /// conductor" options both give OneConductor.
     /// </summary>
     public static PlugType TranslatePlugType(string value)
     {
         if (value == Constants.Import.AccessoryPage.Et200SpDiConnectionOption.OneConductor || value == Constants.Import.AccessoryPage.Et200SpDqConnectionOption.OneConductor ||
             value == Constants.Import.AccessoryPage.Et200SpAiConnectionOption.WithoutConductor || value == Constants.Import.AccessoryPage.Et200SpAqConnectionOption.WithoutConductor)
         {
-            return PlugType.PlugIn;
+            return PlugType.OneConductor;
         }
 
         if (value == Constants.Import.AccessoryPage.Et200SpDiConnectionOption.TwoConductor || value == Constants.Import.AccessoryPage.Et200SpDqConnectionOption.TwoConductor)
         {
-            return PlugType.PlugIn_2Cond;
+            return PlugType.TwoConductors;
         }
 
         if (value == Constants.Import.AccessoryPage.Et200SpDiConnectionOption.ThreeConductor || value == Constants.Import.AccessoryPage.Et200SpDqConnectionOption.ThreeConductor ||
             value == Constants.Import.AccessoryPage.Et200SpAiConnectionOption.WithConductor || value == Constants.Import.AccessoryPage.Et200SpAqConnectionOption.WithConductor)
         {
-            return PlugType.Instable;
+            return PlugType.ThreeConductors;
         }
 
-        // An unknown value or null gives Undefined rather than throwing.
-        return PlugType.Undefined;
+        // An unknown value or null gives no plug type (0) rather than throwing.
+        return default(PlugType); // no member of 026's PlugType: none chosen
     }
 }

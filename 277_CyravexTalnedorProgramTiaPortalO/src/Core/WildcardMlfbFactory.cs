@@ -3,6 +3,7 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core.Model;
+using System.IO;
 using System.Xml.Serialization;
 
 namespace Cyravex.Talnedor.Program.TiaPortalOpenness.Core;
@@ -55,9 +56,9 @@ internal static class WildcardMlfbFactory
 
     public static void WriteMlfbsToXml(IProductService productService)
     {
-        // The edition filter is Generalized, so substitutes come from the generalized part number
+        // No edition filter (026's None), so substitutes come from the whole part number
         // set.
-        var mlfbs = productService.GetAllMlfb(EditionsFilterMode.Generalized).ToList();
+        var mlfbs = productService.GetAllMlfb(EditionsFilterMode.None).ToList();
         var wildcards = GetWildcards();
         var model = TransformToModel(mlfbs, wildcards);
 

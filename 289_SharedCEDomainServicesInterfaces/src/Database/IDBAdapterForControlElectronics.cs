@@ -11,6 +11,9 @@ public interface IDBAdapterForControlElectronics
 {
     DriveCliqHubData GetDriveCliqHubData(string driveCliqHubName);
 
+    /// <summary>The hub data of an order number (158's hubs controller and DQ order list read its description).</summary>
+    DriveCliqHubData GetDriveCliqHubDataFromOrderNumber(string orderNumber);
+
     MaxEncoderCounts GetMaxEncoderCount(string orderNumber, string shortOptions);
 
     ControlUnitData GetDefaultControlUnit();

@@ -4,7 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.Base.Prism.SelectionTool.Commands.Business;
 
-internal static class ImportConflictDevicesHelper
+public static class ImportConflictDevicesHelper
 {
     /// <summary>The devices of <paramref name="globalGraph" /> that have the name of a device in <paramref name="localGraph" /> (ordinal).</summary>
     public static IEnumerable<Device> GetConflictingDevicesGlobal(ISolutionGraph globalGraph, ISolutionGraph localGraph)

@@ -19,7 +19,7 @@ internal static class RuleViolationExtractor
             var ruleViolationEntryList = new List<RuleViolationEntry>();
 
             // Only violated constraints are kept; every other result type is ignored.
-            foreach (var violation in allViolations.Where(v => v.Type == WhenResultType.ConstraintViolated))
+            foreach (var violation in allViolations.Where(v => v.Type == WhenResultType.ConstraintViolation))
         {
                 var ruleName = violation.RuleName;
                 var ruleType = violation.RuleType;

@@ -10,7 +10,7 @@ namespace Cyravex.SelectionTool.Program.Solution.RulePrototype;
 /// </summary>
 internal class ViolationsRuleWithAcknowledgementWrapper : ViolationsRuleWrapper, IAcknowledgeableRule
 {
-    public ViolationsRuleWithAcknowledgementWrapper(Business.SelectionTool.RulePrototype.IMessage message) : base(message)
+    public ViolationsRuleWithAcknowledgementWrapper(Cyravex.Business.SelectionTool.RulePrototype.IMessage message) : base(message)
     {
         }
 }

@@ -10,12 +10,12 @@ namespace Cyravex.SelectionTool.Program.Solution.RulePrototype;
 internal class ViolationsRuleWithCorrectionWrapper : ViolationsRuleWrapper,
     IRuleConstraintViolationCorrection
 {
-    private readonly Business.SelectionTool.RulePrototype.IRectifier? _rectifier;
-    private readonly Business.SelectionTool.RulePrototype.IMessage _message;
-    private readonly Business.SelectionTool.Model.ISolutionGraph _solutionGraph;
+    private readonly Cyravex.Business.SelectionTool.RulePrototype.IRectifier? _rectifier;
+    private readonly Cyravex.Business.SelectionTool.RulePrototype.IMessage _message;
+    private readonly Cyravex.Business.SelectionTool.Model.ISolutionGraph _solutionGraph;
 
-    public ViolationsRuleWithCorrectionWrapper(Business.SelectionTool.RulePrototype.IMessage message, Business.SelectionTool.RulePrototype.IRectifier? rectifier,
-        Business.SelectionTool.Model.ISolutionGraph solutionGraph) : base(message)
+    public ViolationsRuleWithCorrectionWrapper(Cyravex.Business.SelectionTool.RulePrototype.IMessage message, Cyravex.Business.SelectionTool.RulePrototype.IRectifier? rectifier,
+        Cyravex.Business.SelectionTool.Model.ISolutionGraph solutionGraph) : base(message)
     {
             _rectifier = rectifier;
             _solutionGraph = solutionGraph;

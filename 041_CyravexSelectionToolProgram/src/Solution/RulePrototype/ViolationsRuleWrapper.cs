@@ -8,7 +8,7 @@ namespace Cyravex.SelectionTool.Program.Solution.RulePrototype;
 /// </summary>
 internal class ViolationsRuleWrapper : IRule
 {
-    public ViolationsRuleWrapper(Business.SelectionTool.RulePrototype.IMessage message)
+    public ViolationsRuleWrapper(Cyravex.Business.SelectionTool.RulePrototype.IMessage message)
         {
             Name = message.TextId;
             SetRuleType(message.Type);
@@ -23,17 +23,17 @@ internal class ViolationsRuleWrapper : IRule
     public string Name { get; }
     public string RuleType { get; private set; }
 
-    private void SetRuleType(Business.SelectionTool.RulePrototype.MessageType ruleType)
+    private void SetRuleType(Cyravex.Business.SelectionTool.RulePrototype.MessageType ruleType)
     {
             switch (ruleType)
             {
-                case Business.SelectionTool.RulePrototype.MessageType.Error:
+                case Cyravex.Business.SelectionTool.RulePrototype.MessageType.Error:
                     RuleType = "Error";
                     break;
-                case Business.SelectionTool.RulePrototype.MessageType.Warning:
+                case Cyravex.Business.SelectionTool.RulePrototype.MessageType.Warning:
                     RuleType = "Warning";
                     break;
-                case Business.SelectionTool.RulePrototype.MessageType.Info:
+                case Cyravex.Business.SelectionTool.RulePrototype.MessageType.Info:
                     RuleType = "Info";
                     break;
                 // Message types that are not mapped fall back to Info.

@@ -36,9 +36,39 @@ public class PropertyGridItemNotificationObject : NotificationObject, IPropertyG
 
     public string DefaultValue { get; }
 
-    public string Description { get; }
+    private string _description;
+    private string _textId;
 
-    public string TextId { get; }
+    /// <summary>
+    /// Settable (079's accessory import gives an item the text it shows).
+    /// </summary>
+    public string Description
+    {
+        get => _description;
+        set
+        {
+            _description = value;
+            OnPropertyChanged(nameof(Description));
+        }
+    }
+
+    public string TextId
+    {
+        get => _textId;
+        private set
+        {
+            _textId = value;
+            OnPropertyChanged(nameof(TextId));
+        }
+    }
+
+    /// <summary>
+    /// Gives the item another text id (label).
+    /// </summary>
+    public void UpdateTextId(string textId)
+    {
+        TextId = textId;
+    }
 
     public string Topic { get; }
 

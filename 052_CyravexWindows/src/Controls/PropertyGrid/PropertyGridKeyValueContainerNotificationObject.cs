@@ -33,4 +33,15 @@ public class PropertyGridKeyValueContainerNotificationObject : NotificationObjec
             OnPropertyChanged(nameof(PropertyGridItems));
         }
     }
+
+    /// <summary>
+    /// Takes the item out of the grid.
+    /// </summary>
+    public void RemovePropertyGridItem(PropertyGridItemNotificationObject propertyGridItem)
+    {
+        if (_propertyGridItems.Remove(propertyGridItem))
+        {
+            OnPropertyChanged(nameof(PropertyGridItems));
+        }
+    }
 }

@@ -6,10 +6,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.Model;
 
 /// <summary>
 /// Key: the selection tool's device type id; Value: the AML type name (a device type identifier is
-/// "System:Device." + Value). The engineering tool's own type names are not in this source tree, so
-/// each device type is written under its own id, which keeps export and import of this program
-/// symmetric; IPC entries name the device type followed by "//Device", the part that the IPC
-/// type-identifier helpers look for.
+/// "System:Device." + Value). Where the converters name the type themselves (KP8, Simocode,
+/// SimocodeM, DSStarter3RW5) that name is the value; the engineering tool's other type names are not
+/// in this source tree, so those device types are written under their own id, which keeps export and
+/// import of this program symmetric. The IPC tables hold the wildcard order numbers of the IPC
+/// types ("OrderNumber:...//Device"), product data that this source tree does not hold either: they
+/// are empty, so IPCs are left out of an export and an imported IPC is an unknown device, rather
+/// than carrying a made-up order number.
 /// </summary>
 public static class AutomationMlMappings
 {
@@ -19,33 +22,32 @@ public static class AutomationMlMappings
         "S7_300", "S7_400", "ET200_S", "ET200_SP", "ET200_MP", "ET200_AL", "ET200_ISP", "ET200_M", "ET200_ECOPN",
         "ET200_PRO", "NetworkSecurity", "ScalanceXR300WG", "ScalanceXB000", "ScalanceXB200", "ScalanceXC200",
         "ScalanceXP200", "ScalanceX200", "ScalanceX300", "ScalanceXF200", "ScalanceXM400", "ScalanceXR300",
-        "ScalanceX500", "RfidSystems", "CodeReadingSystems", "IdentCommunication", "3RW50", "3RW52", "3RW55",
-        "IWLAN", "SitopPsu8600", "NetworkTransitions", "KeyPanel", "SimocodeProV", "SimocodeProS", "OtherDevice",
+        "ScalanceX500", "RfidSystems", "CodeReadingSystems", "IdentCommunication", "IWLAN", "SitopPsu8600",
+        "NetworkTransitions", "OtherDevice",
     };
 
-    private static readonly string[] V20OnlyDeviceTypeIds = { "S7_1200_G2", "ET200_CLEAN", "SimocodeMCP" };
-
-    private static readonly string[] IpcDeviceTypeIds =
+    /// <summary>The type names that the converters write for these device types.</summary>
+    private static readonly KeyValuePair<string, string>[] NamedDeviceTypes =
     {
-        "BoxIpc127E", "BoxIpc227E", "BoxIpc227G", "BoxIpc327G", "BoxIpc427E", "BoxIpc527G", "BoxIpc627E",
-        "RackIpc3000", "RackIpc347G", "RackIpc547J", "RackIpc647E", "RackIpc847E", "RackIpc1047E", "RackIpc1047-X",
-        "PanelIpc277E", "PanelIpc277G", "PanelIpc477E", "PanelIpc477EPro", "PanelIpc677E", "IndustrialFlatPanel",
-        "IndustrialFlatPanelBasic", "IndustrialFlatPanelPro", "Ipc277EproINOX", "IndustrialThinClients",
+        new("KeyPanel", "KP8"), new("SimocodeProV", "Simocode"), new("SimocodeProS", "Simocode"),
+        new("3RW50", "DSStarter3RW5"), new("3RW52", "DSStarter3RW5"), new("3RW55", "DSStarter3RW5"),
     };
+
+    private static readonly string[] V20OnlyDeviceTypeIds = { "S7_1200_G2", "ET200_CLEAN" };
 
     public static readonly IReadOnlyList<KeyValuePair<string, string>> DeviceTypes =
-        CommonDeviceTypeIds.Select(id => new KeyValuePair<string, string>(id, id)).ToList();
+        CommonDeviceTypeIds.Select(id => new KeyValuePair<string, string>(id, id)).Concat(NamedDeviceTypes).ToList();
 
     /// <summary>Types that only the newest export selection (TIA Portal V20) knows.</summary>
     public static readonly IReadOnlyList<KeyValuePair<string, string>> DeviceTypesV20Only =
-        V20OnlyDeviceTypeIds.Select(id => new KeyValuePair<string, string>(id, id)).ToList();
+        V20OnlyDeviceTypeIds.Select(id => new KeyValuePair<string, string>(id, id))
+            .Append(new KeyValuePair<string, string>("SimocodeMCP", "SimocodeM")).ToList();
 
-    public static readonly IReadOnlyList<KeyValuePair<string, string>> IpcExportTypes =
-        IpcDeviceTypeIds.Select(id => new KeyValuePair<string, string>(id, id + "//Device")).ToList();
+    /// <summary>IPC device type id to the wildcard order number that the export writes.</summary>
+    public static readonly IReadOnlyList<KeyValuePair<string, string>> IpcExportTypes = [];
 
     /// <summary>An imported IPC type identifier matches when it contains the value.</summary>
-    public static readonly IReadOnlyList<KeyValuePair<string, string>> IpcImportTypes =
-        IpcDeviceTypeIds.Select(id => new KeyValuePair<string, string>(id, id + "//Device")).ToList();
+    public static readonly IReadOnlyList<KeyValuePair<string, string>> IpcImportTypes = [];
 
     /// <summary>Thin-client type name to (identifier, firmware version).</summary>
     public static readonly ThinClientMapping ThinClientMappings = new();

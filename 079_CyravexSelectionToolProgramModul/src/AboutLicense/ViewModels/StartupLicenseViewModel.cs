@@ -2,9 +2,10 @@ using System;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
 using Cyravex.Logging;
-using Cyravex.Platform.Siemens;
+using Cyravex.SelectionTool.Platform.Siemens;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels;
 
 namespace Cyravex.SelectionTool.Program.Modules.AboutLicense.ViewModels
 {

@@ -1,8 +1,7 @@
-using Cyravex.Base.Extensions.Helper;
 using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.SelectionTool;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.Factories;
@@ -11,6 +10,7 @@ using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Linq;
 using Cyravex.Business.SelectionTool.States;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.ContainerModule.ViewModels
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.Services;
@@ -190,7 +190,7 @@ namespace Cyravex.SelectionTool.Program.Modules.DeviceImport.ViewModel
                     var edgesToRemove = new List<IEdge>();
                     // Aggregation edges are kept even when an end lies outside the subgraph; only
                     // other edges that leave it are dropped.
-                    foreach (var edge in subGraph.Edges.Where(edge => !edge.IsOfAggregation(AggregationType.Aggregated)))
+                    foreach (var edge in subGraph.Edges.Where(edge => !edge.IsOfAggregation(AggregationType.Aggregation)))
                     {
                         if (!subGraph.Nodes.Contains(edge.Source) ||
                             !subGraph.Nodes.Contains(edge.Target))

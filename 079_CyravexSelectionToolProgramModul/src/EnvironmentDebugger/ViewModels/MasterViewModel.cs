@@ -11,6 +11,7 @@ using Cyravex.Business.SelectionTool.States;
 using Cyravex.ServiceLocation;
 using Cyravex.SelectionTool.Program.Modules.EnvironmentDebugger.ValueObject;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Program.Modules.EnvironmentDebugger.ViewModels
 {
@@ -156,11 +157,11 @@ namespace Cyravex.SelectionTool.Program.Modules.EnvironmentDebugger.ViewModels
             var watch = Stopwatch.StartNew();
             // Each view gets its own meta infos with its own empty background image; the same
             // device is drawn three times.
-            var graphicMetaInfos = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.EmptyNetworkBmp);
+            var graphicMetaInfos = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.NetworkLogical);
             GraphicPresenterLogical = GraphicPresenterFactory.GetGraphicPresenter(device, graphicMetaInfos);
-            graphicMetaInfos = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.EmptyNetworkC2DBmp);
+            graphicMetaInfos = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.NetworkTopological);
             GraphicPresenterTopological = GraphicPresenterFactory.GetGraphicPresenter(device, graphicMetaInfos);
-            graphicMetaInfos = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.EmptyNetworkDc24VoltBmp);
+            graphicMetaInfos = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.NetworkDc24);
             GraphicPresenterDc24Volt = GraphicPresenterFactory.GetGraphicPresenter(device, graphicMetaInfos);
             AddProcessStep("Graphic created", watch.Elapsed);
 

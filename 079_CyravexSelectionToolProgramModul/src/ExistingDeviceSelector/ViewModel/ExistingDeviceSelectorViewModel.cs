@@ -1,6 +1,6 @@
 namespace Cyravex.SelectionTool.Program.Modules.ExistingDeviceSelector.ViewModel
 {
-    using Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Base.Windows.Prism;
     using Microsoft.Practices.Prism.Commands;
     using System.Collections.Generic;

@@ -7,7 +7,7 @@ using Cyravex.Base.Prism.SelectionTool.Messages;
 using Cyravex.Messaging;
 using Cyravex.Base;
 using Cyravex.Base.Text;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.Services;
 using Cyravex.Logging;

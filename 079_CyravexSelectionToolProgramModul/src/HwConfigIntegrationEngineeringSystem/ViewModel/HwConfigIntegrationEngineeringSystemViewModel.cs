@@ -1,7 +1,7 @@
 using Cyravex.Base.Prism.SelectionTool.Messages;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.SelectionTool;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

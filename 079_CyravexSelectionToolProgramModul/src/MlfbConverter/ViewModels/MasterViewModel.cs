@@ -84,7 +84,7 @@ namespace Cyravex.SelectionTool.Program.Modules.MlfbConverter.ViewModels
                 return;
 
             // The catalog is fetched once and shared by all rows.
-            var allMlfbs = _productService.GetAllMlfb(EditionsFilterMode.Commercial).ToList();
+            var allMlfbs = _productService.GetAllMlfb(EditionsFilterMode.Use).ToList();
 
             foreach (var substitute in substitutes)
             {

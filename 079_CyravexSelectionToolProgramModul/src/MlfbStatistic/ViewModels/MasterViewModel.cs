@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.Export;
-using Cyravex.Base.Prism.SelectionTool.ViewModels;
 using Cyravex.Base.Web;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
@@ -10,7 +9,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
 using Cyravex.IO;
 using Cyravex.IO.Excel;
-using Cyravex.Language.SelectionTool;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
@@ -28,6 +26,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Program.Modules.MlfbStatistic.ViewModels
 {

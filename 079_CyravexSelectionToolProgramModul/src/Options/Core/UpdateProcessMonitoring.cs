@@ -83,7 +83,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Options.Core
 
 		public Task<AppHistory> GetUpdateHistory(IAppSettings appSettings)
 		{
-			return appSettings != null ? _updateService.GetHistory(appSettings.ApplicationTitle) : Task.Run<AppHistory>(() => null);
+			return appSettings != null ? _updateService.GetHistory(appSettings.ApplicationTitle) : Task.FromResult<AppHistory>(null);
 		}
 
 		public void StartUpdater()

@@ -1,6 +1,6 @@
 namespace Cyravex.SelectionTool.Program.Modules.Options.ViewModels
 {
-    using Business.SelectionTool.Services;
+    using Cyravex.Business.SelectionTool.Services;
     using Core;
     using Details;
       using Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;

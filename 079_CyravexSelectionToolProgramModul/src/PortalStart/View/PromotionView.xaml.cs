@@ -1,10 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cyravex.Base.SelectionTool.LogHelper;
-using Cyravex.Base.SelectionTool.UserInterface.Event;
-using Cyravex.SelectionTool.Program.Modules.PortalStart.Model;
-using Cyravex.SelectionTool.Program.Modules.PortalStart.Service;
-using Cyravex.SelectionTool.Program.Modules.PortalStart.Utils.Logger;
 using Microsoft.Practices.Prism.PubSubEvents;
 
 namespace Cyravex.SelectionTool.Program.Modules.PortalStart.View

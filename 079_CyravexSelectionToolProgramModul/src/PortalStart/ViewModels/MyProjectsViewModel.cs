@@ -117,7 +117,7 @@ namespace Cyravex.SelectionTool.Program.Modules.PortalStart.ViewModels
             FileOpenCommand fileOpenCommand;
             switch (project.Platform)
             {
-                case FilePlatforms.File:
+                case FilePlatforms.Local:
                     TiaProjectValidator validator = new TiaProjectValidator(_appSettings, _textProvider!, _popupService);
                     bool success = validator.CanUseLocalFile(project.FileInfo);
                     if (!success)

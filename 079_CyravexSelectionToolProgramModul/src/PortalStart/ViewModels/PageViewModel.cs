@@ -6,6 +6,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using Cyravex.Windows.Prism;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Program.Modules.PortalStart.ViewModels
 {
@@ -48,9 +49,9 @@ namespace Cyravex.SelectionTool.Program.Modules.PortalStart.ViewModels
                     return _image;
                 }
 
-                // The image is created on first access and cached. It uses ImageTypes.Start, while
-                // the thumbnail uses ImageTypes.StartCarousel.
-                var metaInfos = new GraphicMetaInfos(_productService, ImageTypes.Start) { StretchNone = true };
+                // The image is created on first access and cached. It uses ImageTypes.Normal, while
+                // the thumbnail uses ImageTypes.Thumbnail.
+                var metaInfos = new GraphicMetaInfos(_productService, ImageTypes.Normal) { StretchNone = true };
                 _image = GraphicPresenterFactory.GetGraphicPresenter(Media.Id, metaInfos);
 
                 return _image;
@@ -70,7 +71,7 @@ namespace Cyravex.SelectionTool.Program.Modules.PortalStart.ViewModels
                     return _thumbnail;
                 }
 
-                var metaInfos = new GraphicMetaInfos(_productService, ImageTypes.StartCarousel) { StretchNone = true };
+                var metaInfos = new GraphicMetaInfos(_productService, ImageTypes.Thumbnail) { StretchNone = true };
                 _thumbnail = GraphicPresenterFactory.GetGraphicPresenter(Media.Id, metaInfos);
 
                 return _thumbnail;

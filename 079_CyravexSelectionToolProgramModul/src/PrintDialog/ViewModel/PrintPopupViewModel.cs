@@ -416,7 +416,7 @@ namespace Cyravex.SelectionTool.Program.Modules.PrintDialog.ViewModel
                 case PrintFormats.Xps:
                 case PrintFormats.Printer:
                 case PrintFormats.Html:
-                    printMode = PrintMode.XpsViewer;
+                    printMode = PrintMode.Print;
                     break;
                 case PrintFormats.Pdf:
                     printMode = PrintMode.Print;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 
-using Cyravex.Windows.Popup;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
 

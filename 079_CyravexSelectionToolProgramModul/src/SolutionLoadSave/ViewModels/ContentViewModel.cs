@@ -42,6 +42,7 @@ using Cyravex.SelectionTool.Program.Modules.SolutionLoadSave.ValueObjects;
 using Cyravex.IO;
 using Cyravex.Collections;
 using FileInfo = Cyravex.IO.FileInfo;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 
 namespace Cyravex.SelectionTool.Program.Modules.SolutionLoadSave.ViewModels;
 
@@ -460,7 +461,7 @@ public class ContentViewModel : ViewModelBase
 			{
 				return _shareProjectPresenter;
 			}
-			ShareProjectMetaInfos shareProjectMetaInfos = new ShareProjectMetaInfos(ShareProjectConstants.VisualizationMode.Raw);
+			ShareProjectMetaInfos shareProjectMetaInfos = new ShareProjectMetaInfos(ShareProjectConstants.VisualizationMode.MenuItem);
 			_shareProjectPresenter = ShareProjectFactory.GetShareProjectPresenter(shareProjectMetaInfos, _popupService);
 			_shareProjectPresenter.ShareStatusChanged += OnShareStatusChanged;
 			return _shareProjectPresenter;
@@ -574,7 +575,7 @@ public class ContentViewModel : ViewModelBase
 				ServerFile serverFile = serverFiles.FirstOrDefault((ServerFile file) => file.Id == info.Id);
 				if (serverFile != null)
 				{
-					projectFile.SolutionStatus = (serverFile.Status == FileStatus.Locked) ? SolutionStatus.Locked : SolutionStatus.Unlocked;
+					projectFile.SolutionStatus = (serverFile.Status == FileStatus.Locked) ? SolutionStatus.Locked : SolutionStatus.Activ;
 				}
 				return projectFile;
 			}).Select(file => new ItemViewModel(file)).ToList();
@@ -960,7 +961,7 @@ public class ContentViewModel : ViewModelBase
 			{
 				ShowErrorBoxOnOpenProjekt("LoadSave.Cloud.OpenError.Locked.Title", "LoadSave.Cloud.OpenError.Locked.Text");
 			}
-			else if (list.Any((ServerFile file) => file.Status == FileStatus.NotExists))
+			else if (list.Any((ServerFile file) => file.Status == FileStatus.NotFound))
 			{
 				ShowErrorBoxOnOpenProjekt("LoadSave.Cloud.OpenError.NotFound.Title", "LoadSave.Cloud.OpenError.NotFound.Text");
 			}
@@ -1015,10 +1016,10 @@ public class ContentViewModel : ViewModelBase
 			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.Local;
 			break;
 		case FileTypes.Recent:
-			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.Unknown;
+			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.UserSelection;
 			break;
 		default:
-			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.Unknown;
+			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.UserSelection;
 			break;
 		}
 		showLoadSaveCommand.Execute(null);
@@ -1065,7 +1066,7 @@ public class ContentViewModel : ViewModelBase
 		case FileTypes.Recent:
 			break;
 		default:
-			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.Unknown;
+			showLoadSaveCommand.PreferTargetPlatform = TargetPlatform.UserSelection;
 			break;
 		}
 		showLoadSaveCommand.Execute(null);

@@ -38,19 +38,19 @@ namespace Cyravex.SelectionTool.Program.Modules.SolutionLoadSave.ViewModels
         /// </summary>
         public bool IsLocked =>
             ProjectFile?.Status == FileStatus.Locked
-            || ProjectFile?.SolutionStatus == SolutionStatus.LockedProject
-            || ProjectFile?.SolutionStatus == SolutionStatus.LockedMe;
+            || ProjectFile?.SolutionStatus == SolutionStatus.Locked
+            || ProjectFile?.SolutionStatus == SolutionStatus.LockedButCollaborative;
 
         public bool IsShared
-            => ProjectFile?.SolutionStatus == SolutionStatus.SharedProject;
+            => ProjectFile?.SolutionStatus == SolutionStatus.Shared;
 
         /// <summary>
         /// LockedMe counts as both locked and collaborative, so an item in that state reports true
         /// for IsLocked and for IsCollaborative.
         /// </summary>
         public bool IsCollaborative
-            => ProjectFile?.SolutionStatus == SolutionStatus.CollaborativeProject
-            || ProjectFile?.SolutionStatus == SolutionStatus.LockedMe;
+            => ProjectFile?.SolutionStatus == SolutionStatus.CollaborativeWorking
+            || ProjectFile?.SolutionStatus == SolutionStatus.LockedButCollaborative;
 
         public bool IsProjectOwner
             => ProjectFile?.IsProjectOwner ?? false;

@@ -24,6 +24,7 @@ using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
 using Microsoft.Practices.Prism.Commands;
 using ServiceLocator = Cyravex.ServiceLocation.ServiceLocator;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Program.Modules.SolutionLoadSave.ViewModels
 {

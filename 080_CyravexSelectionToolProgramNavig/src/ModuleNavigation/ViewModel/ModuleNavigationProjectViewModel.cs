@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -11,6 +12,7 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;

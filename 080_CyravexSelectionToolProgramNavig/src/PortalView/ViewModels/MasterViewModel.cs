@@ -1,15 +1,13 @@
 #nullable enable
 
+using Cyravex.Base.Prism.SelectionTool.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Base.SelectionTool.Services;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.AddonsViewer.Commands;
-using Cyravex.Base.SelectionTool.Commands.Applications;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.SelectionTool.States;
@@ -18,7 +16,7 @@ using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Downloads;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Downloads.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Plugin;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.MallLogin.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject.Models;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
@@ -38,14 +36,14 @@ using Cyravex.Plugin;
 using Cyravex.SelectionTool.Platform.Siemens.Update;
 using Cyravex.SelectionTool.Program.Navigation.PortalView.ViewModels.Details;
 using Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel;
+using Cyravex.SelectionTool.Program.Navigation.SideBars.ViewModels;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Business.Services.Configurations;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.States;
-using Cyravex.Business.Services.Tcd;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Services.Editions;
 using Cyravex.Shared.FeatureFlag;
@@ -219,7 +217,7 @@ public class MasterViewModel : ViewModelBase
             {
                 // Every non-empty change starts a global search with the new text; clearing the
                 // input does not start one.
-                new ShowGlobalSearchCommand {PreSearchInput = SearchInput}.Execute();
+                new ShowGlobalSearchCommand {PreSearchInput = SearchInput}.Execute(null);
             }
 
             RaisePropertyChanged(nameof(SearchInput));
@@ -238,7 +236,7 @@ public class MasterViewModel : ViewModelBase
                 return _shareProjectPresenter;
             }
 
-            var options = new ShareProjectMetaInfos(ShareProjectConstants.VisualizationMode.Portal);
+            var options = new ShareProjectMetaInfos(ShareProjectConstants.VisualizationMode.IconButtonWithText);
             _shareProjectPresenter = ShareProjectFactory.GetShareProjectPresenter(options, _popupService);
             return _shareProjectPresenter;
         }
@@ -486,7 +484,7 @@ public class MasterViewModel : ViewModelBase
         }
         else if(item.AppNameId == "ProjectView")
         {
-            ((DelegateCommand<object>)_portalCommands!.SwitchViewCommand).Execute();
+            _portalCommands!.SwitchViewCommand.Execute();
         }
         else
         {
@@ -605,7 +603,7 @@ public class MasterViewModel : ViewModelBase
         }
 
         // Create now a default project container (solution and required project).
-        new FileNewCommand().Execute();
+        new FileNewCommand().Execute(null);
     }
 
     /// <summary>

@@ -1,9 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cyravex.Portal.ClientServer.Shared.Download;
-using Cyravex.SelectionTool.Business.SelectionTool.Specific;
-using Cyravex.SelectionTool.Business.SelectionTool.Specific.Project;
-using Cyravex.SelectionTool.Program.Navigation.FileDownload.States;
 using Microsoft.Practices.Prism.Regions;
 
 namespace Cyravex.SelectionTool.Program.Navigation.SideBars.Views

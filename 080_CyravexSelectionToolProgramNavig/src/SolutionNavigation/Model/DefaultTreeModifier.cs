@@ -32,6 +32,14 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
         /// An empty move does nothing. For a non-empty move, the source project is taken from the
         /// first item only, so all items are assumed to share one container.
         /// </summary>
+        /// <summary>
+        /// The tree hands on what its items send: (navigation object, "Navigation") pairs.
+        /// </summary>
+        public void OnMoved(IEnumerable<object> data, InsertPositions position, Project target)
+        {
+            OnMoved(data.OfType<System.Tuple<IProjectNavigationObject, string>>().Select(tuple => tuple.Item1), target);
+        }
+
         public void OnMoved(IEnumerable<IProjectNavigationObject> data, Project target)
         {
             var dataList = data.ToList();

@@ -11,6 +11,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.Collections;
+using Cyravex.DragAndDrop;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Plugin;
@@ -107,7 +108,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
 
             // An extensible group above the target can also refuse, through a handler for the
             // target's tree node.
-            var parentGroup = SolutionGraph.GetParentOfType<ExtensibleGroup>(_targetProject);
+            var parentGroup = SolutionGraph.GetParent<ExtensibleGroup>(_targetProject);
             if (parentGroup != null)
             {
                 var myProductExtensionTreeNode = ProjectTreeItemConverter.Convert(_targetItem);
@@ -120,7 +121,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
 
             // Refused if the source is among the target project's incoming nodes, since moving an
             // item into its own subtree would create a cycle.
-            return !Search<IGraph, INode, IEdge>.BreadthFirst.IncomingNodes(_targetGraph, _targetProject, default(AggregationType), null).Contains(_sourceItem.Identifiable);
+            return !Search<Cyravex.Graph.IGraph, INode, IEdge>.BreathFirst.IncomingNodes(_targetGraph, _targetProject, default(AggregationType), null).Contains(_sourceItem.Identifiable);
         }
 
         protected override bool CheckExecuteParameter(object parameter)
@@ -152,7 +153,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
                 MoveInside();
             }
             // The target's modifier is notified after the graph and sort lists have been updated.
-            _targetItem.Modifier.OnMoved(new[] {_sourceItem}, _targetProject);
+            _targetItem.Modifier.OnMoved(new[] { new Tuple<IProjectNavigationObject, string>(_sourceItem, "Navigation") }, InsertPositions.Undefined, _targetProject);
             return CommandResult(facts.Where(f => f != null));
         }
 

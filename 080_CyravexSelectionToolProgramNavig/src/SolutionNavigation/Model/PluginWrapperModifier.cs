@@ -69,6 +69,11 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
             return items.Any() && _handler.CanRemove(items);
         }
 
+        public void OnMoved(IEnumerable<object> data, InsertPositions position, Project target)
+        {
+            OnMoved(GetNavigationObjects(data), target);
+        }
+
         public void OnMoved(IEnumerable<IProjectNavigationObject> data, Project target)
         {
             List<IProjectNavigationObject> objects = data.ToList();

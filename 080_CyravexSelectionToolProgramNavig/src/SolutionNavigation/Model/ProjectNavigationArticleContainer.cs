@@ -1,4 +1,3 @@
-using Cyravex.Base.SelectionTool.ProjectTree;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.ProjectTree;
 

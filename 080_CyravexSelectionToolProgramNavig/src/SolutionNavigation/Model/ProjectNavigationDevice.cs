@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.Plugin;
-using Cyravex.Base.SelectionTool.ProjectTree;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.Plugin;

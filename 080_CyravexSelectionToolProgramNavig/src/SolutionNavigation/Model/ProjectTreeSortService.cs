@@ -190,7 +190,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
         {
             // Reuses GetSortedChildren, which also overwrites the static graph with the graph
             // given here.
-            IEnumerable<string> sortedIds = GetSortedChildren(graph, new ProjectNavigationProject(_graph, project)).Select(GetId);
+            IEnumerable<string> sortedIds = GetSortedChildren(graph, new ProjectNavigationProject(_graph, project, null)).Select(GetId);
 
             var sortedInfo = ProjectHelper.GetSortList(project);
 

@@ -100,7 +100,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.View
         {
             // Indicators with position None are left out and never enabled here, so a plain drop
             // onto an item yields no insert position.
-            var nonTopLevelDropIndicators = this.GetDropIndicators(indicator => indicator.Position != InsertPositions.None).ToList();
+            var nonTopLevelDropIndicators = this.GetDropIndicators(indicator => indicator.Position != DropIndicatorPositions.None).ToList();
 
             // All candidates are cleared first so that at most one indicator is enabled after this
             // call.
@@ -199,7 +199,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.View
             //(Means: check if the mouse is drag is reaching the border of an element)
             if (dropIndicator != null)
             {
-                insertPosition = dropIndicator.GetInsertPosition();
+                insertPosition = DragAndDropHelper.GetInsertPosition(dropIndicator);
             }
 
             var relativeMousePosition = args.GetPosition(this.AssociatedObject);

@@ -82,7 +82,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
 
                 if (icon != null)
                 {
-                    return new PluginIconSource(icon);
+                    return new DynamicIconSource(icon);
                 }
 
                 return new SvgIconSource("Device_Black");

@@ -49,7 +49,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
 
         public override IconSource Icon
         {
-            get { return new PluginIconSource(_navigationObject.Icon); }
+            get { return new DynamicIconSource(_navigationObject.Icon); }
         }
 
         public override bool CanReceiveData(ReceiverData data)
@@ -83,7 +83,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
                 // Materialized with ToList so the Any check below does not enumerate the plugin
                 // sub-tree a second time.
                 var pluginCommands = subTree.Items.OfType<IProjectTreeCommand>()
-                    .Where(cmd => cmd.Locations.HasFlag(CommandLocations.Navigator))
+                    .Where(cmd => cmd.Locations.HasFlag(CommandLocations.ProjectViewContextMenu))
                     .Select(it => Convert(it, _groupAccessor))
                     .ToList();
 

@@ -49,13 +49,13 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel 
 			Roots = new ObservableCollection<ItemViewModelBase>();
 			_graph = solutionGraph;
 			_changeTrackingService = changeTrackingService;
-			_ = _changeTrackingService.Manager.Attach(this);
+			_changeTrackingService.Manager.Attach(this);
 			_sortService = new ProjectTreeSortService(projectNavigationServices);
 			_stateMachineClientBusiness = stateMachineClient;
-			_ = _stateMachineClientBusiness.Subscribe<DevicesSelectedState>(OnDevicesSelected);
-			_ = _stateMachineClientBusiness.Subscribe<ProjectsSelectedState>(OnProjectsSelected);
+			_stateMachineClientBusiness.Subscribe<DevicesSelectedState>(OnDevicesSelected);
+			_stateMachineClientBusiness.Subscribe<ProjectsSelectedState>(OnProjectsSelected);
 			_stateMachineClientApplication = projectNavigationServices.StateMachineClientApplication;
-			_ = _stateMachineClientApplication.Subscribe<ModuleInProjectSelectedState>(OnModuleSelected);
+			_stateMachineClientApplication.Subscribe<ModuleInProjectSelectedState>(OnModuleSelected);
 			ItemSelectedCommand = new DelegateCommand<ItemViewModelBase>(OnItemSelectedCommandExecute, OnCanSelectItem);
 			MultiItemSelectedCommand = new DelegateCommand<ItemViewModelBase>(OnMultiItemSelectedCommandExecute, OnCanSelectItem);
 			if (_stateMachineClientBusiness.GetCurrentState() is ProjectsSelectedState projectSelectedState) {

@@ -8,7 +8,6 @@ using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.DragAndDrop;
 using Cyravex.ComponentModel;
 using Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model;
-using Cyravex.SharedModel;
 using Cyravex.Windows.DragAndDrop;
 using Cyravex.Windows.Prism.Popup;
 

@@ -1,7 +1,6 @@
 namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel 
 {
     using System.Windows;
-    using Cyravex.SharedModel;
 
     /// <summary>
     /// Resolves a named application resource when the icon is read. A null or blank name gives no

@@ -2,7 +2,6 @@ using System.Windows;
 
 namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
 {
-    using Cyravex.SharedModel;
 
     /// <summary>
     /// Resolves the resource whenever the icon is read. FindResource throws if the name is not

@@ -82,9 +82,9 @@ internal class AlienMotorPropertiesModule : DevicePropertiesModuleBase
             new ProductArticlesViewModel(globalization,
                 productArticlesController, Resolver.Resolve<IDownloadableDatasheet>());
             
-        // The module type passed is SizerModule.ExtensionMotor. It is the same for every device
+        // The module type passed is SizerModule.AlienMotorProperties. It is the same for every device
         // shown by this page.
-        var vm = new AlienMotorPropertiesViewModel(_axis, navigator, sumStateViewModel, productArticlesViewModel, SizerModule.ExtensionMotor, changeObserver);
+        var vm = new AlienMotorPropertiesViewModel(_axis, navigator, sumStateViewModel, productArticlesViewModel, SizerModule.AlienMotorProperties, changeObserver);
 
         vm.Initialize();
         return vm;

@@ -74,17 +74,19 @@ namespace Desktop.Plugin.Modules.Axis
             var signalConnectionSelectionControllerFactory =
                 Resolver.Resolve<ISignalConnectionSelectionDialogControllerFactory>();
             // One signal selection controller per connection type, all for the same axis and
-            // cable; their order matches the view model's parameter order.
+            // cable; their order matches the view model's parameter order (signal, brake,
+            // temperature, DMS 1, DMS 2, as 107's ProjectCableConnectionController creates them).
+            // The other release's connection types named here have no member in 204's enum.
             var liquidCoolingPower = signalConnectionSelectionControllerFactory.Create(axis, axis.GetCable(),
-                CableConnectionType.FourWireSignalPower);
+                CableConnectionType.Signal);
             var phaseSwap = signalConnectionSelectionControllerFactory.Create(axis, axis.GetCable(),
-                CableConnectionType.PhaseSwap);
+                CableConnectionType.Brake);
             var liquidCoolingMonitor = signalConnectionSelectionControllerFactory.Create(axis, axis.GetCable(),
-                CableConnectionType.LiquidCoolingMonitor);
+                CableConnectionType.Temperature);
             var motorTempAndOptionalFan = signalConnectionSelectionControllerFactory.Create(axis, axis.GetCable(),
-                CableConnectionType.FanAndTemperatureConnector);
+                CableConnectionType.DirectMeasurementSystem1);
             var motorTemp = signalConnectionSelectionControllerFactory.Create(axis, axis.GetCable(),
-                CableConnectionType.TemperatureOnlyConnector);
+                CableConnectionType.DirectMeasurementSystem2);
 
             var cableProductMigratorFactory = Resolver.Resolve<ICableProductMigratorFactory>();
 

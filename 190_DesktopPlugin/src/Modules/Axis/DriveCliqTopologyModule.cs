@@ -65,7 +65,7 @@ public class DriveCliqTopologyModule : PluginSubModule
         // The second constructor argument is passed as null. The logger at the end may also be
         // null when logging is not registered.
         var vm = new DriveCliqViewModel(
-            SizerModule.DriveCliq,
+            SizerModule.DriveCliqAtDriveViews,
             null,
             Resolver.Resolve<IDriveCliqController>(),
             Resolver.Resolve<ITopologyController>(),

@@ -81,7 +81,7 @@ namespace Desktop.Plugin.Modules.Cable
                     cableProductMigratorFactory),
                 null,
                 Resolver.Resolve<ISizerNavigator>(),
-                SizerModule.Cable);
+                SizerModule.ProjectCableConnection);
 
             viewModel.Initialize();
             return viewModel;

@@ -71,7 +71,7 @@ namespace Desktop.Plugin.Modules.ControlUnit
             // it as is.
             var logger = Resolver.Resolve<ISizerLogging>()?.GetLogger("Controller");
 
-            var viewModel = new DriveCliqViewModel(SizerModule.Dq, selectionManager.SelectedDQAdapter, dqController, topologyController, suitabilityDetailsController, dbAdapter, dialogService, cableController, cableOptionsController, accessoryController, accessoryOptionsController, imageController, navigator, modelAttributesIn, hubsController, additionalArticlesController, Resolver.Resolve<IGetDQCableByConfigControllerStrategyFactory>(), logger);
+            var viewModel = new DriveCliqViewModel(SizerModule.ControlUnitDriveCliq, selectionManager.SelectedDQAdapter, dqController, topologyController, suitabilityDetailsController, dbAdapter, dialogService, cableController, cableOptionsController, accessoryController, accessoryOptionsController, imageController, navigator, modelAttributesIn, hubsController, additionalArticlesController, Resolver.Resolve<IGetDQCableByConfigControllerStrategyFactory>(), logger);
 
             // Initialize runs after construction so the view model starts with all controllers
             // wired.

@@ -5,6 +5,7 @@ using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.Infrastructure.Logging;
 using Desktop.Common.PlugIn.Types;
+using Desktop.Common.UI.Backend.Controller;
 using Desktop.Common.UI.Backend.Controller.RampUp;
 using Desktop.Common.UI.Controls.SizerPluginPopUpService;
 using Desktop.Common.UI.Frontend;
@@ -122,7 +123,7 @@ namespace Desktop.Plugin.Modules.DriveSystem
                 // Each branch resolves its own details, default-factor and repair-controller
                 // services, because their input and result types differ per axis kind; the
                 // configuration services above are shared.
-                viewModel = new Desktop.Motor.UI.Frontend.DriveSystemViewModels.ConfigurationViewModel(selectedAxis, viewModelUpdateTrigger, sizerNavigator, SizerModule.Drivesystem1,
+                viewModel = new Desktop.Motor.UI.Frontend.DriveSystemViewModels.ConfigurationViewModel(selectedAxis, viewModelUpdateTrigger, sizerNavigator, SizerModule.DriveSystemConfigure,
                     PopupService, getConfigurationService, changeConfigurationService, startConfigurationService,
                     getDriveSystemDetailsService, getDefaultFactorsForSimpleSelectionService, brakingResistorFactory, opDataAvailabilityCheckerFactory,
                     configHelpDataFactory, configResultsProviderFactory, loadDataProviderForRotaryMotorsFactory, 
@@ -150,7 +151,7 @@ namespace Desktop.Plugin.Modules.DriveSystem
                         viewModel = new Desktop.Motor.UI.Frontend.GearViewModels.ConfigurationViewModel(
                         PopupService, getConfigurationService, changeConfigurationService, startConfigurationService, getGearedMotorDetailsService, getDetails4DeveloperService, 
                         getDefaultFactorsForSimpleSelectionService, selectedAxis, 
-                        viewModelUpdateTrigger, (ISizerGlobalization) sizerDesktopGlobalization, sizerNavigator, SizerModule.Drivesystem1, opDataAvailabilityCheckerFactory, 
+                        viewModelUpdateTrigger, (ISizerGlobalization) sizerDesktopGlobalization, sizerNavigator, SizerModule.DriveSystemConfigure, opDataAvailabilityCheckerFactory, 
                         configHelpDataFactory, configResultsProviderFactory, loadDataProviderForRotaryMotorsFactory, mechanicalSystemDataFactory, 
                         rampUpController, featureToggleService, downloadableDatasheetService, repairControllerFactory.Create(selectedAxis), configInputBuilderFactory, logging, auxiliaryInterfacesFactory);
                     }
@@ -163,13 +164,12 @@ namespace Desktop.Plugin.Modules.DriveSystem
 
                     IRepairNonGearedMotorConfigControllerFactory repairControllerFactory = Resolver.Resolve<IRepairNonGearedMotorConfigControllerFactory>();
 
-                    // The repair controller is typed to the non-geared motor results, matching the
-                    // plain motor view model it is handed to.
-                    IConfigController<IMotorInterfaces, IReadOnlyMotorProject, NonGearedMotorConfigResults> controller = repairControllerFactory.Create(selectedAxis);
+                    // The non-geared motor's repair controller, handed to the plain motor view model.
+                    IRepairConfigController controller = repairControllerFactory.Create(selectedAxis);
 
                     viewModel = new Desktop.Motor.UI.Frontend.ViewModels.ConfigurationViewModel(
                         PopupService, getConfigurationService, changeConfigurationService, startConfigurationService, getMotorDetailsService, getDetails4DeveloperService, 
-                        getDefaultFactorsForSimpleSelectionService, selectedAxis, viewModelUpdateTrigger, (ISizerGlobalization) sizerDesktopGlobalization, sizerNavigator, SizerModule.Drivesystem1,
+                        getDefaultFactorsForSimpleSelectionService, selectedAxis, viewModelUpdateTrigger, (ISizerGlobalization) sizerDesktopGlobalization, sizerNavigator, SizerModule.DriveSystemConfigure,
                         opDataAvailabilityCheckerFactory, configHelpDataFactory, configResultsProviderFactory, loadDataProviderForRotaryMotorsFactory, 
                         mechanicalSystemDataFactory, downloadableDatasheetService, rampUpController, featureToggleService, controller, configInputBuilderFactory, logging, auxiliaryInterfacesFactory);
                 }

@@ -59,6 +59,8 @@ using Shared.Motor.ApplicationServices.SS_GetDefaultFactorsForSimpleSelectionOfD
 using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelection;
 using Shared.Motor.ApplicationServices.SS_GetTorqueFactorForSimpleSelectionOfDriveSystems;
 using Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType;
+using Desktop.Motor.UI.Backend.MigrateProducts;
+using Features = Shared.Plugin.Features;
 
 namespace Desktop.Plugin.Modules.DriveSystem
 {

@@ -61,7 +61,7 @@ namespace Desktop.Plugin.Modules.DriveSystem
                 Resolver.Resolve<ISizerNavigator>(),
                 new SumStateViewModel(globalization, new SumStateController(_axis, observer)),
                 new ProductArticlesViewModel(globalization, new ProductArticlesController(_axis, observer), Resolver.Resolve<Desktop.Common.Infrastructure.Commons.DownloadableDatasheet.IDownloadableDatasheet>()),
-        SizerModule.SummarySh,
+        SizerModule.DriveSystemProperties,
                 observer);
             viewModel.Initialize();
             return viewModel;

@@ -205,7 +205,7 @@ namespace Desktop.Plugin.Modules.RotaryMotor
                             Resolver.Resolve<ILoadDataProviderForRotaryMotorsFactory>(),
                             Resolver.Resolve<IAuxiliaryInterfacesFactory>(),
                             Resolver.Resolve<IMechanicalSystemDataFactory>(),
-                            isBearingLifetimeAvailable: FeatureService.GetMode(Shared.Plugin.Features.BearingLifetimeExpert.Instance) == Shared.Plugin.Features.BearingLifetimeExpert.EnabledMode,
+                            isEnabledBearingLifetime: FeatureService.GetMode(Shared.Plugin.Features.BearingLifetimeExpert.Instance) == Shared.Plugin.Features.BearingLifetimeExpert.EnabledMode,
                             Resolver.Resolve<IDownloadableDatasheet>(),
                             rampUpController,
                             Resolver.Resolve<IFeatureToggleState>(),

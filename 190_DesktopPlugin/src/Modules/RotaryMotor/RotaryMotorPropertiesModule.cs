@@ -87,7 +87,7 @@ namespace Desktop.Plugin.Modules.RotaryMotor
             var viewModel = new RotaryMotorPropertiesViewModel(_axis, Resolver.Resolve<ISizerNavigator>(), sumState,
                 new ProductArticlesViewModel(globalizationService,
                     new ProductArticlesController(_axis, changeObserver),
-                    Resolver.Resolve<IDownloadableDatasheet>()), SizerModule.Motor, changeObserver);
+                    Resolver.Resolve<IDownloadableDatasheet>()), SizerModule.MotorProperties, changeObserver);
 
             // Initialize runs after construction and before the view model is handed back to the
             // host.

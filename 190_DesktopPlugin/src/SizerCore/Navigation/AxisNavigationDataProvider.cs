@@ -27,19 +27,19 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 		// Create list of the items of the jumptable.
 		_allItems = new HashSet<SizerModule>
 		{
-			SizerModule.MechanicalSystem,
-			SizerModule.MotionProfile,
-			SizerModule.Project,
-			SizerModule.ModuleAxisPlugInWizard,
-			SizerModule.ModuleAxisPlugInResult,
-			SizerModule.MotorSelection,
-			SizerModule.ModuleDriveDataPage,
+			SizerModule.MechanicsConfigure,
+			SizerModule.MotionProfileConfigure,
+			SizerModule.AxisPortfolioSelection,
+			SizerModule.DriveSystemDimension,
+			SizerModule.DriveSystemConfigure,
+			SizerModule.MotorDimension,
+			SizerModule.AlienMotorDimension,
 			SizerModule.LoadDistribution,
-			SizerModule.Motor,
-			SizerModule.ModuleVerification,
-			SizerModule.ModuleVerificationReport,
-			SizerModule.Converter,
-			SizerModule.EnergyAndSystemPerformanceData,
+			SizerModule.MotorConfigure,
+			SizerModule.MotorModuleDimension,
+			SizerModule.MotorModuleConfiguration,
+			SizerModule.ConverterDimension,
+			SizerModule.ConverterConfigure,
 			SizerModule.ModuleCalculation
 		};
 	}
@@ -54,7 +54,7 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 
 	/// <summary>
 	/// Gets the next module in the workflow for axes by using only those devices, that are needed.
-	/// It is not allowed to set <see cref="SizerModule.Project"/>.
+	/// It is not allowed to set <see cref="SizerModule.AxisPortfolioSelection"/>.
 	/// </summary>
 	/// <param name="current">Current module in the workflow.</param>
 	/// <param name="axis">The axis to apply the workflow.</param>
@@ -66,7 +66,7 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 		if (_singleLoadDevices.Contains(current))
 		{
 			// These modules are never in the jumptable, so the next module is the project.
-			return SizerModule.Project;
+			return SizerModule.AxisPortfolioSelection;
 		}
 
 		var driveType = axis.GetPortfolioSettings().GetAxisDriveType();
@@ -100,17 +100,17 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 		bool isCurrentPageLoadDistribution,
 		bool isCombi)
 	{
-		yield return SizerModule.MechanicalSystem;
-		yield return SizerModule.MotionProfile;
-		yield return SizerModule.Project;
+		yield return SizerModule.MechanicsConfigure;
+		yield return SizerModule.MotionProfileConfigure;
+		yield return SizerModule.AxisPortfolioSelection;
 
 		// The plug-in branch takes precedence: even an alien-motor or multiaxis axis gets only the
 		// wizard and its result here.
 		if (isDriveSystem || isElvIntegrated)
 		{
 			// Drive system and ELX online only need the plug-in wizard and its result.
-			yield return SizerModule.ModuleAxisPlugInWizard;
-			yield return SizerModule.ModuleAxisPlugInResult;
+			yield return SizerModule.DriveSystemDimension;
+			yield return SizerModule.DriveSystemConfigure;
 		}
 		else
 		{
@@ -123,12 +123,12 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 
 			if (isAlienMotor)
 			{
-				yield return SizerModule.ModuleDriveDataPage;
+				yield return SizerModule.AlienMotorDimension;
 			}
 			else
 			{
-				yield return SizerModule.MotorSelection;
-				yield return SizerModule.Motor;
+				yield return SizerModule.MotorDimension;
+				yield return SizerModule.MotorConfigure;
 			}
 
 			if (isCombi)
@@ -138,13 +138,13 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 
 			if (isMultiaxis)
 			{
-				yield return SizerModule.ModuleVerification;
-				yield return SizerModule.ModuleVerificationReport;
+				yield return SizerModule.MotorModuleDimension;
+				yield return SizerModule.MotorModuleConfiguration;
 			}
 			else
 			{
-				yield return SizerModule.Converter;
-				yield return SizerModule.EnergyAndSystemPerformanceData;
+				yield return SizerModule.ConverterDimension;
+				yield return SizerModule.ConverterConfigure;
 			}
 		}
 
@@ -160,7 +160,7 @@ internal class AxisNavigationDataProvider : NavigationDataProviderBase
 		}
 		else
 		{
-			yield return SizerModule.CableConfig;
+			yield return SizerModule.AxisCableConnection;
 		}
 	}
 }

@@ -20,8 +20,10 @@ internal class DeviceIdProvider
 		{
 			SizerModule.BasicAxisData,
 			SizerModule.MasterAxisPage,
-			SizerModule.Project,
-			SizerModule.ModuleCalculation
+			SizerModule.AxisPortfolioSelection,
+			SizerModule.ModuleCalculation,
+			// The cable connections page shows the axis group itself.
+			SizerModule.AxisCableConnection
 		};
 		_loadcycleDevices = new HashSet<SizerModule>
 		{
@@ -37,13 +39,13 @@ internal class DeviceIdProvider
 		_motorDevices = new HashSet<SizerModule>
 		{
 			SizerModule.ModuleMotor,
-			SizerModule.MotorSelection,
-			SizerModule.Motor,
+			SizerModule.MotorDimension,
+			SizerModule.MotorConfigure,
 			SizerModule.GearBox,
-			SizerModule.ModuleDriveDataPage,
+			SizerModule.AlienMotorDimension,
 			SizerModule.ModuleTorqueAngleLimitations,
-			SizerModule.ModuleAxisPlugInWizard,
-			SizerModule.ModuleAxisPlugInResult
+			SizerModule.DriveSystemDimension,
+			SizerModule.DriveSystemConfigure
 		};
 	}
 
@@ -114,22 +116,22 @@ internal class DeviceIdProvider
 				return axis?.GetLoadAdapter().GetLoadGroup()?.GetSpindleWithLoadPoints()?.Id ?? string.Empty;
 
 			case SizerModule.ModuleLoadDataCondensedElement:
-			case SizerModule.MechanicalSystem:
+			case SizerModule.MechanicsConfigure:
 				return axis?.GetLoadAdapter().GetLoadGroup()?.GetMechanicalSystem()?.Id ?? string.Empty;
 
 			case SizerModule.ModuleMotionOverviewProfile:
-			case SizerModule.MotionProfile:
+			case SizerModule.MotionProfileConfigure:
 			case SizerModule.ModuleMotionMotorProfile:
 				return axis?.GetLoadAdapter().GetLoadGroup()?.GetMotionProfile()?.Id ?? string.Empty;
 
 			case SizerModule.ModuleConverter:
-			case SizerModule.Converter:
-			case SizerModule.EnergyAndSystemPerformanceData:
+			case SizerModule.ConverterDimension:
+			case SizerModule.ConverterConfigure:
 				return axis?.GetFrequencyConverter()?.Id ?? string.Empty;
 
 			case SizerModule.ModuleMotorModule:
-			case SizerModule.ModuleVerification:
-			case SizerModule.ModuleVerificationReport:
+			case SizerModule.MotorModuleDimension:
+			case SizerModule.MotorModuleConfiguration:
 				// Unlike the cases above, axis is dereferenced here without a null check.
 				return axis.GetMotorModule()?.Id ?? string.Empty;
 

@@ -95,7 +95,7 @@ namespace Desktop.Plugin.SizerCore.Navigation
             MechanicalSystemDefinition mechanicalSystemDefinition = MechanicsLoader.GetMechanicalSystemDefinitions().FirstOrDefault((MechanicalSystemDefinition x) => x.DeviceTypeId == Guids4Plugin.MechanicalSystemDeviceTypeId && x.ModelType == targetModelType);
             // The returned id comes from the motion profile, so it is read after the load device
             // has been created or replaced.
-            axis.GetLoadAdapter().CreateOrDeleteLoadDevice(mechanicalSystemDefinition.DeviceTypeId, mechanicalSystemDefinition, CreateDeviceOptions.Simple);
+            axis.GetLoadAdapter().CreateOrDeleteLoadDevice(mechanicalSystemDefinition.DeviceTypeId, mechanicalSystemDefinition, CreateDeviceOptions.MechanicsAndTraversing);
             return axis.GetLoadAdapter().GetLoadGroup().GetMotionProfile().Id;
         }
 
@@ -109,18 +109,22 @@ namespace Desktop.Plugin.SizerCore.Navigation
             {
                     case SizerModule.DServisorSelectionMounting:
                     case SizerModule.DServisorSelectionDimensioning:
+                    case SizerModule.DriveSystemDimension:
                         return axis.CreateDriveSystem().Id;
 
                     case SizerModule.DServisorSelectionAppendix:
                     case SizerModule.ServisorSelectionPositioningLc:
+                    case SizerModule.ConverterDimension:
                         return axis.CreateFrequencyConverter().Id;
 
                     case SizerModule.DMotorSelectionDimensions:
                     case SizerModule.DMotorSelectionOverview:
+                    case SizerModule.MotorDimension:
                         return axis.CreateMotor().Id;
 
                     case SizerModule.DAlienMotorSelectionDimensions:
                     case SizerModule.DAlienMotorSelectionOverview:
+                    case SizerModule.AlienMotorDimension:
                         return axis.CreateAlienMotor().Id;
 
                     // This page needs a mechanics device rather than a component, so its id is the
@@ -130,6 +134,7 @@ namespace Desktop.Plugin.SizerCore.Navigation
 
                     case SizerModule.DOperatorPanel:
                     case SizerModule.DProtectiveSwitch:
+                    case SizerModule.MotorModuleDimension:
                         return axis.CreateMotorModule().Id; 
 
                     default:

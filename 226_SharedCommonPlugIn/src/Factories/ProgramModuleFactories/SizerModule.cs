@@ -72,26 +72,23 @@ public enum SizerModule
     DcLinkArrangement,
     DcLinkConfiguration,
 
-    // The pages that 190 names: its modules hand them to their view models as the current page, and the
-    // drive-sizing navigator's next-page tables (190 SizerCore/Navigation) go from one to the next.
-    ExtensionMotor, DriveCliq, Cable, Dq, Drivesystem1, SummarySh, SimpleDimensioning, Motor, ModuleAxisDocumentation,
-    ModuleKineticPerformance, ModuleLoadUtilizationData, DetailedOperatingTimeLine, ModuleLoadDataCondensedSpindle,
-    MechanicalSystem, MotionProfile, Project, ModuleAxisPlugInWizard, ModuleAxisPlugInResult, MotorSelection,
-    ModuleDriveDataPage, ModuleVerification, ModuleVerificationReport, Converter, EnergyAndSystemPerformanceData,
-    ModuleCalculation, CombiSubObjectCoolingFunctionWizard, CalculationFeedbackPage, CableConfig, BasicAxisData,
-    MasterAxisPage, ModuleLoadData, ModuleLoadFeedingPower, ModuleMachineCycleVisualization,
+    // The pages that 190 names and that no member above stands for: its modules hand them to their view models as
+    // the current page, and the drive-sizing navigator's next-page tables (190 SizerCore/Navigation) go from one to
+    // the next. (The pages that have a member above use it.)
+    ModuleAxisDocumentation, ModuleKineticPerformance, ModuleLoadUtilizationData, DetailedOperatingTimeLine,
+    ModuleLoadDataCondensedSpindle, ModuleCalculation, CombiSubObjectCoolingFunctionWizard, CalculationFeedbackPage,
+    BasicAxisData, MasterAxisPage, ModuleLoadData, ModuleLoadFeedingPower, ModuleMachineCycleVisualization,
     CondensedOperatingTimeLine, ModuleMotor, GearBox, ModuleTorqueAngleLimitations, ModuleMachineDCLinkSettings,
     ModuleMachineDCLinkWizard, ModuleMachineDCLinkCurrentDetermination, ModuleMachineDCLinkCurrentVisualization,
     ModuleMachineDCLinkBypass, ModuleCUListAndSelection, ModuleLoadDataCondensedElement, ModuleMotionOverviewProfile,
     ModuleMotionMotorProfile, ModuleConverter, ModuleMotorModule, ModuleMachineDCLinkCU, ModuleLoadToMotorOverview,
     DServisorSelectionMounting, DServisorSelectionDimensioning, DServisorSelectionAppendix,
-    ServisorSelectionPositioningLc, DMotorSelectionDimensions, DMotorSelectionOverview,
-    DAlienMotorSelectionDimensions, DAlienMotorSelectionOverview, DServisorSelectionOverview, DOperatorPanel,
-    DProtectiveSwitch, DpsRectifierSelection, DpsSingleMotorVoltageCalculation, DpsVoltageCalculationOverview,
-    DcLinkModulesConfEdit, BusFilterCalculation, DcLinkOverview, DcLinkConfSidebar, DCLink_DimensioningCos,
-    DCLink_DocumentationCos, AC_MotorModules, AC_MotorModulesOverview, AC_MotorModulesCLO,
-    MotorModulesCLO_DocumentationOdX, AC_Dclink, AC_DclinkOverview, GC_DriveSelectionOverview,
-    ControlElectronicsConstinousOverview, OverviewDocumentationMotor, DServisorSelectionDocumentation,
-    Load_RotaryMotion_DriveSelectionConfDD, Load_Selection, Load_Movement, DSizerPrintPreview, OverviewDocumentation,
-    DriveCliqVisualization, Mechanics, ChangeGear, ControlUnitGeneric
+    ServisorSelectionPositioningLc, DMotorSelectionDimensions, DMotorSelectionOverview, DAlienMotorSelectionDimensions,
+    DAlienMotorSelectionOverview, DServisorSelectionOverview, DOperatorPanel, DProtectiveSwitch, DpsRectifierSelection,
+    DpsSingleMotorVoltageCalculation, DpsVoltageCalculationOverview, DcLinkModulesConfEdit, BusFilterCalculation,
+    DcLinkOverview, DcLinkConfSidebar, DCLink_DimensioningCos, DCLink_DocumentationCos, AC_MotorModules,
+    AC_MotorModulesOverview, AC_MotorModulesCLO, MotorModulesCLO_DocumentationOdX, AC_Dclink, AC_DclinkOverview,
+    GC_DriveSelectionOverview, ControlElectronicsConstinousOverview, OverviewDocumentationMotor,
+    DServisorSelectionDocumentation, Load_RotaryMotion_DriveSelectionConfDD, Load_Selection, Load_Movement,
+    DSizerPrintPreview, OverviewDocumentation, DriveCliqVisualization, Mechanics, ChangeGear, ControlUnitGeneric
 }

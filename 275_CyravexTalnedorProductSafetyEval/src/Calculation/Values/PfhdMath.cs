@@ -1,4 +1,4 @@
-// Missing class (written from CalculationKernelWithoutChecks, Function and Subsystem): logarithm and sum of PFHd values.
+// Missing class (written from CalculationKernelWithoutChecks, Function, Subsystem and 276's PFHd option): logarithm, bounds and sum of PFHd values.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +13,10 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Values
         /// Decimal logarithm of the rate, e.g. -7 for 1e-7.
         /// </summary>
         public static double Log10(Pfhd pfhd) => Math.Log10(pfhd.Value);
+
+        public static Pfhd Min(Pfhd x, Pfhd y) => x <= y ? x : y;
+
+        public static Pfhd Max(Pfhd x, Pfhd y) => x >= y ? x : y;
 
         /// <summary>
         /// Sum of the rates of subsystems in series; an empty sequence gives 0.

@@ -150,7 +150,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Common.ViewModels
             Func<T?> valueGetter,
             Action<T?> valueSetter,
             ITranslatorFactory translator,
-            bool addNoSelection = true
+            bool addNoSelection = true,
+            bool multipleColumns = false
         ) : base(
             optionId,
             from v in Enum.GetValues(typeof(T)).Cast<T>()
@@ -160,7 +161,13 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Common.ViewModels
         {
             _valueGetter = valueGetter;
             _valueSetter = valueSetter;
+            MultipleColumns = multipleColumns;
         }
+
+        /// <summary>
+        /// Whether the view lays the values out in several columns.
+        /// </summary>
+        public bool MultipleColumns { get; }
 
         /// <summary>
         /// Offers only the given values, in the order given.

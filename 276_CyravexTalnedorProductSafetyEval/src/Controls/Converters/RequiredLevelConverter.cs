@@ -36,10 +36,10 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Controls.Converters
                 
                 // Local level is equal or higher than calculated level.
                 if (loccalriNor >= calculatedLevel)
-                    return ProgressBarStatus.Normal;
+                    return ProgressBarStatus.Ok;
 
                 // Local level is lower than calculated level, critical error.
-                return ProgressBarStatus.Critical;
+                return ProgressBarStatus.Error;
             }
 
             if (values[0] is PerformanceLevel)
@@ -53,10 +53,10 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Controls.Converters
                 
                 // Local level is equal or higher than calculated level.
                 if (loccalriNor >= calculatedLevel)
-                    return ProgressBarStatus.Normal;
+                    return ProgressBarStatus.Ok;
 
                 // Local level is lower than calculated level, critical error.
-                return ProgressBarStatus.Critical;
+                return ProgressBarStatus.Error;
             }
 
             return Binding.DoNothing;

@@ -50,7 +50,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Printing
             _providers = new List<ReportProvider>() { _provider };
 
             // Not cancellable; the call runs to completion once started.
-            return await _reporting.CreateReportAsync(readOnlyAccessors, _providers, Format.Word, filename, reportConfiguration, CancellationToken.None);
+            return await _reporting.CreateReportAsync(readOnlyAccessors, _providers, Format.Docx, filename, reportConfiguration, CancellationToken.None);
         }
     }
 }

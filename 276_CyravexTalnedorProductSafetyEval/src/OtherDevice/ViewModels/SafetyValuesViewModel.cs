@@ -100,18 +100,18 @@ internal class SafetyValuesViewModel : ViewModelBase
         // one is offered.
         AddSafetyValuesCommand = new DelegateCommand(ShowSafetyDialog);
 
-        // Options built with CalculationField.Default are not driven by the relevant field list.
+        // Options built with CalculationField.None are not driven by the relevant field list.
         // Their IsVisible is set directly in UpdateFields.
         SubsystemOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Subsystem",
-            CalculationField.Default, cultureProvider, translator);
+            CalculationField.None, cultureProvider, translator);
 
         IsoArchitectureOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.ArchitectureIso",
-            CalculationField.Default, cultureProvider, translator);
+            CalculationField.None, cultureProvider, translator);
 
         IecArchitectureOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.ArchitectureIec",
-            CalculationField.Default, cultureProvider, translator);
+            CalculationField.None, cultureProvider, translator);
 
-        B10DOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.B10D", CalculationField.B10d,
+        B10DOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.B10D", CalculationField.B10D,
             cultureProvider, translator);
 
         B10Option = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.B10", CalculationField.B10,
@@ -119,12 +119,12 @@ internal class SafetyValuesViewModel : ViewModelBase
             translator);
 
         MaxServiceLifetimeT1Option = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetime",
-            CalculationField.T1,
+            CalculationField.MaxServiceLifeTimeT1Channel1,
             cultureProvider,
             translator);
 
         WearRelatedServiceLifeOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.WearRelatedServiceLife",
-            CalculationField.T10d,
+            CalculationField.WearRelatedServiceLife,
             cultureProvider,
             translator);
 
@@ -141,11 +141,11 @@ internal class SafetyValuesViewModel : ViewModelBase
             translator);
 
         RatioOfDangerousFailuresOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.RatioOfDangerousFailures",
-            CalculationField.RatioOfFailures,
+            CalculationField.RatioOfDangerousFailures,
             cultureProvider,
             translator);
 
-        TestIntervalT2Option = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperations", CalculationField.T2,
+        TestIntervalT2Option = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperations", CalculationField.TestIntervallT2Channel1,
             cultureProvider,
             translator);
 
@@ -174,7 +174,7 @@ internal class SafetyValuesViewModel : ViewModelBase
             translator);
 
         MttfdOfTestingChannelOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.TestingChannelMttfd",
-            CalculationField.MttfdOfTestingChannel,
+            CalculationField.MttfdTestingChannel,
             cultureProvider,
             translator);
 
@@ -188,18 +188,18 @@ internal class SafetyValuesViewModel : ViewModelBase
         SilOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Sil", CalculationField.Sil, cultureProvider,
             translator);
 
-        SilClOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.MaxSil", CalculationField.MaxSil, cultureProvider,
+        SilClOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.MaxSil", CalculationField.SilCl, cultureProvider,
             translator);
 
         PfhdOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Pfh", CalculationField.Pfhd, cultureProvider,
             translator);
-        ManufacturerOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Manufacturer", CalculationField.Default,
+        ManufacturerOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Manufacturer", CalculationField.None,
             cultureProvider,
             translator);
-        OrderNumberOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.OrderNumber", CalculationField.Default,
+        OrderNumberOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.OrderNumber", CalculationField.None,
             cultureProvider,
             translator);
-        DescriptionOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Description", CalculationField.Default,
+        DescriptionOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Description", CalculationField.None,
             cultureProvider,
             translator);
         // Only the first safety article of the device is used. When there is none, null is passed
@@ -437,10 +437,10 @@ internal class SafetyValuesViewModel : ViewModelBase
 
     private void ShowSafetyDialog()
     {
-        // The dialog always gets SafetyStandard.Default, whatever Norm the loaded values carry. It
+        // The dialog always gets SafetyStandard.None, whatever Norm the loaded values carry. It
         // returns true only when values were added.
         var added = _safetyDialogService.ShowSafetyValuesDialog(_device, _safetyValues.Subsystem, _useCase,
-            SafetyStandard.Default);
+            SafetyStandard.None);
 
         if (!added) return;
         
@@ -458,7 +458,7 @@ internal class SafetyValuesViewModel : ViewModelBase
         // architecture and PL. Every other value, Default included, falls to the IEC overload with
         // the IEC architecture, DC and SIL. The (int) cast drops any fractional part of Dc before
         // it is passed in.
-        var relevantFields = _safetyValues.Norm == SafetyStandard.Iso13849
+        var relevantFields = _safetyValues.Norm == SafetyStandard.Iso138491
             ? RelevantFields
                 .For(_safetyValues.Subsystem, _safetyValues.Calculation, _safetyValues.ArchitectureIso, _safetyValues.Pl)
                 .ToList()
@@ -472,15 +472,15 @@ internal class SafetyValuesViewModel : ViewModelBase
         // The ISO architecture is shown only when values exist, the standard is Iso13849 and the
         // calculation is not Iec13849PlD.
         IsoArchitectureOption.IsVisible = HasSafetyValues &&
-                                          _safetyValues.Norm == SafetyStandard.Iso13849 &&
-                                          _safetyValues.Calculation != CalculationFaultrate.Iec13849PlD;
+                                          _safetyValues.Norm == SafetyStandard.Iso138491 &&
+                                          _safetyValues.Calculation != CalculationFaultrate.Pl;
         IsoArchitectureOption.SetValue(_safetyValues.ArchitectureIso);
 
         // The IEC architecture is shown only when values exist, the standard is Iec62061 and the
         // calculation is not Pfhd.
         IecArchitectureOption.IsVisible = HasSafetyValues &&
                                           _safetyValues.Norm == SafetyStandard.Iec62061 &&
-                                          _safetyValues.Calculation != CalculationFaultrate.Pfhd;
+                                          _safetyValues.Calculation != CalculationFaultrate.Sil;
         IecArchitectureOption.SetValue(_safetyValues.ArchitectureIec);
 
         // Each calculation option takes its state from the same relevant field list and then its
@@ -524,7 +524,7 @@ internal class SafetyValuesViewModel : ViewModelBase
         // A Default frequency gives an empty string. When no translator is present, the
         // null-conditional yields null instead. No change notification is raised here; the dialog
         // path refreshes it through OnPropertyChanged(null).
-        TestIntervalT2Frequency = _safetyValues.T2Frequency == FrequencyTimeSpan.Default
+        TestIntervalT2Frequency = _safetyValues.T2Frequency == FrequencyTimeSpan.None
             ? string.Empty
             : _translator?.ForText(_safetyValues.T2Frequency.GetTextId()).Text;
 

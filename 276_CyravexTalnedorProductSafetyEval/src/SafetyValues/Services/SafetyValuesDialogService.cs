@@ -49,7 +49,7 @@ public class SafetyValuesDialogService : ISafetyValuesDialogService
         IReadOnlyArticle article,
         Group group,
         UseCase? useCase = null,
-        SafetyStandard standard = SafetyStandard.Undefined,
+        SafetyStandard standard = SafetyStandard.None,
         bool editSafetyValues = false)
     {
         var device = article.GetDevice();
@@ -69,7 +69,7 @@ public class SafetyValuesDialogService : ISafetyValuesDialogService
         IPersistence persistence,
         UseCase? useCase,
         SafetyValuesDialogViewModel viewModel,
-        Business.Model.SafetyValues values,
+        Business.Calculation.SafetyValues values,
         IReadOnlyDevice device,
         Group group)
     {
@@ -91,7 +91,7 @@ public class SafetyValuesDialogService : ISafetyValuesDialogService
         IReadOnlyDevice device,
         SubsystemType subsystemType,
         UseCase? useCase = null,
-        SafetyStandard standard = SafetyStandard.Undefined)
+        SafetyStandard standard = SafetyStandard.None)
     {
         // Takes the first safety article of the device, or null when it has none.
         var article = new OtherDeviceAdapter().GetSafetyArticles(device).FirstOrDefault();
@@ -122,7 +122,7 @@ public class SafetyValuesDialogService : ISafetyValuesDialogService
         Persistence persistence,
         IReadOnlyArticle? article,
         Group? group,
-        out Business.Model.SafetyValues values,
+        out Business.Calculation.SafetyValues values,
         bool createNewSafetyValues = false)
     {
         // May return null when nothing is stored for this article, group, subsystem type and use
@@ -132,7 +132,7 @@ public class SafetyValuesDialogService : ISafetyValuesDialogService
         // Existing values are edited only if some were found and the caller did not ask for a new
         // set.
         var changeExistingValues = loadedValues != null && !createNewSafetyValues;
-        values = !changeExistingValues ? new Business.Model.SafetyValues() : loadedValues!;
+        values = !changeExistingValues ? new Business.Calculation.SafetyValues() : loadedValues!;
 
         SafetyValuesDialogViewModel viewModel;
 
@@ -177,7 +177,7 @@ public class SafetyValuesDialogService : ISafetyValuesDialogService
             viewModel.NormOption.SelectedValue = viewModel.NormOption.AvailableValues.FirstOrDefault(
                                                      v => v.Value == standard);
         // A standard given by the caller is fixed and cannot be changed in the dialog.
-        if (standard != SafetyStandard.Undefined)
+        if (standard != SafetyStandard.None)
             viewModel.NormOption.IsEnabled = false;
 
         //Only calculates safetyValues afterwards and no dialog is required

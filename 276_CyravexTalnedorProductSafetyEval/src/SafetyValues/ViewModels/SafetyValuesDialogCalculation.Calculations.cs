@@ -298,7 +298,7 @@ internal class SafetyValuesDialogCalculation : SafetyValuesDialogConsumerBase
                 return _kernel.MttfdFromMttf(MttfOption.Value, Percent.FromNumber(RatioOfDangerousFailuresOption.Value)).ValueOr(0.0);
             case CalculationFaultrate.Mttfd:
             // For Mttfd, Level and any other source the stored MTTFd is returned unchanged.
-            case CalculationFaultrate.Level:
+            case CalculationFaultrate.Pl:
             default:
                 return MttfdOption.Value;
         }
@@ -314,8 +314,8 @@ internal class SafetyValuesDialogCalculation : SafetyValuesDialogConsumerBase
         }
         // Only the IEC 62061 selection sets isIec; any standard other than the two accepted below
         // leaves every result untouched.
-        var isIec = NormOption.SelectedValue.Value == SafetyStandard.Iso62061;
-        var isIecOrIso = NormOption.SelectedValue.Value is SafetyStandard.Iso62061 or SafetyStandard.Iso138849;
+        var isIec = NormOption.SelectedValue.Value == SafetyStandard.Iec62061;
+        var isIecOrIso = NormOption.SelectedValue.Value is SafetyStandard.Iec62061 or SafetyStandard.Iso138491;
         if (!isIecOrIso)
         {
             return;
@@ -343,8 +343,8 @@ internal class SafetyValuesDialogCalculation : SafetyValuesDialogConsumerBase
             case CalculationFaultrate.Mttfd:
                 CalculateMttfd(isIec);
                 break;
-            case CalculationFaultrate.Level:
-            case CalculationFaultrate.Pfhd: 
+            case CalculationFaultrate.Pl:
+            case CalculationFaultrate.Sil: 
                 CalculateResultLevel(isIec);
                 break;
         }
@@ -373,10 +373,10 @@ internal class SafetyValuesDialogCalculation : SafetyValuesDialogConsumerBase
         return factor switch
         {
             CcfFactors.None => Percent.FromFactor(double.NaN),
-            CcfFactors.Percent1 => Percent.FromFactor(0.01),
-            CcfFactors.Percent2 => Percent.FromFactor(0.02),
-            CcfFactors.Percent5 => Percent.FromFactor(0.05),
-            CcfFactors.Percent10 => Percent.FromFactor(0.1),
+            CcfFactors.One => Percent.FromFactor(0.01),
+            CcfFactors.Two => Percent.FromFactor(0.02),
+            CcfFactors.Five => Percent.FromFactor(0.05),
+            CcfFactors.Ten => Percent.FromFactor(0.1),
             _ => Percent.FromFactor(double.NaN)
         };
     }
@@ -394,15 +394,15 @@ internal class SafetyValuesDialogCalculation : SafetyValuesDialogConsumerBase
                 : null;
             // The SIL claim limit depends only on architecture, constraints, DC and well-tried
             // components, not on PFHd; when the kernel gives no result it falls back to SIL0.
-            var silClValue = _kernel.GetSafetyIntegrityLevel(architecturalConstraints, Percent.FromNumber(DcOption.Value), WellTriedComponentsOption.Value, IecArchitectureOption.SelectedValue.Value).ValueOr(SafetyIntegrityLevel.SIL0);
+            var silClValue = _kernel.GetSafetyIntegrityLevel(architecturalConstraints, Percent.FromNumber(DcOption.Value), WellTriedComponentsOption.Value, IecArchitectureOption.SelectedValue.Value).ValueOr(SafetyIntegrityLevel.None);
             SilClDisplayOption.SetValue(silClValue);
             // The PFHd-derived SIL is capped by the claim limit computed above, so the claim limit
             // must be computed first.
             var silResult = _kernel.GetSafetyIntegrityLevel(pfhd, silClValue);
-            LimitedSil = silResult.ValueOr(SafetyIntegrityLevel.SIL0);
+            LimitedSil = silResult.ValueOr(SafetyIntegrityLevel.None);
             // Writing the result back into the selectable option keeps it in step with the
             // computed level; SIL0 is the fallback.
-            SelectValue(SilOption, LimitedSil, SafetyIntegrityLevel.SIL0);
+            SelectValue(SilOption, LimitedSil, SafetyIntegrityLevel.None);
             SilDisplayOption.SetValue(LimitedSil);
         }
         else
@@ -412,8 +412,8 @@ internal class SafetyValuesDialogCalculation : SafetyValuesDialogConsumerBase
                 ? (SafeState?)SafeStateOption.SelectedValue.Value
                 : null;
             // Without a kernel result the level becomes NotInScope.
-            var pl = _kernel.GetPerformanceLevel(pfhd, safeState).ValueOr(PerformanceLevel.NotInScope);
-            SelectValue(PlOption, pl, PerformanceLevel.NotInScope);
+            var pl = _kernel.GetPerformanceLevel(pfhd, safeState).ValueOr(PerformanceLevel.NotApplicable);
+            SelectValue(PlOption, pl, PerformanceLevel.NotApplicable);
             PlDisplayOption.SetValue(pl);
         }
     }

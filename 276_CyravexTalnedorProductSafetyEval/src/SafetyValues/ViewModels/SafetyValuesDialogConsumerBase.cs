@@ -147,7 +147,7 @@ internal abstract class SafetyValuesDialogConsumerBase
     /// rather than keeping it. The comparison uses the static object.Equals, so the struct values
     /// are boxed and compared with their own Equals.
     /// </summary>
-    protected static void SelectValue<T>(ListOptionViewModel<T> option, T value, T fallback) where T : struct
+    protected static void SelectValue<T>(ListOptionViewModel<T> option, T value, T fallback = default) where T : struct
     {
         // Sometimes the value can not be converted. As fallback the given fallback value is chosen...
         option.SelectedValue = option.AvailableValues.FirstOrDefault(v => Equals(v.Value, value))

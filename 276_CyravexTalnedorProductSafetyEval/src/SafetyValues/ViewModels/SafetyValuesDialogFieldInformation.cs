@@ -85,8 +85,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 				}
 				else
 				{
-					IecArchitectureOption.IsVisible = norm == SafetyStandard.EN13849 && subsystemType != SubsystemType.Evaluation && faultrateOption != CalculationFaultrate.StrategieD8;
-					IsoArchitectureOption.IsVisible = norm == SafetyStandard.EN62061 && subsystemType != SubsystemType.Evaluation && faultrateOption != CalculationFaultrate.StrategieD7;
+					IecArchitectureOption.IsVisible = norm == SafetyStandard.Iec62061 && subsystemType != SubsystemType.Evaluation && faultrateOption != CalculationFaultrate.Sil;
+					IsoArchitectureOption.IsVisible = norm == SafetyStandard.Iso138491 && subsystemType != SubsystemType.Evaluation && faultrateOption != CalculationFaultrate.Pl;
 				}
 
 				if (sender is null || sender == NormOption || sender == SubsystemOption)
@@ -98,12 +98,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
 				// The null-forgiving reads assume the architecture and level options always have a
 				// selection once a standard is chosen.
-				if (norm == SafetyStandard.EN62061)
+				if (norm == SafetyStandard.Iso138491)
 				{
 					var architectureOption = IsoArchitectureOption.SelectedValue!.Value;
 					fieldsInformation.AddRange(CalculateFieldInformation(architectureOption, PlOption.SelectedValue!.Value));
 				}
-				else if (norm == SafetyStandard.EN13849)
+				else if (norm == SafetyStandard.Iec62061)
 				{
 					var architectureOption = IecArchitectureOption.SelectedValue!.Value;
 					var dcOption = DcOption.Value;
@@ -122,11 +122,11 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 				// refreshed from the level options.
 				Dialog.UpdateOptions(fieldsInformation);
 
-				if (norm == SafetyStandard.EN13849)
+				if (norm == SafetyStandard.Iec62061)
 				{
 					PfhdOption.UpdateDescription(SilOption);
 				}
-				else if (norm == SafetyStandard.EN62061)
+				else if (norm == SafetyStandard.Iso138491)
 				{
 					PfhdOption.UpdateDescription(PlOption);
 				}
@@ -153,17 +153,17 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
 		private void CalculateFieldInformationForDeviceType1()
 		{
-			if (NormOption.SelectedValue.Value == SafetyStandard.EN13849)
+			if (NormOption.SelectedValue.Value == SafetyStandard.Iec62061)
 			{
 				// The fault-rate strategy is forced by the standard and the level field is locked
 				// to the device's value. This keeps the manufacturer data from being edited.
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD8);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.Sil);
 				SilOption.IsEnabled = false;
 				SelectValue(SilOption, _useCase.DeviceType1Parameters.SilCl);
 			}
-			else if (NormOption.SelectedValue.Value == SafetyStandard.EN62061)
+			else if (NormOption.SelectedValue.Value == SafetyStandard.Iso138491)
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD7);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.Pl);
 				PlOption.IsEnabled = false;
 				SelectValue(PlOption, _useCase.DeviceType1Parameters.PL);
 			}
@@ -185,14 +185,14 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 		{
 			if (!double.IsNaN(_useCase.DeviceType2Parameters.LambdaD))
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD3);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.LambdaD);
 				LambdaDOption.IsEnabled = false;
 				LambdaDOption.Value = _useCase.DeviceType2Parameters.LambdaD;
 			}
 
 			if (!double.IsNaN(_useCase.DeviceType2Parameters.Mtbf))
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD4);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.Mtbf);
 				MtbfOption.IsEnabled = false;
 				MtbfOption.Value = (long)_useCase.DeviceType2Parameters.Mtbf;
 				RatioOfDangerousFailuresOption.IsEnabled = false;
@@ -201,7 +201,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
 			if (!double.IsNaN(_useCase.DeviceType2Parameters.Mttf))
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD5);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.Mttf);
 				MttfOption.IsEnabled = false;
 				MttfOption.Value = (long)_useCase.DeviceType2Parameters.Mttf;
 				RatioOfDangerousFailuresOption.IsEnabled = false;
@@ -210,7 +210,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
 			if (!double.IsNaN(_useCase.DeviceType2Parameters.Mttfd))
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD6);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.Mttfd);
 				MttfdOption.IsEnabled = false;
 				MttfdOption.Value = (long)_useCase.DeviceType2Parameters.Mttfd;
 			}
@@ -226,7 +226,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 		{
 			if (!double.IsNaN(_useCase.DeviceType3Parameters.B10))
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD1);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.B10);
 				B10Option.IsEnabled = false;
 				B10Option.Value = (long)_useCase.DeviceType3Parameters.B10;
 				RatioOfDangerousFailuresOption.IsEnabled = false;
@@ -234,7 +234,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 			}
 			else if (!double.IsNaN(_useCase.DeviceType3Parameters.B10D))
 			{
-				SelectValue(CalculationFaultRateOption, CalculationFaultrate.StrategieD2);
+				SelectValue(CalculationFaultRateOption, CalculationFaultrate.B10D);
 				B10DOption.IsEnabled = false;
 				B10DOption.Value = (long)_useCase.DeviceType3Parameters.B10D;
 			}

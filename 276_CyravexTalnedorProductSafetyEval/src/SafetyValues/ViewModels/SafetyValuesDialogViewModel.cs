@@ -4,7 +4,6 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Fields;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Common.Constants;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Common.ViewModels;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.ViewModels;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewModels.Options;
@@ -73,12 +72,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             IecArchitectureOption.ValueChanged += ArchitectureOption_ValueChanged;
             B10DOption = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.B10D", CalculationField.B10D, translator);
             B10Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.B10", CalculationField.B10, translator);
-            MaxServiceLifetimeT1Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetime", CalculationField.T1, translator);
+            MaxServiceLifetimeT1Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetime", CalculationField.MaxServiceLifeTimeT1Channel1, translator);
             MtbfOption = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.Mtbf", CalculationField.Mtbf, translator);
             MttfdOption = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.Mttfd", CalculationField.Mttfd, translator);
             MttfOption = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.Mttf", CalculationField.Mttf, translator);
-            RatioOfDangerousFailuresOption = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.RatioOfDangerousFailures", CalculationField.RatioOfFailures, translator);
-            TestIntervalT2Option = new FrequencyOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperations", CalculationField.T2Frequency, translator);
+            RatioOfDangerousFailuresOption = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.RatioOfDangerousFailures", CalculationField.RatioOfDangerousFailures, translator);
+            TestIntervalT2Option = new FrequencyOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperations", CalculationField.TestIntervallT2Channel1, translator);
             DcOption = new DcOptionViewModel(popupService, translator);
             WellTriedComponentsOption = new BooleanOptionViewModel("SafetyEvaluation.SafetyValues.WellTriedComponents.Header", "SafetyEvaluation.SafetyValues.WellTriedComponents.Content", CalculationField.WellTriedComponents, translator);
             LambdaDOption = new DoubleOptionViewModel("SafetyEvaluation.SafetyValues.LambdaD", CalculationField.LambdaD, translator, true);
@@ -111,13 +110,13 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             SilDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Sil", CalculationField.Sil, cultureProvider, translator);
             SilClDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.MaxSil", CalculationField.SilCl, cultureProvider, translator);
             PfhdDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Pfh", CalculationField.Pfhd, cultureProvider, translator);
-            WearRelatedServiceLifeOption = new DoubleOptionViewModel("SafetyEvaluation.SafetyValues.WearRelatedServiceLife", CalculationField.WearRelatedService, translator);
-            WearRelatedServiceLifeDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.WearRelatedServiceLife", CalculationField.WearRelatedService, cultureProvider, translator);
+            WearRelatedServiceLifeOption = new DoubleOptionViewModel("SafetyEvaluation.SafetyValues.WearRelatedServiceLife", CalculationField.WearRelatedServiceLife, translator);
+            WearRelatedServiceLifeDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.WearRelatedServiceLife", CalculationField.WearRelatedServiceLife, cultureProvider, translator);
             B10DDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.B10D", CalculationField.B10D, cultureProvider, translator);
-            OrderNumberOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.OrderNumber", CalculationField.String, translator);
-            ManufacturerOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.Manufacturer", CalculationField.String, translator);
-            DescriptionOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.Description", CalculationField.String, translator);
-            CcfPointsDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.CcfPoint", CalculationField.PlccfPoints, cultureProvider, translator);
+            OrderNumberOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.OrderNumber", CalculationField.None, translator);
+            ManufacturerOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.Manufacturer", CalculationField.None, translator);
+            DescriptionOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.Description", CalculationField.None, translator);
+            CcfPointsDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.CcfPoint", CalculationField.CcfPoints, cultureProvider, translator);
             // This must run last, once the display options exist, because updating the options
             // also updates every display option.
             _fieldInformation.CalculateFieldInformation(null);
@@ -291,13 +290,13 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             }
 
             // if the ISO standard is selected for the norm, make sure an architecture is selected
-            if (NormOption.SelectedValue.Value == SafetyStandard.Iso && IsoArchitectureOption.SelectedValue == null)
+            if (NormOption.SelectedValue.Value == SafetyStandard.Iso138491 && IsoArchitectureOption.SelectedValue == null)
             {
                 return false;
             }
 
             // if the IEC or EN ISO standard is selected for the norm, make sure an architecture is selected
-            if (NormOption.SelectedValue.Value == SafetyStandard.Iec && IecArchitectureOption.SelectedValue == null)
+            if (NormOption.SelectedValue.Value == SafetyStandard.Iec62061 && IecArchitectureOption.SelectedValue == null)
             {
                 return false;
             }
@@ -306,7 +305,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             if (TestIntervalT2Option.IsVisible)
             {
                 // A visible T2 field needs a real unit; Irrelevant means none was chosen.
-                if (TestIntervalT2Option.SelectedTimeSpan.Value == FrequencyTimeSpan.Irrelevant)
+                if (TestIntervalT2Option.SelectedTimeSpan.Value == FrequencyTimeSpan.None)
                 {
                     return false;
                 }
@@ -339,14 +338,14 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             switch (standard)
             {
                 // if chosen calculation method provides SIL or PL fields are provided
-                case SafetyStandard.Iec:
-                    if (SilOption.SelectedValue.Value == SafetyIntegrityLevel.NotCalculated)
+                case SafetyStandard.Iec62061:
+                    if (SilOption.SelectedValue.Value == SafetyIntegrityLevel.None)
                     {
                         return false;
                     }
                     break;
-                case SafetyStandard.Iso:
-                    if (PlOption.SelectedValue.Value == PerformanceLevel.NotCalculated)
+                case SafetyStandard.Iso138491:
+                    if (PlOption.SelectedValue.Value == PerformanceLevel.None)
                     {
                         return false;
                     }
@@ -400,20 +399,20 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             // Each of these three SelectValue calls can fire BaseOption_ValueChanged, which resets
             // every input option. That is why all input values below are assigned only after the
             // base options are set.
-            SelectValue(NormOption, safetyValues.Norm, SafetyStandard.NotSelected);
-            SelectValue(SubsystemOption, safetyValues.Subsystem, SubsystemType.NotSelected);
-            SelectValue(CalculationFaultRateOption, safetyValues.Calculation, CalculationFaultrate.NotSelected);
+            SelectValue(NormOption, safetyValues.Norm, SafetyStandard.None);
+            SelectValue(SubsystemOption, safetyValues.Subsystem, SubsystemType.None);
+            SelectValue(CalculationFaultRateOption, safetyValues.Calculation, CalculationFaultrate.None);
 
             //check which norm the old safety values have
             switch (safetyValues.Norm)
             {
-                case SafetyStandard.Iso:
+                case SafetyStandard.Iso138491:
                     // Changing the architecture resets the CCF, DC and well-tried options, so
                     // those are copied only after this switch.
-                    SelectValue(IsoArchitectureOption, safetyValues.ArchitectureIso, ArchitectureIso.NotSelected);
+                    SelectValue(IsoArchitectureOption, safetyValues.ArchitectureIso, ArchitectureIso.None);
                     break;
-                case SafetyStandard.Iec:
-                    SelectValue(IecArchitectureOption, safetyValues.ArchitectureIec, ArchitectureIec.NotSelected);
+                case SafetyStandard.Iec62061:
+                    SelectValue(IecArchitectureOption, safetyValues.ArchitectureIec, ArchitectureIec.None);
                     break;
                 default:
                     // With no recognised norm, only the descriptive strings and the base options
@@ -423,15 +422,15 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
             B10Option.Value = safetyValues.B10;
             B10DOption.Value = safetyValues.B10D;
-            SelectValue(CcfFactorOption, safetyValues.CcfFactor, CcfFactors.NotSelected);
-            SelectValue(CcfPointsOption, safetyValues.CcfPoints, CcfPoints.NotSelected);
+            SelectValue(CcfFactorOption, safetyValues.CcfFactor, CcfFactors.None);
+            SelectValue(CcfPointsOption, safetyValues.CcfPoints, CcfPoints.Smaller65);
 
             LambdaDOption.Value = safetyValues.LambdaD;
             FrequencyTimeSpan t2FrequencyTimeSpan = safetyValues.T2Frequency;
             // Irrelevant is replaced by Cycles, because CanCreate refuses a visible T2 option
             // whose unit is Irrelevant.
-            TestIntervalT2Option.SelectedTimeSpan = t2FrequencyTimeSpan == FrequencyTimeSpan.Irrelevant
-                ? TestIntervalT2Option.AvailableTimeSpans(_translator).FirstOrDefault(v => v.Value == FrequencyTimeSpan.Cycles)
+            TestIntervalT2Option.SelectedTimeSpan = t2FrequencyTimeSpan == FrequencyTimeSpan.None
+                ? TestIntervalT2Option.AvailableTimeSpans(_translator).FirstOrDefault(v => v.Value == FrequencyTimeSpan.Hour)
                 : TestIntervalT2Option.AvailableTimeSpans(_translator).FirstOrDefault(v => v.Value == t2FrequencyTimeSpan);
             // The cast to long drops any fractional part, so a stored 2.9 comes back as 2.
             TestIntervalT2Option.Amount = (long)safetyValues.T2;
@@ -440,7 +439,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             MttfOption.Value = safetyValues.Mttf;
             MttfdOption.Value = (long)safetyValues.Mttfd;
 
-            SelectValue(MttfdOfTestingChannelOption, safetyValues.MttfdOfTestingChannel, TestingChannelMttfd.NotSelected);
+            SelectValue(MttfdOfTestingChannelOption, safetyValues.MttfdOfTestingChannel, TestingChannelMttfd.Smaller50);
 
             PfhdOption.Value = safetyValues.Pfhd;
             RatioOfDangerousFailuresOption.Value = safetyValues.RatioOfFailures;
@@ -448,7 +447,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             DcOption.Value = (long)safetyValues.Dc;
             WellTriedComponentsOption.Value = safetyValues.WellTriedComponents;
 
-            SelectValue(ArchitecturalConstraintsOption, safetyValues.ArchitecturalConstraints, ArchitecturalConstraints.NotSelected);
+            SelectValue(ArchitecturalConstraintsOption, safetyValues.ArchitecturalConstraints, ArchitecturalConstraints.No);
 
             // The estimation settings are assigned after the plain values, so the values set above
             // do not replace them.
@@ -459,8 +458,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
             switch (safetyValues.Norm)
             {
-                case SafetyStandard.Iec:
-                    SelectValue(SilOption, safetyValues.Sil, SafetyIntegrityLevel.NotCalculated);
+                case SafetyStandard.Iec62061:
+                    SelectValue(SilOption, safetyValues.Sil, SafetyIntegrityLevel.None);
                     // IEC takes its CCF points from the CCF factor estimation, while ISO takes
                     // them from the CCF points estimation.
                     if (CcfFactorOption.EstimationSettings.Points.HasValue)
@@ -468,8 +467,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
                         CcfPointsDisplayOption.SetValue((double)CcfFactorOption.EstimationSettings.Points.Value);
                     }
                     break;
-                case SafetyStandard.Iso:
-                    SelectValue(PlOption, safetyValues.Pl, PerformanceLevel.NotCalculated);
+                case SafetyStandard.Iso138491:
+                    SelectValue(PlOption, safetyValues.Pl, PerformanceLevel.None);
                     if (CcfPointsOption.EstimationSettings.Points.HasValue)
                     {
                         CcfPointsDisplayOption.SetValue((double)CcfPointsOption.EstimationSettings.Points.Value);
@@ -620,35 +619,35 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             {
                 // SelectedValue is read without a null check here; CanCreate makes those checks
                 // before calling this.
-                if (NormOption.SelectedValue.Value == SafetyStandard.NotSelected)
+                if (NormOption.SelectedValue.Value == SafetyStandard.None)
                 {
                     return false;
                 }
 
-                if (CalculationFaultRateOption.SelectedValue.Value == CalculationFaultrate.NotSelected)
+                if (CalculationFaultRateOption.SelectedValue.Value == CalculationFaultrate.None)
                 {
                     return false;
                 }
 
-                if (SubsystemOption.SelectedValue.Value == SubsystemType.NotSelected)
+                if (SubsystemOption.SelectedValue.Value == SubsystemType.None)
                 {
                     return false;
                 }
 
                 // if the ISO standard is selected for the norm, make sure an architecture is selected
                 // unless the faultrate is SILCL, because than the Architecture is selected later
-                if (NormOption.SelectedValue.Value == SafetyStandard.Iso
-                    && IsoArchitectureOption.SelectedValue.Value == ArchitectureIso.NotSelected
-                    && CalculationFaultRateOption.SelectedValue.Value != CalculationFaultrate.SILCL)
+                if (NormOption.SelectedValue.Value == SafetyStandard.Iso138491
+                    && IsoArchitectureOption.SelectedValue.Value == ArchitectureIso.None
+                    && CalculationFaultRateOption.SelectedValue.Value != CalculationFaultrate.Sil)
                 {
                     return false;
                 }
 
                 // if the IEC or EN ISO standard is selected for the norm, make sure an architecture is selected
                 // unless the faultrate is PLCCF, because than the Architecture is selected later
-                if (NormOption.SelectedValue.Value == SafetyStandard.Iec
-                    && IecArchitectureOption.SelectedValue.Value == ArchitectureIec.NotSelected
-                    && CalculationFaultRateOption.SelectedValue.Value != CalculationFaultrate.PlCcf)
+                if (NormOption.SelectedValue.Value == SafetyStandard.Iec62061
+                    && IecArchitectureOption.SelectedValue.Value == ArchitectureIec.None
+                    && CalculationFaultRateOption.SelectedValue.Value != CalculationFaultrate.Pl)
                 {
                     return false;
                 }

@@ -45,14 +45,14 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
       MttfdDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Mttfd", CalculationField.Mttfd, cultureProvider, translator);
       CcfFactorOption = new CcfFactorsOptionViewModel(popupService, translator);
       CcfPointsOption = new CcfPointsOptionViewModel(popupService, translator);
-      TestIntervalT2Channel1Option = new FrequencyOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperationsChannel1", CalculationField.Frequency1, translator);
-      TestIntervalT2Channel2Option = new FrequencyOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperationsChannel2", CalculationField.Frequency2, translator);
+      TestIntervalT2Channel1Option = new FrequencyOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperationsChannel1", CalculationField.TestIntervallT2Channel1, translator);
+      TestIntervalT2Channel2Option = new FrequencyOptionViewModel("SafetyEvaluation.SafetyValues.NumberOfOperationsChannel2", CalculationField.TestIntervallT2Channel2, translator);
       Dc1Option = new DcOptionViewModel(CalculationField.Dc1, popupService, translator);
       Dc2Option = new DcOptionViewModel(CalculationField.Dc2, popupService, translator);
-      MaxServiceLifetimeT1Channel1Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetimeChannel1", CalculationField.ServiceLife1, translator);
-      MaxServiceLifetimeT1Channel2Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetimeChannel2", CalculationField.ServiceLife2, translator);
+      MaxServiceLifetimeT1Channel1Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetimeChannel1", CalculationField.MaxServiceLifeTimeT1Channel1, translator);
+      MaxServiceLifetimeT1Channel2Option = new IntegerOptionViewModel("SafetyEvaluation.SafetyValues.MaxServiceLifetimeChannel2", CalculationField.MaxServiceLifeTimeT1Channel2, translator);
       ArchitecturalConstraintsOption = new ArchitecturalConstraintsOptionViewModel(translator);
-      DescriptionOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.Description", CalculationField.Description, translator) { IsVisible = true };
+      DescriptionOption = new StringOptionViewModel("SafetyEvaluation.SafetyValues.Description", CalculationField.None, translator) { IsVisible = true };
       MttfdDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Mttfd", CalculationField.Mttfd, cultureProvider, translator);
       LambdaDDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.LambdaD", CalculationField.LambdaD, cultureProvider, translator);
       LambdaD1Option = new DoubleOptionViewModel("SafetyEvaluation.SafetyValues.LambdaD1", CalculationField.LambdaD1, translator);
@@ -144,7 +144,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
     {
       // Which fields are relevant depends on the standard. For IEC it also depends on the
       // subsystem type of the group.
-      var fields = _safetyStandard == SafetyStandard.Iso
+      var fields = _safetyStandard == SafetyStandard.Iso138491
         ? RelevantFields.ForTwoChannelsIso()
         : RelevantFields.ForTwoChannelsIec(_group.SubsystemType);
 
@@ -217,7 +217,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
       // A stored value that is missing from the available list falls back to None. The selection
       // is never left empty just because the group holds an unknown value.
       CcfPointsOption.SelectedValue = CcfPointsOption.AvailableValues.FirstOrDefault(x => x.Value == _group.CcfPoints) ??
-                                      CcfPointsOption.AvailableValues.FirstOrDefault(x => x.Value == CcfPoints.None);
+                                      CcfPointsOption.AvailableValues.FirstOrDefault(x => x.Value == CcfPoints.Smaller65);
       CcfFactorOption.SelectedValue = CcfFactorOption.AvailableValues.FirstOrDefault(x => x.Value == _group.CcfFactors) ??
                                       CcfFactorOption.AvailableValues.FirstOrDefault(x => x.Value == CcfFactors.None);
 
@@ -232,7 +232,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
       // If the group's constraints are not among the available values, the selection falls back to
       // TypeA.
       ArchitecturalConstraintsOption.SelectedValue = architecturalConstraintValues.FirstOrDefault(x => x.Value == _group.ArchitecturalConstraints) ??
-                                                     architecturalConstraintValues.FirstOrDefault(x => x.Value == ArchitecturalConstraints.TypeA);
+                                                     architecturalConstraintValues.FirstOrDefault(x => x.Value == ArchitecturalConstraints.Yes);
     }
 
     public void SetModelValues(TwoChannelGroup twoChannelGroup)
@@ -319,7 +319,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
       // This uses the same fallback as SetDefaultValues. The constraints selection is therefore
       // set before the estimation settings and defaults are applied.
       ArchitecturalConstraintsOption.SelectedValue = ArchitecturalConstraintsOption.AvailableValues.FirstOrDefault(v => v.Value == _group.ArchitecturalConstraints) ??
-                                                     ArchitecturalConstraintsOption.AvailableValues.FirstOrDefault(v => v.Value == ArchitecturalConstraints.TypeA);
+                                                     ArchitecturalConstraintsOption.AvailableValues.FirstOrDefault(v => v.Value == ArchitecturalConstraints.Yes);
       CcfPointsOption.EstimationSettings = group.CcfPointsEstimationSettings;
       CcfFactorOption.EstimationSettings = group.CcfFactorEstimationSettings;
 

@@ -108,7 +108,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.Core.TriggeredActions
             {
                 var articles = ServiceWrapper.AccessoryTypeService.GetAccessoryTypeReader(mlfb).GetArticles().Select(p => new Article(p.Mlfb));
 
-                var busAdapters = ServiceWrapper.ProductService.GetArticlesByArticleGroup(articles, "BusAdapter").Select(p => p.Mlfb).ToList();
+                var busAdapters = SolutionProductHelper.GetArticlesByArticleGroup(ServiceWrapper.ProductService, articles, "BusAdapter").Select(p => p.Mlfb).ToList();
 
                 // One device with no bus adapters ends the whole search with an empty result,
                 // which hides the option, because no adapter could fit all devices.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Aml.EngineeringTool.AccessoryService;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
@@ -89,7 +88,7 @@ internal class AccessoryVisibility : TriggeredAction
             PropertyGridKeyValueContainerNotificationObject deviceDictionary = default;
             // deviceDictionary is only read when the lookup succeeds. Add throws on a duplicate
             // key, so each DeviceType must appear in only one binding.
-            if (HwConfigImportHelper.TryGetPropertiesForDeviceType(binding.DeviceType, _serviceWrapper.ProductService, ref deviceDictionary))
+            if (HwConfigImportHelper.TryGetPropertiesForDeviceType(binding.DeviceType, _serviceWrapper.ProductService, out deviceDictionary))
             {
                 unknownDevicesDict.Add(binding.DeviceType, deviceDictionary.KeyValueContainer);
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Base.ChangeTracking.Services;
 using Cyravex.Base.Extensions;
-using Cyravex.Base.Platform.Services;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Setup.Contributors;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core;
 using Cyravex.Text;
@@ -48,7 +45,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewMode
 
             var userSelectionService = new LocalGraphUserSelectionService(ServiceWrapper.LocalSolutionGraph, ServiceWrapper.ProductService, device);
 
-            var persistenceManager = PersistenceManager.UserSelectionPersistenceManager.CreateManagerWithPersistence(device, userSelectionService);
+            var persistenceManager = Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager.UserSelectionPersistenceManager.CreateManagerWithPersistence(device, userSelectionService);
 
             // The factory is passed twice because it fills both factory roles the core expects.
             Core = new UserSelectionConfiguratorCore(persistenceManager,

@@ -1,23 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.ChangeTracking.Model;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.GraphUtility;
-using Cyravex.Legacy.OfflineTools.Vcd.Aml.ImportOrder;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Util;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core.TriggeredActions;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core.TriggeredActions.AccessoryDisplayInspectors;
-using Cyravex.Windows.Controls.DialogView.Services;
 using Cyravex.Windows.Prism;
-using Cyravex.Windows.Prism.Controls.Popup.Services;
-using Cyravex.Windows.Prism.Dialog.Services;
 
 namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewModels
 {

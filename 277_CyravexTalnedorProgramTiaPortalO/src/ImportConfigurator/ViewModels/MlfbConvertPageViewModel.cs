@@ -1,10 +1,7 @@
-using Cyravex.Windows.Prism.Controls.Popup.Services;
-using Cyravex.Base.Platform.Services;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Program.TiaPortalOpenness.Core.Services;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewModels

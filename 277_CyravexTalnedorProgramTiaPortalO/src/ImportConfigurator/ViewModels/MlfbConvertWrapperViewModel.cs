@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Cyravex.GraphUtility;
 using Cyravex.Windows.Prism;
-using Cyravex.Windows.Prism.Controls.Popup.Services;
 using Cyravex.Talnedor.Program.TiaPortalOpenness.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
@@ -12,7 +10,6 @@ using Cyravex.Business;
 using Cyravex.Business.Model;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Talnedor.Program.TiaPortalOpenness.Core.Services;
 
 namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewModels
 {
@@ -72,7 +69,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewMode
 
             // The full catalogue is loaded once and shared by all items, since each item's search
             // for unknown numbers runs against it.
-            var allMlfbs = _serviceWrapper.ProductService.GetAllMlfb(EditionsFilterMode.Complete).ToList();
+            var allMlfbs = _serviceWrapper.ProductService.GetAllMlfb(EditionsFilterMode.None).ToList();
 
             foreach (var substitute in substitutes)
             {

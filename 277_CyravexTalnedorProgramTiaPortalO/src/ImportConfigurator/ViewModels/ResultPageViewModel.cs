@@ -113,6 +113,27 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewMode
             importResult.SetImportMode(conflictRepairOption);
         }
 
+        /// <summary>
+        /// Each start creates a fresh calculator over the wrapper's local graph; its result becomes the
+        /// page's result when it completes.
+        /// </summary>
+        protected override void StartCalculation()
+        {
+            CalculationFinished = false;
+            _calculator = new ResultCalculator(_serviceWrapper, _core);
+            _calculator.Completed += OnCalculationCompleted;
+            _calculator.Start();
+        }
+
+        private void OnCalculationCompleted(object sender, ResultCalculatedEventArgsBase e)
+        {
+            if (_calculator != null)
+                _calculator.Completed -= OnCalculationCompleted;
+
+            Result = e.Result;
+            RefreshAfterCalculation();
+        }
+
         protected override string GetDefaultProjectName(Project parent, string defaultProjectNameId)
         {
             return string.Empty;

@@ -245,7 +245,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ViewModels.Export
             };
 
             // The statistics task is not awaited.
-            ServiceWrapper.StatisticsService.RecordAsync(Enh.TiaPortalExport, statisticsDic);
+            ServiceWrapper.StatisticsService.RecordAsync(Enh.ExportAml, statisticsDic);
         }
 
         private AmlExportSettings CreateExportSettings()

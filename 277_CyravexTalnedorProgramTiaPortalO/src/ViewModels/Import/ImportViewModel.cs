@@ -104,7 +104,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ViewModels.Import
                 Dictionary<string, string> statisticsDic =
                     new Dictionary<string, string> { { "Source", source } };
                 // Only a synchronous throw is caught here; the returned task is not awaited.
-                ServiceWrapper.StatisticsService.RecordAsync(Enh.TiaPortalImport, statisticsDic);
+                ServiceWrapper.StatisticsService.RecordAsync(Enh.ImportAml, statisticsDic);
             }
             catch (Exception ex)
             {

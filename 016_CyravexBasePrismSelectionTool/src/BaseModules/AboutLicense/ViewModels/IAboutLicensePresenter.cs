@@ -17,4 +17,6 @@ public interface IAboutLicensePresenter
     DelegateCommand OpenReleaseNoteFilePdfCommand { get; set; }
     bool ShowEditionInfo { get; }
     bool ShowSiemensLogo { get; }
+    void Refresh();
+    void Reset();
 }

@@ -10,4 +10,5 @@ public interface IStartupLicensePresenter
 {
     bool ShouldCreateShortcut { get; set; }
     event Action LicenseConsideredChanged;
+    void Refresh();
 }

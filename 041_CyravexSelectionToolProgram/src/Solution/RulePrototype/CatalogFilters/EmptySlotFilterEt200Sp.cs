@@ -14,6 +14,6 @@ public class EmptySlotFilterEt200Sp : Et200SpFilterBase
         SingleDeviceSelectionOrNone(resultList); 
         SingleSlotSelectionOrNone(resultList); 
 
-        return CatalogItemState.Considered; 
+        return CatalogItemState.None; 
     }
 } 

@@ -25,19 +25,19 @@ public class FailsafeFilterEt200Sp : Et200SpFilterBase
         var deviceSelection = SingleDeviceSelectionOrNone(resultList);
 
         if (deviceSelection.DeviceTypeId != "ET200_SP")
-            return CatalogItemState.Considered;
+            return CatalogItemState.None;
         
         var itemIsSelectable = _productService
                 .GetArticlePropertyValue(item.Mlfb, "IsFailsafe")
                 .AsBool();
         if (!itemIsSelectable)
-            return CatalogItemState.Considered;
+            return CatalogItemState.None;
             
         // The cast assumes every DeviceSelectionResult derives from BaseResult. Any other type
         // would throw InvalidCastException here.
         var isFailsafeResult = resultList.For<IsFailSafeResult>(((BaseResult)deviceSelection).AssociatedObject).Any();
         if (isFailsafeResult)
-            return CatalogItemState.Considered;
-        return CatalogItemState.Discarded; 
+            return CatalogItemState.None;
+        return CatalogItemState.Hidden; 
     }
 } 

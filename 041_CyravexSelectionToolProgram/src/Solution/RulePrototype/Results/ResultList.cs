@@ -71,6 +71,12 @@ internal class ResultList : IResultList
         return new ResultList(new StaticResultFactory(staticResults));
     }
     
+    public bool AnyIsTrue<TResult>() where TResult : IBooleanResult =>
+        AllResults().OfType<TResult>().Any(r => r.IsTrue);
+
+    public bool AnyIsTrue<TResult>(IBusinessObject obj) where TResult : IBooleanResult =>
+        AllResults().OfType<TResult>().Any(r => r.AssociatedObject.Equals(obj) && r.IsTrue);
+
     public void Add(IResult result) => _toWrite.Add(result);
     public void AddRange(IEnumerable<IResult> results)
     {

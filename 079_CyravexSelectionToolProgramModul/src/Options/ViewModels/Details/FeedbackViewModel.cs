@@ -1,6 +1,6 @@
 namespace Cyravex.SelectionTool.Program.Modules.Options.ViewModels.Details
 {
-    using Business.SelectionTool.Services.Editions;
+    using Cyravex.Business.SelectionTool.Services.Editions;
     using Cyravex.ServiceLocation;
     using Base.Prism.SelectionTool.BaseModules.Feedback;
     using Base.Prism.SelectionTool.BaseModules.Feedback.ValueObjects;

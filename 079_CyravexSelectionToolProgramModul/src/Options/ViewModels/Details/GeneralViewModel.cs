@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using Cyravex.Base;
 using Cyravex.Base.Services;
-using Cyravex.Base.Services.Security;
 using Cyravex.Collections.Generic;
 using Cyravex.Logging;
 using Cyravex.Reflection;
@@ -18,6 +17,7 @@ using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
 using Microsoft.Practices.Prism.Commands;
 using Core;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 /// <summary>
 /// Exceptions from the shortcut creation and from launching the file browser are caught broadly and

@@ -2,6 +2,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Options.ViewModels.Details;
 
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels;
 
 /// <summary>
 /// Hosts the shared about/licence presenter and passes Refresh and Reset through to it.

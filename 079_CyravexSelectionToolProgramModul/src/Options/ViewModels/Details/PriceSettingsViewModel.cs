@@ -100,7 +100,7 @@ internal class PriceSettingsViewModel : OptionsTabItemViewModel
         get => AppSettings.PriceMode == PriceMode.ListPrice;
         set
         {
-            AppSettings.PriceMode = value ? PriceMode.ListPrice : PriceMode.NetPrice;
+            AppSettings.PriceMode = value ? PriceMode.ListPrice : PriceMode.CustomerPrice;
             RaisePropertyChanged(nameof(IsListPriceChecked));
             RaisePropertyChanged(nameof(IsCustomPriceChecked));
         }
@@ -108,10 +108,10 @@ internal class PriceSettingsViewModel : OptionsTabItemViewModel
 
     public bool IsCustomPriceChecked
     {
-        get => AppSettings.PriceMode == PriceMode.NetPrice;
+        get => AppSettings.PriceMode == PriceMode.CustomerPrice;
         set
         {
-            AppSettings.PriceMode = value ? PriceMode.NetPrice : PriceMode.ListPrice;
+            AppSettings.PriceMode = value ? PriceMode.CustomerPrice : PriceMode.ListPrice;
             RaisePropertyChanged(nameof(IsCustomPriceChecked));
             RaisePropertyChanged(nameof(IsListPriceChecked));
         }

@@ -11,6 +11,7 @@ using Cyravex.SelectionTool.Platform.Siemens.Update;
 using Cyravex.SelectionTool.Program.Modules.Options.Core;
 using Cyravex.Windows.Prism;
 using Microsoft.Practices.Prism.Commands;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 /// <summary>
 /// Update tab: shows the release history, the state of the update process and check/restart

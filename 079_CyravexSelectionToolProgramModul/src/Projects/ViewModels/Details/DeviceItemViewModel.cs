@@ -6,6 +6,7 @@ using Cyravex.SelectionTool.Program.Modules.Projects.ValueObjects;
 using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
 {
@@ -32,7 +33,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
     /// <summary>
     /// Null when the wrapped item is not a device; the properties below then return null.
     /// </summary>
-    public Business.SelectionTool.Model.Device Device => Identifiable as Business.SelectionTool.Model.Device;
+    public Cyravex.Business.SelectionTool.Model.Device Device => Identifiable as Cyravex.Business.SelectionTool.Model.Device;
 
     public string DeviceTypeText
     {
@@ -70,7 +71,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
           // Nothing is cached here, so a type assigned later still gets an image.
           return null;
         }
-        var metaInfos = new GraphicMetaInfos(ProductService, ImageTypes.Type);
+        var metaInfos = new GraphicMetaInfos(ProductService, ImageTypes.Catalog);
         _imagePresenter = GraphicPresenterFactory.GetGraphicPresenter(targetDeviceTypeId, metaInfos);
         return _imagePresenter;
       }

@@ -58,7 +58,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
     /// <summary>
     /// Formatted with the current culture's date pattern; null when there is no write time.
     /// </summary>
-    public string LastWriteTime => (Identifiable as Project)?.LastWriteTime?.ToString(LocaleAppComponent.CurrentCulture.DateTimeFormat);
+    public string LastWriteTime => (Identifiable as Project)?.LastWriteTime.ToString(LocaleAppComponent.CurrentCulture.DateTimeFormat);
 
     public DelegateCommand OpenGroupCommand { get; set; }
     public DelegateCommand OpenSettingsCommand { get; set; }

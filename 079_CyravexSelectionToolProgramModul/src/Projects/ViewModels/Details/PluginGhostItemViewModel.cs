@@ -36,7 +36,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
         // The base commands are not added, so only plug-in commands appear here.
         return;
       }
-      var accessor = _graphAccessorFactory.CreateAccessor(_group);
+      var accessor = (IReadOnlyExtensibleGroup)_graphAccessorFactory.CreateAccessor(_group);
       var graph = _graphAccessorFactory.CreateReadOnlyGraph();
       // Null when the type defines no project tree; the entry then has no commands.
       var subTree = type.GetProjectSubTree(accessor, graph);
@@ -45,7 +45,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
         return;
       }
       // Only commands marked for the project tree location are shown.
-      foreach (var command in subTree.Items.OfType<IProjectTreeCommand>().Where(c => c.Locations.HasFlag(CommandLocations.ProjectTree)))
+      foreach (var command in subTree.Items.OfType<IProjectTreeCommand>().Where(c => c.Locations.HasFlag(CommandLocations.ProjectView)))
       {
         // Every command shares one accessor for this group.
         AllCommands.Add(CommandFactory.Create(command, accessor));

@@ -5,7 +5,6 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
-using Cyravex.Base.SelectionTool.Locale;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
@@ -21,6 +20,7 @@ using Cyravex.SelectionTool.Program.Modules.Projects.Model;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
 {

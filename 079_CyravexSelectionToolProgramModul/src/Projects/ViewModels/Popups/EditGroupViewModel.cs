@@ -8,13 +8,13 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Popups
   /// </summary>
   internal class EditGroupViewModel : BasePopupViewModel
   {
-    private readonly Business.SelectionTool.Model.Project _group;
+    private readonly Cyravex.Business.SelectionTool.Model.Project _group;
     private string _groupEditor;
     private string _groupName;
     private string _groupApplication;
     private string _groupNotice;
 
-    public EditGroupViewModel(Business.SelectionTool.Model.Project group)
+    public EditGroupViewModel(Cyravex.Business.SelectionTool.Model.Project group)
     {
       _group = group;
       DefineProperties();

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,6 @@
 using Cyravex.Collections.Generic;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.SelectionTool.Program.Navigation.PortalView.ViewModels.Details.BreadCrumbs;
-using Cyravex.SelectionTool.Program.Navigation.ApplicationView.ViewModels;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
 using Cyravex.Business.SelectionTool.Model;

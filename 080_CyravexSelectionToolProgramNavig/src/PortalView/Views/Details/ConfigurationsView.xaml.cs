@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cyravex.SelectionTool.Business.SelectionTool.Specific;
 
 namespace Cyravex.SelectionTool.Program.Navigation.PortalView.Views.Details
 {

@@ -8,6 +8,7 @@ using Cyravex.Messaging;
 using Cyravex.SelectionTool.Product.DeviceTag.ViewModel;
 using Cyravex.State;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.DeviceTag
 {

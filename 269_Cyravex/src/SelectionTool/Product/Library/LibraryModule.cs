@@ -8,6 +8,7 @@ using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Product.Library.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.Library
 {

@@ -11,7 +11,7 @@ using Cyravex.SelectionTool.Product.MigrationWizard.ViewModels;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.Windows.SelectionTool;
-using Cyravex.Base.State;
+using Cyravex.State;
 using Cyravex.Base.SelectionTool.Services;
 using Microsoft.Practices.Prism.Modularity;
 using Cyravex.SelectionTool.Product.MigrationWizard.Views;

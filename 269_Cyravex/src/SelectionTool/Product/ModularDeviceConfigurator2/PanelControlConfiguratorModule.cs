@@ -4,13 +4,11 @@ using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Services;
-using Cyravex.Base.Services.DataProcessing;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Text;
-using Cyravex.Base.UserSelection.Engine.Core;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.SelectionTool;
@@ -24,6 +22,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2
 {

@@ -22,6 +22,7 @@ using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator
 {

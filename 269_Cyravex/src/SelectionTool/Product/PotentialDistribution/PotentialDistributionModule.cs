@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 namespace Cyravex.SelectionTool.Product.PotentialDistribution
 {
     using System;
@@ -11,9 +12,9 @@ namespace Cyravex.SelectionTool.Product.PotentialDistribution
     using Base.Text;
     using Base.Tracking;
     using Base.Windows.SelectionTool;
-    using Business.Configuration;
-    using Business.SelectionTool.Model;
-    using Business.SelectionTool.Services;
+    using Cyravex.Business.Configuration;
+    using Cyravex.Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Services;
     using ComponentModel;
     using Cyravex.Messaging;
     using Microsoft.Practices.Prism.Modularity;

@@ -8,10 +8,8 @@ using Cyravex.Base.Services;
 using Cyravex.Base.Tracking.Services;
 using Cyravex.Base.Web;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Filters;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.States;
-using Cyravex.Business.SelectionTool.Specific.ArticleCompatibility;
 using Cyravex.SelectionTool.Product.ProductSearch.ViewModels;
 using Cyravex.Shared.FeatureFlag;
 using Cyravex.State;
@@ -24,6 +22,7 @@ using Cyravex.Messaging;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.ProductSearch
 {

@@ -14,6 +14,7 @@ using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
 using Cyravex.ComponentModel;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.SoftwareConnections
 {

@@ -11,14 +11,12 @@ using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.Configuration;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ProductFamilyManagement;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.Services;
 using Cyravex.Business.SelectionTool.States;
 using Cyravex.ComponentModel;
 using Cyravex.DesignPatterns;
 using Cyravex.Messaging;
-using Cyravex.Shared.Logging;
 using Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper;
 using Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ValueObjects;
 using Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels;
@@ -28,6 +26,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Microsoft.Practices.Prism.Modularity;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator
 {

@@ -8,7 +8,7 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.Services;
 using Cyravex.Base.Text;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
@@ -17,6 +17,7 @@ using Cyravex.Messaging;
 using Cyravex.State;
 using Cyravex.Talnedor.Product.ArticleSelector.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 using IMessenger = Cyravex.Messaging.IMessenger;
 
 #endregion

@@ -1,4 +1,13 @@
-using Cyravex.Base.Locale;using Cyravex.Base.Services;using Cyravex.Base.Text;using Cyravex.Base.Windows.Prism;using Cyravex.Base.Windows.Prism.Dialogs;using Cyravex.Base.Windows.Prism.Messages;using Cyravex.Business.Model;using Cyravex.Messaging;using Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels;using Cyravex.Windows.Prism;using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Locale;
+using Cyravex.Base.Services;
+using Cyravex.Base.Text;
+using Cyravex.Base.Windows.Prism;
+using Cyravex.Base.Windows.Prism.Dialogs;
+using Cyravex.Business.Model;
+using Cyravex.Messaging;
+using Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels;
+using Cyravex.Windows.Prism;
+using Microsoft.Practices.Prism.Modularity;
 
 namespace Cyravex.Talnedor.Product.ConfigurationWizard
 {

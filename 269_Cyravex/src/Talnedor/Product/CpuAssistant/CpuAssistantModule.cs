@@ -17,7 +17,6 @@ using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;
 using Cyravex.ComponentModel;
-using Cyravex.Database;
 using Cyravex.Messaging;
 using Cyravex.Plugin;
 using Cyravex.SelectionTool.Business.Calculation.MotionControl;
@@ -31,6 +30,7 @@ using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
 using ITextProvider = Cyravex.Text.ITextProvider<string>;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant
 {

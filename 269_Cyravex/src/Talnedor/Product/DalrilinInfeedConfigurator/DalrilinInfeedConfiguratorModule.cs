@@ -23,6 +23,8 @@ using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.Model.LoadFeeders;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.SelectionTool.Services;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator
 {

@@ -9,22 +9,20 @@ using Cyravex.Base.Services;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Business.SelectionTool.Events;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.Configuration;
 using Cyravex.Business.SelectionTool.Specific.Services;
 using Cyravex.ComponentModel;
-using Cyravex.DesignPatterns.ChainOfResponsibility;
 using Cyravex.Messaging;
 using Cyravex.State;
 using Cyravex.Text;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Product.IWlanConfigurator.Helper;
 using Cyravex.Talnedor.Product.IWlanConfigurator.ViewModel;
-using Cyravex.UI.ViewModels;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.IWlanConfigurator;
 

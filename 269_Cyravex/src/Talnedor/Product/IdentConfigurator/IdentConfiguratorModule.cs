@@ -19,6 +19,7 @@ using Cyravex.Talnedor.Product.IdentConfigurator.ViewModels;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator
 {

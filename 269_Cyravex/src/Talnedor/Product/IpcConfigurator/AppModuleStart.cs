@@ -27,6 +27,7 @@ using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 using IpcDc24VoltCalculator = Cyravex.Talnedor.Product.IpcConfigurator.Core.Calculation.IpcDc24VoltCalculator;
 
 #endregion

@@ -18,6 +18,7 @@ using Cyravex.Talnedor.Product.Limits.Printing;
 using Cyravex.Messaging;
 using Microsoft.Practices.Prism.Modularity;
 using System;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Limits
 {

@@ -12,12 +12,10 @@ using Cyravex.IO.Excel;
 using Cyravex.Logging;
 using Cyravex.Messaging;
 using Cyravex.State;
-using Cyravex.Talnedor.Product.MigrateMlfbsWizard.Helper;
 using Cyravex.Talnedor.Product.MigrateMlfbsWizard.Views;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.SelectionTool.Platform.Data.XmlService;
 using Cyravex.Base.Windows.SelectionTool;
-using Cyravex.Talnedor.Product.MigrateMlfbsWizard.ViewModels;
 
 namespace Cyravex.Talnedor.Product.MigrateMlfbsWizard
 {

@@ -24,6 +24,7 @@ using Cyravex.Talnedor.Product.ModularDeviceConfigurator2.Printing;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 using IProductService = Cyravex.Business.SelectionTool.Services.IProductService;
 
 namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2;

@@ -6,7 +6,7 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.States;
 using Cyravex.Collections.Generic;
@@ -15,6 +15,7 @@ using Cyravex.Messaging;
 using Cyravex.State;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator
 {

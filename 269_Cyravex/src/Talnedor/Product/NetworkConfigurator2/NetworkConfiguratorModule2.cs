@@ -11,6 +11,7 @@ using Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins;
 using Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins.Logical;
 using Cyravex.Talnedor.Product.NetworkConfigurator2.ViewModels;
 using Cyravex.Windows.Prism;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator2
 {

@@ -20,6 +20,7 @@ using System.Linq;
 using Cyravex.Base.Locale;
 using Cyravex.ComponentModel;
 using Cyravex.Text;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.NewDevice
 {

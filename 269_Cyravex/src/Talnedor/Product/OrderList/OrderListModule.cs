@@ -21,6 +21,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Messaging;
 using Cyravex.State;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.OrderList
 {

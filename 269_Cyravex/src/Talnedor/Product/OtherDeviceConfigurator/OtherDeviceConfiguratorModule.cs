@@ -13,6 +13,7 @@ using Cyravex.Messaging;
 using Cyravex.State;
 using Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator;
 

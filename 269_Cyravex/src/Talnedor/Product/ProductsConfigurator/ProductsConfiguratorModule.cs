@@ -24,6 +24,7 @@ using Cyravex.Talnedor.Product.ProductsConfigurator.ValueObjects;
 using Cyravex.Talnedor.Product.ProductsConfigurator.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
 using System;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.ProductsConfigurator
 {

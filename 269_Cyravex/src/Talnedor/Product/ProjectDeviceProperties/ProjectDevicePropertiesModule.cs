@@ -25,6 +25,7 @@ using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.SelectionTool;
 using Cyravex.SelectionTool.Business.Filters.DevicePropertiesFilter;
 using Cyravex.SelectionTool.Product.Modules.ProjectDeviceProperties.ViewModels;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.ProjectDeviceProperties
 {

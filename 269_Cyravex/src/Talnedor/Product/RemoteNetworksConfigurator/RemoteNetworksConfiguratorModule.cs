@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Base.Text;
-using Cyravex.Base.Text.Extensions;
 using Cyravex.Text;
 using Cyravex.Base.SelectionTool;
 using Cyravex.Base.SelectionTool.Settings;
@@ -23,12 +22,12 @@ using Microsoft.Practices.Prism.Modularity;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Messaging;
 using Cyravex.Base.Locale;
-using Cyravex.Base.SelectionTool.Services.Analytics;
 using Cyravex.ComponentModel;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Base.Services;
-using Cyravex.Base.SelectionTool.Services.TechnicalService;
+using Cyravex.Base.SelectionTool.States;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator
 {

@@ -4,13 +4,13 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.Services;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using Cyravex.Base.Windows.Prism.ValueObjects;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.RuntimeOptions.ViewModels;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.UnityExtensions;
 using System;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.RuntimeOptions
 {

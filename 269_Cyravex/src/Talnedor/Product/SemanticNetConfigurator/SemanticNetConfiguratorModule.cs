@@ -4,6 +4,7 @@ using Cyravex.Base.Text;
 using Cyravex.Talnedor.Product.SemanticNetConfigurator.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.UnityExtensions;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.SemanticNetConfigurator
 {

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Services;
 namespace Cyravex.Talnedor.Product.Sidoor
 {
 	using Cyravex.Base.Locale;
@@ -27,8 +28,8 @@ namespace Cyravex.Talnedor.Product.Sidoor
 	using Cyravex.Windows.Prism;
 	using Cyravex.Windows.Prism.Popup;
 	using Microsoft.Practices.Prism.Modularity;
-	using StateMachineClientBusiness = Business.SelectionTool.Services.IStateMachineClientBusiness;
-	using StateMachineClientApplication = Base.SelectionTool.Services.IStateMachineClientApplication;
+	using StateMachineClientBusiness = Cyravex.Business.SelectionTool.Services.IStateMachineClientBusiness;
+	using StateMachineClientApplication = Cyravex.Base.SelectionTool.Services.IStateMachineClientApplication;
 
 	/// <summary>
 	/// Registers the configurator and overview screens under "SidoorConfigurator" and

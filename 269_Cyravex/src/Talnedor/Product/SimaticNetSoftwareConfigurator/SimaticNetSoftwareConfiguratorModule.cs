@@ -21,6 +21,7 @@ using Cyravex.Talnedor.Product.SimaticNetSoftwareConfigurator.ValueObjects;
 using Cyravex.Talnedor.Product.SimaticNetSoftwareConfigurator.ViewModels;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.SimaticNetSoftwareConfigurator
 {

@@ -4,13 +4,14 @@ using System.Linq;
 using Cyravex.Base.SelectionEngine;
 using Cyravex.Base.SelectionEngine.Options;
 using Cyravex.Base.SelectionEngine.Options.Article;
-using Cyravex.Business.ArticleInformations.Model.Properties;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Predefined;
 using Cyravex.SelectionTool.Product.SoftwareConnections.Model;
 using Cyravex.Shared.Units;
+using Cyravex.Base.SelectionEngine.Options.Text;
+using Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection.SingleSelection;
 
 namespace Cyravex.Talnedor.Product.SiplusRic
 {

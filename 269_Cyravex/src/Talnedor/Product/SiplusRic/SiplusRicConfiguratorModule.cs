@@ -11,6 +11,7 @@ using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.SiplusRic.ViewModels;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.SiplusRic;
 

@@ -1,4 +1,3 @@
-using Cyravex.Base.SelectionEngine.Pages;
 using Cyravex.SelectionEngine.Core.Configuration.Options;
 
 namespace Cyravex.Talnedor.Product.SiplusRic;

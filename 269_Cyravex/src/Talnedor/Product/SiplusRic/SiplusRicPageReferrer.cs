@@ -1,4 +1,5 @@
 using Cyravex.SelectionEngine.Core.Pages;
+using Cyravex.Base.SelectionEngine;
 
 namespace Cyravex.Talnedor.Product.SiplusRic;
 

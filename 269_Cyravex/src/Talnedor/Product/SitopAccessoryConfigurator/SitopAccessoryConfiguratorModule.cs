@@ -10,6 +10,7 @@ using Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Helper;
 using Cyravex.Windows.Prism.Popup;
 
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator;
 

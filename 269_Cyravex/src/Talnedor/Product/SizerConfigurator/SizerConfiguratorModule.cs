@@ -12,6 +12,7 @@ using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.SizerConfigurator.Models;
 using Cyravex.Talnedor.Product.SizerConfigurator.ViewModels;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.SizerConfigurator
 {

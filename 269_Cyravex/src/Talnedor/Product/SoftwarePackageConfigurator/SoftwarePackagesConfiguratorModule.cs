@@ -11,6 +11,7 @@ using Cyravex.Talnedor.Product.SoftwarePackageConfigurator.ViewModels;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
 using System.Diagnostics.CodeAnalysis;
+using Cyravex.Base.Prism.SelectionTool.Services;
 using IStateMachineClientApplication = Cyravex.Base.SelectionTool.Services.IStateMachineClientApplication;
 
 namespace Cyravex.Talnedor.Product.SoftwarePackageConfigurator

@@ -29,6 +29,7 @@ using Microsoft.Practices.Prism.Modularity;
 using System;
 using System.Linq;
 using Cyravex.Text;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.TelecontrolConfigurator
 {
@@ -53,7 +54,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator
         private readonly ITextAppComponent _textAppComponent;
         private readonly IInfoWaitingPopUpService _waitingPopUpService;
         private TelecontrolConfiguratorViewModel _mainViewModel;
-        private readonly Tst.Base.UserSelection.Engine.Core.IUserSelectionService _userSelectionService;
+        private readonly Cyravex.Talnedor.Base.UserSelection.Engine.Core.IUserSelectionService _userSelectionService;
         private readonly IDeviceFactoryService _deviceFactoryService;
         private readonly ISolutionGraphRepairService _solutionGraphRepairService;
         private readonly IAppSettings _appSettings;
@@ -80,7 +81,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator
             IDialogService dialogService,
             IStateMachineClientApplication stateMachineClientApplication,
             IStateMachineClientBusiness stateMachineClientBusiness,
-            Tst.Base.UserSelection.Engine.Core.IUserSelectionService userSelectionService,
+            Cyravex.Talnedor.Base.UserSelection.Engine.Core.IUserSelectionService userSelectionService,
             IPopupService popupService,
             IDeviceFactoryService deviceFactoryService,
             ISolutionGraphRepairService solutionGraphRepairService,

@@ -8,6 +8,7 @@ using Cyravex.Text;
 using Cyravex.Talnedor.Product.TstCloudTransfer.ViewModels;
 using Cyravex.Windows.Prism;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.TstCloudTransfer
 {

@@ -14,35 +14,35 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
             // OK does nothing itself; the caller reads Successful, Value and Model after the modal
             // popup returns.
             OkCommand = new DelegateCommand(
-                execute: () => { });
+                executeMethod: () => { });
             OperatorExperienceOption = new OptionWithInfoTextsViewModel<OperatorExperience>(
-                textId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.OperatorExperience",
-                getter: () => Model.OperatorExperience,
-                setter: SetOperatorExperience,
+                optionId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.OperatorExperience",
+                valueGetter: () => Model.OperatorExperience,
+                valueSetter: SetOperatorExperience,
                 translator: translator,
                 multipleColumns: true);
             SpeedOfDangerousEventOption = new OptionWithInfoTextsViewModel<SpeedOfDangerousEvent>(
-                textId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.SpeedOfDangerousEvent",
-                getter: () => Model.SpeedOfDangerousEvent,
-                setter: SetSpeedOfDangerousEvent,
+                optionId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.SpeedOfDangerousEvent",
+                valueGetter: () => Model.SpeedOfDangerousEvent,
+                valueSetter: SetSpeedOfDangerousEvent,
                 translator: translator,
                 multipleColumns: true);
             AvailabilityOfEscapeRouteOption = new OptionWithInfoTextsViewModel<AvailabilityOfEscapeRoute>(
-                textId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.AvailabilityOfEscapeRoute",
-                getter: () => Model.AvailabilityOfEscapeRoute,
-                setter: SetAvailabilityOfEscapeRoute,
+                optionId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.AvailabilityOfEscapeRoute",
+                valueGetter: () => Model.AvailabilityOfEscapeRoute,
+                valueSetter: SetAvailabilityOfEscapeRoute,
                 translator: translator,
                 multipleColumns: true);
             PerceptibilityOfDangerOption = new OptionWithInfoTextsViewModel<PerceptibilityOfDanger>(
-                textId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.PerceptibilityOfDanger",
-                getter: () => Model.PerceptibilityOfDanger,
-                setter: SetPerceptibilityOfDanger,
+                optionId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.PerceptibilityOfDanger",
+                valueGetter: () => Model.PerceptibilityOfDanger,
+                valueSetter: SetPerceptibilityOfDanger,
                 translator: translator,
                 multipleColumns: true);
             ComplexityOfOperationOption = new OptionWithInfoTextsViewModel<ComplexityOfOperation>(
-                textId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.ComplexityOfOperation",
-                getter: () => Model.ComplexityOfOperation,
-                setter: SetComplexityOfOperation,
+                optionId: "SafetyEvaluation.EvaluateLikelihoodOfAvoidance.ComplexityOfOperation",
+                valueGetter: () => Model.ComplexityOfOperation,
+                valueSetter: SetComplexityOfOperation,
                 translator: translator,
                 multipleColumns: true);
 
@@ -60,7 +60,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
         /// the dialog.
         /// </summary>
         public DelegateCommand CancelCommand { get; } = new DelegateCommand(
-           execute: () => { });
+           executeMethod: () => { });
         public IProgramText DescriptionText { get; }
         public IProgramText InfoText { get; }
         public EvaluateLikelihoodOfAvoidanceModel Model { get; }

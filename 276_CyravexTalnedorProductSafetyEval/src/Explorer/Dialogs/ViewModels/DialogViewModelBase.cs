@@ -16,7 +16,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
         public DialogViewModelBase(IPluginPopupService popupService)
         {
             PopupService = popupService;
-            CloseCommand = new DelegateCommand(execute: Close);
+            CloseCommand = new DelegateCommand(executeMethod: Close);
         }
 
         /// <summary>

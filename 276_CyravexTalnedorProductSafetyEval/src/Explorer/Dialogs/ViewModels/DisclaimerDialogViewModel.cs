@@ -8,7 +8,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
         public DisclaimerDialogViewModel(IPluginPopupService popupService) : base(popupService)
         {
             AcceptCommand = new CustomCommandDefinition(
-                command: new DelegateCommand(execute: OnAccept),
+                command: new DelegateCommand(executeMethod: OnAccept),
                 textId: "SafetyEvaluation.Disclaimer.Accept");
 
             DisclaimerText = new ProgramText("SafetyEvaluation.Disclaimer.Text");

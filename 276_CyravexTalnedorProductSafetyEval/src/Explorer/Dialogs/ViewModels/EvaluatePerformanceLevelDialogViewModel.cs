@@ -17,7 +17,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
             : base(popupService, translator, cultureProvider)
         {
             Model = model;
-            DeterminePossibilityCommand = new DelegateCommand(execute: OpenDeterminePossibilityDialog);
+            DeterminePossibilityCommand = new DelegateCommand(executeMethod: OpenDeterminePossibilityDialog);
             UpdateResult();
         }
 
@@ -45,9 +45,9 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
                 // Created on first access so that Model, assigned in the constructor, exists when
                 // the getter closure runs.
                 return _probabilitiesOfAvoidance ?? (_probabilitiesOfAvoidance = new EnumOptionViewModel<LikelyhoodOfAvoidance>(
-                        textIdPrefix: "SafetyEvaluation.EvaluatePerformanceLevel.Avoidance",
-                        getter: () => Model.LikelyhoodOfAvoidance,
-                        setter: SetProbabilityOfAvoidance,
+                        optionId: "SafetyEvaluation.EvaluatePerformanceLevel.Avoidance",
+                        valueGetter: () => Model.LikelyhoodOfAvoidance,
+                        valueSetter: SetProbabilityOfAvoidance,
                         translator: Translator,
                         multipleColumns: true));
             }

@@ -49,9 +49,9 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
                 // Created lazily on first binding, after Model is assigned, so the getter closure
                 // never sees a missing model.
                 return _probabilitiesOfAvoidance ?? (_probabilitiesOfAvoidance = new EnumOptionViewModel<ProbabilityOfAvoidance>(
-                        textIdPrefix: "SafetyEvaluation.EvaluateSafetyIntegrityLevel.Avoidance",
-                        getter: () => Model.ProbabilityOfAvoidance,
-                        setter: SetProbabilityOfAvoidance,
+                        optionId: "SafetyEvaluation.EvaluateSafetyIntegrityLevel.Avoidance",
+                        valueGetter: () => Model.ProbabilityOfAvoidance,
+                        valueSetter: SetProbabilityOfAvoidance,
                         translator: Translator,
                         multipleColumns: true));
             }
@@ -63,9 +63,9 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
             get
             {
                 return _probabilitiesOfOccurence ?? (_probabilitiesOfOccurence = new EnumOptionViewModel<ProbabilityOfOccurence>(
-                        textIdPrefix: "SafetyEvaluation.EvaluateSafetyIntegrityLevel.Occurence",
-                        getter: () => Model.ProbabilityOfOccurence,
-                        setter: SetProbabilityOfOccurence,
+                        optionId: "SafetyEvaluation.EvaluateSafetyIntegrityLevel.Occurence",
+                        valueGetter: () => Model.ProbabilityOfOccurence,
+                        valueSetter: SetProbabilityOfOccurence,
                         translator: Translator,
                         multipleColumns: true));
             }

@@ -144,7 +144,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
         {
             // Earlier evaluation values are reused, so reopening the dialog shows the previous
             // ratings.
-            var model = _model.PerformanceLevelEvaluationValues ?? new EvaluatePerformanceLevel.EvaluatePerformanceLevelModel(null);
+            var model = _model.PerformanceLevelEvaluationValues ?? new Business.Configurator.EvaluatePerformanceLevel.EvaluatePerformanceLevelModel(null);
             var viewModel = new EvaluatePerformanceLevelDialogViewModel(PopupService, _translator, model, _cultureProvider);
             var popupDefinition = new PopupDefinition
                                   {
@@ -176,7 +176,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
 
         private void OnEvaluateSafetyIntegrityLevel()
         {
-            var model = _model.SafetyIntegrityLevelEvaluationValues ?? new EvaluateSafetyIntegrityLevel.EvaluateSafetyIntegrityLevelModel(null);
+            var model = _model.SafetyIntegrityLevelEvaluationValues ?? new Business.Configurator.EvaluateSafetyIntegrityLevel.EvaluateSafetyIntegrityLevelModel(null);
             var viewModel = new EvaluateSafetyIntegrityLevelDialogViewModel(PopupService, _translator, model, _cultureProvider);
             var popupDefinition = new PopupDefinition
                                   {

@@ -19,8 +19,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Dialogs.View
         private IProgramText _valueInfo;
 
 
-        public OptionWithInfoTextsViewModel (string optionId, Func<T?> valueGetter, Action<T?> valueSetter, ITranslatorFactory translator, bool addNoSelection = true)
-            : base(optionId, valueGetter, valueSetter, translator, addNoSelection)
+        public OptionWithInfoTextsViewModel (string optionId, Func<T?> valueGetter, Action<T?> valueSetter, ITranslatorFactory translator, bool addNoSelection = true, bool multipleColumns = false)
+            : base(optionId, valueGetter, valueSetter, translator, addNoSelection, multipleColumns)
         {
             _optionId = optionId;
             _translator = translator;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using Cyravex.Base.Ui.Mvvm;
 using Cyravex.Plugin;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer.Activities;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Mvvm;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 
@@ -172,17 +171,17 @@ internal class SafexpertImportDialogViewModel : ViewModelWithDisclaimer
 		target.Name = source.Name;
 		target.Description = source.Description;
 
-		if (source.Standard == SafetyStandard.EN_IEC_62061)
+		if (source.Standard == SafetyStandard.Iec62061)
 		{
 			target.PerformanceLevelEvaluationLevels = null;
-			target.RequiredPerformanceLevel = PerformanceLevel.NotUsed;
+			target.RequiredPerformanceLevel = PerformanceLevel.NotApplicable;
 			target.SafetyIntegrityLevelEvaluationLevels = source.SafetyIntegrityLevelEvaluationLevels;
 			target.RequiredSafetyIntegrityLevel = source.RequiredSafetyIntegrityLevel;
 		}
 		else
 		{
 			target.SafetyIntegrityLevelEvaluationLevels = null;
-			target.RequiredSafetyIntegrityLevel = SafetyIntegrityLevel.NotUsed;
+			target.RequiredSafetyIntegrityLevel = SafetyIntegrityLevel.NotApplicable;
 			target.PerformanceLevelEvaluationLevels = source.PerformanceLevelEvaluationLevels;
 			target.RequiredPerformanceLevel = source.RequiredPerformanceLevel;
 		}

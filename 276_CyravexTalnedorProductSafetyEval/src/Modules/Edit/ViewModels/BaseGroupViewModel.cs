@@ -96,7 +96,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         /// </summary>
         private void Remove()
         {
-            Navigation.DeleteCommand.Execute(null);
+            Navigation.DeleteCommand.Execute();
             Explorer.Updated();
         }
     }

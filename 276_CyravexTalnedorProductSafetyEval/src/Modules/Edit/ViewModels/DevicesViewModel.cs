@@ -79,6 +79,16 @@ internal partial class DevicesViewModel : ViewModelBase, ISelectionListener, ICh
 
     public IProgramText? Title { get; }
 
+    /// <summary>
+    /// The project's tree of groups and devices, reduced by the failsafe adapter to the safety-relevant
+    /// ones: safety articles, and articles whose order number a safety-value library lists.
+    /// </summary>
+    private ObservableCollection<FailsafeTreeItemViewModel> GetItems()
+    {
+        var failsafeGraph = _failsafeAdapter.Graph(mlfb => _vdmaCollection.HasUseCaseFor(mlfb));
+        return new ObservableCollection<FailsafeTreeItemViewModel>(CreateChildren(failsafeGraph.GetProject(), new Persistence()));
+    }
+
     private static bool ContainsGroup(Area area, GroupBase group)
         => area.Functions.Any(f => ContainsGroup(f, group));
 

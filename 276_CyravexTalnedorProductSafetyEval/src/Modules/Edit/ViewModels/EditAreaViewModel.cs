@@ -99,8 +99,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         public ProgramText SafetyStandard =>
             _area.Standard switch
             {
-                SafetyStandard.Iec62061 => new ProgramText("SafetyEvaluation.EditProject.SafetyStandard.Iec62061"),
-                SafetyStandard.Iso138491 => new ProgramText("SafetyEvaluation.EditProject.SafetyStandard.Iso138491"),
+                Business.Model.SafetyStandard.Iec62061 => new ProgramText("SafetyEvaluation.EditProject.SafetyStandard.Iec62061"),
+                Business.Model.SafetyStandard.Iso138491 => new ProgramText("SafetyEvaluation.EditProject.SafetyStandard.Iso138491"),
                 _ => ProgramText.Empty
             };
 

@@ -16,7 +16,6 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.ViewModels;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.Visitors;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.Services;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.TraceAnalysis.ViewModels;
 using SafetyStandard = Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model.SafetyStandard;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewModels
@@ -131,12 +130,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
 
 			// Only IEC62061 fills SafetyClaimLevel. Under ISO13849 it stays null, and
 			// ShowSafetyClaimLevel hides it. Any other standard leaves both levels null.
-			if (_model.Standard == SafetyStandard.IEC62061)
+			if (_model.Standard == SafetyStandard.Iec62061)
 			{
 				SafetyLevel = localization.For(_model.Sil).Text;
 				SafetyClaimLevel = localization.For(_model.SilCl).Text;
 			}
-			else if (_model.Standard == SafetyStandard.ISO13849)
+			else if (_model.Standard == SafetyStandard.Iso138491)
 			{
 				SafetyLevel = localization.For(_model.Pl).Text;
 			}
@@ -220,11 +219,11 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
 
 		public IProgramText SafetyClaimLevelText => _localization.For("SafetyEvaluation.EditGroup.SpecificSafetyClaimValues.Sil");
 
-		public IProgramText SafetyLevelText => _model.Standard == SafetyStandard.IEC62061
+		public IProgramText SafetyLevelText => _model.Standard == SafetyStandard.Iec62061
 			? _localization.For("SafetyEvaluation.EditGroup.SpecificSafetyValues.Sil")
 			: _localization.For("SafetyEvaluation.EditGroup.SpecificSafetyValues.Pl");
 
-		public bool ShowSafetyClaimLevel => _model.Standard == SafetyStandard.IEC62061;
+		public bool ShowSafetyClaimLevel => _model.Standard == SafetyStandard.Iec62061;
 
 		/// <summary>
 		/// Checks the raw T10d value, not the formatted TmT10d, which is never empty once the
@@ -327,9 +326,9 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
 			else
 				Explorer.Select(_function);
 
-			((DelegateCommand<object>)SafetyLayout.CreateDetectionGroupCommand)?.RaiseCanExecuteChanged();
-			((DelegateCommand<object>)SafetyLayout.CreateEvaluationGroupCommand)?.RaiseCanExecuteChanged();
-			((DelegateCommand<object>)SafetyLayout.CreateReactionGroupCommand)?.RaiseCanExecuteChanged();
+			SafetyLayout.CreateDetectionGroupCommand?.RaiseCanExecuteChanged();
+			SafetyLayout.CreateEvaluationGroupCommand?.RaiseCanExecuteChanged();
+			SafetyLayout.CreateReactionGroupCommand?.RaiseCanExecuteChanged();
 		}
 
 		protected override void EditHierarchyLevelAndSafetyValues()

@@ -7,7 +7,6 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation.Fields;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Configurator;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Selection;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Data;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.Visitors;
@@ -112,7 +111,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
             {
                 Pfhd = _model.SafetyValues.Pfhd.ToExponentialString(Culture);
                 // The IEC standard reports a SIL, every other standard reports a PL.
-                SafetyLevel = _model.Standard == SafetyStandard.Iec
+                SafetyLevel = _model.Standard == SafetyStandard.Iec62061
                     ? localization.For(_model.SafetyValues.Sil).Text
                     : localization.For(_model.SafetyValues.Pl).Text;
                 SafetyClaimLevel = localization.For(_model.SafetyValues.GetSilCl()).Text;
@@ -205,7 +204,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         /// <summary>
         /// Gets a value indicating whether the configurator is using the Iec standard.
         /// </summary>
-        public bool IsIecStandard => _model.Standard == SafetyStandard.Iec;
+        public bool IsIecStandard => _model.Standard == SafetyStandard.Iec62061;
 
         /// <summary>
         /// Gets a value indicating whether the group is a detection group.
@@ -215,7 +214,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         /// <summary>
         /// Gets a value indicating whether the configurator is using the Iso standard.
         /// </summary>
-        public bool IsIsoStandard => _model.Standard == SafetyStandard.Iso;
+        public bool IsIsoStandard => _model.Standard == SafetyStandard.Iso138491;
 
         /// <summary>
         /// Gets the LambdaD text for channel 1.
@@ -335,7 +334,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         {
             get
             {
-                if (_model.Standard == SafetyStandard.Iec)
+                if (_model.Standard == SafetyStandard.Iec62061)
                 {
                     return new ProgramText(
                         "SafetyEvaluation.EditTwoChannel.SpecificSafetyValues.Sil");
@@ -370,7 +369,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         {
             // An unset architecture gives an empty string, not a localized "NotSet" text.
             if (safetyValues == null ||
-                safetyValues.ArchitectureIso == ArchitectureIso.NotSet)
+                safetyValues.ArchitectureIso == ArchitectureIso.None)
             {
                 return string.Empty;
             }
@@ -413,7 +412,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         private string GetCcfFactorText(Calculation.SafetyValues safetyValues)
         {
             // An unset CCF factor shows nothing rather than a lookup for the "NotSet" key.
-            if (safetyValues == null || safetyValues.CcfFactor == CcfFactors.NotSet)
+            if (safetyValues == null || safetyValues.CcfFactor == CcfFactors.None)
                 return "";
             
             StringBuilder stringBuilder =
@@ -543,7 +542,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
 
             // T2 is rounded to a whole number; with no frequency set the unit is left off and a
             // trailing space remains, e.g. "12 ".
-            return $"{safetyValues.T2:F0} {(safetyValues.T2Frequency == FrequencyTimeSpan.NotSet ? "" : GetText(FrequencyTimeSpanHelper.GetTextId(safetyValues.T2Frequency)))}";
+            return $"{safetyValues.T2:F0} {(safetyValues.T2Frequency == FrequencyTimeSpan.None ? "" : GetText(FrequencyTimeSpanHelper.GetTextId(safetyValues.T2Frequency)))}";
         }
 
         private string WearRelatedServiceLifeText(Calculation.SafetyValues safetyValues)

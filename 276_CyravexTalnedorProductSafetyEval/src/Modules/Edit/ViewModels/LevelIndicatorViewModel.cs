@@ -40,12 +40,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         /// </summary>
         private void ShowViolations()
         {
-            if (_function.Standard == SafetyStandard.IsoEn13849_1)
+            if (_function.Standard == SafetyStandard.Iso138491)
             {
                 _messageViewer.Show(new[] { new PerformanceLevelMessage(RequiredPerformanceLevel) });
             }
 
-            if (_function.Standard == SafetyStandard.IecEn62061)
+            if (_function.Standard == SafetyStandard.Iec62061)
             {
                 _messageViewer.Show(new[] { new SafetyIntegrityLevelMessage(RequiredSafetyIntegrityLevel) });
             }

@@ -691,7 +691,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
         {
             void AddNullToGroupsAction(Channel c)
             {
-                c.AddToGroups(null);
+                c.AddToGroups((Group)null);
             }
 
             switch (location)

@@ -45,7 +45,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
                 CloseCommand = new DelegateCommand(() =>
                 {
                 }),
-                Position = PopupPosition.Default,
+                Position = PopupPosition.Center,
                 Size = PopupSize.Default,
                 Root = init
             };

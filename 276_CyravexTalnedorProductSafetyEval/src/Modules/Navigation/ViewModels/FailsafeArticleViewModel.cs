@@ -5,7 +5,9 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
 using Calculation = Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation;
 
-namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.ViewModels
+using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.ViewModels;
+
+namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewModels
 {
     /// <summary>
     /// A tree entry for a failsafe article that tracks which subsystem roles (detection,

@@ -1,4 +1,6 @@
-namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.ViewModels
+using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Navigation.ViewModels;
+
+namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewModels
 {
     /// <summary>
     /// Folders are always enabled and use their name as automation id, so they stay selectable

@@ -27,9 +27,9 @@ internal class GroupViewModel : TreeItemViewModel
     /// </summary>
     public override TreeItemIcon Icon => Group.SubsystemType switch
                                          {
-                                             SubsystemType.DetectionDevice => TreeItemIcon.Detection,
-                                             SubsystemType.EvaluationDevice => TreeItemIcon.Evaluation,
-                                             SubsystemType.ReactionDevice => TreeItemIcon.Reaction,
+                                             SubsystemType.Detection => TreeItemIcon.Detection,
+                                             SubsystemType.Evaluation => TreeItemIcon.Evaluation,
+                                             SubsystemType.Reaction => TreeItemIcon.Reaction,
                                              _ => TreeItemIcon.None
                                          };
 

@@ -11,7 +11,7 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Controls;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Data;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewModels;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Properties;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewModels.SafetyLayoutModels;
 
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Printing.DataObjects.DetailsDataObjects;
 
@@ -60,7 +60,7 @@ public class DetailsBlockObject : DetailsComponentObject
 
         // A missing result leaves the result rows and the computed rows empty instead of skipping
         // them, so every block shows the same set of rows.
-        var values = (SafetyValues?)group.GetSafetyValues();
+        var values = (Business.Calculation.SafetyValues?)group.GetSafetyValues();
         var channel1 = new ChannelComponent(group.TopChannel);
         var channel2 = new ChannelComponent(group.BottomChannel);
 
@@ -69,14 +69,14 @@ public class DetailsBlockObject : DetailsComponentObject
         // below it.
         switch (standard)
         {
-            case SafetyStandard.EN62061:
+            case SafetyStandard.Iec62061:
                 ResultInfos.Add(new InfoRow(ComponentText("Sil"),
                     values is not null ? Localization.For(values.Sil).Text : ""));
                 ResultInfos.Add(new InfoRow(ComponentText("MaxSil"),
                     values is not null ? Localization.For(values.GetSilCl()).Text : ""));
                 break;
 
-            case SafetyStandard.ENIso13849:
+            case SafetyStandard.Iso138491:
                 ResultInfos.Add(new InfoRow(ComponentText("Pl"),
                     values is not null ? Localization.For(values.Pl).Text : ""));
                 break;
@@ -88,7 +88,7 @@ public class DetailsBlockObject : DetailsComponentObject
         BlockInfosTitle = ComponentText("TwoChannelComponentInfosTitle");
         switch (standard)
         {
-            case SafetyStandard.EN62061:
+            case SafetyStandard.Iec62061:
                 BlockInfos.Add(new InfoRow(ComponentText("Dc.Channel1"),
                     DcText(group.Dc1, group.Dc1EstimationSettings, culture)));
                 BlockInfos.Add(new InfoRow(ComponentText("Dc.Channel2"),
@@ -102,7 +102,7 @@ public class DetailsBlockObject : DetailsComponentObject
                 BlockInfos.Add(new InfoRow(ComponentText("LambdaD.Channel2"), LambdaDText(channel2)));
                 BlockInfos.Add(new InfoRow(ComponentText("LambdaD"), LambdaDText(values)));
                 // The architectural constraint row is shown only for type B subsystems.
-                if (values is not null && values.Subsystem == SubsystemType.TypeB)
+                if (values is not null && values.Subsystem == SubsystemType.Detection)
                 {
                     var constraintsText = GetText("SafetyEvaluation.SafetyValues.ArchitecturalConstraint." +
                                                   values.ArchitecturalConstraints);
@@ -111,7 +111,7 @@ public class DetailsBlockObject : DetailsComponentObject
 
                 break;
 
-            case SafetyStandard.ENIso13849:
+            case SafetyStandard.Iso138491:
                 BlockInfos.Add(new InfoRow(ComponentText("ArchitectureCategory"), CategoryText(values)));
                 BlockInfos.Add(new InfoRow(ComponentText("Dc.Channel1"),
                     DcText(group.Dc1, group.Dc1EstimationSettings, culture)));
@@ -137,7 +137,7 @@ public class DetailsBlockObject : DetailsComponentObject
         }
     }
 
-    private string CategoryText(SafetyValues? twoChannelSafetyValues)
+    private string CategoryText(Business.Calculation.SafetyValues? twoChannelSafetyValues)
     {
         // An empty string is returned when no values exist or the architecture is None; otherwise
         // the localized category name is returned.
@@ -146,7 +146,7 @@ public class DetailsBlockObject : DetailsComponentObject
             : GetText("SafetyEvaluation.SafetyValues.ArchitectureIso." + twoChannelSafetyValues.ArchitectureIso);
     }
 
-    private string CcfFactorText(SafetyValues? twoChannelSafetyValues)
+    private string CcfFactorText(Business.Calculation.SafetyValues? twoChannelSafetyValues)
     {
         // A factor of None is treated like missing values and prints nothing.
         if (twoChannelSafetyValues is null || twoChannelSafetyValues.CcfFactor == CcfFactors.None)
@@ -175,7 +175,7 @@ public class DetailsBlockObject : DetailsComponentObject
     /// Unlike the other text helpers, this returns null rather than an empty string when there are
     /// no values.
     /// </summary>
-    private string? CcfPointsText(SafetyValues? twoChannelSafetyValues)
+    private string? CcfPointsText(Business.Calculation.SafetyValues? twoChannelSafetyValues)
     {
         if (twoChannelSafetyValues is null)
         {
@@ -222,7 +222,7 @@ public class DetailsBlockObject : DetailsComponentObject
         return channel.Groups.FilterNull().Select(g => new Component(g, true)).ToList();
     }
 
-    private static string DcAverageText(SafetyValues? twoChannelSafetyValues, IFormatProvider culture)
+    private static string DcAverageText(Business.Calculation.SafetyValues? twoChannelSafetyValues, IFormatProvider culture)
     {
         // The average DC is printed without decimals, e.g. 98.6 is printed as "99".
         return twoChannelSafetyValues == null ? string.Empty : twoChannelSafetyValues.Dc.ToString("F0", culture);
@@ -254,7 +254,7 @@ public class DetailsBlockObject : DetailsComponentObject
         return _renderer.RenderToByteArray(() => CreateSafetyLayoutSplit(group));
     }
 
-    private string LambdaDText(SafetyValues? twoChannelSafetyValues)
+    private string LambdaDText(Business.Calculation.SafetyValues? twoChannelSafetyValues)
     {
         return twoChannelSafetyValues == null ? string.Empty : Formatter.FormatResult(twoChannelSafetyValues.LambdaD);
     }
@@ -264,7 +264,7 @@ public class DetailsBlockObject : DetailsComponentObject
         return Formatter.FormatResult(channel.LambdaD);
     }
 
-    private string MttfdText(SafetyValues? twoChannelSafetyValues)
+    private string MttfdText(Business.Calculation.SafetyValues? twoChannelSafetyValues)
     {
         if (twoChannelSafetyValues == null)
         {
@@ -312,7 +312,7 @@ public class DetailsBlockObject : DetailsComponentObject
         }
 
         var t2Frequency =
-            channel.T2Frequency == FrequencyTimeSpan.NotSet ?
+            channel.T2Frequency == FrequencyTimeSpan.None ?
                 "" :
                 GetText(channel.T2Frequency.GetTextId());
         return $"{channel.T2:F0} {t2Frequency}";

@@ -73,12 +73,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Printing.DataObjects.
             ResultInfosTitle = GetText("SafetyEvaluation.Report.Details.Component.Result");
             // IEC shows both the achieved SIL and the maximum claimable SIL, ISO shows only the
             // PL; any other standard gets just the PFHd row.
-            if (standard == SafetyStandard.IEC)
+            if (standard == SafetyStandard.Iec62061)
             {
                 ResultInfos.Add(new InfoRow(GetText("SafetyEvaluation.Report.Details.Component.Sil"),    editViewModel.SafetyLevel));
                 ResultInfos.Add(new InfoRow(GetText("SafetyEvaluation.Report.Details.Component.MaxSil"), editViewModel.SafetyClaimLevel));
             }
-            else if (standard == SafetyStandard.ISO)
+            else if (standard == SafetyStandard.Iso138491)
                 ResultInfos.Add(new InfoRow(GetText("SafetyEvaluation.Report.Details.Component.Pl"), editViewModel.SafetyLevel));
             ResultInfos.Add(new       InfoRow(GetText("SafetyEvaluation.Report.Details.Component.Pfh"), editViewModel.Pfhd));
 
@@ -103,7 +103,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Printing.DataObjects.
 
             // With the Default fault rate calculation no parameter section is written at all, and
             // SafetyInfosTitle stays unset.
-            if (safetyValuesDialogViewModel.CalculationFaultRateOption.SelectedValue.Value == CalculationFaultrate.Default)
+            if (safetyValuesDialogViewModel.CalculationFaultRateOption.SelectedValue.Value == CalculationFaultrate.None)
                 return;
 
             SafetyInfosTitle = GetText("SafetyEvaluation.Report.Details.Component.SafetyInfosTitle");
@@ -111,7 +111,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Printing.DataObjects.
             // matching localization entry.
             var          calculationFaultRate    = GetText($"SafetyEvaluation.SafetyValues.CalculationFaultRate.{safetyValuesDialogViewModel.CalculationFaultRateOption.SelectedValue.Value}");
             SafetyInfos.Add(new InfoRow(GetText("SafetyEvaluation.Report.Details.Component.CalculationFaultRate"), calculationFaultRate));
-            if (standard == SafetyStandard.IEC)
+            if (standard == SafetyStandard.Iec62061)
             {
                 // Each parameter row appears only when the dialog would show that option, so the
                 // report lists the same fields the user could edit.
@@ -121,7 +121,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Printing.DataObjects.
                     SafetyInfos.Add(new InfoRow(GetText("SafetyEvaluation.Report.Details.Component.Architecture"), iecArchitecture));
                 }
             }
-            else if (standard == SafetyStandard.ISO)
+            else if (standard == SafetyStandard.Iso138491)
             {
                 if (safetyValuesDialogViewModel.IsoArchitectureOption.IsVisible)
                 {

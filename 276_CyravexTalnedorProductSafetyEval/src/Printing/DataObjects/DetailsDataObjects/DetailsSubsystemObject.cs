@@ -5,7 +5,6 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Annotations;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Explorer;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Data;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Extensions;
 using Cyravex.Plugin;
 using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Printing.DataObjects.DetailsDataObjects.Visitors;
 

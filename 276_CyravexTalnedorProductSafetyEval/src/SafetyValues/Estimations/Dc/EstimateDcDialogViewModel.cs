@@ -113,10 +113,10 @@ internal class EstimateDcDialogViewModel : DialogViewModelBase
     {
         switch (subSystemType)
         {
-            case SubsystemType.Input:
-            case SubsystemType.Logic:
+            case SubsystemType.Detection:
+            case SubsystemType.Evaluation:
                 return _evaluationOrDetectionOptions;
-            case SubsystemType.Output:
+            case SubsystemType.Reaction:
                 return _reactionOptions;
             // Returns a new empty list so that no option can be checked.
             default:

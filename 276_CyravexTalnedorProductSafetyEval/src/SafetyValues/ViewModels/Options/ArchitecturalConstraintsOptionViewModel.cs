@@ -21,9 +21,9 @@ internal class ArchitecturalConstraintsOptionViewModel : ListOptionViewModel<Arc
     public ArchitecturalConstraintsOptionViewModel(ITranslatorFactory translator)
         : base("SafetyEvaluation.SafetyValues.ArchitecturalConstraint",
             InitialValues(translator),
-            CalculationField.TwoChannelField,
+            CalculationField.ArchitecturalConstraints,
             translator,
-            ArchitecturalConstraints.NoDifferenceMeasures)
+            ArchitecturalConstraints.Yes)
     {
     }
 
@@ -31,9 +31,9 @@ internal class ArchitecturalConstraintsOptionViewModel : ListOptionViewModel<Arc
     {
         // Order of yields is the display order; the first entry also matches the default passed to
         // the base constructor.
-        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.NoDifferenceMeasures, translator);
-        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.NoDifferenceMeasuresTwoChannelsDangerous, translator);
-        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.DifferenceMeasuresFourHundredOrMoreTwoChannelsDangerous, translator);
-        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.DifferenceMeasuresSameLightningOrDirectSignalStart, translator);
+        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.Yes, translator);
+        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.EmergencyStop, translator);
+        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.PositionSwitch, translator);
+        yield return new EnumOptionValueViewModel<ArchitecturalConstraints>(OptionId, ArchitecturalConstraints.No, translator);
     }
 }

@@ -8,7 +8,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
 /// <summary>
 /// IEC architecture choice; it feeds no calculation field, so it carries
-/// CalculationField.NotDefined.
+/// CalculationField.None.
 /// </summary>
 internal class ArchitectureIecOptionViewModel : ListOptionViewModel<ArchitectureIec>
 {
@@ -17,18 +17,18 @@ internal class ArchitectureIecOptionViewModel : ListOptionViewModel<Architecture
     public ArchitectureIecOptionViewModel(ITranslatorFactory translator)
         : base("SafetyEvaluation.SafetyValues.ArchitectureIec",
             InitialValues(translator),
-            CalculationField.NotDefined,
+            CalculationField.None,
             translator,
-            ArchitectureIec.E31)
+            ArchitectureIec.OneChannel)
     {
     }
 
     private static IEnumerable<EnumOptionValueViewModel<ArchitectureIec>> InitialValues(ITranslatorFactory translator)
     {
         // E31 comes first and is also the default, so a reset lands on the top entry.
-        yield return new EnumOptionValueViewModel<ArchitectureIec>(OptionId, ArchitectureIec.E31, translator);
-        yield return new EnumOptionValueViewModel<ArchitectureIec>(OptionId, ArchitectureIec.C2, translator);
+        yield return new EnumOptionValueViewModel<ArchitectureIec>(OptionId, ArchitectureIec.OneChannel, translator);
+        yield return new EnumOptionValueViewModel<ArchitectureIec>(OptionId, ArchitectureIec.TwoChannel, translator);
         // NichtGesetzt is the explicit unset choice and stays last in the list.
-        yield return new EnumOptionValueViewModel<ArchitectureIec>(OptionId, ArchitectureIec.NichtGesetzt, translator);
+        yield return new EnumOptionValueViewModel<ArchitectureIec>(OptionId, ArchitectureIec.None, translator);
     }
 }

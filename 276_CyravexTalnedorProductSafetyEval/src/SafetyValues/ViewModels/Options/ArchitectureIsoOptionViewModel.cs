@@ -17,8 +17,8 @@ internal class ArchitectureIsoOptionViewModel : ListOptionViewModel<Architecture
     public ArchitectureIsoOptionViewModel(string textId,
         ITranslatorFactory translator,
         bool forTwoChannels = false)
-        : base(textId, InitialValues(translator, forTwoChannels), CalculationField.Architecture, translator,
-            ArchitectureIso.Category1)
+        : base(textId, InitialValues(translator, forTwoChannels), CalculationField.ArchitectureIso, translator,
+            ArchitectureIso.CatB)
     {
     }
 
@@ -33,24 +33,24 @@ internal class ArchitectureIsoOptionViewModel : ListOptionViewModel<Architecture
         // not among its values.
         if (forTwoChannels == false)
         {
-            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Category1,
+            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.CatB,
                 translator);
-            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Category2,
+            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Cat1,
                 translator);
-            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Category3,
+            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Cat2,
                 translator);
         }
 
-        yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Category4,
+        yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Cat3,
             translator);
-        yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Category5,
+        yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.Cat4,
             translator);
 
         // NotDefined is withheld for two channels so the user always has to pick a concrete
         // category.
         if (forTwoChannels == false)
         {
-            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.NotDefined,
+            yield return new EnumOptionValueViewModel<ArchitectureIso>(OptionId, ArchitectureIso.None,
                 translator);
         }
     }

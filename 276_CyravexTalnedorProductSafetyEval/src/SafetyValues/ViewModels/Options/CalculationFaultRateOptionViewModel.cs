@@ -22,9 +22,9 @@ internal class CalculationFaultRateOptionViewModel : ListOptionViewModel<Calcula
     public CalculationFaultRateOptionViewModel(SafetyStandard norm, SubsystemType subsystem, ITranslatorFactory translator)
         : base("SafetyEvaluation.SafetyValues.CalculationFaultRate",
             GetValues(norm, subsystem, translator),
-            CalculationField.NotDefined,
+            CalculationField.None,
             translator,
-            CalculationFaultrate.NotDefined)
+            CalculationFaultrate.None)
     {
         _translator = translator;
     }
@@ -40,7 +40,7 @@ internal class CalculationFaultRateOptionViewModel : ListOptionViewModel<Calcula
         var options = new ObservableCollection<EnumOptionValueViewModel<CalculationFaultrate>>();
 
         // SubsystemC leaves out every shared entry, including NotDefined.
-        if (subsystem != SubsystemType.SubsystemC) // include all options for A and B.
+        if (subsystem != SubsystemType.Evaluation) // include all options for A and B.
         {
             foreach (var option in defaultOptions)
             {
@@ -51,13 +51,13 @@ internal class CalculationFaultRateOptionViewModel : ListOptionViewModel<Calcula
         // Standards other than Iec and Iso add nothing here.
         switch (norm)
         {
-            case SafetyStandard.Iec:
+            case SafetyStandard.Iec62061:
                 options.Add(new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-                    CalculationFaultrate.ValueIsDeterminedFromLocalPropertyOrUserMissTakes, translator));
+                    CalculationFaultrate.Sil, translator));
                 break;
-            case SafetyStandard.Iso:
+            case SafetyStandard.Iso138491:
                 options.Add(new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-                    CalculationFaultrate.ValueIsDeterminedFromProductPropertyDefault, translator));
+                    CalculationFaultrate.Pl, translator));
                 break;
         }
 
@@ -75,23 +75,23 @@ internal class CalculationFaultRateOptionViewModel : ListOptionViewModel<Calcula
     {
         yield return CreateNoneCalculationFaultrateOption(translator);
         yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyB10dIfOneChannel, translator);
+            CalculationFaultrate.B10, translator);
         yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyB10dIfBothChannels, translator);
+            CalculationFaultrate.B10D, translator);
         yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyLowDemandRateTmIfOnly1Channel, translator);
+            CalculationFaultrate.LambdaD, translator);
         yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyLowDemandRateTmIf1or2Channels, translator);
+            CalculationFaultrate.Mtbf, translator);
         yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyFailureRateLambdaIfOnly1Channel, translator);
+            CalculationFaultrate.Mttf, translator);
         yield return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.ValueIsDeterminedFromLocalPropertyFailureRateLambdaIfBothChannels, translator);
+            CalculationFaultrate.Mttfd, translator);
     }
 
     private static EnumOptionValueViewModel<CalculationFaultrate> CreateNoneCalculationFaultrateOption(ITranslatorFactory translator)
     {
         return new EnumOptionValueViewModel<CalculationFaultrate>(OptionId,
-            CalculationFaultrate.NotDefined, translator);
+            CalculationFaultrate.None, translator);
     }
 
     public void OnNormChanged(SafetyStandard norm, SubsystemType subsystem)

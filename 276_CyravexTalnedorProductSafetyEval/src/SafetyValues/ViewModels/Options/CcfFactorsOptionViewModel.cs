@@ -20,9 +20,9 @@ internal class CcfFactorsOptionViewModel : ListOptionViewModel<CcfFactors>
     public CcfFactorsOptionViewModel(IPluginPopupService popupService, ITranslatorFactory translator)
         : base("SafetyEvaluation.SafetyValues.CcfFactor",
             InitialValues(translator),
-            CalculationField.TimeBetweenTwoTests,
+            CalculationField.CcfFactor,
             translator,
-            CcfFactors.CcfFaktorEmpfehlungNichtEingehaltenWeniger65PunkteErreicht)
+            CcfFactors.Ten)
     {
         ButtonText = translator.ForText("SafetyEvaluation.SafetyValues.EstimateCCF");
         EstimateCommand = new DelegateCommand(() => OpenEstimatePopup(popupService));
@@ -43,10 +43,10 @@ internal class CcfFactorsOptionViewModel : ListOptionViewModel<CcfFactors>
 
     private static IEnumerable<EnumOptionValueViewModel<CcfFactors>> InitialValues(ITranslatorFactory translator)
     {
-        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.CcfFaktorEmpfehlungEingehaltenMindestens86Punkte, translator);
-        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.CcfFaktorEmpfehlungEingehaltenMindestens65Punkte, translator);
-        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.CcfFaktorEmpfehlungNichtEingehaltenMindestens66PunkteErreicht, translator);
-        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.CcfFaktorEmpfehlungNichtEingehaltenWeniger65PunkteErreicht, translator);
+        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.One, translator);
+        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.Two, translator);
+        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.Five, translator);
+        yield return new EnumOptionValueViewModel<CcfFactors>(OptionId, CcfFactors.Ten, translator);
     }
 
     public override EnumOptionValueViewModel<CcfFactors>? SelectedValue
@@ -91,19 +91,19 @@ internal class CcfFactorsOptionViewModel : ListOptionViewModel<CcfFactors>
             // gives 1. Example: 70 points gives factor 2.
             if (viewModel.Result <= 35)
             {
-                factor = CcfFactors.CcfFaktorEmpfehlungNichtEingehaltenWeniger65PunkteErreicht; // 10
+                factor = CcfFactors.Ten; // 10
             }
             else if (viewModel.Result <= 65)
             {
-                factor = CcfFactors.CcfFaktorEmpfehlungNichtEingehaltenMindestens66PunkteErreicht; // 5
+                factor = CcfFactors.Five; // 5
             }
             else if (viewModel.Result <= 85)
             {
-                factor = CcfFactors.CcfFaktorEmpfehlungEingehaltenMindestens65Punkte; // 2
+                factor = CcfFactors.Two; // 2
             }
             else
             {
-                factor = CcfFactors.CcfFaktorEmpfehlungEingehaltenMindestens86Punkte; // 1
+                factor = CcfFactors.One; // 1
             }
 
             EstimationSettings = viewModel.GetSettings();

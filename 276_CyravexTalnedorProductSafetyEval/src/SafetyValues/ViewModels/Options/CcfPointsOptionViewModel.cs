@@ -10,7 +10,7 @@ using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.Estimations.
 namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewModels.Options
 {
     /// <summary>
-    /// Choice between CcfPoints.Under65 and Above65, with a dialog that estimates the points and
+    /// Choice between CcfPoints.Smaller65 and Above65, with a dialog that estimates the points and
     /// picks the matching choice from the result.
     /// </summary>
     internal class CcfPointsOptionViewModel : ListOptionViewModel<CcfPoints>
@@ -19,7 +19,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
         private CcfPointsEstimationSettings _estimationSettings;
 
         public CcfPointsOptionViewModel(IPluginPopupService popupService, ITranslatorFactory translator)
-            : base(OptionId, InitialValues(translator), CalculationField.CcfPoint, translator, CcfPoints.Under65)
+            : base(OptionId, InitialValues(translator), CalculationField.CcfPoints, translator, CcfPoints.Smaller65)
         {
             ButtonText = translator.ForText("SafetyEvaluation.SafetyValues.EstimateCCF");
             EstimateCommand = new DelegateCommand(() => OpenEstimatePopup(popupService));
@@ -50,8 +50,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
         private static IEnumerable<EnumOptionValueViewModel<CcfPoints>> InitialValues(ITranslatorFactory translator)
         {
-            yield return new EnumOptionValueViewModel<CcfPoints>(OptionId, CcfPoints.Under65, translator);
-            yield return new EnumOptionValueViewModel<CcfPoints>(OptionId, CcfPoints.Above65, translator);
+            yield return new EnumOptionValueViewModel<CcfPoints>(OptionId, CcfPoints.Smaller65, translator);
+            yield return new EnumOptionValueViewModel<CcfPoints>(OptionId, CcfPoints.GreaterOrEqual65, translator);
         }
 
         private void OpenEstimatePopup(IPluginPopupService popupService)
@@ -75,7 +75,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
                 var before = EstimationSettings.Points;
                 var before2 = SelectedValue;
                 // The cut is at 65: for example, 64 maps to Under65 and 65 maps to Above65.
-                var points = result.Value < 65 ? CcfPoints.Under65 : CcfPoints.Above65;
+                var points = result.Value < 65 ? CcfPoints.Smaller65 : CcfPoints.GreaterOrEqual65;
 
                 EstimationSettings = editorVm.GetSettings();
 

@@ -17,7 +17,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
         private DcEstimationSettings _estimationSettings;
 
         public DcOptionViewModel(IPluginPopupService popupService, ITranslatorFactory translator)
-            : this(CalculationField.DC, popupService, translator)
+            : this(CalculationField.Dc, popupService, translator)
         {
         }
 
@@ -74,7 +74,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
         public override void ResetValue()
         {
             base.ResetValue();
-            SubsystemType = SubsystemType.TypeA;
+            SubsystemType = SubsystemType.None;
             EstimationSettings = new DcEstimationSettings();
         }
 
@@ -82,11 +82,11 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
         {
             switch (field)
             {
-                case CalculationField.DC:
+                case CalculationField.Dc:
                     return "SafetyEvaluation.SafetyValues.DC";
-                case CalculationField.DC1:
+                case CalculationField.Dc1:
                     return "SafetyEvaluation.SafetyValues.DC1";
-                case CalculationField.DC2:
+                case CalculationField.Dc2:
                     return "SafetyEvaluation.SafetyValues.DC2";
                 default:
                     // Fields other than DC, DC1 and DC2 get an empty header text id.

@@ -36,7 +36,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             {
                 // A CCF point row is hidden until a result has been set; other fields follow the
                 // base visibility.
-                if (_field == CalculationField.CcfPoint && _rawValue == null)
+                if (_field == CalculationField.CcfPoints && _rawValue == null)
                 {
                     return false;
                 }
@@ -80,33 +80,20 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
         {
             switch (_field)
             {
-                case CalculationField.ProbabilityOfDangerousFailuresPerHour:
-                case CalculationField.AverageProbabilityOfDangerousFailureOnDemand:
-                case CalculationField.ResultingProbabilityOfFailureOfSafetyFunction:
+                case CalculationField.Pfhd:
                     return DisplayMode.Exponential;
                 case CalculationField.ArchitectureIso:
-                case CalculationField.ArchitectureIec:
-                case CalculationField.ComponentDC:
-                case CalculationField.ComponentMttfd:
-                case CalculationField.ComponentMissionTime:
-                case CalculationField.DC:
-                case CalculationField.DC1:
-                case CalculationField.DC2:
+                case CalculationField.Dc:
+                case CalculationField.Dc1:
+                case CalculationField.Dc2:
                 case CalculationField.Pl:
-                case CalculationField.PlPerComponent:
                 case CalculationField.Sil:
-                case CalculationField.SilCapability:
-                case CalculationField.SilPerComponent:
-                case CalculationField.SoftwareComponent:
-                case CalculationField.SubsystemType:
-                case CalculationField.SubsystemType1:
-                case CalculationField.SubsystemType2:
-                case CalculationField.WhetherTestingChannelUsed:
+                case CalculationField.SilCl:
                 case CalculationField.SafeStateViaTestingChannel:
-                case CalculationField.TestingChannelMttfd:
+                case CalculationField.MttfdTestingChannel:
                 case CalculationField.CcfFactor:
-                case CalculationField.CcfPoint:
-                case CalculationField.ArchitecturalConstraint:
+                case CalculationField.CcfPoints:
+                case CalculationField.ArchitecturalConstraints:
                     return DisplayMode.ToString;
                 default:
                     // Unlisted fields default to exponential formatting, so a new field that holds

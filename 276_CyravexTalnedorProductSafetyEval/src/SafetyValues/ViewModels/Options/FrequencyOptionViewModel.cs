@@ -72,12 +72,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
 
         public IEnumerable<EnumOptionValueViewModel<FrequencyTimeSpan>> AvailableTimeSpans(ITranslatorFactory translator)
         {
-            yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.NoFrequency, translator);
+            yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.None, translator);
             yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.Hour, translator);
             yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.Day, translator);
             yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.Month, translator);
             yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.Year, translator);
-            yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.Infinite, translator);
+            yield return new EnumOptionValueViewModel<FrequencyTimeSpan>(OptionId, FrequencyTimeSpan.Week, translator);
         }
 
         protected override void OnFieldInfoChanged(FieldInformation fieldInfo)
@@ -90,7 +90,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
             // A fresh list is built, so the selected wrapper is not an instance from
             // AvailableTimeSpanList; matching elsewhere has to use Value. The default is 1 per
             // first real span, which is Hour.
-            SelectedTimeSpan = AvailableTimeSpans(_translator).FirstOrDefault(v => v.Value != FrequencyTimeSpan.NoFrequency)
+            SelectedTimeSpan = AvailableTimeSpans(_translator).FirstOrDefault(v => v.Value != FrequencyTimeSpan.None)
                    ?? AvailableTimeSpans(_translator).FirstOrDefault();
         }
     }

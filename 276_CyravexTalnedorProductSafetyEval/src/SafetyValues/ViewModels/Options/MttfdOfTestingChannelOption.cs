@@ -10,7 +10,7 @@ internal class MttfdOfTestingChannelOption : ListOptionViewModel<TestingChannelM
     private const string OptionId = "SafetyEvaluation.SafetyValues.TestingChannelMttfd";
 
     public MttfdOfTestingChannelOption(ITranslatorFactory translator)
-        : base(OptionId, InitialValues(translator), CalculationField.TestingChannelMttfd, translator)
+        : base(OptionId, InitialValues(translator), CalculationField.MttfdTestingChannel, translator)
     {
     }
 
@@ -20,7 +20,7 @@ internal class MttfdOfTestingChannelOption : ListOptionViewModel<TestingChannelM
     /// </summary>
     private static IEnumerable<EnumOptionValueViewModel<TestingChannelMttfd>> InitialValues(ITranslatorFactory translator)
     {
-        yield return new EnumOptionValueViewModel<TestingChannelMttfd>(OptionId, TestingChannelMttfd.Mttfd100Years, translator);
-        yield return new EnumOptionValueViewModel<TestingChannelMttfd>(OptionId, TestingChannelMttfd.Mttfd500Years, translator);
+        yield return new EnumOptionValueViewModel<TestingChannelMttfd>(OptionId, TestingChannelMttfd.Smaller50, translator);
+        yield return new EnumOptionValueViewModel<TestingChannelMttfd>(OptionId, TestingChannelMttfd.GreaterOrEqual50, translator);
     }
 }

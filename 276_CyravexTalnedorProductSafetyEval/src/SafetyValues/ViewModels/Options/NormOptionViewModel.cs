@@ -11,7 +11,7 @@ internal class NormOptionViewModel : ListOptionViewModel<SafetyStandard>
     private const string OptionId = "SafetyEvaluation.SafetyValues.SafetyNorm";
 
     public NormOptionViewModel(ITranslatorFactory translator)
-        : base(OptionId, InitialValues(translator), CalculationField.SafetyStandard, translator)
+        : base(OptionId, InitialValues(translator), CalculationField.None, translator)
     {
     }
 
@@ -21,8 +21,8 @@ internal class NormOptionViewModel : ListOptionViewModel<SafetyStandard>
     /// </summary>
     private static IEnumerable<EnumOptionValueViewModel<SafetyStandard>> InitialValues(ITranslatorFactory translator)
     {
-        yield return new EnumOptionValueViewModel<SafetyStandard>(OptionId, SafetyStandard.ISO13849, translator);
-        yield return new EnumOptionValueViewModel<SafetyStandard>(OptionId, SafetyStandard.IEC61508, translator);
-        yield return new EnumOptionValueViewModel<SafetyStandard>(OptionId, SafetyStandard.IEC62061, translator);
+        yield return new EnumOptionValueViewModel<SafetyStandard>(OptionId, SafetyStandard.Iso138491, translator);
+        yield return new EnumOptionValueViewModel<SafetyStandard>(OptionId, SafetyStandard.None, translator);
+        yield return new EnumOptionValueViewModel<SafetyStandard>(OptionId, SafetyStandard.Iec62061, translator);
     }
 }

@@ -54,7 +54,7 @@ internal class PfhdOptionViewModel : OptionViewModel
         string levelStr = string.Empty;
         double limit = double.NaN;
 
-        if (sender is SilOption silOption && silOption.SelectedValue.Value != Business.Model.SafetyIntegrityLevel.No)
+        if (sender is SilOption silOption && silOption.SelectedValue.Value != Business.Model.SafetyIntegrityLevel.None)
         {
             limit = PfhdLimits.SilMaxLimits[silOption.SelectedValue.Value];
             levelStr = silOption.SelectedValue.Text.Text;

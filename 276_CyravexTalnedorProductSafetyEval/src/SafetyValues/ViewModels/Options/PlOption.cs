@@ -11,7 +11,7 @@ internal class PlOption : ListOptionViewModel<PerformanceLevel>
     private const string OptionId = "SafetyEvaluation.SafetyValues.Pl";
 
     public PlOption(ITranslatorFactory translator)
-        : base(OptionId, InitialValues(translator), CalculationField.PerformanceLevel, translator)
+        : base(OptionId, InitialValues(translator), CalculationField.Pl, translator)
     {
     }
 
@@ -22,10 +22,10 @@ internal class PlOption : ListOptionViewModel<PerformanceLevel>
     private static IEnumerable<EnumOptionValueViewModel<PerformanceLevel>> InitialValues(ITranslatorFactory translator)
     {
         yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.None, translator);
-        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.a, translator);
-        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.b, translator);
-        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.c, translator);
-        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.d, translator);
-        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.e, translator);
+        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.PlA, translator);
+        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.PlB, translator);
+        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.PlC, translator);
+        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.PlD, translator);
+        yield return new EnumOptionValueViewModel<PerformanceLevel>(OptionId, PerformanceLevel.PlE, translator);
     }
 }

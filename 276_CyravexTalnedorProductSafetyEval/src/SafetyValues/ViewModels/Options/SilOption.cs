@@ -11,7 +11,7 @@ internal class SilOption : ListOptionViewModel<SafetyIntegrityLevel>
     private const string OptionId = "SafetyEvaluation.SafetyValues.Sil";
 
     public SilOption(ITranslatorFactory translator)
-        : base(OptionId, InitialValues(translator), CalculationField.SafetyIntegrityLevel, translator)
+        : base(OptionId, InitialValues(translator), CalculationField.Sil, translator)
     {
     }
 
@@ -21,9 +21,9 @@ internal class SilOption : ListOptionViewModel<SafetyIntegrityLevel>
     /// </summary>
     private static IEnumerable<EnumOptionValueViewModel<SafetyIntegrityLevel>> InitialValues(ITranslatorFactory translator)
     {
-        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.No, translator);
-        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.SIL1, translator);
-        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.SIL2, translator);
-        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.SIL3, translator);
+        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.None, translator);
+        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.Sil1, translator);
+        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.Sil2, translator);
+        yield return new EnumOptionValueViewModel<SafetyIntegrityLevel>(OptionId, SafetyIntegrityLevel.Sil3, translator);
     }
 }

@@ -12,7 +12,7 @@ internal class SubsystemOptionViewModel : ListOptionViewModel<SubsystemType>
     private const string OptionId = "SafetyEvaluation.SafetyValues.Subsystem";
 
     public SubsystemOptionViewModel(ITranslatorFactory translator, UseCase useCase)
-        : base(OptionId, InitialValues(translator, useCase), CalculationField.SafetyStandard, translator)
+        : base(OptionId, InitialValues(translator, useCase), CalculationField.None, translator)
     {
     }
 
@@ -35,9 +35,9 @@ internal class SubsystemOptionViewModel : ListOptionViewModel<SubsystemType>
         }
         else
         {
-            yield return new EnumOptionValueViewModel<SubsystemType>(OptionId, SubsystemType.F, translator);
-            yield return new EnumOptionValueViewModel<SubsystemType>(OptionId, SubsystemType.E, translator);
-            yield return new EnumOptionValueViewModel<SubsystemType>(OptionId, SubsystemType.SubsystemG, translator);
+            yield return new EnumOptionValueViewModel<SubsystemType>(OptionId, SubsystemType.Detection, translator);
+            yield return new EnumOptionValueViewModel<SubsystemType>(OptionId, SubsystemType.Evaluation, translator);
+            yield return new EnumOptionValueViewModel<SubsystemType>(OptionId, SubsystemType.Reaction, translator);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.PortalView.ViewModels.Details
                     {
                         // A slot can sit directly on a device or on a rack, so the device parent
                         // is tried first and the rack parent is the fallback.
-                        return _solutionGraph.GetParent<Device>(((SlotsSelectedState)state).Slot) ?? _solutionGraph.GetParent<Rack>(((SlotsSelectedState)state).Slot);
+                        return (Identifiable)_solutionGraph.GetParent<Device>(((SlotsSelectedState)state).Slot) ?? _solutionGraph.GetParent<Rack>(((SlotsSelectedState)state).Slot);
                     }
                 },
                 {

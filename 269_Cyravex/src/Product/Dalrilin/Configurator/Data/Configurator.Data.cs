@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using Cyravex.Shared.UserSelection.Elements;
-using Cyravex.Shared.UserSelection.Elements.Specific;
 
 namespace Cyravex.Product.Dalrilin.Configurator.Data
 {

@@ -1,6 +1,5 @@
 using System.Globalization;
 using Cyravex.Business;
-using Cyravex.Business.SelectionTool.SelectionAlgorithm.Filter;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Product.Dalrilin.Configurator.Data;

@@ -3,9 +3,7 @@ using Cyravex.Business.SelectionTool.DeviceCreation;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Product.Dalrilin.Configurator.Data;
 using Cyravex.Product.Dalrilin.Configurator.Facts.Filter;
-using Cyravex.Shared.Product.Data;
 using Cyravex.Shared.Units;
-using Cyravex.Talnedor.Product.Dalrilin.Configurator.Console;
 
 namespace Cyravex.Product.Dalrilin.Configurator.DeviceFactory
 {
@@ -147,7 +145,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.DeviceFactory
         /// The persistence target is initialised for new devices here and for existing ones in
         /// SetDevice, so both paths leave it pointing at the active device.
         /// </summary>
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             var device = base.CreateDeviceInternal(project, name);
             _persistence.InitTargetDevice(device);

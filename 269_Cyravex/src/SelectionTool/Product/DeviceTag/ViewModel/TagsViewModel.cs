@@ -42,11 +42,11 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
 
         public DelegateCommand RemoveEquipmentCommand { get; }
 
-        protected abstract Business.SelectionTool.Services.EquipmentTypeEnum TagType { get; }
+        protected abstract Cyravex.Business.SelectionTool.Services.EquipmentTypeEnum TagType { get; }
 
         public abstract string Prefix { get; }
 
-        protected abstract IEnumerable<Business.SelectionTool.Model.ValueObjects.EquipmentTag> GetItems();
+        protected abstract IEnumerable<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> GetItems();
 
         private bool CanMoveDown()
         {
@@ -75,7 +75,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
             return ItemsList.Count(i => i.IsSelected);
         }
 
-        private void MoveItems(IEnumerable<Business.SelectionTool.Model.ValueObjects.EquipmentTag> itemsToMove, MoveDirection moveDirection)
+        private void MoveItems(IEnumerable<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> itemsToMove, MoveDirection moveDirection)
         {
             var itemsToMoveList = itemsToMove.ToList();
 
@@ -134,7 +134,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
             Refresh();
         }
 
-        private void SanitizeTags(IEnumerable<Business.SelectionTool.Model.ValueObjects.EquipmentTag> equipmentTags)
+        private void SanitizeTags(IEnumerable<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> equipmentTags)
         {
             foreach (var t in equipmentTags)
             {
@@ -199,7 +199,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
         /// Reuses existing row view models by position and only adds or removes at the end, so
         /// handlers stay attached exactly once per row.
         /// </summary>
-        private void RefreshTags(IReadOnlyList<Business.SelectionTool.Model.ValueObjects.EquipmentTag> newTags)
+        private void RefreshTags(IReadOnlyList<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> newTags)
         {
             for (var i = 0; i < newTags.Count; i++)
             {
@@ -234,7 +234,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
             MoveItemsUpCommand.RaiseCanExecuteChanged();
         }
 
-        private static void RemoveDuplicateTags(List<Business.SelectionTool.Model.ValueObjects.EquipmentTag> tagList)
+        private static void RemoveDuplicateTags(List<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> tagList)
         {
             // remove the invalid duplicates in case the user clicked onto a
             // generated tag and set a used name
@@ -269,7 +269,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
             _changeTrackingService.Manager.Detach(this);
         }
 
-        private void SaveTags(IEnumerable<Business.SelectionTool.Model.ValueObjects.EquipmentTag> tags)
+        private void SaveTags(IEnumerable<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> tags)
         {
             // Materialized first because callers pass lazy queries over ItemsList, which
             // RefreshTags changes.
@@ -285,7 +285,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
             RefreshTags(tagList);
         }
 
-        private static void SetTagIds(IEnumerable<Business.SelectionTool.Model.ValueObjects.EquipmentTag> tagList)
+        private static void SetTagIds(IEnumerable<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag> tagList)
         {
             foreach (var t in tagList)
             {

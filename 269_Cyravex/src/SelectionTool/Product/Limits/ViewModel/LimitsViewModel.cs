@@ -22,8 +22,9 @@ using Cyravex.Plugin;
 using Cyravex.PropertyGrid;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using StatisticsEventIds = Cyravex.Business.GlobalConstants.StatisticsEventIds;
+using DeviceType = Cyravex.Business.SelectionTool.Model.DeviceType;
 
 namespace Cyravex.SelectionTool.Product.Limits.ViewModel;
 

@@ -20,7 +20,6 @@ using Cyravex.SelectionTool.Product.MigrationWizard.Helper;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Windows.Prism.Services;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,15 +8,11 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Cyravex.Base.Norms;
-using Cyravex.Base.Prism.SelectionTool.BaseModuleGroup.BaseModules;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Base2;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.ObjectManagement;
 using Cyravex.Base.Prism.SelectionTool.Services;
 using Cyravex.Base.Services;
 using Cyravex.Base.Tracking;
@@ -25,12 +21,10 @@ using Cyravex.Business.Services;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Product;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.IO;
 using Cyravex.Logging;
-using Cyravex.Logging.Extensions;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Product.MigrationWizard.Core;
 using Cyravex.SelectionTool.Product.MigrationWizard.Helper;
@@ -39,7 +33,6 @@ using Cyravex.SelectionTool.Product.MigrationWizard.Views.Popups;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Windows.Prism.Wizard;
 
 namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
 {

@@ -4,6 +4,7 @@ using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Printing.ValueObj
 using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Printing;
 

@@ -15,6 +15,7 @@ using Cyravex.SelectionTool.Product.Modules.UserSelectionAssistant.ViewModels;
 using Cyravex.State;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.SelectionTool.Product.Modules.UserSelectionAssistant
 {

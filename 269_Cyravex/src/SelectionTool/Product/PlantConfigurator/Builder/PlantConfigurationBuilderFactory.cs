@@ -1,11 +1,9 @@
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
-using Cyravex.Base.Prism.SelectionTool.SelectVariante.Popup;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Text;
-using Cyravex.Base.UserSelection.Engine.Core;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Base.Windows.SelectionTool;

@@ -12,7 +12,6 @@ using Cyravex.ComponentModel;
 using Cyravex.Graph;
 using Cyravex.Graph.Algorithms;
 using Cyravex.Messaging;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Exceptions;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels;
 using Cyravex.Text;

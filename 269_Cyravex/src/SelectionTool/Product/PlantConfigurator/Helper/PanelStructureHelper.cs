@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Services;
 using System.Linq;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Extensions;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Graph;

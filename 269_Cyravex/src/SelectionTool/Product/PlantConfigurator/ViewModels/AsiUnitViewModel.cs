@@ -11,12 +11,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels;
 /// </summary>
 public class AsiUnitViewModel : ListElementViewModel
 {
-	public AsiUnitViewModel(IUserSelectionConfiguratorCore core, Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement listElementModel, Business.SelectionTool.Services.IProductService productService, Base.Windows.Prism.Dialogs.IDialogService dialogService,
-	                        Windows.Prism.Popup.IPopupService popupService, Base.SelectionTool.Settings.IAppSettings appSettings, Text.ITextProvider<string> textProvider, Business.SelectionTool.Services.ICommercialService commercialService,
-	                        Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service.ITechnicalCompareService technicalCompareService, Messaging.IMessenger messenger, Business.SelectionTool.Model.ISolutionGraph solutionGraph,
-	                        Business.SelectionTool.Services.IStateMachineClientBusiness stateMachineClientBusiness, Business.SelectionTool.Services.IGroupService groupService, Base.Services.ICatalogInfosService catalogInfosService,
+	public AsiUnitViewModel(IUserSelectionConfiguratorCore core, Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorListElement listElementModel, Cyravex.Business.SelectionTool.Services.IProductService productService, Base.Windows.Prism.Dialogs.IDialogService dialogService,
+	                        Windows.Prism.Popup.IPopupService popupService, Base.SelectionTool.Settings.IAppSettings appSettings, Text.ITextProvider<string> textProvider, Cyravex.Business.SelectionTool.Services.ICommercialService commercialService,
+	                        Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service.ITechnicalCompareService technicalCompareService, Messaging.IMessenger messenger, Cyravex.Business.SelectionTool.Model.ISolutionGraph solutionGraph,
+	                        Cyravex.Business.SelectionTool.Services.IStateMachineClientBusiness stateMachineClientBusiness, Cyravex.Business.SelectionTool.Services.IGroupService groupService, Base.Services.ICatalogInfosService catalogInfosService,
 	                        Base.Services.IAccessoryTypeService accessoryTypeService, Base.Services.IStatisticsService statisticsService, Talnedor.Base.UserSelection.Engine.Core.IUserSelectionService userSelectionService,
-	                        ComponentModel.IChangeTrackingService changeTrackingService, Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService waitingPopUpService, Business.SelectionTool.Services.IDeviceFactoryService deviceFactoryService)
+	                        ComponentModel.IChangeTrackingService changeTrackingService, Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService waitingPopUpService, Cyravex.Business.SelectionTool.Services.IDeviceFactoryService deviceFactoryService)
 		: base(core, listElementModel)
 	{
 		// The link option and the settings group are built here, not bound by attribute, so

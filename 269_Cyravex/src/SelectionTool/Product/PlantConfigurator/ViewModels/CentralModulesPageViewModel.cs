@@ -53,11 +53,11 @@ public class CentralModulesPageViewModel : PageViewModel
 
 	public override bool DisableIfInvisible => false;
 
-	public DelegateCommand<ModuleRowViewModel> ModifyArticleCommand { get; }
+	public Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel> ModifyArticleCommand { get; }
 
 	public PanelOptionsViewModel PanelOptions { get; }
 
-	public DelegateCommand<ModuleRowViewModel> RemoveArticleCommand { get; }
+	public Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel> RemoveArticleCommand { get; }
 
 	public override bool ShowDescription
 	{

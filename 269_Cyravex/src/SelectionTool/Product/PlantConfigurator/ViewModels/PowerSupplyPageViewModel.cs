@@ -2,7 +2,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.ValueObjects;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Services;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
@@ -14,7 +14,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.ValueObjects;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
 {

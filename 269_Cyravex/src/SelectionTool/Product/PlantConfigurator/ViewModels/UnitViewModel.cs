@@ -137,8 +137,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
 
         #region commands
 
-        public DelegateCommand<ModuleRowViewModel> ModifyArticleCommand { get; }
-        public DelegateCommand<ModuleRowViewModel> RemoveArticleCommand { get; }
+        public Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel> ModifyArticleCommand { get; }
+        public Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel> RemoveArticleCommand { get; }
 
         private void OnModifyArticleCommandExecute(ModuleRowViewModel module)
         {

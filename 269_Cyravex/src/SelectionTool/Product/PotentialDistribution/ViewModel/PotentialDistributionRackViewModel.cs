@@ -1,12 +1,12 @@
 namespace Cyravex.SelectionTool.Product.PotentialDistribution.ViewModel
 {
     using System.Linq;
-    using Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Model;
     using Collections.ObjectModel;
     using Model;
     using Windows.Clipboard;
     using Windows.Prism;
-    using Business.SelectionTool.Model.Extensions;
+    using Cyravex.Business.SelectionTool.Model.Extensions;
 
     /// <summary>
     /// Holds one rack of the main device and its visible slots, sorted by their position in the

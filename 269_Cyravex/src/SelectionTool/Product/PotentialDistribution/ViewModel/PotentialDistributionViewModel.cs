@@ -7,9 +7,9 @@ namespace Cyravex.SelectionTool.Product.PotentialDistribution.ViewModel
     using Base.Locale;
     using Base.Services;
     using Base.Windows.Prism;
-    using Business.GlobalConstants;
-    using Business.SelectionTool.Model;
-    using Business.SelectionTool.States;
+    using static Cyravex.Business.GlobalConstants;
+    using Cyravex.Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.States;
     using ComponentModel;
     using DesignPatterns;
     using Cyravex.SelectionTool.Product.PotentialDistribution.Model;

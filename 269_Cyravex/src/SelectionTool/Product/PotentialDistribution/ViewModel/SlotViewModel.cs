@@ -1,11 +1,12 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
+using Cyravex.Windows;
 namespace Cyravex.SelectionTool.Product.PotentialDistribution.ViewModel
 {
     using Base.Prism.SelectionTool.BaseModules.Image;
     using Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
     using Base.Prism.SelectionTool.ImageGenerator;
-    using Base.Prism.SelectionTool.ImageGenerator.Exceptions;
     using Base.Windows.SelectionTool.Controls.Xaml;
-    using Business.SelectionTool.Model;
+    using Cyravex.Business.SelectionTool.Model;
     using Collections.Generic;
     using Cyravex.SelectionTool.Product.PotentialDistribution.Model;
     using System;

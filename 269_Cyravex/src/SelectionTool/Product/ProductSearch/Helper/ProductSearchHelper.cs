@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;

@@ -20,7 +20,7 @@ using Cyravex.Base.Tracking.Services;
 using Cyravex.Base.Web;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Business;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.Services;
@@ -35,13 +35,14 @@ using Cyravex.Shared.Units;
 using Cyravex.State;
 using Cyravex.Talnedor.Product.ProductSearch.ValueObjects;
 using Cyravex.TstCloud.Business.ProjectionEntities;
-using Cyravex.TstCloud.Business.Web.EntityModels;
 using Cyravex.TstCloud.Business.Web.Models;
 using Cyravex.TstCloud.Business.Web.Models.Search;
 using Cyravex.Windows.Clipboard;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.Services;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.ProductSearch.ViewModels;
 

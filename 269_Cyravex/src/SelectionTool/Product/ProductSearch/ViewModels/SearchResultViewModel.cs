@@ -6,7 +6,7 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.SelectionTool.Globalization;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
@@ -21,6 +21,7 @@ using Cyravex.TstCloud.Business.ProjectionEntities;
 using Cyravex.TstCloud.Business.Web.Models.Search;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using PriceMode = Cyravex.Business.SelectionTool.Model.PriceMode;
 
 namespace Cyravex.SelectionTool.Product.ProductSearch.ViewModels

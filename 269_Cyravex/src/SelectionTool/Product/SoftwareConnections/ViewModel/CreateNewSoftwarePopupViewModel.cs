@@ -6,7 +6,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core;
 using Cyravex.Base.Services;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;

@@ -9,7 +9,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.Mlfbs;
+using static Cyravex.Business.SelectionTool.Model.Mlfbs;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Text;
 using Cyravex.Windows.Prism;
@@ -17,6 +17,7 @@ using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
 using Cyravex.ServiceLocation;
 using Cyravex.SelectionTool.Product.SoftwareConnections.Model;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel
 {

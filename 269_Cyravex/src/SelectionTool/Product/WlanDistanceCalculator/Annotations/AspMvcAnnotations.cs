@@ -1,4 +1,5 @@
 using System;
+using Cyravex.Annotations;
 
 namespace Cyravex.SelectionTool.Product.WlanDistanceCalculator.Annotations
 {

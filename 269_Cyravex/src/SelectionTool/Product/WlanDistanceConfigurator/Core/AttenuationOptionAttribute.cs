@@ -5,7 +5,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Controls;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Controls;
 
 namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core
 {

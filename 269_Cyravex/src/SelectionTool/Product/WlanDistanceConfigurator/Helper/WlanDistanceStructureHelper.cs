@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.WlanDistanceConfigurator;
-using Cyravex.Base.SelectionEngine.Helper;
 using Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;

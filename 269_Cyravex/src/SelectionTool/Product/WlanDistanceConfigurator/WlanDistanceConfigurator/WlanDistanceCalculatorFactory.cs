@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Globalization;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.DeviceProperty;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;

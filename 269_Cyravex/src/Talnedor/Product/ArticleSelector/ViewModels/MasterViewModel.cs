@@ -7,11 +7,12 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Services;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
 using Cyravex.Messaging;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModels;
 
 #endregion
 

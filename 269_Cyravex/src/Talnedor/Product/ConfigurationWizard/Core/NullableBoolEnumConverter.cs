@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Data;
 using Cyravex.Base.Services;
 using Cyravex.ServiceLocation;
-using Cyravex.Windows.Markup.EnumerationExtension;
 
 namespace Cyravex.Talnedor.Product.ConfigurationWizard.Core
 {

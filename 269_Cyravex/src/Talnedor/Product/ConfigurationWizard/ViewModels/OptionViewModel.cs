@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Log;
 using Cyravex.Base.Services;
 using Cyravex.Business.Model;
 using Cyravex.Collections;

@@ -1,4 +1,5 @@
 using Cyravex.ComponentModel;
+using Cyravex.Plugin;
 using System.Collections.Generic;
 
 namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2

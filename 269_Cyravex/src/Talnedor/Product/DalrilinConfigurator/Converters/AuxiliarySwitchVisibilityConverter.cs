@@ -5,7 +5,6 @@ using System.Windows.Data;
 using Cyravex.Business.ProductDefinition.Helper;
 using Cyravex.Business.Services;
 using Cyravex.ServiceLocation;
-using Cyravex.Talnedor.Product.DalrilinConfigurator.ViewModel.Nodes;
 
 namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Converters;
 

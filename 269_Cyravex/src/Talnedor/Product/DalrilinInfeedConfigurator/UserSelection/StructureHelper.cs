@@ -2,12 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Filters;
 using Cyravex.Graph;
-using Cyravex.Shared.Extensions;
-using Cyravex.Shared.FileSystem;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Model.UserSelectionConfiguratorIndirection;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Shared.Units;
 

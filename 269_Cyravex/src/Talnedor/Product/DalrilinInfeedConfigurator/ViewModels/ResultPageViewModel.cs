@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.Rendering;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.ViewModels;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.Rendering;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Core.Rendering;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Core.Rendering.Layout;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.Model;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection;

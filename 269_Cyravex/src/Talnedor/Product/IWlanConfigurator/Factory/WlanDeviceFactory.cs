@@ -117,7 +117,7 @@ internal class WlanDeviceFactory : DeviceFactory
     public override Article AddArticle(Rack rack, string slotName, string mlfb) =>
         throw new NotImplementedException("Device has not racks.");
 
-    protected override Device CreateDeviceInternal(Project project, string? name)
+    public override Device CreateDeviceInternal(Project project, string? name)
     {
         Device device = SolutionFactory.CreateDevice(name, DeviceType);
 

@@ -10,6 +10,7 @@ using Cyravex.Graph;
 using Cyravex.ServiceLocation;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.IWlanConfigurator.Helper
 {

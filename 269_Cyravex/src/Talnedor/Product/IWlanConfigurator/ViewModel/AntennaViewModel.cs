@@ -17,6 +17,7 @@ using Cyravex.Talnedor.Product.IWlanConfigurator.Model;
 using Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.IWlanConfigurator.ViewModel;
 

@@ -20,6 +20,7 @@ using Cyravex.Talnedor.Product.IWlanConfigurator.View.Popups;
 using Cyravex.Talnedor.Product.IWlanConfigurator.ViewModel.Popups;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.IWlanConfigurator.ViewModel
 {

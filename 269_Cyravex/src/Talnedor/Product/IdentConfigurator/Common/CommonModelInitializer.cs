@@ -10,7 +10,6 @@ using Cyravex.Talnedor.Product.IdentConfigurator.Controls;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
 using Cyravex.Talnedor.Product.IdentConfigurator.ViewModels;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.Data;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.Common;
 

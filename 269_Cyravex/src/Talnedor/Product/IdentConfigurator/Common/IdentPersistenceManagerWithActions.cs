@@ -9,7 +9,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.Data;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.Common

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Enums;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
@@ -11,7 +10,8 @@ using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Encoder;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
+using Cyravex.Windows;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.Controls
 {

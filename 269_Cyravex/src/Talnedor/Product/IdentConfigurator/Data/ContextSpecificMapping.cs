@@ -6,7 +6,6 @@ using Cyravex.Base.Services.Resources;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Services;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
 using Cyravex.Xml;
 

@@ -10,7 +10,6 @@ using Cyravex.Talnedor.Product.IdentConfigurator.Common.ArticleActions;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 using Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.TriggeredActions;
-using Cyravex.Talnedor.Product.IdentConfigurator.TriggerFactories;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication
 {

@@ -94,7 +94,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentFactory
         /// The new device gets this factory's DeviceType and is registered in the project through
         /// the solution graph.
         /// </summary>
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             Device device = SolutionFactory.CreateDevice(name, DeviceType);
             ProjectHelper.AddDevice(SolutionGraph, project, device);

@@ -87,7 +87,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentFactory
             throw new NotImplementedException("DviceType " + DeviceType + " does not support racks.");
         }
 
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             Device device = SolutionFactory.CreateDevice(name, DeviceType);
             ProjectHelper.AddDevice(SolutionGraph, project, device);

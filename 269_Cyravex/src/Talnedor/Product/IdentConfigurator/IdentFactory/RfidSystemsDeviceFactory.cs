@@ -107,7 +107,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentFactory
             return null;
         }
 
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             // The device is made current and added to the project before the core is built, so the
             // core and its triggered actions work on this device.

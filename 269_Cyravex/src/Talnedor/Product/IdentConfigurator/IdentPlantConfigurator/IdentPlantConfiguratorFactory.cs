@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Computing.Actions.Restore;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

@@ -1,4 +1,3 @@
-using Cyravex.Talnedor.Product.IdentConfigurator.Model.IdentPlant;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentPlantConfigurator;
 

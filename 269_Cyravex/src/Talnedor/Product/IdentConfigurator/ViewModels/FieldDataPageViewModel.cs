@@ -3,6 +3,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.ViewModels;
 

@@ -16,7 +16,6 @@ using Cyravex.Base.Settings;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using global::Talnedor.Base.UserSelection.Engine.Datenverwaltung.Klassen;
 using Cyravex.Business;
 using Cyravex.Business.Configuration;
 using Cyravex.Business.Model;

@@ -1,4 +1,3 @@
-using Cyravex.CyravexText.Data;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using Cyravex.Base.Printing;

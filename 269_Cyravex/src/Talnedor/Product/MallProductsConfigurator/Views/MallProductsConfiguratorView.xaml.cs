@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cyravex.Windows.Prism.Converters;
 
 namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Views
 {

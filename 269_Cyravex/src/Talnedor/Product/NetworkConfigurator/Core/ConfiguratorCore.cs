@@ -6,7 +6,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
-using Cyravex.Base.SelectionTool.GlobalConstants;
+using static Cyravex.Base.SelectionTool.GlobalConstants;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
@@ -32,6 +32,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using DeviceType = Cyravex.Business.SelectionTool.Model.DeviceType;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
@@ -496,7 +497,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
 		/// Missing coordinates and ZIndex become 0. The device is always marked placed and visible.
 		/// </summary>
 		public void SetPlacementInformation(
-			Base.Prism.SelectionTool.Commands.Business.NetworkingPlacementChangedCommand.PlacementTuple tuple)
+			Cyravex.Base.Prism.SelectionTool.Commands.Business.NetworkingPlacementChangedCommand.PlacementTuple tuple)
 		{
 			var networkProperties = GetNetworkProperties(tuple.Device);
 			networkProperties.Placement = true;

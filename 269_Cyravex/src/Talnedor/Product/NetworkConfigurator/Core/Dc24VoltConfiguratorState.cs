@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.ViewModels;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Views;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation.Properties;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator;

@@ -1,4 +1,4 @@
-using Cyravex.Base.SelectionTool.GlobalConstants;
+using static Cyravex.Base.SelectionTool.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;

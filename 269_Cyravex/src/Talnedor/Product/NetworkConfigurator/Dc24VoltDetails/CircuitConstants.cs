@@ -1,3 +1,5 @@
+using static Cyravex.Talnedor.Product.Texts;
+
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails
 {
     /// <summary>

@@ -15,6 +15,7 @@ using Cyravex.PropertyGrid;
 using Cyravex.ServiceLocation;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Controls;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.ViewModels;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails;
 

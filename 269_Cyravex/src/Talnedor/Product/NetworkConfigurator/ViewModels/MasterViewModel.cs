@@ -13,6 +13,8 @@ using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.DeviceChooser;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Views;
 using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
+using Cyravex.Windows;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels;
 
@@ -22,7 +24,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels;
 /// </summary>
 public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
 {
-    private readonly Base.Windows.Prism.Dialogs.IDialogService _dialogService;
+    private readonly Cyravex.Base.Windows.Prism.Dialogs.IDialogService _dialogService;
     private readonly IPopupService _popupService;
 
     #region Members
@@ -39,7 +41,7 @@ public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
 
     #region Constructors
 
-    public MasterViewModel(Base.Windows.Prism.Dialogs.IDialogService dialogService, ConfiguratorTypes configuratorType,
+    public MasterViewModel(Cyravex.Base.Windows.Prism.Dialogs.IDialogService dialogService, ConfiguratorTypes configuratorType,
         string moduleNameId) : base(moduleNameId, null, null)
     {
         _dialogService = dialogService;

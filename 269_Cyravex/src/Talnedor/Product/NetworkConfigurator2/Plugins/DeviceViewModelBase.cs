@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins
 {
     using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;

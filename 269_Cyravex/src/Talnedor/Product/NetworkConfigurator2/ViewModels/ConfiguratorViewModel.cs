@@ -24,7 +24,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.ViewModels
             SelectCommand = new DelegateCommand<string>(OnSelected);
         }
 
-        public DelegateCommand<string> SelectCommand { get; }
+        public Microsoft.Practices.Prism.Commands.DelegateCommand<string> SelectCommand { get; }
 
         public Selection GetSelection()
         {

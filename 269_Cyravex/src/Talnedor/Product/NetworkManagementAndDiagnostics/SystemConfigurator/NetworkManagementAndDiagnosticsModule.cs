@@ -18,6 +18,7 @@ using Cyravex.Text;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Modularity;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.SystemConfigurator;
 

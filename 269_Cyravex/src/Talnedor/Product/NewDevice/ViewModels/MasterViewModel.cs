@@ -16,6 +16,7 @@ using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Collections;
 using Cyravex.Logging;
 using Cyravex.Text;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 
 namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Cyravex.Base.Locale;
-using Cyravex.Base.Prism.Commands;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Prism.SelectionTool.Plugin.OtherDeviceConfigurator;
 using Cyravex.Base.Prism.SelectionTool.Commands;
@@ -25,6 +24,7 @@ using Cyravex.Transaction;
 using Cyravex.Windows.Prism;
 using Microsoft.Practices.Prism.Commands;
 using System.Collections.Generic;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
 {

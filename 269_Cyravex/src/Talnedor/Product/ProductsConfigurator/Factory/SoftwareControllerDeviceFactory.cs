@@ -129,7 +129,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.Factory
 			throw new NotImplementedException("Device has not racks.");
 		}
 
-		protected override Device CreateDeviceInternal(Project project, string name)
+		public override Device CreateDeviceInternal(Project project, string name)
 		{
 			var device = SolutionFactory.CreateDevice(name, DeviceType);
 

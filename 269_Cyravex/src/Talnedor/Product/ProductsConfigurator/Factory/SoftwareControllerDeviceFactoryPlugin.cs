@@ -9,6 +9,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
 using Cyravex.Plugin;
 using System.Collections.Generic;
+using IDeviceFactory = Cyravex.Business.SelectionTool.Services.IDeviceFactory;
 
 namespace Cyravex.Talnedor.Product.ProductsConfigurator.Factory
 {

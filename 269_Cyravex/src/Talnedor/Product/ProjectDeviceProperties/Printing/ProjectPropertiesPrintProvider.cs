@@ -5,10 +5,8 @@ using Cyravex.Base;
 using Cyravex.Base.Printing;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using Cyravex.Business.Configuration;
-using Cyravex.Business.Identification;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Product.Modules.ProjectDeviceProperties.Printing.ValueObjects;
-using Cyravex.Selectiontool.Product;
 using Cyravex.Base.Text;
 
 namespace Cyravex.Talnedor.Product.ProjectDeviceProperties.Printing

@@ -3,18 +3,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using Cyravex.Base;
 using Cyravex.Base.Printing;
-using Cyravex.Base.Printing.utility;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using Cyravex.Business.Configuration;
-using Cyravex.Business.Identification;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Product.Modules.ProjectDeviceProperties.Printing.ValueObjects;
-using Cyravex.Selectiontool.Product;
 using Cyravex.Talnedor.Base.UserSelection.Engine;
 using Cyravex.Text;
 using Cyravex.Base.Text;
-using Cyravex.Selectiontool.Product.Models;
 
 namespace Cyravex.Talnedor.Product.ProjectDeviceProperties.Printing
 {

@@ -23,7 +23,6 @@ using Cyravex.Shared.Units;
 using Cyravex.State;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.PsuConfigurator.Core;
-using Cyravex.Talnedor.Product.PsuConfigurator.Core.Commands;
 using Cyravex.Talnedor.Product.PsuConfigurator.Core.Compare;
 using Cyravex.Talnedor.Product.PsuConfigurator.Core.Compare.Service;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core;
@@ -36,6 +35,7 @@ using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.Regions;
 using System;
 using System.Linq;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator
 {

@@ -1,14 +1,12 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Product;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.ValueObjects;
 using Cyravex.Base.Services;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Resources;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
@@ -18,6 +16,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Text;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Helpers;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.ViewModels;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyravex.ComponentModel;
-using Cyravex.Data.Instrument;
 using Cyravex.Text;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Core;
@@ -10,10 +9,7 @@ using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Shared.IndustrialCommunication;
-using Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Core.Imports;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Base.Prism.SelectionTool.StatisticsGeneration;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
@@ -23,7 +19,6 @@ using Cyravex.Base.SelectionTool.States;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.RuntimeOptions;
 using Cyravex.Base.Services;
-using Cyravex.Base.SelectionTool.Services.TechnicalService;
 
 namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.ViewModels
 {

@@ -7,9 +7,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.Business.Filters;
 using Cyravex.Windows.Prism;
-using Cyravex.Talnedor.Base.Tracking.UserSelection;
 
 // ReSharper disable LocalizableElement
 

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core;
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 {
     /// <summary>

@@ -7,7 +7,6 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
 using Cyravex.Talnedor.Product.Sinumerik.Rules.Enforcers;
 using Cyravex.Talnedor.Product.Sinumerik.Rules.Investigators;
 using Cyravex.Talnedor.Product.Sinumerik.Rules.Rectifiers;
-using Cyravex.Talnedor.Product.Sinumerik.Rules.Rules;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Data;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Data;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;

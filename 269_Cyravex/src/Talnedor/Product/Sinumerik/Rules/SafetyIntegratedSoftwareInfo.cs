@@ -5,6 +5,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Helper;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 {

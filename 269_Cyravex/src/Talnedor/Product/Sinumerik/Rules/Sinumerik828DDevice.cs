@@ -7,7 +7,6 @@ using Cyravex.Plugin.MotionControl;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Helper;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.CncSoftware.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software.Structure;
-using Cyravex.Talnedor.Product.Sinumerik.Core.Shared;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.BasicDevice;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.CncSoftware.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Data;

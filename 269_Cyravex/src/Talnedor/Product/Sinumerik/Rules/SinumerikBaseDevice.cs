@@ -10,7 +10,6 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.Helper;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Model;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.CncSoftware.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software.Structure;
-using Cyravex.Talnedor.Sinumerik.Core;
 
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules;

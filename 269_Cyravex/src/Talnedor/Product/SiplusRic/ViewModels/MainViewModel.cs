@@ -1,5 +1,4 @@
 using Cyravex.Base.SelectionEngine;
-using Cyravex.Base.SelectionEngine.Wpf;
 using Cyravex.Base.SelectionEngine.Wpf.Services;
 using Cyravex.Base.SelectionEngine.Wpf.ViewModel;
 using Cyravex.Base.Windows.Prism;

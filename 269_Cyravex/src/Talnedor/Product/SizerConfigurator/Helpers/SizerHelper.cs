@@ -12,7 +12,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.Settings;
-using Cyravex.Business.GlobalConstants;
+using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;

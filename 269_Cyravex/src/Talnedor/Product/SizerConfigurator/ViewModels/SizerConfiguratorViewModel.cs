@@ -16,6 +16,7 @@ using Cyravex.Windows.Prism;
 using Cyravex.Text;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Win32;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Talnedor.Product.SizerConfigurator.ViewModels
 {

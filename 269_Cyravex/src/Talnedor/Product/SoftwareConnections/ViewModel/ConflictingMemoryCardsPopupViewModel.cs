@@ -4,13 +4,11 @@ namespace Cyravex.Talnedor.Product.SoftwareConnections.ViewModel
     using System.Globalization;
     using System.Windows;
     using Business.SelectionTool.Model;
-    using Business.SelectionTool.Model.Devices;
     using Business.SelectionTool.Model.Extensions;
     using Business.SelectionTool.Services;
     using Microsoft.Practices.Prism.Mvvm;
     using SelectionTool.Product.SoftwareConnections.ViewModel;
     using Product.SiplusRic;
-    using Platform.ExceptionHandling;
     using ViewModel.Master;
     using Windows.Prism.Popup;
     using Cyravex.Base.Prism.SelectionTool;

@@ -4,11 +4,10 @@ namespace Cyravex.Talnedor.Product.SoftwarePackageConfigurator.ViewModels
     using System.Collections.Specialized;
     using System.Collections.Generic;
     using System.Linq;
-    using Base.Locale;
-    using Base.SelectionEngine;
-    using Base.Tracking;
-    using Base.Windows.Prism;
-    using Base.Windows.Prism.Dialogs;
+    using Cyravex.Base.Locale;
+    using Cyravex.Base.SelectionEngine;
+    using Cyravex.Base.Windows.Prism;
+    using Cyravex.Base.Windows.Prism.Dialogs;
     using Business.SelectionTool.Model;
     using Business.SelectionTool.Services;
     using Business.SelectionTool.States;

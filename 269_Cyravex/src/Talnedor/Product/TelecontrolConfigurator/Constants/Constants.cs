@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyravex.Business.SelectionTool.Model.Mlfbs.Telecontrol;
 
 namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Constants;
 

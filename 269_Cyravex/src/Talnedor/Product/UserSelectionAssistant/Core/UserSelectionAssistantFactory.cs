@@ -19,7 +19,6 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Collections.Generic;
-using Cyravex.Product.Dalrilin.Configurator.Models.Business;
 using Cyravex.SelectionTool.Product.Modules.UserSelectionAssistant;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

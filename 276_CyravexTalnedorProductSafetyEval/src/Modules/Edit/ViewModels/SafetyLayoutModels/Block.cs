@@ -148,7 +148,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
             var visitor = new FindParentFunctionVisitor(TwoChannelGroup);
             _explorer.Root.Accept(visitor);
             var function = visitor.Parent;
-            ((DelegateCommand<object>)_navigation.DeleteCommand).Execute(null);
+            _navigation.DeleteCommand.Execute();
 
             // The function is found again by id in the current root, and the navigation then
             // selects it.
@@ -169,12 +169,12 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Modules.Edit.ViewMode
                 return false;
             }
 
-            if (selectedArticle.EnabledForDetection && TwoChannelGroup.SubsystemType == SubsystemType.SensorSubsystem)
+            if (selectedArticle.EnabledForDetection && TwoChannelGroup.SubsystemType == SubsystemType.Detection)
             {
                 return true;
             }
 
-            if (selectedArticle.EnabledForReaction && TwoChannelGroup.SubsystemType == SubsystemType.ExternalDeviceMonitoring)
+            if (selectedArticle.EnabledForReaction && TwoChannelGroup.SubsystemType == SubsystemType.Reaction)
             {
                 return true;
             }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Cyravex.Business;
-using Cyravex.Business.SelectionTool.SelectionAlgorithm.Filter;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Product.Dalrilin.Configurator.Data.DeviceTypeSpecific;

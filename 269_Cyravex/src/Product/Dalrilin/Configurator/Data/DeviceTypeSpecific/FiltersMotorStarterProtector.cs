@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using Cyravex.Business;
-using Cyravex.Business.SelectionTool.SelectionAlgorithm.Filter;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Product.Dalrilin.Configurator.Data.DeviceTypeSpecific;

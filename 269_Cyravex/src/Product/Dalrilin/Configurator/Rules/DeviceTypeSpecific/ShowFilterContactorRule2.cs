@@ -1,5 +1,4 @@
 using Cyravex.Business.InferenceEngine;
-using Cyravex.Business.ProductDefinition.FilterDefinition;
 using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.Product.Dalrilin.Configurator.Facts.Filter;
 

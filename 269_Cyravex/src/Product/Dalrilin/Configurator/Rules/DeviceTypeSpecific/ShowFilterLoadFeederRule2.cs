@@ -1,5 +1,4 @@
 using Cyravex.Business.InferenceEngine;
-using Cyravex.Business.ProductDefinition.FilterDefinition;
 using Cyravex.Product.Dalrilin.Configurator.Facts.Filter;
 
 namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific

@@ -12,7 +12,6 @@ using Cyravex.Business.Services;
 using Cyravex.Business.ValueObjects;
 using Cyravex.Logging;
 using Cyravex.ServiceLocation;
-using Cyravex.Text.Migration;
 using static Cyravex.Logging.GLog;
 
 namespace Cyravex.SelectionTool.Product.MigrationWizard.Views.Converters

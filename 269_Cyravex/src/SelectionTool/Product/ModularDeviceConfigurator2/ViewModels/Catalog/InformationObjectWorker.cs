@@ -1,7 +1,5 @@
 using Cyravex.Base.SelectionTool.Globalization;
-using Cyravex.Base.SelectionTool.ViewModel.Product;
 using Cyravex.Base.Tracking;
-using Cyravex.Business.SelectionTool.Context;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;
@@ -12,20 +10,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Cyravex.Business.SelectionTool.Model.Readers;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.CustomExceptions;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.EventArgs;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.Logging;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.Types;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.ListViewArticleInformation;
 using Cyravex.Base.ValueObjects.ModuleAccessories;
-using Cyravex.Calculation;
-using Cyravex.Calculation.Qr;
-using Cyravex.Shared.Threading;
-using Cyravex.Windows.Controls.List;
-using Cyravex.Windows.Input;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Catalog
 {

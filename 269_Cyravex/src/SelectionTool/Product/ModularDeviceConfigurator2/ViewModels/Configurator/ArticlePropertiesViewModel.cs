@@ -10,7 +10,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Logging;
-using Cyravex.Platform;
 using Cyravex.PropertyGrid;
 using Cyravex.SelectionTool.Business.Filters.ArticlePropertiesFilter;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
@@ -23,6 +22,8 @@ using Cyravex.ServiceLocation;
 using Cyravex.Windows.Controls.PropertyGrid;
 using Cyravex.Windows.Prism;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ViewModels;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Configurator;
 

@@ -17,12 +17,12 @@ using Cyravex.Collections.Generic;
 using Cyravex.ComponentModel;
 using Cyravex.DesignPatterns;
 using Cyravex.Logging;
-using Cyravex.Sequences;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.ValueObjects;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Configurator.Details;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ViewModels;
 using Rack = Cyravex.Business.SelectionTool.Model.Rack;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Configurator;

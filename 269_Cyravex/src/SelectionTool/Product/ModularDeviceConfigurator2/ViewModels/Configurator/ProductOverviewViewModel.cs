@@ -1,15 +1,11 @@
-using Cyravex.Base.DeviceDefinition;
-using Cyravex.Base.DeviceSelection;
 using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Interfaces;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.DeviceCreation.AccessorySelection;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Tasks;
-using Cyravex.Base.Units;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Business.ProductDefinition;
 using Cyravex.Business.SelectionTool;
@@ -33,6 +29,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Connections;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Configurator;
 

@@ -13,7 +13,6 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Collections.Generic;
-using Cyravex.Shared.Properties;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;

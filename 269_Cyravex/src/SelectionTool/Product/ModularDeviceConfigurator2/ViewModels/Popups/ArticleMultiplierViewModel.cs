@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleProperties.Values;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.BaseObjectTypes;
 using Cyravex.Shared.Units;
 using Microsoft.Practices.Prism.Commands;
 

@@ -1,6 +1,7 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ValueObjects;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ViewModels;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups
 {

@@ -1,5 +1,6 @@
 using System;
 using Cyravex.Base.Windows.Prism;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups
 {

@@ -22,6 +22,8 @@ using System.Linq;
 using System.Windows;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
 using Cyravex.Windows.Prism;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups;
 
@@ -38,7 +40,7 @@ public class IoLinkEditorViewModel : BasePopupViewModel
     private ObservableCollection<IoLinkListViewModel> _ioLinkListDevices;
     private int _mainPort;
     private Article _masterArticle;
-    private Cyravex.Base.Windows.Prism.BasePopupViewModel _popupArea;
+    private Cyravex.Windows.Prism.Popup.BasePopupViewModel _popupArea;
     private IoLinkItemViewModel _selectedItem;
 
     #endregion
@@ -77,7 +79,7 @@ public class IoLinkEditorViewModel : BasePopupViewModel
         }
     }
 
-    public Cyravex.Base.Windows.Prism.BasePopupViewModel PopupArea
+    public Cyravex.Windows.Prism.Popup.BasePopupViewModel PopupArea
     {
         get => _popupArea;
         set

@@ -1,6 +1,5 @@
 using Cyravex.Base.SelectionTool.Printing;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using Cyravex.Base.Windows.Prism.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Logging;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Cyravex.Base.Locale;
-using Cyravex.Base.Model.PropertyValue;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
@@ -12,7 +11,6 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
-using Cyravex.Base.SelectionTool.Extensions;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Services;
@@ -23,7 +21,6 @@ using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Data;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
@@ -37,6 +34,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups;
 
@@ -77,7 +75,7 @@ public class SlavesEditorViewModel : BasePopupViewModel
     private string _errorText;
     private IEnumerable<SlaveViewModel> _initalSlaves;
     private Article _masterArticle;
-    private Cyravex.Base.Windows.Prism.BasePopupViewModel _popupArea;
+    private Cyravex.Windows.Prism.Popup.BasePopupViewModel _popupArea;
     private ObservableCollection<SlaveViewModel> _slaves;
     private SlaveViewModel _slaveToChange;
 
@@ -138,12 +136,12 @@ public class SlavesEditorViewModel : BasePopupViewModel
     /// <summary>
     ///     Gets or sets the open slaves chooser command.
     /// </summary>
-    public DelegateCommand<SlaveViewModel> OpenSlavesChooserCommand { get; set; }
+    public Microsoft.Practices.Prism.Commands.DelegateCommand<SlaveViewModel> OpenSlavesChooserCommand { get; set; }
 
     /// <summary>
     ///     Gets or sets the remove slave command.
     /// </summary>
-    public DelegateCommand<SlaveViewModel> RemoveSlaveCommand { get; set; }
+    public Microsoft.Practices.Prism.Commands.DelegateCommand<SlaveViewModel> RemoveSlaveCommand { get; set; }
 
     #endregion
 
@@ -170,7 +168,7 @@ public class SlavesEditorViewModel : BasePopupViewModel
     /// <summary>
     ///     Gets or sets the popup area.
     /// </summary>
-    public Cyravex.Base.Windows.Prism.BasePopupViewModel PopupArea
+    public Cyravex.Windows.Prism.Popup.BasePopupViewModel PopupArea
     {
         get => _popupArea;
         set

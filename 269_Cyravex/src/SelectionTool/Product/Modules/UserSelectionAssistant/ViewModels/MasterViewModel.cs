@@ -16,14 +16,14 @@ using Cyravex.ComponentModel;
 using Cyravex.Messaging;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.UserSelectionAssistant.Core;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Configurator.JuntionBox.Rules;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Configurator.Rules;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
+using Cyravex.Base.Prism.SelectionTool.Services;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.Modules.UserSelectionAssistant.ViewModels;
 

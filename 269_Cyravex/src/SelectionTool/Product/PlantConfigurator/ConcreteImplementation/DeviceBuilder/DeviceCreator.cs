@@ -24,7 +24,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 	using Cyravex.Talnedor.Base.UserSelection.Engine.ValueObjects;
 	using Cyravex.XGraph;
 
-	using Constants = SelectionTool.Product.PlantConfigurator.Constants;
+	using Constants = Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.Constants;
 	using StructureHelper = SelectionTool.Product.PlantConfigurator.Helper.StructureHelper;
 	using UserSelectionPlantConfiguratorHelper = SelectionTool.Product.PlantConfigurator.Helper.UserSelectionPlantConfiguratorHelper;
 

@@ -5,8 +5,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto;
 using Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto.Helper;
-using Cyravex.SelectionTool.Business.Rules.ET200_SP.Model;
-using Cyravex.SelectionTool.Product.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

@@ -20,7 +20,6 @@ using Cyravex.Collections;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation.Dc24Volt;
 using Cyravex.ServiceLocation;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Configurator;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.Net;
 using Cyravex.Shared.FeatureFlag;

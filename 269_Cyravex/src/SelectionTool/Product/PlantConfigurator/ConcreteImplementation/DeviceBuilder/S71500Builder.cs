@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Calculation;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ValueObjects;
 using System.Linq;

@@ -1,16 +1,9 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections.Generic;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Base;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Model.UserSelection.Result;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Configuration;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ValueObjects;
-using Cyravex.Talnedor.Base.UserSelection.Result.Model;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Helper.HardwareStructure;
-using Cyravex.Talnedor.Base.UserSelection.Result.Service;
-using Cyravex.SelectionTool.Product.PlantConfigurator.Input;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.DeviceBuilder
 {

@@ -4,7 +4,7 @@ using Cyravex.Graph;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using RD.TST.Business.Services;
+using Cyravex.Business.Services;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions;
 

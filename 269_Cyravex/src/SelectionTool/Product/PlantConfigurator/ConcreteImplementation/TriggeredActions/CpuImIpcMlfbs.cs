@@ -4,7 +4,7 @@ using Cyravex.Graph;
 using Cyravex.Business.SelectionTool.Specific.IPC;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using RD.TST.Business.Services;
+using Cyravex.Business.Services;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions;
 

@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
-using Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions.Base;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using RD.TST.Business.Services;
+using Cyravex.Business.Services;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Shared.Units;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Rule;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions {
     /// <summary>

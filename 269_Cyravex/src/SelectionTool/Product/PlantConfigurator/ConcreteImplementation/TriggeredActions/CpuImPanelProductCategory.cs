@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyravex.Collections.Generic;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Rule;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions {
     internal class CpuImPanelProductCategory : CpuImPanelBase {

@@ -5,7 +5,6 @@ using Cyravex.Graph;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Rule;
 using System.Collections;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 

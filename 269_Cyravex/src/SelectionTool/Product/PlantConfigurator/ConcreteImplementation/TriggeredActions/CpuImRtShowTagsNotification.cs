@@ -4,7 +4,6 @@ using Cyravex.Graph;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Rule;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions {
     /// <summary>

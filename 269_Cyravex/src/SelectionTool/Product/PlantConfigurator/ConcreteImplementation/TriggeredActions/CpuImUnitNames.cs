@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Graph;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Rule;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions {
     /// <summary>

@@ -2,11 +2,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Business.SelectionTool.Specific.Dc24Volt;
+    using Cyravex.Business.SelectionTool.Specific.Dc24Volt;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Model;
-    using UserSelection.ConstantLists;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Fills option lists and defaults on every page whenever the plant configuration is triggered.

@@ -3,7 +3,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     using System.Collections.Generic;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Shows the no-IPC disclaimer only when a software controller is chosen and no IPC order

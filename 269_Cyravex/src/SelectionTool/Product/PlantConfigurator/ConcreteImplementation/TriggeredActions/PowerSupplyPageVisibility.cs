@@ -3,7 +3,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     using System.Collections.Generic;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Shows or hides the four power-supply options together, so none of them stays visible on its

@@ -2,10 +2,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Business.SelectionTool.Specific.Dc24Volt;
+    using Cyravex.Business.SelectionTool.Specific.Dc24Volt;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Rebuilds the product line list whenever input voltage or redundancy changes, so only lines

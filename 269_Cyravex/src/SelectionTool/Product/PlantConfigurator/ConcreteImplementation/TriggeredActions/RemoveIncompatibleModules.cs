@@ -1,12 +1,12 @@
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions
 {
     using System.Collections.Generic;
-    using Business.SelectionTool.Specific.IoSystems.Sp;
+    using Cyravex.Business.SelectionTool.Specific.IoSystems.Sp;
     using Collections;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Drops decentral modules that cannot run on Profibus when the fieldbus changes.

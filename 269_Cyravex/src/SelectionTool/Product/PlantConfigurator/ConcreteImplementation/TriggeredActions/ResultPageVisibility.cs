@@ -4,8 +4,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     using System.Linq;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Shows the result page only once the selection is complete enough to calculate.

@@ -4,7 +4,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     using System.Linq;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Keeps each ASi unit linked to a composition that can still be a target, or clears the link.

@@ -3,8 +3,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     using System.Collections.Generic;
     using Graph;
     using Helper;
-    using Tst.Base.UserSelection.Engine.Helper;
-    using Tst.Base.UserSelection.Engine.Model;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
+    using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
     /// <summary>
     /// Shared logic for collecting the compositions an ASi unit may connect to.

@@ -18,6 +18,7 @@ using Cyravex.Talnedor.Product.ProductSearch.ValueObjects;
 using Cyravex.TstCloud.Business.Web.Models.Search;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Product.ProductSearch.ViewModels.Popup
 {

@@ -16,13 +16,12 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.DeviceCreation;
 using Cyravex.ComponentModel;
 using Cyravex.DesignPatterns;
-using Cyravex.Net.Common.Value;
 using Cyravex.SelectionTool.Product.SoftwareConnections.Model;
-using Cyravex.SelectionTool.Product.SoftwareConnections.View;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel.Master
 {

@@ -11,6 +11,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Windows.Prism;
 using JetBrains.Annotations;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Details
 {

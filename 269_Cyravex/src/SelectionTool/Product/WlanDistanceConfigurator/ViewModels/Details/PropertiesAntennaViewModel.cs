@@ -21,6 +21,8 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Windows.Prism;
 using JetBrains.Annotations;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Details
 {

@@ -21,6 +21,8 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Windows.Prism;
 using Cyravex.Text;
 using Cyravex.SelectionTool.Product.WlanDistanceConfigurator.WlanDistanceConfigurator;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Details
 {

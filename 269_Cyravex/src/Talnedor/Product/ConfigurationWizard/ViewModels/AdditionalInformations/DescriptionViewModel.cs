@@ -1,6 +1,5 @@
 using System;
 using Cyravex.Base;
-using Cyravex.Base.Log;
 using Cyravex.Logging;
 using Cyravex.Windows;
 using Cyravex.Windows.Prism;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Cyravex.Base.AppComponents;
-using Cyravex.Base.Log;
 using Cyravex.Base.Services;
 using Cyravex.Talnedor.Product.ConfigurationWizard.Core;
 using Cyravex.Windows.Prism;

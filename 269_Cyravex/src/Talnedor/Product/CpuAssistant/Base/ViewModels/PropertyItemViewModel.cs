@@ -12,6 +12,7 @@ using Cyravex.Windows.Controls.PropertyGrid;
 using Cyravex.Windows.Prism;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.PropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels
 {

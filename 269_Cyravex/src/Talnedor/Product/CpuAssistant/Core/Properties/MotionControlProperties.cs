@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Business.SelectionTool.Accessor.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;
-using Cyravex.CpuAssistant.Core.ValueObjects;
 using Cyravex.PropertyGrid;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels;

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using Cyravex.Business.Model;
-using Cyravex.Business.SelectionTool.BusinessObjects.Specific;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Plugin.Product.ElectricalSettings;
@@ -14,7 +13,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Helper;
 using Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Model;
 using Cyravex.Talnedor.Product.Dalrilin.MainCircuit;
 using ConductorMaterial = Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial;
@@ -49,8 +47,6 @@ using ILoadDefaultsUl = Cyravex.Plugin.Product.ElectricalSettings.ILoadDefaultsU
 using MainCircuitEnvironment = Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder.IInternalMainCircuitEnvironment;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
-using Cyravex.Base.SelectionTool.MainCircuit.Validation;
-using Cyravex.Shared.Extensions;
 
 namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
 {

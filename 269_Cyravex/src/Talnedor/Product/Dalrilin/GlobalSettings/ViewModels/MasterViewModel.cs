@@ -9,7 +9,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Views.ReworkStand;
 using Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core;
 using System.Collections.Generic;
 using Cyravex.Talnedor.Base.UserSelection.Engine;

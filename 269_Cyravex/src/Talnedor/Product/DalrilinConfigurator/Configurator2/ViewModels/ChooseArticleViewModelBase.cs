@@ -14,7 +14,6 @@ using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
-using Cyravex.Fluid.Controls.SelectionInfoDisplayCell;
 using Cyravex.Product.Dalrilin.Configurator;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Product.DalrilinConfigurator.Core;

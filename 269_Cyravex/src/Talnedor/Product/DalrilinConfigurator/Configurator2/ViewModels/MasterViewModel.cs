@@ -14,7 +14,6 @@ using Cyravex.Product.Dalrilin.Configurator;
 using Cyravex.Product.Dalrilin.Configurator.Data;
 using Cyravex.Shared.FeatureFlag;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
-using Cyravex.Talnedor.Product.DalrilinConfigurator.Engine;
 using Cyravex.Windows.Prism.Popup;
 
 namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2.ViewModels

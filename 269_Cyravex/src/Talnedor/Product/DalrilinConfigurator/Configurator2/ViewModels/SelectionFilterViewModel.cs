@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Product.Dalrilin.Configurator;
-using Cyravex.Talnedor.Product.DalrilinConfigurator.Helpers;
 
 namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2.ViewModels
 {

@@ -10,7 +10,6 @@ using Cyravex.Product.Dalrilin.Configurator;
 using Cyravex.Product.Dalrilin.Configurator.Data;
 using Cyravex.Shared.FeatureFlag;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
-using Cyravex.Talnedor.Product.DalrilinConfigurator.Engine;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 

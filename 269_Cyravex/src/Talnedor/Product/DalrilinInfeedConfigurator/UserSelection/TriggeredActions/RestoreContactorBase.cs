@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Shared.Extensions;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.Model;
 
 namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection.TriggeredActions

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyravex.Common.Localization.Extensions;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.IO;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
-using Cyravex.Talnedor.Product.IdentConfigurator.Properties;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 

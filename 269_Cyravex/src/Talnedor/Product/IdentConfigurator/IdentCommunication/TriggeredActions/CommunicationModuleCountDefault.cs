@@ -9,7 +9,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
-using Cyravex.Utils;
 
 namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.TriggeredActions
 {

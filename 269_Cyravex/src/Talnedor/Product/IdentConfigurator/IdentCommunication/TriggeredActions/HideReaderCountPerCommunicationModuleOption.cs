@@ -5,7 +5,6 @@ using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ModelFactory;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;

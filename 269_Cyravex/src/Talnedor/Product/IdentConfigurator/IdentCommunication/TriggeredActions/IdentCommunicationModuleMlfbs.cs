@@ -7,7 +7,6 @@ using Cyravex.Business;
 using Cyravex.Collections;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common;
-using Cyravex.Talnedor.Product.IdentConfigurator.Models.UserSelection;
 using Cyravex.Talnedor.Base.UserSelection.Engine;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using System.Collections.Generic;

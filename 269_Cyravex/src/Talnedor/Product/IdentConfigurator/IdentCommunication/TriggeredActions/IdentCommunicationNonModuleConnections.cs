@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common;
-using Cyravex.Talnedor.Product.IdentConfigurator.Configurators;
 using Cyravex.Talnedor.Base.UserSelection.Engine;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using System.Collections.Generic;

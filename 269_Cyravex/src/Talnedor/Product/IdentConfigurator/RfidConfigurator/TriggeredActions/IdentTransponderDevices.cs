@@ -7,7 +7,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
-using Cyravex.Talnedor.Product.IdentConnector.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,13 +1,11 @@
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Talnedor.Base.SelectionTool.Common;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions;
 using Cyravex.Talnedor.Product.IdentConfigurator.Core;
 using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
 using Cyravex.Talnedor.Product.IdentConfigurator.ValueObjects;
-using Cyravex.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;

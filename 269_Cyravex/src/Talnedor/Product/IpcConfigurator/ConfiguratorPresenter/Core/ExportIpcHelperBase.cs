@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Data;
-using Cyravex.Business.Media;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Ipc;
 using Cyravex.Business.ProductDefinition.Model.Prices;
-using Cyravex.Business.SelectionTool.Media;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Printing.ValueObjects;

@@ -6,7 +6,6 @@ using Cyravex.Business.ProductDefinition.Helper.Ipc;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.ProductDefinition.Model.Prices;
 using Cyravex.Business.ProductDefinition.Model.Structure;
-using Cyravex.Images;
 using Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Printing.ValueObjects;
 using Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ValueObjects;
 using Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ViewModels;

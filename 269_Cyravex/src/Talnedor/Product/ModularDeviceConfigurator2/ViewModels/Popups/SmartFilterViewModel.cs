@@ -4,6 +4,7 @@ using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details;
 using BasePopupViewModel = Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.BasePopupViewModel;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.ViewModels.Popups;
 

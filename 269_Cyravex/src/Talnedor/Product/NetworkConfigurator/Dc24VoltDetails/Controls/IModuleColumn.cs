@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Controls
 {

@@ -15,7 +15,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
-using Cyravex.Base.SelectionTool.GlobalConstants;
+using static Cyravex.Base.SelectionTool.GlobalConstants;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.Base.Services;
@@ -35,11 +35,11 @@ using Cyravex.Text;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Views;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Dialogs;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Services;
 using Cyravex.Windows.DragAndDrop;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 {

@@ -4,17 +4,14 @@ using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Base.SelectionTool.Extensions;
 using Cyravex.Base.Windows.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.ComponentModel;
-using Cyravex.Core;
 using Cyravex.DesignPatterns;
 using Cyravex.Graph;
-using Cyravex.Service;
 using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
@@ -25,6 +22,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 {

@@ -4,7 +4,6 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 {
     #region Using directives
 
-    using Cyravex.Base.Resources;
     using Cyravex.Base.Text;
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Windows.Controls.PropertyGrid;

@@ -1,4 +1,4 @@
-using Cyravex.Base.Data;
+using Cyravex.Data;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.SelectionTool.Helper;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Prism.Commands;
-using Cyravex.Business.SelectionTool.Core;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Model.Helper;
@@ -17,8 +16,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Newtonsoft.Json.Linq;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation.Popups;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Configurator;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Popups;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 {

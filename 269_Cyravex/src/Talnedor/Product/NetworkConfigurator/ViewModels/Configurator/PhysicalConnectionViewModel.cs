@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Helper;
-using Cyravex.Base.SelectionTool.GlobalConstants;
+using static Cyravex.Base.SelectionTool.GlobalConstants;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Graph;

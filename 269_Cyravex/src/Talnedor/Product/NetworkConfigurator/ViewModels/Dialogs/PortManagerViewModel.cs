@@ -1,4 +1,3 @@
-using Microsoft.Practices.Prism.Composition;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -232,8 +232,8 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Views.Behaviors
             // size instead of the constraint.
             _contentPresenter.Measure(_contentPresenter.RenderSize);
 
-            if (DoubleExtension.Equal(_contentPresenter.RenderSize.Width, 0) ||
-                DoubleExtension.Equal(_contentPresenter.RenderSize.Height, 0))
+            if (DoubleExtensions.Equal(_contentPresenter.RenderSize.Width, 0) ||
+                DoubleExtensions.Equal(_contentPresenter.RenderSize.Height, 0))
                 return _contentPresenter.RenderSize;
 
             return constraint;

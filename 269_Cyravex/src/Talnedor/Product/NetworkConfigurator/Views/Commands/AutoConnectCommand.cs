@@ -9,7 +9,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections.Generic;
-using Cyravex.Graph.Collections;
 using Cyravex.SelectionTool.Business.Calculation.Dc24Volt;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 

@@ -19,7 +19,6 @@ using Cyravex.Business.SelectionTool.Services;
 
 using Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.Shared.ViewModels;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
-using Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.Data;
 
 using Cyravex.Collections.Generic;
 using Cyravex.ComponentModel;

@@ -1,7 +1,6 @@
 using Cyravex.Base;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;

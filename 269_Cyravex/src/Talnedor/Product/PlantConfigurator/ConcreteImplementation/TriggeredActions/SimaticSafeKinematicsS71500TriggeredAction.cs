@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation;
-using Cyravex.ModelPatterns;
 using Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

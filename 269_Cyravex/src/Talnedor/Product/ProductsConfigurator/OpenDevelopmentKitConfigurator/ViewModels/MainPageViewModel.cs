@@ -1,5 +1,4 @@
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Common;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

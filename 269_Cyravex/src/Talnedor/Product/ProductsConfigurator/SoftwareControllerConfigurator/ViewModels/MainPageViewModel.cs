@@ -15,6 +15,7 @@ using Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfigurat
 using Cyravex.Talnedor.Product.ProductsConfigurator.ValueObjects;
 using Cyravex.Windows.Prism;
 using Microsoft.Practices.Prism.Commands;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfigurator.ViewModels
 {
@@ -85,7 +86,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfig
         /// <summary>
         /// Gets the command that navigates to the IPC configurator using the current IPC.
         /// </summary>
-        public DelegateCommand<string> GotToIpcConfiguratorCommand { get; }
+        public Microsoft.Practices.Prism.Commands.DelegateCommand<string> GotToIpcConfiguratorCommand { get; }
 
         /// <summary>
         /// Gets the <see cref="TextOptionViewModel" /> to use as read-only value for the main page option 'IsIpcConfigurationValid'.

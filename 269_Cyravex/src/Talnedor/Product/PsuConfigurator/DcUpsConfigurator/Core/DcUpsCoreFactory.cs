@@ -16,7 +16,6 @@ using Cyravex.Business.Configuration;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Logging;
-using Cyravex.Shared.Extensions;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.PsuConfigurator.Core.Compare.Service;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calculation;

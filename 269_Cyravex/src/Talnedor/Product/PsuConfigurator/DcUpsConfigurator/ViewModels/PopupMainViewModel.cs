@@ -45,9 +45,9 @@ internal class PopupMainViewModel : BasePopupViewModel
     private readonly ITextProvider<string> _programTextProvider;
     private readonly IConfiguration _configuration;
     private readonly ConfigurationChangedDelegate _configurationChangedHandler;
-    private readonly Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService _infoWaitingPopUpService;
-    private readonly Base.Windows.Prism.Dialogs.IDialogService? _dialogService;
-    private readonly Base.SelectionTool.Printing.IPrintManager _printManager;
+    private readonly Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService _infoWaitingPopUpService;
+    private readonly Cyravex.Base.Windows.Prism.Dialogs.IDialogService? _dialogService;
+    private readonly Cyravex.Base.SelectionTool.Printing.IPrintManager _printManager;
     private readonly IDcUpsTechnicalCompareService _dcUpsTechnicalCompareService;
     private readonly DcUpsCalculator _dcUpsCalculator;
     private readonly ComparisonFactory _comparisonFactory;
@@ -109,10 +109,10 @@ internal class PopupMainViewModel : BasePopupViewModel
         ConfigurationChangedDelegate configurationChangedHandler,
         ICommercialService commercialService,
         Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService infoWaitingPopUpService,
-        Base.Windows.Prism.Dialogs.IDialogService? dialogService,
-        Base.SelectionTool.Printing.IPrintManager printManager,
-        Base.Services.Formatters.IMlfbFormatterProvider mlfbFormatterProvider,
-        Base.Locale.ILocaleAppComponent localeAppComponent,
+        Cyravex.Base.Windows.Prism.Dialogs.IDialogService? dialogService,
+        Cyravex.Base.SelectionTool.Printing.IPrintManager printManager,
+        Cyravex.Base.Services.Formatters.IMlfbFormatterProvider mlfbFormatterProvider,
+        Cyravex.Base.Locale.ILocaleAppComponent localeAppComponent,
         IDcUpsTechnicalCompareService dcUpsTechnicalCompareService)
     {
         _device = device;
@@ -257,7 +257,7 @@ internal class PopupMainViewModel : BasePopupViewModel
     /// Builds a second, off-screen comparison with the state chosen in the visible one, so the
     /// exported table matches what the user saw.
     /// </summary>
-    private async Task<System.Collections.Generic.IList<Base.Printing.IPrintProvider>> PrintProviderForComparison(
+    private async Task<System.Collections.Generic.IList<Cyravex.Base.Printing.IPrintProvider>> PrintProviderForComparison(
         CompareState comparePresenterState)
     {
         var printProvider = new System.Collections.Generic.List<Base.Printing.IPrintProvider>();
@@ -316,7 +316,7 @@ internal class PopupMainViewModel : BasePopupViewModel
         base.Dispose();
     }
 
-    private void OnPropertyGridItemChanged(object? sender, Base.Prism.SelectionTool.BaseModules.PropertyGridItems.PropertyGridItemChangedEventArgs e)
+    private void OnPropertyGridItemChanged(object? sender, Cyravex.Base.Prism.SelectionTool.BaseModules.PropertyGridItems.PropertyGridItemChangedEventArgs e)
     {
         UpdateResults();
     }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
 {

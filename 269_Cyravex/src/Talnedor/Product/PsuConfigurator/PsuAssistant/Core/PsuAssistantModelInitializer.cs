@@ -1,7 +1,6 @@
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
 {
     using Cyravex.Base.SelectionTool.Settings;
-    using Cyravex.Base.Prism.SelectionTool.Core;
     using Cyravex.Graph;
     using Cyravex.Messaging;
     using Cyravex.Talnedor.Base.UserSelection.Engine.Core;

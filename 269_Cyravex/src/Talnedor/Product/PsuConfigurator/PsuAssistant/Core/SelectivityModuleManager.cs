@@ -7,6 +7,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
 using Cyravex.Shared.Units;
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
 {

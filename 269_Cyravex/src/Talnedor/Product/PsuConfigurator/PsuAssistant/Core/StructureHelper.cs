@@ -1,4 +1,4 @@
-using Cyravex.Business.SelectionTool.Model.DeviceTypes;
+using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using System;
@@ -6,14 +6,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Plugin;
 using Cyravex.Graph;
-using Cyravex.Shared.Entities;
 using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.Buffer;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.DcUsv;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Common;
+using IGraph = Cyravex.Graph.IGraph;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Popups;
 using Cyravex.Collections.Generic;
 using Cyravex.Windows;
-using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Popups.Controls;
 using Cyravex.Base.Printing;
 using Cyravex.Business.Configuration;
 using Cyravex.Text;

@@ -3,6 +3,7 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.Sidoor.Core.ConfigurationValidation;
 using Cyravex.Talnedor.Product.Sidoor.Core.Models;
+using Slot = Cyravex.Talnedor.Product.Sidoor.Core.Models.Slot;
 
 namespace Cyravex.Talnedor.Product.Sidoor.Core.Catalog
 {

@@ -5,7 +5,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Talnedor.Product.Sidoor.Core.ConfigurationValidation;
 using Cyravex.Talnedor.Product.Sidoor.Core.Models;
 using Cyravex.Talnedor.Product.Sidoor.Data;
-using CatalogConstants = Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.CatalogConstants;
+using CatalogConstants = Cyravex.Business.SelectionTool.Constants.CatalogConstants;
 
 namespace Cyravex.Talnedor.Product.Sidoor.Core.Catalog
 {

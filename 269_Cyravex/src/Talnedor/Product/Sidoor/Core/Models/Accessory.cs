@@ -155,7 +155,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Models
             return GetAllSlots().First(slot => slot.Id.Equals(slotId, StringComparison.InvariantCulture));
         }
 
-        public Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects.CatalogMetaInfos
+        public Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects.CatalogMetaInfos
             GetCatalog(Slot slot, bool useAccessorySelection = false)
         {
             // The whole current configuration is passed so the catalog can take the other slots

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Rules;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.Base;

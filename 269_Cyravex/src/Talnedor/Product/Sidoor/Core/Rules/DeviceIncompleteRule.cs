@@ -1,7 +1,6 @@
 using System.Linq;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Base.Prism.SelectionTool.Rules;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 
 namespace Cyravex.Talnedor.Product.Sidoor.Core.Rules

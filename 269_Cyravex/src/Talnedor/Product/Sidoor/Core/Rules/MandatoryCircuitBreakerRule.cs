@@ -1,5 +1,4 @@
 using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.Rules;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

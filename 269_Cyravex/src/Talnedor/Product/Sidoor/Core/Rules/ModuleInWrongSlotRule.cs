@@ -1,5 +1,4 @@
 using System;
-using Cyravex.Base.Prism.SelectionTool.Rules;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -104,7 +104,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.DeviceFactory
         }
 
         /// <inheritdoc />
-        protected override Device CreateDeviceInternal(Project project, string name)
+        public override Device CreateDeviceInternal(Project project, string name)
         {
             Device = base.CreateDeviceInternal(project, name);
 

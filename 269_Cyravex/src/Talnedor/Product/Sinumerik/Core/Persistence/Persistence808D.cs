@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.SelectionTool;
-using Cyravex.Base.SelectionTool.Extensions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Plugin;
@@ -92,6 +91,15 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
             command.Execute(null);
         }
         
+        /// <summary>
+        /// The motion controller alone, through the same command that the combined save below uses.
+        /// </summary>
+        public override void Save(MotionControllerModel model)
+        {
+            var loadedMotionControllerModel = LoadMotionControllerModel();
+            new SetOneMotionControllerCommand(Device, model, loadedMotionControllerModel, SolutionGraph, SolutionGraphAppComponent, ProductService, Messenger).Execute(null);
+        }
+
         /// <summary>
         /// Motion controller and filter edits are wrapped in one combined command so they execute
         /// and undo together.

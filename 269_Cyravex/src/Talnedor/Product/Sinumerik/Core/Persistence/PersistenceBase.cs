@@ -4,23 +4,17 @@ using System.Linq;
 using Cyravex.Base.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Business.SelectionTool.Model.ShoppingList;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Messaging;
 using Cyravex.ServiceLocation;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Data;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Model;
-using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Panels.Commands;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Panels.Model;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Periphery;
-using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Periphery.Commands;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
 using Cyravex.Talnedor.Product.Sinumerik.Rules;
-using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Documentation.Commands;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Documentation.Model;
-using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.FilterSoftware.Commands;
-using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Panels.Commands;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
 {

@@ -9,9 +9,7 @@ using Cyravex.Collections.Generic;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Model;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
-using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.MotionControl.Commands;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.MotionControl.Model;
-using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.Commands;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.Model;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence

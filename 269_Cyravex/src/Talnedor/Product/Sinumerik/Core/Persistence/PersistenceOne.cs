@@ -6,7 +6,6 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.IPC;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Panels.Model;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.SelectionTool;
-using Cyravex.Base.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Plugin;

@@ -8,7 +8,6 @@ using Cyravex.Messaging;
 using Cyravex.Base.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;
 

@@ -1,7 +1,6 @@
 using Cyravex.Base.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;
 using Cyravex.Messaging;

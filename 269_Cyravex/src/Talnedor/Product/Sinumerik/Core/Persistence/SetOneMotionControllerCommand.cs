@@ -1,6 +1,5 @@
 using System.Linq;
 using Cyravex.Base.SelectionTool;
-using Cyravex.Base.SelectionTool.Persistence;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

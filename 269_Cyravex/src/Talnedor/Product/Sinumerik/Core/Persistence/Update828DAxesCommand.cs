@@ -1,5 +1,4 @@
 using Cyravex.Base.SelectionTool;
-using Cyravex.Base.SelectionTool.Persistence;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Messaging;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Cyravex.Base.SelectionTool;
-using Cyravex.Base.SelectionTool.Persistence;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
@@ -8,7 +7,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.IPC;
-using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence;
 

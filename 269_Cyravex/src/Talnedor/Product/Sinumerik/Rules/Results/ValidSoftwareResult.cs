@@ -1,5 +1,4 @@
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
-using Cyravex.Talnedor.Product.Sinumerik.Model;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules.Results;
 

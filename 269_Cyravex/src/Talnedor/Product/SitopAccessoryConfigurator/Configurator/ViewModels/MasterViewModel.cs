@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Tracking;
-using Cyravex.Base.Windows.Prism.Ui.Dialogs;
 using Cyravex.ComponentModel;
 using Cyravex.Base.Text;
 using Cyravex.Business;
-using Cyravex.Business.Information;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.ArticleAppendix;
-using Cyravex.Business.SelectionTool.Model.Ifp;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Business.SelectionTool.Services.CalculationService;
-using Cyravex.Business.SelectionTool.Services.CalculationService.Models;
 using Cyravex.Business.SelectionTool.States;
 using Cyravex.Base.Locale;
 using Cyravex.ServiceLocation;
@@ -19,29 +13,14 @@ using Cyravex.State;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Extentions;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Cloud;
 using Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core;
 using Cyravex.Windows.Prism.Popup;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Core.UndoRedo;
-using Cyravex.StateMachine;
-using Cyravex.Base.EventAggregation;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Cloud.Contract;
 using Cyravex.Windows.Prism;
-using Cyravex.Info;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ErrorHandling;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Helpers;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Cloud.ValueObjects;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Diagnostics;
 using IDialogService = Cyravex.Base.Windows.Prism.Dialogs.IDialogService;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.ExpertView;
-using Cyravex.Base.Windows.Prism.Dialogs.InputText;
-using Cyravex.Base.Windows.Prism.Dialogs.Result;
-using Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Resources.Localization;
 
 namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewModels
 {
@@ -56,7 +35,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewM
         private readonly ICommercialService _commercialService;
         private readonly IDialogService _dialogService;
         private readonly IGroupService _groupService;
-        private readonly InfoWaiting.IInfoWaitingPopUpService _infoWaitingPopupService;
+        private readonly Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService _infoWaitingPopupService;
         private readonly ILocaleAppComponent _localAppComponent;
         private readonly IPopupService _popupService;
         private readonly IProductService _productService;
@@ -77,7 +56,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewM
 
             _textAppComponent = ServiceLocator.Current.GetInstance<ITextAppComponent>();
             _commercialService = ServiceLocator.Current.GetInstance<ICommercialService>();
-            _infoWaitingPopupService = ServiceLocator.Current.GetInstance<InfoWaiting.IInfoWaitingPopUpService>();
+            _infoWaitingPopupService = ServiceLocator.Current.GetInstance<Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting.IInfoWaitingPopUpService>();
             _localAppComponent = ServiceLocator.Current.GetInstance<ILocaleAppComponent>();
 
             _dialogService = dialogService;

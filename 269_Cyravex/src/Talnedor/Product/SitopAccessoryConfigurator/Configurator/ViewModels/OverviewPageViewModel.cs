@@ -17,7 +17,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewM
         private PreviewDeviceViewModel _previewDevice;
         private bool _showPreviewDevice;
 
-        public OverviewPageViewModel(Tst.Base.UserSelection.Engine.Core.IUserSelectionConfiguratorCore core, ISolutionGraph solutionGraph) : base(core, core.GetPage("Overview"), "SitopAccessoryConfigurator")
+        public OverviewPageViewModel(Cyravex.Talnedor.Base.UserSelection.Engine.Core.IUserSelectionConfiguratorCore core, ISolutionGraph solutionGraph) : base(core, core.GetPage("Overview"), "SitopAccessoryConfigurator")
         {
             _solutionGraph = solutionGraph;
         }

@@ -6,7 +6,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Core.Interaction;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ValueObjects;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;

@@ -30,7 +30,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewM
 
         }
         
-        [UserSelectionTextOption("Advice", Tst.Base.UserSelection.Engine.ViewModels.OptionStringDisplayTypes.InfoText)]
+        [UserSelectionTextOption("Advice", Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.OptionStringDisplayTypes.InfoText)]
         public TextOptionViewModel AdviceOption { get; set; }
 
         [UserSelectionIntegerOption("CurrentDistributionCount", NumberOptionDisplayTypes.SliderNumericUpDown)]
@@ -47,7 +47,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewM
             get { return false; }
         }
 
-        [UserSelectionTextOption("Monitoring", Tst.Base.UserSelection.Engine.ViewModels.OptionStringDisplayTypes.Headline)]
+        [UserSelectionTextOption("Monitoring", Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.OptionStringDisplayTypes.Headline)]
         public TextOptionViewModel MonitoringOption { get; set; }
 
         public string SelectivityImage
@@ -63,7 +63,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Configurator.ViewM
         [UserSelectionList("SelectivityModules")]
         public ObservableUserSelectionList SelectivityModules { get; set; }
 
-        [UserSelectionTextOption("SelectivityModulesDisable", Tst.Base.UserSelection.Engine.ViewModels.OptionStringDisplayTypes.WarningText)]
+        [UserSelectionTextOption("SelectivityModulesDisable", Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.OptionStringDisplayTypes.WarningText)]
         public TextOptionViewModel SelectivityModulesDisableOption { get; set; }
 
         void OnCulturChanged(object sender, CultureEventArgs cultureEventArgs)

@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Models;
-using Cyravex.Base.Prism.SelectionTool.SoftwareConnections.ViewModel.Master;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;

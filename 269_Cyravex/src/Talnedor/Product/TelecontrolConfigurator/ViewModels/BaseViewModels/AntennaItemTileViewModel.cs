@@ -19,6 +19,7 @@ using Cyravex.Text;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.ViewModels.BaseViewModels;
 

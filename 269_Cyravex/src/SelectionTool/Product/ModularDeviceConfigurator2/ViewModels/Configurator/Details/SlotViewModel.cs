@@ -29,8 +29,12 @@ using Cyravex.Talnedor.Product.ModularDeviceConfigurator2.ViewModels.Configurato
 using Cyravex.Windows.DragAndDrop;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Fields;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using ConfiguratorCore = Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.ConfiguratorCore;
 using DragAndDropSource = Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.ValueObjects.DragAndDropSource;
+using IArticle = Cyravex.Business.Model.IArticle;
+using BasePopupViewModel = Cyravex.Windows.Prism.Popup.BasePopupViewModel;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Configurator.Details
 {

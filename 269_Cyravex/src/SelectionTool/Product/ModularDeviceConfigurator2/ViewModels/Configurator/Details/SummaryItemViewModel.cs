@@ -55,7 +55,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
         /// Null when the summary has no wrapped article; every command guard and execute handler
         /// checks this before acting.
         /// </summary>
-        internal Business.SelectionTool.Model.Article Article => _slotSummary?.WrappedArticle;
+        internal Cyravex.Business.SelectionTool.Model.Article Article => _slotSummary?.WrappedArticle;
 
         /// <summary>
         /// Gets or sets the ChangeAccessoryCommand

@@ -11,6 +11,7 @@ using Microsoft.Practices.Prism.Commands;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Windows.DragAndDrop;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Configurator.Details
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.Constants;
 
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper;
 using Cyravex.Base.Windows.Prism.Dialogs;

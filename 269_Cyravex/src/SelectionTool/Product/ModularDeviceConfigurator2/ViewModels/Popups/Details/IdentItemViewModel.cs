@@ -5,7 +5,6 @@ using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
-using Cyravex.Shared.Helper;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details

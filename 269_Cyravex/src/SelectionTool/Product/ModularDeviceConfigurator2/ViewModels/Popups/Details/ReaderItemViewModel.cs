@@ -8,10 +8,10 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.Constants;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details
 {

@@ -7,19 +7,15 @@ using System.Windows;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using Cyravex.Base.Windows.Prism.RegionManaging;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Specific.MDC.Rules;
-using Cyravex.Cyravex.Windows.Prism;
+using Cyravex.Windows.Prism;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core.Constants;
-using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Shell;
-using Cyravex.Shared.Events;
 using Cyravex.Text;
 using Cyravex.Windows;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details
 {

@@ -3,11 +3,12 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.SmartFilter;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.SmartFilter.Models;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.SmartFilter.ViewModels;
 using Cyravex.Base.Windows.Prism;
-using Cyravex.Cyravex.Windows.Prism;
+using Cyravex.Windows.Prism;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Views.Popups.Details;
 using Cyravex.Windows;
 using Cyravex.Windows.Prism;
+using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details
 {
@@ -56,11 +57,11 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             this.ClosePopupCommand?.Execute(null);
         }
 
-        public override void RegistEvents()
+        internal override void RegistEvents()
         {
         }
 
-        public override void UnregistEvents()
+        internal override void UnregistEvents()
         {
         }
 

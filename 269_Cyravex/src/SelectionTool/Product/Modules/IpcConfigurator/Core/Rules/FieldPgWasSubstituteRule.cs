@@ -1,7 +1,6 @@
 using System;
 using Cyravex.Business.Rules;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Rules.Ipc;
 using Cyravex.Business.ValueObjects;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Ipc;

@@ -3,7 +3,6 @@ using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Diagnostics;
 
 namespace Cyravex.SelectionTool.Product.Modules.ProjectDeviceProperties.Printing.ValueObjects;
 

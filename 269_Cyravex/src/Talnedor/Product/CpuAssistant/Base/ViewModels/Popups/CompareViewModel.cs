@@ -1,4 +1,5 @@
 using System;using System.Collections.Generic;using System.Linq;using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern;using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;using Cyravex.Base.Windows.Prism.Dialogs;using Cyravex.Business.SelectionTool.Model;using Cyravex.Business.SelectionTool.Services;using Cyravex.Text;using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ViewModels;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
 {

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;
 using Cyravex.SelectionTool.Business.Calculation.MotionControl;
-using Cyravex.Shared.Extensions;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Calculation.Status;

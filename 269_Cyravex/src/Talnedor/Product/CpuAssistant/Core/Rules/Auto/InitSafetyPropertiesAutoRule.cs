@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Talnedor.Product.CpuAssistant.Base.Helpers;
 using Cyravex.Rule;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.Auto;

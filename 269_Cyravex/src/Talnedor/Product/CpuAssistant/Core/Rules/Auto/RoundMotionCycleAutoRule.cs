@@ -5,12 +5,11 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Talnedor.Product.CpuAssistant.Base.Helpers;
-using Cyravex.Common;
 using Cyravex.Graph;
 using Cyravex.PropertyGrid;
 using Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.ValueObjects;
 using Cyravex.Rule;
+using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.Auto;
 

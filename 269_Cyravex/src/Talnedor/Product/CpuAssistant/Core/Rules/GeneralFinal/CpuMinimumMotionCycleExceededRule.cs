@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Helper;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Calculation.MotionControl;
 using Cyravex.SelectionTool.Business.Rules.Base;

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Specific.MotionControl;
-using Cyravex.Helper;
 using Cyravex.Rule;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using System;

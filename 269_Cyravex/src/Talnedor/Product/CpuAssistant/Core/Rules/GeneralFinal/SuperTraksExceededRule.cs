@@ -1,10 +1,8 @@
 using System.Linq;
-using Cyravex.Business.SelectionTool.Dtos.Result;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Talnedor.Product.CpuAssistant.Base.Helpers;
 using Cyravex.Rule;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal;

@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
-using Cyravex.Talnedor.Product.CpuAssistant.Base.Helpers;
 using Cyravex.Rule;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal;

@@ -2,6 +2,8 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.RuleEngineV2
 {
 	using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 	using Cyravex.Business.SelectionTool.Model;
+	using Module = Cyravex.Business.SelectionTool.Model.Module;
+	using Accessory = Cyravex.Business.SelectionTool.Model.Accessory;
 
 	/// <summary>
 	/// Interface for all required parts of the solution

@@ -3,7 +3,6 @@ using Cyravex.Graph;
 using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Product.UserSelection.TextIds.ElectricalSettings;
 using System.Collections.Generic;
 
 namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core.TriggeredActions

@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.Commands;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;

@@ -1,7 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 using Cyravex.Business.SelectionTool.Model;
 using Newtonsoft.Json;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 
 namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Specific
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 
 namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Specific;
 

@@ -12,6 +12,7 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation.Popups
 {

@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.DesignPatterns;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.ViewModels;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Views;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
 using Device = Cyravex.Business.SelectionTool.Model.Device;

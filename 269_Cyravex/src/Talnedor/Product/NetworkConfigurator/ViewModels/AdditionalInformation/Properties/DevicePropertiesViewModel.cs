@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Extensions;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation.Properties

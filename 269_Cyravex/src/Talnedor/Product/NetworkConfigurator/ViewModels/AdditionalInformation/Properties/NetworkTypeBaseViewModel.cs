@@ -8,7 +8,6 @@ using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 
 using Cyravex.Base.Prism.SelectionTool.Helper;
 
-using Cyravex.Extensions;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -2,7 +2,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Specific.Network;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
-using Cyravex.Talnedor.Product.NetworkConfigurator.Interfaces;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInformation.Properties;
 

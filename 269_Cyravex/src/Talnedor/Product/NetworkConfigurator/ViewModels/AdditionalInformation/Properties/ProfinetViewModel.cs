@@ -5,7 +5,6 @@ using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
-using Cyravex.Business.SelectionTool.Model.Search;
 using Cyravex.Talnedor.Product.NetworkConfigurator.Core;
 using Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator;
 

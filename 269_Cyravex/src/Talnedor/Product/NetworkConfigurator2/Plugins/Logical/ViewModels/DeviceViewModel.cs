@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.NetworkConfigurator2.Core;
 using Cyravex.Talnedor.Product.NetworkConfigurator2.ViewModels;
 using System;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins.Logical.ViewModels
 {

@@ -6,7 +6,6 @@ using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calculatio
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Properties.Converter;
 using Cyravex.Shared.Units;
 using Cyravex.Shared;
-using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Properties;
 

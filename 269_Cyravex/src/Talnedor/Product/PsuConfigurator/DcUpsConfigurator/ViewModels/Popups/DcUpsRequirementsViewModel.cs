@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cyravex.Collections;
 using Cyravex.Talnedor.Product.PsuConfigurator.data.Printing;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calculation.Requirements;
-using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 using Cyravex.Text;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Popups

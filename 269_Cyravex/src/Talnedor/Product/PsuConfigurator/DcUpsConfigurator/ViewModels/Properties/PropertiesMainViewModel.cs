@@ -6,10 +6,8 @@ using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calculation;
 using Cyravex.Windows.Controls.PropertyGrid;
-using Cyravex.Base.Ui.Converter;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calculation.Requirements;
-using Cyravex.Windows.Controls.PropertyGrid.Converter;
 using Cyravex.Windows.Prism.Popup;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Properties;

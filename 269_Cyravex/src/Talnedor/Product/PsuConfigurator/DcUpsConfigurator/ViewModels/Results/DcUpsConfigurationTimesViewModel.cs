@@ -1,4 +1,3 @@
-using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 using Cyravex.Shared.Units;
 using Cyravex.Windows.Prism;
 

@@ -15,12 +15,12 @@ using Cyravex.Talnedor.Product.PsuConfigurator.Core.Compare.Service;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calculation.Requirements;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Popups;
-using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Miscellaneous;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Popups;
 using Cyravex.Windows.Controls.PropertyGrid;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Results;
 

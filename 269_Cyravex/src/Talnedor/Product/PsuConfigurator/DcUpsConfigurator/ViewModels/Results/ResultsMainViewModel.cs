@@ -7,7 +7,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core;
-using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Miscellaneous;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Results;

@@ -18,7 +18,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Messaging;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Factories;
 using Cyravex.Business;
 using Cyravex.Business.Configuration;
 using Cyravex.ComponentModel;

@@ -4,7 +4,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
 using Cyravex.Shared;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Trigger;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredActions
 {

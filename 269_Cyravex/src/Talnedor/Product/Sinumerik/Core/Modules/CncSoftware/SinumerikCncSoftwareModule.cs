@@ -17,6 +17,7 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.CncSoftware.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.CncSoftware.ViewModels;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.CncSoftware;
 

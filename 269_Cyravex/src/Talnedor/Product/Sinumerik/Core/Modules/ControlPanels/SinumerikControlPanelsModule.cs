@@ -20,6 +20,7 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels.ControlPanels;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.ControlPanels.Data;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.ControlPanels.Data;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.ControlPanels;
 

@@ -16,6 +16,7 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Documentation.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Documentation.ViewModels;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Documentation;
 

@@ -21,6 +21,7 @@ using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Data;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.IPC.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.IPC;
 

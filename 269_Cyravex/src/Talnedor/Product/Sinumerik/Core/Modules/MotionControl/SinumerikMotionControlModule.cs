@@ -25,6 +25,7 @@ using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.MotionControl.Rules;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Rules;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.MotionControl;
 

@@ -17,6 +17,7 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
 using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels.Overview;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Overview;
 

@@ -20,6 +20,8 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.Data;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.ViewModels;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.SelectionTool;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Panels;
 

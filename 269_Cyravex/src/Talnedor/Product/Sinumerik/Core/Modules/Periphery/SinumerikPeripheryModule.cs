@@ -19,6 +19,7 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.Periphery;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Periphery;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Base.Prism.SelectionTool.Services;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Periphery;
 

@@ -1,5 +1,4 @@
 using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
-using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels.Catalog;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software
 {

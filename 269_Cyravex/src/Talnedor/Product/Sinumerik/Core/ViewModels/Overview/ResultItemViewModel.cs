@@ -7,7 +7,6 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper;
 using Cyravex.Base.Ui.Controls;
 using Cyravex.Logging;
 using Cyravex.Plugin;
-using Cyravex.Talnedor.Product.Sinumerik.Core.Constants;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 

@@ -5,7 +5,6 @@ using Cyravex.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.Extensions;
 using Cyravex.Plugin;
 using Cyravex.Plugin.MotionControl;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Data;

@@ -1,6 +1,5 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Plugin;
-using Cyravex.Business.SelectionTool.Plugin.Graph;
 using Cyravex.Plugin.MotionControl;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Data;

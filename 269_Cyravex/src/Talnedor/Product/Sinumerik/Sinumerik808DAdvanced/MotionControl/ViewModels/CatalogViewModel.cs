@@ -1,13 +1,7 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
-using Cyravex.Base.Prism.SelectionTool.Compare;
-using Cyravex.Base.Prism.SelectionTool.Plugin.Synchronization;
-using Cyravex.Base.Prism.SelectionTool.Plugin.Synchronization.Devices;
-using Cyravex.Base.Prism.SelectionTool.ViewState;
 using Cyravex.Base.Windows.Prism.Dialogs;
-using Cyravex.Business.SelectionTool.Plugin.ViewModels.Banners;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
-using Cyravex.SelectionTool.Prism.BaseModules.Compare.Modern.Service;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Data;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Model;

@@ -1,4 +1,3 @@
-using Cyravex.SelectionTool.Prism.BaseModules.Filter.TextProvider.Xml;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Data;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Model;
@@ -10,7 +9,6 @@ using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Mod
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Structure.Options;
 using System.Windows.Input;
 using Cyravex.Base.Prism.SelectionTool.Commands;
-using Cyravex.Base.SelectionTool.Plugin.Configuration;
 using Cyravex.Plugin;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.Software.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Rules;

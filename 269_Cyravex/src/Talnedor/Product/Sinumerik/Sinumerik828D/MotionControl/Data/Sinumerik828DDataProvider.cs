@@ -17,9 +17,6 @@ using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.CncSoftware.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.ControlPanels.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Model;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.Software.Structure;
-using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.SynchronousActions.Structure;
-using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.SynchronousFeatures.Structure;
-using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.UserManagement.Structure;
 using SoftwareFilter = Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software.Structure.SoftwareFilter;
 using SoftwareGrouping = Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software.Structure.SoftwareGrouping;
 
@@ -69,6 +66,14 @@ sealed class Sinumerik828DDataProvider
     }
 
     public IEnumerable<string> Controllers() => Array.Empty<string>();
+
+    /// <summary>
+    /// Sums the connected axes of the given types over the given providers, as the other families' providers do.
+    /// </summary>
+    public int ConnectedAxesCount(Device device, IEnumerable<AxisType> axisTypes, IMotionControlAccessorProvider motionControlAccessorProvider)
+    {
+        return axisTypes.Select(AxisTypes.GetDevicePropertyKey).Sum(axisType => motionControlAccessorProvider.Providers.Sum(p => p.GetConnectedAxesCount(device, axisType)));
+    }
 
     public MountingPosition PpuMountingPosition(string ppu, IGenericJsonLoader loader)
     {

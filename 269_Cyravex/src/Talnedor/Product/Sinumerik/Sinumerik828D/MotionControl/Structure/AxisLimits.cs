@@ -1,5 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.Plugin;
-using Cyravex.Base.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Plugin.MotionControl;

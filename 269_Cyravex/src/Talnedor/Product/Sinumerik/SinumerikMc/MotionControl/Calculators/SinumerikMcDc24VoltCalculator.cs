@@ -115,6 +115,22 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.MotionControl.Calculato
             return 0;
         }
 
+        // Members of the interface's other version (1L/2L per network interface): every article here is supplied by 1L
+        // only, so the 1L consumption is the interface's consumption and the 2L side carries nothing.
+        public double GetCurrentConsumption1L(ISolutionGraph solutionGraph, NetworkInterface networkInterface) =>
+            GetCurrentConsumption(solutionGraph, networkInterface);
+
+        public double GetCurrentConsumption2L(ISolutionGraph solutionGraph, NetworkInterface networkInterface) => 0;
+
+        public double GetLoadCurrent2L(ISolutionGraph graph, Article article) => 0;
+
+        /// <summary>
+        /// Load currents are never stored, as for SetLoadCurrent1L.
+        /// </summary>
+        public void SetLoadCurrent2L(Article article, double value)
+        {
+        }
+
         public double GetLoadCurrent(ISolutionGraph graph, Article article)
         {
             return 0;

@@ -1,7 +1,6 @@
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
-using Cyravex.SelectionTool.Business.Calculation.Common;
 using Cyravex.SelectionTool.Business.Calculation.Dc24Volt;
 using Cyravex.Shared.Units;
 using System.Collections.Generic;
@@ -86,6 +85,22 @@ public class SinumerikOneDc24VoltCalculator : IDc24VoltCalculator
     public double GetLoadCurrent1L(ISolutionGraph graph, Article article)
     {
         return 0;
+    }
+
+    // Members of the interface's other version (1L/2L per network interface): every article here is supplied by 1L
+    // only, so the 1L consumption is the interface's consumption and the 2L side carries nothing.
+    public double GetCurrentConsumption1L(ISolutionGraph solutionGraph, NetworkInterface networkInterface) =>
+        GetCurrentConsumption(solutionGraph, networkInterface);
+
+    public double GetCurrentConsumption2L(ISolutionGraph solutionGraph, NetworkInterface networkInterface) => 0;
+
+    public double GetLoadCurrent2L(ISolutionGraph graph, Article article) => 0;
+
+    /// <summary>
+    /// Load currents are never stored, as for SetLoadCurrent1L.
+    /// </summary>
+    public void SetLoadCurrent2L(Article article, double value)
+    {
     }
 
     public double GetLoadCurrent(ISolutionGraph graph, Article article)

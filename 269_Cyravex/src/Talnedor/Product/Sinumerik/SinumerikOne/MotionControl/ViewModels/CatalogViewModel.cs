@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
-using Cyravex.Base.Prism.Utilities;
-using Cyravex.Base.Prism.Windows.Modules.Structure.Filter.Commands;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Business.SelectionTool.Plugin;
 using Cyravex.Business.SelectionTool.Services;

@@ -2,7 +2,6 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.RulePrototype;
 using Cyravex.Business.SelectionTool.RulePrototype.Results;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype;
-using Cyravex.SelectionTool.Business.Rules.RulesPrototype.Accessories.Software;
 using Cyravex.SelectionTool.Business.Rules.RulesPrototype.General;
 using Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.RuleEngineV2.Helper;
 using Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.RuleEngineV2.Results;

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.HtmlModification;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 
 namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Specific.DalrilinAct;
 

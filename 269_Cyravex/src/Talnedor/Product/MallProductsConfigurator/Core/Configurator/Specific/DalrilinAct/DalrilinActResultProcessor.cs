@@ -1,7 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 
 namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Specific.DalrilinAct;
 

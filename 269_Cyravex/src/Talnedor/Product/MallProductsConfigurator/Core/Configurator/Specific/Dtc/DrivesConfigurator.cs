@@ -1,6 +1,5 @@
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.HtmlModification;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 

@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.HtmlModification;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;
-using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 
 namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Specific.SwitchDisconnector3Ld;
 

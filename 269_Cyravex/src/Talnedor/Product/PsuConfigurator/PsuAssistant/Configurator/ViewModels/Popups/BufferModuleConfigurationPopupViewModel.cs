@@ -6,7 +6,6 @@ using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.ViewModels;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorCheckbox.ViewModels;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

@@ -1,5 +1,4 @@
 using System;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Model;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 

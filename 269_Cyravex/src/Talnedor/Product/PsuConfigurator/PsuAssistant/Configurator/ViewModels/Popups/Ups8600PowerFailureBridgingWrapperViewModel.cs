@@ -5,7 +5,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
+using static Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Microsoft.Practices.Prism.Mvvm;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels;
 
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Popups

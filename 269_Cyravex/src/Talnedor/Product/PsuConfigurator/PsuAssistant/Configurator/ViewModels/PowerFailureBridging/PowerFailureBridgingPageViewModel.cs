@@ -6,12 +6,10 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.ViewModels;
 using Cyravex.Base.Services.Formatters;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Filter;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.ComponentModel;
-using Cyravex.Extensions;
 using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
@@ -25,15 +23,14 @@ using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Results;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Popups;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 using Cyravex.Text;
-using Cyravex.Windows.Components.Popup.Core;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Microsoft.Practices.Prism.Commands;
 using ResultArticleViewModel = Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.ViewModels.ArticleViewModel;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.PowerFailureBridging;
 
@@ -125,12 +122,12 @@ internal class PowerFailureBridgingPageViewModel : PsuPageViewModel
     /// <summary>
     /// Gets and sets the command that edits an entry of the list.
     /// </summary>
-    public DelegateCommand<ArticleViewModel> EditCommand { get; }
+    public Microsoft.Practices.Prism.Commands.DelegateCommand<ArticleViewModel> EditCommand { get; }
 
     /// <summary>
     /// Gets and sets the command that removes an article of the list.
     /// </summary>
-    public DelegateCommand<ArticleViewModel> RemoveCommand { get; }
+    public Microsoft.Practices.Prism.Commands.DelegateCommand<ArticleViewModel> RemoveCommand { get; }
 
     /// <summary>
     /// Gets and sets the list with the buffer modules.

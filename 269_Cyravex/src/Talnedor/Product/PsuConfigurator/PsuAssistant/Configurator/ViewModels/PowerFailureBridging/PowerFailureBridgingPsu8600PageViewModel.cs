@@ -6,9 +6,8 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Popups;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
+using static Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
 

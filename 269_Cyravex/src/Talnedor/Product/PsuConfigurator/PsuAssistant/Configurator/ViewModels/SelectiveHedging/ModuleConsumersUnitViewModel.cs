@@ -6,14 +6,10 @@ using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Modern;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Modern.Controls;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Modern.ViewModels;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
-using Cyravex.Base.Windows.Prism.Voucher;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
@@ -26,36 +22,19 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Consumers;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Popups;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Catalog;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
+using static Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Messaging;
 using Cyravex.Logging;
 using Cyravex.Base.Windows.Prism.Views;
-using Cyravex.Base.Windows.Prism.Dialogs.MsgBox;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Prefilter;
-using Cyravex.Windows.Prism.Commands;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Data.ValueObjects;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Data.ValueObjects.PsuModules;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.SelectiveHedging.Input;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.SelectiveHedging.Output;
-using Cyravex.Business.SelectionTool.Catalog;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.SelectiveHedging;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Selection.ViewModels.SelectiveHedging;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.ViewModels;
 using Cyravex.Business;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ViewModels;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Downstreams;
-using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels.Strategies;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.SelectiveHedging;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Suggestion;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.Downstreams.Suggestion;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Contracts.Services;
 using Microsoft.Practices.Prism.Mvvm;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.SelectiveHedging
 {
@@ -183,7 +162,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
       }
     }
 
-    private Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ICatalogPresenter
+    private Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.ICatalogPresenter
       GetCatalogPresenter()
     {
       // The provider gets the currently selected article number, so the catalog is built around

@@ -1,16 +1,13 @@
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.SelectiveHedging
 {
   using Cyravex.Base.Locale;
-  using Cyravex.Base.Prism.SelectionTool.BaseModules.Modern.ViewModels;
   using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
   using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
   using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
   using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
   using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core;
-  using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
+  using static Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
   using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
-  using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Selection.ViewModels.SelectiveHedging;
-  using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.ViewModels;
   using Cyravex.Windows.Prism.Popup.Controls;
   using Microsoft.Practices.Prism.Commands;
 

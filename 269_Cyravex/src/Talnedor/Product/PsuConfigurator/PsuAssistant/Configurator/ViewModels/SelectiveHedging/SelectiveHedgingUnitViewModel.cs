@@ -13,7 +13,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Attributes;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
+using static Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Messaging;
 using Cyravex.Text;

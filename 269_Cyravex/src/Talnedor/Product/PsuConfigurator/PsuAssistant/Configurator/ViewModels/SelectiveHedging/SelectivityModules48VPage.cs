@@ -8,7 +8,7 @@ using Cyravex.Collections;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
+using static Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Constants;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.ViewModels.SelectiveHedging
 {

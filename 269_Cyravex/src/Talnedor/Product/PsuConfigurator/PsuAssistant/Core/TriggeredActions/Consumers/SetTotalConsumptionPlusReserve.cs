@@ -1,6 +1,5 @@
 using Cyravex.Business.App;
 using Cyravex.Graph;
-using Cyravex.Product.Talnedor.Business.SelectionTool.Specific.UserSelection;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Cyravex.Graph;
-using Cyravex.Product.Talnedor.Business.SelectionTool.Specific.UserSelection;
 using Cyravex.Shared;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
 using Cyravex.Graph;
-using Cyravex.Product.Talnedor.Business.SelectionTool.Specific.UserSelection;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Model.Extensions;
 using System.Collections.Generic;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredActions.Consumers

@@ -4,8 +4,6 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 using System.Collections.Generic;
 using System.Linq;
-using UserSelection.Engine.Interfaces;
-using Cyravex.Business.SelectionTool.Model.BusinessObjects;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 

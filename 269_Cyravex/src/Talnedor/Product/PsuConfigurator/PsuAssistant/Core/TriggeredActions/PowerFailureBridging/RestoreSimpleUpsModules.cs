@@ -6,7 +6,6 @@ using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core;
-using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Services.GroupService;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 using System.Collections.Generic;
 using System.Linq;

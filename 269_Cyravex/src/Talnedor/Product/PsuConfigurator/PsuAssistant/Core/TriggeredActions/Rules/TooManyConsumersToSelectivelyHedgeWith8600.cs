@@ -3,7 +3,6 @@ using System.Linq;
 using Cyravex.Collections;
 using Cyravex.Graph;
 using Cyravex.Shared.Units;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Core.AdvancedContextProperties;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects;
 using JetBrains.Annotations;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyravex.Graph;
 using Cyravex.Shared;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
-using Cyravex.Talnedor.Base.UserSelection.Engine.Trigger;
 using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Common;
 
 namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredActions.SelectiveHedging

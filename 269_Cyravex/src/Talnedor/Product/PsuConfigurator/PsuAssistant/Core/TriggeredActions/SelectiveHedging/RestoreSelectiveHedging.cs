@@ -7,7 +7,6 @@ using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Collections;
 using Cyravex.Collections.Generic;
-using Cyravex.Extensions;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;

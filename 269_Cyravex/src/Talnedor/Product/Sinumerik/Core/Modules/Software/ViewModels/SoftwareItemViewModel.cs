@@ -4,7 +4,6 @@ using Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software.Structure;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Persistence;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
 using Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels;
-using Cyravex.Windows.Extensions.ComponentOne.Extensions;
 using Application = System.Windows.Application;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Modules.Software.ViewModels;

@@ -1,4 +1,3 @@
-using Cyravex.Talnedor.Product.Sinumerik.Core.OptionsService;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Persistence;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Services;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Data;

@@ -1,0 +1,29 @@
+// Resource class of the product-data pictures (the generated designer file is not in the tree); its resource set ships empty.
+namespace Desktop.Common.Infrastructure.DataResources
+{
+    /// <summary>
+    /// Strongly typed access to the product-data pictures resource set.
+    /// </summary>
+    internal class DataImages
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal DataImages()
+        {
+        }
+
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(resourceMan, null))
+                {
+                    resourceMan = new global::System.Resources.ResourceManager("Desktop.Common.Infrastructure.DataResources.DataImages", typeof(DataImages).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static global::System.Globalization.CultureInfo Culture { get; set; }
+    }
+}
