@@ -11,15 +11,15 @@ using Shared.Database.Infrastructure.Enums;
 namespace Desktop.Motor.Tests;
 
 /// <summary>
-/// A product database file with the smallest motor catalogue that the motor services accept: one servo motor series
-/// that runs on one converter series, one motor with its derating, operational data for 380 V and its torque curves at 380 V and 480 V.
+/// A product database file with the smallest motor catalogue that the motor services accept: one series of complete
+/// asynchronous torque motors that runs on one converter series, one motor with its derating, operational data for 380 V and its torque curves at 380 V and 480 V.
 /// The context creates the schema itself (EnsureCreated); 190 hands the services a SizerContextProvider on the file.
 /// </summary>
 internal sealed class MotorCatalogue : IDisposable
 {
     public const int MotorSeriesId = 10;
     public const int ConverterSeriesId = 1;
-    public const string OrderNumber = "1FK7022-5AK71";
+    public const string OrderNumber = "1FW3150-1BC00";
 
     private readonly string _path = Path.Combine(Path.GetTempPath(), $"motors-{Guid.NewGuid():N}.db");
     private readonly SqliteConnectionPool _pool = new();
@@ -30,7 +30,7 @@ internal sealed class MotorCatalogue : IDisposable
         context.Database.EnsureCreated();
         context.PortSelMotorSeries.Add(new MotorSeriesDb
         {
-            Id = MotorSeriesId, Description = "1FK7", Type = MotorSolutionDb.TorqueComplete, IsSiemens = true,
+            Id = MotorSeriesId, Description = "1FW3", Type = MotorSolutionDb.TorqueComplete, IsSiemens = true,
             CurrentCalculationHandling = CurrentCalculationHandlingDb.NoLimitation,
             MaxExplosionProtectionGas = ExplosionProtectionGasDb.None, MaxExplosionProtectionDust = ExplosionProtectionDustDb.None,
             AmbientTemperatureMax = 40, InstallationAltitudeMax = 1000, MaxDcLinkVoltage = 720
@@ -56,7 +56,7 @@ internal sealed class MotorCatalogue : IDisposable
         var operational = new McMotorOperationalDb
         {
             Id = 1, OrderNumberRef = OrderNumber, ShortOptionsRef = "", FreqConvSeriesId = ConverterSeriesId, Connection = ConnectionTypeDb.Star,
-            ReferenceVoltage = 380, Ident = "1FK7022-5AK71 380V", MinVoltage = 300, MaxVoltage = 480, MaxDcLinkVoltage = 720,
+            ReferenceVoltage = 380, Ident = "1FW3150-1BC00 380V", MinVoltage = 300, MaxVoltage = 480, MaxDcLinkVoltage = 720,
             RatedPower = 820, RatedTorque = 1.3, MaxTorque = 3.8, StallTorque = 1.6, RatedSpeed = 6000, MaxSpeed = 8000,
             RatedCurrent = 1.8, MagnetizingCurrent = 0.8, MaxCurrent = 5.4, StallCurrent = 2.2, RatedFrequency = 300, Efficiency = 0.9,
             OverloadCheckMethod = OverloadCheckMethodDb.NoCheck
@@ -66,7 +66,7 @@ internal sealed class MotorCatalogue : IDisposable
             Id = 1, OrderNumber = OrderNumber,
             Basic = new McMotorBasicDb
             {
-                SeriesId = MotorSeriesId, SeriesName = "1FK7", Technology = MotorTechnologyDb.Asynchronous, Type = MotorTypeDb.TorqueComplete,
+                SeriesId = MotorSeriesId, SeriesName = "1FW3", Technology = MotorTechnologyDb.Asynchronous, Type = MotorTypeDb.TorqueComplete,
                 CurrentCalculationMethod = CurrentCalculationMethodDb.Algorithm,
                 CoolingMethod = MotorCoolingMethodDb.NaturalCooling, ShaftHeight = 20, ShaftHeightString = "20", NumberOfPoles = 6,
                 MotorInertia = 0.000028, ThermalTimeConstant = 900, MaxAltitude = 1000, MaxAmbientTemperature = 40,

@@ -69,7 +69,7 @@ public class MotorJobTests
     private static MotorDimensioningSpecifications Spec() =>
         new(BrakeRequired.No, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
 
-    /// <summary>A servo without brake, naturally cooled, of any inertia class and rated speed.</summary>
+    /// <summary>A motor without brake, naturally cooled, of any inertia class and rated speed.</summary>
     private static MotorDimensioningSpecifications ServoSpec() =>
         new(BrakeRequired.No, new[] { CoolingMethod.NaturalCooling }, null, null, null, null, null, null, null, null, null, null, null,
             new[] { InertiaClass.Any }, new[] { RatedSpeed.Any }, null, null);
@@ -221,11 +221,11 @@ public class MotorJobTests
     }
 
     [Fact]
-    public void SuitableMotorsSearch_ListsTheCatalogueMotorForTheAxisLoad()
+    public void SuitableMotorsSearch_ListsTheCatalogueMotorThatFitsTheAxis()
     {
         using var catalogue = new MotorCatalogue();
-        // The axis has no load type: the load is the simple selection's, 80 % of the rated torque at the rated speed
-        // with 150 % torque peaks, as the motor stores it.
+        // The axis has no load type (simple selection): its stored factors (80 % of the rated torque, 150 % peaks) apply to
+        // the motor once it is chosen, so the search lists the portfolio's motors that fit the axis's site and supply.
         var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1), new SZDouble(1.5));
         var motor = Fake<IMotor>.Of((name, _) => name switch
         {
@@ -284,6 +284,12 @@ public class MotorJobTests
         var found = Assert.Single(strategy.Result.RotaryMotorBaseTypeSolutions);
         Assert.Equal(MotorCatalogue.OrderNumber, found.DataId.MotorBaseTypeId.ProductId.OrderNumber);
         Assert.Equal(1.3, found.RatedTorque.Value);
+        // The catalogue motor suits the axis's 1000 m / 40 °C site and its 380 V terminal voltage.
+        Assert.Equal(ValidationResult.Ok, found.DimensioningStatus.Environment.Ok_Altitude);
+        Assert.Equal(ValidationResult.Ok, found.DimensioningStatus.Environment.Ok_AmbientTemperature);
+        Assert.Equal(ValidationResult.Ok, found.DimensioningStatus.Mains.Ok_Voltage_Min);
+        Assert.Equal(ValidationResult.Ok, found.DimensioningStatus.Mains.Ok_Voltage_Max);
+        var load = found.DimensioningStatus.LoadMotor;
     }
 
     /// <summary>The axis's converter: one selected series whose motor terminal voltage is 380 V at a 540 V DC link.</summary>
@@ -328,7 +334,7 @@ public class MotorJobTests
     public void ServiceInputFactory_BuildsTheMotorInputFromTheAxis_WithTheStoredFactorsWhenNoLoadIsDefined()
     {
         var spec = Spec();
-        var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1.5), new SZDouble(1.2));
+        var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1), new SZDouble(1.5));
         var motor = Fake<IMotor>.Of((name, _) => name switch
         {
             "GetSelectedBaseTypeDataId" => BaseType,

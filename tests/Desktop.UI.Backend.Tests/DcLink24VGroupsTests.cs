@@ -25,8 +25,8 @@ namespace Desktop.UI.Backend.Tests;
 /// <summary>
 /// The 24 V groups of a DC link (150), joined as 190's DcLink24VModule joins them: the view-data strategy and state
 /// machine over SS_GetDcLink24VViewData (239, with 241's arrangement item factory), and DcLink24VController, which
-/// generates the groups through SS_Create24VGroups. 146's arrangement input collector is left out of its build, so the
-/// test hands in the DC link's items as that collector reads them.
+/// generates the groups through SS_Create24VGroups. The test hands in the DC link's items as 146's arrangement input
+/// collector reads them.
 /// </summary>
 public class DcLink24VGroupsTests
 {

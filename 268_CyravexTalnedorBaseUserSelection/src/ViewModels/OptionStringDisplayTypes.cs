@@ -158,6 +158,8 @@ public enum OptionStringDisplayTypes
     Warning,
     WarningLabel,
     WrappedLabel,
+    InfoText,
+    WarningText,
     Combobox = ComboBox,
     Textbox = TextBox
 }

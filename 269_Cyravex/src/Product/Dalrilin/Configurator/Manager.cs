@@ -339,7 +339,7 @@ public class Manager :
     {
         if (IsMainModuleFilter(definition))
         {
-            if (definition.Kind == FilterKind.GridBox)
+            if (definition.Kind == FilterKind.Selection)
             {
                 var library = new FilterValueLibrary(
                     new PartitionedLibrary(_fixedMainModuleLibrary, () => { }),
@@ -367,7 +367,7 @@ public class Manager :
 
         if (IsAccessoryFilter(definition))
         {
-            if (definition.Kind == FilterKind.GridBox)
+            if (definition.Kind == FilterKind.Selection)
             {
                 var library = new FilterValueLibrary(
                     new PartitionedLibrary(_fixedAccessoryLibrary, () => { }),
@@ -827,7 +827,7 @@ public class Manager :
                 var value = range.GetValueForSelection(ValueWithUnit.Create(filter.Value, unit));
                 SelectFilterValue(value);
             }
-            else if (filterDefinition.Kind == FilterKind.GridBox)
+            else if (filterDefinition.Kind == FilterKind.Selection)
             {
                 var value
                     = filterValuesSelector(filterDefinition)

@@ -186,7 +186,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.DeviceFactory
 
             FilterValue? value = null;
 
-            if (filter.Kind == FilterKind.List)
+            if (filter.Kind == FilterKind.Selection)
             {
                 // List filters match by id, using the string form of the given value.
                 value = _manager.GetMainModuleFilterValues(filter).FirstOrDefault(

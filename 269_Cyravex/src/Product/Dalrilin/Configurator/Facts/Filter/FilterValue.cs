@@ -50,6 +50,13 @@ public abstract class FilterValue : IComparable<FilterValue>
 
     public abstract string ToString(CultureInfo culture);
 
+    /// <summary>
+    /// Called when the manager trims its caches; a value holds no cache of its own, so there is nothing to release.
+    /// </summary>
+    public virtual void Trim()
+    {
+    }
+
     public override string ToString() => ToString(CultureInfo.InvariantCulture);
 
     public override bool Equals(object obj) =>

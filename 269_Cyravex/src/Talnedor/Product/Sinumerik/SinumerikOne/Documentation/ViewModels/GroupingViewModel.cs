@@ -17,5 +17,13 @@ internal class GroupingViewModel : ViewModelBase
     /// <summary>
     /// The grouping's title; the "all" entry shows the program text "Sinumerik.Grouping.All".
     /// </summary>
-    public string Title => Grouping?.Title ?? new ProgramText("Sinumerik.Grouping.All").Text;
+    public string Text => Grouping?.Title ?? new ProgramText("Sinumerik.Grouping.All").Text;
+
+    /// <summary>
+    /// Entries are equal when their groupings have the same title, so the 828D list shows a title that several
+    /// applications share once (Distinct).
+    /// </summary>
+    public override bool Equals(object obj) => obj is GroupingViewModel other && other.Grouping?.Title == Grouping?.Title;
+
+    public override int GetHashCode() => Grouping?.Title?.GetHashCode() ?? 0;
 }

@@ -17,5 +17,5 @@ internal class SoftwareGroupingViewModel : ViewModelBase
     /// <summary>
     /// The grouping's title; the "all" entry shows the program text "Sinumerik.Grouping.All".
     /// </summary>
-    public string Title => Grouping?.Title ?? new ProgramText("Sinumerik.Grouping.All").Text;
+    public string Text => Grouping?.Title ?? new ProgramText("Sinumerik.Grouping.All").Text;
 }
