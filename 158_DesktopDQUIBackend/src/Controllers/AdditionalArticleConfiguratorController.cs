@@ -10,6 +10,7 @@ using Shared.DQ.DomainModel.Enums;
 using Desktop.Common.UI.Backend.Controller;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.Significance;
+using Compare = Siemens.Sizer.Significance.Compare;
 using System;
 using System.Collections.Generic;
 
@@ -164,7 +165,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
             // RaiseConfigurationHasChanged.
             if (accessoryOptions?.IsValid == true)
             {
-                _articleType = DriveCliqArticleType.Accessory;
+                _articleType = DriveCliqArticleType.Accessories;
                 // A valid options result is assumed to carry every value it needs. A missing value
                 // throws InvalidOperationException through the null-forgiving Value access.
                 _product = accessoryOptions.AccessoryType!.Value;
@@ -206,18 +207,18 @@ namespace Desktop.DQ.UI.Backend.Controllers
         {
             // Only the branch for the current type is queried. The other result list keeps its
             // last value until its own type is selected again.
-            if (ArticleType == DriveCliqArticleType.Accessory)
+            if (ArticleType == DriveCliqArticleType.Accessories)
             {
                 _getDriveCliqAccessoryControllerContext.RaiseInputChangedWithOptions(_articleType, _product);
             }
             else
             {
                 // The single connector values are wrapped in one-element lists because the query
-                // input accepts sets of connectors. The article type is always DriveCliqCable
+                // input accepts sets of connectors. The article type is always DriveCliQ
                 // here, whatever non-accessory ArticleType is selected.
                 CableQueryInput cableQueryInput = new()
                 {
-                    ArticleType = ArticleAtConnectionType.DriveCliqCable,
+                    ArticleType = ArticleAtConnectionType.DriveCliQ,
                     ModuleEndConnectors = [_moduleEnd],
                     MotorEndConnectors = [_motorEnd],
                     Length = _length,
@@ -270,9 +271,9 @@ namespace Desktop.DQ.UI.Backend.Controllers
             object sender,
             EventArgs e)
         {
-            // Only the DriveCliqCable slice of the strategy result is read. As with accessories, a
+            // Only the DriveCliQ slice of the strategy result is read. As with accessories, a
             // missing result keeps the old CableResults while the event still fires.
-            var result = (sender as GetDriveCliqConfigCableControllerStrategy)?.GetResultByType(ArticleAtConnectionType.DriveCliqCable);
+            var result = (sender as GetDriveCliqConfigCableControllerStrategy)?.GetResultByType(ArticleAtConnectionType.DriveCliQ);
 
             if (result != null)
             {

@@ -31,7 +31,7 @@ public class CmcDoHelper
         }
 
         EndpointDevice deviceType = endpoint.EndpointDevice;
-        if (deviceType == EndpointDevice.OtherDevice)
+        if (deviceType == EndpointDevice.None)
         {
             return string.Empty;
         }
@@ -71,7 +71,7 @@ public class CmcDoHelper
             return string.Empty;
         }
 
-        return $"{GetDoPrefix(Shared.Common.DomainModel.Commons.Enums.EndpointDevice.MotorModule)}{suffix}";
+        return $"{GetDoPrefix(EndpointDevice.SMM)}{suffix}";
     }
 
     /// <summary>
@@ -85,32 +85,24 @@ public class CmcDoHelper
         return $"{prefix}_{idx}";
     }
     /// <summary>
-    /// Devices that share a prefix, e.g. CU320 and CU310, can only be told apart by index or
+    /// Devices that share a prefix, e.g. CU320-2 and CU310-2, can only be told apart by index or
     /// suffix. Unmapped types give an empty prefix.
     /// </summary>
     internal static string GetDoPrefix(Shared.Common.DomainModel.Commons.Enums.EndpointDevice type)
     {
         return type switch
         {
-            EndpointDevice.NCU => "doNCU",
             EndpointDevice.NX => "doNX",
-            EndpointDevice.CU320 => "doCU",
-            EndpointDevice.CU310 => "doCU",
-            EndpointDevice.Tm31_Encoder1 => "doLM",
-            EndpointDevice.Tm31_Encoder2 => "doLM",
-            EndpointDevice.Tm31_Encoder3 => "doLM",
-            EndpointDevice.MotorModule => "do",
-            EndpointDevice.SWM120 => "do",
-            EndpointDevice.CPM130 => "do",
-            EndpointDevice.TM15 => "doTM15",
-            EndpointDevice.TM15DI_DO => "doTM15",
-            EndpointDevice.TM150Encoder2 => "doTM150",
+            EndpointDevice.S120_CU320_2 or EndpointDevice.S120_CU320_2_CM or EndpointDevice.S120_CU310_2 => "doCU",
+            EndpointDevice.ALM or EndpointDevice.BLM or EndpointDevice.SLM => "doLM",
+            EndpointDevice.SMM or EndpointDevice.DMM => "do",
+            EndpointDevice.TM15 or EndpointDevice.TM15_DIDO => "doTM15",
+            EndpointDevice.TM150 => "doTM150",
             EndpointDevice.TM31 => "doTM31",
-            EndpointDevice.TM41 => "doTM41",
+            EndpointDevice.TM41 or EndpointDevice.TM41_3 => "doTM41",
             EndpointDevice.TM54F => "doTM54F",
             EndpointDevice.TM120 => "doTM120",
-            EndpointDevice.DriveCliqHub => "doHUB",
-            EndpointDevice.PointToPointHub => "doHUB",
+            EndpointDevice.DMC20 or EndpointDevice.DME20 => "doHUB",
             _ => string.Empty
         };
     }
@@ -123,25 +115,19 @@ public class CmcDoHelper
     {
         return type switch
         {
-            EndpointDevice.NCU => 3,
             EndpointDevice.NX => 4,
-            EndpointDevice.CU320 => 1,
-            EndpointDevice.CU310 => 1,
-            EndpointDevice.Tm31_Encoder1 => 10,
-            EndpointDevice.Tm31_Encoder2 => 30,
-            EndpointDevice.Tm31_Encoder3 => 20,
-            EndpointDevice.MotorModule => DoType4Mm,
-            EndpointDevice.SWM120 => DoType4Mm,
-            EndpointDevice.CPM130 => DoType4Mm,
-            EndpointDevice.TM15 => 204,
-            EndpointDevice.TM15DI_DO => 204,
-            EndpointDevice.TM150Encoder2 => 3006,
+            EndpointDevice.S120_CU320_2 or EndpointDevice.S120_CU320_2_CM or EndpointDevice.S120_CU310_2 => 1,
+            EndpointDevice.ALM => 10,
+            EndpointDevice.SLM => 30,
+            EndpointDevice.BLM => 20,
+            EndpointDevice.SMM or EndpointDevice.DMM => DoType4Mm,
+            EndpointDevice.TM15 or EndpointDevice.TM15_DIDO => 204,
+            EndpointDevice.TM150 => 3006,
             EndpointDevice.TM31 => 200,
-            EndpointDevice.TM41 => 201,
+            EndpointDevice.TM41 or EndpointDevice.TM41_3 => 201,
             EndpointDevice.TM54F => 3006,
             EndpointDevice.TM120 => 207,
-            EndpointDevice.DriveCliqHub => 150,
-            EndpointDevice.PointToPointHub => 150,
+            EndpointDevice.DMC20 or EndpointDevice.DME20 => 150,
             _ => 0
         };
     }

@@ -75,7 +75,7 @@ public partial class CmcNameHelper
 	/// </summary>
 	public string GetDeviceName(DriveCliqEndpoint device)
 	{
-		if (device.EndpointDevice == EndpointDevice.DRIVE_CLIQ_MULTIPLIER)
+		if (device.EndpointDevice == EndpointDevice.DMM)
 		{
 			return string.Empty;
 		}
@@ -87,9 +87,8 @@ public partial class CmcNameHelper
 		string str = GetTypePrefix(device.EndpointDevice);
 		string str2 = device.EndpointDevice switch
 		{
-			EndpointDevice.DRIVE_CLIQ_HUB_MODULE => string.Empty, 
-			EndpointDevice.DRIVE_CLIQ_HUB_WITH_HOLDING_BRAKE => string.Empty, 
-			EndpointDevice.VECTOR_SPINDLE_MODULE => string.Empty, 
+			EndpointDevice.DMC20 or EndpointDevice.DME20 => string.Empty, 
+			EndpointDevice.VSM10 => string.Empty, 
 			_ => device.EndpointName, 
 		};
 		// Indexed devices drop the endpoint name and end in their type index; the others end in
@@ -155,14 +154,14 @@ public partial class CmcNameHelper
 	}
 
 	/// <summary>
-	/// Hubs with a holding brake share the counter of plain hubs. Numbering starts at 1; the stored
+	/// DME20 hubs share the counter of DMC20 hubs. Numbering starts at 1; the stored
 	/// value is always the next index to hand out.
 	/// </summary>
 	internal int GetNextIndexForType(EndpointDevice type)
 	{
-		if (type == EndpointDevice.DRIVE_CLIQ_HUB_WITH_HOLDING_BRAKE)
+		if (type == EndpointDevice.DME20)
 		{
-			type = EndpointDevice.DRIVE_CLIQ_HUB_MODULE;
+			type = EndpointDevice.DMC20;
 		}
 		if (TypeIndexes.ContainsKey(type))
 		{
@@ -212,7 +211,7 @@ public partial class CmcNameHelper
 		{
 			return true;
 		}
-		if (endpoint.EndpointDevice is EndpointDevice.INTEGRATED_MOTOR or EndpointDevice.TM_PROFIDRIVE_MOTOR or EndpointDevice.TM_PROFIDRIVE_MOTOR_WITH_SIGNAL_TABLE or EndpointDevice.TM_PROFIDRIVE_MOTOR_WITH_LIQUID_COOLING || (endpoint.EndpointDevice == EndpointDevice.TM_OPTION_VSW_MODULE && endpoint.GroupingInfo?.GroupType == EndpointGroupType.Axis))
+		if (endpoint.EndpointDevice is EndpointDevice.Motor or EndpointDevice.SMM || (endpoint.EndpointDevice == EndpointDevice.TM120 && endpoint.GroupingInfo?.GroupType == EndpointGroupType.Axis))
 		{
 			return false;
 		}
@@ -223,37 +222,23 @@ public partial class CmcNameHelper
 	{
 		return type switch
 		{
-			EndpointDevice.TM_SINGLE_MOTION_CONTROL => "LM", 
-			EndpointDevice.TM_SERVO_MOTION_CONTROL => "LM", 
-			EndpointDevice.TM_OXY => "LM", 
-			EndpointDevice.VECTOR_SPINDLE_MODULE => "VSM", 
-			EndpointDevice.TM_PROFIDRIVE_MOTOR => "MM", 
-			EndpointDevice.TM_PROFIDRIVE_MOTOR_WITH_SIGNAL_TABLE => "MM", 
-			EndpointDevice.TM_PROFIDRIVE_MOTOR_WITH_LIQUID_COOLING => "MM", 
-			EndpointDevice.DRIVE_CLIQ_MULTIPLIER => "DMM", 
-			EndpointDevice.TM_POSITION_CONTROL_METHOD_15 => "TM15", 
-			EndpointDevice.TM_EXTERNAL_SIGNALS_IF_SMALL => "TM15", 
-			EndpointDevice.TM_ADV_NO_POSITION_CONTROL => "TM150", 
-			EndpointDevice.TM_EXTERNAL_SIGNAL_IF_STANDARD => "TM31", 
-			EndpointDevice.TM_SUPERLIGHT_POSITION_CONTROL => "TM41", 
-			EndpointDevice.TM_TERMINAL_MODULE_54_F => "TM54F", 
-			EndpointDevice.TM_OPTION_VSW_MODULE => "TM120", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_BRISKA => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_BRISKO => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_RAINBOW => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_RONDO => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_VANILLA => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_VIVA => "SM", 
-			EndpointDevice.SENSOR_MODULE_CABINET_MOUNTED_20_BIT_ABS_BLUE => "SM", 
-			EndpointDevice.INTEGRATED_MOTOR => "MOT", 
-			EndpointDevice.INTEGRATED_ENCODER => "ENC", 
-			EndpointDevice.NUMERICAL_CONTROL_UNIT => "NCU", 
-			EndpointDevice.SINUMERIK_ONE_EMBEDDED_NX_IN_NCU => "NX", 
-			EndpointDevice.CONTROL_UNIT => "CU", 
-			EndpointDevice.DIGITAL_CONTROL_UNIT => "CU", 
-			EndpointDevice.DRIVE_CLIQ_HUB_WITH_HOLDING_BRAKE => "HUB", 
-			EndpointDevice.DRIVE_CLIQ_HUB_MODULE => "HUB", 
+			EndpointDevice.ALM or EndpointDevice.BLM or EndpointDevice.SLM => "LM", 
+			EndpointDevice.VSM10 => "VSM", 
+			EndpointDevice.SMM => "MM", 
+			EndpointDevice.DMM => "DMM", 
+			EndpointDevice.TM15 or EndpointDevice.TM15_DIDO => "TM15", 
+			EndpointDevice.TM150 => "TM150", 
+			EndpointDevice.TM31 => "TM31", 
+			EndpointDevice.TM41 or EndpointDevice.TM41_3 => "TM41", 
+			EndpointDevice.TM54F => "TM54F", 
+			EndpointDevice.TM120 => "TM120", 
+			EndpointDevice.SMC10 or EndpointDevice.SMC20 or EndpointDevice.SMC30 or EndpointDevice.SMC40
+				or EndpointDevice.SME20 or EndpointDevice.SME25 or EndpointDevice.SME120 or EndpointDevice.SME125 => "SM", 
+			EndpointDevice.Motor => "MOT", 
+			EndpointDevice.ExternalEncoder => "ENC", 
+			EndpointDevice.NX => "NX", 
+			EndpointDevice.S120_CU320_2 or EndpointDevice.S120_CU320_2_CM or EndpointDevice.S120_CU310_2 => "CU", 
+			EndpointDevice.DMC20 or EndpointDevice.DME20 => "HUB", 
 			_ => string.Empty, 
 		};
 	}
@@ -262,10 +247,8 @@ public partial class CmcNameHelper
 	{
 		return type switch
 		{
-			EndpointDevice.TM_SINGLE_MOTION_CONTROL => "S120Combi", 
-			EndpointDevice.TM_SERVO_MOTION_CONTROL => "S120Combi", 
-			EndpointDevice.TM_OXY => "S120Combi", 
-			EndpointDevice.DRIVE_CLIQ_MULTIPLIER => "DMM", 
+			EndpointDevice.ALM or EndpointDevice.BLM or EndpointDevice.SLM => "S120Combi", 
+			EndpointDevice.DMM => "DMM", 
 			_ => string.Empty, 
 		};
 	}

@@ -72,7 +72,7 @@ public static class CmcSmHelper
 		{
 			return 0;
 		}
-		if (device.TypeOfConstruction != TypeOfConstruction.BlockSize)
+		if (device.TypeOfConstruction != TypeOfConstruction.Combi)
 		{
 			return 0;
 		}
@@ -82,7 +82,7 @@ public static class CmcSmHelper
 		}
 		IReadOnlyDictionary<CombiSlotType, AxisForDriveCliq> internalAxes = device.AdditionalProps.GetOrDefault<IReadOnlyDictionary<CombiSlotType, AxisForDriveCliq>>(EndpointProperties.InternalAxes);
 		AxisForDriveCliq spindleAxis = null;
-		internalAxes?.TryGetValue(CombiSlotType.SpindleAxis, out spindleAxis);
+		internalAxes?.TryGetValue(CombiSlotType.Spindle, out spindleAxis);
 		if (spindleAxis == null)
 		{
 			return 1;

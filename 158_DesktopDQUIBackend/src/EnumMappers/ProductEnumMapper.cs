@@ -6,15 +6,15 @@ namespace Desktop.DQ.UI.Backend.EnumMappers;
 public class ProductEnumMapper : EnumMapperBase<DriveCliqAccessoryType>
 {
     /// <summary>
-    /// Keys without an entry have no text id in this mapper.
+    /// Keys without an entry have no text id in this mapper (this tree has one cabinet-bushing kind: the
+    /// RJ45 text).
     /// </summary>
     public ProductEnumMapper() : base(new Dictionary<DriveCliqAccessoryType, string>(5)
     {
-        { DriveCliqAccessoryType.CabinetBushingM12, "ID_DriveCliqConnector_CabinetBushingM12" },
-        { DriveCliqAccessoryType.CabinetBushingRJ45, "ID_DriveCliqConnector_CabinetBushingRJ45" },
-        { DriveCliqAccessoryType.DqCouplingRJ45, "ID_DriveCliqConnector_DqCouplingRJ45" },
+        { DriveCliqAccessoryType.CabinetBushing, "ID_DriveCliqConnector_CabinetBushingRJ45" },
+        { DriveCliqAccessoryType.Coupler, "ID_DriveCliqConnector_DqCouplingRJ45" },
         { DriveCliqAccessoryType.HighFrequencyClamp, "ID_DriveCliqConnector_HighFrequencyClamp" },
-        { DriveCliqAccessoryType.MountingFlangeM17, "ID_DriveCliqConnector_MountingFlangeM17" }
+        { DriveCliqAccessoryType.MountingFlange, "ID_DriveCliqConnector_MountingFlangeM17" }
     })
     {
     }

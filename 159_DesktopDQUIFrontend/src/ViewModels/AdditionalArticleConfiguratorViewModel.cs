@@ -167,11 +167,11 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
             SelectedArticleType = _connectionTypeEnumMapper.GetUITextIdFromEnum(DriveCliqArticleType.Cable);
 
             AvailableModuleEnds = new BindingList<string>(_driveCliqConnectorEnumMapper.GetTextIdsForModuleEnds());
-            SelectedModuleEnd = _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.Ip20Standard);
+            SelectedModuleEnd = _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.RJ45PlugIP20);
 
             AvailableMotorEnds = new BindingList<string>(_driveCliqConnectorEnumMapper.GetTextIdsForMotorEnds());
             SelectedMotorEnd =
-                _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.Ip67SpeedConnectorSnapIn);
+                _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.M17SpeedConnectPlugIP67);
 
             Available24VCores = new BindingList<string>
             {
@@ -189,9 +189,9 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
 
             AvailableProducts = new BindingList<string>(_productEnumMapper.GetAllUITextId());
 
-            // The product defaults to the mechanical silicone accessory. It is only used when the
-            // article type is not Cable.
-            SelectedProduct = _productEnumMapper.GetUITextIdFromEnum(DriveCliqAccessoryType.MechanicalSilicone);
+            // The product defaults to the cabinet bushing (this tree's accessory kinds hold no mechanical
+            // silicone). It is only used when the article type is not Cable.
+            SelectedProduct = _productEnumMapper.GetUITextIdFromEnum(DriveCliqAccessoryType.CabinetBushing);
 
             ResultProducts = new BindingList<DriveCliqResultProduct>();
 
@@ -229,9 +229,9 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
                 // Choosing Cable resets both connector ends and the length to the cable defaults;
                 // any other article type keeps the current values.
                 if (!value) { return; }
-                SelectedModuleEnd = _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.Ip20Standard);
+                SelectedModuleEnd = _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.RJ45PlugIP20);
                 SelectedMotorEnd =
-                    _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.Ip67SpeedConnectorSnapIn);
+                    _driveCliqConnectorEnumMapper.GetUITextIdFromEnum(DriveCliqConnector.M17SpeedConnectPlugIP67);
 
                 // The cable default length is 5, which replaces any length taken from the filter
                 // or typed before.
@@ -536,7 +536,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
         {
             // Other and Cable are mutually exclusive flags; an article type that is neither clears
             // both.
-            IsArticleTypeOther = _controller.ArticleType == DriveCliqArticleType.Other;
+            IsArticleTypeOther = _controller.ArticleType == DriveCliqArticleType.Accessories;
             IsArticleTypeCable = _controller.ArticleType == DriveCliqArticleType.Cable;
         }
 

@@ -48,10 +48,10 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
         private bool _showHubsGroup;
 
         /// <summary>
-        /// The selector shows only in the DriveCliq module; the commissioning module gets the Next
-        /// button instead.
+        /// The selector shows only in the DRIVE-CLiQ editor of the drive views; the control unit's DRIVE-CLiQ
+        /// step gets the Next button instead.
         /// </summary>
-        public bool IsDQProviderSelectorVisible => _currentModuleId == ProgramModuleFactories.SizerModule.DriveCliqModule;
+        public bool IsDQProviderSelectorVisible => _currentModuleId == ProgramModuleFactories.SizerModule.DriveCliqAtDriveViews;
 
         public bool HasAvailableDQProvider
         {
@@ -74,7 +74,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
                 {
                     // A null selection is passed on as a null id. The flag tells the controller
                     // whether the selection came from the DriveCliq module.
-                    _controller.SelectDQProvider(value?.Id, _currentModuleId == ProgramModuleFactories.SizerModule.DriveCliqModule);
+                    _controller.SelectDQProvider(value?.Id, _currentModuleId == ProgramModuleFactories.SizerModule.DriveCliqAtDriveViews);
                 }
             }
         }
@@ -173,7 +173,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
             _shouldUpdateSelectionOnController = true;
         }
 
-        public override bool NextButtonEnabled => _currentModuleId == ProgramModuleFactories.SizerModule.DriveCliqCommissioningModule;
+        public override bool NextButtonEnabled => _currentModuleId == ProgramModuleFactories.SizerModule.ControlUnitDriveCliq;
 
         private void OnDQProvidersChanged(object sender, EventArgs e)
         {

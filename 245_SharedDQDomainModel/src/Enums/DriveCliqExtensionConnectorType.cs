@@ -9,5 +9,13 @@ public enum DriveCliqExtensionConnectorType
     Bushing,
     DC,
     DD,
-    DE
+    DE,
+
+    // RJ45 coupling between a cable and its extension, which 158's connection configurator closes with a cap
+    // (ConnectionsConfiguratorController); the connector handling of the DQ domain services offers none.
+    RJ45,
+
+    // M17 speed-connect coupling that 159's cable selector offers (CablesSelectorViewModel); DC, DD and DE stand for the
+    // M12, Ix and M17 full-thread couplings (246's DriveCliqConnectorHandler), none for this one.
+    M17SpeedConnect
 }

@@ -53,11 +53,11 @@ public class CableConfiguratorController
     {
         (DriveCliqConnector? moduleEndConnector, DriveCliqConnector? motorEndConnector) = GetSelectedEndpointConnectors(endpointConfigurationData);
 
-        // IP20 is the only option when both ends have IP20 connectors. Otherwise every enum value
-        // is offered, IP20 included.
-        if (moduleEndConnector.IsIP20() && motorEndConnector.IsIP20())
+        // A plain basic cable is the only option when both ends have IP20 connectors. Otherwise every
+        // enum value is offered, Basic included.
+        if (moduleEndConnector.GetValueOrDefault().IsIP20() && motorEndConnector.GetValueOrDefault().IsIP20())
         {
-            return new List<CableConfigurationOptions> { CableConfigurationOptions.IP20 };
+            return new List<CableConfigurationOptions> { CableConfigurationOptions.Basic };
         }
 
         return new List<CableConfigurationOptions>(Enum.GetValues(typeof(CableConfigurationOptions))
@@ -94,7 +94,7 @@ public class CableConfiguratorController
         var inputGetImageId = new GetImageIdInput(
             orderNumberOperations.GetOrderNumber(),
             orderNumberOperations.GetShortOptionsAsString(),
-            ImageType.small
+            ImageType.ProductImage
         );
 
         var resultGetImageId = _getImageIdService.RequestSync(inputGetImageId);
@@ -127,10 +127,10 @@ public class CableConfiguratorController
         EndpointDevice.SMC20 => "ID_icon_SMC20",
         EndpointDevice.SMC30 => "ID_icon_SMC30",
         EndpointDevice.SMC40 => "ID_icon_SMC40",
-        EndpointDevice.SME20x20 => "ID_icon_SME20",
-        EndpointDevice.SME120x20 => "ID_icon_SME120",
-        EndpointDevice.SME25x20 => "ID_icon_SME25",
-        EndpointDevice.SME125x20 => "ID_icon_SME125",
+        EndpointDevice.SME20 => "ID_icon_SME20",
+        EndpointDevice.SME120 => "ID_icon_SME120",
+        EndpointDevice.SME25 => "ID_icon_SME25",
+        EndpointDevice.SME125 => "ID_icon_SME125",
         _ => "ID_UnknownDevice"
     };
 }

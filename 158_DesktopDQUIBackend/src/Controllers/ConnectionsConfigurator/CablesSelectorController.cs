@@ -108,17 +108,17 @@ public sealed class CablesSelectorController : IController
 
 		switch (selectedCableConfigurationOption)
 		{
-			case CableConfigurationOptions.Basic:
+			case CableConfigurationOptions.UTurn_Basic:
 				if (selectedBushingCableConnectorType.HasValue) { cabinetWallCrossingConnector = selectedBushingCableConnectorType; }
 				break;
-			case CableConfigurationOptions.Basic_Extension2:
+			case CableConfigurationOptions.Direct_Basic:
 				if (selectedBushingCableConnectorType.HasValue) { cabinetWallCrossingConnector = selectedBushingCableConnectorType; }
 				if (selected2NdConnectorType.HasValue) { secondExtensionConnector = selected2NdConnectorType; }
 				break;
-			case CableConfigurationOptions.Extension1:
+			case CableConfigurationOptions.Extension_1Cable:
 				if (selected1StConnectorType.HasValue) { firstExtensionConnector = selected1StConnectorType; }
 				break;
-			case CableConfigurationOptions.Extension1_Extension2:
+			case CableConfigurationOptions.Extension_2Cables:
 				if (selected1StConnectorType.HasValue) { firstExtensionConnector = selected1StConnectorType; }
 				if (selected2NdConnectorType.HasValue) { secondExtensionConnector = selected2NdConnectorType; }
 				break;
@@ -206,14 +206,14 @@ public sealed class CablesSelectorController : IController
 	{
 		switch (cableConfigurationData.ConnectionType)
 		{
-			case ArticleAtConnectionType.MasterBasicCable:
+			case ArticleAtConnectionType.BasicCable:
 				return _driveCliqConnectorHandler.GetDriveCliqConnectorsForBasicCable(
 					endpointConfigurationData.ModuleEndDeviceId, endpointConfigurationData.ModuleEndPort,
 					endpointConfigurationData.MotorEndDeviceId, endpointConfigurationData.MotorEndPort,
 					cableConfigurationData.ConfigurationOption,
 					cableConfigurationData.BushingCableConnectorType,
 					cableConfigurationData.FirstExtensionConnectorType);
-			case ArticleAtConnectionType.MasterExtensionCable_1Ext:
+			case ArticleAtConnectionType.FirstExtensionCable:
 				var basicCable = _driveCliqDbAdapter.GetDriveCliqCableByOrderNumber(cableConfigurationData.BasicCableOrderNumber);
 				return _driveCliqConnectorHandler.GetDriveCliqConnectorsForFirstExtensionCable(
 					endpointConfigurationData.MotorEndDeviceId, endpointConfigurationData.MotorEndPort,
@@ -221,7 +221,7 @@ public sealed class CablesSelectorController : IController
 					cableConfigurationData.BushingCableConnectorType,
 					cableConfigurationData.FirstExtensionConnectorType,
 					cableConfigurationData.SecondExtensionConnectorType, basicCable?.MotorEndConnector);
-			case ArticleAtConnectionType.MasterExtensionCable_2Ext:
+			case ArticleAtConnectionType.SecondExtensionCable:
 				var firstExtensionCable = _driveCliqDbAdapter.GetDriveCliqCableByOrderNumber(cableConfigurationData.FirstExtensionCableOrderNumber);
 				return _driveCliqConnectorHandler.GetDriveCliqConnectorsForSecondExtensionCable(
 					endpointConfigurationData.MotorEndDeviceId, endpointConfigurationData.MotorEndPort,
@@ -242,15 +242,15 @@ public sealed class CablesSelectorController : IController
 	{
 		switch (connectionType)
 		{
-			case ArticleAtConnectionType.MasterBasicCable:
+			case ArticleAtConnectionType.BasicCable:
 				AvailableBasicCables.Clear();
 				BasicCablesHaveChanged?.Invoke(this, EventArgs.Empty);
 				break;
-			case ArticleAtConnectionType.MasterExtensionCable_1Ext:
+			case ArticleAtConnectionType.FirstExtensionCable:
 				Available1StExtensionCables.Clear();
 				FirstExtensionCablesHaveChanged?.Invoke(this, EventArgs.Empty);
 				break;
-			case ArticleAtConnectionType.MasterExtensionCable_2Ext:
+			case ArticleAtConnectionType.SecondExtensionCable:
 				Available2NdExtensionCables.Clear();
 				SecondExtensionCablesHaveChanged?.Invoke(this, EventArgs.Empty);
 				break;
@@ -266,20 +266,19 @@ public sealed class CablesSelectorController : IController
 
 		switch (eventArgs.ArticleType)
 		{
-			case ArticleAtConnectionType.MasterBasicCable:
-			// Bundled and separate basic cables share one list, so whichever result arrives last
-			// replaces the other.
-			case ArticleAtConnectionType.MasterBasicCableBundled:
+			case ArticleAtConnectionType.BasicCable:
+			// Bundled basic cables come in the basic cable's result (246's QueryDQCablesByConfig), so
+			// they share its list.
 				// A sender of another strategy type gives a null result, which GetResults turns
 				// into an empty list.
 				AvailableBasicCables = GetResults((sender as GetDriveCliqConfigCableControllerStrategy)?.GetResultByType(eventArgs.ArticleType.Value));
 				BasicCablesHaveChanged?.Invoke(this, EventArgs.Empty);
 				break;
-			case ArticleAtConnectionType.MasterExtensionCable_1Ext:
+			case ArticleAtConnectionType.FirstExtensionCable:
 				Available1StExtensionCables = GetResults((sender as GetDriveCliqConfigCableControllerStrategy)?.GetResultByType(eventArgs.ArticleType.Value));
 				FirstExtensionCablesHaveChanged?.Invoke(this, EventArgs.Empty);
 				break;
-			case ArticleAtConnectionType.MasterExtensionCable_2Ext:
+			case ArticleAtConnectionType.SecondExtensionCable:
 				Available2NdExtensionCables = GetResults((sender as GetDriveCliqConfigCableControllerStrategy)?.GetResultByType(eventArgs.ArticleType.Value));
 				SecondExtensionCablesHaveChanged?.Invoke(this, EventArgs.Empty);
 				break;

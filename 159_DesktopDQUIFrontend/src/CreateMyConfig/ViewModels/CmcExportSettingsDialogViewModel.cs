@@ -175,10 +175,10 @@ namespace Desktop.DQ.UI.Frontend.CreateMyConfig.ViewModels
                 OkCommand = DialogOkCommand,
                 CancelCommand = DialogCancelCommand,
                 CloseCommand = DialogCancelCommand,
-                Buttons = SizerPopupFooterButtons.OkAndCancel,
+                Buttons = SizerPopupFooterButtons.OkCancel,
                 Size = SizerPopUpSize.Default,
                 DefaultButton = SizerPopupFooterButton.Ok,
-                HeaderButtons = SizerPopupHeaderButtons.CloseButtonOnly,
+                HeaderButtons = SizerPopupHeaderButtons.Close,
             };
 
             return popup;

@@ -31,8 +31,8 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             _controller = controller;
             EndpointConfigurationData = endpointConfigurationData;
             // The backing field is set directly so that construction does not notify the mediator;
-            // with no current connection or cable configuration the selection starts at Default.
-            _selectedCableConfigurationOption = currentDriveCliqConnection?.CableConnectorsConfiguration?.CableConfigurationOption ?? CableConfigurationOptions.Default;
+            // with no current connection or cable configuration the selection starts at Basic.
+            _selectedCableConfigurationOption = currentDriveCliqConnection?.CableConnectorsConfiguration?.CableConfigurationOption ?? CableConfigurationOptions.Basic;
         }
 
         public void Initialize()
@@ -63,7 +63,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
                 SetProperty(ref _selectedCableConfigurationOption, value);
                 // The mediator is notified on every assignment, even when SetProperty finds the
                 // value unchanged.
-                _mediator.Notify(this, ConfigurationSelectionType.Cable);
+                _mediator.Notify(this, ConfigurationSelectionType.CableConfiguration);
             }
         }
 
@@ -88,11 +88,11 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
         public void UpdateConfigurationOptions()
         {
             AvailableCableConfigurationOptions = new ObservableCollection<CableConfigurationOptions>(_controller.GetCableConfigurationOptions(EndpointConfigurationData));
-            // A selection that the new option list no longer offers is reset to Default, which
+            // A selection that the new option list no longer offers is reset to Basic, which
             // also notifies the mediator.
             if (!AvailableCableConfigurationOptions.Contains(SelectedCableConfigurationOption))
             {
-                SelectedCableConfigurationOption = CableConfigurationOptions.Default;
+                SelectedCableConfigurationOption = CableConfigurationOptions.Basic;
             }
             RaiseUpdateProductImages();
         }

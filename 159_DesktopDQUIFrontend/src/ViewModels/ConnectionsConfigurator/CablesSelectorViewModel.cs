@@ -13,7 +13,7 @@ using Microsoft.Practices.Prism.Commands;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.DriveCliq;
 using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Formatting;
+using static Shared.Common.DomainModel.Commons.Formatting;
 using Shared.Common.Infrastructure.Globalization;
 using Shared.DQ.DomainModel;
 using Shared.DQ.DomainModel.Enums;
@@ -272,7 +272,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             set
             {
                 SetProperty(ref _selectedBasicCable, value);
-                _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+                _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             set
             {
                 SetProperty(ref _selectedFirstExtensionCable, value);
-                _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+                _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
             }
         }
 
@@ -332,7 +332,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             set
             {
                 SetProperty(ref _selectedSecondExtensionCable, value);
-                _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+                _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
             }
         }
 
@@ -356,15 +356,15 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             // as incomplete.
             switch (SelectedCableConfigurationOption)
             {
-                case CableConfigurationOptions.BasicCable:
+                case CableConfigurationOptions.Basic:
                     return SelectedBasicCable != null;
 
-                case CableConfigurationOptions.BasicCableRoutedThroughPump:
-                case CableConfigurationOptions.BasicCableRoutedThroughDriveCabinet:
+                case CableConfigurationOptions.UTurn_Basic:
+                case CableConfigurationOptions.Extension_1Cable:
                     return SelectedBasicCable != null && SelectedFirstExtensionCable != null;
 
-                case CableConfigurationOptions.BasicCableUsingTwoExtensionCables:
-                case CableConfigurationOptions.BasicCableRoutedThroughPumpUsingTwoExtensionCables:
+                case CableConfigurationOptions.Direct_Basic:
+                case CableConfigurationOptions.Extension_2Cables:
                     return SelectedBasicCable != null && SelectedFirstExtensionCable != null &&
                            SelectedSecondExtensionCable != null;
             }
@@ -383,7 +383,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             SecondExtensionCablesCollection.Clear();
             SelectedSecondExtensionCable = null;
 
-            _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+            _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
         }
 
         public CableConnectorsConfiguration GetConnectorsConfiguration()
@@ -413,7 +413,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             IsSecondExtensionCableEnabled = false;
             switch (SelectedCableConfigurationOption)
             {
-                case CableConfigurationOptions.BasicCable:
+                case CableConfigurationOptions.Basic:
                     // Fields are set directly to avoid each setter starting its own query. Change
                     // notifications are raised by hand, and one query runs at the end.
                     _selectedBushingCableConnectorType = CabinetWallCrossingCollection?.First();
@@ -429,7 +429,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
                     _selectedSecondExtensionCable = null;
                     break;
 
-                case CableConfigurationOptions.BasicCableUsingTwoExtensionCables:
+                case CableConfigurationOptions.Direct_Basic:
                     IsCabinetWallCrossingEnabled = true;
                     Is2NdExtConnectorTypeEnabled = true;
                     IsFirstExtensionCableEnabled = true;
@@ -438,7 +438,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
                     OnPropertyChanged(nameof(Selected1StConnectorType));
                     break;
 
-                case CableConfigurationOptions.BasicCableRoutedThroughPump:
+                case CableConfigurationOptions.UTurn_Basic:
                     IsCabinetWallCrossingEnabled = true;
                     IsFirstExtensionCableEnabled = true;
                     _selected1StConnectorType = ConnectorTypesCollection?.First();
@@ -448,7 +448,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
                     _selectedSecondExtensionCable = null;
                     break;
 
-                case CableConfigurationOptions.BasicCableRoutedThroughDriveCabinet:
+                case CableConfigurationOptions.Extension_1Cable:
                     Is1StExtConnectorTypeEnabled = true;
                     IsFirstExtensionCableEnabled = true;
                     _selectedBushingCableConnectorType = CabinetWallCrossingCollection?.First();
@@ -458,7 +458,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
                     _selectedSecondExtensionCable = null;
                     break;
 
-                case CableConfigurationOptions.BasicCableRoutedThroughPumpUsingTwoExtensionCables:
+                case CableConfigurationOptions.Extension_2Cables:
                     Is1StExtConnectorTypeEnabled = true;
                     Is2NdExtConnectorTypeEnabled = true;
                     IsFirstExtensionCableEnabled = true;
@@ -540,13 +540,13 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             // A new basic cable list feeds into the extension cable query through
             // BasicCableOrderNumber, so the first extension cable is recomputed for every option
             // that uses one.
-            if (SelectedCableConfigurationOption != CableConfigurationOptions.BasicCable)
+            if (SelectedCableConfigurationOption != CableConfigurationOptions.Basic)
             {
                 RaiseCableConfigurationHasChanged(ArticleAtConnectionType.FirstExtensionCable,
                     _firstExtensionCableInputLength);
             }
 
-            _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+            _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
         }
 
         private void OnFirstExtensionCablesHaveChanged(object sender, System.EventArgs e)
@@ -569,15 +569,15 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             // The chain continues: the second extension query carries
             // FirstExtensionCableOrderNumber, so it is refreshed only for the two options that use
             // a second extension cable.
-            if (SelectedCableConfigurationOption == CableConfigurationOptions.BasicCableUsingTwoExtensionCables ||
+            if (SelectedCableConfigurationOption == CableConfigurationOptions.Direct_Basic ||
                 SelectedCableConfigurationOption ==
-                CableConfigurationOptions.BasicCableRoutedThroughPumpUsingTwoExtensionCables)
+                CableConfigurationOptions.Extension_2Cables)
             {
                 RaiseCableConfigurationHasChanged(ArticleAtConnectionType.SecondExtensionCable,
                     _secondExtensionCableInputLength);
             }
 
-            _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+            _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
         }
 
         private void OnSecondExtensionCablesHaveChanged(object sender, System.EventArgs e)
@@ -596,7 +596,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
                         x.OrderNumber == _secondExtensionCableDefaultOrderNumber);
             }
 
-            _mediator?.Notify(this, ConfigurationSelectionType.CableSelected);
+            _mediator?.Notify(this, ConfigurationSelectionType.CableSelection);
         }
 
         private CableSelectorItemViewModel GetSelectedCable(CableSelectorItemViewModel previouslySelectedCable, IReadOnlyCollection<CableSelectorItemViewModel> collection)
@@ -638,8 +638,8 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 
                 // Fixed-length cables show their own length, and stepped cables show the length
                 // the controller paired with them. FixedLength is assumed present when the step is
-                // NoStep.
-                var lengthToShow = GetNumericOutputValue(cable.LengthStep == DriveCliqLengthStep.NoStep ? cable.FixedLength.Value.Value : inputLength);
+                // Fixed.
+                var lengthToShow = GetNumericOutputValue(cable.LengthStep == DriveCliqLengthStep.Fixed ? cable.FixedLength.Value.Value : inputLength);
 
                 collection.Add(new CableSelectorItemViewModel
                 {
@@ -664,9 +664,9 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
         {
             CabinetWallCrossingCollection = new ObservableCollection<ComboboxValue>
             {
-                new ComboboxValue(DriveCliqAccessoryType.CabinetBushingRj45,
+                new ComboboxValue(DriveCliqAccessoryType.CabinetBushing,
                     _sizerGlobalization.GetTranslatedText("ID_CabinetBushingRj45")),
-                new ComboboxValue(DriveCliqAccessoryType.CabinetBushingM12,
+                new ComboboxValue(DriveCliqAccessoryType.MountingFlange,
                     _sizerGlobalization.GetTranslatedText("ID_CabinetBushingM12")),
                 new ComboboxValue(DriveCliqAccessoryType.MountingFlangeM17,
                     _sizerGlobalization.GetTranslatedText("ID_MountingFlangeM17")),
@@ -675,29 +675,29 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             };
             ConnectorTypesCollection = new ObservableCollection<ComboboxValue>
             {
-                new ComboboxValue(DriveCliqExtensionConnectorType.Rj45Coupler,
+                new ComboboxValue(DriveCliqExtensionConnectorType.RJ45,
                     _sizerGlobalization.GetTranslatedText("ID_Rj45Coupler")),
-                new ComboboxValue(DriveCliqExtensionConnectorType.M12, 
+                new ComboboxValue(DriveCliqExtensionConnectorType.DC, 
                     _sizerGlobalization.GetTranslatedText("ID_M12")),
                 new ComboboxValue(DriveCliqExtensionConnectorType.M17SpeedConnect, 
                     _sizerGlobalization.GetTranslatedText("ID_M17SpeedConnect")),
-                new ComboboxValue(DriveCliqExtensionConnectorType.M17FullThread, 
+                new ComboboxValue(DriveCliqExtensionConnectorType.DE, 
                     _sizerGlobalization.GetTranslatedText("ID_M17FullThread"))
             };
 
             // A module end or motor end that is an active line module restricts both lists to the
             // M12 variants.
-            if (Connection?.ModuleEndDevice?.EndpointDevice == EndpointDevice.ActiveLineModule ||
-                Connection?.MotorEndDevice?.EndpointDevice == EndpointDevice.ActiveLineModule)
+            if (Connection?.ModuleEndDevice?.EndpointDevice == EndpointDevice.ALM ||
+                Connection?.MotorEndDevice?.EndpointDevice == EndpointDevice.ALM)
             {
                 CabinetWallCrossingCollection = new ObservableCollection<ComboboxValue>
                 {
-                    new ComboboxValue(DriveCliqAccessoryType.CabinetBushingM12,
+                    new ComboboxValue(DriveCliqAccessoryType.MountingFlange,
                         _sizerGlobalization.GetTranslatedText("ID_CabinetBushingM12"))
                 };
                 ConnectorTypesCollection = new ObservableCollection<ComboboxValue>
                 {
-                    new ComboboxValue(DriveCliqExtensionConnectorType.M12,
+                    new ComboboxValue(DriveCliqExtensionConnectorType.DC,
                         _sizerGlobalization.GetTranslatedText("ID_M12"))
                 };
             }
@@ -706,7 +706,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             // takes the first entry of its list.
             if (Connection?.CableConnectorsConfiguration == null)
             {
-                SelectedCableConfigurationOption = CableConfigurationOptions.BasicCable;
+                SelectedCableConfigurationOption = CableConfigurationOptions.Basic;
                 _selectedBushingCableConnectorType = CabinetWallCrossingCollection.First();
                 _selected1StConnectorType = ConnectorTypesCollection.First();
                 _selected2NdConnectorType = ConnectorTypesCollection.First();

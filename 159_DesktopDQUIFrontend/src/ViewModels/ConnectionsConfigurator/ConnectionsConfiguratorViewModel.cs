@@ -242,11 +242,11 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
         // Any other selection type is ignored on purpose and raises no ResultChanged.
         switch (type)
         {
-            case ConfigurationSelectionType.AggregateSelection:
+            case ConfigurationSelectionType.PortSelection:
                 SelectedDeviceChanged();
                 break;
 
-            case ConfigurationSelectionType.CableConfigurationChanged:
+            case ConfigurationSelectionType.CableConfiguration:
                 CableConfigurationChanged();
                 break;
 
@@ -292,8 +292,8 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
         {
             // The device Ids are read only inside this branch, because the selected devices may be
             // null when the ports are incomplete.
-            CableConfigurator.ModuleEndId = DevicePortSelector.SelectedModuleEndDevice.Id;
-            CableConfigurator.MotorEndId = DevicePortSelector.SelectedMotorEndDevice.Id;
+            CableConfigurator.ModuleEndId = DevicePortSelector.SelectedModuleEndDevice.Id as string;
+            CableConfigurator.MotorEndId = DevicePortSelector.SelectedMotorEndDevice.Id as string;
 
             CableConfigurator.UpdateConfigurationOptions();
             CablesSelector.RaiseCableConfigurationsHaveChanged();
@@ -301,9 +301,9 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
         else
         {
             // Without complete ports the results are cleared and the configuration is set back to
-            // None, so no stale cables remain.
+            // Basic, so no stale cables remain.
             CablesSelector.ResetResults();
-            CableConfigurator.SelectedCableConfigurationOption = CableConfigurationOptions.None;
+            CableConfigurator.SelectedCableConfigurationOption = CableConfigurationOptions.Basic;
         }
     }
 
@@ -315,10 +315,10 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
     {
         return new EndpointConfigurationData
         {
-            ModuleEndDeviceId = DevicePortSelector.SelectedModuleEndDevice?.Id,
-            ModuleEndPort = PortConverter.ToPort(DevicePortSelector.SelectedModuleEndPort?.Id),
-            MotorEndDeviceId = DevicePortSelector.SelectedMotorEndDevice?.Id,
-            MotorEndPort = PortConverter.ToPort(DevicePortSelector.SelectedMotorEndPort?.Id),
+            ModuleEndDeviceId = DevicePortSelector.SelectedModuleEndDevice?.Id as string,
+            ModuleEndPort = PortConverter.ToPort(DevicePortSelector.SelectedModuleEndPort?.Id as string),
+            MotorEndDeviceId = DevicePortSelector.SelectedMotorEndDevice?.Id as string,
+            MotorEndPort = PortConverter.ToPort(DevicePortSelector.SelectedMotorEndPort?.Id as string),
         };
     }
 
@@ -349,11 +349,11 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
         // A missing cable counts as length 0 and not trailable, so the check still runs with
         // partial selections.
         var lengthCheckResultModel = ConnectionsConfiguratorController.GetLengthCheckResult(
-            CablesSelector.SelectedBasicCable?.Length?.DomainValue ?? 0,
+            CablesSelector.SelectedBasicCable?.Length?.DomainValue?.Value ?? 0,
             CablesSelector.SelectedBasicCable?.IsTrailable ?? false,
-            CablesSelector.SelectedFirstExtensionCable?.Length?.DomainValue ?? 0,
+            CablesSelector.SelectedFirstExtensionCable?.Length?.DomainValue?.Value ?? 0,
             CablesSelector.SelectedFirstExtensionCable?.IsTrailable ?? false,
-            CablesSelector.SelectedSecondExtensionCable?.Length?.DomainValue ?? 0,
+            CablesSelector.SelectedSecondExtensionCable?.Length?.DomainValue?.Value ?? 0,
             CablesSelector.SelectedSecondExtensionCable?.IsTrailable ?? false,
             CablesSelector.GetConnectorsConfiguration());
 
@@ -366,7 +366,7 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
         // row always shows a value.
         LengthCheckDataContext = new LengthCheckViewModel(_sizerGlobalization,
             GetNumericOutputValue(
-                CablesSelector.SelectedBasicCable?.Length?.DomainValue,
+                CablesSelector.SelectedBasicCable?.Length?.DomainValue?.Value,
                 0d),
             GetNumericOutputValue(crossingCabinetWallLength),
             CablesSelector.SelectedFirstExtensionCable?.Length,
@@ -390,7 +390,7 @@ public sealed class ConnectionsConfiguratorViewModel : BindableBase, IViewModel,
             return null;
         }
 
-        return new NumericOutputValue(resultValue, 2, UnitGroupIds.Length);
+        return new NumericOutputValue(resultValue, 2, UnitGroupId.Length);
     }
     #endregion
 }

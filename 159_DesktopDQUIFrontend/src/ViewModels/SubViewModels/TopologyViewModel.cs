@@ -362,9 +362,9 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
             _popupService.Show(new SizerPopupDefinition
             {
                 Buttons = SizerPopupFooterButtons.OkCancel,
-                HeaderButtons = SizerPopupHeaderButtons.CloseOnly,
+                HeaderButtons = SizerPopupHeaderButtons.Close,
                 Content = connectionConfiguratorViewModel,
-                Size = SizerPopUpSize.MEDIUM,
+                Size = SizerPopUpSize.Medium,
                 TitleTextId = "ID_DqEditor_Connection_Configurator_Title",
                 OkCommand = _configuratorOkCommand,
                 CancelCommand = new DelegateCommand(() => OnEditorCloseCommand(connectionConfiguratorViewModel)),
@@ -393,11 +393,11 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
             // A missing input length becomes 0 through GetValueOrDefault instead of failing.
             var cble = new DriveCliqConnectionArticle(string.Empty,
                                                         basicCableOrderNo,
-                                                        ArticleAtConnectionType.I2SCable,
+                                                        ArticleAtConnectionType.BasicCable,
                                                         viewModel.CablesSelector.SelectedBasicCable.IsBundled,
                                                         viewModel.CablesSelector.SelectedBasicCable.ProviderEndpointId,
                                                         new SZDouble(basicCableInputLen.GetValueOrDefault()),
-                                                        Speed.SpeedNA);
+                                                        Speed.None);
             connectionArticles.Add(cble);
 
             // _first extension cable selection
@@ -408,11 +408,11 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
 
                 var firstExtensionCable = new DriveCliqConnectionArticle(string.Empty,
                                                 firstExtensionCableOrderNo,
-                                                ArticleAtConnectionType.ExtensionCableFirst,
+                                                ArticleAtConnectionType.FirstExtensionCable,
                                                 viewModel.CablesSelector.SelectedFirstExtensionCable.IsBundled,
                                                 viewModel.CablesSelector.SelectedFirstExtensionCable.ProviderEndpointId,
                                                 new SZDouble(firstExtensionCableInputLen.GetValueOrDefault()),
-                                                Speed.SpeedNA);
+                                                Speed.None);
                 connectionArticles.Add(firstExtensionCable);
             }
 
@@ -424,91 +424,89 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
 
                 var secondExtensionCable = new DriveCliqConnectionArticle(string.Empty,
                                                 secondExtensionCableOrderNo,
-                                                ArticleAtConnectionType.ExtensionCableSecond,
+                                                ArticleAtConnectionType.SecondExtensionCable,
                                                 viewModel.CablesSelector.SelectedSecondExtensionCable.IsBundled,
                                                 viewModel.CablesSelector.SelectedSecondExtensionCable.ProviderEndpointId,
                                                 new SZDouble(secondExtensionCableInputLen.GetValueOrDefault()),
-                                                Speed.SpeedNA);
+                                                Speed.None);
                 connectionArticles.Add(secondExtensionCable);
             }
 
-            // Only the two bushing-bushing options add bushing accessories, and only when the
+            // Only the two bushing options add bushing accessories, and only when the
             // connector type id is a DriveCliqAccessoryType.
-            if (viewModel.CableConfigurator.SelectedCableConfigurationOption is (CableConfigurationOptions.BushingBushingWoExtension or CableConfigurationOptions.BushingBushingWithExtension))
+            if (viewModel.CableConfigurator.SelectedCableConfigurationOption is (CableConfigurationOptions.UTurn_Basic or CableConfigurationOptions.Direct_Basic))
             {
                 if (viewModel.CablesSelector.SelectedBushingCableConnectorType.Id is DriveCliqAccessoryType)
                 {
                     var accessoryType = (DriveCliqAccessoryType)viewModel.CablesSelector.SelectedBushingCableConnectorType.Id;
-                    // BushingBushingVertical matches both this block and the next, so it adds two
-                    // accessories: the bushing-bushing article and the vertical one, both typed as
-                    // ConnectionPrimaryCompany.
-                    if (accessoryType is DriveCliqAccessoryType.BushingBushing or DriveCliqAccessoryType.BushingBushingVertical)
+                    // JackSocket matches both this block and the next, so it adds two accessories:
+                    // its closing cap and the jack socket, both typed as CabinetBushingDriveCliQ.
+                    if (accessoryType is DriveCliqAccessoryType.JackSocketClosingCap or DriveCliqAccessoryType.JackSocket)
                     {
-                        // Bushing-Bushing Cable.
-                        var priCompAccessoryOrderNo = viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.BushingBushing);
+                        // Closing cap of the jack socket.
+                        var priCompAccessoryOrderNo = viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.JackSocketClosingCap);
                         DriveCliqConnectionArticle priCompAccessory = new DriveCliqConnectionArticle(string.Empty,
                                                         priCompAccessoryOrderNo,
-                                                        ArticleAtConnectionType.ConnectionPrimaryCompany);
+                                                        ArticleAtConnectionType.CabinetBushingDriveCliQ, false, null, null, Speed.None);
                         connectionArticles.Add(priCompAccessory);
                     }
 
-                    if (accessoryType is DriveCliqAccessoryType.BushingBushingVertical)
+                    if (accessoryType is DriveCliqAccessoryType.JackSocket)
                     {
-                        // Bushing-Bushing Vertical Cable.
-                        var seqCompAccessoryOrderNo = viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.BushingBushingVertical);
+                        // Jack socket.
+                        var seqCompAccessoryOrderNo = viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.JackSocket);
                         DriveCliqConnectionArticle seqCompAccessory = new DriveCliqConnectionArticle(string.Empty,
                                                         seqCompAccessoryOrderNo,
-                                                        ArticleAtConnectionType.ConnectionPrimaryCompany);
+                                                        ArticleAtConnectionType.CabinetBushingDriveCliQ, false, null, null, Speed.None);
                         connectionArticles.Add(seqCompAccessory);
                     }
 
-                    // Right-angle and axial bushings add one accessory looked up by their own
-                    // type, recorded as an extension cable offset.
-                    if (accessoryType is DriveCliqAccessoryType.BushingRightAngle or DriveCliqAccessoryType.BushingAxial)
+                    // Cabinet bushings and mounting flanges add one accessory looked up by their own
+                    // type, recorded as a mounting component.
+                    if (accessoryType is DriveCliqAccessoryType.CabinetBushing or DriveCliqAccessoryType.MountingFlange)
                     {
                         var bushingAccessoryOrderNo = viewModel.GetOrderNumberOfAccessory(accessoryType);
-                        var bushingAccessory = new DriveCliqConnectionArticle(string.Empty, bushingAccessoryOrderNo, ArticleAtConnectionType.ExtensionCableOffset);
+                        var bushingAccessory = new DriveCliqConnectionArticle(string.Empty, bushingAccessoryOrderNo, ArticleAtConnectionType.MountingComponentDriveCLiQ, false, null, null, Speed.None);
                         connectionArticles.Add(bushingAccessory);
                     }
                 }
             }
 
-            // The industrial options add an extender bushing barrel for the first connector when
-            // it is the Profinet-compliant extension connector.
-            if (viewModel.CableConfigurator.SelectedCableConfigurationOption is (CableConfigurationOptions.IndustrialinterCabDevWoExtension or CableConfigurationOptions.IndustrialinterCabDevWithExtension))
+            // The extension options add a closing cap for the first connector when it is the RJ45
+            // coupling.
+            if (viewModel.CableConfigurator.SelectedCableConfigurationOption is (CableConfigurationOptions.Extension_1Cable or CableConfigurationOptions.Extension_2Cables))
             {
                 if (viewModel.CablesSelector.Selected1StConnectorType.Id is DriveCliqExtensionConnectorType)
                 {
                     var extenderType = (DriveCliqExtensionConnectorType)viewModel.CablesSelector.Selected1StConnectorType.Id;
-                    if (extenderType == DriveCliqExtensionConnectorType.ProfinetCompliantExtensionConnector)
+                    if (extenderType == DriveCliqExtensionConnectorType.RJ45)
                     {
-                        // Extender Bushing Barrel.
+                        // Closing cap.
                         var extenderAccessoryOrderNo =
-                            viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.ExtenderBushingBarrel);
+                            viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.ClosingCap);
                         DriveCliqConnectionArticle extenderAccessory =
                             new DriveCliqConnectionArticle(string.Empty, extenderAccessoryOrderNo,
-                                ArticleAtConnectionType.PrimaryConnection);
+                                ArticleAtConnectionType.CouplerDriveCliQ, false, null, null, Speed.None);
                         connectionArticles.Add(extenderAccessory);
                     }
                 }
             }
 
-            // The options with extension check the second connector the same way. With
-            // BushingBushingWithExtension this block may add a barrel alongside the bushing
-            // accessories above.
-            if (viewModel.CableConfigurator.SelectedCableConfigurationOption is (CableConfigurationOptions.BushingBushingWithExtension or CableConfigurationOptions.IndustrialinterCabDevWithExtension))
+            // The options with a second extension check the second connector the same way. With
+            // Direct_Basic this block may add a cap alongside the bushing accessories above.
+            if (viewModel.CableConfigurator.SelectedCableConfigurationOption is (CableConfigurationOptions.Direct_Basic or CableConfigurationOptions.Extension_2Cables))
             {
                 if (viewModel.CablesSelector.Selected2NdConnectorType.Id is DriveCliqExtensionConnectorType)
                 {
                     var extenderType = (DriveCliqExtensionConnectorType)viewModel.CablesSelector.Selected2NdConnectorType.Id;
-                    if (extenderType == DriveCliqExtensionConnectorType.ProfinetCompliantExtensionConnector)
+                    if (extenderType == DriveCliqExtensionConnectorType.RJ45)
                     {
-                        // Extender Bushing Barrel.
+                        // Closing cap.
                         var extenderAccessoryOrderNo =
-                            viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.ExtenderBushingBarrel);
+                            viewModel.GetOrderNumberOfAccessory(DriveCliqAccessoryType.ClosingCap);
                         DriveCliqConnectionArticle extenderAccessory =
                             new DriveCliqConnectionArticle(string.Empty, extenderAccessoryOrderNo,
-                                ArticleAtConnectionType.PrimaryConnection);
+                                ArticleAtConnectionType.CouplerDriveCliQ, false, null, null, Speed.None);
                         connectionArticles.Add(extenderAccessory);
                     }
                 }
