@@ -73,6 +73,9 @@ namespace Shared.Cable.DomainModel
 
         // A torque sensor measured as a direct measuring system: an analogue connection whose DQ
         // commands act on the analogue part (109's cable screens).
-        SIG_TORQUE_SENSOR
+        SIG_TORQUE_SENSOR,
+
+        // Name of the Create-My-Config export (158's CmcExport); the database holds none.
+        SMH10
     }
 }

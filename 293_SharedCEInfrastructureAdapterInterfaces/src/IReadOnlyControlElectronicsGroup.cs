@@ -56,4 +56,7 @@ public interface IControlElectronicsGroup : IReadOnlyControlElectronicsGroup
     void UnassignCPUInTransaction(Cyravex.Plugin.IGraph graph);
 
     void SetCmcExportIncludeOrderNumbersInTransaction(Cyravex.Plugin.IGraph graph, bool includeOrderNumbers);
+
+    // Read by 158's Create-My-Config export; 115 implements it.
+    bool GetCmcExportIncludeOrderNumbersInTransaction();
 }

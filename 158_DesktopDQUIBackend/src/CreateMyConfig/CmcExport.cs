@@ -98,10 +98,10 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			var ncuTopologie = dqTopologies.FirstOrDefault(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Sinamics));
 			// NX topologies that also hold a Sinamics endpoint are excluded, because the NCU bus
 			// already walks them.
-			var nxTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.SinamicsNx) && x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Sinamics) == false).ToList();
+			var nxTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.NX) && x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Sinamics) == false).ToList();
 			// A topology holding a Cua endpoint goes on the stand-alone bus and can also be
 			// exported on the NCU bus if it holds a Sinamics endpoint too.
-			var standaloneCuTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Cua)).ToList();
+			var standaloneCuTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice is EndpointDevice.CUA31 or EndpointDevice.CUA32 or EndpointDevice.UnspecifiedCua)).ToList();
 
 			this.AddNcuBus(ncuTopologie, nxTopologies, mainElement);
 			this.AddStandAloneCuBus(standaloneCuTopologies, mainElement);
@@ -144,7 +144,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 				var globalDefaultTopoName = CmcNameHelper.GetDefaultTopoNameFromAxisName(axisWithName.AxisName);
 				// If no name was saved for the axis, the default tuple gives a null topo name, and
 				// the global default name is used in its place.
-				var savedTopoName = axisIdsWithTopoNames.FirstOrDefault(x => x.axisId == axisWithName.AxisId).topoName;
+				var savedTopoName = axisIdsWithTopoNames.FirstOrDefault(x => x.Item1 == axisWithName.AxisId).Item2;
 				var effectiveDefaultTopoName = string.IsNullOrEmpty(savedTopoName) ? globalDefaultTopoName : savedTopoName;
 
 				result.Add(new CmcAxisNameInfo(axisWithName.AxisId, globalDefaultTopoName, groupPathName, effectiveDefaultTopoName));
@@ -258,7 +258,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			// in the file.
 			foreach (var nxTopology in nxTopologies)
 			{
-				var nxDevice = nxTopology.TopologyDevices.FirstOrDefault(ep => ep.EndpointDevice == EndpointDevice.SinamicsNx);
+				var nxDevice = nxTopology.TopologyDevices.FirstOrDefault(ep => ep.EndpointDevice == EndpointDevice.NX);
 				if (nxDevice != null
 					&& nxConns.TryGetValue(nxDevice, out var nxConn))
 				{
@@ -296,12 +296,12 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 		{
 			if (nxConn is null) return Port.None;
 
-			if (nxConn.ModuleEndDevice?.EndpointDevice == EndpointDevice.SinamicsNx)
+			if (nxConn.ModuleEndDevice?.EndpointDevice == EndpointDevice.NX)
 			{
 				return nxConn.MotorEndPort;
 			}
 
-			if (nxConn.MotorEndDevice?.EndpointDevice == EndpointDevice.SinamicsNx)
+			if (nxConn.MotorEndDevice?.EndpointDevice == EndpointDevice.NX)
 			{
 				return nxConn.ModuleEndPort;
 			}
@@ -533,7 +533,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 				var connectionInfo = this.GetConnectionInfo4Port(ncu, port.Port, connections);
 				var (conn, device) = connectionInfo;
 				if (device is not null
-					&& device.EndpointDevice is EndpointDevice.SinamicsNx)
+					&& device.EndpointDevice is EndpointDevice.NX)
 				{
 					result[device] = conn;
 				}
@@ -574,10 +574,12 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			switch (device2Add.EndpointDevice)
 			{
 				// Combi has to be adde in AddCombi to handle internal devices like SMi
-				case EndpointDevice.LineModule:
+				case EndpointDevice.ALM:
+				case EndpointDevice.BLM:
+				case EndpointDevice.SLM:
 				case EndpointDevice.SinamicsWithLineModule:
 				case EndpointDevice.LineModuleWithDevicePowerports:
-					if (device2Add.TypeOfConstruction == TypeOfConstruction.LineModuleCombi)
+					if (device2Add.TypeOfConstruction == TypeOfConstruction.Combi)
 					{
 						this.AddCombi(device2Add, xmlParent, endpoints, connections);
 						return;
@@ -610,7 +612,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 					this.AddSm(true, device2Add.OrderNumber, device2Add.OrderNumber, device2Add.GroupingInfo?.GroupId, 1, "SMI_01", xmlParent);
 					return;
 				case EndpointDevice.SMC10:
-				case EndpointDevice.SMC20_ENCODER:
+				case EndpointDevice.SMC20:
 				case EndpointDevice.SMC30_ENCODER:
 				case EndpointDevice.SMH10_ENCODER:
 				case EndpointDevice.SMC30:
@@ -726,7 +728,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			var (lmCliq2, lmCliq3) = this.AddMmOrLmInternal(lmDevice, null, orderNo, nameLm, group, 0, xmlParent, endpoints);
 
 			// Create first SM
-			var firstPm = internalAxes.GetValueOrDefault(CombiSlotType.SlotI);
+			var firstPm = internalAxes.GetValueOrDefault(CombiSlotType.Spindle);
 			var isFirstIntegratedSmc30Dimensioned = IsIntegratedSmc30DimensionedInAxis(this.Project, firstPm?.Id);
 			var firstSmNo = CmcSmHelper.GetSmNo4CombiDevice(lmDevice, isFirstIntegratedSmc30Dimensioned, endpoints);
 			var smName = this.NameHelper.GetIntegratedSmName(isFirstIntegratedSmc30Dimensioned, firstSmNo, lmDevice.EndpointName, firstPm?.Id);
@@ -738,13 +740,13 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			cliq3_1 = firstMmCliq3;
 
 			// Create MM2
-			var secondPm = internalAxes.GetValueOrDefault(CombiSlotType.SlotII);
+			var secondPm = internalAxes.GetValueOrDefault(CombiSlotType.Feed1);
 			var nameSecondMm = this.NameHelper.GetMmNameFromAxisName(secondPm?.Id);
 			var (secondMmCliq2, secondMmCliq3) = this.AddMmOrLmInternal(null, secondPm, orderNo, nameSecondMm, group, 2, firstMmCliq2, endpoints);
 			cliq3_2 = secondMmCliq3;
 
 			// Create MM3
-			var thirdPm = internalAxes.GetValueOrDefault(CombiSlotType.SlotIII);
+			var thirdPm = internalAxes.GetValueOrDefault(CombiSlotType.Feed2);
 			var nameThirdMm = this.NameHelper.GetMmNameFromAxisName(thirdPm?.Id);
 			var (thirdMmCliq2, thirdMmCliq3) = this.AddMmOrLmInternal(null, thirdPm, orderNo, nameThirdMm, group, 3, secondMmCliq2, endpoints);
 			cliq3_3 = thirdMmCliq3;
@@ -758,7 +760,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			else
 			{
 				// Create MM4
-				var fouthPm = internalAxes.GetValueOrDefault(CombiSlotType.SlotIV);
+				var fouthPm = internalAxes.GetValueOrDefault(CombiSlotType.Feed3);
 				var nameFouthMm = this.NameHelper.GetMmNameFromAxisName(fouthPm?.Id);
 				var (fouthMmCliq2, fouthMmCliq3) = this.AddMmOrLmInternal(null, fouthPm, orderNo, nameFouthMm, group, 4, thirdMmCliq2, endpoints);
 				cliq3_4 = fouthMmCliq3;
@@ -870,18 +872,18 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 				EndpointDevice.SMI => "motor",
 
 				// Line Modules
-				EndpointDevice.LineModule => "line_module",
+				EndpointDevice.ALM or EndpointDevice.BLM or EndpointDevice.SLM => "line_module",
 				EndpointDevice.SinamicsWithLineModule => "line_module",
 				EndpointDevice.LineModuleWithDevicePowerports => "line_module",
 
 				// Terminal Modules
-				EndpointDevice.ActiveInterfaceModule => "terminal_module",
+				EndpointDevice.AIM => "terminal_module",
 				EndpointDevice.SmartLineModule => "terminal_module",
 				EndpointDevice.SmartLineModuleBasicFilter => "terminal_module",
 				EndpointDevice.BasicLineModule => "terminal_module",
 				EndpointDevice.BasicLineModuleBasicFilter => "terminal_module",
 				EndpointDevice.DMM20 => "terminal_module",
-				EndpointDevice.TerminalModule => "terminal_module",
+				EndpointDevice.TM15 or EndpointDevice.TM15_DIDO or EndpointDevice.TM31 or EndpointDevice.TM41 or EndpointDevice.TM41_3 or EndpointDevice.TM54F or EndpointDevice.TM120 or EndpointDevice.TM150 => "terminal_module",
 
 				// Motor modules
 				EndpointDevice.DMMDcLink => "motor_module",
@@ -890,12 +892,12 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 				EndpointDevice.DMMGlobal => "motor_module",
 
 				// Hub Modules
-				EndpointDevice.HubCu => "hub_module",
-				EndpointDevice.HubDmm => "hub_module",
+				EndpointDevice.DMC20 => "hub_module",
+				EndpointDevice.DME20 => "hub_module",
 
 				// Sensor Modules
 				EndpointDevice.SMC10 => "sensor_module",
-				EndpointDevice.SMC20_ENCODER => "sensor_module",
+				EndpointDevice.SMC20 => "sensor_module",
 				EndpointDevice.SMC30_ENCODER => "sensor_module",
 				EndpointDevice.SMH10_ENCODER => "sensor_module",
 				EndpointDevice.SMC30 => "sensor_module",
@@ -905,13 +907,13 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 				EndpointDevice.SMH30_ENCODER => "sensor_module",
 
 				// Voltage Sensing Modules
-				EndpointDevice.VoltageSensingModule => "voltage_sensing_module",
+				EndpointDevice.VSM10 => "voltage_sensing_module",
 				EndpointDevice.Motor => "voltage_sensing_module",
 
 				// Control Units
-				EndpointDevice.Cua => "control_unit_cu",
-				EndpointDevice.ControlUnit => "control_unit_cu",
-				EndpointDevice.SinamicsNx => "control_unit_nx",
+				EndpointDevice.CUA31 or EndpointDevice.CUA32 or EndpointDevice.UnspecifiedCua => "control_unit_cu",
+				EndpointDevice.S120_CU320_2 or EndpointDevice.S120_CU320_2_CM or EndpointDevice.S120_CU310_2 => "control_unit_cu",
+				EndpointDevice.NX => "control_unit_nx",
 
 				_ => string.Empty
 			};
@@ -951,12 +953,12 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			var cable = project.GetAxis(axisId)?.GetCable();
 			// The integrated SMC30 counts as dimensioned if either signal connection is stored
 			// with type SMC30 or SMH10.
-			if (cable?.IsDms1ConnectionSelectionStored() is true && cable.GetDms1ConnectionType() is SignalConnectionType.SMC30 or SignalConnectionType.SMH10)
+			if (cable?.IsDms1ConnectionSelectionStored() is true && cable.GetDms1ConnectionType() is SignalConnectionType.SIG_SMC30_TERMINALS or SignalConnectionType.SIG_SMC30_SUBD or SignalConnectionType.SIG_SMC30_TERMINALS_SUBD or SignalConnectionType.SIG_INT_SMC30_TERMINALS or SignalConnectionType.SIG_INT_SMC30_SUBD or SignalConnectionType.SIG_INT_SMC30_TERMINALS_SUBD or SignalConnectionType.SMH10)
 			{
 				return true;
 			}
 
-			if (cable?.IsDms2ConnectionSelectionStored() is true && cable.GetDms2ConnectionType() is SignalConnectionType.SMC30 or SignalConnectionType.SMH10)
+			if (cable?.IsDms2ConnectionSelectionStored() is true && cable.GetDms2ConnectionType() is SignalConnectionType.SIG_SMC30_TERMINALS or SignalConnectionType.SIG_SMC30_SUBD or SignalConnectionType.SIG_SMC30_TERMINALS_SUBD or SignalConnectionType.SIG_INT_SMC30_TERMINALS or SignalConnectionType.SIG_INT_SMC30_SUBD or SignalConnectionType.SIG_INT_SMC30_TERMINALS_SUBD or SignalConnectionType.SMH10)
 			{
 				return true;
 			}
@@ -983,7 +985,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 
 			var masterAxisId = cuaDevice.GetAxes()?.Master?.Id;
 
-			return project.GetAxis(masterAxisId)?.GetProduct(ProductType.PowerUnit)?.GetProductOrderNumber().orderNumber;
+			return project.GetAxis(masterAxisId)?.GetProduct(ProductType.MotorModule)?.GetProductOrderNumber().orderNumber;
 		}
 
 		internal void AddSm(bool isSmi, string smOrderNo, string encoderOrderNo, string axisId, int smNo, string group, XmlNode xmlParent)
@@ -1199,7 +1201,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 					{
 						// An NX found on a port is written as a cu_link reference; its own devices
 						// are exported under its separate slave.
-						if (childDevice.EndpointDevice is EndpointDevice.SinamicsNx)
+						if (childDevice.EndpointDevice is EndpointDevice.NX)
 						{
 							this.AddCuLink(port.Port, childDevice, portElement);
 						}

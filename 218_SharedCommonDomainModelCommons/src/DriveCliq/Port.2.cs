@@ -51,6 +51,16 @@ namespace Shared.Common.DomainModel.Commons.DriveCliq
         /// 5001 and 5002 are the two halves of X500. They are used only for an axis connection on
         /// X500.
         /// </summary>
-        X500_2 = 5002
+        X500_2 = 5002,
+
+        // Names of the Create-My-Config export (158's CmcExport, which reads the cliq index as value % 100); the database holds none.
+        Cliq1 = 1,
+        LmCliq3_Out = 9003,
+        SmiMm1Cliq3_Out = 9103,
+        MmMm1Cliq3_Out = 9203,
+        Mm2Mm3Cliq3_Out = 9303,
+        Mm4Mm5Cliq3_Out = 9403,
+        NxLinkX140_01 = 14001,
+        NxLinkX140_02 = 14002
     }
 }

@@ -219,7 +219,27 @@ namespace Shared.Common.DomainModel.Commons.Enums
         /// <summary>
         /// Terminal module 41-3.
         /// </summary>
-        TM41_3 = 41
+        TM41_3 = 41,
+
+        // Names of the Create-My-Config export (158's CmcExport); the database holds none.
+        Sinamics = 42,
+        SinamicsWithLineModule = 43,
+        LineModuleWithDevicePowerports = 44,
+        SmartLineModule = 45,
+        SmartLineModuleBasicFilter = 46,
+        BasicLineModule = 47,
+        BasicLineModuleBasicFilter = 48,
+        DMM20 = 49,
+        DMMDcLink = 50,
+        DmmMaster = 51,
+        DMMGlobal = 52,
+        SMI = 53,
+        SMC30_ENCODER = 54,
+        SMH10 = 55,
+        SMH10_ENCODER = 56,
+        SMH20 = 57,
+        SMH20_ENCODER = 58,
+        SMH30_ENCODER = 59
 
         #endregion
     }
